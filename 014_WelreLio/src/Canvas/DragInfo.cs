@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
+using WelreLio.Platform.Graphics;
 using CoreFx.System.Drawing;
 using WelreLio.Model;
 
-namespace WelreLio.CanvasModel {
+namespace WelreLio.Canvas {
     public class DragInfo {
         public PointerDevice Device;
         public PointerButton Button;

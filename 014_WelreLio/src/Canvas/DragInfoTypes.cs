@@ -1,6 +1,7 @@
-// Gap: the types DragInfo.cs (WelreLio.CanvasModel.DragInfo, handed to INativeDesktopUtilities.StartDrag)
-// holds; declared nowhere. Its `using WelreLio.Platform.Graphics` can't name a namespace (WelreLio.Platform
-// is a class), so the pointer enums stand in DragInfo's own namespace. No caller reads a member.
+// Gap: the pointer enums the built InteractionState (_x__xx___x_xx___xx_x____) names in WelreLio.CanvasModel (first
+// written for DragInfo.cs there, now listed out as its copy; DragInfo's `using WelreLio.Platform.Graphics` can't name
+// a namespace, WelreLio.Platform being a class), and the item snapshot a scrambled 014 record holds; declared nowhere.
+// No caller reads a member.
 namespace WelreLio.CanvasModel
 {
     public enum PointerDevice { }

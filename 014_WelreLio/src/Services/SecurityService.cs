@@ -25,66 +25,9 @@ namespace WelreLio.Services
             return container.Resolve(type);
         }
     }
-    public class EncryptedKeyContainer
-    {
-        [JsonProperty("Message")]
-        public string Message;
-        [JsonProperty("Data1")]
-        public byte[] EncryptedKey;
-        [JsonProperty("Data2")]
-        public byte[] KeyHash;
-        [JsonProperty("Data3")]
-        public byte[] Salt;
-        [JsonProperty("Data4")]
-        public byte[] IV;
-        [JsonProperty("Version")]
-        public int Version = 1;
-
-        public EncryptedKeyContainer()
-        {
-
-        }
-        public EncryptedKeyContainer(string message, string password)
-        {
-            Message = message;
-            var key = CryptoHelper.GenerateKey();
-            Salt = CryptoHelper.GenerateSalt();
-            IV = CryptoHelper.GenerateIV();
-            var derivedKey = CryptoHelper.DeriveKey(password, Salt);
-            KeyHash = CryptoHelper.ComputeHash(derivedKey);
-            EncryptedKey = CryptoHelper.Encrypt(key, derivedKey, IV);
-
-        }
-        public byte[] GetKey(string password)
-        {
-            if (!VerifyPassword(password))
-                throw new Exception(Decode("ÑÿûõÅ\u0089ÀÖÍ¶»¼¨\u0085", "%J¶`Bô"));
-            return CryptoHelper.Decrypt(EncryptedKey, DeriveKey(password), IV);
-        }
-
-        static string Decode(string text, string key)
-        {
-            var pwdChars = key.ToCharArray();
-            char secretKey = (char)(pwdChars[0] + pwdChars[1] + pwdChars[2] + pwdChars[3]);
-
-            var pwdBytes = text.ToCharArray();
-            for (int i = 0; i < pwdBytes.Length; i++)
-            {
-                pwdBytes[i] = ((char)(pwdBytes[i] ^ (secretKey + i * 7) % 255));
-            }
-            return new string(pwdBytes);
-        }
-        private byte[] DeriveKey(string password)
-        {
-            return CryptoHelper.DeriveKey(password, Salt);
-        }
-        public bool VerifyPassword(string password)
-        {
-            var derivedKey = CryptoHelper.DeriveKey(password, Salt);
-            var hash = CryptoHelper.ComputeHash(derivedKey);
-            return KeyHash.SequenceEqual(hash);
-        }
-    }
+    // EncryptedKeyContainer stood here, the same class member for member as the built Core/ProtectedKey.cs (the message,
+    // the key encrypted with a password-derived key under the same JSON names Data1-Data4 and Version, the password hash,
+    // salt and IV; GetKey after VerifyPassword, through CryptoHelper below); nothing calls it, so that one stays.
 
     public class CryptoHelper
     {

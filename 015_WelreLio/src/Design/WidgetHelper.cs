@@ -122,7 +122,7 @@ namespace WelreLio.Design
         Xwt.Point GetAbsolutePoint(Xwt.Point point);
         void CopyToClipboard(Window window, string content);
         void BringWindowToFront(Window window);
-        void StartDrag(WelreLio.CanvasModel.DragInfo dragInfo);
+        void StartDrag(WelreLio._x__xx___x_xx___xx_x____.InteractionState dragInfo);
         void SetAccessibilityInfo(Widget widget, string label, string description);
         void SetMenuTitle(Menu menu, string title);
         void SetMenuItemShortcutText(MenuItem menuItem, string shortcutText);
