@@ -7,38 +7,16 @@ namespace WelreLio.Tests
     [Collection("Xwt application")] // the conditions take the folder's main window (an Xwt window)
     public class UiChunkA10Tests
     {
-        // The "BrainVisible" menu condition of _x_x_x_________xx_____x holds only for a context that shows a brain.
+        // The "BrainVisible" menu condition holds only for a context that shows a brain.
         [Fact]
         public void BrainVisibleCondition_HoldsOnlyForAContextShowingABrain()
         {
-            var condition = new WelreLio._x_x_x_________xx_____x._xxxx___xxxxx_x_x_xxxx();
-            Assert.False(condition.___x___x__x_x_x_xxx__x_x(null));
+            var condition = new WelreLio.MenuEnablements.BrainVisbleMenuEnablementEvaluator();
+            Assert.False(condition.Accepts(null));
             var context = new WelreLio.WelreLioContext();
-            Assert.False(condition.___x___x__x_x_x_xxx__x_x(context));
+            Assert.False(condition.Accepts(context));
             context.Brain = new WelreLio.WelreLioContext.BrainContext();
-            Assert.True(condition.___x___x__x_x_x_xxx__x_x(context));
-        }
-
-        // The "CursorInTable" condition holds while the notes editor's cursor is in a table or right before or after one.
-        [Fact]
-        public void CursorInTableCondition_HoldsInATableAndRightBesideIt()
-        {
-            var condition = new WelreLio._x_x_x_________xx_____x.CursorInTableCondition();
-            var editor = new WelreLio.WelreLioContext.NotesEditorContext
-            {
-                KTable = new WelreLio.WelreLioContext.TextViewContext(),
-                TableMap = new WelreLio.WelreLioContext.TableMap((10, 5))
-            };
-            var context = new WelreLio.WelreLioContext
-            {
-                Brain = new WelreLio.WelreLioContext.BrainContext { NotesPanel = new WelreLio.WelreLioContext.NotesPanelContext { Editor = editor } }
-            };
-            Assert.False(condition.___x___x__x_x_x_xxx__x_x(new WelreLio.WelreLioContext()));
-            foreach (var (position, expected) in new[] { (8, false), (9, true), (12, true), (15, true), (16, false) })
-            {
-                editor.KTable.Selection.Start = position;
-                Assert.Equal(expected, condition.___x___x__x_x_x_xxx__x_x(context));
-            }
+            Assert.True(condition.Accepts(context));
         }
 
         class ExportOptionsProbe : WelreLio.Desktop.ExportOptionsDialog

@@ -53,24 +53,24 @@ namespace WelreLio.Tests
             Assert.True(normalized.Length > "www.example.com".Length);
         }
     
-        // The "ThoughtFocused" menu condition of _x_x_x_________xx_____x holds while the shown brain's user has a
+        // The "ThoughtFocused" menu condition holds while the shown brain's user has a
         // thought focused; a focused link alone does not make it hold (that is "LinkFocused").
         [Fact]
         public void ThoughtFocusedCondition_HoldsWhileAThoughtIsFocused()
         {
-            var thought = new WelreLio._x_x_x_________xx_____x.ThoughtFocusedCondition();
-            var link = new WelreLio._x_x_x_________xx_____x._xxxxxx_________x_xxx__();
+            var thought = new WelreLio.MenuEnablements.ThoughtFocusedMenuEnablementEvaluator();
+            var link = new WelreLio.MenuEnablements.LinksFieldFocusedMenuEnablementEvaluator();
             var ht = new WelreLio.WelreLioContext.HtContext();
             var context = new WelreLio.WelreLioContext
             {
                 Brain = new WelreLio.WelreLioContext.BrainContext { ActiveUser = new WelreLio.WelreLioContext.UserContext { ActiveHt = ht } }
             };
-            Assert.False(thought.___x___x__x_x_x_xxx__x_x(new WelreLio.WelreLioContext()));
+            Assert.False(thought.Accepts(new WelreLio.WelreLioContext()));
             ht.ActiveLink = new object();
-            Assert.False(thought.___x___x__x_x_x_xxx__x_x(context));
-            Assert.True(link.___x___x__x_x_x_xxx__x_x(context));
+            Assert.False(thought.Accepts(context));
+            Assert.True(link.Accepts(context));
             ht.ActiveThought = new object();
-            Assert.True(thought.___x___x__x_x_x_xxx__x_x(context));
+            Assert.True(thought.Accepts(context));
         }
     
         private sealed class RulesImportProbe : WelreLio.Desktop.RulesImportDialog

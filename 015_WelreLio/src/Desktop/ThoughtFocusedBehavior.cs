@@ -1,17 +1,17 @@
-using static WelreLio.___xx_xxx_________xx_x__.Localization;
+using static WelreLio.Common.Localizer;
 
 namespace WelreLio.Desktop
 {
-    [WelreLio.MenuEnablements.MenuEnablement("ThoughtFocused")]
-    public class ThoughtFocusedBehavior : WelreLio.MenuEnablements.BaseMenuEnablementEvaluator
+    [BehaviorName("ThoughtFocused")]
+    public class ThoughtFocusedBehavior : BehaviorBase
     {
-        public override bool IsTrue => true;
-        public override bool Accepts(WelreLioContext context)
+        public override bool IsAvailable => true;
+        public override bool Evaluate(BehaviorContext context)
         {
             return
                 context != null &&
-                context.Brain != null &&
-                context.Brain.ActiveUser.ActiveHt.ActiveThought != null;
+                context.Host != null &&
+                context.Host.Brain.Focus.ActiveThought != null;
         }
     }
 }

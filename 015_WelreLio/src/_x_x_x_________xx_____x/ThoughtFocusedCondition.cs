@@ -7,9 +7,9 @@ public class ThoughtFocusedCondition : _x___x_xx__xx_x____x__
 
     public override bool ___x___x__x_x_x_xxx__x_x(__x_xx__xxxx_x___xxxx__ context)
     {
-        if (context != null && context.Brain != null)
+        if (context != null && context._x_xx__xx__x__x_x_xx_ != null)
         {
-            return ((WelreLio.WelreLioContext.UserContext)context.Brain.ActiveUser).ActiveHt.ActiveThought != null;
+            return ((WelreLio.__x__x_xx____x______x_x_._xxx_x_xx_xxxx_x_xxxxxx)context._x_xx__xx__x__x_x_xx_._xx_x_xxxxxx_xxx__x_x_xx)._xx_xx__xx___xxxxxx_xx_x.___xx_x_x___xx___xx__x_x != null;
         }
         return false;
     }

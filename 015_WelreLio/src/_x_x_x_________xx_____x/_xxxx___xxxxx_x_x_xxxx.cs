@@ -7,7 +7,7 @@ public class _xxxx___xxxxx_x_x_xxxx : _x___x_xx__xx_x____x__
 
 	public override bool ___x___x__x_x_x_xxx__x_x(__x_xx__xxxx_x___xxxx__ window)
 	{
-		if (window != null && window.Brain != null)
+		if (window != null && window._x_xx__xx__x__x_x_xx_ != null)
 		{
 			return true;
 		}
