@@ -5,7 +5,7 @@ using Xwt.Drawing;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
-    public class DialogMessageBox : WelreLio._xx_x_xx___xxxx_xxxxxx_x._x_x__x____x_x_xx_xx_x_
+    public class DialogMessageBox : __xxxxxx__xxxxx___x_x_xx
     {
         public DialogMessageBox()
         {
@@ -13,28 +13,28 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         public void SetButtons(string defaultLabel, params string[] otherLabels)
         {
-            _x__xx__xx___xx__xxxx_x_ = new WelreLio.Widgets.StyledButton(defaultLabel);
-            if (WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._______x_x_xx___xxx_x_x || (WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._x_x__xx_____x____xxxxx_ && System.Environment.OSVersion.Version.Major >= 14)) _x__xx__xx___xx__xxxx_x_.IsDefault = true;
-            ___xxx_x_xxx_x_x_x_xxxxx = () =>
+            _xxxx__xxx_xx_x__xx_xxx = new _x_x__xx_xxx_xx__x___x_(defaultLabel);
+            if (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x._xx_x_xx____x_______xx || (WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x.___xxxx__xxx_xx_xxxxx_x && System.Environment.OSVersion.Version.Major >= 14)) _xxxx__xxx_xx_x__xx_xxx.IsDefault = true;
+            _x______xxxx_xx_xxxxx__x = () =>
             {
-                CloseWithResult(_x__xx__xx___xx__xxxx_x_.Label);
+                CloseWith(_xxxx__xxx_xx_x__xx_xxx.Label);
             };
 
-            _x__xx__xx___xx__xxxx_x_.Clicked += (sender, e) =>
+            _xxxx__xxx_xx_x__xx_xxx.Clicked += (sender, e) =>
             {
-                CloseWithResult(_x__xx__xx___xx__xxxx_x_.Label);
+                CloseWith(_xxxx__xxx_xx_x__xx_xxx.Label);
             };
             Button[] buttons = new Button[otherLabels.Length];
 
             for (int i = 0; i < buttons.Length; i++)
             {
-                buttons[i] = new WelreLio.Widgets.StyledButton(otherLabels[i]);
+                buttons[i] = new _x_x__xx_xxx_xx__x___x_(otherLabels[i]);
                 string label = buttons[i].Label;
                 buttons[i].Clicked += (sender, e) =>
                 {
-                    CloseWithResult(label);
+                    CloseWith(label);
                 };
-                __xx_xxxxx_x___xx__xxx.Add(buttons[i]);
+                ______x__x_____xxx____xx.Add(buttons[i]);
             }
         }
 
@@ -43,11 +43,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             get { return true; }
         }
 
-        void CloseWithResult(string result)
+        void CloseWith(string result)
         {
             if (!CanClose) return;
 
-            ___xx_xxx______xxx_xx_xx = result;
+            __xxxxxx_x___x_______xx = result;
 
             Close();
         }

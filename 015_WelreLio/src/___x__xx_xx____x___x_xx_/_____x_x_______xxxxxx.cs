@@ -1,6 +1,6 @@
 namespace WelreLio.___x__xx_xx____x___x_xx_
 {
-    public class _____x_x_______xxxxxx : ____xx_____xx___xx__x_xx
+    public class _____x_x_______xxxxxx : WelreLio._xx_x_xx___xxxx_xxxxxx_x.___xx_____xx_xx____x__
     {
         private Xwt.TextEntry _firstEntry;
 
@@ -52,7 +52,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         {
             base.Title = WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u0086\u00A0±»±\u0082Â¾\u009Blhwr[KHCU(&;%s!\u0005\u0016\tïîàáÌÑÅÁÝÍ²¤±¨", ""), 0, false);
             base.Width = 350d;
-            _x_x_x_x____x_xx__xxx_x(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "/\u001Bé\tF\u008D)"), 0, false), new string[] { WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ûµ³ºº²Í©\u0090\u0096cbb", ""), 0, false) });
+            ___x____x___x_x_xxx_____(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "/\u001Bé\tF\u008D)"), 0, false), new string[] { WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ûµ³ºº²Í©\u0090\u0096cbb", ""), 0, false) });
             _firstEntry = new _x__xxx_x_xx_xx____xx_x() { WidthRequest = 300d };
             _secondEntry = new _x__xxx_x_xx_xx____xx_x() { WidthRequest = 300d };
             Xwt.Table table = new Xwt.Table();

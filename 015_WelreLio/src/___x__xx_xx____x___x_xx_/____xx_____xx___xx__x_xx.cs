@@ -3,7 +3,7 @@ using WelreLio;
 
 namespace WelreLio.___x__xx_xx____x___x_xx_
 {
-	public class ____xx_____xx___xx__x_xx : _xxx__xxx___xx___x_xxx
+	public class ____xx_____xx___xx__x_xx : __x_xxx__x_x__x____x_
 	{
 		public ____xx_____xx___xx__x_xx() : base()
 		{
@@ -11,32 +11,32 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
 		public void _x_x_x_x____x_xx__xxx_x(string defaultButtonText, params string[] otherButtonTexts)
 		{
-			_x__xx__xx___xx__xxxx_x_ = new _xxxx__xx_xx_x__x_x____x(defaultButtonText);
-			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ || (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx && System.Environment.OSVersion.Version.Major >= 14))
+			__x____x_x__xx_x_xx_xx_x = new __x__x____x___xxx_x____x(defaultButtonText);
+			if (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_._x_x_x_x_x__xx_xx__ || (WelreLio._xx__x_x__xx_x___x_xx_._x__xxxxxxxx_xxxxxx___x_.__xxxx___x_x_x__x_x_x_xx && System.Environment.OSVersion.Version.Major >= 14))
 			{
-				_x__xx__xx___xx__xxxx_x_.IsDefault = true;
+				__x____x_x__xx_x_xx_xx_x.IsDefault = true;
 			}
 
-            ___xxx_x_xxx_x_x_x_xxxxx = () =>
+            _x_xx____x_xxx_x_xxx__x = () =>
             {
-                SelectAndClose(_x__xx__xx___xx__xxxx_x_.Label);
+                SelectAndClose(__x____x_x__xx_x_xx_xx_x.Label);
             };
 
-            _x__xx__xx___xx__xxxx_x_.Clicked += (sender, e) =>
+            __x____x_x__xx_x_xx_xx_x.Clicked += (sender, e) =>
             {
-                SelectAndClose(_x__xx__xx___xx__xxxx_x_.Label);
+                SelectAndClose(__x____x_x__xx_x_xx_xx_x.Label);
             };
 
             Xwt.Button[] buttons = new Xwt.Button[otherButtonTexts.Length];
 			for (var i = 0; i < buttons.Length; i++)
 			{
-				buttons[i] = new _xxxx__xx_xx_x__x_x____x(otherButtonTexts[i]);
+				buttons[i] = new __x__x____x___xxx_x____x(otherButtonTexts[i]);
 				string buttonLabel = buttons[i].Label;
 				buttons[i].Clicked += (sender, e) =>
 				{
 					SelectAndClose(buttonLabel);
 				};
-				__xx_xxxxx_x___xx__xxx.Add(buttons[i]);
+				______xx_xx_____x_xx___.Add(buttons[i]);
 			}
 
 
@@ -56,7 +56,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 			{
 				return;
 			}
-			___xx_xxx______xxx_xx_xx = buttonLabel;
+			__x_xxxxxx__x__xxx__xxxx = buttonLabel;
 			Close();
 		}
 	}

@@ -3,7 +3,7 @@ using Xwt;
 
 namespace WelreLio.___xxxxx___x____x_______
 {
-  public class _xxx__x___xxx____xxx__x_ : _xxx__xxx___xx___x_xxx
+  public class _xxx__x___xxx____xxx__x_ : ___x____x_____x_xxxxxx_
   {
     public _xxx__x___xxx____xxx__x_()
     {
@@ -12,28 +12,28 @@ namespace WelreLio.___xxxxx___x____x_______
 
     public void ____x_x_x__x_xx(string defaultButtonLabel, params string[] otherButtonLabels)
     {
-      _x__xx__xx___xx__xxxx_x_ = new _xxxx__xx_xx_x__x_x____x(defaultButtonLabel);
+      __xxxx___x__xxx_x___xx = new __x__x__x___x______xxxx_(defaultButtonLabel);
 
-      if (global::WelreLio.Common.PlatformInfo.SupportsAccessibleText || (global::WelreLio.Common.PlatformInfo.IsGtk && Environment.OSVersion.Version.Major >= 14))
+      if (WelreLio._x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx_x_x__xxxx___xxx__x || (WelreLio._x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx___x_x_xx__xxx_xx___ && Environment.OSVersion.Version.Major >= 14))
       {
-        _x__xx__xx___xx__xxxx_x_.IsDefault = true;
+        __xxxx___x__xxx_x___xx.IsDefault = true;
       }
 
-      ___xxx_x_xxx_x_x_x_xxxxx = delegate()
+      __x_x_x_xxx_xxxx___xx___ = delegate()
       {
-        ChooseButton(_x__xx__xx___xx__xxxx_x_.Label);
+        ChooseButton(__xxxx___x__xxx_x___xx.Label);
       };
 
-      _x__xx__xx___xx__xxxx_x_.Clicked += (sender, e) =>
+      __xxxx___x__xxx_x___xx.Clicked += (sender, e) =>
       {
-        ChooseButton(_x__xx__xx___xx__xxxx_x_.Label);
+        ChooseButton(__xxxx___x__xxx_x___xx.Label);
       };
 
       Button[] array = new Button[otherButtonLabels.Length];
 
       for (int i = 0; i < array.Length; i++)
       {
-        array[i] = new _xxxx__xx_xx_x__x_x____x(otherButtonLabels[i]);
+        array[i] = new __x__x__x___x______xxxx_(otherButtonLabels[i]);
 
         string buttonLabel = array[i].Label;
         array[i].Clicked += (sender, e) =>
@@ -41,7 +41,7 @@ namespace WelreLio.___xxxxx___x____x_______
           ChooseButton(buttonLabel);
         };
 
-        __xx_xxxxx_x___xx__xxx.Add(array[i]);
+        _xx___xx_x__xxx__xx____.Add(array[i]);
       }
     }
 
@@ -60,7 +60,7 @@ namespace WelreLio.___xxxxx___x____x_______
         return;
       }
 
-      ___xx_xxx______xxx_xx_xx = label;
+      _xxxxxxx_x__xx____x__xxx = label;
 
       Close();
     }

@@ -9,7 +9,7 @@ using WelreLio._x__xx_____x____xx_xx_x_;
 
 namespace WelreLio.__x_x___xx_x_x_x___xx__x
 {
-	public class _x_x_xx__x__x_x___x__x : _xxx__xxx___xx___x_xxx
+	public class _x_x_xx__x__x_x___x__x : __xx_x_xxxx___x__x__x___
 	{
 		public _x_x_xx__x__x_x___x__x ()
 		{
@@ -17,22 +17,22 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
 		public void _x_x_xx_xxxx__xx_xxx___(string defaultLabel, params string[] otherLabels)
 		{
-			_x__xx__xx___xx__xxxx_x_ = new _xxxx__xx_xx_x__x_x____x (defaultLabel);
-			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ || WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx && System.Environment.OSVersion.Version.Major >= 14) {
-				_x__xx__xx___xx__xxxx_x_.IsDefault = true;
+			__xxx___xxx_xx_xxx_xx___ = new _xx__x___x__x_x__x__x_xx (defaultLabel);
+			if (WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx.____x_xxx_xxxxxx__x_x_x_ || WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x && System.Environment.OSVersion.Version.Major >= 14) {
+				__xxx___xxx_xx_xxx_xx___.IsDefault = true;
 			}
-			___xxx_x_xxx_x_x_x_xxxxx = new Action (
+			__x___x_xx_xx_x_x___ = new Action (
 				delegate {
-					SelectResult (_x__xx__xx___xx__xxxx_x_.Label);
+					SelectResult (__xxx___xxx_xx_xxx_xx___.Label);
 				}
 		);
-			_x__xx__xx___xx__xxxx_x_.Clicked += delegate {
-				SelectResult (_x__xx__xx___xx__xxxx_x_.Label);
+			__xxx___xxx_xx_xxx_xx___.Clicked += delegate {
+				SelectResult (__xxx___xxx_xx_xxx_xx___.Label);
 			};
 
 			Button[] buttons = new Button[otherLabels.Length];
 			for (int index = 0; index < buttons.Length; ++index) {
-				buttons[index] = new _xxxx__xx_xx_x__x_x____x (
+				buttons[index] = new _xx__x___x__x_x__x__x_xx (
 
 					otherLabels [index]
 				);
@@ -40,7 +40,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 				buttons[index].Clicked += delegate {
 					SelectResult (label);
 				};
-				__xx_xxxxx_x___xx__xxx.Add (buttons [index]);
+				_x__x_xx_x__xxxxx_xxxxx.Add (buttons [index]);
 			}
 		}
 		public virtual bool ___x_xxx_x____x___xxx { get {
@@ -52,7 +52,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 		{
 			if (!___x_xxx_x____x___xxx)
 				return;
-			___xx_xxx______xxx_xx_xx = label;
+			_xxx__x_x_xx_x_xxxxx__xx = label;
 			Close();
 		}
 	}

@@ -15,18 +15,18 @@ namespace WelreLio._x_x_x_________xx_____x
         public void _x_x_xxx_x__xx___x__(string defaultButtonText, params string[] buttonTexts)
         {
 
-            _x__xx__xx___xx__xxxx_x_ = new _xxxx__xx_xx_x__x_x____x(defaultButtonText);
+            _xx_x___x__x_xx_____xxx_ = new _xxxx__xx_xx_x__x_x____x(defaultButtonText);
             if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ || WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx && System.Environment.OSVersion.Version.Major >= 14)
-                _x__xx__xx___xx__xxxx_x_.IsDefault = true;
+                _xx_x___x__x_xx_____xxx_.IsDefault = true;
 
-            ___xxx_x_xxx_x_x_x_xxxxx = delegate
+            _xxx__x____xxxxx_x_x__xx = delegate
             {
-                OnButton(_x__xx__xx___xx__xxxx_x_.Label);
+                OnButton(_xx_x___x__x_xx_____xxx_.Label);
             };
 
-            _x__xx__xx___xx__xxxx_x_.Clicked += delegate
+            _xx_x___x__x_xx_____xxx_.Clicked += delegate
             {
-                OnButton(_x__xx__xx___xx__xxxx_x_.Label);
+                OnButton(_xx_x___x__x_xx_____xxx_.Label);
             };
                         
             Button[] buttons = new Button[buttonTexts.Length];
@@ -39,7 +39,7 @@ namespace WelreLio._x_x_x_________xx_____x
                 {
                     OnButton(btntxt);
                 };
-                __xx_xxxxx_x___xx__xxx.Add(buttons[i]);
+                _x_x_____x__x_xx____xx.Add(buttons[i]);
             }
 
         }
@@ -52,7 +52,7 @@ namespace WelreLio._x_x_x_________xx_____x
             if (!___xxx_xxxx__xxx__xxx_) //Dont close!
                 return;
 
-            ___xx_xxx______xxx_xx_xx = buttonText;
+            _xxxxx_xxxxx_x_x___xxx__ = buttonText;
             base.Close();
         }
     }

@@ -1,6 +1,6 @@
 namespace WelreLio._x_x_x_________xx_____x;
 
-public class _x__xx__xx_x_x__x__xx__ : __xx__x__x_xx__x_x__xxx_
+public class _x__xx__xx_x_x__x__xx__ : WelreLio._xx_x_xx___xxxx_xxxxxx_x.___xx_____xx_xx____x__
 {
    public _x__xx__xx_x_x__x__xx__(bool singleButton, string message, string details)
    {
@@ -23,12 +23,12 @@ public class _x__xx__xx_x_x__x__xx__ : __xx__x__x_xx__x_x__xxx_
             };
       if (singleButton)
       {
-         _x_x_xxx_x__xx___x__(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(Decode(
+         ___x____x___x_x_xxx_____(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(Decode(
             "ÔêíÉß\u009Aé§º¤¶¬\u0091", "*·P_ñ,ÐÌ[ ")));
       }
       else
       {
-         _x_x_xxx_x__xx___x__(
+         ___x____x___x_x_xxx_____(
             WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(Decode(
                "\u0082¼§³\u0091Ä²\u0097nsg{iF", "IqY³\u0010¶I5á@ôxùsºÐ")),
             WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(Decode(

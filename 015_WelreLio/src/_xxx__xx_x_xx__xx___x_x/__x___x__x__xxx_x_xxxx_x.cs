@@ -6,7 +6,7 @@ using Xwt;
 
 namespace WelreLio._xxx__xx_x_xx__xx___x_x
 {
-    public class __x___x__x__xxx_x_xxxx_x : _x_xxx_xx_____x____x___x
+    public class __x___x__x__xxx_x_xxxx_x : WelreLio._xx_x_xx___xxxx_xxxxxx_x.___xx_____xx_xx____x__
     {
         public __x___x__x__xxx_x_xxxx_x(bool singleButton, string name)
         {
@@ -21,11 +21,11 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             if (singleButton)
             {
-                _xx_xx_xx__x__xx______xx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0002<'3\u0011D#\u001D\u000Còìæï", "p\u0093Å}o[\u0017¢ö"), 0, false));
+                ___x____x___x_x_xxx_____(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0002<'3\u0011D#\u001D\u000Còìæï", "p\u0093Å}o[\u0017¢ö"), 0, false));
             }
             else
             {
-                _xx_xx_xx__x__xx______xx(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "[¢½tbÅòàG\u000F§KÁ"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("eU\\ZNm\u00184++\u0007\u001F\0", "#õÞ(6\u0018*ï\\\u001BÒ\u008E\u00ADÑ"), 0, false));
+                ___x____x___x_x_xxx_____(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "[¢½tbÅòàG\u000F§KÁ"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("eU\\ZNm\u00184++\u0007\u001F\0", "#õÞ(6\u0018*ï\\\u001BÒ\u008E\u00ADÑ"), 0, false));
             }
 
             Content = label;

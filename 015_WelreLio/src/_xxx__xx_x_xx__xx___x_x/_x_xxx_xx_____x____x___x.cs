@@ -7,7 +7,7 @@ using Xwt;
 
 namespace WelreLio._xxx__xx_x_xx__xx___x_x
 {
-	public class _x_xxx_xx_____x____x___x: _xxx__xxx___xx___x_xxx
+	public class _x_xxx_xx_____x____x___x: __xxxx_xx_x__x___x_x_xx
 	{
 		public virtual bool __x_xxxx_____xxxx____x__ => true;
 
@@ -17,29 +17,29 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 		public void _xx_xx_xx__x__xx______xx(string defaultLabel, params string[] otherLabels)
 		{
-			_x__xx__xx___xx__xxxx_x_ = new _xxxx__xx_xx_x__x_x____x(defaultLabel);
-			if (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ || (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x.__x_xxxxxxxxx_x___xx_xxx && Environment.OSVersion.Version.Major >= 14))
+			__xxx_x__xxx_xxx_x_x_x = new __x_xx___xx_x___x__x_xx_(defaultLabel);
+			if (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxxx__xx__xxx_xx_xx___ || (WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxxxxxxxxx_x___x__xx__x._xxx__x__xxxxxx_xxx__x__ && Environment.OSVersion.Version.Major >= 14))
 			{
-				_x__xx__xx___xx__xxxx_x_.IsDefault = true;
+				__xxx_x__xxx_xxx_x_x_x.IsDefault = true;
 			}
-			___xxx_x_xxx_x_x_x_xxxxx = delegate
+			__x_____xxx_x_x_____xxx_ = delegate
 			{
-				CloseWithResult(_x__xx__xx___xx__xxxx_x_.Label);
+				CloseWithResult(__xxx_x__xxx_xxx_x_x_x.Label);
 			};
-			_x__xx__xx___xx__xxxx_x_.Clicked += delegate
+			__xxx_x__xxx_xxx_x_x_x.Clicked += delegate
 			{
-				CloseWithResult(_x__xx__xx___xx__xxxx_x_.Label);
+				CloseWithResult(__xxx_x__xxx_xxx_x_x_x.Label);
 			};
 			Xwt.Button[] array = new Xwt.Button[otherLabels.Length];
 			for (int i = 0; i < array.Length; i++)
 			{
-				array[i] = new _xxxx__xx_xx_x__x_x____x(otherLabels[i]);
+				array[i] = new __x_xx___xx_x___x__x_xx_(otherLabels[i]);
 				string label = array[i].Label;
 				array[i].Clicked += delegate
 				{
 					CloseWithResult(label);
 				};
-				__xx_xxxxx_x___xx__xxx.Add(array[i]);
+				__x_x______x__xxxxxxxxxx.Add(array[i]);
 			}
 		}
 
@@ -47,7 +47,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 		{
 			if (__x_xxxx_____xxxx____x__)
 			{
-				___xx_xxx______xxx_xx_xx = result;
+				___xxx_x___xx____x____x = result;
 				Close();
 			}
 		}

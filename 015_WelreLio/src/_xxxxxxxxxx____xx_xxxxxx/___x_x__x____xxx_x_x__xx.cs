@@ -10,7 +10,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx;
 
 
 
-public class ___x_x__x____xxx_x_x__xx : WelreLio._xx_x_xx___xxxx_xxxxxx_x._x_x__x____x_x_xx_xx_x_
+public class ___x_x__x____xxx_x_x__xx : ___xx_x_x_xxxxx__xxx_x_
 {
     public virtual bool ___x_x_____x_x_______xx => true;
 
@@ -20,30 +20,30 @@ public class ___x_x__x____xxx_x_x__xx : WelreLio._xx_x_xx___xxxx_xxxxxx_x._x_x__
 
     public void ______x_xx___xx_x_(string defaultLabel, params string[] otherLabels)
     {
-        _x__xx__xx___xx__xxxx_x_ = new WelreLio.Widgets.StyledButton(defaultLabel);
-        if (global::WelreLio.AppInfo.Features.AccessibilityEnabled || (global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds && Environment.OSVersion.Version.Major >= 14))
+        ___x_xx_x____xx_x_x_xxxx = new _x_x_xx__x_xxxx_x__xxxxx(defaultLabel);
+        if (_x_______x________x___._x_x_xx_xxxx___x_x____xx || (_x_______x________x___._____xxx___x_______xx___ && Environment.OSVersion.Version.Major >= 14))
         {
-            _x__xx__xx___xx__xxxx_x_.IsDefault = true;
+            ___x_xx_x____xx_x_x_xxxx.IsDefault = true;
         }
 
-        ___xxx_x_xxx_x_x_x_xxxxx = delegate
+        _xx_xx__xxx_xxxxxx__xxx_ = delegate
         {
-            Choose(_x__xx__xx___xx__xxxx_x_.Label);
+            Choose(___x_xx_x____xx_x_x_xxxx.Label);
         };
-        _x__xx__xx___xx__xxxx_x_.Clicked += delegate
+        ___x_xx_x____xx_x_x_xxxx.Clicked += delegate
         {
-            Choose(_x__xx__xx___xx__xxxx_x_.Label);
+            Choose(___x_xx_x____xx_x_x_xxxx.Label);
         };
         Button[] buttons = new Button[otherLabels.Length];
         for (int i = 0; i < buttons.Length; i++)
         {
-            buttons[i] = new WelreLio.Widgets.StyledButton(otherLabels[i]);
+            buttons[i] = new _x_x_xx__x_xxxx_x__xxxxx(otherLabels[i]);
             string label = buttons[i].Label;
             buttons[i].Clicked += delegate
             {
                 Choose(label);
             };
-            __xx_xxxxx_x___xx__xxx.Add(buttons[i]);
+            _____x_x__xxx_xxx_xx___x.Add(buttons[i]);
         }
     }
 
@@ -51,7 +51,7 @@ public class ___x_x__x____xxx_x_x__xx : WelreLio._xx_x_xx___xxxx_xxxxxx_x._x_x__
     {
         if (___x_x_____x_x_______xx)
         {
-            ___xx_xxx______xxx_xx_xx = label;
+            __xxxxx__xxxx____xxx_x_ = label;
             Close();
         }
     }

@@ -3,7 +3,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx;
 using Xwt;
 using WelreLio;
 
-public class __xx____xx_xx_x_____x_x_ : ___x_x__x____xxx_x_x__xx
+public class __xx____xx_xx_x_____x_x_ : WelreLio._xx_x_xx___xxxx_xxxxxx_x.___xx_____xx_xx____x__
 {
     public __xx____xx_xx_x_____x_x_(bool singleButton, string firstLine, string secondLine)
     {
@@ -21,11 +21,11 @@ public class __xx____xx_xx_x_____x_x_ : ___x_x__x____xxx_x_x__xx
 
         if (singleButton)
         {
-            ______x_xx___xx_x_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "×é¡j×¤\u0015"), 0));
+            ___x____x___x_x_xxx_____(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", "×é¡j×¤\u0015"), 0));
         }
         else
         {
-            ______x_xx___xx_x_(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", " ½ÖýÕ\u009A\u0005À"), 0), new[] { WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", ""), 0) });
+            ___x____x___x_x_xxx_____(WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", " ½ÖýÕ\u009A\u0005À"), 0), new[] { WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Decode("", ""), 0) });
         }
      
         Content = label;
