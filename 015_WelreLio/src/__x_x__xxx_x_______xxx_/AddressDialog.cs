@@ -7,7 +7,7 @@ using Xwt;
 
 namespace WelreLio.__x_x__xxx_x_______xxx_
 {
-	public class AddressDialog : _xxx_x_xx_x_xx_x___x_x
+	public class AddressDialog : WelreLio._xx_x_xx___xxxx_xxxxxx_x.___xx_____xx_xx____x__
 	{
 		private TextEntry _nameEntry;
 		private TextEntry _addressEntry;
@@ -48,7 +48,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 		private void UpdateSensitivity()
 		{
-			this.__xx__x__xx____xx__xxx.Sensitive = (WelreLio.Common.UrlHelper.IsValidUrl(this._addressEntry.Text, false) && (this._addressEntry.Text.StartsWith(Decode("ñÔÓÞ\u008F\u0093ì", "ic\u007FMÂÁ»A\u0080")) || this._addressEntry.Text.StartsWith(Decode("", "ó\u000E÷ØÊ"))));
+			this._x__xx__xx___xx__xxxx_x_.Sensitive = (WelreLio.Common.UrlHelper.IsValidUrl(this._addressEntry.Text, false) && (this._addressEntry.Text.StartsWith(Decode("ñÔÓÞ\u008F\u0093ì", "ic\u007FMÂÁ»A\u0080")) || this._addressEntry.Text.StartsWith(Decode("", "ó\u000E÷ØÊ"))));
 		}
 
 		private static string Decode(string text, string key)
@@ -67,7 +67,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 		{
 			this.Title = _x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____.__x__xxx_x_xxxxxx(Decode("æÀÑÛÑ¢â\u009E»\u008F\u0089\u0088\u0093¸khcuHF[E\u0013\u0001%6)\u000F\u000E\0\u0001,ñåáýíÒÄÑÈ", "Ü¤¦z!\u0011\u009Df8«:\""), 0, false);
 			base.Width = 350.0;
-			this._______xx__x__x_xx____x_(_x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____.__x__xxx_x_xxxxxx(Decode("%\u001B\u0001\u0008ìä¿ËþÐÈ", "\u0088\u0080T\n«nÀä¾íæ5Q"), 0, false), new string[]
+			this.___x____x___x_x_xxx_____(_x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____.__x__xxx_x_xxxxxx(Decode("%\u001B\u0001\u0008ìä¿ËþÐÈ", "\u0088\u0080T\n«nÀä¾íæ5Q"), 0, false), new string[]
 			{
 				_x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____.__x__xxx_x_xxxxxx(Decode("zJ29;5L*\u0011\u0019\u001Dàà", "\u0088ÕÎ\u000B§Ñ"), 0, false)
 			});

@@ -12,12 +12,4 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         public void _x_xx_xx__x_x_____xx_(string text, System.Action action) => SetDefaultButton(text, action);
         public void _xx_x_x__x_xxx___x__x_x_(string text, System.Action action) => AddButton(text, action);
     }
-
-    // Its other dialog base _xxx_x_xx_x_xx_x___x_x (__xxxx_x_xx__x_xx_x__xx__._x.cs) keeps its default button, made by its
-    // SetButtons, in _x__xx__xx___xx__xxxx_x_ of its own base; AddressDialog.cs reads it under the name the folder's button
-    // dialog gives its default button above (__xx__x__xx____xx__xxx, as its twin KeyEntryDialog.cs reads OkButton there).
-    public partial class _xxx_x_xx_x_xx_x___x_x
-    {
-        protected Xwt.Button __xx__x__xx____xx__xxx => _x__xx__xx___xx__xxxx_x_;
-    }
 }

@@ -1,6 +1,6 @@
 namespace WelreLio.__x_x__xxx_x_______xxx_
 {
-    public partial class _xxx_x_xx_x_xx_x___x_x: WelreLio._xx_x_xx___xxxx_xxxxxx_x._x_x__x____x_x_xx_xx_x_
+    public class _xxx_x_xx_x_xx_x___x_x: _x__x_x__x__xx___xx_xxx_
     {
         public _xxx_x_xx_x_xx_x___x_x()
         {
@@ -8,33 +8,33 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
         public void _______xx__x__x_xx____x_(string defaultLabel, params string[] otherLabels)
         {
-            _x__xx__xx___xx__xxxx_x_ = new WelreLio.Widgets.StyledButton(defaultLabel);
-            if (global::WelreLio.Common.PlatformInfo.IsWindows  ||
-                global::WelreLio.Common.PlatformInfo.IsMac && System.Environment.OSVersion.Version.Major >= 14
+            __xx__x__xx____xx__xxx = new ____xx_xxxxxx_____xxxxx(defaultLabel);
+            if (WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x  ||
+                WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__._xx__xx_x____x___x_xxx__ && System.Environment.OSVersion.Version.Major >= 14
             )
 			{
-				_x__xx__xx___xx__xxxx_x_.IsDefault = true;
+				__xx__x__xx____xx__xxx.IsDefault = true;
 			}
-            ___xxx_x_xxx_x_x_x_xxxxx = new System.Action(() =>
+            _xxx__xx____xx___xx_xx__ = new System.Action(() =>
 
             {
-            SelectButton(_x__xx__xx___xx__xxxx_x_.Label);
+            SelectButton(__xx__x__xx____xx__xxx.Label);
         });
-            _x__xx__xx___xx__xxxx_x_.Clicked += (object sender, System.EventArgs e) =>
+            __xx__x__xx____xx__xxx.Clicked += (object sender, System.EventArgs e) =>
             {
-                SelectButton(_x__xx__xx___xx__xxxx_x_.Label);
+                SelectButton(__xx__x__xx____xx__xxx.Label);
             };
             var buttons = new Xwt.Button[otherLabels.Length];
             for (var i = 0;  i < buttons.Length; i++)
             {
-                buttons[i] = new WelreLio.Widgets.StyledButton(otherLabels[i]);
+                buttons[i] = new ____xx_xxxxxx_____xxxxx(otherLabels[i]);
 
                 var label = buttons[i].Label;
                 buttons[i].Clicked += (
                     object sender,
                     System.EventArgs e
                 ) => SelectButton(label);
-                __xx_xxxxx_x___xx__xxx.Add(buttons[i]);
+                __xxx_xxxxxxxx_xxx___x__.Add(buttons[i]);
             }
         }
 
@@ -55,7 +55,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 
 
-			___xx_xxx______xxx_xx_xx = buttonLabel;
+			_xx__xxxx___x_xxxxxxx_xx = buttonLabel;
 			Close();
 		}
 
