@@ -82,11 +82,11 @@ DecodeString ("", "òç\u009fâc\u009b");
 
 
 
-        public static Ixlerio.TextAlignment DefaultHorizontalAlign = Ixlerio.TextAlignment.Left;
+        public static TextAlignment DefaultHorizontalAlign = TextAlignment.Left;
 
 
 
-        public static Ixlerio.TextAlignment DefaultCenterAlign = Ixlerio.TextAlignment.Center;
+        public static TextAlignment DefaultCenterAlign = TextAlignment.Center;
 
 
 
@@ -134,9 +134,9 @@ DecodeString ("¿sy{6FLDR]1)7", "E\u0004¼ø");
 
 
 
-        public static Ixlerio.DisplayMode DefaultTextStyle =
+        public static TextStyleDefaults DefaultTextStyle =
 
-Ixlerio.DisplayMode.Standard;
+TextStyleDefaults.Standard;
 
 
 
@@ -162,9 +162,9 @@ true;
 
 
 
-        public static Ixlerio.RenderMode DefaultPageLayout =
+        public static PageLayoutDefaults DefaultPageLayout =
 
-Ixlerio.RenderMode.Standard;
+PageLayoutDefaults.Standard;
 
 
 

@@ -13,29 +13,6 @@ namespace DocumentRendering.Formatting
 
 namespace Ixlerio
 {
-    // The kinds of two settings of Ixlerio.Settings (Mode and Style), named with one member each.
-    public enum ___x_x_x_xxxxx_xxx_x_x__
-    {
-        __xx__xxx__xxxxxxxx___xx
-    }
-
-    public enum ______xx___x___x____xx_x
-    {
-        _x_xxx_xxxxxx_xx_x__x
-    }
-
-    // The same two kinds as the settings copy _x_xxx__xx__xxx_xxx_xxx_ names them (its Mode's kind and Style's
-    // kind), with the one member each that it names.
-    public enum _xx__xxx_xxx_xx_xxxx__x_
-    {
-        ____x_x_x_x__xx_xx_x_x
-    }
-
-    public enum _x_xx_xxx__x_xxx__xxxx
-    {
-        __xx____xxx_xx_x__xxx_x
-    }
-
     // The same two kinds as the settings copy _x_x_xx_xxx_x___xx_ names them.
     public enum _xxx_x___x___xxxxx____x
     {
@@ -94,18 +71,6 @@ namespace Ixlerio
     {
         _xx_x_xxx__xx__x_xx_xx,
         _x___x___x_xxxx_x__x__x
-    }
-
-    // The same two kinds as the settings copy ParserSettings names them (its Mode1's kind and Mode2's kind), with
-    // the one member each that it names.
-    public enum _x___xx__xxxx__xxxxxxxx
-    {
-        _xxx____xx__xxxx__x_xxx_
-    }
-
-    public enum _xxxx__x_xxxx___xx___xxx
-    {
-        __xx___x____xxxx__xxxx__
     }
 
     // The text alignment as ParserSettings, three files of the editor copies and 015's column/row/table justify
