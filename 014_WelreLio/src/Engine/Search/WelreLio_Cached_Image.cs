@@ -1,5 +1,4 @@
 using CoreFx.System.Drawing;
-using Rectangle = CoreFx.System.Drawing.Rectangle;
 using System;
 
 namespace WelreLio.Engine.Search
