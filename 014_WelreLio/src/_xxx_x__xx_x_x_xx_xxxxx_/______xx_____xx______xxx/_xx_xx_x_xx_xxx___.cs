@@ -7,6 +7,8 @@ using System.Linq.Expressions;
 using WelreLio._xxx______xxxxx_xx__xxx_;
 using WelreLio._xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___;
 using WelreLio._xxx_x__xx_x_x_xx_xxxxx_.____x__x_xx_xx_xx_x_xx_x;
+// The column index attribute under its scrambled name (as 010's Account.cs names it); its flag here is the index's IgnoreCase (a search term repeats across sources, so not IsUnique).
+using _xx___xxxxxxx_x_x_xx = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
 
 namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
 {
@@ -49,7 +51,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
         public long _x__x____xxx { get; set; }
         public int _xxxxx__x__x____xx_xxx__ { get; set; }
 
-        [_xx___xxxxxxx_x_x_xx(_xxxx_x_xx____xxx_xxx_ = true), Column("Term")] public string ___x_xx_x_xxxxx____xx_x_ { get; set; }
+        [_xx___xxxxxxx_x_x_xx(IgnoreCase = true), Column("Term")] public string ___x_xx_x_xxxxx____xx_x_ { get; set; }
         [_xx___xxxxxxx_x_x_xx, Column("SourceId")] public Guid _xx__x_xx_xx__xx_______ { get; set; }
         [Column("BrainId")] public Guid _xx__x_xxxx__xx_xxx____x { get; set; }
         [Column("SourceField")] public _______x____xx_xxxxx_x_x __xxx_xxx_x_x__x__x_x__x { get; set; }
