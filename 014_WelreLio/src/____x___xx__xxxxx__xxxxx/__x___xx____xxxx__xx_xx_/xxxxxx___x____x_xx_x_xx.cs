@@ -12,7 +12,7 @@ namespace WelreLio.____x___xx__xxxxx__xxxxx.__x___xx____xxxx__xx_xx_
 
         public bool IsSelected { get; set; }
 
-        public SizeF Size { get; set; }
+        public _x_x__xxxxxxxxxx_xxxx Size { get; set; }
 
         public int DisplayOrder { get; set; }
     }
@@ -21,9 +21,9 @@ namespace WelreLio.____x___xx__xxxxx__xxxxx.__x___xx____xxxx__xx_xx_
     {
         public T Item { get; private set; }
 
-        public SizeF Size { get; private set; }
+        public _x_x__xxxxxxxxxx_xxxx Size { get; private set; }
 
-        public SizeF SourceSize { get; private set; }
+        public _x_x__xxxxxxxxxx_xxxx SourceSize { get; private set; }
 
         public int BitsPerPixel { get; private set; }
 
@@ -33,15 +33,15 @@ namespace WelreLio.____x___xx__xxxxx__xxxxx.__x___xx____xxxx__xx_xx_
 
         public BufferEntry(
             T item,
-            SizeF size,
-            SizeF sourceSize,
+            _x_x__xxxxxxxxxx_xxxx size,
+            _x_x__xxxxxxxxxx_xxxx sourceSize,
             int bitsPerPixel)
         {
             this.Item = item;
             this.Size = size;
             this.SourceSize = sourceSize;
             this.BitsPerPixel = bitsPerPixel;
-            this.ByteCount = (int)(bitsPerPixel / 8 * size.Width * size.Height);
+            this.ByteCount = (int)(bitsPerPixel / 8 * size._xxx_x__xx___xxx__x * size._x___xx_xx_x_xx_xxxxxxxx);
         }
     }
 }
