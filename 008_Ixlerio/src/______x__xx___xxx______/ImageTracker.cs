@@ -10,7 +10,7 @@ namespace Ixlerio.______x__xx___xxx______
         /// </summary>
         /// <param name="originalUrl">The ORIGINAL URL/path. This is the same as the original HTML. If this is null, then this function will always return null.</param>
         /// <param name="pageUrl">The URL/path of the original HTML page.</param>
-        public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx FindImage( string originalUrl, string pageUrl )
+        public _xxx__xx___x_xxx____x__x FindImage( string originalUrl, string pageUrl )
         {
             if( originalUrl == null ) {
                 Log. __x__x__xx__x_xx_x_xx_x_(
@@ -27,11 +27,11 @@ namespace Ixlerio.______x__xx___xxx______
                 string key = MakeKey( pageUrl, originalUrl );
                 if( images.ContainsKey( key ))
                 {
-                    images[key].__xxx__x_xxxxx_xxx___x();
+                    images[key]. ___xx_xxxx__xx_xx_xxx_x_();
                     return images[key];
                 }
-                var result = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx( originalUrl, pageUrl );
-                result .__xxx__x_xxxxx_xxx___x();
+                var result = new _xxx__xx___x_xxx____x__x( originalUrl, pageUrl );
+                result . ___xx_xxxx__xx_xx_xxx_x_();
                 images[key] = result;
                 return result;
             }
@@ -53,8 +53,8 @@ namespace Ixlerio.______x__xx___xxx______
         }
 
 
-        private System.Collections.Generic.Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> images =
-           new System.Collections.Generic.Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
+        private System.Collections.Generic.Dictionary<string, _xxx__xx___x_xxx____x__x> images =
+           new System.Collections.Generic.Dictionary<string, _xxx__xx___x_xxx____x__x>();
 
         private object syncRoot = new object();
 
@@ -76,11 +76,11 @@ namespace Ixlerio.______x__xx___xxx______
                     {
                         lock( syncRoot )
                         {
-                            var toRemove = new System.Collections.Generic.List<Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
+                            var toRemove = new System.Collections.Generic.List<_xxx__xx___x_xxx____x__x>();
                             foreach( var image in images.Values )
                             {
-                                if( ! image._xxx_xx___x__x_x__x__x && image.____x_x_____xxx___xx____ > Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_ ) {
-                                    image.__xxxxxx_xx___x__x_x____(false);
+                                if( ! image.__x_xxx_x___xxxx_x_x_xx_ && image.__x__x_xxx_xx______x_x__ > __xxx_xx_x_xxx_x_x_x_xx._xxx__xx__xx____x__xxx ) {
+                                    image. ____x_x__x__xx_x__x_xx_x(false);
                                     toRemove.Add( image );
                                 }
                             }
@@ -112,7 +112,7 @@ namespace Ixlerio.______x__xx___xxx______
                 foreach( var x in images.Keys )
                 {
                     if( x.StartsWith(key ))
-                        images[x].__xxxxxx_xx___x__x_x____(true);
+                        images[x]. ____x_x__x__xx_x__x_xx_x(true);
                 }
             }
         }

@@ -11,7 +11,7 @@ namespace Ixlerio.____xxxxx_xx_xxx_x__x_x
     {
         private static readonly ILogger Log = _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("EpfB\u0004|W[#!z\u0010\u0007\u0013\u0011>\u0013äëö×ÀÆÎÑØ¶", ""));
      
-        public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx _x_x__xx_xx__x_x__x_xxx_(string resourcePath, string basePath)
+        public _x_x__x___xx_xx_xx__xxx _x_x__xx_xx__x_x__x_xxx_(string resourcePath, string basePath)
         {
             // Ignore nil
             if (resourcePath == null)
@@ -27,11 +27,11 @@ namespace Ixlerio.____xxxxx_xx_xxx_x__x_x
                 // Factory method
                 if (_redirectors.ContainsKey(key))
                 {
-                    _redirectors[key].__xxx__x_xxxxx_xxx___x();
+                    _redirectors[key]._x__xxxx_x__x__xx_xxx_xx();
                     return _redirectors[key];
                 }
-                Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx redirector = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx(resourcePath, basePath);
-                redirector.__xxx__x_xxxxx_xxx___x();
+                _x_x__x___xx_xx_xx__xxx redirector = new _x_x__x___xx_xx_xx__xxx(resourcePath, basePath);
+                redirector._x__xxxx_x__x__xx_xxx_xx();
                 _redirectors[key] = redirector;
                 return redirector;
             }
@@ -63,7 +63,7 @@ namespace Ixlerio.____xxxxx_xx_xxx_x__x_x
             // Make simple path here and return
             return basePath.Replace('\\', '/') + Decode("\u0002", "\u0006j×änÍï+¤") + resourcePath.Replace('\\', '/');
         }
-        private Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> _redirectors = new Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
+        private Dictionary<string, _x_x__x___xx_xx_xx__xxx> _redirectors = new Dictionary<string, _x_x__x___xx_xx_xx__xxx>();
 
         private object _lock = new object();
 
@@ -99,13 +99,13 @@ namespace Ixlerio.____xxxxx_xx_xxx_x__x_x
                         lock (_lock)
                         {
                             // Find all redirectors ready for destruction
-                            List<Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> expired = new List<Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
-                            foreach (Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx redirector in _redirectors.Values)
+                            List<_x_x__x___xx_xx_xx__xxx> expired = new List<_x_x__x___xx_xx_xx__xxx>();
+                            foreach (_x_x__x___xx_xx_xx__xxx redirector in _redirectors.Values)
                             {
                                 // Destroy Unused
-                                if (redirector._xxx_xx___x__x_x__x__x == false && redirector.____x_x_____xxx___xx____ > Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
+                                if (redirector._x___xxx____x_x_xxxxxx__ == false && redirector._x_____xxxxxx_xx_x___xx_ > _______xxx___xxxx_x_x_.__xxx_x___x_xx__xx___xx)
                                 {
-                                    redirector.__xxxxxx_xx___x__x_x____(false);
+                                    redirector._x_xxx__x_x_xxxxxxx__xxx(false);
                                     expired.Add(redirector);
                                 }
                             }
@@ -137,7 +137,7 @@ namespace Ixlerio.____xxxxx_xx_xxx_x__x_x
                     // Starts with
                     if (key.StartsWith(prefix))
                     {
-                        _redirectors[key].__xxxxxx_xx___x__x_x____(true);
+                        _redirectors[key]._x_xxx__x_x_xxxxxxx__xxx(true);
                     }
                 }
             }

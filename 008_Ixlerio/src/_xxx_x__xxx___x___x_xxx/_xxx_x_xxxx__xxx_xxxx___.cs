@@ -1,5 +1,4 @@
 using WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__;
-using System.Threading.Tasks;
 
 namespace Ixlerio._xxx_x__xxx___x___x_xxx;
 
@@ -10,7 +9,7 @@ public class _xxx_x_xxxx__xxx_xxxx___
 
     public static readonly _xxx_x_xxxx__xxx_xxxx___ __xx_x_x_x_xxx_xxx_xxxx_ = new();
 
-    private Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> _entries = new();
+    private Dictionary<string, _x_x__x____x_xx__x___xxx> _entries = new();
 
     private object _syncRoot = new object();
 
@@ -30,10 +29,10 @@ public class _xxx_x_xxxx__xxx_xxxx___
                     lock (_syncRoot)
                     {
                         foreach (var entry in _entries.Values)
-                            if (!entry._xxx_xx___x__x_x__x__x &&
-                                entry.____x_x_____xxx___xx____ > Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
+                            if (!entry._x_xx__x__xx__x__xxx_ &&
+                                entry.__xx____x_xx_xx___x_xx_ > _____x__x__x_x_xxxxxx_x._x_x___x_xxx_xx_xx___xx)
                             {
-                                entry.__xxxxxx_xx___x__x_x____(false);
+                                entry.__xx___xxx_xx_xxxx_x_(false);
                             }
                     }
 
@@ -47,7 +46,7 @@ public class _xxx_x_xxxx__xxx_xxxx___
         });
     }
 
-    public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx ____xx_xxxxxxxx__xx_x___(string path, string directory)
+    public _x_x__x____x_xx__x___xxx ____xx_xxxxxxxx__xx_x___(string path, string directory)
     {
         if (path == null)
         {
@@ -60,12 +59,12 @@ public class _xxx_x_xxxx__xxx_xxxx___
             var key = NormalizeKey(directory, path, false);
             if (_entries.ContainsKey(key))
             {
-                _entries[key].__xxx__x_xxxxx_xxx___x();
+                _entries[key].____xx_x_xx_xx__x_x_();
                 return _entries[key];
             }
 
-            var entry = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx(path, directory);
-            entry.__xxx__x_xxxxx_xxx___x();
+            var entry = new _x_x__x____x_xx__x___xxx(path, directory);
+            entry.____xx_x_xx_xx__x_x_();
             _entries[key] = entry;
 
             return entry;
@@ -93,7 +92,7 @@ public class _xxx_x_xxxx__xxx_xxxx___
 
         foreach (var key in _entries.Keys)
             if (key.StartsWith(prefix))
-                _entries[key].__xxxxxx_xx___x__x_x____(true);
+                _entries[key].__xx___xxx_xx_xxxx_x_(true);
     }
 
     private static string Decode(string text, string key)

@@ -14,8 +14,8 @@
 //   or link looked up. An addition, removal or file-facts change needs write access (the access context's Write or
 //   Admin), else it is refused as unauthorized (error "Unauthorized", chosen), as the verifier expects; pointing a record
 //   at the desktop copy of a refused file follows such a refusal and is not checked again;
-// - the image cache's removal (IImageManager.Invalidate) and the notes editor's image reload (008 ImageTracker's
-//   RequestResend: the image is sent again on the next page request);
+// - the image cache's removal (IImageManager.Invalidate) and the notes editor's image reload (008 FileCacheHelper's
+//   Invalidate, RequestResend of its listed-out copy ImageTracker: the image is sent again on the next page request);
 // - the notification manager's broadcast and asked alert (the notifier shows them; it asks nothing, so no action is picked);
 // - ClientLogic.SaveAttachmentToRevert, as ClientLogic.7.cs (not built) writes it.
 // The image extensions whose cached images are dropped stand only as hidden text in the tree: left empty.
@@ -241,7 +241,7 @@ namespace WelreLio.Client
 
     public static class AttachmentFolderAccess
     {
-        public static void ForceImageReload(this Ixlerio.______x__xx___xxx______.ImageTracker tracker, string path, string pageUrl) => tracker.RequestResend(path, pageUrl);
+        public static void ForceImageReload(this Ixlerio._xx_xxx__x_x____x__xx_xx.FileCacheHelper tracker, string path, string pageUrl) => tracker.Invalidate(path, pageUrl);
     }
 
     public static class FileManager
@@ -264,6 +264,6 @@ namespace Ixlerio.Model
 {
     public static class IxlerioImageManager
     {
-        public static Ixlerio.______x__xx___xxx______.ImageTracker Instance => Ixlerio.______x__xx___xxx______.ImageTracker.Instance;
+        public static Ixlerio._xx_xxx__x_x____x__xx_xx.FileCacheHelper Instance => Ixlerio._xx_xxx__x_x____x__xx_xx.FileCacheHelper.Instance;
     }
 }
