@@ -15,7 +15,7 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
             _sourceId = sourceId;
             _targetId = targetId;
             _derivedSourceId =
-                WelreLio.Common.GuidDerivation.Derive(sourceId);
+                ____x___x_x_xxxxxx_x.__xxxx_xx____x__xxx_____(sourceId);
         }
 
         public Guid? _x__x_xxxx_x__x_x__xxxxx(Guid? id)
@@ -32,9 +32,9 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
             if (id == _sourceId)
                 return _targetId;
             if (id == _derivedSourceId)
-                return WelreLio.Common.GuidDerivation.Derive(_targetId);
+                return ____x___x_x_xxxxxx_x.__xxxx_xx____x__xxx_____(_targetId);
 
-            return WelreLio.Sys.GuidUtility.Create(_targetId, id.ToString());
+            return WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x___xxxx___xxx_x_x__x_._xx__x___xxxx____x__x_x_(_targetId, id.ToString());
         }
     }
 }
