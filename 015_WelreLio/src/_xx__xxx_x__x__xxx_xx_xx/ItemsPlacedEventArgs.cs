@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using WelreLio.____x___xxxxx_x_xx_xxxx;
-using __xx_x___x_x__xx__x__ = WelreLio.___xx_x_x_x_x__xx____x__.___xxxxxxxxxxx_xxxxx; // the item of the built twin ItemsAtPointEventArgs
 using Xwt;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
