@@ -51,3 +51,39 @@ namespace WelreLio.Common
             WelreLio.Core.Utils.FilterIllegalFilenameCharacters(text, allowPathSeparators, replaceWithUnderscore);
     }
 }
+
+// Join: the message-box dialog ExcludedFileAskDialog derives from (MessageBoxDialog: Title, Width, Content and
+// Buttons(label)), declared nowhere. Its one-label call is the dialog's button row as the built button dialog
+// _x_x_x_________xx_____x/__xx__x__x_xx__x_x__xxx_.cs sets it (its _x_x_xxx_x__xx___x__(default label, other labels), the
+// SetButtons of its readable copy ButtonChoiceDialog.cs: each button closes the dialog with its label as the result);
+// the like dialogs of the tree (BlockColorsDialog's SetHeader, ColorSchemeDialog's SetDescription, with a default
+// label and an array of others) call the same row under other names.
+namespace WelreLio.Dialogs
+{
+    public class MessageBoxDialog : WelreLio._x_x_x_________xx_____x.__xx__x__x_xx__x_x__xxx_
+    {
+        public void Buttons(string defaultLabel, params string[] otherLabels) => _x_x_xxx_x__xx___x__(defaultLabel, otherLabels);
+    }
+
+    /// <summary>
+    /// Gap: the machine's settings as ExcludedFileAskDialog reads them (ApplicationSettings.Instance), declared nowhere:
+    /// whether the files asked about are not to be shown on this computer any more (its check box). No stored value
+    /// stands in the tree: it holds for the session.
+    /// </summary>
+    public sealed class ApplicationSettings
+    {
+        public static ApplicationSettings Instance { get; } = new ApplicationSettings();
+
+        public bool ShouldNotShowAskedFilesOnThisComputerAnymore { get; set; }
+    }
+
+    /// <summary>
+    /// Join: the texts as ExcludedFileAskDialog reads them inside WelreLio.Dialogs (Strings.GetString(key, index,
+    /// fallback)) are the tree's localization (WelreLio.___xx_xxx_________xx_x__.Localization.GetText, as the
+    /// Localizations' Strings.Get hands on to it).
+    /// </summary>
+    internal static class Strings
+    {
+        public static string GetString(string key, int index, bool useFallback) => Localization.GetText(key, index, useFallback);
+    }
+}
