@@ -37,14 +37,14 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_
 // chars : one" stands where NoteLinkExporter.cs and ____XXXXXXX____XXX__XX.cs test Windows; the folder limit "? 50 : 100" is
 // the Windows path limit (IsWindows in its readable twins); StyledMenu's "!__x_xxxxxxxxx_x___xx_xxx ? 4 : 0" matches
 // "IsWindows ? 4 : 0" only this way. (The themed controls' readable twins Controls/Styled*.cs, another version, have IsMac where
-// these copies have _x___xxx_xx_x____x_.) Declared nowhere: the flags answer as the built WelreLio.Core.ClientInfo does;
-// partial, so the client-info instance side can join it where 014 has it.
+// these copies have _x___xxx_xx_x____x_.) Declared nowhere: the flags answer as the built WelreLio.Core.ClientInfo's do (the same
+// platform tests; read here directly, as ClientInfo's type initializer stops on its hidden namespace literal); partial, so the client-info instance side can join it where 014 has it.
 namespace WelreLio._xx__xx__x_x_x___x__xxx_
 {
     public sealed partial class _x_x___x_x_xx_xx_x_xx__x
     {
-        public static bool _x___xxx_xx_x____x_ => WelreLio.Core.ClientInfo.IsWindows;
-        public static bool __x_xxxxxxxxx_x___xx_xxx => WelreLio.Core.ClientInfo.IsMacOs;
+        public static bool _x___xxx_xx_x____x_ => System.OperatingSystem.IsWindows();
+        public static bool __x_xxxxxxxxx_x___xx_xxx => System.OperatingSystem.IsMacOS();
     }
 }
 

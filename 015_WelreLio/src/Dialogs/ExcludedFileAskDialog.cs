@@ -41,6 +41,7 @@ namespace WelreLio.Dialogs
 		}
 
         private static string DecodeString(string encoded, string key) {
+            if (key.Length < 4) return encoded;
             char seed = (char) (key[0] + key[1] + key[2] + key[3]);
             char[] chars = encoded.ToCharArray();
             for (int i = 0; i < chars.Length; i++) {
