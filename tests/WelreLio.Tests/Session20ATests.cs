@@ -1,0 +1,82 @@
+using WelreLio.Desktop;
+using WelreLio.Desktop.Commands;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    // 015 Desktop/Commands (slice A, session 20): desktop commands run by name through the command manager.
+    [Collection("Chosen brain and desktop")] // the commands' brain, session and desktop are one shared store
+    public class Session20ATests
+    {
+        private sealed class Document : IPasteDocument
+        {
+            public bool HasAlternateContent { get; set; }
+        }
+
+        private sealed class Editor : TextEditorView
+        {
+            public bool Focused;
+            public int Pasted;
+
+            public override bool HasFocus => Focused;
+
+            public override void PasteAlternate() => Pasted++;
+        }
+
+        private sealed class MapClipboard : IThoughtClipboard
+        {
+            public int Pasted;
+
+            public void PasteAlternate() => Pasted++;
+        }
+
+        private sealed class Session : IBrainSessionState
+        {
+            public bool IsReadOnly { get; set; }
+        }
+
+        // Edit.PasteAlternate (Desktop/Commands/PasteAlternateCommand.2.cs) runs only while the document in front has
+        // alternate content and the brain may be changed; it pastes into the focused text editor, else into the map.
+        [Fact]
+        public void PasteAlternate_GoesToTheFocusedEditorElseToTheMap()
+        {
+            var model = new WelreLio.Model.Brain { IsReadOnly = false };
+            model.Info.Access = WelreLio.Model.BrainAccess.Owner;
+            var brainSession = new WelreLio.Model.BrainSession();
+            brainSession.Open(model, null, false);
+            var document = new Document();
+            var editor = new Editor { Focused = true };
+            var map = new MapClipboard();
+            try
+            {
+                AppCommand.ActiveSession = brainSession;
+                AppCommand.Session = new Session();
+                AppCommand.ActiveDocument = document;
+                AppCommand.FocusedTextEditor = editor;
+                DesktopApp.ThoughtClipboard = map;
+
+                Assert.False(CommandManager.Execute("Edit.PasteAlternate", new CommandContext()));
+
+                document.HasAlternateContent = true;
+                Assert.True(CommandManager.Execute("Edit.PasteAlternate", new CommandContext()));
+                Assert.Equal((1, 0), (editor.Pasted, map.Pasted));
+
+                editor.Focused = false;
+                Assert.True(CommandManager.Execute("Edit.PasteAlternate", new CommandContext()));
+                Assert.Equal((1, 1), (editor.Pasted, map.Pasted));
+
+                model.IsReadOnly = true;
+                Assert.False(CommandManager.Execute("Edit.PasteAlternate", new CommandContext()));
+                Assert.Equal((1, 1), (editor.Pasted, map.Pasted));
+            }
+            finally
+            {
+                AppCommand.ActiveSession = null;
+                AppCommand.Session = null;
+                AppCommand.ActiveDocument = null;
+                AppCommand.FocusedTextEditor = null;
+                DesktopApp.ThoughtClipboard = null;
+            }
+        }
+    }
+}
