@@ -78,5 +78,39 @@ namespace WelreLio.Tests
                 DesktopApp.ThoughtClipboard = null;
             }
         }
+            // View.Arrange.* (Desktop/Commands/control_8.cs on ArrangeCommand.cs) runs on an editable open brain: it keeps the
+        // chosen child order in the brain's settings, asks the brain's view to lay the thoughts out again, and shows as
+        // checked the command of the order in force.
+        [Fact]
+        public void ArrangeCommands_KeepTheChildOrderAndRearrangeTheView()
+        {
+            var brain = new WelreLio.Model.LocalBrain { IsReadOnly = false };
+            brain.Info.Access = WelreLio.Model.BrainAccess.Owner;
+            int rearranged = 0;
+            brain.View.Rearranging += () => rearranged++;
+            try
+            {
+                AppCommand.ActiveSession = null;
+                WelreLio.Model.BrainContext.CurrentBrain = null;
+                Assert.False(CommandManager.Execute("View.Arrange.NameReverse", new CommandContext()));
+
+                WelreLio.Model.BrainContext.CurrentBrain = brain;
+                var byName = CommandManager.Get("View.Arrange.NameReverse");
+                Assert.False(byName.IsChecked(new CommandContext()));
+                Assert.True(CommandManager.Execute("View.Arrange.NameReverse", new CommandContext()));
+                Assert.Equal(WelreLio.Common.BrainSettings.ArrangeOrder.NameReverse, brain.Settings.ArrangeOrder);
+                Assert.Equal(1, rearranged);
+                Assert.True(byName.IsChecked(new CommandContext()));
+                Assert.False(CommandManager.Get("View.Arrange.DateCreated").IsChecked(new CommandContext()));
+
+                brain.IsReadOnly = true;
+                Assert.False(CommandManager.Execute("View.Arrange.DateCreated", new CommandContext()));
+                Assert.Equal(WelreLio.Common.BrainSettings.ArrangeOrder.NameReverse, brain.Settings.ArrangeOrder);
+            }
+            finally
+            {
+                WelreLio.Model.BrainContext.CurrentBrain = null;
+            }
+        }
     }
 }

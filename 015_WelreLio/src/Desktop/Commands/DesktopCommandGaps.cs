@@ -4,7 +4,7 @@
 // Its CommandKey (View.SortBrainsByName / ByDate override it as base.CommandKey + a hidden suffix) is the command's key.
 namespace WelreLio.Desktop.Commands
 {
-    public abstract class DesktopCommand : AppCommand
+    public abstract partial class DesktopCommand : AppCommand
     {
         public virtual string CommandKey => Key;
     }
