@@ -112,5 +112,87 @@ namespace WelreLio.Tests
                 WelreLio.Model.BrainContext.CurrentBrain = null;
             }
         }
+
+        private sealed class MapBrain : IWorkspaceBrain
+        {
+            public NotesPermissions Permissions { get; } = new NotesPermissions();
+        }
+
+        private sealed class Plex : IWorkspacePlexView
+        {
+            public bool HasSelection { get; set; }
+
+            public IWorkspaceBrain Brain { get; set; }
+        }
+
+        private sealed class NotesEditor : NotesEditorController
+        {
+            public int Cuts;
+
+            public override bool TryCut()
+            {
+                Cuts++;
+                return true;
+            }
+
+            public override void CopyAsText() { }
+
+            public override void CopyAsMarkdown() { }
+
+            public override void CopyAsHtmlSource() { }
+        }
+
+        private sealed class EditActions : IEditActions
+        {
+            public int Cuts;
+
+            public void Cut() => Cuts++;
+        }
+
+        // Edit.Cut (Desktop/Commands/CutCommand.cs): outside a text it cuts the map's selection when the map's brain may be
+        // changed; while the notes are being edited it follows the notes' rights, and the active notes pane cuts for itself.
+        [Fact]
+        public void Cut_FollowsTheMapOrTheNotesInFront()
+        {
+            var brain = new WelreLio.Model.Brain { IsReadOnly = false };
+            brain.Info.Access = WelreLio.Model.BrainAccess.Owner;
+            var mapBrain = new MapBrain();
+            var plex = new Plex { HasSelection = true, Brain = mapBrain };
+            var notes = new NotesEditor();
+            var edit = new EditActions();
+            try
+            {
+                WelreLio.Model.BrainContext.CurrentBrain = brain;
+                Workspace.PlexView = plex;
+                Workspace.NotesEditor = notes;
+                DesktopApp.EditActions = edit;
+
+                Assert.False(CommandManager.Execute("Edit.Cut", new CommandContext()));
+                mapBrain.Permissions.CanEdit = true;
+                Assert.True(CommandManager.Execute("Edit.Cut", new CommandContext()));
+                Assert.Equal((1, 0), (edit.Cuts, notes.Cuts));
+
+                WelreLio.Desktop.Plugins.AttachmentCommand.IsEditing = true;
+                FocusTracker.NotesHasFocus = true;
+                notes.State.Permissions.CanEdit = true;
+                notes.State.IsReadOnly = true;
+                Assert.False(CommandManager.Execute("Edit.Cut", new CommandContext()));
+
+                notes.State.IsReadOnly = false;
+                Workspace.NotesActive = true;
+                Assert.True(CommandManager.Execute("Edit.Cut", new CommandContext()));
+                Assert.Equal((1, 1), (edit.Cuts, notes.Cuts));
+            }
+            finally
+            {
+                WelreLio.Model.BrainContext.CurrentBrain = null;
+                WelreLio.Desktop.Plugins.AttachmentCommand.IsEditing = false;
+                FocusTracker.NotesHasFocus = false;
+                Workspace.PlexView = null;
+                Workspace.NotesEditor = null;
+                Workspace.NotesActive = false;
+                DesktopApp.EditActions = null;
+            }
+        }
     }
 }

@@ -30,6 +30,9 @@ namespace WelreLio.Desktop
         public abstract void CopyAsMarkdown();
 
         public abstract void CopyAsHtmlSource();
+
+        /// <summary>Cuts the notes' selection (Edit.Cut, CutGaps.cs); answers whether it did. An editor that can cut overrides it.</summary>
+        public virtual bool TryCut() => false;
     }
 
     public class NotesEditorState
@@ -37,6 +40,9 @@ namespace WelreLio.Desktop
         public NotesSelectionState Selection { get; } = new NotesSelectionState();
 
         public NotesPermissions Permissions { get; } = new NotesPermissions();
+
+        /// <summary>The note is open read-only (Edit.Cut, CutGaps.cs).</summary>
+        public bool IsReadOnly { get; set; }
     }
 
     public class NotesSelectionState
