@@ -1,6 +1,6 @@
 // Joins for CannotDeleteMountcludeDialog (this folder):
 // - its base InfoDialog (Title, Width, Content and SetDescription(label)), declared nowhere: the one-label call is the
-//   dialog's button row, as the built button dialog __xx__x__x_xx__x_x__xxx_ sets it (its _x_x_xxx_x__xx___x__, the SetButtons of its
+//   dialog's button row, as the built button dialog ___xx_____xx_xx____x__ sets it (its ___x____x___x_x_xxx_____, the SetButtons of its
 //   readable copy Dialogs/ButtonChoiceDialog.cs: each button closes the dialog with its
 //   label as the result), the call the like dialogs ExcludedFileAskDialog (Buttons) and ColorSchemeDialog
 //   (SetDescription, with a default label and others) make under these names;
@@ -11,9 +11,9 @@ global using UserPreferences = WelreLio._xxxxx_xx____x___x_____.__x_xxxxxx__x__x
 
 namespace WelreLio.CommonUI
 {
-    public class InfoDialog : WelreLio._x_x_x_________xx_____x.__xx__x__x_xx__x_x__xxx_
+    public class InfoDialog : WelreLio._xx_x_xx___xxxx_xxxxxx_x.___xx_____xx_xx____x__
     {
-        public void SetDescription(string defaultLabel, params string[] otherLabels) => _x_x_xxx_x__xx___x__(defaultLabel, otherLabels);
+        public void SetDescription(string defaultLabel, params string[] otherLabels) => ___x____x___x_x_xxx_____(defaultLabel, otherLabels);
     }
 }
 

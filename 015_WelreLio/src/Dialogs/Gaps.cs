@@ -54,15 +54,15 @@ namespace WelreLio.Common
 
 // Join: the message-box dialog ExcludedFileAskDialog derives from (MessageBoxDialog: Title, Width, Content and
 // Buttons(label)), declared nowhere. Its one-label call is the dialog's button row as the built button dialog
-// _x_x_x_________xx_____x/__xx__x__x_xx__x_x__xxx_.cs sets it (its _x_x_xxx_x__xx___x__(default label, other labels), the
+// _xx_x_xx___xxxx_xxxxxx_x/___xx_____xx_xx____x__.cs sets it (its ___x____x___x_x_xxx_____(default label, other labels), the
 // SetButtons of its readable copy ButtonChoiceDialog.cs: each button closes the dialog with its label as the result);
 // the like dialogs of the tree (BlockColorsDialog's SetHeader, ColorSchemeDialog's SetDescription, with a default
 // label and an array of others) call the same row under other names.
 namespace WelreLio.Dialogs
 {
-    public class MessageBoxDialog : WelreLio._x_x_x_________xx_____x.__xx__x__x_xx__x_x__xxx_
+    public class MessageBoxDialog : WelreLio._xx_x_xx___xxxx_xxxxxx_x.___xx_____xx_xx____x__
     {
-        public void Buttons(string defaultLabel, params string[] otherLabels) => _x_x_xxx_x__xx___x__(defaultLabel, otherLabels);
+        public void Buttons(string defaultLabel, params string[] otherLabels) => ___x____x___x_x_xxx_____(defaultLabel, otherLabels);
     }
 
     /// <summary>
