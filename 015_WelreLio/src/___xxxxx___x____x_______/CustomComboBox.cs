@@ -12,9 +12,9 @@ namespace WelreLio.___xxxxx___x____x_______
 
 		private void Initialize()
 		{
-			if (WelreLio.Common.PlatformInfo.SupportsAccessibleText && PlatformServices.UiPlatform.IsAccessibilityActive)
+			if (_x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx_x_x__xxxx___xxx__x && _xx__xx__x_x_xxx_xx_x_x_._x_xxxxxx____x_x__xx)
 			{
-				PlatformServices.UiPlatform.Instance.SetAccessibleText(this, null, DecodeString("", "a\u0090bV:h\u0007ÝÖ]"));
+				_xx__xx__x_x_xxx_xx_x_x_.____x_____xx_x____xxxx__.________x__xxx_____x_x_x(this, null, DecodeString("", "a\u0090bV:h\u0007ÝÖ]"));
 			}
 		}
 

@@ -16,15 +16,17 @@ namespace WelreLio.___xxxxx___x____x_______
 
 			Initialize();
 
-			if (WelreLio.Common.PlatformInfo.SupportsAccessibleText && PlatformServices.UiPlatform.IsAccessibilityActive)
+			if (_x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx_x_x__xxxx___xxx__x && _xx__xx__x_x_xxx_xx_x_x_
+				._x_xxxxxx____x_x__xx)
 			{
-				PlatformServices.UiPlatform.Instance.SetAccessibleText(this, null, DecodeString("", "M5ñ.d\u000Bä®ãm"));
+				_xx__xx__x_x_xxx_xx_x_x_.____x_____xx_x____xxxx__.
+					________x__xxx_____x_x_x(this, null, DecodeString("", "M5ñ.d\u000Bä®ãm"));
 			}
 		}
 
 		private void Initialize()
 		{
-			TextColor = global::Styling.UiColors.Text;
+			TextColor = __xx___xx__xx_xxxxx_x_._x_x__x__x_x_x_xxxxx_x__;
 		}
 
 		static string DecodeString(string text, string key)

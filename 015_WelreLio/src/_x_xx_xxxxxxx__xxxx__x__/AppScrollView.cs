@@ -14,9 +14,9 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         #region Methods
         private void Initialize()
         {
-            if (WelreLio.Common.PlatformInfo.SupportsAccessibleText && PlatformServices.UiPlatform.IsAccessibilityActive)
+            if (WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_._x__xx_xxx___x__x____x && _x__x_x__x_xxxx________x._xxx_______x_____x__xxx)
             {
-                PlatformServices.UiPlatform.Instance.SetAccessibleText(this, null, Decode("üÉÊÇÍÂËÃÉÎÈÎÉ¡°Ý×ÓÉÙÖÔ", "ÇVæ\u0095P^ßn"));
+                _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx._____x_xxxxxx_xxx_x_x_x(this, null, Decode("üÉÊÇÍÂËÃÉÎÈÎÉ¡°Ý×ÓÉÙÖÔ", "ÇVæ\u0095P^ßn"));
             }
         }
 

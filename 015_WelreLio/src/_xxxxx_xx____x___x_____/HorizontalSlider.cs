@@ -16,11 +16,11 @@ namespace WelreLio._xxxxx_xx____x___x_____
         #region Initialize()
 		private void Initialize()
         {
-			if(global::WelreLio.Common.PlatformInfo.SupportsAccessibleText)
+			if(WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__)
             {
-				if(PlatformServices.UiPlatform.IsAccessibilityActive)
+				if(_x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___)
                 {
-					PlatformServices.UiPlatform.Instance.SetAccessibleText(this, null, Decode("", "Øa\u0086&£M"));
+					_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x.__x_______x_xxx_x__xxx_(this, null, Decode("", "Øa\u0086&£M"));
                 }
 			}
         }
