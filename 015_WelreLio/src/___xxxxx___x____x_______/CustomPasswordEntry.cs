@@ -7,12 +7,14 @@ namespace WelreLio.___xxxxx___x____x_______
 	{
 		public CustomPasswordEntry()
 		{
-			BackgroundColor = global::Styling.UiColors.ControlBackground;
-			TextColor = global::Styling.UiColors.Text;
+			BackgroundColor = __xx___xx__xx_xxxxx_x_._x__x__x_xxxx_x_x_x_xx_;
+			TextColor = __xx___xx__xx_xxxxx_x_._x_x__x__x_x_x_xxxxx_x__;
 
-			if (WelreLio.Common.PlatformInfo.SupportsAccessibleText && PlatformServices.UiPlatform.IsAccessibilityActive)
+			if (_x_xx__xx_____xxx___x__x.__xxxxxxx_x__xx____xx_x_._xx_x_x__xxxx___xxx__x && _xx__xx__x_x_xxx_xx_x_x_.
+				_x_xxxxxx____x_x__xx)
 			{
-				PlatformServices.UiPlatform.Instance.SetAccessibleText(this, null, DecodeString("Ýìï×ÏÜ\u0096è¯£°´\u0095\u009AÞ´\u0091hyftNZ\u001Eg_6?$5\u0013\u000C-\u0019\u0005", "ê|ö0ë¹í©= "));
+				_xx__xx__x_x_xxx_xx_x_x_.____x_____xx_x____xxxx__.
+					________x__xxx_____x_x_x(this, null, DecodeString("Ýìï×ÏÜ\u0096è¯£°´\u0095\u009AÞ´\u0091hyftNZ\u001Eg_6?$5\u0013\u000C-\u0019\u0005", "ê|ö0ë¹í©= "));
 			}
 		}
 
