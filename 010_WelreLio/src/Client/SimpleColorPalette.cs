@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using WelreLio.Graphics;
-using Color = WelreLio.Graphics.ArgbColor;
 
 namespace WelreLio.Client
 {

@@ -88,7 +88,6 @@ namespace WelreLio.Client.Utils
 
 		private static string Decode(string text, string key)
 		{
-			if (key.Length < 4) return text;
 			char c = (char)(key[0] + key[1] + key[2] + key[3]);
 			char[] array = text.ToCharArray();
 			for (int i = 0; i < array.Length; i++)
