@@ -1,6 +1,5 @@
 using Ixlerio.Styles;
 using Ixlerio.Tables;
-using Ixlerio.Themes;
 using SkiaSharp;
 using Xunit;
 

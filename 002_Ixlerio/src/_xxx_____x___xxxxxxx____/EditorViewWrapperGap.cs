@@ -2,8 +2,7 @@
 // The pages an editor view hosts call one member of it when they are set up: the scrambled copies of KzPerSesListPage
 // and PrismDesktopMain (008 ______xx_x__x_xx__x___xx.cs, _x_x_x_xx__x__xx____x__x.cs) call _x____x____xx__x__xxxxx, the
 // member this view declares (it paints the scroll view in the theme's background), where the built pages and the other
-// pages call PrepareView, Initialize, RequestRefresh, InvalidateLayout, RequestRedraw, __xxxxxxx_x_x____xx_xx_ and
-// EnableMouseInput; each is handed on to it.
+// pages call PrepareView and Initialize; each is handed on to it.
 namespace Ixlerio._xxx_____x___xxxxxxx____
 {
     public partial class ___x__x_x_x_xx___xx____x
@@ -11,15 +10,5 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         void Ixlerio.IIxlerioWrapperView.PrepareView() => _x____x____xx__x__xxxxx();
 
         void Ixlerio.IIxlerioWrapperView.Initialize() => _x____x____xx__x__xxxxx();
-
-        void Ixlerio.IIxlerioWrapperView.RequestRefresh() => _x____x____xx__x__xxxxx();
-
-        void Ixlerio.IIxlerioWrapperView.InvalidateLayout() => _x____x____xx__x__xxxxx();
-
-        void Ixlerio.IIxlerioWrapperView.RequestRedraw() => _x____x____xx__x__xxxxx();
-
-        void Ixlerio.IIxlerioWrapperView.__xxxxxxx_x_x____xx_xx_() => _x____x____xx__x__xxxxx();
-
-        void Ixlerio.IIxlerioWrapperView.EnableMouseInput() => _x____x____xx__x__xxxxx();
     }
 }

@@ -1,4 +1,4 @@
-using WelreLio.IxlerioApp.IxlerioWrapper;
+using WelreLio.Ixlerio.IxlerioWrapper;
 
 namespace Ixlerio.Wrappers;
 

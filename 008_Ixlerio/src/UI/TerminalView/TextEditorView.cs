@@ -4,7 +4,6 @@ using Ixlerio.UI.Controls;
 using System;
 
 namespace Ixlerio.UI.TerminalView {
-    using Settings = Ixlerio.Terminal.InputModes.Settings; // inside the namespace, so that it is not hidden by the class Ixlerio.Settings
     /// <summary>
     /// A text editor... in THE CONSOLE BOX!!<br />
     /// Demonstrates mouse events (clicking somewhere in the buffer)
