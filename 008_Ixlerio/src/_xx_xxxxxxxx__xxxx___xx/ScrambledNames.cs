@@ -3,13 +3,6 @@
 
 namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
 {
-    public class __x_____xx____x_x____x_
-    {
-    }
-}
-
-namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
-{
     public class __x__x_xxxx____xxx____
     {
     }
