@@ -1,4 +1,4 @@
-using Ixlerio.______x__xx___xxx______; // the position type, not a namespace: the type its folder declares (was ._xxx_________x_x____xxx_)
+using Ixlerio.______x__xx___xxx______._xxx_________x_x____xxx_;
 
 namespace Ixlerio.______x_xx____xxx_xx_x_
 {
