@@ -32,21 +32,6 @@ namespace CalsaVia
     }
 }
 
-namespace Ixlerio.Wrapper
-{
-    /// <summary>A modifier key (counted per key by CalsaVia.ModKeyDB).</summary>
-    public enum ModKey
-    {
-    }
-
-    /// <summary>A key event of the editor's wrapper view: the modifier key and whether it was pressed.</summary>
-    public class IxlerioKeyArgs
-    {
-        public ModKey ModKey;
-        public bool Pressed;
-    }
-}
-
 namespace CalsaVia
 {
     // The fields of KeyTree.PendingAction (its constructor sets them; the part declaring them is nowhere):

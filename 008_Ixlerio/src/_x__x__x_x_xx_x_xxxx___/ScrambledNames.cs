@@ -109,26 +109,6 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___
 
 namespace Ixlerio._x__x__x_x_xx_x_xxxx___
 {
-    // The id of a format attribute; the members its callers name.
-    public enum ____x__xxxx____xx___xx__
-    {
-        ___xx__xxxx___x_x____xxx,
-        ___xxx______x__x_xx__x_,
-        __x_______x_x_x_____x_xx,
-        __x___xxxxxx_xxxxx___xx,
-        __xxxxx_xxx_x_x_xx____x_,
-        _x_x____xx_xxx_xx__,
-        _xx__xxxx_x_xxxx_xx_xxx_,
-        _xx_xxx_x_xx___x_x_x____
-    }
-
-    // A format change: its id and whether it sets the attribute (counted by __x_x__x__xxx_x_x_xxx_x).
-    public class _x__x__xxxx_xx__xxxx_xxx
-    {
-        public ____x__xxxx____xx___xx__ _xx__xxx_xxx_x_x__x____;
-        public bool _x______x_x_xxxxxx_xx___;
-    }
-
     // Base of MarkdownDynamicScripts: Ixlerio.TextModel.MatchReplacer under the names this folder's callers give it: its match,
     // its group and its replacement of a list of matches, handed on to MatchReplacer.
     public class _x_x___xx_xx_x__xx__xxxx : Ixlerio.TextModel.MatchReplacer

@@ -17,31 +17,6 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
 
 namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
 {
-    // The kind of a markup token (FlagCounter counts them, the HTML writer maps each to its tag); the members
-    // the folder's files name.
-    public enum __xxxx_x__x_xxxx____x___
-    {
-        ____x__xxx_xxxxxx__xxxx, ____x_xx_xxxx______xx__x, ____x_xxx_xx_xxx_xxxxxx, ___xxxxx_xx___xxx_xxxxx,
-        __x____xx__x____x_xx, __x__xxxx___x_x_xx_xxx__, __xxx_x_xx_x_x_x___xxxx_, _x____x_xx__x__xx__xx___,
-        _x___xxxxxx_x_xxxxxxxxx_, _x_x__x_x____x_xxx_x__, _x_xxx__x___xxx_x_x_xx_, _xx___x__xxx_x___x_xxxx_,
-        _xx___xx_____xx__x__xxxx, _xxx__x_x__x___xxxx_x_, _xxx_x_x____xx__x_x_xx_x, _xxxx_xx___xxx_xxxx_x__x,
-        _xxxxx_xx__________xx___, _xxxxxx_xx____x_xxx____
-    }
-
-    // A markup token: its kind, whether it opens (true) or closes the kind, its level / position, its link
-    // target and its value, as the folder's files read them.
-    public struct ____x_x__x_x__xxxx_xxx_x
-    {
-        public __xxxx_x__x_xxxx____x___ ___x_x_xxx__xxx_xxx_xx_x;
-        public bool __xx_xx__xx_____xx_;
-        public int ____x__x___x__x_x__xx_;
-        public string _x_x__x_xxx__xx__x_xxx_;
-        public string _____x_x___x____xxxxxxx;
-    }
-}
-
-namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
-{
     // Base of the parser of this folder that names it: Ixlerio.TextModel.MatchReplacer under the names its callers
     // give it: its match, its group and its replacement of a list of matches, handed on to MatchReplacer.
     public class __xxx___xx_x_x_xx_xxxx__ : Ixlerio.TextModel.MatchReplacer
