@@ -1,5 +1,5 @@
-// Gap: the callback of the character finders (MarkerCharacters.FindMarkers, MarkerChars, WheelPart.SearchInSetCore,
-// CalsaVia.Text.FindLineCharacters ...), which callers hand (index, length) of each character found; no file declares it.
+// Gap: the callback of the character finders (MarkerCharacters.FindMarkers and its listed copies MarkerChars,
+// WheelPart.SearchInSetCore, CalsaVia.Text.FindLineCharacters ...), which callers hand (index, length) of each character found; no file declares it.
 // Callers reach it unqualified, through these namespaces that no file declares (one type for all of them).
 global using TargetCharacterTypeFound = Ixlerio.TargetCharacterTypeFound;
 
@@ -9,5 +9,3 @@ namespace Ixlerio
 }
 
 namespace WelreLio._xx_x___xx___xxx______x_.______xxxx_xxxxxxxxxx_x { }
-namespace WelreLio.__xxxxxxx______xx_xx__xx.__xx_xxxx__xxx_x___x_xxx { }
-namespace WelreLio._x___x__xxx_x_x_x____x_x.____xxxxxxxx_x__xxx_x_ { }
