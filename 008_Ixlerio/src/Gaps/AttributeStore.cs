@@ -20,51 +20,6 @@ namespace Ixlerio
         {
             values[(from, to, kind, name)] = value;
         }
-
-        public void SetRangeAttribute(Ixlerio.Cells.CellAddress from, Ixlerio.Cells.CellAddress to, string kind, string name, string value, Ixlerio.Organizer.ChangeContext context, bool notify)
-        {
-            values[(from, to, kind, name)] = value;
-        }
-    }
-}
-
-namespace Ixlerio.Cells
-{
-    /// <summary>A cell: its table and row.</summary>
-    public struct CellAddress
-    {
-        public readonly int Table;
-        public readonly int Row;
-
-        public CellAddress(int table, int row)
-        {
-            Table = table;
-            Row = row;
-        }
-    }
-}
-
-namespace Ixlerio.Organizer
-{
-    /// <summary>The change an attribute is set in; the table colour settings hand it on.</summary>
-    public class ChangeContext
-    {
-    }
-
-    /// <summary>An element of a style, with attributes in sections (the table colour settings read and write here).</summary>
-    public class StyleElement
-    {
-        private readonly Dictionary<(string, string), string> values = new Dictionary<(string, string), string>();
-
-        public string GetAttribute(string section, string name)
-        {
-            return values.TryGetValue((section, name), out string value) ? value : null;
-        }
-
-        public void SetAttribute(string section, string name, string value)
-        {
-            values[(section, name)] = value;
-        }
     }
 }
 

@@ -11,8 +11,5 @@ namespace Ixlerio
 
         /// <summary>Applies the attributes set since the last call (TableColors.ApplyTo).</summary>
         void Commit();
-
-        /// <summary>Applies the attributes set since the last call (TableColorSettings.Apply).</summary>
-        void Refresh();
     }
 }
