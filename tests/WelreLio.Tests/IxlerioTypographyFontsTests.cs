@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using Ixlerio.Typography;
+using Ixlerio._xx_x_xx____x_xxxx___x_;
 using Xunit;
 
 namespace WelreLio.Tests
@@ -14,7 +15,7 @@ namespace WelreLio.Tests
     {
         // A family that is neither installed nor downloading is fetched as an archive from the fonts
         // address (here a listener on this machine), unpacked into its folder under the fonts folder,
-        // the archive deleted, and FontDownloaded raised for a family (not a fallback).
+        // the archive deleted, and FontsChanged raised for a family (not a fallback).
         [Fact]
         public async Task EnsureFont_DownloadsAndUnpacksTheFamilysArchive()
         {
@@ -40,19 +41,19 @@ namespace WelreLio.Tests
             string fontsFolder = Path.Combine(Path.GetTempPath(), "fonts-" + Guid.NewGuid().ToString("N"));
             AppPaths.FontsFolder = fontsFolder;
             AppPaths.FontsUrl = "http://127.0.0.1:" + port + "/";
-            var downloaded = new TaskCompletionSource<FontDownloadedEventArgs>();
-            Fonts.Instance.FontDownloaded += (sender, e) => downloaded.TrySetResult(e);
+            var downloaded = new TaskCompletionSource<_xx_xxx_x__xxxx_x__xx__x>();
+            FontLibrary.Instance.FontsChanged += (sender, e) => downloaded.TrySetResult(e);
 
-            Fonts.EnsureFont("Test Family 7");
+            FontLibrary.EnsureFontFamily("Test Family 7");
 
-            Assert.True(Fonts.IsAvailableOrDownloading("Test Family 7"));
-            FontDownloadedEventArgs args = await downloaded.Task.WaitAsync(TimeSpan.FromSeconds(20));
+            Assert.True(FontLibrary.IsAvailableOrPending("Test Family 7"));
+            _xx_xxx_x__xxxx_x__xx__x args = await downloaded.Task.WaitAsync(TimeSpan.FromSeconds(20));
             await serve;
-            Assert.False(args.IsFallback);
+            Assert.False(args._xx_x_xx_xxxx_xx__x__xx_);
             string familyFolder = Path.Combine(fontsFolder, "Test_Family_7");
             Assert.Equal("font", File.ReadAllText(Path.Combine(familyFolder, "readme.txt")));
             Assert.Single(Directory.GetFiles(familyFolder));
-            Assert.False(Fonts.IsAvailableOrDownloading("Test Family 7"));
+            Assert.False(FontLibrary.IsAvailableOrPending("Test Family 7"));
             Directory.Delete(fontsFolder, true);
         }
     }

@@ -343,7 +343,6 @@ public static string GetTypefaceSource(string familyName, int weight, int width,
 }
 private static string Decode(string text, string key)
 {
-    if (key.Length < 4) return text;
     char seed = (char)(key[0] + key[1] + key[2] + key[3]);
     char[] chars = text.ToCharArray();
     for (int i = 0; i < chars.Length; i++) {

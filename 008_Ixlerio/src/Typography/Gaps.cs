@@ -1,22 +1,9 @@
 using System;
 
-// Types that the Typography files name and no file declares.
+// Types that the Typography files name and no file declares (the font library _xx_x_xx____x_xxxx___x_/FontLibrary.cs,
+// of which Typography/Fonts.cs is a listed copy, reads them).
 namespace Ixlerio.Typography
 {
-    /// <summary>
-    /// Raised when a font download has finished (Fonts.FontDownloaded): a font family's archive
-    /// (false) or a fallback font (true).
-    /// </summary>
-    public class FontDownloadedEventArgs : EventArgs
-    {
-        public readonly bool IsFallback;
-
-        public FontDownloadedEventArgs(bool isFallback)
-        {
-            IsFallback = isFallback;
-        }
-    }
-
     /// <summary>
     /// Where Fonts keeps and fetches font families: the folder of installed (downloaded) families and
     /// the address their archives and fallback fonts are downloaded from. The program sets both; no

@@ -7,8 +7,6 @@ using System.Reflection;
 using System.Text;
 
 using SkiaSharp;
-using Ixlerio.Typography;
-using ____xxx_______xx_xx_xx_ = Ixlerio.Typography.FontDownloadedEventArgs;
 
 using WelreLio._xxx_x_x_xxx__xxxx__x_xx;
 using WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x;
@@ -26,7 +24,7 @@ namespace Ixlerio._x__x__x_x_xx_xxxx
 			stopwatch.Start();
 			this.LoadEmbeddedFonts();
 			this.LoadDownloadedFonts();
-			FontManager.Logger._xx_xxx_xxx__x__xx____x(WelreLio.Sys.Logging.LogMessage.Format(FontManager.DecodeString("¤¹\u0082ø|õ$", "¤¹\u0082ø|õ$") + this.typefaces.Count.ToString() + FontManager.DecodeString("¤íý÷ÔÔ\u008EÜÒã", "") + stopwatch.ElapsedMilliseconds.ToString(), new object[0]), 51);
+			FontManager.Logger._xx_xxx_xxx__x__xx____x(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(FontManager.DecodeString("¤¹\u0082ø|õ$", "¤¹\u0082ø|õ$") + this.typefaces.Count.ToString() + FontManager.DecodeString("¤íý÷ÔÔ\u008EÜÒã", "") + stopwatch.ElapsedMilliseconds.ToString(), new object[0]), 51);
 		}
 
 		private void LoadEmbeddedFonts()
@@ -45,7 +43,7 @@ namespace Ixlerio._x__x__x_x_xx_xxxx
 						this.familyNames.Add(typeface.FamilyName);
 						this.embeddedFamilyNames.Add(typeface.FamilyName);
 						this.typefacePaths.Add(typeface, FontManager.EmbeddedPrefix + resourceName);
-						FontManager.Logger._xx_xxx_xxx__x__xx____x(WelreLio.Sys.Logging.LogMessage.Format(string.Concat(new string[]
+						FontManager.Logger._xx_xxx_xxx__x__xx____x(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(string.Concat(new string[]
 						{
 							FontManager.DecodeString("øÔ£\u00ADµ³þ", "»\\!{eU\u0098"),
 							resourceName,
@@ -70,12 +68,12 @@ namespace Ixlerio._x__x__x_x_xx_xxxx
 
 		private void LoadDownloadedFonts()
 		{
-			bool noFontsDirectory = !Directory.Exists(AppPaths.FontsFolder);
+			bool noFontsDirectory = !Directory.Exists(___x_xxx__x__x_xx_x___x.__xxx__xxxxxx__xxxxxxxx);
 			if (!noFontsDirectory)
 			{
 				lock (this.loadLock)
 				{
-					foreach (string directoryPath in Directory.EnumerateDirectories(AppPaths.FontsFolder))
+					foreach (string directoryPath in Directory.EnumerateDirectories(___x_xxx__x__x_xx_x___x.__xxx__xxxxxx__xxxxxxxx))
 					{
 						string directoryName = Path.GetFileName(directoryPath);
 						bool isNewFamily = directoryName != FontManager.DecodeString("N%&\"5\u0005\u0014", ")ªG\"!Ýç|\u009A\u001Aï") && !Enumerable.Any<string>(this.FamilyNames, (string familyName) => FontManager.ToSafeName(familyName) == directoryName);
@@ -91,7 +89,7 @@ namespace Ixlerio._x__x__x_x_xx_xxxx
 									this.typefaces.Add(typeface);
 									this.familyNames.Add(familyName);
 									this.typefacePaths.Add(typeface, Path.GetFullPath(filePath));
-									FontManager.Logger._xx_xxx_xxx__x__xx____x(WelreLio.Sys.Logging.LogMessage.Format(string.Concat(new string[]
+									FontManager.Logger._xx_xxx_xxx__x__xx____x(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(string.Concat(new string[]
 									{
 										FontManager.DecodeString("", "\u008BÇa\u0011éÅ`"),
 										Path.GetFullPath(filePath),
@@ -107,7 +105,7 @@ namespace Ixlerio._x__x__x_x_xx_xxxx
 									bool nameMismatch = FontManager.ToSafeName(familyName) != directoryName;
 									if (nameMismatch)
 									{
-										FontManager.Logger._xxxx________x_x_xxxxxx_(WelreLio.Sys.Logging.LogMessage.Format(FontManager.DecodeString(";ëåæ¹ÆÆÃÜÐºê¿¹²\u0083Í\u0099\u0092pgpl|N\rCR6!p$?\u0003\t=\u001Bìí¯ðòÖ\u008B", "") + familyName + FontManager.DecodeString("F@T", "¹1¢Ø\u0015=ëiò") + Path.GetFullPath(filePath) + FontManager.DecodeString("\u0008", "±%¼\u0092x¿"), new object[0]), 104);
+										FontManager.Logger._xxxx________x_x_xxxxxx_(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(FontManager.DecodeString(";ëåæ¹ÆÆÃÜÐºê¿¹²\u0083Í\u0099\u0092pgpl|N\rCR6!p$?\u0003\t=\u001Bìí¯ðòÖ\u008B", "") + familyName + FontManager.DecodeString("F@T", "¹1¢Ø\u0015=ëiò") + Path.GetFullPath(filePath) + FontManager.DecodeString("\u0008", "±%¼\u0092x¿"), new object[0]), 104);
 									}
 								}
 							}
@@ -119,7 +117,6 @@ namespace Ixlerio._x__x__x_x_xx_xxxx
 
 		private static string DecodeString(string value, string key)
 		{
-			if (key.Length < 4) return value;
 			char c = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
 			char[] array = value.ToCharArray();
 			for (int i = 0; i < array.Length; i++)
@@ -159,19 +156,19 @@ namespace Ixlerio._x__x__x_x_xx_xxxx
 			this.downloadingFamilies.Add(familyName);
 			string safeName = FontManager.ToSafeName(familyName);
 			string archiveName = safeName + FontManager.DecodeString("?bvV", "¦ëk\u0013îÌZ\u0005Ùj,");
-			string url = AppPaths.FontsUrl + archiveName;
-			FontManager.Logger._xx_xxx_xxx__x__xx____x(WelreLio.Sys.Logging.LogMessage.Format(FontManager.DecodeString("", "\u000F¡FÁ") + familyName + FontManager.DecodeString("î³®\u008C\u0087Ñ", "T,$*hè6¿!=\u008F¥w") + url, new object[0]), 145);
-			string dirPath = Path.Combine(AppPaths.FontsFolder, safeName);
+			string url = ___x_xxx__x__x_xx_x___x.___xxxx__x__x_xxx_x__x + archiveName;
+			FontManager.Logger._xx_xxx_xxx__x__xx____x(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(FontManager.DecodeString("", "\u000F¡FÁ") + familyName + FontManager.DecodeString("î³®\u008C\u0087Ñ", "T,$*hè6¿!=\u008F¥w") + url, new object[0]), 145);
+			string dirPath = Path.Combine(___x_xxx__x__x_xx_x___x.__xxx__xxxxxx__xxxxxxxx, safeName);
 			string archivePath = Path.Combine(dirPath, archiveName);
-			Downloader.DownloadFile(url, false, archivePath, delegate ()
+			___xx_xx__xxx____xx_x_x._xx_xx_xxxxx__x___x_x_xx(url, false, archivePath, delegate ()
 			{
-				FontManager.Logger._xx_xxx_xxx__x__xx____x(WelreLio.Sys.Logging.LogMessage.Format(FontManager.DecodeString("ìÀÁÓ¨¤³½À\u0088\u0088Õ", "i«k(~¦äE§Z\u009B¹?") + familyName + FontManager.DecodeString("", "91?¨ÈõÏ"), new object[0]), 149);
-				WelreLio.Sys.ZipUtil.Extract(archivePath, dirPath, false);
-				FontManager.Logger._xx_xxx_xxx__x__xx____x(WelreLio.Sys.Logging.LogMessage.Format(FontManager.DecodeString("ÙÛÞÃÙÜ²¨°û", "Ï¡|®.óÄ\u0087¼") + familyName + FontManager.DecodeString("b=?w", "Z.ù¿Ãq\u0012½W ä\u0007O,\\T") + Path.GetFullPath(dirPath), new object[0]), 152);
+				FontManager.Logger._xx_xxx_xxx__x__xx____x(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(FontManager.DecodeString("ìÀÁÓ¨¤³½À\u0088\u0088Õ", "i«k(~¦äE§Z\u009B¹?") + familyName + FontManager.DecodeString("", "91?¨ÈõÏ"), new object[0]), 149);
+				_xx_x_x__x_xxxx_xxxx__x_.__x____xxxxxxxx_xx__xx__(archivePath, dirPath, false);
+				FontManager.Logger._xx_xxx_xxx__x__xx____x(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(FontManager.DecodeString("ÙÛÞÃÙÜ²¨°û", "Ï¡|®.óÄ\u0087¼") + familyName + FontManager.DecodeString("b=?w", "Z.ù¿Ãq\u0012½W ä\u0007O,\\T") + Path.GetFullPath(dirPath), new object[0]), 152);
 				File.Delete(archivePath);
 				this.LoadDownloadedFonts();
 				this.downloadingFamilies.Remove(familyName);
-				LayoutCache.Instance.Invalidate();
+				_xx_x_xx___xxxx__x___xx_.__xxx___x_xxxxxx_____._xxx_x_xxx_xx____x___();
 				bool hasListeners = this.FontDownloaded != null;
 				if (hasListeners)
 				{
@@ -183,21 +180,21 @@ namespace Ixlerio._x__x__x_x_xx_xxxx
 		private static string GetFontFilePath(string familyName)
 		{
 			string safeName = FontManager.ToSafeName(familyName);
-			return Path.Combine(Path.Combine(AppPaths.FontsFolder, FontManager.DecodeString("k~K]X^1", "¬<,\u0003Î¡&ë")), safeName + FontManager.DecodeString("n3:3", "Î^PÂr\u0003\u0081"));
+			return Path.Combine(Path.Combine(___x_xxx__x__x_xx_x___x.__xxx__xxxxxx__xxxxxxxx, FontManager.DecodeString("k~K]X^1", "¬<,\u0003Î¡&ë")), safeName + FontManager.DecodeString("n3:3", "Î^PÂr\u0003\u0081"));
 		}
 
 		private void DownloadFontFile(string familyName)
 		{
 			string safeName = FontManager.ToSafeName(familyName);
 			this.downloadingFontFiles.Add(safeName);
-			string url = AppPaths.FontsUrl + safeName + FontManager.DecodeString("ä", "") + FallbackFont.Extension;
-			FontManager.Logger._xx_xxx_xxx__x__xx____x(WelreLio.Sys.Logging.LogMessage.Format(FontManager.DecodeString("", "\u0013Â^o\u000B²") + familyName + FontManager.DecodeString("\u0080ÁÜÚÑã", "Í\u0093nÐé¨y\u0018¥cQ9") + url, new object[0]), 171);
+			string url = ___x_xxx__x__x_xx_x___x.___xxxx__x__x_xxx_x__x + safeName + FontManager.DecodeString("ä", "") + _xxx__x__x_x_xxxx__xxx_x._x__x_xx_xxxx_xx________;
+			FontManager.Logger._xx_xxx_xxx__x__xx____x(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(FontManager.DecodeString("", "\u0013Â^o\u000B²") + familyName + FontManager.DecodeString("\u0080ÁÜÚÑã", "Í\u0093nÐé¨y\u0018¥cQ9") + url, new object[0]), 171);
 			string filePath = FontManager.GetFontFilePath(familyName);
-			Downloader.DownloadFile(url, false, filePath, delegate ()
+			___xx_xx__xxx____xx_x_x._xx_xx_xxxxx__x___x_x_xx(url, false, filePath, delegate ()
 			{
-				FontManager.Logger._xx_xxx_xxx__x__xx____x(WelreLio.Sys.Logging.LogMessage.Format(FontManager.DecodeString("\u00148)\u000B\0\u001C\u001Bå¨ü÷ðÔÇ×\u0099¯¡î", "") + familyName + FontManager.DecodeString("=GD_I,\":0", "cM\u008Aá±A[¾\u0092¡"), new object[0]), 175);
+				FontManager.Logger._xx_xxx_xxx__x__xx____x(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(FontManager.DecodeString("\u00148)\u000B\0\u001C\u001Bå¨ü÷ðÔÇ×\u0099¯¡î", "") + familyName + FontManager.DecodeString("=GD_I,\":0", "cM\u008Aá±A[¾\u0092¡"), new object[0]), 175);
 				this.downloadingFontFiles.Remove(safeName);
-				LayoutCache.Instance.Invalidate();
+				_xx_x_xx___xxxx__x___xx_.__xxx___x_xxxxxx_____._xxx_x_xxx_xx____x___();
 				bool hasListeners = this.FontDownloaded != null;
 				if (hasListeners)
 				{
@@ -289,11 +286,11 @@ namespace Ixlerio._x__x__x_x_xx_xxxx
 								SKTypeface loaded = SKTypeface.FromStream(File.Open(filePath, FileMode.Open, FileAccess.Read), 0);
 								if (loaded == null)
 								{
-									FontManager.Logger._xx_x___xx__xxx____x(WelreLio.Sys.Logging.LogMessage.Format(FontManager.DecodeString("¼c`|rz\u0005X\\\u001A-'.2}\u0010\u0012\u0002\u001Cææíð¼ÅØÞÕ\u009F\u00A0¤¸¾Â", "?Ë!Îl<mm\u0085õ") + filePath + FontManager.DecodeString("Z", "\u009F2MUµb\u009B"), new object[0]), 241);
+									FontManager.Logger._xx_x___xx__xxx____x(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(FontManager.DecodeString("¼c`|rz\u0005X\\\u001A-'.2}\u0010\u0012\u0002\u001Cææíð¼ÅØÞÕ\u009F\u00A0¤¸¾Â", "?Ë!Îl<mm\u0085õ") + filePath + FontManager.DecodeString("Z", "\u009F2MUµb\u009B"), new object[0]), 241);
 								}
 								else
 								{
-									FontManager.Logger._xx_xxx_xxx__x__xx____x(WelreLio.Sys.Logging.LogMessage.Format(string.Concat(new string[]
+									FontManager.Logger._xx_xxx_xxx__x__xx____x(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(string.Concat(new string[]
 									{
 										FontManager.DecodeString("", "ñ»÷\u009A\u0080"),
 										loaded.FamilyName,
@@ -310,7 +307,7 @@ namespace Ixlerio._x__x__x_x_xx_xxxx
 							}
 							catch (IOException)
 							{
-								FontManager.Logger._xx_x___xx__xxx____x(WelreLio.Sys.Logging.LogMessage.Format(FontManager.DecodeString("", "àW0@äOJ°F") + filePath + FontManager.DecodeString("", "MN6Oô"), new object[0]), 249);
+								FontManager.Logger._xx_x___xx__xxx____x(_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(FontManager.DecodeString("", "àW0@äOJ°F") + filePath + FontManager.DecodeString("", "MN6Oô"), new object[0]), 249);
 							}
 						}
 						else if (!FontManager.IsFontFileDownloading(familyName))
