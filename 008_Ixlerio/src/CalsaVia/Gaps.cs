@@ -142,17 +142,6 @@ namespace CalsaVia
             }
         }
     }
-
-    /// <summary>A saved state of a text selection that Selection.Restore puts back: its start, end and
-    /// select positions and the extended start / end.</summary>
-    public class SelectionState
-    {
-        public Ixlerio.TextModel.TextPosition Start;
-        public Ixlerio.TextModel.TextPosition End;
-        public Ixlerio.TextModel.TextPosition Select;
-        public Ixlerio.TextModel.TextPosition SelStart;
-        public Ixlerio.TextModel.TextPosition SelExtend;
-    }
 }
 
 namespace CalsaVia
