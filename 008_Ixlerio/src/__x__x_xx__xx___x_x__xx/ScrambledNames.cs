@@ -3,13 +3,6 @@
 
 namespace Ixlerio.__x__x_xx__xx___x_x__xx
 {
-    public class _xxxx__xxxx_x_xxx_xxx___
-    {
-    }
-}
-
-namespace Ixlerio.__x__x_xx__xx___x_x__xx
-{
     // The kind of a format event; the members its callers name.
     public enum _x_x___xx_xx___xx___x
     {

@@ -3,11 +3,6 @@
 
 namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
 {
-    // An entry of IndexRange (paired with its offset).
-    public class _____x_xxxxxx____x___xx_
-    {
-    }
-
     /// <summary>The hex form of the colours under the scrambled names this folder's table style and
     /// theme call (ColorHelper's).</summary>
     public static class _x___x_x_xxxx_xx__xx_xx
