@@ -10,6 +10,7 @@ using WelreLio.Core.Data;
 using WelreLio.Core.FileSystem;
 using WelreLio.Core.Model;
 using WelreLio.Sys.Logging;
+using NoteType = WelreLio.Core.Model.NoteFormat;
 
 namespace WelreLio.Client
 {
