@@ -17,8 +17,6 @@ namespace WelreLio.Tests
     // as the registered brain data manager lays it out: an external file the platform's file search finds is looked up
     // among the file attachments recorded at that location, so a web link to the same place or a file recorded elsewhere
     // is no hit; a listed file that is gone is skipped; an empty query answers nothing and both kinds at once are refused.
-    // (A hit is the core's SearchResult, whose type initializer cannot run here: its separator is a hidden literal given
-    // with an empty key.)
     public class Session20E1Tests : IDisposable
     {
         readonly string directory = Directory.CreateTempSubdirectory("client-search-").FullName;
@@ -61,6 +59,7 @@ namespace WelreLio.Tests
             {
                 context.Add(new Attachment(brainId, sourceId, Attachment.SourceKind.Thought, "report.pdf", Path.Combine(directory, "Old", "report.pdf"), 3, DateTime.UtcNow, AttachmentType.File));
                 context.Add(new Attachment(brainId, sourceId, Attachment.SourceKind.Thought, "report.pdf", report, 3, DateTime.UtcNow, AttachmentType.Url));
+                context.Add(new Attachment(brainId, sourceId, Attachment.SourceKind.Thought, "report.pdf", report, 3, DateTime.UtcNow, AttachmentType.File));
                 context.SaveChanges();
             }
             var native = DispatchProxy.Create<INativeClientUtilities, NativeSearch>();
@@ -70,7 +69,7 @@ namespace WelreLio.Tests
 
             var results = search.AttachmentSearch(accessContext, "report", false, true);
 
-            Assert.Empty(results);
+            Assert.Equal(sourceId, Assert.Single(results).OwnerId);
             Assert.Empty(search.AttachmentSearch(accessContext, " ", false, true));
             Assert.ThrowsAny<Exception>(() => search.AttachmentSearch(accessContext, "report", true, true));
         }

@@ -17,6 +17,7 @@ namespace WelreLio.Core
 
     private static string Decode(string encoded, string key)
     {
+    if (key.Length < 4) return encoded;
     char decryptKey = (char)(key[0] + key[1] + key[2] + key[3]);
     char[] chars = encoded.ToCharArray();
     for (int i = 0; i < chars.Length; i++)

@@ -32,6 +32,7 @@ public class SearchResult
     private static string Decode(string encoded,
         string key)
     {
+        if (key.Length < 4) return encoded;
         var c = (char)(key[0] + key[1] + key[2] +
                        key[3]);
         var array = encoded.ToCharArray();
