@@ -15,16 +15,6 @@ namespace CalsaVia
     {
     }
 
-    /// <summary>The drawing document a stroke belongs to (StrokeType.Document).</summary>
-    public class SkiaDrawingDataDoc
-    {
-    }
-
-    /// <summary>The drawing preferences a stroke was made with (StrokeType.Preferences).</summary>
-    public class SkiaDrawingData
-    {
-    }
-
     public partial class ScaleGesture
     {
         /// <summary>The point the scale is measured from (read by Scale).</summary>
