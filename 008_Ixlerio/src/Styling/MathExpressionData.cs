@@ -14,17 +14,17 @@ namespace Ixlerio.Styling {
 
     [Newtonsoft.Json.JsonProperty(PropertyName = "TextColor")]
     public string TextColor {
-      get => Ixlerio.ColorHelper.ToHex(Color);
-      set => Color = Ixlerio.ColorHelper.FromHex(value);
+      get => Ixlerio._x____x_x_xx_xxxx__xxxx._xxxxx_____xx_xxx_x_xxxx._x_x_xx__xx______x___x_x(Color);
+      set => Color = Ixlerio._x____x_x_xx_xxxx__xxxx._xxxxx_____xx_xxx_x_xxxx._x_xx_xx__x__x___xxxx(value);
     }
 
-    internal string SerializedText { get => Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_ + Newtonsoft.Json.JsonConvert.SerializeObject(this); }
+    internal string SerializedText { get => _x_x_x_xxx_xx_x_x__x._x___x_xxxxx__x_x__x__ + Newtonsoft.Json.JsonConvert.SerializeObject(this); }
 
     internal static MathExpressionData Parse(string text) {
-      if (!text.StartsWith(Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_)) {
+      if (!text.StartsWith(_x_x_x_xxx_xx_x_x__x._x___x_xxxxx__x_x__x__)) {
         throw new System.Exception(Decode("ð®±¯¹µ\u0087Ê\u0098\u0095a`k5}GNC]L5m", "d`\u008Aj<,º«\r3\u007F") + text);
       }
-      return Newtonsoft.Json.JsonConvert.DeserializeObject<MathExpressionData>(text.Substring(Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_.Length));
+      return Newtonsoft.Json.JsonConvert.DeserializeObject<MathExpressionData>(text.Substring(_x_x_x_xxx_xx_x_x__x._x___x_xxxxx__x_x__x__.Length));
     }
 
     private static string Decode(string text, string key) {
