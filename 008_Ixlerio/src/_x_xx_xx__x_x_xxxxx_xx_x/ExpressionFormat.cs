@@ -14,20 +14,20 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
         [JsonProperty(PropertyName = "TextColor")]
         public string ColorText
         {
-            get { return Ixlerio.ColorHelper.ToHex(Color); }
-            set { Color = Ixlerio.ColorHelper.FromHex(value); }
+            get { return Ixlerio.______xxxx_xx__xx_x____.__x_____xx_x_x_x_x____x_._xxxx_xx__x_xx_____x__x_(Color); }
+            set { Color = Ixlerio.______xxxx_xx__xx_x____.__x_____xx_x_x_x_x____x_._x_x___x__x___xx__xx__x(value); }
         }
         
         internal string Serialized
         {
-            get { return Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_ + JsonConvert.SerializeObject(this); }
+            get { return _x_xxx__x__x___x_xx__xx_._xxxxx__x_xxxxxxx__xxxx_ + JsonConvert.SerializeObject(this); }
         }
 
         internal static ExpressionFormat Parse(string text)
         {
-            if (!text.StartsWith(Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_))
+            if (!text.StartsWith(_x_xxx__x__x___x_xx__xx_._xxxxx__x_xxxxxxx__xxxx_))
                 throw new Exception(Decode("TJ]SU)#n<1\u0002\r\u0014X\u001EâéæþÑÚ\u0090", "n0¹ÄÄ³ð\u0096\u009F") + text);
-            return JsonConvert.DeserializeObject<ExpressionFormat>(text.Substring(Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_.Length));
+            return JsonConvert.DeserializeObject<ExpressionFormat>(text.Substring(_x_xxx__x__x___x_xx__xx_._xxxxx__x_xxxxxxx__xxxx_.Length));
         }
 
         private static string Decode(string text, string key)
