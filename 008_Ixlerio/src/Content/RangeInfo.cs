@@ -1,4 +1,4 @@
-// using WelreLio._xx_x_C_____x__x__x___.__x__x___x__xxx_; (no file of the project declares this namespace; nothing here uses it)
+using WelreLio._xx_x_C_____x__x__x___.__x__x___x__xxx_;
 
 namespace Ixlerio.Content;
 

@@ -1,4 +1,4 @@
-// using Ixlerio.__xxxx____xx____xx_x___x_; (no file of the project declares this namespace; nothing here uses it)
+using Ixlerio.__xxxx____xx____xx_x___x_;
 
 namespace Ixlerio._x_xx__xxxx_x__x__x___
 {

@@ -1,4 +1,4 @@
-// using WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__; (no file of the project declares this namespace; nothing here uses it)
+using WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__;
 
 namespace Ixlerio._x_xx__xxxx_x__x__x___
 {

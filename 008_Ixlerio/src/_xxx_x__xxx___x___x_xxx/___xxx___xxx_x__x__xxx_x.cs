@@ -1,4 +1,4 @@
-// using WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__; (no file of the project declares this namespace; nothing here uses it)
+using WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__;
 
 namespace Ixlerio._xxx_x__xxx___x___x_xxx;
 public class ___xxx___xxx_x__x__xxx_x
