@@ -1,7 +1,7 @@
 using HtmlAgilityPack;
 using Ixlerio._xxx__x_x__x_xxxx_xxxx;
 using System;
-// using WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_; (no file of the project declares this namespace; nothing here uses it)
+using WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_;
 
 namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
 {
