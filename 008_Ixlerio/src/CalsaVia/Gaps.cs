@@ -24,22 +24,6 @@ namespace CalsaVia
 
 namespace CalsaVia
 {
-    // The fields of KeyTree.PendingAction (its constructor sets them; the part declaring them is nowhere):
-    // the action's kind, key code, value and status.
-    public partial class KeyTree
-    {
-        private partial class PendingAction
-        {
-            private ActionKind _xxx_xx__x_xxxx_xxxxxxx;
-            private int _xxx_x_xx_x__xx_xx_xx___;
-            private int ___xx_____x____x_xxx_x;
-            private ActionStatus __xx___x_x__x_x__x_xx;
-        }
-    }
-}
-
-namespace CalsaVia
-{
     // The undo records of CalsaVia.UndoManager (declared nowhere): what a step is, in which mode a step is
     // recorded or applied, the node a step changes, and the object the steps are applied to.
 
