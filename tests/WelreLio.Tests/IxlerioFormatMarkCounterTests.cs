@@ -1,28 +1,29 @@
 using Xunit;
-using Counter = Ixlerio.___xxx________xx_xxx___._xxxx__________x_x___x;
-using Kind = Ixlerio.___xxx________xx_xxx___._x___x_xxxxxxxx_xxx__x_;
-using Mark = Ixlerio.___xxx________xx_xxx___._x___x_x_xxxxx______x_;
+using Counter = Ixlerio.__xxxx__xx__x_xxxxxx___._xx___xxxxxxx__x_x__x;
+using Kind = Ixlerio.__xxxx__xx__x_xxxxxx___._x_xxxx_x__x__xxx_____x;
+using Mark = Ixlerio.__xxxx__xx__x_xxxxxx___.___x_xxxxxxx_xx_xxx_xxxx;
 
 namespace WelreLio.Tests
 {
     public class IxlerioFormatMarkCounterTests
     {
-        // The editor counts format marks per kind: on adds one, off subtracts one, and a kind reads as on only
-        // while its tally is above zero (an off before any on leaves -1, so the next on still reads as off).
+        // The editor counts format marks per kind (the open-count table all its copies share): on adds one, off
+        // subtracts one, and a kind reads as on only while its tally is above zero (an off before any on leaves -1,
+        // so the next on still reads as off).
         [Fact]
         public void FormatMarks_AKindIsOnOnlyWhileItsTallyIsPositive()
         {
             var counter = new Counter();
-            counter._xxxxx___x____xx______xx(new Mark { __xx__xx__xxxxxxx_xxx_xx = Kind.______xxxxxxx_x__xxx_xxx, __xx_xxx__xx_xxx___x_x_x = false });
-            counter._xxxxx___x____xx______xx(new Mark { __xx__xx__xxxxxxx_xxx_xx = Kind.______xxxxxxx_x__xxx_xxx, __xx_xxx__xx_xxx___x_x_x = true });
-            Assert.False(counter.___x___xxx_x_xxxxx__x_x_(Kind.______xxxxxxx_x__xxx_xxx));
+            counter.__xxx_xx_x_x_xxx__xx_xx(new Mark { __xxxxx_x__xxx_x_xx___xx = Kind._______xx__xx_____x_x__x, __xx_x____x_x_x_x__x_xx_ = false });
+            counter.__xxx_xx_x_x_xxx__xx_xx(new Mark { __xxxxx_x__xxx_x_xx___xx = Kind._______xx__xx_____x_x__x, __xx_x____x_x_x_x__x_xx_ = true });
+            Assert.False(counter.__x__xx_xxx_xxxx____xx_(Kind._______xx__xx_____x_x__x));
 
-            counter._xxxxx___x____xx______xx(new Mark { __xx__xx__xxxxxxx_xxx_xx = Kind.______xxxxxxx_x__xxx_xxx, __xx_xxx__xx_xxx___x_x_x = true });
-            Assert.True(counter.___x___xxx_x_xxxxx__x_x_(Kind.______xxxxxxx_x__xxx_xxx));
-            Assert.False(counter.___x___xxx_x_xxxxx__x_x_(Kind._____x___xx____x___x_));
+            counter.__xxx_xx_x_x_xxx__xx_xx(new Mark { __xxxxx_x__xxx_x_xx___xx = Kind._______xx__xx_____x_x__x, __xx_x____x_x_x_x__x_xx_ = true });
+            Assert.True(counter.__x__xx_xxx_xxxx____xx_(Kind._______xx__xx_____x_x__x));
+            Assert.False(counter.__x__xx_xxx_xxxx____xx_(Kind.______x___x___xxxxxxxxx));
 
-            counter.___xxx____xxx_x_xx__x();
-            Assert.False(counter.___x___xxx_x_xxxxx__x_x_(Kind.______xxxxxxx_x__xxx_xxx));
+            counter.____xxx__x_x__x___xxx__();
+            Assert.False(counter.__x__xx_xxx_xxxx____xx_(Kind._______xx__xx_____x_x__x));
         }
     }
 }

@@ -77,24 +77,5 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 
 namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 {
-    // A key; the members its callers name.
-    public enum __xx_xxxx____xxx_xxx
-    {
-        ____x_xxxx__xx____x__,
-        __x__xx____xxx_xx_xx__x_,
-        __x__xxxxxx___x___x___x,
-        __xxx_____x_x_x____x_xx_,
-        __xxxx____x___x__x___xx_,
-        __xxxxx__x__xx_xxx__x__,
-        _x__x_x_xx_xx_xx_xx__x__,
-        _x_x__xx___xx_x__xxxx_x,
-        _x_xx__x_x_x____xxxx_x_x
-    }
 
-    // A key event: the key and whether it was pressed (counted by _xx_xxxx____x__xx__xxx_x).
-    public class _x_xx_xxxx_____xx_xxx_xx
-    {
-        public __xx_xxxx____xxx_xxx _xx_x_xx_x_xxx_x_____;
-        public bool _xx_xxx_x_x_x_xxx_x_x_;
-    }
 }
