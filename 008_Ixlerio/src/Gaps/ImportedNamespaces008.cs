@@ -430,6 +430,7 @@ namespace Ixlerio._xx__x_x__x___xxx___ { }
 namespace Ixlerio._xx__x_x_xxxxx_x__x_xx_xx { }
 namespace Ixlerio._xx__x_xx_xx__x_______x_xxx { }
 namespace Ixlerio._xx__xx____x_xxxxxxx_x__ { }
+namespace Ixlerio._xx__xx___x___xx__x_xx_x { }
 namespace Ixlerio._xx__xxx__xx___x_xx___xx { }
 namespace Ixlerio._xx__xxxx__xxxx_x_x_x_x_x.__xxxxxxxx_____xx__x_x_ { }
 namespace Ixlerio._xx__xxxx__xxxxx_x_x___ { }
