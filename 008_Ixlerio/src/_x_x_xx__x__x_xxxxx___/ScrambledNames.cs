@@ -74,26 +74,6 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
 
 namespace Ixlerio._x_x_xx__x__x_xxxxx___
 {
-    // The kind of a MessageKey (compared as a number after the line); the members its callers name.
-    public enum _xx_xxxxx_x__xxx_xxxxxx
-    {
-        ______xxxxx___x_x_x_xx_,
-        ____x__________xx___x_x_,
-        ___x_____xx_x_xxx__x__x,
-        ___xx__xx_____xxx_x_x__,
-        ___xxx__x___xx__x__xxx__,
-        __x__x__x_xx____x_xx___x,
-        __x_xx_xx__xxx___x_xx_xx,
-        __xx__xxx_x_xxx_xx_xx,
-        __xx_x_xx__x_xx_xx__x,
-        __xxxx_xxxxxxxxxxx___xxx,
-        __xxxxxx_xxxx_____x_____,
-        _x__x__xxx_xxx_xx__x_xx_,
-        _xx___xx_x_xx__x_xxx__xx,
-        _xx_xxx_x_x__x__xx___,
-        _xxx_____x__xx_x__x____,
-        _xxx___xxxxxxxxx__x
-    }
 
     // A saved selection (start, end, select position and the reflow start / end) that TextSelection.Load
     // (SvgItem2.cs) puts back; the fields as the callers name them.
