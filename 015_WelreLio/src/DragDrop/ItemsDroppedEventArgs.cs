@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Xwt;
 using WelreLio.Model;
-using Item = WelreLio.___xx_x_x_x_x__xx____x__.___xxxxxxxxxxx_xxxxx; // joined: the dropped item, as its twin ItemsAtPointEventArgs names it (ScrambledItemNames.cs)
 
 namespace WelreLio.DragDrop
 {

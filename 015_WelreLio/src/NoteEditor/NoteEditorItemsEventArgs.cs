@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using WelreLio.Items;
 
-namespace WelreLio.NoteEditors
+namespace WelreLio.NoteEditor
 {
     /// <summary>
     /// Event data for note editor item events; fields are public and mutable so handlers can read

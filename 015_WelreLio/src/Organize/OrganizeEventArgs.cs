@@ -6,7 +6,7 @@ namespace WelreLio.Organize
         public System.
             Collections.
             Generic.
-            List<WelreLio.Items.
+            List<WelreLio.Model.
         BrainItem>
         Items;
         public bool Handled;
@@ -14,7 +14,7 @@ namespace WelreLio.Organize
         public OrganizeEventArgs(
             Xwt.Point location,
             System.Collections.Generic
-            .List<WelreLio.Items.
+            .List<WelreLio.Model.
             BrainItem>
             items,
             bool isCopy)

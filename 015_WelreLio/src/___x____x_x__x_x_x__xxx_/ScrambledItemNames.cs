@@ -7,4 +7,3 @@
 global using _xxxxxx_xx_xxx_xx___x_xx = WelreLio.___xx_x_x_x_x__xx____x__.___xxxxxxxxxxx_xxxxx;
 global using ____x____x_xxxxxxxxx_xx = WelreLio.___xx_x_x_x_x__xx____x__.___xxxxxxxxxxx_xxxxx;
 global using ___xx_x___x_x_xx_xx_x_x = WelreLio.___xx_x_x_x_x__xx____x__.___xxxxxxxxxxx_xxxxx;
-global using ___xxxx____xx__x____x_x_ = WelreLio.___xx_x_x_x_x__xx____x__.___xxxxxxxxxxx_xxxxx;

@@ -9,14 +9,14 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 		#region Fields
 
 		public Point Location;
-		public List<___xxxx____xx__x____x_x_> Items;
+		public List<WelreLio.____xx__x__x__x__x.___xxxx____xx__x____x_x_> Items;
 		public bool Handled;
 		public bool Flag;
 		#endregion
 
 		#region Constructors
 
-		public PointItemsEventArgs(Point location, List<___xxxx____xx__x____x_x_> items, bool flag)
+		public PointItemsEventArgs(Point location, List<WelreLio.____xx__x__x__x__x.___xxxx____xx__x____x_x_> items, bool flag)
 		{
 			Location = location;
 			Items = items;

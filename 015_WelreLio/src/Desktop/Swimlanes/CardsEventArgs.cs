@@ -10,5 +10,5 @@ namespace WelreLio.Desktop.Swimlanes
 	/// through.
 	/// </summary>
 	public class CardsEventArgs : global::System.EventArgs
-	{ public CardsEventArgs(Point location,List<___xx_x_x_x_x__xx____x__.___xxxxxxxxxxx_xxxxx> items,bool option){Location = location; Items = items; Option = option; Handled = false;} public Point Location; public List<___xx_x_x_x_x__xx____x__.___xxxxxxxxxxx_xxxxx> Items;public bool Handled; public bool Option;}
+	{ public CardsEventArgs(Point location,List<garvabex._x__xxx_xx_x__xxx_x_xx_> items,bool option){Location = location; Items = items; Option = option; Handled = false;} public Point Location; public List<garvabex._x__xxx_xx_x__xxx_x_xx_> Items;public bool Handled; public bool Option;}
 }
