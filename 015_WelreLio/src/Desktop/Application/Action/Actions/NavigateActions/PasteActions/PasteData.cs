@@ -1,6 +1,6 @@
 using System;
 
-namespace WelreLio.Desktop.ApplicationActions.Action.Actions.NavigateActions.PasteActions
+namespace WelreLio.Desktop.Application.Action.Actions.NavigateActions.PasteActions
 {
     public class PasteData
     {
