@@ -1,7 +1,6 @@
 // Gap: the menu item styler that the checked menu items call when they are made (Widgets/ThemedCheckBoxMenuItem.cs names
-// it MenuStyling, Widgets/CheckMenuItem.cs MenuTheme, Controls/StyledCheckBoxMenuItem.cs MenuItemStyler); declared
+// it MenuStyling, Controls/StyledCheckBoxMenuItem.cs MenuItemStyler); declared
 // nowhere. It gives the item the host's light or dark menu style, as the themed controls get theirs (UiPlatform.SetStyle).
-global using MenuTheme = WelreLio.Widgets.MenuStyling;
 global using MenuItemStyler = WelreLio.Widgets.MenuStyling;
 using Xwt;
 

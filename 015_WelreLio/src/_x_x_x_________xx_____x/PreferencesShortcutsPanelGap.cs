@@ -4,7 +4,7 @@
 // formatting of a shortcut. Its role is that of Desktop/ShortcutEditorPanel.cs (GetCommandTitle, FormatBinding, a list of
 // the customizable commands with their shortcuts, refilled when shown), which builds on types declared nowhere: here it
 // stands on the built command register (CommandManager.Commands), AppCommand's title and input bindings and the built
-// shortcut binding _x_x__x___x______xxxx. The modifier symbols are the ones that file writes plainly (its Windows
+// shortcut binding CommandedKeyBinding. The modifier symbols are the ones that file writes plainly (its Windows
 // names are hidden strings and stay out).
 using System.Linq;
 using WelreLio.Desktop;
@@ -42,7 +42,7 @@ namespace WelreLio._x_x_x_________xx_____x
             {
                 int row = store.AddRow();
                 store.SetValue(row, titleField, _x_x_x_x__xxxx__xxx__xx(command));
-                store.SetValue(row, shortcutField, _______xxxx_xx_x_x_x_xx_(command.InputBindings.OfType<_x_x__x___x______xxxx>().FirstOrDefault()));
+                store.SetValue(row, shortcutField, _______xxxx_xx_x_x_x_xx_(command.InputBindings.OfType<CommandedKeyBinding>().FirstOrDefault()));
             }
         }
 
@@ -51,30 +51,30 @@ namespace WelreLio._x_x_x_________xx_____x
             return command.Title;
         }
 
-        public static string _______xxxx_xx_x_x_x_xx_(_x_x__x___x______xxxx binding)
+        public static string _______xxxx_xx_x_x_x_xx_(CommandedKeyBinding binding)
         {
             if (binding == null)
             {
                 return "";
             }
             string text = "";
-            if (binding.__xx__xx_xxx______xx__x.HasFlag(KeyboardKeyModifiers.Alt))
+            if (binding.Modifiers.HasFlag(KeyboardKeyModifiers.Alt))
             {
                 text += '⌥';
             }
-            if (binding.__xx__xx_xxx______xx__x.HasFlag(KeyboardKeyModifiers.Shift))
+            if (binding.Modifiers.HasFlag(KeyboardKeyModifiers.Shift))
             {
                 text += '⇧';
             }
-            if (binding.__xx__xx_xxx______xx__x.HasFlag(KeyboardKeyModifiers.Command))
+            if (binding.Modifiers.HasFlag(KeyboardKeyModifiers.Command))
             {
                 text += '⌘';
             }
-            if (binding.__xx__xx_xxx______xx__x.HasFlag(KeyboardKeyModifiers.Control))
+            if (binding.Modifiers.HasFlag(KeyboardKeyModifiers.Control))
             {
                 text += '⌃';
             }
-            return text + binding._xx__x____xx__x_x__xx_x.ConfigurationString;
+            return text + binding.Key.ConfigurationString;
         }
     }
 }
