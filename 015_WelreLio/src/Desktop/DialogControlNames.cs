@@ -10,9 +10,6 @@ global using AppDialog = WelreLio.Desktop.DialogBase;
 // dialogs (AcknowledgementDialog, ConfirmationDialog, DocumentTemplateDialog) use; their ConfirmButton is DialogBase's OkButton.
 global using ConfirmDialogBase = WelreLio.Desktop.DialogBase;
 global using DialogLabel = WelreLio.Widgets.StyledLabel;
-// The tab ("desktop") SideRunnerContainer belongs to, declared nowhere under this name: align.py pairs it with the TabView
-// of Toolbar/Popup.cs (94% of tokens alike), the gap WelreLio.Toolbar.TabView; neither reads a member of it.
-global using _xxxx__x___xxxx___x___x_ = WelreLio.Toolbar.TabView;
 // VerticalResizeDialog and ResourceLabel, declared nowhere, are the dialog base and label of the Broadcast* confirmation
 // dialogs; align.py pairs BroadcastYesNoDialog with the built ValviDex/ConfirmationDialog (93% of tokens), which names them
 // ConfirmDialogBase (DialogBase) and a plain label (DialogLabel) at the same places; their AddButtons and _confirmButton

@@ -1,5 +1,4 @@
 // Gaps of this folder, declared nowhere in the tree:
-// - the toolbar's popups (Toolbar/Popup.cs, Toolbar/PopupWindow.cs) belong to a TabView; they read none of its members.
 // - the toolbar buttons (ToolbarButton.cs and its Back, Penetrate and SearchMenu buttons) belong to a MainTabWindow: they
 //   draw by its DeviceOrientation (_DeviceOrientation.PORTRAIT or not) and, when released, unmark it and then go back,
 //   highlight it, or switch it between its edit and done views. They fill their highlight with _ToolbarColorScheme's
@@ -10,11 +9,6 @@ using Xwt.Drawing;
 
 namespace WelreLio.Toolbar
 {
-    /// <summary>The tab a toolbar popup belongs to.</summary>
-    public class TabView
-    {
-    }
-
     public enum _DeviceOrientation
     {
         PORTRAIT,
