@@ -140,11 +140,8 @@ namespace PlatformServices
         /// <summary>Lets the pointer pass through the widget to the one below it (CollapsingLine's thin line canvas).</summary>
         public void Register(Widget widget) => passThroughWidgets.AddOrUpdate(widget, null);
 
-        /// <summary>Subscribe and Unsubscribe of the animation clock as the spinner of _xxx_x_x_____xx____x__x calls them here
+        /// <summary>Subscribe and Unsubscribe of the animation clock as LoadingSpinner of _xxxxxx_x_x_____x______ names them
         /// (its twin, Widgets/BusySpinner.cs, calls DesktopApp.AnimationTimer).</summary>
-        public void ____xxxxx__xx_xxx__xx_(EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Subscribe(handler);
-        public void _x_____xxxx___x__xx___x(EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Unsubscribe(handler);
-        /// <summary>The same, as LoadingSpinner of _xxxxxx_x_x_____x______ names them.</summary>
         public void _xxx_x_____xx___xxx_xx_(EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Subscribe(handler);
         public void __xxxx_xx___xx__x___xxxx(EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Unsubscribe(handler);
     }

@@ -3,8 +3,6 @@
 // in WelreLio.Widgets (ThemedRadioButton.2.cs, ThemedMenu.2.cs) do the same with the readable ones (token alignment):
 // - garvabex._x________xxxx_x_x_x__x (the app settings; 010 holds instances of it) ._x_xx__xxxxx____x____xxx is
 //   RuntimeOptions.UiTestingEnabled, .__xxxx___x__x_xx_xx__x_ is RuntimeOptions.IsWindows (the menu's 4-pixel offset);
-// - this folder's app class __x_x_____xx___x___xx_xx .__xx__x___x_x_x_xxxx_x_ is the host platform (DesktopApp.Platform,
-//   UiPlatform.Instance) and .______x__x____xxxx__xxx_ is DesktopApp.AlternateTestNames;
 // - the colour scheme _x_xx____xxxxxxxx_xx__ gives the themed controls' text colour (_xx_xx_x_xxxxxx_xxxxx_xx) and background
 //   (_x_x_x_xxx_____x_xx_x_x_), which the twins (ThemedCheckBox.2.cs, ThemedPasswordEntry.2.cs) take from ThemeColors;
 // - the localized text lookup garvabex._xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x(key, index, fallback) (324 calls here and
@@ -38,13 +36,6 @@ namespace WelreLio.garvabex
 
 namespace WelreLio._xxx_x_x_____xx____x__x
 {
-    public partial class __x_x_____xx___x___xx_xx
-    {
-        internal static PlatformServices.UiPlatform __xx__x___x_x_x_xxxx_x_ => PlatformServices.UiPlatform.Instance;
-
-        internal static bool ______x__x____xxxx__xxx_ => WelreLio.DesktopIntegration.UseAlternateLabels;
-    }
-
     public partial class _x_____x_x__x_xx_xxx_xx
     {
         /// <summary>The menu item styler as ThemedCheckBoxMenuItem calls it here; its twin in WelreLio.Widgets calls MenuStyling.Apply.</summary>
