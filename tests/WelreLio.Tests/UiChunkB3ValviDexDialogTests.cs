@@ -38,11 +38,12 @@ namespace WelreLio.Tests
             Assert.False(dialog.Visible);
         }
 
-        // A locked dialog runs modally and refuses to be closed until the program lets it: Run answers only then.
+        // A locked dialog (LockedDialog, built once as ConfirmDialog) runs modally and refuses to be closed until the
+        // program lets it: Run answers only then.
         [Fact]
         public void LockedDialog_Run_StaysOpenUntilItMayClose()
         {
-            var dialog = new WelreLio.Dialogs.LockedDialog { Content = new Xwt.Label("Working...") };
+            var dialog = new WelreLio.Desktop.Dialogs.ConfirmDialog { Content = new Xwt.Label("Working...") };
             Xwt.Application.Invoke(() => {
                 Assert.False(dialog.Close());
                 Assert.True(dialog.Visible);

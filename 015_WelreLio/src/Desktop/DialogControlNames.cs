@@ -3,9 +3,6 @@
 // Xwt's own members, which the built themed controls of WelreLio.Widgets hold.
 global using DialogCheckBox = WelreLio.Widgets.StyledCheckBox;
 global using WrappedLabel = WelreLio.Widgets.StyledLabel;
-// AppDialog is declared nowhere either: its subclasses (Dialogs/LockedDialog.cs, Desktop/MessageWindows.cs) override IsModal
-// and OnCloseRequested and call SetButtons, the members of the built WelreLio.Desktop.DialogBase.
-global using AppDialog = WelreLio.Desktop.DialogBase;
 // ConfirmDialogBase and DialogLabel, declared nowhere, are the same two again under the names the ValviDex confirmation
 // dialogs (AcknowledgementDialog, ConfirmationDialog, DocumentTemplateDialog) use; their ConfirmButton is DialogBase's OkButton.
 global using ConfirmDialogBase = WelreLio.Desktop.DialogBase;
