@@ -18,7 +18,7 @@ namespace WelreLio.___xxxxx___x____x_______
 
 		private void Initialize()
 		{
-			TextColor = global::Styling.UiColors.Text;
+			TextColor = __xx___xx__xx_xxxxx_x_._x_x__x__x_x_x_xxxxx_x__;
 		}
 	}
 }
