@@ -19,17 +19,17 @@ public static class Collision2D
     {
         return (rect.Top <= point.Y && point.Y <= rect.Bottom);
     }
-    static public WelreLio.CoreSys.Drawing.PathBuilder ApplyRotatedOffset(this WelreLio.CoreSys.Drawing.PathBuilder target, float angle, PointF origin, float offsetX, float offsetY)
+    static public _x_x_xx_xxxx_xxx______x ApplyRotatedOffset(this _x_x_xx_xxxx_xxx______x target, float angle, PointF origin, float offsetX, float offsetY)
     {
         // RotatePoint subtracts its angle, so passing -angle turns the offset by +angle about
         // origin. Only the Location of the 1x1 rectangle is used.
         var rotated = RotatePoint(new RectangleF(origin.X, origin.Y, 1, 1), -angle, new PointF(origin.X + offsetX, origin.Y + offsetY));
-        return (target.MoveTo(rotated.X, rotated.Y));
+        return (target.__x____x_xxxx_x_____x_x(rotated.X, rotated.Y));
     }
-    static public WelreLio.CoreSys.Drawing.PathBuilder ApplyRotatedOffsetAlt(this WelreLio.CoreSys.Drawing.PathBuilder target, float angle, PointF origin, float offsetX, float offsetY)
+    static public _x_x_xx_xxxx_xxx______x ApplyRotatedOffsetAlt(this _x_x_xx_xxxx_xxx______x target, float angle, PointF origin, float offsetX, float offsetY)
     {
         var rotated = RotatePoint(new RectangleF(origin.X, origin.Y, 1, 1), -angle, new PointF(origin.X + offsetX, origin.Y + offsetY));
-        return (target.LineTo(rotated.X, rotated.Y));
+        return (target.__xx_x_______x_____x_xx(rotated.X, rotated.Y));
     }
     static public bool IsVerticallyWithin(this RectangleF rect, RectangleF other)
     {
@@ -159,10 +159,10 @@ public static class Collision2D
         PointF topRight = TopRight(rect, angle);
         PointF bottomRight = BottomRight(rect, angle);
         PointF bottomLeft = BottomLeft(rect, angle);
-        float left = WelreLio.Utils.MathUtils.Min(topLeft.X, topRight.X, bottomRight.X, bottomLeft.X);
-        float top = WelreLio.Utils.MathUtils.Min(topLeft.Y, topRight.Y, bottomRight.Y, bottomLeft.Y);
-        float right = WelreLio.Utils.MathUtils.Max(topLeft.X, topRight.X, bottomRight.X, bottomLeft.X);
-        float bottom = WelreLio.Utils.MathUtils.Max(topLeft.Y, topRight.Y, bottomRight.Y, bottomLeft.Y);
+        float left = WelreLio._x_x_xxx__xx__x_xxx_x___._xxx__x____x_____xx_xxx_._xx_x_x__x_x_x___x__xx_x(topLeft.X, topRight.X, bottomRight.X, bottomLeft.X);
+        float top = WelreLio._x_x_xxx__xx__x_xxx_x___._xxx__x____x_____xx_xxx_._xx_x_x__x_x_x___x__xx_x(topLeft.Y, topRight.Y, bottomRight.Y, bottomLeft.Y);
+        float right = WelreLio._x_x_xxx__xx__x_xxx_x___._xxx__x____x_____xx_xxx_.__x_x___x__xxx____x_xxx_(topLeft.X, topRight.X, bottomRight.X, bottomLeft.X);
+        float bottom = WelreLio._x_x_xxx__xx__x_xxx_x___._xxx__x____x_____xx_xxx_.__x_x___x__xxx____x_xxx_(topLeft.Y, topRight.Y, bottomRight.Y, bottomLeft.Y);
         return RectangleF.FromLTRB(left, top, right, bottom);
     }
     static public List<PointF[]> Edges(this RectangleF rect)

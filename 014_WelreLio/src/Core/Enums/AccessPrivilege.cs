@@ -1,4 +1,4 @@
-using WelreLio.Umbra;
+using WelreLio.__xxxxxx_x_x___x_xx___x;
 
 namespace WelreLio.Core.Enums;
 

@@ -1,4 +1,4 @@
-using WelreLio.Umbra;
+using WelreLio._xx_x__x__x_x__x_x_xx;
 
 namespace WelreLio.Core.Enums
 {

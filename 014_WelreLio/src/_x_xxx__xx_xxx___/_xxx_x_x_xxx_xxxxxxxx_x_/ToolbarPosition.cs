@@ -1,4 +1,4 @@
-using WelreLio.Umbra;
+using WelreLio._x_x_xxx__xx__x_xxx_x___;
 
 namespace WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_
 {
