@@ -10,7 +10,7 @@ namespace WelreLio.Client
         public Boolean AllowEditing { get; set; }
         public Boolean IsReadOnly { get; set; }
         public WelreLio.Client.DisplayMode Mode { get; set; }
-        public WelreLio.Core.Enums.SortOrder Order { get; set; }
+        public WelreLio.Core.Model.ThoughtSortOrder Order { get; set; }
         public Boolean IsVisible { get; set; }
     }
 }

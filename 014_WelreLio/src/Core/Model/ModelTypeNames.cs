@@ -14,7 +14,10 @@ global using BrainEntityBase = WelreLio.Core.Data.BrainDataInfo;
 global using _xx__xx__xxx__x_x__xx__x = WelreLio.Core.Models.AuthProviderType;
 global using _xxx_x__xxxxx____x_x = WelreLio.Core.Models.AccessLevel;
 // __xx__xxxx_xx__xx__x__: a field definition's data type under its scrambled name (its callers read .Integer).
-global using __xx__xxxx_xx__xx__x__ = WelreLio.Core.Enums.FieldDataType;
+global using __xx__xxxx_xx__xx__x__ = WelreLio.Core.Model.PropertyValueType;
+// FieldDataType: the same enum (Text 1 ... Boolean 5); its file Core/Enums/FieldDataType.cs is listed as a copy of it, and
+// BrainOs/Processing/WelreLioProcess.cs (FieldDefinitionEntity.DataType) names it so.
+global using FieldDataType = WelreLio.Core.Model.PropertyValueType;
 // _x__xxx__xxxx__x__xxxxxx: the entities' base in another scrambled copy (its callers cast links and attachments to it, and call its Configure);
 // ___x____x_xx_x__x_x_xx: AuthProviderType there (align.py pairs that copy's AccountInfo with Core/Models/AccountInfo.2.cs).
 global using _x__xxx__xxxx__x__xxxxxx = WelreLio.Core.Model.SyncEntityBase;

@@ -14,5 +14,5 @@ global using _x___x___x_xxxx__xxxx__ = WelreLio.Core.Model.Attachment;
 // definition derive from it and call its Configure; its JSON library reads Id, ModificationDateTime, SyncUpdateDateTime).
 global using ___x__x_x_xxx___xx___x_x = WelreLio.Core.Model.SyncEntityBase;
 // _xx_x_x_x_xxxx_____: a field definition's data type in that copy (column DataType), as the built field definition copy
-// names it __xx__xxxx_xx__xx__x__ (ModelTypeNames.cs): WelreLio.Core.Enums.FieldDataType.
-global using _xx_x_x_x_xxxx_____ = WelreLio.Core.Enums.FieldDataType;
+// names it __xx__xxxx_xx__xx__x__ (ModelTypeNames.cs): WelreLio.Core.Model.PropertyValueType.
+global using _xx_x_x_x_xxxx_____ = WelreLio.Core.Model.PropertyValueType;
