@@ -11,7 +11,7 @@ namespace WelreLio.Tests
         [Fact]
         public void EntriesToIndexAreOrderedByTheNumberOfTheirField()
         {
-            var comparer = new EnumAccessControlEntriesToIndexComparer("modified");
+            var comparer = new EnumSearchResultsByIndexDateModified("modified");
             var earlier = new Document { new StringField("modified", "9", Field.Store.YES) };
             var later = new Document { new StringField("modified", "10", Field.Store.YES) };
 

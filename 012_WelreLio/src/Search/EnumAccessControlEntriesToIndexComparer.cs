@@ -1,5 +1,4 @@
 using WelreLio.Core;
-using IndexEntry = Lucene.Net.Documents.Document; // join: the index document the base comparer orders (as EnumSearchResultsByIndexDateModified)
 
 namespace WelreLio.Search;
 
