@@ -1,7 +1,7 @@
 using SkiaSharp;
 using System.Collections.Generic;
 
-namespace WelreLio.IxlerioApp {
+namespace WelreLio.Ixlerio {
     public static class SkiaColorTranslations {
         public static readonly List<WelreLio.Graphics.ArgbColor> Palette =
             new List<WelreLio.Graphics.ArgbColor> {

@@ -118,10 +118,6 @@ namespace WelreLio.Graphics
         public static ArgbColor FromArgb( uint argb )
             => FromArgb( ( int ) ( argb ) );
 
-        // ColorPalette and SkiaColorTranslations call FromArgb(uint) under these names.
-        public static ArgbColor FromUInt32( uint argb ) => FromArgb( argb );
-        public static ArgbColor FromUInt( uint argb ) => FromArgb( argb );
-
         public static bool operator ==( ArgbColor left , ArgbColor right )
         {
             if ( left.Value != right.Value )
