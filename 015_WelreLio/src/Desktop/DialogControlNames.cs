@@ -3,16 +3,10 @@
 // Xwt's own members, which the built themed controls of WelreLio.Widgets hold.
 global using DialogCheckBox = WelreLio.Widgets.StyledCheckBox;
 global using WrappedLabel = WelreLio.Widgets.StyledLabel;
-// AppDialog is declared nowhere either: its subclasses (Dialogs/LockedDialog.cs, Desktop/MessageWindows.cs) override IsModal
-// and OnCloseRequested and call SetButtons, the members of the built WelreLio.Desktop.DialogBase.
-global using AppDialog = WelreLio.Desktop.DialogBase;
 // ConfirmDialogBase and DialogLabel, declared nowhere, are the same two again under the names the ValviDex confirmation
 // dialogs (AcknowledgementDialog, ConfirmationDialog, DocumentTemplateDialog) use; their ConfirmButton is DialogBase's OkButton.
 global using ConfirmDialogBase = WelreLio.Desktop.DialogBase;
 global using DialogLabel = WelreLio.Widgets.StyledLabel;
-// The tab ("desktop") SideRunnerContainer belongs to, declared nowhere under this name: align.py pairs it with the TabView
-// of Toolbar/Popup.cs (94% of tokens alike), the gap WelreLio.Toolbar.TabView; neither reads a member of it.
-global using _xxxx__x___xxxx___x___x_ = WelreLio.Toolbar.TabView;
 // VerticalResizeDialog and ResourceLabel, declared nowhere, are the dialog base and label of the Broadcast* confirmation
 // dialogs; align.py pairs BroadcastYesNoDialog with the built ValviDex/ConfirmationDialog (93% of tokens), which names them
 // ConfirmDialogBase (DialogBase) and a plain label (DialogLabel) at the same places; their AddButtons and _confirmButton
