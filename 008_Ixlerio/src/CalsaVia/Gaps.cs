@@ -15,51 +15,10 @@ namespace CalsaVia
     {
     }
 
-    /// <summary>The drawing document a stroke belongs to (StrokeType.Document).</summary>
-    public class SkiaDrawingDataDoc
-    {
-    }
-
-    /// <summary>The drawing preferences a stroke was made with (StrokeType.Preferences).</summary>
-    public class SkiaDrawingData
-    {
-    }
-
     public partial class ScaleGesture
     {
         /// <summary>The point the scale is measured from (read by Scale).</summary>
         public SKPoint Center;
-    }
-}
-
-namespace Ixlerio.Wrapper
-{
-    /// <summary>A modifier key (counted per key by CalsaVia.ModKeyDB).</summary>
-    public enum ModKey
-    {
-    }
-
-    /// <summary>A key event of the editor's wrapper view: the modifier key and whether it was pressed.</summary>
-    public class IxlerioKeyArgs
-    {
-        public ModKey ModKey;
-        public bool Pressed;
-    }
-}
-
-namespace CalsaVia
-{
-    // The fields of KeyTree.PendingAction (its constructor sets them; the part declaring them is nowhere):
-    // the action's kind, key code, value and status.
-    public partial class KeyTree
-    {
-        private partial class PendingAction
-        {
-            private ActionKind _xxx_xx__x_xxxx_xxxxxxx;
-            private int _xxx_x_xx_x__xx_xx_xx___;
-            private int ___xx_____x____x_xxx_x;
-            private ActionStatus __xx___x_x__x_x__x_xx;
-        }
     }
 }
 
@@ -156,17 +115,6 @@ namespace CalsaVia
                 TargetId = new NodeId(TargetId.Index + offset);
             }
         }
-    }
-
-    /// <summary>A saved state of a text selection that Selection.Restore puts back: its start, end and
-    /// select positions and the extended start / end.</summary>
-    public class SelectionState
-    {
-        public Ixlerio.TextModel.TextPosition Start;
-        public Ixlerio.TextModel.TextPosition End;
-        public Ixlerio.TextModel.TextPosition Select;
-        public Ixlerio.TextModel.TextPosition SelStart;
-        public Ixlerio.TextModel.TextPosition SelExtend;
     }
 }
 
