@@ -7,7 +7,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____
     {
         public static int MaxHistoryCount = 100;
 
-        public List<WelreLio.Common.BatchItem> Commands { get; set; }
+        public List<_xx__xxx___x_xxxxx_____x> Commands { get; set; }
 
         public Dictionary<Guid, int> History { get; set; }
 

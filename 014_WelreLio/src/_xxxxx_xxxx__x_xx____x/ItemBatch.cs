@@ -7,7 +7,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
     {
         public static int MaxItems = 100;
 
-        public List<WelreLio.Common.BatchItem> Items { get; set; }
+        public List<___x___xxxx_______xx_x> Items { get; set; }
 
         public Dictionary<Guid, int> ItemIndexes { get; set; }
     }

@@ -1,4 +1,3 @@
-using System;
 namespace WelreLio.Core.FileHandling;
 
 [AttributeUsage(AttributeTargets.Property)]

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using WelreLio.Utility.HTTP.FileSystem.Enums;
-using DirectoryAccessor = WelreLio.Core.Model.AccessType;
 
 namespace WelreLio.Utility.IO
 {

@@ -1,4 +1,3 @@
-using System;
 namespace WelreLio._xxxxx_xxxx__x_xx____x.____x_xx__x____xx___x_x;
 
 [AttributeUsage(AttributeTargets.Property)]
