@@ -15,6 +15,6 @@ namespace WelreLio.Sync.Responses
         /// Contains new objects from the server.
         /// </summary>
         [Newtonsoft.Json.JsonProperty("Accessors")]
-        public System.Collections.Generic.Dictionary<System.Guid, WelreLio.Core.Model.AccessType> Accessors { get; set; }
+        public System.Collections.Generic.Dictionary<System.Guid, WelreLio.Sync.Model.Accessor> Accessors { get; set; }
     }
 }
