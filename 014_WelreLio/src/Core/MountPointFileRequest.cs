@@ -1,6 +1,3 @@
-using System.Linq;
-using System.Threading.Tasks;
-using System.Collections.Generic;
 namespace WelreLio.Core;
 #region Class declaration.
 public sealed class MountPointFileRequest
