@@ -15,7 +15,7 @@ namespace WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_
 
 		public class ___x__xxx___xxxx__xxxx_x
 		{
-			[JsonProperty("ProviderType")]  public WelreLio.Core.Models.AuthProviderType  ___xxxxx__x_xx_xx___x_x_ { get; set; }
+			[JsonProperty("ProviderType")]  public __x__x__xx___x__xxx__x__  ___xxxxx__x_xx_xx___x_x_ { get; set; }
 			[JsonProperty("Name")] public string _x_x__xx___xx____x_x__x { get; set; }
 			[JsonProperty("OAuth2AuthorizationId")] public Guid ______x____x____xxxx_xx_ { get; set; }
 		}
