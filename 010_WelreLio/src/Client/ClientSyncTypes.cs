@@ -1,5 +1,5 @@
 // Sync types that the client's sync code (ClientPreSyncStatus, SyncNegotiator, ClientSyncJob, SyncJobStore,
-// SyncJobStatusEventArgs, the orchestrator, BrainContext) uses and that no file of the tree declares;
+// SyncJobStatusEventArgs, the orchestrator, BrainContext) uses (EntityQuery: see EntityQueryName.cs) and that no file of the tree declares;
 // members are the ones those callers use.
 using System;
 using System.Collections.Generic;
@@ -21,20 +21,6 @@ namespace WelreLio.Client
         ToRemote = Upload,
         ToLocal = Download,
         Both = Sync
-    }
-
-    /// <summary>
-    /// The window of entities a sync exchanges: entities changed between WindowOpenDateTime and
-    /// WindowCloseDateTime, and the sync point the sync ends on (stored with the job as JSON).
-    /// </summary>
-    public class EntityQuery
-    {
-        public Guid BrainId { get; set; }
-        public DateTime NewSyncPointDateTime { get; set; }
-        public DateTime WindowOpenDateTime { get; set; }
-        public DateTime WindowCloseDateTime { get; set; }
-        public Guid? CommonSyncPointId { get; set; }
-        public List<Guid> AdditionalCommonSyncPointIds { get; set; } = new List<Guid>();
     }
 
     /// <summary>How a user notification shows its progress.</summary>
