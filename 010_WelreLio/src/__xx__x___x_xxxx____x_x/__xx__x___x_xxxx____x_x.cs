@@ -32,21 +32,8 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
 		_xxxxx___x_xx_x__x__x___ = 3,
 	}
 
-	public enum __xx_xxx__x__x_xx__x_xx_
-	{
-		[UmbraPreserve] Undefined = 0,
-		[UmbraPreserve] Pending = 1,
-		[UmbraPreserve] Negotiating = 2,
-		[UmbraPreserve] CreatingLocalDelta = 3,
-		[UmbraPreserve] UploadingLocalDelta = 4,
-		[UmbraPreserve] WaitingForRemoteDelta = 5,
-		[UmbraPreserve] DownloadingRemoteDelta = 6,
-		[UmbraPreserve] MergingLocally = 7,
-		[UmbraPreserve] WaitingForRemoteMerge = 8,
-		[UmbraPreserve] CommittingSyncPoints = 9,
-		[UmbraPreserve] Finalizing = 10,
-		[UmbraPreserve] Finished = 11,
-	}
+	// __xx_xxx__x__x_xx__x_xx_ (Undefined = 0 ... Finished = 11) stood here, the same enum member for member as
+	// SyncPhase of Client/ClientEnums.cs, which is built; no file reads either, so that one stays.
 
 	public enum ___x_x___xx___x_xxx_x___
 	{

@@ -2,13 +2,9 @@ using WelreLio._____x__x__x_xx___x_x_;
 
 namespace WelreLio._xx_x_____x___x
 {
-	public enum OrganizerSortMode
-	{
-		Manual = 0,
-		CreationDate = 2,
-		ModificationDate = 3,
-		Name = 1
-	}
+	// OrganizerSortMode (Manual = 0, Name = 1, CreationDate = 2, ModificationDate = 3) stood here, the same enum
+	// member for member as 014's SortMethod (_x_xxx__xx_xxx___/.../SortMethod.cs), which is built and which the brain
+	// settings read; no file reads this one.
 
 	public enum OperationOutcome
 	{
