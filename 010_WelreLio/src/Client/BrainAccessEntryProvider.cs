@@ -1,6 +1,6 @@
 using WelreLio.Core.Access;
 // Join: the entry the provider hands out is the client's brain access entry (BrainAccessEntryName.cs); no file declares IBrainAccessEntry.
-using IBrainAccessEntry = WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.BrainAccessEntry;
+using IBrainAccessEntry = WelreLio.Client.Model.ClientBrainAccessEntry;
 
 
 namespace WelreLio.Client

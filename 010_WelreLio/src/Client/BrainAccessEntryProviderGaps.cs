@@ -6,7 +6,6 @@
 // Read entry as a Group entry replaces an Everyone entry).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using WelreLio.Client.Data;
 using WelreLio.Core.Model;
 
@@ -45,9 +44,7 @@ namespace WelreLio.Client.Repositories
         {
             using (var connection = _clientDataConnectionManager.GetConnection())
             {
-                return connection.GetBrainAccessEntriesForBrain(brainId)
-                    .Select(entry => new BrainAccessEntry(entry.BrainId, entry.AccessorId, entry.AccessType) { Id = entry.Id })
-                    .ToList();
+                return connection.GetBrainAccessEntriesForBrain(brainId);
             }
         }
     }

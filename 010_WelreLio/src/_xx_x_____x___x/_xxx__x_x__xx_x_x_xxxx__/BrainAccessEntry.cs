@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
-using EntityBase = WelreLio.Client.Model.EntityBase;
+
 
 namespace WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__
 {
@@ -13,7 +13,7 @@ public static void OnModelCreating(bool storeGuidsAsText, ModelBuilder modelBuil
 		{
 			EntityTypeBuilder<BrainAccessEntry> entity = modelBuilder.Entity<BrainAccessEntry>();
 
-			EntityBase.BuildModel<BrainAccessEntry>(storeGuidsAsText, entity);
+			EntityBase.OnModelCreating<BrainAccessEntry>(storeGuidsAsText, entity);
 			if (storeGuidsAsText)
 			{
 				entity.Property(e => e.AccessorId).
@@ -33,9 +33,9 @@ public static void OnModelCreating(bool storeGuidsAsText, ModelBuilder modelBuil
 		/// </summary>
 		[Column("BrainId")]
 		public Guid BrainId { get; set; }
-		[WelreLio.Data.Storage.Index]
+		[WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_.___x_x_xxxx__xx_x_x_____Attribute]
 		[Column("AccessType")]
-		public WelreLio.Core.Model.AccessType AccessType { get; set; }
+		public WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_xxxxxxx__x_x_x___xxx_ AccessType { get; set; }
 
 		public BrainAccessEntry()
 		{
@@ -43,7 +43,7 @@ public static void OnModelCreating(bool storeGuidsAsText, ModelBuilder modelBuil
 		}
 
 		
-		public BrainAccessEntry(Guid brainId, Guid accessorId, WelreLio.Core.Model.AccessType accessType)
+		public BrainAccessEntry(Guid brainId, Guid accessorId, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_xxxxxxx__x_x_x___xxx_ accessType)
 		{
 			Id = Guid.NewGuid();
 			BrainId = brainId;
@@ -51,14 +51,14 @@ public static void OnModelCreating(bool storeGuidsAsText, ModelBuilder modelBuil
 			AccessType = accessType;
 		}
 
-		public static explicit operator WelreLio.Client.CoreBrainAccessEntry(BrainAccessEntry brainAccess)
+		public static explicit operator WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx__xxx_x__xxxx__x_x(BrainAccessEntry brainAccess)
 		{
 			if (brainAccess == null)
 			{
 				return null;
 			}
 
-			return new WelreLio.Client.CoreBrainAccessEntry()
+			return new WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx__xxx_x__xxxx__x_x()
 			{
 				BrainId = brainAccess.BrainId,
 				AccessorId = brainAccess.AccessorId,
