@@ -60,10 +60,6 @@ namespace WelreLio._xx_x_____x___x
 		Folder = 1
 	}
 
-	public enum UpdateCheckResult
-	{
-		UpToDate = 0,
-		UpdateAvailable = 1,
-		Failed = 2
-	}
+	// UpdateCheckResult (UpToDate = 0, UpdateAvailable = 1, Failed = 2) stood here, the same enum member for member as
+	// 014's UpdateCheckResult (Core/Model/Enums.cs), which is built; no file reads either, so that one stays.
 }

@@ -7,8 +7,6 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 #pragma warning disable 8632
 #pragma warning disable 1591
 
-using DbEntity = WelreLio.Client.Model.EntityBase;
-
 namespace WelreLio.ClientServerPrototype.Data;
 
 ///     <remarks>
@@ -23,7 +21,7 @@ public sealed class BrainActivity : DbEntity
                                  ModelBuilder modelBuilder)
     {
         var entity = modelBuilder.Entity<BrainActivity>();
-        DbEntity.BuildModel<BrainActivity>(applyConversions,
+        DbEntity.Configure<BrainActivity>(applyConversions,
                                           entity);
         if (applyConversions)
         {
