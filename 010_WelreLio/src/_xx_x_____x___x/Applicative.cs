@@ -2,13 +2,9 @@ using WelreLio._____x__x__x_xx___x_x_;
 
 namespace WelreLio._xx_x_____x___x
 {
-	public enum OrganizerSortMode
-	{
-		Manual = 0,
-		CreationDate = 2,
-		ModificationDate = 3,
-		Name = 1
-	}
+	// OrganizerSortMode (Manual = 0, Name = 1, CreationDate = 2, ModificationDate = 3) stood here, the same enum
+	// member for member as 014's SortMethod (_x_xxx__xx_xxx___/.../SortMethod.cs), which is built and which the brain
+	// settings read; no file reads this one.
 
 	public enum OperationOutcome
 	{
@@ -64,10 +60,6 @@ namespace WelreLio._xx_x_____x___x
 		Folder = 1
 	}
 
-	public enum UpdateCheckResult
-	{
-		UpToDate = 0,
-		UpdateAvailable = 1,
-		Failed = 2
-	}
+	// UpdateCheckResult (UpToDate = 0, UpdateAvailable = 1, Failed = 2) stood here, the same enum member for member as
+	// 014's UpdateCheckResult (Core/Model/Enums.cs), which is built; no file reads either, so that one stays.
 }
