@@ -1,12 +1,3 @@
-// Gaps of the files directly in src/: MenuOption, which MenuChoiceChangedEventArgs carries (in WelreLio.Common, which it
-// imports), is declared nowhere and its callers read no member of it.
-namespace WelreLio.Common
-{
-    public class MenuOption
-    {
-    }
-}
-
 // The UI and client files call the localization class (014 ___xx_xxx_________xx_x__/Localization.cs) under the scrambled name
 // WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx, which no file declares (GlobalUsings.cs imported it as a
 // namespace); these members hand on to it: GetText, DefaultLanguage, Languages, FormatIsoDate, FormatShortDate, FormatDate.

@@ -2,8 +2,7 @@
 // they call. WelreLio.Sys.Platform: the themed controls and Colors ask which system they run on (IsMac, IsWindows);
 // it answers as the built WelreLio.Common.PlatformInfo does. ColorInverter: Colors.ToDark inverts each light colour
 // before blending it (the readable twins DesktopUtil/DesktopHelpers call this InvertColor: 1 - each channel).
-// ViewItem (ViewItemEventArgs carries one, in WelreLio.Common which it imports) and ExposeAppData (ExposeThoughtUiData
-// wraps one): declared nowhere, and their callers read no member of them.
+// ExposeAppData (ExposeThoughtUiData wraps one): declared nowhere, and its callers read no member of it.
 // DesktopPlatform's static side (Native, IsDarkTheme), which the themed controls of Desktop/ call, stands in no copy of
 // DesktopPlatform.cs: the host platform's UI services and the dark-theme flag are those the built themed widgets use
 // (PlatformServices.UiPlatform). SetWidgetStyle, the native appearance a themed control asks for, is declared nowhere:
@@ -15,13 +14,6 @@ namespace WelreLio.Sys
     {
         public static bool IsMac => WelreLio.Common.PlatformInfo.IsMac;
         public static bool IsWindows => WelreLio.Common.PlatformInfo.IsWindows;
-    }
-}
-
-namespace WelreLio.Common
-{
-    public class ViewItem
-    {
     }
 }
 
