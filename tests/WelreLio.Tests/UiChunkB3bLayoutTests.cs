@@ -37,19 +37,19 @@ namespace WelreLio.Tests
 
         // A width animation ends with the widget asking for the end width, then says it has completed.
         [Fact]
-        public void WidgetAnimator_AnimatesAWidgetToItsEndWidth()
+        public void Arranger_AnimatesAWidgetToItsEndWidth()
         {
             Xwt.Application.Initialize();
             var widget = new Xwt.Label("x") { WidthRequest = 10 };
             var done = new ManualResetEventSlim();
 
-            new WelreLio.Animation.WidgetAnimator().Animate(widget, new WelreLio.Animation.WidgetAnimation
+            new WelreLio.Layout.Arranger().AddAnimation(widget, new WelreLio.Layout.ArrangeInfo
             {
-                Property = WelreLio.Animation.WidgetAnimation.AnimatedProperty.Width,
-                StartValue = 10,
-                EndValue = 250,
+                ValueType = WelreLio.Layout.ArrangeInfo.ArrangeValueType.Width,
+                FromValue = 10,
+                ToValue = 250,
                 Duration = 60,
-                Completed = done.Set,
+                AnimationCompletedHandler = done.Set,
             });
             Xwt.Application.MainLoop();
 
