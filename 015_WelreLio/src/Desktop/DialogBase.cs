@@ -1,4 +1,4 @@
-// Gap: the base of the desktop's confirm dialogs (Desktop/Dialogs/ConfirmDialog.cs, Desktop/ClosableDialog.cs override
+// Gap: the base of the desktop's confirm dialogs (Desktop/Dialogs/ConfirmDialog.cs overrides
 // IsModal and OnCloseRequested; ConfirmBackupDialog, ConfirmSettingsDialog ... read OkButton), whose callers (Windows/BrainShareWindow.cs, SharingSettingsModal.cs) set Title and
 // Content, call SetButtons(okLabel, otherLabels) and Run(parent) for the label of the button pressed; declared nowhere
 // in WelreLio.Desktop. The dialog itself is the built WelreLio.Dialogs.DialogBase; the buttons are set the way
