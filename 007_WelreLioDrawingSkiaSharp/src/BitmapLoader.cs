@@ -7,7 +7,7 @@ public class BitmapLoader :
 {
     #region "ISkiaNativeImageLoader Members"
 
-    public SKBitmap LoadImage(string path)
+    public SKBitmap LoadBitmap(string path)
     {
         // Every path yields null, so callers must handle a missing bitmap.
         return null!;
