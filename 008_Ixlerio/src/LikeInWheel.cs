@@ -1,7 +1,7 @@
 using CSharpMath.SkiaSharp;
 using Ixlerio;
 using SkiaSharp;
-// using WelreLio.Tools; (no file of the project declares this namespace; nothing here uses it)
+using WelreLio.Tools;
 
 namespace Ixlerio
 {
