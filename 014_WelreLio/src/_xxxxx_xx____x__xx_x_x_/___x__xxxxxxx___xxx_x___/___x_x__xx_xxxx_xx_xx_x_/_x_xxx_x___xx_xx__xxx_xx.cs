@@ -24,19 +24,19 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___x_x__xx_x
         /// Search by attachments types and locations
         /// </summary>
         [JsonProperty("SourceAccessContext")]
-        public WelreLio.Core.Model.AccessContext
+        public __x____xx__xxx_x____xxxx
            _x_x_x_xxx____xxxxx_x_ { get; set; }
 
         /// <summary>
         /// List of attachment
         /// </summary>
         [JsonProperty("Attachments")]
-        public HashSet<WelreLio.Bundles.BundleAttachment> __xxxx__x_xx____xx__xxx { get; set; }
+        public HashSet<__xx_x__xxxxx_xx___x_x_> __xxxx__x_xx____xx__xxx { get; set; }
 
         public _x_xxx_x___xx_xx__xxx_xx()
         {
             _x_xxxx__xxxx__xxxxxx___ = Guid.NewGuid();
-            __xxxx__x_xx____xx__xxx = new HashSet<WelreLio.Bundles.BundleAttachment>();
+            __xxxx__x_xx____xx__xxx = new HashSet<__xx_x__xxxxx_xx___x_x_>();
         }
         #endregion Variables
 
@@ -63,11 +63,11 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___x_x__xx_x
         }
 
         public static _x_xxx_x___xx_xx__xxx_xx __xxxxxx__x_____x_x_____
-            (IEnumerable<WelreLio.Bundles.BundleAttachment> attachments)
+            (IEnumerable<__xx_x__xxxxx_xx___x_x_> attachments)
         {
             return new _x_xxx_x___xx_xx__xxx_xx()
             {
-                __xxxx__x_xx____xx__xxx = new HashSet<WelreLio.Bundles.BundleAttachment>(attachments)
+                __xxxx__x_xx____xx__xxx = new HashSet<__xx_x__xxxxx_xx___x_x_>(attachments)
             };
         }
 
