@@ -2,7 +2,7 @@ namespace WelreLio.Core.Sync;
 
 using Newtonsoft.Json;
 
-using Accessor = WelreLio.Core.Model.AccessType;
+using Accessor = WelreLio.Core.Accessors.Accessor;
 
 public sealed class PushChangesResponse
 {

@@ -16,7 +16,7 @@ namespace WelreLio.Sync.Responses {
   /// </summary>
   [JsonProperty("Accessors")]
   public  Dictionary<Guid,
-                                       WelreLio.Core.Model
-                                    .AccessType>              Accessors { get; set; }
+                                       WelreLio.Sync.Access
+                                    .AccessorEntry>              Accessors { get; set; }
  }
 }

@@ -17,7 +17,7 @@ namespace WelreLio.Sync.Responses {
   [JsonProperty("Accessors")]
   public  Dictionary<
                      Guid,
-                     WelreLio.Core.Model
-                    .AccessType>          Accessors { get; set; }
+                     WelreLio.Sync.Access
+                    .AccessorEntry>          Accessors { get; set; }
  }
 }

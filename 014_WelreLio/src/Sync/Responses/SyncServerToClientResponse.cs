@@ -16,7 +16,7 @@ namespace WelreLio.Sync.Responses
         /// Contains new objects from the server.
         /// </summary>
         [Newtonsoft.Json.JsonProperty("Accessors")]
-        public System.Collections.Generic.Dictionary<System.Guid, WelreLio.Core.Model.AccessType> Accessors { get; set; } = default;
+        public System.Collections.Generic.Dictionary<System.Guid, WelreLio.Sync.Model.Accessor> Accessors { get; set; } = default;
 
         /// <summary>
         /// Newtonsoft.Json can create the object through this parameterless constructor. Accessors

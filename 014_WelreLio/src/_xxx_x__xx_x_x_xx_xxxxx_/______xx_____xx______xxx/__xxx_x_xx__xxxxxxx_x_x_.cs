@@ -7,14 +7,14 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
     [DataContract]
     public class __xxx_x_xx__xxxxxxx_x_x_
     {
-        [DataMember(Name = "ColorDict")] public Dictionary<WelreLio.Core.Model.BrainSettingKey, WelreLio.Visuals.ColorValue> ColorDict;
-        [DataMember(Name = "WallpaperAlignment")] public WelreLio.Core.Model.WallpaperAlignment WallpaperAlignment;
+        [DataMember(Name = "ColorDict")] public Dictionary<BrainSettingKey, ____x_x____xxxxxx_xx___> ColorDict;
+        [DataMember(Name = "WallpaperAlignment")] public _xx__xxxxx_xx__x_xx_x___ WallpaperAlignment;
         [DataMember(Name = "FontName")] public string FontName = "";
         [DataMember(Name = "MarkdownNotesStyle")] public string MarkdownNotesStyle = "";
 
         public __xxx_x_xx__xxxxxxx_x_x_()
         {
-            ColorDict = new Dictionary<WelreLio.Core.Model.BrainSettingKey, WelreLio.Visuals.ColorValue>();
+            ColorDict = new Dictionary<BrainSettingKey, ____x_x____xxxxxx_xx___>();
         }
     }
 }
