@@ -23,13 +23,13 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         /// Gets or sets the source access context, if any.
         /// </summary>
         [JsonProperty("SourceAccessContext")]
-        public WelreLio.Core.Model.AccessContext SourceAccessContext { get; set; }
+        public _xx_x__x_xxx______xxx__x SourceAccessContext { get; set; }
 
         /// <summary>
         /// Gets or sets the set of attachments for this event.
         /// </summary>
         [JsonProperty("Attachments")]
-        public HashSet<WelreLio.Bundles.BundleAttachment> Attachments { get; set; }
+        public HashSet<__xxxx__xxx__xx_x____x_x> Attachments { get; set; }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="BrainEvent"/> class.
@@ -37,7 +37,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         public BrainEvent()
         {
             Id = Guid.NewGuid();
-            Attachments = new HashSet<WelreLio.Bundles.BundleAttachment>();
+            Attachments = new HashSet<__xxxx__xxx__xx_x____x_x>();
         }
 
         /// <summary>
@@ -65,11 +65,11 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         /// </summary>
         /// <param name="attachments">Attachments.</param>
         /// <returns>An event.</returns>
-        public static BrainEvent FromAttachments(IEnumerable<WelreLio.Bundles.BundleAttachment> attachments)
+        public static BrainEvent FromAttachments(IEnumerable<__xxxx__xxx__xx_x____x_x> attachments)
         {
             return new BrainEvent()
             {
-                Attachments = new HashSet<WelreLio.Bundles.BundleAttachment>(attachments),
+                Attachments = new HashSet<__xxxx__xxx__xx_x____x_x>(attachments),
             };
         }
     }
