@@ -1,0 +1,9 @@
+// Types and namespaces that files of this part name and no file declares (under any name: no twin
+// found), each with only what its callers use; scrambled names as the callers write them.
+
+namespace Ixlerio.______x_xx____xxx_xx_x_
+{
+    public class _xxx__xxx_xx__xxx__x_xx
+    {
+    }
+}
