@@ -1,4 +1,3 @@
-using System;
 namespace WelreLio.Core;
 
 public class DependencyResolverEventArgs : EventArgs
