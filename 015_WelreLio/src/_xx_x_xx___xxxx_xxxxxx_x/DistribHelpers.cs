@@ -555,7 +555,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
                 if (icon._x_x___xx__xx_x_x__xx_xx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x_x__xx____xx_xxxx__xx_.Embedded)
                 {
-                    image = App.Images.LoadResourceImage(typeof(WelreLio.___xx_x_x_x_x__xx____x__.___x_xx_xxx_x_x_xx_x_).Assembly, icon.__x_xxxx_xx_xxx____x_x_x);
+                    image = App.Images.LoadResourceImage(typeof(WelreLio._xxxx__x__xxx_xx_xx_x_x_.CoreSettings).Assembly, icon.__x_xxxx_xx_xxx____x_x_x);
                 }
                 else if (icon._x_x___xx__xx_x_x__xx_xx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x_x__xx____xx_xxxx__xx_.File)
                 {

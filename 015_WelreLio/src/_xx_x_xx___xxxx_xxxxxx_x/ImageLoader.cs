@@ -60,7 +60,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             if (resourceId.StartsWith(DecodeString("úÝÙ\u0081¸°±±È®\u009B\u0089f$", "×÷ks.\u0083")))
             {
-                return Image.FromResource(typeof(WelreLio.___xx_x_x_x_x__xx____x__.___x_xx_xxx_x_x_xx_x_).Assembly, resourceId);
+                return Image.FromResource(typeof(WelreLio._xxxx__x__xxx_xx_xx_x_x_.CoreSettings).Assembly, resourceId);
             }
             return Image.FromResource(resourceId);
         }
