@@ -9,7 +9,7 @@ public static class DependencyConfig
 {
     public static void ConfigureDependencies(TinyIoCContainer container, CoreOptions bootstrapSettings)
     {
-        IDependencyResolver dependencyResolver = new DependencyResolver(container);
+        IDependencyResolver dependencyResolver = new TinyIoCDependencyResolver(container);
         container.Register<IDependencyResolver>(dependencyResolver);
         container.Register<CoreOptions>(bootstrapSettings);
         container.Register<ICoreQueue, CoreQueue>().AsSingleton();

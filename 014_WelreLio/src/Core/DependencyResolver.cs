@@ -1,4 +1,3 @@
-using System;
 using TinyIoC;
 
 namespace WelreLio.Core;

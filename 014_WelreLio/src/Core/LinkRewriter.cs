@@ -8,7 +8,7 @@ namespace WelreLio.Core
     using WelreLio.Sys;
     using WelreLio.Sys.Logging;
     using WelreLio.Core.Notes;
-    using IdMap = WelreLio._xx__x_x__xx_x___x_xx_.IdMapper;
+    using IdMap = WelreLio.Core.GuidMapper;
     using NoteType = WelreLio.Core.Model.NoteFormat;
     using GuidHelper = WelreLio.Utilities.GuidHelper;
 
@@ -58,7 +58,7 @@ namespace WelreLio.Core
                 int length = idGroup.Index - position;
                 builder.Append(text.Substring(position, length));
 
-                string newId = idMap.MapId(Guid.Parse(idGroup.Value)).ToString();
+                string newId = idMap.Map(Guid.Parse(idGroup.Value)).ToString();
                 builder.Append(newId);
 
                 position += length + newId.Length;
@@ -104,7 +104,7 @@ namespace WelreLio.Core
                     // nur ein Gedanke, eventuell mit Anhang
                     try
                     {
-                        parts[0] = GuidHelper.GuidToString(idMap.MapId(GuidHelper.ParseGuid(parts[0])));
+                        parts[0] = GuidHelper.GuidToString(idMap.Map(GuidHelper.ParseGuid(parts[0])));
                     }
                     catch (Exception)
                     {
@@ -125,7 +125,7 @@ namespace WelreLio.Core
                         if (GuidHelper.ParseGuid(parts[1]) == oldBrainId)
                         {
                             parts[1] = GuidHelper.GuidToString(newBrainId);
-                            parts[2] = GuidHelper.GuidToString(idMap.MapId(GuidHelper.ParseGuid(parts[2])));
+                            parts[2] = GuidHelper.GuidToString(idMap.Map(GuidHelper.ParseGuid(parts[2])));
                         }
                     }
                     catch (Exception)

@@ -12,7 +12,7 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
         {
             sourceId = source;
             targetId = target;
-            derivedSourceId = WelreLio.Common.GuidDerivation.Derive(source);
+            derivedSourceId = __xx__xx____xxxx_xx__x_.__xxxx_x_x__x__xxx_x___x(source);
         }
 
         public Guid? MapId(Guid? id)
@@ -28,9 +28,9 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
         {
             if (id == Guid.Empty) return Guid.Empty;
             if (id == sourceId) return targetId;
-            if (id == derivedSourceId) return WelreLio.Common.GuidDerivation.Derive(targetId);
+            if (id == derivedSourceId) return __xx__xx____xxxx_xx__x_.__xxxx_x_x__x__xxx_x___x(targetId);
 
-            return WelreLio.Sys.GuidUtility.Create(targetId, id.ToString());
+            return WelreLio._x_______xxx_xxx__x_x_.___xxxx_xx_x__xxxx____._x_x_xx_x_xxxx_xxx___x_(targetId, id.ToString());
         }
     }
 }
