@@ -17,28 +17,24 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
         /// <summary>
         /// Destination Brain Id (convenience).
         /// </summary>
-        public Guid _x_x___xxxxxx_x__xx_ => ____x______xxxxx______x.Id;
-
-        Guid IDataExchangeLoggable.JobId => _xx_xx___xx___x___x_____;
-
-        Guid IDataExchangeLoggable.BrainId => _x_x___xxxxxx_x__xx_;
+        public Guid _x_x___xxxxxx_x__xx_ => ____x______xxxxx______x.__xx_xxx__xx_xxx__xxx_;
 
         /// <summary>
         /// Destination Brain.
         /// </summary>
-        public WelreLio.Synchronization.DataExchange.BrainInfo ____x______xxxxx______x { get; }
+        public __x___x_x__x_x_xx_x_x_ ____x______xxxxx______x { get; }
 
         /// <summary>
         /// Sync Options.
         /// </summary>
-        public WelreLio.Synchronization.DataExchange.SyncWindow _xx___xxxx__x_xxx_x_ { get; }
+        public __xxxx_xx__xx___x_xx_xxx _xx___xxxx__x_xxx_x_ { get; }
 
         public List<Guid> _x_____xx______x_xx_xxxx { get; }
 
         /// <summary>
         /// Private constructor to force use of Factory methods.
         /// </summary>
-        private __xx__xxx___x_x_xxx_x(Guid brainId, WelreLio.Synchronization.DataExchange.BrainInfo destinationBrain, WelreLio.Synchronization.DataExchange.SyncWindow options, List<Guid> idList)
+        private __xx__xxx___x_x_xxx_x(Guid brainId, __x___x_x__x_x_xx_x_x_ destinationBrain, __xxxx_xx__xx___x_xx_xxx options, List<Guid> idList)
         {
             _xx_xx___xx___x___x_____ = brainId;
             ____x______xxxxx______x = destinationBrain;
@@ -50,21 +46,21 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
         /// Factory method that creates a sync job.
         /// </summary>
         /// <param name="destinationBrain">Destination brain config.</param>
-        public static __xx__xxx___x_x_xxx_x __x_x___x__x___x__xxxx_(WelreLio.Synchronization.DataExchange.BrainInfo destinationBrain)
+        public static __xx__xxx___x_x_xxx_x __x_x___x__x___x__xxxx_(__x___x_x__x_x_xx_x_x_ destinationBrain)
         {
-            WelreLio.Synchronization.DataExchange.SyncWindow options = new WelreLio.Synchronization.DataExchange.SyncWindow
+            __xxxx_xx__xx___x_xx_xxx options = new __xxxx_xx__xx___x_xx_xxx
             {
-                BrainId = destinationBrain.Id,
+                BrainId = destinationBrain.__xx_xxx__xx_xxx__xxx_,
                 WindowOpenDateTime = DateTime.MinValue,
                 WindowCloseDateTime = DateTime.MaxValue
             };
 
-            return (new __xx__xxx___x_x_xxx_x(WelreLio.Utilities.SequentialGuid.NewGuid(), destinationBrain, options, new List<Guid>()));
+            return (new __xx__xxx___x_x_xxx_x(_____xxxx_xx___xxx____._x___xx_x_xx_____xxxx_xx(), destinationBrain, options, new List<Guid>()));
         }
 
-        public static __xx__xxx___x_x_xxx_x __x___x__x_x_x_xxx_xx__x(WelreLio.Synchronization.DataExchange.ISyncJob syncJob, List<Guid> idList)
+        public static __xx__xxx___x_x_xxx_x __x___x__x_x_x_xxx_xx__x(ISyncJob syncJob, List<Guid> idList)
         {
-            return (new __xx__xxx___x_x_xxx_x(syncJob.JobId, syncJob.Brain, syncJob.SyncWindow, idList));
+            return (new __xx__xxx___x_x_xxx_x(syncJob._xx_xx___xx___x___x_____, syncJob._x_xxx____xx_xx_x__, syncJob.______xx___x__xx___x__xx, idList));
         }
     }
 }
