@@ -1,3 +1,4 @@
+using ___x_xx_x__xx__xx_xx_x_x = WelreLio.Client.Linking.ItemLinkType; // the link kind under this copy's name
 using Ixlerio;
 using Ixlerio._x_x_xx__x__x_xxxxx___;
 using System;
