@@ -1,7 +1,6 @@
 using System;
 using WelreLio.Core;
 using WelreLio.Core.Entities;
-using EntityRecord = WelreLio.CaptureExtension.Models.EntityRecord;
 
 namespace WelreLio.Client.Events
 {

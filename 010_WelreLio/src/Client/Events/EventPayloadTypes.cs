@@ -7,16 +7,6 @@ namespace WelreLio.Client.Events
     public enum ItemChangeKind
     {
     }
-
-    /// <summary>The kind of data that <see cref="DataChangedEventArgs"/> reports on.</summary>
-    public enum DataType
-    {
-    }
-
-    /// <summary>The operation that <see cref="DataChangedEventArgs"/> reports.</summary>
-    public enum OperationType
-    {
-    }
 }
 
 namespace WelreLio.Client.Model
