@@ -1,7 +1,7 @@
 // Gap: the partial of the UI's readable start DesktopApp that holds its state and helpers, which stands nowhere; its two
 // files (Desktop/DesktopApp.cs StartAsync, Desktop/DesktopApp.3.cs ChangeDataFolderAsync) call what is written here.
 // - The core's licence queries (WelreLio.Core.IAllowProProvider), which the class declares and holds nowhere, answer
-//   unlicensed (no pro, no editing, expired), as the LicenceGap.cs files of the other application classes do.
+//   unlicensed (no pro, no editing, expired), as the app class's DesktopServices does (DesktopServicesGaps.cs).
 // - The decoders both files call on their literals (DecodeText, Decode) are joined to the project's decoder (010 EncodedStringTable).
 // - Log, Dialogs and Services fall on namespaces of those names inside WelreLio: here they are the class's logger (the
 //   program's logger, as each class of Desktop/ holds one), the dialog service the start resolves, and the program's

@@ -49,20 +49,9 @@ namespace WelreLio.Desktop
     }
 }
 
-// TabViewModelBase (TabViewModelBase.cs) declares IAllowProProvider (WelreLio.Core) and holds none of its members; no
-// copy of it does. Licence members written here answer unlicensed: no pro, no editing, expired.
 // AiAssistant: the assistant BrainAgent keeps; declared nowhere, and BrainAgent reads none of its members.
 namespace WelreLio.Desktop
 {
-    public partial class TabViewModelBase
-    {
-        public bool IsProAllowed(System.Guid brainId) => false;
-
-        public bool IsEditingAllowed(System.Guid brainId) => false;
-
-        public System.DateTime GetExpirationDate(System.Guid brainId) => System.DateTime.MinValue;
-    }
-
     public class AiAssistant
     {
     }

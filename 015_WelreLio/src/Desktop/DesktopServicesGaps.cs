@@ -1,8 +1,9 @@
 // Gaps of DesktopServices.cs, declared nowhere: its decoder DecodeString (joined to the project's EncodedStringTable.Decode),
 // DesktopInterop.ConnectedToTestServer (no test server is known here: false), the drag-and-drop payload types it names
 // (TransferFormats.AttachmentPayload / ItemPayload; only their types are used) and the licence queries of the
-// IAllowProProvider it declares, which no part of it holds: they answer unlicensed (no pro, no editing, expired), as
-// TabViewModelBase's and the notes editor's AppSettings' do.
+// IAllowProProvider it declares, which no part of it holds: they answer unlicensed (no pro, no editing, expired).
+// The app class's versions in the scrambled folders and TabViewModelBase.cs, NotesEditor/AppSettings.cs are listed as
+// copies of DesktopServices.cs (015 part.props, BuiltTwins21); the members their folders' gaps gave them stand on it.
 using System;
 
 namespace WelreLio.Desktop

@@ -1,5 +1,4 @@
 using Xwt;
-using WelreLio.Core;
 using ValviDex;
 using System.Diagnostics.CodeAnalysis;
 using WelreLio.Sys.Logging;

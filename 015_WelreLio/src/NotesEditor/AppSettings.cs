@@ -2,7 +2,7 @@ using WelreLio.NodeModel;
 
 namespace WelreLio.NotesEditor
 {
-    public partial class AppSettings : WelreLio.Core.IAllowProProvider
+    public partial class AppSettings : IAllowProProvider
     {
         /// <summary>
         /// None is listed first, so it is the default value of an unset ProState.

@@ -10,18 +10,3 @@ namespace WelreLio.NotesEditor
     {
     }
 }
-
-// Gap: the notes editor's settings class (AppSettings.cs) declares the core's licence queries
-// (WelreLio.Core.IAllowProProvider) and no file holds its three members. Written here, they answer unlicensed: no pro,
-// no editing, expired (as LicenceGap.cs of _xxxxxxxxxx____xx_xxxxxx and ____x_xxx__xxx___x_x_ do).
-namespace WelreLio.NotesEditor
-{
-    public partial class AppSettings
-    {
-        public bool IsProAllowed(System.Guid brainId) => false;
-
-        public bool IsEditingAllowed(System.Guid brainId) => false;
-
-        public System.DateTime GetExpirationDate(System.Guid brainId) => System.DateTime.MinValue;
-    }
-}

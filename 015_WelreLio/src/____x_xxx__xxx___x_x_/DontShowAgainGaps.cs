@@ -6,12 +6,15 @@
 // - the settings' set of ids the user asked not to be shown again (its readable twin Desktop/EventIgnoreWindow.cs names it
 //   IgnoredCalendarEventIds): the dialog reads it, adds its id and writes it back. The settings copy stores it as JSON
 //   under a key that is hidden text (empty as given), so here it is kept for the session only.
+// The application class ___xx__x_x__x_______x is the app class Desktop/DesktopServices.cs holds (its built piece,
+// ___xx__x_x__x_______x.cs, is listed as that file's copy), so the settings stand on it and the name is joined to it.
+global using ___xx__x_x__x_______x = WelreLio.Desktop.DesktopServices;
 using System;
 using System.Collections.Generic;
 
-namespace WelreLio.____x_xxx__xxx___x_x_
+namespace WelreLio.Desktop
 {
-    public partial class ___xx__x_x__x_______x
+    public partial class DesktopServices
     {
         public static WelreLio._xxxxx_xx____x___x_____.__x_xxxxxx__x__xx____x_ _x__xx__xx_xxx_____xx_x =>
             WelreLio._xxxxx_xx____x___x_____._x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_;

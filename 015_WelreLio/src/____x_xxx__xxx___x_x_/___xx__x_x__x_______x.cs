@@ -4,7 +4,7 @@ using WelreLio._xxxxxx___xxx____xx_x__x;
 
 namespace WelreLio.____x_xxx__xxx___x_x_
 {
-	public partial class ___xx__x_x__x_______x : WelreLio.Core.IAllowProProvider
+	public partial class ___xx__x_x__x_______x : IAllowProProvider
 	{
 		/// <summary>
 		/// The four members take the underlying values 0 to 3 in this order.

@@ -4,11 +4,11 @@ using Xwt;
 namespace WelreLio.__x__xx_xxx_x___x_xxxxx_
 {
 
-    public partial class _xx_xxx__x_xx__x__x__x__ : WelreLio.Core.IAllowProProvider
+    public partial class _xx_xxx__x_xx__x__x__x__ : WelreLio._xx_xx_x___xxx_x_xx__.IAllowProProvider
     {
         private static readonly WelreLio._xx_xx__xx__xxxxx_x_xx__.__x_xx__x_x__x_x___x_xx.ILogger __x____xx__x__x___x__x = WelreLio._xx_xx__xx__xxxxx_x_xx__.__x_xx__x_x__x_x___x_xx._xx_x_xxx_x_xxx_x__x_x_x.___x_xx_x__x_xx___x_x_(_xxx___xx_x_xx_x____x_x("\u00A1\u0094aI`xII\0qY0!%7/H/\u0006\u001A\u00EB\u00E7\u00D4\u00F2\u00ED\u00CE\u00D8\u00DC\u00CA", ""));
 
-        private static readonly int _xxxx___xx__x_x__x_x_xx_ = global::WelreLio.Common.PlatformInfo.IsWindows ? 50 : 100;
+        private static readonly int _xxxx___xx__x_x__x_x_xx_ = WelreLio._xx_xx_x___xxx_x_xx__._xx__xx_____xx___xxxx_.__xxxxx_xx___xx___xxxxxx ? 50 : 100;
 
         static Version _xx_x_x__x____xxxxx_xxxx = new Version(10, 0, 56, 0);
         static readonly System.DateTime __xxx____x_x_x_____x____ = System.DateTime.MaxValue;

@@ -62,8 +62,12 @@ namespace WelreLio._x_x_x_________xx_____x
             public Rectangle ______x___xxxxx_xxxx_x__(Widget widget) => utilities.GetWidgetScreenBounds(widget);
         }
     }
+}
 
-    public partial class __x_xxx_xx_x_xxxxxxxx_
+// The application class's members stand on the app class it is (Desktop/DesktopServices.cs; PreferencesSettingsGaps.cs joins the name).
+namespace WelreLio.Desktop
+{
+    public partial class DesktopServices
     {
         /// <summary>The native desktop utilities the start resolved.</summary>
         public static INativeDesktopUtilities __x_xx____xx____xxxxxxx_ => WelreLio.Desktop.DesktopApp.NativeUtilities;
@@ -78,6 +82,10 @@ namespace WelreLio._x_x_x_________xx_____x
         public static WelreLio.Client.IClientLogic ___x_xxx_x_x_x____x_xx_x => WelreLio.Desktop.DesktopApp.ClientLogic;
     }
 
+}
+
+namespace WelreLio._x_x_x_________xx_____x
+{
     public static partial class ___x_xx___xxxxxxx__x_x_
     {
         /// <summary>Opens the address with the system's opener; answers whether one could be started.</summary>

@@ -18,14 +18,17 @@
 // __xxx_x_x__xxxxxxxxxx__ (and 4 for some accounts) and stores the chosen one; no name of them is known, so the enum stands
 // with none and the list shows and stores their numbers.
 // Left out: the toolbar-visibility pair (its command ids are those of the toolbar items, declared nowhere).
+// The application class __x_xxx_xx_x_xxxxxxxx_ is the app class Desktop/DesktopServices.cs holds (its built piece
+// __x_xxx_xx_x_xxxxxxxx_.3.cs is listed as that file's copy): the name is joined to it, its members stand on it.
 global using ___xxxx_xxxxxx___ = Ixlerio.TextAlignment;
+global using __x_xxx_xx_x_xxxxxxxx_ = WelreLio.Desktop.DesktopServices;
 
-namespace WelreLio._x_x_x_________xx_____x
+namespace WelreLio.Desktop
 {
-    public partial class __x_xxx_xx_x_xxxxxxxx_
+    public partial class DesktopServices
     {
         /// <summary>The user's desktop settings (App.Settings).</summary>
-        public static WelreLio.Desktop.AppUserSettings __xx_____x_x_x_x__x___xx => App.Settings;
+        public static WelreLio.Desktop.AppUserSettings __xx_____x_x_x_x__x___xx => global::WelreLio.App.Settings;
     }
 }
 

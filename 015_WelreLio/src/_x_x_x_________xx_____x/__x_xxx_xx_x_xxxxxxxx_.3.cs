@@ -1,7 +1,7 @@
 using WelreLio._xx__xx__x_x_x___x__xxx_;
 
 namespace WelreLio._x_x_x_________xx_____x;
-public partial class __x_xxx_xx_x_xxxxxxxx_ : WelreLio.Core.IAllowProProvider
+public partial class __x_xxx_xx_x_xxxxxxxx_ : IAllowProProvider
 {
     /// <summary>
     /// Members take implicit values 0 to 3 in order; reordering changes them.

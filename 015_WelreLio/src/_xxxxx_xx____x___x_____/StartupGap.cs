@@ -5,7 +5,7 @@
 // Also the core's licence queries (WelreLio.Core.IAllowProProvider), which the class declares (its main partial) and the
 // UI registration (__x____xxxxxxxxx___xxx_.cs) registers it for; no file of the class holds the three members (nor does
 // its readable twin Desktop/DesktopApp.cs). Written here, they answer unlicensed: no pro, no editing, expired (as the
-// LicenceGap.cs files of the other application classes do).
+// app class's DesktopServices does, Desktop/DesktopServicesGaps.cs).
 // Also the start that the macOS start (005 AppDelegate.2.cs) runs: ._xxx__xxxxxx__xxxx_xxxx_(services, resolver, onReady)
 // is InitializeAsync of its readable twin (004 Main.ki.cs PasteboardTypes.InitializeAsync), the UI's readable start
 // DesktopApp.StartAsync under this class's name (the class is DesktopApp's scrambled version); it is handed on there, the

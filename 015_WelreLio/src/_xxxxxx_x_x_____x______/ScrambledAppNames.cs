@@ -2,9 +2,13 @@
 // built yet), as LoadingSpinner reads it; its twin Widgets/BusySpinner.cs reads the same through DesktopApp (token
 // alignment): ._xx_xxx_x_x_xx_xxx___xx is the host platform (DesktopApp.Platform, UiPlatform.Instance), on which this
 // version subscribes to the animation clock, and .____xx_____xxx___xxx_xx is DesktopApp.IsDarkMode.
-namespace WelreLio._xxxxxx_x_x_____x______
+// The app class ___xxxx_x_x_xx__x_____x is the one Desktop/DesktopServices.cs holds (its built piece ___xxxx_x_x_xx__x_____x.2.cs
+// is listed as that file's copy): the name is joined to it and the members stand on it.
+global using ___xxxx_x_x_xx__x_____x = WelreLio.Desktop.DesktopServices;
+
+namespace WelreLio.Desktop
 {
-    public partial class ___xxxx_x_x_xx__x_____x
+    public partial class DesktopServices
     {
         internal static PlatformServices.UiPlatform _xx_xxx_x_x_xx_xxx___xx => PlatformServices.UiPlatform.Instance;
 
@@ -17,7 +21,10 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
         internal static WelreLio.TempFiles __xx___x_x____x__xx____x => global::WelreLio.App.TempFiles;
     }
+}
 
+namespace WelreLio._xxxxxx_x_x_____x______
+{
     internal static class ScrambledAppMemberNamesB
     {
         public static Xwt.Drawing.Image _xx_xxxxxx___x_xxx__x___(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string path, int width, int height) => loader.LoadImage(path, width, height);

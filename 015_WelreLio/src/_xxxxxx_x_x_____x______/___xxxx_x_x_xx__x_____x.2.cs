@@ -3,7 +3,7 @@ using WelreLio.____xxxxx_x_x__x_x___;
 
 namespace WelreLio._xxxxxx_x_x_____x______
 {
-    public partial class ___xxxx_x_x_xx__x_____x : WelreLio.Core.IAllowProProvider
+    public partial class ___xxxx_x_x_xx__x_____x : IAllowProProvider
     {
         /// <summary>
         /// Explicit values keep each member's number fixed even if the members are reordered.

@@ -1,6 +1,6 @@
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 {
-    public partial class __x_x_xx____x____xx_x_x : WelreLio.Core.IAllowProProvider
+    public partial class __x_x_xx____x____xx_x_x : ____xx__x__x__x__x.IAllowProProvider
     {
         /// <summary>
         /// Members take implicit values 0 to 3 in declaration order, so reordering them changes
