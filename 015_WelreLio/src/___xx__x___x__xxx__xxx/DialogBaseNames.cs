@@ -1,8 +1,7 @@
-// Join: this folder's dialog bases, declared nowhere. Token alignment of their dialogs with the readable twins pairs
+// Join: this folder's dialog base, declared nowhere. Token alignment of its dialogs with the readable twins pairs
 // _x____xx_xx_xxx__xxxx_x_ with DialogBase (ReportOptionsDialog.cs against Dialogs/ErrorReportDialog.cs 90%: its button
-// call is SetButtons) and __x_xx_x_xx_x_____x__x with the button dialog DialogWindow (AddManagerDialog.cs against
-// Desktop/ExistingCorticesForm.cs 95%, _xxxx___x_xx____x_xxxxx_.cs against Desktop/SearchWebDialog.cs 95%: the default
-// button and its label/action, a labelled button with its action). They derive from those classes and hand the calls on.
+// call is SetButtons). It derives from that class and hands the calls on. (The folder's button dialog base, joined
+// here to DialogWindow as well, went in session 21: every dialog on it is listed as a copy.)
 namespace WelreLio.___xx__x___x__xxx__xxx
 {
     public class _x____xx_xx_xxx__xxxx_x_ : WelreLio.Dialogs.DialogBase
@@ -10,13 +9,5 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         protected string __xx_xxxxxxx_xx__x_____ { get => result; set => result = value; }
         public void _x__x__x_x__xxx______x_x(string defaultLabel, params string[] otherLabels) => SetButtons(defaultLabel, otherLabels);
         protected Xwt.Button ___xx_x___x__xxxxx__x_x_ => OkButton;
-    }
-
-    public class __x_xx_x_xx_x_____x__x : WelreLio.Dialogs.DialogWindow
-    {
-        protected Xwt.Button ___xx_x___x__xxxxx__x_x_ { get => DefaultButton; set => DefaultButton = value; }
-        public void __x__xx___xxx_xx_x_x___x(System.Action action) => SetDefaultButton(action);
-        public void __x__xx___xxx_xx_x_x___x(string text, System.Action action) => SetDefaultButton(text, action);
-        public void _xx_xx__x___x_xxx_xxxx_x(string text, System.Action action) => AddButton(text, action);
     }
 }
