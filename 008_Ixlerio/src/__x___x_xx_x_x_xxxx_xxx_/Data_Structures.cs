@@ -2,15 +2,15 @@ namespace Ixlerio.__x___x_xx_x_x_xxxx_xxx_
 {
     public class Link
     {
-        public readonly Ixlerio.____x_x_xxxxxx___x_x.___xx_____xxx___xxx From;
-        public readonly Ixlerio.____x_x_xxxxxx___x_x.___xx_____xxx___xxx To;
+        public readonly Ixlerio.TextModel.TextPosition From;
+        public readonly Ixlerio.TextModel.TextPosition To;
         public readonly object              Value;
         public readonly string              Label;
 
         /// <summary>
         /// Every argument is stored as given, and null is accepted for each.
         /// </summary>
-        public Link(Ixlerio.____x_x_xxxxxx___x_x.___xx_____xxx___xxx from, Ixlerio.____x_x_xxxxxx___x_x.___xx_____xxx___xxx to, string label, object value)
+        public Link(Ixlerio.TextModel.TextPosition from, Ixlerio.TextModel.TextPosition to, string label, object value)
         {
             From = from;
             To = to;
