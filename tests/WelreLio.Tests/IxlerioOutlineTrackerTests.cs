@@ -15,7 +15,7 @@ namespace WelreLio.Tests
             var nameLine = new RNameLine(0, 0, 0, 20, new float[] { 0, 10, 20, 30 }, new float[] { 10, 10, 10, 10 });
             var view = new RView { Layout = new RFoodLayout(new float[] { 0 }, new float[] { 20 }, new[] { nameLine }), OriginX = 100, OriginY = 50 };
             var tracker = new OutlineTracker(view);
-            var outline = new RName(new RBoard(), SKRect.Empty, SKRect.Empty, new RFood.TextPosition(0, 1), new RFood.NameRef(0), true, false);
+            var outline = new RName(new RBoard(), SKRect.Empty, SKRect.Empty, new Ixlerio.TextModel.TextPosition(0, 1), new RFood.NameRef(0), true, false);
 
             tracker.Show(outline, 111, 55);
             tracker.MoveTo(113, 55);

@@ -47,21 +47,10 @@ namespace Ixlerio.Members
 	{
 	}
 
-	/// <summary>The text an outline is drawn over: a position in it and a reference to a name.</summary>
+	/// <summary>The text an outline is drawn over: a reference to a name in it. (Its position, RFood.TextPosition, was the
+	/// built Ixlerio.TextModel.TextPosition with Line and Column: the outlines name that one since session 21.)</summary>
 	public class RFood
 	{
-		public class TextPosition
-		{
-			public readonly int Line;
-			public readonly int Column;
-
-			public TextPosition(int line, int column)
-			{
-				Line = line;
-				Column = column;
-			}
-		}
-
 		public class NameRef
 		{
 			public readonly int NameIndex;

@@ -10,7 +10,7 @@ namespace Ixlerio.Members
 		private static SKPicture gridPicture;
 
 		public RGrid(RBoard board, SKRect bounds, SKRect hitBounds,
-			RFood.TextPosition position, RFood.NameRef name, bool isHorizontal, bool isSelected)
+			Ixlerio.TextModel.TextPosition position, RFood.NameRef name, bool isHorizontal, bool isSelected)
 			: base(board, bounds, hitBounds, position, name, isHorizontal, isSelected)
 		{
 			Kind = OutlineKind.Grid;

@@ -11,7 +11,7 @@ namespace Ixlerio.Members
 		private static SKPicture horizontalPicture, verticalPicture;
 
 		public RLine(RBoard board, SKRect bounds, SKRect hitBounds,
-			RFood.TextPosition position, RFood.NameRef name, bool isHorizontal, bool isSelected)
+			Ixlerio.TextModel.TextPosition position, RFood.NameRef name, bool isHorizontal, bool isSelected)
 			: base(board, bounds, hitBounds, position, name, isHorizontal, isSelected)
 		{
 			Kind = OutlineKind.Line;

@@ -8,7 +8,7 @@ namespace Ixlerio.Members
 	public class RName : ROutline
 	{
 		public RName(RBoard board, SKRect bounds, SKRect hitBounds,
-			RFood.TextPosition position, RFood.NameRef name, bool isHorizontal, bool isSelected)
+			Ixlerio.TextModel.TextPosition position, RFood.NameRef name, bool isHorizontal, bool isSelected)
 			: base(board, bounds, hitBounds, position, name, isHorizontal, isSelected)
 		{
 			Kind = OutlineKind.Name;

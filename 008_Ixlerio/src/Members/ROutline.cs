@@ -2,7 +2,7 @@ using SkiaSharp;
 
 namespace Ixlerio.Members
 {
-	using TextPosition = RFood.TextPosition;
+	using TextPosition = Ixlerio.TextModel.TextPosition;
 	using NameRef = RFood.NameRef;
 
 	/// <summary>
