@@ -1,6 +1,6 @@
 using CalsaVia;
 using Xunit;
-using Position = Ixlerio.__xxxx__xx__x_xxxxxx___.__xxx_x___x__xxx__x_x_xx;
+using Position = Ixlerio.TextModel.TextPosition;
 using BoxState = Ixlerio.__xxxx__xx__x_xxxxxx___.____x_x_xxx__xx___x__x_x;
 
 namespace WelreLio.Tests

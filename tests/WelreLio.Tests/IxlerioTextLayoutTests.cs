@@ -1,4 +1,5 @@
 using Ixlerio.Layout;
+using CursorTextPosition = Ixlerio.TextModel.TextPosition;
 using Xunit;
 
 namespace WelreLio.Tests

@@ -1,22 +1,12 @@
 // Types that IxlerioTextLayout names and no file declares (no twin under any name), with only what it
 // uses: the text cache and table layout it reads table cells from.
+// Its caret position CursorTextPosition (line and column, all it reads) is the built Ixlerio.TextModel.TextPosition,
+// joined here (session 21; a second position class with the two stood here).
+global using CursorTextPosition = Ixlerio.TextModel.TextPosition;
 using System.Collections.Generic;
 
 namespace Ixlerio.Layout
 {
-    /// <summary>A caret position: line and column.</summary>
-    public class CursorTextPosition
-    {
-        public int Line { get; }
-        public int Column { get; }
-
-        public CursorTextPosition(int line, int column)
-        {
-            Line = line;
-            Column = column;
-        }
-    }
-
     /// <summary>
     /// A cell of a table: its column (0 and the last are the edges outside the cells), its row from the
     /// table's first line, and that line.

@@ -4,7 +4,7 @@
 // The text position, the box state, the change enums and the format token of this folder are also named,
 // unqualified, by CalsaVia.ContainerBox, CalsaVia.EncodedDiffArgs and Ixlerio.Styling.StyleScopes (the same
 // version of the editor).
-global using __xxx_x___x__xxx__x_x_xx = Ixlerio.__xxxx__xx__x_xxxxxx___.__xxx_x___x__xxx__x_x_xx;
+global using __xxx_x___x__xxx__x_x_xx = Ixlerio.TextModel.TextPosition;
 global using ____x_x_xxx__xx___x__x_x = Ixlerio.__xxxx__xx__x_xxxxxx___.____x_x_xxx__xx___x__x_x;
 global using _xxxx_x_______x___x___x = Ixlerio.__xxxx__xx__x_xxxxxx___._xxxx_x_______x___x___x;
 global using _x_xx__xxxx_x__xx____xxx = Ixlerio.__xxxx__xx__x_xxxxxx___._x_xx__xxxx_x__xx____xxx;
@@ -14,102 +14,10 @@ using System;
 
 namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 {
-    // A text position (line, column) as its callers name it: None, ordering by line then column, and the
-    // shifts for a deletion and an insertion, as Ixlerio.TextModel.TextPosition.
-    public class __xxx_x___x__xxx__x_x_xx : IComparable, IEquatable<__xxx_x___x__xxx__x_x_xx>
-    {
-        public readonly int ___x____x__x__x_x_xx__x_;
-        public readonly int _x_x__x__xx__xxxxx__xx__;
-
-        public __xxx_x___x__xxx__x_x_xx(int line, int column)
-        {
-            ___x____x__x__x_x_xx__x_ = line;
-            _x_x__x__xx__xxxxx__xx__ = column;
-        }
-
-        // No position.
-        public static readonly __xxx_x___x__xxx__x_x_xx __xxxx_x______xxxxxx_xxx = new __xxx_x___x__xxx__x_x_xx(-1, 0);
-
-        public override bool Equals(object obj) => Equals(obj as __xxx_x___x__xxx__x_x_xx);
-
-        public bool Equals(__xxx_x___x__xxx__x_x_xx other)
-        {
-            return !ReferenceEquals(other, null) && ___x____x__x__x_x_xx__x_ == other.___x____x__x__x_x_xx__x_ && _x_x__x__xx__xxxxx__xx__ == other._x_x__x__xx__xxxxx__xx__;
-        }
-
-        public override int GetHashCode() => ___x____x__x__x_x_xx__x_ * 65536 + _x_x__x__xx__xxxxx__xx__;
-
-        public int CompareTo(object obj)
-        {
-            var other = (__xxx_x___x__xxx__x_x_xx)obj;
-            if (___x____x__x__x_x_xx__x_ != other.___x____x__x__x_x_xx__x_)
-            {
-                return ___x____x__x__x_x_xx__x_ - other.___x____x__x__x_x_xx__x_;
-            }
-
-            return _x_x__x__xx__xxxxx__xx__ - other._x_x__x__xx__xxxxx__xx__;
-        }
-
-        public static bool operator >(__xxx_x___x__xxx__x_x_xx left, __xxx_x___x__xxx__x_x_xx right) => left.CompareTo(right) > 0;
-
-        public static bool operator <(__xxx_x___x__xxx__x_x_xx left, __xxx_x___x__xxx__x_x_xx right) => left.CompareTo(right) < 0;
-
-        public static bool operator >=(__xxx_x___x__xxx__x_x_xx left, __xxx_x___x__xxx__x_x_xx right) => left.CompareTo(right) >= 0;
-
-        public static bool operator <=(__xxx_x___x__xxx__x_x_xx left, __xxx_x___x__xxx__x_x_xx right) => left.CompareTo(right) <= 0;
-
-        public static bool operator ==(__xxx_x___x__xxx__x_x_xx left, __xxx_x___x__xxx__x_x_xx right)
-        {
-            return ReferenceEquals(left, right) || (!ReferenceEquals(left, null) && left.Equals(right));
-        }
-
-        public static bool operator !=(__xxx_x___x__xxx__x_x_xx left, __xxx_x___x__xxx__x_x_xx right) => !(left == right);
-
-        // The position after length characters were deleted at start.
-        internal __xxx_x___x__xxx__x_x_xx ___x_____xxxxxxx_xx__xxx(__xxx_x___x__xxx__x_x_xx start, int length)
-        {
-            if (start.___x____x__x__x_x_xx__x_ != ___x____x__x__x_x_xx__x_ || start._x_x__x__xx__xxxxx__xx__ >= _x_x__x__xx__xxxxx__xx__)
-            {
-                return this;
-            }
-
-            if (start._x_x__x__xx__xxxxx__xx__ + length >= _x_x__x__xx__xxxxx__xx__)
-            {
-                return new __xxx_x___x__xxx__x_x_xx(___x____x__x__x_x_xx__x_, start._x_x__x__xx__xxxxx__xx__);
-            }
-
-            return new __xxx_x___x__xxx__x_x_xx(___x____x__x__x_x_xx__x_, _x_x__x__xx__xxxxx__xx__ - length);
-        }
-
-        // The position after text was inserted at start.
-        internal __xxx_x___x__xxx__x_x_xx __xxx_x___x___x___xxxxx(__xxx_x___x__xxx__x_x_xx start, string text)
-        {
-            if (start > this)
-            {
-                return this;
-            }
-
-            int lineCount = 0, lastNewline = -1;
-            for (int index = text.IndexOf('\n'); index != -1; index = text.IndexOf('\n', index + 1))
-            {
-                lineCount++;
-                lastNewline = index;
-            }
-
-            if (start.___x____x__x__x_x_xx__x_ != ___x____x__x__x_x_xx__x_)
-            {
-                return lineCount == 0 ? this : new __xxx_x___x__xxx__x_x_xx(___x____x__x__x_x_xx__x_ + lineCount, _x_x__x__xx__xxxxx__xx__);
-            }
-
-            if (lineCount == 0)
-            {
-                return new __xxx_x___x__xxx__x_x_xx(___x____x__x__x_x_xx__x_, _x_x__x__xx__xxxxx__xx__ + text.Length);
-            }
-
-            return new __xxx_x___x__xxx__x_x_xx(___x____x__x__x_x_xx__x_ + lineCount,
-                text.Length - lastNewline - 1 + _x_x__x__xx__xxxxx__xx__ - start._x_x__x__xx__xxxxx__xx__);
-        }
-    }
+    // The text position of this folder (__xxx_x___x__xxx__x_x_xx: line, column, None, ordering, the shifts for a deletion and an
+    // insertion) stood here: it is the built Ixlerio.TextModel.TextPosition under other names (session 21); the name is
+    // joined to that one above, and the three members CalsaVia.ContainerBox calls under this folder's names are handed on
+    // to it at the end of this file (ScrambledTextPositionNames).
 
     // The state a CalsaVia.ContainerBox holds (copied, and locked when the bool is true): outer and inner start
     // and end, anchor, the range, and whether it is closed and valid.
@@ -121,8 +29,8 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
         public __xxx_x___x__xxx__x_x_xx __xx___xxx__xx__xx__xxx_ = new __xxx_x___x__xxx__x_x_xx(0, 0);
         public __xxx_x___x__xxx__x_x_xx _x_x_x____x___xx___xx__ = new __xxx_x___x__xxx__x_x_xx(0, 0);
         public bool _xx_xxx_x_xx_xx_xxx_x_xx;
-        public __xxx_x___x__xxx__x_x_xx _x__x__x_xxx_____x_x_xx = __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx;
-        public __xxx_x___x__xxx__x_x_xx _xxx___x__x_x_xxxx__xxx_ = __xxx_x___x__xxx__x_x_xx.__xxxx_x______xxxxxx_xxx;
+        public __xxx_x___x__xxx__x_x_xx _x__x__x_xxx_____x_x_xx = Ixlerio.TextModel.TextPosition.None;
+        public __xxx_x___x__xxx__x_x_xx _xxx___x__x_x_xxxx__xxx_ = Ixlerio.TextModel.TextPosition.None;
         public bool _xx_xx__x___x_xx___xxxx;
         public readonly bool IsLocked;
 
@@ -242,6 +150,26 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
             __xx_x____x_x_x_x__x_xx_ = on;
             _xx___x_xxx_xx__xx_xx__ = firstText;
             _x__x______x__xxxxxx__ = secondText;
+        }
+    }
+}
+
+namespace CalsaVia
+{
+    // What CalsaVia.ContainerBox calls on its positions under this folder's names, handed on to the built
+    // Ixlerio.TextModel.TextPosition: None, the position after a deletion, the position after an insertion.
+    internal static class ScrambledTextPositionNames
+    {
+        extension(Ixlerio.TextModel.TextPosition)
+        {
+            public static Ixlerio.TextModel.TextPosition __xxxx_x______xxxxxx_xxx => Ixlerio.TextModel.TextPosition.None;
+        }
+
+        extension(Ixlerio.TextModel.TextPosition position)
+        {
+            public Ixlerio.TextModel.TextPosition ___x_____xxxxxxx_xx__xxx(Ixlerio.TextModel.TextPosition start, int length) => position.AdjustForDelete(start, length);
+
+            public Ixlerio.TextModel.TextPosition __xxx_x___x___x___xxxxx(Ixlerio.TextModel.TextPosition start, string text) => position.AdjustForInsert(start, text);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace WelreLio._______x____xxxxx_x_xxxx.___x___x_x___x__xxxxxxx
             }
         }
 
-        public Ixlerio._x__x__x_x_xx_x_xxxx___.__x_xx_x_xx___x__x____xx Context { get; set; }
+        public Ixlerio.TextModel.TextPosition Context { get; set; }
 
         public bool IsCalendarEvent
         {
