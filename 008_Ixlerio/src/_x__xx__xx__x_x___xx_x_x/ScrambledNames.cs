@@ -1,76 +1,30 @@
 // Types and namespaces that files of this part name and no file declares (under any name: no twin
 // found), each with only what its callers use; scrambled names as the callers write them.
 // The position and selection state are also named, unqualified, by Ixlerio.TextEditing.TextSelection.
-global using ____xxx_xx__x_x__xxx____ = Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____;
+global using ____xxx_xx__x_x__xxx____ = Ixlerio.TextModel.TextPosition;
 global using _x__xx_x___x___xxx___x = Ixlerio._x__xx__xx__x_x___xx_x_x._x__xx_x___x___xxx___x;
 using System;
 
 namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 {
-    // A text position (line, column) as this folder's callers name it: None, Shift, ordering by line then
-    // column, as Ixlerio._x_x_xx__x__x_xxxxx___.TextPosition.
-    public class ____xxx_xx__x_x__xxx____ : IComparable, IEquatable<____xxx_xx__x_x__xxx____>
+    // The text position of this folder (____xxx_xx__x_x__xxx____: line, column, None, Shift, ordering) stood here: it is the built
+    // Ixlerio.TextModel.TextPosition under other names (session 21); the name is joined to it above, and what the text
+    // model's parts read of it under this folder's names (its line and column, None) is handed on to it
+    // (ScrambledTextPositionNames).
+
+    internal static class ScrambledTextPositionNames
     {
-        public readonly int __xx___x_x__x_x_xxxxx___;
-        public readonly int ____x_xxx_xxxxx___xxxx__;
-
-        public ____xxx_xx__x_x__xxx____(int line, int column)
+        extension(Ixlerio.TextModel.TextPosition)
         {
-            __xx___x_x__x_x_xxxxx___ = line;
-            ____x_xxx_xxxxx___xxxx__ = column;
+            public static Ixlerio.TextModel.TextPosition __xx_x_xxx_xx_x_____x_x => Ixlerio.TextModel.TextPosition.None;
         }
 
-        // No position.
-        public static readonly ____xxx_xx__x_x__xxx____ __xx_x_xxx_xx_x_____x_x = new ____xxx_xx__x_x__xxx____(-1, 0);
-
-        // The position offset columns further on the same line.
-        public static ____xxx_xx__x_x__xxx____ __xxxxx____xxx__x____(____xxx_xx__x_x__xxx____ position, int offset)
+        extension(Ixlerio.TextModel.TextPosition position)
         {
-            return new ____xxx_xx__x_x__xxx____(position.__xx___x_x__x_x_xxxxx___, position.____x_xxx_xxxxx___xxxx__ + offset);
+            public int __xx___x_x__x_x_xxxxx___ => position.Line;
+
+            public int ____x_xxx_xxxxx___xxxx__ => position.Column;
         }
-
-        public override bool Equals(object obj)
-        {
-            return Equals(obj as ____xxx_xx__x_x__xxx____);
-        }
-
-        public bool Equals(____xxx_xx__x_x__xxx____ other)
-        {
-            return !ReferenceEquals(other, null)
-                && __xx___x_x__x_x_xxxxx___ == other.__xx___x_x__x_x_xxxxx___
-                && ____x_xxx_xxxxx___xxxx__ == other.____x_xxx_xxxxx___xxxx__;
-        }
-
-        public override int GetHashCode()
-        {
-            return __xx___x_x__x_x_xxxxx___ * 65536 + ____x_xxx_xxxxx___xxxx__;
-        }
-
-        public int CompareTo(object obj)
-        {
-            var other = (____xxx_xx__x_x__xxx____)obj;
-            if (__xx___x_x__x_x_xxxxx___ != other.__xx___x_x__x_x_xxxxx___)
-            {
-                return __xx___x_x__x_x_xxxxx___ - other.__xx___x_x__x_x_xxxxx___;
-            }
-
-            return ____x_xxx_xxxxx___xxxx__ - other.____x_xxx_xxxxx___xxxx__;
-        }
-
-        public static bool operator >(____xxx_xx__x_x__xxx____ left, ____xxx_xx__x_x__xxx____ right) => left.CompareTo(right) > 0;
-
-        public static bool operator <(____xxx_xx__x_x__xxx____ left, ____xxx_xx__x_x__xxx____ right) => left.CompareTo(right) < 0;
-
-        public static bool operator >=(____xxx_xx__x_x__xxx____ left, ____xxx_xx__x_x__xxx____ right) => left.CompareTo(right) >= 0;
-
-        public static bool operator <=(____xxx_xx__x_x__xxx____ left, ____xxx_xx__x_x__xxx____ right) => left.CompareTo(right) <= 0;
-
-        public static bool operator ==(____xxx_xx__x_x__xxx____ left, ____xxx_xx__x_x__xxx____ right)
-        {
-            return ReferenceEquals(left, right) || (!ReferenceEquals(left, null) && left.Equals(right));
-        }
-
-        public static bool operator !=(____xxx_xx__x_x__xxx____ left, ____xxx_xx__x_x__xxx____ right) => !(left == right);
     }
 
     // A selection state as TextSelection.Restore reads it: start, end, caret and the marked range.

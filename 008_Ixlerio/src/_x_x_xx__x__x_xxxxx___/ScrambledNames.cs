@@ -1,80 +1,26 @@
 // Types that files of this part name in this namespace and no file declares under that name, each with
 // only what its callers use; scrambled names as the callers write them.
+global using _xx___x_xx_x_x__xxxxxxx = Ixlerio.TextModel.TextPosition;
 using System;
 
 namespace Ixlerio._x_x_xx__x__x_xxxxx___
 {
-    // A text position (line, column) as the document engine's callers name it: the same value as this
-    // folder's TextPosition (None, Shift, ordering by line then column), whose copy depends on the
-    // document class that is not built.
-    public class _xx___x_xx_x_x__xxxxxxx : IComparable, IEquatable<_xx___x_xx_x_x__xxxxxxx>
+    // The text position the document engine's callers name _xx___x_xx_x_x__xxxxxxx (line, column, None, Shift, ordering) stood here:
+    // it is the built Ixlerio.TextModel.TextPosition under other names (session 21), whose copy this folder's TextPosition
+    // file is; the name is joined to it above, and the None that SvgItem2.cs reads under this folder's name is handed on to it
+    // (ScrambledTextPositionNames).
+
+    internal static class ScrambledTextPositionNames
     {
-        public readonly int __x_x_xxx_x_xxxxx__x_xx;
-        public readonly int __x__x___xxx_x_____xxx_;
-
-        public _xx___x_xx_x_x__xxxxxxx(int line, int column)
+        extension(Ixlerio.TextModel.TextPosition)
         {
-            __x_x_xxx_x_xxxxx__x_xx = line;
-            __x__x___xxx_x_____xxx_ = column;
+            public static Ixlerio.TextModel.TextPosition _x__x______xx___xxx__x_ => Ixlerio.TextModel.TextPosition.None;
         }
-
-        // No position.
-        public static readonly _xx___x_xx_x_x__xxxxxxx _x__x______xx___xxx__x_ = new _xx___x_xx_x_x__xxxxxxx(-1, 0);
-
-        // The position offset columns further on the same line.
-        public static _xx___x_xx_x_x__xxxxxxx _x__xx___x__x___x(_xx___x_xx_x_x__xxxxxxx position, int offset)
-        {
-            return new _xx___x_xx_x_x__xxxxxxx(position.__x_x_xxx_x_xxxxx__x_xx, position.__x__x___xxx_x_____xxx_ + offset);
-        }
-
-        public override bool Equals(object obj)
-        {
-            return Equals(obj as _xx___x_xx_x_x__xxxxxxx);
-        }
-
-        public bool Equals(_xx___x_xx_x_x__xxxxxxx other)
-        {
-            return !ReferenceEquals(other, null)
-                && __x_x_xxx_x_xxxxx__x_xx == other.__x_x_xxx_x_xxxxx__x_xx
-                && __x__x___xxx_x_____xxx_ == other.__x__x___xxx_x_____xxx_;
-        }
-
-        public override int GetHashCode()
-        {
-            return __x_x_xxx_x_xxxxx__x_xx * 65536 + __x__x___xxx_x_____xxx_;
-        }
-
-        public int CompareTo(object obj)
-        {
-            var other = (_xx___x_xx_x_x__xxxxxxx)obj;
-            if (__x_x_xxx_x_xxxxx__x_xx != other.__x_x_xxx_x_xxxxx__x_xx)
-            {
-                return __x_x_xxx_x_xxxxx__x_xx - other.__x_x_xxx_x_xxxxx__x_xx;
-            }
-
-            return __x__x___xxx_x_____xxx_ - other.__x__x___xxx_x_____xxx_;
-        }
-
-        public static bool operator >(_xx___x_xx_x_x__xxxxxxx left, _xx___x_xx_x_x__xxxxxxx right) => left.CompareTo(right) > 0;
-
-        public static bool operator <(_xx___x_xx_x_x__xxxxxxx left, _xx___x_xx_x_x__xxxxxxx right) => left.CompareTo(right) < 0;
-
-        public static bool operator >=(_xx___x_xx_x_x__xxxxxxx left, _xx___x_xx_x_x__xxxxxxx right) => left.CompareTo(right) >= 0;
-
-        public static bool operator <=(_xx___x_xx_x_x__xxxxxxx left, _xx___x_xx_x_x__xxxxxxx right) => left.CompareTo(right) <= 0;
-
-        public static bool operator ==(_xx___x_xx_x_x__xxxxxxx left, _xx___x_xx_x_x__xxxxxxx right)
-        {
-            return ReferenceEquals(left, right) || (!ReferenceEquals(left, null) && left.Equals(right));
-        }
-
-        public static bool operator !=(_xx___x_xx_x_x__xxxxxxx left, _xx___x_xx_x_x__xxxxxxx right) => !(left == right);
     }
 }
 
 namespace Ixlerio._x_x_xx__x__x_xxxxx___
 {
-
     // A saved selection (start, end, select position and the reflow start / end) that TextSelection.Load
     // (SvgItem2.cs) puts back; the fields as the callers name them.
     public class __xxx_xxxxx_xxxx__xx_x_
