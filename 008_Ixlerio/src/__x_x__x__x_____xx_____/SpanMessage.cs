@@ -6,8 +6,8 @@ namespace Ixlerio.__x_x__x__x_____xx_____ {
     /// <summary>
     /// Readonly, so both positions are fixed once the constructor returns.
     /// </summary>
-    public readonly Ixlerio.TextModel.TextPosition Start;
-    public readonly Ixlerio.TextModel.TextPosition End;
+    public readonly Ixlerio.____x_xx____xxxxxx___x.___x__x_xx__x_____x__x_ Start;
+    public readonly Ixlerio.____x_xx____xxxxxx___x.___x__x_xx__x_____x__x_ End;
     public readonly object Tag;
     public readonly string Message;
 
@@ -16,7 +16,7 @@ namespace Ixlerio.__x_x__x__x_____xx_____ {
         /// Message comes before tag here, unlike the field order. No argument is checked, so null
         /// text or tag is stored as given.
         /// </summary>
-        public SpanMessage(Ixlerio.TextModel.TextPosition start, Ixlerio.TextModel.TextPosition end,
+        public SpanMessage(___x__x_xx__x_____x__x_ start, ___x__x_xx__x_____x__x_ end,
              string message,  object tag) {
                 Start = start;
                 End = end;
