@@ -4,7 +4,7 @@ using Xwt.Drawing;
 
 namespace WelreLio.___xxxxx___x____x_______
 {
-	public class CustomButton : Button
+	public partial class CustomButton : Button
 	{
 		public CustomButton()
 		{
