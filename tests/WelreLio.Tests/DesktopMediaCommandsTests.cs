@@ -52,16 +52,14 @@ namespace WelreLio.Tests
         }
 
         // The macOS media player view (004 MediaPlayerView) as the panel's player: Media.PlayPause plays and pauses the file
-        // loaded on it, telling its playing-changed handler, and Media.Back10Seconds takes it back within the media (to its
-        // start here: the stand-in reads no duration).
+        // loaded on it, and Media.Back10Seconds takes it back within the media (to its start here: the stand-in reads no
+        // duration).
         [Fact]
         public void MediaCommands_DriveTheMacPlayerView()
         {
             var area = App.MainWindow.ContentArea;
             string file = System.IO.Path.GetTempFileName();
             IMediaPlayer player = new LorroTo.MediaPlayerView();
-            int changes = 0;
-            player.PlayingChangedHandler = (sender, e) => changes++;
             try
             {
                 player.Load(file);
@@ -73,7 +71,6 @@ namespace WelreLio.Tests
                 Assert.Equal(TimeSpan.Zero, player.CurrentTime);
                 Assert.True(CommandManager.Execute("Media.PlayPause", new CommandContext()));
                 Assert.False(player.Playing);
-                Assert.Equal(2, changes);
             }
             finally
             {

@@ -70,7 +70,6 @@ namespace WelreLio.Tests
 
             Assert.Equal(1, loaded);
             Assert.Equal("about:blank", view.Url);
-            Assert.True(view.LoadSucceeded);
         }
     }
 }

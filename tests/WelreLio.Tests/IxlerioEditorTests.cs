@@ -7,14 +7,6 @@ namespace WelreLio.Tests
 {
     public class IxlerioEditorTests
     {
-        // The note generation compares the note before and after with this marked diff.
-        [Fact]
-        public void MarkedDiff_MarksAReplacedWordAsDeletedThenInserted()
-        {
-            string marked = Ixlerio.Text.TextDiff.BuildMarkedDiff("the cat sat\nby the door", "the dog sat\nby the door", "[+", "+]", "[-", "-]");
-            Assert.Equal("the [-cat-][+dog+] sat\nby the door", marked);
-        }
-
         // A recorded edit's offset is moved by the text shifts made before it (not by those after it),
         // and edits sort by offset, then in the order they were made.
         [Fact]

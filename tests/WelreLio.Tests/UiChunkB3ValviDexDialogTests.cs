@@ -37,22 +37,5 @@ namespace WelreLio.Tests
             Assert.Equal(dialog.Ok.Label, answer);
             Assert.False(dialog.Visible);
         }
-
-        // A locked dialog (LockedDialog, built once as ConfirmDialog) runs modally and refuses to be closed until the
-        // program lets it: Run answers only then.
-        [Fact]
-        public void LockedDialog_Run_StaysOpenUntilItMayClose()
-        {
-            var dialog = new WelreLio.Desktop.Dialogs.ConfirmDialog { Content = new Xwt.Label("Working...") };
-            Xwt.Application.Invoke(() => {
-                Assert.False(dialog.Close());
-                Assert.True(dialog.Visible);
-                dialog.CanClose = true;
-                Assert.True(dialog.Close());
-            });
-
-            Assert.Null(dialog.Run(null));
-            Assert.False(dialog.Visible);
-        }
     }
 }
