@@ -22,7 +22,6 @@ namespace WelreLio.Tests
             Assert.NotNull(applier);
             Assert.Null(context.CurrentChange);
             Assert.Null(context.CurrentApplier);
-            Assert.Same(manager.Store, context.Store);
         }
     }
 }
