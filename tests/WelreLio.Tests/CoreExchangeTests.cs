@@ -71,7 +71,7 @@ namespace WelreLio.Tests
             Xwt.Application.Invoke(() =>
             {
                 var dialog = Xwt.WindowFrame.OpenWindows.Single(window => window.GetType().Name == "BackupDialog");
-                ((Xwt.Button)typeof(WelreLio.Dialogs.BaseDialog).Assembly.GetType("WelreLio.Dialogs.ExportBrainDialog")
+                ((Xwt.Button)typeof(WelreLio.Dialogs.DialogBase).Assembly.GetType("WelreLio.Dialogs.ExportBrainDialog")
                     .GetField("exportButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Click();
             });
             Assert.True(WelreLio.Desktop.CommandManager.Execute("Brain.BackupToBrainArchive", new CommandContext()));

@@ -5,16 +5,16 @@ namespace WelreLio.Tests
     [Collection("Xwt application")] // the dialog registers with the app's window manager and shows itself on the Xwt stand-in
     public class UiChunkD10DialogWindowTests
     {
-        // The base dialog (Dialogs/BaseDialog): shown without buttons, its window holds the content alone and
+        // The base dialog (Dialogs/DialogBase): shown without buttons, its window holds the content alone and
         // stays out of the task bar; its close action (what Escape runs) closes it.
         [Fact]
         public void DialogWindow_PresentedWithoutButtons_HoldsItsContent_CloseActionClosesIt()
         {
-            var dialog = new WelreLio.Dialogs.BaseDialog();
+            var dialog = new WelreLio.Dialogs.DialogBase();
             var text = new Xwt.Label("Nothing to show");
             dialog.Content = text;
 
-            dialog.Show(null);
+            dialog.ShowModeless(null);
             Assert.True(dialog.Visible);
             Assert.Same(text, ((Xwt.Window)dialog).Content);
             Assert.False(dialog.ShowInTaskbar);

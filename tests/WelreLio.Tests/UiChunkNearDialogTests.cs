@@ -6,23 +6,23 @@ namespace WelreLio.Tests
     public class UiChunkNearDialogTests
     {
         // A dialog of the program's own kind: its buttons set the answer and close it.
-        class AskDialog : WelreLio.Dialogs.BaseDialog
+        class AskDialog : WelreLio.Dialogs.DialogBase
         {
             public AskDialog()
             {
                 Content = new Xwt.Label("Proceed?");
-                DefaultButton = new Xwt.Button("OK");
-                ActionButtons.Add(new Xwt.Button("Not now"));
+                primaryButton = new Xwt.Button("OK");
+                buttons.Add(new Xwt.Button("Not now"));
             }
 
             public void Answer(string answer)
             {
-                Result = answer;
+                result = answer;
                 Close();
             }
         }
 
-        // ShowModal runs the dialog over its window until it is answered, hands back the answer and
+        // RunModal runs the dialog over its window until it is answered, hands back the answer and
         // gives the window back its input.
         [Fact]
         public void BaseDialog_ShowModal_ReturnsTheAnswerGivenWhileItRuns()
@@ -34,7 +34,7 @@ namespace WelreLio.Tests
                 dialog.Answer("later");
             });
 
-            var answer = dialog.ShowModal(parent);
+            var answer = dialog.RunModal(parent);
 
             Assert.Equal("later", answer);
             Assert.True(parent.Sensitive);
@@ -47,7 +47,7 @@ namespace WelreLio.Tests
             var narrow = new Xwt.Button("OK");
             var wide = new Xwt.Button("Import") { WidthRequest = 120 };
 
-            WelreLio.Dialogs.BaseDialog.EqualizeWidths(new Xwt.Widget[] { narrow, wide });
+            WelreLio.Dialogs.DialogBase.MatchWidths(new Xwt.Widget[] { narrow, wide });
 
             Assert.Equal(120, narrow.WidthRequest);
             Assert.Equal(120, wide.WidthRequest);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using WelreLio.Common;
-using WelreLio.Sys.Logging;
+using WelreLio.Utilities.Logging;
 using Xwt;
 namespace WelreLio.Dialogs
 {
@@ -126,8 +126,8 @@ namespace WelreLio.Dialogs
 				point = parent.ScreenBounds.Center;
 				screen = parent.Screen;
 			} else {
-				point = Xwt.Desktop.PrimaryScreen.VisibleBounds.Center;
-				screen = Xwt.Desktop.PrimaryScreen;
+				point = Desktop.PrimaryScreen.VisibleBounds.Center;
+				screen = Desktop.PrimaryScreen;
 			}
 
 			Point p = new Point();

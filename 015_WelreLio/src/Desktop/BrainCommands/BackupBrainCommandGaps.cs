@@ -1,7 +1,7 @@
 // Gap: BackupDialog(brain), what the brain menu's Brain.BackupToBrainArchive (BackupBrainCommand.cs) opens and no file
 // declares: the brain export dialog Dialogs/ExportBrainDialog.cs under another name (the command's other versions,
 // listed as its copies, open it as BackupToArchiveDialog). The command hands it the brain
-// of WelreLio.Model, whose id and name the dialog reads, and runs it over its window (Run is BaseDialog's ShowModal).
+// of WelreLio.Model, whose id and name the dialog reads, and runs it over its window (Run is the dialog base's RunModal).
 namespace WelreLio.Desktop.BrainCommands
 {
     class BackupDialog : WelreLio.Dialogs.ExportBrainDialog
@@ -10,6 +10,6 @@ namespace WelreLio.Desktop.BrainCommands
         {
         }
 
-        public string Run(Xwt.Window parent) => ShowModal(parent);
+        public string Run(Xwt.Window parent) => RunModal(parent);
     }
 }
