@@ -10,11 +10,11 @@ namespace WelreLio.Tests
         [Fact]
         public void DialogBase_ShownWithoutButtons_HoldsItsContentAlone_ClosesAway()
         {
-            var dialog = new WelreLio._xxxxx_xx____x___x_____._xxx_x_x_xx_xxx__x______();
+            var dialog = new WelreLio.Dialogs.DialogBase();
             var text = new Xwt.Label("Nothing to report");
             dialog.Content = text;
 
-            dialog.__xxxx_xx___x_x_xxxxx_x_(null);
+            dialog.ShowModeless(null);
             Assert.True(dialog.Visible);
             Assert.Same(text, ((Xwt.Window)dialog).Content);
             Assert.False(dialog.ShowInTaskbar);

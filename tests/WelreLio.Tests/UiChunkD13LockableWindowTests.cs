@@ -11,7 +11,7 @@ namespace WelreLio.Tests
         public void LockableWindow_BlocksTheUi_AndStaysOpenUntilItMayClose()
         {
             var window = new WelreLio._xxxxx_xx____x___x_____.LockableWindow { Content = new Xwt.Label("Saving...") };
-            window.__xxxx_xx___x_x_xxxxx_x_(null);
+            window.ShowModeless(null);
 
             Assert.True(window.ShouldBlockUI);
             Assert.False(window.Close());

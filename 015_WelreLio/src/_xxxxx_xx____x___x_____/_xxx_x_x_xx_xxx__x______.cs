@@ -147,8 +147,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
             }
             else
             {
-                center = global::Xwt.Desktop.PrimaryScreen.VisibleBounds.Center;
-                screen = global::Xwt.Desktop.PrimaryScreen;
+                center = Desktop.PrimaryScreen.VisibleBounds.Center;
+                screen = Desktop.PrimaryScreen;
             }
 
             Point location = default(Point);
