@@ -45,7 +45,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         private void UpdateState()
         {
-            ((Xwt.Widget)_x__xx__xx___xx__xxxx_x_).Sensitive = global::WelreLio.Utilities.UrlHelper.IsUrl(_secondEntry.Text) && (_secondEntry.Text.StartsWith(DecodeString("-8'*[G@", "zõ\u0092Boî×\u009F}\u00109ø¨")) || _secondEntry.Text.StartsWith(DecodeString("+>%(,\\B[", "\u0010:úýd")));
+            ((Xwt.Widget)this.primaryButton).Sensitive = global::WelreLio.Utilities.UrlHelper.IsUrl(_secondEntry.Text) && (_secondEntry.Text.StartsWith(DecodeString("-8'*[G@", "zõ\u0092Boî×\u009F}\u00109ø¨")) || _secondEntry.Text.StartsWith(DecodeString("+>%(,\\B[", "\u0010:úýd")));
         }
 
         private void BuildLayout()

@@ -48,7 +48,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 		private void UpdateSensitivity()
 		{
-			this._x__xx__xx___xx__xxxx_x_.Sensitive = (WelreLio.Common.UrlHelper.IsValidUrl(this._addressEntry.Text, false) && (this._addressEntry.Text.StartsWith(Decode("ñÔÓÞ\u008F\u0093ì", "ic\u007FMÂÁ»A\u0080")) || this._addressEntry.Text.StartsWith(Decode("", "ó\u000E÷ØÊ"))));
+			this.primaryButton.Sensitive = (WelreLio.Common.UrlHelper.IsValidUrl(this._addressEntry.Text, false) && (this._addressEntry.Text.StartsWith(Decode("ñÔÓÞ\u008F\u0093ì", "ic\u007FMÂÁ»A\u0080")) || this._addressEntry.Text.StartsWith(Decode("", "ó\u000E÷ØÊ"))));
 		}
 
 		private static string Decode(string text, string key)

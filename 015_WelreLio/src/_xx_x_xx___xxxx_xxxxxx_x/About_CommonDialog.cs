@@ -85,7 +85,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                     _x___xx_x_x_xxx_x___x_ = showImagesCheckBox.State==Xwt.CheckBoxState.On;
                     __xxxxx__xxxxxxxx_xxx___ = jsonImagesCheckBox.State==Xwt.CheckBoxState.On;
                     __xxx__x_x_x__xx_x_xx_x = showDescriptionsCheckBox.State==Xwt.CheckBoxState.On;
-                    ___xx_xxx______xxx_xx_xx = _x__xx__xx___xx__xxxx_x_.Label;
+                    this.result = this.primaryButton.Label;
                     Close ();
                 });
 

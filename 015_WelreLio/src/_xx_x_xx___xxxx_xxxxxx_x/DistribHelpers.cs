@@ -206,7 +206,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 Xwt.Application.ExecuteOnApplicationThread(() =>
                 {
                     _x_xxx_xx_____x__xxxx__x dialog = new _x_xxx_xx_____x__xxxx__x(activationInfo.Item1, activationInfo.Item2);
-                    string dialogResult = dialog._x_xxxxxx_xxxx_x_x_x_x(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
+                    string dialogResult = dialog.RunModal(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
 
                     tcs.SetResult(new Tuple<bool, string, bool>(dialog._____x______xx______xxx_, dialog.___x____x_x_x____x__x_xx, dialogResult == WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false)));
                 }, true);
@@ -305,7 +305,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             Xwt.Application.ExecuteOnApplicationThread(() =>
             {
-                string dialogResult = new NoticeDialog(isFatal, logFilePath)._x_xxxxxx_xxxx_x_x_x_x(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
+                string dialogResult = new NoticeDialog(isFatal, logFilePath).RunModal(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
 
                 if (isFatal || dialogResult == WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("\u00A0\u009E\u0081\u0095p'BrmQMAN", "ÇG4¢Åº·ùÃ\u0017"), 0, false))
                 {

@@ -7,7 +7,7 @@ using System;
 
 namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 {
-    public class _x___x__xxxxxxxxx__x_ : _x_x__x____x_x_xx_xx_x_
+    public class _x___x__xxxxxxxxx__x_ : WelreLio.Dialogs.DialogBase
     {
         /// <summary>Adds the OK button, with the default label, running the given action.</summary>
         public void _x___xxx_xxxxxxxxx_x_xx_(Action onOk) =>
@@ -16,13 +16,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         /// <summary>Adds the OK button with a label, running the given action.</summary>
         public void _x___xxx_xxxxxxxxx_x_xx_(string label, Action onOk)
         {
-            _x__xx__xx___xx__xxxx_x_ = new ______x_xx____x__x__xx_(label);
+            this.primaryButton = new ______x_xx____x__x__xx_(label);
 #pragma warning disable CS0429
             if (WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._______x_x_xx___xxx_x_x || (WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._x_x__xx_____x____xxxxx_ && Environment.OSVersion.Version.Major >= 14))
-                _x__xx__xx___xx__xxxx_x_.IsDefault = true;
+                this.primaryButton.IsDefault = true;
 #pragma warning restore CS0429
-            _x__xx__xx___xx__xxxx_x_.Clicked += delegate { onOk(); };
-            ___xxx_x_xxx_x_x_x_xxxxx = onOk;
+            this.primaryButton.Clicked += delegate { onOk(); };
+            this.acceptAction = onOk;
         }
 
         /// <summary>Adds the Cancel button: it closes the dialog.</summary>
@@ -30,7 +30,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             var cancelButton = new ______x_xx____x__x__xx_(WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false));
             cancelButton.Clicked += delegate { Close(); };
-            __xx_xxxxx_x___xx__xxx.Add(cancelButton);
+            this.buttons.Add(cancelButton);
         }
     }
 }

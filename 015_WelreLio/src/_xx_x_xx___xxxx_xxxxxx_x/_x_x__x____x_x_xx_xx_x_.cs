@@ -32,14 +32,14 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     /// </summary>
     public _x_x__x____x_x_xx_xx_x_()
     {
-      App.
-        Dialogs.
-        Register(this);
+      _x__x_x_xx____x____xx_xx.
+        __xx_xxx_x_x__xx__xx_x_x.
+        ___xx__x_xx__x_xxx____(this);
 
       this.ShowInTaskbar = false;
       this.Resizable = false;
 
-      this.CloseAction =
+      this._xx_x__x_x_xxxxx__x_x_x =
         () => { this.Close(); };
     }
 
@@ -57,7 +57,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     public string _x_xxxxxx_xxxx_x_x_x_x(
       Window modalWindow)
     {
-      if (GetBlockingDialog() != null) {
+      if (__x_xxx______xx___x_x_x_() != null) {
         return null;
       }
 
@@ -68,9 +68,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         this.ShowInTaskbar = true;
       }
 
-      App.
-        Dialogs.
-        RunModal(
+      _x__x_x_xx____x____xx_xx.
+        __xx_xxx_x_x__xx__xx_x_x.
+        __xx___x_x____xxxx_x__x(
           this,
           modalWindow);
 
@@ -88,16 +88,16 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     public void _xx__x_x_xx__xxx___x__x(
       Window modalWindow)
     {
-      if (GetBlockingDialog() != null) {
+      if (__x_xxx______xx___x_x_x_() != null) {
         return;
       }
 
       this.PrepareToShow(modalWindow);
       this.isModal = false;
 
-      App.
-        Dialogs.
-        Show(
+      _x__x_x_xx____x____xx_xx.
+        __xx_xxx_x_x__xx__xx_x_x.
+        __x____x_x_x___x_xx_x_x(
           this, 
           modalWindow == null ? 
           null : 
@@ -135,17 +135,17 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
       this.BuildContent();
 
       if (
-        App.
-          Dialogs.
-          IsMinimized(modalWindow)) {
+        _x__x_x_xx____x____xx_xx.
+          __xx_xxx_x_x__xx__xx_x_x.
+          __x____x__x_xxx_xxxx_x(modalWindow)) {
 
-        App.
-          Dialogs.
-          Restore(modalWindow);
+        _x__x_x_xx____x____xx_xx.
+          __xx_xxx_x_x__xx__xx_x_x.
+          __xx___xxx_x__xx_x___xx_(modalWindow);
       }
 
       this._x__x__xxx____xxxxxx_xx_(modalWindow);
-      this.OnBeforeShow();
+      this._x___x__xxxxx___xx__();
     }
 
     private void BuildContent()
@@ -192,8 +192,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             this._x__xx__xx___xx__xxxx_x_,
           }));
 
-        if (____x___xxxxx_x_xx_xxxx.
-               ___x_xx___xxxxxxx_xxx__x._______x_x_xx___xxx_x_x) {
+        if (___xx_x_x_x_x__xx____x__.
+               _xxx__xx_x_xxx_x__xxx_x_.___x__xx____xxxx_____x_x) {
           endButtons.
             PackStart(this._x__xx__xx___xx__xxxx_x_);
         }
@@ -202,8 +202,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
           endButtons.PackStart(button);
         }
 
-        if (____x___xxxxx_x_xx_xxxx.
-              ___x_xx___xxxxxxx_xxx__x._x_x__xx_____x____xxxxx_) {
+        if (___xx_x_x_x_x__xx____x__.
+              _xxx__xx_x_xxx_x__xxx_x_.____xx__x_xxxx_xx__x) {
           endButtons.
             PackStart(this._x__xx__xx___xx__xxxx_x_);
         }
@@ -256,7 +256,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         
         this.Location = location;
 
-        this.EnsureOnScreen(window.Screen);
+        this._xxx___x_xxxx_xx_xxx_xxx(window.Screen);
       }
     }
 
@@ -277,13 +277,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
       base.OnClosed();
 
       if (this.isModal) {
-        App.
-          Dialogs.
-          ReleaseModal(this);
+        _x__x_x_xx____x____xx_xx.
+          __xx_xxx_x_x__xx__xx_x_x.
+          __xx_xx__xx_xxxxx__x___(this);
         this.isModal = false;
       }
 
-      this.ReleaseResources();
+      this.___xx_xxxx__x_xx____x();
       this.Dispose();
     }
 
@@ -312,15 +312,15 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
       if (this.isModal) {
         Application.Invoke(
           () =>
-            { App.
-              Dialogs.
-              ReleaseModal(this);
+            { _x__x_x_xx____x____xx_xx.
+              __xx_xxx_x_x__xx__xx_x_x.
+              __xx_xx__xx_xxxxx__x___(this);
             },
           true);
         this.isModal = false;
       }
 
-      this.ReleaseResources();
+      this.___xx_xxxx__x_xx____x();
     }
 
     public static void ___xxxx_x__x_x____xx_x(
