@@ -14,9 +14,7 @@ namespace WelreLio.Tests
         public void SearchReplaceConfirmation_ConfirmsOnlyWithBothBoxesTicked()
         {
             var dialog = new WelreLio.Desktop.ConfirmUpdateDialog();
-            var ok = (Xwt.Button)typeof(WelreLio.Desktop.DialogBase)
-                .GetProperty("OkButton", BindingFlags.NonPublic | BindingFlags.Instance)
-                .GetValue(dialog);
+            var ok = dialog.OkButton;
             var boxes = ((Xwt.Box)dialog.Content).Children.OfType<Xwt.CheckBox>().ToList();
 
             Assert.Equal(2, boxes.Count);
