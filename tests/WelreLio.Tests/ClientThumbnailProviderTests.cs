@@ -135,7 +135,11 @@ namespace WelreLio.Tests
             {
                 Thread.Sleep(100);
             }
-            Thread.Sleep(500); // the provider commits the brain once more after marking the host; the folder goes in Dispose
+            // the provider commits the brain once more after marking the host (the name, no longer the address); the folder goes in Dispose
+            for (int i = 0; i < 100 && Find(attachment.Id).Name == url; i++)
+            {
+                Thread.Sleep(100);
+            }
             return missingMark;
         }
 
