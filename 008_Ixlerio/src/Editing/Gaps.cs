@@ -1,14 +1,5 @@
 // Types that the Ixlerio.Editing files name and no file declares; only what they use.
-namespace Ixlerio.Editing
-{
-    /// <summary>A saved state of a text selection that TextSelection.Restore puts back: its start, end and
-    /// caret and the marked start / end.</summary>
-    public class SelectionSnapshot
-    {
-        public TextPosition Start;
-        public TextPosition End;
-        public TextPosition Caret;
-        public TextPosition MarkedStart;
-        public TextPosition MarkedEnd;
-    }
-}
+// The saved selection state that TextSelection.Restore puts back (start, end, caret, marked start and end) is the
+// text model's selection of folder _x__xx__xx__x_x___xx_x_x (the same five positions; session 21 joined the two
+// gaps): TextSelection.Restore names that one, under its member names.
+global using SelectionSnapshot = Ixlerio._x__xx__xx__x_x___xx_x_x._x__xx_x___x___xxx___x;

@@ -16,14 +16,11 @@ namespace Ixlerio.____x_xx____xxxxxx___x
     // The text position of this folder (___x__x_xx__x_____x__x_: line, column, None, Shift, ordering) stood here: it is
     // the built Ixlerio.TextModel.TextPosition under other names (session 21), which its callers now name.
 
-    // A selection as SelectionState.CopyFrom reads it: start, end, cursor and the highlighted range.
+    // The type the built sheet's action record names (its action arguments); the five positions that
+    // SelectionState.CopyFrom read of it (a copy's saved selection: the built one is Ixlerio.Editing.TextSelection with
+    // its SelectionSnapshot) are gone.
     public class __x____x_x__x__x_xxx_x__
     {
-        public Ixlerio.TextModel.TextPosition __xxxx__xx____xxxxx_x___;
-        public Ixlerio.TextModel.TextPosition __x_x_x__xx___xxx_x___x_;
-        public Ixlerio.TextModel.TextPosition __x___x_x_x_x__x_xxxx_xx;
-        public Ixlerio.TextModel.TextPosition _x_xxx__x_xx_x___xxx___;
-        public Ixlerio.TextModel.TextPosition __x__x_x___x__x_xxx_;
     }
 
     // Base of this folder's markdown finders (_xxx______x_x_x_x___x): a match of groups (group 0 is the

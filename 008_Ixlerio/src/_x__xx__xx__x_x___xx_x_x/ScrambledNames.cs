@@ -27,7 +27,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
     }
 
-    // A selection state as TextSelection.Restore reads it: start, end, caret and the marked range.
+    // A selection state as TextSelection.Restore reads it: start, end, caret and the marked range. Also the
+    // saved selection that the built Ixlerio.Editing.TextSelection.Restore puts back (its SelectionSnapshot is this).
     public class _x__xx_x___x___xxx___x
     {
         public ____xxx_xx__x_x__xxx____ _x_xx__xxxxxxxx_x_xx__x;

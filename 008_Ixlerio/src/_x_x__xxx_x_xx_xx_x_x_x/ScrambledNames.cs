@@ -10,14 +10,10 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
     // The text position of this folder (_xxx_xx__x__xx__xxxx: line, column, None, Shift, ordering) stood here: it is the built
     // Ixlerio.TextModel.TextPosition under other names (session 21); the name is joined to that one above.
 
-    // A selection as SelectionState.CopyFrom reads it: start, end, select position and the highlighted range.
+    // The type the built ItemMetrics names (its Kind); the five positions that SelectionState.CopyFrom read of it
+    // (a copy's saved selection: the built one is Ixlerio.Editing.TextSelection with its SelectionSnapshot) are gone.
     public class _xx_x_x___x____xxx_x_x_
     {
-        public _xxx_xx__x__xx__xxxx ____x_____xxx_xxx__x___x;
-        public _xxx_xx__x__xx__xxxx ____x_x__x_xx__xxxx_x__x;
-        public _xxx_xx__x__xx__xxxx _x____xx_xx_x_x_xxx___xx;
-        public _xxx_xx__x__xx__xxxx _xx__xx_xx___x___x;
-        public _xxx_xx__x__xx__xxxx _xx___x__x_xx__x_xxx_x_;
     }
 
     // Where a change comes from and the kind of change, as EvaluationEventArgs carries them (its twin

@@ -2,14 +2,10 @@
 // found), each with only what its callers use; scrambled names as the callers write them.
 namespace Ixlerio._x_xx__xxxx_x__x__x___
 {
-    // A selection as SelectionState.CopyFrom reads it: start, end, select position and the marked range.
+    // The type the built DataPoint names (its Style); the five positions that SelectionState.CopyFrom read of it
+    // (a copy's saved selection: the built one is Ixlerio.Editing.TextSelection with its SelectionSnapshot) are gone.
     public class _xx__xxx_xx_x___xx_xxx__
     {
-        public Ixlerio.TextModel.TextPosition _xx_xx__xxxxxxxxx_x_x__;
-        public Ixlerio.TextModel.TextPosition ___x_x_x_x_x_x_x______xx;
-        public Ixlerio.TextModel.TextPosition _x____x____xxxx_x____;
-        public Ixlerio.TextModel.TextPosition _xxxx___x___x__x__xx__x;
-        public Ixlerio.TextModel.TextPosition _x_x__xxxx__x__x________;
     }
 }
 

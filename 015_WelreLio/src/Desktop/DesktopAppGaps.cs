@@ -1,15 +1,16 @@
 // Gap: the partial of the UI's readable start DesktopApp that holds its state and helpers, which stands nowhere; its two
 // files (Desktop/DesktopApp.cs StartAsync, Desktop/DesktopApp.3.cs ChangeDataFolderAsync) call what is written here.
-// - The core's licence queries (WelreLio.Core.IAllowProProvider), which the class declares and holds nowhere, answer
-//   unlicensed (no pro, no editing, expired), as the app class's DesktopServices does (DesktopServicesGaps.cs).
+// - The core's licence queries (WelreLio.Core.IAllowProProvider), which the class declares and holds nowhere, are handed on
+//   to the app class's fields piece DesktopServices (DesktopServices.cs, the same class under another name: its answers,
+//   DesktopServicesGaps.cs, are unlicensed: no pro, no editing, expired).
 // - The decoders both files call on their literals (DecodeText, Decode) are joined to the project's decoder (010 EncodedStringTable).
 // - Log, Dialogs and Services fall on namespaces of those names inside WelreLio: here they are the class's logger (the
 //   program's logger, as each class of Desktop/ holds one), the dialog service the start resolves, and the program's
 //   service container (App.Services).
-// - The fields the start sets and reads, with the values the start's other versions give: the data-folder path limit
-//   (50 characters on Windows, else 100: Desktop/AppConfig.cs MaxDataFolderLength, StartupManager.cs MaxFolderPathLength,
-//   the scrambled _xxxxx_xx____x___x_____/_x_xxx____x___x__x_____x.cs), the version written as the last run's
-//   (10.0.56.0, the DataFormatVersion of the same three) and the time after which a start counts as completed (60 s,
+// - The fields the start sets and reads: the data-folder path limit (50 characters on Windows, else 100) and the version
+//   written as the last run's (10.0.56.0) are DesktopServices.cs's ItemLimit and MinimumVersion (the class's fields piece,
+//   as in its other versions Desktop/AppConfig.cs, StartupManager.cs and _xxxxx_xx____x___x_____/_x_xxx____x___x__x_____x.cs
+//   the start and these fields are one class), handed on; the time after which a start counts as completed (60 s,
 //   StartupManager.cs StableRunDelay).
 // - The helper methods, written from the start's other versions where they hold them (ExitApplication and Shutdown:
 //   AppConfig.cs Exit/Cleanup; CollectAccountsInUse: GetBrainsInUse; OnSyncStatusChanged; MoveDataFolderContents: the
@@ -27,8 +28,8 @@ namespace WelreLio.Desktop {
     public partial class DesktopApp {
         private static readonly ILogger Log = LogManager.GetLogger(typeof(DesktopApp));
 
-        private static readonly int MaxDataFolderPathLength = AppEnvironment.IsWindows ? 50 : 100;
-        private static readonly Version AppVersion = new Version(10, 0, 56, 0);
+        private static int MaxDataFolderPathLength => DesktopServices.DataFolderPathLimit;
+        private static Version AppVersion => DesktopServices.RunVersion;
         private const int startupGracePeriod = 60000;
 
         private static IPlatformServices platformServices;
@@ -84,11 +85,11 @@ namespace WelreLio.Desktop {
 
         private static TinyIoC.TinyIoCContainer Services => App.Services;
 
-        public bool IsProAllowed(Guid brainId) => false;
+        public bool IsProAllowed(Guid brainId) => DesktopServices.Licence.IsProAllowed(brainId);
 
-        public bool IsEditingAllowed(Guid brainId) => false;
+        public bool IsEditingAllowed(Guid brainId) => DesktopServices.Licence.IsEditingAllowed(brainId);
 
-        public DateTime GetExpirationDate(Guid brainId) => DateTime.MinValue;
+        public DateTime GetExpirationDate(Guid brainId) => DesktopServices.Licence.GetExpirationDate(brainId);
 
         private static string DecodeText(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 

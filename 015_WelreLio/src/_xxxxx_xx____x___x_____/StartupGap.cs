@@ -4,8 +4,8 @@
 // sync: services not built here) and leaves the UI loop; this leaves the UI loop and reports that the quit goes ahead.
 // Also the core's licence queries (WelreLio.Core.IAllowProProvider), which the class declares (its main partial) and the
 // UI registration (__x____xxxxxxxxx___xxx_.cs) registers it for; no file of the class holds the three members (nor does
-// its readable twin Desktop/DesktopApp.cs). Written here, they answer unlicensed: no pro, no editing, expired (as the
-// app class's DesktopServices does, Desktop/DesktopServicesGaps.cs).
+// its readable twin Desktop/DesktopApp.cs). They are handed on to the app class's fields piece DesktopServices (the same
+// class: its answers, Desktop/DesktopServicesGaps.cs, are unlicensed: no pro, no editing, expired).
 // Also the start that the macOS start (005 AppDelegate.2.cs) runs: ._xxx__xxxxxx__xxxx_xxxx_(services, resolver, onReady)
 // is InitializeAsync of its readable twin (004 Main.ki.cs PasteboardTypes.InitializeAsync), the UI's readable start
 // DesktopApp.StartAsync under this class's name (the class is DesktopApp's scrambled version); it is handed on there, the
@@ -21,11 +21,11 @@ namespace WelreLio._xxxxx_xx____x___x_____
 {
     public partial class _x_xxx____x___x__x_____x : WelreLio.Core.IAllowProProvider
     {
-        public bool IsProAllowed(System.Guid brainId) => false;
+        public bool IsProAllowed(System.Guid brainId) => WelreLio.Desktop.DesktopServices.Licence.IsProAllowed(brainId);
 
-        public bool IsEditingAllowed(System.Guid brainId) => false;
+        public bool IsEditingAllowed(System.Guid brainId) => WelreLio.Desktop.DesktopServices.Licence.IsEditingAllowed(brainId);
 
-        public System.DateTime GetExpirationDate(System.Guid brainId) => System.DateTime.MinValue;
+        public System.DateTime GetExpirationDate(System.Guid brainId) => WelreLio.Desktop.DesktopServices.Licence.GetExpirationDate(brainId);
 
         public static System.Threading.Tasks.Task _xxx__xxxxxx__xxxx_xxxx_(WelreLio.Core.IPlatformServices services, WelreLio.Core.IDependencyResolver resolver, System.Action onReady)
         {
