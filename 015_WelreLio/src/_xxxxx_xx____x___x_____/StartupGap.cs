@@ -1,7 +1,8 @@
 // Gap: the startup class's quit, as the update installers (005 MacUpdates.cs, MacUpdateLogic.cs) and the class's own
 // restart (_x_xxx____x___x__x_____x.2.cs) call it once an update is staged; declared nowhere under this name. Its readable
 // twin (__x_xxxx____xx_xxx_xx/__xx_x___xx_xxx_x____x.cs Quit, not built) confirms, prepares the exit (indexing, sign-in,
-// sync: services not built here) and leaves the UI loop; this leaves the UI loop and reports that the quit goes ahead.
+// sync: services not built here) and leaves the UI loop. It is DesktopApp.Shutdown under this class's name (the class's
+// .2.cs, a copy of Desktop/DesktopApp.3.cs, calls it where that calls Shutdown with the same five flags): handed on there.
 // Also the core's licence queries (WelreLio.Core.IAllowProProvider), which the class declares (its main partial) and the
 // UI registration (__x____xxxxxxxxx___xxx_.cs) registers it for; no file of the class holds the three members (nor does
 // its readable twin Desktop/DesktopApp.cs). They are handed on to the app class's fields piece DesktopServices (the same
@@ -48,10 +49,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             public bool ___xxxx_xxx_xx______x_xx(System.DateTime validUntil, int version, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x licenceType, string check) => false;
         }
 
-        public static bool _xxxx____xxx___xxxx_x_xx(bool stopIndexing, bool keepSignedIn, bool synchronize, bool updateAccount = true, bool notify = false)
-        {
-            Xwt.Application.Exit();
-            return true;
-        }
+        public static bool _xxxx____xxx___xxxx_x_xx(bool stopIndexing, bool keepSignedIn, bool synchronize, bool updateAccount = true, bool notify = false) =>
+            WelreLio.Desktop.DesktopApp.Shutdown(stopIndexing, keepSignedIn, synchronize, updateAccount, notify);
     }
 }
