@@ -61,7 +61,6 @@ namespace WelreLio.Core.Data
         void PurgeDeleted(DateTime before, List<BrainDescriptor> brains);
         BrainDataContext CreateContext(BrainDescriptor brain);
         BrainDataStatus GetStatus(BrainDescriptor brain);
-        void CreateDatabase(BrainDescriptor brain);
     }
 }
 

@@ -13,9 +13,6 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_
         public static string _x_x__x_xx_xx__x___x___(string key, int index, params string[] args) => Localization.GetText(key, index, args);
         public static string _x_x__________x_xxxxxxx => Localization.DefaultLanguage;
         public static List<string> __x_xx___xxx_x_x__x_xx => Localization.Languages;
-        public static string _x_x_x___xxxxxx____xx__x(DateTime date, bool showDate, bool showTime, bool precise) => Localization.FormatIsoDate(date, showDate, showTime, precise);
-        public static string _xx___x__x__x_x_x__xx_xx(DateTime date, bool showDate, bool showShortTime, bool showTime, bool showSeconds) => Localization.FormatShortDate(date, showDate, showShortTime, showTime, showSeconds);
-        public static string ___x_x__xx__xxxxxx_xx__(DateTime date, bool showDay, bool showDayName, bool showYear, bool showTime, bool showSeconds) => Localization.FormatDate(date, showDay, showDayName, showYear, showTime, showSeconds);
     }
 }
 
@@ -54,9 +51,6 @@ namespace WelreLio
 // caller reads a member of it.
 namespace WelreLio
 {
-    public class TabControl
-    {
-    }
 }
 
 // WelreLio._xx__xx__x_x_x___x__xxx_._xxx__xx__x_xxxxxxxx_x__: the colours the chunk-A styled controls
@@ -67,8 +61,6 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_
 {
     public static class _xxx__xx__x_xxxxxxxx_x__
     {
-        public static Xwt.Drawing.Color _xx___x__x_xx_x_x__xxx__ => global::Styling.UiColors.Text;
-        public static Xwt.Drawing.Color _x___x___xxx__xx_x_x => global::Styling.UiColors.ControlBackground;
     }
 }
 

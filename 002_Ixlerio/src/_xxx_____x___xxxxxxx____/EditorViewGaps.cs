@@ -75,9 +75,6 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         public readonly float _xxxx_xxxxx_____xxxxxx;
         public readonly int __x___x_x_xx__x____x__x;
 
-        /// <summary>Set by a handler that has dealt with the event.</summary>
-        public bool __x_xx____xx_xx_x_xxx__;
-
         public _x___x__x_xxxxxxx__xxxxx(float x, float y, int button)
         {
             _x______xx__x_x____xx_ = x;

@@ -22,5 +22,3 @@ global using IInteractiveFilePreview = WelreLio.Design.IInteractiveFilePreview;
 global using IPlatformUpdateLogic = WelreLio.Desktop.Updates.IPlatformUpdateLogic;
 // The file type the accessors (MacFileTypeAccessor.cs and its copies) list: the UI's FileType (015 Design/WidgetHelperTypes.cs).
 global using FileTypeInfo = WelreLio.Design.FileType;
-global using _xx_x________xxx_xx_x__x = WelreLio.Design.FileType;
-global using ____x___xx__xxx___x_x___ = WelreLio.Design.FileType;

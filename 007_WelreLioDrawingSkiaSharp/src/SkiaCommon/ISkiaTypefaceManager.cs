@@ -8,10 +8,5 @@ namespace WelreLio.SkiaCommon
     public interface ISkiaTypefaceManager
     {
         SKTypeface GetTypeface(string familyName);
-
-        /// <summary>
-        /// The typeface of the family, or a fallback, that can draw the character.
-        /// </summary>
-        SKTypeface GetTypefaceForCharacter(string familyName, bool useEmbeddedFont, char character);
     }
 }

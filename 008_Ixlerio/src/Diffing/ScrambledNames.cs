@@ -3,12 +3,6 @@
 
 namespace Ixlerio.Diffing
 {
-    public class __xx_xxxx___xx____xx__x_
-    {
-    }
-    public class _xxxx_xx_xx__x_x_x_x_xxx
-    {
-    }
     public class __x_x____x__x___xx_x__
     {
     }

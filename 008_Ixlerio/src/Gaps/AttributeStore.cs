@@ -11,11 +11,6 @@ namespace Ixlerio
     {
         private readonly Dictionary<(object, object, string, string), string> values = new Dictionary<(object, object, string, string), string>();
 
-        public void SetAttribute(Ixlerio.Organizers.CellPosition from, Ixlerio.Organizers.CellPosition to, string kind, string name, string value, Ixlerio.Organizers.ParseOptions options, bool notify)
-        {
-            values[(from, to, kind, name)] = value;
-        }
-
         public void SetAttribute(Ixlerio.Organizing.AttributeKey from, Ixlerio.Organizing.AttributeKey to, string kind, string name, string value, Ixlerio.Organizing.AttributeScope scope, bool notify)
         {
             values[(from, to, kind, name)] = value;
@@ -36,11 +31,6 @@ namespace Ixlerio.Organizers
             Row = row;
             Column = column;
         }
-    }
-
-    /// <summary>How an attribute that is set is parsed; the table styling hands it on.</summary>
-    public class ParseOptions
-    {
     }
 
     /// <summary>Settings in sections of named values (the table styling reads and writes its colours here).</summary>

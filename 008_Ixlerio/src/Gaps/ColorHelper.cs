@@ -20,23 +20,11 @@ namespace Ixlerio
     public static class SkiaColorHelper
     {
         public static string ToHexString(SKColor color) => ColorHelper.ToHex(color);
-
-        public static SKColor FromHexString(string hex) => ColorHelper.FromHex(hex);
     }
 
     /// <summary>The hex form of the colours under the name Ixlerio.Models.TableStyle calls (ColorHelper's).</summary>
     public static class ColorHex
     {
         public static string ToHexString(SKColor color) => ColorHelper.ToHex(color);
-
-        public static SKColor FromHexString(string hex) => ColorHelper.FromHex(hex);
-    }
-
-    /// <summary>The hex form of the colours under the scrambled names the table themes call (ColorHelper's).</summary>
-    public static class ___x__xxxx__x_xxx_xxxx
-    {
-        public static string _x__x___x_xx__x____x____(SKColor color) => ColorHelper.ToHex(color);
-
-        public static SKColor _x__xxx___xx__xxx____x_(string hex) => ColorHelper.FromHex(hex);
     }
 }

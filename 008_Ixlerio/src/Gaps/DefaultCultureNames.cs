@@ -15,7 +15,6 @@ namespace WelreLio.__xxx__x_x_xxx__xx_xx_xx
 {
     public static partial class ____xxxxxx_x__xx________
     {
-        public static readonly string _xxxx_x__x_x___x_x__;
     }
 }
 

@@ -6,23 +6,11 @@ namespace Ixlerio
 {
     public static class ____xxx___x____x___x_x
     {
-        // folders (paths the desktop start hands in)
-        public static string _xx_x_xxx_xx_x___xx__x;
-        public static string _xxx____xxx___xx_x_xx_x;
-        public static string _x_xxx___xxx__x_xxx_;
         public static string _x_x___xxx_xxxxxx_x__x__;
-
-        // numbers
-        public static int _x_x____x_xxxxxxxxx_x_;
         public static float _xx_x__xx_xxxx_xx_xxx___;
         public static double ____x__xx_xxx__xx__xxx_;
-
-        // switches
-        public static bool ____xx__xx_xx__x__x_;
         public static bool _x_x__x___xxx____x__xx;
         public static bool _x__xx____x_x_xx_x___x__;
-        public static bool __xxxx_xx_x_x_x__x____xx;
-        public static bool _xxx_xxx_x_xx_x____x_x;
         public static bool ___x_x___xx___x___xx____;
         public static bool _xx______xx______xxxx___;
         public static bool _x_x___xxx_x_x__x_xx_x_;
@@ -37,8 +25,6 @@ namespace Ixlerio
         public static bool _x_xx__xx_x____x_x_x_xxx;
         public static bool _xxxxx__x__xxx_xxx_x___x;
         public static bool ___xx__x____x___xxxxx_;
-        public static bool _xxx___x___xxxxxx__xxx__;
-        public static bool ___xx_____xxx____xx_x_xx;
 
         public static _x___xx___xxx_x__xxx_ _xx_x___xxxxxxx_xxxx_xxx;
     }

@@ -904,7 +904,7 @@ namespace Ixlerio.FileFormats { }
 // The namespace and the type that Diffing's event arguments import (the type with 'using static'); none of
 // their members is used.
 namespace WelreLio.Map { }
-namespace Ixlerio { public static class MainFunctions { } }
+namespace Ixlerio { }
 // Classes that 015 dialogs import with "using static" and use nothing of.
 namespace Ixlerio { public static class StringO { } }
 namespace Ixlerio.Database { public static class GeneralO { } }

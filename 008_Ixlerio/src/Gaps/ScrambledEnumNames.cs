@@ -7,7 +7,5 @@ global using _x_xx_xxx_x___xx____xxx_ = Ixlerio.TextAlignment;
 global using __x___x__x__x_____xx_xx_ = Ixlerio.TextAlignment;
 global using __x____x____xxxx___xxx_x = Ixlerio.TextAlignment;
 global using _x__xx__xx__xx_xx_xxxxx = Ixlerio.TextAlignment;
-global using __xxx__x___x_x_x_xxxxx_ = Ixlerio.BlockType;
 global using _xx_x_xxx___xx____xxxxxx = Ixlerio.TextAlignment;
 global using _x____xx__x__xx_xxx_xxx = Ixlerio.TextAlignment;
-global using _xxx_____x_xxxxx___xxx_x = Ixlerio.TextAlignment;

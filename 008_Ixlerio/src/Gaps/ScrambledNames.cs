@@ -3,12 +3,6 @@
 
 namespace DocumentRendering.Formatting
 {
-    public class CellReference
-    {
-    }
-    public class DiffSettings
-    {
-    }
 }
 
 namespace Ixlerio

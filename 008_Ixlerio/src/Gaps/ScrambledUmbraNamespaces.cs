@@ -12,24 +12,12 @@ namespace Ixlerio
 
 namespace WelreLio._x_x_x_xx____xx__x_xx___
 {
-    [AttributeUsage(AttributeTargets.All, Inherited = false)]
-    public sealed class UmbraPreserveAttribute : WelreLio.Umbra.UmbraPreserveAttribute
-    {
-    }
 }
 
 namespace WelreLio._xx___x___xxxxxx_xxxxxx
 {
-    [AttributeUsage(AttributeTargets.All, Inherited = false)]
-    public sealed class UmbraPreserveAttribute : WelreLio.Umbra.UmbraPreserveAttribute
-    {
-    }
 }
 
 namespace WelreLio.___x_xx_x___xx__x__x
 {
-    [AttributeUsage(AttributeTargets.All, Inherited = false)]
-    public sealed class UmbraPreserveAttribute : WelreLio.Umbra.UmbraPreserveAttribute
-    {
-    }
 }

@@ -20,12 +20,6 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
         // No position.
         public static readonly ___xx_____xxx___xxx ____x_xx___x__xx_x___x = new ___xx_____xxx___xxx(-1, 0);
 
-        // The position delta columns further on the same line.
-        public static ___xx_____xxx___xxx _xx___x_xx_xx__xxx__x__x(___xx_____xxx___xxx position, int delta)
-        {
-            return new ___xx_____xxx___xxx(position.__xxx__xxxx_xx_xxxxx_x, position.__xx___xxxxxx___xx__xxx + delta);
-        }
-
         public override bool Equals(object obj) => Equals(obj as ___xx_____xxx___xxx);
 
         public bool Equals(___xx_____xxx___xxx other)
@@ -60,49 +54,5 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
         }
 
         public static bool operator !=(___xx_____xxx___xxx left, ___xx_____xxx___xxx right) => !(left == right);
-
-        // The position after length characters were deleted at start.
-        internal ___xx_____xxx___xxx _____xxxxx_x__xx___x(___xx_____xxx___xxx start, int length)
-        {
-            if (start.__xxx__xxxx_xx_xxxxx_x != __xxx__xxxx_xx_xxxxx_x || start.__xx___xxxxxx___xx__xxx >= __xx___xxxxxx___xx__xxx)
-            {
-                return this;
-            }
-
-            if (start.__xx___xxxxxx___xx__xxx + length >= __xx___xxxxxx___xx__xxx)
-            {
-                return new ___xx_____xxx___xxx(__xxx__xxxx_xx_xxxxx_x, start.__xx___xxxxxx___xx__xxx);
-            }
-
-            return new ___xx_____xxx___xxx(__xxx__xxxx_xx_xxxxx_x, __xx___xxxxxx___xx__xxx - length);
-        }
-
-        // The position after text was inserted at start.
-        internal ___xx_____xxx___xxx ____xx_xxx___x_xxxx__xxx(___xx_____xxx___xxx start, string text)
-        {
-            if (start > this)
-            {
-                return this;
-            }
-
-            int lineCount = 0, lastNewline = -1;
-            for (int index = text.IndexOf('\n'); index != -1; index = text.IndexOf('\n', index + 1))
-            {
-                lineCount++;
-                lastNewline = index;
-            }
-
-            if (start.__xxx__xxxx_xx_xxxxx_x != __xxx__xxxx_xx_xxxxx_x)
-            {
-                return lineCount == 0 ? this : new ___xx_____xxx___xxx(__xxx__xxxx_xx_xxxxx_x + lineCount, __xx___xxxxxx___xx__xxx);
-            }
-
-            if (lineCount == 0)
-            {
-                return new ___xx_____xxx___xxx(__xxx__xxxx_xx_xxxxx_x, __xx___xxxxxx___xx__xxx + text.Length);
-            }
-
-            return new ___xx_____xxx___xxx(__xxx__xxxx_xx_xxxxx_x + lineCount, text.Length - lastNewline - 1 + __xx___xxxxxx___xx__xxx - start.__xx___xxxxxx___xx__xxx);
-        }
     }
 }

@@ -29,12 +29,6 @@ namespace Ixlerio.____x_xx____xxxxxx___x
         // No position.
         public static readonly ___x__x_xx__x_____x__x_ ____x_xx__x___x_x__x_x = new ___x__x_xx__x_____x__x_(-1, 0);
 
-        // The position offset columns further on the same line.
-        public static ___x__x_xx__x_____x__x_ ____x___xxx__x__x__x__(___x__x_xx__x_____x__x_ position, int offset)
-        {
-            return new ___x__x_xx__x_____x__x_(position._____xxxx__x___x___x_xxx, position.__x__xxxxx_xxxx_x__x_xx + offset);
-        }
-
         public override bool Equals(object obj)
         {
             return Equals(obj as ___x__x_xx__x_____x__x_);
@@ -83,10 +77,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
     public class __x____x_x__x__x_xxx_x__
     {
         public ___x__x_xx__x_____x__x_ __xxxx__xx____xxxxx_x___;
-        public ___x__x_xx__x_____x__x_ __x_x_x__xx___xxx_x___x_;
         public ___x__x_xx__x_____x__x_ __x___x_x_x_x__x_xxxx_xx;
-        public ___x__x_xx__x_____x__x_ _x_xxx__x_xx_x___xxx___;
-        public ___x__x_xx__x_____x__x_ __x__x_x___x__x_xxx_;
     }
 
     // Base of this folder's markdown finders (_xxx______x_x_x_x___x): a match of groups (group 0 is the

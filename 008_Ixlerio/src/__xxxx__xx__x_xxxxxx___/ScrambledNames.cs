@@ -6,10 +6,6 @@
 // version of the editor).
 global using __xxx_x___x__xxx__x_x_xx = Ixlerio.__xxxx__xx__x_xxxxxx___.__xxx_x___x__xxx__x_x_xx;
 global using ____x_x_xxx__xx___x__x_x = Ixlerio.__xxxx__xx__x_xxxxxx___.____x_x_xxx__xx___x__x_x;
-global using _xxxx_x_______x___x___x = Ixlerio.__xxxx__xx__x_xxxxxx___._xxxx_x_______x___x___x;
-global using _x_xx__xxxx_x__xx____xxx = Ixlerio.__xxxx__xx__x_xxxxxx___._x_xx__xxxx_x__xx____xxx;
-global using ___x_xxxxxxx_xx_xxx_xxxx = Ixlerio.__xxxx__xx__x_xxxxxx___.___x_xxxxxxx_xx_xxx_xxxx;
-global using _x_xxxx_x__x__xxx_____x = Ixlerio.__xxxx__xx__x_xxxxxx___._x_xxxx_x__x__xxx_____x;
 using System;
 
 namespace Ixlerio.__xxxx__xx__x_xxxxxx___
@@ -157,26 +153,6 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
             _xxx___x__x_x_xxxx__xxx_ = box.RangeEnd;
             _xx_xx__x___x_xx___xxxx = box.IsValid;
         }
-    }
-
-    // What changed in a document change (first argument of the change event arguments); the members callers name.
-    public enum _xxxx_x_______x___x___x
-    {
-        _xxx__xx_xxxxx_xxx_x_xxx,
-        ___x_x_xx__xxx_xxx___x_x,
-        _xx_x____x____x___x,
-        _xx___xxx_xxxx____xx__
-    }
-
-    // Where a document change comes from (the kind the change methods pass on); the members callers name.
-    public enum _x_xx__xxxx_x__xx____xxx
-    {
-        ___xxxxx_xx_xxx___x_x_,
-        ______xxx____x_xx_____,
-        __xx_xxxxx___x____xx_,
-        _x_x___xx__x___x__x__x__,
-        _x_xx__x__xx___xxx_x__,
-        _xx_x__xxxxxxx_x_xxxx
     }
 }
 

@@ -20,12 +20,6 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___
         // No position.
         public static readonly __x_xx_x_xx___x__x____xx _x__xxx____x___x___xxx_x = new __x_xx_x_xx___x__x____xx(-1, 0);
 
-        // The position delta columns further on the same line.
-        public static __x_xx_x_xx___x__x____xx ___xx_x_xx__xx___x__x_x_(__x_xx_x_xx___x__x____xx position, int delta)
-        {
-            return new __x_xx_x_xx___x__x____xx(position.____xx_x_x_x_x__x_xxx___, position._xxxxx_x___x____x____xxx + delta);
-        }
-
         public override bool Equals(object obj) => Equals(obj as __x_xx_x_xx___x__x____xx);
 
         public bool Equals(__x_xx_x_xx___x__x____xx other)
@@ -60,50 +54,6 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___
         }
 
         public static bool operator !=(__x_xx_x_xx___x__x____xx left, __x_xx_x_xx___x__x____xx right) => !(left == right);
-
-        // The position after length characters were deleted at start.
-        internal __x_xx_x_xx___x__x____xx _x_x_x_x_x_xx__xxxx__x_x(__x_xx_x_xx___x__x____xx start, int length)
-        {
-            if (start.____xx_x_x_x_x__x_xxx___ != ____xx_x_x_x_x__x_xxx___ || start._xxxxx_x___x____x____xxx >= _xxxxx_x___x____x____xxx)
-            {
-                return this;
-            }
-
-            if (start._xxxxx_x___x____x____xxx + length >= _xxxxx_x___x____x____xxx)
-            {
-                return new __x_xx_x_xx___x__x____xx(____xx_x_x_x_x__x_xxx___, start._xxxxx_x___x____x____xxx);
-            }
-
-            return new __x_xx_x_xx___x__x____xx(____xx_x_x_x_x__x_xxx___, _xxxxx_x___x____x____xxx - length);
-        }
-
-        // The position after text was inserted at start.
-        internal __x_xx_x_xx___x__x____xx ___x_xxx_xxx_x___xx_x_x_(__x_xx_x_xx___x__x____xx start, string text)
-        {
-            if (start > this)
-            {
-                return this;
-            }
-
-            int lineCount = 0, lastNewline = -1;
-            for (int index = text.IndexOf('\n'); index != -1; index = text.IndexOf('\n', index + 1))
-            {
-                lineCount++;
-                lastNewline = index;
-            }
-
-            if (start.____xx_x_x_x_x__x_xxx___ != ____xx_x_x_x_x__x_xxx___)
-            {
-                return lineCount == 0 ? this : new __x_xx_x_xx___x__x____xx(____xx_x_x_x_x__x_xxx___ + lineCount, _xxxxx_x___x____x____xxx);
-            }
-
-            if (lineCount == 0)
-            {
-                return new __x_xx_x_xx___x__x____xx(____xx_x_x_x_x__x_xxx___, _xxxxx_x___x____x____xxx + text.Length);
-            }
-
-            return new __x_xx_x_xx___x__x____xx(____xx_x_x_x_x__x_xxx___ + lineCount, text.Length - lastNewline - 1 + _xxxxx_x___x____x____xxx - start._xxxxx_x___x____x____xxx);
-        }
     }
 }
 

@@ -79,8 +79,6 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public ____xxx_xx__x_x__xxx____ _x_xx__xxxxxxxx_x_xx__x;
         public ____xxx_xx__x_x__xxx____ _________x_xxx_xx__xx_x;
         public ____xxx_xx__x_x__xxx____ _x__xxxx__x_xx_xx_xxx_x;
-        public ____xxx_xx__x_x__xxx____ ____x_xx_xx_xx_x__xxxxx;
-        public ____xxx_xx__x_x__xxx____ ___xx_x__x__x__x___x__x;
 
         public _x__xx_x___x___xxx___x()
         {

@@ -74,10 +74,6 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
     public class _xx__xxx_xx_x___xx_xxx__
     {
         public _x______x_xx____x_x_x_xx _xx_xx__xxxxxxxxx_x_x__;
-        public _x______x_xx____x_x_x_xx ___x_x_x_x_x_x_x______xx;
-        public _x______x_xx____x_x_x_xx _x____x____xxxx_x____;
-        public _x______x_xx____x_x_x_xx _xxxx___x___x__x__xx__x;
-        public _x______x_xx____x_x_x_xx _x_x__xxxx__x__x________;
     }
 }
 

@@ -3,7 +3,4 @@
 
 namespace Ixlerio.belretec
 {
-    public class _x_x_xx____x___xxxx__xx_
-    {
-    }
 }

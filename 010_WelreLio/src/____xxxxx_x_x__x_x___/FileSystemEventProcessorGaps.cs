@@ -7,6 +7,4 @@ public interface IFileSystemEventProcessor
 {
     /// <summary>Dispose the returned handle to end the pause.</summary>
     System.IDisposable _x_x__x_x_____x_x__(System.Tuple<System.Guid, System.Guid> suppressedPair = null);
-
-    void __x_____xxx__x___xx_x_xx(_xx___xxx__xxx_x__xxx__x fileEvent);
 }

@@ -1480,15 +1480,6 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
             }
         }
 
-        // GetBrainSetting: the value of the brain's setting record under the key (none when it is not there).
-        public string GetBrainSetting(Guid brainId, BrainSettingKey key)
-        {
-            using (var context = Open(brainId))
-            {
-                return context.Set<BrainSetting>().Find(BrainSetting.GetSettingId(brainId, key))?.Value;
-            }
-        }
-
         private string NotePath(Guid sourceId, NoteKind noteType)
         {
             return Path.Combine(pathResolver._x___x__xxxx_xxx_x_x___x(sourceId),

@@ -39,12 +39,6 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x
         {
             return HasErrors();
         }
-
-        // ConvertTo
-        public T2 __x__x__x__xx_x_x_xxxxxx<T2>() where T2 : WelreLio.Core.Response.Response<T2>, new()
-        {
-            return ConvertTo<T2>();
-        }
     }
 
     // GenericResponse<T>
@@ -67,10 +61,5 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x
         {
             return CreateSuccess();
         }
-    }
-
-    // IdResponse
-    public class ___x_xxx__x__xx_x_x__ : __x_xx____x_x______xx_<___x_xxx__x__xx_x_x__>
-    {
     }
 }

@@ -8,11 +8,8 @@
 global using ___x___xxxx_______xx_x = WelreLio.Search.SearchResult;
 global using __xxx_xxxxx______xxxx_x_ = WelreLio.Search.SearchResult;
 global using _x__x__xx_____xx_xxx____ = WelreLio.Search.SearchResult;
-global using _xx___x_xxxx___xxx___x_x = WelreLio.Search.SearchResult;
-global using _xxx___x__xx_______x = WelreLio.Search.SearchResult;
 global using AccessScope = WelreLio.Storage.StoredItem;
 global using _x__xx_xxx_xxxxxx__xx_ = WelreLio.Storage.StoredItem;
 global using _xx_xx_xx___xxx_x_x_xx__ = WelreLio.Storage.StoredItem;
 // The results that the client's readable searcher contract (010 Search/ISearcher.cs: its partial-results callbacks and
 // DiscussionSearchResponse.Items) lists as NewsItem are these same found results.
-global using NewsItem = WelreLio.Search.SearchResult;

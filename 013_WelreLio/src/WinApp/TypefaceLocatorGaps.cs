@@ -12,9 +12,6 @@ namespace WelreLio.WinApp
     /// </summary>
     internal interface ITypefaceLocator
     {
-        string GetTypefaceDirectory(string familyName, int weight, int width, bool italic, bool allowFallback);
-
-        bool HasTypeface(string familyName);
     }
 }
 

@@ -121,9 +121,6 @@ namespace WelreLio.Core.Brains.Common
 
 namespace WelreLio.Core.DataStore
 {
-    public interface IQueueWorkItem
-    {
-    }
 
     public enum BrainDataStoreTypes
     {

@@ -30,7 +30,6 @@ namespace WelreLio.Common
 {
     public static class GuidUtility
     {
-        public static Guid CreateNameBased(Guid namespaceId, string name) => WelreLio.Sys.GuidUtility.Create(namespaceId, name);
 
         public static Guid Create(Guid namespaceId, string name) => WelreLio.Sys.GuidUtility.Create(namespaceId, name);
     }

@@ -17,11 +17,6 @@ namespace WelreLio.Synchronization.Interfaces
 
     public interface ICoreCache
     {
-        void AddObjectRecord(ObjectRecord objectRecord);
-        ObjectRecord GetObjectRecord(Guid objectId);
-        void AddChangeRecord(ChangeRecord changeRecord);
-        ChangeRecord GetChangeRecord(Guid changeId);
-        void SetRelatedIds(Guid ownerId, List<Guid> relatedIds);
         List<Guid> GetRelatedIds(Guid ownerId);
     }
 }

@@ -18,7 +18,6 @@ global using _x_x__xxxx_xxxx_____x = WelreLio.Core.Model.Thought;
 global using _xxxx__xxx__xxxxxxx_x = WelreLio.Core.Model.Thought;
 global using __xx_____x_xx___x___xx_ = WelreLio.Core.Model.Thought;
 global using _x__x_xx____xx_xxxxx_ = WelreLio.Core.Model.Thought;
-global using _xxxxxx_xxxxx___xxx_x_x_ = WelreLio.Core.Model.Thought;
 // The thought's kind under the scrambled name this folder's copies give it (thought.Kind == X.Type / X.Tag / X.Normal /
 // X.System): the built WelreLio.Core.Model.ThoughtKind.
 global using __x_xx_____x___xx_x____x = WelreLio.Core.Model.ThoughtKind;

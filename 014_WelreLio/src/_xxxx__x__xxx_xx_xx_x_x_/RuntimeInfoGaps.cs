@@ -4,8 +4,4 @@
 // whoever makes it.
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 {
-    public sealed partial class _____x_xxxx__xxxxx__x__x
-    {
-        public System.Version _xx_x___xx_____xxxx__x__ { get; set; }
-    }
 }

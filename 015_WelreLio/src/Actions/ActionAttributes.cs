@@ -4,7 +4,6 @@
 // [WelreLioActionAttribute] (Desktop/Actions) are [Action] under other names.
 global using ActionIdAttribute = WelreLio.ActionAttribute;
 global using ActionExportAttribute = WelreLio.ActionAttribute;
-global using ActionTypeAttribute = WelreLio.ActionAttribute;
 global using WelreLioActionAttribute = WelreLio.ActionAttribute;
 using System;
 

@@ -20,6 +20,5 @@ namespace WelreLio.Controls
 {
     internal static class AppSettings
     {
-        public static float DisplayScale { get; set; } = 1f;
     }
 }

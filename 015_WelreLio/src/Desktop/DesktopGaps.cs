@@ -32,9 +32,6 @@ namespace WelreLio.Desktop
     public static class NativeWidgetStyles
     {
         static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Xwt.Widget, string[]> styles = new();
-
-        public static void SetWidgetStyle(this PlatformServices.UiPlatform platform, Xwt.Widget widget, string appearance, string styleName) =>
-            styles.AddOrUpdate(widget, new[] { appearance, styleName });
     }
 
     public static class ColorInverter

@@ -17,9 +17,6 @@ namespace WelreLio
         /// <summary>While this window shows, the rest of the program takes no input (a blocking dialog says so).</summary>
         public virtual bool ShouldBlockUI => false;
 
-        /// <summary>The window paints its own face (AboutBox draws its background image).</summary>
-        public virtual bool IsCustomDrawn => false;
-
         /// <summary>The user may resize the window (SplashScreen, PopupWindow say so).</summary>
         public virtual bool AllowResize => Resizable;
 

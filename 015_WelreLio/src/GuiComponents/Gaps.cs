@@ -8,16 +8,9 @@ namespace WelreLio.GuiComponents
     internal static class XwtApp
     {
         public static XwtWindowManager WindowManager { get; } = new XwtWindowManager();
-
-        public static bool DarkModeEnabled => WelreLio.Widgets.DesktopApp.IsDarkMode;
     }
 
     internal class XwtWindowManager
     {
-        public event EventHandler ThoughtTypeEditingStatusChanged
-        {
-            add { WelreLio.Widgets.DesktopApp.AnimationTimer.Subscribe(value); }
-            remove { WelreLio.Widgets.DesktopApp.AnimationTimer.Unsubscribe(value); }
-        }
     }
 }

@@ -8,8 +8,6 @@
 // LoadingSpinner, its copy, is listed out).
 global using _xx_xxx__x_xxx_x_x_xxx = WelreLio.Login.LoginWindow;
 global using __x_x____x_____xx___xxx_ = WelreLio.Login.LoginWindow;
-global using ___xx__xxxxxxxxx_xxx_xxx = WelreLio.Widgets.BusySpinner;
-global using _x_x__x____xx_xxxx_x_x_x = WelreLio.Login.LoginWindow;
 
 namespace WelreLio.Login
 {

@@ -9,7 +9,6 @@
 global using DialogWindowBase = WelreLio.Dialogs.DialogWindow;
 global using PreferencesWindowBase = WelreLio.Dialogs.DialogWindow;
 global using TabbedWindowBase = WelreLio.Dialogs.DialogWindow;
-global using SettingsWindowBase = WelreLio.Dialogs.DialogWindow;
 // The page the window opens at: PreferencesPage in the constructor pieces and the callers that open the window
 // (Desktop/Commands/Application.cs, Desktop/AppConfig.cs, Preferences/PreferencesWindow.4.cs), PreferencesTab in the
 // layout pieces, which take it from those constructors (Preferences/PreferencesWindow.4.cs hands its PreferencesPage to

@@ -15,8 +15,6 @@ namespace WelreLio
         public static void PlaceChild(this Canvas canvas, Widget child, Rectangle bounds) => SetChildBounds(canvas, child, bounds);
         public static void Layout(Canvas canvas, Widget child, Rectangle bounds) => SetChildBounds(canvas, child, bounds);
         public static void AddChild(Canvas canvas, Widget child) => canvas.AddChild(child);
-        public static void AddOnTop(Canvas canvas, Widget child) => canvas.AddChild(child);
-        public static void AddOverlay(Canvas canvas, Widget child) => canvas.AddChild(child);
 
         public static void Clear(Widget container)
         {

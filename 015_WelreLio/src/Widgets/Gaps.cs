@@ -22,8 +22,6 @@ namespace WelreLio
 
         public static IDisposable Run(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
 
-        public static IDisposable AddTimeout(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
-
         public static IDisposable Timeout(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
 
         public static IDisposable Start(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);

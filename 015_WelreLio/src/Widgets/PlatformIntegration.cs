@@ -45,7 +45,6 @@ namespace WelreLio
     {
         public static bool UseAlternateLabels { get; set; }
         public static PlatformServices.UiPlatform Native => PlatformServices.UiPlatform.Instance;
-        public static PlatformServices.UiPlatform.RegionalSettings Regional => PlatformServices.UiPlatform.Settings;
     }
 }
 
@@ -66,7 +65,6 @@ namespace WelreLio.Controls
     /// <summary>The application as the controls of this folder name it (the namespace WelreLio.DesktopApp hides WelreLio.Widgets' one).</summary>
     internal static class DesktopApp
     {
-        public static WelreLio.Widgets.AnimationTimer AnimationTimer => WelreLio.Widgets.DesktopApp.AnimationTimer;
         public static bool IsDarkMode => WelreLio.Widgets.DesktopApp.IsDarkMode;
     }
 
@@ -98,12 +96,8 @@ namespace PlatformServices
         public void SetAccessibleText(Widget widget, string label, string description) => accessibleTexts.AddOrUpdate(widget, new[] { label, description });
         public void SetMenuAccessibleText(Menu menu, string label) => accessibleTexts.AddOrUpdate(menu, new[] { label, null });
         public void SetAccessibility(Widget widget, string label, string description) => SetAccessibleText(widget, label, description);
-        public void SetMenuAccessibility(Menu menu, string label) => SetMenuAccessibleText(menu, label);
         public void RegisterForUiTesting(Widget widget, string label, string description) => SetAccessibleText(widget, label, description);
         public void RegisterMenuForUiTesting(Menu menu, string label) => SetMenuAccessibleText(menu, label);
-        /// <summary>RegisterForUiTesting and RegisterMenuForUiTesting as the themed controls of _xxx_x_x_____xx____x__x name them.</summary>
-        public void _x_x_xx_xxx_x_xx_xx_x_x(Widget widget, string label, string description) => RegisterForUiTesting(widget, label, description);
-        public void _x_xx__x__xxx_x______xx(Menu menu, string label) => RegisterMenuForUiTesting(menu, label);
 
         readonly ConditionalWeakTable<Widget, string> styles = new ConditionalWeakTable<Widget, string>();
 
@@ -139,10 +133,5 @@ namespace PlatformServices
 
         /// <summary>Lets the pointer pass through the widget to the one below it (CollapsingLine's thin line canvas).</summary>
         public void Register(Widget widget) => passThroughWidgets.AddOrUpdate(widget, null);
-
-        /// <summary>Subscribe and Unsubscribe of the animation clock as LoadingSpinner of _xxxxxx_x_x_____x______ names them
-        /// (its twin, Widgets/BusySpinner.cs, calls DesktopApp.AnimationTimer).</summary>
-        public void _xxx_x_____xx___xxx_xx_(EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Subscribe(handler);
-        public void __xxxx_xx___xx__x___xxxx(EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Unsubscribe(handler);
     }
 }

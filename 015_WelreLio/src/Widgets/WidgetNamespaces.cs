@@ -25,9 +25,7 @@ global using INativeDesktopUtilities = WelreLio.Design.INativeDesktopUtilities;
 // text, or from nothing, and read and set Text: the built themed label of WelreLio.Widgets, as DialogLabel is.
 global using TextLabel = WelreLio.Widgets.StyledLabel;
 global using ThemedPasswordEntry = WelreLio.Widgets.ThemedPasswordEntry;
-global using WidgetAnimation = WelreLio.Ui.Components.WidgetAnimation;
 global using AttachmentSelectionInfoProvider = WelreLio.Design.AttachmentSelectionInfoProvider;
-global using ListEntry = WelreLio.__x_xxxx____xx_xxx_xx.ListEntry;
 // The actions of Shell/Actions, Actions/ and DesktopApp/Actions derive from the action bases built in
 // WelreLio.Desktop.Actions, which their usings don't reach.
 global using BrainAction = WelreLio.Desktop.Actions.BrainAction;
@@ -38,12 +36,8 @@ global using DialogWindow = WelreLio.Dialogs.DialogWindow;
 // label and a spinner, under names declared nowhere; their twin Dialogs/ProgressWindow.cs (built) names the same three
 // BaseWindow, AppLabel and BusySpinner (token alignment).
 global using DesktopWindow = WelreLio.BaseWindow;
-global using UIWindow = WelreLio.BaseWindow;
 global using _xxx_xx_x_x_xxxxxxx__x__ = WelreLio.BaseWindow;
-global using DesktopLabel = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
-global using UILabel = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
 global using _x___xx__x_xx_____ = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
-global using UISpinner = WelreLio.Widgets.BusySpinner;
 global using __xxx_x_xxx___x_xxxxxx__ = WelreLio.Widgets.BusySpinner;
 // SearchPanel/CalendarSwitchModal.cs (twin of that progress window) and Windows/Diagnostics name the spinner LoadingSpinner, as
 // do two unbuilt copies of it in other namespaces (_xxxxxx_x_x_____x______, _x_x__xxx_x____xxx_x_xx), which keep their own there.

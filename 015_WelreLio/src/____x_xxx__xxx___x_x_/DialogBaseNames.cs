@@ -9,7 +9,6 @@ namespace WelreLio.____x_xxx__xxx___x_x_
     {
         public void _xxx__xxx_x__x_x_(System.Action action) => SetDefaultButton(action);
         public void _xxx__xxx_x__x_x_(string text, System.Action action) => SetDefaultButton(text, action);
-        public void __x_xx_xxxx__x_x___xx__() => AddCancelButton();
         public void _xx_xxxxx_x__x_xxxxxxxxx(string text, System.Action action) => AddButton(text, action);
     }
 }

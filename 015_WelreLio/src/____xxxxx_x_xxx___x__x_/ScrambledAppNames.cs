@@ -13,7 +13,6 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 {
     public static class ___x__x___xxx__xxxx_____
     {
-        public static bool ____xxxxx_____x_xxxx_ => global::WelreLio.App.IsDarkTheme;
         public static TinyIoCContainer __xxxxx_x_xxx_x____xx__ => global::WelreLio.App.Services;
         public static ImageLoader __xx_xx_xxx_xxx_x_x___x => global::WelreLio.App.Images;
         public static global::WelreLio.DialogManager __xx_x___xx_____x___x => global::WelreLio.App.WindowManager;
@@ -22,10 +21,6 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
     public static class ScrambledAppServiceNames
     {
         public static T _xx_xx_xxx__x_xx_x_x<T>(this TinyIoCContainer container) where T : class => container.Resolve<T>();
-        public static Xwt.Drawing.Image __x_____x___xx_xxxx___(this ImageLoader loader, string resourceId) => loader.LoadResourceImage(resourceId);
-        public static Xwt.Drawing.Image __x_____x___xx_xxxx___(this ImageLoader loader, System.Reflection.Assembly assembly, string resourceId) => loader.LoadResourceImage(assembly, resourceId);
         public static Xwt.Drawing.Image __x_x____xx__x__x_xxx_xx(this ImageLoader loader, string path, int width = -1, int height = -1) => loader.LoadImage(path, width, height);
-        public static Xwt.Drawing.Image _x____x_x__________xx__x(this ImageLoader loader, string path, long maxFileSize) => loader.LoadImageOrIcon(path, maxFileSize);
-        public static Xwt.Drawing.Image _x_x_x_x____xx__xxxxxx_(this ImageLoader loader, string path, int? size) => loader.LoadFileIcon(path, size);
     }
 }

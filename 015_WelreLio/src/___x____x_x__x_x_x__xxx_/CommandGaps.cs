@@ -5,16 +5,6 @@ using System;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
-    [AttributeUsage(AttributeTargets.Class)]
-    public class __xx_____xx____x__xx__xxAttribute : Attribute
-    {
-        public string __xxx_xx_xx_x_xx______xx { get; private set; }
-
-        public __xx_____xx____x__xx__xxAttribute(string name)
-        {
-            __xxx_xx_xx_x_xx______xx = name;
-        }
-    }
 }
 
 namespace WelreLio

@@ -7,7 +7,5 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
     public class __x_x_x_xxxx________x_xx : WelreLio.Dialogs.DialogWindow
     {
-        protected Xwt.Button _xxxx__xxx_xx_x__xx_xxx { get => DefaultButton; set => DefaultButton = value; }
-        protected string __xxxxxx_x___x_______xx { get => result; set => result = value; }
     }
 }

@@ -26,7 +26,6 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
     {
         public static Xwt.Drawing.Image _xxx_xxx_xx_x_x_xxxx_xx(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, System.Reflection.Assembly assembly, string resourceId) => loader.LoadResourceImage(assembly, resourceId);
         public static Xwt.Drawing.Image _xxx_xxx_xx_x_x_xxxx_xx(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string resourceId) => loader.LoadResourceImage(resourceId);
-        public static Xwt.Drawing.Image _xxx_xx__xx__x_x__xx_x__(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string path, int width = -1, int height = -1) => loader.LoadImage(path, width, height);
     }
 
     public static class ScrambledServiceLookups

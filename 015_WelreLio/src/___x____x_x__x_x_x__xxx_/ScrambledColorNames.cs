@@ -17,12 +17,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
     public static class _x__xx__xx__xxxx_xx__x_
     {
-        public static Color _x__xx_x____x___x____xx_ => ThemeColors.Foreground;
         public static Color _x__x_x_x_xxx___xx_x___ => ThemeColors.SecondaryText;
         public static Color _x__xxxxxx_xx__x_x___xx_ => ThemeColors.Separator;
         public static Color _x_x___x_xxxxx__x_x_x_xx => ThemeColors.PanelBackground;
-        public static Color ___xx___xxxxx_xx__x____ => ThemeColors.ToolbarBackground;
-        public static Color _xxx_xxxx_x__x_xx_x__ => ThemeColors.ContrastFallback;
         public static Color _xx_xxxx_x_x_xxx______xx => ThemeColors.WindowBackground;
         public static Color _x_x_____xx__xxxxxx__xx => ThemeColors.PopupBackground;
         public static Color _xx___x___x__x___xx_xx_ => ThemeColors.Text;

@@ -14,7 +14,6 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
     public static class _x_x_x_x_x_xxx_xx_____x
     {
-        public static void _x_x____xx_xx__xx___x_xx(Xwt.Menu menu, Xwt.Widget widget) => menu.PopupBelow(widget);
         public static bool __xx__x_x____x___xxxx__(Xwt.Widget widget) => WidgetExtensions.IsVisibleOnScreen(widget);
         public static void ____xxxx____x_x_x_x_xxxx(Xwt.Drawing.Context context, Xwt.Canvas canvas, Xwt.Rectangle bounds, string text, double fontSize) =>
             context.DrawCenteredText(canvas, bounds, text, fontSize);

@@ -3,10 +3,8 @@
 // its other names (DialogWindowBase, BaseDialog); the blocking windows override the flag BaseWindow declares as
 // ShouldBlockUI, as _xx_x_xx___xxxx_xxxxxx_x/___xxx____xx_xx_xx_xx_x_.cs does under the chunk A name.
 global using __xxxxxx__xxxxx___x_x_xx = WelreLio.BaseWindow;
-global using __xxxx_xx_x__x___x_x_xx = WelreLio.BaseWindow;
 global using ___x__x_xx__xxx_x__x__ = WelreLio.BaseWindow;
 global using _xx_xx_xx_x__x_x___x_xxx = WelreLio.BaseWindow;
-global using __xx__x_xxx___x_xxx__ = WelreLio.BaseWindow;
 global using _xxxxx_xxx_xxxx____x_x_ = WelreLio.BaseWindow;
 global using ______x_xx___xx_x_xxxxx_ = WelreLio.BaseWindow;
 // __x_x__xxx_x_______xxx_: UpgradePromptWindow, DataImportForm, the ITabbedWindow _x__x_x_xx_x_x_x____x_xx (blocking: ShouldBlockUI).

@@ -7,16 +7,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 {
     public class _x____xx_xx_xxx__xxxx_x_ : WelreLio.Dialogs.DialogBase
     {
-        protected string __xx_xxxxxxx_xx__x_____ { get => result; set => result = value; }
         public void _x__x__x_x__xxx______x_x(string defaultLabel, params string[] otherLabels) => SetButtons(defaultLabel, otherLabels);
         protected Xwt.Button ___xx_x___x__xxxxx__x_x_ => OkButton;
-    }
-
-    public class __x_xx_x_xx_x_____x__x : WelreLio.Dialogs.DialogWindow
-    {
-        protected Xwt.Button ___xx_x___x__xxxxx__x_x_ { get => DefaultButton; set => DefaultButton = value; }
-        public void __x__xx___xxx_xx_x_x___x(System.Action action) => SetDefaultButton(action);
-        public void __x__xx___xxx_xx_x_x___x(string text, System.Action action) => SetDefaultButton(text, action);
-        public void _xx_xx__x___x_xxx_xxxx_x(string text, System.Action action) => AddButton(text, action);
     }
 }

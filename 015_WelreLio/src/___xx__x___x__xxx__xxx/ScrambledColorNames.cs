@@ -12,10 +12,6 @@ namespace WelreLio.___xx__x___x__xxx__xxx
     public static class _x_x_____x____xx___xx_
     {
         public static Color _xx__x_xx__xx_x__xxx__x_ => ThemeColors.Text;
-        public static Color ____xxx_xx__x__x_x___ => ThemeColors.DisabledText;
         public static Color _____x___x__x_xx__x => ThemeColors.Border;
-        public static Color __xxxxx_x__x_xx___xx___ => ThemeColors.PopupBackground;
-        public static Color __xx___x_____x__xxxx_x__ => ThemeColors.Background;
-        public static Color ___x___x_xxxxxx_x__x_x_ => ThemeColors.HeaderBackground;
     }
 }

@@ -13,8 +13,6 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
 
         public static System.Collections.Generic.List<string> _xx_x__xxxx_xxxxx___xxx_ => WelreLio.___xx_xxx_________xx_x__.Localization.Languages;
 
-        public static string __x___x___x__xxx_xxxx => WelreLio.___xx_xxx_________xx_x__.Localization.DefaultLanguage;
-
         public static string ___xxx__xx______x_x___(System.DateTime date, bool showDay, bool showDayName, bool showYear, bool showTime, bool showSeconds)
             => WelreLio.___xx_xxx_________xx_x__.Localization.FormatDate(date, showDay, showDayName, showYear, showTime, showSeconds);
     }

@@ -5,12 +5,4 @@
 // It derives from DialogWindow and hands them on.
 namespace WelreLio.__xx____x__xx_xxxxx__x_x
 {
-    public class _____xxx_xxxxx___xx_xx_ : WelreLio.Dialogs.DialogWindow
-    {
-        protected Xwt.Button ______xxxxxxxx___xx___x { get => DefaultButton; set => DefaultButton = value; }
-        public void ____xxxx_____xx_xx__x__x(System.Action action) => SetDefaultButton(action);
-        public void ____xxxx_____xx_xx__x__x(string text, System.Action action) => SetDefaultButton(text, action);
-        public void __xx_______xx_xx__xx_x__() => AddCancelButton();
-        public void _x__xx_xx_x__xxxxx__x(string text, System.Action action) => AddButton(text, action);
-    }
 }

@@ -7,4 +7,3 @@ global using __xx_x_x__x__x_x___xxx_ = WelreLio.Widgets.ThemedCheckBox; // the c
 global using ______xx_xx_x____x_x_xxx = WelreLio.Widgets.ThemedComboBox; // the combo box; its copy Desktop.ThemedComboBox is listed out
 // Its text entry __xxx__x_xx______xxx_x_ (5 files, parameterless): alignment of its users against their readable twins
 // pairs it with StyledTextEntry (4 places): the built one of _xxxxx_xx____x___x_____.
-global using __xxx__x_xx______xxx_x_ = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;

@@ -5,16 +5,6 @@ using System;
 
 namespace WelreLio._x_x__xxx_x____xxx_x_xx
 {
-    [AttributeUsage(AttributeTargets.Class)]
-    public class _x_x__xxx_x_x_x____x_xxxAttribute : Attribute
-    {
-        public string __xxx__x_x_x_x_x___x_xx { get; private set; }
-
-        public _x_x__xxx_x_x_x____x_xxxAttribute(string name)
-        {
-            __xxx__x_x_x_x_x___x_xx = name;
-        }
-    }
 
     public enum _x___x____x_xx_x__x_
     {

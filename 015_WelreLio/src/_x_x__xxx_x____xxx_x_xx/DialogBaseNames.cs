@@ -13,12 +13,4 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         protected System.Collections.Generic.List<Xwt.Button> ____xx__xx____xxxx_x_xxx => Buttons;
         protected string __xxxxxxx_____xx_xx__ { get => result; set => result = value; }
     }
-
-    public class _x__xx__xx______x_xx_xxx : ___xxx___x____xxx__xx_x
-    {
-        public void _x_x__x_xxxxx__xx_(System.Action action) => SetDefaultButton(action);
-        public void _x_x__x_xxxxx__xx_(string text, System.Action action) => SetDefaultButton(text, action);
-        public void __xxxxxx_xx____xx___x___() => AddCancelButton();
-        public void _x_xx_xx__x_x__x_x__x_xx(string text, System.Action action) => AddButton(text, action);
-    }
 }

@@ -3,11 +3,8 @@
 // them, so they name the built WelreLio.Desktop.ThemedLabel, WelreLio.Widgets.StyledButton, WelreLio.Desktop.ThemedCheckBox.
 global using ___x__xx___xx__x_xx__x__ = WelreLio.Widgets.ThemedLabel; // the label; its copy Desktop.ThemedLabel is listed out
 global using _xx_x____x___xxx____x__x = WelreLio.Widgets.StyledButton;
-global using _xx__xx__xxx_xxx__xx_x = WelreLio.Widgets.ThemedCheckBox; // the check box; its copy Desktop.ThemedCheckBox is listed out
 // Its combo box _xxxxxx__x__x__xxxxxxx__ (6 files, declared nowhere; assigned to ComboBox fields): token alignment of
 // WebSearchDialog.cs against its readable twins Dialogs/WebSearchDialog.cs and Desktop/SearchWebDialog.cs pairs it with
 // ThemedComboBox; it names the built WelreLio.Desktop.ThemedComboBox (same parameterless constructor).
-global using _xxxxxx__x__x__xxxxxxx__ = WelreLio.Widgets.ThemedComboBox; // the combo box; its copy Desktop.ThemedComboBox is listed out
 // Its text entry __x_x_x_xxxxx_____xxxxxx (12 uses, parameterless; name, e-mail, file and search entries): alignment of
 // WebSearchDialog.cs against Dialogs/WebSearchDialog.cs pairs it with ThemedTextEntry; it names the same StyledTextEntry.
-global using __x_x_x_xxxxx_____xxxxxx = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;

@@ -6,6 +6,5 @@ namespace WelreLio._x_x_x_________xx_____x
 {
     public static partial class _xx_x_xxx___xx____xx
     {
-        public static void __x_xx_x__x__xxxxxxxxx_(Canvas canvas, Widget child, Rectangle bounds) => CanvasLayout.SetChildBounds(canvas, child, bounds);
     }
 }

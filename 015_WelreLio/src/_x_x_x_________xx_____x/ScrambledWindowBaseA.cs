@@ -5,5 +5,4 @@
 // (91%), which names the base _x_x__x____x_x_xx_xx_x_ and the button ______x_xx____x__x__xx_ (StyledButton) there.
 global using _xxx__xxx___xx___x_xxx = WelreLio._xx_x_xx___xxxx_xxxxxx_x._x_x__x____x_x_xx_xx_x_;
 global using __xx_xx___xx_xx__xx___ = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
-global using __x__x__x_x_xxx_xx__xx__ = WelreLio.Widgets.BusySpinner;
 global using _xxxx__xx_xx_x__x_x____x = WelreLio.Widgets.StyledButton;

@@ -12,9 +12,6 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         /// <summary>The main window in front; null while none is open.</summary>
         public static _xxxx__x__x___xx_xxx____ _x_x__xxx_x_x_x_xx___xx_ { get; private set; }
 
-        /// <summary>The brain shown in this window; null while none is open.</summary>
-        public WelreLioContext.BrainContext _xxx___xx_xx_x_x_x_x___ { get; set; }
-
         /// <summary>Opens a new main window; it becomes the one in front until it closes.</summary>
         public static _xxxx__x__x___xx_xxx____ _xx_xxx___x_x______xx_()
         {

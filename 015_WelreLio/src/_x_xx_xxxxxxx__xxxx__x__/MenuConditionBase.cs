@@ -4,20 +4,4 @@ using System;
 
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 {
-    [AttributeUsage(AttributeTargets.Class)]
-    public class _x_x_xxxx_x__xxxx_xxAttribute : Attribute
-    {
-        public string _xx_x__xxxx____x__x__x__ { get; private set; }
-
-        public _x_x_xxxx_x__xxxx_xxAttribute(string name)
-        {
-            _xx_x__xxxx____x__x__x__ = name;
-        }
-    }
-    public abstract class ___x_x_x_xx__________
-    {
-        public abstract bool _x__x_x__x__x_x_xx_xxxx_ { get; }
-        public abstract bool _x____________x_xxx_____(
-            _xxxx__x__x___xx_xxx____ window);
-    }
 }

@@ -8,7 +8,6 @@ global using _xxx____xx___x_xxx_x_x = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppButto
 // Its radio button __x_xx_x___x_x_x__xx_xx (3 files; assigned to RadioButton fields): alignment of _xxxx___x____xxxx_xxx__x.cs
 // against its readable twin Dialogs/ScheduleEditorDialog.cs pairs it with ThemedRadioButton (5 places); this folder's
 // AppRadioButton.cs (same constructors: none, or the label).
-global using __x_xx_x___x_x_x__xx_xx = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppRadioButton;
 // Its text entry _______xx___xxx_xxx_x_ (8 files; assigned to TextEntry fields): the same alignment pairs it with
 // ThemedTextEntry, AttachmentEditorView.cs against AttachmentViews/WebAttachmentView.cs with AddressEntry; the folder
 // holds no entry of its own, so it names the entry ThemedTextEntry names (StyledTextEntry, parameterless).

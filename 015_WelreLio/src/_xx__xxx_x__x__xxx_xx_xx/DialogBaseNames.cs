@@ -11,6 +11,5 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         protected System.Action _xxxx_x_xx_xx_x_xx__x { get => DefaultAction; set => DefaultAction = value; }
         protected System.Collections.Generic.List<Xwt.Button> _x__x_xxxxx_x_x_x_x__x => Buttons;
         protected string __x__xx_xxxxx____xxx__x_ { get => result; set => result = value; }
-        protected System.Action __x_xxxxx__x_____x_xxx { get => CloseAction; set => CloseAction = value; }
     }
 }

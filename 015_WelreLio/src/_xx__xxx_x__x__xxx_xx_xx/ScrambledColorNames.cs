@@ -14,9 +14,5 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
     {
         public static Color ___xx_x_xx_x___xxxx_xx => ThemeColors.Separator;
         public static Color __x____xx_____x_xx__xx_ => ThemeColors.SecondaryText;
-        public static Color _x_____xxx__x_x_xx___ => ThemeColors.WarningText;
-        public static Color _xx___xx_xx__x___x_xxx => ThemeColors.ToolbarBackground;
-        public static Color ___x______xxxxxx_xx_x__ => ThemeColors.Accent;
-        public static Color _x___xxxxxx_xxxx__xxxx_ => ThemeColors.Text;
     }
 }

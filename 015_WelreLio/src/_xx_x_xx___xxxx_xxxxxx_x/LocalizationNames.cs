@@ -4,8 +4,4 @@
 // `using`: those lines become `using static`), it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio.___xx_x_x_x_x__xx____x__
 {
-    public static class _x__x_xxx_x_xxx_xx_x__
-    {
-        public static string _xxx____x_x_x_xxxx__(string key, int index = 0, bool useFallback = false) => global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
-    }
 }

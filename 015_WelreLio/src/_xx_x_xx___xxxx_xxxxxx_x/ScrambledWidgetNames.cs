@@ -9,4 +9,3 @@ global using _x__x__x__xxxx____x_____ = WelreLio.Widgets.ThemedComboBox; // the 
 global using _x__xxxx_x_____x__x_x_x_ = WelreLio.BaseWindow;
 // The spinner of this folder's progress window ___xx_xx___xx_____xxxxx.cs, declared nowhere under this name: its twin
 // Dialogs/ProgressWindow.cs (align.py: 88%) shows WelreLio.Widgets.BusySpinner at the same place.
-global using ____x____xx____xx____x__ = WelreLio.Widgets.BusySpinner;

@@ -3,4 +3,3 @@
 global using __xxx__x______x_x__x = WelreLio.Widgets.ThemedLabel; // the label; its copy in this folder is listed out
 global using _x_x___x__xx___xx___x__x = WelreLio.Widgets.ThemedButton; // the button; its copy in this folder is listed out
 global using ___xx__x_x___xxx_x__xxx_ = WelreLio.Widgets.ThemedCheckBox; // the check box; its copy in this folder is listed out
-global using __xxx_x_xx__x_____x_xx_ = WelreLio.Widgets.ThemedComboBox; // the combo box; its copy _xxx__xxxxxx___xx____xx.ThemedComboBox is listed out

@@ -28,9 +28,6 @@ namespace WelreLio.garvabex
     {
         public static string _x_x_x_xx_xxxxx__x__x__x(string key, int index = 0, bool useFallback = false)
             => WelreLio.___xx_xxx_________xx_x__.Localization.GetText(key, index, useFallback);
-
-        public static string _xxx__xxx_x_xxx_xxxx_x(System.DateTime date, bool showDate, bool showShortTime, bool showTime, bool showSeconds)
-            => WelreLio.___xx_xxx_________xx_x__.Localization.FormatShortDate(date, showDate, showShortTime, showTime, showSeconds);
     }
 }
 
@@ -38,14 +35,9 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 {
     public partial class _x_____x_x__x_xx_xxx_xx
     {
-        /// <summary>The menu item styler as ThemedCheckBoxMenuItem calls it here; its twin in WelreLio.Widgets calls MenuStyling.Apply.</summary>
-        internal static void _x___x_xx_xx_x_xx__x__x_(Xwt.MenuItem item) => WelreLio.Widgets.MenuStyling.Apply(item);
     }
 
     internal static class _x_xx____xxxxxxxx_xx__
     {
-        public static Xwt.Drawing.Color _xx_xx_x_xxxxxx_xxxxx_xx => WelreLio.ThemeColors.Foreground;
-
-        public static Xwt.Drawing.Color _x_x_x_xxx_____x_xx_x_x_ => WelreLio.ThemeColors.Background;
     }
 }

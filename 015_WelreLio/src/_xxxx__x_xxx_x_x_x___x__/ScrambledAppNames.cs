@@ -31,7 +31,6 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
     public static class ScrambledPlatformNames
     {
-        public static bool ____xxx__x_x_xxx__xx(this global::PlatformServices.UiPlatform platform, Xwt.Widget widget) => platform.IsWidgetRealized(widget);
         public static Xwt.Point _xxx_xx__x_____x_xx_xx(this global::PlatformServices.UiPlatform platform, Xwt.Widget widget) => platform.GetScreenPosition(widget);
         public static void __xx__x_xxx_xx_x__xxx_x_(this global::PlatformServices.UiPlatform platform, Xwt.Menu menu, string styleName) => platform.SetMenuStyle(menu, styleName);
         public static void __xxx_x_x_xxxx__x__xx__(this global::PlatformServices.UiPlatform platform, Xwt.Window window) => global::WelreLio.Desktop.WindowStyling.Current.Apply(window);
@@ -45,7 +44,6 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
     public static class ScrambledImageLoaderNames
     {
-        public static Xwt.Drawing.Image _xxxx_xxx__xxx_xx__x__x_(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string path, int width, int height) => loader.LoadImage(path, width, height);
         public static Xwt.Drawing.Image ___xx__xx_x_xx_x(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string path, long maxFileSize) => loader.LoadImageOrIcon(path, maxFileSize);
         public static Xwt.Drawing.Image _x___xx___x__x__xxxxxxx(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string path, int? size) => loader.LoadFileIcon(path, size);
         public static Xwt.Drawing.Image _xx__xxx___x______x_xxxx(this WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader loader, string resourceId) => loader.LoadResourceImage(resourceId);

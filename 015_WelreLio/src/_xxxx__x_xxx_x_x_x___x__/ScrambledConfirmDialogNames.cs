@@ -11,17 +11,8 @@ global using _____x_xxx____x_xx___x = WelreLio.Widgets.StyledCheckBox;
 
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
-    public class ___xxxx_x_xx_x_____x__x : ConfirmDialogBase
-    {
-        protected Xwt.Button __x_xx_xx_xx_xxx__xx__xx => OkButton;
-
-        protected void __xx__xxx_x__x_xxx_xxxxx(string defaultLabel, params string[] otherLabels) => SetButtons(defaultLabel, otherLabels);
-    }
 }
 
 namespace WelreLio.___xx_x__xxxx_xxxxxxx_
 {
-    public static class ___x_x_x____xxx__x___x_x
-    {
-    }
 }

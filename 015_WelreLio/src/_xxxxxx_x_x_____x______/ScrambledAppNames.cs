@@ -8,8 +8,6 @@ namespace WelreLio._xxxxxx_x_x_____x______
     {
         internal static PlatformServices.UiPlatform _xx_xxx_x_x_xx_xxx___xx => PlatformServices.UiPlatform.Instance;
 
-        internal static bool ____xx_____xxx___xxx_xx => WelreLio.Widgets.DesktopApp.IsDarkMode;
-
         // _____xxx__x_x_x_xx_x__xx.cs against its twins (__x_x__xxx_x_______xxx_/_xx_xxxxx______xxxxxx__.cs, AttachmentDownload.cs):
         // the app's image loader (App.Images, whose _xx_xxxxxx___x_xxx__x___(path, width, height) is LoadImage) and its temporary
         // files (App.TempFiles, whose _x_xx__xx_xx__xx_xxx__(name) is GetPath).

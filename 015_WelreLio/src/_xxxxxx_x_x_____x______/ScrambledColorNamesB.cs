@@ -11,8 +11,6 @@ namespace WelreLio._xxxxxx_x_x_____x______
     public static class _x_x_xx_x__xx___x_xxx_
     {
         public static Color _xx_xxxx_x_x__xx_xxx_xx => ThemeColors.Text;
-        public static Color __x__xx__xx__x__x__x__xx => ThemeColors.DisabledText;
         public static Color __xxxx__xxx______x_x_xx_ => ThemeColors.PopupBackground;
-        public static Color _x___xx_x__xxxxx__xxx_x_ => ThemeColors.SecondaryText;
     }
 }

@@ -11,7 +11,6 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
     public class __xx__xx___x____x_______ : WelreLio.Dialogs.DialogWindow
     {
         protected Xwt.Button ___x_xx_x____xx_x_x_xxxx { get => DefaultButton; set => DefaultButton = value; }
-        protected string __xxxxx__xxxx____xxx_x_ { get => result; set => result = value; }
         public void _x__xxx___xx_x____x__xxx(System.Action action) => SetDefaultButton(action);
         public void _x__xxx___xx_x____x__xxx(string text, System.Action action) => SetDefaultButton(text, action);
         public void _xxxxx___x_____x__x_x___() => AddCancelButton();

@@ -15,7 +15,6 @@ global using StyledTextEntry = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;
 global using ThemedTextEntry = WelreLio._xxxxx_xx____x___x_____.StyledTextEntry;
 // Its radio button ___xx_xx_xx_x_x___x_xxx_ (4 files, built from a label): alignment of its users against their readable
 // twins pairs it with ThemedRadioButton (5 places); this folder's ThemedRadioButton.cs (same constructors).
-global using ___xx_xx_xx_x_x___x_xxx_ = WelreLio.Widgets.ThemedRadioButton; // its copy in this folder is listed out
 // Its scroll view _xx_x_xx___x__xxxx__ (4 files, parameterless, assigned to ScrollView fields): alignment of its users
 // against their readable twins pairs it with ThemedScrollView; Widgets/ThemedScrollView.cs (this folder's ThemedScrollView.cs is its listed-out copy).
 global using _xx_x_xx___x__xxxx__ = WelreLio.Widgets.ThemedScrollView;

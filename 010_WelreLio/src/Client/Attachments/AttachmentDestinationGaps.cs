@@ -2,7 +2,4 @@
 // nowhere; the interface only names it.
 namespace WelreLio.Client.Attachments
 {
-    public class EditSummary
-    {
-    }
 }

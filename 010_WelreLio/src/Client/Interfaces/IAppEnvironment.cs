@@ -17,14 +17,6 @@ namespace WelreLio.Client
     }
 
     /// <summary>
-    /// Receives the files that the file system watcher hands to the migrator (FileSystemEventProcessorBL).
-    /// </summary>
-    public interface IMigratorHost
-    {
-        void RegisterNewFileUploader(string fileSystemPath);
-    }
-
-    /// <summary>
     /// The host of an open brain (WelreLioClient, the desktop's dialogs).
     /// </summary>
     public interface IBrainHost

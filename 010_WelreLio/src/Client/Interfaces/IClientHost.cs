@@ -5,10 +5,6 @@ namespace WelreLio.Client.Files
     /// </summary>
     public interface IClientHost
     {
-        /// <summary>
-        /// Returns the option the user picked.
-        /// </summary>
-        string ShowChoiceDialog(string title, string message, string[] options);
 
         void ShowMessage(string title, string message, params string[] details);
     }

@@ -8,8 +8,6 @@ namespace WelreLio.Core
     {
         string DataDirectory { get; }
 
-        string ConfigurationDataPath { get; }
-
         T Get<T>() where T : class;
     }
 }

@@ -13,8 +13,6 @@ namespace WelreLio.Client.Sync
         string Ask(string title, string message, string[] options);
 
         void ShowMessage(string title, string message);
-
-        void SetTransferInProgress(Guid jobId, bool transferring);
     }
 
     /// <summary>
@@ -28,7 +26,5 @@ namespace WelreLio.Client.Sync
         string Ask(string title, string message, string[] options);
 
         void ShowMessage(string title, string message);
-
-        void SetTransferActive(Guid jobId, bool transferring);
     }
 }

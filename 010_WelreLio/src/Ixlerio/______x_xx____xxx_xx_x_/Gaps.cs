@@ -4,10 +4,6 @@
 
 namespace Ixlerio.______x_xx____xxx_xx_x_
 {
-    /// <summary>The organizer's view mode (IIxlerioNotesEditor.ViewMode).</summary>
-    public enum OrganizerViewMode
-    {
-    }
 
     /// <summary>The note open in the editor (IIxlerioNotesEditor.CurrentNote).</summary>
     public class Note

@@ -2,14 +2,8 @@
 // the event arguments carry. No caller reads a member of them.
 namespace WelreLio.___x_xx_xx_xx_xx_x___x__.______xxx___xx___x_____
 {
-    public class ___xxx__xx_xxxxx__x__x
-    {
-    }
 }
 
 namespace WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_
 {
-    public class _xx_xx_______x_x__x_x
-    {
-    }
 }

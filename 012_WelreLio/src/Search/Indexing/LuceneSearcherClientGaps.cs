@@ -18,7 +18,6 @@ using Lucene.Net.Documents;
 using Lucene.Net.Search;
 using SearchResult = WelreLio.Search.SearchResult;
 using SearchMode = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x___xx___xx__________x;
-using SearchOutcome = WelreLio._xxxxxx__x_xxxxx__xxx__.__xx____xxx_x_xx_x;
 
 namespace WelreLio
 {

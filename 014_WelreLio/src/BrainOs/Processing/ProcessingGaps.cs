@@ -41,10 +41,6 @@ namespace WelreLio.BrainOs.Processing
 
         public DateTime LocalEndDateTime { get; set; }
 
-        public TimeSpan LocalStartTime { get; set; }
-
-        public TimeSpan LocalEndTime { get; set; }
-
         public string RecurrenceData { get; set; }
     }
 

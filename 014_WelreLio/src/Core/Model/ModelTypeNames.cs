@@ -11,10 +11,8 @@ global using ___x__xxx_x_xxxx_x_x_ = WelreLio.Core.Model.SyncEntityBase;
 global using BrainEntityBase = WelreLio.Core.Data.BrainDataInfo;
 // The scrambled copy of WelreLio.Core.Models (folder _x_xx__xx_____xxx___x__x/____xx__xxxx__x__x_xx_x) names its enums so
 // (align.py pairs its UserInfo with Core/Models/AccountInfo.2.cs; its grant record's access reads None/Reader/Writer/Owner/PublicReader).
-global using _xx__xx__xxx__x_x__xx__x = WelreLio.Core.Models.AuthProviderType;
 global using _xxx_x__xxxxx____x_x = WelreLio.Core.Models.AccessLevel;
 // __xx__xxxx_xx__xx__x__: a field definition's data type under its scrambled name (its callers read .Integer).
-global using __xx__xxxx_xx__xx__x__ = WelreLio.Core.Model.PropertyValueType;
 // FieldDataType: the same enum (Text 1 ... Boolean 5); its file Core/Enums/FieldDataType.cs is listed as a copy of it, and
 // BrainOs/Processing/WelreLioProcess.cs (FieldDefinitionEntity.DataType) names it so.
 global using FieldDataType = WelreLio.Core.Model.PropertyValueType;

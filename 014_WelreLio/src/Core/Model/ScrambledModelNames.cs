@@ -15,4 +15,3 @@ global using _x___x___x_xxxx__xxxx__ = WelreLio.Core.Model.Attachment;
 global using ___x__x_x_xxx___xx___x_x = WelreLio.Core.Model.SyncEntityBase;
 // _xx_x_x_x_xxxx_____: a field definition's data type in that copy (column DataType), as the built field definition copy
 // names it __xx__xxxx_xx__xx__x__ (ModelTypeNames.cs): WelreLio.Core.Model.PropertyValueType.
-global using _xx_x_x_x_xxxx_____ = WelreLio.Core.Model.PropertyValueType;

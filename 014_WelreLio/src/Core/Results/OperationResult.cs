@@ -41,11 +41,6 @@ namespace WelreLio.Core.Results
             return Success(data);
         }
 
-        public static OperationResult FromMessage(string message)
-        {
-            return new OperationResult(false, message, null);
-        }
-
         public static OperationResult FromErrors(IEnumerable<string> errors)
         {
             var result = new OperationResult(false, null, null);

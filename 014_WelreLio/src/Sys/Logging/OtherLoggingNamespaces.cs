@@ -13,7 +13,6 @@ namespace WelreLio.Common.Logging
     {
         public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
         public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
-        public static void SetLogFile(string path) => WelreLio.Sys.Logging.LogManager.SetLogFile(path);
     }
 
     public class LogMessage : WelreLio.Sys.Logging.LogMessage { }

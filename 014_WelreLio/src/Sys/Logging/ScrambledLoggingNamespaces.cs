@@ -72,7 +72,6 @@ namespace WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_
 {
     public interface ILogger : WelreLio.Sys.Logging.ILogger
     {
-        void ___x_x__x_xx__x_xx_____x(string message, int line = 0) => Info(message, line);
         void __xxxx__x__xxxxx__xxx(string message, int line = 0) => Info(message, line);
         void __xxxx__x_x_x_xxx_x_x_x_(string message, int line = 0) => Info(message, line);
         void _x_xxx_xx__x__x____x___x(string message, int line = 0) => Error(message, line);
@@ -97,7 +96,6 @@ namespace WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__
         void __xx_xx_x___xxxxxx____x(string message, int line = 0) => Info(message, line);
         void __xxx_x_xx__xxxxxx_(string message, int line = 0) => Error(message, line);
         void _x_______xx_____x___xx(string message, int line = 0) => Warn(message, line);
-        void _x__xx_x_xxxx_x__x_x_x_x(string message, int line = 0) => Info(message, line);
     }
 
     public static class _x__xx_xx_x_xx___x_x_x_
@@ -226,7 +224,6 @@ namespace WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx
         void __xxx__xx_x____xx__x_xx(string message, int line = 0) => Error(message, line);
         void _x_x__xxx_x___x_x______x(string message, int line = 0) => Warn(message, line);
         void _x_xxxx_____xx_xxxx_xx_(string message, int line = 0) => Info(message, line);
-        void _xx_x_x__xx_xx___xxx___x(string message, int line = 0) => Debug(message, line);
     }
 
     public static class ___x__xx_x_____x__x_x
@@ -289,7 +286,6 @@ namespace WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__
     {
         void ___x__xx___xxxxxxx_x____(string message, int line = 0) => Warn(message, line);
         void _xx___x__x_x__x___x_x__(string message, int line = 0) => Error(message, line);
-        void _xx_x_x_xxxx_x_x__x__xxx(string message, int line = 0) => Info(message, line);
     }
 
     public static class _xxxx__x____x____xxx_x_
@@ -412,7 +408,6 @@ namespace WelreLio._xx_xx__xx__xxxxx_x_xx__.__x_xx__x_x__x_x___x_xx
     public static class _xx_x_xxx_x_xxx_x__x_x_x
     {
         public static ILogger ___x_xx_x__x_xx___x_x_(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger ___x_xx_x__x_xx___x_x_(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class _x_______x______xxxxx__ : WelreLio.Sys.Logging.LogMessage
@@ -426,7 +421,6 @@ namespace WelreLio._xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___
     public interface ILogger : WelreLio.Sys.Logging.ILogger
     {
         void _x_______x_xx__x_xxx____(string message, int line = 0) => Error(message, line);
-        void _xx_xx___x__xx_x_xx_xx__(string message, int line = 0) => Debug(message, line);
         void _xxx__x__x____xxx__x__(string message, int line = 0) => Info(message, line);
         void __x_xxxx__xxx___x__x____(string message, int line = 0) => Warn(message, line);
     }
@@ -469,9 +463,7 @@ namespace WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x
 {
     public interface ILogger : WelreLio.Sys.Logging.ILogger
     {
-        void _x_xxx_x_xx_xx__x__xx__(string message, int line = 0) => Write(message, line);
         void _xx_x___xx__xxx____x(string message, int line = 0) => Warn(message, line);
-        void _xx_xxx_xxx__x__xx____x(string message, int line = 0) => Info(message, line);
         void _xxxx________x_x_xxxxxx_(string message, int line = 0) => Error(message, line);
     }
 

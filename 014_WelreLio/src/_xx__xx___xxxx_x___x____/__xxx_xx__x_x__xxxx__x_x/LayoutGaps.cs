@@ -17,7 +17,4 @@ namespace WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x
 // reads a member of it.
 namespace WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x
 {
-    public enum _x_xx_xx_xx_x__xx_xx___x
-    {
-    }
 }

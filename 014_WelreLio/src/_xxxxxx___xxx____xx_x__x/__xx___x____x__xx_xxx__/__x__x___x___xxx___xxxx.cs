@@ -13,7 +13,5 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__
         public bool __x___________x_xxx____x() => IsSuccess();
 
         public bool _xxx_x____xxx_x_x____xx() => HasFailed();
-
-        public T2 _xx__x____x__x___xx___<T2>() where T2 : WelreLio.CommonCore.Results.ResultBase<T2>, new() => ConvertTo<T2>();
     }
 }

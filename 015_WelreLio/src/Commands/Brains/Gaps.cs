@@ -75,9 +75,6 @@ namespace WelreLio.Commands
         /// <summary>The brain is kept on this machine only while the server cannot be reached.</summary>
         bool IsOffline { get; }
 
-        /// <summary>The user can reach the brain on the server.</summary>
-        bool HasRemoteAccess { get; }
-
         /// <summary>Where the brain is kept: on this machine, on both, or on the server only (value chosen here: a brain
         /// the list holds is kept on this machine unless its entry says otherwise).</summary>
         BrainLocation Location => BrainLocation.LocalOnly;

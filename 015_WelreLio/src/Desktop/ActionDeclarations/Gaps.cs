@@ -13,18 +13,10 @@ namespace WelreLio.Desktop.ActionDeclarations
         public abstract void Run(ActionArgument argument);
     }
 
-    /// <summary>A declaration whose action completes on the note it was run from.</summary>
-    public abstract class CompleteActionFromResult : GenericActionDeclaration
-    {
-    }
-
     /// <summary>The note an action is run on, as the note pane hands it over.</summary>
     public abstract class ActionArgument
     {
         public abstract Guid ThoughtId { get; }
-
-        /// <summary>Checks that the note's links may be followed (asks to unlock when needed).</summary>
-        public abstract void VerifyLinkAccess(bool silent);
     }
 }
 

@@ -23,11 +23,7 @@ namespace WelreLio.Desktop.Actions
 
         public virtual string IconName => null;
 
-        public virtual string StateImageName => ImageName;
-
         public virtual bool WorksInTextFields => false;
-
-        public virtual bool AppliesToSelection => false;
 
         public virtual bool ShowInToolbar => true;
 

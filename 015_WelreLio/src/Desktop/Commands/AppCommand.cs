@@ -51,20 +51,12 @@ namespace WelreLio.Desktop.Commands
 
         public virtual string ShortcutText => null;
 
-        public virtual bool ShowShortcut => true;
-
         public virtual bool ShowInMenu => ___x__xx_xxxx_x________x;
 
         public virtual bool ___x__xx_xxxx_x________x => true;
 
         /// <summary>Whether the command search lists the command.</summary>
         public virtual bool __x__xxx_xx__xxx_x__x_x => true;
-
-        public virtual bool IsShownInMenu => ShowInMenu;
-
-        public virtual bool IsEnabledInMenu => true;
-
-        public virtual bool IsEnabledInToolbar => true;
 
         public virtual bool IsUndoable => CreatesUndo;
 
@@ -108,8 +100,6 @@ namespace WelreLio.Desktop.Commands
         public virtual string GetLocationText(CommandContext context) => null;
 
         public virtual string GetDescription(CommandContext context) => DisplayName;
-
-        public virtual string GetCaption(CommandContext context) => GetTitle(context);
 
         public virtual string GetTooltip(CommandContext context) => GetDescription(context);
 

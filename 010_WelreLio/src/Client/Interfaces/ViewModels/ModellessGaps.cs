@@ -6,6 +6,5 @@ namespace WelreLio.Client.Interfaces.ViewModels.Modelless
     /// </summary>
     public interface IActivationPreventer
     {
-        bool IsActivationPrevented();
     }
 }
