@@ -49,8 +49,6 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
         public string DataDirectory => Settings._xx__x___xxx_x_x____x__;
 
-        public string ConfigurationDataPath => Settings._xxx__x_x______x_xx___xx;
-
         public T Get<T>() where T : class => resolver.Resolve<T>();
 
         private ___xxxxxx_xx__xxx_xxxxxx Settings => (___xxxxxx_xx__xxx_xxxxxx)resolver.Resolve<WelreLio.Core.CoreOptions>();

@@ -20,8 +20,6 @@ namespace WelreLio.Core
 
         public bool IsOffline { get; set; }
 
-        public bool HasRemoteAccess { get; set; }
-
         public WelreLio.Core.Model.Thought ActiveThought { get; set; }
 
         public BrainThoughts GetThoughts() => _thoughts;
