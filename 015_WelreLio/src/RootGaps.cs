@@ -47,12 +47,6 @@ namespace WelreLio
     }
 }
 
-// TabControl: the owner a TabGroup (src/TabGroup.cs) is made for and hands back as TabView; declared nowhere, and no
-// caller reads a member of it.
-namespace WelreLio
-{
-}
-
 // WelreLio._xx__xx__x_x_x___x__xxx_._xxx__xx__x_xxxxxxxx_x__: the colours the chunk-A styled controls
 // (_x_x_x_________xx_____x/Styled*.cs) read, declared nowhere. Token alignment with their built twins Widgets/StyledLabel.cs
 // (97%) and Widgets/StyledPasswordEntry.cs (92%) pairs the class with Styling.UiColors and these two members with its

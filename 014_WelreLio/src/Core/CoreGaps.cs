@@ -121,7 +121,6 @@ namespace WelreLio.Core.Brains.Common
 
 namespace WelreLio.Core.DataStore
 {
-
     public enum BrainDataStoreTypes
     {
     }

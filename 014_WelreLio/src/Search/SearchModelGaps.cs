@@ -1,7 +1,7 @@
 // Gap: the search model names that BuiltInAttributes and IndexEntryException (WelreLio.Search) use from
-// WelreLio.Search.Model, and the name-based Guid they call in WelreLio.Common (as GuidUtility.CreateNameBased; the
-// GuidMapper and GuidDerivation files of WelreLio.Common and WelreLio.Core call it GuidUtility.Create); declared nowhere.
-// Both hand on to WelreLio.Sys.GuidUtility, which makes the same Guid from the same brain and name.
+// WelreLio.Search.Model, and the name-based Guid that the GuidMapper and GuidDerivation files of WelreLio.Common and
+// WelreLio.Core call as GuidUtility.Create; declared nowhere. It hands on to WelreLio.Sys.GuidUtility, which makes the
+// same Guid from the same brain and name.
 using System;
 
 namespace WelreLio.Search.Model
@@ -30,7 +30,6 @@ namespace WelreLio.Common
 {
     public static class GuidUtility
     {
-
         public static Guid Create(Guid namespaceId, string name) => WelreLio.Sys.GuidUtility.Create(namespaceId, name);
     }
 }

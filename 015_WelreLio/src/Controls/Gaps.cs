@@ -13,12 +13,3 @@ namespace WelreLio.Controls
     }
 }
 
-// Gap: TileBorder reads the display scale as AppSettings.DisplayScale (the preferences set it from their scale slider, in
-// tenths: Desktop/PreferencesWindow.2.cs); declared nowhere, and inside WelreLio.Controls the name AppSettings would
-// otherwise fall on the namespace WelreLio.AppSettings. Unscaled until the program sets it.
-namespace WelreLio.Controls
-{
-    internal static class AppSettings
-    {
-    }
-}

@@ -5,8 +5,7 @@
 // ExposeAppData (ExposeThoughtUiData wraps one): declared nowhere, and its callers read no member of it.
 // DesktopPlatform's static side (Native, IsDarkTheme), which the themed controls of Desktop/ call, stands in no copy of
 // DesktopPlatform.cs: the host platform's UI services and the dark-theme flag are those the built themed widgets use
-// (PlatformServices.UiPlatform). SetWidgetStyle, the native appearance a themed control asks for, is declared nowhere:
-// the host (AppKit) applies it; here it is kept per widget, as the UiPlatform stand-in keeps accessible texts.
+// (PlatformServices.UiPlatform).
 // ColorHelper.Invert: AppColors.ToDark calls under this name the inversion that Colors.ToDark calls ColorInverter.Invert.
 namespace WelreLio.Sys
 {
@@ -27,11 +26,6 @@ namespace WelreLio.Desktop
     {
         public static PlatformServices.UiPlatform Native => PlatformServices.UiPlatform.Instance;
         public static bool IsDarkTheme => PlatformServices.UiPlatform.IsDarkTheme;
-    }
-
-    public static class NativeWidgetStyles
-    {
-        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Xwt.Widget, string[]> styles = new();
     }
 
     public static class ColorInverter

@@ -5,7 +5,6 @@ using System;
 
 namespace WelreLio._x_x__xxx_x____xxx_x_xx
 {
-
     public enum _x___x____x_xx_x__x_
     {
         __xxx_x_xx_xx__xx_x___xx,

@@ -5,7 +5,6 @@ namespace WelreLio.Client.Files
     /// </summary>
     public interface IClientHost
     {
-
         void ShowMessage(string title, string message, params string[] details);
     }
 }

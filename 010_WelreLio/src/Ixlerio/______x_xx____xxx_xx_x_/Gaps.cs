@@ -4,7 +4,6 @@
 
 namespace Ixlerio.______x_xx____xxx_xx_x_
 {
-
     /// <summary>The note open in the editor (IIxlerioNotesEditor.CurrentNote).</summary>
     public class Note
     {

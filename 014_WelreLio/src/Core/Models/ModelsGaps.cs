@@ -11,7 +11,6 @@ namespace WelreLio.Core.Data
     // the way SyncEntityBase configures them.
     public abstract class BrainDataInfo : SyncEntityBase
     {
-
         public static void OnModelCreating<T>(bool useStringGuids, EntityTypeBuilder<T> entityBuilder) where T : BrainDataInfo
         {
             Configure(useStringGuids, entityBuilder);

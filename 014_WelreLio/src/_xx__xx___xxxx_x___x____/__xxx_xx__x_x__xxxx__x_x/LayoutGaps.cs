@@ -11,7 +11,6 @@ namespace WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x
     }
 }
 
-
 // Gap: the value type of InputGesture.Properties (__x__xxxxx_x_xx__x______), named by its full name and declared
 // nowhere (its twins' values, InteractionInfo's and PointerGesture's, are written as empty types too); no built file
 // reads a member of it.

@@ -97,7 +97,6 @@ namespace WelreLio.Commands
         bool PrepareBrain(Guid userId, Guid brainId, bool silent) => CanOpenBrain(userId, brainId, silent);
 
         void OpenInNewWindow(IListedBrain brain) => OpenInNewWindow(brain, null, null);
-
     }
 
     public interface IBrainDesktopTabs
