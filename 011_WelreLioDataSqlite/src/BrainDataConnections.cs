@@ -57,7 +57,6 @@ namespace WelreLio.Core.Data
     // The client's registration pairs this interface with SqliteBrainDataConnectionManager.
     public partial interface IBrainDataConnectionManager
     {
-        bool IsRemote { get; }
         void PurgeDeleted(DateTime before, List<BrainDescriptor> brains);
         BrainDataContext CreateContext(BrainDescriptor brain);
         BrainDataStatus GetStatus(BrainDescriptor brain);

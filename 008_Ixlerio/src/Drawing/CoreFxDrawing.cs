@@ -4,13 +4,10 @@ namespace CoreFx.System.Drawing
 {
     public struct PointF
     {
-        public static readonly PointF Empty = new PointF();
-
         public PointF(float x, float y) { X = x; Y = y; }
 
         public float X { get; set; }
         public float Y { get; set; }
-        public bool IsEmpty => X == 0f && Y == 0f;
 
         public static PointF operator +(PointF p, SizeF s) => new PointF(p.X + s.Width, p.Y + s.Height);
         public static PointF operator -(PointF p, SizeF s) => new PointF(p.X - s.Width, p.Y - s.Height);
@@ -29,7 +26,6 @@ namespace CoreFx.System.Drawing
 
         public float Width { get; set; }
         public float Height { get; set; }
-        public bool IsEmpty => Width == 0f && Height == 0f;
 
         public static bool operator ==(SizeF a, SizeF b) => a.Width == b.Width && a.Height == b.Height;
         public static bool operator !=(SizeF a, SizeF b) => !(a == b);
@@ -55,12 +51,9 @@ namespace CoreFx.System.Drawing
         public float Top { get => Y; set => Y = value; }
         public float Right { get => X + Width; set => Width = value - X; }
         public float Bottom { get => Y + Height; set => Height = value - Y; }
-        public float MidX => X + Width * 0.5f;
-        public float MidY => Y + Height * 0.5f;
 
         public PointF Location { get => new PointF(X, Y); set { X = value.X; Y = value.Y; } }
         public SizeF Size { get => new SizeF(Width, Height); set { Width = value.Width; Height = value.Height; } }
-        public bool IsEmpty => Width <= 0f || Height <= 0f;
 
         public static RectangleF FromLTRB(float left, float top, float right, float bottom) =>
             new RectangleF(left, top, right - left, bottom - top);
@@ -87,14 +80,6 @@ namespace CoreFx.System.Drawing
 
         public void Intersect(RectangleF rect) => this = Intersect(rect, this);
 
-        public static RectangleF Union(RectangleF a, RectangleF b) =>
-            FromLTRB(global::System.Math.Min(a.X, b.X), global::System.Math.Min(a.Y, b.Y),
-                global::System.Math.Max(a.X + a.Width, b.X + b.Width), global::System.Math.Max(a.Y + a.Height, b.Y + b.Height));
-
-        public void Inflate(float x, float y) { X -= x; Y -= y; Width += 2 * x; Height += 2 * y; }
-        public void Offset(float x, float y) { X += x; Y += y; }
-        public void Offset(PointF pos) => Offset(pos.X, pos.Y);
-
         public static bool operator ==(RectangleF a, RectangleF b) =>
             a.X == b.X && a.Y == b.Y && a.Width == b.Width && a.Height == b.Height;
         public static bool operator !=(RectangleF a, RectangleF b) => !(a == b);
@@ -106,8 +91,6 @@ namespace CoreFx.System.Drawing
     /// <summary>A rectangle whose Top and Left move it and whose Right and Bottom resize it.</summary>
     public struct Rectangle
     {
-        public static readonly Rectangle Zero = new Rectangle();
-
         public Rectangle(float x, float y, float width, float height) { X = x; Y = y; Width = width; Height = height; }
 
         public float X { get; set; }
@@ -124,14 +107,10 @@ namespace CoreFx.System.Drawing
 
     public struct Size
     {
-        public static readonly Size Empty = new Size();
-
         public Size(int width, int height) { Width = width; Height = height; }
 
         public int Width { get; set; }
         public int Height { get; set; }
-        public long Area => (long)Width * Height;
-        public bool IsEmpty => Width == 0 && Height == 0;
 
         public static bool operator ==(Size a, Size b) => a.Width == b.Width && a.Height == b.Height;
         public static bool operator !=(Size a, Size b) => !(a == b);
@@ -142,13 +121,10 @@ namespace CoreFx.System.Drawing
 
     public struct Point
     {
-        public static readonly Point Empty = new Point();
-
         public Point(int x, int y) { X = x; Y = y; }
 
         public int X { get; set; }
         public int Y { get; set; }
-        public bool IsEmpty => X == 0 && Y == 0;
 
         public static bool operator ==(Point a, Point b) => a.X == b.X && a.Y == b.Y;
         public static bool operator !=(Point a, Point b) => !(a == b);
@@ -160,8 +136,6 @@ namespace CoreFx.System.Drawing
     /// <summary>An ARGB colour; Empty is the unset colour (all zero).</summary>
     public struct Color
     {
-        public static readonly Color Empty = new Color();
-
         private readonly uint _argb;
 
         private Color(uint argb) { _argb = argb; }
@@ -170,12 +144,6 @@ namespace CoreFx.System.Drawing
         public byte R => (byte)(_argb >> 16);
         public byte G => (byte)(_argb >> 8);
         public byte B => (byte)_argb;
-        public bool IsEmpty => _argb == 0;
-
-        public static Color FromArgb(int argb) => new Color(unchecked((uint)argb));
-        public static Color FromArgb(int alpha, int red, int green, int blue) =>
-            new Color((uint)(alpha & 0xFF) << 24 | (uint)(red & 0xFF) << 16 | (uint)(green & 0xFF) << 8 | (uint)(blue & 0xFF));
-        public int ToArgb() => unchecked((int)_argb);
 
         public static bool operator ==(Color a, Color b) => a._argb == b._argb;
         public static bool operator !=(Color a, Color b) => !(a == b);

@@ -20,34 +20,6 @@ namespace Ixlerio
 
 namespace Ixlerio.Organizers
 {
-    /// <summary>A cell of a table: row and column.</summary>
-    public struct CellPosition
-    {
-        public readonly int Row;
-        public readonly int Column;
-
-        public CellPosition(int row, int column)
-        {
-            Row = row;
-            Column = column;
-        }
-    }
-
-    /// <summary>Settings in sections of named values (the table styling reads and writes its colours here).</summary>
-    public class StyleSettings
-    {
-        private readonly Dictionary<(string, string), string> values = new Dictionary<(string, string), string>();
-
-        public string GetValue(string section, string name)
-        {
-            return values.TryGetValue((section, name), out string value) ? value : null;
-        }
-
-        public void SetValue(string section, string name, string value)
-        {
-            values[(section, name)] = value;
-        }
-    }
 }
 
 namespace Ixlerio.Organizing

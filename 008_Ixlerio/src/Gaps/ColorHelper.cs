@@ -16,15 +16,4 @@ namespace Ixlerio
             return SKColor.TryParse(hex, out SKColor color) ? color : SKColors.Empty;
         }
     }
-    /// <summary>The hex form of the colours under the name the Markdown table styles call (ColorHelper's).</summary>
-    public static class SkiaColorHelper
-    {
-        public static string ToHexString(SKColor color) => ColorHelper.ToHex(color);
-    }
-
-    /// <summary>The hex form of the colours under the name Ixlerio.Models.TableStyle calls (ColorHelper's).</summary>
-    public static class ColorHex
-    {
-        public static string ToHexString(SKColor color) => ColorHelper.ToHex(color);
-    }
 }

@@ -17,4 +17,3 @@ namespace WelreLio.__xxx__x_x_xxx__xx_xx_xx
     {
     }
 }
-

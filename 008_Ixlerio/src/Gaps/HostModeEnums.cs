@@ -12,30 +12,6 @@ namespace Ixlerio
         Compact,
         Normal
     }
-
-    /// <summary>How links between thoughts are drawn (the preferences' link style list).</summary>
-    public enum LinkStyle
-    {
-        Curved,
-        Straight
-    }
-
-    /// <summary>The list kind the notes organizer sets on the lines (Workflow/Actions/ActionLists: SetListType).</summary>
-    public enum KListType
-    {
-        None,
-        Bullets,
-        Numbers,
-        Checkbox
-    }
-
-    /// <summary>Where the notes editor moves the caret (MoveCaret).</summary>
-    public enum CaretMove
-    {
-        LineEnd,
-        NextLine,
-        DocumentEnd
-    }
 }
 
 namespace Ixlerio.Notes
@@ -49,21 +25,10 @@ namespace Ixlerio.Notes
 
 namespace Ixlerio.Rendering
 {
-    /// <summary>The quality an HTML view renders in (HtmlControls.HtmlView's constructor in the tip and update dialogs).</summary>
-    public enum RenderQuality
-    {
-        Fast
-    }
 }
 
 namespace Ixlerio.Text
 {
-    /// <summary>The kind of text a markdown or text view edits (its constructor).</summary>
-    public enum TextMode
-    {
-        MultiLine,
-        ClientWrite
-    }
 }
 
 namespace Ixlerio.Editing

@@ -28,8 +28,6 @@ namespace Ixlerio.TextModel
             _lines = new List<string>((text ?? "").Replace("\r\n", "\n").Split('\n'));
         }
 
-        public int LineCount => _lines.Count;
-
         public string GetLine(int line) => _lines[line];
 
         public TextPosition GetPositionAfter(TextPosition start, int length, bool clamp)

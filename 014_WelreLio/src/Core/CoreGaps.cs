@@ -40,10 +40,6 @@ namespace WelreLio.Core
     {
     }
 
-    public enum EntryKind
-    {
-    }
-
     // Skill: the kinds its factories create, and its status.
     public enum SkillType
     {

@@ -17,7 +17,6 @@ namespace WelreLio.Synchronization.Interfaces
 
     public interface ICoreCache
     {
-        List<Guid> GetRelatedIds(Guid ownerId);
     }
 }
 

@@ -10,7 +10,6 @@ namespace WelreLio
         public static bool IsMacOS => PlatformInfo.IsMac;
         public static bool IsWindows => PlatformInfo.IsWindows;
         public static bool IsLinux => PlatformInfo.IsGtk;
-        public static bool IsGtk => PlatformInfo.IsGtk;
 
         /// <summary>Spacing in a dialog's box and a top margin on its buttons (ErrorReportDialog): its twins (the ErrorReportDialog
         /// copy of _xxx__xx_x_xx__xx___x_x/ and __x_x__xxx_x_______xxx_/ReportDialog.cs) ask IsWindows and IsMac at those places.</summary>

@@ -12,4 +12,3 @@ namespace WelreLio.Controls
         public static Xwt.Drawing.Color ButtonForeground { get; } = new Xwt.Drawing.Color(0, 0, 0);
     }
 }
-

@@ -1,4 +1,4 @@
-// Gap: the command manager's register of commands (CommandManager.Commands, Get<T>(), GetCommand<T>()), called by
+// Gap: the command manager's register of commands (CommandManager.Commands, Get<T>()), called by
 // the shortcut editor, views and commands and declared nowhere. Every AppCommand class of the program (and of
 // an assembly built on it) that is marked [Command]/[CommandId]/[CommandName] ... is registered once, under that
 // name, on first use; where copies of one command carry one name, the copy whose class name sorts first holds it
@@ -42,8 +42,6 @@ namespace WelreLio.Desktop
         {
             return All.OfType<T>().FirstOrDefault();
         }
-
-        public static T GetCommand<T>() where T : AppCommand => Get<T>();
 
         /// <summary>Runs the command registered under the name; answers whether it ran.</summary>
         public static bool Execute(string name, CommandContext context)

@@ -28,8 +28,6 @@ namespace WelreLio
 
         public static IDisposable Execute(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
 
-        public static IDisposable Delay(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
-
         public static IDisposable After(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
     }
 }

@@ -65,7 +65,6 @@ namespace WelreLio.Controls
     /// <summary>The application as the controls of this folder name it (the namespace WelreLio.DesktopApp hides WelreLio.Widgets' one).</summary>
     internal static class DesktopApp
     {
-        public static bool IsDarkMode => WelreLio.Widgets.DesktopApp.IsDarkMode;
     }
 
     /// <summary>The host platform as the controls of this folder name it (a namespace WelreLio.Ui hides any such type).</summary>
@@ -82,7 +81,6 @@ namespace PlatformServices
     {
         public class RegionalSettings
         {
-            public bool WeekStartsOnMonday { get; set; } = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek == DayOfWeek.Monday;
         }
 
         readonly ConditionalWeakTable<object, string[]> accessibleTexts = new ConditionalWeakTable<object, string[]>();
@@ -90,7 +88,6 @@ namespace PlatformServices
         public static UiPlatform Instance { get; } = new UiPlatform();
         public static RegionalSettings Settings { get; } = new RegionalSettings();
         public static bool IsAccessibilityActive { get; set; }
-        public static bool IsMac => WelreLio.Common.PlatformInfo.IsMac;
         public static bool IsDarkTheme { get; set; }
 
         public void SetAccessibleText(Widget widget, string label, string description) => accessibleTexts.AddOrUpdate(widget, new[] { label, description });

@@ -11,8 +11,6 @@ namespace WelreLio
         public static Color Alert { get; } = new Color(1.0, 0.0, 0.0, 1.0);
         public static Color BorderColor { get; } = new Color(0.85, 0.85, 0.85);
         public static Color Divider { get; } = new Color(0.85, 0.85, 0.85);
-        // The twins Widgets/StyledCheckBox.cs and StyledPasswordEntry.cs set UiColors.ControlBackground at the same place.
-        public static Color ControlBackground => global::Styling.UiColors.ControlBackground;
         // The twin of Forms/BrainSettingsForm.cs, Desktop/Windows/SettingsDialog.cs, sets UiColors.PanelBackground at the same place.
         public static Color PanelBackground => global::Styling.UiColors.PanelBackground;
         // What EnsureVisibleColor (DistribHelpers) shows instead of a colour too close to the background: a mid grey, seen on light and dark.

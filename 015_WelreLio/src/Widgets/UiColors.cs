@@ -8,12 +8,7 @@ namespace Styling
     {
         public static Color Text { get; } = new Color(0.0, 0.0, 0.0);
         public static Color ControlBackground { get; } = Colors.White;
-        public static Color Border { get; } = new Color(0.85, 0.85, 0.85);
-        public static Color FrameBorder { get; } = new Color(0.7, 0.7, 0.7);
         public static Color Highlight { get; } = new Color(0.30196078431372547, 0.5686274509803921, 0.9411764705882353, 0.5);
-        public static Color RowBackground { get; } = new Color(1.0, 1.0, 1.0);
         public static Color PanelBackground { get; } = WelreLio.Common.PlatformInfo.IsWindows ? new Color(0.95, 0.95, 0.95) : new Color(0.9255, 0.9255, 0.9255);
-        public static Color ListBackground => PanelBackground;
-        public static Color PopupBackground { get; } = Colors.White;
     }
 }

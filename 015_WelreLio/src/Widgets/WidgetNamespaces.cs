@@ -9,7 +9,6 @@ global using ThemedComboBox = WelreLio.Widgets.ThemedComboBox;
 global using ThemedListBox = WelreLio.Widgets.ThemedListBox;
 global using ThemedRadioButton = WelreLio.Widgets.ThemedRadioButton;
 global using ThemedScrollView = WelreLio.Widgets.ThemedScrollView;
-global using ThemedMenu = WelreLio.Widgets.ThemedMenu;
 global using AppLabel = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
 global using DrawingCanvas = WelreLio.Controls.DrawingCanvas;
 global using BaseDialog = WelreLio.Dialogs.BaseDialog;

@@ -37,7 +37,5 @@ namespace WelreLio
     public static class AppServiceLookups
     {
         public static T Get<T>(this TinyIoCContainer container) where T : class => container.Resolve<T>();
-
-        public static T GetService<T>(this TinyIoCContainer container) where T : class => container.Resolve<T>();
     }
 }

@@ -15,11 +15,4 @@ namespace WelreLio.Client
     {
         AppRunMode RunMode { get; }
     }
-
-    /// <summary>
-    /// The host of an open brain (WelreLioClient, the desktop's dialogs).
-    /// </summary>
-    public interface IBrainHost
-    {
-    }
 }

@@ -6,7 +6,5 @@ namespace WelreLio.Client
     public interface IUserNotifier
     {
         void ShowMessage(string title, string message);
-
-        void ShowWarning(string title, string message);
     }
 }

@@ -4,13 +4,4 @@
 
 namespace Ixlerio.______x_xx____xxx_xx_x_
 {
-    /// <summary>The note open in the editor (IIxlerioNotesEditor.CurrentNote).</summary>
-    public class Note
-    {
-    }
-
-    /// <summary>An attachment of a note (IIxlerioNotesEditor.GetAttachmentPath).</summary>
-    public class NoteAttachment
-    {
-    }
 }

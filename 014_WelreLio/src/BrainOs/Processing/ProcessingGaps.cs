@@ -41,6 +41,10 @@ namespace WelreLio.BrainOs.Processing
 
         public DateTime LocalEndDateTime { get; set; }
 
+        public TimeSpan LocalStartTime { get; set; }
+
+        public TimeSpan LocalEndTime { get; set; }
+
         public string RecurrenceData { get; set; }
     }
 

@@ -16,7 +16,6 @@ namespace WelreLio.Sys.Logging
         void Error(string message, Exception exception);
         void Log(string message, int line = 0);
         void Write(string message, int line = 0);
-        void LogInfo(string message, int line = 0);
         void LogWarning(string message, int line = 0);
         void LogError(string message, int line = 0);
     }

@@ -27,11 +27,6 @@ namespace WelreLio.Sys.Logging
             return GetLogger(type?.FullName);
         }
 
-        public static ILogger CreateLogger(string name)
-        {
-            return GetLogger(name);
-        }
-
         // The start names the log file of the run; lines go there as well as to the console.
         public static void SetLogFile(string path)
         {

@@ -13,28 +13,11 @@ namespace WelreLio.Core.Logging
     {
         public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
         public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
-        public static ILogger CreateLogger(string name) => GetLogger(name);
-        public static ILogger For(string name) => GetLogger(name);
     }
 
     public static class Logger
     {
         public static ILogger CreateLogger(string name) => LogManager.GetLogger(name);
-    }
-
-    public static class LoggerFactory
-    {
-        public static ILogger CreateLogger(string name) => LogManager.GetLogger(name);
-    }
-
-    public static class LogFactory
-    {
-        public static ILogger GetLogger(string name) => LogManager.GetLogger(name);
-    }
-
-    public static class Log
-    {
-        public static ILogger GetInstance(string name) => LogManager.GetLogger(name);
     }
 
     public class LogMessage : WelreLio.Sys.Logging.LogMessage { }
@@ -56,18 +39,7 @@ namespace WelreLio.Core.Diagnostics
         public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
     }
 
-    public static class Log
-    {
-        public static ILogger GetLogger(string name) => LogManager.GetLogger(name);
-    }
-
-    public static class LoggingX
-    {
-        public static ILogger CreateLogger(string name) => LogManager.GetLogger(name);
-    }
-
     public class LogText : WelreLio.Sys.Logging.LogMessage { }
-    public class LogFormatter : WelreLio.Sys.Logging.LogMessage { }
 }
 
 namespace WelreLio.Utilities.Logging
@@ -81,23 +53,9 @@ namespace WelreLio.Utilities.Logging
         public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
     }
 
-    public static class Logger
-    {
-        public static ILogger Create(string name) => LogManager.GetLogger(name);
-    }
-
-    public static class LoggerFactory
-    {
-        public static ILogger CreateLogger(string name) => LogManager.GetLogger(name);
-    }
-
     public static class MessageFormatter
     {
         public static string Format(string format, params object[] args) => WelreLio.Sys.Logging.LogMessage.Format(format, args);
     }
-
-    public class LogMessage : WelreLio.Sys.Logging.LogMessage { }
     public class LogText : WelreLio.Sys.Logging.LogMessage { }
-    public class LogFormat : WelreLio.Sys.Logging.LogMessage { }
-    public class LogFormatter : WelreLio.Sys.Logging.LogMessage { }
 }

@@ -19,7 +19,6 @@ namespace WelreLio.Common.Logging
     public class LogText : WelreLio.Sys.Logging.LogMessage { }
     public class LogFormat : WelreLio.Sys.Logging.LogMessage { }
     public class LogFormatter : WelreLio.Sys.Logging.LogMessage { }
-    public class LogEntry : WelreLio.Sys.Logging.LogMessage { }
 }
 
 namespace WelreLio.Diagnostics.Logging
@@ -31,14 +30,11 @@ namespace WelreLio.Diagnostics.Logging
     public static class LogManager
     {
         public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class LogMessage : WelreLio.Sys.Logging.LogMessage { }
     public class LogText : WelreLio.Sys.Logging.LogMessage { }
-    public class LogFormat : WelreLio.Sys.Logging.LogMessage { }
     public class LogFormatter : WelreLio.Sys.Logging.LogMessage { }
-    public class LogEntry : WelreLio.Sys.Logging.LogMessage { }
 }
 
 namespace WelreLio.Logging
@@ -50,14 +46,12 @@ namespace WelreLio.Logging
     public static class LogManager
     {
         public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class LogMessage : WelreLio.Sys.Logging.LogMessage { }
     public class LogText : WelreLio.Sys.Logging.LogMessage { }
     public class LogFormat : WelreLio.Sys.Logging.LogMessage { }
     public class LogFormatter : WelreLio.Sys.Logging.LogMessage { }
-    public class LogEntry : WelreLio.Sys.Logging.LogMessage { }
 }
 
 // WelreLio.Sys.Logs (LoggerFactory.CreateLogger, LoggerMessage.Define), WelreLio.SysV2.Diagnostics (Logger.GetLogger,
@@ -66,16 +60,6 @@ namespace WelreLio.Sys.Logs
 {
     public interface ILogger : WelreLio.Sys.Logging.ILogger
     {
-    }
-
-    public static class LoggerFactory
-    {
-        public static ILogger CreateLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-    }
-
-    public class LoggerMessage : WelreLio.Sys.Logging.LogMessage
-    {
-        public static string Define(string format, params object[] args) => Format(format, args);
     }
 }
 
@@ -128,13 +112,6 @@ namespace WelreLio.Data.Logging
     public interface ILogger : WelreLio.Sys.Logging.ILogger
     {
     }
-
-    public static class LogManager
-    {
-        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-    }
-
-    public class LogFormatter : WelreLio.Sys.Logging.LogMessage { }
 }
 
 namespace WelreLio.Shared.Logging
@@ -143,13 +120,7 @@ namespace WelreLio.Shared.Logging
     {
     }
 
-    public static class LogManager
-    {
-        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-    }
-
     public class LogMessage : WelreLio.Sys.Logging.LogMessage { }
-    public class LogText : WelreLio.Sys.Logging.LogMessage { }
     public class LogFormatter : WelreLio.Sys.Logging.LogMessage { }
 }
 
@@ -158,14 +129,6 @@ namespace WelreLio.Infrastructure.Logging
     public interface ILogger : WelreLio.Sys.Logging.ILogger
     {
     }
-
-    public static class LogManager
-    {
-        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-    }
-
-    public class LogMessage : WelreLio.Sys.Logging.LogMessage { }
-    public class LogText : WelreLio.Sys.Logging.LogMessage { }
 }
 
 namespace WelreLio.Sys.Log
@@ -180,18 +143,12 @@ namespace WelreLio.Sys.Log
     }
 
     public class LogMessage : WelreLio.Sys.Logging.LogMessage { }
-    public class LogText : WelreLio.Sys.Logging.LogMessage { }
 }
 
 namespace WelreLio.OTHER.ToolsAndExtensions
 {
     public interface ILogger : WelreLio.Sys.Logging.ILogger
     {
-    }
-
-    public static class LoggerFactory
-    {
-        public static ILogger Get(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
     }
 }
 
@@ -225,8 +182,6 @@ namespace WelreLio.Sys.Diagnostics
     }
 
     public class LogMessage : WelreLio.Sys.Logging.LogMessage { }
-    public class LogText : WelreLio.Sys.Logging.LogMessage { }
-    public class LogFormatter : WelreLio.Sys.Logging.LogMessage { }
 }
 
 namespace WelreLio.Bcl.Logging
@@ -234,13 +189,6 @@ namespace WelreLio.Bcl.Logging
     public interface ILogger : WelreLio.Sys.Logging.ILogger
     {
     }
-
-    public static class LogManager
-    {
-        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-    }
-
-    public class LogMessage : WelreLio.Sys.Logging.LogMessage { }
 }
 
 namespace WelreLio.Common.Diagnostics

@@ -316,12 +316,6 @@ namespace WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_
         public static ILogger __x_x____xxxx____xx__xx_(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
-    public static class LogManager
-    {
-        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
-    }
-
     public class __x_xx_x_xxxxxxx_xx___ : WelreLio.Sys.Logging.LogMessage
     {
         public static string __xx______x_xxx_x_xxxxxx(string format, params object[] args) => Format(format, args);

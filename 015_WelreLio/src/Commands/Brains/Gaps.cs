@@ -23,10 +23,6 @@ namespace WelreLio.Commands
 
         public virtual bool IsEnabled(CommandContext context) => true;
 
-        public virtual bool IsVisible(CommandContext context) => true;
-
-        public virtual bool IsChecked(CommandContext context) => false;
-
         /// <summary>The menus' text of the command: the name it is marked with ([Command("Brain.OpenBrainInNewTab")]).</summary>
         public virtual string GetTitle(CommandContext context) => AppCommand.GetName(GetType());
 
@@ -71,9 +67,6 @@ namespace WelreLio.Commands
         Guid UserId { get; }
 
         bool IsOpen { get; }
-
-        /// <summary>The brain is kept on this machine only while the server cannot be reached.</summary>
-        bool IsOffline { get; }
 
         /// <summary>Where the brain is kept: on this machine, on both, or on the server only (value chosen here: a brain
         /// the list holds is kept on this machine unless its entry says otherwise).</summary>

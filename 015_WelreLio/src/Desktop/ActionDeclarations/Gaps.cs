@@ -9,8 +9,6 @@ namespace WelreLio.Desktop.ActionDeclarations
     {
         /// <summary>The id the class is marked with ([Id("Notes.Print")]).</summary>
         public string Id => ((CommandAttribute)Attribute.GetCustomAttribute(GetType(), typeof(CommandAttribute)))?.Name;
-
-        public abstract void Run(ActionArgument argument);
     }
 
     /// <summary>The note an action is run on, as the note pane hands it over.</summary>

@@ -17,11 +17,7 @@ namespace WelreLio.Desktop.Actions
 
         public virtual string Tooltip => Title;
 
-        public virtual string MenuText => Title;
-
         public virtual string ImageName => null;
-
-        public virtual string IconName => null;
 
         public virtual bool WorksInTextFields => false;
 
@@ -29,11 +25,7 @@ namespace WelreLio.Desktop.Actions
 
         public virtual bool ShowInMenu => true;
 
-        public virtual bool IsToggle => false;
-
         public virtual bool IsRepeatable => false;
-
-        public virtual bool IsRecordable => true;
 
         public virtual bool CanExecute(ActionContext context) => true;
 
@@ -56,11 +48,7 @@ namespace WelreLio.Desktop.Actions
 
         public virtual string GetText(ActionContext context) => context is ActionParameters parameters ? GetText(parameters) : GetTitle(context);
 
-        public virtual string GetMenuText(ActionContext context) => MenuText;
-
         public virtual string GetTooltip(ActionContext context) => Tooltip;
-
-        public virtual string GetDescription(ActionContext context) => context is KeyboardHandlingResult keyboardResult ? GetDescription(keyboardResult) : GetTooltip(context);
 
         /// <summary>Runs the action when its rules allow it; answers whether it ran.</summary>
         public bool Run(ActionContext context)

@@ -5,12 +5,5 @@ namespace WelreLio.Desktop.Actions
 {
     public abstract partial class BrainAction : ActionBase
     {
-        public virtual string Text => Title;
-
-        public virtual string Category => null;
-
-        public virtual bool IsDestructive => false;
-
-        public virtual bool IsChecked(ActionContext context) => false;
     }
 }

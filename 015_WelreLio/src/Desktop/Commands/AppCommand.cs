@@ -49,8 +49,6 @@ namespace WelreLio.Desktop.Commands
 
         public virtual string IconName => null;
 
-        public virtual string ShortcutText => null;
-
         public virtual bool ShowInMenu => ___x__xx_xxxx_x________x;
 
         public virtual bool ___x__xx_xxxx_x________x => true;
@@ -61,9 +59,6 @@ namespace WelreLio.Desktop.Commands
         public virtual bool IsUndoable => CreatesUndo;
 
         public virtual bool IsToggle => IsCheckable;
-
-        /// <summary>Kept out of the command lists (the bindings export skips it).</summary>
-        public virtual bool IsHidden => false;
 
         public virtual bool IsDestructive => false;
 
