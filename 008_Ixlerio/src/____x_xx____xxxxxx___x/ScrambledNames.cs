@@ -4,9 +4,6 @@ using System;
 
 namespace Ixlerio.____x_xx____xxxxxx___x
 {
-    public class _____xxxx___x____xxxxxx_
-    {
-    }
     // Where a document change comes from, as the document's insert methods and change events carry it
     // (user input, the other insert forms, a change raised for one branch). The built caller
     // (__________x____x__xx__x.6.cs) only names the type; the members come with the callers that name them.
@@ -20,10 +17,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
     public class __x____x_x__x__x_xxx_x__
     {
         public Ixlerio.TextModel.TextPosition __xxxx__xx____xxxxx_x___;
-        public Ixlerio.TextModel.TextPosition __x_x_x__xx___xxx_x___x_;
         public Ixlerio.TextModel.TextPosition __x___x_x_x_x__x_xxxx_xx;
-        public Ixlerio.TextModel.TextPosition _x_xxx__x_xx_x___xxx___;
-        public Ixlerio.TextModel.TextPosition __x__x_x___x__x_xxx_;
     }
 
     // Base of this folder's markdown finders (_xxx______x_x_x_x___x): a match of groups (group 0 is the

@@ -6,10 +6,6 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
     public class _xx__xxx_xx_x___xx_xxx__
     {
         public Ixlerio.TextModel.TextPosition _xx_xx__xxxxxxxxx_x_x__;
-        public Ixlerio.TextModel.TextPosition ___x_x_x_x_x_x_x______xx;
-        public Ixlerio.TextModel.TextPosition _x____x____xxxx_x____;
-        public Ixlerio.TextModel.TextPosition _xxxx___x___x__x__xx__x;
-        public Ixlerio.TextModel.TextPosition _x_x__xxxx__x__x________;
     }
 }
 

@@ -6,6 +6,5 @@ global using _xxxx_x___xx_xxxxx___xxx = WelreLio.Widgets.StyledLabel;
 global using ______x_xx____x__x__xx_ = WelreLio.Widgets.StyledButton;
 global using __x___x___xx______xxxx_x = WelreLio.Widgets.StyledCheckBox;
 global using _x__x__x__xxxx____x_____ = WelreLio.Widgets.ThemedComboBox; // the combo box; its copy Widgets.StyledComboBox is listed out
-global using _x__xxxx_x_____x__x_x_x_ = WelreLio.BaseWindow;
 // The spinner of this folder's progress window ___xx_xx___xx_____xxxxx.cs, declared nowhere under this name: its twin
 // Dialogs/ProgressWindow.cs (align.py: 88%) shows WelreLio.Widgets.BusySpinner at the same place.

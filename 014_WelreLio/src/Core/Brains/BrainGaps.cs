@@ -18,8 +18,6 @@ namespace WelreLio.Core
 
         public bool IsOpen { get; set; }
 
-        public bool IsOffline { get; set; }
-
         public WelreLio.Core.Model.Thought ActiveThought { get; set; }
 
         public BrainThoughts GetThoughts() => _thoughts;

@@ -87,7 +87,6 @@ namespace WelreLio.Sys.Logging
             public void Error(string message, Exception exception) => Put(NLog.LogLevel.Error, message, 0, exception);
             public void Log(string message, int line = 0) => Put(NLog.LogLevel.Info, message, line);
             public void Write(string message, int line = 0) => Put(NLog.LogLevel.Info, message, line);
-            public void LogInfo(string message, int line = 0) => Put(NLog.LogLevel.Info, message, line);
             public void LogWarning(string message, int line = 0) => Put(NLog.LogLevel.Warn, message, line);
             public void LogError(string message, int line = 0) => Put(NLog.LogLevel.Error, message, line);
         }

@@ -399,11 +399,6 @@ namespace WelreLio._xx_xx__xx__xxxxx_x_xx__.__x_xx__x_x__x_x___x_xx
         void _x_x__xxx_x_xxx_____xxxx(string message, int line = 0) => Warn(message, line);
     }
 
-    public static class _xx_x_xxx_x_xxx_x__x_x_x
-    {
-        public static ILogger ___x_xx_x__x_xx___x_x_(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-    }
-
     public class _x_______x______xxxxx__ : WelreLio.Sys.Logging.LogMessage
     {
         public static string ___xx_xxxx_xxx_xx___x_x(string format, params object[] args) => Format(format, args);
