@@ -11,11 +11,6 @@ namespace Ixlerio
     {
         private readonly Dictionary<(object, object, string, string), string> values = new Dictionary<(object, object, string, string), string>();
 
-        public void SetAttribute(Ixlerio.Organizers.CellPosition from, Ixlerio.Organizers.CellPosition to, string kind, string name, string value, Ixlerio.Organizers.ParseOptions options, bool notify)
-        {
-            values[(from, to, kind, name)] = value;
-        }
-
         public void SetAttribute(Ixlerio.Organizing.AttributeKey from, Ixlerio.Organizing.AttributeKey to, string kind, string name, string value, Ixlerio.Organizing.AttributeScope scope, bool notify)
         {
             values[(from, to, kind, name)] = value;
@@ -25,39 +20,6 @@ namespace Ixlerio
 
 namespace Ixlerio.Organizers
 {
-    /// <summary>A cell of a table: row and column.</summary>
-    public struct CellPosition
-    {
-        public readonly int Row;
-        public readonly int Column;
-
-        public CellPosition(int row, int column)
-        {
-            Row = row;
-            Column = column;
-        }
-    }
-
-    /// <summary>How an attribute that is set is parsed; the table styling hands it on.</summary>
-    public class ParseOptions
-    {
-    }
-
-    /// <summary>Settings in sections of named values (the table styling reads and writes its colours here).</summary>
-    public class StyleSettings
-    {
-        private readonly Dictionary<(string, string), string> values = new Dictionary<(string, string), string>();
-
-        public string GetValue(string section, string name)
-        {
-            return values.TryGetValue((section, name), out string value) ? value : null;
-        }
-
-        public void SetValue(string section, string name, string value)
-        {
-            values[(section, name)] = value;
-        }
-    }
 }
 
 namespace Ixlerio.Organizing

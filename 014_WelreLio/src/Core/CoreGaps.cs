@@ -40,10 +40,6 @@ namespace WelreLio.Core
     {
     }
 
-    public enum EntryKind
-    {
-    }
-
     // Skill: the kinds its factories create, and its status.
     public enum SkillType
     {
@@ -121,10 +117,6 @@ namespace WelreLio.Core.Brains.Common
 
 namespace WelreLio.Core.DataStore
 {
-    public interface IQueueWorkItem
-    {
-    }
-
     public enum BrainDataStoreTypes
     {
     }

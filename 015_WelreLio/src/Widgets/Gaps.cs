@@ -22,15 +22,11 @@ namespace WelreLio
 
         public static IDisposable Run(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
 
-        public static IDisposable AddTimeout(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
-
         public static IDisposable Timeout(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
 
         public static IDisposable Start(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
 
         public static IDisposable Execute(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
-
-        public static IDisposable Delay(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
 
         public static IDisposable After(int milliseconds, Func<bool> handler) => TimeoutInvoke(milliseconds, handler);
     }
