@@ -4,9 +4,6 @@ using System;
 
 namespace Ixlerio.____x_xx____xxxxxx___x
 {
-    public class _____xxxx___x____xxxxxx_
-    {
-    }
     // Where a document change comes from, as the document's insert methods and change events carry it
     // (user input, the other insert forms, a change raised for one branch). The built caller
     // (__________x____x__xx__x.6.cs) only names the type; the members come with the callers that name them.
