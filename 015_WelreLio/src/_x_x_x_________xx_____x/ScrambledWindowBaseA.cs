@@ -7,5 +7,4 @@
 // session 21 the name points at DialogBase.)
 global using _xxx__xxx___xx___x_xxx = WelreLio.Dialogs.DialogBase;
 global using __xx_xx___xx_xx__xx___ = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
-global using __x__x__x_x_xxx_xx__xx__ = WelreLio.Widgets.BusySpinner;
 global using _xxxx__xx_xx_x__x_x____x = WelreLio.Widgets.StyledButton;

@@ -15,19 +15,4 @@ namespace WelreLio.Client
     {
         AppRunMode RunMode { get; }
     }
-
-    /// <summary>
-    /// Receives the files that the file system watcher hands to the migrator (FileSystemEventProcessorBL).
-    /// </summary>
-    public interface IMigratorHost
-    {
-        void RegisterNewFileUploader(string fileSystemPath);
-    }
-
-    /// <summary>
-    /// The host of an open brain (WelreLioClient, the desktop's dialogs).
-    /// </summary>
-    public interface IBrainHost
-    {
-    }
 }

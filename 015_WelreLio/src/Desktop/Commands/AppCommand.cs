@@ -49,10 +49,6 @@ namespace WelreLio.Desktop.Commands
 
         public virtual string IconName => null;
 
-        public virtual string ShortcutText => null;
-
-        public virtual bool ShowShortcut => true;
-
         public virtual bool ShowInMenu => ___x__xx_xxxx_x________x;
 
         public virtual bool ___x__xx_xxxx_x________x => true;
@@ -60,18 +56,9 @@ namespace WelreLio.Desktop.Commands
         /// <summary>Whether the command search lists the command.</summary>
         public virtual bool __x__xxx_xx__xxx_x__x_x => true;
 
-        public virtual bool IsShownInMenu => ShowInMenu;
-
-        public virtual bool IsEnabledInMenu => true;
-
-        public virtual bool IsEnabledInToolbar => true;
-
         public virtual bool IsUndoable => CreatesUndo;
 
         public virtual bool IsToggle => IsCheckable;
-
-        /// <summary>Kept out of the command lists (the bindings export skips it).</summary>
-        public virtual bool IsHidden => false;
 
         public virtual bool IsDestructive => false;
 
@@ -108,8 +95,6 @@ namespace WelreLio.Desktop.Commands
         public virtual string GetLocationText(CommandContext context) => null;
 
         public virtual string GetDescription(CommandContext context) => DisplayName;
-
-        public virtual string GetCaption(CommandContext context) => GetTitle(context);
 
         public virtual string GetTooltip(CommandContext context) => GetDescription(context);
 
