@@ -4,8 +4,8 @@
 //   unlicensed (no pro, no editing, expired), as the LicenceGap.cs files of the other application classes do.
 // - The decoders both files call on their literals (DecodeText, Decode) are joined to the project's decoder (010 EncodedStringTable).
 // - Log, Dialogs and Services fall on namespaces of those names inside WelreLio: here they are the class's logger (the
-//   program's logger, as each class of Desktop/ holds one), the dialog service the start resolves, and the program's
-//   service container (App.Services).
+//   program's logger, as each class of Desktop/ holds one), the dialog service the start resolves, and the platform
+//   services the start hands in (whose Get<T> resolves from the start's container).
 // - The fields the start sets and reads, with the values the start's other versions give: the data-folder path limit
 //   (50 characters on Windows, else 100: Desktop/AppConfig.cs MaxDataFolderLength, StartupManager.cs MaxFolderPathLength,
 //   the scrambled _xxxxx_xx____x___x_____/_x_xxx____x___x__x_____x.cs), the version written as the last run's
@@ -82,7 +82,10 @@ namespace WelreLio.Desktop {
         /// <summary>The native desktop utilities the start resolved (the restart after a data-folder move asks them).</summary>
         internal static INativeDesktopUtilities NativeUtilities => desktopUtilities;
 
-        private static TinyIoC.TinyIoCContainer Services => App.Services;
+        // Join: the services the start hands StartAsync first (platformServices), as the start's other versions keep them
+        // (Desktop/DesktopApp.4.cs AppServices = appServices, PERSONAL/ValviDexApp.cs Services = services), not App.Services,
+        // which no start sets; DesktopApp.3.cs and MoveDataFolderContents ask them for the client utilities and the file watch.
+        private static IPlatformServices Services => platformServices;
 
         public bool IsProAllowed(Guid brainId) => false;
 
