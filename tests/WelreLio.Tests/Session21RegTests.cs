@@ -11,9 +11,31 @@ namespace WelreLio.Tests
 {
     // Run-time joins (session 21 audit). The UI's start (DesktopApp) asks the services the start hands StartAsync for the
     // client utilities when the data folder moves (DesktopApp.3.cs ChangeDataFolderAsync): the start's services object over
-    // the start's container. Here StartAsync's own setting of them is stood in for by setting its two fields.
+    // the start's container. Here StartAsync's own setting of them is stood in for by setting its two fields. And the client's
+    // database manager, as the start's registration binds it, keeps the meta database under the data root the start chose.
     public class Session21RegTests
     {
+        [Fact]
+        public void StartsRegistration_TheClientDatabaseManager_KeepsTheMetaDatabaseUnderTheStartsDataRoot()
+        {
+            var directory = Directory.CreateTempSubdirectory("s21reg-").FullName;
+            try
+            {
+                var container = new TinyIoCContainer();
+                var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx { _xx__x___xxx_x_x____x__ = directory };
+                var services = new WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x(new WelreLio.Core.TinyIoCDependencyResolver(container));
+                WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, services, settings);
+
+                container.Resolve<WelreLio.Client.Data.IClientDataConnectionManager>().GetConnection();
+
+                Assert.True(File.Exists(Path.Combine(directory, "MetaDB", "WelreLioMeta.db")));
+            }
+            finally
+            {
+                Directory.Delete(directory, true);
+            }
+        }
+
         public class CloudUtilities : DispatchProxy
         {
             public List<string> Asked;
