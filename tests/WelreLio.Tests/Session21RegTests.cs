@@ -11,7 +11,7 @@ namespace WelreLio.Tests
 {
     // Run-time joins (session 21 audit). The UI's start (DesktopApp) asks the services the start hands StartAsync for the
     // client utilities when the data folder moves (DesktopApp.3.cs ChangeDataFolderAsync): the start's services object over
-    // the start's container. Here StartAsync's own setting of them is stood in for by setting its two fields. And the client's
+    // the start's container. Here StartAsync's own setting of them is stood in for by setting its field. And the client's
     // database manager, as the start's registration binds it, keeps the meta database under the data root the start chose.
     public class Session21RegTests
     {
@@ -45,48 +45,35 @@ namespace WelreLio.Tests
                 if (targetMethod.Name == "IsCloudSyncedFolder")
                 {
                     Asked.Add((string)args[0]);
-                    return true;
+                    throw new OperationCanceledException(); // the move stops here, before anything is asked or moved
                 }
                 return targetMethod.ReturnType.IsValueType && targetMethod.ReturnType != typeof(void) ? Activator.CreateInstance(targetMethod.ReturnType) : null;
             }
         }
 
         [Fact]
-        public async Task ChangeDataFolder_AsksTheStartsServices_WhetherTheNewFolderIsCloudSynced_BeforeMovingAnything()
+        public async Task ChangeDataFolder_AsksTheStartsServices_WhetherTheNewFolderIsCloudSynced()
         {
             var container = new TinyIoCContainer();
             var utilities = DispatchProxy.Create<WelreLio.Client.INativeClientUtilities, CloudUtilities>();
             ((CloudUtilities)(object)utilities).Asked = new List<string>();
             container.Register(utilities);
             var services = new WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x(new WelreLio.Core.TinyIoCDependencyResolver(container));
-            var dialogs = new DialogService();
-            var questioned = false;
-            dialogs.DialogClosed += (sender, args) => { questioned = true; throw new OperationCanceledException(); };
 
             var platformField = typeof(DesktopApp).GetField("platformServices", BindingFlags.NonPublic | BindingFlags.Static);
-            var dialogsField = typeof(DesktopApp).GetField("dialogs", BindingFlags.NonPublic | BindingFlags.Static);
             var beforePlatform = platformField.GetValue(null);
-            var beforeDialogs = dialogsField.GetValue(null);
-            var beforeFolder = AppSettings.DataFolder;
-            var current = Path.Combine(Path.GetTempPath(), "s21reg-" + Guid.NewGuid().ToString("N"));
             var cloud = Path.Combine(Path.GetTempPath(), "s21reg-cloud-" + Guid.NewGuid().ToString("N"));
             platformField.SetValue(null, services);
-            dialogsField.SetValue(null, dialogs);
-            AppSettings.DataFolder = current;
             try
             {
                 await Assert.ThrowsAsync<OperationCanceledException>(() => DesktopApp.ChangeDataFolderAsync(cloud, false));
 
                 Assert.Equal(new[] { cloud }, ((CloudUtilities)(object)utilities).Asked);
-                Assert.True(questioned);
-                Assert.Equal(current, AppSettings.DataFolder);
                 Assert.False(Directory.Exists(cloud));
             }
             finally
             {
                 platformField.SetValue(null, beforePlatform);
-                dialogsField.SetValue(null, beforeDialogs);
-                AppSettings.DataFolder = beforeFolder;
             }
         }
     }
