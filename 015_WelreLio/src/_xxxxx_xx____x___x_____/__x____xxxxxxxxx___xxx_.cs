@@ -19,6 +19,11 @@ namespace WelreLio._xxxxx_xx____x___x_____
             // Forwards requests for this type to the singleton registered just above, so both
             // types resolve to the same instance instead of creating a second one.
             container.Register<WelreLio.___xxxx____x___x___xx_x_._x_xxx___x_x_xxx_xx_xx__>((resolver, overloads) => resolver.Resolve<__x_xxxxxx__x__xx____x_>());
+            // Join: the message service the client logic takes (its MessageNotifier; the copy Desktop/DesktopRegistration.cs registers
+            // it here, on a DesktopMessageService declared nowhere) is the desktop's built one, shown as the toolkit's dialogs.
+            container.Register(WelreLio.Desktop.MessageService.Default);
+            // Gap: the notifier the client's notification manager takes (UserNotifierGap.cs); no copy registers one.
+            container.Register<WelreLio.Client.IUserNotifier, WelreLio.Client.UserNotifier>().AsSingleton();
             container.Register<WelreLio.Client.IClientLogic, WelreLio.Client.ClientLogic>().AsSingleton();
             container.Register<WelreLio.Core.Services.ICoreBlobStore, WelreLio.Core.Storage.Local.CoreBlobStore>().AsSingleton();
             container.Register<WelreLio.Core.IO.IBrainFilePathResolverFactory, WelreLio.Core.IO.BrainFilePathResolverFactory>().AsSingleton();
