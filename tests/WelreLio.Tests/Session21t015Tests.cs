@@ -1,0 +1,247 @@
+using System;
+using System.Collections.Generic;
+using WelreLio.Desktop;
+using WelreLio.Desktop.NotesCommands;
+using Xunit;
+using BrainInfo = WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_;
+using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
+
+namespace WelreLio.Tests
+{
+    // 015 (session 21, slice t015): commands of the slice that no test ran, run by name through the command manager.
+    [Collection("Chosen brain and desktop")] // the app's services, the notes in front and the brain list are one shared store
+    public class Session21t015Tests
+    {
+        private sealed class BrainsListDouble : IBrainsList
+        {
+            public readonly List<string> Calls = new List<string>();
+
+            public void Reload(bool force) => Calls.Add("Reload");
+
+            public void SortItems() => Calls.Add("Sort " + App.Preferences.BrainsListSort);
+
+            public void RefreshView() => Calls.Add("Refresh");
+
+            public void SavePreferences() => Calls.Add("Save");
+        }
+
+        // View.SortBrainsByDate / View.SortBrainsByName (Desktop/Commands/SortBrains*Command.cs) keep the chosen order in the
+        // app's preferences before the brain list sorts, shows and keeps it; the order in force is the one checked. With no
+        // brain list shown the order stays as it was.
+        [Fact]
+        public void SortBrainsCommands_KeepTheOrderThenSortTheShownList()
+        {
+            var preferences = new CommandsTests.PreferencesInMetaDatabase();
+            var list = new BrainsListDouble();
+            try
+            {
+                DesktopApp.BrainsList = null;
+                Assert.True(CommandManager.Execute("View.SortBrainsByDate", new CommandContext()));
+                Assert.Equal(WelreLio.Model.BrainSortOrder.ByName, App.Preferences.BrainsListSort);
+
+                DesktopApp.BrainsList = list;
+                Assert.True(CommandManager.Execute("View.SortBrainsByDate", new CommandContext()));
+                Assert.Equal(new[] { "Sort ByDate", "Refresh", "Save" }, list.Calls);
+                Assert.Equal(WelreLio.Model.BrainSortOrder.ByDate, preferences.Reopen().BrainsListSort);
+                Assert.True(CommandManager.Get("View.SortBrainsByDate").IsChecked(new CommandContext()));
+                Assert.False(CommandManager.Get("View.SortBrainsByName").IsChecked(new CommandContext()));
+
+                list.Calls.Clear();
+                Assert.True(CommandManager.Execute("View.SortBrainsByName", new CommandContext()));
+                Assert.Equal(new[] { "Sort ByName", "Refresh", "Save" }, list.Calls);
+                Assert.True(CommandManager.Get("View.SortBrainsByName").IsChecked(new CommandContext()));
+                Assert.False(CommandManager.Get("View.SortBrainsByDate").IsChecked(new CommandContext()));
+            }
+            finally
+            {
+                DesktopApp.BrainsList = null;
+                preferences.Dispose();
+            }
+        }
+
+        // Notes.ShowMappedLinks, Notes.ShowUnlinkedMentions and Notes.CompactToolbar (Desktop/NotesCommands) each flip their
+        // own notes setting, and only theirs, and show it as their check mark.
+        [Fact]
+        public void NotesToggles_FlipTheirOwnSettingAndShowIt()
+        {
+            var notes = UserSettings.Notes;
+            var saved = (notes.ShowMappedLinks, notes.ShowUnlinkedMentions, notes.CompactToolbar);
+            try
+            {
+                notes.ShowMappedLinks = notes.ShowUnlinkedMentions = notes.CompactToolbar = false;
+
+                Assert.True(CommandManager.Execute("Notes.ShowMappedLinks", new CommandContext()));
+                Assert.Equal((true, false, false), (notes.ShowMappedLinks, notes.ShowUnlinkedMentions, notes.CompactToolbar));
+                Assert.True(CommandManager.Get("Notes.ShowMappedLinks").IsChecked(new CommandContext()));
+
+                Assert.True(CommandManager.Execute("Notes.ShowUnlinkedMentions", new CommandContext()));
+                Assert.Equal((true, true, false), (notes.ShowMappedLinks, notes.ShowUnlinkedMentions, notes.CompactToolbar));
+                Assert.True(CommandManager.Get("Notes.ShowUnlinkedMentions").IsChecked(new CommandContext()));
+
+                Assert.True(CommandManager.Execute("Notes.CompactToolbar", new CommandContext()));
+                Assert.Equal((true, true, true), (notes.ShowMappedLinks, notes.ShowUnlinkedMentions, notes.CompactToolbar));
+
+                Assert.True(CommandManager.Execute("Notes.ShowMappedLinks", new CommandContext()));
+                Assert.False(notes.ShowMappedLinks);
+                Assert.False(CommandManager.Get("Notes.ShowMappedLinks").IsChecked(new CommandContext()));
+            }
+            finally
+            {
+                (notes.ShowMappedLinks, notes.ShowUnlinkedMentions, notes.CompactToolbar) = saved;
+            }
+        }
+
+        private sealed class NotesDouble : NotesController
+        {
+            public readonly List<string> Calls = new List<string>();
+            private object copied;
+            public override void CopyTheme() { Calls.Add("Copy"); copied = new object(); }
+            public override object GetCopiedTheme() => copied;
+            public override void PasteTheme() => Calls.Add("Paste");
+            public override void PasteThemeColors() => Calls.Add("PasteColors");
+            public override void ImportTheme(string theme) => Calls.Add("Import");
+            public override string ExportTheme() => "";
+        }
+
+        // NotesTheme.PasteColors (Desktop/Options/PasteColorsNotesCommand.cs), run from a menu, runs only once a notes theme
+        // was copied, and then pastes only its colours on the notes in front.
+        [Fact]
+        public void NotesThemePasteColors_PastesTheCopiedThemesColoursOnly()
+        {
+            var notes = new NotesDouble();
+            var menu = new CommandContext(WelreLio.CommandSource.Menu);
+            try
+            {
+                Workspace.ActiveNotes = notes;
+                Assert.False(CommandManager.Execute("NotesTheme.PasteColors", menu));
+                Assert.Empty(notes.Calls);
+
+                Assert.True(CommandManager.Execute("NotesTheme.Copy", menu));
+                Assert.True(CommandManager.Execute("NotesTheme.PasteColors", menu));
+                Assert.Equal(new[] { "Copy", "PasteColors" }, notes.Calls);
+            }
+            finally
+            {
+                Workspace.ActiveNotes = null;
+            }
+        }
+
+        private sealed class HomeBrain : WelreLio.Desktop.Actions.IActionBrain, WelreLio.Desktop.Actions.IActionBrainInfo, WelreLio.Desktop.Actions.IActionBrainSettings
+        {
+            public readonly List<(Guid, bool)> Navigations = new List<(Guid, bool)>();
+            public WelreLio.Desktop.Actions.IActionPlex Plex => null;
+            public bool IsPlexActive { get; set; } = true;
+            public WelreLio.Desktop.Actions.IThoughtHistory History => null;
+            public WelreLio.Desktop.Actions.IActionBrainInfo Info => this;
+            public WelreLio.Desktop.Actions.IActionBrainSettings Settings => this;
+            public Guid HomeThoughtId { get; } = Guid.NewGuid();
+            public void Navigate(Guid thoughtId, bool isHome, object origin) => Navigations.Add((thoughtId, isHome));
+            public void DeleteLinkType(Guid linkTypeId) => throw new NotSupportedException();
+        }
+
+        // Navigate.Home (Desktop/Actions/NavigateHomeAction.cs) runs on an active plex only, and goes to the home thought of
+        // the brain's settings as a home jump.
+        [Fact]
+        public void NavigateHome_GoesToTheSettingsHomeThoughtAsAHomeJump()
+        {
+            var action = new WelreLio.Desktop.Actions.NavigateHomeAction();
+            var brain = new HomeBrain { IsPlexActive = false };
+            try
+            {
+                WelreLio.Desktop.Actions.ActionBase.Brain = brain;
+                Assert.False(action.Run(new ActionContext()));
+                Assert.Empty(brain.Navigations);
+
+                brain.IsPlexActive = true;
+                Assert.True(action.Run(new ActionContext()));
+                Assert.Equal(new[] { (brain.HomeThoughtId, true) }, brain.Navigations);
+            }
+            finally
+            {
+                WelreLio.Desktop.Actions.ActionBase.Brain = null;
+            }
+        }
+
+        private sealed class PdfViewer : WelreLio.Commands.Pdf.IPdfCommandViewer
+        {
+            public readonly List<string> Turns = new List<string>();
+            public bool ShowThumbnails { get; set; }
+            public bool FitWidth { get; set; }
+            public bool FitPage { get; set; }
+            public void Print() { }
+            public void RotateClockwise() => Turns.Add("clockwise");
+            public void RotateCounterclockwise() => Turns.Add("counterclockwise");
+        }
+
+        // Pdf.RotateClockwise (Desktop/Actions/PdfRotateClockwiseAction.cs) turns the shown PDF clockwise; with no PDF shown
+        // it does not run.
+        [Fact]
+        public void PdfRotateClockwiseAction_TurnsTheShownPdfClockwise()
+        {
+            var action = new WelreLio.Desktop.Actions.PdfRotateClockwiseAction();
+            var viewer = new PdfViewer();
+            try
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
+                Assert.False(action.Run(new ActionContext()));
+
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = viewer;
+                Assert.True(action.Run(new ActionContext()));
+                Assert.Equal(new[] { "clockwise" }, viewer.Turns);
+            }
+            finally
+            {
+                WelreLio.Commands.Pdf.PdfCommand.ActiveViewer = null;
+            }
+        }
+    }
+
+    // 015 window commands (session 21, slice t015), run by name on a main window of the Xwt stand-in.
+    [Collection("Xwt application")]
+    public class Session21t015WindowTests
+    {
+        // The confirmation dialog of the desktop (Desktop/ConfirmationDialog.cs, under the start's cloud folder confirmation)
+        // lets OK be pressed only while both of its check boxes are ticked.
+        [Fact]
+        public void ConfirmationDialog_OkOnlyWhileBothBoxesAreTicked()
+        {
+            Xwt.Application.Initialize();
+            var dialog = new WelreLio.Desktop.ConfirmationDialog("Confirm", true);
+            var boxes = System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Xwt.CheckBox>(((Xwt.Box)dialog.Content).Children));
+            Assert.Equal(2, boxes.Count);
+            Assert.False(dialog.OkButton.Sensitive);
+
+            boxes[0].State = Xwt.CheckBoxState.On;
+            Assert.False(dialog.OkButton.Sensitive);
+            boxes[1].State = Xwt.CheckBoxState.On;
+            Assert.True(dialog.OkButton.Sensitive);
+            boxes[0].State = Xwt.CheckBoxState.Off;
+            Assert.False(dialog.OkButton.Sensitive);
+        }
+
+        // Window.SplitterLess collapses the second panel of the brain view's splitter, and is then refused; Window.SplitterMore
+        // is still allowed from there.
+        [Fact]
+        public void SplitterLessByName_CollapsesTheSecondPanelOnce()
+        {
+            Xwt.Application.Initialize();
+            try
+            {
+                MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
+                var line = window.___xxxx__xx____x____xxx.__xx_xx_xxxx__xx___xxx__;
+                Assert.Equal(WelreLio.Gui.CollapsingLine.CollapsedPanel.None, line.Collapsed);
+
+                Assert.True(CommandManager.Execute("Window.SplitterLess", new CommandContext()));
+                Assert.Equal(WelreLio.Gui.CollapsingLine.CollapsedPanel.Second, line.Collapsed);
+                Assert.False(CommandManager.Execute("Window.SplitterLess", new CommandContext()));
+                Assert.Equal(WelreLio.Gui.CollapsingLine.CollapsedPanel.Second, line.Collapsed);
+                Assert.True(CommandManager.Get("Window.SplitterMore").CanExecute(new CommandContext()));
+            }
+            finally
+            {
+                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio.App.Brain = null;
+            }
+        }
+    }
+}
