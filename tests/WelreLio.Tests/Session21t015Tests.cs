@@ -244,4 +244,48 @@ namespace WelreLio.Tests
             }
         }
     }
+
+    // The notes table's justify macros (MacroBlocks/NotesTable/Justify*Macro.cs), chosen from a table header's menu: each
+    // aligns its own part of the table (the row or column the header stood on, or the whole table at the caret) its own
+    // way, and the row macros are offered on a row's header, not on a column's.
+    public class Session21t015TableMacroTests
+    {
+        private sealed class RecordingEditor : WelreLio.MacroBlocks.NotesTable.INotesTableEditor, WelreLio.MacroBlocks.NotesTable.INotesTableEditorView
+        {
+            public readonly List<(string, Ixlerio.Editing.TextSelection, Ixlerio.TextAlignment)> Calls = new List<(string, Ixlerio.Editing.TextSelection, Ixlerio.TextAlignment)>();
+            public WelreLio.MacroBlocks.NotesTable.INotesTableEditorView View => this;
+            public Ixlerio.Editing.TextSelection Selection { get; } = new Ixlerio.Editing.TextSelection();
+            public bool IsCaretInTable { get; set; } = true;
+            public void AlignTable(Ixlerio.Editing.TextSelection selection, Ixlerio.TextAlignment alignment) => Calls.Add(("table", selection, alignment));
+            public void AlignColumn(Ixlerio.Editing.TextSelection selection, Ixlerio.TextAlignment alignment) => Calls.Add(("column", selection, alignment));
+            public void AlignRow(Ixlerio.Editing.TextSelection selection, Ixlerio.TextAlignment alignment) => Calls.Add(("row", selection, alignment));
+        }
+
+        [Theory]
+        [InlineData(typeof(WelreLio.MacroBlocks.NotesTable.JustifyRowLeftMacro), "row", Ixlerio.TextAlignment.Left)]
+        [InlineData(typeof(WelreLio.MacroBlocks.NotesTable.JustifyRowCenterMacro), "row", Ixlerio.TextAlignment.Center)]
+        [InlineData(typeof(WelreLio.MacroBlocks.NotesTable.JustifyRowRightMacro), "row", Ixlerio.TextAlignment.Right)]
+        [InlineData(typeof(WelreLio.MacroBlocks.NotesTable.JustifyColumnLeftMacro), "column", Ixlerio.TextAlignment.Left)]
+        [InlineData(typeof(WelreLio.MacroBlocks.NotesTable.JustifyColumnRightMacro), "column", Ixlerio.TextAlignment.Right)]
+        [InlineData(typeof(WelreLio.MacroBlocks.NotesTable.JustifyTableLeftMacro), "table", Ixlerio.TextAlignment.Left)]
+        [InlineData(typeof(WelreLio.MacroBlocks.NotesTable.JustifyTableCenterMacro), "table", Ixlerio.TextAlignment.Center)]
+        [InlineData(typeof(WelreLio.MacroBlocks.NotesTable.JustifyTableRightMacro), "table", Ixlerio.TextAlignment.Right)]
+        public void JustifyMacro_AlignsItsPartOfTheTable(Type macroType, string part, Ixlerio.TextAlignment alignment)
+        {
+            var editor = new RecordingEditor();
+            var saved = new Ixlerio.Editing.TextSelection();
+            var macro = (WelreLio.MacroBlocks.NotesTable.NotesTableMacro)Activator.CreateInstance(macroType);
+            macro.State = new WelreLio.MacroBlocks.NotesTable.NotesTableHeaderState { IsColumn = part == "column", SavedSelection = saved };
+
+            Assert.True(macro.IsVisible(new WelreLio.MacroBlocks.NotesTable.MacroContext()));
+            macro.Execute(new WelreLio.MacroBlocks.NotesTable.MacroInvocation { Editor = editor }, true);
+            Assert.Equal(new[] { (part, part == "table" ? editor.Selection : saved, alignment) }, editor.Calls);
+
+            if (part == "row")
+            {
+                macro.State.IsColumn = true;
+                Assert.False(macro.IsVisible(new WelreLio.MacroBlocks.NotesTable.MacroContext()));
+            }
+        }
+    }
 }
