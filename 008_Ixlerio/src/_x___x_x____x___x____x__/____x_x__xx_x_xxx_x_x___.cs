@@ -207,7 +207,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                     break;
             }
             SKRect piece;
-            SplitRect(source, out remainder, out piece, size, edge);
+            SplitRect(source, out piece, out remainder, size, edge);
             return piece;
         }
         private static void SplitRect(this SKRect source, out SKRect remainder, out SKRect piece, Single size, RectEdge edge)
