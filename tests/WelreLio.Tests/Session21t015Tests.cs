@@ -126,6 +126,45 @@ namespace WelreLio.Tests
             }
         }
 
+        private sealed class AttachmentPanel : WelreLio.Desktop.Commands.IAttachmentPanel
+        {
+            public Handler Adding { get; } = new Handler();
+            public WelreLio.Desktop.Commands.AttachmentHandler Handler => Adding;
+        }
+
+        private sealed class Handler : WelreLio.Desktop.Commands.AttachmentHandler
+        {
+            public readonly List<(WelreLio.Core.Model.IAttachmentSource, Xwt.Widget)> Added = new List<(WelreLio.Core.Model.IAttachmentSource, Xwt.Widget)>();
+            public override void AddAttachment(WelreLio.Core.Model.IAttachmentSource source, Xwt.Widget target) => Added.Add((source, target));
+        }
+
+        // Attachment.AddAttachment (Desktop/Commands/AddAttachmentCommand.cs) runs only while a thought is chosen, and has the
+        // attachment panel's handler add to the panel's source from the panel's add button.
+        [Fact]
+        public void AddAttachment_AddsToThePanelsSourceWhileAThoughtIsChosen()
+        {
+            var panel = new AttachmentPanel();
+            var thought = new WelreLio.Core.Model.Thought { Id = Guid.NewGuid(), Name = "plan" };
+            panel.Adding.Source = thought;
+            panel.Adding.Target = new Xwt.Label();
+            try
+            {
+                WelreLio.Desktop.Commands.AppCommand.AttachmentPanel = panel;
+                WelreLio.Desktop.Commands.AppCommand.Brain = new WelreLio.Core.Brain();
+                Assert.False(CommandManager.Execute("Attachment.AddAttachment", new CommandContext()));
+                Assert.Empty(panel.Adding.Added);
+
+                WelreLio.Desktop.Commands.AppCommand.Brain.ActiveThought = thought;
+                Assert.True(CommandManager.Execute("Attachment.AddAttachment", new CommandContext()));
+                Assert.Equal(new[] { (panel.Adding.Source, panel.Adding.Target) }, panel.Adding.Added);
+            }
+            finally
+            {
+                WelreLio.Desktop.Commands.AppCommand.AttachmentPanel = null;
+                WelreLio.Desktop.Commands.AppCommand.Brain = null;
+            }
+        }
+
         private sealed class HomeBrain : WelreLio.Desktop.Actions.IActionBrain, WelreLio.Desktop.Actions.IActionBrainInfo, WelreLio.Desktop.Actions.IActionBrainSettings
         {
             public readonly List<(Guid, bool)> Navigations = new List<(Guid, bool)>();
