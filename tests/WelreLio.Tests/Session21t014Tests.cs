@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using WelreLio.Core;
 using WelreLio._x_xxx__xx_xxx___;
+using WelreLio.Shared.Access.Updaters;
 using Xunit;
 
 namespace WelreLio.Tests
@@ -30,6 +32,41 @@ namespace WelreLio.Tests
             Assert.Equal("averylongn", SourceTypePathCleaner.GetCleanFileNameWithOptionalExtension("averylongname.pdf", 10, false));
             Assert.Equal("a b", SourceTypePathCleaner.Forwards(" a\tb\n"));
             Assert.Equal(1024, SourceTypePathCleaner.Forwards(new string('x', 2000)).Length);
+        }
+
+        // A brain's relevant data context is kept as one line: what Serialize writes, the parsing constructor reads
+        // back field by field.
+        [Fact]
+        public void BrainsRelevantDataContext_SerializedLine_ParsesBackToTheSameContext()
+        {
+            var context = new BrainsRelevantDataContext((DataStorageFormat)2, "/brains/contents", 7, true, false, 5, "/brains/buffers");
+
+            var back = new BrainsRelevantDataContext(context.Serialize());
+
+            Assert.Equal((DataStorageFormat)2, back.StorageFormat);
+            Assert.Equal("/brains/contents", back.ContentsPath);
+            Assert.Equal(7, back.DataFileVersion);
+            Assert.True(back.StorageFormatChanging);
+            Assert.False(back.StorageFormatChanged);
+            Assert.Equal(5, back.PreviousDataFileVersion);
+            Assert.Equal("/brains/buffers", back.BuffersPath);
+        }
+    
+
+        // A stored thumbnail answers a lookup by its own kind's ids: a download image needs both its download and its
+        // version, a file preview its file, and a lookup for another kind is refused.
+        [Fact]
+        public void ThumbImage1024_MatchesOnlyTheIdsOfItsKind()
+        {
+            Guid download = Guid.NewGuid(), version = Guid.NewGuid(), file = Guid.NewGuid();
+            var downloadImage = ThumbImage1024.CreateForDownload("d.png", download, version, ThumbImage1024.SizeTolerance.Default, null);
+            var preview = ThumbImage1024.CreateForFilePreview("p.png", file, ThumbImage1024.SizeTolerance.Exact, null);
+
+            Assert.True(downloadImage.Matches(version, null, download, null));
+            Assert.False(downloadImage.Matches(Guid.NewGuid(), null, download, null));
+            Assert.False(downloadImage.Matches(version, null, download, ImageKind.Version));
+            Assert.True(preview.Matches(Guid.Empty, file, null, ImageKind.FilePreview));
+            Assert.False(preview.Matches(Guid.Empty, Guid.NewGuid(), null, null));
         }
     }
 }
