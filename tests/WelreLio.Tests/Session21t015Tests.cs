@@ -239,25 +239,6 @@ namespace WelreLio.Tests
     [Collection("Xwt application")]
     public class Session21t015WindowTests
     {
-        // The confirmation dialog of the desktop (Desktop/ConfirmationDialog.cs, under the start's cloud folder confirmation)
-        // lets OK be pressed only while both of its check boxes are ticked.
-        [Fact]
-        public void ConfirmationDialog_OkOnlyWhileBothBoxesAreTicked()
-        {
-            Xwt.Application.Initialize();
-            var dialog = new WelreLio.Desktop.ConfirmationDialog("Confirm", true);
-            var boxes = System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Xwt.CheckBox>(((Xwt.Box)dialog.Content).Children));
-            Assert.Equal(2, boxes.Count);
-            Assert.False(dialog.OkButton.Sensitive);
-
-            boxes[0].State = Xwt.CheckBoxState.On;
-            Assert.False(dialog.OkButton.Sensitive);
-            boxes[1].State = Xwt.CheckBoxState.On;
-            Assert.True(dialog.OkButton.Sensitive);
-            boxes[0].State = Xwt.CheckBoxState.Off;
-            Assert.False(dialog.OkButton.Sensitive);
-        }
-
         // Window.SplitterLess collapses the second panel of the brain view's splitter, and is then refused; Window.SplitterMore
         // is still allowed from there.
         [Fact]

@@ -1,11 +1,9 @@
-using WelreLio.Localizations;
-using StyledCheckBox = WelreLio.Widgets.StyledCheckBox;
-using StyledLabel = WelreLio.Widgets.StyledLabel;
+using WelreLio.Localization;
 using Xwt;
 
 namespace WelreLio.Desktop;
 
-public class ConfirmationDialog : DialogBase
+public class ConfirmationDialog : BaseDialog
 {
     private CheckBox confirmCheckBox;
 
@@ -79,7 +77,6 @@ public class ConfirmationDialog : DialogBase
 
     private static string Decode(string text, string key)
     {
-        if (key.Length < 4) return text;
         char c = (char)(key[0] + key[1] + key[2] + key[3]);
         char[] array = text.ToCharArray();
         for (int i = 0; i < array.Length; i++)

@@ -304,9 +304,10 @@ namespace WelreLio.Desktop {
     }
 
     /// <summary>The confirmation the data-folder move asks before it uses a cloud-synced folder: the built two-checkbox
-    /// confirmation (Desktop/ConfirmationDialog.cs; Startup/Writability.cs and Desktop/Program.2.cs run it for the same check,
-    /// as ConfirmationDialog), with no skip offered; the label of the button chosen, none when closed.</summary>
-    public class CloudFolderConfirmationDialog : ConfirmationDialog {
+    /// confirmation (Desktop/ConfirmSettingsDialog.cs, of which Desktop/ConfirmationDialog.cs is a copy; Startup/Writability.cs
+    /// and Desktop/Program.2.cs run it for the same check, as ConfirmationDialog), with no extra note; the label of the button
+    /// chosen, none when closed.</summary>
+    public class CloudFolderConfirmationDialog : ConfirmSettingsDialog {
         public CloudFolderConfirmationDialog() : base(null, false) {
         }
 
