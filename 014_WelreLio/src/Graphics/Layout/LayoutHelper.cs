@@ -1,6 +1,4 @@
 using CoreFx.System.Drawing;
-// join: the centre helper of its built twin WelreLio.Core.Maths.SizeMath
-using RectangleExtensions = WelreLio.Core.Maths.GeometryHelper;
 
 namespace WelreLio.Graphics.Layout
 {
@@ -62,7 +60,7 @@ namespace WelreLio.Graphics.Layout
             SizeF contentSize,
             ImageScaleMode scaleMode,
             bool alwaysScale,
-            WelreLio.Data.Definitions.Alignment alignment)
+            WelreLio.Common.Enums.Alignment alignment)
         {
             SizeF scaledSize =
                 WelreLio.Graphics.Layout.LayoutHelper.ScaleSize(contentSize, bounds.Size, scaleMode, alwaysScale);
@@ -71,28 +69,28 @@ namespace WelreLio.Graphics.Layout
             float x = 0f;
             switch (alignment)
             {
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         TopLeft:
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         MiddleLeft:
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         BottomLeft:
                     x = bounds.Left;
                     break;
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         MiddleCenter:
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         TopCenter:
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         BottomCenter:
                     x = center.X -
                            scaledSize.Width / 2f;
                     break;
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         TopRight:
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         MiddleRight:
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         BottomRight:
                     x = bounds.Right -
                            scaledSize.Width;
@@ -101,28 +99,28 @@ namespace WelreLio.Graphics.Layout
             float y0 = 0f;
             switch (alignment)
             {
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         TopLeft:
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         TopCenter:
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         TopRight:
                     y0 = bounds.Top;
                     break;
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         MiddleCenter:
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         MiddleLeft:
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         MiddleRight:
                     y0 = center.Y -
                             scaledSize.Height / 2f;
                     break;
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         BottomLeft:
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         BottomCenter:
-                case WelreLio.Data.Definitions.Alignment.
+                case WelreLio.Common.Enums.Alignment.
                         BottomRight:
                     y0 = bounds.Bottom -
                             scaledSize.Height;
