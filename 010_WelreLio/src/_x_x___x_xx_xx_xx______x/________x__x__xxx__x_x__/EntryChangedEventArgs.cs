@@ -15,7 +15,7 @@ public class EntryChangedEventArgs: EventArgs
     public int Index { get; }
     public _xxxx_____x_x_x_xxxx_xxx Kind { get; }
     public int Count { get; }
-    public WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._xx__xxxx__x_____xx__x Mode { get; }
+    public __x_xxxxxx_xxxx___x___._xx__xxxx__x_____xx__x Mode { get; }
 
     public EntryChangedEventArgs(
         Guid id,
@@ -24,7 +24,7 @@ public class EntryChangedEventArgs: EventArgs
         int index,
         _xxxx_____x_x_x_xxxx_xxx kind,
         int count,
-        WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._xx__xxxx__x_____xx__x mode)
+        __x_xxxxxx_xxxx___x___._xx__xxxx__x_____xx__x mode)
     {
         // Arguments are stored exactly as passed, with no null or range checks.
         Id = id;
