@@ -54,20 +54,6 @@ namespace WelreLio.Core
     {
     }
 
-    // RuntimeContext: the kinds its factories create, and its priority.
-    public enum ContextKind
-    {
-        Global,
-        Target,
-        Range,
-        Section,
-        Link,
-    }
-
-    public enum PriorityLevel
-    {
-    }
-
     // ThumbImage1024: the kinds its factories create, and its localized texts.
     public enum ImageKind
     {
