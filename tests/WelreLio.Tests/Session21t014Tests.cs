@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using WelreLio.Core;
 using WelreLio._x_xxx__xx_xxx___;
+using WelreLio._xx__xx___xxxx_x___x____;
 using WelreLio.Shared.Access.Updaters;
 using Xunit;
 
@@ -53,20 +54,21 @@ namespace WelreLio.Tests
         }
     
 
-        // A stored thumbnail answers a lookup by its own kind's ids: a download image needs both its download and its
-        // version, a file preview its file, and a lookup for another kind is refused.
+        // A stored thumbnail (ThumbImage1024, now built once as the scoped entry _x_xx__xxxx_xx_x___x__xx) answers a lookup
+        // by its own kind's ids: a download image needs both its download and its version, a file preview its file, and
+        // a lookup for another kind is refused.
         [Fact]
         public void ThumbImage1024_MatchesOnlyTheIdsOfItsKind()
         {
             Guid download = Guid.NewGuid(), version = Guid.NewGuid(), file = Guid.NewGuid();
-            var downloadImage = ThumbImage1024.CreateForDownload("d.png", download, version, ThumbImage1024.SizeTolerance.Default, null);
-            var preview = ThumbImage1024.CreateForFilePreview("p.png", file, ThumbImage1024.SizeTolerance.Exact, null);
+            var downloadImage = _x_xx__xxxx_xx_x___x__xx._x__xxx_xx_xx__x__xx____("d.png", download, version, _x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_._x__xxxxx_x_x_x___, default);
+            var preview = _x_xx__xxxx_xx_x___x__xx._xx_xx__x_x_x_x_xxxx_x__("p.png", file, _x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_._xx__xxxx__xx__x_x__xxxx, default);
 
-            Assert.True(downloadImage.Matches(version, null, download, null));
-            Assert.False(downloadImage.Matches(Guid.NewGuid(), null, download, null));
-            Assert.False(downloadImage.Matches(version, null, download, ImageKind.Version));
-            Assert.True(preview.Matches(Guid.Empty, file, null, ImageKind.FilePreview));
-            Assert.False(preview.Matches(Guid.Empty, Guid.NewGuid(), null, null));
+            Assert.True(downloadImage.___xx_xxx____xxx_xx__x(version, null, download, null));
+            Assert.False(downloadImage.___xx_xxx____xxx_xx__x(Guid.NewGuid(), null, download, null));
+            Assert.False(downloadImage.___xx_xxx____xxx_xx__x(version, null, download, ___x__xxx_xxx___xx__xxxx.__x______x_x__x___xxxxxx));
+            Assert.True(preview.___xx_xxx____xxx_xx__x(Guid.Empty, file, null, ___x__xxx_xxx___xx__xxxx._xx_x___x__x__x___x___x_));
+            Assert.False(preview.___xx_xxx____xxx_xx__x(Guid.Empty, Guid.NewGuid(), null, null));
         }
     }
 }

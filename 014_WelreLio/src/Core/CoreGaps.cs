@@ -54,20 +54,6 @@ namespace WelreLio.Core
     {
     }
 
-    // ThumbImage1024: the kinds its factories create, and its localized texts.
-    public enum ImageKind
-    {
-        General,
-        File,
-        Download,
-        FilePreview,
-        Version,
-    }
-
-    public class LocalizedText
-    {
-    }
-
     // AttachmentRecord keeps its content's kind, state and flags by these names.
     public enum ContentKind
     {
