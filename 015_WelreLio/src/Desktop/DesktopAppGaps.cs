@@ -125,10 +125,10 @@ namespace WelreLio.Desktop {
         /// <summary>Shows a message or question of the dialog service over the main window and gives back the button chosen
         /// (AppConfig.cs OnMessageRequested; its branch for the sign-in window is left out: sign-in is not rebuilt).</summary>
         private static void OnDialogStateChanged(object sender, MessageEventArgs args) {
-            using (var dialog = new WelreLio._x_x__xxx_x____xxx_x_xx.ButtonDialog()) {
+            using (var dialog = new WelreLio._xx__xxx_x__x__xxx_xx_xx._x___x_xx_x_xxxxx_xx_xx()) {
                 dialog.Title = args.Title;
                 dialog.Content = new Xwt.Label(args.Message) { Margin = 10, Wrap = Xwt.WrapMode.Word, WidthRequest = 500 };
-                dialog.AddButtons(args.Buttons[0], args.Buttons.Skip(1).ToArray());
+                dialog.___x__x___x_x_xx__x__(args.Buttons[0], args.Buttons.Skip(1).ToArray());
                 args.Answer = dialog.RunModal(MainWindow);
             }
         }

@@ -6,11 +6,9 @@
 // the built button dialog). They derive from DialogWindow (DialogBase with the button calls) and hand them on.
 namespace WelreLio._x_x__xxx_x____xxx_x_xx
 {
+    // (its default button, accept action, button row and result names went with this folder's ButtonDialog.cs, listed
+    // out in session 21 as a copy of _xx__xxx_x__x__xxx_xx_xx/_x___x_xx_x_xxxxx_xx_xx.cs; no built file here uses them)
     public class ___xxx___x____xxx__xx_x : WelreLio.Dialogs.DialogWindow
     {
-        protected Xwt.Button _x_______xx__x_x__x_xxxx { get => DefaultButton; set => DefaultButton = value; }
-        protected System.Action _x__xxxxx____xx_x__xx_ { get => DefaultAction; set => DefaultAction = value; }
-        protected System.Collections.Generic.List<Xwt.Button> ____xx__xx____xxxx_x_xxx => Buttons;
-        protected string __xxxxxxx_____xx_xx__ { get => result; set => result = value; }
     }
 }

@@ -133,11 +133,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         /// <summary>Ask: the buttons' texts; the one chosen comes back.</summary>
         public string _xx_x_x_xx_xxxx___xxx_x(string title, string message, string[] buttons)
         {
-            using (var dialog = new WelreLio._x_x__xxx_x____xxx_x_xx.ButtonDialog())
+            using (var dialog = new WelreLio._xx__xxx_x__x__xxx_xx_xx._x___x_xx_x_xxxxx_xx_xx())
             {
                 dialog.Title = title;
                 dialog.Content = new Xwt.Label(message) { Margin = 10, Wrap = Xwt.WrapMode.Word, WidthRequest = 500 };
-                dialog.AddButtons(buttons[0], buttons.Skip(1).ToArray());
+                dialog.___x__x___x_x_xx__x__(buttons[0], buttons.Skip(1).ToArray());
                 return dialog.RunModal(__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x);
             }
         }
