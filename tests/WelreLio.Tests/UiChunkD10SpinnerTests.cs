@@ -6,7 +6,7 @@ namespace WelreLio.Tests
     [Collection("Xwt application")] // the spinner subscribes to the app's animation clock
     public class UiChunkD10SpinnerTests
     {
-        // The spinner of _xxxxx_xx____x___x_____ takes white spokes while the host is in dark mode, black ones otherwise.
+        // The busy spinner (Widgets/BusySpinner, the one the login progress control of _xxxxx_xx____x___x_____ shows) takes white spokes while the host is in dark mode, black ones otherwise.
         [Fact]
         public void Spinner_TakesWhiteSpokesOnlyInDarkMode()
         {
@@ -14,12 +14,12 @@ namespace WelreLio.Tests
             try
             {
                 PlatformServices.UiPlatform.IsDarkTheme = false;
-                using (var light = new WelreLio._xxxxx_xx____x___x_____._xxxxx_xxxxxxxxx_x_x_xx())
-                    Assert.Equal(Colors.Black, light.__xx___xxxx_xxx__xx_x__x);
+                using (var light = new WelreLio.Widgets.BusySpinner())
+                    Assert.Equal(Colors.Black, light.SpokeColor);
 
                 PlatformServices.UiPlatform.IsDarkTheme = true;
-                using (var onDark = new WelreLio._xxxxx_xx____x___x_____._xxxxx_xxxxxxxxx_x_x_xx())
-                    Assert.Equal(Colors.White, onDark.__xx___xxxx_xxx__xx_x__x);
+                using (var onDark = new WelreLio.Widgets.BusySpinner())
+                    Assert.Equal(Colors.White, onDark.SpokeColor);
             }
             finally
             {

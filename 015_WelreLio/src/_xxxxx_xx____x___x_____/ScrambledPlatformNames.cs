@@ -1,11 +1,12 @@
 // Join: the app class of this folder, _x_xxx____x___x__x_____x (its own files _x_xxx____x___x__x_____x.cs / .2.cs are not
-// built yet), as the spinner _xxxxx_xxxxxxxxx_x_x_xx.cs reads it.
+// built yet), as this folder's files read it.
 // ._xxxxxx_x__x_xxxxxxxx_x is the app's window manager (App.WindowManager, the dialogs' DialogManager). (The six dialog calls
-// the folder's dialog base made on it went in session 21 with that base, a copy of Dialogs/DialogBase.cs.) On it the spinner
-// subscribes to and leaves the animation clock (__x___x___x_xx__xx_x_xx / __xxx___xx_____xx_x___x_), as its twin
-// _xxxxxx_x_x_____x______/LoadingSpinner.cs (74%) does on that folder's platform; .__xx_x__xx_x_x_xxxx_x___ is
-// DesktopApp.IsDarkMode.
-using System;
+// the folder's dialog base made on it went in session 21 with that base, a copy of Dialogs/DialogBase.cs.)
+// .__xx_x__xx_x_x_xxxx_x___ is DesktopApp.IsDarkMode.
+// The spinner _xxxxx_xxxxxxxxx_x_x_xx.cs is Widgets/BusySpinner.cs under other names (session 21 token pass, read both: a
+// 20x20 canvas, twelve spokes of rising alpha turning once in 3 seconds on the animation clock, white in dark mode): listed
+// out, its callers here build the kept BusySpinner under this name (its clock calls on the window manager went with it).
+global using _xxxxx_xxxxxxxxx_x_x_xx = WelreLio.Widgets.BusySpinner;
 
 namespace WelreLio._xxxxx_xx____x___x_____
 {
@@ -14,12 +15,5 @@ namespace WelreLio._xxxxx_xx____x___x_____
         internal static global::WelreLio.DialogManager _xxxxxx_x__x_xxxxxxxx_x => global::WelreLio.App.WindowManager;
 
         internal static bool __xx_x__xx_x_x_xxxx_x___ => WelreLio.Widgets.DesktopApp.IsDarkMode;
-    }
-
-    public static class ScrambledPlatformNames
-    {
-        public static void __x___x___x_xx__xx_x_xx(this global::WelreLio.DialogManager windows, EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Subscribe(handler);
-
-        public static void __xxx___xx_____xx_x___x_(this global::WelreLio.DialogManager windows, EventHandler handler) => WelreLio.Widgets.DesktopApp.AnimationTimer.Unsubscribe(handler);
     }
 }
