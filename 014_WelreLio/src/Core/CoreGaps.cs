@@ -40,19 +40,6 @@ namespace WelreLio.Core
     {
     }
 
-    // Skill: the kinds its factories create, and its status.
-    public enum SkillType
-    {
-        Parameters,
-        MorphType,
-        Morph,
-        Action,
-        SubSkill,
-    }
-
-    public enum SkillStatus
-    {
-    }
 
     // AttachmentRecord keeps its content's kind, state and flags by these names.
     public enum ContentKind
