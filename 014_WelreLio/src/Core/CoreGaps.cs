@@ -40,47 +40,6 @@ namespace WelreLio.Core
     {
     }
 
-    // Skill: the kinds its factories create, and its status.
-    public enum SkillType
-    {
-        Parameters,
-        MorphType,
-        Morph,
-        Action,
-        SubSkill,
-    }
-
-    public enum SkillStatus
-    {
-    }
-
-    // RuntimeContext: the kinds its factories create, and its priority.
-    public enum ContextKind
-    {
-        Global,
-        Target,
-        Range,
-        Section,
-        Link,
-    }
-
-    public enum PriorityLevel
-    {
-    }
-
-    // ThumbImage1024: the kinds its factories create, and its localized texts.
-    public enum ImageKind
-    {
-        General,
-        File,
-        Download,
-        FilePreview,
-        Version,
-    }
-
-    public class LocalizedText
-    {
-    }
 
     // AttachmentRecord keeps its content's kind, state and flags by these names.
     public enum ContentKind
