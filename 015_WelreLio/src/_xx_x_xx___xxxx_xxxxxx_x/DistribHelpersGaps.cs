@@ -1,8 +1,10 @@
 // Gaps: the names DistribHelpers.cs and this folder's ImageLoader.cs use that stand nowhere in the tree, written from
 // those callers (the readable twin Desktop/DesktopUtil.cs names them ExternalLauncherType, AppActions,
-// CrashReportDialog, FileNames.GetExtension), with only the members they call. ______xxxxx__x____xxxxxx is the main window
+// CrashReportDialog, FileNames.GetExtension), with only the members they call; the crash report dialog is the built
+// ErrorReportDialog. ______xxxxx__x____xxxxxx is the main window
 // the menu conditions of this folder take (BrainVisible, LinkFocused: its shown brain, the WelreLioContext brain the
 // twin folders' MainWindowGap.cs and ValviDex/Keyboard conditions read).
+global using _x_xxx_xx_____x__xxxx__x = WelreLio.Dialogs.ErrorReportDialog;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -63,28 +65,16 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         }
     }
 
-    /// <summary>Asks whether to send a crash report, with contact details and a comment.</summary>
-    public class _x_xxx_xx_____x__xxxx__x : ___xx_____xx_xx____x__
+    /// <summary>The crash report dialog DistribHelpers opens is the built Dialogs/ErrorReportDialog.cs (its twin
+    /// Desktop/DesktopUtil.cs: CrashReportDialog(isFatal, reportId)): its send flag and comment under the names it reads.</summary>
+    internal static class CrashReportDialogNames
     {
-        readonly CheckBox contactCheckBox = new CheckBox();
-        readonly TextEntry commentsEntry = new TextEntry { MultiLine = true };
-
-        public _x_xxx_xx_____x__xxxx__x(bool isFatal, Guid reportId)
+        extension(WelreLio.Dialogs.ErrorReportDialog dialog)
         {
-            Title = reportId.ToString();
-            var box = new VBox();
-            box.PackStart(contactCheckBox);
-            box.PackStart(commentsEntry, true);
-            Content = box;
-            // The answer DistribHelpers reads as "send" is the first button's label.
-            ___x____x___x_x_xxx_____(WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false));
+            internal bool _____x______xx______xxx_ => dialog.SendReport;
+
+            internal string ___x____x_x_x____x__x_xx => dialog.Comment;
         }
-
-        /// <summary>The user's contact details go with the report.</summary>
-        public bool _____x______xx______xxx_ => contactCheckBox.Active;
-
-        /// <summary>The user's comment.</summary>
-        public string ___x____x_x_x____x__x_xx => commentsEntry.Text;
     }
 }
 

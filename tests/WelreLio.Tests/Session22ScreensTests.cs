@@ -1,0 +1,47 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    [Collection("Xwt application")] // the opener queues the dialog on the Xwt stand-in's loop and waits for its answer
+    public class Session22ScreensTests
+    {
+        // Job: the crash report's opener (015 DistribHelpers, handed to the crash reporter as its ask-the-user callback)
+        // opens the built ErrorReportDialog, and its answer carries the dialog's send flag and comment.
+        [Fact]
+        public void CrashReportOpener_OpensTheErrorReportDialog_AndAnswersItsSendFlagAndComment()
+        {
+            MethodInfo opener = typeof(WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers)
+                .GetMethod("ShowActivationDialog", BindingFlags.NonPublic | BindingFlags.Static);
+            Task<Tuple<bool, string, bool>> asked = Task.Run(() =>
+                (Tuple<bool, string, bool>)opener.Invoke(null, new object[] { Tuple.Create(true, Guid.NewGuid()) }));
+            Xwt.WindowFrame shown = null;
+            var waited = System.Diagnostics.Stopwatch.StartNew();
+            Action answer = null;
+            answer = () =>
+            {
+                var dialog = Xwt.WindowFrame.OpenWindows.OfType<WelreLio.Dialogs.DialogBase>().LastOrDefault(w => w.Visible);
+                if (dialog == null)
+                {
+                    Assert.True(waited.Elapsed < TimeSpan.FromSeconds(20), "no dialog opened");
+                    System.Threading.Thread.Sleep(1);
+                    Xwt.Application.Invoke(answer);
+                    return;
+                }
+                shown = dialog;
+                ((Xwt.Box)dialog.Content).Children.OfType<Xwt.TextEntry>().First().Text = "it crashed";
+                dialog.OkButton.Click();
+            };
+            Xwt.Application.Invoke(answer);
+            while (!asked.Wait(10))
+                Xwt.Application.MainLoop();
+
+            Assert.IsType<WelreLio.Dialogs.ErrorReportDialog>(shown);
+            Assert.True(asked.Result.Item1);
+            Assert.Equal("it crashed", asked.Result.Item2);
+        }
+    }
+}
