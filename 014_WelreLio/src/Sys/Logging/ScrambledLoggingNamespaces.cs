@@ -265,18 +265,12 @@ namespace WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x
     {
         void __x__x__xx_xx_xx___xx__(string message, int line = 0) => Info(message, line);
         void __xx_xxx_x_xxxxx__xxxx(string message, int line = 0) => Error(message, line);
-        void _xxxx_xx_x_x__x_x(string message, int line = 0) => Warn(message, line);
     }
 
     public static class ____x_xxx__xx_x___xxx_x
     {
         public static ILogger __x___x__x_x__xx_x__x__(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
         public static ILogger __x___x__x_x__xx_x__x__(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
-    }
-
-    public class _____x_x____xxx___xx__x : WelreLio.Sys.Logging.LogMessage
-    {
-        public static string _x__x__x____x_xx_xx__x__(string format, params object[] args) => Format(format, args);
     }
 }
 
