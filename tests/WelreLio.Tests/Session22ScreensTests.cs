@@ -14,6 +14,7 @@ namespace WelreLio.Tests
         [Fact]
         public void CrashReportOpener_OpensTheErrorReportDialog_AndAnswersItsSendFlagAndComment()
         {
+            var before = Xwt.WindowFrame.OpenWindows.ToList();
             MethodInfo opener = typeof(WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers)
                 .GetMethod("ShowActivationDialog", BindingFlags.NonPublic | BindingFlags.Static);
             Task<Tuple<bool, string, bool>> asked = Task.Run(() =>
@@ -23,7 +24,7 @@ namespace WelreLio.Tests
             Action answer = null;
             answer = () =>
             {
-                var dialog = Xwt.WindowFrame.OpenWindows.OfType<WelreLio.Dialogs.DialogBase>().LastOrDefault(w => w.Visible);
+                var dialog = Xwt.WindowFrame.OpenWindows.OfType<WelreLio.Dialogs.DialogBase>().LastOrDefault(w => w.Visible && !before.Contains(w));
                 if (dialog == null)
                 {
                     Assert.True(waited.Elapsed < TimeSpan.FromSeconds(20), "no dialog opened");
