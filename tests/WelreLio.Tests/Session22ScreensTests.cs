@@ -44,5 +44,40 @@ namespace WelreLio.Tests
             Assert.True(asked.Result.Item1);
             Assert.Equal("it crashed", asked.Result.Item2);
         }
+
+        private class CloudUtilities : DispatchProxy
+        {
+            protected override object Invoke(MethodInfo targetMethod, object[] args) =>
+                targetMethod.Name == "IsCloudSyncedFolder" ? true
+                : targetMethod.ReturnType.IsValueType && targetMethod.ReturnType != typeof(void) ? Activator.CreateInstance(targetMethod.ReturnType) : null;
+        }
+
+        // Job: moving the data folder to a cloud-synced folder (015 DesktopApp.3.cs ChangeDataFolderAsync) asks the built
+        // two-box ConfirmUpdateDialog; closed unanswered, the folder is not used.
+        [Fact]
+        public async Task DataFolderMoveToACloudFolder_AsksTheConfirmUpdateDialog()
+        {
+            var container = new TinyIoC.TinyIoCContainer();
+            container.Register(DispatchProxy.Create<WelreLio.Client.INativeClientUtilities, CloudUtilities>());
+            var services = new WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x(new WelreLio.Core.TinyIoCDependencyResolver(container));
+            var platformField = typeof(WelreLio.Desktop.DesktopApp).GetField("platformServices", BindingFlags.NonPublic | BindingFlags.Static);
+            var beforePlatform = platformField.GetValue(null);
+            var cloud = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "s22screens-cloud-" + Guid.NewGuid().ToString("N"));
+            var before = Xwt.WindowFrame.OpenWindows.ToList();
+            Xwt.WindowFrame shown = null;
+            platformField.SetValue(null, services);
+            try
+            {
+                Xwt.Application.Invoke(() => shown = Xwt.WindowFrame.OpenWindows.LastOrDefault(w => w.Visible && !before.Contains(w)));
+                await WelreLio.Desktop.DesktopApp.ChangeDataFolderAsync(cloud, false);
+            }
+            finally
+            {
+                platformField.SetValue(null, beforePlatform);
+            }
+
+            Assert.IsAssignableFrom<WelreLio.Desktop.ConfirmUpdateDialog>(shown);
+            Assert.False(System.IO.Directory.Exists(cloud));
+        }
     }
 }

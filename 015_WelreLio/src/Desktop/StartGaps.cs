@@ -304,13 +304,10 @@ namespace WelreLio.Desktop {
     }
 
     /// <summary>The confirmation the data-folder move asks before it uses a cloud-synced folder: the built two-checkbox
-    /// confirmation (Desktop/ConfirmSettingsDialog.cs, of which Desktop/ConfirmationDialog.cs is a copy; Startup/Writability.cs
-    /// and Desktop/Program.2.cs run it for the same check, as ConfirmationDialog), with no extra note; the label of the button
-    /// chosen, none when closed.</summary>
-    public class CloudFolderConfirmationDialog : ConfirmSettingsDialog {
-        public CloudFolderConfirmationDialog() : base(null, false) {
-        }
-
+    /// confirmation with no title given, Desktop/ConfirmUpdateDialog.cs (Startup/Writability.cs and Desktop/Program.2.cs run
+    /// it for the same check as ConfirmationDialog(), whose copy _xxx__xx_x_xx__xx___x_x/ConfirmationDialog.cs it is; the
+    /// answer the move compares is as long as its confirm button's label); the label of the button chosen, none when closed.</summary>
+    public class CloudFolderConfirmationDialog : ConfirmUpdateDialog {
         public string Run(Xwt.Window parent) => RunModal(parent);
     }
 
