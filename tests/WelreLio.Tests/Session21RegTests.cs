@@ -13,6 +13,7 @@ namespace WelreLio.Tests
     // client utilities when the data folder moves (DesktopApp.3.cs ChangeDataFolderAsync): the start's services object over
     // the start's container. Here StartAsync's own setting of them is stood in for by setting its field. And the client's
     // database manager, as the start's registration binds it, keeps the meta database under the data root the start chose.
+    [Collection("UI start's services")] // the UI start keeps the services it is handed in DesktopApp (Session22StartTests runs it)
     public class Session21RegTests
     {
         [Fact]

@@ -4,9 +4,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 {
     /// <summary>
     /// The client's dependencies as the front end hands them to the client's service registration
-    /// (_x__x_x_xxx_xxx____xxx) and to the client logic; the front end gives it the invoker that
-    /// runs work on its UI thread (the macOS start's AppDelegate). The front end's services object
-    /// implements it.
+    /// (_x__x_x_xxx_xxx____xxx) and to the client logic; the front end then starts the client through
+    /// it with the invoker that runs work on its UI thread (the macOS start's AppDelegate): the client's
+    /// start, ClientStartup.Start. The front end's services object, a ClientStartup, implements it.
     /// </summary>
     public interface __x_x________x__xxx_xx_x
     {

@@ -27,25 +27,25 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     }
 
     // the start's services object: made on the container's resolver, registered as the client's dependencies
-    // (010 _x__x_x_xxx_xxx____xxx), told how to run work on the UI thread; the start hands it to the UI's start as the
+    // (010 _x__x_x_xxx_xxx____xxx), then started with the UI thread's invoker; the start hands it to the UI's start as the
     // platform services (its readable twins: 004 Main.ki.cs DependencyContainer(resolver), which DesktopApp.5.cs takes as
     // PlatformServices and asks GetService<T>): the services the container resolves, and the data root and its support
     // folder as the start sets them on the core's settings (004 Main.ki.cs DataDirectory, SupportDirectory), which the
-    // core's registration puts in the container as its CoreOptions
-    public class _xxx_x___xx__xx___x : WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x, WelreLio.Core.IPlatformServices
+    // core's registration puts in the container as its CoreOptions.
+    // Join: it is the client's start (010 Client/ClientStartup.cs), as its other versions are (015 Desktop/DesktopPlatform.cs
+    // : ClientPlatform, IocContainer.cs : the client start ___xx_xx__xxxxxxxxxxx_x_ of 010 WelreLio.Client.cs), and the call
+    // the start makes on it after the registration, with the UI thread's invoker (006 WelreLioApp.cs: with none), is the
+    // client start's Start (004 AppDelegate.cs calls that copy's start method there).
+    public class _xxx_x___xx__xx___x : WelreLio.Client.ClientStartup, WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x, WelreLio.Core.IPlatformServices
     {
         private readonly WelreLio.Core.IDependencyResolver resolver;
-        private Action<Action> invokeOnMainThread;
 
-        public _xxx_x___xx__xx___x(WelreLio.Core.IDependencyResolver resolver)
+        public _xxx_x___xx__xx___x(WelreLio.Core.IDependencyResolver resolver) : base(resolver)
         {
             this.resolver = resolver;
         }
 
-        public void _x____x_xx_xxx__x_xxxx(Action<Action> invoker)
-        {
-            invokeOnMainThread = invoker;
-        }
+        public void _x____x_xx_xxx__x_xxxx(Action<Action> invoker) => Start(invoker);
 
         public string DataDirectory => Settings._xx__x___xxx_x_x____x__;
 

@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using TinyIoC;
+using Xunit;
+
+namespace WelreLio.Tests
+{
+    // The program's start as the macOS application delegate (005 AppDelegate.2.cs DidFinishLaunching, not built) runs it, with
+    // the registrations of its chain that build: the desktop's (015 __x____xxxxxxxxx___xxx_, what MacMain.RegisterServices
+    // calls first), which ends with the client's own and the core's; MacMain's own lines (the native desktop utilities on the
+    // unbuilt editor engine) stay out.
+    [Collection("UI start's services")] // the UI start keeps the services it is handed in DesktopApp (Session21RegTests sets them too)
+    public class Session22StartTests : IDisposable
+    {
+        readonly string directory = Directory.CreateTempSubdirectory("s22start-").FullName;
+        readonly TinyIoCContainer container = new TinyIoCContainer();
+        readonly WelreLio.Core.IDependencyResolver resolver;
+        readonly WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x services;
+
+        public Session22StartTests()
+        {
+            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx { _xx__x___xxx_x_x____x__ = directory };
+            resolver = new WelreLio.Core.TinyIoCDependencyResolver(container);
+            services = new WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x(resolver);
+            WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, services, settings);
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(directory, true); } catch (IOException) { }
+        }
+
+        // Job: the start, then the join of the delegate's call after the registration to the client's start (ClientStartup.Start).
+        // The services object is registered as the client's dependencies; the call on it runs the client's start, which
+        // creates the meta database under the start's data root and stops at its schema (hidden SQL text): the delegate
+        // ends there, before the UI start.
+        [Fact]
+        public void Start_AfterTheRegistration_RunsTheClientsStart_WhichStopsAtTheMetaDatabaseSchema()
+        {
+            Assert.Same(services, resolver.Resolve<WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x>());
+
+            var stop = Assert.Throws<Microsoft.Data.Sqlite.SqliteException>(() =>
+                ((WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x)services)._x____x_xx_xxx__x_xxxx(action => action()));
+
+            Assert.Contains("DbContextExtensions", stop.StackTrace);
+            Assert.True(File.Exists(Path.Combine(directory, "MetaDB", "WelreLioMeta.db")));
+        }
+
+        // Job: the UI start as the delegate calls it (services object, resolver, on-ready), should the client's start return:
+        // it resolves the desktop settings, then stops at its first service, the native desktop utilities, which only
+        // MacMain registers (its NativeDesktopUtilities waits on the editor engine); with no app folders the crash report
+        // hands the error back, and the start never reports ready.
+        [Fact]
+        public async Task UiStart_StopsAtTheNativeDesktopUtilities_NeverReady()
+        {
+            var ready = false;
+
+            var stop = await Assert.ThrowsAsync<TinyIoCResolutionException>(() =>
+                WelreLio._xxxxx_xx____x___x_____._x_xxx____x___x__x_____x._xxx__xxxxxx__xxxx_xxxx_(services, resolver, () => ready = true));
+
+            Assert.Same(container.Resolve<WelreLio._xxxxx_xx____x___x_____.__x_xxxxxx__x__xx____x_>(), WelreLio._xxxxx_xx____x___x_____._x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_);
+            Assert.Contains(nameof(WelreLio.Design.INativeDesktopUtilities), stop.Message);
+            Assert.False(ready);
+        }
+    }
+}
