@@ -6,11 +6,17 @@
 // _x_x__xxx_x____xxx_x_xx/___x_x__xx____xx___xx (76-90% of tokens), whose base, context and invocation stand nowhere
 // either. The notes editor hands itself in as ActiveEditor (its table commands are 008's EditorSheet.ExecuteTableCommand,
 // not built yet). MoveCellDownMacro.cs stays out: it reads 008's Ixlerio.Tables.TextTable, declared nowhere.
+// The macro base is the notes command base under another name: the first commit writes these nine macros as
+// [CommandId("NotesTable.JustifyColumnCenter")] class JustifyColumnCenterCommand : NotesCommand (Notes/Commands/TableStyleCommands.cs,
+// DisplayName/Description/CanApply/Execute(MacroInvocation, addStateInfo) there Title/ContextMenuTitle/IsEnabled/Execute(NotesView,
+// fromContextMenu)), beside SelectAllInTable, SplitTable, MergeTables and ToggleTableToolbar, whose built twins are AppCommands
+// the command manager holds by their ids. So a macro is an AppCommand: run by its id, it runs on the notes editor in front, and
+// only while it would be shown and can apply.
 using System.Reflection;
 
 namespace WelreLio.MacroBlocks.NotesTable
 {
-    public abstract class NotesTableMacro
+    public abstract class NotesTableMacro : WelreLio.Desktop.Commands.AppCommand
     {
         /// <summary>The notes editor the macros act on; null while no note is edited.</summary>
         public static INotesTableEditor ActiveEditor { get; set; }
@@ -19,9 +25,9 @@ namespace WelreLio.MacroBlocks.NotesTable
         public NotesTableHeaderState State { get; set; }
 
         /// <summary>The name the macro is marked with ([Macro("NotesTable.JustifyTableLeft")]).</summary>
-        public virtual string DisplayName => GetType().GetCustomAttribute<CommandAttribute>()?.Name;
+        public override string DisplayName => GetType().GetCustomAttribute<CommandAttribute>()?.Name;
 
-        public virtual string Description => DisplayName;
+        public override string Description => DisplayName;
 
         /// <summary>The caret of the active notes editor stands in a table.</summary>
         protected static bool CaretInTable => ActiveEditor != null && ActiveEditor.IsCaretInTable;
@@ -31,6 +37,12 @@ namespace WelreLio.MacroBlocks.NotesTable
         public virtual bool CanApply(MacroContext context) => ActiveEditor != null;
 
         public abstract void Execute(MacroInvocation invocation, bool addStateInfo);
+
+        public override bool IsVisible(CommandContext context) => IsVisible(new MacroContext());
+
+        public override bool CanExecute(CommandContext context) => IsVisible(context) && CanApply(new MacroContext());
+
+        protected override void Execute(CommandContext context) => Execute(new MacroInvocation { Editor = ActiveEditor }, State != null);
     }
 
     /// <summary>The table header a macro was chosen from: a column's or a row's, with the selection it stood on.</summary>
