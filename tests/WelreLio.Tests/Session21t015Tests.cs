@@ -165,42 +165,6 @@ namespace WelreLio.Tests
             }
         }
 
-        private sealed class HomeBrain : WelreLio.Desktop.Actions.IActionBrain, WelreLio.Desktop.Actions.IActionBrainInfo, WelreLio.Desktop.Actions.IActionBrainSettings
-        {
-            public readonly List<(Guid, bool)> Navigations = new List<(Guid, bool)>();
-            public WelreLio.Desktop.Actions.IActionPlex Plex => null;
-            public bool IsPlexActive { get; set; } = true;
-            public WelreLio.Desktop.Actions.IThoughtHistory History => null;
-            public WelreLio.Desktop.Actions.IActionBrainInfo Info => this;
-            public WelreLio.Desktop.Actions.IActionBrainSettings Settings => this;
-            public Guid HomeThoughtId { get; } = Guid.NewGuid();
-            public void Navigate(Guid thoughtId, bool isHome, object origin) => Navigations.Add((thoughtId, isHome));
-            public void DeleteLinkType(Guid linkTypeId) => throw new NotSupportedException();
-        }
-
-        // Navigate.Home (Desktop/Actions/NavigateHomeAction.cs) runs on an active plex only, and goes to the home thought of
-        // the brain's settings as a home jump.
-        [Fact]
-        public void NavigateHome_GoesToTheSettingsHomeThoughtAsAHomeJump()
-        {
-            var action = new WelreLio.Desktop.Actions.NavigateHomeAction();
-            var brain = new HomeBrain { IsPlexActive = false };
-            try
-            {
-                WelreLio.Desktop.Actions.ActionBase.Brain = brain;
-                Assert.False(action.Run(new ActionContext()));
-                Assert.Empty(brain.Navigations);
-
-                brain.IsPlexActive = true;
-                Assert.True(action.Run(new ActionContext()));
-                Assert.Equal(new[] { (brain.HomeThoughtId, true) }, brain.Navigations);
-            }
-            finally
-            {
-                WelreLio.Desktop.Actions.ActionBase.Brain = null;
-            }
-        }
-
         private sealed class PdfViewer : WelreLio.Commands.Pdf.IPdfCommandViewer
         {
             public readonly List<string> Turns = new List<string>();

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Ixlerio;
 using Ixlerio.Editing;
 using WelreLio.MacroBlocks.NotesTable;
@@ -5,9 +7,45 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
-    // The notes-table macros share one slot for the notes editor in front (NotesTableMacro.ActiveEditor): they run one at a time here.
+    [Collection("Chosen brain and desktop")] // the actions' brain in front is one shared store
     public class Session22ActionsTests
     {
+        private sealed class HomeBrain : WelreLio.Desktop.Actions.IActionBrain, WelreLio.Desktop.Actions.IActionBrainInfo, WelreLio.Desktop.Actions.IActionBrainSettings
+        {
+            public readonly List<(Guid, bool)> Navigations = new List<(Guid, bool)>();
+            public WelreLio.Desktop.Actions.IActionPlex Plex => null;
+            public bool IsPlexActive { get; set; }
+            public WelreLio.Desktop.Actions.IThoughtHistory History => null;
+            public WelreLio.Desktop.Actions.IActionBrainInfo Info => this;
+            public WelreLio.Desktop.Actions.IActionBrainSettings Settings => this;
+            public Guid HomeThoughtId { get; } = Guid.NewGuid();
+            public void Navigate(Guid thoughtId, bool isHome, object origin) => Navigations.Add((thoughtId, isHome));
+            public void DeleteLinkType(Guid linkTypeId) => throw new NotSupportedException();
+        }
+
+        // Job: the desktop's actions are commands under another base name; a key press bound to Navigate.Home runs the
+        // action the command manager holds under that id: on an active plex only, it goes to the home thought of the
+        // brain's settings as a home jump (was Session21t015Tests' direct run of NavigateHomeAction).
+        [Fact]
+        public void CommandManager_RunsNavigateHomeByItsIdFromAKeyPress()
+        {
+            var brain = new HomeBrain { IsPlexActive = false };
+            try
+            {
+                WelreLio.Desktop.Actions.ActionBase.Brain = brain;
+                Assert.False(WelreLio.Desktop.CommandManager.Execute("Navigate.Home", new CommandContext(CommandSource.Keyboard)));
+                Assert.Empty(brain.Navigations);
+
+                brain.IsPlexActive = true;
+                Assert.True(WelreLio.Desktop.CommandManager.Execute("Navigate.Home", new CommandContext(CommandSource.Keyboard)));
+                Assert.Equal(new[] { (brain.HomeThoughtId, true) }, brain.Navigations);
+            }
+            finally
+            {
+                WelreLio.Desktop.Actions.ActionBase.Brain = null;
+            }
+        }
+
         private sealed class RecordingTableEditor : INotesTableEditor, INotesTableEditorView
         {
             public INotesTableEditorView View => this;

@@ -2,7 +2,9 @@
 // the shortcut editor, views and commands and declared nowhere. Every AppCommand class of the program (and of
 // an assembly built on it) that is marked [Command]/[CommandId]/[CommandName] ... is registered once, under that
 // name, on first use; where copies of one command carry one name, the copy whose class name sorts first holds it
-// (the others are reached by their type, Get<T>()).
+// (the others are reached by their type, Get<T>()). The desktop's actions are commands under another base name
+// (Desktop/Actions/ActionBase.cs) and are held the same way; where an action and a command carry one name
+// (Thought.SetDynamicWallpaper, Thought.RemoveDynamicWallpaper), the command keeps it, as it held it before.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,7 +23,8 @@ namespace WelreLio.Desktop
             .Where(assembly => assembly == typeof(AppCommand).Assembly
                 || assembly.GetReferencedAssemblies().Any(name => name.FullName == typeof(AppCommand).Assembly.FullName))
             .SelectMany(assembly => assembly.GetTypes())
-            .OrderBy(type => type.FullName, StringComparer.Ordinal)
+            .OrderBy(type => typeof(Actions.ActionBase).IsAssignableFrom(type))
+            .ThenBy(type => type.FullName, StringComparer.Ordinal)
             .Where(type => typeof(AppCommand).IsAssignableFrom(type) && !type.IsAbstract && AppCommand.GetName(type) != null
                 && type.GetConstructor(Type.EmptyTypes) != null)
             .Select(type => (AppCommand)Activator.CreateInstance(type))

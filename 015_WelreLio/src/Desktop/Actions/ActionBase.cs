@@ -1,31 +1,35 @@
 // Gap: the base of the desktop's actions ([ActionId("Edit.Copy")] class CopyAction : ActionBase ...), used by ~30
 // action classes and declared nowhere. Members are the ones its subclasses override; an action runs through Run,
 // which asks its rules (IsEnabled, CanExecute) first.
+// The action base is the command base under another name: the first commit writes these actions as commands too
+// ([Command("Navigate.Down")] class NavigateDownCommand : AppCommand in Desktop/Commands/Navigate.cs, the same rules and moves;
+// [KeyboardCommand("Edit.SearchThis")] class SearchThisCommand : AppCommand in Desktop/CurrentPlatform; Edit.CenterSelectionInVisibleArea
+// on its folder's command base, whose app controller makes and names every subclass), and its Navigate.Enter looks an action up
+// as ActionRegistry.Get<T>() where the command's twin writes CommandManager.Get<T>(). So an action is an AppCommand, held by the
+// command manager under its id, and run by it with its command context: from the keyboard as the key press, else as the menu's item.
 using System;
 using WelreLio.ViewModels.Menu;
 
 namespace WelreLio.Desktop.Actions
 {
-    public abstract partial class ActionBase
+    public abstract partial class ActionBase : WelreLio.Desktop.Commands.AppCommand
     {
-        private string _id;
+        /// <summary>The id the class is marked with ([ActionId], [Action], [ActionExport], [ActionType], [WelreLioActionAttribute] or [ActionInfo]).</summary>
+        public string Id => Name;
 
-        /// <summary>The id the class is marked with ([ActionId], [Action], [ActionExport], [ActionType] or [WelreLioActionAttribute]).</summary>
-        public string Id => _id ??= GetId(GetType());
+        public override string Title => Id;
 
-        public virtual string Title => Id;
-
-        public virtual string Tooltip => Title;
+        public override string Tooltip => Title;
 
         public virtual string ImageName => null;
 
         public virtual bool WorksInTextFields => false;
 
-        public virtual bool ShowInToolbar => true;
+        public override bool ShowInToolbar => true;
 
-        public virtual bool ShowInMenu => true;
+        public override bool ShowInMenu => true;
 
-        public virtual bool IsRepeatable => false;
+        public override bool IsRepeatable => false;
 
         public virtual bool CanExecute(ActionContext context) => true;
 
@@ -81,16 +85,13 @@ namespace WelreLio.Desktop.Actions
         {
         }
 
-        public static string GetId(Type type)
-        {
-            foreach (object attribute in type.GetCustomAttributes(false))
-            {
-                switch (attribute)
-                {
-                    case ActionAttribute action: return action.Id;
-                }
-            }
-            return null;
-        }
+        private static ActionContext AsAction(CommandContext context) =>
+            context?.Source is CommandSource.Keyboard or CommandSource.Shortcut ? new KeyboardHandlingResult() : new BrainMenuHierarchyItem();
+
+        public override bool IsVisible(CommandContext context) => IsVisible(AsAction(context));
+
+        public override bool CanExecute(CommandContext context) => IsAvailable(AsAction(context)) && IsEnabled(AsAction(context)) && CanExecute(AsAction(context));
+
+        protected override void Execute(CommandContext context) => Execute(AsAction(context));
     }
 }
