@@ -5,7 +5,7 @@ using WelreLio.Translations;
 
 namespace WelreLio.Toolbar
 {
-	internal class BacklButton : ToolbarButton
+	internal class BacklButton : WelreLio._x_xx_xxxxxxx__xxxx__x__.PanelButton
 	{
 		Image FloatImage, OverImage;
 
@@ -29,14 +29,14 @@ namespace WelreLio.Toolbar
 		protected override void OnDraw (Context ctx, Rectangle dirtyRect)
 		{
 			base.OnDraw (ctx, dirtyRect);
-			Image image = Tab.DeviceOrientation == _DeviceOrientation.PORTRAIT ? FloatImage : OverImage;
+			Image image = owner.DeviceOrientation == _DeviceOrientation.PORTRAIT ? FloatImage : OverImage;
 			ctx.DrawImage (image, Math.Round (Bounds.Left + (Bounds.Width - image.Width) / 2), Math.Round (Bounds.Top + (Bounds.Height - image.Height) / 2));
 		}
 
 		void HamburgerClicked (object o, ButtonEventArgs args)
 		{
-			Tab.Unmark ();
-			Tab.GoBack ();
+			owner.Unmark ();
+			owner.GoBack ();
 		}
 	}
 }

@@ -5,7 +5,7 @@ using WelreLio.Translations;
 
 namespace WelreLio.Toolbar
 {
-	internal class PenetrateToolbarButton : ToolbarButton
+	internal class PenetrateToolbarButton : WelreLio._x_xx_xxxxxxx__xxxx__x__.PanelButton
 	{
 		Image OnXImage, OffXImage;
 		public PenetrateToolbarButton(MainTabWindow tab) : base (tab)
@@ -19,14 +19,14 @@ namespace WelreLio.Toolbar
 		{
 			base.OnDraw (ctx, dirtyRect);
 
-			Image image = Tab.DeviceOrientation == _DeviceOrientation.PORTRAIT ? OnXImage : OffXImage;
+			Image image = owner.DeviceOrientation == _DeviceOrientation.PORTRAIT ? OnXImage : OffXImage;
 			ctx.DrawImage (image, Math.Round (Bounds.Left + (Bounds.Width - image.Width) / 2), Math.Round (Bounds.Top + (Bounds.Height - image.Height) / 2));
 		}
 
 		void XClicked (object o, ButtonEventArgs args)
 		{
-			Tab.Unmark ();
-			Tab.Highlight ();
+			owner.Unmark ();
+			owner.Highlight ();
 		}
 
 		static string Decode (string text, string key)

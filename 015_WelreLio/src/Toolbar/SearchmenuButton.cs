@@ -5,7 +5,7 @@ using WelreLio.Translations;
 
 namespace WelreLio.Toolbar
 {
-	internal class SearchMenuButton : ToolbarButton
+	internal class SearchMenuButton : WelreLio._x_xx_xxxxxxx__xxxx__x__.PanelButton
 	{
 		Image SearchImage, DoneImage;
 		bool InDoneDisplay;
@@ -30,17 +30,17 @@ namespace WelreLio.Toolbar
 		protected override void OnDraw (Context ctx, Rectangle dirtyRect)
 		{
 			base.OnDraw (ctx, dirtyRect);						
-			Image image = Tab.DeviceOrientation == _DeviceOrientation.PORTRAIT ? SearchImage : DoneImage;
+			Image image = owner.DeviceOrientation == _DeviceOrientation.PORTRAIT ? SearchImage : DoneImage;
 			ctx.DrawImage (image, Math.Round (Bounds.Left + (Bounds.Width - image.Width) / 2), Math.Round (Bounds.Top + (Bounds.Height - image.Height) / 2));
 		}
 
 		void SearchClicked (object o, ButtonEventArgs args)
 		{
-			Tab.Unmark ();
+			owner.Unmark ();
 			if (InDoneDisplay)
-				Tab.ShowEditView ();
+				owner.ShowEditView ();
 			else
-				Tab.ShowDoneView ();
+				owner.ShowDoneView ();
 		}
 
 		static string Decode (string text, string key)
