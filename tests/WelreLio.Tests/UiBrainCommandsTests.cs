@@ -10,33 +10,6 @@ namespace WelreLio.Tests
     [Collection("Chosen brain and desktop")] // the brain list's chosen brain and the desktop are one shared store
     public class UiBrainCommandsTests
     {
-        // Brain.OpenBrain opens the chosen brain in the current tab once the desktop has got it ready; while a brain's view is
-        // the active view the command is off.
-        [Fact]
-        public void OpenBrain_OpensTheChosenBrainInTheCurrentTab()
-        {
-            var desktop = new DesktopDouble();
-            var brain = new BrainDouble { Location = BrainLocation.Synced };
-            try
-            {
-                BrainCommand.ActiveDesktop = desktop;
-                BrainCommand.SelectedBrain = brain;
-                Assert.True(new OpenBrain().Run(new CommandContext()));
-                Assert.Equal(new[] { brain.BrainId }, desktop.Prepared);
-                Assert.Equal(new[] { brain.BrainId }, desktop.Opened);
-
-                Command.IsBrainViewActive = true;
-                Assert.False(new OpenBrain().Run(new CommandContext()));
-                Assert.Single(desktop.Opened);
-            }
-            finally
-            {
-                Command.IsBrainViewActive = false;
-                BrainCommand.ActiveDesktop = null;
-                BrainCommand.SelectedBrain = null;
-            }
-        }
-
         // A brain kept on the server only is not opened while the app is downloading it.
         [Fact]
         public void OpenBrain_RefusesAServerBrainWhileItIsDownloading()

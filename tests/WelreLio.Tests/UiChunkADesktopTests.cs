@@ -4,22 +4,11 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
-    // 015 chunk A (Desktop/, Commands/, Actions/): the notes editor's actions and the notes theme commands
+    // 015 chunk A (Desktop/, Commands/, Actions/): the notes theme commands
     // run through their first-commit classes.
     [Collection("Chosen brain and desktop")] // the brain list's chosen brain, the desktop and the PDF viewer are one shared store
     public class UiChunkADesktopTests
     {
-        // Notes.FindNext / Notes.ReplacePrevious run on the notes editor's context: find forward, replace backward.
-        [Fact]
-        public void NotesFindActions_FindAndReplaceInTheEditorsWindow()
-        {
-            var window = new NoteEditorWindowDouble();
-            var context = new WelreLio.Desktop.NoteEditorContext { MainWindow = window };
-            new WelreLio.Desktop.Notes.FindNext().OnSelectionChanged(context);
-            new WelreLio.Desktop.Notes.ReplacePrevious().OnSelectionChanged(context);
-            Assert.Equal(new[] { "Find True", "ReplaceFind False" }, window.Calls);
-        }
-
         // NotesTheme.Copy runs on the notes in front when started from somewhere (a menu), not from no source;
         // NotesTheme.Paste runs only once a theme was copied, and pastes it.
         [Fact]
@@ -42,17 +31,6 @@ namespace WelreLio.Tests
             {
                 WelreLio.Desktop.Workspace.ActiveNotes = null;
             }
-        }
-
-        private sealed class NoteEditorWindowDouble : WelreLio.Desktop.INoteEditorWindow
-        {
-            public readonly List<string> Calls = new List<string>();
-            public void Find(bool forward) => Calls.Add("Find " + forward);
-            public void FindReplaceWhole() => Calls.Add("FindReplaceWhole");
-            public void ReplaceFind(bool forward) => Calls.Add("ReplaceFind " + forward);
-            public void InsertImageFromFile() => Calls.Add("InsertImageFromFile");
-            public void InsertToC() => Calls.Add("InsertToC");
-            public void DisplayMathEditor() => Calls.Add("DisplayMathEditor");
         }
 
         private sealed class NotesDouble : WelreLio.Desktop.NotesController

@@ -7,41 +7,34 @@
 // values it, DeleteBrain.cs and BrainAccessEdit.cs compare against), the base's menu caption (base.GetCaption) and the app's
 // brain downloads (AppServices.BrainDownloads.IsDownloading): a brain kept on the server only cannot be opened while it is
 // being downloaded. Whoever downloads brains hands its downloads in, as the desktop hands itself in.
+// The command base is the desktop's command base under another name: the first commit writes Brain.OpenBrain as a command
+// too ([CommandName("Brain.OpenBrain")] class OpenBrainCommand : BrainCommand in Desktop/BrainCommands/OpenBrainCommand.cs, whose
+// built siblings Brain.OpenBrainInNewTab ... are AppCommands; [CommandDescriptor("Brain.OpenBrain")] class OpenBrain : CommandBase in
+// Desktop/Commands/OpenBrain.cs, on IsEnabledInternal), and these brain-list commands' twins are those AppCommands. So a command
+// here is an AppCommand: the command manager holds it by its id and runs it (Run) when it is enabled.
 using System;
 using System.Collections.Generic;
 
 namespace WelreLio.Commands
 {
-    public abstract class Command
+    public abstract class Command : AppCommand
     {
         /// <summary>A brain's view is the active view (the brain-list commands are off there).</summary>
         public static bool IsBrainViewActive { get; set; }
 
-        public virtual bool IsUndoable => true;
+        public override bool IsUndoable => true;
 
         public virtual bool RecordsInHistory => true;
 
-        public virtual bool IsEnabled(CommandContext context) => true;
+        public override bool IsEnabled(CommandContext context) => true;
 
         /// <summary>The menus' text of the command: the name it is marked with ([Command("Brain.OpenBrainInNewTab")]).</summary>
-        public virtual string GetTitle(CommandContext context) => AppCommand.GetName(GetType());
+        public override string GetTitle(CommandContext context) => AppCommand.GetName(GetType());
 
         /// <summary>The menu item's text: the text the menu gives, else the command's title.</summary>
         protected virtual string GetCaption(int index, string defaultText = null) => defaultText ?? GetTitle(null);
 
-        /// <summary>The keys and gestures bound to the command (the menus show the first key binding).</summary>
-        public List<IInputBinding> InputBindings { get; } = new List<IInputBinding>();
-
-        /// <summary>Runs the command when it is enabled; answers whether it ran.</summary>
-        public bool Run(CommandContext context)
-        {
-            if (!IsEnabled(context))
-                return false;
-            Execute(context);
-            return true;
-        }
-
-        protected abstract void Execute(CommandContext context);
+        protected abstract override void Execute(CommandContext context);
     }
 
     public abstract class BrainCommand : Command

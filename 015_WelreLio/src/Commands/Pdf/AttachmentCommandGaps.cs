@@ -29,7 +29,7 @@ namespace WelreLio.Commands
                 || string.Equals(Path.GetExtension(attachment.FullPath), ".pdf", StringComparison.OrdinalIgnoreCase)).ToList();
 
         /// <summary>The name the class is marked with ([Command("Attachment.ShowInFolder")]).</summary>
-        public virtual string Title => GetType().GetCustomAttribute<CommandAttribute>()?.Name;
+        public override string Title => GetType().GetCustomAttribute<CommandAttribute>()?.Name;
 
         public virtual string DisplayTitle => Title;
 

@@ -4,6 +4,11 @@
 // declared nowhere. The PDF pane hands its viewer in through PdfCommand.ActiveViewer while it is shown; the PDF
 // actions of WelreLio.Desktop.Actions drive the same viewer. The PDF zoom commands of Desktop/Plugins name the same
 // zoom PdfZoomMode.
+// The PDF command base is the command base under another name: the first commit writes these commands as commands too
+// ([Command("Pdf.Print")] class PdfPrintCommand : PdfViewerCommand in Desktop/Commands/AttachmentHelper.cs, overriding IsVisible(CommandContext);
+// [ToolbarOwner("Pdf.Print")] class PrintPdfCommand : PdfCommand in Desktop/Commands/v13.Toolbar.cs, run with a CommandContext), and puts
+// Pdf.RotateCounterclockwise and Pdf.Print on one base with the built AppCommands Pdf.ZoomIn, .ZoomOut and .ActualSize
+// (Actions/Attachment/PdfActions.cs, Commands/PdfCommands.cs). So a PDF command is an AppCommand the command manager holds by its id.
 global using PdfZoomMode = WelreLio.Commands.Pdf.PdfZoom;
 namespace WelreLio.Commands
 {
@@ -63,7 +68,7 @@ namespace WelreLio.Commands.Pdf
         bool DoVisible { get; set; }
     }
 
-    public abstract class PdfCommand
+    public abstract class PdfCommand : WelreLio.Desktop.Commands.AppCommand
     {
         /// <summary>The PDF view shown in the active pane, null when none is shown.</summary>
         public static IPdfCommandViewer ActiveViewer { get; set; }
@@ -94,5 +99,13 @@ namespace WelreLio.Commands.Pdf
         }
 
         protected abstract void ExecutePdfCommand(CommandArgs args);
+
+        public override bool IsVisible(CommandContext context) => IsVisible(new CommandArgs());
+
+        public override bool CanExecute(CommandContext context) => IsEnabled(new CommandArgs());
+
+        public override bool IsChecked(CommandContext context) => IsChecked(new CommandArgs());
+
+        protected override void Execute(CommandContext context) => ExecutePdfCommand(new CommandArgs());
     }
 }

@@ -12,7 +12,7 @@ namespace WelreLio.Desktop.Commands
 
         public static object ActiveSession { get; set; }
 
-        /// <summary>The name the class is marked with ([Command], [CommandId], [CommandName], [CommandDescription] ..., or an action's [Action]).</summary>
+        /// <summary>The name the class is marked with ([Command], [CommandId], [CommandName], [CommandDescription] ..., or an action's [Action] or [RegisterControl]).</summary>
         public string Name => _name ??= GetName(GetType());
 
         public virtual string Key => Name;
@@ -135,6 +135,7 @@ namespace WelreLio.Desktop.Commands
                     case CommandAttribute command: return command.Name;
                     case CommandNameAttribute name: return name.Name;
                     case ActionAttribute action: return action.Id;
+                    case WelreLio.Desktop.Notes.RegisterControlAttribute control: return control.Name;
                     case global::WelreLio._x_x_x_________xx_____x.__xx__x_xx__xx_xxxx_xxx_Attribute marked: return marked._x____xx_x_xx__x_xx_x_;
                 }
             }
