@@ -7,14 +7,11 @@ namespace CSharpMath.Rendering.FrontEnd
     [System.Flags]
     public enum TextAlignment
     {
-        Center = 0,
         Left = 1,
         Right = 2,
         Top = 4,
         Bottom = 8,
         TopLeft = Top | Left,
-        TopRight = Top | Right,
-        BottomLeft = Bottom | Left,
         BottomRight = Bottom | Right,
     }
 }

@@ -3,13 +3,6 @@ namespace CSharpMath.Structures
 {
     public readonly struct Thickness
     {
-        public Thickness(float left, float top, float right, float bottom)
-        {
-            Left = left;
-            Top = top;
-            Right = right;
-            Bottom = bottom;
-        }
 
         public float Left { get; }
         public float Top { get; }

@@ -4,10 +4,6 @@ using System.IO;
 
 namespace CefSharp
 {
-    public static class CefSharpSettings
-    {
-        public static bool LegacyJavascriptBindingEnabled { get; set; }
-    }
 
     public class CefCustomScheme
     {
@@ -19,36 +15,13 @@ namespace CefSharp
     {
         readonly List<CefCustomScheme> schemes = new List<CefCustomScheme>();
 
-        public string BrowserSubprocessPath { get; set; }
-        public string CachePath { get; set; }
-        public string LogFile { get; set; }
         public IReadOnlyList<CefCustomScheme> CefCustomSchemes => schemes;
 
-        public void RegisterScheme(CefCustomScheme scheme)
-        {
-            schemes.Add(scheme);
-        }
     }
 
     public static class Cef
     {
-        public static bool IsInitialized { get; private set; }
         internal static CefSettingsBase Settings { get; private set; }
-
-        public static bool Initialize(CefSettingsBase settings)
-        {
-            if (IsInitialized)
-                return false;
-            Settings = settings;
-            IsInitialized = true;
-            return true;
-        }
-
-        public static void Shutdown()
-        {
-            IsInitialized = false;
-            Settings = null;
-        }
 
         /// <summary>Finds the handler factory registered for the scheme of the url (null if none).</summary>
         internal static ISchemeHandlerFactory FactoryFor(string url)
@@ -68,10 +41,6 @@ namespace CefSharp
 
     public enum CefTerminationStatus
     {
-        AbnormalTermination,
-        ProcessWasKilled,
-        ProcessCrashed,
-        OutOfMemory
     }
 
     public interface IBrowser { }
@@ -91,13 +60,11 @@ namespace CefSharp
 
     public interface IWebBrowser
     {
-        string Address { get; }
     }
 
     public interface IRequestHandler
     {
         bool OnBeforeBrowse(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IRequest request, bool userGesture, bool isRedirect);
-        void OnRenderProcessTerminated(IWebBrowser chromiumWebBrowser, IBrowser browser, CefTerminationStatus status);
     }
 
     /// <summary>A response read from a stream, with its mime type.</summary>

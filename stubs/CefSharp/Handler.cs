@@ -17,9 +17,5 @@ namespace CefSharp.Handler
             return OnBeforeBrowse(chromiumWebBrowser, browser, frame, request, userGesture, isRedirect);
         }
 
-        void IRequestHandler.OnRenderProcessTerminated(IWebBrowser chromiumWebBrowser, IBrowser browser, CefTerminationStatus status)
-        {
-            OnRenderProcessTerminated(chromiumWebBrowser, browser, status);
-        }
     }
 }

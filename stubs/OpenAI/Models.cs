@@ -6,7 +6,6 @@ namespace OpenAI.ObjectModels
         public const string Gpt_3_5_Turbo = "gpt-3.5-turbo";
         public const string Gpt_3_5_Turbo_16k = "gpt-3.5-turbo-16k";
         public const string Gpt_3_5_Turbo_1106 = "gpt-3.5-turbo-1106";
-        public const string Gpt_4 = "gpt-4";
         public const string Gpt_4_turbo = "gpt-4-turbo";
         public const string Gpt_4o = "gpt-4o";
     }

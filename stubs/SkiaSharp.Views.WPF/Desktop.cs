@@ -6,17 +6,6 @@ using System.Drawing.Imaging;
 
 namespace SkiaSharp.Views.Desktop
 {
-    public class SKPaintSurfaceEventArgs : EventArgs
-    {
-        public SKPaintSurfaceEventArgs(SKSurface surface, SKImageInfo info)
-        {
-            Surface = surface;
-            Info = info;
-        }
-
-        public SKSurface Surface { get; }
-        public SKImageInfo Info { get; }
-    }
 
     public static class Extensions
     {
@@ -37,21 +26,5 @@ namespace SkiaSharp.Views.Desktop
             return bitmap;
         }
 
-        public static SKBitmap ToSKBitmap(this Bitmap bitmap)
-        {
-            var info = new SKImageInfo(bitmap.Width, bitmap.Height, SKColorType.Bgra8888, SKAlphaType.Premul);
-            var result = new SKBitmap(info);
-            var data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppPArgb);
-            try
-            {
-                using (var pixmap = new SKPixmap(info, data.Scan0, data.Stride))
-                    pixmap.ReadPixels(info, result.GetPixels(), result.RowBytes, 0, 0);
-            }
-            finally
-            {
-                bitmap.UnlockBits(data);
-            }
-            return result;
-        }
     }
 }

@@ -6,7 +6,6 @@ namespace Xwt
 {
 	public class XwtComponent : Component
 	{
-		public object Tag { get; set; }
 
 		public bool IsDisposed { get; private set; }
 

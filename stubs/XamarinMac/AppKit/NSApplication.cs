@@ -16,12 +16,7 @@ namespace AppKit
 		public NSApplicationDelegate Delegate { get; set; }
 
 		public NSWindow KeyWindow { get; internal set; }
-		public NSMenu HelpMenu { get; set; }
-		public bool Hidden { get; private set; }
 
-		public void Hide (NSObject sender) => Hidden = true;
-		public void UnhideAllApplications (NSObject sender) => Hidden = false;
-		public void HideOtherApplications (NSObject sender) { }
 
 		NSWindow modalWindow;
 
@@ -39,16 +34,6 @@ namespace AppKit
 		}
 
 		public void StopModal () => modalWindow = null;
-
-		public bool SendAction (ObjCRuntime.Selector theAction, NSObject theTarget, NSObject sender)
-		{
-			var method = theTarget?.GetType ().GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.FirstOrDefault (m => m.GetCustomAttribute<ExportAttribute> ()?.Selector == theAction.Name);
-			if (method == null)
-				return false;
-			method.Invoke (theTarget, method.GetParameters ().Length == 1 ? new object[] { sender } : null);
-			return true;
-		}
 
 		internal static void Log (string message) => Console.WriteLine ("[AppKit] " + message);
 
@@ -116,9 +101,7 @@ namespace AppKit
 
 	public enum NSApplicationTerminateReply : ulong
 	{
-		Cancel = 0,
 		Now = 1,
-		Later = 2,
 	}
 
 	public class NSApplicationDelegate : NSObject
@@ -126,7 +109,6 @@ namespace AppKit
 		public virtual void WillFinishLaunching (NSNotification notification) { }
 		public virtual void DidFinishLaunching (NSNotification notification) { }
 		public virtual void WillTerminate (NSNotification notification) { }
-		public virtual void ScreenParametersChanged (NSNotification notification) { }
 		public virtual NSApplicationTerminateReply ApplicationShouldTerminate (NSApplication sender) => NSApplicationTerminateReply.Now;
 	}
 }

@@ -28,9 +28,6 @@ namespace Foundation
 
 		static Version OsVersion => Environment.OSVersion.Version;
 
-		// The form macOS gives: "Version 10.15.7 (Build 19H15)"; here the version is this machine's kernel's.
-		public string OperatingSystemVersionString => "Version " + OsVersion.Major + "." + Math.Max (OsVersion.Minor, 0) + "." + Math.Max (OsVersion.Build, 0) + " (Build " + RuntimeInformation.OSDescription + ")";
-
 		public NSOperatingSystemVersion OperatingSystemVersion => new NSOperatingSystemVersion (OsVersion.Major, Math.Max (OsVersion.Minor, 0), Math.Max (OsVersion.Build, 0));
 
 		public bool IsOperatingSystemAtLeastVersion (NSOperatingSystemVersion version)
@@ -54,18 +51,6 @@ namespace Foundation
 	public class NSFileManager : NSObject
 	{
 		public static NSFileManager DefaultManager { get; } = new NSFileManager ();
-
-		public bool CreateSymbolicLink (string path, string destPath, out NSError error)
-		{
-			error = null;
-			try {
-				File.CreateSymbolicLink (path, destPath);
-				return true;
-			} catch (Exception) {
-				error = new NSError (new NSString ("NSCocoaErrorDomain"), 512);
-				return false;
-			}
-		}
 
 		public NSFileSystemAttributes GetFileSystemAttributes (string path)
 		{
@@ -118,22 +103,9 @@ namespace Foundation
 	[Flags]
 	public enum NSSearchPathDomain : ulong
 	{
-		None = 0,
 		User = 1,
 		Local = 2,
-		Network = 4,
-		System = 8,
 		All = 0x0ffff,
-	}
-
-	public class NSUserDefaults : NSObject
-	{
-		readonly Dictionary<string, object> values = new Dictionary<string, object> ();
-
-		public static NSUserDefaults StandardUserDefaults { get; } = new NSUserDefaults ();
-
-		public void SetBool (bool value, string defaultName) { lock (values) values [defaultName] = value; }
-		public string StringForKey (string defaultName) { lock (values) return values.TryGetValue (defaultName, out var v) ? v as string : null; }
 	}
 
 	public class NSBundle : NSObject

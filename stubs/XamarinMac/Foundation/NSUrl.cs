@@ -28,29 +28,15 @@ namespace Foundation
 		public string AbsoluteString => uri?.AbsoluteUri ?? text;
 		public string Scheme => uri?.Scheme;
 		public string Path => uri != null ? Uri.UnescapeDataString (uri.AbsolutePath) : null;
-		public bool IsFileUrl => uri != null && uri.IsFile;
 
 		public static implicit operator Uri (NSUrl url) => url?.uri;
-		public static implicit operator NSUrl (Uri uri) => uri == null ? null : new NSUrl (uri.AbsoluteUri);
 
 		public override string ToString () => AbsoluteString;
 	}
 
-	public enum NSUrlRequestCachePolicy : ulong
-	{
-		UseProtocolCachePolicy = 0,
-		ReloadIgnoringLocalCacheData = 1,
-		ReturnCacheDataElseLoad = 2,
-		ReturnCacheDataDoNotLoad = 3,
-	}
-
 	public class NSUrlRequest : NSObject
 	{
-		public NSUrlRequest () { }
 		public NSUrlRequest (NSUrl url) { Url = url; }
-		public NSUrlRequest (NSUrl url, NSUrlRequestCachePolicy cachePolicy, double timeoutInterval) { Url = url; }
-
-		public static NSUrlRequest FromUrl (NSUrl url) => new NSUrlRequest (url);
 
 		public NSUrl Url { get; protected set; }
 
@@ -67,16 +53,12 @@ namespace Foundation
 
 	public class NSMutableUrlRequest : NSUrlRequest
 	{
-		public NSMutableUrlRequest () { }
 		public NSMutableUrlRequest (NSUrl url) : base (url) { }
 
-		public new NSUrl Url { get => base.Url; set => base.Url = value; }
 	}
 
 	public enum NSUrlCacheStoragePolicy : ulong
 	{
-		Allowed = 0,
-		AllowedInMemoryOnly = 1,
 		NotAllowed = 2,
 	}
 
@@ -128,11 +110,6 @@ namespace Foundation
 		static readonly List<Type> registered = new List<Type> ();
 
 		protected NSUrlProtocol (NativeHandle handle) : base (handle) { }
-		public NSUrlProtocol (NSUrlRequest request, NSCachedUrlResponse cachedResponse, INSUrlProtocolClient client)
-		{
-			Request = request;
-			Client = client;
-		}
 
 		public NSUrlRequest Request { get; private set; }
 		public INSUrlProtocolClient Client { get; private set; }
@@ -175,7 +152,4 @@ namespace Foundation
 		}
 	}
 
-	public class NSCachedUrlResponse : NSObject
-	{
-	}
 }

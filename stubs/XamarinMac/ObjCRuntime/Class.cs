@@ -11,7 +11,6 @@ namespace ObjCRuntime
 
 	public class Selector
 	{
-		public Selector (string name) { Name = name; }
 		public string Name { get; }
 	}
 }
