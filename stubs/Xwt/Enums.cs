@@ -11,7 +11,7 @@ namespace Xwt
 	public enum CheckBoxState { Off, On, }
 	public enum WindowState { Normal, Minimized, Maximized, FullScreen, Iconified }
 	public enum PointerButton { Left = 1, Right = 3, }
-	public enum ToolkitType { Wpf, XamMac, Other }
+	public enum ToolkitType { Other }
 	public enum ButtonStyle { Normal, Flat, AlwaysBorderless }
 
 	[Flags]
