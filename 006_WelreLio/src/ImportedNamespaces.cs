@@ -1,7 +1,6 @@
 // Namespaces that files of the Windows front end (parts 006, 009, 013) import and that no built file of the
 // project exports to it: declared here, empty, so that those imports resolve; the types the files need are
 // filled where they belong.
-namespace CoreFx.System.Windows.Media { }
 namespace Ixlerio.Model { }
 namespace Ixlerio.Windows { }
 namespace Ixlerio.__x__xxxxx__xxxxxxx___x_.__xx_xxx_x___xx______ { }

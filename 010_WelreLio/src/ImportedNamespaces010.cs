@@ -53,7 +53,6 @@ namespace WelreLio.Client.Accounts { }
 namespace WelreLio.Client.Apis { }
 namespace WelreLio.Client.Brains.Services { }
 namespace WelreLio.Client.Calendar { }
-namespace WelreLio.Client.Clients { }
 namespace WelreLio.Client.Collab { }
 namespace WelreLio.Client.ControlPanel { }
 namespace WelreLio.Client.Data.Entities { }
@@ -139,7 +138,6 @@ namespace WelreLio.Core.Media { }
 namespace WelreLio.Core.Messaging { }
 namespace WelreLio.Core.Migration { }
 namespace WelreLio.Core.Model.Accounts { }
-namespace WelreLio.Core.Model.Api { }
 namespace WelreLio.Core.Model.Caching { }
 namespace WelreLio.Core.Model.Date { }
 namespace WelreLio.Core.Model.FileAccess { }
@@ -153,7 +151,6 @@ namespace WelreLio.Core.Model.Sessions { }
 namespace WelreLio.Core.Model.Snapshots { }
 namespace WelreLio.Core.Model.Stats { }
 namespace WelreLio.Core.Model.ThoughtViewSystem { }
-namespace WelreLio.Core.Model.Thumbnails { }
 namespace WelreLio.Core.Model.Undo { }
 namespace WelreLio.Core.Model.Users { }
 namespace WelreLio.Core.Model.View { }
@@ -194,7 +191,6 @@ namespace WelreLio.Data.Model.Processing { }
 namespace WelreLio.Data.Remote.Sqlite { }
 namespace WelreLio.Data.Result { }
 namespace WelreLio.Data.Sqlite._____x_x__x_x_xxxx.__x__xx_x__xx__xxx__x.____xxx_x_xx__xx_x__x_xx___ { }
-namespace WelreLio.Data.Transfers { }
 namespace WelreLio.Data.Types.Ms { }
 namespace WelreLio.Data.Types.Sqlite { }
 namespace WelreLio.Data._x_x_xxx___x_x___x_.____xx_x_x_x_x_x__xx_.___x_x_xx__x__x_x___.___x_x___x_x__xx_x__x_ { }
@@ -223,7 +219,6 @@ namespace WelreLio.NativeClient.DataAccess { }
 namespace WelreLio.NativeClient.Domain { }
 namespace WelreLio.NativeClient.Services { }
 namespace WelreLio.NugetEx { }
-namespace WelreLio.OffscreenStage { }
 namespace WelreLio.Preferences { }
 namespace WelreLio.Protocols { }
 namespace WelreLio.Protocols.Signaling { }
@@ -358,16 +353,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.___x___x_xx
 namespace WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x__x_xx__xx_x_x { }
 namespace WelreLio.___xxxx____x___x___xx_x_.___x_xxx_x___xxxx_____x { }
 namespace WelreLio.___xxxx____x___x___xx_x_.___xxxxx__x___x__xxxx { }
-namespace WelreLio.___xxxx____x___x___xx_x_.__x______xxx_xx_xx_ { }
 namespace WelreLio.___xxxx____x___x___xx_x_.__x______xxx_xx_xx_._xx_x_xxx_x_x_x___x_xx_x { }
-namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xxxx_x___xxx_x_ { }
 namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___x__x____x__xxx_ { }
-namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___x_x_xxx__xx_x_xx_x { }
 namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__ { }
 namespace WelreLio.___xxxx____x___x___xx_x_._x__x___xxxxxx__xxxxxx { }
 namespace WelreLio.___xxxx____x___x___xx_x_._x__x_x__xxxx__xxx___xx__x { }
 namespace WelreLio.___xxxx____x___x___xx_x_._x_x___xxx_x__x__x_xxx { }
-namespace WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x { }
 namespace WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x.__xx___xx_____x_x_x_x { }
 namespace WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x._x__x_xx_xxxxxxxx_x__ { }
 namespace WelreLio.___xxxxxx_x_xx__x__x__ { }
@@ -724,7 +715,6 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._x_x___xxx_xx
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxxxx_x_x___xxx_ { }
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx_x___ { }
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___._x_x_xxx_xxx_x__x_x_xxxx_.___xxx__x_xxxxxxxx { }
-namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__x___xxx__xxxxx_x { }
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__x___xxx__xxxxx_x._____xx_xxx_xxx_x { }
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__x___xxx__xxxxx_x._x__xx_x__xx_x__xx_x_ { }
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__x___xxx__xxxxx_x._x__xxx___xx___x_x_x_.___x__xxx_xxx___xx { }
@@ -733,7 +723,6 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_xx___x__x_x__x_xxxx__.___x__xxxx_x
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__ { }
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__._xx___xxx_x___xx___x___ { }
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__._xxxxxx_xxx_x_x_xxxxx { }
-namespace WelreLio._xxxxxx__xxxxxxxxx_x__ { }
 namespace WelreLio._xxxxxx__xxxxxxxxx_x__.__xxxx_xx_____xxxxxxxxx__ { }
 namespace WelreLio._xxxxxxx_xx___xxxx___ { }
 namespace WelreLio.balance.v7 { }

@@ -3,7 +3,6 @@
 // imported by 38 files of the client (010) that wait on other names too.
 namespace WelreLio.Core.Model.Transient { }
 namespace WelreLio.Core.Platform { }
-namespace WelreLio.Serialization { }
 namespace WelreLio.Cloud.Models { }
 namespace WelreLio._x_xxx__xx_xxx___.__x_x_x____x_x____xx_xx { }
 namespace WelreLio._xx__x_x__xx_x___x_xx_.__xxx_x_x___x_xxxxx_x_ { }
@@ -26,11 +25,9 @@ namespace WelreLio.BL.DataExchange.TransactionData { }
 namespace WelreLio.BL.QM { }
 namespace WelreLio.BL.QM.Messages { }
 namespace WelreLio.BrainEngines.MagicClasses { }
-namespace WelreLio.BrainOs.Attributes { }
 namespace WelreLio.Bundles { }
 namespace WelreLio.Bundles.ServiceModel { }
 namespace WelreLio.BusinessLogic.Enums { }
-namespace WelreLio.Caching { }
 namespace WelreLio.CommonCore.Operations { }
 namespace WelreLio.CompanyAndPerson { }
 namespace WelreLio.Compression { }
@@ -47,9 +44,7 @@ namespace WelreLio.Core.Contents { }
 namespace WelreLio.Core.DTO { }
 namespace WelreLio.Core.DataAccess { }
 namespace WelreLio.Core.DataAccessLayer.Entities { }
-namespace WelreLio.Core.Entities.Calendar { }
 namespace WelreLio.Core.Exceptions { }
-namespace WelreLio.Core.FileSystem.Helpers { }
 namespace WelreLio.Core.FileSystem.Locking { }
 namespace WelreLio.Core.Foundations.General { }
 namespace WelreLio.Core.Hosting { }
@@ -58,7 +53,6 @@ namespace WelreLio.Core.Library { }
 namespace WelreLio.Core.Main { }
 namespace WelreLio.Core.Model.ChangeLog { }
 namespace WelreLio.Core.Model.Changes { }
-namespace WelreLio.Core.Model.Details { }
 namespace WelreLio.Core.Model.Formatting { }
 namespace WelreLio.Core.Model.History { }
 namespace WelreLio.Core.Model.Modifications { }
@@ -108,7 +102,6 @@ namespace WelreLio.Engine.Files { }
 namespace WelreLio.Engine.Results { }
 namespace WelreLio.Engine.Undo { }
 namespace WelreLio.Engines._x_x_x__x_xxxx__xx_____ { }
-namespace WelreLio.Eventing { }
 namespace WelreLio.Graphics.Wallpapers { }
 namespace WelreLio.Graphics.Wallpapers.Sources { }
 namespace WelreLio.Hashing { }
@@ -129,8 +122,6 @@ namespace WelreLio.Offscreen { }
 namespace WelreLio.Services.Entities { }
 namespace WelreLio.Shared.Logging { }
 namespace WelreLio.Sync.Access { }
-namespace WelreLio.Synchronization.Interfaces { }
-namespace WelreLio.Synchronization.Model.Entities { }
 namespace WelreLio.Sys.DataExchange.Jobs { }
 namespace WelreLio.Sys.Log { }
 namespace WelreLio.Sys.Logic { }
@@ -602,7 +593,6 @@ namespace WelreLio.Domain.Models { }
 namespace WelreLio.Domain.Response { }
 namespace WelreLio.Engine.Model { }
 namespace WelreLio.FirstWorkplace.Core.Models { }
-namespace WelreLio.Graphics.Drawing.Paths { }
 namespace WelreLio.Models.DB { }
 namespace WelreLio.NeuronViewer.Core { }
 namespace WelreLio.Search.Model { }

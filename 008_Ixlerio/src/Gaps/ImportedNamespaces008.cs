@@ -538,7 +538,6 @@ namespace Ixlerio.x_xxxx_xxx_x__xx_x__x_xx { }
 namespace Ixlerio.xx_______x__xx_x_x__x { }
 namespace Ixlerio.xxx { }
 namespace Ixlerio.xxx_xx_xxx_x_xxx__x_xxx.xxxx_xxx_x_x_xxx__xxx { }
-namespace WelreLio.IxlerioApp.IxlerioWrapper { }
 namespace WelreLio.Models.__x_x_xxx__xx____ { }
 namespace WelreLio.Models.__xx__xx__x__x__x__xxx { }
 namespace WelreLio.Models.__xx__xx__x_xx____ { }

@@ -86,11 +86,6 @@ namespace Ixlerio.Editor
         public int LineIndex { get; }
         public int LineCount { get; }
 
-        public LinesChangedEventArgs(int lineIndex, int lineCount)
-        {
-            LineIndex = lineIndex;
-            LineCount = lineCount;
-        }
     }
 
     /// <summary>

@@ -4,8 +4,6 @@ global using AttachmentFileState = WelreLio.Core.Model.AttachmentFileState;
 
 namespace WelreLio.BrainExchange.Model { }
 
-namespace WelreLio.Synchronization.Model { }
-
 // BrainFileSynchronization imports this namespace for nothing it uses; its declaring file
 // (Backup/FileManagement/BrainFilePathResolverFactory.cs) is not built yet.
 namespace WelreLio.Backup.FileManagement { }

@@ -12,7 +12,6 @@ namespace WelreLio.Toolbar
     public enum _DeviceOrientation
     {
         PORTRAIT,
-        LANDSCAPE,
     }
 
     public static class _ToolbarColorScheme

@@ -376,9 +376,6 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     /// <summary>NoteWindow: a note in a window of its own, with its editor.</summary>
     public class _xx_x____xxxx____xxx__x : __xxx__x_xx___x__x__xxx_
     {
-        public _xx_x____xxxx____xxx__x()
-        {
-        }
 
         /// <summary>The user's inbox note in a window of its own, by the window it was opened from (View.OpenInbox).</summary>
         public _xx_x____xxxx____xxx__x(Xwt.Widget owner, Guid userId)
