@@ -3,7 +3,6 @@ namespace CSharpMath.Structures
 {
     public readonly struct Thickness
     {
-
         public float Left { get; }
         public float Top { get; }
         public float Right { get; }

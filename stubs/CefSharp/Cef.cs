@@ -4,7 +4,6 @@ using System.IO;
 
 namespace CefSharp
 {
-
     public class CefCustomScheme
     {
         public string SchemeName { get; set; }
@@ -16,7 +15,6 @@ namespace CefSharp
         readonly List<CefCustomScheme> schemes = new List<CefCustomScheme>();
 
         public IReadOnlyList<CefCustomScheme> CefCustomSchemes => schemes;
-
     }
 
     public static class Cef

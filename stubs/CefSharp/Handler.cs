@@ -16,6 +16,5 @@ namespace CefSharp.Handler
         {
             return OnBeforeBrowse(chromiumWebBrowser, browser, frame, request, userGesture, isRedirect);
         }
-
     }
 }

@@ -7,7 +7,6 @@ using System.Windows.Input;
 
 namespace CefSharp.Wpf
 {
-
     public class BrowserSettings
     {
         public uint BackgroundColor { get; set; }

@@ -6,7 +6,6 @@ using System.Drawing.Imaging;
 
 namespace SkiaSharp.Views.Desktop
 {
-
     public static class Extensions
     {
         public static Bitmap ToBitmap(this SKBitmap skiaBitmap)
@@ -25,6 +24,5 @@ namespace SkiaSharp.Views.Desktop
             }
             return bitmap;
         }
-
     }
 }

@@ -19,5 +19,4 @@ namespace SkiaSharp.Views.WPF
             return bitmap;
         }
     }
-
 }

@@ -188,6 +188,5 @@ namespace Xwt
 				Timer.Dispose ();
 			}
 		}
-
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Xwt UI toolkit (headless): containers (Box, HBox, VBox, Table, FrameBox, Frame, ScrollView, Paned, Notebook, Expander) that keep their children and lay them out.
+// Stand-in for the Xwt UI toolkit (headless): containers (Box, HBox, VBox, Table, ScrollView) that keep their children and lay them out.
 using System;
 using System.Collections.Generic;
 using System.Linq;

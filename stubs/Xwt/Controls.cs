@@ -213,7 +213,6 @@ namespace Xwt
 		{
 			active = value;
 		}
-
 	}
 
 	public class TextEntry : Widget
@@ -310,5 +309,4 @@ namespace Xwt
 
 		public double Fraction { get => fraction; set => fraction = Math.Max (0, Math.Min (1, value)); }
 	}
-
 }

@@ -15,7 +15,6 @@ namespace Xwt
 		public Point Position => new Point (X, Y);
 		public PointerButton Button { get; set; } = PointerButton.Left;
 		public int MultiplePress { get; set; } = 1;
-
 	}
 
 	public class MouseMovedEventArgs : EventArgs
@@ -35,7 +34,6 @@ namespace Xwt
 
 	public class KeyEventArgs : EventArgs
 	{
-
 		public Key Key { get; }
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the Xwt UI toolkit (headless): file, folder, colour and message dialogs; with no user to choose, Run returns false (cancelled) and the dialogs keep what the code set.
+// Stand-in for the Xwt UI toolkit (headless): file, folder and message dialogs; with no user to choose, Run returns false (cancelled) and the dialogs keep what the code set.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -55,7 +55,6 @@ namespace Xwt
 
 	public class OpenFileDialog : FileDialog
 	{
-
 		public OpenFileDialog (string title) : base (title)
 		{
 		}
@@ -74,7 +73,6 @@ namespace Xwt
 
 	public class SelectFolderDialog : IDisposable
 	{
-
 		public SelectFolderDialog (string title)
 		{
 			Title = title;
@@ -112,11 +110,7 @@ namespace Xwt
 		public static void ShowError (string primaryText, string secondaryText) => ShowError (null, primaryText, secondaryText);
 		public static void ShowError (WindowFrame parent, string primaryText, string secondaryText) => Note ("error", primaryText, secondaryText);
 
-
 		public static void ShowMessage (string primaryText, string secondaryText) => ShowMessage (null, primaryText, secondaryText);
 		public static void ShowMessage (WindowFrame parent, string primaryText, string secondaryText) => Note ("message", primaryText, secondaryText);
-
-
-
 	}
 }

@@ -17,7 +17,6 @@ namespace Xwt
 			Y = y;
 		}
 
-
 		public static bool operator == (Point a, Point b) => a.X == b.X && a.Y == b.Y;
 		public static bool operator != (Point a, Point b) => !(a == b);
 
@@ -116,7 +115,6 @@ namespace Xwt
 	/// <summary>Space around a widget (margin, padding).</summary>
 	public struct WidgetSpacing : IEquatable<WidgetSpacing>
 	{
-
 		public double Left { get; set; }
 		public double Top { get; set; }
 		public double Right { get; set; }

@@ -83,14 +83,12 @@ namespace Xwt
 
 	public class TextCellView : CellView
 	{
-
 		public TextCellView (IDataField textField)
 		{
 			TextField = textField;
 		}
 
 		public IDataField TextField { get; set; }
-
 	}
 
 	public class ListViewColumn
@@ -117,15 +115,12 @@ namespace Xwt
 			Add (c);
 			return c;
 		}
-
 	}
 
 	/// <summary>Selection of rows shared by the list widgets.</summary>
 	public abstract class RowSelectionWidget : Widget
 	{
 		readonly SortedSet<int> selected = new SortedSet<int> ();
-
-
 
 		public void UnselectAll ()
 		{
@@ -180,7 +175,6 @@ namespace Xwt
 					source.RowsShifted += RowsShifted;
 			}
 		}
-
 	}
 
 	/// <summary>Items of a ComboBox or ListBox: values with the text shown for them.</summary>
@@ -283,7 +277,5 @@ namespace Xwt
 		}
 
 		public ItemCollection Items { get; } = new ItemCollection ();
-
 	}
-
 }

@@ -105,7 +105,6 @@ namespace Xwt
 
 		public event EventHandler Clicked;
 
-
 		public virtual void Dispose ()
 		{
 			subMenu?.Dispose ();
@@ -135,7 +134,6 @@ namespace Xwt
 		}
 
 		public event EventHandler Toggled;
-
 	}
 
 	public class SeparatorMenuItem : MenuItem

@@ -1,4 +1,4 @@
-// Stand-in for the Xwt UI toolkit (headless): data transfer types, the clipboard (an in-process store) and drag and drop.
+// Stand-in for the Xwt UI toolkit (headless): data transfer types and the clipboard (an in-process store).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -69,7 +69,5 @@ namespace Xwt
 		public static Image GetImage () => store.Image;
 
 		public static object GetData (TransferDataType type) => store.GetValue (type);
-
 	}
-
 }

@@ -144,7 +144,6 @@ namespace Xwt
 			w.parent = null;
 		}
 
-
 		/// <summary>Gives the widget the focus of its window (the previous one loses it), raising GotFocus / LostFocus.</summary>
 		public void SetFocus ()
 		{

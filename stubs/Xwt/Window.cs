@@ -266,7 +266,6 @@ namespace Xwt
 		Command resultCommand;
 		bool running;
 
-
 		internal void OnCommandActivated (Command cmd)
 		{
 			Respond (cmd);
@@ -282,7 +281,6 @@ namespace Xwt
 
 	public class Command : IEquatable<Command>
 	{
-
 		public Command (string id, string label)
 		{
 			Id = id;

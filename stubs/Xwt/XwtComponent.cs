@@ -6,7 +6,6 @@ namespace Xwt
 {
 	public class XwtComponent : Component
 	{
-
 		public bool IsDisposed { get; private set; }
 
 		protected override void Dispose (bool disposing)

@@ -1,5 +1,4 @@
-// Stand-in for Xamarin.Mac's AppKit drawing resources (NSAppearance, NSColor, NSCursor, NSImage, NSGraphicsContext): they keep their values;
-// NSFontManager lists the font families installed on the machine (through SkiaSharp's font manager).
+// Stand-in for Xamarin.Mac's AppKit drawing resources (NSImage): an image keeps its data and size.
 using System;
 using System.IO;
 using System.Linq;
@@ -8,7 +7,6 @@ using Foundation;
 
 namespace AppKit
 {
-
 	public class NSImage : NSObject, INSPasteboardWriting
 	{
 		public NSImage (NSData data) { Data = data; }
@@ -21,5 +19,4 @@ namespace AppKit
 
 		public NSData AsTiff () => Data;
 	}
-
 }

@@ -17,7 +17,6 @@ namespace AppKit
 
 		public NSWindow KeyWindow { get; internal set; }
 
-
 		NSWindow modalWindow;
 
 		public NSWindow ModalWindow => modalWindow;

@@ -20,7 +20,6 @@ namespace AppKit
 
 	public class NSEvent : NSObject
 	{
-
 		public CGPoint LocationInWindow { get; set; }
 		public NSEventModifierMask ModifierFlags { get; set; }
 		public nfloat ScrollingDeltaX { get; set; }
@@ -31,6 +30,5 @@ namespace AppKit
 		public nuint ButtonNumber { get; set; }
 
 		public static CGPoint CurrentMouseLocation { get; internal set; }
-
 	}
 }

@@ -1,6 +1,5 @@
-// Stand-in for Xamarin.Mac's AppKit.NSMenu, NSMenuItem, NSTextInputContext, NSAppleScript, NSAppleEventManager and
-// NSCIImageRep. Menus keep their items; no menu is shown, so PopUpMenu returns without a choice. AppleScript and Apple
-// events do not exist here: a script reports an error, and the event handler is kept.
+// Stand-in for Xamarin.Mac's Foundation.NSAppleScript and NSAppleEventDescriptor. AppleScript does not exist here:
+// a script reports an error.
 using System;
 using System.Collections.Generic;
 using CoreGraphics;
@@ -24,8 +23,5 @@ namespace Foundation
 
 	public class NSAppleEventDescriptor : NSObject
 	{
-
-
 	}
-
 }

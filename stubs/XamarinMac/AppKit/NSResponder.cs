@@ -42,7 +42,6 @@ namespace AppKit
 		public NSView () { }
 		public NSView (CGRect frameRect) { frame = frameRect; }
 
-
 		public virtual CGRect Frame {
 			get => frame;
 			set {
@@ -106,9 +105,6 @@ namespace AppKit
 		readonly List<NSTrackingArea> trackingAreas = new List<NSTrackingArea> ();
 		public void AddTrackingArea (NSTrackingArea area) => trackingAreas.Add (area);
 		public void RemoveTrackingArea (NSTrackingArea area) => trackingAreas.Remove (area);
-
-
-
 	}
 
 	[Flags]
@@ -132,14 +128,12 @@ namespace AppKit
 
 	public class NSControl : NSView
 	{
-
 		public virtual string StringValue { get; set; } = string.Empty;
 	}
 
 	public class NSTextField : NSControl
 	{
 		string stringValue = string.Empty;
-
 
 		// Headless: the text a field shows is written to the log.
 		public override string StringValue {
@@ -153,7 +147,6 @@ namespace AppKit
 
 	public class NSProgressIndicator : NSView
 	{
-
 		bool animating;
 
 		public void StartAnimation (NSObject sender) => animating = true;
@@ -167,7 +160,6 @@ namespace AppKit
 	public class NSScrollView : NSView
 	{
 		public NSScrollView (CGRect frameRect) : base (frameRect) { }
-
 
 		public NSScrollerStyle ScrollerStyle { get; set; }
 
@@ -184,6 +176,5 @@ namespace AppKit
 	public class NSViewController : NSResponder
 	{
 		protected NSViewController (NativeHandle handle) : base (handle) { }
-
 	}
 }

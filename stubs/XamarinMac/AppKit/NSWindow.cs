@@ -11,7 +11,6 @@ using ObjCRuntime;
 
 namespace AppKit
 {
-
 	public class NSScreen : NSObject
 	{
 		public static NSScreen MainScreen { get; } = new NSScreen ();
@@ -67,8 +66,6 @@ namespace AppKit
 			IsVisible = false;
 			ParentWindow?.RemoveChildWindow (this);
 		}
-
-
 
 		public void RemoveChildWindow (NSWindow childWin)
 		{

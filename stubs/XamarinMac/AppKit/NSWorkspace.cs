@@ -1,6 +1,5 @@
-// Stand-in for Xamarin.Mac's AppKit.NSWorkspace and NSRunningApplication. They answer from this machine: the running
-// application is this process; with no other windowed application here, it is also the frontmost one. Opening files and
-// URLs goes through the machine's launcher (xdg-open) where there is one, else it fails and says so.
+// Stand-in for Xamarin.Mac's AppKit.NSWorkspace. It answers from this machine: opening files goes through the machine's
+// launcher (xdg-open) where there is one, else it fails and says so; recycled files go to the user's trash folder.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -9,11 +8,9 @@ using Foundation;
 
 namespace AppKit
 {
-
 	public class NSWorkspace : NSObject
 	{
 		public static NSWorkspace SharedWorkspace { get; } = new NSWorkspace ();
-
 
 		public bool OpenFile (string fullPath) => Launch (fullPath);
 

@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Mac's Foundation registration attributes (Register, Export, Outlet, Action): they name what the host connects.
+// Stand-in for Xamarin.Mac's Foundation registration attributes (Register, Export, Outlet): they name what the host connects.
 using System;
 
 namespace Foundation
@@ -23,5 +23,4 @@ namespace Foundation
 	{
 		public OutletAttribute () { }
 	}
-
 }

@@ -1,5 +1,5 @@
-// Stand-in for Xamarin.Mac's Foundation.NSProcessInfo, NSFileManager, NSUserDefaults and NSBundle: they answer from this machine
-// (its operating system, file systems, the process's files); user defaults are kept for the run.
+// Stand-in for Xamarin.Mac's Foundation.NSProcessInfo, NSFileManager and NSBundle: they answer from this machine
+// (its operating system, file systems, the process's files).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,7 +39,6 @@ namespace Foundation
 				return current.Minor > version.Minor;
 			return current.PatchVersion >= version.PatchVersion;
 		}
-
 	}
 
 	public class NSFileSystemAttributes

@@ -41,7 +41,6 @@ namespace Foundation
 		}
 
 		public byte[] ToArray () => (byte[])bytes.Clone ();
-
 	}
 
 	public class NSError : NSObject
@@ -101,7 +100,6 @@ namespace Foundation
 			get => this [(NSObject)new NSString (key)];
 			set => this [(NSObject)new NSString (key)] = value;
 		}
-
 	}
 
 	public class NSMutableDictionary : NSDictionary

@@ -54,7 +54,6 @@ namespace Foundation
 	public class NSMutableUrlRequest : NSUrlRequest
 	{
 		public NSMutableUrlRequest (NSUrl url) : base (url) { }
-
 	}
 
 	public enum NSUrlCacheStoragePolicy : ulong
@@ -151,5 +150,4 @@ namespace Foundation
 			return false;
 		}
 	}
-
 }

@@ -58,7 +58,6 @@ namespace SkiaSharp.Views.Mac
 
 	public static class AppleExtensions
 	{
-
 		// Images travel as their encoded data (PNG) between NSImage and SkiaSharp.
 		public static SKBitmap ToSKBitmap (this NSImage image)
 		{
@@ -72,6 +71,5 @@ namespace SkiaSharp.Views.Mac
 			using (var png = image.Encode (SKEncodedImageFormat.Png, 100))
 				return new NSImage (NSData.FromArray (png.ToArray ())) { Size = new CGSize (bitmap.Width, bitmap.Height) };
 		}
-
 	}
 }

@@ -91,7 +91,6 @@ namespace Xwt.Drawing
 		Point current;
 		bool hasPath;
 
-
 		internal void ClearPath () => hasPath = false;
 
 		public void ClosePath ()

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace Xwt.Drawing
 {
-
 	abstract class TextAttribute
 	{
 		public int StartIndex { get; set; }
