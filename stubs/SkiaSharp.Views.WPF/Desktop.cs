@@ -1,5 +1,5 @@
-// Stand-in for SkiaSharp.Views.Desktop (not served by any registry): the paint event arguments and the pixel
-// conversions between SkiaSharp bitmaps and System.Drawing bitmaps.
+// Stand-in for SkiaSharp.Views.Desktop (not served by any registry): the pixel conversion of a SkiaSharp bitmap to a
+// System.Drawing bitmap.
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;

@@ -1,5 +1,4 @@
-// Stand-in for SkiaSharp.Views.WPF (not served by any registry): a WPF element that lets its owner paint on a
-// SkiaSharp surface laid over a WriteableBitmap, and the BitmapSource conversion.
+// Stand-in for SkiaSharp.Views.WPF (not served by any registry): the conversion of a WPF BitmapSource to a SkiaSharp bitmap.
 using System;
 using System.Windows;
 using System.Windows.Media;
