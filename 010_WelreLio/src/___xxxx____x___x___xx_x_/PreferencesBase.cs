@@ -67,6 +67,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
         static string Unscramble(string text, string key)
         {
+            if (key.Length < 4) return text;
             char seed = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] chars = text.ToCharArray();
             for (int i = 0; i < chars.Length; i++)

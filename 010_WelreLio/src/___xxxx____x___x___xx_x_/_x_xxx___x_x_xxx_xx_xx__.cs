@@ -230,6 +230,7 @@ Get<global::Ixlerio.__xxxxx__x___xxxx___x__x>(Key109);
         private static string Decode(string encoded,
 string key)
         {
+            if (key.Length < 4) return encoded;
             char seed = (char)(key[0] + key[1] +
 key[2] + key[3]);
             char[] chars = encoded.ToCharArray();

@@ -15,6 +15,7 @@ namespace WelreLio.Common
 
         private static string Unscramble(string text, string key)
         {
+            if (key.Length < 4) return text;
             var seed = (char)(key[0] + key[1] + key[2] + key[3]);
             var chars = text.ToCharArray();
 

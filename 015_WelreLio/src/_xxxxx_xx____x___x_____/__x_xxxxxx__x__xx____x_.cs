@@ -31,6 +31,7 @@ public partial class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_
 
     private static string DecodeKey(string encoded, string salt)
     {
+        if (salt.Length < 4) return encoded;
         char seed = (char)((int)salt[0] + (int)salt[1] + (int)salt[2] + (int)salt[3]);
         char[] chars = encoded.ToCharArray();
         for (int i = 0; i < chars.Length; i++)
