@@ -1,4 +1,4 @@
-// Gap: the proxy the HTTP client factories route through (ProxyHttpClientFactory, WelreLioProxyHttpClientFactory,
+// Gap: the proxy the HTTP client factories route through (ProxyHttpClientFactory and its listed-out copies,
 // ClientBrain's ConnectionSettings); declared nowhere. Members as those callers read them.
 namespace WelreLio.Client
 {
@@ -13,23 +13,5 @@ namespace WelreLio.Client
         public string UserName { get; set; }
 
         public string Password { get; set; }
-    }
-}
-
-namespace WelreLio.Client
-{
-    // Gap: the proxy settings NetworkConnection (src/Client/NetworkConnection.cs) routes its HTTP client through,
-    // declared nowhere; members as that caller reads them.
-    public class NetworkSettings
-    {
-        public bool UseProxy { get; set; }
-
-        public string ProxyHost { get; set; }
-
-        public int ProxyPort { get; set; }
-
-        public string ProxyUserName { get; set; }
-
-        public string ProxyPassword { get; set; }
     }
 }

@@ -8,23 +8,9 @@ using System.Text;
 
 namespace WelreLio.Services
 {
-    public sealed class TinyIoCDependencyResolver : IDependencyResolver
-    {
-        private readonly TinyIoC.TinyIoCContainer container;
-        public TinyIoCDependencyResolver(TinyIoC.TinyIoCContainer container)
-        {
-            this.container = container;
-        }
-        public T Resolve<T>() where T : class
-        {
-            return container.Resolve<T>();
-        }
-
-        public object Resolve(Type type)
-        {
-            return container.Resolve(type);
-        }
-    }
+    // TinyIoCDependencyResolver stood here, the same class member for member as the built Core/TinyIoCDependencyResolver.cs
+    // (a sealed IDependencyResolver over a TinyIoC container handed to its constructor, Resolve<T> and Resolve(Type) asking
+    // the container); nothing calls it, so that one stays.
     // EncryptedKeyContainer stood here, the same class member for member as the built Core/ProtectedKey.cs (the message,
     // the key encrypted with a password-derived key under the same JSON names Data1-Data4 and Version, the password hash,
     // salt and IV; GetKey after VerifyPassword, through CryptoHelper below); nothing calls it, so that one stays.
