@@ -18,7 +18,8 @@ namespace WelreLio.Search.Model
     {
     }
 
-    // The attachment record that AttachmentInfo wraps (Search/AttachmentInfo.cs reads these members).
+    // The attachment record of an attachment hit (SearchResult and SearchHitRecord name it; its members are those the
+    // listed-out copy Search/AttachmentInfo.cs read).
     public class Attachment
     {
         public WelreLio.Core.Model.AttachmentType Type { get; set; }
