@@ -1,26 +1,37 @@
+using System.Linq;
 using WelreLio._xx_x_xx___xxxx_xxxxxx_x;
 using Xunit;
 
 namespace WelreLio.Tests
 {
     // Session 22: the jobs named in issues 7 and 9 to 15 that had built first-commit code and no test.
+    [Collection("Xwt application")] // the open-file link's message runs on the Xwt stand-in's one application loop
     public class Session22JobsTests
     {
         // Issue 7, the URL hand-off: a link the single-instance pipe or the command line hands to the program goes through
-        // 015 DistribHelpers.LaunchUrl, which tells its kinds apart by their schemes: an open-file link reaches the app's
-        // argument handler as the bare path, a brain command link and a share link go on whole to their own handlers.
+        // 015 DistribHelpers.LaunchUrl, which tells its kinds apart by their schemes: an open-file link reaches the built
+        // main window's file handler as the bare path (with nobody signed in, it is refused with a message over the
+        // window), a share link goes on whole to its own handler.
         [Fact]
-        public void LaunchUrl_HandsEachLinkKindToItsHandler_AnOpenFileLinkAsItsPath()
+        public void LaunchUrl_HandsAnOpenFileLinkToTheMainWindowsFileHandler_AShareLinkToItsOwn()
         {
+            Xwt.Application.Initialize();
             var requests = ______xxxxx__x____xxxxxx.PendingRequests;
             requests.Clear();
+            WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.__x_xx_____xx_xx_x____xx(true);
+            WelreLio._xx__xxx_x__x__xxx_xx_xx._x___x_xx_x_xxxxx_xx_xx shown = null;
+            Xwt.Application.Invoke(() =>
+            {
+                shown = Xwt.WindowFrame.OpenWindows.OfType<WelreLio._xx__xxx_x__x__xxx_xx_xx._x___x_xx_x_xxxxx_xx_xx>().SingleOrDefault();
+                shown?.Close();
+            });
 
             DistribHelpers.LaunchUrl("openfile:///home/user/Plans/plan.pdf", false);
-            DistribHelpers.LaunchUrl("braincmd://Present", false);
             DistribHelpers.LaunchUrl("welrelio-share://item/42", false);
             DistribHelpers.LaunchUrl("https://example.invalid/page", false);
 
-            Assert.Equal(new[] { "/home/user/Plans/plan.pdf", "braincmd://Present", "welrelio-share://item/42" }, requests.ToArray());
+            Assert.NotNull(shown);
+            Assert.Equal(new[] { "welrelio-share://item/42" }, requests.ToArray());
             requests.Clear();
         }
     }

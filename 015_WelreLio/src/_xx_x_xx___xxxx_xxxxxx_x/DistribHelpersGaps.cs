@@ -40,18 +40,17 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         /// <summary>The window dialogs open above: the main window.</summary>
         public static Window __x_x__xx_xx__xx______ => App.MainWindow.Window;
 
-        /// <summary>Opens a link to a thought of a brain.</summary>
-        public static void _x__xx______xx__xx_x__x_(string url) => Request(url);
+        /// <summary>Opens a brain command link: the built main window's brain link handler (TryOpenBrainLink), which the
+        /// twin dispatch 006 BrowserRequestHandler.OnBeforeBrowse hands the same links to; it hands a link to
+        /// UrlCommandHandler only past its check against the brain link prefix, a hidden string.</summary>
+        public static void _x__xx______xx__xx_x__x_(string url) => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.__x_xx___x_xx_xx__x____(url);
 
         /// <summary>Opens a shared item's link.</summary>
         public static void _xx_x_xxxx_x_x_x__xxx_x_(string url) => Request(url);
 
-        /// <summary>Handles the command-line arguments (files and links) handed to the program.</summary>
-        public static void __xxxxx__xxx_xx_xx___xx_(string[] arguments)
-        {
-            foreach (var argument in arguments)
-                Request(argument);
-        }
+        /// <summary>Opens the files handed to the program: the built main window's file handler (OpenFiles), which
+        /// 006 BrowserRequestHandler hands an open-file link's path to.</summary>
+        public static void __xxxxx__xxx_xx_xx___xx_(string[] arguments) => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.___xxxx___x_______x___(arguments);
 
         /// <summary>Saves what is open; the brains save as they change, so nothing is waiting here.</summary>
         public static void _xxx_x__x_______x__x___x(bool askFirst)
