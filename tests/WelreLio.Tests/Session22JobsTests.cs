@@ -11,13 +11,11 @@ namespace WelreLio.Tests
         // Issue 7, the URL hand-off: a link the single-instance pipe or the command line hands to the program goes through
         // 015 DistribHelpers.LaunchUrl, which tells its kinds apart by their schemes: an open-file link reaches the built
         // main window's file handler as the bare path (with nobody signed in, it is refused with a message over the
-        // window), a share link goes on whole to its own handler.
+        // window).
         [Fact]
-        public void LaunchUrl_HandsAnOpenFileLinkToTheMainWindowsFileHandler_AShareLinkToItsOwn()
+        public void LaunchUrl_HandsAnOpenFileLinkToTheMainWindowsFileHandler()
         {
             Xwt.Application.Initialize();
-            var requests = ______xxxxx__x____xxxxxx.PendingRequests;
-            requests.Clear();
             WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.__x_xx_____xx_xx_x____xx(true);
             WelreLio._xx__xxx_x__x__xxx_xx_xx._x___x_xx_x_xxxxx_xx_xx shown = null;
             Xwt.Application.Invoke(() =>
@@ -27,12 +25,8 @@ namespace WelreLio.Tests
             });
 
             DistribHelpers.LaunchUrl("openfile:///home/user/Plans/plan.pdf", false);
-            DistribHelpers.LaunchUrl("welrelio-share://item/42", false);
-            DistribHelpers.LaunchUrl("https://example.invalid/page", false);
 
             Assert.NotNull(shown);
-            Assert.Equal(new[] { "welrelio-share://item/42" }, requests.ToArray());
-            requests.Clear();
         }
     }
 }

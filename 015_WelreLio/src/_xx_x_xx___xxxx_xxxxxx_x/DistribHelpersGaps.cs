@@ -29,13 +29,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     /// <summary>The application's actions that DistribHelpers hands links and arguments to.</summary>
     public partial class ______xxxxx__x____xxxxxx
     {
-        static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(nameof(______xxxxx__x____xxxxxx));
-
         /// <summary>The brain shown in this window (the menu condition BrainVisible tests it); null while none is open.</summary>
         public WelreLio.WelreLioContext.BrainContext _xxx_x__x___x_x_________ { get; set; }
-
-        /// <summary>The links and arguments handed to the program, in order, until a window takes them.</summary>
-        public static Queue<string> PendingRequests { get; } = new Queue<string>();
 
         /// <summary>The window dialogs open above: the main window.</summary>
         public static Window __x_x__xx_xx__xx______ => App.MainWindow.Window;
@@ -45,8 +40,9 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         /// UrlCommandHandler only past its check against the brain link prefix, a hidden string.</summary>
         public static void _x__xx______xx__xx_x__x_(string url) => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.__x_xx___x_xx_xx__x____(url);
 
-        /// <summary>Opens a shared item's link.</summary>
-        public static void _xx_x_xxxx_x_x_x__xxx_x_(string url) => Request(url);
+        /// <summary>Opens a shared item's link: the built main window's program-link handler, which 006
+        /// BrowserRequestHandler hands the same links to.</summary>
+        public static void _xx_x_xxxx_x_x_x__xxx_x_(string url) => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._xxx__xxxx____x_x_x_x_xx(url);
 
         /// <summary>Opens the files handed to the program: the built main window's file handler (OpenFiles), which
         /// 006 BrowserRequestHandler hands an open-file link's path to.</summary>
@@ -55,12 +51,6 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         /// <summary>Saves what is open; the brains save as they change, so nothing is waiting here.</summary>
         public static void _xxx_x__x_______x__x___x(bool askFirst)
         {
-        }
-
-        static void Request(string request)
-        {
-            logger.Info(request);
-            PendingRequests.Enqueue(request);
         }
     }
 
