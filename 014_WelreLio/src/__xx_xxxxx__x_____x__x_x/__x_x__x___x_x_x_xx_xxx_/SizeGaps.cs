@@ -1,5 +1,5 @@
-// Gap: the window size and position type that WindowEntity, Purpose and Data name in CoreFx.System.Drawing under this
-// name, declared nowhere; WindowEntity multiplies its two measures for the buffer size.
+// Gap: the window size and position type that Purpose and Data name in CoreFx.System.Drawing under this
+// name, declared nowhere (WindowEntity, which multiplied its two measures, is listed out as a copy of CachedImage).
 namespace CoreFx.System.Drawing
 {
     public struct __xx_xx__xxxxxxxxx_____x
