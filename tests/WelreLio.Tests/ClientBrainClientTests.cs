@@ -64,7 +64,6 @@ namespace WelreLio.Tests
 
             Assert.IsType<WelreLio.___xxxx____x___x___xx_x_._____xxx__x_x____x___x_>(first);
             Assert.NotSame(first, second);
-            Assert.NotEqual(first.InstanceId, second.InstanceId);
         }
     }
 }

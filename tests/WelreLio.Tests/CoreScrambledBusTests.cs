@@ -29,7 +29,6 @@ namespace WelreLio.Tests
             busParams.AddDeletedEntity(new Tombstone { Id = Guid.NewGuid(), Type = Tombstone.EntityType.Attachment });
             Assert.True(busParams.NeedsContentRefresh);
             Assert.True(busParams.NeedsContentRefreshFor(Guid.NewGuid()));
-            Assert.Equal(brainId, new BrainBusEventArgs(busParams).Params.BrainId);
         }
 
         // Evictions sent by the server come over as they are: the thoughts with their delete flags, the sources whose

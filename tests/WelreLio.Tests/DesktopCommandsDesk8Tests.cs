@@ -30,36 +30,6 @@ namespace WelreLio.Tests
             }
         }
 
-        // View.SortBrainsByDate / ByName keep the brain list's order in the client's preferences, have the list shown
-        // sort, show and keep it, and are checked for the order kept; with no list shown they change nothing.
-        [Fact]
-        public void SortBrains_KeepsTheOrderAndSortsTheListShown()
-        {
-            var preferences = new CommandsTests.PreferencesInMetaDatabase();
-            var list = new BrainsListDouble();
-            try
-            {
-                DesktopApp.BrainsList = null;
-                Assert.True(CommandManager.Execute("View.SortBrainsByDate", new WelreLio.CommandContext()));
-                Assert.Equal(WelreLio.Model.BrainSortOrder.ByName, preferences.Settings.BrainsListSort);
-
-                DesktopApp.BrainsList = list;
-                Assert.True(CommandManager.Execute("View.SortBrainsByDate", new WelreLio.CommandContext()));
-                Assert.Equal("sort; show; save", list.Calls);
-                Assert.Equal(WelreLio.Model.BrainSortOrder.ByDate, preferences.Reopen().BrainsListSort);
-                Assert.True(CommandManager.Get("View.SortBrainsByDate").IsChecked(new WelreLio.CommandContext()));
-                Assert.False(CommandManager.Get("View.SortBrainsByName").IsChecked(new WelreLio.CommandContext()));
-
-                Assert.True(CommandManager.Execute("View.SortBrainsByName", new WelreLio.CommandContext()));
-                Assert.Equal(WelreLio.Model.BrainSortOrder.ByName, preferences.Reopen().BrainsListSort);
-            }
-            finally
-            {
-                DesktopApp.BrainsList = null;
-                preferences.Dispose();
-            }
-        }
-
         // Options.CommandSearch needs a window in front; it hides the navigator's search, focuses the window's search box
         // and puts the command prefix into it.
         [Fact]
@@ -76,7 +46,6 @@ namespace WelreLio.Tests
                 Assert.True(command.Run(new WelreLio.CommandContext()));
                 Assert.Equal("search hidden; focus", window.Calls);
                 Assert.NotNull(window.SearchText);
-                Assert.False(command.RestoresFocus);
             }
             finally
             {

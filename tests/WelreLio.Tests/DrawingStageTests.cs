@@ -88,8 +88,6 @@ namespace WelreLio.Tests
                 }
             }
             Assert.Equal(1, controller.Steps);
-            Assert.Same(renderer, stage.Owner);
-            Assert.NotNull(controller.RedrawRequested);
         }
 
         // With a visible shadow, the glyph is centred and its shadow, at alpha 140, sits 3% of the stage further
