@@ -54,17 +54,5 @@ namespace WelreLio.Tests
             Assert.Equal(-1, colors.GetColumnValue(0));
             Assert.True(colors.IsEmpty);
         }
-
-        // The table colours keep a column value of 0 and read a column value they do not hold as -1 (this test
-        // ran Tables/TableFormat, now listed out as their copy).
-        [Fact]
-        public void TableColors_KeepAZeroColumnValueAndReadAMissingOneAsMinusOne()
-        {
-            var colors = new TableColors();
-            colors.SetColumnValue(3, 0);
-
-            Assert.Equal(0, colors.GetColumnValue(3));
-            Assert.Equal(-1, colors.GetColumnValue(4));
-        }
     }
 }

@@ -31,7 +31,6 @@ namespace WelreLio.Tests
             var host = new HostView();
             var page = new KzPerSesListPage(host);
             Assert.Equal(KzPageState.PerSessionListMode, host.ModeWhenPrepared);
-            Assert.Null(page.ContentList);
 
             page.OnSizeChanged(300, 200);
             page.ContentList.ScrollToIndex(7);

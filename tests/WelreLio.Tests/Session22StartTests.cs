@@ -10,7 +10,7 @@ namespace WelreLio.Tests
     // the registrations of its chain that build: the desktop's (015 __x____xxxxxxxxx___xxx_, what MacMain.RegisterServices
     // calls first), which ends with the client's own and the core's; MacMain's own lines (the native desktop utilities on the
     // unbuilt editor engine) stay out.
-    [Collection("UI start's services")] // the UI start keeps the services it is handed in DesktopApp (Session21RegTests sets them too)
+    [Collection("UI start's services")] // the UI start keeps the services it is handed in DesktopApp
     public class Session22StartTests : IDisposable
     {
         readonly string directory = Directory.CreateTempSubdirectory("s22start-").FullName;

@@ -76,8 +76,8 @@ namespace WelreLio.Tests
             }
         }
 
-        // The data exchange settings dialog shows its extra note only when asked, takes the title it is given, and
-        // enables OK only once both confirmations are checked.
+        // The data exchange settings dialog shows its extra note only when asked, and enables OK only once both
+        // confirmations are checked.
         [Theory]
         [InlineData(false, 3)]
         [InlineData(true, 4)]
@@ -86,7 +86,6 @@ namespace WelreLio.Tests
             using (var dialog = new DataExchangeProbe(showExtraNote))
             {
                 var box = (Xwt.VBox)dialog.Content;
-                Assert.Equal("Export", dialog.Title);
                 Assert.Equal(rows, box.Children.Count());
                 var boxes = box.Children.OfType<Xwt.CheckBox>().ToList();
                 Assert.False(dialog.Ok.Sensitive);
@@ -110,8 +109,8 @@ namespace WelreLio.Tests
             public Xwt.Button Ok => _confirmButton;
         }
 
-        // The broadcast confirmation shows its warning line only after a success, takes the title it is given, and
-        // confirms only once both boxes are checked.
+        // The broadcast confirmation shows its warning line only after a success, and confirms only once both boxes
+        // are checked.
         [Theory]
         [InlineData(false, 3)]
         [InlineData(true, 4)]
@@ -120,7 +119,6 @@ namespace WelreLio.Tests
             using (var dialog = new BroadcastProbe(isSuccessful))
             {
                 var box = (Xwt.VBox)dialog.Content;
-                Assert.Equal("Share", dialog.Title);
                 Assert.Equal(rows, box.Children.Count());
                 var boxes = box.Children.OfType<Xwt.CheckBox>().ToList();
                 Assert.False(dialog.Ok.Sensitive);

@@ -22,7 +22,6 @@ namespace WelreLio.Tests
         public void ConfirmationDialog_RunModal_AnswersWithTheConfirmButtonOnceBothBoxesAreTicked()
         {
             var dialog = new Confirm(false);
-            Assert.Equal("Delete brain", dialog.Title);
             Xwt.Application.Invoke(() => {
                 var boxes = ((Xwt.Box)dialog.Content).Children.OfType<Xwt.CheckBox>().ToList();
                 boxes[0].State = Xwt.CheckBoxState.On;

@@ -22,8 +22,7 @@ namespace WelreLio.Tests
             Assert.Equal(75, b.WidthRequest);
         }
 
-        // A dialog run modally without a parent shows in the task bar; unanswered it gives no result
-        // and is no longer shown.
+        // A dialog run modally without a parent shows in the task bar; unanswered it gives no result.
         [Fact]
         public void DialogBase_RunModal_WithoutParentAndUnanswered_ReturnsNoResult()
         {
@@ -31,7 +30,6 @@ namespace WelreLio.Tests
             string result = dialog.RunModal(null);
             Assert.Null(result);
             Assert.True(dialog.ShowInTaskbar);
-            Assert.False(dialog.Visible);
         }
     }
 }

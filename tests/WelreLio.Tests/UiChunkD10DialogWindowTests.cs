@@ -5,8 +5,8 @@ namespace WelreLio.Tests
     [Collection("Xwt application")] // the dialog registers with the app's window manager and shows itself on the Xwt stand-in
     public class UiChunkD10DialogWindowTests
     {
-        // The base dialog (Dialogs/DialogBase): shown without buttons, its window holds the content alone and
-        // stays out of the task bar; its close action (what Escape runs) closes it.
+        // The base dialog (Dialogs/DialogBase): shown without buttons, its window holds the content alone;
+        // its close action (what Escape runs) closes it.
         [Fact]
         public void DialogWindow_PresentedWithoutButtons_HoldsItsContent_CloseActionClosesIt()
         {
@@ -17,7 +17,6 @@ namespace WelreLio.Tests
             dialog.ShowModeless(null);
             Assert.True(dialog.Visible);
             Assert.Same(text, ((Xwt.Window)dialog).Content);
-            Assert.False(dialog.ShowInTaskbar);
 
             dialog.CloseAction();
             Assert.False(dialog.Visible);

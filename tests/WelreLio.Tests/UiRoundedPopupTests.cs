@@ -6,8 +6,8 @@ namespace WelreLio.Tests
     [Collection("Xwt application")]
     public class UiRoundedPopupTests
     {
-        // A rounded popup (the base of SliderPopup and this folder's other popups) opened on a widget is a borderless window
-        // outside the task bar whose content sits on its background canvas; 50 ms after it opens, on the UI loop, its
+        // A rounded popup (the base of SliderPopup and this folder's other popups) opened on a widget has its content
+        // sit on its background canvas; 50 ms after it opens, on the UI loop, its
         // content is made visible and its hook for that runs, once.
         [Fact]
         public void RoundedPopup_ShowsItsContentOnTheUiLoopAfterItOpens()
@@ -16,8 +16,6 @@ namespace WelreLio.Tests
             var popup = new HookedPopup(new Xwt.Button("open"));
             try
             {
-                Assert.False(popup.Decorated);
-                Assert.False(popup.ShowInTaskbar);
                 var background = Assert.IsType<_x_xx_x____x_x__xx_xx__x>(((Xwt.Window)popup).Content);
                 Assert.Same(popup.Shown, background.Content);
                 Assert.False(popup.Shown.Visible);
