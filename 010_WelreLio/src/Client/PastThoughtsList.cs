@@ -44,7 +44,7 @@ namespace WelreLio.Client
             {
                 if ( found )
                     return id;
-                found = id.Equals( after );
+                found = id.Equals( after.Id );
             }
             return null;
         }
