@@ -1,7 +1,7 @@
 using System;
 using WelreLio.Core.Model;
 using Xunit;
-using SearchResultItem = WelreLio._xxx_x__xx_x_x_xx_xxxxx_.SearchResultItem;
+using SearchResult = WelreLio.Core.SearchResult;
 
 namespace WelreLio.Tests
 {
@@ -16,33 +16,33 @@ namespace WelreLio.Tests
             public string NameForSearchSort { get; set; }
         }
 
-        // A search entry made from free text shows that text and keeps a custom value and detail; one made from an
-        // entity carries the entity's id, shows its name and drops custom values; a prefixed entry shows its prefix
-        // before the name and is the only kind that carries a parent.
+        // A search entry made from free text shows that text and keeps a description and hint; one made from an
+        // entity carries the entity's id, shows its name and drops them; a nested entry shows its prefix before the
+        // name and is the only kind that carries an owner.
         [Fact]
         public void SearchEntry_KeepsCustomValuesOnlyForText_AndShowsItsKindsName()
         {
-            SearchResultItem text = SearchResultItem.FromText("meeting");
-            text.CustomValue = "value";
-            text.CustomDetail = "detail";
+            SearchResult text = SearchResult.FromText("meeting");
+            text.Description = "value";
+            text.Hint = "detail";
             Assert.Equal("meeting", text.DisplayName);
-            Assert.Equal("value", text.CustomValue);
-            Assert.Equal("detail", text.CustomDetail);
+            Assert.Equal("value", text.Description);
+            Assert.Equal("detail", text.Hint);
             Assert.Equal(Guid.Empty, text.Id);
 
             var entity = new Entity { Id = Guid.NewGuid(), NameForSearch = "Plan" };
-            SearchResultItem fromEntity = SearchResultItem.FromEntity(entity);
-            fromEntity.CustomValue = "value";
-            Assert.Null(fromEntity.CustomValue);
+            SearchResult fromEntity = SearchResult.FromEntity(entity);
+            fromEntity.Description = "value";
+            Assert.Null(fromEntity.Description);
             Assert.Equal(entity.Id, fromEntity.Id);
             Assert.Equal("Plan", fromEntity.DisplayName);
-            Assert.Equal(Guid.Empty, fromEntity.ParentId);
+            Assert.Equal(Guid.Empty, fromEntity.OwnerId);
 
             Guid parentId = Guid.NewGuid();
-            SearchResultItem prefixed = SearchResultItem.FromPrefixedId(Guid.NewGuid(), "Tag", parentId);
+            SearchResult prefixed = SearchResult.FromNested(Guid.NewGuid(), "Tag", parentId);
             prefixed.Entity = entity;
-            Assert.Equal("Tag" + SearchResultItem.Separator + "Plan", prefixed.DisplayName);
-            Assert.Equal(parentId, prefixed.ParentId);
+            Assert.Equal("Tag" + SearchResult.Separator + "Plan", prefixed.DisplayName);
+            Assert.Equal(parentId, prefixed.OwnerId);
         }
     }
 }

@@ -1,9 +1,6 @@
 // Joins: the dialog widgets and window base of this folder, declared nowhere under these names. Token alignment of the
 // button dialog ____xx_____xx___xx__x_xx.cs with the built _x_x_x_________xx_____x/__xx__x__x_xx__x_x__xxx_.cs (90%)
-// names its base and button there (the dialog base _x_x__x____x_x_xx_xx_x_, StyledButton); of the link dialog
-// _____x_x_______xxxxxx.cs with the built Dialogs/LinkInputDialog.cs (82%) its label and entry (DialogLabel, DialogTextEntry).
+// names its base and button there (the dialog base _x_x__x____x_x_xx_xx_x_, StyledButton).
 // (That dialog base, _xx_x_xx___xxxx_xxxxxx_x/_x_x__x____x_x_xx_xx_x_.cs, is Dialogs/DialogBase.cs under other names: since
 // session 21 the name points at DialogBase.)
 global using __x_xxx__x_x__x____x_ = WelreLio.Dialogs.DialogBase;
-global using ___xx__x_xx__xxxx__x = WelreLio.DialogLabel;
-global using _x__xxx_x_xx_xx____xx_x = WelreLio.DialogTextEntry;

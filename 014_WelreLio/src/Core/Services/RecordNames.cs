@@ -1,4 +1,4 @@
-// Gap: ICoreQueue, ICoreCache and MemoryCoreQueue hand these records on by name and use no member of them;
+// Gap: ICoreQueue and ICoreCache hand these records on by name and use no member of them;
 // no file declares them.
 namespace WelreLio.Core.Model.Records
 {
