@@ -5,6 +5,9 @@
 // written with those members and numbers (stored values stay the same), and only the members the callers use. The
 // text model reads a heading's level as its distance from HeadingLevelOne, and a heading as lying from HeadingLevelOne
 // to HeadingLevelSix: H1 and H6, as the line-syntax copy of BlockType (LineSyntaxGaps.cs, Header1 and Header6) has them.
+// The alignment of a paragraph or a table cell is Ixlerio.TextAlignment itself (the same members and numbers), named here.
+global using __xxxx____x_xxx____x = Ixlerio.TextAlignment;
+
 namespace Ixlerio
 {
     // The kind of a paragraph (Ixlerio.BlockType).
@@ -26,15 +29,5 @@ namespace Ixlerio
         BulletOrdered = 13,
         HeadingLevelOne = H1,
         HeadingLevelSix = H6
-    }
-
-    // The alignment of a paragraph or a table cell (Ixlerio.TextAlignment).
-    public enum __xxxx____x_xxx____x
-    {
-        Unknown = 0,
-        Default = 1,
-        Left = 2,
-        Center = 3,
-        Right = 4
     }
 }
