@@ -6,13 +6,13 @@ using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 namespace WelreLio.___xxxx____x___x___xx_x_.__x_xx_x_x____xx_xxx_x_.
 _x____xxxxx___x____x_xx_;
 internal abstract class MissingIdModule<T> : EntityProcessingModule<T> where
-    T : WelreLio.Core.Model.SyncEntityBase, new()
+    T : ____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_, new()
 {
-    public override void Process(WelreLio.Client.Integrity.Checks.IntegrityCheckContext context, T entity)
+    public override void Process(ProcessingContext context, T entity)
     {
-        if (((WelreLio.Core.Model.SyncEntityBase)entity).Id == Guid.Empty)
+        if (((____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)entity).Id == Guid.Empty)
         {
-            context.Repository.Delete<T>(entity);
+            context.Connection._____x__xxx__x____x____x(entity);
             context.Messages.Add(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(MissingIdModule<T>.Decrypt("#\u000F\u0001\u001DÊäåýøÔÄÀÂì\u0084¹¹±\u0097¯\u009F\u009FcgegN@^UU3%*2", "\u0005º»ëàÌ\u000F"), 0, false));
         }
     }
