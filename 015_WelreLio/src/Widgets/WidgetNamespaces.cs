@@ -4,7 +4,7 @@
 // namespaces whose usings don't reach those: the simple names are joined here to the built types.
 global using ThemedLabel = WelreLio.Widgets.ThemedLabel;
 global using ThemedCheckBox = WelreLio.Widgets.ThemedCheckBox;
-global using ThemedButton = WelreLio.Widgets.ThemedButton;
+global using ThemedButton = WelreLio.___xxxxx___x____x_______.CustomButton;
 global using ThemedComboBox = WelreLio.Widgets.ThemedComboBox;
 global using ThemedListBox = WelreLio.Widgets.ThemedListBox;
 global using ThemedRadioButton = WelreLio.Widgets.ThemedRadioButton;

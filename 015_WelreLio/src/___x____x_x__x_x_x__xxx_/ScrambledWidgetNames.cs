@@ -1,7 +1,7 @@
 // Join: the themed button this folder's files build (token alignment against their readable twins pairs it with
 // ThemedButton); this folder holds no copy of its own, so it names the built WelreLio.Desktop.ThemedButton (same
 // constructors: none, or the label).
-global using _x_x__xx_xxx_xx__x___x_ = WelreLio.Widgets.ThemedButton; // the button; its copy Desktop.ThemedButton is listed out
+global using _x_x__xx_xxx_xx__x___x_ = WelreLio.___xxxxx___x____x_______.CustomButton; // the button; its copy Desktop.ThemedButton is listed out
 // The label the same files build from nothing or a text (33 files; alignment against their readable twins pairs it with
 // TextLabel, declared nowhere, DialogLabel and ThemedLabel): the built themed label, as for the button.
 global using _x_x__xxxx_x_xx_xx_x____ = WelreLio.Widgets.ThemedLabel; // the label; its copy Desktop.ThemedLabel is listed out

@@ -4,7 +4,7 @@
 global using _x_xx___xxx___xx__xx_x = WelreLio.Widgets.ThemedLabel; // the label; its copy Desktop.ThemedLabel is listed out
 // The themed button the same files build (alignment against the readable twins pairs it with ThemedButton; constructors
 // as the built WelreLio.Desktop.ThemedButton: none, or the label).
-global using ____xx_xxxxxx_____xxxxx = WelreLio.Widgets.ThemedButton; // the button; its copy Desktop.ThemedButton is listed out
+global using ____xx_xxxxxx_____xxxxx = WelreLio.___xxxxx___x____x_______.CustomButton; // the button; its copy Desktop.ThemedButton is listed out
 // The spinner its busy windows show (3 files; alignment against BusyWindow.cs twins pairs it with BusySpinner): the built one.
 global using __xx__x_x___x_xx__xx_xx_ = WelreLio.Widgets.BusySpinner;
 // Its text entry _xx_xx____x__xxxx_x__ (4 files, parameterless, assigned to TextEntry fields): alignment of its users against

@@ -6,4 +6,4 @@ global using _xxx__xxx__x_xx_xx_x = WelreLio.Widgets.ThemedLabel; // the label; 
 // with DialogButton (_x___x_xx_x_xxxxx_xx_xx.cs against Dialogs/ChoiceDialog.cs), StyledButton (ExportArchiveDialog.cs
 // against Desktop/FindReplaceView.cs) and ToolbarTextButton; this folder holds no button of its own, so it names the
 // built WelreLio.Desktop.ThemedButton, as the other chunk C folders' buttons do.
-global using __xxx_____x___x_xx_xx_x = WelreLio.Widgets.ThemedButton; // the button; its copy Desktop.ThemedButton is listed out
+global using __xxx_____x___x_xx_xx_x = WelreLio.___xxxxx___x____x_______.CustomButton; // the button; its copy Desktop.ThemedButton is listed out

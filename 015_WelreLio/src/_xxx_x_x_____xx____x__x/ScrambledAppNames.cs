@@ -13,7 +13,7 @@
 //   12 files: Clicked) are this folder's ThemedLabel and ThemedButton (the twins of InfoLinkPanel name a label there).
 global using ______x_x__xx_xx_xxx_ = WelreLio.BaseWindow;
 global using __x__x______x_xxxx_ = WelreLio.Widgets.ThemedLabel; // the label; its copy in this folder is listed out
-global using __xxx_____x__x_x_x___ = WelreLio.Widgets.ThemedButton; // the button; its copy in this folder is listed out
+global using __xxx_____x__x_x_x___ = WelreLio.___xxxxx___x____x_______.CustomButton; // the button; its copy in this folder is listed out
 
 namespace WelreLio.garvabex
 {

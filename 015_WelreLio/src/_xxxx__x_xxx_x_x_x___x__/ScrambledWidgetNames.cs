@@ -6,7 +6,7 @@
 // to the built UiTimer. The main window's twin calls the same class Util (TimeoutInvoke, LoadImage ...); its other members
 // have no readable member of a built class at their places and stay unwritten.
 global using _xxx___x__xx_xx_xxxxx_xx = WelreLio.___xxxxx___x____x_______.CustomButton;
-global using _x__x__xxx__xx__x___xx_x = WelreLio.___xxxxx___x____x_______.CustomScrollView;
+global using _x__x__xxx__xx__x___xx_x = WelreLio.Widgets.ThemedScrollView;
 global using __x_xxx__x__x_x__xxxxx_x = WelreLio.___xxxxx___x____x_______.CustomTextEntry;
 
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__

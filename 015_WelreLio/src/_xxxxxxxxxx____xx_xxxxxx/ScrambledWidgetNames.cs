@@ -2,7 +2,7 @@
 // AiQueryMessageBox.cs and its fellows against their readable twins, e.g. Dialogs/WebSearchDialog.cs); the classes
 // are the Widgets/ ThemedLabel.cs, ThemedButton.cs ... (same constructors; this folder's copies of them are listed out).
 global using ____x_x_xx_x_x_xxx__x__x = WelreLio.Widgets.ThemedLabel; // the label; its copy in this folder is listed out
-global using _x_x_xx__x_xxxx_x__xxxxx = WelreLio.Widgets.ThemedButton; // the button; its copy in this folder is listed out
+global using _x_x_xx__x_xxxx_x__xxxxx = WelreLio.___xxxxx___x____x_______.CustomButton; // the button; its copy in this folder is listed out
 global using __x_xxxx_xx_xx___x__xx_ = WelreLio.Widgets.ThemedComboBox; // the combo box; its copy _xxxxxxxxxx____xx_xxxxxx.ThemedComboBox is listed out
 global using ___x__x_xxxx_____x__ = WelreLio.Widgets.ThemedCheckBox; // the check box; its copy in this folder is listed out
 global using _xx_xx__xxxxxx_x__xxxxx = WelreLio.Widgets.ThemedListBox;
