@@ -1,4 +1,4 @@
-// Gap: ItemLayout and PaneLayout keep a colour setting and an alignment, by these
+// Gap: PaneLayout keeps a colour setting and takes an alignment, by these
 // names; no file declares them.
 namespace WelreLio.Data
 {
@@ -6,9 +6,7 @@ namespace WelreLio.Data
     {
     }
 
-    // ItemLayout starts with the Default alignment.
     public enum LayoutAlignment
     {
-        Default,
     }
 }

@@ -1,11 +1,6 @@
-// Gap: the colour and the mode that _xx__xx_xxxxx_x_x_xx__x keeps, declared nowhere.
+// Gap: the colour that _xx__xx_xxxxx_x_x_xx__x (listed out) kept and other files name, declared nowhere.
 namespace WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x
 {
-    public enum __xxxxxx__x__x_xxxx_x__
-    {
-        _x__x_____xx__xxxxx_x_x,
-    }
-
     public class _xx__x_x_x_x___xx__
     {
     }
