@@ -8,7 +8,7 @@ namespace WelreLio.Client.ServerDataChangeRestorManager
         public string Details { get; set; }
 
         public GenericStatus Status { get; set; }
-        public RestoreOption LocalOption { get; set; }
-        public RestoreOption ServerOption { get; set; }
+        public WelreLio.Client.ViewModels.ContentSource LocalOption { get; set; }
+        public WelreLio.Client.ViewModels.ContentSource ServerOption { get; set; }
     }
 }

@@ -4,6 +4,6 @@ public sealed class ProcessingIssue
     public string Title { get; set; }
     public string Description { get; set; }
     public WelreLio.Core.Model.SyncEntityBase Entity { get; set; }
-    public ProcessingAction PrimaryAction { get; set; }
-    public ProcessingAction SecondaryAction { get; set; }
+    public WelreLio.Client.ViewModels.ContentSource PrimaryAction { get; set; }
+    public WelreLio.Client.ViewModels.ContentSource SecondaryAction { get; set; }
 }
