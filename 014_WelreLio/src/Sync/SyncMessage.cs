@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using System;
 using System.Linq;
 using WelreLio.Sync;
+using PasswordSecurity = WelreLio.Services.CryptoHelper; // its copy Sync/PasswordSecurity.cs is listed out
 
 namespace WelreLio.Sync
 {
@@ -69,7 +70,7 @@ namespace WelreLio.Sync
             // Salt se koristi uz Password za dobijanje Key
             Salt = PasswordSecurity.GenerateSalt();
             // InitizaliationVector nije tajna, samo mora biti 128 bita
-            InitializationVector = PasswordSecurity.GenerateInitializationVector();
+            InitializationVector = PasswordSecurity.GenerateIV();
             // Kreira Key
             var passwordKey = PasswordSecurity.DeriveKey(password, Salt);
             // Hash se koristi za autentifikaciju, ali zvog veceg zastita u nekim situacijama

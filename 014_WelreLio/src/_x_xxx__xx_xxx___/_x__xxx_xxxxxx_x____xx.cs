@@ -63,7 +63,7 @@ public static class _x__xxx_xxxxxx_x____xx {
         }
       }
       // Each block is encrypted separately:
-      var __x__x__xx___x_x_xxx_ = __xx___xx__x_x_x_xx___xx.__x__xxxx_x__x_xx_____x_(__x_xxx_x_xx_xx_xxx___, __xx_x__xxx__x__x_xxx_, _xxx_x__x__xx_x_xx_xx_);
+      var __x__x__xx___x_x_xxx_ = WelreLio.Services.CryptoHelper.Encrypt(__x_xxx_x_xx_xx_xxx___, __xx_x__xxx__x__x_xxx_, _xxx_x__x__xx_x_xx_xx_);
       var _x____x__xx_x___x__x_x_ = BitConverter.GetBytes(__x__x__xx___x_x_xxx_.Length); // byte[] with length of each block
       __xx_x__x_xxx____x_xx_x.Write(_x____x__xx_x___x__x_x_, 0, _x____x__xx_x___x__x_x_.Length);
       __xx_x__x_xxx____x_xx_x.Write(__x__x__xx___x_x_xxx_, 0, __x__x__xx___x_x_xxx_.Length);
@@ -187,7 +187,7 @@ public static class _x__xxx_xxxxxx_x____xx {
         throw new Exception(_xxxx_x_x__xxxxxx_xx_xx_("", "") + $"{_x___x__x_xxx___xxx_xxx_}" + _xxxx_x_x__xxxxxx_xx_xx_("i2.*\x00\x1f", ""));
       }
       // THEN Decrypt:
-      var _xxxxx_xx_x_xxx_x_x_ = __xx___xx__x_x_x_xx___xx.__x____xx_x_xx__xxxxx_(_x_xx_x___x_x__xxx__x_, __x__x__xxx__x__x_xxx_, _xxx_x__x__xx_x_xx_xx_);
+      var _xxxxx_xx_x_xxx_x_x_ = WelreLio.Services.CryptoHelper.Decrypt(_x_xx_x___x_x__xxx__x_, __x__x__xxx__x__x_xxx_, _xxx_x__x__xx_x_xx_xx_);
       // THEN write to the output:
       __x__x___x__xxx___x_xx_.Write(_xxxxx_xx_x_xxx_x_x_, 0, _xxxxx_xx_x_xxx_x_x_.Length);
       __x_x__xx___x_x_xxx_(ref _xxx_x__x__xx_x_xx_xx_, _xxxxx_xx_x_xxx_x_x_);
