@@ -18,7 +18,7 @@ namespace LorroTo
             container.Register<WelreLio.Design.INativeDesktopUtilities, NativeDesktopUtilities>().AsSingleton();
             container.Register<WelreLio.Core.INativeCoreUtilities, MacNativeUtilities>().AsSingleton();
             container.Register<WelreLio.Client.INativeClientUtilities, MacNativeUtilities>().AsSingleton();
-            container.Register<WelreLio.Desktop.Updates.IPlatformUpdateLogic, MacUpdates>().AsSingleton();
+            container.Register<WelreLio.Desktop.Updates.IPlatformUpdateLogic, MacUpdateLogic>().AsSingleton();
             container.Register<Ixlerio.SpellChecker, Ixlerio.WordListSpellChecker>().AsSingleton();
             container.Register<WelreLio.Design.IFileTypeAccessor, MacFileTypeAccessor>().AsSingleton();
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx appInfo = CreateAppInfo();

@@ -10,7 +10,7 @@ namespace WelreLio.Tests
         [Fact]
         public void InstallWithoutBundledUpdaterFailsAndDoesNotQuit()
         {
-            WelreLio.Desktop.Updates.IPlatformUpdateLogic updates = new LorroTo.MacUpdates();
+            WelreLio.Desktop.Updates.IPlatformUpdateLogic updates = new LorroTo.MacUpdateLogic();
 
             Assert.False(updates.InstallUpdate(new Version(9, 9, 9), false));
         }
