@@ -600,3 +600,5 @@ namespace WelreLio.Translation.Models { }
 namespace WelreLio.Translation.Storage { }
 namespace WelreLio._____x__x__x__xxx_______.Extensions { }
 namespace WelreLio.cloud.Types { }
+// Imported by 010 Client/CoreSettings.cs and declared, since session 23, only by listed-out copies (Client/Exceptions/Session.cs).
+namespace WelreLio.Client.Exceptions { }

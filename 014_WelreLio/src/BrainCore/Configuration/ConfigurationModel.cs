@@ -1,4 +1,4 @@
-// Gap: the configuration types that ConnectionSettings and SecretToken (BrainCore) name as Configuration.X
+// Gap: the configuration types that ConnectionSettings (BrainCore) names as Configuration.X
 // (WelreLio.Configuration), declared nowhere; only the members their callers use.
 using System;
 
@@ -32,14 +32,5 @@ namespace WelreLio.Configuration
         public Guid SourceId { get; set; }
 
         public string Location { get; set; }
-    }
-
-    // What a SecretToken is computed for; it enters the token as its number. SecretToken is a twin of
-    // WelreLio.Storage.SignatureValidator, whose origin is local, store or backup.
-    public enum Scope
-    {
-        Local,
-        Store,
-        Backup,
     }
 }

@@ -1,6 +1,4 @@
 // Types that the files of Core/Models name and that stand nowhere in the tree, written from their callers.
-// DiKeyHasher (a twin of ResultValidation and RecordHasher) salts its keys with the same transaction type by number.
-global using DiCryptoSault = WelreLio.Core.Models.TransactionType;
 using System;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using WelreLio.Core.Model;
