@@ -40,11 +40,11 @@ namespace WelreLio.Desktop
 			var box = new VBox();
 			Content = box;
 
-			var descriptionLabel = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel(Localizer.GetText(Decode("\u00160\u0001\u000B\u0001\u0012RÂùâñøÈïÆÚ«§\u0097¢·\u0081Â¾\u009Fqzqp{", "Æ\u0098t~i§=Ð6ùÏq\u0015\"(\u0011"), 0, false)){MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word};
-			WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel noteLabel = null;
+			var descriptionLabel = new WelreLio.Widgets.StyledLabel(Localizer.GetText(Decode("\u00160\u0001\u000B\u0001\u0012RÂùâñøÈïÆÚ«§\u0097¢·\u0081Â¾\u009Fqzqp{", "Æ\u0098t~i§=Ð6ùÏq\u0015\"(\u0011"), 0, false)){MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word};
+			WelreLio.Widgets.StyledLabel noteLabel = null;
 			if (showExtraNote)
 			{
-				noteLabel = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel(Localizer.GetText(Decode("ó×¤\u00A0¼½Ï©\u009C\u0085\u0094bbQh@AAqH-/|\u000B\u0005\n\u0001\u0001\u0019ÔãýôÍÃÀÕÒ¬", "Mv\u0099Z"), 0, false)){MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word};
+				noteLabel = new WelreLio.Widgets.StyledLabel(Localizer.GetText(Decode("ó×¤\u00A0¼½Ï©\u009C\u0085\u0094bbQh@AAqH-/|\u000B\u0005\n\u0001\u0001\u0019ÔãýôÍÃÀÕÒ¬", "Mv\u0099Z"), 0, false)){MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word};
 			}
 
 			firstConfirmCheckBox = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppCheckBox(Localizer.GetText(Decode("2\u0014åçýþ\u008EæÝÆÕ¤¤\u0093ª¾\u008F\u0083³\u008Ejn?QWG[Qz\0(3<+\u0015", "±_¿ÌÒ\u009Bµ°ÓÓíîä"), 0, false)){MarginLeft = 20};

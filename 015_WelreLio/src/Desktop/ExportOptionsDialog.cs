@@ -42,7 +42,7 @@ namespace WelreLio.Desktop
 			var box = new VBox();
 			Content = box;
 
-			var headerLabel = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel(useAlternateText ? Localizer.GetText(Decode("2ö÷íïºîÖÒÓ¦®¦¼Ú -&.0757", "´\u0082ò\u009FÌªÙÇ%WQ\u0080iåX"), new string[] { itemName }) : Localizer.GetText(Decode(":ìíÿõÆ\u0086ëÓÑ¡¿·\u009B\u0092\u0086\u0087\u009BÒSj`wIII", "È%3]è\u009AyH\u001B"), new string[] { itemName }))
+			var headerLabel = new WelreLio.Widgets.StyledLabel(useAlternateText ? Localizer.GetText(Decode("2ö÷íïºîÖÒÓ¦®¦¼Ú -&.0757", "´\u0082ò\u009FÌªÙÇ%WQ\u0080iåX"), new string[] { itemName }) : Localizer.GetText(Decode(":ìíÿõÆ\u0086ëÓÑ¡¿·\u009B\u0092\u0086\u0087\u009BÒSj`wIII", "È%3]è\u009AyH\u001B"), new string[] { itemName }))
 			{ 
 				Margin = 10,
 				WidthRequest = 330,
@@ -52,7 +52,7 @@ namespace WelreLio.Desktop
 			headerLabel.Font = headerLabel.Font.WithSize(14).WithWeight(FontWeight.Bold);
 			headerLabel.TextColor = AppColors.WarningColor;
 
-			var descriptionLabel = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel(useAlternateText ? Localizer.GetText(Decode("Ë¥èì\u008FÆöÀ¼áØÒ÷ìöÈÌÆ¬²¦²¶­¬«­®ÓÓÕÏÛÂ", "=\u00AD$çþ¹®NîTU\u009E=êò¼"), 0, false) : Localizer.GetText(Decode("O{xLHI\u001Bx&&4,:$\u001F\u0015\u0012ì§ÓøðÃÅÁ×\u00A0¼¦¹³´\u0099\u009D\u0094q|", "tjRÙAÒ1"), 0, false))
+			var descriptionLabel = new WelreLio.Widgets.StyledLabel(useAlternateText ? Localizer.GetText(Decode("Ë¥èì\u008FÆöÀ¼áØÒ÷ìöÈÌÆ¬²¦²¶­¬«­®ÓÓÕÏÛÂ", "=\u00AD$çþ¹®NîTU\u009E=êò¼"), 0, false) : Localizer.GetText(Decode("O{xLHI\u001Bx&&4,:$\u001F\u0015\u0012ì§ÓøðÃÅÁ×\u00A0¼¦¹³´\u0099\u009D\u0094q|", "tjRÙAÒ1"), 0, false))
 			{ 
 				MarginBottom = 10,
 				WidthRequest = 330,

@@ -37,7 +37,7 @@ namespace WelreLio.Desktop
 			var box = new VBox();
 			Content = box;
 
-			var descriptionLabel = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel(Localizer.GetText(Decode("\u0003'40\u000C\r_;\u0017çãóþàÛÑÞÐ¶\u0088º¨\u0084\u008B\u009B\u0099\u008F|Ce\u007FSZFRX\u0016.16\r\n\u000B\u001B\u0018âþø÷ñ\u0088úÕÉ¬\u00A0¾°", "646¦µ%\u001F\u0004v\u000B"), 0, false)){ MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word};
+			var descriptionLabel = new WelreLio.Widgets.StyledLabel(Localizer.GetText(Decode("\u0003'40\u000C\r_;\u0017çãóþàÛÑÞÐ¶\u0088º¨\u0084\u008B\u009B\u0099\u008F|Ce\u007FSZFRX\u0016.16\r\n\u000B\u001B\u0018âþø÷ñ\u0088úÕÉ¬\u00A0¾°", "646¦µ%\u001F\u0004v\u000B"), 0, false)){ MarginBottom = 10, WidthRequest = 330, Wrap = WrapMode.Word};
 
 			firstConfirmCheckBox = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppCheckBox(Localizer.GetText(Decode("~yUr|ûÏØðó«Ò¶ÑÖÐ¿á×Éè##&''&+", "¹»M~\u000B\u001F"), 0, false)){ MarginLeft = 20};
 			secondConfirmCheckBox = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppCheckBox(Localizer.GetText(Decode(" #*#áàëîÇåê¢¯åÚïËÐËÍÒÛ×ÓÐÜÅ", "·\u001E<@¼Cyø·"), 0, false)){ MarginLeft = 20};

@@ -49,14 +49,14 @@ namespace WelreLio.Desktop
 			var vbox = new VBox();
 			Content = vbox;
 			
-			var lblQuestion = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel(isReimport ? Localizer.GetText(DecodeText("\u000E893\t\nZ?çåõãûçÞÒÓ¯æ\u0098·¯\u008A\u0082\u009C\u009ESmbyiA", ""), new string[] { mainNameCode }) : Localizer.GetText(DecodeText("[x__x___xxx_x_xxx_xx][_xx_xxx_x__x____x__x][7][a2][17][98][_134_][48][02][cacdc5]", "Q1ÌzÜ÷"), new string[] { mainNameCode }))
+			var lblQuestion = new WelreLio.Widgets.StyledLabel(isReimport ? Localizer.GetText(DecodeText("\u000E893\t\nZ?çåõãûçÞÒÓ¯æ\u0098·¯\u008A\u0082\u009C\u009ESmbyiA", ""), new string[] { mainNameCode }) : Localizer.GetText(DecodeText("[x__x___xxx_x_xxx_xx][_xx_xxx_x__x____x__x][7][a2][17][98][_134_][48][02][cacdc5]", "Q1ÌzÜ÷"), new string[] { mainNameCode }))
 			{
 				Margin=10, WidthRequest=330, Wrap=WrapMode.Word, TextAlignment=Alignment.Center
 			};
 			lblQuestion.Font = lblQuestion.Font.WithSize(14).WithWeight(FontWeight.Bold);
 			lblQuestion.TextColor = AppColors.WarningColor;
 			
-			var lblReimport = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel(isReimport ? Localizer.GetText(DecodeText("[x__x___xxx_x_xxx_xx][x__x___xxx_x_xxx_xx][x][c0][x][0][_0_0_][00][02][b398be]", ""), 0, false) : Localizer.GetText(DecodeText("j\\]/%6v\u001B\u0003\u0001\u0011\u000FçËâö÷Ë\u0082ðÕ¯®¦¤°\u0085\u009F\u009B\u0096oX}ypT_", "\u0018P_fÓ\u00ADç"), 0, false))
+			var lblReimport = new WelreLio.Widgets.StyledLabel(isReimport ? Localizer.GetText(DecodeText("[x__x___xxx_x_xxx_xx][x__x___xxx_x_xxx_xx][x][c0][x][0][_0_0_][00][02][b398be]", ""), 0, false) : Localizer.GetText(DecodeText("j\\]/%6v\u001B\u0003\u0001\u0011\u000FçËâö÷Ë\u0082ðÕ¯®¦¤°\u0085\u009F\u009B\u0096oX}ypT_", "\u0018P_fÓ\u00ADç"), 0, false))
 			{
 				MarginBottom = 10, WidthRequest=330, Wrap=WrapMode.Word
 			};

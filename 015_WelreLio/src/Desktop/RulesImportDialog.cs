@@ -49,15 +49,15 @@ namespace WelreLio.Desktop
 			var vbox = new VBox();
 			Content = vbox;
 			
-			var lblQuestion = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel(Localizer.GetText(DecodeText("[x___x_x_____xxxx_x_x__][x___x_x_____xxxx_x_x__][20][360][6][210][_016_][65][02][b9f1fe]", "û\u0002ýn"), 0, false))
+			var lblQuestion = new WelreLio.Widgets.StyledLabel(Localizer.GetText(DecodeText("[x___x_x_____xxxx_x_x__][x___x_x_____xxxx_x_x__][20][360][6][210][_016_][65][02][b9f1fe]", "û\u0002ýn"), 0, false))
 			{
 				MarginBottom = 10, WidthRequest=330, Wrap=WrapMode.Word
 			};
 
-			WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel lblRulesOverwrite = null;
+			WelreLio.Widgets.StyledLabel lblRulesOverwrite = null;
 			if (showRulesOverwrite)
 			{
-				lblRulesOverwrite = new WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel(Localizer.GetText(DecodeText("ÉýúÎÆ×\u0099ÿ¶¿º½\u008Fª\u009D\u0097\u0094kKfsE\u0006}SP+?7\u000E\t\u000B\u0002'\u0019îëøö", "wÃålaz"), 0, false))
+				lblRulesOverwrite = new WelreLio.Widgets.StyledLabel(Localizer.GetText(DecodeText("ÉýúÎÆ×\u0099ÿ¶¿º½\u008Fª\u009D\u0097\u0094kKfsE\u0006}SP+?7\u000E\t\u000B\u0002'\u0019îëøö", "wÃålaz"), 0, false))
 				{
 					MarginBottom = 10, WidthRequest=330, Wrap=WrapMode.Word
 				};

@@ -9,7 +9,7 @@ global using ThemedComboBox = WelreLio.Widgets.ThemedComboBox;
 global using ThemedListBox = WelreLio.Widgets.ThemedListBox;
 global using ThemedRadioButton = WelreLio.Widgets.ThemedRadioButton;
 global using ThemedScrollView = WelreLio.Widgets.ThemedScrollView;
-global using AppLabel = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
+global using AppLabel = WelreLio.Widgets.StyledLabel;
 global using DrawingCanvas = WelreLio.Controls.DrawingCanvas;
 global using BaseDialog = WelreLio.Dialogs.DialogBase;
 global using ITabbedWindow = WelreLio.Design.ITabbedWindow;
@@ -36,7 +36,7 @@ global using DialogWindow = WelreLio.Dialogs.DialogWindow;
 // BaseWindow, AppLabel and BusySpinner (token alignment).
 global using DesktopWindow = WelreLio.BaseWindow;
 global using _xxx_xx_x_x_xxxxxxx__x__ = WelreLio.BaseWindow;
-global using _x___xx__x_xx_____ = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
+global using _x___xx__x_xx_____ = WelreLio.Widgets.StyledLabel;
 global using __xxx_x_xxx___x_xxxxxx__ = WelreLio.Widgets.BusySpinner;
 // SearchPanel/CalendarSwitchModal.cs (twin of that progress window) and Windows/Diagnostics name the spinner LoadingSpinner, as
 // do two unbuilt copies of it in other namespaces (_xxxxxx_x_x_____x______, _x_x__xxx_x____xxx_x_xx), which keep their own there.

@@ -6,5 +6,5 @@
 // (That dialog base, _xx_x_xx___xxxx_xxxxxx_x/_x_x__x____x_x_xx_xx_x_.cs, is Dialogs/DialogBase.cs under other names: since
 // session 21 the name points at DialogBase.)
 global using _xxx__xxx___xx___x_xxx = WelreLio.Dialogs.DialogBase;
-global using __xx_xx___xx_xx__xx___ = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
+global using __xx_xx___xx_xx__xx___ = WelreLio.Widgets.StyledLabel;
 global using _xxxx__xx_xx_x__x_x____x = WelreLio.Widgets.StyledButton;

@@ -1,6 +1,6 @@
 // Join: this folder's widgets under the scrambled names its files call them by (token alignment against the readable
-// twins of the files that use them); the classes are this folder's AppLabel.cs and AppCheckBox.cs.
-global using ____xx_x______x_xx__x_ = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppLabel;
+// twins of the files that use them); the classes are this folder's AppCheckBox.cs and, for AppLabel.cs (a copy since session 23), Widgets/StyledLabel.cs.
+global using ____xx_x______x_xx__x_ = WelreLio.Widgets.StyledLabel;
 global using _xx__xx_xxx__xxxx_____xx = WelreLio._x_xx_xxxxxxx__xxxx__x__.AppCheckBox;
 // The button its dialogs build from nothing, a label or an image (14 files; alignment pairs it with DialogButton, declared
 // nowhere, and AppButton): this folder's AppButton.cs (same constructors).
