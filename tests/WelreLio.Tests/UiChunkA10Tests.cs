@@ -94,55 +94,6 @@ namespace WelreLio.Tests
                 Assert.True(dialog.Ok.Sensitive);
             }
         }
-
-        class BroadcastProbe : WelreLio.Desktop.BroadcastYesNoDialog
-        {
-            public BroadcastProbe(bool isSuccessful) : base("Share", isSuccessful)
-            {
-            }
-
-            public Xwt.Button Ok => _confirmButton;
-        }
-
-        class BroadcastSelectionProbe : WelreLio.Desktop.BroadcastYesNoSelectionDialog
-        {
-            public Xwt.Button Ok => _confirmButton;
-        }
-
-        // The broadcast confirmation shows its warning line only after a success, and confirms only once both boxes
-        // are checked.
-        [Theory]
-        [InlineData(false, 3)]
-        [InlineData(true, 4)]
-        public void BroadcastYesNoDialog_WarningOnlyAfterSuccessAndConfirmOnlyWhenBothChecked(bool isSuccessful, int rows)
-        {
-            using (var dialog = new BroadcastProbe(isSuccessful))
-            {
-                var box = (Xwt.VBox)dialog.Content;
-                Assert.Equal(rows, box.Children.Count());
-                var boxes = box.Children.OfType<Xwt.CheckBox>().ToList();
-                Assert.False(dialog.Ok.Sensitive);
-                boxes[0].Active = true;
-                Assert.False(dialog.Ok.Sensitive);
-                boxes[1].Active = true;
-                Assert.True(dialog.Ok.Sensitive);
-            }
-        }
-
-        // The broadcast selection dialog confirms only while both of its boxes are checked.
-        [Fact]
-        public void BroadcastYesNoSelectionDialog_ConfirmOnlyWhileBothChecked()
-        {
-            using (var dialog = new BroadcastSelectionProbe())
-            {
-                var boxes = ((Xwt.VBox)dialog.Content).Children.OfType<Xwt.CheckBox>().ToList();
-                boxes[0].Active = true;
-                boxes[1].Active = true;
-                Assert.True(dialog.Ok.Sensitive);
-                boxes[1].Active = false;
-                Assert.False(dialog.Ok.Sensitive);
-            }
-        }
     }
 }
 

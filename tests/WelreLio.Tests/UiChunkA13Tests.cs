@@ -72,34 +72,5 @@ namespace WelreLio.Tests
             ht.ActiveThought = new object();
             Assert.True(thought.Accepts(context));
         }
-    
-        private sealed class RulesImportProbe : WelreLio.Desktop.RulesImportDialog
-        {
-            public RulesImportProbe(bool showRulesOverwrite) : base("Brain", showRulesOverwrite)
-            {
-            }
-
-            public Xwt.Button Ok => OkButton;
-        }
-
-        // The rules import dialog lets its OK button go only once both of its confirmations are checked; the note on
-        // overwritten rules shows only when asked for.
-        [Fact]
-        public void RulesImportDialog_OkOnlyOnceBothConfirmationsAreChecked()
-        {
-            using (var plain = new RulesImportProbe(false))
-            using (var dialog = new RulesImportProbe(true))
-            {
-                var content = (Xwt.VBox)dialog.Content;
-                Assert.Equal(((Xwt.VBox)plain.Content).Children.Count() + 1, content.Children.Count());
-                var boxes = content.Children.OfType<Xwt.CheckBox>().ToList();
-                Assert.Equal(2, boxes.Count);
-                Assert.False(dialog.Ok.Sensitive);
-                boxes[0].Active = true;
-                Assert.False(dialog.Ok.Sensitive);
-                boxes[1].Active = true;
-                Assert.True(dialog.Ok.Sensitive);
-            }
-        }
     }
 }

@@ -14,11 +14,6 @@ namespace WelreLio.Desktop
 		/// <summary>SetButtons as the option dialogs (ExportOptionsDialog, ImportOptionsDialog ...) call it.</summary>
 		protected void SetupButtons(string defaultLabel, string[] otherLabels) => SetButtons(defaultLabel, otherLabels);
 
-		/// <summary>SetButtons and OkButton as the Broadcast* confirmation dialogs call them.</summary>
-		protected void AddButtons(string defaultLabel, string[] otherLabels) => SetButtons(defaultLabel, otherLabels);
-
-		protected Button _confirmButton => OkButton;
-
 		/// <summary>Shows the dialog (modally when IsModal) and answers the label of the button that closed it.</summary>
 		public string Run(Window parent)
 		{
