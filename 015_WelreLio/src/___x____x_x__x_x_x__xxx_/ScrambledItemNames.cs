@@ -6,4 +6,3 @@
 // Attachment.Commands.cs of this folder iterates it as the attachments.
 global using _xxxxxx_xx_xxx_xx___x_xx = WelreLio.___xx_x_x_x_x__xx____x__.___xxxxxxxxxxx_xxxxx;
 global using ____x____x_xxxxxxxxx_xx = WelreLio.___xx_x_x_x_x__xx____x__.___xxxxxxxxxxx_xxxxx;
-global using ___xx_x___x_x_xx_xx_x_x = WelreLio.___xx_x_x_x_x__xx____x__.___xxxxxxxxxxx_xxxxx;
