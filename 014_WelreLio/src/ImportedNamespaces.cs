@@ -61,7 +61,6 @@ namespace WelreLio.Core.Model.Recurrence { }
 namespace WelreLio.Core.Models.Enums { }
 namespace WelreLio.Core.Outcomes { }
 namespace WelreLio.Core.Packaging { }
-namespace WelreLio.Core.PersistableObjects { }
 namespace WelreLio.Core.Queuing { }
 namespace WelreLio.Core.Rendering { }
 namespace WelreLio.Core.Requests { }
@@ -254,7 +253,6 @@ namespace WelreLio._x__x_xx__xx__xx__xxxxx._xx_xxx_xxx_xx_x__x_xxxx { }
 namespace WelreLio._x__xx___x_xx___xx_x____._x__x_xx_x___x__xxx_x { }
 namespace WelreLio._x__xx___x_xx___xx_x____._x__x_xx_x___x__xxx_x._____xxxx___x { }
 namespace WelreLio._x__xx___xx_x__xx_x_xx { }
-namespace WelreLio._x__xx__x______x__x__x { }
 namespace WelreLio._x__xx__xx_____x_x_xxxxx.__xx___xx_x_xxx_xxxx___.____x_xxx__xx_xxxxx_xx_x { }
 namespace WelreLio._x__xx__xx_____x_x_xxxxx.__xx___xx_x_xxx_xxxx___.__x_xx______x__x { }
 namespace WelreLio._x__xx__xx_____x_x_xxxxx.__xx___xx_x_xxx_xxxx___.x______x_xx_x_x_x_xx { }
@@ -588,7 +586,6 @@ namespace WelreLio.Core.Utilities.Text { }
 namespace WelreLio.DataExchange.Model { }
 namespace WelreLio.DataExchange.Models { }
 namespace WelreLio.DataExchange.Storage { }
-namespace WelreLio.DataTree.Model { }
 namespace WelreLio.Domain.Models { }
 namespace WelreLio.Domain.Response { }
 namespace WelreLio.Engine.Model { }

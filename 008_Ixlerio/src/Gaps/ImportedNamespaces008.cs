@@ -424,7 +424,6 @@ namespace Ixlerio._xx___xxxxx_________x { }
 namespace Ixlerio._xx__x____x__xxx__xx__xx.__x_x__x___x_x_x___x { }
 namespace Ixlerio._xx__x___xx__x_x_x___._x_xxx__x___x__x___x_xx { }
 namespace Ixlerio._xx__x___xxx_x___x___ { }
-namespace Ixlerio._xx__x__xxx_xx_x__xx.xxxx__xx____x_xx_x { }
 namespace Ixlerio._xx__x_x__x____x___x_x_x { }
 namespace Ixlerio._xx__x_x__x___xxx___ { }
 namespace Ixlerio._xx__x_x_xxxxx_x__x_xx_xx { }
@@ -459,7 +458,6 @@ namespace Ixlerio._xx_xx__x__x___xxx_x__x_ { }
 namespace Ixlerio._xx_xx_x____x_xx_x______ { }
 namespace Ixlerio._xx_xxx__x_x____x__xx_xx._x_xxxxxxxxx_xx_xx_x { }
 namespace Ixlerio._xx_xxx__x_xxx__x_x { }
-namespace Ixlerio._xx_xxx__xx_xx__x_x.x_x_xx_x___xx_xx__x { }
 namespace Ixlerio._xx_xxxx_x_____xxx__x__ { }
 namespace Ixlerio._xx_xxxx_x_x_____x_x____ { }
 namespace Ixlerio._xx_xxxx_x_x_____x_x____.____x_xx_x_x_x_x__xxxxx_ { }
@@ -764,7 +762,6 @@ namespace WelreLio._xx_x______xxxx_x_x.__xx_x_x__x { }
 namespace WelreLio._xx_x____x______xxx { }
 namespace WelreLio._xx_x___x_xxx_x_x__x_x_ { }
 namespace WelreLio._xx_x__x__x_x__x_x_xx.__xx_x_x_xxx______ { }
-namespace WelreLio._xx_x__x__x_x__x_x_xx.xxxx___xx_x__xx_x { }
 namespace WelreLio._xx_x_x_x_xxx___xx_x___x { }
 namespace WelreLio._xx_xx__xxxx_x____xx_xx { }
 namespace WelreLio._xx_xxxx_xxx__x__xx____x { }

@@ -7,6 +7,5 @@ namespace WelreLio.___xx__x___x__xxx__xxx
     public class _x____xx_xx_xxx__xxxx_x_ : WelreLio.Dialogs.DialogBase
     {
         public void _x__x__x_x__xxx______x_x(string defaultLabel, params string[] otherLabels) => SetButtons(defaultLabel, otherLabels);
-        protected Xwt.Button ___xx_x___x__xxxxx__x_x_ => OkButton;
     }
 }

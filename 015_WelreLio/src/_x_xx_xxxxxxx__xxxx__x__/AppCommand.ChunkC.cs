@@ -20,7 +20,5 @@ namespace WelreLio.Desktop.Commands
         public virtual string _x_xxx__x__xxx___xx_x__ => Name;
 
         public virtual string _x____xx___x___xxxx_xxx => Description;
-
-        public static object ______xx___xxx_x__xx_x_x => ActiveSession;
     }
 }

@@ -88,22 +88,6 @@ namespace Foundation
 		void FailedWithError (NSUrlProtocol protocol, NSError error);
 	}
 
-	// The wrapper a protocol makes from its client's handle (WeakClient.Handle); it reports to the client object behind the handle.
-	public class NSUrlProtocolClient : NSObject, INSUrlProtocolClient
-	{
-		readonly INSUrlProtocolClient client;
-
-		public NSUrlProtocolClient (NativeHandle handle) : base (handle)
-		{
-			client = Runtime.GetNSObject (handle) as INSUrlProtocolClient;
-		}
-
-		public void ReceivedResponse (NSUrlProtocol protocol, NSUrlResponse response, NSUrlCacheStoragePolicy policy) => client?.ReceivedResponse (protocol, response, policy);
-		public void DataLoaded (NSUrlProtocol protocol, NSData data) => client?.DataLoaded (protocol, data);
-		public void FinishedLoading (NSUrlProtocol protocol) => client?.FinishedLoading (protocol);
-		public void FailedWithError (NSUrlProtocol protocol, NSError error) => client?.FailedWithError (protocol, error);
-	}
-
 	public class NSUrlProtocol : NSObject
 	{
 		static readonly List<Type> registered = new List<Type> ();
@@ -112,7 +96,6 @@ namespace Foundation
 
 		public NSUrlRequest Request { get; private set; }
 		public INSUrlProtocolClient Client { get; private set; }
-		public NSObject WeakClient => Client as NSObject;
 
 		// Request properties: values a protocol marks a request with (e.g. "handled"), kept on the request.
 		public static void SetProperty (NSObject value, string key, NSMutableUrlRequest inRequest) => inRequest.Properties [key] = value;

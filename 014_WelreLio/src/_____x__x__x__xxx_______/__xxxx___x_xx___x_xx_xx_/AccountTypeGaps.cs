@@ -1,11 +1,3 @@
-// Gap: the account type of a licence sync history entry (stored as an int in AccountTypeInt), declared nowhere.
-namespace WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_
-{
-    public enum __xxxx___x_x_x_xxxx__x
-    {
-    }
-}
-
 // Gap: the value type of the interaction info copy's properties (_x__xx________xx___x___x/_x___xxx__x___x_x_x_x_x.cs),
 // named by its full name and declared nowhere (015 keeps it as an enum, cast from numbers); no built file names a member.
 namespace WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_
