@@ -1,7 +1,8 @@
 // Gap: the command classes of the desktop (015) are marked [Command("..")], [CommandId("..")], [CommandName("..")];
-// the attributes are defined nowhere. Each names the command the class stands for; [CommandId] is [Command] under
-// another name.
+// the attributes are defined nowhere. Each names the command the class stands for; [CommandId] and [CommandName] are
+// [Command] under other names.
 global using CommandIdAttribute = WelreLio.CommandAttribute;
+global using CommandNameAttribute = WelreLio.CommandAttribute;
 using System;
 
 namespace WelreLio
@@ -10,17 +11,6 @@ namespace WelreLio
     public sealed class CommandAttribute : Attribute
     {
         public CommandAttribute(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
-    public sealed class CommandNameAttribute : Attribute
-    {
-        public CommandNameAttribute(string name)
         {
             Name = name;
         }

@@ -133,7 +133,6 @@ namespace WelreLio.Desktop.Commands
                 switch (attribute)
                 {
                     case CommandAttribute command: return command.Name;
-                    case CommandNameAttribute name: return name.Name;
                     case ActionAttribute action: return action.Id;
                     case WelreLio.Desktop.Notes.RegisterControlAttribute control: return control.Name;
                     case global::WelreLio._x_x_x_________xx_____x.__xx__x_xx__xx_xxxx_xxx_Attribute marked: return marked._x____xx_x_xx__x_xx_x_;
