@@ -118,6 +118,7 @@ namespace WelreLio.NativeCore.Sys { }
 namespace WelreLio.Nom { }
 namespace WelreLio.OTHER.ToolsAndExtensions { }
 namespace WelreLio.Offscreen { }
+namespace WelreLio.Serialization { }
 namespace WelreLio.Services.Entities { }
 namespace WelreLio.Shared.Logging { }
 namespace WelreLio.Sync.Access { }

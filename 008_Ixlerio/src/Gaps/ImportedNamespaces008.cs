@@ -249,6 +249,7 @@ namespace Ixlerio.__xx_x___x__x_____x_x_._xxxxx__x__xx_x___x__ { }
 namespace Ixlerio.__xx_x_xx_x_xx_x__x_ { }
 namespace Ixlerio.__xx_x_xx_x_xx_xx_x_ { }
 namespace Ixlerio.__xx_xx_xx_xxxx_x_x { }
+namespace Ixlerio.__xxx__x_x___xxx___x__x_ { }
 namespace Ixlerio.__xxx__x_x_x___x___ { }
 namespace Ixlerio.__xxx__xx___x_xxx___x { }
 namespace Ixlerio.__xxx_x__xx__ { }
@@ -280,6 +281,7 @@ namespace Ixlerio.__xxxxxx_xxxx__xxxx_____xx.___x_xxxx_xx___x___xx { }
 namespace Ixlerio._x____________xxxx_ { }
 namespace Ixlerio._x________xxx_xx { }
 namespace Ixlerio._x______x____x_x_x_x__xx { }
+namespace Ixlerio._x______xx__xxxxxxx_xxx { }
 namespace Ixlerio._x_____xx_x_x____x_x_x___ { }
 namespace Ixlerio._x____x___x_x_xxx.________xx___x___xxx___ { }
 namespace Ixlerio._x____x_x___x________.______xx_x_x_x_x { }

@@ -41,17 +41,6 @@ namespace Ixlerio
         _x__x___xxx__x__x_x___x
     }
 
-    // The same two kinds as the settings copy _xxx____xxx______x__x_x names them.
-    public enum _xxxx__x_x_____xx_____x_
-    {
-        __xx____xxx_x_xx___xx_xx
-    }
-
-    public enum _x_xx__xx_xx__xx_x_xxx_
-    {
-        _xx___x_x_xxxxx__xxx___x
-    }
-
     // The same two kinds as the settings copy __xxx_xx_x_xxx_x_x_x_xx names them; the first is also the display
     // kind that the sheet _xxxxx__________x_xxxxxx compares and 010's and 015's settings store. Members as the
     // files name them, the settings' default first (010 passes (kind)0 as the default).
@@ -65,21 +54,6 @@ namespace Ixlerio
     {
         _xx_x_xxx__xx__x_xx_xx,
         _x___x___x_xxxx_x__x__x
-    }
-
-    // The text alignment as ParserSettings, three files of the editor copies and 015's column/row/table justify
-    // commands name it (Ixlerio.TextAlignment's members, whose names the obfuscator kept, and the three more
-    // that the justify commands pass, as they name them).
-    public enum _xxx___x_xxxx_xxxxx_
-    {
-        Unknown,
-        Default,
-        Left,
-        Center,
-        Right,
-        _x_x_x_xxx_xxxxx_,
-        _xx_x_x__x_,
-        _xxxx_x_x_x_x_x_x__x____
     }
 
     // The text alignment as Settings._solver.cs and the justify actions of 015 name it (Ixlerio.TextAlignment's

@@ -13,10 +13,4 @@ namespace Ixlerio._xxx_x__xxx___x___x_xxx
     public class __x__x___x_xxxxx_xxx__x_
     {
     }
-    public class __xx__xxx___xxxxx__xxx_x
-    {
-    }
-    public class _xx_x__x_xxxx___x_x
-    {
-    }
 }

@@ -17,11 +17,6 @@ namespace WelreLio.Common
     {
     }
 
-    // BrainModelBuilderExtensions keeps one shared token per model kind; no caller names a member.
-    public class TypeToken<T>
-    {
-    }
-
     // SharedState keeps one shared registry, Channels one shared message channel, per item kind; no caller names a member.
     public class Registry<T>
     {

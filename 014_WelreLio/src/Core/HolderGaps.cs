@@ -1,16 +1,6 @@
-// Gap: the item kinds that the core's static holders keep one shared container of (SharedState: registries of
-// Models.EntryA..F; Caches: caches of Entities.Alpha..Zeta; Channels: message channels of Messages.Alpha..Zeta), and the
-// cache they keep; no file declares them, and no caller names a member of them.
-namespace WelreLio.Core.Models
-{
-    public class EntryA { }
-    public class EntryB { }
-    public class EntryC { }
-    public class EntryD { }
-    public class EntryE { }
-    public class EntryF { }
-}
-
+// Gap: the item kinds that the core's static holders keep one shared container of (Caches: caches of
+// Entities.Alpha..Zeta; Channels: message channels of Messages.Alpha..Zeta), and the cache they keep; no file declares
+// them, and no caller names a member of them.
 namespace WelreLio.Core.Entities
 {
     public class Alpha { }

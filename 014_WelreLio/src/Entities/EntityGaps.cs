@@ -5,16 +5,7 @@ namespace WelreLio.Entities
     {
         public class Schema { }
         public class Record { }
-        public class Mapping { }
         public class Reference { }
-        public class Mapper { }
         public class DataObject { }
-    }
-}
-
-namespace WelreLio.Collections
-{
-    public class EntityCollection<T> : System.Collections.ObjectModel.Collection<T>
-    {
     }
 }

@@ -1,15 +1,4 @@
-// Gap: the notification kinds that NotificationChannels keeps one shared channel of, and the channel; no file declares
-// them, and no caller names a member of them.
-namespace WelreLio.Notifications
-{
-    public class NotificationA { }
-    public class NotificationB { }
-    public class NotificationC { }
-    public class NotificationD { }
-    public class NotificationE { }
-    public class NotificationF { }
-}
-
+// Gap: the channel that the message holders keep one of per kind; no file declares it, and no caller names a member.
 namespace WelreLio.Eventing
 {
     public class Channel<T>

@@ -33,19 +33,3 @@ namespace WelreLio
         }
     }
 }
-
-namespace WelreLio.___x____x_x__x_x_x__xxx_
-{
-    // Gap: the menu-state handlers (_____x__x_xx_x___x_x____, ____xx_xxx__x_xxxxx_xx_) carry
-    // [___x_xx_x_xxx_x___x_xx__("Name")], which __xxx_x__xx_x_x__xx_xx__ (.3.cs) reads to register each handler under its name.
-    [AttributeUsage(AttributeTargets.Class)]
-    public class ___x_xx_x_xxx_x___x_xx__Attribute : Attribute
-    {
-        public string _x_x_x___xx_xxxx__x__x { get; private set; }
-
-        public ___x_xx_x_xxx_x___x_xx__Attribute(string name)
-        {
-            _x_x_x___xx_xxxx__x__x = name;
-        }
-    }
-}

@@ -2,7 +2,7 @@
 // against the readable twins pairs them with ThemedLabel, StyledButton and ThemedCheckBox; this folder holds no copy of
 // them, so they name the built WelreLio.Desktop.ThemedLabel, WelreLio.Widgets.StyledButton, WelreLio.Desktop.ThemedCheckBox.
 global using ___x__xx___xx__x_xx__x__ = WelreLio.Widgets.ThemedLabel; // the label; its copy Desktop.ThemedLabel is listed out
-global using _xx_x____x___xxx____x__x = WelreLio.Widgets.StyledButton;
+// (The button's name went in session 23: every file that used it is listed out.)
 // Its combo box _xxxxxx__x__x__xxxxxxx__ (6 files, declared nowhere; assigned to ComboBox fields): token alignment of
 // WebSearchDialog.cs against its readable twins Dialogs/WebSearchDialog.cs and Desktop/SearchWebDialog.cs pairs it with
 // ThemedComboBox; it names the built WelreLio.Desktop.ThemedComboBox (same parameterless constructor).

@@ -29,9 +29,6 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     /// <summary>The application's actions that DistribHelpers hands links and arguments to.</summary>
     public partial class ______xxxxx__x____xxxxxx
     {
-        /// <summary>The brain shown in this window (the menu condition BrainVisible tests it); null while none is open.</summary>
-        public WelreLio.WelreLioContext.BrainContext _xxx_x__x___x_x_________ { get; set; }
-
         /// <summary>The window dialogs open above: the main window.</summary>
         public static Window __x_x__xx_xx__xx______ => App.MainWindow.Window;
 

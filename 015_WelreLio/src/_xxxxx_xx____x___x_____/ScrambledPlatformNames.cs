@@ -5,8 +5,8 @@
 // .__xx_x__xx_x_x_xxxx_x___ is DesktopApp.IsDarkMode.
 // The spinner _xxxxx_xxxxxxxxx_x_x_xx.cs is Widgets/BusySpinner.cs under other names (session 21 token pass, read both: a
 // 20x20 canvas, twelve spokes of rising alpha turning once in 3 seconds on the animation clock, white in dark mode): listed
-// out, its callers here build the kept BusySpinner under this name (its clock calls on the window manager went with it).
-global using _xxxxx_xxxxxxxxx_x_x_xx = WelreLio.Widgets.BusySpinner;
+// out (its clock calls on the window manager went with it); its name here went in session 23, as every caller of it is
+// listed out too.
 
 namespace WelreLio._xxxxx_xx____x___x_____
 {
