@@ -83,14 +83,11 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         }
     }
 
-    /// <summary>A pinch on the view: the factor the zoom is multiplied by.</summary>
+    /// <summary>A pinch on the view; no reader takes its zoom factor yet.</summary>
     public class _x_xxxx_x_x_xxx__xxx_xx : EventArgs
     {
-        public readonly float ________xx_x____xxxx__x;
-
         public _x_xxxx_x_x_xxx__xxx_xx(float zoom)
         {
-            ________xx_x____xxxx__x = zoom;
         }
     }
 
@@ -102,44 +99,33 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         }
     }
 
-    /// <summary>A key pressed in the view: the native event, and whether a handler has dealt with it.</summary>
+    /// <summary>A key pressed in the view: whether a handler has dealt with it.</summary>
     public class _xxxx________xxx__xx__xx : EventArgs
     {
-        public readonly object __x_xxx_x_x__xx__xx_xxxx;
-
         public bool __x______xx__xx_xxxx_;
 
         public _xxxx________xxx__xx__xx(object nativeEvent)
         {
-            __x_xxx_x_x__xx__xx_xxxx = nativeEvent;
         }
     }
 
-    /// <summary>A link clicked or hovered in the view: its target, and whether a handler has dealt with it.</summary>
+    /// <summary>A link clicked or hovered in the view: whether a handler has dealt with it.</summary>
     public class __xx_x___xx___xxxx_x_x__ : EventArgs
     {
-        public readonly string _x______x_x_xx_xxx_xx__x;
-
         public bool __x___x__xxxxxx__xx_xxxx;
 
         public __xx_x___xx___xxxx_x_x__(string link, float x, float y, Ixlerio.TextModel.TextPosition position, bool isHover)
         {
-            _x______x_x_xx_xxx_xx__x = link;
         }
     }
 
-    /// <summary>A click on a word of the view: the word, the click count, and whether a handler has dealt with it.</summary>
+    /// <summary>A click on a word of the view: whether a handler has dealt with it.</summary>
     public class _xxxxx_xx_xx__xx_x__xxxx : EventArgs
     {
-        public readonly string _xxxx__x_xxxxx__xxx_xx_x;
-        public readonly int _xx___x_xxxxxxx_x__x_x;
-
         public bool __x___x_xxxx__xxx_;
 
         public _xxxxx_xx_xx__xx_x__xxxx(string text, float x, float y, Ixlerio.TextModel.TextPosition position, int clickCount)
         {
-            _xxxx__x_xxxxx__xxx_xx_x = text;
-            _xx___x_xxxxxxx_x__x_x = clickCount;
         }
     }
 }

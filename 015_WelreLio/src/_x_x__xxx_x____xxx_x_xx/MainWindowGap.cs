@@ -1,7 +1,6 @@
-// Gap: this folder's main window as API.PresentMainWindow and the menu conditions use it (the window in front, and a new one); declared nowhere under
+// Gap: this folder's main window as API.PresentMainWindow and the menu conditions use it (the window in front); declared nowhere under
 // this name, its fullest copy (_xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs) is not built yet. Only the
 // members this folder's built files call.
-using System;
 
 namespace WelreLio._x_x__xxx_x____xxx_x_xx
 {
@@ -13,18 +12,5 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         /// <summary>The brain shown in this window; null while none is open. The BrainVisible, ThoughtFocused and CursorInTable
         /// conditions read it as their twins (ValviDex/Keyboard) read WelreLioContext.Brain.</summary>
         public WelreLioContext.BrainContext __xx_x_xxx__x_x_x_x__xx_ { get; set; }
-
-        /// <summary>Opens a new main window; it becomes the one in front until it closes.</summary>
-        public static __x___x_x__xxxx_xx_x___x _xx_x___xx_____x_xxx_x(Guid? userId)
-        {
-            var window = new __x___x_x__xxxx_xx_x___x();
-            window.Closed += (sender, e) =>
-            {
-                if (__xxxxxx_xxx__xx__xxxxxx == window)
-                    __xxxxxx_xxx__xx__xxxxxx = null;
-            };
-            __xxxxxx_xxx__xx__xxxxxx = window;
-            return window;
-        }
     }
 }
