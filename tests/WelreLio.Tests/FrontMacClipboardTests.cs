@@ -25,5 +25,18 @@ namespace WelreLio.Tests
             Assert.False(fromExternalData);
             Assert.Equal(new[] { "/tmp/notes/plan.txt", null }, files);
         }
+
+        // Files dragged from another instance come as its binary-serialized byte array, handed to the caller's reader.
+        [Fact]
+        public void AnotherInstancesDraggedDataGoesToTheReader()
+        {
+            var pasteboard = new NSPasteboard();
+            byte[] payload = { 0, 1, 0, 0, 0, 255, 255, 255, 255, 1, 0, 0, 0, 0, 0, 0, 0, 15, 1, 0, 0, 0, 3, 0, 0, 0, 2, 5, 6, 7, 11 };
+            pasteboard.SetDataForType(NSData.FromArray(payload), ClipboardHelper.ExternalDataPasteboardType);
+
+            var files = ClipboardHelper.GetFiles(out bool fromExternalData, pasteboard, data => new[] { string.Join(",", data) });
+            Assert.True(fromExternalData);
+            Assert.Equal(new[] { "5,6,7" }, files);
+        }
     }
 }

@@ -200,7 +200,7 @@ public class ClipboardHelper
         if (pasteboard.Types.Contains(ExternalDataPasteboardType) && externalDataReader != null)
         {
             using MemoryStream serializationStream = new MemoryStream(pasteboard.GetDataForType(ExternalDataPasteboardType).ToArray());
-            object data = new BinaryFormatter { Binder = new PrimitivesOnlyBinder() }.Deserialize(serializationStream);
+            object data = ((System.Formats.Nrbf.SZArrayRecord<byte>)System.Formats.Nrbf.NrbfDecoder.Decode(serializationStream)).GetArray();
             if (data != null)
             {
                 string[] array = externalDataReader((byte[])data);
