@@ -22,13 +22,10 @@ namespace WelreLio.Logic.PlugIns { }
 namespace WelreLio.Logic.Site { }
 namespace WelreLio.Logic.StartOption { }
 namespace WelreLio.Logic.Values { }
-namespace WelreLio.Notes { }
-namespace WelreLio.Notes.Interactions { }
 namespace WelreLio.Platform { }
 namespace WelreLio.Rendering.Images { }
 namespace WelreLio.Source.AppSpecific { }
 namespace WelreLio.Source.Os.AppSpecific { }
-namespace WelreLio.Stage { }
 namespace WelreLio.StageModel { }
 namespace WelreLio.StorageSource.Core.Integration.WebClient { }
 namespace WelreLio.Support { }

@@ -7,3 +7,5 @@ global using IMediaPlayer = WelreLio.Design.IMediaPlayer;
 global using IInteractiveFilePreview = WelreLio.Design.IInteractiveFilePreview;
 global using IAttachmentWebView = WelreLio.Design.IAttachmentWebView;
 global using IPdfViewer = WelreLio.Design.IPdfViewer;
+global using IStageView = WelreLio.Design.IStageView;
+global using IStageController = WelreLio.Graphics.IStageController;

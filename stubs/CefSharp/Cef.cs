@@ -4,6 +4,11 @@ using System.IO;
 
 namespace CefSharp
 {
+    public static class CefSharpSettings
+    {
+        public static bool LegacyJavascriptBindingEnabled { get; set; }
+    }
+
     public class CefCustomScheme
     {
         public string SchemeName { get; set; }
@@ -14,12 +19,38 @@ namespace CefSharp
     {
         readonly List<CefCustomScheme> schemes = new List<CefCustomScheme>();
 
+        public string BrowserSubprocessPath { get; set; }
+        public string CachePath { get; set; }
+        public string LogFile { get; set; }
+
         public IReadOnlyList<CefCustomScheme> CefCustomSchemes => schemes;
+
+        public void RegisterScheme(CefCustomScheme scheme)
+        {
+            schemes.Add(scheme);
+        }
     }
 
     public static class Cef
     {
         internal static CefSettingsBase Settings { get; private set; }
+
+        public static bool IsInitialized { get; private set; }
+
+        public static bool Initialize(CefSettingsBase settings)
+        {
+            if (IsInitialized)
+                return false;
+            Settings = settings;
+            IsInitialized = true;
+            return true;
+        }
+
+        public static void Shutdown()
+        {
+            IsInitialized = false;
+            Settings = null;
+        }
 
         /// <summary>Finds the handler factory registered for the scheme of the url (null if none).</summary>
         internal static ISchemeHandlerFactory FactoryFor(string url)

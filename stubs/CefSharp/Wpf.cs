@@ -15,6 +15,8 @@ namespace CefSharp.Wpf
 
     public interface IWpfKeyboardHandler { }
 
+    public class CefSettings : CefSettingsBase { }
+
     public class ChromiumWebBrowser : Control, IWebBrowser, IDisposable
     {
         sealed class Navigation : IRequest

@@ -1,4 +1,5 @@
-// Stand-in for SkiaSharp.Views.WPF (not served by any registry): the conversion of a WPF BitmapSource to a SkiaSharp bitmap.
+// Stand-in for SkiaSharp.Views.WPF (not served by any registry): the conversion of a WPF BitmapSource to a SkiaSharp bitmap,
+// and the WPF element that SkiaSharp draws on (SKElement), which the Windows desktop utilities' Skia test view derives from.
 using System;
 using System.Windows;
 using System.Windows.Media;
@@ -7,6 +8,10 @@ using SkiaSharp.Views.Desktop;
 
 namespace SkiaSharp.Views.WPF
 {
+    public class SKElement : FrameworkElement
+    {
+    }
+
     public static class WPFExtensions
     {
         public static SKBitmap ToSKBitmap(this BitmapSource source)

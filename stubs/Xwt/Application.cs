@@ -83,6 +83,12 @@ namespace Xwt
 			}
 		}
 
+		/// <summary>Ends the loop and releases the toolkit once the application is done.</summary>
+		public static void Dispose ()
+		{
+			Exit ();
+		}
+
 		/// <summary>Processes the work that is queued now, without waiting for more (for hosts that own the loop).</summary>
 		public static void MainLoop ()
 		{

@@ -309,4 +309,16 @@ namespace Xwt
 
 		public double Fraction { get => fraction; set => fraction = Math.Max (0, Math.Min (1, value)); }
 	}
+
+	public class ImageView : Widget
+	{
+		public ImageView (Image image)
+		{
+			Image = image;
+		}
+
+		public Image Image { get; set; }
+
+		internal override Size NaturalSize () => Image?.Size ?? Size.Zero;
+	}
 }

@@ -11,9 +11,9 @@ namespace Xwt
 	public enum CheckBoxState { Off, On, }
 	public enum WindowState { Normal, Minimized, Maximized, FullScreen, Iconified }
 	public enum PointerButton { Left = 1, Right = 3, }
-	public enum ToolkitType { Other }
+	public enum ToolkitType { Other, Wpf }
 	public enum ButtonStyle { Normal, Flat, AlwaysBorderless }
 
 	[Flags]
-	public enum ModifierKeys { Command = 8 }
+	public enum ModifierKeys { None = 0, Shift = 1, Control = 2, Alt = 4, Command = 8 }
 }

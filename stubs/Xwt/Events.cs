@@ -34,7 +34,14 @@ namespace Xwt
 
 	public class KeyEventArgs : EventArgs
 	{
+		public KeyEventArgs (Key key, ModifierKeys modifiers)
+		{
+			Key = key;
+			Modifiers = modifiers;
+		}
+
 		public Key Key { get; }
+		public ModifierKeys Modifiers { get; }
 	}
 
 	public class CloseRequestedEventArgs : EventArgs

@@ -47,6 +47,9 @@ namespace Xwt
 		/// <summary>The item whose sub-menu this is, if any.</summary>
 		public MenuItem ParentItem { get; internal set; }
 
+		/// <summary>What the platform engine made for the menu.</summary>
+		public object Backend => Toolkit.GetBackend (this);
+
 		public virtual void Popup (Widget parentWidget) => Open ();
 		public virtual void Popup (Widget parentWidget, double x, double y) => Open ();
 
@@ -91,6 +94,9 @@ namespace Xwt
 		public string ToolTip { get => TooltipText; set => TooltipText = value; }
 		public KeyShortcut Shortcut { get; set; }
 		internal Menu ParentMenu { get; set; }
+
+		/// <summary>What the platform engine made for the item.</summary>
+		public object MenuItemBackend => Toolkit.GetBackend (this);
 
 		public Menu SubMenu {
 			get => subMenu;

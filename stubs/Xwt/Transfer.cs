@@ -17,6 +17,7 @@ namespace Xwt
 
 		public static readonly TransferDataType Text = new TransferDataType ("text");
 		public static readonly TransferDataType Image = new TransferDataType ("image");
+		public static readonly TransferDataType Uri = new TransferDataType ("uri");
 
 		public static TransferDataType FromType (Type type) => new TransferDataType (type.AssemblyQualifiedName);
 
@@ -40,6 +41,7 @@ namespace Xwt
 		internal void AddText (string text) => data[TransferDataType.Text] = text;
 		public void AddImage (Image image) => data[TransferDataType.Image] = image;
 		public void Clear () => data.Clear ();
+		public void AddValue (TransferDataType type, object value) => data[type] = value;
 
 		public string Text => GetValue (TransferDataType.Text) as string;
 		public Image Image => GetValue (TransferDataType.Image) as Image;
@@ -69,5 +71,13 @@ namespace Xwt
 		public static Image GetImage () => store.Image;
 
 		public static object GetData (TransferDataType type) => store.GetValue (type);
+
+		/// <summary>Sets a value, first clearing what is there when asked to (else it stands beside the other formats).</summary>
+		public static void SetData (TransferDataType type, object data, bool cleanClipboardFirst)
+		{
+			if (cleanClipboardFirst)
+				store.Clear ();
+			store.AddValue (type, data);
+		}
 	}
 }

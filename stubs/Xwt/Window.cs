@@ -202,6 +202,9 @@ namespace Xwt
 		{
 		}
 
+		/// <summary>What the platform engine made for the window.</summary>
+		public object WindowBackend => Toolkit.GetBackend (this);
+
 		public Widget Content {
 			get => content;
 			set {

@@ -19,6 +19,9 @@ namespace WelreLio.Desktop
         public static bool IsNoteGenerationInProgress { get; set; }
 
         public static bool IsNoteGenerationPendingConfirmation { get; set; }
+
+        /// <summary>The note generation requests running now (the stage views take no input while any runs).</summary>
+        public static int ActiveRequestCount { get; set; }
     }
 }
 

@@ -31,5 +31,8 @@ namespace WelreLio.Desktop
 
         /// <summary>How the notes panel lays out (Notes.ToggleNotesLayout switches one column and two columns with a splitter).</summary>
         public Ixlerio.NotesLayoutMode NotesLayout { get; set; }
+
+        /// <summary>Whether the stage animates smoothly (the Windows stage views read it to leave touch input to WPF).</summary>
+        public bool SmoothAnimations { get; set; }
     }
 }

@@ -20,6 +20,7 @@ namespace Xwt.Drawing
 		}
 
 		internal static Font SystemFont { get; } = new Font ("Sans", 12);
+		public static Font SystemMonospaceFont { get; } = new Font ("Monospace", 12);
 
 		public Font WithSize (double size) => new Font (Family, size, Weight);
 		public Font WithWeight (FontWeight weight) => new Font (Family, Size, weight);

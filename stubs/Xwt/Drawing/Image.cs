@@ -103,6 +103,7 @@ namespace Xwt.Drawing
 		}
 
 		public BitmapImage ToBitmap () => new BitmapImage (this);
+		public BitmapImage ToBitmap (double scaleFactor) => new BitmapImage (this);
 
 		public void Save (string file, ImageFileType fileType)
 		{

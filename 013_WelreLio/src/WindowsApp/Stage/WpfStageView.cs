@@ -16,7 +16,7 @@ using PointF = CoreFx.System.Drawing.PointF;
 
 namespace WelreLio.WindowsApp.Stage
 {
-    internal sealed class WpfStageView : SkiaStageElement, IStageView
+    internal sealed partial class WpfStageView : SkiaStageElement, IStageView
     {
         private const float MinimumScale = 0.5f;
 

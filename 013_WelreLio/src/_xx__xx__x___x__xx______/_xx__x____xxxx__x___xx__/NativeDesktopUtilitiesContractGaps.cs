@@ -180,7 +180,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         public Task<string> GetFolderPathWithDialog(string title, int width, long handle)
         {
             using (var dialog = new SelectFolderDialog(title))
-                return Task.FromResult(dialog.Run() ? dialog.Folder : null);
+                return Task.FromResult(dialog.Run(null) ? dialog.Folder : null);
         }
 
         public string GetVersionString() => System.Reflection.Assembly.GetEntryAssembly()?.GetName().Version?.ToString();
@@ -237,7 +237,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 
         public bool GetListControlIsItemSelected(Widget listControl) => throw new NotSupportedException();
 
-        public void StartDrag(WelreLio.CanvasModel.DragInfo dragInfo) => throw new NotSupportedException();
+        public void StartDrag(WelreLio._x__xx___x_xx___xx_x____.InteractionState dragInfo) => throw new NotSupportedException();
 
         public bool SetIgnoreMouseEvents(nint windowHandle) => throw new NotSupportedException();
 

@@ -43,6 +43,8 @@
 // - Refusing (session 16): the native-services start _x___x__xx_xx___x._____x_xx__xxxxxx__x___x (the readable copy's
 //   NativeServices.Initialize), which no version of any file holds and nothing built calls.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
@@ -145,6 +147,39 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         {
             public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____ __x_x_xxxxx_x____x_x__xx =>
                 WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x;
+
+            public static WelreLio.BrainView _x_x__xxx_x_xx__xxxx____ =>
+                WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__;
+        }
+
+        extension(WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____ stage)
+        {
+            public object _x_xx__xxxx__x_x_x_x__x
+            {
+                get => menuHosts.TryGetValue(stage, out var host) ? host : null;
+                set => menuHosts.AddOrUpdate(stage, value);
+            }
+
+            public bool _x_x_x____x__x_x_xxx__xx => stage._x_xx__xxxx__x_x_x_x__x != null;
+        }
+
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, object> menuHosts =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<object, object>();
+
+        extension(WelreLio.BrainView view)
+        {
+            public WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_.____x_xx____xxxxxxx___xx __x__xxx_xx__x__xx_x____ =>
+                new WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_.____x_xx____xxxxxxx___xx(view);
+        }
+
+        extension(WelreLio.App)
+        {
+            public static WelreLio.Desktop.AppUserSettings _xxx__x_______x_x__xx_x_ => WelreLio.App.Settings;
+        }
+
+        extension(WelreLio.Desktop.AppUserSettings settings)
+        {
+            public bool __xxxxxxxx_xxxxxxx_x_x => settings.SmoothAnimations;
         }
     }
 
@@ -203,8 +238,40 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         CPU
     }
 
+    internal static class _xxx_xx__xx__xx___x_x_x
+    {
+        public static IEnumerable<Xwt.Window> _x___xxxxx_x_x_x_xxxx__x() =>
+            Xwt.WindowFrame.OpenWindows.OfType<Xwt.Window>().Where(window => !window.Decorated && !window.ShowInTaskbar);
+
+        public static void _x_x_x_xxx______x___x_xx()
+        {
+            foreach (var window in _x___xxxxx_x_x_x_xxxx__x())
+                (window.Content as Xwt.Canvas)?.QueueDraw();
+        }
+    }
+
+    internal static class _____x_x_xxxx_x_x__
+    {
+        public static string _x_xx__xx_xx_x______x__x => WelreLio.__x_x__xxx_x_______xxx_._xxxxx_x_xx_xxx_xxxxxx.___xx_xx__xxx__xxx_____x;
+    }
+
     internal static class ___xxxxxx_xx_xx_xxxx_xx
     {
         public static Xwt.Rectangle __xx_x__x_xx___xxx____x(Xwt.Rectangle rectangle, double factor) => WelreLio.Ui.WidgetExtensions.Scale(rectangle, factor);
+    }
+}
+
+namespace WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_
+{
+    public sealed class ____x_xx____xxxxxxx___xx
+    {
+        private readonly WelreLio.BrainView view;
+
+        public ____x_xx____xxxxxxx___xx(WelreLio.BrainView view)
+        {
+            this.view = view;
+        }
+
+        public void __xx_____xxxx_x____xx__() => view._x______xxx___xx__x_x___();
     }
 }
