@@ -23,6 +23,11 @@
 //   on Windows (and the main window refuses it off macOS), so no window is in full screen.
 // - macOS's jobs that the twin answers as empty stay so (the deactivable window, the pointer-grab hack, the top-most pointer,
 //   the accessibility-hidden flag, the menu item's shortcut text, another instance's check).
+// - Written for the start (DesktopApp.StartAsync), from the Windows classes beside: a pending update is the version the main
+//   window installs on its first window (the app's PendingUpdateVersion) whose installer lies, not empty, where the update
+//   logic (006 WindowsUpdateLogic) puts it; the Pro settings (called in the Pro edition only) apply the connect-automatically
+//   choice to the connection that reads it (ChatSettings); the safe-mode key is Shift held at launch; a debug start is
+//   requested by an attached debugger (as the Windows update helper, 003 Program.xaml.cs, takes one as a request to run).
 // - The rest stand in no version of the class under these names: they refuse (NotSupportedException), as the macOS twin does,
 //   and so do the title-bar embedding (the class builds its title bar on its main stage instead), SetTextEntryText and
 //   GetResizedImage (the class's caret colour and bitmap conversion, which the macOS twin does not join either), the
@@ -309,12 +314,19 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 
         public bool Restart(bool keepSession) => throw new NotSupportedException();
 
-        public bool HasPendingUpdate() => throw new NotSupportedException();
+        public bool HasPendingUpdate()
+        {
+            Version version = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xx____x____xx___xx__xx;
+            if (version == null)
+                return false;
+            var installer = new System.IO.FileInfo(new WelreLio.WinDesktop.Platform.WindowsUpdateLogic().GetInstallerPath(version));
+            return installer.Exists && installer.Length > 0;
+        }
 
-        public void ApplyProSettings(bool connectAutomatically) => throw new NotSupportedException();
+        public void ApplyProSettings(bool connectAutomatically) => Ixlerio.ChatSettings.DoNotAutoConnect = !connectAutomatically;
 
-        public bool IsSafeModeKeyPressed() => throw new NotSupportedException();
+        public bool IsSafeModeKeyPressed() => (System.Windows.Input.Keyboard.Modifiers & System.Windows.Input.ModifierKeys.Shift) != 0;
 
-        public bool IsDebugModeRequested() => throw new NotSupportedException();
+        public bool IsDebugModeRequested() => System.Diagnostics.Debugger.IsAttached;
     }
 }
