@@ -24,6 +24,7 @@ public enum CursorKind {
     SizeWE = 8,
     SizeNWSE = 9,
     SizeNESW = 10,
+    Finger = Hand, // the Windows editor view's name for the hand
 }
 
 public enum HitArea {

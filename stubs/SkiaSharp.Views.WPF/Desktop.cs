@@ -1,4 +1,4 @@
-// Stand-in for SkiaSharp.Views.Desktop (not served by any registry): the pixel conversion of a SkiaSharp bitmap to a
+// Stand-in for SkiaSharp.Views.Desktop (not served by any registry): the pixel conversions between a SkiaSharp bitmap and a
 // System.Drawing bitmap.
 using System;
 using System.Drawing;
@@ -23,6 +23,28 @@ namespace SkiaSharp.Views.Desktop
                 bitmap.UnlockBits(data);
             }
             return bitmap;
+        }
+
+        public static SKBitmap ToSKBitmap(this Bitmap bitmap)
+        {
+            var info = new SKImageInfo(bitmap.Width, bitmap.Height, SKColorType.Bgra8888, SKAlphaType.Premul);
+            var result = new SKBitmap(info);
+            using (var argb = new Bitmap(bitmap.Width, bitmap.Height, PixelFormat.Format32bppPArgb))
+            {
+                using (var graphics = Graphics.FromImage(argb))
+                    graphics.DrawImage(bitmap, 0, 0, bitmap.Width, bitmap.Height);
+                var data = argb.LockBits(new Rectangle(0, 0, argb.Width, argb.Height), ImageLockMode.ReadOnly, argb.PixelFormat);
+                try
+                {
+                    result.InstallPixels(info, data.Scan0, data.Stride);
+                    result = result.Copy();
+                }
+                finally
+                {
+                    argb.UnlockBits(data);
+                }
+            }
+            return result;
         }
     }
 }

@@ -77,7 +77,7 @@ namespace Xwt
 		{
 			if (w is NativeWidgetHost host)
 				return host.NativeWidget;
-			return Backend.GetNativeWidget (w) ?? GetBackend (w);
+			return GetBackend (w);
 		}
 
 		public object GetNativeWindow (WindowFrame w) => w == null ? null : Backend.GetNativeWindow (w) ?? GetBackend (w);

@@ -26,6 +26,11 @@ namespace Ixlerio
         _xx_x___xxx__xxx_x_xx_x_xx____xx,
         _xxx__xx_x_x__xx__xxx__xx_x__x,
         __x_xxx_x_xxx___x_x___xx,
+        WriteableColumn = _xxxx_xx____x__x_x_xx_x___xxx___x_x_xxxx___xxx_,
+        HeadColumn = __x_x__xx_x_x____xxx___xxx__,
+        FootColumn = _xx_x___xxx__xxx_x_xx_x_xx____xx,
+        MarginColumn = _xxx__xx_x_x__xx__xxx__xx_x__x,
+        BackdropColumn = __x_xxx_x_xxx___x_x___xx,
     }
 
     /// <summary>Where a key moves the caret (the view's arrow, Home/End and page keys and its text-input selectors).</summary>
@@ -46,12 +51,22 @@ namespace Ixlerio
         DocumentEnd,
         PageUp,
         PageDown,
+        NoScroll = None,
+        CursorLeft = Left,
+        CursorRight = Right,
+        CursorUp = Up,
+        CursorDown = Down,
+        ColumnHome = LineStart,
+        ColumnEnd = LineEnd,
+        DocHome = DocumentStart,
+        DocEnd = DocumentEnd,
     }
 
     /// <summary>What a copy puts on the pasteboard; the view's copy (menu and key) asks for the default one.</summary>
     public enum __x____x_x_x_xxx___x___x
     {
         _xx___xx_x__xxx__xxx_x,
+        Copy = _xx___xx_x__xxx__xxx_x,
     }
 
     /// <summary>What a drop over the view would do, as the organizer's drag handler answers it.</summary>
@@ -61,6 +76,10 @@ namespace Ixlerio
         __xx__x_____x_xxx_x___xx,
         ______x___xxx______xxxxx,
         __x___xxxxx____x___x____,
+        None = __x_xxxx_xxx_x_xxxx_xx_x,
+        Copy = __xx__x_____x_xxx_x___xx,
+        Move = ______x___xxx______xxxxx,
+        Link = __x___xxxxx____x___x____,
     }
 
     /// <summary>
@@ -70,10 +89,11 @@ namespace Ixlerio
     public enum ___xx_____x_x_xx___x_xx_
     {
         ___xx_x_x_xxxx__x_,
+        Spelling = ___xx_x_x_xxxx__x_,
     }
 
     /// <summary>The editor's drawing settings: the GL canvas, the view's first-layout flag and the indent of a list level.</summary>
-    public static class _______xxxxx__x_xx_xxx_x
+    public static partial class _______xxxxx__x_xx_xxx_x
     {
         public static bool _xxxx____xxxxx_xx_x_xxx;
         public static bool ___xx__xx_xx_xx_x__x_xx_;
@@ -84,7 +104,7 @@ namespace Ixlerio
 namespace Ixlerio.___xxx________xx_xxx___
 {
     /// <summary>The text model's break strings that the view's Return key inserts.</summary>
-    public static class _xx__x____x__xxx____xxx_
+    public static partial class _xx__x____x__xxx____xxx_
     {
         public static readonly string __xx_____x_x___xx_x___x;
         public static readonly string ___x__xx________x__xx_;
@@ -112,7 +132,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     /// The editor's organizer as the macOS editor view calls it: hit-testing, selection, text input, clipboard, drag,
     /// drawing and the document and selection it holds.
     /// </summary>
-    public interface IIxlerioOrganizer
+    public partial interface IIxlerioOrganizer
     {
         IIxlerioDocument ___xxx___x_x_xxxx___xxx_ { get; }
         IIxlerioSelection _x_x__xxxxx_x__xxxx_xx_ { get; }
@@ -166,7 +186,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         ref __xx__xxx_xx__xxxx_xx_x_ dropEffect);
 
     /// <summary>The organizer's document as the view reads it: positions and character indexes, text, lines and words.</summary>
-    public interface IIxlerioDocument
+    public partial interface IIxlerioDocument
     {
         bool __x___xx______x_x_xx_xx { get; }
         bool _x__xxxxxx___x____x_x_x { get; }
@@ -186,7 +206,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     }
 
     /// <summary>The organizer's selection: its ends, the caret, the marked (composed) text.</summary>
-    public interface IIxlerioSelection
+    public partial interface IIxlerioSelection
     {
         TextPosition ____x_xx_xx_x_____x_____ { get; }
         TextPosition _x____xxxxxx_xxxx___x_xx { get; }
@@ -198,7 +218,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     }
 
     /// <summary>The organizer's colours that the view paints with: the border, the highlights and the desktop behind the page.</summary>
-    public class __xx__x_x_xxxxxx__xx__x_
+    public partial class __xx__x_x_xxxxxx__xx__x_
     {
         public SKColor _x__xx_x_xxxx___xxx_xx_x;
         public SKColor _xxxx___xxx___x_x__xxx_;
@@ -222,7 +242,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     }
 
     /// <summary>The organizer base as the print exporter is one: the sheet it prints.</summary>
-    public interface __xxxx_x____xxx____x__
+    public partial interface __xxxx_x____xxx____x__
     {
         void _xxxxx___xx__xxx_x_xx___(__xxxx__x___x_x_xxxx_x sheet, bool forPrint);
     }
@@ -231,7 +251,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     /// The print exporter the view prints through: the document written to a PDF file with its settings, progress and end.
     /// It is made by the editor engine, which stands nowhere, so none is made.
     /// </summary>
-    public abstract class _x__xx___x_x_x___x____xx
+    public abstract partial class _x__xx___x_x_x___x____xx
     {
         public static _x__xx___x_x_x___x____xx _xxx__x_x_____x_x_x_x__x(IIxlerioDocument document) =>
             throw new NotSupportedException("print exporter: the editor engine is not built");
@@ -255,7 +275,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     /// The editor clipboard the view makes on itself: cut, copy and paste of the organizer's selection, as the editor's
     /// clipboard handler does (008 Editing/ClipboardHandler.cs, not built: it works on the engine's document).
     /// </summary>
-    public class _____x_xx___x_____xx
+    public partial class _____x_xx___x_____xx
     {
         private readonly IIxlerioClipboardView _view;
 
@@ -312,7 +332,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     }
 
     /// <summary>A press, drag, move or release at a point of the view, with its button (-1 on a move).</summary>
-    public class _x___x__x_xxxxxxx__xxxxx : EventArgs
+    public partial class _x___x__x_xxxxxxx__xxxxx : EventArgs
     {
         public readonly float _x______xx__x_x____xx_;
         public readonly float _xxxx_xxxxx_____xxxxxx;
@@ -343,17 +363,21 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     }
 
     /// <summary>A key pressed in the view: whether a handler has dealt with it.</summary>
-    public class _xxxx________xxx__xx__xx : EventArgs
+    public partial class _xxxx________xxx__xx__xx : EventArgs
     {
         public bool __x______xx__xx_xxxx_;
 
+        /// <summary>The platform's own key event (the Windows desktop utilities turn it into Xwt's).</summary>
+        public readonly object _____xx_x__x_x_x___xx_xx;
+
         public _xxxx________xxx__xx__xx(object nativeEvent)
         {
+            _____xx_x__x_x_x___xx_xx = nativeEvent;
         }
     }
 
     /// <summary>A link clicked or hovered in the view: its target, whether it is hovered, whether a handler has dealt with it.</summary>
-    public class __xx_x___xx___xxxx_x_x__ : EventArgs
+    public partial class __xx_x___xx___xxxx_x_x__ : EventArgs
     {
         public readonly string _x______x_x_xx_xxx_xx__x;
         public readonly bool IsHover;
@@ -367,12 +391,230 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     }
 
     /// <summary>A click on a word of the view: whether a handler has dealt with it.</summary>
-    public class _xxxxx_xx_xx__xx_x__xxxx : EventArgs
+    public partial class _xxxxx_xx_xx__xx_x__xxxx : EventArgs
     {
         public bool __x___x_xxxx__xxx_;
 
         public _xxxxx_xx_xx__xx_x__xxxx(string text, float x, float y, Ixlerio.TextModel.TextPosition position, int clickCount)
         {
         }
+    }
+}
+
+// The same contract as the Windows editor view (009 __x__xxxxx__xxxxxxx___x_/__xx_xx_____x_xx___xxxx.cs) calls it: the
+// members above under the names that view gives them (read call by call beside the macOS view: the same steps of its
+// mouse, key, drag, scroll, clipboard and print handling), and the few that only it calls.
+namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
+{
+    public partial interface IIxlerioOrganizer
+    {
+        IIxlerioDocument __xxx_x_____xx__xx___x_ => ___xxx___x_x_xxxx___xxx_;
+        IIxlerioSelection ___xxxx_x_x___x___xx => _x_x__xxxxx_x__xxxx_xx_;
+        __xx__x_x_xxxxxx__xx__x_ _x______xxxx_xx_x__x___ => ____xx____xxxx_x_x__x_xx;
+        float _x____x_x_xxxxx_xxxx_x_x => _xx_x_xx_xx____xxxxxxxx_;
+        bool _x__xxxxxx_x_x_x__xx__ => ____xx__x_xx_x_x___xx_;
+        bool _x__xxx_xx_xx______xxx_x
+        {
+            get => _x__xxxx_x_xxx_x__x_x_;
+            set => _x__xxxx_x_xxx_x__x_x_ = value;
+        }
+        Func<byte[], string[]> __xx_xx____xx____xx_xx_ => __xxxxx_xxx__xxxxxx;
+        Func<object, bool> _____xx_x_____xxx___x__ => __xxxxxxxx_x_x___x_x__xx;
+        DropEffectHandler _x__x_xx______x_xx_xx__ => _xxx__x_x__xx__x__x____;
+        TextPosition __x_xx_xxxxx_xx___xx____(SKPoint point, bool nearest) => _xxxx_____xx__x_____x_(point, nearest);
+        void _xxxx_xxx___xx__x___x_(int width, int height) => ____xxx__x_xx_____x___xx(width, height);
+        void _xx_x__xx_xxxxx__x(int width, int height) => __x__x__xx_x__x_xxxx___(width, height);
+        void ____x__x_x_xx___xxx___xx(float x, float y, int clickCount, int button, bool shift, bool control, bool alt,
+            bool command, bool touch, SKPoint point, out bool handled) =>
+            ____xx__x__x_x___x_xx__x(x, y, clickCount, button, shift, control, alt, command, touch, point, out handled);
+        void __x__x__xxxxxxxx___xx_x(float x, float y, bool shift, bool control, bool alt, bool command, bool touch) =>
+            _x__xxxxx_x_xxxx_x_xx_x_(x, y, shift, control, alt, command, touch);
+        void _xxxx_x_xxxx__x____xxx_(float x, float y) => __xxxxx__x_x_xxxx____x_(x, y);
+        void _xxxx_x_x__x__xxx__x__x_() => __x_xxx__x_xx_x___x_xx();
+        void _____x_xx__xx___xxxxx_x_(float x, float y) => ___x_xxx_xxxx__x_x____x_(x, y);
+        void ______x____x__x_x_x_____() => _xxxx____x___xxxx_x_x_();
+        bool _xxxx___xx__x_x_____() => __x_____x_x_xx__x__xxx_();
+        void ___xxxxx_xxx_xxxxxx_x_x_(float x, float y) => _xxxxxxx_xx_xxx__x_xx_x_(x, y);
+        void _x____x____x________xx_x(string text, bool asLink) => _x____x___x_xxx_x_x___(text, asLink);
+        void _x____x____x________xx_x(SKBitmap image) => _x____x___x_xxx_x_x___(image);
+        void _____xxx_x_x_xxx_xx__x__(_x_xx____xxxxx___x___ move, bool extend, bool fromKeyboard) =>
+            ____________xxxxxxx_xxxx(move, extend, fromKeyboard);
+        void ___x__x__xxxxx___xx__xx(float pages) => __x___xxx_______x_x__x(pages);
+        void _xx__xx_x__xxx_x_xxx_xxx(bool backward, bool word, bool fromInput) => __x___xxx__xxx_x___xx__x(backward, word, fromInput);
+        void _x_xxx_xxx___xx_x__xx___(bool backward) => ___x__xxx_x_x___x_xxx__x(backward);
+        bool __xxx__x_x___xx_xx_xxx_(string characters) => _xxxxxxx____xx_x_x__x(characters);
+        void _x___x____xxxx_x__xx_x(string text, out bool handled) => ___x_xx_xxx___xx_xx____x(text, out handled, true);
+        string _xx_____xxx___xxxx_xx(string text, out bool changed) => ____x_xxxx_x__xxxxxx__x(text, out changed);
+        void ___xxx__x_xxxx_xxxx__xx_(string text, TextPosition start, TextPosition end, out bool handled, bool fromInput) =>
+            _x_xxxxxxx_x__x_____x_(text, start, end, out handled, fromInput);
+        bool ___xxxxxxxxxxxx__xxx_x_x(string word) => _x__x_x_x___xxx_x_xxx(word);
+        void __xxxx_xx_x_xxx____xx__x() => _x__xxxx___xxxx_xxx____x();
+        void __xx_x__xxx__xx__x___x() => __x_xx__xx__xxxxxxx_xxx_();
+
+        /// <summary>The height the view scrolls by for a line (Control with the arrow keys).</summary>
+        float ___x___x_x______x_xx__xx { get; }
+
+        /// <summary>What the print exporter takes over from the organizer that prints.</summary>
+        object __x___x___x__xxx__xxxx__ { get; }
+
+        /// <summary>Takes the selection it is given (the view's Select All).</summary>
+        void _x__xxxx__xxxx___xxxx_x(Ixlerio._xxxxx_____x_x_x_xx_____._xx__xx_x__x__xx_xx___xx change, bool fromInput);
+    }
+
+    public partial interface IIxlerioDocument
+    {
+        bool _x_xxx_xx_x_xxx_x___ => __x___xx______x_x_xx_xx;
+        bool __x_____xx_x___x => _x__xxxxxx___x____x_x_x;
+        bool _xxxxxx__xxxx_x___xxx_(int line) => _x_x_x__xx_____xx__xx_xx(line);
+        string _xx_____xxx_x_x_x_x____x(int line) => _xxx_xx_x_xx_x_xx____x_x(line);
+        bool ____xx__x__xxx____xx_x__(IIxlerioSelection selection, ref string link) => ____xx_xxx_xxx_x_x_x___(selection, out link);
+        bool _x_xxx__xxxxx__x___x_(TextPosition start, TextPosition end) => ____x__xx_xx_x_x_x__x__(start, end);
+        bool _xx___xx_x___xxx_x_x_(TextPosition start, TextPosition end, ref Ixlerio._xxxxx_____x_x_x_xx_____._x___x_x_x_x_xxx___xx item) =>
+            ___x___xxx__________xxx_(start, end, out _);
+        bool _xx___xxxxxxxx_xx__xxx_(TextPosition start, TextPosition end, bool a, bool b) => ____xxx____xx__x_x____x_(start, end, a, b);
+        string _x_xxxx_x_x__x_xxx____(TextPosition position, out TextPosition wordStart, out TextPosition wordEnd)
+        {
+            wordStart = position;
+            wordEnd = position;
+            return _____xx_xx__xxx_____x_x(position, ref wordStart, ref wordEnd);
+        }
+        void __x_x__x__xx__________x_(int line, ___xx_____x_x_xx___x_xx_ mode, IIxlerioSelection selection) =>
+            _x____xxx__x__x_x_xx_x__(line, mode, selection);
+    }
+
+    public partial interface IIxlerioSelection
+    {
+        TextPosition ___xxxxxx___x___xx__x_x_ => ____x_xx_xx_x_____x_____;
+        TextPosition __x_x_xxx_x_xxx__x_x_ => _x____xxxxxx_xxxx___x_xx;
+        TextPosition ____xx__x_xx____xx_xx___ => ___xxxx__x__x__x__xx_xx;
+        bool _x__xxxx____xxxx_xxx_ => ___x_xx____xxx__x_x___;
+    }
+
+    public partial class __xx__x_x_xxxxxx__xx__x_
+    {
+        public SKColor _xxxxx_x___x__x_x_x___x => _x__xx_x_xxxx___xxx_xx_x;
+        public SKColor _x___xxxx___x__xx => _xxxxx_x__xx_xxx_x_x;
+    }
+
+    public partial interface __xxxx_x____xxx____x__
+    {
+        object __x___x___x__xxx__xxxx__ { set; }
+        void __x_xxxx_xxx___x__xx___(__xxxx__x___x_x_xxxx_x sheet, bool forPrint) => _xxxxx___xx__xxx_x_xx___(sheet, forPrint);
+    }
+
+    public abstract partial class _x__xx___x_x_x___x____xx
+    {
+        public static _x__xx___x_x_x___x____xx _xxx_x___x____x__x____x(IIxlerioDocument document) => _xxx__x_x_____x_x_x_x__x(document);
+
+        /// <summary>The export as the Windows view starts it, with the drawing settings' print settings and page setup.</summary>
+        public abstract void _x_x__xxxxx_xxx_x_xx_xx(string path, string title, string author, Ixlerio.___xxx________xx_xxx___._x_x_xxxxx_x_xxx_x_____x settings,
+            object pageSetup, int quality, bool open, Action<int, float> progress, Action done);
+    }
+
+    public partial class _____x_xx___x_____xx
+    {
+        public void _____xx__x______x_x_x_x(bool asPlainText, bool fromMenu) => ___xx_x_x_xxx___xxx__(asPlainText, fromMenu);
+        public bool _x__x___x_x_xx_xx__x_xxx() => _xx___x_x__xx_xx_x___x_x();
+        public bool _xx___x____xx__x_xxxxx_(__x____x_x_x_xxx___x___x mode) => __xxxx_x________x_x____(mode);
+    }
+
+    public partial class _x___x__x_xxxxxxx__xxxxx
+    {
+        /// <summary>Whether a handler has dealt with the press.</summary>
+        public bool ____x_x_____xx_x__x_xxx_;
+    }
+
+    public partial class _xxxx________xxx__xx__xx
+    {
+        public bool _xxx___x___xxxx__x_xx__
+        {
+            get => __x______xx__xx_xxxx_;
+            set => __x______xx__xx_xxxx_ = value;
+        }
+    }
+
+    public partial class __xx_x___xx___xxxx_x_x__
+    {
+        public bool _xx___x__x_x_____xx_x__x
+        {
+            get => __x___x__xxxxxx__xx_xxxx;
+            set => __x___x__xxxxxx__xx_xxxx = value;
+        }
+    }
+
+    public partial class _xxxxx_xx_xx__xx_x__xxxx
+    {
+        public bool _xx_x_xxx__x_x_xxxxx_x_
+        {
+            get => __x___x_xxxx__xxx_;
+            set => __x___x_xxxx__xxx_ = value;
+        }
+    }
+}
+
+namespace Ixlerio
+{
+    public static partial class _______xxxxx__x_xx_xxx_x
+    {
+        public static bool _x___x____xxxx___x_xxxx;
+        public static string __xxx_xx_xx_x__xx__xx___;
+        public static Ixlerio.___xxx________xx_xxx___._x_x_xxxxx_x_xxx_x_____x _xxxxx_x_x___xx_x___xx_;
+        public static object __x_xxx_x_x_x___x_x__;
+        public static float ___xx_x__xx__x_x__x__x_;
+    }
+}
+
+namespace Ixlerio._xxxxx_____x_x_x_xx_____
+{
+    /// <summary>The text model's break strings under the Windows view's names.</summary>
+    public static class _________x_xx_xx_x____x_
+    {
+        public static string ____xx_xx_____xx_xx_xxxx => Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__xx_____x_x___xx_x___x;
+        public static string ________x_x__xx___x___x => Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.___x__xx________x__xx_;
+        public static string _xx___xxx__x____x______ => Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__x__x_x_x_______xx__;
+    }
+
+    /// <summary>
+    /// The text model under the Windows view's name: the line text of a protected paragraph (its pieces
+    /// _x__xx_______x_x______xx*.cs, not built; this goes when they build).
+    /// </summary>
+    public partial class _x__xx_______x_x______xx
+    {
+        public static string _x_xxx_xx__xx_x_x____x_ => Ixlerio.___xxx________xx_xxx___._xxx_xx__x_x_xx__x_._xx_x__x__x_x___xx_x_xx;
+    }
+
+    /// <summary>A list item of the document (the view only hands one to the organizer to fill).</summary>
+    public struct _x___x_x_x_x_xxx___xx
+    {
+    }
+
+    /// <summary>A selection the view hands the organizer to take: the ends copied from the organizer's selection.</summary>
+    public class _____xx__xx_xx__xx_x__x_
+    {
+        public TextPosition Start { get; private set; }
+
+        public TextPosition End { get; private set; }
+
+        public void _xxxx__x_____x___xx_x__x(Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioSelection selection)
+        {
+            Start = selection.____x_xx_xx_x_____x_____;
+            End = selection._x____xxxxxx_xxxx___x_xx;
+        }
+
+        /// <summary>Readies the copy for the organizer; what that asks of it is the engine's, which stands nowhere.</summary>
+        public void _xx______x_xx_xx__x__xx_()
+        {
+        }
+    }
+
+    /// <summary>The change a selection makes, as the organizer takes it.</summary>
+    public class _xx__xx_x__x__xx_xx___xx
+    {
+        public _xx__xx_x__x__xx_xx___xx(_____xx__xx_xx__xx_x__x_ selection)
+        {
+            Selection = selection;
+        }
+
+        public _____xx__xx_xx__xx_x__x_ Selection { get; }
     }
 }

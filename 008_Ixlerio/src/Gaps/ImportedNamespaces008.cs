@@ -509,7 +509,6 @@ namespace Ixlerio._xxxx_xx__x_xx__x____ { }
 namespace Ixlerio._xxxx_xx__xxx___x____x__________ { }
 namespace Ixlerio._xxxxx_____x_x_x_xx_____._x__xx______x_x____x__x { }
 namespace Ixlerio._xxxxx_____x_x_x_xx_____._xx__xx__x_x_xx_xx__xxx { }
-namespace Ixlerio._xxxxx_____x_x_x_xx_____._xx__xx_x__x__xx_xx___xx { }
 namespace Ixlerio._xxxxx_____x_x_x_xx_____._xx_xx_x___xx___ { }
 namespace Ixlerio._xxxxx_____x_x_x_xx_____._xxx_xx___x_x_xx__xx__x_ { }
 namespace Ixlerio._xxxxx____xxx_xx_xx_x___ { }

@@ -12,10 +12,12 @@ using System.Windows.Controls;
 
 namespace Ixlerio.WinCommon
 {
+    using Canvas = System.Windows.Controls.Canvas; // the namespace Ixlerio.Canvas would hide it here
+
     /// <summary>
     /// SKElement that renders a sheet for printing with selectable scaling.
     /// </summary>
-    internal class PrintSKElement : SKElement, IIxlerioCanvasView
+    internal partial class PrintSKElement : SKElement, IIxlerioCanvasView
     {
         ScrollViewer scrollViewer;
 

@@ -25,7 +25,7 @@ using Point = System.Windows.Point;
 namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 {
 	using Canvas = System.Windows.Controls.Canvas; // the namespace Ixlerio.Canvas would hide it here
-	public class __xx_xx_____x_xx___xxxx : Canvas, IIxlerioWrapperView
+	public partial class __xx_xx_____x_xx___xxxx : Canvas, IIxlerioWrapperView
 	{
 		private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Log;
 
@@ -162,21 +162,14 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 			scrollViewer = hostScrollViewer;
 			switch (columnKind)
 			{
+			// The organizers of the five kinds (_x___xxx___x__xx_____xxx, _x_xxx__xx______________, ___xxxxx___x__x_x_____,
+			// __x__x_x__x__xx__x_x_xxx, ___xxx_x____xxxxxx_x_xx_) are the editor engine, which stands nowhere.
 			case __xxxx_xx_xxx__xx_xxx__.WriteableColumn:
-				_xx__x_xxxx_x_x_x_x_x_x_ = new _x___xxx___x__xx_____xxx((IIxlerioWrapperView)this);
-				break;
 			case __xxxx_xx_xxx__xx_xxx__.HeadColumn:
-				_xx__x_xxxx_x_x_x_x_x_x_ = new _x_xxx__xx______________((IIxlerioWrapperView)this);
-				break;
 			case __xxxx_xx_xxx__xx_xxx__.FootColumn:
-				_xx__x_xxxx_x_x_x_x_x_x_ = new ___xxxxx___x__x_x_____((IIxlerioWrapperView)this);
-				break;
 			case __xxxx_xx_xxx__xx_xxx__.MarginColumn:
-				_xx__x_xxxx_x_x_x_x_x_x_ = new __x__x_x__x__xx__x_x_xxx((IIxlerioWrapperView)this);
-				break;
 			case __xxxx_xx_xxx__xx_xxx__.BackdropColumn:
-				_xx__x_xxxx_x_x_x_x_x_x_ = new ___xxx_x____xxxxxx_x_xx_((IIxlerioWrapperView)this);
-				break;
+				throw new NotSupportedException("editor organizer " + columnKind + ": the editor engine is not built");
 			default:
 				throw new Exception(DecodeString("", "<·\u007Fó°\u001C\u0097c±ÎräÜã") + string.Format("{0}", columnKind));
 			}
@@ -980,7 +973,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 				return false;
 			}
 		}
-		public bool ___xx_xxxx___xx____xx_x_(string link, float x, float y, Ixlerio._xxxxx_____x_x_x_xx_____.__xxx__xx______x_____ position, bool fromMouse)
+		public bool ___xx_xxxx___xx____xx_x_(string link, float x, float y, Ixlerio.TextModel.TextPosition position, bool fromMouse)
 		{
 			_____xxx_x___x___x______ linkArgs = new _____xxx_x___x___x______(link, x, y, position, fromMouse);
 			EventHandler<_____xxx_x___x___x______> eventHandler = this.___x____x___x____xxxx___;
@@ -1135,7 +1128,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 			}
 			this.UpdateBorder();
 		}
-		public bool _xxxx_x____x_x_x___x_x_(string link, float x, float y, Ixlerio._xxxxx_____x_x_x_xx_____.__xxx__xx______x_____ position, int button)
+		public bool _xxxx_x____x_x_x___x_x_(string link, float x, float y, Ixlerio.TextModel.TextPosition position, int button)
 		{
 			_xxxx___x_xx__xx______x_ hoverArgs = new _xxxx___x_xx__xx______x_(link, x, y, position, button);
 			EventHandler<_xxxx___x_xx__xx______x_> eventHandler = this._x_xxxxxxxx___x_xxx__;
@@ -1145,7 +1138,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 			}
 			return hoverArgs._xx_x_xxx__x_x_xxxxx_x_;
 		}
-		public void ____xxxx__xxxx__xxxxx__x(float x, float y, Ixlerio._xxxxx_____x_x_x_xx_____.__xxx__xx______x_____ position, ___xx__x_____xxx__x hitObject, string hint)
+		public void ____xxxx__xxxx__xxxxx__x(float x, float y, Ixlerio.TextModel.TextPosition position, ___xx__x_____xxx__x hitObject, string hint)
 		{
 			if (this._x_xxxx__xx_xxxxx_xxxxxx != null)
 			{
@@ -1153,8 +1146,8 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 				return;
 			}
 			System.Windows.Controls.ContextMenu cm;
-			Ixlerio._xxxxx_____x_x_x_xx_____.__xxx__xx______x_____ start;
-			Ixlerio._xxxxx_____x_x_x_xx_____.__xxx__xx______x_____ end;
+			Ixlerio.TextModel.TextPosition start;
+			Ixlerio.TextModel.TextPosition end;
 			string word = this._xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._x_xxxx_x_x__x_xxx____(position, out start, out end);
 			if (!this._xx__x_xxxx_x_x_x_x_x_x_.__xxx_x_____xx__xx___x_._xx___xxxxxxxx_xx__xxx_(position, position, true, false) && hitObject == null && this._xx__x_xxxx_x_x_x_x_x_x_.___xxxxxxxxxxxx__xxx_x_x(word) && !this._xx__x_xxxx_x_x_x_x_x_x_.___xxxx_x_x___x___xx._x__xxxx____xxxx_xxx_)
 			{

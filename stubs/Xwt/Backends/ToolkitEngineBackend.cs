@@ -3,11 +3,6 @@ using System;
 
 namespace Xwt.Backends
 {
-	/// <summary>What a platform engine makes for a widget.</summary>
-	public interface IWidgetBackend
-	{
-	}
-
 	/// <summary>What a platform engine makes for a window frame.</summary>
 	public interface IWindowFrameBackend
 	{
@@ -23,8 +18,6 @@ namespace Xwt.Backends
 	{
 		/// <summary>Makes the backend object for a widget or window, or null to keep the headless one.</summary>
 		public virtual object CreateBackend (object frontend) => null;
-
-		public virtual object GetNativeWidget (Widget w) => null;
 
 		public virtual object GetNativeWindow (WindowFrame window) => null;
 

@@ -1391,26 +1391,26 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             return Xwt.Toolkit.CurrentEngine.WrapWidget(testView);
         }
 
-        public Xwt.Widget ________x_xx_x_x_x___x__(Ixlerio._xxx___x_____x__xx__x__x setup, bool nativeView, out Ixlerio._x____x_x_xx_xxxx__xxxx.IIxlerioWrapperView wrapperView)
+        public Xwt.Widget ________x_xx_x_x_x___x__(Ixlerio.____x_xxx_x_xxx_xxxx_x_x setup, bool nativeView, out Ixlerio.IIxlerioWrapperView wrapperView)
         {
             if (nativeView == false)
             {
                 var holder = new IxlerioViewHolder();
-                holder.View = new Ixlerio._xx__xx__xxx__xxxx__xxx_.__x___x__xxxxx_xxxxxxx_x(setup, (System.Windows.Controls.ScrollViewer)null);
-                holder.View.___x_x_x_x__x_xxxx_____x();
+                holder.View = new Ixlerio.__x__xxxxx__xxxxxxx___x_.__xx_xx_____x_xx___xxxx(setup, (System.Windows.Controls.ScrollViewer)null);
+                holder.View.______x__x____x_xx__x_x_();
 
                 holder.Widget = Xwt.Toolkit.CurrentEngine.WrapWidget(holder.View);
 
-                holder.View._xxxx__x_xx_xxx_xxx_x_ += holder.OnResized;
+                holder.View._xxxx____xx__x__x_____xx += holder.OnResized;
                 wrapperView = holder.View;
 
                 return holder.Widget;
             }
             else
             {
-                var ixlerioView = new Ixlerio._xx__xx__xxx__xxxx__xxx_.___xxxx______x__x__xx__x(setup);
-                wrapperView = ixlerioView.___xx__x_xxx__xx___x___;
-                wrapperView.___x_x_x_x__x_xxxx_____x();
+                var ixlerioView = new Ixlerio.__x__xxxxx__xxxxxxx___x_._xx__x___xxxx__xxx_x__x(setup);
+                wrapperView = ixlerioView.__xx__x_x__xxxx_x_xx_x_x;
+                wrapperView.Initialize();
 
                 if (AppState.__xxx_xxxx_xxxxxx__xxx__)
                 {
@@ -1425,16 +1425,16 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         private sealed class IxlerioViewHolder
         {
             public Xwt.Widget Widget;
-            public Ixlerio._xx__xx__xxx__xxxx__xxx_.__x___x__xxxxx_xxxxxxx_x View;
+            public Ixlerio.__x__xxxxx__xxxxxxx___x_.__xx_xx_____x_xx___xxxx View;
 
-            internal void OnResized(object sender, Ixlerio._x____x_x_xx_xxxx__xxxx.___xxx_x__xx__x______ args)
+            internal void OnResized(object sender, Ixlerio._x_xx___x_xxx_x_x___xxx_.____xxx____x__x______ args)
             {
-                Widget.HeightRequest = args._xx_xxxx__xx__x___x__;
-                View.Height = args._xx_xxxx__xx__x___x__;
+                Widget.HeightRequest = args.____xx____x_x___x_x_x_;
+                View.Height = args.____xx____x_x___x_x_x_;
             }
         }
 
-        public Xwt.KeyEventArgs _xxxxxx______xxxxx_x__xx(Ixlerio._x____x_x_xx_xxxx__xxxx.___x_xx__x__xx_xxxx_xxx keyArgs)
+        public Xwt.KeyEventArgs _xxxxxx______xxxxx_x__xx(Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxx________xxx__xx__xx keyArgs)
         {
             Xwt.WPFBackend.DataConverter.MapToXwtKeyArgs(keyArgs._____xx_x__x_x_x___xx_xx as
                 System.Windows.Input.KeyEventArgs, out Xwt.KeyEventArgs result);
