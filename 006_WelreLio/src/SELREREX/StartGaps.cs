@@ -45,7 +45,7 @@ namespace WelreLio.Support
     }
 
     // The preferences the start resolves: the user's brains folder (the default folder when none is chosen) and the text the
-    // start's Windows Search warning shows. Nothing registers them yet (the registration step is not built).
+    // start's Windows Search warning shows. Nothing registers them (the start's registration step does not).
     public interface IPreferencesProvider
     {
         string SpecialUserFolder { get; }

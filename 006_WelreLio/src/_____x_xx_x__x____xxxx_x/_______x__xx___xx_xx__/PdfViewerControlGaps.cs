@@ -15,9 +15,9 @@
 //   flag (010 _xx_x_____x___x/_xx_xx_x____xx______xxx_.cs, a copy of the client settings that holds no such flag) cast
 //   from the app facade's window settings; it is read where the command stores it. Joined by renaming: the print helper
 //   (Ixlerio.__xxx__x_xxx_____x___x_x._xxxx__x________x_x_x_x, declared nowhere) is the static PDF print of the 009 editor
-//   view __xx_xx_____x_xx___xxxx (the same dispatcher, path and delete-after-print flag), not built: the viewer waits on it.
-// - Written: the PDF engine's licence-key holder _xxxx_xxxxxxxx______x___ (declared nowhere, as is the 009 view's
-//   _x_xxx__xx__x___x_xxxxx at the same step): no key, so the engine runs unlicensed. The window-frame colours' text colour
+//   view __xx_xx_____x_xx___xxxx (the same dispatcher, path and delete-after-print flag).
+// - Written: the PDF engine's licence-key holder _xxxx_xxxxxxxx______x___ (declared nowhere; the 009 view's
+//   _x_xxx__xx__x___x_xxxxx at the same step is joined to it): no key, so the engine runs unlicensed. The window-frame colours' text colour
 //   __x_x_x_____xx__x_x___x (015 MainWindowGaps.cs GuiColors; a text colour where 015 files read it) is the theme's text
 //   colour (Desktop.Colors.TextColor, as Widgets/ThemeColors.cs reads it). The main menu's step on a right click
 //   __x____xxxxxxxx__x_x_xx is declared nowhere and no file shows what it does: it does nothing.

@@ -1,7 +1,6 @@
 // Gap: the Windows desktop utilities' side (NativeDesktopUtilities.cs beside this file) of the built contract it implements
 // (015 Design/WidgetHelper.cs, Desktop/StartGaps.cs INativeDesktopUtilities), which 006's platform registration
 // (WinDesktop/Platform/PlatformRegistration.cs) registers. Written as the macOS twin's (005 NativeDesktopUtilitiesContractGaps.cs).
-// Built with the class (its Remove line follows its file's).
 // - Joined: the class holds these jobs under scrambled names (read side by side with its readable copy, 006
 //   Desktop/Wpf/WpfNativeDesktopUtilities.cs, member for member in the same order, and with the macOS twin's joins):
 //   OpenFile its OpenPath (its result is the contract's OpenFileResult, see the class's using aliases), RevealFile its

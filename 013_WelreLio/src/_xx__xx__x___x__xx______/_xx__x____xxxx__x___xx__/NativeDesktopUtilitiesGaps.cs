@@ -1,6 +1,6 @@
 // Gap: names the Windows desktop utilities (NativeDesktopUtilities.cs beside this file) call on their app state and main stage,
 // which 015's unbuilt scrambled Design folder declares (___xx__x___x__xxx__xxx/_xx_____xx_xxxx_xx__xxx_*.cs, the app state) or
-// nobody declares (the main stage _x_xxx____x_x_x_xxxx_xxx). Built with the class (its Remove line follows its file's).
+// nobody declares (the main stage _x_xxx____x_x_x_xxxx_xxx).
 // - Joined: the app state is the built app facade WelreLio.App (015 _xx_x_xx___xxxx_xxxxxx_x/AppFacade*.cs), the main stage the
 //   built main window (015 _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs; the class casts it to an Xwt window and tests
 //   windows against it), see the class's using aliases. The app state's dark-theme flag __xxx_xxxx_xxxxxx__xxx__ (light glyphs
@@ -24,23 +24,33 @@
 // - Written: the path 006's Windows Main (SELREREX.WelreLioApp) launches the program by, which the class starts the updater
 //   beside: the entry assembly, which that Main starts again on a restart (its other version, 013 SELREREX/WelreLioApp.cs,
 //   holds it as ApplicationLaunchPath and points it at the launcher next to it). Declared here, as Main comes in with the class.
-// - Joined (session 16): the Design helpers' colour adapter _xx_x___x__xxx___xx_ (the readable copy's DesktopHelpers.AdaptColor at the
+// - Joined: the Design helpers' colour adapter _xx_x___x__xxx___xx_ (the readable copy's DesktopHelpers.AdaptColor at the
 //   same step) is the built DistribHelpers.EnsureVisibleColor (the same rule: too dark a colour in the dark theme, too light in
 //   the light one, gives the contrast fallback); the layout helper's rectangle scaling ___xxxxxx_xx_xx_xxxx_xx.__xx_x__x_xx___xxx____x
 //   is the built WidgetExtensions.Scale (as 015 MainWindowGaps.cs joins the main window's layout helper).
-// - Written (session 16): the element-style helper ______xxxxx______xx____x, a private member of the class in its readable copy
+// - Written: the element-style helper ______xxxxx______xx____x, a private member of the class in its readable copy
 //   (ApplyElementStyle), with its behaviour: the style of the given key, or else the first style of the theme dictionary
 //   (ThemeStyleGaps.cs) made for the element's type name; a combo box's item style; the dictionary merged into the element's.
 //   The Skia back-end kind _____xx__x_xxxx_xx___x__, declared nowhere (the class answers CPU, its only member called).
 //   The Skia test view _xx___x___x_xxxx__xxx_x, declared nowhere under any name (every version makes one from the window, and
 //   the contract's ISkiaTestView holds no member): a Skia WPF element.
-// - Joined (session 16): the attachment web view the class makes is the built 006 view __x__xxxxxxxxxxxxx_x_x_ (on its built
+// - Joined: the attachment web view the class makes is the built 006 view __x__xxxxxxxxxxxxx_x_x_ (on its built
 //   placement kind ___xx____________x___xxx, which the class's version names _xx__x_xxxxxxxxxx_xx_xx_; renamed in the class); its
 //   static focus flag ___x____xxxxx_x_x__x_x__ (the 013 readable copy's AttachmentWebView.HasFocus, set on the browser's focus
 //   events) is whether keyboard focus is inside such a view. The web view's focus holder _xx______x______xxx_, called instead of
 //   the app's paste and select-all while a web view has the focus, is declared nowhere and no file shows what it does: the
 //   browser handles its own paste and select-all keys, so it does nothing.
-// - Refusing (session 16): the native-services start _x___x__xx_xx___x._____x_xx__xxxxxx__x___x (the readable copy's
+// - Joined: the main stage's active brain _x_x__xxx_x_xx__xxxx____ (the readable copy's MainWindow.ActiveBrain) is the brain view
+//   in front (the main window's ___x___xxxxxx_x_xxx_xx__), its brain canvas (BrainCanvas, whose Redraw the class calls) that
+//   view's drawing, redrawn by the view's own Redraw; the branding's icon name _____x_x_xxxx_x_x__ (Branding.IconName) is the
+//   built edition settings' (015 __x_x__xxx_x_______xxx_/_xxxxx_x_xx_xxx_xxxxxx.cs, the same members in the same order as
+//   015 PdfExportWindow.cs's DeviceProfile); the app state's settings _xxx__x_______x_x__xx_x_ (App.Settings) are the facade's
+//   Settings, their smooth-animation flag its SmoothAnimations.
+// - Written: the main stage's title-bar menu host _x_xx__xxxx__x_x_x_x__x (MenuHost), which the class's own title bar sets, and
+//   whether the title bar is built _x_x_x____x__x_x_xxx__xx (HasTitleBar: a menu host is set); the floating windows
+//   _xxx_xx__xx__xx___x_x_x (FloatingWindow.GetAll / RefreshAll): the open windows set up as 015 FloatingWindow.cs sets itself up
+//   (undecorated, out of the taskbar), redrawn by redrawing their canvas.
+// - Refusing: the native-services start _x___x__xx_xx___x._____x_xx__xxxxxx__x___x (the readable copy's
 //   NativeServices.Initialize), which no version of any file holds and nothing built calls.
 using System;
 using System.Collections.Generic;
