@@ -7,7 +7,7 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
-    // Link.DeleteLinkType (Desktop/Actions DeleteLinkTypeAction), run through its first-commit class on the link selected in
+    // Link.DeleteLinkType (Desktop/Actions DeleteLinkTypeAction), run through its own class on the link selected in
     // the plex of the brain in front.
     [Collection("Chosen brain and desktop")] // the actions' brain and controller in front are one shared store
     public class DesktopLinkTypeActionTests

@@ -3,8 +3,8 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
-    // The table theme's copy and paste commands (TableTheme.Copy / TableTheme.Paste of 015 chunk C), run through their
-    // first-commit classes on the table styles of the notes in front.
+    // The table theme's copy and paste commands (TableTheme.Copy / TableTheme.Paste of 015), run through their
+    // own classes on the table styles of the notes in front.
     [Collection("Xwt application")] // shares Workspace.Tables with the other table theme tests
     public class DesktopTableThemeTests
     {

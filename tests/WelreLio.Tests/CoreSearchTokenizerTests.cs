@@ -1,0 +1,37 @@
+using System;
+using System.Linq;
+using Xunit;
+using SearchToken = WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.____xxx__x_______xxx_x;
+using SearchTokenizer = WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.___x__xx__x___x__xxxxx_;
+
+namespace WelreLio.Tests
+{
+    // The search tokenizer of 014, run headless.
+    public class CoreSearchTokenizerTests
+    {
+        // The search tokenizer turns a thought into its search tokens: the words of its name (accents dropped, lower
+        // case) and their initials under the name field, the words of its label under the label field, each token
+        // carrying the thought's brain and id.
+        [Fact]
+        public void Tokenizer_TurnsAThoughtsNameAndLabelIntoSearchTokens()
+        {
+            var thought = WelreLio.Core.Model.Thought.Create("Café Plan");
+            thought.BrainId = Guid.NewGuid();
+            thought.Label = "Weekly";
+
+            var tokens = SearchTokenizer._x__x___xx___xxxx_xx_x__(thought);
+
+            Assert.All(tokens, token =>
+            {
+                Assert.Equal(thought.Id, token._xx__x_xx_xx__xx_______);
+                Assert.Equal(thought.BrainId, token._xx__x_xxxx__xx_xxx____x);
+            });
+            var nameField = SearchToken._______x____xx_xxxxx_x_x.___xx____xx____x__x_x_;
+            var labelField = SearchToken._______x____xx_xxxxx_x_x.__xx__x__x_x_xx__x____x_;
+            Assert.Equal(new[] { "cafe", "plan", "cp" },
+                tokens.Where(token => token.__xxx_xxx_x_x__x__x_x__x == nameField).Select(token => token.___x_xx_x_xxxxx____xx_x_));
+            Assert.Equal(new[] { "weekly" },
+                tokens.Where(token => token.__xxx_xxx_x_x__x__x_x__x == labelField).Select(token => token.___x_xx_x_xxxxx____xx_x_));
+        }
+    }
+}
