@@ -3,7 +3,7 @@
 // under these names (014's WelreLio.Rendering.Images.ImageManagerBase is another version, with other hooks).
 // The base keeps one loaded image per reference: GetNativeImage loads it through the platform's LoadFromFile hook
 // (which falls back to the platform's own images for a path that is no file) the first time it is asked for.
-// Session 13: the graphics manager (SkiaGraphicsManager.cs) hands this manager on as the built contract's image manager
+// The graphics manager (SkiaGraphicsManager.cs) hands this manager on as the built contract's image manager
 // (WelreLio.Graphics.Imaging.IImageManager of 014 GraphicsContracts.cs, the same contract on ImageHandle, declared empty):
 // the reference is that handle, and the contract's members answer from the same loaded images.
 using System;

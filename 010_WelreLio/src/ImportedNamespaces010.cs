@@ -2,7 +2,7 @@
 // so that those imports resolve.
 namespace WelreLio.Core.Serialization { }
 namespace WelreLio._xxxxx_xx____x__xx_x_x_._xx_x___x__x_x___xxxx_ { }
-// Declared by files of 008 that are not built yet (ixlerio3's part); imported, unused, by built files here.
+// Declared by files of 008 that are not built; imported, unused, by built files here.
 namespace Ixlerio.______x_xx____xxx_xx_x_ { }
 // Declared by files of the client or of the core that are not built yet; imported by built files of the client.
 namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx { }
@@ -763,7 +763,7 @@ namespace _x_x___xxx_xx___xxx__x_._xxx__x__xx___xx_xxx_x { }
 
 
 // WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_ is a class (38 files of 008, 010, 014 and 015 read two static flags
-// from it; one file imported it as a namespace): token alignment with the readable twins pairs it with Platform (IsMac, IsWindows).
+// from it; one file imported it as a namespace): the readable twins name it Platform (IsMac, IsWindows).
 // Declared nowhere: its flags answer from the runtime, as the built WelreLio.Core.ClientInfo's do (not through ClientInfo, whose
 // static setup parses a hidden identifier).
 namespace WelreLio._x__xx_xxx___x_xxxxx__xx

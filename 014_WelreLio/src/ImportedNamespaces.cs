@@ -570,7 +570,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___ { }
 namespace WelreLio.garvabex._x____x___x__x__xx_xx__ { }
 namespace WelreLio.jalrotro.__xxxxxx__xx_______x___ { }
 namespace _xxxx__x__xxx_xx_xx_x_x_ { }
-// Imported by files of the core and declared nowhere (session 3, core3d).
+// Imported by files of the core and declared nowhere.
 namespace CoreFx.System.Helper { }
 namespace WelreLio.Api.Data { }
 namespace WelreLio.BL.Statistics { }
@@ -598,5 +598,5 @@ namespace WelreLio.Translation.Models { }
 namespace WelreLio.Translation.Storage { }
 namespace WelreLio._____x__x__x__xxx_______.Extensions { }
 namespace WelreLio.cloud.Types { }
-// Imported by 010 Client/CoreSettings.cs and declared, since session 23, only by listed-out copies (Client/Exceptions/Session.cs).
+// Imported by 010 Client/CoreSettings.cs and declared only by listed-out copies (Client/Exceptions/Session.cs).
 namespace WelreLio.Client.Exceptions { }

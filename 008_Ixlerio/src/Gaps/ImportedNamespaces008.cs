@@ -917,7 +917,7 @@ namespace Ixlerio.Commands { }
 namespace Ixlerio.Localization { }
 namespace Ixlerio.setting.setting.Language.sharedText { }
 namespace Ixlerio.setting.setting.Language.uis { }
-// Namespaces that not-built files of the editor library import (session 14) and that no built file declares
+// Namespaces that not-built files of the editor library import and that no built file declares
 // (some are declared by files still out, Ixlerio.Caching among them): declared here, empty, so that the files' next error shows.
 namespace DocumentRendering.Editing { }
 namespace DocumentRendering.Sheets { }

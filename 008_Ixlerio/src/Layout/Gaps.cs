@@ -1,7 +1,7 @@
 // Types that IxlerioTextLayout names and no file declares (no twin under any name), with only what it
 // uses: the text cache and table layout it reads table cells from.
 // Its caret position CursorTextPosition (line and column, all it reads) is the built Ixlerio.TextModel.TextPosition,
-// joined here (session 21; a second position class with the two stood here).
+// joined here.
 global using CursorTextPosition = Ixlerio.TextModel.TextPosition;
 using System.Collections.Generic;
 

@@ -47,8 +47,8 @@ namespace Ixlerio.Members
 	{
 	}
 
-	/// <summary>The text an outline is drawn over: a reference to a name in it. (Its position, RFood.TextPosition, was the
-	/// built Ixlerio.TextModel.TextPosition with Line and Column: the outlines name that one since session 21.)</summary>
+	/// <summary>The text an outline is drawn over: a reference to a name in it. (Its position, RFood.TextPosition, is the
+	/// built Ixlerio.TextModel.TextPosition with Line and Column, which the outlines name.)</summary>
 	public class RFood
 	{
 		public class NameRef

@@ -10,8 +10,8 @@ namespace Ixlerio.____x_xx____xxxxxx___x
     public enum __x______xxx_x___x__xxx_
     {
     }
-    // The text position of this folder (___x__x_xx__x_____x__x_: line, column, None, Shift, ordering) stood here: it is
-    // the built Ixlerio.TextModel.TextPosition under other names (session 21), which its callers now name.
+    // The text position of this folder (___x__x_xx__x_____x__x_: line, column, None, Shift, ordering) is
+    // the built Ixlerio.TextModel.TextPosition under other names, which its callers name.
 
     // The type the built sheet's action record names (its action arguments); the five positions that
     // SelectionState.CopyFrom read of it (a copy's saved selection: the built one is Ixlerio.Editing.TextSelection with

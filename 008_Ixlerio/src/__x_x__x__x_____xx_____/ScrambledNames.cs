@@ -3,8 +3,8 @@
 
 namespace Ixlerio.__x_x__x__x_____xx_____
 {
-    // Its built caller PositionedReport.cs went out in session 21 (a copy of Data_Structures.cs's Span); it stays for
-    // _x_xx_x_x_xx_x___x_x_.cs of this folder, not built yet (slice r008).
+    // Named by _x_xx_x_x_xx_x___x_x_.cs of this folder, not built (PositionedReport.cs, which named it too, is listed out
+    // as a copy of Data_Structures.cs's Span).
     public class _____xxx_____xxxx___x___
     {
     }

@@ -11,7 +11,7 @@ using System;
 namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 {
     // The text position of this folder (__xxx_x___x__xxx__x_x_xx: line, column, None, ordering, the shifts for a deletion and an
-    // insertion) stood here: it is the built Ixlerio.TextModel.TextPosition under other names (session 21); the name is
+    // insertion) is the built Ixlerio.TextModel.TextPosition under other names; the name is
     // joined to that one above, and the three members CalsaVia.ContainerBox calls under this folder's names are handed on
     // to it at the end of this file (ScrambledTextPositionNames).
 

@@ -15,6 +15,6 @@ public class FactoryCode
     public string ResolvedCode { get; set; }
 }
 
-// CacheManager stood here, the same note-image cache member for member as the built _xx_xxx__x_x____x__xx_xx/FileCacheHelper.cs
-// (one instance, images by folder and path, a background unloading loop, invalidation under a folder and path, this one
-// without the lock); nothing calls it, so that one stays.
+// CacheManager is not declared here: it is the built _xx_xxx__x_x____x__xx_xx/FileCacheHelper.cs: the same note-image cache member
+// for member (one instance, images by folder and path, a background unloading loop, invalidation under a folder and path);
+// nothing here calls it.

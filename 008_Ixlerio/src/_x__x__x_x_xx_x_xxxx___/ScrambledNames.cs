@@ -5,8 +5,8 @@ using System;
 namespace Ixlerio._x__x__x_x_xx_x_xxxx___
 {
     // The text position of this folder (__x_xx_x_xx___x__x____xx: line, column, None, ordering, the shifts for a deletion and an
-    // insertion) stood here: it is the built Ixlerio.TextModel.TextPosition under other names (session 21), which its
-    // callers now name.
+    // insertion) is the built Ixlerio.TextModel.TextPosition under other names, which its
+    // callers name.
 
     // Base of MarkdownDynamicScripts: Ixlerio.TextModel.MatchReplacer under the names this folder's callers give it: its match,
     // its group and its replacement of a list of matches, handed on to MatchReplacer.

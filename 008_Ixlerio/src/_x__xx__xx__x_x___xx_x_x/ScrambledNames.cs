@@ -7,8 +7,8 @@ using System;
 
 namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 {
-    // The text position of this folder (____xxx_xx__x_x__xxx____: line, column, None, Shift, ordering) stood here: it is the built
-    // Ixlerio.TextModel.TextPosition under other names (session 21); the name is joined to it above, and what the text
+    // The text position of this folder (____xxx_xx__x_x__xxx____: line, column, None, Shift, ordering) is the built
+    // Ixlerio.TextModel.TextPosition under other names; the name is joined to it above, and what the text
     // model's parts read of it under this folder's names (its line and column, None) is handed on to it
     // (ScrambledTextPositionNames).
 

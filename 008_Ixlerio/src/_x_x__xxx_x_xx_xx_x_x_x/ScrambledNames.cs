@@ -7,8 +7,8 @@ using System;
 
 namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
 {
-    // The text position of this folder (_xxx_xx__x__xx__xxxx: line, column, None, Shift, ordering) stood here: it is the built
-    // Ixlerio.TextModel.TextPosition under other names (session 21); the name is joined to that one above.
+    // The text position of this folder (_xxx_xx__x__xx__xxxx: line, column, None, Shift, ordering) is the built
+    // Ixlerio.TextModel.TextPosition under other names; the name is joined to that one above.
 
     // The type the built ItemMetrics names (its Kind); the five positions that SelectionState.CopyFrom read of it
     // (a copy's saved selection: the built one is Ixlerio.Editing.TextSelection with its SelectionSnapshot) are gone.

@@ -5,8 +5,8 @@ using System;
 
 namespace Ixlerio._x_x_xx__x__x_xxxxx___
 {
-    // The text position the document engine's callers name _xx___x_xx_x_x__xxxxxxx (line, column, None, Shift, ordering) stood here:
-    // it is the built Ixlerio.TextModel.TextPosition under other names (session 21), whose copy this folder's TextPosition
+    // The text position the document engine's callers name _xx___x_xx_x_x__xxxxxxx (line, column, None, Shift, ordering)
+    // is the built Ixlerio.TextModel.TextPosition under other names, whose copy this folder's TextPosition
     // file is; the name is joined to it above, and the None that SvgItem2.cs reads under this folder's name is handed on to it
     // (ScrambledTextPositionNames).
 

@@ -152,9 +152,9 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
 
 
 
-    // MarkerCharacters stood here, the same static class member for member as the built Editing/MarkerCharacters.2.cs
+    // MarkerCharacters is declared once, as the built Editing/MarkerCharacters.2.cs: the same static class member for member
     // (the marker range 62464-62719 and the reserved range 62720-62975, FindMarkers, TrimMarkers, RemoveMarkers,
-    // IsMarker); nothing calls it, so that one stays.
+    // IsMarker); nothing here calls it.
 
 
     public class PositionInfo
@@ -164,8 +164,8 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
         public bool Visible = true;
     }
 
-    // TextSelection stood here, the same class member for member as the built Editing/TextSelection.cs (read-only flag,
+    // TextSelection is declared once, as the built Editing/TextSelection.cs: the same class member for member (read-only flag,
     // start, end and caret positions, a second start/end pair cleared on each move, a flag reset on each move, the
     // bounds, copy constructor, restore from a snapshot, equality over the five positions, extend and collapse to the
-    // caret, ToString with hidden separators of the same lengths) under other names; nothing calls it, so that one stays.
+    // caret, ToString with hidden separators of the same lengths) under other names; nothing here calls it.
 }

@@ -110,8 +110,8 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
         public string _x____xx__xx___xxx___xx_ { get; set; }
     }
 
-    // __x_x__xx_x__x__xx___xxx stood here, the same note-image cache member for member as the built
-    // _xx_xxx__x_x____x__xx_xx/FileCacheHelper.cs (one instance, images by folder and path, a background unloading loop,
-    // invalidation under a folder and path); nothing calls it, so that one stays.
+    // __x_x__xx_x__x__xx___xxx is not declared here: it is the built _xx_xxx__x_x____x__xx_xx/FileCacheHelper.cs: the same
+    // note-image cache member for member (one instance, images by folder and path, a background unloading loop,
+    // invalidation under a folder and path); nothing here calls it.
 
 }

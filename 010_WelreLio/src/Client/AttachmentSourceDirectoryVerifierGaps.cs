@@ -2,7 +2,7 @@
 // registration as IAttachmentSourceDirectoryVerifier and resolved by the file-system event processor) calls and no file
 // declares under these names. Each is joined to the built class that does the job where one stands, else written from
 // its callers:
-// - a source's attachment folder: the source's folder itself (the resolver's GetSourceFolderPath, under its first-commit
+// - a source's attachment folder: the source's folder itself (the resolver's GetSourceFolderPath, under its own
 //   name), which the client's own factory (ClientBrainFilePathResolverFactory.CreateWithAccessContext, that the verifier
 //   takes) lays out as brain data folder / account key / brain key / source id, and whose inbox folder "BrainBox" is the
 //   inbox thought's attachments folder (InboxContext.cs, Migrator.cs); the notes folder "Notes" inside it and an

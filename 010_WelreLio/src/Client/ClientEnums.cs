@@ -71,8 +71,8 @@ public enum NotesFormat
 	Markdown = 2,
 }
 
-// AttachmentConflictResolution (Ask, KeepLocal, KeepRemote) stood here, a shorter enum of the same name that no file
-// reads; the one built is the fuller of Client/AttachmentCreationOperationGroup.cs, whose members its callers read.
+// AttachmentConflictResolution (Ask, KeepLocal, KeepRemote) is declared once, as the fuller enum of
+// Client/AttachmentCreationOperationGroup.cs, whose members its callers read.
 
 /// <summary>
 /// Levels rise with the value, so comparisons can rank access.

@@ -32,8 +32,8 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
 		_xxxxx___x_xx_x__x__x___ = 3,
 	}
 
-	// __xx_xxx__x__x_xx__x_xx_ (Undefined = 0 ... Finished = 11) stood here, the same enum member for member as
-	// SyncPhase of Client/ClientEnums.cs, which is built; no file reads either, so that one stays.
+	// __xx_xxx__x__x_xx__x_xx_ (Undefined = 0 ... Finished = 11) is not declared here: it is SyncPhase of
+	// Client/ClientEnums.cs: the same enum member for member; no file reads either.
 
 	public enum ___x_x___xx___x_xxx_x___
 	{

@@ -2,8 +2,8 @@ using WelreLio._____x__x__x_xx___x_x_;
 
 namespace WelreLio._xx_x_____x___x
 {
-	// OrganizerSortMode (Manual = 0, Name = 1, CreationDate = 2, ModificationDate = 3) stood here, the same enum
-	// member for member as 014's SortMethod (_x_xxx__xx_xxx___/.../SortMethod.cs), which is built and which the brain
+	// OrganizerSortMode (Manual = 0, Name = 1, CreationDate = 2, ModificationDate = 3) is not declared here: it is the same enum
+	// member for member: 014's SortMethod (_x_xxx__xx_xxx___/.../SortMethod.cs), which is built and which the brain
 	// settings read; no file reads this one.
 
 	public enum OperationOutcome
@@ -15,8 +15,8 @@ namespace WelreLio._xx_x_____x___x
 		Cancelled = 3
 	}
 
-	// SyncStage (Undefined = 0 ... Finished = 11) stood here, the same enum member for member as SyncPhase of
-	// Client/ClientEnums.cs, which is built; no file reads either, so that one stays.
+	// SyncStage (Undefined = 0 ... Finished = 11) is not declared here: it is SyncPhase of Client/ClientEnums.cs: the same
+	// enum member for member; no file reads either.
 
 	public enum TransferDirection
 	{
@@ -60,6 +60,6 @@ namespace WelreLio._xx_x_____x___x
 		Folder = 1
 	}
 
-	// UpdateCheckResult (UpToDate = 0, UpdateAvailable = 1, Failed = 2) stood here, the same enum member for member as
-	// 014's UpdateCheckResult (Core/Model/Enums.cs), which is built; no file reads either, so that one stays.
+	// UpdateCheckResult (UpToDate = 0, UpdateAvailable = 1, Failed = 2) is declared once, as 014's UpdateCheckResult
+	// (Core/Model/Enums.cs): the same enum member for member; no file reads either.
 }

@@ -7,7 +7,7 @@
 // Response<T> and each scrambled member hands on to the built one. _xx___x____xxx__xx__xx_x is HasErrors and
 // __xxx___x_xx_xx_____xx_ IsSuccess, as their callers test them ("succeeded and a thought came back"). The plain answer
 // _x_x_xxx_x_xx______x__ is BasicResponse (its factory, called with no data by every caller, answers success) and
-// ___x_xxx__x__xx_x_x__ is IdResponse (nothing is read from it), paired by the same alignment.
+// ___x_xxx__x__xx_x_x__ is IdResponse (nothing is read from it), paired the same way.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

@@ -125,7 +125,7 @@ namespace WelreLio.Core.ImageManager
 namespace WelreLio.Core
 {
     // Gap: the scheme of a brain link that LinkRewriter puts after its link start, declared nowhere. Its value stands
-    // nowhere in the tree (a hidden string of the first commit): left unset, so the link rewriting is blocked.
+    // nowhere in the tree (a hidden string): left unset, so the link rewriting is blocked.
     public static class LinkConstants
     {
         public static readonly string BrainUrlScheme;

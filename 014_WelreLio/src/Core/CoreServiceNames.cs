@@ -4,5 +4,5 @@
 global using IDependencyResolver = WelreLio.Core.IDependencyResolver;
 // The attachment blob store is the one built ICoreBlobStore (WelreLio.Core.Services).
 global using ICoreBlobStore = WelreLio.Core.Services.ICoreBlobStore;
-// The pro-licence provider is the core's (WelreLio.Core.IAllowProProvider); it stays as the first commit declares it.
+// The pro-licence provider is the core's (WelreLio.Core.IAllowProProvider), as declared.
 global using IAllowProProvider = WelreLio.Core.IAllowProProvider;

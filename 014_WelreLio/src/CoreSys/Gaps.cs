@@ -1,7 +1,7 @@
 // Gap: the names Geometry (WelreLio.CoreSys) calls and no file declares: the path it moves and draws lines along
 // (WelreLio.CoreSys.Drawing.PathBuilder: MoveTo and LineTo, each giving the path back) and the smallest and largest of
 // several values (WelreLio.Utils.MathUtils, handing on to WelreLio.Core.MathHelper, which the tutorial's hit areas call).
-// The fuller first-commit PathBuilder (PathTriangle.cs in __xx_xxx_xx_xx_x__x__xx_, another namespace) cannot take its place: it is not built (its rectangle, point and path-command types stand nowhere).
+// The fuller PathBuilder (PathTriangle.cs in __xx_xxx_xx_xx_x__x__xx_, another namespace) cannot take its place: it is not built (its rectangle, point and path-command types stand nowhere).
 using System.Collections.Generic;
 
 namespace WelreLio.CoreSys.Drawing

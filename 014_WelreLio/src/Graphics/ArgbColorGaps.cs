@@ -1,5 +1,5 @@
-// Gap: what the callers of the colour name on it and it does not declare, taken over from its copy
-// src/Drawing/ArgbColor.2.cs (not built now; these were its gap lines): SkiaImageManager (007) asks for an opaque colour
+// Gap: what the callers of the colour name on it and it does not declare, as its copy
+// src/Drawing/ArgbColor.2.cs (not built) has them: SkiaImageManager (007) asks for an opaque colour
 // as FromRgb and answers Empty (no colour, all channels 0) for a missing bitmap.
 namespace WelreLio.Graphics
 {

@@ -8,12 +8,12 @@ using System.Text;
 
 namespace WelreLio.Services
 {
-    // TinyIoCDependencyResolver stood here, the same class member for member as the built Core/TinyIoCDependencyResolver.cs
+    // TinyIoCDependencyResolver is declared once, as the built Core/TinyIoCDependencyResolver.cs: the same class member for member
     // (a sealed IDependencyResolver over a TinyIoC container handed to its constructor, Resolve<T> and Resolve(Type) asking
-    // the container); nothing calls it, so that one stays.
-    // EncryptedKeyContainer stood here, the same class member for member as the built Core/ProtectedKey.cs (the message,
+    // the container); nothing here calls it.
+    // EncryptedKeyContainer is not declared here: it is the built Core/ProtectedKey.cs, the same class member for member (the message,
     // the key encrypted with a password-derived key under the same JSON names Data1-Data4 and Version, the password hash,
-    // salt and IV; GetKey after VerifyPassword, through CryptoHelper below); nothing calls it, so that one stays.
+    // salt and IV; GetKey after VerifyPassword, through CryptoHelper below); nothing here calls it.
 
     public class CryptoHelper
     {

@@ -1,6 +1,6 @@
 namespace WelreLio.Utilities
 {
-    // Declared nowhere in the first commit. Written from the callers (FileTypeHelper.GetViewerType
+    // Gap, written from the callers (FileTypeHelper.GetViewerType
     // compares a file's extension with it): a plain readable name for the program's own files.
     public static class FileConstants
     {

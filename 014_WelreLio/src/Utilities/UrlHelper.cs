@@ -2,7 +2,7 @@ using System;
 
 namespace WelreLio.Utilities
 {
-    // Declared nowhere in the first commit: the members FileTypeHelper calls, written from its callers.
+    // Gap: the members FileTypeHelper calls, written from its callers.
     public static class UrlHelper
     {
         public static bool IsUrl(string text)

@@ -3,7 +3,7 @@ using System.Net;
 
 namespace WelreLio.Utilities
 {
-    // Declared nowhere in the first commit: the members FileTypeHelper calls, written from its callers.
+    // Gap: the members FileTypeHelper calls, written from its callers.
     public static class WebHelper
     {
         /// <summary>

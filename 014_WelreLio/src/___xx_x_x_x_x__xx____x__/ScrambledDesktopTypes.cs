@@ -70,8 +70,8 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 {
     using _xxx___xx_xxx__xxxx_;
 
-    // The attachment as DistribHelpers.GetButtonImage reads it, with only the three members it reads. The first-commit
-    // class of this full name, ___xxxxxxxxxxx_xxxxx.cs (model3's model), is not built: it wraps an item
+    // The attachment as DistribHelpers.GetButtonImage reads it, with only the three members it reads. The project's
+    // class of this full name, ___xxxxxxxxxxx_xxxxx.cs, is not built: it wraps an item
     // (_xxx___xx_xxx__xxxx_.__xx__xxx_xx___xxxxx___x, with its nested source-type enum) or a list of events
     // (_xxxxx___xxx_x_xx___x__x), entity types of that generation that stand nowhere (27 unbuilt files name them);
     // when it builds, this declaration goes.

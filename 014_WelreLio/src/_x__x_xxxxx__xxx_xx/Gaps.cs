@@ -1,4 +1,4 @@
-// Gaps: names of this namespace that the first commit uses and declares nowhere.
+// Gaps: names of this namespace that the project uses and declares nowhere.
 namespace WelreLio._x__x_xxxxx__xxx_xx
 {
     /// <summary>The kind of a recorded pointer/touch interaction (_____xxxx_xxx___xx_xx.__x___x__x_xxx_xx__x; its readable

@@ -1,6 +1,6 @@
 // Names the scrambled core copy (this folder) gives to built types.
 // __x_x___x_xx__xxx__x_: the brain a path resolver factory, the blob store, the data connection manager and a data
-// exchange job are handed (align.py pairs its IBrainFilePathResolverFactory with Core/Files/IBrainFilePathResolverFactory.cs,
+// exchange job are handed (its IBrainFilePathResolverFactory is Core/Files/IBrainFilePathResolverFactory.cs,
 // which takes a BrainDescriptor): the brain descriptor of the data connections, WelreLio.Data.Sqlite.BrainDescriptor.
 global using __x_x___x_xx__xxx__x_ = WelreLio.Data.Sqlite.BrainDescriptor;
 // __x__xxx_xxxxxxxx_xxx_xx: the resolver such a factory creates (IBrainFilePathResolver in both readable copies).

@@ -224,7 +224,7 @@ namespace WelreLio.Client.Sync
         public void SetRemoteDeltaSize(SyncJob job, long bytes) => job.RemoteDeltaSize = bytes;
     }
 
-    // the negotiation of a job with the sync service, through its API client. The first-commit class of this full name
+    // the negotiation of a job with the sync service, through its API client. The project's class of this full name
     // (Client/Sync/SyncNegotiator.cs) is not built: it is the other orchestrator version's negotiator (ClientSyncOrchestrator.4.cs,
     // a listed-out duplicate), negotiating that version's ClientSyncJob into a SyncNegotiationResponse on the client logic's
     // server connector, and waits on SyncLogic and SyncNegotiationResponse (declared nowhere) and ClientSyncJob (only in

@@ -1,5 +1,5 @@
 // Types that this folder's IIxlerioNotesEditor names and no file declares (no twin under another
-// name: grep and align.py find none). The interface names them only as property and parameter
+// name). The interface names them only as property and parameter
 // types, so they hold no members.
 
 namespace Ixlerio.______x_xx____xxx_xx_x_

@@ -2,7 +2,7 @@
 // thoughts and of the library; .3.cs: the paged search over brains, its access check and the search from a brain) use
 // and no file declares under these names, with the members of the searcher contract that the brain client's base calls
 // (010 ___x__x_x____xxxx__x_xxx.3.cs/.4.cs and _____xxx__x_x____x___x_.cs call them on WelreLio.ISearcher) and these
-// halves implement. Built since session 15 with the brain client; the halves themselves are built since session 15 too. Behaviour from the readable copies of the halves
+// halves implement. Built with the brain client, as the halves are. Behaviour from the readable copies of the halves
 // (AccessControl/Indexing/DocumentArchiver.2.cs, Indexing/DocumentArchiver.3.cs's FilterDocuments, Retention/
 // LuceneSearcher.3.cs) and from the searcher state (010 Searching/SearcherStateStatus.cs).
 using System;

@@ -21,7 +21,7 @@ public static class ExchangeNames
 
 	public static readonly string ArchivePattern = Decode("§\u0098\u008Ckyf^UNJx]3\u0006864\u0015C\0\u0003ö", "\u0089¡Ûç");
 }
-// ExchangeConstants stood here, the same data-exchange constants member for member as the built
+// ExchangeConstants is not declared here: it is the same data-exchange constants member for member as the built
 // Synchronization/DataExchange/DataExchangeConstants.cs (format version 5, the sizes 12 and 100, a false flag, fifteen
 // hidden file and folder names, a root brain id and a text encoding with a replacement fallback, all hidden text); nothing
-// calls it, so that one stays.
+// here calls it.

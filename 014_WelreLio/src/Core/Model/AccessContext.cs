@@ -2,7 +2,7 @@ using System;
 
 namespace WelreLio.Core.Model
 {
-    // Declared nowhere in the first commit: who opens which brain, with which keys and access.
+    // Gap: who opens which brain, with which keys and access.
     public class AccessContext
     {
         public AccessContext(Guid userId, string accountKey, Guid brainId, string brainKey, AccessType accessType, bool allowPro = false, System.Collections.Generic.List<Guid> groupIds = null, bool isMasterAccessor = false)

@@ -1,6 +1,6 @@
 namespace WelreLio.Core.Model
 {
-    // Declared nowhere in the first commit: the access level an AccessContext opens a brain with.
+    // Gap: the access level an AccessContext opens a brain with.
     // The values follow WelreLio.Client.BrainAccessLevel (None 0, Read 1, Write 2, Owner 3); the
     // client files name the top level Admin (ClientLogic.7, BrainTransactionProvider) or Owner (FileDownloader).
     public enum AccessType

@@ -1,6 +1,6 @@
 namespace WelreLio.Core.Model
 {
-    // Declared nowhere in the first commit: the members that Attachment and its callers name.
+    // Gap: the members that Attachment and its callers name.
     public enum AttachmentType
     {
         Note,

@@ -2,7 +2,7 @@ using System;
 
 namespace WelreLio.Core.Attributes
 {
-    // Declared nowhere in the first commit: marks the Link properties that are entity fields;
+    // Gap: marks the Link properties that are entity fields;
     // IsNullable is set where the field may hold no value (Link.Name).
     [AttributeUsage(AttributeTargets.Property)]
     public sealed class EntityFieldAttribute : Attribute

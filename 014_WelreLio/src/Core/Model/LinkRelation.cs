@@ -1,6 +1,6 @@
 namespace WelreLio.Core.Model
 {
-    // Declared nowhere in the first commit: how a link relates its two thoughts (Link.GetReverseRelation).
+    // Gap: how a link relates its two thoughts (Link.GetReverseRelation).
     public enum LinkRelation
     {
         None = 0,

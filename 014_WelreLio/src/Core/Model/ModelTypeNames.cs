@@ -10,17 +10,17 @@ global using ___x__xxx_x_xxxx_x_x_ = WelreLio.Core.Model.SyncEntityBase;
 // BrainEntityBase: the brain rows' base as the BrainUser copies name it (they configure it by OnModelCreating / ConfigureModel).
 global using BrainEntityBase = WelreLio.Core.Data.BrainDataInfo;
 // The scrambled copy of WelreLio.Core.Models (folder _x_xx__xx_____xxx___x__x/____xx__xxxx__x__x_xx_x) names its enums so
-// (align.py pairs its UserInfo with Core/Models/AccountInfo.2.cs; its grant record's access reads None/Reader/Writer/Owner/PublicReader).
+// (its UserInfo is Core/Models/AccountInfo.2.cs; its grant record's access reads None/Reader/Writer/Owner/PublicReader).
 global using _xxx_x__xxxxx____x_x = WelreLio.Core.Models.AccessLevel;
 // __xx__xxxx_xx__xx__x__: a field definition's data type under its scrambled name (its callers read .Integer).
 // FieldDataType: the same enum (Text 1 ... Boolean 5); its file Core/Enums/FieldDataType.cs is listed as a copy of it, and
 // BrainOs/Processing/WelreLioProcess.cs (FieldDefinitionEntity.DataType) names it so.
 global using FieldDataType = WelreLio.Core.Model.PropertyValueType;
 // _x__xxx__xxxx__x__xxxxxx: the entities' base in another scrambled copy (its callers cast links and attachments to it, and call its Configure);
-// ___x____x_xx_x__x_x_xx: AuthProviderType there (align.py pairs that copy's AccountInfo with Core/Models/AccountInfo.2.cs).
+// ___x____x_xx_x__x_x_xx: AuthProviderType there (that copy's AccountInfo is Core/Models/AccountInfo.2.cs).
 global using _x__xxx__xxxx__x__xxxxxx = WelreLio.Core.Model.SyncEntityBase;
 global using ___x____x_xx_x__x_x_xx = WelreLio.Core.Models.AuthProviderType;
-// _x_xxx___xxxx_xx__xx_xxx: the entities' base in a third scrambled copy (align.py pairs its BrainSetting with Core/Models/BrainSetting.2.cs).
+// _x_xxx___xxxx_xx__xx_xxx: the entities' base in a third scrambled copy (its BrainSetting is Core/Models/BrainSetting.2.cs).
 global using _x_xxx___xxxx_xx__xx_xxx = WelreLio.Core.Model.SyncEntityBase;
 // BrainVisibility: the one brain visibility, as BrainHeader (WelreLio.Core.Brains) names it without importing WelreLio.Core.Model.
 global using BrainVisibility = WelreLio.Core.Model.BrainVisibility;

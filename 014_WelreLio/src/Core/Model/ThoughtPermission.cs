@@ -1,6 +1,6 @@
 namespace WelreLio.Core.Model
 {
-    // Declared nowhere in the first commit: what a user may do with a thought (brain.HasPermission(ThoughtPermission.Edit, id)
+    // Gap: what a user may do with a thought (brain.HasPermission(ThoughtPermission.Edit, id)
     // in the desktop's dialogs and menus; ThoughtPermission.Link in the selection's link actions).
     public enum ThoughtPermission
     {

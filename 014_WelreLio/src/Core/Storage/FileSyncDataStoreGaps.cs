@@ -6,7 +6,7 @@
 // six under scrambled names) are one store in ten versions: the same 22 members in the same order, a brain's sync files
 // kept in folders by kind under the brain's folder; none implements a member of the built contract, which is an
 // eleventh version of the same 22 (its store type is their folder kind). This one is the version whose types stand
-// (the brain folders of the built BrainStorage, which the core registration now gives the start's brains folder); only
+// (the brain folders of the built BrainStorage, which the core registration gives the start's brains folder); only
 // its folder kinds were declared nowhere (the six its folder lookup names). The contract's members are joined to it in
 // order where they do the same job; where the contract's job differs (CountFiles, GetOpenBrainCount, DeleteFile,
 // DeleteOlderThan, UnloadBrain, RenameFile, DuplicateFile, CopyAllFiles, WriteAsync, ArchiveAsync) it is written here on the
