@@ -20,7 +20,7 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_
 // flags from it and keep an instance of it), which GlobalUsings.cs imported as a namespace. Its flags are the platform tests:
 // _x___xxx_xx_x____x_ is Windows and __x_xxxxxxxxx_x___xx_xxx is macOS. Evidence: five dialogs write
 // "_x___xxx_xx_x____x_ || __x_xxxxxxxxx_x___xx_xxx && OSVersion.Major >= 14" where their readable twins (10 of 10) write
-// "IsWindows || IsMac && Major >= 14" and the first commit's own copy (_xx__xxx_x__x__xxx_xx_xx/_x___x_xx_x_xxxxx_xx_xx.cs)
+// "IsWindows || IsMac && Major >= 14" and the project's own copy (_xx__xxx_x__x__xxx_xx_xx/_x___x_xx_x_xxxxx_xx_xx.cs)
 // writes it with its declared flags IsOSPlatform(Windows) || IsOSPlatform(OSX); the 010 line end "_x___xxx_xx_x____x_ ? two
 // chars : one" stands where NoteLinkExporter.cs and ____XXXXXXX____XXX__XX.cs test Windows; the folder limit "? 50 : 100" is
 // the Windows path limit (IsWindows in its readable twins); StyledMenu's "!__x_xxxxxxxxx_x___xx_xxx ? 4 : 0" matches
@@ -47,10 +47,10 @@ namespace WelreLio
     }
 }
 
-// WelreLio._xx__xx__x_x_x___x__xxx_._xxx__xx__x_xxxxxxxx_x__: the colours the chunk-A styled controls
-// (_x_x_x_________xx_____x/Styled*.cs) read, declared nowhere. Token alignment with their built twins Widgets/StyledLabel.cs
-// (97%) and Widgets/StyledPasswordEntry.cs (92%) pairs the class with Styling.UiColors and these two members with its
-// Text and ControlBackground; they hand on to it (no colour of their own).
+// WelreLio._xx__xx__x_x_x___x__xxx_._xxx__xx__x_xxxxxxxx_x__: the colours the scrambled styled controls
+// (_x_x_x_________xx_____x/Styled*.cs) read, declared nowhere. Their built twins Widgets/StyledLabel.cs and
+// Widgets/StyledPasswordEntry.cs read Styling.UiColors at the same places, and its Text and ControlBackground for these
+// two members; they hand on to it (no colour of their own).
 namespace WelreLio._xx__xx__x_x_x___x__xxx_
 {
     public static class _xxx__xx__x_xxxxxxxx_x__

@@ -1,4 +1,4 @@
-// Namespaces that chunk B files of this part import and that no file of the project declares: declared
+// Namespaces that files of this part import and that no file of the project declares: declared
 // here, empty, so that those imports resolve; the types the files need are filled where they belong.
 namespace CalsaVia.UI.Windows { }
 namespace CalsaVia.Windows { }

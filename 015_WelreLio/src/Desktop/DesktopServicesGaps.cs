@@ -5,9 +5,9 @@
 // (TransferFormats.AttachmentPayload / ItemPayload; only their types are used) and the licence queries of the
 // IAllowProProvider it declares, which no part of it holds: they answer unlicensed (no pro, no editing, expired).
 // The app class's versions in the scrambled folders and TabViewModelBase.cs, NotesEditor/AppSettings.cs are listed as
-// copies of DesktopServices.cs (015 part.props, BuiltTwins21); the members their folders' gaps gave them stand on it.
+// copies of DesktopServices.cs (015 part.props); the members their folders' gaps name stand on it.
 // DesktopServices.cs is the fields piece of the app class whose start is Desktop/DesktopApp.cs (one class in two pieces
-// under two names, session 21): the start reads its path limit and version (DataFolderPathLimit, RunVersion below) and
+// under two names): the start reads its path limit and version (DataFolderPathLimit, RunVersion below) and
 // hands its licence queries on to these, as does the folder version _xxxxx_xx____x___x_____/StartupGap.cs.
 using System;
 

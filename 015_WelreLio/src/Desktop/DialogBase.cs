@@ -2,7 +2,7 @@
 // IsModal and OnCloseRequested; ConfirmBackupDialog, ConfirmSettingsDialog ... read OkButton), whose callers (Windows/BrainShareWindow.cs, SharingSettingsModal.cs) set Title and
 // Content, call SetButtons(okLabel, otherLabels) and Run(parent) for the label of the button pressed; declared nowhere
 // in WelreLio.Desktop. The dialog itself is the built WelreLio.Dialogs.DialogBase, whose SetButtons and OkButton (the way
-// Dialogs/ButtonChoiceDialog.cs sets the buttons) they call; a second SetButtons written here went in session 21.
+// Dialogs/ButtonChoiceDialog.cs sets the buttons) they call.
 using Xwt;
 
 namespace WelreLio.Desktop

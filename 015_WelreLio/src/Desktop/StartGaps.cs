@@ -152,7 +152,7 @@ namespace WelreLio.Desktop {
 
     /// <summary>The start's splash: its status text while the start runs (the unbuilt copies, Splash/SplashWindow.2.cs and
     /// its twins, draw the licensee and a background image around it), closed by the start. It holds only the constructor and
-    /// Dismiss the start calls. The first-commit class of this full name (Desktop/SplashWindow.cs) is not built: it is another
+    /// Dismiss the start calls. The project's class of this full name (Desktop/SplashWindow.cs) is not built: it is another
     /// splash, the about splash (constructor (aboutData, animate), CloseSplash, its licence text read from a resource under a
     /// hidden name), and waits on its count-down popup _x_____xxxx_xxxx______xx, declared nowhere, and on an override its base
     /// does not hold; the splash the start's call matches, ___x____x_x__x_x_x__xxx_/SplashWindow.cs, waits on ISkiaTestView and
@@ -167,7 +167,7 @@ namespace WelreLio.Desktop {
         public void Dismiss() => Dispose();
     }
 
-    /// <summary>The desktop's service host, which the start only resolves (no member). The first-commit class of this full name
+    /// <summary>The desktop's service host, which the start only resolves (no member). The project's class of this full name
     /// (Desktop/DesktopServiceHost.cs) is not built: it waits on its base ServiceHostBase, StringResources, the account and
     /// sync-status types it takes and the DesktopApp members it calls (Updates, Sync, Ui, SystemInfo, ForcedLogin ...), declared
     /// nowhere.</summary>

@@ -214,7 +214,7 @@ public class DialogBase : BaseWindow
 
     /// <summary>Gap (called by LinkInputDialog, LinkDialog, MenuItemDialog ..., and declared in ButtonDialog's copies
     /// only): the default button and the others; the one chosen becomes the dialog's result and closes it. The same
-    /// as WelreLio.Desktop.DialogBase's (chunk A), which can now use this one.</summary>
+    /// as WelreLio.Desktop.DialogBase's, which can use this one.</summary>
     public void SetButtons(string defaultLabel, params string[] otherLabels)
     {
         primaryButton = new Button(defaultLabel);
@@ -234,7 +234,7 @@ public class DialogBase : BaseWindow
 
     /// <summary>Gap (TextInputDialog, LinkChooserDialog, WorkspacePropertiesEditDialog): the default button under the name
     /// those input dialogs give it (the twin _xxx__xx_x_xx__xx___x_x/DialogBase.cs keeps it in a field named so), made by
-    /// AddAcceptButton to run the dialog's own accept action; labelled as that folder's ButtonDialog.AddOkButton (now listed out as
+    /// AddAcceptButton to run the dialog's own accept action; labelled as that folder's ButtonDialog.AddOkButton (listed out as
     /// a copy of Dialogs/DialogWindow.cs) labels it.</summary>
     protected Button AcceptButton => primaryButton;
 

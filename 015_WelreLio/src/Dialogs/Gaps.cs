@@ -11,8 +11,8 @@ namespace WelreLio.Dialogs
 
 // Join: the OK/cancel dialog of the options dialog (OptionsDialog.2.cs: class ... : OkCancelDialog,
 // SetOkAction(...), InitializeButtons(), Result = DefaultButton.Label), declared nowhere under this
-// name. align.py pairs OptionsDialog.2.cs with its scrambled copy _x_x__xxx_x____xxx_x_xx/OptionsDialog.cs (89%):
-// there the base is _x__xx__xx______x_xx_xxx, whose OK and button calls are the
+// name. In the scrambled copy of OptionsDialog.2.cs, _x_x__xxx_x____xxx_x_xx/OptionsDialog.cs,
+// the base is _x__xx__xx______x_xx_xxx, whose OK and button calls are the
 // built DialogWindow's SetDefaultButton and AddCancelButton, and Result is DialogBase's result.
 namespace WelreLio.Dialogs
 {

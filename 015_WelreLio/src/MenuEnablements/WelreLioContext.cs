@@ -1,4 +1,4 @@
-// Gap: the menu enablement evaluators (MenuEnablements/, and their scrambled copies in ValviDex/Keyboard and chunk C,
+// Gap: the menu enablement evaluators (MenuEnablements/, and their scrambled copies in ValviDex/Keyboard and the scrambled folders,
 // which name it _x__x__x___x_x__xxxx_x) are asked whether they accept a WelreLioContext; declared nowhere in the tree.
 // Its members are the ones the evaluators read: the brain shown, its active user's thought/link and the notes editor's table.
 global using _x__x__x___x_x__xxxx_x = WelreLio.WelreLioContext;

@@ -3,7 +3,7 @@
 // window; in each version its base has another name: DialogWindow (Preferences/PreferencesWindow.3.cs, the built
 // WelreLio.Dialogs.DialogWindow on BaseWindow), DialogWindowBase (Desktop/PreferencesWindow.2.cs, Preferences/.4.cs,
 // Ui/PreferencesWindow.cs), PreferencesWindowBase (Desktop/PreferencesWindow.3.cs), TabbedWindowBase (Preferences/.5.cs)
-// and SettingsWindowBase (Preferences/.6.cs). Token alignment already paired DialogWindowBase with DialogWindow
+// and SettingsWindowBase (Preferences/.6.cs). DialogWindowBase is DialogWindow
 // (_xx__xxx_x__x__xxx_xx_xx/DialogBaseNames.cs: its escape action is BaseWindow's CloseAction); the other names stand at the
 // same place in the same class and hand on to it too.
 global using DialogWindowBase = WelreLio.Dialogs.DialogWindow;
@@ -15,8 +15,8 @@ global using TabbedWindowBase = WelreLio.Dialogs.DialogWindow;
 // the BuildLayout(PreferencesTab ...) of Preferences/PreferencesWindow.2.cs).
 global using PreferencesTab = WelreLio.PreferencesPage;
 // _x_x_x_________xx_____x/__xxxx_xx_xxx_xxxx__xx (the version built) names it ___x_xx_xx___xx____x_xxx, and its six pages
-// under other names; token alignment of its layout piece (.3) with Preferences/PreferencesWindow.2.cs and .6.cs pairs them
-// with General, Brain, Appearance, Advanced, Assistant and Extensions, in the order its six tabs are made.
+// under other names; its layout piece (.3) makes them where Preferences/PreferencesWindow.2.cs and .6.cs make
+// General, Brain, Appearance, Advanced, Assistant and Extensions, in the order its six tabs are made.
 global using ___x_xx_xx___xx____x_xxx = WelreLio.PreferencesPage;
 
 namespace WelreLio

@@ -33,7 +33,7 @@ global using BusySpinner = WelreLio.Widgets.BusySpinner;
 global using DialogWindow = WelreLio.Dialogs.DialogWindow;
 // The progress and calendar windows of Views/, DesktopUI/ and __x_xxxx____xx_xxx_xx derive from a window base, and show a
 // label and a spinner, under names declared nowhere; their twin Dialogs/ProgressWindow.cs (built) names the same three
-// BaseWindow, AppLabel and BusySpinner (token alignment).
+// BaseWindow, AppLabel and BusySpinner at the same places.
 global using DesktopWindow = WelreLio.BaseWindow;
 global using _xxx_xx_x_x_xxxxxxx__x__ = WelreLio.BaseWindow;
 global using _x___xx__x_xx_____ = WelreLio.Widgets.StyledLabel;

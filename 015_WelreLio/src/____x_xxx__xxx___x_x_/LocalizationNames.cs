@@ -1,5 +1,5 @@
 // Join: the text lookup this folder's files call as __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(key, 0, false) and with arguments is Localization.GetText
-// (token alignment of this folder's files against their readable twins pairs the two names); declared nowhere under
+// (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio._xxxxxx___xxx____xx_x__x
 {

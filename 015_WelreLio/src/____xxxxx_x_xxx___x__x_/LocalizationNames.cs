@@ -1,5 +1,5 @@
 // Join: the text lookup this folder's files call as _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(key, 0, false) and with arguments is Localization.GetText
-// (token alignment of this folder's files against their readable twins pairs the two names); declared nowhere under
+// (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio.__xx__x__x_x__xxxxxx_x_x
 {

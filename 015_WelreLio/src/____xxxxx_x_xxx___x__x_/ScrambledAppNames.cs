@@ -1,5 +1,5 @@
 // Join: the app class ___x__x___xxx__xxxx_____ (66 files of this folder call it, declared nowhere) is the app facade
-// WelreLio.App. Token alignment of its users with their readable twins names the members written here:
+// WelreLio.App. Its users' readable twins name the members written here:
 // ____xxxxx_____x_xxxx_ is IsDarkTheme (App.UseDarkTheme / DesktopApp.IsDarkMode / AppState.IsDarkTheme in the twins),
 // __xxxxx_x_xxx_x____xx__ is App.Services (12 places) with its look-up _xx_xx_xxx__x_xx_x_x<T>(), and
 // __xx_xx_xxx_xxx_x_x___x is App.Images (10 places), the image loader whose calls __x_____x___xx_xxxx___(id) /

@@ -1,4 +1,4 @@
-// Join: the logger call _x_xxx_xx__xxx______x__(message, line) of this folder's files (the dialog window, now listed out as
+// Join: the logger call _x_xxx_xx__xxx______x__(message, line) of this folder's files (the dialog window, listed out as
 // a copy of Dialogs/BaseDialog.cs, and 013's MediaPlayerControl.cs) stands where the twin Dialogs/BaseDialog.cs calls Trace.
 namespace WelreLio.____xxxxx_x_xxx___x__x_
 {

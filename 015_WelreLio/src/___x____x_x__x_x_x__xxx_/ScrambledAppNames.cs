@@ -1,5 +1,5 @@
 // Join: the app class _xxxxx_____x_xxxx___x (66 files of this folder call it, declared nowhere) is the app facade
-// WelreLio.App. Token alignment of its users with their readable twins names the members written here:
+// WelreLio.App. Its users' readable twins name the members written here:
 // __x_xx___x__x__x_x__x___ is IsDarkTheme (the dark/light background of the popups: Desktop/IconPickerPopup.cs
 // DesktopApp.IsDarkTheme at the same place as _x_x_x_xx_____x_x_x_x__x.cs), __x____xx__xx__x___xx__ is the service
 // container with its look-up __xxxxx_x_xx_x_x_x___<T>() (Controls/AboutDialog.cs Platform.Services.Get<T>,

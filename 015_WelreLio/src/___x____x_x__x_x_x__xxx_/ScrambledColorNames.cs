@@ -1,5 +1,5 @@
 // Join: this folder's colour class _x__xx__xx__xxxx_xx__x_ (36 files, declared nowhere) is the theme colours class
-// ThemeColors: token alignment of its users against their readable twins pairs the class with ThemeColors (44 places)
+// ThemeColors: its users' readable twins pair the class with ThemeColors (44 places)
 // and its members with ThemeColors' colours: _x__xx_x____x___x____xx_ with Foreground (5), _x__x_x_x_xxx___xx_x___ with
 // SecondaryText (3), _x__xxxxxx_xx__x_x___xx_ with Separator (3), _x_x___x_xxxxx__x_x_x_xx with PanelBackground (2),
 // ___xx___xxxxx_xx__x____ with ToolbarBackground (2) and _xxx_xxxx_x__x_xx_x__ with ContrastFallback (2). Its other

@@ -1,4 +1,4 @@
-// Join: the item that the pointer events of chunks C/D hand on (ItemsAtPointEventArgs, PointItemsEventArgs,
+// Join: the item that the pointer events of the scrambled folders hand on (ItemsAtPointEventArgs, PointItemsEventArgs,
 // PositionedItemsEventArgs, ItemsContextEventArgs ...: a position, a list of items, a flag, Handled) carries one
 // scrambled name per folder and stands nowhere under any of them; the twin in the DistribHelpers folder
 // (_xx_x_xx___xxxx_xxxxxx_x/ItemsAtPointEventArgs.cs) names it ___xxxxxxxxxxx_xxxxx, the attachment item of

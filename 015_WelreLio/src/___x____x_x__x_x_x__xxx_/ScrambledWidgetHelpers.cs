@@ -1,5 +1,5 @@
 // Join: the widget helpers _x_x_x_x_x_xxx_xx_____x (23 files of this folder call them, declared nowhere) are the built
-// Ui/WidgetExtensions: token alignment of their users with the readable twins pairs _x_x____xx_xx__xx___x_xx with PopupBelow
+// Ui/WidgetExtensions: their users, set against the readable twins, pair _x_x____xx_xx__xx___x_xx with PopupBelow
 // (12 places) and __xx__x_x____x___xxxx__ with IsShownOnScreen / IsRealized (12 places). Their other members have no
 // readable member of a built class at their places and stay unwritten. CalendarCanvas.cs writes its day numbers and names
 // with ____xxxx____x_x_x_x_xxxx(context, canvas, bounds, text, fontSize), WidgetExtensions.DrawCenteredText's form.

@@ -1,5 +1,5 @@
 // Join: the text lookup this folder's files call as __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(key, 0, false) and with arguments is Localization.GetText
-// (token alignment of this folder's files against their readable twins pairs the two names); declared nowhere under
+// (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio._x_x___xxx_xx___xxx__x_
 {

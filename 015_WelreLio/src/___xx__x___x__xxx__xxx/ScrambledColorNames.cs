@@ -1,5 +1,5 @@
 // Join: this folder's colour class _x_x_____x____xx___xx_ (25 files, declared nowhere) is the theme colours class
-// ThemeColors: token alignment of its users against their readable twins pairs the class with ThemeColors (44 places)
+// ThemeColors: its users' readable twins pair the class with ThemeColors (44 places)
 // and its members with ThemeColors' colours: _xx__x_xx__xx_x__xxx__x_ with Text (17), ____xxx_xx__x__x_x___ with
 // DisabledText (12), _____x___x__x_xx__x with Border (PasswordPromptCanvas.cs / Desktop/PasswordPanel.cs, TitleBarSeparator),
 // __xxxxx_x__x_xx___xx___ with PopupBackgroundColor (3), __xx___x_____x__xxxx_x__ with Background (2) and

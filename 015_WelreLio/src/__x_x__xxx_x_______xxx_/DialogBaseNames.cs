@@ -1,6 +1,6 @@
-// Join: this folder's button dialog base __x__xx_x__xxx_x__xxx, declared nowhere. Token alignment of its dialogs with
-// their readable twins pairs it with the button dialog of Dialogs/ (WebSearchDialog.cs against Dialogs/SearchFrame.cs
-// 85%: DialogWindow; ___xxx__xx_x_xx__x___x__.cs against Desktop/Attachments/AttachmentSearchDialog.cs 91%), and its
+// Join: this folder's button dialog base __x__xx_x__xxx_x__xxx, declared nowhere. Its dialogs, set against
+// their readable twins, pair it with the button dialog of Dialogs/ (WebSearchDialog.cs against Dialogs/SearchFrame.cs:
+// DialogWindow; ___xxx__xx_x_xx__x___x__.cs against Desktop/Attachments/AttachmentSearchDialog.cs), and its
 // calls with that class's: the default button and its label/action, and a labelled button with its action (Dialogs/
 // WebSearchDialog.cs AddCancelButton(label, action) at that place). It derives from DialogWindow and hands them on.
 namespace WelreLio.__x_x__xxx_x_______xxx_

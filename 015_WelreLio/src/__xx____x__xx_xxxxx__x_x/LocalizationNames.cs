@@ -1,5 +1,5 @@
 // Join: the text lookup this folder's files call as ___xxx_x_xxxx_x____x___x._xx_xx_xxx_x___x_xxxx___(key, 0, false) and with arguments is Localization.GetText
-// (token alignment of this folder's files against their readable twins pairs the two names); declared nowhere under
+// (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio._xxxxx_xx____x__xx_x_x_
 {

@@ -1,5 +1,5 @@
 // Join: this folder's app class _xxx_x__x__x__xxxx__xx__ (42 files of this folder call it, declared nowhere) is the app
-// facade WelreLio.App: token alignment of its users with their readable twins pairs it with App / DesktopApp (AttachmentDownload.cs
+// facade WelreLio.App: its users, set against their readable twins, pair it with App / DesktopApp (AttachmentDownload.cs
 // against Desktop/ImageDownloadCanvas.cs and Desktop/RemoteImageView.cs), its member ___x_____x_____x__xx with the image loader
 // (Images / ImageLoader) whose call ___x_xxx__x____x__x___x(path, width, height) is LoadImage, and ___xxxx_xx_xxx_xx__xx_xx with
 // TempFiles, whose call __xx________xx___x__x(name) is GetTempFilePath (App.TempFiles.GetPath). Its other members have no readable

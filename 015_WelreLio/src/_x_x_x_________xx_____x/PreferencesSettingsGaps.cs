@@ -1,11 +1,11 @@
 // Gap: the user's desktop settings that this folder's preferences window (__xxxx_xx_xxx_xxxx__xx.cs, .2.cs, .3.cs) shows and
 // sets through its application class (__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx, which its unbuilt own file declares on
-// a settings class declared nowhere). Token alignment of __xxxx_xx_xxx_xxxx__xx.cs with Ui/PreferencesWindow.cs (76% alike)
-// puts App.Settings at the same place, so the application class hands out the built App.Settings (AppUserSettings) and the
+// a settings class declared nowhere). Its readable twin Ui/PreferencesWindow.cs
+// reads App.Settings at the same place, so the application class hands out the built App.Settings (AppUserSettings) and the
 // settings the window reads are stored there, kept for the session as App.Settings keeps its others; none of those stored
 // here is one of AppUserSettings's two members (LastImageFolder, NotesLayout). Each stands under the name the window gives it; its type is
 // what the window stores in it; each summary gives the name the readable twin Ui/PreferencesWindow.cs has at its place.
-// The eight settings whose types no file declares under the window's names (session 16): the label alignment's
+// The eight settings whose types no file declares under the window's names: the label alignment's
 // (___xxxx_xxxxxx___, which the window names unqualified, importing Ixlerio) is Ixlerio.TextAlignment, the type the readable
 // twin casts the same list's index to (joined below); the others' enums are written, in the namespaces the window names
 // them in, with no member name, as the window names none: it lists their values by number ((kind)0 ... (kind)3 as items, or

@@ -1,4 +1,4 @@
-// Join: AppCommand's members under the names the commands of _xxx_xxxx_xxxxx_x__x___/ override and read (aligned with
+// Join: AppCommand's members under the names the commands of _xxx_xxxx_xxxxx_x__x___/ override and read (as their readable twins name them:
 // Desktop/Commands/BackupToBrainArchiveCommand.cs: CanExecute, IsVisible, Execute; NotesThemeCommand.cs with
 // Desktop/Options/NotesThemeCommand.cs: CreatesUndo, RestoresFocus; JustifyRowLeftCommand.cs with Ui/Plugins/Tables/Actions/JustifyRowLeft.cs:
 // Title, ToolTip; with Brains.__x__x__xxxx_x_x_x_____x.cs

@@ -1,5 +1,5 @@
 // Join: the text lookup this folder's files call as _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(key, 0, false) and with arguments is Localization.GetText
-// (token alignment of this folder's files against their readable twins pairs the two names); declared nowhere under
+// (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio._xx__xx___xxxx_x___x____
 {

@@ -1,7 +1,7 @@
-// Join: this folder's dialog window base __x_x_xxxxxxxxx__xxx_x_x, declared nowhere. Token alignment of its windows with
-// their readable twins pairs it with the dialog window base (__x____xxx_xx____xxx_x__.cs against Desktop/PreferencesWindow.2.cs
-// 98%: DialogWindowBase, whose built twin Preferences/PreferencesWindow.3.cs derives from DialogWindow and sets CloseAction
-// where this one sets EscapeAction; _x___x_xx_x_xxxxx_xx_xx.cs against Dialogs/ChoiceDialog.cs 89%: its default button,
+// Join: this folder's dialog window base __x_x_xxxxxxxxx__xxx_x_x, declared nowhere. Its windows, set against
+// their readable twins, pair it with the dialog window base (__x____xxx_xx____xxx_x__.cs against Desktop/PreferencesWindow.2.cs:
+// DialogWindowBase, whose built twin Preferences/PreferencesWindow.3.cs derives from DialogWindow and sets CloseAction
+// where this one sets EscapeAction; _x___x_xx_x_xxxxx_xx_xx.cs against Dialogs/ChoiceDialog.cs: its default button,
 // accept action, button row and result). It derives from DialogWindow and hands those names on.
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {

@@ -1,5 +1,5 @@
 // Join: the text lookup this folder's files call as _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(key, 0, false) and with arguments is Localization.GetText
-// (token alignment of this folder's files against their readable twins pairs the two names); declared nowhere under
+// (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio.____x___xxxxx_x_xx_xxxx
 {

@@ -1,5 +1,5 @@
 // Join: this folder's colour class _x__x_xx__xxx_x_xx___ (19 files, declared nowhere) is the theme colours class
-// ThemeColors: token alignment of its users against their readable twins pairs the class with ThemeColors (38 places)
+// ThemeColors: its users' readable twins pair the class with ThemeColors (38 places)
 // and its members with ThemeColors' colours: ___xx_x_xx_x___xxxx_xx with Separator (the separator widget
 // _xx____x_xx__xx__xx_x_x.cs against ToolbarSeparator / Separator), __x____xx_____x_xx__xx_ with SecondaryText (5),
 // _x_____xxx__x_x_xx___ with WarningText, _xx___xx_xx__x___x_xxx with ToolbarBackground (5), ___x______xxxxxx_xx_x__ with

@@ -1,4 +1,4 @@
-// Namespaces that files of 015 chunk D import and that no file of the project declares: declared here, empty, so
+// Namespaces that files of this folder and the other scrambled folders of 015 import and that no file of the project declares: declared here, empty, so
 // that those imports resolve (as 015/src/ImportedNamespaces.cs does for the rest of the part); the types the files
 // need are filled where they belong. Left out: names callers also use as a type (X.Member(...)), and readable names
 // that would hide a type of the same name (e.g. WelreLio.Document hides Lucene's Document inside WelreLio).

@@ -1,4 +1,4 @@
-// Gap: the command, action and settings classes of chunk D's folders are marked with attributes that name them
+// Gap: the command, action and settings classes of the scrambled folders are marked with attributes that name them
 // ([X("Group.Name")]); no file declared them. Where a folder's registry reads the name back from the attribute
 // (Attribute.GetCustomAttribute(type, typeof(XAttribute)).Member), the attribute is declared with that member;
 // where nothing reads it, the name is joined to the core's WelreLio.CommandAttribute.

@@ -7,4 +7,4 @@ global using ______x_xx____x__x__xx_ = WelreLio.Widgets.StyledButton;
 global using __x___x___xx______xxxx_x = WelreLio.Widgets.StyledCheckBox;
 global using _x__x__x__xxxx____x_____ = WelreLio.Widgets.ThemedComboBox; // the combo box; its copy Widgets.StyledComboBox is listed out
 // The spinner of this folder's progress window ___xx_xx___xx_____xxxxx.cs, declared nowhere under this name: its twin
-// Dialogs/ProgressWindow.cs (align.py: 88%) shows WelreLio.Widgets.BusySpinner at the same place.
+// Dialogs/ProgressWindow.cs shows WelreLio.Widgets.BusySpinner at the same place.

@@ -1,4 +1,4 @@
-// Moved out of About_CommonDialog.cs unchanged (that file's other class, __xxxx____x____xxx______, waits on its
+// A class of About_CommonDialog.cs, in a file of its own (that file's other class, __xxxx____x____xxx______, waits on its
 // base _x___x__xxxxxxxxx__x_, declared nowhere); NoticeDialog, which DistribHelpers opens, derives from this one.
 using System;
 using WelreLio.___xx_x_x_x_x__xx____x__;

@@ -19,7 +19,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 // Join: ThemedCheckBoxMenuItem.cs styles a new checked menu item through the folder's app class (partial, its parts not
 // built yet) as _x_x_x__x_xx_x_x_____x(item), declared in none of its parts; its twin _xxxxxxxxxx____xx_xxxxxx/
-// ThemedCheckBoxMenuItem.cs (87%) calls MenuStyling.Apply at that place. This part of the class hands it on.
+// ThemedCheckBoxMenuItem.cs calls MenuStyling.Apply at that place. This part of the class hands it on.
 namespace WelreLio._xxx__xxxxxx___xx____xx
 {
     public partial class _x_xxxxxxxxx_xxx_x_xx_x

@@ -1,6 +1,6 @@
 // Join: the themed controls of this folder (ThemedButton, ThemedComboBox, ThemedHSlider, ThemedListBox, ThemedMenu,
 // ThemedRadioButton, ThemedScrollView) register themselves for UI testing through names declared nowhere; their built twins
-// in WelreLio.Widgets (ThemedRadioButton.2.cs, ThemedMenu.2.cs) do the same with the readable ones (token alignment):
+// in WelreLio.Widgets (ThemedRadioButton.2.cs, ThemedMenu.2.cs) do the same with the readable ones at the same places:
 // - garvabex._x________xxxx_x_x_x__x (the app settings; 010 holds instances of it) ._x_xx__xxxxx____x____xxx is
 //   RuntimeOptions.UiTestingEnabled, .__xxxx___x__x_xx_xx__x_ is RuntimeOptions.IsWindows (the menu's 4-pixel offset);
 // - the colour scheme _x_xx____xxxxxxxx_xx__ gives the themed controls' text colour (_xx_xx_x_xxxxxx_xxxxx_xx) and background

@@ -1,7 +1,7 @@
 using Ixlerio._x_x_xxxx______xx___x__x;
 using Xwt;
-// Join: the hit's source type is the attribute scope: 008 TableStyle.cs (a copy of the built Tables/TableColors.cs,
-// 98% of tokens alike) takes it where TableColors.ApplyTo takes Ixlerio.Organizing.AttributeScope.
+// Join: the hit's source type is the attribute scope: 008 TableStyle.cs (a copy of the built
+// Tables/TableColors.cs) takes it where TableColors.ApplyTo takes Ixlerio.Organizing.AttributeScope.
 using _xx___x__x___x_xxx_xx_ = Ixlerio.Organizing.AttributeScope;
 
 namespace WelreLio._xxx_x_x_____xx____x__x

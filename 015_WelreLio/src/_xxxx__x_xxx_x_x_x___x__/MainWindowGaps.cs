@@ -1,7 +1,7 @@
 // Gap: what the scrambled main window __xx_x__xx____x___x_____.cs, its tab selector __xx_x_x____x_x_______.cs, tab bar
 // _x_xx__________x_____.cs and title bar (WelreLio._xxxx__x_xxx_x_x_x___x__._x__xxxxxx__x_xxx_xx_.cs) call and nobody
-// declares. Token alignment against the readable twin Desktop/WindowManager.cs (and Desktop/TabStrip.cs for the tab bar)
-// names each member; the readable names are given beside them. Where a built class is the thing, it is joined: the saved
+// declares. The readable twin Desktop/WindowManager.cs (and Desktop/TabStrip.cs for the tab bar)
+// names each member at the same place; the readable names are given beside them. Where a built class is the thing, it is joined: the saved
 // window and tab state (SearchTabs/SearchTabsState.cs, SearchTabState.cs, their scrambled copies), the brain in a window
 // (WelreLio.Core.Brain), the brain view of the notes toggles (WelreLio.BrainView), the selection (Controllers.ThoughtSelection),
 // the splitter (Gui.CollapsingLine), the app facade (WelreLio.App, DesktopApp.ExitApplication), the host platform
@@ -328,7 +328,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     }
 
     /// <summary>SearchPanel of a tab: its query editor and its box with the entry to focus, the two members the main window and
-    /// the tab selector read. The first-commit class of this full name (_xxx_x__x__xxxxx____x_xx.xwt.cs) is not built: it makes
+    /// the tab selector read. The project's class of this full name (_xxx_x__x__xxxxx____x_xx.xwt.cs) is not built: it makes
     /// the split panel _x_xxx_xx___xxxx__x__xx_ as a widget (declared nowhere; only its enums stand, static, below), its side
     /// panel, header and result view (____x__x_x__xx__xx___x__, _xx__xxx_x_xxx_xx_xxxx__, ___xx__xx____x_xx_x___x: declared
     /// nowhere) and the note editor below.</summary>
@@ -510,7 +510,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
 {
     /// <summary>NoteEditor: the editor a tool window or a search panel holds; the main window only hands it on (no member).
-    /// The first-commit class of this full name (__xx_xxx__xxxx____x_.cs) is not built: it does not meet the built
+    /// The project's class of this full name (__xx_xxx__xxxx____x_.cs) is not built: it does not meet the built
     /// AttachmentSelectionInfoProvider contract it names (no GetSelectionInfos), and waits on some ten types declared nowhere
     /// (____x__x_x__xx__xx___x__, __x___x_xx_____xxx_x___, __xxxxxx_x__xxxx_xx___xx ...).</summary>
     public class __xx_xxx__xxxx____x_
@@ -1000,7 +1000,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     }
 
     /// <summary>BrainImportDialog: imports the brain file set on it into the brain; import is not rebuilt, so it holds only
-    /// the constructor and the file setter the main window calls. The first-commit class of this full name
+    /// the constructor and the file setter the main window calls. The project's class of this full name
     /// (_x__x___x__xxxx_xxx___.cs, the import window with its seven importers, made from a view context) is not built: it waits
     /// on Xwt.Constraint, its analysis result, importer base, import service and view context, declared nowhere.</summary>
     public class _x__x___x__xxxx_xxx___ : MainWindowDialog
@@ -1035,7 +1035,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     }
 
     /// <summary>SignInDialog: signs in to the account's server; sign-in is not rebuilt, so nobody signs in. It holds only the
-    /// constructor and the signed-in user the main window reads. The first-commit class of this full name
+    /// constructor and the signed-in user the main window reads. The project's class of this full name
     /// (__x__x__x__x__x__x___x_.cs, the paged sign-in window) is not built: it waits on some eight names of the
     /// WelreLio._xx_x_____x___x namespaces and on its page direction _xx__x__xxxxx_xx__xxx___, declared nowhere.</summary>
     public class __x__x__x__x__x__x___x_ : MainWindowDialog

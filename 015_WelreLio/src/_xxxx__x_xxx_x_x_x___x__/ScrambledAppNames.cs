@@ -1,5 +1,5 @@
 // Join: the app class _x_xx__xx__x_xxx___x_xx_ (54 files of this folder call it, declared nowhere) is the app facade
-// WelreLio.App. Token alignment of its users with their readable twins names the members written here:
+// WelreLio.App. Its users' readable twins name the members written here:
 // _x___x_x___xxxx__xxxx__ is IsDarkTheme (_x______x___xxxx_x_x__x_.cs picks the dark/light background where
 // Desktop/IconPickerPopup.cs reads DesktopApp.IsDarkTheme), _x_x____xxx_xxxx___x__ is IsLicensed (ActiveLicenseWindow.cs
 // keeps it as wasLicensed; App.IsLicensed in the readable twins), _xxx_x_xx__x____x____x is the app's image loader

@@ -1,5 +1,5 @@
-// Join: this folder's files name the project's widgets under other names. Token alignment of MemoryTestWindow.cs against
-// its twin Testing/MemoryTestWindow.cs pairs _xxx___x__xx_xx_xxxxx_xx with CustomButton (7 places), _x__x__xxx__xx__x___xx_x
+// Join: this folder's files name the project's widgets under other names. MemoryTestWindow.cs, set against
+// its twin Testing/MemoryTestWindow.cs, pairs _xxx___x__xx_xx_xxxxx_xx with CustomButton (7 places), _x__x__xxx__xx__x___xx_x
 // with CustomScrollView and __x_xxx__x__x_x__xxxxx_x with CustomTextEntry (the widgets of ___xxxxx___x____x_______/), and
 // _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(ms, handler) with the UI loop's timer (UiTimer.AddTimeout in the twin
 // MemoryTesting/MemoryTestWindow.cs, UiDispatcher.TimeoutInvoke in Testing/): declared nowhere under this name, it hands on

@@ -1,5 +1,5 @@
 // Gap: what the licence window (LicenseActivationWindow.cs of this folder) calls, declared nowhere under these names; its
-// readable twin Licensing/LicenseActivationDialog.cs (not built: the same window, 88% alike) names each at the same place.
+// readable twin Licensing/LicenseActivationDialog.cs (not built: the same window) names each at the same place.
 // - The licence message (LicenseMsg = ____xx_xxxxx__x__xx_._x_xxxx___xxx_____xx_x__; the twin's LicenseInfo) and the JSON
 //   reader that fills it (LicenseSerializer = _xx__xxxx_xxx_x_____x, ._xx____xxxxx_xxx_xxx__<T>(text, ref value); the twin's
 //   JsonHelper.TryDeserialize). The message holds only the four fields the window reads: the licence's end date, version and

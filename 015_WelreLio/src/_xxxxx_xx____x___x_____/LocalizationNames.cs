@@ -1,5 +1,5 @@
 // Join: the text lookup this folder's files call as _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(key, 0, false) and with arguments is Localization.GetText
-// (token alignment of this folder's files against their readable twins pairs the two names); declared nowhere under
+// (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization (also its default language).
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 {

@@ -1,12 +1,11 @@
 // Join: the app class of this folder, _x_xxx____x___x__x_____x (its own files _x_xxx____x___x__x_____x.cs / .2.cs are not
-// built yet), as this folder's files read it.
+// built), as this folder's files read it.
 // ._xxxxxx_x__x_xxxxxxxx_x is the app's window manager (App.WindowManager, the dialogs' DialogManager). (The six dialog calls
-// the folder's dialog base made on it went in session 21 with that base, a copy of Dialogs/DialogBase.cs.)
+// the folder's dialog base makes on it are not joined: that base is listed out as a copy of Dialogs/DialogBase.cs.)
 // .__xx_x__xx_x_x_xxxx_x___ is DesktopApp.IsDarkMode.
-// The spinner _xxxxx_xxxxxxxxx_x_x_xx.cs is Widgets/BusySpinner.cs under other names (session 21 token pass, read both: a
-// 20x20 canvas, twelve spokes of rising alpha turning once in 3 seconds on the animation clock, white in dark mode): listed
-// out (its clock calls on the window manager went with it); its name here went in session 23, as every caller of it is
-// listed out too.
+// The spinner _xxxxx_xxxxxxxxx_x_x_xx.cs is Widgets/BusySpinner.cs under other names (a 20x20 canvas, twelve spokes of
+// rising alpha turning once in 3 seconds on the animation clock, white in dark mode): listed out, with its clock calls on
+// the window manager; its name is not joined here, as every caller of it is listed out too.
 
 namespace WelreLio._xxxxx_xx____x___x_____
 {

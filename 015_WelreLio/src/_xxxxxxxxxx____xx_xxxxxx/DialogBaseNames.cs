@@ -1,10 +1,10 @@
-// Join: this folder's button dialog base __xx__xx___x____x_______, declared nowhere. Token alignment of its dialogs with
-// their readable twins pairs it with the button dialog of Dialogs/ (AiQueryMessageBox.cs against Dialogs/SearchFrame.cs
-// 89%: DialogWindow; UserPickerDialog.cs against Dialogs/MultipleUsers.cs 92%), and its calls with that class's: the
+// Join: this folder's button dialog base __xx__xx___x____x_______, declared nowhere. Its dialogs, set against
+// their readable twins, pair it with the button dialog of Dialogs/ (AiQueryMessageBox.cs against Dialogs/SearchFrame.cs:
+// DialogWindow; UserPickerDialog.cs against Dialogs/MultipleUsers.cs), and its calls with that class's: the
 // default button and its label/action, the cancel button, an extra button, and the result the dialog closes with (the
 // names of the folder's own dialog base ___xx_x_x_xxxxx__xxx_x_.cs). It derives from DialogWindow and hands them on.
 // The folder's own dialog base ___xx_x_x_xxxxx__xxx_x_.cs is a copy of _xxxxx_xx____x___x_____/_xxx_x_x_xx_xxx__x______.cs
-// (the same members under the same names: token alignment pairs nothing but the namespaces), itself now listed as a copy of
+// (the same members under the same names, in another namespace), itself listed as a copy of
 // Dialogs/DialogBase.cs; its users are pointed at that one.
 global using ___xx_x_x_xxxxx__xxx_x_ = WelreLio.Dialogs.DialogBase;
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx

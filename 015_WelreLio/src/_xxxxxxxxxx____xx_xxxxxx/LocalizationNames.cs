@@ -1,5 +1,5 @@
 // Join: the text lookup this folder's files call as _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(key, 0, false) and with arguments is Localization.GetText
-// (token alignment of this folder's files against their readable twins pairs the two names); declared nowhere under
+// (as the readable twins of this folder's files name it); declared nowhere under
 // this name, it hands on to the built class WelreLio.___xx_xxx_________xx_x__.Localization.
 namespace WelreLio.____xx__x__x__x__x
 {

@@ -7,7 +7,7 @@
 // values it, DeleteBrain.cs and BrainAccessEdit.cs compare against), the base's menu caption (base.GetCaption) and the app's
 // brain downloads (AppServices.BrainDownloads.IsDownloading): a brain kept on the server only cannot be opened while it is
 // being downloaded. Whoever downloads brains hands its downloads in, as the desktop hands itself in.
-// The command base is the desktop's command base under another name: the first commit writes Brain.OpenBrain as a command
+// The command base is the desktop's command base under another name: the project writes Brain.OpenBrain as a command
 // too ([CommandName("Brain.OpenBrain")] class OpenBrainCommand : BrainCommand in Desktop/BrainCommands/OpenBrainCommand.cs, whose
 // built siblings Brain.OpenBrainInNewTab ... are AppCommands; [CommandDescriptor("Brain.OpenBrain")] class OpenBrain : CommandBase in
 // Desktop/Commands/OpenBrain.cs, on IsEnabledInternal), and these brain-list commands' twins are those AppCommands. So a command

@@ -1,7 +1,7 @@
 // Gap: the note commands of Commands/Notes (Print, ToggleShowWordCount ...) run on the text assistant that shows the note;
 // TextAssistantCommandBase, PropertyBrowserCommand and TextAssistant are declared nowhere in the tree. Written from these callers with only
 // the members they call; the assistant window that implements them is not in the tree.
-// The note command base is the command base under another name: the first commit writes these four commands as commands
+// The note command base is the command base under another name: the project writes these four commands as commands
 // too ([CommandId("Notes.Print")] class PrintCommand : NoteCommand in Desktop/Commands/Notes.cs, with IsChecked(CommandContext) for
 // Notes.ToggleShowWordCount; [Command("Notes.Print")] class PrintCommand in Desktop/Notes/_xxx___xx__x__xxx____x_.cs beside commands on
 // NotesCommand), each by the same id. So a note command is an AppCommand: run by its id, it runs on the text assistant in front,

@@ -4,7 +4,7 @@
 // declared nowhere. The PDF pane hands its viewer in through PdfCommand.ActiveViewer while it is shown; the PDF
 // actions of WelreLio.Desktop.Actions drive the same viewer. The PDF zoom commands of Desktop/Plugins name the same
 // zoom PdfZoomMode.
-// The PDF command base is the command base under another name: the first commit writes these commands as commands too
+// The PDF command base is the command base under another name: the project writes these commands as commands too
 // ([Command("Pdf.Print")] class PdfPrintCommand : PdfViewerCommand in Desktop/Commands/AttachmentHelper.cs, overriding IsVisible(CommandContext);
 // [ToolbarOwner("Pdf.Print")] class PrintPdfCommand : PdfCommand in Desktop/Commands/v13.Toolbar.cs, run with a CommandContext), and puts
 // Pdf.RotateCounterclockwise and Pdf.Print on one base with the built AppCommands Pdf.ZoomIn, .ZoomOut and .ActualSize

@@ -1,7 +1,7 @@
 // Gap: the base of the desktop's actions ([ActionId("Edit.Copy")] class CopyAction : ActionBase ...), used by ~30
 // action classes and declared nowhere. Members are the ones its subclasses override; an action runs through Run,
 // which asks its rules (IsEnabled, CanExecute) first.
-// The action base is the command base under another name: the first commit writes these actions as commands too
+// The action base is the command base under another name: the project writes these actions as commands too
 // ([Command("Navigate.Down")] class NavigateDownCommand : AppCommand in Desktop/Commands/Navigate.cs, the same rules and moves;
 // [KeyboardCommand("Edit.SearchThis")] class SearchThisCommand : AppCommand in Desktop/CurrentPlatform; Edit.CenterSelectionInVisibleArea
 // on its folder's command base, whose app controller makes and names every subclass), and its Navigate.Enter looks an action up

@@ -1,4 +1,4 @@
-// Gap: the brain screen's side of the desktop's commands ([CommandDescriptor] classes and the chunk C commands that
+// Gap: the brain screen's side of the desktop's commands ([CommandDescriptor] classes and the scrambled folders' commands that
 // override IsEnabledInternal / IsVisibleInternal / RunInternal (BrainScreen) and read Brain, its active thought and
 // MenuCommand.ActiveBrainScreen); declared nowhere. The brain screen hands itself and its chosen brain in. Run through
 // the command manager, a command asks the screen's rules (CanExecute, IsVisible) and runs on the screen (ExecuteCore).

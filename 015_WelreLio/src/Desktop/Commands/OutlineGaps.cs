@@ -1,5 +1,5 @@
 // Gap: BrainCommand.IsOutlineActive and BrainCommand.Outline (View.CollapseAll of CollapseAllCommand.2.cs), declared
-// nowhere. Its twin CollapseAllCommand.cs (the same command, 100% token-aligned) names them DesktopCommand.HasPlex and
+// nowhere. Its twin CollapseAllCommand.cs (the same command, token for token) names them DesktopCommand.HasPlex and
 // DesktopCommand.Plex: the outline is the plex of the brain in front, the one the actions drive (ActionBase.Brain).
 namespace WelreLio.Desktop.Commands
 {

@@ -1,4 +1,4 @@
-// Moved out of MindMapBrainDataExporter.cs (unchanged), so the export result is built while the exporters there wait.
+// The export result of MindMapBrainDataExporter.cs, in a file of its own so that it is built while the exporters there wait.
 namespace WelreLio.Desktop.DataExport
 {
 	public sealed class ExportResult

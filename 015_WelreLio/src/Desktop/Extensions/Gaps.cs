@@ -1,5 +1,5 @@
 // Gaps of Desktop/Extensions: the names the colour-tag image (ColorTagImage.cs) draws with, declared nowhere. Its twin
-// _xxx__xxxxxx___xx____xx/SwatchLabelImage.cs (token alignment) takes the check-mark switch from RuntimeOptions.UiTestingEnabled
+// _xxx__xxxxxx___xx____xx/SwatchLabelImage.cs takes the check-mark switch from RuntimeOptions.UiTestingEnabled
 // (DisplayMode.ShowCheckMarks here), loads the check mark through a loader that stands as DistribHelpers.GetImage
 // (DrawingHelper.LoadImage), and colours the label with ThemeColors.Foreground (DrawingColors.LabelText). The swatch's
 // border colour (DrawingColors.SwatchBorder) has no value in the tree: it stays unset until the theme gives it one.

@@ -2,7 +2,7 @@
 // : ShortcutSelectionAction / HotTextBoxAction, OnSelectionChanged(NoteEditorContext)) and the editor context they act on
 // (MainWindow.Find / FindReplaceWhole / ReplaceFind, InsertImageFromFile, InsertToC, DisplayMathEditor); declared nowhere.
 // The notes editor's window hands itself in as the context's MainWindow; the context's editing calls go to that window.
-// The action base is the command base under another name: the first commit writes these eight actions as commands too
+// The action base is the command base under another name: the project writes these eight actions as commands too
 // ([Command("Notes.FindNext")] class FindNextCommand : NotesEditorCommand in Desktop/Notes/_xxx___xx__x__xxx____x_.cs, beside commands
 // on NotesCommand overriding IsEnabled/IsVisible(CommandContext); [Command("Notes.FindNext")] class FindNextCommand : NoteFindCommand in Notes.xwt.cs), each by the
 // same id, and its scrambled copy of Notes.InsertImage runs the action through the commands' execute (as LinkToUrlCommand beside it).

@@ -106,7 +106,7 @@ namespace WelreLio.Desktop.Options
         public override bool CreatesUndo => false;
         public override bool RestoresFocus => false;
 
-        // The project's decoder (010 EncodedStringTable), as the first-commit twin decodes these literals.
+        // The project's decoder (010 EncodedStringTable), as the readable twin decodes these literals.
         private static string Decode(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
     }
 }

@@ -2,11 +2,11 @@
 // NotesTableMacro, overriding Description / DisplayName / IsVisible / CanApply (MacroContext) and Execute(MacroInvocation,
 // addStateInfo), reading State (the table header the macro was chosen from: IsColumn, SavedSelection) and CaretInTable),
 // declared nowhere; nor is the notes editor they drive (invocation.Editor.View.Selection, AlignTable / AlignColumn /
-// AlignRow (selection, Ixlerio.TextAlignment)). align.py pairs these files with their scrambled copies in
-// _x_x__xxx_x____xxx_x_xx/___x_x__xx____xx___xx (76-90% of tokens), whose base, context and invocation stand nowhere
+// AlignRow (selection, Ixlerio.TextAlignment)). These files' scrambled copies in
+// _x_x__xxx_x____xxx_x_xx/___x_x__xx____xx___xx have a base, context and invocation that stand nowhere
 // either. The notes editor hands itself in as ActiveEditor (its table commands are 008's EditorSheet.ExecuteTableCommand,
-// not built yet). MoveCellDownMacro.cs stays out: it reads 008's Ixlerio.Tables.TextTable, declared nowhere.
-// The macro base is the notes command base under another name: the first commit writes these nine macros as
+// not built). MoveCellDownMacro.cs stays out: it reads 008's Ixlerio.Tables.TextTable, declared nowhere.
+// The macro base is the notes command base under another name: the project writes these nine macros as
 // [CommandId("NotesTable.JustifyColumnCenter")] class JustifyColumnCenterCommand : NotesCommand (Notes/Commands/TableStyleCommands.cs,
 // DisplayName/Description/CanApply/Execute(MacroInvocation, addStateInfo) there Title/ContextMenuTitle/IsEnabled/Execute(NotesView,
 // fromContextMenu)), beside SelectAllInTable, SplitTable, MergeTables and ToggleTableToolbar, whose built twins are AppCommands

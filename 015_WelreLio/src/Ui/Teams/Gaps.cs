@@ -1,5 +1,5 @@
 // Gap: the team window TeamWindowOps presents on a "Present" request (the one in front comes forward, else a new one
-// opens and shows), declared nowhere; written as the main windows of chunks C/D (their MainWindowGap.cs), with only the
+// opens and shows), declared nowhere; written as the main windows of the scrambled folders (their MainWindowGap.cs), with only the
 // members TeamWindowOps calls.
 using System;
 
