@@ -1,0 +1,378 @@
+// Gap: the editor contract, the names that the macOS editor view (002 _xxx_____x___xxxxxxx____/___x__x_x_x_xx___xx____x.cs)
+// and the desktop utilities (005 NativeDesktopUtilities.cs) call and no file declares under any name, each with only what
+// its callers use (the other version of the view, 002 _x_xx__x_x___xxx_x_x___.cs, names its own, declared nowhere either).
+// The notes editor (015 __xx_xxx_____xx___xxxxxx*.cs, HtmlPopup, TipsPopup, ___xx_______x_xx__.cs, ___x__x_x____xx___x____.cs),
+// the context-menu handler (015 Desktop/ContextMenuHandler.cs) and the desktop utilities' copy (005 ____xxxx___xxx_xx_xx_.cs)
+// read them too; the field names are those readers'. Interfaces where the callers only call members on an instance handed
+// to them (the organizer, its document and selection, the context-menu target, the print sheet and settings), enums for
+// the kinds. The organizer's implementation, the editor engine (008 __x_xx_xxxxxxxx_xxxxxxx.cs on the 18-part
+// _xxxxxxx__xxx_x_x_xx_xx, not built), stands nowhere. Its constants are the engine's text, which no file holds: they are
+// declared with no value.
+using System;
+using System.Collections.Generic;
+using Ixlerio.TextModel;
+using SkiaSharp;
+
+namespace Ixlerio
+{
+    /// <summary>
+    /// The kind of organizer an editor view makes (the view's constructor): the plain editor, the per-session list
+    /// page, two more pages, and the main page.
+    /// </summary>
+    public enum ____x_xxx_x_xxx_xxxx_x_x
+    {
+        _xxxx_xx____x__x_x_xx_x___xxx___x_x_xxxx___xxx_,
+        __x_x__xx_x_x____xxx___xxx__,
+        _xx_x___xxx__xxx_x_xx_x_xx____xx,
+        _xxx__xx_x_x__xx__xxx__xx_x__x,
+        __x_xxx_x_xxx___x_x___xx,
+    }
+
+    /// <summary>Where a key moves the caret (the view's arrow, Home/End and page keys and its text-input selectors).</summary>
+    public enum _x_xx____xxxxx___x___
+    {
+        None,
+        Left,
+        Right,
+        Up,
+        Down,
+        WordLeft,
+        WordRight,
+        LineStart,
+        LineEnd,
+        ParagraphStart,
+        ParagraphEnd,
+        DocumentStart,
+        DocumentEnd,
+        PageUp,
+        PageDown,
+    }
+
+    /// <summary>What a copy puts on the pasteboard; the view's copy (menu and key) asks for the default one.</summary>
+    public enum __x____x_x_x_xxx___x___x
+    {
+        _xx___xx_x__xxx__xxx_x,
+    }
+
+    /// <summary>What a drop over the view would do, as the organizer's drag handler answers it.</summary>
+    public enum __xx__xxx_xx__xxxx_xx_x_
+    {
+        __x_xxxx_xxx_x_xxxx_xx_x,
+        __xx__x_____x_xxx_x___xx,
+        ______x___xxx______xxxxx,
+        __x___xxxxx____x___x____,
+    }
+
+    /// <summary>
+    /// How a line of the document is set again (the view's "learn word" redraws the line's spelling marks; 015's context
+    /// menu passes Refresh at the same call).
+    /// </summary>
+    public enum ___xx_____x_x_xx___x_xx_
+    {
+        ___xx_x_x_xxxx__x_,
+    }
+
+    /// <summary>The editor's drawing settings: the GL canvas, the view's first-layout flag and the indent of a list level.</summary>
+    public static class _______xxxxx__x_xx_xxx_x
+    {
+        public static bool _xxxx____xxxxx_xx_x_xxx;
+        public static bool ___xx__xx_xx_xx_x__x_xx_;
+        public static float ____x__x_x_xx__xx_xx_x;
+    }
+}
+
+namespace Ixlerio.___xxx________xx_xxx___
+{
+    /// <summary>The text model's break strings that the view's Return key inserts.</summary>
+    public static class _xx__x____x__xxx____xxx_
+    {
+        public static readonly string __xx_____x_x___xx_x___x;
+        public static readonly string ___x__xx________x__xx_;
+        public static readonly string __x__x_x_x_______xx__;
+    }
+
+    /// <summary>
+    /// The text model: the line text that the view's Return key lets through on a protected paragraph ("" in its piece
+    /// _xxx_xx__x_x_xx__x_.8.cs, not built; this goes when that piece builds).
+    /// </summary>
+    public partial class _xxx_xx__x_x_xx__x_
+    {
+        public static readonly string _xx_x__x__x_x___xx_x_xx = "";
+    }
+
+    /// <summary>The settings a print is made with (handed on to the print exporter).</summary>
+    public interface _x_x_xxxxx_x_xxx_x_____x
+    {
+    }
+}
+
+namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
+{
+    /// <summary>
+    /// The editor's organizer as the macOS editor view calls it: hit-testing, selection, text input, clipboard, drag,
+    /// drawing and the document and selection it holds.
+    /// </summary>
+    public interface IIxlerioOrganizer
+    {
+        IIxlerioDocument ___xxx___x_x_xxxx___xxx_ { get; }
+        IIxlerioSelection _x_x__xxxxx_x__xxxx_xx_ { get; }
+        __xx__x_x_xxxxxx__xx__x_ ____xx____xxxx_x_x__x_xx { get; }
+        float _xx_x_xx_xx____xxxxxxxx_ { get; }
+        bool __x_xx______xxxx_xxx_xxx { get; }
+        bool _____x_xxx___xx_x_xxx_ { get; }
+        bool ____xx__x_xx_x_x___xx_ { get; }
+        bool _x__xxxx_x_xxx_x__x_x_ { get; set; }
+        Func<byte[], string[]> __xxxxx_xxx__xxxxxx { get; }
+        Func<object, bool> __xxxxxxxx_x_x___x_x__xx { get; }
+        DropEffectHandler _xxx__x_x__xx__x__x____ { get; }
+        TextPosition _xxxx_____xx__x_____x_(SKPoint point, bool nearest);
+        SKRect _xx_xx____xxx_xx_xxx__x(TextPosition position);
+        List<SKRect> _xx_x____x___xx____xx__x();
+        void ____xxx__x_xx_____x___xx(int width, int height);
+        void __x__x__xx_x__x_xxxx___(int width, int height);
+        void _xxxxxxx_xx_xxx__x_xx_x_(float x, float y);
+        void ____xx__x__x_x___x_xx__x(float x, float y, int clickCount, int button, bool shift, bool control, bool alt,
+            bool command, bool touch, SKPoint point, out bool handled);
+        void _x__xxxxx_x_xxxx_x_xx_x_(float x, float y, bool shift, bool control, bool alt, bool command, bool touch);
+        void __xxxxx__x_x_xxxx____x_(float x, float y);
+        void __x_xxx__x_xx_x___x_xx();
+        void ___x_xxx_xxxx__x_x____x_(float x, float y);
+        bool __x_____x_x_xx__x__xxx_();
+        void _x____x___x_xxx_x_x___(string text, bool asLink);
+        void _x____x___x_xxx_x_x___(SKBitmap image);
+        void ____________xxxxxxx_xxxx(_x_xx____xxxxx___x___ move, bool extend, bool fromKeyboard);
+        void __x___xxx_______x_x__x(float pages);
+        void __x___xxx__xxx_x___xx__x(bool backward, bool word, bool fromInput);
+        void ___x__xxx_x_x___x_xxx__x(bool backward);
+        bool _xxxxxxx____xx_x_x__x(string characters);
+        void ___x_xx_xxx___xx_xx____x(string text, out bool handled, bool fromInput);
+        void _x_xxxxxxx_x__x_____x_(string text, TextPosition start, TextPosition end, out bool handled, bool fromInput);
+        string ____x_xxxx_x__xxxxxx__x(string text, out bool changed);
+        void __xx_xx_xx__x_xxxxx_xxx(TextPosition start, TextPosition end, bool fromInput);
+        void _x__xxx__x____x_xxxx__x_(TextPosition start, TextPosition end);
+        void ____x_xx_xx_x__xx_xx___x();
+        void __x__xxxxxxxxxxx_x__xx_x(float visibleHeight);
+        void _x_x___x___xxxxxxx();
+        void _x__xxxx___xxxx_xxx____x();
+        void __x_xx__xx__xxxxxxx_xxx_();
+        void _xxxx____x___xxxx_x_x_();
+        void _xxx_x__x_xxx_x_xxxxx(string url);
+        bool _x__x_x_x___xxx_x_xxx(string word);
+        void ___x_xxxxx__xxxx_xx_x__x();
+    }
+
+    /// <summary>What the organizer asks of a drag over the view: whether it takes it, and with which effect.</summary>
+    public delegate bool DropEffectHandler(object draggingInfo, TextPosition position, float x, float y,
+        ref __xx__xxx_xx__xxxx_xx_x_ dropEffect);
+
+    /// <summary>The organizer's document as the view reads it: positions and character indexes, text, lines and words.</summary>
+    public interface IIxlerioDocument
+    {
+        bool __x___xx______x_x_xx_xx { get; }
+        bool _x__xxxxxx___x____x_x_x { get; }
+        TextPosition __xxx_xx_xxxx_x____x__(long index);
+        long ____xxx__xx_x_x___xx____(TextPosition position);
+        TextPosition _x_x_xx_x_x__xxx___xxx__(TextPosition position, int characters, bool forward);
+        long ___x_xx____xxxx__x_x____(TextPosition start, TextPosition end);
+        string ______x_x_xxx________(TextPosition start, TextPosition end, bool asMarkup);
+        bool ____x__xx_xx_x_x_x__x__(TextPosition start, TextPosition end);
+        bool ___x___xxx__________xxx_(TextPosition start, TextPosition end, out bool atEnd);
+        bool ____xxx____xx__x_x____x_(TextPosition start, TextPosition end, bool a, bool b);
+        bool ____xx_xxx_xxx_x_x_x___(IIxlerioSelection selection, out string link);
+        bool _x_x_x__xx_____xx__xx_xx(int line);
+        string _xxx_xx_x_xx_x_xx____x_x(int line);
+        string _____xx_xx__xxx_____x_x(TextPosition position, ref TextPosition wordStart, ref TextPosition wordEnd);
+        void _x____xxx__x__x_x_xx_x__(int line, ___xx_____x_x_xx___x_xx_ mode, IIxlerioSelection selection);
+    }
+
+    /// <summary>The organizer's selection: its ends, the caret, the marked (composed) text.</summary>
+    public interface IIxlerioSelection
+    {
+        TextPosition ____x_xx_xx_x_____x_____ { get; }
+        TextPosition _x____xxxxxx_xxxx___x_xx { get; }
+        TextPosition ___xxxx__x__x__x__xx_xx { get; }
+        bool ___x_xx____xxx__x_x___ { get; }
+        bool _xx_x___x_______xx___x_x { get; }
+        TextPosition __x__x___x_x_xx_x__xx_xx { get; }
+        TextPosition _x___x_x_x_xx__________ { get; }
+    }
+
+    /// <summary>The organizer's colours that the view paints with: the border, the highlights and the desktop behind the page.</summary>
+    public class __xx__x_x_xxxxxx__xx__x_
+    {
+        public SKColor _x__xx_x_xxxx___xxx_xx_x;
+        public SKColor _xxxx___xxx___x_x__xxx_;
+        public SKColor _xxxxx_x__xx_xxx_x_x;
+    }
+
+    /// <summary>The sheet's measures: the inset of a highlight rectangle.</summary>
+    public static class _xxxx_xxx_x_xxxxxxx_x__
+    {
+        public static readonly float _xx_xx_xx__x__x_xxx__;
+    }
+
+    /// <summary>What a right click hit that takes its own menu (015's notes editor sets it); the view only tests for one.</summary>
+    public interface _xx__xxx__x___xxx_x__
+    {
+    }
+
+    /// <summary>A sheet made to be printed (handed on to the print exporter).</summary>
+    public interface __xxxx__x___x_x_xxxx_x
+    {
+    }
+
+    /// <summary>The organizer base as the print exporter is one: the sheet it prints.</summary>
+    public interface __xxxx_x____xxx____x__
+    {
+        void _xxxxx___xx__xxx_x_xx___(__xxxx__x___x_x_xxxx_x sheet, bool forPrint);
+    }
+
+    /// <summary>
+    /// The print exporter the view prints through: the document written to a PDF file with its settings, progress and end.
+    /// It is made by the editor engine, which stands nowhere, so none is made.
+    /// </summary>
+    public abstract class _x__xx___x_x_x___x____xx
+    {
+        public static _x__xx___x_x_x___x____xx _xxx__x_x_____x_x_x_x__x(IIxlerioDocument document) =>
+            throw new NotSupportedException("print exporter: the editor engine is not built");
+
+        public abstract void ____x_x________x_xx(string path, string title, string author, Ixlerio.___xxx________xx_xxx___._x_x_xxxxx_x_xxx_x_____x settings,
+            int quality, bool open, Action<int, float> progress, Action done);
+    }
+
+    /// <summary>
+    /// The wrapper view that an editor clipboard works in: its organizer and the pasteboard's text (the macOS editor view
+    /// holds these members).
+    /// </summary>
+    public interface IIxlerioClipboardView
+    {
+        IIxlerioOrganizer _xxxx_xx____x__x_x_xx_x { get; }
+        void _x_x_xx_x___xx_____x_xxx(string text);
+        string __x____x__xx_x____xx_();
+    }
+
+    /// <summary>
+    /// The editor clipboard the view makes on itself: cut, copy and paste of the organizer's selection, as the editor's
+    /// clipboard handler does (008 Editing/ClipboardHandler.cs, not built: it works on the engine's document).
+    /// </summary>
+    public class _____x_xx___x_____xx
+    {
+        private readonly IIxlerioClipboardView _view;
+
+        public _____x_xx___x_____xx(IIxlerioWrapperView view)
+        {
+            _view = (IIxlerioClipboardView)view;
+        }
+
+        private IIxlerioOrganizer Organizer => _view._xxxx_xx____x__x_x_xx_x;
+
+        public bool _xx___x_x__xx_xx_x___x_x()
+        {
+            if (!__xxxx_x________x_x____(__x____x_x_x_xxx___x___x._xx___xx_x__xxx__xxx_x))
+                return false;
+            Organizer.__x___xxx__xxx_x___xx__x(true, false, true);
+            return true;
+        }
+
+        public bool __xxxx_x________x_x____(__x____x_x_x_xxx___x___x mode)
+        {
+            var selection = Organizer._x_x__xxxxx_x__xxxx_xx_;
+            if (!selection.___x_xx____xxx__x_x___)
+                return false;
+            _view._x_x_xx_x___xx_____x_xxx(Organizer.___xxx___x_x_xxxx___xxx_.______x_x_xxx________(
+                selection.____x_xx_xx_x_____x_____, selection._x____xxxxxx_xxxx___x_xx, false));
+            return true;
+        }
+
+        public void ___xx_x_x_xxx___xxx__(bool asPlainText, bool fromMenu)
+        {
+            var text = _view.__x____x__xx_x____xx_();
+            if (!string.IsNullOrEmpty(text))
+                Organizer.___x_xx_xxx___xx_xx____x(text, out _, true);
+        }
+    }
+
+    /// <summary>
+    /// What the view calls on a right click that its own menus do not take (the notes editor sets it): the point and
+    /// the text position under it. It is Ixlerio.Views.ClickHandler with the text position as this view's family names
+    /// it (that one takes the empty gap Ixlerio._xxx__x_x__x_xxxx_xxxx.__xx_x____xxxxxx_xx___x_, the other family's name
+    /// for the text position).
+    /// </summary>
+    public delegate void ClickHandler(float x, float y, Ixlerio.TextModel.TextPosition position);
+
+    /// <summary>The view's new size (it grows to its content); the popups read the height.</summary>
+    public class ____xxx____x__x______ : EventArgs
+    {
+        public readonly float ____xx____x_x___x_x_x_;
+
+        public ____xxx____x__x______(float width, float height)
+        {
+            ____xx____x_x___x_x_x_ = height;
+        }
+    }
+
+    /// <summary>A press, drag, move or release at a point of the view, with its button (-1 on a move).</summary>
+    public class _x___x__x_xxxxxxx__xxxxx : EventArgs
+    {
+        public readonly float _x______xx__x_x____xx_;
+        public readonly float _xxxx_xxxxx_____xxxxxx;
+        public readonly int __x___x_x_xx__x____x__x;
+
+        public _x___x__x_xxxxxxx__xxxxx(float x, float y, int button)
+        {
+            _x______xx__x_x____xx_ = x;
+            _xxxx_xxxxx_____xxxxxx = y;
+            __x___x_x_xx__x____x__x = button;
+        }
+    }
+
+    /// <summary>A pinch on the view; no reader takes its zoom factor yet.</summary>
+    public class _x_xxxx_x_x_xxx__xxx_xx : EventArgs
+    {
+        public _x_xxxx_x_x_xxx__xxx_xx(float zoom)
+        {
+        }
+    }
+
+    /// <summary>The modifier keys changed (shift, control, option, command); no reader takes them yet.</summary>
+    public class ___xxxx____x_xx_x_x___ : EventArgs
+    {
+        public ___xxxx____x_xx_x_x___(bool shift, bool control, bool alt, bool command)
+        {
+        }
+    }
+
+    /// <summary>A key pressed in the view: whether a handler has dealt with it.</summary>
+    public class _xxxx________xxx__xx__xx : EventArgs
+    {
+        public bool __x______xx__xx_xxxx_;
+
+        public _xxxx________xxx__xx__xx(object nativeEvent)
+        {
+        }
+    }
+
+    /// <summary>A link clicked or hovered in the view: its target, whether it is hovered, whether a handler has dealt with it.</summary>
+    public class __xx_x___xx___xxxx_x_x__ : EventArgs
+    {
+        public readonly string _x______x_x_xx_xxx_xx__x;
+        public readonly bool IsHover;
+        public bool __x___x__xxxxxx__xx_xxxx;
+
+        public __xx_x___xx___xxxx_x_x__(string link, float x, float y, Ixlerio.TextModel.TextPosition position, bool isHover)
+        {
+            _x______x_x_xx_xxx_xx__x = link;
+            IsHover = isHover;
+        }
+    }
+
+    /// <summary>A click on a word of the view: whether a handler has dealt with it.</summary>
+    public class _xxxxx_xx_xx__xx_x__xxxx : EventArgs
+    {
+        public bool __x___x_xxxx__xxx_;
+
+        public _xxxxx_xx_xx__xx_x__xxxx(string text, float x, float y, Ixlerio.TextModel.TextPosition position, int clickCount)
+        {
+        }
+    }
+}
