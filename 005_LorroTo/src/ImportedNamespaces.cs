@@ -53,3 +53,4 @@ namespace _xx__xxxxxx____xxx_x__ { }
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x { }
 namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__ { }
 namespace WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x { }
+namespace Ixlerio._xx__xx___x___xx__x_xx_x { }

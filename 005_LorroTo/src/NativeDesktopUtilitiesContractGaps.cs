@@ -218,7 +218,7 @@ namespace LorroTo
 
         public bool GetListControlIsItemSelected(Widget listControl) => throw new NotSupportedException();
 
-        public void StartDrag(WelreLio.CanvasModel.DragInfo dragInfo) => throw new NotSupportedException();
+        public void StartDrag(WelreLio._x__xx___x_xx___xx_x____.InteractionState dragInfo) => throw new NotSupportedException();
 
         public bool SetIgnoreMouseEvents(nint windowHandle) => throw new NotSupportedException();
 

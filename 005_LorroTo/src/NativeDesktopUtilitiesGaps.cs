@@ -31,6 +31,10 @@
 // no window or no brain view, as the copy's), its search box __xx_xxx____x_xx_x_x__x_ (a ViewPanel: the box's class,
 // __xxx___xxx____xxx____xx.__xx_xx_xx__x_xxxx_____x, stands nowhere) and ___x__x_x__x_x_xxxxx___(); so MainWindow.Instance is
 // that brain view, PanelHost its search box, FloatingPanelHost the ViewPanel and UpdateRelativePositions that call.
+// - IxlerioWrapper (View, LinkActivated): the editor view in its scroll view, made on the document kind: the built-to-be 002
+//   ZoomContainerView ("IxlerioScrollView", made on that kind, its Editor the view) with the view's link event (a click, not a
+//   hover) handed on as LinkActivated; NavigationHelper.Open is the start's app model opening a link handed to the app
+//   (the built main window's _xxx__xxxx____x_x_x_x_xx, which AppDelegate.2.cs hands a URL to under the app model's name).
 global using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
 global using FloatingPanelHost = WelreLio.ViewPanel;
 using System;
@@ -95,5 +99,33 @@ namespace LorroTo
     public static class ClipboardHelper
     {
         public static object GetData(Xwt.TransferDataType type) => Xwt.Clipboard.GetData(type);
+    }
+
+    public sealed class IxlerioWrapper : Ixlerio.Views.ZoomContainerView
+    {
+        public IxlerioWrapper(Ixlerio.____x_xxx_x_xxx_xxxx_x_x document) : base(document)
+        {
+            Editor.___xx_x_x__xxxx__xxx_x += (sender, e) =>
+            {
+                if (!e.IsHover)
+                    LinkActivated?.Invoke(this, new LinkActivatedEventArgs(e._x______x_x_xx_xxx_xx__x));
+            };
+        }
+
+        public Ixlerio.IIxlerioWrapperView View => Editor;
+
+        public event EventHandler<LinkActivatedEventArgs> LinkActivated;
+    }
+
+    public sealed class LinkActivatedEventArgs : EventArgs
+    {
+        public LinkActivatedEventArgs(string link) { Link = link; }
+
+        public string Link { get; }
+    }
+
+    public static class NavigationHelper
+    {
+        public static void Open(string link) => MainWindow._xxx__xxxx____x_x_x_x_xx(link);
     }
 }

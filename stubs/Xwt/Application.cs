@@ -29,9 +29,15 @@ namespace Xwt
 		static Toolkit toolkit;
 
 		public static event EventHandler<ExceptionEventArgs> UnhandledException;
+		public static event EventHandler Activated;
+		public static event EventHandler Deactivated;
+
+		public static Toolkit Toolkit => toolkit;
 
 		/// <summary>True when the caller is not on the thread that initialised (or runs) the loop.</summary>
 		public static bool InvokeRequired => uiThread != null && Thread.CurrentThread != uiThread;
+
+		public static bool IsRunning => runDepth > 0;
 
 		public static void Initialize () => Initialize (ToolkitType.Other);
 
@@ -42,6 +48,19 @@ namespace Xwt
 			exitRequested = false;
 			toolkit = Toolkit.Load (type);
 		}
+
+		public static void Initialize (string backendType) => Initialize (ToolkitType.Other);
+
+		/// <summary>Initialises the toolkit inside a host application that runs its own loop (the host pumps <see cref="MainLoop"/>).</summary>
+		public static void InitializeAsGuest (ToolkitType type)
+		{
+			Initialize (type);
+			// The host owns the loop: work is posted to the host's synchronization context when it has one,
+			// else the host pumps it with MainLoop (or its engine backend takes it).
+			guestContext = SynchronizationContext.Current;
+		}
+
+		public static void InitializeAsGuest (string backendType) => InitializeAsGuest (ToolkitType.Other);
 
 		/// <summary>Runs the loop on the calling thread until <see cref="Exit"/> is called.</summary>
 		public static void Run ()
@@ -136,6 +155,33 @@ namespace Xwt
 		/// <summary>Queues the action on the application thread (it always runs later, whatever the flag).</summary>
 		public static void Invoke (Action action, bool async) => Enqueue (action);
 
+		public static Task InvokeAsync (Action action)
+		{
+			var tcs = new TaskCompletionSource<bool> ();
+			Enqueue (() => {
+				try {
+					action ();
+					tcs.SetResult (true);
+				} catch (Exception ex) {
+					tcs.SetException (ex);
+				}
+			});
+			return tcs.Task;
+		}
+
+		public static Task<T> InvokeAsync<T> (Func<T> func)
+		{
+			var tcs = new TaskCompletionSource<T> ();
+			Enqueue (() => {
+				try {
+					tcs.SetResult (func ());
+				} catch (Exception ex) {
+					tcs.SetException (ex);
+				}
+			});
+			return tcs.Task;
+		}
+
 		/// <summary>Runs the action now when on the application thread (unless <paramref name="async"/>), else queues it there.</summary>
 		public static void ExecuteOnApplicationThread (Action action, bool async = false)
 		{
@@ -187,6 +233,11 @@ namespace Xwt
 					timers.Remove (Timer);
 				Timer.Dispose ();
 			}
+		}
+
+		public static void Dispose ()
+		{
+			Exit ();
 		}
 	}
 }

@@ -60,6 +60,10 @@ namespace Xwt
 		{
 		}
 
+		public void QueueDraw (Rectangle rect)
+		{
+		}
+
 		protected virtual void OnDraw (Context ctx, Rectangle dirtyRect)
 		{
 		}

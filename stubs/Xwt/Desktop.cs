@@ -21,6 +21,7 @@ namespace Xwt
 		public Rectangle VisibleBounds { get; }
 		public double ScaleFactor { get; }
 		public string DeviceName { get; }
+		public bool IsPrimary => this == Desktop.PrimaryScreen;
 	}
 
 	public static class Desktop
@@ -33,10 +34,15 @@ namespace Xwt
 		public static IReadOnlyList<Screen> Screens => screens;
 		public static Screen PrimaryScreen => screens[0];
 
+		/// <summary>The union of all screens.</summary>
+		public static Rectangle Bounds => screens.Select (s => s.Bounds).Aggregate (Rectangle.Union);
+
 		/// <summary>Where the pointer is; a host (or the code) may move it.</summary>
 		public static Point MouseLocation { get; set; }
 
 		public static event EventHandler ScreensChanged;
+
+		internal static void RaiseScreensChanged () => ScreensChanged?.Invoke (null, EventArgs.Empty);
 
 		internal static Screen GetScreenAtLocation (double x, double y) => screens.FirstOrDefault (s => s.Bounds.Contains (x, y));
 		internal static Screen GetScreenAtLocation (Point p) => GetScreenAtLocation (p.X, p.Y);
@@ -73,3 +79,11 @@ namespace Xwt
 	}
 }
 
+namespace Xwt.Backends
+{
+	/// <summary>The desktop backend of a platform engine: it tells Xwt when the host's screens changed.</summary>
+	public abstract class DesktopBackend
+	{
+		protected void OnScreensChanged () => Desktop.RaiseScreensChanged ();
+	}
+}

@@ -6,6 +6,8 @@ namespace Xwt
 {
 	public class XwtComponent : Component
 	{
+		public object Tag { get; set; }
+
 		public bool IsDisposed { get; private set; }
 
 		protected override void Dispose (bool disposing)

@@ -10,24 +10,35 @@ namespace WelreLio.Tests
     // stand-ins for Xamarin.Mac and Xwt, and what its crash/launch helper (015 DistribHelpers) does.
     public class StartTests
     {
+        // Main attaches the application delegate registered as "AppDelegate", which runs the start in DidFinishLaunching: Xwt
+        // as guest, the settings (the data folder logged), the container and registrations, which stop at the app description
+        // (MacMain.CreateAppInfo), whose system-version pattern is hidden text: the error goes through the program's crash
+        // reporter into the log, and the unhandled error ends the process before the quit.
         [Fact]
-        public void Main_InitialisesTheApplication_RunsItsLoopUntilQuit_EndsCleanly()
+        public void Main_AttachesTheDelegate_RunsTheStartInOrder_UntilTheHiddenVersionPattern()
         {
             var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
             start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "WelreLio.Mac.dll"));
             // No user is here to choose Quit: the AppKit stand-in terminates the application after this time.
-            start.Environment["XAMARIN_MAC_QUIT_AFTER_SECONDS"] = "1";
+            start.Environment["XAMARIN_MAC_QUIT_AFTER_SECONDS"] = "10";
             using (var app = Process.Start(start))
             {
                 var error = app.StandardError.ReadToEndAsync();
                 var output = app.StandardOutput.ReadToEnd();
-                Assert.True(app.WaitForExit(60000), "the program did not quit");
-                Assert.True(app.ExitCode == 0, output + error.Result);
+                Assert.True(app.WaitForExit(60000), "the program did not end");
                 var lines = output.Split('\n').Select(line => line.Trim()).ToList();
-                var order = new[] { "[AppKit] NSApplication.Init: shared application created", "[AppKit] DidFinishLaunching", "[AppKit] Terminate", "[AppKit] NSApplication.Main: main loop ended" }
-                    .Select(expected => lines.IndexOf(expected)).ToList();
+                var order = new Func<string, bool>[] {
+                    line => line == "[AppKit] NSApplication.Init: shared application created",
+                    line => line == "[AppKit] NSApplication.Main: delegate LorroTo.AppDelegate",
+                    line => line == "[AppKit] WillFinishLaunching",
+                    line => line == "[AppKit] DidFinishLaunching",
+                    line => line.Contains("INFO TheBrainMac.AppDelegate: "),
+                    line => line.Contains("ERROR WelreLio: System.Text.RegularExpressions.RegexParseException thrown while handling unhandled exception"),
+                }.Select(expected => lines.FindIndex(line => expected(line))).ToList();
                 Assert.DoesNotContain(-1, order);
                 Assert.Equal(order.OrderBy(i => i), order);
+                Assert.DoesNotContain("[AppKit] Terminate", lines);
+                Assert.NotEqual(0, app.ExitCode);
             }
         }
 

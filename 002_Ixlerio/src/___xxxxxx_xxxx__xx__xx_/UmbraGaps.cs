@@ -56,3 +56,11 @@ namespace WelreLio.___x_xxx_x__x_x_____xxx
     {
     }
 }
+
+namespace WelreLio._x_x_x_xx____xx__x_xx___
+{
+    [AttributeUsage(AttributeTargets.All, Inherited = false)]
+    public sealed class UmbraPreserveAttribute : WelreLio.Umbra.UmbraPreserveAttribute
+    {
+    }
+}

@@ -53,21 +53,15 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             _instanceId = _instanceCount++;
             switch (organizerKind)
             {
+                // The organizers (the organizer base __xxxx_x____xxx____x__, its kinds __x_xx_x_x_x_x_x_xxx__ and
+                // ____x___xxx___x__x_xx_) are the editor engine, which stands nowhere; KzPerSesListPage and PrismDesktopMain
+                // are built as pages that hold none of the organizer's members.
                 case ____x_xxx_x_xxx_xxxx_x_x._xxxx_xx____x__x_x_xx_x___xxx___x_x_xxxx___xxx_:
-                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.__xxxx_x____xxx____x__((Ixlerio.IIxlerioWrapperView)this);
-                    break;
                 case ____x_xxx_x_xxx_xxxx_x_x.__x_x__xx_x_x____xxx___xxx__:
-                    _xxxx_xx____x__x_x_xx_x = new Ixlerio.Views.KzPerSesListPage((Ixlerio.IIxlerioWrapperView)this);
-                    break;
                 case ____x_xxx_x_xxx_xxxx_x_x._xx_x___xxx__xxx_x_xx_x_xx____xx:
-                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.__x_xx_x_x_x_x_x_xxx__((Ixlerio.IIxlerioWrapperView)this);
-                    break;
                 case ____x_xxx_x_xxx_xxxx_x_x._xxx__xx_x_x__xx__xxx__xx_x__x:
-                    _xxxx_xx____x__x_x_xx_x = new Ixlerio._x_xx___x_xxx_x_x___xxx_.____x___xxx___x__x_xx_((Ixlerio.IIxlerioWrapperView)this);
-                    break;
                 case ____x_xxx_x_xxx_xxxx_x_x.__x_xxx_x_xxx___x_x___xx:
-                    _xxxx_xx____x__x_x_xx_x = new Ixlerio.Desktop.PrismDesktopMain((Ixlerio.IIxlerioWrapperView)this);
-                    break;
+                    throw new NotSupportedException("editor organizer " + organizerKind + ": the editor engine is not built");
             }
 
             RegisterForDraggedTypes(_dragTypes);
@@ -106,14 +100,9 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
         private IMacIxlerioCanvasView CreateCanvasView()
         {
-            if (_______xxxxx__x_xx_xxx_x._xxxx____xxxxx_xx_x_xxx)
-            {
-                return new _xx___xxxxx__x__xx__xxx_(new CGRect(0f, 0f, 100f, 100f), this);
-            }
-            else
-            {
-                return new __x_____x_xx__x____x_xxx(new CGRect(0f, 0f, 100f, 100f), this);
-            }
+            // The canvas views (_xx___xxxxx__x__xx__xxx_ on GL, __x_____x_xx__x____x_xxx on a Skia canvas) draw the engine's
+            // sheet: their built-to-be versions (IxlerioSKGLView, IxlerioSKCanvasView) wait on the editor engine.
+            throw new NotSupportedException("editor canvas view: the editor engine is not built");
         }
 
         private void ReturnToPool(IMacIxlerioCanvasView canvasView)

@@ -24,8 +24,11 @@ namespace WelreLio
         /// <summary>The dark theme is forced whatever the system's appearance.</summary>
         public static bool ForceDarkTheme { get; set; }
 
-        /// <summary>The program's folders; none until the start sets them (crash reports need them).</summary>
-        public static AppFolders Folders { get; set; }
+        /// <summary>The program's folders (crash reports need them): the UI start's paths (DesktopApp.Paths, which App.Paths
+        /// also names), none until the start sets them.</summary>
+        public static AppFolders Folders { get => folders ?? (WelreLio.Desktop.DesktopApp.Paths is { } paths ? new AppFolders(paths.DataFolder) : null); set => folders = value; }
+
+        static AppFolders folders;
 
         public static CrashReporter CrashReporter { get; } = new CrashReporter();
 

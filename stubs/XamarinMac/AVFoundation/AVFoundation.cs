@@ -24,6 +24,7 @@ namespace CoreAnimation
 		readonly List<CALayer> sublayers = new List<CALayer> ();
 
 		public CGRect Frame { get; set; }
+		public nfloat CornerRadius { get; set; }
 
 		public void AddSublayer (CALayer layer) => sublayers.Add (layer);
 	}

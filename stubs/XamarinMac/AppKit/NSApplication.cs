@@ -16,6 +16,12 @@ namespace AppKit
 		public NSApplicationDelegate Delegate { get; set; }
 
 		public NSWindow KeyWindow { get; internal set; }
+		public NSMenu HelpMenu { get; set; }
+		public bool Hidden { get; private set; }
+
+		public void Hide (NSObject sender) => Hidden = true;
+		public void UnhideAllApplications (NSObject sender) => Hidden = false;
+		public void HideOtherApplications (NSObject sender) { }
 
 		NSWindow modalWindow;
 
@@ -34,6 +40,16 @@ namespace AppKit
 
 		public void StopModal () => modalWindow = null;
 
+		public bool SendAction (ObjCRuntime.Selector theAction, NSObject theTarget, NSObject sender)
+		{
+			var method = theTarget?.GetType ().GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.FirstOrDefault (m => m.GetCustomAttribute<ExportAttribute> ()?.Selector == theAction.Name);
+			if (method == null)
+				return false;
+			method.Invoke (theTarget, method.GetParameters ().Length == 1 ? new object[] { sender } : null);
+			return true;
+		}
+
 		internal static void Log (string message) => Console.WriteLine ("[AppKit] " + message);
 
 		public static void Init ()
@@ -42,6 +58,9 @@ namespace AppKit
 				return;
 			shared = new NSApplication ();
 			System.Threading.SynchronizationContext.SetSynchronizationContext (new AppKitSynchronizationContext ());
+			var program = Assembly.GetEntryAssembly ();
+			if (program != null)
+				System.Runtime.InteropServices.NativeLibrary.SetDllImportResolver (program, ResolveFramework);
 			Log ("NSApplication.Init: shared application created");
 		}
 
@@ -88,6 +107,15 @@ namespace AppKit
 			NSRunLoop.Main.Stop ();
 		}
 
+		// The program imports host frameworks by their macOS paths; those with a stand-in beside this assembly load from it.
+		static IntPtr ResolveFramework (string name, Assembly assembly, System.Runtime.InteropServices.DllImportSearchPath? path)
+		{
+			if (!name.StartsWith ("/System/Library/Frameworks/", StringComparison.Ordinal))
+				return IntPtr.Zero;
+			var standIn = System.IO.Path.Combine (AppContext.BaseDirectory, "lib" + System.IO.Path.GetFileName (name) + ".so");
+			return System.IO.File.Exists (standIn) ? System.Runtime.InteropServices.NativeLibrary.Load (standIn) : IntPtr.Zero;
+		}
+
 		internal static Type FindRegisteredType (Assembly assembly, string name)
 		{
 			if (assembly == null)
@@ -100,7 +128,9 @@ namespace AppKit
 
 	public enum NSApplicationTerminateReply : ulong
 	{
+		Cancel = 0,
 		Now = 1,
+		Later = 2,
 	}
 
 	public class NSApplicationDelegate : NSObject
@@ -108,6 +138,7 @@ namespace AppKit
 		public virtual void WillFinishLaunching (NSNotification notification) { }
 		public virtual void DidFinishLaunching (NSNotification notification) { }
 		public virtual void WillTerminate (NSNotification notification) { }
+		public virtual void ScreenParametersChanged (NSNotification notification) { }
 		public virtual NSApplicationTerminateReply ApplicationShouldTerminate (NSApplication sender) => NSApplicationTerminateReply.Now;
 	}
 }

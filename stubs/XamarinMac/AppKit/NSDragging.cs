@@ -1,8 +1,66 @@
-// Stand-in for Xamarin.Mac's AppKit.NSClipView, a scroll view's clip view, as the macOS editor views (002) use it:
-// its bounds origin is the scrolled position.
+// Stand-in for Xamarin.Mac's AppKit drag-and-drop destination types (NSDragOperation, INSDraggingInfo and the older
+// NSDraggingInfo), the text-input client protocol, NSAttributedString, a scroll view's clip view and NSPrintInfo, as the
+// macOS editor views (002) use them. No window server: a drag is what the caller builds (the pasteboard it carries, the
+// operations its source allows, where it is); a clip view's bounds origin is the scrolled position; nothing prints.
 using System;
 using CoreGraphics;
 using Foundation;
+
+namespace AppKit
+{
+	[Flags]
+	public enum NSDragOperation : ulong
+	{
+		None = 0,
+		Copy = 1,
+		Link = 2,
+		Generic = 4,
+		Private = 8,
+		Move = 16,
+		Delete = 32,
+		AllObsolete = 15,
+		Every = ulong.MaxValue,
+	}
+
+	public interface INSDraggingInfo
+	{
+		NSDragOperation DraggingSourceOperationMask { get; }
+		NSPasteboard DraggingPasteboard { get; }
+		CGPoint DraggingLocation { get; }
+	}
+
+	public class NSDraggingInfo : NSObject, INSDraggingInfo
+	{
+		public NSDraggingInfo (NSPasteboard pasteboard, NSDragOperation sourceOperationMask, CGPoint location)
+		{
+			DraggingPasteboard = pasteboard;
+			DraggingSourceOperationMask = sourceOperationMask;
+			DraggingLocation = location;
+		}
+
+		public NSDragOperation DraggingSourceOperationMask { get; }
+		public NSPasteboard DraggingPasteboard { get; }
+		public CGPoint DraggingLocation { get; }
+	}
+
+	// The text-input protocol: the views implement its methods under their [Export] selectors; nothing here calls them.
+	public interface INSTextInputClient
+	{
+	}
+}
+
+namespace Foundation
+{
+	// A string with attributes; the views read only its text.
+	public class NSAttributedString : NSObject
+	{
+		public NSAttributedString (string str) { Value = str ?? string.Empty; }
+
+		public string Value { get; }
+
+		public override string ToString () => Value;
+	}
+}
 
 namespace AppKit
 {
@@ -11,6 +69,16 @@ namespace AppKit
 	{
 		CGPoint boundsOrigin;
 
+		public NSClipView () { }
+		public NSClipView (CGRect frameRect) : base (frameRect) { }
+
 		public override CGRect Bounds { get => new CGRect (boundsOrigin, Frame.Size); set { boundsOrigin = value.Location; base.Bounds = value; } }
+
+		public void SetBoundsOrigin (CGPoint newOrigin) => boundsOrigin = newOrigin;
+	}
+
+	// Printing settings; there is no printer here.
+	public class NSPrintInfo : NSObject
+	{
 	}
 }

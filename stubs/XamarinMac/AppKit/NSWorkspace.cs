@@ -1,5 +1,6 @@
-// Stand-in for Xamarin.Mac's AppKit.NSWorkspace. It answers from this machine: opening files goes through the machine's
-// launcher (xdg-open) where there is one, else it fails and says so; recycled files go to the user's trash folder.
+// Stand-in for Xamarin.Mac's AppKit.NSWorkspace and NSRunningApplication. They answer from this machine: the running
+// application is this process; with no other windowed application here, it is also the frontmost one. Opening files and
+// URLs goes through the machine's launcher (xdg-open) where there is one, else it fails and says so.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -8,11 +9,32 @@ using Foundation;
 
 namespace AppKit
 {
+	public class NSRunningApplication : NSObject
+	{
+		public static NSRunningApplication CurrentApplication { get; } = new NSRunningApplication (Environment.ProcessId);
+
+		NSRunningApplication (int pid) { ProcessIdentifier = pid; }
+
+		public int ProcessIdentifier { get; }
+		public string BundleIdentifier => NSBundle.MainBundle.BundleIdentifier;
+	}
+
 	public class NSWorkspace : NSObject
 	{
 		public static NSWorkspace SharedWorkspace { get; } = new NSWorkspace ();
 
+		public static NSString DidActivateApplicationNotification { get; } = new NSString ("NSWorkspaceDidActivateApplicationNotification");
+
+		public NSNotificationCenter NotificationCenter { get; } = new NSNotificationCenter ();
+
+		public NSRunningApplication FrontmostApplication => NSRunningApplication.CurrentApplication;
+		public NSRunningApplication MenuBarOwningApplication => NSRunningApplication.CurrentApplication;
+
 		public bool OpenFile (string fullPath) => Launch (fullPath);
+		public bool OpenFile (string fullPath, string appName) => Launch (fullPath);
+		public bool OpenUrl (NSUrl url) => Launch (url.IsFileUrl ? url.Path : url.AbsoluteString);
+
+		public bool SelectFile (string fullPath, string rootFullPath) => Launch (Path.GetDirectoryName (fullPath));
 
 		// No icon service here: every file gets the generic document icon, a blank 32 x 32 image.
 		public NSImage IconForFile (string fullPath)

@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Mac's Foundation registration attributes (Register, Export, Outlet): they name what the host connects.
+// Stand-in for Xamarin.Mac's Foundation registration attributes (Register, Export, Outlet, Action): they name what the host connects.
 using System;
 
 namespace Foundation
@@ -6,6 +6,7 @@ namespace Foundation
 	[AttributeUsage (AttributeTargets.Class | AttributeTargets.Interface)]
 	public sealed class RegisterAttribute : Attribute
 	{
+		public RegisterAttribute () { }
 		public RegisterAttribute (string name) { Name = name; }
 		public string Name { get; set; }
 	}
@@ -22,5 +23,13 @@ namespace Foundation
 	public sealed class OutletAttribute : ExportAttribute
 	{
 		public OutletAttribute () { }
+		public OutletAttribute (string name) : base (name) { }
+	}
+
+	[AttributeUsage (AttributeTargets.Method)]
+	public sealed class ActionAttribute : ExportAttribute
+	{
+		public ActionAttribute () { }
+		public ActionAttribute (string selector) : base (selector) { }
 	}
 }

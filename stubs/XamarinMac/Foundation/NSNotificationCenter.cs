@@ -18,6 +18,22 @@ namespace Foundation
 
 		public static NSNotificationCenter DefaultCenter { get; } = new NSNotificationCenter ();
 
+		public NSObject AddObserver (NSString aName, Action<NSNotification> notify, NSObject fromObject)
+		{
+			var observer = new Observer { Name = aName, Sender = fromObject, Handler = notify };
+			lock (observers)
+				observers.Add (observer);
+			return observer;
+		}
+
+		public NSObject AddObserver (NSString aName, Action<NSNotification> notify) => AddObserver (aName, notify, null);
+
+		public void RemoveObserver (NSObject observer)
+		{
+			lock (observers)
+				observers.Remove (observer as Observer);
+		}
+
 		public void PostNotification (NSNotification notification)
 		{
 			Observer[] matching;

@@ -25,6 +25,8 @@ namespace Foundation
 
 		public void InvokeOnMainThread (Action action) => NSRunLoop.Main.Invoke (action);
 
+		public void BeginInvokeOnMainThread (Action action) => NSRunLoop.Main.BeginInvoke (action);
+
 		// Runs the action on the main loop after the delay (in seconds).
 		public void Invoke (Action action, double delay) => NSTimer.CreateScheduledTimer (delay, false, _ => action ());
 
@@ -51,6 +53,7 @@ namespace Foundation
 
 	public class NSNotification : NSObject
 	{
+		public NSNotification () { }
 		public NSNotification (string name, NSObject obj) { Name = name; Object = obj; }
 		public string Name { get; }
 		public NSObject Object { get; }

@@ -1,5 +1,5 @@
-// Stand-in for Xamarin.Mac's Foundation.NSProcessInfo, NSFileManager and NSBundle: they answer from this machine
-// (its operating system, file systems, the process's files).
+// Stand-in for Xamarin.Mac's Foundation.NSProcessInfo, NSFileManager, NSUserDefaults and NSBundle: they answer from this machine
+// (its operating system, file systems, the process's files); user defaults are kept for the run.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,6 +28,9 @@ namespace Foundation
 
 		static Version OsVersion => Environment.OSVersion.Version;
 
+		// The form macOS gives: "Version 10.15.7 (Build 19H15)"; here the version is this machine's kernel's.
+		public string OperatingSystemVersionString => "Version " + OsVersion.Major + "." + Math.Max (OsVersion.Minor, 0) + "." + Math.Max (OsVersion.Build, 0) + " (Build " + RuntimeInformation.OSDescription + ")";
+
 		public NSOperatingSystemVersion OperatingSystemVersion => new NSOperatingSystemVersion (OsVersion.Major, Math.Max (OsVersion.Minor, 0), Math.Max (OsVersion.Build, 0));
 
 		public bool IsOperatingSystemAtLeastVersion (NSOperatingSystemVersion version)
@@ -39,6 +42,7 @@ namespace Foundation
 				return current.Minor > version.Minor;
 			return current.PatchVersion >= version.PatchVersion;
 		}
+
 	}
 
 	public class NSFileSystemAttributes
@@ -50,6 +54,18 @@ namespace Foundation
 	public class NSFileManager : NSObject
 	{
 		public static NSFileManager DefaultManager { get; } = new NSFileManager ();
+
+		public bool CreateSymbolicLink (string path, string destPath, out NSError error)
+		{
+			error = null;
+			try {
+				File.CreateSymbolicLink (path, destPath);
+				return true;
+			} catch (Exception) {
+				error = new NSError (new NSString ("NSCocoaErrorDomain"), 512);
+				return false;
+			}
+		}
 
 		public NSFileSystemAttributes GetFileSystemAttributes (string path)
 		{
@@ -102,9 +118,22 @@ namespace Foundation
 	[Flags]
 	public enum NSSearchPathDomain : ulong
 	{
+		None = 0,
 		User = 1,
 		Local = 2,
+		Network = 4,
+		System = 8,
 		All = 0x0ffff,
+	}
+
+	public class NSUserDefaults : NSObject
+	{
+		readonly Dictionary<string, object> values = new Dictionary<string, object> ();
+
+		public static NSUserDefaults StandardUserDefaults { get; } = new NSUserDefaults ();
+
+		public void SetBool (bool value, string defaultName) { lock (values) values [defaultName] = value; }
+		public string StringForKey (string defaultName) { lock (values) return values.TryGetValue (defaultName, out var v) ? v as string : null; }
 	}
 
 	public class NSBundle : NSObject

@@ -11,6 +11,7 @@ namespace ObjCRuntime
 
 	public class Selector
 	{
+		public Selector (string name) { Name = name; }
 		public string Name { get; }
 	}
 }

@@ -17,6 +17,14 @@ namespace ObjCRuntime
 			}
 		}
 
+		// A native object other than an NSObject (a CGImage ...) is made on its handle.
+		public static T GetINativeObject<T> (IntPtr ptr, bool owns) where T : class
+		{
+			if (ptr == IntPtr.Zero)
+				return null;
+			return GetNSObject (ptr) as T ?? (T)Activator.CreateInstance (typeof (T), ptr);
+		}
+
 		public static NSObject GetNSObject (IntPtr ptr)
 		{
 			lock (objects)

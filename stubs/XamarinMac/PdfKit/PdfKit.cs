@@ -16,6 +16,8 @@ namespace Foundation
 	{
 		None = 0,
 		CaseInsensitiveSearch = 1,
+		LiteralSearch = 2,
+		BackwardsSearch = 4,
 	}
 }
 
@@ -117,6 +119,7 @@ namespace PdfKit
 		public void SetCurrentSelection (PdfSelection selection, bool animate) => CurrentSelection = selection;
 		public void ClearSelection () => CurrentSelection = null;
 		public void Print (NSObject sender) => NSApplication.Log ("PdfView: no printer here");
+		public void Print (NSPrintInfo printInfo, bool doPrintPanel) => NSApplication.Log ("PdfView: no printer here");
 	}
 
 	public class PdfThumbnailView : NSView

@@ -67,6 +67,7 @@ namespace WebKit
 		readonly WebHistory history = new WebHistory ();
 
 		public WKWebView (CGRect frame, WKWebViewConfiguration configuration) : base (frame) { Configuration = configuration; }
+		protected WKWebView (NativeHandle handle) : base (handle) { }
 
 		public WKWebViewConfiguration Configuration { get; }
 		public NSObject WeakNavigationDelegate { get; set; }
@@ -116,6 +117,8 @@ namespace WebKit
 		readonly WebHistory history = new WebHistory ();
 
 		public WebView () { }
+		public WebView (CGRect frame, string frameName, string groupName) : base (frame) { }
+		protected WebView (NativeHandle handle) : base (handle) { }
 
 		public event EventHandler CommitedLoad;
 		public event EventHandler FinishedLoad;

@@ -6,6 +6,7 @@ using System.Reflection;
 namespace Xwt.Drawing
 {
 	public enum ImageFileType { Png, Jpeg }
+	public enum ImageFormat { Other }
 
 	public class Image : IDisposable
 	{
@@ -48,6 +49,8 @@ namespace Xwt.Drawing
 		public double Height => Size.Height;
 
 		public static Image FromResource (string resource) => FromResource (Assembly.GetCallingAssembly (), resource);
+
+		public static Image FromResource (Type type, string resource) => FromResource (type.Assembly, resource);
 
 		public static Image FromResource (Assembly assembly, string resource)
 		{
@@ -101,12 +104,23 @@ namespace Xwt.Drawing
 			double f = Math.Min (maxWidth / s.Width, maxHeight / s.Height);
 			return WithSize (s.Width * f, s.Height * f);
 		}
+		public Image WithBoxSize (double maxSize) => WithBoxSize (maxSize, maxSize);
+		public Image WithBoxSize (Size size) => WithBoxSize (size.Width, size.Height);
+		public Image Scale (double scale) => WithSize (Width * scale, Height * scale);
+		public Image WithAlpha (double alpha) => new Image (this) { Alpha = alpha };
 
 		public BitmapImage ToBitmap () => new BitmapImage (this);
+		public BitmapImage ToBitmap (double scaleFactor, ImageFormat format = ImageFormat.Other) => new BitmapImage (this);
 
 		public void Save (string file, ImageFileType fileType)
 		{
 			File.WriteAllBytes (file, Data ?? Array.Empty<byte> ());
+		}
+
+		public void Save (Stream stream, ImageFileType fileType)
+		{
+			var d = Data ?? Array.Empty<byte> ();
+			stream.Write (d, 0, d.Length);
 		}
 
 		public virtual void Dispose ()

@@ -265,6 +265,7 @@ namespace WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x
     {
         void __x__x__xx_xx_xx___xx__(string message, int line = 0) => Info(message, line);
         void __xx_xxx_x_xxxxx__xxxx(string message, int line = 0) => Error(message, line);
+        void _xxxx_xx_x_x__x_x(string message, int line = 0) => Warn(message, line);
     }
 
     public static class ____x_xxx__xx_x___xxx_x

@@ -6,19 +6,18 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
-    // The program's start as the macOS application delegate (005 AppDelegate.2.cs DidFinishLaunching, not built) runs it, with
-    // the registrations of its chain that build: the desktop's (015 __x____xxxxxxxxx___xxx_, what MacMain.RegisterServices
-    // calls first), which ends with the client's own and the core's; MacMain's own lines (the native desktop utilities on the
-    // unbuilt editor engine) stay out.
+    // The steps of the program's start after its registrations (005 AppDelegate.2.cs DidFinishLaunching), run on the
+    // registration MacMain.RegisterServices calls first: the desktop's (015 __x____xxxxxxxxx___xxx_), which ends with the
+    // client's own and the core's. The start itself stops before them (StartTests); these are the steps it would run next.
     [Collection("UI start's services")] // the UI start keeps the services it is handed in DesktopApp
-    public class Session22StartTests : IDisposable
+    public class StartRegistrationTests : IDisposable
     {
-        readonly string directory = Directory.CreateTempSubdirectory("s22start-").FullName;
+        readonly string directory = Directory.CreateTempSubdirectory("start-registration-").FullName;
         readonly TinyIoCContainer container = new TinyIoCContainer();
         readonly WelreLio.Core.IDependencyResolver resolver;
         readonly WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x services;
 
-        public Session22StartTests()
+        public StartRegistrationTests()
         {
             var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx { _xx__x___xxx_x_x____x__ = directory };
             resolver = new WelreLio.Core.TinyIoCDependencyResolver(container);
@@ -49,8 +48,7 @@ namespace WelreLio.Tests
 
         // Job: the UI start as the delegate calls it (services object, resolver, on-ready), should the client's start return:
         // it resolves the desktop settings, then stops at its first service, the native desktop utilities, which only
-        // MacMain registers (its NativeDesktopUtilities waits on the editor engine); with no app folders the crash report
-        // hands the error back, and the start never reports ready.
+        // MacMain registers; with no app folders the crash report hands the error back, and the start never reports ready.
         [Fact]
         public async Task UiStart_StopsAtTheNativeDesktopUtilities_NeverReady()
         {

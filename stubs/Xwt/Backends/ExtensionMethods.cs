@@ -1,0 +1,15 @@
+// Stand-in for the Xwt UI toolkit (headless): how platform code reaches the backend (native) object of a widget, window or image.
+using Xwt.Drawing;
+
+namespace Xwt.Backends
+{
+	public static class ExtensionMethods
+	{
+		public static object GetBackend (this Widget widget) => Toolkit.GetBackend (widget);
+
+		public static object GetBackend (this WindowFrame window) => Toolkit.GetBackend (window);
+
+		/// <summary>The platform image an image wraps, else the image itself.</summary>
+		public static object GetBackend (this Image image) => image?.NativeImage ?? image;
+	}
+}
