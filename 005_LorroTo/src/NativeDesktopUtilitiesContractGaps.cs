@@ -15,10 +15,12 @@
 // - Windows' jobs that the class answers as empty on the Mac (as its SetTopMost, SetWindowIcon, SetMenuItemName, SetAccessibility
 //   do): the deactivable window, the pointer-grab hack, the top-most pointer, the accessibility-hidden flag, the menu item's
 //   shortcut text (AppKit draws the shortcut itself), another instance's check (LaunchServices starts one instance).
+// - Written for the start (DesktopApp.StartAsync), as the Windows utilities do: a pending update is the version the main window
+//   installs on its first window whose updated application lies where the update logic (MacUpdateLogic) puts it; the Pro settings
+//   (called in the Pro edition only) apply the connect-automatically choice (ChatSettings); the safe-mode key is Shift held at
+//   launch; a debug start is requested by an attached debugger.
 // - The rest stand in no version of the class nor of the other platforms' implementers under these names, and nothing built
-//   calls them but the start (DesktopApp.StartAsync: HasPendingUpdate and ApplyProSettings in the Pro edition only,
-//   IsSafeModeKeyPressed, IsDebugModeRequested, not run yet) and StartDrag: they refuse (NotSupportedException), as the views'
-//   LoadFailed does, until their job is known. So do two whose arguments the class cannot take: GetIxlerioWrapperWidget (its
+//   calls them but StartDrag: they refuse (NotSupportedException), as the views' LoadFailed does, until their job is known. So do two whose arguments the class cannot take: GetIxlerioWrapperWidget (its
 //   initializer, a bare marker, carries no document kind for CreateEditorWidget) and GetNativeAttachmentWebViewWrapper (the
 //   contract's kinds Web/Pdf/Office/Media are not the views' kinds).
 global using OpenFileResult = WelreLio.Design.OpenFileResult;
@@ -290,12 +292,19 @@ namespace LorroTo
 
         public void AttachClickableHeadZone(Window window) => throw new NotSupportedException();
 
-        public bool HasPendingUpdate() => throw new NotSupportedException();
+        public bool HasPendingUpdate()
+        {
+            Version version = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xx____x____xx___xx__xx;
+            if (version == null)
+                return false;
+            string path = new MacUpdateLogic().GetUpdatedAppPath(version);
+            return System.IO.Directory.Exists(path) || System.IO.File.Exists(path);
+        }
 
-        public void ApplyProSettings(bool connectAutomatically) => throw new NotSupportedException();
+        public void ApplyProSettings(bool connectAutomatically) => Ixlerio.ChatSettings.DoNotAutoConnect = !connectAutomatically;
 
-        public bool IsSafeModeKeyPressed() => throw new NotSupportedException();
+        public bool IsSafeModeKeyPressed() => (NSEvent.CurrentModifierFlags & NSEventModifierMask.ShiftKeyMask) != 0;
 
-        public bool IsDebugModeRequested() => throw new NotSupportedException();
+        public bool IsDebugModeRequested() => System.Diagnostics.Debugger.IsAttached;
     }
 }

@@ -66,6 +66,8 @@ namespace AppKit
 		public NSWindow Window { get; set; }
 		public CGPoint LocationInWindow { get; set; }
 		public NSEventModifierMask ModifierFlags { get; set; }
+		// The modifier keys held now: none on this host, which has no keyboard.
+		public static NSEventModifierMask CurrentModifierFlags { get; set; }
 		public ushort KeyCode { get; set; }
 		public string Characters { get; set; } = string.Empty;
 		public string CharactersIgnoringModifiers { get; set; } = string.Empty;
