@@ -122,6 +122,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         bool _____x_xxx___xx_x_xxx_ { get; }
         bool ____xx__x_xx_x_x___xx_ { get; }
         bool _x__xxxx_x_xxx_x__x_x_ { get; set; }
+        float __x_xxxx__x_xx_x___ { get; set; }
         Func<byte[], string[]> __xxxxx_xxx__xxxxxx { get; }
         Func<object, bool> __xxxxxxxx_x_x___x_x__xx { get; }
         DropEffectHandler _xxx__x_x__xx__x__x____ { get; }
