@@ -25,7 +25,7 @@ namespace Xwt.WPFBackend
                 keysym = (int)Xwt.Key.Return;
             else
                 return false;
-            result = new Xwt.KeyEventArgs((Xwt.Key)keysym, ToXwtModifiers(e.KeyboardDevice.Modifiers));
+            result = new Xwt.KeyEventArgs((Xwt.Key)keysym, KeyInterop.VirtualKeyFromKey(key), ToXwtModifiers(e.KeyboardDevice.Modifiers), e.IsRepeat, e.Timestamp);
             return true;
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for the Xwt UI toolkit (headless): the toolkit object that wraps native widgets and hands out native handles.
 using System;
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Xwt.Backends;
 
@@ -7,6 +8,7 @@ namespace Xwt
 {
 	public sealed class Toolkit
 	{
+		static readonly Dictionary<ToolkitType, ToolkitEngineBackend> engines = new Dictionary<ToolkitType, ToolkitEngineBackend> ();
 		static readonly ConditionalWeakTable<object, object> backends = new ConditionalWeakTable<object, object> ();
 
 		Toolkit (ToolkitType type, ToolkitEngineBackend backend)
@@ -20,9 +22,13 @@ namespace Xwt
 
 		public static Toolkit CurrentEngine { get; private set; } = new Toolkit (ToolkitType.Other, new ToolkitEngineBackend ());
 
+		/// <summary>Makes a platform engine the one used when that toolkit type is loaded (the Xwt.Mac stand-in registers itself).</summary>
+		public static void RegisterBackend (ToolkitType type, ToolkitEngineBackend backend) => engines[type] = backend;
+
 		public static Toolkit Load (ToolkitType type)
 		{
-			var backend = FindEngine (type) ?? new ToolkitEngineBackend ();
+			if (!engines.TryGetValue (type, out var backend))
+				backend = FindEngine (type) ?? new ToolkitEngineBackend ();
 			CurrentEngine = new Toolkit (type, backend);
 			return CurrentEngine;
 		}
@@ -30,7 +36,7 @@ namespace Xwt
 		/// <summary>Looks for a platform engine (a ToolkitEngineBackend subclass) in the backend assembly of the toolkit type.</summary>
 		static ToolkitEngineBackend FindEngine (ToolkitType type)
 		{
-			string name = type == ToolkitType.Wpf ? "Xwt.WPF" : null;
+			string name = type == ToolkitType.XamMac ? "Xwt.Mac" : type == ToolkitType.Wpf ? "Xwt.WPF" : null;
 			if (name == null)
 				return null;
 			System.Reflection.Assembly asm;
@@ -66,18 +72,18 @@ namespace Xwt
 		}
 
 		/// <summary>Wraps a native widget of the platform in an Xwt widget.</summary>
-		public Widget WrapWidget (object nativeWidget)
+		public Widget WrapWidget (object nativeWidget, NativeWidgetSizing preferredSizing = NativeWidgetSizing.External, bool reparent = true)
 		{
 			if (nativeWidget is Widget w)
 				return w;
-			return new NativeWidgetHost (nativeWidget);
+			return new NativeWidgetHost (nativeWidget) { Sizing = preferredSizing };
 		}
 
 		public object GetNativeWidget (Widget w)
 		{
 			if (w is NativeWidgetHost host)
 				return host.NativeWidget;
-			return GetBackend (w);
+			return Backend.GetNativeWidget (w) ?? GetBackend (w);
 		}
 
 		public object GetNativeWindow (WindowFrame w) => w == null ? null : Backend.GetNativeWindow (w) ?? GetBackend (w);
@@ -94,5 +100,6 @@ namespace Xwt
 		}
 
 		public object NativeWidget { get; }
+		public NativeWidgetSizing Sizing { get; set; }
 	}
 }

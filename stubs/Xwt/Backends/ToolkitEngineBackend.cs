@@ -3,6 +3,11 @@ using System;
 
 namespace Xwt.Backends
 {
+	/// <summary>What a platform engine makes for a widget.</summary>
+	public interface IWidgetBackend
+	{
+	}
+
 	/// <summary>What a platform engine makes for a window frame.</summary>
 	public interface IWindowFrameBackend
 	{
@@ -13,11 +18,13 @@ namespace Xwt.Backends
 	{
 	}
 
-	/// <summary>The headless engine; a platform engine (Xwt.WPF) derives from it and is found in its assembly by Toolkit.Load.</summary>
+	/// <summary>The headless engine; a platform engine (Xwt.Mac, Xwt.WPF) derives from it and registers itself, or is found in its assembly by Toolkit.Load.</summary>
 	public class ToolkitEngineBackend
 	{
 		/// <summary>Makes the backend object for a widget or window, or null to keep the headless one.</summary>
 		public virtual object CreateBackend (object frontend) => null;
+
+		public virtual object GetNativeWidget (Widget w) => null;
 
 		public virtual object GetNativeWindow (WindowFrame window) => null;
 
