@@ -22,6 +22,8 @@ namespace WelreLio.Support
                 settings._xx__x___xxx_x_x____x__ = applicationPath.ApplicationDataDirectory;
                 settings._xx_x__x_xx__xxxx_x_xxx = applicationPath.DefaultBrainsDirectory;
                 WelreLio.WinDesktop.Platform.PlatformRegistration.Register(container, services, settings);
+                // The update logic is registered under its older contract name; the windows resolve the built contract.
+                container.Register<WelreLio.Desktop.Updates.IPlatformUpdateLogic>((c, p) => c.Resolve<WelreLio.Desktop.UpdateManager.IPlatformUpdateLogic>());
             }
         }
     }
