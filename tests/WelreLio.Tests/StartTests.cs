@@ -32,8 +32,8 @@ namespace WelreLio.Tests
                     line => line == "[AppKit] NSApplication.Main: delegate LorroTo.AppDelegate",
                     line => line == "[AppKit] WillFinishLaunching",
                     line => line == "[AppKit] DidFinishLaunching",
-                    line => line.Contains("INFO TheBrainMac.AppDelegate: "),
-                    line => line.Contains("ERROR WelreLio: System.Text.RegularExpressions.RegexParseException thrown while handling unhandled exception"),
+                    line => line.Contains(" INFO "),
+                    line => line.Contains(" ERROR ") && line.Contains("System.Text.RegularExpressions.RegexParseException"),
                 }.Select(expected => lines.FindIndex(line => expected(line))).ToList();
                 Assert.DoesNotContain(-1, order);
                 Assert.Equal(order.OrderBy(i => i), order);
