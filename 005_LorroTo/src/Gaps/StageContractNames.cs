@@ -8,7 +8,7 @@
 // Close/Url/CanGoBack, as 015 WebViewBox and AttachmentEditorView call them, not OnOpenContextMenu ... LoadFailed;
 // StageGLView Redraw, not ProcessPendingAnimationsIfAny; NativeDesktopUtilities CreateStageView ..., not
 // GetNativeStageWrapper ...), so those files stayed out with CS0535: their own contracts stand nowhere. The media view
-// joins the contract the built media commands call (004 Gaps/MediaPlayerViewGaps.cs); since session 13 the attachment web
+// joins the contract the built media commands call (004 Gaps/MediaPlayerViewGaps.cs); the attachment web
 // views (004 Gaps/AttachmentWebViewGaps.cs, 005 Gaps/*AttachmentWebViewGaps.cs) and the stage views (004
 // Gaps/StageInputHandlerGaps.cs) join theirs too.
 global using IStageView = WelreLio.Design.IStageView;

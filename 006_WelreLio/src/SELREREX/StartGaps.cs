@@ -1,7 +1,7 @@
 // Gaps of the Windows start (SELREREX.WelreLioApp): names it calls that no file declares, in the namespaces it imports
 // (WelreLio.Support, WelreLio.Support.Files: imported by the Windows front end only) or names (WelreLio.Common.BasicLogger,
 // its logger, which hands on to the program's logger, 014 WelreLio.Sys.Logging.LogManager). Only the members it calls.
-// Since session 14 also: the start's helpers that no file declares (the other Windows start, 013 SELREREX/WelreLioApp.cs,
+// Also: the start's helpers that no file declares (the other Windows start, 013 SELREREX/WelreLioApp.cs,
 // calls other names at these steps, declared nowhere either), the preferences it resolves, the notes engine's settings it
 // sets, and the preference and path members it reads on the UI's start (Bootstrapper.Preferences and .Paths are the start's
 // settings and paths, 015 Desktop/DesktopAppGaps.cs). Where no file shows what a helper does, it says so and does nothing.
