@@ -13,7 +13,7 @@ namespace Patagames.Pdf.Enums
     public enum PageRotate { Normal, Rotate90, Rotate180, Rotate270 }
 
     [Flags]
-    public enum FindFlags { None = 0, MatchCase = 1, MatchWholeWord = 2 }
+    public enum FindFlags { None = 0, MatchCase = 1, }
 }
 
 namespace Patagames.Pdf.Net.Exceptions
@@ -28,7 +28,6 @@ namespace Patagames.Pdf.Net.EventArguments
 {
     public class DocumentClosingEventArgs : EventArgs
     {
-        public bool Cancel { get; set; }
     }
 
     public class FoundTextAddedEventArgs : EventArgs

@@ -23,7 +23,6 @@ namespace Patagames.Pdf.Net.Controls.Wpf
         public float Zoom { get; set; } = 1f;
         public string SelectedText => "";
         public int ScrolledToChar { get; private set; }
-        public IReadOnlyList<(int Page, int CharIndex, int Count, Color Color)> Highlights => highlights;
 
         public event EventHandler<DocumentClosingEventArgs> BeforeDocumentChanged;
         public event EventHandler AfterDocumentChanged;

@@ -14,7 +14,6 @@ namespace Xwt.Mac
 {
 	public class OpenFilesEventArgs : EventArgs
 	{
-		public OpenFilesEventArgs (string[] filenames) { Filenames = filenames; }
 		public string[] Filenames { get; }
 	}
 

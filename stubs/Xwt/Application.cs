@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using System.Threading.Tasks;
 using Xwt.Backends;
 
 namespace Xwt
@@ -32,12 +31,8 @@ namespace Xwt
 		public static event EventHandler Activated;
 		public static event EventHandler Deactivated;
 
-		public static Toolkit Toolkit => toolkit;
-
 		/// <summary>True when the caller is not on the thread that initialised (or runs) the loop.</summary>
 		public static bool InvokeRequired => uiThread != null && Thread.CurrentThread != uiThread;
-
-		public static bool IsRunning => runDepth > 0;
 
 		public static void Initialize () => Initialize (ToolkitType.Other);
 
@@ -49,8 +44,6 @@ namespace Xwt
 			toolkit = Toolkit.Load (type);
 		}
 
-		public static void Initialize (string backendType) => Initialize (ToolkitType.Other);
-
 		/// <summary>Initialises the toolkit inside a host application that runs its own loop (the host pumps <see cref="MainLoop"/>).</summary>
 		public static void InitializeAsGuest (ToolkitType type)
 		{
@@ -59,8 +52,6 @@ namespace Xwt
 			// else the host pumps it with MainLoop (or its engine backend takes it).
 			guestContext = SynchronizationContext.Current;
 		}
-
-		public static void InitializeAsGuest (string backendType) => InitializeAsGuest (ToolkitType.Other);
 
 		/// <summary>Runs the loop on the calling thread until <see cref="Exit"/> is called.</summary>
 		public static void Run ()
@@ -154,33 +145,6 @@ namespace Xwt
 
 		/// <summary>Queues the action on the application thread (it always runs later, whatever the flag).</summary>
 		public static void Invoke (Action action, bool async) => Enqueue (action);
-
-		public static Task InvokeAsync (Action action)
-		{
-			var tcs = new TaskCompletionSource<bool> ();
-			Enqueue (() => {
-				try {
-					action ();
-					tcs.SetResult (true);
-				} catch (Exception ex) {
-					tcs.SetException (ex);
-				}
-			});
-			return tcs.Task;
-		}
-
-		public static Task<T> InvokeAsync<T> (Func<T> func)
-		{
-			var tcs = new TaskCompletionSource<T> ();
-			Enqueue (() => {
-				try {
-					tcs.SetResult (func ());
-				} catch (Exception ex) {
-					tcs.SetException (ex);
-				}
-			});
-			return tcs.Task;
-		}
 
 		/// <summary>Runs the action now when on the application thread (unless <paramref name="async"/>), else queues it there.</summary>
 		public static void ExecuteOnApplicationThread (Action action, bool async = false)

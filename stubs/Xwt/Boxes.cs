@@ -1,8 +1,7 @@
-// Stand-in for the Xwt UI toolkit (headless): containers (Box, HBox, VBox, Table, FrameBox, Frame, ScrollView, Paned, Notebook, Expander) that keep their children and lay them out.
+// Stand-in for the Xwt UI toolkit (headless): containers (Box, HBox, VBox, Table, ScrollView) that keep their children and lay them out.
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Xwt.Drawing;
 
 namespace Xwt
 {
@@ -20,8 +19,6 @@ namespace Xwt
 			direction = dir;
 		}
 
-		public Orientation Orientation => direction;
-
 		public double Spacing {
 			get => spacing;
 			set { spacing = value; }
@@ -31,33 +28,8 @@ namespace Xwt
 
 		public void PackStart (Widget widget) => Pack (widget, false, PackOrigin.Start);
 		public void PackStart (Widget widget, bool expand) => Pack (widget, expand, PackOrigin.Start);
-		public void PackStart (Widget widget, bool expand, bool fill) => Pack (widget, expand, PackOrigin.Start, fill);
-		public void PackStart (Widget widget, bool expand = false, WidgetPlacement vpos = WidgetPlacement.Fill, WidgetPlacement hpos = WidgetPlacement.Fill, double marginLeft = -1, double marginTop = -1, double marginRight = -1, double marginBottom = -1, double margin = -1)
-		{
-			Pack (widget, expand, PackOrigin.Start);
-			Place (widget, vpos, hpos, marginLeft, marginTop, marginRight, marginBottom, margin);
-		}
 
 		public void PackEnd (Widget widget) => Pack (widget, false, PackOrigin.End);
-		public void PackEnd (Widget widget, bool expand) => Pack (widget, expand, PackOrigin.End);
-		public void PackEnd (Widget widget, bool expand, bool fill) => Pack (widget, expand, PackOrigin.End, fill);
-		public void PackEnd (Widget widget, bool expand = false, WidgetPlacement vpos = WidgetPlacement.Fill, WidgetPlacement hpos = WidgetPlacement.Fill, double marginLeft = -1, double marginTop = -1, double marginRight = -1, double marginBottom = -1, double margin = -1)
-		{
-			Pack (widget, expand, PackOrigin.End);
-			Place (widget, vpos, hpos, marginLeft, marginTop, marginRight, marginBottom, margin);
-		}
-
-		static void Place (Widget widget, WidgetPlacement vpos, WidgetPlacement hpos, double l, double t, double r, double b, double all)
-		{
-			widget.VerticalPlacement = vpos;
-			widget.HorizontalPlacement = hpos;
-			if (all != -1)
-				widget.Margin = all;
-			if (l != -1) widget.MarginLeft = l;
-			if (t != -1) widget.MarginTop = t;
-			if (r != -1) widget.MarginRight = r;
-			if (b != -1) widget.MarginBottom = b;
-		}
 
 		void Pack (Widget widget, bool expand, PackOrigin origin, bool fill = true)
 		{
@@ -87,8 +59,6 @@ namespace Xwt
 			foreach (var w in packed.ToArray ())
 				Remove (w);
 		}
-
-		public int ChildCount => packed.Count;
 
 		internal override Size NaturalSize ()
 		{
@@ -180,13 +150,10 @@ namespace Xwt
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator () => Children.GetEnumerator ();
 
 		readonly List<TablePlacement> placements = new List<TablePlacement> ();
-		readonly Dictionary<int, double> rowSpacings = new Dictionary<int, double> ();
-		readonly Dictionary<int, double> colSpacings = new Dictionary<int, double> ();
 
 		public double DefaultRowSpacing { get; set; } = 6;
 		public double DefaultColumnSpacing { get; set; } = 6;
 
-		public IEnumerable<TablePlacement> Placements => placements;
 		public IEnumerable<Widget> Children => placements.Select (p => p.Child);
 
 		public int RowCount => placements.Count == 0 ? 0 : placements.Max (p => p.Bottom);
@@ -226,29 +193,6 @@ namespace Xwt
 				Remove (p.Child);
 		}
 
-		public void InsertRow (int top, int bottom)
-		{
-			int n = bottom - top;
-			foreach (var p in placements.Where (x => x.Top >= top)) {
-				p.Top += n;
-				p.Bottom += n;
-			}
-		}
-
-		public void RemoveRow (int row)
-		{
-			foreach (var p in placements.Where (x => x.Top == row).ToArray ())
-				Remove (p.Child);
-			foreach (var p in placements.Where (x => x.Top > row)) {
-				p.Top--;
-				p.Bottom--;
-			}
-		}
-
-		public void SetRowSpacing (int row, double spacing) => rowSpacings[row] = spacing;
-
-		public TablePlacement GetPlacement (Widget w) => placements.FirstOrDefault (p => p.Child == w);
-
 		internal override Size NaturalSize ()
 		{
 			var colW = new double[ColumnCount];
@@ -264,83 +208,15 @@ namespace Xwt
 		}
 	}
 
-	/// <summary>A box around one child, with padding, border and background.</summary>
-	public class FrameBox : Widget
-	{
-		public FrameBox ()
-		{
-		}
-
-		public FrameBox (Widget content)
-		{
-			Content = content;
-		}
-
-		public new Widget Content { get => base.Content; set => base.Content = value; }
-
-		public WidgetSpacing Padding { get; set; }
-		public WidgetSpacing BorderWidth { get; set; }
-		public Color BorderColor { get; set; }
-		public double PaddingTop { get => Padding.Top; set => Padding = new WidgetSpacing (Padding.Left, value, Padding.Right, Padding.Bottom); }
-		public double PaddingBottom { get => Padding.Bottom; set => Padding = new WidgetSpacing (Padding.Left, Padding.Top, Padding.Right, value); }
-
-		internal override Size NaturalSize ()
-		{
-			var s = base.NaturalSize ();
-			return new Size (s.Width + Padding.HorizontalSpacing + BorderWidth.HorizontalSpacing, s.Height + Padding.VerticalSpacing + BorderWidth.VerticalSpacing);
-		}
-	}
-
-	public class Frame : Widget
-	{
-		public Frame ()
-		{
-		}
-
-		public Frame (Widget content)
-		{
-			Content = content;
-		}
-
-		public new Widget Content { get => base.Content; set => base.Content = value; }
-		public string Label { get; set; }
-		public WidgetSpacing Padding { get; set; }
-		public WidgetSpacing BorderWidth { get; set; }
-		public Color BorderColor { get; set; }
-	}
-
 	public class ScrollView : Widget
 	{
 		public ScrollView ()
 		{
 		}
 
-		public ScrollView (Widget child)
-		{
-			Content = child;
-		}
-
 		public new Widget Content { get => base.Content; set => base.Content = value; }
 		public ScrollPolicy HorizontalScrollPolicy { get; set; } = ScrollPolicy.Automatic;
 		public ScrollPolicy VerticalScrollPolicy { get; set; } = ScrollPolicy.Automatic;
-		public bool BorderVisible { get; set; } = true;
-
-		Point scroll;
-
-		public Rectangle VisibleRect => new Rectangle (scroll, Size);
-
-		public event EventHandler VisibleRectChanged;
-
-		/// <summary>Scrolls so that the point is at the top left of the visible area.</summary>
-		public void ScrollToPoint (Point point)
-		{
-			if (scroll == point)
-				return;
-			scroll = point;
-			VisibleRectChanged?.Invoke (this, EventArgs.Empty);
-		}
-
-		public void ScrollToTop () => ScrollToPoint (new Point (scroll.X, 0));
 
 		internal override Size NaturalSize ()
 		{

@@ -60,10 +60,6 @@ namespace Xwt
 		{
 		}
 
-		public void QueueDraw (Rectangle rect)
-		{
-		}
-
 		protected virtual void OnDraw (Context ctx, Rectangle dirtyRect)
 		{
 		}

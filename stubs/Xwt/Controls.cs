@@ -29,12 +29,7 @@ namespace Xwt
 
 		public string Markup { get; set; }
 		public Alignment TextAlignment { get; set; }
-		public EllipsizeMode Ellipsize { get; set; }
 		public WrapMode Wrap { get; set; }
-
-		public event EventHandler<LinkLabelEventArgs> LinkClicked;
-
-		protected virtual void OnLinkClicked (LinkLabelEventArgs args) => LinkClicked?.Invoke (this, args);
 
 		internal override Size NaturalSize ()
 		{
@@ -43,49 +38,6 @@ namespace Xwt
 				layout.Width = WidthRequest;
 			return layout.GetSize ();
 		}
-	}
-
-	public class LinkLabelEventArgs : EventArgs
-	{
-		public LinkLabelEventArgs (Uri target)
-		{
-			Target = target;
-		}
-
-		public Uri Target { get; }
-		public bool Handled { get; set; }
-	}
-
-	public class LinkLabel : Label
-	{
-		public LinkLabel ()
-		{
-		}
-
-		public LinkLabel (string text) : base (text)
-		{
-		}
-
-		public Uri Uri { get; set; }
-
-		public event EventHandler<NavigateToUrlEventArgs> NavigateToUrl;
-
-		/// <summary>Follows the link: raises NavigateToUrl; nothing opens a browser here.</summary>
-		public void Activate ()
-		{
-			var args = new NavigateToUrlEventArgs (Uri);
-		}
-	}
-
-	public class NavigateToUrlEventArgs : EventArgs
-	{
-		public NavigateToUrlEventArgs (Uri uri)
-		{
-			Uri = uri;
-		}
-
-		public Uri Uri { get; }
-		public bool Handled { get; set; }
 	}
 
 	public class Button : Widget
@@ -102,21 +54,9 @@ namespace Xwt
 			this.label = label;
 		}
 
-		public Button (Image img, string label)
-		{
-			image = img;
-			this.label = label;
-		}
-
-		public Button (Image img)
-		{
-			image = img;
-		}
-
 		public string Label { get => label; set { label = value; } }
 		public Image Image { get => image; set { image = value; } }
 		public ButtonStyle Style { get; set; }
-		public Color LabelColor { get; set; }
 		public bool IsDefault { get; set; }
 
 		public event EventHandler Clicked;
@@ -138,29 +78,6 @@ namespace Xwt
 		}
 	}
 
-	public class MenuButton : Button
-	{
-		public MenuButton ()
-		{
-		}
-
-		public MenuButton (string label) : base (label)
-		{
-		}
-
-		public Menu Menu { get; set; }
-
-		public event EventHandler MenuRequested;
-
-		/// <summary>Raises MenuRequested, then pops the button's menu up.</summary>
-		protected override void OnClicked (EventArgs e)
-		{
-			base.OnClicked (e);
-			MenuRequested?.Invoke (this, EventArgs.Empty);
-			Menu?.Popup (this);
-		}
-	}
-
 	public class CheckBox : Widget
 	{
 		CheckBoxState state;
@@ -168,11 +85,6 @@ namespace Xwt
 
 		public CheckBox ()
 		{
-		}
-
-		public CheckBox (string label)
-		{
-			this.label = label;
 		}
 
 		public string Label { get => label; set { label = value; } }
@@ -193,19 +105,8 @@ namespace Xwt
 		}
 
 		public event EventHandler Toggled;
-		public event EventHandler Clicked;
 
 		protected virtual void OnToggled (EventArgs e) => Toggled?.Invoke (this, e);
-		protected virtual void OnClicked (EventArgs e) => Clicked?.Invoke (this, e);
-
-		/// <summary>Clicks the box as a user would: flips its state, raises Clicked.</summary>
-		public void Click ()
-		{
-			if (!Sensitive)
-				return;
-			State = state == CheckBoxState.On ? CheckBoxState.Off : CheckBoxState.On;
-			OnClicked (EventArgs.Empty);
-		}
 
 		internal override Size NaturalSize ()
 		{
@@ -267,23 +168,7 @@ namespace Xwt
 			this.label = label;
 		}
 
-		public RadioButton (RadioButtonGroup group) : this ()
-		{
-			Group = group;
-		}
-
-		public RadioButton (string label, RadioButtonGroup group) : this (group)
-		{
-			this.label = label;
-		}
-
-		public RadioButton (Widget content) : this ()
-		{
-			Content = content;
-		}
-
 		public string Label { get => label; set { label = value; } }
-		public new Widget Content { get => base.Content; set => base.Content = value; }
 
 		public RadioButtonGroup Group {
 			get => group;
@@ -318,18 +203,6 @@ namespace Xwt
 		{
 			active = value;
 		}
-
-		public event EventHandler Clicked;
-
-		protected virtual void OnClicked (EventArgs e) => Clicked?.Invoke (this, e);
-
-		public void Click ()
-		{
-			if (!Sensitive)
-				return;
-			Active = true;
-			OnClicked (EventArgs.Empty);
-		}
 	}
 
 	public class TextEntry : Widget
@@ -356,52 +229,17 @@ namespace Xwt
 
 		public string PlaceholderText { get; set; }
 		public bool ReadOnly { get; set; }
-		public bool ShowFrame { get; set; } = true;
 		public bool MultiLine { get; set; }
-		public Alignment TextAlignment { get; set; }
 
 		public int CursorPosition {
 			get => cursor;
 			set { cursor = Math.Max (0, Math.Min (value, text.Length)); selectionLength = 0; OnSelectionChanged (EventArgs.Empty); }
 		}
 
-		public int SelectionStart {
-			get => cursor;
-			set { cursor = Math.Max (0, Math.Min (value, text.Length)); selectionLength = Math.Min (selectionLength, text.Length - cursor); OnSelectionChanged (EventArgs.Empty); }
-		}
-
-		public int SelectionLength {
-			get => selectionLength;
-			set { selectionLength = Math.Max (0, Math.Min (value, text.Length - cursor)); OnSelectionChanged (EventArgs.Empty); }
-		}
-
-		public string SelectedText {
-			get => text.Substring (cursor, selectionLength);
-			set {
-				var v = value ?? string.Empty;
-				var start = cursor;
-				Text = text.Substring (0, start) + v + text.Substring (start + selectionLength);
-				cursor = start;
-				selectionLength = v.Length;
-			}
-		}
-
-		public void SelectAll ()
-		{
-			cursor = 0;
-			selectionLength = text.Length;
-			OnSelectionChanged (EventArgs.Empty);
-		}
-
-		/// <summary>The user pressed Enter in the entry.</summary>
-		public void Activate () => OnActivated (EventArgs.Empty);
-
 		public event EventHandler Changed;
-		public event EventHandler Activated;
 		public event EventHandler SelectionChanged;
 
 		protected virtual void OnChanged (EventArgs e) => Changed?.Invoke (this, e);
-		protected virtual void OnActivated (EventArgs e) => Activated?.Invoke (this, e);
 		protected virtual void OnSelectionChanged (EventArgs e) => SelectionChanged?.Invoke (this, e);
 
 		internal override Size NaturalSize ()
@@ -410,23 +248,16 @@ namespace Xwt
 
 	public class PasswordEntry : TextEntry
 	{
-		public string Password { get => Text; set => Text = value; }
 	}
 
 	public class ImageView : Widget
 	{
 		Image image;
 
-		public ImageView ()
-		{
-		}
-
 		public ImageView (Image image)
 		{
 			this.image = image;
 		}
-
-		public Image Image { get => image; set { image = value; } }
 
 		internal override Size NaturalSize () => image?.Size ?? Size.Zero;
 	}
@@ -443,8 +274,6 @@ namespace Xwt
 		public Orientation Orientation { get; }
 		public double MinimumValue { get => min; set { min = value; Value = this.value; } }
 		public double MaximumValue { get => max; set { max = value; Value = this.value; } }
-		public double StepIncrement { get; set; } = 1;
-		public int Digits { get; set; }
 
 		public double Value {
 			get => value;
@@ -481,34 +310,5 @@ namespace Xwt
 		double fraction;
 
 		public double Fraction { get => fraction; set => fraction = Math.Max (0, Math.Min (1, value)); }
-		public bool Indeterminate { get; set; }
-	}
-
-	public class DatePicker : Widget
-	{
-		DateTime dateTime = DateTime.Now;
-
-		public DateTime DateTime {
-			get => dateTime;
-			set {
-				if (dateTime == value)
-					return;
-				dateTime = value;
-				ValueChanged?.Invoke (this, EventArgs.Empty);
-				DateChanged?.Invoke (this, EventArgs.Empty);
-			}
-		}
-
-		public DateTime Date { get => dateTime.Date; set => DateTime = value.Date + dateTime.TimeOfDay; }
-
-		public event EventHandler ValueChanged;
-		public event EventHandler DateChanged;
-	}
-
-	/// <summary>A busy indicator; it keeps whether it animates and its colour.</summary>
-	public class Spinner : Widget
-	{
-		public bool Animate { get; set; }
-		public Color Color { get; set; } = Colors.Black;
 	}
 }

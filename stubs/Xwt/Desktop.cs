@@ -21,7 +21,6 @@ namespace Xwt
 		public Rectangle VisibleBounds { get; }
 		public double ScaleFactor { get; }
 		public string DeviceName { get; }
-		public bool IsPrimary => this == Desktop.PrimaryScreen;
 	}
 
 	public static class Desktop
@@ -33,9 +32,6 @@ namespace Xwt
 
 		public static IReadOnlyList<Screen> Screens => screens;
 		public static Screen PrimaryScreen => screens[0];
-
-		/// <summary>The union of all screens.</summary>
-		public static Rectangle Bounds => screens.Select (s => s.Bounds).Aggregate (Rectangle.Union);
 
 		/// <summary>Where the pointer is; a host (or the code) may move it.</summary>
 		public static Point MouseLocation { get; set; }

@@ -17,17 +17,6 @@ namespace Xwt
 			Y = y;
 		}
 
-		public bool IsEmpty => X == 0 && Y == 0;
-
-		public Point Offset (double dx, double dy) => new Point (X + dx, Y + dy);
-		public Point Offset (Point p) => new Point (X + p.X, Y + p.Y);
-		public Point Round () => new Point (Math.Round (X), Math.Round (Y));
-		public double Distance (Point other) => Math.Sqrt ((X - other.X) * (X - other.X) + (Y - other.Y) * (Y - other.Y));
-
-		public static Point operator + (Point p, Size s) => new Point (p.X + s.Width, p.Y + s.Height);
-		public static Point operator - (Point p, Size s) => new Point (p.X - s.Width, p.Y - s.Height);
-		public static Point operator + (Point a, Point b) => new Point (a.X + b.X, a.Y + b.Y);
-		public static Point operator - (Point a, Point b) => new Point (a.X - b.X, a.Y - b.Y);
 		public static bool operator == (Point a, Point b) => a.X == b.X && a.Y == b.Y;
 		public static bool operator != (Point a, Point b) => !(a == b);
 
@@ -50,13 +39,9 @@ namespace Xwt
 			Height = height;
 		}
 
-		public static Size operator + (Size a, Size b) => new Size (a.Width + b.Width, a.Height + b.Height);
-		public static Size operator - (Size a, Size b) => new Size (a.Width - b.Width, a.Height - b.Height);
 		public static Size operator * (Size s, double f) => new Size (s.Width * f, s.Height * f);
-		public static Size operator / (Size s, double f) => new Size (s.Width / f, s.Height / f);
 		public static bool operator == (Size a, Size b) => a.Width == b.Width && a.Height == b.Height;
 		public static bool operator != (Size a, Size b) => !(a == b);
-		public static explicit operator Point (Size s) => new Point (s.Width, s.Height);
 
 		public bool Equals (Size other) => this == other;
 		public override bool Equals (object o) => o is Size s && this == s;
@@ -96,16 +81,11 @@ namespace Xwt
 		public Point Location { get => new Point (X, Y); set { X = value.X; Y = value.Y; } }
 		public Size Size { get => new Size (Width, Height); set { Width = value.Width; Height = value.Height; } }
 		public Point Center => new Point (X + Width / 2, Y + Height / 2);
-		public Point TopLeft => new Point (Left, Top);
-		public Point TopRight => new Point (Right, Top);
-		public Point BottomLeft => new Point (Left, Bottom);
-		public Point BottomRight => new Point (Right, Bottom);
 		public bool IsEmpty => Width <= 0 || Height <= 0;
 
 		public bool Contains (double x, double y) => x >= Left && x < Right && y >= Top && y < Bottom;
 		public bool Contains (Point p) => Contains (p.X, p.Y);
 		public bool Contains (Rectangle r) => r.Left >= Left && r.Right <= Right && r.Top >= Top && r.Bottom <= Bottom;
-		public bool IntersectsWith (Rectangle r) => !(r.Left >= Right || r.Right <= Left || r.Top >= Bottom || r.Bottom <= Top);
 
 		public Rectangle Intersect (Rectangle r) => Intersect (this, r);
 		public static Rectangle Intersect (Rectangle a, Rectangle b)
@@ -121,10 +101,6 @@ namespace Xwt
 
 		public Rectangle Inflate (double width, double height) => new Rectangle (X - width, Y - height, Width + width * 2, Height + height * 2);
 		public Rectangle Inflate (Size s) => Inflate (s.Width, s.Height);
-		public Rectangle Offset (double dx, double dy) => new Rectangle (X + dx, Y + dy, Width, Height);
-		public Rectangle Offset (Point p) => Offset (p.X, p.Y);
-		public Rectangle WithSize (double width, double height) => new Rectangle (X, Y, width, height);
-		public Rectangle WithSize (Size s) => WithSize (s.Width, s.Height);
 		public Rectangle Round () => FromLTRB (Math.Round (Left), Math.Round (Top), Math.Round (Right), Math.Round (Bottom));
 
 		public static bool operator == (Rectangle a, Rectangle b) => a.X == b.X && a.Y == b.Y && a.Width == b.Width && a.Height == b.Height;
@@ -139,8 +115,6 @@ namespace Xwt
 	/// <summary>Space around a widget (margin, padding).</summary>
 	public struct WidgetSpacing : IEquatable<WidgetSpacing>
 	{
-		public static readonly WidgetSpacing Zero = new WidgetSpacing ();
-
 		public double Left { get; set; }
 		public double Top { get; set; }
 		public double Right { get; set; }
@@ -156,11 +130,6 @@ namespace Xwt
 
 		public double HorizontalSpacing => Left + Right;
 		public double VerticalSpacing => Top + Bottom;
-
-		public void Set (double left, double top, double right, double bottom)
-		{
-			Left = left; Top = top; Right = right; Bottom = bottom;
-		}
 
 		public static implicit operator WidgetSpacing (double value) => new WidgetSpacing (value, value, value, value);
 

@@ -7,16 +7,10 @@ namespace Xwt
 	[Flags]
 	public enum KeyboardKeyModifiers
 	{
-		None = 0,
 		Shift = 1,
 		Control = 2,
 		Alt = 4,
 		Command = 8,
-		Super = 16,
-		ShiftKey = Shift,
-		ControlKey = Control,
-		AltKey = Alt,
-		MetaKey = Command,
 	}
 
 	/// <summary>A key of the keyboard: its System.ConsoleKey, the name bindings are saved under, and its macOS key code and characters.</summary>

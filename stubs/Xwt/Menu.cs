@@ -1,7 +1,6 @@
 // Stand-in for the Xwt UI toolkit (headless): menus and menu items keep their items and state; Popup opens and closes at once (no user), raising Opening and Closed.
 using System;
 using System.Collections.ObjectModel;
-using Xwt.Drawing;
 
 namespace Xwt
 {
@@ -42,8 +41,6 @@ namespace Xwt
 		}
 
 		public MenuItemCollection Items { get; }
-		public Font Font { get; set; }
-		public object Tag { get; set; }
 		public bool IsOpen { get; private set; }
 
 		/// <summary>The item whose sub-menu this is, if any.</summary>
@@ -52,12 +49,8 @@ namespace Xwt
 		/// <summary>What the platform engine made for the menu.</summary>
 		public object Backend => Toolkit.GetBackend (this);
 
-		public void InsertAfter (MenuItem newItem, MenuItem oldItem) => Items.Insert (Items.IndexOf (oldItem) + 1, newItem);
-
-		public virtual void Popup () => Open ();
 		public virtual void Popup (Widget parentWidget) => Open ();
 		public virtual void Popup (Widget parentWidget, double x, double y) => Open ();
-		public virtual void Popup (Widget parentWidget, Point position) => Open ();
 
 		/// <summary>Nobody chooses an item in a headless toolkit: the menu opens and closes again.</summary>
 		void Open ()
@@ -94,19 +87,11 @@ namespace Xwt
 			Label = label;
 		}
 
-		public MenuItem (Command command) : this (command.Label)
-		{
-		}
-
 		public string Label { get; set; }
-		public string Markup { get; set; }
-		public Image Image { get; set; }
 		public bool Sensitive { get; set; } = true;
-		public bool Visible { get; set; } = true;
 		public string TooltipText { get; set; }
 		public string ToolTip { get => TooltipText; set => TooltipText = value; }
 		public KeyShortcut Shortcut { get; set; }
-		public object Tag { get; set; }
 		internal Menu ParentMenu { get; set; }
 
 		/// <summary>What the platform engine made for the item.</summary>
@@ -124,18 +109,6 @@ namespace Xwt
 		}
 
 		public event EventHandler Clicked;
-
-		protected virtual void OnClicked (EventArgs e) => Clicked?.Invoke (this, e);
-
-		/// <summary>Chooses the item as a user would: raises Clicked when it is sensitive.</summary>
-		public void Click ()
-		{
-			if (Sensitive)
-				OnClicked (EventArgs.Empty);
-		}
-
-		public void Show () => Visible = true;
-		public void Hide () => Visible = false;
 
 		public virtual void Dispose ()
 		{
@@ -166,12 +139,6 @@ namespace Xwt
 		}
 
 		public event EventHandler Toggled;
-
-		protected override void OnClicked (EventArgs e)
-		{
-			Checked = !Checked;
-			base.OnClicked (e);
-		}
 	}
 
 	public class SeparatorMenuItem : MenuItem

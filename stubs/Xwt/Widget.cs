@@ -5,14 +5,11 @@ using Xwt.Drawing;
 
 namespace Xwt
 {
-	/// <summary>The surface of a widget as the toolkit sees it: preferred size and re-layout.</summary>
+	/// <summary>The surface of a widget as the toolkit sees it: its preferred size.</summary>
 	public interface IWidgetSurface
 	{
 		/// <summary>The size the widget asks for (its requests, else its natural size); margins are not included.</summary>
 		Size GetPreferredSize (bool useCacheForExpandingObjects = false);
-		void Reallocate ();
-		Toolkit ToolkitEngine { get; }
-		IEnumerable<Widget> Children { get; }
 	}
 
 	public class Widget : XwtComponent, IWidgetSurface
@@ -31,13 +28,11 @@ namespace Xwt
 		{
 		}
 
-		public string Name { get; set; }
 		public string TooltipText { get; set; }
 		public Color BackgroundColor { get; set; }
 		public Color TextColor { get; set; } = Colors.Black;
 		public CursorType Cursor { get; set; } = CursorType.Arrow;
 		public double Opacity { get; set; } = 1;
-		public string Style { get; set; }
 		public bool CanGetFocus { get; set; } = true;
 		public bool ExpandHorizontal { get; set; }
 		public bool ExpandVertical { get; set; }
@@ -83,9 +78,6 @@ namespace Xwt
 		public Size Size => bounds.Width > 0 || bounds.Height > 0 ? bounds.Size : PreferredSize ();
 
 		public Rectangle Bounds => new Rectangle (0, 0, Size.Width, Size.Height);
-
-		/// <summary>Position and size inside the parent widget.</summary>
-		public Rectangle ParentBounds => bounds;
 
 		/// <summary>Position and size inside the window.</summary>
 		public Rectangle WindowBounds {
@@ -152,9 +144,6 @@ namespace Xwt
 			w.parent = null;
 		}
 
-		public void Show () => Visible = true;
-		public void Hide () => Visible = false;
-
 		/// <summary>Gives the widget the focus of its window (the previous one loses it), raising GotFocus / LostFocus.</summary>
 		public void SetFocus ()
 		{
@@ -181,27 +170,9 @@ namespace Xwt
 			}
 		}
 
-		public void QueueForReallocate () => OnReallocate ();
-
-		public void SetDragDropTarget (params TransferDataType[] types)
-		{
-		}
-
-		public void SetDragDropTarget (DragDropAction dragAction, params TransferDataType[] types)
-		{
-		}
-
-		public DragOperation CreateDragOperation () => new DragOperation (this);
-
 		// Layout
 
 		Size IWidgetSurface.GetPreferredSize (bool useCacheForExpandingObjects) => PreferredSize ();
-
-		void IWidgetSurface.Reallocate () => OnReallocate ();
-
-		Toolkit IWidgetSurface.ToolkitEngine => Toolkit.CurrentEngine;
-
-		IEnumerable<Widget> IWidgetSurface.Children => children;
 
 		/// <summary>The requested size, else the natural size, at least the minimum; nothing when hidden.</summary>
 		internal Size PreferredSize ()
@@ -243,24 +214,14 @@ namespace Xwt
 		public event EventHandler MouseEntered;
 		public event EventHandler MouseExited;
 		public event EventHandler<KeyEventArgs> KeyPressed;
-		public event EventHandler<KeyEventArgs> KeyReleased;
-		public event EventHandler<TextInputEventArgs> TextInput;
 		public event EventHandler GotFocus;
 		public event EventHandler LostFocus;
 		public event EventHandler BoundsChanged;
-		public event EventHandler<DragOverEventArgs> DragOver;
-		public event EventHandler<DragEventArgs> DragDrop;
-		public event EventHandler DragLeave;
-		public event EventHandler<DragStartedEventArgs> DragStarted;
 
 		protected virtual void OnButtonPressed (ButtonEventArgs args) => ButtonPressed?.Invoke (this, args);
 		protected virtual void OnButtonReleased (ButtonEventArgs args) => ButtonReleased?.Invoke (this, args);
 		protected virtual void OnMouseMoved (MouseMovedEventArgs args) => MouseMoved?.Invoke (this, args);
-		protected virtual void OnMouseEntered (EventArgs args) => MouseEntered?.Invoke (this, args);
 		protected virtual void OnMouseExited (EventArgs args) => MouseExited?.Invoke (this, args);
-		protected virtual void OnKeyPressed (KeyEventArgs args) => KeyPressed?.Invoke (this, args);
-		protected virtual void OnKeyReleased (KeyEventArgs args) => KeyReleased?.Invoke (this, args);
-		protected virtual void OnTextInput (TextInputEventArgs args) => TextInput?.Invoke (this, args);
 		protected virtual void OnGotFocus (EventArgs args)
 		{
 		}

@@ -1,8 +1,7 @@
-// Stand-in for the Xwt UI toolkit (headless): windows and dialogs keep their bounds, content and state; Show/Close raise their events; a dialog run with no user returns cancelled (null).
+// Stand-in for the Xwt UI toolkit (headless): windows keep their bounds, content and state; Show/Close raise their events.
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Xwt.Drawing;
 
 namespace Xwt
 {
@@ -20,26 +19,17 @@ namespace Xwt
 		{
 		}
 
-		public WindowFrame (string title) : this ()
-		{
-			Title = title;
-		}
-
 		/// <summary>The windows shown and not yet closed, in the order they were shown.</summary>
 		public static IReadOnlyList<WindowFrame> OpenWindows => open;
 
-		public string Name { get; set; }
 		public string Title { get => title; set => title = value ?? string.Empty; }
-		public Image Icon { get; set; }
 		public bool Decorated { get; set; } = true;
 		public bool ShowInTaskbar { get; set; } = true;
 		public bool Resizable { get; set; } = true;
 		public bool Sensitive { get; set; } = true;
 		public bool Topmost { get; set; }
 		public double Opacity { get; set; } = 1;
-		internal WindowFrame TransientFor { get; set; }
 		public bool HasFocus => visible && Desktop.ActiveWindow == this;
-		public bool FullScreen { get => state == WindowState.FullScreen; set => WindowState = value ? WindowState.FullScreen : WindowState.Normal; }
 
 		public WindowState WindowState {
 			get => state;
@@ -154,8 +144,6 @@ namespace Xwt
 			w?.SetHasFocus (true);
 		}
 
-		public Widget FocusedWidget => focused;
-
 		protected virtual bool OnCloseRequested () => true;
 		protected virtual void OnClosed ()
 		{
@@ -208,7 +196,6 @@ namespace Xwt
 	{
 		Widget content;
 		WidgetSpacing padding = new WidgetSpacing (12, 12, 12, 12);
-		Menu mainMenu;
 
 		public Window ()
 		{
@@ -216,10 +203,6 @@ namespace Xwt
 
 		/// <summary>What the platform engine made for the window.</summary>
 		public object WindowBackend => Toolkit.GetBackend (this);
-
-		public Window (string title) : base (title)
-		{
-		}
 
 		public Widget Content {
 			get => content;
@@ -235,10 +218,6 @@ namespace Xwt
 		}
 
 		public WidgetSpacing Padding { get => padding; set { padding = value; LayoutContent (); } }
-		public double PaddingTop { get => padding.Top; set { padding.Top = value; LayoutContent (); } }
-		public double PaddingBottom { get => padding.Bottom; set { padding.Bottom = value; LayoutContent (); } }
-
-		public Menu MainMenu { get => mainMenu; set => mainMenu = value; }
 
 		protected override void OnBoundsChanged (BoundsChangedEventArgs a)
 		{
@@ -265,134 +244,30 @@ namespace Xwt
 		}
 	}
 
-	/// <summary>A button of a dialog: a button that answers the dialog with its command.</summary>
+	/// <summary>A button of a dialog.</summary>
 	public class DialogButton : Button
 	{
 		public DialogButton (string label) : base (label)
 		{
 		}
-
-		public DialogButton (string label, Command cmd) : this (label)
-		{
-			Command = cmd;
-		}
-
-		public DialogButton (string label, Image icon, Command cmd) : this (label, cmd)
-		{
-			Image = icon;
-		}
-
-		public DialogButton (Command cmd) : this (cmd.Label, cmd)
-		{
-		}
-
-		internal Dialog ParentDialog;
-
-		public Command Command { get; set; }
-
-		/// <summary>After Clicked, the dialog responds with the button's command.</summary>
-		protected override void OnClicked (EventArgs e)
-		{
-			base.OnClicked (e);
-			ParentDialog?.OnCommandActivated (Command);
-		}
-	}
-
-	public class DialogButtonCollection : System.Collections.ObjectModel.Collection<DialogButton>
-	{
-		readonly Dialog owner;
-
-		internal DialogButtonCollection (Dialog owner)
-		{
-			this.owner = owner;
-		}
-
-		public void Add (params Command[] commands)
-		{
-			foreach (var c in commands)
-				Add (new DialogButton (c));
-		}
-
-		protected override void InsertItem (int index, DialogButton item)
-		{
-			item.ParentDialog = owner;
-			base.InsertItem (index, item);
-		}
-	}
-
-	public class Dialog : Window
-	{
-		Command resultCommand;
-		bool running;
-
-		public Dialog ()
-		{
-			Buttons = new DialogButtonCollection (this);
-		}
-
-		public DialogButtonCollection Buttons { get; }
-		public bool IsRunning => running;
-
-		internal void OnCommandActivated (Command cmd)
-		{
-			Respond (cmd);
-		}
-
-		/// <summary>Shows the dialog modally and returns the command it was answered with. With no user, nothing answers: a dialog that the code itself does not answer while showing it returns null (cancelled).</summary>
-		public Command Run () => Run (null);
-
-		public Command Run (WindowFrame parent)
-		{
-			resultCommand = null;
-			if (parent != null)
-				TransientFor = parent;
-			running = true;
-			try {
-				Show ();
-			} finally {
-				running = false;
-			}
-			if (Visible)
-				Hide ();
-			return resultCommand;
-		}
-
-		public void Respond (Command cmd)
-		{
-			resultCommand = cmd;
-			if (running || Visible)
-				Hide ();
-		}
 	}
 
 	public class Command : IEquatable<Command>
 	{
-		public Command (string id) : this (id, id)
-		{
-		}
-
 		public Command (string id, string label)
 		{
 			Id = id;
 			Label = label;
 		}
 
-		public Command (string id, string label, Image icon) : this (id, label)
-		{
-			Icon = icon;
-		}
-
 		public string Id { get; }
 		public string Label { get; }
-		public Image Icon { get; }
 
 		public static readonly Command Ok = new Command ("Ok", "OK");
 
 		public bool Equals (Command other) => other is object && other.Id == Id;
 		public override bool Equals (object obj) => Equals (obj as Command);
 		public override int GetHashCode () => Id?.GetHashCode () ?? 0;
-		public static bool operator == (Command a, Command b) => ReferenceEquals (a, b) || (a is object && a.Equals (b));
-		public static bool operator != (Command a, Command b) => !(a == b);
 		public override string ToString () => Id;
 	}
 }

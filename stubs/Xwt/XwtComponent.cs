@@ -1,4 +1,4 @@
-// Stand-in for the Xwt UI toolkit (headless): the common base of widgets and windows (tag, disposed state).
+// Stand-in for the Xwt UI toolkit (headless): the common base of widgets and windows (disposed state).
 using System;
 using System.ComponentModel;
 
@@ -6,8 +6,6 @@ namespace Xwt
 {
 	public class XwtComponent : Component
 	{
-		public object Tag { get; set; }
-
 		public bool IsDisposed { get; private set; }
 
 		protected override void Dispose (bool disposing)

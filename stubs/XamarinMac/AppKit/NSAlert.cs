@@ -5,9 +5,7 @@ namespace AppKit
 {
 	public enum NSAlertStyle : ulong
 	{
-		Warning = 0,
 		Informational = 1,
-		Critical = 2,
 	}
 
 	public class NSAlert : NSObject

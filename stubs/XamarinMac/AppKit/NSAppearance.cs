@@ -40,7 +40,6 @@ namespace AppKit
 		public static NSColor Clear { get; } = new NSColor (0, 0, 0, 0);
 
 		public static NSColor FromRgba (nfloat red, nfloat green, nfloat blue, nfloat alpha) => new NSColor (red, green, blue, alpha);
-		public static NSColor FromRgb (nfloat red, nfloat green, nfloat blue) => new NSColor (red, green, blue, 1);
 		public static NSColor FromRgba (int red, int green, int blue, int alpha) => new NSColor (red / 255f, green / 255f, blue / 255f, alpha / 255f);
 		public static NSColor FromRgb (int red, int green, int blue) => FromRgba (red, green, blue, 255);
 
@@ -58,8 +57,6 @@ namespace AppKit
 
 	public class NSImage : NSObject, INSPasteboardWriting
 	{
-		public NSImage () { }
-		public NSImage (CGSize size) { Size = size; }
 		public NSImage (NSData data) { Data = data; }
 		public NSImage (string fileName) { if (File.Exists (fileName)) Data = new NSData (File.ReadAllBytes (fileName)); }
 		public NSImage (CGImage cgImage, CGSize size) { CGImage = cgImage; Size = size; }

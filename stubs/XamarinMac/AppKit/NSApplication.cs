@@ -128,9 +128,7 @@ namespace AppKit
 
 	public enum NSApplicationTerminateReply : ulong
 	{
-		Cancel = 0,
 		Now = 1,
-		Later = 2,
 	}
 
 	public class NSApplicationDelegate : NSObject

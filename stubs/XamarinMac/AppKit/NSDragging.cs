@@ -1,7 +1,6 @@
-// Stand-in for Xamarin.Mac's AppKit drag-and-drop destination types (NSDragOperation, INSDraggingInfo and the older
-// NSDraggingInfo), the text-input client protocol, NSAttributedString, a scroll view's clip view and NSPrintInfo, as the
-// macOS editor views (002) use them. No window server: a drag is what the caller builds (the pasteboard it carries, the
-// operations its source allows, where it is); a clip view's bounds origin is the scrolled position; nothing prints.
+// Stand-in for Xamarin.Mac's AppKit drag-and-drop destination types (NSDragOperation, INSDraggingInfo), the text-input
+// client protocol, NSAttributedString, a scroll view's clip view and NSPrintInfo, as the macOS editor views (002) use
+// them. No window server: a clip view's bounds origin is the scrolled position; nothing prints.
 using System;
 using CoreGraphics;
 using Foundation;
@@ -14,12 +13,7 @@ namespace AppKit
 		None = 0,
 		Copy = 1,
 		Link = 2,
-		Generic = 4,
-		Private = 8,
 		Move = 16,
-		Delete = 32,
-		AllObsolete = 15,
-		Every = ulong.MaxValue,
 	}
 
 	public interface INSDraggingInfo
@@ -27,20 +21,6 @@ namespace AppKit
 		NSDragOperation DraggingSourceOperationMask { get; }
 		NSPasteboard DraggingPasteboard { get; }
 		CGPoint DraggingLocation { get; }
-	}
-
-	public class NSDraggingInfo : NSObject, INSDraggingInfo
-	{
-		public NSDraggingInfo (NSPasteboard pasteboard, NSDragOperation sourceOperationMask, CGPoint location)
-		{
-			DraggingPasteboard = pasteboard;
-			DraggingSourceOperationMask = sourceOperationMask;
-			DraggingLocation = location;
-		}
-
-		public NSDragOperation DraggingSourceOperationMask { get; }
-		public NSPasteboard DraggingPasteboard { get; }
-		public CGPoint DraggingLocation { get; }
 	}
 
 	// The text-input protocol: the views implement its methods under their [Export] selectors; nothing here calls them.
@@ -69,7 +49,6 @@ namespace AppKit
 	{
 		CGPoint boundsOrigin;
 
-		public NSClipView () { }
 		public NSClipView (CGRect frameRect) : base (frameRect) { }
 
 		public override CGRect Bounds { get => new CGRect (boundsOrigin, Frame.Size); set { boundsOrigin = value.Location; base.Bounds = value; } }

@@ -13,7 +13,6 @@ namespace AppKit
 	public class NSMenuItem : NSObject
 	{
 		public NSMenuItem () { }
-		public NSMenuItem (string title) { Title = title; }
 		public NSMenuItem (string title, EventHandler handler) { Title = title; Activated += handler; }
 
 		public static NSMenuItem SeparatorItem => new NSMenuItem { IsSeparatorItem = true };
@@ -30,9 +29,6 @@ namespace AppKit
 		readonly List<NSMenuItem> items = new List<NSMenuItem> ();
 
 		public NSMenu () { }
-		public NSMenu (string title) { Title = title; }
-
-		public string Title { get; set; }
 
 		public void AddItem (NSMenuItem newItem) => items.Add (newItem);
 
@@ -77,13 +73,9 @@ namespace Foundation
 	{
 		readonly List<NSAppleEventDescriptor> items = new List<NSAppleEventDescriptor> ();
 
-		public NSAppleEventDescriptor () { }
-		public NSAppleEventDescriptor (string stringValue) { StringValue = stringValue; }
-
 		public string StringValue { get; }
 		public nint NumberOfItems => items.Count;
 		public NSAppleEventDescriptor DescriptorAtIndex (nint index) => index >= 1 && index <= items.Count ? items [(int)index - 1] : null;
-		internal void Add (NSAppleEventDescriptor item) => items.Add (item);
 	}
 
 	public enum AEEventClass : uint

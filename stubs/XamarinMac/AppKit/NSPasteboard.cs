@@ -20,7 +20,6 @@ namespace AppKit
 		public static NSString NSPasteboardTypePNG { get; } = new NSString ("public.png");
 		public static NSString NSPasteboardTypeFileUrl { get; } = new NSString ("public.file-url");
 		public static NSString NSFilenamesType { get; } = new NSString ("NSFilenamesPboardType");
-		public static NSString NSStringType { get; } = new NSString ("NSStringPboardType");
 		public static NSString NSTiffType { get; } = new NSString ("NSTIFFPboardType");
 
 		public nint ChangeCount { get; private set; }

@@ -11,13 +11,8 @@ namespace AppKit
 	[Flags]
 	public enum NSViewResizingMask : ulong
 	{
-		NotSizable = 0,
-		MinXMargin = 1,
 		WidthSizable = 2,
-		MaxXMargin = 4,
-		MinYMargin = 8,
 		HeightSizable = 16,
-		MaxYMargin = 32,
 	}
 
 	public class NSResponder : NSObject
@@ -52,7 +47,6 @@ namespace AppKit
 		public NSView () { }
 		public NSView (CGRect frameRect) { frame = frameRect; }
 		protected NSView (NativeHandle handle) : base (handle) { }
-		public NSView (NSCoder coder) : base (coder) { }
 
 		public static NSString FrameChangedNotification => new NSString ("NSViewFrameDidChangeNotification");
 		public static NSString BoundsChangedNotification => new NSString ("NSViewBoundsDidChangeNotification");
@@ -79,7 +73,6 @@ namespace AppKit
 		public bool PostsFrameChangedNotifications { get; set; }
 		public bool PostsBoundsChangedNotifications { get; set; }
 		public virtual bool IsFlipped => false;
-		public NSAppearance Appearance { get; set; }
 		public NSView NextKeyView { get; set; }
 		public bool AutoresizesSubviews { get; set; } = true;
 
@@ -182,12 +175,6 @@ namespace AppKit
 		public virtual void DraggingExited (INSDraggingInfo sender) { }
 		public virtual void DraggingEnded (INSDraggingInfo sender) { }
 		public virtual bool PerformDragOperation (INSDraggingInfo sender) => false;
-		// The same hooks as the older binding gave them, with the drag as a class (the other 002 editor view overrides these).
-		public virtual NSDragOperation DraggingEntered (NSDraggingInfo sender) => NSDragOperation.None;
-		public virtual NSDragOperation DraggingUpdated (NSDraggingInfo sender) => NSDragOperation.None;
-		public virtual void DraggingExited (NSDraggingInfo sender) { }
-		public virtual void DraggingEnded (NSDraggingInfo sender) { }
-		public virtual bool PerformDragOperation (NSDraggingInfo sender) => false;
 	}
 
 	[Flags]
@@ -195,14 +182,9 @@ namespace AppKit
 	{
 		MouseEnteredAndExited = 0x01,
 		MouseMoved = 0x02,
-		CursorUpdate = 0x04,
-		ActiveWhenFirstResponder = 0x10,
-		ActiveInKeyWindow = 0x20,
 		ActiveInActiveApp = 0x40,
 		ActiveAlways = 0x80,
-		AssumeInside = 0x100,
 		InVisibleRect = 0x200,
-		EnabledDuringMouseDrag = 0x400,
 	}
 
 	public class NSTrackingArea : NSObject
@@ -220,9 +202,6 @@ namespace AppKit
 	public class NSControl : NSView
 	{
 		public NSControl () { }
-		public NSControl (CGRect frameRect) : base (frameRect) { }
-		protected NSControl (NativeHandle handle) : base (handle) { }
-		public NSControl (NSCoder coder) : base (coder) { }
 
 		public virtual string StringValue { get; set; } = string.Empty;
 	}
@@ -241,7 +220,6 @@ namespace AppKit
 
 	public class NSText : NSView
 	{
-		public virtual string Value { get; set; } = string.Empty;
 	}
 
 	public class NSTextView : NSText
@@ -261,9 +239,6 @@ namespace AppKit
 		public NSCell Cell { get; set; } = new NSTextFieldCell ();
 
 		public NSTextField () { }
-		public NSTextField (CGRect frameRect) : base (frameRect) { }
-		protected NSTextField (NativeHandle handle) : base (handle) { }
-		public NSTextField (NSCoder coder) : base (coder) { }
 
 		// Headless: the text a field shows is written to the log.
 		public override string StringValue {
@@ -278,8 +253,6 @@ namespace AppKit
 	public class NSProgressIndicator : NSView
 	{
 		public NSProgressIndicator () { }
-		protected NSProgressIndicator (NativeHandle handle) : base (handle) { }
-		public NSProgressIndicator (NSCoder coder) : base (coder) { }
 
 		bool animating;
 
@@ -288,15 +261,12 @@ namespace AppKit
 
 	public enum NSScrollerStyle : long
 	{
-		Legacy = 0,
 		Overlay = 1,
 	}
 
 	public class NSScrollView : NSView
 	{
-		public NSScrollView () { }
 		public NSScrollView (CGRect frameRect) : base (frameRect) { }
-		protected NSScrollView (NativeHandle handle) : base (handle) { }
 
 		NSView documentView;
 		public NSView DocumentView {
@@ -312,7 +282,6 @@ namespace AppKit
 		public NSScrollerStyle ScrollerStyle { get; set; }
 		public bool AutohidesScrollers { get; set; }
 		public bool HasVerticalScroller { get; set; }
-		public nfloat Magnification { get; set; } = 1;
 		public NSColor BackgroundColor { get; set; }
 
 		// The clip view the document view is scrolled in (the scroll view's own area).
@@ -334,10 +303,6 @@ namespace AppKit
 
 	public class NSViewController : NSResponder
 	{
-		public NSViewController () { }
 		protected NSViewController (NativeHandle handle) : base (handle) { }
-		public NSViewController (NSCoder coder) : base (coder) { }
-
-		public NSView View { get; set; }
 	}
 }

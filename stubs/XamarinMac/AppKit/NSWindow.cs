@@ -14,44 +14,24 @@ namespace AppKit
 	[Flags]
 	public enum NSWindowStyle : ulong
 	{
-		Borderless = 0,
-		Titled = 1,
-		Closable = 2,
-		Miniaturizable = 4,
-		Resizable = 8,
 		FullScreen = 1 << 14,
 		FullSizeContentView = 1 << 15,
 	}
 
 	public enum NSWindowLevel : long
 	{
-		Normal = 0,
-		Floating = 3,
 		ModalPanel = 8,
-		MainMenu = 24,
-		Status = 25,
-		PopUpMenu = 101,
 	}
 
 	public enum NSWindowOrderingMode : long
 	{
 		Below = -1,
-		Out = 0,
 		Above = 1,
 	}
 
 	public enum NSWindowDepth
 	{
 		TwentyfourBitRgb = 0x208,
-		SixtyfourBitRgb = 0x210,
-		OneHundredTwentyEightBitRgb = 0x220,
-	}
-
-	public enum NSBackingStore : ulong
-	{
-		Retained = 0,
-		Nonretained = 1,
-		Buffered = 2,
 	}
 
 	public class NSScreen : NSObject
@@ -71,11 +51,6 @@ namespace AppKit
 		public NSWindow () { }
 		protected NSWindow (NativeHandle handle) : base (handle) { }
 		public NSWindow (NSCoder coder) : base (coder) { }
-		public NSWindow (CGRect contentRect, NSWindowStyle aStyle, NSBackingStore bufferingType, bool deferCreation)
-		{
-			frame = contentRect;
-			StyleMask = aStyle;
-		}
 
 		public event EventHandler DidResize;
 		public event EventHandler DidBecomeKey;
@@ -194,11 +169,9 @@ namespace AppKit
 		readonly string windowNibName;
 		NSWindow window;
 
-		public NSWindowController () { }
 		protected NSWindowController (NativeHandle handle) : base (handle) { }
 		public NSWindowController (NSCoder coder) : base (coder) { }
 		public NSWindowController (string windowNibName) { this.windowNibName = windowNibName; }
-		public NSWindowController (NSWindow window) { this.window = window; }
 
 		public virtual NSWindow Window {
 			get {

@@ -18,10 +18,7 @@ namespace CoreFoundation
 		public IntPtr Handle => GCHandle.ToIntPtr (handle);
 
 		public static explicit operator CFString (string value) => new CFString (value);
-		public static implicit operator string (CFString value) => value?.value;
 		public override string ToString () => value;
-
-		public static string FromHandle (IntPtr handle) => handle == IntPtr.Zero ? null : GCHandle.FromIntPtr (handle).Target as string;
 
 		public void Dispose ()
 		{

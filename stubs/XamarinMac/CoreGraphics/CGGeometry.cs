@@ -29,8 +29,6 @@ namespace CoreGraphics
 		public CGSize (nfloat width, nfloat height) { Width = width; Height = height; }
 		public CGSize (double width, double height) : this ((nfloat)width, (nfloat)height) { }
 
-		public static readonly CGSize Empty = default;
-
 		public static bool operator == (CGSize a, CGSize b) => a.Width == b.Width && a.Height == b.Height;
 		public static bool operator != (CGSize a, CGSize b) => !(a == b);
 		public bool Equals (CGSize other) => this == other;
@@ -48,8 +46,6 @@ namespace CoreGraphics
 		public CGRect (double x, double y, double width, double height) : this ((nfloat)x, (nfloat)y, (nfloat)width, (nfloat)height) { }
 		public CGRect (CGPoint location, CGSize size) { Location = location; Size = size; }
 
-		public static readonly CGRect Empty = default;
-
 		public nfloat X { get => Location.X; set => Location = new CGPoint (value, Y); }
 		public nfloat Y { get => Location.Y; set => Location = new CGPoint (X, value); }
 		public nfloat Width { get => Size.Width; set => Size = new CGSize (value, Height); }
@@ -66,8 +62,6 @@ namespace CoreGraphics
 			Location = new CGPoint (X - x, Y - y);
 			Size = new CGSize (Width + 2 * x, Height + 2 * y);
 		}
-
-		public bool IntersectsWith (CGRect r) => r.X < Right && X < r.Right && r.Y < Bottom && Y < r.Bottom;
 
 		public static bool operator == (CGRect a, CGRect b) => a.Location == b.Location && a.Size == b.Size;
 		public static bool operator != (CGRect a, CGRect b) => !(a == b);

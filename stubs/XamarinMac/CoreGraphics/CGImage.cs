@@ -9,8 +9,6 @@ namespace CoreGraphics
 		public CGImage (IntPtr handle) { }
 		internal CGImage (SkiaSharp.SKBitmap bitmap) { Bitmap = bitmap; }
 		internal SkiaSharp.SKBitmap Bitmap { get; }
-		public nint Width => Bitmap?.Width ?? 0;
-		public nint Height => Bitmap?.Height ?? 0;
 		public void Dispose () { }
 	}
 

@@ -11,25 +11,16 @@ namespace CoreServices
 	[Flags]
 	public enum FSEventStreamCreateFlags : uint
 	{
-		None = 0,
-		UseCFTypes = 1,
-		NoDefer = 2,
-		WatchRoot = 4,
-		IgnoreSelf = 8,
 		FileEvents = 16,
 	}
 
 	[Flags]
 	public enum FSEventStreamEventFlags : uint
 	{
-		None = 0,
 		ItemCreated = 0x100,
 		ItemRemoved = 0x200,
-		ItemInodeMetaMod = 0x400,
 		ItemRenamed = 0x800,
 		ItemModified = 0x1000,
-		ItemFinderInfoMod = 0x2000,
-		ItemChangeOwner = 0x4000,
 		ItemXattrMod = 0x8000,
 		ItemIsFile = 0x10000,
 		ItemIsDir = 0x20000,

@@ -6,7 +6,6 @@ namespace Foundation
 	[AttributeUsage (AttributeTargets.Class | AttributeTargets.Interface)]
 	public sealed class RegisterAttribute : Attribute
 	{
-		public RegisterAttribute () { }
 		public RegisterAttribute (string name) { Name = name; }
 		public string Name { get; set; }
 	}
@@ -23,13 +22,11 @@ namespace Foundation
 	public sealed class OutletAttribute : ExportAttribute
 	{
 		public OutletAttribute () { }
-		public OutletAttribute (string name) : base (name) { }
 	}
 
 	[AttributeUsage (AttributeTargets.Method)]
 	public sealed class ActionAttribute : ExportAttribute
 	{
-		public ActionAttribute () { }
 		public ActionAttribute (string selector) : base (selector) { }
 	}
 }

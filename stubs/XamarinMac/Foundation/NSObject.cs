@@ -53,7 +53,6 @@ namespace Foundation
 
 	public class NSNotification : NSObject
 	{
-		public NSNotification () { }
 		public NSNotification (string name, NSObject obj) { Name = name; Object = obj; }
 		public string Name { get; }
 		public NSObject Object { get; }

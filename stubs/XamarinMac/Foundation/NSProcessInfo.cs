@@ -118,11 +118,8 @@ namespace Foundation
 	[Flags]
 	public enum NSSearchPathDomain : ulong
 	{
-		None = 0,
 		User = 1,
 		Local = 2,
-		Network = 4,
-		System = 8,
 		All = 0x0ffff,
 	}
 

@@ -39,8 +39,6 @@ namespace Foundation
 		// A scheduled timer runs already; adding it to a mode changes nothing here.
 		public void AddTimer (NSTimer timer, NSRunLoopMode forMode) => timer.Start ();
 
-		public void AddTimer (NSTimer timer, NSString forMode) => timer.Start ();
-
 		internal void BeginInvoke (Action action)
 		{
 			if (!queue.IsAddingCompleted)

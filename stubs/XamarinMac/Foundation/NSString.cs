@@ -14,8 +14,6 @@ namespace Foundation
 
 		public NSString (string value) { this.value = value ?? string.Empty; }
 
-		public nint Length => value.Length;
-
 		public static implicit operator string (NSString s) => s?.value;
 		public static explicit operator NSString (string s) => s == null ? null : new NSString (s);
 
@@ -32,8 +30,6 @@ namespace Foundation
 
 		public NSData (byte[] bytes) { this.bytes = bytes ?? Array.Empty<byte> (); }
 
-		public nuint Length => (nuint)bytes.Length;
-
 		public static NSData FromArray (byte[] buffer) => new NSData ((byte[])buffer.Clone ());
 
 		public static NSData FromStream (Stream stream)
@@ -45,19 +41,12 @@ namespace Foundation
 		}
 
 		public byte[] ToArray () => (byte[])bytes.Clone ();
-
-		public bool Save (string file, bool auxiliaryFile)
-		{
-			File.WriteAllBytes (file, bytes);
-			return true;
-		}
 	}
 
 	public class NSError : NSObject
 	{
 		public NSError () { }
 		public NSError (NSString domain, nint code) { Domain = domain; Code = code; }
-		public NSError (NSString domain, nint code, NSDictionary userInfo) : this (domain, code) { }
 
 		public string Domain { get; }
 		public nint Code { get; }
@@ -73,7 +62,6 @@ namespace Foundation
 		public nint Length;
 
 		public NSRange (nint location, nint length) { Location = location; Length = length; }
-		public NSRange (int location, int length) { Location = location; Length = length; }
 
 		public static readonly nint NotFound = nint.MaxValue;
 	}
@@ -82,14 +70,12 @@ namespace Foundation
 	{
 		protected readonly List<NSObject> items;
 
-		public NSArray () { items = new List<NSObject> (); }
 		internal NSArray (IEnumerable<NSObject> objects) { items = new List<NSObject> (objects); }
 
 		public nuint Count => (nuint)items.Count;
 
 		public static NSArray FromNSObjects (params NSObject[] items) => new NSArray (items ?? Array.Empty<NSObject> ());
 		public static NSArray FromArray<T> (T[] items) where T : NSObject => new NSArray (items);
-		public static T[] ArrayFromHandle<T> (NativeHandle handle) where T : class => Array.Empty<T> ();
 
 		public T GetItem<T> (nuint index) where T : NSObject => items [(int)index] as T;
 
@@ -103,7 +89,6 @@ namespace Foundation
 		public NSDictionary () { }
 		public NSDictionary (NSObject key, NSObject value) { map [key] = value; }
 
-		public nuint Count => (nuint)map.Count;
 		public NSObject[] Keys => map.Keys.ToArray ();
 
 		public virtual NSObject this [NSObject key] {
@@ -115,17 +100,11 @@ namespace Foundation
 			get => this [(NSObject)new NSString (key)];
 			set => this [(NSObject)new NSString (key)] = value;
 		}
-
-		public bool ContainsKey (NSObject key) => map.ContainsKey (key);
-
 	}
 
 	public class NSMutableDictionary : NSDictionary
 	{
-		public void Add (NSObject key, NSObject value) => map [key] = value;
 		public override void SetValueForKey (NSObject value, NSString key) => map [key] = value;
-		public void Remove (NSObject key) => map.Remove (key);
-		public void Clear () => map.Clear ();
 		// The objects stand for their handles (a nil key is refused, as the real dictionary refuses it).
 		public void LowlevelSetObject (IntPtr obj, IntPtr key) => map [ObjCRuntime.Runtime.GetNSObject (key)] = ObjCRuntime.Runtime.GetNSObject (obj);
 	}

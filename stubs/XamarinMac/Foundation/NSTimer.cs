@@ -10,8 +10,6 @@ namespace Foundation
 		Common,
 		ConnectionReply,
 		ModalPanel,
-		EventTracking,
-		Other,
 	}
 
 	public class NSTimer : NSObject
@@ -28,20 +26,12 @@ namespace Foundation
 			this.callback = callback;
 		}
 
-		public bool IsValid => timer != null;
-
 		// the leeway the system may take in firing the timer (seconds); kept, the timer fires on its interval
 		public double Tolerance { get; set; }
 
 		public static NSTimer CreateRepeatingScheduledTimer (double seconds, Action<NSTimer> block) => Schedule (new NSTimer (seconds, true, block));
 
-		public static NSTimer CreateRepeatingScheduledTimer (TimeSpan interval, Action<NSTimer> block) => CreateRepeatingScheduledTimer (interval.TotalSeconds, block);
-
 		public static NSTimer CreateScheduledTimer (double seconds, bool repeats, Action<NSTimer> block) => Schedule (new NSTimer (seconds, repeats, block));
-
-		public static NSTimer CreateScheduledTimer (double seconds, Action<NSTimer> block) => CreateScheduledTimer (seconds, false, block);
-
-		public static NSTimer CreateScheduledTimer (TimeSpan interval, Action<NSTimer> block) => CreateScheduledTimer (interval.TotalSeconds, false, block);
 
 		static NSTimer Schedule (NSTimer t)
 		{

@@ -31,26 +31,13 @@ namespace Foundation
 		public bool IsFileUrl => uri != null && uri.IsFile;
 
 		public static implicit operator Uri (NSUrl url) => url?.uri;
-		public static implicit operator NSUrl (Uri uri) => uri == null ? null : new NSUrl (uri.AbsoluteUri);
 
 		public override string ToString () => AbsoluteString;
 	}
 
-	public enum NSUrlRequestCachePolicy : ulong
-	{
-		UseProtocolCachePolicy = 0,
-		ReloadIgnoringLocalCacheData = 1,
-		ReturnCacheDataElseLoad = 2,
-		ReturnCacheDataDoNotLoad = 3,
-	}
-
 	public class NSUrlRequest : NSObject
 	{
-		public NSUrlRequest () { }
 		public NSUrlRequest (NSUrl url) { Url = url; }
-		public NSUrlRequest (NSUrl url, NSUrlRequestCachePolicy cachePolicy, double timeoutInterval) { Url = url; }
-
-		public static NSUrlRequest FromUrl (NSUrl url) => new NSUrlRequest (url);
 
 		public NSUrl Url { get; protected set; }
 
@@ -67,16 +54,11 @@ namespace Foundation
 
 	public class NSMutableUrlRequest : NSUrlRequest
 	{
-		public NSMutableUrlRequest () { }
 		public NSMutableUrlRequest (NSUrl url) : base (url) { }
-
-		public new NSUrl Url { get => base.Url; set => base.Url = value; }
 	}
 
 	public enum NSUrlCacheStoragePolicy : ulong
 	{
-		Allowed = 0,
-		AllowedInMemoryOnly = 1,
 		NotAllowed = 2,
 	}
 
@@ -107,36 +89,14 @@ namespace Foundation
 		void FailedWithError (NSUrlProtocol protocol, NSError error);
 	}
 
-	// The wrapper a protocol makes from its client's handle (WeakClient.Handle); it reports to the client object behind the handle.
-	public class NSUrlProtocolClient : NSObject, INSUrlProtocolClient
-	{
-		readonly INSUrlProtocolClient client;
-
-		public NSUrlProtocolClient (NativeHandle handle) : base (handle)
-		{
-			client = Runtime.GetNSObject (handle) as INSUrlProtocolClient;
-		}
-
-		public void ReceivedResponse (NSUrlProtocol protocol, NSUrlResponse response, NSUrlCacheStoragePolicy policy) => client?.ReceivedResponse (protocol, response, policy);
-		public void DataLoaded (NSUrlProtocol protocol, NSData data) => client?.DataLoaded (protocol, data);
-		public void FinishedLoading (NSUrlProtocol protocol) => client?.FinishedLoading (protocol);
-		public void FailedWithError (NSUrlProtocol protocol, NSError error) => client?.FailedWithError (protocol, error);
-	}
-
 	public class NSUrlProtocol : NSObject
 	{
 		static readonly List<Type> registered = new List<Type> ();
 
 		protected NSUrlProtocol (NativeHandle handle) : base (handle) { }
-		public NSUrlProtocol (NSUrlRequest request, NSCachedUrlResponse cachedResponse, INSUrlProtocolClient client)
-		{
-			Request = request;
-			Client = client;
-		}
 
 		public NSUrlRequest Request { get; private set; }
 		public INSUrlProtocolClient Client { get; private set; }
-		public NSObject WeakClient => Client as NSObject;
 
 		// Request properties: values a protocol marks a request with (e.g. "handled"), kept on the request.
 		public static void SetProperty (NSObject value, string key, NSMutableUrlRequest inRequest) => inRequest.Properties [key] = value;
@@ -173,9 +133,5 @@ namespace Foundation
 			}
 			return false;
 		}
-	}
-
-	public class NSCachedUrlResponse : NSObject
-	{
 	}
 }

@@ -24,8 +24,6 @@ namespace ImageIO
 
 		public void AddImage (CGImage image, CGImageDestinationOptions options = null) => images.Add (image);
 
-		public void AddImage (CGImage image, NSDictionary properties) => images.Add (image);
-
 		public bool Close ()
 		{
 			var bitmap = images.Count > 0 ? images [0].Bitmap : null;

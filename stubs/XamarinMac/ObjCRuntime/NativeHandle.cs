@@ -10,8 +10,6 @@ namespace ObjCRuntime
 
 		public NativeHandle (IntPtr handle) { this.handle = handle; }
 
-		public IntPtr Handle => handle;
-
 		public static implicit operator IntPtr (NativeHandle value) => value.handle;
 		public static implicit operator NativeHandle (IntPtr value) => new NativeHandle (value);
 		public static bool operator == (NativeHandle a, NativeHandle b) => a.handle == b.handle;

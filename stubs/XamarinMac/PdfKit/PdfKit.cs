@@ -16,8 +16,6 @@ namespace Foundation
 	{
 		None = 0,
 		CaseInsensitiveSearch = 1,
-		LiteralSearch = 2,
-		BackwardsSearch = 4,
 	}
 }
 

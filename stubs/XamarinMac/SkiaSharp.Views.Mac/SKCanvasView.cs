@@ -5,7 +5,6 @@ using System;
 using AppKit;
 using CoreGraphics;
 using Foundation;
-using ObjCRuntime;
 
 namespace SkiaSharp.Views.Mac
 {
@@ -26,8 +25,6 @@ namespace SkiaSharp.Views.Mac
 	public class SKCanvasView : NSView
 	{
 		public SKCanvasView () { }
-		public SKCanvasView (CGRect frame) : base (frame) { }
-		protected SKCanvasView (NativeHandle handle) : base (handle) { }
 
 		public event EventHandler<SKPaintSurfaceEventArgs> PaintSurface;
 
@@ -38,7 +35,6 @@ namespace SkiaSharp.Views.Mac
 	{
 		public SKGLView () { }
 		public SKGLView (CGRect frame) : base (frame) { }
-		protected SKGLView (NativeHandle handle) : base (handle) { }
 
 		public event EventHandler<SKPaintGLSurfaceEventArgs> PaintSurface;
 
@@ -61,8 +57,6 @@ namespace SkiaSharp.Views.Mac
 
 	public static class AppleExtensions
 	{
-		public static CGPoint ToCGPoint (this SKPoint point) => new CGPoint (point.X, point.Y);
-
 		// Images travel as their encoded data (PNG) between NSImage and SkiaSharp.
 		public static SKBitmap ToSKBitmap (this NSImage image)
 		{
@@ -75,12 +69,6 @@ namespace SkiaSharp.Views.Mac
 			using (var image = SKImage.FromBitmap (bitmap))
 			using (var png = image.Encode (SKEncodedImageFormat.Png, 100))
 				return new NSImage (NSData.FromArray (png.ToArray ())) { Size = new CGSize (bitmap.Width, bitmap.Height) };
-		}
-
-		public static NSImage ToNSImage (this SKImage image)
-		{
-			using (var png = image.Encode (SKEncodedImageFormat.Png, 100))
-				return new NSImage (NSData.FromArray (png.ToArray ())) { Size = new CGSize (image.Width, image.Height) };
 		}
 	}
 }

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using AppKit;
 using CoreGraphics;
 using Foundation;
-using ObjCRuntime;
 
 namespace WebKit
 {
@@ -67,7 +66,6 @@ namespace WebKit
 		readonly WebHistory history = new WebHistory ();
 
 		public WKWebView (CGRect frame, WKWebViewConfiguration configuration) : base (frame) { Configuration = configuration; }
-		protected WKWebView (NativeHandle handle) : base (handle) { }
 
 		public WKWebViewConfiguration Configuration { get; }
 		public NSObject WeakNavigationDelegate { get; set; }
@@ -117,8 +115,6 @@ namespace WebKit
 		readonly WebHistory history = new WebHistory ();
 
 		public WebView () { }
-		public WebView (CGRect frame, string frameName, string groupName) : base (frame) { }
-		protected WebView (NativeHandle handle) : base (handle) { }
 
 		public event EventHandler CommitedLoad;
 		public event EventHandler FinishedLoad;

@@ -7,8 +7,6 @@ namespace Xwt.Backends
 	{
 		public static object GetBackend (this Widget widget) => Toolkit.GetBackend (widget);
 
-		public static object GetBackend (this WindowFrame window) => Toolkit.GetBackend (window);
-
 		/// <summary>The platform image an image wraps, else the image itself.</summary>
 		public static object GetBackend (this Image image) => image?.NativeImage ?? image;
 	}

@@ -12,9 +12,8 @@ namespace Xwt.Drawing
 			public double LineWidth = 1;
 			public double[] Dash = Array.Empty<double> ();
 			public double DashOffset;
-			public Font Font = Font.SystemFont;
 			public double GlobalAlpha = 1;
-			public double TranslateX, TranslateY, ScaleX = 1, ScaleY = 1, Rotation;
+			public double TranslateX, TranslateY, Rotation;
 			public State Clone () => (State)MemberwiseClone ();
 		}
 
@@ -25,11 +24,7 @@ namespace Xwt.Drawing
 		{
 		}
 
-		public double ScaleFactor { get; set; } = 1;
-
 		public Color CurrentColor => state.Color;
-		public double LineWidth => state.LineWidth;
-		public Font Font { get => state.Font; set => state.Font = value; }
 		public double GlobalAlpha { get => state.GlobalAlpha; set => state.GlobalAlpha = value; }
 
 		public void Save () => saved.Push (state.Clone ());
@@ -57,12 +52,6 @@ namespace Xwt.Drawing
 
 		public void Translate (Point p) => Translate (p.X, p.Y);
 
-		public void Scale (double sx, double sy)
-		{
-			state.ScaleX *= sx;
-			state.ScaleY *= sy;
-		}
-
 		public void Rotate (double angle) => state.Rotation += angle;
 
 		public void Fill () => ClearPath ();
@@ -70,16 +59,11 @@ namespace Xwt.Drawing
 		{
 		}
 		public void Stroke () => ClearPath ();
-		public void StrokePreserve ()
-		{
-		}
 		public void Clip () => ClearPath ();
 
 		public void DrawTextLayout (TextLayout layout, double x, double y)
 		{
 		}
-
-		public void DrawTextLayout (TextLayout layout, Point location) => DrawTextLayout (layout, location.X, location.Y);
 
 		public void DrawImage (Image img, double x, double y)
 		{
@@ -89,19 +73,14 @@ namespace Xwt.Drawing
 		{
 		}
 
-		public void DrawImage (Image img, Point location) => DrawImage (img, location.X, location.Y);
 		public void DrawImage (Image img, double x, double y, double width, double height)
 		{
 		}
 		public void DrawImage (Image img, double x, double y, double width, double height, double alpha)
 		{
 		}
-		public void DrawImage (Image img, Rectangle rect) => DrawImage (img, rect.X, rect.Y, rect.Width, rect.Height);
 		public void DrawImage (Image img, Rectangle rect, double alpha) => DrawImage (img, rect.X, rect.Y, rect.Width, rect.Height);
 		public void DrawImage (Image img, Rectangle srcRect, Rectangle destRect)
-		{
-		}
-		public void DrawImage (Image img, Rectangle srcRect, Rectangle destRect, double alpha)
 		{
 		}
 	}
@@ -111,9 +90,6 @@ namespace Xwt.Drawing
 	{
 		Point current;
 		bool hasPath;
-
-		public Point CurrentPoint => current;
-		public bool HasPath => hasPath;
 
 		internal void ClearPath () => hasPath = false;
 
@@ -130,19 +106,15 @@ namespace Xwt.Drawing
 		public void MoveTo (Point p) => MoveTo (p.X, p.Y);
 		public void LineTo (double x, double y) => MoveTo (x, y);
 		public void LineTo (Point p) => MoveTo (p.X, p.Y);
-		public void CurveTo (double x1, double y1, double x2, double y2, double x3, double y3) => MoveTo (x3, y3);
-		public void CurveTo (Point p1, Point p2, Point p3) => MoveTo (p3.X, p3.Y);
 
 		public void Arc (double xc, double yc, double radius, double angle1, double angle2)
 			=> MoveTo (xc + radius * Math.Cos (angle2 * Math.PI / 180), yc + radius * Math.Sin (angle2 * Math.PI / 180));
 
 		public void Rectangle (double x, double y, double width, double height) => MoveTo (x, y);
 		public void Rectangle (Rectangle rectangle) => Rectangle (rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
-		public void Rectangle (Point p, double width, double height) => Rectangle (p.X, p.Y, width, height);
 
 		public void RoundRectangle (double x, double y, double width, double height, double radius) => MoveTo (x, y);
 		public void RoundRectangle (Rectangle rectangle, double radius) => RoundRectangle (rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height, radius);
-		public void RoundRectangle (Point p, double width, double height, double radius) => RoundRectangle (p.X, p.Y, width, height, radius);
 
 		public virtual void Dispose ()
 		{

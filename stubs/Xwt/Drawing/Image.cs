@@ -50,8 +50,6 @@ namespace Xwt.Drawing
 
 		public static Image FromResource (string resource) => FromResource (Assembly.GetCallingAssembly (), resource);
 
-		public static Image FromResource (Type type, string resource) => FromResource (type.Assembly, resource);
-
 		public static Image FromResource (Assembly assembly, string resource)
 		{
 			if (string.IsNullOrEmpty (resource)) // no such resource: the same placeholder as for a missing one
@@ -105,9 +103,6 @@ namespace Xwt.Drawing
 			return WithSize (s.Width * f, s.Height * f);
 		}
 		public Image WithBoxSize (double maxSize) => WithBoxSize (maxSize, maxSize);
-		public Image WithBoxSize (Size size) => WithBoxSize (size.Width, size.Height);
-		public Image Scale (double scale) => WithSize (Width * scale, Height * scale);
-		public Image WithAlpha (double alpha) => new Image (this) { Alpha = alpha };
 
 		public BitmapImage ToBitmap () => new BitmapImage (this);
 		public BitmapImage ToBitmap (double scaleFactor, ImageFormat format = ImageFormat.Other) => new BitmapImage (this);
@@ -115,12 +110,6 @@ namespace Xwt.Drawing
 		public void Save (string file, ImageFileType fileType)
 		{
 			File.WriteAllBytes (file, Data ?? Array.Empty<byte> ());
-		}
-
-		public void Save (Stream stream, ImageFileType fileType)
-		{
-			var d = Data ?? Array.Empty<byte> ();
-			stream.Write (d, 0, d.Length);
 		}
 
 		public virtual void Dispose ()

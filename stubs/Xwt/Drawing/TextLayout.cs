@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace Xwt.Drawing
 {
-	public enum TextTrimming { Word, WordElipsis, Middle }
-
 	abstract class TextAttribute
 	{
 		public int StartIndex { get; set; }
@@ -23,12 +21,6 @@ namespace Xwt.Drawing
 		{
 		}
 
-		public TextLayout (Context ctx)
-		{
-			if (ctx != null)
-				Font = ctx.Font;
-		}
-
 		public TextLayout (Canvas canvas)
 		{
 			if (canvas != null)
@@ -39,12 +31,8 @@ namespace Xwt.Drawing
 		public Font Font { get; set; } = Font.SystemFont;
 		public double Width { get; set; } = -1;
 		public double Height { get; set; } = -1;
-		public TextTrimming Trimming { get; set; }
-		public Alignment TextAlignment { get; set; }
 		public WrapMode WrapMode { get; set; } = WrapMode.Word;
-		public double Baseline => Font.Size * 0.8;
 
-		public void ClearAttributes () => attributes.Clear ();
 		public void SetFontWeight (FontWeight weight, int startIndex, int count) => attributes.Add (new FontWeightTextAttribute { Weight = weight, StartIndex = startIndex, Count = count });
 
 		double CharWidth => Font.Size * 0.55;
@@ -81,13 +69,6 @@ namespace Xwt.Drawing
 			if (Height > 0)
 				h = Math.Min (h, Height);
 			return new Size (Math.Ceiling (w), Math.Ceiling (h));
-		}
-
-		public IEnumerable<double> GetLinePositions ()
-		{
-			int n = Lines ().Count;
-			for (int i = 0; i < n; i++)
-				yield return i * LineHeight;
 		}
 
 		public void Dispose ()
