@@ -101,6 +101,10 @@ namespace WelreLio.Windows.UpdateHelper
                 catch(Exception ex)
                 {
                     MessageBox.Show($"Exception: {ex}", "Alert", MessageBoxButton.OK, MessageBoxImage.Warning);
+                    this.Dispatcher.Invoke(() =>
+                    {
+                        Application.Current.Shutdown();
+                    });
                 }
             }
         }
