@@ -139,7 +139,7 @@ namespace SELREREX
                     logger.Info("Notified existing instance of request to open file");
                     return;
                 }
-                pendingFileOpenRequest = openFileRequest;
+                pendingFileOpenRequest = args[0];
             }
 
             // This runs after the URL and file hand-off attempts, so a request that reached a
