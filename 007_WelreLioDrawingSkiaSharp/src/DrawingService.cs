@@ -105,6 +105,7 @@ namespace WelreLio.Drawing.SkiaSharp
         /// </summary>
         public void DrawImage(ImageHandle image, ArgbColor gradientStartColor, ArgbColor gradientEndColor, FRectangleF destination, FRectangleF imageBounds, ImagePlacement placement)
         {
+            BeginPath();
             SKBitmap bitmap = null;
             if (!image.IsEmpty)
                 if (_imageManager.IsImageLoaded(image))
