@@ -271,12 +271,18 @@ namespace Ixlerio.Caching
             RefreshSlot(
                 index);
             var delayIndex = 0;
-            // Walks following rows until the first one nobody holds.
+            var level = _container.GetLevel(
+                index);
+            // Walks the descendants of the row, skipping rows nobody holds.
             for (var i = index + 1; i < _slots.Count; i++)
             {
-                if (_slots[i].PinCount == 0)
+                if (_container.GetLevel(i) <= level)
                 {
                     break;
+                }
+                if (_slots[i].PinCount == 0)
+                {
+                    continue;
                 }
                 _slots[i].PinCount -= 1;
                 // Refreshes only on the 1-to-0 change, when the last holder lets go.
@@ -351,7 +357,7 @@ namespace Ixlerio.Caching
         {
             // Pending indices would point at shifted rows, so all are dropped.
             _pending.Clear();
-            _slots.RemoveRange(args.Index - 1, args.Count);
+            _slots.RemoveRange(args.Index, args.Count);
         }
         private void OnCollapsed(object sender, DocumentChangeArgs args)
         {

@@ -271,10 +271,12 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
 			apexRes[index].selectiveFirst = false;
 			Release(index);
 			int j = 0;
-			// Stops at the first uncovered entry, so only the run that PenDown covered is walked.
+			int level = apexRls.ApexDepth(index);
+			// Stops at the first uncovered entry or at the end of the entry's branch, so only the
+			// run that PenDown covered is walked.
 			for (int i = index + 1; i < apexRes.Count; i++)
 			{
-				if (apexRes[i].depth == 0)
+				if (apexRes[i].depth == 0 || apexRls.ApexDepth(i) <= level)
 				{
 					break;
 				}

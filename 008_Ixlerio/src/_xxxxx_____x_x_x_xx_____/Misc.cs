@@ -275,9 +275,10 @@ namespace Ixlerio._xxxxx_____x_x_x_xx_____
 			_items[index].Collapsed = false;
 			InvalidateItem(index);
 			int order = 0;
+			int parentDepth = _list.___xxx__x____xxxxxxx(index);
 			for (int j = index + 1; j < _items.Count; j++)
 			{
-				if (_items[j].HiddenCount == 0)
+				if (_items[j].HiddenCount == 0 || _list.___xxx__x____xxxxxxx(j) <= parentDepth)
 				{
 					break;
 				}
@@ -351,7 +352,7 @@ namespace Ixlerio._xxxxx_____x_x_x_xx_____
 		private void OnItemsRemoved(object sender, _xx_xxxx___xxx_x__x____ e)
 		{
 			_pending.Clear();
-			_items.RemoveRange(e.___x_x_x_xx___xx__xx____ - 1, e.___x___x______x_x_xxx_x);
+			_items.RemoveRange(e.___x_x_x_xx___xx__xx____, e.___x___x______x_x_xxx_x);
 		}
 
 		private void OnItemChanged(object sender, _xx_xxxx___xxx_x__x____ e)
