@@ -210,10 +210,11 @@ namespace CalsaVia {
             _modifiers[keyCode].RepeatEnabled = false;
             RefreshKey(keyCode);
 
+            int level = _ixlerio.GetLevel(keyCode);
             int i = 0;
-            // The walk stops at the first key with no enabled ancestor.
+            // The walk stops at the end of the subtree or at the first key with no enabled ancestor.
             for (int key = keyCode + 1; key < _modifiers.Count; key++) {
-                if (_modifiers[key].ParentCount == 0)
+                if (_ixlerio.GetLevel(key) <= level || _modifiers[key].ParentCount == 0)
                     break;
 
                 _modifiers[key].ParentCount--;
@@ -308,7 +309,7 @@ namespace CalsaVia {
             // All scheduled repeats are dropped, since the key codes after a removal shift.
             _repeatingKeys.Clear();
 
-            _modifiers.RemoveRange(args.Index - 1, args.Count);
+            _modifiers.RemoveRange(args.Index, args.Count);
         }
 
         private void OnKeyRemoving(object sender, KeyArgs args) {
