@@ -188,6 +188,7 @@ namespace Ixlerio.Caching
         public void Rebuild()
         {
             _slots.Clear();
+            _pending.Clear();
             for (int i = 0; i < _container.ItemCount; i++)
             {
                 _slots

@@ -135,6 +135,7 @@ namespace CalsaVia {
         /// </summary> ************************************************
         public void Clear() {
             _modifiers.Clear();
+            _repeatingKeys.Clear();
 
             for (int i = 0; i < _ixlerio.KeyCount; i++) {
                 _modifiers.Add(new ModifierData());

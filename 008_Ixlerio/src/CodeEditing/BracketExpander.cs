@@ -116,6 +116,7 @@ namespace Ixlerio.CodeEditing
         public void Rebuild()
         {
             foldStates.Clear();
+            folds.Clear();
             for (int lineIndex = 0; lineIndex < folder.LinesSpanned; lineIndex++)
                 foldStates.Add(new FoldState());
         }
@@ -165,6 +166,7 @@ namespace Ixlerio.CodeEditing
         {
             foldStates[line].folded = false;
             UpdateZ(line);
+            int lineCloseDepth = folder.GetLineClosingDepth(line);
             int bubbleDepth = 0;
             // Walks the run of enclosed lines that follows the fold. Only the change from 1 to 0
             // updates Z.
@@ -172,6 +174,8 @@ namespace Ixlerio.CodeEditing
             {
                 if (foldStates[subLine].pokeCount == 0)
                     break;
+                if (subLine >= folder.LinesSpanned || folder.GetLineClosingDepth(subLine) <= lineCloseDepth)
+                    break;    // The top-level bracket has been closed
                 foldStates[subLine].pokeCount--;
                 if (foldStates[subLine].pokeCount == 0)
                     UpdateZ(subLine, bubble ? bubbleDepth++ : 0);
@@ -244,7 +248,7 @@ namespace Ixlerio.CodeEditing
         {
             // A removal shifts line indices, so pending slides are dropped rather than remapped.
             folds.Clear();
-            foldStates.RemoveRange(v.line - 1, v.lineCount);
+            foldStates.RemoveRange(v.line, v.lineCount);
         }
 
         void LineClosingBracketChanged(object sender, Datums.BracketExpander.LineEvent v)

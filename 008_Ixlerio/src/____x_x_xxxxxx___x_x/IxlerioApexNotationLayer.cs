@@ -203,6 +203,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
 		public void CreateApexRes()
 		{
 			apexRes.Clear();
+			penListeners.Clear();
 			for (int i = 0; i < apexRls.siz; i++)
 			{
 				apexRes.Add(new ApexFal.ApexRes());

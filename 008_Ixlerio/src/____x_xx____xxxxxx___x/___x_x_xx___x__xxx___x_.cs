@@ -142,6 +142,7 @@ public class ___x_x_xx___x__xxx___x_
 	public void _x_x__xxxxxx_xxxxx_x____()
 	{
 		_items.Clear();
+		_pendingRefreshes.Clear();
 
 		for (var i = 0; i < _model._x_x_xx_x_x__x__x_xx_x; i++) { _items.Add(new ItemState()); }
 	}

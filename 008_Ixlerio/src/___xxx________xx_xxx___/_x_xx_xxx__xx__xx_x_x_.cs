@@ -140,6 +140,7 @@ namespace Ixlerio.___xxx________xx_xxx___
             // Discards all collapse and hidden state and gives every model row a fresh, visible
             // entry.
             _rows.Clear();
+            _animatingRows.Clear();
             for (int i = 0; i < _model.___x____xxxx__xx_xx_; i++)
             {
                 _rows.Add(new RowState());

@@ -138,6 +138,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
         public void ______x_xx_____xxx__x_()
         {
             lineStates.Clear();
+            animatingLines.Clear();
             for (int i = 0; i < document.___x__xx__x__x__x__x__x; i++)
             {
                 lineStates.Add(new LineState());

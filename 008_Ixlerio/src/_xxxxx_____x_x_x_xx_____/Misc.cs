@@ -205,6 +205,7 @@ namespace Ixlerio._xxxxx_____x_x_x_xx_____
 		public void _xxx__x_x_xxxx_xx_xxxx_()
 		{
 			_items.Clear();
+			_pending.Clear();
 			for (int i = 0; i < _list.__x_x_x_xxxx_x_______; i++)
 			{
 				_items.Add(new ItemState());
