@@ -148,7 +148,7 @@ partial class IxlerioEditor
 		}
 		else
 		{
-			level.__x_xx_xxx__x_x_x_xxx___ = level.__xxx__xx_x_x_x__x______ = fold ? lineEnd : lineStart;
+			level.__x_xx_xxx__x_x_x_xxx___ = level.__xxx__xx_x_x_x__x______ = fold ? lineStart : lineEnd;
 		}
 
 		return new(level);
