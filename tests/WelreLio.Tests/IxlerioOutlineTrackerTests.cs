@@ -6,7 +6,7 @@ namespace WelreLio.Tests
 {
     public class IxlerioOutlineTrackerTests
     {
-        // A name outline marks column 1; moving the pointer picks the nearest entry boundary (from 1 on),
+        // A name outline marks column 1; moving the pointer picks the nearest entry boundary (from 0 on),
         // clears the initial state once the pointer is more than 5 away, and only a drop beyond the
         // marked column and the one after it counts as away from the position.
         [Fact]

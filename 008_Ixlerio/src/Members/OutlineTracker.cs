@@ -162,12 +162,11 @@ namespace Ixlerio.Members
 		internal int GetPointerIndex()
 		{
 			var nameLine = Layout.GetNameLine(Outline.Name.NameIndex);
-			// The loop starts at 1, so index 0 is returned only when the name has fewer than two
-			// entries.
+			// The loop covers the boundary before each entry, the first one included.
 			int best = 0;
 			// A negative distance means that nothing has been measured yet.
 			float bestDistance = -1;
-			for(int i = 1; i < nameLine.Count; ++i)
+			for(int i = 0; i < nameLine.Count; ++i)
 			{
 				float x = nameLine.GetOffset(i) + view.OriginX;
 				float distance = Math.Abs(PointerPoint.X - x);
