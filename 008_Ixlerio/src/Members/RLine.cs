@@ -5,10 +5,10 @@ namespace Ixlerio.Members
 	public class RLine : ROutline
 	{
 		/// <summary>
-		/// One drawing is shared by all lines of each direction, so the selection state of
-		/// whichever line first asks is what gets recorded.
+		/// One drawing is shared by all lines of each direction and selection state.
 		/// </summary>
 		private static SKPicture horizontalPicture, verticalPicture;
+		private static SKPicture selectedHorizontalPicture, selectedVerticalPicture;
 
 		public RLine(RBoard board, SKRect bounds, SKRect hitBounds,
 			Ixlerio.TextModel.TextPosition position, RFood.NameRef name, bool isHorizontal, bool isSelected)
@@ -21,12 +21,24 @@ namespace Ixlerio.Members
 		{
 			if(IsHorizontal)
 			{
+				if(IsSelected)
+				{
+					if(selectedHorizontalPicture == null)
+						selectedHorizontalPicture = CreatePicture();
+					return selectedHorizontalPicture;
+				}
 				if(horizontalPicture == null)
 					horizontalPicture = CreatePicture();
 				return horizontalPicture;
 			}
 			else
 			{
+				if(IsSelected)
+				{
+					if(selectedVerticalPicture == null)
+						selectedVerticalPicture = CreatePicture();
+					return selectedVerticalPicture;
+				}
 				if(verticalPicture == null)
 					verticalPicture = CreatePicture();
 				return verticalPicture;
@@ -74,11 +86,13 @@ namespace Ixlerio.Members
 		public static void ResetHorizontalPicture()
 		{
 			horizontalPicture = null;
+			selectedHorizontalPicture = null;
 		}
 
 		public static void ResetVerticalPicture()
 		{
 			verticalPicture = null;
+			selectedVerticalPicture = null;
 		}
 
 		public override bool IsInteractive
