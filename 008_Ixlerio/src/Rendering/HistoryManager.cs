@@ -10,6 +10,8 @@ namespace Ixlerio.Rendering {
 
     private List<HistoryItem> histories = new List<HistoryItem>();
 
+    private bool rebuildPending = false;
+
     public HistoryManager(DocumentRenderer renderer, LightIxlerio editControl) {
       documentRenderer = renderer;
       richEditControl = editControl;
@@ -39,9 +41,17 @@ namespace Ixlerio.Rendering {
       documentRenderer?.RecalculateLayout();
       RebuildAll();
       documentRenderer?.TriggerRedrawZone(0f, 0, 0f);
+      rebuildPending = true;
     }
 
     private void RichEditControl_TextChanged(object sender, LinesChangedEventArgs e) {
+      if (rebuildPending) {
+        rebuildPending = false;
+        RebuildAll();
+        documentRenderer?.TriggerRedrawZone(0f, 0, 0f);
+        return;
+      }
+
       UpdateLine(e.LineIndex, true);
       documentRenderer?.InvalidateLine(e.LineIndex);
     }
@@ -60,6 +70,7 @@ namespace Ixlerio.Rendering {
       // surviving lines.
       RemoveRange(e.LineIndex, e.LineIndex + e.LineCount - 1);
       ShiftLines(e.LineIndex, -e.LineCount);
+      UpdateLine(e.LineIndex, true);
     }
 
     private void RebuildAll() {
