@@ -85,7 +85,7 @@ namespace Ixlerio.Rendering {
 
             var scrollStack = new Stack<ScrollPoint>();
             foreach( var block in blocks ) {
-                if( block.Kind == BlockKind.ScrollPoint && !block.IsClosing ) {
+                if( block.Kind == BlockKind.ScrollPoint && block.IsClosing ) {
                     // start scroll point range
                     scrollOpenCount++;
                     var newPoint = new ScrollPoint(

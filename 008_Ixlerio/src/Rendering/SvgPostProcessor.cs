@@ -92,7 +92,7 @@ namespace Ixlerio.Rendering
             Stack<StyleRange> open = new Stack<StyleRange>();
             foreach (MarkupToken token in tokens)
             {
-                if (token.Kind == MarkupTokenKind.GroupStart && !token.IsComplete)
+                if (token.Kind == MarkupTokenKind.GroupStart && token.IsComplete)
                 {
                     depth++;
                     // End stays -1 until the matching end token arrives; a group that never closes

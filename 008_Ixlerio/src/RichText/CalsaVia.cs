@@ -88,7 +88,7 @@ namespace Ixlerio.RichText
             System.Collections.Generic.Stack<SpanStyleMap.StyleRange> openRanges = new System.Collections.Generic.Stack<SpanStyleMap.StyleRange>();
             foreach (Ixlerio.RichText.MarkupToken token in tokens)
             {
-                if (token.Type == Ixlerio.RichText.MarkupTokenType.SpanStart && !token.IsClosing)
+                if (token.Type == Ixlerio.RichText.MarkupTokenType.SpanStart && token.IsClosing)
                 {
                     depth++;
                     range = new SpanStyleMap.StyleRange(token.Position - offset, -1, depth);

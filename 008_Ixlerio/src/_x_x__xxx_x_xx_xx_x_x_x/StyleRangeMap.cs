@@ -20,7 +20,7 @@ public class StyleRangeMap
         foreach (_x_x______x_xxxxxxxx_x__ token in tokens)
         {
             if (token._xxx__x_xx_xxx__xxx_xx == _x__x_xxxx__x___x_x_xx_._x________xx_x_x_xxxxxx_ &&
-                    !token.___x_x_x_xxx_____x_x_xx_)
+                    token.___x_x_x_xxx_____x_x_xx_)
             {
                 depth++;
 
