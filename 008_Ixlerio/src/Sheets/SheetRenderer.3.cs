@@ -49,8 +49,8 @@ namespace Ixlerio.Sheets
                 DrawGridLines(canvas, bounds);
             }
 
-            // Half-open: lastLine itself is not drawn.
-            for (int line = firstLine; line < lastLine; line++)
+            // Inclusive: lastLine itself is drawn.
+            for (int line = firstLine; line <= lastLine; line++)
             {
                 if (lineSegments.ContainsKey(line))
                 {
@@ -270,6 +270,7 @@ namespace Ixlerio.Sheets
             if (overlay.IsVisible && bounds.IntersectsWith(overlay.Bounds))
             {
                 float scale = View.Scale;
+                canvas.DrawRect(overlay.Bounds, overlayFillPaint);
                 ImageData image = overlay.Content.Watermark.Image;
                 if (image.IsLoaded)
                 {
@@ -308,7 +309,6 @@ namespace Ixlerio.Sheets
                 TextDrawer.DrawShadow(canvas, captionPaint, overlay.Content.Watermark, overlay.Bounds, overlay.Caption);
                 captionPaint.Color = Canvas.CaptionColor;
                 TextDrawer.DrawText(canvas, captionPaint, overlay.Content.Watermark, overlay.Bounds, overlay.Caption);
-                canvas.DrawRect(overlay.Bounds, overlayFillPaint);
                 canvas.DrawRect(overlay.Bounds, overlayBorderPaint);
             }
 
