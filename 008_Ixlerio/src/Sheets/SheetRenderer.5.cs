@@ -44,7 +44,7 @@ namespace Ixlerio.Sheets
             do
             {
                 top = Metrics.RowTop(row) + LineHeight;
-                bottom = Metrics.RowBottom(row);
+                bottom = Metrics.RowBottom(row) + LineHeight;
                 canvas.DrawRect(new SKRect(left, top, right, bottom), cellPaint);
                 row++;
             }
