@@ -69,7 +69,7 @@ namespace Ixlerio.Sheets
             {
                 return !WelreLio.BubbleSide.CharacterPairs.IsSeparator(before) && !WelreLio.BubbleSide.CharacterPairs.IsSeparator(after);
             }
-            else if ((move == CursorMove.WordLeft || move == CursorMove.WordRight) && (WelreLio.BubbleSide.CharacterPairs.IsWordChar(before) && !WelreLio.BubbleSide.CharacterPairs.IsWordChar(after)))
+            else if ((move == CursorMove.WordLeft || move == CursorMove.WordRight) && (WelreLio.BubbleSide.CharacterPairs.IsWordChar(before) && WelreLio.BubbleSide.CharacterPairs.IsWordChar(after)))
             {
                 return true;
             }
@@ -381,7 +381,7 @@ namespace Ixlerio.Sheets
                 {
                     mergeIndex = 0;
                 }
-                result = merges[mergeIndex].End;
+                result = merges.Count > 0 ? merges[mergeIndex].End : result;
             }
             else if (move == CursorMove.MergeStart)
             {
@@ -393,7 +393,7 @@ namespace Ixlerio.Sheets
                 {
                     mergeIndex = merges.Count - 1;
                 }
-                result = merges[mergeIndex].Start;
+                result = merges.Count > 0 ? merges[mergeIndex].Start : result;
             }
             else if (move == CursorMove.NextToken)
             {

@@ -260,7 +260,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 					var blocks = ___x_xxx___xxx_x_x___x__.__xxxx___xxx_xx___x_x_x();
 					var index = _x_x_xxx_xx_____xxx_x_x_.____xx___x_x__xx__xxx_x_(coord, blocks);
 					if (index == -1) index = 0;
-					target = blocks[index].__xxx_xx___x_xxxx_xx_xx;
+					target = blocks.Count > 0 ? blocks[index].__xxx_xx___x_xxxx_xx_xx : target;
 				}
 				break;
 				case _xx_x_________xx__x_._xxx_xx___x___x_x____x:
@@ -270,7 +270,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 					var blocks = ___x_xxx___xxx_x_x___x__.__xxxx___xxx_xx___x_x_x();
 					var index = _x_x_xxx_xx_____xxx_x_x_.____xx___x_x__xx__xxx_x_(coord, blocks);
 					if (index == -1) index = blocks.Count - 1;
-					target = blocks[index].__xx__xx__xx_xxx__xx_x__;
+					target = blocks.Count > 0 ? blocks[index].__xx__xx__xx_xxx__xx_x__ : target;
 				}
 				break;
 				case _xx_x_________xx__x_._____xxx___x_xx__xx____:
