@@ -16,6 +16,7 @@ namespace Ixlerio.TextHandling
         public readonly int BasePageWidth;
         [JsonProperty("DefaultFontWeight")]
         public int DefaultFontWeight = TextSecularSize.DefaultFontWeight;
+        [JsonProperty("TitleSizeIncreaseRate")]
         private float _titleSizeIncreaseRate = BasePageSettings.TitleSizeIncreaseRates[2];
         [JsonProperty("FontFamilyDict")]
         private readonly Dictionary<TextProp, string> FontFamilyDict = new Dictionary<TextProp, string>();
@@ -44,6 +45,8 @@ namespace Ixlerio.TextHandling
         {
             DefaultFontFamily = other.DefaultFontFamily;
             BasePageWidth = other.BasePageWidth;
+            DefaultFontWeight = other.DefaultFontWeight;
+            _titleSizeIncreaseRate = other._titleSizeIncreaseRate;
             FontFamilyDict = new Dictionary<TextProp, string>(other.FontFamilyDict);
             FontWeightDict = new Dictionary<TextProp, int>(other.FontWeightDict);
             FontItalicDict = new Dictionary<TextProp, bool>(other.FontItalicDict);
