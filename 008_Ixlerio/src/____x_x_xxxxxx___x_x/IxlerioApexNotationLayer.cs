@@ -372,7 +372,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
 		{
 			// Pending timers hold indices that would no longer match once entries are removed.
 			penListeners.Clear();
-			apexRes.RemoveRange(event_args.apexPos - 1, event_args.num);
+			apexRes.RemoveRange(event_args.apexPos, event_args.num);
 		}
 
 		private void ApplySetValue(object invokerObject, ApexAddedEventArgs event_args)
