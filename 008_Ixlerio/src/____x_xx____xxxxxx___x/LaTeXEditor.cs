@@ -223,7 +223,7 @@ public partial class LaTeXEditor
 	}
 	internal bool ArePreviousLinesGrid(int lineIndex)
 	{
-		while (lineIndex > 1)
+		while (lineIndex > 0)
 		{
 			lineIndex--;
 			if (!IsGridLine(lineIndex))

@@ -203,7 +203,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 		}
 
 		internal bool PrecedingLinesClosed(int lineIndex) {
-			while (lineIndex > 1) {
+			while (lineIndex > 0) {
 				lineIndex--;
 				if (!LineHasCloseMarker(lineIndex)) {
 					return false;

@@ -262,7 +262,7 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
         }
         internal bool ____x__xxx__x__xx____x_x(int lineIndex)
         {
-            while (lineIndex > 1)
+            while (lineIndex > 0)
             {
                 lineIndex--;
                 if (!this.___xx_xxx____xxx_xxx_xx_(lineIndex))
