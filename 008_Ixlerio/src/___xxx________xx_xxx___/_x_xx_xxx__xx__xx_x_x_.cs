@@ -296,7 +296,7 @@ namespace Ixlerio.___xxx________xx_xxx___
             // Pending entries are row indices that the removal shifts, so they are all dropped
             // rather than remapped, and those rows get no timed redraw.
             _animatingRows.Clear();
-            _rows.RemoveRange(e.___x_xxxxx_xx_xxx__x__x - 1, e.___x_____x__xxx__x_xx__x);
+            _rows.RemoveRange(e.___x_xxxxx_xx_xxx__x__x, e.___x_____x__xxx__x_xx__x);
         }
 
         private void OnRowContentChanged(object sender, _x_xxx__xxxxxxx___x_xxxx e)
