@@ -30,17 +30,17 @@ namespace Ixlerio.___xxx________xx_xxx___
             var isCode=___x__xxx__xxx__xx_xxxx(lineIndex)||_xx__x____x__xxx____xxx_._xx____xx____x__xx_xx_(text);
             var rangeStart=0;
             var rangeEnd=0;
-            // The line kind and the range bounds are computed once from the unmodified text, and
-            // every removal below reuses them.
+            // The line kind and the range bounds are computed once from the unmodified text; each
+            // removal below moves the range end back by the characters it took out.
             var lineKind=isCode?__xxx__x___x_x_x_xxxxx_.Code:_xx__x____x__xxx____xxx_._xxx__x__x__x_(text,_xx_x__x_xxx_x____x__x__(lineIndex),out var lineFormat,out rangeStart,out rangeEnd,out var depth,_xxxx_xxx____xxxx__x_x_x);
             // The call at the end makes the same call with the last two arguments swapped, so
             // every removal runs between the two.
             text=_xx__x____x__xxx____xxx_._xx_x_x_x____xxxxxxxxx_(text,"","",lineKind,rangeStart,rangeEnd,__x_x_xxxx____xxx__x_x__,___x_x__x_xx_x_xxxx___xx);
-            _x____xx_x______x_xx___(_x___x_xxxxxxxx_xxx__x_.__x__x__xx__xx__x__xxxx_,ref text,rangeStart,rangeEnd,lineKind);
-            _x____xx_x______x_xx___(_x___x_xxxxxxxx_xxx__x_._xx___xxxxx_x__x_xxxx_,ref text,rangeStart,rangeEnd,lineKind);
-            _x____xx_x______x_xx___(_x___x_xxxxxxxx_xxx__x_._x__xx_x______x____xx_x,ref text,rangeStart,rangeEnd,lineKind);
-            _x____xx_x______x_xx___(_x___x_xxxxxxxx_xxx__x_.____x__xxxxx_x__x_xxx_x_,ref text,rangeStart,rangeEnd,lineKind);
-            _x____xx_x______x_xx___(_x___x_xxxxxxxx_xxx__x_._xx_xx_xxx_x_xx___xxx___,ref text,rangeStart,rangeEnd,lineKind);
+            rangeEnd-=_x____xx_x______x_xx___(_x___x_xxxxxxxx_xxx__x_.__x__x__xx__xx__x__xxxx_,ref text,rangeStart,rangeEnd,lineKind).Sum(range=>range.Item2);
+            rangeEnd-=_x____xx_x______x_xx___(_x___x_xxxxxxxx_xxx__x_._xx___xxxxx_x__x_xxxx_,ref text,rangeStart,rangeEnd,lineKind).Sum(range=>range.Item2);
+            rangeEnd-=_x____xx_x______x_xx___(_x___x_xxxxxxxx_xxx__x_._x__xx_x______x____xx_x,ref text,rangeStart,rangeEnd,lineKind).Sum(range=>range.Item2);
+            rangeEnd-=_x____xx_x______x_xx___(_x___x_xxxxxxxx_xxx__x_.____x__xxxxx_x__x_xxx_x_,ref text,rangeStart,rangeEnd,lineKind).Sum(range=>range.Item2);
+            rangeEnd-=_x____xx_x______x_xx___(_x___x_xxxxxxxx_xxx__x_._xx_xx_xxx_x_xx___xxx___,ref text,rangeStart,rangeEnd,lineKind).Sum(range=>range.Item2);
             text=_xx__x____x__xxx____xxx_._xx_x_x_x____xxxxxxxxx_(text,"","",lineKind,rangeStart,rangeEnd,___x_x__x_xx_x_xxxx___xx,__x_x_xxxx____xxx__x_x__);
             // An edit is recorded only when something was removed, so an unchanged line adds no
             // undo step.
@@ -93,6 +93,7 @@ namespace Ixlerio.___xxx________xx_xxx___
             // Remainders above the threshold are read as negative offsets by taking one M off.
             if(offset>__x____x_xxx__x_xx_){
                 offset-=(int)_x_____x__xx_xx__x__xx;
+                line++;
             }
             return _x_x_xx_x_x__xxx___xxx__(new _xx_x_____xxxx_x_____xx_(line,0),offset,true);
         }

@@ -22,11 +22,11 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 			Int32 detectedCount;
 			contentKind = isCode ? ____xxxxx_xxx_x__xx_xx_x.Code : __x__x__xxxx__x_xxxx__._x_xxx__xx__xx__x___x___(text, _xx_____xx_x__xx_xxx__x_(_x_x__xx_x_xx____xx), out detected, out rangeStart, out rangeEnd, out detectedCount, _x____x_____xxxxxxxx_xx);
 			text = __x__x__xxxx__x_xxxx__._xx__xxx_xxxxx_xx_x__x_x(text, "", "", contentKind, rangeStart, rangeEnd, _x____xx__xx___x___x___, _x___xxxxx____x________);
-			_xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x._xx__xxxx___xx_xx___x_, ref text, rangeStart, rangeEnd, contentKind);
-			_xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x._x__xx__x__x__xx_xxx, ref text, rangeStart, rangeEnd, contentKind);
-			_xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x._____x_x________x__xx_xx, ref text, rangeStart, rangeEnd, contentKind);
-			_xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x.__xx___x____x_x_x_xx, ref text, rangeStart, rangeEnd, contentKind);
-			_xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x._x___xxx___xxxxxxxxx_xxx, ref text, rangeStart, rangeEnd, contentKind);
+			rangeEnd -= _xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x._xx__xxxx___xx_xx___x_, ref text, rangeStart, rangeEnd, contentKind).Sum(range => range.Item2);
+			rangeEnd -= _xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x._x__xx__x__x__xx_xxx, ref text, rangeStart, rangeEnd, contentKind).Sum(range => range.Item2);
+			rangeEnd -= _xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x._____x_x________x__xx_xx, ref text, rangeStart, rangeEnd, contentKind).Sum(range => range.Item2);
+			rangeEnd -= _xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x.__xx___x____x_x_x_xx, ref text, rangeStart, rangeEnd, contentKind).Sum(range => range.Item2);
+			rangeEnd -= _xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x._x___xxx___xxxxxxxxx_xxx, ref text, rangeStart, rangeEnd, contentKind).Sum(range => range.Item2);
 			text = __x__x__xxxx__x_xxxx__._xx__xxx_xxxxx_xx_x__x_x(text, "", "", contentKind, rangeStart, rangeEnd, _x___xxxxx____x________, _x____xx__xx___x___x___);
 			if (originalText != text) {
 				__xxx_x___x__xxx__x_x_xx blockStart = new __xxx_x___x__xxx__x_x_xx(_x_x__xx_x_xx____xx, 0);
@@ -64,6 +64,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 			int offset = (int) (_x__x_xx_xx_xx_x_x_x_x__ % __x____x___xx_x_x_xxx__x);
 			if (offset > _xx___x__xxxx_x_x__xx_) {
 				offset -= (int) __x____x___xx_x_x_xxx__x;
+				block++;
 			}
 			return _x__xxxxxx_x___x____xxx_(new __xxx_x___x__xxx__x_x_xx(block, 0), offset, true);
 		}

@@ -40,32 +40,32 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 						___xxxxxxx__x_x_x___x_x_ ,
 						_xx_x_xx_xxxxx_x_x__xxx_ ) ;
 			
-			___xxxx_xxx_____x_x__xx_ ( 
+			end -= ___xxxx_xxx_____x_x__xx_ ( 
 				_x__xxxxxxxx__xx__xx__x_._x_x__x_xx_x_x_x_xx_xxxx , 
 				ref text , 
 				start , end , 
-				format );
-			___xxxx_xxx_____x_x__xx_ ( 
+				format ) . Sum ( range => range . Item2 );
+			end -= ___xxxx_xxx_____x_x__xx_ ( 
 				_x__xxxxxxxx__xx__xx__x_._x__xxx___xxx_x____x_x_x , ref text , 
 				start , end , 
 				format 
-			);
-			___xxxx_xxx_____x_x__xx_ ( 
+			) . Sum ( range => range . Item2 );
+			end -= ___xxxx_xxx_____x_x__xx_ ( 
 				_x__xxxxxxxx__xx__xx__x_.__xx_xxx_______xxx____x_ , ref text , 
 				start , end , 
 				format 
-			);
+			) . Sum ( range => range . Item2 );
 			
-			___xxxx_xxx_____x_x__xx_ ( 
+			end -= ___xxxx_xxx_____x_x__xx_ ( 
 				_x__xxxxxxxx__xx__xx__x_.__x_xxx___xx_x________ , 
 				ref text , start , 
 				end , format 
-			);
-			___xxxx_xxx_____x_x__xx_ ( 
+			) . Sum ( range => range . Item2 );
+			end -= ___xxxx_xxx_____x_x__xx_ ( 
 				_x__xxxxxxxx__xx__xx__x_._x__x_____________xx_x , ref text , 
 				start , end , 
 				format 
-			);
+			) . Sum ( range => range . Item2 );
 			text =  
 				___xx___xxxxx__xxx____x.__x____x_xxxxxx_xxxxx___ ( 
 					text , 
@@ -150,6 +150,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			int offset = ( int ) ( encoded % ___xxx_xxxx__xx___xxxx ) ;
 			if(offset > __x___x_xx__x_xx_____x__){
 				offset -= ___xxx_xxxx__xx___xxxx ;
+				line++;
 			}
 
 			return _xx__xxxxxxx___xxx_xx ( 
