@@ -120,6 +120,7 @@ namespace Ixlerio.Caching
             // refresh the row a second time.
             if (delayIndex == 0)
             {
+                _slots[index].ExpiresAt = DateTime.MinValue;
                 RefreshSlot(index);
                 if (_pending.Contains(
                     index))

@@ -79,6 +79,7 @@ namespace CalsaVia {
             // A count of zero means no delay: the key is refreshed straight away and dropped from
             // the schedule.
             if (newRepeatCount == 0) {
+                _modifiers[keyCode].NextRepeat = DateTime.MinValue;
                 // any case where we're not repeating
                 RefreshKey(keyCode);
                 if (_repeatingKeys.Contains(keyCode)) {

@@ -52,6 +52,7 @@ namespace Ixlerio.CodeEditing
         {
             if (bubbleDepth == 0)
             {
+                foldStates[lineIndex].slideDest = DateTime.MinValue;
                 UpdateZ(lineIndex);
                 if (folds.Contains(lineIndex))
                     folds.Remove(lineIndex);

@@ -127,6 +127,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
 			// A zero length releases at once and drops any pending timed release for the entry.
 			if (timerLength == 0)
 			{
+				apexRes[index].penReleaseTime = DateTime.MinValue;
 				Release(index);
 				if (penListeners.Contains(index))
 				{

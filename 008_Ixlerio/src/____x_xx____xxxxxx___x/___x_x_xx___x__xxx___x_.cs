@@ -73,7 +73,7 @@ public class ___x_x_xx___x__xxx___x_
 	private void OnItemsRemoved(object sender, __x_xx___x___x_x__xxx__x e)
 	{
 		_pendingRefreshes.Clear();
-		_items.RemoveRange(e.____x__x_x___x_x_xxxx_x_ - 1, e.____x______xxxxx__xxxx);
+		_items.RemoveRange(e.____x__x_x___x_x_xxxx_x_, e.____x______xxxxx__xxxx);
 	}
 
 	private void OnItemChanged(object sender, __x_xx___x___x_x__xxx__x e)
@@ -94,6 +94,7 @@ public class ___x_x_xx___x__xxx___x_
 	{
 		if (delay == 0)
 		{
+			_items[index].RefreshAt = DateTime.MinValue;
 			RefreshItem(index);
             
 			if (_pendingRefreshes.Contains(index)) { _pendingRefreshes.Remove(index); }
@@ -203,12 +204,13 @@ public class ___x_x_xx___x__xxx___x_
 			false;
 		RefreshItem(index);
 		var staggerCounter = 0;
+		var level = _model._____x_x_____xx_xx_xxx__(index);
         
 		for (var i = index + 1;
 			 i < _items.Count;
 			 i++)
 		{
-			if (_items[i].ShowCount == 0) break;
+			if (_items[i].ShowCount == 0 || _model._____x_x_____xx_xx_xxx__(i) <= level) break;
 
 			_items[i].ShowCount--;
 			if (_items[i].ShowCount == 0)

@@ -62,6 +62,7 @@ namespace Ixlerio.___xxx________xx_xxx___
             // A zero delay redraws at once and cancels any pending timed redraw for the row.
             if (delay == 0)
             {
+                _rows[row].AnimationEnd = DateTime.MinValue;
                 InvalidateRow(row);
                 if (_animatingRows.Contains(row))
                 {
@@ -206,11 +207,12 @@ namespace Ixlerio.___xxx________xx_xxx___
             _rows[row].IsCollapsed = false;
             InvalidateRow(row);
             int num = 0;
-            // Unlike collapse, this walk stops at the first row whose HiddenCount is zero, not at
-            // the end of the branch by depth.
+            int depth = _model.___xx_x_x____xxx____x(row);
+            // This walk stops at the first row whose HiddenCount is zero or at the end of the
+            // branch by depth.
             for (int i = row + 1; i < _rows.Count; i++)
             {
-                if (_rows[i].HiddenCount == 0)
+                if (_rows[i].HiddenCount == 0 || _model.___xx_x_x____xxx____x(i) <= depth)
                 {
                     break;
                 }

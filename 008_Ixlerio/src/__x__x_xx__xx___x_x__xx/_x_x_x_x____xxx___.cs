@@ -73,6 +73,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
         {
             if (delayIndex == 0)
             {
+                lineStates[line].AnimationEnd = DateTime.MinValue;
                 InvalidateLine(line);
                 if (animatingLines.Contains(line))
                 {
@@ -210,11 +211,12 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
             InvalidateLine(line);
 
             int counter = 0;
-            // Walks the contiguous hidden run. A line still hidden by another collapsed ancestor
-            // keeps a nonzero depth.
+            int level = document._x__xxxx_x_xxx___xx_____(line);
+            // Walks the contiguous hidden run within the line's subtree. A line still hidden by
+            // another collapsed ancestor keeps a nonzero depth.
             for (int i = line + 1; i < lineStates.Count; i++)
             {
-                if (lineStates[i].HiddenDepth == 0)
+                if (lineStates[i].HiddenDepth == 0 || document._x__xxxx_x_xxx___xx_____(i) <= level)
                 {
                     break;
                 }
@@ -303,8 +305,8 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
         {
             // Indices shift after removal, so pending animations are dropped instead of redrawn.
             animatingLines.Clear();
-            // The range starts one before the event index, so that index must be at least 1.
-            lineStates.RemoveRange(e.___xxxxx_xx_xx__x_xx_xx_ - 1, e.__xxxxxx___xxx__x_______);
+            // The range starts at the event index.
+            lineStates.RemoveRange(e.___xxxxx_xx_xx__x_xx_xx_, e.__xxxxxx___xxx__x_______);
         }
 
         private void OnLineEdited(object sender, __x_xxxx__xxxxx__xxx___x e)

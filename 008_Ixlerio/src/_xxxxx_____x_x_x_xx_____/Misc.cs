@@ -118,6 +118,7 @@ namespace Ixlerio._xxxxx_____x_x_x_xx_____
 		{
 			if (order == 0)
 			{
+				_items[index].AnimationEnd = DateTime.MinValue;
 				InvalidateItem(index);
 				if (_pending.Contains(index))
 				{
