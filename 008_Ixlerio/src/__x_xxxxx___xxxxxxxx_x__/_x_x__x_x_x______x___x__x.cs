@@ -323,7 +323,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
 		{
 			// Pending indices would point at shifted rows, so they are dropped.
 			pending.Clear();
-			states.RemoveRange(e.__x_x________x_xxxx_x___ - 1, e._x_xxxxxxx____xxxx__x_);
+			states.RemoveRange(e.__x_x________x_xxxx_x___, e._x_xxxxxxx____xxxx__x_);
 		}
 
 		void OnItemChanged(object sender, _xxxx_x_x___xxx__xxx___x e)
