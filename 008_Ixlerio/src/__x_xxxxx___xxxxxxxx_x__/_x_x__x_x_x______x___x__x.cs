@@ -247,12 +247,13 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
 			Redraw(index);
 
 
+			var level = source.__x_____xx_xx_xx__x_x_(index);
 			int order = 0;
 			for (int child = (index + 1); child < states.Count; child++)
 			{
-				// The scan stops at the first visible row, and only rows reaching 0 become visible
-				// again.
-				if (states[child].HiddenCount == 0)
+				// The scan stops at the end of the subtree or at the first visible row, and only rows
+				// reaching 0 become visible again.
+				if (source.__x_____xx_xx_xx__x_x_(child) <= level || states[child].HiddenCount == 0)
 				{
 					break;
 				}

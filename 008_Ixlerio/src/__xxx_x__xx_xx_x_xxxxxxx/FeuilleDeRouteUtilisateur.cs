@@ -211,11 +211,13 @@ namespace Ixlerio.__xxx_x__xx_xx_x_xxxxxxx
             EruptAnimation(arcIndex);
 
             int xh = 0;
-            // Walks forward until a line with a zero count. Each line is decremented, and those
-            // reaching zero get a reveal effect.
+            int depth = _drawingView.GetDepth(arcIndex);
+            // Walks forward through the subtree until a line at or above the parent's depth or a
+            // line with a zero count. Each line is decremented, and those reaching zero get a
+            // reveal effect.
             for (int i = arcIndex + 1; i < allFramesArcs.Count; ++i)
             {
-                if (allFramesArcs[i].hotness == 0)
+                if (_drawingView.GetDepth(i) <= depth || allFramesArcs[i].hotness == 0)
                 {
                     break;
                 }
@@ -291,7 +293,7 @@ namespace Ixlerio.__xxx_x__xx_xx_x_xxxxxxx
             // removal.
             pendingArcsPrediction.Clear();
 
-            allFramesArcs.RemoveRange(e.operationPointer - 1, e.numberOfParametersAffected);
+            allFramesArcs.RemoveRange(e.operationPointer, e.numberOfParametersAffected);
         }
 
         private void OnLineDepthChanged(object sender, OperationEventArgs e)

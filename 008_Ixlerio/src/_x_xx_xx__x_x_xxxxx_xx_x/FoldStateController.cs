@@ -202,12 +202,13 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
         {
             _lineStates[line].IsCollapsed = false;
             InvalidateLine(line);
+            int indent = _document._xx___x__x_xxxx_x_xxx_x(line);
             int nextOrder = 0;
-            // Expanding assumes the hidden lines below form one unbroken run, and stops at the
-            // first visible line.
+            // Expanding walks the block under the header and stops at its end or at the first
+            // visible line.
             for (int child = line + 1; child < _lineStates.Count; child++)
             {
-                if (_lineStates[child].HiddenCount == 0)
+                if (_document._xx___x__x_xxxx_x_xxx_x(child) <= indent || _lineStates[child].HiddenCount == 0)
                 {
                     break;
                 }

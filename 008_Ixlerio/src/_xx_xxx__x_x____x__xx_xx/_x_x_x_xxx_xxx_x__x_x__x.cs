@@ -251,14 +251,19 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 		{
 			_keyStates[index].IsPressed = false;
 			SendKeyEvent(index);
+			int level =
+				_keyChain.__x_x__xxx______xxxx____(
+					index);
 			int repeatCount = 0;
-			// Unlike a press, release stops at the first child that is not held, not at a level
-			// boundary.
+			// Release stops at the first key on the same or a shallower level, or at the first
+			// child that is not held.
 			for (int child = index + 1;
 				child < _keyStates.Count;
 				child++)
 			{
-				if (_keyStates[child].HoldCount == 0)
+				if (_keyChain.__x_x__xxx______xxxx____(
+					child) <= level ||
+					_keyStates[child].HoldCount == 0)
 				{
 					break;
 				}
