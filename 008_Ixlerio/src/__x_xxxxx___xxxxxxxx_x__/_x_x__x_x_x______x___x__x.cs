@@ -167,6 +167,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
 		public void ______xx_____x_x___xx___()
 		{
 			states.Clear();
+			pending.Clear();
 			for (var i = 0; i < source.__xx__x__x_xxx_xxx_x___x; i++)
 			{
 				states.Add(new ItemState());

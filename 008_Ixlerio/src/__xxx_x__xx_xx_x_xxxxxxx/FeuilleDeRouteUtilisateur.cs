@@ -139,6 +139,7 @@ namespace Ixlerio.__xxx_x__xx_xx_x_xxxxxxx
         {
             // Rebuilds one fresh entry per line, which discards all fold and timing state.
             allFramesArcs.Clear();
+            pendingArcsPrediction.Clear();
             for (int i = 0; i < _drawingView.LineCount; ++i)
             {
                 allFramesArcs.Add(new Arcs());

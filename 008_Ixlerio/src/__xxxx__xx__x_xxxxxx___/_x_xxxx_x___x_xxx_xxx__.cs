@@ -125,6 +125,7 @@ public class _x_xxxx_x___x_xxx_xxx__
     public void ___xxxx__xx__x____x_xxxx()
     {
         _xx_____xx___x_x__x_xxx.Clear();
+        _xx__xx_xx_x___xx_.Clear();
         for (int __x_xxx_x_x_xxxxx______ = 0;
             __x_xxx_x_x_xxxxx______ < __x_x_xxxx_x__xx_xxx_xxx.__xxx_xx_x_x_x___xxxxxx_;
             __x_xxx_x_x_xxxxx______++)
@@ -207,9 +208,9 @@ public class _x_xxxx_x___x_xxx_xxx__
     }
 
     /// <summary>
-    /// The index must be below the entry count or the list indexer throws. The walk reads no levels
-    /// because the covered positions after a mark are contiguous, so it stops at the first counter
-    /// already at zero.
+    /// The index must be below the entry count or the list indexer throws. The walk stops at the
+    /// first counter already at zero or at the first position whose level is not deeper than the
+    /// unmarked position's.
     /// </summary>
     public void _xxxxxx_x__x_x____xxxx__(int _____x__xx__xx__xx_xxxx, bool _xx_x_xxx_x_xxxx____x)
     {
@@ -217,6 +218,10 @@ public class _x_xxxx_x___x_xxx_xxx__
             .___x__xx_xx___xxx__x__ = false;
         
         _____x_xx_xx_x_xxxxxx__x(_____x__xx__xx__xx_xxxx);
+
+        int _x_x_x_x_xx__x_xxx_x_ =
+            __x_x_xxxx_x__xx_xxx_xxx._xx_xx_xx_x__xx_x_xx_xx_(
+                _____x__xx__xx__xx_xxxx);
 
         int __x___xx_xx__x_xx__xxxx = 0;
 
@@ -226,7 +231,9 @@ public class _x_xxxx_x___x_xxx_xxx__
             _xx_x_x_x_xxxxxx_xx_xx__++)
         {
             if (_xx_____xx___x_x__x_xxx[_xx_x_x_x_xxxxxx_xx_xx__]
-                    .___x___xxx___xx___xx___x == 0)
+                    .___x___xxx___xx___xx___x == 0 ||
+                __x_x_xxxx_x__xx_xxx_xxx._xx_xx_xx_x__xx_x_xx_xx_(
+                    _xx_x_x_x_xxxxxx_xx_xx__) <= _x_x_x_x_xx__x_xxx_x_)
                 break;
 
             _xx_____xx___x_x__x_xxx[_xx_x_x_x_xxxxxx_xx_xx__].___x___xxx___xx___xx___x--;
@@ -346,7 +353,7 @@ public class _x_xxxx_x___x_xxx_xxx__
         _xx__xx_xx_x___xx_.Clear();
 
         _xx_____xx___x_x__x_xxx.RemoveRange(
-            _x___xxx_xxx_x__x_xxxx_._xxx_x__xx_xx___xxx_x___ - 1,
+            _x___xxx_xxx_x__x_xxxx_._xxx_x__xx_xx___xxx_x___,
             _x___xxx_xxx_x__x_xxxx_._xx__x___xx_xx___xx__x_);
     }
 

@@ -44,6 +44,7 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___
 
         public void ___x__xx__xxx__xx______x() {
             rows.Clear();
+            pendingRows.Clear();
 
             for (int i = 0; i < grid._xx_xx__x_x_xx_x___x_xx; i++) {
                 rows.Add(new RowState());

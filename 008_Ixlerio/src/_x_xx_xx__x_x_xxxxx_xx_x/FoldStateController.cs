@@ -132,6 +132,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
         public void Reset()
         {
             _lineStates.Clear();
+            _pendingLines.Clear();
             for (int i = 0; i < _document._xx___xx_xxx__xx_xxxx__x; i++)
             {
                 _lineStates.Add(new FoldStateController.LineState());

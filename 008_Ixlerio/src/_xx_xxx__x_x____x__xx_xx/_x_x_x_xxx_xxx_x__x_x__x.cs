@@ -161,6 +161,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 		public void ___xx_xx_x__xx______x_x_()
 		{
 			_keyStates.Clear();
+			_pendingKeys.Clear();
 			// Clear first so that repeated calls rebuild one state per chain key instead of
 			// appending.
 			for (int i = 0;
