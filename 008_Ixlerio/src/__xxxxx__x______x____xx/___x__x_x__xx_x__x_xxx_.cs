@@ -11,8 +11,7 @@ namespace Ixlerio.__xxxxx__x______x____xx {
                     int headLength, tailStart;
                     Ixlerio._xxx_x__xxx___x___x_xxx._x_x_x__xxxx_xx__x_x____.__x___xx___xxx__x_x_xxx(lineText, out headLength, out tailStart);
                     // Counts the characters after tailStart. For example, a 12-character line with
-                    // tailStart 9 gives a tailLength of 3, and the caret is compared against this
-                    // value below.
+                    // tailStart 9 gives a tailLength of 3.
                     int tailLength = lineText.Length - tailStart;
                     // With the caret at column 0, a backward delete would join this formula row
                     // onto the row above. That is allowed only when the row above is an empty
@@ -29,7 +28,7 @@ namespace Ixlerio.__xxxxx__x______x____xx {
                                 return;
                             }
                         }
-                    } else if (caret._x____xx_xx___x___x__xxx == tailLength && !backward && row < _x___x__xx_xxxx__x__x_.____x_x_x_x_xx_x_xx_x__ - 1) {
+                    } else if (caret._x____xx_xx___x___x__xxx == _x___x__xx_xxxx__x__x_.____xxxxxx_x____xxx_xxx(row)._x____xx_xx___x___x__xxx && !backward && row < _x___x__xx_xxxx__x__x_.____x_x_x_x_xx_x_xx_x__ - 1) {
                         if (!_x___x__xx_xxxx__x__x_.__x_____x__x_x_xxxx_x_xx(row + 1)) {
                             if (_x___x__xx_xxxx__x__x_.__x_xxxx_xx_xxx__x_x___(row + 1).Length > 0) {
                                 return;
