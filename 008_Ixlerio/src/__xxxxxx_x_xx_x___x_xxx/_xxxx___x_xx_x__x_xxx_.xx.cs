@@ -48,11 +48,10 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
             if (____x_x__x_x__x_xxxxx__.__xxxxxx_x_____xx___xx__)
             {
                 int _xx__xxx___x_xxx_xx_ = ____x_x__x_x__x_xxxxx__._______x____x__xx_x__x__.Length;
-                // Fixed-size counting: the width divided by a per-character factor scaled by the
-                // text length, capped at the length. Each character of a 10-character text gets
-                // the factor times 10, so a 400 width with factor 2 gives 400 / 20 = 20, capped to
-                // 10.
-                return Math.Min(_xx__xxx___x_xxx_xx_, (int)(__xx__x___xxx__xx_x__x_ / (this._xx_x_x__x__xx___xx__x_x * _xx__xxx___x_xxx_xx_)));
+                // Fixed-size counting: the width divided by a per-character factor, capped at the
+                // length. For a 10-character text, a 400 width with factor 2 gives 400 / 2 = 200,
+                // capped to 10.
+                return Math.Min(_xx__xxx___x_xxx_xx_, (int)(__xx__x___xxx__xx_x__x_ / this._xx_x_x__x__xx___xx__x_x));
             }
             // The paint is shared, so typeface, bold, skew and size are all set again on every
             // call; leaving one out would keep the previous text's style.
