@@ -754,7 +754,17 @@ namespace Ixlerio._x___x_x____x___x____x__
                         // lock.
                         _xxxx_x_xx_xx_xxx_x___x_.__xxxx_x__xxx_x_xxxx_(() =>
                         {
-                            RemoveCanvas(removeIndex);
+                            // The slot is checked again on the main thread, since an earlier
+                            // queued removal or a reactivation may have changed it meanwhile.
+                            lock (_canvasLock)
+                            {
+                                if (_canvases[removeIndex] != null &&
+                                    _canvases[removeIndex]._xx__xxx_xxxx__x___x____ &&
+                                    _canvases[removeIndex].__xx__x_x__xx___xx___x_x)
+                                {
+                                    RemoveCanvas(removeIndex);
+                                }
+                            }
                         });
                     }
                 }
