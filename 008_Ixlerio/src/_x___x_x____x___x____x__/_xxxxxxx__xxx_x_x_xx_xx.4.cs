@@ -105,7 +105,8 @@ namespace Ixlerio._x___x_x____x___x____x__
          {
             top = _xx_x___x_xx__xx_x_xxx__ + 
                _xxx___xx_xx_x_x_xxxxxxx.____xxxx_x_xxxxxx_x_x_x_(row);
-            bottom = _xxx___xx_xx_x_x_xxxxxxx._x_x_xx_x_xxx_x____xx__(row);
+            bottom = _xx_x___x_xx__xx_x_xxx__ +
+               _xxx___xx_xx_x_x_xxxxxxx._x_x_xx_x_xxx_x____xx__(row);
             canvas.DrawRect(new SKRect(left, top,
                right, bottom), ____xxxxx___x___x_xx__);
             row++;
