@@ -428,6 +428,7 @@ namespace Ixlerio.Sheets
             // Cleared after use, so each commit invalidates a pending area only once.
             View.InvalidateRect(pendingBounds);
             pendingBounds = SKRect.Empty;
+            secondaryOffset = 0f;
         }
 
         public int ScaledWidth

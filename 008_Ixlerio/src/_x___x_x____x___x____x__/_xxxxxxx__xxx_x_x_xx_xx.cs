@@ -420,6 +420,7 @@ namespace Ixlerio._x___x_x____x___x____x__
 
             ____x__x_x____x___xx_xx_._x_xx_xx_xx___x_x___(_xxx_x_____x_xxx_xxxxx);
             _xxx_x_____x_xxx_xxxxx = SkiaSharp.SKRect.Empty;
+            _xxx__x__xxxxx_____x___ = 0.0f;
         }
 
         #endregion
