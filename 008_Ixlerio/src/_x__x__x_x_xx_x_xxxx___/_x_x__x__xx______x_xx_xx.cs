@@ -174,11 +174,12 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___
             rows[row].Expanded = false;
             RefreshRow(row);
 
+            int level = grid.__xxx___x_____xx__x__(row);
             int order = 0;
-            // Stops at the first uncovered row, which relies on covered descendants being
-            // contiguous.
+            // Stops at the first row that is not a deeper descendant, or at the first uncovered
+            // row.
             for (int child = row + 1; child < rows.Count; child++) {
-                if (rows[child].Depth == 0) {
+                if (grid.__xxx___x_____xx__x__(child) <= level || rows[child].Depth == 0) {
                     break;
                 }
                 rows[child].Depth--;
@@ -251,7 +252,7 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___
             // Queued indexes would point at shifted rows after a removal, so all pending reveals
             // are dropped.
             pendingRows.Clear();
-            rows.RemoveRange(e._x__xx_xxx___xxxxxx_x_x_ - 1, e._xxxxxxx_____xxxx_xxx_x_);
+            rows.RemoveRange(e._x__xx_xxx___xxxxxx_x_x_, e._xxxxxxx_____xxxx_xxx_x_);
         }
 
         void OnRowUpdated(object sender, _xx_x__xx_xx_xx__x__xx_x e) {
