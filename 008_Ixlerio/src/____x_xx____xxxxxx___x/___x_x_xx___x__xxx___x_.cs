@@ -97,7 +97,7 @@ public class ___x_x_xx___x__xxx___x_
 			_items[index].RefreshAt = DateTime.MinValue;
 			RefreshItem(index);
             
-			if (_pendingRefreshes.Contains(index)) { _pendingRefreshes.Remove(index); }
+			if (_pendingRefreshes.Contains(index)) { _pendingRefreshes.Remove(index); _items[index].RefreshAt = default; }
 
 			return;
 		}

@@ -101,6 +101,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
 			{
 				Redraw(index);
 				pending.Remove(index);
+				states[index].RevealTime = default(DateTime);
 			}
 			else
 			{

@@ -55,6 +55,7 @@ namespace Ixlerio.__xxx_x__xx_xx_x_xxxxxxx
                 if (pendingArcsPrediction.Contains(arcIndex))
                 {
                     pendingArcsPrediction.Remove(arcIndex);
+                    allFramesArcs[arcIndex].expireDateTime = default(DateTime);
                 }
                 return;
             }

@@ -53,6 +53,7 @@ public class _x_xxxx_x___x_xxx_xxx__
             if (_xx__xx_xx_x___xx_.Contains(__x_xxx_x_x_xxxxx______))
             {
                 _xx__xx_xx_x___xx_.Remove(__x_xxx_x_x_xxxxx______);
+                _xx_____xx___x_x__x_xxx[__x_xxx_x_x_xxxxx______]._xx_xx__xx____x___xx_x_ = default(System.DateTime);
             }
 
             return;

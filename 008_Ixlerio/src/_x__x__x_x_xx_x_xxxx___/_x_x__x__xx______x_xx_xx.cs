@@ -91,6 +91,7 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___
             if (order == 0) {
                 RefreshRow(row);
                 pendingRows.Remove(row);
+                rows[row].RevealAt = DateTime.MinValue;
             } else {
                 int steps = StepsFor(order);
                 rows[row].RevealAt = DateTime.UtcNow + TimeSpan.FromMilliseconds(33 * steps);

@@ -53,6 +53,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
                 if (_pendingLines.Contains(line))
                 {
                     _pendingLines.Remove(line);
+                    _lineStates[line].AnimationEnd = default(System.DateTime);
                     return;
                 }
             }
@@ -303,7 +304,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
             // Removal shifts line indices, so pending animations are dropped rather than left
             // pointing at the wrong lines.
             _pendingLines.Clear();
-            _lineStates.RemoveRange(e.___x__xxxxxxx__x_x__xxx - 1, e._xxxx_x__xxxx_x_xx_xx_xx);
+            _lineStates.RemoveRange(e.___x__xxxxxxx__x_x__xxx, e._xxxx_x__xxxx_x_xx_xx_xx);
         }
         private void OnLineUpdated(object sender, ______xxx____xx___x___x e)
         {

@@ -67,6 +67,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 				if (_pendingKeys.Contains(index))
 				{
 					_pendingKeys.Remove(index);
+					_keyStates[index].NextEvent = default(DateTime);
 				}
 				return;
 			}

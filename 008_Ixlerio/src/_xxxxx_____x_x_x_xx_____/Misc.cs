@@ -123,6 +123,7 @@ namespace Ixlerio._xxxxx_____x_x_x_xx_____
 				if (_pending.Contains(index))
 				{
 					_pending.Remove(index);
+					_items[index].AnimationEnd = default(DateTime);
 				}
 			}
 			else
