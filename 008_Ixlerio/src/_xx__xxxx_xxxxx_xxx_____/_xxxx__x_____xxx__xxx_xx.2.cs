@@ -294,6 +294,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             if (__x_x_x__xx____xxxxx____ == SkiaSharp.SKRect.Empty) { return; }
             __x_xxx_x_x____xx___x__._x__x__x_x__x_____x_x__x(__x_x_x__xx____xxxxx____);
             __x_x_x__xx____xxxxx____ = SkiaSharp.SKRect.Empty;
+            ________xx__xx_x_xx_xx_x = 0;
         }
 
         /// <summary>
