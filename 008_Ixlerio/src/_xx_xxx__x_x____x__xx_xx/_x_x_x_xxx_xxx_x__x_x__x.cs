@@ -377,7 +377,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 			_pendingKeys.Clear();
 			_keyStates.RemoveRange(
 				e
-					._xxxxxxx__xx_xx__xxxxxx - 1,
+					._xxxxxxx__xx_xx__xxxxxx,
 				e.__xx_x_xx___x___x_x_xxxx);
 		}
 
