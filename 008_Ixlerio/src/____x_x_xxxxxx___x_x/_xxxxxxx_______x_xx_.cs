@@ -227,7 +227,7 @@ public partial class _xxxxxxx_______x_xx_
 
     internal bool __x__x____x___xx__x__x__(int _xxx_x_xxx____x_xxxx__x)
     {
-        while (_xxx_x_xxx____x_xxxx__x > 1)
+        while (_xxx_x_xxx____x_xxxx__x > 0)
         {
             _xxx_x_xxx____x_xxxx__x--;
             if (!_xx__xx__x_x__xx____xx_x(_xxx_x_xxx____x_xxxx__x)) return false;

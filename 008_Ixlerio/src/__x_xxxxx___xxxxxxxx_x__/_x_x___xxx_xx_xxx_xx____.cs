@@ -238,7 +238,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
 
         internal bool AllPrecedingAreInlineEnds(int index)
         {
-            while (index > 1)
+            while (index > 0)
             {
                 index--;
                 if (!IsInlineEndAt(index))

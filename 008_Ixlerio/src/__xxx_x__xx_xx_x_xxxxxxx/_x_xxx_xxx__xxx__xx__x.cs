@@ -267,7 +267,7 @@ namespace Ixlerio.__xxx_x__xx_xx_x_xxxxxxx
 
         internal bool __xx____x_xxx_xxx__x_x_x(int lineIndex)
         {
-            while (lineIndex > 1) {
+            while (lineIndex > 0) {
                 lineIndex--;
                 if (!__x_xx__x_xx___x_x_x__x(lineIndex)) return false;
             }

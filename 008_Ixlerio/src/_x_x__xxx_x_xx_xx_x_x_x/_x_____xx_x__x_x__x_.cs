@@ -254,7 +254,7 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
 
         internal bool __xxxxx__xxxxx__xx___xx(int line)
         {
-            while (line > 1)
+            while (line > 0)
             {
                 line--;
 

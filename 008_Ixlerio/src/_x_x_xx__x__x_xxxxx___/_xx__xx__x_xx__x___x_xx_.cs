@@ -243,7 +243,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___{
 
         internal bool _xxxxx_____xxx________x(int ____x__xxx____x_xx_____)
         {
-            while (____x__xxx____x_xx_____ > 1)
+            while (____x__xxx____x_xx_____ > 0)
             {
                 ____x__xxx____x_xx_____--;
                 if (!this.__x_x__x____x__xx____x(____x__xxx____x_xx_____))

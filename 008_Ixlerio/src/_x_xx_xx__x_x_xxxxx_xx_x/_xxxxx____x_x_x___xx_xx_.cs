@@ -250,7 +250,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
 
 		internal bool __x_x_xx_xx__x___xxx_x_x(int lineIndex)
 		{
-			while (lineIndex > 1)
+			while (lineIndex > 0)
 			{
 				lineIndex--;
 				if (!_x__x__xxxxx_x_xxxxxx(lineIndex))

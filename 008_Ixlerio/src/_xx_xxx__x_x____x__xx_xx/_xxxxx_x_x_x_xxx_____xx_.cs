@@ -381,7 +381,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 
         internal bool AllPrecedingLinesContainCodeMarker(int lineIndex)
         {
-            while (lineIndex > 1)
+            while (lineIndex > 0)
             {
                 lineIndex--;
                 if (!LineContainsCodeMarker(lineIndex))

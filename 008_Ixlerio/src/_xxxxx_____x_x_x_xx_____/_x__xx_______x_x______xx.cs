@@ -195,7 +195,7 @@ namespace Ixlerio._xxxxx_____x_x_x_xx_____
         }
 
         internal bool __xx_xx_x____x_xx_xx_xxx(int lineIndex) {
-            while (lineIndex > 1) {
+            while (lineIndex > 0) {
                 lineIndex--;
                 if (!_x_xx________x_x__x_xxxx(lineIndex))
                     return false;
