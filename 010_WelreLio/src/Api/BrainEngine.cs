@@ -81,6 +81,10 @@ namespace WelreLio.Api
         {
             // The graph lookup runs before the trace scope, so only the GetLinks call is traced.
             var graph = GetThoughtGraph(thoughtId, false, false);
+            if (!graph.IsSuccess())
+            {
+                return Result<ApiResponse>.Failure();
+            }
 
             var relatedThoughtIds = graph.Data.Thoughts.Select(t => t.Id).Where(id => id != excludedThoughtId).ToList();
 

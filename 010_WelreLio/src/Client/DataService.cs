@@ -128,6 +128,10 @@ namespace WelreLio.Client
 		)
 		{
 			var mindResult = GetThoughtOrLinkById(thoughtId, false, false);
+			if (mindResult.IsFailed())
+			{
+				return Results<ListResults>.Failed((List<string>)null);
+			}
 
 			var spawningThoughtsIds =
 				mindResult

@@ -18,6 +18,10 @@ namespace WelreLio.Client
         public OperationResult UnlinkFromOtherParents(Guid thoughtId, Guid keptParentId)
         {
             var plex = LoadPlex(thoughtId, false, false);
+            if (plex.IsSuccess() == false)
+            {
+                return Result<OperationResult>.Fail((List<string>)null);
+            }
 
             var otherParentIds = plex.Data.Parents.Select(parent => parent.Id).Where(parentId => parentId != keptParentId).ToList();
 

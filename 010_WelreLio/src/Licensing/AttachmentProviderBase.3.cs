@@ -11,6 +11,10 @@ public abstract partial class AttachmentProviderBase
 	public ThoughtResult GetRelatedRecord(Guid id, Guid parentId)
 	{
 		var data = LoadRecord(id, false, false);
+		if (!data.Succeeded())
+		{
+			return AsyncLoadHandle<ThoughtResult>.Failure((List<string>)null);
+		}
 		var temp = data.Data.Parents.Select(a => a.Id).Where(a => a != parentId).ToList();
 		var te = data.Data.Links.Where(a => temp.Contains(a.ThoughtIdA) && a.ThoughtIdB == id).Select(a => a.Id).ToList();
 		using (FileSystemEvents.EnableBlockingMode(null))

@@ -14,6 +14,8 @@ namespace WelreLio.Sync
         public Result.ThoughtResult FindConnection(Guid childId, Guid excludedParentId)
         {
             var by = GetBelleRen(childId, false, false);
+            if (!((Result.Checked<Result.LinkResult>)by).IsSuccess())
+                return Result.Checked<Result.ThoughtResult>.Fail((List<string>)null);
             var parentIds = by.Data.Parents.Select(parent => ((BrainModels.Thought)parent).Id).Where(id => id != excludedParentId).ToList();
             var @do = by.Data.Links.Where(link => parentIds.Contains(link.ThoughtIdA) && link.ThoughtIdB == childId).Select(link => ((BrainModels.Thought)link).Id).ToList();
             using (fileEventProcessor.Suspend(null))

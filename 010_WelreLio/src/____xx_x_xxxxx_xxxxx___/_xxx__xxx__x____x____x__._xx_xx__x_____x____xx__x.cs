@@ -184,6 +184,10 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
         public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_ _x_x_xxxxxxxx___x_xxxx_x(Guid _____xx_x__xx__x__x____, Guid _xxxx_xxx_xx___xxxx_x___)
         {
             WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._x_x_x____xxx____xx__x_ graphReply = ___xx___xx_x_x__xxx__x(_____xx_x__xx__x__x____, false, false);
+            if (!graphReply.__x___________x_xxx____x())
+            {
+                return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_((List<string>)null);
+            }
             List<Guid> relatedIds = graphReply.Data.__xx_x__xxx___xxx_x____x.Select(thought => thought.Id).Where(id => id != _xxxx_xxx_xx___xxxx_x___).ToList();
             List<Guid> linkIds = graphReply.Data.__x_x___xx__xx_xx____xx.Where(link => relatedIds.Contains(link.ThoughtIdA) && link.ThoughtIdB == _____xx_x__xx__x__x____).Select(link => link.Id).ToList();
             using (_xxxxx_x__xx__x_xxx_xxx_.__x_______x__xxxx_x___x(null))

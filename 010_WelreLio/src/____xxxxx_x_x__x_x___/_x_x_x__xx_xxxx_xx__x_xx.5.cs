@@ -15,6 +15,10 @@ namespace WelreLio.____xxxxx_x_x__x_x___
         public __xxxxx_xxx_xxxx_xxxx_x_ _xxxx_xx_xx_x__xx_xxxx_x(Guid _______xxx__x_x__xx_, Guid ___x_xxxxxxxx__x_x_____)
         {
             var apiCallData = _xxx_x_x__xx_xx__x__x(_______xxx__x_x__xx_, false);
+            if (!apiCallData.___xxx___xxx__xx______x())
+            {
+                return _xx__x__xx_xx__xxxxxx_<__xxxxx_xxx_xxxx_xxxx_x_>._____xx_xxx_xxxxx_xxx_x((List<string>)null);
+            }
             var ___xxxx_x______xx_x_xx_x = apiCallData.Data._x_xxx___xx_xxx_x___xxxx.Select(___xx_xxxxx____x___ => ___xx_xxxxx____x___.Id).Where(___xxxxxxx_xxxxx_x_xx_x_ => ___xxxxxxx_xxxxx_x_xx_x_ != ___x_xxxxxxxx__x_x_____)
                 .ToList();
             var linkIds = apiCallData.Data.___xxxxxx_x__xx_x___.Where(___xx_xxxxx__xx_____ => ___xxxx_x______xx_x_xx_x.Contains(___xx_xxxxx__xx_____.ThoughtIdA) &&

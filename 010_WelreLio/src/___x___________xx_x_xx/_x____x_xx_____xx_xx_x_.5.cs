@@ -277,6 +277,10 @@ public abstract partial class _x____x_xx_____xx_xx_x_
     public __x_x_x_xxxxxxx_x_xxx_xx ____x_xxx_xx___xx_xx___(Guid thingId, Guid excludedThoughtId)
     {
         var thing = _x_x_xx_________x___xxx(thingId, false, false);
+        if (!thing._x___x_x__x___xxxxx_x())
+        {
+            return __xxx_xxxx_____xxx_xxxx_<__x_x_x_xxxxxxx_x_xxx_xx>._xx__x__x_xx___x_x____xx((List<string>)null);
+        }
         var thingThoughtIds = thing.Data.__x_x__x__x_xx___xxxx_.Select(thought => thought.Id)
             .Where(id => id != excludedThoughtId).ToList();
         var associations = thing.Data._xxx__x___x_____xx___x.Where(association =>

@@ -19,6 +19,9 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 
         public _xx___xxx_______x_x_x_xx _____xx_______x_xx_xxx(Guid ______x___xx_xx_xx_x__, Guid _x__xx____x__xxxx__xx_xx) {
             _x_x_xx_x_______x_x___x_ loaded = _xx_x_xx_xxxxxx___x___xx(______x___xx_xx_xx_x__, false);
+            if (!loaded._xxx__x_xxxx__xxxxxx_xx()) {
+                return __xx_x_xxx_xx__x__xxxx<_xx___xxx_______x_x_x_xx>.__xx_x____xx___xx_x__xx_((List<string>)null);
+            }
             List<Guid> __xxx___xxxxxx___xx_x__x = loaded.Data._xx_x_xxx___xx_xx_x__xx
                 .Select(thought => thought.Id)
                 .Where(id => id != _x__xx____x__xxxx__xx_xx)

@@ -57,6 +57,10 @@ public partial class _xxxx_x__x_xx___x_xx____
 	public __x__x__xxxx_xx______x_ _x__x_xxxxxx__xxxx_x__x(Guid parentId, Guid childId)
 	{
 		_xxxxxx_xxxxx___xxx_x_x_ thought = _x_x__xx_x___xx__x_xx_x_(parentId, false, false);
+		if (!thought._x__xxxx___x_xxx__xxx__())
+		{
+			return ___xx______x__xx_x_x_x_<__x__x__xxxx_xx______x_>.__xxxx__xx___x__x__x_x_x((List<string>)null);
+		}
 		List<Guid> thoughtIdList = thought.Data._x___x_xxx__x____xx_x_x.Select((__x_____x_x__xx_x___ t) => t.Id).Where((Guid id) => id != childId)
 			.ToList();
 		List<Guid> thoughtIdList2 = thought.Data._xxx____xxxx_______x.Where((_x_xxx___xxxxx_xxxx___x_ link) => thoughtIdList.Contains(link.ThoughtIdA) && link.ThoughtIdB == parentId).Select((_x_xxx___xxxxx_xxxx___x_ link) => link.Id)

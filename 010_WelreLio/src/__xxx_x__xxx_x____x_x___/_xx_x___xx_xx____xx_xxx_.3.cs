@@ -32,6 +32,7 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___ {
     public abstract partial class _xx_x___xx_xx____xx_xxx_ {
         public ItemsResult GetParentLinks(Guid thoughtId, Guid excludedParentId) {
             ConceptWrap concept = this.GetConcept(thoughtId, false);
+            if (!concept.___xxx_xxxxx___x_xxx_xxx()) return WelreLio._x_xx__xx_____xxx___x__x._xxx_x__xxx___x__x_xx.__x_xx_x_xxx__xx_x_xx_xx<ItemsResult>._x__x______xxxxx_xx__x__((List<string>)null);
             List<Guid> parentIds = concept.Data.__x__x____xx___xx_xx
                 .Select(parent => parent.Id)
                 .Where(parentId => parentId != excludedParentId)

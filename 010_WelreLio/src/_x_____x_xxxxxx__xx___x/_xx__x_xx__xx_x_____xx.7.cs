@@ -63,6 +63,10 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
         public _x__x_____x__x_xx__xxxxx ______xxx_xxx__x__xxxx__(Guid childId, Guid keptParentId)
         {
             ______xxx_x___xxx___x___ thoughtResult = _____x____x______x____x_(childId, false, false);
+            if (!thoughtResult._x_xx__x_x__x_xx____x())
+            {
+                return __xxxx_xx_x_x_x_xx__x__x<_x__x_____x__x_xx__xxxxx>._xxx_x_x___xxxx__x__xx((List<string>)null);
+            }
             List<Guid> otherParentIds = (from parent in thoughtResult.Data._xxx_xx_x_xx___x_xxx_x
                                          select parent.Id into parentId
                                          where parentId != keptParentId

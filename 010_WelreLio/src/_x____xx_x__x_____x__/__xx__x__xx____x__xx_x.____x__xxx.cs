@@ -188,6 +188,10 @@ namespace WelreLio._x____xx_x__x_____x__
         public __xxx_xx_x__x_x______xx_ _xx_xx__x_xxx_x_x_x_xx_(Guid thoughtId, Guid excludedId)
         {
             __xxxx_x____xxx_xx_x___ details = ______x_x_xxxx___x_x_x__(thoughtId, false, false);
+            if (!details.___x__x____x__x_xxx_x___())
+            {
+                return __x___xx_x_xx___x___x_x_<__xxx_xx_x__x_x______xx_>._x_xxx_x__xx____xx_xxx__((List<string>)null);
+            }
             List<Guid> otherIds = (from thought in details.Data._xxx_xxxx_xxx__x____x_x_
                                    select thought.Id into id
                                    where id != excludedId

@@ -20,6 +20,10 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 		public __xx____x__xxxx_xx_xxxx __x_x____xx__xx_x__x___(Guid thoughtId, Guid excludedChildId)
 		{
 			__xxxxx_xxxxxxx_xx_xxx_ result = ___xx__xxx____xx_x_x___(thoughtId, false);
+			if (!result.__xxx__xxx_xx_x___xx___())
+			{
+				return __xx____x__xxxx_xx_xxxx._xxxxxx_x___x__xxxx__xx((List<string>)null);
+			}
 			List<Guid> childIds = result.Data.__x_xx_xx_x___xxxxxxxxxx.Where(child => child.Id != excludedChildId).Select(child => child.Id).ToList();
 			List<Guid> linkIds = result.Data.___x_x__xxxx___xxx__xx_x.Where(link => childIds.Contains(link.ThoughtIdA) && link.ThoughtIdB == thoughtId).Select(link => link.Id).ToList();
 			using (______x__x__x____x___x_x._x__x_xx____x_x___x___())

@@ -64,6 +64,8 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
         public _x__x__xx__xxxx___xxx ___xxx_xxxxx_xx_xx_x_xx(Guid ______x__xx_x_xx___x__x_, Guid __xxxxx_xxx___x_x____xx_)
         {
             __x_x_____xx__xxx__x_xx result = this._x_x___xxx_xx___x_x___xx(______x__xx_x_xx___x__x_, false, false);
+            if (!result.___x_x_x_______x_x_x_x__())
+                return _____xx_xxxxxxx__x__xx<_x__x__xx__xxxx___xxx>.__xx_xx_xx___x_x_xx_x_((List<string>) null);
             List<Guid> _x____x_x_____x_ = ((IEnumerable<_xxx_x__x_x_x_____xx__x>) result.Data._x_xxx__x___xxxxx__x__).Select<_xxx_x__x_x_x_____xx__x, Guid>(_xx_xx__x__x_x_x___xxxxx =>
             {
                 return ((_x_x__xx_x_x__xx_x_x_) _xx_xx__x__x_x_x___xxxxx).Id;
