@@ -130,6 +130,8 @@ namespace WelreLio.CalendarChart {
 						hasLabel = true;
 						labelStart = labelFree;
 						labelEnd = labelStart + shift;
+					} else {
+						hasLabel = false;
 					}
 				} else {
 					hasLabel = false;
