@@ -125,6 +125,7 @@ namespace WelreLio.Client.AttachmentCreation
                 SourcePath = path.Substring(0, 1024);
                 AttachmentLocation = SourcePath;
             }
+            AttachmentLocation = SourcePath;
 
             AttachmentName = proposedName ?? Utils.GuessURLTitle(SourcePath);
             // A title that is blank or only whitespace falls back to the URL itself.
