@@ -41,7 +41,7 @@ namespace WelreLio.Client.AttachmentCreation
             // One locked file or folder switches the whole group to Copy, and the check stops at
             // the first one found.
             if (attachmentDisposition == AttachmentDisposition.Move)
-                foreach (var path in paths)
+                foreach (var path in paths.Select(StripFileUrl))
                     if (File.Exists(path))
                     {
                         if (CoreUtilities.CheckFileMoveOrDeleteState(path) != MoveOrDeleteState.Ok)
@@ -75,13 +75,7 @@ namespace WelreLio.Client.AttachmentCreation
 
             foreach (var path in paths)
             {
-                var newPath = path;
-                if (newPath.StartsWith("file://", System.StringComparison.InvariantCultureIgnoreCase))
-                {
-                    newPath = newPath.Substring(7);
-                    if (PlatformInfo.IsWindows && (newPath.StartsWith("/", System.StringComparison.InvariantCultureIgnoreCase)))
-                        newPath = newPath.Substring(1);
-                }
+                var newPath = StripFileUrl(path);
 
                 // Each top-level path gets its own destination, and everything nested under it
                 // shares that destination.
@@ -148,6 +142,16 @@ namespace WelreLio.Client.AttachmentCreation
                     }
                 }
             }
+        }
+
+        private static string StripFileUrl(string path)
+        {
+            if (!path.StartsWith("file://", System.StringComparison.InvariantCultureIgnoreCase))
+                return path;
+            var newPath = path.Substring(7);
+            if (PlatformInfo.IsWindows && newPath.StartsWith("/", System.StringComparison.InvariantCultureIgnoreCase))
+                newPath = newPath.Substring(1);
+            return newPath;
         }
 
         public IReadOnlyCollection<AttachmentCreationOperation> Operations
