@@ -103,7 +103,7 @@ namespace WelreLio.Client
                             Localization.Translate(Decode("5\u0005\u000Cêþ½ÜÈÄÊðÒ¨¯·«®\u0086\u0083\u0090\u008FAsq|ECcTD", "c\u008C\u009Dâ"), new string[] { MaxRelativePathLength.ToString(Decode("9N", "")) }) + Decode("ü", "_ÏöÐæ\u009F¨ÂWÛVì") + directory);
                         _reportedUnits.Add(unitId);  //  Avoid repeated reporting
                     }
-                    return;
+                    continue;
                 }
                 foreach (string file in Directory.EnumerateFiles(directory))
                 {

@@ -98,7 +98,7 @@ namespace WelreLio.Client {
                         reportedLongPathSources.Add(sourceId);
                     }
 
-                    return;
+                    continue;
                 }
 
                 foreach (var file in Directory.EnumerateFiles(directory)) {

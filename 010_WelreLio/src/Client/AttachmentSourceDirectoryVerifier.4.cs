@@ -100,8 +100,8 @@ namespace WelreLio.Client
                 // 4.
                 var currentDirectoryOffset = currentDirectory.Length - attachmentsDirectory.Length;
 
-                // Past 150 extra characters the whole pass stops before any database work. Nothing
-                // is added, removed or updated for this source on this run.
+                // Past 150 extra characters this directory is skipped and its contents are not
+                // crawled. The rest of the source is still processed.
                 if (currentDirectoryOffset > 150)
                 {
                     if (attachedDirectoryPaths.Contains(currentDirectory)) attachedDirectoryPaths.Remove(currentDirectory); //ensure we don't Add or Remove this attachment
@@ -113,7 +113,7 @@ namespace WelreLio.Client
                         this.notificationManager.RaiseAlert(Localization.GetText("Message.FailedToAddAttachmentNameTooLong"), Localization.GetText("Error.FileFolderNamesExceedMax", 150.ToString("N0")) + "\n" + currentDirectory);
                         LongPathExceptionSourceIds.Add(sourceId);
                     }
-                    return;
+                    continue;
                 }
 
                 // add all non-hidden child files
@@ -284,10 +284,10 @@ namespace WelreLio.Client
 
                 // add missing attachment
                 var newAttachment = new Attachment(accessContext.BrainId, sourceId, sourceType, name, resolvedLocation, fileInfo.Length, fileInfo.LastWriteTimeUtc, type);
-                // The type was found through the markdown file name, yet the new record is tagged
-                // Rtf.
+                // The type was found through the markdown file name, so the new record is tagged
+                // Markdown.
                 if (type == AttachmentType.NotesNote)
-                    newAttachment.NoteType = NoteType.Rtf;
+                    newAttachment.NoteType = NoteType.Markdown;
 
                 attachmentsToAdd.Add(newAttachment);
             }

@@ -112,7 +112,7 @@ namespace WelreLio.Client {
                             LocalizedText.Get(up, new [] { up2 }) + getEncryptedString("Þ", "1å~?¶\u000F") + curDir);
                         encryptedFilesWarningLogged.Add(sourceId);
                     }
-                    return;
+                    continue;
                 }
 
                 foreach (string filePath in Directory.EnumerateFiles(curDir)) {

@@ -123,7 +123,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                         _reportedLongPathSources.Add(sourceId);
                     }
 
-                    return;
+                    continue;
                 }
 
                 foreach (string file in Directory.EnumerateFiles(directory))

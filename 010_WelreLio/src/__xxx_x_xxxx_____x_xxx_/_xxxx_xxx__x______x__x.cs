@@ -122,7 +122,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
                         _reportedWatchPoints.Add(watchPointId);
                     }
 
-                    return;
+                    continue;
                 }
 
                 foreach (string file in Directory.EnumerateFiles(currentPath))

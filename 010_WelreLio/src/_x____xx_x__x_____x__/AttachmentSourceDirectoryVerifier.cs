@@ -93,7 +93,7 @@ namespace WelreLio._x____xx_x__x_____x__ {
                         this._userNotifier.__xxx__xxx_x_____xxxxx__(TextResources._x_xx___x_x___x_x__xxx_x(Decode("ÝòíÖÍÔßï\u008E®¿±\u0081\u008F¦\u0096@lkWiPJQQ-\" !\u0012\u0002\u0007\u0014,\u0010éÁûõÅ", ""), 0, false), TextResources._x_xx___x_x___x_x__xxx_x(Decode("", "\u0084#Pq`0"), new string[] { 150.ToString(Decode("\u0007`", "")) }) + Decode("\u0015", "\rrÎÐ³°È|Pr") + folder);
                         this._sourcesWarnedAboutLongPaths.Add(sourceId);
                     }
-                    return;
+                    continue;
                 }
                 foreach (string file in Directory.EnumerateFiles(folder)) {
                     string fileName = Path.GetFileName(file);

@@ -101,7 +101,7 @@ namespace WelreLio.Client.Attachments
                         _userInteraction.ShowMessage(title, Localization.GetString(messageKey, messageArguments) + DecryptString("´", "") + directory);
                         _warnedSources.Add(sourceId);
                     }
-                    return;
+                    continue;
                 }
                 foreach (string item in Directory.EnumerateFiles(directory))
                 {

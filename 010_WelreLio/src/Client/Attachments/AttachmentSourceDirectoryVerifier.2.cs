@@ -113,7 +113,7 @@ namespace WelreLio.Client.Attachments
                         _warnedSourceIds.Add(sourceId);
                     }
 
-                    return;
+                    continue;
                 }
                 foreach (string file in Directory.EnumerateFiles(directory))
                 {

@@ -123,7 +123,7 @@ public sealed class AttachmentSourceDirectoryVerifier : IAttachmentSourceDirecto
                     longPathWarnings.Add(thoughtId);
                 }
 
-                return;
+                continue;
             }
 
             foreach (var file in Directory.EnumerateFiles(directory))
