@@ -805,6 +805,7 @@ namespace WelreLio.Client
 					else if (moveResult.HasErrors())
 					{
 						notificationManager.RaiseAlert(Localization.GetText("Error.UnexpectedError"), moveResult.Errors[0], Localization.GetText("Button.OK"));
+						return Response<GenericResponse<string>>.CreateError(moveResult.Errors);
 					}
 				}
 				else
