@@ -148,7 +148,7 @@ namespace WelreLio.Client
                     {
                         longNames.Add(n);
                     }
-                    else
+                    else if (Directory.Exists(n))
                     {
                         foreach (var file in Directory.GetFiles(n))
                         {
@@ -247,13 +247,12 @@ namespace WelreLio.Client
                             dupButtonStop, dupButtonKeepBoth, dupButtonReplace
                         });
 
-                    // Replace deletes whatever is at newPath first. DeleteFile is used only for
-                    // File attachments, and every other type, LinkedFile included, goes through
-                    // DeleteDirectory.
+                    // Replace deletes whatever is at newPath first. DeleteFile is used when a file
+                    // is there, and DeleteDirectory when a folder is there.
                     if (dupBtnResult == dupButtonReplace)
                     {
                         //make sure the old file/folder at the location is deleted (as we don't use these apis)
-                        var deleteResult = attachment.Type == AttachmentType.File ? FileManager.DeleteFile(newPath) : FileManager.DeleteDirectory(newPath);
+                        var deleteResult = File.Exists(newPath) ? FileManager.DeleteFile(newPath) : FileManager.DeleteDirectory(newPath);
                         if (!deleteResult)
                             return GenericResponse<string>.CreateError($"Can't replace exisisting attachment {newPath}.");
                     }
