@@ -192,10 +192,10 @@ namespace WelreLio.Client
 			foreach (Thought thought in thoughtsWithRelatedName)
 			{
 				string name = thought.Name;
-				// Plain substring replace of the whole nameToFind text, so with a comma list only
-				// names containing that exact text change. Example: "x, y" renamed to "z" turns
+				// Replaces the whole nameToFind text only where it stands as complete comma-separated
+				// entries, so words that merely contain it stay. Example: "x, y" renamed to "z" turns
 				// "x, y, w" into "z, w".
-				name = name.Replace(nameToFind, newName);
+				name = System.Text.RegularExpressions.Regex.Replace(name, @"(?<=^\s*|,\s*)" + System.Text.RegularExpressions.Regex.Escape(nameToFind) + @"(?=\s*,|\s*$)", m => newName);
 				SetThoughtName(name, thought.Id);
 			}
 
