@@ -194,13 +194,12 @@ namespace WelreLio.Client
                   string newName = System.IO.Path.GetFileName(FileManager.GetNewPathIfDuplicateNameExists(existing.LocalFilePath));
                   if (operation.BasicAttachmentType == BasicAttachmentType.Folder)
                   {
-                    foreach (var childOperations in operationGroup.Operations.Where(o => o.IsSubOperation && o.AttachmentLocation.StartsWith(operation.AttachmentLocation)))
+                    foreach (var childOperations in operationGroup.Operations.Where(o => o.IsSubOperation && o.AttachmentLocation.StartsWith(operation.AttachmentLocation + "/")))
                     {
                       // Keeps the part of each child path below the folder and puts the new folder
                       // name in front, so children follow the renamed folder. For example
                       // "Docs\a.txt" becomes "Docs (2)\a.txt" if the new name is "Docs (2)".
-                      // StartsWith also matches siblings that only share a name prefix, such as
-                      // "Docs2" under "Docs".
+                      // Only paths below the folder match, not siblings that share a name prefix.
                       childOperations.AttachmentLocation = newName + childOperations.AttachmentLocation.Substring(operation.AttachmentLocation.Length);
                     }
                   }
@@ -212,7 +211,7 @@ namespace WelreLio.Client
                 {
                   if (operation.BasicAttachmentType == BasicAttachmentType.Folder)
                   {
-                    foreach (var childOperations in operationGroup.Operations.Where(o => o.IsSubOperation && o.AttachmentLocation.StartsWith(operation.AttachmentLocation)))
+                    foreach (var childOperations in operationGroup.Operations.Where(o => o.IsSubOperation && o.AttachmentLocation.StartsWith(operation.AttachmentLocation + "/")))
                     {
                       childOperations.WasSkipped = true;
                     }
