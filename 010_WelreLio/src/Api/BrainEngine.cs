@@ -241,7 +241,7 @@ namespace WelreLio.Api
 
             // Returning before BeginChange keeps BeginChange and EndChange paired. It also leaves
             // _activeGraph unchanged when the load fails.
-            var graphResult = GetThoughtGraph(thoughtId, Ui.ShowDistantThoughts, false);
+            var graphResult = GetThoughtGraph(thoughtId, Ui != null && Ui.ShowDistantThoughts, false);
             if (!graphResult.IsSuccess())
             {
                 return;

@@ -91,6 +91,10 @@ namespace WelreLio.Client
 		public BasicResponse DeleteOtherParentLinks(Guid childId, Guid parentIdToKeep)
 		{
 			var g = GetThoughtGraph(childId, false);
+			if (!g.IsSuccess())
+			{
+				return Response<BasicResponse>.CreateError((List<string>)null);
+			}
 			// Keeps every parent except parentIdToKeep; only links whose ThoughtIdA is one of
 			// those parents and whose ThoughtIdB is the child are removed.
 			var parentIds = g.Data.Parents.Select(p => p.Id).Where(id => id != parentIdToKeep).ToList();
@@ -298,7 +302,7 @@ namespace WelreLio.Client
 
 			// Private thoughts are not force-shown here (doNotHidePrivateThoughts is false); a
 			// failed lookup leaves the current graph and history untouched.
-			var tgr = GetThoughtGraph(thoughtId, this.Plex.ShowSiblings, false);
+			var tgr = GetThoughtGraph(thoughtId, this.Plex != null && this.Plex.ShowSiblings, false);
 			if (!tgr.IsSuccess())
 			{
 				return;
@@ -331,8 +335,8 @@ namespace WelreLio.Client
 			// This must be done in a second step because ActivationThought and SetHidePrivateThoughts both set
 			// the CurrentThoughtGrpah so this needs to be coalesced first, then we can unhide and the resulting
 			// "activation" should be cached and not actually hit the DB.
-			if (CurrentThoughtGraph.ActiveThought.ForgottenDateTime.HasValue && !IncludeForgottenThoughts) this.SetIncludeForgottenThoughts(true);
-			if (CurrentThoughtGraph.ActiveThought.ACType == 1 && ShouldHidePrivateThoughts) this.SetHidePrivateThoughts(false);
+			if (CurrentThoughtGraph.ActiveThought != null && CurrentThoughtGraph.ActiveThought.ForgottenDateTime.HasValue && !IncludeForgottenThoughts) this.SetIncludeForgottenThoughts(true);
+			if (CurrentThoughtGraph.ActiveThought != null && CurrentThoughtGraph.ActiveThought.ACType == 1 && ShouldHidePrivateThoughts) this.SetHidePrivateThoughts(false);
 
 			// Track History
 			if (CurrentThoughtGraph.ActiveThought != null && trackHistory)
