@@ -733,15 +733,15 @@ namespace WelreLio.Client
                 var link = GetLink(sourceId).Link;
                 if (String.IsNullOrEmpty(link.CleanedUpName))
                 {
-                    string thought1Name = GetThought(link.ThoughtIdA) == null ? link.ThoughtIdA.ToString() : GetThought(link.ThoughtIdA).Thought.CleanedUpName;
-                    string thought2Name = GetThought(link.ThoughtIdB) == null ? link.ThoughtIdB.ToString() : GetThought(link.ThoughtIdB).Thought.CleanedUpName;
+                    string thought1Name = GetThought(link.ThoughtIdA)?.Thought == null ? link.ThoughtIdA.ToString() : GetThought(link.ThoughtIdA).Thought.CleanedUpName;
+                    string thought2Name = GetThought(link.ThoughtIdB)?.Thought == null ? link.ThoughtIdB.ToString() : GetThought(link.ThoughtIdB).Thought.CleanedUpName;
                     name = Localization.GetText("ContentView.LinkNoteDefaultTitle", thought1Name, thought2Name);
                 }
                 else
                 {
                     name = link.CleanedUpName;
                 }
-                name = link.CleanedUpName == null ? "" : link.CleanedUpName;
+                name = name == null ? "" : name;
             }
             return name;
         }
@@ -751,8 +751,8 @@ namespace WelreLio.Client
             var link = GetLink(linkId).Link;
             // A thought that cannot be fetched is shown by its raw id, so the title can still be
             // built.
-            string thought1Name = GetThought(link.ThoughtIdA) == null ? link.ThoughtIdA.ToString() : GetThought(link.ThoughtIdA).Thought.CleanedUpName;
-            string thought2Name = GetThought(link.ThoughtIdB) == null ? link.ThoughtIdB.ToString() : GetThought(link.ThoughtIdB).Thought.CleanedUpName;
+            string thought1Name = GetThought(link.ThoughtIdA)?.Thought == null ? link.ThoughtIdA.ToString() : GetThought(link.ThoughtIdA).Thought.CleanedUpName;
+            string thought2Name = GetThought(link.ThoughtIdB)?.Thought == null ? link.ThoughtIdB.ToString() : GetThought(link.ThoughtIdB).Thought.CleanedUpName;
             return Localization.GetText("ContentView.LinkNoteDefaultTitle", thought1Name, thought2Name);
         }
         #endregion
