@@ -535,6 +535,9 @@ namespace WelreLio.Client {
       onParent(startId, startId);
       while(stack.Count > 0) {
         Guid curr = stack.Pop();
+        if(visited.Contains(curr)) {
+          continue;
+        }
         Thought node = thoughts.Where(t => t.Id == curr).FirstOrDefault();
         if(node != null) {
           onThought(node);

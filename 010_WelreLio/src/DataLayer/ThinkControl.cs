@@ -526,6 +526,9 @@ namespace WelreLio.DataLayer {
 
             while (stack.Count > 0) {
                 Guid subjectId = stack.Pop ();
+                if (added.Contains (subjectId)) {
+                    continue;
+                }
                 IThought subject = thoughts.
                     Where (thought => thought.Id == subjectId).
                     FirstOrDefault ();
