@@ -146,7 +146,7 @@ namespace WelreLio.Client
 				}
 				if (this._hidePrivate)
 				{
-					flag2 |= (this.__xx_x____x_x_xxx__x__.ACType == WelreLio.Core.Model.AccessControlType.Private);
+					flag2 |= (this.__xx_x____x_x_xxx__x__?.ACType == WelreLio.Core.Model.AccessControlType.Private);
 					flag3 |= (flag2 || (this._plexView.Settings.ViewMode == WelreLio.Client.Views.ViewMode.Split && this._plexView.SelectedThought?.ACType == WelreLio.Core.Model.AccessControlType.Private));
 				}
 				if (flag3)
@@ -171,6 +171,7 @@ namespace WelreLio.Client
 					if (guid == null)
 					{
 						guid = new System.Guid?(this._x_x_xxx_x__xxxx__x____.HomeThoughtId);
+						visibleThought = System.Linq.Enumerable.FirstOrDefault<WelreLio.Core.Model.Thought>((System.Collections.Generic.IEnumerable<WelreLio.Core.Model.Thought>)this.LoadThoughts(new System.Collections.Generic.List<System.Guid> { guid.Value }, true).Thoughts);
 					}
 				}
 				if (guid != null)

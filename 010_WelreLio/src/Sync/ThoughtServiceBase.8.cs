@@ -121,7 +121,7 @@ namespace WelreLio.Sync
                 }
                 if (IsSyncing)
                 {
-                    unlinkActive |= ActiveBrainLabel.ACType == 1;
+                    unlinkActive |= ActiveBrainLabel != null && ActiveBrainLabel.ACType == 1;
                     needsTarget |= unlinkActive || (CurrentBrain.Settings.ViewMode == BrainView.Mode.Normal && CurrentBrain.ActiveThought.ACType == 1);
                 }
                 if (needsTarget)
@@ -140,6 +140,7 @@ namespace WelreLio.Sync
                     if (targetId == null)
                     {
                         targetId = Context.HomeThoughtId;
+                        target = SelectThoughts(new System.Collections.Generic.List<System.Guid> { targetId.Value }, true).Thoughts.FirstOrDefault();
                     }
                 }
                 if (targetId != null)
