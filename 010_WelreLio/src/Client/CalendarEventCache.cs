@@ -199,6 +199,13 @@ namespace WelreLio.Client
                 return;
             }
 
+            if (start < this.coveredStart && end > this.coveredEnd)
+            {
+                queryRangeStart = start;
+                queryRangeEnd = end;
+                return;
+            }
+
             TimeSpan timeDifference;
             if (end < this.coveredStart)
             {
