@@ -1283,6 +1283,8 @@ namespace WelreLio.Client
 	        catch (Exception ex)
 	        {
 		        logger.Error(LogMessage.Create("Failed to make a change in the thought folder. Exception: {0}", ex));
+		        SetBrainState(accessContext, BrainState.Available);
+		        EventBus.FireUpdatedBrainsList();
 		        return BasicResponse.CreateError(AssignNewGuidError_UnknownError);
 	        }
 
@@ -1299,6 +1301,8 @@ namespace WelreLio.Client
 	        catch (Exception ex)
 	        {
 				logger.Error(LogMessage.Create("Failed to change brain guid in meta database. Exception: {0}", ex));
+		        SetBrainState(accessContext, BrainState.Available);
+		        EventBus.FireUpdatedBrainsList();
 		        return BasicResponse.CreateError(AssignNewGuidError_UnknownError);
 	        }
 
@@ -1314,6 +1318,8 @@ namespace WelreLio.Client
 
 			if (!settingsResponse.IsSuccess())
 			{
+				SetBrainState(newGuid, accessContext.UserId, BrainState.Available);
+				EventBus.FireUpdatedBrainsList();
 				return BasicResponse.CreateError(AssignNewGuidError_UnknownError);
             }
 
