@@ -28,7 +28,7 @@ namespace WelreLio.Client
             {
                 if (UiCoordinator != null)
                 {
-                    UiCoordinator.ThoughtsManager.UpdateThoughtsAtPosition(
+                    UiCoordinator.ThoughtsManager?.UpdateThoughtsAtPosition(
                             restore.ThoughtPosition, restore.ThoughtPaneThoughtIds);
 
                     foreach (var id in restore.ThoughtPaneThoughtIds)
@@ -48,14 +48,14 @@ namespace WelreLio.Client
 
             // Deleted thoughts are removed before new ones are added.
             var thoughtsToDelete = restore.Thoughts.Where(qq => qq.IsDeleted).Select(qq => qq.Id);
-            UiCoordinator.RemoveThoughts(thoughtsToDelete, false, true);
+            UiCoordinator?.RemoveThoughts(thoughtsToDelete, false, true);
 
             var thoughtsToAdd = restore.Thoughts.Where(qq => qq.IsNew).Select(qq => qq.Id);
-            UiCoordinator.AddThoughts(thoughtsToAdd);
+            UiCoordinator?.AddThoughts(thoughtsToAdd);
 
             if (restore.ShouldRestoreSelectedLinkState)
             {
-                UiCoordinator.FreezeFocusRestorer(true);
+                UiCoordinator?.FreezeFocusRestorer(true);
             }
 
             var link = _x___x_xxx___xx__x_x_x_x;
@@ -73,7 +73,7 @@ namespace WelreLio.Client
                 // remaining ids still get selected.
                 foreach (var id in restore.Thoughts.Where(qq => !qq.IsDeleted).Select(qq => qq.Id).ToArray())
                 {
-                    if (restoreThought.Keep(new[] { id }))
+                    if (restoreThought == null || restoreThought.Keep(new[] { id }))
                     {
                         try
                         {
@@ -95,7 +95,7 @@ namespace WelreLio.Client
 
                 // This applies only when the pending focus target differs from the link. A
                 // forgotten link counts only in Undo mode, but a deleted link always counts.
-                if (UiCoordinator.ThoughtIdToFocusOn.HasValue && UiCoordinator.ThoughtIdToFocusOn != link.Id)
+                if (UiCoordinator != null && UiCoordinator.ThoughtIdToFocusOn.HasValue && UiCoordinator.ThoughtIdToFocusOn != link.Id)
                 {
                     bool forgotten = restore.Thoughts.Count(qq => qq.Id == link.Id && qq.IsForgotten) != 0 && restore.Mode == RestoreMode.Undo;
                     bool deleted = restore.Thoughts.Count(qq => qq.Id == link.Id && qq.IsDeleted) != 0;
@@ -126,7 +126,7 @@ namespace WelreLio.Client
                         actions.Add(new ThoughtsManager.ThoughtUpdate(id, ThoughtChange.ChangeKind.Forgotten, ThoughtsManager.Control.Regular));
                     }
 
-                    UiCoordinator.ThoughtsManager?.UpdateThoughts(actions);
+                    UiCoordinator?.ThoughtsManager?.UpdateThoughts(actions);
                 }
 
                 // This steps back through history, skipping ids that cannot be fetched or that

@@ -36,12 +36,12 @@ namespace WelreLio.Client
             var otherIds = dataHolder.AssociationItems
                 .Where(t => t.ItemId != __x_x_xxxx_xxx_xx__x_xx && !t.IsDeleted)
                 .Select(t => t.ItemId);
-            Parent.CreateThoughtItemOutcomes(otherIds, false, true);
+            Parent?.CreateThoughtItemOutcomes(otherIds, false, true);
 
             var removedIds = dataHolder.AssociationItems.Where(t => t.IsDeleted).Select(t => t.ItemId);
-            Parent.RemoveThoughtItemOutcomes(removedIds);
+            Parent?.RemoveThoughtItemOutcomes(removedIds);
 
-            if (dataHolder.PropertiesChanged) Parent.CreateProperties(true);
+            if (dataHolder.PropertiesChanged) Parent?.CreateProperties(true);
 
             var activeThought = _xxx_____xx___x_xxx_xx__;
             if (activeThought == null) return;
@@ -54,7 +54,7 @@ namespace WelreLio.Client
             foreach (var id in dataHolder.AssociationItems.Where(t => t.ItemId != activeThought.Id)
                          .Select(t => t.ItemId).ToArray())
             {
-                if (searchObject.ContainsAny(new[] { id }))
+                if (searchObject == null || searchObject.ContainsAny(new[] { id }))
                 {
                     try
                     {
@@ -75,7 +75,7 @@ namespace WelreLio.Client
                 RefreshLayout();
             }
 
-            var selectedId = Parent.SelectedThoughtId;
+            var selectedId = Parent?.SelectedThoughtId;
             if (selectedId.HasValue)
             {
                 selectedId = Parent.SelectedThoughtId;
@@ -108,7 +108,7 @@ namespace WelreLio.Client
                 {
                     list.Add(new ThoughtUpdate(id, ThoughtItemType.Unlinked, ThoughtUpdateSource.ItemsDialog));
                 }
-                Parent.TagsBox?.TryUpdateWithResultCheck(list);
+                Parent?.TagsBox?.TryUpdateWithResultCheck(list);
             }
 
             if (activeDeleted)

@@ -14,7 +14,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
             {
                 if (__x_x_xxx___xx___x_xxxx_ != null)
                 {
-                    __x_x_xxx___xx___x_xxxx_.__xx_xx__xxxxxx_xxxx___x._xx__xxx__xxx___x_x_xxx(_x____x__xxx__x__x__x_x_._x____x___x_xxxx__xx, _x____x__xxx__x__x__x_x_.__xx_____xx__x____xxxx__);
+                    __x_x_xxx___xx___x_xxxx_.__xx_xx__xxxxxx_xxxx___x?._xx__xxx__xxx___x_x_xxx(_x____x__xxx__x__x__x_x_._x____x___x_xxxx__xx, _x____x__xxx__x__x__x_x_.__xx_____xx__x____xxxx__);
                     foreach (var _xx_xx____x_x_____x_ in _x____x__xxx__x__x__x_x_.__xx_____xx__x____xxxx__)
                     {
                         var _xx_x__xx_x__x_x___x = _xx____x___x_xxx__x_x__x(_xx_xx____x_x_____x_);
@@ -28,12 +28,12 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
                 return;
             }
             var _x_xxxx___xxx__x = _x____x__xxx__x__x__x_x_._x_xx_xx__xxx__xxx__x___.Where(t => !t.Handled).Select(t => t.ThoughtId);
-            __x_x_xxx___xx___x_xxxx_._xxx_xxx_xx___x__xxx__xx(_x_xxxx___xxx__x, false, true);
+            __x_x_xxx___xx___x_xxxx_?._xxx_xxx_xx___x__xxx__xx(_x_xxxx___xxx__x, false, true);
             var _x_xxxxxxx_xxxx__x_x = _x____x__xxx__x__x__x_x_._x_xx_xx__xxx__xxx__x___.Where(t => t.ProcessingType == _x__x_x_x_x_xxxxxxxx__x._x_x___xxxxxxx___xx____xx && !t.Handled).Select(t => t.ThoughtId);
-            __x_x_xxx___xx___x_xxxx_._x_xxx__x_x__xx__xxxx_xx(_x_xxxxxxx_xxxx__x_x);
+            __x_x_xxx___xx___x_xxxx_?._x_xxx__x_x__xx__xxxx_xx(_x_xxxxxxx_xxxx__x_x);
             if (_x____x__xxx__x__x__x_x_.___x__x_xxx_xxxx_x_x_x_)
             {
-                __x_x_xxx___xx___x_xxxx_.__xxxx_xx__x___x_xxxxx_(true);
+                __x_x_xxx___xx___x_xxxx_?.__xxxx_xx__x___x_xxxxx_(true);
             }
             var _x__x_x__x_x_xxxx_xx_xx = _x_x_x_xx_x__xxx__xx__x;
             if (_x__x_x__x_x_xxxx_xx_xx != null)
@@ -45,7 +45,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
                 var _x__x___x_x__x_xxx__ = _x____x__xxx__x__x__x_x_._x_xx_xx__xxx__xxx__x___.Where(t => !t.Handled && t.ProcessingType == _x__x_x_x_x_xxxxxxxx__x._xxx_xx_x__xxx_x__x_x_xx____.___x_x_xxx___x_x_x______x_x && t.Suspended).Select(t => t.ThoughtId).ToArray();
                 foreach (var _xx_xx____x_x_ in _x__x___x_x__x_xxx__)
                 {
-                    if (_xx_xxx_xxxx__x_x__._x_xxxx__x_x___x_____(_xx_xx____x_x_))
+                    if (_xx_xxx_xxxx__x_x__ == null || _xx_xxx_xxxx__x_x__._x_xxxx__x_x___x_____(_xx_xx____x_x_))
                     {
                         try { __xx____xx_x__x_xxxxxxx(_xx_xx____x_x_, false, false); }
                         catch (_x__x__xx_______xxxxx__x._x_xxx_____xxx___xxxxx_x) { }
@@ -59,7 +59,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
                     __xx__xxxx__x__xx_xxxx();
                 }
                 {
-                    var _xx__x____xx____xxxxxxx = __x_x_xxx___xx___x_xxxx_.__x__xx________xx_x_x_x;
+                    var _xx__x____xx____xxxxxxx = __x_x_xxx___xx___x_xxxx_?.__x__xx________xx_x_x_x;
                     if (_xx__x____xx____xxxxxxx != null && (_xx__x____xx____xxxxxxx == null || _xx__x____xx____xxxxxxx != _x__x_x__x_x_xxxx_xx_xx.Id))
                     {
                         var _x__x_x___xxxxxx_xxx_ = _x____x__xxx__x__x__x_x_._x_xx_xx__xxx__xxx__x___.Count(t => t.Handled && _xx_xx__x_x_x_x__x_x____(t.ThoughtId).Thought.ForgottenDateTime.HasValue) > 0 && _x____x__xxx__x__x__x_x_.____x__x______xxxx == _x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_._xxxx_xx_x____x_xxx_x_x.__x_xxx____xxxxxx_xxx__;
@@ -79,7 +79,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
                             _xx_x_x_x__xx_x__x___.Add(new __xx_xxx_xxx_x_xx_x__x_.__xx_x_xxx__xx__x_____x_(_xxx____xxxxxx_xx__, _x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_.__x__xx_x__xx__xx__xx___._x_x______x_x_xxxxxxxx__.__x_x_xx_x_x_x_x_xx_x_xxx_x, __xx_xxx_xxx_x_xx_x__x_.____x_____xx_xx__xx_x_xx.____x_x___xx____x__x_x_));
                         foreach (var _xxx____xxxxxx_xx__ in _x___xxxx___xx___xxx)
                             _xx_x_x_x__xx_x__x___.Add(new __xx_xxx_xxx_x_xx_x__x_.__xx_x_xxx__xx__x_____x_(_xxx____xxxxxx_xx__, _x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_.__x__xx_x__xx__xx__xx___._x_x______x_x_xxxxxxxx__.__x_x_xx_x_x_x_x_xx_x_xx_xx, __xx_xxx_xxx_x_xx_x__x_.____x_____xx_xx__xx_x_xx.____x_x___xx____x__x_x_));
-                        __x_x_xxx___xx___x_xxxx_.__xx_xx__xxxxxx_xxxx___x?.___x__x_xxx_xx_x__x_xx__(_xx_x_x_x__xx_x__x___);
+                        __x_x_xxx___xx___x_xxxx_?.__xx_xx__xxxxxx_xxxx___x?.___x__x_xxx_xx_x__x_xx__(_xx_x_x_x__xx_x__x___);
                     }
 
                     if (_xx_xx__xx_x_x_x_x_x_)

@@ -16,7 +16,7 @@ namespace WelreLio._xx_x_____x___x
             {
                 if (_x__xx__x__x__x_xxxx___ != null)
                 {
-                    _x__xx__x__x__x_xxxx___._x_xx__x__x_xx__x__x_xxx._x_____xx_x_xxxxx_xxxxxx(_xxxxx__x___x___x___x__x.__x_x__xxx____xxx_x__x__,
+                    _x__xx__x__x__x_xxxx___._x_xx__x__x_xx__x__x_xxx?._x_____xx_x_xxxxx_xxxxxx(_xxxxx__x___x___x___x__x.__x_x__xxx____xxx_x__x__,
                         _xxxxx__x___x___x___x__x.__x______xxx__xxxx__x_x);
                     foreach (var p in _xxxxx__x___x___x___x__x.__x______xxx__xxxx__x_x)
                     {
@@ -33,11 +33,11 @@ namespace WelreLio._xx_x_____x___x
             }
 
             var localIds = _xxxxx__x___x___x___x__x._x_x___x_x_xxx_xxxxxxxx.Where(IsLocal).Select(z => z.ThoughtId);
-            _x__xx__x__x__x_xxxx___.________________xx______(localIds, false, true);
+            _x__xx__x__x__x_xxxx___?.________________xx______(localIds, false, true);
             var dummyIds = _xxxxx__x___x___x___x__x._x_x___x_x_xxx_xxxxxxxx.Where(IsDummy).Select(z => z.ThoughtId);
-            _x__xx__x__x__x_xxxx___.__x____xxxx_x___x___x__x(dummyIds);
+            _x__xx__x__x__x_xxxx___?.__x____xxxx_x___x___x__x(dummyIds);
             if (_xxxxx__x___x___x___x__x._xxx_______xxx_x__xxxxx_)
-                _x__xx__x__x__x_xxxx___._xx__x_xx_x_x__xx_x__x(true);
+                _x__xx__x__x__x_xxxx___?._xx__x_xx_x_x__xx_x__x(true);
             var activeThoughtUpdateSentinel = _xxxx_xx____x_xxx_xx;
             if (activeThoughtUpdateSentinel != null)
             {
@@ -49,7 +49,7 @@ namespace WelreLio._xx_x_____x___x
                 foreach (var id2 in _xxxxx__x___x___x___x__x._x_x___x_x_xxx_xxxxxxxx.Where(z => z.IsNewActiveThought)
                              .Select(z => z.ThoughtId).ToArray())
                 {
-                    if (!processMessages.__x_____x__xx_x___x_(new[] { id2 }))
+                    if (processMessages != null && !processMessages.__x_____x__xx_x___x_(new[] { id2 }))
                         continue;
                     try
                     {
@@ -69,7 +69,7 @@ namespace WelreLio._xx_x_____x___x
                     ____xxxxxxx_x___xx_xxx_();
                 }
 
-                var focusedId = _x__xx__x__x__x_xxxx___._x_______x__x_xx_x_xxx_x;
+                var focusedId = _x__xx__x__x__x_xxxx___?._x_______x__x_xx_x_xxx_x;
                 if (focusedId.HasValue && focusedId.Value != activeThoughtUpdateSentinel.Id)
                 {
                     var isThoughtSeemsToBeDeleted = _xxxxx__x___x___x___x__x._x_x___x_x_xxx_xxxxxxxx.Count(z => z.IsSelfRemoved) != 0
@@ -100,7 +100,7 @@ namespace WelreLio._xx_x_____x___x
                         entries.Add(new __x_xxx___x____x__xx_xxx.___xxxxx__xx_x_x_x__x_xx(id4,
                             __xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Remove,
                             __x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_.___xx__xxxx__x_xxx_x__xx));
-                    _x__xx__x__x__x_xxxx___._x_xx__x__x_xx__x__x_xxx?.__x_x_x__x__x_x_x__x__x(entries);
+                    _x__xx__x__x__x_xxxx___?._x_xx__x__x_xx__x__x_xxx?.__x_x_x__x__x_x_x__x__x(entries);
                 }
 
                 if (isDetaching)
