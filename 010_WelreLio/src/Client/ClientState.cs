@@ -69,7 +69,7 @@ namespace WelreLio.Client
                 // one id is swallowed so the remaining ids still load.
                 foreach (Guid id in model.Entries.Where(a => a.Id != current.Id).Select(a => a.Id).ToArray())
                 {
-                    if (filter.Accepts(new Guid[] { id }))
+                    if (filter == null || filter.Accepts(new Guid[] { id }))
                     {
                         try
                         {
@@ -100,7 +100,7 @@ namespace WelreLio.Client
                         Graph.LoadRelatedFor(current);
                     }
                 }
-                bool parentRemoved = model.Entries.Any(a => a.ParentId == current.Id) && model.SelectPath == ThoughtSelectPath.CollectionParentSiblings;
+                bool parentRemoved = model.Entries.Any(a => a.ParentId == current.Id && a.IsRemoved) && model.SelectPath == ThoughtSelectPath.CollectionParentSiblings;
                 bool selectedRemoved = model.Entries.Any(a => a.Id == current.Id && a.IsRemoved);
                 List<Guid> removedPending = model.PendingEntries.Where(a => a.IsRemoved).Select(a => a.Id).ToList();
                 List<Guid> removedEntries = model.Entries.Where(a => a.IsRemoved).Select(a => a.Id).ToList();

@@ -70,7 +70,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     .Select(kvp => kvp.Key)
                     .ToArray())
                 {
-                    if (filter.__xxx_x_____xx____x__(new[] { id }))
+                    if (filter == null || filter.__xxx_x_____xx____x__(new[] { id }))
                     {
                         try
                         {
