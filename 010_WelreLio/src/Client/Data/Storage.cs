@@ -183,7 +183,7 @@ namespace WelreLio.Client.Data
                                     }
                                     else if (link.Relation == LinkRelation.Parent)
                                     {
-                                        if (!itemTypeA)
+                                        if (!itemTypeA && itemTypeB)
                                         {
                                             link.Meaning = LinkMeaning.InstanceOf;
                                             Logger.Log(LogMessage.Format(
@@ -277,7 +277,7 @@ namespace WelreLio.Client.Data
                                     }
                                     else if (link.Relation == LinkRelation.Parent)
                                     {
-                                        if (!itemTypeA)
+                                        if (!itemTypeA && itemTypeB)
                                         {
                                             link.Meaning = LinkMeaning.HasTag;
                                             Logger.Log(LogMessage.Format(
@@ -392,6 +392,7 @@ namespace WelreLio.Client.Data
                                             Array.Empty<object>()), 223);
                                         link.Meaning = LinkMeaning.InstanceOf;
                                         relationB.TypeId = relationA.Id;
+                                        locked.Database.Update<Thought>(relationB, true, false);
                                     }
                                     else if (relationB.Kind == ThoughtKind.Type)
                                     {
@@ -406,6 +407,7 @@ namespace WelreLio.Client.Data
                                             Array.Empty<object>()), 228);
                                         link.Meaning = LinkMeaning.TypeOf;
                                         relationB.TypeId = relationA.Id;
+                                        locked.Database.Update<Thought>(relationB, true, false);
                                     }
                                 }
 

@@ -195,7 +195,7 @@ namespace WelreLio.Client.DataIntegrity.Tasks
                                     }
                                     else if (link.Relation == LinkRelation.Parent)
                                     {
-                                        if (!aIsType)
+                                        if (!aIsType && bIsType)
                                         {
                                             link.Meaning = LinkMeaning.InstanceOf;
                                             logger.Warn(LogMessage.Create($"Link {link.Id} with meaning {link.Meaning} and relationship {link.Relation}, connects one or more thoughts that is not a Type. Link meaning will be set to InstanceOf. IdA: {link.ThoughtIdA} is Type: {aIsType} IbB: {link.ThoughtIdB} is Type: {bIsType}"));
@@ -248,7 +248,7 @@ namespace WelreLio.Client.DataIntegrity.Tasks
                                     }
                                     else if (link.Relation == LinkRelation.Parent)
                                     {
-                                        if (!aIsTag)
+                                        if (!aIsTag && bIsTag)
                                         {
                                             link.Meaning = LinkMeaning.HasTag;
                                             logger.Warn(LogMessage.Create($"Link {link.Id} with meaning {link.Meaning} and relationship {link.Relation}, connects one or more thoughts that is not a Tag. Link meaning will be set to HasTag. IdA: {link.ThoughtIdA} is Tag: {aIsTag} IbB: {link.ThoughtIdB} is Tag: {bIsTag}"));
@@ -297,19 +297,21 @@ namespace WelreLio.Client.DataIntegrity.Tasks
                                 else if (thoughtA.Kind == ThoughtKind.Type)
                                 {
                                     // A Type parent becomes InstanceOf over a Normal child and
-                                    // TypeOf over a Type child, and B's TypeId is pointed at A in
-                                    // memory.
+                                    // TypeOf over a Type child, and B's TypeId is pointed at A and
+                                    // saved.
                                     if (thoughtB.Kind == ThoughtKind.Normal)
                                     {
                                         logger.Warn(LogMessage.Create($"Link {link.Id} with meaning {link.Meaning} and relationship {link.Relation}, connects a Type Thought as Parent to a Normal Thought as Child. Link meaning will be set to InstanceOf. IdA: {link.ThoughtIdA} is Tag: {aIsTag} IbB: {link.ThoughtIdB} is Tag: {bIsTag}"));
                                         link.Meaning = LinkMeaning.InstanceOf;
                                         thoughtB.TypeId = thoughtA.Id;
+                                        runContext.DataConnection.UpdateSyncable(thoughtB);
                                     }
                                     else if (thoughtB.Kind == ThoughtKind.Type)
                                     {
                                         logger.Warn(LogMessage.Create($"Link {link.Id} with meaning {link.Meaning} and relationship {link.Relation}, connects a Type Thought as Parent to a Type Thought as Child. Link meaning will be set to TypeOf. IdA: {link.ThoughtIdA} is Tag: {aIsTag} IbB: {link.ThoughtIdB} is Tag: {bIsTag}"));
                                         link.Meaning = LinkMeaning.TypeOf;
                                         thoughtB.TypeId = thoughtA.Id;
+                                        runContext.DataConnection.UpdateSyncable(thoughtB);
                                     }
                                 }
                                 // isDirty is set even when A is a Type and B is neither Normal nor
