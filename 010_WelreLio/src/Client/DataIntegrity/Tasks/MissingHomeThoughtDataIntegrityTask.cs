@@ -86,10 +86,11 @@ namespace WelreLio.Client.DataIntegrity.Tasks
 				{
 					var brainSettings = dataConnection.GetAllInBrain<BrainSetting>();
 					var brainOldBrainSetting = brainSettings.SingleOrDefault(s => s.Id == BrainSetting.GetId(accessContext.BrainId, BrainSettingKey.LatestHomeId));
+					var homeThoughtName = brainOldBrainSetting != null ? brainOldBrainSetting.Value : string.Empty;
 
-					// The new thought is named from the LatestHomeId setting value. The same value
-					// is shown in the completion alert.
-					var homeThought = Thought.CreateNew(brainOldBrainSetting.Value);
+					// The new thought is named from the LatestHomeId setting value, or empty when that
+					// setting is missing. The same value is shown in the completion alert.
+					var homeThought = Thought.CreateNew(homeThoughtName);
 					homeThought.BrainId = accessContext.BrainId;
 					homeThought.Kind = ThoughtKind.Normal;
 					homeThought.ThoughtIconInfo = new ThoughtIconInfo(ThoughtIconType.None, "", 0, false, false, 0, null);
@@ -113,7 +114,7 @@ namespace WelreLio.Client.DataIntegrity.Tasks
 					// Fired so brain lists refresh and show the new home thought.
 					EventBus.FireUpdatedBrainsList();
 
-					notificationManager.RaiseAlert(Localization.GetText("DataIntegrity.MissingHomeThoughtActionCompletedTitle"), Localization.GetText("DataIntegrity.MissingHomeThoughtActionCompletedDescription", brainOldBrainSetting.Value));
+					notificationManager.RaiseAlert(Localization.GetText("DataIntegrity.MissingHomeThoughtActionCompletedTitle"), Localization.GetText("DataIntegrity.MissingHomeThoughtActionCompletedDescription", homeThoughtName));
 
 					// The inserts and update above are persisted together by this call.
 					dataConnection.SaveChanges();

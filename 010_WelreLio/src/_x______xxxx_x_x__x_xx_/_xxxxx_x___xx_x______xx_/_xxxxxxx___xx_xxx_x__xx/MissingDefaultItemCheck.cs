@@ -62,7 +62,8 @@ internal sealed class MissingDefaultItemCheck : _x_x_x_xxxxxx_x_x_xxxx
                        using (var connection = _connectionManager.__x_xx_xxx_xxx_xx__xx_xx(_brain)) {
                            var settings = connection._x_xx_x__x___xx_xx___<___x_x_x__x_x__x__xx___x>();
                            var sourceSetting = settings.SingleOrDefault(s => s.Id == ___x_x_x__x_x__x__xx___x.__xxxx__x__xx_________(_brain._xx_xx___xxx_____x_x_x_, BrainSettingKey.DefaultItem));
-                           var entity = ____xx__xx_x___x_xxxx_x_.__x_xxxx_x_xxx__x_____x(sourceSetting.Value);
+                           var entityName = sourceSetting != null ? sourceSetting.Value : string.Empty;
+                           var entity = ____xx__xx_x___x_xxxx_x_.__x_xxxx_x_xxx__x_____x(entityName);
                            entity.BrainId = _brain._xx_xx___xxx_____x_x_x_;
                            entity.Kind = __xx___xxx___xxx____.Normal;
                            entity.___x_xxx_x______xx_x_x_ = new _xx__x_xx_x_xx_xx__xxxx.___x_xx__xx_x_xx____(_x__x_xxx_x_xxxx_xxx__xx.Internal, "", 0, false, false, 0, null);
@@ -77,7 +78,7 @@ internal sealed class MissingDefaultItemCheck : _x_x_x_xxxxxx_x_x_xxxx
                                connection._x_x_x___x_xx__xxx__xx_x<___x_x_x__x_x__x__xx___x>(idSetting);
                            }
                            _x_x_xx___xx___x_x__xx_._xxxx_xx__xx_xxxxxxx___x();
-                           _ui._xx__xxxxxxxxx_x_xxx_x__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("®\u0090\u008CaN`ayDXXLFh\0=(\u0011\0\u001E\u00106êáöÎÉÇÚÑÕ°\u008A±\u00AD\u0089\u0088\u0080¶\u0093i{~|TBJaU7&4", "\u0089\u000C¯¥PÞô"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\0*&8)\t\u001A\u0010\u001Bñãåá±ëÄÇÈ«§·\u009F±\u0088\u0089§\u0092m|w\u007FjdOGS.&\u000C90\u0014\u0007\u0017\råãÊðïÀØØÈË¯¢º", "6\u0013)Ñ·<1U\u009C"), new [] { sourceSetting.Value }));
+                           _ui._xx__xxxxxxxxx_x_xxx_x__(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("®\u0090\u008CaN`ayDXXLFh\0=(\u0011\0\u001E\u00106êáöÎÉÇÚÑÕ°\u008A±\u00AD\u0089\u0088\u0080¶\u0093i{~|TBJaU7&4", "\u0089\u000C¯¥PÞô"), 0, false), global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\0*&8)\t\u001A\u0010\u001Bñãåá±ëÄÇÈ«§·\u009F±\u0088\u0089§\u0092m|w\u007FjdOGS.&\u000C90\u0014\u0007\u0017\råãÊðïÀØØÈË¯¢º", "6\u0013)Ñ·<1U\u009C"), new [] { entityName }));
                            connection._xx___xxxx_xx_x_x___x__();
                        }
                    }

@@ -42,7 +42,8 @@ namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___._xxxxxx_xxxxxx___xxxx_
                 {
                     var settings = connection.__xx_x_xx_xx_xxxxx____x_<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x___x_xx_xx___xxx__xx_>();
                     var sourceSetting = settings.SingleOrDefault(setting => setting.Id == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x___x_xx_xx___xxx__xx_._x_xx_xx_xx_x_xx___x__x_(_brain.__xx_xxx__xx_xxx__xxx_, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.BrainSettingKey.SelfBrainId));
-                    var shelf = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__.___xxx__x__x_x__x__xxx__(sourceSetting.Value) ;
+                    var shelfName = sourceSetting != null ? sourceSetting.Value : string.Empty;
+                    var shelf = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__.___xxx__x__x_x__x__xxx__(shelfName) ;
                     shelf.BrainId = _brain.__xx_xxx__xx_xxx__xxx_;
                     shelf.Kind = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxx_xx_x______x____x__.Library;
                     shelf.___x__x__x_x_xxxxxxx__x = new WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx.__x_x_x__x___x_xx__x_x(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x____x_x___x___xxxxx_x_.LockdownInit2, "", 0, false, false, 0, null);
@@ -63,7 +64,7 @@ namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___._xxxxxx_xxxxxx___xxxx_
                     }
 
                     WelreLio._____x__x__x__xxx_______._xxx__xxx__x_x__xx_xx_._x___x_x_xxxxxxx__xx_x__();
-                    _host._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "´\u008E-_|û\u0083y"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u000E0,>/\u0003\0\u001Eåûùãç\u008BáÚÉ²¡¡±\u0095\u008B\u0086\u0097\u00ADigzquPjQM)( \u00163\u000E\u001A\u001D\u001D\u000BãéÐþÑÊÂÞÎ±¥¼´", "í\u0089xZ"), sourceSetting.Value));
+                    _host._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "´\u008E-_|û\u0083y"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u000E0,>/\u0003\0\u001Eåûùãç\u008BáÚÉ²¡¡±\u0095\u008B\u0086\u0097\u00ADigzquPjQM)( \u00163\u000E\u001A\u001D\u001D\u000BãéÐþÑÊÂÞÎ±¥¼´", "í\u0089xZ"), shelfName));
                     connection.____x_x_x__x_x_x_xx_xxx();
 
                 }

@@ -82,8 +82,9 @@ namespace WelreLio._xx_xx_x__xx______x____x._x____xxxxxx____xxx___._x_xx___x_xxx
                 {
                     var settings = connection.___xxx_xxx_____x_x_x__xx<_x__xx___xxxxx_x_____x__>();
                     var sourceSetting = settings.SingleOrDefault(setting => setting.Id == _x__xx___xxxxx_x_____x__.__xxx_x_xx_xx___x__xx_xx(_brain.__xxx_xxxx_x_x_xxxxxxxx, BrainSettingKey.IdParent));
+                    var thoughtName = sourceSetting != null ? sourceSetting.Value : string.Empty;
 
-                    var thought = __xx_xxxxxxxxx_xxxx_xxxx._____xxx__x__xx__xx_x_xx(sourceSetting.Value);
+                    var thought = __xx_xxxxxxxxx_xxxx_xxxx._____xxx__x__xx__xx_x_xx(thoughtName);
 
                     thought.BrainId = _brain.__xxx_xxxx_x_x_xxxxxxxx;
                     thought.Kind = _xxx_xxxxxx_x__xx_x_x_x.Normal;
@@ -106,7 +107,7 @@ namespace WelreLio._xx_xx_x__xx______x____x._x____xxxxxx____xxx___._x_xx___x_xxx
                     }
 
                     _xxx_x__xx_x___xxxx_xxx_._x___x_xxxx___x_xxxxx_();
-                    _host.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("§\u008B\u0085\u0099Iizp{QCEA\u0011\u000B$'(\u000B\u0007\u0017?\u0011èéÇòÎÝÈÞÉ\u0085¨¦°\u008F\u0089\u00AD\u009A\u0091tgwmECz\\H//", "T5\u007F"), 0, false), _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("íÀ°§¹¼§­¯\u007F©\u0081\u0084\u0080\u0086\u00A5|\u00828\u008C~\r\u0001\u0017\u0016*\u001F°ÛÑÐÊÌËª \u009A¹ñôÃøÖßßÜ!!\u0099Ó§¹ÿ\u008F¡¨§Ý¹¦\u00A1\uFF7F9~||jdRDPJ@G\u0018OIV\u001BU\u0001B", "W\u0090ñýI¦"), new string[] { sourceSetting.Value }));
+                    _host.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("§\u008B\u0085\u0099Iizp{QCEA\u0011\u000B$'(\u000B\u0007\u0017?\u0011èéÇòÎÝÈÞÉ\u0085¨¦°\u008F\u0089\u00AD\u009A\u0091tgwmECz\\H//", "T5\u007F"), 0, false), _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("íÀ°§¹¼§­¯\u007F©\u0081\u0084\u0080\u0086\u00A5|\u00828\u008C~\r\u0001\u0017\u0016*\u001F°ÛÑÐÊÌËª \u009A¹ñôÃøÖßßÜ!!\u0099Ó§¹ÿ\u008F¡¨§Ý¹¦\u00A1\uFF7F9~||jdRDPJ@G\u0018OIV\u001BU\u0001B", "W\u0090ñýI¦"), new string[] { thoughtName }));
 
                     connection._xx____x_xxxxx__x_x__xxx();
                 }
