@@ -549,9 +549,9 @@ namespace WelreLio.Client
                                     }
                                     else if (!favIconLocation.StartsWith("http"))
                                     {
-                                        // Other relative paths are joined directly to the base
-                                        // URL.
-                                        favIconLocation = baseUrl + favIconLocation;
+                                        // Other relative paths are joined to the base URL with a
+                                        // separating slash.
+                                        favIconLocation = baseUrl + (baseUrl.EndsWith("/") ? "" : "/") + favIconLocation;
                                     }
 
                                     break;

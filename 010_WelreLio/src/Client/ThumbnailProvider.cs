@@ -427,7 +427,7 @@ public class ThumbnailProvider
 						}
 						else
 						{
-							iconUrl = baseUrl + candidate;
+							iconUrl = baseUrl + (baseUrl.EndsWith("/") ? "" : "/") + candidate;
 						}
 					}
 					break;

@@ -472,7 +472,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
                                     }
                                     else if (!candidate.StartsWith(Decode("'\")\u0014", "¢:d\u000EÓ~6")))
                                     {
-                                        candidate = baseUrl + candidate;
+                                        candidate = baseUrl + (baseUrl.EndsWith("/") ? "" : "/") + candidate;
                                     }
 
                                     break;
