@@ -103,8 +103,8 @@ namespace WelreLio.Client.Hexagon.View
                 private void DrawArrows(DrawingContext context, int visibleCount, int totalCount, int firstIndex, bool hasMore, bool moreHovered, bool backHovered)
                 {
                         ColorScheme palette = Owner.GetSkin().Palette;
-                        // Arrows sit at the bottom-left, inside the strip that both layouts leave
-                        // free to the left of the entries.
+                        // Arrows sit at the bottom-left, inside the strip that the paged layout
+                        // leaves free to the left of the entries.
                         float left = Margin + _bounds.Left;
                         float bottom = Context.Height - Margin;
                         RectangleF moreRect = new RectangleF(left, bottom - ArrowSize, ArrowSize, ArrowSize);
@@ -435,9 +435,9 @@ namespace WelreLio.Client.Hexagon.View
                         }
                         while (firstIndex >= 0);
 
-                        // Counts skipped and placed items; hasMore is true only when at least two
-                        // items lie beyond them.
-                        hasMore = processed + 1 < items.Count;
+                        // Counts skipped and placed items; hasMore is true when at least one
+                        // item lies beyond them.
+                        hasMore = processed < items.Count;
                         foreach (Guid id in laidOut.Keys)
                         {
                                 Entries[id] = laidOut[id];
@@ -457,7 +457,10 @@ namespace WelreLio.Client.Hexagon.View
                         // their own between redraws.
                         bool moreHovered = Owner.IsMoreHovered;
                         bool backHovered = Owner.IsBackHovered;
-                        DrawArrows(context, _visibleCount, _totalCount, _firstIndex, _hasMore, moreHovered, backHovered);
+                        if (!IsUnpaged)
+                        {
+                                DrawArrows(context, _visibleCount, _totalCount, _firstIndex, _hasMore, moreHovered, backHovered);
+                        }
                 }
 
                 public override void Release()
