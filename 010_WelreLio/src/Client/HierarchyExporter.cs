@@ -302,10 +302,9 @@ namespace WelreLio.Client
 				//to get the real parent - since what we have is the structure of all the replicas now
 				var realParentId = link.PathIds[link.PathIds.Count - 2]; 
 
-				// The unique-name check compares against fullPaths, whose entries have no "/"
-				// between parent and name, while this passes a parent path without a trailing
-				// slash. So the check matches "parentname", not "parent/name".
-				var name = GetFolderName(idToFullPathMapping[realParentId], link.Id, fullPaths);
+				// The unique-name check compares against fullPaths, whose entries have a "/"
+				// between parent and name, so the parent path is passed with a trailing slash.
+				var name = GetFolderName(idToFullPathMapping[realParentId] + "/", link.Id, fullPaths);
 				var fullName = idToFullPathMapping[realParentId] + "/" + name;
 
 				fullPaths.Add(fullName);

@@ -265,8 +265,9 @@ public class BrainFolderExporter
         foreach (var linkNode in linkNodes)
         {
             var parentId = linkNode.IdPath[linkNode.IdPath.Count - 2];
-            var linkName = GetUniqueName(relativePaths[parentId], linkNode.ThoughtId, usedPaths);
-            var linkPath = relativePaths[parentId] + Unscramble("z", "5@ãû)Ì\u0018") + linkName;
+            var linkParent = relativePaths[parentId] + Unscramble("z", "5@ãû)Ì\u0018");
+            var linkName = GetUniqueName(linkParent, linkNode.ThoughtId, usedPaths);
+            var linkPath = linkParent + linkName;
 
             usedPaths.Add(linkPath);
             createLink(
