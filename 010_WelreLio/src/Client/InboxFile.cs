@@ -64,13 +64,20 @@ namespace WelreLio.Client
                 if ( filePath.EndsWith( ".url" ) )
                 {
                     // A .url file holds the title on its first line and the address on its second;
-                    // at least two lines are required or the index access throws.
-                    string[] lines = File.ReadAllText( filePath ).Split( new[] { Environment.NewLine }, StringSplitOptions.None ); 
-                    Console.WriteLine( "something " + lines[0] );
-                    // An empty title falls back to the address, so the entry still shows a
-                    // readable name.
-                    if ( string.IsNullOrEmpty( lines[0] ) ) lines[0] = lines[1];
-                    iBoxFile = Create( lines[0], lines[1], Types.Url, filePath );
+                    // a file with fewer than two lines is listed as unsupported.
+                    string[] lines = File.ReadAllLines( filePath );
+                    if ( lines.Length < 2 )
+                    {
+                        iBoxFile = Create( System.IO.Path.GetFileName( filePath ), filePath, Types.Unsupported, filePath );
+                    }
+                    else
+                    {
+                        Console.WriteLine( "something " + lines[0] );
+                        // An empty title falls back to the address, so the entry still shows a
+                        // readable name.
+                        if ( string.IsNullOrEmpty( lines[0] ) ) lines[0] = lines[1];
+                        iBoxFile = Create( lines[0], lines[1], Types.Url, filePath );
+                    }
                 }
                 else
                 {                
