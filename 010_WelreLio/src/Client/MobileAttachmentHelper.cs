@@ -242,10 +242,19 @@ namespace WelreLio.Client
 
                         using ( blobReadResponse.Stream )
                         {
-                            // File.Create overwrites the existing local copy.
-                            using ( Stream destinationStream = File.Create( resolvedAttachment.LocalFilePath ) )
+                            try
                             {
-                                await blobReadResponse.Stream.CopyToAsync( destinationStream );
+                                // File.Create overwrites the existing local copy.
+                                using ( Stream destinationStream = File.Create( resolvedAttachment.LocalFilePath ) )
+                                {
+                                    await blobReadResponse.Stream.CopyToAsync( destinationStream );
+                                }
+                            }
+                            catch
+                            {
+                                // A partial copy must not be kept, so the next open downloads again.
+                                File.Delete( resolvedAttachment.LocalFilePath );
+                                throw;
                             }
                         }
 

@@ -173,9 +173,17 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 						global::System.IO.Directory.CreateDirectory(global::System.IO.Path.GetDirectoryName(message._x___x_xxxx___xxxxxx___));
 						using (download._xxx__x__xx_xx__x___x)
 						{
-							using (global::System.IO.Stream fileStream = global::System.IO.File.Create(message._x___x_xxxx___xxxxxx___))
+							try
 							{
-								await download._xxx__x__xx_xx__x___x.CopyToAsync(fileStream);
+								using (global::System.IO.Stream fileStream = global::System.IO.File.Create(message._x___x_xxxx___xxxxxx___))
+								{
+									await download._xxx__x__xx_xx__x___x.CopyToAsync(fileStream);
+								}
+							}
+							catch
+							{
+								global::System.IO.File.Delete(message._x___x_xxxx___xxxxxx___);
+								throw;
 							}
 						}
 						_graphicsManager._xx__x__xxx_xx_xx_xxxxx_._x_x_xx_x__xx__x__xx_xx_(message._x___x_xxxx___xxxxxx___);
