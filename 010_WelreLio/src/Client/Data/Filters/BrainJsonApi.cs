@@ -70,7 +70,7 @@ namespace WelreLio.Client.Data.Filters
                     Regex regex = new Regex(Value, RegexOptions.IgnoreCase | RegexOptions.Multiline);
                     return regex.IsMatch(attribVal);
                 case ValueOperator.NotMatches:
-                    Regex _negRegex = new Regex(Value);
+                    Regex _negRegex = new Regex(Value, RegexOptions.IgnoreCase | RegexOptions.Multiline);
                     return !_negRegex.IsMatch(attribVal);
 
                 case ValueOperator.IsEqual:

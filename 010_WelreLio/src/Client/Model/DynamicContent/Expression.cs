@@ -74,7 +74,7 @@ namespace WelreLio.Client.Model.DynamicContent
                     Regex r1 = new Regex(Target, RegexOptions.Multiline | RegexOptions.IgnoreCase);
                     return r1.IsMatch(fieldText);
                 case FieldOperator.DoesNotContainRegEx:
-                    Regex r2 = new Regex(Target);
+                    Regex r2 = new Regex(Target, RegexOptions.Multiline | RegexOptions.IgnoreCase);
                     return !r2.IsMatch(fieldText);
                 case FieldOperator.Equals:
                     return fieldText.Equals(Target);

@@ -33,7 +33,7 @@ namespace WelreLio.Storage.Entities.Filters
                 FilterOperator.Contains => text.Contains(Operand),
                 FilterOperator.NotContains => !text.Contains(Operand),
                 FilterOperator.Matches => new System.Text.RegularExpressions.Regex(Operand, System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline).IsMatch(text),
-                FilterOperator.NotMatches => !new System.Text.RegularExpressions.Regex(Operand).IsMatch(text),
+                FilterOperator.NotMatches => !new System.Text.RegularExpressions.Regex(Operand, System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline).IsMatch(text),
                 FilterOperator.IsEqual => text.Equals(Operand),
                 FilterOperator.IsNotEqual => !text.Equals(Operand),
                 FilterOperator.GreaterThan => text.CompareTo(Operand) > 0,

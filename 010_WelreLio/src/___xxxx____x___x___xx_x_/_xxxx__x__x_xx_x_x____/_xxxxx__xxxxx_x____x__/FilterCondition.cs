@@ -58,7 +58,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____._xxxxx__xxxxx
 					Regex regex = new Regex(Value, RegexOptions.IgnoreCase | RegexOptions.Multiline);
 					return regex.IsMatch(text);
 				case _xxxx__xx__x__x______x_x._x____x____xx_x__x_x_:
-					Regex regex2 = new Regex(Value);
+					Regex regex2 = new Regex(Value, RegexOptions.IgnoreCase | RegexOptions.Multiline);
 					return !regex2.IsMatch(text);
 				case _xxxx__xx__x__x______x_x._x_xx__x_x_x__xx__xx__x:
 					return text.Equals(Value);

@@ -48,7 +48,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx._xxxxx__xxxx___x__x___x_.____xx_x__x
                     var matchRegex = new System.Text.RegularExpressions.Regex(Operand, System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
                     return matchRegex.IsMatch(text);
                 case __xxx__xxxxx_x_xxx____xx._x_xxx_x__xx__xx_x:
-                    var noMatchRegex =  new System.Text.RegularExpressions.Regex(Operand);
+                    var noMatchRegex =  new System.Text.RegularExpressions.Regex(Operand, System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
                     return !noMatchRegex.IsMatch(text);
                 case __xxx__xxxxx_x_xxx____xx.__xx_x_x_xx_xxx_x_x__x: return text.Equals(Operand);
                 case __xxx__xxxxx_x_xxx____xx._xxxx_x_x_xxxx__x__x__x_: return !text.Equals(Operand);

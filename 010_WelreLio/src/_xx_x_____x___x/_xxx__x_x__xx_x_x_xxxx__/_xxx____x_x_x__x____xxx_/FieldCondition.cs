@@ -61,7 +61,7 @@ namespace WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._xxx____x_x_x__x____
 				Regex regex = new Regex(Value, RegexOptions.IgnoreCase | RegexOptions.Multiline);
 				return regex.IsMatch(fieldValue);
 			case _____x_xx__x__xxxxx__x.__xx_xxxx__x__x__xxxxxxx:
-				var regex2 = new Regex(Value);
+				var regex2 = new Regex(Value, RegexOptions.IgnoreCase | RegexOptions.Multiline);
 				return !regex2.IsMatch(fieldValue);
 			case _____x_xx__x__xxxxx__x._x_x_x__xx_x_xx_xxx__xx_:
 				return fieldValue.Equals(Value);
