@@ -108,8 +108,8 @@ namespace WelreLio.Client.Model.DynamicContent
                         });
                         this.listNeedsSorting = false;
                     }
+                    return new List<IAttachmentSource>(this.lastMatches).AsReadOnly();
                 }
-                return this.lastMatches.AsReadOnly();
             }
         }
 
