@@ -84,7 +84,7 @@ namespace WelreLio.Client
                     }
                 }
                 // The Thought Wasn't Found... Remove It From Stack...
-                stack.Remove( id );
+                stack.RemoveAt( PlaceInHistory + 1 );
             }
 
             return Count > PlaceInHistory + 1;
@@ -110,7 +110,7 @@ namespace WelreLio.Client
                     }
                 }
                 // The Thought Wasn't Found... Remove It From Stack...
-                stack.Remove( id );
+                stack.RemoveAt( PlaceInHistory - 1 );
                 PlaceInHistory -= 1;
             }
 
