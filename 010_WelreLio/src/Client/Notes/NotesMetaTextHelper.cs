@@ -234,8 +234,8 @@ namespace WelreLio.Client.Notes
                 // Backslashes become forward slashes and parentheses are replaced, so that a
                 // Windows path does not end the markdown image link early.
                 iconPath = iconPath.Replace('\\', '/');
-                iconPath = iconPath.Replace("(", "%40");
-                iconPath = iconPath.Replace(")", "%41");
+                iconPath = iconPath.Replace("(", "%28");
+                iconPath = iconPath.Replace(")", "%29");
 
                 if (IxlerioNotesEditor.NotesShowIcon == NotesShowIcon.Inline)
                 {
