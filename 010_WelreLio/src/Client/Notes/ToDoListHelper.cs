@@ -489,6 +489,8 @@ namespace WelreLio.Client.Notes
                 {
                     isUpdating = true;
                     Document.SetSectionText(srcId, HiddenLine);
+                    toDoCountDict.Remove(srcId);
+                    overallStatusDebouncer.AddWork(OverallStatusKey, OverallStatusWork);
                 }
                 finally
                 {
@@ -578,8 +580,11 @@ namespace WelreLio.Client.Notes
             get
             {
                 int total = 0;
-                foreach (int count in toDoCountDict.Values)
-                    total += count;
+                lock (updateLock)
+                {
+                    foreach (int count in toDoCountDict.Values)
+                        total += count;
+                }
                 return total;
             }
         }
