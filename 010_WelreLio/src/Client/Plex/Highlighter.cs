@@ -110,9 +110,8 @@ namespace WelreLio.Client.Plex
         // where this is done.
         public void Snapshot()
         {
-            // CopyFrom does not carry the note-icon or tag hover fields, so the snapshot always
-            // holds null for them. Setting any of them before a CompareSnapshot therefore counts
-            // as a change, even when nothing moved.
+            // CopyFrom carries the note-icon and tag hover fields too, so only a real change to
+            // any of them counts as a change at CompareSnapshot.
             snapshot.CopyFrom(state);
         }
         public void CompareSnapshot()
@@ -194,6 +193,9 @@ namespace WelreLio.Client.Plex
                 CopyFrom(this.thoughtToStyle, other.thoughtToStyle);
                 gateHovered = other.gateHovered;
                 gateHoveredThought = other.gateHoveredThought;
+                ThoughtWithHoveredNoteIcon = other.ThoughtWithHoveredNoteIcon;
+                ThoughtWithHoveredTag = other.ThoughtWithHoveredTag;
+                HoveredTag = other.HoveredTag;
             }
 
 

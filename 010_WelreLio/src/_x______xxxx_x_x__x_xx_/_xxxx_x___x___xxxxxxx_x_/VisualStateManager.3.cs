@@ -74,6 +74,9 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
                 CopyEntries<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>(ThoughtStates, other.ThoughtStates);
                 PressedIndex = other.PressedIndex;
                 PressedThought = other.PressedThought;
+                MarkedId = other.MarkedId;
+                PairStartId = other.PairStartId;
+                PairEndId = other.PairEndId;
             }
 
             public bool IsSameAs(StateData other)
