@@ -103,10 +103,6 @@ public class MouseGesture : Gesture
                 }
 
                 float damping = 0.9975f;
-                if (e.IsEnd) {
-                    // On release damping goes to 1, unlike the 0.9975 used while dragging.
-                    damping = 1;
-                }
 
                 this.handler.View.StartMomentum(e.Velocity, damping);
             }
