@@ -69,8 +69,8 @@ namespace WelreLio.Client.Plex.Interaction
 
     public override void OnPokeStart(StageInputEvent sie)
     {
-      // Acts on every event after the first of the poke, not just on release.
-      if (sie.DeltaTimeMS > 0)
+      // Acts once per poke, when it is released.
+      if (sie.Released)
       {
         PastThoughtsArrowInteract spti = (PastThoughtsArrowInteract)sie.StartTag;
         factory.Plex.MakeActiveThoughtLookActive();
