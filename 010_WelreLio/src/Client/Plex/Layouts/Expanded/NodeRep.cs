@@ -377,9 +377,9 @@ namespace WelreLio.Client.Plex.Layouts.Expanded
                 thisSlot.BallColor = ColorByHue(hue);
 
 
-                // pairs is sorted by a separate comparer, so pairs[j] lines up with s only when
+                // pairs is sorted by a separate comparer, so pairs[i] lines up with s only when
                 // both sorters order the thoughts alike.
-                var pair = pairs[j];
+                var pair = pairs[i];
                 var inner_l = pair.Value;
                 if (inner_l != null)
                 {
