@@ -657,11 +657,12 @@ namespace WelreLio.Client.Plex.Layouts {
 			// recompute the treeparent transients
 			foreach (var tr in nodeReps) {
 				if (!tr.IsLeaf) {
-					tr.PossiblyReorderLeaves(this.Plex, this, tgMap[tr.Thought.Id]); // from
+					tgMap.TryGetValue(tr.Thought.Id, out ThoughtGraph tg);
+					tr.PossiblyReorderLeaves(this.Plex, this, tg); // from
 					if (Plex.ShouldCopyOldLeafScrollOffset(tr)) {
 						// The second reorder runs only when the old leaf scroll offset is to be
 						// carried over.
-						tr.PossiblyReorderLeaves(this.Plex, this, tgMap[tr.Thought.Id]); // to
+						tr.PossiblyReorderLeaves(this.Plex, this, tg); // to
 					}
 				}
 			}
