@@ -451,12 +451,12 @@ namespace WelreLio.Client.Plex.Layouts
             var knt2 = new KeyNavTuple(id2);
             bool again = false;
             // Pans one unit per pass until the target's center lies inside the middle half of the
-            // stage, between 25% and 75% on each axis. PanOffset clamps to scrollBounds, so once
-            // clamping stops movement the center may stay outside the band and the loop does not
-            // end.
+            // stage, between 25% and 75% on each axis. PanOffset clamps to scrollBounds, so the
+            // loop also stops once clamping prevents any further movement.
             do
             {
                 again = false;
+                var panBefore = PanOffset;
                 var rep = ThoughtRepFromID(KeyNavToThoughtId(knt2));
                 if (rep == null)
                     break;
@@ -498,6 +498,8 @@ namespace WelreLio.Client.Plex.Layouts
                     again = true;
                     PanOffset = new PointF(PanOffset.X, PanOffset.Y + 1);
                 }
+                if (PanOffset.X == panBefore.X && PanOffset.Y == panBefore.Y)
+                    again = false;
             }
             while (again);
 
