@@ -427,7 +427,7 @@ namespace WelreLio.Client.Plex.Layouts
             }
 
             // lastIndDrawn counts the skipped items plus the drawn ones.
-            bool allowLeft = (lastIndDrawn + 1) < thoughts.Count;
+            bool allowLeft = lastIndDrawn < thoughts.Count;
 
             // The cache is committed only after the final pass, so earlier trial passes never leak
             // into it.
