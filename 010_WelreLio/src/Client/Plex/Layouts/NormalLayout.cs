@@ -833,6 +833,9 @@ namespace WelreLio.Client.Plex.Layouts {
                 Console.WriteLine ("gen should be zero, no?");
             }
 
+            kntToThoughtId.Clear ();
+            thoughtIdToKnt.Clear ();
+
             ClearScrollbars ();
 
             // With no children, the side zones reach the bottom of the main area. Otherwise they
