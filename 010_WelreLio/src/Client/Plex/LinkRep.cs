@@ -464,12 +464,12 @@ namespace WelreLio.Client.Plex
                 // This color replaces the slack alpha set above and is always fully opaque.
                 stage.StrokeColor = Color.FromArgb(255, (int)cr, (int)cg, (int)cb);
 
-                if (style != DisplayStyle.Normal && !this.IsSelected)
+                if (style != DisplayStyle.Normal || this.IsSelected)
                 {
                     fader.FadeUp(0.5f);
                 }
-                // When not selected, this FadeDown follows any FadeUp in the same frame.
-                if (!this.IsSelected) { fader.FadeDown(1.0f); }
+                // When neither highlighted nor selected, the link fades down.
+                else { fader.FadeDown(1.0f); }
 
                 var padab = this.source.ScaledBallCenter(offset);
                 var padbb = this.target.ScaledBallCenter(offset);
