@@ -2780,7 +2780,7 @@ namespace WelreLio.Client.Plex
 				{
 					// Normal and outline layouts always focus the active thought unless a link
 					// holds the focus.
-					if (focusedItem.SourceType != EntityType.Link)
+					if (focusedItem == null || focusedItem.SourceType != EntityType.Link)
 					{
 						focusedItem = new AttachmentSourceInfo(newLayout.ActiveThoughtId, EntityType.Thought,
 							LayoutType.CenterPlex);
