@@ -595,9 +595,9 @@ namespace WelreLio.Client.Plex
                         TRAVEL_DISTANCE * TRAVEL_DISTANCE)
                     {
                         startGlidePos = startPos.Value;
-                        // This relies on twoFingerStartTime having been set by the travelled move
-                        // path, because Value throws when it is null.
-                        glideStartTime = twoFingerStartTime.Value;
+                        // This uses twoFingerStartTime when the travelled move path set it, and
+                        // the lift time otherwise.
+                        glideStartTime = twoFingerStartTime ?? now;
                     }
                     else
                     {
