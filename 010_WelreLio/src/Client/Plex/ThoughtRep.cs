@@ -233,7 +233,7 @@ namespace WelreLio.Client.Plex
 
 		public void MakeActiveThoughtStyle()
 		{
-			ActiveThoughtStyleOld = true;
+			IsActiveThoughtStyle = true;
 		}
 
 		public void SaveOldAnimationFields()
