@@ -98,7 +98,7 @@ namespace WelreLio.Client
                     by.SessionId = null;
                     this.StoreSessionId(by.SessionId);
 
-                    return await this.LoginAndSendAsync<T>(request, continueOnCapturedContext);
+                    return await this.LoginAndSendAsync<T>(request, continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
                 }
                 else
                 {
@@ -107,7 +107,7 @@ namespace WelreLio.Client
             }
             else
             {
-                return await this.LoginAndSendAsync<T>(request, continueOnCapturedContext);
+                return await this.LoginAndSendAsync<T>(request, continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
             }
         }
 

@@ -80,13 +80,13 @@ namespace WelreLio.Client
                 if (answer.Status == RequestStatus.ResponseExpired)
                 {
                     SetSessionActive(null);
-                    return await this.LoginAndSendInternal<T>(request, async);
+                    return await this.LoginAndSendInternal<T>(request, async).ConfigureAwait(async);
                 }
 
                 return answer;
             }
 
-            return await this.LoginAndSendInternal<T>(request, async);
+            return await this.LoginAndSendInternal<T>(request, async).ConfigureAwait(async);
         }
 
         private async System.Threading.Tasks.Task<T> LoginAndSendInternal<T>(Request request, bool async) where T : WelreLio.Common.Models.TBAnswer<T>, new()

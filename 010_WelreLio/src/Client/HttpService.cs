@@ -94,11 +94,11 @@ namespace WelreLio.Client
         {
           sessionId = new Guid?();
           this.StoreSessionId(sessionId);
-          return await this.LoginAndSendAsync<T>(request, continueOnCapturedContext);
+          return await this.LoginAndSendAsync<T>(request, continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
         }
         return response;
       }
-      return await this.LoginAndSendAsync<T>(request, continueOnCapturedContext);
+      return await this.LoginAndSendAsync<T>(request, continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
     }
 
     private async Task<T> LoginAndSendAsync<T>(

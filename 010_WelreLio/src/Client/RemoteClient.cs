@@ -112,13 +112,13 @@ namespace WelreLio.Client
 
 					SetSessionId(null);
 					logger.Info(LogMessage.Create($"Attempt {tries} of {RETRY_ATTEMPTS} to establish new session ({account.UserId.ToShortGuid()})"));
-					response = await GetNewSessionThenProcessRequest<T>(request, continueOnCapturedContext);
+					response = await GetNewSessionThenProcessRequest<T>(request, continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
 				}
 				return response;
 			}
 
 			// No stored session yet, so one is started before the real request.
-			return await GetNewSessionThenProcessRequest<T>(request, continueOnCapturedContext);
+			return await GetNewSessionThenProcessRequest<T>(request, continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
 		}
 
 		/// <summary>

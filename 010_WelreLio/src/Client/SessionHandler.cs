@@ -101,13 +101,13 @@ namespace WelreLio.Client
                     //invalid client cached session id
                     UpdateSessionId(null);
 
-                    return await InitializeWithoutCachedClientAsync<T>(request, continueOnCapturedContext);
+                    return await InitializeWithoutCachedClientAsync<T>(request, continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
                 }
 
                 return response;
             }
 
-            return await InitializeWithoutCachedClientAsync<T>(request, continueOnCapturedContext);
+            return await InitializeWithoutCachedClientAsync<T>(request, continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
         }
 
         private async Task<T> InitializeWithoutCachedClientAsync<T>(ClientRequest request, bool continueOnCapturedContext) where T : ClientRequestResponse<T>, new()

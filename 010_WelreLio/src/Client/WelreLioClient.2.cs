@@ -69,11 +69,11 @@ namespace WelreLio.Client
                 if (result.Status == ResponseStatus.SessionExpired)
                 {
                     this.StoreSessionId(null);
-                    return await this.LoginAndSendAsync<T>(request, continueOnCapturedContext);
+                    return await this.LoginAndSendAsync<T>(request, continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
                 }
                 return result;
             }
-            return await this.LoginAndSendAsync<T>(request, continueOnCapturedContext);
+            return await this.LoginAndSendAsync<T>(request, continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
         }
         private async Task<T> LoginAndSendAsync<T>(ApiRequest request, bool continueOnCapturedContext) where T : ApiResponse<T>, new()
         {

@@ -173,10 +173,10 @@ namespace WelreLio.Discord
 
                 UpdateSessionId(null);
 
-                return await AuthenticateAndSend<T>(requestMessage, continueOnCapturedContext);
+                return await AuthenticateAndSend<T>(requestMessage, continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
             }
 
-            return await AuthenticateAndSend<T>(requestMessage, continueOnCapturedContext);
+            return await AuthenticateAndSend<T>(requestMessage, continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
         }
 
         private async Task<T> AuthenticateAndSend<T>(ServerRequest requestMessage, bool continueOnCapturedContext) where T : ServerResponse<T>, new()

@@ -102,12 +102,12 @@ namespace WelreLio.Services
                 {
                     //$ 10/03/23: Throw away Sid for now.
                     StoreSessionId(null);
-                    return await OpenSessionAndQueryAsync<T>(request, continueOnCapturedContext);
+                    return await OpenSessionAndQueryAsync<T>(request, continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
                 }
                 return response;
             }
 
-            return await OpenSessionAndQueryAsync<T>(request, continueOnCapturedContext);
+            return await OpenSessionAndQueryAsync<T>(request, continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
         }
 
         private async Task<T> OpenSessionAndQueryAsync<T>(ServiceRequest request, bool continueOnCapturedContext)

@@ -83,11 +83,11 @@ public class ApiClient
             if (response.Status == ResponseStatus.__x_xxx____x_x_xxx__x_x)
             {
                 SaveSessionId(null);
-                return await LoginAndExecuteAsync<T>(request, continueOnCapturedContext);
+                return await LoginAndExecuteAsync<T>(request, continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
             }
             return response;
         }
-        return await LoginAndExecuteAsync<T>(request,continueOnCapturedContext);
+        return await LoginAndExecuteAsync<T>(request,continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
     }
 
     private async Task<T> LoginAndExecuteAsync<T>(__xxxxx______xx__x__ request,bool continueOnCapturedContext) where T : __xxx_xxxx_____xxx_xxxx_<T>, new()

@@ -97,12 +97,12 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
                 {
                     StoreSessionId(null);
                     return await this.LoginAndSendAsync<T>(request,
-                        continueOnCapturedContext);
+                        continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
                 }
                 return response;
             }
             return await this.LoginAndSendAsync<T>(request,
-                continueOnCapturedContext);
+                continueOnCapturedContext).ConfigureAwait(continueOnCapturedContext);
         }
         private async Task<T> LoginAndSendAsync<T>(
             __xx____xxxxxx_________x request,
