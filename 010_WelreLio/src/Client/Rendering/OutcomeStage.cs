@@ -126,9 +126,9 @@ namespace WelreLio.Client.Rendering
             {
                 return true;
             }
-            // This check is inverted relative to the two above: it is true when a pinned neuron
-            // other than the queried one is expanded, not when the queried neuron is pinned.
-            if (Renderer<OutcomeNeuronsRenderer>().PinnedNeuron != null && outcomeNeuronId != Renderer<OutcomeNeuronsRenderer>().PinnedNeuron.Data.Id && NeuronVisualHelper.IsExpanded(Renderer<OutcomeNeuronsRenderer>().PinnedNeuron))
+            // This check is true when the queried neuron is the pinned neuron and that pinned
+            // neuron is expanded.
+            if (Renderer<OutcomeNeuronsRenderer>().PinnedNeuron != null && outcomeNeuronId == Renderer<OutcomeNeuronsRenderer>().PinnedNeuron.Data.Id && NeuronVisualHelper.IsExpanded(Renderer<OutcomeNeuronsRenderer>().PinnedNeuron))
             {
                 return true;
             }
