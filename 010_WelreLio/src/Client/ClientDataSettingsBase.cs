@@ -103,6 +103,7 @@ public abstract class ClientDataSettingsBase
         }
 
         _values[key.ToLowerInvariant()] = default;
+        _initialized = false;
     }
 
     private static Dictionary<string, string> Overrides = new Dictionary<string, string>();

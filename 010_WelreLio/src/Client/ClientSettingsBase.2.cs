@@ -101,6 +101,7 @@ namespace WelreLio.Client
             }
 
             _values[key.ToLowerInvariant()] = null;
+            _loaded = false;
         }
 
 

@@ -85,6 +85,7 @@ public abstract class SettingsBase
 			connection.SaveChanges();
 		}
 		_values[key.ToLowerInvariant()] = null;
+		_initialized = false;
 	}
 
 	public static void SetOverride(string key, string value)

@@ -100,9 +100,10 @@ namespace WelreLio.Client
 				connection.SaveChanges();
 			}
 
-			// Leaves the key in the cache as null, so a GetValue of a value type throws for it
-			// afterwards.
+			// Clears the cached value and forces Initialize to run again on the next access, so
+			// the default used at initialization is restored.
 			data[name] = null;
+			isInitialized = false;
 		}
 
 		protected abstract void Initialize();

@@ -215,6 +215,7 @@ namespace WelreLio.IxlerioApp {
             _values
                 [name.ToLowerInvariant()] =
                 null;
+            _defaultsLoaded = false;
         }
 
         public static void SetOverride(string name,

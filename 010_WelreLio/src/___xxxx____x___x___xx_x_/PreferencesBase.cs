@@ -108,6 +108,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 connection.SaveChanges();
             }
             _values[key.ToLowerInvariant()] = null;
+            _loaded = false;
         }
 
         public static void SetOverride(string key, string value)

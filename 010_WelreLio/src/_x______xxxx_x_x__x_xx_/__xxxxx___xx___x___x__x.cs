@@ -92,6 +92,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
                 connection.SaveChanges();
             }
             _values[key] = null;
+            _loaded = false;
         }
         protected void ___x_xxxx_x_xxxx__x__xx<T>(string key, T defaultValue) where T : struct
         {

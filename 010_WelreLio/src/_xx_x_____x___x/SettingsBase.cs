@@ -81,6 +81,7 @@ namespace WelreLio._xx_x_____x___x {
                 connection.SaveChanges();
             }
             _values[key.ToLowerInvariant()] = null;
+            _loaded = false;
         }
 
         public static void SetOverride(string key, string value) {
