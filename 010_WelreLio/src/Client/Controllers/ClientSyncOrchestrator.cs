@@ -282,10 +282,29 @@ namespace WelreLio.Client.Controllers
                     {
                         string resumeButton = Localizer.GetText(Deobfuscate("ÅäÊÈ\u009Cë¥´»¸¹§\u0083\u0090\u0094o`", "@²\u009F\u0004Õ¦N\"::"), 2, false);
                         string restartButton = Localizer.GetText(Deobfuscate("*ùéí»ÎÆÙÄÕÚ\u0082¤µ·\u008D\u008E", ""), 3, false);
-                        string choice = _userInterface.ShowChoice(
-                            Localizer.GetText(Deobfuscate("", "M\u009EçM"), 0, false),
-                            Localizer.GetText(Deobfuscate("\u0019(6<H?\u0011\u0008÷äõÓ÷ÄÀÜÝ", "uÀ»X\u001D"), 1, false),
-                            new[] { resumeButton, restartButton });
+                        string choice;
+                        // The orchestrator lock is released while the dialog waits for the user.
+                        Monitor.Exit(_orchestratorStartStopLock);
+                        try
+                        {
+                            choice = _userInterface.ShowChoice(
+                                Localizer.GetText(Deobfuscate("", "M\u009EçM"), 0, false),
+                                Localizer.GetText(Deobfuscate("\u0019(6<H?\u0011\u0008÷äõÓ÷ÄÀÜÝ", "uÀ»X\u001D"), 1, false),
+                                new[] { resumeButton, restartButton });
+                        }
+                        finally
+                        {
+                            Monitor.Enter(_orchestratorStartStopLock);
+                        }
+
+                        // The stored job may have changed while the lock was released.
+                        SyncJob currentSyncJob = _syncJobStore.FindSyncJob(syncProfile);
+                        if (currentSyncJob == null || currentSyncJob.Id != syncJob.Id || currentSyncJob.IsRunning)
+                        {
+                            return;
+                        }
+
+                        hasAnyRunning = _syncJobStore.GetSyncJobs().Any(x => x.IsRunning);
                         if (choice == resumeButton)
                         {
                             resume = true;
@@ -338,6 +357,11 @@ namespace WelreLio.Client.Controllers
                         else if (syncJob.State == DataExchangeState.Finalizing)
                         {
                             nextStep = FinalizeJob;
+                        }
+
+                        if (nextStep != null && hasAnyRunning)
+                        {
+                            return;
                         }
 
                         if (nextStep != null)
@@ -614,7 +638,7 @@ namespace WelreLio.Client.Controllers
             string error = result.Errors.SingleOrDefault() ?? "";
             if (result.IsTransient)
             {
-                int backOffSeconds = Math.Min((int)Math.Pow(2d, attempt), MaximumBackOffSeconds);
+                int backOffSeconds = (int)Math.Min(Math.Pow(2d, attempt), MaximumBackOffSeconds);
                 int jitterMilliseconds = _random.Next(0, 800);
                 TimeSpan delay = TimeSpan.FromMilliseconds(backOffSeconds * 1000 + jitterMilliseconds);
                 _dataExchangeLogger.Log(DataExchangeLoggerLogLevel.Information, syncJob, string.Concat(
@@ -1093,8 +1117,13 @@ namespace WelreLio.Client.Controllers
                             }
                         }
 
-                        SyncJobCompletionCheckState checkState = _syncJobCheckState.FirstOrDefault(x =>
-                            x.BrainId == syncJob.BrainId && x.AccountId == syncJob.AccountId);
+                        SyncJobCompletionCheckState checkState;
+                        lock (_orchestratorStartStopLock)
+                        {
+                            checkState = _syncJobCheckState.FirstOrDefault(x =>
+                                x.BrainId == syncJob.BrainId && x.AccountId == syncJob.AccountId);
+                        }
+
                         bool hasCheckState = !checkState.Equals(SyncJobCompletionCheckState.Empty);
                         if (syncJob.Direction == SyncDirection.Download ||
                             syncJob.Direction == SyncDirection.Both & hasCheckState &&
@@ -1103,7 +1132,10 @@ namespace WelreLio.Client.Controllers
                             ShowCompletion(syncJob, checkState);
                             if (hasCheckState)
                             {
-                                _syncJobCheckState.Remove(checkState);
+                                lock (_orchestratorStartStopLock)
+                                {
+                                    _syncJobCheckState.Remove(checkState);
+                                }
                             }
                         }
                     }

@@ -275,7 +275,24 @@ namespace WelreLio.Client.Sync
 					{
 						string resumeButton = Localization.GetText(Decode("¢\u0081nd GyP_\\]{/,84\u0005", "\u009A{\u008FL_½t"), 2, false);
 						string restartButton = Localization.GetText(Decode("Ñðþô°÷ÉÀÏ¬\u00AD\u008B¿¼\u0088\u0084\u0095", "+KBÉc\u008E"), 3, false);
-						string answer = _userInterface.Ask(Localization.GetText(Decode("M\\BP\u0014\u0013-<#0\u0001/\u001B\u0018ìèé", "X\u008C´\u0084»ÃIù©"), 0, false), Localization.GetText(Decode("", "<\u0013\u00AD\u008A\t"), 1, false), new string[] { resumeButton, restartButton });
+						string answer;
+						// The job lock is released while the dialog waits for the user.
+						Monitor.Exit(_jobLock);
+						try
+						{
+							answer = _userInterface.Ask(Localization.GetText(Decode("M\\BP\u0014\u0013-<#0\u0001/\u001B\u0018ìèé", "X\u008C´\u0084»ÃIù©"), 0, false), Localization.GetText(Decode("", "<\u0013\u00AD\u008A\t"), 1, false), new string[] { resumeButton, restartButton });
+						}
+						finally
+						{
+							Monitor.Enter(_jobLock);
+						}
+						// The stored job may have changed while the lock was released.
+						SyncJob currentJob = _jobRepository.Find(peer);
+						if (currentJob == null || currentJob.Id != existingJob.Id || currentJob.IsActive)
+						{
+							return;
+						}
+						anyJobActive = _jobRepository.GetAll().Any(job => job.IsActive);
 						if (answer == resumeButton)
 						{
 							resume = true;
@@ -321,6 +338,11 @@ namespace WelreLio.Client.Sync
 							case SyncJobState.Finalizing:
 								step = FinalizeJob;
 								break;
+						}
+						if (step != null && anyJobActive)
+						{
+							_exchangeLogger.Write(ExchangeLogLevel.Info, existingJob, $"Resume deferred ({existingJob.State}). Another sync is running.", 342);
+							return;
 						}
 						if (step != null)
 						{
@@ -521,7 +543,7 @@ namespace WelreLio.Client.Sync
 			string error = result.Errors.SingleOrDefault() ?? "";
 			if (result.IsTransient)
 			{
-				int backoffSeconds = Min((int)Pow(2, attempt), MaxBackoffSeconds);
+				int backoffSeconds = (int)Min(Pow(2, attempt), MaxBackoffSeconds);
 				int jitter = _random.Next(0, 800);
 				TimeSpan delay = TimeSpan.FromMilliseconds(backoffSeconds * 1000 + jitter);
 				_exchangeLogger.Write(ExchangeLogLevel.Info, job, Decode("\0&o3/\u0016\u0004\0YïäíàîÑÏÕ\u0082\u009F", ")ÞDô©\u0083") + error + Decode("", "Ñ5³æÎ}¿ºù\u0099I\u0011") + $"{delay.TotalSeconds:0.00}" + Decode("", ""), 673);
@@ -881,14 +903,21 @@ namespace WelreLio.Client.Sync
 								_clientLogic.RefreshBrains();
 							}
 						}
-						PendingNavigation navigation = _pendingNavigations.FirstOrDefault(pending => pending.BrainId == job.BrainId && pending.PeerId == job.PeerId);
+						PendingNavigation navigation;
+						lock (_jobLock)
+						{
+							navigation = _pendingNavigations.FirstOrDefault(pending => pending.BrainId == job.BrainId && pending.PeerId == job.PeerId);
+						}
 						bool found = !navigation.Equals(PendingNavigation.Empty);
 						if (job.Direction == SyncDirection.Pull || job.Direction == SyncDirection.Both & found && navigation.ThoughtId != Guid.Empty)
 						{
 							OfferNavigation(job, navigation);
 							if (found)
 							{
-								_pendingNavigations.Remove(navigation);
+								lock (_jobLock)
+								{
+									_pendingNavigations.Remove(navigation);
+								}
 							}
 						}
 					}

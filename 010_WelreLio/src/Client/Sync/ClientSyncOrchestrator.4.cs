@@ -282,8 +282,26 @@ namespace WelreLio.Client.Sync
                             // User action - should ask if they want to resume
                             var resume = Localization.GetText("Sync.ResumeDialog", 2);
                             var restart = Localization.GetText("Sync.ResumeDialog", 3);
-                            var selectedOption = notificationManager.RaiseAlertForResult(Localization.GetText("Sync.ResumeDialog", 0),
-                                Localization.GetText("Sync.ResumeDialog", 1), new[] {resume, restart});
+                            string selectedOption;
+                            // The job lock is released while the dialog waits for the user.
+                            Monitor.Exit(jobLockObject);
+                            try
+                            {
+                                selectedOption = notificationManager.RaiseAlertForResult(Localization.GetText("Sync.ResumeDialog", 0),
+                                    Localization.GetText("Sync.ResumeDialog", 1), new[] {resume, restart});
+                            }
+                            finally
+                            {
+                                Monitor.Enter(jobLockObject);
+                            }
+                            // The stored job may have changed while the lock was released.
+                            var currentJob = clientSyncJobDataStore.GetJob(brain);
+                            if (currentJob == null || currentJob.Id != newJob.Id || currentJob.IsRunning)
+                            {
+                                return;
+                            }
+                            newJob = currentJob;
+                            shouldIncreaseConsecutiveErrorCount = clientSyncJobDataStore.GetAll().Any(j => j.IsRunning);
                             if (selectedOption == resume)
                             {
                                 shouldResumeJob = true;
@@ -342,7 +360,11 @@ namespace WelreLio.Client.Sync
                                 operation = FinalizeSync;
                             }
 
-                            if (operation != null)
+                            if (operation != null && shouldIncreaseConsecutiveErrorCount)
+                            {
+                                dataExchangeLogger.Log(LogLevel.Info, newJob, $"Resume deferred ({newJob.Status}). Another sync is running.");
+                            }
+                            else if (operation != null)
                             {
                                 dataExchangeLogger.Log(LogLevel.Info, newJob, $"Resuming ({newJob.Status})");
                                 UpdateUserNotification(newJob, Localization.GetText("Sync.Resuming", 0), Notification.DurationType.SelfClearing, NotificationProgressIndicator.Indeterminate, 0, NotificationProgressIndicator.None, -1);
@@ -593,7 +615,7 @@ namespace WelreLio.Client.Sync
                 // Attempt 1 waits 2 s, attempt 3 waits 8 s, and attempt 5 onward waits 32 s. Each
                 // wait also gets 0–799 ms of random jitter, so clients failing together do not
                 // retry in lockstep.
-                var delaySeconds = Math.Min((int)Math.Pow(2, attemptNumber), MAX_RETRY_DELAY_SECONDS);
+                var delaySeconds = (int)Math.Min(Math.Pow(2, attemptNumber), MAX_RETRY_DELAY_SECONDS);
                 var randomMilliseconds = random.Next(0, 800);
                 var timeout = TimeSpan.FromMilliseconds((delaySeconds * 1000) + randomMilliseconds);
                 dataExchangeLogger.Log(LogLevel.Info, job, $"An error occurred: {responseError} — Will retry in {timeout.TotalSeconds:0.00} seconds.");
@@ -1012,7 +1034,11 @@ namespace WelreLio.Client.Sync
 
                         // The struct's default is returned when no entry matches. Comparing
                         // against DEFAULT is therefore how a missing entry is detected.
-                        OpenBrainToThoughtInfo openBrainToThoughtInfo = openBrainToThoughtInfos.FirstOrDefault(n => n.BrainId == job.BrainId && n.UserId == job.UserId);
+                        OpenBrainToThoughtInfo openBrainToThoughtInfo;
+                        lock (jobLockObject)
+                        {
+                            openBrainToThoughtInfo = openBrainToThoughtInfos.FirstOrDefault(n => n.BrainId == job.BrainId && n.UserId == job.UserId);
+                        }
                         var shouldNavigateToThoughtAfterSync = !openBrainToThoughtInfo.Equals(OpenBrainToThoughtInfo.DEFAULT);
 
                         // A full download always prompts, and falls back to the home thought
@@ -1027,7 +1053,10 @@ namespace WelreLio.Client.Sync
                             {
                                 // The entry is removed only after a prompt, so a later sync of the
                                 // same brain does not prompt again with it.
-                                openBrainToThoughtInfos.Remove(openBrainToThoughtInfo);
+                                lock (jobLockObject)
+                                {
+                                    openBrainToThoughtInfos.Remove(openBrainToThoughtInfo);
+                                }
                             }
                         }
                     }

@@ -257,7 +257,22 @@ public sealed class ClientSyncOrchestrator : IClientSyncOrchestrator
         {
           string resumeLabel = Localizer.Get(Unscramble("L_CW\u0015\u0010,#\"3\0(\u001A\u001Bíçè", "o\u009C òuØª}Ä"), 2, false);
           string restartLabel = Localizer.Get(Unscramble("»\u0096\u0098\u009E+^viTEJrT%'=>", ""), 3, false);
-          string answer = this._dialogs.Ask(Localizer.Get(Unscramble("\u0082¡±\u0085Ã¦\u009Ep\u007F|}[OLXT%", "=a\u0017\u001CTn]j"), 0, false), Localizer.Get(Unscramble("§\u0082mi?JzUXY^\u0006 1;1\u0002", "\u0085*Újá²\u0080â1Ë"), 1, false), new string[] { resumeLabel, restartLabel });
+          string answer;
+          // The sync lock is released while the dialog waits for the user.
+          Monitor.Exit(this._syncLock);
+          try
+          {
+            answer = this._dialogs.Ask(Localizer.Get(Unscramble("\u0082¡±\u0085Ã¦\u009Ep\u007F|}[OLXT%", "=a\u0017\u001CTn]j"), 0, false), Localizer.Get(Unscramble("§\u0082mi?JzUXY^\u0006 1;1\u0002", "\u0085*Újá²\u0080â1Ë"), 1, false), new string[] { resumeLabel, restartLabel });
+          }
+          finally
+          {
+            Monitor.Enter(this._syncLock);
+          }
+          // The stored job may have changed while the lock was released.
+          SyncJob current = this._jobs.Find(request);
+          if (current == null || current.Id != existing.Id || current.IsRunning)
+            return;
+          anyRunning = this._jobs.GetAll().Any(job => job.IsRunning);
           if (answer == resumeLabel)
             resume = true;
           else if (answer == restartLabel)
@@ -286,6 +301,8 @@ public sealed class ClientSyncOrchestrator : IClientSyncOrchestrator
             step = this.CommitSyncPoints;
           else if (existing.State == SyncJobState.Finalizing)
             step = this.FinalizeJob;
+          if (step != null && anyRunning)
+            return;
           if (step != null)
           {
             this._exchangeLog.Log(DataExchangeLogLevel.Info, existing, Unscramble("ßñè×ÄÙÙÙåä", "Ú5¢Ú\u0082B") + existing.State + Unscramble("°", "~ç*\tõÈ"));
@@ -470,7 +487,7 @@ public sealed class ClientSyncOrchestrator : IClientSyncOrchestrator
     string error = result.Errors.SingleOrDefault() ?? "";
     if (result.IsTransient)
     {
-      int backoffSeconds = Math.Min((int) Math.Pow(2.0, attempt), MaxBackoffSeconds);
+      int backoffSeconds = (int) Math.Min(Math.Pow(2.0, attempt), MaxBackoffSeconds);
       int jitter = this._random.Next(0, 800);
       TimeSpan delay = TimeSpan.FromMilliseconds(backoffSeconds * 1000 + jitter);
       this._exchangeLog.Log(DataExchangeLogLevel.Info, job, Unscramble("\u00119~\0\u001E\u0001\u0015ó¨àõþÑÙÀÜ¤ýî", "[\r]\u008Aà\u0088ÖY") + error + Unscramble("", "!\u0017ç|\u0087Äi") + $"{delay.TotalSeconds:0.00}" + Unscramble("ÝvipuOL\\\u0018", ""));
@@ -775,13 +792,18 @@ public sealed class ClientSyncOrchestrator : IClientSyncOrchestrator
             if (job.Type == SyncJobType.Download)
               this._clientLogic.RefreshBrainList();
           }
-          PendingActivation pending = this._pendingActivations.FirstOrDefault(p => p.BrainId == job.BrainId && p.AccountId == job.AccountId);
+          PendingActivation pending;
+          lock (this._syncLock)
+            pending = this._pendingActivations.FirstOrDefault(p => p.BrainId == job.BrainId && p.AccountId == job.AccountId);
           bool hasPending = !pending.Equals(PendingActivation.Empty);
           if (job.Type == SyncJobType.Download || ((job.Type == SyncJobType.Sync & hasPending) && pending.ThoughtId != Guid.Empty))
           {
             this.NotifyFinished(job, pending);
             if (hasPending)
-              this._pendingActivations.Remove(pending);
+            {
+              lock (this._syncLock)
+                this._pendingActivations.Remove(pending);
+            }
           }
         }
         this.DeleteJobData(job);

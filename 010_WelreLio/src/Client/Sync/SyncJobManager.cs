@@ -365,10 +365,29 @@ namespace WelreLio.Client.Sync
 					{
 						string resumeButton = Localization.GetText(Decode("", "\u009DüÂÆ*\u00141µYl¸"), 2, false);
 						string restartButton = Localization.GetText(Decode("\u009Fª´\u0082Æ½\u0093\u008Epav^HICYZ", ""), 3, false);
-						string answer = _ui.Ask(
-							Localization.GetText(Decode("°\u0093\u009F\u009B.UkfiNOuQ^*\"3", ""), 0, false),
-							Localization.GetText(Decode("»\u0096\u0098\u009E+^viTEJrT%'=>", "A¡v\u008F\u007F5ò\u0097´Y¿^ès\u000B"), 1, false),
-							new string[] { resumeButton, restartButton });
+						string answer;
+						// The job lock is released while the dialog waits for the user.
+						Monitor.Exit(_lock);
+						try
+						{
+							answer = _ui.Ask(
+								Localization.GetText(Decode("°\u0093\u009F\u009B.UkfiNOuQ^*\"3", ""), 0, false),
+								Localization.GetText(Decode("»\u0096\u0098\u009E+^viTEJrT%'=>", "A¡v\u008F\u007F5ò\u0097´Y¿^ès\u000B"), 1, false),
+								new string[] { resumeButton, restartButton });
+						}
+						finally
+						{
+							Monitor.Enter(_lock);
+						}
+
+						// The stored job may have changed while the lock was released.
+						SyncJob currentJob = _jobStore.Find(request);
+						if (currentJob == null || currentJob.Id != job.Id || currentJob.IsRunning)
+						{
+							return;
+						}
+
+						anyRunning = _jobStore.GetJobs().Any(j => j.IsRunning);
 						if (answer == resumeButton)
 						{
 							resumeJob = true;
@@ -421,6 +440,11 @@ namespace WelreLio.Client.Sync
 						else if (job.State == SyncJobState.Finalizing)
 						{
 							step = FinalizeJob;
+						}
+
+						if (step != null && anyRunning)
+						{
+							return;
 						}
 
 						if (step != null)
@@ -743,7 +767,7 @@ namespace WelreLio.Client.Sync
 			string error = result.Errors.SingleOrDefault() ?? "";
 			if (result.IsTransient)
 			{
-				int delaySeconds = Math.Min((int)Math.Pow(2d, attempt), MaxRetryDelaySeconds);
+				int delaySeconds = (int)Math.Min(Math.Pow(2d, attempt), MaxRetryDelaySeconds);
 				int jitter = _random.Next(0, 800);
 				TimeSpan delay = TimeSpan.FromMilliseconds(delaySeconds * 1000 + jitter);
 				_exchangeLogger.Log(
@@ -1317,8 +1341,13 @@ namespace WelreLio.Client.Sync
 							}
 						}
 
-						PendingShare share = _pendingShares.FirstOrDefault(
-							pending => pending.BrainId == job.BrainId && pending.TargetId == job.TargetId);
+						PendingShare share;
+						lock (_lock)
+						{
+							share = _pendingShares.FirstOrDefault(
+								pending => pending.BrainId == job.BrainId && pending.TargetId == job.TargetId);
+						}
+
 						bool hasShare = !share.Equals(PendingShare.Empty);
 						if (job.Type == SyncJobType.Download ||
 							job.Type == SyncJobType.Sync & hasShare && share.SharedBrainId != Guid.Empty)
@@ -1326,7 +1355,10 @@ namespace WelreLio.Client.Sync
 							NotifySharedBrain(job, share);
 							if (hasShare)
 							{
-								_pendingShares.Remove(share);
+								lock (_lock)
+								{
+									_pendingShares.Remove(share);
+								}
 							}
 						}
 					}

@@ -244,7 +244,18 @@ resume = true;
 } else {
 var resumeText = WelreLio.garvabex._xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x(DecodeString("Ðóÿû±ôÈÇÎ¯¬\u0094¾¿\u0089\u0083\u0094", ""), 2, false);
 var restartText = WelreLio.garvabex._xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x(DecodeString("\u0004'\u000B\u000F](äûúûøàÂÓÕ¯\u00A0", ""), 3, false);
-var choice = _ui.__x_x______xxx_xxx_xx_x_(WelreLio.garvabex._xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x(DecodeString("", "\u009E F°"), 0, false), WelreLio.garvabex._xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x(DecodeString("", "ñßÛ\tQÌh\u009FTä2k"), 1, false), new string[] { resumeText, restartText });
+string choice;
+Monitor.Exit(_syncLock);
+try {
+choice = _ui.__x_x______xxx_xxx_xx_x_(WelreLio.garvabex._xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x(DecodeString("", "\u009E F°"), 0, false), WelreLio.garvabex._xx__xxx_xx_______xx__xx._x_x_x_xx_xxxxx__x__x__x(DecodeString("", "ñßÛ\tQÌh\u009FTä2k"), 1, false), new string[] { resumeText, restartText });
+} finally {
+Monitor.Enter(_syncLock);
+}
+var currentJob = _jobStore._xxxx__xx__xx__x_____x__(request);
+if (currentJob == null || currentJob._x____x_xx__xxxx___x___ != job._x____x_xx__xxxx___x___ || currentJob._x_x_xxx__xx___x__xx__x_) {
+return;
+}
+anyRunning = _jobStore._x__x_xxxxx_xxx_xxxxx___().Any(j => j._x_x_xxx__xx___x__xx__x_);
 if (choice == resumeText) {
 resume = true;
 } else if (choice == restartText) {
@@ -273,6 +284,9 @@ step = WaitForRemoteMerge;
 step = CommitSyncPoints;
 } else if (job.______x__xxx_xxx_x___xx == _x_____xxxxx___x__xx_xx.Finalizing) {
 step = FinalizeSync;
+}
+if (step != null && anyRunning) {
+return;
 }
 if (step != null) {
 _logger.__x__x___x_x_x_xxx__x_xx(WelreLio.garvabex._x____x___x__x__xx_xx__._____x_x_x_xxxx_xxxxx__x.Information, job, string.Concat(DecodeString("äØ·¾¿°\u008E\u0080ÎÝ", "q FÞ¢\u001Aí"), $"{job.______x__xxx_xxx_x___xx}", DecodeString("ñ", "ó\u0094\u0093¼lÌq\u0093û.ÑP»²")), 398);
@@ -417,7 +431,7 @@ FailJob(job, DecodeString("൶൸റർ൶ൽนഢഞജജഗജ", "ÍÄ\u001E
 private bool ShouldRetry<T>(_xx__xxxx_x_x_x_x_x_x__ job, WelreLio.garvabex.__x_xxx__x_x__xxx___xxxx.________x______xxx__x__<T> result, int attempt) where T : WelreLio.garvabex.__x_xxx__x_x__xxx___xxxx.________x______xxx__x__<T>, new() {
 var errorText = result.Errors.SingleOrDefault() ?? "";
 if (result._x_____xx_x__x_x_____x_x) {
-var backoffSeconds = Math.Min((int)Math.Pow(2, attempt), MaxBackoffSeconds);
+var backoffSeconds = (int)Math.Min(Math.Pow(2, attempt), MaxBackoffSeconds);
 var jitter = _random.Next(0, 800);
 var delay = TimeSpan.FromMilliseconds(backoffSeconds * 1000 + jitter);
 _logger.__x__x___x_x_x_xxx__x_xx(WelreLio.garvabex._x____x___x__x__xx_xx__._____x_x_x_xxxx_xxxxx__x.Information, job, string.Concat(DecodeString("\u00160E\t\u0001\u0008îú¯ùþÇÞÀË¥£ôõ", "ͺ͂͌ͤͻؿඵ"), errorText, DecodeString("࠭ࠛࠎऩऐऍྗྦྷྠཌྷྺྨྷ", "ø|ØÙý\u008C©8\u0010Ö¿\u009AIV\u0007}ùîn"), $"{delay.TotalSeconds:0.00}", DecodeString("", "")), 635);
@@ -693,12 +707,17 @@ if (job.__xxx___x____x___x_xx_x_ == WelreLio.garvabex._x____x___x__x__xx_xx__._x
 _clientLogic.__xxx_xx_xx_______x___x_();
 }
 }
-var request = _pendingRequests.FirstOrDefault(r => r.BrainId == job.__x__x_xx___x_____xxx_xx && r.AccountId == job.__xxxx___xxx_xxx_x_x_xx);
+_xxx__xx__x__x__xxxx_x_.SyncRequest request;
+lock (_syncLock) {
+request = _pendingRequests.FirstOrDefault(r => r.BrainId == job.__x__x_xx___x_____xxx_xx && r.AccountId == job.__xxxx___xxx_xxx_x_x_xx);
+}
 var found = !request.Equals(_xxx__xx__x__x__xxxx_x_.SyncRequest.Empty);
 if (job.__xxx___x____x___x_xx_x_ == WelreLio.garvabex._x____x___x__x__xx_xx__._x___xx_xxx__xxx_x__xx__.Download || job.__xxx___x____x___x_xx_x_ == WelreLio.garvabex._x____x___x__x__xx_xx__._x___xx_xxx__xxx_x__xx__.Bidirectional & found && request.LinkedBrainId != Guid.Empty) {
 OfferToOpenLinkedBrain(job, request);
 if (found) {
+lock (_syncLock) {
 _pendingRequests.Remove(request);
+}
 }
 }
 }

@@ -254,11 +254,28 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 					{
 						string resumeOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\u001D,2\0D#\u001D\u000CóàñßËÈÜØÙ", ""), 2, false);
 						string restartOption = WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\u0085¤\u008A\u0088Ü«d{z{x`BSU/ ", "Äq¹æø\u0012"), 3, false);
-						string answer = this._ui.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\"\u0001\u0011å£ÆþÑÜÝÒú¬\u00AD¿µ\u0086", "z,H\u0082 ì"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "a¥å\u009BáÉ¥\u000B£09"), 1, false), new string[]
+						string answer;
+						// The sync lock is released while the dialog waits for the user.
+						Monitor.Exit(this._syncLock);
+						try
 						{
-							resumeOption,
-							restartOption
-						});
+							answer = this._ui.__xxxx__x_xx__xx__(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\"\u0001\u0011å£ÆþÑÜÝÒú¬\u00AD¿µ\u0086", "z,H\u0082 ì"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "a¥å\u009BáÉ¥\u000B£09"), 1, false), new string[]
+							{
+								resumeOption,
+								restartOption
+							});
+						}
+						finally
+						{
+							Monitor.Enter(this._syncLock);
+						}
+						// The stored job may have changed while the lock was released.
+						__x__xxxxx_xxx_x__x___x currentJob = this._jobStore._xxxx_x____x_____x_x_x_x(request);
+						if (currentJob == null || currentJob._x_xx_x_x_xx____x__xx_x != existingJob._x_xx_x_x_xx____x__xx_x || currentJob.__xxx___x__x__x_x__xx__x)
+						{
+							return;
+						}
+						anyRunning = this._jobStore.__x_xxx__x__x__xx_xxxxxx().Any((__x__xxxxx_xxx_x__x___x job) => job.__xxx___x__x__x_x__xx__x);
 						if (answer == resumeOption)
 						{
 							resume = true;
@@ -310,6 +327,10 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 						else if (existingJob.__x____x_xx_x_xxxxxxxx == _x__x_x__xxx_xx_xxxxx__x.Finalizing)
 						{
 							step = new Action<__x__xxxxx_xxx_x__x___x>(this.FinalizeJob);
+						}
+						if (step != null && anyRunning)
+						{
+							return;
 						}
 						if (step != null)
 						{
@@ -513,7 +534,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 			string error = result.Errors.SingleOrDefault<string>() ?? "";
 			if (result.___x_xxx_x_xx__xx_xxxxxx)
 			{
-				int delaySeconds = Math.Min((int)Math.Pow(2.0, (double)attempt), MaxRetryDelaySeconds);
+				int delaySeconds = (int)Math.Min(Math.Pow(2.0, (double)attempt), MaxRetryDelaySeconds);
 				int jitter = this._random.Next(0, 800);
 				TimeSpan delay = TimeSpan.FromMilliseconds((double)(delaySeconds * 1000 + jitter));
 				this._exchangeLogger._x___xx_x___x_xx___x__x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, job, DecodeString("£\u0087Ð\u0092\u008Ctbf;MJSBL7)7`A", "") + error + DecodeString("", "") + string.Format("{0:0.00}", delay.TotalSeconds) + DecodeString("=WNQV.#={", "Hk²¶\u008A"), 585);
@@ -865,14 +886,21 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 								this._syncInfoStore.__x_xx__x_x____x_x_x__xx();
 							}
 						}
-						SyncManager.SyncRequest pendingRequest = this._pendingRequests.FirstOrDefault((SyncManager.SyncRequest request) => request.BrainId == job._x_x_x__xxx_xxx_x___x && request.PartnerId == job._xxx_______x___xx_xx__x);
+						SyncManager.SyncRequest pendingRequest;
+						lock (this._syncLock)
+						{
+							pendingRequest = this._pendingRequests.FirstOrDefault((SyncManager.SyncRequest request) => request.BrainId == job._x_x_x__xxx_xxx_x___x && request.PartnerId == job._xxx_______x___xx_xx__x);
+						}
 						bool found = !pendingRequest.Equals(SyncManager.SyncRequest.Empty);
 						if (job._x_x___xx_xxxx__xxxxx_x_ == WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_x_xx_x_x_x_______x.Get || job._x_x___xx_xxxx__xxxxx_x_ == WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_x_xx_x_x_x_______x.Merge & found && pendingRequest.ThoughtId != Guid.Empty)
 						{
 							this.PromptToOpenBrain(job, pendingRequest);
 							if (found)
 							{
-								this._pendingRequests.Remove(pendingRequest);
+								lock (this._syncLock)
+								{
+									this._pendingRequests.Remove(pendingRequest);
+								}
 							}
 						}
 					}
