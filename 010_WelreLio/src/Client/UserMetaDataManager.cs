@@ -313,6 +313,7 @@ namespace WelreLio.Client
         /// </summary>
         private void ChangeCustomPin(Guid brainId, Guid userId, Guid thoughtId, bool isRemove)
         {
+            EnsureUserIsInitialized(userId);
             var userMetaBrain = brains[userId];
             using (var conn = brainDataConnectionManager.GetConnection(userMetaBrain.AccessContext))
             {
