@@ -18,6 +18,10 @@ namespace WelreLio.Client
         {
             // Passing force as false means the summary may come from the cache.
             ThoughtGraphResponse details = GetGraph(text.Id, false, false);
+            if (!details.IsSuccess() || details.Data == null)
+            {
+                return text.Name;
+            }
             List<Thought> next;
             if (details.Data.Children.Count > 0)
             {
@@ -83,9 +87,9 @@ namespace WelreLio.Client
             {
                 return LinksResponse.FromLinks(links);
             }
-            // The full linkIds list is requested, not just the missing ones, so the result may
-            // contain links already taken from the cache.
-            LinksResponse response = _x_x___xxxx_xxxx_xx___.GetLinks(___x__x_xxxx__x__xxx__x_, linkIds);
+            // Only the missing ids are requested, so the result does not repeat links already
+            // taken from the cache.
+            LinksResponse response = _x_x___xxxx_xxxx_xx___.GetLinks(___x__x_xxxx__x__xxx__x_, missing);
             if (!response.IsSuccess())
             {
                 return response;
