@@ -22,7 +22,7 @@ public abstract partial class BrainSession
         {
             return LinksResult.FromLinks(links);
         }
-        result = __x____x__xx_xxx__xxxx__.GetLinks(_xxxx____x__xx____x_x_x, linkIds);
+        result = __x____x__xx_xxx__xxxx__.GetLinks(_xxxx____x__xx____x_x_x, missingIds);
         // On failure the cached hits are dropped and the failed result is returned unchanged.
         if (!((IResult<LinksResult>)result).IsSuccess())
         {

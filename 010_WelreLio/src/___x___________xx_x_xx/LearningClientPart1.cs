@@ -252,7 +252,7 @@ namespace WelreLio.___x___________xx_x_xx
             {
                 return _xx____x_xx___x_x___xx.___xxx_x__xx___xx_xx_x_(links);
             }
-            _xx____x_xx___x_x___xx response = _xxx_xx_x_____x_xx____.____xx___x____xxxxxxxxx(__x__xxx__xx_x_xx____, linkIds);
+            _xx____x_xx___x_x___xx response = _xxx_xx_x_____x_xx____.____xx___x____xxxxxxxxx(__x__xxx__xx_x_xx____, missingIds);
             if (response._x___x_x__x___xxxxx_x())
             {
                 __xx_xx_x__xxx_x___x.__xx___x_xxx__xxx_xxx__(response.Links);
