@@ -203,7 +203,11 @@ public partial class TimelinePresenter : IStageController
 								ScrollOffset += dx / pixelsPerDay;
 								Invalidate();
 							}
-							pointerSpeed = dx / (DateTime.UtcNow - lastUpdateTime).TotalSeconds;
+							var updateSeconds = (DateTime.UtcNow - lastUpdateTime).TotalSeconds;
+							if (updateSeconds > 0)
+							{
+								pointerSpeed = dx / updateSeconds;
+							}
 							handled = true;
 						}
 						// Edge auto-scroll runs only while moving an entry or animating. The

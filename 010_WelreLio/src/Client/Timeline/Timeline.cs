@@ -1545,8 +1545,10 @@ namespace WelreLio.Client.Timeline
 
         private void NeedsAddToStage()
         {
+            bool wasIdle = !IsAnimating();
             needsAddToStage = true;
-            NeedsRedraw();
+            if (wasIdle && NeedsRedraw_Raw != null && stage != null)
+                NeedsRedraw_Raw();
         }
 
         public Action NeedsRedraw_Raw { get; set; }
@@ -1931,7 +1933,11 @@ namespace WelreLio.Client.Timeline
                                 NeedsAddToStage();
                             }
 
-                            momentumNextPixelsPerSecond = deltaXFromLastPoke / (DateTime.UtcNow - lastPokeEventTime).TotalSeconds;
+                            var pokeSeconds = (DateTime.UtcNow - lastPokeEventTime).TotalSeconds;
+                            if (pokeSeconds > 0)
+                            {
+                                momentumNextPixelsPerSecond = deltaXFromLastPoke / pokeSeconds;
+                            }
 
                             done = true;
                         }

@@ -76,8 +76,12 @@ namespace WelreLio.Gestures.Scrolling
         }
         private void RequestRedraw()
         {
+            bool wasIdle = !NeedsTick();
             _needsRedraw = true;
-            NotifyRedrawRequested();
+            if (wasIdle && RedrawRequested != null && _canvas != null)
+            {
+                RedrawRequested();
+            }
         }
         public Action RedrawRequested
         {
@@ -601,7 +605,11 @@ namespace WelreLio.Gestures.Scrolling
                                     _scale;
                                 RequestRedraw();
                             }
-                            _dragVelocity = deltaX / (DateTime.UtcNow - _lastDragTime).TotalSeconds;
+                            var dragSeconds = (DateTime.UtcNow - _lastDragTime).TotalSeconds;
+                            if (dragSeconds > 0)
+                            {
+                                _dragVelocity = deltaX / dragSeconds;
+                            }
                             handled
                                 = true;
                         }
