@@ -54,6 +54,10 @@ namespace WelreLio.Layout.Forces
                     {
                         pendingActions.Enqueue(command);
                         command.IsQueued = true;
+                        if (!isReplay)
+                        {
+                            Transport.EndBatch();
+                        }
                         return;
                     }
                     // Once dispatch is free, one queued command is replayed before this one runs.
