@@ -186,7 +186,7 @@ namespace WelreLio.Layout.Forces
             float step = 1f;
             if (Options.SnapToSteps)
             {
-                step = ((LayerOwner)CurrentTarget).StepSize;
+                step = target.StepSize;
                 if (layerIndex == 1 || layerIndex == 3)
                 {
                     step *= 3f;
@@ -300,7 +300,7 @@ namespace WelreLio.Layout.Forces
                     }
                 }
 
-                // A hit moves the entry to the front. A new entry is appended at the end after the
+                // A hit moves the entry to the front. A new entry is inserted at the front after the
                 // last entry is dropped, so the list never exceeds six.
                 if (entry.HasValue)
                 {
@@ -314,7 +314,7 @@ namespace WelreLio.Layout.Forces
                         keyIndexPairs.RemoveAt(keyIndexPairs.Count - 1);
                     }
                     entry = new KeyValuePair<Guid, int[]>(thoughtId, new int[6]);
-                    keyIndexPairs.Add(entry.Value);
+                    keyIndexPairs.Insert(0, entry.Value);
                 }
 
                 int[] values = entry.Value.Value;
