@@ -364,7 +364,7 @@ public partial class ContextHost : IStageController {
         ProcessPendingEntries();
         // The current target's elements are re-queued only when no command is queued. The other
         // layers are added on every frame.
-        if (commandQueue.Count == 0) {
+        if (commandQueue.Count == 0 && CurrentTarget != null) {
             sceneCache.Clear();
             foreach (var element in CurrentTarget.Elements) {
                 sceneCache.Add(element);
