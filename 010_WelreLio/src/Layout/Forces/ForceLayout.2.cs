@@ -73,13 +73,13 @@ namespace WelreLio.Layout.Forces
                 // inner disc.
                 if (gauge.State == GaugeState.Passed)
                 {
-                    surface.StrokeColor = color;
+                    surface.StrokeColor = Cursors.White;
                     Glyphs.Default.DrawCheck(center.X, center.Y, glyphSize * SelectedScale, surface)
                         .Paint(4);
                 }
                 if (gauge.State == GaugeState.Failed)
                 {
-                    surface.StrokeColor = color;
+                    surface.StrokeColor = Cursors.White;
                     Glyphs.Default.DrawCross(center.X, center.Y, glyphSize * SelectedScale, surface)
                         .Paint(4);
                 }
