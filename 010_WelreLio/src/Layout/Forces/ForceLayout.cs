@@ -16,7 +16,7 @@ namespace WelreLio.Layout.Forces
 
         private void DrawNodeArcs(RenderSurface surface, float size, float iconSize, Cursors normalColor, Cursors highlightColor, Cursors fillColor, int layer)
         {
-            if (IsVisible)
+            if (!IsVisible)
             {
                 return;
             }
