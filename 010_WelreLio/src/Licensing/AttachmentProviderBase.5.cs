@@ -40,13 +40,13 @@ namespace WelreLio.Licensing
 
             // Update the known thoughts
             IEnumerable<Guid> refreshIds = changes.Attachments.Where(filter.IsInList).Select(CachedDelegates.Shared.GetRecordId);
-            View.RefreshThoughts(refreshIds, false, true);
+            View?.RefreshThoughts(refreshIds, false, true);
             IEnumerable<Guid> forgetIds = changes.Attachments.Where(CachedDelegates.Shared.IsPending).Select(CachedDelegates.Shared.GetRecordKey);
-            View.ForgetThoughts(forgetIds);
+            View?.ForgetThoughts(forgetIds);
 
             if (changes.RequiresRefresh)
             {
-                View.SetDirty(true);
+                View?.SetDirty(true);
             }
 
             filter.Link = CurrentEntity;
@@ -64,7 +64,7 @@ namespace WelreLio.Licensing
                 // does not abort the rest of the sync.
                 foreach (Guid ownerId in changes.Attachments.Where(filter.HasOtherOwner).Select(CachedDelegates.Shared.GetEntryId).ToArray())
                 {
-                    if (layout.ContainsAny(new Guid[] { ownerId }))
+                    if (layout != null && layout.ContainsAny(new Guid[] { ownerId }))
                     {
                         try
                         {
@@ -85,7 +85,7 @@ namespace WelreLio.Licensing
                     ApplyLayoutSettings();
                 }
 
-                Guid? selectedId = View.SelectedThoughtId;
+                Guid? selectedId = View?.SelectedThoughtId;
                 if (selectedId.HasValue)
                 {
                     selectedId = View.SelectedThoughtId;
@@ -95,7 +95,7 @@ namespace WelreLio.Licensing
                         bool matchesLinkedOwner = changes.Attachments.Count(filter.MatchesLinkedOwner) != 0;
                         if (matchesOwner || matchesLinkedOwner)
                         {
-                            View.UpdateThought(filter.Link);
+                            View?.UpdateThought(filter.Link);
                         }
                     }
                 }
@@ -119,7 +119,7 @@ namespace WelreLio.Licensing
                     {
                         notices.Add(new ChangeNotice(linkedId, ThoughtNode.ConnectionStatus.Account.ChangeAction.Relinked, NoticeOrigin.Sync));
                     }
-                    View.Notifier?.Notify(notices);
+                    View?.Notifier?.Notify(notices);
                 }
 
                 // A deleted current thought is checked before a forgotten one. This path runs in
