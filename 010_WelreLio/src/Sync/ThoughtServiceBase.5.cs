@@ -25,7 +25,7 @@ namespace WelreLio.Sync
                 return Result.GraphView.FromNodes(nodes);
 
             var loaded = Repository.LoadLinks(
-                OwnerId, ids);
+                OwnerId, remaining);
             // A failed store call is returned as is, and the cached nodes gathered above are
             // dropped.
             if (!loaded.Succeeded())
