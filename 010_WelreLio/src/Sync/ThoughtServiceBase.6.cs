@@ -41,14 +41,14 @@ namespace WelreLio.Sync
                 return;
             }
             var removedIds = result.ChangedThoughts.Where(new Func<Thought, bool>(filter.ContainsId)).Select((x) => x.Thought.Id);
-            CurrentBrain.RemoveThoughts(removedIds, false, true);
+            CurrentBrain?.RemoveThoughts(removedIds, false, true);
             var forgottenIds = result.ChangedThoughts.Where((Thought x) =>
                     x.Thought.ForgottenDateTime.HasValue && x.Thought.Forget == true).
                 Select((x) => x.Thought.Id);
-            CurrentBrain.ForgetThoughts(forgottenIds);
+            CurrentBrain?.ForgetThoughts(forgottenIds);
             if (result.RequiresReload)
             {
-                CurrentBrain.Invalidate(true);
+                CurrentBrain?.Invalidate(true);
             }
             filter.Node = ActiveBrainLabel;
             if (filter.Node != null)
@@ -92,7 +92,7 @@ namespace WelreLio.Sync
 
                 {
                     Guid? activeId =
-                        CurrentBrain.ActiveThoughtId;
+                        CurrentBrain?.ActiveThoughtId;
                     if (activeId.HasValue)
                     {
                         activeId = CurrentBrain.ActiveThoughtId;
@@ -143,7 +143,7 @@ namespace WelreLio.Sync
                                 StatusTracker.ChangeSource.Sync));
                         }
 
-                        CurrentBrain.Display?.ApplyStatusChanges(statusChanges);
+                        CurrentBrain?.Display?.ApplyStatusChanges(statusChanges);
                     }
 
                     if (forgottenShown)
