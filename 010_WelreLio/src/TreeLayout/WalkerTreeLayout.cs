@@ -325,7 +325,7 @@ namespace WelreLio.TreeLayout
                 if (ScrollPosition.Y + root.Bounds.Bottom >= LayoutMetrics.VisibleArea.Bottom)
                 {
                     ScrollPosition = new ColorValue(ScrollPosition.X, LayoutMetrics.VisibleArea.Bottom - root.Bounds.Bottom);
-                    offsetY = Viewport.Height - (ScrollPosition.Y + LayoutMetrics.VisibleArea.Bottom);
+                    offsetY = LayoutMetrics.VisibleArea.Bottom - (ScrollPosition.Y + root.Bounds.Bottom);
                 }
 
                 PanOffset = new ColorValue(PanOffset.X + offsetX, PanOffset.Y + offsetY);

@@ -265,7 +265,7 @@ namespace WelreLio.Client.Plex.Layouts
                 if (PanOffset.Y + rep.Rect.Bottom >= Plex.CurrentMainLayoutBounds.Bottom)
                 {
                     PanOffset = new CR.PointF(PanOffset.X, Plex.CurrentMainLayoutBounds.Bottom - rep.Rect.Bottom);
-                    changeScaleY = Stage.Height - (PanOffset.Y + Plex.CurrentMainLayoutBounds.Bottom);
+                    changeScaleY = (Plex.CurrentMainLayoutBounds.Bottom - (PanOffset.Y + rep.Rect.Bottom));
                 }
                 OldPanOffset = new CR.PointF(OldPanOffset.X + changeScaleX, OldPanOffset.Y + changeScaleY);
 
