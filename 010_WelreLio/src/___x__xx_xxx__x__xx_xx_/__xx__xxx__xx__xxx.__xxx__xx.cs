@@ -65,7 +65,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
                     // Only ids that the cache check accepts are reloaded. An exception of the
                     // caught type from one id is ignored, so the remaining ids are still
                     // processed.
-                    if (cache.__xxx_xx___xxx_____xx__(new[] { changedId }))
+                    if (cache is not null && cache.__xxx_xx___xxx_____xx__(new[] { changedId }))
                     {
                         try
                         {
