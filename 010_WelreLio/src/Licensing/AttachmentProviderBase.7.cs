@@ -205,7 +205,7 @@ namespace WelreLio.Licensing
                 }
                 if (targetId.HasValue)
                 {
-                    if (currentHidden)
+                    if (currentHidden || targetThought == null)
                     {
                         OpenThought(targetId.Value, true, null);
                     }

@@ -145,7 +145,7 @@ namespace WelreLio.Sync
                 }
                 if (targetId != null)
                 {
-                    if (unlinkActive)
+                    if (unlinkActive || target == null)
                     {
                         Unlink(targetId.Value, true, null);
                     }

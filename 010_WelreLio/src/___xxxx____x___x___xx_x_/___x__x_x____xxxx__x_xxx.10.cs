@@ -187,9 +187,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
                 if (_x__xx__x_xxx_xx_xxx___x)
                 {
-                    // This toggle hides thoughts whose ACType is 1. Unlike the forgotten check,
-                    // the root is dereferenced here without a null check.
-                    rootHidden |= __x_____x__x__x__xxx_xx_.ACType == 1;
+                    // This toggle hides thoughts whose ACType is 1. Like the forgotten check,
+                    // a missing root is not counted as hidden.
+                    rootHidden |= __x_____x__x__x__xxx_xx_?.ACType == 1;
                     activeHidden |= rootHidden || (_x_xx_xx____x_xx_x____.___xxxxx__xx____x_x_xxxx.ViewMode == _xx__x__x___xxxx__._x_xxx_xxx_x_x__x__x && _x_xx_xx____x_xx_x____.__x_x__xxxx_x____xx_x_xx.ACType == 1);
                 }
                 // When the active thought is still visible, targetId stays null and the code below
@@ -222,9 +222,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
                 if (targetId.HasValue)
                 {
-                    // A hidden root needs full navigation to the target. Otherwise only the active
-                    // thought is replaced, using the matched history thought.
-                    if (rootHidden)
+                    // A hidden root, or a target with no matched history thought, needs full
+                    // navigation. Otherwise only the active thought is replaced, using the matched
+                    // history thought.
+                    if (rootHidden || visibleThought == null)
                     {
                         _xx_xx_______xx_____x_x_(targetId.Value, true, null);
                     }

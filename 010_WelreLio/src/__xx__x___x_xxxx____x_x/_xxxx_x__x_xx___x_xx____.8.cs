@@ -200,9 +200,10 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
 
                 if (targetId.HasValue)
                 {
-                    // A hidden active thought is replaced by navigating to the target. Otherwise
-                    // only the second display is given the target.
-                    if (activeHidden)
+                    // A hidden active thought, or a target with no matched history thought, is
+                    // replaced by navigating to the target. Otherwise only the second display is
+                    // given the target.
+                    if (activeHidden || target == null)
                     {
                         _xx_______xx___xxxxxx_x_(targetId.Value, true, null);
                     }
