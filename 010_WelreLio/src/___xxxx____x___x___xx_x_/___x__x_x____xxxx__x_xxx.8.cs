@@ -34,7 +34,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		if (_x__x_x_xxx___x__xxxx.Count == 0) return _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_xx___x_x________.__xx__x__x_xxxxx__xxx___(_xxxxxxxx_x_xxxx_xx);
 
 		// get from serv:
-		var _x__x__x__xxx_x_x__xx = __xxx___xxx__x__x_xx___._xx_____x__x_xx_x______x(_x_x___xx_xx_xx_xxxx__, ___xxxx_x_____x_x_x_x_xx);
+		var _x__x__x__xxx_x_x__xx = __xxx___xxx__x__x_xx___._xx_____x__x_xx_x______x(_x_x___xx_xx_xx_xxxx__, _x__x_x_xxx___x__xxxx);
 
 		// server request failed: return it
 		if (!_x__x__x__xxx_x_x__xx.__x_xxxx_xx_xx_x___xx__x()) return _x__x__x__xxx_x_x__xx;
