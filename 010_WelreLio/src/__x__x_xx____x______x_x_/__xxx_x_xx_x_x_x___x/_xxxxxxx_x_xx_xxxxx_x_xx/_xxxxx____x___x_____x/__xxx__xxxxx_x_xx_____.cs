@@ -524,9 +524,9 @@ namespace WelreLio.__x__x_xx____x______x_x_.__xxx_x_xx_x_x_x___x._xxxxxxx_x_xx_x
 							child.__xx_xxx_xx_xx_xx_xxxx();
 							float hue = hueRange * ((float)i / slots) + __x_xxx__x______xx___x;
 							child.____xxx__xxxxx__x_xxxx = _xx_x_x_x_x_x__xxx______(hue);
-							// pairs is indexed by slot, not by i. This relies on the sorted pairs
-							// lining up with the sorted children.
-							KeyValuePair<_xx_xx_x__x_x_xx_xx_xxx_, HashSet<Guid>> keyValuePair = pairs[slot];
+							// pairs is indexed by i, like thoughts. Both lists are sorted in
+							// welrelio's order.
+							KeyValuePair<_xx_xx_x__x_x_xx_xx_xxx_, HashSet<Guid>> keyValuePair = pairs[i];
 							HashSet<Guid> value = keyValuePair.Value;
 							if (value != null)
 							{
@@ -537,7 +537,7 @@ namespace WelreLio.__x__x_xx____x______x_x_.__xxx_x_xx_x_x_x___x._xxxxxxx_x_xx_x
 										linkIds.Add(item5);
 									}
 								}
-								child.pendingLinkIds = null;
+								value.Clear();
 							}
 							brain._xxx__xx_xx_xxx_x___x__();
 							brain.__x__xxxx_xx_xx__xx_x__(((___x_xx_x__xxx__x__x___)thought).Id, child);
