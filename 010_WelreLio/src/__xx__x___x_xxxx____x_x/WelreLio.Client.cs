@@ -69,7 +69,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
           .ToArray();
         foreach (var id in changedAssociationIds)
         {
-          if (associationCache.__x__xxx_x_xxx_x_xx__xxx(new[] { id }))
+          if (associationCache != null && associationCache.__x__xxx_x_xxx_x_xx__xxx(new[] { id }))
           {
             try
             {
