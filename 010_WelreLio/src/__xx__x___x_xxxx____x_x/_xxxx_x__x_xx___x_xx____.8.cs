@@ -155,7 +155,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                 {
                     // The |= lets either rule mark the active thought as hidden without the other
                     // rule clearing it.
-                    activeHidden |= _____x_x__x__x_x_xx___x_.ForgottenDateTime.HasValue;
+                    activeHidden |= _____x_x__x__x_x_xx___x_?.ForgottenDateTime.HasValue == true;
                     // In the one view mode checked here, a second thought being forgotten also
                     // forces a replacement, even while the active thought stays visible.
                     needsReplacement |= activeHidden || (___xxxx_xx_xxx__x__xx_x_.__xx_xxxxxxx_xxx_x___xxx.ViewMode == _x__xxxxx_x_x___xx__x__x._x__x___x___x__xxxxx_x_.__x__x__x______x_____xxx && ___xxxx_xx_xxx__x__xx_x_._x_x_x___x_xx____xx_xx_.ForgottenDateTime.HasValue);
@@ -163,7 +163,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
 
                 if (__xxxxxxxx______xx__xx_x)
                 {
-                    activeHidden |= _____x_x__x__x_x_xx___x_.ACType == 1;
+                    activeHidden |= _____x_x__x__x_x_xx___x_?.ACType == 1;
                     // This must use the same ACType test as the filter below, or a replacement
                     // could itself be hidden.
                     needsReplacement |= activeHidden || (___xxxx_xx_xxx__x__xx_x_.__xx_xxxxxxx_xxx_x___xxx.ViewMode == _x__xxxxx_x_x___xx__x__x._x__x___x___x__xxxxx_x_.__x__x__x______x_____xxx && ___xxxx_xx_xxx__x__xx_x_._x_x_x___x_xx____xx_xx_.ACType == 1);
