@@ -22,7 +22,7 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___
             if (missingIds.Count == 0) {
                 return __x__x____xxx__x__xxxx_x.__x__xx_xxxx_x_x_x_x_x_(links);
             }
-            var fetched = _x__xx______x____xx__x__._x____xxx_x_xxx__x__x_x_(_xx__x___x__x__xx____x_, ids);
+            var fetched = _x__xx______x____xx__x__._x____xxx_x_xxx__x__x_x_(_xx__x___x__x__xx____x_, missingIds);
             // On failure, the service result is returned as is, and the links already found in the
             // cache are dropped.
             if (!((__x_xx_x_xxx__xx_x_xx_xx<__x__x____xxx__x__xxxx_x>)fetched).___xxx_xxxxx___x_xxx_xxx()) {
