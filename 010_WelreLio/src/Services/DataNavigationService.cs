@@ -88,7 +88,7 @@ namespace WelreLio.Services
                 return LinksAction.FromLinks(ExistingLinks);
             }
 
-            var Action = _BrainDataService.GetLinksAction(ActiveBrainId, idsEnumerable);
+            var Action = _BrainDataService.GetLinksAction(ActiveBrainId, Ids);
 
             if (!Action.HasData())
             {

@@ -86,8 +86,8 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
             {
                 return _xxx_x__xx_x_x_xx_xxxxx_._x_________xxx___xx_xxx_.______x_xx_xx_x_x_x___xx._x_x_xx___xxxxx_xxx_xxx_(links);
             }
-            // The backend request receives the full id list, not only the missing ids.
-            var fetched = __xxx_x___xx___xxxx_xx_x._x__x_xx_xx__x_xx_xx_x__(___x_x______x_x__x, ______x_x_xxx_x__x___);
+            // The backend request receives only the missing ids.
+            var fetched = __xxx_x___xx___xxxx_xx_x._x__x_xx_xx__x_xx_xx_x__(___x_x______x_x__x, missingIds);
             // On failure the backend result is returned as is, and the links found in the cache
             // are not included.
             if (!fetched._x_xx__x_x__x_xx____x())
