@@ -169,12 +169,12 @@ namespace WelreLio.Client
             }
 
             CurrentPlex = plex.Data;
-            if (CurrentPlex.ActiveThought.ForgottenDateTime != null && ShowForgotten == false)
+            if (CurrentPlex.ActiveThought != null && CurrentPlex.ActiveThought.ForgottenDateTime != null && ShowForgotten == false)
             {
                 SetShowForgotten(true);
             }
 
-            if (CurrentPlex.ActiveThought.ACType == 1 && HidePrivate)
+            if (CurrentPlex.ActiveThought != null && CurrentPlex.ActiveThought.ACType == 1 && HidePrivate)
             {
                 SetHidePrivate(false);
             }

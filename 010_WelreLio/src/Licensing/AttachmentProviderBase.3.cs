@@ -129,11 +129,11 @@ public abstract partial class AttachmentProviderBase
 			____xxxxx_x__xxxxxxx_x_(id, Account.ChangeAction.Thought);
 		}
 		CurrentData = result.Data;
-		if (CurrentData.Entity.ForgottenDateTime.HasValue && !Online)
+		if (CurrentData.Entity != null && CurrentData.Entity.ForgottenDateTime.HasValue && !Online)
 		{
 			NotifyForgotten(true);
 		}
-		if (CurrentData.Entity.ACType == 1 && IsOffline)
+		if (CurrentData.Entity != null && CurrentData.Entity.ACType == 1 && IsOffline)
 		{
 			NotifyAccessLimited(false);
 		}

@@ -113,9 +113,9 @@ namespace WelreLio.Sync
             if (!Context.IsReadOnly && !brainLookup.IsOffline)
                 ApplyChanges(thoughtId, BrainModels.Attachment.CalendarQuery.Thought);
             ActiveBrainRef = @as.Data;
-            if (ActiveBrainRef.Root.ForgottenDateTime != null && !IsConnected2)
+            if (ActiveBrainRef.Root != null && ActiveBrainRef.Root.ForgottenDateTime != null && !IsConnected2)
                 SetShowForgotten(true);
-            if (ActiveBrainRef.Root.ACType == 1 && IsSyncing)
+            if (ActiveBrainRef.Root != null && ActiveBrainRef.Root.ACType == 1 && IsSyncing)
                 SetEditing(false);
             if (ActiveBrainRef.Root != null && remember)
                 TabMode.Remember(((BrainModels.Thought)ActiveBrainRef.Root).Id);

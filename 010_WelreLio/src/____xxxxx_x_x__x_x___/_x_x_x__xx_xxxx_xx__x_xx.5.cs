@@ -185,12 +185,12 @@ namespace WelreLio.____xxxxx_x_x__x_x___
 
             __xx_x___x__xx_____xxxx = apiCallData.Data;
 
-            if (__xx_x___x__xx_____xxxx._xx_xx___x___x__xx_xx_xx.ForgottenDateTime.HasValue && !___xx_xxx____xx___xxx_x_)
+            if (__xx_x___x__xx_____xxxx._xx_xx___x___x__xx_xx_xx != null && __xx_x___x__xx_____xxxx._xx_xx___x___x__xx_xx_xx.ForgottenDateTime.HasValue && !___xx_xxx____xx___xxx_x_)
             {
                 __xxx__x___xx__x__xxxxx_(true);
             }
 
-            if (__xx_x___x__xx_____xxxx._xx_xx___x___x__xx_xx_xx.ACType == 1 && _______x____x___xxxxxx_x)
+            if (__xx_x___x__xx_____xxxx._xx_xx___x___x__xx_xx_xx != null && __xx_x___x__xx_____xxxx._xx_xx___x___x__xx_xx_xx.ACType == 1 && _______x____x___xxxxxx_x)
             {
                 _xx_xxxxxxx_xxxxx_xx__x(false);
             }

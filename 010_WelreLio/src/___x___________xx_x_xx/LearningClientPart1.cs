@@ -111,11 +111,11 @@ namespace WelreLio.___x___________xx_x_xx
                 ____xx__xxx_____xxx_x__x(thoughtId, WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__xx___x___x___xx_.__xx_x_x_xx_xx_x_x__.Data);
             }
             _xxxxxxx__x_x_x_x____x_x = response.Data;
-            if (_xxxxxxx__x_x_x_x____x_x.____x_x__xxx___xx__xx___.ForgottenDateTime.HasValue && !____xx__xx___x_xx_xxxx)
+            if (_xxxxxxx__x_x_x_x____x_x.____x_x__xxx___xx__xx___ != null && _xxxxxxx__x_x_x_x____x_x.____x_x__xxx___xx__xx___.ForgottenDateTime.HasValue && !____xx__xx___x_xx_xxxx)
             {
                 _x__xx_xxx____x__x_xx_(true);
             }
-            if (_xxxxxxx__x_x_x_x____x_x.____x_x__xxx___xx__xx___.ACType == 1 && ___xxx_x_x_xxxxxxx_x)
+            if (_xxxxxxx__x_x_x_x____x_x.____x_x__xxx___xx__xx___ != null && _xxxxxxx__x_x_x_x____x_x.____x_x__xxx___xx__xx___.ACType == 1 && ___xxx_x_x_xxxxxxx_x)
             {
                 _xx__xx__x_xx__x_xxxxx(false);
             }

@@ -133,13 +133,13 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 
             _xxxx_x_xx__xx__x___x_x_ = _x___xxx_xx___xxx__x_.Data;
 
-            if (_xxxx_x_xx__xx__x___x_x_._____x__xxx_x___xx_xxx_.ForgottenDateTime is not null) {
+            if (_xxxx_x_xx__xx__x___x_x_._____x__xxx_x___xx_xxx_ is not null && _xxxx_x_xx__xx__x___x_x_._____x__xxx_x___xx_xxx_.ForgottenDateTime is not null) {
                 if (!_x_x__xxx_xx_xxxxx_x___) {
                     __x____xxxx_xx___x_xxx_x(true);
                 }
             }
 
-            if ((_xxxx_x_xx__xx__x___x_x_._____x__xxx_x___xx_xxx_.ACType == 1)
+            if ((_xxxx_x_xx__xx__x___x_x_._____x__xxx_x___xx_xxx_ is not null && _xxxx_x_xx__xx__x___x_x_._____x__xxx_x___xx_xxx_.ACType == 1)
                 && _xxxxxx_xxxxxxx____) {
                 ___x_xxxx_xxxx_____x(false);
             }

@@ -186,11 +186,11 @@ public partial class _xxxx_x__x_xx___x_xx____
 			_x__xx_xxx__xxxx__xx__(thoughtId, _xx____xxx_x___x______x.____x__x_xx_x____xxx_x__.Thought);
 		}
 		_xx_x___xxxx_x__xx_x__x = thought.Data;
-		if (_xx_x___xxxx_x__xx_x__x.__x___xxxxxx_______xx___.ForgottenDateTime.HasValue && !_x__xxx__x_x___xx___x_x_)
+		if (_xx_x___xxxx_x__xx_x__x.__x___xxxxxx_______xx___ != null && _xx_x___xxxx_x__xx_x__x.__x___xxxxxx_______xx___.ForgottenDateTime.HasValue && !_x__xxx__x_x___xx___x_x_)
 		{
 			__x__xx__x_xx___xxx_(true);
 		}
-		if (_xx_x___xxxx_x__xx_x__x.__x___xxxxxx_______xx___.ACType == 1 && __xxxxxxxx______xx__xx_x)
+		if (_xx_x___xxxx_x__xx_x__x.__x___xxxxxx_______xx___ != null && _xx_x___xxxx_x__xx_x__x.__x___xxxxxx_______xx___.ACType == 1 && __xxxxxxxx______xx__xx_x)
 		{
 			____x__x____xx____x____x(false);
 		}

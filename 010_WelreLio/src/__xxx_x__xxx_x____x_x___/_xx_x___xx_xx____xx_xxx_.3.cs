@@ -143,11 +143,11 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___ {
                 this.__x_______xxx_x_x__xxx_(thoughtId, UpdateKind.Thought);
 
             this.__xxx_x___x__xx_xxxx_xx = concept.Data;
-            if (this.__xxx_x___x__xx_xxxx_xx._x_xxxxxxx_____xxx_xxxxx.ForgottenDateTime.HasValue &&
+            if (this.__xxx_x___x__xx_xxxx_xx._x_xxxxxxx_____xxx_xxxxx != null && this.__xxx_x___x__xx_xxxx_xx._x_xxxxxxx_____xxx_xxxxx.ForgottenDateTime.HasValue &&
                 !_x_x___xx__xx_xxx___xxx) {
                 this._xxx_xxx_xxx__xx__xxxxxx(true);
             }
-            if (this.__xxx_x___x__xx_xxxx_xx._x_xxxxxxx_____xxx_xxxxx.ACType == 1 &&
+            if (this.__xxx_x___x__xx_xxxx_xx._x_xxxxxxx_____xxx_xxxxx != null && this.__xxx_x___x__xx_xxxx_xx._x_xxxxxxx_____xxx_xxxxx.ACType == 1 &&
                 this._xxxxx__x_____x_) {
                 this.___xx_xx_x______xx___xxx(false);
             }

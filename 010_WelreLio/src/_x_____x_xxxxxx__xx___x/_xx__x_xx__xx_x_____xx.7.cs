@@ -206,11 +206,11 @@ namespace WelreLio._x_____x_xxxxxx__xx___x
                 _xxx____xxxx______xxx__x(thoughtId, __x__x_xxxxxxx__xxx_xxx.__xx____xx___xxx_xxx___x.Thought);
             }
             _x___x___x_____x_x__x__ = plexResult.Data;
-            if (_x___x___x_____x_x__x__._x___xx___x__x________.ForgottenDateTime.HasValue && !_xx_x__x___xxxx___xx_x)
+            if (_x___x___x_____x_x__x__._x___xx___x__x________ != null && _x___x___x_____x_x__x__._x___xx___x__x________.ForgottenDateTime.HasValue && !_xx_x__x___xxxx___xx_x)
             {
                 _xx__xxxxx_xxxx_x_x_x_x(true);
             }
-            if (_x___x___x_____x_x__x__._x___xx___x__x________.ACType == 1 && _x___xx___x__xx_xxx_xxxx)
+            if (_x___x___x_____x_x__x__._x___xx___x__x________ != null && _x___x___x_____x_x__x__._x___xx___x__x________.ACType == 1 && _x___xx___x__xx_xxx_xxxx)
             {
                 _xx_x_x_____xx_x_xxx_x__(false);
             }

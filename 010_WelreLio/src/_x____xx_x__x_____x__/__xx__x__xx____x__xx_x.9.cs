@@ -122,11 +122,11 @@ public abstract partial class __xx__x__xx____x__xx_x
             _xxxx___x__xxx__x_x___x_(thoughtId, EntityKind.Thought);
         }
         _xxx_x__xx_____xx_x = result.Data;
-        if (_xxx_x__xx_____xx_x.__x_xx__x___xxx__xx__xx_.ForgottenDateTime.HasValue && !______x__xx__xx___xx__x_)
+        if (_xxx_x__xx_____xx_x.__x_xx__x___xxx__xx__xx_ != null && _xxx_x__xx_____xx_x.__x_xx__x___xxx__xx__xx_.ForgottenDateTime.HasValue && !______x__xx__xx___xx__x_)
         {
             _xx__xx_x___x_x_xx__(true);
         }
-        if (_xxx_x__xx_____xx_x.__x_xx__x___xxx__xx__xx_.ACType == 1 && _xx__x_x_xx__x____xx_x_x)
+        if (_xxx_x__xx_____xx_x.__x_xx__x___xxx__xx__xx_ != null && _xxx_x__xx_____xx_x.__x_xx__x___xxx__xx__xx_.ACType == 1 && _xx__x_x_xx__x____xx_x_x)
         {
             __xxx_____xx_____x_xx__(false);
         }

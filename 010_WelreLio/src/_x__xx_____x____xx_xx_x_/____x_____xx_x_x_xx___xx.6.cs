@@ -138,12 +138,12 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
 
             __x_x_x__xx_____x___x = r.Data;
 
-            if (__x_x_x__xx_____x___x.__x_xx____xxx___xxx_xx_x.ForgottenDateTime.HasValue && _x___xxxxxxxx_xxxxx_x___ is false)
+            if (__x_x_x__xx_____x___x.__x_xx____xxx___xxx_xx_x != null && __x_x_x__xx_____x___x.__x_xx____xxx___xxx_xx_x.ForgottenDateTime.HasValue && _x___xxxxxxxx_xxxxx_x___ is false)
             {
                 _x____xx__x_x_xxx__x___(true);
             }
 
-            if (__x_x_x__xx_____x___x.__x_xx____xxx___xxx_xx_x.ACType == 1 && _x__x__xxx_x_x__x_xx_xx_)
+            if (__x_x_x__xx_____x___x.__x_xx____xxx___xxx_xx_x != null && __x_x_x__xx_____x___x.__x_xx____xxx___xxx_xx_x.ACType == 1 && _x__x__xxx_x_x__x_xx_xx_)
             {
                 ___x__x_x____x_x__xx____(false);
             }

@@ -74,6 +74,10 @@ namespace WelreLio._xx_x_____x___x
         public _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx ___xxxx__xx_x_x_xx__x___(Guid thoughtId, Guid excludedThoughtId)
         {
             _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x__xxxx_x_x_x_x___x_x brainObjectProper = this.____x_xx_xx__xx_x_xx___(thoughtId, false, false);
+            if (!brainObjectProper._x__x_xx_xxx__xx____x__())
+            {
+                return ___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+            }
             // Collects every id from this thought's data except the excluded one.
             List<Guid> otherIds = (from thought in brainObjectProper.Data._xx_xxx__x_x_x__xxx____
             select ((_x_x___xxxx__xxx__xx__x)thought).Id into id
@@ -238,13 +242,12 @@ namespace WelreLio._xx_x_____x___x
             // thought from it.
             this.____x__xx__x_xxxxxx_x = result.Data;
             _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ legacyThought = this.____x__xx__x_xxxxxx_x.__xxx_xxx__x__xxxxx_xxx_;
-            // This reads ForgottenDateTime before the null test further down, so a null thought
-            // throws here; the later null check never guards it.
-            if (legacyThought.ForgottenDateTime != null && !__xx__xxx______x_xx_____)
+            // A null thought skips these display mode checks.
+            if (legacyThought != null && legacyThought.ForgottenDateTime != null && !__xx__xxx______x_xx_____)
             {
                 this.___xx___xx___x___x_x_(true);
             }
-            if (legacyThought.ACType == 1 && this.___xxx__xx__x_xxxxxx_x_x)
+            if (legacyThought != null && legacyThought.ACType == 1 && this.___xxx__xx__x_xxxxxx_x_x)
             {
                 this.__x___xx__xx__xxxxxxxx_x(false);
             }

@@ -153,11 +153,11 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 				_xxx__xx___xx_x_x____xxx(thoughtId, _xx__x___xxxxxxx_xx__xx_.Thought);
 			}
 			__xx_xxx____x____x_xx___ = result.Data;
-			if (__xx_xxx____x____x_xx___._x_x__x__xxxxx__xxxxxxxx.ForgottenDateTime.HasValue && !_x__x_________xx__x_x__x)
+			if (__xx_xxx____x____x_xx___._x_x__x__xxxxx__xxxxxxxx != null && __xx_xxx____x____x_xx___._x_x__x__xxxxx__xxxxxxxx.ForgottenDateTime.HasValue && !_x__x_________xx__x_x__x)
 			{
 				_____x__xx____x_x_x___x_(true);
 			}
-			if (__xx_xxx____x____x_xx___._x_x__x__xxxxx__xxxxxxxx.ACType == 1 && __x_xxxxxxxx_xx__xx___)
+			if (__xx_xxx____x____x_xx___._x_x__x__xxxxx__xxxxxxxx != null && __xx_xxx____x____x_xx___._x_x__x__xxxxx__xxxxxxxx.ACType == 1 && __x_xxxxxxxx_xx__xx___)
 			{
 				_x_x_xxxx______xxx_xxx(false);
 			}

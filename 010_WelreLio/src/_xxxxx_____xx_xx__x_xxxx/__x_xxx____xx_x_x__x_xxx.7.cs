@@ -191,9 +191,9 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
             }
 
             this._xxx__xx__x___xx______x_ = result.Data;
-            if (this._xxx__xx__x___xx______x_._xx_xxx___xx__xx_x_xxx_x.ForgottenDateTime.HasValue && !this.__x___x__xxxx__x____x_xx)
+            if (this._xxx__xx__x___xx______x_._xx_xxx___xx__xx_x_xxx_x != null && this._xxx__xx__x___xx______x_._xx_xxx___xx__xx_x_xxx_x.ForgottenDateTime.HasValue && !this.__x___x__xxxx__x____x_xx)
                 this.___xx_x_xxx__x__x_xxxx(true);
-            if (this._xxx__xx__x___xx______x_._xx_xxx___xx__xx_x_xxx_x.ACType == 1 && this.__xxxxx_x_xx_x_x______xx)
+            if (this._xxx__xx__x___xx______x_._xx_xxx___xx__xx_x_xxx_x != null && this._xxx__xx__x___xx______x_._xx_xxx___xx__xx_x_xxx_x.ACType == 1 && this.__xxxxx_x_xx_x_x______xx)
                 this.___x__xxxxxxxx_xxxx_xxx(false);
             if (this._xxx__xx__x___xx______x_._xx_xxx___xx__xx_x_xxx_x != null & _____xxxxxx___x__x_xxxx)
                 this._xxx_x_x_____x__xxx_x_xx.___x____x__x_x_____xxx(((_x_x__xx_x_x__xx_x_x_) this._xxx__xx__x___xx______x_._xx_xxx___xx__xx_x_xxx_x).Id);
