@@ -24,7 +24,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                 if (__x_x__x_x_xxx_x_x_xx_x_ != null)
                 {
                     __x_x__x_x_xxx_x_x_xx_x_
-                        .___x_xxxxxxx_xxx_xx__x
+                        .___x_xxxxxxx_xxx_xx__x?
                         ._xx_xxxxx_xxx_xx_xx_x_x_(
                             context._x_____x_____xx____x_x,
                             context._x___x__xx_x___x____x);
@@ -62,19 +62,19 @@ namespace WelreLio._xx_xx_x__xx______x____x
                 .____xxx___xxxx___x___x__
                 .Where(i => i.uo(__xxxx___xx_xxx____x__x))
                 .Select(i => i.sd);
-            __x_x__x_x_xxx_x_x_xx_x_
+            __x_x__x_x_xxx_x_x_xx_x_?
                 ._xx__xxxx__x_xxx_x_xxx_(localThoughts, false, true);
 
             var unknownThoughts = context
                 .____xxx___xxxx___x___x__
                 .Where(i => i.se)
                 .Select(i => i.sf);
-            __x_x__x_x_xxx_x_x_xx_x_
+            __x_x__x_x_xxx_x_x_xx_x_?
                 ._____x_xxx___xx_x__x_xxx(unknownThoughts);
 
             if (context._x___xxxx__x__xx_xxxx_x)
             {
-                __x_x__x_x_xxx_x_x_xx_x_
+                __x_x__x_x_xxx_x_x_xx_x_?
                     .__xx____x________xx__xx_(true);
             }
 
@@ -105,7 +105,8 @@ namespace WelreLio._xx_xx_x__xx______x____x
                 foreach (var failedThoughtId in failedThoughtIds)
                 {
                     // Only ids accepted by attributeToIgnore are retried.
-                    if (attributeToIgnore
+                    if (attributeToIgnore != null &&
+                        attributeToIgnore
                             .____x_xx___xxx__x_x___xx(new[] { failedThoughtId }))
                     {
                         // Only the _____x_x_xx__x_xxx___x_ exception is caught, so one failing id
@@ -138,7 +139,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                         .__xxxxx___xxxx__x_xx_xx_();
                 }
 
-                if (__x_x__x_x_xxx_x_x_xx_x_.___x_xxxx__x__x_xxxxxx_x != null)
+                if (__x_x__x_x_xxx_x_x_xx_x_?.___x_xxxx__x__x_xxxxxx_x != null)
                 {
                     if (
                         __x_x__x_x_xxx_x_x_xx_x_.___x_xxxx__x__x_xxxxxx_x !=
@@ -188,7 +189,8 @@ namespace WelreLio._xx_xx_x__xx______x____x
                         .ToList();
 
                 // Persistent ids are queued first with Version2, then the others with Version3. If
-                // ___x_xxxxxxx_xxx_xx__x is null, the built list is dropped without being sent.
+                // __x_x__x_x_xxx_x_x_xx_x_ or ___x_xxxxxxx_xxx_xx__x is null, the built list is dropped
+                // without being sent.
                 if (
                     uuIdsToGenerate.Count() > 0 ||
                     uuIdsToGeneratePersistent.Count() > 0)
@@ -216,7 +218,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                                     ._xxxxx_xxxx_xxxxxxxx_xx));
                     }
 
-                     __x_x__x_x_xxx_x_x_xx_x_
+                     __x_x__x_x_xxx_x_x_xx_x_?
                         .___x_xxxxxxx_xxx_xx__x?
                         .____x_x_xx_x___x____x_(requests);
                 }
