@@ -260,7 +260,7 @@ public abstract partial class __xx__x__xx____x__xx_x
         {
             return LinksResult._x__x_xxx___xx_xx_____(list);
         }
-        LinksResult result = __x__x_x____x__x__x_xx_x.__x__xx___x___x___xxx__(_x_x_xxxxx_xx___x_x_____, linkIds);
+        LinksResult result = __x__x_x____x__x__x_xx_x.__x__xx___x___x___xxx__(_x_x_xxxxx_xx___x_x_____, hashSet);
         if (!result.___x__x____x__x_xxx_x___())
         {
             return result;

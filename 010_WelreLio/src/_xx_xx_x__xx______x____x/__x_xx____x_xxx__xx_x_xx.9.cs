@@ -97,9 +97,9 @@ namespace WelreLio._xx_xx_x__xx______x____x
             {
                 return _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_xxxx___xx_x_____xxx._xx_xx_xxx__xx_xxxx_xx_x(links);
             }
-            // The server is asked for every requested id, not just the missing ones, and its links
+            // The server is asked only for the missing ids, and its links
             // are appended to those found in the cache.
-            response = _xxxx_xx___x_xxxx___x___._x_x_xx_xx__x_x__xx_x_xx(____x_xxxx_____xxx_xxxx_, linkIds);
+            response = _xxxx_xx___x_xxxx___x___._x_x_xx_xx__x_x__xx_x_xx(____x_xxxx_____xxx_xxxx_, missingIds);
             // On failure, the server response is returned as is, and links already found in the
             // cache are dropped.
             if (!response.__xxx___x_xx_xx_____xx_())
