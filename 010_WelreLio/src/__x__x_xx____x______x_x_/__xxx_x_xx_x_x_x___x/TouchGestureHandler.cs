@@ -699,7 +699,7 @@ public class TouchGestureHandler
                         (DragThreshold * DragThreshold))
                     {
                         _inertiaStartPosition = _touchStartPosition.Value;
-                        _inertiaStartTime = _gestureStartTime.Value;
+                        _inertiaStartTime = _gestureStartTime ?? now;
                     }
                     else
                     {

@@ -120,6 +120,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             _lastTouchPoint = null;
             _touchStartPoint = null;
             _movedBeyondThreshold = false;
+            _currentGesture = null;
             _lastPinchCenter = GetCenter(touches);
             _panStartPoint = _lastPinchCenter;
             _lastPinchDistance = GetDistance(touches);
@@ -548,10 +549,9 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                 if (_inertiaVelocity.X * _inertiaVelocity.X + _inertiaVelocity.Y * _inertiaVelocity.Y > DragThreshold * DragThreshold)
                 {
                     _inertiaStartPoint = _touchStartPoint.Value;
-                    // _panStartTime is read here without a null check. It is set once a move
-                    // passes the threshold, and the velocity must itself exceed the threshold
-                    // before this line runs.
-                    _inertiaStartTime = _panStartTime.Value;
+                    // _panStartTime is set once a move passes the threshold. A flick whose moves
+                    // never did takes the lift time instead.
+                    _inertiaStartTime = _panStartTime ?? now;
                 }
                 else
                 {
