@@ -128,8 +128,8 @@ namespace WelreLio.__x__x_xx____x______x_x_.__xxx_x_xx_x_x_x___x
                 && !(relation is _xxxxxxx_x_xx_xxxxx_x_xx._xx_x__xx_____x_xx__x);
 
             if (isOwnRelation)
-                ___x_xx_xxx_xx_xxxxx_x(canvas, isDimmed, centerX, centerY, bounds, alphaFactor, fillColor, offset, depth + layerShift);
-            ___xxx_x___xxx_x_x_x__(canvas, centerX, centerY, bounds, offset, depth + layerShift);
+                ___x_xx_xxx_xx_xxxxx_x(canvas, isDimmed, centerX, centerY, bounds, alphaFactor, fillColor, offset, 4 + layerShift);
+            ___xxx_x___xxx_x_x_x__(canvas, centerX, centerY, bounds, offset, 4 + layerShift);
 
             // Re-applies the dim and state alpha rule to the canvas colour. It is written back
             // only when the alpha actually changed.

@@ -167,9 +167,9 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
 			bool isOwnedByUser = _x_xxx__x_x_x___x_x__x.____x_x_xx_xx_x == ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)___xxx_xx_x_x_xxx_xxxxxx).Id && !(_x_xxx__x_x_x___x_x__x is _____x__xx__x_xxxx_xxx__._x_xx_x_xxxx_xxxx______) && !(_x_xxx__x_x_x___x_x__x is _____x__xx__x_xxxx_xxx__.__xx_x_x_x_x_xxxx__x_xx_);
 			if (isOwnedByUser)
 			{
-				___xx_xxxxx_xx_xx_xxx_(__x_x_x_x__x__x_xxx_x_, isDimmed, centerX, centerY, bounds, alphaFraction, ringColor, _xx_x___x_xxxxxx_xx__xx_, _x__xx_xx___x_xx__xxxxx + layerOffset);
+				___xx_xxxxx_xx_xx_xxx_(__x_x_x_x__x__x_xxx_x_, isDimmed, centerX, centerY, bounds, alphaFraction, ringColor, _xx_x___x_xxxxxx_xx__xx_, 4 + layerOffset);
 			}
-			_xxx__x__x_x_xxx____x__(__x_x_x_x__x__x_xxx_x_, centerX, centerY, bounds, _xx_x___x_xxxxxx_xx__xx_, _x__xx_xx___x_xx__xxxxx + layerOffset);
+			_xxx__x__x_x_xxx____x__(__x_x_x_x__x__x_xxx_x_, centerX, centerY, bounds, _xx_x___x_xxxxxx_xx__xx_, 4 + layerOffset);
 			// The background colour's alpha is rewritten only when the computed value differs,
 			// which avoids rebuilding the colour every frame.
 			int priority = __x__xx__x__xx_xx_____(__x_x_x_x__x__x_xxx_x_._xx_x___xx__xx_xxx__x_x.____x__x_x___x__x______, false, __x_x____xx_x__x___xx__x(_____x____xxxxxx_x_x__x_));
