@@ -26,9 +26,9 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
 		{
 			return _x_xxxxxx_x__xx_x__x__x.__xx_x_x_x_xx____xxx_xxx(links);
 		}
-		// The request passes every original id, not just the missing ones, so the server result
-		// can hold links already in the cache, and the combined list may then contain them twice.
-		_x_xxxxxx_x__xx_x__x__x fetched = _x_x___xx__x__xx___xxxxx._xx__x_x___x__xx_____x__(__xx_xxxx__xxxx_x__xxx_, linkIds);
+		// The request passes only the ids missing from the cache, so the server result
+		// holds no link already in the cache.
+		_x_xxxxxx_x__xx_x__x__x fetched = _x_x___xx__x__xx___xxxxx._xx__x_x___x__xx_____x__(__xx_xxxx__xxxx_x__xxx_, remainingIds);
 		if (!((_xx_xxxx__________x___xx<_x_xxxxxx_x__xx_x__x__x>)fetched).__xxx__xxx_xx_x___xx___())
 		{
 			// A failed server result is returned as it is, and the cached links found so far are
