@@ -66,7 +66,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
         var list = new List<Document>();
         // The exact pass runs only while these cursors are null, so later pages skip straight to
         // the broad pass.
-        if (methodAfter == null && contentAfter == null && dateAfter == null) //load first exact matches
+        if (methodAfter == null && nameAfter == null && contentAfter == null && dateAfter == null) //load first exact matches
         {
             // The query is wrapped in a decoded prefix and suffix to form the exact-match query.
             var exactCheck = DecodeString("Q", ")\u008D<\u0080!!_") + query + DecodeString("\u001A", "\u0098C\u0016FÛ");

@@ -102,7 +102,7 @@ namespace WelreLio.__xxxx__xxx_x_x______x__._x___xxx__x__x_x__xx_xx
 
             // The phrase step runs only while no term cursor is set. Once term paging has begun,
             // phrase hits are not fetched again.
-            if (termAfter == null && termAfter2 == null && termAfter3 == null)
+            if (termAfter == null && termAfter1 == null && termAfter2 == null && termAfter3 == null)
             {
                 // The query is wrapped in the strings the helper returns to form the phrase query.
                 var phraseQuery = __xx_x__x_x_____xx_xxx_("*", "á\u008ECTw") + query + __xx_x__x_x_____xx_xxx_("o", "äÌÆÔ\u00ADN\u009D\u0089");
