@@ -107,9 +107,8 @@ public partial class __xxx__x___xx___x_x__x : ISearcher, IDisposable
 
         System.Collections.Generic.List<Lucene.Net.Documents.Document> foundDocs =
             new System.Collections.Generic.List<Lucene.Net.Documents.Document>();
-        // The phrase pass runs only while none of these three cursors is set. scoreDocInParts is
-        // not part of this test.
-        if (scoreDoc == null && scoreDocOnlyInFileName == null && scoreDocWithZeroWeight == null)
+        // The phrase pass runs only while none of these four cursors is set.
+        if (scoreDoc == null && scoreDocInParts == null && scoreDocOnlyInFileName == null && scoreDocWithZeroWeight == null)
         {
             // The search text is wrapped in a prefix and suffix from the helper to build the
             // phrase query.
