@@ -30,11 +30,10 @@ namespace SELREREX
         static readonly WelreLio.Common.BasicLogger.ILogger logger = WelreLio.Common.BasicLogger.LogManager.GetLogger("SELREREX.WelreLioApp");
         
         /// <summary>
-        /// The constructor only grants ownership when this call creates the named mutex, so a
-        /// second process gets the handle without owning it. AcquireMutex still has to be called
-        /// before the process can treat itself as the single instance.
+        /// The constructor takes no ownership, so AcquireMutex's one wait is the only hold that
+        /// the release before a relaunch has to undo.
         /// </summary>
-        static private Mutex applicationMutex = new Mutex(true, MUTEX_NAME);
+        static private Mutex applicationMutex = new Mutex(false, MUTEX_NAME);
         private const string MUTEX_NAME = "06cfd1a4-aea6-4d30-87fb-1f574da8a2d9";
         private const string URL_PIPE_NAME = "ebd22f14-8836-47a6-9e9c-8a64eb46d122";
 

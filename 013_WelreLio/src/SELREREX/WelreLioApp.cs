@@ -28,7 +28,7 @@ namespace SELREREX
 
 		private static readonly ILogger logger = LogCreator.Logger("SELREREX.WelreLioApp");
 
-		private static Mutex applicationMutex = new Mutex(true, MUTEX_NAME);
+		private static Mutex applicationMutex = new Mutex(false, MUTEX_NAME);
 		private static string? paramsBaseBoardProduct = null;
 		private static string? pendingFileOpenRequest;
 		private static string? PendingUrlNavigationRequest { get; set; }
