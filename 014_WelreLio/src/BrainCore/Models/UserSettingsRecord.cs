@@ -176,7 +176,7 @@ public record UserSettingsRecord
 			LanguageSelection = this.LanguageSelection,
 			AiGenerationLanguage = this.AiGenerationLanguage,
 			AutoDetectLanguage = this.AutoDetectLanguage,
-			CaptureExtensionUiSettings = CaptureExtensionUiSettings.ToCaptureExtensionUISettings(),
+			CaptureExtensionUiSettings = CaptureExtensionUiSettings?.ToCaptureExtensionUISettings() ?? new UserSettings().CaptureExtensionUiSettings,
 			WindowTheme = this.WindowTheme,
 			EnableSpellcheck = this.EnableSpellcheck,
 			AutoCapitalizeThoughtNameOnCreation = this.AutoCapitalizeThoughtNameOnCreation,
