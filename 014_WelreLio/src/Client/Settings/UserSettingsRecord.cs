@@ -32,7 +32,7 @@ public record UserSettingsRecord
 
 	/// <summary>
 	/// No initializer here, so the parameterless constructor leaves this null until JSON supplies
-	/// it, and ToUserSettings then throws on the nested conversion call.
+	/// it, and ToUserSettings then gives new default nested settings.
 	/// </summary>
 	[JsonProperty("CaptureExtensionUiSettings")]
 	public CaptureExtensionUISettingsRecord CaptureExtensionUiSettings { get; init; }
@@ -179,7 +179,7 @@ public record UserSettingsRecord
 			LanguageSelection = LanguageSelection,
 			AiGenerationLanguage = AiGenerationLanguage,
 			AutoDetectLanguage = AutoDetectLanguage,
-			CaptureExtensionUiSettings = CaptureExtensionUiSettings.ToCaptureExtensionUISettings(),
+			CaptureExtensionUiSettings = CaptureExtensionUiSettings?.ToCaptureExtensionUISettings() ?? new(),
 			WindowTheme = WindowTheme,
 			EnableSpellcheck = EnableSpellcheck,
 			AutoCapitalizeThoughtNameOnCreation = AutoCapitalizeThoughtNameOnCreation,
