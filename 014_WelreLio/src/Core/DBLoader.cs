@@ -77,9 +77,9 @@ namespace WelreLio.Core
 
             session.Transaction.Database.Execute(EventCommands.ForOccurrences(calendarEvent.Id).BuildDeleteAll());
 
-            session.Transaction.RecordBefore<CalendarEvent>(calendarEvent, ChangeKind.Delete);
+            session.Transaction.RecordBefore<CalendarEvent>(calendarEvent, ChangeKind.Insert);
 
-            session.Transaction.RecordAfter<CalendarEvent>(calendarEvent, ChangeKind.Insert);
+            session.Transaction.RecordAfter<CalendarEvent>(calendarEvent, ChangeKind.Delete);
 
             session.Cache.Remove<CalendarEvent>(calendarEvent);
 
