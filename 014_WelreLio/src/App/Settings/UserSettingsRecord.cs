@@ -257,8 +257,8 @@ public record UserSettingsRecord
 
     /// <summary>
     /// Builds a fresh editable settings object. Both collections are copied, so later edits to the
-    /// returned settings never reach this record. Throws if CaptureExtensionUiSettings is null, as
-    /// it is after the parameterless constructor unless JSON supplied it.
+    /// returned settings never reach this record. A null CaptureExtensionUiSettings, as left by the
+    /// parameterless constructor unless JSON supplied it, gives default nested settings.
     /// </summary>
     public UserSettings ToSettings()
     {
@@ -270,7 +270,7 @@ public record UserSettingsRecord
 
             AutoDetectLanguage = AutoDetectLanguage,
 
-            CaptureExtensionUiSettings = CaptureExtensionUiSettings.ToSettings(),
+            CaptureExtensionUiSettings = CaptureExtensionUiSettings?.ToSettings() ?? new(),
 
             WindowTheme = WindowTheme,
 

@@ -175,15 +175,15 @@ public record UserSettingsRecord
 
     /// <summary>
     /// Builds fresh collections on each call, so callers can change the returned maps and lists
-    /// without touching this record. Throws if CaptureExtensionUiSettings is null, which happens
-    /// after the parameterless constructor unless JSON or an initializer sets it.
+    /// without touching this record. A null CaptureExtensionUiSettings, which the parameterless
+    /// constructor leaves unless JSON or an initializer sets it, gives default nested settings.
     /// </summary>
     public UserSettings ToUserSettings() => new()
     {
         LanguageSelection = LanguageSelection,
         AiGenerationLanguage = AiGenerationLanguage,
         AutoDetectLanguage = AutoDetectLanguage,
-        CaptureExtensionUiSettings = CaptureExtensionUiSettings.ToCaptureExtensionUISettings(),
+        CaptureExtensionUiSettings = CaptureExtensionUiSettings?.ToCaptureExtensionUISettings() ?? new(),
         WindowTheme = WindowTheme,
         EnableSpellcheck = EnableSpellcheck,
         AutoCapitalizeThoughtNameOnCreation = AutoCapitalizeThoughtNameOnCreation,

@@ -86,7 +86,7 @@ public record UserSettingsRecord
             LanguageSelection = this.LanguageSelection,
             AiGenerationLanguage = this.AiGenerationLanguage,
             AutoDetectLanguage = this.AutoDetectLanguage,
-            CaptureExtensionUiSettings = this.CaptureExtensionUiSettings.ToSettings(),
+            CaptureExtensionUiSettings = this.CaptureExtensionUiSettings?.ToSettings() ?? new(),
             WindowTheme = this.WindowTheme,
             EnableSpellcheck = this.EnableSpellcheck,
             AutoCapitalizeThoughtNameOnCreation = this.AutoCapitalizeThoughtNameOnCreation,

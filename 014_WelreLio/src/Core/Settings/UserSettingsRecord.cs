@@ -112,8 +112,8 @@ public record UserSettingsRecord
 
     /// <summary>
     /// Builds a new editable settings object. Collections are copied again, so edits made through
-    /// the result never reach this record. CaptureExtensionUiSettings must be non-null here; the
-    /// parameterless constructor leaves it null, and then this call throws.
+    /// the result never reach this record. The parameterless constructor leaves
+    /// CaptureExtensionUiSettings null, and the result then gets default capture-extension settings.
     /// </summary>
     public UserSettings ToUserSettings()
     {
@@ -122,7 +122,7 @@ public record UserSettingsRecord
             LanguageSelectionString = LanguageSelectionString,
             AiGenerationLanguage = AiGenerationLanguage,
             AutoDetectLanguage = AutoDetectLanguage,
-            CaptureExtensionUiSettings = CaptureExtensionUiSettings.ToCaptureExtensionUISettings(),
+            CaptureExtensionUiSettings = CaptureExtensionUiSettings?.ToCaptureExtensionUISettings() ?? new(),
             WindowTheme = WindowTheme,
             EnableSpellcheck = EnableSpellcheck,
             AutoCapitalizeThoughtNameOnCreation = AutoCapitalizeThoughtNameOnCreation,

@@ -161,7 +161,7 @@ public record UserSettingsRecord
 
     /// <summary>
     /// The parameterless constructor does not set this property, so it stays null unless the JSON
-    /// or the data constructor supplies it. ToData dereferences it.
+    /// or the data constructor supplies it. ToData then gives default nested settings.
     /// </summary>
     [JsonProperty(
         "CaptureExtensionUiSettings")]
@@ -315,7 +315,7 @@ public record UserSettingsRecord
             LanguageSelection = LanguageSelection,
             AiGenerationLanguage = AiGenerationLanguage,
             AutoDetectLanguage = AutoDetectLanguage,
-            CaptureExtensionUiSettings = CaptureExtensionUiSettings.ToData(),
+            CaptureExtensionUiSettings = CaptureExtensionUiSettings?.ToData() ?? new(),
             WindowTheme = WindowTheme,
             EnableSpellcheck = EnableSpellcheck,
             AutoCapitalizeThoughtNameOnCreation = AutoCapitalizeThoughtNameOnCreation,
