@@ -322,7 +322,8 @@ namespace WelreLio.CoreSys {
 
         /// <summary>
         /// Checks whether other, rotated by angle about its own Location, touches the axis-aligned
-        /// rect. It first looks for a rotated corner inside rect, then for crossing edges.
+        /// rect. It first looks for a rotated corner inside rect, then for crossing edges, then for
+        /// rect lying inside other.
         /// </summary>
         public static bool IntersectsRotated(this RectangleF rect,
             RectangleF other, double angle) {
@@ -358,6 +359,9 @@ namespace WelreLio.CoreSys {
                 if (SegmentsIntersect(otherEdge[0], otherEdge[1],
                         rectEdge[0], rectEdge[1]))
                     return true;
+
+            if (ContainsRotated(other, TopLeft(rect), angle))
+                return true;
 
             return false;
         }

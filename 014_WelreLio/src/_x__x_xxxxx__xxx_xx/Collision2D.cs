@@ -186,7 +186,8 @@ public static class Collision2D
     /// <summary>
     /// Unlike IntersectWith, this works on the rectangles as given, so rect is assumed normalized.
     /// Other is turned about its own Location, not its center, and rect stays axis-aligned. With a
-    /// nonzero angle, a hit needs a rotated corner of other inside rect or two edges crossing.
+    /// nonzero angle, a hit needs a rotated corner of other inside rect, two edges crossing, or
+    /// rect lying inside other.
     /// </summary>
     static public bool IntersectsRotated(this RectangleF rect, RectangleF other, double angle)
     {
@@ -217,6 +218,10 @@ public static class Collision2D
                     return true;
                 }
             }
+        }
+        if (ContainsRotated(other, TopLeft(rect), angle))
+        {
+            return true;
         }
         return false;
     }
