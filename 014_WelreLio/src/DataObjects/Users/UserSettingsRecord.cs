@@ -16,8 +16,8 @@ public record UserSettingsRecord
     /// The parameterless constructor, used for default values and deserialization, starts with
     /// empty collections rather than null. Properties it does not set keep their initializer
     /// defaults, for example English for both languages and auto-detect on.
-    /// CaptureExtensionUISettings stays null here, so ToUserSettings on such an instance throws
-    /// unless JSON or an init supplies it.
+    /// CaptureExtensionUISettings stays null here unless JSON or an init supplies it, and
+    /// ToUserSettings then uses the UserSettings default for that section.
     /// </summary>
     public UserSettingsRecord()
     {
@@ -75,7 +75,7 @@ public record UserSettingsRecord
             LanguageSelection = LanguageSelection,
             AiGenerationLanguage = AiGenerationLanguage,
             AutoDetectLanguage = AutoDetectLanguage,
-            CaptureExtensionUISettings = CaptureExtensionUISettings.ToCaptureExtensionUISettings(),
+            CaptureExtensionUISettings = CaptureExtensionUISettings?.ToCaptureExtensionUISettings() ?? new UserSettings().CaptureExtensionUISettings,
             WindowTheme = WindowTheme,
             EnableSpellcheck = EnableSpellcheck,
             AutoCapitalizeThoughtNameOnCreation = AutoCapitalizeThoughtNameOnCreation,
