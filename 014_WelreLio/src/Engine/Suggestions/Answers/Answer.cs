@@ -94,15 +94,13 @@ namespace WelreLio.Engine.Suggestions.Answers {
         ///     Does any of the feelings have any of the given ids.
         /// </summary>
         public bool HasFeeling(params System.Guid[] ids) {
-            // With no seed this returns false even when an option carries one of the ids. Animated
+            // The seed is searched only when set; the other lists are searched either way. Animated
             // and Highlight are never searched.
-            if (Seed == null) {
-                return false;
+            if (Seed != null) {
+                foreach (var i in ids)
+                    if (Seed.Id == i)
+                        return true;
             }
-
-            foreach (var i in ids)
-                if (Seed.Id == i)
-                    return true;
 
             foreach (var fi in Primary)
                 foreach (var i in ids)

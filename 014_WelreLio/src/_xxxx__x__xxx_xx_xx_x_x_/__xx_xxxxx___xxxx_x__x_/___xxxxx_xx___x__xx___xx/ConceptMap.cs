@@ -189,14 +189,9 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx_
 		/// <param name="thoughtIds">给定思维的 ID</param>
 		public bool ContainsThought(params Guid[] thoughtIds)
 		{
-			if (CurrentThought == null)
-			{
-				return false;
-			}
-			
 			foreach (Guid id in thoughtIds)
 			{
-				if (CurrentThought.Id == id)
+				if (CurrentThought != null && CurrentThought.Id == id)
 				{
 					return true;
 				}
