@@ -146,6 +146,9 @@ namespace WelreLio.Maths
                 whitePoint[2] = 1.0f - whitePoint[0] - whitePoint[1];
                 whiteZ = whitePoint[2];
             }
+            whiteX = whitePoint[0] / whitePoint[1];
+            whiteZ = whitePoint[2] / whitePoint[1];
+            whiteY = 1.0;
 
             l = 116.0 * LabF(y / whiteY) - 16.0;
             a = 500.0 * (LabF(x / whiteX) - LabF(y / whiteY));
@@ -162,6 +165,9 @@ namespace WelreLio.Maths
                 whitePoint[2] = 1.0f - whitePoint[0] - whitePoint[1];
                 whiteZ = whitePoint[2];
             }
+            whiteX = whitePoint[0] / whitePoint[1];
+            whiteZ = whitePoint[2] / whitePoint[1];
+            whiteY = 1.0;
 
             double fy = (l + 16.0) / 116.0;
             double fx = fy + a / 500.0;

@@ -178,6 +178,9 @@ namespace WelreLio.SpaceDataStructures
                 whitePoint[2] = 1 - whitePoint[0] - whitePoint[1];
                 whiteZ = whitePoint[2];
             }
+            whiteX = whitePoint[0] / whitePoint[1];
+            whiteZ = whitePoint[2] / whitePoint[1];
+            whiteY = 1.0;
 
             // Divides by the white point, so a zero x or y entry would yield infinities.
             lStar = 116.0 * ColorConversion.LabFunction(y / whiteY) - 16.0;
@@ -196,6 +199,9 @@ namespace WelreLio.SpaceDataStructures
                 whitePoint[2] = 1 - whitePoint[0] - whitePoint[1];
                 whiteZ = whitePoint[2];
             }
+            whiteX = whitePoint[0] / whitePoint[1];
+            whiteZ = whitePoint[2] / whitePoint[1];
+            whiteY = 1.0;
 
             double fy = (lStar + 16.0) / 116.0;
             double fx = fy + aStar / 500.0;
