@@ -320,7 +320,7 @@ public record UserSettingsRecord
             LanguageSelectionString = this.LanguageSelectionString,
             AiGenerationLanguage = this.AiGenerationLanguage,
             AutoDetectLanguage = this.AutoDetectLanguage,
-            CaptureExtensionUiSettings = this.CaptureExtensionUiSettings.DeepCopyClone(),
+            CaptureExtensionUiSettings = this.CaptureExtensionUiSettings?.DeepCopyClone() ?? new(),
             WindowTheme = this.WindowTheme,
             ThoughtBodyEditorSpellcheckEnabled = this.ThoughtBodyEditorSpellcheckEnabled,
             AutoCapitalizeThoughtNameOnCreation = this.AutoCapitalizeThoughtNameOnCreation,
