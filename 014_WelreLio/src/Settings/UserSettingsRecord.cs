@@ -343,7 +343,7 @@ public record UserSettingsRecord
 		             LanguageSelectionString = LanguageSelectionString,
 		             AiGenerationLanguage = AiGenerationLanguage,
 		             AutoDetectLanguage = AutoDetectLanguage,
-		             CaptureExtensionUiSettings = CaptureExtensionUiSettings.ToContainerRecord(),
+		             CaptureExtensionUiSettings = CaptureExtensionUiSettings?.ToContainerRecord() ?? new(),
 		             WindowTheme = WindowTheme,
 		             EnableSpellcheck = EnableSpellcheck,
 		             AutoCapitalizeThoughtNameOnCreation = AutoCapitalizeThoughtNameOnCreation,
