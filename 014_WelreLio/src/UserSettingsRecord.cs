@@ -128,6 +128,7 @@ public record UserSettingsRecord
     {
         BrainsLastAccessed = new Dictionary<Guid, DateTime>();
         FavoriteBrainsIdsList = new List<Guid>();
+        CaptureExtensionUiSettings = new CaptureExtensionUISettingsRecord();
     }
 
     /// <summary>
