@@ -79,13 +79,13 @@ namespace WelreLio.CoreSys {
         }
 
         /// <summary>
-        /// Only the two opposite corners are tested. RectangleF.Contains excludes the right and
-        /// bottom edges.
+        /// Only the two opposite corners are tested. The edges of container count as inside.
         /// </summary>
         public static bool IsInside(this RectangleF rect,
             RectangleF container) {
-            return container.Contains(TopLeft(rect)) &&
-                   container.Contains(BottomRight(rect));
+            return container.Left <= rect.Left && rect.Right <= container.Right &&
+                   IsInVerticalRange(container, TopLeft(rect)) &&
+                   IsInVerticalRange(container, BottomRight(rect));
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ public static class Collision2D
     }
     static public bool IsInside(this RectangleF rect, RectangleF other)
     {
-        return other.Contains(TopLeft(rect)) && other.Contains(BottomRight(rect));
+        return other.Left <= rect.Left && rect.Right <= other.Right && ContainsY(other, TopLeft(rect)) && ContainsY(other, BottomRight(rect));
     }
     /// <summary>
     /// Swaps edges so that width and height are never negative. For example, Left 10 with Width -4
