@@ -72,7 +72,7 @@ public record UserSettingsRecord
 			__x___xx_xxxx_xx_xxxxxx = LanguageSelection,
 			___xxxxxxxxx_xxxxx_xx = AiGenerationLanguage,
 			____x_xx_x___xx_x____x = AutoDetectLanguage,
-			_xx__x__xx__xxxx__xxx_xx = CaptureExtensionUiSettings.___xxx_x____xx______x_x_(),
+			_xx__x__xx__xxxx__xxx_xx = CaptureExtensionUiSettings?.___xxx_x____xx______x_x_() ?? new(),
 			___xxxx_xxx____x_xxxxxx_ = WindowTheme,
 			_x_x_xx___x___x_x_xx_ = EnableSpellcheck,
 			_xx_xxx_xxx____x__xx_x_ = AutoCapitalizeThoughtNameOnCreation,
