@@ -221,7 +221,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 			}
 
 			// prune stragglers
-			result.____x_x_x_x__xxx__xx____.RemoveWhere(e => !e._____xx____x______x_x_x__xx_x);
+			result.____x_x_x_x__xxx__xx____.RemoveWhere(e => e._____xx____x______x_x_x__xx_x);
 
 			// load the attachments of every collected thought and link
 			var types = new System.Collections.Generic.HashSet<System.Guid>();
