@@ -219,7 +219,7 @@ public record UserSettingsRecord
             LanguageSelectionString = LanguageSelectionString,
             AiGenerationLanguage = AiGenerationLanguage,
             AutoDetectLanguage = AutoDetectLanguage,
-            CaptureExtensionUiSettings = CaptureExtensionUiSettings.ToTmpObject(),
+            CaptureExtensionUiSettings = CaptureExtensionUiSettings?.ToTmpObject() ?? new(),
             WindowTheme = WindowTheme,
             EnableSpellcheck = EnableSpellcheck,
             AutoCapitalizeThoughtNameOnCreation = AutoCapitalizeThoughtNameOnCreation,
