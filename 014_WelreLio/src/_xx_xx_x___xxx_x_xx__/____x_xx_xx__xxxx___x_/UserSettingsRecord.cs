@@ -161,15 +161,15 @@ public record UserSettingsRecord
 
     /// <summary>
     /// Builds a new mutable object on each call. Its collections are fresh copies, so edits made
-    /// through it never reach this record. CaptureExtensionUiSettings must be non-null here, and
-    /// the parameterless constructor does not set it.
+    /// through it never reach this record. A null CaptureExtensionUiSettings, which the
+    /// parameterless constructor leaves, gives new default nested settings.
     /// </summary>
     public _x_x_____x__x___xx__xxx ToMutableSettings() => new()
     {
         ___xx___xx___x_x__xxxx_x = LanguageSelection,
         ___xx__x__x_x____xx_x___ = AiGenerationLanguage,
         __x_xxxxx__xxx_xx__xxx__ = AutoDetectLanguage,
-        ___xxxx_xxxxxx_x_xx_x = CaptureExtensionUiSettings._xxx_x_x____xxxxx_x_x_x(),
+        ___xxxx_xxxxxx_x_xx_x = CaptureExtensionUiSettings?._xxx_x_x____xxxxx_x_x_x() ?? new(),
         __xx_x_x_xx__x_x_ = WindowTheme,
         __x__xx_x_x___x_x_xxx__x = EnableSpellcheck,
         ___xxxx__x_x__x______xx_ = AutoCapitalizeThoughtNameOnCreation,
