@@ -264,15 +264,14 @@ public record UserSettingsRecord
     public _xxxx____x_xxx____xx_x__ _x__xxx___xxxx_x__x_____()
     {
         // The dictionary and list are copied into new ConcurrentDictionary and List instances, so
-        // edits in the settings model never change this record. The capture-extension member and
-        // both collections must be non-null before this runs, because each is dereferenced or
-        // copied here.
+        // edits in the settings model never change this record. Both collections must be non-null
+        // before this runs, because each is copied here.
         return new _xxxx____x_xxx____xx_x__
         {
             _xxxx_x___x_xxxx_xxx_x_ = _______xx_x__xxx_x_xxxx_,
             _x_xx__xx__x___xx______x = __xxx_x_____x_x__x,
             _x_xxx_xxx___x__xxxx_x_x = __x_xx_xx____xx____x__x,
-            ___xx_x_x__xx__x___xxxxx = _xxxxxx_xx___xx_x__x_x_x.__xxx__x_xxx__x_xx_(),
+            ___xx_x_x__xx__x___xxxxx = _xxxxxx_xx___xx_x__x_x_x?.__xxx__x_xxx__x_xx_() ?? new(),
             __xx_____x_x_x____xx_ = ____xx_x_xx___xxxx_xx__,
             _xxx___x___x_x_x____xx_ = _x__x___x_x__xxx_x_xx___,
             _xxx_xxx_____x__xx_____ = ____x_x__xx_xx_xxx_x_xxx,
@@ -418,7 +417,7 @@ public record UserSettingsRecord
         // Guids and dates do not match here. EqualityContract differs for a derived record type,
         // so a derived instance never equals a plain UserSettingsRecord. The date-time format
         // string is compared ordinally and case-sensitively.
-        return (this == other) || ((other is not null) && (EqualityContract == other.EqualityContract) &&
+        return ReferenceEquals(this, other) || ((other is not null) && (EqualityContract == other.EqualityContract) &&
             EqualityComparer<__xxxxx_x__x_xx_xxxx_>.Default
                 .Equals(_______xx_x__xxx_x_xxxx_, other._______xx_x__xxx_x_xxxx_) &&
             EqualityComparer<__xxxxx_x__x_xx_xxxx_>.Default.Equals(__xxx_x_____x_x__x, other.__xxx_x_____x_x__x) &&
