@@ -116,7 +116,7 @@ namespace WelreLio.Core {
         var folderAttachmentCount = connection.CountAttachments(types);
         // Worked example: 10 file attachments, 12 files and 3 folder attachments give 10 - (12 -
         // 3) = 1.
-        return Results.Result<Int32>.Success(fileAttachmentCount - (fileCount - folderAttachmentCount));
+        return Results.Result<Int32>.Success(Math.Max(0, fileAttachmentCount - (fileCount - folderAttachmentCount)));
       }
     }
 

@@ -59,7 +59,7 @@ namespace WelreLio._____x__x__x__xxx_______
                 kinds.Add(__xxxx___x_xx___x_xx_xx_._xxxx_x_x__xxx___xx___._x_x____xx_xx_x__x______);
                 int secondKindCount = connection._xxx_x_x_x___xx___x__x__(kinds);
                 int otherCount = totalCount - secondKindCount;
-                return _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>.__xxxxxxx____xx___x____x(firstKindCount - otherCount);
+                return _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>.__xxxxxxx____xx___x____x(Math.Max(0, firstKindCount - otherCount));
             }
         }
 

@@ -77,7 +77,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 // first kind, the remainder is 20 and the result is 10.
                 int remainder = totalCount - secondKindCount;
 
-                return _x_x__xx____xxx______xx_<int>._x____xx__xx___xx(firstKindCount - remainder);
+                return _x_x__xx____xxx______xx_<int>._x____xx__xx___xx(Math.Max(0, firstKindCount - remainder));
             }
         }
 
