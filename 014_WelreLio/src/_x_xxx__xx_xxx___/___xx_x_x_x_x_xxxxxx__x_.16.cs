@@ -102,27 +102,26 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 					   link.Meaning == _xxx__xxx__x_____x__xx__._xx_xxx__x__xx__x_x_xx_x ||
 					   link.Meaning == _xxx__xxx__x_____x__xx__.___xxx_xxxxxx____xxx_xx){
 
-						// Add returns false for a link that is already collected, so a link seen
-						// from both of its ends is handled only once.
-						if(result.____xx___xxxx_xx_xxx___.Add(link)){
-							// Only known thoughts are followed, and a neighbour is never queued
-							// twice. For example, for a link A->B where B is known and not yet in
-							// this subgraph, B is queued. A is checked only when the thought is
-							// the B end.
-							if(link.ThoughtIdA == thought.Id && curr.Contains(link.ThoughtIdB) &&
-							   !thoughts[curSubgraphId].ContainsKey(link.ThoughtIdB) &&
-							   !newComponents.Contains(link.ThoughtIdB)){
-								newComponents.Enqueue(link.ThoughtIdB);
-							} else if(link.ThoughtIdB == thought.Id && curr.Contains(link.ThoughtIdA) &&
-									  !thoughts[curSubgraphId].ContainsKey(link.ThoughtIdA) &&
-									  !newComponents.Contains(link.ThoughtIdA)){
-								newComponents.Enqueue(link.ThoughtIdA);
-							}
+						// A link may already have been collected through a tag or type chain, so
+						// it is still followed and counted for link types.
+						result.____xx___xxxx_xx_xxx___.Add(link);
+						// Only known thoughts are followed, and a neighbour is never queued
+						// twice. For example, for a link A->B where B is known and not yet in
+						// this subgraph, B is queued. A is checked only when the thought is
+						// the B end.
+						if(link.ThoughtIdA == thought.Id && curr.Contains(link.ThoughtIdB) &&
+						   !thoughts[curSubgraphId].ContainsKey(link.ThoughtIdB) &&
+						   !newComponents.Contains(link.ThoughtIdB)){
+							newComponents.Enqueue(link.ThoughtIdB);
+						} else if(link.ThoughtIdB == thought.Id && curr.Contains(link.ThoughtIdA) &&
+								  !thoughts[curSubgraphId].ContainsKey(link.ThoughtIdA) &&
+								  !newComponents.Contains(link.ThoughtIdA)){
+							newComponents.Enqueue(link.ThoughtIdA);
+						}
 
-							// Empty type ids are treated as "no type".
-							if(link.TypeId.HasValue && link.TypeId.Value != System.Guid.Empty){
-								linkTypeIds.Add(link.TypeId.Value);
-							}
+						// Empty type ids are treated as "no type".
+						if(link.TypeId.HasValue && link.TypeId.Value != System.Guid.Empty){
+							linkTypeIds.Add(link.TypeId.Value);
 						}
 					}
 				}

@@ -100,24 +100,22 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         // followed. Without it, every link is.
                         if (!_x_x_____x________x_xx || (item.Meaning == __xx_x_xxx___xxx___xx_._x_xxx__x_xxx__xxxx) || (item.Meaning == __xx_x_xxx___xxx___xx_.__xx_x__xxx_x_xxx_x) || (item.Meaning == __xx_x_xxx___xxx___xx_._x_x_xxxxx_x_xx__xxx___x) || (item.Meaning == __xx_x_xxx___xxx___xx_._xx____x____xxxxx_xx_xx))
                         {
-                            // Add is false for a link already collected. A link is then neither
-                            // followed again nor counted for link types, and this also stops a
-                            // neighbour from being queued twice.
-                            if (result.__x__x____x____x_x_xx__.Add(item))
+                            // A link may already have been collected through a tag or type chain,
+                            // so it is still followed and counted for link types. The cluster and
+                            // queue checks stop a neighbour from being queued twice.
+                            result.__x__x____x____x_x_xx__.Add(item);
+                            if ((item.ThoughtIdA == currentThought.Id) && selectedIds.Contains(item.ThoughtIdB) && !clusters[empty].ContainsKey(item.ThoughtIdB) && !queue.Contains(item.ThoughtIdB))
                             {
-                                if ((item.ThoughtIdA == currentThought.Id) && selectedIds.Contains(item.ThoughtIdB) && !clusters[empty].ContainsKey(item.ThoughtIdB) && !queue.Contains(item.ThoughtIdB))
-                                {
-                                    queue.Enqueue(item.ThoughtIdB);
-                                }
-                                else if ((item.ThoughtIdB == currentThought.Id) && selectedIds.Contains(item.ThoughtIdA) && !clusters[empty].ContainsKey(item.ThoughtIdA) && !queue.Contains(item.ThoughtIdA))
-                                {
-                                    queue.Enqueue(item.ThoughtIdA);
-                                }
-                                // A missing or empty link type id is ignored.
-                                if (item.TypeId.HasValue && (item.TypeId.Value != Guid.Empty))
-                                {
-                                    linkTypeIds.Add(item.TypeId.Value);
-                                }
+                                queue.Enqueue(item.ThoughtIdB);
+                            }
+                            else if ((item.ThoughtIdB == currentThought.Id) && selectedIds.Contains(item.ThoughtIdA) && !clusters[empty].ContainsKey(item.ThoughtIdA) && !queue.Contains(item.ThoughtIdA))
+                            {
+                                queue.Enqueue(item.ThoughtIdA);
+                            }
+                            // A missing or empty link type id is ignored.
+                            if (item.TypeId.HasValue && (item.TypeId.Value != Guid.Empty))
+                            {
+                                linkTypeIds.Add(item.TypeId.Value);
                             }
                         }
                     }
@@ -177,7 +175,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                             result.__xx_x__x____x__xx_____.Add(node.__x___x_x_xxxx___xxx_xx);
                         }
                     }
-                    // Only link types from links first collected for this note are resolved here.
+                    // Only link types of this note's own links are resolved here.
                     if (linkTypeIds.Count > 0)
                     {
                         if (linkTypeTree == null)
