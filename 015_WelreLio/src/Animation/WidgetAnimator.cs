@@ -85,7 +85,7 @@ namespace WelreLio.Animation
 
 			List<Widget> finishedWidgets = new List<Widget>();
 
-			foreach (Widget widget in animations.Keys)
+			foreach (Widget widget in new List<Widget>(animations.Keys))
 			{
 				List<WidgetAnimation> widgetAnimations = animations[widget];
 
