@@ -258,7 +258,7 @@ namespace WelreLio.Browser
 				string selectedText = _x___xx__xxxxxx_xxxxxx.GetText(___xxx_xxx_xxx_x_xx_x_x_.Selection.Start, ___xxx_xxx_xxx_x_xx_x_x_.Selection.End, false);
 
 				foreach (Match match in TextParser.ObjectPattern.Matches(selectedText)) {
-					if (_x___xx__xxxxxx_xxxxxx.TryGetAttachment(new TextPosition(___xxx_xxx_xxx_x_xx_x_x_.Selection.Start.Paragraph, match.Index), out attachment)) {
+					if (_x___xx__xxxxxx_xxxxxx.TryGetAttachment(new TextPosition(___xxx_xxx_xxx_x_xx_x_x_.Selection.Start.Paragraph, ___xxx_xxx_xxx_x_xx_x_x_.Selection.Start.Offset + match.Index), out attachment)) {
 						return true;
 					}
 				}

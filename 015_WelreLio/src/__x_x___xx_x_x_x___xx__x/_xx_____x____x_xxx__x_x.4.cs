@@ -302,7 +302,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 string text = __x_x_xxxx_xxx___xx__x__.__xx___x_xx____xxxxx___x(_x_xxx_xxx_x__x_xx_x_x._x_x__xxxxxxx_x__xx__x__._xx_x_xx____xx_____x__x_, _x_xxx_xxx_x__x_xx_x_x._x_x__xxxxxxx_x__xx__x__._x__xxxxx_xxxxxxx_xx, false);
                 foreach (Match match in TextParser._x_x__x_xxx_____x__xx__x.Matches(text))
                 {
-                    if (__x_x_xxxx_xxx___xx__x__.__xxx__xxxxxx__x__xx_x(new TextPosition(_x_xxx_xxx_x__x_xx_x_x._x_x__xxxxxxx_x__xx__x__._xx_x_xx____xx_____x__x_._xxx_x_x_x_x_xxx____xx, match.Index), out image))
+                    if (__x_x_xxxx_xxx___xx__x__.__xxx__xxxxxx__x__xx_x(new TextPosition(_x_xxx_xxx_x__x_xx_x_x._x_x__xxxxxxx_x__xx__x__._xx_x_xx____xx_____x__x_._xxx_x_x_x_x_xxx____xx, _x_xxx_xxx_x__x_xx_x_x._x_x__xxxxxxx_x__xx__x__._xx_x_xx____xx_____x__x_._x____xx_xx___x___x__xxx + match.Index), out image))
                     {
                         return true;
                     }

@@ -244,7 +244,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 				string text = _xxx__xxx____xx__xxxxxxx.__xxxx_xxx___x____xx_x(range._xx_x_x_xx_xx_x___xx_, range._x_xxx__xx___xxxx__x__x, false);
 				foreach (Match match in _xxxxx_x___xx___xx_____x.___xx___x_xx_xx_x__x__x.Matches(text))
 				{
-					if (_xxx__xxx____xx__xxxxxxx._xxx____x___x_____xxxx(new __xx_x____xxxxxx_xx___x_(range._xx_x_x_xx_xx_x___xx_.__xx__xxx___x__x_x_____, match.Index), out found))
+					if (_xxx__xxx____xx__xxxxxxx._xxx____x___x_____xxxx(new __xx_x____xxxxxx_xx___x_(range._xx_x_x_xx_xx_x___xx_.__xx__xxx___x__x_x_____, range._xx_x_x_xx_xx_x___xx_._xx___x__x___x__x_x_____ + match.Index), out found))
 					{
 						return true;
 					}
