@@ -185,17 +185,17 @@ namespace WelreLio.Controls
             BackgroundColor = ThemeColors.Background;
             BorderColor = ColorUtil.WithAlpha(ThemeColors.Text, 0.25);
             Content = canvas;
-            // The icon is loaded after the canvas is created; a missing icon would make the size
-            // checks below fail.
+            // The icon is loaded after the canvas is created; a missing icon is skipped by the size
+            // checks below.
             icon = ImageLoader.LoadImage(iconName, true);
             // Icons larger than size minus 2 are shrunk proportionally. Example: size 24 with a
             // 32-high icon gives a factor of 22/32 = 0.6875, so the icon becomes 22 high.
-            if (horizontal && icon.Height > size - 2)
+            if (icon != null && horizontal && icon.Height > size - 2)
             {
                 double scale = (size - 2) / icon.Height;
                 icon = icon.WithSize(icon.Size * scale);
             }
-            else if (!horizontal && icon.Width > size - 2)
+            else if (icon != null && !horizontal && icon.Width > size - 2)
             {
                 double scale = (size - 2) / icon.Width;
                 icon = icon.WithSize(icon.Size * scale);

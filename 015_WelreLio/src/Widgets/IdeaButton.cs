@@ -188,13 +188,13 @@ namespace WelreLio.Widgets
 			image = ImageLibrary.GetImage(imageName, true);
 			// Shrinks the icon to leave one pixel at each end of the fixed dimension. Example:
 			// size 24 and a 44-high icon scale by 22/44 to half size.
-			if (horizontal && image.Height > size - 2)
+			if (image != null && horizontal && image.Height > size - 2)
 			{
 				var ratio = (size - 2) / image.Height;
 				image = image.WithSize(image.Size * ratio);
 			}
 
-			else if (!horizontal && image.Width > size - 2)
+			else if (image != null && !horizontal && image.Width > size - 2)
 			{
 				var ratio = (size - 2) / image.Width;
 				image = image.WithSize(image.Size * ratio);
