@@ -67,6 +67,8 @@ namespace WelreLio.Design.Menus
             // shown without tabs also lands here.
             var tabList = WelreLioAction.MainController.ViewModel.MainTabs.TabList;
             var tab = WelreLioAction.MainController.ViewModel.ActiveTab;
+            if (tabList.Count == 0)
+                return;
             int nextTabIndex = 0;
             // Wraps to the first tab from the last. If the active tab is not in the list, IndexOf
             // returns -1, which also selects index 0.
@@ -90,6 +92,8 @@ namespace WelreLio.Design.Menus
             }
             var tabList = WelreLioAction.MainController.ViewModel.MainTabs.TabList;
             var tab = WelreLioAction.MainController.ViewModel.ActiveTab;
+            if (tabList.Count == 0)
+                return;
 
             // Wraps to the last tab when the active tab is first or missing (IndexOf -1); e.g.
             // with 4 tabs, index 0 goes to 3.
