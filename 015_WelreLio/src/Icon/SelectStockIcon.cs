@@ -41,14 +41,11 @@ namespace WelreLio.Icon
                 if (TrainingSession.TrainingWindow != null)
                 {
                     TrainingSession.TrainingWindow.Dialog = null;
+                    TrainingSession.TrainingWindow.Dispose();
                 }
             };
 
             dialog.Open();
-            if (TrainingSession.TrainingWindow != null)
-            {
-                TrainingSession.TrainingWindow.Dispose();
-            }
         }
     }
 }

@@ -51,12 +51,8 @@ namespace WelreLio.Desktop.Actions
             }
             // When the window is hidden the active popup is cleared, so the tracker does not keep
             // pointing at a closed window.
-            window.Hidden += (sender, e) => { if (PopupTracker.Current != null) { PopupTracker.Current.ActivePopup = null; } };
+            window.Hidden += (sender, e) => { if (PopupTracker.Current != null) { PopupTracker.Current.ActivePopup = null; PopupTracker.Current.Dispose(); } };
             window.Present();
-            if (PopupTracker.Current != null)
-            {
-                PopupTracker.Current.Dispose();
-            }
         }
     }
 }
