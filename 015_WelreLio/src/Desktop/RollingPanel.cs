@@ -923,6 +923,8 @@ namespace WelreLio.Desktop
 			int buttonCount = 0;
 			if (_showOrientationButton)
 				buttonCount++;
+			if (AllowSwap)
+				buttonCount++;
 			if (_showCollapseButtons)
 				buttonCount += 2;
 
@@ -1092,11 +1094,6 @@ namespace WelreLio.Desktop
 
 				_Panel._btnSwap.QueueDraw();
 				_Panel._btnOrientation.QueueDraw();
-
-				if (_Panel.OrientationChanged != null)
-				{
-					_Panel.OrientationChanged(_Panel, EventArgs.Empty);
-				}
 			}
 
 			/// <summary>

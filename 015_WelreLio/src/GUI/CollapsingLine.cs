@@ -621,8 +621,6 @@ namespace WelreLio.Gui
 					owner.Orientation = SplitOrientation.Vertical;
 				owner.swapButton.QueueDraw ();
 				owner.orientationButton.QueueDraw ();
-				if (owner.OrientationChanged != null)
-					owner.OrientationChanged (owner, EventArgs.Empty);
 			}
 
 			static string Decode (string text, string key)
@@ -814,6 +812,8 @@ namespace WelreLio.Gui
 			var bounds = Bounds;
 			int buttonCount = 0;
 			if (showOrientationButton)
+				buttonCount++;
+			if (AllowSwap)
 				buttonCount++;
 			if (showCollapseButtons)
 				buttonCount += 2;
