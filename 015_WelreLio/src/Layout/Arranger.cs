@@ -82,7 +82,7 @@ namespace WelreLio.Layout
 			var currentTime = Environment.TickCount;
 			var controlsToRemove = new List<Xwt.Widget>();
 
-			foreach (var c in this._ArrangeInfoCollection.Keys)
+			foreach (var c in new List<Xwt.Widget>(this._ArrangeInfoCollection.Keys))
 			{
 				var arrangeInfoCollection = this._ArrangeInfoCollection[c];
 				var animInfoToRemove = new List<ArrangeInfo>();
