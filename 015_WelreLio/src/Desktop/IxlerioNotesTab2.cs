@@ -234,7 +234,7 @@ namespace WelreLio.Desktop
                 string text = _x_x_xxx___x_x__.GetText(__xxx_____xx__x_x___x.Selection.Start, __xxx_____xx__x_x___x.Selection.End, false);
                 foreach (Match match in TextParser.LinkPattern.Matches(text))
                 {
-                    if (_x_x_xxx___x_x__.TryGetLinkAt(new TextPosition(__xxx_____xx__x_x___x.Selection.Start.Paragraph, match.Index), out link))
+                    if (_x_x_xxx___x_x__.TryGetLinkAt(new TextPosition(__xxx_____xx__x_x___x.Selection.Start.Paragraph, __xxx_____xx__x_x___x.Selection.Start.Offset + match.Index), out link))
                     {
                         return true;
                     }

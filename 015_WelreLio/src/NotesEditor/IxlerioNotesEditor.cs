@@ -244,7 +244,7 @@ namespace WelreLio.NotesEditor
                 string text = __xx______x_xxxx___x___.GetText(____x___xx_xx_x_xxxx__.Selection.Start, ____x___xx_xx_x_xxxx__.Selection.End, false);
                 foreach (Match match in Ixlerio.Document.TextAnalysis.UrlPattern.Matches(text))
                 {
-                    if (__xx______x_xxxx___x___.TryGetLinkSpan(new Ixlerio.Document.TextPosition(____x___xx_xx_x_xxxx__.Selection.Start.Line, match.Index), out link))
+                    if (__xx______x_xxxx___x___.TryGetLinkSpan(new Ixlerio.Document.TextPosition(____x___xx_xx_x_xxxx__.Selection.Start.Line, ____x___xx_xx_x_xxxx__.Selection.Start.Column + match.Index), out link))
                     {
                         return true;
                     }
