@@ -108,7 +108,18 @@ namespace WelreLio.Desktop
 		void OnShown(object sender, EventArgs e)
 		{
 			if (!Platform.IsMac)
+			{
+				foreach (var widget in DragWidgets)
+				{
+					widget.ButtonPressed -= OnButtonPressed;
+					widget.ButtonReleased -= OnButtonReleased;
+					widget.MouseMoved -= OnMouseMoved;
+					widget.ButtonPressed += OnButtonPressed;
+					widget.ButtonReleased += OnButtonReleased;
+					widget.MouseMoved += OnMouseMoved;
+				}
 				return;
+			}
 			App.Windows.EnableNativeDrag(this);
 			foreach (var widget in DragWidgets)
 				App.Windows.SetDragRegion(widget, true);

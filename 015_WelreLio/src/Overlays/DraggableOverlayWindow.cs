@@ -109,6 +109,15 @@ Content = drawingCanvas;
 				foreach (Widget s in dragHandles) {
 					NativeWindowing.Service.SetDragRegion(s, true);
 				}
+			} else {
+				foreach (Widget s in dragHandles) {
+					s.ButtonPressed -= OnHandleButtonPressed;
+					s.ButtonReleased -= OnHandleButtonReleased;
+					s.MouseMoved -= OnHandleMouseMoved;
+					s.ButtonPressed += OnHandleButtonPressed;
+					s.ButtonReleased += OnHandleButtonReleased;
+					s.MouseMoved += OnHandleMouseMoved;
+				}
 			}
 		}
 

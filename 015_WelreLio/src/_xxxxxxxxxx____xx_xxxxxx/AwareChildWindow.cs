@@ -131,6 +131,18 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 						 __x_x_xx____x____xx_x_x.___xx_x__xxxx__x___x_xxx._xx__x__xxx_x_xxxx___x_x (widget, true);
                 }
             }
+            else
+            {
+                foreach (var widget in dragWidgets)
+                {
+                    widget.ButtonPressed -= OnButtonPressed ;
+                    widget.ButtonReleased -= OnButtonReleased ;
+                    widget.MouseMoved -= OnMouseMoved ;
+                    widget.ButtonPressed += OnButtonPressed ;
+                    widget.ButtonReleased += OnButtonReleased ;
+                    widget.MouseMoved += OnMouseMoved ;
+                }
+            }
         }
 
 		public override bool __xxx_xx_x_xxxxx_x_xx___
