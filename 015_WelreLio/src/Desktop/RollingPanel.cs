@@ -137,7 +137,8 @@ namespace WelreLio.Desktop
 		/// <summary>
 		/// This is the highest allowed split value: the container size minus the other pane's
 		/// minimum. For example, a width of 400 with a second minimum of 100 gives 300 pixels, or
-		/// 300/AvailableSize as a ratio. Before the size is known it is 1.0 or infinity.
+		/// (300 - HandleThickness)/AvailableSize as a ratio. Before the size is known it is 1.0 or
+		/// infinity.
 		/// </summary>
 		double GetMaximumPosition(bool absolute)
 		{
@@ -154,7 +155,7 @@ namespace WelreLio.Desktop
 				if (_panelSizeMode == PanelSizing.Proportional && !absolute)
 				{
 					if (SafeBounds.Width > 0)
-						return (SafeBounds.Width - _secondMinWidth) / AvailableSize;
+						return (SafeBounds.Width - HandleThickness - _secondMinWidth) / AvailableSize;
 
 					return 1.0;
 				}
@@ -168,7 +169,7 @@ namespace WelreLio.Desktop
 			if (_panelSizeMode == PanelSizing.Proportional && !absolute)
 			{
 				if (SafeBounds.Height > 0)
-					return (SafeBounds.Height - _secondMinHeight) / AvailableSize;
+					return (SafeBounds.Height - HandleThickness - _secondMinHeight) / AvailableSize;
 
 				return 1.0;
 			}

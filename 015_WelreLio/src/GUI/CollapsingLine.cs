@@ -102,7 +102,7 @@ namespace WelreLio.Gui
 			if (orientation == SplitOrientation.Horizontal) {
 				if (positionMode == PositionAnchor.Proportional && !absolute) {
 					if (SafeBounds.Width > 0)
-						return (SafeBounds.Width - secondMinWidth) / AvailableSize;
+						return (SafeBounds.Width - LineWidth - secondMinWidth) / AvailableSize;
 					return 1;
 				}
 				if (SafeBounds.Width > 0)
@@ -111,7 +111,7 @@ namespace WelreLio.Gui
 			}
 			if (positionMode == PositionAnchor.Proportional && !absolute) {
 				if (SafeBounds.Height > 0)
-					return (SafeBounds.Height - secondMinHeight) / AvailableSize;
+					return (SafeBounds.Height - LineWidth - secondMinHeight) / AvailableSize;
 				return 1;
 			}
 			if (SafeBounds.Height > 0)

@@ -117,7 +117,7 @@ namespace WelreLio.Widgets
 
         /// <summary>
         /// Upper limit for Position, in the same unit as GetMinPosition. Proportional example:
-        /// width 401, Panel2MinWidth 100, AvailableLength 400 gives (401 - 100) / 400 = 0.7525. An
+        /// width 401, Panel2MinWidth 100, AvailableLength 400 gives (400 - 100) / 400 = 0.75. An
         /// unmeasured panel (zero width) gets 1 or infinity, so a value set before layout is not
         /// cut down to 0.
         /// </summary>
@@ -136,7 +136,7 @@ namespace WelreLio.Widgets
                     if (mFixedPanel == FixedPanelMode.None &&
                         !ignoreRatio)
                         return Rect.Width > 0f
-                            ? (Rect.Width - mPanel2MinWidth) / AvailableLength
+                            ? (Rect.Width - SeparatorWidth - mPanel2MinWidth) / AvailableLength
                             : 1;
                     return Rect.Width > 0f
                         ? Rect.Width - (FixedPanel == FixedPanelMode.Panel2
@@ -149,7 +149,7 @@ namespace WelreLio.Widgets
                     if (mFixedPanel == FixedPanelMode.None &&
                         !ignoreRatio)
                         return Rect.Height > 0f
-                            ? (Rect.Height - mPanel2MinHeight) / AvailableLength
+                            ? (Rect.Height - SeparatorWidth - mPanel2MinHeight) / AvailableLength
                             : 1;
                     return Rect.Height > 0f
                         ? Rect.Height - (FixedPanel == FixedPanelMode.Panel2
