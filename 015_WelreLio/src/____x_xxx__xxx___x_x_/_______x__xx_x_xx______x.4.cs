@@ -348,7 +348,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     if (___x_xxxxxx_x__x_x_x__x_.__xxxxxxxxxxxx_xx_xx__x_(
                         new ____xxx_xx__x_x__xxx____(
                             _x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___,
-                            match.Index),
+                            _x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.____x_xxx_xxxxx___xxxx__ + match.Index),
                             out tag))
                     {
                         return true;

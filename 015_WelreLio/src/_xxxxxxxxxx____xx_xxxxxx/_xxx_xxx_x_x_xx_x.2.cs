@@ -289,7 +289,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 {
                     if (_xx_xx___x__x_x_x_xxxx._xx_x__x_x_xxxx_xxxx_xxx(new ___xx_____xxx___xxx(
                             __xxx____x_x_xxxx_xx._x__xx__x_xxx_x__x____xx.__xxx_x_xxxxx_x__x___xx_.__xxx__xxxx_xx_xxxxx_x,
-                            match.Index), out item))
+                            __xxx____x_x_xxxx_xx._x__xx__x_xxx_x__x____xx.__xxx_x_xxxxx_x__x___xx_.__xx___xxxxxx___xx__xxx + match.Index), out item))
                     {
                         return true;
                     }
