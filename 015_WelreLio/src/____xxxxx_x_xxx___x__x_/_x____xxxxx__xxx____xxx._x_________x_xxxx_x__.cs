@@ -226,9 +226,9 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
                     string selectedText = _x_x______xx_x_xxx__xxx.__x_xx_xxxx_x_xxxxx_____(__xx__xxxxx_x__xx___xxx_._x_x__x___xx___xxx___xx_._____xx_xxxxx__x_xxx, 
                     __xx__xxxxx_x__xx___xxx_._x_x__x___xx___xxx___xx_._xxx_x______x_x__x_x__, false);
                     foreach(Match match in _xx_x__xx_x_xxxxx__x_xx._x_____x_xxxxxx_xx___x_.Matches(selectedText)){
-                        // Each match index is treated as an offset within the start paragraph.
+                        // Each match index is shifted by the selection's start offset within the start paragraph.
                         if(_x_x______xx_x_xxx__xxx._xxxx_x_x_xx_xx_x__xx___(new __x_xx_x_xx___x__x____xx(__xx__xxxxx_x__xx___xxx_._x_x__x___xx___xxx___xx_._____xx_xxxxx__x_xxx.____xx_x_x_x_x__x_xxx___
-                        , match.Index), out found)){
+                        , __xx__xxxxx_x__xx___xxx_._x_x__x___xx___xxx___xx_._____xx_xxxxx__x_xxx._xxxxx_x___x____x____xxx + match.Index), out found)){
                             return true;
                         }
                     }

@@ -211,7 +211,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         foreach (Match match in __x_x_x___x__xxx_xx_x_x_.__x_x___x_____xx_xx___.Matches(text))
         {
           if (_x_x__xx__xxxxxxx_xx_xx._xx_____xxx___xx_x_xx(
-                new ___x__x_xx__x_____x__x_(____x__x_xxxx______x_xxx._x_x_xx__x_x_x_xxxx____._xx__xx____x_x__x__x___._____xxxx__x___x___x_xxx, match.Index),
+                new ___x__x_xx__x_____x__x_(____x__x_xxxx______x_xxx._x_x_xx__x_x_x_xxxx____._xx__xx____x_x__x__x___._____xxxx__x___x___x_xxx, ____x__x_xxxx______x_xxx._x_x_xx__x_x_x_xxxx____._xx__xx____x_x__x__x___.__x__xxxxx_xxxx_x__x_xx + match.Index),
                 out link))
             return true;
         }

@@ -136,7 +136,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 System.Text.RegularExpressions.MatchCollection matches = Ixlerio._xxxxx_____x_x_x_xx_____._________x_xx_xx_x____x_._x_xx_xxx_x_x____x_x.Matches(text);
                 foreach (System.Text.RegularExpressions.Match match in matches)
                 {
-                    if (______x_xx_xx_xx_xxxxxxx.__x_xxxx____x___xxxxxxxx(new Ixlerio._xxxxx_____x_x_x_xx_____.__xxx__xx______x_____(__x_xxxx___xxxx_x_xxx.___xxxx_x_x___x___xx.___xxxxxx___x___xx__x_x_.___xxxxxxxx__xx__xx__x__, match.Index), out item))
+                    if (______x_xx_xx_xx_xxxxxxx.__x_xxxx____x___xxxxxxxx(new Ixlerio._xxxxx_____x_x_x_xx_____.__xxx__xx______x_____(__x_xxxx___xxxx_x_xxx.___xxxx_x_x___x___xx.___xxxxxx___x___xx__x_x_.___xxxxxxxx__xx__xx__x__, __x_xxxx___xxxx_x_xxx.___xxxx_x_x___x___xx.___xxxxxx___x___xx__x_x_.___x_x___xx_x_xxxxxx__x_ + match.Index), out item))
                     {
                         return true;
                     }

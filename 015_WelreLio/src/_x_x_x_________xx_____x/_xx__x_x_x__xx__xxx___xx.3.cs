@@ -241,14 +241,14 @@ public partial class _xx__x_x_x__xx__xxx___xx : VBox, IIxlerioNotesEditor
     {
         get
         {
-            // Each match index from the extracted text is tested as a column on the selection's
-            // first line, so any line-by-line match there counts.
+            // Each match index from the extracted text, shifted by the selection's start column, is
+            // tested as a column on the selection's first line, so any line-by-line match there counts.
             if (__xxxx_x__xx_xx_x_____x_.__x_xxxx_x___xxx_xxx___x(_xxxx__xxx__xxxx_xx___xx.__x___xx__x______xxx_._x______x___x_x__x_x___x, out _) || __xxxx_x__xx_xx_x_____x_.__x_xxxx_x___xxx_xxx___x(_xxxx__xxx__xxxx_xx___xx.__x___xx__x______xxx_.__x___x___x_x_xx_x_x____, out _)) return true;
 
             string out_firstLineNoteText = __xxxx_x__xx_xx_x_____x_._xxxx__x_xx_x_xxx___(_xxxx__xxx__xxxx_xx___xx.__x___xx__x______xxx_._x______x___x_x__x_x___x, _xxxx__xxx__xxxx_xx___xx.__x___xx__x______xxx_.__x___x___x_x_xx_x_x____, false);
             MatchCollection outs_lineByLine = Ixlerio._x_xx__xxxx_x__x__x___.__xxx___xxx_xx___xx_x__.__x___x_xx_x__x__xx__xx.Matches(out_firstLineNoteText);
             foreach (Match match in outs_lineByLine)
-                if (__xxxx_x__xx_xx_x_____x_.__x_xxxx_x___xxx_xxx___x(new _x______x_xx____x_x_x_xx(_xxxx__xxx__xxxx_xx___xx.__x___xx__x______xxx_._x______x___x_x__x_x___x.__x_xxx__x____xxx_x_xxx, match.Index), out _))
+                if (__xxxx_x__xx_xx_x_____x_.__x_xxxx_x___xxx_xxx___x(new _x______x_xx____x_x_x_xx(_xxxx__xxx__xxxx_xx___xx.__x___xx__x______xxx_._x______x___x_x__x_x___x.__x_xxx__x____xxx_x_xxx, _xxxx__xxx__xxxx_xx___xx.__x___xx__x______xxx_._x______x___x_x__x_x___x._x__x__xxx__x__xx__xx_x_ + match.Index), out _))
                     return true;
             return false;
         }

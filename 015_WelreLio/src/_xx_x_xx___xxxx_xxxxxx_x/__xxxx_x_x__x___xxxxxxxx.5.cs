@@ -103,7 +103,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                     Regex pattern = _____x__xx____x_x___xxxx._xx__xx__x_x___xxxx__x_;
                     foreach (Match match in pattern.Matches(s))
                     {
-                        if (____xx___xx_x_____.__x____x__x_______x_xxxx(new _x__x_xxx_x_x_x_xxxxxx(_x_xxxxxxxx_xxx_xx_._____x_xxx__x_x_x_xxx__x._x___x__xx__x_x_x_____xx._xxxx__x_x_____x____xx_, match.Index), out found))
+                        if (____xx___xx_x_____.__x____x__x_______x_xxxx(new _x__x_xxx_x_x_x_xxxxxx(_x_xxxxxxxx_xxx_xx_._____x_xxx__x_x_x_xxx__x._x___x__xx__x_x_x_____xx._xxxx__x_x_____x____xx_, _x_xxxxxxxx_xxx_xx_._____x_xxx__x_x_x_xxx__x._x___x__xx__x_x_x_____xx._____xxxx_x_xx_x____x_x + match.Index), out found))
                         {
                             return true;
                         }

@@ -162,14 +162,14 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             {
                 Ixlerio._x__xx__x_xxxxx_xx______._x__xx__xx__xx_xxx__xxx_ link;
                 // Both selection ends are checked first. Then each regex match in the selected
-                // text is tested, using its index as an offset in the start paragraph.
+                // text is tested, its index shifted by the selection's start offset in the start paragraph.
                 if (__x__xx_______xx___x_xx._xx__xxx_xxxx_____xxxxxx(_x__x___x___xx_xx_xx_._xx_x_x__x_x_x__xxx___x_.____xxx_x___xxx__xx_x_, out link)
                     || __x__xx_______xx___x_xx._xx__xxx_xxxx_____xxxxxx(_x__x___x___xx_xx_xx_._xx_x_x__x_x_x__xxx___x_._xx_x__x_x_x_xxxxxxxx_x, out link))
                     return true;
                 var text = __x__xx_______xx___x_xx.__x___xx_xxxxxxx____x_(_x__x___x___xx_xx_xx_._xx_x_x__x_x_x__xxx___x_.____xxx_x___xxx__xx_x_, _x__x___x___xx_xx_xx_._xx_x_x__x_x_x__xxx___x_._xx_x__x_x_x_xxxxxxxx_x,
                     false);
                 foreach (Match match in Ixlerio._x__xx__x_xxxxx_xx______._x_____xxxx_xxx___x__xx_._xxx__xxx______x_xx__xx_.Matches(text))
-                    if (__x__xx_______xx___x_xx._xx__xxx_xxxx_____xxxxxx(new Ixlerio._x__xx__x_xxxxx_xx______._xx_x________x___xxxxx_x(_x__x___x___xx_xx_xx_._xx_x_x__x_x_x__xxx___x_.____xxx_x___xxx__xx_x_.____x_x___x__xxxxx_x_x_, match.Index), out link))
+                    if (__x__xx_______xx___x_xx._xx__xxx_xxxx_____xxxxxx(new Ixlerio._x__xx__x_xxxxx_xx______._xx_x________x___xxxxx_x(_x__x___x___xx_xx_xx_._xx_x_x__x_x_x__xxx___x_.____xxx_x___xxx__xx_x_.____x_x___x__xxxxx_x_x_, _x__x___x___xx_xx_xx_._xx_x_x__x_x_x__xxx___x_.____xxx_x___xxx__xx_x_.______xxx___x__x__x__x_x + match.Index), out link))
                         return true;
                 return false;
             }

@@ -246,7 +246,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
                 MatchCollection matches = Ixlerio._x_x_xxxx______xx___x__x.____x_____x__xxx__x__._xx_______x_xx____x_x_x.Matches(text);
                 foreach (Match match in matches)
                 {
-                    if (_x__x___xxx_x__x____x_._x_x__x__x____x_xxxx_xx_(new Ixlerio._x_x_xxxx______xx___x__x.___xxx__xx_x____x_xxx_xx(_xx_x_x_x__x_xxx__x__.___x__xx__x_xx_xxxx_xxx._xxx__x_x_xxxxx_x_____xx.____x____xxxxx_xxx__xxxx, match.Index), out No))
+                    if (_x__x___xxx_x__x____x_._x_x__x__x____x_xxxx_xx_(new Ixlerio._x_x_xxxx______xx___x__x.___xxx__xx_x____x_xxx_xx(_xx_x_x_x__x_xxx__x__.___x__xx__x_xx_xxxx_xxx._xxx__x_x_xxxxx_x_____xx.____x____xxxxx_xxx__xxxx, _xx_x_x_x__x_xxx__x__.___x__xx__x_xx_xxxx_xxx._xxx__x_x_xxxxx_x_____xx._x_x_xx__xxx_x___x_xx__x + match.Index), out No))
                     {
                         return true;
                     }

@@ -134,7 +134,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					var matches = Ixlerio.______x__xx___xxx______.__xx__xx_xxxxx_x_x_x_x__.__x_____x_xx_x__xx__x_xx.Matches(contentText);
 					foreach (Match match in matches)
 					{
-						if (__x_xxxxxxx_x___x_xx___._x______xxx___xxx_xxx___(new Ixlerio.______x__xx___xxx______._xxx_________x_x____xxx_(_xxxx_x_x__xx_x____x_x__.__xxx___x___xx_x___xxx_.__x_xxxxx___xx__xxx__x.__xxx_x_xxx_xxx_x_____xx, match.Index), out var _))
+						if (__x_xxxxxxx_x___x_xx___._x______xxx___xxx_xxx___(new Ixlerio.______x__xx___xxx______._xxx_________x_x____xxx_(_xxxx_x_x__xx_x____x_x__.__xxx___x___xx_x___xxx_.__x_xxxxx___xx__xxx__x.__xxx_x_xxx_xxx_x_____xx, _xxxx_x_x__xx_x____x_x__.__xxx___x___xx_x___xxx_.__x_xxxxx___xx__xxx__x.__xx____x___x___x_xx_xx + match.Index), out var _))
 						{
 							return true;	
 						}

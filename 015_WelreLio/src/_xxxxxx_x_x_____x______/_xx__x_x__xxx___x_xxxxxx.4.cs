@@ -205,7 +205,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
                 foreach (System.Text.RegularExpressions.Match match in Ixlerio.__x__x_xx__xx___x_x__xx._xx____x__x_x_x___x_x_x_.___x___xxx_x_x_x__x_x_xx.Matches(html)) {
                     if (__x__xx__x__xxx____xx._____x_x_x_x__xxx__x_x__(new(
                             __x____x_____x_xx__x_x._x_____xx____xxxx_xx_.__xxx__x__xx_x___x___x_._x_____x_xxxxxxxxx____xx,
-                            match.Index), out _))
+                            __x____x_____x_xx__x_x._x_____xx____xxxx_xx_.__xxx__x__xx_x___x___x_._x_x_xxx__xx__xx___x____ + match.Index), out _))
                         return true;
                 }
 
