@@ -369,10 +369,10 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			if (ShowSwapArrow)
 			{
 
-				// Unset colors are resolved to their defaults before swapping, so the swap
-				// exchanges the values that were actually in effect.
-				var newStroke = FrontColor ?? FrontDefaultColor;
-				var newFill = BackColor ?? BackDefaultColor;
+				// Unset colors are resolved to their inherited or default colors before swapping,
+				// so the swap exchanges the values that were actually in effect.
+				var newStroke = FrontColor ?? FrontInheritedColor ?? FrontDefaultColor;
+				var newFill = BackColor ?? BackInheritedColor ?? BackDefaultColor;
 
 				FrontColor = newFill;
 				BackColor = newStroke;

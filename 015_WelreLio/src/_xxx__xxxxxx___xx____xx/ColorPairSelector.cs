@@ -180,9 +180,10 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             {
 
 
-                // Unset colours swap as their defaults so the other side gets a concrete colour.
-                var oldForeground = ForegroundColor ?? DefaultForeground;
-                var oldBackground = BackgroundColor ?? DefaultBackground;
+                // Unset colours swap as their fallbacks or defaults so the other side gets the
+                // concrete colour shown.
+                var oldForeground = ForegroundColor ?? ForegroundFallback ?? DefaultForeground;
+                var oldBackground = BackgroundColor ?? BackgroundFallback ?? DefaultBackground;
 
                 ForegroundColor = oldBackground;
                 BackgroundColor = oldForeground;
