@@ -340,7 +340,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx
 				else
 				{
 					text = paragraph;
-					while (this.MeasureWidth(text) > maxWidth)
+					while (text.Length > 1 && this.MeasureWidth(text) > maxWidth)
 					{
 						int end = text.Length - 1;
 						int split;
@@ -352,12 +352,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx
 							split = text.LastIndexOf(' ', end - 1);
 							if (split == -1)
 							{
-								split = end - 1;
+								split = Math.Max(end - 1, 1);
 							}
 							end = split;
 							head = text.Substring(0, split).Trim();
 						}
-						while (this.MeasureWidth(head) > maxWidth);
+						while (split > 1 && this.MeasureWidth(head) > maxWidth);
 						// The remainder keeps being split until it fits. It is then added as the
 						// last line.
 						text = text.Substring(split).Trim();
