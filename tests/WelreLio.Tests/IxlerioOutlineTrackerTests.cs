@@ -29,5 +29,17 @@ namespace WelreLio.Tests
             Assert.True(tracker.IsAwayFromPosition());
             Assert.Equal(new SKRect(127, 50, 133, 70), tracker.GetCaretRect());
         }
+
+        // A pointer at the name's left edge picks the boundary before the first entry.
+        [Fact]
+        public void Tracker_PicksTheBoundaryBeforeTheFirstEntry()
+        {
+            var nameLine = new RNameLine(0, 0, 0, 20, new float[] { 0, 10, 20, 30 }, new float[] { 10, 10, 10, 10 });
+            var view = new RView { Layout = new RFoodLayout(new float[] { 0 }, new float[] { 20 }, new[] { nameLine }), OriginX = 100, OriginY = 50 };
+            var tracker = new OutlineTracker(view);
+            tracker.Show(new RName(new RBoard(), SKRect.Empty, SKRect.Empty, new Ixlerio.TextModel.TextPosition(0, 2), new RFood.NameRef(0), true, false), 101, 55);
+
+            Assert.Equal(0, tracker.GetPointerIndex());
+        }
     }
 }
