@@ -30,6 +30,20 @@ namespace WelreLio.Tests
             Assert.Empty(cache.GetCalendarEvents(day.AddDays(1), day.AddDays(2)));
         }
 
+        // A range that reaches past both ends of what the cache covers is asked for whole, so no earlier events are missed.
+        [Fact]
+        public void RangeAroundTheCoveredMonth_IsQueriedWhole()
+        {
+            var cache = new CalendarEventCache();
+            var march = new DateTime(2026, 3, 1).ToUniversalTime();
+            cache.AddRange(new List<CalendarEvent>(), march, march.AddMonths(1));
+
+            cache.GetRequiredQueryRange(march.AddMonths(-1), march.AddMonths(2), out var start, out var end);
+
+            Assert.Equal(march.AddMonths(-1), start);
+            Assert.Equal(march.AddMonths(2), end);
+        }
+
         // A repeating event is listed once per day its rule names: weekly on Monday and Wednesday, four times, gives the
         // two days of the first week and of the next; each occurrence keeps the event's length and points back to it,
         // and a range asks only for the occurrences that overlap it.

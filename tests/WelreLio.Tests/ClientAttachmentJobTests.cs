@@ -46,6 +46,16 @@ namespace WelreLio.Tests
             }
         }
     
+        // A dropped web link is attached with its address as the attachment's location.
+        [Fact]
+        public void DroppedWebLink_KeepsItsAddressAsLocation()
+        {
+            var operation = new AttachmentCreationOperation("https://example.test/page", false, UrlUpdateType.AsProjected, "Example");
+
+            Assert.Equal(BasicAttachmentType.WebPage, operation.BasicAttachmentType);
+            Assert.Equal("https://example.test/page", operation.AttachmentLocation);
+        }
+
         // Import and export: a brain exported to folders walks its thoughts in natural order ("Item 2" before
         // "Item 10"), hands each thought's newest notes to the notes writer and reports its progress up to the links step.
         [Fact]

@@ -83,6 +83,20 @@ namespace WelreLio.Tests
             Assert.Equal(Path.Combine(inbox, "photo.jpg"), files["photo.jpg"].Path);
         }
 
+        // A .url file with a single line does not stop the rest of the old mobile inbox from being listed.
+        [Fact]
+        public void OldMobileInbox_OneLineUrlFile_OtherFilesStillListed()
+        {
+            var inbox = CreateResolver(out _).ResolveOldMobileInboxRoot();
+            Directory.CreateDirectory(inbox);
+            File.WriteAllText(Path.Combine(inbox, "short.url"), "https://short.test/");
+            File.WriteAllText(Path.Combine(inbox, "photo.jpg"), "jpg");
+
+            var files = InboxFile.GetOldMobileInboxFilesStatic(inbox).ToDictionary(f => f.Name);
+
+            Assert.True(files["photo.jpg"].IsFile());
+        }
+
         // The client's path helper (the macOS thumbnail maker's folders), as the program's container makes it after the
         // core's registration: a temporary folder asked for by name is made under one temporary root inside the start's
         // working folder, and asked again gives the same folder.
