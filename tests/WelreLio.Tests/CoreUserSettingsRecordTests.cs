@@ -24,5 +24,17 @@ namespace WelreLio.Tests
             Assert.Equal(WelreLio.Core.Enums.Language.English, settings.LanguageSelection);
             Assert.True(settings.AutoDetectLanguage);
         }
+
+        // A saved settings file without the capture-extension key still loads, with the default capture settings,
+        // and saves again.
+        [Fact]
+        public void SavedSettingsWithoutCaptureSettings_LoadWithDefaultCaptureSettings()
+        {
+            UserSettings settings = JsonConvert.DeserializeObject<UserSettingsRecord>("{\"EnableSpellcheck\":true}").ToUserSettings();
+
+            Assert.True(settings.EnableSpellcheck);
+            Assert.NotNull(settings.CaptureExtensionUiSettings);
+            Assert.NotNull(new UserSettingsRecord(settings).CaptureExtensionUiSettings);
+        }
     }
 }
