@@ -19,5 +19,14 @@ namespace WelreLio.Tests
             Assert.Equal((0, 255, 0), (green.R, green.G, green.B));
             Assert.Equal((128, 128, 128), (grey.R, grey.G, grey.B));
         }
+
+        // ColorSpace.RgbToLabD50: white has the full lightness of 100.
+        [Fact]
+        public void RgbToLabD50_GivesWhiteTheLightness100()
+        {
+            ColorSpace.RgbToLabD50(255, 255, 255, out double l, out _, out _);
+
+            Assert.Equal(100.0, l, 3);
+        }
     }
 }
