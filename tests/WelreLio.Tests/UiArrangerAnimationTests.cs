@@ -56,5 +56,36 @@ namespace WelreLio.Tests
             Assert.True(done.Wait(5000));
             Assert.Equal(250, widget.WidthRequest);
         }
+
+        // A completion handler may queue an animation of another widget: the running loop goes on and runs it too.
+        [Fact]
+        public void Arranger_RunsAnAnimationQueuedByAnotherOnesCompletion()
+        {
+            Xwt.Application.Initialize();
+            var first = new Xwt.Label("a") { WidthRequest = 10 };
+            var second = new Xwt.Label("b") { WidthRequest = 10 };
+            var arranger = new WelreLio.Layout.Arranger();
+            var done = new ManualResetEventSlim();
+
+            arranger.AddAnimation(first, new WelreLio.Layout.ArrangeInfo
+            {
+                ValueType = WelreLio.Layout.ArrangeInfo.ArrangeValueType.Width,
+                FromValue = 10,
+                ToValue = 50,
+                Duration = 30,
+                AnimationCompletedHandler = () => arranger.AddAnimation(second, new WelreLio.Layout.ArrangeInfo
+                {
+                    ValueType = WelreLio.Layout.ArrangeInfo.ArrangeValueType.Width,
+                    FromValue = 10,
+                    ToValue = 80,
+                    Duration = 30,
+                    AnimationCompletedHandler = done.Set,
+                }),
+            });
+            Xwt.Application.MainLoop();
+
+            Assert.True(done.Wait(5000));
+            Assert.Equal(80, second.WidthRequest);
+        }
     }
 }
