@@ -35,5 +35,18 @@ namespace WelreLio.Tests
             Assert.Same(second, line.FirstWidget);
             Assert.Same(first, line.SecondWidget);
         }
+
+        // A proportional position past the far edge stops at exactly 1, the value at which a drag collapses the end panel.
+        [Fact]
+        public void ProportionalPosition_StopsAtOneAtTheFarEdge()
+        {
+            var canvas = new Xwt.Canvas();
+            var line = new CollapsingLine { Orientation = CollapsingLine.SplitOrientation.Horizontal, IsDraggable = true };
+            canvas.AddChild(line, new Xwt.Rectangle(0, 0, 401, 100));
+
+            line.Position = 2;
+
+            Assert.Equal(1, line.Position);
+        }
     }
 }
