@@ -39,13 +39,16 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 						0;
 			}
 
-			// An up without a matching down makes the count negative. The check below treats that
+			// An up without a matching down leaves the count at zero. The check below treats that
 			// as not pressed.
 			_pressCounts[
-				keyEvent._xx_x_xx_x_xxx_x_____] +=
-					keyEvent._xx_xxx_x_x_x_xxx_x_x_
-						? 1
-						: -1;
+				keyEvent._xx_x_xx_x_xxx_x_____] =
+					System.Math.Max(0,
+						_pressCounts[
+							keyEvent._xx_x_xx_x_xxx_x_____] +
+						(keyEvent._xx_xxx_x_x_x_xxx_x_x_
+							? 1
+							: -1));
 		}
 
 		/// <summary>
