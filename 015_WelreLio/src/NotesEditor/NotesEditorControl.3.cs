@@ -257,11 +257,11 @@ namespace WelreLio.NotesEditor
 				}
 
 				var values = Layout._xxx__x___xxx__xx_x_x_(Organizer._xxx_____x___xxxx_xxx._x__x_x___xxx___x_x_x_x_, Organizer._xxx_____x___xxxx_xxx.__x__x_x__xxxx__xx__xx_, false);
-				// Each match index is paired with the start position's first component to form the
-				// probed position.
+				// Each match index, added to the start position's offset, is paired with its first
+				// component to form the probed position.
 				foreach (Match element in _xxxx_xxx___xxxx____x__x.__x_x_xxx__xx______x_xx.Matches(values))
 				{
-					if (Layout._xxx_x__x__x__x____x__xx(new _xxx_xx__x__xx__xxxx(Organizer._xxx_____x___xxxx_xxx._x__x_x___xxx___x_x_x_x_._xxxx__x___xxx_x__x___x_, element.Index), out _))
+					if (Layout._xxx_x__x__x__x____x__xx(new _xxx_xx__x__xx__xxxx(Organizer._xxx_____x___xxxx_xxx._x__x_x___xxx___x_x_x_x_._xxxx__x___xxx_x__x___x_, Organizer._xxx_____x___xxxx_xxx._x__x_x___xxx___x_x_x_x_.___xx______xx__xx_xx_xx_ + element.Index), out _))
 					{
 						return true;
 					}

@@ -82,7 +82,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 	            }
 	            var content = _xxxxxx_x____x_x__xx._____xx_xxxx_x_x__xx__xx(_xxxxx_x__x__xxx_xxx_x_x.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x, _xxxxx_x__x__xxx_xxx_x_x.__x__xx_xx_xx________xx._xx_x_x_x_xxx____xx_____, false);
 	            foreach (Match wordMatch in Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__._x_xx_xx__x__x_x____x_x.Matches(content)) {
-	                if (_xxxxxx_x____x_x__xx.__xx_xxxx_x___x__x_xxx(new _xx___x_xx_x_x__xxxxxxx(_xxxxx_x__x__xxx_xxx_x_x.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x.__x_x_xxx_x_xxxxx__x_xx, wordMatch.Index), out _)) {
+	                if (_xxxxxx_x____x_x__xx.__xx_xxxx_x___x__x_xxx(new _xx___x_xx_x_x__xxxxxxx(_xxxxx_x__x__xxx_xxx_x_x.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x.__x_x_xxx_x_xxxxx__x_xx, _xxxxx_x__x__xxx_xxx_x_x.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x.__x__x___xxx_x_____xxx_ + wordMatch.Index), out _)) {
 	                    return true;
 	                }
 	            }

@@ -249,11 +249,11 @@ namespace WelreLio.___xxxxx___x____x_______
                     return true;
                 }
                 string text = _x________xx_x_xxx____x.___xxx_x_x_x___x_xxxx___(__x____x____xx__x_xxx__._xx____xxxxx__xx__x_x.__x_xxxxx_xxxxx___xx_xx, __x____x____xx__x_xxx__._xx____xxxxx__xx__x_x._x_x_x______xx____xxxx__, false);
-                // Each regex match in the selected text is tested at its index, taken as an offset
-                // within the start paragraph.
+                // Each regex match in the selected text is tested at its index, counted from the
+                // selection start within the start paragraph.
                 foreach (Match item in ____xxxx_x_x___x__x__._xx___xx_____x_x__xx_.Matches(text))
                 {
-                    if (_x________xx_x_xxx____x.___xxx_x__xxx_x__xx_x___(new __x_____xx____x_x____x_(__x____x____xx__x_xxx__._xx____xxxxx__xx__x_x.__x_xxxxx_xxxxx___xx_xx.___x__x_x_xx____x_x_x_x_, item.Index), out _))
+                    if (_x________xx_x_xxx____x.___xxx_x__xxx_x__xx_x___(new __x_____xx____x_x____x_(__x____x____xx__x_xxx__._xx____xxxxx__xx__x_x.__x_xxxxx_xxxxx___xx_xx.___x__x_x_xx____x_x_x_x_, __x____x____xx__x_xxx__._xx____xxxxx__xx__x_x.__x_xxxxx_xxxxx___xx_xx.________xxx_x__x___xx__x + item.Index), out _))
                     {
                         return true;
                     }

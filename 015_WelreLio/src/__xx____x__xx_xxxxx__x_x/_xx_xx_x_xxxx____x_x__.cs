@@ -287,7 +287,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x {
 
                     if (___x____xxxx___x____xx__._xxxx__x___x_x_x___xx_xx(new Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._____xx___xxxxxxx_x_xx__(
 
-                        _xxxx_xx__x_x___xx_x__x._x___x_____x_____xxx_xx_._xx___xxxx__x_______x_x.__xx____xx______x__x____, m.Index), out link))
+                        _xxxx_xx__x_x___xx_x__x._x___x_____x_____xxx_xx_._xx___xxxx__x_______x_x.__xx____xx______x__x____, _xxxx_xx__x_x___xx_x__x._x___x_____x_____xxx_xx_._xx___xxxx__x_______x_x._xx_xx_xx_xx_xx_x__x_ + m.Index), out link))
 
                         return true;
                 }

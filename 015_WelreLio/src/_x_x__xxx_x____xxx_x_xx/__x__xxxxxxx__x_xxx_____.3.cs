@@ -71,9 +71,9 @@ public partial class __x__xxxxxxx__x_xxx_____ : Xwt.VBox, Ixlerio.Notes.IIxlerio
 			}
 			var input = ___x_xx_xx_xxxx___xx____._x__x__x___x_xxx__xx_(_xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_, _xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x__x_xxx_xxxx_xx_xx__, false);
 			foreach (Match item in Ixlerio._xx_xxx__x_x____x__xx_xx._____x_x__xx_x__xxx_xx__._x___xx_______x_xx____xx.Matches(input)) {
-				// Each match index is paired with the start paragraph, so the offset counts from
-				// the start of that paragraph.
-				if (___x_xx_xx_xxxx___xx____._xx___xx_x_xx_xxx__(new Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x(_xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_.__xxx_x___x____x_xxxx, item.Index), out var _)) {
+				// Each match index is paired with the start paragraph and shifted by the start's offset,
+				// so the offset counts from the start of that paragraph.
+				if (___x_xx_xx_xxxx___xx____._xx___xx_x_xx_xxx__(new Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x(_xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_.__xxx_x___x____x_xxxx, _xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_._____x_x_xx____x____x___ + item.Index), out var _)) {
 					return true;
 				}
 			}

@@ -132,7 +132,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                     Ixlerio.__x_xxxxx___xxxxxxxx_x__._x_xxxx_x_x__x__xx___._x_x_x_x_x_xx_x__x_x_xx.Matches(gs))
                     if (__xx_xx_xx_xxxx_x_xxx._xxx__xx___x__x__xxx_x(
                         new Ixlerio.__x_xxxxx___xxxxxxxx_x__._x__xxx_xxx_xx____xx___(
-                            _x____xx_xxx__x_x_____.____x__xxxxxx__x__x__xx_.__xxx___x_x____xxxx__._xxx_x__x_xx_xx_x_x_x_, m.Index), out linkCheck)) return true;
+                            _x____xx_xxx__x_x_____.____x__xxxxxx__x__x__xx_.__xxx___x_x____xxxx__._xxx_x__x_xx_xx_x_x_x_, _x____xx_xxx__x_x_____.____x__xxxxxx__x__x__xx_.__xxx___x_x____xxxx__.__xxxx__xx___x___xx____ + m.Index), out linkCheck)) return true;
                 return false;
             }
         }
