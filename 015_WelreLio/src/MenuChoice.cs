@@ -37,7 +37,7 @@ namespace WelreLio
                 rv = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText("\t.<,N" + ResourceKey, 0, false);
             else rv = "";
             if (rv.Length > 40)
-                if (Options.Contains("æ"))
+                if (Options != null && Options.Contains("æ"))
                     return rv.Substring(0, 40).Trim() + ":5\f\v";
                 else return rv.Substring(0, 40).Trim() + "Õ-$";
             else return rv;

@@ -34,7 +34,7 @@ namespace WelreLio.Desktop
 
             if (title.Length > 40)
             {
-                if (Options.Contains(Decode("Á", "")))
+                if (Options != null && Options.Contains(Decode("Á", "")))
                 {
                     return title.Substring(0, 40).Trim() + Decode("pm· .", "=ÃÌÒ9rTp");
                 }

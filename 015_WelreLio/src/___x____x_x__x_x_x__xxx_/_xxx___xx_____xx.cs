@@ -40,7 +40,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
 			if (t.Length > 40)
 		    {
-			    if (______x_x__x__xxxx_xxx_.Contains(TMT("J", "\u0010¢ÜØ+Â")))
+			    if (______x_x__x__xxxx_xxx_ != null && ______x_x__x__xxxx_xxx_.Contains(TMT("J", "\u0010¢ÜØ+Â")))
 			    {
 				    return t.Substring(0, 40).Trim() + TMT("axsF", "");
 			    }

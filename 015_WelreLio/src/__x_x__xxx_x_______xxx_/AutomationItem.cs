@@ -24,7 +24,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
 			if (text.Length > 40) {
 				// Three ASCII dots are used when Text contains "<"; otherwise a single ellipsis
 				// character is used.
-				if (Text.Contains("<")) {
+				if (Text != null && Text.Contains("<")) {
 					return text.Substring(0, 40).Trim() + "...";
 				}
 				return text.Substring(0, 40).Trim() + "…";

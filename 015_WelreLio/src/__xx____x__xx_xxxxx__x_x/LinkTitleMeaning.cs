@@ -38,7 +38,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 				theText = "";
 			if (theText.Length > 40)
 			{
-                if (_xxx__xx_x__xx__x_xxxx__.Contains(DecodeString("\u0012", "æó~Ö*")))
+                if (_xxx__xx_x__xx__x_xxxx__ != null && _xxx__xx_x__xx__x_xxxx__.Contains(DecodeString("\u0012", "æó~Ö*")))
                     return theText.Substring(0, 40).Trim() + DecodeString("\u0091èãö", "ø~&\"\u0095Tïï");
                 return theText.Substring(0, 40).Trim() + "Ê£";
 			}

@@ -49,7 +49,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			}
 			if (text.Length > 40)
 			{
-				if (__xxx__x___x___xxxxx____.Contains(Decode("Ó", "")))
+				if (__xxx__x___x___xxxxx____ != null && __xxx__x___x___xxxxx____.Contains(Decode("Ó", "")))
 				{
 					return text.Substring(0, 40).Trim() + Decode("¯¦¡´", "");
 				}

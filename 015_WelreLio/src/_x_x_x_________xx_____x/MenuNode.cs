@@ -20,7 +20,7 @@ public class MenuNode
 		text = ((Kind != 0) ? ((Kind != __x__xxxx_x_xx_x_x_xxx_.___x_x_x_x_x_________x) ? "" : WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(DecodeString("\u000F,>\"p", "החחח") + ResourceKey, 0, false)) : Command._xxx____xx___x_xx_xxxx_x(context));
 		if (text.Length > 40)
 		{
-			if (Platforms.Contains(DecodeString("#", "E")))
+			if (Platforms != null && Platforms.Contains(DecodeString("#", "E")))
 			{
 				return text.Substring(0, 40).Trim() + DecodeString("kb}x", "籧蕆簰簶");
 			}

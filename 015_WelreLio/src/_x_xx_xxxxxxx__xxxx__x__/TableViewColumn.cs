@@ -53,7 +53,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             if (textNew.Length > 40)
             {
 
-                if (Options.Contains(DecodeString("\u001C", "»\u00A0ñï\u000Cr¦\u000Eòus\u0082ý")))
+                if (Options != null && Options.Contains(DecodeString("\u001C", "»\u00A0ñï\u000Cr¦\u000Eòus\u0082ý")))
                 {
                     return textNew.Substring(0, 40).Trim() + DecodeString("7\u000E\t\u000C", "4KKEC\u0011l\b_{Et&\u000B\u0006\u000b\u0019g_1uO2\u001Fr\u001B\u0000\\udo\u0014p.is\u0007\u0002\u0003\u001D\u0004\u001E<b\rn%j|\a\u0081\a\u0010\u000F\u0013\u0012\u0019s~");
                 }

@@ -33,7 +33,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             if (title.Length > 40) 
             { 
-                if (Name.Contains(Decrypt("Ñ", "\u0080"))) 
+                if (Name != null && Name.Contains(Decrypt("Ñ", "\u0080"))) 
                 { 
                     return title.Substring(0, 40).Trim() + Decrypt("}tOJ", "P°Tý\u009E<N"); 
                 } 

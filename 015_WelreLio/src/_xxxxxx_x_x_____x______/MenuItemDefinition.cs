@@ -37,7 +37,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			// follows depends on whether Options holds a given marker.
 			if (label.Length > 40)
 			{
-				if (Options.Contains(DecodeString("\"", "?tqÚ\u0011")))
+				if (Options != null && Options.Contains(DecodeString("\"", "?tqÚ\u0011")))
 				{
 					return label.Substring(0, 40).Trim() + DecodeString("\u007FvqD", "¯¢c\u009Bç=");
 				}

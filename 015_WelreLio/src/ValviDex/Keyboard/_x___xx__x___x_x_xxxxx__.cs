@@ -36,7 +36,7 @@ namespace WelreLio.ValviDex.Keyboard
 			}
 			if (text.Length > 40)
 			{
-				if (this._x_x___x___xxx__x_x_.Contains(Unscramble("ª", "")))
+				if (this._x_x___x___xxx__x_x_ != null && this._x_x___x___xxx__x_x_.Contains(Unscramble("ª", "")))
 				{
 					return text.Substring(0, 40).Trim() + Unscramble(":5\u000C\u000B", "B⭳ᰉꨮ");
 				}
