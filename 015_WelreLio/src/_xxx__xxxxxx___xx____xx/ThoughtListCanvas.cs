@@ -361,6 +361,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             if (target != null)
             {
                 SelectItems(target.___x____x__x____x_x_x___._xx____x__x__x____x__x_, true);
+                RaiseSelectionChangedIfNeeded();
             }
         }
 
@@ -387,6 +388,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             if (target != null)
             {
                 SelectItems(target.___x____x__x____x_x_x___._xx____x__x__x____x__x_, true);
+                RaiseSelectionChangedIfNeeded();
             }
         }
 
@@ -514,7 +516,8 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                         }
                         else
                         {
-                            _selectedIndexes.Add(clickedIndex);
+                            if (!_selectedIndexes.Contains(clickedIndex))
+                                _selectedIndexes.Add(clickedIndex);
                             SelectItems(thought._xx____x__x__x____x__x_, true);
                         }
 

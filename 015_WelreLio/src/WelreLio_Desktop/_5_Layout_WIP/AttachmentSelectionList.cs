@@ -411,6 +411,7 @@ namespace WelreLio_Desktop._5_Layout_WIP
             if (atachmentToSelect != null)
             {
                 SelectAttachmentsAndOptionallySetScroll(atachmentToSelect.AttachmentInfo.Id, true);
+                RaiseSelectionChangedIfNeeded();
             }
         }
 
@@ -438,6 +439,7 @@ namespace WelreLio_Desktop._5_Layout_WIP
             if (atachmentToSelect != null)
             {
                 SelectAttachmentsAndOptionallySetScroll(atachmentToSelect.AttachmentInfo.Id, true);
+                RaiseSelectionChangedIfNeeded();
             }
         }
 
@@ -571,7 +573,8 @@ namespace WelreLio_Desktop._5_Layout_WIP
                     else
                     {
                         // A plain click starts a new set containing only this row.
-                        _shiftSelectableControlIndexes.Add(controlIndex);
+                        if (!_shiftSelectableControlIndexes.Contains(controlIndex))
+                            _shiftSelectableControlIndexes.Add(controlIndex);
                         SelectAttachmentsAndOptionallySetScroll(attachmentInfo.Id, true);
                     }
 
