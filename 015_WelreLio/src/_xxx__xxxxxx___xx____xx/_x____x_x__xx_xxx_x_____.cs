@@ -159,9 +159,8 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 			_textEntry.MarginLeft = 8;
 			_textEntry.MarginRight = 8;
-			// The text alignment here is fixed and does not use the value given to the
-			// constructor.
-			_textEntry._x_xx__xxx_xx_x_x___x__._x__xx_x__x_xx_x____xx = Ixlerio._x__x__xxxxxx_x__xxxx___.__x_xx_x_x_x_x___x_x_;
+			// The text alignment here uses the value given to the constructor.
+			_textEntry._x_xx__xxx_xx_x_x___x__._x__xx_x__x_xx_x____xx = _textAlignment;
 			_textEntry.Font = _textEntry.Font.WithSize(_fontSize);
 			var vBox = new Xwt.VBox();
 			vBox.VerticalPlacement = Xwt.WidgetPlacement.Center;
