@@ -28,7 +28,7 @@ namespace WelreLio.Desktop.Actions
         public override string GetLabel(IEnumerable<object> _dataItems)
         {
             var count = CurrentWindow.ThoughtIdSelection.Count;
-            if (count <= 1)
+            if (count == 1)
             {
                 var th = ThoughtManager.ThoughtCache.GetThoughts(CurrentWindow.ThoughtIdSelection.ToList(), true).ElementAt(0);
 
@@ -43,8 +43,6 @@ namespace WelreLio.Desktop.Actions
             var count = CurrentWindow.ThoughtIdSelection.Count;
             if (count <= 1)
             {
-                var th = ThoughtManager.ThoughtCache.GetThoughts(CurrentWindow.ThoughtIdSelection.ToList(), true).ElementAt(0);
-
                 return Util.TranslateFormat(Label, 1, false);
             }
 

@@ -159,7 +159,7 @@ namespace WelreLio.Desktop.SelectionCommands
         public override string GetTitle(CommandContext context)
         {
             int num = AppCommand.Selection.SelectedIds.Count;
-            if (num <= 1)
+            if (num == 1)
             {
                 string name = AppCommand.Brain.Store.LoadThoughts(AppCommand.Selection.SelectedIds.ToList(), true).ElementAt(0).Name;
                 return Localizer.GetText(TextKey, new string[] { name });

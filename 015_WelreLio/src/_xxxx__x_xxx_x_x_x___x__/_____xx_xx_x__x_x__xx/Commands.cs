@@ -253,9 +253,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         {
             var count = ____xx___x__x__xxxxxxx__._x__xxxxx__xx__x___x_x_
                 ._x____xxxxxx_xxxx_x_xxx.Count;
-            // A count of 0 also takes the single-name branch, and ElementAt(0) then throws on an
-            // empty result.
-            if (count <= 1)
+            // Only exactly one uses the name form; zero selected falls through to the count form.
+            if (count == 1)
             {
                 // The name comes from the first thought the lookup returns for the selected ids.
                 var name = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx.__x____x__xxx__xx_x__x_
