@@ -9,6 +9,7 @@ namespace WelreLio
     public class AttachmentSourceWindow : CommonWindow
     {
         public static IAttachmentSource AttachmentSourceToEdit;
+        private IAttachmentSource ownSource;
         private Task task;
         private AttachmentSourceControl control;
         private AppModel appModel;
@@ -18,6 +19,7 @@ namespace WelreLio
             : base(appModel)
         {
             AttachmentSourceToEdit = attachmentSource;
+            ownSource = attachmentSource;
             this.task = task;
             this.appModel = appModel;
             Construct(isEdit);
@@ -45,7 +47,8 @@ namespace WelreLio
         {
             // The static field is shared by every instance, so it is cleared on dispose to stop
             // the edited item outliving the dialog.
-            AttachmentSourceToEdit = null;
+            if (object.ReferenceEquals(AttachmentSourceToEdit, ownSource))
+                AttachmentSourceToEdit = null;
             base.Dispose(disposing);
         }
     }

@@ -7,10 +7,11 @@ namespace WelreLio.AttachmentEditing
     public class AttachmentFileNameEditor : DialogWidget
     {
         /// <summary>
-        /// Static, so all instances share it; each constructor overwrites it and any Dispose clears
-        /// it.
+        /// Static, so all instances share it; each constructor overwrites it and Dispose clears it
+        /// while it still holds that editor's source.
         /// </summary>
         public static IAttachmentSource AttachmentSource;
+        private IAttachmentSource ownSource;
         private AttachmentsView attachmentsView;
         private FileNameEditorPanel fileNamePanel;
         private DialogMode dialogMode;       
@@ -22,6 +23,7 @@ namespace WelreLio.AttachmentEditing
         public AttachmentFileNameEditor(IAttachmentSource attachmentSource, AttachmentsView attachmentsView, DialogMode dialogMode, bool isNewAttachment) : base(dialogMode)
         {
             AttachmentSource = attachmentSource;
+            ownSource = attachmentSource;
             this.attachmentsView = attachmentsView;
             this.dialogMode = dialogMode;
             init(isNewAttachment);
@@ -49,7 +51,8 @@ namespace WelreLio.AttachmentEditing
 
         protected override void Dispose(bool disposing)
         {
-            AttachmentSource = null;            
+            if (object.ReferenceEquals(AttachmentSource, ownSource))
+                AttachmentSource = null;            
             base.Dispose(disposing);
         }            
     }

@@ -10,15 +10,17 @@ namespace WelreLio.BrainAssist {
 	public class KajabityDialog : _BrainAssistDialogCommon {
 		/// <summary>
 		/// Static, so every open dialog shares one attachment; a second dialog overwrites the
-		/// first's, and disposing either clears it for both.
+		/// first's, and disposing a dialog clears it only while it holds that dialog's.
 		/// </summary>
 		public static IAttachmentSource sourceAtt;
+		private IAttachmentSource _ownSource;
 		private IThoughtEditor thoughtEditor;
 		private ChatPanel _innerPanel;
 		private KajabityCommon _common;
 		public KajabityPanel kajabityPanel;
 		public KajabityDialog(IAttachmentSource att, IThoughtEditor thoughtEditor, KajabityCommon common, bool resetPrompts) : base(common) {
 			sourceAtt = att;
+			_ownSource = att;
 			this.thoughtEditor = thoughtEditor;
 			_common = common;
 			Create(resetPrompts);
@@ -43,7 +45,8 @@ namespace WelreLio.BrainAssist {
 		protected override void Dispose(bool disposing) {
             // Cleared before base disposal so the shared static no longer holds a closed dialog's
             // attachment.
-            sourceAtt = null;
+            if (object.ReferenceEquals(sourceAtt, _ownSource))
+                sourceAtt = null;
 			base.Dispose(disposing);
 		}
 	}

@@ -6,6 +6,7 @@ using Xwt;
 namespace WelreLio.CrossPlatform {
     public class AttachmentsFileManagementWindow : BaseWindow {
         public static IAttachmentSource AttachmentSource;
+        private IAttachmentSource ownSource;
       
         private BrainSession session;
 
@@ -19,8 +20,10 @@ namespace WelreLio.CrossPlatform {
             ViewHost viewHost,
             bool readOnly) : base(viewHost) {
             // AttachmentSource is static, so every instance shares it; opening a second window
-            // replaces the source the first one sees, and disposing either clears it for both.
+            // replaces the source the first one sees, and disposing a window clears it only while it
+            // holds that window's.
             AttachmentSource = attachmentSource;
+            ownSource = attachmentSource;
             this.session = session;
             this.viewHost = viewHost;
             BuildLayout(readOnly);
@@ -48,7 +51,8 @@ namespace WelreLio.CrossPlatform {
 
         protected override void Dispose(bool disposing) {
             // Release the shared source on close.
-            AttachmentSource = null;
+            if (object.ReferenceEquals(AttachmentSource, ownSource))
+                AttachmentSource = null;
             base.Dispose(disposing);
         }
     }

@@ -18,6 +18,7 @@ namespace WelreLio.Desktop
 	public class AttachmentCategoryProposalDialog : ThemedDialog
 	{
 		public static WelreLio.Core.Model.IAttachmentSource MainAttachmentSource;
+		WelreLio.Core.Model.IAttachmentSource _ownSource;
 
 		WelreLio.ViewModels.AttachmentView.AttachmentCategoryProposal _attachmentCategoryProposal;
 		AttachmentCategoryProposalMenuModel _attachmentCategoryProposalMenuModel;
@@ -29,6 +30,7 @@ namespace WelreLio.Desktop
 		{
 			// Overwrites any source set by a previously opened dialog.
 			MainAttachmentSource = attachmentSource;
+			_ownSource = attachmentSource;
 			_attachmentCategoryProposal = attachmentCategoryProposal;
 			_sRThemeVM = sRThemeVM;
 
@@ -62,8 +64,9 @@ namespace WelreLio.Desktop
 		protected override void Dispose(bool disposing)
 		{
 #pragma warning disable S2953 // Methods named "Dispose" should implement "IDisposable.Dispose"
-			// Clears the shared static source on close, even if another dialog set it later.
-			MainAttachmentSource = null;
+			// Clears the shared static source on close, unless another dialog set it later.
+			if (object.ReferenceEquals(MainAttachmentSource, _ownSource))
+				MainAttachmentSource = null;
 
 			base.Dispose(disposing);
 		}

@@ -9,6 +9,7 @@ namespace WelreLio.Desktop
     public class AttachmentReportDialog : DialogBase
     {
         public static IAttachmentSource AttachmentSource;
+        private IAttachmentSource _ownSource;
         private Brain _brain;
 
         private AttachmentReportPanel _reportPanel;
@@ -27,6 +28,7 @@ namespace WelreLio.Desktop
             // Overwrites the static field, so a second dialog replaces the source seen by the
             // first.
             AttachmentSource = attachmentSource;
+            _ownSource = attachmentSource;
             _brain = brain;
             _owner = owner;
             BuildUi(showAll);
@@ -67,9 +69,10 @@ namespace WelreLio.Desktop
 
         protected override void Dispose(bool disposing)
         {
-            // Clears the static source shared by every instance, so disposing any one dialog
-            // leaves AttachmentSource null for all others, including one still open.
-            AttachmentSource = null;
+            // Clears the static source shared by every instance, but only while it still holds
+            // this dialog's source.
+            if (object.ReferenceEquals(AttachmentSource, _ownSource))
+                AttachmentSource = null;
             base.Dispose(disposing);
         }
 

@@ -6,10 +6,11 @@ namespace WelreLio.Notes
 	public partial class AttachmentDialog : ModalWindow
 	{
 		/// <summary>
-		/// Static, so a second open dialog replaces the source for every instance; disposing any
-		/// dialog clears it.
+		/// Static, so a second open dialog replaces the source for every instance; disposing the
+		/// dialog that set it clears it.
 		/// </summary>
 		public static IAttachmentSource CurrentSource;
+		private IAttachmentSource ownSource;
 		private WelreLio.Data.BrainContext brain;
 		private AttachmentPanel attachmentPanel;
 		private MainWindow owner;
@@ -17,6 +18,7 @@ namespace WelreLio.Notes
 		public AttachmentDialog(IAttachmentSource source, WelreLio.Data.BrainContext brain, MainWindow owner, bool editable) : base(owner)
 		{
 			CurrentSource = source;
+			ownSource = source;
 			this.brain = brain;
 			this.owner = owner;
 			InitializeComponents(editable);
@@ -39,8 +41,9 @@ namespace WelreLio.Notes
 
 		protected override void Dispose(bool disposing)
 		{
-			// The shared source is released on every dispose.
-			CurrentSource = null;
+			// The shared source is released on dispose while it is still this dialog's.
+			if (object.ReferenceEquals(CurrentSource, ownSource))
+				CurrentSource = null;
 			base.Dispose(disposing);
 		}
 	}

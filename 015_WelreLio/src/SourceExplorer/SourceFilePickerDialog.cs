@@ -12,6 +12,8 @@ public class SourceFilePickerDialog : BrainDialog
 {
     public static WelreLio.Attachments.AttachmentSources.IAttachmentSource CurrentSource;
 
+    private WelreLio.Attachments.AttachmentSources.IAttachmentSource ownSource;
+
     private WelreLio.Data.BrainDocument document;
 
     private SourceFilePickerWidget pickerWidget;
@@ -26,6 +28,7 @@ public class SourceFilePickerDialog : BrainDialog
         // CurrentSource is static, so a second dialog opened before this one is disposed replaces
         // the source for both.
         CurrentSource = source;
+        ownSource = source;
         this.document = document;
         this.owner = owner;
         BuildUI(allowMultiple);
@@ -56,9 +59,10 @@ public class SourceFilePickerDialog : BrainDialog
 
     protected override void Dispose(bool disposing)
     {
-        // Clears the shared static source so it does not outlive the dialog; any other dialog
-        // still relying on it will see null afterwards.
-        CurrentSource = null;
+        // Clears the shared static source so it does not outlive the dialog, but only while it
+        // still holds this dialog's source.
+        if (object.ReferenceEquals(CurrentSource, ownSource))
+            CurrentSource = null;
         base.Dispose(disposing);
     }
 }

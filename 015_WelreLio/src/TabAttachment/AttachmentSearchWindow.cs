@@ -20,9 +20,10 @@ namespace WelreLio.TabAttachment
     {
         /// <summary>
         /// Static, so every instance shares one source; constructing a window overwrites it and
-        /// disposing any window clears it, even if another window is still open.
+        /// disposing a window clears it only while it still holds that window's source.
         /// </summary>
         public static WelreLio.ExtensionSystem.Attachment.IAttachmentSource AttachmentSource;
+        private WelreLio.ExtensionSystem.Attachment.IAttachmentSource _ownSource;
 
         private WelreLio.ExtensionSystem.Store.StoreInterface _storeInterface;
         private AttachmentView _attachmentView;
@@ -36,6 +37,7 @@ namespace WelreLio.TabAttachment
             : base(session)
         {
             AttachmentSource = attachmentSource;
+            _ownSource = attachmentSource;
             _storeInterface = storeInterface;
             _session = session;
             InitializeComponent(hasDockMainWindow);
@@ -66,7 +68,8 @@ namespace WelreLio.TabAttachment
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            AttachmentSource = null;
+            if (object.ReferenceEquals(AttachmentSource, _ownSource))
+                AttachmentSource = null;
 
             base.Dispose(disposing);
         }

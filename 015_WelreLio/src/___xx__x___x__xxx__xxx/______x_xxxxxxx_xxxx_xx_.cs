@@ -12,6 +12,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         /// Static, so only one attachment is held for all instances; Dispose sets it back to null.
         /// </summary>
         public static WelreLio.Core.Model.IAttachmentSource _x_x_xxxx__x___x__xx_;
+        private WelreLio.Core.Model.IAttachmentSource _ownSource;
         private WelreLio.___x__xx_xxx__x__xx_xx_.__x_x__x___xxx_x__ _context;
         private _xxx_xxxxx__xxxxxx_xxxx_ _propertiesPanel;
         private _x_xxx_xx_xx___x_xxxx _owner;
@@ -24,6 +25,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             : base(owner)
         {
             _x_x_xxxx__x___x__xx_ = attachmentSource;
+            _ownSource = attachmentSource;
             _context = context;
             _owner = owner;
             // Runs after the fields are set, because BuildContent passes the source, context and
@@ -66,7 +68,8 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         protected override void Dispose(bool disposing)
         {
             // Releases the static attachment reference before base disposal.
-            _x_x_xxxx__x___x__xx_ = null;
+            if (object.ReferenceEquals(_x_x_xxxx__x___x__xx_, _ownSource))
+                _x_x_xxxx__x___x__xx_ = null;
             base.Dispose(disposing);
         }
     }

@@ -6,6 +6,7 @@ namespace WelreLio.___xxxxx___x____x_______
     public class AttachmentsWindow : __xx__x__x_x__xx_____xxx
     {
         public static WelreLio.Core.Model.IAttachmentSource CurrentAttachmentSource;
+        private WelreLio.Core.Model.IAttachmentSource ownSource;
         private WelreLio.__xxx_x__xxx_x____x_x___.__x_xx_x______x__x_x__x_ attachmentTarget;
         private _x__xx__xxx_x_xxx___x_x_ attachmentsPanel;
         private _xx______x_xx__xxx__x_xx parentWindow;
@@ -14,6 +15,7 @@ namespace WelreLio.___xxxxx___x____x_______
             : base(parent)
         {
             CurrentAttachmentSource = attachmentSource;
+            ownSource = attachmentSource;
             attachmentTarget = target;
             parentWindow = parent;
             BuildContent(expanded);
@@ -44,10 +46,10 @@ namespace WelreLio.___xxxxx___x____x_______
 
         protected override void Dispose(bool disposing)
         {
-            // Clears the shared static source on every dispose, whether from the panel's close
-            // request or an explicit Dispose. Opening a second window overwrites the field, so
-            // closing either one leaves it null.
-            CurrentAttachmentSource = null;
+            // Clears the shared static source on dispose, whether from the panel's close
+            // request or an explicit Dispose, but only while it still holds this window's source.
+            if (object.ReferenceEquals(CurrentAttachmentSource, ownSource))
+                CurrentAttachmentSource = null;
             base.Dispose(disposing);
         }
     }

@@ -24,9 +24,10 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
     {
         /// <summary>
         /// Static, so the source is shared by every instance: opening a second dialog overwrites
-        /// it, and disposing either one clears it for both.
+        /// it, and disposing a dialog clears it only while it holds that dialog's source.
         /// </summary>
         public static IAttachmentSource? CurrentSource;
+        private IAttachmentSource? _ownSource;
         private readonly WelreLio.___x_xx_xx_xx_xx_x___x__.__x_xx_xx_x_xx_x_x_x_x_ _transactant;
         private ___xx__xx__xxx_x_x_xx_x_ _picker;
         private readonly _x_xx___xxxx__xx__x__ _context;
@@ -39,6 +40,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             // Stored before BuildContent runs, because the picker is handed CurrentSource rather
             // than the parameter.
             CurrentSource = source;
+            _ownSource = source;
             _transactant = transactant;
             _context = context;
             BuildContent(showOptions);
@@ -70,7 +72,8 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         protected override void Dispose(bool disposing)
         {
             // Cleared before base disposal so that no stale source outlives the dialog.
-            CurrentSource = null;
+            if (object.ReferenceEquals(CurrentSource, _ownSource))
+                CurrentSource = null;
             base.Dispose(disposing);
         }
     }

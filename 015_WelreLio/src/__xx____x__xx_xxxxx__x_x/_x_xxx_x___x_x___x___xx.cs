@@ -17,9 +17,10 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
     {
         /// <summary>
         /// Static, so every instance shares one source; a newer dialog overwrites it, and disposing
-        /// any dialog clears it to null.
+        /// the dialog that set it clears it to null.
         /// </summary>
         public static IAttachmentSource ___x_x__xx____x_______xx;
+        private IAttachmentSource ownSource;
         private __x_x___x___x__xx_xx_x context;
         private __xx__x_x_xxx__xxx____ attachmentPanel;
         private ___xxxx__xxx__xx_xxx_xx parentWindow;
@@ -27,6 +28,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
         public _x_xxx_x___x_x___x___xx(IAttachmentSource source, __x_x___x___x__xx_xx_x context, ___xxxx__xxx__xx_xxx_xx parent, bool optionFlag) : base(parent)
         {
             ___x_x__xx____x_______xx = source;
+            ownSource = source;
             this.context = context;
             parentWindow = parent;
             BuildContent(optionFlag);
@@ -55,7 +57,8 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
         protected override void Dispose(bool disposing)
         {
-            ___x_x__xx____x_______xx = null;
+            if (object.ReferenceEquals(___x_x__xx____x_______xx, ownSource))
+                ___x_x__xx____x_______xx = null;
             base.Dispose(disposing);
         }
     }

@@ -12,6 +12,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx {
   /// </summary>
   public class __xx___x_x__x____x_x____: ___x__xx__x__x____xxxxx_ {
     public static IAttachmentSource _xx____xxxxxx_xxxx__xx_x;
+    IAttachmentSource _ownSource;
     __x_xxx____xx_x_x__x_xxx _model;
     public WelreLio._x_x__xxx_x____xxx_x_xx._xx_xxx__x_x_x_x_x_x__x_.____x____xx_____xxxx_xx_ _x_xx___xxxx__xx_x__xxx;
     __xxxxxxx__x_x__xxx_x___ _panel;
@@ -19,6 +20,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx {
     public __xx___x_x__x____x_x____(IAttachmentSource attachmentSource, __x_xxx____xx_x_x__x_xxx model, __x___x__x_x_x_x__x_xx_ owner, bool readOnly): base(owner) {
       // Assigned before BuildContent because the panel is loaded from this field there.
       _xx____xxxxxx_xxxx__xx_x = attachmentSource;
+      _ownSource = attachmentSource;
       _model = model;
       _owner = owner;
       BuildContent(readOnly);
@@ -42,8 +44,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx {
       Content = box;
     }
     protected override void Dispose(bool disposing) {
-      // Clears the shared static source, including one set by another open instance.
-      _xx____xxxxxx_xxxx__xx_x = null;
+      // Clears the shared static source, unless another open instance has set it since.
+      if (object.ReferenceEquals(_xx____xxxxxx_xxxx__xx_x, _ownSource))
+        _xx____xxxxxx_xxxx__xx_x = null;
       base.Dispose(disposing);
     }
   }

@@ -10,9 +10,10 @@ namespace WelreLio._x_x_x_________xx_____x
     {
         /// <summary>
         /// Static, so only one source is recorded for all instances; it is set on construction and
-        /// cleared when any instance is disposed.
+        /// cleared when the instance that set it is disposed.
         /// </summary>
         public static _xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.IAttachmentSource CurrentAttachmentSource;
+        private _xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.IAttachmentSource ownSource;
         private __x__x_xx____x______x_x_.__x_x___x__x_x___xx____ context;
         private ___xx_xxx_x___x_x_______ attachmentsPanel;
         private _xx_x_x_x__xx__xxx_xx_ owner;
@@ -20,6 +21,7 @@ namespace WelreLio._x_x_x_________xx_____x
         public AttachmentsDialog(_xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.IAttachmentSource source, __x__x_xx____x______x_x_.__x_x___x__x_x___xx____ context, _xx_x_x_x__xx__xxx_xx_ owner, bool showAll):base(owner)
         {
             CurrentAttachmentSource=source;
+            ownSource=source;
             this.context=context;
             this.owner=owner;
             BuildLayout(showAll);
@@ -43,7 +45,8 @@ namespace WelreLio._x_x_x_________xx_____x
         protected override void Dispose(bool disposing)
         {
             // Cleared before base disposal so the record never outlives the window.
-            CurrentAttachmentSource = null;
+            if (object.ReferenceEquals(CurrentAttachmentSource, ownSource))
+                CurrentAttachmentSource = null;
             base.Dispose(disposing);
         }
     }

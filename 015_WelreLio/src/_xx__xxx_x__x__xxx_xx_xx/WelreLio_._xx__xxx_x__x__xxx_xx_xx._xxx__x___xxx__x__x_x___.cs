@@ -8,9 +8,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
     {
         /// <summary>
         /// Static, so every instance shares it; constructing a second dialog overwrites it and
-        /// disposing any dialog nulls it for all.
+        /// disposing the dialog that set it nulls it for all.
         /// </summary>
         public static WelreLio.Core.Model.IAttachmentSource _x____xx___x__xx___x_x_;
+        private WelreLio.Core.Model.IAttachmentSource _ownSource;
         private WelreLio.__xx__x___x_xxxx____x_x._xxxx_x__x_xx___x_xx____ _context;
         private _x_x_xxxxxx_x___x__x____ _attachmentPanel;
         private _xxxx__xx___xxx__x_x_xx _owner;
@@ -19,6 +20,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public _xxx__x___xxx__x__x_x___(WelreLio.Core.Model.IAttachmentSource attachmentSource, WelreLio.__xx__x___x_xxxx____x_x._xxxx_x__x_xx___x_xx____ context, _xxxx__xx___xxx__x_x_xx owner, bool option) : base(owner)
         {
             _x____xx___x__xx___x_x_ = attachmentSource;
+            _ownSource = attachmentSource;
             _context = context;
             _owner = owner;
             // Must run after the fields are assigned, because the panel is built from them.
@@ -54,7 +56,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
             // Cleared before base disposal so the shared source is not held after this dialog
             // closes.
-            _x____xx___x__xx___x_x_ = null;
+            if (object.ReferenceEquals(_x____xx___x__xx___x_x_, _ownSource))
+                _x____xx___x__xx___x_x_ = null;
 
 
             base.Dispose(disposing);

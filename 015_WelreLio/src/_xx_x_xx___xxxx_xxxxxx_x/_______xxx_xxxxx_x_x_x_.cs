@@ -19,6 +19,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             // Stored in the shared static field before the panel is built, because
             // InitializeComponent hands it to the panel.
             __x_x_xx_xx___x__xx__x  = attachmentSource;
+            _ownSource = attachmentSource;
             _model = model;
             _environment = environment;
             InitializeComponent(option);
@@ -47,6 +48,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         public static IAttachmentSource __x_x_xx_xx___x__xx__x;
 
+        private IAttachmentSource _ownSource;
+
         private _x___xx_x__xx__x_xx_xx _model;
 
         private _x_xxx_xxx_x__x_xx___xxx _panel;
@@ -55,9 +58,10 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         protected override void Dispose(bool disposing)
         {
-            // The attachment source is static, so clearing it here drops it for every holder, not
-            // just this window.
-            __x_x_xx_xx___x__xx__x = null;
+            // The attachment source is static, so it is cleared here only while it still holds
+            // this window's source.
+            if (object.ReferenceEquals(__x_x_xx_xx___x__xx__x, _ownSource))
+                __x_x_xx_xx___x__xx__x = null;
             base.Dispose(disposing);
         }
     }

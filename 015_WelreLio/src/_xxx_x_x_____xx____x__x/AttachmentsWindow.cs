@@ -12,6 +12,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
        public class AttachmentsWindow : ChildWindow
     {
        public static IAttachmentSource CurrentSource;
+       IAttachmentSource ownSource;
        Desktop desktop;      
        AttachmentsPanel attachmentsPanel;
        MainWindow mainWindow;
@@ -26,6 +27,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 		{
            // Static, so one source is shared by every instance; a second window overwrites it.
            CurrentSource = source;
+           ownSource = source;
           this.desktop = desktop;
           this.mainWindow = mainWindow;
 			BuildContent(showAll);
@@ -55,9 +57,10 @@ namespace WelreLio._xxx_x_x_____xx____x__x
 		
 		protected override void Dispose(bool disposing)
 		{
-		    // Clears the shared static source on any dispose, including the one the panel triggers
-		    // through its close callback.
-		    CurrentSource = null;		    
+		    // Clears the shared static source, if it still holds this window's, on any dispose,
+		    // including the one the panel triggers through its close callback.
+		    if (object.ReferenceEquals(CurrentSource, ownSource))
+		        CurrentSource = null;		    
 			base.Dispose(disposing);
 		}
     }

@@ -4,6 +4,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
     public class AttachmentSaveDialog : __xx__xx_xxx_xx__xx___xx {
         /// <summary>The attachment source.</summary>
         public static IAttachmentSource AttachmentSource;
+        private IAttachmentSource _ownSource;
 
         /// <summary>The message box builder.</summary>
         private WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx _messageBoxBuilder;
@@ -26,6 +27,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
             // The source is stored in a static field, so a second dialog replaces the value for
             // every instance. The panel setup below reads it from this field.
             AttachmentSource = attachmentSource;
+            _ownSource = attachmentSource;
 
             _messageBoxBuilder = messageBoxBuilder;
             _alertHandlerContainer = alertHandlerContainer;
@@ -87,10 +89,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
         /// <param name="disposing">Whether we are removing the
         /// widget from parent.</param>
         protected override void Dispose(bool disposing) {
-            // Clearing the static here releases the last dialog's source. Because the field is
-            // shared, disposing any instance clears it, even while another dialog is still using
-            // it.
-            AttachmentSource = null;
+            // Clearing the static here releases this dialog's source. Because the field is
+            // shared, it is cleared only while it still holds that source.
+            if (object.ReferenceEquals(AttachmentSource, _ownSource))
+                AttachmentSource = null;
             base.Dispose(disposing);
         }
     }

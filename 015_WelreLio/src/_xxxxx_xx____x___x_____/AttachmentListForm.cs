@@ -25,9 +25,10 @@ namespace WelreLio._xxxxx_xx____x___x_____
     {
         /// <summary>
         /// Static, so every instance shares one slot: constructing a second form overwrites it, and
-        /// disposing any form sets it to null for all of them.
+        /// disposing the form that set it sets it to null for all of them.
         /// </summary>
         public static WelreLio.Core.Model.IAttachmentSource AttachmentSource;
+        private WelreLio.Core.Model.IAttachmentSource ownSource;
         private _x_x_x__xx_xx_____xx__ owner;
 
         private WelreLio.___xxxx____x___x___xx_x_._____xxx__x_x____x___x_ context;
@@ -37,6 +38,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         public AttachmentListForm(WelreLio.Core.Model.IAttachmentSource attachmentSource, WelreLio.___xxxx____x___x___xx_x_._____xxx__x_x____x___x_ context, _x_x_x__xx_xx_____xx__ owner, bool allowEditing) : base(owner)
         {
             AttachmentSource = attachmentSource;
+            ownSource = attachmentSource;
             this.context = context;
             this.owner = owner;
             Build(allowEditing);
@@ -77,7 +79,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
         {
             // Cleared before base disposal so the static field holds no source once the form is
             // gone, whether disposing is true or false.
-            AttachmentSource = null;
+            if (object.ReferenceEquals(AttachmentSource, ownSource))
+                AttachmentSource = null;
 
             base.Dispose(disposing);
         }

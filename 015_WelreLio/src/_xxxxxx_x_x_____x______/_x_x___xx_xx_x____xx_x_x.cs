@@ -18,6 +18,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
         /// Static, so every instance of this dialog reads and writes the same item.
         /// </summary>
         public static IAttachmentSource __x_x___x____xx_____x_;
+        private IAttachmentSource itemSource;
         private __x___xxxxxxxxxxx_xxxx__ dataContext;
         private _____xx_x___x_____xxxxx attachmentsPanel;
         private ___xx_______x___xx__xxx_ owner;
@@ -27,6 +28,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             : base(parent)
         {
             __x_x___x____xx_____x_ = source;
+            itemSource = source;
             dataContext = context;
             owner = parent;
             BuildContent(option);
@@ -47,7 +49,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             });
 
             _____xx_x___x_____xxxxx.____x_x__x_____xx_xx___x();
-            attachmentsPanel.___x__xxx___x_x(__x_x___x____xx_____x_, option);
+            attachmentsPanel.___x__xxx___x_x(itemSource, option);
 
             // Read only after the panel has been given the item, so the exposed view reflects it.
             _x_xxxx_x_xx_xx___xxx_ = attachmentsPanel._x_xxx__x__xx_xxx______;
@@ -59,9 +61,10 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
         protected override void Dispose(System.Boolean disposing)
         {
-            // Clears the static reference so the item is not held after the dialog closes; a
-            // second open dialog shares this field and would lose its item too.
-            __x_x___x____xx_____x_ = null;
+            // Clears the static reference so the item is not held after the dialog closes, but
+            // only while it still holds this dialog's item.
+            if (object.ReferenceEquals(__x_x___x____xx_____x_, itemSource))
+                __x_x___x____xx_____x_ = null;
 
             base.Dispose(disposing);
         }

@@ -10,10 +10,11 @@ using WelreLio._x_x___x_xx_xx_xx______x;
 namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
     /// <summary>
     /// Dialog hosting the attachment panel. The source is held in a static field, so only one
-    /// instance at a time should rely on it; disposing any instance clears it.
+    /// instance at a time should rely on it; disposing the instance that set it clears it.
     /// </summary>
     public class __x___x_xxx_x__xxxxxx__x : ____x__x______xx_xxxx_x {
         public static IAttachmentSource __x_x___xxx____x__x_xxxx;
+        private IAttachmentSource _ownSource;
         private __x_xxx_x_xx_xx__x__x_x_ _context;
         private ___xxx_x_xxxxx_______x__ _attachmentPanel;
         private _x__x_x_xxx____x___x____ _parentWindow;
@@ -25,6 +26,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
             base(parentWindow) {
             // Assigned before BuildContent, which reads the static field when loading the panel.
             __x_x___xxx____x__x_xxxx = attachmentSource;
+            _ownSource = attachmentSource;
             _context = context;
             _parentWindow = parentWindow;
 
@@ -55,7 +57,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
 
             // Cleared on dispose so the static field does not keep the source alive after the
             // dialog closes.
-            __x_x___xxx____x__x_xxxx = null;
+            if (object.ReferenceEquals(__x_x___xxx____x__x_xxxx, _ownSource))
+                __x_x___xxx____x__x_xxxx = null;
 
             base.Dispose(disposing);
         }
