@@ -1,5 +1,5 @@
 // Gap: what the halves of WelreLio.Search.Indexing.LuceneSearcher (LuceneSearcher.2.cs: the query passes; the documents
-// written, committed and deleted: __xx_xx_xxxx___xxx_x_x__/___xxx_____xx_xx_xx_xx_x/_xx_xx_xxxxx______x_xx_.cs, the
+// written, committed and deleted: __xx_xx_xxxx___xxx_x_x__/___xxx_____xx_xx_xx_xx_x/LuceneSearcher.cs, the
 // class under its scrambled names, and its copy LuceneSearcher.3.cs) use and no file of the class declares:
 // the index's field names, the writer and searcher manager they share, the commit state, the per-field query
 // (SearchByMethod) and its field groups (SearchMethod), the exact-match order, the scope enum its callers switch on.
