@@ -52,7 +52,7 @@ namespace WelreLio.Tests
                 : targetMethod.ReturnType.IsValueType && targetMethod.ReturnType != typeof(void) ? Activator.CreateInstance(targetMethod.ReturnType) : null;
         }
 
-        // Job: moving the data folder to a cloud-synced folder (015 DesktopApp.3.cs ChangeDataFolderAsync) asks the built
+        // Job: moving the data folder to a cloud-synced folder (015 DesktopApp.DataFolder.cs ChangeDataFolderAsync) asks the built
         // two-box ConfirmUpdateDialog; closed unanswered, the folder is not used.
         [Fact]
         public async Task DataFolderMoveToACloudFolder_AsksTheConfirmUpdateDialog()

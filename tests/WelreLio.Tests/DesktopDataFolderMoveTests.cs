@@ -29,7 +29,7 @@ namespace WelreLio.Tests
             }
         }
 
-        // Job: moving the data folder to an empty folder, the move confirmed (015 DesktopApp.3.cs ChangeDataFolderAsync): the
+        // Job: moving the data folder to an empty folder, the move confirmed (015 DesktopApp.DataFolder.cs ChangeDataFolderAsync): the
         // old folder's entries other than the settings file (014 WelreLioParameters.SettingsFileName) are looked up, the
         // folder is moved, the data folder is the new one and the program restarts.
         [Fact]

@@ -1,5 +1,5 @@
 // Gap: the partial of the UI's readable start DesktopApp that holds its state and helpers, which stands nowhere; its two
-// files (Desktop/DesktopApp.cs StartAsync, Desktop/DesktopApp.3.cs ChangeDataFolderAsync) call what is written here.
+// files (Desktop/DesktopApp.cs StartAsync, Desktop/DesktopApp.DataFolder.cs ChangeDataFolderAsync) call what is written here.
 // - The core's licence queries (WelreLio.Core.IAllowProProvider), which the class declares and holds nowhere, are handed on
 //   to the app class's fields piece DesktopServices (DesktopServices.cs, the same class under another name: its answers,
 //   DesktopServicesGaps.cs, are unlicensed: no pro, no editing, expired).
@@ -85,7 +85,7 @@ namespace WelreLio.Desktop {
 
         // Join: the services the start hands StartAsync first (platformServices), as the start's other versions keep them
         // (Desktop/DesktopApp.4.cs AppServices = appServices, PERSONAL/ValviDexApp.cs Services = services), not App.Services,
-        // which no start sets; DesktopApp.3.cs and MoveDataFolderContents ask them for the client utilities and the file watch.
+        // which no start sets; DesktopApp.DataFolder.cs and MoveDataFolderContents ask them for the client utilities and the file watch.
         private static IPlatformServices Services => platformServices;
 
         public bool IsProAllowed(Guid brainId) => DesktopServices.Licence.IsProAllowed(brainId);

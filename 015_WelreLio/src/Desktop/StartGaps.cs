@@ -1,4 +1,4 @@
-// Gap: the types the UI's readable start names (Desktop/DesktopApp.cs StartAsync, Desktop/DesktopApp.3.cs ChangeDataFolderAsync)
+// Gap: the types the UI's readable start names (Desktop/DesktopApp.cs StartAsync, Desktop/DesktopApp.DataFolder.cs ChangeDataFolderAsync)
 // and that stand nowhere under these names. The start's other versions (Desktop/AppConfig.cs, StartupManager.cs,
 // DesktopApp.2/.4/.5/.6/.7.cs, GUI/DesktopApp.cs, the scrambled _xxxxx_xx____x___x_____/_x_xxx____x___x__x_____x*.cs) call the
 // same things in the same places under other names, declared nowhere either, or in unbuilt files; where a built class is the
@@ -536,7 +536,7 @@ namespace WelreLio {
     }
 }
 
-// Join: the data-folder move's AppWindows (Desktop/DesktopApp.3.cs, through the alias at its top) is the main window class of
+// Join: the data-folder move's AppWindows (Desktop/DesktopApp.DataFolder.cs, through the alias at its top) is the main window class of
 // the scrambled start (015 _xxxxx_xx____x___x_____/MainWindowGap.cs: the built main window), which its scrambled twin
 // (_x_xxx____x___x__x_____x.2.cs) calls in the same places: the window in front, a new one, all closed. Under the names the
 // move calls them.

@@ -1,6 +1,6 @@
 // Gap: what the device-model customization of this folder (_xxxxx_x_xx_xxx_xxxxxx.cs) reads and sets under names declared
 // nowhere. Its channel in the settings, _x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_._x_x_x_xxxx____x_x: the app class
-// here is DesktopApp's scrambled version (its .3.cs is a copy of Desktop/DesktopApp.3.cs), whose settings are the desktop
+// here is DesktopApp's scrambled version (its .3.cs is a copy of Desktop/DesktopApp.DataFolder.cs), whose settings are the desktop
 // settings that the start resolves (_xxxxx_xx____x___x_____/__x_xxxxxx__x__xx____x_.cs, the built twin of this folder's
 // __x_x_xx___x_______xx.cs); the text it reads is the one both settings fill from the customization's current channel
 // at load (_x_x_x_xxxx____x_x here, _xxx_xx_x_x_xx_xxx_x in the built twin). The flag it sets on a supported model,

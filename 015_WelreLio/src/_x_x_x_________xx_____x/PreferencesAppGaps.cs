@@ -20,7 +20,7 @@
 // - Its data folder (_xx_____xxx_x_x__x_xxxx, the label of the folder page) and the move of it to the folder the user chose
 //   (_x__x____x____x_x_x____): the readable twins put App.GetDataFolder() and App.MoveDataFolder(folder, false)
 //   (Views/PreferencesWindow.cs: App.ChangeDataFolder) there, the UI start's GetDataFolder and ChangeDataFolderAsync
-//   (Desktop/DesktopApp.3.cs, which the scrambled copy __x_x__xxx_x_______xxx_/_x_x__x_xx_xx_xx__xx.3.cs repeats).
+//   (Desktop/DesktopApp.DataFolder.cs, which the scrambled copy __x_x__xxx_x_______xxx_/_x_x__x_xx_xx_xx__xx.3.cs repeats).
 // - The help links of the window's pages open their address with ___x_xx___xxxxxxx__x_x_.__xxxxx___x___x_x____x(url, true),
 //   UrlLauncher.Open(url, true) in the readable twin Desktop/PreferencesWindow.4.cs; that helper class (this folder's
 //   attachment rows and file links call it too) is declared nowhere: written here with that one call, which hands on to the

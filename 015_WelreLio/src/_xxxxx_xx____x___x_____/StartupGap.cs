@@ -2,7 +2,7 @@
 // restart (_x_xxx____x___x__x_____x.2.cs) call it once an update is staged; declared nowhere under this name. Its readable
 // twin (__x_xxxx____xx_xxx_xx/__xx_x___xx_xxx_x____x.cs Quit, not built) confirms, prepares the exit (indexing, sign-in,
 // sync: services not built here) and leaves the UI loop. It is DesktopApp.Shutdown under this class's name (the class's
-// .2.cs, a copy of Desktop/DesktopApp.3.cs, calls it where that calls Shutdown with the same five flags): handed on there.
+// .2.cs, a copy of Desktop/DesktopApp.DataFolder.cs, calls it where that calls Shutdown with the same five flags): handed on there.
 // Also the core's licence queries (WelreLio.Core.IAllowProProvider), which the class declares (its main partial) and the
 // UI registration (__x____xxxxxxxxx___xxx_.cs) registers it for; no file of the class holds the three members (nor does
 // its readable twin Desktop/DesktopApp.cs). They are handed on to the app class's fields piece DesktopServices (the same
