@@ -1,10 +1,10 @@
-// Gap: what the two built partials of the client logic (ClientLogic.2.cs: the brain list, the data check and the start's
-// data-folder test; ClientLogic.2.2.cs: the sync settings and the class's fields) call and that stands in no built file.
+// Gap: what the two built partials of the client logic (ClientLogic.BrainList.cs: the brain list, the data check and the start's
+// data-folder test; ClientLogic.SyncSettings.cs: the sync settings and the class's fields) call and that stands in no built file.
 // - The decoders DecryptString and Decode are joined to the project's own decoder (WelreLio.EncodedStringTable.Decode), as
 //   ClientLogic.cs, not built, joins DecryptString.
-// - ClientLogic.2.cs reads the fields of ClientLogic.2.2.cs under the scrambled names its scrambled twin declares them with
+// - ClientLogic.BrainList.cs reads the fields of ClientLogic.SyncSettings.cs under the scrambled names its scrambled twin declares them with
 //   (_x____xx_x__x_____x__/__x__xx__xx_x_x_x_x_____.4.cs: logger, settings key, then the two folder patterns, in the same order).
-// - Joined by aliases at the top of ClientLogic.2.cs/.2.2.cs to what the meta database and the client registration hold: the
+// - Joined by aliases at the top of ClientLogic.BrainList.cs/.SyncSettings.cs to what the meta database and the client registration hold: the
 //   brain list's entries and the sync states are the client brains (Model/ClientBrain: brain id, owning account, last sync; their
 //   owner and sync time are read here under the names the partials call), the pending entries the persisted sync jobs waiting
 //   to run, the server brain entries the brain access entries (brain and accessor), the sync settings the auto-sync records,

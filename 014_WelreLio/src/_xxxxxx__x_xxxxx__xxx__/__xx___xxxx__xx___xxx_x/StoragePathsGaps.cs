@@ -28,7 +28,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
     // The storage names class (the scrambled copies of the core registration register it as a singleton; the built one
     // registers Core.Storage.StorageManager in its place): the working file's name StoragePaths combines with the working
     // folder. The line of the scrambled client logic (010 __xx_______x_xx__x_x____.4.cs) that reads it is, in its readable
-    // twin (Client/ClientLogic.2.2.cs), the client's brain file extension (WelreLio.Shared.Constants.FileNames.BrainExtension,
+    // twin (Client/ClientLogic.SyncSettings.cs), the client's brain file extension (WelreLio.Shared.Constants.FileNames.BrainExtension,
     // which no file gives).
     public partial class _xxx_x_xx_xxx___xx_xx_
     {
