@@ -1,5 +1,5 @@
-// Gap: the brain settings' sort, wallpaper and web-page embedding kinds, which BrainSettings.4.cs keeps and
-// BrainSettings.3.cs reads from and writes to the brain's setting records by name (Enum.TryParse, ToString), declared
+// Gap: the brain settings' sort, wallpaper and web-page embedding kinds, which BrainSettings.Properties.cs keeps and
+// BrainSettings.Persistence.cs reads from and writes to the brain's setting records by name (Enum.TryParse, ToString), declared
 // nowhere in WelreLio.Core.Entities. Only the members the callers name; the visibility is the built
 // WelreLio.Core.Model.BrainVisibility, and the setting record the built WelreLio.Core.Model.BrainSetting.
 namespace WelreLio.Core.Entities
@@ -19,7 +19,7 @@ namespace WelreLio.Core.Entities
     }
 }
 
-// Gap: whether the platform shows the plex's default font as its own system font (BrainSettings.4.cs:
+// Gap: whether the platform shows the plex's default font as its own system font (BrainSettings.Properties.cs:
 // PlexFontNameForDisplay gives no name then), declared nowhere and set by no file: it stays false (chosen here).
 namespace WelreLio.Core
 {
@@ -29,7 +29,7 @@ namespace WelreLio.Core
     }
 }
 
-// Gap: the text form in which BrainSettings.3.cs stores a date in a setting record (its ThumbnailDate), read back there
+// Gap: the text form in which BrainSettings.Persistence.cs stores a date in a setting record (its ThumbnailDate), read back there
 // with DateTime.TryParse and ToUniversalTime; declared nowhere. The round-trip form "o" of the invariant culture is
 // chosen here: it keeps the instant and its offset.
 namespace WelreLio.Common
