@@ -8,7 +8,7 @@ namespace WelreLio
     /// </summary>
     public interface ISearchResultAccessControlFilter
     {
-        System.Collections.Generic.List<WelreLio.Search.SearchHitRecord> _xx_x_xxxx__x_x_xxxx_xxx(System.Guid userId, System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__.__xxx_x_xx___xxx__xx____> records,
+        System.Collections.Generic.List<WelreLio.Search.SearchHitRecord> _xx_x_xxxx__x_x_xxxx_xxx(System.Guid userId, System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__.IndexRecord> records,
             ref System.Collections.Generic.Dictionary<System.Guid, int> resultCountPerBrain, int maxResults, System.Threading.CancellationTokenSource cancellation, bool? includeForgotten = null)
         {
             // A filter that knows no brain of the user lets nothing through, as BrainAccessSearchFilter skips a brain

@@ -47,7 +47,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             // Matching events must carry a SourceId, since .Value throws on null. The HashSet
             // drops categories repeated across events.
             var categoriesIds = new HashSet<Guid>((from calendarEvents in ___x___x_x__x_x__x_x_x_(start, end, false).CalendarEvents
-            where calendarEvents.SourceType == _x_x____x_x_xxx____xxxx._xxx_x___xxxx__x_xxxx_.AnxCategory
+            where calendarEvents.SourceType == BrainCalendarEvent.EventSourceKind.AnxCategory
             select calendarEvents.SourceId.Value));
 
             return categoriesIds;

@@ -31,7 +31,7 @@ partial class ___x__x_x____xxxx__x_xxx
 	}
 
     public static bool _x_xxx____xx___x__xxxx_x (
-        _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx          __xx_xxx__x____x______xx, DateTime ________x_xx____x_x___x_ )
+        _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent          __xx_xxx__x____x______xx, DateTime ________x_xx____x_x___x_ )
     {
         if ( __xx_xxx__x____x______xx.ReminderMinutes.HasValue &&
              __xx_xxx__x____x______xx.LocalStartDateTime - TimeSpan.FromMinutes ( __xx_xxx__x____x______xx.ReminderMinutes.Value ) <
@@ -54,13 +54,13 @@ partial class ___x__x_x____xxxx__x_xxx
 		}
 	}
 	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x___xxxx_x____x_xxxx_ _x__x__xx_xxx____xxxxx_ (
-		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx          _xxx____xxxxxx_xxx______ )
+		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent          _xxx____xxxxxx_xxx______ )
 	{
 		return __xxx___xxx__x__x_xx___.__x_x___x__x___x___x_x_ ( _x_x___xx_xx_xx_xxxx__, _xxx____xxxxxx_xxx______ );
 	}
 
 	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ _x____xx___x_x_x__xxxxx_ (
-		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx			___xxxxx_xxxx_x_______x,
+		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent			___xxxxx_xxxx_x_______x,
 		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._____x_xx__xxxxxx__x__x_			_x___xxx__x_xxx___x,
 		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx____xx_____xxxxxx			_x__xxxxx_x_xxx__xxx__xx )
 	{
@@ -71,7 +71,7 @@ partial class ___x__x_x____xxxx__x_xxx
 				__xxx___xxx__x__x_xx___._xxx__xx___x__x___x_xxx ( _x_x___xx_xx_xx_xxxx__, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)___xxxxx_xxxx_x_______x).Id, null, _x___xxx__x_xxx___x, _x__xxxxx_x_xxx__xxx__xx );
 	}
 	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int> __xx___x_x_x____x_xxx_x (
-		List<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx>	 __x__x_xx_xxxxx__xxx____,
+		List<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent>	 __x__x_xx_xxxxx__xxx____,
 		Action<int>														___xx_xx___xxx____xxx_x )
 	{
 		return __xxx___xxx__x__x_xx___._xxxx__valleren_xx ( _x_x___xx_xx_xx_xxxx__, __x__x_xx_xxxxx__xxx____, ___xx_xx___xxx____xxx_x );

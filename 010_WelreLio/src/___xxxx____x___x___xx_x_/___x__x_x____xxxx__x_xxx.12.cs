@@ -60,7 +60,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public void __xxx_____xxx_xxxxx_x__x(Guid id, Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> callback, CancellationTokenSource cancellationTokenSource) { __xxx___xxx__x__x_xx___.____xxx___xx_x_____x__x_(_x_x___xx_xx_xx_xxxx__, id, callback, cancellationTokenSource); }
 
-        public void ___x___xxx_xxx___xxx__x_(Guid id, Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx> callback, CancellationTokenSource cancellationTokenSource) { __xxx___xxx__x__x_xx___.___xx_x_xxxx_x___xx_x(_x_x___xx_xx_xx_xxxx__, id, callback, cancellationTokenSource); }
+        public void ___x___xxx_xxx___xxx__x_(Guid id, Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent> callback, CancellationTokenSource cancellationTokenSource) { __xxx___xxx__x__x_xx___.___xx_x_xxxx_x___xx_x(_x_x___xx_xx_xx_xxxx__, id, callback, cancellationTokenSource); }
 
         private bool ms(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x attachment)
         {

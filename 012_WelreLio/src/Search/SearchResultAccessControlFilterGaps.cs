@@ -11,7 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using WelreLio.Core.Model;
-using IndexRecord = WelreLio._xxxxxx__x_xxxxx__xxx__.__xxx_x_xx___xxx__xx____;
+using IndexRecord = WelreLio._xxxxxx__x_xxxxx__xxx__.IndexRecord;
 using ItemKind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx;
 using SearchableEntityType = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType;
 
@@ -65,7 +65,7 @@ namespace WelreLio.Search
         }
 
         static bool AtLimit(Dictionary<Guid, int> resultCountPerBrain, Guid brainId) =>
-            resultCountPerBrain.TryGetValue(brainId, out var hits) && hits >= WelreLio.Search.Indexing.LuceneSearcher.__x___xxx____xx_x__xxxx_.____x__x_______xx_xx_x;
+            resultCountPerBrain.TryGetValue(brainId, out var hits) && hits >= WelreLio.Search.Indexing.LuceneSearcher.SearchLimits.____x__x_______xx_xx_x;
 
         // An attachment hit is its attachment, owned by its item; any other hit is its item.
         static SearchHitRecord ToHit(IndexRecord record)

@@ -10,13 +10,13 @@ using static WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._____xx__x___x_
 
 namespace WelreLio.___xx_xxxx__x_____x_x__
 {
-    public class _xxx___x_x___xx__xxx_x_x
+    public class RandomWordSearchBenchmark
     {
         private readonly ISearcher _searcher;
         private __xxx_x___x_x__xx_____x_ _contextProvider;
         private const int MaxResults = 150;
 
-        public _xxx___x_x___xx__xxx_x_x(ISearcher searcher, __xxx_x___x_x__xx_____x_ contextProvider)
+        public RandomWordSearchBenchmark(ISearcher searcher, __xxx_x___x_x__xx_____x_ contextProvider)
         {
             _searcher = searcher;
             _contextProvider = contextProvider;
@@ -30,7 +30,7 @@ namespace WelreLio.___xx_xxxx__x_____x_x__
         {
             try
             {
-                var assembly = Assembly.GetAssembly(typeof(_xxx___x_x___xx__xxx_x_x));
+                var assembly = Assembly.GetAssembly(typeof(RandomWordSearchBenchmark));
                 using Stream? stream = (assembly?.GetManifestResourceStream(Unscramble("`S'\u000B\"67\u000BB \u001Fàúìþ³öÎÁÖµµ\u00AD°¯Í¹\u0094\u0099rdfAyP^fWM\"\u0001=(\u0016G\u0004\u000F\n", "V\u00AD²}ä~\u0013IÒ")));
                 using var reader = new StreamReader(stream!, Encoding.UTF8);
                 

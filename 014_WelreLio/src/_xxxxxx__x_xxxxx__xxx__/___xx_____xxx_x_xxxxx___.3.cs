@@ -29,7 +29,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 			List<Guid> childIds = new List<Guid>();
 			List<Guid> jumpIds = new List<Guid>();
 			Dictionary<____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__, List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>> linkAttachments = new Dictionary<____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__, List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>>();
-			Dictionary<Guid, List<____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx>> linkEvents = new Dictionary<Guid, List<____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx>>();
+			Dictionary<Guid, List<____xx_xxxxx__x__xx_.BrainCalendarEvent>> linkEvents = new Dictionary<Guid, List<____xx_xxxxx__x__xx_.BrainCalendarEvent>>();
 			Dictionary<Guid, List<string>> linkNoteKeys = new Dictionary<Guid, List<string>>();
 			Dictionary<Guid, string> linkNotes = new Dictionary<Guid, string>();
 			Dictionary<Guid, string> mergedLinkNotes = new Dictionary<Guid, string>();
@@ -72,7 +72,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 			foreach (____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x sourceThought in sourceThoughts)
 			{
 				List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments = ___xxx___xx__xxxx_x___xx(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, sourceThought.Id, sourceThought._x__xxx_____x___xx_xx___).Data.Attachments;
-				List<____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, sourceThought.Id, true).CalendarEvents;
+				List<____xx_xxxxx__x__xx_.BrainCalendarEvent> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, sourceThought.Id, true).CalendarEvents;
 				string noteKey = "";
 				if (attachments.FirstOrDefault((____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment) => attachment._x__xxx__x_xxx___xxxx__ && attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.__x___xx____x__xx__xx__) != null)
 				{
@@ -96,7 +96,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 					{
 						____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ parentLink = neighborhood.____xx_x___xx_xxx_xx__x_.FirstOrDefault((____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ candidate) => candidate.ThoughtIdA == parentThought.Id && candidate.ThoughtIdB == sourceThought.Id);
 						List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments = ___xxx___xx__xxxx_x___xx(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, parentLink.Id, parentLink._x__xxx_____x___xx_xx___).Data.Attachments;
-						List<____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, parentLink.Id, true).CalendarEvents;
+						List<____xx_xxxxx__x__xx_.BrainCalendarEvent> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, parentLink.Id, true).CalendarEvents;
 						string notes = "";
 						string noteKey = fileStore._x_xxx_x__x_x_x_x_xx_x_(parentLink.Id);
 						____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ noteAttachment = attachments.FirstOrDefault((____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment) => attachment._x__xxx__x_xxx___xxxx__);
@@ -160,7 +160,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 				{
 					____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ childLink = neighborhood.____xx_x___xx_xxx_xx__x_.FirstOrDefault((____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ candidate) => candidate.ThoughtIdA == sourceThought.Id && candidate.ThoughtIdB == childThought.Id);
 					List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments = ___xxx___xx__xxxx_x___xx(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, childLink.Id, childLink._x__xxx_____x___xx_xx___).Data.Attachments;
-					List<____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, childLink.Id, true).CalendarEvents;
+					List<____xx_xxxxx__x__xx_.BrainCalendarEvent> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, childLink.Id, true).CalendarEvents;
 					string notes = "";
 					string noteKey = fileStore._x_xxx_x__x_x_x_x_xx_x_(childLink.Id);
 					____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ noteAttachment = attachments.FirstOrDefault((____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment) => attachment._x__xxx__x_xxx___xxxx__);
@@ -226,7 +226,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 				{
 					____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ jumpLink = neighborhood.____xx_x___xx_xxx_xx__x_.FirstOrDefault((____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ candidate) => (candidate.ThoughtIdA == jumpThought.Id && candidate.ThoughtIdB == sourceThought.Id) || (candidate.ThoughtIdA == sourceThought.Id && candidate.ThoughtIdB == jumpThought.Id));
 					List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments = ___xxx___xx__xxxx_x___xx(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, jumpLink.Id, jumpLink._x__xxx_____x___xx_xx___).Data.Attachments;
-					List<____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, jumpLink.Id, true).CalendarEvents;
+					List<____xx_xxxxx__x__xx_.BrainCalendarEvent> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, jumpLink.Id, true).CalendarEvents;
 					string notes = "";
 					string noteKey = fileStore._x_xxx_x__x_x_x_x_xx_x_(jumpLink.Id);
 					____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ noteAttachment = attachments.FirstOrDefault((____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment) => attachment._x__xxx__x_xxx___xxxx__);
@@ -294,7 +294,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 				{
 					____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ tagLink = neighborhood.____xx_x___xx_xxx_xx__x_.FirstOrDefault((____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ candidate) => candidate.ThoughtIdA == tagThought.Id && candidate.ThoughtIdB == sourceThought.Id);
 					List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments = ___xxx___xx__xxxx_x___xx(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, tagLink.Id, tagLink._x__xxx_____x___xx_xx___).Data.Attachments;
-					List<____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, tagLink.Id, true).CalendarEvents;
+					List<____xx_xxxxx__x__xx_.BrainCalendarEvent> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, tagLink.Id, true).CalendarEvents;
 					string notes = "";
 					string noteKey = fileStore._x_xxx_x__x_x_x_x_xx_x_(tagLink.Id);
 					____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ noteAttachment = attachments.FirstOrDefault((____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment) => attachment._x__xxx__x_xxx___xxxx__);

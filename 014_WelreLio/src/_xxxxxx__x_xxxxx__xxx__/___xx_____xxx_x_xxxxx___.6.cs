@@ -7,7 +7,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     public partial class ___xx_____xxx_x_xxxxx___ {
 
 
-        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int> ____xxxxx_x___xxxx_x__x( _xx_xxxx___xx_x_xxxxxx_x session , List<____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx> events,  Action<int> progress ) {
+        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int> ____xxxxx_x___xxxx_x__x( _xx_xxxx___xx_x_xxxxxx_x session , List<____xx_xxxxx__x__xx_.BrainCalendarEvent> events,  Action<int> progress ) {
 
             _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int> result = new _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int> ();
 
@@ -19,7 +19,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
             ____xx_xxxxx__x__xx_.____xxx____xx_____xxxxxx scope = ____xx_xxxxx__x__xx_.____xxx____xx_____xxxxxx._____x_xxxxxx_x_xxxx_x_;
 
-            List<____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx> selected;
+            List<____xx_xxxxx__x__xx_.BrainCalendarEvent> selected;
 
             if ( events.Any( item => item.IsRecurringInstance) ) {
 
@@ -49,13 +49,13 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
             }
 
-            selected = new List<____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx> ();
+            selected = new List<____xx_xxxxx__x__xx_.BrainCalendarEvent> ();
 
             if ( includeRecurring ) {
 
                 if ( scope == ____xx_xxxxx__x__xx_.____xxx____xx_____xxxxxx.__x____x_xxx_x_x_x_x__ ) {
 
-                    foreach ( ____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx current in events) {
+                    foreach ( ____xx_xxxxx__x__xx_.BrainCalendarEvent current in events) {
 
                         if ( current.RecurringEventId.HasValue ) {
 
@@ -95,7 +95,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
                 } else if ( scope == ____xx_xxxxx__x__xx_.____xxx____xx_____xxxxxx._xx___xxxxx_xx__x_xx_xxx ) {
 
-                    foreach ( ____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx current in events) {
+                    foreach ( ____xx_xxxxx__x__xx_.BrainCalendarEvent current in events) {
 
                         if ( current.RecurringEventId.HasValue ) {
 
@@ -139,9 +139,9 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
                     selected = events;
 
-                    List<____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx> series = new List<____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx> ();
+                    List<____xx_xxxxx__x__xx_.BrainCalendarEvent> series = new List<____xx_xxxxx__x__xx_.BrainCalendarEvent> ();
 
-                    foreach ( ____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx current in events) {
+                    foreach ( ____xx_xxxxx__x__xx_.BrainCalendarEvent current in events) {
 
                         if ( current.HasRecurrence && !series.Any( other => {
 
@@ -184,7 +184,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             }
 
 
-            foreach ( ____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx item in selected) {
+            foreach ( ____xx_xxxxx__x__xx_.BrainCalendarEvent item in selected) {
 
                 if ( item != null ) {
 

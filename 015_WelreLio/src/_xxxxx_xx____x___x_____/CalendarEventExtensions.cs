@@ -10,7 +10,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 {
     internal static class CalendarEventExtensions
     {
-        public static string ToDisplayText(this _x_x____x_x_xxx____xxxx calendarEvent)
+        public static string ToDisplayText(this BrainCalendarEvent calendarEvent)
         {
             var stringBuilder = new StringBuilder();
             stringBuilder.Append(NetworkUtils._xx_x_xxxxx___xx_xxx("<¦") + Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xxxx_xxx___xxxx____x__x._xxx__x_x__xxxx__x__x___(calendarEvent.Summary, false) + DecodeString("\u0099", "\u0008D\u0099\u00AD;ß¼m`\u001DLÞÚ"));

@@ -24,10 +24,10 @@ namespace WelreLio
     public partial interface ISearcher
     {
         // The search of an open brain (.2.cs), as the base's searches and name counts call it.
-        Task<WelreLio._xxxxxx__x_xxxxx__xxx__.__xx____xxx_x_xx_x> _xx_xx___x_xxx__xx__xx_x(string searchText, int maxResults, WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx brain, Action<List<SearchResult>> resultsCallback, CancellationTokenSource cancellationTokenSource, SearchMode searchMode = SearchMode.Standard, bool? includeForgotten = null);
+        Task<WelreLio._xxxxxx__x_xxxxx__xxx__.SearchOutcome> _xx_xx___x_xxx__xx__xx_x(string searchText, int maxResults, WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx brain, Action<List<SearchResult>> resultsCallback, CancellationTokenSource cancellationTokenSource, SearchMode searchMode = SearchMode.Standard, bool? includeForgotten = null);
 
         // The search of given thoughts of a brain (.2.cs), as the client's search of sources calls it.
-        Task<WelreLio._xxxxxx__x_xxxxx__xxx__.__xx____xxx_x_xx_x> __xxx__x_x_x__x_x__x(string searchText, int maxResults, Guid brainId, List<Guid> thoughtIds, Action<List<SearchResult>> resultsCallback, CancellationTokenSource cancellationTokenSource, SearchMode searchMode = SearchMode.Standard, bool? includeForgotten = null);
+        Task<WelreLio._xxxxxx__x_xxxxx__xxx__.SearchOutcome> __xxx__x_x_x__x_x__x(string searchText, int maxResults, Guid brainId, List<Guid> thoughtIds, Action<List<SearchResult>> resultsCallback, CancellationTokenSource cancellationTokenSource, SearchMode searchMode = SearchMode.Standard, bool? includeForgotten = null);
     }
 }
 
@@ -35,13 +35,13 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 {
     // SearchResult of the readable searchers (010 Searching/SearchResult.cs, SearchOutcome of the readable copy): the hits a
     // search found and the log lines it wrote on the way.
-    public class __xx____xxx_x_xx_x
+    public class SearchOutcome
     {
         public List<SearchResult> ___xxxxxxx__xxx_xxx_x_x { get; }
 
         public List<string> _xx_xxxx_x____x__x_x__x { get; }
 
-        public __xx____xxx_x_xx_x(List<SearchResult> results, List<string> messages)
+        public SearchOutcome(List<SearchResult> results, List<string> messages)
         {
             ___xxxxxxx__xxx_xxx_x_x = results;
             _xx_xxxx_x____x__x_x__x = messages;
@@ -51,7 +51,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     // IndexRecord of the readable copy: what .3.cs reads of a found document before the access check (the brain, the kind the
     // index stores, 2 for a thought; the source kind kept in the access-type field; the item, or for an attachment its owner;
     // the attachment).
-    public class __xxx_x_xx___xxx__xx____
+    public class IndexRecord
     {
         public Guid _x___xx__xx__xxx_xxx___x { get; set; }
 
@@ -70,7 +70,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     // CalendarEvent as .2.cs reads an event hit (the readable 015 SearchFilters/BrainAccessSearchFilter.cs reads the same
     // members): a searchable entity of the brain with the thought or link it hangs on. Declared by no built file (the
     // core's WelreLio.Core.Entities.CalendarEvent keeps a copy source, not the item it hangs on).
-    public class _x_x____x_x_xxx____xxxx : ISearchableEntity
+    public class BrainCalendarEvent : ISearchableEntity
     {
         public Guid Id { get; set; }
 
@@ -80,7 +80,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
 
         public Guid? SourceId { get; set; }
 
-        public _xxx_x___xxxx__x_xxxx_ SourceType { get; set; }
+        public EventSourceKind SourceType { get; set; }
 
         public WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType SearchableEntityType => WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.CalendarEvent;
 
@@ -89,7 +89,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
         public string NameForSearchSort => Name;
 
         // SourceKind: what the event hangs on (the value .2.cs names).
-        public enum _xxx_x___xxxx__x_xxxx_
+        public enum EventSourceKind
         {
             Thought,
         }
@@ -151,18 +151,18 @@ namespace WelreLio.Search.Indexing
         }
 
         // SearchLimits: a brain whose hits reach this many is left out of the next pages (value chosen here).
-        internal static class __x___xxx____xx_x__xxxx_
+        internal static class SearchLimits
         {
             public const int ____x__x_______xx_xx_x = 50;
         }
 
         // The relevance order of a batch of results: those whose shown name is the query itself (quotes aside) first,
         // as the query half keeps exact matches at the top of its documents.
-        class _xxx_xxx__x___x_xx_xxxx : IComparer<SearchResult>
+        class ExactNameFirstComparer : IComparer<SearchResult>
         {
             readonly string query;
 
-            public _xxx_xxx__x___x_xx_xxxx(string query)
+            public ExactNameFirstComparer(string query)
             {
                 this.query = query.Trim().Trim('"');
             }
@@ -196,7 +196,7 @@ namespace WelreLio.Search.Indexing
     {
         extension(WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx brain)
         {
-            public (WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx CalendarEvent, string Error) __xx_____xxxxx_xx___xxxx(Guid id) =>
+            public (WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent CalendarEvent, string Error) __xx_____xxxxx_xx___xxxx(Guid id) =>
                 (null, "No calendar event " + id);
         }
     }

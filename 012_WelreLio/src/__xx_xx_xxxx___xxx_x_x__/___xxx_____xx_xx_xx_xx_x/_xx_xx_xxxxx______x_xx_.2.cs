@@ -17,7 +17,7 @@ namespace WelreLio.Search.Indexing;
 
 public partial class LuceneSearcher : ISearcher, IDisposable
 {
-    public async Task<__xx____xxx_x_xx_x> _xx_xx___x_xxx__xx__xx_x(string searchText, int maxResults, ___x__x_x____xxxx__x_xxx brain, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_._x___xx___xx__________x searchMode = ____xx_xxxxx__x__xx_._x___xx___xx__________x.Standard, bool? includeForgotten = null)
+    public async Task<SearchOutcome> _xx_xx___x_xxx__xx__xx_x(string searchText, int maxResults, ___x__x_x____xxxx__x_xxx brain, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_._x___xx___xx__________x searchMode = ____xx_xxxxx__x__xx_._x___xx___xx__________x.Standard, bool? includeForgotten = null)
     {
         ___xx___xxx____x__x_x__x?._x____x_x_x_x__xx___xxx();
 
@@ -74,7 +74,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
         if (documents.Count == 0)
         {
-            return new __xx____xxx_x_xx_x(results, logMessages); // No results found
+            return new SearchOutcome(results, logMessages); // No results found
         }
 
         var loopStopwatch = Stopwatch.StartNew();
@@ -104,7 +104,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
             });
         }
 
-        return new __xx____xxx_x_xx_x(results, logMessages);
+        return new SearchOutcome(results, logMessages);
     }
 
     private List<_x__x__xx_____xx_xxx____> _xxxxx__xx____xx__x_xxx_(___x__x_x____xxxx__x_xxx brain, List<Document> documents, int maxCount, CancellationTokenSource cancellationTokenSource, bool thoughtsOnly, Action<List<_x__x__xx_____xx_xxx____>> batchCallback, bool? includeForgotten = null)
@@ -227,7 +227,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                         break;
                     }
 
-                    if (excludeForgotten && calendarEvent.SourceType == ____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx._xxx_x___xxxx__x_xxxx_.Thought)
+                    if (excludeForgotten && calendarEvent.SourceType == ____xx_xxxxx__x__xx_.BrainCalendarEvent.EventSourceKind.Thought)
                     {
                         if (calendarEvent.SourceId != null)
                         {
@@ -270,25 +270,25 @@ public partial class LuceneSearcher : ISearcher, IDisposable
         return allResults;
     }
     
-    public async Task<__xx____xxx_x_xx_x> __xxx__x_x_x__x_x__x(string searchText, int maxResults, Guid brainId, List<Guid> thoughtIds, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_._x___xx___xx__________x searchMode = ____xx_xxxxx__x__xx_._x___xx___xx__________x.Standard, bool? includeForgotten = null)
+    public async Task<SearchOutcome> __xxx__x_x_x__x_x__x(string searchText, int maxResults, Guid brainId, List<Guid> thoughtIds, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_._x___xx___xx__________x searchMode = ____xx_xxxxx__x__xx_._x___xx___xx__________x.Standard, bool? includeForgotten = null)
     {
         ___xx___xxx____x__x_x__x?._x____x_x_x_x__xx___xxx();
 
         if (_xxx______xxx_____x__xx_ || thoughtIds == null || thoughtIds.Count == 0)
         {
-            return new __xx____xxx_x_xx_x(new List<_x__x__xx_____xx_xxx____>(), new List<string>());
+            return new SearchOutcome(new List<_x__x__xx_____xx_xxx____>(), new List<string>());
         }
 
         return ___x_______x_x_x_xx_xxx(searchText, maxResults, brainId, null, thoughtIds, false, resultsCallback, cancellationTokenSource, searchMode, includeForgotten);
     }
 
-    public async Task<__xx____xxx_x_xx_x> __x_xx__x__xxx_xx(string searchText, int maxResults, Guid brainId, List<Guid> scopeThoughtIds, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_._x___xx___xx__________x searchMode = ____xx_xxxxx__x__xx_._x___xx___xx__________x.Standard, bool? includeForgotten = null)
+    public async Task<SearchOutcome> __x_xx__x__xxx_xx(string searchText, int maxResults, Guid brainId, List<Guid> scopeThoughtIds, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_._x___xx___xx__________x searchMode = ____xx_xxxxx__x__xx_._x___xx___xx__________x.Standard, bool? includeForgotten = null)
     {
         ___xx___xxx____x__x_x__x?._x____x_x_x_x__xx___xxx();
 
         if (____x__xxx_xxxx_xx_x_xx_)
         {
-            return new __xx____xxx_x_xx_x(new List<_x__x__xx_____xx_xxx____>(), new List<string>());
+            return new SearchOutcome(new List<_x__x__xx_____xx_xxx____>(), new List<string>());
         }
 
         return ___x_______x_x_x_xx_xxx(searchText, maxResults, brainId, scopeThoughtIds, null, true, resultsCallback, cancellationTokenSource, searchMode, includeForgotten);

@@ -15,7 +15,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
 
     #region 具体方法
 
-    __xx____xxx_x_xx_x ___x_______x_x_x_xx_xxx(string keyword, int pageSize, Guid brainId
+    SearchOutcome ___x_______x_x_x_xx_xxx(string keyword, int pageSize, Guid brainId
         , List<Guid> excludedIds
         , List<Guid> includedIds
         , bool alternate
@@ -103,7 +103,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
             // 手动取消退出
             if (cancellation is not null && cancellation.IsCancellationRequested) break;
 
-            var saturatedIds = hitCounts.Keys.Where(id => hitCounts[id] >= __x___xxx____xx_x__xxxx_.____x__x_______xx_xx_x).ToList();
+            var saturatedIds = hitCounts.Keys.Where(id => hitCounts[id] >= SearchLimits.____x__x_______xx_xx_x).ToList();
             excludedIds?.AddRange(saturatedIds);
             includedIds?.RemoveAll(id => saturatedIds.Contains(id));
 
@@ -146,7 +146,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
         , bool matchOnly = false
         , bool? filterFlag = default
     ) {
-        List<__xxx_x_xx___xxx__xx____> pending = [];
+        List<IndexRecord> pending = [];
 
         List<_x__x__xx_____xx_xxx____> results = [];
 
@@ -168,7 +168,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
                 continue;
             }
 
-            var item = new __xxx_x_xx___xxx__xx____();
+            var item = new IndexRecord();
 
             item._x___xx__xx__xxx_xxx___x = new Guid(document.Get(BrainIdField));
             item.__xx__x____xx_____xxx_ = kind;
@@ -198,7 +198,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
                     , filterFlag
                     ).Select(x => _x__x__xx_____xx_xxx____.______x___xxx______x__x(x)).ToList();
 
-                batch.Sort(new _xxx_xxx__x___x_xx_xxxx(sortOrder));
+                batch.Sort(new ExactNameFirstComparer(sortOrder));
 
                 // 发布结果
                 onResults?.Invoke(batch);
@@ -214,7 +214,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
             , filterFlag
             ).Select(x => _x__x__xx_____xx_xxx____.______x___xxx______x__x(x)).ToList();
 
-        rest.Sort(new _xxx_xxx__x___x_xx_xxxx(sortOrder));
+        rest.Sort(new ExactNameFirstComparer(sortOrder));
 
         // 发布结果
         if (rest.Count > 0) {
@@ -226,7 +226,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
         return results;
     }
 
-    public async Task<__xx____xxx_x_xx_x> _x__xx__x__xx_xxxx___xx_(string keyword, int pageSize, ___x__x_x____xxxx__x_xxx context, List<Guid> scopeIds, Action<List<_x__x__xx_____xx_xxx____>> onResults, CancellationTokenSource cancellation
+    public async Task<SearchOutcome> _x__xx__x__xx_xxxx___xx_(string keyword, int pageSize, ___x__x_x____xxxx__x_xxx context, List<Guid> scopeIds, Action<List<_x__x__xx_____xx_xxx____>> onResults, CancellationTokenSource cancellation
         , _x___xx___xx__________x searchMode = default
         , bool? filterFlag = default
     ) {

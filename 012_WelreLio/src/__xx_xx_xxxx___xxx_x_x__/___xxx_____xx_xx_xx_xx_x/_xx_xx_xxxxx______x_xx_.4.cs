@@ -136,7 +136,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                             DecodeString("", "")), 2536);
                     }
 
-                    _xx_xx__x__x_xxxx_xx_x_.___x___xxx_xxx___xxx__x_(______x_x_xx__x_x______x.___x__x_xxxxx_xx_xx_xx_x, (_x_x____x_x_xxx____xxxx item) =>
+                    _xx_xx__x__x_xxxx_xx_x_.___x___xxx_xxx___xxx__x_(______x_x_xx__x_x______x.___x__x_xxxxx_xx_xx_xx_x, (BrainCalendarEvent item) =>
                     {
                         if (item.SourceId != null && item.SourceId != Guid.Empty) return;
                         hc.___xx_x_xxxxx___xx__x_(item, _xx_xx__x__x_xxxx_xx_x_._x___xx__xx__x_xx__xx._x__x_x_xx_x__xxxxxx_xxx, "", 0);

@@ -25,7 +25,7 @@ namespace WelreLio._xxxx_x_xx__xxx_xx__xx_x.__xxx_x_xx_xx_x_xxxx_
         {
             var result = new List<Document>();
 
-            var documents = SearchIndex(queryText, top, ref firstLastScoreDoc, parentId, excludedIds, folderIds, log, _xxx_xx__xx__xxxxx____x._x_x__xx_x__x_x_, pagesOnly, cancellationTokenSource);
+            var documents = SearchIndex(queryText, top, ref firstLastScoreDoc, parentId, excludedIds, folderIds, log, SearchFieldScope._x_x__xx_x__x_x_, pagesOnly, cancellationTokenSource);
             if (cancellationTokenSource != null && cancellationTokenSource.IsCancellationRequested)
             {
                 return result;
@@ -46,7 +46,7 @@ namespace WelreLio._xxxx_x_xx__xxx_xx__xx_x.__xxx_x_xx_xx_x_xxxx_
                 }
             }
 
-            documents = SearchIndex(queryText, top - result.Count, ref secondLastScoreDoc, parentId, excludedIds, folderIds, log, _xxx_xx__xx__xxxxx____x._x__x__xxx_____x_x__xxx, pagesOnly, cancellationTokenSource);
+            documents = SearchIndex(queryText, top - result.Count, ref secondLastScoreDoc, parentId, excludedIds, folderIds, log, SearchFieldScope._x__x__xxx_____x_x__xxx, pagesOnly, cancellationTokenSource);
             if (cancellationTokenSource != null && cancellationTokenSource.IsCancellationRequested)
             {
                 return result;
@@ -67,7 +67,7 @@ namespace WelreLio._xxxx_x_xx__xxx_xx__xx_x.__xxx_x_xx_xx_x_xxxx_
                 }
             }
 
-            documents = SearchIndex(queryText, top - result.Count, ref thirdLastScoreDoc, parentId, excludedIds, folderIds, log, _xxx_xx__xx__xxxxx____x.____x____x_x_x_xxx_xx__, pagesOnly, cancellationTokenSource);
+            documents = SearchIndex(queryText, top - result.Count, ref thirdLastScoreDoc, parentId, excludedIds, folderIds, log, SearchFieldScope.____x____x_x_x_xxx_xx__, pagesOnly, cancellationTokenSource);
             if (cancellationTokenSource != null && cancellationTokenSource.IsCancellationRequested)
             {
                 return result;
@@ -98,7 +98,7 @@ namespace WelreLio._xxxx_x_xx__xxx_xx__xx_x.__xxx_x_xx_xx_x_xxxx_
         /// <param name="top">Number of documents</param>
         /// <returns>A list of the found files.</returns>
         /// <exception cref="Exception">Exception.</exception>
-        private List<Document> SearchIndex(string queryText, int top, ref ScoreDoc lastScoreDoc, Guid? parentId, List<Guid> excludedIds, List<Guid> folderIds, List<string> log, _xxx_xx__xx__xxxxx____x scope, bool pagesOnly, CancellationTokenSource cancellationTokenSource, bool classicOnly = false)
+        private List<Document> SearchIndex(string queryText, int top, ref ScoreDoc lastScoreDoc, Guid? parentId, List<Guid> excludedIds, List<Guid> folderIds, List<string> log, SearchFieldScope scope, bool pagesOnly, CancellationTokenSource cancellationTokenSource, bool classicOnly = false)
         {
             if (_xxx__xx_x_xx___xx_x__x)
             {
@@ -150,7 +150,7 @@ namespace WelreLio._xxxx_x_xx__xxx_xx__xx_x.__xxx_x_xx_xx_x_xxxx_
                         standardParser.DefaultOperator = StandardQueryConfigHandler.Operator.OR;
 
                         string[] fields;
-                        if (scope == _xxx_xx__xx__xxxxx____x._x__x___xx___xxx________)
+                        if (scope == SearchFieldScope._x__x___xx___xxx________)
                         {
                             fields = new[] {
                                 _x_x___xx___xxx_____x___,
@@ -160,7 +160,7 @@ namespace WelreLio._xxxx_x_xx__xxx_xx__xx_x.__xxx_x_xx_xx_x_xxxx_
                                 ___x_xxxx_xx__xx__xx_xxx,
                                 _xxx_x____x___xx };
                         }
-                        else if (scope == _xxx_xx__xx__xxxxx____x._x_x__xx_x__x_x_)
+                        else if (scope == SearchFieldScope._x_x__xx_x__x_x_)
                         {
                             fields = new[] {
                                 ____xx__x_x_xx_xx___x__,
@@ -169,7 +169,7 @@ namespace WelreLio._xxxx_x_xx__xxx_xx__xx_x.__xxx_x_xx_xx_x_xxxx_
                                 _xx_x_xxxx_xxxx_x__xxx,
                                 _x_xxx___x__xx____x_xx_x };
                         }
-                        else if (scope == _xxx_xx__xx__xxxxx____x._x__x__xxx_____x_x__xxx)
+                        else if (scope == SearchFieldScope._x__x__xxx_____x_x__xxx)
                         {
                             fields = new[] {
                                 _x_x___xx___xxx_____x___,
@@ -182,7 +182,7 @@ namespace WelreLio._xxxx_x_xx__xxx_xx__xx_x.__xxx_x_xx_xx_x_xxxx_
                                 _x_xxx___x__xx____x_xx_x
                             };
                         }
-                        else if (scope == _xxx_xx__xx__xxxxx____x.____x____x_x_x_xxx_xx__)
+                        else if (scope == SearchFieldScope.____x____x_x_x_xxx_xx__)
                         {
                             fields = new[] {
                                 _xxxxx_x__xx_xx___x__x

@@ -8,7 +8,7 @@ namespace WelreLio._xxxx_x_xx__xxx_xx__xx_x.__xxx_x_xx_xx_x_xxxx_
 {
     public partial class _xx__x_x_x_x____x_xx_ : ISearcher, IDisposable
     {
-        private enum _xxx_xx__xx__xxxxx____x
+        private enum SearchFieldScope
         {
             ____x_xx__xx_xxx_x_xxxxx,
             _x__x___xx___xxx________,

@@ -27,7 +27,7 @@ public sealed partial class _x__xxx____xxxx_____x_:IDisposable{
  public void _x__xxx_x___xxx_xx_x_xx(){if(_x___xxxx_x__xx_xxx__x_x){_x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>(____x_xxxx_x____xxxx_xxx);
  _x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x____xxx___xxx_x_x_x_x>(____x_xxxx_x____xxxx_xxx);
  _x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___x_x_xx_x_xx__xxx_>(____x_xxxx_x____xxxx_xxx);
- _x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx>(____x_xxxx_x____xxxx_xxx);
+ _x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent>(____x_xxxx_x____xxxx_xxx);
  _x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___>(____x_xxxx_x____xxxx_xxx);
  _x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x__x___x_____xx_>(____x_xxxx_x____xxxx_xxx);
  _x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__>(____x_xxxx_x____xxxx_xxx);
@@ -40,7 +40,7 @@ public sealed partial class _x__xxx____xxxx_____x_:IDisposable{
  this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>();
  this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x____xxx___xxx_x_x_x_x>();
  this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___x_x_xx_x_xx__xxx_>();
- this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_x____x_x_xxx____xxxx>();
+ this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent>();
  this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___>();
  this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x__x___x_____xx_>();
  this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__>();

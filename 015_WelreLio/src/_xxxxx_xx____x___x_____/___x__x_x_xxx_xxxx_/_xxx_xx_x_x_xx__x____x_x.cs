@@ -284,7 +284,7 @@ internal sealed class _xxx_xx_x_x_xx__x____x_x : _xx___xx____x_xxx__x__x
 			case __xx_x___xx__x____xx_x__ otherAttachmentSource:
 				_owner._x_xx__x__x___xxxx_x___x._____xxx_xxxxxx__xx_xxxx(otherAttachmentSource);
 				break;
-			case _x_x____x_x_xxx____xxxx ownerSource:
+			case BrainCalendarEvent ownerSource:
 				_owner.___x__x__xx_x_xx___x_xx(ownerSource);
 				break;
 		}

@@ -23,7 +23,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
     using UglyToad.PdfPig.DocumentLayoutAnalysis;
     using UglyToad.PdfPig.DocumentLayoutAnalysis.PageSegmenter;
 
-    public class _xxx_x__xx___xxx____xx__
+    public class FileTextExtractor
     {
         private class ExtractionJob : IComparable
         {
@@ -60,7 +60,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
 
             public int CompareTo(object other)
             {
-                _xxx_x__xx___xxx____xx__.ExtractionJob job = other as _xxx_x__xx___xxx____xx__.ExtractionJob;
+                FileTextExtractor.ExtractionJob job = other as FileTextExtractor.ExtractionJob;
                 if (job == null)
                 {
                     return 1;
@@ -155,7 +155,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
             DecodeString("Kwßò,µ", "Äî+çW\u000F²")
         };
 
-        private List<_xxx_x__xx___xxx____xx__.ExtractionJob> activeJobs = new List<_xxx_x__xx___xxx____xx__.ExtractionJob>();
+        private List<FileTextExtractor.ExtractionJob> activeJobs = new List<FileTextExtractor.ExtractionJob>();
 
         private readonly long maxFileSize = DefaultMaxFileSize;
 
@@ -193,7 +193,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
                     "ò/]³/®ì»¯Zb");
         private static readonly Regex FreemindRegex = new Regex(FreemindPattern, RegexOptions.Compiled);
 
-        public _xxx_x__xx___xxx____xx__(WelreLio._x_xx__xx_____xxx___x__x._x____x___xx_x indexSettings,
+        public FileTextExtractor(WelreLio._x_xx__xx_____xxx___x__x._x____x___xx_x indexSettings,
             WelreLio._x_xx__xx_____xxx___x__x.__xxxxxx___________xxx._xxxxxx_xxx_xx_xx__x_ platform)
         {
             this.maxFileSize = indexSettings._x_xxxxx_x__x____xxx____;
@@ -231,7 +231,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
             }
 
             string extension = Path.GetExtension(fileName).ToLower();
-            _xxx_x__xx___xxx____xx__.ExtractionJob job = new _xxx_x__xx___xxx____xx__.ExtractionJob(fileName, stream.Length);
+            FileTextExtractor.ExtractionJob job = new FileTextExtractor.ExtractionJob(fileName, stream.Length);
             lock (this.activeJobs)
             {
                 this.activeJobs.Add(job);
@@ -555,7 +555,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
         }
 
         private string ExtractPdf(Stream stream,
-            _xxx_x__xx___xxx____xx__.ExtractionJob job)
+            FileTextExtractor.ExtractionJob job)
         {
             StringBuilder text = new StringBuilder();
             Stopwatch stopwatch = Stopwatch.StartNew();
@@ -651,7 +651,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
         }
 
         private PdfDocument OpenPdf(Stream stream,
-            _xxx_x__xx___xxx____xx__.ExtractionJob job, int timeoutMs = 30000)
+            FileTextExtractor.ExtractionJob job, int timeoutMs = 30000)
         {
             PdfDocument document = null;
             Task openTask = Task.Run(() =>
