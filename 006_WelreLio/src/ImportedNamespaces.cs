@@ -3,7 +3,7 @@
 // filled where they belong.
 namespace Ixlerio.Model { }
 namespace Ixlerio.Windows { }
-namespace Ixlerio.__x__xxxxx__xxxxxxx___x_.__xx_xxx_x___xx______ { }
+namespace Ixlerio.WpfEditor.__xx_xxx_x___xx______ { }
 namespace Ixlerio._x_xx_x____x_x_x_xx__xx { }
 namespace Ixlerio._xxxxx_____x_x_x_xx_____ { }
 namespace Ixlerio._xxxxx____x_x____xxxxx { }
@@ -41,5 +41,5 @@ namespace WelreLio.WinDesktop.Graphics { }
 namespace WelreLio._______x____xxxxx_x_xxxx { }
 namespace WelreLio._x_____x_xxxxxx__xx___x { }
 namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ { }
-namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__ { }
+namespace WelreLio.WindowsFrontEnd.FrontEndPlatform { }
 namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__ { }

@@ -1,5 +1,5 @@
 using System.Diagnostics;
-using WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__;
+using WelreLio.WindowsFrontEnd.FrontEndPlatform;
 using Xunit;
 
 namespace WelreLio.Tests

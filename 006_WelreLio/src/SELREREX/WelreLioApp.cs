@@ -12,7 +12,7 @@ using System.Threading;
 using System.Windows;
 using Microsoft.Search.Interop;
 using Microsoft.Win32;
-using WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__;
+using WelreLio.WindowsFrontEnd.FrontEndPlatform;
 using WelreLio.Core;
 using WelreLio.Desktop;
 using WelreLio.Desktop.Platform;

@@ -402,7 +402,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     }
 }
 
-// The same contract as the Windows editor view (009 __x__xxxxx__xxxxxxx___x_/__xx_xx_____x_xx___xxxx.cs) calls it: the
+// The same contract as the Windows editor view (009 WpfEditor/IxlerioView.cs) calls it: the
 // members above under the names that view gives them (read call by call beside the macOS view: the same steps of its
 // mouse, key, drag, scroll, clipboard and print handling), and the few that only it calls.
 namespace Ixlerio._x_xx___x_xxx_x_x___xxx_

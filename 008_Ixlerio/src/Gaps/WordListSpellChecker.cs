@@ -1,5 +1,5 @@
 // Gap: the platform spell checker that ClientContainer.Initialize resolves and readies on Windows (the scrambled
-// Windows registration and canvas create Ixlerio.__x__xxxxx__xxxxxxx___x_._______x_xxx__x____xx_, which stands
+// Windows registration and canvas create Ixlerio.WpfEditor.WindowsSpellChecker, which stands
 // nowhere). The plainest working checker: the word list of the chosen language, read from the dictionary folder the
 // program names (<language>.dic, one word a line; a "/flags" suffix and a leading count line are skipped).
 using System;

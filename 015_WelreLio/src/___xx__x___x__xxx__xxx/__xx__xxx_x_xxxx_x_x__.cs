@@ -180,7 +180,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                     _securityCodeEntry.Text,
                     _createAccountCheckBox.State == CheckBoxState.On,
                     _rememberPasswordCheckBox.State == CheckBoxState.On,
-                    _____x_x_xxxx_x_x__._x_xx__xx_xx_x______x__x);
+                    Branding._x_xx__xx_xx_x______x__x);
                 if (result._xxx__x_xxxx__xxxxxx_xx())
                 {
                     _popup._xx__xxx_xxx_x_x__x___x<_xxx_xx___xx__xxxx___xxx>(___xxxx_xxx____x_x___x.__x_x_x_x_xxxxxxxxxxxx_);

@@ -20,7 +20,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         {
             get
             {
-                return !string.IsNullOrEmpty(_____x_x_xxxx_x_x__._x_xx__xx_xx_x______x__x);
+                return !string.IsNullOrEmpty(Branding._x_xx__xx_xx_x______x__x);
             }
         }
 
@@ -86,7 +86,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         private void Initialize(string message, bool delayClose)
         {
             _picture = _xx_____xx_xxxx_xx__xxx_._x___x_x_xxx__xx_xxxx___._____xx_xx_x__x_x_xxx(
-                                                _____x_x_xxxx_x_x__._x__x_xx_xxx____xx___x__(
+                                                Branding._x__x_xx_xxx____xx___x__(
                                                 Decrypt("VauUlDE]\u0014\u0005-<=)\u000B\u001B\\0íæéðï\u008DÿÁßÍ§©±õ\u0092\u0087\u0097", "H\u00973î©^")));
             Width = _picture.Width / 2;
             Height = _picture.Height / 2;

@@ -443,7 +443,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             else if (_viewerKind == WelreLio._____x__x__x__xxx_______.__x___x_xxxx_____xxx_x_.____xxx___xx_x__x___xxx_.____x___x_x___xx___x)
             {
                 _____xxx_xx_xxxxx_xx_xx_ = new __xxx__x__xx___xxxx_xxxx();
-                _____xxx_xx_xxxxx_xx_xx_.________x_xxxx_x__xx___x(_location, IsFile, ___xx____________x___xxx.___xxx_xx__x_x________);
+                _____xxx_xx_xxxxx_xx_xx_.________x_xxxx_x__xx___x(_location, IsFile, WebViewPlacement.___xxx_xx__x_x________);
                 PackStart(_____xxx_xx_xxxxx_xx_xx_, true, true);
             }
             else if (_viewerKind == WelreLio._____x__x__x__xxx_______.__x___x_xxxx_____xxx_x_.____xxx___xx_x__x___xxx_.____x___x_x_x__x__x_xxx)
@@ -491,7 +491,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             else if (_viewerKind == WelreLio._____x__x__x__xxx_______.__x___x_xxxx_____xxx_x_.____xxx___xx_x__x___xxx_.____xxxx_xxxx)
             {
                 _____xxx_xx_xxxxx_xx_xx_ = new __xxx__x__xx___xxxx_xxxx();
-                _____xxx_xx_xxxxx_xx_xx_.________x_xxxx_x__xx___x(_location, false, ___xx____________x___xxx.___xxx_xx__x_x________);
+                _____xxx_xx_xxxxx_xx_xx_.________x_xxxx_x__xx___x(_location, false, WebViewPlacement.___xxx_xx__x_x________);
                 PackStart(_____xxx_xx_xxxxx_xx_xx_, true, true);
             }
             else if (_viewerKind == WelreLio._____x__x__x__xxx_______.__x___x_xxxx_____xxx_x_.____xxx___xx_x__x___xxx_.________x_ || _viewerKind == WelreLio._____x__x__x__xxx_______.__x___x_xxxx_____xxx_x_.____xxx___xx_x__x___xxx_.__x___x_x_x_x___x__x)

@@ -910,7 +910,7 @@ namespace WelreLio._x_xx_xxxxxx___xx__xxxx_.__x__xx_xxxxxx___xx_x_x_ {
 
         public Widget ___xxxx_xx_x_x_xx___x_x(Ixlerio.__xxxx_xx_xxx__xx_xxx__ document, bool inContainer, out Ixlerio._x_xx_x____x_x_x_xx__xx.IIxlerioWrapperView view) {
             if (!inContainer) {
-                var editor = new Ixlerio.__x__xxxxx__xxxxxxx___x_.__xx_xx_____x_xx___xxxx(document, (System.Windows.Controls.ScrollViewer)null);
+                var editor = new Ixlerio.WpfEditor.IxlerioView(document, (System.Windows.Controls.ScrollViewer)null);
                 editor.______x__x____x_xx__x_x_();
                 Widget widget = Toolkit.CurrentEngine.WrapWidget(editor, NativeWidgetSizing.External, true);
                 editor._xxxx____xx__x__x_____xx += (sender, e) => {
@@ -920,7 +920,7 @@ namespace WelreLio._x_xx_xxxxxx___xx__xxxx_.__x__xx_xxxxxx___xx_x_x_ {
                 view = editor;
                 return widget;
             }
-            var container = new Ixlerio.__x__xxxxx__xxxxxxx___x_._xx__x___xxxx__xxx_x__x(document);
+            var container = new Ixlerio.WpfEditor.WpfIxlerioWrapper(document);
             view = container.__xx__x_x__xxxx_x_xx_x_x;
             view.______x__x____x_xx__x_x_();
             if (WelreLio.__x_x__xxx_x_______xxx_._x_x__x_xx_xx_xx__xx.__x_x__x__x_x_x_xx_xx) {

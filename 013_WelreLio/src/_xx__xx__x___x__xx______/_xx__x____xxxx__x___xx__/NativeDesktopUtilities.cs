@@ -10,7 +10,7 @@ using AppState = WelreLio.App;
 using MainStage = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
 using NativeRect = WelreLio.WinDesktop.Preview.NativeRect;
 using OpenResult = WelreLio.Design.OpenFileResult;
-using SkiaBackendType = WelreLio.___xx__x___x__xxx__xxx._____xx__x_xxxx_xx___x__;
+using SkiaBackendType = WelreLio.___xx__x___x__xxx__xxx.SkiaBackendType;
 using ClipboardItem = WelreLio.Bundles.BundleAttachment;
 using ClipboardPayload = WelreLio.Core.Bundles.Bundle;
 using ItemKind = WelreLio.Model.Clipboard.ClipboardItemKind;
@@ -303,13 +303,13 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         {
             var path = SELREREX.WelreLioApp.ApplicationLaunchPath;
             var dir = Path.GetDirectoryName(path);
-            var updaterPath = Path.Combine(dir, __x____xxx__x____x_x___x._x_x____x_x_xx_xx_xx__x_.____xxx__xx___xx_xx_x_x_);
+            var updaterPath = Path.Combine(dir, UpdaterSettings.UpdaterFiles.____xxx__xx___xx_xx_x_x_);
 
             if (AppState._x___x__xx___x__x____xx)
             {
                 updaterPath = Path.Combine(dir, Decode("Ö.", "²XW\u0096ï;5\u001A\u007Få£½¦"), Decode("g~", "qÃþ\u0015"), Decode("ËÂ", "í»\u001C ¤÷'\u0014µ'"),
                     Decode("\u0096\u0091", ""), Decode("}XR|7-:4O?\u0006\u0018\u0019ëüá·õ×ÊÔÈ¦\u0082´´¯\u0083\u009F", "í¾?=W\u008B·ûc×\u0097"), Decode("âîà", ""), Decode("5bo", "ØbU¼;\u001CJâ"), Decode("ë¥««´¯\u0086", ""),
-                    __x____xxx__x____x_x___x._x_x____x_x_xx_xx_xx__x_.____xxx__xx___xx_xx_x_x_);
+                    UpdaterSettings.UpdaterFiles.____xxx__xx___xx_xx_x_x_);
             }
 
             if (File.Exists(updaterPath))
@@ -577,7 +577,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         public void _xxxxxx_x_xxxx__x___xx(Xwt.Window window, string styleKey)
         {
             ((Xwt.WPFBackend.WindowFrameBackend)(Xwt.WPFBackend.WindowBackend)Xwt.Toolkit.CurrentEngine.GetNativeWindow(window)).Window.Style =
-                (System.Windows.Style)__xx_x__x___x_xx_xxxxxx.__x_x_x___x_x__x_x_xx___[styleKey];
+                (System.Windows.Style)ThemeResources.__x_x_x___x_x__x_x_xx___[styleKey];
         }
 
         public void _xx_x_xxxxx__x__x_xxx_x_(Xwt.Window window, Xwt.Rectangle bounds)
@@ -614,24 +614,24 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 
             if (bc.ParentWindow != null)
             {
-                bc.ParentWindow.mainMenu.Style = (System.Windows.Style)__xx_x__x___x_xx_xxxxxx.__x_x_x___x_x__x_x_xx___[styleKey];
+                bc.ParentWindow.mainMenu.Style = (System.Windows.Style)ThemeResources.__x_x_x___x_x__x_x_xx___[styleKey];
                 return;
             }
 
             if (bc.ContextMenu != null)
             {
-                bc.ContextMenu.Style = (System.Windows.Style)__xx_x__x___x_xx_xxxxxx.__x_x_x___x_x__x_x_xx___[styleKey];
+                bc.ContextMenu.Style = (System.Windows.Style)ThemeResources.__x_x_x___x_x__x_x_xx___[styleKey];
                 return;
             }
 
-            (bc.ParentItem.Item as System.Windows.FrameworkElement).Style = (System.Windows.Style)__xx_x__x___x_xx_xxxxxx.__x_x_x___x_x__x_x_xx___[styleKey];
+            (bc.ParentItem.Item as System.Windows.FrameworkElement).Style = (System.Windows.Style)ThemeResources.__x_x_x___x_x__x_x_xx___[styleKey];
         }
 
 
         public void _x__x_xx__xx_x___xxxx_xx(Xwt.MenuItem menuItem, string styleKey)
         {
             (((Xwt.WPFBackend.MenuItemBackend)menuItem.MenuItemBackend).Item as System.Windows.FrameworkElement).Style =
-                (System.Windows.Style)__xx_x__x___x_xx_xxxxxx.__x_x_x___x_x__x_x_xx___[styleKey];
+                (System.Windows.Style)ThemeResources.__x_x_x___x_x__x_x_xx___[styleKey];
         }
         #endregion
 
@@ -663,11 +663,11 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
                 _xxxxxx_x_xxxx__x___xx(window, Decode("w/5#40.\u0005\u0015\u001D2çäúÌËÇÔØÉ", "íú\".\n"));
             }
 
-            if (!string.IsNullOrEmpty(WelreLio.___xx__x___x__xxx__xxx._____x_x_xxxx_x_x__._x_xx__xx_xx_x______x__x))
+            if (!string.IsNullOrEmpty(WelreLio.___xx__x___x__xxx__xxx.Branding._x_xx__xx_xx_x______x__x))
             {
                 // get the embedded stream
                 using (var stream = Assembly.GetAssembly(typeof(AppState)).GetManifestResourceStream(
-                        Decode("Ôïë×îÂÃß\u0096û£¾¿¯\u008D\u0099Þ¾\u0093gjqh\u000C~YYZ*;\u001A9\u000E\u0006A", "1u\u0090I<\u0007TéfÃd&õvzs") + WelreLio.___xx__x___x__xxx__xxx._____x_x_xxxx_x_x__._x_xx__xx_xx_x______x__x + Decode("|)\u000E\0", "¹*g\u0007\rè¿\u0019")))
+                        Decode("Ôïë×îÂÃß\u0096û£¾¿¯\u008D\u0099Þ¾\u0093gjqh\u000C~YYZ*;\u001A9\u000E\u0006A", "1u\u0090I<\u0007TéfÃd&õvzs") + WelreLio.___xx__x___x__xxx__xxx.Branding._x_xx__xx_xx_x______x__x + Decode("|)\u000E\0", "¹*g\u0007\rè¿\u0019")))
                 {
                     var decoder = new System.Windows.Media.Imaging.PngBitmapDecoder(stream,
                         System.Windows.Media.Imaging.BitmapCreateOptions.PreservePixelFormat, System.Windows.Media.Imaging.BitmapCacheOption.Default);
@@ -890,7 +890,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         {
             if (MainStage._x_x__xxx_x_xx__xxxx____ != null)
             {
-                ((WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_.____x_xx____xxxxxxx___xx)MainStage
+                ((WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_.BrainCanvas)MainStage
                     ._x_x__xxx_x_xx__xxxx____.__x__xxx_xx__x__xx_x____).__xx_____xxxx_x____xx__();
                 WelreLio.___xx__x___x__xxx__xxx._xxx_xx__xx__xx___x_x_x._x_x_x_xxx______x___x_xx();
             }
@@ -1036,7 +1036,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         {
             try
             {
-                var icon = _xxx__x_x___xx_x__xx___._xx___xx__x_xx__xx____xx._x___x__x_____x__xxxx(path);
+                var icon = DesktopImaging.FileIcons._x___x__x_____x__xxxx(path);
                 if (icon != null)
                 {
                     Xwt.Drawing.Image image;
@@ -1060,7 +1060,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         {
             try
             {
-                var icon = _xxx__x_x___xx_x__xx___._xx___xx__x_xx__xx____xx._x___x__x_____x__xxxx(path);
+                var icon = DesktopImaging.FileIcons._x___x__x_____x__xxxx(path);
                 if (icon != null)
                 {
                     Xwt.Drawing.Image image;
@@ -1089,9 +1089,9 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             return new WelreLio.WindowsApp.Stage.WpfStageView(controller, () => AppState._xxx__x_______x_x__xx_x_.__xxxxxxxx_xxxxxxx_x_x);
         }
 
-        public WelreLio.Design.IAttachmentWebView ____x__xx_xxxxx_xx___x__(WelreLio._xxxx__x_xxx_x_x_x___x__.___xx____________x___xxx host, Action<string> callback)
+        public WelreLio.Design.IAttachmentWebView ____x__xx_xxxxx_xx___x__(WelreLio._xxxx__x_xxx_x_x_x___x__.WebViewPlacement host, Action<string> callback)
         {
-            return new WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__.__x__xxxxxxxxxxxxx_x_x_(host, callback);
+            return new WelreLio.WindowsFrontEnd.FrontEndPlatform.CefAttachmentWebView(host, callback);
         }
 
         public void __x__xx_______x___x_x__(Xwt.Window window, Xwt.Widget ownerContent)
@@ -1191,7 +1191,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             System.Windows.Input.ApplicationCommands.SelectAll.Execute(null, null);
         }
 
-        private bool IsWebViewFocused => WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__.__x__xxxxxxxxxxxxx_x_x_.___x____xxxxx_x_x__x_x__;
+        private bool IsWebViewFocused => WelreLio.WindowsFrontEnd.FrontEndPlatform.CefAttachmentWebView.___x____xxxxx_x_x__x_x__;
 
         public void _x_x_x_xxxxx___x____xx_x() => Process.Start(Decode("óÿÿ×ÁÒÊï\u00AD·³", "ÛBi\t£-¨\u0015R¤\u0089"));
 
@@ -1387,7 +1387,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 
         public Xwt.Widget _x_xxx_x_x_____xxxxxx__(Xwt.Window window, out WelreLio.Testing.ISkiaTestView testView)
         {
-            testView = new _xx___x___x_xxxx__xxx_x(window);
+            testView = new SkiaTestView(window);
             return Xwt.Toolkit.CurrentEngine.WrapWidget(testView);
         }
 
@@ -1396,7 +1396,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             if (nativeView == false)
             {
                 var holder = new IxlerioViewHolder();
-                holder.View = new Ixlerio.__x__xxxxx__xxxxxxx___x_.__xx_xx_____x_xx___xxxx(setup, (System.Windows.Controls.ScrollViewer)null);
+                holder.View = new Ixlerio.WpfEditor.IxlerioView(setup, (System.Windows.Controls.ScrollViewer)null);
                 holder.View.______x__x____x_xx__x_x_();
 
                 holder.Widget = Xwt.Toolkit.CurrentEngine.WrapWidget(holder.View);
@@ -1408,7 +1408,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             }
             else
             {
-                var ixlerioView = new Ixlerio.__x__xxxxx__xxxxxxx___x_._xx__x___xxxx__xxx_x__x(setup);
+                var ixlerioView = new Ixlerio.WpfEditor.WpfIxlerioWrapper(setup);
                 wrapperView = ixlerioView.__xx__x_x__xxxx_x_xx_x_x;
                 wrapperView.Initialize();
 
@@ -1425,7 +1425,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         private sealed class IxlerioViewHolder
         {
             public Xwt.Widget Widget;
-            public Ixlerio.__x__xxxxx__xxxxxxx___x_.__xx_xx_____x_xx___xxxx View;
+            public Ixlerio.WpfEditor.IxlerioView View;
 
             internal void OnResized(object sender, Ixlerio._x_xx___x_xxx_x_x___xxx_.____xxx____x__x______ args)
             {
@@ -1443,7 +1443,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 
         public Xwt.Widget _____x__x___xx_x_xx_xxx_(out WelreLio.Design.IPdfViewer pdfViewer)
         {
-            pdfViewer = new WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__.PdfViewerControl();
+            pdfViewer = new WelreLio.WindowsFrontEnd.FrontEndPlatform.PdfViewerControl();
             return Xwt.Toolkit.CurrentEngine.WrapWidget(pdfViewer);
         }
 
@@ -1457,7 +1457,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         {
             using (var bitmap = SkiaSharp.Views.Desktop.Extensions.ToBitmap(skBitmap))
             {
-                var source = _xxx__x_x___xx_x__xx___.__xxx_x___xx_x__xxx__._xx____x_x_x______x__x__(bitmap);
+                var source = DesktopImaging.BitmapConverter._xx____x_x_x______x__x__(bitmap);
                 bitmap.Dispose();
                 return Xwt.Drawing.Image.FromNativeImage(Xwt.WPFBackend.ImageHandler.LoadFromImageSource(source));
             }

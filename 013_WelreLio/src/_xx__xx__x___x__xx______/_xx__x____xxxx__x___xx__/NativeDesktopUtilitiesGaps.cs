@@ -17,7 +17,7 @@
 // - Written (declared nowhere under any name; the readable copy names them Imaging.FileIcons.GetIcon and
 //   Imaging.BitmapConverter.ToBitmapSource): a file's icon as a bitmap (the shell's icon of the file) and a GDI bitmap as a
 //   WPF bitmap source.
-// - Joined: the updater's file name the class looks for beside the launch path (__x____xxx__x____x_x___x._x_x____x_x_xx_xx_xx__x_
+// - Joined: the updater's file name the class looks for beside the launch path (UpdaterSettings.UpdaterFiles
 //   .____xxx__xx___xx_xx_x_x_; the readable copy's UpdaterSettings.Files.ExecutableName) is the built update logic's
 //   WindowsUpdateLogic.UpdaterFileName (006 WinDesktop/Platform), which it copies from beside the entry assembly; and the readable
 //   copy's typeof(App) at the window-icon step confirms the app state as the app facade.
@@ -31,18 +31,18 @@
 // - Written: the element-style helper ______xxxxx______xx____x, a private member of the class in its readable copy
 //   (ApplyElementStyle), with its behaviour: the style of the given key, or else the first style of the theme dictionary
 //   (ThemeStyleGaps.cs) made for the element's type name; a combo box's item style; the dictionary merged into the element's.
-//   The Skia back-end kind _____xx__x_xxxx_xx___x__, declared nowhere (the class answers CPU, its only member called).
-//   The Skia test view _xx___x___x_xxxx__xxx_x, declared nowhere under any name (every version makes one from the window, and
+//   The Skia back-end kind SkiaBackendType, declared nowhere (the class answers CPU, its only member called).
+//   The Skia test view SkiaTestView, declared nowhere under any name (every version makes one from the window, and
 //   the contract's ISkiaTestView holds no member): a Skia WPF element.
-// - Joined: the attachment web view the class makes is the built 006 view __x__xxxxxxxxxxxxx_x_x_ (on its built
-//   placement kind ___xx____________x___xxx, which the class's version names _xx__x_xxxxxxxxxx_xx_xx_; renamed in the class); its
+// - Joined: the attachment web view the class makes is the built 006 view CefAttachmentWebView (on its built
+//   placement kind WebViewPlacement, which the class's version names _xx__x_xxxxxxxxxx_xx_xx_; renamed in the class); its
 //   static focus flag ___x____xxxxx_x_x__x_x__ (the 013 readable copy's AttachmentWebView.HasFocus, set on the browser's focus
 //   events) is whether keyboard focus is inside such a view. The web view's focus holder _xx______x______xxx_, called instead of
 //   the app's paste and select-all while a web view has the focus, is declared nowhere and no file shows what it does: the
 //   browser handles its own paste and select-all keys, so it does nothing.
 // - Joined: the main stage's active brain _x_x__xxx_x_xx__xxxx____ (the readable copy's MainWindow.ActiveBrain) is the brain view
 //   in front (the main window's ___x___xxxxxx_x_xxx_xx__), its brain canvas (BrainCanvas, whose Redraw the class calls) that
-//   view's drawing, redrawn by the view's own Redraw; the branding's icon name _____x_x_xxxx_x_x__ (Branding.IconName) is the
+//   view's drawing, redrawn by the view's own Redraw; the branding's icon name Branding (Branding.IconName) is the
 //   built edition settings' (015 __x_x__xxx_x_______xxx_/_xxxxx_x_xx_xxx_xxxxxx.cs, the same members in the same order as
 //   015 PdfExportWindow.cs's DeviceProfile); the app state's settings _xxx__x_______x_x__xx_x_ (App.Settings) are the facade's
 //   Settings, their smooth-animation flag its SmoothAnimations.
@@ -59,9 +59,9 @@ using System.Reflection;
 
 namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 {
-    internal static class _xxx__x_x___xx_x__xx___
+    internal static class DesktopImaging
     {
-        internal static class _xx___xx__x_xx__xx____xx
+        internal static class FileIcons
         {
             public static System.Drawing.Bitmap _x___x__x_____x__xxxx(string path)
             {
@@ -70,7 +70,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             }
         }
 
-        internal static class __xxx_x___xx_x__xxx__
+        internal static class BitmapConverter
         {
             [System.Runtime.InteropServices.DllImport("gdi32.dll")]
             private static extern bool DeleteObject(IntPtr handle);
@@ -91,9 +91,9 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         }
     }
 
-    internal static class __x____xxx__x____x_x___x
+    internal static class UpdaterSettings
     {
-        internal static class _x_x____x_x_xx_xx_xx__x_
+        internal static class UpdaterFiles
         {
             public static string ____xxx__xx___xx_xx_x_x_ => WelreLio.WinDesktop.Platform.WindowsUpdateLogic.UpdaterFileName;
         }
@@ -136,7 +136,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
                 WelreLio._xx_x_xx___xxxx_xxxxxx_x.DistribHelpers.EnsureVisibleColor(color);
         }
 
-        extension(WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__.__x__xxxxxxxxxxxxx_x_x_)
+        extension(WelreLio.WindowsFrontEnd.FrontEndPlatform.CefAttachmentWebView)
         {
             public static bool ___x____xxxxx_x_x__x_x__
             {
@@ -145,7 +145,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
                     for (var element = System.Windows.Input.Keyboard.FocusedElement as System.Windows.DependencyObject; element != null;
                          element = System.Windows.Media.VisualTreeHelper.GetParent(element))
                     {
-                        if (element is WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__.__x__xxxxxxxxxxxxx_x_x_)
+                        if (element is WelreLio.WindowsFrontEnd.FrontEndPlatform.CefAttachmentWebView)
                             return true;
                     }
                     return false;
@@ -178,8 +178,8 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 
         extension(WelreLio.BrainView view)
         {
-            public WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_.____x_xx____xxxxxxx___xx __x__xxx_xx__x__xx_x____ =>
-                new WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_.____x_xx____xxxxxxx___xx(view);
+            public WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_.BrainCanvas __x__xxx_xx__x__xx_x____ =>
+                new WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_.BrainCanvas(view);
         }
 
         extension(WelreLio.App)
@@ -199,11 +199,11 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         {
             if (styleKey != null)
             {
-                element.Style = (System.Windows.Style)__xx_x__x___x_xx_xxxxxx.__x_x_x___x_x__x_x_xx___[styleKey];
+                element.Style = (System.Windows.Style)ThemeResources.__x_x_x___x_x__x_x_xx___[styleKey];
             }
             else
             {
-                foreach (var resource in __xx_x__x___x_xx_xxxxxx.__x_x_x___x_x__x_x_xx___.Values)
+                foreach (var resource in ThemeResources.__x_x_x___x_x__x_x_xx___.Values)
                 {
                     if (resource is System.Windows.Style style && style.TargetType.IsAssignableFrom(element.GetType()) &&
                         style.TargetType.ToString() == targetTypeName)
@@ -215,9 +215,9 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             }
             if (element is System.Windows.Controls.ComboBox comboBox)
             {
-                comboBox.ItemContainerStyle = (System.Windows.Style)__xx_x__x___x_xx_xxxxxx.__x_x_x___x_x__x_x_xx___[Decode("", "F\u00b2\u001E\u00bd\u00a8\u00c4")];
+                comboBox.ItemContainerStyle = (System.Windows.Style)ThemeResources.__x_x_x___x_x__x_x_xx___[Decode("", "F\u00b2\u001E\u00bd\u00a8\u00c4")];
             }
-            element.Resources.MergedDictionaries.Add(__xx_x__x___x_xx_xxxxxx.__x_x_x___x_x__x_x_xx___);
+            element.Resources.MergedDictionaries.Add(ThemeResources.__x_x_x___x_x__x_x_xx___);
         }
     }
 
@@ -233,9 +233,9 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         public static void _____x_xx__xxxxxx__x___x() => throw new NotSupportedException();
     }
 
-    internal sealed class _xx___x___x_xxxx__xxx_x : SkiaSharp.Views.WPF.SKElement, WelreLio.Testing.ISkiaTestView
+    internal sealed class SkiaTestView : SkiaSharp.Views.WPF.SKElement, WelreLio.Testing.ISkiaTestView
     {
-        public _xx___x___x_xxxx__xxx_x(Xwt.Window window)
+        public SkiaTestView(Xwt.Window window)
         {
         }
     }
@@ -243,7 +243,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
 
 namespace WelreLio.___xx__x___x__xxx__xxx
 {
-    public enum _____xx__x_xxxx_xx___x__
+    public enum SkiaBackendType
     {
         CPU
     }
@@ -260,7 +260,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         }
     }
 
-    internal static class _____x_x_xxxx_x_x__
+    internal static class Branding
     {
         public static string _x_xx__xx_xx_x______x__x => WelreLio.__x_x__xxx_x_______xxx_._xxxxx_x_xx_xxx_xxxxxx.___xx_xx__xxx__xxx_____x;
     }
@@ -273,11 +273,11 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
 namespace WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_
 {
-    public sealed class ____x_xx____xxxxxxx___xx
+    public sealed class BrainCanvas
     {
         private readonly WelreLio.BrainView view;
 
-        public ____x_xx____xxxxxxx___xx(WelreLio.BrainView view)
+        public BrainCanvas(WelreLio.BrainView view)
         {
             this.view = view;
         }

@@ -20,7 +20,7 @@ namespace WelreLio._x_xx_xxxxxx___xx__xxxx_.__x__xx_xxxxxx___xx_x_x_._xxxxx_x___
             container.Register<WelreLio._x__x__xx_______xxxxx__x.INativeCoreUtilities, ___xx_x_____x_x__x_____x>().AsSingleton();
             container.Register<WelreLio.__x_x__xxx_x_______xxx_._x__xx___xxxx_xx____xx_.IPlatformUpdateLogic, _x_xxx___x_xx__xxx_xxx_x>().AsSingleton();
 
-            container.Register<Ixlerio.___x____xxxxxxxxx_x_x__x, Ixlerio.__x__xxxxx__xxxxxxx___x_._______x_xxx__x____xx_>().AsSingleton();
+            container.Register<Ixlerio.___x____xxxxxxxxx_x_x__x, Ixlerio.WpfEditor.WindowsSpellChecker>().AsSingleton();
             container.Register<WelreLio.__x_x__xxx_x_______xxx_.IFileTypeAccessor, __xxx_xxxx__x_x__xx___x>();
             var coreInstance = _______x___x_x___xx__x_.___xxxx__x_xx_xx_____x_();
             container.Register<WelreLio._x__x__xx_______xxxxx__x._____x_xxxxxxxx_x__xx__>(coreInstance);

@@ -1,7 +1,7 @@
 using Ixlerio._x_xx_x____x_x_x_xx__xx;
 using Ixlerio._xxxxx_____x_x_x_xx_____;
 using Ixlerio._xxxxx____x_x____xxxxx;
-using Ixlerio.__x__xxxxx__xxxxxxx___x_.__xx_xxx_x___xx______;
+using Ixlerio.WpfEditor.__xx_xxx_x___xx______;
 using Patagames.Pdf.Net;
 using Patagames.Pdf.Net.Controls.Wpf;
 using SkiaSharp;
@@ -22,10 +22,10 @@ using System.Windows.Threading;
 using Cursors = System.Windows.Input.Cursors;
 using Point = System.Windows.Point;
 
-namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
+namespace Ixlerio.WpfEditor
 {
 	using Canvas = System.Windows.Controls.Canvas; // the namespace Ixlerio.Canvas would hide it here
-	public partial class __xx_xx_____x_xx___xxxx : Canvas, IIxlerioWrapperView
+	public partial class IxlerioView : Canvas, IIxlerioWrapperView
 	{
 		private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Log;
 
@@ -60,7 +60,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 
 		public EventHandler _xxx_xxx_x__x__x__x_xx;
 
-		private ___x____x____xxx_xx_x focusTracker;
+		private ViewFocusTracker focusTracker;
 
 		private float borderWidth;
 
@@ -73,7 +73,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 		private char? pendingHighSurrogate;
 
 		public EventHandler __xxx_xx____xx____x__x_x;
-		static __xx_xx_____x_xx___xxxx()
+		static IxlerioView()
 		{
 			Log = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(DecodeString("ÅðæÂ\u0084æÑÑ¢¢£¨Ì¢\u0095\u008D\u009FQ\u007FukRLBaW ;", ""));
 			_xx__xxx_x_x_x________xx = null;
@@ -155,7 +155,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 				UpdateBorder();
 			}
 		}
-		public __xx_xx_____x_xx___xxxx(__xxxx_xx_xxx__xx_xxx__ columnKind, ScrollViewer hostScrollViewer)
+		public IxlerioView(__xxxx_xx_xxx__xx_xxx__ columnKind, ScrollViewer hostScrollViewer)
 		{
 			editCommands = new _xxx_x_xx__x__xx__xx____((IIxlerioWrapperView)this);
 			_xx__x_xx_xx__x_xx_x_x__._x___x____xxxx___x_xxxx = true;
@@ -442,7 +442,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 				}
 				return;
 			}
-			this.focusTracker = new ___x____x____xxx_xx_x(this);
+			this.focusTracker = new ViewFocusTracker(this);
 			if (this.scrollViewer != null)
 			{
 				this.scrollViewer.ScrollChanged += new ScrollChangedEventHandler(this.OnScrollChanged);
@@ -899,7 +899,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 				if (entryAssembly != null)
 				{
 					string directoryName = System.IO.Path.GetDirectoryName(entryAssembly.Location);
-					spellChecker = new _______x_xxx__x____xx_();
+					spellChecker = new WindowsSpellChecker();
 					if (_xx__xxx_x_x_x________xx == null)
 					{
 						_xx__xxx_x_x_x________xx = directoryName;
@@ -1179,7 +1179,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 				{
 					System.Windows.Controls.MenuItem item2 = new System.Windows.Controls.MenuItem
 					{
-						Header = __x_x__x__x___x___xxx__x.__xx_xx____xxxxx_xxxxx_
+						Header = EditorMenuTexts.__xx_xx____xxxxx_xxxxx_
 					};
 					item2.IsEnabled = false;
 					contextMenu.Items.Add(item2);
@@ -1187,7 +1187,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 				contextMenu.Items.Add(new System.Windows.Controls.Separator());
 				System.Windows.Controls.MenuItem item3 = new System.Windows.Controls.MenuItem
 				{
-					Header = __x_x__x__x___x___xxx__x._x___x_x__xx_xx_xx___xx
+					Header = EditorMenuTexts._x___x_x__xx_xx_xx___xx
 				};
 				item3.Click += delegate(object sender, System.Windows.RoutedEventArgs args)
 				{
@@ -1196,7 +1196,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 				};
 				System.Windows.Controls.MenuItem item4 = new System.Windows.Controls.MenuItem
 				{
-					Header = __x_x__x__x___x___xxx__x._x__xxxxxxxx_xx_____xxxx
+					Header = EditorMenuTexts._x__xxxxxxxx_xx_____xxxx
 				};
 				item4.Click += delegate(object sender, System.Windows.RoutedEventArgs args)
 				{
@@ -1210,7 +1210,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 			}
 			System.Windows.Controls.MenuItem menuItem = new System.Windows.Controls.MenuItem
 			{
-				Header = __x_x__x__x___x___xxx__x._____xx______x__xx___x_
+				Header = EditorMenuTexts._____xx______x__xx___x_
 			};
 			menuItem.Click += delegate(object sender, System.Windows.RoutedEventArgs args)
 			{
@@ -1218,7 +1218,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 			};
 			System.Windows.Controls.MenuItem menuItem2 = new System.Windows.Controls.MenuItem
 			{
-				Header = __x_x__x__x___x___xxx__x._x__x_x_x_xx__x_xx__xxxx
+				Header = EditorMenuTexts._x__x_x_x_xx__x_xx__xxxx
 			};
 			menuItem2.Click += delegate(object sender, System.Windows.RoutedEventArgs args)
 			{
@@ -1226,7 +1226,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 			};
 			System.Windows.Controls.MenuItem menuItem3 = new System.Windows.Controls.MenuItem
 			{
-				Header = __x_x__x__x___x___xxx__x._x__x_xxxxxxx_xxx_x_
+				Header = EditorMenuTexts._x__x_xxxxxxx_xxx_x_
 			};
 			menuItem3.Click += delegate(object sender, System.Windows.RoutedEventArgs args)
 			{
@@ -1261,12 +1261,12 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
 				Log.__x_x_____xx_xx__x__xxx_(WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.___x__x__xx___x_xx__xx_.__xxx__x____x_xxx_xx_x__(DecodeString("Éäá\u008EÐÄ³¥£¬º\u0082Í", "fûUáð\u0004\u0082ä \u001BÒ&y\nÞ~") + string.Format("{0}", page) + DecodeString("", "U'j\u0003ê@É") + (progress * 100f).ToString(DecodeString("^&", "ÚÓwé")) + DecodeString(".;", "Ôv¨\u0017\u0004L"), new object[0]), 1245);
 			}, delegate
 			{
-				__xx_xx_____x_xx___xxxx._x___xxx___xxxxxxxx_xx__(this.Dispatcher, text, true);
+				IxlerioView._x___xxx___xxxxxxxx_xx__(this.Dispatcher, text, true);
 			});
 		}
 		public void _x___xxx___xxxxxxxx_xx__(string pdfPath)
 		{
-			__xx_xx_____x_xx___xxxx._x___xxx___xxxxxxxx_xx__(this.Dispatcher, pdfPath, true);
+			IxlerioView._x___xxx___xxxxxxxx_xx__(this.Dispatcher, pdfPath, true);
 		}
 		public static void _x___xxx___xxxxxxxx_xx__(System.Windows.Threading.Dispatcher dispatcher, string pdfPath, bool deleteAfterPrint = false)
 		{

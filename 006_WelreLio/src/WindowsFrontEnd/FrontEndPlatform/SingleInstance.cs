@@ -7,7 +7,7 @@ using WelreLio._xxxx__x_xxx_x_x_x___x__;
 using Xwt;
 using LogText = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x;
 
-namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__;
+namespace WelreLio.WindowsFrontEnd.FrontEndPlatform;
 internal static class SingleInstance
 {
 	private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x("Q^\u0084w'5ñ`\u0089T");

@@ -6,7 +6,7 @@ using System.IO;
 using WelreLio._xxxx__x_xxx_x_x_x___x__;
 using WelreLio._____x__x__x_xx___x_x_;
 using WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx;
-namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__ {
+namespace WelreLio.WindowsFrontEnd.FrontEndPlatform {
   internal class __xxxx__x___xxxxx__x_x : IFileTypeAccessor {
     public List<___x__x___x_x_xxxx_x_x_x> _______x_xxx_xxx__x_x__x() {
       List<___x__x___x_x_xxxx_x_x_x> L = new List<___x__x___x_x_xxxx_x_x_x>();

@@ -1,4 +1,4 @@
-// Gap: the names the Windows editor view (__xx_xx_____x_xx___xxxx.cs beside this file) calls, joined to the editor contract
+// Gap: the names the Windows editor view (IxlerioView.cs beside this file) calls, joined to the editor contract
 // (008 Gaps/EditorContract.cs) that the macOS editor view calls under its names: the same document kinds, caret moves,
 // copy and drop modes, event arguments, print exporter and clipboard, and the same organizer with its document and
 // selection (the members only this view calls are added there). The view's canvas view is 009's PrintSKElement, its
@@ -30,13 +30,13 @@ global using _xx__x_xx_xx__x_xx_x_x__ = Ixlerio._______xxxxx__x_xx_xxx_x;
 global using __x_xxxxxx_x__x_______xx = Ixlerio.CursorKind;
 global using IIxlerioCanvasView = Ixlerio.Views.IIxlerioCanvasView;
 global using ___x_xxx__x___xxxx_xxxxx = Ixlerio.WinCommon.PrintSKElement;
-global using ___x____xxxxxxxxx_x_x__x = Ixlerio.__x__xxxxx__xxxxxxx___x_._______x_xxx__x____xx_;
+global using ___x____xxxxxxxxx_x_x__x = Ixlerio.WpfEditor.WindowsSpellChecker;
 global using _____xx__x__xx__xxxxxx = Ixlerio.Retrieval.FileRetriever;
 global using _x_xx___x___x_x__xxx__ = Ixlerio.ClipboardTools.ClipboardHelper;
 global using _x_xx_____xxx___x__xx_x_ = Ixlerio._x_xx___x_xxx_x_x___xxx_.__xxxx__x___x_x_xxxx_x;
 global using _x___xxx___x__xx_____xxx = Ixlerio._x_xx___x_xxx_x_x___xxx_.__xxxx_x____xxx____x__;
 
-namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
+namespace Ixlerio.WpfEditor
 {
     /// <summary>The wrapper-view contract as this view implements it: the built one and the view's height.</summary>
     public interface IIxlerioWrapperView : Ixlerio.IIxlerioWrapperView
@@ -44,7 +44,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
         float Height { get; }
     }
 
-    public partial class __xx_xx_____x_xx___xxxx : Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioClipboardView
+    public partial class IxlerioView : Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioClipboardView
     {
         void Ixlerio.IIxlerioWrapperView.PrepareView() => ______x__x____x_xx__x_x_();
 
@@ -61,33 +61,33 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
     /// The editor view in its own scroll viewer (the desktop utilities' native editor widget, 013 NativeDesktopUtilities.cs,
     /// and 006's copy make it with a document kind and take its view): the view follows the scroll viewer it is given.
     /// </summary>
-    public class _xx__x___xxxx__xxx_x__x : System.Windows.Controls.ContentControl
+    public class WpfIxlerioWrapper : System.Windows.Controls.ContentControl
     {
-        public _xx__x___xxxx__xxx_x__x(__xxxx_xx_xxx__xx_xxx__ kind)
+        public WpfIxlerioWrapper(__xxxx_xx_xxx__xx_xxx__ kind)
         {
             var scrollViewer = new System.Windows.Controls.ScrollViewer
             {
                 VerticalScrollBarVisibility = System.Windows.Controls.ScrollBarVisibility.Auto,
                 HorizontalScrollBarVisibility = System.Windows.Controls.ScrollBarVisibility.Disabled,
             };
-            __xx__x_x__xxxx_x_xx_x_x = new __xx_xx_____x_xx___xxxx(kind, scrollViewer);
+            __xx__x_x__xxxx_x_xx_x_x = new IxlerioView(kind, scrollViewer);
             scrollViewer.Content = __xx__x_x__xxxx_x_xx_x_x;
             Content = scrollViewer;
         }
 
-        public __xx_xx_____x_xx___xxxx __xx__x_x__xxxx_x_xx_x_x { get; }
+        public IxlerioView __xx__x_x__xxxx_x_xx_x_x { get; }
     }
 
     /// <summary>
     /// The view's focus tracker: while the view holds the keyboard focus, the organizer's focus flag follows the activation
     /// of the view's window (the macOS view follows its window's key state the same way).
     /// </summary>
-    internal sealed class ___x____x____xxx_xx_x
+    internal sealed class ViewFocusTracker
     {
-        private readonly __xx_xx_____x_xx___xxxx view;
+        private readonly IxlerioView view;
         private System.Windows.Window window;
 
-        public ___x____x____xxx_xx_x(__xx_xx_____x_xx___xxxx view)
+        public ViewFocusTracker(IxlerioView view)
         {
             this.view = view;
         }
@@ -145,7 +145,7 @@ namespace Ixlerio.WinCommon
 
 }
 
-namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
+namespace Ixlerio.WpfEditor
 {
     internal static class CanvasViewNames
     {
@@ -162,7 +162,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
     }
 }
 
-namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
+namespace Ixlerio.WpfEditor
 {
     using ClipboardHelper = Ixlerio.ClipboardTools.ClipboardHelper;
 
@@ -199,13 +199,13 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
     }
 }
 
-namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
+namespace Ixlerio.WpfEditor
 {
     /// <summary>
     /// The Windows spell checker (the Windows registration and this view make it; 008 Gaps/WordListSpellChecker.cs): the word
     /// list of the language, with the words the user learned or ignored, and as guesses the known words one edit away.
     /// </summary>
-    public class _______x_xxx__x____xx_ : Ixlerio.WordListSpellChecker
+    public class WindowsSpellChecker : Ixlerio.WordListSpellChecker
     {
         private readonly System.Collections.Generic.HashSet<string> accepted = new System.Collections.Generic.HashSet<string>(System.StringComparer.OrdinalIgnoreCase);
 
@@ -245,7 +245,7 @@ namespace Ixlerio.__x__xxxxx__xxxxxxx___x_
     }
 
     /// <summary>The texts of the view's context menu: the engine's text, which no file holds.</summary>
-    internal static class __x_x__x__x___x___xxx__x
+    internal static class EditorMenuTexts
     {
         public static readonly string __xx_xx____xxxxx_xxxxx_;
         public static readonly string _x___x_x__xx_xx_xx___xx;

@@ -11,9 +11,9 @@ using CefSharp.Wpf;
 using CefSharp.Wpf.Experimental;
 using Application = Xwt.Application;
 
-namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
+namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 {
-    internal partial class __x__xxxxxxxxxxxxx_x_x_ : ContentControl, IAttachmentWebView
+    internal partial class CefAttachmentWebView : ContentControl, IAttachmentWebView
     {
       
     #region Fields
@@ -22,7 +22,7 @@ namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
     
         private readonly ChromiumWebBrowser browser;
 
-        private readonly ___xx____________x___xxx placement;
+        private readonly WebViewPlacement placement;
 
         [WelreLio._____x__x__x_xx___x_x_.UmbraPreserveAttribute]
         private readonly Action<string> handleMessage;
@@ -47,7 +47,7 @@ namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
     
     #region Constructor
     
-        public __x__xxxxxxxxxxxxx_x_x_(___xx____________x___xxx placement,  Action<string> messageHandler) 
+        public CefAttachmentWebView(WebViewPlacement placement,  Action<string> messageHandler) 
         {
             handleMessage = messageHandler;
             this.placement = placement;
@@ -155,9 +155,9 @@ namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
         [ComVisible(true)]
         private class ScriptBridge
         {
-            private readonly __x__xxxxxxxxxxxxx_x_x_ owner;
+            private readonly CefAttachmentWebView owner;
 
-            public ScriptBridge(__x__xxxxxxxxxxxxx_x_x_ owner)
+            public ScriptBridge(CefAttachmentWebView owner)
             {
                 this.owner = owner;
             }
@@ -165,8 +165,8 @@ namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
 
             public void _____xxx_x_x_x__x___x__x(string message)
             {
-                if (owner.placement != ___xx____________x___xxx.preview &&
-                    owner.placement != ___xx____________x___xxx.center) return;
+                if (owner.placement != WebViewPlacement.preview &&
+                    owner.placement != WebViewPlacement.center) return;
 
                 Application.Invoke(() =>
                 {

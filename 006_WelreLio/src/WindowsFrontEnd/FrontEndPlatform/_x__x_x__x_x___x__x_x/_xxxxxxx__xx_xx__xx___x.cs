@@ -10,7 +10,7 @@ using global::WelreLio._____x__x__x_xx___x_x_;
 using global::WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx;
 using global::WelreLio._xx_x_____x___x;
 
-namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__._x__x_x__x_x___x__x_x
+namespace WelreLio.WindowsFrontEnd.FrontEndPlatform._x__x_x__x_x___x__x_x
 {
     public sealed class _xxxxxxx__xx_xx__xx___x : global::WelreLio._x__xx________xx___x___x.IPlatformGraphics
     {

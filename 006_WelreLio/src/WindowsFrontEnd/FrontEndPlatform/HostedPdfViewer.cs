@@ -4,16 +4,16 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 
-namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
+namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 {
-	internal class ___xxxxxx___xxx_xxxx_xx_ : PdfViewer
+	internal class HostedPdfViewer : PdfViewer
 	{
 		private PdfViewerControl _owner;
 
 		public EventHandler<MouseButtonEventArgs> _x_x_xxx_x_x_xx_x__;
 		public EventHandler<MouseButtonEventArgs> ___x__x_xxx___x_xxx_x_x_;
 
-		public ___xxxxxx___xxx_xxxx_xx_(PdfViewerControl owner)
+		public HostedPdfViewer(PdfViewerControl owner)
 		{
 			_owner = owner;
 		}

@@ -7,7 +7,7 @@ using WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx;
 using WelreLio._xxxx__x_xxx_x_x_x___x__;
 using Uri = System.Uri;
 
-namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
+namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 {
 	/// <summary>
 	/// <para>IMediaPlayer implementation</para>

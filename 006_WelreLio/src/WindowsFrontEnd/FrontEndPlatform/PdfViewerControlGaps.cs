@@ -15,7 +15,7 @@
 //   flag (010 _xx_x_____x___x/_xx_xx_x____xx______xxx_.cs, a copy of the client settings that holds no such flag) cast
 //   from the app facade's window settings; it is read where the command stores it. Joined by renaming: the print helper
 //   (Ixlerio.__xxx__x_xxx_____x___x_x._xxxx__x________x_x_x_x, declared nowhere) is the static PDF print of the 009 editor
-//   view __xx_xx_____x_xx___xxxx (the same dispatcher, path and delete-after-print flag).
+//   view IxlerioView (the same dispatcher, path and delete-after-print flag).
 // - Written: the PDF engine's licence-key holder _xxxx_xxxxxxxx______x___ (declared nowhere; the 009 view's
 //   _x_xxx__xx__x___x_xxxxx at the same step is joined to it): no key, so the engine runs unlicensed. The window-frame colours' text colour
 //   __x_x_x_____xx__x_x___x (015 MainWindowGaps.cs GuiColors; a text colour where 015 files read it) is the theme's text
@@ -23,7 +23,7 @@
 //   __x____xxxxxxxx__x_x_xx is declared nowhere and no file shows what it does: it does nothing.
 using System;
 
-namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
+namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 {
 	internal partial class PdfViewerControl : WelreLio.Commands.Pdf.IPdfCommandViewer
 	{
@@ -137,7 +137,7 @@ namespace WelreLio._____x__x__x_xx___x_x_
 	}
 }
 
-namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
+namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 {
 	internal static class PdfViewerControlNames
 	{

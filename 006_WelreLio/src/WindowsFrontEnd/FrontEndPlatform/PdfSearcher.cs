@@ -8,9 +8,9 @@ using System.Timers;
 using System.Windows.Media;
 using static Patagames.Pdf.Net.PdfSearch;
 
-namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
+namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 {
-	internal class _x____x_xx_x______xxxx
+	internal class PdfSearcher
 	{
 		private PdfSearch _search;
 		private List<FoundText> _foundTexts = new List<FoundText>();
@@ -27,7 +27,7 @@ namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
 
 		public event EventHandler _x_x__x________x_x____x_;
 
-		public _x____x_xx_x______xxxx(___xxxxxx___xxx_xxxx_xx_ viewer)
+		public PdfSearcher(HostedPdfViewer viewer)
 		{
 			//Create a new instance of PdfSearch
 			_search = new PdfSearch(viewer.Document);

@@ -5,7 +5,7 @@ using Ixlerio;
 using SkiaSharp;
 using WelreLio._xxxx__x_xxx_x_x_x___x__;
 
-namespace WelreLio._____x_xx_x__x____xxxx_x;
+namespace WelreLio.WindowsFrontEnd;
 internal sealed class TypefaceService : WelreLio._____x__x__x_xx___x_x_.ITypefaceLocator
 {
 	public string _xxx_x_x__x_x_x___xx_x_x(string familyName, int weight, int width, bool italic, bool exactMatch)
@@ -33,7 +33,7 @@ internal sealed class TypefaceService : WelreLio._____x__x__x_xx___x_x_.ITypefac
 
 	internal void Register()
 	{
-		WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__._x__x_x__x_x___x__x_x._xxxxxxx__xx_xx__xx___x.____x_xx______xx_xxxxx_(this);
+		WelreLio.WindowsFrontEnd.FrontEndPlatform._x__x_x__x_x___x__x_x._xxxxxxx__xx_xx__xx___x.____x_xx______xx_xxxxx_(this);
 	}
 
 	private static string Decode(string text, string key)

@@ -2,7 +2,7 @@ using System;
 using CefSharp;
 using CefSharp.Handler;
 
-namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__;
+namespace WelreLio.WindowsFrontEnd.FrontEndPlatform;
 
 internal sealed class BrowserRequestHandler : RequestHandler
 {

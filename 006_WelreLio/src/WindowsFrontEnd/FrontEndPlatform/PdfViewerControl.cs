@@ -8,21 +8,21 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 
-namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
+namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 {
 	internal partial class PdfViewerControl : ContentControl, WelreLio.Design.IPdfViewer
 	{
 		private Grid _grid;
 
-		private ___xxxxxx___xxx_xxxx_xx_ _pageViewer;
+		private HostedPdfViewer _pageViewer;
 
 		private ScrollViewer _pageScrollViewer;
 
-		private ___xxxxxx___xxx_xxxx_xx_ _thumbnailViewer;
+		private HostedPdfViewer _thumbnailViewer;
 
 		private ScrollViewer _thumbnailScrollViewer;
 
-		private _x____x_xx_x______xxxx _searcher;
+		private PdfSearcher _searcher;
 
 		private ColumnDefinition _thumbnailColumn;
 
@@ -65,7 +65,7 @@ namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
 			Grid.SetColumn(_pageScrollViewer, 1);
 			Grid.SetRow(_pageScrollViewer, 0);
 			_grid.Children.Add(_pageScrollViewer);
-			_pageViewer = new ___xxxxxx___xxx_xxxx_xx_(this)
+			_pageViewer = new HostedPdfViewer(this)
 			{
 				ShowCurrentPageHighlight = false,
 				SizeMode = SizeModes.None
@@ -104,7 +104,7 @@ namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
 			Grid.SetColumn(_thumbnailScrollViewer, 0);
 			Grid.SetRow(_thumbnailScrollViewer, 0);
 			_grid.Children.Add(_thumbnailScrollViewer);
-			_thumbnailViewer = new ___xxxxxx___xxx_xxxx_xx_(this)
+			_thumbnailViewer = new HostedPdfViewer(this)
 			{
 				ShowCurrentPageHighlight = false,
 				SizeMode = SizeModes.FitToWidth
@@ -144,7 +144,7 @@ namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
 					e.Handled = true;
 				}
 			};
-			_searcher = new _x____x_xx_x______xxxx(_pageViewer);
+			_searcher = new PdfSearcher(_pageViewer);
 			_searcher._x_x__x________x_x____x_ += delegate
 			{
 				Xwt.Application.ExecuteOnApplicationThread(new Action(delegate
@@ -393,7 +393,7 @@ namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
 
 		public void ___xxxxx_x_x_xx__xx__xxx()
 		{
-			Ixlerio.__x__xxxxx__xxxxxxx___x_.__xx_xx_____x_xx___xxxx._x___xxx___xxxxxxxx_xx__(base.Dispatcher, _filePath, false);
+			Ixlerio.WpfEditor.IxlerioView._x___xxx___xxxxxxxx_xx__(base.Dispatcher, _filePath, false);
 		}
 
 		public void ___xxx____x__xx__xx____x(string text, bool matchCase)

@@ -3,7 +3,7 @@ using System.Reflection;
 using Microsoft.Win32;
 using WelreLio._____x__x__x__xxx_______;
 
-namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__ {
+namespace WelreLio.WindowsFrontEnd.FrontEndPlatform {
   static class _xx______x_xx__xxxx____x {
         public static ____x__xxxxxxx__xxxx_ _x_xx__xxx____x_xxxxx_x_() {
             string expiresDate = __xxxx___xxx___x___x_x_.__xxx__xxxxx_x_x__xxx__x<string>(RegistryHive.LocalMachine, RegistryView.Registry64, "", "");
@@ -41,4 +41,4 @@ namespace WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__ {
         } // method: GetBrandName
         static readonly string RegistryKeyPath = "";
     } // class: _xx______x_xx__xxxx____x
-} // namespace: WelreLio._____x_xx_x__x____xxxx_x._______x__xx___xx_xx__
+} // namespace: WelreLio.WindowsFrontEnd.FrontEndPlatform
