@@ -1,6 +1,6 @@
 // Join: the element types of 012's record twins, declared nowhere under these names.
-// The search event args copies (__x_xxx____x_xxx___xx__x/SearchEventArgs.cs, _xxxxx_x__xx_xx_xx_____/_____x___x____xxx_xxxxx.cs,
-// __xx_xx_xxxx___xxx_x_x__/_xxxx_x_x___x___x_xxx__x.cs) list the results that the built copy (Search/Services.Setup.cs) lists as
+// The search event args copies (__x_xxx____x_xxx___xx__x/SearchEventArgs.cs, _xxxxx_x__xx_xx_xx_____/ElementByTextEventArgs.cs,
+// __xx_xx_xxxx___xxx_x_x__/SearchQueryEventArgs.cs) list the results that the built copy (Search/Services.Setup.cs) lists as
 // WelreLio.Search.SearchResult, and so do the access filter copies (_x_xxx_____xx____x__x/ and
 // _xxxx_x_xx__xxx_xx__xx_x/ISearchResultAccessControlFilter.cs) that filter those results; the timestamped-item records (Crawling/ItemSnapshot.cs, Search/SearchCacheEntry.cs)
 // pair with a time what Search/TimestampedItem.cs holds

@@ -6,7 +6,7 @@ namespace WelreLio._xxxxx_x__xx_xx_xx_____
     /// <summary>
     /// Holds a last-run time with no logic of its own.
     /// </summary>
-    public class _xxx_x__xxxxx_xx__x__xx
+    public class ConnectionLastRun
     {
         /// <summary>
         /// An unset DateTime below stays DateTime.MinValue.

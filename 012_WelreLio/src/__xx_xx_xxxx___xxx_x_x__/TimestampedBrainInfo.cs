@@ -1,7 +1,7 @@
 using WelreLio.___xxxx____x___x___xx_x_;
 
 namespace WelreLio.__xx_xx_xxxx___xxx_x_x__;
-public class _x_x_xxx_____x__x_xx___x
+public class TimestampedBrainInfo
 {
     /// <summary>
     /// Holds null until assigned; the DateTime defaults to MinValue.

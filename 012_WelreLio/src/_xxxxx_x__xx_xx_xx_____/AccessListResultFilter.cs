@@ -8,7 +8,7 @@ namespace WelreLio._xxxxx_x__xx_xx_xx_____
     /// <summary>
     /// Apply access control list to search results. If use not in list of allowed users, he has no right to view the document.
     /// </summary>
-    public partial class ___x___xxxxxx__x_x___xxx : ISearchResultAccessControlFilter
+    public partial class AccessListResultFilter : ISearchResultAccessControlFilter
     {
     }
 }

@@ -3,7 +3,7 @@ using WelreLio.___xxxx____x___x___xx_x_;
 
 namespace WelreLio.__xx_xx_xxxx___xxx_x_x__;
 
-public class _xxxx_x_x___x___x_xxx__x : EventArgs
+public class SearchQueryEventArgs : EventArgs
 {
     /// <summary>
     /// The strings and list start as null!, so the raiser must assign them before any handler reads

@@ -8,7 +8,7 @@ namespace WelreLio._xxxxx_x__xx_xx_xx_____
     /// <summary>
     /// Event args: Get Brain element (document) by text
     /// </summary>
-    public class _____x___x____xxx_xxxxx : EventArgs
+    public class ElementByTextEventArgs : EventArgs
     {
         /// <summary>
         /// Specifies the name of the UUID property storedin <b>Properties</b> of the returned Brain element.
