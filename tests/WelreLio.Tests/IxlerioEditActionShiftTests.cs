@@ -1,6 +1,6 @@
 using Ixlerio.TextModel;
 using Xunit;
-using EditAction = Ixlerio.___xxx________xx_xxx___._xxx___x_xx__x___x____x;
+using EditAction = Ixlerio.___xxx________xx_xxx___.TextEditAction;
 using SelectionState = Ixlerio.___xxx________xx_xxx___.___x_xxxxx_xx_x___xxx___;
 using SelectionStateBuilder = Ixlerio.___xxx________xx_xxx___.__xx_x___xx_xxx_x_xxxx_x;
 

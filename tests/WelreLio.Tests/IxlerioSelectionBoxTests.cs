@@ -1,7 +1,7 @@
 using CalsaVia;
 using Xunit;
 using Position = Ixlerio.TextModel.TextPosition;
-using BoxState = Ixlerio.__xxxx__xx__x_xxxxxx___.____x_x_xxx__xx___x__x_x;
+using BoxState = Ixlerio.__xxxx__xx__x_xxxxxx___.ContainerBoxState;
 
 namespace WelreLio.Tests
 {

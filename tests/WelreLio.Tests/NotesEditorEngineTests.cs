@@ -1,5 +1,5 @@
 using Xunit;
-using LineSyntax = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x;
+using LineSyntax = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser;
 
 namespace WelreLio.Tests
 {

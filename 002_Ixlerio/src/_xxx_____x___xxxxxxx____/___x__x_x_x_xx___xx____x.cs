@@ -725,8 +725,8 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             }
 
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
-            _x_xx____xxxxx___x___ navigation = GetNavigation(theEvent);
-            if (navigation != _x_xx____xxxxx___x___.None)
+            CaretNavigation navigation = GetNavigation(theEvent);
+            if (navigation != CaretNavigation.None)
             {
                 _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(navigation, shift, true);
                 return;
@@ -867,8 +867,8 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         [Action("selectAll:")]
         public void __xxxxx_x_xxx_xxx___x(IntPtr sender)
         {
-            _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.DocumentStart, false, false);
-            _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.DocumentEnd, true, false);
+            _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.DocumentStart, false, false);
+            _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.DocumentEnd, true, false);
         }
 
         [Action("undo:")]
@@ -883,7 +883,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             _xxxx_xx____x__x_x_xx_x.__x_xx__xx__xxxxxxx_xxx_();
         }
 
-        private _x_xx____xxxxx___x___ GetNavigation(NSEvent keyEvent)
+        private CaretNavigation GetNavigation(NSEvent keyEvent)
         {
             GetModifiers(keyEvent, out var shift, out var control, out var alt,
                 out var command);
@@ -891,37 +891,37 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             {
                 case MacKeyCode.LeftArrow:
                     return command
-                        ? _x_xx____xxxxx___x___.LineStart
+                        ? CaretNavigation.LineStart
                         : (alt
-                            ? _x_xx____xxxxx___x___.WordLeft
-                            : _x_xx____xxxxx___x___.Left);
+                            ? CaretNavigation.WordLeft
+                            : CaretNavigation.Left);
                 case MacKeyCode.RightArrow:
                     return command
-                        ? _x_xx____xxxxx___x___.LineEnd
+                        ? CaretNavigation.LineEnd
                         : (alt
-                            ? _x_xx____xxxxx___x___.WordRight
-                            : _x_xx____xxxxx___x___.Right);
+                            ? CaretNavigation.WordRight
+                            : CaretNavigation.Right);
                 case MacKeyCode.DownArrow:
                     return command
-                        ? _x_xx____xxxxx___x___.DocumentEnd
+                        ? CaretNavigation.DocumentEnd
                         : (alt
-                            ? _x_xx____xxxxx___x___.ParagraphEnd
-                            : _x_xx____xxxxx___x___.Down);
+                            ? CaretNavigation.ParagraphEnd
+                            : CaretNavigation.Down);
                 case MacKeyCode.UpArrow:
                     return command
-                        ? _x_xx____xxxxx___x___.DocumentStart
+                        ? CaretNavigation.DocumentStart
                         : (alt
-                            ? _x_xx____xxxxx___x___.ParagraphStart
-                            : _x_xx____xxxxx___x___.Up);
+                            ? CaretNavigation.ParagraphStart
+                            : CaretNavigation.Up);
                 case MacKeyCode.Home:
-                    return _x_xx____xxxxx___x___.LineStart;
+                    return CaretNavigation.LineStart;
                 case MacKeyCode.End:
-                    return _x_xx____xxxxx___x___.LineEnd;
+                    return CaretNavigation.LineEnd;
                 case MacKeyCode.PageUp:
                 {
                     if (shift | alt)
                     {
-                        return _x_xx____xxxxx___x___.PageUp;
+                        return CaretNavigation.PageUp;
                     }
                     break;
                 }
@@ -929,7 +929,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                 {
                     if (shift | alt)
                     {
-                        return _x_xx____xxxxx___x___.PageDown;
+                        return CaretNavigation.PageDown;
                     }
                     break;
                 }
@@ -937,7 +937,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                     break;
             }
 
-            return _x_xx____xxxxx___x___.None;
+            return CaretNavigation.None;
         }
 
         public override bool AcceptsFirstResponder()
@@ -1152,31 +1152,31 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             switch (selector.Name)
             {
                 case "moveToBeginningOfParagraph:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.LineStart, false, true);
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.LineStart, false, true);
                     break;
                 case "moveToBeginningOfParagraphAndModifySelection:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.LineStart, true, true);
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.LineStart, true, true);
                     break;
                 case "moveBackward:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Left, false, true);
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Left, false, true);
                     break;
                 case "moveBackwardAndModifySelection:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Left, true, true);
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Left, true, true);
                     break;
                 case "deleteForward:":
                     _xxxx_xx____x__x_x_xx_x.__x___xxx__xxx_x___xx__x(false, false, false);
                     break;
                 case "moveToEndOfParagraph:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.LineEnd, false, true);
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.LineEnd, false, true);
                     break;
                 case "moveToEndOfParagraphAndModifySelection:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.LineEnd, true, true);
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.LineEnd, true, true);
                     break;
                 case "moveForward:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Right, false, true);
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Right, false, true);
                     break;
                 case "moveForwardAndModifySelection:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Right, true, true);
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Right, true, true);
                     break;
                 case "deleteBackward:":
                     _xxxx_xx____x__x_x_xx_x.__x___xxx__xxx_x___xx__x(true, false, false);
@@ -1185,19 +1185,19 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                     _xxxx_xx____x__x_x_xx_x.__x__xxxxxxxxxxx_x__xx_x(___xxx_xx_x_x___xxx_x_x().Height);
                     break;
                 case "moveDown:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Down, false, true);
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Down, false, true);
                     break;
                 case "moveDownAndModifySelection:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Down, true, true);
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Down, true, true);
                     break;
                 case "insertNewlineIgnoringFieldEditor:":
                     _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(Decode("F", ""), out _, false);
                     break;
                 case "moveUp:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Up, false, true);
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Up, false, true);
                     break;
                 case "moveUpAndModifySelection:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(_x_xx____xxxxx___x___.Up, true, true);
+                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Up, true, true);
                     break;
                 case "transpose:":
                     _xxxx_xx____x__x_x_xx_x._x_x___x___xxxxxxx();

@@ -4,11 +4,11 @@ namespace CalsaVia
 {
     public class ContainerBox
     {
-        private readonly ____x_x_xxx__xx___x__x_x _box;
+        private readonly ContainerBoxState _box;
 
-        public ContainerBox(____x_x_xxx__xx___x__x_x box)
+        public ContainerBox(ContainerBoxState box)
         {
-            _box = new ____x_x_xxx__xx___x__x_x(box, true);
+            _box = new ContainerBoxState(box, true);
         }
 
         #region Public Properties
@@ -106,7 +106,7 @@ namespace CalsaVia
 
         internal ContainerBox ShiftedBy(__xxx_x___x__xxx__x_x_xx position, int count)
         {
-            var copy = new ____x_x_xxx__xx___x__x_x(); 
+            var copy = new ContainerBoxState(); 
             copy._x_xxxxx__xxxxx_x_x___(this);
             copy._____x___x__xxx_xxxx_x = copy._____x___x__xxx_xxxx_x.___x_____xxxxxxx_xx__xxx(position, count);
             copy._xx___x_xx___x___x__x__x = copy._xx___x_xx___x___x__x__x.___x_____xxxxxxx_xx__xxx(position, count);
@@ -118,7 +118,7 @@ namespace CalsaVia
 
         internal ContainerBox ShiftedBy(__xxx_x___x__xxx__x_x_xx position, string text)
         {
-            var copy = new ____x_x_xxx__xx___x__x_x();
+            var copy = new ContainerBoxState();
             copy._x_xxxxx__xxxxx_x_x___(this);
             copy._____x___x__xxx_xxxx_x = copy._____x___x__xxx_xxxx_x.__xxx_x___x___x___xxxxx(position, text);
             copy._xx___x_xx___x___x__x__x = copy._xx___x_xx___x___x__x__x.__xxx_x___x___x___xxxxx(position, text);

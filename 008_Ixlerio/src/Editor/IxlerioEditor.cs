@@ -37,7 +37,7 @@ partial class IxlerioEditor
 	{
 		// The getter is also true while the other flag holds, so setting false here does not make
 		// it read false in that case.
-		get => _______xx_x___xx__xxx___._xx____xx____x__x___xx_x || ___x_x_xxxxx_xxxxx__xx_;
+		get => MarkdownParserSettings._xx____xx____x__x___xx_x || ___x_x_xxxxx_xxxxx__xx_;
 		set
 		{
 			// Skipping unchanged values avoids a needless refresh.
@@ -280,7 +280,7 @@ partial class IxlerioEditor
 		// When the first member equals the anchor member, the scan starts from the other end.
 		if (___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x == ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__) start = ___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx;
 		____xxx_xx__x_x__xxx____ toggleLocation;
-		if (_______xx_x___xx__xxx___._x_x__xxx_x_____x__xx__x)
+		if (MarkdownParserSettings._x_x__xxx_x_____x__xx__x)
 			toggleLocation = clicked;
 		else
 			switch (toggleType)
@@ -374,7 +374,7 @@ partial class IxlerioEditor
 				var found = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
 				// The first match whose group 2 contains the caret wins; both ends are inclusive,
 				// so a caret right after the text still matches.
-				foreach (Match match in ___xx___xxxxx__xxx____x.__x______x__xxx___xx_x_x.Matches(text))
+				foreach (Match match in MarkdownLineParser.__x______x__xxx___xx_x_x.Matches(text))
 				{
 					var matchStart = new ____xxx_xx__x_x__xxx____(line, match.Groups[2].Index);
 					var matchEnd = new ____xxx_xx__x_x__xxx____(line, match.Groups[2].Index + match.Groups[2].Length);

@@ -34,7 +34,7 @@ namespace Ixlerio
     }
 
     /// <summary>Where a key moves the caret (the view's arrow, Home/End and page keys and its text-input selectors).</summary>
-    public enum _x_xx____xxxxx___x___
+    public enum CaretNavigation
     {
         None,
         Left,
@@ -161,7 +161,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         bool __x_____x_x_xx__x__xxx_();
         void _x____x___x_xxx_x_x___(string text, bool asLink);
         void _x____x___x_xxx_x_x___(SKBitmap image);
-        void ____________xxxxxxx_xxxx(_x_xx____xxxxx___x___ move, bool extend, bool fromKeyboard);
+        void ____________xxxxxxx_xxxx(CaretNavigation move, bool extend, bool fromKeyboard);
         void __x___xxx_______x_x__x(float pages);
         void __x___xxx__xxx_x___xx__x(bool backward, bool word, bool fromInput);
         void ___x__xxx_x_x___x_xxx__x(bool backward);
@@ -438,7 +438,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         void ___xxxxx_xxx_xxxxxx_x_x_(float x, float y) => _xxxxxxx_xx_xxx__x_xx_x_(x, y);
         void _x____x____x________xx_x(string text, bool asLink) => _x____x___x_xxx_x_x___(text, asLink);
         void _x____x____x________xx_x(SKBitmap image) => _x____x___x_xxx_x_x___(image);
-        void _____xxx_x_x_xxx_xx__x__(_x_xx____xxxxx___x___ move, bool extend, bool fromKeyboard) =>
+        void _____xxx_x_x_xxx_xx__x__(CaretNavigation move, bool extend, bool fromKeyboard) =>
             ____________xxxxxxx_xxxx(move, extend, fromKeyboard);
         void ___x__x__xxxxx___xx__xx(float pages) => __x___xxx_______x_x__x(pages);
         void _xx__xx_x__xxx_x_xxx_xxx(bool backward, bool word, bool fromInput) => __x___xxx__xxx_x___xx__x(backward, word, fromInput);

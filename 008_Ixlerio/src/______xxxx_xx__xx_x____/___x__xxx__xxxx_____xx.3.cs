@@ -140,7 +140,7 @@ public partial class ___x__xxx__xxxx_____xx : IIxlerioSheet, IDisposable
             {
                 string tokenStr = __x___xx__xx__x__x_._xx_x______x_____xx__._x_xxx_xx_xx___xx_x_xx_
                     (__x___xx__xx__x__x_._x___x_____x_____xxx_xx_,
-                        out ___xx__x__x_x____x_x_xxx tokenTree,
+                        out RemarkRange tokenTree,
                         false,
                         false,
                         false);
@@ -165,11 +165,11 @@ public partial class ___x__xxx__xxxx_____xx : IIxlerioSheet, IDisposable
                 else
                 {
                     var jsToken = __x___xx__xx__x__x_._xx_x______x_____xx__._x___xx_xxxxxxxx___x_x_(
-                        ___xxxxxxxx__xxx_xxx_x_x, __x___xx__xx__x__x_._x___x_____x_____xxx_xx_, out ___xx__x__x_x____x_x_xxx jsTree);
+                        ___xxxxxxxx__xxx_xxx_x_x, __x___xx__xx__x__x_._x___x_____x_____xxx_xx_, out RemarkRange jsTree);
 
                     __x___xx__xx__x__x_._xx_x______x_____xx__._xxxx___xx_xxxx_xx__(
                         __x___xx__xx__x__x_, jsToken,
-                        (___xx__x__x_x____x_x_xxx)null, null, null, false);
+                        (RemarkRange)null, null, null, false);
 
                     result = jsTree._____xxx_xx_xxx_x_xx__x;
                 }
@@ -231,7 +231,7 @@ public partial class ___x__xxx__xxxx_____xx : IIxlerioSheet, IDisposable
                 {
                     _____xx_x_xxx__xxx_xx_x_ = true;
                     _xx_xxxxxxx__x___x___x_.__x__xx__x_xxxx_xxxx__x_(___xxxxx_x_x__x_xxx_xxx_,
-                        new Action<___xx__x__x_x____x_x_xxx>(_x___xx_x__xxx___xxx__xx));
+                        new Action<RemarkRange>(_x___xx_x__xxx___xxx__xx));
 
                     _x__x__x__x_xxxx_xx___xx.______xxxxxx__x_xxxx_xxx(savedState);
                     _xx_xxxxxxx__x___x___x_._x__xx_xxxx____x__xxxx_x();

@@ -12,7 +12,7 @@ namespace Ixlerio.______xxxx_xx__xx_x____
 {
     public partial class ___x__xxx__xxxx_____xx : IIxlerioSheet, IDisposable
     {
-        internal string _x___x__x____x____x__x_(string typedText, ___xx__x__x_x____x_x_xxx range, out bool handled, out bool replacedBlock)
+        internal string _x___x__x____x____x__x_(string typedText, RemarkRange range, out bool handled, out bool replacedBlock)
         {
             string converted;
 

@@ -295,7 +295,7 @@ namespace Ixlerio.______xxxx_xx__xx_x____
                 throw new Exception(_x__x___xxxx__xx_x_xx_x("ÙùèÄÀÚÞá¬ªº©\u0085Ë\u0084\u0098m}j6", "þ\u008Dë²ÿ8§") + direction);
 
             ___xx__xxxx___xxxxxxx_x_(_x__x___xxxx__xx_x_xx_x("¼µ»´«¶¯©Ðä¾ÄÎÏÍû", ":u?Ã¹\u0080ç\u009BÊW"), false);
-            string text = __x___xx__xx__x__x_._xx_x______x_____xx__.__xxxxx_xxxx_xxxxx_x__(___xxxxx_x_x__x_xxx_xxx_, out ___xx__x__x_x____x_x_xxx selection, direction);
+            string text = __x___xx__xx__x__x_._xx_x______x_____xx__.__xxxxx_xxxx_xxxxx_x__(___xxxxx_x_x__x_xxx_xxx_, out RemarkRange selection, direction);
             __x___xx__xx__x__x_._xx_x______x_____xx__._xxxx___xx_xxxx_xx__(__x___xx__xx__x__x_, text, selection, null, null, false);
             _x_____xx_x_xxxx__x_x_x_(_x__x___xxxx__xx_x_xx_x("ÚÈÆÀÒÙ\u008A¤µ½±\u0092", "â\u009DHÐ¾U\u000B"));
         }

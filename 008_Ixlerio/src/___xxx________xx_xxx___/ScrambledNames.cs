@@ -30,9 +30,9 @@ namespace Ixlerio.___xxx________xx_xxx___
         }
     }
 
-    // What an edit action (_xxx___x_xx__x___x____x) is: a removal, an insertion, or one of the two markers that
+    // What an edit action (TextEditAction) is: a removal, an insertion, or one of the two markers that
     // UndoHistory opens and closes a group with (Snapshot and Replace in the readable twin Editing/EditAction).
-    public enum _x_x_x__xx___x___xxxxxxx
+    public enum TextEditActionKind
     {
         __xxxxxx______x_x_x_xxx_,
         _x_x__x_xx____xx_x__x___,

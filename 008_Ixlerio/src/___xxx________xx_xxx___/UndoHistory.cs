@@ -13,9 +13,9 @@ namespace Ixlerio.___xxx________xx_xxx___
 
 		private int _groupDepth;
 
-		private LinkedList<_xxx___x_xx__x___x____x> _undoEntries = new LinkedList<_xxx___x_xx__x___x____x>();
+		private LinkedList<TextEditAction> _undoEntries = new LinkedList<TextEditAction>();
 
-		private LinkedList<_xxx___x_xx__x___x____x> _redoEntries = new LinkedList<_xxx___x_xx__x___x____x>();
+		private LinkedList<TextEditAction> _redoEntries = new LinkedList<TextEditAction>();
 
 		public UndoHistory(_xxx_xx__x_x_xx__x_ document)
 		{
@@ -49,23 +49,23 @@ namespace Ixlerio.___xxx________xx_xxx___
 			int depth = 0;
 			do
 			{
-				_xxx___x_xx__x___x____x entry = _undoEntries.Last.Value;
+				TextEditAction entry = _undoEntries.Last.Value;
 				_undoEntries.RemoveLast();
-				if (entry.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx.__x____x__x_x_x__xx___xx)
+				if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
 				{
 					depth++;
-					Add(_xxx___x_xx__x___x____x._x_x__xxx_____xxxxxx(context, entry._x_x___xx__x_x_xx_x_____), ___xx_____x_x_xx___x_xx_.___xxxxx_x_x__xx_x__xxx_);
+					Add(TextEditAction._x_x__xxx_____xxxxxx(context, entry._x_x___xx__x_x_xx_x_____), ___xx_____x_x_xx___x_xx_.___xxxxx_x_x__xx_x__xxx_);
 					restoreState(entry.__x_x__x__xx__xxx_x_____);
 					continue;
 				}
-				if (entry.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx._x__x_x_x___x__x_x_x_xx_)
+				if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
 				{
 					depth--;
-					Add(_xxx___x_xx__x___x____x.__xxx__x_xx__x__xxxxxxx_(context, entry._x_x___xx__x_x_xx_x_____), ___xx_____x_x_xx___x_xx_.___xxxxx_x_x__xx_x__xxx_);
+					Add(TextEditAction.__xxx__x_xx__x__xxxxxxx_(context, entry._x_x___xx__x_x_xx_x_____), ___xx_____x_x_xx___x_xx_.___xxxxx_x_x__xx_x__xxx_);
 					restoreState(entry.__x_x__x__xx__xxx_x_____);
 					continue;
 				}
-				if (entry.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx.__xxxxxx______x_x_x_xxx_)
+				if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind.__xxxxxx______x_x_x_xxx_)
 				{
 					restoreState(entry.__x_x__x__xx__xxx_x_____);
 					Apply(entry, ___xx_____x_x_xx___x_xx_.___xxxxx_x_x__xx_x__xxx_, context);
@@ -94,23 +94,23 @@ namespace Ixlerio.___xxx________xx_xxx___
 			int depth = 0;
 			do
 			{
-				_xxx___x_xx__x___x____x entry = _redoEntries.Last.Value;
+				TextEditAction entry = _redoEntries.Last.Value;
 				_redoEntries.RemoveLast();
-				if (entry.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx.__x____x__x_x_x__xx___xx)
+				if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
 				{
 					depth++;
-					Add(_xxx___x_xx__x___x____x._x_x__xxx_____xxxxxx(context, entry._x_x___xx__x_x_xx_x_____), ___xx_____x_x_xx___x_xx_.__xx_x__xx__xxx_x_);
+					Add(TextEditAction._x_x__xxx_____xxxxxx(context, entry._x_x___xx__x_x_xx_x_____), ___xx_____x_x_xx___x_xx_.__xx_x__xx__xxx_x_);
 					restoreState(entry.__x_x__x__xx__xxx_x_____);
 					continue;
 				}
-				if (entry.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx._x__x_x_x___x__x_x_x_xx_)
+				if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
 				{
 					depth--;
-					Add(_xxx___x_xx__x___x____x.__xxx__x_xx__x__xxxxxxx_(context, entry._x_x___xx__x_x_xx_x_____), ___xx_____x_x_xx___x_xx_.__xx_x__xx__xxx_x_);
+					Add(TextEditAction.__xxx__x_xx__x__xxxxxxx_(context, entry._x_x___xx__x_x_xx_x_____), ___xx_____x_x_xx___x_xx_.__xx_x__xx__xxx_x_);
 					restoreState(entry.__x_x__x__xx__xxx_x_____);
 					continue;
 				}
-				if (entry.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx.__xxxxxx______x_x_x_xxx_)
+				if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind.__xxxxxx______x_x_x_xxx_)
 				{
 					restoreState(entry.__x_x__x__xx__xxx_x_____);
 					Apply(entry, ___xx_____x_x_xx___x_xx_.__xx_x__xx__xxx_x_, context);
@@ -133,16 +133,16 @@ namespace Ixlerio.___xxx________xx_xxx___
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
 			if (checkUndo)
 			{
-				LinkedListNode<_xxx___x_xx__x___x____x> node = _undoEntries.Last;
+				LinkedListNode<TextEditAction> node = _undoEntries.Last;
 				while (node != null)
 				{
-					if (node.Value.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx.__x____x__x_x_x__xx___xx)
+					if (node.Value.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
 					{
 						depth++;
 						stringBuilder.Append(new string('>', Math.Abs(depth)));
 						stringBuilder.Append(string.Concat(node.Value._x_x___xx__x_x_xx_x_____, Decode("Þ", "S`:æ5«Õ3+\b")));
 					}
-					else if (node.Value.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx._x__x_x_x___x__x_x_x_xx_)
+					else if (node.Value.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
 					{
 						depth--;
 						stringBuilder.Append(new string('<', Math.Abs(depth)));
@@ -161,16 +161,16 @@ namespace Ixlerio.___xxx________xx_xxx___
 				return;
 			}
 			depth = 0;
-			LinkedListNode<_xxx___x_xx__x___x____x> redoNode = _redoEntries.Last;
+			LinkedListNode<TextEditAction> redoNode = _redoEntries.Last;
 			while (redoNode != null)
 			{
-				if (redoNode.Value.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx.__x____x__x_x_x__xx___xx)
+				if (redoNode.Value.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
 				{
 					depth++;
 					stringBuilder.Append(new string('>', Math.Abs(depth)));
 					stringBuilder.Append(string.Concat(redoNode.Value._x_x___xx__x_x_xx_x_____, Decode("^", "")));
 				}
-				else if (redoNode.Value.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx._x__x_x_x___x__x_x_x_xx_)
+				else if (redoNode.Value.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
 				{
 					depth--;
 					stringBuilder.Append(new string('<', Math.Abs(depth)));
@@ -185,15 +185,15 @@ namespace Ixlerio.___xxx________xx_xxx___
 			}
 		}
 
-		private _xx_x_____xxxx_x_____xx_ Apply(_xxx___x_xx__x___x____x entry, ___xx_____x_x_xx___x_xx_ origin, ___x_xxxxx_xx_x___xxx___ context)
+		private _xx_x_____xxxx_x_____xx_ Apply(TextEditAction entry, ___xx_____x_x_xx___x_xx_ origin, ___x_xxxxx_xx_x___xxx___ context)
 		{
 			bool firstResult;
 			bool secondResult;
-			if (entry.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx._x_x__x_xx____xx_x__x___)
+			if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind._x_x__x_xx____xx_x__x___)
 			{
 				return _document._x_x_xxxxxxx____xxx____(entry._x__xx_xx_xxx__xxx__xx_, entry._xx__xxxx_xx_x_x_______, origin, context, out firstResult, out secondResult, false, false);
 			}
-			if (entry.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx.__xxxxxx______x_x_x_xxx_)
+			if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind.__xxxxxx______x_x_x_xxx_)
 			{
 				_document._xxx_xx_x_x_x_xx__xxxx_x(entry._x__xx_xx_xxx__xxx__xx_, entry._x_xxxxx_xx________x__, origin, context, out secondResult);
 				return entry._x__xx_xx_xxx__xxx__xx_;
@@ -212,18 +212,18 @@ namespace Ixlerio.___xxx________xx_xxx___
 			return new string(chars);
 		}
 
-		public void Add(_xxx___x_xx__x___x____x entry, ___xx_____x_x_xx___x_xx_ origin)
+		public void Add(TextEditAction entry, ___xx_____x_x_xx___x_xx_ origin)
 		{
 			Add(entry, origin, insertIntoOpenGroup: false);
 		}
 
-		private void Add(_xxx___x_xx__x___x____x entry, ___xx_____x_x_xx___x_xx_ origin, bool insertIntoOpenGroup)
+		private void Add(TextEditAction entry, ___xx_____x_x_xx___x_xx_ origin, bool insertIntoOpenGroup)
 		{
-			if (insertIntoOpenGroup && (entry.____xx_x__x_xxxxx___xx != _x_x_x__xx___x___xxxxxxx.__x____x__x_x_x__xx___xx || origin != ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx))
+			if (insertIntoOpenGroup && (entry.____xx_x__x_xxxxx___xx != TextEditActionKind.__x____x__x_x_x__xx___xx || origin != ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx))
 			{
 				throw new InvalidOperationException(Decode("Knx:P\v_\\2 +u2\f\u0004\\\u001F\réøä»ÕÀÄß\u009Eµ¾¶¬\u0088\u0087\u009A\u0085ÝdogsNF", "\u0017}ï\u00836ØöfBO"));
 			}
-			if (entry.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx._x__x_x_x___x__x_x_x_xx_ && origin != ___xx_____x_x_xx___x_xx_.___xxxxx_x_x__xx_x__xxx_ && _undoEntries.Count((_xxx___x_xx__x___x____x other) => other.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx.__x____x__x_x_x__xx___xx && other._x_x___xx__x_x_xx_x_____ == entry._x_x___xx__x_x_xx_x_____) == 0)
+			if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_ && origin != ___xx_____x_x_xx___x_xx_.___xxxxx_x_x__xx_x__xxx_ && _undoEntries.Count((TextEditAction other) => other.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx && other._x_x___xx__x_x_xx_x_____ == entry._x_x___xx__x_x_xx_x_____) == 0)
 			{
 				throw new Exception(Decode("f@\u0016P%?11\t\t\tU/÷ëãìØÔÂÁËâ¯¿¢°\u0081Ì\u0084\u0093va0~z\u0005", "=ö)Ê\u0094Ü\u0095ßX") + entry._x_x___xx__x_x_xx_x_____);
 			}
@@ -234,13 +234,13 @@ namespace Ixlerio.___xxx________xx_xxx___
 			case ___xx_____x_x_xx___x_xx_._xxxxxx__xxx_xxx_xxxx___:
 			case ___xx_____x_x_xx___x_xx_.__xx_x__xx__xxx_x_:
 				{
-					LinkedListNode<_xxx___x_xx__x___x____x> groupStart = FindGroupStart(_undoEntries);
+					LinkedListNode<TextEditAction> groupStart = FindGroupStart(_undoEntries);
 					if (insertIntoOpenGroup && groupStart != null)
 					{
 						entry.__x_x__x__xx__xxx_x_____ = groupStart.Value.__x_x__x__xx__xxx_x_____;
 						_undoEntries.AddBefore(groupStart, entry);
 					}
-					else if (entry.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx._x__x_x_x___x__x_x_x_xx_ && _undoEntries.Last.Value.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx.__x____x__x_x_x__xx___xx)
+					else if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_ && _undoEntries.Last.Value.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
 					{
 						_undoEntries.RemoveLast();
 					}
@@ -269,17 +269,17 @@ namespace Ixlerio.___xxx________xx_xxx___
 			}
 		}
 
-		private static LinkedListNode<_xxx___x_xx__x___x____x> FindGroupStart(LinkedList<_xxx___x_xx__x___x____x> entries)
+		private static LinkedListNode<TextEditAction> FindGroupStart(LinkedList<TextEditAction> entries)
 		{
 			int depth = 0;
-			LinkedListNode<_xxx___x_xx__x___x____x> node = entries.Last;
+			LinkedListNode<TextEditAction> node = entries.Last;
 			while (node != null)
 			{
-				if (node.Value.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx.__x____x__x_x_x__xx___xx)
+				if (node.Value.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
 				{
 					depth++;
 				}
-				else if (node.Value.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx._x__x_x_x___x__x_x_x_xx_)
+				else if (node.Value.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
 				{
 					depth--;
 				}
@@ -294,13 +294,13 @@ namespace Ixlerio.___xxx________xx_xxx___
 
 		internal void BeginGroup(___x_xxxxx_xx_x___xxx___ context, string name, bool insertIntoOpenGroup = false)
 		{
-			Add(_xxx___x_xx__x___x____x.__xxx__x_xx__x__xxxxxxx_(context, name), ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx, insertIntoOpenGroup);
+			Add(TextEditAction.__xxx__x_xx__x__xxxxxxx_(context, name), ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx, insertIntoOpenGroup);
 			_groupDepth++;
 		}
 
 		internal void EndGroup(___x_xxxxx_xx_x___xxx___ context, string name)
 		{
-			Add(_xxx___x_xx__x___x____x._x_x__xxx_____xxxxxx(context, name), ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx);
+			Add(TextEditAction._x_x__xxx_____xxxxxx(context, name), ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx);
 			_groupDepth--;
 			if (_groupDepth < 0)
 			{
@@ -319,14 +319,14 @@ namespace Ixlerio.___xxx________xx_xxx___
 			get
 			{
 				int depth = 0;
-				LinkedListNode<_xxx___x_xx__x___x____x> node = _undoEntries.Last;
+				LinkedListNode<TextEditAction> node = _undoEntries.Last;
 				while (node != null)
 				{
-					if (node.Value.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx._x__x_x_x___x__x_x_x_xx_)
+					if (node.Value.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
 					{
 						depth--;
 					}
-					else if (node.Value.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx.__x____x__x_x_x__xx___xx)
+					else if (node.Value.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
 					{
 						depth++;
 						if (depth > 0)
@@ -342,14 +342,14 @@ namespace Ixlerio.___xxx________xx_xxx___
 
 		internal bool HasEntryMatching(_xx_x_____xxxx_x_____xx_ first, _xx_x_____xxxx_x_____xx_ second)
 		{
-			foreach (_xxx___x_xx__x___x____x entry in _undoEntries)
+			foreach (TextEditAction entry in _undoEntries)
 			{
 				if (entry._x_xx__x____x___xx_xx_x_(first, second))
 				{
 					return true;
 				}
 			}
-			foreach (_xxx___x_xx__x___x____x entry in _redoEntries)
+			foreach (TextEditAction entry in _redoEntries)
 			{
 				if (entry._x_xx__x____x___xx_xx_x_(first, second))
 				{
@@ -361,11 +361,11 @@ namespace Ixlerio.___xxx________xx_xxx___
 
 		internal void ShiftEntries(_xx_x_____xxxx_x_____xx_ position, int offset)
 		{
-			foreach (_xxx___x_xx__x___x____x entry in _undoEntries)
+			foreach (TextEditAction entry in _undoEntries)
 			{
 				entry.___x______x__x__xxx__x_(position, offset);
 			}
-			foreach (_xxx___x_xx__x___x____x entry in _redoEntries)
+			foreach (TextEditAction entry in _redoEntries)
 			{
 				entry.___x______x__x__xxx__x_(position, offset);
 			}
@@ -377,21 +377,21 @@ namespace Ixlerio.___xxx________xx_xxx___
 			DiscardThrough(_redoEntries, first, second);
 		}
 
-		private void DiscardThrough(LinkedList<_xxx___x_xx__x___x____x> entries, _xx_x_____xxxx_x_____xx_ first, _xx_x_____xxxx_x_____xx_ second)
+		private void DiscardThrough(LinkedList<TextEditAction> entries, _xx_x_____xxxx_x_____xx_ first, _xx_x_____xxxx_x_____xx_ second)
 		{
 			int depth = 0;
-			LinkedListNode<_xxx___x_xx__x___x____x> groupNode = null;
-			LinkedListNode<_xxx___x_xx__x___x____x> cutNode = null;
-			LinkedListNode<_xxx___x_xx__x___x____x> node = entries.Last;
+			LinkedListNode<TextEditAction> groupNode = null;
+			LinkedListNode<TextEditAction> cutNode = null;
+			LinkedListNode<TextEditAction> node = entries.Last;
 			while (node != null)
 			{
-				_xxx___x_xx__x___x____x entry = node.Value;
+				TextEditAction entry = node.Value;
 				int previousDepth = depth;
-				if (entry.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx.__x____x__x_x_x__xx___xx)
+				if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
 				{
 					depth++;
 				}
-				else if (entry.____xx_x__x_xxxxx___xx == _x_x_x__xx___x___xxxxxxx._x__x_x_x___x__x_x_x_xx_)
+				else if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
 				{
 					depth--;
 				}
@@ -423,9 +423,9 @@ namespace Ixlerio.___xxx________xx_xxx___
 			}
 		}
 
-		private void RemoveThrough(LinkedList<_xxx___x_xx__x___x____x> entries, LinkedListNode<_xxx___x_xx__x___x____x> node)
+		private void RemoveThrough(LinkedList<TextEditAction> entries, LinkedListNode<TextEditAction> node)
 		{
-			LinkedListNode<_xxx___x_xx__x___x____x> next = node.Next;
+			LinkedListNode<TextEditAction> next = node.Next;
 			if (next == null)
 			{
 				entries.Clear();

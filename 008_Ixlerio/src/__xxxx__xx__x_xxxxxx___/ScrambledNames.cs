@@ -5,7 +5,7 @@
 // unqualified, by CalsaVia.ContainerBox, CalsaVia.EncodedDiffArgs and Ixlerio.Styling.StyleScopes (the same
 // version of the editor).
 global using __xxx_x___x__xxx__x_x_xx = Ixlerio.TextModel.TextPosition;
-global using ____x_x_xxx__xx___x__x_x = Ixlerio.__xxxx__xx__x_xxxxxx___.____x_x_xxx__xx___x__x_x;
+global using ContainerBoxState = Ixlerio.__xxxx__xx__x_xxxxxx___.ContainerBoxState;
 using System;
 
 namespace Ixlerio.__xxxx__xx__x_xxxxxx___
@@ -17,7 +17,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 
     // The state a CalsaVia.ContainerBox holds (copied, and locked when the bool is true): outer and inner start
     // and end, anchor, the range, and whether it is closed and valid.
-    public class ____x_x_xxx__xx___x__x_x
+    public class ContainerBoxState
     {
         public __xxx_x___x__xxx__x_x_xx _____x___x__xxx_xxxx_x = new __xxx_x___x__xxx__x_x_xx(0, 0);
         public __xxx_x___x__xxx__x_x_xx _xx___x_xx___x___x__x__x = new __xxx_x___x__xxx__x_x_xx(0, 0);
@@ -30,11 +30,11 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
         public bool _xx_xx__x___x_xx___xxxx;
         public readonly bool IsLocked;
 
-        public ____x_x_xxx__xx___x__x_x()
+        public ContainerBoxState()
         {
         }
 
-        public ____x_x_xxx__xx___x__x_x(____x_x_xxx__xx___x__x_x source, bool locked)
+        public ContainerBoxState(ContainerBoxState source, bool locked)
         {
             _____x___x__xxx_xxxx_x = source._____x___x__xxx_xxxx_x;
             _xx___x_xx___x___x__x__x = source._xx___x_xx___x___x__x__x;

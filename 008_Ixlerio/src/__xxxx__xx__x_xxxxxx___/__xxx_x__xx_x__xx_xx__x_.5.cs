@@ -64,7 +64,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
             start = _x_x_xxx__xx___x____x_(start, _x_x_x_x_x_xxxx_x____x_x.__xx_xxxx__x__xxx_xx__x, false, false, false, false);
             end = _x_x_xxx__xx___x____x_(end, _x_x_x_x_x_xxxx_x____x_x.__xx_xxx__x__x_x_____xx_, false, false, false, false);
 
-            var range = new ____x_x_xxx__xx___x__x_x();
+            var range = new ContainerBoxState();
             range.__xxxxx_xx_xx_x__x__x_xx = caretAtStart ? start : end;
 
             // reverse selection after operation?

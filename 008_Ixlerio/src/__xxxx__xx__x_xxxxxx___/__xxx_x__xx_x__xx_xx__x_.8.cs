@@ -139,7 +139,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
                     lineText = $"{lineText}{'\uF406'}{suffix}{'\uF406'}";
                     _x__x___xx_____xx____x_x(end.___x____x__x__x_x_xx__x_, lineText);
                 }
-                _xxxx___xx__x_xxxx_x_x__(end.___x____x__x__x_x_xx__x_, _x_xx__xxxx_x__xx____xxx.___xxxxx_xx_xxx___x_x_, new _xx___x___xxx_xx_xx_xx_(new ____x_x_xxx__xx___x__x_x()));
+                _xxxx___xx__x_xxxx_x_x__(end.___x____x__x__x_x_xx__x_, _x_xx__xxxx_x__xx____xxx.___xxxxx_xx_xxx___x_x_, new _xx___x___xxx_xx_xx_xx_(new ContainerBoxState()));
             }
         }
 

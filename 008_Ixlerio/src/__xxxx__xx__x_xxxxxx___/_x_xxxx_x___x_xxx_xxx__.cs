@@ -154,7 +154,7 @@ public class _x_xxxx_x___x_xxx_xxx__
         {
             __x_x_xxxx_x__xx_xxx_xxx._xxxx___xx__x_xxxx_x_x__(_x_x____x_xxxxxxx____x_x,
                 _x_xx__xxxx_x__xx____xxx.___xxxxx_xx_xxx___x_x_,
-                new _xx___x___xxx_xx_xx_xx_(new ____x_x_xxx__xx___x__x_x()));
+                new _xx___x___xxx_xx_xx_xx_(new ContainerBoxState()));
         }
     }
     

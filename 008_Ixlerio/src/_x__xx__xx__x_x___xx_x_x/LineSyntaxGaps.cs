@@ -1,4 +1,4 @@
-// Gap: the types and members that the notes engine's line syntax ___xx___xxxxx__xxx____x (the Markdown line parser of the
+// Gap: the types and members that the notes engine's line syntax MarkdownLineParser (the Markdown line parser of the
 // text model _xx_xx_x_x__x__xx_xx_xx, this folder) and the text model call and no file declares under these names
 // (the model's own core is in TextModelGaps.cs). Where the tree holds
 // the thing under another name it is joined to that (alignment: Ixlerio.TextAlignment;
@@ -19,7 +19,7 @@ namespace Ixlerio
 {
     // The style of a line: Ixlerio.BlockType's members and numbers (the parser counts on H1..H6 in a row and on the
     // bullets at 10..13), with the fence and the Header1..Header6 names the text model's parts call, which BlockType lacks.
-    public enum ___xx_xx_x_xx____xxxxx_x
+    public enum LineType
     {
         Unknown = 0,
         Normal = 1,
@@ -45,7 +45,7 @@ namespace Ixlerio
 namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 {
     // The kinds of markup a parsed line marks (MarkdownParser's MarkupType): each token says where one kind starts or ends.
-    public enum _x__xxxxxxxx__xx__xx__x_
+    public enum MarkupType
     {
         _x_x__x_xx_x_x_x_xx_xxxx,
         __xx_xxx_______xxx____x_,
@@ -86,22 +86,22 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // An inline markup (MarkupDefinition): its opening and closing marker, its kind, whether it also counts outside
     // Markdown, whether its markers must stand at word edges, whether it closes at the next space, whether spacing
     // inside it is allowed (the parser hands the last three to its marker-pair search in that order).
-    public class _xxx_xxx__x____xx__x
+    public class MarkupDefinition
     {
         public readonly bool _xx___x_x_xx_x____xx_xx_;
         public readonly string __xxx____x_x__xxx_x__;
         public readonly string _xx_xxxxxxxxx____x_x____;
-        public readonly _x__xxxxxxxx__xx__xx__x_ _______xx__x________x_x;
+        public readonly MarkupType _______xx__x________x_x;
         public readonly bool _xx__xxxx_x_x____xx__x__;
         public readonly bool __xx___x__xxxxxxx__x_x;
         public readonly bool _x_xxxxx_xxxx__x_xxx_xx_;
 
-        public _xxx_xxx__x____xx__x(bool plainText, string marker, _x__xxxxxxxx__xx__xx__x_ type, bool wordEdges, bool closeAtSpace, bool ignoreSpacing)
+        public MarkupDefinition(bool plainText, string marker, MarkupType type, bool wordEdges, bool closeAtSpace, bool ignoreSpacing)
             : this(plainText, marker, marker, type, wordEdges, closeAtSpace, ignoreSpacing)
         {
         }
 
-        public _xxx_xxx__x____xx__x(bool plainText, string open, string close, _x__xxxxxxxx__xx__xx__x_ type, bool wordEdges, bool closeAtSpace, bool ignoreSpacing)
+        public MarkupDefinition(bool plainText, string open, string close, MarkupType type, bool wordEdges, bool closeAtSpace, bool ignoreSpacing)
         {
             _xx___x_x_xx_x____xx_xx_ = plainText;
             __xxx____x_x__xxx_x__ = open;
@@ -116,15 +116,15 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // A markup token (MarkupTag): where a kind of markup starts or ends in the line, with a link target and a value.
     // Positions found in the line with code spans shortened are moved back by what was removed before them; tokens
     // sort by position, an end before a start at the same place.
-    public struct __xxx__x__xxxx_xx__x_x_x : IComparable<__xxx__x__xxxx_xx__x_x_x>
+    public struct MarkupTag : IComparable<MarkupTag>
     {
-        public readonly _x__xxxxxxxx__xx__xx__x_ _xxx_x_x_x_x_xxx__x_x_xx;
+        public readonly MarkupType _xxx_x_x_x_x_xxx__x_x_xx;
         public readonly int ___x__x_x______x_;
         public readonly bool _x_x__x_x____x_xxxxx_;
         public readonly string _xxx____xxx_xx_xx_xxx_xx;
         public readonly string __xx___x____xxxxxx___xx_;
 
-        public __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_ type, int position, bool isStart, string link, string value)
+        public MarkupTag(MarkupType type, int position, bool isStart, string link, string value)
         {
             _xxx_x_x_x_x_xxx__x_x_xx = type;
             ___x__x_x______x_ = position;
@@ -133,12 +133,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             __xx___x____xxxxxx___xx_ = value;
         }
 
-        public __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_ type, int position, List<Tuple<int, int>> removedSections, bool isStart, string link, string value)
+        public MarkupTag(MarkupType type, int position, List<Tuple<int, int>> removedSections, bool isStart, string link, string value)
             : this(type, position + removedSections.Where(section => section.Item1 < position).Sum(section => section.Item2), isStart, link, value)
         {
         }
 
-        public int CompareTo(__xxx__x__xxxx_xx__x_x_x other)
+        public int CompareTo(MarkupTag other)
         {
             if (___x__x_x______x_ != other.___x__x_x______x_)
             {
@@ -150,7 +150,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     }
 
     // The bullet a line starts with (BulletKind).
-    public enum ___xxxx_x____x__xx_xxx_
+    public enum BulletKind
     {
         ______x_x_x_x_x__xxx_xxx,
         __x_x__xx____xxx__xx,
@@ -234,7 +234,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // IxlerioUtils.2.cs holds them and is not built): replace one group of each match, split on one group, the
     // web-address test. The address, mail and domain expressions are hidden text where the utilities hold them: left
     // unset, they match nothing.
-    public static class __xxx___xx_x___x_xxxx__x
+    public static class MarkdownRegexHelper
     {
         private static readonly Regex Nothing = new Regex("(?!)", RegexOptions.Compiled);
 
@@ -299,7 +299,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // The parser settings the line parser and the text model read (MarkdownParser's ParserSettings.ParagraphDetection,
     // ExtendedAutoLinks, AutoLinksAlways, and the model's markup set and first alignment): nothing in the tree sets them,
     // the flags stay false and the alignment is the default one.
-    public static class _______xx_x___xx__xxx___
+    public static class MarkdownParserSettings
     {
         public static bool _____xx_x_x_x____x__xxx_;
         public static bool _x_xxxxx__xxxxxxxx_x_xx_;
@@ -395,7 +395,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 {
     // The indents of bullet lines the line parser lays out (MarkdownParser's LayoutMetrics), in points: no file gives
     // them; the indent step is PreferencesWindow's 20, the others chosen here.
-    public static class __x_x_xx__x__x__x____x_x
+    public static class MarkdownLayoutMetrics
     {
         public const float _xx__xx_x__xxxxxx_ = 0;
         public const float ___x_x___x__xx________x_ = 20;

@@ -420,10 +420,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public bool ____xx_x______xx__xxx___(int line) => _x____x_____x_x_x_xxx_x.Count(boundary => boundary <= line) % 2 == 1;
 
         // A line is a table row.
-        public bool __x__x__xx___x___xx_(int line) => line >= 0 && line < _x_x___xx_x__xxxxx_x_ && ___xx___xxxxx__xxx____x._xxxx____xx_xxx___xxx_xx(___xx__x_xxxxxx_________(line), out _);
+        public bool __x__x__xx___x___xx_(int line) => line >= 0 && line < _x_x___xx_x__xxxxx_x_ && MarkdownLineParser._xxxx____xx_xxx___xxx_xx(___xx__x_xxxxxx_________(line), out _);
 
         // The line after this one is a numbered item.
-        private bool ___xxx___xxx_xxx_xxxx_x_(int line) => line + 1 < _x_x___xx_x__xxxxx_x_ && ___xx___xxxxx__xxx____x._x____xxx___x_xxxx__x___(___xx__x_xxxxxx_________(line + 1));
+        private bool ___xxx___xxx_xxx_xxxx_x_(int line) => line + 1 < _x_x___xx_x__xxxxx_x_ && MarkdownLineParser._x____xxx___x_xxxx__x___(___xx__x_xxxxxx_________(line + 1));
 
         // Text typed into a table row stays on its line.
         public bool _x__x_xxx____x__xxxxx___(____xxx_xx__x_x__xxx____ position) => __x__x__xx___x___xx_(position.__xx___x_x__x_x_xxxxx___);
@@ -514,9 +514,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             string text = _xxx__x__xxx__xxxxxx_xxx[line];
             _x__xx__xx__xx__x_x___xx record = _xx_x_x_x__xxx____x__xx_[line];
-            int heading = ___xx___xxxxx__xxx____x._xxxxx_x_x____xx_x_x_xx(text);
+            int heading = MarkdownLineParser._xxxxx_x_x____xx_x_x_xx(text);
             record.__x________x_xxxx___xx__ = heading > 0 ? __x_x__x_xx_x_x_x_x_x___.___x__xx__x_xxx_x_xxxxx_ : __x_x__x_xx_x_x_x_x_x___.None;
-            record._x_x_____xxx____xx__x__ = heading > 0 ? heading : 7 + ___xx___xxxxx__xxx____x.___x_xx_xxx____xxxxx_(text);
+            record._x_x_____xxx____xx__x__ = heading > 0 ? heading : 7 + MarkdownLineParser.___x_xx_xxx____xxxxx_(text);
         }
 
         // The first and last line of a block.
@@ -567,10 +567,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         // The markup tokens of a line.
-        private List<__xxx__x__xxxx_xx__x_x_x> ____xxxx_xx_x_x_____xx_(string text, bool isCode, bool ignoreSpacing)
+        private List<MarkupTag> ____xxxx_xx_x_x_____xx_(string text, bool isCode, bool ignoreSpacing)
         {
-            ___xx_xx_x_xx____xxxxx_x style = isCode ? ___xx_xx_x_xx____xxxxx_x.Code : ___xx___xxxxx__xxx____x._x_x_xx_xxxx_x___x_x_x(text, false, out _, out int level, out int keyLength, out _, __xx__x_x_x_xx___x_x__x);
-            return ___xx___xxxxx__xxx____x.____________xxxx___xx___(text, style, 0, 0, ___xxxxxxx__x_x_x___x_x_, true, ignoreSpacing, -1);
+            LineType style = isCode ? LineType.Code : MarkdownLineParser._x_x_xx_xxxx_x___x_x_x(text, false, out _, out int level, out int keyLength, out _, __xx__x_x_x_xx___x_x__x);
+            return MarkdownLineParser.____________xxxx___xx___(text, style, 0, 0, ___xxxxxxx__x_x_x___x_x_, true, ignoreSpacing, -1);
         }
 
         // A position snapped into the text (Document.Snap of the other versions): onto an existing line and within its

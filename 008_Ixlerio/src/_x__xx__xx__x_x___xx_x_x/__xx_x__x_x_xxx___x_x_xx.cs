@@ -26,7 +26,7 @@ public partial class __xx_x__x_x_xxx___x_x_xx
             paragraph._______xxxx__x_x__xx_x_x.__x_xx__x__xxx_xx_xxxx__ != __xx_x_xx_xx______xx_xxx._x_xx_xxxxx___xx_x___x__)
         {
             result.Append(
-                ___xx___xxxxx__xxx____x
+                MarkdownLineParser
                     ._x___x_x_x____x__x_xxx_x(paragraph._______xxxx__x_x__xx_x_x.__x_xx__x__xxx_xx_xxxx__));
         }
 
@@ -276,7 +276,7 @@ public partial class __xx_x__x_x_xxx___x_x_xx
                 result.Append(_xxx___xx__x_x_x_xx__("\u008DÚÍø", "`¤\u0001«\u0008Ö"));
 
             if (current._x_x_xxxx__xx__)
-                result.Append(___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_);
+                result.Append(MarkdownLineParser.__x__x_x___xxxx__x___x_);
 
             if (current._x_x__xxx_x_xxxx_xx____x)
                 result.Append(_xxx___xx__x_x_x_xx__("\r\n\u0003", "\x39⡩༬㌪㭒欐顱齭亐㢴稻Ḳग़槯锿ś군ц䗸枙玑烲×㹮먌㍋ꠚ遏쉚碘뻞罰ܳ䧹彫⠀㖣ᖏܪ륺ᖟ뛛輈㸯_꿲겔㊍㒃㴼ﱜẆꭿ㶜㬈㰊ⵐ蛌㥐㻄"));
@@ -411,7 +411,7 @@ public partial class __xx_x__x_x_xxx___x_x_xx
             extra._x____xx_x__x_xxxxx__x_(terminator);
             result.Add(extra);
 
-            if (___xx___xxxxx__xxx____x._x_xxx_xx_xx__x__x_xxxx(
+            if (MarkdownLineParser._x_xxx_xx_xx__x__x_xxxx(
                     __xx_x_xx_xx______xx_xxx.___xx__x_xxxxxx_________(paragraphs.Last()._xxx___xx__xx__xx__x__x_ + 1)))
             {
                 var trailing = new __xxxx__x_x__x_x_____x_(new __xxxxxx__xxx_x_x_x___(), result.Last()._xxx___xx__xx__xx__x__x_ + 1);

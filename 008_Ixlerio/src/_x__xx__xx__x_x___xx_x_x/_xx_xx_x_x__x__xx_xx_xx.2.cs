@@ -23,9 +23,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 bool include = line == lineIndex;
                 if (!include)
                 {
-                    include = ___xx___xxxxx__xxx____x._x_x_xx_xxxx_x___x_x_x(text, __x__x__xx___x___xx_(line), out _, out _, out _, out _, null) switch
+                    include = MarkdownLineParser._x_x_xx_xxxx_x___x_x_x(text, __x__x__xx___x___xx_(line), out _, out _, out _, out _, null) switch
                     {
-                        ___xx_xx_x_xx____xxxxx_x.Normal or ___xx_xx_x_xx____xxxxx_x.HR => false,
+                        LineType.Normal or LineType.HR => false,
                         _ => true
                     };
                 }
@@ -51,13 +51,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             StringBuilder builder = new();
             for (int i = (ancestors.Count - 1); i >= 0; i--)
             {
-                string body = ___xx___xxxxx__xxx____x._xxxx__xxxx_xx_xxxxx___x(ancestors[i], out ___xx_xx_x_xx____xxxxx_x kind, out string prefix);
+                string body = MarkdownLineParser._xxxx__xxxx_xx_xxxxx___x(ancestors[i], out LineType kind, out string prefix);
                 builder.Append(new string('\t', indent++) + (kind switch
                 {
-                    ___xx_xx_x_xx____xxxxx_x.Fence or ___xx_xx_x_xx____xxxxx_x.Table or ___xx_xx_x_xx____xxxxx_x.Code => prefix,
+                    LineType.Fence or LineType.Table or LineType.Code => prefix,
                     _ => __xx_xx_x__xxx_x_xxx___("\u0017d", ""),
                 }));
-                if (kind == ___xx_xx_x_xx____xxxxx_x.Code || ____xx_x______xx__xxx___(lineIndex))
+                if (kind == LineType.Code || ____xx_x______xx__xxx___(lineIndex))
                 {
                     builder.Append(__xx_xx_x__xxx_x_xxx___("\u0097", "3Ôè\u0007ü@¿â\u001C\u009A\"º\u000C") + body.Trim() + __xx_xx_x__xxx_x_xxx___("ñ", "\u0007(¯²ð"));
                 }
@@ -157,7 +157,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                              baseId == hiLimit, source, context));
             }
 
-            if (___xx___xxxxx__xxx____x._x__x__xxxxxxx_x__x____(___xx__x_xxxxxx_________(line)))
+            if (MarkdownLineParser._x__x__xxxxxxx_x__x____(___xx__x_xxxxxx_________(line)))
             {
                 _xxx_x_xxx___x_xx__xxx_();
             }
@@ -305,15 +305,15 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 int newLength; int delta;
                 if (source == ______xxxxx___x_x____x_.__x__x_______x__x____xx)
                 {
-                    if ((text == __xx_xx_x__xxx_x_xxx___("\u0015", "") || text == ___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_) && __x_____xxxxxxx__x__x__ && !recursive)
+                    if ((text == __xx_xx_x__xxx_x_xxx___("\u0015", "") || text == MarkdownLineParser.__x__x_x___xxxx__x___x_) && __x_____xxxxxxx__x__x__ && !recursive)
                     {
                         string before;
                         string after;
                         ____xxx_xx__x_x__xxx____ cellStart;
-                        if (___xx___xxxxx__xxx____x._xxxx____xx_xxx___xxx_xx(lineText, out int pipeCount) || ___xx___xxxxx__xxx____x._xxxx____xx_xxx___xxx_xx(newText, out _))
+                        if (MarkdownLineParser._xxxx____xx_xxx___xxx_xx(lineText, out int pipeCount) || MarkdownLineParser._xxxx____xx_xxx___xxx_xx(newText, out _))
                         {
                             int rowEnd = lineText.Length;
-                            _xxxx___xxx__x___xxx_ marker = ___xx___xxxxx__xxx____x._x__x__x__xxxxx___xx_x_x(lineText, out _, out _);
+                            _xxxx___xxx__x___xxx_ marker = MarkdownLineParser._x__x__x__xxxxx___xx_x_x(lineText, out _, out _);
                             if (marker != null)
                                 rowEnd = lineText.Remove(lineText.LastIndexOf(marker.ToString())).Length;
                             if (position.____x_xxx_xxxxx___xxxx__ == rowEnd)
@@ -338,16 +338,16 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                             }
                             else
                             {
-                                string plainLine = ___xx___xxxxx__xxx____x.___xxxxxx_____x__xx____x(lineText);
+                                string plainLine = MarkdownLineParser.___xxxxxx_____x__xx____x(lineText);
                                 int cellFrom = plainLine.LastIndexOf('|', position.____x_xxx_xxxxx___xxxx__ - 1);
                                 int cellTo = plainLine.IndexOf('|', position.____x_xxx_xxxxx___xxxx__);
                                 if (cellFrom != -1 && cellTo != -1 && cellFrom < position.____x_xxx_xxxxx___xxxx__)
                                 {
                                     cellFrom++;
-                                    int breakBefore = plainLine.LastIndexOf(___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_, position.____x_xxx_xxxxx___xxxx__);
+                                    int breakBefore = plainLine.LastIndexOf(MarkdownLineParser.__x__x_x___xxxx__x___x_, position.____x_xxx_xxxxx___xxxx__);
                                     if (breakBefore != -1)
                                     {
-                                        breakBefore += ___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_.Length;
+                                        breakBefore += MarkdownLineParser.__x__x_x___xxxx__x___x_.Length;
                                     }
 
                                     if (breakBefore > cellFrom)
@@ -355,7 +355,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                                         cellFrom = breakBefore;
                                     }
 
-                                    int breakAfter = plainLine.IndexOf(___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_, position.____x_xxx_xxxxx___xxxx__);
+                                    int breakAfter = plainLine.IndexOf(MarkdownLineParser.__x__x_x___xxxx__x___x_, position.____x_xxx_xxxxx___xxxx__);
                                     if (breakAfter != -1 && breakAfter < cellTo)
                                     {
                                         cellTo = breakAfter;
@@ -381,11 +381,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         }
                         if (cellStart != ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
                         {
-                            string prefix = ___xx___xxxxx__xxx____x._x_xxxxxxxx_x_____x__x__(before);
+                            string prefix = MarkdownLineParser._x_xxxxxxxx_x_____x__x__(before);
                             if (prefix.Length > 0)
                             {
                                 handled = true;
-                                if (before.Length == prefix.Length && after.Length == 0 && !___xx___xxxxx__xxx____x._x__xx_x___xx__x_xxxx_xx(prefix))
+                                if (before.Length == prefix.Length && after.Length == 0 && !MarkdownLineParser._x__xx_x___xx__x_xxxx_xx(prefix))
                                 {
                                     _xxx_x_x__x___xx_xx_x_(cellStart, prefix.Length, source, context, out _);
                                     return cellStart;

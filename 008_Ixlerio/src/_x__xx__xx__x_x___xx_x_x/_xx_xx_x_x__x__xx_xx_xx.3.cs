@@ -27,7 +27,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
           lineInfo._x_x_____xxx____xx__x__ < minLevel)
         {
           minLevel = lineInfo._x_x_____xxx____xx__x__;
-          minIndent = ___xx___xxxxx__xxx____x._xxxxx_x_x____xx_x_x_xx(___xx__x_xxxxxx_________(line));
+          minIndent = MarkdownLineParser._xxxxx_x_x____xx_x_x_xx(___xx__x_xxxxxx_________(line));
         }
       }
       int
@@ -39,27 +39,27 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
           if (line >= startLine)
             {
               if (builder.Length > 0)
-                builder.Append(___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_);
+                builder.Append(MarkdownLineParser.__x__x_x___xxxx__x___x_);
               string
                 text = ___xx__x_xxxxxx_________(line);
               int
-                indent = ___xx___xxxxx__xxx____x._xxxxx_x_x____xx_x_x_xx(text);
+                indent = MarkdownLineParser._xxxxx_x_x____xx_x_x_xx(text);
               string
-                content = ___xx___xxxxx__xxx____x._xxxx__xxxx_xx_xxxxx___x(text, out ___xx_xx_x_xx____xxxxx_x _, out string _);
+                content = MarkdownLineParser._xxxx__xxxx_xx_xxxxx___x(text, out LineType _, out string _);
               string[] parts = content.Split(new string[]{__xx_xx_x__xxx_x_xxx___("²÷î\u009D", "\u0088aLX\u0091}")},
                     StringSplitOptions.RemoveEmptyEntries);
               for (int partIndex = 0; partIndex < parts.Length; partIndex++)
               {
                 content = parts[partIndex];
                 if (partIndex > 0)
-                  builder.Append(___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_);
+                  builder.Append(MarkdownLineParser.__x__x_x___xxxx__x___x_);
                 string
                   anchor;
                 for (int level = minIndent; level < indent; level++)
                   builder.Append(__xx_xx_x__xxx_x_xxx___("ÝÊ", "¹7Hª"));
                 if (indent == minIndent)
                 {
-                  content = __xxx___xx_x___x_xxxx__x.__x___xx___x___x_xx___(content);
+                  content = MarkdownRegexHelper.__x___xx___x___x_xx___(content);
                   content = __xx_xx_x__xxx_x_xxx___("\u007Fv", "") + content.Trim() + __xx_xx_x__xxx_x_xxx___("ÏÆ", "");
                 }
                 while (true)

@@ -20,7 +20,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 bool markerWritten = false;
                 StringBuilder html = new StringBuilder();
                 html.Append(__xx_xx_x__xxx_x_xxx___("´üæüÊ\u008BÑÕ¡´½èþ", "Ó\u009Cc´y"));
-                ___xx_xx_x_xx____xxxxx_x lastMode = ___xx_xx_x_xx____xxxxx_x.Unknown;
+                LineType lastMode = LineType.Unknown;
                 for (int line = firstLine; line <= lastLine; line++)
                 {
                     var text = ___xx__x_xxxxxx_________(line);
@@ -36,20 +36,20 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     _xx_xxxx__x___x_xx_x_x_x align = _xx_xxxx__x___x_xx_x_x_x.Unknown;
                     int sizeToApply = 0;
                     int skippedWhitespaces = 0;
-                    var curMode = ____xx_x______xx__xxx___(line) ? ___xx_xx_x_xx____xxxxx_x.Code : ___xx___xxxxx__xxx____x._x_x_xx_xxxx_x___x_x_x(text, __x__x__xx___x___xx_(line), out align, out headerOrder, out sizeToApply, out skippedWhitespaces, new Func<___xx_xx_x_xx____xxxxx_x, _xx_xxxx__x___x_xx_x_x_x>(__xx__x_x_x_xx___x_x__x));
+                    var curMode = ____xx_x______xx__xxx___(line) ? LineType.Code : MarkdownLineParser._x_x_xx_xxxx_x___x_x_x(text, __x__x__xx___x___xx_(line), out align, out headerOrder, out sizeToApply, out skippedWhitespaces, new Func<LineType, _xx_xxxx__x___x_xx_x_x_x>(__xx__x_x_x_xx___x_x__x));
 
-                    var allnodes = ___xx___xxxxx__xxx____x.____________xxxx___xx___(text, curMode, headerOrder, sizeToApply, ___xxxxxxx__x_x_x___x_x_, true, true, -1);
+                    var allnodes = MarkdownLineParser.____________xxxx___xx___(text, curMode, headerOrder, sizeToApply, ___xxxxxxx__x_x_x___x_x_, true, true, -1);
                     if (__x__x__xx___x___xx_(line))
-                        curMode = ___xx_xx_x_xx____xxxxx_x.Table;
+                        curMode = LineType.Table;
 
                     if (lastMode != curMode)
                     {
-                        if (lastMode != ___xx_xx_x_xx____xxxxx_x.Unknown)
+                        if (lastMode != LineType.Unknown)
                             html.Append(__xx_xx_x__xxx_x_xxx___("p|>\u0008\u001EQ", "×\u0095±-mÕ@ã"));
-                        var type = (curMode == ___xx_xx_x_xx____xxxxx_x.Code || curMode == ___xx_xx_x_xx____xxxxx_x.Table) ? __xx_xx_x__xxx_x_xxx___("&~d~NES_[&'nx\u0007\t\u0003\u0005\u0018¦", "ø\u0007\u0096o»0U´[ç\u001F®L") : null;
-                        var id = (curMode == ___xx_xx_x_xx____xxxxx_x.Code
-                                    || (curMode >= ___xx_xx_x_xx____xxxxx_x.Header1 && curMode <= ___xx_xx_x_xx____xxxxx_x.Header6)
-                                    || curMode == ___xx_xx_x_xx____xxxxx_x.Table)
+                        var type = (curMode == LineType.Code || curMode == LineType.Table) ? __xx_xx_x__xxx_x_xxx___("&~d~NES_[&'nx\u0007\t\u0003\u0005\u0018¦", "ø\u0007\u0096o»0U´[ç\u001F®L") : null;
+                        var id = (curMode == LineType.Code
+                                    || (curMode >= LineType.Header1 && curMode <= LineType.Header6)
+                                    || curMode == LineType.Table)
                                     ? __xx_xx_x__xxx_x_xxx___("", "") + curMode
                                     : null;
 
@@ -142,7 +142,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     lastMode = curMode;
                 }
 
-                if (lastMode != ___xx_xx_x_xx____xxxxx_x.Unknown)
+                if (lastMode != LineType.Unknown)
                     html.Append(__xx_xx_x__xxx_x_xxx___("\u00A0\u008CÎØÎ\u0081", "Bs\u009FGkÎÈìx\u0006"));
                 html.Append(__xx_xx_x__xxx_x_xxx___("", "ÞV|+!\u0084®E\u0011"));
 

@@ -17,7 +17,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Find lines whose number is after the first number and up to and including the second one.
         /// </summary>
-        private __xxx__x__xxxx_xx__x_x_x[] ___x_xx__xx_xx_xxx____x_(IEnumerable<__xxx__x__xxxx_xx__x_x_x> lines, int afterNumber, int upToNumber)
+        private MarkupTag[] ___x_xx__xx_xx_xxx____x_(IEnumerable<MarkupTag> lines, int afterNumber, int upToNumber)
         {
             int count = 0;
             foreach (var t_line in lines)
@@ -29,7 +29,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 }
             }
 
-            var result = new __xxx__x__xxxx_xx__x_x_x[count];
+            var result = new MarkupTag[count];
             var index = 0;
             foreach (var t_line in lines)
             {
@@ -45,7 +45,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Filter by number and by start/end flag.
         /// </summary>
-        private __xxx__x__xxxx_xx__x_x_x[] _____x_x_x___x_x___x__(List<__xxx__x__xxxx_xx__x_x_x> lines, int number, bool isStart)
+        private MarkupTag[] _____x_x_x___x_x___x__(List<MarkupTag> lines, int number, bool isStart)
         {
             int count = 0;
             foreach (var t_line in lines)
@@ -57,7 +57,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 }
             }
 
-            var result = new __xxx__x__xxxx_xx__x_x_x[count];
+            var result = new MarkupTag[count];
             var index = 0;
             foreach (var t_line in lines)
             {
@@ -73,16 +73,16 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Find the element that opens the task enclosing the given section start.
         /// </summary>
-        private __xxx__x__xxxx_xx__x_x_x? ___xx_x__xxx__xx__xxxxx_(__xxx__x__xxxx_xx__x_x_x sectionStart, List<__xxx__x__xxxx_xx__x_x_x> elements)
+        private MarkupTag? ___xx_x__xxx__xx__xxxxx_(MarkupTag sectionStart, List<MarkupTag> elements)
         {
-            __xxx__x__xxxx_xx__x_x_x? sectionEnd = null;
+            MarkupTag? sectionEnd = null;
 
             int depth = 0;
             int targetDepth = -1;
             for (int i = 0; i < elements.Count; i++)
             {
                 var parentCandidate = elements[i];
-                if (parentCandidate._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.__x___xx_______x____x_x_)
+                if (parentCandidate._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x___xx_______x____x_x_)
                 {
                     if (parentCandidate._x_x__x_x____x_xxxxx_) // startSection
                     {
@@ -113,7 +113,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             // Look backwards from the section end for the nearest opening task element.
             for (int i = elements.IndexOf(sectionEnd.Value) - 1; i >= 0; i--)
             {
-                if (elements[i]._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.__x_xxx__xxx_xx___xx_xx_
+                if (elements[i]._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_xxx__xxx_xx___xx_xx_
                     && elements[i]._x_x__x_x____x_xxxxx_)
                 {
                     return elements[i];
@@ -127,9 +127,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Get the HTML fragment for an element.
         /// </summary>
-        private string _x___x_xx______x__xxxx_x(__xxx__x__xxxx_xx__x_x_x element, __xxx__x__xxxx_xx__x_x_x? sectionStart, int address, _xx__xxxx_xxxxx_xxx_____._xxx__xxx_x__x_x_x_x__xx theme, string imagePrefix, string imageUrlBase, Func<string, bool> needsBackground)
+        private string _x___x_xx______x__xxxx_x(MarkupTag element, MarkupTag? sectionStart, int address, _xx__xxxx_xxxxx_xxx_____._xxx__xxx_x__x_x_x_x__xx theme, string imagePrefix, string imageUrlBase, Func<string, bool> needsBackground)
         {
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_._x_x__x_xx_x_x_x_xx_xxxx)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_x__x_xx_x_x_x_xx_xxxx)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("\u000E\u0016\"y", "\u0015:Ç\u001Bëk-p+¸±");
@@ -137,7 +137,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("\0!t", "\nÀ\u000BfÈ\u0018");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.__xx_xxx_______xxx____x_)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__xx_xxx_______xxx____x_)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("\u001B\u0001\\\u0002", "ÂÝï\u0096æÎ\u000C");
@@ -145,7 +145,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("(r\u001C", "");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_._x__x_____________xx_x)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x__x_____________xx_x)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("öþ\u00ADá", "");
@@ -153,7 +153,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("ôºè", "Ê^ÄÚe ");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.__x_xxx___xx_x________)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_xxx___xx_x________)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("\u0014\0E\u0003", "6kp\u0016¾dÐ¯õ\u0088");
@@ -161,7 +161,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("ºþª", "");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_._x__xxx___xxx_x____x_x_x)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x__xxx___xxx_x____x_x_x)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("Á*o|~D\u0016", "YÀ\nÙ;®");
@@ -169,7 +169,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("\u009BÍÚØ¦ô", "ßì\u00AD-É»ä\u0087È");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.__x_x_x_x____x__x_xxxx__)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_x_x_x____x__x_xxxx__)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("'\rZEG\0", "þ\u0016]¨´âÈl");
@@ -177,7 +177,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("A÷þâ§", "gXòÊ\u001E\u0088QDS\u00AD¢");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_._xxxx___x_x___x_x_xx_)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._xxxx___x_x___x_x_xx_)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("\u009E\u0086ÃÂÜû", "\u0090_êÇàcn\u009C}¤ì");
@@ -185,7 +185,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("ø¸§»Þ", "\u008AÕ!CM<9\u000Fj");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.___x_x__x_xxx____xxx_)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.___x_x__x_xxx____xxx_)
             {
                 string color = "";
                 if (needsBackground != null
@@ -200,7 +200,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("»ïµôÑÏ×\u0085\u009D", ",ï¢È\u007FÇM4") + element._xxx____xxx_xx_xx_xxx_xx + __xx_xx_x__xxx_x_xxx___("J", "") + color + __xx_xx_x__xxx_x_xxx___("@", "¢Ñ\u009EkÙ\u0004)4");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_._x_xx_x_x_x________xx__x && element._x_x__x_x____x_xxxxx_) // Open tag only, for images
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_xx_x_x_x________xx__x && element._x_x__x_x____x_xxxxx_) // Open tag only, for images
             {
                 if (imagePrefix != null
                     && element.__xx___x____xxxxxx___xx_.StartsWith(imagePrefix))
@@ -212,7 +212,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("\u0095ÙÚÙå¿¡¹ÜÊ", "Z§þ¨k;{") + element.__xx___x____xxxxxx___xx_ + __xx_xx_x__xxx_x_xxx___("", "");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.______x_____x____xx_x__ && element._x_x__x_x____x_xxxxx_) // Open tag only
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.______x_____x____xx_x__ && element._x_x__x_x____x_xxxxx_) // Open tag only
             {
                 var options = JsonConvert.DeserializeObject<_x__xxx__xx_xx_____xxx_>(element.__xx___x____xxxxxx___xx_.Replace(__xx_xx_x__xxx_x_xxx___("{", ""), ""));
                 if (options._xx___x_x_x___xxxxxxxx_x == SKColor.Empty)
@@ -229,7 +229,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     + __xx_xx_x__xxx_x_xxx___("\u0012`i\u007Fi", "\u00AD\u0013P*¢a\u009AÅ");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.__x___xx_______x____x_x_)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x___xx_______x____x_x_)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("\u0017\u001DJ0& k", "");
@@ -243,9 +243,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Get the markdown fragment for an element.
         /// </summary>
-        private string _xxx__xxx_x__x_x_x____(__xxx__x__xxxx_xx__x_x_x element)
+        private string _xxx__xxx_x__x_x_x____(MarkupTag element)
         {
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_._x_x__x_xx_x_x_x_xx_xxxx)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_x__x_xx_x_x_x_xx_xxxx)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("ÈÔa4", "");
@@ -253,7 +253,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("f\u0003V", "eZ(r\u0096\u0018I");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.__xx_xxx_______xxx____x_)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__xx_xxx_______xxx____x_)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("@¬ã¯", "");
@@ -261,7 +261,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___(".p\u001E", "Ì\u009A°ù\u0081Ps");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_._x__x_____________xx_x)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x__x_____________xx_x)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("9#f$", "¨Ó<L");
@@ -269,7 +269,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("Þ\u009CÎ", "<¸Ú\u0013ñÚ!.\u0004nùI");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.__x_xxx___xx_x________)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_xxx___xx_x________)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("\u008D\u0097Ìø", "Ù\u00AD4õe\u001D\\");
@@ -277,7 +277,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("T\u001CH", "\u0093Jõ\u0094ÐÈ\u0087@þÐøjW");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_._x__xxx___xxx_x____x_x_x)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x__xxx___xxx_x____x_x_x)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("mw<\t\t\u0011E", "");
@@ -285,7 +285,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("\u007F)><:X", "æ?~\u009EQð}\u000EßþßÇ");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.__x_x_x_x____x__x_xxxx__)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_x_x_x____x__x_xxxx__)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("RZ\u000Föú¯", "bTòÄ\\ê");
@@ -293,7 +293,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("!W^B\u0007", "ªÇø±B\u0015H");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_._xxxx___x_x___x_x_xx_)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._xxxx___x_x___x_x_xx_)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("`", "ö×]¶8L\u0019\u0007´\u00AD:");
@@ -301,7 +301,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("ì¤«\u0087Ò", "_³\u0012«Þ\u009EP");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.___x_x__x_xxx____xxx_)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.___x_x__x_xxx____xxx_)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("", "Ù¨Oý");
@@ -309,7 +309,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("", "µ¶P,X\u0087d\u0090ëv");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_._xxxx__xxxxxxxx____x_x)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._xxxx__xxxxxxxx____x_x)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("\u0098\u0084ÁÉ¡©ð", "i¶¹Êã\u0018/ùá¾¡");
@@ -317,7 +317,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___(" -->", "\u0005É\u0089ËWV");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_x__xx_xxxx____x_x___)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("×Ý\u008Aqia(", "");
@@ -325,7 +325,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("", "");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_._x_xx_x_x_x________xx__x)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_xx_x_x_x________xx__x)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("\0l9!91X", "");
@@ -333,7 +333,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("Ë\u008Dvlz;AEQDMxn:7\0\u000F\nTC", "i\tADõë\\\u001DÉ");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.______x_____x____xx_x__)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.______x_____x____xx_x__)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("Á*\u007Fc{O\u0016", "2\u0016\\Y²s#O\u0090Ëâ$\u0084");
@@ -341,7 +341,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("} -->", "É¬ÇlÅ\u001A");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.__x___xx_______x____x_x_)
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x___xx_______x____x_x_)
             {
                 if (!element._x_x__x_x____x_xxxxx_)
                     return __xx_xx_x__xxx_x_xxx___("0<iQIA\u0008", "\u008FÓH`'\u001E");
@@ -355,31 +355,31 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Markdown on task element.
         /// </summary>
-        private string ___xxx_x_x_xxx_x_xx__x_x(___xx_xx_x_xx____xxxxx_x style, out string prefix, out string checkbox)
+        private string ___xxx_x_x_xxx_x_xx__x_x(LineType style, out string prefix, out string checkbox)
         {
             prefix = null;
             checkbox = null;
             switch (style)
             {
-                case ___xx_xx_x_xx____xxxxx_x.Normal:
+                case LineType.Normal:
                     return __xx_xx_x__xxx_x_xxx___("\"", "");
-                case ___xx_xx_x_xx____xxxxx_x.BulletUnordered:
-                case ___xx_xx_x_xx____xxxxx_x.BulletOrdered:
+                case LineType.BulletUnordered:
+                case LineType.BulletOrdered:
                     return __xx_xx_x__xxx_x_xxx___("Ðª", "");
-                case ___xx_xx_x_xx____xxxxx_x.BulletTodo:
+                case LineType.BulletTodo:
                     checkbox = __xx_xx_x__xxx_x_xxx___("µ§«¹", "¼\u000By\u0080");
                     return __xx_xx_x__xxx_x_xxx___("\u009D\u0091", "cã\u0084&°\",F");
-                case ___xx_xx_x_xx____xxxxx_x.BulletDone:
+                case LineType.BulletDone:
                     checkbox = __xx_xx_x__xxx_x_xxx___("ÈÜÔ¤", "");
                     return __xx_xx_x__xxx_x_xxx___("95", "");
-                case ___xx_xx_x_xx____xxxxx_x.H1: // e.g. #
-                case ___xx_xx_x_xx____xxxxx_x.H2:
-                case ___xx_xx_x_xx____xxxxx_x.H3:
-                case ___xx_xx_x_xx____xxxxx_x.H4:
-                case ___xx_xx_x_xx____xxxxx_x.H5:
-                case ___xx_xx_x_xx____xxxxx_x.H6:
+                case LineType.H1: // e.g. #
+                case LineType.H2:
+                case LineType.H3:
+                case LineType.H4:
+                case LineType.H5:
+                case LineType.H6:
                     return __xx_xx_x__xxx_x_xxx___("æ", "") + ((char)('1' + (int)style - 2)).ToString();
-                case ___xx_xx_x_xx____xxxxx_x.HR:
+                case LineType.HR:
                     return __xx_xx_x__xxx_x_xxx___("¹ª", "¥Ìùeæ>\\Å");
                 default:
                     throw new Exception(__xx_xx_x__xxx_x_xxx___("ÿßÝÇ¶¨·¯\u0087\u008DÐ\u0087\u009FtlsiCYXcG5)", "\u000Eðs8º´û"));
@@ -389,16 +389,16 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Map a style to its list kind, or null for styles that are not lists.
         /// </summary>
-        private ___xx_xx_x_xx____xxxxx_x? _____xx_x__xxxxx__x(___xx_xx_x_xx____xxxxx_x style)
+        private LineType? _____xx_x__xxxxx__x(LineType style)
         {
             switch (style)
             {
-                case ___xx_xx_x_xx____xxxxx_x.BulletUnordered:
-                case ___xx_xx_x_xx____xxxxx_x.BulletOrdered:
+                case LineType.BulletUnordered:
+                case LineType.BulletOrdered:
                     return style;
-                case ___xx_xx_x_xx____xxxxx_x.BulletTodo:
-                case ___xx_xx_x_xx____xxxxx_x.BulletDone:
-                    return ___xx_xx_x_xx____xxxxx_x.BulletTodo;
+                case LineType.BulletTodo:
+                case LineType.BulletDone:
+                    return LineType.BulletTodo;
                 default:
                     return null;
             }
@@ -407,23 +407,23 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Get the string part corresponding to the markdown syntax for a given style.
         /// </summary>
-        public string __xx__xx_x___x__xxxx_x(___xx_xx_x_xx____xxxxx_x ___x____xx_xx_x___x____, string ___xx__x__xxxx__x__x_x_x = null)
+        public string __xx__xx_x___x__xxxx_x(LineType ___x____xx_xx_x___x____, string ___xx__x__xxxx__x__x_x_x = null)
         {
             switch (___x____xx_xx_x___x____)
             {
-                case ___xx_xx_x_xx____xxxxx_x.BulletUnordered:
+                case LineType.BulletUnordered:
                     return __xx_xx_x__xxx_x_xxx___("åû", "");
-                case ___xx_xx_x_xx____xxxxx_x.BulletTodo:
-                case ___xx_xx_x_xx____xxxxx_x.BulletDone:
+                case LineType.BulletTodo:
+                case LineType.BulletDone:
                     if (___xx__x__xxxx__x__x_x_x != null)
                         return __xx_xx_x__xxx_x_xxx___("{0}", "riõÆ/:®xCÑò ");
                     else
                         return __xx_xx_x__xxx_x_xxx___("¤´", "");
-                case ___xx_xx_x_xx____xxxxx_x.BulletOrdered:
+                case LineType.BulletOrdered:
                     string extra = "";
                     if (___xx__x__xxxx__x__x_x_x != null) // counts are optional
                     {
-                        ___xx___xxxxx__xxx____x._x____xxx___x_xxxx__x___(___xx__x__xxxx__x__x_x_x, out int _, out int i, out int _, out string _);
+                        MarkdownLineParser._x____xxx___x_xxxx__x___(___xx__x__xxxx__x__x_x_x, out int _, out int i, out int _, out string _);
                         if (i != 1)
                             extra = __xx_xx_x__xxx_x_xxx___("\u0090ÄÊ¤¾§çÃ", "¥\u000E¹CT^5\u0007GJÄÔó") + $"{i}" + __xx_xx_x__xxx_x_xxx___("¼", "tÛ\u0005Ióàtú");
                     }

@@ -19,7 +19,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             int columnCount = block._x_x_xxx__x_x_xxxx_xxx_ - 2;
             int rowCount = block._x__xxxx_xxxxx_x__x__xxx -
                            block.__xx__xxx_xx_x_xx___x___ + 1;
-            _xxxx___xxx__x___xxx_ header = ___xx___xxxxx__xxx____x
+            _xxxx___xxx__x___xxx_ header = MarkdownLineParser
                 ._x__x__x__xxxxx___xx_x_x(headerLine, out int _, out int _);
             __x___x__xx_x__x__x__x_x style = new __x___x__xx_x__x__x__x_x();
             if (header != null)
@@ -63,8 +63,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             builder.Append(__xx_xx_x__xxx_x_xxx___("*iV", "b@\u009DÕ½YW`ø1è") + rowAttributes +
                            __xx_xx_x__xxx_x_xxx___("\u0005", "¶\"\u0097Ê c3X\u0003"));
-            string[] cells = ___xx___xxxxx__xxx____x._x___x_x_x_xxx_x____x___(headerLine, false);
-            int[] cellOffsets = ___xx___xxxxx__xxx____x.________xxx__xxxxxx__x(headerLine, false);
+            string[] cells = MarkdownLineParser._x___x_x_x_xxx_x____x___(headerLine, false);
+            int[] cellOffsets = MarkdownLineParser.________xxx__xxxxxx__x(headerLine, false);
             for (int column = 0; column < columnCount; column++)
             {
                 if (cells.Length <= column + 1)
@@ -118,8 +118,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     });
                 }
 
-                string cellHtml = __xxx___xx_x___x_xxxx__x._x_x__x_x___xx_xx_xx_xx(
-                    ___xx___xxxxx__xxx____x._xxxxxx_x__xx__xxx__x_x_(cellText, null), withMarkup, cellSelection, variables,
+                string cellHtml = MarkdownRegexHelper._x_x__x_x___xx_xx_xx_xx(
+                    MarkdownLineParser._xxxxxx_x__xx__xxx__x_x_(cellText, null), withMarkup, cellSelection, variables,
                     firstContext, secondContext);
                 cellHtml = _x_x_xx___xx____xxx__x_x(cellHtml);
                 builder.Append(cellHtml);
@@ -154,8 +154,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 }
 
                 string line = ___xx__x_xxxxxx_________(lineIndex);
-                cells = ___xx___xxxxx__xxx____x._x___x_x_x_xxx_x____x___(line, false);
-                cellOffsets = ___xx___xxxxx__xxx____x.________xxx__xxxxxx__x(line, false);
+                cells = MarkdownLineParser._x___x_x_x_xxx_x____x___(line, false);
+                cellOffsets = MarkdownLineParser.________xxx__xxxxxx__x(line, false);
                 for (int column = 0; column < columnCount; column++)
                 {
                     if (cells.Length <= column + 1)
@@ -206,8 +206,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     }
 
                     string cellHtml =
-                        __xxx___xx_x___x_xxxx__x._x_x__x_x___xx_xx_xx_xx(
-                            ___xx___xxxxx__xxx____x._xxxxxx_x__xx__xxx__x_x_(cellText, null), withMarkup, cellSelection, variables,
+                        MarkdownRegexHelper._x_x__x_x___xx_xx_xx_xx(
+                            MarkdownLineParser._xxxxxx_x__xx__xxx__x_x_(cellText, null), withMarkup, cellSelection, variables,
                             firstContext, secondContext);
                     cellHtml = _x_x_xx___xx____xxx__x_x(cellHtml);
                     builder.Append(cellHtml);
@@ -260,7 +260,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 var skip_offset = 0;
                 int max_width = position.____x_xxx_xxxxx___xxxx__ -
                                 offsets[columnIndex];
-                var matches = ___xx___xxxxx__xxx____x._xx________xx_x_xx___x.Matches(cellText);
+                var matches = MarkdownLineParser._xx________xx_x_xx___x.Matches(cellText);
                 int foundMaxSoFar = -1;
                 foreach (System.Text.RegularExpressions.Match match in matches)
                 {
@@ -275,7 +275,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
                 if (foundMaxSoFar != -1)
                 {
-                    max_width -= foundMaxSoFar + ___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_.Length;
+                    max_width -= foundMaxSoFar + MarkdownLineParser.__x__x_x___xxxx__x___x_.Length;
                 }
 
                 return new ____xxx_xx__x_x__xxx____(skip_offset, max_width);

@@ -16,7 +16,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             if
             (
-                ___xx___xxxxx__xxx____x._xx_xx_xxxx_xxx____xx__
+                MarkdownLineParser._xx_xx_xxxx_xxx____xx__
                 (
                     source
                 )
@@ -24,7 +24,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             {
                 return source;
             }
-            source = ___xx___xxxxx__xxx____x._xxxxxx_x__xx__xxx__x_x_
+            source = MarkdownLineParser._xxxxxx_x__xx__xxx__x_x_
             (
                 source,
                 __xx_xx_x__xxx_x_xxx___
@@ -34,13 +34,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 )
             );
             List<_x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_> replacements = new List<_x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_>();
-            _xxx_xxx__x____xx__x[] markers = new _xxx_xxx__x____xx__x[5]
+            MarkupDefinition[] markers = new MarkupDefinition[5]
             {
-                ___xx___xxxxx__xxx____x.___x_xx_xxx__xx_____xx__,
-                ___xx___xxxxx__xxx____x.____x_xx__xx__x_x__x_x,
-                ___xx___xxxxx__xxx____x.__xx_x_x_xxx__xxxx__,
-                ___xx___xxxxx__xxx____x._x_x____xxx_______x__xx_,
-                ___xx___xxxxx__xxx____x._xx_x_xxx____x_x____x
+                MarkdownLineParser.___x_xx_xxx__xx_____xx__,
+                MarkdownLineParser.____x_xx__xx__x_x__x_x,
+                MarkdownLineParser.__xx_x_x_xxx__xxxx__,
+                MarkdownLineParser._x_x____xxx_______x__xx_,
+                MarkdownLineParser._xx_x_xxx____x_x____x
             };
             int markerIndex = 0;
             int initialStart = 0;
@@ -49,12 +49,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             text = ___xx_xxx__xxx_xx_xx___x(text);
             while (markerIndex < markers.Length)
             {
-                _xxx_xxx__x____xx__x item2 = markers[markerIndex];
+                MarkupDefinition item2 = markers[markerIndex];
                 string text2 = item2.__xxx____x_x__xxx_x__;
                 string text3 = item2._xx_xxxxxxxxx____x_x____;
                 if
                 (
-                    ___xx___xxxxx__xxx____x._x__x_x_xxx_x_xxx__x_x_
+                    MarkdownLineParser._x__x_x_xxx_x_xxx__x_x_
                     (
                         text,
                         text2,
@@ -73,7 +73,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     {
                         text3 = "";
                     }
-                    if (item2 == ___xx___xxxxx__xxx____x.__xx_x_x_xxx__xxxx__)
+                    if (item2 == MarkdownLineParser.__xx_x_x_xxx__xxxx__)
                     {
                         replacements.Add
                         (
@@ -102,7 +102,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                             )
                         );
                     }
-                    else if (item2 == ___xx___xxxxx__xxx____x.___x_xx_xxx__xx_____xx__)
+                    else if (item2 == MarkdownLineParser.___x_xx_xxx__xx_____xx__)
                     {
                         replacements.Add
                         (
@@ -131,7 +131,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                             )
                         );
                     }
-                    else if (item2 == ___xx___xxxxx__xxx____x.____x_xx__xx__x_x__x_x)
+                    else if (item2 == MarkdownLineParser.____x_xx__xx__x_x__x_x)
                     {
                         replacements.Add
                         (
@@ -160,7 +160,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                             )
                         );
                     }
-                    else if (item2 == ___xx___xxxxx__xxx____x._x_x____xxx_______x__xx_)
+                    else if (item2 == MarkdownLineParser._x_x____xxx_______x__xx_)
                     {
                         replacements.Add
                         (
@@ -189,10 +189,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                             )
                         );
                     }
-                    else if (item2 == ___xx___xxxxx__xxx____x._xx_x_xxx____x_x____x)
+                    else if (item2 == MarkdownLineParser._xx_x_xxx____x_x____x)
                     {
                         int num = openStart + text2.Length;
-                        string text4 = ___xx___xxxxx__xxx____x.____x__xx__xxxx_xx_xx
+                        string text4 = MarkdownLineParser.____x__xx__xxxx_xx_xx
                         (
                             text.Substring(num, closeStart - num),
                             out int linkOffset,
@@ -215,7 +215,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                                 )
                             );
                             string text5 = text.Substring(0, num + linkOffset);
-                            string text6 = new string(___xx___xxxxx__xxx____x.__xx_x____xxxxxxx_xxx_xx[0], linkLength);
+                            string text6 = new string(MarkdownLineParser.__xx_x____xxxxxxx_xxx_xx[0], linkLength);
                             string text7 = text.Substring(num + linkOffset + linkLength);
                             text = text5 + text6 + text7;
                         }
@@ -255,13 +255,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     stringBuilder.Append(text.Substring(0, openStart));
                     for (int i = 0; i < text2.Length; i++)
                     {
-                        stringBuilder.Append(___xx___xxxxx__xxx____x.__xx_x____xxxxxxx_xxx_xx);
+                        stringBuilder.Append(MarkdownLineParser.__xx_x____xxxxxxx_xxx_xx);
                     }
                     int length = closeStart - (openStart + text2.Length);
                     stringBuilder.Append(text.Substring(openStart + text2.Length, length));
                     for (int j = 0; j < text3.Length; j++)
                     {
-                        stringBuilder.Append(___xx___xxxxx__xxx____x.__xx_x____xxxxxxx_xxx_xx);
+                        stringBuilder.Append(MarkdownLineParser.__xx_x____xxxxxxx_xxx_xx);
                     }
                     stringBuilder.Append(text.Substring(closeStart + text3.Length));
                     text = stringBuilder.ToString();
@@ -283,7 +283,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             string item3;
             while (true)
             {
-                item3 = ___xx___xxxxx__xxx____x.____x__xx__xxxx_xx_xx
+                item3 = MarkdownLineParser.____x__xx__xxxx_xx_xx
                 (
                     text9,
                     out int foundStart,
@@ -310,14 +310,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         ""
                     )
                 );
-                text9 = text9.Substring(0, foundStart) + new string(___xx___xxxxx__xxx____x.__xx_x____xxxxxxx_xxx_xx[0], foundLength) + text9.Substring(foundStart + foundLength);
+                text9 = text9.Substring(0, foundStart) + new string(MarkdownLineParser.__xx_x____xxxxxxx_xxx_xx[0], foundLength) + text9.Substring(foundStart + foundLength);
             }
             if (text10 != null)
             {
-                int insertPosition = ___xx___xxxxx__xxx____x._x__x_xxxx_x_xx_x_xxx__x
+                int insertPosition = MarkdownLineParser._x__x_xxxx_x_xx_x_xxx__x
                 (
                     text8,
-                    out ___xx_xx_x_xx____xxxxx_x kind,
+                    out LineType kind,
                     out string value
                 );
                 replacements.Add
@@ -641,7 +641,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             {
                 text = __xx__x______x___xxx__(text, lineIndex);
             }
-            if (!__x_____xxxxxxx__x__x__ || ___xx___xxxxx__xxx____x.__xxxx___x______xxxxxx(text))
+            if (!__x_____xxxxxxx__x__x__ || MarkdownLineParser.__xxxx___x______xxxxxx(text))
             {
                 lines.Add(text);
                 return lines;
@@ -651,7 +651,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             while (num >= 0)
             {
                 string text2 = ___xx__x_xxxxxx_________(num);
-                if (___xx___xxxxx__xxx____x.__xxxx___x______xxxxxx(text2))
+                if (MarkdownLineParser.__xxxx___x______xxxxxx(text2))
                 {
                     break;
                 }
@@ -689,7 +689,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 for (num = lineIndex + 1; num < _x_x___xx_x__xxxxx_x_; num++)
                 {
                     string text3 = ___xx__x_xxxxxx_________(num);
-                    if (___xx___xxxxx__xxx____x.__xxxx___x______xxxxxx(text3))
+                    if (MarkdownLineParser.__xxxx___x______xxxxxx(text3))
                     {
                         break;
                     }
@@ -735,7 +735,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             before = stringBuilder2.ToString();
             after = stringBuilder.ToString();
         }
-        public _xxx_xxx__x____xx__x[] ___xxxxxxx__x_x_x___x_x_
+        public MarkupDefinition[] ___xxxxxxx__x_x_x___x_x_
         {
             get
             {
@@ -744,25 +744,25 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 {
                     if (result == _x_x______x_x_xxx_x_x___._xx__xxx__x__xx_x_xx_xx_)
                     {
-                        if (_______xx_x___xx__xxx___.___xxxxx___x_xx_xx__x_x)
+                        if (MarkdownParserSettings.___xxxxx___x_xx_xx__x_x)
                         {
-                            return ___xx___xxxxx__xxx____x._x_x___xx__xxxx_____x_xx;
+                            return MarkdownLineParser._x_x___xx__xxxx_____x_xx;
                         }
-                        return ___xx___xxxxx__xxx____x.___xxx_x_x______xxx___xx;
+                        return MarkdownLineParser.___xxx_x_x______xxx___xx;
                     }
                 }
                 else
                 {
-                    return ___xx___xxxxx__xxx____x.___xxxx_x_xxx_x____x_x_x;
+                    return MarkdownLineParser.___xxxx_x_xxx_x____x_x_x;
                 }
                 return null;
             }
         }
-        public _xxx_xxx__x____xx__x[] _xx_x_xx_xxxxx_x_x__xxx_
+        public MarkupDefinition[] _xx_x_xx_xxxxx_x_x__xxx_
         {
             get
             {
-                return ___xx___xxxxx__xxx____x.___x__xx_____xxx_x_x_xx_;
+                return MarkdownLineParser.___x__xx_____xxx_x_x_xx_;
             }
         }
         private ____xxx_xx__x_x__xxx____ __x__xx___xx____xxxxxxx_
@@ -783,7 +783,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 return new ____xxx_xx__x_x__xxx____(_x_x___xx_x__xxxxx_x_ - 1, ___xx__x_xxxxxx_________(_x_x___xx_x__xxxxx_x_ - 1).Length);
             }
         }
-        private _xx_xxxx__x___x_xx_x_x_x __xx__x_x_x_xx___x_x__x(___xx_xx_x_xx____xxxxx_x kind)
+        private _xx_xxxx__x___x_xx_x_x_x __xx__x_x_x_xx___x_x__x(LineType kind)
         {
             return _xx_xxxx__x___x_xx_x_x_x.Default;
         }

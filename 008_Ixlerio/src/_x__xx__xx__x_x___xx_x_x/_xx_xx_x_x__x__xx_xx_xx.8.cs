@@ -20,20 +20,20 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			string original = text ;
 			
 			bool isCode = ____xx_x______xx__xxx___ ( lineIndex ) || 
-				___xx___xxxxx__xxx____x._xx_x_xx__xx__x__x_x___x ( text ) ;
+				MarkdownLineParser._xx_x_xx__xx__x__x_x___x ( text ) ;
 			
 			int start = 0 ;
 			int end = 0 ;
 			
-			___xx_xx_x_xx____xxxxx_x format = isCode ? 
-					___xx_xx_x_xx____xxxxx_x . Code : 
-					___xx___xxxxx__xxx____x._x_x_xx_xxxx_x___x_x_x ( 
+			LineType format = isCode ? 
+					LineType . Code : 
+					MarkdownLineParser._x_x_xx_xxxx_x___x_x_x ( 
 						text , __x__x__xx___x___xx_ ( lineIndex ) , 
 						out _xx_xxxx__x___x_xx_x_x_x state , 
 						out start , out end , out int extra , 
 						__xx__x_x_x_xx___x_x__x ) ;
 			
-			text = ___xx___xxxxx__xxx____x.__x____x_xxxxxx_xxxxx___ ( 
+			text = MarkdownLineParser.__x____x_xxxxxx_xxxxx___ ( 
 						text , "" , "" , 
 						format , 
 						start , end , 
@@ -41,33 +41,33 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 						_xx_x_xx_xxxxx_x_x__xxx_ ) ;
 			
 			end -= ___xxxx_xxx_____x_x__xx_ ( 
-				_x__xxxxxxxx__xx__xx__x_._x_x__x_xx_x_x_x_xx_xxxx , 
+				MarkupType._x_x__x_xx_x_x_x_xx_xxxx , 
 				ref text , 
 				start , end , 
 				format ) . Sum ( range => range . Item2 );
 			end -= ___xxxx_xxx_____x_x__xx_ ( 
-				_x__xxxxxxxx__xx__xx__x_._x__xxx___xxx_x____x_x_x , ref text , 
+				MarkupType._x__xxx___xxx_x____x_x_x , ref text , 
 				start , end , 
 				format 
 			) . Sum ( range => range . Item2 );
 			end -= ___xxxx_xxx_____x_x__xx_ ( 
-				_x__xxxxxxxx__xx__xx__x_.__xx_xxx_______xxx____x_ , ref text , 
+				MarkupType.__xx_xxx_______xxx____x_ , ref text , 
 				start , end , 
 				format 
 			) . Sum ( range => range . Item2 );
 			
 			end -= ___xxxx_xxx_____x_x__xx_ ( 
-				_x__xxxxxxxx__xx__xx__x_.__x_xxx___xx_x________ , 
+				MarkupType.__x_xxx___xx_x________ , 
 				ref text , start , 
 				end , format 
 			) . Sum ( range => range . Item2 );
 			end -= ___xxxx_xxx_____x_x__xx_ ( 
-				_x__xxxxxxxx__xx__xx__x_._x__x_____________xx_x , ref text , 
+				MarkupType._x__x_____________xx_x , ref text , 
 				start , end , 
 				format 
 			) . Sum ( range => range . Item2 );
 			text =  
-				___xx___xxxxx__xxx____x.__x____x_xxxxxx_xxxxx___ ( 
+				MarkdownLineParser.__x____x_xxxxxx_xxxxx___ ( 
 					text , 
 					"" , "" , format , 
 					start , end , 
@@ -95,14 +95,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 		}
 
 		private List< Tuple< int , int > > ___xxxx_xxx_____x_x__xx_ ( 
-					_x__xxxxxxxx__xx__xx__x_ markerType , 
+					MarkupType markerType , 
 					ref string text , 
 					int start , 
 					int end , 
-					___xx_xx_x_xx____xxxxx_x format )
+					LineType format )
 		{
 			List<Tuple<int, int>> ranges =
-				___xx___xxxxx__xxx____x.__xx_x____xx_x___xx___xx (
+				MarkdownLineParser.__xx_x____xx_x___xx___xx (
 						markerType , 
 						text , 
 						format , start , 
@@ -164,18 +164,18 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				string text , 
 				bool isCode , bool includeBreaks ) {
 			
-			___xx_xx_x_xx____xxxxx_x format = 
+			LineType format = 
 					isCode ? 
-							___xx_xx_x_xx____xxxxx_x.Code : 
-							___xx___xxxxx__xxx____x._x_x_xx_xxxx_x___x_x_x ( 
+							LineType.Code : 
+							MarkdownLineParser._x_x_xx_xxxx_x___x_x_x ( 
 									text , false , 
 									out _xx_xxxx__x___x_xx_x_x_x state , 
 									out int start , out int end , 
 									out int extra , __xx__x_x_x_xx___x_x__x ) ;
 			
-			List< __xxx__x__xxxx_xx__x_x_x > markers = null ;
+			List< MarkupTag > markers = null ;
 			if(isCode) {
-				markers = new List< __xxx__x__xxxx_xx__x_x_x > ( ) ;
+				markers = new List< MarkupTag > ( ) ;
 			}else{
 				markers = 
 						____xxxx_xx_x_x_____xx_ ( text , 
@@ -191,8 +191,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 		
 		private List<____xx_xx_xxxxxx_xx_x__> _x_x__xx_x__xxxx____x__x ( 
 				string text , 
-				___xx_xx_x_xx____xxxxx_x format , 
-				List< __xxx__x__xxxx_xx__x_x_x > markers , 
+				LineType format , 
+				List< MarkupTag > markers , 
 				bool includeBreaks ) {
 
 			List<____xx_xx_xxxxxx_xx_x__> result = 
@@ -203,14 +203,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 						____xxx_x___x_x_xx_x_x_x . Contains ( marker . _xxx_x_x_x_x_xxx__x_x_xx ) 
 			).ToList ( ) ;
 
-			List< __xxx__x__xxxx_xx__x_x_x > extraMarkers = new List< __xxx__x__xxxx_xx__x_x_x > ( ) ;
-			foreach ( __xxx__x__xxxx_xx__x_x_x marker in markers ) {
-				if ( marker . _xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_ . _x__xxx_x__xx__x_xx_xx_ && ! marker . _x_x__x_x____x_xxxxx_ ) {
-					extraMarkers . Add ( new __xxx__x__xxxx_xx__x_x_x ( _x__xxxxxxxx__xx__xx__x_ . __x_x__xx_xxxx____x_x___ , marker . ___x__x_x______x_ , true , null , null ) ) ;
-					extraMarkers . Add ( new __xxx__x__xxxx_xx__x_x_x ( _x__xxxxxxxx__xx__xx__x_ . __x_x__xx_xxxx____x_x___ , marker . ___x__x_x______x_ + 1 , false , null , null ) ) ;
+			List< MarkupTag > extraMarkers = new List< MarkupTag > ( ) ;
+			foreach ( MarkupTag marker in markers ) {
+				if ( marker . _xxx_x_x_x_x_xxx__x_x_xx == MarkupType . _x__xxx_x__xx__x_xx_xx_ && ! marker . _x_x__x_x____x_xxxxx_ ) {
+					extraMarkers . Add ( new MarkupTag ( MarkupType . __x_x__xx_xxxx____x_x___ , marker . ___x__x_x______x_ , true , null , null ) ) ;
+					extraMarkers . Add ( new MarkupTag ( MarkupType . __x_x__xx_xxxx____x_x___ , marker . ___x__x_x______x_ + 1 , false , null , null ) ) ;
 				}
 			}
-			extraMarkers . Add ( new __xxx__x__xxxx_xx__x_x_x ( _x__xxxxxxxx__xx__xx__x_ . __x_x__xx_xxxx____x_x___ , text . Length + 1 , true , null , null ) ) ;
+			extraMarkers . Add ( new MarkupTag ( MarkupType . __x_x__xx_xxxx____x_x___ , text . Length + 1 , true , null , null ) ) ;
 
 			markers . AddRange ( extraMarkers ) ;
 			markers . Sort ( ) ;
@@ -219,7 +219,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			int previousPosition = 0 ;
 			
 			for ( int i = 0 ; i < markers . Count ; i ++ ) {
-				__xxx__x__xxxx_xx__x_x_x marker = markers [ i ] ;
+				MarkupTag marker = markers [ i ] ;
 				
 				int newDepth = depth + ( marker . _x_x__x_x____x_xxxxx_ ? 1 : -1 ) ;
 				
@@ -233,7 +233,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 									text [ j ] , j ) ) ;
 						}
 					}
-					if ( includeBreaks && marker . _xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_ . _x_xx_x_x_x________xx__x && marker . _x_x__x_x____x_xxxxx_ ) {
+					if ( includeBreaks && marker . _xxx_x_x_x_x_xxx__x_x_xx == MarkupType . _x_xx_x_x_x________xx__x && marker . _x_x__x_x____x_xxxxx_ ) {
 						result . Add ( new _xx_xx_x_x__x__xx_xx_xx.____xx_xx_xxxxxx_xx_x__ ( '\n' , marker . ___x__x_x______x_ ) ) ;
 					}
 				}
@@ -261,19 +261,19 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			
 			if ( location . _x_xxx_xxxxx_x_xx___x_x . HasValue ) {
 				if ( location . __xxx_xxxxx_xx___xxx . HasValue ) {
-					int[] cellStarts = ___xx___xxxxx__xxx____x . ________xxx__xxxxxx__x ( text , false ) ;
+					int[] cellStarts = MarkdownLineParser . ________xxx__xxxxxx__x ( text , false ) ;
 					if ( cellStarts . Length <= location . _x_xxx_xxxxx_x_xx___x_x . Value ) {
 						return ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ;
 					}
 					offset += cellStarts [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
-					string cell = ___xx___xxxxx__xxx____x . _x___x_x_x_xxx_x____x___ ( text , false ) [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
+					string cell = MarkdownLineParser . _x___x_x_x_xxx_x____x___ ( text , false ) [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
 					
 					if ( location . __xxx_xxxxx_xx___xxx . Value > 1 ) {
-						MatchCollection matches = ___xx___xxxxx__xxx____x . _xx________xx_x_xx___x . Matches ( cell ) ;
+						MatchCollection matches = MarkdownLineParser . _xx________xx_x_xx___x . Matches ( cell ) ;
 						if ( matches . Count <= location . __xxx_xxxxx_xx___xxx . Value - 2 ) {
 							return ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ;
 						}
-						int skip = matches [ location . __xxx_xxxxx_xx___xxx . Value - 2 ] . Groups [ 1 ] . Index + ___xx___xxxxx__xxx____x . __x__x_x___xxxx__x___x_ . Length ;
+						int skip = matches [ location . __xxx_xxxxx_xx___xxx . Value - 2 ] . Groups [ 1 ] . Index + MarkdownLineParser . __x__x_x___xxxx__x___x_ . Length ;
 						offset += skip ;
 						text = cell . Substring ( skip ) ;
 					}else {
@@ -288,7 +288,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				if ( ! __x__x__xx___x___xx_ ( line ) ) {
 					return ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ;
 				}
-				int[] bounds = ___xx___xxxxx__xxx____x . ________xxx__xxxxxx__x ( text , false ) ;
+				int[] bounds = MarkdownLineParser . ________xxx__xxxxxx__x ( text , false ) ;
 				return new ____xxx_xx__x_x__xxx____ ( line , bounds [ bounds . Length - 2 ] ) ;
 			}
 			if ( column > 0 && characters [ column - 1 ] . ____xx__x__x___x___xx_xx != '\n' ) {
@@ -316,12 +316,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			string text = ___xx__x_xxxxxx_________ ( line ) ;
 			
 			if ( __x__x__xx___x___xx_ ( line ) ) {
-				int[] cellStarts = ___xx___xxxxx__xxx____x . ________xxx__xxxxxx__x ( text , false ) ;
-				string[] cells = ___xx___xxxxx__xxx____x . _x___x_x_x_xxx_x____x___ ( text , false ) ;
-				location . _x_xxx_xxxxx_x_xx___x_x = ___xx___xxxxx__xxx____x . __x__xx___xx_xxxx_____ ( cellStarts , column ) ;
+				int[] cellStarts = MarkdownLineParser . ________xxx__xxxxxx__x ( text , false ) ;
+				string[] cells = MarkdownLineParser . _x___x_x_x_xxx_x____x___ ( text , false ) ;
+				location . _x_xxx_xxxxx_x_xx___x_x = MarkdownLineParser . __x__xx___xx_xxxx_____ ( cellStarts , column ) ;
 				column -= cellStarts [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
 				string cell = cells [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
-				string[] parts = __xxx___xx_x___x_xxxx__x . __xx__xxxx_x_x_____xx_x ( ___xx___xxxxx__xxx____x . _xx________xx_x_xx___x , cell , 1 , -1 ) ;
+				string[] parts = MarkdownRegexHelper . __xx__xxxx_x_x_____xx_x ( MarkdownLineParser . _xx________xx_x_xx___x , cell , 1 , -1 ) ;
 				for ( int i = 0 ; i < parts . Length ; i ++ ) {
 					string part = parts [ i ] ;
 					if ( column <= part . Length ) {
@@ -329,7 +329,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 						text = parts [ i ] ;
 						break ;
 					}
-					column -= part . Length + ___xx___xxxxx__xxx____x . __x__x_x___xxxx__x___x_ . Length ;
+					column -= part . Length + MarkdownLineParser . __x__x_x___xxxx__x___x_ . Length ;
 				}
 			}
 			

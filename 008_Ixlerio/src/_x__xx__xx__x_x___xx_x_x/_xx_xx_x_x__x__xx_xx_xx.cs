@@ -11,7 +11,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     {
         #region Fields
 
-        public _xx_xxxx__x___x_xx_x_x_x _x_xx_xxxxx___xx_x___x__ = _______xx_x___xx__xxx___.___xxxx__xxx_xxx____x___;
+        public _xx_xxxx__x___x_xx_x_x_x _x_xx_xxxxx___xx_x___x__ = MarkdownParserSettings.___xxxx__xxx_xxx____x___;
 
         #endregion
 
@@ -55,16 +55,16 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         private readonly string __xx__xxx_x_x_xx_x_xx_ = string.Concat(__xx_xx_x__xxx_x_xxx___("L", "Âº¤P´nq{í\""), _x___x_xxxx_x____x__x__x, __xx_xx_x__xxx_x_xxx___("Ô", "\u0098¡¥\t"));
         private readonly string _x_x_x_x_x__xx__x__x_x__ = string.Concat(__xx_xx_x__xxx_x_xxx___("\u0008Y0fn", ""), _x___x_xxxx_x____x__x__x);
 
-        private _x__xxxxxxxx__xx__xx__x_[] ____xxx_x___x_x_xx_x_x_x = new _x__xxxxxxxx__xx__xx__x_[]
+        private MarkupType[] ____xxx_x___x_x_xx_x_x_x = new MarkupType[]
         {
-            _x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___,
-            _x__xxxxxxxx__xx__xx__x_._xxxx__xxxxxxxx____x_x,
-            _x__xxxxxxxx__xx__xx__x_.____x__x_xxx__x_xx__x_x_,
-            _x__xxxxxxxx__xx__xx__x_._x__xxx_x__xx__x_xx_xx_,
-            _x__xxxxxxxx__xx__xx__x_._x_xx_x_x_x________xx__x,
-            _x__xxxxxxxx__xx__xx__x_.______x_____x____xx_x__,
-            _x__xxxxxxxx__xx__xx__x_._x____x_x_x___x_x____x,
-            _x__xxxxxxxx__xx__xx__x_.____xxxx_xx_x_x__xx_xxx_
+            MarkupType.__x_x__xx_xxxx____x_x___,
+            MarkupType._xxxx__xxxxxxxx____x_x,
+            MarkupType.____x__x_xxx__x_xx__x_x_,
+            MarkupType._x__xxx_x__xx__x_xx_xx_,
+            MarkupType._x_xx_x_x_x________xx__x,
+            MarkupType.______x_____x____xx_x__,
+            MarkupType._x____x_x_x___x_x____x,
+            MarkupType.____xxxx_xx_x_x__xx_xxx_
         };
 
         private Dictionary<__x__xxxx_x_xx_x_xx_x, HashSet<____xxx_xx__x_x__xxx____>> _____xxx_xxx_x_x_x___x_ = new Dictionary<__x__xxxx_x_xx_x_xx_x, HashSet<____xxx_xx__x_x__xxx____>>();
@@ -189,16 +189,16 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (isBlock && e.__x___xxxxxx___xxxxx__x == ______xxxxx___x_x____x_.__x__x_______x__x____xx)
             {
-                string[] blockLines = ___xx___xxxxx__xxx____x._x___x_x_x_xxx_x____x___(lines[0], false);
-                int[] lineOffsets = ___xx___xxxxx__xxx____x.________xxx__xxxxxx__x(lines[0], false);
+                string[] blockLines = MarkdownLineParser._x___x_x_x_xxx_x____x___(lines[0], false);
+                int[] lineOffsets = MarkdownLineParser.________xxx__xxxxxx__x(lines[0], false);
                 int lineIndex = 0;
                 while (lineIndex < blockLines.Length)
                 {
-                    string[] parts = __xxx___xx_x___x_xxxx__x.__xx__xxxx_x_x_____xx_x(___xx___xxxxx__xxx____x._xx________xx_x_xx___x, blockLines[lineIndex], 1, -1);
+                    string[] parts = MarkdownRegexHelper.__xx__xxxx_x_x_____xx_x(MarkdownLineParser._xx________xx_x_xx___x, blockLines[lineIndex], 1, -1);
                     bool inRun = false;
                     for (int partIndex = 0; partIndex < parts.Length; partIndex++)
                     {
-                        if (___xx___xxxxx__xxx____x._x____xxx___x_xxxx__x___(parts[partIndex]))
+                        if (MarkdownLineParser._x____xxx___x_xxxx__x___(parts[partIndex]))
                         {
                             if (!inRun)
                             {
@@ -240,7 +240,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             for (int i = 0; i < lines.Length; i++)
             {
                 starts[i] = offset;
-                offset += lines[i].Length + ___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_.Length;
+                offset += lines[i].Length + MarkdownLineParser.__x__x_x___xxxx__x___x_.Length;
             }
             return starts;
         }
@@ -251,7 +251,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             int line = startIndex - 1;
             for (; line >= 0; line--)
             {
-                if (!___xx___xxxxx__xxx____x._x____xxx___x_xxxx__x___(getLine.Invoke(line)))
+                if (!MarkdownLineParser._x____xxx___x_xxxx__x___(getLine.Invoke(line)))
                     break;
             }
             line++;
@@ -262,7 +262,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             for (; line < lineCount; line++)
             {
-                if (!___xx___xxxxx__xxx____x._x____xxx___x_xxxx__x___(getLine.Invoke(line), out int depth, out int number, out int numberEnd, out _))
+                if (!MarkdownLineParser._x____xxx___x_xxxx__x___(getLine.Invoke(line), out int depth, out int number, out int numberEnd, out _))
                     break;
                 if (line == firstLine)
                 {
@@ -319,16 +319,16 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 return null;
 
             string text = _x__xx___x__xxxx___x_xx_(___xx__x_xxxxxx_________(index));
-            if (___xx___xxxxx__xxx____x._x_xxx_xx_xx__x__x_xxxx(text))
+            if (MarkdownLineParser._x_xxx_xx_xx__x__x_xxxx(text))
                 return new _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx(_xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx._xx_xxxxx__x___xxxx__x_x, 0, index);
-            if (___xx___xxxxx__xxx____x._x____xxx___x_xxxx__x___(text))
+            if (MarkdownLineParser._x____xxx___x_xxxx__x___(text))
                 return new _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx(_xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx._x________x_x_xx_x__x_xx, 0, index);
 
-            int level = ___xx___xxxxx__xxx____x._xxxxx_x_x____xx_x_x_xx(text);
+            int level = MarkdownLineParser._xxxxx_x_x____xx_x_x_xx(text);
             if (level != 0)
                 return new _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx(_xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx.____xx_____x____xx_xx__, level, index);
 
-            if (___xx___xxxxx__xxx____x._xxxx____xx_xxx___xxx_xx(text, out int blockValue))
+            if (MarkdownLineParser._xxxx____xx_xxx___xxx_xx(text, out int blockValue))
                 return new _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx(_xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx._x_xx_x__xxx__xx____xxx, blockValue, index);
 
             if (_x__x_x___x_____xx_(text))

@@ -209,7 +209,7 @@ namespace Ixlerio._x__xxx_xxxxx___x__x
                 }
 
                 substitutedFamily = typeface.FamilyName != query.Family;
-                fakeBold = query.Weight != regularWeight && query.Weight - typeface.FontWeight > Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_xx__x__x__x____x_x.__xxxx______x_xxxx_xx;
+                fakeBold = query.Weight != regularWeight && query.Weight - typeface.FontWeight > Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics.__xxxx______x_xxxx_xx;
                 fakeItalic = typeface.FontSlant == SKFontStyleSlant.Upright && query.Slant != SKFontStyleSlant.Upright;
 
                 if (substitutedFamily && !query.ForceFamily && query.Family != null)

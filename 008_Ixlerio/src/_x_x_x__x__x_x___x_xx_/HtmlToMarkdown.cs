@@ -18,7 +18,7 @@ using ____x____x_xxx_xx___x_x_ = Ixlerio.Converters.ClassAwareCodeConverter;
 using __xxxx___xx_xxx__xxx____ = Ixlerio.Converters.ClassAwareDivConverter;
 using __xx__x_xxx_xxx_x_ = Ixlerio.Converters.ClassAwareLinkConverter;
 using _xx_xxx______x__xx_xxx__ = Ixlerio.Converters.PandocStyleTableConverter;
-using __xxx___xx_x___x_xxxx__x = Ixlerio.RegexHelper;
+using MarkdownRegexHelper = Ixlerio.RegexHelper;
 
 namespace Ixlerio._x_x_x__x__x_x___x_xx_
 {
@@ -598,7 +598,7 @@ namespace Ixlerio._x_x_x__x__x_x___x_xx_
         }
         private static string ReplaceIfMatch(string text)
         {
-            if (__xxx___xx_x___x_xxxx__x.IsMatch(MatchCheckRegex, text))
+            if (MarkdownRegexHelper.IsMatch(MatchCheckRegex, text))
             {
                 return MatchCheckRegex.Replace(text, Decode("®", ""));
             }

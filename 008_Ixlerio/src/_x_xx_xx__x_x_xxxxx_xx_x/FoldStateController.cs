@@ -152,7 +152,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
         {
             if (line < _document._xx___xx_xxx__xx_xxxx__x)
             {
-                _document._xx_____xx____xx__x____(line, _x_x_x__x_xx______xxx__x._xx_xxxxxxxxxxx_xxxxx__x, new ___xx__x__x_x____x_x_xxx(new ____x__xx__x____xxx__x_x()));
+                _document._xx_____xx____xx__x____(line, _x_x_x__x_xx______xxx__x._xx_xxxxxxxxxxx_xxxxx__x, new RemarkRange(new ____x__xx__x____xxx__x_x()));
             }
         }
         public void Collapse(int line, bool animate)

@@ -31,7 +31,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
     // The text range the remarker formats (RemarkRange in its readable copy Remarkers/RemarkerMarkdown.cs: a
     // selection's start and end), declared nowhere; the built 015 holder _____xx____xx_____x_xx__ only stores one,
     // so it has no member yet.
-    public class ___xx__x__x_x____x_x_xxx
+    public class RemarkRange
     {
     }
 }

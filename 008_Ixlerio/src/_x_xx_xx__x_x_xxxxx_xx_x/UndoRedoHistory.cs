@@ -53,8 +53,8 @@ _xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(DecodeStr
             return new string(chars);
         }
 
-        public void Undo(___xx__x__x_x____x_x_xxx document,
-            Action<___xx__x__x_x____x_x_xxx> restoreState)
+        public void Undo(RemarkRange document,
+            Action<RemarkRange> restoreState)
         {
             if (!CanUndo)
                 throw new Exception(DecodeString("", "\u00196sêná\u009C"));
@@ -101,8 +101,8 @@ _xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(DecodeStr
         }
 
 
-        public void Redo(___xx__x__x_x____x_x_xxx document,
-            Action<___xx__x__x_x____x_x_xxx> restoreState)
+        public void Redo(RemarkRange document,
+            Action<RemarkRange> restoreState)
         {
             if (!CanRedo)
                 throw new Exception(DecodeString("", "³C(É²7\u000B\u0007~"));
@@ -219,7 +219,7 @@ _xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(DecodeStr
         }
 
         private _____xx___xxxxxxx_x_xx__ ApplyEntry(__xx_x_xx_x__xxxx__xx__ entry,
-            _x_x_x__x_xx______xxx__x mode, ___xx__x__x_x____x_x_xxx document)
+            _x_x_x__x_xx______xxx__x mode, RemarkRange document)
         {
             bool firstFlag, secondFlag;
 
@@ -326,7 +326,7 @@ _xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(DecodeStr
             return null;
         }
 
-        internal void BeginGroup(___xx__x__x_x____x_x_xxx document,
+        internal void BeginGroup(RemarkRange document,
             string groupName, bool asGroupRoot = false)
         {
             Record(
@@ -336,7 +336,7 @@ _xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(DecodeStr
         }
 
 
-        internal void EndGroup(___xx__x__x_x____x_x_xxx document,
+        internal void EndGroup(RemarkRange document,
             string groupName)
         {
             Record(

@@ -7,7 +7,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
 
 	public partial class _xx_xxxxx_xxx_xx____xxx_
 	{
-		internal string _xx_x___x_x____x__xx__x(___xx__x__x_x____x_x_xxx selection)
+		internal string _xx_x___x_x____x__xx__x(RemarkRange selection)
 		{
 			if (this.___x_xxx__x_x______xxxxx._x__xxxxx_x__xx_xxx(selection._xx___xxxx__x_______x_x.__xx____xx______x__x____))
 			{
@@ -87,7 +87,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
 			return result;
 		}
 
-		internal List<___xxx___x_xxxx_____x___> _x_xxxx__x_x_x___xx_xx_x(___xx__x__x_x____x_x_xxx selection)
+		internal List<___xxx___x_xxxx_____x___> _x_xxxx__x_x_x___xx_xx_x(RemarkRange selection)
 		{
 			if (!selection._xx___xxxxx_x__xxxx_)
 			{
@@ -123,7 +123,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
 			return paragraphs;
 		}
 
-		internal string __xx_x__x__x__xxxxx__x_(List<___xxx___x_xxxx_____x___> paragraphs, ___xx__x__x_x____x_x_xxx selection, out ___xx__x__x_x____x_x_xxx resultSelection)
+		internal string __xx_x__x__x__xxxxx__x_(List<___xxx___x_xxxx_____x___> paragraphs, RemarkRange selection, out RemarkRange resultSelection)
 		{
 			if (this.___x_xxx__x_x______xxxxx._x___xx___xx_x_xxxxxx_(selection._xx___xxxx__x_______x_x, selection._xx_x_xx___xxxx__xxxxx__))
 			{
@@ -153,7 +153,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
 					if (selection._xx___xxxx__x_______x_x._xx_xx_xx_xx_xx_x__x_ == 0)
 					{
 						var position = _____xx___xxxxxxx_x_xx__._x_xxxxxx_xxxxxx_xx__xxx(selection._xx___xxxx__x_______x_x, 1);
-						adjustedSelection = new ___xx__x__x_x____x_x_xxx(new ____x__xx__x____xxx__x_x()
+						adjustedSelection = new RemarkRange(new ____x__xx__x____xxx__x_x()
 							{
 								__xxxx____xxx_____x_xx_x = position,
 								__xxxxxx____x___xxxxxx__ = position,
@@ -233,7 +233,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
 			return string.Join("é", this.__x__xx_x__x__xx_x_xxx_(result, out resultSelection));
 		}
 
-		internal void ______xxx_xx_x__x____x(List<___xxx___x_xxxx_____x___> paragraphs, ___xx__x__x_x____x_x_xxx selection)
+		internal void ______xxx_xx_x__x____x(List<___xxx___x_xxxx_____x___> paragraphs, RemarkRange selection)
 		{
 			var text = this._x__xx__xx___xxx_xxx___x._xx_x______x_____xx__.__xx_x__x__x__xxxxx__x_(paragraphs, selection, out var newSelection);
 			var start = this._x__xx__xx___xxx_xxx___x._______x_____x_xx_xxx_x_._x_x__xxxxxxx__xxx__x(selection._xx___xxxx__x_______x_x.__xx____xx______x__x____);

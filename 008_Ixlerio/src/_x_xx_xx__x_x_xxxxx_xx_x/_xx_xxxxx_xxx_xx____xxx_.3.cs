@@ -7,7 +7,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
 {
     public partial class _xx_xxxxx_xxx_xx____xxx_
     {
-        public void ______xx___xxxx_xx_x(___xx__x__x_x____x_x_xxx _x__x__xxxx___x_xxx__x, out _xxxx__xxx_xxx___x_xxx_x ____x__xxx_x_xx__xx_xx_, out _x__x_xx__x_xx_x_x__xxx _x__x__xxxxx__x_x___x_)
+        public void ______xx___xxxx_xx_x(RemarkRange _x__x__xxxx___x_xxx__x, out _xxxx__xxx_xxx___x_xxx_x ____x__xxx_x_xx__xx_xx_, out _x__x_xx__x_xx_x_x__xxx _x__x__xxxxx__x_x___x_)
         {
             if (_x__x__xxxx___x_xxx__x._xx___xxxx__x_______x_x._xx_xx_xx_xx_xx_x__x_ < 0 || _x__x__xxxx___x_xxx__x._xx___xxxx__x_______x_x._xx_xx_xx_xx_xx_x__x_ > ___x_xxx__x_x______xxxxx.____x_xx__x__xx_xxxx_xxx(_x__x__xxxx___x_xxx__x._xx___xxxx__x_______x_x.__xx____xx______x__x____) || _x__x__xxxx___x_xxx__x._xx__x__xx_x_xxxxxxx__xx)
             {
@@ -22,7 +22,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
             {
                 _xxxx__xxx_xxx___x_xxx_x format = new _xxxx__xxx_xxx___x_xxx_x();
                 _x__x_xx__x_xx_x_x__xxx character = new _x__x_xx__x_xx_x_x__xxx(default(char?), default(bool));
-                ___xx__x__x_x____x_x_xxx target;
+                RemarkRange target;
                 _xxx_x_x_x___x_xx__xx__(_x__x__xxxx___x_xxx__x, out target, organizer =>
                 {
                     organizer._xx_x______x_____xx__.______xx___xxxx_xx_x(organizer._x___x_____x_____xxx_xx_, out format, out character);
@@ -106,7 +106,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
             _x__x__xxxxx__x_x___x_ = _xxxxx___xxx__x___x__x_x(characters);
         }
 
-        public string ___x__x___xxx_x_xxxx__x_(___xx__x__x_x____x_x_xxx _xx_xx__x_x_x_x____xxxx, bool _x____xxxxxxxx____xx__xx)
+        public string ___x__x___xxx_x_xxxx__x_(RemarkRange _xx_xx__x_x_x_x____xxxx, bool _x____xxxxxxxx____xx__xx)
         {
             var builder = new System.Text.StringBuilder();
             List<___xxx___x_xxxx_____x___> blocks = _x_xxxx__x_x_x___xx_xx_x(_xx_xx__x_x_x_x____xxxx);
@@ -135,20 +135,20 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
         }
 
 
-        internal void __x__xx_xxx_x_x__xx_____(___xx__x__x_x____x_x_xxx __x______x___xxxx_xxxx_, __xxxx_x__x_xxxx____x___? ___x_____x___xx_xx_xxx_ = null, ___x__xx_______xx__xx_? _xx___xxx_____x_______xx = null, _x__xx__xx__xx_xx_xxxxx? _x_x_x_xxx_x__xxx____ = null, int? _xxx_______x_x_x___x_xxx = null, int? __xx__x__x__x__x_xx__xx_ = null, string ___xxxx_xx__xxx______xx = null, string _xx___xxx_x_xxxxx_x_x_ = null, SkiaSharp.SKColor? _xxxx__xxx__xx___xxxxxx = null, SkiaSharp.SKColor? _xx__xx_x_x___x_xxx__xx = null, bool? _xx_x_xxx_xxx_x_xxx__x__ = null)
+        internal void __x__xx_xxx_x_x__xx_____(RemarkRange __x______x___xxxx_xxxx_, __xxxx_x__x_xxxx____x___? ___x_____x___xx_xx_xxx_ = null, ___x__xx_______xx__xx_? _xx___xxx_____x_______xx = null, _x__xx__xx__xx_xx_xxxxx? _x_x_x_xxx_x__xxx____ = null, int? _xxx_______x_x_x___x_xxx = null, int? __xx__x__x__x__x_xx__xx_ = null, string ___xxxx_xx__xxx______xx = null, string _xx___xxx_x_xxxxx_x_x_ = null, SkiaSharp.SKColor? _xxxx__xxx__xx___xxxxxx = null, SkiaSharp.SKColor? _xx__xx_x_x___x_xxx__xx = null, bool? _xx_x_xxx_xxx_x_xxx__x__ = null)
         {
-            var text = _xxx____x_xx____xx_xx_x(__x______x___xxxx_xxxx_, out ___xx__x__x_x____x_x_xxx newTarget, ___x_____x___xx_xx_xxx_, _xx___xxx_____x_______xx, _x_x_x_xxx_x__xxx____, _xxx_______x_x_x___x_xxx, __xx__x__x__x__x_xx__xx_, ___xxxx_xx__xxx______xx, _xx___xxx_x_xxxxx_x_x_, _xxxx__xxx__xx___xxxxxx, _xx__xx_x_x___x_xxx__xx, _xx_x_xxx_xxx_x_xxx__x__);
+            var text = _xxx____x_xx____xx_xx_x(__x______x___xxxx_xxxx_, out RemarkRange newTarget, ___x_____x___xx_xx_xxx_, _xx___xxx_____x_______xx, _x_x_x_xxx_x__xxx____, _xxx_______x_x_x___x_xxx, __xx__x__x__x__x_xx__xx_, ___xxxx_xx__xxx______xx, _xx___xxx_x_xxxxx_x_x_, _xxxx__xxx__xx___xxxxxx, _xx__xx_x_x___x_xxx__xx, _xx_x_xxx_xxx_x_xxx__x__);
             _xxxx___xx_xxxx_xx__(text, newTarget, default(int?), default(int?), false);
         }
 
-        private string _xxx____x_xx____xx_xx_x(___xx__x__x_x____x_x_xxx _____x___xx_x_xxx___xxx, out ___xx__x__x_x____x_x_xxx ______x_xx___x_xx_xx_xx_, __xxxx_x__x_xxxx____x___? __x___xxxxxx___x_x_x_xx_ = null, ___x__xx_______xx__xx_? _xxx__xxxx_x__x_xxxx_x__ = null, _x__xx__xx__xx_xx_xxxxx? ______xx_xxx_xx___xxx___ = null, int? ________xxx__x_x_xxx_xxx = null, int? __x__xx____xx__x___xx__ = null, string ___x_x____xx_x_x___x_xx = null, string _xxx____x______x_xx_xx_x = null, SkiaSharp.SKColor? _xx__xx_x__xx____xx_x__x = null, SkiaSharp.SKColor? _xxx___xxxx_x_x_x__x_x = null, bool? _xx___xxxx_x_x_x_xxxxx = null)
+        private string _xxx____x_xx____xx_xx_x(RemarkRange _____x___xx_x_xxx___xxx, out RemarkRange ______x_xx___x_xx_xx_xx_, __xxxx_x__x_xxxx____x___? __x___xxxxxx___x_x_x_xx_ = null, ___x__xx_______xx__xx_? _xxx__xxxx_x__x_xxxx_x__ = null, _x__xx__xx__xx_xx_xxxxx? ______xx_xxx_xx___xxx___ = null, int? ________xxx__x_x_xxx_xxx = null, int? __x__xx____xx__x___xx__ = null, string ___x_x____xx_x_x___x_xx = null, string _xxx____x______x_xx_xx_x = null, SkiaSharp.SKColor? _xx__xx_x__xx____xx_x__x = null, SkiaSharp.SKColor? _xxx___xxxx_x_x_x__x_x = null, bool? _xx___xxxx_x_x_x_xxxxx = null)
         {
 
             if (___x_xxx__x_x______xxxxx._x___xx___xx_x_xxxxxx_(_____x___xx_x_xxx___xxx._xx___xxxx__x_______x_x, _____x___xx_x_xxx___xxx._xx_x_xx___xxxx__xxxxx__))
             {
                 return _xxx_x_x_x___x_xx__xx__(_____x___xx_x_xxx___xxx, out ______x_xx___x_xx_xx_xx_, organizer =>
                 {
-                    string text = organizer._xx_x______x_____xx__._xxx____x_xx____xx_xx_x(organizer._x___x_____x_____xxx_xx_, out ___xx__x__x_x____x_x_xxx innerTarget, __x___xxxxxx___x_x_x_xx_, _xxx__xxxx_x__x_xxxx_x__, ______xx_xxx_xx___xxx___, ________xxx__x_x_xxx_xxx, __x__xx____xx__x___xx__, ___x_x____xx_x_x___x_xx, _xxx____x______x_xx_xx_x, _xx__xx_x__xx____xx_x__x, _xxx___xxxx_x_x_x__x_x);
+                    string text = organizer._xx_x______x_____xx__._xxx____x_xx____xx_xx_x(organizer._x___x_____x_____xxx_xx_, out RemarkRange innerTarget, __x___xxxxxx___x_x_x_xx_, _xxx__xxxx_x__x_xxxx_x__, ______xx_xxx_xx___xxx___, ________xxx__x_x_xxx_xxx, __x__xx____xx__x___xx__, ___x_x____xx_x_x___x_xx, _xxx____x______x_xx_xx_x, _xx__xx_x__xx____xx_x__x, _xxx___xxxx_x_x_x__x_x);
 
                     return new _xx_xxxxx_xxx_xx____xxx_._xxx_xxxxx_x__xx____xx_x()
                     {

@@ -14,7 +14,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
         /// neighbouring headers where allowed. Returns the joined text of the affected headers and
         /// sets resultRange.
         /// </summary>
-        internal string RemoveAdjacentLine(___xx__x__x_x____x_x_xxx range, out ___xx__x__x_x____x_x_xxx resultRange, bool removeLeft, bool removeRight, bool toLeft)
+        internal string RemoveAdjacentLine(RemarkRange range, out RemarkRange resultRange, bool removeLeft, bool removeRight, bool toLeft)
         {
             if (___x_xxx__x_x______xxxxx._x___xx___xx_x_xxxxxx_(range._xx___xxxx__x_______x_x, range._xx_x_xx___xxxx__xxxxx__))
             {
@@ -227,7 +227,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
             return string.Join(___x_x_x_xx_xx_x__xx____("¥", "´\u0001Ú\u001F«A`ªÊ¡fUQWÌ"), __x__xx_x__x__xx_x_xxx_(headers, out resultRange));
         }
 
-        internal void AdjustRemovedItemsToSides(___xx__x__x_x____x_x_xxx range, bool toLeft = true, bool force = false)
+        internal void AdjustRemovedItemsToSides(RemarkRange range, bool toLeft = true, bool force = false)
         {
             // A side counts as removed only when the neighbouring index passes neither check. For
             // example, a range starting at 5 tests index 4.
@@ -262,7 +262,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
         /// Builds plain text for the range. Either each part of the nested content is converted, or
         /// each header becomes one line.
         /// </summary>
-        internal string GetPlainText(___xx__x__x_x____x_x_xxx range)
+        internal string GetPlainText(RemarkRange range)
         {
             StringBuilder sb;
             if (___x_xxx__x_x______xxxxx._x__xxxxx_x__xx_xxx(range._xx___xxxx__x_______x_x.__xx____xx______x__x____))

@@ -235,7 +235,7 @@ public partial class _xxxxx____x_x_x___xx_xx_
     private void RemoveLines(
         int startLine, int count,
         _x_x_x__x_xx______xxx__x origin,
-        ___xx__x__x_x____x_x_xxx reason)
+        RemarkRange reason)
     {
         Guid sectionId = __xx_x__x_x_x____x_xxx_x(startLine);
         for (int lineIndex = startLine;

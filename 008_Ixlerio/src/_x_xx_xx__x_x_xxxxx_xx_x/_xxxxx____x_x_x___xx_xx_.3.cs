@@ -177,7 +177,7 @@ public partial class _xxxxx____x_x_x___xx_xx_
 		return builder.ToString();
 	}
 
-	private int _xxx____x_x_xxx___xx___(int lineIndex, _x_x_x__x_xx______xxx__x changeKind, ___xx__x__x_x____x_x_xxx source)
+	private int _xxx____x_x_xxx___xx___(int lineIndex, _x_x_x__x_xx______xxx__x changeKind, RemarkRange source)
 	{
 		_______x_xx_xx_x_x___x_x[__xx_x__x_x_x____x_xxx_x(lineIndex)]._xxx_xx___xxxx__xx_xx__x = true;
 
@@ -246,7 +246,7 @@ public partial class _xxxxx____x_x_x___xx_xx_
 		}
 	}
 
-	public void _xx_____xx____xx__x____(int lineIndex, _x_x_x__x_xx______xxx__x changeKind, ___xx__x__x_x____x_x_xxx source)
+	public void _xx_____xx____xx__x____(int lineIndex, _x_x_x__x_xx______xxx__x changeKind, RemarkRange source)
 	{
 		if (lineIndex < _xx___xx_xxx__xx_xxxx__x)
 		{
@@ -257,7 +257,7 @@ public partial class _xxxxx____x_x_x___xx_xx_
 		}
 	}
 
-	private void _x_xx_x____x____xx_(int firstLine, int count, _x_x_x__x_xx______xxx__x changeKind, ___xx__x__x_x____x_x_xxx source)
+	private void _x_xx_x____x____xx_(int firstLine, int count, _x_x_x__x_xx______xxx__x changeKind, RemarkRange source)
 	{
 		_x_x_x_xx__x_xxx_x__xx_x?.Invoke(this,
 			new ______xxx____xx___x___x(___xx___xx___x___x___xx.__xxx____x____xx_x_xxx_, firstLine, count,
@@ -265,7 +265,7 @@ public partial class _xxxxx____x_x_x___xx_xx_
 		);
 	}
 
-	private void __x_x___x_x_xxx_xx_x_x_x(int firstLine, int count, _x_x_x__x_xx______xxx__x changeKind, ___xx__x__x_x____x_x_xxx source)
+	private void __x_x___x_x_xxx_xx_x_x_x(int firstLine, int count, _x_x_x__x_xx______xxx__x changeKind, RemarkRange source)
 	{
 		_______x_xx_xx_x_x___x_x[__xx_x__x_x_x____x_xxx_x(firstLine)]._xxx_xx___xxxx__xx_xx__x = true;
 
@@ -276,14 +276,14 @@ public partial class _xxxxx____x_x_x___xx_xx_
 	}
 
 	public _____xx___xxxxxxx_x_xx__ _xx_x__xx__x_xxxx____x_x(_____xx___xxxxxxx_x_xx__ position, string text,
-		___xx__x__x_x____x_x_xxx source, out bool changed, out bool tableEdited, bool force = false)
+		RemarkRange source, out bool changed, out bool tableEdited, bool force = false)
 	{
 		return _xx_x__xx__x_xxxx____x_x(position, text, _x_x_x__x_xx______xxx__x._x___x___xxx_xx_xx_x,
 			source, out changed, out tableEdited, false, force);
 	}
 
 	public _____xx___xxxxxxx_x_xx__ __xxxx_xxx__xxxx_xx_x(_____xx___xxxxxxx_x_xx__ position, string text,
-		___xx__x__x_x____x_x_xxx source, out bool changed, out bool tableEdited,
+		RemarkRange source, out bool changed, out bool tableEdited,
 		bool force = false)
 	{
 		return _xx_x__xx__x_xxxx____x_x(position, text, _x_x_x__x_xx______xxx__x._x_x_x_x_xx__x_xxx_xx__,
@@ -291,7 +291,7 @@ public partial class _xxxxx____x_x_x___xx_xx_
 	}
 
 	public _____xx___xxxxxxx_x_xx__ __x_x__xx_x_xxx_x__x__x(_____xx___xxxxxxx_x_xx__ position, string text,
-		___xx__x__x_x____x_x_xxx source, out bool changed, out bool tableEdited)
+		RemarkRange source, out bool changed, out bool tableEdited)
 	{
 		return __x__x_xx_x_x_x____x_x_x(position, text, true, true,
 			_x_x_x__x_xx______xxx__x._xx_xxxxxxxxxxx_xxxxx__x, source, out changed,
@@ -299,7 +299,7 @@ public partial class _xxxxx____x_x_x___xx_xx_
 	}
 
 	internal _____xx___xxxxxxx_x_xx__ _xx_x__xx__x_xxxx____x_x(_____xx___xxxxxxx_x_xx__ position,
-		string text, _x_x_x__x_xx______xxx__x changeKind, ___xx__x__x_x____x_x_xxx source,
+		string text, _x_x_x__x_xx______xxx__x changeKind, RemarkRange source,
 		out bool changed, out bool tableEdited, bool isNested = false, bool force = false)
 	{
 		return __x__x_xx_x_x_x____x_x_x(position, text, false, force,
@@ -308,7 +308,7 @@ public partial class _xxxxx____x_x_x___xx_xx_
 
 	private _____xx___xxxxxxx_x_xx__ __x__x_xx_x_x_x____x_x_x(_____xx___xxxxxxx_x_xx__ position, string text,
 		bool keepLineBreaks, bool force, _x_x_x__x_xx______xxx__x changeKind,
-		___xx__x__x_x____x_x_xxx source, out bool changed, out bool tableEdited,
+		RemarkRange source, out bool changed, out bool tableEdited,
 		bool isNested = false)
 	{
 		lock (_xx_xxxxxxx__x_xx__xx_)

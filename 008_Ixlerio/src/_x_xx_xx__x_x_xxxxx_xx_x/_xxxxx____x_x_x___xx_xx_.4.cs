@@ -10,7 +10,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x;
 
 public partial class _xxxxx____x_x_x___xx_xx_
 {
-    public string ___x_x_x__xx__x__x(int _________xxx__x___x_x__x, int ______x__x_x_x_xx_xx___, ___xx__x__x_x____x_x_xxx _x__xx_x_xx_x_x__x______, int? _x_x_x_x__xx__xxxx_x__xx = default(int?))
+    public string ___x_x_x__xx__x__x(int _________xxx__x___x_x__x, int ______x__x_x_x_xx_xx___, RemarkRange _x__xx_x_xx_x_x__x______, int? _x_x_x_x__xx__xxxx_x__xx = default(int?))
     {
         bool markerWritten = false;
         using (new ______xxxx_xx__xx_x____._x___x_x_xxxxx___x__x_(null, this))

@@ -4,7 +4,7 @@ using System.Web;
 
 namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x {
     public partial class _xxxxx____x_x_x___xx_xx_ {
-        public string _x_xxxx___xx_xxx_x__xxx_(int firstLine, int lastLine, bool editable, bool renderSpecialLines, ___xx__x__x_x____x_x_xxx selection,
+        public string _x_xxxx___xx_xxx_x__xxx_(int firstLine, int lastLine, bool editable, bool renderSpecialLines, RemarkRange selection,
             System.Collections.Generic.Dictionary<string, string> replacements = null,
             bool skipHiddenLines = false,
             Ixlerio.______xxxx_xx__xx_x____._x__x__x_xxx__xxx_x_ linkContext = null,

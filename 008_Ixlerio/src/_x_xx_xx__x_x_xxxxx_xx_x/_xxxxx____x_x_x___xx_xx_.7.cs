@@ -9,7 +9,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
 	public partial class _xxxxx____x_x_x___xx_xx_
 	{
 
-		public ___xx__x__x_x____x_x_xxx _xxx_x_____x___x_x_x__x_(___xx__x__x_x____x_x_xxx range,bool trimWhiteSpace,bool trimPunctuation)
+		public RemarkRange _xxx_x_____x___x_x_x__x_(RemarkRange range,bool trimWhiteSpace,bool trimPunctuation)
 		{if (range._xx___xxxx__x_______x_x==range._xx_x_xx___xxxx__xxxxx__){return range;}
 		bool anchorAtStart=range._xx___xxxx__x_______x_x==range.__x___xxxxxxxx_x_x_;
 		bool extended=range._____xxx_xx_xxx_x_xx__x!=range.____xx__x__x____x____xx_;
@@ -45,7 +45,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
 		}
 		else
 		{selection.__xxxx____xxx_____x_xx_x=selection.__xxxxxx____x___xxxxxx__=anchorAtStart?end:start;}
-		return new ___xx__x__x_x____x_x_xxx(selection);
+		return new RemarkRange(selection);
 		}
 
 		private string _____x_xx__x____xxx__xAttribute(string text,SKColor? color)

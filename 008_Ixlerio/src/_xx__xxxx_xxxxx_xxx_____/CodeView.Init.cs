@@ -47,12 +47,12 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             var isTableLine = ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(position.__xx___x_x__x_x_xxxxx___);
             if (isTableLine)
             {
-                cellStops = ___xx___xxxxx__xxx____x._xx_x_____x__x____xx__x_.Matches(text).Cast<Match>().Select(match => match.Groups[1].Index).ToList();
+                cellStops = MarkdownLineParser._xx_x_____x__x____xx__x_.Matches(text).Cast<Match>().Select(match => match.Groups[1].Index).ToList();
             }
 
             var stops = new List<int>();
 
-            var useOption = _______xx_x___xx__xxx___.__x_x_xxx_xx___x_____ && !ignoreOption;
+            var useOption = MarkdownParserSettings.__x_x_xxx_xx___x_____ && !ignoreOption;
             bool stopAtWordEnd = !useOption && direction == 1;
             bool stopAtWordStart = useOption || direction == -1;
 
@@ -144,8 +144,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
             if (!___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(position.__xx___x_x__x_x_xxxxx___)) { throw new Exception(_________xx_x_x__x__x__x("fZAY.:%x+\tM\u0019\u0014ôì°õç\u0085ÏÖÖ\u00ADè\u00A0£©\u0097\u0082\u0096\u009C!gi6|\u0004_S[,\"", "")); }
 
-            var cellStarts = ___xx___xxxxx__xxx____x.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___), false);
-            var cellIndex = ___xx___xxxxx__xxx____x.__x__xx___xx_xxxx_____(cellStarts, position.____x_xxx_xxxxx___xxxx__);
+            var cellStarts = MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___), false);
+            var cellIndex = MarkdownLineParser.__x__xx___xx_xxxx_____(cellStarts, position.____x_xxx_xxxxx___xxxx__);
             var line = position.__xx___x_x__x_x_xxxxx___;
             var targetCell = cellIndex + direction;
 
@@ -153,7 +153,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             {
                 line += direction;
                 if (!___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(line)) { return position; }
-                cellStarts = ___xx___xxxxx__xxx____x.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(line), false);
+                cellStarts = MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(line), false);
                 if (direction == -1)
                 {
                     targetCell = cellStarts.Length - 2;
@@ -167,13 +167,13 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             return new ____xxx_xx__x_x__xxx____(line, cellStarts[targetCell]);
         }
 
-        internal void _x_xxx___xx_xxx_x_x_xx_(___xx_xx_x_xx____xxxxx_x kind, _x__xx_x___x___xxx___x area)
+        internal void _x_xxx___xx_xxx_x_x_xx_(LineType kind, _x__xx_x___x___xxx___x area)
         {
-            if (kind == ___xx_xx_x_xx____xxxxx_x.HR)
+            if (kind == LineType.HR)
             {
                 return;
             }
-            if (kind == ___xx_xx_x_xx____xxxxx_x.Code)
+            if (kind == LineType.Code)
             {
                 for (int line = area._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___; line <= area.____xx_x_x__x___x__xx_x_.__xx___x_x__x_x_xxxxx___; line++)
                 {
@@ -188,9 +188,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             int? firstValue = default;
             int? secondValue = default;
 
-            if (kind != ___xx_xx_x_xx____xxxxx_x.Code)
+            if (kind != LineType.Code)
             {
-                ___xx___xxxxx__xxx____x._x_x_xx_xxxx_x___x_x_x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(area._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___), ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(area._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___), out var parsedHeading, out var parsedFirst, out _, out var parsedSecond, null);
+                MarkdownLineParser._x_x_xx_xxxx_x___x_x_x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(area._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___), ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(area._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___), out var parsedHeading, out var parsedFirst, out _, out var parsedSecond, null);
                 heading = parsedHeading;
                 firstValue = parsedFirst;
                 secondValue = parsedSecond;

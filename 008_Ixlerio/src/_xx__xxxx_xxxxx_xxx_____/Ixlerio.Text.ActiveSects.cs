@@ -45,7 +45,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         string targetPath = Path.Combine(folder, relativePath);
         if (isRemote)
         {
-            __xxx___xx_x___x_xxxx__x.___xxxxxx_x_xxxxx_x_xx(path, false, 
+            MarkdownRegexHelper.___xxxxxx_x_xxxxx_x_xx(path, false, 
                 targetPath, () =>
                 {
                     Ixlerio._x__xx__xx__x_x___xx_x_x._xx__x_xx_x__xxx__xx_x__._xx_xxx_x_xxxx__x_xx___._x__x____x_____xxxx_xxxx(
@@ -69,7 +69,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                     path = resolved;
                 }
             }
-            __xxx___xx_x___x_xxxx__x._x_x_x__x_xx_x_x_xxxx__(path, targetPath, () =>
+            MarkdownRegexHelper._x_x_x__x_xx_x_x_xxxx__(path, targetPath, () =>
             {
                 Ixlerio._x__xx__xx__x_x___xx_x_x._xx__x_xx_x__xxx__xx_x__._xx_xxx_x_xxxx__x_xx___._x__x____x_____xxxx_xxxx(
                     relativePath, folder)?.____xx__xxxx___x__x__xx_(0);
@@ -143,7 +143,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         if (isList)
         {
             listInfo = __xx__x_xxxxx__x__xx__?.__x_xxx_x_x____xx_____x(paragraph);
-            lines = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._x___x_x_x_xxx_x____x___(text, false);
+            lines = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x___x_x_x_xxx_x____x___(text, false);
             prefix = "";
             suffix = "";
         }
@@ -171,8 +171,8 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             __xxxxxx_x________xx_x_<____x_x_xxx__xx_xxxx_x_> lineRuns = new __xxxxxx_x________xx_x_<____x_x_xxx__xx_xxxx_x_>();
             string[] parts = ((___x_xxx___xxx_x_x___x__.____x___x_x_x____xxx____ ==
                                           Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___._xx__xxx__x__xx_x_xx_xx_)
-                ? __xxx___xx_x___x_xxxx__x.__xx__xxxx_x_x_____xx_x(Ixlerio._x__xx__xx__x_x___xx_x_x.
-                    ___xx___xxxxx__xxx____x._xx________xx_x_xx___x,
+                ? MarkdownRegexHelper.__xx__xxxx_x_x_____xx_x(Ixlerio._x__xx__xx__x_x___xx_x_x.
+                    MarkdownLineParser._xx________xx_x_xx___x,
                     line, 1, -1)
                 : new string[1] { line });
             foreach (string part in parts)
@@ -182,7 +182,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                     style, flag,
                     limit);
                 lineOffset += part.Length +
-                                          Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_.Length;
+                                          Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.__x__x_x___xxxx__x___x_.Length;
                 foreach (____x_x_xxx__xx_xxxx_x_ run in runs)
                 {
                     lineRuns._x_xx_x_x__x_xxx__x__x_(run);
@@ -197,14 +197,14 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         return result;
     }
 
-    private void _x__x_x__xx__xx_xx___xx(List<Ixlerio._x__xx__xx__x_x___xx_x_x.__xxx__x__xxxx_xx__x_x_x> items,
+    private void _x__x_x__xx__xx_xx___xx(List<Ixlerio._x__xx__xx__x_x___xx_x_x.MarkupTag> items,
         int limit, out Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x________xxx before,
-        out Ixlerio._x__xx__xx__x_x___xx_x_x.__xxx__x__xxxx_xx__x_x_x last,
+        out Ixlerio._x__xx__xx__x_x___xx_x_x.MarkupTag last,
         out int count)
     {
         before = new Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x________xxx();
         count = 0;
-        last = Ixlerio._x__xx__xx__x_x___xx_x_x.__xxx__x__xxxx_xx__x_x_x._x_x_x_xx_xx___xx_x_xx;
+        last = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkupTag._x_x_x_xx_xx___xx_x_xx;
         while (count < items.Count
                && items[count].___x__x_x______x_ < limit)
         {

@@ -3,7 +3,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
 
     using SkiaSharp;
 
-    using MarkupSyntax = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x;
+    using MarkupSyntax = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser;
 
     public class MaiTable : System.Object {
         public int StartLine, EndLine;
@@ -29,8 +29,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                                 factor = Math.Min(factor,(float)width / columnWidthSpec._x____x_xxx_xxxxx___x___(column));
 
                         } else {
-                            if(width < __x_x_xx__x__x__x____x_x._xx_____x__xxxx___x_x)
-                                factor = Math.Min(factor,(float)width / __x_x_xx__x__x__x____x_x._xx_____x__xxxx___x_x);
+                            if(width < MarkdownLayoutMetrics._xx_____x__xxxx___x_x)
+                                factor = Math.Min(factor,(float)width / MarkdownLayoutMetrics._xx_____x__xxxx___x_x);
                         }
                 }
                 return factor;
@@ -116,7 +116,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                         string cellText;
                         if(cells.Length > column) { cellText = cells[column]; } else { cellText = ""; }
 
-                        float needed = layout.__xx_x______xxxxxx_xxx_ * __x_x_xx__x__x__x____x_x._xx_xx_x_x_xx__xxxx_xx__;
+                        float needed = layout.__xx_x______xxxxxx_xxx_ * MarkdownLayoutMetrics._xx_xx_x_x_xx__xxxx_xx__;
                         if(column == 0 || column == ColumnCount - 1)
                             needed = 0f;
 
@@ -130,7 +130,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                         var pieces = new __xxxxxx_x________xx_x_<____x_x_xxx__xx_xxxx_x_>();
                         string[] parts;
                         if(document.____x___x_x_x____xxx____ == Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___._xx__xxx__x__xx_x_xx_xx_)
-                            parts = __xxx___xx_x___x_xxxx__x.__xx__xxxx_x_x_____xx_x(MarkupSyntax._xx________xx_x_xx___x,cellText,1,-1);
+                            parts = MarkdownRegexHelper.__xx__xxxx_x_x_____xx_x(MarkupSyntax._xx________xx_x_xx___x,cellText,1,-1);
                         else
                             parts = new string[] { cellText };
                         foreach(string part in parts) {

@@ -75,7 +75,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             else organizer._x___xxx______xx_x_xx__x(rangeStart, rangeEnd, false);
           }
             List<_x__xx__xx__x_x___xx_x_x.__xxxx__x_x__x_x_____x_> blocks;
-            if (organizer._xx__x_xx__xxxxxx_x___(organizer.____x_x______xxx____x_xx)) blocks = __xxx___xx_x___x_xxxx__x.__x__xx_x_xx__x___x__xx(text);
+            if (organizer._xx__x_xx__xxxxxx_x___(organizer.____x_x______xxx____x_xx)) blocks = MarkdownRegexHelper.__x__xx_x_xx__x___x__xx(text);
             else blocks = organizer._x_xxx_xx__xxx_xx___xx._xxxx__x_____x_xx_xx___x(organizer.____x_x______xxx____x_xx);
 
             organizer._x_xxx_xx__xxx_xx___xx._xx_xxxxx_x__x_xx____xx(blocks,organizer._x__x_x____xxxx__x_xxxxx.________xx_x___xxxxxx__(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx));
@@ -102,9 +102,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                 var pathTail = localPath.Substring(localPath.IndexOf(Decrypt("\rNPL^", "EÌ¶Zvó¹²")));
                                 var extension = Path.GetExtension(localPath);
                                 
-                                Directory.CreateDirectory(_______xx_x___xx__xxx___._x__xx__xx_x_x_x_x_xx_);
+                                Directory.CreateDirectory(MarkdownParserSettings._x__xx__xx_x_x_x_x_xx_);
 
-                                var targetDirectory = _______xx_x___xx__xxx___._x__xx__xx_x_x_x_x_xx_;
+                                var targetDirectory = MarkdownParserSettings._x__xx__xx_x_x_x_x_xx_;
                                 var guid = Guid.NewGuid();
                                 
                                 var copyPath = Path.Combine(targetDirectory, guid.ToString() + extension);
@@ -120,19 +120,19 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             }
 
             string markup = string.Join(" ",organizer._x_xxx_xx__xxx_xx___xx._x__xx___xx_xx_xx_x_xxx(blocks,out _x__xx__xx__x_x___xx_x_x._x__xx_x___x___xxx___x markupInfo));
-            markup = _x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._x_x_x____xx__xxx_xx_xxx(markup,organizer._x__x_x____xxxx__x_xxxxx.________xx_x___xxxxxx__(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx));
+            markup = _x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x_x_x____xx__xxx_xx_xxx(markup,organizer._x__x_x____xxxx__x_xxxxx.________xx_x___xxxxxx__(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx));
 
 
-            string rendered = __xxx___xx_x___x_xxxx__x._x_x__x_x___xx_xx_xx_xx(markup,false,null,null,null,null);
+            string rendered = MarkdownRegexHelper._x_x__x_x___xx_xx_xx_xx(markup,false,null,null,null,null);
             string filePath = null;
             SKBitmap image = null;
-            if (_x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.__xxxxxx____xx__xx_xxxx_(text,out string source))
+            if (_x__xx__xx__x_x___xx_x_x.MarkdownLineParser.__xxxxxx____xx__xx_xxxx_(text,out string source))
             {
-         _x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._xx___x_xxxxxx_x_xxx_x__(text, (index,path) => 
+         _x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xx___x_xxxxxx_x_xxx_x__(text, (index,path) => 
          {
            var download = _x__xx__xx__x_x___xx_x_x._xx__x_xx_x__xxx__xx_x__._xx_xxx_x_xxxx__x_xx___._x__x____x_____xxxx_xxxx(path,organizer._x__x_x____xxxx__x_xxxxx.________xx_x___xxxxxx__(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx));
 
-           if (!__xxx___xx_x___x_xxxx__x.__x__xxx_xx_x__xx_xx___(path,out string error))
+           if (!MarkdownRegexHelper.__x__xxx_xx_x__xx_xx___(path,out string error))
            {
              filePath = Path.Combine(organizer._x__x_x____xxxx__x_xxxxx.________xx_x___xxxxxx__(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx),path);
 
@@ -163,7 +163,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
              organizer._x_xxx_xx__xxx_xx___xx._x_x_x__xxx_xx_xx____xx(organizer.____x_x______xxx____x_xx, out _x__xx__xx__x_x___xx_x_x.__xxxxxx__xxx_x_x_x___ paragraphInfo, out _x__xx__xx__x_x___xx_x_x.___xx____xx_xxxxx__x_x_x runInfo);
              
              bool keepFormatting = paragraphInfo._xx_x___x__xx_xxxx__xx_x || runInfo._xxxx__x__x__x_x__xxx_;
-             if (_x____x_x_xx__x___x_xx != ___xx_x__xx_x_x_xx_____._x__xxx_xxxxx_xx__xx_x && !keepFormatting) text = __xxx___xx_x___x_xxxx__x._xx_x_xx__xx_xxx____(text, true, true);
+             if (_x____x_x_xx__x___x_xx != ___xx_x__xx_x_x_xx_____._x__xxx_xxxxx_xx__xx_x && !keepFormatting) text = MarkdownRegexHelper._xx_x_xx__xx_xxx____(text, true, true);
           }
 
           
@@ -184,7 +184,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
           if (supportsFormatting && !isRaw)
           {
             text = organizer.__x__x_________x_x___xxx(text);
-            if(!isRaw) text = __xxx___xx_x___x_xxxx__x._xx_x_xx__xx_xxx____(text, true, false);
+            if(!isRaw) text = MarkdownRegexHelper._xx_x_xx__xx_xxx____(text, true, false);
             view._x_xx_xx_xx_xx___x_xxxx_(text);
           }
           else view._x_xx_xx_xx_xx___x_xxxx_(text);
@@ -198,7 +198,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         bool HasMatchingContent() {
             string source = view.__x___x__xx____xxx_x_xx();
             string text = view.__x_x______xxx_x_x______();
-            return __xxx___xx_x___x_xxxx__x._x_x___x_xx__x__xxxxx__(source,text);
+            return MarkdownRegexHelper._x_x___x_xx__x__xxxxx__(source,text);
         }
         public void ____xxxx_x_x_xx___xx_x(bool _xxx_x___xx_x_xxx_x_xxx_, bool __xx_x_x__xx_____xx__x_x) {
             if (organizer._x__x_x____xxxx__x_xxxxx._x_xxxxxx__xxx_xxx__x_x_(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx)) {
@@ -219,7 +219,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                         if (newlineIndex!=-1)
                         {
                             if(isRaw)
-                            { line = line.Replace("#", _x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.________x__x___x_xxxx_x_);}
+                            { line = line.Replace("#", _x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________x__x___x_xxxx_x_);}
                             else
                             { line = line.Remove(newlineIndex); }
                         }
@@ -280,7 +280,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             }
             if (view._x___xx_xx____x_xxx_xx__()) {
                 string text = view.__x_x______xxx_x_x______();
-                if (_xxx_x___xx_x_xxx_x_xxx_) text = __xxx___xx_x___x_xxxx__x._xx_x_xx__xx_xxx____(text, true, false);
+                if (_xxx_x___xx_x_xxx_x_xxx_) text = MarkdownRegexHelper._xx_x_xx__xx_xxx____(text, true, false);
                 organizer.__xxxx_xxxxxx_xxxx_xx__(text, _xxx_x___xx_x_xxx_x_xxx_);
             }
         }

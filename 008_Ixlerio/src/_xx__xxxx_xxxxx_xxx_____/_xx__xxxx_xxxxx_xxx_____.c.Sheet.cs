@@ -18,7 +18,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                 int start = position.____xx_x_x__x___x__xx_x_.____x_xxx_xxxxx___xxxx__ - offset;
                 string marked = line.Insert(start, Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx._xxxxxxxxxxx_xx_xx____xx).Insert(end, Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx.___x_x_______xxxx_x_x_x).Replace(marker, "");
                 heading = null;
-                __xxx___xx_x___x_xxxx__x._xx_xx_xx__xxx_x____xxx(marked, true, new Action<IIxlerioOrganizer>(organizer => {
+                MarkdownRegexHelper._xx_xx_xx__xxx_x____xxx(marked, true, new Action<IIxlerioOrganizer>(organizer => {
                     organizer.__xx_____xxxx_x_xxx___x_ = __xx_xx___xx_x__xx__x_x_.__xx_____xxxx_x_xxx___x_;
                     bool found, changed;
                     string text = organizer.___xxx_x_x_xx__xx_x(typedText, organizer.____x_x______xxx____x_xx, out found, out changed);
@@ -30,7 +30,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                     }
                 }));
                 if (heading != null) {
-                    heading = heading.Replace(_________xx_x_x__x__x__x("\u001F", ""), Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_);
+                    heading = heading.Replace(_________xx_x_x__x__x__x("\u001F", ""), Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.__x__x_x___xxxx__x___x_);
                     result = prefix.Remove(offset);
                     result = result.Insert(offset, heading);
                     handled = true;
@@ -75,10 +75,10 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                     if (prefix.EndsWith(_________xx_x_x__x__x__x("/T¡", "ß\u008DØ-\u000Bý\u0081SuB"))) {
                         prefix = prefix.Remove(prefix.Length - 3) + _________xx_x_x__x__x__x("£´", "");
                         _xx_xxxx__x___x_xx_x_x_x lineInfo;
-                        ___xx_xx_x_xx____xxxxx_x kind = ___x_xxx___xxx_x_x___x__._x___xx__x__x_xx__xxxx_(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, __xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_, out lineInfo, false);
+                        LineType kind = ___x_xxx___xxx_x_x___x__._x___xx__x__x_xx__xxxx_(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, __xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_, out lineInfo, false);
                         int level, number, indent;
                         string text;
-                        if (Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._x____xxx___x_xxxx__x___(prefix, out level, out number, out indent, out text) && kind != ___xx_xx_x_xx____xxxxx_x.BulletOrdered) {
+                        if (Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x____xxx___x_xxxx__x___(prefix, out level, out number, out indent, out text) && kind != LineType.BulletOrdered) {
                             result = string.Concat($"{text}{number}", _________xx_x_x__x__x__x("\u007Fx", ""));
                         }
                     }
@@ -167,11 +167,11 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                 return;
             }
             Guid id = Guid.NewGuid();
-            string extension = _______xx_x___xx__xxx___._x_____x___x_x_____x____;
+            string extension = MarkdownParserSettings._x_____x___x_x_____x____;
             string fileName = string.Concat(new string[] { __xx_xx___xx_x__xx__x_x_.___xxxx_xxxx___xxxxxx_xx, _________xx_x_x__x__x__x("!", ""), $"{id}", _________xx_x_x__x__x__x(" ", ""), extension });
             string path = Path.Combine(___x_xxx___xxx_x_x___x__.________xx_x___xxxxxx__(caret), fileName);
             try {
-                __xxx___xx_x___x_xxxx__x._x__xxx__x__x____x_x__x_(bitmap, path, _______xx_x___xx__xxx___._xx__x________x_x____xx_, _______xx_x___xx__xxx___._x_x__xx_x_x____xx_xx);
+                MarkdownRegexHelper._x__xxx__x__x____x_x__x_(bitmap, path, MarkdownParserSettings._xx__x________x_x____xx_, MarkdownParserSettings._x_x__xx_x_x____xx_xx);
             } catch (Exception ex) {
                 __x_x______x_xx_x_xxxx__.__xx__x_xxxxx_x_xxx__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(string.Concat(_________xx_x_x__x__x__x("«\u0095\u0092oou8kI\rGZ4,p57\u0011\u0001\u0012\n¡ìúäôÊÌ\u0092É¡´º°òÃ¯\u0089\u009Bewz|sM\u0010\u0011", ""), $"{ex}"), Array.Empty<object>()), 6837);
                 return;
@@ -214,16 +214,16 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
             });
             if (plain) {
                 converted = __xxxx___x_xx__x_x_xx_x_(converted);
-            } else if (_______xx_x___xx__xxx___.___x_xxx_x___xx__x____xx) {
+            } else if (MarkdownParserSettings.___x_xxx_x___xx__x____xx) {
                 converted = ___x_x___x__x____xx_x(converted, caret);
             }
             List<Ixlerio._x__xx__xx__x_x___xx_x_x.__xxxx__x_x__x_x_____x_> blocks = null;
             string output;
             if (plain) {
-                output = __xxx___xx_x___x_xxxx__x._xx_x_xx__xx_xxx____(converted, true, false);
+                output = MarkdownRegexHelper._xx_x_xx__xx_xxx____(converted, true, false);
             } else {
                 output = converted;
-                blocks = __xxx___xx_x___x_xxxx__x.__x__xx_x_xx__x___x__xx(output);
+                blocks = MarkdownRegexHelper.__x__xx_x_xx__x___x__xx(output);
             }
             if (blocks != null) {
                 ___xxx___xxxx__xx___x__(blocks);
@@ -240,7 +240,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
             bool onlyMarkedLines = hasMarkedLines && !hasOtherLines;
             List<Ixlerio._x__xx__xx__x_x___xx_x_x.__xxxx__x_x__x_x_____x_> blocks = null;
             if (__xx_xx___xx_x__xx__x_x_.__xx_____xxxx_x_xxx___x_ && !onlyMarkedLines && ___x_xxx___xxx_x_x___x__._x_xxxxxx__xxx_xxx__x_x_(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx)) {
-                blocks = __xxx___xx_x___x_xxxx__x.__x__xx_x_xx__x___x__xx(text);
+                blocks = MarkdownRegexHelper.__x__xx_x_xx__x___x__xx(text);
             }
             if (blocks != null) {
                 ___xxx___xxxx__xx___x__(blocks);
@@ -256,7 +256,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
             maxLevel = 0;
             foreach (string line in lines) {
                 int level;
-                if (Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._xxxx____xx_xxx___xxx_xx(line, out level)) {
+                if (Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxx____xx_xxx___xxx_xx(line, out level)) {
                     hasMarkedLines = true;
                     maxLevel = Math.Max(maxLevel, level);
                 } else {

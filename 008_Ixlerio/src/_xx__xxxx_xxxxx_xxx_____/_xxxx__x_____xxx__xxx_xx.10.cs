@@ -45,11 +45,11 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
             if (_xxx_x____x_xxxxxxxx____ == __x_x_xxxxxxxx_xxxxxx___.___x_x_xxx__xxx_x__x_xx)
             {
                 var newStyle = (_xx_xxxx__x___x_xx_x_x_x)_xx___xx__xx___x_xxx_xxx;
-                var oldStyle = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._xxxxx_x_x_____x_x_x_x_x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(table.__xx__xxx_xx_x_xx___x___), out _);
+                var oldStyle = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxxx_x_x_____x_x_x_x_x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(table.__xx__xxx_xx_x_xx___x___), out _);
 
-                var oldPrefix = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._x___x_x_x____x__x_xxx_x(oldStyle);
+                var oldPrefix = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x___x_x_x____x__x_xxx_x(oldStyle);
 
-                var newPrefix = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._x___x_x_x____x__x_xxx_x(newStyle);
+                var newPrefix = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x___x_x_x____x__x_xxx_x(newStyle);
                 if (!string.Equals(oldPrefix, newPrefix))
                 {
                     ___x_xxx___xxx_x_x___x__._x__xx_____xx___xxxx_x(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("õÏÛ¦¹§¿µ\u0089\u008D\u009A\u0098Fc~w@FK", "À0Ûã\u0012Ûª\u008Aå¼ð"), false);
@@ -325,7 +325,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
                 {
                         var text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(line);
 
-                        int columnCount = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.________xxx__xxxxxx__x(text,false).Length - 1;
+                        int columnCount = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(text,false).Length - 1;
 
 
                     if ( maxColumns > columnCount)
@@ -345,7 +345,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
                     var text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(x);
                     _xx_xxxx__x___x_xx_x_x_x rowStyle;
 
-                    rowStyle = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._xxxxx_x_x_____x_x_x_x_x(text, out var rowText);
+                    rowStyle = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxxx_x_x_____x_x_x_x_x(text, out var rowText);
                     if (x != rows.Min()) {
                         if (
                             rowStyle != _xx_xxxx__x___x_xx_x_x_x.Default

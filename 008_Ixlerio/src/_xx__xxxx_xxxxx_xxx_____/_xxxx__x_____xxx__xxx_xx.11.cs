@@ -123,7 +123,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 					if (target.____x_xxx_xxxxx___xxxx__ == 0)
 					{
 						string lineText = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(target.__xx___x_x__x_x_xxxxx___);
-						int indent = ___x_xxx___xxx_x_x___x__._x_x_xxx_x_____xx____xx ? 0 : ___xx___xxxxx__xxx____x.__x_xxxx_x__xx__xxxxxx_x(lineText);
+						int indent = ___x_xxx___xxx_x_x___x__._x_x_xxx_x_____xx____xx ? 0 : MarkdownLineParser.__x_xxxx_x__xx__xxxxxx_x(lineText);
 						if (indent > 0)
 						{
 							if (coord == target)
@@ -135,9 +135,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 								target = new ____xxx_xx__x_x__xxx____(target.__xx___x_x__x_x_xxxxx___, indent);
 							}
 						}
-						else if (!_______xx_x___xx__xxx___._x_xxxx___xxxxx_x_x___x_)
+						else if (!MarkdownParserSettings._x_xxxx___xxxxx_x_x___x_)
 						{
-							int lineEnd = ___xx___xxxxx__xxx____x.___x_xx_xxx____xxxxx_(lineText);
+							int lineEnd = MarkdownLineParser.___x_xx_xxx____xxxxx_(lineText);
 							if (lineEnd > target.____x_xxx_xxxxx___xxxx__)
 							{
 								target = new ____xxx_xx__x_x__xxx____(target.__xx___x_x__x_x_xxxxx___, lineEnd);

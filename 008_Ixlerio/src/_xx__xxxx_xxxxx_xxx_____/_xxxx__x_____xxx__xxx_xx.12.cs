@@ -12,7 +12,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         {
             ____x____xx___xxx_xx_x_();
 
-            if (_______xx_x___xx__xxx___.___xx______x_x__x_xx_x_x != 0)
+            if (MarkdownParserSettings.___xx______x_x__x_xx_x_x != 0)
             {
                 _xxx__x___xx_x_xx____xx._xxxx_x_x__x__xx____x__();
 
@@ -30,12 +30,12 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     {
                         var tokenRect = __xx_xx___xx_x__xx__x_x_._x_xxxx_xxxx_x_x_______(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx);
                         var focusRect = __xx_xx___xx_x__xx__x_x_._x_xxxx_xxxx_x_x_______(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_);
-                        if (_______xx_x___xx__xxx___.___xx______x_x__x_xx_x_x == _____x_xxxx__xxxx___x__._xx__xxx___x__xxx_x_x_x)
-                            _xxx__x___xx_x_xx____xx._x__x___x__x_xxxxxx_xx_(tokenRect, _xx__xxxxx__xxxxxx_x_.______x___x___xx_xx__.__x_xx_xxxx_xx__xxx__, _______xx_x___xx__xxx___.___xx______x_x__x_xx_x_x);
+                        if (MarkdownParserSettings.___xx______x_x__x_xx_x_x == _____x_xxxx__xxxx___x__._xx__xxx___x__xxx_x_x_x)
+                            _xxx__x___xx_x_xx____xx._x__x___x__x_xxxxxx_xx_(tokenRect, _xx__xxxxx__xxxxxx_x_.______x___x___xx_xx__.__x_xx_xxxx_xx__xxx__, MarkdownParserSettings.___xx______x_x__x_xx_x_x);
                         else
-                            _xxx__x___xx_x_xx____xx._x__x___x__x_xxxxxx_xx_(tokenRect, _xx__xxxxx__xxxxxx_x_.______x___x___xx_xx__.__x_xx_xxxx_xx__xxx__, _______xx_x___xx__xxx___.___xx______x_x__x_xx_x_x);
+                            _xxx__x___xx_x_xx____xx._x__x___x__x_xxxxxx_xx_(tokenRect, _xx__xxxxx__xxxxxx_x_.______x___x___xx_xx__.__x_xx_xxxx_xx__xxx__, MarkdownParserSettings.___xx______x_x__x_xx_x_x);
 
-                        _xxx__x___xx_x_xx____xx._x__x___x__x_xxxxxx_xx_(focusRect, _xx__xxxxx__xxxxxx_x_.______x___x___xx_xx__._xx___xx__x__xxx, _______xx_x___xx__xxx___.___xx______x_x__x_xx_x_x);
+                        _xxx__x___xx_x_xx____xx._x__x___x__x_xxxxxx_xx_(focusRect, _xx__xxxxx__xxxxxx_x_.______x___x___xx_xx__._xx___xx__x__xxx, MarkdownParserSettings.___xx______x_x__x_xx_x_x);
                     }
                 }
             }
@@ -182,7 +182,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             {
                 _x_xxx____xxx_x_x__x_xxx = _xx_xx___x_xx_____x_xxx;
                 ___xxx__xx_x___x_xxxx__x = scale;
-                var t = TimeSpan.FromMilliseconds(__x_x_xx__x__x__x____x_x.______x__x_xx_xx__xxx_);
+                var t = TimeSpan.FromMilliseconds(MarkdownLayoutMetrics.______x__x_xx_xx__xxx_);
                 __x_xxx__xx_x_x____xx = DateTime.UtcNow;
                 _xxxx_xx_x____x_x_xx___ = __x_xxx__xx_x_x____xx + t;
                 return;
@@ -199,8 +199,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             _x_x__xxxx_xxxxx_x____xx = __x_xxx_x_x____xx___x__._x__xx_xxxx___xx__x_xxxx();
             _x_x__xxxx_xxxxx_x____xx.Top -= _xxxx_x_xxxx_xxx___xxx_x;
             _x_x__xxxx_xxxxx_x____xx.Bottom -= _xxxx_x_xxxx_xxx___xxx_x;
-            _x_x__xxxx_xxxxx_x____xx.Top -= __x_x_xx__x__x__x____x_x._xxx_xxx_x__xx_x__x__;
-            _x_x__xxxx_xxxxx_x____xx.Bottom += __x_x_xx__x__x__x____x_x._xxx_xxx_x__xx_x__x__;
+            _x_x__xxxx_xxxxx_x____xx.Top -= MarkdownLayoutMetrics._xxx_xxx_x__xx_x__x__;
+            _x_x__xxxx_xxxxx_x____xx.Bottom += MarkdownLayoutMetrics._xxx_xxx_x__xx_x__x__;
             return _x_x__xxxx_xxxxx_x____xx;
         }
 
@@ -216,7 +216,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         void ScrollToPosition(_x__xx_x___x___xxx___x position, bool immediate, bool allowSlide)
         {
             bool foundCached = false;
-            if (!___xx_xx_x___xx___x____.IsEmpty && !immediate && _______xx_x___xx__xxx___.___xx__x_____x_x_xx_xxx_)
+            if (!___xx_xx_x___xx___x____.IsEmpty && !immediate && MarkdownParserSettings.___xx__x_____x_x_xx_xxx_)
             {
                 bool changed = _x_xx__xxxxx___x__x__ != ___xx_xx_x___xx___x____;
                 _xxxx_____x_x_xx____xx_ = _x_xx__xxxxx___x__x__;
@@ -225,19 +225,19 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 if (_xxxx_____x_x_xx____xx_ != _x_xx__xxxxx___x__x__)
                 {
                     var distance = _x___xxx_x__x__xxx_xx__._x__xx____xxx_xx___xx(_xxxx_____x_x_xx____xx_, _x_xx__xxxxx___x__x__);
-                    if (distance < __x_x_xx__x__x__x____x_x.__x_x____x_x__x__xx__x__)
+                    if (distance < MarkdownLayoutMetrics.__x_x____x_x__x__xx__x__)
                     {
                         TimeSpan t;
-                        if (distance > __x_x_xx__x__x__x____x_x.__x____x__x_xx_xx__x___x)
-                            t = TimeSpan.FromMilliseconds(__x_x_xx__x__x__x____x_x.___x_xx_x_x________xxx);
-                        else if (distance > __x_x_xx__x__x__x____x_x._x__xxxxxxx___x_xx_____x)
-                            t = TimeSpan.FromMilliseconds(__x_x_xx__x__x__x____x_x._xxxxx__xx____xx__x__x__);
+                        if (distance > MarkdownLayoutMetrics.__x____x__x_xx_xx__x___x)
+                            t = TimeSpan.FromMilliseconds(MarkdownLayoutMetrics.___x_xx_x_x________xxx);
+                        else if (distance > MarkdownLayoutMetrics._x__xxxxxxx___x_xx_____x)
+                            t = TimeSpan.FromMilliseconds(MarkdownLayoutMetrics._xxxxx__xx____xx__x__x__);
                         else
-                            t = TimeSpan.FromMilliseconds(__x_x_xx__x__x__x____x_x._x___x_x_xx_x______xxx_x);
+                            t = TimeSpan.FromMilliseconds(MarkdownLayoutMetrics._x___x_x_xx_x______xxx_x);
 
                         __x________x__xxx_x_xxx = DateTime.UtcNow;
                         _x_x______x_xxx_xx___ = __x________x__xxx_x_xxx + t;
-                        _____xxxx_x__x____x___ = _______xx_x___xx__xxx___.___xx_x_xxx_x_xx_xxx____ && distance > __x_x_xx__x__x__x____x_x._xx____x_x_xxxx_xxx__x_x && !changed;
+                        _____xxxx_x__x____x___ = MarkdownParserSettings.___xx_x_xxx_x_xx_xxx____ && distance > MarkdownLayoutMetrics._xx____x_x_xxxx_xxx__x_x && !changed;
                         _____xxx___xxx__xx______ = allowSlide && _xxxx_____x_x_xx____xx_.Right < _x_xx__xxxxx___x__x__.Right && _xxxx_____x_x_xx____xx_.MidY > _x_xx__xxxxx___x__x__.Top && _xxxx_____x_x_xx____xx_.MidY < _x_xx__xxxxx___x__x__.Bottom;
                         __xx__x____xxxxxx___xxx_ = 0;
                         __xxx_______x___xx_xxxx = 0;
@@ -286,14 +286,14 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
         bool IsRecentlyMarked
             => (DateTime.UtcNow - ______xxx__xxxx___xxxx_x).TotalMilliseconds
-               < __x_x_xx__x__x__x____x_x.__x__xxx__x_x__x____ * 1.1f;
+               < MarkdownLayoutMetrics.__x__xxx__x_x__x____ * 1.1f;
 
         bool IsRowChangeRecent
             => (DateTime.UtcNow - _xx_xx____xx_x_xx______).TotalMilliseconds
-               < __x_x_xx__x__x__x____x_x._xx___x_x_x__x__xxx_xxx_ * 1.1f;
+               < MarkdownLayoutMetrics._xx___x_x_x__x__xxx_xxx_ * 1.1f;
 
         bool IsPastDelay
             => (DateTime.UtcNow - _xx_x___x_x____xxx__xxx).TotalMilliseconds
-               > __x_x_xx__x__x__x____x_x._xxxx_x__x___xx___xx_xx;
+               > MarkdownLayoutMetrics._xxxx_x__x___xx___xx_xx;
     }
 }

@@ -22,7 +22,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 			var text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row);
 			if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(row))
 			{
-				___xx___xxxxx__xxx____x.____x__xx__xxxx_xx_xx(text, out var start, out var end2);
+				MarkdownLineParser.____x__xx__xxxx_xx_xx(text, out var start, out var end2);
 				// Count of characters after the matched end, so a caret equal to this sits just
 				// past the row's last content.
 				int num7 = text.Length - end2;
@@ -51,7 +51,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 					}
 
 				}
-				foreach (System.Text.RegularExpressions.Match item in _x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._xx_x_____x__x____xx__x_.Matches(text))
+				foreach (System.Text.RegularExpressions.Match item in _x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xx_x_____x__x____xx__x_.Matches(text))
 				{
 					if (backward)
 					{
@@ -211,7 +211,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 			return;
 		}
 
-		if (_______xx_x___xx__xxx___.___xxx___x_xxx____x_xx_)
+		if (MarkdownParserSettings.___xxx___x_xxx____x_xx_)
 		{
 			_____xxxx_x____xxx_x__(__x__xxx_________x__x_xx, false, false);
 		}
@@ -265,7 +265,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 					bool flag = false;
 					if (minRow == maxRow && minCol == 0)
 					{
-						int length = ___xx___xxxxx__xxx____x._x___x_x_x_xxx_x____x___(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(first.__xx___x_x__x_x_xxxxx___), false).Length;
+						int length = MarkdownLineParser._x___x_x_x_xxx_x____x___(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(first.__xx___x_x__x_x_xxxxx___), false).Length;
 						if (maxCol == length - 3)
 						{
 							flag = true;

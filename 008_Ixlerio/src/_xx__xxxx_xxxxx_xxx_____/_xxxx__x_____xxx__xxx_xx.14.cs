@@ -26,12 +26,12 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             if (__xx____x__x__xx_xxxx__ && !isNewSheetFlow)
             {
                 bool firstBlock =
-                    ___xx___xxxxx__xxx____x._xx_xx_xxxx_xxx____xx__(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(
+                    MarkdownLineParser._xx_xx_xxxx_xxx____xx__(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(
                         ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.__xx___x_x__x_x_xxxxx___));
                 bool secondBlock =
-                    ___xx___xxxxx__xxx____x.____x_x___xxxxx_x_x__x_(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(
+                    MarkdownLineParser.____x_x___xxxxx_x_x__x_(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(
                         ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.__xx___x_x__x_x_xxxxx___));
-                bool thirdBlock = ___xx___xxxxx__xxx____x._x_xxx_xx_xx__x__x_xxxx(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(
+                bool thirdBlock = MarkdownLineParser._x_xxx_xx_xx__x__x_xxxx(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(
                     ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.__xx___x_x__x_x_xxxxx___));
 
                 if (firstBlock || secondBlock || thirdBlock)
@@ -76,7 +76,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             string shAlias = __xx_xx___xx_x__xx__x_x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(
                 __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___);
             int shAliasLen = shAlias.Length;
-            _xxxx___xxx__x___xxx_ idSaveInfo = ___xx___xxxxx__xxx____x._x__x__x__xxxxx___xx_x_x(shAlias, out _, out _);
+            _xxxx___xxx__x___xxx_ idSaveInfo = MarkdownLineParser._x__x__x__xxxxx___xx_x_x(shAlias, out _, out _);
             if (idSaveInfo is not null)
             {
                 shAliasLen = shAlias.Length - idSaveInfo.ToString()!.Length;
@@ -144,8 +144,8 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
 
             if (_x_xxxxx___x__x______xx_ == _________xx_x_x__x__x__x("a", "") ||
                 _x_xxxxx___x__x______xx_ == _________xx_x_x__x__x__x("\u000C", "³*ªx²¤á") ||
-                _x_xxxxx___x__x______xx_ == ___xx___xxxxx__xxx____x._x_x_x_x__x__x__x_xx____ ||
-                _x_xxxxx___x__x______xx_ == ___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_)
+                _x_xxxxx___x__x______xx_ == MarkdownLineParser._x_x_x_x__x__x__x_xx____ ||
+                _x_xxxxx___x__x______xx_ == MarkdownLineParser.__x__x_x___xxxx__x___x_)
             {
                 if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___) &&
                     !___x_xxx___xxx_x_x___x__.__x_x_____x______x_x_x_(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx,
@@ -227,7 +227,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             }
         }
 
-        if (_______xx_x___xx__xxx___.___xxx___x_xxx____x_xx_)
+        if (MarkdownParserSettings.___xxx___x_xxx____x_xx_)
         {
             _____xxxx_x____xxx_x__(__x__xxx_________x__x_xx, false, true);
         }

@@ -46,7 +46,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 			___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__ &&
 			__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x &&
 			
-			__xxx___xx_x___x_xxxx__x._x_xxxxx_xx_xx_____x__xx(_xxxx_xxx_____xx__xx___) &&
+			MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(_xxxx_xxx_____xx__xx___) &&
 			__xx_xx___xx_x__xx__x_x_._x_x___xxx_x_x__xxx_xx_
 			(
 				__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx,
@@ -78,8 +78,8 @@ public partial class _xxxx__x_____xxx__xxx_xx
 			___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__ &&
 			!__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x  &&
 			
-			__xxx___xx_x___x_xxxx__x._x_xxxxx_xx_xx_____x__xx(_xxxx_xxx_____xx__xx___) &&
-			_______xx_x___xx__xxx___.__xx_xx___xxx_xx__xx_xx &&
+			MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(_xxxx_xxx_____xx__xx___) &&
+			MarkdownParserSettings.__xx_xx___xxx_xx__xx_xx &&
 			_xx__xx__xx_______x_x_.Count == 1
 		)
 		{
@@ -107,7 +107,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 	{
 		var _xx_x_xx__xxx_______x = new List<_xxx_xxxx__x_xxxx_xx_xx_>();
 
-		___xx___xxxxx__xxx____x._xx___x_xxxxxx_x_xxx_x__
+		MarkdownLineParser._xx___x_xxxxxx_x_xxx_x__
 		(
 			______x___xxx_xx__x_x___, 
 			(_xxxxx___xxx__xxxx_, _x_xxxx__xxxxx_xxx_xx_) =>
@@ -115,14 +115,14 @@ public partial class _xxxx__x_____xxx__xxx_xx
 				bool _xx_x__xx_x_xx__xxx_xxx_;
 				string _xx_x_xxx_x_xx_xxxx_x__;
 				
-				_xx_x__xx_x_xx__xxx_xxx_ = __xxx___xx_x___x_xxxx__x._xx_xx____x_xx__________
+				_xx_x__xx_x_xx__xxx_xxx_ = MarkdownRegexHelper._xx_xx____x_xx__________
 				(
 					_x_xxxx__xxxxx_xxx_xx_, out _xx_x_xxx_x_xx_xxxx_x__
 				);
 
 				if (!_xx_x__xx_x_xx__xxx_xxx_)
 				{
-					_xx_x__xx_x_xx__xxx_xxx_ = __xxx___xx_x___x_xxxx__x.__x__xxx_xx_x__xx_xx___
+					_xx_x__xx_x_xx__xxx_xxx_ = MarkdownRegexHelper.__x__xxx_xx_x__xx_xx___
 					(
 						_x_xxxx__xxxxx_xxx_xx_, out  _xx_x_xxx_x_xx_xxxx_x__
 					);
@@ -131,7 +131,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 				if (!_xx_x__xx_x_xx__xxx_xxx_)
 				{
 					_xx_x__xx_x_xx__xxx_xxx_ = 
-					__xxx___xx_x___x_xxxx__x.__x_xx_x____xx_____
+					MarkdownRegexHelper.__x_xx_x____xx_____
 					(
 						_x_xxxx__xxxxx_xxx_xx_, 1000, out  _xx_x_xxx_x_xx_xxxx_x__
 					);
@@ -180,7 +180,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 	{
 		var __x___x_x__xx__xx_x___x = new List<_xxx_xxxx__x_xxxx_xx_xx_>();
 
-		___xx___xxxxx__xxx____x._xxx____x__x_x__xxx_x___
+		MarkdownLineParser._xxx____x__x_x__xxx_x___
 		(
 			_x__x_x___xx___x___xx_xx, 
 			(_xxxxx___xxx__xxxx_, ____xxxxx_____x__xxx____) =>
@@ -263,16 +263,16 @@ public partial class _xxxx__x_____xxx__xxx_xx
 			{
 				string target;
 
-				_xx__xx__x_xxxxx_ = __xxx___xx_x___x_xxxx__x._xx_xx____x_xx__________(___x_x____xxxxx_xx_____, out target);
+				_xx__xx__x_xxxxx_ = MarkdownRegexHelper._xx_xx____x_xx__________(___x_x____xxxxx_xx_____, out target);
 
 				if (!_xx__xx__x_xxxxx_)
-					_xx__xx__x_xxxxx_ = __xxx___xx_x___x_xxxx__x.__x__xxx_xx_x__xx_xx___(___x_x____xxxxx_xx_____, out target);
+					_xx__xx__x_xxxxx_ = MarkdownRegexHelper.__x__xxx_xx_x__xx_xx___(___x_x____xxxxx_xx_____, out target);
 
 				if (!_xx__xx__x_xxxxx_)
-					_xx__xx__x_xxxxx_ = __xxx___xx_x___x_xxxx__x.__x_xx_x____xx_____(___x_x____xxxxx_xx_____, 1000, out target);
+					_xx__xx__x_xxxxx_ = MarkdownRegexHelper.__x_xx_x____xx_____(___x_x____xxxxx_xx_____, 1000, out target);
 
 				if (!_xx__xx__x_xxxxx_)
-					_xxxxx_xx__xxxx___ = __xxx___xx_x___x_xxxx__x._xxxx__x__xxxx_x__x____x(___x_x____xxxxx_xx_____, out target);
+					_xxxxx_xx__xxxx___ = MarkdownRegexHelper._xxxx__x__xxxx_x__x____x(___x_x____xxxxx_xx_____, out target);
 
 				if (_xx__xx__x_xxxxx_ || _xxxxx_xx__xxxx___)
 				{
@@ -332,7 +332,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 						return;
 					}
 				}
-				else if (__xxx___xx_x___x_xxxx__x._xx_xx________xx_x__x(___x_x____xxxxx_xx_____, out _, out var data))
+				else if (MarkdownRegexHelper._xx_xx________xx_x__x(___x_x____xxxxx_xx_____, out _, out var data))
 				{
 					_x_xxx___x___xx_x_x__xxx = true;
 					___x_x____xxxxx_xx_____ = _xxxx_xx_______x_x__x(data, _x__x_xx_xxxx____x_xxxx, target);
@@ -354,12 +354,12 @@ public partial class _xxxx__x_____xxx__xxx_xx
 				var placeholder = _________xx_x_x__x__x__x("(1:3`BWu'\u001C.41\u0001'\u001B\u0017åª£´½", "(¸õ2»>\"");
 
 				___x_x____xxxxx_xx_____ = ___x_x____xxxxx_xx_____.Replace(_________xx_x_x__x__x__x("\u009Fà", ""), placeholder);
-				___x_x____xxxxx_xx_____ = ___x_x____xxxxx_xx_____.Replace(_________xx_x_x__x__x__x("\u0089", "[j\\a¹/"), ___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_);
+				___x_x____xxxxx_xx_____ = ___x_x____xxxxx_xx_____.Replace(_________xx_x_x__x__x__x("\u0089", "[j\\a¹/"), MarkdownLineParser.__x__x_x___xxxx__x___x_);
 				___x_x____xxxxx_xx_____ = ___x_x____xxxxx_xx_____.Replace(placeholder, _________xx_x_x__x__x__x("¯Ð", ""));
 			}
 			else
 			{
-				___x_x____xxxxx_xx_____ = ___xx___xxxxx__xxx____x._x____xxx_x__x_xxxx__x
+				___x_x____xxxxx_xx_____ = MarkdownLineParser._x____xxx_x__x_xxxx__x
 				(
 					___x_x____xxxxx_xx_____
 				);
@@ -418,7 +418,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 				if
 				(
 					__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.____x_xxx_xxxxx___xxxx__ != default &&
-					___xx___xxxxx__xxx____x._xxxx____xx_xxx___xxx_xx(head, out _)
+					MarkdownLineParser._xxxx____xx_xxx___xxx_xx(head, out _)
 				)
 					___x_x____xxxxx_xx_____ = _________xx_x_x__x__x__x("Ç", "ÆQ\u008E'?\u0084öó") + ___x_x____xxxxx_xx_____;
 
@@ -436,7 +436,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 				if
 				(
 					__x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_ != ___x_xxx___xxx_x_x___x__.______x_x_x_xxxxxx_xxx_(__x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_.__xx___x_x__x_x_xxxxx___) &&
-					___xx___xxxxx__xxx____x._xxxx____xx_xxx___xxx_xx(tail, out _)
+					MarkdownLineParser._xxxx____xx_xxx___xxx_xx(tail, out _)
 				)
 					___x_x____xxxxx_xx_____ = ___x_x____xxxxx_xx_____ + _________xx_x_x__x__x__x("/", "®ån\"");
 			}
@@ -448,7 +448,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 		(
 			___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__ &&
 			__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x &&
-			__xxx___xx_x___x_xxxx__x._x_xxxxx_xx_xx_____x__xx(___x_x____xxxxx_xx_____) &&
+			MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(___x_x____xxxxx_xx_____) &&
 			__xx_xx___xx_x__xx__x_x_._x_x___xxx_x_x__xxx_xx_
 			(
 				__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx,
@@ -477,8 +477,8 @@ public partial class _xxxx__x_____xxx__xxx_xx
 		if
 		(
 			!_xx__xx__x_xxxxx_ && !_xxxxx_xx__xxxx___ && !_x_xxx___x___xx_x_x__xxx && !_xx_x__xx_x_xx__xxx_xxx_ &&
-			__xxx___xx_x___x_xxxx__x._x_xxxxx_xx_xx_____x__xx(___x_x____xxxxx_xx_____) &&
-			_______xx_x___xx__xxx___.__xx_xx___xxx_xx__xx_xx
+			MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(___x_x____xxxxx_xx_____) &&
+			MarkdownParserSettings.__xx_xx___xxx_xx__xx_xx
 		)
 		{
 			Task.Run(() => ProcessSheetTextAsync(___x_x____xxxxx_xx_____, _x__x_xx_xxxx____x_xxxx));

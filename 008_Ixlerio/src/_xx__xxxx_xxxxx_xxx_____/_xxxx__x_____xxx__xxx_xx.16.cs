@@ -34,14 +34,14 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
         var markupStart = 0;
         var contentStart = 0;
         var style = _xx_xxxx__x___x_xx_x_x_x.Default;
-        ___xx_xx_x_xx____xxxxx_x kind;
+        LineType kind;
         if (hasFormatting)
         {
-            kind = isCode ? ___xx_xx_x_xx____xxxxx_x.Code : ___xx___xxxxx__xxx____x._x_x_xx_xxxx_x___x_x_x(__xx_xx_xx_xxxx_x_xx_x_, isContinued, out style, out markupStart, out contentStart, out _, new System.Func<___xx_xx_x_xx____xxxxx_x, _xx_xxxx__x___x_xx_x_x_x>(__xx_xx___xx_x__xx__x_x_.__x_x__x_x__x___x_x_xx));
+            kind = isCode ? LineType.Code : MarkdownLineParser._x_x_xx_xxxx_x___x_x_x(__xx_xx_xx_xxxx_x_xx_x_, isContinued, out style, out markupStart, out contentStart, out _, new System.Func<LineType, _xx_xxxx__x___x_xx_x_x_x>(__xx_xx___xx_x__xx__x_x_.__x_x__x_x__x___x_x_xx));
         }
         else
         {
-            kind = ___xx_xx_x_xx____xxxxx_x.Normal;
+            kind = LineType.Normal;
         }
         if (style == _xx_xxxx__x___x_xx_x_x_x.Default)
         {
@@ -52,15 +52,15 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
         __xxx___xxx_xx______x rowInfo = __xx__x_xxxxx__x__xx__?.__x_xxx_x_x____xx_____x(__xxx__xx____x_x__x_x_);
         if (rowInfo != null) scale = rowInfo.__xx__x_xx_xxxxx_x__xx_;
         width = (int)(_x_xxxxx___x_x__x_xxx * scale + .5f);
-        var breaks = ___xx___xxxxx__xxx____x.____________xxxx___xx___(__xx_xx_xx_xxxx_x_xx_x_, _x__xxxxxxx_x_xxxx_xxx__, _xx__x_x_x_x__x__x___x, kind, markupStart, contentStart, ___x_xxx___xxx_x_x___x__.___xxxxxxx__x_x_x___x_x_, ___x_xxx___xxx_x_x___x__.____x___x_x_x____xxx____ != _x_x______x_x_xxx_x_x___.__xx_xxxxx_x_xxx___xxxx, _xx___x__xx_xx_x___x___ != -1, __xx_xx___xx_x__xx__x_x_._xxxxxx__x_xxx____x_xx_ ? _xx___x__xx_xx_x___x___ : -1);
+        var breaks = MarkdownLineParser.____________xxxx___xx___(__xx_xx_xx_xxxx_x_xx_x_, _x__xxxxxxx_x_xxxx_xxx__, _xx__x_x_x_x__x__x___x, kind, markupStart, contentStart, ___x_xxx___xxx_x_x___x__.___xxxxxxx__x_x_x___x_x_, ___x_xxx___xxx_x_x___x__.____x___x_x_x____xxx____ != _x_x______x_x_xxx_x_x___.__xx_xxxxx_x_xxx___xxxx, _xx___x__xx_xx_x___x___ != -1, __xx_xx___xx_x__xx__x_x_._xxxxxx__x_xxx____x_xx_ ? _xx___x__xx_xx_x___x___ : -1);
         var tracker = new ______x_x__x_x_xx_x_xx__(breaks, _x__xxxxxxx_x_xxxx_xxx__.Length + 1, __xx_xx_xx_xxxx_x_xx_x_.Length);
         var breakOffset = _x__xxxxxxx_x_xxxx_xxx__.Length + 1;
-        _x__x_x__xx__xx_xx___xx(breaks, breakOffset, out _x_x______x_x________xxx breakState, out __xxx__x__xxxx_xx__x_x_x currentBreak, out int breakIndex);
-        var leadingLength = isCode || !hasFormatting || isContinued ? 0 : ___xx___xxxxx__xxx____x.___xx_xxxxxx____xxxx_x(__xx_xx_xx_xxxx_x_xx_x_.Substring(contentStart)) + contentStart;
+        _x__x_x__xx__xx_xx___xx(breaks, breakOffset, out _x_x______x_x________xxx breakState, out MarkupTag currentBreak, out int breakIndex);
+        var leadingLength = isCode || !hasFormatting || isContinued ? 0 : MarkdownLineParser.___xx_xxxxxx____xxxx_x(__xx_xx_xx_xxxx_x_xx_x_.Substring(contentStart)) + contentStart;
         float firstIndent = 0, wrapIndent = 0, rightIndent = 0;
         if (hasFormatting)
         {
-            ___xx___xxxxx__xxx____x._xxxxx__xx__xxxxxxx__(kind, ___xx___xxxxx__xxx____x.___x_xx_xxx____xxxxx_(__xx_xx_xx_xxxx_x_xx_x_), markupStart, isContinued, out firstIndent, out wrapIndent, out rightIndent);
+            MarkdownLineParser._xxxxx__xx__xxxxxxx__(kind, MarkdownLineParser.___x_xx_xxx____xxxxx_(__xx_xx_xx_xxxx_x_xx_x_), markupStart, isContinued, out firstIndent, out wrapIndent, out rightIndent);
             firstIndent *= scale;
             wrapIndent *= scale;
             rightIndent *= scale;
@@ -102,7 +102,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
                         else line._x__xxxx_x________xx_x__ += wrapIndent * __xx_x__x_xx__x__xx_xx__;
                         line._xxx__xx_x_xx__xx_xxxx_ = rightIndent * __xx_x__x_xx__x__xx_xx__;
                         remaining -= line._x__xxxx_x________xx_x__ + line._xxx__xx_x_xx__xx_xxxx_;
-                        if (remaining < __x_x_xx__x__x__x____x_x._xx_____x__xxxx___x_x) remaining = __x_x_xx__x__x__x____x_x._xx_____x__xxxx___x_x;
+                        if (remaining < MarkdownLayoutMetrics._xx_____x__xxxx___x_x) remaining = MarkdownLayoutMetrics._xx_____x__xxxx___x_x;
                     }
                     if (leadingLength > 0)
                     {

@@ -126,7 +126,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ start = null;
 
             var length = 0;
-            Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._xxxx_xx_xx_xx___x__x_x_(___x_xxx___xxx_x_x___x__
+            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxx_xx_xx_xx___x__x_x_(___x_xxx___xxx_x_x___x__
                     .__xx__x______x___xxx__(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(_x_xx__x_x__xxxx_xxx____.__xx___x_x__x_x_xxxxx___),
                             _x_xx__x_x__xxxx_xxx____.__xx___x_x__x_x_xxxxx___), link =>
             {
@@ -188,7 +188,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         {
             int column = _x___xx_x__x_x_____x___x.____x_xxx_xxxxx___xxxx__;
             Ixlerio._x__xx__xx__x_x___xx_x_x._xx____xx__x_xx_x__x__x.__x__xx__x____xx_xxx__ found = null;
-            Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._xxxx_xx_xx_xx___x__x_x_(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(_x___xx_x__x_x_____x___x.__xx___x_x__x_x_xxxxx___), link =>
+            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxx_xx_xx_xx___x__x_x_(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(_x___xx_x__x_x_____x___x.__xx___x_x__x_x_xxxxx___), link =>
             {
                 if (link.____xxxxx__x____xx__x_x <= column &&
                         link.____xxxxx__x____xx__x_x + link._x_xx__xxxx___x_xxx_x_x_ >= column)
@@ -286,12 +286,12 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             var selectedText = ___x_xxx___xxx_x_x___x__
                     ._x__xxxxxxxx__x_x_xx_xx_(__xx_x_x_xx__xxx_x______, ___x__xx_x_x____xxx__xx_, false);
 
-            if (selectedText.Contains(Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_))
+            if (selectedText.Contains(Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.__x__x_x___xxxx__x___x_))
                 return false;
-            if (selectedText.Contains(Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._x_x_x_x__x__x__x_xx____))
+            if (selectedText.Contains(Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x_x_x_x__x__x__x_xx____))
                 return false;
             var noLinkTouched = true;
-            Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._xxxx_xx_xx_xx___x__x_x_(___x_xxx___xxx_x_x___x__
+            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxx_xx_xx_xx___x__x_x_(___x_xxx___xxx_x_x___x__
                     .___xx__x_xxxxxx_________(__xx_x_x_xx__xxx_x______.__xx___x_x__x_x_xxxxx___), link =>
             {
                 if (

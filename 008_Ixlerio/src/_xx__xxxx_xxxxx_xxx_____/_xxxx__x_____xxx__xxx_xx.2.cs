@@ -57,10 +57,10 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         /// </summary>
         int ____x_xx_x____xxxx_x__xx = -1;
         int ___x_x_x_x______xx_xx__ = -1;
-        int ____xx__x_____xxxxxxxxx = __x_x_xx__x__x__x____x_x._xx_x_x_x____xxx__xxx_x;
-        int _x___xxxx__x__xxxx_x_xxx = __x_x_xx__x__x__x____x_x.____xxxx__x_x_xx__xx____;
-        int ___xx_x_____xxxx___xx = __x_x_xx__x__x__x____x_x._____xxxxxxx___xx__xxxxx;
-        int _x__x_xxx____xx___x_x_x = __x_x_xx__x__x__x____x_x._xxx_x_xxxxxx__x_xxxxxx;
+        int ____xx__x_____xxxxxxxxx = MarkdownLayoutMetrics._xx_x_x_x____xxx__xxx_x;
+        int _x___xxxx__x__xxxx_x_xxx = MarkdownLayoutMetrics.____xxxx__x_x_xx__xx____;
+        int ___xx_x_____xxxx___xx = MarkdownLayoutMetrics._____xxxxxxx___xx__xxxxx;
+        int _x__x_xxx____xx___x_x_x = MarkdownLayoutMetrics._xxx_x_xxxxxx__x_xxxxxx;
         int __xxx_x__x__x_xxxx_xxx = 100;
         System.Collections.Generic.Dictionary<float, float> _xx_xx_x_xx__x_xxxxxx_ = new System.Collections.Generic.Dictionary<float, float>();
         SkiaSharp.SKRect ___xxxxx_x_xx_xx_xx___x = SkiaSharp.SKRect.Empty;
@@ -300,7 +300,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         /// <summary>
         /// Integer maths that truncates: a base of 13 at 125 percent gives 1625 / 100 = 16.
         /// </summary>
-        public int __xx_x__x_xx__x__xx_xx__ { get { return __x_x_xx__x__x__x____x_x._x____xx___xx__xx_x__x * _x_xxxxx___x_x__x_xxx / 100; } }
+        public int __xx_x__x_xx__x__xx_xx__ { get { return MarkdownLayoutMetrics._x____xx___xx__xx_x__x * _x_xxxxx___x_x__x_xxx / 100; } }
         /// <summary>
         /// Scaled by the zoom factor and truncated: 16 at 1.5 gives 24.
         /// </summary>
@@ -349,7 +349,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             var _xxx_x___xx_x_____x_ = _xxxxx_xx_x_x__x;
             
             do {
-				__xxxx__xx_________x__._xxx_xx_xxxx_x__x_x_xx = __xxx___xx_x___x_xxxx__x._xxxxx_x_____x_x__xxx__(_xxx_x___xx_x_____x_);
+				__xxxx__xx_________x__._xxx_xx_xxxx_x__x_x_xx = MarkdownRegexHelper._xxxxx_x_____x_x__xxx__(_xxx_x___xx_x_____x_);
 					__xxxx__xx_________x__.__xx__x__x_x__x__xxx_xxx = ____xxx_xx__x_x__xxx____.__xxxxx____xxx__x____(_xxxxx__xxxx_x_xx_x_, _xxx_x_xxxxxx_x_x_xxxxx_);
 					int _xxxxx_x__x_xxxxxxxxxx_x = _x_xx_x__x___x_x_x____(__xxxx__xx_________x__, __xxxxx__x___x_x___xx_);
 					
@@ -396,7 +396,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 					// remainder is cut from the original text, not from the normalized copy.
 					_xxx_x_xxxxxx_x_x_xxxxx_ += ___xx___xx_x_xxxx___.Length;
 					____xx__xx_x_xx_xx__x_xx.Add(___xx___xx_x_xxxx___);
-					_xxx_x___xx_x_____x_ = __xxx___xx_x___x_xxxx__x._xxxxx_x_____x_x__xxx__(_xxxxx_xx_x_x__x.Substring(_xxx_x_xxxxxx_x_x_xxxxx_));
+					_xxx_x___xx_x_____x_ = MarkdownRegexHelper._xxxxx_x_____x_x__xxx__(_xxxxx_xx_x_x__x.Substring(_xxx_x_xxxxxx_x_x_xxxxx_));
 				}
 				while (_xxx_x___xx_x_____x_.Length > 0 && !_x_xxx__x_xxxxxx_x__xx__);
             
@@ -412,7 +412,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 __xx__x_xxxxx__x__xx__._xx_____x_xxxx_____x_xx();
             }
             _xx_x_x___x______xxx_();
-            __xx_xxx__xxxx_x_xx_x_(0, true, (float)__x_x_xx__x__x__x____x_x.______xxxx_xxx__x___xxxx);
+            __xx_xxx__xxxx_x_xx_x_(0, true, (float)MarkdownLayoutMetrics.______xxxx_xxx__x___xxxx);
         }
 
         void __xx__xxx__xxx____xx_x_(object __xxxxx_____xxx__x_xxx, System.EventArgs _______xx__x_x_x__xx_xx) {

@@ -16,7 +16,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 			// the end colours beyond that range, so a value of 300 with a constant of 40 ramps
 			// over x 260 to 300. The old shader is disposed first so each call does not leave one
 			// behind.
-			_x_x__xx_______xx__xx_xx.Shader = SKShader.CreateLinearGradient(new SKPoint(___x_x__xx_____x_x___ - __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx, 0), new SKPoint(___x_x__xx_____x_x___, 0), __xxx___xxxx_____xxxx_x_, null, SKShaderTileMode.Clamp);
+			_x_x__xx_______xx__xx_xx.Shader = SKShader.CreateLinearGradient(new SKPoint(___x_x__xx_____x_x___ - MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx, 0), new SKPoint(___x_x__xx_____x_x___, 0), __xxx___xxxx_____xxxx_x_, null, SKShaderTileMode.Clamp);
 		}
 
 		public bool _xxxxxx__x_x_xx_xxx_xx_ { get; set; }
@@ -120,7 +120,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
 				if (___xx_xxx_xx_x_xx_x_x__x._x_x______xx_xxxxx____x)
 				{
-					if (_______xx_x___xx__xxx___._xx__xx_xxxx_xxxx___x__x)
+					if (MarkdownParserSettings._xx__xx_xxxx_xxxx___x__x)
 					{
 						_xxx___xx_xx__x___x__xx(_xx___xxx__x_x_xxx___xx_, __xx___x_xxxxx__xxxxxxx_,
 							___xx_xxx_xx_x_xx_x_x__x.____x_x_x__x____xxx___x,
@@ -159,9 +159,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 			{
 				var flashElapsed = DateTime.UtcNow - _xx_xx____xx_x_xx______;
 				var flashMilliseconds = (float) flashElapsed.TotalMilliseconds;
-				if (flashMilliseconds < __x_x_xx__x__x__x____x_x._xx___x_x_x__x__xxx_xxx_)
+				if (flashMilliseconds < MarkdownLayoutMetrics._xx___x_x_x__x__xxx_xxx_)
 				{
-					var flashProgress = flashMilliseconds / __x_x_xx__x__x__x____x_x._xx___x_x_x__x__xxx_xxx_;
+					var flashProgress = flashMilliseconds / MarkdownLayoutMetrics._xx___x_x_x__x__xxx_xxx_;
 					var flashRect = _xxxxx____xx_xx____xxxx(_xx_x_xxxxxx______xx_xxx);
 					var flashColor = ____x_x___x___xx__xxxx_x._x_x_xx___x_xxx__x__x__x;
 					var flashAlphaColor = ____x_x___x___xx__xxxx_x._x_x_xx___x_xxx__x__x__x;
@@ -219,16 +219,16 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 				{
 					var growElapsed = DateTime.UtcNow - ______xxx__xxxx___xxxx_x;
 					var growMilliseconds = (float) growElapsed.TotalMilliseconds;
-					if (growMilliseconds < __x_x_xx__x__x__x____x_x.__x__xxx__x_x__x____)
+					if (growMilliseconds < MarkdownLayoutMetrics.__x__xxx__x_x__x____)
 					{
 						// Clearing this flag lets the frame branch below draw the selection frame
 						// during the animation.
 						___x_xx__xxx__xxxxx_x___ = false;
-						var growProgress = growMilliseconds / __x_x_xx__x__x__x____x_x.__x__xxx__x_x__x____;
+						var growProgress = growMilliseconds / MarkdownLayoutMetrics.__x__xxx__x_x__x____;
 						var cellRect = __xxxx_xx__x__x___xxxx_x(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___);
 						var remaining = 1f - growProgress;
-						var offsetX = __x_x_xx__x__x__x____x_x._x_xxx__xx_xxxx_x___xxxx * remaining;
-						var offsetY = __x_x_xx__x__x__x____x_x._xx_x_xx_x_xxxxxxxxxxxx_ * remaining;
+						var offsetX = MarkdownLayoutMetrics._x_xxx__xx_xxxx_x___xxxx * remaining;
+						var offsetY = MarkdownLayoutMetrics._xx_x_xx_x_xxxxxxxxxxxx_ * remaining;
 						_xx___xxx__x_x_xxx___xx_.DrawLine(cellRect.Left - offsetX, cellRect.Top - offsetY,
 							cellRect.Left - offsetX, cellRect.Bottom + offsetY, ______x_xxx_____xx_xxx__);
 						_xx___xxx__x_x_xxx___xx_.DrawLine(cellRect.Right + offsetX, cellRect.Top - offsetY,
@@ -236,9 +236,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 						// The line-width constant widens the rectangle horizontally so the outer
 						// strokes fall inside it.
 						var dirtyRect = new SKRect(
-							cellRect.Left - offsetX - __x_x_xx__x__x__x____x_x._x_____x_xxx_xx_xxxx_x__,
+							cellRect.Left - offsetX - MarkdownLayoutMetrics._x_____x_xxx_xx_xxxx_x__,
 							cellRect.Top - offsetY,
-							cellRect.Right + offsetX + __x_x_xx__x__x__x____x_x._x_____x_xxx_xx_xxxx_x__,
+							cellRect.Right + offsetX + MarkdownLayoutMetrics._x_____x_xxx_xx_xxxx_x__,
 							cellRect.Bottom + offsetY);
 						__xx_xxx__xxxx_x_xx_x_(dirtyRect);
 					}
@@ -295,10 +295,10 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 										// pulled in by half the line width each, so the two frames
 										// do not share a stroke. A width of 4 moves each edge by
 										// 2. Widths under 2 are left as they are.
-										if (__x_x_xx__x__x__x____x_x._x_____x_xxx_xx_xxxx_x__ >= 2f)
+										if (MarkdownLayoutMetrics._x_____x_xxx_xx_xxxx_x__ >= 2f)
 										{
-											startCellRect.Right -= __x_x_xx__x__x__x____x_x._x_____x_xxx_xx_xxxx_x__ / 2f;
-											endCellRect.Left += __x_x_xx__x__x__x____x_x._x_____x_xxx_xx_xxxx_x__ / 2f;
+											startCellRect.Right -= MarkdownLayoutMetrics._x_____x_xxx_xx_xxxx_x__ / 2f;
+											endCellRect.Left += MarkdownLayoutMetrics._x_____x_xxx_xx_xxxx_x__ / 2f;
 										}
 
 										___xx_xx__xxx______x___x(_xx___xxx__x_x_xxx___xx_, startCellRect, _xx__x_x__x___xxx____x);
@@ -442,7 +442,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 					}
 
 					if (_xxx_x_xxxxxx_x_x_xxxxx_ != ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x &&
-					    _______xx_x___xx__xxx___._x_x_xxxx_xx_xxx__x__x__)
+					    MarkdownParserSettings._x_x_xxxx_xx_xxx__x__x__)
 					{
 						__xxx__x__xx___xx(_xxx_x_xxxxxx_x_x_xxxxx_, out _, out var text, out var from, out var to, out _);
 						if (!string.IsNullOrEmpty(text))

@@ -43,7 +43,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 if (__xx_xx___xx_x__xx__x_x_._____x__x___x_xxx_____x != null)
                     text = __xx_xx___xx_x__xx__x_x_._____x__x___x_xxx_____x?.Invoke(out color);
                 else
-                    text = ___xx___xxxxx__xxx____x.__xx_x_____x_____xxx_xx(name, false) ?? "";
+                    text = MarkdownLineParser.__xx_x_____x_____xxx_xx(name, false) ?? "";
 
                 painter._x__x_x____xxxx__x_xxxxx.__xx_x__x_xxx_x___x__xxx(painter._x__x_x____xxxx__x_xxxxx.__x_x__xxx_xx_x_xx_, text);
 
@@ -127,7 +127,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
             if (alignFromText)
             {
-                switch (___xx___xxxxx__xxx____x._xxxxx_x_x_____x_x_x_x_x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(start.__xx___x_x__x_x_xxxxx___), out _))
+                switch (MarkdownLineParser._xxxxx_x_x_____x_x_x_x_x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(start.__xx___x_x__x_x_xxxxx___), out _))
                 {
                     case _xx_xxxx__x___x_xx_x_x_x.Center:
                         box_x = __x_xxxxx_____x__xx____x / 2 + ___xxxxx_xxxx_x___x___xx;
@@ -345,28 +345,28 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         {
             var rect = bounds;
 
-            if (rect.Left < __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx)
+            if (rect.Left < MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx)
             {
-                rect.Right = __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx;
+                rect.Right = MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx;
                 canvas.DrawRect(rect, _xx_x_x___x_x_xxx_x_xx);
             }
 
             rect = bounds;
 
-            if (rect.Right > ___x_x__xx_____x_x___ - __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx)
+            if (rect.Right > ___x_x__xx_____x_x___ - MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx)
             {
-                rect.Left = ___x_x__xx_____x_x___ - __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx;
+                rect.Left = ___x_x__xx_____x_x___ - MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx;
                 canvas.DrawRect(rect, _x_x__xx_______xx__xx_xx);
             }
 
             rect = bounds;
 
-            if (rect.Bottom > ___xx_xx____xxxx_x_x_ - 1 /* some off-by-one error would show our shadow */ - __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx)
+            if (rect.Bottom > ___xx_xx____xxxx_x_x_ - 1 /* some off-by-one error would show our shadow */ - MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx)
             {
-                rect.Top = ___xx_xx____xxxx_x_x_ - 1 - __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx;
+                rect.Top = ___xx_xx____xxxx_x_x_ - 1 - MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx;
                 rect.Bottom = ___xx_xx____xxxx_x_x_ - 1;
-                rect.Left = __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx;
-                rect.Right = ___x_x__xx_____x_x___ - __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx;
+                rect.Left = MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx;
+                rect.Right = ___x_x__xx_____x_x___ - MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx;
 
                 ____x_x_x_x_x_xxx_xxx_x.Shader?.Dispose();
                 ____x_x_x_x_x_xxx_xxx_x.Shader = SKShader.CreateLinearGradient(new SKPoint(0, rect.Top), new SKPoint(0, rect.Bottom), __xxx___xxxx_____xxxx_x_, null, SKShaderTileMode.Clamp);
@@ -383,7 +383,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 lft.Right = rect.Left;
 
                 ____x_x_x_x_x_xxx_xxx_x.Shader?.Dispose();
-                ____x_x_x_x_x_xxx_xxx_x.Shader = SKShader.CreateRadialGradient(new SKPoint(lft.Right, lft.Top), __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx, __xxx___xxxx_____xxxx_x_, null, SKShaderTileMode.Clamp);
+                ____x_x_x_x_x_xxx_xxx_x.Shader = SKShader.CreateRadialGradient(new SKPoint(lft.Right, lft.Top), MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx, __xxx___xxxx_____xxxx_x_, null, SKShaderTileMode.Clamp);
 
                 canvas.DrawRect(lft, ____x_x_x_x_x_xxx_xxx_x);
 
@@ -393,19 +393,19 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 rgt.Right = ___x_x__xx_____x_x___;
 
                 ____x_x_x_x_x_xxx_xxx_x.Shader?.Dispose();
-                ____x_x_x_x_x_xxx_xxx_x.Shader = SKShader.CreateRadialGradient(new SKPoint(rgt.Left, rgt.Top), __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx, __xxx___xxxx_____xxxx_x_, null, SKShaderTileMode.Clamp);
+                ____x_x_x_x_x_xxx_xxx_x.Shader = SKShader.CreateRadialGradient(new SKPoint(rgt.Left, rgt.Top), MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx, __xxx___xxxx_____xxxx_x_, null, SKShaderTileMode.Clamp);
 
                 canvas.DrawRect(rgt, ____x_x_x_x_x_xxx_xxx_x);
             }
 
             rect = bounds;
 
-            if (rect.Top < __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx)
+            if (rect.Top < MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx)
             {
                 rect.Top = 0;
-                rect.Bottom = __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx;
-                rect.Left = __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx;
-                rect.Right = ___x_x__xx_____x_x___ - __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx;
+                rect.Bottom = MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx;
+                rect.Left = MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx;
+                rect.Right = ___x_x__xx_____x_x___ - MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx;
 
                 ____x_x_x_x_x_xxx_xxx_x.Shader?.Dispose();
                 ____x_x_x_x_x_xxx_xxx_x.Shader = SKShader.CreateLinearGradient(new SKPoint(0, rect.Bottom), new SKPoint(0, rect.Top), __xxx___xxxx_____xxxx_x_, null, SKShaderTileMode.Clamp);
@@ -422,7 +422,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 lft.Right = rect.Left;
 
                 ____x_x_x_x_x_xxx_xxx_x.Shader?.Dispose();
-                ____x_x_x_x_x_xxx_xxx_x.Shader = SKShader.CreateRadialGradient(new SKPoint(lft.Right, lft.Bottom), __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx, __xxx___xxxx_____xxxx_x_, null, SKShaderTileMode.Clamp);
+                ____x_x_x_x_x_xxx_xxx_x.Shader = SKShader.CreateRadialGradient(new SKPoint(lft.Right, lft.Bottom), MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx, __xxx___xxxx_____xxxx_x_, null, SKShaderTileMode.Clamp);
 
                 canvas.DrawRect(lft, ____x_x_x_x_x_xxx_xxx_x);
 
@@ -432,7 +432,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 rgt.Right = ___x_x__xx_____x_x___;
 
                 ____x_x_x_x_x_xxx_xxx_x.Shader?.Dispose();
-                ____x_x_x_x_x_xxx_xxx_x.Shader = SKShader.CreateRadialGradient(new SKPoint(rgt.Left, rgt.Bottom), __x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx, __xxx___xxxx_____xxxx_x_, null, SKShaderTileMode.Clamp);
+                ____x_x_x_x_x_xxx_xxx_x.Shader = SKShader.CreateRadialGradient(new SKPoint(rgt.Left, rgt.Bottom), MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx, __xxx___xxxx_____xxxx_x_, null, SKShaderTileMode.Clamp);
 
                 canvas.DrawRect(rgt, ____x_x_x_x_x_xxx_xxx_x);
             }

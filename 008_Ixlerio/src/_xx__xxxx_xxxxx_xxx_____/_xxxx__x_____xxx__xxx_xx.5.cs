@@ -118,8 +118,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     var rect = cellRect;
                     // Moves the bar's bottom down by the offset, then sets its top so the bar's
                     // height equals the second constant.
-                    rect.Bottom += __x_x_xx__x__x__x____x_x._x__xx___xx_x___xx_xxx_x;
-                    rect.Top = rect.Bottom - __x_x_xx__x__x__x____x_x.__x_xxxx_xxx__x___x__x_;
+                    rect.Bottom += MarkdownLayoutMetrics._x__xx___xx_x___xx_xxx_x;
+                    rect.Top = rect.Bottom - MarkdownLayoutMetrics.__x_xxxx_xxx__x___x__x_;
                     rect.Left++;
                     canvas.DrawRect(rect, paint);
                 }

@@ -19,14 +19,14 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     return bounds.Top;
                 }
 
-                var topMargin = !clipToBounds ? __x_x_xx__x__x__x____x_x._x_x__x_xxxx_xxx____xxx : 0f;
+                var topMargin = !clipToBounds ? MarkdownLayoutMetrics._x_x__x_xxxx_xxx____xxx : 0f;
                 firstRow = __xx__x_xxxxx__x__xx__._xx__x___x_xxxxx_x_x__x_(bounds.Top - _xx_xx_x___xxxx_xxxx_xx - topMargin, out var rowOffset, true);
                 var row = firstRow;
                 rowOffset -= topMargin;
                 var y = bounds.Top + rowOffset;
                 _x_x_x_xxxx____x_x_x____._x____x___x_x_xx__x_xx();
                 _x__xx___xxxxx_xx_____x_._x_xxxxx__x__x_xxx_x_x_x();
-                var currentStyle = ___xx_xx_x_xx____xxxxx_x.Normal;
+                var currentStyle = LineType.Normal;
                 var currentLevel = 0;
                 var styleStartY = y;
                 var currentGroup = ___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(firstRow);
@@ -34,7 +34,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 var bottomAdjust = clipToBounds ? -__x________xxx__x_xxx_ : topMargin;
                 var bottom = bounds.Bottom + bottomAdjust;
                 var overflowed = false;
-                var lastStyle = ___xx_xx_x_xx____xxxxx_x.Unknown;
+                var lastStyle = LineType.Unknown;
                 var lastGoodRow = -1;
                 _xxx__x___xx_x_xx____xx.___x_____xxxx___x__xx_xx();
                 _xxx__x___xx_x_xx____xx.__x_xx_x_xx__x__x_xx___(bounds);
@@ -296,7 +296,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                             if (!___x_xx_xxx__xx__xx__._x____x__x_xx_____xx___x && __xx_xx___xx_x__xx__x_x_._xx_x_xxx_x_xxxx__xx_(table.__xx__xxx_xx_x_xx___x___))
                             {
                                 cellX = tableLeft;
-                                var separators = _x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row), false).ToList();
+                                var separators = _x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row), false).ToList();
                                 for (var tableColumn = 0; tableColumn < table._x_x_xxx__x_x_xxxx_xxx_; tableColumn++)
                                 {
                                     var columnWidth = table._xx___x_xxx______x_xx(tableColumn);
@@ -312,14 +312,14 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                         var hovered = _xxx__x__x_x_xx_____xxx?._x_x___x_____x_xxxx_xx_ == cellRef && _xxx__x__x_x_xx_____xxx?.___xx_x__x_xx__x_x_x_x_x == __x___x_x_xx_x_xx_x_xx__._x__x_x_xx___x__x_x__x__;
                                         var handleX = cellX - handleSize / 2f;
                                         var handleY = y - handleSize * 2f;
-                                        _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(handleX, handleY, cellRef, target, true, hovered || _______xx_x___xx__xxx___._xx____xx____x__x___xx_x, __x___x_x_xx_x_xx_x_xx__._x__x_x_xx___x__x_x__x__);
+                                        _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(handleX, handleY, cellRef, target, true, hovered || MarkdownParserSettings._xx____xx____x__x___xx_x, __x___x_x_xx_x_xx_x_xx__._x__x_x_xx___x__x_x__x__);
                                     }
 
                                     if (tableColumn > 0 && tableColumn < table._x_x_xxx__x_x_xxxx_xxx_ - 1)
                                     {
                                         target = new(row, 0);
                                         var hovered = _xxx__x__x_x_xx_____xxx?._x_x___x_____x_xxxx_xx_ == cellRef && _xxx__x__x_x_xx_____xxx?.___xx_x__x_xx__x_x_x_x_x == __x___x_x_xx_x_xx_x_xx__._xxxxx_x_xxxx_xxxx_xx_x;
-                                        _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(cellX + columnWidth, y, cellRef, target, true, hovered || _______xx_x___xx__xxx___._xx____xx____x__x___xx_x, __x___x_x_xx_x_xx_x_xx__._xxxxx_x_xxxx_xxxx_xx_x);
+                                        _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(cellX + columnWidth, y, cellRef, target, true, hovered || MarkdownParserSettings._xx____xx____x__x___xx_x, __x___x_x_xx_x_xx_x_xx__._xxxxx_x_xxxx_xxxx_xx_x);
                                     }
 
                                     if (tableColumn == 0 || row == table.__xx__xxx_xx_x_xx___x___ && !isLastColumn)
@@ -343,7 +343,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                         if (target != _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
                                         {
                                             var hovered = _xxx__x__x_x_xx_____xxx?._x_x___x_____x_xxxx_xx_ == cellRef && _xxx__x__x_x_xx_____xxx?.___xx_x__x_xx__x_x_x_x_x == __x___x_x_xx_x_xx_x_xx__.__x_x____xxxx_xx__xxx;
-                                            _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(handleX, handleY, cellRef, target, isColumnHandle, hovered || _______xx_x___xx__xxx___._xx____xx____x__x___xx_x, __x___x_x_xx_x_xx_x_xx__.__x_x____xxxx_xx__xxx);
+                                            _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(handleX, handleY, cellRef, target, isColumnHandle, hovered || MarkdownParserSettings._xx____xx____x__x___xx_x, __x___x_x_xx_x_xx_x_xx__.__x_x____xxxx_xx__xxx);
                                         }
                                     }
                                     else
@@ -353,7 +353,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                         {
                                             var handleX = cellX + handleSize * 2f;
                                             target = new(row, separators[separators.Count - 2]);
-                                            _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(handleX, y, cellRef, target, false, hovered || _______xx_x___xx__xxx___._xx____xx____x__x___xx_x, __x___x_x_xx_x_xx_x_xx__.____x__x_____x_xxxx_____);
+                                            _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(handleX, y, cellRef, target, false, hovered || MarkdownParserSettings._xx____xx____x__x___xx_x, __x___x_x_xx_x_xx_x_xx__.____x__x_____x_xxxx_____);
                                             if (isLastTableRow)
                                             {
                                                 cellRef = new _x__xx__xx__x_x___xx_x_x._x_x__x_xxxx_xxxx____xx(cellRef._xx__x_xx_xx__xxxx__xx_, cellRef._xxxxx______xxxxx_x_x_x + 1, table.__xx__xxx_xx_x_xx___x___);
@@ -370,7 +370,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                                     var fullWidthRow = FindFullWidthRow(table);
                                                     if (fullWidthRow != -1)
                                                     {
-                                                        var lastSeparator = _x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(fullWidthRow), false).ToList().Last(separator => separator != 0);
+                                                        var lastSeparator = _x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(fullWidthRow), false).ToList().Last(separator => separator != 0);
                                                         target = new(fullWidthRow, lastSeparator);
                                                         _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(cellX, handleY, cellRef, target, true, hovered, __x___x_x_xx_x_xx_x_xx__.____x__x_____x_xxxx_____);
                                                     }
@@ -383,7 +383,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                             target = _x___xxxx_xx_xx_xxx_x_(cellRef._xx__x_xx_xx__xxxx__xx_, row, table, true);
                                             if (target != _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
                                             {
-                                                _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(cellX, handleY, cellRef, target, true, hovered || _______xx_x___xx__xxx___._xx____xx____x__x___xx_x, __x___x_x_xx_x_xx_x_xx__.____x__x_____x_xxxx_____);
+                                                _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(cellX, handleY, cellRef, target, true, hovered || MarkdownParserSettings._xx____xx____x__x___xx_x, __x___x_x_xx_x_xx_x_xx__.____x__x_____x_xxxx_____);
                                             }
                                         }
                                     }
@@ -441,7 +441,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         {
             for (var row = table.__xx__xxx_xx_x_xx___x___; row <= table._x__xxxx_xxxxx_x__x__xxx; row++)
             {
-                if (_x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row), false).Count() - 1 == table._x_x_xxx__x_x_xxxx_xxx_)
+                if (_x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row), false).Count() - 1 == table._x_x_xxx__x_x_xxxx_xxx_)
                 {
                     return row;
                 }

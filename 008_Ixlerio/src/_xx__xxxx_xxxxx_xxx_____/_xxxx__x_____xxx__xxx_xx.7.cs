@@ -11,7 +11,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
 {
     private Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ _x___xxxx_xx_xx_xxx_x_(int index, int row, __xxx___xxx_xx______x range, bool upward)
     {
-        List<int> list = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row), false).ToList();
+        List<int> list = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row), false).ToList();
         if (list.Count - 2 > index)
         {
             return new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(row, list[index]);
@@ -19,7 +19,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         while (row > range.__xx__xxx_xx_x_xx___x___ && row < range._x__xxxx_xxxxx_x__x__xxx)
         {
             row = (upward ? (row - 1) : (row + 1));
-            list = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row), false).ToList();
+            list = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row), false).ToList();
             if (list.Count - 2 > index)
             {
                 return new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(row, list[index]);
@@ -28,7 +28,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         return Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
     }
 
-    private bool ____x__x__xxxx__x__x_x(___xx_xx_x_xx____xxxxx_x kind)
+    private bool ____x__x__xxxx__x__x_x(LineType kind)
     {
         int num = (int)kind;
         if (num >= 2)
@@ -411,13 +411,13 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         }
     }
 
-    private void __x___xx_x_____x__xx__x_(___xx_xx_x_xx____xxxxx_x kind, int level, float top, float bottom)
+    private void __x___xx_x_____x__xx__x_(LineType kind, int level, float top, float bottom)
     {
         if (top < bottom)
         {
-            float num = __xx_x__x_xx__x__xx_xx__ * __x_x_xx__x__x__x____x_x.__xxx_xx_____xx_x____x_ * level;
+            float num = __xx_x__x_xx__x__xx_xx__ * MarkdownLayoutMetrics.__xxx_xx_____xx_x____x_ * level;
             SkiaSharp.SKRect rect = new SkiaSharp.SKRect(____xx__x_____xxxxxxxxx + _x_x___xxx_x_xxxx_x_x___ + num, top, ____xx__x_____xxxxxxxxx + _x_x___xxx_x_xxxx_x_x___ + __x_xxxxx_____x__xx____x - num, bottom);
-            rect.Inflate(__x_x_xx__x__x__x____x_x.__x_x___xxx__x__xx_x___x, __x_x_xx__x__x__x____x_x._x_xxx_x__xxx___xx_xx_xx);
+            rect.Inflate(MarkdownLayoutMetrics.__x_x___xxx__x__xx_x___x, MarkdownLayoutMetrics._x_xxx_x__xxx___xx_xx_xx);
             _x__xx___xxxxx_xx_____x_._xxx__x__xxxx_x_x__xx__x(rect, kind);
         }
     }
@@ -451,9 +451,9 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
 
     private bool __xx___x____x_x__x_x_x_x(bool first, bool second)
     {
-        if (_______xx_x___xx__xxx___._xx_xx__xxx_x_____x__xxx || (__x_xxx_x_x____xx___x__._x___x_____xxx_xxxxx____ ? second : first))
+        if (MarkdownParserSettings._xx_xx__xxx_x_____x__xxx || (__x_xxx_x_x____xx___x__._x___x_____xxx_xxxxx____ ? second : first))
         {
-            if (_______xx_x___xx__xxx___._xx_xx__xxx_x_____x__xxx)
+            if (MarkdownParserSettings._xx_xx__xxx_x_____x__xxx)
             {
                 if (__x_xxx_x_x____xx___x__._x___x_____xxx_xxxxx____)
                 {
@@ -468,15 +468,15 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
 
     private bool __x_____x_xxxxxx_x_____x(bool inside, _x__x_x_____xxxx_xx_x_x_ run)
     {
-        if (!inside && _______xx_x___xx__xxx___.___xx_x__xx____x_xxx_xx_ == _xxxx___xxx___x___xxx._x_xx_xxxxxxxxxx__x_x__x)
+        if (!inside && MarkdownParserSettings.___xx_x__xx____x_xxx_xx_ == _xxxx___xxx___x___xxx._x_xx_xxxxxxxxxx__x_x__x)
         {
             return true;
         }
-        if (inside && _______xx_x___xx__xxx___.___xx_x__xx____x_xxx_xx_ != _xxxx___xxx___x___xxx._x_xx_xxxxxxxxxx__x_x__x)
+        if (inside && MarkdownParserSettings.___xx_x__xx____x_xxx_xx_ != _xxxx___xxx___x___xxx._x_xx_xxxxxxxxxx__x_x__x)
         {
             return true;
         }
-        if (!run._xx_x_xxx_x___x_xx_ && (!run.__xx_x___xx_____xx_xx___ || !_______xx_x___xx__xxx___._xxxxx__xxx__xx_x_xxx))
+        if (!run._xx_x_xxx_x___x_xx_ && (!run.__xx_x___xx_____xx_xx___ || !MarkdownParserSettings._xxxxx__xxx__xx_x_xxx))
         {
             return ___x_xxx___xxx_x_x___x__.____x_____x__x____x___;
         }

@@ -70,7 +70,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                         handled = true;
                         return;
                     }
-                    if (_______xx_x___xx__xxx___._x___x_xxxx___xx__xxx_xx)
+                    if (MarkdownParserSettings._x___x_xxxx___xx__xxx_xx)
                     {
                         _x_xx_x_xxxx_xxx__x___x_();
                         if (___x_xxx___xxx_x_x___x__.__xx__xx_xx__xxxxx___x_(position, out _x_x_xxx_xx_____xxx_x_x_ wordRange, out string _, _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x, false))
@@ -98,7 +98,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                             hitText = hitInfo.__xxx_x_xx____xxx_x_xx_x;
                         }
                     }
-                    if (!_______xx_x___xx__xxx___.__x____xx__x___xxxxx_xx || hitText != null || menuContext != null || ___xx_xxx_xx_x_xx_x_x__x.___xxx_x_x_xx_x__xx___)
+                    if (!MarkdownParserSettings.__x____xx__x___xxxxx_xx || hitText != null || menuContext != null || ___xx_xxx_xx_x_xx_x_x__x.___xxx_x_x_xx_x__xx___)
                     {
                         __x_xxx_x_x____xx___x__._x_____x___x___xxxx_xxxx(screenPoint.X, screenPoint.Y, position, menuContext, hitText);
                         handled = true;
@@ -108,9 +108,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 else
                 {
                     int delay = 20;
-                    if (_______xx_x___xx__xxx___.___xx__x_____x_x_xx_xxx_)
+                    if (MarkdownParserSettings.___xx__x_____x_x_xx_xxx_)
                     {
-                        delay += __x_x_xx__x__x__x____x_x.___x_xx_x_x________xxx;
+                        delay += MarkdownLayoutMetrics.___x_xx_x_x________xxx;
                     }
                     ____xx_xx_xxx__xxxx_x_x_ = DateTime.UtcNow + TimeSpan.FromMilliseconds(delay);
                     _xx___x__xx______xx_x__x = screenPoint;
@@ -362,7 +362,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                         ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = _xxxx__x_x______x_x_x_x_;
                         ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = ___x_xxx___xxx_x_x___x__._xx__xxxxxxx___xxx_xx(_xxxx__x_x______x_x_x_x_, movedText.Length, true);
                         _x__x_x_x_____x___x___x(false, true);
-                        if (_______xx_x___xx__xxx___.__xxxxx___x_xx_x___x__x || ___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(_xxxx__x_x______x_x_x_x_) == ___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(sourceStart))
+                        if (MarkdownParserSettings.__xxxxx___x_xx_x___x__x || ___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(_xxxx__x_x______x_x_x_x_) == ___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(sourceStart))
                         {
                             ___x_xxx___xxx_x_x___x__._xxx_x_x__x___xx_xx_x_(sourceStart, sourceEnd, __x__xxx_________x__x_xx, out bool _, false);
                         }

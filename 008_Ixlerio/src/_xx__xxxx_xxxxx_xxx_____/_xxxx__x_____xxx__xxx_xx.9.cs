@@ -58,9 +58,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             }
         }
 
-        private void ____x_x____x__xx_xxx_xx_(_x__xxxxxxxx__xx__xx__x_ formatKind)
+        private void ____x_x____x__xx_xxx_xx_(MarkupType formatKind)
         {
-            ___xx_xx_x__x__xxxx___x_(formatKind == _x__xxxxxxxx__xx__xx__x_.__x_x_x_x____x__x_xxxx__ || formatKind == _x__xxxxxxxx__xx__xx__x_._xxxx___x_x___x_x_xx_);
+            ___xx_xx_x__x__xxxx___x_(formatKind == MarkupType.__x_x_x_x____x__x_xxxx__ || formatKind == MarkupType._xxxx___x_x___x_x_xx_);
             if (__x__x_x__xx_x_xx__x_(__x__xxx_________x__x_xx))
             {
                 _x_xxx_x_xxx_________xx_(formatKind, (organizer, value) =>
@@ -88,7 +88,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             ___xx__x_xx_xx__x__xx__.__x_________x_x_xxx_xx__ = true;
         }
 
-        private void _x_xxx_x_xxx_________xx_(_x__xxxxxxxx__xx__xx__x_? formatKind, Action<IIxlerioOrganizer, bool?> apply)
+        private void _x_xxx_x_xxx_________xx_(MarkupType? formatKind, Action<IIxlerioOrganizer, bool?> apply)
         {
             __xx_xx___xx_x__xx__x_x_.__x_xx__xx__x__x___xxx_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx, __x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_, out var minCol, out var minRow, out var maxCol, out var maxRow);
             var sheetIndex = __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___;
@@ -103,12 +103,12 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                         {
                             for (int row = minRow; row <= maxRow; row++)
                             {
-                                string text = ___xx___xxxxx__xxx____x._xxxxxx_x__xx__xxx__x_x_(cells._x__x_xx_x_xx____xx_(col, row), null);
+                                string text = MarkdownLineParser._xxxxxx_x__xx__xxx__x_x_(cells._x__x_xx_x_xx____xx_(col, row), null);
                                 if (!string.IsNullOrEmpty(text) && !(text == _xx_xx_x_x__x__xx_xx_xx.___x_x_______xxxx_x_x_x) && !(text == _xx_xx_x_x__x__xx_xx_xx._xxxxxxxxxxx_xx_xx____xx))
                                 {
                                     text = text.Replace(_xx_xx_x_x__x__xx_xx_xx.___x_x_______xxxx_x_x_x, _________xx_x_x__x__x__x("ͅ", "ϟ酷\u0096"));
                                     text = text.Replace(_xx_xx_x_x__x__xx_xx_xx._xxxxxxxxxxx_xx_xx____xx, _________xx_x_x__x__x__x("Ì.", "ê}して"));
-                                    __xxx___xx_x___x_xxxx__x._xx_xx_xx__xxx_x____xxx(text, false, (linked) =>
+                                    MarkdownRegexHelper._xx_xx_xx__xxx_x____xxx(text, false, (linked) =>
                                     {
                                         var formats = linked._x_xxx_xx__xxx_xx___xx.___xx___x_xx___xxx_xxxx(linked._x_xxx_xx__xxx_xx___xx._____x____xxxxx__xxxx_xx(linked.____x_x______xxx____x_xx, false, false, false) , !linked.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x);
                                         var flags = linked._x_xxx_xx__xxx_xx___xx._x___xx__x_xx_x_xxxx__xx(formats, linked.____x_x______xxx____x_xx);
@@ -152,13 +152,13 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                     text = text.Insert(text.Length, _xx_xx_x_x__x__xx_xx_xx._xxxxxxxxxxx_xx_xx____xx);
                                 }
 
-                                text = ___xx___xxxxx__xxx____x._xxxxxx_x__xx__xxx__x_x_(text, null);
+                                text = MarkdownLineParser._xxxxxx_x__xx__xxx__x_x_(text, null);
 
-                                __xxx___xx_x___x_xxxx__x._xx_xx_xx__xxx_x____xxx(text, hasPrefix || hasSuffix, (linked) =>
+                                MarkdownRegexHelper._xx_xx_xx__xxx_x____xxx(text, hasPrefix || hasSuffix, (linked) =>
                                 {
                                     apply(linked, result);
 
-                                    var reference = linked._x__x_x____xxxx__x_xxxxx._xxx_x_xx_x_x_xxx_____xx(linked._x__x_x____xxxx__x_xxxxx.__x_x__xxx_xx_x_xx_).Replace(_________xx_x_x__x__x__x("Ï", "ɋ坡秸碬峟\u0097重꧿畖자喎‷"), ___xx___xxxxx__xxx____x.__x__x_x___xxxx__x___x_);
+                                    var reference = linked._x__x_x____xxxx__x_xxxxx._xxx_x_xx_x_x_xxx_____xx(linked._x__x_x____xxxx__x_xxxxx.__x_x__xxx_xx_x_xx_).Replace(_________xx_x_x__x__x__x("Ï", "ɋ坡秸碬峟\u0097重꧿畖자喎‷"), MarkdownLineParser.__x__x_x___xxxx__x___x_);
 
                                     if (hasPrefix)
                                     {
@@ -179,7 +179,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             );
         }
 
-        public void ________xxx___xxxx____x(_x__xxxxxxxx__xx__xx__x_ formatKind)
+        public void ________xxx___xxxx____x(MarkupType formatKind)
         {
             ____x_x____x__xx_xxx_xx_(formatKind);
         }
@@ -192,12 +192,12 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             {
                 _x_xxx_x_xxx_________xx_(null, (organizer, value) =>
                 {
-                    organizer._x_xxx_xx__xxx_xx___xx.____x_x_x___xxx__xx_x__(organizer.____x_x______xxx____x_xx, _x__xxxxxxxx__xx__xx__x_._x___x_xx_xx_xx___x_xx, ___xx_xx_x_xx____xxxxx_x.Normal, _xx_xxxx__x___x_xx_x_x_x.Default, 0, 0, "", "", SKColor.Empty, SKColor.Empty);
+                    organizer._x_xxx_xx__xxx_xx___xx.____x_x_x___xxx__xx_x__(organizer.____x_x______xxx____x_xx, MarkupType._x___x_xx_xx_xx___x_xx, LineType.Normal, _xx_xxxx__x___x_xx_x_x_x.Default, 0, 0, "", "", SKColor.Empty, SKColor.Empty);
                 });
             }
             else
             {
-                __xx_xx___xx_x__xx__x_x_._x_xxx_xx__xxx_xx___xx.____x_x_x___xxx__xx_x__(__x__xxx_________x__x_xx, _x__xxxxxxxx__xx__xx__x_._x___x_xx_xx_xx___x_xx, ___xx_xx_x_xx____xxxxx_x.Normal, _xx_xxxx__x___x_xx_x_x_x.Default, 0, 0, "", "", SKColor.Empty, SKColor.Empty);
+                __xx_xx___xx_x__xx__x_x_._x_xxx_xx__xxx_xx___xx.____x_x_x___xxx__xx_x__(__x__xxx_________x__x_xx, MarkupType._x___x_xx_xx_xx___x_xx, LineType.Normal, _xx_xxxx__x___x_xx_x_x_x.Default, 0, 0, "", "", SKColor.Empty, SKColor.Empty);
             }
         }
         

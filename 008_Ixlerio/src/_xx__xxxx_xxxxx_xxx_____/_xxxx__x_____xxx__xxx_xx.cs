@@ -138,7 +138,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             private set;
         }
 
-        public ____xx_____x___x_xx___x_ _x_______x_xxxxxxx_x__x_(___xx_xx_x_xx____xxxxx_x item) {
+        public ____xx_____x___x_xx___x_ _x_______x_xxxxxxx_x__x_(LineType item) {
             return __xx_xx___xx_x__xx__x_x_.___x___x_xx_x_x_x__x___(item);
         }
 
@@ -265,21 +265,21 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             _xx_x_xx_xxxxx_xxxxxxxxx = new SKPaint {
                 Style = SKPaintStyle.Stroke,
                 PathEffect = SKPathEffect.CreateDash(new float[] { 5f, 5f }, 0f),
-                StrokeWidth = __x_x_xx__x__x__x____x_x._xxxx_x___xxxx__x_x_x_x
+                StrokeWidth = MarkdownLayoutMetrics._xxxx_x___xxxx__x_x_x_x
             };
             // Same 5/5 dash, but phase 5 shifts it by half a period. Stroked over the same path as
             // the paint above, the dashes of the two paints alternate instead of overlapping.
             _xx___x____x______xx = new SKPaint {
                 Style = SKPaintStyle.Stroke,
                 PathEffect = SKPathEffect.CreateDash(new float[] { 5f, 5f }, 5f),
-                StrokeWidth = __x_x_xx__x__x__x____x_x._xxxx_x___xxxx__x_x_x_x
+                StrokeWidth = MarkdownLayoutMetrics._xxxx_x___xxxx__x_x_x_x
             };
             _x_xxxx_xx____xx_x_xx___ = new SKPaint();
             __xx___x__x___xx_x_xxxx = new SKPaint();
             ____xx__x__x__x__x_xxx__ = new SKPaint();
             ______x_xxx_____xx_xxx__ = new SKPaint {
                 Style = SKPaintStyle.Stroke,
-                StrokeWidth = __x_x_xx__x__x__x____x_x._x_____x_xxx_xx_xxxx_x__
+                StrokeWidth = MarkdownLayoutMetrics._x_____x_xxx_xx_xxxx_x__
             };
             ____xxxxx__xx___xx__x__ = new SKPaint {
                 Style = SKPaintStyle.Fill
@@ -310,7 +310,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             _x_x_x_xxxxxx_xxxxxxx__ = new SKPaint {
                 Style = SKPaintStyle.Stroke,
                 PathEffect = SKPathEffect.CreateDash(new float[] { 5f, 5f }, 5f),
-                StrokeWidth = __x_x_xx__x__x__x____x_x._x_____x_xxx_xx_xxxx_x__
+                StrokeWidth = MarkdownLayoutMetrics._x_____x_xxx_xx_xxxx_x__
             };
             _xx_x__xx_xxx__xxxx_x = new SKPaint {
                 IsAntialias = true
@@ -362,7 +362,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             _xx_x_x___x_x_xxx_x_xx.Shader?.Dispose();
             // A horizontal gradient from the first colour at the given x to the second colour at x
             // = 0. Clamp holds the end colours beyond that span.
-            _xx_x_x___x_x_xxx_x_xx.Shader = SKShader.CreateLinearGradient(new SKPoint((float)__x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx, 0f), new SKPoint(0f, 0f), __xxx___xxxx_____xxxx_x_, null, SKShaderTileMode.Clamp);
+            _xx_x_x___x_x_xxx_x_xx.Shader = SKShader.CreateLinearGradient(new SKPoint((float)MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx, 0f), new SKPoint(0f, 0f), __xxx___xxxx_____xxxx_x_, null, SKShaderTileMode.Clamp);
             _x_xx_x_x___xx___xx__xxx(___x_x__xx_____x_x___);
             // The cached picture is dropped and rebuilt only when one of the six tracked theme
             // colours actually changed. Other theme changes keep the cached picture.
@@ -497,7 +497,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 // The layout is recomputed before the redraw, so the redraw uses the new layout.
                 // The redraw is timed with the shared layout duration.
                 _xx_x_x___x______xxx_();
-                __xx_xxx__xxxx_x_xx_x_(0, true, (float)__x_x_xx__x__x__x____x_x.______xxxx_xxx__x___xxxx);
+                __xx_xxx__xxxx_x_xx_x_(0, true, (float)MarkdownLayoutMetrics.______xxxx_xxx__x___xxxx);
             }
         }
 
@@ -528,7 +528,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 _x___x_xx___x___xx_xx_xx = value;
                 _xx_x_x___x______xxx_();
                 _xxxxx__xxx_xx_x_x__xxx_(anchorPoint, anchorItem);
-                __xx_xxx__xxxx_x_xx_x_(0, true, (float)__x_x_xx__x__x__x____x_x.______xxxx_xxx__x___xxxx);
+                __xx_xxx__xxxx_x_xx_x_(0, true, (float)MarkdownLayoutMetrics.______xxxx_xxx__x___xxxx);
             }
         }
 
@@ -552,7 +552,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 _xx_x_x___x______xxx_();
 
                 _xxxxx__xxx_xx_x_x__xxx_(anchorPoint, anchorItem);
-                __xx_xxx__xxxx_x_xx_x_(0, true, (float)__x_x_xx__x__x__x____x_x.______xxxx_xxx__x___xxxx);
+                __xx_xxx__xxxx_x_xx_x_(0, true, (float)MarkdownLayoutMetrics.______xxxx_xxx__x___xxxx);
             }
         }
     }

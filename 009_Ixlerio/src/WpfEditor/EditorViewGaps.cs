@@ -11,7 +11,7 @@
 // holds: declared with no value).
 global using __xxxx_xx_xxx__xx_xxx__ = Ixlerio.____x_xxx_x_xxx_xxxx_x_x;
 global using _xxx___x_____x__xx__x__x = Ixlerio.____x_xxx_x_xxx_xxxx_x_x;
-global using _x__x_x_xxx_x_xxxx__x_xx = Ixlerio._x_xx____xxxxx___x___;
+global using _x__x_x_xxx_x_xxxx__x_xx = Ixlerio.CaretNavigation;
 global using ___x__xx_x__xx__xxxx_ = Ixlerio.__x____x_x_x_xxx___x___x;
 global using __x___xxxxx_xxxxxx__xxx = Ixlerio.__xx__xxx_xx__xxxx_xx_x_;
 global using __xx_x___xxxxxxxxxxx___ = Ixlerio.___xx_____x_x_xx___x_xx_;

@@ -214,7 +214,7 @@ namespace WelreLio.Desktop
             SelectedTheme._x_x_xx________x_xx_x_x(selectedItem);
             int start;
             int length;
-            Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(settingsLine), out start, out length);
+            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(settingsLine), out start, out length);
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ startPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, start);
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ endPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, start + length);
             if (!ColorOverrides.__xx___x_xxxx___x__x__)
@@ -679,7 +679,7 @@ namespace WelreLio.Desktop
         {
             int start;
             int length;
-            Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_ existingSettings = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(settingsLine), out start, out length);
+            Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_ existingSettings = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(settingsLine), out start, out length);
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ startPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, start);
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ endPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, start + length);
             Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_ settingsWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_();
@@ -736,7 +736,7 @@ namespace WelreLio.Desktop
             UpdateSwatches();
             int start;
             int length;
-            Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_ existingSettings = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(settingsLine), out start, out length);
+            Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_ existingSettings = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(settingsLine), out start, out length);
             if (existingSettings == null)
             {
                 Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_ defaultWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_();
@@ -821,16 +821,16 @@ namespace WelreLio.Desktop
             int firstLine = settingsRange.__xx__xxx_xx_x_xx___x___;
             int lastLine = settingsRange._x__xxxx_xxxxx_x__x__xxx;
             string text = sampleSource._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(firstLine);
-            if (Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._xxxxx_x_x_____x_x_x_x_x(text, out string _) != Ixlerio._xx_xxxx__x___x_xx_x_x_x.CompleteTitle)
+            if (Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxxx_x_x_____x_x_x_x_x(text, out string _) != Ixlerio._xx_xxxx__x___x_xx_x_x_x.CompleteTitle)
             {
                 int num2 = text.IndexOf('|');
                 string value = text.Substring(num2, text.Length - num2);
-                stringBuilder.Append(Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._xx_xxxxxxxxxxxx___x_xx);
+                stringBuilder.Append(Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xx_xxxxxxxxxxxx___x_xx);
                 stringBuilder.Append(value + Decode("Ë", "ü&4j¸êº"));
             }
             else
             {
-                stringBuilder.Append(Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._xx_xxxxxxxxxxxx___x_xx);
+                stringBuilder.Append(Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xx_xxxxxxxxxxxx___x_xx);
                 stringBuilder.Append(text + Decode("\u009D", "Í\u000E\u0002¹Ý×ë"));
             }
             for (int i = firstLine + 1; i <= lastLine; i++)

@@ -293,9 +293,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 var endText = ___x_xxxxxx_x__x_x_x__x_
                     .___xx__x_xxxxxx_________(_x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.__xx___x_x__x_x_xxxxx___);
 
-                var startInfo = ___xx___xxxxx__xxx____x
+                var startInfo = MarkdownLineParser
                     .__xxx____x_______x__x__x(startText);
-                var endInfo = ___xx___xxxxx__xxx____x
+                var endInfo = MarkdownLineParser
                     .__xxx____x_______x__x__x(endText);
 
                 // Both the character at the start column and the one before it must pass the test.
@@ -343,7 +343,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                         _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_, false);
 
                 foreach (System.Text.RegularExpressions.Match match in
-                    ___xx___xxxxx__xxx____x.__x______x__xxx___xx_x_x.Matches(selectedText))
+                    MarkdownLineParser.__x______x__xxx___xx_x_x.Matches(selectedText))
                 {
                     if (___x_xxxxxx_x__x_x_x__x_.__xxxxxxxxxxxx_xx_xx__x_(
                         new ____xxx_xx__x_x__xxx____(
@@ -397,11 +397,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             if (canConnect)
             {
-                ___xx_xx_x_xx____xxxxx_x kind = default;
+                LineType kind = default;
                 string text = default;
                 // Only the returned length is used. `kind` and `text` are thrown away.
                 int length =
-                    ___xx___xxxxx__xxx____x._x__x_xxxx_x_xx_x_xxx__x(
+                    MarkdownLineParser._x__x_xxxx_x_xx_x_xxx__x(
                         ___x_xxxxxx_x__x_x_x__x_.___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___),
                         ref kind, ref text);
 
@@ -538,11 +538,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     // is reported as not allowed.
                     if (path.__xxx_x_x__xxxxxxx__x_xx == _xxxxxxx_xx_xx__x_____.Existing)
                     {
-                        _x___x____xxx__x_x__x.___xx_x_xxx___x_____(___xx_xx_x_xx____xxxxx_x.LinkExists);
+                        _x___x____xxx__x_x__x.___xx_x_xxx___x_____(LineType.LinkExists);
                     }
                     else
                     {
-                        _x___x____xxx__x_x__x.___xx_x_xxx___x_____(___xx_xx_x_xx____xxxxx_x.LinkNotAllowed);
+                        _x___x____xxx__x_x__x.___xx_x_xxx___x_____(LineType.LinkNotAllowed);
                     }
 
                     break;

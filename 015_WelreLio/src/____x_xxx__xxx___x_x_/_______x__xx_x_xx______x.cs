@@ -42,7 +42,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             else if (_______x_x_xx_x_xx___xx.___xxxx___xxxx_x__x___x(data))
             {
                 string url = _______x_x_xx_x_xx___xx.__xxxxxx_x__xx__x_x__xx(data);
-                if (!Ixlerio.__xxx___xx_x___x_xxxx__x._x_xxxxx_xx_xx_____x__xx(url))
+                if (!Ixlerio.MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(url))
                 {
                     throw new System.Exception(______xx_x__x_xx_xxx__x("NDP[\u0016^%%r6\u000E\u000B\u0017U\u001EæªõêðÖÝÑßâ¨¾÷¿\u0091\u0098\u0092\u0099jduyj\u0005[[_/h&\"}\r\u0018R\u0018\u00A0ÒÜÙ", "ÂÐW/;ðÓ\u0097;I»y\u0089w0X"));
                 }
@@ -92,7 +92,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             foreach(string path in paths)
             {
                 string resolved;
-                if (!Ixlerio.__xxx___xx_x___x_xxxx__x._xxxx__x__xxxx_x__x____x(path, out resolved))
+                if (!Ixlerio.MarkdownRegexHelper._xxxx__x__xxxx_x__x____x(path, out resolved))
                 {
                     return false;
                 }
@@ -117,7 +117,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             else if (_______x_x_xx_x_xx___xx.___xxxx___xxxx_x__x___x(data))
             {
                 string text = _______x_x_xx_x_xx___xx.__xxxxxx_x__xx__x_x__xx(data);
-                isUrl = Ixlerio.__xxx___xx_x___x_xxxx__x._x_xxxxx_xx_xx_____x__xx(text);
+                isUrl = Ixlerio.MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(text);
                 if (isUrl && ___x_xxxxxx_x__x_x_x__x_._x_x_x_xx__xxxxxxx___x__(__x_xxxxxx___x__x_xxx__) != __xx_x____xx_x_x_xx__xxx)
                 {
                     accepted = true;
@@ -206,7 +206,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 string filePath;
                 int cut;
                 Xwt.Drawing.Image loaded;
-                if (Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.__xxxxxx____xx__xx_xxxx_(link, out filePath))
+                if (Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.__xxxxxx____xx__xx_xxxx_(link, out filePath))
                 {
                     filePath = System.IO.Path.Combine(___x_xxxxxx_x__x_x_x__x_._x_xx_x_xx_x____xxx_x___(__xx_x____xx_x_x_xx__xxx), filePath);
                     cut = filePath.IndexOf(______xx_x__x_xx_xxx__x("Ì", ""));
@@ -245,7 +245,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     return;
                 }
                 string label, address;
-                if (Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.__x____xxxx_x_x__x__x__(link, out label, out address))
+                if (Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.__x____xxxx_x_x__x__x__(link, out label, out address))
                 {
                     Xwt.Drawing.Image icon = _xx__x_x__xx_x_____x_x_._xxx_x_xxx_x__x_x__xx__(address, 32);
                     _xx__xx__x_x_xxx_x_xx___._x_x_x__xx_xx_xxxxx__x__(_x______xx__xx_x_x___x_, icon, label, address, delegate

@@ -433,7 +433,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 				previewView.__xxxxxx__x_xx_x_x___x_._x__x_x_x_x_x_x_xx__x_x
 					= ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.___x____x__xxx__x_______;
 
-				double imagePreviewWidthRequest = 612 + 2 * Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_xx__x__x__x____x_x.__x_x_xxx__xx____xx_xxx;
+				double imagePreviewWidthRequest = 612 + 2 * Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics.__x_x_xxx__xx____xx_xxx;
 				previewWidget.WidthRequest = imagePreviewWidthRequest;
 				previewWidget.HeightRequest = PreviewHeight;
 
@@ -564,8 +564,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 
 				case Ixlerio.__xx_x_xxx_x___xx__xx_x.RADAR: {
 					var text = Document._xxx_x_xx_x_x_xxx_____xx(Document.__x_x__xxx_xx_x_xx_);
-					text = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._x____xxx_x__x_xxxx__x(text);
-					text = Ixlerio.__xxx___xx_x___x_xxxx__x._xx_x_xx__xx_xxx____(text, true, false);
+					text = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x____xxx_x__x_xxxx__x(text);
+					text = Ixlerio.MarkdownRegexHelper._xx_x_xx__xx_xxx____(text, true, false);
 
 					SetEditorText(text);
 
@@ -639,7 +639,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			previewView.__xxxxxx__x_xx_x_x___x_._xxxxxxx_x_x_xxxxx__x();
 
 			var collapseThoughtString = ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x._x_xxx__xxxxxx__xxx___x ?
-				Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._x_xxxxxxxx_x___xxxxx : Unscramble("àùö", "î\u0096\u0088¿¹ÙíæYûrô\u0019A");
+				Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x_xxxxxxxx_x___xxxxx : Unscramble("àùö", "î\u0096\u0088¿¹ÙíæYûrô\u0019A");
 
 			var removeCrossLinks = !___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.___x____xx____xxx_x_x_x &&
 				(SelectedFormat == Ixlerio.__xx_x_xxx_x___xx__xx_x.PRETTY ||
@@ -683,7 +683,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 
 					if (thought is not null) {
 						b.Append(Unscramble("CG", "ûw\u0084hñ") + Ixlerio._x__xx__xx__x_x___xx_x_x
-							.___xx___xxxxx__xxx____x.__xx_x_____x_____xxx_xx(thought.___x__xx____xxxxx_xxxx, false) + Unscramble("ú", ""));
+							.MarkdownLineParser.__xx_x_____x_____xxx_xx(thought.___x__xx____xxxxx_xxxx, false) + Unscramble("ú", ""));
 
 						showAttachmentTitle = false;
 					}
@@ -694,7 +694,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 
 					if (thought.Label != null) {
 						b.Append(Unscramble("", "") +
-							Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x.__xx_x_____x_____xxx_xx(thought.Label, false) +
+							Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.__xx_x_____x_____xxx_xx(thought.Label, false) +
 							Unscramble("©", "£ôð\u001A²ýö\u0082å"));
 
 						showAttachmentTitle = false;
@@ -835,7 +835,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			if (___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__xxx__x_x__xxx_x_xxxxxx) {
 				foreach (var sectionId in Document._x_x_xx_____xx___xxx__x_) {
 					var html = Document._xxx_x_xx_x_x_xxx_____xx(sectionId);
-					var matches = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx___xxxxx__xxx____x._____xxxxxxx_x____xxx_x_.Matches(html);
+					var matches = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._____xxxxxxx_x____xxx_x_.Matches(html);
 
 					if (matches.Count <= 0)
 						continue;

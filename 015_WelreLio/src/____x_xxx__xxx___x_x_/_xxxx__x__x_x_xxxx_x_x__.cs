@@ -250,7 +250,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         /// </summary>
         /// <param name="textFormat"></param>
         /// <returns></returns>
-        internal bool _xxxx_xx__x____xx_x__xxx(Ixlerio._x__xxxxxxxx__xx__xx__x_ textFormat)
+        internal bool _xxxx_xx__x____xx_x__xxx(Ixlerio.MarkupType textFormat)
         {
             if (__xxxxx______xx__x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx ==
                 Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
@@ -264,16 +264,16 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             switch (textFormat)
             {
-                case Ixlerio._x__xxxxxxxx__xx__xx__x_.H1: return H1._xx_xx__x_xxx_x__x___;
-                case Ixlerio._x__xxxxxxxx__xx__xx__x_.H2: return H1.__xx__x_x_x__xx_x_x__x;
-                case Ixlerio._x__xxxxxxxx__xx__xx__x_.H3: return H1._x_x__x_xx_xxx_xx_xxxxx_;
+                case Ixlerio.MarkupType.H1: return H1._xx_xx__x_xxx_x__x___;
+                case Ixlerio.MarkupType.H2: return H1.__xx__x_x_x__xx_x_x__x;
+                case Ixlerio.MarkupType.H3: return H1._x_x__x_xx_xxx_xx_xxxxx_;
 
-                case Ixlerio._x__xxxxxxxx__xx__xx__x_.Code: return H1.__xxx_x__xxx__x_xx__;
+                case Ixlerio.MarkupType.Code: return H1.__xxx_x__xxx__x_xx__;
 
-                case Ixlerio._x__xxxxxxxx__xx__xx__x_.p: return H1._xxxx__x__x__x_x__xxx_;
+                case Ixlerio.MarkupType.p: return H1._xxxx__x__x__x_x__xxx_;
 
-                case Ixlerio._x__xxxxxxxx__xx__xx__x_.bullets: return H1._____x__xxxx____x__x_x;
-                case Ixlerio._x__xxxxxxxx__xx__xx__x_.numbers: return H1.__xx_x_xxx__xx_xxxx_x___;
+                case Ixlerio.MarkupType.bullets: return H1._____x__xxxx____x__x_x;
+                case Ixlerio.MarkupType.numbers: return H1.__xx_x_xxx__xx_xxxx_x___;
                 default:
                     throw new Exception("Unknow format." + textFormat);
             }
@@ -1393,41 +1393,41 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             FormatPopup popup = new FormatPopup(this, bounds, ___xx____xxxxxx_xx_x__x._x_x_x_xx_xxxx_xxxx_xx_, false, null, true, false);
             popup.__x_xxx__x_xx__x_xx_x_xx += (sender, e) =>
             {
-                Ixlerio.___xx_xx_x_xx____xxxxx_x format = Ixlerio.___xx_xx_x_xx____xxxxx_x.Paragraph;
+                Ixlerio.LineType format = Ixlerio.LineType.Paragraph;
                 switch (e.___x___xxx_x____x_x_x_.___x_xxx_x_x_x__x_x__x_x.NameForSearch)
                 {
                     case "h1":
-                        format = Ixlerio.___xx_xx_x_xx____xxxxx_x.H1;
+                        format = Ixlerio.LineType.H1;
                         break;
                     case "h2":
-                        format = Ixlerio.___xx_xx_x_xx____xxxxx_x.H2;
+                        format = Ixlerio.LineType.H2;
                         break;
                     case "h3":
-                        format = Ixlerio.___xx_xx_x_xx____xxxxx_x.H3;
+                        format = Ixlerio.LineType.H3;
                         break;
                     case "h4":
-                        format = Ixlerio.___xx_xx_x_xx____xxxxx_x.H4;
+                        format = Ixlerio.LineType.H4;
                         break;
                     case "h5":
-                        format = Ixlerio.___xx_xx_x_xx____xxxxx_x.H5;
+                        format = Ixlerio.LineType.H5;
                         break;
                     case "h6":
-                        format = Ixlerio.___xx_xx_x_xx____xxxxx_x.H6;
+                        format = Ixlerio.LineType.H6;
                         break;
                     case "p":
-                        format = Ixlerio.___xx_xx_x_xx____xxxxx_x.Paragraph;
+                        format = Ixlerio.LineType.Paragraph;
                         break;
                     case "bullets":
-                        format = Ixlerio.___xx_xx_x_xx____xxxxx_x.Bullets;
+                        format = Ixlerio.LineType.Bullets;
                         break;
                     case "numbers":
-                        format = Ixlerio.___xx_xx_x_xx____xxxxx_x.Numbers;
+                        format = Ixlerio.LineType.Numbers;
                         break;
                     case "checkboxes":
-                        format = Ixlerio.___xx_xx_x_xx____xxxxx_x.Checkboxes;
+                        format = Ixlerio.LineType.Checkboxes;
                         break;
                     case "pre":
-                        format = Ixlerio.___xx_xx_x_xx____xxxxx_x.Pre;
+                        format = Ixlerio.LineType.Pre;
                         break;
                     default:
                         throw new Exception(Unscramble("\\~rfUIPN$,o\"2\u0014K\u001E\u001Cöââµï×ÓÝÝ\u009F", "") + e.___x___xxx_x____x_x_x_.___x_xxx_x_x_x__x_x__x_x.NameForSearch);
@@ -1790,14 +1790,14 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 else
                 {
                     Ixlerio._xx_xxxx__x___x_xx_x_x_x lineAlignment = default;
-                    Ixlerio.___xx_xx_x_xx____xxxxx_x blockFormat = ___x__x____xx___x_xx___._x___xx__x__x_xx__xxxx_(__xxxxx______xx__x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, __xxxxx______xx__x_xx.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_, ref lineAlignment, false);
+                    Ixlerio.LineType blockFormat = ___x__x____xx___x_xx___._x___xx__x__x_xx__xxxx_(__xxxxx______xx__x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, __xxxxx______xx__x_xx.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_, ref lineAlignment, false);
                     p.__x_xx__x__xxx_xx_xxxx__ = __xxxxx______xx__x_xx._xx__xxxx_xxxxxxx_xxxxxx.___x_xxx_x___xx___x_xxx(blockFormat);
                 }
             }
             SetChecked(AlignLeftButton, p.__x_xx__x__xxx_xx_xxxx__ == Ixlerio._xx_xxxx__x___x_xx_x_x_x.Default || p.__x_xx__x__xxx_xx_xxxx__ == Ixlerio._xx_xxxx__x___x_xx_x_x_x.Left);
             SetChecked(AlignCenterButton, p.__x_xx__x__xxx_xx_xxxx__ == Ixlerio._xx_xxxx__x___x_xx_x_x_x.Center);
             SetChecked(AlignRightButton, p.__x_xx__x__xxx_xx_xxxx__ == Ixlerio._xx_xxxx__x___x_xx_x_x_x.Right);
-            UpdateBlockStyle(Ixlerio.__xxx___xx_x___x_xxxx__x.__xx_____xx__x___x___x_(p));
+            UpdateBlockStyle(Ixlerio.MarkdownRegexHelper.__xx_____xx__x___x___x_(p));
 
             bool linesAllowed = false;
             bool symbolsAllowed = false;

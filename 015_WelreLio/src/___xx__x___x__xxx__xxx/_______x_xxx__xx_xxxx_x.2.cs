@@ -361,8 +361,8 @@ public partial class _______x_xxx__xx_xxxx_x : VBox,
         __xxx_____xx__x_x___x
             ._x_xx_x_xx_________xxx_(Ixlerio._x_xx__xxxx__x____xxx.__x_x_x___x_, true, false);
 
-        Ixlerio.__xxxx__xx__x_xxxxxx___.____x_x_xxx__xx___x__x_x canParseResult =
-            new Ixlerio.__xxxx__xx__x_xxxxxx___.____x_x_xxx__xx___x__x_x();
+        Ixlerio.__xxxx__xx__x_xxxxxx___.ContainerBoxState canParseResult =
+            new Ixlerio.__xxxx__xx__x_xxxxxx___.ContainerBoxState();
         canParseResult
             ._x_xxxxx__xxxxx_x_x___(__xxx_____xx__x_x___x.__x__xxx__x_____x_xx_x);
         canParseResult._x_x_xx_xx_x___x_xxxx_();

@@ -12,12 +12,12 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
         public readonly float _____xx___x____xx__xxxxx;
 
-        public readonly Ixlerio._x_xx_xx__x_x_xxxxx_xx_x.___xx__x__x_x____x_x_xxx ____xxxx______xx_xx__;
+        public readonly Ixlerio._x_xx_xx__x_x_xxxxx_xx_x.RemarkRange ____xxxx______xx_xx__;
 
         /// <summary>
         /// No checks are made, so any int, float or kind value is stored exactly as passed.
         /// </summary>
-        public _____xx____xx_____x_xx__(int number, float firstValue, float secondValue, Ixlerio._x_xx_xx__x_x_xxxxx_xx_x.___xx__x__x_x____x_x_xxx kind)
+        public _____xx____xx_____x_xx__(int number, float firstValue, float secondValue, Ixlerio._x_xx_xx__x_x_xxxxx_xx_x.RemarkRange kind)
         {
             _xx____x__xxx_xxxxx____ = number;
             ____xx______x_x_xx____xx = firstValue;

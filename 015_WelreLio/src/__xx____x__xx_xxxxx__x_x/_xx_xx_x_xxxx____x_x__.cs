@@ -363,7 +363,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x {
         }
 
         internal bool __xxxx__x_x___x_xxxxxx__(Ixlerio._x_xx_xx__x_x_xxxxx_xx_x._____xx___xxxxxxx_x_xx__ position) {
-            var vc = new Ixlerio._x_xx_xx__x_x_xxxxx_xx_x.___xx__x__x_x____x_x_xxx(new Ixlerio._x_xx_xx__x_x_xxxxx_xx_x.____x__xx__x____xxx__x_x()
+            var vc = new Ixlerio._x_xx_xx__x_x_xxxxx_xx_x.RemarkRange(new Ixlerio._x_xx_xx__x_x_xxxxx_xx_x.____x__xx__x____xxx__x_x()
             {
                 __xxxx____xxx_____x_xx_x = position,
                 __xxxxxx____x___xxxxxx__ = position,
@@ -404,7 +404,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x {
 
                 case _x______xxx_xx_xxxxx__x._x_x__xxxx___xx_x_xx__:
 
-                    var qrfc = new Ixlerio._x_xx_xx__x_x_xxxxx_xx_x.___xx__x__x_x____x_x_xxx(new Ixlerio._x_xx_xx__x_x_xxxxx_xx_x.____x__xx__x____xxx__x_x()
+                    var qrfc = new Ixlerio._x_xx_xx__x_x_xxxxx_xx_x.RemarkRange(new Ixlerio._x_xx_xx__x_x_xxxxx_xx_x.____x__xx__x____xxx__x_x()
                     {
                         __xxxx____xxx_____x_xx_x = position,
                         __xxxxxx____x___xxxxxx__ = position,

@@ -84,7 +84,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				}
 				else
 				{
-					dlg._xx_xx__xxxxx_x_x______.___x_xx__x__x__x_xx__.____________xxxxxxx_xxxx((Ixlerio._x_xx____xxxxx___x___)10, false, true);
+					dlg._xx_xx__xxxxx_x_x______.___x_xx__x__x__x_xx__.____________xxxxxxx_xxxx((Ixlerio.CaretNavigation)10, false, true);
 				}
 			}
 			dlg._____xx__xxx___x_x__xx_x += delegate

@@ -79,7 +79,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
 
             if (_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx._x__x_x____xxxx__x_xxxxx._xx____x_xxxx____x_x_x_(_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___))
             {
-                _x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.___xx_x_xxx___x_____(___xx_xx_x_xx____xxxxx_x.Notes);
+                _x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.___xx_x_xxx___x_____(LineType.Notes);
             }
 
             string systemPrompt = DecodeString("\u008Aµ\u0094È\u008E\u0084\u0098%m}:@[\\_N0*<-@\u0013\u0006\u0014\u0008£âôôïÕ\u008DÁÈ§»£÷¬\u0080\u009F\u0087\u0088wjdbl@\u000CRT%h=3;\r\u0005\u0017YãèàáùÍÞ\u0091ÑÑæ¹¼¾\u008B\u009BÐ\u009A\u009FtfptUG\u0010YQ1) z\u0007\u0007\u001DV\u0010åóûôÕÊ\u008EÖÐ¢¸¸¬¦ÊÍ\u0097\u0094koc}qEH\u0018\u001B#'4w2\n\u000B\u001A\u0019àä¯ðñËÜ\u009C\u0099\u0099¨»§ü\u0084\u0085\u0090\u0094 n}5hL\nEJ^(>24\u0010\u0004P\u0013\u0017öæüóÏÜÊÒ\u009D\u00AD¥´¶\u0092\u008A\u008F\u0081\u0095ke2pNSA\u0015]c9<70\u0012\u0005X[áæøòíÌÚÖ\u009A¯©½¤¼\u0090\u0082\u0084\u009C/(KY=jdf\u0019,\"/>|\u0017\u0002\u0014X\u000FôâùëÖ\u0089ßÅ\u009E¢¹º¾\u0084\u0084\u0086\u0098\u0098v,gr@\\\u000FOR1l$<@\u0005\u000B\u0010\u0012£úã÷éÏÉÑßâ¾¹£¶Å\u0098\u009CÚvau7kVIA\u0014K", "°K\u0090G")

@@ -49,7 +49,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x.____x_xx_xx_x__x___xx_
         }
         protected async override Task __xx_xx____xxx_x_xx_x__(_xx_xx_x_xxxx____x_x__ editor, string argument, CancellationToken cancellationToken, SynchronizationContext syncContext, WelreLio._xxxxx_xx____x__xx_x_x_.____xxxx____x_xx_x_x_xx options = null)
         {
-            Ixlerio._x_xx_xx__x_x_xxxxx_xx_x.___xx__x__x_x____x_x_xxx selection = editor._xxxx_xx__x_x___xx_x__x._x___x_____x_____xxx_xx_;
+            Ixlerio._x_xx_xx__x_x_xxxxx_xx_x.RemarkRange selection = editor._xxxx_xx__x_x___xx_x__x._x___x_____x_____xxx_xx_;
             bool hasSelection = editor._xxxx_xx__x_x___xx_x__x._x___x_____x_____xxx_xx_._xx___xxxxx_x__xxxx_;
             string selectedText = editor._xxxx_xx__x_x___xx_x__x._______x_____x_xx_xxx_x_._xx___xx___x_x__xxx_x_(selection._xx___xxxx__x_______x_x, selection._xx_x_xx___xxxx__xxxxx__, false);
             string noteText = editor.___x____xxxx___x____xx__.__x___xxxxx_xx_x__xxx(editor._xxxx_xx___xx___xx__xx_);

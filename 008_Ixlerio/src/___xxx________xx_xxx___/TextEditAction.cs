@@ -3,9 +3,9 @@ using System.Linq;
 
 namespace Ixlerio.___xxx________xx_xxx___
 {
-    public class _xxx___x_xx__x___x____x
+    public class TextEditAction
     {
-        public readonly _x_x_x__xx___x___xxxxxxx ____xx_x__x_xxxxx___xx;
+        public readonly TextEditActionKind ____xx_x__x_xxxxx___xx;
 
         public readonly string _xx__xxxx_xx_x_x_______;
 
@@ -17,53 +17,53 @@ namespace Ixlerio.___xxx________xx_xxx___
 
         public ___x_xxxxx_xx_x___xxx___ __x_x__x__xx__xxx_x_____ { get; set; }
 
-        public static _xxx___x_xx__x___x____x _xxxx_x_x______x_xxxx_xx(
+        public static TextEditAction _xxxx_x_x______x_xxxx_xx(
             _xx_x_____xxxx_x_____xx_ position,
             int count,
             ___x_xxxxx_xx_x___xxx___ style)
         {
-            return new _xxx___x_xx__x___x____x(_x_x_x__xx___x___xxxxxxx.__xxxxxx______x_x_x_xxx_,
+            return new TextEditAction(TextEditActionKind.__xxxxxx______x_x_x_xxx_,
                 position, 
                 null, 
                 count,
                 style);
         }
 
-        public static _xxx___x_xx__x___x____x _x_xx__xxx______x___x_xx(
+        public static TextEditAction _x_xx__xxx______x___x_xx(
             _xx_x_____xxxx_x_____xx_ position,
             string text,
             ___x_xxxxx_xx_x___xxx___ style)
         {
-            return new _xxx___x_xx__x___x____x(_x_x_x__xx___x___xxxxxxx._x_x__x_xx____xx_x__x___, 
+            return new TextEditAction(TextEditActionKind._x_x__x_xx____xx_x__x___, 
                 position, 
                 text, 
                 0, 
                 style);
         }
 
-        public static _xxx___x_xx__x___x____x __xxx__x_xx__x__xxxxxxx_(
+        public static TextEditAction __xxx__x_xx__x__xxxxxxx_(
             ___x_xxxxx_xx_x___xxx___ style,
             string text)
         {
-            return new _xxx___x_xx__x___x____x(
-                _x_x_x__xx___x___xxxxxxx.__x____x__x_x_x__xx___xx, null, null, 0, style)
+            return new TextEditAction(
+                TextEditActionKind.__x____x__x_x_x__xx___xx, null, null, 0, style)
             {
                 _x_x___xx__x_x_xx_x_____ = text
             };
         }
 
-        public static _xxx___x_xx__x___x____x _x_x__xxx_____xxxxxx(
+        public static TextEditAction _x_x__xxx_____xxxxxx(
             ___x_xxxxx_xx_x___xxx___ style,
             string text)
         {
-            return new _xxx___x_xx__x___x____x(
-                _x_x_x__xx___x___xxxxxxx._x__x_x_x___x__x_x_x_xx_, null, null, 0, style)
+            return new TextEditAction(
+                TextEditActionKind._x__x_x_x___x__x_x_x_xx_, null, null, 0, style)
             {
                 _x_x___xx__x_x_xx_x_____ = text
             };
         }
 
-        _xxx___x_xx__x___x____x(_x_x_x__xx___x___xxxxxxx kind,
+        TextEditAction(TextEditActionKind kind,
                                 _xx_x_____xxxx_x_____xx_ position,
                                 string text,
                                 int count,

@@ -8,7 +8,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 
 namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
-	public static class ___xx___xxxxx__xxx____x {
+	public static class MarkdownLineParser {
 
 		public struct _x_xx_xx_____x__xxxx__xx {
 			public readonly int __x_x_x_xxxxxx___x_x_x_x;
@@ -93,34 +93,34 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 		public static readonly string _x_xx_x_x__x__x__x__x_x;
 		public static readonly string _x___xx__xx_xx_x__xxx_;
 		public static readonly string _x__x_x_xx___x____x_xxx_;
-		public static readonly _xxx_xxx__x____xx__x _xxxxx_______xx_______xx;
-		public static readonly _xxx_xxx__x____xx__x _xx_xx_xx____xxxx_x__xx;
-		public static readonly _xxx_xxx__x____xx__x _xx__x_x__xx__xx_x__x_x_;
-		public static readonly _xxx_xxx__x____xx__x _x_x__x_xxxxx____x__xxx;
-		public static readonly _xxx_xxx__x____xx__x __xxxxxx_x____xxx_x_;
-		public static readonly _xxx_xxx__x____xx__x __xx_x_x_xxx__xxxx__;
-		public static readonly _xxx_xxx__x____xx__x ____x_xx__xx__x_x__x_x;
-		public static readonly _xxx_xxx__x____xx__x ___x_xx_xxx__xx_____xx__;
-		public static readonly _xxx_xxx__x____xx__x _x_x____xxx_______x__xx_;
-		public static readonly _xxx_xxx__x____xx__x _xx_x_xxx____x_x____x;
-		public static readonly _xxx_xxx__x____xx__x __x_x__xxxx___xx_xx___x;
-		public static readonly _xxx_xxx__x____xx__x _xx_x_xx_____xxxx__xxxx_;
-		public static readonly _xxx_xxx__x____xx__x _xxx_x____xxx_x_xxx___x;
-		public static readonly _xxx_xxx__x____xx__x ___x_xx______x___xxx_xxx;
-		public static readonly _xxx_xxx__x____xx__x _xxx_xxx___x____xx___x__;
-		public static readonly _xxx_xxx__x____xx__x ___x__x_xx_x___x___xxx_;
-		public static readonly _xxx_xxx__x____xx__x[] _x_x___xx__xxxx_____x_xx;
-		public static readonly _xxx_xxx__x____xx__x[] ___xxx_x_x______xxx___xx;
-		public static readonly _xxx_xxx__x____xx__x[] ___xxxx_x_xxx_x____x_x_x;
-		public static readonly _xxx_xxx__x____xx__x[] ___x__xx_____xxx_x_x_xx_;
+		public static readonly MarkupDefinition _xxxxx_______xx_______xx;
+		public static readonly MarkupDefinition _xx_xx_xx____xxxx_x__xx;
+		public static readonly MarkupDefinition _xx__x_x__xx__xx_x__x_x_;
+		public static readonly MarkupDefinition _x_x__x_xxxxx____x__xxx;
+		public static readonly MarkupDefinition __xxxxxx_x____xxx_x_;
+		public static readonly MarkupDefinition __xx_x_x_xxx__xxxx__;
+		public static readonly MarkupDefinition ____x_xx__xx__x_x__x_x;
+		public static readonly MarkupDefinition ___x_xx_xxx__xx_____xx__;
+		public static readonly MarkupDefinition _x_x____xxx_______x__xx_;
+		public static readonly MarkupDefinition _xx_x_xxx____x_x____x;
+		public static readonly MarkupDefinition __x_x__xxxx___xx_xx___x;
+		public static readonly MarkupDefinition _xx_x_xx_____xxxx__xxxx_;
+		public static readonly MarkupDefinition _xxx_x____xxx_x_xxx___x;
+		public static readonly MarkupDefinition ___x_xx______x___xxx_xxx;
+		public static readonly MarkupDefinition _xxx_xxx___x____xx___x__;
+		public static readonly MarkupDefinition ___x__x_xx_x___x___xxx_;
+		public static readonly MarkupDefinition[] _x_x___xx__xxxx_____x_xx;
+		public static readonly MarkupDefinition[] ___xxx_x_x______xxx___xx;
+		public static readonly MarkupDefinition[] ___xxxx_x_xxx_x____x_x_x;
+		public static readonly MarkupDefinition[] ___x__xx_____xxx_x_x_xx_;
 		public static readonly string _x_x_xx___xx__xxxx______;
 
 		private static object[] LineStylePrefixes;
 
-		private static Dictionary<___xx_xx_x_xx____xxxxx_x, string> PrefixByStyle = null;
-		private static Dictionary<string, ___xx_xx_x_xx____xxxxx_x> StyleByPrefix = null;
+		private static Dictionary<LineType, string> PrefixByStyle = null;
+		private static Dictionary<string, LineType> StyleByPrefix = null;
 
-		static ___xx___xxxxx__xxx____x() {
+		static MarkdownLineParser() {
 			__xx_x____xxxxxxx_xxx_xx = DecodeString("=", " 7ïËë");
 			InlineCodeReplacement = DecodeString("\u0013", "Ï52\u0014tü");
 			TagPattern = DecodeString("", "\nð\u009DíëõõTåi");
@@ -156,48 +156,48 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			_x_xx_x_x__x__x__x__x_x = DecodeString("`yaB", "\tº3V]i\u008Es=");
 			_x___xx__xx_xx_x__xxx_ = DecodeString("¨â", "");
 			_x__x_x_xx___x____x_xxx_ = DecodeString("b\u001C", "");
-			_xxxxx_______xx_______xx = new _xxx_xxx__x____xx__x(false, DecodeString("XS", "÷£¹\u001D\u0082êd"), _x__xxxxxxxx__xx__xx__x_._x_x__x_xx_x_x_x_xx_xxxx, false, false, false);
-			_xx_xx_xx____xxxx_x__xx = new _xxx_xxx__x____xx__x(false, DecodeString("ÝÖ", "Ï\u0014o/âÛ)wyï\u0003"), _x__xxxxxxxx__xx__xx__x_._x_x__x_xx_x_x_x_xx_xxxx, false, false, false);
-			_xx__x_x__xx__xx_x__x_x_ = new _xxx_xxx__x____xx__x(false, DecodeString("\u008A\u0091", ""), _x__xxxxxxxx__xx__xx__x_._x_x__x_xx_x_x_x_xx_xxxx, false, false, false);
-			_x_x__x_xxxxx____x__xxx = new _xxx_xxx__x____xx__x(false, DecodeString("£", "ØJM\u0019ÇF#H"), _x__xxxxxxxx__xx__xx__x_.__xx_xxx_______xxx____x_, false, false, false);
-			__xxxxxx_x____xxx_x_ = new _xxx_xxx__x____xx__x(false, "\uF50A", _x__xxxxxxxx__xx__xx__x_.__xx_xxx_______xxx____x_, false, false, false);
-			__xx_x_x_xxx__xxxx__ = new _xxx_xxx__x____xx__x(false, DecodeString("X\u0007", "¿\u009B\u0008\u0012@|7íIT*TÃà]"), DecodeString("s8", "É.\u0001\u0015\u000B×ÆW"), _x__xxxxxxxx__xx__xx__x_.__x_xxx___xx_x________, false, false, false);
-			____x_xx__xx__x_x__x_x = new _xxx_xxx__x____xx__x(false, DecodeString("}", ")ºoÏ\u001B©pÛ"), _x__xxxxxxxx__xx__xx__x_.__x_x_x_x____x__x_xxxx__, false, true, false);
-			___x_xx_xxx__xx_____xx__ = new _xxx_xxx__x____xx__x(false, DecodeString("4", "ªäOkCÐq¶"), _x__xxxxxxxx__xx__xx__x_._xxxx___x_x___x_x_xx_, false, true, false);
-			_x_x____xxx_______x__xx_ = new _xxx_xxx__x____xx__x(false, DecodeString("\"ÿ", ""), DecodeString("@\u001B", "À\u0091¥E<y>kéÂ"), _x__xxxxxxxx__xx__xx__x_._x__x_____________xx_x, false, false, false);
-			_xx_x_xxx____x_x____x = new _xxx_xxx__x____xx__x(false, _x___xx__xx_xx_x__xxx_, _x__x_x_xx___x____x_xxx_, _x__xxxxxxxx__xx__xx__x_.__x___xx_______x____x_x_, false, false, false);
-			__x_x__xxxx___xx_xx___x = new _xxx_xxx__x____xx__x(true, "\uF400", _x__xxxxxxxx__xx__xx__x_.________xx_xx__x_____x, false, false, true);
-			_xx_x_xx_____xxxx__xxxx_ = new _xxx_xxx__x____xx__x(true, "\uF404", _x__xxxxxxxx__xx__xx__x_.__xxxx_x__xx__x_xx_x___, false, false, true);
-			_xxx_x____xxx_x_xxx___x = new _xxx_xxx__x____xx__x(true, "\uF406", _x__xxxxxxxx__xx__xx__x_._x_x_x_____xxx_x_x_x, false, false, true);
-			___x_xx______x___xxx_xxx = new _xxx_xxx__x____xx__x(true, "\uF407", _x__xxxxxxxx__xx__xx__x_._x_xxx_xx_x_x__x_x___x_, false, false, true);
-			_xxx_xxx___x____xx___x__ = new _xxx_xxx__x____xx__x(false, DecodeString("\u0087", ""), _x__xxxxxxxx__xx__xx__x_.__xx_xxx_______xxx____x_, true, false, false);
-			___x__x_xx_x___x___xxx_ = new _xxx_xxx__x____xx__x(false, DecodeString("Ñ", "]j¡%\u0096äV!êUf®1"), _x__xxxxxxxx__xx__xx__x_._x__x_____________xx_x, true, false, false);
-			_x_x___xx__xxxx_____x_xx = new _xxx_xxx__x____xx__x[] {
+			_xxxxx_______xx_______xx = new MarkupDefinition(false, DecodeString("XS", "÷£¹\u001D\u0082êd"), MarkupType._x_x__x_xx_x_x_x_xx_xxxx, false, false, false);
+			_xx_xx_xx____xxxx_x__xx = new MarkupDefinition(false, DecodeString("ÝÖ", "Ï\u0014o/âÛ)wyï\u0003"), MarkupType._x_x__x_xx_x_x_x_xx_xxxx, false, false, false);
+			_xx__x_x__xx__xx_x__x_x_ = new MarkupDefinition(false, DecodeString("\u008A\u0091", ""), MarkupType._x_x__x_xx_x_x_x_xx_xxxx, false, false, false);
+			_x_x__x_xxxxx____x__xxx = new MarkupDefinition(false, DecodeString("£", "ØJM\u0019ÇF#H"), MarkupType.__xx_xxx_______xxx____x_, false, false, false);
+			__xxxxxx_x____xxx_x_ = new MarkupDefinition(false, "\uF50A", MarkupType.__xx_xxx_______xxx____x_, false, false, false);
+			__xx_x_x_xxx__xxxx__ = new MarkupDefinition(false, DecodeString("X\u0007", "¿\u009B\u0008\u0012@|7íIT*TÃà]"), DecodeString("s8", "É.\u0001\u0015\u000B×ÆW"), MarkupType.__x_xxx___xx_x________, false, false, false);
+			____x_xx__xx__x_x__x_x = new MarkupDefinition(false, DecodeString("}", ")ºoÏ\u001B©pÛ"), MarkupType.__x_x_x_x____x__x_xxxx__, false, true, false);
+			___x_xx_xxx__xx_____xx__ = new MarkupDefinition(false, DecodeString("4", "ªäOkCÐq¶"), MarkupType._xxxx___x_x___x_x_xx_, false, true, false);
+			_x_x____xxx_______x__xx_ = new MarkupDefinition(false, DecodeString("\"ÿ", ""), DecodeString("@\u001B", "À\u0091¥E<y>kéÂ"), MarkupType._x__x_____________xx_x, false, false, false);
+			_xx_x_xxx____x_x____x = new MarkupDefinition(false, _x___xx__xx_xx_x__xxx_, _x__x_x_xx___x____x_xxx_, MarkupType.__x___xx_______x____x_x_, false, false, false);
+			__x_x__xxxx___xx_xx___x = new MarkupDefinition(true, "\uF400", MarkupType.________xx_xx__x_____x, false, false, true);
+			_xx_x_xx_____xxxx__xxxx_ = new MarkupDefinition(true, "\uF404", MarkupType.__xxxx_x__xx__x_xx_x___, false, false, true);
+			_xxx_x____xxx_x_xxx___x = new MarkupDefinition(true, "\uF406", MarkupType._x_x_x_____xxx_x_x_x, false, false, true);
+			___x_xx______x___xxx_xxx = new MarkupDefinition(true, "\uF407", MarkupType._x_xxx_xx_x_x__x_x___x_, false, false, true);
+			_xxx_xxx___x____xx___x__ = new MarkupDefinition(false, DecodeString("\u0087", ""), MarkupType.__xx_xxx_______xxx____x_, true, false, false);
+			___x__x_xx_x___x___xxx_ = new MarkupDefinition(false, DecodeString("Ñ", "]j¡%\u0096äV!êUf®1"), MarkupType._x__x_____________xx_x, true, false, false);
+			_x_x___xx__xxxx_____x_xx = new MarkupDefinition[] {
 				_xxxxx_______xx_______xx, _xx_xx_xx____xxxx_x__xx, _x_x__x_xxxxx____x__xxx, __xxxxxx_x____xxx_x_, __xx_x_x_xxx__xxxx__, ____x_xx__xx__x_x__x_x, ___x_xx_xxx__xx_____xx__, _x_x____xxx_______x__xx_, _xx_x_xxx____x_x____x, __x_x__xxxx___xx_xx___x, _xx_x_xx_____xxxx__xxxx_, _xxx_x____xxx_x_xxx___x, ___x_xx______x___xxx_xxx, _xxx_xxx___x____xx___x__
 			};
-			___xxx_x_x______xxx___xx = new _xxx_xxx__x____xx__x[] {
+			___xxx_x_x______xxx___xx = new MarkupDefinition[] {
 				_xxxxx_______xx_______xx, _xx_xx_xx____xxxx_x__xx, _x_x__x_xxxxx____x__xxx, __xxxxxx_x____xxx_x_, __xx_x_x_xxx__xxxx__, ____x_xx__xx__x_x__x_x, ___x_xx_xxx__xx_____xx__, _x_x____xxx_______x__xx_, _xx_x_xxx____x_x____x, __x_x__xxxx___xx_xx___x, _xx_x_xx_____xxxx__xxxx_, _xxx_x____xxx_x_xxx___x, ___x_xx______x___xxx_xxx, ___x__x_xx_x___x___xxx_
 			};
-			___xxxx_x_xxx_x____x_x_x = new _xxx_xxx__x____xx__x[] {
+			___xxxx_x_xxx_x____x_x_x = new MarkupDefinition[] {
 				__x_x__xxxx___xx_xx___x, _xx_x_xx_____xxxx__xxxx_, _xxx_x____xxx_x_xxx___x
 			};
-			___x__xx_____xxx_x_x_xx_ = new _xxx_xxx__x____xx__x[] {
+			___x__xx_____xxx_x_x_xx_ = new MarkupDefinition[] {
 				_xx__x_x__xx__xx_x__x_x_, _xx_xx_xx____xxxx_x__xx, _x_x__x_xxxxx____x__xxx, __xxxxxx_x____xxx_x_, __xx_x_x_xxx__xxxx__, ____x_xx__xx__x_x__x_x, ___x_xx_xxx__xx_____xx__, _x_x____xxx_______x__xx_, _xx_x_xxx____x_x____x, __x_x__xxxx___xx_xx___x, _xx_x_xx_____xxxx__xxxx_, _xxx_x____xxx_x_xxx___x, ___x_xx______x___xxx_xxx, _xxx_xxx___x____xx___x__
 			};
 			_x_x_xx___xx__xxxx______ = DecodeString("\";0\t\u0016\u001F\u0004mzchqNG\\", "aç[jB÷Þ;¦R¸i\u0088G¡");
 			LineStylePrefixes = new object[] {
-				___xx_xx_x_xx____xxxxx_x.Normal, "",
-				___xx_xx_x_xx____xxxxx_x.H1, DecodeString("gk", "×Wà4?û\u008AtêkZF"),
-				___xx_xx_x_xx____xxxxx_x.H2, DecodeString("opz", "ñn©BT\u0098\\W"),
-				___xx_xx_x_xx____xxxxx_x.H3, DecodeString("ST]¥", "Kq²\u00012\u0004"),
-				___xx_xx_x_xx____xxxxx_x.H4, DecodeString("íöÿÀÊ", ""),
-				___xx_xx_x_xx____xxxxx_x.H5, DecodeString("ÐÙ!*37", ""),
-				___xx_xx_x_xx____xxxxx_x.H6, DecodeString("", "Oê\u0098?"),
-				___xx_xx_x_xx____xxxxx_x.BulletDone, DecodeString("$6", "SÒ*¾uýåÏ\u00A0w{8\u0089ÂÈ"),
-				___xx_xx_x_xx____xxxxx_x.BulletTodo, DecodeString("úþ", "\u008E#¥\u0080ìi"),
-				___xx_xx_x_xx____xxxxx_x.BulletUnordered, DecodeString("ÏÌ", "¾JÞý+|\u0085PKL«à\u0096®"),
-				___xx_xx_x_xx____xxxxx_x.BulletOrdered, DecodeString("", "É\u0086/*cï¦"),
-				___xx_xx_x_xx____xxxxx_x.Code, DecodeString("ÒÙ!(", "'Õ¤Q\u0005!ºy\u0017"),
+				LineType.Normal, "",
+				LineType.H1, DecodeString("gk", "×Wà4?û\u008AtêkZF"),
+				LineType.H2, DecodeString("opz", "ñn©BT\u0098\\W"),
+				LineType.H3, DecodeString("ST]¥", "Kq²\u00012\u0004"),
+				LineType.H4, DecodeString("íöÿÀÊ", ""),
+				LineType.H5, DecodeString("ÐÙ!*37", ""),
+				LineType.H6, DecodeString("", "Oê\u0098?"),
+				LineType.BulletDone, DecodeString("$6", "SÒ*¾uýåÏ\u00A0w{8\u0089ÂÈ"),
+				LineType.BulletTodo, DecodeString("úþ", "\u008E#¥\u0080ìi"),
+				LineType.BulletUnordered, DecodeString("ÏÌ", "¾JÞý+|\u0085PKL«à\u0096®"),
+				LineType.BulletOrdered, DecodeString("", "É\u0086/*cï¦"),
+				LineType.Code, DecodeString("ÒÙ!(", "'Õ¤Q\u0005!ºy\u0017"),
 			};
 			BuildPrefixMaps();
 		}
@@ -231,14 +231,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return count;
 		}
 
-		public static ___xx_xx_x_xx____xxxxx_x _x_x_xx_xxxx_x___x_x_x(
+		public static LineType _x_x_xx_xxxx_x___x_x_x(
 			string text,
 			bool ignoreCode,
 			out _xx_xxxx__x___x_xx_x_x_x alignment,
 			out int prefixCount,
 			out int prefixLength,
 			out int indent,
-			Func<___xx_xx_x_xx____xxxxx_x, _xx_xxxx__x___x_xx_x_x_x> defaultAlignment)
+			Func<LineType, _xx_xxxx__x___x_xx_x_x_x> defaultAlignment)
 		{
 			string rest;
 			prefixCount = ____x____xxx_x_x__x_x___(text, out rest);
@@ -247,28 +247,28 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			alignment = _xxxxx_x_x_____x_x_x_x_x(text, out rest);
 			prefixLength = prefixLength + (text.Length - rest.Length);
 			int headerLevel = _xxxxx_x_x____xx_x_x_xx(rest);
-			___xx_xx_x_xx____xxxxx_x style = ___xx_xx_x_xx____xxxxx_x.Normal;
+			LineType style = LineType.Normal;
 
 			indent = 0;
 			if(headerLevel > 0)
-				style = (___xx_xx_x_xx____xxxxx_x)((int)___xx_xx_x_xx____xxxxx_x.H1 + headerLevel - 1);
+				style = (LineType)((int)LineType.H1 + headerLevel - 1);
 			else if(!ignoreCode && _xx_x_xx__xx__x__x_x___x(rest))
-				style = ___xx_xx_x_xx____xxxxx_x.Code;
+				style = LineType.Code;
 			else if(_xx_xx_xxxx_xxx____xx__(rest))
-				style = ___xx_xx_x_xx____xxxxx_x.HR;
+				style = LineType.HR;
 			else {
 				switch(__x_x__xx_x____xxxx_x___(rest, out indent)) {
-					case ___xxxx_x____x__xx_xxx_.__x_x__xx____xxx__xx:
-						style = ___xx_xx_x_xx____xxxxx_x.BulletUnordered;
+					case BulletKind.__x_x__xx____xxx__xx:
+						style = LineType.BulletUnordered;
 						break;
-					case ___xxxx_x____x__xx_xxx_.__xxxx_xx___xx_x_xx___x:
-						style = ___xx_xx_x_xx____xxxxx_x.BulletDone;
+					case BulletKind.__xxxx_xx___xx_x_xx___x:
+						style = LineType.BulletDone;
 						break;
-					case ___xxxx_x____x__xx_xxx_._xx_xxxx_xx__x_x_x_xxxx:
-						style = ___xx_xx_x_xx____xxxxx_x.BulletTodo;
+					case BulletKind._xx_xxxx_xx__x_x_x_xxxx:
+						style = LineType.BulletTodo;
 						break;
-					case ___xxxx_x____x__xx_xxx_.______xx_xx_xx__x_xxx_xx:
-						style = ___xx_xx_x_xx____xxxxx_x.BulletOrdered;
+					case BulletKind.______xx_xx_xx__x_xxx_xx:
+						style = LineType.BulletOrdered;
 						break;
 				}
 			}
@@ -285,10 +285,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		public static bool __xxxx___x______xxxxxx(string text) {
 			return
-				!_______xx_x___xx__xxx___._____xx_x_x_x____x__xxx_ ||
+				!MarkdownParserSettings._____xx_x_x_x____x__xxx_ ||
 				text.Trim().Length == 0 ||
 				_x__x__xxxxxxx_x__x____(text) ||
-				__x_x__xx_x____xxxx_x___(text, out _) != ___xxxx_x____x__xx_xxx_.______x_x_x_x_x__xxx_xxx ||
+				__x_x__xx_x____xxxx_x___(text, out _) != BulletKind.______x_x_x_x_x__xxx_xxx ||
 				_xx_xx_xxxx_xxx____xx__(text);
 		}
 
@@ -345,8 +345,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return text != null && text.StartsWith(DecodeString("\u000C\u0013\u001A", "ê×¢\u0007Ié85"), StringComparison.OrdinalIgnoreCase);
 		}
 
-		public static int _xxxxx_x_x____xx_x_x_xx(___xx_xx_x_xx____xxxxx_x style) {
-			return style >= ___xx_xx_x_xx____xxxxx_x.H1 && style <= ___xx_xx_x_xx____xxxxx_x.H6 ? (int)style - (int)___xx_xx_x_xx____xxxxx_x.H1 + 1 : 0;
+		public static int _xxxxx_x_x____xx_x_x_xx(LineType style) {
+			return style >= LineType.H1 && style <= LineType.H6 ? (int)style - (int)LineType.H1 + 1 : 0;
 		}
 
 		internal static bool _xxxx____xx_xxx___xxx_xx(string text, out int columns) {
@@ -376,7 +376,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return true;
 		}
 
-		public static bool ___x_xx___x_x_xxx__x__(___xx_xx_x_xx____xxxxx_x style) {
+		public static bool ___x_xx___x_x_xxx__x__(LineType style) {
 			return (int)style >= 10 && (int)style <= 13;
 		}
 
@@ -408,33 +408,33 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		private static void BuildPrefixMaps() {
 			if(PrefixByStyle == null) {
-				PrefixByStyle = new Dictionary<___xx_xx_x_xx____xxxxx_x, string>();
-				StyleByPrefix = new Dictionary<string, ___xx_xx_x_xx____xxxxx_x>();
+				PrefixByStyle = new Dictionary<LineType, string>();
+				StyleByPrefix = new Dictionary<string, LineType>();
 				for(int i = 0; i < LineStylePrefixes.Length; i += 2) {
-					PrefixByStyle.Add((___xx_xx_x_xx____xxxxx_x)LineStylePrefixes[i], (string)LineStylePrefixes[i + 1]);
-					StyleByPrefix.Add((string)LineStylePrefixes[i + 1], (___xx_xx_x_xx____xxxxx_x)LineStylePrefixes[i]);
+					PrefixByStyle.Add((LineType)LineStylePrefixes[i], (string)LineStylePrefixes[i + 1]);
+					StyleByPrefix.Add((string)LineStylePrefixes[i + 1], (LineType)LineStylePrefixes[i]);
 				}
 			}
 		}
 
-		public static string _xxxx_x_x_xxxxx__xx__xxx(___xx_xx_x_xx____xxxxx_x style) {
+		public static string _xxxx_x_x_xxxxx__xx__xxx(LineType style) {
 			return PrefixByStyle[style];
 		}
 
-		public static ___xxxx_x____x__xx_xxx_ __x_x__xx_x____xxxx_x___(string text, out int indent) {
+		public static BulletKind __x_x__xx_x____xxxx_x___(string text, out int indent) {
 			indent = ___x_xx_xxx____xxxxx_(text);
 			string rest = text.Substring(indent);
 
-			if(rest.StartsWith(_xxxx_x_x_xxxxx__xx__xxx(___xx_xx_x_xx____xxxxx_x.BulletUnordered), StringComparison.InvariantCultureIgnoreCase))
-				return ___xxxx_x____x__xx_xxx_.__x_x__xx____xxx__xx;
-			if(rest.StartsWith(_xxxx_x_x_xxxxx__xx__xxx(___xx_xx_x_xx____xxxxx_x.BulletTodo), StringComparison.InvariantCultureIgnoreCase))
-				return ___xxxx_x____x__xx_xxx_._xx_xxxx_xx__x_x_x_xxxx;
-			if(rest.StartsWith(_xxxx_x_x_xxxxx__xx__xxx(___xx_xx_x_xx____xxxxx_x.BulletDone), StringComparison.InvariantCultureIgnoreCase))
-				return ___xxxx_x____x__xx_xxx_.__xxxx_xx___xx_x_xx___x;
+			if(rest.StartsWith(_xxxx_x_x_xxxxx__xx__xxx(LineType.BulletUnordered), StringComparison.InvariantCultureIgnoreCase))
+				return BulletKind.__x_x__xx____xxx__xx;
+			if(rest.StartsWith(_xxxx_x_x_xxxxx__xx__xxx(LineType.BulletTodo), StringComparison.InvariantCultureIgnoreCase))
+				return BulletKind._xx_xxxx_xx__x_x_x_xxxx;
+			if(rest.StartsWith(_xxxx_x_x_xxxxx__xx__xxx(LineType.BulletDone), StringComparison.InvariantCultureIgnoreCase))
+				return BulletKind.__xxxx_xx___xx_x_xx___x;
 			if(_x____xxx___x_xxxx__x___(text))
-				return ___xxxx_x____x__xx_xxx_.______xx_xx_xx__x_xxx_xx;
+				return BulletKind.______xx_xx_xx__x_xxx_xx;
 
-			return ___xxxx_x____x__xx_xxx_.______x_x_x_x_x__xxx_xxx;
+			return BulletKind.______x_x_x_x_x__xxx_xxx;
 		}
 
 		public static bool _x____xxx___x_xxxx__x___(string text) {
@@ -513,17 +513,17 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return count;
 		}
 
-		public static void _xxxxx__xx__xxxxxxx__(___xx_xx_x_xx____xxxxx_x style, int depth, int tabs, bool topLevel, out float bulletIndent, out float textIndent, out float extraIndent) {
-			if(style == ___xx_xx_x_xx____xxxxx_x.Code) {
+		public static void _xxxxx__xx__xxxxxxx__(LineType style, int depth, int tabs, bool topLevel, out float bulletIndent, out float textIndent, out float extraIndent) {
+			if(style == LineType.Code) {
 				bulletIndent = textIndent = 0;
 				extraIndent = 0;
-			} else if(style == ___xx_xx_x_xx____xxxxx_x.BulletOrdered) {
-				bulletIndent = Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_xx__x__x__x____x_x._xx__xx_x__xxxxxx_;
-				textIndent = Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_xx__x__x__x____x_x.___x_x___x__xx________x_ + depth * Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_xx__x__x__x____x_x.___x__x_xxx_xxxx__x___x;
+			} else if(style == LineType.BulletOrdered) {
+				bulletIndent = Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics._xx__xx_x__xxxxxx_;
+				textIndent = Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics.___x_x___x__xx________x_ + depth * Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics.___x__x_xxx_xxxx__x___x;
 				extraIndent = 0;
-			} else if(style == ___xx_xx_x_xx____xxxxx_x.BulletUnordered || style == ___xx_xx_x_xx____xxxxx_x.BulletTodo || style == ___xx_xx_x_xx____xxxxx_x.BulletDone) {
-				bulletIndent = Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_xx__x__x__x____x_x._x___xx_xxxxx_xx___x___x;
-				textIndent = Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_xx__x__x__x____x_x._________x_xxxx_xxx_xx + depth * Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_xx__x__x__x____x_x.___x__x_xxx_xxxx__x___x;
+			} else if(style == LineType.BulletUnordered || style == LineType.BulletTodo || style == LineType.BulletDone) {
+				bulletIndent = Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics._x___xx_xxxxx_xx___x___x;
+				textIndent = Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics._________x_xxxx_xxx_xx + depth * Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics.___x__x_xxx_xxxx__x___x;
 				extraIndent = 0;
 			} else {
 				bulletIndent = textIndent = extraIndent = 0;
@@ -535,9 +535,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			}
 
 			// Apply tab indentation
-			bulletIndent = bulletIndent + tabs * Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_xx__x__x__x____x_x.__xxx_xx_____xx_x____x_;
-			textIndent = textIndent + tabs * Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_xx__x__x__x____x_x.__xxx_xx_____xx_x____x_;
-			extraIndent = extraIndent + tabs * Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_xx__x__x__x____x_x.__xxx_xx_____xx_x____x_;
+			bulletIndent = bulletIndent + tabs * Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics.__xxx_xx_____xx_x____x_;
+			textIndent = textIndent + tabs * Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics.__xxx_xx_____xx_x____x_;
+			extraIndent = extraIndent + tabs * Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics.__xxx_xx_____xx_x____x_;
 		}
 
 		public static bool _xx_x_xx__xx__x__x_x___x(string text) {
@@ -550,7 +550,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return level > 0 ? level + 1 : 0;
 		}
 
-		public static string __x____x_xxxxxx_xxxxx___(string text, string prefix, string suffix, ___xx_xx_x_xx____xxxxx_x style, int level, int keyLength, _xxx_xxx__x____xx__x[] sourceMarkups, _xxx_xxx__x____xx__x[] targetMarkups)
+		public static string __x____x_xxxxxx_xxxxx___(string text, string prefix, string suffix, LineType style, int level, int keyLength, MarkupDefinition[] sourceMarkups, MarkupDefinition[] targetMarkups)
 		{
 			var tokens = ____________xxxx___xx___(text, style, level, keyLength, sourceMarkups, true, false, -1);
 			StringBuilder builder = new StringBuilder();
@@ -584,7 +584,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return builder.ToString();
 		}
 
-		private static _xxx_xxx__x____xx__x FindMarkup(_x__xxxxxxxx__xx__xx__x_ type, _xxx_xxx__x____xx__x[] markups)
+		private static MarkupDefinition FindMarkup(MarkupType type, MarkupDefinition[] markups)
 		{
 			return markups
 				.FirstOrDefault(markup => markup._______xx__x________x_x == type);
@@ -614,27 +614,27 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				return null;
 			if(replacement == null)
 				replacement = DecodeString("B", "");
-			return __xxx___xx_x___x_xxxx__x._xx____x__x__x____x(_xx________xx_x_xx___x, text, replacement, 1);
+			return MarkdownRegexHelper._xx____x__x__x____x(_xx________xx_x_xx___x, text, replacement, 1);
 		}
 
 		public static string _x__xxxx__x______x_xx_x(
-			_x__xxxxxxxx__xx__xx__x_ type,
+			MarkupType type,
 			string text,
 			string prefix,
 			string suffix,
-			___xx_xx_x_xx____xxxxx_x style,
+			LineType style,
 			int level,
 			int keyLength,
-			_xxx_xxx__x____xx__x[] sourceMarkups,
-			_xxx_xxx__x____xx__x[] targetMarkups)
+			MarkupDefinition[] sourceMarkups,
+			MarkupDefinition[] targetMarkups)
 		{
-			_xxx_xxx__x____xx__x source = sourceMarkups
+			MarkupDefinition source = sourceMarkups
 				.FirstOrDefault(markup => markup._______xx__x________x_x == type);
 
 			if(source == null)
 				return text;
 
-			_xxx_xxx__x____xx__x target = targetMarkups
+			MarkupDefinition target = targetMarkups
 				.FirstOrDefault(markup => markup._______xx__x________x_x == type);
 
 			if(target == null)
@@ -662,12 +662,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return builder.ToString();
 		}
 
-		public static List<__xxx__x__xxxx_xx__x_x_x> ____________xxxx___xx___(string text, ___xx_xx_x_xx____xxxxx_x style, int level, int keyLength, _xxx_xxx__x____xx__x[] markups, bool markdown, bool ignoreSpacing, int cursor)
+		public static List<MarkupTag> ____________xxxx___xx___(string text, LineType style, int level, int keyLength, MarkupDefinition[] markups, bool markdown, bool ignoreSpacing, int cursor)
 		{
 			var found = ____________xxxx___xx___(text, "", "", style, level, keyLength, markups, markdown, ignoreSpacing, cursor);
-			List<__xxx__x__xxxx_xx__x_x_x> result = new List<__xxx__x__xxxx_xx__x_x_x>();
-			foreach(__xxx__x__xxxx_xx__x_x_x token in found) {
-				result.Add(new __xxx__x__xxxx_xx__x_x_x(
+			List<MarkupTag> result = new List<MarkupTag>();
+			foreach(MarkupTag token in found) {
+				result.Add(new MarkupTag(
 					token._xxx_x_x_x_x_xxx__x_x_xx,
 					token.___x__x_x______x_ - 1,
 					token._x_x__x_x____x_xxxxx_,
@@ -677,7 +677,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return result;
 		}
 
-		internal static bool _x___x_x_____x_____x___(_x__xxxxxxxx__xx__xx__x_ type, int position, List<__xxx__x__xxxx_xx__x_x_x> tokens)
+		internal static bool _x___x_x_____x_____x___(MarkupType type, int position, List<MarkupTag> tokens)
 		{
 			bool isOpen = false;
 			foreach(var token in tokens) {
@@ -690,7 +690,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 		}
 
 		public static string ___xxxxxx_____x__xx____x(string text) {
-			___xx___xxxxx__xxx____x._x__xxxxxxx_x___xx__x__x ranges = __xxx____x_______x__x__x(text);
+			MarkdownLineParser._x__xxxxxxx_x___xx__x__x ranges = __xxx____x_______x__x__x(text);
 
 			foreach(Match match in __x______x__xxx___xx_x_x.Matches(text)) {
 				int start = match.Groups[2].Index;
@@ -738,10 +738,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return SpecialCharacters.Contains(character);
 		}
 
-		public static ___xx___xxxxx__xxx____x._x__xxxxxxx_x___xx__x__x __xxx____x_______x__x__x(
+		public static MarkdownLineParser._x__xxxxxxx_x___xx__x__x __xxx____x_______x__x__x(
 			string text)
 		{
-			___xx___xxxxx__xxx____x._x__xxxxxxx_x___xx__x__x ranges = new ___xx___xxxxx__xxx____x._x__xxxxxxx_x___xx__x__x();
+			MarkdownLineParser._x__xxxxxxx_x___xx__x__x ranges = new MarkdownLineParser._x__xxxxxxx_x___xx__x__x();
 			if(text == DecodeString("els", "") || text.Length > 3 && text.StartsWith(DecodeString("ipw", "")) && text.IndexOf('`', 3) == -1) {
 				return ranges;
 			}
@@ -781,7 +781,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return ranges;
 		}
 
-		public static List<__xxx__x__xxxx_xx__x_x_x> ____________xxxx___xx___(string text, string prefix, string suffix, ___xx_xx_x_xx____xxxxx_x style, int level, int keyLength, _xxx_xxx__x____xx__x[] markups, bool markdown, bool ignoreSpacing, int cursor) {
+		public static List<MarkupTag> ____________xxxx___xx___(string text, string prefix, string suffix, LineType style, int level, int keyLength, MarkupDefinition[] markups, bool markdown, bool ignoreSpacing, int cursor) {
 			char[] characters = text.ToCharArray();
 
 			bool insideQuote = false;
@@ -799,8 +799,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 			cursor = cursor + (prefix + DecodeString("1", ";¡\u001F\u0015¢!ÃC")).Length;
 
-			List<__xxx__x__xxxx_xx__x_x_x> tokens = new List<__xxx__x__xxxx_xx__x_x_x>();
-			if(style == ___xx_xx_x_xx____xxxxx_x.Code)
+			List<MarkupTag> tokens = new List<MarkupTag>();
+			if(style == LineType.Code)
 				markdown = false;
 			List<Tuple<int, int>> removedSections = new List<Tuple<int, int>>();
 			if(markdown && !_x_xxx_xx_xx__x__x_xxxx(text)) {
@@ -817,8 +817,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 								language = words[0];
 						}
 
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x_xx_x_x_x________xx__x, span._xx_xxx_x_xxxxxxx_x___xx[1].___x__x__xx_x_x__x__x_x_ - 2, true, null, language));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x_xx_x_x_x________xx__x, span._xx_xxx_x_xxxxxxx_x___xx[2].___x__x__xx_x_x__x__x_x_ + span._xx_xxx_x_xxxxxxx_x___xx[2]._xx_____xx_x_____x__xx_ + 1, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType._x_xx_x_x_x________xx__x, span._xx_xxx_x_xxxxxxx_x___xx[1].___x__x__xx_x_x__x__x_x_ - 2, true, null, language));
+						tokens.Add(new MarkupTag(MarkupType._x_xx_x_x_x________xx__x, span._xx_xxx_x_xxxxxxx_x___xx[2].___x__x__xx_x_x__x__x_x_ + span._xx_xxx_x_xxxxxxx_x___xx[2]._xx_____xx_x_____x__xx_ + 1, false, null, null));
 
 						builder.Append(working.Substring(copied, span.____xxxxx__x____xx__x_x - copied));
 						builder.Append(InlineCodeReplacement);
@@ -831,17 +831,17 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 					original = working;
 				}
 
-				___xx___xxxxx__xxx____x._x__xxxxxxx_x___xx__x__x codeRanges = __xxx____x_______x__x__x(working);
+				MarkdownLineParser._x__xxxxxxx_x___xx__x__x codeRanges = __xxx____x_______x__x__x(working);
 				if(codeRanges.___x_x__xx___x_x___x____.Count > 0) {
 					StringBuilder builder = new StringBuilder();
 					int copied = 0;
-					foreach(___xx___xxxxx__xxx____x._x_xx_xx_____x__xxxx__xx range in codeRanges.___x_x__xx___x_x___x____) {
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x__xxx___xxx_x____x_x_x, range.__x_x_x_xxxxxx___x_x_x_x, removedSections, true, null, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x__xxx___xxx_x____x_x_x, range._x__xx_x____x___xxxx__x, removedSections, false, null, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, range.__x_x_x_xxxxxx___x_x_x_x - range._x_x__x__x_xxxx___xx_xxx, removedSections, true, null, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, range.__x_x_x_xxxxxx___x_x_x_x, removedSections, false, null, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, range._x__xx_x____x___xxxx__x, removedSections, true, null, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, range._x__xx_x____x___xxxx__x + range._x_x__x__x_xxxx___xx_xxx, removedSections, false, null, null));
+					foreach(MarkdownLineParser._x_xx_xx_____x__xxxx__xx range in codeRanges.___x_x__xx___x_x___x____) {
+						tokens.Add(new MarkupTag(MarkupType._x__xxx___xxx_x____x_x_x, range.__x_x_x_xxxxxx___x_x_x_x, removedSections, true, null, null));
+						tokens.Add(new MarkupTag(MarkupType._x__xxx___xxx_x____x_x_x, range._x__xx_x____x___xxxx__x, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, range.__x_x_x_xxxxxx___x_x_x_x - range._x_x__x__x_xxxx___xx_xxx, removedSections, true, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, range.__x_x_x_xxxxxx___x_x_x_x, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, range._x__xx_x____x___xxxx__x, removedSections, true, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, range._x__xx_x____x___xxxx__x + range._x_x__x__x_xxxx___xx_xxx, removedSections, false, null, null));
 
 						builder.Append(working.Substring(copied, range.__x_x_x_xxxxxx___x_x_x_x - copied));
 
@@ -867,24 +867,24 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 					{Expression = linkMatch.Groups[2].Value};
 
 					if(cursor >= start && cursor <= end) {
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x_x__xxx_xxx_____x_, start, removedSections, true, null, link.__xx_xx____x_xx_xxx____x));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x_x__xxx_xxx_____x_, end, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType._x_x__xxx_xxx_____x_, start, removedSections, true, null, link.__xx_xx____x_xx_xxx____x));
+						tokens.Add(new MarkupTag(MarkupType._x_x__xxx_xxx_____x_, end, removedSections, false, null, null));
 
 						for(int i = 0; i < link.Expression.Length; i++) {
 							if(link.Expression[i] == '\t') {
-								tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x_xxxx_xx__x_x__xx, start + i, removedSections, true, null, null));
-								tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x_xxxx_xx__x_x__xx, start + i + 1, removedSections, false, null, null));
+								tokens.Add(new MarkupTag(MarkupType._x_xxxx_xx__x_x__xx, start + i, removedSections, true, null, null));
+								tokens.Add(new MarkupTag(MarkupType._x_xxxx_xx__x_x__xx, start + i + 1, removedSections, false, null, null));
 							}
 						}
 					} else {
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.______x_____x____xx_x__, start, removedSections, true, null, link.__xx_xx____x_xx_xxx____x));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.______x_____x____xx_x__, end, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType.______x_____x____xx_x__, start, removedSections, true, null, link.__xx_xx____x_xx_xxx____x));
+						tokens.Add(new MarkupTag(MarkupType.______x_____x____xx_x__, end, removedSections, false, null, null));
 					}
 
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, start - ____xxxxxx_x_____x_____x.Length, removedSections, true, null, null));
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, start, removedSections, false, null, null));
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, end, removedSections, true, null, null));
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, end + ____xxxxxx_x_____x_____x.Length, removedSections, false, null, null));
+					tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, start - ____xxxxxx_x_____x_____x.Length, removedSections, true, null, null));
+					tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, start, removedSections, false, null, null));
+					tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, end, removedSections, true, null, null));
+					tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, end + ____xxxxxx_x_____x_____x.Length, removedSections, false, null, null));
 
 					// Keep the string length but avoid further pattern matching
 					working = working.Remove(start) + new string('x', end - start) + working.Substring(end);
@@ -893,8 +893,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				// Backslashes hide the next character if it's a special character
 				for(int i = 0; i < working.Length - 1; i++) {
 					if(!codeRanges.___x__x_xx__xx_x_xxx____(i) && working[i] == '\\' && EscapableCharacters.Contains(working[i + 1])) {
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, i, removedSections, true, null, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, i + 1, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, i, removedSections, true, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, i + 1, removedSections, false, null, null));
 						i++;
 					}
 				}
@@ -905,8 +905,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			int keyStart = prefix.Length + 1 + keyLength;
 
 			if(keyLength > 0) {
-				tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, keyStart - keyLength, removedSections, true, null, null));
-				tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, keyStart, removedSections, false, null, null));
+				tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, keyStart - keyLength, removedSections, true, null, null));
+				tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, keyStart, removedSections, false, null, null));
 			}
 
 			int headerLevel = markdown ? _xxxxx_x_x____xx_x_x_xx(style) : 0;
@@ -914,77 +914,77 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			int tabs = ___x_xx_xxx____xxxxx_(text.Substring(keyLength));
 			if(markdown) {
 				if(headerLevel > 0) {
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x_xxx___x__xx___xx__x__, keyStart, removedSections, true, null, null));
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x_xxx___x__xx___xx__x__, keyStart + text.Length, removedSections, false, null, null));
+					tokens.Add(new MarkupTag(MarkupType._x_xxx___x__xx___xx__x__, keyStart, removedSections, true, null, null));
+					tokens.Add(new MarkupTag(MarkupType._x_xxx___x__xx___xx__x__, keyStart + text.Length, removedSections, false, null, null));
 
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, keyStart, removedSections, true, null, null));
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, keyStart + headerLevel, removedSections, false, null, null));
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, keyStart + headerLevel, removedSections, true, null, null));
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, keyStart + headerLevel + 1, removedSections, false, null, null));
+					tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, keyStart, removedSections, true, null, null));
+					tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, keyStart + headerLevel, removedSections, false, null, null));
+					tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, keyStart + headerLevel, removedSections, true, null, null));
+					tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, keyStart + headerLevel + 1, removedSections, false, null, null));
 
 					searchStart += headerLevel + 1;
 				}
-				else if(style == ___xx_xx_x_xx____xxxxx_x.BulletOrdered) {
+				else if(style == LineType.BulletOrdered) {
 					int numberLength = ___x_xx___xxx__x_xx____(text.Substring(keyLength + tabs)).ToString().Length;
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.____xxxx_xx_x_x__xx_xxx_, keyStart + tabs, removedSections, true, null, null));
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.____xxxx_xx_x_x__xx_xxx_, keyStart + tabs + numberLength + 2, removedSections, false, null, null));
+					tokens.Add(new MarkupTag(MarkupType.____xxxx_xx_x_x__xx_xxx_, keyStart + tabs, removedSections, true, null, null));
+					tokens.Add(new MarkupTag(MarkupType.____xxxx_xx_x_x__xx_xxx_, keyStart + tabs + numberLength + 2, removedSections, false, null, null));
 
 					searchStart += numberLength + 1 + tabs;
 				}
 				else if(___x_xx___x_x_xxx__x__(style)) {
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x__xxx_x__xx__x_xx_xx_, keyStart + tabs, removedSections, true, null, null));
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x__xxx_x__xx__x_xx_xx_, keyStart + tabs + 1, removedSections, false, null, null));
+					tokens.Add(new MarkupTag(MarkupType._x__xxx_x__xx__x_xx_xx_, keyStart + tabs, removedSections, true, null, null));
+					tokens.Add(new MarkupTag(MarkupType._x__xxx_x__xx__x_xx_xx_, keyStart + tabs + 1, removedSections, false, null, null));
 
 					searchStart += 2 + tabs;
 				}
 				else {
-					if(style == ___xx_xx_x_xx____xxxxx_x.HR) {
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.____x__x__xx____x_xxx___, keyStart, removedSections, true, null, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.____x__x__xx____x_xxx___, keyStart + text.Length, removedSections, true, null, null));
+					if(style == LineType.HR) {
+						tokens.Add(new MarkupTag(MarkupType.____x__x__xx____x_xxx___, keyStart, removedSections, true, null, null));
+						tokens.Add(new MarkupTag(MarkupType.____x__x__xx____x_xxx___, keyStart + text.Length, removedSections, true, null, null));
 						return tokens;
 					}
 					if(_x_xxx_xx_xx__x__x_xxxx(text)) {
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, keyStart, removedSections, true, null, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, keyStart + text.Length, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, keyStart, removedSections, true, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, keyStart + text.Length, removedSections, false, null, null));
 						return tokens;
 					}
 				}
 			}
 
 			if(tabs > 0) {
-				tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x____x_x_x___x_x____x, keyStart, removedSections, true, null, null));
-				tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x____x_x_x___x_x____x, keyStart + tabs, removedSections, false, null, null));
+				tokens.Add(new MarkupTag(MarkupType._x____x_x_x___x_x____x, keyStart, removedSections, true, null, null));
+				tokens.Add(new MarkupTag(MarkupType._x____x_x_x___x_x____x, keyStart + tabs, removedSections, false, null, null));
 			}
 
 			if(working.Contains('\uF401') || working.Contains('\uF402') || working.Contains('\uF400') || working.Contains('\uF403')) {
-				tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x_xx_xxxxx__x_x_xx____, keyStart - keyLength, removedSections, true, null, null));
-				tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x_xx_xxxxx__x_x_xx____, keyStart + text.Length, removedSections, false, null, null));
+				tokens.Add(new MarkupTag(MarkupType._x_xx_xxxxx__x_x_xx____, keyStart - keyLength, removedSections, true, null, null));
+				tokens.Add(new MarkupTag(MarkupType._x_xx_xxxxx__x_x_xx____, keyStart + text.Length, removedSections, false, null, null));
 			}
 
 			WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx._xx_xxx___xx_x_x__x_____._xxxxx___x_xx_xx_x__xxx_(working,
 				new WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound((int foundAt, int foundLength) => {
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._____x_xx_x__x__xx_xx_xx, foundAt, removedSections, true, null, null));
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._____x_xx_x__x__xx_xx_xx, foundAt + foundLength, removedSections, false, null, null));
+					tokens.Add(new MarkupTag(MarkupType._____x_xx_x__x__xx_xx_xx, foundAt, removedSections, true, null, null));
+					tokens.Add(new MarkupTag(MarkupType._____x_xx_x__x__xx_xx_xx, foundAt + foundLength, removedSections, false, null, null));
 				}));
 
 			WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx._xx_xxx___xx_x_x__x_____.__x_x_x_x_x__x__xx_x__x(working,
 				new WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound((int foundAt, int foundLength) => {
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_xxx_xx_x_____x___xx, foundAt, removedSections, true, null, null));
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_xxx_xx_x_____x___xx, foundAt + foundLength, removedSections, false, null, null));
+					tokens.Add(new MarkupTag(MarkupType.__x_xxx_xx_x_____x___xx, foundAt, removedSections, true, null, null));
+					tokens.Add(new MarkupTag(MarkupType.__x_xxx_xx_x_____x___xx, foundAt + foundLength, removedSections, false, null, null));
 				}));
 
 			_xxx_x__x_xxx__xxx____._xxx_x__x_xx__xx_xx__xxx(working,
 				new WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound((int foundAt, int foundLength) => {
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x_xxxx_x__x__xx__x_x_x, foundAt, removedSections, true, null, null));
-					tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x_xxxx_x__x__xx__x_x_x, foundAt + foundLength, removedSections, false, null, null));
+					tokens.Add(new MarkupTag(MarkupType._x_xxxx_x__x__xx__x_x_x, foundAt, removedSections, true, null, null));
+					tokens.Add(new MarkupTag(MarkupType._x_xxxx_x__x__xx__x_x_x, foundAt + foundLength, removedSections, false, null, null));
 				}));
 
 			if(markdown) {
 				MatchCollection matches = _____xxxxxxx_x____xxx_x_.Matches(working);
 				if(matches.Count > 0) {
 					foreach(Match embed in matches) {
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.____x__x_xxx__x_xx__x_x_, embed.Groups[0].Index, removedSections, true, null, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.____x__x_xxx__x_xx__x_x_, embed.Groups[0].Index + embed.Groups[0].Length, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType.____x__x_xxx__x_xx__x_x_, embed.Groups[0].Index, removedSections, true, null, null));
+						tokens.Add(new MarkupTag(MarkupType.____x__x_xxx__x_xx__x_x_, embed.Groups[0].Index + embed.Groups[0].Length, removedSections, false, null, null));
 					}
 				}
 
@@ -1005,14 +1005,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 						int titleEnd = image._xx_xxx_x_xxxxxxx_x___xx[1].___x__x__xx_x_x__x__x_x_ + image._xx_xxx_x_xxxxxxx_x___xx[1]._xx_____xx_x_____x__xx_ + 1;
 						int locationLength = image._x_xx__xxxx___x_xxx_x_x_ - (image._xx_xxx_x_xxxxxxx_x___xx[1]._xx_____xx_x_____x__xx_ + 2);
 
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, titleStart - 1, removedSections, true, location, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, titleStart, removedSections, false, null, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.___x_x__x_xxx____xxx_, titleStart, removedSections, true, location, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.___x_x__x_xxx____xxx_, titleEnd - 1, removedSections, false, null, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, titleEnd - 1, removedSections, true, location, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, titleEnd, removedSections, false, null, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._xxxx__xxxxxxxx____x_x, titleEnd, removedSections, true, location, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._xxxx__xxxxxxxx____x_x, titleEnd + locationLength, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, titleStart - 1, removedSections, true, location, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, titleStart, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType.___x_x__x_xxx____xxx_, titleStart, removedSections, true, location, null));
+						tokens.Add(new MarkupTag(MarkupType.___x_x__x_xxx____xxx_, titleEnd - 1, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, titleEnd - 1, removedSections, true, location, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, titleEnd, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType._xxxx__xxxxxxxx____x_x, titleEnd, removedSections, true, location, null));
+						tokens.Add(new MarkupTag(MarkupType._xxxx__xxxxxxxx____x_x, titleEnd + locationLength, removedSections, false, null, null));
 					}
 					working = new string(masked);
 				}
@@ -1027,10 +1027,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 						string value = tag.Groups[1].Value;
 						int index = tag.Groups[0].Index;
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, index, removedSections, true, null, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, index + tag.Groups[0].Length, removedSections, false, null, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_xxx__xxx_xx___xx_xx_, index, removedSections, true, null, value));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_xxx__xxx_xx___xx_xx_, index + tag.Groups[0].Length, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, index, removedSections, true, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, index + tag.Groups[0].Length, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_xxx__xxx_xx___xx_xx_, index, removedSections, true, null, value));
+						tokens.Add(new MarkupTag(MarkupType.__x_xxx__xxx_xx___xx_xx_, index + tag.Groups[0].Length, removedSections, false, null, null));
 					}
 					working = new string(masked);
 				}
@@ -1039,15 +1039,15 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				if(matches.Count > 0) {
 					foreach(Match keyword in matches) {
 						int index = keyword.Groups[0].Index;
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x___x___x___xxxx_x__xx, index, removedSections, true, null, null));
-						tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._x___x___x___xxxx_x__xx, index + keyword.Groups[0].Length, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType._x___x___x___xxxx_x__xx, index, removedSections, true, null, null));
+						tokens.Add(new MarkupTag(MarkupType._x___x___x___xxxx_x__xx, index + keyword.Groups[0].Length, removedSections, false, null, null));
 					}
 				}
 			}
 
-			if(markdown || _______xx_x___xx__xxx___._xx___xx_x_x_xx____x___x) {
+			if(markdown || MarkdownParserSettings._xx___xx_x_x_xx____x___x) {
 				if(working.Length < MaxQuotedLength) {
-					MatchCollection quotes = __xxx___xx_x___x_xxxx__x._xx_x___xx________xx____.Matches(working);
+					MatchCollection quotes = MarkdownRegexHelper._xx_x___xx________xx____.Matches(working);
 					if(quotes.Count > 0) {
 						char[] masked = working.ToArray();
 						foreach(Match quote in quotes) {
@@ -1057,14 +1057,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 							for(int i = quote.Index; i < quote.Index + quote.Length; i++)
 								masked[i] = 'x';
 
-							tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__xx_x_xxx___x____x____, quote.Index + 1, removedSections, true, quoted, null));
-							tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__xx_x_xxx___x____x____, quote.Index + quote.Length, removedSections, false, null, null));
+							tokens.Add(new MarkupTag(MarkupType.__xx_x_xxx___x____x____, quote.Index + 1, removedSections, true, quoted, null));
+							tokens.Add(new MarkupTag(MarkupType.__xx_x_xxx___x____x____, quote.Index + quote.Length, removedSections, false, null, null));
 						}
 						working = new string(masked);
 					}
 
-					if(_______xx_x___xx__xxx___._x_xxxxx__xxxxxxxx_x_xx_) {
-						quotes = __xxx___xx_x___x_xxxx__x._xx_x_xxxx_xx_x___x_x.Matches(working);
+					if(MarkdownParserSettings._x_xxxxx__xxxxxxxx_x_xx_) {
+						quotes = MarkdownRegexHelper._xx_x_xxxx_xx_x___x_x.Matches(working);
 						if(quotes.Count > 0) {
 							char[] masked = working.ToArray();
 							foreach(Match quote in quotes) {
@@ -1077,13 +1077,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 								for(int i = start; i < start + length; i++)
 									masked[i] = 'x';
 
-								tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__xx_x_xxx___x____x____, start, removedSections, true, target, null));
-								tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__xx_x_xxx___x____x____, start + length, removedSections, false, null, null));
+								tokens.Add(new MarkupTag(MarkupType.__xx_x_xxx___x____x____, start, removedSections, true, target, null));
+								tokens.Add(new MarkupTag(MarkupType.__xx_x_xxx___x____x____, start + length, removedSections, false, null, null));
 							}
 							working = new string(masked);
 						}
 
-						quotes = __xxx___xx_x___x_xxxx__x.______x_xxx_xxx_xxxxxx_.Matches(working);
+						quotes = MarkdownRegexHelper.______x_xxx_xxx_xxxxxx_.Matches(working);
 						if(quotes.Count > 0) {
 							char[] masked = working.ToArray();
 							foreach(Match quote in quotes) {
@@ -1097,8 +1097,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 								for(int i = start; i < start + length; i++)
 									masked[i] = 'x';
 
-								tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__xx_x_xxx___x____x____, start, removedSections, true, target, null));
-								tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__xx_x_xxx___x____x____, start + length, removedSections, false, null, null));
+								tokens.Add(new MarkupTag(MarkupType.__xx_x_xxx___x____x____, start, removedSections, true, target, null));
+								tokens.Add(new MarkupTag(MarkupType.__xx_x_xxx___x____x____, start + length, removedSections, false, null, null));
 							}
 							working = new string(masked);
 						}
@@ -1110,7 +1110,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				int markupIndex = 0;
 				int position = searchStart;
 				while(markupIndex < markups.Length) {
-					_xxx_xxx__x____xx__x markup = markups[markupIndex];
+					MarkupDefinition markup = markups[markupIndex];
 					string open = markup.__xxx____x_x__xxx_x__;
 					string close = markup._xx_xxxxxxxxx____x_x____;
 					if(markdown || markup._xx___x_x_xx_x____xx_xx_) {
@@ -1118,21 +1118,21 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 						int closeAt;
 						bool closed;
 						if(_x__x_x_xxx_x_xxx__x_x_(working, open, close, position, markup._xx__xxxx_x_x____xx__x__, markup.__xx___x__xxxxxxx__x_x, ignoreSpacing || markup._x_xxxxx_xxxx__x_xxx_xx_, out openAt, out closeAt, out closed)) {
-							tokens.Add(new __xxx__x__xxxx_xx__x_x_x(markup._______xx__x________x_x, openAt + open.Length, removedSections, true, null, null));
-							tokens.Add(new __xxx__x__xxxx_xx__x_x_x(markup._______xx__x________x_x, closeAt, removedSections, false, null, null));
-							tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, openAt, removedSections, true, null, null));
-							tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, openAt + open.Length, removedSections, false, null, null));
-							if(markup._______xx__x________x_x == _x__xxxxxxxx__xx__xx__x_.__x___xx_______x____x_x_) {
-								tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._____x_xxx___x__x_xxxxx_, openAt, removedSections, true, null, null));
-								tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_._____x_xxx___x__x_xxxxx_, openAt + open.Length, removedSections, false, null, null));
+							tokens.Add(new MarkupTag(markup._______xx__x________x_x, openAt + open.Length, removedSections, true, null, null));
+							tokens.Add(new MarkupTag(markup._______xx__x________x_x, closeAt, removedSections, false, null, null));
+							tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, openAt, removedSections, true, null, null));
+							tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, openAt + open.Length, removedSections, false, null, null));
+							if(markup._______xx__x________x_x == MarkupType.__x___xx_______x____x_x_) {
+								tokens.Add(new MarkupTag(MarkupType._____x_xxx___x__x_xxxxx_, openAt, removedSections, true, null, null));
+								tokens.Add(new MarkupTag(MarkupType._____x_xxx___x__x_xxxxx_, openAt + open.Length, removedSections, false, null, null));
 							}
 
 							if(closed) {
-								tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, closeAt, removedSections, true, null, null));
-								tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___, closeAt + close.Length, removedSections, false, null, null));
-								if(markup._______xx__x________x_x == _x__xxxxxxxx__xx__xx__x_.__x___xx_______x____x_x_) {
-									tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.___xx_x_____________xx__, closeAt, removedSections, true, null, null));
-									tokens.Add(new __xxx__x__xxxx_xx__x_x_x(_x__xxxxxxxx__xx__xx__x_.___xx_x_____________xx__, closeAt + close.Length, removedSections, false, null, null));
+								tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, closeAt, removedSections, true, null, null));
+								tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, closeAt + close.Length, removedSections, false, null, null));
+								if(markup._______xx__x________x_x == MarkupType.__x___xx_______x____x_x_) {
+									tokens.Add(new MarkupTag(MarkupType.___xx_x_____________xx__, closeAt, removedSections, true, null, null));
+									tokens.Add(new MarkupTag(MarkupType.___xx_x_____________xx__, closeAt + close.Length, removedSections, false, null, null));
 								}
 							} else {
 								close = "";
@@ -1174,20 +1174,20 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return tokens;
 		}
 
-		private static void ResolveLinkCollisions(List<__xxx__x__xxxx_xx__x_x_x> tokens)
+		private static void ResolveLinkCollisions(List<MarkupTag> tokens)
 		{
 			for(int i = 1; i < tokens.Count; i++) {
 				var previous = tokens[i - 1];
 				var current = tokens[i];
-				if(previous.___x__x_x______x_ == current.___x__x_x______x_ && previous._x_x__x_x____x_xxxxx_ && current._x_x__x_x____x_xxxxx_ && current._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_._x_xx_x_x_x________xx__x) {
-					if(previous._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.___x_x__x_xxx____xxx_ || previous._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.__xx_x_xxx___x____x____) {
-						tokens[i] = new __xxx__x__xxxx_xx__x_x_x(tokens[i]._xxx_x_x_x_x_xxx__x_x_xx, tokens[i].___x__x_x______x_, tokens[i]._x_x__x_x____x_xxxxx_, previous._xxx____xxx_xx_xx_xxx_xx, tokens[i].__xx___x____xxxxxx___xx_);
+				if(previous.___x__x_x______x_ == current.___x__x_x______x_ && previous._x_x__x_x____x_xxxxx_ && current._x_x__x_x____x_xxxxx_ && current._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_xx_x_x_x________xx__x) {
+					if(previous._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.___x_x__x_xxx____xxx_ || previous._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__xx_x_xxx___x____x____) {
+						tokens[i] = new MarkupTag(tokens[i]._xxx_x_x_x_x_xxx__x_x_xx, tokens[i].___x__x_x______x_, tokens[i]._x_x__x_x____x_xxxxx_, previous._xxx____xxx_xx_xx_xxx_xx, tokens[i].__xx___x____xxxxxx___xx_);
 					}
 				}
 			}
 		}
 
-		internal static List<Tuple<int, int>> __xx_x____xx_x___xx___xx(_x__xxxxxxxx__xx__xx__x_ type, string text, ___xx_xx_x_xx____xxxxx_x style, int level, int keyLength, _xxx_xxx__x____xx__x[] markups)
+		internal static List<Tuple<int, int>> __xx_x____xx_x___xx___xx(MarkupType type, string text, LineType style, int level, int keyLength, MarkupDefinition[] markups)
 		{
 			List<Tuple<int, int>> result = new List<Tuple<int, int>>();
 			var markup = markups
@@ -1198,7 +1198,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 			var markerLength = markup.__xxx____x_x__xxx_x__.Length;
 
-			List<__xxx__x__xxxx_xx__x_x_x> tokens = ____________xxxx___xx___(text, style, level, keyLength, markups, true, false, -1);
+			List<MarkupTag> tokens = ____________xxxx___xx___(text, style, level, keyLength, markups, true, false, -1);
 			int hiddenDepth = 0;
 			int typeDepth = 0;
 			bool suppressed = false;
@@ -1212,7 +1212,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 					suppressed |= hiddenDepth == 0 && typeDepth > 0;
 				}
 
-				if(token._xxx_x_x_x_x_xxx__x_x_xx == _x__xxxxxxxx__xx__xx__x_.__x_x__xx_xxxx____x_x___) {
+				if(token._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_x__xx_xxxx____x_x___) {
 					hiddenDepth += token._x_x__x_x____x_xxxxx_ ? 1 : -1;
 				} else if(token._xxx_x_x_x_x_xxx__x_x_xx == type) {
 					typeDepth += token._x_x__x_x____x_xxxxx_ ? 1 : -1;
@@ -1327,21 +1327,21 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			}
 
 			int indent;
-			___xxxx_x____x__xx_xxx_ bullet = __x_x__xx_x____xxxx_x___(content, out indent);
+			BulletKind bullet = __x_x__xx_x____xxxx_x___(content, out indent);
 			string bulletMarker = "";
-			if(bullet != ___xxxx_x____x__xx_xxx_.______x_x_x_x_x__xxx_xxx) {
+			if(bullet != BulletKind.______x_x_x_x_x__xxx_xxx) {
 				StringBuilder builder = new StringBuilder();
 				for(int i = 0; i < indent; i++)
 					builder.Append(DecodeString("¸", ""));
 				switch(bullet) {
-					case ___xxxx_x____x__xx_xxx_.__x_x__xx____xxx__xx:
+					case BulletKind.__x_x__xx____xxx__xx:
 						builder.Append(DecodeString("2?", "\u0082Doábä\u001A"));
 						break;
-					case ___xxxx_x____x__xx_xxx_._xx_xxxx_xx__x_x_x_xxxx:
-					case ___xxxx_x____x__xx_xxx_.__xxxx_xx___xx_x_xx___x:
+					case BulletKind._xx_xxxx_xx__x_x_x_xxxx:
+					case BulletKind.__xxxx_xx___xx_x_xx___x:
 						builder.Append(DecodeString("ÌÈ", "P½Øúä\u00A0-º\u0083@\u0007{"));
 						break;
-					case ___xxxx_x____x__xx_xxx_.______xx_xx_xx__x_xxx_xx:
+					case BulletKind.______xx_xx_xx__x_xxx_xx:
 						int number = ___x_xx___xxx__x_xx____(content);
 						builder.Append($"{number}" + DecodeString("áö", "ÖGfK\u001Dø_\u0001ÔGDÔ"));
 						break;
@@ -1676,7 +1676,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		public static string[] _x___x_x_x_xxx_x____x___(string text, bool keepBullets = false)
 		{
-			string[] lines = __xxx___xx_x___x_xxxx__x.__xx__xxxx_x_x_____xx_x(_xx_x_____x__x____xx__x_, text, 1, ___xx___x___x____x____xx);
+			string[] lines = MarkdownRegexHelper.__xx__xxxx_x_x_____xx_x(_xx_x_____x__x____xx__x_, text, 1, ___xx___x___x____x____xx);
 			if(_xx_xx_x_x__x__xx_xx_xx.__xx__xxx____x_x_x_xxxx_(text, out char? bullet) && !keepBullets) {
 				for(int i = 0; i < lines.Length; i++) {
 					if(!lines[i].Contains('\uF400'))
@@ -1728,7 +1728,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		internal static string ____x__xx__xxxx_xx_xx(string text, out int index, out int length)
 		{
-			_xxx_xxx__x____xx__x markup = _xx_x_xxx____x_x____x;
+			MarkupDefinition markup = _xx_x_xxx____x_x____x;
 			if(_x__x_x_xxx_x_xxx__x_x_(text, markup.__xxx____x_x__xxx_x__, markup._xx_xxxxxxxxx____x_x____, 0, markup._xx__xxxx_x_x____xx__x__, markup.__xx___x__xxxxxxx__x_x, markup._x_xxxxx_xxxx__x_xxx_xx_, out int openAt, out int closeAt, out _)) {
 				closeAt += markup._xx_xxxxxxxxx____x_x____.Length;
 
@@ -1795,7 +1795,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				int hashIndex = target.IndexOf('#');
 				string path = hashIndex == -1 ? target : target.Remove(hashIndex);
 				if(
-					!__xxx___xx_x___x_xxxx__x._x_xxxxx_xx_xx_____x__xx(path)
+					!MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(path)
 					&& !File.Exists(path)
 					&& File.Exists(folder + DecodeString("Ó", "\u0094+fÖ\u0011") + path)
 				)
@@ -1807,12 +1807,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			}, -1, 0);
 		}
 
-		public static string _xxxx__xxxx_xx_xxxxx___x(string text, out ___xx_xx_x_xx____xxxxx_x style, out string marker)
+		public static string _xxxx__xxxx_xx_xxxxx___x(string text, out LineType style, out string marker)
 		{
 			return text.Substring(_x__x_xxxx_x_xx_x_xxx__x(text, out style, out marker));
 		}
 
-		public static int _x__x_xxxx_x_xx_x_xxx__x(string text, out ___xx_xx_x_xx____xxxxx_x style, out string marker)
+		public static int _x__x_xxxx_x_xx_x_xxx__x(string text, out LineType style, out string marker)
 		{
 			_xx_xxxx__x___x_xx_x_x_x alignment;
 			int prefixCount;
@@ -1821,12 +1821,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			style = _x_x_xx_xxxx_x___x_x_x(text, false, out alignment, out prefixCount, out prefixLength, out indent, null);
 
 			int markerLength = 0;
-			if(style == ___xx_xx_x_xx____xxxxx_x.BulletDone || style == ___xx_xx_x_xx____xxxxx_x.BulletUnordered || style == ___xx_xx_x_xx____xxxxx_x.BulletTodo) {
+			if(style == LineType.BulletDone || style == LineType.BulletUnordered || style == LineType.BulletTodo) {
 				markerLength = 2;
-			} else if(style == ___xx_xx_x_xx____xxxxx_x.BulletOrdered) {
+			} else if(style == LineType.BulletOrdered) {
 				markerLength = text.IndexOf(DecodeString("Z[", "I=)ÄªG")) + 2;
-			} else if(style >= ___xx_xx_x_xx____xxxxx_x.H1 && style <= ___xx_xx_x_xx____xxxxx_x.H6) {
-				markerLength = (int)style - (int)___xx_xx_x_xx____xxxxx_x.H1 + 2;
+			} else if(style >= LineType.H1 && style <= LineType.H6) {
+				markerLength = (int)style - (int)LineType.H1 + 2;
 			}
 
 			if(markerLength > 0)
