@@ -1097,7 +1097,7 @@ namespace LorroTo
             window.ScreenBounds = bounds;
         }
 
-        public Xwt.Widget CreateEditorWidget(Ixlerio.____x_xxx_x_xxx_xxxx_x_x document,
+        public Xwt.Widget CreateEditorWidget(Ixlerio.DocumentKind document,
             bool useWrapper, out IIxlerioWrapperView wrapperView)
         {
             if (!useWrapper)

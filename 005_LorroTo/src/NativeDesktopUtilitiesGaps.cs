@@ -103,7 +103,7 @@ namespace LorroTo
 
     public sealed class IxlerioWrapper : Ixlerio.Views.ZoomContainerView
     {
-        public IxlerioWrapper(Ixlerio.____x_xxx_x_xxx_xxxx_x_x document) : base(document)
+        public IxlerioWrapper(Ixlerio.DocumentKind document) : base(document)
         {
             Editor.___xx_x_x__xxxx__xxx_x += (sender, e) =>
             {

@@ -1013,7 +1013,7 @@ namespace LorroTo
 			window.ScreenBounds = bounds;
 		}
 
-		public Xwt.Widget ___xx__x___xxxx____x____(Ixlerio.____x_xxx_x_xxx_xxxx_x_x source, bool useWrapper, out Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView wrapperView)
+		public Xwt.Widget ___xx__x___xxxx____x____(Ixlerio.DocumentKind source, bool useWrapper, out Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioWrapperView wrapperView)
 		{
 			if (!useWrapper)
 			{
@@ -1046,7 +1046,7 @@ namespace LorroTo
 			return Xwt.Toolkit.CurrentEngine.WrapWidget(wrapper, Xwt.NativeWidgetSizing.External, true);
 		}
 
-		public Xwt.KeyEventArgs _x__xxx_x__x_x_____xxxx_(Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxx________xxx__xx__xx keyEvent)
+		public Xwt.KeyEventArgs _x__xxx_x__x_x_____xxxx_(Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorKeyEventArgs keyEvent)
 		{
 			return Xwt.Mac.KeyboardUtil.ToXwtKeyEventArgs((AppKit.NSEvent)keyEvent.__x_xxx_x_x__xx__xx_xxxx);
 		}

@@ -22,12 +22,12 @@ namespace Ixlerio.Views
         {
         }
 
-        public SingleLineView(Ixlerio.____x_xxx_x_xxx_xxxx_x_x document)
+        public SingleLineView(Ixlerio.DocumentKind document)
         {
             Init(document);
         }
 
-        public void Init(Ixlerio.____x_xxx_x_xxx_xxxx_x_x document)
+        public void Init(Ixlerio.DocumentKind document)
         {
             if (Editor != null)
                 throw new Exception(DecodeString(@"", "¯û¶M¦I\u001e\u0096"));

@@ -21,12 +21,12 @@ namespace Ixlerio.Views
         {
         }
 
-        public ZoomContainerView(Ixlerio.____x_xxx_x_xxx_xxxx_x_x document)
+        public ZoomContainerView(Ixlerio.DocumentKind document)
         {
             Init(document);
         }
 
-        public void Init(Ixlerio.____x_xxx_x_xxx_xxxx_x_x document)
+        public void Init(Ixlerio.DocumentKind document)
         {
             if (Editor != null)
                 throw new Exception(DecodeString(@"YywQ" + '\f' + @"RV3-.2$D" + '\b' + '\x13' + '\x15' + @"ìâê»", ";pÈ\u009BÕ0"));
@@ -70,10 +70,10 @@ namespace Ixlerio.Views
 
             float magnification = (float)theEvent.Magnification;
 
-            Magnified?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_._x_xxxx_x_x_xxx__xxx_xx(1.0f + magnification));
+            Magnified?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.MagnifyEventArgs(1.0f + magnification));
         }
 
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_._x_xxxx_x_x_xxx__xxx_xx> Magnified;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.MagnifyEventArgs> Magnified;
 
         public override void MouseExited(NSEvent theEvent)
         {

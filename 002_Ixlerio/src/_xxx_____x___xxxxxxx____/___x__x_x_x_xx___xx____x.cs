@@ -24,7 +24,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                     Decode("", 
                         "\u001DrdgóH\u0017xÇ"));
 
-        private Ixlerio._x_xx___x_xxx_x_x___xxx_._____x_xx___x_____xx _clipboard;
+        private Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorClipboard _clipboard;
         
         public Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioOrganizer _xxxx_xx____x__x_x_xx_x { get; private set; }
 
@@ -47,20 +47,20 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         private bool _isWindowKey;
         private SKRect _visibleRect;
 
-        public ___x__x_x_x_xx___xx____x(____x_xxx_x_xxx_xxxx_x_x organizerKind, CGRect frame) : base(frame)
+        public ___x__x_x_x_xx___xx____x(DocumentKind organizerKind, CGRect frame) : base(frame)
         {
-            _clipboard = new Ixlerio._x_xx___x_xxx_x_x___xxx_._____x_xx___x_____xx((Ixlerio.IIxlerioWrapperView)this);
+            _clipboard = new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorClipboard((Ixlerio.IIxlerioWrapperView)this);
             _instanceId = _instanceCount++;
             switch (organizerKind)
             {
                 // The organizers (the organizer base __xxxx_x____xxx____x__, its kinds __x_xx_x_x_x_x_x_xxx__ and
                 // ____x___xxx___x__x_xx_) are the editor engine, which stands nowhere; KzPerSesListPage and PrismDesktopMain
                 // are built as pages that hold none of the organizer's members.
-                case ____x_xxx_x_xxx_xxxx_x_x._xxxx_xx____x__x_x_xx_x___xxx___x_x_xxxx___xxx_:
-                case ____x_xxx_x_xxx_xxxx_x_x.__x_x__xx_x_x____xxx___xxx__:
-                case ____x_xxx_x_xxx_xxxx_x_x._xx_x___xxx__xxx_x_xx_x_xx____xx:
-                case ____x_xxx_x_xxx_xxxx_x_x._xxx__xx_x_x__xx__xxx__xx_x__x:
-                case ____x_xxx_x_xxx_xxxx_x_x.__x_xxx_x_xxx___x_x___xx:
+                case DocumentKind._xxxx_xx____x__x_x_xx_x___xxx___x_x_xxxx___xxx_:
+                case DocumentKind.__x_x__xx_x_x____xxx___xxx__:
+                case DocumentKind._xx_x___xxx__xxx_x_xx_x_xx____xx:
+                case DocumentKind._xxx__xx_x_x__xx__xxx__xx_x__x:
+                case DocumentKind.__x_xxx_x_xxx___x_x___xx:
                     throw new NotSupportedException("editor organizer " + organizerKind + ": the editor engine is not built");
             }
 
@@ -172,7 +172,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             var zoom = 1 + magnification;
 
             ____xxx__xx_xx_xxx_xxxxx?.Invoke(this,
-                new Ixlerio._x_xx___x_xxx_x_x___xxx_._x_xxxx_x_x_xxx__xxx_xx(zoom));
+                new Ixlerio._x_xx___x_xxx_x_x___xxx_.MagnifyEventArgs(zoom));
         }
 
         private static string Decode(string value, string key)
@@ -215,7 +215,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             var location = draggingInfo.DraggingLocation;
             location = ConvertPointFromView(location, null);
 
-            __xx__xxx_xx__xxxx_xx_x_ dropEffect = default;
+            DropEffect dropEffect = default;
             if (_xxxx_xx____x__x_x_xx_x._xxx__x_x__xx__x__x____ != null &&
                 _xxxx_xx____x__x_x_xx_x._xxx__x_x__xx__x__x____(draggingInfo,
                     _xxxx_xx____x__x_x_xx_x._xxxx_____xx__x_____x_(
@@ -224,13 +224,13 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             {
                 switch (dropEffect)
                 {
-                    case __xx__xxx_xx__xxxx_xx_x_.__xx__x_____x_xxx_x___xx:
+                    case DropEffect.__xx__x_____x_xxx_x___xx:
                         return NSDragOperation.Copy;
-                    case __xx__xxx_xx__xxxx_xx_x_.______x___xxx______xxxxx:
+                    case DropEffect.______x___xxx______xxxxx:
                         return NSDragOperation.Move;
-                    case __xx__xxx_xx__xxxx_xx_x_.__x___xxxxx____x___x____:
+                    case DropEffect.__x___xxxxx____x___x____:
                         return NSDragOperation.Link;
-                    case __xx__xxx_xx__xxxx_xx_x_.__x_xxxx_xxx_x_xxxx_xx_x:
+                    case DropEffect.__x_xxxx_xxx_x_xxxx_xx_x:
                     default:
                         return NSDragOperation.None;
                 }
@@ -392,7 +392,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
         public void __x__x_x__xx_____xxxxx_x()
         {
-            _______xxxxx__x_xx_xxx_x.___xx__xx_xx_xx_x__x_xx_ = false;
+            EditorDrawingSettings.___xx__xx_xx_xx_x__x_xx_ = false;
 
             if (ParentScrollView != null)
             {
@@ -635,7 +635,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             _xxxx_xx____x__x_x_xx_x.____xx__x__x_x___x_xx__x((float)location.X, (float)location.Y, (int)theEvent.ClickCount, control ? 1 : 0 ,
                 shift, control, alt, command, false, new SKPoint((float)location.X, (float)location.Y), out _);
 
-	        ___xxxx_x_xxx__xxxx__x__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx((float)location.X, (float)location.Y, control ? 1 : 0));
+	        ___xxxx_x_xxx__xxxx__x__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float)location.X, (float)location.Y, control ? 1 : 0));
         }
 
         public override void MouseDragged(NSEvent theEvent)
@@ -649,7 +649,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
             _xxxx_xx____x__x_x_xx_x._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
 
-	        _x___x____x_xxx__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx((float)location.X, (float)location.Y, 0));
+	        _x___x____x_xxx__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float)location.X, (float)location.Y, 0));
         }
 
         public override void MouseMoved(NSEvent theEvent)
@@ -665,7 +665,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
             _xxxx_xx____x__x_x_xx_x._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
 
-	        _x___x____x_xxx__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx((float) location.X, (float) location.Y, -1));
+	        _x___x____x_xxx__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float) location.X, (float) location.Y, -1));
         }
 
         public override void MouseUp(NSEvent theEvent)
@@ -677,7 +677,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 			location = ConvertPointFromView(location, null);
             _xxxx_xx____x__x_x_xx_x.__xxxxx__x_x_xxxx____x_((float)location.X, (float)location.Y);
 
-            _xx____xxxxx_xx__xx__x_x?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx((float)location.X, (float)location.Y, 0));
+            _xx____xxxxx_xx__xx__x_x?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float)location.X, (float)location.Y, 0));
         }
 
         public override void FlagsChanged(NSEvent theEvent)
@@ -687,7 +687,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
             _xxxx_xx____x__x_x_xx_x._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
 
-	        ____xxxx___xx__xxxxx__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.___xxxx____x_xx_x_x___(shift, control, alt, command));
+	        ____xxxx___xx__xxxxx__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.ModifierKeysEventArgs(shift, control, alt, command));
         }
 
         private void GetModifiers(NSEvent theEvent, out bool shift, out bool control, out bool alt, out bool command)
@@ -717,7 +717,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                 return;
             }
 
-            var keyArgs = new Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxx________xxx__xx__xx(theEvent);
+            var keyArgs = new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorKeyEventArgs(theEvent);
             _____x_x__xx_x__xxx____x?.Invoke(this, keyArgs);
             if (keyArgs.__x______xx__xx_xxxx_)
             {
@@ -841,7 +841,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             return _clipboard._xx___x_x__xx_xx_x___x_x();
         }
 
-        public bool _x__x_x___x__x_xxx__xxx(__x____x_x_x_xxx___x___x copyMode = __x____x_x_x_xxx___x___x._xx___xx_x__xxx__xxx_x)
+        public bool _x__x_x___x__x_xxx__xxx(ClipboardCopyMode copyMode = ClipboardCopyMode._xx___xx_x__xxx__xxx_x)
         {
             return _clipboard.__xxxx_x________x_x____(copyMode);
         }
@@ -849,7 +849,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         [Action("copy:")]
         public void __x_x_xxxxx_xx_xxx__x__x(IntPtr sender)
         {
-            _x__x_x___x__x_xxx__xxx(__x____x_x_x_xxx___x___x._xx___xx_x__xxx__xxx_x);
+            _x__x_x___x__x_xxx__xxx(ClipboardCopyMode._xx___xx_x__xxx__xxx_x);
         }
 
         [Action("cut:")]
@@ -1091,15 +1091,15 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             }
         }
 
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.____xxx____x__x______> _x_x____xxxx_xx_xx__x;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx> ___xxxx_x_xxx__xxxx__x__;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx> _xx____xxxxx_xx__xx__x_x;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_._x_xxxx_x_x_xxx__xxx_xx> ____xxx__xx_xx_xxx_xxxxx;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.___xxxx____x_xx_x_x___> ____xxxx___xx__xxxxx__;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxx________xxx__xx__xx> _____x_x__xx_x__xxx____x;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.__xx_x___xx___xxxx_x_x__> ___xx_x_x__xxxx__xxx_x;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxxx_xx_xx__xx_x__xxxx> _x_x______x_x_xxxxx_xxx_;
-        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx> _x___x____x_xxx__;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorResizeEventArgs> _x_x____xxxx_xx_xx__x;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs> ___xxxx_x_xxx__xxxx__x__;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs> _xx____xxxxx_xx__xx__x_x;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.MagnifyEventArgs> ____xxx__xx_xx_xxx_xxxxx;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.ModifierKeysEventArgs> ____xxxx___xx__xxxxx__;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorKeyEventArgs> _____x_x__xx_x__xxx____x;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.LinkEventArgs> ___xx_x_x__xxxx__xxx_x;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.WordClickEventArgs> _x_x______x_x_xxxxx_xxx_;
+        public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs> _x___x____x_xxx__;
         public event EventHandler _x_xxxxx__x_xx__xx___xx_;
 
         public void _xxxxxx_xx___x_____xxx(float height)
@@ -1109,7 +1109,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                 SetFrameSize(new CGSize(Frame.Width, height));
                 __xx_xxx_xx__xxx__x__x_x();
                 _x_x____xxxx_xx_xx__x?.Invoke(this,
-                    new Ixlerio._x_xx___x_xxx_x_x___xxx_.____xxx____x__x______((float)Frame.Width, height));
+                    new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorResizeEventArgs((float)Frame.Width, height));
             });
         }
 
@@ -1370,7 +1370,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         public bool _x_x___xx__________xxxxx(string link, float x, float y,
             Ixlerio.TextModel.TextPosition position, bool isHover)
         {
-            var linkArgs = new Ixlerio._x_xx___x_xxx_x_x___xxx_.__xx_x___xx___xxxx_x_x__(link,
+            var linkArgs = new Ixlerio._x_xx___x_xxx_x_x___xxx_.LinkEventArgs(link,
                 x, y, position,
                 isHover);
             ___xx_x_x__xxxx__xxx_x?.Invoke(this, linkArgs);
@@ -1430,7 +1430,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         public bool _x__xx_x_x______x_xxxxxx(string text, float x, float y,
             Ixlerio.TextModel.TextPosition position, int clickCount)
         {
-            var clickArgs = new Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxxx_xx_xx__xx_x__xxxx(text,
+            var clickArgs = new Ixlerio._x_xx___x_xxx_x_x___xxx_.WordClickEventArgs(text,
                 x, y, position, clickCount);
             _x_x______x_x_xxxxx_xxx_?.Invoke(this, clickArgs);
 
@@ -1586,11 +1586,11 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             }
         }
 
-        public void ___xx__xxx_x_x_x_x____x_(Ixlerio._x_xx___x_xxx_x_x___xxx_.__xxxx__x___x_x_xxxx_x sheet, Ixlerio.___xxx________xx_xxx___._x_x_xxxxx_x_xxx_x_____x printSettings)
+        public void ___xx__xxx_x_x_x_x____x_(Ixlerio._x_xx___x_xxx_x_x___xxx_.IPrintSheet sheet, Ixlerio.___xxx________xx_xxx___.IPrintSettings printSettings)
         {
             var exporter = 
                 Ixlerio._x_xx___x_xxx_x_x___xxx_
-                    ._x__xx___x_x_x___x____xx._xxx__x_x_____x_x_x_x__x(
+                    .PrintExporter._xxx__x_x_____x_x_x_x__x(
                         _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_);
 
             if (sheet != null)
@@ -1626,7 +1626,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                     });
         }
 
-        public void __x_xxx__x___x_x___xx__x(string path, Ixlerio.___xxx________xx_xxx___._x_x_xxxxx_x_xxx_x_____x printSettings)
+        public void __x_xxx__x___x_x___xx__x(string path, Ixlerio.___xxx________xx_xxx___.IPrintSettings printSettings)
         {
             BeginInvokeOnMainThread(
                 () =>
@@ -1664,7 +1664,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
         public float _____x_xxxxx_xx_x_x___x_(float fontSize, int level)
         {
-            return level*_______xxxxx__x_xx_xxx_x.____x__x_x_xx__xx_xx_x;
+            return level*EditorDrawingSettings.____x__x_x_xx__xx_xx_x;
         }
 
         public void _x_x_xx_x___xx_____x_xxx(string text)

@@ -74,7 +74,7 @@ namespace Ixlerio.Content
                         {
                             foreach (var entry in _entries.Values)
                             {
-                                if (!entry._x__xx_____xx_x___x___xx && entry.____x_x__x_x_____xx__ > _______xxxxx__x_xx_xxx_x.__x__xxx_xxx__xx_xxxxx)
+                                if (!entry._x__xx_____xx_x___x___xx && entry.____x_x__x_x_____xx__ > EditorDrawingSettings.__x__xxx_xxx__xx_xxxxx)
                                 {
                                     entry._xx_x_x_x____xxxx_x_(false);
                                 }

@@ -19,7 +19,7 @@ namespace Ixlerio
     /// The kind of organizer an editor view makes (the view's constructor): the plain editor, the per-session list
     /// page, two more pages, and the main page.
     /// </summary>
-    public enum ____x_xxx_x_xxx_xxxx_x_x
+    public enum DocumentKind
     {
         _xxxx_xx____x__x_x_xx_x___xxx___x_x_xxxx___xxx_,
         __x_x__xx_x_x____xxx___xxx__,
@@ -63,14 +63,14 @@ namespace Ixlerio
     }
 
     /// <summary>What a copy puts on the pasteboard; the view's copy (menu and key) asks for the default one.</summary>
-    public enum __x____x_x_x_xxx___x___x
+    public enum ClipboardCopyMode
     {
         _xx___xx_x__xxx__xxx_x,
         Copy = _xx___xx_x__xxx__xxx_x,
     }
 
     /// <summary>What a drop over the view would do, as the organizer's drag handler answers it.</summary>
-    public enum __xx__xxx_xx__xxxx_xx_x_
+    public enum DropEffect
     {
         __x_xxxx_xxx_x_xxxx_xx_x,
         __xx__x_____x_xxx_x___xx,
@@ -93,7 +93,7 @@ namespace Ixlerio
     }
 
     /// <summary>The editor's drawing settings: the GL canvas, the view's first-layout flag and the indent of a list level.</summary>
-    public static partial class _______xxxxx__x_xx_xxx_x
+    public static partial class EditorDrawingSettings
     {
         public static bool _xxxx____xxxxx_xx_x_xxx;
         public static bool ___xx__xx_xx_xx_x__x_xx_;
@@ -121,7 +121,7 @@ namespace Ixlerio.___xxx________xx_xxx___
     }
 
     /// <summary>The settings a print is made with (handed on to the print exporter).</summary>
-    public interface _x_x_xxxxx_x_xxx_x_____x
+    public interface IPrintSettings
     {
     }
 }
@@ -136,7 +136,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     {
         IIxlerioDocument ___xxx___x_x_xxxx___xxx_ { get; }
         IIxlerioSelection _x_x__xxxxx_x__xxxx_xx_ { get; }
-        __xx__x_x_xxxxxx__xx__x_ ____xx____xxxx_x_x__x_xx { get; }
+        EditorPalette ____xx____xxxx_x_x__x_xx { get; }
         float _xx_x_xx_xx____xxxxxxxx_ { get; }
         bool __x_xx______xxxx_xxx_xxx { get; }
         bool _____x_xxx___xx_x_xxx_ { get; }
@@ -184,7 +184,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
 
     /// <summary>What the organizer asks of a drag over the view: whether it takes it, and with which effect.</summary>
     public delegate bool DropEffectHandler(object draggingInfo, TextPosition position, float x, float y,
-        ref __xx__xxx_xx__xxxx_xx_x_ dropEffect);
+        ref DropEffect dropEffect);
 
     /// <summary>The organizer's document as the view reads it: positions and character indexes, text, lines and words.</summary>
     public partial interface IIxlerioDocument
@@ -219,7 +219,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     }
 
     /// <summary>The organizer's colours that the view paints with: the border, the highlights and the desktop behind the page.</summary>
-    public partial class __xx__x_x_xxxxxx__xx__x_
+    public partial class EditorPalette
     {
         public SKColor _x__xx_x_xxxx___xxx_xx_x;
         public SKColor _xxxx___xxx___x_x__xxx_;
@@ -238,26 +238,26 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     }
 
     /// <summary>A sheet made to be printed (handed on to the print exporter).</summary>
-    public interface __xxxx__x___x_x_xxxx_x
+    public interface IPrintSheet
     {
     }
 
     /// <summary>The organizer base as the print exporter is one: the sheet it prints.</summary>
     public partial interface __xxxx_x____xxx____x__
     {
-        void _xxxxx___xx__xxx_x_xx___(__xxxx__x___x_x_xxxx_x sheet, bool forPrint);
+        void _xxxxx___xx__xxx_x_xx___(IPrintSheet sheet, bool forPrint);
     }
 
     /// <summary>
     /// The print exporter the view prints through: the document written to a PDF file with its settings, progress and end.
     /// It is made by the editor engine, which stands nowhere, so none is made.
     /// </summary>
-    public abstract partial class _x__xx___x_x_x___x____xx
+    public abstract partial class PrintExporter
     {
-        public static _x__xx___x_x_x___x____xx _xxx__x_x_____x_x_x_x__x(IIxlerioDocument document) =>
+        public static PrintExporter _xxx__x_x_____x_x_x_x__x(IIxlerioDocument document) =>
             throw new NotSupportedException("print exporter: the editor engine is not built");
 
-        public abstract void ____x_x________x_xx(string path, string title, string author, Ixlerio.___xxx________xx_xxx___._x_x_xxxxx_x_xxx_x_____x settings,
+        public abstract void ____x_x________x_xx(string path, string title, string author, Ixlerio.___xxx________xx_xxx___.IPrintSettings settings,
             int quality, bool open, Action<int, float> progress, Action done);
     }
 
@@ -276,11 +276,11 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     /// The editor clipboard the view makes on itself: cut, copy and paste of the organizer's selection, as the editor's
     /// clipboard handler does (008 Editing/ClipboardHandler.cs, not built: it works on the engine's document).
     /// </summary>
-    public partial class _____x_xx___x_____xx
+    public partial class EditorClipboard
     {
         private readonly IIxlerioClipboardView _view;
 
-        public _____x_xx___x_____xx(IIxlerioWrapperView view)
+        public EditorClipboard(IIxlerioWrapperView view)
         {
             _view = (IIxlerioClipboardView)view;
         }
@@ -289,13 +289,13 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
 
         public bool _xx___x_x__xx_xx_x___x_x()
         {
-            if (!__xxxx_x________x_x____(__x____x_x_x_xxx___x___x._xx___xx_x__xxx__xxx_x))
+            if (!__xxxx_x________x_x____(ClipboardCopyMode._xx___xx_x__xxx__xxx_x))
                 return false;
             Organizer.__x___xxx__xxx_x___xx__x(true, false, true);
             return true;
         }
 
-        public bool __xxxx_x________x_x____(__x____x_x_x_xxx___x___x mode)
+        public bool __xxxx_x________x_x____(ClipboardCopyMode mode)
         {
             var selection = Organizer._x_x__xxxxx_x__xxxx_xx_;
             if (!selection.___x_xx____xxx__x_x___)
@@ -322,24 +322,24 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     public delegate void ClickHandler(float x, float y, Ixlerio.TextModel.TextPosition position);
 
     /// <summary>The view's new size (it grows to its content); the popups read the height.</summary>
-    public class ____xxx____x__x______ : EventArgs
+    public class EditorResizeEventArgs : EventArgs
     {
         public readonly float ____xx____x_x___x_x_x_;
 
-        public ____xxx____x__x______(float width, float height)
+        public EditorResizeEventArgs(float width, float height)
         {
             ____xx____x_x___x_x_x_ = height;
         }
     }
 
     /// <summary>A press, drag, move or release at a point of the view, with its button (-1 on a move).</summary>
-    public partial class _x___x__x_xxxxxxx__xxxxx : EventArgs
+    public partial class EditorMouseEventArgs : EventArgs
     {
         public readonly float _x______xx__x_x____xx_;
         public readonly float _xxxx_xxxxx_____xxxxxx;
         public readonly int __x___x_x_xx__x____x__x;
 
-        public _x___x__x_xxxxxxx__xxxxx(float x, float y, int button)
+        public EditorMouseEventArgs(float x, float y, int button)
         {
             _x______xx__x_x____xx_ = x;
             _xxxx_xxxxx_____xxxxxx = y;
@@ -348,43 +348,43 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     }
 
     /// <summary>A pinch on the view; no reader takes its zoom factor yet.</summary>
-    public class _x_xxxx_x_x_xxx__xxx_xx : EventArgs
+    public class MagnifyEventArgs : EventArgs
     {
-        public _x_xxxx_x_x_xxx__xxx_xx(float zoom)
+        public MagnifyEventArgs(float zoom)
         {
         }
     }
 
     /// <summary>The modifier keys changed (shift, control, option, command); no reader takes them yet.</summary>
-    public class ___xxxx____x_xx_x_x___ : EventArgs
+    public class ModifierKeysEventArgs : EventArgs
     {
-        public ___xxxx____x_xx_x_x___(bool shift, bool control, bool alt, bool command)
+        public ModifierKeysEventArgs(bool shift, bool control, bool alt, bool command)
         {
         }
     }
 
     /// <summary>A key pressed in the view: whether a handler has dealt with it.</summary>
-    public partial class _xxxx________xxx__xx__xx : EventArgs
+    public partial class EditorKeyEventArgs : EventArgs
     {
         public bool __x______xx__xx_xxxx_;
 
         /// <summary>The platform's own key event (the Windows desktop utilities turn it into Xwt's).</summary>
         public readonly object _____xx_x__x_x_x___xx_xx;
 
-        public _xxxx________xxx__xx__xx(object nativeEvent)
+        public EditorKeyEventArgs(object nativeEvent)
         {
             _____xx_x__x_x_x___xx_xx = nativeEvent;
         }
     }
 
     /// <summary>A link clicked or hovered in the view: its target, whether it is hovered, whether a handler has dealt with it.</summary>
-    public partial class __xx_x___xx___xxxx_x_x__ : EventArgs
+    public partial class LinkEventArgs : EventArgs
     {
         public readonly string _x______x_x_xx_xxx_xx__x;
         public readonly bool IsHover;
         public bool __x___x__xxxxxx__xx_xxxx;
 
-        public __xx_x___xx___xxxx_x_x__(string link, float x, float y, Ixlerio.TextModel.TextPosition position, bool isHover)
+        public LinkEventArgs(string link, float x, float y, Ixlerio.TextModel.TextPosition position, bool isHover)
         {
             _x______x_x_xx_xxx_xx__x = link;
             IsHover = isHover;
@@ -392,11 +392,11 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     }
 
     /// <summary>A click on a word of the view: whether a handler has dealt with it.</summary>
-    public partial class _xxxxx_xx_xx__xx_x__xxxx : EventArgs
+    public partial class WordClickEventArgs : EventArgs
     {
         public bool __x___x_xxxx__xxx_;
 
-        public _xxxxx_xx_xx__xx_x__xxxx(string text, float x, float y, Ixlerio.TextModel.TextPosition position, int clickCount)
+        public WordClickEventArgs(string text, float x, float y, Ixlerio.TextModel.TextPosition position, int clickCount)
         {
         }
     }
@@ -411,7 +411,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     {
         IIxlerioDocument __xxx_x_____xx__xx___x_ => ___xxx___x_x_xxxx___xxx_;
         IIxlerioSelection ___xxxx_x_x___x___xx => _x_x__xxxxx_x__xxxx_xx_;
-        __xx__x_x_xxxxxx__xx__x_ _x______xxxx_xx_x__x___ => ____xx____xxxx_x_x__x_xx;
+        EditorPalette _x______xxxx_xx_x__x___ => ____xx____xxxx_x_x__x_xx;
         float _x____x_x_xxxxx_xxxx_x_x => _xx_x_xx_xx____xxxxxxxx_;
         bool _x__xxxxxx_x_x_x__xx__ => ____xx__x_xx_x_x___xx_;
         bool _x__xxx_xx_xx______xxx_x
@@ -491,7 +491,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         bool _x__xxxx____xxxx_xxx_ => ___x_xx____xxx__x_x___;
     }
 
-    public partial class __xx__x_x_xxxxxx__xx__x_
+    public partial class EditorPalette
     {
         public SKColor _xxxxx_x___x__x_x_x___x => _x__xx_x_xxxx___xxx_xx_x;
         public SKColor _x___xxxx___x__xx => _xxxxx_x__xx_xxx_x_x;
@@ -500,32 +500,32 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     public partial interface __xxxx_x____xxx____x__
     {
         object __x___x___x__xxx__xxxx__ { set; }
-        void __x_xxxx_xxx___x__xx___(__xxxx__x___x_x_xxxx_x sheet, bool forPrint) => _xxxxx___xx__xxx_x_xx___(sheet, forPrint);
+        void __x_xxxx_xxx___x__xx___(IPrintSheet sheet, bool forPrint) => _xxxxx___xx__xxx_x_xx___(sheet, forPrint);
     }
 
-    public abstract partial class _x__xx___x_x_x___x____xx
+    public abstract partial class PrintExporter
     {
-        public static _x__xx___x_x_x___x____xx _xxx_x___x____x__x____x(IIxlerioDocument document) => _xxx__x_x_____x_x_x_x__x(document);
+        public static PrintExporter _xxx_x___x____x__x____x(IIxlerioDocument document) => _xxx__x_x_____x_x_x_x__x(document);
 
         /// <summary>The export as the Windows view starts it, with the drawing settings' print settings and page setup.</summary>
-        public abstract void _x_x__xxxxx_xxx_x_xx_xx(string path, string title, string author, Ixlerio.___xxx________xx_xxx___._x_x_xxxxx_x_xxx_x_____x settings,
+        public abstract void _x_x__xxxxx_xxx_x_xx_xx(string path, string title, string author, Ixlerio.___xxx________xx_xxx___.IPrintSettings settings,
             object pageSetup, int quality, bool open, Action<int, float> progress, Action done);
     }
 
-    public partial class _____x_xx___x_____xx
+    public partial class EditorClipboard
     {
         public void _____xx__x______x_x_x_x(bool asPlainText, bool fromMenu) => ___xx_x_x_xxx___xxx__(asPlainText, fromMenu);
         public bool _x__x___x_x_xx_xx__x_xxx() => _xx___x_x__xx_xx_x___x_x();
-        public bool _xx___x____xx__x_xxxxx_(__x____x_x_x_xxx___x___x mode) => __xxxx_x________x_x____(mode);
+        public bool _xx___x____xx__x_xxxxx_(ClipboardCopyMode mode) => __xxxx_x________x_x____(mode);
     }
 
-    public partial class _x___x__x_xxxxxxx__xxxxx
+    public partial class EditorMouseEventArgs
     {
         /// <summary>Whether a handler has dealt with the press.</summary>
         public bool ____x_x_____xx_x__x_xxx_;
     }
 
-    public partial class _xxxx________xxx__xx__xx
+    public partial class EditorKeyEventArgs
     {
         public bool _xxx___x___xxxx__x_xx__
         {
@@ -534,7 +534,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         }
     }
 
-    public partial class __xx_x___xx___xxxx_x_x__
+    public partial class LinkEventArgs
     {
         public bool _xx___x__x_x_____xx_x__x
         {
@@ -543,7 +543,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
         }
     }
 
-    public partial class _xxxxx_xx_xx__xx_x__xxxx
+    public partial class WordClickEventArgs
     {
         public bool _xx_x_xxx__x_x_xxxxx_x_
         {
@@ -555,11 +555,11 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
 
 namespace Ixlerio
 {
-    public static partial class _______xxxxx__x_xx_xxx_x
+    public static partial class EditorDrawingSettings
     {
         public static bool _x___x____xxxx___x_xxxx;
         public static string __xxx_xx_xx_x__xx__xx___;
-        public static Ixlerio.___xxx________xx_xxx___._x_x_xxxxx_x_xxx_x_____x _xxxxx_x_x___xx_x___xx_;
+        public static Ixlerio.___xxx________xx_xxx___.IPrintSettings _xxxxx_x_x___xx_x___xx_;
         public static object __x_xxx_x_x_x___x_x__;
         public static float ___xx_x__xx__x_x__x__x_;
     }

@@ -37,7 +37,7 @@ using System.Text.RegularExpressions;
 
 namespace Ixlerio.___xxx________xx_xxx___ {
     public partial class _xxx_xx__x_x_xx__x_ {
-        public _xxx___x_xxxx_xxxxx_ __xxxxx__xxxxxxxx_x_xxx_ = _______xxxxx__x_xx_xxx_x.__x__x__xxx__xx__xx_x___;
+        public _xxx___x_xxxx_xxxxx_ __xxxxx__xxxxxxxx_x_xxx_ = EditorDrawingSettings.__x__x__xxx__xx__xx_x___;
         public readonly string _x__x___x_x___x_xx_x = $"{'\u200B'}";
         public readonly object _x__xx__x_xx_x__xx_xxx_ = new object();
         private readonly object syncRoot = new object();

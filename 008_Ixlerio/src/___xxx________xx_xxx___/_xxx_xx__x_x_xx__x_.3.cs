@@ -106,7 +106,7 @@ namespace Ixlerio.___xxx________xx_xxx___
         }
         string ___xxxxx__x____xxxxx__(_x___x_x_xxxxx______x_ token,
             _x___x_x_xxxxx______x_? relatedToken, int index,
-            _x_xx___x_xxx_x_x___xxx_.__xxxx__x___x_x_xxxx_x style, string localPrefix,
+            _x_xx___x_xxx_x_x___xxx_.IPrintSheet style, string localPrefix,
             string replacementPrefix, Func<string, bool> isMatch)
         {
             if (token.__xx__xx__xxxxxxx_xxx_xx ==

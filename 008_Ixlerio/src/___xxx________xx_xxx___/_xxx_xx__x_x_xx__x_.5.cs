@@ -320,7 +320,7 @@ namespace Ixlerio.___xxx________xx_xxx___ {
 					case	___xxxxxxx_x_x___x__xx.__x___x_xxxx____xx_xx__x:
 						return _xx__x____x__xxx____xxx_._x_x__x_xxxx____xxxx_x_x;
 					case	___xxxxxxx_x_x___x__xx._xxxx_________xxx_x_xxxx:
-						if(_______xxxxx__x_xx_xxx_x._x__x_x__xxxxxx_x___x_xx){
+						if(EditorDrawingSettings._x__x_x__xxxxxx_x___x_xx){
 							return _xx__x____x__xxx____xxx_._xx_____xx_xx_xx___x;
 						}
 						return _xx__x____x__xxx____xxx_.___xx__xxxx_______x___;

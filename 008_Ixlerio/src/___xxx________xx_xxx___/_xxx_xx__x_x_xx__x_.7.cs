@@ -79,7 +79,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 			bool isSpecialLine = ___x__xxx__xxx__xx_xxxx(position._x_x__xxx___xx____xxx_x) || _xx__x____x__xxx____xxx_._xx____xx____x__xx_xx_(lineText);
 
 			// Test partial LaTeX entry (some characters after the LaTeX holder character)
-			if (!_______xxxxx__x_xx_xxx_x.____x___xx_xxxxxx___xxx)
+			if (!EditorDrawingSettings.____x___xx_xxxxxx___xxx)
 			{
 				int minimumIndex = _xx__x____x__xxx____xxx_._xxxxxxxxx__x___x__x__x_(lineText);
 				if (minimumIndex > caret.___xxx_xx_xx_____xxx___x)

@@ -261,7 +261,7 @@ return new string(chars);
             return null;
         }
 
-        public void ApplyToPalette(__xx__x_x_xxxxxx__xx__x_ palette) {
+        public void ApplyToPalette(EditorPalette palette) {
             palette._x__xxxxxxxx___xx____x = TextColor;
             palette._xxxx___xxx___x_x__xxx_ = BackgroundColor;
             palette.____x_xxxx___xxxxxx__xx_ = LinkColor;
@@ -791,7 +791,7 @@ DecodeString("c\r}", "¨Zç~Ôµx/\u0018É\u0087y\u007FSÖn");
         0.35f,
         0.5f
         };
-        private static __xx__x_x_xxxxxx__xx__x_ DefaultPalette = new __xx__x_x_xxxxxx__xx__x_();
+        private static EditorPalette DefaultPalette = new EditorPalette();
         public static string FontLinkPrefix = DecodeString("BELO5w{t\u0004\u0006\u001E\u0003\r«ëüõÆÄÊ×Í\u00AD¸üº\u008F\u008AÁ\u0096\u008Fw4txMNBL\u0001", "Àf\u0004þr|\u0019¡");
     }
 

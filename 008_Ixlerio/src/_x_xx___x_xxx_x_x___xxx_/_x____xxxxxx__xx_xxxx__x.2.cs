@@ -198,12 +198,12 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
                 return;
             }
             var id = Guid.NewGuid();
-            String extension = _______xxxxx__x_xx_xxx_x.___xx_xx__xxx__xxxxx;
+            String extension = EditorDrawingSettings.___xx_xx__xxx__xxxxx;
             String fileName = String.Concat(new String[] { _xx_xx_xxxx__x_x_x_x_x_.____x__xxxx__xx____xxx__, _xxx___xxx___x___x__x_x_("\u009A", ""), $"{id}", _xxx___xxx___x___x__x_x_("²", "ñËèõ\\|h"), extension });
             String path = Path.Combine(___xx___x_xx_xx_x_xx___._x__xxx_xxxx__xx___xxx__(caret), fileName);
             try
             {
-                __x_x_xxxxx___xx__x_x__x._x______xx_x_x_____x_x_(bitmap, path, _______xxxxx__x_xx_xxx_x.___xxx_xx__x_x____xx__x_, _______xxxxx__x_xx_xxx_x.__xx____x__xx__x__x_____);
+                __x_x_xxxxx___xx__x_x__x._x______xx_x_x_____x_x_(bitmap, path, EditorDrawingSettings.___xxx_xx__x_x____xx__x_, EditorDrawingSettings.__xx____x__xx__x__x_____);
             }
             catch (Exception exception)
             {
@@ -259,7 +259,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
             {
                 converted = _x_x_x_x_x_xxx_x__x_x_xx(converted);
             }
-            else if (_______xxxxx__x_xx_xxx_x._xx_x_xxx____x__x__xxx)
+            else if (EditorDrawingSettings._xx_x_xxx____x__x__xxx)
             {
                 converted = ____x__x_x_x_x___xx_x_(converted, caret);
             }

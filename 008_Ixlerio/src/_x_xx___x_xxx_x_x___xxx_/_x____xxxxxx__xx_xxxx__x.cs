@@ -235,7 +235,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, IDisposable {
                 text = text.Remove(maxChars);
             }
         }
-        float width = ((!_______xxxxx__x_xx_xxx_x._x__x_xx_xx_x_xxxxx__xx) ? __x_xx__xx____x__xxx__xx.MeasureText(text) : WelreLio._x___x__xxx_x_x_x____x_x._____x____xx__xx_x_x___.__x_x_xx_x_____xx_xxxx_x(__x_xx__xx____x__xxx__xx, text));
+        float width = ((!EditorDrawingSettings._x__x_xx_xx_x_xxxxx__xx) ? __x_xx__xx____x__xxx__xx.MeasureText(text) : WelreLio._x___x__xxx_x_x_x____x_x._____x____xx__xx_x_x___.__x_x_xx_x_____xx_xxxx_x(__x_xx__xx____x__xxx__xx, text));
         if (segment._x__xx___x_xx__xx_x_x__ != 0f) {
             width += segment._x____x_xx_xxx___xxx_ * (float)______x_xxx_x__x_____xx(text).Count * segment._x__xx___x_xx__xx_x_x__;
         }

@@ -9,31 +9,31 @@
 // Windows spell checker (the word-list checker with the view's suggestions, learned and ignored words), the rect scaling,
 // the image loader's fallback for the formats SkiaSharp does not read, and the menu texts (the engine's text, which no file
 // holds: declared with no value).
-global using __xxxx_xx_xxx__xx_xxx__ = Ixlerio.____x_xxx_x_xxx_xxxx_x_x;
-global using _xxx___x_____x__xx__x__x = Ixlerio.____x_xxx_x_xxx_xxxx_x_x;
+global using __xxxx_xx_xxx__xx_xxx__ = Ixlerio.DocumentKind;
+global using _xxx___x_____x__xx__x__x = Ixlerio.DocumentKind;
 global using _x__x_x_xxx_x_xxxx__x_xx = Ixlerio.CaretNavigation;
-global using ___x__xx_x__xx__xxxx_ = Ixlerio.__x____x_x_x_xxx___x___x;
-global using __x___xxxxx_xxxxxx__xxx = Ixlerio.__xx__xxx_xx__xxxx_xx_x_;
+global using ___x__xx_x__xx__xxxx_ = Ixlerio.ClipboardCopyMode;
+global using __x___xxxxx_xxxxxx__xxx = Ixlerio.DropEffect;
 global using __xx_x___xxxxxxxxxxx___ = Ixlerio.___xx_____x_x_xx___x_xx_;
-global using _x__xxxxxxx_xxxx_x_xx_x_ = Ixlerio._x_xx___x_xxx_x_x___xxx_.____xxx____x__x______;
-global using _x_x__x_x__xx_xxxx__x_xx = Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx;
-global using _xxxx___x_xxxxxxx__ = Ixlerio._x_xx___x_xxx_x_x___xxx_.___xxxx____x_xx_x_x___;
-global using __xx____xxx__xx___xxx___ = Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxx________xxx__xx__xx;
-global using _____xxx_x___x___x______ = Ixlerio._x_xx___x_xxx_x_x___xxx_.__xx_x___xx___xxxx_x_x__;
-global using ___xx___x__x_xx_xxxx____ = Ixlerio._x_xx___x_xxx_x_x___xxx_._x_xxxx_x_x_xxx__xxx_xx;
-global using _xxxx___x_xx__xx______x_ = Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxxx_xx_xx__xx_x__xxxx;
+global using _x__xxxxxxx_xxxx_x_xx_x_ = Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorResizeEventArgs;
+global using _x_x__x_x__xx_xxxx__x_xx = Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs;
+global using _xxxx___x_xxxxxxx__ = Ixlerio._x_xx___x_xxx_x_x___xxx_.ModifierKeysEventArgs;
+global using __xx____xxx__xx___xxx___ = Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorKeyEventArgs;
+global using _____xxx_x___x___x______ = Ixlerio._x_xx___x_xxx_x_x___xxx_.LinkEventArgs;
+global using ___xx___x__x_xx_xxxx____ = Ixlerio._x_xx___x_xxx_x_x___xxx_.MagnifyEventArgs;
+global using _xxxx___x_xx__xx______x_ = Ixlerio._x_xx___x_xxx_x_x___xxx_.WordClickEventArgs;
 global using ___xx__x_____xxx__x = Ixlerio._x_xx___x_xxx_x_x___xxx_._xx__xxx__x___xxx_x__;
 global using ClickHandler = Ixlerio._x_xx___x_xxx_x_x___xxx_.ClickHandler;
-global using _xxx_x_xx__x__xx__xx____ = Ixlerio._x_xx___x_xxx_x_x___xxx_._____x_xx___x_____xx;
-global using __x_x__xx___x____xx_xx__ = Ixlerio._x_xx___x_xxx_x_x___xxx_._x__xx___x_x_x___x____xx;
-global using _xx__x_xx_xx__x_xx_x_x__ = Ixlerio._______xxxxx__x_xx_xxx_x;
+global using _xxx_x_xx__x__xx__xx____ = Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorClipboard;
+global using __x_x__xx___x____xx_xx__ = Ixlerio._x_xx___x_xxx_x_x___xxx_.PrintExporter;
+global using _xx__x_xx_xx__x_xx_x_x__ = Ixlerio.EditorDrawingSettings;
 global using __x_xxxxxx_x__x_______xx = Ixlerio.CursorKind;
 global using IIxlerioCanvasView = Ixlerio.Views.IIxlerioCanvasView;
 global using ___x_xxx__x___xxxx_xxxxx = Ixlerio.WinCommon.PrintSKElement;
 global using ___x____xxxxxxxxx_x_x__x = Ixlerio.WpfEditor.WindowsSpellChecker;
 global using _____xx__x__xx__xxxxxx = Ixlerio.Retrieval.FileRetriever;
 global using _x_xx___x___x_x__xxx__ = Ixlerio.ClipboardTools.ClipboardHelper;
-global using _x_xx_____xxx___x__xx_x_ = Ixlerio._x_xx___x_xxx_x_x___xxx_.__xxxx__x___x_x_xxxx_x;
+global using _x_xx_____xxx___x__xx_x_ = Ixlerio._x_xx___x_xxx_x_x___xxx_.IPrintSheet;
 global using _x___xxx___x__xx_____xxx = Ixlerio._x_xx___x_xxx_x_x___xxx_.__xxxx_x____xxx____x__;
 
 namespace Ixlerio.WpfEditor

@@ -13,7 +13,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
         public HtmlPopup(__xx_xxx_____xx___xxxxxx brain) : base(brain) {
             this.brain = brain;
-            viewWidget = _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx.___xx__x___xxxx____x____(Ixlerio.____x_xxx_x_xxx_xxxx_x_x.___xx_xx___x_xx___x_x__x___, true, out view);
+            viewWidget = _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx.___xx__x___xxxx____x____(Ixlerio.DocumentKind.___xx_xx___x_xx___x_x__x___, true, out view);
             view._xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._xxxx_xxxx__x__x__x___xx = ___xxxxxxx_x_x___x__xx.___x___x_x_x__x___x_xx___;
             view._xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxxxxxxxx___x_xxxxx_x = true;
             view._xxxx_xx____x__x_x_xx_x.__x__x_x__x___x__x_x__ = true;
@@ -33,7 +33,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             };
         }
 
-		private void OnLinkClicked(object sender, Ixlerio._x_xx___x_xxx_x_x___xxx_.__xx_x___xx___xxxx_x_x__ e) {
+		private void OnLinkClicked(object sender, Ixlerio._x_xx___x_xxx_x_x___xxx_.LinkEventArgs e) {
             if (e._x______x_x_xx_xxx_xx__x.StartsWith(Unscramble("T", ""))) {
 				brain._xx_x_x_xx____xxx_x____._xxx_x__x_xxx_x_xxxxx(e._x______x_x_xx_xxx_xx__x.Substring(1));
 			}

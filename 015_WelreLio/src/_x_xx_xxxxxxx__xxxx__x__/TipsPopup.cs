@@ -144,7 +144,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			tipView.MarginLeft = 10.0;
 			tipView.MarginBottom = 10.0;
 			innerBox.PackStart(tipView);
-			tipView.___xxxx_x_x__x_x__xx____ += delegate(object sender, ____xxx____x__x______ e)
+			tipView.___xxxx_x_x__x_x__xx____ += delegate(object sender, EditorResizeEventArgs e)
 			{
 				base.Height = BaseHeight + e.____xx____x_x___x_x_x_;
 			};

@@ -312,10 +312,10 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 				____x_____x_x__x_x__xxx.__x__x__xx_xx_xx___xx__(WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x._x__x__x____x_xx_xx__x__(__x__x_xx_xx___x__x_xx_("", "")));
 
-				Ixlerio._______xxxxx__x_xx_xxx_x._xxxx____xxxxx_xx_x_xxx = !____xx__x_x_xxx__x_xx_xx._x___x__xx_xx_;
-				Ixlerio._______xxxxx__x_xx_xxx_x._xxx___x___x_xx_x___x__x = __x__xx_x___xxx_xx____._xxxxx_x_x_x___xx_xxx();
-				Ixlerio._______xxxxx__x_xx_xxx_x.___xx_xx____x__x___x_x = __x__xx_x___xxx_xx____.____x__x_x_xx__x_xxxxxx_();
-				Ixlerio._______xxxxx__x_xx_xxx_x.__xxxxx____xx__xxxx__xxx = true;
+				Ixlerio.EditorDrawingSettings._xxxx____xxxxx_xx_x_xxx = !____xx__x_x_xxx__x_xx_xx._x___x__xx_xx_;
+				Ixlerio.EditorDrawingSettings._xxx___x___x_xx_x___x__x = __x__xx_x___xxx_xx____._xxxxx_x_x_x___xx_xxx();
+				Ixlerio.EditorDrawingSettings.___xx_xx____x__x___x_x = __x__xx_x___xxx_xx____.____x__x_x_xx__x_xxxxxx_();
+				Ixlerio.EditorDrawingSettings.__xxxxx____xx__xxxx__xxx = true;
 				Ixlerio._xxxxx__xxx_x__x_x____._____xx__xxx_x_xx_xxx_._x_xx_xxx_xx_x_x_xx_xx_x();
 
 				bool slowStart = ____xxx_xxx_x____x_____ < 8 && ____xxx_xxx_x____x_____ > -1

@@ -21,7 +21,7 @@ using Math = System.Math;
 using ResultKind = WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx___xxx____xxxxxxxxxxx;
 using ViewType = WelreLio._xx__xx___xxxx_x___x____._x___x_x_x_xx_xx_____x_x.____xx___x_x_xxx_xxxx__x;
 using ExportFileType = Ixlerio.___xxx________xx_xxx___.___xxxxxxx_x_x___x__xx;
-using OperatingSystemKind = Ixlerio.____x_xxx_x_xxx_xxxx_x_x;
+using OperatingSystemKind = Ixlerio.DocumentKind;
 
 #nullable enable
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__;

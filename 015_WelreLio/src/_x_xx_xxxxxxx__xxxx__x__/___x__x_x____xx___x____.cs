@@ -28,7 +28,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 		bool menuOpen;
 		_x_____x___x__x___x_____ colorPicker;
 
-		public Ixlerio._x_xx___x_xxx_x_x___xxx_.__xxxx__x___x_x_xxxx_x _xxx___x_x__xx__x_xxx__{get;private set;}
+		public Ixlerio._x_xx___x_xxx_x_x___xxx_.IPrintSheet _xxx___x_x__xx__x_xxx__{get;private set;}
 
 		public Ixlerio._x_xx___x_xxx_x_x___xxx_.__x____x_x__x___x_x__x__ _______xx_x_xx_xxxxx__x_{get;private set;}
 
@@ -58,10 +58,10 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 		protected readonly WelreLio._xx__xx___xxxx_x___x____._x__xx_xxx____x_xxx____x _xx_x_____xxxx_x_xxxxxx = _x__x_x__x_xxxx________x.__x___xx__xx_________x_;
 
-		public ___x__x_x____xx___x____ (Ixlerio._x_xx___x_xxx_x_x___xxx_.__xxxx__x___x_x_xxxx_x provider)
+		public ___x__x_x____xx___x____ (Ixlerio._x_xx___x_xxx_x_x___xxx_.IPrintSheet provider)
 		{
 			if (provider == null) {
-				provider = new Ixlerio._x_xx___x_xxx_x_x___xxx_.__xxxx__x___x_x_xxxx_x ();
+				provider = new Ixlerio._x_xx___x_xxx_x_x___xxx_.IPrintSheet ();
 			}
 			_xxx___x_x__xx__x_xxx__ = provider.___xx__x__xx__x__x_x_x_ ();
 			_______xx_x_xx_xxxxx__x_ = new Ixlerio._x_xx___x_xxx_x_x___xxx_.__x____x_x__x___x_x__x__ ();
@@ -81,7 +81,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 		private void BuildUi ()
 		{
-			previewWidget = _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx.___xx__x___xxxx____x____ (default (Ixlerio.____x_xxx_x_xxx_xxxx_x_x), true, out wrapperView);
+			previewWidget = _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx.___xx__x___xxxx____x____ (default (Ixlerio.DocumentKind), true, out wrapperView);
 			wrapperView._xxxx_xx____x__x_x_xx_x._xxxxx___xx__xxx_x_xx___ (_xxx___x_x__xx__x_xxx__, false);
 			wrapperView.__x_x__xx_____xx___x____ += new Ixlerio._x_xx___x_xxx_x_x___xxx_.ClickHandler (_x____x____xx_x_x___x_xx);
 			wrapperView.___xxxx_x_xxx__xxxx__x__ += OnWrapperRequest;
@@ -218,7 +218,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			}
 		}
 
-		void OnWrapperRequest (object sender, Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx args)
+		void OnWrapperRequest (object sender, Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs args)
 		{
 			args.__x_xx____xx_xx_x_xxx__ = true;
 		}
@@ -691,7 +691,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 		private void ApplyToCurrentTheme (Ixlerio.___xxx________xx_xxx___._xxx__xxx_x____xx__xx__x x)
 		{
-			Ixlerio._x_xx___x_xxx_x_x___xxx_.__xx__x_x_xxxxxx__xx__x_ defaults = wrapperView._xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx;
+			Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorPalette defaults = wrapperView._xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx;
 
 			_______xx_x_xx_xxxxx__x_.___xxx__x__x____xx_x_xx = !x.___xxx___x____xxx___xxx_.HasValue ? defaults._x__xxxxxxxx___xx____x : x.___xxx___x____xxx___xxx_.Value;
 

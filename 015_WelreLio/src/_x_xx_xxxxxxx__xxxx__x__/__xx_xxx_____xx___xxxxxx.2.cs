@@ -20,7 +20,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 {
     public partial class __xx_xxx_____xx___xxxxxx : VBox, IIxlerioNotesEditor
     {
-        private void _xx_xxx_xx__x_x___xxx(object sender, _xxxx________xxx__xx__xx e)
+        private void _xx_xxx_xx__x_x___xxx(object sender, EditorKeyEventArgs e)
         {
             KeyEventArgs keyEventArgs = _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx._x__xxx_x__x_x_____xxxx_(e);
             if (keyEventArgs != null)
@@ -41,7 +41,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                             e.__x______xx__xx_xxxx_ = true;
                             break;
                         case Key.Space:
-                            var linkInfo = new __xx_x___xx___xxxx_x_x__(t, -1, -1, _xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_.___xxxx__x__x__x__xx_xx, false);
+                            var linkInfo = new LinkEventArgs(t, -1, -1, _xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_.___xxxx__x__x__x__xx_xx, false);
                             _x_x_x_x_x_xxxxx_xx_x___(sender, linkInfo);
                             e.__x______xx__xx_xxxx_ = true;
                             break;
@@ -123,7 +123,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                     throw new Exception(__xx__x_x_x_____x_xx_("", "") + _x_______x_x___xx_x_xx__.___xx___x_____xx__x_x_);
             }
         }
-        private void _______x____xxxxx_xx_x_x(object sender, _x_xxxx_x_x_xxx__xxx_xx e)
+        private void _______x____xxxxx_xx_x_x(object sender, MagnifyEventArgs e)
         {
             ______x__x__xx_x_x_x_x__ *= e.________xx_x____xxxx__x;
         }
@@ -173,7 +173,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             }
             _x_______x_x___xx_x_xx__ = null;
         }
-        private void __x_xx_xxxxx____x_xx__xx(object sender, _xxxxx_xx_xx__xx_x__xxxx e)
+        private void __x_xx_xxxxx____x_xx__xx(object sender, WordClickEventArgs e)
         {
             if (e._xx___x_xxxxxxx_x__x_x == 2)
             {

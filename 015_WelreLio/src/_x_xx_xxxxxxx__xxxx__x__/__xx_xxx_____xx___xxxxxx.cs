@@ -45,7 +45,7 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio.Notes.IIxlerioNote
 
     public event EventHandler<__x__xxxxx__x_xx___xx_xx> __x_x_xx__xxx___x_xx__x;
 
-    public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.____xxx____x__x______> __x__xxxxxxx__xx_x_xx_;
+    public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorResizeEventArgs> __x__xxxxxxx__xx_x_xx_;
     public event EventHandler<Ixlerio.___xxx________xx_xxx___.__xxxxx_x__xx___x_xx___> __x__xx___x____x_xxx___;
     public Ixlerio.IIxlerioOrganizer _xx_x_x_xx____xxx_x____ => _x_x___xxx_x______x_x._xxxx_xx____x__x_x_xx_x;
     public Ixlerio.___xxx________xx_xxx___._xxx_xx__x_x_xx__x_ __xxx__xxxx_x_x_xx_x_x__ => _xx_x_x_xx____xxx_x____.___xxx___x_x_xxxx___xxx_;
@@ -280,7 +280,7 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio.Notes.IIxlerioNote
     public __xx_xxx_____xx___xxxxxx(WelreLio.__xxx_x_xxxx_____x_xxx_.__xxx_xx___x_xxxx dataSource,
         ___x_x__x___x_x__xx___xx owner,
         Ixlerio.___xxx________xx_xxx___.___xxxxxxx_x_x___x__xx styleSettings,
-        Ixlerio.____x_xxx_x_xxx_xxxx_x_x wrapperOptions, bool isReadOnly,
+        Ixlerio.DocumentKind wrapperOptions, bool isReadOnly,
         bool fixedScale, bool showToolbar)
     {
         _x___xx____xx_x___xx__x_ = new Ixlerio._x_xx___x_xxx_x_x___xxx_.___xxx_____xxx_x____x__();
@@ -338,13 +338,13 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio.Notes.IIxlerioNote
         }
 
         _x_x___xxx_x______x_x._x_x____xxxx_xx_xx__x += delegate(object sender,
-            Ixlerio._x_xx___x_xxx_x_x___xxx_.____xxx____x__x______ e)
+            Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorResizeEventArgs e)
         {
             __x__xxxxxxx__xx_x_xx_?.Invoke(this, e);
         };
         __xxx__xxxx_x_x_xx_x_x__.__x_x__xx____x_____ += ___x_____xxx_x________;
         _x_x___xxx_x______x_x.___xxxx_x_xxx__xxxx__x__ += delegate(object sender,
-            Ixlerio._x_xx___x_xxx_x_x___xxx_._x___x__x_xxxxxxx__xxxxx e)
+            Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs e)
         {
             __x_x_xx__xxx___x_xx__x?.Invoke(this,
                 new __x__xxxxx__x_xx___xx_xx(e._x______xx__x_x____xx_,

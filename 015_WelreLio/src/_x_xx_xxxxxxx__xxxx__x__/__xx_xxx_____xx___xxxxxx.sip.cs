@@ -15,7 +15,7 @@ using NoteLinkTypes = WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
     public partial class __xx_xxx_____xx___xxxxxx : VBox,IIxlerioNotesEditor { 
 
-        private void _x_x_x_x_x_xxxxx_xx_x___ (object __x_xx__xx_xx_x___x_x_, __xx_x___xx___xxxx_x_x__ ___x__x____x_xx____xxx__) {
+        private void _x_x_x_x_x_xxxxx_xx_x___ (object __x_xx__xx_xx_x___x_x_, LinkEventArgs ___x__x____x_xx____xxx__) {
 
             if (___x__x____x_xx____xxx__._x______x_x_xx_xxx_xx__x.StartsWith (_xxxxx______xxxx_xx_xx_._x_xx__xx_xx_xxxxxxx__)) {
                 _x_x__xx___x_x_xxxx___x.___x_xxx_x__xxxx_x_x_xxx = null;

@@ -1391,7 +1391,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             return Xwt.Toolkit.CurrentEngine.WrapWidget(testView);
         }
 
-        public Xwt.Widget ________x_xx_x_x_x___x__(Ixlerio.____x_xxx_x_xxx_xxxx_x_x setup, bool nativeView, out Ixlerio.IIxlerioWrapperView wrapperView)
+        public Xwt.Widget ________x_xx_x_x_x___x__(Ixlerio.DocumentKind setup, bool nativeView, out Ixlerio.IIxlerioWrapperView wrapperView)
         {
             if (nativeView == false)
             {
@@ -1427,14 +1427,14 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             public Xwt.Widget Widget;
             public Ixlerio.WpfEditor.IxlerioView View;
 
-            internal void OnResized(object sender, Ixlerio._x_xx___x_xxx_x_x___xxx_.____xxx____x__x______ args)
+            internal void OnResized(object sender, Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorResizeEventArgs args)
             {
                 Widget.HeightRequest = args.____xx____x_x___x_x_x_;
                 View.Height = args.____xx____x_x___x_x_x_;
             }
         }
 
-        public Xwt.KeyEventArgs _xxxxxx______xxxxx_x__xx(Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxx________xxx__xx__xx keyArgs)
+        public Xwt.KeyEventArgs _xxxxxx______xxxxx_x__xx(Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorKeyEventArgs keyArgs)
         {
             Xwt.WPFBackend.DataConverter.MapToXwtKeyArgs(keyArgs._____xx_x__x_x_x___xx_xx as
                 System.Windows.Input.KeyEventArgs, out Xwt.KeyEventArgs result);

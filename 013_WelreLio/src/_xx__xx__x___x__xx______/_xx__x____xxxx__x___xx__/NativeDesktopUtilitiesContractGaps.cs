@@ -116,7 +116,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
         public Widget GetMediaPlayerWidget(out IMediaPlayer mediaPlayer) => _x__x_x___xx_xx____x__x_(out mediaPlayer);
 
         public Xwt.KeyEventArgs GetKeyEventArgs(Ixlerio.IxlerioInternals.IEventArgsInternal eventArgs)
-            => _xxxxxx______xxxxx_x__xx((Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxx________xxx__xx__xx)eventArgs);
+            => _xxxxxx______xxxxx_x__xx((Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorKeyEventArgs)eventArgs);
 
 
         public bool IsUnsupportedMediaFile(string selectedFilePath) => !___x_x_x_x_x__x_xx_x__xx(System.IO.Path.GetExtension(selectedFilePath));

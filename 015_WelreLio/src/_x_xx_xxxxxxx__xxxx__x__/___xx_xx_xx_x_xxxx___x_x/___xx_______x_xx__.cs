@@ -28,7 +28,7 @@ using BrainAccessException = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx__x_x_
 using PlatformInfo = WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_;
 using LogMessage = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x._____x_x____xxx___xx__x;
 using SearchSettings = WelreLio._x_x_x_xx____xx__x_xx___.__xx___xxxx__xx____xx_;
-using OwnerMovedEventArgs = Ixlerio._x_xx___x_xxx_x_x___xxx_.____xxx____x__x______;
+using OwnerMovedEventArgs = Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorResizeEventArgs;
 using TextUpdateKind = Ixlerio.CaretNavigation;
 
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xx_xx_x_xxxx___x_x
