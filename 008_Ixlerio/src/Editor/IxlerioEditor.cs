@@ -405,6 +405,6 @@ partial class IxlerioEditor
 			}
 		}
 
-		_xxx___x__x___xx_x_x_xxx(false, ______xxxxx___x_x____x_.__x__x_______x__x____xx);
+		_xxx___x__x___xx_x_x_xxx(false, EditSource.__x__x_______x__x____xx);
 	}
 }

@@ -160,7 +160,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     }
 
     // The text style read from an HTML style attribute (TextStyle): background colour, colour, font family, font size.
-    public class ___x__x____x_xxx____x___
+    public class HtmlTextStyle
     {
         public SKColor ___x___xx_xxx_xx_xx__xx_;
         public SKColor __xxxx_xxx_xx_x__x____xx;
@@ -201,7 +201,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
     // The link parser under the name the line parser calls: Ixlerio.Content.LinkPatternRegex, its matches handed on
     // as this folder's match type.
-    public static class ___xxx_x_____x__x___xxx
+    public static class MarkdownLinkFinder
     {
         public static List<_xx____xx__x_xx_x__x__x.__x__xx__x____xx_xxx__> __xxx__x_x_xxx_xx_x__x__(string text)
         {
@@ -285,7 +285,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // line by line with the selection's markers.
         public static string _x_x__x_x___xx_xx_xx_xx(string text, bool withMarkup, _x__xx_x___x___xxx___x selection, Dictionary<string, string> variables, string firstContext, string secondContext)
         {
-            var model = new _xx_xx_x_x__x__xx_xx_xx(_x_x______x_x_xxx_x_x___._xx__xxx__x__xx_x_xx_xx_, false);
+            var model = new _xx_xx_x_x__x__xx_xx_xx(TextEditingMode._xx__xxx__x__xx_x_xx_xx_, false);
             model.__xxx_x__xxx_x____xxxxxx(new ____xxx_xx__x_x__xxx____(0, 0), text ?? "", null, out _, out _);
             return model.___xx___x__xx_xxxxx_x_(0, model._x_x___xx_x__xxxxx_x_ - 1, selection);
         }

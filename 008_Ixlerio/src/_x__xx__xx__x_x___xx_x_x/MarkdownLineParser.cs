@@ -804,7 +804,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				markdown = false;
 			List<Tuple<int, int>> removedSections = new List<Tuple<int, int>>();
 			if(markdown && !_x_xxx_xx_xx__x__x_xxxx(text)) {
-				var codeSpans = ___xxx_x_____x__x___xxx.__xxx__x_x_xxx_xx_x__x__(working);
+				var codeSpans = MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(working);
 				if(codeSpans.Any()) {
 					StringBuilder builder = new StringBuilder();
 					int copied = 0;
@@ -1519,9 +1519,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return count;
 		}
 
-		public static ___x__x____x_xxx____x___ __x_x_x_xxx_x_x_xxxx____(string text)
+		public static HtmlTextStyle __x_x_x_xxx_x_x_xxxx____(string text)
 		{
-			___x__x____x_xxx____x___ style = new ___x__x____x_xxx____x___();
+			HtmlTextStyle style = new HtmlTextStyle();
 			__x___x_xxxxx__x______x(style, text);
 			return style;
 		}
@@ -1549,7 +1549,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return color;
 		}
 
-		public static void __x___x_xxxxx__x______x(___x__x____x_xxx____x___ style, string text) {
+		public static void __x___x_xxxxx__x______x(HtmlTextStyle style, string text) {
 			if(text != null) {
 				int start = text.IndexOf(DecodeString("N02><]E", "\u000E#\rþ9õ`ø\u0086õ"), StringComparison.OrdinalIgnoreCase);
 				if(start != -1) {
@@ -1586,7 +1586,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		public static bool __xxxxxx____xx__xx_xxxx_(string text, out string target)
 		{
-			var matches = ___xxx_x_____x__x___xxx.__xxx__x_x_xxx_xx_x__x__(text);
+			var matches = MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(text);
 			if(matches.Count == 1 && matches[0].____xxxxx__x____xx__x_x == 0 && matches[0]._x_xx__xxxx___x_xxx_x_x_ == text.Length) {
 				target = matches[0]._xx_xxx_x_xxxxxxx_x___xx[2].__xxxx___xx_x_x_x_xx__xx;
 				return true;
@@ -1597,7 +1597,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		public static bool _xx_xxxxx______xx_xxx_xx(string text)
 		{
-			if(___xxx_x_____x__x___xxx.__xxx__x_x_xxx_xx_x__x__(text).Count > 0)
+			if(MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(text).Count > 0)
 				return true;
 			return false;
 		}
@@ -1660,7 +1660,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 		/// </summary>
 		private static void ReportParsedMatches(string text, TextFound found, int group = -1)
 		{
-			foreach(var match in ___xxx_x_____x__x___xxx.__xxx__x_x_xxx_xx_x__x__(text)) {
+			foreach(var match in MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(text)) {
 				if(group != -1) {
 					found.Invoke(match._xx_xxx_x_xxxxxxx_x___xx[group].___x__x__xx_x_x__x__x_x_, match._xx_xxx_x_xxxxxxx_x___xx[group]._xx_____xx_x_____x__xx_, match._____xx__xx___xxx__x_x_);
 				} else {
@@ -1671,7 +1671,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		internal static bool ____xxxxx_xxx____xx_x_xx(string text)
 		{
-			return ___xxx_x_____x__x___xxx.__xxx__x_x_xxx_xx_x__x__(text).Count > 0;
+			return MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(text).Count > 0;
 		}
 
 		public static string[] _x___x_x_x_xxx_x____x___(string text, bool keepBullets = false)
@@ -1773,21 +1773,21 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		public static void _xx___x_xxxxxx_x_xxx_x__(string text, Action<int, string> found)
 		{
-			foreach(var match in ___xxx_x_____x__x___xxx.__xxx__x_x_xxx_xx_x__x__(text)) {
+			foreach(var match in MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(text)) {
 				found(match._xx_xxx_x_xxxxxxx_x___xx[2].___x__x__xx_x_x__x__x_x_, match._xx_xxx_x_xxxxxxx_x___xx[2].__xxxx___xx_x_x_x_xx__xx);
 			}
 		}
 
 		internal static void _xxx____x__x_x__xxx_x___(string text, Action<int, string> found)
 		{
-			foreach(var match in ___xxx_x_____x__x___xxx.__xxx__x_x_xxx_xx_x__x__(text)) {
+			foreach(var match in MarkdownLinkFinder.__xxx__x_x_xxx_xx_x__x__(text)) {
 				found(match.____xxxxx__x____xx__x_x, match._____xx__xx___xxx__x_x_);
 			}
 		}
 
 		public static string _x_x_x____xx__xxx_xx_xxx(string text, string folder)
 		{
-			return ___xxx_x_____x__x___xxx.___xxx__xx___xx_xxx_x___(text, match =>
+			return MarkdownLinkFinder.___xxx__xx___xx_xxx_x___(text, match =>
 			{
 				string result;
 

@@ -14,7 +14,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 {
     // Where a change comes from: typed by the user, a change of the paragraph text, a large change outside the
     // editing zone that does not reparse, and the model's own updaters (the parts name them in these roles).
-    public enum ______xxxxx___x_x____x_
+    public enum EditSource
     {
         __x__x_______x__x____xx,
         _xxx_x_x_xx__x_x__,
@@ -24,7 +24,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
     // What a line event reports: a line's tokens to update, a line to redraw, lines inserted, lines removed (the
     // sheet shifts its lines by the count on the last two).
-    public enum ___xx____xx__xx_x__x_xx_
+    public enum LineChangeKind
     {
         _xxx_x___x__xx_____xx_x,
         _xxxx__x_xx___x_x__x__xx,
@@ -34,16 +34,16 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
     // A line event: the first line and the number of lines, whether it is the last of its batch, where the change
     // came from and the undo context it belongs to.
-    public class ______x_xx____xx_xxx__x : EventArgs
+    public class LineEventArgs : EventArgs
     {
-        public readonly ___xx____xx__xx_x__x_xx_ _x_xx_x_xxxx_xx__xx___xx;
+        public readonly LineChangeKind _x_xx_x_xxxx_xx__xx___xx;
         public readonly int ___x_x_x_xx___x_xx_xx___;
         public readonly int _xxxx__xx____xx___xxx_x_;
         public readonly bool _xx_x_xxx_x___xx_x___x_;
-        public readonly ______xxxxx___x_x____x_ __x___xxxxxx___xxxxx__x;
+        public readonly EditSource __x___xxxxxx___xxxxx__x;
         public readonly _x__xx_x___x___xxx___x _x__xx_xx_xx_x__xx______;
 
-        public ______x_xx____xx_xxx__x(___xx____xx__xx_x__x_xx_ kind, int index, int count, bool edited, bool last, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context)
+        public LineEventArgs(LineChangeKind kind, int index, int count, bool edited, bool last, EditSource source, _x__xx_x___x___xxx___x context)
         {
             _x_xx_x_xxxx_xx__xx___xx = kind;
             ___x_x_x_xx___x_xx_xx___ = index;
@@ -80,7 +80,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     }
 
     // The editing mode of a model: plain text (no update items, glyph markups only), or Markdown.
-    public enum _x_x______x_x_xxx_x_x___
+    public enum TextEditingMode
     {
         __xx_xxxxx_x_xxx___xxxx,
         _xx__xxx__x__xx_x_xx_xx_
@@ -92,7 +92,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     }
 
     // The kind of a line record: a heading, or the end of a block.
-    public enum __x_x__x_xx_x_x_x_x_x___
+    public enum LineRecordKind
     {
         None,
         ___x__xx__x_xxx_x_xxxxx_,
@@ -100,7 +100,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     }
 
     // Which edge of a fenced block an update item stands on.
-    public enum _xxx__xxxx_x___x__x_x___
+    public enum FenceEdge
     {
         None,
         ___x__x___x_xxxxx_xx_xx_,
@@ -125,7 +125,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
     // A position as the sheet saves and restores it: its line and column, and for a rich position (one counted in
     // laid-out characters) the table cell and the line within the cell it stands in.
-    public class __xx_x__xxxx_xxx_xxx_x
+    public class SavedPosition
     {
         public bool _x_xxxxxxx_____x___x____;
         public int _x_x____x_x_xx____x__;
@@ -166,14 +166,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     {
         // An update item: what a line starts (a fence, a numbered item, a heading, a table, a placeholder), the value
         // it carries (heading level, table columns) and its line, kept in line order.
-        public class ___x___x_xx_x__xxxxx__xx
+        public class UpdateItem
         {
-            public readonly ___x_____x_______x_x_xxx _x_xxxxx___xxxx_xx___xx_;
+            public readonly UpdateItemKind _x_xxxxx___xxxx_xx___xx_;
             public readonly int Value;
             public int __x___x__x___x_xxxxxxx_;
-            public _xxx__xxxx_x___x__x_x___ _xxxxx__xx__x___xx___x_x;
+            public FenceEdge _xxxxx__xx__x___xx___x_x;
 
-            public ___x___x_xx_x__xxxxx__xx(___x_____x_______x_x_xxx kind, int value, int line)
+            public UpdateItem(UpdateItemKind kind, int value, int line)
             {
                 _x_xxxxx___xxxx_xx___xx_ = kind;
                 Value = value;
@@ -182,7 +182,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         // The kinds of update items.
-        public enum ___x_____x_______x_x_xxx
+        public enum UpdateItemKind
         {
             _xx_xxxxx__x___xxxx__x_x,
             _x________x_x_xx_x__x_xx,
@@ -192,15 +192,15 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         // A line record: its kind, its outline level and the block it belongs to.
-        public class _x__xx__xx__xx__x_x___xx
+        public class LineRecord
         {
-            public __x_x__x_xx_x_x_x_x_x___ __x________x_xxxx___xx__;
+            public LineRecordKind __x________x_xxxx___xx__;
             public int _x_x_____xxx____xx__x__;
             public Guid Block;
         }
 
         // A block of lines: whether it changed since it was last read, and the outline level it starts at.
-        public class _xx_xxxxxx_x__x__
+        public class LineBlock
         {
             public bool ____xxxx_xx____x_x_xxxx;
             public int _xx__xxxx_x_xxxxxx_x_xx_;
@@ -224,7 +224,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 {
     // The colours a note is exported with: the text colour a formula takes when it has none of its own.
-    public class _xxx__xxx_x__x_x_x_x__xx
+    public class ExportColors
     {
         public SkiaSharp.SKColor _x_x__xxx___xx____xx_x_x;
     }
@@ -251,14 +251,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 {
     // The model's change record for its tracker: an insertion of a length at a position, or a deletion of a text
     // from a position, in an undo context.
-    public class ______________xx_x_xxx_x
+    public class EditRecord
     {
         public readonly ____xxx_xx__x_x__xxx____ Position;
         public readonly int Length;
         public readonly string RemovedText;
         public readonly _x__xx_x___x___xxx___x Context;
 
-        private ______________xx_x_xxx_x(____xxx_xx__x_x__xxx____ position, int length, string removedText, _x__xx_x___x___xxx___x context)
+        private EditRecord(____xxx_xx__x_x__xxx____ position, int length, string removedText, _x__xx_x___x___xxx___x context)
         {
             Position = position;
             Length = length;
@@ -266,34 +266,34 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             Context = context;
         }
 
-        public static ______________xx_x_xxx_x __xxx_xx_x_xx__x__xx__(____xxx_xx__x_x__xxx____ position, int length, _x__xx_x___x___xxx___x context)
+        public static EditRecord __xxx_xx_x_xx__x__xx__(____xxx_xx__x_x__xxx____ position, int length, _x__xx_x___x___xxx___x context)
         {
-            return new ______________xx_x_xxx_x(position, length, null, context);
+            return new EditRecord(position, length, null, context);
         }
 
-        public static ______________xx_x_xxx_x __x_xxx_xxx_x_x__xxxxxxx(____xxx_xx__x_x__xxx____ position, string removedText, _x__xx_x___x___xxx___x context)
+        public static EditRecord __x_xxx_xxx_x_x__xxxxxxx(____xxx_xx__x_x__xxx____ position, string removedText, _x__xx_x___x___xxx___x context)
         {
-            return new ______________xx_x_xxx_x(position, removedText.Length, removedText, context);
+            return new EditRecord(position, removedText.Length, removedText, context);
         }
     }
 
     // The model's change tracker: keeps the changes made since the model was reset, in order, with where each came
     // from, and the named groups the model opens and closes around an edit; while a group is open the model holds
     // back its change notices until the group closes.
-    public class _xx_xx___xxxx_xx_xxxx
+    public class ChangeTracker
     {
         private readonly _xx_xx_x_x__x__xx_xx_xx _model;
-        private readonly List<Tuple<______________xx_x_xxx_x, ______xxxxx___x_x____x_>> _changes = new List<Tuple<______________xx_x_xxx_x, ______xxxxx___x_x____x_>>();
+        private readonly List<Tuple<EditRecord, EditSource>> _changes = new List<Tuple<EditRecord, EditSource>>();
         private readonly Stack<string> _groups = new Stack<string>();
 
-        public _xx_xx___xxxx_xx_xxxx(_xx_xx_x_x__x__xx_xx_xx model)
+        public ChangeTracker(_xx_xx_x_x__x__xx_xx_xx model)
         {
             _model = model;
         }
 
         public bool ____xx_xx__xxxxxx___x_ => _groups.Count > 0;
 
-        public void ____x____xxxxx_x__x__x__(______________xx_x_xxx_x change, ______xxxxx___x_x____x_ source)
+        public void ____x____xxxxx_x__x__x__(EditRecord change, EditSource source)
         {
             _changes.Add(Tuple.Create(change, source));
         }
@@ -347,9 +347,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         // The model's identity, mode, flag given at creation and change tracker.
         private string _xxx___xx__x___xx_x_;
-        public _x_x______x_x_xxx_x_x___ ____x___x_x_x____xxx____;
+        public TextEditingMode ____x___x_x_x____xxx____;
         private bool __xxxx_xxxx__xxxxx__xx_x;
-        private _xx_xx___xxxx_xx_xxxx _x_xxxx___x_xxx__x_x_x_;
+        private ChangeTracker _x_xxxx___x_xxx__x_x_x_;
 
         // State the parts keep: update items to sort, items changed, the update timer and whether it is attached,
         // normalising switched off, update items switched off, paragraphs over several lines (the last three the
@@ -396,11 +396,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // a line is to be redrawn; lines are being inserted; the text changed (at once, and once no group is open);
         // the update items changed.
         public event EventHandler _x_x___xx_xxx__x_x__xx__;
-        public event EventHandler<______x_xx____xx_xxx__x> _____x_x__x_xxx_x__xx_;
-        public event EventHandler<______x_xx____xx_xxx__x> _xxx_x_x__x__xx__x_xx_x;
-        public event EventHandler<______x_xx____xx_xxx__x> _x_x_x__x_x_xxx_x_x__;
-        public event EventHandler<______x_xx____xx_xxx__x> _xx_x_xx___xx_xxx_xxxxxx;
-        public event EventHandler<______x_xx____xx_xxx__x> _x_xxx_xxx_x_x__x__x_xx;
+        public event EventHandler<LineEventArgs> _____x_x__x_xxx_x__xx_;
+        public event EventHandler<LineEventArgs> _xxx_x_x__x__xx__x_xx_x;
+        public event EventHandler<LineEventArgs> _x_x_x__x_x_xxx_x_x__;
+        public event EventHandler<LineEventArgs> _xx_x_xx___xx_xxx_xxxxxx;
+        public event EventHandler<LineEventArgs> _x_xxx_xxx_x_x__x__x_xx;
         public event EventHandler<_x__xxxxx__x__xx____x_> _xx_x___x_x__xx_x_____;
         public event EventHandler<_x__xxxxx__x__xx____x_> _____xx_xx__x___xx___x_;
         public event EventHandler _____x_xx_xxx_____xx__;
@@ -478,7 +478,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             Guid block = line > 0 ? _x_x_x_xx__xxxxxxx___x__(line - 1) : __x_x__xxx_xx_x_xx_;
             _xxx__x__xxx__xxxxxx_xxx.Insert(line, text);
-            _xx_x_x_x__xxx____x__xx_.Insert(line, new _x__xx__xx__xx__x_x___xx { Block = block });
+            _xx_x_x_x__xxx____x__xx_.Insert(line, new LineRecord { Block = block });
             Describe(line);
         }
 
@@ -488,7 +488,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             Guid id = block ?? Guid.NewGuid();
             if (!_xx__x_xxxx_____xx_x_xx.ContainsKey(id))
             {
-                _xx__x_xxxx_____xx_x_xx[id] = new _xx_xxxxxx_x__x__();
+                _xx__x_xxxx_____xx_x_xx[id] = new LineBlock();
             }
 
             if (_xxx__x__xxx__xxxxxx_xxx.Count == 0)
@@ -497,25 +497,25 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             }
 
             _xxx__x__xxx__xxxxxx_xxx.Insert(line, "");
-            _xx_x_x_x__xxx____x__xx_.Insert(line, new _x__xx__xx__xx__x_x___xx { Block = id });
+            _xx_x_x_x__xxx____x__xx_.Insert(line, new LineRecord { Block = id });
             Describe(line);
         }
 
         // Removes lines and tells the listeners.
-        private void ___x______x__x__xxxx_xxx(int line, int count, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context)
+        private void ___x______x__x__xxxx_xxx(int line, int count, EditSource source, _x__xx_x___x___xxx___x context)
         {
             _xxx__x__xxx__xxxxxx_xxx.RemoveRange(line, count);
             _xx_x_x_x__xxx____x__xx_.RemoveRange(line, count);
-            _xxx_x_x__x__xx__x_xx_x?.Invoke(this, new ______x_xx____xx_xxx__x(___xx____xx__xx_x__x_xx_.__x_____x____xxx___xxx__, line, count, false, true, source, context));
+            _xxx_x_x__x__xx__x_xx_x?.Invoke(this, new LineEventArgs(LineChangeKind.__x_____x____xxx___xxx__, line, count, false, true, source, context));
         }
 
         // A line record: a heading keeps its level, other lines stand below the headings by their indent.
         private void Describe(int line)
         {
             string text = _xxx__x__xxx__xxxxxx_xxx[line];
-            _x__xx__xx__xx__x_x___xx record = _xx_x_x_x__xxx____x__xx_[line];
+            LineRecord record = _xx_x_x_x__xxx____x__xx_[line];
             int heading = MarkdownLineParser._xxxxx_x_x____xx_x_x_xx(text);
-            record.__x________x_xxxx___xx__ = heading > 0 ? __x_x__x_xx_x_x_x_x_x___.___x__xx__x_xxx_x_xxxxx_ : __x_x__x_xx_x_x_x_x_x___.None;
+            record.__x________x_xxxx___xx__ = heading > 0 ? LineRecordKind.___x__xx__x_xxx_x_xxxxx_ : LineRecordKind.None;
             record._x_x_____xxx____xx__x__ = heading > 0 ? heading : 7 + MarkdownLineParser.___x_xx_xxx____xxxxx_(text);
         }
 
@@ -556,7 +556,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // Updates the tokens of a line and says how many lines that took.
         private int ________xxxxxxx__xx_x(int line)
         {
-            return ____xxx__x_x_xxx_x_x__(line, ______xxxxx___x_x____x_.__xxx__x_x__xxxx_xxxxxx, null) - line + 1;
+            return ____xxx__x_x_xxx_x_x__(line, EditSource.__xxx__x_x__xxxx_xxxxxx, null) - line + 1;
         }
 
         // The update items changed: they are in order again.

@@ -83,7 +83,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 bool anyAppended = false;
                 for (; line < _x_x___xx_x__xxxxx_x_; line++)
                 {
-                    if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == __x_x__x_xx_x_x_x_x_x___.__x_x_xx___________xxx__)
+                    if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == LineRecordKind.__x_x_xx___________xxx__)
                     {
                         break;
                     }
@@ -142,7 +142,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         // Update the given token Id.
-        private int ____xxx__x_x_xxx_x_x__(int line, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context)
+        private int ____xxx__x_x_xxx_x_x__(int line, EditSource source, _x__xx_x___x___xxx___x context)
         {
             _xx__x_xxxx_____xx_x_xx[_x_x_x_xx__xxxxxxx___x__(line)].____xxxx_xx____x_x_xxxx = true;
 
@@ -152,7 +152,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             for (int baseId = lowLimit; baseId <= hiLimit; baseId++)
             {
                 _____x_x__x_xxx_x__xx_?.Invoke(this,
-                         new(___xx____xx__xx_x__x_xx_._xxx_x___x__xx_____xx_x, baseId, 1,
+                         new(LineChangeKind._xxx_x___x__xx_____xx_x, baseId, 1,
                              baseId == line,
                              baseId == hiLimit, source, context));
             }
@@ -188,9 +188,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 if (_____x_xxx___xxxx______x)
                 {
                     foreach (var tokenizer in _x_xxxx________x_x_xx___.ToList())
-                        if (tokenizer._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx.__x_xx_x____xxx_xx____x)
+                        if (tokenizer._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind.__x_xx_x____xxx_xx____x)
                         {
-                            __xxx__xx_x_x_x_xx_xxxx(tokenizer.__x___x__x___x_xxxxxxx_, ______xxxxx___x_x____x_.__xxx__x_x__xxxx_xxxxxx, null);
+                            __xxx__xx_x_x_x_xx_xxxx(tokenizer.__x___x__x___x_xxxxxxx_, EditSource.__xxx__x_x__xxxx_xxxxxx, null);
                         }
                     _____x_xxx___xxxx______x = false;
                 }
@@ -198,24 +198,24 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             }
         }
 
-        public void __xxx__xx_x_x_x_xx_xxxx(int line, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context)
+        public void __xxx__xx_x_x_x_xx_xxxx(int line, EditSource source, _x__xx_x___x___xxx___x context)
         {
             if (line < _x_x___xx_x__xxxxx_x_)
             {
-                _xx_x_xx___xx_xxx_xxxxxx?.Invoke(this, new(___xx____xx__xx_x__x_xx_._xxxx__x_xx___x_x__x__xx, line, 1, false, true, source, context));
+                _xx_x_xx___xx_xxx_xxxxxx?.Invoke(this, new(LineChangeKind._xxxx__x_xx___x_x__x__xx, line, 1, false, true, source, context));
             }
         }
 
-        private void ___xxx_xx_______x_xxxx__(int start, int count, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context)
+        private void ___xxx_xx_______x_xxxx__(int start, int count, EditSource source, _x__xx_x___x___xxx___x context)
         {
-            _x_xxx_xxx_x_x__x__x_xx?.Invoke(this, new(___xx____xx__xx_x__x_xx_._xxxxxx_x_____xxx___xx__, start, count, true, true, source, context));
+            _x_xxx_xxx_x_x__x__x_xx?.Invoke(this, new(LineChangeKind._xxxxxx_x_____xxx___xx__, start, count, true, true, source, context));
         }
 
-        private void __x_x___x_xxx__x_xx_xxx_(int start, int count, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context)
+        private void __x_x___x_xxx__x_xx_xxx_(int start, int count, EditSource source, _x__xx_x___x___xxx___x context)
         {
             _xx__x_xxxx_____xx_x_xx[_x_x_x_xx__xxxxxxx___x__(start)].____xxxx_xx____x_x_xxxx = true;
 
-            _x_x_x__x_x_xxx_x_x__?.Invoke(this, new(___xx____xx__xx_x__x_xx_._xxxxxx_x_____xxx___xx__, start, count, true, true, source, context));
+            _x_x_x__x_x_xxx_x_x__?.Invoke(this, new(LineChangeKind._xxxxxx_x_____xxx___xx__, start, count, true, true, source, context));
         }
 
         //
@@ -227,7 +227,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                       bool force = false)
         {
             return _x_x_xxxxx_xxx_x_x____xx(position, text,
-                       ______xxxxx___x_x____x_.__x__x_______x__x____xx, context,
+                       EditSource.__x__x_______x__x____xx, context,
                        out changed, out handled, false,
                        force);
         }
@@ -241,7 +241,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                             bool force = false)
         {
             return _x_x_xxxxx_xxx_x_x____xx(position, text,
-                       ______xxxxx___x_x____x_._xxx_x_x_xx__x_x__, context,
+                       EditSource._xxx_x_x_xx__x_x__, context,
                        out changed, out handled, false, force);
         }
 
@@ -254,19 +254,19 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                           out bool changed, out bool handled)
         {
             return ____x_x_xx_____x___x_x_(position, text, true, true,
-                       ______xxxxx___x_x____x_.__xxxxx__xx__x__x_____x, context,
+                       EditSource.__xxxxx__xx__x__x_____x, context,
                        out changed, out handled);
         }
 
         internal ____xxx_xx__x_x__xxx____ _x_x_xxxxx_xxx_x_x____xx(____xxx_xx__x_x__xxx____ position,
-                                string text, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context,
+                                string text, EditSource source, _x__xx_x___x___xxx___x context,
                                 out bool changed, out bool handled, bool recursive = false, bool force = false)
         {
             return ____x_x_xx_____x___x_x_(position, text, false, force, source, context,
                        out changed, out handled, recursive);
         }
 
-        private ____xxx_xx__x_x__xxx____ ____x_x_xx_____x___x_x_(____xxx_xx__x_x__xxx____ position, string text, bool outOfBand, bool force, ______xxxxx___x_x____x_ source, _x__xx_x___x___xxx___x context, out bool changed, out bool handled, bool recursive = false)
+        private ____xxx_xx__x_x__xxx____ ____x_x_xx_____x___x_x_(____xxx_xx__x_x__xxx____ position, string text, bool outOfBand, bool force, EditSource source, _x__xx_x___x___xxx___x context, out bool changed, out bool handled, bool recursive = false)
         {
             // Respond to a change, either from the foreground or from the background.
             lock (_x__x___x_xxx_xxx_x__x_)
@@ -303,7 +303,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 string[] lines = newText.Split(new[] { '\n' }, StringSplitOptions.None);
 
                 int newLength; int delta;
-                if (source == ______xxxxx___x_x____x_.__x__x_______x__x____xx)
+                if (source == EditSource.__x__x_______x__x____xx)
                 {
                     if ((text == __xx_xx_x__xxx_x_xxx___("\u0015", "") || text == MarkdownLineParser.__x__x_x___xxxx__x___x_) && __x_____xxxxxxx__x__x__ && !recursive)
                     {
@@ -395,13 +395,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         }
                     }
                 }
-                if (source == ______xxxxx___x_x____x_.__x__x_______x__x____xx || source == ______xxxxx___x_x____x_._xxx_x_x_xx__x_x__)
+                if (source == EditSource.__x__x_______x__x____xx || source == EditSource._xxx_x_x_xx__x_x__)
                 {
                     _x__xx_____xx___xxxx_x(context, __xx_xx_x__xxx_x_xxx___(":\u0014òíýâÉÁÓÆð®³«§²\u0082\u0086", "\u000Eì'Q\u0003+"), false);
                 }
                 _x_x_xxxxxxxxxx___x_x_x();
                 ___x_xxxx__x__x___x_xx_x(position.__xx___x_x__x_x_xxxxx___, lines[0]);
-                _x_xxxx___x_xxx__x_x_x_.____x____xxxxx_x__x__x__(______________xx_x_xxx_x.__xxx_xx_x_xx__x__xx__(position, text.Length, context), source);
+                _x_xxxx___x_xxx__x_x_x_.____x____xxxxx_x__x__x__(EditRecord.__xxx_xx_x_xx__x__xx__(position, text.Length, context), source);
                 if (lines.Length > 1)
                 {
                     ___xxx_xx_______x_xxxx__(position.__xx___x_x__x_x_xxxxx___ + 1, lines.Length - 1, source, context);
@@ -425,7 +425,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
                 __x___x__xx_xx__xxxxxx__(source, context);
 
-                if (source == ______xxxxx___x_x____x_.__x__x_______x__x____xx || source == ______xxxxx___x_x____x_._xxx_x_x_xx__x_x__)
+                if (source == EditSource.__x__x_______x__x____xx || source == EditSource._xxx_x_x_xx__x_x__)
                 {
                     _x_x_x__xx__x__x___xxx__(context, __xx_xx_x__xxx_x_xxx___("»\u0097rm}bIASFp.3+'2\u0002\u0006", "uB\u0098¢«NûÔJ#×"));
                 }

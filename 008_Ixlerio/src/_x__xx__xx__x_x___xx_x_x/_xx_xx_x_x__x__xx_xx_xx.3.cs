@@ -22,8 +22,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       for (int
         line = startLine; line <= end.__xx___x_x__x_x_xxxxx___; line++)
       {
-        _x__xx__xx__xx__x_x___xx lineInfo = _xx_x_x_x__xxx____x__xx_[line];
-        if (lineInfo.__x________x_xxxx___xx__ == __x_x__x_xx_x_x_x_x_x___.___x__xx__x_xxx_x_xxxxx_ &&
+        LineRecord lineInfo = _xx_x_x_x__xxx____x__xx_[line];
+        if (lineInfo.__x________x_xxxx___xx__ == LineRecordKind.___x__xx__x_xxx_x_xxxxx_ &&
           lineInfo._x_x_____xxx____xx__x__ < minLevel)
         {
           minLevel = lineInfo._x_x_____xxx____xx__x__;
@@ -34,7 +34,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         headingNumber = 1;
       for (int line = 0; line <= end.__xx___x_x__x_x_xxxxx___; line++)
       {
-        if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == __x_x__x_xx_x_x_x_x_x___.___x__xx__x_xxx_x_xxxxx_)
+        if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == LineRecordKind.___x__xx__x_xxx_x_xxxxx_)
         {
           if (line >= startLine)
             {
@@ -85,7 +85,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       int count = 1;
       for (int line = 0; line < _xx_x_x_x__xxx____x__xx_.Count; line++)
       {
-        if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == __x_x__x_xx_x_x_x_x_x___.___x__xx__x_xxx_x_xxxxx_)
+        if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == LineRecordKind.___x__xx__x_xxx_x_xxxxx_)
         {
           if (count == headingNumber)
             return line;
@@ -100,7 +100,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       int count = 0;
       for (int line = 0; line <= lineIndex; line++)
       {
-        if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == __x_x__x_xx_x_x_x_x_x___.___x__xx__x_xxx_x_xxxxx_)
+        if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == LineRecordKind.___x__xx__x_xxx_x_xxxxx_)
         {
           count++;
           if (line == lineIndex)
@@ -148,7 +148,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         out bool changed, bool force = false)
     {
       return _x_____x_x_xx_x__xx___x(from, to,
-          ______xxxxx___x_x____x_.__x__x_______x__x____xx, context,
+          EditSource.__x__x_______x__x____xx, context,
           out changed, force);
     }
 
@@ -156,12 +156,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       int count, _x__xx_x___x___xxx___x context, out bool changed)
     {
       return _xxx_x_x__x___xx_xx_x_(position, count,
-          ______xxxxx___x_x____x_.__x__x_______x__x____xx, context,
+          EditSource.__x__x_______x__x____xx, context,
           out changed);
     }
 
     internal ____xxx_xx__x_x__xxx____ _xxx_x_x__x___xx_xx_x_(____xxx_xx__x_x__xxx____ position,
-      int count, ______xxxxx___x_x____x_ mode, _x__xx_x___x___xxx___x context,
+      int count, EditSource mode, _x__xx_x___x___xxx___x context,
         out bool changed)
     {
       var other = _xx__xxxxxxx___xxx_xx(position, count, true);
@@ -174,12 +174,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
           context, out changed, false);
     }
     ____xxx_xx__x_x__xxx____ _x_____x_x_xx_x__xx___x(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to,
-        ______xxxxx___x_x____x_ mode, _x__xx_x___x___xxx___x context,
+        EditSource mode, _x__xx_x___x___xxx___x context,
           out bool changed, bool force = false)
     {
       lock (_x__x___x_xxx_xxx_x__x_)
       {
-        if (mode != ______xxxxx___x_x____x_.__xxxxx__xx__x__x_____x &&
+        if (mode != EditSource.__xxxxx__xx__x__x_____x &&
           ___x_x__x____x___x____x_(from, to, true, false) &&
             !force)
         {
@@ -192,7 +192,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
           return from;
         }
         if (mode ==
-          ______xxxxx___x_x____x_.__x__x_______x__x____xx)
+          EditSource.__x__x_______x__x____xx)
         {
           _x__xx_____xx___xxxx_x(context,
             __xx_xx_x__xxx_x_xxx___("ÒøÈÎÆÜ\u0092¦\u00A0²¹", "·\u008E\u009F°R"), false);
@@ -203,7 +203,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
           removedText = _x__xxxxxxxx__x_x_xx_xx_(from, to,
             false);
 
-        _x_xxxx___x_xxx__x_x_x_.____x____xxxxx_x__x__x__(______________xx_x_xxx_x.__x_xxx_xxx_x_x__xxxxxxx(
+        _x_xxxx___x_xxx__x_x_x_.____x____xxxxx_x__x__x__(EditRecord.__x_xxx_xxx_x_x__xxxxxxx(
           from, removedText, context), mode);
         if (from.__xx___x_x__x_x_xxxxx___ == to.__xx___x_x__x_x_xxxxx___)
         {
@@ -235,7 +235,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         __x___x__xx_xx__xxxxxx__(mode, context);
         if (mode ==
-          ______xxxxx___x_x____x_.__x__x_______x__x____xx)
+          EditSource.__x__x_______x__x____xx)
         {
           _x_x_x__xx__x__x___xxx__(context,
             __xx_xx_x__xxx_x_xxx___("", "LK\u0015)"));
@@ -274,16 +274,16 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       boundaries.Clear();
       foreach (var item in _x_xxxx________x_x_xx___)
       {
-        if (item._x_xxxxx___xxxx_xx___xx_ == ___x_____x_______x_x_xxx._xx_xxxxx__x___xxxx__x_x)
+        if (item._x_xxxxx___xxxx_xx___xx_ == UpdateItemKind._xx_xxxxx__x___xxxx__x_x)
         {
-          if (item._xxxxx__xx__x___xx___x_x == _xxx__xxxx_x___x__x_x___.___x__x___x_xxxxx_xx_xx_)
+          if (item._xxxxx__xx__x___xx___x_x == FenceEdge.___x__x___x_xxxxx_xx_xx_)
             boundaries.Add(item.__x___x__x___x_xxxxxxx_ + 1);
-          else if (item._xxxxx__xx__x___xx___x_x == _xxx__xxxx_x___x__x_x___.__xx__x__x__xxx_xx_x_x_x)
+          else if (item._xxxxx__xx__x___xx___x_x == FenceEdge.__xx__x__x__xxx_xx_x_x_x)
             boundaries.Add(item.__x___x__x___x_xxxxxxx_);
         }
       }
     }
-    void __x___x__xx_xx__xxxxxx__(______xxxxx___x_x____x_ mode,
+    void __x___x__xx_xx__xxxxxx__(EditSource mode,
       _x__xx_x___x___xxx___x context)
     {
       var current = new List<int>();
@@ -311,7 +311,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
         if (insideOld != insideNew)
         {
-          _xx_x_xx___xx_xxx_xxxxxx?.Invoke(this, new ______x_xx____xx_xxx__x(___xx____xx__xx_x__x_xx_._xxxx__x_xx___x_x__x__xx,
+          _xx_x_xx___xx_xxx_xxxxxx?.Invoke(this, new LineEventArgs(LineChangeKind._xxxx__x_xx___x_x__x__xx,
             line, 1, false, false, mode,
             context));
           if (first == -1)

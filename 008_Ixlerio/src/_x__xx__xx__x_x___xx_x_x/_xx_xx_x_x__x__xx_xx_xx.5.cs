@@ -127,7 +127,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Get the HTML fragment for an element.
         /// </summary>
-        private string _x___x_xx______x__xxxx_x(MarkupTag element, MarkupTag? sectionStart, int address, _xx__xxxx_xxxxx_xxx_____._xxx__xxx_x__x_x_x_x__xx theme, string imagePrefix, string imageUrlBase, Func<string, bool> needsBackground)
+        private string _x___x_xx______x__xxxx_x(MarkupTag element, MarkupTag? sectionStart, int address, _xx__xxxx_xxxxx_xxx_____.ExportColors theme, string imagePrefix, string imageUrlBase, Func<string, bool> needsBackground)
         {
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_x__x_xx_x_x_x_xx_xxxx)
             {

@@ -739,10 +739,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             get
             {
-                _x_x______x_x_xxx_x_x___ result = ____x___x_x_x____xxx____;
-                if (result != _x_x______x_x_xxx_x_x___.__xx_xxxxx_x_xxx___xxxx)
+                TextEditingMode result = ____x___x_x_x____xxx____;
+                if (result != TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
                 {
-                    if (result == _x_x______x_x_xxx_x_x___._xx__xxx__x__xx_x_xx_xx_)
+                    if (result == TextEditingMode._xx__xxx__x__xx_x_xx_xx_)
                     {
                         if (MarkdownParserSettings.___xxxxx___x_xx_xx__x_x)
                         {

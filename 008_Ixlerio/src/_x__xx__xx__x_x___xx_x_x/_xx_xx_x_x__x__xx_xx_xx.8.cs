@@ -243,7 +243,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			return result ;
 		}
 		
-		public ____xxx_xx__x_x__xxx____ _________xxxx_x_______x ( __xx_x__xxxx_xxx_xxx_x location ) {
+		public ____xxx_xx__x_x__xxx____ _________xxxx_x_______x ( SavedPosition location ) {
 			if ( location == null || location . _x_x____x_x_xx____x__ >= _x_x___xx_x__xxxxx_x_ ) {
 				return ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ;
 			}
@@ -297,14 +297,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			return new ____xxx_xx__x_x__xxx____ ( line , characters [ column ] . _xxx___x_xxxxx_x_x_____ + offset ) ;
 		}
 		
-		public __xx_x__xxxx_xxx_xxx_x ____xxx__xx_xx_xxxx__ ( ____xxx_xx__x_x__xxx____ position , bool rich ) {
+		public SavedPosition ____xxx__xx_xx_xxxx__ ( ____xxx_xx__x_x__xxx____ position , bool rich ) {
 			if ( position == ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ) {
 				return null ;
 			}
 			int line = position . __xx___x_x__x_x_xxxxx___ ;
 			int column = position . ____x_xxx_xxxxx___xxxx__ ;
 			
-			__xx_x__xxxx_xxx_xxx_x location = new __xx_x__xxxx_xxx_xxx_x ( ) {
+			SavedPosition location = new SavedPosition ( ) {
 				_x_xxxxxxx_____x___x____ = rich , 
 				_x_x____x_x_xx____x__ = line 
 			} ;

@@ -17,13 +17,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         #region Constructor
 
-        public _xx_xx_x_x__x__xx_xx_xx(_x_x______x_x_xxx_x_x___ mode, bool flag)
+        public _xx_xx_x_x__x__xx_xx_xx(TextEditingMode mode, bool flag)
         {
             _xxx___xx__x___xx_x_ = System.Guid.NewGuid().ToString();
             ____x___x_x_x____xxx____ = mode;
             __xxxx_xxxx__xxxxx__xx_x = flag;
 
-            _x_xxxx___x_xxx__x_x_x_ = new _xx_xx___xxxx_xx_xxxx(this);
+            _x_xxxx___x_xxx__x_x_x_ = new ChangeTracker(this);
             _xxxx__x_x____x__xx___xx();
 
             _x_x___xx_xxx__x_x__xx__ += __x_x___xx_xxxxx___x___x;
@@ -39,10 +39,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public readonly object _x__x___x_xxx_xxx_x__x_ = new object();
 
         private List<string> _xxx__x__xxx__xxxxxx_xxx = new List<string>();
-        private List<_xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx> _x_xxxx________x_x_xx___ = new List<_xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx>();
-        private List<_xx_xx_x_x__x__xx_xx_xx._x__xx__xx__xx__x_x___xx> _xx_x_x_x__xxx____x__xx_ = new List<_xx_xx_x_x__x__xx_xx_xx._x__xx__xx__xx__x_x___xx>();
+        private List<_xx_xx_x_x__x__xx_xx_xx.UpdateItem> _x_xxxx________x_x_xx___ = new List<_xx_xx_x_x__x__xx_xx_xx.UpdateItem>();
+        private List<_xx_xx_x_x__x__xx_xx_xx.LineRecord> _xx_x_x_x__xxx____x__xx_ = new List<_xx_xx_x_x__x__xx_xx_xx.LineRecord>();
         private Queue<_x__xxxxx__x__xx____x_> _xx_xxxxxxx_xxx_xxxxxx_ = new Queue<_x__xxxxx__x__xx____x_>();
-        private Dictionary<Guid, _xx_xx_x_x__x__xx_xx_xx._xx_xxxxxx_x__x__> _xx__x_xxxx_____xx_x_xx = new Dictionary<Guid, _xx_xx_x_x__x__xx_xx_xx._xx_xxxxxx_x__x__>();
+        private Dictionary<Guid, _xx_xx_x_x__x__xx_xx_xx.LineBlock> _xx__x_xxxx_____xx_x_xx = new Dictionary<Guid, _xx_xx_x_x__x__xx_xx_xx.LineBlock>();
 
         private Regex ___x____xxx__xxx_x_x__ = new Regex(string.Concat(new string[] { __xx_xx_x__xxx_x_xxx___("Î\u008AqiaJJ\u000FXF@,\"s", ""), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("íäµµ\u008F\u009C³Û\u009BdazvXt\u0015jjnc\t\u0007", ""), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("^!81c\u000EK[U6\u0015}$7\u001F\t/@Ýß¥¾Æú", "Èh0¡«\u0090òÝ`"), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("Ù\u00A0»°Ü\u008FÍÚÐ¬¸\u008Dâ\u0083±ÇÜ\u00A0]", "1õ>\u001FR@1êÈM"), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("", "ø.é\u0011\u000E"), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("", ""), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("\u0082Û", "") }));
 
@@ -98,9 +98,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// <summary>
         /// Called when this editor instance detects an update from the view model.
         /// </summary>
-        private void ____x___x_x_xxxx__x_xxx_(object sender, ______x_xx____xx_xxx__x e)
+        private void ____x___x_x_xxxx__x_xxx_(object sender, LineEventArgs e)
         {
-            if (____x___x_x_x____xxx____ == _x_x______x_x_xxx_x_x___.__xx_xxxxx_x_xxx___xxxx)
+            if (____x___x_x_x____xxx____ == TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
                 return;
             _xx_x__x___xxxxx___xxxx(e.___x_x_x_xx___x_xx_xx___, e._xxxx__xx____xx___xxx_x_);
         }
@@ -109,9 +109,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// Called when this editor instance detects an update from the view model.
         /// Deletions
         /// </summary>
-        private void _xxxx___xx_xx__x_____x_x(object sender, ______x_xx____xx_xxx__x e)
+        private void _xxxx___xx_xx__x_____x_x(object sender, LineEventArgs e)
         {
-            if (____x___x_x_x____xxx____ == _x_x______x_x_xxx_x_x___.__xx_xxxxx_x_xxx___xxxx)
+            if (____x___x_x_x____xxx____ == TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
                 return;
 
             for (int i = e.___x_x_x_xx___x_xx_xx___; i < e.___x_x_x_xx___x_xx_xx___ + e._xxxx__xx____xx___xxx_x_; i++)
@@ -133,9 +133,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// Called when this editor instance detects an update from the view model.
         /// Full updates
         /// </summary>
-        private void _xx__x_x_xxx____xxxx_(object sender, ______x_xx____xx_xxx__x e)
+        private void _xx__x_x_xxx____xxxx_(object sender, LineEventArgs e)
         {
-            if (____x___x_x_x____xxx____ == _x_x______x_x_xxx_x_x___.__xx_xxxxx_x_xxx___xxxx)
+            if (____x___x_x_x____xxx____ == TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
                 return;
 
             bool renumber = false;
@@ -153,15 +153,15 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             bool isNumbered = false;
             bool isBlock = false;
 
-            _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx update = __xxxxxx_xxxx__x_x__x(index);
+            _xx_xx_x_x__x__xx_xx_xx.UpdateItem update = __xxxxxx_xxxx__x_x__x(index);
             if (update != null)
             {
                 _x_xxxx________x_x_xx___.Add(update);
                 _____x_xx___x_xxxx__x_xx = true;
                 ____x_xx_x_x_xx_x_x__xxx = true;
-                isNumbered = update._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx._x________x_x_xx_x__x_xx;
-                isBlock = update._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx._x_xx_x__xxx__xx____xxx;
-                if (e.__x___xxxxxx___xxxxx__x == ______xxxxx___x_x____x_.__x__x_______x__x____xx)
+                isNumbered = update._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._x________x_x_xx_x__x_xx;
+                isBlock = update._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._x_xx_x__xxx__xx____xxx;
+                if (e.__x___xxxxxx___xxxxx__x == EditSource.__x__x_______x__x____xx)
                 {
                     if (isNumbered)
                     {
@@ -182,12 +182,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 if (renumber)
                 {
                     _x_x__x_xxxx___x_x__x__(renumberStart, ___xx__x_xxxxxx_________, _x_x___xx_x__xxxxx_x_,
-                        (range, length) => _xxx_x_x__x___xx_xx_x_(range, length, ______xxxxx___x_x____x_.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _),
-                        (range, text) => _x_x_xxxxx_xxx_x_x____xx(range, text, ______xxxxx___x_x____x_.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _, out _, false, false));
+                        (range, length) => _xxx_x_x__x___xx_xx_x_(range, length, EditSource.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _),
+                        (range, text) => _x_x_xxxxx_xxx_x_x____xx(range, text, EditSource.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _, out _, false, false));
                 }
             }
 
-            if (isBlock && e.__x___xxxxxx___xxxxx__x == ______xxxxx___x_x____x_.__x__x_______x__x____xx)
+            if (isBlock && e.__x___xxxxxx___xxxxx__x == EditSource.__x__x_______x__x____xx)
             {
                 string[] blockLines = MarkdownLineParser._x___x_x_x_xxx_x____x___(lines[0], false);
                 int[] lineOffsets = MarkdownLineParser.________xxx__xxxxxx__x(lines[0], false);
@@ -207,14 +207,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                                     {
                                         int[] starts = _xx_xxx__x_xx____x_x_x_(parts);
                                         ____xxx_xx__x_x__xxx____ target = new ____xxx_xx__x_x__xxx____(index, range.____x_xxx_xxxxx___xxxx__ + lineOffsets[lineIndex] + starts[range.__xx___x_x__x_x_xxxxx___]);
-                                        _xxx_x_x__x___xx_xx_x_(target, length, ______xxxxx___x_x____x_.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _);
+                                        _xxx_x_x__x___xx_xx_x_(target, length, EditSource.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _);
                                         parts[range.__xx___x_x__x_x_xxxxx___] = parts[range.__xx___x_x__x_x_xxxxx___].Remove(range.____x_xxx_xxxxx___xxxx__, length);
                                     },
                                     (range, text) =>
                                     {
                                         int[] starts = _xx_xxx__x_xx____x_x_x_(parts);
                                         ____xxx_xx__x_x__xxx____ target = new ____xxx_xx__x_x__xxx____(index, range.____x_xxx_xxxxx___xxxx__ + lineOffsets[lineIndex] + starts[range.__xx___x_x__x_x_xxxxx___]);
-                                        _x_x_xxxxx_xxx_x_x____xx(target, text, ______xxxxx___x_x____x_.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _, out _, false, false);
+                                        _x_x_xxxxx_xxx_x_x____xx(target, text, EditSource.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _, out _, false, false);
                                         parts[range.__xx___x_x__x_x_xxxxx___] = parts[range.__xx___x_x__x_x_xxxxx___].Insert(range.____x_xxx_xxxxx___xxxx__, text);
                                     });
                             }
@@ -299,7 +299,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         private void _x_xxx___xxxxx___x_xxx_()
         {
-            _x_xxxx________x_x_xx___.Sort((_xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx first, _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx second) => { return first.__x___x__x___x_xxxxxxx_ - second.__x___x__x___x_xxxxxxx_; });
+            _x_xxxx________x_x_xx___.Sort((_xx_xx_x_x__x__xx_xx_xx.UpdateItem first, _xx_xx_x_x__x__xx_xx_xx.UpdateItem second) => { return first.__x___x__x___x_xxxxxxx_ - second.__x___x__x___x_xxxxxxx_; });
             _____x_xx___x_xxxx__x_xx = false;
         }
 
@@ -313,26 +313,26 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             return text;
         }
 
-        private _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx __xxxxxx_xxxx__x_x__x(int index)
+        private _xx_xx_x_x__x__xx_xx_xx.UpdateItem __xxxxxx_xxxx__x_x__x(int index)
         {
             if (_x_x_xxx_x_____xx____xx)
                 return null;
 
             string text = _x__xx___x__xxxx___x_xx_(___xx__x_xxxxxx_________(index));
             if (MarkdownLineParser._x_xxx_xx_xx__x__x_xxxx(text))
-                return new _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx(_xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx._xx_xxxxx__x___xxxx__x_x, 0, index);
+                return new _xx_xx_x_x__x__xx_xx_xx.UpdateItem(_xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._xx_xxxxx__x___xxxx__x_x, 0, index);
             if (MarkdownLineParser._x____xxx___x_xxxx__x___(text))
-                return new _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx(_xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx._x________x_x_xx_x__x_xx, 0, index);
+                return new _xx_xx_x_x__x__xx_xx_xx.UpdateItem(_xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._x________x_x_xx_x__x_xx, 0, index);
 
             int level = MarkdownLineParser._xxxxx_x_x____xx_x_x_xx(text);
             if (level != 0)
-                return new _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx(_xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx.____xx_____x____xx_xx__, level, index);
+                return new _xx_xx_x_x__x__xx_xx_xx.UpdateItem(_xx_xx_x_x__x__xx_xx_xx.UpdateItemKind.____xx_____x____xx_xx__, level, index);
 
             if (MarkdownLineParser._xxxx____xx_xxx___xxx_xx(text, out int blockValue))
-                return new _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx(_xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx._x_xx_x__xxx__xx____xxx, blockValue, index);
+                return new _xx_xx_x_x__x__xx_xx_xx.UpdateItem(_xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._x_xx_x__xxx__xx____xxx, blockValue, index);
 
             if (_x__x_x___x_____xx_(text))
-                return new _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx(_xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx.__x_xx_x____xxx_xx____x, 0, index);
+                return new _xx_xx_x_x__x__xx_xx_xx.UpdateItem(_xx_xx_x_x__x__xx_xx_xx.UpdateItemKind.__x_xx_x____xxx_xx____x, 0, index);
 
             return null;
         }
@@ -344,14 +344,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             _x_xxxx___x_xxx__x_x_x_._x_x__xxx__x_____x__x_x_();
             _x_xxxx________x_x_xx___.Clear();
-            if (____x___x_x_x____xxx____ == _x_x______x_x_xxx_x_x___._xx__xxx__x__xx_x_xx_xx_)
+            if (____x___x_x_x____xxx____ == TextEditingMode._xx__xxx__x__xx_x_xx_xx_)
             {
                 for (int index = 0; index < _x_x___xx_x__xxxxx_x_;)
                 {
                     List<string> lines = __x_x_xx_xx_______xxxx__(index, out int blockStart);
                     if (blockStart != index)
                         throw new Exception(__xx_xx_x__xxx_x_xxx___("xT% 362E\t\u0001\u0008îú¯æüÖØÛ×§ç¢¼²\u0086\u0099", ""));
-                    _xx_xx_x_x__x__xx_xx_xx.___x___x_xx_x__xxxxx__xx update = __xxxxxx_xxxx__x_x__x(index);
+                    _xx_xx_x_x__x__xx_xx_xx.UpdateItem update = __xxxxxx_xxxx__x_x__x(index);
                     if (update != null)
                         _x_xxxx________x_x_xx___.Add(update);
                     index += lines.Count;
@@ -367,7 +367,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             {
                 if (_x_xxxx________x_x_xx___[i].__x___x__x___x_xxxxxxx_ == index)
                 {
-                    bool isLevel = _x_xxxx________x_x_xx___[i]._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.___x_____x_______x_x_xxx.____xx_____x____xx_xx__;
+                    bool isLevel = _x_xxxx________x_x_xx___[i]._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind.____xx_____x____xx_xx__;
                     _x_xxxx________x_x_xx___.Remove(_x_xxxx________x_x_xx___[i]);
                     removed = true;
                     if (!isLevel)

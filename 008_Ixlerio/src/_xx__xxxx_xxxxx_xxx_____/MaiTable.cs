@@ -129,7 +129,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
 
                         var pieces = new __xxxxxx_x________xx_x_<____x_x_xxx__xx_xxxx_x_>();
                         string[] parts;
-                        if(document.____x___x_x_x____xxx____ == Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___._xx__xxx__x__xx_x_xx_xx_)
+                        if(document.____x___x_x_x____xxx____ == Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode._xx__xxx__x__xx_x_xx_xx_)
                             parts = MarkdownRegexHelper.__xx__xxxx_x_x_____xx_x(MarkupSyntax._xx________xx_x_xx___x,cellText,1,-1);
                         else
                             parts = new string[] { cellText };

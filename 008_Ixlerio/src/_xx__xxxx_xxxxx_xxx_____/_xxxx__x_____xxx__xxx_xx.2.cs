@@ -6,13 +6,13 @@ using System.Diagnostics;
 using _xx_xx__x_xxxxxx_x_x = Ixlerio._x__xx__xx__x_x___xx_x_x._____xxxxxx__xx___xxx;
 using _x___xxxxxx___xx__x_ = Ixlerio._x__xx__xx__x_x___xx_x_x._x___xxxxxx___xx__x_;
 using _xx__x__x____x__x___xx = Ixlerio._x__xx__xx__x_x___xx_x_x._xx__x__x____x__x___xx;
-using ______x_xx____xx_xxx__x = Ixlerio._x__xx__xx__x_x___xx_x_x.______x_xx____xx_xxx__x;
+using LineEventArgs = Ixlerio._x__xx__xx__x_x___xx_x_x.LineEventArgs;
 using _x__xxxxx__x__xx____x_ = Ixlerio._x__xx__xx__x_x___xx_x_x._x__xxxxx__x__xx____x_;
 using ______xxxx_____x__x_x___x = Ixlerio._x__xx__xx__x_x___xx_x_x.______xxxx_____x__x_x___x;
 using __xx_x__xx_x_____xx = Ixlerio._x__xx__xx__x_x___xx_x_x.__xx_x__xx_x_____xx;
 using __xx___xx_xx_x_____x_xx = Ixlerio._x__xx__xx__x_x___xx_x_x.__xx___xx_xx_x_____x_xx;
 using _xx__x_xx_____xx_x___x_ = Ixlerio._x__xx__xx__x_x___xx_x_x._xx__x_xx_____xx_x___x_;
-using ___xx____xx__xx_x__x_xx_ = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx____xx__xx_x__x_xx_;
+using LineChangeKind = Ixlerio._x__xx__xx__x_x___xx_x_x.LineChangeKind;
 using ___xx____xxx___x_xx_x__x_ = Ixlerio._x__xx__xx__x_x___xx_x_x.___xx____xxx___x_xx_x__x_;
 using __xxxxxxxx__xx_____x__xx = Ixlerio._x__xx__xx__x_x___xx_x_x.__xxxxxxxx__xx_____x__xx;
 using __x__xxx_________x__x_xx = Ixlerio._x__xx__xx__x_x___xx_x_x.__x__xxx_________x__x_xx;
@@ -435,13 +435,13 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         /// index, and two others shift by a count, positive for one and negative for the other. The
         /// dirty flag is set for every change.
         /// </summary>
-        void _xx_xx_______x__xx__x__x(object __x_x_x___xxxx_____x___x, ______x_xx____xx_xxx__x __xx_x___xx_x_xx_x_xxxx) {
+        void _xx_xx_______x__xx__x__x(object __x_x_x___xxxx_____x___x, LineEventArgs __xx_x___xx_x_xx_x_xxxx) {
             if (_x_____xxxx_xxx_xxx____) {
-                if (__xx_x___xx_x_xx_x_xxxx._x_xx_x_xxxx_xx__xx___xx == ___xx____xx__xx_x__x_xx_._xxx_x___x__xx_____xx_x) {
+                if (__xx_x___xx_x_xx_x_xxxx._x_xx_x_xxxx_xx__xx___xx == LineChangeKind._xxx_x___x__xx_____xx_x) {
                     _xxx__x____x__xxx_x__x(__xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___);
-                } else if (__xx_x___xx_x_xx_x_xxxx._x_xx_x_xxxx_xx__xx___xx == ___xx____xx__xx_x__x_xx_._xxxxxx_x_____xxx___xx__) {
+                } else if (__xx_x___xx_x_xx_x_xxxx._x_xx_x_xxxx_xx__xx___xx == LineChangeKind._xxxxxx_x_____xxx___xx__) {
                     _xx__xxxxxx_xx__x____x(__xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___, __xx_x___xx_x_xx_x_xxxx._xxxx__xx____xx___xxx_x_);
-                } else if (__xx_x___xx_x_xx_x_xxxx._x_xx_x_xxxx_xx__xx___xx == ___xx____xx__xx_x__x_xx_.__x_____x____xxx___xxx__) {
+                } else if (__xx_x___xx_x_xx_x_xxxx._x_xx_x_xxxx_xx__xx___xx == LineChangeKind.__x_____x____xxx___xxx__) {
                     _xx__xxxxxx_xx__x____x(__xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___, -__xx_x___xx_x_xx_x_xxxx._xxxx__xx____xx___xxx_x_);
                 }
             }

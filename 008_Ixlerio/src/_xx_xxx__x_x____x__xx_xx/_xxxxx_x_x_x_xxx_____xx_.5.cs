@@ -266,7 +266,7 @@ public partial class _xxxxx_x_x_x_xxx_____xx_
 		return _xxxxxx_x_xxxxxx__xxxxxx(new __xxx__x_xxx__xxx__x___x(line, 0), column, true);
 	}
 	
-	public List<_xx_xx____x_xx__xx_x__x_> __x_x_x___xxx_xxxx(int __xxxx_____x__x__xxx_xx)
+	public List<VisibleChar> __x_x_x___xxx_xxxx(int __xxxx_____x__x__xxx_xx)
     {
         string line = _xxx_xxxxxxxxxx_xxxxxx_x(__xxxx_____x__x__xxx_xx);
         bool forceCode = _xxxx_x_____x_x__xxxxxx(__xxxx_____x__x__xxx_xx);
@@ -286,9 +286,9 @@ public partial class _xxxxx_x_x_x_xxx_____xx_
         return __x_x_x___xxx_xxxx(line, sectionType, markers);
     }
 
-    private List<_xxxxx_x_x_x_xxx_____xx_._xx_xx____x_xx__xx_x__x_> __x_x_x___xxx_xxxx(string ___xxxx__xxx_x_x_x_x___, _xx_____xxxx____xxxxx___ _x_xxx__xx_x___xxxx_x__, List<_x_xx_xxxx_____xx_xxx_xx> __x___x__x_xx_xx_xxx_xx_)
+    private List<_xxxxx_x_x_x_xxx_____xx_.VisibleChar> __x_x_x___xxx_xxxx(string ___xxxx__xxx_x_x_x_x___, _xx_____xxxx____xxxxx___ _x_xxx__xx_x___xxxx_x__, List<_x_xx_xxxx_____xx_xxx_xx> __x___x__x_xx_xx_xxx_xx_)
     {
-        var result = new List<_xx_xx____x_xx__xx_x__x_>();
+        var result = new List<VisibleChar>();
         __x___x__x_xx_xx_xxx_xx_ = __x___x__x_xx_xx_xxx_xx_.Where(item => ____x_xx___xx_x_xx__xxxx.Contains(item._xx_x_xx_x_xxx_x_____)).ToList();
         var added = new List<_x_xx_xxxx_____xx_xxx_xx>();
         foreach (_x_xx_xxxx_____xx_xxx_xx candidate in __x___x__x_xx_xx_xxx_xx_)
@@ -314,11 +314,11 @@ public partial class _xxxxx_x_x_x_xxx_____xx_
                 {
                     if (index == ___xxxx__xxx_x_x_x_x___.Length)
                     {
-                        result.Add(new _xx_xx____x_xx__xx_x__x_('\0', index));
+                        result.Add(new VisibleChar('\0', index));
                     }
                     else
                     {
-                        result.Add(new _xx_xx____x_xx__xx_x__x_(___xxxx__xxx_x_x_x_x___[index], index));
+                        result.Add(new VisibleChar(___xxxx__xxx_x_x_x_x___[index], index));
                     }
                 }
             }

@@ -334,11 +334,11 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 				_x_xxx_x__xx_x__x__x = ______xx___xx_xxx_x__x_;
 			}
 		}
-		public struct _xx_xx____x_xx__xx_x__x_
+		public struct VisibleChar
 		{
 			public readonly int _xx_xx______xxx___xx____;
 			public readonly char ___x_x_xxx__xx__xxxxx__;
-			internal _xx_xx____x_xx__xx_x__x_(char _xxx___xx__xxx____x__x__, int _x_xx_x_x____x_xx_____)
+			internal VisibleChar(char _xxx___xx__xxx____x__x__, int _x_xx_x_x____x_xx_____)
 			{
 				___x_x_xxx__xx__xxxxx__ = _xxx___xx__xxx____x__x__;
 				_xx_xx______xxx___xx____ = _x_xx_x_x____x_xx_____;

@@ -58,7 +58,7 @@ namespace WelreLio.Desktop
 
         private __xxx____x____xxxx______ colorPicker;
 
-        public Ixlerio._xx__xxxx_xxxxx_xxx_____._xxx__xxx_x__x_x_x_x__xx PreviewData
+        public Ixlerio._xx__xxxx_xxxxx_xxx_____.ExportColors PreviewData
         {
             get;
             private set;
@@ -123,11 +123,11 @@ namespace WelreLio.Desktop
             };
         }
 
-        public ColorThemeDialog(Ixlerio._xx__xxxx_xxxxx_xxx_____._xxx__xxx_x__x_x_x_x__xx previewData)
+        public ColorThemeDialog(Ixlerio._xx__xxxx_xxxxx_xxx_____.ExportColors previewData)
         {
             if (previewData == null)
             {
-                previewData = new Ixlerio._xx__xxxx_xxxxx_xxx_____._xxx__xxx_x__x_x_x_x__xx();
+                previewData = new Ixlerio._xx__xxxx_xxxxx_xxx_____.ExportColors();
             }
             PreviewData = previewData._x_x_xx_xxxxxxx_xx__xxxx();
             CurrentTheme = new Ixlerio._xx__xxxx_xxxxx_xxx_____._x_xx___xx_x_x__x______();

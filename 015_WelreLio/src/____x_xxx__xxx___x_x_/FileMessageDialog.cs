@@ -75,7 +75,7 @@ public class FileMessageDialog : _x___x___xx__xx__x_x__xx
 
 
 
-        _messageEditor = new _xxx_xxxxx_xx____x_x__xx(Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___.r_o, false, false, false);
+        _messageEditor = new _xxx_xxxxx_xx____x_x__xx(Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.r_o, false, false, false);
 
         _messageEditor.WidthRequest = 400;
         _messageEditor.HeightRequest = 200;

@@ -223,7 +223,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         protected static IxlerioWrapperWidget Current
             => HasCurrent ? ___xx____xxxxxx_xx_x__x.______x_x___xxxxxxx_xx__.___xx_x_xx____x_xxx_xx : null;
 
-        public IxlerioWrapperWidget(_x_xxxx_xxxx_xxx__xxx_x_ brain, _x___xxxxxx__xx_x_xx_x_x host, _x_x______x_x_xxx_x_x___ notesSource, Ixlerio.___x___x_x___xx__xx_xxx factory, bool isLocked, bool fullOpacity, bool showToolbar)
+        public IxlerioWrapperWidget(_x_xxxx_xxxx_xxx__xxx_x_ brain, _x___xxxxxx__xx_x_xx_x_x host, TextEditingMode notesSource, Ixlerio.___x___x_x___xx__xx_xxx factory, bool isLocked, bool fullOpacity, bool showToolbar)
         {
             _inputState = new ___xxx_xxxx____xx__x_x_();
 

@@ -406,7 +406,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
             if (_viewType == _xxxxxx___xxx____xx_x__x.__xx_xx_x_xxx________.___xxxxxxx______x_xx_x_x.MarkdownOnline || _viewType == _xxxxxx___xxx____xx_x__x.__xx_xx_x_xxx________.___xxxxxxx______x_xx_x_x.MarkdownOffline)
             {
-                Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___ mode = _contentPath.EndsWith(Decode("\u0083Ùß", "Ý*\t\u009CNí»¸å"), StringComparison.OrdinalIgnoreCase) ? Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___.Online : Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___.Offline;
+                Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode mode = _contentPath.EndsWith(Decode("\u0083Ùß", "Ý*\t\u009CNí»¸å"), StringComparison.OrdinalIgnoreCase) ? Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.Online : Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.Offline;
                 Ixlerio.___x___x_x___xx__xx_xxx theme = ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.______xx__x_xx______xx__ == Ixlerio.___x___x_x___xx__xx_xxx.Light ? Ixlerio.___x___x_x___xx__xx_xxx.Light : Ixlerio.___x___x_x___xx__xx_xxx.Dark;
                 MarkdownView = new _______x__xx_x_xx______x(_model.__xxxxxx_x_x__xxxx_x____, null, mode, theme, !_model.__xxxxxx_x_x__xxxx_x____._________xxxx____x_xxx_x(), false, !_model.___xx__x_xxx_xx____xx_xx);
                 MarkdownView._xx__xx_x_xx_xxxxxx__x_x(Attachment);

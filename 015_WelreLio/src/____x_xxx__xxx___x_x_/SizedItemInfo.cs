@@ -39,7 +39,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		{
 			this.owner = owner;
 			contentWidget = ___xx__x_x__x_______x._xx____x__xx_xx__xx__x.__xxxxx_xx_x__xx_xx__xx(Ixlerio.___x___x_x___xx__xx_xxx.Html, true, out contentView);
-			contentView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.____x___x_x_x____xxx____ = Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___.Automatic;
+			contentView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.____x___x_x_x____xxx____ = Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.Automatic;
 			contentView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.____x_____x__x____x___ = true;
 			contentView.__xxxxxx__x_xx_x_x___x_.__xx_____xxxx_x_xxx___x_ = true;
 			contentView.__xxxxxx__x_xx_x_x___x_.__x_xx___x__x_x__x__ = true;

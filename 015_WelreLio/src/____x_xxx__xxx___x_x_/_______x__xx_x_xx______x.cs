@@ -256,7 +256,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     return;
                 }
                 {
-                    Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx settings = new Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx((Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___)2, false);
+                    Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx settings = new Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx((Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode)2, false);
                     if (!link.EndsWith(______xx_x__x_xx_xxx__x("ñ", "\u00056uKÍN/·\u000F")))
                     {
                         link += ______xx_x__x_xx_xxx__x("©", "ø^Ç\u0084f\u0082l");
@@ -291,9 +291,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             this._x___x____xxx__x_x__x.__xxx_________xx_x__xx();
         }
 
-        public static void _x_x_xx___x_x_x__xxxx_x_(string content, string basePath, string outputPath, int width, int height, int page, byte background, out int result, float zoom, Ixlerio._xx__xxxx_xxxxx_xxx_____._xxx__xxx_x__x_x_x_x__xx handler)
+        public static void _x_x_xx___x_x_x__xxxx_x_(string content, string basePath, string outputPath, int width, int height, int page, byte background, out int result, float zoom, Ixlerio._xx__xxxx_xxxxx_xxx_____.ExportColors handler)
         {
-            Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx settings = new Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx((Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___)2, false);
+            Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx settings = new Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx((Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode)2, false);
             settings.__xx_x__x_xxx_x___x__xxx(settings.__x_x__xxx_xx_x_xx_, content);
             settings._xx_x_x_x_xxx_xx_x_xx__(settings.__x_x__xxx_xx_x_xx_, basePath);
             Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_x___x__x_xxx__x_ renderer = Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_x___x__x_xxx__x_.___x_x__xx_xx__xxxx_xxx(settings);
@@ -303,9 +303,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             renderer._x_xx_x____x_xxxx__x___x(outputPath, width, height, page, 1, background, out result, null);
         }
 
-        public static SkiaSharp.SKImage _xx_xx____x_xxxxxxx_x__x(string content, string basePath, int width, int height, int page, byte background, float zoom, float scale, Ixlerio._xx__xxxx_xxxxx_xxx_____._xxx__xxx_x__x_x_x_x__xx handler)
+        public static SkiaSharp.SKImage _xx_xx____x_xxxxxxx_x__x(string content, string basePath, int width, int height, int page, byte background, float zoom, float scale, Ixlerio._xx__xxxx_xxxxx_xxx_____.ExportColors handler)
         {
-            Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx settings = new Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx((Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___)2, false);
+            Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx settings = new Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx((Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode)2, false);
             settings.__xx_x__x_xxx_x___x__xxx(settings.__x_x__xxx_xx_x_xx_, content);
             settings._xx_x_x_x_xxx_xx_x_xx__(settings.__x_x__xxx_xx_x_xx_, basePath);
             Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_x___x__x_xxx__x_ renderer = Ixlerio._xx__xxxx_xxxxx_xxx_____.__x_x_x___x__x_xxx__x_.___x_x__xx_xx__xxxx_xxx(settings);

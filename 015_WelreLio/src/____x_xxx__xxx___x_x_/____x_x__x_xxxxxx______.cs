@@ -973,7 +973,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _kindView = new _xxx_xxxx__xx_xx___x( _kindImage, _xxx_xxxx__xx_xx___x.__x_x__x_xxxxx__xxxxx_x_._x______x_xx_xx__x_xx_x_ ) { MarginTop = 4, MarginBottom = 4 };
             _themedWidgets.Add( _kindView );
 
-            _nameEntry = new WelreLio.____x_xxx__xxx___x_x_.___xxx_x___xx__x__x__x__._xxx_xxxxx_xx____x_x__xx( Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___.DefaultPlaceholder, true, !IsEditable, true );
+            _nameEntry = new WelreLio.____x_xxx__xxx___x_x_.___xxx_x___xx__x__x__x__._xxx_xxxxx_xx____x_x__xx( Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.DefaultPlaceholder, true, !IsEditable, true );
 
             _fontSize = ( float ) System.Math.Max( 14, _fontSize );
             Xwt.Drawing.Font nameFont = Xwt.Drawing.Font.FromName( _fontName ).WithSize( _fontSize );
@@ -984,7 +984,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 UpdateHeight();
             } );
 
-            _labelEntry = new WelreLio.____x_xxx__xxx___x_x_.___xxx_x___xx__x__x__x__._xxx_xxxxx_xx____x_x__xx( Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___.DefaultPlaceholder, true, !IsEditable, true );
+            _labelEntry = new WelreLio.____x_xxx__xxx___x_x_.___xxx_x___xx__x__x__x__._xxx_xxxxx_xx____x_x__xx( Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.DefaultPlaceholder, true, !IsEditable, true );
             _labelEntry._x__x____x_xxxx__xx_x__x += new System.EventHandler<Ixlerio._x__xx__xx__x_x___xx_x_x._x__xxxxx__x__xx____x_>( ( object sender, Ixlerio._x__xx__xx__x_x___xx_x_x._x__xxxxx__x__xx____x_ e ) =>
             {
                 UpdateLabelButton();

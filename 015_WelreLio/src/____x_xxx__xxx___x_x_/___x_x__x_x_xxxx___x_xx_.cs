@@ -415,7 +415,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     
                     organizer._x__x_x____xxxx__x_xxxxx.__xxx__xx_x_x_x_xx_xxxx(
                         position.__xx___x_x__x_x_xxxxx___,
-                        Ixlerio.______xxxxx___x_x____x_._____x_____xx____xxx_x__x,
+                        Ixlerio.EditSource._____x_____xx____xxx_x__x,
                         organizer.____x_x______xxx____x_xx);
                 };
                 
@@ -433,7 +433,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     
                     organizer._x__x_x____xxxx__x_xxxxx.__xxx__xx_x_x_x_xx_xxxx(
                         position.__xx___x_x__x_x_xxxxx___,
-                        Ixlerio.______xxxxx___x_x____x_._____x_____xx____xxx_x__x,
+                        Ixlerio.EditSource._____x_____xx____xxx_x__x,
                         organizer.____x_x______xxx____x_xx);
                 };
                 

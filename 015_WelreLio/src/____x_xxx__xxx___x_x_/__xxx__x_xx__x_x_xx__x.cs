@@ -30,7 +30,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 		VBox previewBox;
 		VBox editorBox;
 
-		_xxx__xxx_x__x_x_x_x__xx colorContext;
+		ExportColors colorContext;
 
 		ListBox formatList;
 
@@ -61,7 +61,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 		public __xxx__x_xx__x_x_xx__x(
 			_x_xxxx_xxxx_xxx__xxx_x_ brain,
 			IReadOnlyList<System.Guid> thoughtIds,
-			_xxx__xxx_x__x_x_x_x__xx colorContext
+			ExportColors colorContext
 		) {
 			this.brain = brain;
 			this.thoughtIds = thoughtIds;
@@ -423,7 +423,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 				previewView.__xxxxxx__x_xx_x_x___x_.______xx___x_x____xxxx
 					(colorContext, ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__x____xxxxx_x___xxxx_);
 				previewView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.____x___x_x_x____xxx____
-					= Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___.PNG;
+					= Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.PNG;
 				previewView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.____x_____x__x____x___
 					= true;
 				previewView.__xxxxxx__x_xx_x_x___x_.__xx_____xxxx_x_xxx___x_
@@ -460,7 +460,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 				editorView.__xxxxxx__x_xx_x_x___x_.______xx___x_x____xxxx
 					(colorContext, ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__x____xxxxx_x___xxxx_);
 				editorView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.____x___x_x_x____xxx____
-					= Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___.SVG;
+					= Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.SVG;
 				editorView.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.____x_____x__x____x___
 					= true;
 				editorView.__xxxxxx__x_xx_x_x___x_.__xx_____xxxx_x_xxx___x_
@@ -654,7 +654,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 			_______x__xx_x_xx______x noteRenderer = null;
 
 			if (___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x._____xx____xxx___xxxx) {
-				noteRenderer = new _______x__xx_x_xx______x(brain, null, Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___.PNG,
+				noteRenderer = new _______x__xx_x_xx______x(brain, null, Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.PNG,
 					Ixlerio.___x___x_x___xx__xx_xxx.GraphvizDot, false, false, false);
 			}
 

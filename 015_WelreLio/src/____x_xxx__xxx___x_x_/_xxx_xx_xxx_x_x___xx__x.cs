@@ -214,7 +214,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             sideBox.PackStart(thoughtRadio);
             sideBox.PackStart(randomRadio);
             sideBox.PackStart(recentRadio);
-            searchBox = new ___xxx_x___xx__x__x__x__._xxx_xxxxx_xx____x_x__xx((Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___)1, true, false, true);
+            searchBox = new ___xxx_x___xx__x__x__x__._xxx_xxxxx_xx____x_x__xx((Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode)1, true, false, true);
             searchBox._xxx_xx_xxx___x_x___x_x = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", "W¥¬¶Y"), 0, false);
             searchBox._x__x____x_xxxx__xx_x__x += RefreshIcons;
             sideBox.PackStart(searchBox);

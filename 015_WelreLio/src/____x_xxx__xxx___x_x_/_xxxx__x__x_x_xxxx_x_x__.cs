@@ -503,7 +503,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             // Find
             findBox = new Xwt.HBox() { Spacing = 0, Visible = false };
-            findEntry = new ___xxx_x___xx__x__x__x__._xxx_xxxxx_xx____x_x__xx(Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___.PlainText, true, false, true)
+            findEntry = new ___xxx_x___xx__x__x__x__._xxx_xxxxx_xx____x_x__xx(Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.PlainText, true, false, true)
             {
                 MarginTop = HostPlatform._x___x__x_x___xx__x_x___ ? 5 : 2,
                 MarginBottom = HostPlatform._x___x__x_x___xx__x_x___ ? 2 : 0,
@@ -531,7 +531,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             // Replace
             replaceBox = new Xwt.HBox() { Spacing = 0, Visible = false };
-            replaceEntry = new ___xxx_x___xx__x__x__x__._xxx_xxxxx_xx____x_x__xx(Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___.PlainText, true, false, true)
+            replaceEntry = new ___xxx_x___xx__x__x__x__._xxx_xxxxx_xx____x_x__xx(Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.PlainText, true, false, true)
             {
                 MarginTop = HostPlatform._x___x__x_x___xx__x_x___ ? 5 : 2,
                 MarginLeft = 5,
@@ -1061,7 +1061,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
 
             List<Xwt.Widget> widgets;
-            if (___x__x____xx___x_xx___.____x___x_x_x____xxx____ == Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___.Markdown)
+            if (___x__x____xx___x_xx___.____x___x_x_x____xxx____ == Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.Markdown)
             {
                 if (___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.____x___x__x_xx_x_x___x)
                 {

@@ -54,7 +54,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 };
                 Widget = container;
 
-                videoControl = new WelreLio.____x_xxx__xxx___x_x_.___xxx_x___xx__x__x__x__._xxx_xxxxx_xx____x_x__xx(Ixlerio._x__xx__xx__x_x___xx_x_x._x_x______x_x_xxx_x_x___.AtomMinimal, false, true, false)
+                videoControl = new WelreLio.____x_xxx__xxx___x_x_.___xxx_x___xx__x__x__x__._xxx_xxxxx_xx____x_x__xx(Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.AtomMinimal, false, true, false)
                 {
                     BackgroundColor = ___xx_xx_____x_x__x_x.________xx_xxxxxxx_x_xx, MarginLeft = 60, MarginRight = 60, MarginTop = 60
                 };
