@@ -18,7 +18,7 @@ namespace Ixlerio
 {
     // For outside use
     public static class 
-    __x_x_xxxx__x____xxxx__
+    MarkdownEditorCore
     {
         static readonly ILogger _logger;
         public static HttpClient ___x__xxxx__x_____xxx_;
@@ -42,7 +42,7 @@ namespace Ixlerio
         static readonly string[] _mimeTypes;
 
         // For outside use
-        static __x_x_xxxx__x____xxxx__()
+        static MarkdownEditorCore()
         {
             // set up logger
             _logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x("");

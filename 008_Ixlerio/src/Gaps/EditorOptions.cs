@@ -1,10 +1,10 @@
-// Gap: the editor's static options, Ixlerio.____xxx___x____x___x_x, declared nowhere. The client settings (010) and
+// Gap: the editor's static options, Ixlerio.EditorOptions, declared nowhere. The client settings (010) and
 // the desktop start (015 DesktopApp) write them, the editor files read them; typed from those assignments and reads.
 // The member the client settings type with Ixlerio._xxxxxx_x_xx_xxxxx_xx__ (declared nowhere) is typed with the kind the other
 // client preferences version (010 ___xxxx____x___x___xx_x_/_x_xxx___x_x_xxx_xx_xx__.cs) stores at the same place, Ixlerio._x___xx___xxx_x__xxx_.
 namespace Ixlerio
 {
-    public static class ____xxx___x____x___x_x
+    public static class EditorOptions
     {
         public static string _x_x___xxx_xxxxxx_x__x__;
         public static float _xx_x__xx_xxxx_xx_xxx___;

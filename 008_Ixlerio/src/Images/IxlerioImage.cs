@@ -14,7 +14,7 @@ using CSharpMath.Structures;
 using ImageReference = Ixlerio._xx_xxx__x_x____x__xx_xx._xxx_x_x__x_x_x_x_x___x_;
 using ImageSources = Ixlerio._xx_xxx__x_x____x__xx_xx.___xxxx_xxx_xxx___x___x_;
 using MathSource = Ixlerio._xx_xxx__x_x____x__xx_xx.__xxxxx_xx___x__xxx;
-using ImageSettings = Ixlerio.____xxx___x____x___x_x;
+using ImageSettings = Ixlerio.EditorOptions;
 using BitmapHelper = WelreLio.SkiaCommon.SkiaBitmapDecoder;
 
 namespace Ixlerio.Images

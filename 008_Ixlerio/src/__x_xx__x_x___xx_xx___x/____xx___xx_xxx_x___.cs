@@ -46,7 +46,7 @@ namespace Ixlerio.__x_xx__x_x___xx_xx___x
         /// </summary>
         public static async Task ____xx_xxx_x_xxx____x__x(_xxx____xx_x_x_x_xxx__x_ ___x_xx_x__x__x_x__x_xxx)
         {
-            var path = ____xxx___x____x___x_x._x_xxx___xxx__x_xxx_;
+            var path = EditorOptions._x_xxx___xxx__x_xxx_;
             switch (___x_xx_x__x__x_x__x_xxx)
             {
                 case _xxx____xx_x_x_x_xxx__x_._x_x_x____x__xxx__x__x_x:

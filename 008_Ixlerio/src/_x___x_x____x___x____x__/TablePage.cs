@@ -239,7 +239,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                         string[] parts;
                         if (_document.___x_xx__xxxxxxx__xx_xx_ == ___xx_x___xx_xx___xx___._x__x_x____xx__x_x___x_x)
                         {
-                            parts = __x_x_xxxx__x____xxxx__._xx_xxxx_x_x_x___x____(____xxx_xx_____x_x_x_x__.__xx_xx_xxx_x__xx_x__x__, text, 1, -1);
+                            parts = MarkdownEditorCore._xx_xxxx_x_x_x___x____(____xxx_xx_____x_x_x_x__.__xx_xx_xxx_x__xx_x__x__, text, 1, -1);
                         }
                         else
                         {

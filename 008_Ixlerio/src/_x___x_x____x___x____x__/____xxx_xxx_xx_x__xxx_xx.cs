@@ -824,7 +824,7 @@ namespace Ixlerio._x___x_x____x___x____x__
 
                 // A count change applies the new offset after a delay, letting the canvas set
                 // settle first.
-                __x_x_xxxx__x____xxxx__.__xxx_xxxx_xxxxx_xx__(_xx_____x_x__x_x_xxx___x.__xx_xx__xx_xx__xx_x__x, () =>
+                MarkdownEditorCore.__xxx_xxxx_xxxxx_xx__(_xx_____x_x__x_x_xxx___x.__xx_xx__xx_xx__xx_x__x, () =>
                 {
                     _xx__xx_x_xx__xx__x__(canvasCount, _xx_____x_x__x_x_xxx___x.___xx_xx_xxx_x__x_x_xx);
                 });

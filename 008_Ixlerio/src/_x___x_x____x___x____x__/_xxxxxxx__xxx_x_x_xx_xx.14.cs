@@ -27,7 +27,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                 int endOffset = selection._xx_x_x_x_xxx____xx_____.__x__x___xxx_x_____xxx_ - blockOffset;
                 string script = blockText.Insert(endOffset, Ixlerio._x_x_xx__x__x_xxxxx___._xx__xx__x_xx__x___x_xx_._x____xx_x__xxxx__xxx___).Insert(startOffset, Ixlerio._x_x_xx__x__x_xxxxx___._xx__xx__x_xx__x___x_xx_.______xx_x__xxxxx_x___x_).Replace(blockMarker, "");
                 blockResult = null;
-                __x_x_xxxx__x____xxxx__._______xx_x_xx_x__x(script, true, new Action<IIxlerioOrganizer>((IIxlerioOrganizer organizer) =>
+                MarkdownEditorCore._______xx_x_xx_x__x(script, true, new Action<IIxlerioOrganizer>((IIxlerioOrganizer organizer) =>
                 {
                     organizer._xxx___x_xxxx_x__x__x_x_ = _xxxx___x__x__xx_xx._xxx___x_xxxx_x__x__x_x_;
                     string converted;
@@ -209,7 +209,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             string markup;
             try
             {
-                __x_x_xxxx__x____xxxx__.__x_xx_xxx__xxxxxx_xx__x(bitmap, filePath, _x_x_____xx__xx_x____x_x._xx____xx__x__xx_x____x, _x_x_____xx__xx_x____x_x.__xxxxxx__xx_xxxxxx_x_);
+                MarkdownEditorCore.__x_xx_xxx__xxxxxx_xx__x(bitmap, filePath, _x_x_____xx__xx_x____x_x._xx____xx__x__xx_x____x, _x_x_____xx__xx_x____x_x.__xxxxxx__xx_xxxxxx_x_);
             }
             catch (Exception ex)
             {
@@ -255,12 +255,12 @@ namespace Ixlerio._x___x_x____x___x____x__
             string converted;
             if (isPlain)
             {
-                converted = __x_x_xxxx__x____xxxx__._x__xx__x_xx__x__x__x__(text, true, false);
+                converted = MarkdownEditorCore._x__xx__x_xx__x__x__x__(text, true, false);
             }
             else
             {
                 converted = text;
-                cells = __x_x_xxxx__x____xxxx__.___xxx______x_xx_xx_x_xx(converted);
+                cells = MarkdownEditorCore.___xxx______x_xx_xx_x_xx(converted);
             }
             if (cells != null)
             {
@@ -284,7 +284,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             cells = null;
             if (_xxxx___x__x__xx_xx._xxx___x_xxxx_x__x__x_x_ && !onlyTableRows && ____xxx_x___x____x_x__._xxx__________xxxx_(_xxxx___x__x__xx_xx.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x))
             {
-                cells = __x_x_xxxx__x____xxxx__.___xxx______x_xx_xx_x_xx(text);
+                cells = MarkdownEditorCore.___xxx______x_xx_xx_x_xx(text);
             }
             if (cells != null)
             {

@@ -35,7 +35,7 @@ namespace Ixlerio._x___x_x____x___x____x__
 
             if (____xxx_x___x____x_x__._xxxxx__xxx_x____xx_xx_x &&
                 _xxxx___x__x__xx_xx.__x__xx_xx_xx________xx._xxx__x_xx__x__x__x_ &&
-                __x_x_xxxx__x____xxxx__._xx__xx_x___xx_xxx_xx_(link) &&
+                MarkdownEditorCore._xx__xx_x___xx_xxx_xx_(link) &&
                 _xxxx___x__x__xx_xx._____x_______x_______x_(
                     _xxxx___x__x__xx_xx.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x,
                     _xxxx___x__x__xx_xx.__x__xx_xx_xx________xx._xx_x_x_x_xxx____xx_____) &&
@@ -56,7 +56,7 @@ namespace Ixlerio._x___x_x____x___x____x__
 
             if (____xxx_x___x____x_x__._xxxxx__xxx_x____xx_xx_x &&
                 !_xxxx___x__x__xx_xx.__x__xx_xx_xx________xx._xxx__x_xx__x__x__x_ &&
-                __x_x_xxxx__x____xxxx__._xx__xx_x___xx_xxx_xx_(link) &&
+                MarkdownEditorCore._xx__xx_x___xx_xxx_xx_(link) &&
                 _x_x_____xx__xx_x____x_x._x_x_x_x_xx____xx_x_xx_x &&
                 items.Count == 1)
             {
@@ -93,7 +93,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                                 if (content != null && error == _x_x_x__x_xx_x___xx_x_x_("ðÿâêÐ\u0082Ñß", "") ||
                                     error == _x_x_x__x_xx_x___xx_x_x_("", ""))
                                 {
-                                    var summary = __x_x_xxxx__x____xxxx__._x_x__xx____xx__xx__x___(
+                                    var summary = MarkdownEditorCore._x_x__xx____xx__xx__x___(
                                         content);
 
                                     text =
@@ -144,20 +144,20 @@ namespace Ixlerio._x___x_x____x___x____x__
                     (index,
                         match) =>
                     {
-                        var found = __x_x_xxxx__x____xxxx__.__x_xx_____x_x___x_xxx(
+                        var found = MarkdownEditorCore.__x_xx_____x_x___x_xxx(
                             match,
                             out var suffix);
 
                         if (!found)
                         {
-                            found = __x_x_xxxx__x____xxxx__._xx_x____xx_x_xxx___xxx(
+                            found = MarkdownEditorCore._xx_x____xx_x_xxx___xxx(
                                 match,
                                 out suffix);
                         }
 
                         if (!found)
                         {
-                            found = __x_x_xxxx__x____xxxx__
+                            found = MarkdownEditorCore
                                 .___x_xx__x___xx_x__x_xx(
                                     match,
                                     1000,

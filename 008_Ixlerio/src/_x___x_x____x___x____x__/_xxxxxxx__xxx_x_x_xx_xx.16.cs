@@ -28,18 +28,18 @@ namespace Ixlerio._x___x_x____x___x____x__
                 if (_xxxx___x__x__xx_xx.__x___xxx___x________xx_)
                 {
                     string extension;
-                    isRemoteImage = __x_x_xxxx__x____xxxx__.__x_xx_____x_x___x_xxx(text, out extension);
+                    isRemoteImage = MarkdownEditorCore.__x_xx_____x_x___x_xxx(text, out extension);
                     if (!isRemoteImage)
                     {
-                        isRemoteImage = __x_x_xxxx__x____xxxx__._xx_x____xx_x_xxx___xxx(text, out extension);
+                        isRemoteImage = MarkdownEditorCore._xx_x____xx_x_xxx___xxx(text, out extension);
                     }
                     if (!isRemoteImage)
                     {
-                        isRemoteImage = __x_x_xxxx__x____xxxx__.___x_xx__x___xx_x__x_xx(text, 1000, out extension);
+                        isRemoteImage = MarkdownEditorCore.___x_xx__x___xx_x__x_xx(text, 1000, out extension);
                     }
                     if (!isRemoteImage)
                     {
-                        isLocalImage = __x_x_xxxx__x____xxxx__.__xx__x_x_xxx_x__xxxx_(text, out extension);
+                        isLocalImage = MarkdownEditorCore.__xx__x_x_xxx_x__xxxx_(text, out extension);
                     }
                     if (isRemoteImage || isLocalImage)
                     {
@@ -74,7 +74,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                     else
                     {
                         string dpbase64;
-                        if (__x_x_xxxx__x____xxxx__.__x__xxx_xxx___xxx_x(text, out dpbase64, out var data))
+                        if (MarkdownEditorCore.__x__xxx_xxx___xxx_x(text, out dpbase64, out var data))
                         {
                             isEmbeddedImage = true;
                             text = SaveEmbeddedImage(data, cgItem, extension);
@@ -158,7 +158,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                 }
                 text = _xxx___x_x_x_x_xx_x_xx_(text, cgItem);
             }
-            if (____xxx_x___x____x_x__._xxxxx__xxx_x____xx_xx_x && _xxxx___x__x__xx_xx.__x__xx_xx_xx________xx._xxx__x_xx__x__x__x_ && __x_x_xxxx__x____xxxx__._xx__xx_x___xx_xxx_xx_(text) && _xxxx___x__x__xx_xx._____x_______x_______x_(_xxxx___x__x__xx_xx.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x, _xxxx___x__x__xx_xx.__x__xx_xx_xx________xx._xx_x_x_x_xxx____xx_____))
+            if (____xxx_x___x____x_x__._xxxxx__xxx_x____xx_xx_x && _xxxx___x__x__xx_xx.__x__xx_xx_xx________xx._xxx__x_xx__x__x__x_ && MarkdownEditorCore._xx__xx_x___xx_xxx_xx_(text) && _xxxx___x__x__xx_xx._____x_______x_______x_(_xxxx___x__x__xx_xx.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x, _xxxx___x__x__xx_xx.__x__xx_xx_xx________xx._xx_x_x_x_xxx____xx_____))
             {
                 string file = _xxxx___x__x__xx_xx.__x___garvabex_x._____xx_xxxx_x_x__xx__xx(_xxxx___x__x__xx_xx.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x, _xxxx___x__x__xx_xx.__x__xx_xx_xx________xx._xx_x_x_x_xxx____xx_____, false);
                 string content = text;
@@ -167,7 +167,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                 return;
             }
             ____x_x_xxx_____xx(text, out var _, out var _);
-            if (!isRemoteImage && !isLocalImage && !isEmbeddedImage && !skip && __x_x_xxxx__x____xxxx__._xx__xx_x___xx_xxx_xx_(text) && _x_x_____xx__xx_x____x_x._x_x_x_x_xx____xx_x_xx_x)
+            if (!isRemoteImage && !isLocalImage && !isEmbeddedImage && !skip && MarkdownEditorCore._xx__xx_x___xx_xxx_xx_(text) && _x_x_____xx__xx_x____x_x._x_x_x_x_xx____xx_x_xx_x)
             {
                 Task.Run(delegate
                 {
@@ -181,7 +181,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                             string pageData = _xx_x_x___x__xx_x___x_.____x_xxx_x__x___xxxx_(text, out var errorMessage);
                             if ((pageData != null && errorMessage == _x_x_x__x_xx_x___xx_x_x_("", "")) || errorMessage == _x_x_x__x_xx_x___xx_x_x_("", "åÀ\u000E^ÅÝ#<]"))
                             {
-                                string pageInfo = __x_x_xxxx__x____xxxx__._x_x__xx____xx__xx__x___(pageData);
+                                string pageInfo = MarkdownEditorCore._x_x__xx____xx__xx__x___(pageData);
                                 replacement = _x_x_x__x_xx_x___xx_x_x_("\u001Fj\t", "\u001D;m~\\\u0003Y") + pageTitle + _x_x_x__x_xx_x___xx_x_x_("\u000Er", "") + pageInfo + _x_x_x__x_xx_x___xx_x_x_("\\!«", "wÍ!\u000Fü¤") + text + _x_x_x__x_xx_x___xx_x_x_("\u0098", "):^ï=");
                             }
                             ReplaceTextAt(cgItem.__x_x_xxx_x_xxxxx__x_xx, cgItem.__x__x___xxx_x_____xxx_, text, replacement);
@@ -277,7 +277,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             string targetPath = Path.Combine(rootFolder, relativePath);
             if (isRemoteImage)
             {
-                __x_x_xxxx__x____xxxx__._xx_xx_x_x_x_x__xxx_x_x(sourcePath, usePng: false, targetPath, delegate
+                MarkdownEditorCore._xx_xx_x_x_x_x__xxx_x_x(sourcePath, usePng: false, targetPath, delegate
                 {
                     Ixlerio._x_x_xx__x__x_xxxxx___._x_x_xx__xx_xxxxx_x_xxxx.__xx__xxxxxxxx__xxxxx.____x____xxxx_x__x_xx(relativePath, rootFolder)?._x_x__xxx__xxxxxx_xxx__(0);
                     onCopied?.Invoke(targetPath);
@@ -299,7 +299,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                         sourcePath = resolvedPath;
                     }
                 }
-                __x_x_xxxx__x____xxxx__.________x____x__xxxx_x_(sourcePath, targetPath, delegate
+                MarkdownEditorCore.________x____x__xxxx_x_(sourcePath, targetPath, delegate
                 {
                     Ixlerio._x_x_xx__x__x_xxxxx___._x_x_xx__xx_xxxxx_x_xxxx.__xx__xxxxxxxx__xxxxx.____x____xxxx_x__x_xx(relativePath, rootFolder)?._x_x__xxx__xxxxxx_xxx__(0);
                     onCopied?.Invoke(targetPath);

@@ -66,7 +66,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                 
                 if (____xxx_x___x____x_x__.___x_xx__xxxxxxx__xx_xx_ == Ixlerio._x_x_xx__x__x_xxxxx___.___xx_x___xx_xx___xx___._x__x_x____xx__x_x___x_x)
                 {
-                    pieces = __x_x_xxxx__x____xxxx__._xx_xxxx_x_x_x___x____(Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__.__xx_xx_xxx_x__xx_x__x__, cell, 1, -1);
+                    pieces = MarkdownEditorCore._xx_xxxx_x_x_x___x____(Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__.__xx_xx_xxx_x__xx_x__x__, cell, 1, -1);
                 }
                 else
                 {

@@ -117,7 +117,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             }
             else
             {
-                string shown = charCount == -1 ? __x_x_xxxx__x____xxxx__._xx__xxx_x____x_x__xxx(text) : __x_x_xxxx__x____xxxx__._xx__xxx_x____x_x__xxx(text.Substring(0, charCount));
+                string shown = charCount == -1 ? MarkdownEditorCore._xx__xxx_x____x_x__xxx(text) : MarkdownEditorCore._xx__xxx_x____x_x__xxx(text.Substring(0, charCount));
                 width = __x_x_x____xx_xxx_xx_xx_(shown, part, out isOffline, _x__x__x___x__x__x___xxx);
                 float padding = part._xx__xxx__x__xx_x_xx_xx * 2f;
                 if (charCount >= 0 && charCount < text.Length)

@@ -120,7 +120,7 @@ namespace Ixlerio._x___x_x____x___x____x__
 
 			// Start the fader.
 			____x_xx____xxxx___xx_xx = true;
-			__x_x_xxxx__x____xxxx__.__xxx_xxxx_xxxxx_xx__(duration, new Action(() =>
+			MarkdownEditorCore.__xxx_xxxx_xxxxx_xx__(duration, new Action(() =>
 			{
 				____xx__xxxx_xx_x__xx_x(0, true);
 				____x_xx____xxxx___xx_xx = false;
@@ -131,7 +131,7 @@ namespace Ixlerio._x___x_x____x___x____x__
 		{
 			// Start the fader.
 			_xxx__xx__xxxx__x_xxxx_ = true;
-			__x_x_xxxx__x____xxxx__.__xxx_xxxx_xxxxx_xx__(duration, new Action(() =>
+			MarkdownEditorCore.__xxx_xxxx_xxxxx_xx__(duration, new Action(() =>
 			{
 				____xx__xxxx_xx_x__xx_x(1, true);
 				_xxx__xx__xxxx__x_xxxx_ = false;

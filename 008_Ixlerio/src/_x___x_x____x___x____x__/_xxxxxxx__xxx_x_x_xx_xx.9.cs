@@ -86,7 +86,7 @@ namespace Ixlerio._x___x_x____x___x____x__ {
                                 text = text.Replace(Sheets._xx__xx__x_xx__x___x_xx_.______xx_x__xxxxx_x___x_, "");
                                 text = text.Replace(Sheets._xx__xx__x_xx__x___x_xx_._x____xx_x__xxxx__xxx___, "");
 
-                                __x_x_xxxx__x____xxxx__._______xx_x_xx_x__x(text, false, (organizer) => {
+                                MarkdownEditorCore._______xx_x_xx_x__x(text, false, (organizer) => {
                                     var cells = organizer.__xx_xxx__xx___xx_xx_x._x_xx_x____xx____xxxxxx(organizer.__xx_xxx__xx___xx_xx_x.___xxxxx__xxx_xx_xx___x(organizer.__x__xx_xx_xx________xx, false, false, false), !organizer.__x__xx_xx_xx________xx._xxx__x_xx__x__x__x_);
                                     Dictionary<_xx_xxxxx_x__xxx_xxxxxx, bool> states = organizer.__xx_xxx__xx___xx_xx_x.__x_xxxxxxx__xxxx_xxx___(cells, organizer.__x__xx_xx_xx________xx, null);
                                     isSet = states.ContainsKey(kind.Value) ? states[kind.Value] : false;
@@ -114,7 +114,7 @@ namespace Ixlerio._x___x_x____x___x____x__ {
                                 text = text.Insert(text.Length, Sheets._xx__xx__x_xx__x___x_xx_._x____xx_x__xxxx__xxx___);
                             }
                             text = Sheets.____xxx_xx_____x_x_x_x__.___xx__x_xx_x____x___x_(text, null);
-                            __x_x_xxxx__x____xxxx__._______xx_x_xx_x__x(text, isRound | isSquare, (organizer) => {
+                            MarkdownEditorCore._______xx_x_xx_x__x(text, isRound | isSquare, (organizer) => {
                                 action(organizer, isSet);
                                 var t = organizer.__x___garvabex_x._x_x__x_x_xx_x___x__x__(organizer.__x___garvabex_x._x___x___x____x_x__x_x)
                                 .Replace(_x_x_x__x_xx_x___xx_x_x_("\u0017", ""), Sheets.____xxx_xx_____x_x_x_x__.___xxxxx____xxxxx___x_x_);

@@ -504,7 +504,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             do
             {
                 _x_x____xx__xxx__x_____x.____xx_xxx_xx_x__x_xx_x_ =
-                    __x_x_xxxx__x____xxxx__._xx___xxxxx__xxxx_x___x(remaining);
+                    MarkdownEditorCore._xx___xxxxx__xxxx_x___x(remaining);
                 _x_x____xx__xxx__x_____x._x___x_x_x__x_______ =
                     _xx___x_xx_x_x__xxxxxxx._x__xx___x__x___x(startPosition, consumed);
 
@@ -578,7 +578,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                 lines.Add(_x_x____xx_xxx_xx__x);
                 // The line is cut from the original text by the total consumed so far, so
                 // positions stay measured against the full string.
-                remaining = __x_x_xxxx__x____xxxx__._xx___xxxxx__xxxx_x___x(text.Substring(consumed));
+                remaining = MarkdownEditorCore._xx___xxxxx__xxxx_x___x(text.Substring(consumed));
             } while (remaining.Length > 0 && !_xxx_x_xxxxx__x__x__xx);
 
             return lines;

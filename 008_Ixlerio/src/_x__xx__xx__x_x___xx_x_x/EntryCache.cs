@@ -68,7 +68,7 @@ public class EntryCache
                     {
                         foreach (Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx entry in _entries.Values)
                         {
-                            if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ > Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
+                            if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ > Ixlerio.EditorOptions.____x__xx_xxx__xx__xxx_)
                             {
                                 entry.__xxxxxx_xx___x__x_x____(false);
                             }

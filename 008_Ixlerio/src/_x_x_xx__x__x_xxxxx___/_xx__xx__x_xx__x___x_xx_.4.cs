@@ -78,7 +78,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
                             }
                             if (curLevel == indentLevel)
                             {
-                                curText = __x_x_xxxx__x____xxxx__.___xx_xxxxx_xx_xx__x_xx_(curText);
+                                curText = MarkdownEditorCore.___xx_xxxxx_xx_xx__x_xx_(curText);
                                 curText = __x_x_xxx_xxxx_xx__x__x_("uL", "D\nIÇÍ8X") + curText.Trim() + __x_x_xxx_xxxx_xx__x__x_("\u008B\u0082", "ãùzIÑù:\u0099H×ä[");
                             }
                             

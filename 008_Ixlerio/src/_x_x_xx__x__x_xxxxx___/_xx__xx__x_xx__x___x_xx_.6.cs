@@ -263,9 +263,9 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
                             }
 
                             var linked = false;
-                            var firstMatches = __x_x_xxxx__x____xxxx__._xx_x__x_x__x_xxx__x_.Matches(line);
-                            var secondMatches = __x_x_xxxx__x____xxxx__.__x__xx___xxxx___x__x_xx.Matches(line);
-                            var thirdMatches = __x_x_xxxx__x____xxxx__._xxxxxx___x___x_xxx____x.Matches(line);
+                            var firstMatches = MarkdownEditorCore._xx_x__x_x__x_xxx__x_.Matches(line);
+                            var secondMatches = MarkdownEditorCore.__x__xx___xxxx___x__x_xx.Matches(line);
+                            var thirdMatches = MarkdownEditorCore._xxxxxx___x___x_xxx____x.Matches(line);
 
                             if (firstMatches.Count > 0 || secondMatches.Count > 0 || thirdMatches.Count > 0)
                             {
@@ -275,7 +275,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
                                 {
                                     var word = ____xxx_xx_____x_x_x_x__._x___x_xxx____xxxxxxx_x(words[i]);
 
-                                    if (__x_x_xxxx__x____xxxx__._x_xx____xxx_x___xx_(__x_x_xxxx__x____xxxx__._xx_x__x_x__x_xxx__x_, word))
+                                    if (MarkdownEditorCore._x_xx____xxx_x___xx_(MarkdownEditorCore._xx_x__x_x__x_xxx__x_, word))
                                     {
                                         words[i] = __x_x_xxx_xxxx_xx__x__x_("Ó", "")
                                             + word
@@ -285,7 +285,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
                                         linked = true;
                                     }
 
-                                    if (__x_x_xxxx__x____xxxx__._x_xx____xxx_x___xx_(__x_x_xxxx__x____xxxx__.__x__xx___xxxx___x__x_xx, word))
+                                    if (MarkdownEditorCore._x_xx____xxx_x___xx_(MarkdownEditorCore.__x__xx___xxxx___x__x_xx, word))
                                     {
                                         words[i] = __x_x_xxx_xxxx_xx__x__x_("·", "øw\u0092éK£ÁR")
                                             + word
@@ -295,7 +295,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
                                         linked = true;
                                     }
 
-                                    if (__x_x_xxxx__x____xxxx__._x_xx____xxx_x___xx_(__x_x_xxxx__x____xxxx__._xxxxxx___x___x_xxx____x, word))
+                                    if (MarkdownEditorCore._x_xx____xxx_x___xx_(MarkdownEditorCore._xxxxxx___x___x_xxx____x, word))
                                     {
                                         words[i] = __x_x_xxx_xxxx_xx__x__x_("\u008E", "EHâeíæ\u008B")
                                             + word

@@ -251,7 +251,7 @@ public static class HtmlMarkdownConverter
         markdownStringWithAllVariables = TrimMatches(markdownStringWithAllVariables);
         markdownStringWithAllVariables =
             markdownStringWithAllVariables.Replace(Decode("ëâåÛÐ(\u0006", "<¬²F±¤w5¦M"), Decode("\u0088\u0083½º³¯", "ÃÓ§C±¸=\u0016È@"));
-        if (stripDivs && ____xxx___x____x___x_x.____xx__xx_xx__x__x_)
+        if (stripDivs && EditorOptions.____xx__xx_xx__x__x_)
         {
             markdownStringWithAllVariables = markdownStringWithAllVariables.Replace(Decode("\u009D\u0094", "\u0016OVÛ*A\u0091Í"),
                 Decode("\u0008", "\u008B\u000B\"I»\u0097"));

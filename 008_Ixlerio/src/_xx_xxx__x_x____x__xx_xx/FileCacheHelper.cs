@@ -71,7 +71,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                         {
                             foreach (var entry in cache.Values)
                             {
-                                if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ > ____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
+                                if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ > EditorOptions.____x__xx_xxx__xx__xxx_)
                                 {
                                     entry.__xxxxxx_xx___x__x_x____(false);
                                 }

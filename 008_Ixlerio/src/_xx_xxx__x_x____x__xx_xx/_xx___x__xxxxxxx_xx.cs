@@ -474,7 +474,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
             bool isRaster) {
             var ratio = AspectRatio(width, height);
             var result = (int) Math.Floor(available / ratio);
-            if (____xxx___x____x___x_x.___x_x___xx___x___xx____ &&
+            if (EditorOptions.___x_x___xx___x___xx____ &&
                 available < result) {
                 result = (int) available;
             }

@@ -262,7 +262,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                     extraIndent = -1;
                 }
                 bool numbered = _____x_x__xx_x__xxx_xx__.__xxxx________xxx__x__(text, out listNumber);
-                if (____xxx___x____x___x_x._xxx_xxx_x_xx_x____x_x)
+                if (EditorOptions._xxx_xxx_x_xx_x____x_x)
                 {
                     numbered = false;
                 }
@@ -295,7 +295,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                         }
                         leadingSpaces++;
                     }
-                    extraIndent += leadingSpaces / ____xxx___x____x___x_x._x_x____x_xxxxxxxxx_x_;
+                    extraIndent += leadingSpaces / EditorOptions._x_x____x_xxxxxxxxx_x_;
                 }
                 if (bulletOffset > 0)
                 {

@@ -141,7 +141,7 @@ public partial class _xxxxx_x_x_x_xxx_____xx_
             {
                 if (mode == _xxxxx_xxxx__xxx_xx_xx_._xx__xx___x__xx_xx_x__x_)
                 {
-                    if (____xxx___x____x___x_x._x__xx____x_x_xx_x___x__)
+                    if (EditorOptions._x__xx____x_x_xx_x___x__)
                     {
                         return _____x_x__xx_x__xxx_xx__._xxx__xxx_xx_xxx_x_xx_;
                     }

@@ -36,7 +36,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
       var result = _xxxxxx_x_xxxxxx__xxxxxx(new __xxx__x_xxx__xxx__x___x(position.__xxx_x___x____x_xxxx, 0), position._____x_x_xx____x____x___, true);
       var lineText = _xxx_xxxxxxxxxx_xxxxxx_x(result.__xxx_x___x____x_xxxx);
       bool isPlainLine = _xxxx_x_____x_x__xxxxxx(position.__xxx_x___x____x_xxxx) || _____x_x__xx_x__xxx_xx__.____xxx_x_xx___xxx_xx(lineText);
-      if (!____xxx___x____x___x_x.__xxxx_xx_x_x_x__x____xx) {
+      if (!EditorOptions.__xxxx_xx_x_x_x__x____xx) {
         int indent = _____x_x__xx_x__xxx_xx__.____x_xxx___x_xx_xx___xx(lineText);
         if (indent > result._____x_x_xx____x____x___) {
           if (direction == _x_x__xx__xxxxx_____x__x._x_xx_____xx___x_xxx_x_ && result.__xxx_x___x____x_xxxx > 0) {

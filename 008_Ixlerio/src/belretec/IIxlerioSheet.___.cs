@@ -189,7 +189,7 @@ namespace Ixlerio.belretec
             }
 
 
-            if (____xxx___x____x___x_x._x_x__x___xxx____x__xx)
+            if (EditorOptions._x_x__x___xxx____x__xx)
             {
                 _x_x____x_xx_xx___xxxx_(______x_xx____xxx_x__x_x, false, true);
             }

@@ -152,8 +152,8 @@ namespace Ixlerio.belretec
 						}
 
 						var extension = System.IO.Path.GetExtension(sourcePath);
-						System.IO.Directory.CreateDirectory(____xxx___x____x___x_x._xx_x_xxx_xx_x___xx__x);
-						var targetPath = System.IO.Path.Combine(____xxx___x____x___x_x._xx_x_xxx_xx_x___xx__x, Guid.NewGuid().ToString() + extension);
+						System.IO.Directory.CreateDirectory(EditorOptions._xx_x_xxx_xx_x___xx__x);
+						var targetPath = System.IO.Path.Combine(EditorOptions._xx_x_xxx_xx_x___xx__x, Guid.NewGuid().ToString() + extension);
 						System.IO.File.Copy(sourcePath, targetPath);
 
 						image.__x_x_x___xx_x_xxx_xx = targetPath + suffix;

@@ -7,7 +7,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
 	public class _x_x__x_xx_xxx__xxxxxxxx : _xxxxx_xxxx__xxxx_xxxx
 	{
 
-        public string _x___xxx_xxxxxx_xx_x___x { get { return _x_x_x__x_xx______xxx_xx<string>(Key024); } set { ___x___x_xxx_x_x___xxx(Key024, value); Ixlerio.____xxx___x____x___x_x._x_x___xxx_xxxxxx_x__x__ = value; }}
+        public string _x___xxx_xxxxxx_xx_x___x { get { return _x_x_x__x_xx______xxx_xx<string>(Key024); } set { ___x___x_xxx_x_x___xxx(Key024, value); Ixlerio.EditorOptions._x_x___xxx_xxxxxx_x__x__ = value; }}
         public string _x______xxx_x_x___xx { get { return _x_x_x__x_xx______xxx_xx<string>(Key025); } set { ___x___x_xxx_x_x___xxx(Key025, value); }}
         public WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.___x__x____xxxxxxxx_xx__ _xxxxx____xxx_xxx_x__xxx { get { return _x_x_x__x_xx______xxx_xx<WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.___x__x____xxxxxxxx_xx__>(Key026); } set { ___x___x_xxx_x_x___xxx(Key026, value); }}
 
@@ -163,12 +163,12 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
 		public bool _______x_x____x________x { get { return _x_x_x__x_xx______xxx_xx<bool>(Key103); } set { ___x___x_xxx_x_x___xxx(Key103, value);	}}
 		public float _x__x__xxxx_xx__x_xxxxxx { get { return _x_x_x__x_xx______xxx_xx<float>(Key097); } set { ___x___x_xxx_x_x___xxx(Key097, value);	}}
 		public Ixlerio._xxxx__x_x_x_x____x_xxx_ _xx_xxxx_x_x_x_________ { get { return _x_x_x__x_xx______xxx_xx<Ixlerio._xxxx__x_x_x_x____x_xxx_>(Key102); } set { ___x___x_xxx_x_x___xxx(Key102, value);	}}
-		public bool __xx__x_ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key098); } set { ___x___x_xxx_x_x___xxx(Key098, value); Ixlerio.____xxx___x____x___x_x._x__xx____x_x_xx_x___x__ = value; }}
-		public bool __xxxxxx__xx__xx____xx__ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key099); } set { ___x___x_xxx_x_x___xxx(Key099, value); Ixlerio.____xxx___x____x___x_x._xx______xx______xxxx___ = value; }}
+		public bool __xx__x_ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key098); } set { ___x___x_xxx_x_x___xxx(Key098, value); Ixlerio.EditorOptions._x__xx____x_x_xx_x___x__ = value; }}
+		public bool __xxxxxx__xx__xx____xx__ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key099); } set { ___x___x_xxx_x_x___xxx(Key099, value); Ixlerio.EditorOptions._xx______xx______xxxx___ = value; }}
 		public bool __xxx__xx__x__xx__xx__x_ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key100); } set { ___x___x_xxx_x_x___xxx(Key100, value);	}}
-		public bool ____xx__x_xxxxxx__x_xxxx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key101); } set { ___x___x_xxx_x_x___xxx(Key101, value); Ixlerio.____xxx___x____x___x_x._x_x___xxx_x_x__x_xx_x_ = value; }}
-		public bool ___xx_x_xxx_x__x__xxx___ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key093); } set { ___x___x_xxx_x_x___xxx(Key093, value); Ixlerio.____xxx___x____x___x_x.____x_______xx__xxx_x_xx = value; }}
-		public bool _xxxx_x__x________x__xx_ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key106); } set { ___x___x_xxx_x_x___xxx(Key106, value); Ixlerio.____xxx___x____x___x_x.___xxxx_xx_____xxx__x_x_ = value; }}
+		public bool ____xx__x_xxxxxx__x_xxxx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key101); } set { ___x___x_xxx_x_x___xxx(Key101, value); Ixlerio.EditorOptions._x_x___xxx_x_x__x_xx_x_ = value; }}
+		public bool ___xx_x_xxx_x__x__xxx___ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key093); } set { ___x___x_xxx_x_x___xxx(Key093, value); Ixlerio.EditorOptions.____x_______xx__xxx_x_xx = value; }}
+		public bool _xxxx_x__x________x__xx_ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key106); } set { ___x___x_xxx_x_x___xxx(Key106, value); Ixlerio.EditorOptions.___xxxx_xx_____xxx__x_x_ = value; }}
 		public bool __x_xxx_xxxx__x___x_xxx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key107); } set { ___x___x_xxx_x_x___xxx(Key107, value);	}}
 		public bool _xxxx_xx__x_xx__x__xxx_ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key108); } set { ___x___x_xxx_x_x___xxx(Key108, value);	}}
 		public bool _x____xxx_x___x_x_x__x__ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key094); } set { ___x___x_xxx_x_x___xxx(Key094, value);	}}
@@ -183,15 +183,15 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
 		public bool ___xxxxxxxx__x_xxxx_xx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key086); } set { ___x___x_xxx_x_x___xxx(Key086, value);	}}
 		public bool _x___xx_x_____x_x_x_x___ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key087); } set { ___x___x_xxx_x_x___xxx(Key087, value);	}}
 		public bool _xx_x___xx__x_xxx_xx__x_ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key088); } set { ___x___x_xxx_x_x___xxx(Key088, value);	}}
-		public bool _________xx_______x_x_x_ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key089); } set { ___x___x_xxx_x_x___xxx(Key089, value); Ixlerio.____xxx___x____x___x_x._xxx__xxxxxxxx_xxxxxx_x = value; }}
-		public bool ___x__x_xx__xxx__xx_x_xx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key090); } set { ___x___x_xxx_x_x___xxx(Key090, value); Ixlerio.____xxx___x____x___x_x._x__xx_xx___x______x_x_ = value; }}
+		public bool _________xx_______x_x_x_ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key089); } set { ___x___x_xxx_x_x___xxx(Key089, value); Ixlerio.EditorOptions._xxx__xxxxxxxx_xxxxxx_x = value; }}
+		public bool ___x__x_xx__xxx__xx_x_xx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key090); } set { ___x___x_xxx_x_x___xxx(Key090, value); Ixlerio.EditorOptions._x__xx_xx___x______x_x_ = value; }}
 		public bool __x_xxxx__x___x_xxxxx___ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key076); } set { ___x___x_xxx_x_x___xxx(Key076, value);	}}
 		public bool ___xxxxx_xx____x_xx_x_xx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key077); } set { ___x___x_xxx_x_x___xxx(Key077, value);	}}
 		public bool _x__x__x_xx__xx__xx_xx__ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key078); } set { ___x___x_xxx_x_x___xxx(Key078, value);	}}
 		public bool _xxx_xx________xxxx_x_x { get { return _x_x_x__x_xx______xxx_xx<bool>(Key079); } set { ___x___x_xxx_x_x___xxx(Key079, value);	}}
-		public bool __xxx___x_____xxxx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key091); } set { ___x___x_xxx_x_x___xxx(Key091, value); Ixlerio.____xxx___x____x___x_x._xx____xx_xx_x__x____xxx = value; }}
-		public bool _xx__x___xx_xx__x_xx___ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key092); } set { ___x___x_xxx_x_x___xxx(Key092, value); Ixlerio.____xxx___x____x___x_x.___x__x_____x__x_xxx____ = value; }}
-		public float _x___xx__x___x_xx___x___ { get { return _x_x_x__x_xx______xxx_xx<float>(Key059); } set { ___x___x_xxx_x_x___xxx(Key059, value); Ixlerio.____xxx___x____x___x_x._xx_x__xx_xxxx_xx_xxx___ = value; }}
+		public bool __xxx___x_____xxxx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key091); } set { ___x___x_xxx_x_x___xxx(Key091, value); Ixlerio.EditorOptions._xx____xx_xx_x__x____xxx = value; }}
+		public bool _xx__x___xx_xx__x_xx___ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key092); } set { ___x___x_xxx_x_x___xxx(Key092, value); Ixlerio.EditorOptions.___x__x_____x__x_xxx____ = value; }}
+		public float _x___xx__x___x_xx___x___ { get { return _x_x_x__x_xx______xxx_xx<float>(Key059); } set { ___x___x_xxx_x_x___xxx(Key059, value); Ixlerio.EditorOptions._xx_x__xx_xxxx_xx_xxx___ = value; }}
 		public int __x___x_x_x_x____x_x_x_ { get { return _x_x_x__x_xx______xxx_xx<int>(Key060); } set { ___x___x_xxx_x_x___xxx(Key060, value);	}}
 		public double __x_xx_x_xx__x_xxxxx__x { get { return _x_x_x__x_xx______xxx_xx<double>(Key061); } set { ___x___x_xxx_x_x___xxx(Key061, value);	}}
 		public bool __xxx_xxx_xx_____x___x_x { get { return _x_x_x__x_xx______xxx_xx<bool>(Key062); } set { ___x___x_xxx_x_x___xxx(Key062, value);	}}
@@ -206,8 +206,8 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
 		public bool _x_x_x_xxxx____xxx_x { get { return _x_x_x__x_xx______xxx_xx<bool>(Key071); } set { ___x___x_xxx_x_x___xxx(Key071, value);	}}
 		public bool __x_x_xxx___x_xxx_xx_xx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key072); } set { ___x___x_xxx_x_x___xxx(Key072, value);	}}
 		public bool _x____xx__x_xxxx_x_xx_x { get { return _x_x_x__x_xx______xxx_xx<bool>(Key073); } set { ___x___x_xxx_x_x___xxx(Key073, value);	}}
-		public bool _x_x___xxx_xx__xx_______ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key074); } set { ___x___x_xxx_x_x___xxx(Key074, value); Ixlerio.____xxx___x____x___x_x._xxxxx_xx_x_x_x_xxxx_xxx = value; Ixlerio.____xxx___x____x___x_x._x_x__x___xxx____x__xx = value; }}
-		public bool _xx__xxx___x___x___x { get { return _x_x_x__x_xx______xxx_xx<bool>(Key075); } set { ___x___x_xxx_x_x___xxx(Key075, value); Ixlerio.____xxx___x____x___x_x.____x__x_xx____xxx___xxx = value; }}
+		public bool _x_x___xxx_xx__xx_______ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key074); } set { ___x___x_xxx_x_x___xxx(Key074, value); Ixlerio.EditorOptions._xxxxx_xx_x_x_x_xxxx_xxx = value; Ixlerio.EditorOptions._x_x__x___xxx____x__xx = value; }}
+		public bool _xx__xxx___x___x___x { get { return _x_x_x__x_xx______xxx_xx<bool>(Key075); } set { ___x___x_xxx_x_x___xxx(Key075, value); Ixlerio.EditorOptions.____x__x_xx____xxx___xxx = value; }}
 		public bool _xxx_xxx__x_xxx_xx__xxx_ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key028); } set { ___x___x_xxx_x_x___xxx(Key028, value);	}}
 		public string _xxx___xxxxx_xx_x______ { get { return _x_x_x__x_xx______xxx_xx<string>(Key058); } set { ___x___x_xxx_x_x___xxx(Key058, value);	}}
 		public bool __xxxxxx_xx__x_xxx__x_xx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key057); } set { ___x___x_xxx_x_x___xxx(Key057, value);	}}
@@ -215,7 +215,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
 		public bool _x__xxxxx_x___x_x_____xx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key054); } set { ___x___x_xxx_x_x___xxx(Key054, value);	}}
 		public bool ___xxx__x____x__x__xx__ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key055); } set { ___x___x_xxx_x_x___xxx(Key055, value);	}}
 		public string ___xxx_x__xx_xx_____x { get { return _x_x_x__x_xx______xxx_xx<string>(Key056); } set { ___x___x_xxx_x_x___xxx(Key056, value);	}}
-		public bool _x_x__xxxxx_x__xx_xx_xx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key052); } set { ___x___x_xxx_x_x___xxx(Key052, value); Ixlerio.____xxx___x____x___x_x._x_xx__xx_x____x_x_x_xxx = value; }}
+		public bool _x_x__xxxxx_x__xx_xx_xx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key052); } set { ___x___x_xxx_x_x___xxx(Key052, value); Ixlerio.EditorOptions._x_xx__xx_x____x_x_x_xxx = value; }}
 		public bool __xxxx_______xxx__xxxx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key031); } set { ___x___x_xxx_x_x___xxx(Key031, value);	}}
 		public bool __xx_x_x___x_xxx____xx { get { return _x_x_x__x_xx______xxx_xx<bool>(Key032); } set { ___x___x_xxx_x_x___xxx(Key032, value);	}}
 		public bool ___xx____x_xx_x___x__ { get { return _x_x_x__x_xx______xxx_xx<bool>(Key033); } set { ___x___x_xxx_x_x___xxx(Key033, value);	}}
@@ -238,7 +238,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
 		public _x___xx_xx__xxx__xx__xx __xx_x_xx__xx____xx_x_ { get { return _cachedModeA; } set { _cachedModeA = value; ___x___x_xxx_x_x___xxx(Key045, value); }}
 		public _xx_xxx_x__xxx__x_x_xxx _xx_xx____xx____xxx_x_ { get { return _cachedKindA; } set { _cachedKindA = value; ___x___x_xxx_x_x___xxx(Key046, value); }}
 		public __xx__x_xxx___xxxxxxx_x _x___xxx_x_xx__x_xxxx___ { get { return _cachedModeB; } set { _cachedModeB = value; ___x___x_xxx_x_x___xxx(Key048, value); }}
-		public Ixlerio._xxxxxx_x_xx_xxxxx_xx__ _x_x_x_xxxxxxxx_____xx__ { get { return _cachedIxlerioValue; } set { _cachedIxlerioValue = value; ___x___x_xxx_x_x___xxx(Key049, value); Ixlerio.____xxx___x____x___x_x._xx_x___xxxxxxx_xxxx_xxx = value; }}
+		public Ixlerio._xxxxxx_x_xx_xxxxx_xx__ _x_x_x_xxxxxxxx_____xx__ { get { return _cachedIxlerioValue; } set { _cachedIxlerioValue = value; ___x___x_xxx_x_x___xxx(Key049, value); Ixlerio.EditorOptions._xx_x___xxxxxxx_xxxx_xxx = value; }}
 		public _xx_xxx_x__xxx__x_x_xxx _x___x__x_____x__xx__xx_ { get { return _cachedKindB; } set { _cachedKindB = value; ___x___x_xxx_x_x___xxx(Key047, value); }}
 		public bool ___xxxx__xx_xxxxxxx__x { get { return _x_x_x__x_xx______xxx_xx<bool>(Key050); } set { ___x___x_xxx_x_x___xxx(Key050, value);	}}
 		public int _xx_x_xx__xxx_x__xxx_xxx { get { return _x_x_x__x_xx______xxx_xx<int>(Key051); } set { ___x___x_xxx_x_x___xxx(Key051, value);	}}
@@ -373,23 +373,23 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
 			_cachedModeB = _x_x_x__x_xx______xxx_xx<__xx__x_xxx___xxxxxxx_x>(Key048);
 			_cachedIxlerioValue = _x_x_x__x_xx______xxx_xx<Ixlerio._xxxxxx_x_xx_xxxxx_xx__>(Key049);
 
-			Ixlerio.____xxx___x____x___x_x._xx_x__xx_xxxx_xx_xxx___ = _x___xx__x___x_xx___x___;
-			Ixlerio.____xxx___x____x___x_x._xxxxx_xx_x_x_x_xxxx_xxx = _x_x___xxx_xx__xx_______;
-			Ixlerio.____xxx___x____x___x_x._x_x__x___xxx____x__xx = _x_x___xxx_xx__xx_______;
-			Ixlerio.____xxx___x____x___x_x.____x__x_xx____xxx___xxx = _xx__xxx___x___x___x;
-			Ixlerio.____xxx___x____x___x_x._x_x___xxx_x_x__x_xx_x_ = ____xx__x_xxxxxx__x_xxxx;
-			Ixlerio.____xxx___x____x___x_x._xx____xx_xx_x__x____xxx = __xxx___x_____xxxx;
-			Ixlerio.____xxx___x____x___x_x.___x__x_____x__x_xxx____ = _xx__x___xx_xx__x_xx___;
-			Ixlerio.____xxx___x____x___x_x._x_xx__xx_x____x_x_x_xxx = _x_x__xxxxx_x__xx_xx_xx;
-			Ixlerio.____xxx___x____x___x_x._xxxxx__x__xxx_xxx_x___x = true;
-			Ixlerio.____xxx___x____x___x_x.___xxxx_xx_____xxx__x_x_ = _xxxx_x__x________x__xx_;
-			Ixlerio.____xxx___x____x___x_x.___xx__x____x___xxxxx_ = false;
-			Ixlerio.____xxx___x____x___x_x.____x_______xx__xxx_x_xx = ___xx_x_xxx_x__x__xxx___;
-			Ixlerio.____xxx___x____x___x_x._xxx__xxxxxxxx_xxxxxx_x = _________xx_______x_x_x_;
-			Ixlerio.____xxx___x____x___x_x._x__xx_xx___x______x_x_ = ___x__x_xx__xxx__xx_x_xx;
-			Ixlerio.____xxx___x____x___x_x._x__xx____x_x_xx_x___x__ = __xx__x_;
-			Ixlerio.____xxx___x____x___x_x._x_x___xxx_xxxxxx_x__x__ = _x___xxx_xxxxxx_xx_x___x;
-			Ixlerio.____xxx___x____x___x_x._xx_x___xxxxxxx_xxxx_xxx = _x_x_x_xxxxxxxx_____xx__;
+			Ixlerio.EditorOptions._xx_x__xx_xxxx_xx_xxx___ = _x___xx__x___x_xx___x___;
+			Ixlerio.EditorOptions._xxxxx_xx_x_x_x_xxxx_xxx = _x_x___xxx_xx__xx_______;
+			Ixlerio.EditorOptions._x_x__x___xxx____x__xx = _x_x___xxx_xx__xx_______;
+			Ixlerio.EditorOptions.____x__x_xx____xxx___xxx = _xx__xxx___x___x___x;
+			Ixlerio.EditorOptions._x_x___xxx_x_x__x_xx_x_ = ____xx__x_xxxxxx__x_xxxx;
+			Ixlerio.EditorOptions._xx____xx_xx_x__x____xxx = __xxx___x_____xxxx;
+			Ixlerio.EditorOptions.___x__x_____x__x_xxx____ = _xx__x___xx_xx__x_xx___;
+			Ixlerio.EditorOptions._x_xx__xx_x____x_x_x_xxx = _x_x__xxxxx_x__xx_xx_xx;
+			Ixlerio.EditorOptions._xxxxx__x__xxx_xxx_x___x = true;
+			Ixlerio.EditorOptions.___xxxx_xx_____xxx__x_x_ = _xxxx_x__x________x__xx_;
+			Ixlerio.EditorOptions.___xx__x____x___xxxxx_ = false;
+			Ixlerio.EditorOptions.____x_______xx__xxx_x_xx = ___xx_x_xxx_x__x__xxx___;
+			Ixlerio.EditorOptions._xxx__xxxxxxxx_xxxxxx_x = _________xx_______x_x_x_;
+			Ixlerio.EditorOptions._x__xx_xx___x______x_x_ = ___x__x_xx__xxx__xx_x_xx;
+			Ixlerio.EditorOptions._x__xx____x_x_xx_x___x__ = __xx__x_;
+			Ixlerio.EditorOptions._x_x___xxx_xxxxxx_x__x__ = _x___xxx_xxxxxx_xx_x___x;
+			Ixlerio.EditorOptions._xx_x___xxxxxxx_xxxx_xxx = _x_x_x_xxxxxxxx_____xx__;
 		}
 	}
 }

@@ -1546,7 +1546,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			SetToggled(AlignmentButton1, paragraphFormat._x___x___x___x_xx_x == (Ixlerio.__xxxx____x_xxx____x)1 || paragraphFormat._x___x___x___x_xx_x == (Ixlerio.__xxxx____x_xxx____x)2);
 			SetToggled(AlignmentButton2, paragraphFormat._x___x___x___x_xx_x == (Ixlerio.__xxxx____x_xxx____x)3);
 			SetToggled(AlignmentButton3, paragraphFormat._x___x___x___x_xx_x == (Ixlerio.__xxxx____x_xxx____x)4);
-			string styleName = Ixlerio.__x_x_xxxx__x____xxxx__.__x_xxx__x____x__xxx____(paragraphFormat);
+			string styleName = Ixlerio.MarkdownEditorCore.__x_xxx__x____x__xxx____(paragraphFormat);
 			SetCurrentStyle(styleName);
 			bool insertEnabled = false;
 			bool alignmentEnabled = false;

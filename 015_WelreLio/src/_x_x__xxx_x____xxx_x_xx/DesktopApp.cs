@@ -644,10 +644,10 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
                 Log._x_x__xxx_xx_xx_xx__x_x(LogFormat.___xxx_x_____x____x_xxx_(Decode("", "Ét\u0088\tÔv%"), Array.Empty<object>()));
 
-                Ixlerio.____xxx___x____x___x_x._xxx___x___xxxxxx__xxx__ = !Settings.__xx_x_x_x___x____xxx_;
-                Ixlerio.____xxx___x____x___x_x._xxx____xxx___xx_x_xx_x = UserFolders.___xxxxxxx_x___xxx___xxx();
-                Ixlerio.____xxx___x____x___x_x._xx_x_xxx_xx_x___xx__x = UserFolders.____x_xx_xx____x_x_xx__();
-                Ixlerio.____xxx___x____x___x_x.___xx_____xxx____xx_x_xx = true;
+                Ixlerio.EditorOptions._xxx___x___xxxxxx__xxx__ = !Settings.__xx_x_x_x___x____xxx_;
+                Ixlerio.EditorOptions._xxx____xxx___xx_x_xx_x = UserFolders.___xxxxxxx_x___xxx___xxx();
+                Ixlerio.EditorOptions._xx_x_xxx_xx_x___xx__x = UserFolders.____x_xx_xx____x_x_xx__();
+                Ixlerio.EditorOptions.___xx_____xxx____xx_x_xx = true;
                 Ixlerio.__x_xx__x_x___xx_xx___x.____xx___xx_xxx_x___.__xx_x_xx_x_____x__xx___();
 
                 var expiresSoon = TrialDaysLeft < 8 && TrialDaysLeft > -1 ||

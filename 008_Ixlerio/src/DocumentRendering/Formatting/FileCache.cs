@@ -63,7 +63,7 @@ namespace DocumentRendering.Formatting
                             foreach (CacheEntry entry in _entries.Values)
                             {
                                 if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ >
-                                    Ixlerio.____xxx___x____x___x_x.____x__xx_xxx__xx__xxx_)
+                                    Ixlerio.EditorOptions.____x__xx_xxx__xx__xxx_)
                                 {
                                     entry.__xxxxxx_xx___x__x_x____(false);
                                 }
