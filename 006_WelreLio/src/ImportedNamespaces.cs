@@ -42,4 +42,4 @@ namespace WelreLio._______x____xxxxx_x_xxxx { }
 namespace WelreLio._x_____x_xxxxxx__xx___x { }
 namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_ { }
 namespace WelreLio.WindowsFrontEnd.FrontEndPlatform { }
-namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__ { }
+namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop { }

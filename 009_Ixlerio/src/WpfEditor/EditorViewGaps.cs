@@ -274,7 +274,7 @@ namespace WelreLio.__xxxxxxx_xx_x_x_xxx_x__
     }
 
     /// <summary>The editor's image loading: the loader the platform gives for the images SkiaSharp does not decode.</summary>
-    public static class ____x_xxxxx_x_x_x_x_xx
+    public static class EditorImageLoading
     {
         public delegate SkiaSharp.SKBitmap FallbackImageLoaderDelegate(System.IO.Stream stream);
 

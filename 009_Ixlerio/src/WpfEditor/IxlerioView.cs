@@ -85,7 +85,7 @@ namespace Ixlerio.WpfEditor
 			textFormat = DecodeString("'\u0002ñýõú°öØÁÓ¯¯", "\u0001Út$Ä¢\u0080ºv¸h{");
 			pooledCanvasViews = new List<___x_xxx__x___xxxx_xxxxx>();
 			poolLock = new object();
-			WelreLio.__xxxxxxx_xx_x_x_xxx_x__.____x_xxxxx_x_x_x_x_xx._xxxxx__x_xxx__xx____x_ = new WelreLio.__xxxxxxx_xx_x_x_xxx_x__.____x_xxxxx_x_x_x_x_xx.FallbackImageLoaderDelegate(LoadFallbackImage);
+			WelreLio.__xxxxxxx_xx_x_x_xxx_x__.EditorImageLoading._xxxxx__x_xxx__xx____x_ = new WelreLio.__xxxxxxx_xx_x_x_xxx_x__.EditorImageLoading.FallbackImageLoaderDelegate(LoadFallbackImage);
 		}
 		private static SKBitmap LoadFallbackImage(Stream stream)
 		{

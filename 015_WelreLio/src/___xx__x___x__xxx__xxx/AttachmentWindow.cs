@@ -22,7 +22,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         {
             base.OnBoundsChanged(args);
 
-            ___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(rootCanvas, AttachmentView, rootCanvas.Bounds);
+            XwtWidgetHelper.__x___xxx___xxxxx__(rootCanvas, AttachmentView, rootCanvas.Bounds);
         }
 
         void BuildLayout()

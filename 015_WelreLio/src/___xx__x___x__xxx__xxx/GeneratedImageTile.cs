@@ -56,14 +56,14 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 					VerticalPlacement = WidgetPlacement.Center
 				};
 				this.AddChild(this.captionLabel);
-				___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, this.captionLabel, bounds);
+				XwtWidgetHelper.__x___xxx___xxxxx__(this, this.captionLabel, bounds);
 				this.AddChild(imageView);
-				___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, imageView, bounds);
+				XwtWidgetHelper.__x___xxx___xxxxx__(this, imageView, bounds);
 				this.OverlayButton = new ___x___x_____xxxxx_x_xxx(25.6,
 					_x_x_____x____xx___xx_._xx_x_xx_xxxxxxxx_xx__xx, _x_x_____x____xx___xx_._x__xx_xxxx_xx__xx_x,
 					_x_x_____x____xx___xx_._xxx_xxxx__x_x_____xx, enabled);
 				this.AddChild(this.OverlayButton);
-				___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, this.OverlayButton,
+				XwtWidgetHelper.__x___xxx___xxxxx__(this, this.OverlayButton,
 					bounds);
 			}
 

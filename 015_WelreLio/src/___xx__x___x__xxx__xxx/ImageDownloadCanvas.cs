@@ -37,7 +37,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
         protected override void OnBoundsChanged()
         {
-            ___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, progressBox, Bounds);
+            XwtWidgetHelper.__x___xxx___xxxxx__(this, progressBox, Bounds);
         }
 
         public void LoadImage(string path)

@@ -75,7 +75,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
 		public void OnFrameEvent(object sender, _x________x_____xxx___ e)
 		{
-			if (!___xxxxxx_xx_xx_xxxx_xx.___x___x_xx___xx_xx__xx(this))
+			if (!XwtWidgetHelper.___x___x_xx___xx_xx__xx(this))
 				return;
 
 			foreach (var window in _xxx_xx__xx__xx___x_x_x._x___xxxxx_x_x_x_xxxx__x())

@@ -140,22 +140,22 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 centerY - hintHeight / 2 - spacing, contentWidth,
                 hintHeight);
 
-            ___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, hintFrame, rect);
+            XwtWidgetHelper.__x___xxx___xxxxx__(this, hintFrame, rect);
             rect.Top = rect.Bottom + spacing - 20;
             rect.Height = 20;
-            ___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, passwordEntry, rect);
+            XwtWidgetHelper.__x___xxx___xxxxx__(this, passwordEntry, rect);
 
             rect.Top = rect.Bottom + spacing - 20;
             rect.Left = rect.Left + rect.Width / 2 - buttonWidth / 2;
             rect.Width = buttonWidth;
             
-            ___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, unlockButton, rect);
+            XwtWidgetHelper.__x___xxx___xxxxx__(this, unlockButton, rect);
 
             rect.Top = rect.Bottom + spacing - 20;
             rect.Left = centerX - contentWidth / 2;
             rect.Width = contentWidth;
             rect.Height = infoLabel.WindowBounds.Height;
-            ___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, infoLabel, rect);
+            XwtWidgetHelper.__x___xxx___xxxxx__(this, infoLabel, rect);
         }
 
         public void SetEncryptedFile(string path)

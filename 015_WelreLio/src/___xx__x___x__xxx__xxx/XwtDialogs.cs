@@ -96,7 +96,7 @@ WelreLio.___xx__x___x__xxx__xxx.___x_x__x_xxxx___xxxxxxx owner) : base(owner) {
             Height = 10;
             Width = 250;
             viewWidget.Margin = 4;
-            BackgroundColor = ___xxxxxx_xx_xx_xxxx_xx._x___x__x_x__xx_____x(
+            BackgroundColor = XwtWidgetHelper._x___x__x_x__xx_____x(
                 wrapperView.____x_x_xxx__xxxx_xx_xx_
                     ._______x___x__xx____xx__.__x_xxx_xx_xx_______x);
             var hBox = new Xwt.HBox();

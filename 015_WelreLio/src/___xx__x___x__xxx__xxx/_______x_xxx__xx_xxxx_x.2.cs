@@ -383,14 +383,14 @@ public partial class _______x_xxx__xx_xxxx_x : VBox,
 
     public Xwt.Drawing.Color TextColor
     {
-        get { return ___xxxxxx_xx_xx_xxxx_xx._x___x__x_x__xx_____x(__xxx_____xx__x_x___x.__x_x__x_xxx_xxxxxx__xx_._xxxx_xxxxx___x__xx__xx_); }
-        set { __xxx_____xx__x_x___x.__x_x__x_xxx_xxxxxx__xx_._xxxx_xxxxx___x__xx__xx_ = ___xxxxxx_xx_xx_xxxx_xx._x__x_xxxxxx___x_xxx__x(value); }
+        get { return XwtWidgetHelper._x___x__x_x__xx_____x(__xxx_____xx__x_x___x.__x_x__x_xxx_xxxxxx__xx_._xxxx_xxxxx___x__xx__xx_); }
+        set { __xxx_____xx__x_x___x.__x_x__x_xxx_xxxxxx__xx_._xxxx_xxxxx___x__xx__xx_ = XwtWidgetHelper._x__x_xxxxxx___x_xxx__x(value); }
     }
 
     public Xwt.Drawing.Color BackgroundColor
     {
-        get { return ___xxxxxx_xx_xx_xxxx_xx._x___x__x_x__xx_____x(__xxx_____xx__x_x___x.__x_x__x_xxx_xxxxxx__xx_._xxx________xxx____x_xx); }
-        set { __xxx_____xx__x_x___x.__x_x__x_xxx_xxxxxx__xx_._xxx________xxx____x_xx = ___xxxxxx_xx_xx_xxxx_xx._x__x_xxxxxx___x_xxx__x(value); }
+        get { return XwtWidgetHelper._x___x__x_x__xx_____x(__xxx_____xx__x_x___x.__x_x__x_xxx_xxxxxx__xx_._xxx________xxx____x_xx); }
+        set { __xxx_____xx__x_x___x.__x_x__x_xxx_xxxxxx__xx_._xxx________xxx____x_xx = XwtWidgetHelper._x__x_xxxxxx___x_xxx__x(value); }
     }
 
     public Xwt.Drawing.Font Font

@@ -402,7 +402,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 return;
             }
 
-            if (!___xxxxxx_xx_xx_xxxx_xx.___x___x_xx___xx_xx__xx(___x___x_xxxxxxx_xx__x_x))
+            if (!XwtWidgetHelper.___x___x_xx___xx_xx__xx(___x___x_xxxxxxx_xx__x_x))
             {
                 return;
             }
@@ -435,7 +435,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             double alpha = WelreLio._x_xxx_xx_x___xx_xx_x_xx._x_xxxxx_x_xx_xx_x_x_x_.___xxx___xx__x_xx_x_x_x_((DateTime.UtcNow - _x__xx__x____x_______x_).TotalSeconds - 3, 1, -1, 1);
 
             context.RoundRectangle(highlight, 4);
-            context.SetColor(___xxxxxx_xx_xx_xxxx_xx.___xx___xx___x____x__(_x_x_____x____xx___xx_.__xx_xx_xx__x_x_xxx_x_xx, alpha));
+            context.SetColor(XwtWidgetHelper.___xx___xx___x____x__(_x_x_____x____xx___xx_.__xx_xx_xx__x_x_xxx_x_xx, alpha));
 
             context.Fill();
         }

@@ -205,7 +205,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
     private void OnCanvasBoundsChanged(
         object sender, System.EventArgs e)
     {
-      ___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(canvas, layout,
+      XwtWidgetHelper.__x___xxx___xxxxx__(canvas, layout,
           canvas.Bounds);
     }
   }

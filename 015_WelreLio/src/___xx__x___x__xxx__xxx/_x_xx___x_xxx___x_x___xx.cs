@@ -139,7 +139,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             get => events;
             set
             {
-                ___xxxxxx_xx_xx_xxxx_xx.__xx_x_xx_xx__x_____xx_(this);
+                XwtWidgetHelper.__xx_x_xx_xx__x_____xx_(this);
                 buttons.Clear();
                 eventBounds.Clear();
                 var previousCount = value != null ? value.Count : 0;
@@ -369,7 +369,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 button = buttons[Unscramble("", "í>éÌ") + ((_xx_x_x_xxxx__x_______x)calEvent).Id.ToString()];
                 var buttonBounds = new Rectangle(x, y, ButtonSize, ButtonSize);
 
-                ___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, button, buttonBounds);
+                XwtWidgetHelper.__x___xxx___xxxxx__(this, button, buttonBounds);
                 x += ButtonSize;
             }
 
@@ -378,7 +378,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 button = buttons[Unscramble("\u0087¯½½«\u0083", "") + ((_xx_x_x_xxxx__x_______x)calEvent).Id.ToString()];
                 var buttonBounds = new Rectangle(x, y, ButtonSize, ButtonSize);
 
-                ___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, button, buttonBounds);
+                XwtWidgetHelper.__x___xxx___xxxxx__(this, button, buttonBounds);
                 x += ButtonSize;
             }
 
@@ -387,7 +387,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 button = buttons[Unscramble(".êäýãÅ", "") + ((_xx_x_x_xxxx__x_______x)calEvent).Id.ToString()];
                 var buttonBounds = new Rectangle(x, y, ButtonSize, ButtonSize);
 
-                ___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, button, buttonBounds);
+                XwtWidgetHelper.__x___xxx___xxxxx__(this, button, buttonBounds);
                 x += ButtonSize;
             }
 
@@ -396,7 +396,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                 button = buttons[Unscramble("¾kz}~mV", "7wèc4ä0ïç3\u0007É") + ((_xx_x_x_xxxx__x_______x)calEvent).Id.ToString()];
                 var buttonBounds = new Rectangle(x, y, ButtonSize, ButtonSize);
 
-                ___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, button, buttonBounds);
+                XwtWidgetHelper.__x___xxx___xxxxx__(this, button, buttonBounds);
                 x += ButtonSize;
             }
 

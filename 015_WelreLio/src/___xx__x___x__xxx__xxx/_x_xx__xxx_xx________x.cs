@@ -172,7 +172,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			base.OnBoundsChanged();
 			var padding = WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._xxx_xxxxxxxxx_x____xxxx ? 5 : 2;
 			var bounds = Bounds.Inflate(-padding, -padding);
-			___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, _label, bounds);
+			XwtWidgetHelper.__x___xxx___xxxxx__(this, _label, bounds);
 		}
 
 		protected override void OnDraw(Context ctx, Rectangle dirtyRect)

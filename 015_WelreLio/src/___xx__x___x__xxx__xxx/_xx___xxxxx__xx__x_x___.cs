@@ -190,13 +190,13 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
 		private void HandleBoundsChanged(object sender, EventArgs e)
 		{
-			___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, tb, Bounds);
+			XwtWidgetHelper.__x___xxx___xxxxx__(this, tb, Bounds);
 			var boxBounds = Bounds;
 			boxBounds.Height = 24;
 			boxBounds.Width = bottomBoxWidth;
 			boxBounds.Y = Bounds.Height + Bounds.Y - boxBounds.Height;
 			boxBounds.X = Bounds.Width + Bounds.X - boxBounds.Width;
-			___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, bottomBox, boxBounds);
+			XwtWidgetHelper.__x___xxx___xxxxx__(this, bottomBox, boxBounds);
 		}
 
 		void ____x__x___x__xx____xx_x.TimelineUiHelper._xxxxxxx___x_x____x_xx__(float x, float y, DateTime start, DateTime? end, bool create, Guid? itemId)

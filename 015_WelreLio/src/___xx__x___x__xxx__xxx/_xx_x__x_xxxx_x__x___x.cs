@@ -328,7 +328,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             __xx__x_xx___xx__xx_xx__.Text = "";
             _x___x_____xxx_x_x__.Clear ();
             _x_xx______x__x_____x_ = 0;
-            ___xxxxxx_xx_xx_xxxx_xx.__xx_x_xx_xx__x_____xx_ (_xx__xxx_xx_xxx__xx__);
+            XwtWidgetHelper.__xx_x_xx_xx__x_____xx_ (_xx__xxx_xx_xxx__xx__);
             _xx__x__x_x___x__x__xx__ = 0;
             ___x_xxxxx_xx_x_xxxxxxx = false;
             __xx_x_xx_x_xxx__x___x_x = null;

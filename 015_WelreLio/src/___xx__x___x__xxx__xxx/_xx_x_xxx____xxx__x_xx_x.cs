@@ -87,7 +87,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 				if (IsDisposed) return false;
 
 				if (_x__x____xxx__xxx_xx__x != null) {
-					var shouldShow = !suspended && _x__x____xxx__xxx_xx__x.WindowState != WindowState.Minimized && ___xxxxxx_xx_xx_xxxx_xx._x_xxx_xx_xx_______x_x_x(owner);
+					var shouldShow = !suspended && _x__x____xxx__xxx_xx__x.WindowState != WindowState.Minimized && XwtWidgetHelper._x_xxx_xx_xx_______x_x_x(owner);
 					if (shouldShow && !Visible)
 						Show();
 					else if (!shouldShow && Visible)
@@ -151,7 +151,7 @@ public void _x_xx_xxxxxx______xxxx_x(double width, double height) {
 
 	if (content != null) {
 		if (canvas != null)
-			___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(canvas, content, new Rectangle(0, 0, contentWidth, contentHeight));
+			XwtWidgetHelper.__x___xxx___xxxxx__(canvas, content, new Rectangle(0, 0, contentWidth, contentHeight));
 	}
 
 	if (width != windowWidth) {

@@ -9,7 +9,7 @@ namespace WelreLio.WinDesktop.Platform
     using WelreLio.WinDesktop.Graphics;
     using WelreLio.WinUI.Platform.Wpf;
     using WelreLio.WindowsPlatform;
-    using WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__;
+    using WelreLio._xx__xx__x___x__xx______.WpfDesktop;
 
     internal static class PlatformRegistration
     {

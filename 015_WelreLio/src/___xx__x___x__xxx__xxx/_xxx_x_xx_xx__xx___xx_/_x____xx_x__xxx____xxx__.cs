@@ -680,7 +680,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_
         /// </summary>
         void UpdateLayout()
         {
-            ___xxxxxx_xx_xx_xxxx_xx.__x___xxx___xxxxx__(this, rootWidget, Bounds);
+            XwtWidgetHelper.__x___xxx___xxxxx__(this, rootWidget, Bounds);
         }
     }
 }

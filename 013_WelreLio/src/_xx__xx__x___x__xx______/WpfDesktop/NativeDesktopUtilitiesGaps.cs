@@ -26,7 +26,7 @@
 //   holds it as ApplicationLaunchPath and points it at the launcher next to it). Declared here, as Main comes in with the class.
 // - Joined: the Design helpers' colour adapter _xx_x___x__xxx___xx_ (the readable copy's DesktopHelpers.AdaptColor at the
 //   same step) is the built DistribHelpers.EnsureVisibleColor (the same rule: too dark a colour in the dark theme, too light in
-//   the light one, gives the contrast fallback); the layout helper's rectangle scaling ___xxxxxx_xx_xx_xxxx_xx.__xx_x__x_xx___xxx____x
+//   the light one, gives the contrast fallback); the layout helper's rectangle scaling XwtWidgetHelper.__xx_x__x_xx___xxx____x
 //   is the built WidgetExtensions.Scale (as 015 MainWindowGaps.cs joins the main window's layout helper).
 // - Written: the element-style helper ______xxxxx______xx____x, a private member of the class in its readable copy
 //   (ApplyElementStyle), with its behaviour: the style of the given key, or else the first style of the theme dictionary
@@ -57,7 +57,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
-namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
+namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 {
     internal static class DesktopImaging
     {
@@ -265,7 +265,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         public static string _x_xx__xx_xx_x______x__x => WelreLio.__x_x__xxx_x_______xxx_._xxxxx_x_xx_xxx_xxxxxx.___xx_xx__xxx__xxx_____x;
     }
 
-    internal static class ___xxxxxx_xx_xx_xxxx_xx
+    internal static class XwtWidgetHelper
     {
         public static Xwt.Rectangle __xx_x__x_xx___xxx____x(Xwt.Rectangle rectangle, double factor) => WelreLio.Ui.WidgetExtensions.Scale(rectangle, factor);
     }

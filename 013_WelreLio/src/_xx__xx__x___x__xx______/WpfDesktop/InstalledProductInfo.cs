@@ -1,4 +1,4 @@
-namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
+namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 {
     using System;
     using System.Reflection;

@@ -42,7 +42,7 @@ using Window = Xwt.Window;
 using Point = Xwt.Point;
 using Image = Xwt.Drawing.Image;
 
-namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
+namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 {
     internal sealed partial class NativeDesktopUtilities
     {

@@ -5,7 +5,7 @@
 // the plainest working dictionary, holding no style: a key it lacks reads as null, which leaves the element's own style.
 using System.Windows;
 
-namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
+namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 {
     internal static class ThemeResources
     {

@@ -15,7 +15,7 @@ using ClipboardItem = WelreLio.Bundles.BundleAttachment;
 using ClipboardPayload = WelreLio.Core.Bundles.Bundle;
 using ItemKind = WelreLio.Model.Clipboard.ClipboardItemKind;
 
-namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
+namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 {
     using Logging = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x;
     internal sealed partial class NativeDesktopUtilities : WelreLio.Design.INativeDesktopUtilities
@@ -601,7 +601,7 @@ namespace WelreLio._xx__xx__x___x__xx______._xx__x____xxxx__x___xx__
             if (scaleToDpi)
             {
                 var dpi = System.Windows.Media.VisualTreeHelper.GetDpi(win);
-                rect = WelreLio.___xx__x___x__xxx__xxx.___xxxxxx_xx_xx_xxxx_xx.__xx_x__x_xx___xxx____x(rect, 1 / dpi.DpiScaleX);
+                rect = WelreLio.___xx__x___x__xxx__xxx.XwtWidgetHelper.__xx_x__x_xx___xxx____x(rect, 1 / dpi.DpiScaleX);
             }
 
             return rect;
