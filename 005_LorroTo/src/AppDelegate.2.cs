@@ -97,7 +97,7 @@ namespace LorroTo
             NSEvent.AddLocalMonitorForEventsMatchingMask(NSEventMask.KeyDown, OnKeyDown);
             NSEvent.AddLocalMonitorForEventsMatchingMask(NSEventMask.LeftMouseUp, OnLeftMouseUp);
 
-            ___xxxxxx_xx__xxx_xxxxxx settings = new ___xxxxxx_xx__xxx_xxxxxx();
+            CoreStartOptions settings = new CoreStartOptions();
             settings._xx__x___xxx_x_x____x__ = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), Decode(string.Empty, "Ó\u00AD\u00832\u0006_ç"), Decode("K}", "\u008Cí\u009C&ü"));
             settings._xxx__x_x______x_xx___xx = Path.Combine(settings._xx__x___xxx_x_x____x__, Decode("ð®£«\u00AD", string.Empty));
             settings._x_xxx_x___xxx___x_xx___ = Path.Combine(settings._xx__x___xxx_x_x____x__, Decode(string.Empty, "*&Â¸âäWá\u0010é@®"));
@@ -134,7 +134,7 @@ namespace LorroTo
 
             TinyIoCContainer container = new TinyIoCContainer();
             WelreLio.Core.IDependencyResolver resolver = new WelreLio.Core.TinyIoCDependencyResolver(container);
-            _xxx_x___xx__xx___x services = new _xxx_x___xx__xx___x(resolver);
+            DependencyContainer services = new DependencyContainer(resolver);
             MacMain.RegisterServices(container, services, settings);
             ((__x_x________x__xxx_xx_x)services)._x____x_xx_xxx__x_xxxx(RunOnApplicationThread);
 

@@ -8,7 +8,7 @@ namespace LorroTo
     {
         public static void RegisterServices(TinyIoCContainer container,
                                             WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x clientConfig,
-                                            WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx coreConfig)
+                                            WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions coreConfig)
         {
             WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, clientConfig, coreConfig);
             container.Register<WelreLio.SkiaCommon.ISkiaTypefaceManager, WelreLio.Drawing.SkiaSharp.SkiaTypefaceManager>().AsSingleton();
@@ -21,11 +21,11 @@ namespace LorroTo
             container.Register<WelreLio.Desktop.Updates.IPlatformUpdateLogic, MacUpdateLogic>().AsSingleton();
             container.Register<Ixlerio.SpellChecker, Ixlerio.WordListSpellChecker>().AsSingleton();
             container.Register<WelreLio.Design.IFileTypeAccessor, MacFileTypeAccessor>().AsSingleton();
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx appInfo = CreateAppInfo();
-            container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx>(appInfo);
+            WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription appInfo = CreateAppInfo();
+            container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription>(appInfo);
         }
 
-        static WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx CreateAppInfo()
+        static WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription CreateAppInfo()
         {
             string appName = _x___x___x____xxxxxxxxx.___x_xx_xx____x_x_x__xxx();
 
@@ -47,7 +47,7 @@ namespace LorroTo
                 osVersion = new System.Version(0, 0, 0, 0);
             }
 
-            return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.__x_xx___x_xx_x_xx_x_xx_(
+            return WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.__x_xx___x_xx_x_xx_x_xx_(
                 appName,
                 System.Reflection.Assembly.GetEntryAssembly().GetName().Version,
                 WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_x__xxxxxx_xxxx_xx_x_.Macos,

@@ -2960,7 +2960,7 @@ namespace WelreLio_____xx_x_xx_x__x_______x___xx___x___ { }
 namespace WelreLio___xxx__x__x_xx____x__xxx_x__xxx { }
 namespace WelreLio_ui_lib_ { }
 namespace WelreLio_x____x___x___xx_x___x_x.__x_xxxxx_x_xx_xxx.___x___x_xxxx_x_ { }
-namespace WelreLio_x____x___x___xx_x___x_x.__x_xxxxx_x_xx_xxx.___x_xx___xxxxxxx_xxx__x.__x { }
+namespace WelreLio_x____x___x___xx_x___x_x.__x_xxxxx_x_xx_xxx.ApplicationInfo.__x { }
 namespace WelreLio_xxx__xxx_x_____xx__xxx.x_xxxx_x__x___x_x_xx_x { }
 namespace WelreLio_xxx__xxx_x_____xx__xxx.xx_xx_xxxx___x_xxxx_xxx_ { }
 namespace XXX { }

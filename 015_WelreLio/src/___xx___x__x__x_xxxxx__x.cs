@@ -85,7 +85,7 @@ namespace WelreLio
                 };
                 __x_xx_x__xxxx__x_x_xx_.__xx_x__xxxx__x__xx_____ +=
                 (
-                    WelreLio._____x__x__x_xx___x_x_._xx__xxx_xxx_xxxxx___x_x < WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ > typeNode,
+                    WelreLio._____x__x__x_xx___x_x_._xx__xxx_xxx_xxxxx___x_x < WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink > typeNode,
                     System.Boolean selected
                 ) =>
                 {

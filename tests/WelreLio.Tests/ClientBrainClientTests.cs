@@ -25,8 +25,8 @@ namespace WelreLio.Tests
 
         public ClientBrainClientTests()
         {
-            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx { _xx__x___xxx_x_x____x__ = directory, _x_xxx_x___xxx___x_xx___ = Path.Combine(directory, "short"), _xxx__x_x______x_xx___xx = Path.Combine(directory, "config") };
-            var services = new WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x(new TinyIoCDependencyResolver(container));
+            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { _xx__x___xxx_x_x____x__ = directory, _x_xxx_x___xxx___x_xx___ = Path.Combine(directory, "short"), _xxx__x_x______x_xx___xx = Path.Combine(directory, "config") };
+            var services = new WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer(new TinyIoCDependencyResolver(container));
             WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, services, settings);
             searcher = new LuceneSearcher(Path.Combine(directory, "index"));
             container.Register<WelreLio.ISearcher>(searcher);

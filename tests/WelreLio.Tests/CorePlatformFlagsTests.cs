@@ -1,7 +1,7 @@
 using System;
 using WelreLio.Core.Model;
 using Xunit;
-using ScrambledClientInfo = WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x;
+using ScrambledClientInfo = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo;
 
 namespace WelreLio.Tests
 {

@@ -17,13 +17,13 @@ namespace WelreLio.Tests
         public void RegisterServices_ResolvesTheCoreServices()
         {
             TinyIoCContainer container = new TinyIoCContainer();
-            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx();
+            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions();
             CoreRegistration.RegisterServices(container, settings);
             IDependencyResolver resolver = container.Resolve<IDependencyResolver>();
 
             Assert.Same(settings, resolver.Resolve<CoreOptions>());
 
-            Assert.NotNull(resolver.Resolve<WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x>());
+            Assert.NotNull(resolver.Resolve<WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer>());
 
             ICoreQueue queue = resolver.Resolve<ICoreQueue>();
             Assert.Same(queue, container.Resolve<ICoreQueue>());

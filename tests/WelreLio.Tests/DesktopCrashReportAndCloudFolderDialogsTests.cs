@@ -59,7 +59,7 @@ namespace WelreLio.Tests
         {
             var container = new TinyIoC.TinyIoCContainer();
             container.Register(DispatchProxy.Create<WelreLio.Client.INativeClientUtilities, CloudUtilities>());
-            var services = new WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x(new WelreLio.Core.TinyIoCDependencyResolver(container));
+            var services = new WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer(new WelreLio.Core.TinyIoCDependencyResolver(container));
             var platformField = typeof(WelreLio.Desktop.DesktopApp).GetField("platformServices", BindingFlags.NonPublic | BindingFlags.Static);
             var beforePlatform = platformField.GetValue(null);
             var cloud = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "s22screens-cloud-" + Guid.NewGuid().ToString("N"));

@@ -38,7 +38,7 @@ namespace WelreLio.Tests
             var container = new TinyIoC.TinyIoCContainer();
             container.Register(DispatchProxy.Create<WelreLio.Client.INativeClientUtilities, Native>());
             container.Register(DispatchProxy.Create<WelreLio.Client.IFileSystemEventProcessor, Native>());
-            var services = new WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x(new WelreLio.Core.TinyIoCDependencyResolver(container));
+            var services = new WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer(new WelreLio.Core.TinyIoCDependencyResolver(container));
             var desktop = DispatchProxy.Create<WelreLio.Design.INativeDesktopUtilities, Native>();
             var platformField = typeof(DesktopApp).GetField("platformServices", BindingFlags.NonPublic | BindingFlags.Static);
             var desktopField = typeof(DesktopApp).GetField("desktopUtilities", BindingFlags.NonPublic | BindingFlags.Static);

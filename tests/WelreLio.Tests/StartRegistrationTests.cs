@@ -15,13 +15,13 @@ namespace WelreLio.Tests
         readonly string directory = Directory.CreateTempSubdirectory("start-registration-").FullName;
         readonly TinyIoCContainer container = new TinyIoCContainer();
         readonly WelreLio.Core.IDependencyResolver resolver;
-        readonly WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x services;
+        readonly WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer services;
 
         public StartRegistrationTests()
         {
-            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx { _xx__x___xxx_x_x____x__ = directory };
+            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { _xx__x___xxx_x_x____x__ = directory };
             resolver = new WelreLio.Core.TinyIoCDependencyResolver(container);
-            services = new WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x(resolver);
+            services = new WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer(resolver);
             WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, services, settings);
         }
 

@@ -62,8 +62,8 @@ namespace WelreLio.Tests
         public void ServicesObject_AfterTheCoreRegistration_GivesTheUiStartTheDataRootAndTheContainersServices()
         {
             var container = new TinyIoC.TinyIoCContainer();
-            var services = new WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x(new WelreLio.Core.TinyIoCDependencyResolver(container));
-            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx { _xx__x___xxx_x_x____x__ = Path.Combine(Path.GetTempPath(), "start-data") };
+            var services = new WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer(new WelreLio.Core.TinyIoCDependencyResolver(container));
+            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { _xx__x___xxx_x_x____x__ = Path.Combine(Path.GetTempPath(), "start-data") };
 
             WelreLio.Core.CoreRegistration.RegisterServices(container, settings);
 

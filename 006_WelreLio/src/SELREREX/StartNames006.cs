@@ -4,7 +4,7 @@
 // on the UI thread (010 ClientDependencies.cs; AppDelegate.cs: CoreImpl.InvokeOnMainThread); and the UI's start that the start
 // awaits with the services object, the resolver and its callback once the windows stand (015 Desktop/DesktopApp.cs StartAsync,
 // which the other Windows start, 013 SELREREX/WelreLioApp.cs, awaits as desktopCoreContainer.InitializeAppAsync).
-global using CentralManagerV3 = WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x;
+global using CentralManagerV3 = WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer;
 global using ICentralManagerV3 = WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x;
 global using Bootstrapper = WelreLio.Desktop.DesktopApp;
 // The start's WindowManager is the UI's main window, built as 015 _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs (the

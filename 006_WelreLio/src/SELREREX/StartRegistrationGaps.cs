@@ -18,7 +18,7 @@ namespace WelreLio.Support
             public static void RegisterDIObjectsForAppStartUp(TinyIoCContainer container, ICentralManagerV3 services, ApplicationPath applicationPath)
             {
                 container.Register(applicationPath);
-                var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx();
+                var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions();
                 settings._xx__x___xxx_x_x____x__ = applicationPath.ApplicationDataDirectory;
                 settings._xx_x__x_xx__xxxx_x_xxx = applicationPath.DefaultBrainsDirectory;
                 WelreLio.WinDesktop.Platform.PlatformRegistration.Register(container, services, settings);

@@ -2090,7 +2090,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     // on a phone or tablet system.
     public static class AppDescriptionClientNames
     {
-        extension(_x_x__xx_xxx_x__x__x_xxx description)
+        extension(AppDescription description)
         {
             public bool __xxxx______x_xx____x_x_ => OperatingSystem.IsAndroid() || OperatingSystem.IsIOS();
         }

@@ -10,7 +10,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_;
 
 public class BrainDesignContextProvider
 {
-    private readonly _x_x__xx_xxx_x__x__x_xxx _context;
+    private readonly AppDescription _context;
     private readonly __x_x________x__xxx_xx_x _dependency;
     private readonly _xxx__xxxxxx_xxxx_____ _store;
     private readonly _x___x__x_x__xx_____x___.IBrainDataConnectionManager _connectionManager;
@@ -23,7 +23,7 @@ public class BrainDesignContextProvider
     private Func<Guid, Guid, List<Guid>, ____xx_xxxxx__x__xx_._______xx_x__x__xxx_x__x>
         _getPermission;
 
-    public BrainDesignContextProvider(_x_x__xx_xxx_x__x__x_xxx context,
+    public BrainDesignContextProvider(AppDescription context,
         __x_x________x__xxx_xx_x dependency,
         _xxx__xxxxxx_xxxx_____ store,
         _x___x__x_x__xx_____x___.IBrainDataConnectionManager connectionManager,

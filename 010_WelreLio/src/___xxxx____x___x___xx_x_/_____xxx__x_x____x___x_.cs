@@ -48,7 +48,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x._x__xx___x_x_xxx_x____x noteServices,
             _x__xx_xxxxx__xx_x___x_ relationshipUpdater,
             WelreLio.Client.IFileSystemEventProcessor historyTracker,
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx thumbnailService,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription thumbnailService,
             WelreLio.Core.IO.IBrainFilePathResolverFactory filePathResolverFactory,
             WelreLio.ISearcher searcher,
             WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ indexService,

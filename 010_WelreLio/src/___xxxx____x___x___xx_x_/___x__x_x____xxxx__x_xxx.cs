@@ -154,7 +154,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected readonly WelreLio.Core.IO.IBrainFilePathResolverFactory
             BrainFilePathResolverFactory;
 
-        private readonly WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx __x_x_____xx_xx__x_x____;
+        private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription __x_x_____xx_xx__x_x____;
         protected readonly WelreLio.Client.IFileSystemEventProcessor _x___xxx__xx__x_x_xx_;
 
         private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ SettingsStore;
@@ -378,7 +378,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             ___xx___xxxxx_xxx_x_x loader,
             WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x______xxx_xx_xx_ context,
             WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x._x__xx___x_x_xxx_x____x options,
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx cache,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription cache,
             WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ settingsStore,
             _x_xxx___x_x_xxx_xx_xx__ host, WelreLio.Client.IFileSystemEventProcessor fileSystemEventProcessor,
             WelreLio.Core.IO.IBrainFilePathResolverFactory brainFilePathResolverFactory,

@@ -25,14 +25,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         private readonly ICoreQueue _queue;
         private readonly _xxxxx_x__xx___xxxx_ _paths;
         private readonly IBrainAccessEntryProvider _accessEntryProvider;
-        private readonly _x_x__xx_xxx_x__x__x_xxx _settings;
+        private readonly AppDescription _settings;
         public _x__x__xxx_xxxxxx_xxx__x(IDependencyResolver resolver,
             ICoreBlobStore blobStore,
             ___xx_____xxx_x_xxxxx___ thoughtService,
             ICoreQueue queue,
             _xxxxx_x__xx___xxxx_ paths,
             __xxx___xxxx___xxxxxxx.IClientDataConnectionManager connectionManager,
-            IBrainAccessEntryProvider accessEntryProvider, _x_x__xx_xxx_x__x__x_xxx settings)
+            IBrainAccessEntryProvider accessEntryProvider, AppDescription settings)
         {
             _resolver = resolver;
             _blobStore = blobStore;

@@ -4,7 +4,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx {
     using ImageType = WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_.__xx__xxxxxxxxxxxxx_____;
     using ConflictOption = WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_.__x___xx__xx_____x__xxxx;
     using Box = WelreLio._x__x__xx_______xxxxx__x.___xx_x___x_x_xx_xx_x_x;
-    using Strings = WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____;
+    using Strings = WelreLio._x__x__xx_______xxxxx__x.Translator;
     using PathTools = WelreLio._x__x__xx_______xxxxx__x.___xxx_x__xx_xx___x_x_.___xxx_x_xxxxx_xx_x___xx;
     using ApiResult = WelreLio._x__x__xx_______xxxxx__x._x_x_______xx___xxxx__xx._xxx_xx_x_x_x____xx_x__;
     using StringResult = WelreLio._x__x__xx_______xxxxx__x._x_x_______xx___xxxx__xx._xxx_x__x_x__x_xx_______<string>;

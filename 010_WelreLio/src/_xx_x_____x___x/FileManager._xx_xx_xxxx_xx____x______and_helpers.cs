@@ -197,7 +197,7 @@ namespace WelreLio._xx_x_____x___x
             }
             else if (___xx_x__x_xx_xx__x.SearchableEntityType == _xxx_x____x__xx__xxxxx_.Link)
             {
-                __x_xx___x_x__xxxx_xxxx_ link = _x_x_x_xx_xx_xx_xx__(___xx_x__x_xx_xx__x.Id).Link;
+                ThoughtLink link = _x_x_x_xx_xx_xx_xx__(___xx_x__x_xx_xx__x.Id).Link;
                 if ((object)link != null)
                 {
                     _x__xx__x__x__x_xxxx___.________________xx______(new Guid[] { link.ThoughtIdA, link.ThoughtIdB }, false, true);

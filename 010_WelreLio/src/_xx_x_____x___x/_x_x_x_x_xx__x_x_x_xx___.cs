@@ -18,8 +18,8 @@ namespace WelreLio._xx_x_____x___x
         readonly ConcurrentDictionary<Guid, _xx_xxxx_x___x__x_x_xx__> _thoughts
             = new ConcurrentDictionary<Guid, _xx_xxxx_x___x__x_x_xx__>();
 
-        readonly ConcurrentDictionary<Guid, __x_xx___x_x__xxxx_xxxx_> _links
-            = new ConcurrentDictionary<Guid, __x_xx___x_x__xxxx_xxxx_>();
+        readonly ConcurrentDictionary<Guid, ThoughtLink> _links
+            = new ConcurrentDictionary<Guid, ThoughtLink>();
 
         readonly ConcurrentDictionary<Guid, _xxxx__x_x____xx_____> _entries
             = new ConcurrentDictionary<Guid, _xxxx__x_x____xx_____>();
@@ -32,7 +32,7 @@ namespace WelreLio._xx_x_____x___x
 
         public _x_x_x_x_xx__x_x_x_xx___(
             ConcurrentDictionary<Guid, _xx_xxxx_x___x__x_x_xx__> thoughts,
-            ConcurrentDictionary<Guid, __x_xx___x_x__xxxx_xxxx_> links,
+            ConcurrentDictionary<Guid, ThoughtLink> links,
             ConcurrentDictionary<Guid, _xxxx__x_x____xx_____> entries,
             ConcurrentDictionary<Guid, __xx___xxxx_xx_x______xx<Guid>>
                 linkIdsByThought,
@@ -49,9 +49,9 @@ namespace WelreLio._xx_x_____x___x
             _entryIdsByThought = entryIdsByThought;
         }
 
-        protected override List<__x_xx___x_x__xxxx_xxxx_> __x_xxx_xx__x__x_x_____x(HashSet<Guid> thoughtIds, bool ignoreMissing)
+        protected override List<ThoughtLink> __x_xxx_xx__x__x_x_____x(HashSet<Guid> thoughtIds, bool ignoreMissing)
         {
-            var childLinks = new List<__x_xx___x_x__xxxx_xxxx_>();
+            var childLinks = new List<ThoughtLink>();
             foreach (var thoughtId in thoughtIds)
             {
                 var matching = __x_x_x___xxx___xx__x___(thoughtId, ignoreMissing)
@@ -111,10 +111,10 @@ namespace WelreLio._xx_x_____x___x
         }
 
 
-        protected override List<__x_xx___x_x__xxxx_xxxx_> __x_x_x___xxx___xx__x___(
+        protected override List<ThoughtLink> __x_x_x___xxx___xx__x___(
             Guid thoughtId, Boolean ignoreMissing)
         {
-            var links = new List<__x_xx___x_x__xxxx_xxxx_>();
+            var links = new List<ThoughtLink>();
             __xx___xxxx_xx_x______xx<Guid> ids = _linkIdsByThought.GetOrAdd(thoughtId, new __xx___xxxx_xx_x______xx<Guid>());
             var loopComplete = false;
             while (loopComplete == false)
@@ -123,7 +123,7 @@ namespace WelreLio._xx_x_____x___x
                 {
                     foreach (var id in ids)
                     {
-                        __x_xx___x_x__xxxx_xxxx_ result = null;
+                        ThoughtLink result = null;
                         if (_links.TryGetValue(id, out result))
                         {
                             links.Add(result);

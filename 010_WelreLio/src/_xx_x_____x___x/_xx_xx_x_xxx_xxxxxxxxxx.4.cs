@@ -149,7 +149,7 @@ namespace WelreLio._xx_x_____x___x
 			}
 			if (entry._xx_xx__x___xx_x__xx____ == ___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.ExtraBelleRenAction)
 			{
-				_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ link = this._x_x_x_xx_xx_xx_xx__(entry.__xxxx_______x_xx_xxx__).Link;
+				_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink link = this._x_x_x_xx_xx_xx_xx__(entry.__xxxx_______x_xx_xxx__).Link;
 				if (link == null)
 				{
 					// An ExtraBelleRenAction entry whose link cannot be found is treated as an

@@ -344,9 +344,9 @@ namespace WelreLio._xx_x_____x___x
 				_____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_._x_x__xx_xx_xxxxxxx_x_xx.__xx____xx_x_x___x_xx_x<
 					_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__>(firstFilePath)));
 
-			foreach (_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ entry in
+			foreach (_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink entry in
 				_____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_._x_x__xx_xx_xxxxxxx_x_xx.__xx____xx_x_x___x_xx_x<
-					_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(secondFilePath))
+					_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink>(secondFilePath))
 				package.___x_xxxxxxx___x_x_xx.Add(entry);
 
 			foreach (_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______ extra in

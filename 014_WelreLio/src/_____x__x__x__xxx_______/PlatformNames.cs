@@ -2,14 +2,14 @@
 // read as ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx and .__x_x_x__xx_xxx_xx_xxxx_ of this namespace: they are
 // PlatformInfo/OS .IsMac and .IsWindows in the main window's readable twins (Desktop/WindowManager.cs, Desktop/MainWindow.cs).
 // Declared nowhere under this name, it hands on to the core's built client info: its scrambled version
-// ____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x holds the same two flags (the readable WelreLio.Core.ClientInfo holds them
+// ____x___xxxxx_x_xx_xxxx.ApplicationInfo holds the same two flags (the readable WelreLio.Core.ClientInfo holds them
 // too, but its type initializer stops on a hidden Guid literal, so no flag of it can be read).
 namespace WelreLio._____x__x__x__xxx_______
 {
     public static class ____x__xxxxxxx__xxxx_
     {
-        public static bool _xxxx_x__x__xxxxx__x_xx => global::WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._x_x__xx_____x____xxxxx_;
+        public static bool _xxxx_x__x__xxxxx__x_xx => global::WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_;
 
-        public static bool __x_x_x__xx_xxx_xx_xxxx_ => global::WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._______x_x_xx___xxx_x_x;
+        public static bool __x_x_x__xx_xxx_xx_xxxx_ => global::WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x;
     }
 }

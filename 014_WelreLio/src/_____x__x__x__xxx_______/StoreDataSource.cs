@@ -12,7 +12,7 @@ namespace WelreLio._____x__x__x__xxx_______ {
 			store = dataStore;
 		}
 
-		protected override List<__x_xx___x_x__xxxx_xxxx_> __x_xxx_xx__x__x_x_____x(HashSet<Guid> ids, Boolean option) {
+		protected override List<ThoughtLink> __x_xxx_xx__x__x_x_____x(HashSet<Guid> ids, Boolean option) {
 			return store._xxxxxxx_xxx__x_x__x__x_(ids);
 		}
 
@@ -24,7 +24,7 @@ namespace WelreLio._____x__x__x__xxx_______ {
 			return store._x__xx_xx_x____xx__xx___(ids, true);
 		}
 
-		protected override List<__x_xx___x_x__xxxx_xxxx_> __x_x_x___xxx___xx__x___(Guid id, Boolean option) {
+		protected override List<ThoughtLink> __x_x_x___xxx___xx__x___(Guid id, Boolean option) {
 			return store.__x_x_x_xxxxx_x_xxxx_xx_(id);
 		}
 

@@ -16,9 +16,9 @@ namespace WelreLio._____x__x__x__xxx_______
         }
         protected abstract bool __xxxxxxx_____x_xx__(Guid thoughtId, bool loadSiblings);
         protected abstract List<_xx_xxxx_x___x__x_x_xx__> _x__xxx_xx__x___x____xxx(HashSet<Guid> thoughtIds);
-        protected abstract List<__x_xx___x_x__xxxx_xxxx_> __x_x_x___xxx___xx__x___(Guid thoughtId, bool skipChecks);
+        protected abstract List<ThoughtLink> __x_x_x___xxx___xx__x___(Guid thoughtId, bool skipChecks);
         protected abstract List<___x_____xxx__x_x_______> ___x_x__x__xx_x__xx___x_(Guid thoughtId, bool skipChecks);
-        protected abstract List<__x_xx___x_x__xxxx_xxxx_> __x_xxx_xx__x__x_x_____x(HashSet<Guid> thoughtIds, bool skipChecks);
+        protected abstract List<ThoughtLink> __x_xxx_xx__x__x_x_____x(HashSet<Guid> thoughtIds, bool skipChecks);
         protected abstract bool ____xx___xxx_xxx_xxxx_(Guid thoughtId);
 
         public ________xxx_xx_x_xxx__xx.____xx__xx___x_x_xx_xxx ___xxx______xxxx______xx(Guid thoughtId, bool loadSiblings, bool includeForgotten, bool skipChecks, bool excludeRestricted, bool filterTypeLinks)
@@ -30,7 +30,7 @@ namespace WelreLio._____x__x__x__xxx_______
                     return null;
                 }
             }
-            HashSet<__x_xx___x_x__xxxx_xxxx_> links = new HashSet<__x_xx___x_x__xxxx_xxxx_>();
+            HashSet<ThoughtLink> links = new HashSet<ThoughtLink>();
             HashSet<Guid> thoughtIds = new HashSet<Guid>();
             HashSet<Guid> parentIds = new HashSet<Guid>();
             HashSet<Guid> jumpIds = new HashSet<Guid>();
@@ -42,14 +42,14 @@ namespace WelreLio._____x__x__x__xxx_______
             HashSet<Guid> subTypeIds = new HashSet<Guid>();
             HashSet<Guid> typeLinkIds = new HashSet<Guid>();
             thoughtIds.Add(thoughtId);
-            foreach (__x_xx___x_x__xxxx_xxxx_ link in __x_x_x___xxx___xx__x___(thoughtId, skipChecks).Where(candidate => candidate.Meaning != _x_x_x___x_xx_x__x__x___._x___x__xxx___xxxx_x_x_x && candidate.Meaning != _x_x_x___x_xx_x__x__x___.__x___x___xx_xx____xxx__))
+            foreach (ThoughtLink link in __x_x_x___xxx___xx__x___(thoughtId, skipChecks).Where(candidate => candidate.Meaning != _x_x_x___x_xx_x__x__x___._x___x__xxx___xxxx_x_x_x && candidate.Meaning != _x_x_x___x_xx_x__x__x___.__x___x___xx_xx____xxx__))
             {
                 Guid otherId;
                 ___x_xxxxxx__x_x_x_x__ relation;
                 if (link.ThoughtIdB == thoughtId)
                 {
                     otherId = link.ThoughtIdA;
-                    relation = __x_xx___x_x__xxxx_xxxx_._xx_x__x_x_xx_x___x___(link.Relation);
+                    relation = ThoughtLink._xx_x__x_x_xx_x___x___(link.Relation);
                 }
                 else
                 {
@@ -103,7 +103,7 @@ namespace WelreLio._____x__x__x__xxx_______
             loadSiblings = loadSiblings && parentIds.Count <= 50;
             if (loadSiblings)
             {
-                foreach (__x_xx___x_x__xxxx_xxxx_ siblingLink in __x_xxx_xx__x__x_x_____x(parentIds, skipChecks))
+                foreach (ThoughtLink siblingLink in __x_xxx_xx__x__x_x_____x(parentIds, skipChecks))
                 {
                     if (siblingLink.Meaning == _x_x_x___x_xx_x__x__x___._x__x_x__xx______xx_xx_x
                         && parentIds.Contains(siblingLink.ThoughtIdA)
@@ -146,7 +146,7 @@ namespace WelreLio._____x__x__x__xxx_______
                     parentIds.UnionWith(superTypeIds);
                     childIds.UnionWith(subTypeIds);
                     childIds.UnionWith(typeLinkIds);
-                    foreach (__x_xx___x_x__xxxx_xxxx_ typeLink in __x_xxx_xx__x__x_x_____x(superTypeIds, skipChecks))
+                    foreach (ThoughtLink typeLink in __x_xxx_xx__x__x_x_____x(superTypeIds, skipChecks))
                     {
                         if (typeLink.Meaning == _x_x_x___x_xx_x__x__x___.___x_xx___x_xx_x_x__xx
                             && superTypeIds.Contains(typeLink.ThoughtIdA)
@@ -165,7 +165,7 @@ namespace WelreLio._____x__x__x__xxx_______
                 {
                     childIds.UnionWith(taggedIds);
                     parentIds.UnionWith(tagIds);
-                    foreach (__x_xx___x_x__xxxx_xxxx_ tagLink in __x_xxx_xx__x__x_x_____x(tagIds, skipChecks))
+                    foreach (ThoughtLink tagLink in __x_xxx_xx__x__x_x_____x(tagIds, skipChecks))
                     {
                         if (tagLink.Meaning == _x_x_x___x_xx_x__x__x___._xx__x___x__xxx__x_x_x__
                             && tagIds.Contains(tagLink.ThoughtIdA)
@@ -223,7 +223,7 @@ namespace WelreLio._____x__x__x__xxx_______
                 }
                 links.RemoveWhere(candidate => removedIds.Contains(candidate.ThoughtIdA) || removedIds.Contains(candidate.ThoughtIdB));
                 HashSet<Guid> linkedIds = new HashSet<Guid>();
-                foreach (__x_xx___x_x__xxxx_xxxx_ remainingLink in links)
+                foreach (ThoughtLink remainingLink in links)
                 {
                     linkedIds.Add(remainingLink.ThoughtIdA);
                     linkedIds.Add(remainingLink.ThoughtIdB);

@@ -24,11 +24,11 @@ namespace WelreLio._____x__x__x__xxx_______ {
       // Ids still waiting to be placed in a cluster. The loop ends only when this set and the
       // queue are both empty.
       System.Collections.Generic.HashSet<System.Guid> remainingIds = new System.Collections.Generic.HashSet<System.Guid>(thoughtIds);
-      System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_> tagLinks = null;
+      System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink> tagLinks = null;
       WelreLio._____x__x__x_xx___x_x_._____xx_xx_x____xx_xx_xx<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__, System.Guid> tagTree = null;
-      System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_> typeLinks = null;
+      System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink> typeLinks = null;
       WelreLio._____x__x__x_xx___x_x_._____xx_xx_x____xx_xx_xx<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__, System.Guid> typeTree = null;
-      WelreLio._____x__x__x_xx___x_x_._____xx_xx_x____xx_xx_xx<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_, System.Guid> linkTypeTree = null;
+      WelreLio._____x__x__x_xx___x_x_._____xx_xx_x____xx_xx_xx<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink, System.Guid> linkTypeTree = null;
       System.Collections.Generic.Dictionary<System.Guid, System.Collections.Generic.Dictionary<System.Guid, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__>> groups = new System.Collections.Generic.Dictionary<System.Guid, System.Collections.Generic.Dictionary<System.Guid, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__>>();
       System.Collections.Generic.Queue<System.Guid> queue = new System.Collections.Generic.Queue<System.Guid>();
       WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.______xx_xxx____xxx_____ thoughtsResult = _x_x_xx_x___xxxxxx__x__x(_x___xx__xxxxx_xx_x__xxx, thoughtIds, true);

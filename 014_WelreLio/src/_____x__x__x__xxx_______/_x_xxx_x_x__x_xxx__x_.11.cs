@@ -85,9 +85,9 @@ namespace WelreLio._____x__x__x__xxx_______
 
             var existingThoughts = context._xx_____x___xx__xx_x_x__._x__xx_xx_x____xx__xx___(
                 new HashSet<Guid>(from t in changes._x_x_____xxxx_x__xxxx___ select t.Id), true);
-            var existingLinks = context._xx_____x___xx__xx_x_x__._x__xxxx_xxx_xxx__xxxx_x<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(
+            var existingLinks = context._xx_____x___xx__xx_x_x__._x__xxxx_xxx_xxx__xxxx_x<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(
                 new HashSet<Guid>(from l in changes.___x_xxxxxxx___x_x_xx select l.Id));
-            var existingItems = context._xx_____x___xx__xx_x_x__._x__xxxx_xxx_xxx__xxxx_x<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(
+            var existingItems = context._xx_____x___xx__xx_x_x__._x__xxxx_xxx_xxx__xxxx_x<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(
                 new HashSet<Guid>(from l in changes._xxxxx_x_xx__xx__xx___xx select l.Id));
 
             if (existingThoughts.Count > 0 || existingLinks.Count > 0 || existingItems.Count > 0)

@@ -112,21 +112,21 @@ namespace WelreLio._____x__x__x__xxx_______
             }
 
             HashSet<Guid> linkChain = new HashSet<Guid>();
-            foreach(_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ pastedLink in pasteData.___x_xxxxxxx___x_x_xx)
+            foreach(_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink pastedLink in pasteData.___x_xxxxxxx___x_x_xx)
             {
                 linkChain.Add(pastedLink.ThoughtIdA);
                 linkChain.Add(pastedLink.ThoughtIdB);
             }
             List<Guid> linkIds = brain._xx_____x___xx__xx_x_x__._x__xx_xx_x____xx__xx___(linkChain, true).Select(thought => thought.Id).ToList();
 
-            List<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_> existingLinks;
+            List<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink> existingLinks;
             using (_x__xxx_x_x_____x___xx_.__xx___x_xxx__x__x_x__ database = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(brain._xx_xx___x_x_x_x_x___x_x))
             {
-                existingLinks = database._x__xxxx_xxx_xxx__xxxx_x<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(new HashSet<Guid>(pasteData.___x_xxxxxxx___x_x_xx.Select(link => link.Id)));
+                existingLinks = database._x__xxxx_xxx_xxx__xxxx_x<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink>(new HashSet<Guid>(pasteData.___x_xxxxxxx___x_x_xx.Select(link => link.Id)));
             }
 
-            List<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_> cloneList = new List<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>();
-            foreach (_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ pastedLink in pasteData.___x_xxxxxxx___x_x_xx)
+            List<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink> cloneList = new List<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink>();
+            foreach (_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink pastedLink in pasteData.___x_xxxxxxx___x_x_xx)
             {
                 _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxxx__x__x_xxxxx_xx__x accessLevel = _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxxx__x__x_xxxxx_xx__x.___xxx_x____xxx__x_xxxx_;//NB databases will default here
                 if (accessLevels.__x_xx_x___xx___xx___x_x.ContainsKey(pastedLink.Id))
@@ -178,7 +178,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
                 if (accessLevel == _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxxx__x__x_xxxxx_xx__x.______x_xx_xxxx_x_xx_xx_ && !thoughtIdReplaced)
                 {
-                    _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ existingLink = existingLinks.Single(link => link.Id == pastedLinkId);
+                    _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink existingLink = existingLinks.Single(link => link.Id == pastedLinkId);
                     brain._x_x__xx__x_x_xxxxx___xx._x___xx__x__x___xx___(existingLink, _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx.Update);
                     brain._xx_____x___xx__xx_x_x__.___xx_xxxxx_xx_x_x_x(pastedLink, true, true, false);
 
@@ -213,7 +213,7 @@ namespace WelreLio._____x__x__x__xxx_______
                         }
                         else
                         {
-                            _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ originalOkBecausePastedId = brain._xx_____x___xx__xx_x_x__._xxxx___x_x_xx__xxxxx___(pastedLink.ThoughtIdA, pastedLink.ThoughtIdB);
+                            _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink originalOkBecausePastedId = brain._xx_____x___xx__xx_x_x__._xxxx___x_x_xx__xxxxx___(pastedLink.ThoughtIdA, pastedLink.ThoughtIdB);
                             if (originalOkBecausePastedId != null)
                             {
                                 _x__x_x_x___xx__x_xx_x__(brain, new List<Guid>() { originalOkBecausePastedId.Id });
@@ -267,13 +267,13 @@ namespace WelreLio._____x__x__x__xxx_______
                 }
             }
 
-            List<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_> existingAdditionalLinks;
+            List<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink> existingAdditionalLinks;
             using (_x__xxx_x_x_____x___xx_.__xx___x_xxx__x__x_x__ database = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(brain._xx_xx___x_x_x_x_x___x_x))
             {
-                existingAdditionalLinks = database._x__xxxx_xxx_xxx__xxxx_x<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(new HashSet<Guid>(pasteData._xxxxx_x_xx__xx__xx___xx.Select(link => link.Id)));
+                existingAdditionalLinks = database._x__xxxx_xxx_xxx__xxxx_x<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink>(new HashSet<Guid>(pasteData._xxxxx_x_xx__xx__xx___xx.Select(link => link.Id)));
             }
 
-            foreach (_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ link in pasteData._xxxxx_x_xx__xx__xx___xx)
+            foreach (_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink link in pasteData._xxxxx_x_xx__xx__xx___xx)
             {
                 _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxxx__x__x_xxxxx_xx__x accessLevel = _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxxx__x__x_xxxxx_xx__x.___xxx_x____xxx__x_xxxx_;//NB databases will default here
                 if (accessLevels.__x_xx_x___xx___xx___x_x.ContainsKey(link.Id))
@@ -286,7 +286,7 @@ namespace WelreLio._____x__x__x__xxx_______
                     Guid linkId= link.Id;
                     if (accessLevel == _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxxx__x__x_xxxxx_xx__x.______x_xx_xxxx_x_xx_xx_)
                     {
-                        _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ existingLink = existingAdditionalLinks.Single(existing => existing.Id == linkId);
+                        _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink existingLink = existingAdditionalLinks.Single(existing => existing.Id == linkId);
                         brain._x_x__xx__x_x_xxxxx___xx._x___xx__x__x___xx___(existingLink, _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx.Update);
 
                         brain._x_x__xx__x_x_xxxxx___xx._x_xx_xx_x_x_____x_x__x(link, _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx.Update);
@@ -330,7 +330,7 @@ namespace WelreLio._____x__x__x__xxx_______
                     continue;
                 }
 
-                _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ connectingLink = brain._xx_____x___xx__xx_x_x__._xxxx___x_x_xx__xxxxx___(anchorThoughtId, firstNewThought.Id);
+                _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink connectingLink = brain._xx_____x___xx__xx_x_x__._xxxx___x_x_xx__xxxxx___(anchorThoughtId, firstNewThought.Id);
                 if (connectingLink == null)
                 {
                     connectingLink = brain._xx_____x___xx__xx_x_x__._xxxx___x_x_xx__xxxxx___(firstNewThought.Id, anchorThoughtId);

@@ -88,7 +88,7 @@ namespace WelreLio._____x__x__x__xxx_______
             var ids = new HashSet<Guid>();
             using (_x__xxx_x_x_____x___xx_.__xx___x_xxx__x__x_x__ connection = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(brain))
             {
-                foreach (__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ link in connection._x_x_x_x_x_xxxx__xxxx__x(id))
+                foreach (__xxxx___x_xx___x_xx_xx_.ThoughtLink link in connection._x_x_x_x_x_xxxx__xxxx__x(id))
                 {
                     ids.Add(link.ThoughtIdA);
                     ids.Add(link.ThoughtIdB);

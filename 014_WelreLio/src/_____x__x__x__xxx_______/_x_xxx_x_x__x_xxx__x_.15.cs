@@ -21,7 +21,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
             try
             {
-                var link = brain._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(linkId);
+                var link = brain._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(linkId);
                 brain.__xx_xx_____xx__x___xxx(_x____xx_x__xx_xx__xxx_("", "YÒfü×&À"));
 
                 brain._x_x__xx__x_x_xxxxx___xx.___x_xxxx_xxxxxx___xxx_x._x__x_xx_x_x___x__xx__x(new _xxxx_xxxx_________x_x(link.Id));
@@ -31,14 +31,14 @@ namespace WelreLio._____x__x__x__xxx_______
                 brain._x_xx_xx_xxx_x_xxx_xxxx_.______xx__x_x_xx_xxxx__(new[] {linkId});
                 brain._x_xx_xx_xxx_x_xxx_xxxx_._x_x___x_xx__xx__xx___(new[] { link.ThoughtIdA, link.ThoughtIdB });
 
-                brain._x_x__xx__x_x_xxxxx___xx._x___xx__x__x___xx___<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(link, __xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx.Update);
+                brain._x_x__xx__x_x_xxxxx___xx._x___xx__x__x___xx___<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(link, __xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx.Update);
 
                 var oldMeaning = link.Meaning.ToString();
                 link.Meaning = meaning;
-                brain._xx_____x___xx__xx_x_x__.___xx_xxxxx_xx_x_x_x<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(link, true, false, false);
+                brain._xx_____x___xx__xx_x_x__.___xx_xxxxx_xx_x_x_x<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(link, true, false, false);
                 _xx____x_xxxxx__x_____x_(brain, (__xxxx___x_xx___x_xx_xx_.___x__x_x_xxx___xx___x_x)link, __xxxx___x_xx___x_xx_xx_.__x_x_x_x____x_x_____.__xxx__xx__xxxxxx_xxxxxx.ChangedMeaning, oldMeaning, link.Meaning.ToString());
 
-                brain._x_x__xx__x_x_xxxxx___xx._x_xx_xx_x_x_____x_x__x<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(link, __xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx.Update);
+                brain._x_x__xx__x_x_xxxxx___xx._x_xx_xx_x_x_____x_x__x<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(link, __xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx.Update);
 
                 return _xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___.___x_x__xx_xxxx__x___x(link);
             }
@@ -58,20 +58,20 @@ namespace WelreLio._____x__x__x__xxx_______
 
             try
             {
-                var link = brain._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(linkId);
+                var link = brain._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(linkId);
                 brain.__xx_xx_____xx__x___xxx(_x____xx_x__xx_xx__xxx_("æÔ¥§á\u0085¸\u0090§\u009B\u0097jLfdxG_[V.", ""));
 
                 brain._x_x__xx__x_x_xxxxx___xx.___x_xxxx_xxxxxx___xxx_x._x__x_xx_x_x___x__xx__x(new _xxxx_xxxx_________x_x(link.Id));
 
                 brain._x_xx_xx_xxx_x_xxx_xxxx_.______xx__x_x_xx_xxxx__(new[] { linkId});
-                brain._x_x__xx__x_x_xxxxx___xx._x___xx__x__x___xx___<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(link, __xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx.Update);
+                brain._x_x__xx__x_x_xxxxx___xx._x___xx__x__x___xx___<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(link, __xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx.Update);
 
                 var oldDirection = link.Direction.ToString();
                 link.Direction = direction;
-                brain._xx_____x___xx__xx_x_x__.___xx_xxxxx_xx_x_x_x<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(link, true, false, false);
+                brain._xx_____x___xx__xx_x_x__.___xx_xxxxx_xx_x_x_x<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(link, true, false, false);
                 _xx____x_xxxxx__x_____x_(brain, (__xxxx___x_xx___x_xx_xx_.___x__x_x_xxx___xx___x_x)link, __xxxx___x_xx___x_xx_xx_.__x_x_x_x____x_x_____.__xxx__xx__xxxxxx_xxxxxx.ChangedDirection, oldDirection, link.Direction.ToString());
 
-                brain._x_x__xx__x_x_xxxxx___xx._x_xx_xx_x_x_____x_x__x<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(link, __xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx.Update);
+                brain._x_x__xx__x_x_xxxxx___xx._x_xx_xx_x_x_____x_x__x<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(link, __xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx.Update);
 
                 return _xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___.___x_x__xx_xxxx__x___x(link);
             }
@@ -84,10 +84,10 @@ namespace WelreLio._____x__x__x__xxx_______
             }
         }
 
-        public _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_, Guid>> _xxxxx_xx_x__xx____x__x_(__x___x_x__x_x_xx_x_x_ connectionInfo)
+        public _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.ThoughtLink, Guid>> _xxxxx_xx_x__xx____x__x_(__x___x_x__x_x_xx_x_x_ connectionInfo)
         {
             if (!connectionInfo.__x___xxxxxxx_x_x_x__)
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_, Guid>>>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.ThoughtLink, Guid>>>.__xxx_xxx___x______xx_();
 
             using (var connection = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(connectionInfo))
             {
@@ -96,12 +96,12 @@ namespace WelreLio._____x__x__x__xxx_______
                 var topItems = allItems.Where(dx => dx.PartOrder == 0)
                     .OrderBy(item => item.Meaning.ToString()).ToList();
 
-                var queue = new Queue<_____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_, Guid>>();
-                var root = new _____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_, Guid>(); // root of the tree
+                var queue = new Queue<_____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.ThoughtLink, Guid>>();
+                var root = new _____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.ThoughtLink, Guid>(); // root of the tree
 
                 foreach (var item in topItems)
                 {
-                    var node = new _____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_, Guid>(item);
+                    var node = new _____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.ThoughtLink, Guid>(item);
 
                     queue.Enqueue(node);
                     root.__x_xxxx___x_xxx__x__xx.Add(node);
@@ -117,7 +117,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
                     foreach (var item in children)
                     {
-                        var child = new _____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_, Guid>(item);
+                        var child = new _____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.ThoughtLink, Guid>(item);
                         child.__x__x__xxxxxx_xx_xx_xxx = current;
 
                         current.__x_xxxx___x_xxx__x__xx.Add(child);
@@ -127,7 +127,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
                 }
 
-                return _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_, Guid>>.__xxxxxxx____xx___x____x(root);
+                return _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.ThoughtLink, Guid>>.__xxxxxxx____xx___x____x(root);
                 
             }
         }
@@ -146,30 +146,30 @@ namespace WelreLio._____x__x__x__xxx_______
 
             try
             {
-                var link = brain._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(linkId);
+                var link = brain._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(linkId);
                 brain.__xx_xx_____xx__x___xxx(_x____xx_x__xx_xx__xxx_("", "\u0087oY7ËMê"));
 
                 brain._x_x__xx__x_x_xxxxx___xx.___x_xxxx_xxxxxx___xxx_x._x__x_xx_x_x___x__xx__x(new _xxxx_xxxx_________x_x(link.Id));
 
-                brain._x_x__xx__x_x_xxxxx___xx._x___xx__x__x___xx___<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(link, __xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx.Update);
+                brain._x_x__xx__x_x_xxxxx___xx._x___xx__x__x___xx___<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(link, __xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx.Update);
 
-                __xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ oldType = null;
+                __xxxx___x_xx___x_xx_xx_.ThoughtLink oldType = null;
                 if (link.TypeId.HasValue)
                 {
-                    oldType = brain._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(link.TypeId.Value);
+                    oldType = brain._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(link.TypeId.Value);
                 }
 
-                var newType = brain._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(typeId);
+                var newType = brain._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(typeId);
                 link.TypeId = typeId;
 
 
-                brain._xx_____x___xx__xx_x_x__.___xx_xxxxx_xx_x_x_x<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(link, true, false, false);
+                brain._xx_____x___xx__xx_x_x__.___xx_xxxxx_xx_x_x_x<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(link, true, false, false);
                 _xx____x_xxxxx__x_____x_(brain, 
                     (__xxxx___x_xx___x_xx_xx_.___x__x_x_xxx___xx___x_x)link, __xxxx___x_xx___x_xx_xx_.__x_x_x_x____x_x_____.__xxx__xx__xxxxxx_xxxxxx.SetType,
                     oldType == null ? null : oldType.Name, 
                     newType == null ? null : newType.Name);
 
-                brain._x_x__xx__x_x_xxxxx___xx._x_xx_xx_x_x_____x_x__x<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(link, __xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx.Update);
+                brain._x_x__xx__x_x_xxxxx___xx._x_xx_xx_x_x_____x_x__x<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(link, __xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx.Update);
 
                 brain._x_xx_xx_xxx_x_xxx_xxxx_.______xx__x_x_xx_xxxx__(new[] { linkId });
 

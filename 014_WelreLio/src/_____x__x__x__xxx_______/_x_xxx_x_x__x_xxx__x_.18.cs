@@ -102,7 +102,7 @@ namespace WelreLio._____x__x__x__xxx_______
         private __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_ _x__x___xxxx___x_____(__xxxx___x_xx___x_xx_xx_.___x__x_x_xxx___xx___x_x entity)
         {
             if (entity is __xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__) return __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_._x__xxx_x____x__xx_____x;
-            if (entity is __xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_) return __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_._x_x__x_xx__xx_x_xxxxxx_;
+            if (entity is __xxxx___x_xx___x_xx_xx_.ThoughtLink) return __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_._x_x__x_xx__xx_x_xxxxxx_;
             if (entity is __xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______) return __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_.__xx___x___x_xxxxxxx___x;
             if (entity is __xxxx___x_xx___x_xx_xx_._x___x_xx_xx___xxx__xx_) return __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_.BrainSetting;
             return __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_._x_xx_x_xxx__x___xxxxxx;
@@ -124,7 +124,7 @@ namespace WelreLio._____x__x__x__xxx_______
             }
 
             if (entity is __xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______ sourcedEntity) _xx____x_xxxxx__x_____x_(brain, sourcedEntity.Id, __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_.__xx___x___x_xxxxxxx___x, modificationType, oldValue, newValue, sourcedEntity.SourceId, (__xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_)sourcedEntity.SourceType, Guid.Empty, __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_._x_xx_x_xxx__x___xxxxxx);
-            else if (entity is __xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ link) _xx____x_xxxxx__x_____x_(brain, link.Id, __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_._x_x__x_xx__xx_x_xxxxxx_, modificationType, oldValue, newValue, link.ThoughtIdA, __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_._x__xxx_x____x__xx_____x, link.ThoughtIdB, __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_._x__xxx_x____x__xx_____x);
+            else if (entity is __xxxx___x_xx___x_xx_xx_.ThoughtLink link) _xx____x_xxxxx__x_____x_(brain, link.Id, __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_._x_x__x_xx__xx_x_xxxxxx_, modificationType, oldValue, newValue, link.ThoughtIdA, __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_._x__xxx_x____x__xx_____x, link.ThoughtIdB, __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_._x__xxx_x____x__xx_____x);
             else if (entity is __xxxx___x_xx___x_xx_xx_._x______xx_____x_x___x_x entry) _xx____x_xxxxx__x_____x_(brain, entry.Id, __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_.Entry, modificationType, oldValue, newValue, entry.SourceId ?? Guid.Empty, (__xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_)(entry.SourceId.HasValue ? (int)entry.SourceType : -1), Guid.Empty, __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_._x_xx_x_xxx__x___xxxxxx);
             else _xx____x_xxxxx__x_____x_(brain, entity.Id, _x__x___xxxx___x_____(entity), modificationType, oldValue, newValue, Guid.Empty, __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_._x_xx_x_xxx__x___xxxxxx, Guid.Empty, __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_._x_xx_x_xxx__x___xxxxxx);
         }

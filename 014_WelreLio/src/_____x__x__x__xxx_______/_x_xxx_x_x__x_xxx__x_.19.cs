@@ -32,7 +32,7 @@ namespace WelreLio._____x__x__x__xxx_______
 				return _xx_xxxx_x_x_x_x_x_x<string>.__xxxxxxx____xx___x____x("");
 			if (String.IsNullOrEmpty(source._xx__xxxxxx__x______xx))
 			{
-				var link = source as __x_xx___x_x__xxxx_xxxx_;
+				var link = source as ThoughtLink;
 				if (link != null)
 					return GetLinkName(brain, link.ThoughtIdA, link.ThoughtIdB);
 				return _xx_xxxx_x_x_x_x_x_x<string>.__xxxxxxx____xx___x____x("");

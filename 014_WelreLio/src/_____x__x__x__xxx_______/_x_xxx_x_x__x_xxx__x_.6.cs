@@ -30,7 +30,7 @@ namespace WelreLio._____x__x__x__xxx_______
             global::System.Collections.Generic.List<System.Guid> parentIds = new global::System.Collections.Generic.List<System.Guid>();
             global::System.Collections.Generic.List<System.Guid> childIds = new global::System.Collections.Generic.List<System.Guid>();
             global::System.Collections.Generic.List<System.Guid> jumpIds = new global::System.Collections.Generic.List<System.Guid>();
-            global::System.Collections.Generic.Dictionary<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_, global::System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______>> pendingLinkAttachments = new global::System.Collections.Generic.Dictionary<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_, global::System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______>>();
+            global::System.Collections.Generic.Dictionary<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink, global::System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______>> pendingLinkAttachments = new global::System.Collections.Generic.Dictionary<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink, global::System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______>>();
             global::System.Collections.Generic.Dictionary<global::System.Guid, global::System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x______xx_____x_x___x_x>> pendingLinkEvents = new global::System.Collections.Generic.Dictionary<global::System.Guid, global::System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x______xx_____x_x___x_x>>();
             global::System.Collections.Generic.Dictionary<global::System.Guid, global::System.Collections.Generic.List<string>> pendingLinkRefs = new global::System.Collections.Generic.Dictionary<global::System.Guid, global::System.Collections.Generic.List<string>>();
             global::System.Collections.Generic.Dictionary<global::System.Guid, string> pendingLinkNotes = new global::System.Collections.Generic.Dictionary<global::System.Guid, string>();
@@ -68,7 +68,7 @@ namespace WelreLio._____x__x__x__xxx_______
                 {
                     if (parentThought.Kind != WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxx_xx_x______x____x__.Type)
                     {
-                        WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ link = graph.______xxxxx__xx__xxxxx_x.FirstOrDefault(lk => lk.ThoughtIdA == parentThought.Id && lk.ThoughtIdB == source.Id);
+                        WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink link = graph.______xxxxx__xx__xxxxx_x.FirstOrDefault(lk => lk.ThoughtIdA == parentThought.Id && lk.ThoughtIdB == source.Id);
                         global::System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______> linkAttachments = _xxxx_____x_x_xxx_x_x_xx(context._xx_xx___x_x_x_x_x___x_x, link.Id, link.___x___xxx___xx_xx_x_x_).Data.Attachments;
                         global::System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x______xx_____x_x___x_x> linkEvents = __x___x_____x___x_xx_(context._xx_xx___x_x_x_x_x___x_x, link.Id, true).CalendarEvents;
                         string linkNotes = "";
@@ -80,7 +80,7 @@ namespace WelreLio._____x__x__x__xxx_______
                             if (sourceThoughts.Contains(parentThought)) { combinedNotes = ___xx_xx__xxx_xx__xx_xx(context, link.Id, merged.Id, link.___x___xxx___xx_xx_x_x_, merged.___x___xxx___xx_xx_x_x_, linkAttachments, linkEvents, null, notesProvider, combinedNotes, new System.Collections.Generic.List<string>() { linkRef }, false); handledLinks.Add(link.Id); }
                             else
                             {
-                                WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ existing = pendingLinkAttachments.Keys.FirstOrDefault(lk => lk.ThoughtIdA == parentThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdB) || lk.ThoughtIdB == parentThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdA));
+                                WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink existing = pendingLinkAttachments.Keys.FirstOrDefault(lk => lk.ThoughtIdA == parentThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdB) || lk.ThoughtIdB == parentThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdA));
                                 if (existing == null)
                                 {
                                     parentIds.Add(parentThought.Id);
@@ -105,7 +105,7 @@ namespace WelreLio._____x__x__x__xxx_______
                 }
                 foreach (Thought childThought in graph._xxxx__x___x_xx_x__x__x)
                 {
-                    WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ link = graph.______xxxxx__xx__xxxxx_x.FirstOrDefault(lk => lk.ThoughtIdA == source.Id && lk.ThoughtIdB == childThought.Id);
+                    WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink link = graph.______xxxxx__xx__xxxxx_x.FirstOrDefault(lk => lk.ThoughtIdA == source.Id && lk.ThoughtIdB == childThought.Id);
                     global::System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______> linkAttachments = _xxxx_____x_x_xxx_x_x_xx(context._xx_xx___x_x_x_x_x___x_x, link.Id, link.___x___xxx___xx_xx_x_x_).Data.Attachments;
                     global::System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x______xx_____x_x___x_x> linkEvents = __x___x_____x___x_xx_(context._xx_xx___x_x_x_x_x___x_x, link.Id, true).CalendarEvents;
                     string linkNotes = "";
@@ -117,7 +117,7 @@ namespace WelreLio._____x__x__x__xxx_______
                         if (sourceThoughts.Contains(childThought)) { combinedNotes = ___xx_xx__xxx_xx__xx_xx(context, link.Id, merged.Id, link.___x___xxx___xx_xx_x_x_, merged.___x___xxx___xx_xx_x_x_, linkAttachments, linkEvents, null, notesProvider, combinedNotes, new System.Collections.Generic.List<string>() { linkRef }, false); handledLinks.Add(link.Id); }
                         else
                         {
-                            WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ existing = pendingLinkAttachments.Keys.FirstOrDefault(lk => lk.ThoughtIdA == childThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdB) || lk.ThoughtIdB == childThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdA));
+                            WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink existing = pendingLinkAttachments.Keys.FirstOrDefault(lk => lk.ThoughtIdA == childThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdB) || lk.ThoughtIdB == childThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdA));
                             if (existing == null)
                             {
                                 childIds.Add(childThought.Id);
@@ -142,7 +142,7 @@ namespace WelreLio._____x__x__x__xxx_______
                 }
                 foreach (Thought jumpThought in graph._xxx__xxxx_xx_x_xxxx____)
                 {
-                    WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ link = graph.______xxxxx__xx__xxxxx_x.FirstOrDefault(lk => lk.ThoughtIdA == jumpThought.Id && lk.ThoughtIdB == source.Id || lk.ThoughtIdA == source.Id && lk.ThoughtIdB == jumpThought.Id);
+                    WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink link = graph.______xxxxx__xx__xxxxx_x.FirstOrDefault(lk => lk.ThoughtIdA == jumpThought.Id && lk.ThoughtIdB == source.Id || lk.ThoughtIdA == source.Id && lk.ThoughtIdB == jumpThought.Id);
                     global::System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______> linkAttachments = _xxxx_____x_x_xxx_x_x_xx(context._xx_xx___x_x_x_x_x___x_x, link.Id, link.___x___xxx___xx_xx_x_x_).Data.Attachments;
                     global::System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x______xx_____x_x___x_x> linkEvents = __x___x_____x___x_xx_(context._xx_xx___x_x_x_x_x___x_x, link.Id, true).CalendarEvents;
                     string linkNotes = "";
@@ -154,7 +154,7 @@ namespace WelreLio._____x__x__x__xxx_______
                         if (sourceThoughts.Contains(jumpThought)) { combinedNotes = ___xx_xx__xxx_xx__xx_xx(context, link.Id, merged.Id, link.___x___xxx___xx_xx_x_x_, merged.___x___xxx___xx_xx_x_x_, linkAttachments, linkEvents, null, notesProvider, combinedNotes, new System.Collections.Generic.List<string>() { linkRef }, false); handledLinks.Add(link.Id); }
                         else
                         {
-                            WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ existing = pendingLinkAttachments.Keys.FirstOrDefault(lk => lk.ThoughtIdA == jumpThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdB) || lk.ThoughtIdB == jumpThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdA));
+                            WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink existing = pendingLinkAttachments.Keys.FirstOrDefault(lk => lk.ThoughtIdA == jumpThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdB) || lk.ThoughtIdB == jumpThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdA));
                             if (existing == null)
                             {
                                 jumpIds.Add(jumpThought.Id);
@@ -179,7 +179,7 @@ namespace WelreLio._____x__x__x__xxx_______
                 }
                 foreach (Thought tagThought in graph.__x__x____x_xxx___xx_x)
                 {
-                    WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ link = graph.______xxxxx__xx__xxxxx_x.FirstOrDefault(lk => lk.ThoughtIdA == tagThought.Id && lk.ThoughtIdB == source.Id);
+                    WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink link = graph.______xxxxx__xx__xxxxx_x.FirstOrDefault(lk => lk.ThoughtIdA == tagThought.Id && lk.ThoughtIdB == source.Id);
                     global::System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______> linkAttachments = _xxxx_____x_x_xxx_x_x_xx(context._xx_xx___x_x_x_x_x___x_x, link.Id, link.___x___xxx___xx_xx_x_x_).Data.Attachments;
                     global::System.Collections.Generic.List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x______xx_____x_x___x_x> linkEvents = __x___x_____x___x_xx_(context._xx_xx___x_x_x_x_x___x_x, link.Id, true).CalendarEvents;
                     string linkNotes = "";
@@ -191,7 +191,7 @@ namespace WelreLio._____x__x__x__xxx_______
                         if (sourceThoughts.Contains(tagThought)) { combinedNotes = ___xx_xx__xxx_xx__xx_xx(context, link.Id, merged.Id, link.___x___xxx___xx_xx_x_x_, merged.___x___xxx___xx_xx_x_x_, linkAttachments, linkEvents, null, notesProvider, combinedNotes, new System.Collections.Generic.List<string>() { linkRef }, false); handledLinks.Add(link.Id); }
                         else
                         {
-                            WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ existing = pendingLinkAttachments.Keys.FirstOrDefault(lk => lk.ThoughtIdA == tagThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdB) || lk.ThoughtIdB == tagThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdA));
+                            WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink existing = pendingLinkAttachments.Keys.FirstOrDefault(lk => lk.ThoughtIdA == tagThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdB) || lk.ThoughtIdB == tagThought.Id && sourceThoughts.Exists(th => th.Id == lk.ThoughtIdA));
                             if (existing == null)
                             {
                                 parentIds.Add(tagThought.Id);

@@ -8,7 +8,7 @@ namespace WelreLio._____x__x__x__xxx_______
 	using Attachment = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______;
 	using AttachmentType = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxxx_x_x__xxx___xx___;
 	using CalendarEvent = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x______xx_____x_x___x_x;
-	using Link = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_;
+	using Link = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink;
 	using Thought = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__;
 	using ChangeType = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx;
 	using HistoryAction = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_x_x_x____x_x_____.__xxx__xx__xxxxxx_xxxxxx;

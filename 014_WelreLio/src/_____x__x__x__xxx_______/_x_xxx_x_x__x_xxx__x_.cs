@@ -318,7 +318,7 @@ namespace WelreLio._____x__x__x__xxx_______
                     // A HashSet drops an item reached by more than one link.
                     HashSet<Guid> ids = new HashSet<Guid>();
 
-                    foreach (__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ link in _scr.__x_x_x_xxxxx_x_xxxx_xx_(thoughtId))
+                    foreach (__xxxx___x_xx___x_xx_xx_.ThoughtLink link in _scr.__x_x_x_xxxxx_x_xxxx_xx_(thoughtId))
                     {
                         Guid otherId;
                         __xxxx___x_xx___x_xx_xx_.___x_xxxxxx__x_x_x_x__ relation;
@@ -330,7 +330,7 @@ namespace WelreLio._____x__x__x__xxx_______
                         {
                             otherId = link.ThoughtIdA;
 
-                            relation = __xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_._xx_x__x_x_xx_x___x___(link.Relation);
+                            relation = __xxxx___x_xx___x_xx_xx_.ThoughtLink._xx_x__x_x_xx_x___x___(link.Relation);
                         }
                         else
                         {

@@ -200,7 +200,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
 		/// <param name="config">Configuration.</param>
 		/// <param name="paths">Data paths.</param>
 		/// <param name="requestedLanguage">Requested language.</param>
-		public static void Initialize(___x_xx___xxxxxxx_xxx__x config, _xxxx_x__xxx_xx_x___xx_._xx_xx_xx__xx_x_xxx___x paths, string requestedLanguage)
+		public static void Initialize(ApplicationInfo config, _xxxx_x__xxx_xx_x___xx_._xx_xx_xx__xx_x_xxx___x paths, string requestedLanguage)
 		{
 			// only once
 			if (loadAttempted) {
@@ -506,7 +506,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
 		/// <param name="config">Configuration.</param>
 		/// <param name="paths">Data paths.</param>
 		/// <param name="language">Language.</param>
-		private static void SaveLanguageFile(___x_xx___xxxxxxx_xxx__x config, _xxxx_x__xxx_xx_x___xx_._xx_xx_xx__xx_x_xxx___x paths, string language)
+		private static void SaveLanguageFile(ApplicationInfo config, _xxxx_x__xxx_xx_x___xx_._xx_xx_xx__xx_x_xxx___x paths, string language)
 		{
 			// settings
 			string tmpSaveFile = LanguageFilePrefix + language + XorString("E\u0006\u0001ô", "");
@@ -536,7 +536,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
 		/// </summary>
 		/// <param name="config">Configuration.</param>
 		/// <param name="filePath">File path.</param>
-		private static Dictionary<string, string[]> ReadLocaleFile(___x_xx___xxxxxxx_xxx__x config, string filePath)
+		private static Dictionary<string, string[]> ReadLocaleFile(ApplicationInfo config, string filePath)
 		{
 			// make list
 			Dictionary<string, string[]> tmpRet = new Dictionary<string, string[]>();

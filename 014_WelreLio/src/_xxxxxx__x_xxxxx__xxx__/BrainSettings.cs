@@ -100,7 +100,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         public string Typeface { get; set; }
         public string TypefaceName {
             get {
-                if (Typeface == DecodeString("EqwTLD^]$", "LÙR\u0094\u0004$\u000Cì§") && _x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_) {
+                if (Typeface == DecodeString("EqwTLD^]$", "LÙR\u0094\u0004$\u000Cì§") && AppDescription._x_x___xx__x_xxx_____x_) {
                     return null;
                 }
                 return Typeface;

@@ -9,7 +9,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 {
     // the core's options as the start hands them on: 010 _x__x_x_xxx_xxx____xxx passes them to the core's registration
     // (Core/CoreRegistration.RegisterServices), which takes CoreOptions
-    public class ___xxxxxx_xx__xxx_xxxxxx : WelreLio.Core.CoreOptions
+    public class CoreStartOptions : WelreLio.Core.CoreOptions
     {
         // the root folder of the app's data; the paths below lie under it
         public string _xx__x___xxx_x_x____x__ { get; set; }
@@ -36,11 +36,11 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     // : ClientPlatform, IocContainer.cs : the client start ___xx_xx__xxxxxxxxxxx_x_ of 010 WelreLio.Client.cs), and the call
     // the start makes on it after the registration, with the UI thread's invoker (006 WelreLioApp.cs: with none), is the
     // client start's Start (004 AppDelegate.cs calls that copy's start method there).
-    public class _xxx_x___xx__xx___x : WelreLio.Client.ClientStartup, WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x, WelreLio.Core.IPlatformServices
+    public class DependencyContainer : WelreLio.Client.ClientStartup, WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x, WelreLio.Core.IPlatformServices
     {
         private readonly WelreLio.Core.IDependencyResolver resolver;
 
-        public _xxx_x___xx__xx___x(WelreLio.Core.IDependencyResolver resolver) : base(resolver)
+        public DependencyContainer(WelreLio.Core.IDependencyResolver resolver) : base(resolver)
         {
             this.resolver = resolver;
         }
@@ -51,18 +51,18 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
         public T Get<T>() where T : class => resolver.Resolve<T>();
 
-        private ___xxxxxx_xx__xxx_xxxxxx Settings => (___xxxxxx_xx__xxx_xxxxxx)resolver.Resolve<WelreLio.Core.CoreOptions>();
+        private CoreStartOptions Settings => (CoreStartOptions)resolver.Resolve<WelreLio.Core.CoreOptions>();
     }
 
     // the app's description (005 MacMain.CreateAppInfo builds it); the platform flags that the UI's files read here
-    // hand on to the built app description ____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x, which holds them
-    public class _x_x__xx_xxx_x__x__x_xxx
+    // hand on to the built app description ____x___xxxxx_x_xx_xxxx.ApplicationInfo, which holds them
+    public class AppDescription
     {
         // macOS (the ⌘ symbols and the application-wide main menu depend on it)
-        public static bool _x_x___xx__x_xxx_____x_ => WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._x_x__xx_____x____xxxxx_;
+        public static bool _x_x___xx__x_xxx_____x_ => WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_;
 
         // Windows
-        public static bool ______xx________x__xx__ => WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._______x_x_xx___xxx_x_x;
+        public static bool ______xx________x__xx__ => WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x;
 
         // what 005 MacMain.CreateAppInfo hands the factory below: the app's name and version, its client kind and
         // interface, the system's version and description, and a last flag (its readable twin MacPlatformRegistration.cs
@@ -75,11 +75,11 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         public string OsDescription { get; private set; }
         public bool Option { get; private set; }
 
-        public static _x_x__xx_xxx_x__x__x_xxx __x_xx___x_xx_x_xx_x_xx_(string appName, Version appVersion,
+        public static AppDescription __x_xx___x_xx_x_xx_x_xx_(string appName, Version appVersion,
             ____xx_xxxxx__x__xx_._xx_x__xxxxxx_xxxx_xx_x_ clientKind, ____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_ userInterface,
             Version osVersion, string osDescription, bool option)
         {
-            return new _x_x__xx_xxx_x__x__x_xxx
+            return new AppDescription
             {
                 AppName = appName, AppVersion = appVersion, ClientKind = clientKind, Interface = userInterface,
                 OsVersion = osVersion, OsDescription = osDescription, Option = option

@@ -194,7 +194,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <param name="context">The app context.</param>
         /// <param name="paths">Resolves the file paths of the localization files.</param>
         /// <param name="culture">The culture to use for text.</param>
-        public static void Initialize(_x_x__xx_xxx_x__x__x_xxx context, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ paths, string culture)
+        public static void Initialize(AppDescription context, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ paths, string culture)
         {
             // If we're already initialized.
             if (Initialized)
@@ -234,7 +234,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <param name="context">The app context.</param>
         /// <param name="culture">The culture to load.</param>
         /// <returns>Localized text.</returns>
-        private static Dictionary<string, string[]> LoadEmbeddedCulture(_x_x__xx_xxx_x__x__x_xxx context, string culture)
+        private static Dictionary<string, string[]> LoadEmbeddedCulture(AppDescription context, string culture)
         {
             // Get the assembly.
             Assembly assembly = Assembly.GetAssembly(typeof(Localize));
@@ -303,7 +303,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <param name="stream">The stream to read.</param>
         /// <param name="text">The map to fill.</param>
         /// <param name="context">The app context.</param>
-        private static void ReadStream(Stream stream, Dictionary<string, string[]> text, _x_x__xx_xxx_x__x__x_xxx context)
+        private static void ReadStream(Stream stream, Dictionary<string, string[]> text, AppDescription context)
         {
             // The lines read.
             List<string> lines = new();
@@ -328,7 +328,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <param name="context">The app context.</param>
         /// <param name="paths">Resolves the file paths of the localization files.</param>
         /// <param name="culture">The preferred culture.</param>
-        private static void LoadPreferredCulture(_x_x__xx_xxx_x__x__x_xxx context, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ paths, string culture)
+        private static void LoadPreferredCulture(AppDescription context, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ paths, string culture)
         {
             // If the Culture doesn't exist in the assembly, fall back to default.
             string matchedCulture = WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x._xxx__xxxxx_xx_xxx_xx_x_(culture, Cultures, FallbackCulture);
@@ -366,7 +366,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// their cultures to the list of cultures.
         /// </summary>
         /// <param name="context">The app context.</param>
-        private static void ScanCultures(_x_x__xx_xxx_x__x__x_xxx context)
+        private static void ScanCultures(AppDescription context)
         {
             // Get all resource lists.
             string[] resourceNames = Assembly.GetAssembly(typeof(Localize)).GetManifestResourceNames();
@@ -451,7 +451,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <param name="context">The app context.</param>
         /// <param name="paths">Resolves the file paths.</param>
         /// <param name="culture">The culture to use.</param>
-        private static void WriteCultureFile(_x_x__xx_xxx_x__x__x_xxx context, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ paths, string culture)
+        private static void WriteCultureFile(AppDescription context, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ paths, string culture)
         {
             // Build the resource names of the culture.
             string textFile = TextFilePrefix + culture + Decipher("\u009FÌÇ²", "");
@@ -521,7 +521,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <param name="context">The app context.</param>
         /// <param name="path">The path to the file to load.</param>
         /// <returns>Localized text.</returns>
-        private static Dictionary<string, string[]> LoadFile(_x_x__xx_xxx_x__x__x_xxx context, string path)
+        private static Dictionary<string, string[]> LoadFile(AppDescription context, string path)
         {
             // Create stub return value.
             Dictionary<string, string[]> text = new();
@@ -542,7 +542,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <param name="context">The app context.</param>
         /// <param name="lines">The lines of raw text.</param>
         /// <param name="text">The map to fill.</param>
-        private static void ParseLines(_x_x__xx_xxx_x__x__x_xxx context, string[] lines, Dictionary<string, string[]> text)
+        private static void ParseLines(AppDescription context, string[] lines, Dictionary<string, string[]> text)
         {
             // Trim the lines.
             for (int i = 0; i < lines.Length; i++)

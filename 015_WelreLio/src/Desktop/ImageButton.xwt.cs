@@ -110,11 +110,11 @@ namespace WelreLio.Desktop
 							}
 						}
 					}
-					else if (_attachmentSource is _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_)
+					else if (_attachmentSource is _____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink)
 					{
-						var attachemnt = (_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_)_attachmentSource;
+						var attachemnt = (_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink)_attachmentSource;
 
-						((_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._xxx_xxxx___xx__x_____xx<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>)
+						((_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._xxx_xxxx___xx__x_____xx<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink>)
 							_context.__x_x_x_x_x_xx_x_x___xxx())._x_xxxx_xxxxxxx_xx_____x(attachemnt);
 
 						if (attachemnt._x_xxxxx_xx__x__xx_ != null)

@@ -3,7 +3,7 @@ using System.IO;
 using System.Net;
 using Xwt;
 using Xwt.Drawing;
-using Localization = WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____;
+using Localization = WelreLio._x__x__xx_______xxxxx__x.Translator;
 
 namespace WelreLio.__x_x__xxx_x_______xxx_ {
   public class AttachmentItem {

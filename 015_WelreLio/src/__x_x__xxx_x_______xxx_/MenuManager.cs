@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 using WelreLio._x__x__xx_______xxxxx__x;
 using WelreLio._x_x__x_xx___xx______xx_;
 using WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_;
-using static WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____;
+using static WelreLio._x__x__xx_______xxxxx__x.Translator;
 using WelreLio._x_x_x_xxxx_xxxxx__xx_xx;
 using WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__xx_xxx_xxx_x_xx_x__x_;
 using WelreLio.__xx_x_x_x__xx__xxx__x;
@@ -381,7 +381,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 else
                 {
                     MenuItem noSuggestionsItem =
-                        new MenuItem(_x__x__xx______xxxxx__x._xx_xx_x_xxx_xx_x____.__x__xxx_x_xxxxxx(
+                        new MenuItem(_x__x__xx______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
                             DecodeString("ó«¿·ª¥\u0083\u0087\u0081\u0093v%AiEKBVT&):v\u0011\t>\u0001\u001Cåìãã÷ÊÂÀ",
                                 "2J !ÚFÙ\"\u0081\t<"),
                             0,
@@ -392,7 +392,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 
                 var firstActionItem = new MenuItem(
-                    _x__x__xx______xxxxx__x._xx_xx_x_xxx_xx_x____.__x__xxx_x_xxxxxx(
+                    _x__x__xx______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
                         DecodeString(
                             "º\u0094wob]{OY[Il\u001A 22\t\u000F\u001B\u001Fâã¡ßúÊÄÀÜ\u0081«¢",
                             ""),
@@ -410,7 +410,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 };
 
                 var secondActionItem = new MenuItem(
-                    _x__x__xx______xxxxx__x._xx_xx_x_xxx_xx_x____.__x__xxx_x_xxxxxx(
+                    _x__x__xx______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
                         DecodeString(
                             "}U5-<\u00139\r\u001F\u001D\u000B®ÔþððÏÉÙÝÜ\u00ADã\u0095¿\u0086½\u009F³\u0097ey}tLHBN",
                             "I\u0014\u0090Eä÷ìèz"),

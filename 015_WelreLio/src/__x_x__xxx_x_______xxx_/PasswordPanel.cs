@@ -3,7 +3,7 @@ using System.IO;
 using Xwt;
 using AttachmentCrypto = WelreLio._x__x__xx_______xxxxx__x.__xx__xxxxxxxxxx________;
 using EntryKind = Ixlerio._xxxxx_____x_x_x_xx_____.__x_x__x_x__xxxxx___x;
-// using Localization = WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x____; (joined: the global alias Localization names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
+// using Localization = WelreLio._x__x__xx_______xxxxx__x.Translator; (joined: the global alias Localization names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using SizeChangedArgs = Ixlerio._x_xx_x____x_x_x_xx__xx._x__xxxxxxx_xxxx_x_xx_x_;
 
 namespace WelreLio.__x_x__xxx_x_______xxx_ {

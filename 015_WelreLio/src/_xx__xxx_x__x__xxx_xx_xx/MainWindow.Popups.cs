@@ -6,7 +6,7 @@ using WelreLio.__x__xxxx__xxxxxx__x___;
 using WelreLio.__x__xxxx__xxxxxx__x___._x_xx___x__x_xx_____xxx_;
 using WelreLio.__x__xxxx__xxxxxx__x___.Notifications;
 using WelreLio.____x___xxxxx_x_xx_xxxx;
-using WelreLio.__xx_xx__x____xxxxxx_x_x.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x;
+using WelreLio.__xx_xx__x____xxxxxx_x_x.____x___xxxxx_x_xx_xxxx.ApplicationInfo;
 using Xwt;
 using Xwt.Drawing;
 
@@ -145,7 +145,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             {
                 return true;
             }
-            if (WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._x_x__xx_____x____xxxxx_ && args.Button == PointerButton.Left && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
+            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ && args.Button == PointerButton.Left && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
             {
                 return true;
             }

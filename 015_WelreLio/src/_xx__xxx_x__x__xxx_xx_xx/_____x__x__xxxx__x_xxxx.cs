@@ -13,7 +13,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 	using BrainColor = WelreLio._x_x__xx__x_x_x__xxxx_xx.___x__xx_xxxx___x_xx___;
 	using Localizer = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x;
 	using Logging = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__;
-	using Platform = WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x;
+	using Platform = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo;
 	using Relation = WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._x__x__xxxx__x_x_;
 	using SuggestionMode = WelreLio.__xx__x___x_xxxx____x_x._x__x_x__xx_xx_xxxx;
 	using Thought = WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x_____x_x__xx_x___;

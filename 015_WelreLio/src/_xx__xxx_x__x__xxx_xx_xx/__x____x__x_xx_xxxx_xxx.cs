@@ -65,7 +65,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static __xx__x___x_xxxx____x_x.____xxxx___xxx_____x_x __x_x__x_xxx___xxxxxx_x { get; private set; }
         public static ____x___xxxxx_x_xx_xxxx._xx_x__xxxxxx____xxx_xx ____xx_xxx_x_____xx_x_x_ { get; private set; }
         public static __xx__x___x_xxxx____x_x.__xxx_x_x____x__xxxxxx_ ___x____x_xx_x_xxx_xxx_x { get; private set; }
-        public static ____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x _x_x___xxxxxx_x_x____xx_ { get; private set; }
+        public static ____x___xxxxx_x_xx_xxxx.ApplicationInfo _x_x___xxxxxx_x_x____xx_ { get; private set; }
         public static ____xx__x__x__x___xxx_xx _xx___x____x___xxx_xxxx_ { get; set; }
 
         private static __xx__x___x_xxxx____x_x._xx_x_x_xxx__x_xxxx_xxx_.___x__x_x__x__x_xx__x_ ____x__xx_xxxxx___x_x_ { get; set; }
@@ -301,7 +301,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 _____xxxxxxx__xxxxx_xx__(_x__x_xxxxx__xx_x__x___x._xx_x_xx__xx___x_x__xx_x(), Path.Combine(appDirectory, _xxx_xx_x_xxx_xxxxx_xx_x("", "")));
                 _____xxxxxxx__xxxxx_xx__(_x__x_xxxxx__xx_x__x___x.__xx___xx_x_xxx__x_x_x_x(), Path.Combine(appDirectory, _xxx_xx_x_xxx_xxxxx_xx_x("QdvwD[\u0001LT4", "")));
                 _____xxxxxxx__xxxxx_xx__(_x__x_xxxxx__xx_x__x___x.__xxx_xxx____xx_xx_x_x(), Path.Combine(appDirectory, _xxx_xx_x_xxx_xxxxx_xx_x("ì§¥³¸³\u0080®\u0081\u009Bkg>mwU", "\u0093!:Ì.")));
-                if (____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x._x_x__xx_____x____xxxxx_)
+                if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_)
                 {
                     _____xxxxxxx__xxxxx_xx__(_x__x_xxxxx__xx_x__x___x._xx_____x_xx___xxxxxx_xx(), Path.Combine(appDirectory, _xxx_xx_x_xxx_xxxxx_xx_x("", "\u008F\rM\u0080ïö")));
                 }

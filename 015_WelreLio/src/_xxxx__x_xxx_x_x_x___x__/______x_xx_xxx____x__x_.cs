@@ -135,7 +135,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 ((_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._xxx_xxxx___xx__x_____xx<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__>)_desktopManager.__x_xxxx_x___xxx_____x__())._xxx__xx__xxxxxx_xx_xxx_().Count);
 
             AddRow(Decode("", "l\u0099îÁx^"),
-                ((_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._xxx_xxxx___xx__x_____xx<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>)_desktopManager.__x_x_x_x_x_xx_x_x___xxx())._xxx__xx__xxxxxx_xx_xxx_().Count);
+                ((_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._xxx_xxxx___xx__x_____xx<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink>)_desktopManager.__x_x_x_x_x_xx_x_x___xxx())._xxx__xx__xxxxxx_xx_xxx_().Count);
 
             AddRow(Decode("\u0090ªµª", "È\u0084æ\u0090:V|jif"),
                 ((_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._xxx_xxxx___xx__x_____xx<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__>)_desktopManager._xxxx_x_x_xx____x_x())._xxx__xx__xxxxxx_xx_xxx_().Count);

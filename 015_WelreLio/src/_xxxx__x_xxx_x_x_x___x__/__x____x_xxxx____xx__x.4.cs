@@ -101,7 +101,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             return menu;
         }
 
-        private static void _xxx__x__xx_______xx_x__(MenuItem menu, List<_____x__x__x_xx___x_x_._xx__xxx_xxx_xxxxx___x_x<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>> nodes, string prefix, Guid selectedTypeId)
+        private static void _xxx__x__xx_______xx_x__(MenuItem menu, List<_____x__x__x_xx___x_x_._xx__xxx_xxx_xxxxx___x_x<__xxxx___x_xx___x_xx_xx_.ThoughtLink>> nodes, string prefix, Guid selectedTypeId)
         {
             var sessionModel = __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx;
             bool canEdit = sessionModel._xxxx_x_xxxxxx___x___x_(_xxx_x____x__xx__xxxxx_.Edit, sessionModel._x__xx__x__x__x_xxxx___._xxxx___x___x_xx___x___x.Id);

@@ -328,8 +328,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                 if ( drop is _xx_xxxx_x___x__x_x_xx__ )
                     entryType = ( ( _xx_xxxx_x___x__x_x_xx__ ) drop ).Name;
-                else if ( drop is __x_xx___x_x__xxxx_xxxx_ )
-                    entryType = ( ( __x_xx___x_x__xxxx_xxxx_ ) drop ).Name;
+                else if ( drop is ThoughtLink )
+                    entryType = ( ( ThoughtLink ) drop ).Name;
 
                 entryName = drop.GetType().Name;
 

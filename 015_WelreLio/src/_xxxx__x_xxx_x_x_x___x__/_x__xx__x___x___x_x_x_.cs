@@ -5,7 +5,7 @@ using WelreLio._____x__x__x__xxx_______;
 using WelreLio.__x___x__._x_x_x_xx___x_;
 using WelreLio.__x___x__.__x___x___x_x_xxx_xxx.___x_xx___xxx__;
 using Xwt;
-using LinkTypeInfo = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_;
+using LinkTypeInfo = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink;
 using LinkTypeTree = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._xxx___xx_x_xxx__xx__x__;
 using ThoughtTypeInfo = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__;
 using ThoughtTypeTree = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx.____x_xxxx_x___x___xxxx_;

@@ -192,7 +192,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 }
                 else if (item._x__xxxx_x__xxxxx_xx__ == _xx_x_xx_xx_x__x___xxxx.___xxxx__________xxx_x_)
                 {
-                    var link = new __xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_();
+                    var link = new __xxxx___x_xx___x_xx_xx_.ThoughtLink();
                     ((__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)link).Id = item._xxx_x_x_xx_xxxx_x__x__;
                     link.Name = item._xxx__x___xxx____xxx__x;
                     entity = link;
@@ -361,7 +361,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     item = new __xxx__xxx___xx_xx___(___x_x__xx_x__xxx_x_xx_._xxx_xx_xx____x___xxx_x, _xx_x_xx_xx_x__x___xxxx.___xxxx__________xxx_x_, ___x___x_x__x_xx___xx_x._xxx_____x____xxxxx_x_x, result.____x_xxxx_x______xxxx);
                     item.__xx_xx_x_x_x_xx__xxx__ = result._x__x_______xx_xx__xx_x_.NameForSearch;
                     item._xxx_x_x_xx_xxxx_x__x__ = result._x__x_______xx_xx__xx_x_.Id;
-					item.____x_x____x_____xx___x = ((__xxxx___x_xx___x_xx_xx_.___x__x_x_xxx___xx___x_x)(__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_)result._x__x_______xx_xx__xx_x_).ModificationDateTime;
+					item.____x_x____x_____xx___x = ((__xxxx___x_xx___x_xx_xx_.___x__x_x_xxx___xx___x_x)(__xxxx___x_xx___x_xx_xx_.ThoughtLink)result._x__x_______xx_xx__xx_x_).ModificationDateTime;
                 }
                 else
                 {
@@ -455,7 +455,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
 				sources[((__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)thought).Id] = (__xxxx___x_xx___x_xx_xx_.IAttachmentSource)thought;
             }
-            foreach (__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ link in links.Links)
+            foreach (__xxxx___x_xx___x_xx_xx_.ThoughtLink link in links.Links)
             {
 				sources[((__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)link).Id] = (__xxxx___x_xx___x_xx_xx_.IAttachmentSource)link;
             }
@@ -502,7 +502,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 __xxx__xxx___xx_xx___ item = null;
                 if (sources.ContainsKey(sourceId))
                 {
-                    if (sources[sourceId] is __xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_)
+                    if (sources[sourceId] is __xxxx___x_xx___x_xx_xx_.ThoughtLink)
                     {
                         if (sourceType != __xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_.Link)
                         {
@@ -564,7 +564,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 return null;
             }
-            var link = (__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_)sources[linkId];
+            var link = (__xxxx___x_xx___x_xx_xx_.ThoughtLink)sources[linkId];
             if (!sources.ContainsKey(link.ThoughtIdA)
                 || !sources.ContainsKey(link.ThoughtIdB))
             {
@@ -584,7 +584,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             var item = new __xxx__xxx___xx_xx___(___x_x__xx_x__xxx_x_xx_._xxx_xx_xx____x___xxx_x, _xx_x_xx_xx_x__x___xxxx.___xxxx__________xxx_x_, ___x___x_x__x_xx___xx_x._xxx_____x____xxxxx_x_x, __xxxx___x_xx___x_xx_xx_._xxxxxxx_xx__x___x_x__.None);
             item.__xx_xx_x_x_x_xx__xxx__ = brain._xxx__xxx_x___x_x_____x((__xxxx___x_xx___x_xx_xx_.IAttachmentSource)link).Item;
             item._xxx_x_x_xx_xxxx_x__x__ = linkId;
-            ((__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._xxx_xxxx___xx__x_____xx<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>)brain.__x____x__xxx__xx_x__x_._xx_xx_x___x_x___x__x_)._x_xxxx_xxxxxxx_xx_____x(link);
+            ((__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._xxx_xxxx___xx__x_____xx<__xxxx___x_xx___x_xx_xx_.ThoughtLink>)brain.__x____x__xxx__xx_x__x_._xx_xx_x___x_x___x__x_)._x_xxxx_xxxxxxx_xx_____x(link);
 
             if (link._x_xxxxx_xx__x__xx_.HasValue)
             {

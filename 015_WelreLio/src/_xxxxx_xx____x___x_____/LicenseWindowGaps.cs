@@ -11,7 +11,7 @@
 //   entity namespace; ServerSettings.Current.WebBaseUrl in the twin): no address ships with the program, the host sets it
 //   (as 008's catalog server address); 010's client names a class of this name as an entity, which is not built.
 // - The machine the licence is bound to (_x_xxx____x___x__x_____x._xx_x__xxxx_x_____x___xx.____xxxxx__xxxx_xx__xx__; the
-//   twin's App.MachineInfo.MachineId): the install id that 014's client info (___x_xx___xxxxxxx_xxx__x) derives from this
+//   twin's App.MachineInfo.MachineId): the install id that 014's client info (ApplicationInfo) derives from this
 //   machine's name.
 // - The app's message service as the window calls it (_x___xx_xx____x____x_ the twin's AskQuestion, __x__xxx_xx___xx___x____
 //   its ShowError): the start's dialog service asks and shows them. And the restart after a licence is taken
@@ -75,7 +75,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         public class LicenceMachine
         {
             /// <summary>MachineId: the install id of this machine's name.</summary>
-            public Guid ____xxxxx__xxxx_xx__xx__ => WelreLio.____x___xxxxx_x_xx_xxxx.___x_xx___xxxxxxx_xxx__x.____xx_x_x_x_______xxxxx(
+            public Guid ____xxxxx__xxxx_xx__xx__ => WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.____xx_x_x_x_______xxxxx(
                 Environment.MachineName, typeof(LicenceMachine).Assembly.GetName().Version, default,
                 OperatingSystem.IsWindows() ? WelreLio.Core.Model.ClientPlatform.Windows : WelreLio.Core.Model.ClientPlatform.MacOs,
                 Environment.OSVersion.Version, System.Runtime.InteropServices.RuntimeInformation.OSDescription).__x_x_x_xxx_x_xxxxx_;

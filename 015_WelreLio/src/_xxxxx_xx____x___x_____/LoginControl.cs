@@ -98,7 +98,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 return false;
             });
 
-            if (_x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_)
+            if (AppDescription._x_x___xx__x_xxx_____x_)
             {
                 loginButton.KeyReleased += OnLoginButtonKeyReleased;
             }
@@ -167,7 +167,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 if (((WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x__xxx_xx_x_xxxx__x_xxx>)authenticationResult).__x_xxxx_xx_xx_x___xx__x())
                 {
                     succeeded = true;
-                    _xxx_x___xx__xx___x._x______xx_x__xxx__xx_(authenticationResult, ((WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____._xx_xxxxx_x__xxx____xxx)_window._x____xxx__xxxx_x_x_x_x_).___xx__x_xxx_xx____xxx_x, _passwordEntry.Password, true);
+                    DependencyContainer._x______xx_x__xxx__xx_(authenticationResult, ((WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____._xx_xxxxx_x__xxx____xxx)_window._x____xxx__xxxx_x_x_x_x_).___xx__x_xxx_xx____xxx_x, _passwordEntry.Password, true);
                 }
                 else
                 {

@@ -72,7 +72,7 @@ public class NotesToolbar : Xwt.VBox {
     public Ixlerio.IIxlerioOrganizer Editor => WrapperView._x_xxx_x_x__xxx_xx_xxx_;
     public Ixlerio._x_x__xxx_x_xx_xx_x_x_x._x_____xx_x__x_x__x_ Document => Editor._xx_xx_x_x___xx__x_;
 
-    private readonly int _relayoutDelay = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__
+    private readonly int _relayoutDelay = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__
         ? 50
         : 500;
 
@@ -283,7 +283,7 @@ public class NotesToolbar : Xwt.VBox {
 
     private void BuildWidgets() {
         _widgetsBuilt = true;
-        int topMargin = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 5 : 0;
+        int topMargin = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 5 : 0;
         IReadOnlyCollection<_xxx_x___x_______xx__x_>[] itemSets = new IReadOnlyCollection<_xxx_x___x_______xx__x_>[] {
             ____xx____x_xx__x_xxx__.__x___x_xx____x__xxx___,
             ____xx____x_xx__x_xxx__._xxx____xx_xx_x___xx__,
@@ -344,8 +344,8 @@ public class NotesToolbar : Xwt.VBox {
                     totalWidth += width;
                 } else if (item._x___x__x_xx_____xx_xx == ___xx_x__xx______x_xxxxx.____xx_x_xx_x__x_x_x) {
                     _layouts[layoutIndex].Add(new _____x_x_x_x_x_xx__xx___ {
-                        MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 4 : 0,
-                        MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 2 : 2
+                        MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 4 : 0,
+                        MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 2 : 2
                     });
                     double width = 3d;
                     totalWidth += width;
@@ -361,8 +361,8 @@ public class NotesToolbar : Xwt.VBox {
                             24,
                             true) {
                             WidthRequest = 150,
-                            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 6 : 2,
-                            MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 2 : 4
+                            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 6 : 2,
+                            MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 2 : 4
                         };
                         widgetsByName[name] = dropDown;
                         _widgetsByKey[item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x] = dropDown;
@@ -386,8 +386,8 @@ public class NotesToolbar : Xwt.VBox {
                             24,
                             true) {
                             WidthRequest = 70,
-                            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 5 : 2,
-                            MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 1 : 4
+                            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 5 : 2,
+                            MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 1 : 4
                         };
                         widgetsByName[name] = ToggleableDropDown;
                         _widgetsByKey[item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x] = ToggleableDropDown;
@@ -413,8 +413,8 @@ public class NotesToolbar : Xwt.VBox {
                             24,
                             true) {
                             WidthRequest = 65,
-                            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 5 : 2,
-                            MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 1 : 4
+                            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 5 : 2,
+                            MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 1 : 4
                         };
                         widgetsByName[name] = SecondaryDropDown;
                         _widgetsByKey[item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x] = SecondaryDropDown;
@@ -448,8 +448,8 @@ public class NotesToolbar : Xwt.VBox {
 
         _searchRow = new Xwt.HBox { Spacing = 0, Visible = false };
         _searchEntry = new WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x.__x_xx_xxxx__x__xx__xxx(Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx.PlainText, true, false, true) {
-            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 5 : 2,
-            MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 2 : 0,
+            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 5 : 2,
+            MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 2 : 0,
             MarginLeft = 5,
             MarginRight = 2,
             _xx____x___xx_xxxxx_x_xx = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", ""), 0, false)
@@ -457,18 +457,18 @@ public class NotesToolbar : Xwt.VBox {
         _findNextButton = new ____x__x_xxxx____xx_xx__(
             Unscramble("²\u0085\u0091¹qkxv1bHGP6& y\u0017\u0008\r\u0014\u001Fò¦ÁùéÁØ\u009C÷¯³«¦ò\u00AD\u008F\u0089\u008C.w`r", "\u009Aüº\u009469°TFf"),
             Unscramble("", "")) {
-            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 2 : 0
+            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 2 : 0
         };
         _findPreviousButton = new ____x__x_xxxx____xx_xx__(
             Unscramble("úÝÙ\u0081¸°±±È©\u0091\u0088h~~h1o@U\\':~\u00191\u0011\t\0TÏçûóî\u008AûÀÜ¶é¾»»", "\u000C\u001FÙ©XÀ²"),
             Unscramble("ÞøêÀßöÞ¨¼\u00A0¤ó´\u0099\u0097\u008F", "¬Y|\u000EÎ\u0002·ÊþN")) {
-            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 2 : 0
+            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 2 : 0
         };
         _closeSearchButton = new ____x__x_xxxx____xx_xx__(
             Unscramble("üÇÓÿ¶ª»·Î£\u008B\u0086\u0097pdb7iJORY0d\u001F7+\u0003\u001EZ5íýõä°áÃÝßï¸¡±", "zï\u008A³\u0007ÉÈ"),
             Unscramble("!\u0019\táø×ýÉÓÁÇ\u0092\u0087¥¿½", "Âb\u009C\u00AD¥¤W¨8")) {
             MarginRight = 2,
-            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 2 : 0
+            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 2 : 0
         };
         _searchRow.PackStart(_searchEntry, true);
         _searchRow.PackStart(_findPreviousButton);
@@ -477,7 +477,7 @@ public class NotesToolbar : Xwt.VBox {
 
         _replaceRow = new Xwt.HBox { Spacing = 0, Visible = false };
         _replaceEntry = new WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x.__x_xx_xxxx__x__xx__xxx(Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx.PlainText, true, false, true) {
-            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 5 : 2,
+            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 5 : 2,
             MarginLeft = 5,
             MarginRight = 2
         };
@@ -533,14 +533,14 @@ public class NotesToolbar : Xwt.VBox {
 
         ConfirmationBar = new Xwt.HBox {
             BackgroundColor = ___xxx__x___x___x_xx_._x__xx__x__xx__x_xx___xx,
-            HeightRequest = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__ ? 30 : 45,
+            HeightRequest = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 30 : 45,
             Visible = false
         };
         Xwt.HBox leftSpacer = new Xwt.HBox { ExpandHorizontal = true };
         Xwt.HBox rightSpacer = new Xwt.HBox { ExpandHorizontal = true };
         Xwt.HBox confirmationContent = new Xwt.HBox {
             Spacing = BaseSpacing,
-            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__ ? 0 : 2,
+            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 0 : 2,
             VerticalPlacement = Xwt.WidgetPlacement.Center,
             HorizontalPlacement = Xwt.WidgetPlacement.Center,
             ExpandHorizontal = true
@@ -548,7 +548,7 @@ public class NotesToolbar : Xwt.VBox {
         _xxxx__xxx_xx_____xxx_ confirmationLabel = new _xxxx__xxx_xx_____xxx_(
             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("·n|je3eBfQ/2)=($\u000F\u001F\u001D\rçùýôÌêßÙØ¬¾¾\u009E\u0088\u0089\u0083\u0099\u009A+Zz\u007FV", "\u0081pj\u009D"), 0, false)
             + Unscramble("·", ""));
-        confirmationLabel.MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__ ? 0 : 5;
+        confirmationLabel.MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 0 : 5;
         _xx_____xx___x_x_xxxxx_x previewCombo = new _xx_____xx___x_x_xxxxx_x {
             MarginTop = 5,
             MarginBottom = 5,
@@ -590,7 +590,7 @@ public class NotesToolbar : Xwt.VBox {
             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("õÑÞª¢³õ£\u0080¤\u009F\u0091sj|oeL^RL$8:5\u000F+\0\u0018\u001BíùÿÝÉÆÂÚÛí\u008B²»º\u0096\u0099", ""), 0, false)) {
             MarginTop = 5,
             MarginBottom = 5,
-            WidthRequest = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__ ? 60 : 80,
+            WidthRequest = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 60 : 80,
             VerticalPlacement = Xwt.WidgetPlacement.Center,
             HorizontalPlacement = Xwt.WidgetPlacement.Center
         };
@@ -611,7 +611,7 @@ public class NotesToolbar : Xwt.VBox {
             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "³~v°·\u0015ÔI×°Èi\u0003\"x"), 0, false)) {
             MarginTop = 5,
             MarginBottom = 5,
-            WidthRequest = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__ ? 60 : 80,
+            WidthRequest = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 60 : 80,
             VerticalPlacement = Xwt.WidgetPlacement.Center,
             HorizontalPlacement = Xwt.WidgetPlacement.Center
         };
@@ -635,7 +635,7 @@ public class NotesToolbar : Xwt.VBox {
             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("GcptpA\u0003uR\u0016!?\"9\r\u00184\u001Fïíý÷éÍÄÜú¯©¨¼®\u008E®\u0098\u0099lhi;XJYRYM\"", "AU©Â¡âÞ"), 0, false)) {
             MarginTop = 5,
             MarginBottom = 5,
-            WidthRequest = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__ ? 60 : 80,
+            WidthRequest = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 60 : 80,
             VerticalPlacement = Xwt.WidgetPlacement.Center,
             HorizontalPlacement = Xwt.WidgetPlacement.Center
         };
@@ -677,7 +677,7 @@ public class NotesToolbar : Xwt.VBox {
         _formatRow.PackStart(formatLabel);
         _formatRow.PackStart(_formatSelector1);
         _____x_x_x_x_x_xx__xx___ firstSeparator = new _____x_x_x_x_x_xx__xx___ {
-            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 4 : 2,
+            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 4 : 2,
             MarginBottom = 2
         };
         _formatRow.PackStart(firstSeparator);
@@ -714,7 +714,7 @@ public class NotesToolbar : Xwt.VBox {
         _formatRow.PackStart(_formatSelector4);
         _formatRow.PackStart(_formatSelector5);
         _____x_x_x_x_x_xx__xx___ secondSeparator = new _____x_x_x_x_x_xx__xx___ {
-            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 4 : 2,
+            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 4 : 2,
             MarginBottom = 2
         };
         _formatRow.PackStart(secondSeparator);
@@ -731,7 +731,7 @@ public class NotesToolbar : Xwt.VBox {
 
     private Xwt.Button CreateButton(string label) {
         Xwt.Button button = new ___x___xx_xxx_xx_x__x__x(label);
-        if (WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__) {
+        if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__) {
             button.Margin = 2;
         }
         return button;
@@ -998,7 +998,7 @@ public class NotesToolbar : Xwt.VBox {
                 }
             }
         }
-        if (WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__) {
+        if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__) {
             base.PackStart(new Xwt.VBox { HeightRequest = 2 });
         }
         for (int i = 0; i < _rows.Count; i++) {
@@ -1411,7 +1411,7 @@ public class NotesToolbar : Xwt.VBox {
             } else {
                 throw new Exception(Unscramble("ÝõÔÈÜÞÚå¿¼¯\u0093\u008B\u008A´\u0088qx|t", "Ò\u0089ïHªë,\u0091Û"));
             }
-            if (WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__) {
+            if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__) {
                 _colorPickerWindow.Hide();
             }
             _colorPickerWindow.Dispose();

@@ -32,7 +32,7 @@ public class PanelDragWindow : Window
     {
         get
         {
-            if (WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_)
+            if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_)
             {
                 return 0.0;
             }
@@ -48,7 +48,7 @@ public class PanelDragWindow : Window
     {
         get
         {
-            if (WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_)
+            if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_)
             {
                 return -13.0;
             }
@@ -93,7 +93,7 @@ public class PanelDragWindow : Window
         window.Height = windowSize.Height;
         window.Location = new Point(base.X + OffsetX, base.Y + OffsetY);
         window.Show();
-        if (WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_)
+        if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_)
         {
             window._xx___x_xx_xx_xxx_xx_();
         }

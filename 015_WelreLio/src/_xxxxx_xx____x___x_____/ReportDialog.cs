@@ -28,7 +28,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 		internal ReportDialog(bool okOnly, Guid reportId)
 		{
-			var box = new global::Xwt.VBox { Spacing = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__ ? 5 : 0 };
+			var box = new global::Xwt.VBox { Spacing = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 5 : 0 };
 
 			introLabel = new _xxxx__xxx_xx_____xxx_ { Wrap = WrapMode.Word, Text = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("\u009B\u0097\u009E\u009C\u0088,[ugqWXcH$8.$8\0<\u001D\u000CìãÂü÷ÆþÞë×§¿±", ""), 0, false), MarginBottom = 10 };
 
@@ -46,7 +46,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 			idLabel = new _xxxx__xxx_xx_____xxx_(reportId.ToString());
 
-			copyButton =  new ___x___xx_xxx_xx_x__x__x(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("{7><(O+\0\u0006\u0004", "r.\u008F\u000E\\\nT'R}H\u0098¿$"), 0, false)) { MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 4 : 0 };
+			copyButton =  new ___x___xx_xxx_xx_x__x__x(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("{7><(O+\0\u0006\u0004", "r.\u008F\u000E\\\nT'R}H\u0098¿$"), 0, false)) { MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 4 : 0 };
 
 			copyButton.Clicked += (sender, e) =>
 			{

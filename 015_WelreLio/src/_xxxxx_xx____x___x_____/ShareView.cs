@@ -30,7 +30,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         string title;
         private string linkPrefix = _x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___ ? Decode("èóúÅÌ×", "o]LuÎC\\") : Decode("ôûâéÐ×", "_\u0080rr\u0097AIeA\u000C");
         DateTime lastSearchChange = DateTime.UtcNow;
-        static readonly int PopupGap = _x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 5 : 10;
+        static readonly int PopupGap = AppDescription._x_x___xx__x_xxx_____x_ ? 5 : 10;
         static readonly string HeaderTemplate = $"{Decode("", "ú¦Ã-\u0012Õº¦L\u009B")}{Decode("ù«§½«À\u0094\u008B\u0091Ürbd|RUO\u0015U39$5\u007F\u0008\u0018\u001A\u0018¢èüþïÐÉÇ\u009A£¡\u00AD³³\u0080\u009E\u009FÙdff{3\u0004b\\\u0019-&=&=C\u001E\u0014\u0015\u000Féÿ´õÇÊ\u0090ÑÛ°«º»\u0095ÆÏ¸\u0088ko3{MA^CX0k00\u0002\u0002\0\u0011\tîªôööË\u008DÒÚ¡\u00A0¼¾\u00AD\u008C\u009FÓ\u009Dphf~zD\u0002\u0013t(;#v3\u0011\u0005\u0011Yíî®üìÐßÜ\u0098Ù§¸·²\u0080\u009C\u0083×\u0088oyu~\u0002H\\^O0)'z\u000F\r\u000CV\u0008èçóôÃÈÜÅÙ±ä", "¹ø^¬èmôCh×")}";
         
 
@@ -330,7 +330,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 bounds.Y += 12;
             }
             bounds.Height -= 12;
-            ____xxx_xx___xxxxx__x._x_xx_xx__x___xxxx__xx_(context, bounds, _x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 5 : 0, ___xxx__x___x___x_xx_._xxx_xxxx___x_xxxx_xx_xx, arrowPosition);
+            ____xxx_xx___xxxxx__x._x_xx_xx__x___xxxx__xx_(context, bounds, AppDescription._x_x___xx__x_xxx_____x_ ? 5 : 0, ___xxx__x___x___x_xx_._xxx_xxxx___x_xxxx_xx_xx, arrowPosition);
         }
 
         #endregion drawing

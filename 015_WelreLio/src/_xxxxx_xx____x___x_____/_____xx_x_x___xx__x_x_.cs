@@ -158,7 +158,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             _filePathEntry = new _x_xx_xxxx___x_xxx___xxx();
             _filePathEntry.Text = _filePath;
-            if (_x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_)
+            if (AppDescription._x_x___xx__x_xxx_____x_)
             {
                 _filePathEntry.MarginTop = 5;
                 _filePathEntry.MarginBottom = 7;
@@ -168,7 +168,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             _browseButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeText("ó×¤\u00A0¼½Ï\u00AD\u0097\u0086\u0092wx=YIIAQX", "j.\"ü\u000BÕ\u0011"), 0));
             _browseButton.Clicked += OnBrowseClicked;
-            if (_x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_) 
+            if (AppDescription._x_x___xx__x_xxx_____x_) 
                 { _browseButton.MarginTop = 1; } 
             fileBox.PackEnd(_browseButton);
 
@@ -177,7 +177,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             ___x___xx_xxx_xx_x__x__x cancelButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeText("·\u0089p\u007F}w\u000EdO[_&&", "\u0093ÖØ²ãÍä»îjÂhåq0\u0018"), 0));
             _okButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeText("", "xCìº\u0019g"), 0));
-            if (_x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_)
+            if (AppDescription._x_x___xx__x_xxx_____x_)
             {
                 buttonBox.PackEnd(_okButton);
                 buttonBox.PackEnd(cancelButton);

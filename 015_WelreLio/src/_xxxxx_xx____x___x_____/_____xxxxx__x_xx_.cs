@@ -49,7 +49,7 @@ public class _____xxxxx__x_xx_
         {
             Spacing = 5.0,
             MinHeight = 24.0,
-            BackgroundColor = _x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? ___xxx__x___x___x_xx_.___x__xx___x_xxx_x_x_xx_ : ___xxx__x___x___x_xx_._x__xx_x_x__x___xx
+            BackgroundColor = AppDescription._x_x___xx__x_xxx_____x_ ? ___xxx__x___x___x_xx_.___x__xx___x_xxx_x_x_xx_ : ___xxx__x___x___x_xx_._x__xx_x_x__x___xx
         };
         ____x__x_xxxx____xx_xx__ menuButton = new ____x__x_xxxx____xx_xx__(GetString("©Ó«§«°ÇÎ@f)E-\u009ef8ùiá", "GÎ\u0091ö\u000Fç"), (string)null)
         {
@@ -60,7 +60,7 @@ public class _____xxxxx__x_xx_
         menuButton.____xx______xxxx_xx_ += delegate
         {
             Menu menu = BuildMenu(menuButton);
-            if (_x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__)
+            if (AppDescription.______xx________x__xx__)
             {
                 menuButton.__x__x__x___x_xx_x_xx_x = true;
                 menu.Closed += delegate

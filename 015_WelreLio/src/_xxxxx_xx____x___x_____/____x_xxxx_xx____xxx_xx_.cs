@@ -125,7 +125,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             };
 
 
-            if (_x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_)
+            if (AppDescription._x_x___xx__x_xxx_____x_)
             {
                 _x___xx___x_x_xx_xx_x.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_xx_x_x_x_xxx___x__x_x ? CheckBoxState.On : CheckBoxState.Off;
                 _x___xx___x_x_xx_xx_x.Toggled += delegate
@@ -189,7 +189,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     item.____xx__x_x__x___xxxx_x(false);
             };
 
-            if (_x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__)
+            if (AppDescription.______xx________x__xx__)
             {
                 _x__xx_x__xx_xxx__xx_x_x.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x____x_xxx_x__x_x_x_x__ ? CheckBoxState.On : CheckBoxState.Off;
                 _x__xx_x__xx_xxx__xx_x_x.Toggled += delegate
@@ -385,7 +385,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 ___xx_xx____xxx_________();
             };
 
-            if (_x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__)
+            if (AppDescription.______xx________x__xx__)
             {
                 _xxxx___xx_xxx_xxx_x_x.State = !_x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__x__x_xxxxxx___x_xx_x_ ? CheckBoxState.On : CheckBoxState.Off;
                 _xxxx___xx_xxx_xxx_x_x.Toggled += delegate

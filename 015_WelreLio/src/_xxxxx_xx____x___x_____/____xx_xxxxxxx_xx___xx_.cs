@@ -113,7 +113,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			r.Height = 25;
             base.AddChild(_statusDot, r);
 
-			if (WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_)
+			if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_)
 			{
 				imageBack.Badge.ButtonPressed += OnButtonPressed;
 			}

@@ -13,7 +13,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         public static void _xxx_xx__xx__xxx_x__xxx(
             TinyIoC.TinyIoCContainer container,
             WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x clientSettings,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx coreSettings)
+            WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions coreSettings)
         {
             container.Register<__x_xxxxxx__x__xx____x_>().AsSingleton();
             // Forwards requests for this type to the singleton registered just above, so both

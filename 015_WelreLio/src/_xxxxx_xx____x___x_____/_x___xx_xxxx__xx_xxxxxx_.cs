@@ -16,22 +16,22 @@ namespace WelreLio._xxxxx_xx____x___x_____
         private static readonly ILogger Logger = 
             ______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(D("", "K}³ä®$-x"));
 
-        private static readonly string CommandSymbol = _xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_
+        private static readonly string CommandSymbol = _xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_
             ? "⌘"
             : D("^IO", "ðà\tBc¶Ö\u0080");
-        private static readonly string AltSymbol = _xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_
+        private static readonly string AltSymbol = _xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_
             ? "⌥"
             : D("x,3", "");
-        private static readonly string ShiftSymbol = _xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_
+        private static readonly string ShiftSymbol = _xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_
             ? "⇧"
             : D("(êàöã", "\"0÷1\u008D¼");
-        private static readonly string ControlSymbol = _xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_
+        private static readonly string ControlSymbol = _xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_
             ? "⌃"
             : D("\u0084º§°", "\u009Då\u0090³\u0096È@ÆïÅ²J1");
-        private static readonly string Separator = _xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_
+        private static readonly string Separator = _xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_
             ? ""
             : D("o", "");
-        private static readonly int ShortcutWidth = _xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ ? 110 : 170;
+        private static readonly int ShortcutWidth = _xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 110 : 170;
 
         private const int ListHeight = 390;
         private const int DescriptionHeight = 40;
@@ -165,7 +165,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
                 var menu = ____xx____x_xx__x_xxx__._x_xx___xx_xx_x__xx_xx__(menuButton);
 
-                if (_xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__)
+                if (_xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__)
                 {
                     menuButton.__x__x__x___x_xx_x_xx_x = true;
 
@@ -718,7 +718,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 text = text + ControlSymbol + Separator;
 
             return text + 
-                (_xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_ && HasMacMenuCharacter(keyBinding.___xxx__xx_xx_x___) ? 
+                (_xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ && HasMacMenuCharacter(keyBinding.___xxx__xx_xx_x___) ? 
                     new string(new[] { keyBinding.___xxx__xx_xx_x___.MacMenuCharacter }) : 
                     keyBinding.___xxx__xx_xx_x___.ConfigurationString);
         }

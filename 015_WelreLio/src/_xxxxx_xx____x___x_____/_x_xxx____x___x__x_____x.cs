@@ -30,7 +30,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(__x_xx_xx__x_x__x_xxx__("", "\u0098 ÅÄ\u00AD\u0085Ö\u0089/AÄW@`"));
 
         private static readonly int _xx__x_x_xx__x_x_xx___ =
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__ ? 50 : 100;
+            WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 50 : 100;
 
         private static System.Version _______x_____x_x____x___ = new System.Version(10, 0, 56, 0);
 
@@ -208,7 +208,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 flag = __xx__x__x___x____xx___x;
             }
             _xx_x_____xxxxx_x_xxxxx_ associateProgram2 = new _xx_x_____xxxxx_x_xxxxx_(associateProgram);
-            if (WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_)
+            if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_)
             {
                 Menu menu = ____xx____x_xx__x_xxx__._xxxx__xx_xxx____x_x_x__(null);
                 associateProgram2.MainMenu = menu;

@@ -228,7 +228,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 WidthRequest = 200,
                 HeightRequest = 80,
             };
-            if (!_xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_)
+            if (!_xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_)
             {
                 _formatList.HeightRequest = 80 + 28;
             }

@@ -100,13 +100,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 buttonBar.PackStart(rightButtons);
                 layout.PackStart(buttonBar);
                 _______xx_x___xx_____x_x(__x___xx___x_xx_xx___xx_.Concat(new List<Button> { __x__xxx_x__xx__x_x___ }));
-                if (_x_x__xx_xxx_x__x__x_xxx.______xx________x__xx__)
+                if (AppDescription.______xx________x__xx__)
                     rightButtons.PackStart(__x__xxx_x__xx__x_x___);
                 foreach (Button button in __x___xx___x_xx_xx___xx_)
                 {
                     rightButtons.PackStart(button);
                 }
-                if (_x_x__xx_xxx_x__x__x_xxx._x_x___xx__x_xxx_____x_)
+                if (AppDescription._x_x___xx__x_xxx_____x_)
                     rightButtons.PackStart(__x__xxx_x__xx__x_x___);
                 foreach (Button button in __xx__x_x___xx_xxx_x____)
                 {

@@ -10,7 +10,7 @@ namespace WelreLio.WinDesktop.Platform
         public static void Register(TinyIoC.TinyIoCContainer container, ClientMode clientMode, WelreLio.Core.CoreOptions coreOptions)
         {
             WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, clientMode,
-                (WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx)coreOptions);
+                (WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions)coreOptions);
         }
     }
 }

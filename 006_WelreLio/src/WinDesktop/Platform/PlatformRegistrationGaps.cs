@@ -9,7 +9,7 @@
 //   (GetPlatformInfo, WelreLio.Core.PlatformInfo); the scrambled copies of the registration (PlatformSpecificTypes.cs,
 //   ___xxx_xx_______xx___.cs) make the same object with copies of that reader, listed as copies in part.props.
 // - WindowsPlatformServices: the platform services (WelreLio.Core.IPlatformServices: the data folders and the services
-//   the container resolves), which the start's services object is (014 CoreStartNames.cs _xxx_x___xx__xx___x).
+//   the container resolves), which the start's services object is (014 CoreStartNames.cs DependencyContainer).
 // - INativeDesktopUtilities: the desktop utilities' contract, 015 Design's, which 013's NativeDesktopUtilities implements
 //   under another name.
 // Written: NativeUtilities, the Windows native core and client utilities that no file of the tree holds under any name
@@ -20,7 +20,7 @@
 global using ClientMode = WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x;
 global using IPlatformSettings = WelreLio.Core.PlatformInfo;
 global using PlatformSettingsFactory = WelreLio.Desktop.Platform.PlatformInfoProvider;
-global using WindowsPlatformServices = WelreLio._xxxxxx__x_xxxxx__xxx__._xxx_x___xx__xx___x;
+global using WindowsPlatformServices = WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer;
 global using INativeDesktopUtilities = WelreLio.Design.INativeDesktopUtilities;
 
 namespace WelreLio.WinDesktop.Platform

@@ -37,7 +37,7 @@ namespace WelreLio.Client.Sync
 
         public SyncFolders(WelreLio.Core.CoreOptions options)
         {
-            root = Path.Combine(((WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxxxx_xx__xxx_xxxxxx)options)._xx__x___xxx_x_x____x__, "Sync");
+            root = Path.Combine(((WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions)options)._xx__x___xxx_x_x____x__, "Sync");
         }
 
         public string GetDataDirectory() => root;

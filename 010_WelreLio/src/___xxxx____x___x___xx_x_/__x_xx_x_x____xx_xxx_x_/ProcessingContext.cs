@@ -9,7 +9,7 @@ using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 namespace WelreLio.___xxxx____x___x___xx_x_.__x_xx_x_x____xx_xxx_x_;
 internal sealed class ProcessingContext
 {
-    private readonly WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx _environment;
+    private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription _environment;
     private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ _options;
 
     public WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xxx_x_xx__xx____ Root => Input._xx_x_xx__x_xx__x___x__;
@@ -23,7 +23,7 @@ internal sealed class ProcessingContext
 
     public ProcessingContext(
         _xx_xx_xx___xxx_x_x_xx__ input,
-        WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx environment,
+        WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription environment,
         WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ options)
     {
         Input = input;

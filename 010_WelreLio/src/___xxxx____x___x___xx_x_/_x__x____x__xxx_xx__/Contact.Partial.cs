@@ -9,11 +9,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__;
 public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
 {
     private readonly __xx__x__xxxxxx_xx__x_x _xx__xxx_x_____xxxxxx_;
-    private readonly WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx __x__xxxxxx_x_xxxx_____x;
+    private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription __x__xxxxxx_x_xxxx_____x;
 
     public _x__x___xxxx____xxxxx_xx(
         __xx__x__xxxxxx_xx__x_x _xx_xxxxx__x__x___x_xx_x,
-        WelreLio._xxxxxx__x_xxxxx__xxx__._x_x__xx_xxx_x__x__x_xxx __xxx____xx_xxx_x__x__x)
+        WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription __xxx____xx_xxx_x__x__x)
     {
         _xx__xxx_x_____xxxxxx_ = _xx_xxxxx__x__x___x_xx_x;
         __x__xxxxxx_x_xxxx_____x = __xxx____xx_xxx_x__x__x;

@@ -103,7 +103,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x.___x_x_x__xxx___x____x_
 				if (text.StartsWith(_xxx__xx__xx____xx_x_xxx("", ""), StringComparison.InvariantCultureIgnoreCase))
 				{
 					text = text.Substring(7);
-					if (___x_xx___xxxxxxx_xxx__x.
+					if (ApplicationInfo.
 					            _______x_x_xx___xxx_x_x && text.StartsWith(
 						            _xxx__xx__xx____xx_x_xxx("2", ""),
 						            StringComparison

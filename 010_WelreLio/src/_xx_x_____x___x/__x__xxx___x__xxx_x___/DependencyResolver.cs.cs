@@ -51,13 +51,13 @@ namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___._xxxxxx_xxxxxx___xxxx_
         }
     }
 
-    internal sealed class BlobItemRecordHandler : EmptyIdRecordHandler<__x_xx___x_x__xxxx_xxxx_>
+    internal sealed class BlobItemRecordHandler : EmptyIdRecordHandler<ThoughtLink>
     {
         private readonly WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_.ICoreBlobStore _blobStore;
 
         public BlobItemRecordHandler(WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_.ICoreBlobStore blobStore) => _blobStore = blobStore;
 
-        public override void Handle(_x_xx_xxx_xxxxxxx_xx_xx_ context, __x_xx___x_x__xxxx_xxxx_ record)
+        public override void Handle(_x_xx_xxx_xxxxxxx_xx_xx_ context, ThoughtLink record)
         {
             base.Handle(context, record);
 

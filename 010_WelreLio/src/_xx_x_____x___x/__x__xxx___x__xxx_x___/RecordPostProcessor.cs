@@ -144,7 +144,7 @@ namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___
                 RunHandlers<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x______xx_____x_x___x_x>(context);
                 RunHandlers<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_xx_x_xx_xx_x_x__xxxx_>(context);
                 RunHandlers<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x>(context);
-                RunHandlers<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(context);
+                RunHandlers<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink>(context);
                 RunHandlers<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_x_x_x____x_x_____>(context);
                 RunHandlers<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x___xxxx_x_xxx_xx____>(context);
                 RunHandlers<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__>(context);

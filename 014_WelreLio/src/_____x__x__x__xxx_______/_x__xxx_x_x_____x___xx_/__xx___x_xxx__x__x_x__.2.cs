@@ -126,12 +126,12 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_
         }
 
         // Links
-        public List<__x_xx___x_x__xxxx_xxxx_> __x_x_x_xxxxx_x_xxxx_xx_(Guid __x_x__x_x_xx__xxxx_x_x_)
+        public List<ThoughtLink> __x_x_x_xxxxx_x_xxxx_xx_(Guid __x_x__x_x_xx__xxxx_x_x_)
         {
-            List<__x_xx___x_x__xxxx_xxxx_> _x__xxx__xx___xx___xx_;
+            List<ThoughtLink> _x__xxx__xx___xx___xx_;
 
             _x__xxx__xx___xx___xx_ =
-                (from ___xxx_xx_x_x__x_____ in __x____x__xxxxxxx_xxx_x<__x_xx___x_x__xxxx_xxxx_>()
+                (from ___xxx_xx_x_x__x_____ in __x____x__xxxxxxx_xxx_x<ThoughtLink>()
                 where (___xxx_xx_x_x__x_____.ThoughtIdA == __x_x__x_x_xx__xxxx_x_x_ || ___xxx_xx_x_x__x_____.ThoughtIdB == __x_x__x_x_xx__xxxx_x_x_)
                 select ___xxx_xx_x_x__x_____).ToList();
 
@@ -142,12 +142,12 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_
         /// Only ThoughtIdA is matched against the set, and only links with this Relation value are
         /// returned. A link whose ThoughtIdB alone is in the set is not returned.
         /// </summary>
-        public List<__x_xx___x_x__xxxx_xxxx_> _xxxxxxx_xxx__x_x__x__x_(HashSet<Guid> _x_x__xxxxxxxx_xxxxxxx)
+        public List<ThoughtLink> _xxxxxxx_xxx__x_x__x__x_(HashSet<Guid> _x_x__xxxxxxxx_xxxxxxx)
         {
-            List<__x_xx___x_x__xxxx_xxxx_> _x__xxx__xx___xx___xx_;
+            List<ThoughtLink> _x__xxx__xx___xx___xx_;
 
             _x__xxx__xx___xx___xx_ =
-                (from ___xxx_xx_x_x__x_____ in __x____x__xxxxxxx_xxx_x<__x_xx___x_x__xxxx_xxxx_>()
+                (from ___xxx_xx_x_x__x_____ in __x____x__xxxxxxx_xxx_x<ThoughtLink>()
                 where _x_x__xxxxxxxx_xxxxxxx.Contains(___xxx_xx_x_x__x_____.ThoughtIdA)
                     && ___xxx_xx_x_x__x_____.Relation == ___x_xxxxxx__x_x_x_x__._xx___x_xx_xxxxxx__xx_
                 select ___xxx_xx_x_x__x_____).ToList();

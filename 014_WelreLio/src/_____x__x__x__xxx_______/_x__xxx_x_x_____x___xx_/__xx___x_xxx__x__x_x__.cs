@@ -126,7 +126,7 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_
         private bool HasChangesSince(___x___xxxx_x_xxx_xx____ syncRecord)
         {
             if (HasChangedSince<_xx_xxxx_x___x__x_x_xx__>(syncRecord.CreationDateTime)) { return true; }
-            if (HasChangedSince<__x_xx___x_x__xxxx_xxxx_>(syncRecord.CreationDateTime)) { return true; }
+            if (HasChangedSince<ThoughtLink>(syncRecord.CreationDateTime)) { return true; }
             if (HasChangedSince<___x_____xxx__x_x_______>(syncRecord.CreationDateTime)) { return true; }
             if (HasChangedSince<_x______xx_____x_x___x_x>(syncRecord.CreationDateTime)) { return true; }
             if (HasChangedSince<__x_x_x_x____x_x_____>(syncRecord.CreationDateTime)) { return true; }
@@ -173,7 +173,7 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_
 
         public int _x_xx__x_x_x__x_xxx__xx()
         {
-            return __x____x__xxxxxxx_xxx_x<__x_xx___x_x__xxxx_xxxx_>()
+            return __x____x__xxxxxxx_xxx_x<ThoughtLink>()
                 .Count(link =>
                     (link.Kind == _____xx__xxx__xxxx__xxxx._xx_____xx__x__x_xx_x__x) &&
                     (link.Meaning == _x_x_x___x_xx_x__x__x___._x__x_x__xx______xx_xx_x));

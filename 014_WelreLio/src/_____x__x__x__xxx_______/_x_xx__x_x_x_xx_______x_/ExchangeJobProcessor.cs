@@ -46,7 +46,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
         public bool HasChangesSince(__x___x_x__x_x_xx_x_x_ brainInfo, __xxxx_xx__xx___x_xx_xxx since) {
           using (__xx___x_xxx__x__x_x__ context = connectionManager._xxxxxx____xxx__x_xx_xxx(brainInfo)) {
             if (context._x___xx__x__________xxxx<_xx_xxxx_x___x__x_x_xx__>(since)) return true;
-            if (context._x___xx__x__________xxxx<__x_xx___x_x__xxxx_xxxx_>(since)) return true;
+            if (context._x___xx__x__________xxxx<ThoughtLink>(since)) return true;
             if (context._x___xx__x__________xxxx<___x_____xxx__x_x_______>(since)) return true;
             if (context._x___xx__x__________xxxx<_x______xx_____x_x___x_x>(since)) return true;
             if (context._x___xx__x__________xxxx<__x_x_x_x____x_x_____>(since)) return true;
@@ -62,7 +62,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
 
           using (__xx___x_xxx__x__x_x__ context = connectionManager._xxxxxx____xxx__x_xx_xxx(brainInfo)) {
             if (await context._x___xx____xxx_x_xx_xx<_xx_xxxx_x___x__x_x_xx__>(since)) return true;
-            if (await context._x___xx____xxx_x_xx_xx<__x_xx___x_x__xxxx_xxxx_>(since)) return true;
+            if (await context._x___xx____xxx_x_xx_xx<ThoughtLink>(since)) return true;
             if (await context._x___xx____xxx_x_xx_xx<___x_____xxx__x_x_______>(since)) return true;
             if (await context._x___xx____xxx_x_xx_xx<_x______xx_____x_x___x_x>(since)) return true;
             if (await context._x___xx____xxx_x_xx_xx<__x_x_x_x____x_x_____>(since)) return true;

@@ -82,7 +82,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
             public System.Collections.Generic.HashSet<Guid> Execute()
             {
                 this.VisitAll<__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__>();
-                this.VisitAll<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>();
+                this.VisitAll<__xxxx___x_xx___x_xx_xx_.ThoughtLink>();
                 this.VisitAll<__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______>();
                 return visitedIds;
             }
@@ -101,7 +101,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
                         {
                             VisitThoughtById(keyOfThoughtOrAttachmentToVisit);
                         }
-                        else if (typeof(T) == typeof(__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_))
+                        else if (typeof(T) == typeof(__xxxx___x_xx___x_xx_xx_.ThoughtLink))
                         {
                             VisitPathDetailById(keyOfThoughtOrAttachmentToVisit);
                         }
@@ -111,7 +111,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
 
             private void VisitPathDetailById(Guid pathDetailId)
             {
-                var visitedThoughtPathDetail = connection.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(pathDetailId);
+                var visitedThoughtPathDetail = connection.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(pathDetailId);
 
                 VisitPathDetail(visitedThoughtPathDetail);
             }
@@ -156,7 +156,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
                 }
                 else if (attachment.SourceType == __xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_._x_x__x_xx__xx_x_xxxxxx_)
                 {
-                    var sinkPath = connection.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_>(sinkId);
+                    var sinkPath = connection.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(sinkId);
 
                     if (sinkPath != null)
                     {
@@ -176,7 +176,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
                 return new string(chars);
             }
 
-            private void VisitPathDetail(__xxxx___x_xx___x_xx_xx_.__x_xx___x_x__xxxx_xxxx_ pathDetail)
+            private void VisitPathDetail(__xxxx___x_xx___x_xx_xx_.ThoughtLink pathDetail)
             {
                 if (!ShouldVisit(pathDetail))
                 {

@@ -54,7 +54,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_ {
         ____xx_xxx____x__xxxxx__.__x_xxx___x__xx_xxx_xx__, excludedIds);
       MergeFile<_xx_xxxx_x___x__x_x_xx__>(context,
         ____xx_xxx____x__xxxxx__._x_x_x_x_x_x____xxxx);
-      MergeFile<__x_xx___x_x__xxxx_xxxx_>(context,
+      MergeFile<ThoughtLink>(context,
         ____xx_xxx____x__xxxxx__._xxx__xxx__xx_________x_);
       MergeFile<___x_____xxx__x_x_______>(context,
         ____xx_xxx____x__xxxxx__.__x____x__xxxx___x_xxxx_, attachment =>

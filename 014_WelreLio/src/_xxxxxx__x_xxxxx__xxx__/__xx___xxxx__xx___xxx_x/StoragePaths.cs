@@ -7,11 +7,11 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x;
 public partial class StoragePaths
 {
     public static readonly string ReservedName = Decode("\u0085¿°\u00AD", "Õ\u0017.®");
-    private readonly _x_x__xx_xxx_x__x__x_xxx _environment;
+    private readonly AppDescription _environment;
 
-    private readonly ___xxxxxx_xx__xxx_xxxxxx _settings;
+    private readonly CoreStartOptions _settings;
 
-    public StoragePaths(_x_x__xx_xxx_x__x__x_xxx environment, ___xxxxxx_xx__xxx_xxxxxx settings)
+    public StoragePaths(AppDescription environment, CoreStartOptions settings)
     {
         this._environment = environment;
         _settings = settings;

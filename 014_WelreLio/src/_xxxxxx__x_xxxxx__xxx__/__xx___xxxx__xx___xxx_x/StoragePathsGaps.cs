@@ -44,7 +44,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     // the long-path support (LongPathMode, LongPathSupport.None in the readable copies) the start hands none of: none (0).
     public static class AppDescriptionStorageNames
     {
-        extension(_x_x__xx_xxx_x__x__x_xxx description)
+        extension(AppDescription description)
         {
             public ____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_ _xxxx__x_xxx_x_xxxx_xx => description.Interface;
 

@@ -13,7 +13,7 @@ public sealed partial class _x__xxx____xxxx_____x_:IDisposable{
  private static readonly string _x_xxxx___xxxxxx_x_xx_x_;
  private readonly _x__xxx____xxxx_____x_._x______x_____x_x_xxxxx ____x_xxxx_x____xxxx_xxx;
  private readonly _x__xxx____xxxx_____x_._xxxx_______xx_x__x_x__x __xx__x_xx_x____x_____x_;
- private readonly _x_x__xx_xxx_x__x__x_xxx _xxx__xxxxx__xxxxxx_x_x_;
+ private readonly AppDescription _xxx__xxxxx__xxxxxx_x_x_;
  private readonly bool _x___xxxx_x__xx_xxx__x_x;
  static _x__xxx____xxxx_____x_(){using(System.IO.Stream? stream=typeof(_x__xxx____xxxx_____x_).Assembly.GetManifestResourceStream($"{___x_xxx_x_x_xxxxx___xx("öÁÕõÌ¤¥½ô¢\u0087\u009D\u0093ÓWi`uTZLSNj\u001F:6\u0015\0\u0006\u0001;ñëáð²÷ØÑÉ»ç£¦²","7\u008D\u0082[vàâ")}"))using(System.IO.StreamReader reader=new System.IO.StreamReader(stream)){_x_xxxx___xxxxxx_x_xx_x_=reader.ReadToEnd();return;}}
  public Guid _xx____x___xxx__xxx_xxx{get;init;}
@@ -21,7 +21,7 @@ public sealed partial class _x__xxx____xxxx_____x_:IDisposable{
  public Guid ___x_x__xxx_xxx_xx_x__{get;set;}
  public DateTime __x__xx_________xx_xx___{get;init;}
  public bool __xxx_xx_x____xx_x_xx___{get;set;}
- public _x__xxx____xxxx_____x_(Guid brainId,_x_x__xx_xxx_x__x__x_xxx settings,bool localMode,Action<DbContextOptionsBuilder>? configureOptions){_xx____x___xxx__xxx_xxx=brainId;
+ public _x__xxx____xxxx_____x_(Guid brainId,AppDescription settings,bool localMode,Action<DbContextOptionsBuilder>? configureOptions){_xx____x___xxx__xxx_xxx=brainId;
  _xxx__xxxxx__xxxxxx_x_x_=settings;_x___xxxx_x__xx_xxx__x_x=localMode;____x_xxxx_x____xxxx_xxx=new _x__xxx____xxxx_____x_._x______x_____x_x_xxxxx(localMode,configureOptions);
  __xx__x_xx_x____x_____x_=new _x__xxx____xxxx_____x_._xxxx_______xx_x__x_x__x(____x_xxxx_x____xxxx_xxx);_xx_xxxx_xx____xxx__x_x_();__x__xx_________xx_xx___=DateTime.UtcNow;__xxx_xx_x____xx_x_xx___=true;}
  public void _x__xxx_x___xxx_xx_x_xx(){if(_x___xxxx_x__xx_xxx__x_x){_x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>(____x_xxxx_x____xxxx_xxx);

@@ -10,7 +10,7 @@ using ClientInfo = WelreLio.Core.ClientInfo; // join: the client info as the kep
 
 namespace WelreLio._x__x__xx_______xxxxx__x
 {
-    public static class _xx_xx_x_xxx_xx_x____
+    public static class Translator
     {
         public static readonly string ___xxx_xx_xx___xxxxx__x_ =
             WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._xx__xx__x___xxx__x_xxx_;
@@ -87,7 +87,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
         {
             var resourceNames =
                 System.Reflection.Assembly.GetAssembly(
-                    typeof(_xx_xx_x_xxx_xx_x____)).GetManifestResourceNames();
+                    typeof(Translator)).GetManifestResourceNames();
 
             var languages = new List<string>();
             var extraLanguages = new List<string>();
@@ -129,7 +129,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
                 Unscramble("B\u0007\u0002õ", "B\u0012OÈ&\u001C");
 
             var assembly = System.Reflection.Assembly.GetAssembly(
-                typeof(_xx_xx_x_xxx_xx_x____));
+                typeof(Translator));
             string targetPath =
                 paths._x_xxxx_xx_x_x___xx(languageFileName);
             Directory.CreateDirectory(Path.GetDirectoryName(targetPath));

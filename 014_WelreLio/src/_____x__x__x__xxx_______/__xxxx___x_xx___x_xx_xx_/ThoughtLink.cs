@@ -12,14 +12,14 @@ namespace WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_
 {
 [DataContract]
 [Table("Links")]
-public class __x_xx___x_x__xxxx_xxxx_ : ___x__x_x_xxx___xx___x_x, IKeyedItem<Guid>, IAttachmentSource, ITypedEntity, ISearchableEntity
+public class ThoughtLink : ___x__x_x_xxx___xx___x_x, IKeyedItem<Guid>, IAttachmentSource, ITypedEntity, ISearchableEntity
 {
     public const float __xxx__x_x____xxx___x_ = 1.5f;
     public const int __x_x_xxxx_x_xxxxxx_x_x = 100;
     public static void _x_____xx_____xxx__xxx_x(bool storeGuidsAsStrings, ModelBuilder modelBuilder)
     {
-        var entity = modelBuilder.Entity<__x_xx___x_x__xxxx_xxxx_>();
-        ___x__x_x_xxx___xx___x_x._x_____xx_____xxx__xxx_x<__x_xx___x_x__xxxx_xxxx_>(storeGuidsAsStrings,
+        var entity = modelBuilder.Entity<ThoughtLink>();
+        ___x__x_x_xxx___xx___x_x._x_____xx_____xxx__xxx_x<ThoughtLink>(storeGuidsAsStrings,
             entity);
         if (storeGuidsAsStrings)
         {
@@ -30,21 +30,21 @@ public class __x_xx___x_x__xxxx_xxxx_ : ___x__x_x_xxx___xx___x_x, IKeyedItem<Gui
         }
     }
 
-    public __x_xx___x_x__xxxx_xxxx_()
+    public ThoughtLink()
     {
         Name = null;
         Thickness = -1;
         Direction = -1;
     }
 
-    public __x_xx___x_x__xxxx_xxxx_(__x_xx___x_x__xxxx_xxxx_ source)
+    public ThoughtLink(ThoughtLink source)
     {
         CopyFields(source, this);
     }
 
-    public __x_xx___x_x__xxxx_xxxx_ ___x_x_xx__x____x_xxx__()
+    public ThoughtLink ___x_x_xx__x____x_xxx__()
     {
-        __x_xx___x_x__xxxx_xxxx_ copy = new __x_xx___x_x__xxxx_xxxx_();
+        ThoughtLink copy = new ThoughtLink();
         CopyFields(this, copy);
         return copy;
     }
@@ -56,8 +56,8 @@ public class __x_xx___x_x__xxxx_xxxx_ : ___x__x_x_xxx___xx___x_x, IKeyedItem<Gui
                DecodeString("]©¦²", "") + string.Format("{0}", ThoughtIdB) + DecodeString("®", "");
     }
 
-    private void CopyFields(__x_xx___x_x__xxxx_xxxx_ source,
-                                             __x_xx___x_x__xxxx_xxxx_ target)
+    private void CopyFields(ThoughtLink source,
+                                             ThoughtLink target)
     {
         target.Id = source.Id;
         target.BrainId = source.BrainId;
@@ -82,9 +82,9 @@ public class __x_xx___x_x__xxxx_xxxx_ : ___x__x_x_xxx___xx___x_x, IKeyedItem<Gui
         target.____x_x_x_______x___x_x = source.____x_x_x_______x___x_x;
     }
 
-    public static __x_xx___x_x__xxxx_xxxx_ _x_xx_xxxxx_x____x_xxxxx()
+    public static ThoughtLink _x_xx_xxxxx_x____x_xxxxx()
     {
-        return new __x_xx___x_x__xxxx_xxxx_
+        return new ThoughtLink
         {
             Id = Guid.NewGuid(),
             CreationDateTime = DateTime.UtcNow,

@@ -3,7 +3,7 @@ using WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx;
 
 namespace WelreLio.____x___xxxxx_x_xx_xxxx
 {
-    public sealed class ___x_xx___xxxxxxx_xxx__x
+    public sealed class ApplicationInfo
     {
         /// <summary>
         /// This specific application's GUID
@@ -39,7 +39,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
         /// <summary>
         /// Whether this is a Windows running Windows 7 or Vista
         /// </summary>
-        public static bool __xxxxxx_x_xxx____x_x { get; } = ___x_xx___xxxxxxx_xxx__x._______x_x_xx___xxx_x_x && Environment.OSVersion.Version.Major <= 6 && !(Environment.OSVersion.Version.Minor > 1);
+        public static bool __xxxxxx_x_xxx____x_x { get; } = ApplicationInfo._______x_x_xx___xxx_x_x && Environment.OSVersion.Version.Major <= 6 && !(Environment.OSVersion.Version.Minor > 1);
 
         /// <summary>
         /// Whether this OS version is older than the supported minimum (Windows 7 or earlier, Windows 8.0, OS X before 10.13)
@@ -89,9 +89,9 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
                                                _x___xx__xx__xx_xx__xx_x == WelreLio.Core.Model.ClientPlatform.Ios;
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="___x_xx___xxxxxxx_xxx__x" /> class.
+        /// Initializes a new instance of the <see cref="ApplicationInfo" /> class.
         /// </summary>
-        private ___x_xx___xxxxxxx_xxx__x(string name, Guid installId, Version version, WelreLio.Core.ClientKind userAgent, WelreLio.Core.Model.ClientPlatform deviceType, Version osVersion, string osName)
+        private ApplicationInfo(string name, Guid installId, Version version, WelreLio.Core.ClientKind userAgent, WelreLio.Core.Model.ClientPlatform deviceType, Version osVersion, string osName)
         {
             _x________xx_x__xx_x = name;
             __x_x_x_xxx_x_xxxxx_ = installId;
@@ -102,11 +102,11 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
             _xx__x_xxxx_xx________xx = osName;
         }
 
-        public static ___x_xx___xxxxxxx_xxx__x ____xx_x_x_x_______xxxxx(string name, Version version, WelreLio.Core.ClientKind userAgent, WelreLio.Core.Model.ClientPlatform deviceType, Version osVersion, string osName)
+        public static ApplicationInfo ____xx_x_x_x_______xxxxx(string name, Version version, WelreLio.Core.ClientKind userAgent, WelreLio.Core.Model.ClientPlatform deviceType, Version osVersion, string osName)
         {
             var installId = WelreLio.Sys.GuidUtility.Create(AppId, name);
 
-            return new ___x_xx___xxxxxxx_xxx__x(name, installId, version, userAgent, deviceType, osVersion, osName);
+            return new ApplicationInfo(name, installId, version, userAgent, deviceType, osVersion, osName);
         }
     }
 }
