@@ -67,7 +67,7 @@ namespace WelreLio
 
                 _instructionLabel = new ______x_x_xxx______x__x()
                 {
-                    TextColor = _x_xx___xxx__x_xxx_xx__x._______x_xx_x_xxx____xxx,
+                    TextColor = GuiColors._______x_xx_x_xxx____xxx,
                     TextAlignment = Alignment.Center,
                     MarginTop = Spacing
                 };
@@ -76,7 +76,7 @@ namespace WelreLio
 
                 _errorLabel = new ______x_x_xxx______x__x("")
                 {
-                    TextColor = _x_xx___xxx__x_xxx_xx__x.___x__xx_x_x___x_xx__x__,
+                    TextColor = GuiColors.___x__xx_x_x___x_xx__x__,
                     TextAlignment = Alignment.Center,
                 };
                 PackStart(_errorLabel);
@@ -189,7 +189,7 @@ namespace WelreLio
                      EventArgs e) =>
                     {
                         StopCapture();
-                        Menu menu = __x____x_xxxx____xx__x.___xx_xxx___xxxxx_x_x_xx(
+                        Menu menu = MainMenu.___xx_xxx___xxxxx_x_x_xx(
                             menuButton);
                         if (____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
                         {
@@ -206,7 +206,7 @@ namespace WelreLio
                         "<\u0016çáûü\u008CùÂÒØ\u00A0¾¶´\u0082\u008D\u009CØ¶`uqu@ZKfO+&\"-",
                         "²²ƦÒҽчЯўЄНĢ׾ŮýýƧӍŭĪπÔϿňŉǼŽǃȴꙬOǸȚȹɓϗΝϞџΎĕßʍٺֆïŁǂ̷Ųϥţϭçǘ") //NOLOCK
                         , 1, false)) {
-                        TextColor = _x_xx___xxx__x_xxx_xx__x.____xxx_x___x__x_x__xx,
+                        TextColor = GuiColors.____xxx_x___x__x_x__xx,
                         TextAlignment = Alignment.Center,
                         MarginLeft = Spacing,
                         MarginRight = Spacing,
@@ -225,7 +225,7 @@ namespace WelreLio
                     MarginRight = Spacing,
                     MarginBottom = Spacing
                 };
-                listBox.BackgroundColor = _x_xx___xxx__x_xxx_xx__x.__xxx_____x_xx___x____xx;
+                listBox.BackgroundColor = GuiColors.__xxx_____x_xx___x____xx;
                 PackStart(listBox);
 
                 _scrollView = new _x__x__xxx__xx__x___xx_x
@@ -274,7 +274,7 @@ namespace WelreLio
                         new Dictionary<string, List<____xx___x__x__xxxxxxx__>>();
 
                 foreach (____xx___x__x__xxxxxxx__
-                    item in __x____x_xxxx____xx__x.__x__x_xx_xxx___xxx_x_x)
+                    item in MainMenu.__x__x_xx_xxx___xxx_x_x)
                 {
                     if (item._____x_x_____x_x____xx__)
                     {
@@ -406,9 +406,9 @@ namespace WelreLio
                 {
                     _activeRow.IsHovered = true;
 
-                    if (__x____x_xxxx____xx__x.___x_x_x__xx_x__x_x__x_x == null)
+                    if (MainMenu.___x_x_x__xx_x__x_x__x_x == null)
                     {
-                        __x____x_xxxx____xx__x.___x_x_x__xx_x__x_x__x_x +=
+                        MainMenu.___x_x_x__xx_x__x_x__x_x +=
                             OnKeyCaptured;
                     }
 
@@ -534,7 +534,7 @@ namespace WelreLio
 
                 foreach (
                     ____xx___x__x__xxxxxxx__
-                        item in __x____x_xxxx____xx__x.__x__x_xx_xxx___xxx_x_x)
+                        item in MainMenu.__x__x_xx_xxx___xxx_x_x)
                 {
                     foreach (
                         IInputBinding inputBinding in item.__xxx_x_xx__x____xx__x_x)
@@ -607,8 +607,8 @@ namespace WelreLio
                         binding._valleren_xx_x____);
                 item.__xxx_x_xx__x____xx__x_x.Add(newBinding);
 
-                __x____x_xxxx____xx__x._x___x_xx_xxxx_x____x_();
-                __x____x_xxxx____xx__x._xx__xx__xx___xxx_x_x___();
+                MainMenu._x___x_xx_xxxx_x____x_();
+                MainMenu._xx__xx__xx___xxx_x_x___();
                 _activeRow.UpdateShortcut(item);
                 _lastChangedRow = _activeRow;
             }
@@ -641,8 +641,8 @@ namespace WelreLio
                     }
                 }
 
-                __x____x_xxxx____xx__x._x___x_xx_xxxx_x____x_();
-                __x____x_xxxx____xx__x._xx__xx__xx___xxx_x_x___();
+                MainMenu._x___x_xx_xxxx_x____x_();
+                MainMenu._xx__xx__xx___xxx_x_x___();
 
                 if (useGivenItem)
                 {
@@ -669,7 +669,7 @@ namespace WelreLio
 
                 _activeRow = null;
 
-                __x____x_xxxx____xx__x.___x_x_x__xx_x__x_x__x_x -=
+                MainMenu.___x_x_x__xx_x__x_x__x_x -=
                     OnKeyCaptured;
 
                 _instructionLabel.Opacity = 0;
@@ -1022,7 +1022,7 @@ namespace WelreLio
                         context.Rectangle(
                             new Rectangle(0, bounds.Y, bounds.Right,
                                 bounds.Height));
-                        context.SetColor(_x_xx___xxx__x_xxx_xx__x._______x_xx_x_xxx____xxx);
+                        context.SetColor(GuiColors._______x_xx_x_xxx____xxx);
                         context.Fill();
                     }
 
@@ -1031,7 +1031,7 @@ namespace WelreLio
                         context.Rectangle(
                             new Rectangle(1, bounds.Y + 1, bounds.Right - 2,
                                 bounds.Height - 2));
-                        context.SetColor(_x_xx___xxx__x_xxx_xx__x._______x_xx_x_xxx____xxx.WithAlpha(0.3));
+                        context.SetColor(GuiColors._______x_xx_x_xxx____xxx.WithAlpha(0.3));
                         context.Stroke();
                     }
 
@@ -1047,7 +1047,7 @@ namespace WelreLio
                         }
 
                         context.SetColor(
-                            hovered ? _x_xx___xxx__x_xxx_xx__x._xx__xx__x___x_xx_xxxxx : _x_xx___xxx__x_xxx_xx__x.__x_x_x_____xx__x_x___x);
+                            hovered ? GuiColors._xx__xx__x___x_xx_xxxxx : GuiColors.__x_x_x_____xx__x_x___x);
                         var textHeight = layout.GetSize().Height;
                         layout.Height = textHeight;
                         context.DrawTextLayout(
@@ -1063,7 +1063,7 @@ namespace WelreLio
                     //Draw border
                     context.MoveTo(bounds.Left, bounds.Top);
                     context.LineTo(bounds.Left, bounds.Bottom);
-                    context.SetColor(_x_xx___xxx__x_xxx_xx__x.____xxx_x___x__x_x__xx);
+                    context.SetColor(GuiColors.____xxx_x___x__x_x__xx);
                     context.Stroke();
                     
                     if (_item != null && _shortcutText != null)
@@ -1072,9 +1072,9 @@ namespace WelreLio
                         context.SetColor(
                             _item.__x_x_xx______x__xxx_
                                 ? hovered
-                                      ? _x_xx___xxx__x_xxx_xx__x._x_xxxxx_xxxxx_x_x_xx___
-                                      : _x_xx___xxx__x_xxx_xx__x.__x_x_x_____xx__x_x___x
-                                : _x_xx___xxx__x_xxx_xx__x.____xxx_x___x__x_x__xx);
+                                      ? GuiColors._x_xxxxx_xxxxx_x_x_xx___
+                                      : GuiColors.__x_x_x_____xx__x_x___x
+                                : GuiColors.____xxx_x___x__x_x__xx);
                         _xxx_xx_x___xx__x__xx__.__x__xx_xxx_x____xx_xx(
                             context, _x____x__x___xxxxxx__xxx,
                             bounds, _shortcutText,

@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 using BrainInfo = WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_;
 using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
-using TabContent = WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x__xxx_x__xxx_x___;
+using TabContent = WelreLio._xxxx__x_xxx_x_x_x___x__.TabContent;
 
 namespace WelreLio.Tests
 {
@@ -186,7 +186,7 @@ namespace WelreLio.Tests
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("View.OpenInbox", new CommandContext()));
 
-                var inbox = Assert.Single(Xwt.WindowFrame.OpenWindows.OfType<WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x____xxxx____xxx__x>());
+                var inbox = Assert.Single(Xwt.WindowFrame.OpenWindows.OfType<WelreLio._xxxx__x_xxx_x_x_x___x__.NoteWindow>());
                 Assert.Equal(userId, inbox.UserId);
                 Xwt.Rectangle titleBar = WelreLio.App.Platform.GetScreenBounds(window._xxx_____xxxx__xx_xx__);
                 Assert.Equal(new Xwt.Point(titleBar.Right - inbox.Width, titleBar.Top + WelreLio._xxxx__x_xxx_x_x_x___x__._x__xxxxxx__x_xxx_xx_.__x_x_x_xxx_xx____xx___), inbox.Location);
@@ -195,7 +195,7 @@ namespace WelreLio.Tests
             finally
             {
                 WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = appUser;
-                foreach (var window in Xwt.WindowFrame.OpenWindows.OfType<WelreLio._xxxx__x_xxx_x_x_x___x__._xx_x____xxxx____xxx__x>().ToList())
+                foreach (var window in Xwt.WindowFrame.OpenWindows.OfType<WelreLio._xxxx__x_xxx_x_x_x___x__.NoteWindow>().ToList())
                     window.Close();
                 requests.Remove(userId);
                 MainWindow.__x_xx_____xx_xx_x____xx(true);

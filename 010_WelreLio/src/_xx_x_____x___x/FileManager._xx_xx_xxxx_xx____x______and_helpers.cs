@@ -22,7 +22,7 @@ namespace WelreLio._xx_x_____x___x
                     string searchForText = __x____x__xxx__xx_x__x_.___x_____xxx__xxxxxxx__._xx_x_xxxx_xx____x______(___xxxxx_xx_xx_x__x__x);
                     if (_xx_x___xx_x_xxxxxxx_xxx(searchForText, true, true) != ((__x_x_x_x_x_xxxx__x_x)1))
                     {
-                        return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<string>>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+                        return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<string>>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
                     }
                 }
                 if (System.IO.File.Exists(_x__x___x_xx_x_x_xxxx_x_) || System.IO.Directory.Exists(_x__x___x_xx_x_x_xxxx_x_))
@@ -40,14 +40,14 @@ namespace WelreLio._xx_x_____x___x
                         {
                             if (!_xxx__xx_xxxxx__xxx_x_._____xxx___xx___x_x__xx(_x__x___x_xx_x_x_xxxx_x_))
                             {
-                                return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<string>>.__xxxx_xx_xxxxx_xx_x__(new string[] { ___xxx_xxx____xxxxx____("", "") + _x__x___x_xx_x_x_xxxx_x_ + ___xxx_xxx____xxxxx____("ý", "") });
+                                return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<string>>.__xxxx_xx_xxxxx_xx_x__(new string[] { ___xxx_xxx____xxxxx____("", "") + _x__x___x_xx_x_x_xxxx_x_ + ___xxx_xxx____xxxxx____("ý", "") });
                             }
                         }
                         else
                         {
                             if (!_xxx__xx_xxxxx__xxx_x_._xx_x_x______x__x__x___(_x__x___x_xx_x_x_xxxx_x_, true))
                             {
-                                return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<string>>.__xxxx_xx_xxxxx_xx_x__(new string[] { ___xxx_xxx____xxxxx____("", "") + _x__x___x_xx_x_x_xxxx_x_ + ___xxx_xxx____xxxxx____("ý", "") });
+                                return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<string>>.__xxxx_xx_xxxxx_xx_x__(new string[] { ___xxx_xxx____xxxxx____("", "") + _x__x___x_xx_x_x_xxxx_x_ + ___xxx_xxx____xxxxx____("ý", "") });
                             }
                         }
                     }
@@ -72,7 +72,7 @@ namespace WelreLio._xx_x_____x___x
                 }
                 else
                 {
-                    return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<string>>.__xxxx_xx_xxxxx_xx_x__(new string[] { string.Format(___xxx_xxx____xxxxx____("", ""), ___xxxxx_xx_xx_x__x__x.Type) });
+                    return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<string>>.__xxxx_xx_xxxxx_xx_x__(new string[] { string.Format(___xxx_xxx____xxxxx____("", ""), ___xxxxx_xx_xx_x__x__x.Type) });
                 }
 
                 return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<string>.__xxxxxxx____xx___x____x(_x__x___x_xx_x_x_xxxx_x_);
@@ -163,7 +163,7 @@ namespace WelreLio._xx_x_____x___x
                      targetPaths, searchableTexts, _x__x__x_xxx__xxxx__xx, true, _x__xxxxxxxxxxx_x_xx_xx_);
                 if (notesRes._x_xx_x______xxxxx__x___())
                 {
-                    result.Errors.AddRange(_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<string>>.__xxxx_xx_xxxxx_xx_x__(new string[] { string.Format(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("ß¬®\u0099\u0097¤ø×àÚÚ¡°\u00B7\u00B11>;9-#!~qd\u0016\u0019\u001C\u0015\u0010c", "qäÇò\u0081\u0080î¹Ú\u00ADâóæ\u00854\t\\ZL¯\u00AF\u00B6¿\u008C"), 0, false), notesRes.Errors[0]) }).Errors);
+                    result.Errors.AddRange(_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<string>>.__xxxx_xx_xxxxx_xx_x__(new string[] { string.Format(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("ß¬®\u0099\u0097¤ø×àÚÚ¡°\u00B7\u00B11>;9-#!~qd\u0016\u0019\u001C\u0015\u0010c", "qäÇò\u0081\u0080î¹Ú\u00ADâóæ\u00854\t\\ZL¯\u00AF\u00B6¿\u008C"), 0, false), notesRes.Errors[0]) }).Errors);
                 }
 
                 foreach (var item in ____xx__xx_x__x__x_x_xx)

@@ -189,7 +189,7 @@ namespace WelreLio._xx_x_____x___x
 					}
 					finally
 					{
-						this.userInterface._xxx_x_x_x_xx_xxxx___xxx(__xx__x_x__x_xxx_x____x_._xx_xx___x_x_xx__xxxxx__(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÈòîÀáÁÂØ£¹»\u00AD\u0099É¯\u0083\u0093moGwSFHP\u007F++#9<\u0012\u0008\u0006\u0008", "¼\u007FuÚ3$ë\u001E"), new string[] { sanitizedName }), __xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Warning, _xxx_______x______x___x.None));
+						this.userInterface._xxx_x_x_x_xx_xxxx___xxx(__xx__x_x__x_xxx_x____x_._xx_xx___x_x_xx__xxxxx__(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÈòîÀáÁÂØ£¹»\u00AD\u0099É¯\u0083\u0093moGwSFHP\u007F++#9<\u0012\u0008\u0006\u0008", "¼\u007FuÚ3$ë\u001E"), new string[] { sanitizedName }), __xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Warning, NotificationPriority.None));
 					}
 				}
 				___x_____xxx__x_x_______ newAttachment = new ___x_____xxx__x_x_______(brain.__xx_xxx__xx_xxx__xxx_, sourceId, sourceType, name, location, fileInfo.Length, new DateTime?(fileInfo.LastWriteTimeUtc), attachmentType, position);

@@ -27,7 +27,7 @@ namespace WelreLio._xx_x_____x___x
                     WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("", ""), 0, false),
                     WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("\u0091¬\u0080\u0089¶\u009Ek}yxp\u000BaFV5!?:8%\u001F\u0006\u0018ãïãðò×ÙøÖï´¢", ""), 0, false));
 
-                return ___x_x_xx_xxxxx____x_x_<___xx__x_xx___x__x_xx___>.__xxxx_xx_xxxxx_xx_x__(new[] { ___xxx_xxx____xxxxx____("ÈüðÆ\u008AÐÌË§®¼¶\u0087\u0087\u0084\u0084Þg\u007Fq;F@CV\\))7", "") });
+                return ServiceResult<___xx__x_xx___x__x_xx___>.__xxxx_xx_xxxxx_xx_x__(new[] { ___xxx_xxx____xxxxx____("ÈüðÆ\u008AÐÌË§®¼¶\u0087\u0087\u0084\u0084Þg\u007Fq;F@CV\\))7", "") });
             }
 
             var filteredKeys = new List<string>();

@@ -17,7 +17,7 @@ namespace WelreLio._xx_x_____x___x
 		{
 			if (String.IsNullOrEmpty(__x_x_xx_x__x_x_x____xx))
 			{
-				return ___x_x_xx_xxxxx____x_x_<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(new string[1] { ___xxx_xxx____xxxxx____("Na{HF\u000FX\\).r<\r\u0017\u001A\u000C]", "\r\"Û\u0001±|\r^") });
+				return ServiceResult<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(new string[1] { ___xxx_xxx____xxxxx____("Na{HF\u000FX\\).r<\r\u0017\u001A\u000C]", "\r\"Û\u0001±|\r^") });
 			}
 			return _x_x___xxxx_xxxx_xx___._xxxxxx__xxx__x_x_xxx(___x__x_xxxx__x__xxx__x_, __x_x_xx_x__x_x_x____xx);
 		}
@@ -153,11 +153,11 @@ namespace WelreLio._xx_x_____x___x
 			string location = "";
 			if (File.Exists(____x__xxx______x_xxx__))
 			{
-				linkExamineResult = _x_x_x_______x____x__xx.____x_x_xx___x_xxxx_xx_x(____x__xxx______x_xxx__);
+				linkExamineResult = UrlParser.____x_x_xx___x_xxxx_xx_x(____x__xxx______x_xxx__);
 			}
 			else if (Directory.Exists(____x__xxx______x_xxx__))
 			{
-				linkExamineResult = _x_x_x_______x____x__xx._xx_xx_xx__xx__x_xx_x(____x__xxx______x_xxx__, ref location);
+				linkExamineResult = UrlParser._xx_xx_xx__xx__x_xx_x(____x__xxx______x_xxx__, ref location);
 			}
 			if (linkExamineResult != __x_x_x_x_x_xxxx__x_x.File && _________xx_x_____xx_xx_)
 			{
@@ -201,7 +201,7 @@ namespace WelreLio._xx_x_____x___x
 				___xx__x_xx___x__x_xx___ actionItem = _x_x___xxxx_xxxx_xx___.__x____xxxx_xx___xx_x(_xx_x_xx___xx____xxxxx.____xxx______x_xx______x, ___xxxx_x_xx__x_____, ___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Text);
 				if (actionItem._x_xx_x______xxxxx__x___())
 				{
-					return ___x_x_xx_xxxxx____x_x_<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(default(List<string>));
+					return ServiceResult<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(default(List<string>));
 				}
 				foreach (___x_____xxx__x_x_______ item in actionItem.Data.Attachments.Where((___x_____xxx__x_x_______ __x_x___x____xxxx____xx_) => __x_x___x____xxxx____xx_.Type == _xxxx_x_x__xxx___xx___.URL || __x_x___x____xxxx____xx_.Type == _xxxx_x_x__xxx___xx___.FullDocPath || __x_x___x____xxxx____xx_.Type == _xxxx_x_x__xxx___xx___.TextDocPath || __x_x___x____xxxx____xx_.Type == _xxxx_x_x__xxx___xx___.TextURL).ToList())
 				{
@@ -213,7 +213,7 @@ namespace WelreLio._xx_x_____x___x
 							new FileInfo(filePath).IsReadOnly = false;
 							if (_xx_x___xx_x_xxxxxxx_xxx(filePath, _x_x_xxxxxxx____xxx__xxx: false) != __x_x_x_x_x_xxxx__x_x.File)
 							{
-								return ___x_x_xx_xxxxx____x_x_<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(default(List<string>));
+								return ServiceResult<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(default(List<string>));
 							}
 						}
 					}

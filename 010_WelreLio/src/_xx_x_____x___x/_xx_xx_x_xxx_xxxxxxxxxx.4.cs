@@ -29,7 +29,7 @@ namespace WelreLio._xx_x_____x___x
 					 _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___ brainObjectProper = _x_x___xxxx_xxxx_xx___.__x____xxxx_xx___xx_x(_xx_x_xx___xx____xxxxx.____xxx______x_xx______x, current, ___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Thought);
 					if (brainObjectProper._x_xx_x______xxxxx__x___())
 					{
-						return ___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+						return ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
 					}
 					IEnumerable<___x_____xxx__x_x_______> source = from candidate in brainObjectProper.Data.Attachments
 					where candidate.Type == _xxxx_x_x__xxx___xx___.File || candidate.Type == _xxxx_x_x__xxx___xx___.Image || candidate.Type == _xxxx_x_x__xxx___xx___.Icon || candidate.Type == _xxxx_x_x__xxx___xx___.Thumbnail
@@ -52,7 +52,7 @@ namespace WelreLio._xx_x_____x___x
 								fileInfo.IsReadOnly = false;
 								if (_xx_x___xx_x_xxxxxxx_xxx(filePath, false, true) != __x_x_x_x_x_xxxx__x_x.Success)
 								{
-									return ___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+									return ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
 								}
 							}
 						}
@@ -76,7 +76,7 @@ namespace WelreLio._xx_x_____x___x
             _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x__xxxx_x_x_x_x___x_x brainObjectProper = this.____x_xx_xx__xx_x_xx___(thoughtId, false, false);
             if (!brainObjectProper._x__x_xx_xxx__xx____x__())
             {
-                return ___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+                return ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
             }
             // Collects every id from this thought's data except the excluded one.
             List<Guid> otherIds = (from thought in brainObjectProper.Data._xx_xxx__x_x_x__xxx____

@@ -27,7 +27,7 @@ namespace WelreLio._xx_x_____x___x
 
             // A failed response ends the method before any local file is touched or any notice is
             // sent.
-            if (!((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<WelreLio._____x__x__x__xxx_______._xxx_x__x___xxxx__x_xx_.__xx__x__x____xx_x>>) response)._x__x_xx_xxx__xx____x__())
+            if (!((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<WelreLio._____x__x__x__xxx_______._xxx_x__x___xxxx__x_xx_.__xx__x__x____xx_x>>) response)._x__x_xx_xxx__xx____x__())
             {
                 return;
             }

@@ -5,7 +5,7 @@ using WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_;
 namespace WelreLio._xx_x_____x___x {
 	public partial class _xx_xx_x_xxx_xxxxxxxxxx {
         public delegate void UpdateTabNameHandler(string _____xxxxxx_x___xx_xxxxx);
-        public delegate void UpdateTabBrainStatusHandler(_____x_xx_xxxx_xxx_x_xxx __x________x_x__x__xx__x);
+        public delegate void UpdateTabBrainStatusHandler(BrainAvailability __x________x_x__x__xx__x);
 
         public void __x__x__x_x_x_xxxxxxx_xx(Guid __x_xx_x__xx____xx__) {
             _x_x___xxxx_xxxx_xx___._x_xx__xx_x_xxx__x__x(___x__x_xxxx__x__xxx__x_, __x_xx_x__xx____xx__);

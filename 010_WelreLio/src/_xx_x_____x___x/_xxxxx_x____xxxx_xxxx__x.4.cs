@@ -19,7 +19,7 @@ namespace WelreLio._xx_x_____x___x
             if (__x____xxxxxxxxxx_x_x__x._x_______x_x_x__x__x_ != WelreLio._____x__x__x__xxx_______.
                     __xxxx___x_xx___x_xx_xx_._x_xxxxxxx__x_x_x___xxx_.Downstream)
             {
-                return WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______.
+                return WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______.
                     _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(new[] { _xx_xx__x_x__x_____x });
             }
 
@@ -35,13 +35,13 @@ namespace WelreLio._xx_x_____x___x
             if (
                 !((WelreLio._____x__x__x__xxx_______.
                     _xxxxxxxxxxx__x__x_x_x_.
-                    ___x_x_xx_xxxxx____x_x_
+                    ServiceResult
                     <WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.
                     _xx_x_xx__x_x_xx_x_xx__>)openResult).
                         _x__x_xx_xxx__xx____x__())
             {
                 return
-                    WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______.
+                    WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______.
                         _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(new[]
                                                                                       {
                                                                                           _x_x__x_xxx__xxx_x_x___
@@ -74,7 +74,7 @@ namespace WelreLio._xx_x_____x___x
                 WelreLio._____x__x__x__xxx_______._xxx__xxx__x_x__xx_xx_._x___x_x_xxxxxxx__xx_x__();
 
                 return
-                    WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______.
+                    WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______.
                         _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(new[]
                                                                                       {
                                                                                           __xx_xxx__x_xxx_x_xxx_x_
@@ -143,7 +143,7 @@ namespace WelreLio._xx_x_____x___x
                 WelreLio._____x__x__x__xxx_______._xxx__xxx__x_x__xx_xx_._x___x_x_xxxxxxx__xx_x__();
 
                 return
-                    WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______.
+                    WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______.
                         _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(new[]
                                                                                       {
                                                                                           _x_x__x_xxx__xxx_x_x___
@@ -283,7 +283,7 @@ namespace WelreLio._xx_x_____x___x
                                                    "¼Lô4¥8`\u000F\u0008nÛü\u009B"), new object[] { ex }), 1271);
 
                 return
-                    WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______.
+                    WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______.
                         _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(new[]
                                                                                       {
                                                                                           _x_x__x_xxx__xxx_x_x___
@@ -322,7 +322,7 @@ namespace WelreLio._xx_x_____x___x
                                                             }),
                                                                            1285);
                 return
-                    WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______.
+                    WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______.
                         _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(new[]
                                                                                       {
                                                                                           _x_x__x_xxx__xxx_x_x___
@@ -339,13 +339,13 @@ namespace WelreLio._xx_x_____x___x
 
             if (!((WelreLio._____x__x__x__xxx_______.
                 _xxxxxxxxxxx__x__x_x_x_.
-                ___x_x_xx_xxxxx____x_x_
+                ServiceResult
                 <WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.
                 _xx_x_xx__x_x_xx_x_xx__>)brainManager._x_x_x_xxx__x_x__xx_xx_(
                 newBrainId))._x__x_xx_xxx__xx____x__())
             {
                 return
-                    WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______.
+                    WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______.
                         _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(new[]
                                                                                       {
                                                                                           _x_x__x_xxx__xxx_x_x___

@@ -15,7 +15,7 @@ using BrainServer = WelreLio._xx_x_____x___x.__xxx_xx_x_x_x__xxxxxx_x.__x___x__x
 using ProcessModel = WelreLio._____x__x__x__xxx_______.__x___x_x__x_x_xx_x_x_;
 using UpdateModel = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_;
 using ActionResult = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x;
-using UpdateSource = WelreLio._____x__x__x__xxx_______._xxx_______x______x___x;
+using UpdateSource = WelreLio._____x__x__x__xxx_______.NotificationPriority;
 using TextResources = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x;
 using ProcessState = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxxxx_xxx__x__x___x_;
 using BrainEvents = WelreLio._____x__x__x__xxx_______._xxx__xxx__x_x__xx_xx_;
@@ -23,12 +23,12 @@ using INativeCoreUtilities = WelreLio._____x__x__x__xxx_______.INativeCoreUtilit
 using BrainInfo = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._x___x____x__xx___xxxxx;
 using BrainAccessInfo = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_xx___xxxx__x_x_x_;
 using RetrieveBrainInfosDM = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.__x____xx__x__xxxx_xx_xx;
-using RetrieveBrainInfosResult = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.__x____xx__x__xxxx_xx_xx>;
+using RetrieveBrainInfosResult = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.__x____xx__x__xxxx_xx_xx>;
 using LogFormat = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x;
 
 namespace WelreLio._xx_x_____x___x {
     using LocalBrainInfo = __x_xxxxx_x_x____x_xxxx_;
-    using BrainLoadState = _____x_xx_xxxx_xxx_x_xxx;
+    using BrainLoadState = BrainAvailability;
     using OperationLock = ____x_x___x___xxxxx__x__;
 
     public partial class _xxxxx_x____xxxx_xxxx__x {

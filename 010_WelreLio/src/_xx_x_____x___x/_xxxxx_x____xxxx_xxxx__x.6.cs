@@ -43,7 +43,7 @@ namespace WelreLio._xx_x_____x___x
                 string brainName;
                 _x___x____x__xx___xxxxx brainInfo;
                 bool isLoaded;
-                _____x_xx_xxxx_xxx_x_xxx syncMode;
+                BrainAvailability syncMode;
                 ___x_xx___xxxx__x_x_x_ access;
                 using (var context = _x__x___xx_x___x_____xx_._x_xxxxxx_x___xxx_xx_x_())
                 {
@@ -59,9 +59,9 @@ namespace WelreLio._xx_x_____x___x
                 if (_xx_x__xxx__x_x_xxx__.__xxxx_x_x_____xxx_xxx(pathResolver) == _xxxxx_xx__xx__x__x_x_x_.Available)
                 {
                     var settingsResult = logic._________x_xxxxx______(subscription._xxx___x___xxxxxxx___xxx);
-                    if (!((___x_x_xx_xxxxx____x_x_<_x_x___xx_xx_x_x___xxx>)settingsResult)._x__x_xx_xxx__xx____x__())
+                    if (!((ServiceResult<_x_x___xx_xx_x_x___xxx>)settingsResult)._x__x_xx_xxx__xx____x__())
                     {
-                        _x__xx_xxx___xxx__x___x_.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_xxx__xx__xxx__xx_xx_x("dHY[[!l'5A\u000F\n\u0002]æùóðÎ\u0087ÝÐÈ·£¿¿¬Æ\u008B\u009B\u0089#\u007Fb}m\u001C\r", "") + string.Format("{0}", serverId) + _xxx__xx__xxx__xx_xx_x("ÇÒ\u009Bsifx'\u0004", "ó¤K\u0008t¥;GÃâlß") + string.Format("{0}", subscription._xxx___x___xxxxxxx___xxx) + _xxx__xx__xxx__xx_xx_x("óÄ®\u0080\u008Bnz56", "2B\u009CÌN-") + ((___x_x_xx_xxxxx____x_x_<_x_x___xx_xx_x_x___xxx>)settingsResult).Errors[0]));
+                        _x__xx_xxx___xxx__x___x_.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_xxx__xx__xxx__xx_xx_x("dHY[[!l'5A\u000F\n\u0002]æùóðÎ\u0087ÝÐÈ·£¿¿¬Æ\u008B\u009B\u0089#\u007Fb}m\u001C\r", "") + string.Format("{0}", serverId) + _xxx__xx__xxx__xx_xx_x("ÇÒ\u009Bsifx'\u0004", "ó¤K\u0008t¥;GÃâlß") + string.Format("{0}", subscription._xxx___x___xxxxxxx___xxx) + _xxx__xx__xxx__xx_xx_x("óÄ®\u0080\u008Bnz56", "2B\u009CÌN-") + ((ServiceResult<_x_x___xx_xx_x_x___xxx>)settingsResult).Errors[0]));
                         continue;
                     }
                     brainInfo = _x___x____x__xx___xxxxx._xx_x__xx___xx___(subscription._xxx___x___xxxxxxx___xxx, settingsResult.BrainSettings);
@@ -75,7 +75,7 @@ namespace WelreLio._xx_x_____x___x
                     };
                     isLoaded = false;
                 }
-                syncMode = subscription._xxxx___xxxxx___xxxxx__ != 0 ? subscription._xxxx___xxxxx___xxxxx__ : _____x_xx_xxxx_xxx_x_xxx.Default;
+                syncMode = subscription._xxxx___xxxxx___xxxxx__ != 0 ? subscription._xxxx___xxxxx___xxxxx__ : BrainAvailability.Default;
                 access = ____x__x____x__xxx_x_xxx(serverId, brainInfo._____x_x__xxx_x_xx__x__x);
                 result.Add(new __x_xxxxx_x_x____x_xxxx_(brainInfo, serverId, logic, serverConnector, pathResolver, fileLogic, syncMode, isLoaded, brainName, access));
             }

@@ -86,7 +86,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!brain._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x)
             {
-                return ___x_x_xx_xxxxx____x_x_<___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
+                return ServiceResult<___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
             }
 
             var settingId = _x___x_xx_xx___xxx__xx_._x_xx_xx_xx_x_xx___x__x_(
@@ -186,7 +186,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!brainInfo.__x___xxxxxxx_x_x_x__)
             {
-                return ___x_x_xx_xxxxx____x_x_<_x_x___xx_xx_x_x___xxx>.__xxx_xxx___x______xx_();
+                return ServiceResult<_x_x___xx_xx_x_x___xxx>.__xxx_xxx___x______xx_();
             }
 
             using (var connection = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(
@@ -203,7 +203,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!brainInfo.__x___xxxxxxx_x_x_x__)
             {
-                return ___x_x_xx_xxxxx____x_x_<_xx_x_xx__x_x_xx_x_xx__>.__xxx_xxx___x______xx_();
+                return ServiceResult<_xx_x_xx__x_x_xx_x_xx__>.__xxx_xxx___x______xx_();
             }
 
             using (var connection =
@@ -218,7 +218,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!brain._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x)
             {
-                return ___x_x_xx_xxxxx____x_x_<_x__x___x_x_x___xx_x__x>.__xxx_xxx___x______xx_();
+                return ServiceResult<_x__x___x_x_x___xx_x__x>.__xxx_xxx___x______xx_();
             }
 
             var result = __xx_x_x__x__xx_xxxxx__x(brain,  thoughtId);
@@ -277,7 +277,7 @@ namespace WelreLio._____x__x__x__xxx_______
                 if (System.Diagnostics.Debugger.IsAttached) throw;
             }
 
-            return ___x_x_xx_xxxxx____x_x_<_x__x___x_x_x___xx_x__x>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+            return ServiceResult<_x__x___x_x_x___xx_x__x>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
         }
 
         public ___xxx_xxxxx_x__xx__x_xx ___x__x_x___xx__xx_xxxx(

@@ -144,7 +144,7 @@ namespace WelreLio._____x__x__x__xxx_______ {
           // link types are gathered after the walk.
           var attachmentsResult = _xxxx_____x_x_xxx_x_x_xx(_x___xx__xxxxx_xx_x__xxx, current.Id, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_._x__xxx_x____x__xx_____x);
           if (attachmentsResult._x_xx_x______xxxxx__x___())
-            return WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._xxx_____xx_____xx____x>>.__xxxx_xx_xxxxx_xx_x__(attachmentsResult.Errors);
+            return WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._xxx_____xx_____xx____x>>.__xxxx_xx_xxxxx_xx_x__(attachmentsResult.Errors);
           foreach (var attachment in attachmentsResult.Data.Attachments) {
             result.__xx_x___xxx_xxx______.Add(attachment);
           }
@@ -165,7 +165,7 @@ namespace WelreLio._____x__x__x__xxx_______ {
         WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_ ownerKind = relatedThoughtIds.Contains(ownerId) ? WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Thought : WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Link;
         var ownerAttachmentsResult = _xxxx_____x_x_xxx_x_x_xx(_x___xx__xxxxx_xx_x__xxx, ownerId, ownerKind);
         if (ownerAttachmentsResult._x_xx_x______xxxxx__x___())
-          return WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._xxx_____xx_____xx____x>>.__xxxx_xx_xxxxx_xx_x__(ownerAttachmentsResult.Errors);
+          return WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._xxx_____xx_____xx____x>>.__xxxx_xx_xxxxx_xx_x__(ownerAttachmentsResult.Errors);
         foreach (var attachment in ownerAttachmentsResult.Data.Attachments) {
           result.__xx_x___xxx_xxx______.Add(attachment);
         }

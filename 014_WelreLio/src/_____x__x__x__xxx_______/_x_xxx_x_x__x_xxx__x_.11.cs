@@ -13,7 +13,7 @@ namespace WelreLio._____x__x__x__xxx_______
             __x___x_x__x_x_xx_x_x_ access = context._xx_xx___x_x_x_x_x___x_x;
             if (!access._xx___x______xxx_x_xx__x)
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_______x_____xx_xxxx>>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_______x_____xx_xxxx>>.__xxx_xxx___x______xx_();
             }
 
             _xxxxxxxxxxx__x__x_x_x_._x__x__xxx______xx____xx idMap;
@@ -42,7 +42,7 @@ namespace WelreLio._____x__x__x__xxx_______
                     mappingResult = __xxxxxx__xxxxxxxxxx___x(context, rootId, changes, idMap, keepIds, force);
                     if (mappingResult._x_xx_x______xxxxx__x___())
                     {
-                        return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_______x_____xx_xxxx>>.__xxxx_xx_xxxxx_xx_x__(mappingResult.Errors);
+                        return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_______x_____xx_xxxx>>.__xxxx_xx_xxxxx_xx_x__(mappingResult.Errors);
                     }
                     return _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_______x_____xx_xxxx>.__xxxxxxx____xx___x____x(new _______x_____xx_xxxx());
                 }
@@ -181,7 +181,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
             if (applyResult._x_xx_x______xxxxx__x___())
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_______x_____xx_xxxx>>.__xxxx_xx_xxxxx_xx_x__(applyResult.Errors);
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_______x_____xx_xxxx>>.__xxxx_xx_xxxxx_xx_x__(applyResult.Errors);
             }
 
             return _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_______x_____xx_xxxx>.__xxxxxxx____xx___x____x(new _______x_____xx_xxxx());
@@ -191,7 +191,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!context._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x)
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<
                     _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
             }
 

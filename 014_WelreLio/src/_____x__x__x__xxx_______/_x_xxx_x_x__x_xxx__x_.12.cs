@@ -352,7 +352,7 @@ namespace WelreLio._____x__x__x__xxx_______
                     _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx__x_xx_xx_x__xx_xx_x addResult = ___xx___x___xxxx__xxx_x_(brain, anchorThought, new List<_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__>() { firstNewThought }, relation, false, null, null, null, null, null);
                     if (addResult._x_xx_x______xxxxx__x___())
                     {
-                        return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(addResult.Errors);
+                        return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(addResult.Errors);
                     }
                 }
             }
@@ -417,7 +417,7 @@ namespace WelreLio._____x__x__x__xxx_______
                         _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___ readResult = __x__xxxxxxxxxx____xx_x_(brain, aId, true);
                         if (readResult._x_xx_x______xxxxx__x___())
                         {
-                            return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(readResult.Errors);
+                            return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(readResult.Errors);
                         }
                     }
                 }
@@ -441,7 +441,7 @@ namespace WelreLio._____x__x__x__xxx_______
                         {
                             if (readResult._x_xx_x______xxxxx__x___())
                             {
-                                return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(readResult.Errors);
+                                return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(readResult.Errors);
                             }
                             if (!readResult._x_x_xxxx_____xx___xx__)
                             {
@@ -535,7 +535,7 @@ namespace WelreLio._____x__x__x__xxx_______
                     _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___ deleteResult = _xx__x_____xx_x__x_x_xxx(brain, newIds, true, null);
                     if (deleteResult._x_xx_x______xxxxx__x___())
                     {
-                        return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(deleteResult.Errors);
+                        return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(deleteResult.Errors);
                     }
                 }
             }
@@ -547,7 +547,7 @@ namespace WelreLio._____x__x__x__xxx_______
                     _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___ deleteResult = _xx__x_____xx_x__x_x_xxx(brain, newIds, true, null);
                     if (deleteResult._x_xx_x______xxxxx__x___())
                     {
-                        return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(deleteResult.Errors);
+                        return _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(deleteResult.Errors);
                     }
                 }
             }

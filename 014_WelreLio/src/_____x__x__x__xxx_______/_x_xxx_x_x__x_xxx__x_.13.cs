@@ -238,7 +238,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!brain.__x___xxxxxxx_x_x_x__)
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
             }
             try
             {
@@ -272,7 +272,7 @@ namespace WelreLio._____x__x__x__xxx_______
                         if (!tagsResponse._x__x_xx_xxx__xx____x__())
                         {
                             __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(__x__x____x__x___x___x.UNABLE_TO_RETRIEVE_LINKS, tagsResponse.Errors[0]), 5971);
-                            return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__(default(List<string>));
+                            return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__(default(List<string>));
                         }
 
                         List<Guid> allTagIds = (from thought in tagsResponse.Thoughts
@@ -327,7 +327,7 @@ namespace WelreLio._____x__x__x__xxx_______
                 {
                     throw;
                 }
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__(default(List<string>));
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__(default(List<string>));
             }
         }
 
@@ -356,7 +356,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!brain.__x___xxxxxxx_x_x_x__)
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
             }
 
             try
@@ -382,7 +382,7 @@ namespace WelreLio._____x__x__x__xxx_______
                 {
                     throw;
                 }
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__(default(List<string>));
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__(default(List<string>));
             }
         }
     }

@@ -9,10 +9,10 @@ namespace WelreLio._____x__x__x__xxx_______ {
 public partial class _x_xxx_x_x__x_xxx__x_ {
         public _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<System.Collections.Generic.List<System.Guid>> _xx_x_xxxxx___x__x_x__x_(__x___x_x__x_x_xx_x_x_ request) {
             if (!request.__x___xxxxxxx_x_x_x__) {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<System.Collections.Generic.List<System.Guid>>>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<System.Collections.Generic.List<System.Guid>>>.__xxx_xxx___x______xx_();
             }
             using (__xx___x_xxx__x__x_x__ connection = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(request)) {
-                System.Collections.Generic.List<System.Guid> thoughtIds = System.Linq.Enumerable.ToList<System.Guid>(System.Linq.Enumerable.Distinct<System.Guid>(System.Linq.Enumerable.Select<__xxxx___x_xx___x_xx_xx_.ThoughtLink, System.Guid>((System.Collections.Generic.IEnumerable<__xxxx___x_xx___x_xx_xx_.ThoughtLink>)System.Linq.Enumerable.OrderBy<__xxxx___x_xx___x_xx_xx_.ThoughtLink, System.DateTime>((System.Collections.Generic.IEnumerable<__xxxx___x_xx___x_xx_xx_.ThoughtLink>)connection.__x_x_x_xxxxx_x_xxxx_xx_(_x_x_x_______x____x__xx.____x_x_xx__xx__xxxx__(request.__xx_xxx__xx_xxx__xxx_)), new System.Func<__xxxx___x_xx___x_xx_xx_.ThoughtLink, System.DateTime>((__xxxx___x_xx___x_xx_xx_.ThoughtLink link) => {
+                System.Collections.Generic.List<System.Guid> thoughtIds = System.Linq.Enumerable.ToList<System.Guid>(System.Linq.Enumerable.Distinct<System.Guid>(System.Linq.Enumerable.Select<__xxxx___x_xx___x_xx_xx_.ThoughtLink, System.Guid>((System.Collections.Generic.IEnumerable<__xxxx___x_xx___x_xx_xx_.ThoughtLink>)System.Linq.Enumerable.OrderBy<__xxxx___x_xx___x_xx_xx_.ThoughtLink, System.DateTime>((System.Collections.Generic.IEnumerable<__xxxx___x_xx___x_xx_xx_.ThoughtLink>)connection.__x_x_x_xxxxx_x_xxxx_xx_(UrlParser.____x_x_xx__xx__xxxx__(request.__xx_xxx__xx_xxx__xxx_)), new System.Func<__xxxx___x_xx___x_xx_xx_.ThoughtLink, System.DateTime>((__xxxx___x_xx___x_xx_xx_.ThoughtLink link) => {
                     return link.ModificationDateTime;
                 } )), new System.Func<__xxxx___x_xx___x_xx_xx_.ThoughtLink, System.Guid>((__xxxx___x_xx___x_xx_xx_.ThoughtLink link) => {
                     return link.ThoughtIdB;
@@ -20,7 +20,7 @@ public partial class _x_xxx_x_x__x_xxx__x_ {
                 _xxxxxxxxxxx__x__x_x_x_.______xx_xxx____xxx_____ thoughtsResult = _x_x_xx_x___xxxxxx__x__x(request, new System.Collections.Generic.HashSet<System.Guid>((System.Collections.Generic.IEnumerable<System.Guid>)thoughtIds), true);
                 if (!thoughtsResult._x__x_xx_xxx__xx____x__()) {
                     __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_x____xx_x__xx_xx__xxx_("ZBC]][f9;{\u000E\u0006\u0011\u0013^ñäüïÆÀÛÅ", "\u0003oÕÓDT9Le"), System.Array.Empty<object>()), 6501);
-                    return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<System.Collections.Generic.List<System.Guid>>>.__xxxx_xx_xxxxx_xx_x__(new string[]{_x____xx_x__xx_xx__xxx_("ZBC]][f9;{\u000E\u0006\u0011\u0013^ñäüïÆÀÛÅ", "\u0003oÕÓDT9Le")});
+                    return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<System.Collections.Generic.List<System.Guid>>>.__xxxx_xx_xxxxx_xx_x__(new string[]{_x____xx_x__xx_xx__xxx_("ZBC]][f9;{\u000E\u0006\u0011\u0013^ñäüïÆÀÛÅ", "\u0003oÕÓDT9Le")});
                 }
                 thoughtIds = System.Linq.Enumerable.ToList<System.Guid>(System.Linq.Enumerable.Intersect<System.Guid>((System.Collections.Generic.IEnumerable<System.Guid>)thoughtIds, System.Linq.Enumerable.Select<__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__, System.Guid>((System.Collections.Generic.IEnumerable<__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__>)thoughtsResult.Thoughts, new System.Func<__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__, System.Guid>((__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought) => {
                     return thought.Id;
@@ -30,7 +30,7 @@ public partial class _x_xxx_x_x__x_xxx__x_ {
         }
         public _xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___ _xxx__xxxxx_____x_x___xx(_xx_xx_xxxxxx_x_x_x_x_x context, System.Guid linkId, string name) {
             if (!context._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x) {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxx_xxx___x______xx_();
             }
             try {
                 __xxxx___x_xx___x_xx_xx_.ThoughtLink link = context._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(linkId);
@@ -50,12 +50,12 @@ public partial class _x_xxx_x_x__x_xxx__x_ {
                 if (System.Diagnostics.Debugger.IsAttached) {
                     throw;
                 }
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxxx_xx_xxxxx_xx_x__(new string[]{ex.Message});
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxxx_xx_xxxxx_xx_x__(new string[]{ex.Message});
             }
         }
         public _xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___ __xx__xxx_x___x__xxxxxx(_xx_xx_xxxxxx_x_x_x_x_x context, System.Guid linkId, System.Nullable<_x__xx________xx___x___x._xx__xxx__x_x______x_> color) {
             if (!context._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x) {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxx_xxx___x______xx_();
             }
             try {
                 __xxxx___x_xx___x_xx_xx_.ThoughtLink link = context._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(linkId);
@@ -74,12 +74,12 @@ public partial class _x_xxx_x_x__x_xxx__x_ {
                 if (System.Diagnostics.Debugger.IsAttached) {
                     throw;
                 }
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxxx_xx_xxxxx_xx_x__(new string[]{ex.Message});
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxxx_xx_xxxxx_xx_x__(new string[]{ex.Message});
             }
         }
         public _xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___ _x____xxx_xx__x_x_xx__x_(_xx_xx_xxxxxx_x_x_x_x_x context, System.Guid linkId, int thickness) {
             if (!context._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x) {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxx_xxx___x______xx_();
             }
             try {
                 __xxxx___x_xx___x_xx_xx_.ThoughtLink link = context._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(linkId);
@@ -98,12 +98,12 @@ public partial class _x_xxx_x_x__x_xxx__x_ {
                 if (System.Diagnostics.Debugger.IsAttached) {
                     throw;
                 }
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxxx_xx_xxxxx_xx_x__(new string[]{ex.Message});
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxxx_xx_xxxxx_xx_x__(new string[]{ex.Message});
             }
         }
         private _xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___ _x___x_xxxx_xxx_xxx_x__x(_xx_xx_xxxxxx_x_x_x_x_x context, System.Guid linkId, __xxxx___x_xx___x_xx_xx_.___x_xxxxxx__x_x_x_x__ relation) {
             if (!context._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x) {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxx_xxx___x______xx_();
             }
             try {
                 __xxxx___x_xx___x_xx_xx_.ThoughtLink link = context._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.ThoughtLink>(linkId);
@@ -125,7 +125,7 @@ public partial class _x_xxx_x_x__x_xxx__x_ {
                 if (System.Diagnostics.Debugger.IsAttached) {
                     throw;
                 }
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxxx_xx_xxxxx_xx_x__(new string[]{ex.Message});
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxxx_xx_xxxxx_xx_x__(new string[]{ex.Message});
             }
         }
     }

@@ -17,7 +17,7 @@ namespace WelreLio._____x__x__x__xxx_______
         private _xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___ _xx__x_x_xxx_xx_xx___xx_(_xx_xx_xxxxxx_x_x_x_x_x brain, Guid linkId, __xxxx___x_xx___x_xx_xx_._x_x_x___x_xx_x__x__x___ meaning)
         {
             if (!brain._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x)
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxx_xxx___x______xx_();
 
             try
             {
@@ -47,14 +47,14 @@ namespace WelreLio._____x__x__x__xxx_______
                 __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_x____xx_x__xx_xx__xxx_("´æ\u00A0", "\u009BÁE-o"), ex), 6683);
                 if (Debugger.IsAttached) throw;
 
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxxx_xx_xxxxx_xx_x__(ex.Message);
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxxx_xx_xxxxx_xx_x__(ex.Message);
             }
         }
 
         public _xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___ __xxx___xx______xxx_xx_x(_xx_xx_xxxxxx_x_x_x_x_x brain, Guid linkId, int direction)
         {
             if (!brain._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x)
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxx_xxx___x______xx_();
 
             try
             {
@@ -80,14 +80,14 @@ namespace WelreLio._____x__x__x__xxx_______
                 __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_x____xx_x__xx_xx__xxx_("Ñ\u0081Å", ""), ex), 6718);
                 if (Debugger.IsAttached) throw;
 
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxxx_xx_xxxxx_xx_x__(ex.Message);
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxxx_xx_xxxxx_xx_x__(ex.Message);
             }
         }
 
         public _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.ThoughtLink, Guid>> _xxxxx_xx_x__xx____x__x_(__x___x_x__x_x_xx_x_x_ connectionInfo)
         {
             if (!connectionInfo.__x___xxxxxxx_x_x_x__)
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.ThoughtLink, Guid>>>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<_____xx_xx_x____xx_xx_xx<__xxxx___x_xx___x_xx_xx_.ThoughtLink, Guid>>>.__xxx_xxx___x______xx_();
 
             using (var connection = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(connectionInfo))
             {
@@ -135,12 +135,12 @@ namespace WelreLio._____x__x__x__xxx_______
         public _xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___ _x_x_x_x_xxxx___xx(_xx_xx_xxxxxx_x_x_x_x_x brain, Guid linkId, Guid typeId)
         {
             if (!brain._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x)
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxx_xxx___x______xx_();
 
             if (!brain._xx_xx___x_x_x_x_x___x_x._xx_x___xxxxx_x_xxxx___x && typeId != Guid.Empty)
             {
                 ___x_x__x_xxx__x__x__x_._xx_x_______xx_x___xx_x(__xxxx___x_xx___x_xx_xx_._xx_x_xx__x__xx_x_x_x___.TypesAndTags);
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.____x_xx_xxxxxxx__xx__x();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.____x_xx_xxxxxxx__xx__x();
             }
 
 
@@ -180,7 +180,7 @@ namespace WelreLio._____x__x__x__xxx_______
                 __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_x____xx_x__xx_xx__xxx_("]\u001DI", ":\u0017saÇ8¢\u0092O©Dâ"), ex), 6798);
                 if (Debugger.IsAttached) throw;
 
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxxx_xx_xxxxx_xx_x__(ex.Message);
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>.__xxxx_xx_xxxxx_xx_x__(ex.Message);
             }
         }
 

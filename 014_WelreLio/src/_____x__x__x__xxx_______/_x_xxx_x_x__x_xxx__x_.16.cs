@@ -9,15 +9,15 @@ namespace WelreLio._____x__x__x__xxx_______
     using ChangeOperation = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x__xxx__x_xxxx__x__xxx;
     using DeletedEntityRecord = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.____x_xx_xx_x____x______;
     using DeleteResult = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx;
-    using DeleteResultFactory = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>;
+    using DeleteResultFactory = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>;
     using EntitiesResult = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx__x___xx___;
-    using EntitiesResultFactory = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx__x___xx___>;
+    using EntitiesResultFactory = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx__x___xx___>;
     using LogText = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x;
     using ModificationType = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_x_x_x____x_x_____.__xxx__xx__xxxxxx_xxxxxx;
     using ThoughtEntity = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ThoughtLink;
     using ThoughtKind = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._____xx__xxx__xxxx__xxxx;
     using ThoughtResult = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___;
-    using ThoughtResultFactory = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>;
+    using ThoughtResultFactory = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xxx_x__xx____xxx___x___>;
     using ThoughtsResult = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.______xx_xxx____xxx_____;
     using UserRole = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_xxxxxxx__x_x_x___xxx_;
 

@@ -7,7 +7,7 @@ namespace WelreLio._____x__x__x__xxx_______
     {
         public _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int> _x_xx_x___x__xxx_x_xxx(__x___x_x__x_x_xx_x_x_ brainInfo)
         {
-            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>>.__xxx_xxx___x______xx_();
+            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>>.__xxx_xxx___x______xx_();
 
             using (_x__xxx_x_x_____x___xx_.__xx___x_xxx__x__x_x__ connection = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(brainInfo))
             {
@@ -17,7 +17,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
         public _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int> _xxx_xxxxx_xxxxxxx_(__x___x_x__x_x_xx_x_x_ brainInfo)
         {
-            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>>.__xxx_xxx___x______xx_();
+            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>>.__xxx_xxx___x______xx_();
 
             using (_x__xxx_x_x_____x___xx_.__xx___x_xxx__x__x_x__ connection = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(brainInfo))
             {
@@ -27,7 +27,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
         public _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int> ___x_xxx___xx_x_x_x___x(__x___x_x__x_x_xx_x_x_ brainInfo, HashSet<__xxxx___x_xx___x_xx_xx_._xxxx_x_x__xxx___xx___> kinds)
         {
-            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>>.__xxx_xxx___x______xx_();
+            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>>.__xxx_xxx___x______xx_();
 
             using (_x__xxx_x_x_____x___xx_.__xx___x_xxx__x__x_x__ connection = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(brainInfo))
             {
@@ -37,7 +37,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
         public _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int> _xxxx_xx_xxxx_x___xxx(__x___x_x__x_x_xx_x_x_ brainInfo)
         {
-            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>>.__xxx_xxx___x______xx_();
+            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>>.__xxx_xxx___x______xx_();
 
             using (_x__xxx_x_x_____x___xx_.__xx___x_xxx__x__x_x__ connection = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(brainInfo))
             {
@@ -47,7 +47,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
         public _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int> _x_xxx_x_xx_____xxxxx__x(__x___x_x__x_x_xx_x_x_ brainInfo)
         {
-            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>>.__xxx_xxx___x______xx_();
+            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>>.__xxx_xxx___x______xx_();
 
             using (_x__xxx_x_x_____x___xx_.__xx___x_xxx__x__x_x__ connection = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(brainInfo))
             {
@@ -65,7 +65,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
         public _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<long> _____xx__x_x___xx_xx(__x___x_x__x_x_xx_x_x_ brainInfo)
         {
-            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<long>>.__xxx_xxx___x______xx_();
+            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<long>>.__xxx_xxx___x______xx_();
 
             using (_x__xxx_x_x_____x___xx_.__xx___x_xxx__x__x_x__ connection = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(brainInfo))
             {
@@ -75,7 +75,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
         public _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<long> _x__xx___x_x__x_xx____x_(__x___x_x__x_x_xx_x_x_ brainInfo)
         {
-            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<long>>.__xxx_xxx___x______xx_();
+            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<long>>.__xxx_xxx___x______xx_();
 
             using (_x__xxx_x_x_____x___xx_.__xx___x_xxx__x__x_x__ connection = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(brainInfo))
             {
@@ -85,7 +85,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
         public _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx _xxxxxx_xx_x____xxxxxx_x(_xx_xx_xxxxxx_x_x_x_x_x brain)
         {
-            if (!brain._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x) return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
+            if (!brain._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
             if (brain._xx_____x___xx__xx_x_x__.__xxxx__xxxxxx___xx_())
             {
                 brain._xx_____x___xx__xx_x_x__._xx_xx_xx_x_x_x_xx_x____<__xxxx___x_xx___x_xx_xx_.___x___xxxx_x_xxx_xx____>(__xxxx___x_xx___x_xx_xx_.___x___xxxx_x_xxx_xx____._xxxxxxx____xx__xxxx_xxx(Guid.NewGuid(), brain._xx_xx___x_x_x_x_x___x_x.__xx_xxx__xx_xxx__xxx_, DateTime.UtcNow));
@@ -180,7 +180,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
         public _xxxxxxxxxxx__x__x_x_x_._x_x_xx__x____xxx__xxxx_ ___x_xxxxxxxxx_x_x__x_x(__x___x_x__x_x_xx_x_x_ brainInfo, Guid id)
         {
-            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._x_x_xx__x____xxx__xxxx_>.__xxx_xxx___x______xx_();
+            if (!brainInfo.__x___xxxxxxx_x_x_x__) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._x_x_xx__x____xxx__xxxx_>.__xxx_xxx___x______xx_();
 
             try
             {
@@ -192,7 +192,7 @@ namespace WelreLio._____x__x__x__xxx_______
             catch (Exception exception)
             {
                 __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_x____xx_x__xx_xx__xxx_("", "") + $"{exception}"));
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._x_x_xx__x____xxx__xxxx_>.__xxxx_xx_xxxxx_xx_x__(exception.ToString());
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._x_x_xx__x____xxx__xxxx_>.__xxxx_xx_xxxxx_xx_x__(exception.ToString());
             }
         }
     }

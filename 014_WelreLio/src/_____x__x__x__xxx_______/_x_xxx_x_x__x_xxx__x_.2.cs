@@ -26,7 +26,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!context._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x)
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
             }
             if (noteType == __xxxx___x_xx___x_xx_xx_._x___x_xx___xxxx__xx__.Undefined)
             {
@@ -77,7 +77,7 @@ namespace WelreLio._____x__x__x__xxx_______
             }
             if (!writeResult._x__x_xx_xxx__xx____x__())
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
             }
             if (IsNoteEmpty(text, noteType))
             {
@@ -165,7 +165,7 @@ namespace WelreLio._____x__x__x__xxx_______
             catch (Exception ex)
             {
                 __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_x____xx_x__xx_xx__xxx_("", "\u000E\u007FÃ`K\"") + string.Format("{0}", ex), new object[0]), 479);
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>.__xxxx_xx_xxxxx_xx_x__(new List<string>
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>.__xxxx_xx_xxxxx_xx_x__(new List<string>
                 {
                     ex.ToString()
                 });
@@ -177,7 +177,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!this.____x___xx__xxxxxx___(brain, thoughtId, attachmentType))
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>.__xxx_xxx___x______xx_();
             }
             try
             {
@@ -189,7 +189,7 @@ namespace WelreLio._____x__x__x__xxx_______
             catch (Exception ex)
             {
                 __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_x____xx_x__xx_xx__xxx_("1\u0018ðßýéìÂØÐÐ\u0082¾¥¹¼\u008E\u0080\u0091\u0095wy1}gEHDO+&>m~", "") + string.Format("{0}", ex), new object[0]), 499);
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>.__xxxx_xx_xxxxx_xx_x__(new string[]
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>.__xxxx_xx_xxxxx_xx_x__(new string[]
                 {
                     ex.ToString()
                 });
@@ -200,7 +200,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!this.____x___xx__xxxxxx___(brain, thoughtId, attachmentType))
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<double>>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<double>>.__xxx_xxx___x______xx_();
             }
             try
             {
@@ -218,7 +218,7 @@ namespace WelreLio._____x__x__x__xxx_______
             catch (Exception ex)
             {
                 __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_x____xx_x__xx_xx__xxx_("", "[Ðf³±À±\u0098>\u0008Ê÷\u000F") + string.Format("{0}", ex), new object[0]), 521);
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<double>>.__xxxx_xx_xxxxx_xx_x__(new string[]
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<double>>.__xxxx_xx_xxxxx_xx_x__(new string[]
                 {
                     ex.ToString()
                 });
@@ -229,7 +229,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!this.____x___xx__xxxxxx___(brain, thoughtId, attachmentType))
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>.__xxx_xxx___x______xx_();
             }
             try
             {
@@ -241,7 +241,7 @@ namespace WelreLio._____x__x__x__xxx_______
             catch (Exception ex)
             {
                 __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_x____xx_x__xx_xx__xxx_("ÏêâÜÈÇóÍ´¦\u00AD½±\u0086\u0084\u0085\u008B bvvyS^XWQ|m", "1\u008Cj`vJÉNL") + string.Format("{0}", ex), new object[0]), 539);
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>.__xxxx_xx_xxxxx_xx_x__(new string[]
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>.__xxxx_xx_xxxxx_xx_x__(new string[]
                 {
                     ex.ToString()
                 });
@@ -252,7 +252,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!this.____x___xx__xxxxxx___(brain, thoughtId, attachmentType))
             {
-                return Task.FromResult<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>(_xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>.__xxx_xxx___x______xx_());
+                return Task.FromResult<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>(_xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>.__xxx_xxx___x______xx_());
             }
             List<__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______> list = new List<__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______>();
             try
@@ -265,7 +265,7 @@ namespace WelreLio._____x__x__x__xxx_______
             catch (Exception ex)
             {
                 __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_x____xx_x__xx_xx__xxx_("7\u0012\nÄøçûÂÀÂÓÓ°¸\u0090\u00A0®\u0086\u0083\u0090Üasq|PSGZRyj", "") + string.Format("{0}", ex), new object[0]), 558);
-                return Task.FromResult<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>(_xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>.__xxxx_xx_xxxxx_xx_x__(new List<string>
+                return Task.FromResult<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>(_xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>.__xxxx_xx_xxxxx_xx_x__(new List<string>
                 {
                     ex.ToString()
                 }));

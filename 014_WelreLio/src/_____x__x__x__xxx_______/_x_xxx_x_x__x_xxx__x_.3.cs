@@ -7,7 +7,7 @@ namespace WelreLio._____x__x__x__xxx_______ {
     public partial class _x_xxx_x_x__x_xxx__x_ {
         public _xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x> ______xxx___x_x__xxx_(__x___x_x__x_x_xx_x_x_ brain, Guid fieldInstanceId) {
             if (!brain.__x___xxxxxxx_x_x_x__) {
-                return ___x_x_xx_xxxxx____x_x_<_xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x>>.__xxx_xxx___x______xx_();
+                return ServiceResult<_xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x>>.__xxx_xxx___x______xx_();
             }
             using (__xx___x_xxx__x__x_x__ dataContext = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(brain)) {
                 return _xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x>.__xxxxxxx____xx___x____x(dataContext.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x>(fieldInstanceId));
@@ -16,7 +16,7 @@ namespace WelreLio._____x__x__x__xxx_______ {
 
         public _xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x> ___x___xx_xxx__x___xxx_x(__x___x_x__x_x_xx_x_x_ brain, Guid sourceId, Guid fieldDefinitionId) {
             if (!brain.__x___xxxxxxx_x_x_x__) {
-                return ___x_x_xx_xxxxx____x_x_<_xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x>>.__xxx_xxx___x______xx_();
+                return ServiceResult<_xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x>>.__xxx_xxx___x______xx_();
             }
             using (__xx___x_xxx__x__x_x__ dataContext = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(brain)) {
                 return _xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x>.__xxxxxxx____xx___x____x(dataContext.___xx_x__x_xx_x_x_____(sourceId, fieldDefinitionId));
@@ -26,7 +26,7 @@ namespace WelreLio._____x__x__x__xxx_______ {
         public ___xxx_xxxxx_x__xx__x_xx _____x__xxx__xx____xxx(_xx_xx_xxxxxx_x_x_x_x_x session, __xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x fieldInstance) {
             __x___x_x__x_x_xx_x_x_ brain = session._xx_xx___x_x_x_x_x___x_x;
             if (!brain._xx___x______xxx_x_xx__x) {
-                return ___x_x_xx_xxxxx____x_x_<___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
+                return ServiceResult<___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
             }
             try {
                 bool sourceIsType = false;
@@ -39,7 +39,7 @@ namespace WelreLio._____x__x__x__xxx_______ {
                 __xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x existing = session._xx_____x___xx__xx_x_x__.___xx_x__x_xx_x_x_____(fieldInstance.SourceId, fieldInstance.FieldDefinitionId);
                 if (existing != null && existing.Id != fieldInstance.Id) {
                     __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(_x____xx_x__xx_xx__xxx_("", "") + fieldInstance.FieldDefinitionId + _x____xx_x__xx_xx__xxx_("\u0081ÉÃÄØ¥¯«ù\u0085\u009F\u0087\u0086\u0088w+}w\0TA@N /q", "") + fieldInstance.SourceId, Array.Empty<object>()), 1688);
-                    return ___x_x_xx_xxxxx____x_x_<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(new string[] { _x____xx_x__xx_xx__xxx_("", "»þiÙK-\u008Dò,!") });
+                    return ServiceResult<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(new string[] { _x____xx_x__xx_xx__xxx_("", "»þiÙK-\u008Dò,!") });
                 }
                 if (existing == null) {
                     existing = session._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x>(fieldInstance.Id);
@@ -79,19 +79,19 @@ namespace WelreLio._____x__x__x__xxx_______ {
             } catch (Exception exception) {
                 __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(exception.Message, Array.Empty<object>()), 1734);
             }
-            return ___x_x_xx_xxxxx____x_x_<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(default(List<string>));
+            return ServiceResult<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(default(List<string>));
         }
 
         public ___xxx_xxxxx_x__xx__x_xx ___xxxx_xxxxx_x_xxxx____(_xx_xx_xxxxxx_x_x_x_x_x session, Guid fieldInstanceId) {
             if (!session._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x) {
-                return ___x_x_xx_xxxxx____x_x_<___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
+                return ServiceResult<___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
             }
             try {
                 session.__xx_xx_____xx__x___xxx(_x____xx_x__xx_xx__xxx_("", "WÁ&*êÝ"), Array.Empty<string>());
                 __xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x fieldInstance = session._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x>(fieldInstanceId);
                 if (fieldInstance == null) {
                     string[] errors = new string[] { _x____xx_x__xx_xx__xxx_("Qw@@W\u001A\u0008&<\"<\n\u0008\u0017YîèúµúÌßßÜ\u009Füí", "\u00082\"ºÔï4") + fieldInstanceId.ToString() };
-                    return ___x_x_xx_xxxxx____x_x_<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(errors);
+                    return ServiceResult<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(errors);
                 }
                 session._xx_____x___xx__xx_x_x__.__x_x_xxx_____x_x__x_x__<__xxxx___x_xx___x_xx_xx_.___xx_xxxxxxxxxx___x>(fieldInstance);
                 __xxxx___x_xx___x_xx_xx_.____x_xx_xx_x____x______ deletion = __xxxx___x_xx___x_xx_xx_.____x_xx_xx_x____x______._x__xx_x_x__xx______xx_x(fieldInstance);
@@ -113,12 +113,12 @@ namespace WelreLio._____x__x__x__xxx_______ {
             } catch (Exception exception) {
                 __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(exception.Message, Array.Empty<object>()), 1782);
             }
-            return ___x_x_xx_xxxxx____x_x_<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(default(List<string>));
+            return ServiceResult<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(default(List<string>));
         }
 
         public _xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_._x_xx_x_xx_xx_x_x__xxxx_> __xx____xx__x_xxx_xx__xx(__x___x_x__x_x_xx_x_x_ brain, Guid id) {
             if (!brain.__x___xxxxxxx_x_x_x__) {
-                return ___x_x_xx_xxxxx____x_x_<_xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_._x_xx_x_xx_xx_x_x__xxxx_>>.__xxx_xxx___x______xx_();
+                return ServiceResult<_xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_._x_xx_x_xx_xx_x_x__xxxx_>>.__xxx_xxx___x______xx_();
             }
             using (__xx___x_xxx__x__x_x__ dataContext = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(brain)) {
                 return _xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_._x_xx_x_xx_xx_x_x__xxxx_>.__xxxxxxx____xx___x____x(dataContext.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_._x_xx_x_xx_xx_x_x__xxxx_>(id));

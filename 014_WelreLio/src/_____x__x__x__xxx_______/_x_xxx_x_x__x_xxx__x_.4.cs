@@ -15,7 +15,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
             if (!session._xx___x______xxx_x_xx__x)
             {
-                return ___x_x_xx_xxxxx____x_x_<_x__x___x_x_x___xx_x__x>.__xxx_xxx___x______xx_();
+                return ServiceResult<_x__x___x_x_x___xx_x__x>.__xxx_xxx___x______xx_();
             }
 
             var thought = _xx_xxxx_x___x__x_x_xx__.___xxx__x__x_x__x__xxx__(name);
@@ -109,7 +109,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
                     if (!linkResult._x__x_xx_xxx__xx____x__())
                     {
-                        return ___x_x_xx_xxxxx____x_x_<_x__x___x_x_x___xx_x__x>.__xxxx_xx_xxxxx_xx_x__(linkResult.Errors);
+                        return ServiceResult<_x__x___x_x_x___xx_x__x>.__xxxx_xx_xxxxx_xx_x__(linkResult.Errors);
                     }
                 }
 
@@ -122,7 +122,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
                 if (!typeLinkResult._x__x_xx_xxx__xx____x__())
                 {
-                    return ___x_x_xx_xxxxx____x_x_<_x__x___x_x_x___xx_x__x>.__xxxx_xx_xxxxx_xx_x__(typeLinkResult.Errors);
+                    return ServiceResult<_x__x___x_x_x___xx_x__x>.__xxxx_xx_xxxxx_xx_x__(typeLinkResult.Errors);
                 }
 
                 request._x_xx_xx_xxx_x_xxx_xxxx_._x_x___x_xx__xx__xx___(new Guid[] { typeThoughtId.Value });

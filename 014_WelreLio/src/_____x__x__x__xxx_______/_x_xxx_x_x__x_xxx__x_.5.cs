@@ -21,12 +21,12 @@ namespace WelreLio._____x__x__x__xxx_______
                 var oSyncInfo = store.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__>(thoughtId);
                 if (oSyncInfo == null)
                 {
-                    return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._x__x___x_x_x___xx_x__x>.__xxxx_xx_xxxxx_xx_x__(new[] { _x____xx_x__xx_xx__xxx_("õÀÀÃÚ¬¿ò·\u008F\u0093Î\u0093\u0093qev", "j]W\u0082 \u008FË") });
+                    return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._x__x___x_x_x___xx_x__x>.__xxxx_xx_xxxxx_xx_x__(new[] { _x____xx_x__xx_xx__xxx_("õÀÀÃÚ¬¿ò·\u008F\u0093Î\u0093\u0093qev", "j]W\u0082 \u008FË") });
                 }
                 if (session._x_______x_x_x__x__x_ == __xxxx___x_xx___x_xx_xx_._x_xxxxxxx__x_x_x___xxx_.PublicReader &&
                     oSyncInfo.ACType == 1)
                 {
-                    return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._x__x___x_x_x___xx_x__x>.__xxx_xxx___x______xx_();
+                    return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._x__x___x_x_x___xx_x__x>.__xxx_xxx___x______xx_();
                 }
                 return _xxxxxxxxxxx__x__x_x_x_._x__x___x_x_x___xx_x__x.___xx_x__x_x__xxxx_x_xx(oSyncInfo);
             }
@@ -38,21 +38,21 @@ namespace WelreLio._____x__x__x__xxx_______
                     throw;
                 }
             }
-            return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._x__x___x_x_x___xx_x__x>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+            return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._x__x___x_x_x___xx_x__x>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
         }
 
         public _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx _x___xxx_____xxx_xxx_x_(_xx_xx_xxxxxx_x_x_x_x_x context, List<Guid> thoughtIds)
         {
             if (!context._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x)
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
             }
 
             var oGraph = _x_x_xx_x___xxxxxx__x__x(context._xx_xx___x_x_x_x_x___x_x, new HashSet<Guid>(thoughtIds), false);
 
             if (!oGraph._x__x_xx_xxx__xx____x__())
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(oGraph.Errors);
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(oGraph.Errors);
             }
 
             var oLinks = oGraph.Thoughts.Where(oThought => !oThought.ForgottenDateTime.HasValue);
@@ -109,7 +109,7 @@ namespace WelreLio._____x__x__x__xxx_______
                     throw;
                 }
             }
-            return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+            return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
         }
         private static string _x__xx__x_xx__x_xxx_x_xx(string existing, string added)
         {

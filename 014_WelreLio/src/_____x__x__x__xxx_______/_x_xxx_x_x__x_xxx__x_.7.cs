@@ -14,7 +14,7 @@ namespace WelreLio._____x__x__x__xxx_______
 	using HistoryAction = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_x_x_x____x_x_____.__xxx__xx__xxxxxx_xxxxxx;
 	using FilePathResolver = WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._____x__xxxx____x_xxx_xx;
 	using OperationResult = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._x__x___x_x_x___xx_x__x;
-	using ResultFactory = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._x__x___x_x_x___xx_x__x>;
+	using ResultFactory = WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._x__x___x_x_x___xx_x__x>;
 	using LogFormatter = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x;
 	using ThoughtKeys = WelreLio._____x__x__x__xxx_______._xx_x_xx__x_x_x_x___xx_x._x__x_x_xxx_xxx_xxxx____;
 

@@ -68,7 +68,7 @@ namespace WelreLio._____x__x__x__xxx_______
                 }
                 else
                 {
-                    return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(new string[] { _x____xx_x__xx_xx__xxx_("ÂüïÁËÇÑ\u009C¢¾¥¹¼\u008E\u0080\u0091\u0095w*eaoC", "$*\u00AD\u008F{\u0083f\u00A0") });
+                    return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(new string[] { _x____xx_x__xx_xx__xxx_("ÂüïÁËÇÑ\u009C¢¾¥¹¼\u008E\u0080\u0091\u0095w*eaoC", "$*\u00AD\u008F{\u0083f\u00A0") });
                 }
                 attachment.Location = location;
                 brain._xx_____x___xx__xx_x_x__.___xx_xxxxx_xx_x_x_x<__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______>(attachment, false, false, false);
@@ -82,14 +82,14 @@ namespace WelreLio._____x__x__x__xxx_______
 
                 if (System.Diagnostics.Debugger.IsAttached) throw;
 
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(new string[] { ex.Message });
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(new string[] { ex.Message });
             }
         }
 
         public _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx _____x___x__________x__(_xx_xx_xxxxxx_x_x_x_x_x brain, Guid thoughtId, bool value)
         {
             var thoughtResult = _xx_x__xx_x___xx_xxxx__x(brain._xx_xx___x_x_x_x_x___x_x, thoughtId);
-            if (!thoughtResult._x__x_xx_xxx__xx____x__()) return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+            if (!thoughtResult._x__x_xx_xxx__xx____x__()) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
 
             var thought = thoughtResult.Thought;
             if (thought.___x__x__x_x_xxxxxxx__x.______x_x_x____xxxxxx__x == value) // thought already set as requested
@@ -109,14 +109,14 @@ namespace WelreLio._____x__x__x__xxx_______
 
                 if (System.Diagnostics.Debugger.IsAttached) throw;
 
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
             }
             return _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx._xx_______xx__x__x______(null);
         }
         public _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx _x_x____x____x_xx____x__(_xx_xx_xxxxxx_x_x_x_x_x brain, Guid thoughtId, int value)
         {
             var thoughtResult = _xx_x__xx_x___xx_xxxx__x(brain._xx_xx___x_x_x_x_x___x_x, thoughtId);
-            if (!thoughtResult._x__x_xx_xxx__xx____x__()) return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+            if (!thoughtResult._x__x_xx_xxx__xx____x__()) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
             var thought = thoughtResult.Thought;
             if (thought.___x__x__x_x_xxxxxxx__x.__x_xxx______x___xx_xxx_ == value) // thought already set as requested
                 return _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx._xx_______xx__x__x______(null);
@@ -135,7 +135,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
                 if (System.Diagnostics.Debugger.IsAttached) throw;
 
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
             }
             return _xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx._xx_______xx__x__x______(null);
         }
@@ -143,7 +143,7 @@ namespace WelreLio._____x__x__x__xxx_______
         public _xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx.__x_x_x__x___x_xx__x_x> __x_xx___xx__x_xx__x_x_x(_xx_xx_xxxxxx_x_x_x_x_x brain, Guid thoughtId,
             bool recordChange = true)
         {
-            if (!brain._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x) return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx.__x_x_x__x___x_xx__x_x>>.__xxx_xxx___x______xx_();
+            if (!brain._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx.__x_x_x__x___x_xx__x_x>>.__xxx_xxx___x______xx_();
 
             var thought = brain._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__>(thoughtId);
             if (thought == null) thought = brain._xx_____x___xx__xx_x_x__._xxx_xx_xx__x___x_xx__xx<__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__>(thoughtId);
@@ -151,11 +151,11 @@ namespace WelreLio._____x__x__x__xxx_______
             {
                 string message = _x____xx_x__xx_xx__xxx_("'\n\u001C\u0017ïó®öýÏßÝÙË£í½¸\u008D\u0087Ð\u0091\u0091t-yrQZYYYe8;5\u0014\u000F\u0007\u0002S¤ßúöÕÀÆÁõ§ðñ", "\u008Aã@µ\u00189)") + string.Format("{0}", thoughtId);
                 __x__xx_xxx__xx__xx_x__.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(message, Array.Empty<object>()), 4341);
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx.__x_x_x__x___x_xx__x_x>>.__xxxx_xx_xxxxx_xx_x__(new string[] { message });
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx.__x_x_x__x___x_xx__x_x>>.__xxxx_xx_xxxxx_xx_x__(new string[] { message });
             }
 
             var settingsResult = __x_xx___xx__x_xx__x_x_x(brain, thought);
-            if (!settingsResult._x__x_xx_xxx__xx____x__()) return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx.__x_x_x__x___x_xx__x_x>>.__xxxx_xx_xxxxx_xx_x__(settingsResult.Errors);
+            if (!settingsResult._x__x_xx_xxx__xx____x__()) return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx.__x_x_x__x___x_xx__x_x>>.__xxxx_xx_xxxxx_xx_x__(settingsResult.Errors);
 
             var settings = settingsResult.Item;
 
@@ -189,7 +189,7 @@ namespace WelreLio._____x__x__x__xxx_______
 
                     if (System.Diagnostics.Debugger.IsAttached) throw;
 
-                    return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx.__x_x_x__x___x_xx__x_x>>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+                    return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx.__x_x_x__x___x_xx__x_x>>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
                 }
             }
 

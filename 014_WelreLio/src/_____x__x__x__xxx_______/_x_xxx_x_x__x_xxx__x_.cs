@@ -122,7 +122,7 @@ namespace WelreLio._____x__x__x__xxx_______
             // is done.
             if (!request._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x)
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
             }
 
             request._xx_____x___xx__xx_x_x__._x_xx__x___xx__x_xxxx_xx<T>();
@@ -251,7 +251,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!request._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x)
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
             }
 
             brainName = __xxx_______xxxx__xx____.__x_xxxxxx_x_xxx______x_(brainName);
@@ -271,7 +271,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!request._xx_xx___x_x_x_x_x___x_x._xx___x______xxx_x_xx__x)
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>.__xxx_xxx___x______xx_();
             }
 
             // The home item id is stored as text in the settings, using Guid.ToString's default
@@ -285,7 +285,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!instance.__x___xxxxxxx_x_x_x__)
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_.___x__xxxx_x_x_x_x___x_x>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_.___x__xxxx_x_x_x_x___x_x>.__xxx_xxx___x______xx_();
             }
 
             // Public readers always get the third option forced on, whatever the caller passed.
@@ -308,7 +308,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!instance.__x___xxxxxxx_x_x_x__)
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<HashSet<Guid>>>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<HashSet<Guid>>>.__xxx_xxx___x______xx_();
             }
 
             using (var _scr = _xxxxxxx__x_x_xxxxxx_x_x._xxxxxx____xxx__x_xx_xxx(instance))
@@ -365,7 +365,7 @@ namespace WelreLio._____x__x__x__xxx_______
                     // Otherwise it is logged and turned into a failure result with no messages.
                     if (Debugger.IsAttached) throw;
 
-                    return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<HashSet<Guid>>>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+                    return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<HashSet<Guid>>>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
                 }
             }
         }
@@ -374,7 +374,7 @@ namespace WelreLio._____x__x__x__xxx_______
         {
             if (!____x___xx__xxxxxx___(instance, thoughtId, visibility))
             {
-                return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._x______xx___xxx_x____x>.__xxx_xxx___x______xx_();
+                return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._x______xx___xxx_x____x>.__xxx_xxx___x______xx_();
             }
 
             __xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______ detail = ___xxxx_xx_xx__xx_x_xx_(instance, thoughtId, __xxxx___x_xx___x_xx_xx_._x___x_xx___xxxx__xx__.Undefined, null);

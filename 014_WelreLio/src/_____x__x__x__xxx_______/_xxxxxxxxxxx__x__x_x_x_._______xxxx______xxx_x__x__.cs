@@ -26,7 +26,7 @@ namespace WelreLio._____x__x__x__xxx_______
       // anything is logged.
       if (!brain.__x___xxxxxxx_x_x_x__)
       {
-        return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
+        return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
       }
 
       // Any exception from lookup or list building is logged with the numeric code given below.
@@ -85,7 +85,7 @@ namespace WelreLio._____x__x__x__xxx_______
           throw;
         }
 
-        return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+        return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
       }
     }
 
@@ -103,7 +103,7 @@ namespace WelreLio._____x__x__x__xxx_______
     {
       if (!brain.__x___xxxxxxx_x_x_x__)
       {
-        return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
+        return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
       }
 
       try
@@ -146,7 +146,7 @@ namespace WelreLio._____x__x__x__xxx_______
           throw;
         }
 
-        return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+        return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
       }
     }
 
@@ -163,7 +163,7 @@ namespace WelreLio._____x__x__x__xxx_______
     {
       if (!brain.__x___xxxxxxx_x_x_x__)
       {
-        return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
+        return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
       }
 
       try
@@ -203,7 +203,7 @@ namespace WelreLio._____x__x__x__xxx_______
           throw;
         }
 
-        return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+        return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
       }
     }
 
@@ -282,7 +282,7 @@ namespace WelreLio._____x__x__x__xxx_______
     {
       if (!brain.__x___xxxxxxx_x_x_x__)
       {
-        return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
+        return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
       }
 
       try
@@ -327,7 +327,7 @@ namespace WelreLio._____x__x__x__xxx_______
           throw;
         }
 
-        return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+        return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
       }
     }
 
@@ -410,7 +410,7 @@ namespace WelreLio._____x__x__x__xxx_______
     {
       if (!brain.__x___xxxxxxx_x_x_x__)
       {
-        return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
+        return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
       }
 
       try
@@ -452,7 +452,7 @@ namespace WelreLio._____x__x__x__xxx_______
           throw;
         }
 
-        return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+        return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
       }
     }
 
@@ -469,7 +469,7 @@ namespace WelreLio._____x__x__x__xxx_______
     {
       if (!brain.__x___xxxxxxx_x_x_x__)
       {
-        return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
+        return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxx_xxx___x______xx_();
       }
 
       try
@@ -495,7 +495,7 @@ namespace WelreLio._____x__x__x__xxx_______
           throw;
         }
 
-        return _xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+        return _xxxxxxxxxxx__x__x_x_x_.ServiceResult<_xxxxxxxxxxx__x__x_x_x_._xxxx_x____xxxx_xx_xxxxx>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
       }
     }
   }

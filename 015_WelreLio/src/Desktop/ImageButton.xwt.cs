@@ -50,7 +50,7 @@ namespace WelreLio.Desktop
 				if (_attachmentSource == null)
 				{
 					_imageBox._xxx_xx_xx____x___x____x = _defaultLabel;
-					_imageBox._x____xxxx_xx______x_x_ = _x_xx___xxx__x_xxx_xx__x.____xxx_x___x__x_x__xx;
+					_imageBox._x____xxxx_xx______x_x_ = GuiColors.____xxx_x___x__x_x__xx;
 					_imageBox.BackgroundColor = Colors.Transparent;
 					_imageBox._xxxxx_xxxx_x_x__x_x___x = null;
 				}
@@ -210,7 +210,7 @@ namespace WelreLio.Desktop
 		{
 			ctx.RoundRectangle(Bounds.Inflate(-0.5d, -0.5d), 5);
 
-				ctx.SetColor(_x_xx___xxx__x_xxx_xx__x.__xxx_____x_xx___x____xx);
+				ctx.SetColor(GuiColors.__xxx_____x_xx___x____xx);
 
 				ctx.Stroke();
 		}

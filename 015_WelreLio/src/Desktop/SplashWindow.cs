@@ -250,7 +250,7 @@ namespace WelreLio.Desktop
                 window = new _x_____xxxx_xxxx______xx(
                     __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x.___xxxx__xx____x____xxx, 300, 80);
                 VBox box = new VBox {HorizontalPlacement = WidgetPlacement.Center};
-                __xx_x____x__x___xxx_xx iconButton = new __xx_x____x__x___xxx_xx(
+                TabsDropDownButton iconButton = new TabsDropDownButton(
                     _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(
                         Decode("\\aWP&V_Ym\u0005", "½rìE~.S")),
                     ButtonStyle.Flat) {MarginTop = 5, ExpandHorizontal = false};

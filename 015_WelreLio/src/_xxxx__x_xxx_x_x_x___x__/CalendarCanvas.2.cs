@@ -10,7 +10,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             Font = Font.WithWeight(FontWeight.Bold);
 
-            ctx.SetColor(_x_xx___xxx__x_xxx_xx__x._xxx______xxxx__xxxx_x_);
+            ctx.SetColor(GuiColors._xxx______xxxx__xxxx_x_);
             _xxx_xx_x___xx__x__xx__.__x__xx_xxx_x____xx_xx(ctx, this, headerRect, displayedMonth.ToString(DecodeString("&?4Í§÷ìåÚ", "À±ê\u000E\u0088y£òôE¼ì\u0090")), 12);
 
             // Control the previous buttons
@@ -30,7 +30,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             ctx.Fill();
 
             var date = firstShownDate;
-            ctx.SetColor(_x_xx___xxx__x_xxx_xx__x._x_xxx_xx__xx___x__xxxx_);
+            ctx.SetColor(GuiColors._x_xxx_xx__xx___x__xxxx_);
             foreach (var dayNameRect in dayNameRects)
             {
                 var dayName = date.ToString("ddd").Substring(0, 1);
@@ -45,28 +45,28 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 if (date.Month == displayedMonth.Month)
                 {
                     if (date.DayOfWeek == DayOfWeek.Saturday || date.DayOfWeek == DayOfWeek.Sunday)
-                        ctx.SetColor(_x_xx___xxx__x_xxx_xx__x._xxx__x_____xx__x_xxxx_x);
+                        ctx.SetColor(GuiColors._xxx__x_____xx__x_xxxx_x);
                     else
-                        ctx.SetColor(_x_xx___xxx__x_xxx_xx__x._xxx______xxxx__xxxx_x_);
+                        ctx.SetColor(GuiColors._xxx______xxxx__xxxx_x_);
                 }
                 else
                 {
-                    ctx.SetColor(_x_xx___xxx__x_xxx_xx__x._x_xxx_xx__xx___x__xxxx_);
+                    ctx.SetColor(GuiColors._x_xxx_xx__xx___x__xxxx_);
                 }
 
                 if (date == selectedDate)
                 {
-                    ctx.SetColor(_x_xx___xxx__x_xxx_xx__x.___x__x_xxxxx_xxx____xxx);
+                    ctx.SetColor(GuiColors.___x__x_xxxxx_xxx____xxx);
                     ctx.Rectangle(dayRect);
                     ctx.Fill();
-                    ctx.SetColor(_x_xx___xxx__x_xxx_xx__x.___xxxxx__x_xx_x_xxx___x);
+                    ctx.SetColor(GuiColors.___xxxxx__x_xx_x_xxx___x);
                 }
 
                 _xxx_xx_x___xx__x__xx__.__x__xx_xxx_x____xx_xx(ctx, this, dayRect, date.Day.ToString(), 12);
 
                 if (date.Date == DateTime.Now.Date)
                 {
-                    ctx.SetColor(_x_xx___xxx__x_xxx_xx__x._xxxx__x__x____x__x_x__x);
+                    ctx.SetColor(GuiColors._xxxx__x__x____x__x_x__x);
                     ctx.Rectangle(dayRect);
                     ctx.Stroke();
                 }
@@ -74,7 +74,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 date += TimeSpan.FromDays(1);
             }
 
-            ctx.SetColor(_x_xx___xxx__x_xxx_xx__x.__xxx_____x_xx___x____xx);
+            ctx.SetColor(GuiColors.__xxx_____x_xx___x____xx);
             if (ShowLeftBorder)
             {
                 ctx.MoveTo(Bounds.Left, Bounds.Bottom);

@@ -405,7 +405,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     int count = CountSelected(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x);
                     filterCheckBox = new CheckBox
                     {
-                        TextColor = _x_xx___xxx__x_xxx_xx__x.__x_x_x_____xx__x_x___x,
+                        TextColor = GuiColors.__x_x_x_____xx__x_x___x,
                         WidthRequest = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_
                             ? 132.0
                             : 135.0

@@ -15,7 +15,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     public class DragPreviewWindow : Window
     {
         #region NEW
-        private _x____x__xxxxxxx_xx__ view;
+        private TabItem view;
         private BackgroundCanvas canvas;
         private Size windowSize;
 
@@ -53,7 +53,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 return -24;
             }
         }
-        public DragPreviewWindow(_x____x__xxxxxxx_xx__ view, double x, double y, Size size)
+        public DragPreviewWindow(TabItem view, double x, double y, Size size)
         {
             _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xxx_x_x_xxxx__x__xx__(this);
             _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxxxx_xx_xx___xx__x__x_(this);
@@ -119,11 +119,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 // The fill covers only the child area passed in at construction, with a single
                 // line along its top edge.
                 ctx.Rectangle(bounds);
-                ctx.SetColor(_x_xx___xxx__x_xxx_xx__x._x_xxxxx_xxxxx_x_x_xx___);
+                ctx.SetColor(GuiColors._x_xxxxx_xxxxx_x_x_xx___);
                 ctx.Fill();
                 ctx.MoveTo(bounds.Left, bounds.Top);
                 ctx.LineTo((bounds.Left + bounds.Width), bounds.Top);
-                ctx.SetColor(_x_xx___xxx__x_xxx_xx__x.____x_x_x_x____xxxx_x_xx);
+                ctx.SetColor(GuiColors.____x_x_x_x____xxxx_x_xx);
                 ctx.Stroke();
             }
         }

@@ -247,7 +247,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			ApplyPageLayout();
 			outlineBox = new VBox() { BackgroundColor = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(outlineView._xxx_xx__x___x_x_x____x.__x__x___x______xx_x.__xxx_xxx_xx____xx__x__) };
 			outlineBox.PackStart(outlineWidget);
-			outlineFrame = new FrameBox(outlineBox) { BorderWidth = 1, BorderColor = _x_xx___xxx__x_xxx_xx__x.__xxx_____x_xx___x____xx };
+			outlineFrame = new FrameBox(outlineBox) { BorderWidth = 1, BorderColor = GuiColors.__xxx_____x_xx___x____xx };
 			previewBox.PackStart(outlineFrame, true, true);
 			zoomLabel.Text = ZoomText;
 
@@ -263,7 +263,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			textWidget.HeightRequest = 600;
 			textBox = new VBox() { BackgroundColor = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(textView._xxx_xx__x___x_x_x____x.__x__x___x______xx_x.__xxx_xxx_xx____xx__x__) };
 			textBox.PackStart(textWidget);
-			textFrame = new FrameBox(textBox) { BorderWidth = 1, BorderColor = _x_xx___xxx__x_xxx_xx__x.__xxx_____x_xx___x____xx };
+			textFrame = new FrameBox(textBox) { BorderWidth = 1, BorderColor = GuiColors.__xxx_____x_xx___x____xx };
 			previewBox.PackStart(textFrame, true, true);
 
 			___x___xx____xxxx___x_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "ê¬\u0088CiT\u009D×Æ"), 0, false), Export);
@@ -547,7 +547,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					path += extension;
 				}
-				if (File.Exists(path) && WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.____x_x_xx___x_xxxx_xx_x(path) != WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_x_x_x_x_xxxx__x_x.Ok)
+				if (File.Exists(path) && WelreLio._____x__x__x__xxx_______.UrlParser.____x_x_xx___x_xxxx_xx_x(path) != WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_x_x_x_x_xxxx__x_x.Ok)
 				{
 					_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "r:\u0092Ôy\u0004"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("Af~c{KXeS$?a\u00104\u0008\u000E>\u0016ãìëñ", "¨\u008F-\u009CNÇÓÊ;ê·\u0089ã±§z\u009C"), new string[] { path }));
 				}
@@ -577,7 +577,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						string linkText = text.Substring(match.Index + 1, match.Length - 2);
 						Guid linkBrainId = default(Guid);
 						Guid linkThoughtId = default(Guid);
-						WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.__xx_x_x_x____xx__xxxxxx(linkText, ref linkBrainId, ref linkThoughtId);
+						WelreLio._____x__x__x__xxx_______.UrlParser.__xx_x_x_x____xx__xxxxxx(linkText, ref linkBrainId, ref linkThoughtId);
 						if (linkBrainId == default(Guid))
 						{
 							linkBrainId = brain.___x__x_xxxx__x__xxx__x_;
@@ -628,9 +628,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			Ixlerio.______x_xx____xxx_xx_x_._xxx_xxx__xx___x__xxxx exporter = Ixlerio.______x_xx____xxx_xx_x_._xxx_xxx__xx___x__xxxx._xx_xxxxx__x_x__x__x__(outlineDocument);
 			exporter._x_x__x_x_x_xx_xxxxxx___ = outlineView._xxx_xx__x___x_x_x____x._x_x__x_x_x_xx_xxxxxx___;
 			exporter.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___x_______x_____);
-			WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ progress = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "Rýl.o²\u0018\u0011ãj#§±y"), 0, false), brain.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Running, WelreLio._____x__x__x__xxx_______._xxx_______x______x___x.Export);
+			WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ progress = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "Rýl.o²\u0018\u0011ãj#§±y"), 0, false), brain.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Running, WelreLio._____x__x__x__xxx_______.NotificationPriority.Export);
 			_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progress);
-			exporter.__x__xx_x__xx_xx__x____(fileName, title, _______x_xx__x__________.__xx_xx__x_________xxxx_, 612, 792, outlineView._xxx_xx__x___x_x_x____x._x_xx__x_x_x_xx_x_x_xxx, _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxx_xxx__xxx__xxx_xx_x, (int page, float fraction) =>
+			exporter.__x__xx_x__xx_xx__x____(fileName, title, DesktopConstants.__xx_xx__x_________xxxx_, 612, 792, outlineView._xxx_xx__x___x_x_x____x._x_xx__x_x_x_xx_x_x_xxx, _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxx_xxx__xxx__xxx_xx_x, (int page, float fraction) =>
 			{
 				progress.__xxxx___x_x__xx_____x_x = (int)(fraction * 100);
 				_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progress);

@@ -20,7 +20,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			editor._____x_xxxxxx__x_xx_x__x.__xx_xxx__x_xx_xx_xx_x(20, 20, 5, 200);
 			editor.__x__xx_x_xxx_x____xxx_ = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ""), 0, false);
 			editor._____x_xxxxxx__x_xx_x__x.__x____xxxx_xx_xxx__x = false;
-			var frame = new FrameBox(editor) {BorderWidth = 1, BorderColor = _x_xx___xxx__x_xxx_xx__x.__xxx_____x_xx___x____xx };
+			var frame = new FrameBox(editor) {BorderWidth = 1, BorderColor = GuiColors.__xxx_____x_xx___x____xx };
 
 			row.PackStart(frame);
 			content.PackStart(row);

@@ -56,7 +56,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			if (_modifications == null)
 				return;
 
-			ctx.SetColor(_x_xx___xxx__x_xxx_xx__x.__xx_xx____xx_xx_xxx___x);
+			ctx.SetColor(GuiColors.__xx_xx____xx_xx_xxx___x);
 
 			double y = _x_xx_x___x_xx__x_x_x;
 			double contentWidth = WidthRequest - _x_xx_x___x_xx__x_x_x * 2;
@@ -85,7 +85,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					ctx.MoveTo(_x_xx_x___x_xx__x_x_x - LineOverhang, y + 0.5);
 					ctx.LineTo(_x_xx_x___x_xx__x_x_x + contentWidth + LineOverhang, y + 0.5);
 					ctx.Stroke();
-					ctx.SetColor(_x_xx___xxx__x_xxx_xx__x.__xx_xx____xx_xx_xxx___x);
+					ctx.SetColor(GuiColors.__xx_xx____xx_xx_xxx___x);
 					layout.Text = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "*a\\\u0008P÷ãð\u009F"), 0, false);
 					double emptyTextWidth = layout.GetSize().Width;
 					ctx.DrawTextLayout(layout, (WidthRequest - emptyTextWidth) / 2, y + textOffset);
@@ -137,14 +137,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					{
 						var dateEnd = x + columnsWidth * DateColumnRatio / ratioTotal;
 						columnWidth = dateEnd - x - LineOverhang;
-						string date = WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx._____x_xxx_x_xxxx___x_(modification.CreationDateTime.ToLocalTime(), false);
+						string date = WelreLio._____x__x__x__xxx_______.UrlParser._____x_xxx_x_xxxx___x_(modification.CreationDateTime.ToLocalTime(), false);
 						if (lastDate != date)
 						{
 							ctx.SetColor(_separatorColor);
 							ctx.MoveTo(_x_xx_x___x_xx__x_x_x - LineOverhang, y + 0.5);
 							ctx.LineTo(_x_xx_x___x_xx__x_x_x + contentWidth + LineOverhang, y + 0.5);
 							ctx.Stroke();
-							ctx.SetColor(_x_xx___xxx__x_xxx_xx__x.__xx_xx____xx_xx_xxx___x);
+							ctx.SetColor(GuiColors.__xx_xx____xx_xx_xxx___x);
 						}
 						layout.Text = date;
 						layout.Width = -1;
@@ -169,7 +169,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						var timeWidth = layout.GetSize().Width;
 						ctx.SetColor(isDark ? Colors.White : Colors.Black);
 						ctx.DrawTextLayout(layout, x + (columnWidth - timeWidth) / 2, y + textOffset);
-						ctx.SetColor(_x_xx___xxx__x_xxx_xx__x.__xx_xx____xx_xx_xxx___x);
+						ctx.SetColor(GuiColors.__xx_xx____xx_xx_xxx___x);
 
 						x = timeEnd;
 					}
@@ -182,7 +182,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					ctx.MoveTo(_x_xx_x___x_xx__x_x_x - LineOverhang, y + 0.5);
 					ctx.LineTo(_x_xx_x___x_xx__x_x_x + contentWidth + LineOverhang, y + 0.5);
 					ctx.Stroke();
-					ctx.SetColor(_x_xx___xxx__x_xxx_xx__x.__xx_xx____xx_xx_xxx___x);
+					ctx.SetColor(GuiColors.__xx_xx____xx_xx_xxx___x);
 				}
 			}
 		}

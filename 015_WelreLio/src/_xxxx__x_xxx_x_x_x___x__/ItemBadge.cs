@@ -128,17 +128,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         /// </summary>
         private void ShowSyncIndicators()
         {
-            if (item.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx._______x_xx_xxxx_x)
+            if (item.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability._______x_xx_xxxx_x)
             {
                 stateIcon.Image = Image.FromResource(Decode("ðÃ×û²¦§»ò§\u008F\u0082\u0093th~;UNKV]Lh\u000F&:\u000B\u0007#\u0003\u001Fñùà´óÍÂÙÉ¡å¢·\u0087", "äá\u008DP\u0086mÄm8eg("));
                 ((Widget)stateIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("'\u0014\u000B\u000CçêñµàÛÑÞÐ\u0096¸²®\u0094\u009BÁ¤\u0098hcg\u007F", "c¦E\u001B"), 0, false);
             }
-            else if (item.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx._______x__x__xxxx_xxx__x_x)
+            else if (item.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability._______x__x__xxxx_xxx__x_x)
             {
                 stateIcon.Image = Image.FromResource(Decode("%\u0010\u001AÄÿõòÌ\u0087ôÒÍ®¸¼ªÏ¡\u0082\u0097\u009A`\u007F=XSIFXn0*&,\u0013I=\u000C\u0012àïõ¶ïÈÊ", "¢±WÅ|5\u001B%"));
                 ((Widget)stateIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\r\"=&=\u0004\u000F_:\rçäúÈÖÈÄÂÍë\u009Fª´\u0082\u008D\u008B", "n\u001B\u009A\u001Cñ¢1\u000C¡åz"), 0, false);
             }
-            else if(item.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx._______x_xxx______xxxx_x__)
+            else if(item.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability._______x_xxx______xxxx_x__)
             {
                 stateIcon.Image = Image.FromResource(Decode("\u00025\u0001)\0\u0018éé\u00A0ÑùÐÁÅ×Ïè\u0084¹º\u0085\u008C\u0083Ù¼tl}uq]QCK6b\u001F5\u0002\t\u0003X\rêì", "\u0088LR/<3"));
                 ((Widget)stateIcon).TooltipText = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÄõäíÄËÖ\u0094\u0083º®¿³·\u009F\u0093\u008Dt{!ZrGJ^", "¥\u000Fåî"), 0, false);
@@ -214,7 +214,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 // Give it the context menu.
                 ContextMenuItem = item;
-                __x____x_xxxx____xx__x.__xxx___xxx_x__x_x_xxx();
+                MainMenu.__xxx___xxx_x__x_x_xxx();
                 return;
             }
 
@@ -224,7 +224,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 {
                     // Give it the context menu.
                     ContextMenuItem = item;
-                    __x____x_xxxx____xx__x.__xxx___xxx_x__x_x_xxx();
+                    MainMenu.__xxx___xxx_x__x_x_xxx();
                     return;
                 }
 
@@ -258,7 +258,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 AddChild(image);
                 SetChildBounds(image, bounds);
                 // Add the actual content on top
-                Frame = new BadgeFrame(25.6, _x_xx___xxx__x_xxx_xx__x._x_xxxxx_xxxxx_x_x_xx___, _x_xx___xxx__x_xxx_xx__x._x_xx_xxx_x__x__x__x___x, _x_xx___xxx__x_xxx_xx__x.___x__xx_x_x___x_xx__x__, isInDetails);
+                Frame = new BadgeFrame(25.6, GuiColors._x_xxxxx_xxxxx_x_x_xx___, GuiColors._x_xx_xxx_x__x__x__x___x, GuiColors.___x__xx_x_x___x_xx__x__, isInDetails);
                 AddChild(Frame);
                 SetChildBounds(Frame, bounds);
             }

@@ -12,7 +12,7 @@
 //   in, no brain of an account is listed, sync and update checks do nothing, no sign-in or import dialog opens;
 // - the session saver, main menu, command registry and embedded host of the twin hold what the window hands them;
 // - three of these stand, fuller, in files of this folder that do not build yet (the search panel _xxx_x__x__xxxxx____x_xx.xwt.cs,
-//   the note editor __xxx___xxx____xxx____xx/__xx_xxx__xxxx____x_.cs, the main menu's partials __x____x_xxxx____xx__x*.cs):
+//   the note editor __xxx___xxx____xxx____xx/__xx_xxx__xxxx____x_.cs, the main menu's partials MainMenu*.cs):
 //   the type and the members the window calls are written here until those build, and then leave.
 // Values: the brain-link prefix is the core's hidden literal handed to the project's decoder; the extensions of a brain
 // file and an archive, the window title and the server's web address stand nowhere readable (only as hidden text or not at
@@ -34,12 +34,12 @@ namespace WelreLio._xx_x_____x___x
         public Guid ____xxx______x_xx______x { get; set; }
         public Guid _x_x_xxxx__xxxxx_x__xxx { get; set; }
         public string Name { get; set; }
-        public _____x_xx_xxxx_xxx_x_xxx ____xxxx_x_xx__xx___x_x { get; set; }
+        public BrainAvailability ____xxxx_x_xx__xx___x_x { get; set; }
     }
 
     /// <summary>BrainAvailability: at hand (0), pending (still to be fetched: Pending in the twin) or only on the server; the
     /// window passes -1 for tabs that hold no brain.</summary>
-    public enum _____x_xx_xxxx_xxx_x_xxx
+    public enum BrainAvailability
     {
         __xxx_xxx__xxx______xx = 1,
         __xxxxxxx__x_xxxxx_ = 2,
@@ -233,7 +233,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         }
 
         public object _____x__x__xx_xxx_xx_xx_(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__ operation, string[] files) =>
-            new WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>();
+            new WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>();
     }
 
     /// <summary>The users' pictures in the title bar: none is loaded (no account), so each is the default picture.</summary>
@@ -252,9 +252,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     /// <summary>TabContent: what a tab of the main window shows: a brain (its brain view), or the brain list of a user
     /// (the root and inbox tabs, which hold no brain view). The readable twin also hangs a dialog view and a search panel
     /// on it; neither is built, so none is open.</summary>
-    public class ___x__x__xxx_x__xxx_x___ : Xwt.Canvas
+    public class TabContent : Xwt.Canvas
     {
-        public ___x__x__xxx_x__xxx_x___(Guid userId, bool isRoot, bool isDefault)
+        public TabContent(Guid userId, bool isRoot, bool isDefault)
         {
             __x___xx__x_xxxx____xx = userId;
             _xx__x__xxxx___x_xx_x___ = isRoot;
@@ -269,7 +269,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         /// <summary>BrainView: the view of the brain the tab opened; none in a brain-list tab.</summary>
         public WelreLio.BrainView _xxx________x__x_xx__x { get; private set; }
 
-        public _____x__x_x_xx_x_x_x__xx __x_x__xx_xxx____xxxxx_x => null;
+        public DialogView __x_x__xx_xxx____xxxxx_x => null;
 
         public _xxx_x__x__xxxxx____x_xx _x____x___x___x_xxx_____ => null;
 
@@ -321,7 +321,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
     /// <summary>DialogView: a dialog shown in a tab (not built: no tab holds one); the tab selector hides its widget and
     /// focuses its panel.</summary>
-    public class _____x__x_x_xx_x_x_x__xx
+    public class DialogView
     {
         public Xwt.Widget _____xxx_x_xx_xx__xx_xx { get; set; }
         public FocusPanel _xxxxx___xx_x__x___x___ { get; set; }
@@ -374,11 +374,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     }
 
     /// <summary>NoteWindow: a note in a window of its own, with its editor.</summary>
-    public class _xx_x____xxxx____xxx__x : __xxx__x_xx___x__x__xxx_
+    public class NoteWindow : __xxx__x_xx___x__x__xxx_
     {
 
         /// <summary>The user's inbox note in a window of its own, by the window it was opened from (View.OpenInbox).</summary>
-        public _xx_x____xxxx____xxx__x(Xwt.Widget owner, Guid userId)
+        public NoteWindow(Xwt.Widget owner, Guid userId)
         {
             UserId = userId;
         }
@@ -389,15 +389,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     }
 
     /// <summary>ReportWindow: a report in a window of its own, with its editor.</summary>
-    public class _xxx__xx___x_x___x__xx : __xxx__x_xx___x__x__xxx_
+    public class ReportWindow : __xxx__x_xx___x__x__xxx_
     {
         public WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xxx__xxxx____x_ __x__xx___x____xx__xxx__ { get; set; }
     }
 
-    /// <summary>MainMenu members of its partials (__x____x_xxxx____xx__x.cs, .2.cs, .4.cs, not built yet: the menus they
+    /// <summary>MainMenu members of its partials (MainMenu.cs, .2.cs, .4.cs, not built yet: the menus they
     /// build wait on some hundred names): its commands reached by type through the command manager, the window in front
     /// for which it rebuilds the menu, and the time since the user last acted (a window coming to the front counts).</summary>
-    public partial class __x____x_xxxx____xx__x
+    public partial class MainMenu
     {
         private static DateTime lastActivity = DateTime.UtcNow;
 
@@ -417,7 +417,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
     /// <summary>WindowSession: the windows' session is saved a while after each change (ScheduleSave), or at once
     /// (SaveNow, before the last window closes); it keeps the state of the windows open at that moment.</summary>
-    public static class ____xxx__x_xx_x__x__x___
+    public static class WindowSession
     {
         public static bool IsSavePending { get; private set; }
 
@@ -426,9 +426,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static void _xx__x__xx_xx_x__x_xxxx_() => IsSavePending = true;
 
         /// <summary>GetTabState: the saved state of a tab (its user, its brain and the layout of its brain view).</summary>
-        public static WelreLio.BrainTabState ___x_xxx_x_xxx_xxx_x_xx(_x____x__xxxxxxx_xx__ tab)
+        public static WelreLio.BrainTabState ___x_xxx_x_xxx_xxx_x_xx(TabItem tab)
         {
-            var content = tab._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___;
+            var content = tab._____xxxxxx___xx_xxx__ as TabContent;
             var state = new WelreLio.BrainTabState { TabTitle = tab.Title, UserId = content?.__x___xx__x_xxxx____xx ?? Guid.Empty, SelectBrain = content?._xxx________x__x_xx__x == null };
             WelreLio.BrainView view = content?._xxx________x__x_xx__x;
             if (view != null)
@@ -461,14 +461,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
     /// <summary>DesktopConstants: the double-click time (Desktop/Metrics.cs DoubleClickInterval, 500 ms, in ticks) and
     /// the program's window title, which the tree holds only as hidden text: none is given.</summary>
-    public static class _______x_xx__x__________
+    public static class DesktopConstants
     {
         public static readonly long __x__xx__xxx__xxxxx_xx = TimeSpan.FromMilliseconds(WelreLio.Desktop.Metrics.DoubleClickInterval).Ticks;
         public static readonly string __xx_xx__x_________xxxx_ = string.Empty;
     }
 
     /// <summary>TitleBarDoubleClickAction: what a double click on the title bar does.</summary>
-    public enum ______xxxx_x_____x__x_x
+    public enum TitleBarDoubleClickAction
     {
         None,
         _x___xxx____x_xx_x____,
@@ -484,7 +484,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     }
 
     /// <summary>EmbeddedHost: the host of the brain shown embedded in another program; none runs here.</summary>
-    public static class _xxxxxxxx_x_x___x_xx_xx_
+    public static class EmbeddedHost
     {
         public static EmbeddedPresenter __x_x_xx__x_xx__xxxx { get; set; }
     }
@@ -499,7 +499,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
     /// <summary>GuiColors: the window frame's colours (title bar background, its text, the window borders); no palette of
     /// the tree holds them, so they are the system's plain ones.</summary>
-    public static class _x_xx___xxx__x_xxx_xx__x
+    public static class GuiColors
     {
         public static readonly Xwt.Drawing.Color __xxxx_x_xx__xxxx_____xx = Xwt.Drawing.Colors.White;
         public static readonly Xwt.Drawing.Color __xx_____xx_xx__x___xx_x = Xwt.Drawing.Colors.Black;
@@ -696,7 +696,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
 
             /// <summary>GetTitleBarDoubleClickAction: the system's choice; maximise, as the twin does by default.</summary>
-            public ______xxxx_x_____x__x_x _x___xx_x___x__x_xx__x_() => ______xxxx_x_____x__x_x._x___xxx____x_xx_x____;
+            public TitleBarDoubleClickAction _x___xx_x___x__x_xx__x_() => TitleBarDoubleClickAction._x___xxx____x_xx_x____;
 
             /// <summary>ToggleFullScreen.</summary>
             public void ___xxxx_xx__x_xx______x(Xwt.Window window) =>
@@ -804,9 +804,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
     /// <summary>A tab of the tab bar: its title, the content it shows, whether it is the selected one and hovered.</summary>
-    public partial class _x____x__xxxxxxx_xx__
+    public partial class TabItem
     {
-        public _x____x__xxxxxxx_xx__(string title, _x_xx__________x_____ strip, Xwt.Widget content, WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx kind)
+        public TabItem(string title, _x_xx__________x_____ strip, Xwt.Widget content, WelreLio._xx_x_____x___x.BrainAvailability kind)
         {
             Title = title;
             _____xx_x_xxxxx_xx__ = strip;
@@ -816,7 +816,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public string Title { get; set; }
 
-        public WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx Kind { get; }
+        public WelreLio._xx_x_____x___x.BrainAvailability Kind { get; }
 
         /// <summary>Content: what the tab shows (the widget the tab selector lays out is the same).</summary>
         public Xwt.Widget _____xxxxxx___xx_xxx__ { get; }
@@ -845,7 +845,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         }
 
         /// <summary>Clone: a new tab with this one's title, content and kind (moved to another window in its place).</summary>
-        public _x____x__xxxxxxx_xx__ __xx__x_x__xx____x_xx__() => new _x____x__xxxxxxx_xx__(Title, null, _____xxxxxx___xx_xxx__, Kind);
+        public TabItem __xx__x_x__xx____x_xx__() => new TabItem(Title, null, _____xxxxxx___xx_xxx__, Kind);
 
         /// <summary>Close: the tab asks its tab selector to close it (Window.CloseTab and CloseOtherTabs close tabs so; the
         /// readable twin reloads at these places instead).</summary>
@@ -856,9 +856,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
     /// <summary>The tab bar's add button (TabsDropDownButton in the twin): an icon button; a click raises its event.</summary>
-    public class __xx_x____x__x___xxx_xx : Xwt.Button
+    public class TabsDropDownButton : Xwt.Button
     {
-        public __xx_x____x__x___xxx_xx(string iconName, Xwt.ButtonStyle style)
+        public TabsDropDownButton(string iconName, Xwt.ButtonStyle style)
         {
             Style = style;
             if (!string.IsNullOrEmpty(iconName))
@@ -888,14 +888,14 @@ namespace WelreLio._____x__x__x__xxx_______
         public string Text { get; private set; }
         public Guid UserId { get; private set; }
         public _xx__x__xxxxxxx_xxxx__x Kind { get; private set; }
-        public _xxx_______x______x___x Priority { get; private set; }
+        public NotificationPriority Priority { get; private set; }
 
-        public static __xx__x_x__x_xxx_x____x_ ___x___x__xxxx___x___x_(string text, Guid userId, _xx__x__xxxxxxx_xxxx__x kind, _xxx_______x______x___x priority) =>
+        public static __xx__x_x__x_xxx_x____x_ ___x___x__xxxx___x___x_(string text, Guid userId, _xx__x__xxxxxxx_xxxx__x kind, NotificationPriority priority) =>
             new __xx__x_x__x_xxx_x____x_ { Text = text, UserId = userId, Kind = kind, Priority = priority };
     }
 
     /// <summary>A notification's priority.</summary>
-    public enum _xxx_______x______x___x
+    public enum NotificationPriority
     {
         Normal,
         High,
@@ -978,7 +978,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     }
 
     /// <summary>UrlRouter: a brain link without its prefix is a command of the URL handler.</summary>
-    public static class ____x__x__xxx__x_xx_xx_
+    public static class UrlRouter
     {
         public static bool _xxxxxx__xxxxx_xx_xx_x(string link) => WelreLio.UrlHandling.UrlCommandHandler.HandleCommand(link);
     }
@@ -1001,11 +1001,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
     /// <summary>BrainImportDialog: imports the brain file set on it into the brain; import is not rebuilt, so it holds only
     /// the constructor and the file setter the main window calls. The project's class of this full name
-    /// (_x__x___x__xxxx_xxx___.cs, the import window with its seven importers, made from a view context) is not built: it waits
+    /// (BrainImportDialog.cs, the import window with its seven importers, made from a view context) is not built: it waits
     /// on Xwt.Constraint, its analysis result, importer base, import service and view context, declared nowhere.</summary>
-    public class _x__x___x__xxxx_xxx___ : MainWindowDialog
+    public class BrainImportDialog : MainWindowDialog
     {
-        public _x__x___x__xxxx_xxx___(WelreLio.Core.Brain brain)
+        public BrainImportDialog(WelreLio.Core.Brain brain)
         {
         }
 
@@ -1015,7 +1015,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     }
 
     /// <summary>ImportWizard: adds files to the brain in the given mode.</summary>
-    public class _xxxx____xx_xxx___xx_ : MainWindowDialog
+    public class ImportWizard : MainWindowDialog
     {
         public enum _xx_x_xxx_x_x_xx_x__x_xx
         {
@@ -1023,7 +1023,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             __xxx_xxx__xxx______xx,
         }
 
-        public _xxxx____xx_xxx___xx_(WelreLio.Core.Brain brain, _xx_x_xxx_x_x_xx_x__x_xx mode, string[] files)
+        public ImportWizard(WelreLio.Core.Brain brain, _xx_x_xxx_x_x_xx_x__x_xx mode, string[] files)
         {
             Brain = brain;
             Mode = mode;
@@ -1036,11 +1036,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
     /// <summary>SignInDialog: signs in to the account's server; sign-in is not rebuilt, so nobody signs in. It holds only the
     /// constructor and the signed-in user the main window reads. The project's class of this full name
-    /// (__x__x__x__x__x__x___x_.cs, the paged sign-in window) is not built: it waits on some eight names of the
+    /// (SignInDialog.cs, the paged sign-in window) is not built: it waits on some eight names of the
     /// WelreLio._xx_x_____x___x namespaces and on its page direction _xx__x__xxxxx_xx__xxx___, declared nowhere.</summary>
-    public class __x__x__x__x__x__x___x_ : MainWindowDialog
+    public class SignInDialog : MainWindowDialog
     {
-        public __x__x__x__x__x__x___x_(WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ account)
+        public SignInDialog(WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ account)
         {
         }
 
@@ -1049,9 +1049,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     }
 
     /// <summary>UpgradeRequiredDialog: the brain needs a newer program; the user may open it anyway or not.</summary>
-    public class __x_x__x__xxx__x____xxx : MainWindowDialog
+    public class UpgradeRequiredDialog : MainWindowDialog
     {
-        public __x_x__x__xxx__x____xxx(Guid brainId, string minVersion)
+        public UpgradeRequiredDialog(Guid brainId, string minVersion)
         {
             BrainId = brainId;
             MinVersion = minVersion;
@@ -1092,7 +1092,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 {
     /// <summary>PendingBrainOpener: a brain still to be fetched opens once it is there; the brains waiting are kept.</summary>
-    public static class _xxx_xx___x_x__x__x
+    public static class PendingBrainOpener
     {
         public static List<WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_> Waiting { get; } = new List<WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_>();
 
@@ -1119,7 +1119,7 @@ namespace WelreLio._____x__x__x__xxx_______
 {
     /// <summary>UrlParser: a program link is "prefix/brainId/thoughtId" (the core's unbuilt Utils.ParseLink splits it so);
     /// other links are no program link.</summary>
-    public static class _x_x_x_______x____x__xx
+    public static class UrlParser
     {
         public static __xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____ __xx_x_x_x____xx__xxxxxx(string link, ref Guid brainId, ref Guid thoughtId)
         {
@@ -1138,7 +1138,7 @@ namespace WelreLio._____x__x__x__xxx_______
 namespace WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_
 {
     /// <summary>The result of an operation on a user's brains: whether it succeeded.</summary>
-    public class ___x_x_xx_xxxxx____x_x_<T>
+    public class ServiceResult<T>
     {
         public bool Succeeded { get; set; }
 
@@ -1180,7 +1180,7 @@ namespace WelreLio._____x__x__x_xx___x_x_
 namespace WelreLio._xx_x_____x___x
 {
     /// <summary>The brain-change notifier that the last window's close tells to send what changed.</summary>
-    public class _x___xx___xxx_x_xx_x___x
+    public class BrainChangeNotifier
     {
         public int Notifications { get; private set; }
 

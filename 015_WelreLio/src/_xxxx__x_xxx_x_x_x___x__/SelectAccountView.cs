@@ -138,7 +138,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             wrapperWidget.WidthRequest = 800;
             wrapperWidget.HeightRequest = 291;
-            var contentContainer = new FrameBox(wrapperWidget) { BorderWidth = 1, BorderColor = _x_xx___xxx__x_xxx_xx__x.__xxx_____x_xx___x____xx };
+            var contentContainer = new FrameBox(wrapperWidget) { BorderWidth = 1, BorderColor = GuiColors.__xxx_____x_xx___x____xx };
             vpaneRight.PackStart(contentContainer, true, true);
 
             var clipboard = BuildSelectionText();
@@ -174,7 +174,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private void OnMenuButtonClicked(object sender, EventArgs e)
         {
-            menu = __x____x_xxxx____xx__x._x____xxx____xx_x__x__x_(menuButton);
+            menu = MainMenu._x____xxx____xx_x__x__x_(menuButton);
             if(____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
             {
                 menuButton.__x___xx_xxxxxx_xx_xxx = true;
@@ -564,7 +564,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                 var hbox = (HBox)swatch.Parent;
                 var origColor = hbox.BackgroundColor;
-                hbox.BackgroundColor = _x_xx___xxx__x_xxx_xx__x._x_xxxx__x____xxx__x_x;
+                hbox.BackgroundColor = GuiColors._x_xxxx__x____xxx__x_x;
                 colorPopup.Disposed += (disposedSender, disposedArgs) =>
                 {
                     hbox.BackgroundColor = origColor;

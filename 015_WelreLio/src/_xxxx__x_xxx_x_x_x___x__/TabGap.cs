@@ -3,7 +3,7 @@
 // call it TabItem / Tab, src/Tab.cs is a Canvas). Only what the built callers use: the type.
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
-    public partial class _x____x__xxxxxxx_xx__ : Xwt.Canvas
+    public partial class TabItem : Xwt.Canvas
     {
     }
 }

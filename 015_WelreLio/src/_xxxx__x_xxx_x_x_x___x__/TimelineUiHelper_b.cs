@@ -54,7 +54,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			BoundsChanged += HandleBoundsChanged;
 			_calendar = new __x_x____xxx_x___xxx__xx(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__xxx_xxx___x__xxxx_xx ? DayOfWeek.Monday : DayOfWeek.Sunday)
 			{
-				BackgroundColor = _x_xx___xxx__x_xxx_xx__x._x_xxxx__xxx_x_______,
+				BackgroundColor = GuiColors._x_xxxx__xxx_x_______,
 				_xxxxxx____xxxxx_x____ = true,
 				__xxx__xx___x_x_x_x_xx = true,
 				__xxxxxx____xx_x_x_x__x_ = true,
@@ -101,50 +101,50 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_timelineOverlayLeft = new HBox
 			{
 				Spacing = 0.0,
-				BackgroundColor = _x_xx___xxx__x_xxx_xx__x._x_xxxx__xxx_x_______
+				BackgroundColor = GuiColors._x_xxxx__xxx_x_______
 			};
 			AddChild(_timelineOverlayLeft);
 			__xxxxxx_x__xxxx_xx___xx button = CreateButton(DecodeString("ÓæðÞÑËØÖ\u0091\u0082¨§°\u0096\u0086\u0080Ù·kls~Q\u0007d^S  :4\u0004F;\u0019\u0019åò¼éÎÀ", "[Ròæ¹Y"), DecodeString("PuLENXYj\u001F;4\u0005\u000B\u0007\u001B\u0019\u00ADÙòêðÊÁàÔ\u008C¦§", "3\u0093B\n\u0013IïÒ¤ì¯ß"));
 			_timelineOverlayLeft.PackStart(button);
 			button.___xx___xx__xxx______x += delegate
 			{
-				__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<_xxx__x_x____xxxxx__xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu._xx__xxx____xxx_x_xx__x_<_xxx__x_x____xxxxx__xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
 			};
 			button = CreateButton(DecodeString("sFP~1+86q\"\u0008\u0007\u0010öæà¹×ÈÍÔß²æ\u009B¿°\u0081\u0087\u009B\u0097d&Mw~O\u0005BW'", "á/ªk;8U}º\u0006\u0016"), DecodeString("", "¶<\u0082k\u008B~"));
 			_timelineOverlayLeft.PackStart(button);
 			button.___xx___xx__xxx______x += delegate
 			{
-				__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<_x__x_xx_xxx_x___xxx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu._xx__xxx____xxx_x_xx__x_<_x__x_xx_xxx_x___xxx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
 			};
 			button = CreateButton(DecodeString("o*,\u0012%?\u000C\u0002]>äûäâòÔ\u0085ûÔ¡\u00A0«¦ò·\u0083\u009C\u009Dln`p2eECO^4)z+\u000C\u000E", "ßW>ÅÉØ¯³2\u008Ee\t5\"\u00925ßEû"), DecodeString("", ""));
 			_timelineOverlayLeft.PackStart(button);
 			button.___xx___xx__xxx______x += delegate
 			{
-				__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<___x___x__xx_xx__x_xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu._xx__xxx____xxx_x_xx__x_<___x___x__xx_xx__x_xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
 			};
 			button = CreateButton(DecodeString("ÂõÁéÀØ©©à\u0091¹\u0090\u0081\u0085\u0097p)Gx}DOB\u0016k/ 17\u000B\u0007\u0015Y:äõ½êÏÏ", ""), DecodeString("", "\u0086ÄG/í\u009B"));
 			_timelineOverlayLeft.PackStart(button);
 			button.___xx___xx__xxx______x += delegate
 			{
-				__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<_xx_x_xx__x____x__x_xx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu._xx__xxx____xxx_x_xx__x_<_xx_x_xx__x____x__x_xx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
 			};
 			button = CreateButton(DecodeString("ê\u00AD©\u0091¨\u0080\u0081\u0081Ø¹`\u007FxnNX\u0001\u007FP%,7*N3\u0007\u0018\u0019ïãÿý±ñÈÑÐì¹¾°", "ÆFÀð¦{ôç@"), DecodeString(":ïêãôòÇ\u0084åÑÒ£¡½µ\u0087Ç§\u0092\u009Bm[}~U", "£!\u008F%ý"));
 			_timelineOverlayLeft.PackStart(button);
 			button.___xx___xx__xxx______x += delegate
 			{
-				__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<___x___x_x_x__x__x___xxx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu._xx__xxx____xxx_x_xx__x_<___x___x_x_x__x__x___xxx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
 			};
 			button = CreateButton(DecodeString("", "»Ô`ªÓ÷Q\u0011="), DecodeString("H}tMF@Q\u0012\u0017#<=3\u000F\u0003\u0011UÏæþãöóÅÖÍ", "p¶Ù\n\u0004u¨õ"));
 			_timelineOverlayLeft.PackStart(button);
 			button.___xx___xx__xxx______x += delegate
 			{
-				__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<___xx_x_______xxx_xxxx__>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu._xx__xxx____xxx_x_xx__x_<___xx_x_______xxx_xxxx__>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
 			};
 			button = CreateButton(DecodeString("`S'\u000B\"67\u000BB7\u001Fòãûùí\u008AâßØ§¢½û\u0088\u008A\u0087\u0094\u0094iik;EFKC\u0016O(*", "\u000F\u001FBÃÏï¼('æª"), DecodeString("æÃÞ×\u00A0¦«ø\u0089\u008D\u0086\u0097\u0095hfj8DAJ@o)\"9", "ÀÄí2\u0019\u0097\u00A0¹Q"));
 			_timelineOverlayLeft.PackStart(button);
 			button.___xx___xx__xxx______x += delegate
 			{
-				__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<___xx_xx__x_x_x_xxx___>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu._xx__xxx____xxx_x_xx__x_<___xx_xx__x_x_x_xxx___>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
 			};
 			if (_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.Where((___x____xxxx_x_xxx____xx item) => item._x__x_xx__xxx_x_xx__x___ == _x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x).SingleOrDefault() != null)
 			{
@@ -152,7 +152,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				_timelineOverlayLeft.PackStart(menuButton);
 				menuButton.___xx___xx__xxx______x += delegate
 				{
-					Menu? menu = __x____x_xxxx____xx__x._x_xx_xx______x_x_x__x_x(menuButton);
+					Menu? menu = MainMenu._x_xx_xx______x_x_x__x_x(menuButton);
 					if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
 					{
 						menuButton.__x___xx_xxxxxx_xx_xxx = true;
@@ -225,7 +225,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					}
 					if (!invalidate && (currentEvent.CalendarEvent != null || created))
 					{
-						__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<__xx_xx__xxx_x_xx_xx_x_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
+						MainMenu._xx__xxx____xxx_x_xx__x_<__xx_xx__xxx_x_xx_xx_x_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
 					}
 				}
 			}
@@ -235,7 +235,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			if (eventId.HasValue)
 			{
-				__x____x_xxxx____xx__x.__x_xx__xxx__xxxx____x__(this, x, y);
+				MainMenu.__x_xx__xxx__xxxx____x__(this, x, y);
 			}
 		}
 

@@ -9,11 +9,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
     public class ViewHost : Widget
     {
-        private _x____x__xxxxxxx_xx__ view;
+        private TabItem view;
 
-        public _x____x__xxxxxxx_xx__ View => view;
+        public TabItem View => view;
 
-        public ViewHost(_x____x__xxxxxxx_xx__ view)
+        public ViewHost(TabItem view)
         {
             this.view = view;
         }

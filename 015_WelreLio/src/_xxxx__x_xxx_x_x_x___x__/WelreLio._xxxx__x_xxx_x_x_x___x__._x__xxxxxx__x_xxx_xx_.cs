@@ -116,7 +116,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						___xxxx_xxxxx___xxxxxx_();
 						return;
 					case HitArea.SecondaryButton:
-						__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__.TitleBarSecondaryCommand>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
+						MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__.TitleBarSecondaryCommand>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
 						return;
 					case HitArea.CommandButton:
 						break;
@@ -198,7 +198,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		public void _xxx__x______xx______x()
 		{
 			___________x_xxxxx_xx_x command = new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx);
-			__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.ShowSystemMenuCommand>()._xx____x___x___xxxx(command);
+			MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.ShowSystemMenuCommand>()._xx____x___x___xxxx(command);
 		}
 
 		public void ___xxxx_xxxxx___xxxxxx_()
@@ -254,7 +254,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		private void HandleMouseMoved(object sender, MouseMovedEventArgs e)
 		{
 			SecondaryHovered = IsOverSecondary(e.X, e.Y);
-			CommandHovered = IsOverCommand(e.X, e.Y) && __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.ShowSystemMenuCommand>()._xxx____xxx__x_xxx_xxxx_(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+			CommandHovered = IsOverCommand(e.X, e.Y) && MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.ShowSystemMenuCommand>()._xxx____xxx__x_xxx_xxxx_(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
 			mouseInside = true;
 		}
 
@@ -266,13 +266,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			if (____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
 			{
 				ctx.Rectangle(bounds);
-				ctx.SetColor(_x_xx___xxx__x_xxx_xx__x.__xxxx_x_xx__xxxx_____xx);
+				ctx.SetColor(GuiColors.__xxxx_x_xx__xxxx_____xx);
 				ctx.Fill();
 			}
 			if (____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
 			{
 				AddTopRoundedRectangle(ctx, headerRect, 5.0);
-				ctx.SetColor(_x_xx___xxx__x_xxx_xx__x.__xxxx_x_xx__xxxx_____xx);
+				ctx.SetColor(GuiColors.__xxxx_x_xx__xxxx_____xx);
 				ctx.Fill();
 			}
 			if (!IsSecondaryHidden)
@@ -295,7 +295,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				}
 			}
 			ctx.Rectangle(AvatarLeft - 0.5, AvatarTop - 0.5, 31.0, 31.0);
-			ctx.SetColor(_x_xx___xxx__x_xxx_xx__x.__xx_____xx_xx__x___xx_x);
+			ctx.SetColor(GuiColors.__xx_____xx_xx__x___xx_x);
 			ctx.Stroke();
 			ctx.DrawImage(image, AvatarLeft, AvatarTop, 1.0);
 			ctx.DrawImage(commandHovered ? commandHoverImage : commandImage, CommandLeft, CommandTop, 1.0);

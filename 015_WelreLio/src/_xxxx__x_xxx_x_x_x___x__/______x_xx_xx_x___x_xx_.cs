@@ -65,10 +65,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             ClosePopup();
 
-            var width = _xxxxxx_xxxx___xxx____x.HasValue ? 165 : _______x_xx__x__________._xxx___x_xx___xx_x_xx__x;
+            var width = _xxxxxx_xxxx___xxx____x.HasValue ? 165 : DesktopConstants._xxx___x_xx___xx_x_xx__x;
             _popup = new _x_____xxxx_xxxx______xx(entry, width, 150) {
-                BackgroundColor = _x_xx___xxx__x_xxx_xx__x.___xxx_x_xxxxxx__xx_x_xx,
-                _x__x___x_____x__x_xxx_ = _x_xx___xxx__x_xxx_xx__x._xxx__x__xx__xxx____xx__
+                BackgroundColor = GuiColors.___xxx_x_xxxxxx__xx_x_xx,
+                _x__x___x_____x__x_xxx_ = GuiColors._xxx__x__xx__xxx____xx__
             };
 
             var bounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(entry);

@@ -75,7 +75,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             userIdLabel.ButtonReleased += (sender, args) =>
             {
-                __x____x_xxxx____xx__x._xx_xxx__x_xxx_____xxxxx(userIdLabel);
+                MainMenu._xx_xxx__x_xxx_____xxxxx(userIdLabel);
             };
 
             AddRow(Decode("OerysoI", ""),
@@ -91,7 +91,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             if (entry._xx__xxxx_x_xxxxxxxxxxx != DateTime.MinValue)
             {
-                dateText = _____x__x__x__xxx_______._x_x_x_______x____x__xx._xxxx_x__x__x_xxxx_x_x_(entry._xx__xxxx_x_xxxxxxxxxxx.ToLocalTime(), true);
+                dateText = _____x__x__x__xxx_______.UrlParser._xxxx_x__x__x_xxxx_x_x_(entry._xx__xxxx_x_xxxxxxxxxxx.ToLocalTime(), true);
 
             }
             else
@@ -220,12 +220,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     Int64 number;
                     if (value is _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int> intValue)
                     {
-                        hasValue = ((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>>)intValue)._x__x_xx_xxx__xx____x__();
+                        hasValue = ((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<int>>)intValue)._x__x_xx_xxx__xx____x__();
                         number = intValue.Item;
                     }
                     else if (value is _____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<long> longValue)
                     {
-                        hasValue = ((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<long>>)longValue)._x__x_xx_xxx__xx____x__();
+                        hasValue = ((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx_xxxx_x_x_x_x_x_x<long>>)longValue)._x__x_xx_xxx__xx____x__();
                         number = longValue.Item;
                     }
                     else

@@ -123,7 +123,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private void __x_xx__xxxx__xx_____xxx()
         {
-            BackgroundColor = _x_xx___xxx__x_xxx_xx__x._____xx_____x_xxx_______;
+            BackgroundColor = GuiColors._____xx_____x_xxx_______;
             ____xxx_xx__xxx__xx_xxx = new Xwt.HBox() { Spacing = 0 };
             _x_xx_xx_xxxx_x___xxx_x = new __xxxxxx_x__xxxx_xx___xx(__xxx_x__xx__xxxx___x_xx("ÚýùáØÐÑÑè\u0089±¨\u0089\u009D\u009F\u0087ÐO`u|GZ\u001EcQ* 1;\u0013F!\u0017\u000BíìóíÅ\u0089ïÖÈª¼°¬º²\u0094\u0084\u009E-z\u007F\u007F", ""), null) {
                 VerticalPlacement = Xwt.WidgetPlacement.Center,
@@ -176,7 +176,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
 
             __x_xx_____xx_x_xx____.___xx___xx__xxx______x += (_xxx_xxxxxx__xxxxx__xx__, _xxxx_xx_x__xxxx__xxxx_) =>
-                {  Xwt.Menu __x_x___x___x_xxx_x = __x____x_xxxx____xx__x.__x_x___x____xx_x___x_xx(__x_xx_____xx_x_xx____);
+                {  Xwt.Menu __x_x___x___x_xxx_x = MainMenu.__x_x___x____xx_x___x_xx(__x_xx_____xx_x_xx____);
                   if( WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_) {
                         __x_xx_____xx_x_xx____.__x___xx_xxxxxx_xx_xxx = true;
                         __x_x___x___x_xxx_x.Closed += (_x_xxx___xxx_xx_x_x_xxx, _xxx___x_x__x__xxx__x__) => {
@@ -202,7 +202,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             ____x_x___xxxx___x__x_x_.____xx__x__xxx__x_xx_xx_ += (_xxx_xxxxxx__xxxxx__xx__, _xxxx_xx_x__xxxx__xxxx_) => {
                 __xxxx_xx__xx_x_xxx_x = ____x_x___xxxx___x__x_x_._x___x____x_xx__xx_xxx_x.__x_x__xx_xx_xx_x_xx___;
 
-                __x____x_xxxx____xx__x._x___x___xxx___x__xxx_x_(this);
+                MainMenu._x___x___xxx___x__xxx_x_(this);
              
             };
             ____x_x___xxxx___x__x_x_._x_x__xx_x_xxx_x_xx_x__ += (_xxx_xxxxxx__xxxxx__xx__, _xxxx_xx_x__xxxx__xxxx_) => {
@@ -247,9 +247,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             _____xxxx___x__x__xxx_xx -= _xxx_xxx______xxxxx__.__xx___x_xxxxxx___x_xxx_;
 
-            List<Xwt.MenuItem> list = __x____x_xxxx____xx__x.__x_xxxx__x__xx___x___(__xx______xxx____xx__xx, ____x_x___xxxx___x__x_x_);
+            List<Xwt.MenuItem> list = MainMenu.__x_xxxx__x__xx___x___(__xx______xxx____xx__xx, ____x_x___xxxx___x__x_x_);
 
-            __x____x_xxxx____xx__x._x_x___x____xxxxx__xx_x_(_____xxxxxxxxxx_x_x_xx_.Parent, _xxx_x_x_xx___x____x___, _____xxxx___x__x__xxx_xx, list);
+            MainMenu._x_x___x____xxxxx__xx_x_(_____xxxxxxxxxx_x_x_xx_.Parent, _xxx_x_x_xx___x____x___, _____xxxx___x__x__xxx_xx, list);
 
         }
 
@@ -274,11 +274,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             Ixlerio.______x_xx____xxx_xx_x_._xxx_xxx__xx___x__xxxx printer = Ixlerio.______x_xx____xxx_xx_x_._xxx_xxx__xx___x__xxxx._xx_xxxxx__x_x__x__x__(__x_xx___x__xxx____xx__._x__xxxx___x__x_xx__x_x);
             printer._x_x__x_x_x_xx_xxxxxx___ = ____x_x___xxxx___x__x_x_._x_x__x_x_x_xx_xxxxxx___;
             printer.____xx______x_x_xx___x_x(____x_x___xxxx___x__x_x_.__x__x___x______xx_x, __x__x_____x____xxxx_xx_);
-            WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ _xx__x__xx____x_x___xx_x = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xxx_x__xx__xxxx___x_xx("", "±fOêwZ"), 0, false), __x__x_x__x__xxx_xxxxxxx.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Running, WelreLio._____x__x__x__xxx_______._xxx_______x______x___x.Export);
+            WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ _xx__x__xx____x_x___xx_x = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xxx_x__xx__xxxx___x_xx("", "±fOêwZ"), 0, false), __x__x_x__x__xxx_xxxxxxx.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Running, WelreLio._____x__x__x__xxx_______.NotificationPriority.Export);
 
             _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(_xx__x__xx____x_x___xx_x);
 
-            printer.__x__xx_x__xx_xx__x____(__xxx_xx__xx___xxx__x__, _xxxx_x__xxx_____xx_x_x_, _______x_xx__x__________.__xx_xx__x_________xxxx_, 612, 792, 75, false, (page, fraction) =>
+            printer.__x__xx_x__xx_xx__x____(__xxx_xx__xx___xxx__x__, _xxxx_x__xxx_____xx_x_x_, DesktopConstants.__xx_xx__x_________xxxx_, 612, 792, 75, false, (page, fraction) =>
             {
                 _xx__x__xx____x_x___xx_x.__xxxx___x_x__xx_____x_x = (int)(fraction * 100f);
                 _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(_xx__x__xx____x_x___xx_x);

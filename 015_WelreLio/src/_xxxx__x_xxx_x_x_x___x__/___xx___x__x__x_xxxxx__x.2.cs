@@ -4,7 +4,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 	{
 		void _xx___x_x__x_____xx____x ()
 		{
-			this.BackgroundColor = _x_xx___xxx__x_xxx_xx__x._____xx_____x_xxx_______;
+			this.BackgroundColor = GuiColors._____xx_____x_xxx_______;
 
 			Spacing = 2;
 			var boxMain = new Xwt.HBox
@@ -383,7 +383,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			__x__x___x___x__xx__xxx_.___xx___xx__xxx______x += 
 				(sender, e) =>
 			{
-				var menu = __x____x_xxxx____xx__x._xxx_x_x_x_____x_x_x_ ( __x__x___x___x__xx__xxx_ );
+				var menu = MainMenu._xxx_x_x_x_____x_x_x_ ( __x__x___x___x__xx__xxx_ );
 				if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
 				{
 					__x__x___x___x__xx__xxx_.__x___xx_xxxxxx_xx_xxx = true;
@@ -448,7 +448,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				};
 				smallMessagePanel.PackStart (labelNotSupported);
 
-				var button = new  __xx_x____x__x___xxx_xx ( 
+				var button = new  TabsDropDownButton ( 
 					_x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx (
 					__x____x_xxx___x__xxx__ ( "³\u0086\u0090¾vj{w\u000EcKFW7%!v\u0016\u000B\u000C\u0013\u001Eñ§Àåñ\u008BÜÝÝ", "©\u0089&\u008E" )
 					), Xwt.ButtonStyle.Flat){

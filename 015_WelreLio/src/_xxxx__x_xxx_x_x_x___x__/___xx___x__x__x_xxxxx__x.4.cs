@@ -50,7 +50,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                 menuButton.___xx___xx__xxx______x += (sender, e) =>
                 {
-                    var menu = __x____x_xxxx____xx__x.__x___xx__xxxx__xxx_x(menuButton);
+                    var menu = MainMenu.__x___xx__xxxx__xxx_x(menuButton);
                     if (____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
                     {
                         menuButton.__x___xx_xxxxxx_xx_xxx = true;

@@ -143,8 +143,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					break;
 			}
 
-			_toolbar = new _xx__xxx_x_xxx_xx_xxxx__(__x____x_xxxx____xx__x._x_____xx__x____xxx__x, null, 34)
-				{ BackgroundColor = _x_xx___xxx__x_xxx_xx__x.___xx___xxx_xxxxx__xx_x };
+			_toolbar = new _xx__xxx_x_xxx_xx_xxxx__(MainMenu._x_____xx__x____xxx__x, null, 34)
+				{ BackgroundColor = GuiColors.___xx___xxx_xxxxx__xx_x };
 			BuildSearchBar();
 			_progressBar = new ProgressBar();
 			_statusLabel = new Label { Margin = 5 };
@@ -155,7 +155,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			PackStart(_statusLabel);
 			PackStart(_viewerWidget, true, true);
 			IsStatusVisible = false;
-			BackgroundColor = _x_xx___xxx__x_xxx_xx__x._xx__xxx_x_x_xxx___x_xx;
+			BackgroundColor = GuiColors._xx__xxx_x_x_xxx___x_xx;
 
 			Spacing = 0;
 		}
@@ -222,7 +222,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_searchBar.HeightRequest = ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 30 : 25;
 			_searchBar.MarginBottom = 1;
 
-			_searchBar.BackgroundColor = _x_xx___xxx__x_xxx_xx__x.___xx___xxx_xxxxx__xx_x;
+			_searchBar.BackgroundColor = GuiColors.___xx___xxx_xxxxx__xx_x;
 		}
 
 		public void _xx_xxxx_xxx_xx_x_xxxx_(string searchText)

@@ -288,7 +288,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                 var warningLabel = new ______x_x_xxx______x__x(daysText)
                 {
-                    TextColor = _x_xx___xxx__x_xxx_xx__x.___x__xx_x_x___x_xx__x__
+                    TextColor = GuiColors.___x__xx_x_x___x_xx__x__
                 };
                 warningLabel.Font =
                     warningLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold).WithSize(fontSize);

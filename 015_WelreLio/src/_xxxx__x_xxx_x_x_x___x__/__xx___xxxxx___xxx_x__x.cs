@@ -319,7 +319,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 };
                 _signInBox.PackStart(label);
                 var signInButton =
-                    new __xx_x____x__x___xxx_xx(_x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(Unscramble("\u0096¡µ\u0095¬\u0084\u0085\u009DÔFlc|jJ\\\u001Ds,)(3.J;\0\u0016®÷àò", "")), ButtonStyle.Flat)
+                    new TabsDropDownButton(_x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(Unscramble("\u0096¡µ\u0095¬\u0084\u0085\u009DÔFlc|jJ\\\u001Ds,)(3.J;\0\u0016®÷àò", "")), ButtonStyle.Flat)
                         { ExpandVertical = false };
                 signInButton.___xx___xx__xxx______x += delegate(object sender, EventArgs e)
                 {

@@ -72,7 +72,7 @@ return (_x_xxxx_x__xxxxx__x_x_x.___xxxx__xx____x____xxx);
 }
 }
 
-public static _____x__x_x_xx_x_x_x__xx _x_x_xx__xxxxxxxxxxxxx_x
+public static DialogView _x_x_xx__xxxxxxxxxxxxx_x
 {
 get
 {
@@ -118,15 +118,15 @@ public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xx
 {
 get
 {
-__xxx__x_xx___x__x__xxx_ item = __xxx__x_xx___x__x__xxx_._xxxx_x__x_x_xx_xx__xx_x().Where(candidate => candidate is _xx_x____xxxx____xxx__x || candidate is _xxx__xx___x_x___x__xx).SingleOrDefault();
-if (item is _xxx__xx___x_x___x__xx)
+__xxx__x_xx___x__x__xxx_ item = __xxx__x_xx___x__x__xxx_._xxxx_x__x_x_xx_xx__xx_x().Where(candidate => candidate is NoteWindow || candidate is ReportWindow).SingleOrDefault();
+if (item is ReportWindow)
 {
-return ((item as _xxx__xx___x_x___x__xx).__x__xx___x____xx__xxx__);
+return ((item as ReportWindow).__x__xx___x____xx__xxx__);
 }
 else
-if (item is _xx_x____xxxx____xxx__x)
+if (item is NoteWindow)
 {
-return ((item as _xx_x____xxxx____xxx__x)._x_xxxxx_xxxxx_xxx_x___x);
+return ((item as NoteWindow)._x_xxxxx_xxxxx_xxx_x___x);
 }
 else
 if (___x_xx__x_xx_xxx__x_ != null)
@@ -228,9 +228,9 @@ __x__xx_x_xx_xxxxxx_xxx(brain, null, _x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx__
 
 public void _____xx__x_xx_x_x___xxx_(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain)
 {
-if (brain.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx.__xxx_xxx__xxx______xx)
+if (brain.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability.__xxx_xxx__xxx______xx)
 {
-WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._xxx_xx___x_x__x__x._xxxxxx_x_______x_xxx__x(brain);
+WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.PendingBrainOpener._xxxxxx_x_______x_xxx__x(brain);
 return;
 }
 if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx == null)
@@ -238,10 +238,10 @@ if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx == null)
 return;
 }
 ActiveBrainView?._xxx__x__xxx_xxx_x_____(brain);
-____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+WindowSession._xx__x__xx_xx_x__x_xxxx_();
 }
 
-private static ___x__x__xxx_x__xxx_x___ CurrentBrainView
+private static TabContent CurrentBrainView
 {
 get
 {
@@ -253,15 +253,15 @@ return (_x_xxxx_x__xxxxx__x_x_x.ActiveBrainView);
 }
 }
 
-private ___x__x__xxx_x__xxx_x___ ActiveBrainView
+private TabContent ActiveBrainView
 {
 get
 {
-return (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___);
+return (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as TabContent);
 }
 }
 
-public _____x__x_x_xx_x_x_x__xx _x__xx_xxx___x__xx_xx_xx
+public DialogView _x__xx_xxx___x__xx_xx_xx
 {
 get
 {
@@ -360,7 +360,7 @@ return false;
 }
 }
 isFullScreen = value;
-__x____x_xxxx____xx__x.____xxx__xx__xx_x_x__(this);
+MainMenu.____xxx__xx__xx_x_x__(this);
 if (___x___xxxxxx_x_xxx_xx__ != null)
 {
 ___x___xxxxxx_x_xxx_xx__.______x_____x_x__x_x_xx();
@@ -385,7 +385,7 @@ __x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, false)
 };
 ____x__xx_x__x__x__x__xx._x__xx_x_xx___x__x___xxx += (sender, e) =>
 {
-((___x__x__xxx_x__xxx_x___) e._______x_x_x__x_x_xx_x_._____xxxxxx___xx_xxx__).__x_x__x_xx_x___x___x();
+((TabContent) e._______x_x_x__x_x_xx_x_._____xxxxxx___xx_xxx__).__x_x__x_xx_x___x___x();
 };
 allWindows.Add(this);
 isFirstWindow = false;
@@ -439,7 +439,7 @@ window.__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x,
 return (window);
 }
 
-public static __xx_x__xx____x___x_____ ___x_x__x_x_xxx_xx__x_x(_x____x__xxxxxxx_xx__ tab)
+public static __xx_x__xx____x___x_____ ___x_x__x_x_xxx_xx__x_x(TabItem tab)
 {
 var window = new __xx_x__xx____x___x_____(null);
 if (!window.isUpdating)
@@ -537,7 +537,7 @@ return false;
 }
 if (!_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_xx_x___xx___x__x__.Contains(brainId))
 {
-var dialog = new __x_x__x__xxx__x____xxx(brainId, minVersionText);
+var dialog = new UpgradeRequiredDialog(brainId, minVersionText);
 return dialog._x__xxxxx_xx_xxxx___(_x_xxxx_x__xxxxx__x_x_x) == WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "»\u008Aõ%IðK"), 0, false);
 }
 return true;
@@ -586,7 +586,7 @@ if (!___xx__x_x_x_x_x___xx_x(tabSettings.____x_xx_xxxx__x_x_____x._x_x_xxxx__xxx
 __x__xx_x_xx_xxxxxx_xxx(tabSettings.UserId, false);
 continue;
 }
-___x__x__xxx_x__xxx_x___ view = (___x__x__xxx_x__xxx_x___) __x__xx_x_xx_xxxxxx_xxx(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true)._____xxxxxx___xx_xxx__;
+TabContent view = (TabContent) __x__xx_x_xx_xxxxxx_xxx(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true)._____xxxxxx___xx_xxx__;
 WelreLio.BrainView brainView = view._xxx________x__x_xx__x;
 WelreLio.Core.Brain brain = brainView.__xx__xxxx__x_x_x__x__;
 brainView.__xx_xx_xxxx__xx___xxx__.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
@@ -651,7 +651,7 @@ __x__xx_x_xx_xxxxxx_xxx(tabSettings.UserId, false);
 }
 else
 {
-___x__x__xxx_x__xxx_x___ view = (___x__x__xxx_x__xxx_x___) __x__xx_x_xx_xxxxxx_xxx(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true)._____xxxxxx___xx_xxx__;
+TabContent view = (TabContent) __x__xx_x_xx_xxxxxx_xxx(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true)._____xxxxxx___xx_xxx__;
 WelreLio.BrainView brainView = view._xxx________x__x_xx__x;
 WelreLio.Core.Brain brain = brainView.__xx__xxxx__x_x_x__x__;
 brainView.__xx_xx_xxxx__xx___xxx__.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
@@ -695,7 +695,7 @@ if (tabSettings.SelectedThoughtIds != null && tabSettings.SelectedThoughtIds.Cou
 {
 brain._x__xx__x__x__x_xxxx___.________________xx______(tabSettings.SelectedThoughtIds, false, true);
 }}
-____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+WindowSession._xx__x__xx_xx_x__x_xxxx_();
 }
 
 protected override void OnBecomeKey()
@@ -708,7 +708,7 @@ public static void __x__xxxxxxxxx_____x_xx_()
 if (_x_xxxx_x__xxxxx__x_x_x != null && _x_xxxx_x__xxxxx__x_x_x.___xxxx__xx____x____xxx != null)
 {
 _x_xxxx_x__xxxxx__x_x_x.___xxxx__xx____x____xxx._x______xxx___xx__x_x___();
-}_xxxxxxxx_x_x___x_xx_xx_.__x_x_xx__x_xx__xxxx?._xxx_x_x___xxx_x___xx_xx();
+}EmbeddedHost.__x_x_xx__x_xx__xxxx?._xxx_x_x___xxx_x___xx_xx();
 }
 
 public bool __xx____x_xx_xxx_xx__x
@@ -724,9 +724,9 @@ protected override void OnBecomeMain()
 _x_xxxx_x__xxxxx__x_x_x = this;
 if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx != null)
 {
-_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___).__x___xx__x_xxxx____xx;
+_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as TabContent).__x___xx__x_xxxx____xx;
 }
-__x____x_xxxx____xx__x.____xxx__xx__xx_x_x__(this);
+MainMenu.____xxx__xx__xx_x_x__(this);
 titleBar.QueueDraw();
 foreach (__xx_x__xx____x___x_____ win in allWindows)
 {
@@ -753,36 +753,36 @@ return;
 openedUserIds.Add(userId);
 }
 
-public _x____x__xxxxxxx_xx__ __x__xx_x_xx_xxxxxx_xxx(System.Guid userId, bool isDefault = false)
+public TabItem __x__xx_x_xx_xxxxxx_xxx(System.Guid userId, bool isDefault = false)
 {
 _x__xx_____x__x_xxx__xxx(userId);
 SaveActiveView();
-var root = new ___x__x__xxx_x__xxx_x___(userId, true, isDefault);
-_x____x__xxxxxxx_xx__ tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "*\u0014ë9"), 0, false), root, ((WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx) (-1)));
+var root = new TabContent(userId, true, isDefault);
+TabItem tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "*\u0014ë9"), 0, false), root, ((WelreLio._xx_x_____x___x.BrainAvailability) (-1)));
 ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
 root.____x__xxx__x__xxx__();
-____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+WindowSession._xx__x__xx_xx_x__x_xxxx_();
 return (tab);
 }
 
-public _x____x__xxxxxxx_xx__ _x___xxxxx___x__x(System.Guid userId)
+public TabItem _x___xxxxx___x__x(System.Guid userId)
 {
 _x__xx_____x__x_xxx__xxx(userId);
 SaveActiveView();
-var view = new ___x__x__xxx_x__xxx_x___(userId, false, false);
+var view = new TabContent(userId, false, false);
 view.___xxxxxxx__xxxxxxx_x_x(userId);
-_x____x__xxxxxxx_xx__ tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "§\u001Au«Î"), 0, false), view, ((WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx) (-1)));
+TabItem tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "§\u001Au«Î"), 0, false), view, ((WelreLio._xx_x_____x___x.BrainAvailability) (-1)));
 ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
 view.____x__xxx__x__xxx__();
-____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+WindowSession._xx__x__xx_xx_x__x_xxxx_();
 return (tab);
 }
 
-public _x____x__xxxxxxx_xx__ __x__xx_x_xx_xxxxxx_xxx(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, WelreLio.Client.Plex.PlexPersistentUserState userState, System.Guid userId, bool activate = true)
+public TabItem __x__xx_x_xx_xxxxxx_xxx(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, WelreLio.Client.Plex.PlexPersistentUserState userState, System.Guid userId, bool activate = true)
 {
 _x__xx_____x__x_xxx__xxx(userId);
 SaveActiveView();
-var view = new ___x__x__xxx_x__xxx_x___(userId, false, false);
+var view = new TabContent(userId, false, false);
 var tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x("", view, brain.____xxxx_x_xx__xx___x_x);
 if (activate)
 {
@@ -796,8 +796,8 @@ ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = previous;
 }view.__xx_x_xx___xx_xx___x(brain, userState);
 view._xxxxxxxx_xx_xxxxx_xx();
 view.____x__xxx__x__xxx__();
-__x____x_xxxx____xx__x.____xxx__xx__xx_x_x__(view.ParentWindow as __xx_x__xx____x___x_____);
-____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+MainMenu.____xxx__xx__xx_x_x__(view.ParentWindow as __xx_x__xx____x___x_____);
+WindowSession._xx__x__xx_xx_x__x_xxxx_();
 return (tab);
 }
 
@@ -809,7 +809,7 @@ ___x___xxxxxx_x_xxx_xx__.__xx_xxx____x_xx_x_x__x_.___x__x_x__x_x_xxxxx___();
 }
 }
 
-public void ___x__x____xx______x___(_x____x__xxxxxxx_xx__ tab)
+public void ___x__x____xx______x___(TabItem tab)
 {
 ____x__xx_x__x__x__x__xx._xxxxx_xx_xx_x_xx__(tab);
 ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
@@ -825,7 +825,7 @@ if (allWindows.Contains(this))
 
 public void _x_x___x_xxxx__xx_x_x()
 {
-foreach (var tab in new List<_x____x__xxxxxxx_xx__>(____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_))
+foreach (var tab in new List<TabItem>(____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_))
 {
 var keptTab = _x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
 if (_x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx)
@@ -860,19 +860,19 @@ if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_x
 && ____x__xx_x__x__x__x__xx != null
 && ____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx != 0)
 {
-____xxx__x_xx_x__x__x___.___x___x_xxxxxxx_xxx___();
+WindowSession.___x___x_xxxxxxx_xxx___();
 }
 else
 {
-____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+WindowSession._xx__x__xx_xx_x__x_xxxx_();
 }
 if (____x__xx_x__x__x__x__xx != null)
 {
 foreach (var tab in ____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
 {
-((___x__x__xxx_x__xxx_x___) tab._____xxxxxx___xx_xxx__).__x_x__x_xx_x___x___x();
+((TabContent) tab._____xxxxxx___xx_xxx__).__x_x__x_xx_x___x___x();
 }}
-__x____x_xxxx____xx__x.____xxx__xx__xx_x_x__(this);
+MainMenu.____xxx__xx__xx_x_x__(this);
 allWindows.Remove(this);
 if (allWindows.Count == 0)
 {
@@ -887,7 +887,7 @@ if (_x_xxxx_x__xxxxx__x_x_x == this)
 {
 _x_xxxx_x__xxxxx__x_x_x = null;
 }
-_x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x._x___xx___xxx_x_xx_x___x>().____xx_xx____xx_xxxxxx_x();
+_x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x.BrainChangeNotifier>().____xx_xx____xx_xxxxxx_x();
 Dispose();
 }
 
@@ -935,7 +935,7 @@ if (windowRect.X != -32000d || windowRect.Y != -32000d)
 {
 _xx_x_x_x__x__x_x_x_xxx_ = windowRect;
 }}
-____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+WindowSession._xx__x__xx_xx_x__x_xxxx_();
 }
 
 public static System.Collections.Generic.Dictionary<Xwt.Rectangle, __xx_x__xx____x___x_____> ____xxx_x___x_x_x___x___()
@@ -961,7 +961,7 @@ return (_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xx___x_x__x___x_xx_x_
 public void __x__x_xx__xxx_xx__x_xxx()
 {
 _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xxxxx_x_x_xxxx__xx__xx(this);
-____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+WindowSession._xx__x__xx_xx_x__x_xxxx_();
 }
 
 public void _x__xx__________x_x_xx_x()
@@ -973,7 +973,7 @@ public static void _x_x_xxx__xxx_x_x_____x_(WelreLio.Core.Brain brain, System.Gu
 {
 try
 {
-var presenter = _xxxxxxxx_x_x___x_xx_xx_.__x_x_xx__x_xx__xxxx;
+var presenter = EmbeddedHost.__x_x_xx__x_xx__xxxx;
 if (presenter != null)
 {
 presenter._____x___x___xx__xxxx__x(brain.__xxx_x______xxx_x_x_x_x(thoughtId).Thought, false);
@@ -988,7 +988,7 @@ if (!handleErrors)
 {
 throw;
 }
-if (brain._xx_x_xx___xx____xxxxx.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx.__xxxxxxx__x_xxxxx_)
+if (brain._xx_x_xx___xx____xxxxx.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability.__xxxxxxx__x_xxxxx_)
 {
 WelreLio.Client.ClientPreSyncStatus share = _x_xx__xx__x_xxx___x_xx_._x__xxx_x__x____x_x__x._x_xxx__x_x_xxxxxx_x__x_(brain._xx_x_xx___xx____xxxxx);
 if (share != null && share.RemoteHasChanges)
@@ -1012,7 +1012,7 @@ public static bool __x_xx___x_xx_xx__x____(string link)
 if (link.StartsWith(WelreLio.Core.Brain._xxxx_x_xx____x__xxxx_xx))
 {
 link = link.Substring(WelreLio.Core.Brain._xxxx_x_xx____x__xxxx_xx.Length);
-return (____x__x__xxx__x_xx_xx_._xxxxxx__xxxxx_xx_xx_x(link));
+return (UrlRouter._xxxxxx__xxxxx_xx_xx_x(link));
 }
 return false;
 }
@@ -1022,9 +1022,9 @@ public static System.Collections.Generic.List<WelreLio.BrainView> __x_xxx_x_xx_x
 var result = new System.Collections.Generic.List<WelreLio.BrainView>();
 foreach (__xx_x__xx____x___x_____ win in _xx_____x__xxxx__xxxx___)
 {
-foreach (_x____x__xxxxxxx_xx__ tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
+foreach (TabItem tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
 {
-var view = tab._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___;
+var view = tab._____xxxxxx___xx_xxx__ as TabContent;
 if (view != null && view._xxx________x__x_xx__x != null)
 {
 if (brainId == System.Guid.Empty || view._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_ == brainId)
@@ -1037,14 +1037,14 @@ result.Add(view._xxx________x__x_xx__x);
 return (result);
 }
 
-public static System.Collections.Generic.List<_____x__x_x_xx_x_x_x__xx> __x_____x_xx___x_xx_xxxx()
+public static System.Collections.Generic.List<DialogView> __x_____x_xx___x_xx_xxxx()
 {
-var result = new System.Collections.Generic.List<_____x__x_x_xx_x_x_x__xx>();
+var result = new System.Collections.Generic.List<DialogView>();
 foreach (__xx_x__xx____x___x_____ win in _xx_____x__xxxx__xxxx___)
 {
-foreach (_x____x__xxxxxxx_xx__ tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
+foreach (TabItem tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
 {
-var view = tab._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___;
+var view = tab._____xxxxxx___xx_xxx__ as TabContent;
 if (view != null && view.__x_x__xx_xxx____xxxxx_x != null)
 {
 result.Add(view.__x_x__xx_xxx____xxxxx_x);
@@ -1064,7 +1064,7 @@ brainView._xxx__xxxxx_xxx___x_x__x._x__xx__x_x__x___xxxx__(force);
 
 public static void ___x___x___xxx__xx__xxx()
 {
-if (__x____x_xxxx____xx__x.__xxx_x__x_x_xx___xxxx__.TotalSeconds > 5)
+if (MainMenu.__xxx_x__x_x_xx___xxxx__.TotalSeconds > 5)
 {
 __x_x__x_x__xx__xx_xx__x(true);
 }
@@ -1072,14 +1072,14 @@ __x_x__x_x__xx__xx_xx__x(true);
 
 public static void ___xxxx___x_______x___(string[] files)
 {
-WelreLio.Core.Brain brain = (_x_xxxx_x__xxxxx__x_x_x?.____x__xx_x__x__x__x__xx?.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___)?._xxx________x__x_xx__x?.__xx__xxxx__x_x_x__x__;
+WelreLio.Core.Brain brain = (_x_xxxx_x__xxxxx__x_x_x?.____x__xx_x__x__x__x__xx?.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as TabContent)?._xxx________x__x_xx__x?.__xx__xxxx__x_x_x__x__;
 if (files.Length == 1)
 {
 string file = files[0];
 string extension = System.IO.Path.GetExtension(file);
 if (extension.Equals(WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._xxx__xx_xxxxx__xxx_x_._xx_x_xx_xxx_x_xxxx__x_x, System.StringComparison.OrdinalIgnoreCase))
 {
-var importDialog = new _x__x___x__xxxx_xxx___(brain);
+var importDialog = new BrainImportDialog(brain);
 importDialog.__xx__x_xx__xxx_____x_(file);
 importDialog._x__xxxxx_xx_xxxx___(_x_xxxx_x__xxxxx__x_x_x);
 return;
@@ -1093,7 +1093,7 @@ return;
 }
 if (brain != null)
 {
-var addDialog = new _xxxx____xx_xxx___xx_(brain, _xxxx____xx_xxx___xx_._xx_x_xxx_x_x_xx_x__x_xx.__xxx_xxx__xxx______xx, null);
+var addDialog = new ImportWizard(brain, ImportWizard._xx_x_xxx_x_x_xx_x__x_xx.__xxx_xxx__xxx______xx, null);
 addDialog._x__xxxxx_xx_xxxx___(_x_xxxx_x__xxxxx__x_x_x);
 return;
 }
@@ -1114,10 +1114,10 @@ if (!userId.HasValue || userId.Value == WelreLio._xx_x_____x___x._xxx__x_x__xx_x
 _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÜòÁÅÉ\u0096ñ©\u0098§¾\u0090¨\u0086\u0096\u0097jlvwGlBEQ7", ""), 1, false));
 return;
 }
-if (((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>) _x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_.__x_x_x_x_x____x_xxx_xx_(userId.Value)._____x__x__xx_xxx_xx_xx_(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__.Import, files))._x__x_xx_xxx__xx____x__())
+if (((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>) _x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_.__x_x_x_x_x____x_xxx_xx_(userId.Value)._____x__x__xx_xxx_xx_xx_(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__.Import, files))._x__x_xx_xxx__xx____x__())
 {
 string notice = files.Length > 1 ? WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "09\u0095ç a\u0016\u000C"), new string[]{files.Length.ToString(DecodeString("M:", "T¬è\u0019óV"))}) : WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("üÒ¡¥©ö\u0096\u0092\u0088\u0099ºgnt|KIoFZ+'\u00128&", ""), 0, false);
-_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___x___x__xxxx___x___x_(notice, userId.Value, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Success, WelreLio._____x__x__x__xxx_______._xxx_______x______x___x.Normal));
+_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___x___x__xxxx___x___x_(notice, userId.Value, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Success, WelreLio._____x__x__x__xxx_______.NotificationPriority.Normal));
 }
 else
 {
@@ -1135,7 +1135,7 @@ return false;
 
 public static void ___xxx_xxxxx_xx__x_x_xx(WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ account)
 {
-var dialog = new __x__x__x__x__x__x___x_(account);
+var dialog = new SignInDialog(account);
 dialog._x__xxxxx_xx_xxxx___(_x_xxxx_x__xxxxx__x_x_x);
 if (dialog.___x_x______x____xx_____ != System.Guid.Empty)
 {
@@ -1147,7 +1147,7 @@ _x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = dialog.___x_x______x____xx___
 public static bool _xxx__xxxx____x_x_x_x_xx(string link)
 {
 System.Guid brainId = default, thoughtId = default;
-WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____ linkKind = WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.__xx_x_x_x____xx__xxxxxx(link, ref brainId, ref thoughtId);
+WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____ linkKind = WelreLio._____x__x__x__xxx_______.UrlParser.__xx_x_x_x____xx__xxxxxx(link, ref brainId, ref thoughtId);
 switch (linkKind)
 {
 case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.Activate:
@@ -1230,7 +1230,7 @@ case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_
 if (____xx__x__x__xx_xx__xxx != null && ___x___xxxxxx_x_xxx_xx__ != null)
 {
 var window = _x_xxxx_x__xxxxx__x_x_x;
-if (_xxxxxxxx_x_x___x_xx_xx_.__x_x_xx__x_xx__xxxx == null)
+if (EmbeddedHost.__x_x_xx__x_xx__xxxx == null)
 {
 window.Present();
 }
@@ -1249,7 +1249,7 @@ unavailableBrain = null;
 if (____xx__x__x__xx_xx__xxx != null && ___x___xxxxxx_x_xxx_xx__ != null && ____xx__x__x__xx_xx__xxx.___x__x_xxxx__x__xxx__x_ == brainId)
 {
 var current = _x_xxxx_x__xxxxx__x_x_x;
-if (_xxxxxxxx_x_x___x_xx_xx_.__x_x_xx__x_xx__xxxx == null)
+if (EmbeddedHost.__x_x_xx__x_xx__xxxx == null)
 {
 current.Present();
 }
@@ -1265,9 +1265,9 @@ return (win);
 }
 foreach (__xx_x__xx____x___x_____ win in _xx_____x__xxxx__xxxx___)
 {
-foreach (_x____x__xxxxxxx_xx__ tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
+foreach (TabItem tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
 {
-var view = tab._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___;
+var view = tab._____xxxxxx___xx_xxx__ as TabContent;
 if (view != null && view._xxx________x__x_xx__x != null && view._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_ == brainId)
 {
 win.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
@@ -1283,7 +1283,7 @@ foreach (System.Guid userId in userIds)
 var brain = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._xx_x_xxx__xx_xxxx__xx_(userId, true, true, true).SingleOrDefault(candidate => candidate.____xxx______x_xx______x == brainId);
 if (brain != null)
 {
-if (brain.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx.__xxx_xxx__xxx______xx)
+if (brain.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability.__xxx_xxx__xxx______xx)
 {
 unavailableBrain = brain;
 return (null);
@@ -1436,7 +1436,7 @@ if (WindowState == Xwt.WindowState.Normal || WindowState == Xwt.WindowState.Maxi
 {
 if (lastReleaseTicks > 0L)
 {
-if (DateTime.UtcNow.Ticks - lastReleaseTicks <= _______x_xx__x__________.__x__xx__xxx__xxxxx_xx && e.Y < _____x___x_xxxxx____xxxx)
+if (DateTime.UtcNow.Ticks - lastReleaseTicks <= DesktopConstants.__x__xx__xxx__xxxxx_xx && e.Y < _____x___x_xxxxx____xxxx)
 {
 __x__xx_x_xx__x_xxxx___();
 }
@@ -1449,18 +1449,18 @@ base.Title = "";
 else
 {
 Content = titleBar;
-base.Title = _______x_xx__x__________.__xx_xx__x_________xxxx_;
+base.Title = DesktopConstants.__xx_xx__x_________xxxx_;
 }}
 
 public void __x__xx_x_xx__x_xxxx___()
 {
 var action = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x___xx_x___x__x_xx__x_();
-if (action == ______xxxx_x_____x__x_x._x___xxx____x_xx_x____)
+if (action == TitleBarDoubleClickAction._x___xxx____x_xx_x____)
 {
 ToggleMaximize();
 }
 else
-if (action == ______xxxx_x_____x__x_x._xxxx_xxx_xx___x_x_xxx)
+if (action == TitleBarDoubleClickAction._xxxx_xxx_xx___x_x_xxx)
 {
 _x__xx__________x_x_xx_x();
 }}

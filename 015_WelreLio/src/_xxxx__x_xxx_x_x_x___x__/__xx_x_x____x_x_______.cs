@@ -9,8 +9,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     {
         private __xx_x__xx____x___x_____ mainWindow;
         private _x_xx__________x_____ tabStrip;
-        private _x____x__xxxxxxx_xx__ currentTab;
-        private _x____x__xxxxxxx_xx__ mainTab = null;
+        private TabItem currentTab;
+        private TabItem mainTab = null;
         private bool tabStripHidden;
 
         // Getters.
@@ -90,14 +90,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         }
 
         // Current gui
-        public _x____x__xxxxxxx_xx__ __xxxxxxx_xxxxxxxxxx 
+        public TabItem __xxxxxxx_xxxxxxxxxx 
         {
             get { return currentTab; }
             set { _x__x_x__xx___xx_x(value); }
         }
 
         // Main gui
-        public _x____x__xxxxxxx_xx__ ________x__x_x_xx__xxx_
+        public TabItem ________x__x_x_xx__xxx_
         {
             get { return mainTab ?? currentTab; }
             set { mainTab = value; }
@@ -105,7 +105,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public bool ___xx__x_xxxxx_xxxx___xx { get; set; } = false;
 
-        public void _xxxxx_xx_xx_x_xx__(_x____x__xxxxxxx_xx__ tab)
+        public void _xxxxx_xx_xx_x_xx__(TabItem tab)
         {
             tabStrip.______x____xxxxx_____x(tab);
 
@@ -115,9 +115,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
         }
 
-        public _x____x__xxxxxxx_xx__ __x_x_x__x___xx_x_xxxx_x(string title, Widget content, WelreLio._xx_x_____x___x._____x_xx_xxxx_xxx_x_xxx kind)
+        public TabItem __x_x_x__x___xx_x_xxxx_x(string title, Widget content, WelreLio._xx_x_____x___x.BrainAvailability kind)
         {
-            var tab = new _x____x__xxxxxxx_xx__(title, tabStrip, content, kind);
+            var tab = new TabItem(title, tabStrip, content, kind);
             
             tabStrip.______x____xxxxx_____x(tab);
             
@@ -137,9 +137,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
         }
 
-        public void ____xx___x_x__xx_x__xxxx(_x____x__xxxxxxx_xx__ tab, bool keepWindowOpen)
+        public void ____xx___x_x__xx_x__xxxx(TabItem tab, bool keepWindowOpen)
         {
-            _x____x__xxxxxxx_xx__ nextTab = null;
+            TabItem nextTab = null;
 
             if (tab.Opacity != 0)
             {
@@ -183,12 +183,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
         }
 
-        private bool IsPrimaryContent(_x____x__xxxxxxx_xx__ tab)
+        private bool IsPrimaryContent(TabItem tab)
         {
-            return ((___x__x__xxx_x__xxx_x___) tab._____xxxxxx___xx_xxx__)._xx__x__xxxx___x_xx_x___;
+            return ((TabContent) tab._____xxxxxx___xx_xxx__)._xx__x__xxxx___x_xx_x___;
         }
 
-        public void _xx_xx___x___x_xxxx_x_xx(_x____x__xxxxxxx_xx__ tab)
+        public void _xx_xx___x___x_xxxx_x_xx(TabItem tab)
         {
             var nextTab = tabStrip._xx_x_xx_xx_x___x_x__x__(tab);
 
@@ -200,7 +200,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
         }
 
-        public void _xx_x__x_xxx___x__(_x____x__xxxxxxx_xx__ tab)
+        public void _xx_x__x_xxx___x__(TabItem tab)
         {
             if (_x__xx_x_xx___x__x___xxx != null)
             {
@@ -210,7 +210,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             ____xx___x_x__xx_x__xxxx(tab, false);
         }
 
-        public void _x__x_x__xx___xx_x(_x____x__xxxxxxx_xx__ tab, bool focus = true)
+        public void _x__x_x__xx___xx_x(TabItem tab, bool focus = true)
         {
             if (currentTab == tab)
             {
@@ -223,7 +223,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 _x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__ = null;
             }
 
-            _x____x__xxxxxxx_xx__ previousTab = null;
+            TabItem previousTab = null;
             if (currentTab != null)
             {
                 previousTab = currentTab;
@@ -237,7 +237,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             currentTab._______x__xx_x__xx_x__xx = true;
             currentTab.___xxxx_x_x______x_xx__.Visible = true;
 
-            ___x__x__xxx_x__xxx_x___ content = currentTab._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___;
+            TabContent content = currentTab._____xxxxxx___xx_xxx__ as TabContent;
 
             var hiddenWidgets = new System.Collections.Generic.List<Widget>();
 
@@ -295,7 +295,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 }
             }
             
-            __x____x_xxxx____xx__x.____xxx__xx__xx_x_x__(ParentWindow as __xx_x__xx____x___x_____);
+            MainMenu.____xxx__xx__xx_x_x__(ParentWindow as __xx_x__xx____x___x_____);
             
             __xxx__x_xx___x__x__xxx_.___xx_xxxx___x__xxxx_x_();
 
@@ -320,13 +320,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             if (previousTab != null)
             {
-                (previousTab._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___)._xxxxxxxx_xx_xxxxx_xx();
+                (previousTab._____xxxxxx___xx_xxx__ as TabContent)._xxxxxxxx_xx_xxxxx_xx();
             }
 
-            ____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+            WindowSession._xx__x__xx_xx_x__x_xxxx_();
         }
 
-        private static void FocusContent(___x__x__xxx_x__xxx_x___ content)
+        private static void FocusContent(TabContent content)
         {
             if (content._xxx________x__x_xx__x != null)
             {

@@ -97,7 +97,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
 
             Width = 400;
             Height = BaseHeight;
-            BackgroundColor = _x_xx___xxx__x_xxx_xx__x._x_xxxxx_xxxxx_x_x_xx___;
+            BackgroundColor = GuiColors._x_xxxxx_xxxxx_x_x_xx___;
 
             var outerBox = new VBox {Margin = 1};
             Content = outerBox;
@@ -114,7 +114,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
 
             _bodyView = new __xxx___xxx____xxx____xx.__xxx__xxx____x____x__x_(_xx_xx_____x_xx_xx_xxxx_.ACTION1, false, true, false);
             _bodyView.__x__x_x__x____x_x__x_x_._xxx_xx__x___x_x_x____x.__xx_xxx__x_xx_xx_xx_x(0, 0, 5, 5);
-            _bodyView.BackgroundColor = _x_xx___xxx__x_xxx_xx__x._x_xxxxx_xxxxx_x_x_xx___;
+            _bodyView.BackgroundColor = GuiColors._x_xxxxx_xxxxx_x_x_xx___;
             _bodyView.MarginLeft = 10;
             _bodyView.MarginBottom = 10;
             innerBox.PackStart(_bodyView);

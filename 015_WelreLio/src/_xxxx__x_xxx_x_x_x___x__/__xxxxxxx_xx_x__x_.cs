@@ -239,8 +239,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						Decode("ãÖ\u00A0\u008e¡»\u0088\u0086Á\u008b\u0088øÏ»Û­\u008b®ÙÅÞ\u00a5æ£Ç", "óS\u0008\u008F'UÓp$") + definition.__x__x___x____xx__x___x_);
                     _x_x_xxx____xxxxxxx_____.___xx___xx__xxx______x += (sender, e) =>
                     {
-                        var menu = __x____x_xxxx____xx__x.__xxx_x__xx_x_xxxx_x_xxx();
-                        __x____x_xxxx____xx__x._xx_xxxx_xx_____xxx_xx_(null, menu, definition.__xx__x__xxx__x___xx____, _x_x_xxx____xxxxxxx_____.ParentWindow as __xx_x__xx____x___x_____, true, true);
+                        var menu = MainMenu.__xxx_x__xx_x_xxxx_x_xxx();
+                        MainMenu._xx_xxxx_xx_____xxx_xx_(null, menu, definition.__xx__x__xxx__x___xx____, _x_x_xxx____xxxxxxx_____.ParentWindow as __xx_x__xx____x___x_____, true, true);
                         _xxx_xx_x___xx__x__xx__.___x__xxx_xxx___xxxx__(menu, _x_x_xxx____xxxxxxx_____);
                     };
                     break;

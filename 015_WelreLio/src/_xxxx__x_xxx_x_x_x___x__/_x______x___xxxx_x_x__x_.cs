@@ -855,7 +855,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                             rect.Width -= 1;
                             rect.Height -= 1;
                             ctx.RoundRectangle(rect, 5);
-                            ctx.SetColor(_x_xx___xxx__x_xxx_xx__x.__xx_xx____xx_xx_xxx___x);
+                            ctx.SetColor(GuiColors.__xx_xx____xx_xx_xxx___x);
                             ctx.SetLineWidth(0.5);
                             ctx.Stroke();
                         }

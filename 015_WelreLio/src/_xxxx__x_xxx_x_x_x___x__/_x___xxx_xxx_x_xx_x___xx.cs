@@ -137,7 +137,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					__xx_x__x_xx_x_xx__xxxx._xx_xxxxx_xx_x_xx__x__ = 0.0;
 					__xx_x__x_xx_x_xx__xxxx.____x_xxxx__x___xxx__ = false;
 				}
-				____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+				WindowSession._xx__x__xx_xx_x__x_xxxx_();
 			}
 		}
 
@@ -231,7 +231,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					contentSplit._x__xx_xx_x____xx____ = 0.0;
 					contentSplit._xx_xxxxx_xx_x_xx__x__ = 0.0;
 				}
-				____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+				WindowSession._xx__x__xx_xx_x__x_xxxx_();
 			}
 		}
 
@@ -268,7 +268,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			get
 			{
-				return __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.____xx___xx_xxxx__>().IsEnabled(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
+				return MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.____xx___xx_xxxx__>().IsEnabled(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
 			}
 		}
 
@@ -408,7 +408,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						}
 						if (args.__xxxx____x___x____xxx)
 						{
-							__x____x_xxxx____xx__x._x_xx__xxx_x_xx_xxxx_(args._x__xxxx___x__x_xxxxx__._x___xx__xx___x____x___x.Id);
+							MainMenu._x_xx__xxx_x_xx_xxxx_(args._x__xxxx___x__x_xxxxx__._x___xx__xx___x____x___x.Id);
 							return;
 						}
 						if (Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Command) || Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Alt))
@@ -422,7 +422,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						}
 						catch (WelreLio._____x__x__x__xxx_______.___x_xx_xx________x__xx_)
 						{
-							WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ ex2 = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("ÌíüåüÃÎ\u009Cí¨¨»²´\u0097£\u0082¨rnxthF", ""), 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______._xxx_______x______x___x));
+							WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ ex2 = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("ÌíüåüÃÎ\u009Cí¨¨»²´\u0097£\u0082¨rnxthF", ""), 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
 							_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(ex2);
 						}
 					}
@@ -445,7 +445,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 									if (text2.Length > 0)
 									{
 										WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx__x_xx_xx_x__xx_xx_x searchManagerItem = _x_____x______x_xx_x_xx._xxx_x__xxxxx____x__x__(__xx__xxxx__x_x_x__x__, Guid.Empty, text2);
-										if (((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx__x_xx_xx_x__xx_xx_x>)searchManagerItem)._x__x_xx_xxx__xx____x__())
+										if (((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx__x_xx_xx_x__xx_xx_x>)searchManagerItem)._x__x_xx_xxx__xx____x__())
 										{
 											__xx__xxxx__x_x_x__x__._x__xx__x_x____x__xxxxxx(searchManagerItem.Id, true, null);
 										}
@@ -518,9 +518,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				_x____x_________xxxxx_x = true,
 				___x_x___xxxxx__x__xxx = true
 			};
-			commandBar = new _xx__xxx_x_xxx_xx_xxxx__(rootId, __xx__xxxx__x_x_x__x__, __x____x_xxxx____xx__x._xx___xx___x_x__x__x____, __x____x_xxxx____xx__x.___x________x_______x_xx, __x____x_xxxx____xx__x.__xx___x__xxx_xx__xx_xx, __x____x_xxxx____xx__x._xxxxx__xxxx__x________x, __x____x_xxxx____xx__x._xx___xx__x_x____xx__x, state, 40.0)
+			commandBar = new _xx__xxx_x_xxx_xx_xxxx__(rootId, __xx__xxxx__x_x_x__x__, MainMenu._xx___xx___x_x__x__x____, MainMenu.___x________x_______x_xx, MainMenu.__xx___x__xxx_xx__xx_xx, MainMenu._xxxxx__xxxx__x________x, MainMenu._xx___xx__x_x____xx__x, state, 40.0)
 			{
-				BackgroundColor = _x_xx___xxx__x_xxx_xx__x.__xxxx_x_xx__xxxx_____xx
+				BackgroundColor = GuiColors.__xxxx_x_xx__xxxx_____xx
 			};
 			_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_xxxx_x_xxx____x_____(commandBar, true);
 			__xx_xxx____x_xx_x_x__x_.__x__xx_x_xxx_x____xxx_ = Translate(Decode("?\u0012×|×", "P¬\u0086;"), 0);
@@ -534,12 +534,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			__xx_xxx____x_xx_x_x__x_._x________xx_____x_ += OnCommandActivated;
 			__xx_xxx____x_xx_x_x__x_._____x_xxxxxx__x_xx_x__x.____xx__x__xxx__x_xx_xx_ += delegate(object sender, EventArgs e)
 			{
-				__x____x_xxxx____xx__x._x___x___xxx___x__xxx_x_(__xx_xxx____x_xx_x_x__x_);
+				MainMenu._x___x___xxx___x__xxx_x_(__xx_xxx____x_xx_x_x__x_);
 				_xxx__xxxxx_xxx___x_x__x._x_xxx___x_x__xxx_x__xxx = true;
 			};
 			__xx_xxx____x_xx_x_x__x_.GotFocus += delegate(object sender, EventArgs e)
 			{
-				__x____x_xxxx____xx__x._x___x___xxx___x__xxx_x_(__xx_xxx____x_xx_x_x__x_);
+				MainMenu._x___x___xxx___x__xxx_x_(__xx_xxx____x_xx_x_x__x_);
 				_xxx__xxxxx_xxx___x_x__x._x_xxx___x_x__xxx_x__xxx = true;
 			};
 			_xx_x_xx__xx______xxx_x = new _xx____x_x____x__xx_x__x(this);
@@ -596,7 +596,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			};
 			__xx_xx_xxxx__xx___xxx__.___x___xx____xx__x_x__x += delegate(object sender, EventArgs e)
 			{
-				____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+				WindowSession._xx__x__xx_xx_x__x_xxxx_();
 				__x_____x___x_____x___.___x_xx____xx____xxx_x_x = !_x___x_x_x_____x_____x_x;
 				if (!__xxxx_____x_xx__xx__ && __x_____x___x_____x___._x__xxxx_x___x_xx_x____x)
 				{
@@ -656,14 +656,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				MarginLeft = 5.0
 			};
 			hBox.PackStart(widget);
-			__xx_x____x__x___xxx_xx closeButton = new __xx_x____x__x___xxx_xx(Decode("\u0089\u008C\u008E°\u008B`aa8YAXYM/7`\u001C1\u0002\r\u0014\u000BQÅáûèÇýÑÕ\u0090µ¢´", "l!êeÒ\u008Bx\u0085H®"), ButtonStyle.AlwaysBorderless)
+			TabsDropDownButton closeButton = new TabsDropDownButton(Decode("\u0089\u008C\u008E°\u008B`aa8YAXYM/7`\u001C1\u0002\r\u0014\u000BQÅáûèÇýÑÕ\u0090µ¢´", "l!êeÒ\u008Bx\u0085H®"), ButtonStyle.AlwaysBorderless)
 			{
 				MarginRight = 5.0,
 				CanGetFocus = false
 			};
 			closeButton.___xx___xx__xxx______x += delegate
 			{
-				__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.___x______x____xx____x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.___x______x____xx____x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
 			};
 			hBox.PackEnd(closeButton);
 			Button actionButton = new _xxx___x__xx_xx_xxxxx_xx(Translate(Decode("\u009B¾¼\u0098´\u009A\u0094\u0088qx<OIBYgY3%#,", "-\u0099s\u0091Q7;×Ü"), 0))
@@ -674,7 +674,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			};
 			actionButton.Clicked += delegate
 			{
-				__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x___x__x___x_____x_x_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+				MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x___x__x___x_____x_x_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
 			};
 			hBox.PackEnd(actionButton);
 			stageWidget.SetDragDropTarget(_x__x____xx__x____x_x_x_._x__x_x_xx__x__x____xx_);
@@ -733,7 +733,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					___x_____x_xx_x___xxxx_x = value
 				};
 				dropData.__xxxxxx______xx_xxxx_x_ = true;
-				WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_ linkHandler = __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_>();
+				WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_ linkHandler = MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_>();
 				if (e.Data.HasType(_x_xx__xx__x_xxx___x_xx_.__x_xx_____x____x_x__x))
 				{
 					dropData.__xxxxxx_xxxxxx___xxxxx_ = WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.________xxx_xx_x_xxx__xx._x___xx_x___x_xxx_x_xx.__x_x__x_xxxxx____x_x_xx(e.Data.GetValue(_x_xx__xx__x_xxx___x_xx_.__x_xx_____x____x_x__x) as byte[]);
@@ -767,10 +767,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				switch (e.Button)
 				{
 				case PointerButton.ExtendedButton1:
-					__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x___x__xx_x_x___xxx_x_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
+					MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x___x__xx_x_x___xxx_x_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
 					break;
 				case PointerButton.ExtendedButton2:
-					__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__xxxxxx__x_x_xxxx___x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
+					MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__xxxxxx__x_x_xxxx___x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
 					break;
 				case PointerButton.Middle:
 					if (__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.__xx_xxxx_x___xxx_xxx_xx.ViewMode == default(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._xx__xxx__x_xx_xxxxx___))
@@ -867,10 +867,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		private void DrawMessage(Context context, Rectangle bounds, Rectangle dirtyRect)
 		{
-			context.SetColor(_x_xx___xxx__x_xxx_xx__x._x____xxx__xxxxxxx_x);
+			context.SetColor(GuiColors._x____xxx__xxxxxxx_x);
 			context.Rectangle(bounds);
 			context.Fill();
-			context.SetColor(_x_xx___xxx__x_xxx_xx__x.__xx_xx____xx_xx_xxx___x);
+			context.SetColor(GuiColors.__xx_xx____xx_xx_xxx___x);
 			_xxx_xx_x___xx__x__xx__.__x__xx_xxx_x____xx_xx(context, messageCanvas, bounds, Translate(Decode("BsnWJU\\n\t!\u00195\0\u000F\u001F\u000B\u001AÇûõòÎÈÒÛÛ", "@p//»µ½\"¡\u0006Ts\u000C\u0005ý"), 0), 14.0);
 		}
 
@@ -889,7 +889,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				}
 				else
 				{
-					WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ error = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(Translate(Decode("¡7ËÃ!À²¯çòì¬k¢²¡£¤.*56)<1eaclk¨ûákj¤åöóô¾¯»´§t\"8", "â@Ô\u001E=FGº0"), 0), __xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_, __xx__xxxx__x_x_x__x__._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______._xxx_______x______x___x));
+					WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ error = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(Translate(Decode("¡7ËÃ!À²¯çòì¬k¢²¡£¤.*56)<1eaclk¨ûákj¤åöóô¾¯»´§t\"8", "â@Ô\u001E=FGº0"), 0), __xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_, __xx__xxxx__x_x_x__x__._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
 					_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(error);
 				}
 			}
@@ -906,7 +906,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 			else if (__xx_xxx____x_xx_x_x__x_._x___x_x_xx__x___xx__x__?.__xxxxx_xxxx_x_x_xxxx___ == ___x___x_x__x_xx___xx_x.__xxx_xx___xx_x___xx_xx)
 			{
-				__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x_xxxxxxxxxx__x__x_xx_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.__x_x_x__x___x_xxx_x_xxx));
+				MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x_xxxxxxxxxx__x__x_xx_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____.__x_x_x__x___x_xxx_x_xxx));
 			}
 			else if (__xx_xxx____x_xx_x_x__x_._x___x_x_xx__x___xx__x__?.__xxxxx_xxxx_x_x_xxxx___ == ___x___x_x__x_xx___xx_x.__xx_x_x_xxx_xxx__xx__x)
 			{
@@ -937,12 +937,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						}
 						catch (WelreLio._____x__x__x__xxx_______._x__x___x_x_x___xx___x__)
 						{
-							WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ ex = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("\u0095º\u0095\u009E\u0095\u009Cf$B}sCN@^&\0$23+\u0003?\u0015ïïêäØÜÂÁÍ³", ""), 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______._xxx_______x______x___x));
+							WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ ex = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("\u0095º\u0095\u009E\u0095\u009Cf$B}sCN@^&\0$23+\u0003?\u0015ïïêäØÜÂÁÍ³", ""), 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
 							_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(ex);
 						}
 						catch (WelreLio._____x__x__x__xxx_______._x_xxxx__xxxx_xx____xxxx)
 						{
-							WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ ex2 = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("(1448,1=k%s#}}#a%-£\"¢´Ã¶¡¤½³´Ì²%", ""), 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______._xxx_______x______x___x));
+							WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ ex2 = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("(1448,1=k%s#}}#a%-£\"¢´Ã¶¡¤½³´Ì²%", ""), 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
 							_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(ex2);
 						}
 					}
@@ -1180,7 +1180,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					Application.Invoke(delegate
 					{
-						__x____x_xxxx____xx__x.____xxx__xx__xx_x_x__(_xxxxxxx_xx_xx__x__x__x);
+						MainMenu.____xxx__xx__xx_x_x__(_xxxxxxx_xx_xx__x__x__x);
 					}, true);
 				}
 			}
@@ -1363,18 +1363,18 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		public void _x_xx__xx__x__xx_xx_xx_()
 		{
 			FocusCommandBar();
-			__x____x_xxxx____xx__x._x_xx_xxxxx__xxxx_xx__x_();
+			MainMenu._x_xx_xxxxx__xxxx_xx__x_();
 		}
 
 		public void __xx_xx__xxx_x_xx__xx__x()
 		{
-			__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.____x_x_x___xxx_x__xxx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
+			MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.____x_x_x___xxx_x__xxx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
 		}
 
 		public void ___x_xx____xxxxx___()
 		{
 			FocusCommandBar();
-			__x____x_xxxx____xx__x._xx_x_x_xx__xx_______x__();
+			MainMenu._xx_x_x_xx__xx_______x__();
 		}
 
 		public void __x___xxxx_x_xx_xx_xxx_x()
@@ -1421,23 +1421,23 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		public void _x____x_xx__xx_x_xx_x__(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ previous)
 		{
 			FocusCommandBar();
-			__x____x_xxxx____xx__x.__x__x__x__xx_x___xx__xx(((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)thought).Id);
+			MainMenu.__x__x__x__xx_x___xx__xx(((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)thought).Id);
 		}
 
 		public void ________x_xxxxxxx___xxx_(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought, bool flag)
 		{
 			FocusCommandBar();
-			__x____x_xxxx____xx__x._x_xx__xxx_x_xx_xxxx_();
+			MainMenu._x_xx__xxx_x_xx_xxxx_();
 		}
 
 		public void _x__x__x_xxxx__xx_xxxx__(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought, bool flag)
 		{
-			__x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.___xxxx__x___xx__xxx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
+			MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.___xxxx__x___xx__xxx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
 		}
 
 		public void _xxxx__x_xx___xxx_xxx__x(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___x_x_x_xx_x__xx_xx_x__.__xx___x__x_xxxx__x_x option)
 		{
-			WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x_xx__xxxx__x___x__x_ obj = __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x_xx__xxxx__x___x__x_>();
+			WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x_xx__xxxx__x___x__x_ obj = MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x_xx__xxxx__x___x__x_>();
 			obj.___xx__x_x_x________x_x = option;
 			obj._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
 		}
@@ -1445,7 +1445,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		public void _x________x___xx_x__x__()
 		{
 			FocusCommandBar();
-			__x____x_xxxx____xx__x._x___x_xx_xx_xx_xx___x_();
+			MainMenu._x___x_xx_xx_xx_xx___x_();
 		}
 
 		public void __xx_x___x__xxx_____xxx_(int x, int y, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxx_xx_xxxx___x_____x link, bool force, Action onClosed)
@@ -1466,7 +1466,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 			else
 			{
-				WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ error = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("/\u000C\u0003\u0004\u001Fâé½ÛÍÜàÆÉ\u00AD¤¼\u009A\u008C\u008E\u008D\u009EºkyBkOWKGH*/\"", ""), (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_) ? 1 : 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______._xxx_______x______x___x));
+				WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ error = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("/\u000C\u0003\u0004\u001Fâé½ÛÍÜàÆÉ\u00AD¤¼\u009A\u008C\u008E\u008D\u009EºkyBkOWKGH*/\"", ""), (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_) ? 1 : 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
 				_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(error);
 			}
 		}
@@ -1517,7 +1517,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			string[] fileNames = data as string[];
 			if (fileNames != null && fileNames.Length == 1)
 			{
-				WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_ obj = __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_>();
+				WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_ obj = MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_>();
 				if (obj != null && obj._xxx_x_xx____xxxx_xxx_x_(fileNames[0]))
 				{
 					if (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)

@@ -180,7 +180,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             resultsWidget.Margin = 1;
             var resultsBox = new HBox
             {
-                BackgroundColor = _x_xx___xxx__x_xxx_xx__x.__xxx_____x_xx___x____xx,
+                BackgroundColor = GuiColors.__xxx_____x_xx___x____xx,
             };
             resultsBox.PackStart(resultsWidget, true);
             body.PackStart(resultsBox, true, true);
@@ -327,7 +327,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             bounds.Height -= 12;
 
-            __xx__xx_xxx_xx__xx___xx.___x_x_xxxxx_xxxxxx__x__(context, bounds, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 5f : 0f, _x_xx___xxx__x_xxx_xx__x._____xx_____x_xxx_______, _arrowPosition);
+            __xx__xx_xxx_xx__xx___xx.___x_x_xxxxx_xxxxxx__x__(context, bounds, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 5f : 0f, GuiColors._____xx_____x_xxx_______, _arrowPosition);
         }
         #endregion
     }

@@ -65,7 +65,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             cancellationSource = new CancellationTokenSource();
 
-            using (var stream = Assembly.GetAssembly(typeof(_x__x___x__xxxx_xxx___)).GetManifestResourceStream(Decode("", "ñï-=Mëj\u009B")))
+            using (var stream = Assembly.GetAssembly(typeof(BrainImportDialog)).GetManifestResourceStream(Decode("", "ñï-=Mëj\u009B")))
             using (var reader = new StreamReader(stream))
                 descriptionsText = reader.ReadToEnd();
 
@@ -134,7 +134,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             previewWidget.HeightRequest = 270;
             previewWidget.Margin = 1;
 
-            previewBox = new HBox { BackgroundColor = _x_xx___xxx__x_xxx_xx__x._x_xxxxx_xxxxx_x_x_xx___ };
+            previewBox = new HBox { BackgroundColor = GuiColors._x_xxxxx_xxxxx_x_x_xx___ };
             previewBox.PackStart(previewWidget, true);
             rightColumn.PackStart(previewBox);
 
@@ -332,7 +332,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 try
                 {
                     exportId = Guid.NewGuid();
-                    progressItem = _____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._x_xxxx_x__x__xx_xx_xx_x(Decode("", "«\u00ADÂ\u0095\u0096\u0081÷é\u009Cï»¸·pÁEI@Bûñ\u0094í,h#î"), brain.__x__xxxxxx_x_xx____x___, _____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x._xxx_xx__x___x__x_xx_xx_x, _____x__x__x__xxx_______._xxx_______x______x___x.None);
+                    progressItem = _____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._x_xxxx_x__x__xx_xx_xx_x(Decode("", "«\u00ADÂ\u0095\u0096\u0081÷é\u009Cï»¸·pÁEI@Bûñ\u0094í,h#î"), brain.__x__xxxxxx_x_xx____x___, _____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x._xxx_xx__x___x__x_xx_xx_x, _____x__x__x__xxx_______.NotificationPriority.None);
 
                     progressItem.___x_x_xxx_xx__x___xxx__ = exportId;
                     progressItem._xxxx____xxxxxxxxxx__xxx = _____x__x__x__xxx_______.____xx_xxxxxxxxxxx_xxx__._x_x____x__x__x__x____;

@@ -32,7 +32,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					__x_xxxxx_xx___xxxx__x_x.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "\u0083¬ùO\u009f(ch8"), 0, false))
 					{
-						BackgroundColor = _x_xx___xxx__x_xxx_xx__x._____xx_____x_xxx_______
+						BackgroundColor = GuiColors._____xx_____x_xxx_______
 					});
 					AddNoThoughtTypeCheckBox();
 					AddThoughtTypeCheckBoxes(thoughtTypes._xxx______xxx_____x_.__x_xxxx___x_xxx__x__xx, 0, false);
@@ -41,7 +41,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					__x_xxxxx_xx___xxxx__x_x.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "åÊè\u001eÛÁ»h"), 0, false))
 					{
-						BackgroundColor = _x_xx___xxx__x_xxx_xx__x._____xx_____x_xxx_______
+						BackgroundColor = GuiColors._____xx_____x_xxx_______
 					});
 					AddLinkTypeCheckBoxes(linkTypes._xxx______xxx_____x_.__x_xxxx___x_xxx__x__xx);
 				}
@@ -49,7 +49,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					__x_xxxxx_xx___xxxx__x_x.PackStart(new ______x_x_xxx______x__x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "üÆhQ}ºk\u001b\u00191Ý\u0086ð1"), 0, false))
 					{
-						TextColor = _x_xx___xxx__x_xxx_xx__x.____xxx_x___x__x_x__xx
+						TextColor = GuiColors.____xxx_x___x__x_x__xx
 					});
 				}
 			}

@@ -39,7 +39,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
 
             _notesView = new __xxx___xxx____xxx____xx.__xxx__xxx____x____x__x_(_xx_xx_____x_xx_xx_xxxx_.ACTION1, false, true, false);
             _notesView.__x__x_x__x____x_x__x_x_._xxx_xx__x___x_x_x____x.__xx_xxx__x_xx_xx_xx_x(0, 0, 5, 5);
-            _notesView.BackgroundColor = _x_xx___xxx__x_xxx_xx__x._____xx_____x_xxx_______;
+            _notesView.BackgroundColor = GuiColors._____xx_____x_xxx_______;
             _notesView.MarginLeft = 10;
             _notesView.MarginBottom = 10;
             _notesView.___xx_____xxxxxxx_xx_xx = _notes;

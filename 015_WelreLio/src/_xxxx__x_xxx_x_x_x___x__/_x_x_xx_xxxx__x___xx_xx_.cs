@@ -99,7 +99,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                         string text2 = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("1\u000Fõüàø³ëà", "7º\u0017jMÊ\u0018"), 0, false);
                         if (_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(text, id, new string[] { text2, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("ª\u009A\u0082\u0089jb=Y@FLSQ", ""), 0, false) }) == text2)
                         {
-                            __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._xxxx_x___x_x___x_xx_xx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
+                            MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._xxxx_x___x_x___x_xx_xx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
                             return;
                         }
                     }
@@ -114,7 +114,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                         if (_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(text, on, new string[] { text2, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", ""), 0, false) }) == text2)
                         {
                             __xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__._xx_x_xx__xx______xxx_x.__x__xx__x___xxxxxx_x___._x_xx_xx____xxx_x_xxx = _x_x__x___xx_______x___.____xx_x_xx___xxxx__x___;
-                            __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_xxx__x_x__x_xxx_xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
+                            MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_xxx__x_x__x_xxx_xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
                             return;
                         }
                     }
@@ -131,11 +131,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             switch (_x_x__x___xx_______x___._x___x_x_xxx_x___x_x_x)
             {
                 case WelreLio._xx_x_____x___x.__x_x___x___xxx_x_x_xxxx._xx_____x_____xx___x____._____x_xxxx_x_xxx_x_x_x_x:
-                    __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._____xx__xxxx_x_xxxxxx_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
+                    MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._____xx__xxxx_x_xxxxxx_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
                     break;
                 case WelreLio._xx_x_____x___x.__x_x___x___xxx_x_x_xxxx._xx_____x_____xx___x____._x__xxx___x__xxx___xxx__:
                     __xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__._xx_x_xx__xx______xxx_x.__x__xx__x___xxxxxx_x___._x_xx_xx____xxx_x_xxx = _x_x__x___xx_______x___.____xx_x_xx___xxxx__x___;
-                    __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__xx_xx__xxx_x_xx_xx_x_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
+                    MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__xx_xx__xxx_x_xx_xx_x_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
                     break;
                 default:
                     throw new Exception(_x___xxx_xx__x_xxx__xxx_("qEWA0\"-!9\u0007J?\u0017\u000BãþÁòáÆÝÚß«¨éú", "¹{0¾XjdD\u0085") + $"{_x_x__x___xx_______x___._x___x_x_xxx_x___x_x_x}");
@@ -226,22 +226,22 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 default:
                     return;
                 case _x_x_xx_xxxx__x___xx_xx_._xx__x_x________xx___xxx._x__xxxx___xxx__xxxx__:
-                    __x____x_xxxx____xx__x._xx__xx___x_x_x___x__x_(__xxxxxxxx__x__x__xxxx__.Parent, x, y, extraItems);
+                    MainMenu._xx__xx___x_x_x___x__x_(__xxxxxxxx__x__x__xxxx__.Parent, x, y, extraItems);
                     break;
                 case _x_x_xx_xxxx__x___xx_xx_._xx__x_x________xx___xxx._xxxx__xxx__xxx_xxx__xx_:
-                    __x____x_xxxx____xx__x._____x__x_x___x__x_xxx_x(__xxxxxxxx__x__x__xxxx__.Parent, x, y);
+                    MainMenu._____x__x_x___x__x_xxx_x(__xxxxxxxx__x__x__xxxx__.Parent, x, y);
                     break;
                 case _x_x_xx_xxxx__x___xx_xx_._xx__x_x________xx___xxx._xxxx_xx_xx_x_x___xx_x_x:
-                    __x____x_xxxx____xx__x.___x__x_x_xx_x_x___xxxx_(__xxxxxxxx__x__x__xxxx__.Parent, x, y, extraItems);
+                    MainMenu.___x__x_x_xx_x_x___xxxx_(__xxxxxxxx__x__x__xxxx__.Parent, x, y, extraItems);
                     break;
                 case _x_x_xx_xxxx__x___xx_xx_._xx__x_x________xx___xxx._xx__x__xxx___x_x__x_x:
-                    __x____x_xxxx____xx__x.__x_xx__xxx__xxxx____x__(__xxxxxxxx__x__x__xxxx__.Parent, x, y);
+                    MainMenu.__x_xx__xxx__xxxx____x__(__xxxxxxxx__x__x__xxxx__.Parent, x, y);
                     break;
                 case _x_x_xx_xxxx__x___xx_xx_._xx__x_x________xx___xxx._xx___xxx__x_x_xx_xxxxx:
-                    __x____x_xxxx____xx__x.___x__xx_xx__xx_xxx____(__xxxxxxxx__x__x__xxxx__.Parent, x, y);
+                    MainMenu.___x__xx_xx__xx_xxx____(__xxxxxxxx__x__x__xxxx__.Parent, x, y);
                     break;
                 case _x_x_xx_xxxx__x___xx_xx_._xx__x_x________xx___xxx._x_xx__xxxx__x____xxx__x:
-                    __x____x_xxxx____xx__x.______xx_x_x_x_xx_x_xxx_(__xxxxxxxx__x__x__xxxx__.Parent, x, y);
+                    MainMenu.______xx_x_x_x_xx_x_xxx_(__xxxxxxxx__x__x__xxxx__.Parent, x, y);
                     break;
             }
         }

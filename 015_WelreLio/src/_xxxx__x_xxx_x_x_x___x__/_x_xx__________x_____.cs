@@ -10,7 +10,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private __xx_x_x____x_x_______ _owner;
 
-        private __xx_x____x__x___xxx_xx _addButton;
+        private TabsDropDownButton _addButton;
 
         private const int AddButtonWidth = 30;
 
@@ -40,7 +40,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
         }
 
-        public List<_x____x__xxxxxxx_xx__> _xx__xxxxx_____xxxxx_xx_
+        public List<TabItem> _xx__xxxxx_____xxxxx_xx_
         {
             get;
             private set;
@@ -88,16 +88,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             _owner = owner;
             HeightRequest = 23.0;
-            _xx__xxxxx_____xxxxx_xx_ = new List<_x____x__xxxxxxx_xx__>();
+            _xx__xxxxx_____xxxxx_xx_ = new List<TabItem>();
             #region xwt
-            _addButton = new __xx_x____x__x___xxx_xx( DecodeString( "", "UB\u00ca&\u00ea\u001a\u00b2E\u00e7FD\u001b\u0081" ), ButtonStyle.AlwaysBorderless )
+            _addButton = new TabsDropDownButton( DecodeString( "", "UB\u00ca&\u00ea\u001a\u00b2E\u00e7FD\u001b\u0081" ), ButtonStyle.AlwaysBorderless )
             {
                 CanGetFocus = false
             };
             _addButton.___xx___xx__xxx______x += delegate
             {
                 ___________x_xxxxx_xx_x request = new ___________x_xxxxx_xx_x( __xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx );
-                __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<global::WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.NewTabCommand>()._xx____x___x___xxxx( request );
+                MainMenu._xx__xxx____xxx_x_xx__x_<global::WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.NewTabCommand>()._xx____x___x___xxxx( request );
             };
             #endregion
 
@@ -135,7 +135,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 ButtonPressed += delegate( object sender, ButtonEventArgs e )
                 {
                     e.Handled = true;
-                    if ( lastClickTicks > 0L && System.DateTime.UtcNow.Ticks - lastClickTicks <= _______x_xx__x__________.__x__xx__xxx__xxxxx_xx )
+                    if ( lastClickTicks > 0L && System.DateTime.UtcNow.Ticks - lastClickTicks <= DesktopConstants.__x__xx__xxx__xxxxx_xx )
                     {
                         ( ParentWindow as __xx_x__xx____x___x_____ )?.__x__xx_x_xx__x_xxxx___();
                     }
@@ -148,11 +148,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             context.MoveTo( 0.0, base.Bounds.Height - 1.5 );
             context.LineTo( base.Bounds.Width, base.Bounds.Height - 1.5 );
-            context.SetColor( _x_xx___xxx__x_xxx_xx__x.__xxxx_xx_xxxxx____x_x__.WithAlpha( 0.5 ) );
+            context.SetColor( GuiColors.__xxxx_xx_xxxxx____x_x__.WithAlpha( 0.5 ) );
             context.Stroke();
             context.MoveTo( 0.0, base.Bounds.Height - 0.5 );
             context.LineTo( base.Bounds.Width, base.Bounds.Height - 0.5 );
-            context.SetColor( _x_xx___xxx__x_xxx_xx__x.__xxxx_xx_xxxxx____x_x__ );
+            context.SetColor( GuiColors.__xxxx_xx_xxxxx____x_x__ );
             context.Stroke();
         }
 
@@ -167,14 +167,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             return new string( chars );
         }
 
-        public void ______x____xxxxx_____x( _x____x__xxxxxxx_xx__ tab )
+        public void ______x____xxxxx_____x( TabItem tab )
         {
             AddChild( tab );
             _xx__xxxxx_____xxxxx_xx_.Add( tab );
             tab._____xx_x_xxxxx_xx__ = this;
             ResetTabWidth();
             _x__x_xx__x_xxxx_x__xx__();
-            ____xxx__x_xx_x__x__x___._xx__x__xx_xx_x__x_xxxx_();
+            WindowSession._xx__x__xx_xx_x__x_xxxx_();
         }
 
         private void ResetTabWidth()
@@ -183,7 +183,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _lockedTabWidth = _computedTabWidth;
         }
 
-        public void _x_xx_xx_xxxxx__xxx__xxx( _x____x__xxxxxxx_xx__ tab, double screenX )
+        public void _x_xx_xx_xxxxx__xxx__xxx( TabItem tab, double screenX )
         {
             double originX = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxx_xx__x_____x_xx_xx( this ).X;
             double localX = screenX - originX;
@@ -198,20 +198,20 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             base.AddChild( widget, 500.0, 0.0 );
         }
 
-        public void _x_xx___xxx_xx_xx__x__xx( _x____x__xxxxxxx_xx__ tab )
+        public void _x_xx___xxx_xx_xx__x__xx( TabItem tab )
         {
             base.RemoveChild( tab );
             _xx__xxxxx_____xxxxx_xx_.Remove( tab );
             _x__x_xx__x_xxxx_x__xx__();
         }
 
-        public void _x_x_x_x__xx_x_x_xx_x_x( _x____x__xxxxxxx_xx__ tab, bool updateHover = true )
+        public void _x_x_x_x__xx_x_x_xx_x_x( TabItem tab, bool updateHover = true )
         {
             tab.Opacity = 0.0;
             _x__x_xx__x_xxxx_x__xx__( null, updateHover );
         }
 
-        public void _x__x_x_x___x_xxx__x_xx( _x____x__xxxxxxx_xx__ tab )
+        public void _x__x_x_x___x_xxx__x_xx( TabItem tab )
         {
             global::Xwt.Rectangle bounds = tab.Bounds;
             base.RemoveChild( tab );
@@ -219,16 +219,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _x__x_xx__x_xxxx_x__xx__( null, false );
         }
 
-        public _x____x__xxxxxxx_xx__ _x___x_xx_____x_x_xx__( int index )
+        public TabItem _x___x_xx_____x_x_xx__( int index )
         {
             return _xx__xxxxx_____xxxxx_xx_[index];
         }
 
-        public _x____x__xxxxxxx_xx__ _xx_x_xx_xx_x___x_x__x__( _x____x__xxxxxxx_xx__ tab )
+        public TabItem _xx_x_xx_xx_x___x_x__x__( TabItem tab )
         {
-            _x____x__xxxxxxx_xx__ result = null;
+            TabItem result = null;
             bool foundTab = false;
-            foreach ( _x____x__xxxxxxx_xx__ current in _xx__xxxxx_____xxxxx_xx_ )
+            foreach ( TabItem current in _xx__xxxxx_____xxxxx_xx_ )
             {
                 if ( current != tab )
                 {
@@ -270,10 +270,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
         }
 
-        public void _x__x_xx__x_xxxx_x__xx__( _x____x__xxxxxxx_xx__ excludedTab = null, bool updateHover = true )
+        public void _x__x_xx__x_xxxx_x__xx__( TabItem excludedTab = null, bool updateHover = true )
         {
             int x = this.__xx__xxxx_x__xxx_xxxxx_;
-            foreach ( _x____x__xxxxxxx_xx__ current in _xx__xxxxx_____xxxxx_xx_ )
+            foreach ( TabItem current in _xx__xxxxx_____xxxxx_xx_ )
             {
                 if ( current.Opacity != 0.0 )
                 {
@@ -303,11 +303,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
         }
 
-        private int IndexOfTab( _x____x__xxxxxxx_xx__ tab )
+        private int IndexOfTab( TabItem tab )
         {
             int index = 0;
             bool found = false;
-            foreach ( _x____x__xxxxxxx_xx__ current in _xx__xxxxx_____xxxxx_xx_ )
+            foreach ( TabItem current in _xx__xxxxx_____xxxxx_xx_ )
             {
                 if ( current == tab )
                 {
@@ -323,12 +323,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             return index;
         }
 
-        private void ReorderTab( _x____x__xxxxxxx_xx__ tab, double tabX )
+        private void ReorderTab( TabItem tab, double tabX )
         {
             int oldIndex = IndexOfTab( tab );
             int x = __xx__xxxx_x__xxx_xxxxx_;
             int i = 0;
-            foreach ( _x____x__xxxxxxx_xx__ current in _xx__xxxxx_____xxxxx_xx_ )
+            foreach ( TabItem current in _xx__xxxxx_____xxxxx_xx_ )
             {
                 if ( tabX < (double)x + _xx__xxxxx_x__x_xxxx__x_ / 2.0 )
                 {
@@ -350,7 +350,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private void MoveTab( int fromIndex, int toIndex )
         {
-            _x____x__xxxxxxx_xx__ item = _xx__xxxxx_____xxxxx_xx_[fromIndex];
+            TabItem item = _xx__xxxxx_____xxxxx_xx_[fromIndex];
             _xx__xxxxx_____xxxxx_xx_.Remove( item );
             _xx__xxxxx_____xxxxx_xx_.Insert( toIndex, item );
         }

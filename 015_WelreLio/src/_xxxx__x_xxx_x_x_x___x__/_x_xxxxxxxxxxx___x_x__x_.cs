@@ -160,8 +160,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if (item._x__xxxx_x__xxxxx_xx__ == _xx_x_xx_xx_x__x___xxxx._xxxxx_x_____x____x_x_x)
             {
                 var header = new ____xxx___x_x_xxxx___x__(item.__xx_xx_x_x_x_xx__xxx__);
-                header._x____xxxx_xx______x_x_ = _x_xx___xxx__x_xxx_xx__x.__xx_xx____xx_xx_xxx___x;
-                header.BackgroundColor = _x_xx___xxx__x_xxx_xx__x.______xx_x__xx__xxxx_x_x;
+                header._x____xxxx_xx______x_x_ = GuiColors.__xx_xx____xx_xx_xxx___x;
+                header.BackgroundColor = GuiColors.______xx_x__xx__xxxx_x_x;
                 header._x_xxx__x_x_x_x_x_xxx_x_ = header._xxxx_xx_xxx__xxx_xx___ = header.BackgroundColor;
                 row = header;
             }
@@ -206,7 +206,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 }
                 else if (item._x__xxxx_x__xxxxx_xx__ == _xx_x_xx_xx_x__x___xxxx._x___x____xxx_x_x______x)
                 {
-                    archive = __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_(item._xx___x_____x_x___xxx__);
+                    archive = MainMenu._xx__xxx____xxx_x_xx__x_(item._xx___x_____x_x___xxx__);
                     mode = 1;
                 }
                 else if (item._x__xxxx_x__xxxxx_xx__ == _xx_x_xx_xx_x__x___xxxx._xx___xxx___x_xxxxxxxx_x)
@@ -267,21 +267,21 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 {
                     var isPrj = !archive._xxx____xxx__x_xxx_xxxx_(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
 
-                    entryRow.BackgroundColor = _x_xx___xxx__x_xxx_xx__x.___x_xxxx__x_xx____xx__;
-                    entryRow.___xx__x_x_xxxx______xxx = _x_xx___xxx__x_xxx_xx__x.___x_xxxx__x_xx____xx__;
-                    entryRow._xxxx_xx_xxx__xxx_xx___ = _x_xx___xxx__x_xxx_xx__x.__xx_xx____xx_xx_xxx___x;
-					entryRow._x_xxx__x_x_x_x_x_xxx_x_ = _x_xx___xxx__x_xxx_xx__x.____xxx_x___x__x_x__xx;
-					entryRow._x____xxxx_xx______x_x_ = isPrj ? _x_xx___xxx__x_xxx_xx__x.____xxx_x___x__x_x__xx : _x_xx___xxx__x_xxx_xx__x.__x_x_x_____xx__x_x___x;
+                    entryRow.BackgroundColor = GuiColors.___x_xxxx__x_xx____xx__;
+                    entryRow.___xx__x_x_xxxx______xxx = GuiColors.___x_xxxx__x_xx____xx__;
+                    entryRow._xxxx_xx_xxx__xxx_xx___ = GuiColors.__xx_xx____xx_xx_xxx___x;
+					entryRow._x_xxx__x_x_x_x_x_xxx_x_ = GuiColors.____xxx_x___x__x_x__xx;
+					entryRow._x____xxxx_xx______x_x_ = isPrj ? GuiColors.____xxx_x___x__x_x__xx : GuiColors.__x_x_x_____xx__x_x___x;
 
                     entryRow.TooltipText = __xxxx___x_xx_______._x__xxx_x__xxxxxx_xx_xxx(archive);
                 }
                 else if (item._x__xxxx_x__xxxxx_xx__ == _xx_x_xx_xx_x__x___xxxx._xx___xxx___x_xxxxxxxx_x)
                 {
-                    entryRow.BackgroundColor = _x_xx___xxx__x_xxx_xx__x.___x_xxxx__x_xx____xx__;
-                    entryRow.___xx__x_x_xxxx______xxx = _x_xx___xxx__x_xxx_xx__x.___x_xxxx__x_xx____xx__;
-                    entryRow._xxxx_xx_xxx__xxx_xx___ = _x_xx___xxx__x_xxx_xx__x.__xx_xx____xx_xx_xxx___x;
-					entryRow._x_xxx__x_x_x_x_x_xxx_x_ = _x_xx___xxx__x_xxx_xx__x.____xxx_x___x__x_x__xx;
-					entryRow._x____xxxx_xx______x_x_ = _x_xx___xxx__x_xxx_xx__x.__x_x_x_____xx__x_x___x;
+                    entryRow.BackgroundColor = GuiColors.___x_xxxx__x_xx____xx__;
+                    entryRow.___xx__x_x_xxxx______xxx = GuiColors.___x_xxxx__x_xx____xx__;
+                    entryRow._xxxx_xx_xxx__xxx_xx___ = GuiColors.__xx_xx____xx_xx_xxx___x;
+					entryRow._x_xxx__x_x_x_x_x_xxx_x_ = GuiColors.____xxx_x___x__x_x__xx;
+					entryRow._x____xxxx_xx______x_x_ = GuiColors.__x_x_x_____xx__x_x___x;
                     entryRow.TooltipText = _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u00151>\n\u0002\u0013UÒûõñû×ÉÝÙ¤»á", "qTu\u0011\u0011rÚ ") + item.____x__xx_x_______xx___.__x___xx__xx__x__x_xxx__, 0, false);
                 }
                 else
@@ -442,8 +442,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             var items = new List<__xxx__xxx___xx_xx___>();
 
-            if (!((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.______xx_xxx____xxx_____>)thoughts)._x__x_xx_xxx__xx____x__()
-                || !((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx__x___xx___>)links)._x__x_xx_xxx__xx____x__())
+            if (!((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.______xx_xxx____xxx_____>)thoughts)._x__x_xx_xxx__xx____x__()
+                || !((_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<_____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx__x___xx___>)links)._x__x_xx_xxx__xx____x__())
             {
                 logger.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(Decode("ý£\u00A0¼²ºÅ\u0098\u009CÚpldew@ZV\u001A5  #:\u000C\u001F\u0001YáéêºóÑ\u008AÝÑÑ\u00AD¾", "!ð×ÑÐ\u0016\u0005·")), 416);
                 return items;

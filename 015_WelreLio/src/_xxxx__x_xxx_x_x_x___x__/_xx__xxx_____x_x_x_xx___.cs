@@ -63,7 +63,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             };
 
             headerLabel.Font = headerLabel.Font.WithSize(14).WithWeight(FontWeight.Bold);
-            headerLabel.TextColor = _x_xx___xxx__x_xxx_xx__x.___x__xx_x_x___x_xx__x__;
+            headerLabel.TextColor = GuiColors.___x__xx_x_x___x_xx__x__;
 
             Label messageLabel = new ______x_x_xxx______x__x(useFirstVariant?
                 _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("MyvrJK\u001D~$$*\"8&\u0019\u0013\u0010î©ÍúòÅÃÃÕÞ²¤»µ²\u009B\u009F\u009A\u008Er_qvM]U", ";\u001A\u008C'S)Ò"), 0, false) :

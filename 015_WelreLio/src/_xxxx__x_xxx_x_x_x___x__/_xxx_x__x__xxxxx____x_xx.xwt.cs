@@ -73,7 +73,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             
             _sidePanel = new __xxx___xxx____xxx____xx.____x__x_x__xx__xx___x__(_xx__xx_xx___x_xxx_xx_._xxx_xx_x___x__xx___, OnSelectionChanged)
             { WidthRequest = 200 };
-            _xx_x__xxx_x_xxx__x_xx__ = new _xx__xxx_x_xxx_xx_xxxx__(id, null, __x____x_xxxx____xx__x.___xxxx__x_xx____xx__xxx, __x____x_xxxx____xx__x.___xxxx__x_xx____xx__xxx, __x____x_xxxx____xx__x.___xxxx__x_xx____xx__xxx, new List<__x___xx___x__x_xxxxx___>(), new List<__x___xx___x__x_xxxxx___>(), _sidePanel, 40);
+            _xx_x__xxx_x_xxx__x_xx__ = new _xx__xxx_x_xxx_xx_xxxx__(id, null, MainMenu.___xxxx__x_xx____xx__xxx, MainMenu.___xxxx__x_xx____xx__xxx, MainMenu.___xxxx__x_xx____xx__xxx, new List<__x___xx___x__x_xxxxx___>(), new List<__x___xx___x__x_xxxxx___>(), _sidePanel, 40);
 
             // The header must be a child before the content widget is added, because ContentBounds
             // reads its HeightRequest.

@@ -197,7 +197,7 @@ namespace WelreLio.Platform.Input
             // Hack for context menu key
             if (e.Key == Key.Apps)
             {
-                WelreLio._xxxx__x_xxx_x_x_x___x__.__x____x_xxxx____xx__x._xx___xx___x_xxxx_xx_x_();
+                WelreLio._xxxx__x_xxx_x_x_x___x__.MainMenu._xx___xx___x_xxxx_xx_x_();
             }
         }
 
@@ -237,7 +237,7 @@ namespace WelreLio.Platform.Input
 
             // IsRepeat is passed through so auto-repeat from a held key can be told apart from a
             // fresh press; only a true result stops the event from reaching the focused control.
-            if ( WelreLio._xxxx__x_xxx_x_x_x___x__.__x____x_xxxx____xx__x.___x_xxx__xxxx_xxx_x___(keyboardKey, modifiers, e.IsRepeat))
+            if ( WelreLio._xxxx__x_xxx_x_x_x___x__.MainMenu.___x_xxx__xxxx_xxx_x___(keyboardKey, modifiers, e.IsRepeat))
             {
                 e.Handled = true;
             }

@@ -80,7 +80,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			{
 				TextAlignment = System.Windows.TextAlignment.Center
 			};
-			_passwordPrompt.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb((byte)(WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx___xxx__x_xxx_xx__x.__x_x_x_____xx__x_x___x.Red * 255.0), (byte)(WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx___xxx__x_xxx_xx__x.__x_x_x_____xx__x_x___x.Green * 255.0), (byte)(WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx___xxx__x_xxx_xx__x.__x_x_x_____xx__x_x___x.Blue * 255.0)));
+			_passwordPrompt.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb((byte)(WelreLio._xxxx__x_xxx_x_x_x___x__.GuiColors.__x_x_x_____xx__x_x___x.Red * 255.0), (byte)(WelreLio._xxxx__x_xxx_x_x_x___x__.GuiColors.__x_x_x_____xx__x_x___x.Green * 255.0), (byte)(WelreLio._xxxx__x_xxx_x_x_x___x__.GuiColors.__x_x_x_____xx__x_x___x.Blue * 255.0)));
 			_passwordBox = new PasswordBox
 			{
 				Margin = new Thickness(0.0, 10.0, 0.0, 0.0)
@@ -116,7 +116,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 				if (e.ChangedButton == System.Windows.Input.MouseButton.Right)
 				{
 					Focus();
-					WelreLio._xxxx__x_xxx_x_x_x___x__.__x____x_xxxx____xx__x.__x____xxxxxxxx__x_x_xx();
+					WelreLio._xxxx__x_xxx_x_x_x___x__.MainMenu.__x____xxxxxxxx__x_x_xx();
 					e.Handled = true;
 				}
 			};
@@ -125,7 +125,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 				if (e.ChangedButton == System.Windows.Input.MouseButton.Right)
 				{
 					Focus();
-					WelreLio._xxxx__x_xxx_x_x_x___x__.__x____x_xxxx____xx__x.__x____xxxxxxxx__x_x_xx();
+					WelreLio._xxxx__x_xxx_x_x_x___x__.MainMenu.__x____xxxxxxxx__x_x_xx();
 					e.Handled = true;
 				}
 			};

@@ -141,12 +141,12 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 {
 	internal static class PdfViewerControlNames
 	{
-		extension(WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx___xxx__x_xxx_xx__x)
+		extension(WelreLio._xxxx__x_xxx_x_x_x___x__.GuiColors)
 		{
 			public static Xwt.Drawing.Color __x_x_x_____xx__x_x___x => WelreLio.Desktop.Colors.TextColor;
 		}
 
-		extension(WelreLio._xxxx__x_xxx_x_x_x___x__.__x____x_xxxx____xx__x)
+		extension(WelreLio._xxxx__x_xxx_x_x_x___x__.MainMenu)
 		{
 			public static void __x____xxxxxxxx__x_x_xx()
 			{

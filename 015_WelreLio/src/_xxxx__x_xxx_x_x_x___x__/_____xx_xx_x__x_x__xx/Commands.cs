@@ -287,7 +287,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             // was.
             if (____xx___x__x__xxxxxxx__._x__x__x__xx_____xx
                 ._xx__x__xxx__xx__xxxxxx_(false)
-                && ((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___x_x_xx_xxxxx____x_x_<
+                && ((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<
                     WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xxx_xxxxx_x__xx__x_xx>)
                 ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx
                 .______xxx__xxxx____xxx_(

@@ -22,9 +22,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             {
                 // Each tab's content is cast with "as", so every tab's content must be of that
                 // type.
-                foreach (_x____x__xxxxxxx_xx__ tab in current.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
+                foreach (TabItem tab in current.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
                 {
-                    (tab._____xxxxxx___xx_xxx__ as ___x__x__xxx_x__xxx_x___)._xxxxxxxx_xx_xxxxx_xx();
+                    (tab._____xxxxxx___xx_xxx__ as TabContent)._xxxxxxxx_xx_xxxxx_xx();
                 }
             }
         }

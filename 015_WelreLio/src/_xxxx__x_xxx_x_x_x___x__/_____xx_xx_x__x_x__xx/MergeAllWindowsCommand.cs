@@ -23,11 +23,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             {
                 if (current != __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x)
                 {
-                    foreach (_x____x__xxxxxxx_xx__ tab in new List<_x____x__xxxxxxx_xx__>(current.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_))
+                    foreach (TabItem tab in new List<TabItem>(current.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_))
                     {
                         // The copy is taken before the tab is closed with true, and it is the copy
                         // that goes to the active window.
-                        _x____x__xxxxxxx_xx__ id = tab.__xx__x_x__xx____x_xx__();
+                        TabItem id = tab.__xx__x_x__xx____x_xx__();
                         current.____x__xx_x__x__x__x__xx.____xx___x_x__xx_x__xxxx(tab, true);
                         ____xx___x__x__xxxxxxx__.TargetWindow.___x__x____xx______x___(id);
                     }

@@ -17,13 +17,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
  
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
-            _x____x__xxxxxxx_xx__ tab = __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx
+            TabItem tab = __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx
                     ? ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_
                     : ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
  
             // The copy is taken before the tab is closed, and the new window is built from the
             // copy.
-            _x____x__xxxxxxx_xx__ tabCopy = tab.__xx__x_x__xx____x_xx__();
+            TabItem tabCopy = tab.__xx__x_x__xx____x_xx__();
  
             // close the front Tab in this window
             ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.____xx___x_x__xx_x__xxxx(tab, true);

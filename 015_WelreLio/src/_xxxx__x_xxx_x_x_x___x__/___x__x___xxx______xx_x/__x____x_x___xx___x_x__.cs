@@ -63,9 +63,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 				{
 					list = null;
 				}
-				progress._x_____x_xx__xxx__xxxxx_ = _xxx_______x______x___x.Visible;
+				progress._x_____x_xx__xxx__xxxxx_ = NotificationPriority.Visible;
 				progress.__xxxx___x_x__xx_____x_x = 2;
-				progress.____x____x__x_x_x_x_x_x = _xxx_______x______x___x.Enabled;
+				progress.____x____x__x_x_x_x_x_x = NotificationPriority.Enabled;
 				progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\n.-\u000B\u0019\u0006=éæâúû\u008DúÃÝÏ§¿½µ\u0085", "\u00973-W1\r\u0087¨"), 0, false);
 				_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progress);
 				________xxx_xx_x_xxx__xx._xxx_____xx_____xx____x data = brain._xx_x__xxx_xxx_xx__xxxx_(list, false).Item;

@@ -137,7 +137,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
 					menuItems.Add(ignoreWordItem);
 				}
 			}
-			__x____x_xxxx____xx__x._x_x____x___xx_xxx_xx___(this, x, y, menuItems);
+			MainMenu._x_x____x___xx_xxx_xx___(this, x, y, menuItems);
 		}
 		public Color TextColor
 		{

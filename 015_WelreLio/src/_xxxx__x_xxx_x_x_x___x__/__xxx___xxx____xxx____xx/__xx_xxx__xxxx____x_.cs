@@ -149,13 +149,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
             {
                 scrollView.Margin = 1;
                 var border = new VBox();
-                border.BackgroundColor = _x_xx___xxx__x_xxx_xx__x.__xxx_____x_xx___x____xx;
+                border.BackgroundColor = GuiColors.__xxx_____x_xx___x____xx;
                 border.Spacing = 0;
                 var header = new HBox();
                 header.Margin = 1;
                 header.MarginBottom = 0;
                 header.HeightRequest = 39;
-                header.BackgroundColor = _x_xx___xxx__x_xxx_xx__x.__xxxx_x_xx__xxxx_____xx;
+                header.BackgroundColor = GuiColors.__xxxx_x_xx__xxxx_____xx;
                 header.Spacing = 0;
                 filterBox = new ____x__x_x__xx__xx___x__(_xxx_xx_x___x__xx___, __x___x__x_xxx_x__xx___);
                 filterBox.Margin = 9;
@@ -196,7 +196,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
                 attachmentsView.__xxx_x__x_x_xx__xxxxxx += OnAttachmentSelected;
                 attachmentsView.ExpandVertical = true;
                 contentHeight = attachmentsView.___xx___x__x_xxx__xxx___;
-                attachmentsView._x_____x_x_x_xxxxx___xx_ += (sender, e) => __x____x_xxxx____xx__x.__xxx__xx______xxx_xxx_x(null);
+                attachmentsView._x_____x_x_x_xxxxx___xx_ += (sender, e) => MainMenu.__xxx__xx______xxx_xxx_x(null);
                 attachmentsView._x___xx__xxx_x_xx____xxx += (sender, e) => _xxx__xxxx__xx__xx____?.Invoke(this, null);
 
                 scrollView.Content = attachmentsView;
@@ -288,7 +288,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
             __xxxxxx_x__xxxx_xx___xx menuButton = null;
             menuButton = CreateButton(Decode("âÕ¡\u0089\u00A0¸\u0089\u0089À±\u0099w`fvP\tgX]$/\"v\u001D\u0013\u0019\0\u0014ìú¾ÖýÑÅÜÔï¸¡±", ""), Decode("ZtCGW\u0018i+$>;\u0001\u0015@&\u0014ìýÒ÷òËÌÚß±", ""), (sender, e) =>
             {
-            __x____x_xxxx____xx__x.___xx__xx_x__x__x_xxx_xx(menuButton);
+            MainMenu.___xx__xx_x__x__x_xxx_xx(menuButton);
 } );
             buttons.Add(menuButton);
 
@@ -306,13 +306,13 @@ __xx_xxx__xxxx____x_ dialog, bool showAll)
                 (sender, e) =>
                 {
                     dialog?.SelectAttachment(attachment);
-                    __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<_____xx_xx_x__x_x__xx._x_x_x____xxxx_x___xx_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+                    MainMenu._xx__xxx____xxx_x_xx__x_<_____xx_xx_x__x_x__xx._x_x_x____xxxx_x___xx_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
                 }));
                 buttons.Add(CreateButton(Decode("\"\u0015áÉàøÉÉ\u0080ñÙ°¡¥·¯È¤\u0099\u009Adob6]SY@T,:~\u0016:\u00018\u001C;âüæùóíß×Ôî·\u00A0²", "¿>\u000Cl$\\=Z=Ëj"), Decode("", ""),
                 (sender, e) =>
                 {
                     dialog?.SelectAttachment(attachment);
-                    __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<_____xx_xx_x__x_x__xx._x__x__x_x__xx__xxxxxxx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+                    MainMenu._xx__xxx____xxx_x_xx__x_<_____xx_xx_x__x_x__xx._x__x__x_x__xx__xxxxxxx_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
                 }, _____xx_xx_x__x_x__xx.________x_x_x__xxxx___xx._xxx_____x_xx_x_xx_x__xx?._xx__xxxxxx__x______xx));
             }
             
@@ -320,7 +320,7 @@ __xx_xxx__xxxx____x_ dialog, bool showAll)
             (sender, e) =>
             {
                 dialog?.SelectAttachment(attachment);
-                __x____x_xxxx____xx__x._xx__xxx____xxx_x_xx__x_<_____xx_xx_x__x_x__xx.__xxx__x_x__xxxx_xx__xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
+                MainMenu._xx__xxx____xxx_x_xx__x_<_____xx_xx_x__x_x__xx.__xxx__x_x__xxxx_xx__xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
             }));
 
 
@@ -328,7 +328,7 @@ __xx_xxx__xxxx____x_ dialog, bool showAll)
             menuButton = CreateButton(Decode("ReqYPHYY\u0010\u0001) 1\u0015\u0007\u001FX4éêõüÓ\u0089ìÀÈ·¥¿«ñ§\u008E\u0080\u0092ld?hqA", "!DFZãº¬\u0098BâWsö"), Decode("¬\u0082\u0091\u0095z'DxqINRHo\u001B'9*'\u0004\u001F\u0014áéêæ", "Ð*Ù\u0011)È"), (sender, e) =>
             {
                 dialog?.SelectAttachment(attachment);
-                __x____x_xxxx____xx__x.__xxx__xx______xxx_xxx_x(menuButton);
+                MainMenu.__xxx__xx______xxx_xxx_x(menuButton);
 } );
             buttons.Add(menuButton);
 

@@ -54,7 +54,7 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_._x__xx_x____
 					}
 					catch (Exception e1)
 					{
-						return ___x_x_xx_xxxxx____x_x_
+						return ServiceResult
 							<__xx_x_xxxx___x___xx_x>.__xxxx_xx_xxxxx_xx_x__(
 							new[]
 							{
@@ -118,7 +118,7 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_._x__xx_x____
 			if (!overwrite && File.Exists(path1))
 			{
 				return
-					___x_x_xx_xxxxx____x_x_<_xxx_xxx_x_x__x_xx_x_x_>.__xxxx_xx_xxxxx_xx_x__(
+					ServiceResult<_xxx_xxx_x_x__x_xx_x_x_>.__xxxx_xx_xxxxx_xx_x__(
 						new[]
 						{
 							__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
@@ -252,7 +252,7 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_._x__xx_x____
 			}
 
 			return
-				___x_x_xx_xxxxx____x_x_<_xxx_xxx_x_x__x_xx_x_x_>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
+				ServiceResult<_xxx_xxx_x_x__x_xx_x_x_>.__xxxx_xx_xxxxx_xx_x__((List<string>)null);
 		}
 
 		public ___xxx_xxxxx_x__xx__x_xx _x___xxx___xx_xx_x______(string key)
@@ -451,7 +451,7 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_._x__xx_x____
 					archivePath), 330);
 
 				return
-					___x_x_xx_xxxxx____x_x_
+					ServiceResult
 						<
 							_xx_xxxx_x_x_x_x_x_x
 								<
@@ -488,7 +488,7 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_._x__xx_x____
 						archivePath), 360);
 
 					return
-						___x_x_xx_xxxxx____x_x_
+						ServiceResult
 							<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(
 							new[] {__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u008E\u00A0«\u008F\u0095À´\u0088pjqqMB@Au0\u00078+,\u000F\u0003\u0013=ðæýÃìÄßÛ", ""), 0, false)});
 				}
@@ -504,7 +504,7 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_._x__xx_x____
 						archivePath), 369);
 
 					return
-						___x_x_xx_xxxxx____x_x_
+						ServiceResult
 							<___xxx_xxxxx_x__xx__x_xx>.__xxxx_xx_xxxxx_xx_x__(
 							new[] {__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString(@" _Â´«²Ç¿ÁÌÕÅÙËÓÁ¥·hk|%^wsm'vwup~>H<+""/,4/-:67ZW&6\^^NK[V\Y\^_O^c]dcDIL/AM?1B+ð®Ê¹¼åºÅÇï×ÙÙÛÙÔÜÔÔÚÓÔìµ°©±®¨¬e$*s)3.z.§î", ")Ô]ø\"\u0018ÊN"), 0, false)});
 				}

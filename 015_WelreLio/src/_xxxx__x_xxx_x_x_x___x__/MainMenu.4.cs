@@ -12,7 +12,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     using WelreLio;
     using WelreLio._xx_x_____x___x._xx__xxx__xxx__xxx;
 
-    public partial class __x____x_xxxx____xx__x
+    public partial class MainMenu
     {
         private static MenuItem __x_x_x_x_xxx_xx_xx___x_(__x___xx___x__x_xxxxx___ context)
         {
@@ -70,7 +70,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 }
             }
 
-            __x____x_xxxx____xx__x.___x__x______xxx___x(menuItem);
+            MainMenu.___x__x______xxx___x(menuItem);
             menu.SubMenu.Items.Add(menuItem);
             var moveToMenu = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("", "±MåÑò\tºbÆqÒ\u0019r"), 0, false));
 
@@ -93,11 +93,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 moveToMenu.Sensitive = false;
             }
 
-            __x____x_xxxx____xx__x.___x__x______xxx___x(moveToMenu);
+            MainMenu.___x__x______xxx___x(moveToMenu);
             menu.SubMenu.Items.Add(moveToMenu);
-            menu.SubMenu.Items.Add(__x____x_xxxx____xx__x._xxxx_____x_x____x__xx_());
+            menu.SubMenu.Items.Add(MainMenu._xxxx_____x_x____x__xx_());
             var query = sessionModel.__x_x_x_x_x_xx_x_x___xxx();
-            __x____x_xxxx____xx__x._xxx__x__xx_______xx_x__(menu, query._xxx______xxx_____x_.__x_xxxx___x_xxx__x__xx, "", key);
+            MainMenu._xxx__x__xx_______xx_x__(menu, query._xxx______xxx_____x_.__x_xxxx___x_xxx__x__xx, "", key);
             return menu;
         }
 
@@ -125,7 +125,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                         mi.Sensitive = false;
                     }
 
-                    __x____x_xxxx____xx__x.___x__x______xxx___x(mi);
+                    MainMenu.___x__x______xxx___x(mi);
                     menu.SubMenu.Items.Add(mi);
                 }
                 else
@@ -143,11 +143,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                         menuItem.Sensitive = false;
                     }
 
-                    __x____x_xxxx____xx__x.___x__x______xxx___x(menuItem);
+                    MainMenu.___x__x______xxx___x(menuItem);
                     menu.SubMenu.Items.Add(menuItem);
                 }
 
-                __x____x_xxxx____xx__x._xxx__x__xx_______xx_x__(menu, node.__x_xxxx___x_xxx__x__xx, prefix + __xx_x______xx__xx__x_xx("07", ""), selectedTypeId);
+                MainMenu._xxx__x__xx_______xx_x__(menu, node.__x_xxxx___x_xxx__x__xx, prefix + __xx_x______xx__xx__x_xx("07", ""), selectedTypeId);
             }
         }
 
@@ -205,7 +205,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 }
             };
 
-            __x____x_xxxx____xx__x.___x__x______xxx___x(applyItem);
+            MainMenu.___x__x______xxx___x(applyItem);
             menu.SubMenu.Items.Add(applyItem);
             var chooseItem = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("±aeg7nBYaE3/", ""), 0, false));
 
@@ -224,11 +224,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 }
             };
 
-            __x____x_xxxx____xx__x.___x__x______xxx___x(chooseItem);
+            MainMenu.___x__x______xxx___x(chooseItem);
             menu.SubMenu.Items.Add(chooseItem);
-            menu.SubMenu.Items.Add(__x____x_xxxx____xx__x._xxxx_____x_x____x__xx_());
+            menu.SubMenu.Items.Add(MainMenu._xxxx_____x_x____x__xx_());
             var query = sessionModel.__x_xxxx_x___xxx_____x__();
-            __x____x_xxxx____xx__x._xxxxx__x_x_xxxxx_x_xxx(menu, query._xxx______xxx_____x_.__x_xxxx___x_xxx__x__xx, 0, typeId, true);
+            MainMenu._xxxxx__x_x_xxxxx_x_xxx(menu, query._xxx______xxx_____x_.__x_xxxx___x_xxx__x__xx, 0, typeId, true);
             return menu;
         }
 
@@ -262,7 +262,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 }
             };
 
-            __x____x_xxxx____xx__x.___x__x______xxx___x(enableCutItem);
+            MainMenu.___x__x______xxx___x(enableCutItem);
             menu.SubMenu.Items.Add(enableCutItem);
             var menuItem = new MenuItem(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("Ol~b0hMX_\u0011=-:4\u0007", "'k¶¸ÀÏ}\u001FJT\u0013\u0019ÜB"), 0, false));
 
@@ -279,7 +279,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 }
             };
 
-            __x____x_xxxx____xx__x.___x__x______xxx___x(menuItem);
+            MainMenu.___x__x______xxx___x(menuItem);
             menu.SubMenu.Items.Add(menuItem);
             return menu;
         }

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
-    public partial class __x____x_xxxx____xx__x
+    public partial class MainMenu
     {
         public static void _x_xx__xxx_x_xx_xxxx_()
         {
@@ -100,12 +100,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             get
             {
-                if (_xxxxxxxx_x_x___x_xx_xx_.__x_x_xx__x_xx__xxxx == null)
+                if (EmbeddedHost.__x_x_xx__x_xx__xxxx == null)
                 {
                     return __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x.Content;
                 }
 
-                return _xxxxxxxx_x_x___x_xx_xx_.__x_x_xx__x_xx__xxxx.Content;
+                return EmbeddedHost.__x_x_xx__x_xx__xxxx.Content;
             }
         }
 

@@ -9,7 +9,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 	using __x__x____x__x___x___x = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x;
 	using ____xx___x__x__xxxxxxx__ = WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.____xx___x__x__xxxxxxx__;
 
-	public partial class __x____x_xxxx____xx__x
+	public partial class MainMenu
 	{
 		public static void __xx__xxxx__x_x_x__xxx()
 		{
@@ -319,7 +319,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						mi.Clicked += (object sender, EventArgs args) =>
 							{
 								historyManager._xx___x___x_xx_x_x_x_x__(index);
-								WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ reference = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx(":\u001BöÿòýÄ\u0086êÒÔ°å\u0087·\u0084\u0088", "$a,Åirc\u000E\u0098ü®"), new string[] { index == -1 ? name : (-index).ToString() + __xx_x______xx__xx__x_xx("L\u0012\u0019õáàøî", "") }), __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx.___x__x_xxxx__x__xxx__x_, __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, (WelreLio._____x__x__x__xxx_______._xxx_______x______x___x)0);
+								WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ reference = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx(":\u001BöÿòýÄ\u0086êÒÔ°å\u0087·\u0084\u0088", "$a,Åirc\u000E\u0098ü®"), new string[] { index == -1 ? name : (-index).ToString() + __xx_x______xx__xx__x_xx("L\u0012\u0019õáàøî", "") }), __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx.___x__x_xxxx__x__xxx__x_, __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, (WelreLio._____x__x__x__xxx_______.NotificationPriority)0);
 
 								_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(reference);
 							};
@@ -360,7 +360,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						mi.Clicked += (object sender, EventArgs args) =>
 							{
 								historyManager._xx___x___x_xx_x_x_x_x__(index);
-								WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ reference = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("", "È3»ÇWÀ\n¹\u009E-ue¥\tb\u001Bþ\u0004"), new string[] { index == 1 ? name : index.ToString() + __xx_x______xx__xx__x_xx(":@K[_R*8", "") }), __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx.___x__x_xxxx__x__xxx__x_, __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, (WelreLio._____x__x__x__xxx_______._xxx_______x______x___x)0);
+								WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ reference = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("", "È3»ÇWÀ\n¹\u009E-ue¥\tb\u001Bþ\u0004"), new string[] { index == 1 ? name : index.ToString() + __xx_x______xx__xx__x_xx(":@K[_R*8", "") }), __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx.___x__x_xxxx__x__xxx__x_, __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, (WelreLio._____x__x__x__xxx_______.NotificationPriority)0);
 
 								_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(reference);
 							};

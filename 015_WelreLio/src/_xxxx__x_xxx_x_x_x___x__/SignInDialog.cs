@@ -27,7 +27,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 	using _x_xx______xx____x___x_._x_xxxx__x__xxxx_.__x_____x_xxxxxx_xxx_x;
 	using _xx___x_____x_x_x_____.__x_xxxxxx__x_xxxxx;
 	using WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__;
-	public class __x__x__x__x__x__x___x_ : _xx_xx_xx_x__x_x___x_xxx
+	public class SignInDialog : _xx_xx_xx_x__x_x___x_xxx
 	{
 		public const int __x_xx_xxx__xx___x_x = 28;
 		private bool _closing;
@@ -44,9 +44,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		private System.Collections.Generic.Dictionary<System.Type, Xwt.Size> _pageSizes = new System.Collections.Generic.Dictionary<System.Type, Xwt.Size>();
 
-		private Xwt.Canvas _outgoingOverlay = new Xwt.Canvas { BackgroundColor = _x_xx___xxx__x_xxx_xx__x._x_xxxxx_xxxxx_x_x_xx___ };
+		private Xwt.Canvas _outgoingOverlay = new Xwt.Canvas { BackgroundColor = GuiColors._x_xxxxx_xxxxx_x_x_xx___ };
 
-		private Xwt.Canvas _incomingOverlay = new Xwt.Canvas { BackgroundColor = _x_xx___xxx__x_xxx_xx__x._x_xxxxx_xxxxx_x_x_xx___ };
+		private Xwt.Canvas _incomingOverlay = new Xwt.Canvas { BackgroundColor = GuiColors._x_xxxxx_xxxxx_x_x_xx___ };
 
 		public WelreLio._xx_x_____x___x.__xxx_xx_x_x_x__xxxxxx_x.__xxxxxxxx_xx_x____xx__x _xxx_x_x_xx____xxx_x_xxx
 		{
@@ -137,19 +137,19 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_resendLink.Visible = true;
 		}
 
-		public __x__x__x__x__x__x___x_(WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ settings)
+		public SignInDialog(WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ settings)
 			: this(settings, "")
 		{
 		}
 
-		public __x__x__x__x__x__x___x_(WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ settings, string initialValue)
+		public SignInDialog(WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ settings, string initialValue)
 		{
 			this._xxxxxx_x_xxx__x___x___x = settings;
 			WelreLio._xx_x_____x___x.__x_xxxx__xxx_x_xx____x_ connectionInfo = _x_xx__xx__x_xxx___x_xx_._xx_xx___xxxxxxxxx__x_x_.___xx_x__x__xx__xx_x_x__(settings, (WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx)null);
 			WelreLio._xx_x_____x___x.__xxx_xx_x_x_x__xxxxxx_x.IServerLogicConnectorFactory connectorFactory = _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x.__xxx_xx_x_x_x__xxxxxx_x.IServerLogicConnectorFactory>();
 			this._xxx_x_x_xx____xxx_x_xxx = connectorFactory.__x__xxxxx_x___x____xxx(connectionInfo, System.Guid.Empty);
 			Xwt.VBox layout = new Xwt.VBox();
-			layout.BackgroundColor = _x_xx___xxx__x_xxx_xx__x._x_xxxxx_xxxxx_x_x_xx___;
+			layout.BackgroundColor = GuiColors._x_xxxxx_xxxxx_x_x_xx___;
 			string logoName = _x_xx__xx__x_xxx___x_xx_._x___x_x___xxxx__xxxx__ ? DecodeString("æÑ¥\u0085¼´µ\u008DÄµ\u009Dslzzl\rc\\YX#>z\u000C\u0007\u0005\u0013\u0018\u0013àÈòèÊ\u0086ßØÚ", "") : DecodeString("ÞùýÝÔÌÝÕì\u008Dµ¤µ\u0091\u0083\u0083ÔKdqp{V\u0002d_-+ ;8J\u001B\u001C\u001E", "¢\u0085-5°");
 			Xwt.ImageView logoView = new Xwt.ImageView(_x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(__xx__x__________x__xx_x._x_x____x_____xxx_xxxx__(logoName)));
 			logoView.HeightRequest = 100.0;

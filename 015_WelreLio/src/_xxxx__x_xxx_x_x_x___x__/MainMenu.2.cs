@@ -7,7 +7,7 @@ using System.Resources;
 
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
-	public partial class __x____x_xxxx____xx__x
+	public partial class MainMenu
 	{
 		public static void _xx_xxxx_xx_____xxx_xx_ (__x___xx___x__x_xxxxx___ parentItem, Xwt.Menu menu,
 			IEnumerable<__x___xx___x__x_xxxxx___> items, __xx_x__xx____x___x_____ context,
@@ -153,7 +153,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			string xml = "";
 
-			using (Stream stream = Assembly.GetAssembly(typeof(__x____x_xxxx____xx__x)).GetManifestResourceStream(__xx_x______xx__xx__x_xx("", "")))
+			using (Stream stream = Assembly.GetAssembly(typeof(MainMenu)).GetManifestResourceStream(__xx_x______xx__xx__x_xx("", "")))
 			{
 				using (StreamReader reader = new StreamReader(stream))
 				{

@@ -16,7 +16,7 @@ using WindowFrame = Xwt.WindowFrame;
 
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
-    public class _x__x___x__xxxx_xxx___ : _xx_xx_xx_x__x_x___x_xxx
+    public class BrainImportDialog : _xx_xx_xx_x__x_x___x_xxx
     {
         private enum WindowState
         {
@@ -58,7 +58,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         private System.DateTime? lastPressTime;
         private string sourcePath = "";
 
-        public _x__x___x__xxxx_xxx___( WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx context )
+        public BrainImportDialog( WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx context )
         {
             viewContext = context;
 
@@ -80,7 +80,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             analysisCancellation = new System.Threading.CancellationTokenSource();
             importCancellation = new System.Threading.CancellationTokenSource();
 
-            using ( var stream = System.Reflection.Assembly.GetAssembly( typeof( _x__x___x__xxxx_xxx___ ) ).GetManifestResourceStream( Unscramble( "~Y]}4,=5L-\u0015\u0004\u0015ñãã´èÅßÙÏ°\u0083·µ\u0090³\u008B\u008D\u0088[n|4ut\0AD7" , "\u0094· ½ä" ) ) )
+            using ( var stream = System.Reflection.Assembly.GetAssembly( typeof( BrainImportDialog ) ).GetManifestResourceStream( Unscramble( "~Y]}4,=5L-\u0015\u0004\u0015ñãã´èÅßÙÏ°\u0083·µ\u0090³\u008B\u008D\u0088[n|4ut\0AD7" , "\u0094· ½ä" ) ) )
             using ( var reader = new StreamReader( stream ) )
             {
                 descriptionText = reader.ReadToEnd();
@@ -415,7 +415,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                     operationId = System.Guid.NewGuid();
                     progressItem =
-                        WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx_xx___x_x_xx__xxxxx__( "" , ( WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x )0 , ( WelreLio._____x__x__x__xxx_______._xxx_______x______x___x )0 );
+                        WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx_xx___x_x_xx__xxxxx__( "" , ( WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x )0 , ( WelreLio._____x__x__x__xxx_______.NotificationPriority )0 );
                     progressItem.___x_x_xxx_xx__x___xxx__ = operationId;
                     analysisResult =
                         _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<
@@ -701,7 +701,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             log.Margin = 1;
 
 
-            descriptionBox = new HBox { BackgroundColor = _x_xx___xxx__x_xxx_xx__x._x_xxxxx_xxxxx_x_x_xx___ };
+            descriptionBox = new HBox { BackgroundColor = GuiColors._x_xxxxx_xxxxx_x_x_xx___ };
             descriptionBox.PackStart( log , true );
 
             right.PackStart( descriptionBox );
