@@ -10,7 +10,7 @@ namespace Ixlerio
 		[WelreLio.UmbraPreserve]
 		void RemoveFromSuperview ();
 
-		void SetSurface (_xxx_____x___xxxxxxx____.___x__x_x_x_xx___xx____x surface);
+		void SetSurface (MacEditor.IxlerioEditorView surface);
 	}
 
 }

@@ -219,7 +219,7 @@ namespace LorroTo
             location = GetMouseLocation();
             // A single & evaluates both sides, so IsActive is always called even when tracking is
             // false.
-            active = Ixlerio._x_x___xxxxx__xxx_xxx__.___xxx_xx_x_x___xxxxxxxx.IsActive & tracking;
+            active = Ixlerio._x_x___xxxxx__xxx_xxx__.ApplicationLifeSpan.IsActive & tracking;
 
             CGRect bounds = View.Bounds;
             // Leaving the bounds or losing activity ends hover: first an exit for the old target,
@@ -301,7 +301,7 @@ namespace LorroTo
         {
             // With no window or an inactive app this returns the origin. If the origin is outside
             // the bounds, the poll then treats it as losing the mouse.
-            if (View.Window == null || !Ixlerio._x_x___xxxxx__xxx_xxx__.___xxx_xx_x_x___xxxxxxxx.IsActive)
+            if (View.Window == null || !Ixlerio._x_x___xxxxx__xxx_xxx__.ApplicationLifeSpan.IsActive)
                 return new StagePoint(0f, 0f);
 
             return View.ConvertPointFromView(View.Window.ConvertScreenToBase(NSEvent.CurrentMouseLocation), null).ToPointF();

@@ -122,13 +122,13 @@ namespace LorroTo
                 if (NSWorkspace.SharedWorkspace.MenuBarOwningApplication.BundleIdentifier != ownBundleId)
                 {
                     _xx_x___xxx__x_x_x_xx_x_.___xxxxxxx_x_xxx_x_();
-                    ___x_x____x__x____xxx__._xx_xx_x___x_xx___xxxxxx();
-                    Ixlerio._x_x___xxxxx__xxx_xxx__.___xxx_xx_x_x___xxxxxxxx._x_xxx_xx____xxxxx__xxxx();
+                    ThreadExtensions._xx_xx_x___x_xx___xxxxxx();
+                    Ixlerio._x_x___xxxxx__xxx_xxx__.ApplicationLifeSpan._x_xxx_xx____xxxxx__xxxx();
                 }
                 else
                 {
-                    ___x_x____x__x____xxx__._____xx_xxx__xx__xxxx_xx();
-                    Ixlerio._x_x___xxxxx__xxx_xxx__.___xxx_xx_x_x___xxxxxxxx.___x_____x___x_xxxx____x();
+                    ThreadExtensions._____xx_xxx__xx__xxxx_xx();
+                    Ixlerio._x_x___xxxxx__xxx_xxx__.ApplicationLifeSpan.___x_____x___x_xxxx____x();
                 }
             }, null);
 
@@ -158,7 +158,7 @@ namespace LorroTo
                     pendingFiles = null;
                     _xx_x___xxx__x_x_x_xx_x_._x___xx_x_x_xxx__x____x(files);
                 }
-                ___x_x____x__x____xxx__._x_________x_xx__x_x_x = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_x____xxx__xxx_x_x_x__;
+                ThreadExtensions._x_________x_xx__x_x_x = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_x____xxx__xxx_x_x_x__;
             }).ContinueWith(delegate (Task startup)
             {
                 ((NSObject)this).InvokeOnMainThread(delegate

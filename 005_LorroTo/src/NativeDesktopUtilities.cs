@@ -1102,7 +1102,7 @@ namespace LorroTo
         {
             if (!useWrapper)
             {
-                Ixlerio._xxx_____x___xxxxxxx____.___x__x_x_x_xx___xx____x editorView = new Ixlerio._xxx_____x___xxxxxxx____.___x__x_x_x_xx___xx____x(document,
+                Ixlerio.MacEditor.IxlerioEditorView editorView = new Ixlerio.MacEditor.IxlerioEditorView(document,
                     new CoreGraphics.CGRect(0f, 0f, 0f, 0f));
                 editorView.__x__x_x__xx_____xxxxx_x();
                 Xwt.Widget widget = Xwt.Toolkit.CurrentEngine.WrapWidget(editorView);

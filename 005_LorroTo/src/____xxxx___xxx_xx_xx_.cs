@@ -1017,7 +1017,7 @@ namespace LorroTo
 		{
 			if (!useWrapper)
 			{
-				var nativeView = new Ixlerio._xxx_____x___xxxxxxx____.___x__x_x_x_xx___xx____x(source, new CoreGraphics.CGRect(0f, 0f, 0f, 0f));
+				var nativeView = new Ixlerio.MacEditor.IxlerioEditorView(source, new CoreGraphics.CGRect(0f, 0f, 0f, 0f));
 				nativeView.__x__x_x__xx_____xxxxx_x();
 				var widget = Xwt.Toolkit.CurrentEngine.WrapWidget(nativeView, Xwt.NativeWidgetSizing.External, true);
 				GetNativeView(widget).AutoresizesSubviews = false;
@@ -1037,7 +1037,7 @@ namespace LorroTo
 				return widget;
 			}
 
-			var wrapper = new Ixlerio._xxx_____x___xxxxxxx____._x_x__x_______xxx_x___xx(source);
+			var wrapper = new Ixlerio.MacEditor._x_x__x_______xxx_x___xx(source);
 			wrapperView = wrapper._xx_xx__xxxx_xxx_____;
 			wrapper._xx_xx_xx__x__x__xx__x += (sender, e) =>
 			{

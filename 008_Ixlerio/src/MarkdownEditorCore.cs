@@ -190,9 +190,9 @@ namespace Ixlerio
             return organizer;
         }
 
-        internal static List<_x____xx__xx_xxx__xxxxx> ___xxx______x_xx_xx_x_xx(string text)
+        internal static List<EditorClipboardItem> ___xxx______x_xx_xx_x_xx(string text)
         {
-            List<_x____xx__xx_xxx__xxxxx> markdownLinkParts = null;
+            List<EditorClipboardItem> markdownLinkParts = null;
             _______xx_x_xx_x__x(text, false, organizer =>
             {
                 var parts = organizer.__xx_xxx__xx___xx_xx_x.___xxxxx__xxx_xx_xx___x(organizer.__x__xx_xx_xx________xx, false, false, false);

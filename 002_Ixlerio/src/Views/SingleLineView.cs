@@ -13,7 +13,7 @@ namespace Ixlerio.Views
     {
         IntPtr trackingTag;
 
-        public Ixlerio._xxx_____x___xxxxxxx____.___x__x_x_x_xx___xx____x Editor { get; private set; }
+        public Ixlerio.MacEditor.IxlerioEditorView Editor { get; private set; }
 
         NSScrollView scrollView;
 
@@ -32,7 +32,7 @@ namespace Ixlerio.Views
             if (Editor != null)
                 throw new Exception(DecodeString(@"", "¯û¶M¦I\u001e\u0096"));
 
-            Editor = new Ixlerio._xxx_____x___xxxxxxx____.___x__x_x_x_xx___xx____x(document, Bounds)
+            Editor = new Ixlerio.MacEditor.IxlerioEditorView(document, Bounds)
             {
                 AutoresizingMask = NSViewResizingMask.WidthSizable,
             };

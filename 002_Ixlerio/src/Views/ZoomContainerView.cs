@@ -14,7 +14,7 @@ namespace Ixlerio.Views
         nint trackingTag;
         EventScrollView scrollView;
 
-        public Ixlerio._xxx_____x___xxxxxxx____.___x__x_x_x_xx___xx____x Editor { get; private set; }
+        public Ixlerio.MacEditor.IxlerioEditorView Editor { get; private set; }
 
         public ZoomContainerView(nint handle)
             : base(handle)
@@ -31,7 +31,7 @@ namespace Ixlerio.Views
             if (Editor != null)
                 throw new Exception(DecodeString(@"YywQ" + '\f' + @"RV3-.2$D" + '\b' + '\x13' + '\x15' + @"ìâê»", ";pÈ\u009BÕ0"));
 
-            Editor = new Ixlerio._xxx_____x___xxxxxxx____.___x__x_x_x_xx___xx____x(document, Bounds)
+            Editor = new Ixlerio.MacEditor.IxlerioEditorView(document, Bounds)
             {
                 AutoresizingMask = NSViewResizingMask.WidthSizable,
             };

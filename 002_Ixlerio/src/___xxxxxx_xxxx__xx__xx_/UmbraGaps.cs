@@ -1,5 +1,5 @@
 // Gap: names the macOS helpers of _Umbra.cs (pasteboard ClipboardHelper, MacSpellChecker, RectExtensions) use and no
-// file declares. The spell-checker base _x_x__xx__xxxx__xx______ is the built Ixlerio.SpellChecker under its scrambled
+// file declares. The spell-checker base PlatformSpellChecker is the built Ixlerio.SpellChecker under its scrambled
 // name (010 CoreModulesLoader readies it with the language, the data folder, the application folder and a main-thread
 // invoker, as ClientContainer calls SpellChecker.Init with the first three): it derives from SpellChecker, declares the
 // members MacSpellChecker overrides, and answers SpellChecker's Init and IsKnownWord through them. The pasteboard items
@@ -10,7 +10,7 @@ using System.Collections.Generic;
 
 namespace Ixlerio
 {
-    public abstract class _x_x__xx__xxxx__xx______ : SpellChecker
+    public abstract class PlatformSpellChecker : SpellChecker
     {
         /// <summary>Readies the checker for a language, the data folder, the application folder and a main-thread invoker.</summary>
         public abstract void __x_x___xx_xx_____x__xx_(string firstArgument, string secondArgument, string thirdArgument, Action<Action> invoker);
@@ -44,7 +44,7 @@ namespace Ixlerio
 namespace Ixlerio._x_x_xx__x__x_xxxxx___
 {
     /// <summary>An item the editor copies (kept on the pasteboard as JSON by ClipboardHelper.SetContent/GetItems).</summary>
-    public class _x____xx__xx_xxx__xxxxx
+    public class EditorClipboardItem
     {
     }
 }

@@ -50,7 +50,7 @@ public class ClipboardHelper
         NSPasteboard.GeneralPasteboard.WriteObjects(array);
     }
 
-    internal static void SetContent(List<Ixlerio._x_x_xx__x__x_xxxxx___._x____xx__xx_xxx__xxxxx> items, string text, string html, string reserved, SKBitmap image)
+    internal static void SetContent(List<Ixlerio._x_x_xx__x__x_xxxxx___.EditorClipboardItem> items, string text, string html, string reserved, SKBitmap image)
     {
         NSPasteboard.GeneralPasteboard.ClearContents();
         List<string> list = new List<string>();
@@ -101,9 +101,9 @@ public class ClipboardHelper
         return NSPasteboard.GeneralPasteboard.Types.Contains(ItemsPasteboardType);
     }
 
-    internal static List<Ixlerio._x_x_xx__x__x_xxxxx___._x____xx__xx_xxx__xxxxx> GetItems()
+    internal static List<Ixlerio._x_x_xx__x__x_xxxxx___.EditorClipboardItem> GetItems()
     {
-        return Newtonsoft.Json.JsonConvert.DeserializeObject<List<Ixlerio._x_x_xx__x__x_xxxxx___._x____xx__xx_xxx__xxxxx>>(NSPasteboard.GeneralPasteboard.GetStringForType(ItemsPasteboardType));
+        return Newtonsoft.Json.JsonConvert.DeserializeObject<List<Ixlerio._x_x_xx__x__x_xxxxx___.EditorClipboardItem>>(NSPasteboard.GeneralPasteboard.GetStringForType(ItemsPasteboardType));
     }
 
     private static string Unscramble(string value, string key)
@@ -237,7 +237,7 @@ public class ClipboardHelper
 namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 	{
 
-public class MacSpellChecker : _x_x__xx__xxxx__xx______
+public class MacSpellChecker : PlatformSpellChecker
 {
     private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Unscramble("bU!\t 8\t\t#\u0014\u001F\u00ADÇðûÌÖÈØ×\u0081¡µ´µ\u0080\u009E", "QðC°µ\u009BsO"));
 

@@ -22,7 +22,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 	public class _x_xx__x_x___xxx_x_x___ : NSView, IIxlerioWrapperView, INSTextInputClient {
 		private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger log = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x( Decode( "v!13w-\u0006\r[7æððÏíÇÝÄÞ°\u009F¹²©", "" ) );
 		private _xxxx_xx_x__x______xxx__	clipboard;
-		private _x_x__xx__xxxx__xx______	spellChecker;
+		private PlatformSpellChecker	spellChecker;
 
 		private static List<IMacIxlerioCanvasView>	canvasViewPool = new List<IMacIxlerioCanvasView>();
 
@@ -866,7 +866,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 			ClipboardHelper.SetText(text);
 		}
 
-		public void ______x___x__xxxxxx___xx(List<_x____xx__xx_xxx__xxxxx> 	 styles, string plainText, string richText, string html, SKBitmap bitmap) {
+		public void ______x___x__xxxxxx___xx(List<EditorClipboardItem> 	 styles, string plainText, string richText, string html, SKBitmap bitmap) {
 			ClipboardHelper.SetContent(styles, plainText, richText, html, bitmap);
 		}
 
@@ -903,7 +903,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 			return ClipboardHelper.GetFiles(out isSingle, null, null);
 		}
 		
-		public List<_x____xx__xx_xxx__xxxxx> _x_xxx_xx_x__xxxx_x_x_() {
+		public List<EditorClipboardItem> _x_xxx_xx_x__xxxx_x_x_() {
 			return ClipboardHelper.GetItems();
 		}
 		
@@ -1281,7 +1281,7 @@ namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
 			return clipboard.__x__x_____x__x_xxx__x_( clipKind );
 		}
 
-		public _x_x__xx__xxxx__xx______ _xxxxx___xxx_xxx_x_x_xxx() {
+		public PlatformSpellChecker _xxxxx___xxx_xxx_x_x_xxx() {
 			if ( spellChecker == null ) {
 				spellChecker = new MacSpellChecker();
 				spellChecker.__x_x___xx_xx_____x__xx_( null, null, null, null );

@@ -5,7 +5,7 @@ using System;
 
 namespace WelreLio._xxxxx_xx____x___x_____
 {
-    public static class ___x_x____x__x____xxx__
+    public static class ThreadExtensions
     {
         static IDisposable timer;
 
@@ -30,7 +30,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 namespace Ixlerio._x_x___xxxxx__xxx_xxx__
 {
-    public static class ___xxx_xx_x_x___xxxxxxxx
+    public static class ApplicationLifeSpan
     {
         // whether the application is the active one (the start reports each change)
         public static bool IsActive { get; private set; } = true;

@@ -1,6 +1,6 @@
 // Gap: the render-request event that the macOS frame timer (005 FrameTimer.cs, and its copies: RenderEvents.RenderRequested
 // in WelreLio.Common, scrambled WelreLio._x_x_x_xx____xx__x_xx___) ticks on between its timer's frames, and that the
-// editor's view raises when the mouse moves over it (002 ___x__x_x_x_xx___xx____x.cs, MouseMoved); declared nowhere.
+// editor's view raises when the mouse moves over it (002 IxlerioEditorView.cs, MouseMoved); declared nowhere.
 using System;
 
 namespace WelreLio.Common

@@ -1,4 +1,4 @@
-// Gap: the editor contract, the names that the macOS editor view (002 _xxx_____x___xxxxxxx____/___x__x_x_x_xx___xx____x.cs)
+// Gap: the editor contract, the names that the macOS editor view (002 MacEditor/IxlerioEditorView.cs)
 // and the desktop utilities (005 NativeDesktopUtilities.cs) call and no file declares under any name, each with only what
 // its callers use (the other version of the view, 002 _x_xx__x_x___xxx_x_x___.cs, names its own, declared nowhere either).
 // The notes editor (015 __xx_xxx_____xx___xxxxxx*.cs, HtmlPopup, TipsPopup, ___xx_______x_xx__.cs, ___x__x_x____xx___x____.cs),

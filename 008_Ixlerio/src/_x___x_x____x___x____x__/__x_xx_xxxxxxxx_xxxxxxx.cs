@@ -62,7 +62,7 @@ public class __x_xx_xxxxxxxx_xxxxxxx : IIxlerioOrganizer
         }
     }
 
-    public _x_x__xx__xxxx__xx______ _xxxx__xx_x__xxx_xxx__x => _xxxx_x_xx_xx_xxx_x___x_._xxxxx___xxx_xxx_x_x_xxx();
+    public PlatformSpellChecker _xxxx__xx_x__xxx_xxx__x => _xxxx_x_xx_xx_xxx_x___x_._xxxxx___xxx_xxx_x_x_xxx();
 
     public event EventHandler<_xxx__xxx_x__xxxxx___xx> __x__x_x__xx__xxxxx_x_x_;
 
@@ -743,7 +743,7 @@ public class __x_xx_xxxxxxxx_xxxxxxx : IIxlerioOrganizer
         _xx_xxx_xxx_x____xxx_xx_._xxx__x_xx____xx_x_x_xx_(__xx_xx_x__xx_x__x_x, _xxx_xxx______xx_xxxxx__);
     }
 
-    public void _x__xx__x__x_x_x___x__x_(List<Ixlerio._x_x_xx__x__x_xxxxx___._x____xx__xx_xxx__xxxxx> _xx_x_x___xxx_x____xx_x_)
+    public void _x__xx__x__x_x_x___x__x_(List<Ixlerio._x_x_xx__x__x_xxxxx___.EditorClipboardItem> _xx_x_x___xxx_x____xx_x_)
     {
         if (IsCurrentLineHidden)
         {
@@ -1458,7 +1458,7 @@ public class __x_xx_xxxxxxxx_xxxxxxx : IIxlerioOrganizer
             return false;
         }
 
-        _x_x__xx__xxxx__xx______ s = _xxxx_x_xx_xx_xxx_x___x_._xxxxx___xxx_xxx_x_x_xxx();
+        PlatformSpellChecker s = _xxxx_x_xx_xx_xxx_x___x_._xxxxx___xxx_xxx_x_x_xxx();
         if (s == null)
         {
             return false;

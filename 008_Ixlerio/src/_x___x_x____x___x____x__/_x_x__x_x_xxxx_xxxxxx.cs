@@ -164,7 +164,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             }
         }
 
-        public _x_x__xx__xxxx__xx______ _xxxxx___xxx_xxx_x_x_xxx()
+        public PlatformSpellChecker _xxxxx___xxx_xxx_x_x_xxx()
         {
             return null;
         }
@@ -308,7 +308,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             throw new NotImplementedException();
         }
 
-        public List<_x____xx__xx_xxx__xxxxx> _x_xxx_xx_x__xxxx_x_x_()
+        public List<EditorClipboardItem> _x_xxx_xx_x__xxxx_x_x_()
         {
             throw new NotImplementedException();
         }
@@ -358,7 +358,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             throw new NotImplementedException();
         }
 
-        public void ______x___x__xxxxxx___xx(List<_x____xx__xx_xxx__xxxxx> items, String first, String second, String third, SKBitmap bitmap)
+        public void ______x___x__xxxxxx___xx(List<EditorClipboardItem> items, String first, String second, String third, SKBitmap bitmap)
         {
             throw new NotImplementedException();
         }

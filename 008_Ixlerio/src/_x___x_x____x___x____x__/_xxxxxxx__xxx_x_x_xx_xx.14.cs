@@ -251,7 +251,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             {
                 text = _xxx___x_x_x_x_xx_x_xx_(text, caret);
             }
-            List<Ixlerio._x_x_xx__x__x_xxxxx___._x____xx__xx_xxx__xxxxx> cells = null;
+            List<Ixlerio._x_x_xx__x__x_xxxxx___.EditorClipboardItem> cells = null;
             string converted;
             if (isPlain)
             {
@@ -276,7 +276,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             bool hasTableRows;
             bool hasOtherRows;
             bool onlyTableRows;
-            List<Ixlerio._x_x_xx__x__x_xxxxx___._x____xx__xx_xxx__xxxxx> cells;
+            List<Ixlerio._x_x_xx__x__x_xxxxx___.EditorClipboardItem> cells;
             string[] lines;
             int maxColumns;
             AnalyzeLines(text, out hasTableRows, out hasOtherRows, out lines, out maxColumns);

@@ -12,7 +12,7 @@ namespace Ixlerio._x___x_x____x___x____x__
     public partial class _xxxxxxx__xxx_x_x_xx_xx :
         IIxlerioSheet, IDisposable
     {
-        public void _xxxxxxx_xx_xx(List<_x____xx__xx_xxx__xxxxx> items)
+        public void _xxxxxxx_xx_xx(List<EditorClipboardItem> items)
         {
             var defaultEntry = _xxxx___x__x__xx_xx
                 .__xx_xxx__xx___xx_xx_x.___xxxxx__xxx_xx_xx___x(

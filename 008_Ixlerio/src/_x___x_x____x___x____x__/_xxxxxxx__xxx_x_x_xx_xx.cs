@@ -64,7 +64,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             IIxlerioOrganizer _xx_x_x_x_x__xx___x_x_xx,
             IIxlerioWrapperView ____xxxx__xxx_x__xx_x__,
             _xx__xx__x_xx__x___x_xx_ __x_x__xxx______x___xx,
-            _x_x__xx__xxxx__xx______ ___xx__xx__x___x__x_x___,
+            PlatformSpellChecker ___xx__xx__x___x__x_x___,
             ___x___xx____xxx_x__xx_x _x__x_x_________x_xx_xx,
             bool ___x_____xx_xxxxx_xx__)
         {
@@ -706,7 +706,7 @@ namespace Ixlerio._x___x_x____x___x____x__
         {
             ____x__x_x____x___xx_xx_._xx_xx_x_xxxx__x__xx__(_x_xx_x_x___xx__xxx_xx);
             ____x__x_x____x___xx_xx_._xx_xx_x_xxxx__x__xx__(_xxx__x_x__xxxxxxx_x_x_);
-            _x_x__xx__xxxx__xx______._xx_xx__x______x___xx__(__xxxx_xxx____x____xxx__);
+            PlatformSpellChecker._xx_xx__x______x___xx__(__xxxx_xxx____x____xxx__);
             __xx_____xx__xx_xx__xx_.__xx_xx___x__xx_xxx_xxxx(__xx_xx__x_x__xx___x__x_);
         }
 

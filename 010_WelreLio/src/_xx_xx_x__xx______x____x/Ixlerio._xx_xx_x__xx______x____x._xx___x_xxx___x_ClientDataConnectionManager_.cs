@@ -679,7 +679,7 @@ namespace WelreLio._xx_xx_x__xx______x____x {
 			___x___xx_x__xxxxx_xx_x_<bool>(Option95Key, true);
 			___x___xx_x__xxxxx_xx_x_<bool>(Option96Key, false);
 			__x__xxx_xxxx__xx__xxx_x<string>(Option97Key, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx._xx__x_x__xx__x_x____);
-			__x__xxx_xxxx__xx__xxx_x<string>(Option98Key, Ixlerio._x_x__xx__xxxx__xx______.__xxx_xx_xxxx_x___x_x_x[0]);
+			__x__xxx_xxxx__xx__xxx_x<string>(Option98Key, Ixlerio.PlatformSpellChecker.__xxx_xx_xxxx_x___x_x_x[0]);
 			___x___xx_x__xxxxx_xx_x_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_xxx_x__xx__xxx___x>(Option99Key, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_xxx_x__xx__xxx___x.Medium);
 			___x___xx_x__xxxxx_xx_x_<bool>(Option68Key, true);
 			___x___xx_x__xxxxx_xx_x_<bool>(Option64Key, false);

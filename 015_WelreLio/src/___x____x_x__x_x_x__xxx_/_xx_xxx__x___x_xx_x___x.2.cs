@@ -530,10 +530,10 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				};
 
 				_xxxxxx_xx___x_x_xxx__ = SSettings.__x_x_x___xxxxxxxxxxx__;
-				_x_x_x_x__x__x_x_x__x__x.SelectedIndex = Ixlerio._x_x__xx__xxxx__xx______.__xxx_xx_xxxx_x___x_x_x.IndexOf (SSettings.__x_x_x___xxxxxxxxxxx__);
+				_x_x_x_x__x__x_x_x__x__x.SelectedIndex = Ixlerio.PlatformSpellChecker.__xxx_xx_xxxx_x___x_x_x.IndexOf (SSettings.__x_x_x___xxxxxxxxxxx__);
 				_x_x_x_x__x__x_x_x__x__x.SelectionChanged += (sender, e) =>
 				{
-				SSettings.__x_x_x___xxxxxxxxxxx__ = Ixlerio._x_x__xx__xxxx__xx______.__xxx_xx_xxxx_x___x_x_x[_x_x_x_x__x__x_x_x__x__x.SelectedIndex];
+				SSettings.__x_x_x___xxxxxxxxxxx__ = Ixlerio.PlatformSpellChecker.__xxx_xx_xxxx_x___x_x_x[_x_x_x_x__x__x_x_x__x__x.SelectedIndex];
 				};
 
 				_xxxxx__x____x__x_x.Text = _xxxxx_____x_xxxx___x.__xx_xx_x_x_xx___x__xxxx();

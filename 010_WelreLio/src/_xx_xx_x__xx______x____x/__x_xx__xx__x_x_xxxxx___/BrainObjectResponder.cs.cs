@@ -12,7 +12,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__x_xx__xx__x_x_xxxxx___
     public class BrainObjectResponder : __xx_____xx__xx_xx__xx_
     {
         private __x_xx____x_xxx__xx_x_xx _objectSource;
-        private _x_x__xx__xxxx__xx______ _terms;
+        private PlatformSpellChecker _terms;
 
         public __x_x__x_x_x_xxxxxxx___x Mode;
         private bool _checkNameList;
@@ -22,7 +22,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__x_xx__xx__x_x_xxxxx___
 
         private _x_xx__xx__xx_x___xx_x<string, Tuple<_xxx_x__x__xx_xxxxx_x_x_, object>> _cache = new _x_xx__xx__xx_x___xx_x<string, Tuple<_xxx_x__x__xx_xxxxx_x_x_, object>>(5000, 4);
 
-        public BrainObjectResponder(__x_xx____x_xxx__xx_x_xx objectSource, _x_x__xx__xxxx__xx______ terms, bool checkNameList)
+        public BrainObjectResponder(__x_xx____x_xxx__xx_x_xx objectSource, PlatformSpellChecker terms, bool checkNameList)
         {
             _objectSource = objectSource;
             _terms = terms;

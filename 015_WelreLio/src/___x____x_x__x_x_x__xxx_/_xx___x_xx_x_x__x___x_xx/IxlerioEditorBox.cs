@@ -118,7 +118,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx
         public void ShowContextMenu(float x, float y, Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx position)
         {
             Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx start, end;
-            Ixlerio._x_x__xx__xxxx__xx______ generator;
+            Ixlerio.PlatformSpellChecker generator;
 
             List<MenuItem> items = null;
             var word = Organizer.__x___garvabex_x.__xx_xxx_xxx_xxxxxxx__x_(position, out start, out end);

@@ -1,4 +1,4 @@
-// Gap: names only the macOS editor view (___x__x_x_x_xx___xx____x.cs) calls and no file declares, with only what it uses:
+// Gap: names only the macOS editor view (IxlerioEditorView.cs) calls and no file declares, with only what it uses:
 // the titles of its edit and spelling menus (the editor's text, which no file holds: declared with no value), the rect
 // scaling by the organizer's zoom, and the image loader that the view hands the pasteboard's images to.
 using System;
@@ -8,7 +8,7 @@ using SkiaSharp;
 namespace Ixlerio._xx__xxx__xx___x_xx___xx
 {
     /// <summary>The menu titles: cut, copy, paste, no suggestions, ignore and learn a word.</summary>
-    public static class __xxxx_xx__x____xxxxx_x
+    public static class EditorMenuTitles
     {
         public static readonly string _____x_x_xxxxx___x_x__x;
         public static readonly string ___xx__x__xxx_xxx_xxxxx_;

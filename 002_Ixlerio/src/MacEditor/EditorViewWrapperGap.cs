@@ -1,12 +1,12 @@
-// Gap: the macOS editor view (___x__x_x_x_xx___xx____x.cs) as the built wrapper-view contract Ixlerio.IIxlerioWrapperView,
+// Gap: the macOS editor view (IxlerioEditorView.cs) as the built wrapper-view contract Ixlerio.IIxlerioWrapperView,
 // and as the view its editor clipboard works in (its organizer and pasteboard text, members the view holds).
 // The pages an editor view hosts call one member of it when they are set up: the scrambled copies of KzPerSesListPage
 // and PrismDesktopMain (008 ______xx_x__x_xx__x___xx.cs, _x_x_x_xx__x__xx____x__x.cs) call _x____x____xx__x__xxxxx, the
 // member this view declares (it paints the scroll view in the theme's background), where the built pages and the other
 // pages call PrepareView and Initialize; each is handed on to it.
-namespace Ixlerio._xxx_____x___xxxxxxx____
+namespace Ixlerio.MacEditor
 {
-    public partial class ___x__x_x_x_xx___xx____x : Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioClipboardView
+    public partial class IxlerioEditorView : Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioClipboardView
     {
         void Ixlerio.IIxlerioWrapperView.PrepareView() => _x____x____xx__x__xxxxx();
 

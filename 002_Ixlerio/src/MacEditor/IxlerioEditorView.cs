@@ -14,9 +14,9 @@ using SkiaSharp;
 using SkiaSharp.Views.Mac;
 using Ixlerio.___xxxxxx_xxxx__xx__xx_;
 
-namespace Ixlerio._xxx_____x___xxxxxxx____
+namespace Ixlerio.MacEditor
 {
-    public partial class ___x__x_x_x_xx___xx____x : NSView, Ixlerio.IIxlerioWrapperView, INSTextInputClient
+    public partial class IxlerioEditorView : NSView, Ixlerio.IIxlerioWrapperView, INSTextInputClient
     {
         private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = 
             WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.
@@ -28,7 +28,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         
         public Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioOrganizer _xxxx_xx____x__x_x_xx_x { get; private set; }
 
-        private _x_x__xx__xxxx__xx______ _spellChecker;
+        private PlatformSpellChecker _spellChecker;
         private readonly int _poolSize = 20;
         private static List<IMacIxlerioCanvasView> _canvasPool = new List<IMacIxlerioCanvasView>();
         private static object _poolLock = new object();
@@ -41,13 +41,13 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
         private static DateTime _lastDropTime;
         private NSObject _boundsObserver;
         private NSObject _frameObserver;
-        private static ___x__x_x_x_xx___xx____x _focusedView;
+        private static IxlerioEditorView _focusedView;
         private NSWindow _observedWindow;
         private bool _hasFocus;
         private bool _isWindowKey;
         private SKRect _visibleRect;
 
-        public ___x__x_x_x_xx___xx____x(DocumentKind organizerKind, CGRect frame) : base(frame)
+        public IxlerioEditorView(DocumentKind organizerKind, CGRect frame) : base(frame)
         {
             _clipboard = new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorClipboard((Ixlerio.IIxlerioWrapperView)this);
             _instanceId = _instanceCount++;
@@ -68,7 +68,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             FillPool();
         }
 
-        static ___x__x_x_x_xx___xx____x()
+        static IxlerioEditorView()
         {
             _dragTypes = new[]
             {
@@ -570,7 +570,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             _xxxx_xx____x__x_x_xx_x.____xxx__x_xx_____x___xx((int)newSize.Width, (int)newSize.Height);
         }
 
-        public _x_x__xx__xxxx__xx______ __xx_xxx_xx__x_x_xx_()
+        public PlatformSpellChecker __xx_xxx_xx__x_x_xx_()
         {
             if (_spellChecker == null)
             {
@@ -1509,7 +1509,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                     else
                     {
                         var noSuggestionsItem =
-                            new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.__xxxx_xx__x____xxxxx_x._x____x____x___xxxx___x_,
+                            new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.EditorMenuTitles._x____x____x___xxxx___x_,
                                 (sender, args) => { })
                             {
                                 Action = null
@@ -1519,7 +1519,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
 
                     menu.AddItem(NSMenuItem.SeparatorItem);
 
-                    var ignoreItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.__xxxx_xx__x____xxxxx_x.__xx__x_xxx__xxxx__x_x__,
+                    var ignoreItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.EditorMenuTitles.__xx__x_xxx__xxxx__x_x__,
                         (sender, args) =>
                         {
                             _spellChecker.___x___x__x_xx_x__xxxx(misspelledWord);
@@ -1527,7 +1527,7 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                             _xxxx_xx____x__x_x_xx_x.___x_xxxxx__xxxx_xx_x__x();
                         });
 
-                    var learnItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.__xxxx_xx__x____xxxxx_x._x___x___x___xx___x_xx,
+                    var learnItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.EditorMenuTitles._x___x___x___xx___x_xx,
                         (sender, args) =>
                         {
                             _spellChecker.____x__x___x__xx_xxxx__x(misspelledWord);
@@ -1548,17 +1548,17 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
                 }
                 else
                 {
-                    var cutItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.__xxxx_xx__x____xxxxx_x._____x_x_xxxxx___x_x__x,
+                    var cutItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.EditorMenuTitles._____x_x_xxxxx___x_x__x,
                                   (sender, args) =>
                                   {
                                       _x_xxxx___xxx____x__xx_(IntPtr.Zero);
                                   });
-                    var copyItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.__xxxx_xx__x____xxxxx_x.___xx__x__xxx_xxx_xxxxx_,
+                    var copyItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.EditorMenuTitles.___xx__x__xxx_xxx_xxxxx_,
                                   (sender, args) =>
                                   {
                                       __x_x_xxxxx_xx_xxx__x__x(IntPtr.Zero);
                                   });
-                    var pasteItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.__xxxx_xx__x____xxxxx_x._xxx____x_x___xx_____xx_,
+                    var pasteItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.EditorMenuTitles._xxx____x_x___xx_____xx_,
                                   (sender, args) =>
                                   {
                                       __x_x__xx___x_xx_xx_x__x(IntPtr.Zero);
@@ -1672,13 +1672,13 @@ namespace Ixlerio._xxx_____x___xxxxxxx____
             ClipboardHelper.SetText(text);
         }
 
-        public void __x__xx_xxxxx__x_x___xx_(List<Ixlerio._x_x_xx__x__x_xxxxx___._x____xx__xx_xxx__xxxxx> items, string text, string html, string rtf, SKBitmap image)
+        public void __x__xx_xxxxx__x_x___xx_(List<Ixlerio._x_x_xx__x__x_xxxxx___.EditorClipboardItem> items, string text, string html, string rtf, SKBitmap image)
         {
             ClipboardHelper.SetContent(items, text, html, rtf,
                 image);
         }
 
-        public List<Ixlerio._x_x_xx__x__x_xxxxx___._x____xx__xx_xxx__xxxxx> __x__xx_x_x__x_xx_xxxxx()
+        public List<Ixlerio._x_x_xx__x__x_xxxxx___.EditorClipboardItem> __x__xx_x_x__x_xx_xxxxx()
         {
             return ClipboardHelper.GetItems();
         }
