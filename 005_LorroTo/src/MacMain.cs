@@ -14,7 +14,7 @@ namespace LorroTo
             container.Register<WelreLio.SkiaCommon.ISkiaTypefaceManager, WelreLio.Drawing.SkiaSharp.SkiaTypefaceManager>().AsSingleton();
             container.Register<WelreLio.Drawing.SkiaSharp.ISkiaNativeImageLoader, MacNativeImageLoader>().AsSingleton();
             container.Register<WelreLio.Graphics.IGraphicsManager, WelreLio.Drawing.SkiaSharp.SkiaGraphicsManager>().AsSingleton();
-            container.Register<WelreLio._x_xxxx___xx_xx_xx_x_.______xx__x____x_x__x>().AsSingleton();
+            container.Register<WelreLio._x_xxxx___xx_xx_xx_x_.SystemServices>().AsSingleton();
             container.Register<WelreLio.Design.INativeDesktopUtilities, NativeDesktopUtilities>().AsSingleton();
             container.Register<WelreLio.Core.INativeCoreUtilities, MacNativeUtilities>().AsSingleton();
             container.Register<WelreLio.Client.INativeClientUtilities, MacNativeUtilities>().AsSingleton();

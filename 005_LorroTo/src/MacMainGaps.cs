@@ -8,7 +8,7 @@
 // as the base the client container resolves, Ixlerio.SpellChecker, with the built WordListSpellChecker.
 namespace WelreLio._x_xxxx___xx_xx_xx_x_
 {
-    public class ______xx__x____x_x__x
+    public class SystemServices
     {
     }
 }

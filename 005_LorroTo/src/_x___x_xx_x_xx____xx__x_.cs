@@ -19,7 +19,7 @@ namespace LorroTo
             container.Register<WelreLio.Drawing.SkiaSharp.ISkiaNativeImageLoader, __xx___x_x_xx__xx__xx_>().AsSingleton();
             container.Register<WelreLio._xx__xx__xxxx_xxxxx_xxx_.IGraphicsManager, WelreLio.Drawing.SkiaSharp.___xx__xx_xx___x__xxx>().AsSingleton();
             container.Register<WelreLio._x_______xxx_xxx__x_x_.__x_x__xx_x_xxxx_xxxxx>().AsSingleton();
-            container.Register<WelreLio.___x__xx_xx____x___x_xx_.INativeDesktopUtilities, _____x__xxxx_xxx_x_x__xx>().AsSingleton();
+            container.Register<WelreLio.___x__xx_xx____x___x_xx_.INativeDesktopUtilities, MacDesktopUtilities>().AsSingleton();
             container.Register<WelreLio._xx__x_x__xx_x___x_xx_.INativeCoreUtilities, __x_xxx__x_xx_xxxxxx_x_x>().AsSingleton();
             container.Register<WelreLio.___x___________xx_x_xx.INativeClientUtilities, __x_xxx__x_xx_xxxxxx_x_x>().AsSingleton();
             container.Register<WelreLio.___x__xx_xx____x___x_xx_._x__x_xx_xxx__x_x_xxxx_.IPlatformUpdateLogic, ___x___x______x__x_x_xx_>().AsSingleton();

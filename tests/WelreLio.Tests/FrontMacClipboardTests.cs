@@ -1,6 +1,6 @@
 using AppKit;
 using Foundation;
-using Ixlerio.___xxxxxx_xxxx__xx__xx_;
+using Ixlerio.MacSupport;
 using Xunit;
 
 namespace WelreLio.Tests

@@ -12,7 +12,7 @@ using ObjCRuntime;
 using PdfKit;
 using SkiaSharp;
 using SkiaSharp.Views.Mac;
-using Ixlerio.___xxxxxx_xxxx__xx__xx_;
+using Ixlerio.MacSupport;
 
 namespace Ixlerio.MacEditor
 {

@@ -8,7 +8,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_
 		/// Starts out null and nothing here assigns it, so any reader must handle the unset case.
 		/// </summary>
 		private
-		static WelreLio._x_xxxx___xx_xx_xx_x_.______xx__x____x_x__x __x__xxxxxxx_x_x__x_x_x = null;
+		static WelreLio._x_xxxx___xx_xx_xx_x_.SystemServices __x__xxxxxxx_x_x__x_x_x = null;
 		/// <summary>
 		/// Fallback item size of 100 by 100 units, used when an item has no size of its own.
 		/// </summary>

@@ -13,7 +13,7 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 
-namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
+namespace Ixlerio.MacSupport
 	{
 public class ClipboardHelper
 {
@@ -234,7 +234,7 @@ public class ClipboardHelper
 }
 
 }
-namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
+namespace Ixlerio.MacSupport
 	{
 
 public class MacSpellChecker : PlatformSpellChecker
@@ -362,7 +362,7 @@ public class MacSpellChecker : PlatformSpellChecker
 }
 
 }
-namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
+namespace Ixlerio.MacSupport
 	{
 
 public class MouseEventArgs : EventArgs
@@ -376,7 +376,7 @@ public class MouseEventArgs : EventArgs
 }
 
 }
-namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
+namespace Ixlerio.MacSupport
 	{
 
 public class FlippedScrollView : NSScrollView
@@ -412,7 +412,7 @@ public class FlippedScrollView : NSScrollView
 }
 
 }
-namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
+namespace Ixlerio.MacSupport
 	{
 
 public class FrameTimer
@@ -554,7 +554,7 @@ public class FrameTimer
 }
 
 }
-namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
+namespace Ixlerio.MacSupport
 	{
 
 public class ScaleAwareGLView : SKGLView
@@ -610,7 +610,7 @@ public class ScaleAwareGLView : SKGLView
 
 }
 
-namespace Ixlerio.___xxxxxx_xxxx__xx__xx_
+namespace Ixlerio.MacSupport
     {
 
 public  static class RectExtensions

@@ -26,7 +26,7 @@ using MobileCoreServices;
 
 namespace LorroTo
 {
-	internal sealed class _____x__xxxx_xxx_x_x__xx : WelreLio.___x__xx_xx____x___x_xx_.INativeDesktopUtilities
+	internal sealed class MacDesktopUtilities : WelreLio.___x__xx_xx____x___x_xx_.INativeDesktopUtilities
 	{
 		private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger logger =
 WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("âÕ¡\u0089\u00A0¸\u0089\u0089£\u0094\u009F*FsznFZ\\J&\u000E4+4\u0012\u0002\u0004.öàüþêÌÉÀ"
@@ -53,7 +53,7 @@ WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x
 
 		private List<NSWindow> modalWindows = new List<NSWindow>();
 
-		public _____x__xxxx_xxx_x_x__xx()
+		public MacDesktopUtilities()
 		{
 			Application.Activated += OnApplicationActivated;
 			Application.Deactivated += OnApplicationDeactivated;
