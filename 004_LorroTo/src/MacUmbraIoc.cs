@@ -47,7 +47,7 @@ namespace LorroTo
 			container.
 				Register<
 					WelreLio._x_x__xxx_x____xxx_x_xx.INativeDesktopUtilities,
-					___x_x__x___x__x___xx> ().
+					NativeDesktopUtilities> ().
 				AsSingleton ();
 
 			container.

@@ -105,7 +105,7 @@ namespace LorroTo
 			string location = Assembly.GetEntryAssembly().Location;
 			int num = location.IndexOf(Unscramble("ç±§®Ê", "nNK.9W!zO?\u00e7ÚÇ«")) + 4;
 			location = location.Substring(0, num);
-			string arguments = string.Format(Unscramble("u\u00046t;p(+vb]+FawLkJ{$9a<8{Njed[mQ0Hnkqs~߄ӨٚȞࠛҿјŤ=71IP@T_null", "Ñ»d\u0016\u0096¾¼6¯"), _xx__x__xx___x__x__x._xx__x_x_xx_x__x_x__xx, Process.GetCurrentProcess().Id, location);
+			string arguments = string.Format(Unscramble("u\u00046t;p(+vb]+FawLkJ{$9a<8{Njed[mQ0Hnkqs~߄ӨٚȞࠛҿјŤ=71IP@T_null", "Ñ»d\u0016\u0096¾¼6¯"), MacUpdateLogic._xx__x_x_xx_x__x_x__xx, Process.GetCurrentProcess().Id, location);
 			Process.Start(new ProcessStartInfo(Unscramble("§¿³³", "|8:2TjsjtpߣŖŭӔκ\u001c\u0019\u0004boallnuޛǵԮ"), arguments)
 			{
 				UseShellExecute = false
@@ -682,7 +682,7 @@ namespace LorroTo
 		{
 			if (__x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._xxxx__xxx____x____)
 			{
-				return new _x_x______x_xx___xx__x(controller);
+				return new StageView(controller);
 			}
 			return new _xxx____xx__xxxxx___xx__(controller);
 		}
@@ -694,7 +694,7 @@ namespace LorroTo
 			{
 				return new ___xx__x_xxx_xx__xxxxx__(kind, callback);
 			}
-			return new _x_x____xxxxx_xx__x_xx_x(kind, callback);
+			return new LegacyAttachmentWebView(kind, callback);
 		}
 
 		

@@ -641,7 +641,7 @@ namespace LorroTo
 			}
 			else
 			{
-				return new _xx_xxxx_x____x__x_xxx_(kind, callback);
+				return new LegacyAttachmentWebView(kind, callback);
 			}
 		}
 
@@ -763,8 +763,8 @@ namespace LorroTo
 
 		public bool _xx_xx_x_xxxx__xxx_xx__
 		{
-			get { return __x_x_xx___x__xx________.___xxx___xxxx___xxx__xxx; }
-			set { __x_x_xx___x__xx________.___xxx___xxxx___xxx__xxx = value; }
+			get { return FrameTimer.___xxx___xxxx___xxx__xxx; }
+			set { FrameTimer.___xxx___xxxx___xxx__xxx = value; }
 		}
 
 		public void ____x_x_xx_x_xx___x__xx_(string searchText)
@@ -1059,12 +1059,12 @@ namespace LorroTo
 
 		public void ___x_xxx_x_xx__xxx(EventHandler handler)
 		{
-			__x_x_xx___x__xx________._x__x___x_x_xx_(handler, null);
+			FrameTimer._x__x___x_x_xx_(handler, null);
 		}
 
 		public void ___xx_xx__xx_xxxxx_x____(EventHandler handler)
 		{
-			__x_x_xx___x__xx________._xxx_xxx___xx_xx__x_x_x_(handler, null);
+			FrameTimer._xxx_xxx___xx_xx__x_x_x_(handler, null);
 		}
 
 		public Xwt.Widget ___xxxx_xx___xxx_x_xx__x(out WelreLio._x_xx_xxxxxxx__xxxx__x__.IMediaPlayer mediaPlayer)

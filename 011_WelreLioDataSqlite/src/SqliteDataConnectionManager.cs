@@ -41,10 +41,10 @@ namespace WelreLio.Data.Sqlite
             return Path.Combine(_pathResolverFactory._x_xxxx__x_xxx_x____xx(brain), path);
         }
 
-        public __x__xxxxx__xx__x_xx_x_ _x__xxx_xxxxx__xxxxx__x(______x_x___xx______xx brain)
+        public BrainContext _x__xxx_xxxxx__xxxxx__x(______x_x___xx______xx brain)
         {
             string databasePath = GetDatabasePath(brain);
-            return new __x__xxxxx__xx__x_xx_x_(brain._x_xxx___x_xxx_x_xx_x_x, _options, true, delegate(DbContextOptionsBuilder optionsBuilder)
+            return new BrainContext(brain._x_xxx___x_xxx_x_xx_x_x, _options, true, delegate(DbContextOptionsBuilder optionsBuilder)
             {
                 optionsBuilder.UseSqlite(DecodeString("VxTF\u000EfS682=b", "hª\u0088v\n\n®ò") + databasePath + DecodeString("", ""));
             });
@@ -57,7 +57,7 @@ namespace WelreLio.Data.Sqlite
             {
                 try
                 {
-                    using __x__xxxxx__xx__x_xx_x_ dbContext = _x__xxx_xxxxx__xxxxx__x(brain);
+                    using BrainContext dbContext = _x__xxx_xxxxx__xxxxx__x(brain);
                     return (dbContext._x_xx_xxx___xxx_x_xx_xx_() > 0) ? ____xxxxxxxxx_x__xx_xxxx.Populated : ____xxxxxxxxx_x__xx_xxxx.Empty;
                 }
                 catch (DbUpdateException ex) when (ex.InnerException is Microsoft.Data.Sqlite.SqliteException { SqliteErrorCode: 11 })
@@ -78,7 +78,7 @@ namespace WelreLio.Data.Sqlite
             }
             Directory.CreateDirectory(Path.GetDirectoryName(text));
             File.Create(text).Close();
-            using __x__xxxxx__xx__x_xx_x_ dbContext = _x__xxx_xxxxx__xxxxx__x(brain);
+            using BrainContext dbContext = _x__xxx_xxxxx__xxxxx__x(brain);
             dbContext._x__xxxx_x____x_________();
         }
 

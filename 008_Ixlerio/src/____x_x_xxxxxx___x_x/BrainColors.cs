@@ -135,7 +135,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
         /// <summary>
         /// March 31, 2025 | Apply colors from parameters to nodes
         /// </summary>
-        public void ApplyToTable(Ixlerio.IIxlerioOrganizer organizer, ___xxxxxx_x__xxx_xxx__ context, int row)
+        public void ApplyToTable(Ixlerio.IIxlerioOrganizer organizer, ContainerBox context, int row)
         {
             ___xx_____xxx___xxx cell = new ___xx_____xxx___xxx(row, 0);
 
@@ -302,7 +302,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
         /// <summary>
         /// March 31, 2025 | Helper to apply table color attributes
         /// </summary>
-        private void ApplyTableColorAttribute(_xxxxxxx_______x_xx_ table, ___xxxxxx_x__xxx_xxx__ context, ___xx_____xxx___xxx cell,
+        private void ApplyTableColorAttribute(_xxxxxxx_______x_xx_ table, ContainerBox context, ___xx_____xxx___xxx cell,
             System.Nullable<SKColor> color, string attributeName)
         {
             // Apply the color using special handling for transparent

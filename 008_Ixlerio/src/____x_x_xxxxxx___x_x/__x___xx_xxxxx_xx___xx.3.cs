@@ -8,7 +8,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x;
 
 public partial class __x___xx_xxxxx_xx___xx
 {
-    private string _x_x___xxxxx____xxx_xx_x(___xxxxxx_x__xxx_xxx__ _xx_x_x_xx____xx_xx_x___, out ___xxxxxx_x__xxx_xxx__ ___xxx___xxxxx__x__x___, Func<IIxlerioOrganizer, _x_xxxxxxxxxxx___x_xxx> __xx_x_xx__xxxxxxxx__xx_, bool _xx__x_xxx_x____x____x_ = false)
+    private string _x_x___xxxxx____xxx_xx_x(ContainerBox _xx_x_x_xx____xx_xx_x___, out ContainerBox ___xxx___xxxxx__x__x___, Func<IIxlerioOrganizer, _x_xxxxxxxxxxx___x_xxx> __xx_x_xx__xxxxxxxx__xx_, bool _xx__x_xxx_x____x____x_ = false)
     {
         string text = _xxx__xx__xxx__xxxxx__xx.___xx__x_x_x____x__xx_xx(_xx_x_x_xx____xx_xx_x___.__xxx_x_xxxxx_x__x___xx_, true, out int offset, out string prefix);
         int startIndex = _xx_x_x_xx____xx_xx_x___.__xxx_x_xxxxx_x__x___xx_.__xx___xxxxxx___xx__xxx - offset;
@@ -42,13 +42,13 @@ public partial class __x___xx_xxxxx_xx___xx
         return quantum;
     }
 
-    internal List<_x_xx__x_xx____xxxx_xx> _x__xxxxxx____xx_x_x__x_(___xxxxxx_x__xxx_xxx__ __x__xx__xx__x_x_xxx___x, bool _xxx__x____x__x______xxx = false, bool _x_xxxxx_x______x___xxxx = false, bool __xxx_xx__x_xxxxx = false)
+    internal List<_x_xx__x_xx____xxxx_xx> _x__xxxxxx____xx_x_x__x_(ContainerBox __x__xx__xx__x_x_xxx___x, bool _xxx__x____x__x______xxx = false, bool _x_xxxxx_x______x___xxxx = false, bool __xxx_xx__x_xxxxx = false)
     {
         List<_x_xx__x_xx____xxxx_xx> _____xx_x_xxxxx__x__ = new List<_x_xx__x_xx____xxxx_xx>();
 
         if (_xxx__xx__xxx__xxxxx__xx.___xx_____xx_x_xxx__x_(__x__xx__xx__x_x_xxx___x.__xxx_x_xxxxx_x__x___xx_, __x__xx__xx__x_x_xxx___x.___x____x_xx__xxx__xx__))
         {
-            ___xxxxxx_x__xxx_xxx__ resultRange;
+            ContainerBox resultRange;
             _x_x___xxxxx____xxx_xx_x(__x__xx__xx__x_x_xxx___x, out resultRange, _xxxxx___x_xx__xx_x_xxx_ =>
             {
                 _____xx_x_xxxxx__x__ = _xxxxx___x_xx__xx_x_xxx_._xx__x_x_x___xxxxxx_xx._x__xxxxxx____xx_x_x__x_(_xxxxx___x_xx__xx_x_xxx_._x__xx__x_xxx_x__x____xx, _xxx__x____x__x______xxx, _x_xxxxx_x______x___xxxx, __xxx_xx__x_xxxxx);
@@ -69,7 +69,7 @@ public partial class __x___xx_xxxxx_xx___xx
         return _____xx_x_xxxxx__x__;
     }
 
-    internal List<string> __xx____x_xxx___x__x__x_(List<_x_xx__x_xx____xxxx_xx> _xxxxxxx__xxx_xx___x_x_, out ___xxxxxx_x__xxx_xxx__ _xxx_x_xx__x_x__x_xxx)
+    internal List<string> __xx____x_xxx___x__x__x_(List<_x_xx__x_xx____xxxx_xx> _xxxxxxx__xxx_xx___x_x_, out ContainerBox _xxx_x_xx__x_x__x_xxx)
     {
         List<string> lines = new List<string>();
         ___xx_____xxx___xxx? startPosition = null;
@@ -127,9 +127,9 @@ public partial class __x___xx_xxxxx_xx___xx
         return lines;
     }
 
-    private void ___xxx__x____xxx_x_x_x_(string __x___xxx_xxx__xx_x_x__, ___xxxxxx_x__xxx_xxx__ _xxx_xxx__x_xxxx__xx_, int? _xxxxx__xxx___xxxx_xx__x = null, int? ____x___x_x__xx___x___xx = null, bool ____x_____x__x___x_____ = false) => ___xxx__x____xxx_x_x_x_(_______x_x_xx_xxxxx__, __x___xxx_xxx__xx_x_x__, _xxx_xxx__x_xxxx__xx_, _xxxxx__xxx___xxxx_xx__x, ____x___x_x__xx___x___xx, ____x_____x__x___x_____);
+    private void ___xxx__x____xxx_x_x_x_(string __x___xxx_xxx__xx_x_x__, ContainerBox _xxx_xxx__x_xxxx__xx_, int? _xxxxx__xxx___xxxx_xx__x = null, int? ____x___x_x__xx___x___xx = null, bool ____x_____x__x___x_____ = false) => ___xxx__x____xxx_x_x_x_(_______x_x_xx_xxxxx__, __x___xxx_xxx__xx_x_x__, _xxx_xxx__x_xxxx__xx_, _xxxxx__xxx___xxxx_xx__x, ____x___x_x__xx___x___xx, ____x_____x__x___x_____);
 
-    internal void ___xxx__x____xxx_x_x_x_(IIxlerioOrganizer ______xx_x____x_x__, string __x___xxx_xxx__xx_x_x__, ___xxxxxx_x__xxx_xxx__ _xxx_xxx__x_xxxx__xx_, int? _xxxxx__xxx___xxxx_xx__x = null, int? ____x___x_x__xx___x___xx = null, bool ____x_____x__x___x_____ = false)
+    internal void ___xxx__x____xxx_x_x_x_(IIxlerioOrganizer ______xx_x____x_x__, string __x___xxx_xxx__xx_x_x__, ContainerBox _xxx_xxx__x_xxxx__xx_, int? _xxxxx__xxx___xxxx_xx__x = null, int? ____x___x_x__xx___x___xx = null, bool ____x_____x__x___x_____ = false)
     {
         int start = _xxxxx__xxx___xxxx_xx__x.HasValue ? _xxxxx__xxx___xxxx_xx__x.Value : ______xx_x____x_x__._x__xx__x_xxx_x__x____xx.__xxx_x_xxxxx_x__x___xx_.__xxx__xxxx_xx_xxxxx_x;
         int end = ____x___x_x__xx___x___xx.HasValue ? ____x___x_x__xx___x___xx.Value : ______xx_x____x_x__._x__xx__x_xxx_x__x____xx.___x____x_xx__xxx__xx__.__xxx__xxxx_xx_xxxxx_x;
@@ -145,13 +145,13 @@ public partial class __x___xx_xxxxx_xx___xx
         _______x_x_xx_xxxxx__._xx__x_xxxxxxx_xx_xx____(__x_x_____xxx_xx_xxx__x_.__x__xxxx_____xxx_____x);
     }
 
-    internal string __xxxx___x___x___xx_x___(string __xx_x___xxxx_____xxx__, ___xxxxxx_x__xxx_xxx__ _xxxxx_xx_____x_xxx_____, out ___xxxxxx_x__xxx_xxx__ _____xxx__x__x____x_x__)
+    internal string __xxxx___x___x___xx_x___(string __xx_x___xxxx_____xxx__, ContainerBox _xxxxx_xx_____x_xxx_____, out ContainerBox _____xxx__x__x____x_x__)
     {
         if (_xxx__xx__xxx__xxxxx__xx.___xx_____xx_x_xxx__x_(_xxxxx_xx_____x_xxx_____.__xxx_x_xxxxx_x__x___xx_, _xxxxx_xx_____x_xxx_____.___x____x_xx__xxx__xx__))
         {
             return this._x_x___xxxxx____xxx_xx_x(_xxxxx_xx_____x_xxx_____, out _____xxx__x__x____x_x__, (_xxxxx___x_xx__xx_x_xxx_) =>
             {
-                string text = _xxxxx___x_xx__xx_x_xxx_._xx__x_x_x___xxxxxx_xx.__xxxx___x___x___xx_x___(__x__xx__x___x_xx__xxx("=", "2EsL\u001FE\u001FÊÚÀá"), _xxxxx___x_xx__xx_x_xxx_._x__xx__x_xxx_x__x____xx, out ___xxxxxx_x__xxx_xxx__ range);
+                string text = _xxxxx___x_xx__xx_x_xxx_._xx__x_x_x___xxxxxx_xx.__xxxx___x___x___xx_x___(__x__xx__x___x_xx__xxx("=", "2EsL\u001FE\u001FÊÚÀá"), _xxxxx___x_xx__xx_x_xxx_._x__xx__x_xxx_x__x____xx, out ContainerBox range);
                 return new() { _xxx__xxxx_x_xxxx_x_x_x_ = text, ___x_xxxx_xxx_x_x____x = range };
             });
         }

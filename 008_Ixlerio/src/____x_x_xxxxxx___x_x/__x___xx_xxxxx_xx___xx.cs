@@ -132,7 +132,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
 
         }
 
-        private _x_xx__x_xx____xxxx_xx ____x___xxxx___xx_x_xx(int lineIndex, int width, ___xxxxxx_x__xxx_xxx__ cursor, bool insertCaretMarker)
+        private _x_xx__x_xx____xxxx_xx ____x___xxxx___xx_x_xx(int lineIndex, int width, ContainerBox cursor, bool insertCaretMarker)
         {
             string lineText = _xxx__xx__xxx__xxxxx__xx.___xx_x_x___xx_xxxxxx_x(lineIndex);
             _x_xx__x_xx____xxxx_xx line = new _x_xx__x_xx____xxxx_xx(__xx_xxxx__xx_xxx_xx_xx_(lineText, lineIndex),
@@ -206,7 +206,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
             return line;
         }
 
-        private List<_xxxxxxx____xx__> __xxxx___x_xxxx__(_x__xxxxx_xxxxxx_xxx_x_ token, ___xxxxxx_x__xxx_xxx__ cursor, int lineIndex, ___xx__x__xxx_____xx___ lineInfo)
+        private List<_xxxxxxx____xx__> __xxxx___x_xxxx__(_x__xxxxx_xxxxxx_xxx_x_ token, ContainerBox cursor, int lineIndex, ___xx__x__xxx_____xx___ lineInfo)
         {
             string text = token._xx_xx___xxxxx__xx_xx__;
             int start = token.__x_x_xxxx_xxx_____x__x.__xx___xxxxxx___xx__xxx;
@@ -343,7 +343,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
         }
 
         private bool _x_x_xx_x___x_xx__x_x_(List<_xxxxxxx____xx__> glyphs,
-            ___xx_____xxx___xxx position, ___xxxxxx_x__xxx_xxx__ cursor,
+            ___xx_____xxx___xxx position, ContainerBox cursor,
             _x__xxxxx_xxxxxx_xxx_x_ token)
         {
             bool added = false;

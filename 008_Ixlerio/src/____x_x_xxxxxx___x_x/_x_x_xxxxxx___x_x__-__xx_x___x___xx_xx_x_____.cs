@@ -15,7 +15,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x;
 
 public partial class __x___xx_xxxxx_xx___xx
 {
-    internal Dictionary<_x___x_x_xx______x_xxxx, bool> __xx_x_x_xxxx_x_x_____x(List<_x_xx__x_xx____xxxx_xx> _____xx_xx__x___xxx_x___, ___xxxxxx_x__xxx_xxx__ ___xx_xxxxxxx_xx____xx_, bool? _x_xx_x__xx_x__xxxx_xxx = null)
+    internal Dictionary<_x___x_x_xx______x_xxxx, bool> __xx_x_x_xxxx_x_x_____x(List<_x_xx__x_xx____xxxx_xx> _____xx_xx__x___xxx_x___, ContainerBox ___xx_xxxxxxx_xx____xx_, bool? _x_xx_x__xx_x__xxxx_xxx = null)
     {
         Dictionary<_x___x_x_xx______x_xxxx, bool> toggles = new Dictionary<_x___x_x_xx______x_xxxx, bool>();
         if (_x_xx_x__xx_x__xxxx_xxx != null)
@@ -52,7 +52,7 @@ public partial class __x___xx_xxxxx_xx___xx
         return toggles;
     }
 
-    internal string _x_x_________xx_xxx___xx(___xxxxxx_x__xxx_xxx__ ___x__xxxx_xx_x______x_, out ___xxxxxx_x__xxx_xxx__ _xx___x_xxx_xxxxx__xxxx_, int ____x_x_xx_xx_x_x__xx__)
+    internal string _x_x_________xx_xxx___xx(ContainerBox ___x__xxxx_xx_x______x_, out ContainerBox _xx___x_xxx_xxxxx__xxxx_, int ____x_x_xx_xx_x_x__xx__)
     {
         if (____x_x_xx_xx_x_x__xx__ != 1 && ____x_x_xx_xx_x_x__xx__ != -1)
         {
@@ -90,7 +90,7 @@ public partial class __x___xx_xxxxx_xx___xx
         return string.Join(__x__xx__x___x_xx__xxx("Ù", "âÇê>Òk\u0081\u0015È`"), _______x_x_xx_xxxxx__._xx__x_x_x___xxxxxx_xx.__xx____x_xxx___x__x__x_(visibleRows, out _xx___x_xxx_xxxxx__xxxx_));
     }
 
-    internal string ___x_xxxxxx_x_x____x_x_(___xxxxxx_x__xxx_xxx__ ___x__xxx_____x_x_xx____, out ___xxxxxx_x__xxx_xxx__ ____x_xxxx______xx__x, bool __x__xx___x________x__)
+    internal string ___x_xxxxxx_x_x____x_x_(ContainerBox ___x__xxx_____x_x_xx____, out ContainerBox ____x_xxxx______xx__x, bool __x__xx___x________x__)
     {
         if (_xxx__xx__xxx__xxxxx__xx.___xx_____xx_x_xxx__x_(___x__xxx_____x_x_xx____.__xxx_x_xxxxx_x__x___xx_, ___x__xxx_____x_x_xx____.___x____x_xx__xxx__xx__))
         {
@@ -164,7 +164,7 @@ public partial class __x___xx_xxxxx_xx___xx
     private struct _x_xxxxxxxxxxx___x_xxx
     {
         internal string _xxx__xxxx_x_xxxx_x_x_x_;
-        internal ___xxxxxx_x__xxx_xxx__ ___x_xxxx_xxx_x_x____x;
+        internal ContainerBox ___x_xxxx_xxx_x_x____x;
     }
 }
 

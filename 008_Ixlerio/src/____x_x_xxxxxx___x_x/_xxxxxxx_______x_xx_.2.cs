@@ -160,7 +160,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
         #endregion
 
         #region Private Helper Methods
-        private int ________x_x__xxx_(int lineIndex, ___x_xxx_____x_x__xxx_x_ kind, ___xxxxxx_x__xxx_xxx__ context)
+        private int ________x_x__xxx_(int lineIndex, ___x_xxx_____x_x__xxx_x_ kind, ContainerBox context)
         {
             _xxx___xxxxx__xxx_x_x__[___x__xxx____xxx__xx___x(lineIndex)].___xx_xx__x__xx_x__xx_x_ = true;
             int first, last;
@@ -212,7 +212,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
             }
         }
 
-        public void _xx____xxxxx__xx______x_(int lineIndex, ___x_xxx_____x_x__xxx_x_ kind, ___xxxxxx_x__xxx_xxx__ context)
+        public void _xx____xxxxx__xx______x_(int lineIndex, ___x_xxx_____x_x__xxx_x_ kind, ContainerBox context)
         {
             if (lineIndex >= _x_x_x__x__xx_x_xxx_x___)
             {
@@ -221,12 +221,12 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
             _x___x_xx_x_xxxx____xx_?.Invoke(this, new _xxxxxx_xx_x______x____x(_xxxx__x__xxx__xxxxx__x.___xx_x_xxx__x_____x_x_x, lineIndex, 1, false, true, kind, context));
         }
 
-        private void _xxx_x_x_xx_xx___x(int lineIndex, int count, ___x_xxx_____x_x__xxx_x_ kind, ___xxxxxx_x__xxx_xxx__ context)
+        private void _xxx_x_x_xx_xx___x(int lineIndex, int count, ___x_xxx_____x_x__xxx_x_ kind, ContainerBox context)
         {
             _x_xx_x___x___x_xxxxxxx_?.Invoke(this, new _xxxxxx_xx_x______x____x(_xxxx__x__xxx__xxxxx__x._x___x__x_x_x_x_________, lineIndex, count, true, true, kind, context));
         }
 
-        private void ___x_x_x___x__xxxxx_x_x_(int lineIndex, int count, ___x_xxx_____x_x__xxx_x_ kind, ___xxxxxx_x__xxx_xxx__ context)
+        private void ___x_x_x___x__xxxxx_x_x_(int lineIndex, int count, ___x_xxx_____x_x__xxx_x_ kind, ContainerBox context)
         {
             _xxx___xxxxx__xxx_x_x__[___x__xxx____xxx__xx___x(lineIndex)].___xx_xx__x__xx_x__xx_x_ = true;
             _x___xx_x_x___xx____xxx_?.Invoke(this, new _xxxxxx_xx_x______x____x(_xxxx__x__xxx__xxxxx__x._x___x__x_x_x_x_________, lineIndex, count, true, true, kind, context));
@@ -239,7 +239,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
         /// Can be blocked from updating itself if desired.
         /// </summary>
         /// <param name="editorText">Editable markdown text for block.</param>
-        public ___xx_____xxx___xxx _x_________xx_x__xxxx__x(___xx_____xxx___xxx position, string editorText, ___xxxxxx_x__xxx_xxx__ context, out bool edited, out bool autoCompleted, bool force = false)
+        public ___xx_____xxx___xxx _x_________xx_x__xxxx__x(___xx_____xxx___xxx position, string editorText, ContainerBox context, out bool edited, out bool autoCompleted, bool force = false)
         {
             return _x_________xx_x__xxxx__x(position, editorText, ___x_xxx_____x_x__xxx_x_._x_x___xxx_xxx__xx__xxx_, context, out edited, out autoCompleted, false, force);
         }
@@ -252,7 +252,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
 		/// </summary>
 		/// <param name="editorText">Editable markdown text for block.</param>
 		/// <param name="edited">Whether the block was edited successfully.</param>
-		public ___xx_____xxx___xxx _xx__x_x_x__xxx_xx_xxx_(___xx_____xxx___xxx position, string editorText, ___xxxxxx_x__xxx_xxx__ context, out bool edited, out bool autoCompleted, bool force = false)
+		public ___xx_____xxx___xxx _xx__x_x_x__xxx_xx_xxx_(___xx_____xxx___xxx position, string editorText, ContainerBox context, out bool edited, out bool autoCompleted, bool force = false)
         {
             return _x_________xx_x__xxxx__x(position, editorText, ___x_xxx_____x_x__xxx_x_._____x____xxxx_x__x_x_, context, out edited, out autoCompleted, false, force);
         }
@@ -263,7 +263,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
 		/// </summary>
 		/// <param name="editorText">Editable markdown text for block.</param>
 		/// <param name="edited">Whether the block was edited successfully.</param>
-		public ___xx_____xxx___xxx _xx__xxx_x_xx_xxxx__xx(___xx_____xxx___xxx position, string editorText, ___xxxxxx_x__xxx_xxx__ context, out bool edited, out bool autoCompleted)
+		public ___xx_____xxx___xxx _xx__xxx_x_xx_xxxx__xx(___xx_____xxx___xxx position, string editorText, ContainerBox context, out bool edited, out bool autoCompleted)
         {
             return __x__x_x_xxxx_xx_xx_xx(position, editorText, true, true, ___x_xxx_____x_x__xxx_x_.___xxx_xx___x____xxx_x_, context, out edited, out autoCompleted, false);
         }
@@ -272,7 +272,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
         /// Edits the focused block's line index in the current markdown state.
         /// Can be blocked from updating itself if desired.
         /// </summary>
-        internal ___xx_____xxx___xxx _x_________xx_x__xxxx__x(___xx_____xxx___xxx position, string editorText, ___x_xxx_____x_x__xxx_x_ kind, ___xxxxxx_x__xxx_xxx__ context, out bool edited, out bool autoCompleted, bool suppressCompletion = false, bool force = false)
+        internal ___xx_____xxx___xxx _x_________xx_x__xxxx__x(___xx_____xxx___xxx position, string editorText, ___x_xxx_____x_x__xxx_x_ kind, ContainerBox context, out bool edited, out bool autoCompleted, bool suppressCompletion = false, bool force = false)
         {
             return __x__x_x_xxxx_xx_xx_xx(position, editorText, false, force, kind, context, out edited, out autoCompleted, suppressCompletion);
         }
@@ -283,7 +283,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
 		/// </summary>
 		/// <param name="editorText">Editable markdown text for block.</param>
 		/// <param name="edited">Whether the block was edited successfully.</param>
-		private ___xx_____xxx___xxx __x__x_x_xxxx_xx_xx_xx(___xx_____xxx___xxx position, string editorText, bool raw, bool force, ___x_xxx_____x_x__xxx_x_ kind, ___xxxxxx_x__xxx_xxx__ context, out bool edited, out bool autoCompleted, bool suppressCompletion = false)
+		private ___xx_____xxx___xxx __x__x_x_xxxx_xx_xx_xx(___xx_____xxx___xxx position, string editorText, bool raw, bool force, ___x_xxx_____x_x__xxx_x_ kind, ContainerBox context, out bool edited, out bool autoCompleted, bool suppressCompletion = false)
         {
             lock (_x__x__x___xx_xx_xx__x_)
             {

@@ -16,7 +16,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
 {
     public partial class _xxxxxxx_______x_xx_
     {
-        public string _xxx_x_x__xx__x_xx__x_x(int _____xxx_xx_______x , int ___xxx_xxxx__x_x___x__ , ___xxxxxx_x__xxx_xxx__ __xxx__xxxxx___x_x_ , int? ___x_x__x__xxxx_x_x__xxx = null)
+        public string _xxx_x_x__xx__x_xx__x_x(int _____xxx_xx_______x , int ___xxx_xxxx__x_x___x__ , ContainerBox __xxx__xxxxx___x_x_ , int? ___x_x__x__xxxx_x_x__xxx = null)
         {
             bool _xxx_x______xxx_x_x = false;
 

@@ -10,7 +10,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
 {
     public partial class _xxxxxxx_______x_xx_
     {
-        public ___xxxxxx_x__xxx_xxx__ _____xx__xx__xxx_xxxx__(___xxxxxx_x__xxx_xxx__ selection, bool trimWhitespace, bool trimPunctuation)
+        public ContainerBox _____xx__xx__xxx_xxxx__(ContainerBox selection, bool trimWhitespace, bool trimPunctuation)
         {
             if (selection.__xxx_x_xxxxx_x__x___xx_ == selection.___x____x_xx__xxx__xx__)
             {
@@ -64,7 +64,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
             {
                 state._xxxx_xx_____x____xxx_x = (state._xx_xxxxxx__x_x_xx_xx_x_ = (anchorAtStart ? end : start));
             }
-            return new ___xxxxxx_x__xxx_xxx__(state);
+            return new ContainerBox(state);
         }
 
         private string _____x_xxxxx_xxxxx__xx_xAttribute(string name, SKColor? color)

@@ -6,7 +6,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
 {
     public partial class _xxxxxxx_______x_xx_
     {
-        private void __xx_xxxx_xx___xx_xx____(StringBuilder builder, bool withIds, ___xxxxxx_x__xxx_xxx__ caret, string source, Ixlerio.__x___x_xx_x_x_xxxx_xxx_._x___x__xx_x___x___xx__x block, Dictionary<string, string> references, string basePath, string documentName, int? tableIndex)
+        private void __xx_xxxx_xx___xx_xx____(StringBuilder builder, bool withIds, ContainerBox caret, string source, Ixlerio.__x___x_xx_x_x_xxxx_xxx_._x___x__xx_x___x___xx__x block, Dictionary<string, string> references, string basePath, string documentName, int? tableIndex)
         {
             int columnCount = block._xxx_x____x_xx___xx__xx_ - 2;
             int lineCount = block.__x__x__x___x_x_xxx - block.___xxx_xx_xx_x__x_x___xx + 1;
@@ -20,7 +20,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
             {
                 builder.Append(___x__x_xxxxx_x_x_xx("", "?\u0019Ë©NÓeN") + _x___xxxx_xxx_xx__x__xx_ + ___x__x_xxxxx_x_x_xx("ir0\u0004ZL", "\u0012P^\u008A³Îü!¤é") + $"{_x_x___xxxx___x_x___}{block.___xxx_xx_xx_x__x_x___xx}" + ___x__x_xxxxx_x_x_xx("6%", ""));
             }
-            if (withIds && caret != (___xxxxxx_x__xxx_xxx__)null && !caret.___xx__x_x____x_xxx__x_x && caret.__xxx_x_xxxxx_x__x___xx_.__xxx__xxxx_xx_xxxxx_x == block.___xxx_xx_xx_x__x_x___xx && caret.__xxx_x_xxxxx_x__x___xx_.__xx___xxxxxx___xx__xxx == 0)
+            if (withIds && caret != (ContainerBox)null && !caret.___xx__x_x____x_xxx__x_x && caret.__xxx_x_xxxxx_x__x___xx_.__xxx__xxxx_xx_xxxxx_x == block.___xxx_xx_xx_x__x_x___xx && caret.__xxx_x_xxxxx_x__x___xx_.__xx___xxxxxx___xx__xxx == 0)
             {
                 builder.Append(___x_xxx__xxx__xx_xx___x(tableIndex));
                 builder.Append(_x_xxx___x__x_xxx______x(tableIndex));
@@ -55,10 +55,10 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
                     {
                         builder.Append(___x__x_xxxxx_x_x_xx("ö¥°", "Øü¯Eøãô\"") + cellId + ___x__x_xxxxx_x_x_xx("\u001F", "Ñ\u0005çb¹²Æà"));
                     }
-                    ___xxxxxx_x__xxx_xxx__ cellCaret = null;
-                    if (caret != (___xxxxxx_x__xxx_xxx__)null)
+                    ContainerBox cellCaret = null;
+                    if (caret != (ContainerBox)null)
                     {
-                        cellCaret = new ___xxxxxx_x__xxx_xxx__(new ___x_xx__x_____x_xxxxx_
+                        cellCaret = new ContainerBox(new ___x_xx__x_____x_xxxxx_
                         {
                             _xxxx_xx_____x____xxx_x = __x_xxx____x____xx____x(caret.__xxxx__x____xx_xx_x_xx_, block.___xxx_xx_xx_x__x_x___xx, cellOffsets, column, cellText),
                             _xx_xxxxxx__x_x_xx_xx_x_ = __x_xxx____x____xx____x(caret._xxxx_x____x__xx__xxx_x_, block.___xxx_xx_xx_x__x_x___xx, cellOffsets, column, cellText),
@@ -111,10 +111,10 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
                         {
                             builder.Append(___x__x_xxxxx_x_x_xx("", "") + _____x_xxxxx_xxxxx__xx_xAttribute(___x__x_xxxxx_x_x_xx("³·\u00AD\u0082\u0088\u0086Á#;a`?UBXR&", ""), style.__xx_xx__x__x__x__x____x) + ___x__x_xxxxx_x_x_xx("ÿ", ">\tô¡\u000E") + cellId + ___x__x_xxxxx_x_x_xx("\u0094", "$`-øv}ß\u0006ú"));
                         }
-                        ___xxxxxx_x__xxx_xxx__ cellCaret = null;
-                        if (caret != (___xxxxxx_x__xxx_xxx__)null)
+                        ContainerBox cellCaret = null;
+                        if (caret != (ContainerBox)null)
                         {
-                            cellCaret = new ___xxxxxx_x__xxx_xxx__(new ___x_xx__x_____x_xxxxx_
+                            cellCaret = new ContainerBox(new ___x_xx__x_____x_xxxxx_
                             {
                                 _xxxx_xx_____x____xxx_x = __x_xxx____x____xx____x(caret.__xxxx__x____xx_xx_x_xx_, lineNumber, cellOffsets, column, cellText),
                                 _xx_xxxxxx__x_x_xx_xx_x_ = __x_xxx____x____xx____x(caret._xxxx_x____x__xx__xxx_x_, lineNumber, cellOffsets, column, cellText),
@@ -131,7 +131,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
             }
             builder.Append(___x__x_xxxxx_x_x_xx("\u0017\u001DM\"(*,b", "\u0081,*S=&¤Ü"));
             builder.Append(___x__x_xxxxx_x_x_xx("DPòìö÷Ç\u0097", ""));
-            if (withIds && caret != (___xxxxxx_x__xxx_xxx__)null && !caret.___xx__x_x____x_xxx__x_x && caret.__xxx_x_xxxxx_x__x___xx_.__xxx__xxxx_xx_xxxxx_x == block.___xxx_xx_xx_x__x_x___xx && caret.__xxx_x_xxxxx_x__x___xx_.__xx___xxxxxx___xx__xxx != 0)
+            if (withIds && caret != (ContainerBox)null && !caret.___xx__x_x____x_xxx__x_x && caret.__xxx_x_xxxxx_x__x___xx_.__xxx__xxxx_xx_xxxxx_x == block.___xxx_xx_xx_x__x_x___xx && caret.__xxx_x_xxxxx_x__x___xx_.__xx___xxxxxx___xx__xxx != 0)
             {
                 builder.Append(___x_xxx__xxx__xx_xx___x(tableIndex));
                 builder.Append(_x_xxx___x__x_xxx______x(tableIndex));

@@ -9,7 +9,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
 {
 	public partial class _xxxxxxx_______x_xx_
 	{
-		public void __xxxxxx_x__x__x_xx_xx_(int lineIndex, ___xxxxxx_x__xxx_xxx__ undoGroup)
+		public void __xxxxxx_x__x__x_xx_xx_(int lineIndex, ContainerBox undoGroup)
 		{
 			if (_x_xx_x_x_x_xx__xxxx)
 			{

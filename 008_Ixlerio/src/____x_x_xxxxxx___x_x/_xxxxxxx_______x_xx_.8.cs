@@ -236,7 +236,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
             return current;
         }
 
-        public bool TryGetStructureText(___xxxxxx_x__xxx_xxx__ structure, out string text)
+        public bool TryGetStructureText(ContainerBox structure, out string text)
         {
             text = null;
             _x_x_xx_xxx_x_xx__xxx_x_ structureType;
@@ -278,13 +278,13 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
             }
         }
 
-        public void SetStructureText(___xxxxxx_x__xxx_xxx__ structure, string text, bool keepFormatting = false)
+        public void SetStructureText(ContainerBox structure, string text, bool keepFormatting = false)
         {
             __x_x___xx___x_x__x____x(this, null);
             __x_xxx_x__xx_x___xxx_xx.__x__xxxxxxxxx_____xx___(structure, text, keepFormatting);
         }
 
-        public void UpdateStructureText(___xxxxxx_x__xxx_xxx__ structure, string text)
+        public void UpdateStructureText(ContainerBox structure, string text)
         {
             __x_xxx_x__xx_x___xxx_xx._x_xxxx_xx____xxx__xxx(structure, text);
         }
@@ -339,7 +339,7 @@ namespace Ixlerio.____x_x_xxxxxx___x_x
             return _x____xx____x_xxx_xx_x._xxx___x__x________x(cell, separator);
         }
 
-        internal void ApplyStructureMarkers(___xxxxxx_x__xxx_xxx__ structure)
+        internal void ApplyStructureMarkers(ContainerBox structure)
         {
             bool first, second;
             _x_________xx_x__xxxx__x(structure.___x____x_xx__xxx__xx__, __x__xx_x_x_x__x__x_x___, structure, out first, out second, false);

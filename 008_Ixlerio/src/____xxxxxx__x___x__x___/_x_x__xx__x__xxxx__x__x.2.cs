@@ -46,7 +46,7 @@ namespace Ixlerio.____xxxxxx__x___x__x___
                 string markedText = lineText.Insert(endOffset, _x_____xx_x__x_x__x_.__x_x__x_x__x___x_x__xx_).Insert(startOffset, _x_____xx_x__x_x__x_._x_xxx___x__xxxxxx_xxx_x).Replace(lineMarker, "");
 
                 convertedText = null;
-                _x_x_x_xx__xx_x_x_xxx_xx.__xxx___x_____xx_x_x__x_(markedText, true, new Action<IIxlerioOrganizer>(organizer =>
+                IxlerioUtils.__xxx___x_____xx_x_x__x_(markedText, true, new Action<IIxlerioOrganizer>(organizer =>
                 {
                     organizer.__x_xxxxxxxx___xx_x_xxxx = _xx_x_xxxx__xx___x_x___x.__x_xxxxxxxx___xx_x_xxxx;
                     bool nestedHandled, nestedReplaced;
@@ -247,7 +247,7 @@ namespace Ixlerio.____xxxxxx__x___x__x___
 
             try
             {
-                _x_x_x_xx__xx_x_x_xxx_xx._x_xxxx___xxx_x__x__x_xx(bitmap, filePath, _x___x_xx_x_xx_xx__xx._x_____xxxxxx___x___xx_, _x___x_xx_x_xx_xx__xx.__xxx_x_xxxxx___x___);
+                IxlerioUtils._x_xxxx___xxx_x__x__x_xx(bitmap, filePath, _x___x_xx_x_xx_xx__xx._x_____xxxxxx___x___xx_, _x___x_xx_x_xx_xx__xx.__xxx_x_xxxxx___x___);
             }
             catch (Exception ex)
             {
@@ -319,12 +319,12 @@ namespace Ixlerio.____xxxxxx__x___x__x___
             string text;
             if (plainMode)
             {
-                text = _x_x_x_xx__xx_x_x_xxx_xx._xx_xxx_xx_x_xxx_xxxxx_(markdown, true, false);
+                text = IxlerioUtils._xx_xxx_xx_x_xxx_xxxxx_(markdown, true, false);
             }
             else
             {
                 text = markdown;
-                blocks = _x_x_x_xx__xx_x_x_xxx_xx._x__x_x____xxx_xx_____x_(text);
+                blocks = IxlerioUtils._x__x_x____xxx_xx_____x_(text);
             }
 
             if (blocks != null)
@@ -346,7 +346,7 @@ namespace Ixlerio.____xxxxxx__x___x__x___
             blocks = null;
             if (_xx_x_xxxx__xx___x_x___x.__x_xxxxxxxx___xx_x_xxxx && !pasteAsPlain && ___x____x_xx_x__x_x__x__._x_xxxx__xxxxxxx__x___xx(_xx_x_xxxx__xx___x_x___x._xxx_____x___xxxx_xxx._x__x_x___xxx___x_x_x_x_))
             {
-                blocks = _x_x_x_xx__xx_x_x_xxx_xx._x__x_x____xxx_xx_____x_(text);
+                blocks = IxlerioUtils._x__x_x____xxx_xx_____x_(text);
             }
 
             if (blocks != null)

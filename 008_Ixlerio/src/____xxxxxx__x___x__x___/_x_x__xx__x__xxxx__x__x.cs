@@ -102,7 +102,7 @@ namespace Ixlerio.____xxxxxx__x___x__x___
                 width = element.___xx____x_xxxx_xxxxxxx_*place*__x_xxx_xxx_x___x___xx_x.__x_x_xx___x__xx__x___xx;
             } else {
                 string sfull = element.____xx__xx__x_x_xx___xx;
-                width = ___xxxxx_xxxx_x_____x_x(length == -1 ? _x_x_x_xx__xx_x_x_xxx_xx.____x__xxx__x___xxx_(sfull) : _x_x_x_xx__xx_x_x_xxx_xx.____x__xxx__x___xxx_(sfull[0..length]), 
+                width = ___xxxxx_xxxx_x_____x_x(length == -1 ? IxlerioUtils.____x__xxx__x___xxx_(sfull) : IxlerioUtils.____x__xxx__x___xxx_(sfull[0..length]), 
                     element, out _found, __xx_xxxxx_xxxx_xxx_x_xx);
                 float seplen = element.___xxx___x__x___x__xx__ * 2;
                 if(length >= 0 && length < sfull.Length){

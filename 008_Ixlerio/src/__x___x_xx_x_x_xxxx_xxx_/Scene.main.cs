@@ -14,10 +14,10 @@ namespace Ixlerio.__x___x_xx_x_x_xxxx_xxx_ {
         private static readonly string TextD = __x___xxx_xx___x_x_x_x_("", "\u0094¦Ö¡D;i&");
 
         private class Entry {
-            internal Ixlerio.____x_x_xxxxxx___x_x.___xxxxxx_x__xxx_xxx__ Item { get; private set; }
+            internal Ixlerio.____x_x_xxxxxx___x_x.ContainerBox Item { get; private set; }
             internal bool Flag { get; set; }
 
-            internal Entry(Ixlerio.____x_x_xxxxxx___x_x.___xxxxxx_x__xxx_xxx__ item) {
+            internal Entry(Ixlerio.____x_x_xxxxxx___x_x.ContainerBox item) {
                 Item = item;
                 Flag = false;
             }

@@ -28,7 +28,7 @@ public partial class _x_x_xxxx_xxxxx_x_xxx_x_ : IIxlerioSheet, System.IDisposabl
             }
         }
         _x_xxx___x_x__xx__x_xxxx();
-        Ixlerio.____x_x_xxxxxx___x_x.___xxxxxx_x__xxx_xxx__ savedState = _xxxxx_______xxxxxxxx_x;
+        Ixlerio.____x_x_xxxxxx___x_x.ContainerBox savedState = _xxxxx_______xxxxxxxx_x;
         _x__x_xxxxx_____x__x_x__();
         Ixlerio.____x_x_xxxxxx___x_x.___xx_____xxx___xxx caret = __x___x__xx_xx__x_xx_x_._x_xx__xxxx__xx_x_xx_x__;
         int lineIndex = caret.__xxx__xxxx_xx_xxxxx_x;
@@ -86,15 +86,15 @@ public partial class _x_x_xxxx_xxxxx_x_xxx_x_ : IIxlerioSheet, System.IDisposabl
         bool unused;
         if (!insertLiterally && !__x___x__xx_xx__x_xx_x_._____xxx_x_x_xxx_x__x__x && ______xxxxx___xxxx____._x_xx___xx_x_x__xxxxx__x && _xx__x_xxxx_x_xx__x___x._x___xx_xxx_xx__x_______(______xxxxx___xxxx____._x__xx__x_xxx_x__x____xx.__xxx_x_xxxxx_x__x___xx_) && !_xx__x_xxxx_x_xx__x___x._xx_x____x_x_xx__x_x____(______xxxxx___xxxx____._x__xx__x_xxx_x__x____xx.__xxx_x_xxxxx_x__x___xx_, ______xxxxx___xxxx____._x__xx__x_xxx_x__x____xx.___x____x_xx__xxx__xx__, out Ixlerio.____x_x_xxxxxx___x_x._x_x_xx_xxx_x_xx__xxx_x_ blockingItem)) {
             if (selectionStart != (Ixlerio.____x_x_xxxxxx___x_x.___xx_____xxx___xxx)null) {
-                string selectionText = ______xxxxx___xxxx____._xx__x_x_x___xxxxxx_xx._x_xx__xx_xxxx_x_xx_x__x(______xxxxx___xxxx____._x__xx__x_xxx_x__x____xx, out Ixlerio.____x_x_xxxxxx___x_x.___xxxxxx_x__xxx_xxx__ selectionState, false, false, false);
+                string selectionText = ______xxxxx___xxxx____._xx__x_x_x___xxxxxx_xx._x_xx__xx_xxxx_x_xx_x__x(______xxxxx___xxxx____._x__xx__x_xxx_x__x____xx, out Ixlerio.____x_x_xxxxxx___x_x.ContainerBox selectionState, false, false, false);
                 ______xxxxx___xxxx____._xx__x_x_x___xxxxxx_xx.___xxx__x____xxx_x_x_x_(______xxxxx___xxxx____, selectionText, selectionState, default(Nullable<int>), default(Nullable<int>), false);
             }
             if (text == __x___xxx_xx___x_x_x_x_("W", "î\nhû2Êú¬4\u0080l") || text == __x___xxx_xx___x_x_x_x_("¡", "\u0083\u0008(øË«>") || text == Ixlerio.____x_x_xxxxxx___x_x._x____xx____x_xxx_xx_x.__x_xxxxx_xx_x_x_x_x_x_x || text == Ixlerio.____x_x_xxxxxx___x_x._x____xx____x_xxx_xx_x.__x_xx_x_____xx__xx__x__) {
                 if (_xx__x_xxxx_x_xx__x___x.___xxxxxx_x_x_xxxxx__(______xxxxx___xxxx____._x__xx__x_xxx_x__x____xx.__xxx_x_xxxxx_x__x___xx_.__xxx__xxxx_xx_xxxxx_x) && !_xx__x_xxxx_x_xx__x___x.___xx_____xx_x_xxx__x_(______xxxxx___xxxx____._x__xx__x_xxx_x__x____xx.__xxx_x_xxxxx_x__x___xx_, ______xxxxx___xxxx____._x__xx__x_xxx_x__x____xx.___x____x_xx__xxx__xx__)) {
                     newCaret = _xx__x_xxxx_x_xx__x___x._x_________xx_x__xxxx__x(caret, text, _xxxxx_______xxxxxxxx_x, out unused, out autoChanged, false);
                 } else {
-                    string replacementText = ______xxxxx___xxxx____._xx__x_x_x___xxxxxx_xx.__xxxx___x___x___xx_x___(text, ______xxxxx___xxxx____._x__xx__x_xxx_x__x____xx, out Ixlerio.____x_x_xxxxxx___x_x.___xxxxxx_x__xxx_xxx__ replacementState);
-                    ______xxxxx___xxxx____._xx__x_x_x___xxxxxx_xx.___xxx__x____xxx_x_x_x_(______xxxxx___xxxx____, replacementText, (Ixlerio.____x_x_xxxxxx___x_x.___xxxxxx_x__xxx_xxx__)null, default(Nullable<int>), default(Nullable<int>), false);
+                    string replacementText = ______xxxxx___xxxx____._xx__x_x_x___xxxxxx_xx.__xxxx___x___x___xx_x___(text, ______xxxxx___xxxx____._x__xx__x_xxx_x__x____xx, out Ixlerio.____x_x_xxxxxx___x_x.ContainerBox replacementState);
+                    ______xxxxx___xxxx____._xx__x_x_x___xxxxxx_xx.___xxx__x____xxx_x_x_x_(______xxxxx___xxxx____, replacementText, (Ixlerio.____x_x_xxxxxx___x_x.ContainerBox)null, default(Nullable<int>), default(Nullable<int>), false);
                     newCaret = replacementState.__xxxx__x____xx_xx_x_xx_;
                 }
             } else {
@@ -102,7 +102,7 @@ public partial class _x_x_xxxx_xxxxx_x_xxx_x_ : IIxlerioSheet, System.IDisposabl
             }
         } else {
             if (selectionStart != (Ixlerio.____x_x_xxxxxx___x_x.___xx_____xxx___xxx)null) {
-                Ixlerio.____x_x_xxxxxx___x_x.___xxxxxx_x__xxx_xxx__ stateBeforeDelete = _xxxxx_______xxxxxxxx_x;
+                Ixlerio.____x_x_xxxxxx___x_x.ContainerBox stateBeforeDelete = _xxxxx_______xxxxxxxx_x;
                 _x_xx_x___x___xxx__x_xxx(selectionStart);
                 _xx__x_xxxx_x_xx__x___x._xxx_xx_xxxx___x___xx___(selectionStart, selectionEnd, stateBeforeDelete, out unused, false);
                 caret = caret._____xxxxx_x__xx___x(selectionStart, selectionEnd);

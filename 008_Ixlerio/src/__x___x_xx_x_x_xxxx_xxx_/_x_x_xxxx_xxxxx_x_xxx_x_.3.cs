@@ -16,7 +16,7 @@ namespace Ixlerio.__x___x_xx_x_x_xxxx_xxx_
 {
     public partial class _x_x_xxxx_xxxxx_x_xxx_x_ : IIxlerioSheet, IDisposable
     {
-        internal string _x_xx___xxxx____xxx__xx_(string typedKey, Ixlerio.____x_x_xxxxxx___x_x.___xxxxxx_x__xxx_xxx__ range, out bool isHandled, out bool isReplaced)
+        internal string _x_xx___xxxx____xxx__xx_(string typedKey, Ixlerio.____x_x_xxxxxx___x_x.ContainerBox range, out bool isHandled, out bool isReplaced)
         {
             string convertedText = null;
             string textBeforeCaret = _xx__x_xxxx_x_xx__x___x._x_x_xxxxx___x_____x__x(range.__xxx_x_xxxxx_x__x___xx_.__xxx__xxxx_xx_xxxxx_x).Substring(0, range.__xxx_x_xxxxx_x__x___xx_.__xx___xxxxxx___xx__xxx);

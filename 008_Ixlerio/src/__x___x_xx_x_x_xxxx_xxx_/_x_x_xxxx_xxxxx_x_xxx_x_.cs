@@ -55,7 +55,7 @@ public partial class _x_x_xxxx_xxxxx_x_xxx_x_ : IIxlerioSheet, IDisposable {
 
         // Get boundaries
         string jumpPath = ______xxxxx___xxxx____._xx__x_x_x___xxxxxx_xx._x_x_________xx_xxx___xx(_xxxxx_______xxxxxxxx_x, 
-            out ___xxxxxx_x__xxx_xxx__ jumpTarget, 
+            out ContainerBox jumpTarget, 
             direction);
         ______xxxxx___xxxx____._xx__x_x_x___xxxxxx_xx.___xxx__x____xxx_x_x_x_(______xxxxx___xxxx____, jumpPath, 
             jumpTarget, null, null, false);

@@ -215,12 +215,12 @@ public class ImageResource : IDisposable
 	{
 		_loading = true;
 		_onLoaded = onLoaded;
-		if (_x_x_x_xx__xx_x_x_xxx_xx._xxx__x_xxx_xx___x_x_xx_(Source))
+		if (IxlerioUtils._xxx__x_xxx_xx___x_x_xx_(Source))
 		{
 			try
 			{
 				await using var responseStream =
-					await _x_x_x_xx__xx_x_x_xxx_xx.__xx____x_xx_x_xx___xxx_.GetStreamAsync(Source);
+					await IxlerioUtils.__xx____x_xx_x_xx___xxx_.GetStreamAsync(Source);
 				await using var buffer = new MemoryStream();
 				await responseStream.CopyToAsync(buffer);
 				buffer.Seek(0L, SeekOrigin.Begin);
@@ -364,7 +364,7 @@ public class ImageResource : IDisposable
 			_loading = false;
 			_onLoaded?.Invoke();
 		}
-		else if (_x_x_x_xx__xx_x_x_xxx_xx._x_xxx____xx_xx_x_xx__x_(Source,
+		else if (IxlerioUtils._x_xxx____xx_xx_x_xx__x_(Source,
 			         out var text))
 		{
 			var num2 = Source.IndexOf(',');

@@ -67,7 +67,7 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
                             }
                             if (indent == minIndent)
                             {
-                                text = _x_x_x_xx__xx_x_x_xxx_xx.__x__xx__xxxx___xxx___x(text);
+                                text = IxlerioUtils.__x__xx__xxxx___xxx___x(text);
                                 text = ___xx____xxxx_xxx__xx("ÁØ", "-ç\u0003ÓØm¢5H") + text.Trim() + ___xx____xxxx_xxx__xx("\u0087\u009E", "\u000C/\u0017[6];óh");
                             }
                             while (true)

@@ -123,28 +123,28 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
                             }
 
                             var linked = false;
-                            MatchCollection firstMatches = _x_x_x_xx__xx_x_x_xxx_xx._xxx_x_x_x__x__x__xx_xxx.Matches(text);
-                            MatchCollection secondMatches = _x_x_x_xx__xx_x_x_xxx_xx.______xxxx__xxx_xx.Matches(text);
-                            MatchCollection thirdMatches = _x_x_x_xx__xx_x_x_xxx_xx._xxx__xxxx_x_xx_xxx__x_x.Matches(text);
+                            MatchCollection firstMatches = IxlerioUtils._xxx_x_x_x__x__x__xx_xxx.Matches(text);
+                            MatchCollection secondMatches = IxlerioUtils.______xxxx__xxx_xx.Matches(text);
+                            MatchCollection thirdMatches = IxlerioUtils._xxx__xxxx_x_xx_xxx__x_x.Matches(text);
                             if (firstMatches.Count > 0 || secondMatches.Count > 0 || thirdMatches.Count > 0)
                             {
                                 string[] words = text.Split(' ');
                                 for (int i = 0; i < words.Length; i++)
                                 {
                                     string word = _xxxx_xxx___xxxx____x__x._xx_x____xx_x_xx__xxx__(words[i]);
-                                    if (_x_x_x_xx__xx_x_x_xxx_xx.__xx____x____x_x__x_xxx_(_x_x_x_xx__xx_x_x_xxx_xx._xxx_x_x_x__x__x__xx_xxx, word))
+                                    if (IxlerioUtils.__xx____x____x_x__x_xxx_(IxlerioUtils._xxx_x_x_x__x__x__xx_xxx, word))
                                     {
                                         words[i] = ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167051), ___xxxx_x_xx__x_x_x_x_x__(1167279)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167331), ___xxxx_x_xx__x_x_x_x_x__(1170674)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167829), ___xxxx_x_xx__x_x_x_x_x__(1170968));
                                         linked = true;
                                     }
 
-                                    if (_x_x_x_xx__xx_x_x_xxx_xx.__xx____x____x_x__x_xxx_(_x_x_x_xx__xx_x_x_xxx_xx.______xxxx__xxx_xx, word))
+                                    if (IxlerioUtils.__xx____x____x_x__x_xxx_(IxlerioUtils.______xxxx__xxx_xx, word))
                                     {
                                         words[i] = ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167456), ___xxxx_x_xx__x_x_x_x_x__(1170906)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167039), ___xxxx_x_xx__x_x_x_x_x__(1170899)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167794), ___xxxx_x_xx__x_x_x_x_x__(1171051));
                                         linked = true;
                                     }
 
-                                    if (_x_x_x_xx__xx_x_x_xxx_xx.__xx____x____x_x__x_xxx_(_x_x_x_xx__xx_x_x_xxx_xx._xxx__xxxx_x_xx_xxx__x_x, word))
+                                    if (IxlerioUtils.__xx____x____x_x__x_xxx_(IxlerioUtils._xxx__xxxx_x_xx_xxx__x_x, word))
                                     {
                                         words[i] = ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167491), ___xxxx_x_xx__x_x_x_x_x__(1170632)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167736), ___xxxx_x_xx__x_x_x_x_x__(1170500)) + word + ___xx____xxxx_xxx__xx(___xxxx_x_xx__x_x_x_x_x__(1167282), ___xxxx_x_xx__x_x_x_x_x__(1170729));
                                         linked = true;

@@ -232,7 +232,7 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
                         );
                     }
 
-                    string output2 = _x_x_x_xx__xx_x_x_xxx_xx._x_x_xx_x_xxxxx__x__xx_(
+                    string output2 = IxlerioUtils._x_x_xx_x_xxxxx__x__xx_(
                         _xxxx_xxx___xxxx____x__x._xxx__x__x_x__xxx_xxxxx_(SVGAES0001, null),
                         interactive,
                         ecb_dummy,
@@ -385,7 +385,7 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
                             );
                         }
 
-                        string output3 = _x_x_x_xx__xx_x_x_xxx_xx._x_x_xx_x_xxxxx__x__xx_(
+                        string output3 = IxlerioUtils._x_x_xx_x_xxxxx__x__xx_(
                             _xxxx_xxx___xxxx____x__x._xxx__x__x_x__xxx_xxxxx_(svgContent, null),
                             interactive,
                             ecb_dummy2,

@@ -242,7 +242,7 @@ public partial class _x__x__xxx_x_x_x_x__xxx_
                     _xxxx_xxx___xxxx____x__x._xxx__x__x_x__xxx_xxxxx_(
                         lines[i], null);
 
-                _x_x_x_xx__xx_x_x_xxx_xx.__xxx___x_____xx_x_x__x_(line, false,
+                IxlerioUtils.__xxx___x_____xx_x_x__x_(line, false,
                     (IIxlerioOrganizer organizer) =>
                     {
                         line =

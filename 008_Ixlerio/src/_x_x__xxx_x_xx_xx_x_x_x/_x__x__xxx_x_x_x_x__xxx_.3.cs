@@ -27,7 +27,7 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
                 for (int i = 0; i < segments.Length - 1; i++)
                 {
                     string segment = _xxxx_xxx___xxxx____x__x._xxx__x__x_x__xxx_xxxxx_(segments[i], null);
-                    _x_x_x_xx__xx_x_x_xxx_xx.__xxx___x_____xx_x_x__x_(segment, false, organizer =>
+                    IxlerioUtils.__xxx___x_____xx_x_x__x_(segment, false, organizer =>
                     {
                         segment = organizer._xx___xx_xxxxxx_x__xx__.__xxxx______xxxx____xxxx(organizer._xxx_____x___xxxx_xxx);
                     });

@@ -63,7 +63,7 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
                 _xxx_x____xx_xx_x_x___x style = new();
                 ___x__x_x_xx_x__xx___x__ character =
                     new(null, false);
-                _x_x_x_xx__xx_x_x_xxx_xx.__xxx___x_____xx_x_x__x_(
+                IxlerioUtils.__xxx___x_____xx_x_x__x_(
                     string.Join(_x_xx_x__x__x__x____("#", ""), cellTexts),
                     false,
                     (organizer) =>

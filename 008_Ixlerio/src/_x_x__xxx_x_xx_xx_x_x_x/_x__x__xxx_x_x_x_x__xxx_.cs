@@ -23,7 +23,7 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x {
                 selection._x__x_x___xxx___x_x_x_x_.___xx______xx__xx_xx_xx_ - blockOffset;
             int endOffset =
                 selection.__x__x_x__xxxx__xx__xx_.___xx______xx__xx_xx_xx_ - blockOffset;
-            Ixlerio.IIxlerioOrganizer innerOrganizer = _x_x_x_xx__xx_x_x_xxx_xx.__xxx___x_____xx_x_x__x_(
+            Ixlerio.IIxlerioOrganizer innerOrganizer = IxlerioUtils.__xxx___x_____xx_x_x__x_(
                 blockText.Insert(endOffset, _x_____xx_x__x_x__x_.__x_x__x_x__x___x_x__xx_).Insert(
                     startOffset,
                     _x_____xx_x__x_x__x_._x_xxx___x__xxxxxx_xxx_x
@@ -70,7 +70,7 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x {
                 __xx____xx_x_x___xxxx_.__xxxxx_x_xx___xxx_x__x(selection._x__x_x___xxx___x_x_x_x_._xxxx__x___xxx_x__x___x_)
                 .Remove(blockOffset, blockText.Length);
             documentText = documentText.Insert(blockOffset, innerText);
-            newSelection = _x_x_x_xx__xx_x_x_xxx_xx.______xxxxx_x__xxx___xxx(
+            newSelection = IxlerioUtils.______xxxxx_x__xxx___xxx(
                 documentText,
                 selection._x__x_x___xxx___x_x_x_x_._xxxx__x___xxx_x__x___x_,
                 out string result
@@ -380,7 +380,7 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x {
                             hashIndex == -1
                                 ? sourcePath
                                 : sourcePath.Remove(hashIndex);
-                        if (!_x_x_x_xx__xx_x_x_xxx_xx._xxx__x_xxx_xx___x_x_xx_(filePath) &&
+                        if (!IxlerioUtils._xxx__x_xxx_xx___x_x_xx_(filePath) &&
                             !File.Exists(filePath) &&
                             File.Exists(baseDirectory + _x_xx_x__x__x__x____("q", "KãåI\u0099æ¢\u008EUt\"\u0096Ç") + filePath))
                         {

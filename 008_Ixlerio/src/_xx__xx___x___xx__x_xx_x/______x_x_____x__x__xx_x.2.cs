@@ -239,7 +239,7 @@ namespace Ixlerio._xx__xx___x___xx__x_xx_x
             ______xx__xx_xxxxxxx____._x__x_xx__xx_x___x_x(new EventHandler(_xxx__xx_______x___xx_xx));
             ______xx__xx_xxxxxxx____._x__x_xx__xx_x___x_x(new EventHandler(_____x____xx_x_xxx_xxxx));
             _xxxx__xxxxxxxx__xx_xx._xxxxx_xx_xxxx_xxxx__x_(new Action(_x__x_x_xx__xx_x_x_xx_x));
-            __xx_____xxx_x__xxxxx_.__x__x_xxxx____x___xx___(new Action(_xx_xxx___x_xx__xxx_x_));
+            ValueProvider.__x__x_xxxx____x___xx___(new Action(_xx_xxx___x_xx__xxx_x_));
             ___x__xx__x_x__x___x__x_._x_x___xxxx___xx____x__ -= _x__xxx_xx_x___x_xxxxxx;
             ___x__xx__x_x__x___x__x_._xx_xx___xx_x__xx__x__x -= _x__xxx_xx_x___x_xxxxxx;
             ___x__xx__x_x__x___x__x_.____xxxxx_xxxxxx__x___x -= _x__xxx_xx_x___x_xxxxxx;

@@ -220,7 +220,7 @@ namespace Ixlerio._xx__xx___x___xx__x_xx_x
 
 			if (__xxx_x__xxx_x_x_x__xx_.__xx_xx_xx___xx___xxx___)
 			{
-				foreach (___x__xxx_____xx__xxxxx<__xx_x______x_x_xx____x_> branch in ____xxxxxxxxx__x_x_x_x_(0, false, -1))
+				foreach (DisposableCollection<__xx_x______x_x_xx____x_> branch in ____xxxxxxxxx__x_x_x_x_(0, false, -1))
 				{
 					if (branch.__x___xx_x_x_x_x_x_x_xx_ > 1)
 					{

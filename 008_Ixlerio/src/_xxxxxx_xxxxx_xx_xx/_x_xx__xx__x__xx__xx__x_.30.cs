@@ -176,7 +176,7 @@ public partial class _x_xx__xx__x__xx__xx__x_
 
         if (__xx_x___x__xxx_xx_xxxxx.__xxx__xx_x__xx___x___x_)
         {
-            foreach (_x_____xx___xx_xx_xx____<_x_xx_x_x_xx__x_x__xxx> group in _____xx__x_xx_x_xxxxxxx_(0, false, -1))
+            foreach (DisposableCollection<_x_xx_x_x_xx__x_x__xxx> group in _____xx__x_xx_x_xxxxxxx_(0, false, -1))
             {
                 if (group._x___x___x_____xxx__xxx > 1)
                 {

@@ -22,7 +22,7 @@ public abstract partial class _x_x_xx__x_____xxx_xx_ {
         if (calendarEvent.IsVirtual) {
             return __xxxxxxx____x___xxx._x__x__xx_x____xx__xxxx_(__x_xxx__xxx_xx_x__x___, calendarEvent.RecurringEventId.Value, calendarEvent.LocalStartDateTime, change, scope);
         }
-        return __xxxxxxx____x___xxx._x__x__xx_x____xx__xxxx_(__x_xxx__xxx_xx_x__x___, ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)calendarEvent).Id, default(DateTime?), change, scope);
+        return __xxxxxxx____x___xxx._x__x__xx_x____xx__xxxx_(__x_xxx__xxx_xx_x__x___, ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)calendarEvent).Id, default(DateTime?), change, scope);
     }
 
     public WelreLio._xxx_____xx_x_x_xx__x.__xx___xx_x_x_x____x._x____x___x_xx____x_x_xx<int> ImportCalendarEvents(List<WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.____xxxx______x_____xx__> calendarEvents, Action<int> progress) {

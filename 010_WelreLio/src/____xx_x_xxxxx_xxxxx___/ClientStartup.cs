@@ -19,7 +19,7 @@ public class ClientStartup{
         // Replaces the process-wide Newtonsoft default settings, so every JsonConvert call made
         // without explicit settings uses this converter from here on.
         Newtonsoft.Json.JsonConvert.DefaultSettings = () => new Newtonsoft.Json.JsonSerializerSettings() {
-            Converters = { new _xxx_x_xx_x_xx_x_x__xx__() }
+            Converters = { new RectangleFJsonConverter() }
         };
     }
 
@@ -29,7 +29,7 @@ public class ClientStartup{
         using (_x__x_xx___xxxx_x_x__x_ connection = _resolver.__xx___x_xx__x____xxx_x_<IClientDataConnectionManager>().___xxxxxxx_xx_xx__x_xx_()){
             connection.___xx__xx_x__x___x__xx();
         }
-        if(_resolver.__xx___x_xx__x____xxx_x_<__xxxxxx_x_x_x_x__xx_x__>().__xx__xx_x__x______x__ == default(___x_xx_x___xxx_x__xxxx_.__x__x_xxxxx_xxx_x_x_xxx)){
+        if(_resolver.__xx___x_xx__x____xxx_x_<ClientInfo>().__xx__xx_x__x______x__ == default(___x_xx_x___xxx_x__xxxx_.__x__x_xxxxx_xxx_x_x_xxx)){
             var entryAssembly = System.Reflection.Assembly.GetEntryAssembly();
             // GetEntryAssembly can return null, in which case first-time setup is skipped with no
             // error.
@@ -40,7 +40,7 @@ public class ClientStartup{
                 _resolver.__xx___x_xx__x____xxx_x_<Ixlerio.__xx__xx_xx__x_x_xx_xxxx>().__xxx_xx__xx___x_xx_x___(_resolver.__xx___x_xx__x____xxx_x_<_xx_xxxx_xx_x_x____x___>()._xx_x_xx_x_x___xx_xxxx__, _resolver.__xx___x_xx__x____xxx_x_<_xx_xx__xx__x___x_x___xx>()._x_xx_x_xx_x__xx_x______, entryDirectory, invoker);
             }
         }
-        var settings = _resolver.__xx___x_xx__x____xxx_x_<__xxxxxx_x_x_x_x__xx_x__>();
+        var settings = _resolver.__xx___x_xx__x____xxx_x_<ClientInfo>();
         var services = _resolver.__xx___x_xx__x____xxx_x_<_x___x_x_xxx__xxx__x_x__.______xxx_x__x___xx____>();
         var paths = _resolver.__xx___x_xx__x____xxx_x_<_xx_xxxx_xx_x_x____x___>();
         __x____x____x___xxx__x_x._xx_x_xx_xxxx_x_x__xxx_(settings, services, paths._xx_x________xxx_____xxx);

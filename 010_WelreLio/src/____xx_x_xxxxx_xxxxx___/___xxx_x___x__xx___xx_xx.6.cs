@@ -38,7 +38,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             var rootPath = __xxxx__x_xx_._xx_x___x__x_xx____x__x_();
             string subPath;
             string mismatchMessage = null;
-            if (_xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x)
+            if (_xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x)
             {
                 var separatorCount = rootPath.ToCharArray().Count(character => character == '\\');
                 var startIndex = 0;

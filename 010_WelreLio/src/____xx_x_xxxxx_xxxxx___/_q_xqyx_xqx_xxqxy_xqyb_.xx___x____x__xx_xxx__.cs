@@ -365,7 +365,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                         path.Substring(7);
 
 
-                    if (_xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x)
+                    if (_xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x)
                     {
                         if (path.StartsWith(_xx__x_xxxxx_x_x_____x_x("\u001F",
                                     "\\"),

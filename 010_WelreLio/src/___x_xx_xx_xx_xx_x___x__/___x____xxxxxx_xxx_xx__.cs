@@ -68,7 +68,7 @@ public class ___x____xxxxxx_xxx_xx__ : _x_x_xx__x_____xxx_xx_
         {
             foreach (var _x_x__x______xxx_xx__x in _x__x__x___xxx__x_x__.Data.Attachments.Where(_xx_x_xx____xxx_x__xxxx_ => _xx_x_xx____xxx_x__xxxx_.Location == _xxx_____xxx__xx___x_x))
             {
-                _x____xx_xxx_xx__xx(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)_x_x__x______xxx_xx__x).Id, true);
+                _x____xx_xxx_xx__xx(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)_x_x__x______xxx_xx__x).Id, true);
             }
         }
     }
@@ -87,7 +87,7 @@ public class ___x____xxxxxx_xxx_xx__ : _x_x_xx__x_____xxx_xx_
         {
             if (_xx_xxxxxx____xx__x_xx_xx_.Location.Equals(___x__xx__x_______xx____, StringComparison.InvariantCultureIgnoreCase))
             {
-                _x____xx_xxx_xx__xx(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)_xx_xxxxxx____xx__x_xx_xx_).Id, true);
+                _x____xx_xxx_xx__xx(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)_xx_xxxxxx____xx__x_xx_xx_).Id, true);
 
                 return;
             }
@@ -233,7 +233,7 @@ public class ___x____xxxxxx_xxx_xx__ : _x_x_xx__x_____xxx_xx_
                     var existing = existingResult.Data.Attachments.SingleOrDefault(_xx_x_xx____xxx_x__xxxx_ => (_xx_x_xx____xxx_x__xxxx_.Type == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.____x_x_xx_xx_xxx___x__x.File || _xx_x_xx____xxx_x__xxxx_.Type == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.____x_x_xx_xx_xxx___x__x.Folder) && _xx_x_xx____xxx_x__xxxx_.Name.ToLower() == _x______xx____xx_xxx___.__x_xx_x_x_____x_x_xxxxx.ToLower());
                     if (existing != null)
                     {
-                        existingId = ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)existing).Id;
+                        existingId = ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)existing).Id;
                         existingLocation = existing.Location;
                     }
                     else

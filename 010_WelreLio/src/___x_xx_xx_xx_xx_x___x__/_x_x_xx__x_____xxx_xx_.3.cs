@@ -26,7 +26,7 @@ public abstract partial class _x_x_xx__x_____xxx_xx_
                 );
             }
 
-            thoughtId = ((__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)_x_xxx__xx_x_xx__xx__x__).Id;
+            thoughtId = ((__xxx_xx_x____x_xxxx__x_.EntityBase)_x_xxx__xx_x_xx__xx__x__).Id;
             contentType = __xxx_xx_x____x_xxxx__x_.___x_xx__x_x__xxx_x__x_x._xx____x_x___x__xxx____x.MarkersAndComments;
         }
 
@@ -167,8 +167,8 @@ public abstract partial class _x_x_xx__x_____xxx_xx_
         var common = new List<Guid>();
 
         var excluded = new HashSet<Guid>();
-        excluded.UnionWith(___x__xxxxxx__xxx__x___().___x________xx_x_xxxx_x_().Select(thought => ((__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)thought).Id));
-        excluded.UnionWith(__x_xx____x__xxx___x_xx().___x________xx_x_xxxx_x_().Select(thought => ((__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)thought).Id));
+        excluded.UnionWith(___x__xxxxxx__xxx__x___().___x________xx_x_xxxx_x_().Select(thought => ((__xxx_xx_x____x_xxxx__x_.EntityBase)thought).Id));
+        excluded.UnionWith(__x_xx____x__xxx___x_xx().___x________xx_x_xxxx_x_().Select(thought => ((__xxx_xx_x____x_xxxx__x_.EntityBase)thought).Id));
 
         var found = 0;
         var finalFound = false;

@@ -56,7 +56,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
       if (!((_xxx___xxxx__xx_xx_x__x_<__xxxxx_xxx_xxx_x___x__>) loaded)._xxx___x_x__x_x__x_x__x_())
         return new List<__xxx_xxxxx______xxxx_x_>();
       foreach (_x__x_xx____xx_xxxxx_ thought in loaded.Thoughts)
-        dictionary[((_xxx___xxxx_xxxxx_x__x_x) thought).Id] = (ISearchableEntity) thought;
+        dictionary[((EntityBase) thought).Id] = (ISearchableEntity) thought;
       foreach (Guid key in list)
       {
         if (!dictionary.ContainsKey(key))

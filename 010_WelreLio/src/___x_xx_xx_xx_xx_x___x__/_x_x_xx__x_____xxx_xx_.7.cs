@@ -85,7 +85,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
                     else if (prepared.Data._xxx_x___xxxxxxx_xxx___ == ___x_xx__x_x__xxx_x__x_x._xx____x_x___x__xxx____x.Link)
                     {
                         _xx___xx___xx___x__x__xx link = ___x____xxxxx_x__x_xxxxx(prepared.Data._xx____x_x_xxx___x_xx___.Value, true).Link;
-                        _xxx___xxxx_xxxxx_x__x_x linkedItem = link;
+                        EntityBase linkedItem = link;
 
                         var message = new _xxxxx____xx______x__x(linkedItem.Id, ___x_xx__x_x__xxx_x__x_x._xx____x_x___x__xxx____x.Link, ______xxxx__x_x_x_xxx__._xxxx__xx_xx_x_x__x_x);
 

@@ -133,7 +133,7 @@ namespace WelreLio.___xx__xxx____xx_xxx___
             Double position = 0.0;
             IEnumerable<____x_______xxx_x_x__xxx> existingRecords;
             Boolean hasNoteRecord;
-            using( __xx__xx__x_xx_xxxxx_xxx recordManager = this.connectionManager.__x____xxx____xx__x___xx( brain ) )
+            using( BrainDatabaseContext recordManager = this.connectionManager.__x____xxx____xx__x___xx( brain ) )
             {
                 List<____x_______xxx_x_x__xxx> records = recordManager._x_xxxxx_xxx_x_x_xxx__x_( thoughtId );
                 if( records.Count > 0 )

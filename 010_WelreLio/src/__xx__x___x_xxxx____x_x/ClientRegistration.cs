@@ -57,7 +57,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
     {
       container.Register<__xx_____x_xx__xx_xx___>(settings);
       container.Register<WelreLio.____x___xxxxx_x_xx_xxxx._x_____xx__xxx_xxxx__x.IBrainDataConnectionManager, WelreLio.Data.Sqlite.__________x__x_xx__x>().AsSingleton();
-      container.Register<WelreLio.__xx__x___x_xxxx____x_x.__x_x_xx__xx____x_xxx__.IClientDataConnectionManager, WelreLio.__xx__x___x_xxxx____x_x.__x_x_xx__xx____x_xxx__._xxxxxx__xx___xx_>().AsSingleton();
+      container.Register<WelreLio.__xx__x___x_xxxx____x_x.__x_x_xx__xx____x_xxx__.IClientDataConnectionManager, WelreLio.__xx__x___x_xxxx____x_x.__x_x_xx__xx____x_xxx__.SqliteClientDataConnectionManager>().AsSingleton();
       container.Register<IHttpClientFactory, _x__x_x_xx____xx__x____>().AsSingleton();
       container.Register<WelreLio.Core.IAttachmentSearchLogic, __xx__xx_x_x_x_xxx_xxxxx>().AsSingleton();
       container.Register<WelreLio.__xx__x___x_xxxx____x_x._xx_x_x_xxx__x_xxxx_xxx_._x_x_x___xxxxx___>().AsSingleton();

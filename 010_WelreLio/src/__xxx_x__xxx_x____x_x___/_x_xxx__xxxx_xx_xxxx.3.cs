@@ -251,9 +251,9 @@ public partial class _x_xxx__xxxx_xx_xxxx : IClientLogic
         return _x__x____x_x__xx___xxx_[brainId];
     }
 
-    public _x_xxx__x_xxx_x_xxx____ ___xxxx___x_____x__x_xxx(Guid firstId, Guid secondId, List<Guid> ids)
+    public TBAccessorAccessMTO ___xxxx___x_____x__x_xxx(Guid firstId, Guid secondId, List<Guid> ids)
     {
-        return (_x_xxx__x_xxx_x_xxx____)_x_xxx_x_x_xxxx_xx___x__._xx__x_x_x_____x__x_____(firstId, secondId, ids);
+        return (TBAccessorAccessMTO)_x_xxx_x_x_xxxx_xx___x__._xx__x_x_x_____x__x_____(firstId, secondId, ids);
     }
 
     public __x_x_____x____x_x__x_x ____x_xx_x__xx__x___x_x(Guid brainId)

@@ -187,11 +187,11 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___ {
             _x___x_xxx_xx_x_xx___xx_.__xxx__x__xx_xx_x_x_xxxx();
         }
 
-        public __xxx_xxx_x_xx_x___x_x _x__xx_xxxxxx__xx__xxxxx(Guid id) { return _x__xx______x____xx__x__._x___xx_x__xxxx_____x_x_(_xx__x___x__x__xx____x_, id)!.Item; }
+        public FieldInstance _x__xx_xxxxxx__xx__xxxxx(Guid id) { return _x__xx______x____xx__x__._x___xx_x__xxxx_____x_x_(_xx__x___x__x__xx____x_, id)!.Item; }
 
-        public __xxx_xxx_x_xx_x___x_x ___x____xxxx___xx_x_xx(Guid id, Guid ownerId) { return _x__xx______x____xx__x__.___x___x___xx_x_x_x____x(_xx__x___x__x__xx____x_, id, ownerId)!.Item; }
+        public FieldInstance ___x____xxxx___xx_x_xx(Guid id, Guid ownerId) { return _x__xx______x____xx__x__.___x___x___xx_x_x_x____x(_xx__x___x__x__xx____x_, id, ownerId)!.Item; }
 
-        public void ____x__xx_x_x_______x(__xxx_xxx_x_xx_x___x_x item) {
+        public void ____x__xx_x_x_______x(FieldInstance item) {
             _x__xx______x____xx__x__._x_xx_x_____xx__xx_xx__x(_xx__x___x__x__xx____x_, item);
         }
 
@@ -199,11 +199,11 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___ {
             _x__xx______x____xx__x__.___________xx_xx_x__xxx_(_xx__x___x__x__xx____x_, id);
         }
 
-        private __x_x_xxx__xx__x_____x__? _x__xxxxxxx___xx_x__x_xx(Guid id) {
+        private FieldDefinition? _x__xxxxxxx___xx_x__x_xx(Guid id) {
             return _x__xx______x____xx__x__.__x__x___x____x_xxxx_x_(_xx__x___x__x__xx____x_, id)!.Item;
         }
 
-        private void ______xx__x_x_xx__x_x_x(__x_x_xxx__xx__x_____x__ item) {
+        private void ______xx__x_x_xx__x_x_x(FieldDefinition item) {
             _x__xx______x____xx__x__._xxx__xx_xx______xxx___x(_xx__x___x__x__xx____x_, item);
         }
 

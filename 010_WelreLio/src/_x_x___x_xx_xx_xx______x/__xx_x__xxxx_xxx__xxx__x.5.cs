@@ -43,7 +43,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x {
         public static readonly string _x__xx_x___xx___xxxxx_x = __xx__xx___xxx__x____("M`iHOAxX3\u000C'0\u0004\"\u001C\u0007\u0013ñÕß÷ëçÉÙÒ¬", "\u0016×¥xtW³Ó`");
         public static readonly string _x__xx__x___xx_x____x = __xx__xx___xxx__x____("öÍ¶¥´´¯\u008D\u0098±\u0088lhVhSG]i~%%&\u000B\u0005\t\u000F\u0018\u0019ÅåýüúÔ", "");
         public static readonly string _______xxx_x___x__x__xx_ = __xx__xx___xxx__x____("", "");
-        private static readonly string ____xx_x_xxx_x_xxx_xx_xx = ____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx___xx___xxxx__x____._xxxxxx__xx___xx_;
+        private static readonly string ____xx_x_xxx_x_xxx_xx_xx = ____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx___xx___xxxx__x____.SqliteClientDataConnectionManager;
         private static bool ____x__xxx_x___xxxx___x = false;
 
         private class _xx_x__x_x_x_xx_x__xx__ : Exception {

@@ -38,7 +38,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx {
         return new List<____x______xxx___x__x__>();
       }
       foreach (_xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_ thought in thoughtsResult.Thoughts) {
-        entities[((_xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)thought).Id] = thought;
+        entities[((_xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)thought).Id] = thought;
       }
       foreach (var id in ids) {
         if (!entities.ContainsKey(id)) {

@@ -34,7 +34,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                     {
                         if (!visited.Contains(child)
                             && !found.Contains(child)
-                            && !(child as __xxxxxxxxxxxx____x__x_).Id.Equals(parentId) &&
+                            && !(child as EntityBase).Id.Equals(parentId) &&
                             child.Kind == __x_xx_____x___xx_x____x.Task)
                         {
                             if ((from childTag in child._xxx___x_x___x__x_xxxx_x.Split(',') select childTag.Trim()).ToList().Contains(tag))
@@ -56,7 +56,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
             foreach (___xxxxx_x_xx___xx__xx_ item in found)
             {
                 nested.UnionWith(CollectTaggedTasks(
-                    (item as __xxxxxxxxxxxx____x__x_).Id,
+                    (item as EntityBase).Id,
                     tags, visited, depth + 1));
             }
 

@@ -77,7 +77,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx {
                     else if (result.Data.__xxx__x__xx_xxxxx_x_xx_.GetValueOrDefault() == _xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_.AddLink) {
                         _xxx_x_x_xxx_xxxxxxxx_x_.___xxx__xx_x_x_x_xxxx_x link = ____x_xx__x__xx____x_x_x(result.Data._xx_xx___x___xxxx__xx.Value, true).Link;
                         _xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____.__x__x_xxx_x_x_xx__x___x target = new _xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____.__x__x_xxx_x_x_xx__x___x(
-                            ((_xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)link).Id,
+                            ((_xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)link).Id,
                             _xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_.AddLink,
                             _xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____.__xxxx___xxxxxxx_x__x_.___x_xx__x_x__x___xxx__x);
                         _x_x__xxxx___x_____xxx_x._x____xxxx__xx__x__xxx_(target);

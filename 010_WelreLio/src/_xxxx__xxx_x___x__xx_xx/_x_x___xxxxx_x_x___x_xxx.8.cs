@@ -20,7 +20,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
 		links.AddRange(___x_x_xx__x___x_______x.___x_____xxx___xxx_xxx__(remainingIds));
 		foreach (___xxx__xx_x_x_x_xxxx_x link in links)
 		{
-			remainingIds.Remove(((__xxxxxxxxxxxx____x__x_)link).Id);
+			remainingIds.Remove(((EntityBase)link).Id);
 		}
 		if (remainingIds.Count == 0)
 		{

@@ -440,7 +440,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                 // value fails on reading Id.
                 return _x_x___xx__x__xx___xxxxx.___xx__x_x_x_xx___x___(
                     __xx_xxxx__xxxx_x__xxx_,
-                    ((_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)_x_x__xxxx___x_____xxx_x._x___x___x_x_x_xxx_x____).Id,
+                    ((_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)_x_x__xxxx___x_____xxx_x._x___x___x_x_x_xxx_x____).Id,
                     __x_xx__x____xxx_xxxx, ___x__x_x____xxxx__x_xx, ____x_________xxxxx__xxx
                 );
             }

@@ -16,7 +16,7 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
 
 		private static readonly string GuidPatternText = DecodeString("¬ÈÀ\u008C\u0083ìêâíâùòºØÂÏ\u009C(jNa\u0019Ut\u001B`{cmc;WCL\u001D®ìÌã«Ûö\u0099æýà«ä£¾ÜÞÃc$vJe\u0014\u001EN\u0013\u001Dfa|\u0001M", "äpÂuö¾\u008F\u0098");
 		private static readonly Regex GuidPattern = new Regex(GuidPatternText, RegexOptions.Compiled);
-		public static void RewriteFile(Guid sourceBrainId, Guid targetBrainId, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap, string path, WelreLio.Core.Model.NoteFormat format)
+		public static void RewriteFile(Guid sourceBrainId, Guid targetBrainId, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper idMap, string path, WelreLio.Core.Model.NoteFormat format)
 		{
 			if (File.Exists(path)) {
 				string originalText = File.ReadAllText(path);
@@ -29,7 +29,7 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
 			}
 		}
 
-		public static string ReplaceMarkdownGuids(string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap) {
+		public static string ReplaceMarkdownGuids(string text, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper idMap) {
 			StringBuilder result = new StringBuilder();
 			MatchCollection matches = GuidPattern.Matches(text);
 			int position = 0;
@@ -47,7 +47,7 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
 			return result.ToString();
 		}
 
-		public static string RewriteLinks(string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap, Guid sourceBrainId, Guid targetBrainId, WelreLio.Core.Model.NoteFormat format)
+		public static string RewriteLinks(string text, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper idMap, Guid sourceBrainId, Guid targetBrainId, WelreLio.Core.Model.NoteFormat format)
 		{
 			StringBuilder result = new StringBuilder();
 

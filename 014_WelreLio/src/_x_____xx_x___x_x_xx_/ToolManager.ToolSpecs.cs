@@ -14,7 +14,7 @@ namespace WelreLio._x_____xx_x___x_x_xx_
         /// Each field is initialized empty by new(); fields are public and non-readonly, so they
         /// can also be replaced outright.
         /// </summary>
-        public static _xxx_x__x_x__x__x___xx<____xx_xx_______x___> ToolSet1 = new();
+        public static _xxx_x__x_x__x__x___xx<CircleShape> ToolSet1 = new();
         public static _xxx_x__x_x__x__x___xx<___x_xx___xxx_xxxxx__x> ToolSet2 = new();
         public static _xxx_x__x_x__x__x___xx<____x_____xx__x__xxxx_x_> ToolSet3 = new();
         public static _xxx_x__x_x__x__x___xx<_xxx_xx___xxxxx_x___xx> ToolSet4 = new();

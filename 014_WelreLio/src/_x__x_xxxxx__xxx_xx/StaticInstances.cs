@@ -12,7 +12,7 @@ namespace WelreLio._x__x_xxxxx__xxx_xx
         /// Public mutable fields; reassigning one replaces the shared instance for every later
         /// reader.
         /// </summary>
-        public static ____x_x_xx_xx___xx___x<_xxx___xx_x_xx__x_xx__._xx_x___x_xx__xxx_x___xx> Instance1 = 
+        public static ____x_x_xx_xx___xx___x<_xxx___xx_x_xx__x_xx__.CircleShape> Instance1 = 
             new ();
         
         public static ____x_x_xx_xx___xx___x<_xxx___xx_x_xx__x_xx__.______xxxx_x__xx_____xx> Instance2 = 

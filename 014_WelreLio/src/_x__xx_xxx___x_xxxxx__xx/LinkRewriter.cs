@@ -11,7 +11,7 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
     {
         private static readonly ILogger logger = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_("__xxxxxx_x____x__x__x__");
 
-        public static void RewriteFile(Guid sourceOwnerId, Guid targetOwnerId, _xx___xx_xx_x__xxxxxx_ idMap, string filePath, WelreLio.Core.Model.NoteFormat format)
+        public static void RewriteFile(Guid sourceOwnerId, Guid targetOwnerId, GuidMapper idMap, string filePath, WelreLio.Core.Model.NoteFormat format)
         {
             if (System.IO.File.Exists(filePath))
             {
@@ -36,7 +36,7 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
         private static readonly Regex embeddedIdRegex = new Regex(
                     embeddedIdPattern,
                 RegexOptions.Compiled);
-        public static string ReplaceEmbeddedIds(string text, _xx___xx_xx_x__xxxxxx_ idMap)
+        public static string ReplaceEmbeddedIds(string text, GuidMapper idMap)
         {
             StringBuilder builder = new StringBuilder();
             MatchCollection matches = embeddedIdRegex.Matches(text);
@@ -61,7 +61,7 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
 
             return builder.ToString();
         }
-        public static string RewriteLinks(string text, _xx___xx_xx_x__xxxxxx_ idMap, Guid sourceOwnerId, Guid targetOwnerId, WelreLio.Core.Model.NoteFormat format)
+        public static string RewriteLinks(string text, GuidMapper idMap, Guid sourceOwnerId, Guid targetOwnerId, WelreLio.Core.Model.NoteFormat format)
         {
             StringBuilder builder = new StringBuilder();
             int position = 0;

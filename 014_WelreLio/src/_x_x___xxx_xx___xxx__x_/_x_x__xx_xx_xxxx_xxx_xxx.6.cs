@@ -99,7 +99,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
 					typeId = typedThought.TypeId;
 					if (typeId.HasValue)
 					{
-						WelreLio._x_x___xxx_xx___xxx__x_.___x__x_x____xxx__x___xx.______x_x_xx___xxx_____ repository;
+						WelreLio._x_x___xxx_xx___xxx__x_.___x__x_x____xxx__x___xx.BrainDatabaseContext repository;
 						repository = context.__x_x_x___xx_xxx_xx_xx_x;
 						Guid typedThoughtId;
 						typedThoughtId = typedThought.Id;
@@ -108,7 +108,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
 						typeLink = repository._x_xxxx_xx__x_x__x_x__x_(typedThoughtId, typeId.Value);
 						if (typeLink == null)
 						{
-							WelreLio._x_x___xxx_xx___xxx__x_.___x__x_x____xxx__x___xx.______x_x_xx___xxx_____ reverseRepository;
+							WelreLio._x_x___xxx_xx___xxx__x_.___x__x_x____xxx__x___xx.BrainDatabaseContext reverseRepository;
 							reverseRepository = context.__x_x_x___xx_xxx_xx_xx_x;
 							typeId = typedThought.TypeId;
 							typeLink = reverseRepository._x_xxxx_xx__x_x__x_x__x_(typeId.Value, typedThought.Id);

@@ -21,7 +21,7 @@ public partial class _x_x__xx_xx_xxxx_xxx_xxx
             return ____x_____x_x_x__xx___xx<string>.___x____xxx_x_x_x___xx();
         }
 
-        using (______x_x_xx___xxx_____ context = _xxx__x__xx_xxxx_xxxx__x._xxx_xxx___xx__x___x_xx(brain))
+        using (BrainDatabaseContext context = _xxx__x__xx_xxxx_xxxx__x._xxx_xxx___xx__x___x_xx(brain))
         {
             string? value = context._xx___x_x__xxx_x_xx_____(thoughtId, timestamp);
 
@@ -41,7 +41,7 @@ public partial class _x_x__xx_xx_xxxx_xxx_xxx
             return ____x_____x_x_x__xx___xx<DateTime?>.___x____xxx_x_x_x___xx();
         }
 
-        using (______x_x_xx___xxx_____ context = _xxx__x__xx_xxxx_xxxx__x._xxx_xxx___xx__x___x_xx(brain))
+        using (BrainDatabaseContext context = _xxx__x__xx_xxxx_xxxx__x._xxx_xxx___xx__x___x_xx(brain))
         {
             DateTime? date = context._xx____xx_xxx___x_xx_xx(thoughtId);
             return ____x_____x_x_x__xx___xx<DateTime?>._x____x_xx_xxx_x__xx__xx(date);
@@ -56,7 +56,7 @@ public partial class _x_x__xx_xx_xxxx_xxx_xxx
             return _xxx_x_xxx__x__xx_____xx.___x____xxx_x_x_x___xx();
         }
 
-        using (______x_x_xx___xxx_____ context = _xxx__x__xx_xxxx_xxxx__x._xxx_xxx___xx__x___x_xx(brain))
+        using (BrainDatabaseContext context = _xxx__x__xx_xxxx_xxxx__x._xxx_xxx___xx__x___x_xx(brain))
         {
             return ___xxxxxxx__xxx__xx_xxx(brain, context, thoughtId);
         }

@@ -22,12 +22,12 @@ namespace WelreLio._x_xx__xx_____xxx___x__x {
                 __xx__xxxx_xx__xx__x__.Integer
                 };
 
-        public static __x_x_xxx__xx__x_____x__ CreateDefinition(System.Guid brainId, BuiltInAttribute attribute) {
+        public static FieldDefinition CreateDefinition(System.Guid brainId, BuiltInAttribute attribute) {
             int index = (int)attribute;
             System.Guid id = GetDefinitionId(brainId, attribute);
             string name = Decode("utgoGDv^[)(}", "\u000EÂCñ\u0007?¢f:") + (string)AttributeTable[index * 3 + 1];
             __xx__xxxx_xx__xx__x__ dataType = (__xx__xxxx_xx__xx__x__)AttributeTable[index * 3 + 2];
-            return new __x_x_xxx__xx__x_____x__ {
+            return new FieldDefinition {
                 Id = id,
                 BrainId = brainId,
                 CreationDateTime = FixedTimestamp,

@@ -70,7 +70,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x
                                     __xx_x______xx___xxx____
                                     ._____x_x__xxxx_x_xx_x_x._xx_xx__xxx_x__x_x_x___x
                                 );
-                            WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.__xxx_xxx_x_xx_x___x_x attachment =
+                            WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.FieldInstance attachment =
                                 session.__xx___x_xx_x__xx_x_____(item.Id, key);
                             if (attachment != null)
                             {

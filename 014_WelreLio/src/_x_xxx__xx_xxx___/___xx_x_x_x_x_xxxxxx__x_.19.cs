@@ -140,14 +140,14 @@ namespace WelreLio._x_xxx__xx_xxx___
                         database,
                         item.RecurringEventId.Value,
                         item.LocalStartDateTime,
-                        _xxx_x_x_xxx_xxxxxxxx_x_.__x__x__xx_x__xx_x_x_x._xx_x_xx_xx_____x___x___,
+                        _xxx_x_x_xxx_xxxxxxxx_x_.ProcessSearch._xx_x_xx_xx_____x___x___,
                             mode);
                 else
                     __xxxx_x_xx_x__x____x_x(
                         database,
                         item.Id,
                         null,
-                        _xxx_x_x_xxx_xxxxxxxx_x_.__x__x__xx_x__xx_x_x_x._xx_x_xx_xx_____x___x___,
+                        _xxx_x_x_xxx_xxxxxxxx_x_.ProcessSearch._xx_x_xx_xx_____x___x___,
                             mode);
 
                 float percent = (eventsToProcess.IndexOf

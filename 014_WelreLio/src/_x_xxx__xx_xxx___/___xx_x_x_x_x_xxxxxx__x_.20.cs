@@ -6,7 +6,7 @@ namespace WelreLio._x_xxx__xx_xxx___
 {
     public partial class ___xx_x_x_x_x_xxxxxx__x_
     {
-        public ___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx __xxxx_x_xx_x__x____x_x(___x_____x_xxxx__xxxxxxx context, Guid calendarEventId, DateTime? instanceDate, _xxx_x_x_xxx_xxxxxxxx_x_.__x__x__xx_x__xx_x_x_x changes, _xxx_x_x_xxx_xxxxxxxx_x_._xxxxxxx_xxxxx_x__xxxx__ scope)
+        public ___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx __xxxx_x_xx_x__x____x_x(___x_____x_xxxx__xxxxxxx context, Guid calendarEventId, DateTime? instanceDate, _xxx_x_x_xxx_xxxxxxxx_x_.ProcessSearch changes, _xxx_x_x_xxx_xxxxxxxx_x_._xxxxxxx_xxxxx_x__xxxx__ scope)
         {
             if (!context.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
                 return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
@@ -60,7 +60,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                             var currenteventenddate = new DateTime(recurenceenddate.Year, recurenceenddate.Month, recurenceenddate.Day, 23, 59, 59, DateTimeKind.Local).ToUniversalTime();
                             if (currenteventenddate < rootParent.StartDateTime || untildate < 1)
                             {
-                                __x____xx__xx__xxxxxx_(context, rootParent.Id, _xxx_x_x_xxx_xxxxxxxx_x_.__x__x__xx_x__xx_x_x_x._xx_x_xx_xx_____x___x___);
+                                __x____xx__xx__xxxxxx_(context, rootParent.Id, _xxx_x_x_xxx_xxxxxxxx_x_.ProcessSearch._xx_x_xx_xx_____x___x___);
                             }
                             else
                             {
@@ -73,7 +73,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                                     recdata.____xx_xxx_xxxx_x_x__x_x = _xxx_x_x_xxx_xxxxxxxx_x_.___x__xx_x_x___x_x_x___x.__x___xxx_xx_x____x____x;
                                     recdata.__xxx__xxxx__xxxx_xx_x = currenteventenddate;
                                 }
-                                var subclone = new _xxx_x_x_xxx_xxxxxxxx_x_.__x__x__xx_x__xx_x_x_x();
+                                var subclone = new _xxx_x_x_xxx_xxxxxxxx_x_.ProcessSearch();
                                 subclone.____x_xxxx__xx__x__xx_x(_xxx_x_x_xxx_xxxxxxxx_x_.__xx__x____x_xxxx__xx_.RecurrenceData, recdata._x____x__xx_x___xx_____());
                                 //modify the recurring event to end on that new date time.
                                 __x____xx__xx__xxxxxx_(context, rootParent.Id, subclone);
@@ -100,7 +100,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                                 
                                 if (changes.__x__xxxxxx____xxx_x__)
                                 {
-                                    __x____xx__xx__xxxxxx_(context, siblings, _xxx_x_x_xxx_xxxxxxxx_x_.__x__x__xx_x__xx_x_x_x._xx_x_xx_xx_____x___x___, currenteventenddate);
+                                    __x____xx__xx__xxxxxx_(context, siblings, _xxx_x_x_xxx_xxxxxxxx_x_.ProcessSearch._xx_x_xx_xx_____x___x___, currenteventenddate);
                                 }
                                 else
                                 {
@@ -113,7 +113,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                                             changes._x_xx_xxxxxxx____xxx_x_(nsibling);
                                             nsibling.RecurrenceData = rec;
                                             _xx__x_xxxx____x__x_x___(context, nsibling);
-                                            __x____xx__xx__xxxxxx_(context, siblingentry.Id, _xxx_x_x_xxx_xxxxxxxx_x_.__x__x__xx_x__xx_x_x_x._xx_x_xx_xx_____x___x___);
+                                            __x____xx__xx__xxxxxx_(context, siblingentry.Id, _xxx_x_x_xxx_xxxxxxxx_x_.ProcessSearch._xx_x_xx_xx_____x___x___);
                                         }
                                     }
                                 }

@@ -50,7 +50,7 @@ namespace WelreLio._x_xxx__xx_xxx___
             {
               calendarEvent.SourceId = default(System.Nullable<System.Guid>);
               calendarEvent.SourceType = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___xx_x_xx_xx_x____x_x.__x__xxxxxx_xxx_x__x_x__.___x____x_____x__x__x_x;
-              __x____xx__xx__xxxxxx_(context, calendarEvent.Id, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x__xx_x__xx_x_x_x._xx____xx_x_xxxxx_____x, default(System.Nullable<System.DateTime>));
+              __x____xx__xx__xxxxxx_(context, calendarEvent.Id, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.ProcessSearch._xx____xx_x_xxxxx_____x, default(System.Nullable<System.DateTime>));
             }
             _x__x___x____x____xx_x_x.___xxxx______xx_x___xxx_(context.__x_xx_x__xxxxxx_xxx_xx, link.Id);
             context._xxx__xx_x_x_x___x.____xxxxxx_x_xxx____xxx<WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxx__xx_x_x_x_xxxx_x>(link);

@@ -110,7 +110,7 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
         {
             string markup = null;
             string id, provider;
-            id = WelreLio._x_______xxx_xxx__x_x_.___x_x_xxx_x_x_x___xx.__x__x_x_x____xx__x_____(url, out provider);
+            id = WelreLio._x_______xxx_xxx__x_x_.SwitchNameAndLabelCommand.__x__x_x_x____xx__x_____(url, out provider);
             int startOffset = ParseStartOffset(url);
             if (id != null)
             {
@@ -143,7 +143,7 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
         }
         public static async Task<bool> HasKnownContentTypeAsync(string url, int timeout)
         {
-            HttpWebResponse response = await WelreLio._x_______xxx_xxx__x_x_.___x_x_xxx_x_x_x___xx._xxxxxx_xx______xxx___x(url, timeout);
+            HttpWebResponse response = await WelreLio._x_______xxx_xxx__x_x_.SwitchNameAndLabelCommand._xxxxxx_xx______xxx___x(url, timeout);
             if (response == null)
             {
                 return false;

@@ -6,7 +6,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____
   {
 
 
-    public static void UpdateLinksInFile(Guid oldBrainId, Guid newBrainId, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap, string filePath, WelreLio.Core.Model.NoteFormat format)
+    public static void UpdateLinksInFile(Guid oldBrainId, Guid newBrainId, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper idMap, string filePath, WelreLio.Core.Model.NoteFormat format)
     {
       if (File.Exists(filePath))
       {
@@ -33,7 +33,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____
     private static readonly System.Text.RegularExpressions.Regex MarkdownIdRegex =
       new System.Text.RegularExpressions.Regex(MarkdownIdPattern, System.Text.RegularExpressions.RegexOptions.Compiled);
 
-    public static string ReplaceMarkdownIds(string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap)
+    public static string ReplaceMarkdownIds(string text, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper idMap)
     {
       var res = new System.Text.StringBuilder();
       var matches = MarkdownIdRegex.Matches(text);
@@ -53,7 +53,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____
       return res.ToString();
     }
 
-    public static string ReplaceLinks(string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap, Guid oldBrainId, Guid newBrainId, WelreLio.Core.Model.NoteFormat format)
+    public static string ReplaceLinks(string text, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper idMap, Guid oldBrainId, Guid newBrainId, WelreLio.Core.Model.NoteFormat format)
     {
       var res = new System.Text.StringBuilder();
       int pos = 0;

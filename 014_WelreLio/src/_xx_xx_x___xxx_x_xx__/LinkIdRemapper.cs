@@ -61,7 +61,7 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__
 
         public static void RemapFileLinks(
             Guid oldBrainId, Guid newBrainId,
-            WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap,
+            WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper idMap,
             string filePath,
             WelreLio.Core.Model.NoteFormat format
         )
@@ -80,7 +80,7 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__
         }
 
         public static string RemapMarkdownIds(
-            string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap
+            string text, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper idMap
         )
         {
             var builder = new StringBuilder();
@@ -135,7 +135,7 @@ namespace WelreLio._xx_xx_x___xxx_x_xx__
 
         public static string RemapLinks(
             string text,
-            WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap, Guid oldBrainId, Guid newBrainId,
+            WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper idMap, Guid oldBrainId, Guid newBrainId,
             WelreLio.Core.Model.NoteFormat format
         )
         {

@@ -12,7 +12,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
 
 		public static void ConvertFile(Guid oldId,
 			Guid newId,
-			WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ converter,
+			WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper converter,
 			string path,
 			WelreLio.Core.Model.NoteFormat format)
 		{
@@ -35,7 +35,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
 			}
 		}
 
-		public static string ReplaceMatchedIds(string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ converter)
+		public static string ReplaceMatchedIds(string text, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper converter)
 		{
 			var result = new StringBuilder();
 			var matches = IdRegex.Matches(text);
@@ -63,7 +63,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
 		}
 
 		public static string ConvertLinks(string text,
-			WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ converter, Guid oldId,
+			WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper converter, Guid oldId,
 			Guid newId, WelreLio.Core.Model.NoteFormat format)
 		{
 			var result = new StringBuilder();

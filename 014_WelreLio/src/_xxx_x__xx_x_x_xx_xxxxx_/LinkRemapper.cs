@@ -10,7 +10,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
 {
     public static class LinkRemapper
     {
-        public static void RemapFile(Guid oldBrainId, Guid newBrainId, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap,
+        public static void RemapFile(Guid oldBrainId, Guid newBrainId, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper idMap,
                                      string path,
                                      WelreLio.Core.Model.NoteFormat format)
         {
@@ -45,7 +45,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
 
         static readonly Regex GuidRegex = new Regex(GuidPattern, RegexOptions.Compiled);
 
-        public static string ReplaceGuids(string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap)
+        public static string ReplaceGuids(string text, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper idMap)
         {
             StringBuilder builder = new StringBuilder();
             MatchCollection matches = GuidRegex.Matches(text);
@@ -65,7 +65,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
             return builder.ToString();
         }
 
-        public static string RemapLinks(string text, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMap,
+        public static string RemapLinks(string text, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper idMap,
                                         System.Guid oldBrainId,
                                         System.Guid newBrainId,
                                         WelreLio.Core.Model.NoteFormat format)

@@ -32,7 +32,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_
         /// <param name="refreshContext"></param>
         /// <param name="filePath"></param>
         /// <param name="fileType"></param>
-        public static void RefreshFile(Guid oldCollectionId, Guid newCollectionId, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ refreshContext, string filePath, WelreLio.Core.Model.NoteFormat fileType)
+        public static void RefreshFile(Guid oldCollectionId, Guid newCollectionId, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper refreshContext, string filePath, WelreLio.Core.Model.NoteFormat fileType)
         {
             // reads a file and replaces guids with their new guids
             if (File.Exists(filePath))
@@ -56,7 +56,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_
         /// <param name="markdownText"></param>
         /// <param name="fileRefreshContext"></param>
         /// <returns>string</returns>
-        public static string RefreshMarkdownGuids(string markdownText, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ fileRefreshContext)
+        public static string RefreshMarkdownGuids(string markdownText, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper fileRefreshContext)
         {
 
             // Initialize a StringBuilder for constructing the updated string
@@ -113,7 +113,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_
         /// <param name="newCollectionId"></param>
         /// <param name="fileType"></param>
         /// <returns>string</returns>
-        public static string RefreshReferences(string fileContent, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ refreshContext, Guid oldCollectionId, Guid newCollectionId, WelreLio.Core.Model.NoteFormat fileType)
+        public static string RefreshReferences(string fileContent, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper refreshContext, Guid oldCollectionId, Guid newCollectionId, WelreLio.Core.Model.NoteFormat fileType)
         {
             StringBuilder result = new StringBuilder();
             int startIndex = 0;

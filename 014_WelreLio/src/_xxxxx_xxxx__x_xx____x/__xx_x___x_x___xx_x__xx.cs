@@ -169,7 +169,7 @@ public partial class __xx_x___x_x___xx_x__xx
             return _x_xxxxxxxxxx__xxxx__xx
                 ._xxx__x__x_x_xxxx_x__x<_x_xxxxxxxxxx__xxxx__xx.___x_xx_____x_____x____<__x__xx__x_xxxxxx_xx__x.__x__xxx_xx_x_x_xxxxxxxx>>.___xx_x_xxxx_x__x_x__x__();
         }
-        using (____x_xx__x____xx___x_x.__x__xxxxx__xx__x_xx_x_ connection = ____xxx___x___xx_xx__._x__xxx_xxxxx__xxxxx__x(brain))
+        using (____x_xx__x____xx___x_x.BrainContext connection = ____xxx___x___xx_xx__._x__xxx_xxxxx__xxxxx__x(brain))
         {
             __x__xx__x_xxxxxx_xx__x.__x__xxx_xx_x_x_xxxxxxxx item = connection._xxxxx_x___xxxxx_xx_x(id);
             if (item != null) {

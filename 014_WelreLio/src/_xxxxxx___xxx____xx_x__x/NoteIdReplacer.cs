@@ -40,7 +40,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         /// <param name="idMapper">The mapping from old note IDs to replacement note IDs.</param>
         /// <param name="filePath">The path of the file to perform replacements on.</param>
         /// <param name="noteType">The type of the note.</param>
-        public static void ReplaceIdsInFile(Guid oldNoteId, Guid newNoteId, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMapper, string filePath, WelreLio.Core.Model.NoteFormat noteType)
+        public static void ReplaceIdsInFile(Guid oldNoteId, Guid newNoteId, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper idMapper, string filePath, WelreLio.Core.Model.NoteFormat noteType)
         {
             // fetch the file content
             if (File.Exists(filePath))
@@ -69,7 +69,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         /// <param name="content">The content that needs to be fixed.</param>
         /// <param name="idMapper">The mapping from old note IDs to replacement note IDs.</param>
         /// <returns>The content with the note IDs fixed.</returns>
-        public static string FixNoteIds(string content, WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMapper)
+        public static string FixNoteIds(string content, WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper idMapper)
         {
             var sb = new StringBuilder();
             MatchCollection matches = NoteIdRegex.Matches(content);
@@ -103,7 +103,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         /// <param name="noteType">The type of the note.</param>
         /// <returns>The content of the note with all note IDs replaced with new ones.</returns>
         public static string ReplaceNoteIds(string content,
-            WelreLio._x__xx_xxx___x_xxxxx__xx._xx___xx_xx_x__xxxxxx_ idMapper,
+            WelreLio._x__xx_xxx___x_xxxxx__xx.GuidMapper idMapper,
             Guid oldNoteId, Guid newNoteId,
             WelreLio.Core.Model.NoteFormat noteType)
         {

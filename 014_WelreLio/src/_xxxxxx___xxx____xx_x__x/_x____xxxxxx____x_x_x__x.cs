@@ -70,7 +70,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             if (___x_____x__x___x_x_)
             {
-                throw new _x___xxxxx_x_xx___xxxx_x(feature);
+                throw new FeatureRestrictedException(feature);
             }
 
             string message;

@@ -16,7 +16,7 @@ namespace WelreLio.garvabex
     {
       if (!context._x_xx_xx__x___xxx_xx)
         return __x_xxx__x_x__xxx___xxxx.________x______xxx__x__<__x_xxx__x_x__xxx___xxxx.__x__x_x__xxxxxxx_xx_xx<List<Guid>>>._x____x_x_x___x____xx__();
-      using (__xx__xx__x_xx_xxxxx_xxx e = __x___x_x__x_x__x____x__.__x____xxx____xx__x___xx(context))
+      using (BrainDatabaseContext e = __x___x_x__x_x__x____x__.__x____xxx____xx__x___xx(context))
       {
         List<Guid> s = e.___x_xxx_x_xx_x___xx_x_x(__x_____xxxx__xxxx_xxxx_._xx_____x_xxx_x__x___x_(context.__x_xxxxx_____x_xxxx_xxx)).OrderBy<___xx_____x_xxxx__xxxx__, DateTime>(link => link.ModificationDateTime).Select<___xx_____x_xxxx__xxxx__, Guid>(link => link.ThoughtIdB).Distinct<Guid>().ToList<Guid>();
         __x_xxx__x_x__xxx___xxxx._x_x_xx___xx___xxxxx_x_ reachableThoughts = __xxxxxx__x_xxx__xxx_x(context, s.ToHashSet<Guid>(), true);

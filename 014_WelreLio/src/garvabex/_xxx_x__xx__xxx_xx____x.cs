@@ -160,7 +160,7 @@ namespace WelreLio.garvabex
                 return ________x______xxx__x__<__x__x_x__xxxxxxx_xx_xx<___xx___xx_x_xxxx__x_x_>>._x____x_x_x___x____xx__();
             }
 
-            using (__xx__xx__x_xx_xxxxx_xxx db = __x___x_x__x_x__x____x__.__x____xxx____xx__x___xx(user))
+            using (BrainDatabaseContext db = __x___x_x__x_x__x____x__.__x____xxx____xx__x___xx(user))
             {
                 ___xx___xx_x_xxxx__x_x_ record = db._x___xxxxx_xx_xxxx___x_x(userId);
 

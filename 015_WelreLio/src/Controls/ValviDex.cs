@@ -296,7 +296,7 @@ namespace WelreLio.Controls
 		
 		private void ApplyStyle()
 		{
-			if ((WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x))
+			if ((WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x))
 			{
 				___xx__x_x__x_______x._xx____x__xx_xx__xx__x.__x_xxx___x__xx_xxx__x_x(this, ((___xx__x_x__x_______x._x__xx__xx_xxxxxx__x____ == true) ? DecodeString("àý¸ {Õøî", "T\u001A±¥;z\u007FgöáÁ") : DecodeString("OcvpkkBP^\0<$#1\u000B", "¼\u0092lGÖibC\tD")), null);
 			}
@@ -334,11 +334,11 @@ namespace WelreLio.Controls
 		
 		private void ApplyStyle()
 		{
-			if ((WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___))
+			if ((WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___))
 			{
 				base.BackgroundColor = ___xx_xx_____x_x__x_x.________xx_xxxxxxx_x_xx;
 			}
-			if ((WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x))
+			if ((WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x))
 			{
 				___xx__x_x__x_______x._xx____x__xx_xx__xx__x.__x_xxx___x__xx_xxx__x_x(this, ((___xx__x_x__x_______x._x__xx__xx_xxxxxx__x____ == true) ? DecodeString("äó¶¾ññÙã×ÎòÝÓ¿é¸ÃÛûæ¯âùñý", "") : DecodeString("·jmylRIIQx*,3<\u001C\n\u0014", "à\u00107ÓYe$±")), null);
 			}
@@ -386,7 +386,7 @@ namespace WelreLio.Controls
 		
 		private void ApplyStyle()
 		{
-			if ((WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x 
+			if ((WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x 
 						&& ___xx__x_x__x_______x._x__xx__xx_xxxxxx__x____))
 			{
 				___xx__x_x__x_______x._xx____x__xx_xx__xx__x.__x_xxx___x__xx_xxx__x_x(this, null, DecodeString("àý¸ {üÕ\u0080ÊÃÕ\u0014¶î'A½(a\u007F\u008C^Ez\u001F94(8µw¬ª\u0008ôç¾×", "i\u0018R\u0002"));
@@ -416,7 +416,7 @@ namespace WelreLio.Controls
 		{
 			base.Label = label;
 			this.ApplyStyle();
-			if ((WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x 
+			if ((WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x 
 						&& ___xx__x_x__x_______x._x__xx__xx_xxxxxx__x____))
 			{
 				___xx__x_x__x_______x._xx____x__xx_xx__xx__x.__x_xxx___x__xx_xxx__x_x(this, null, DecodeString(",ÿþàþÏ\u0087çÞÐ¡£¤©Ï«\u0080\u0098\u0089wc\u007Fi\u000FzNRT+\t'-\u0014\u0008\0", "\u0008Å\u000C¥Y+ªû\u008BÕûÄ¶\u009C÷½õ\u0011íÂ"));
@@ -466,7 +466,7 @@ namespace WelreLio.Controls
 		
 		private void ApplyStyle()
 		{
-			if ((WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x 
+			if ((WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x 
 						&& ___xx__x_x__x_______x._x__xx__xx_xxxxxx__x____))
 			{
 				___xx__x_x__x_______x._xx____x__xx_xx__xx__x.__x_xxx___x__xx_xxx__x_x(this, null, DecodeString("î½¸¦¼\u008DÉ¹\u009C\u0092`dej\u000EdA[H1%=+q5\u000E\u0006\u0014îåÆþûÒÉÁ", ""));
@@ -494,7 +494,7 @@ namespace WelreLio.Controls
 		
 		private void ApplyStyle()
 		{
-			if ((WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x 
+			if ((WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x 
 						&& ___xx__x_x__x_______x._x__xx__xx_xxxxxx__x____))
 			{
 				___xx__x_x__x_______x._xx____x__xx_xx__xx__x.__x_xxx___x__xx_xxx__x_x(this, null, DecodeString("àý¸ \u007FÔ÷õÑûàòÃ¿³\u008Bñ¤\u0011»\u008B \u009Ad[³\"Ù¤¢¿§¼¸\u0095³¶ý\b\u0087îó×Å½", "½Ã\u0014K\u0082"));
@@ -520,7 +520,7 @@ namespace WelreLio.Controls
 			base.BackgroundColor = ___xx_xx_____x_x__x_x.________xx_xxxxxxx_x_xx;
 			
 			this.TextColor = ___xx_xx_____x_x__x_x.__x__xxx__xxx_x___xx__x_;
-			if ((WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x 
+			if ((WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x 
 						&& ___xx__x_x__x_______x._x__xx__xx_xxxxxx__x____))
 			{
 				___xx__x_x__x_______x._xx____x__xx_xx__xx__x.__x_xxx___x__xx_xxx__x_x(this, null, DecodeString("\u001B6%)\u0001\u0006\\.ééêúëÐ\u0084ò×Ñ²¿»·\u0091Ç\u00A0\u0096\u008Duz{iFk_O", "ìÞ\u008Fì¯\nÛM"));
@@ -549,7 +549,7 @@ namespace WelreLio.Controls
 		
 		public override void Popup(Xwt.Widget parentWidget, double x, double y)
 		{
-			base.Popup(parentWidget, x, y + (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ? 4 : 0));
+			base.Popup(parentWidget, x, y + (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ? 4 : 0));
 			___xx__x_x__x_______x._xx____x__xx_xx__xx__x._______xxxx_xxx_x___xx_(this, ___xx__x_x__x_______x._x__xx__xx_xxxxxx__x____ ? DecodeString("«\u0097\u008FnA|~Dk@XI!3&\u0014\u0005\t\u001B", "¤öjé\u0013A") : DecodeString("*¿çÔÀÕÚÌ¯Ýüß", "\u0086ÜÑä\u009D«"));
 		}
 		// 字符串解密帮助方法（简单异或）

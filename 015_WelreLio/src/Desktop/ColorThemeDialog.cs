@@ -227,7 +227,7 @@ namespace WelreLio.Desktop
         private void OnOptionsButtonClicked(object sender, EventArgs e)
         {
             optionsMenu = ___x_x__x_x_xxxx___x_xx_._xx__x___x_xxx__xxx_x___(optionsButton);
-            if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x)
+            if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x)
             {
                 optionsButton.__xx___x_x____x__xxxx___ = true;
                 isMenuOpen = true;
@@ -290,7 +290,7 @@ namespace WelreLio.Desktop
             hBox.PackStart(swatch);
             container.PackStart(hBox);
             hBox.ButtonReleased += CreateColorClickHandler(swatch, slot);
-            if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___)
+            if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___)
             {
                 swatch.ButtonReleased += CreateColorClickHandler(swatch, slot);
                 val.ButtonReleased += CreateColorClickHandler(swatch, slot);

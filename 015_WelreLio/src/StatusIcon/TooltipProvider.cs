@@ -11,9 +11,9 @@ public class TooltipItemInfo {
     public readonly int Index;
     public readonly float X;
     public readonly float Y;
-    public readonly ___xxxxxx_x__xxx_xxx__ Item;
+    public readonly ContainerBox Item;
 
-    public TooltipItemInfo(int index, float x, float y, ___xxxxxx_x__xxx_xxx__ item) {
+    public TooltipItemInfo(int index, float x, float y, ContainerBox item) {
         Index = index;
         X = x;
         Y = y;

@@ -155,7 +155,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     __xx__x_xx_x_x____xx_x.__x__xx_xx_xxx__xxx____ = selected;
 
                     // Commande -> o : ouverture en double
-                    if(Keyboard.CurrentModifiers.HasFlag(WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ? ModifierKeys.Command : ModifierKeys.Control))
+                    if(Keyboard.CurrentModifiers.HasFlag(WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ? ModifierKeys.Command : ModifierKeys.Control))
                     {
                         ___x_x__x_x_xxxx___x_xx_.______x__xxx_x__xxxxxxxx<WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__.__xxxx_xx_xxxx___xx__x_x>()._x_xx_x_xxx__xxx__xxxx_x(new __xx____x__xx___x______x(__xxx_xxxx_x__xx_xx_xx_.___xx___xxxx_xx_x____xx));
                     }

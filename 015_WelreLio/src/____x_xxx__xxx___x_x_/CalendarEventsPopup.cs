@@ -67,7 +67,7 @@ public class CalendarEventsPopup : _xxxxx_xxx_xxxx____x_x_
         base.Dispose(disposing);
 
         // Remove the events
-        if (!_xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___) 
+        if (!_xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___) 
         {
             foreach (var comp in _dragWidgets) 
             {
@@ -174,7 +174,7 @@ public class CalendarEventsPopup : _xxxxx_xxx_xxxx____x_x_
         Shown += OnShown;
 
         // Add the window drag events
-        if (!_xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___) 
+        if (!_xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___) 
         {
             foreach (var comp in _dragWidgets) 
             {
@@ -268,7 +268,7 @@ public class CalendarEventsPopup : _xxxxx_xxx_xxxx____x_x_
         bounds.Width -= 1;
         bounds.Height -= 1;
 
-        _x___x_xx_xxx___xx__xx__._xxx___x_____x___x_x_xxx(ctx, bounds, _xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ? 5f : 0f, Colors.Transparent, __x_x_x_xx__xxx___xx_x.__x_xxxxx_x__x_xxx_x_x_.__x_xx___x__x__xx_______);
+        _x___x_xx_xxx___xx__xx__._xxx___x_____x___x_x_xxx(ctx, bounds, _xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ? 5f : 0f, Colors.Transparent, __x_x_x_xx__xxx___xx_x.__x_xxxxx_x__x_xxx_x_x_.__x_xx___x__x__xx_______);
     }
 
     public override Boolean _x___xx_x____x_xxxxxxxx => false;
@@ -280,7 +280,7 @@ public class CalendarEventsPopup : _xxxxx_xxx_xxxx____x_x_
     /// </summary>
     private void OnShown(object sender, EventArgs e)
     {
-        if (_xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___)
+        if (_xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___)
         {
             ___xx__x_x__x_______x._xx____x__xx_xx__xx__x._xxx______x_xx_________(this);
 

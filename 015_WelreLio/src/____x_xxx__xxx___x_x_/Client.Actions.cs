@@ -66,7 +66,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_{
 				{
 					if (key.ConsoleKey == ConsoleKey.Spacebar)
 					{
-						if (!WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ || (modifiers & ~(KeyboardKeyModifiers.Control | KeyboardKeyModifiers.Alt)) == 0)
+						if (!WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ || (modifiers & ~(KeyboardKeyModifiers.Control | KeyboardKeyModifiers.Alt)) == 0)
 						{
 							handled = true;
 						}

@@ -116,7 +116,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             => _x__x_xx____xxxxxx___x_._x__xxx__xxx_x__xxx__x__(Brain._xx_x_x_xx_xxxxxxxx__xx_(item));
 
 
-        public bool PlatformFlag => WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___;
+        public bool PlatformFlag => WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___;
 
         public string ExternalLink
         {
@@ -265,7 +265,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             Toolbar = new _xxxx__x__x_x_xxxx_x_x__(this, isLocked);
             Toolbar.__xx_xx_xx__xx_x_x___x__ = true;
 
-            _frameController = new _____x___x_x__xx_x____xx((_xxx__xxx__x____x____x__)brain, ___xx__x_x__x_______x.__x__xx_x_x_x_xxxxx___.__x_xxxx_xxxx__xxx__x__<Ixlerio.__xx__xx_xx__x_x_xx_xxxx>(), WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___);
+            _frameController = new _____x___x_x__xx_x____xx((_xxx__xxx__x____x____x__)brain, ___xx__x_x__x_______x.__x__xx_x_x_x_xxxxx___.__x_xxxx_xxxx__xxx__x__<Ixlerio.__xx__xx_xx__x_x_xx_xxxx>(), WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___);
             Organizer._x_xx__x__x__x__xxx_xx = (Ixlerio._x____x_x___xxx___x__xxx)_frameController;
 
             // vbox
@@ -367,7 +367,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         private string[] ParseDropData(byte[] data)
         {
-            if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x)
+            if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x)
             {
                 using (var stream = new MemoryStream(data))
                 {

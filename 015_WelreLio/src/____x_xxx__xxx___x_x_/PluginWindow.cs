@@ -341,7 +341,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             base.OnBoundsChanged();
             if (__x_x_x_xx__xxx___xx_x._xxxx_____x_xx_xx_x_xx(this))
             {
-                _titleLabel.WidthRequest = Math.Max(0, ScreenBounds.Width - (_xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x ? 190 : 150));
+                _titleLabel.WidthRequest = Math.Max(0, ScreenBounds.Width - (_xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x ? 190 : 150));
             }
         }
 

@@ -89,7 +89,7 @@ public class SearchLinksDialog : _x___x___xx__xx__x_x__xx
 
 
 
-        if ( __xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x )
+        if ( ClientInfo._xx___xx_xx_x__x__xxx__x )
             _owner.__x_x_xxxxx_x___x_x__xx( addButton );
 
         addButton.Clicked += ( sender, e ) => {
@@ -106,7 +106,7 @@ public class SearchLinksDialog : _x___x___xx__xx__x_x__xx
         );
 
 
-        if ( __xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x )
+        if ( ClientInfo._xx___xx_xx_x__x__xxx__x )
             _owner.__x_x_xxxxx_x___x_x__xx( defaultsButton );
 
         defaultsButton.Clicked += ( sender, e ) => {

@@ -117,7 +117,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         }
         private bool __xx___xxx__xx_x__x_xx_x(_____xx_xx__x_x_xx__x__ wordType)
         {
-            if (!__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ || !___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x._xx_x__xxx_x_xx__x_xx_x)
+            if (!ClientInfo._x___x__x_x___xx__x_x___ || !___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x._xx_x__xxx_x_xx__x_xx_x)
             {
                 return false;
             }

@@ -72,15 +72,15 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         private const double WidthPadding = 165d;
         private double _maxNameWidth = 535d;
-        private static readonly double ButtonWidth = WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ? 170 : 155;
+        private static readonly double ButtonWidth = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ? 170 : 155;
         private const double MinimumWidth = 535d;
         private const double MaximumWidth = 700d;
 
         private static readonly int
-            OffsetX = WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ? -85 : -89,
-            OffsetY = WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ? -16 : -15;
+            OffsetX = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ? -85 : -89,
+            OffsetY = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ? -16 : -15;
 
-        private static readonly double BaseHeight = WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ? 76 : 72;
+        private static readonly double BaseHeight = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ? 76 : 72;
 
         private const int ExtraHeight = 18;
         private const int DetailsHeight = 48;
@@ -314,7 +314,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _settingsButton._xx__x_xx__xx___xx_x___x += new System.EventHandler<System.EventArgs>( ( object sender, System.EventArgs e ) =>
             {
                 _settingsMenu = ___x_x__x_x_xxxx___x_xx_.___x___x_xx_x__x__x____( _settingsButton );
-                if ( WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x )
+                if ( WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x )
                 {
                     _settingsButton.__xx___x_x____x__xxxx___ = true;
                     _menuOpen = true;
@@ -331,7 +331,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _idLabel.ButtonReleased += ( object sender, Xwt.ButtonEventArgs e ) =>
             {
                 _idMenu = ___x_x__x_x_xxxx___x_xx_.______x_x_xxxxxx__x___x_( _idLabel );
-                if ( WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x )
+                if ( WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x )
                 {
                     _menuOpen = true;
                     _idMenu.Closed += new System.EventHandler( ( object menuSender, System.EventArgs menuArgs ) =>
@@ -348,7 +348,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         {
             e.Handled = true;
             _iconMenu = ___x_x__x_x_xxxx___x_xx_._x___x_xx__x_xxx__xxx_xx( _iconView );
-            if ( WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x )
+            if ( WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x )
             {
                 _menuOpen = true;
                 _iconMenu.Closed += new System.EventHandler( ( object menuSender, System.EventArgs menuArgs ) =>
@@ -853,7 +853,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             {
                 color = _xx__x_x__xx_x_____x_x_.___x_xxxxx_x_x_xxx__x__x( _colorPicker._xx______x_xxxx___x_x__ );
             }
-            if ( color == Xwt.Drawing.Colors.Black && WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ )
+            if ( color == Xwt.Drawing.Colors.Black && WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ )
             {
                 color.Red = 0.00392156862745098;
             }
@@ -962,7 +962,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             {
                 e.Success = true;
                 var dropCommand = ___x_x__x_x_xxxx___x_xx_.______x__xxx_x__xxxxxxxx<WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__.__xxx_xxxx_xxxxxx_xx_>();
-                if ( _thought != null && e.Data.HasType( Xwt.TransferDataType.Text ) && dropCommand != null && dropCommand._x___xxxx__xxx_xx_xxxx__( e.Data.Text ) && !WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x )
+                if ( _thought != null && e.Data.HasType( Xwt.TransferDataType.Text ) && dropCommand != null && dropCommand._x___xxxx__xxx_xx_xxxx__( e.Data.Text ) && !WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x )
                 {
                     dropCommand._x__x_xxxxxx_x_x__xx___( ( ( WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx___x_xxx_______x_x__ ) _thought ).Id, e.Data.Text );
                 }
@@ -1058,8 +1058,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _detailWidgets.Add( detailsTable );
             _detailWidgets.Add( _moreButton );
 
-            mainTable.SetRowSpacing( 1, ( WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ) ? 2 : 0 );
-            mainTable.SetRowSpacing( 2, ( WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ) ? 1 : 0 );
+            mainTable.SetRowSpacing( 1, ( WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ) ? 2 : 0 );
+            mainTable.SetRowSpacing( 2, ( WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ) ? 1 : 0 );
             mainTable.SetRowSpacing( 4, 0 );
             mainTable.SetRowSpacing( 5, 0 );
             mainTable.SetRowSpacing( 6, 0 );

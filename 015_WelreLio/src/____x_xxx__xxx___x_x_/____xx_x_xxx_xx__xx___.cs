@@ -536,6 +536,6 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             __x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(_xxx_x_x_x_x_xx_xx_x_x("", ""));
 
         private static readonly double _x__x_xx___x____xx_x_x_ =
-            WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ? 0 : 5;
+            WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ? 0 : 5;
     }
 }

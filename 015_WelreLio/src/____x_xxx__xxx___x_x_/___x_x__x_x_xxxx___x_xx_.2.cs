@@ -30,7 +30,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             {
               bool isMember = memberListIds.Contains(list.Id);
               Image image = new _xx_x_xx___x_x___x_x___x(list, isMember, depth * 16, 16, context);
-              if (__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ && isMember)
+              if (ClientInfo._x___x__x_x___xx__x_x___ && isMember)
               {
                 CheckBoxMenuItem checkItem = _xx______xx___xx_x__x_._xx___x__x_xx_____x___("", false);
                 checkItem.Image = image;
@@ -116,7 +116,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         private static void PadMenuItemLabel(Image image, MenuItem menuItem)
         {
-          if (__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x)
+          if (ClientInfo._xx___xx_xx_x__x__xxx__x)
           {
             double charWidth = 3.25;
             double reservedWidth = 35.0;

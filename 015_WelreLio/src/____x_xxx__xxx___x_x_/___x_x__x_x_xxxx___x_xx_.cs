@@ -94,7 +94,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         public static void __xxxx_x_x___x___x__x_x(System.Action action)
         {
-            if (!WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ || __x_xx__xxx________x_xx == 0)
+            if (!WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ || __x_xx__xxx________x_xx == 0)
             {
                 action();
             }

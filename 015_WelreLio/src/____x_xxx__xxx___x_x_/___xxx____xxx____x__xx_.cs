@@ -127,7 +127,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         public bool _x_xx_x_____xx____x_xxx { get { return ____xxx__xx__x_x_xxxxx_x<bool>(ToggleHKey); } set { _xx______x_x___xx__x_x__(ToggleHKey, value); } }
 
-        public bool _xx_x__xxx_x_xx__x_xx_x { get { if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x) { return false; } return ____xxx__xx__x_x_xxxxx_x<bool>(ToggleIKey); } set { _xx______x_x___xx__x_x__(ToggleIKey, value); } }
+        public bool _xx_x__xxx_x_xx__x_xx_x { get { if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x) { return false; } return ____xxx__xx__x_x_xxxxx_x<bool>(ToggleIKey); } set { _xx______x_x___xx__x_x__(ToggleIKey, value); } }
 
         public bool ________x_xx____x_xx___x { get { return ____xxx__xx__x_x_xxxxx_x<bool>(TransparentTooltipsKey); } set { _xx______x_x___xx__x_x__(TransparentTooltipsKey, value); } }
 

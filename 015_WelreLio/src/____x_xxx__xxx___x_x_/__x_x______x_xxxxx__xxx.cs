@@ -11,7 +11,7 @@ public class __x_x______x_xxxxx__xxx : _xx_xx____xx_x_xx__x____
         set {  }
     }
 
-    public List<___x_x_xxx____xx_xx_x_x_> _xx____x_____x__x_x_x_xx
+    public List<SearchTabState> _xx____x_____x__x_x_x_xx
     {
         get;
         set;
@@ -39,8 +39,8 @@ public class __x_x______x_xxxxx__xxx : _xx_xx____xx_x_xx__x____
         _xxx__xx_xx__x___xx__x_ = source._xxx__xx_xx__x___xx__x_;
         _x__xx_xxx_xx__x_xxx_xxx = source._x__xx_xxx_xx__x_xxx_xxx;
 
-        _xx____x_____x__x_x_x_xx = new List<___x_x_xxx____xx_xx_x_x_>();
+        _xx____x_____x__x_x_x_xx = new List<SearchTabState>();
         foreach (var tab in source._xxx_x_xx_x__xxx_x__)
-            _xx____x_____x__x_x_x_xx.Add(new ___x_x_xxx____xx_xx_x_x_(tab));
+            _xx____x_____x__x_x_x_xx.Add(new SearchTabState(tab));
     }
 }

@@ -275,7 +275,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         public static void _xx__x__xxx_xx_xx()
         {
-            string edition = __xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x ? DecodeString("$\u0013ïìàáî", "") : DecodeString("V#*\u001F\u0004", "");
+            string edition = ClientInfo._xx___xx_xx_x__x__xxx__x ? DecodeString("$\u0013ïìàáî", "") : DecodeString("V#*\u001F\u0004", "");
             string url = BaseUrl + DecodeString("", "CÓæÇr\u0084(P9") + Assembly.GetEntryAssembly().GetName().Version?.ToString() + DecodeString("\u0005EB\u0005", "") + edition;
 
             if (___xx__x_x__x_______x.__x_x____xxxxxx__xx_xx_ != WelreLio.____xx_x_xxxxx_xxxxx___._x__x_x___x___x_____xx_x.__x__x_xxxx_x_xx___x__x_._______x_xx___x__x_____ && ___xx__x_x__x_______x.__x_x____xxxxxx__xx_xx_ != Guid.Empty)

@@ -30,7 +30,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             this.Content = outerBox;
 
             var contentBox = new VBox();
-            contentBox.BackgroundColor = WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ? ___xx_xx_____x_x__x_x._x__x_x_x_x_x_xxx_xxxxxx : ___xx_xx_____x_x__x_x._________x__xxxx_xxx_x__;
+            contentBox.BackgroundColor = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ? ___xx_xx_____x_x__x_x._x__x_x_x_x_x_xxx_xxxxxx : ___xx_xx_____x_x__x_x._________x__xxxx_xxx_x__;
             contentBox.Margin = 1.0;
             contentBox.Spacing = 0;
             outerBox.PackStart(contentBox);

@@ -256,7 +256,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 					HeightRequest = 80,
 				};
 
-				if (!WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___)
+				if (!WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___)
 				{
 					formatList.HeightRequest = 108;
 				}

@@ -15,9 +15,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 				Decode("VauUlDE]\u0014\u0005-<=)\u000B\u001B\\:òâïáù÷ÂÞÍØ®¹\u0090²\u0083\u0085\u009F\u0090",
 					"ZkÄw5À\u0018\u00ADºì_\u000E"));
 
-		private static readonly int BottomPadding = WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ? 14 : 12;
-		private static readonly int TextPaddingBottom = WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ? 6 : 4;
-		private static readonly double FilterButtonMargin = WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ? 0 : 10;
+		private static readonly int BottomPadding = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ? 14 : 12;
+		private static readonly int TextPaddingBottom = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ? 6 : 4;
+		private static readonly double FilterButtonMargin = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ? 0 : 10;
 
 		private const int HeaderHeight = 18;
 		private const int MinimumTextHeight = 20;
@@ -27,7 +27,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		public EventHandler _xx_____x___xxx_xxxx___x;
 
 		private Guid? _selectedTypeId;
-		private int _popupOffset = WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ? 6 : 0;
+		private int _popupOffset = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ? 6 : 0;
 		private __xxx_xxxx_x_x__x__x_x_x _context;
 		private Guid _sourceThoughtId;
 		private List<Guid> _sourceThoughtIds;
@@ -726,7 +726,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		{
 			get
 			{
-				if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___)
+				if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___)
 					return Width / 2;
 				return Width / 2 - 14;
 			}
@@ -772,10 +772,10 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			Content = root;
 			
 			var searchRow = new HBox
-			{MarginTop = WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___ ? 6 : 5};
+			{MarginTop = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ? 6 : 5};
 			root.PackStart(searchRow);
 
-			if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___)
+			if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___)
 			{
 				searchRow.Spacing = 6;
 			}
@@ -825,7 +825,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			_filterBox = new HBox
 				{VerticalPlacement = WidgetPlacement.Center, MarginTop = 6, Visible = false};
 
-			if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___)
+			if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___)
 				_filterBox.HeightRequest = 24;
 
 			root.PackStart(_filterBox);
@@ -923,7 +923,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
 			if (showFilterBar)
 			{
-				_toggleBox.MarginTop = WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___
+				_toggleBox.MarginTop = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___
 					? 1
 					: 8;
 			}

@@ -132,14 +132,14 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         private void BuildLayout()
         {
             base.Width = 350.0;
-            base.Height = __xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x ? 30 : 40;
+            base.Height = ClientInfo._xx___xx_xx_x__x__xxx__x ? 30 : 40;
             _mainBox = new VBox();
             _buttonRow = new HBox();
-            _buttonRow.Spacing = __xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x ? 40 : 20;
+            _buttonRow.Spacing = ClientInfo._xx___xx_xx_x__x__xxx__x ? 40 : 20;
             _buttonRow.HorizontalPlacement = WidgetPlacement.Center;
             _buttonRow.VerticalPlacement = WidgetPlacement.Center;
-            _buttonRow.HeightRequest = __xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x ? 30 : 40;
-            double width = __xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x ? 80 : 100;
+            _buttonRow.HeightRequest = ClientInfo._xx___xx_xx_x__x__xxx__x ? 30 : 40;
+            double width = ClientInfo._xx___xx_xx_x__x__xxx__x ? 80 : 100;
 
             _cancelButton = new _x____x__x_x__xxx____x_(__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeLabel("", "K÷,%60U·_ùG¶ì"), 0, false)) { WidthRequest = width };
             _cancelButton.TooltipText = __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeLabel("", ""), 0, false);
@@ -158,7 +158,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _buttonRow.PackStart(_applyButton);
             _mainBox.PackStart(_buttonRow);
             _canvas = new Canvas();
-            double height = __xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x ? 10 : 19;
+            double height = ClientInfo._xx___xx_xx_x__x__xxx__x ? 10 : 19;
             _canvas.AddChild(_mainBox, new Rectangle(0.0, base.Height / 2.0 - height, base.Width, base.Height));
             Content = _canvas;
         }

@@ -56,7 +56,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _x___x__________xxx__xx(topLeft, _x_x__x_x_______xxxx__, _x_____x__xx__x__x___x_x._x_xxx__x____xxx__x__, _x__xxx_x___x____xx____x("»\u0086\u0099vB|mEUHT_&", "ýº\u007F¶"), _x__xxx_x___x____xx____x("", ""), _x_xx_xxxxxxxx_x__xx__x, 20);
             _x_xxxxx_xx_xx___x_____x = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._x_xxx__x____xxx__x__, _x__xxx_x___x____xx____x("", "ô;ó\u008B¶Ø\u000E^.a}È"), _x__xxx_x___x____xx____x("o\\W1),\"\n\r\u0005\u0016\u0016÷ÓçáðÆ", "\\,E^~ä\u001ARrÁ<¬Þô\u00A0\u0003"), 0);
             _x_xxxxx_xx_xx___x_____x.MarginBottom = 5;
-            _x____x___x__x_xx____(topRight, _x_xxxxx_xx_xx___x_____x, WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x);
+            _x____x___x__x_xx____(topRight, _x_xxxxx_xx_xx___x_____x, WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x);
             _xx__xx__xx_x_xxxxx___x = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._xxxxxxxx_xxx__x__x___x_, _x__xxx_x___x____xx____x("DfqEU", "è½ä\u007FÒ¼í7)\u0098ª"), _x__xxx_x___x____xx____x("^t@NpK!. \u001B=\u000E\u000F8\u0016+çï", ""), 0);
             _x____x___x__x_xx____(topRight, _xx__xx__xx_x_xxxxx___x, true);
             _xx__xx_x_xx__x_xxxxxxx_(panel, _x__xxx_x___x____xx____x("ÒôÅÇÝÞî\u0097¼°º\u0086\u0098\u0094\u0096cb};LOOI", "mË«±º»"), false);
@@ -143,7 +143,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _x_x___xx_x______xxx__ = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._x_xxx__x____xxx__x__, _x__xxx_x___x____xx____x("ePP3*</\u0011", ""), _x__xxx_x___x____xx____x("", ""), 0);
             _x____x___x__x_xx____(bottomRight, _x_x___xx_x______xxx__, true);
             _x___x_x__x_xxx_x_xx___x = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._x_xxx__x____xxx__x__, _x__xxx_x___x____xx____x("!\u0014ìÿöðëÕ", "´*¿ÖøYOÍDß\u008D»f"), _x__xxx_x___x____xx____x("äËÚ\u0085¡±º\u0090½\u0089\u0087\u009BRbF~LMUEj 4'", "\u009FëÃbÅ<£L"), 0);
-            _x____x___x__x_xx____(bottomRight, _x___x_x__x_xxx_x_xx___x, WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x);
+            _x____x___x__x_xx____(bottomRight, _x___x_x__x_xxx_x_xx___x, WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x);
             _xx__xx_x_xx__x_xxxxxxx_(panel, _x__xxx_x___x____xx____x("J|}OEV\u0016o4(2>\u0010\u000C\u001E\u0014\u001Bö¢ßóÏÃÜ", "d\u0084¹kK¯"), false);
             _x_xx_xxx_x___xxx__x_ = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._x_xxx__x____xxx__x__, _x__xxx_x___x____xx____x("Íááýî", ""), _x__xxx_x___x____xx____x("", ""), 0);
             _x____x___x__x_xx____(panel, _x_xx_xxx_x___xxx__x_, true);
@@ -216,7 +216,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _xxx___xx_x_x___xxxx_x_ = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._xxxxxxxx_xxx__x__x___x_, _x__xxx_x___x____xx____x("", "=Ù\u0098,Þþ´áÕ"), _x__xxx_x___x____xx____x("Tu}CIP^&\u000B\"8)\u0016\t\u0001", "©\u009F(\u009Flµz"), 0);
             _x____x___x__x_xx____(panel, _xxx___xx_x_x___xxxx_x_, true);
             _x__xxx_xxxx_xx_xxxx__x = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._xxxxxxxx_xxx__x__x___x_, _x__xxx_x___x____xx____x("", "½Æ³[~Pp\u0085´\u0085"), _x__xxx_x___x____xx____x("", "\u008DUV%ze\u0093L"), 0);
-            _x____x___x__x_xx____(panel, _x__xxx_xxxx_xx_xxxx__x, WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___);
+            _x____x___x__x_xx____(panel, _x__xxx_xxxx_xx_xxxx__x, WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___);
             ______x_x__x_x_x__x = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._xxxxxxxx_xxx__x__x___x_, _x__xxx_x___x____xx____x("", "Û\u001FSÃ³\u0007x"), _x__xxx_x___x____xx____x("", ""), 0);
             _x____x___x__x_xx____(panel, ______x_x__x_x_x__x, true);
             _xx__xx_x_xx__x_xxxxxxx_(panel, _x__xxx_x___x____xx____x("^HICYZj\u001B <\u0006\u0002\u001C\u0010\u0012àïâ¶ÐÒÅÑÉ", ""), false);
@@ -232,7 +232,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             __x_x_xx_xx__x_xxx__xxx = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._xxxxxxxx_xxx__x__x___x_, _x__xxx_x___x____xx____x("ÖÔÏËÇ", "ÒdÖ\u008B1;é"), _x__xxx_x___x____xx____x("ÑÂÒØÕÖ¼¨\u0084·\u0087\u0091±\u0099\u009AEbzoGGDxP\u0001#&8\r\r,\u001A\u0014çà", "£±5\u0012ö¥"), 0);
             _x____x___x__x_xx____(panel, __x_x_xx_xx__x_xxx__xxx, true);
             panel = rightColumn;
-            if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x)
+            if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x)
             {
                 var linkRow = new HBox();
                 __xxxx_xx_x_xx_xxx_xx___ = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._xxxxxxxx_xxx__x__x___x_, _x__xxx_x___x____xx____x("ÂàóÇÛ", ""), _x__xxx_x___x____xx____x("", "«Ðù\u0007æwSâ¨\u008E!D%"), 0);
@@ -318,7 +318,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 MarginTop = 2,
                 MarginBottom = 2
             };
-            if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___)
+            if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___)
             {
                 _____xxxxx__x_x_x_____xx.MarginTop = 5;
                 _____xxxxx__x_x_x_____xx.MarginBottom = 7;
@@ -454,7 +454,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
 
             _x___x__________xxx__xx(panel, __xxx__x__xxxxxxxx____x_, _x_____x__xx__x__x___x_x._xxxxx__x__x_____xx____, _x__xxx_x___x____xx____x("", ""), _x__xxx_x___x____xx____x("", "Bv×3Ã*"), ____x_x____xxxxx_x_xx_x, 20);
-            if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___)
+            if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___)
             {
                 _xx__xx_x_xx__x_xxxxxxx_(panel, _x__xxx_x___x____xx____x("", "ú|_a\u0004#t&p"), false);
                 ___x__xxx____xx_xx_xx_xx = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._xxxxx__x__x_____xx____, _x__xxx_x___x____xx____x("?\u0013\u000FâäàôÁÉÍÐ", "\tq,È\u008CTz"), _x__xxx_x___x____xx____x("", "Tx\u00A0e+\u00039)Â\u009E"), 0);
@@ -481,7 +481,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
 
             _x___x__________xxx__xx(panel, __xx__x_xxxxxx__x_xxx__x, _x_____x__xx__x__x___x_x._xxxxx__x__x_____xx____, _x__xxx_x___x____xx____x("", "\u0093\u009B@>"), _x__xxx_x___x____xx____x("¨so}t|NHWP\u000E(>0+\u0004\u000B\u0016", "ãKþÍÇ\u0006\u0002"), ____x_x____xxxxx_x_xx_x, 20);
-            if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___)
+            if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___)
             {
                 __xx__x_xxxxxx__x_xxx__x.Sensitive = false;
                 _x___x___x__x_xx__x___(panel, _x__xxx_x___x____xx____x("\u0085¡®º²\u0083Å¢\u008BdnjdxJHWJn\n/6\u000F\u0013\u000F\u001D\u0014\u001Cîè÷ðçÑÀÛß¬¢¶¾", ";\u0081\u0015ï"));
@@ -492,7 +492,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             var row1 = new HBox { MarginLeft = 20 };
             _x_x_x____xxx_x___xx = new _xxx__xx_xxxxx_____x_x_();
             _x_x_x____xxx_x___xx.WidthRequest = 400;
-            if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___)
+            if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___)
             {
                 _x_x_x____xxx_x___xx.MarginTop = 5;
                 _x_x_x____xxx_x___xx.MarginBottom = 7;
@@ -507,11 +507,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             __xxxx__x_xx___x_xxx___x = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._xxxxx__x__x_____xx____, _x__xxx_x___x____xx____x("ÕùûéÃÎÕ", "¬N\u0081\nùv£Ù\u0085"), _x__xxx_x___x____xx____x("¿\u0080\u0084\u0096lbt^HZJUI+9+", "¶\u0004#\u000BÙ\u0094[´"), 0);
             row2.PackStart(__xxxx__x_xx___x_xxx___x);
             fourthPage.PackStart(row2);
-            row2.MarginBottom = WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x ? 5 : 0;
+            row2.MarginBottom = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x ? 5 : 0;
             var row3 = new HBox { MarginLeft = 20 };
             _______xxx__x_xx__x_____ = new _xxx__xx_xxxxx_____x_x_();
             _______xxx__x_xx__x_____.WidthRequest = 400;
-            if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._x___x__x_x___xx__x_x___)
+            if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___)
             {
                 _______xxx__x_xx__x_____.MarginTop = 5;
                 _______xxx__x_xx__x_____.MarginBottom = 7;
@@ -527,7 +527,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _x_x_xx__xxx_xx_xxx____ = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._xxxxx__x__x_____xx____, _x__xxx_x___x____xx____x("^gs[Sb]K2$:<\u0011", "\u0014/Ã\u0007\u001BB\u000C¹5+G"), _x__xxx_x___x____xx____x(")ðïÁêðÞÔçÞ°¿µ¥", "1þýNè\u001Ak_Ñ.GeXÉl¥"), 0);
             row4.PackStart(_x_x_xx__xxx_xx_xxx____);
             fourthPage.PackStart(row4);
-            row4.MarginBottom = WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x ? 5 : 0;
+            row4.MarginBottom = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x ? 5 : 0;
             var row5 = new HBox { MarginLeft = 40 };
             ____xxx_xx__x___xxxx_x = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", "Ñ¨ò®áO)"), 0, false));
             row5.PackStart(____xxx_xx__x___xxxx_x);
@@ -542,7 +542,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _x_xxxxxxx_x______x____ = ___xx__x_xx__xx_xx__xx__(_x_____x__xx__x__x___x_x._xxxxx__x__x_____xx____, _x__xxx_x___x____xx____x("R{\u007FogvIGN(&(%", "´Èr\u0012Á"), _x__xxx_x___x____xx____x("òÛßÏÇ\u0097©¢¯\u0088\u009A\u008A\u0085¼px{\u007FO\\FU\\0\"=7", "\u0094\u000B^¤zé,·Àa\u001BK"), 0);
             row6.PackStart(_x_xxxxxxx_x______x____);
             fourthPage.PackStart(row6);
-            row6.MarginBottom = WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x ? 5 : 0;
+            row6.MarginBottom = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x ? 5 : 0;
             var row7 = new HBox { MarginLeft = 40 };
             ______xx_x___x_xx_xx___x = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", ""), 0, false));
             row7.PackStart(______xx_x___x_xx_xx___x);
@@ -589,7 +589,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             };
             row8.PackStart(sixthLink);
             panel.PackStart(row8);
-            row8.MarginBottom = WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x ? 5 : 0;
+            row8.MarginBottom = WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x ? 5 : 0;
             var row9 = new HBox { MarginLeft = 40 };
             _x_xxx__x____xxxxxxxx__x = new _x____xxx__x_x__x__x_xx(WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(_x__xxx_x___x____xx____x("", ""), 0, false));
             row9.PackStart(_x_xxx__x____xxxxxxxx__x);

@@ -121,7 +121,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
                     }
                     owner.__xx_____xx____x_x__xx__._x__xxx____x_x___xx_xxx.___xxxx__x_x_xx__x_x_x_x = new System.Nullable<System.Guid>(((WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx___x_xxx_______x_x__)calEvent).Id);
                     Xwt.Menu menu = ___x_x__x_x_xxxx___x_xx_._x_x__x_x____xx____xx((Xwt.Widget)sender, e.X, e.Y);
-                    if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x) {
+                    if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x) {
                         menu.Closed += (object menuSender, System.EventArgs menuArgs) => {
                             owner.__xx_____xx____x_x__xx__._x__xxx____x_x___xx_xxx.___xxxx__x_x_xx__x_x_x_x = default(System.Nullable<System.Guid>);
                             return;

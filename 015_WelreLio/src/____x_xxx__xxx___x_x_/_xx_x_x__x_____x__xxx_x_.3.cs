@@ -318,7 +318,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
 
 				// dang under cocoa gtk# buggy setting it... bugfix
-				if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x)
+				if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x)
 					ScreenBounds = bounds;
 			}
 		}

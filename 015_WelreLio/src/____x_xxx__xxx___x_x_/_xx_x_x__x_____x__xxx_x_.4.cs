@@ -78,7 +78,7 @@ public partial class _xx_x_x__x_____x__xxx_x_ : VBox
             {
                 var menu = ___x_x__x_x_xxxx___x_xx_._xx_xx__xx____xx__x_x_(menuButton);
 
-                if (__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x)
+                if (ClientInfo._xx___xx_xx_x__x__xxx__x)
                 {
                     menuButton.__xx___x_x____x__xxxx___ = true;
                     menu.Closed += (s, args) => menuButton.__xx___x_x____x__xxxx___ = false;

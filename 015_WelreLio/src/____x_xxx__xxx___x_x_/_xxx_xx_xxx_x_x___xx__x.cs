@@ -171,8 +171,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         private void BuildUi()
         {
-            base.Height = (double)((__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x ? 424 : 432) + 20);
-            base.Width = (double)((__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x ? 590 : 570) + 20);
+            base.Height = (double)((ClientInfo._xx___xx_xx_x__x__xxx__x ? 424 : 432) + 20);
+            base.Width = (double)((ClientInfo._xx___xx_xx_x__x__xxx__x ? 590 : 570) + 20);
             cellSize = iconSize + iconPadding * 2;
             Canvas canvas = (Canvas)(Content = new Canvas());
             mainBox = new HBox
@@ -229,7 +229,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             folderList = new __xx____xx__xxx_x_xxx__x
             {
                 ExpandVertical = true,
-                HeightRequest = (__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x ? 315 : 315)
+                HeightRequest = (ClientInfo._xx___xx_xx_x__x__xxx__x ? 315 : 315)
             };
             sideBox.PackStart(folderList);
             scrollView = new __x_x_xxxxx_xx_xxxx

@@ -17,7 +17,7 @@ using _x____xxx__x_x__x__x_xx = global::WelreLio.UI._x_xxx_x___x___xx_xxx__x_.__
 using _x____x__x_x__xxx____x_ = global::WelreLio.UI._x_xxx_x___x___xx_xxx__x_._x____x__x_x__xxx____x_;
 using __x_x___xx_xxxx__xx_x_ = global::WelreLio.____x_xxx__xxx___x_x_.__x_x___xx_xxxx__xx_x_;
 using LocalizedTexts = global::WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x;
-using HostPlatform = global::WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__;
+using HostPlatform = global::WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo;
 using BrainEntities = global::WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 namespace WelreLio.____x_xxx__xxx___x_x_
 {   

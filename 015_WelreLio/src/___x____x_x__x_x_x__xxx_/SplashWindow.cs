@@ -144,7 +144,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                                                       Log._____xx___xx_x_x_xx_x_x_(Logging.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(DecodeString("ØùðÁ\u0087ÏÛÕ®«¥±°\u0088Í\u0092\u009Ajft|1\u0006jFZ2!94-E\u0008\u0001\u0013÷íý¶ô×\u008BÜÖ´ç¹º®\u0088\u0083\u009F\u009F f`q<KKC\\H'?1{\u0010\u000C\u001E\u0013\u001B÷åýý\u0081ÛÇÙÈ¨¯ò»\u0085Ç\u008A\u009C\u008Fei~|D\t", "¨\u001DÁ\u0004LÒëM")));
                                                   
                                                   if (!_xxxxx_____x_xxxx___x._______x_x_xxxxx_____._x__x_x__xxx__x___xxxxx)
-                                                      ____x_x__xxx_____x__x_x._xx_x__xx_xx_xx__x_xx_x(succeeded);
+                                                      FeatureToggleDialog._xx_x__xx_xx_xx__x_xx_x(succeeded);
                                                       
                                                   return false;
                                               }

@@ -21,7 +21,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         private WelreLio.Core.Model.IAttachmentSource _attachmentSource;
         public const int __x___xx_x__xx_x___x___x = 450;
         private const double MinimumContentWidth = 60d;
-        private ___xx__x_____xx_x_ _tabs;
+        private XTabBar _tabs;
         private const int IconSize = 16;
         private static Xwt.ListView _fileList;
 
@@ -248,7 +248,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 _x_x_x_x_x_xxx_xx_____x._____x___x_xx_x__x_x__x_(this);
                 _messageRow = new HBox();
                 AddChild(_messageRow);
-                _tabs = new ___xx__x_____xx_x_();
+                _tabs = new XTabBar();
                 _tabs.__x___x_xx__xx_x___x_x_x = true;
                 _tabs.WidthRequest = __x___xx_x__xx_x___x___x;
                 _tabs.ExpandVertical = true;

@@ -16,10 +16,10 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		private __xxx_x___xx___xx_x_xxxx mainPaned;
 		private __xxx_x___xx___xx_x_xxxx calendarPaned;
 		private __xxx_x___xx___xx_x_xxxx tipsPaned;
-		private ___xx__x_____xx_x_ sidePanelTabs;
+		private XTabBar sidePanelTabs;
 		private ___xxx__xxx____xxxx__x_ secondaryTab;
 		private ___xxx__xxx____xxxx__x_ primaryTab;
-		public ____x_xxx_____x_______xx _xxx_x__x_x___x__x__xx;
+		public RelatedThoughtsPanel _xxx_x__x_x___x__x__xx;
 		public _xx__xx_x_x_x_____x_xxx _xxxxx_____x_x__x_x_x_xx;
 		public _x_x_x_xx_x_____x__xx___ _x_xx__xxxxxx___x_x__x__;
 		private IStageView stageView;
@@ -485,12 +485,12 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             stageWidget = Toolkit.CurrentEngine.WrapWidget(stageView, NativeWidgetSizing.External, true);
             _xx____xx_x_x_x__x_xx_x = new ____x____x_x__xxx_xxxxx_(____x_xx___xxx____x__x__, _x__x_x_xx__xx_x___xx___.__xx__xx__xx_xxxxxx__x);
-            sidePanelTabs = new ___xx__x_____xx_x_();
+            sidePanelTabs = new XTabBar();
             if (!_xxxxx_____x_xxxx___x._______x_x_xxxxx_____._x_x_x____x________x__) {
                 _xxxxx_____x_x__x_x_x_xx = new _xx__xx_x_x_x_____x_xxx(____x_xx___xxx____x__x__, this);
                 primaryTab = sidePanelTabs._x__xx_x__xxx____x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "õäÛ¤Áy\u0012Û"), 0, false), _xxxxx_____x_x__x_x_x_xx);
             }
-            _xxx_x__x_x___x__x__xx = new ____x_xxx_____x_______xx(____x_xx___xxx____x__x__, this);
+            _xxx_x__x_x___x__x__xx = new RelatedThoughtsPanel(____x_xx___xxx____x__x__, this);
             secondaryTab = sidePanelTabs._x__xx_x__xxx____x_x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "ál~Ã=Ì\u0097·\u0011õ/\t"), 0, false), _xxx_x__x_x___x__x__xx);
             sidePanelTabs._xx_xxxxxxx______x__xx__ = primaryTab ?? secondaryTab;
             _xx_x_xx_xxx___xx_x__x._x_x__xxx__xxxx__x_x___ = sidePanelTabs;

@@ -24,8 +24,8 @@ using WelreLio.WelreLio.Common.StateAndSnapShot;
 namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 	public class _x_xxx_x_x_xxx__xxxx__xx : Canvas {
 		
-		___xx__x_____xx_x_ owner;
-		public ___xx__x_____xx_x_ ____x_xxx__xx__xx__xxxx_ { get { return owner; } }
+		XTabBar owner;
+		public XTabBar ____x_xxx__xx__xx__xxxx_ { get { return owner; } }
 
 		List<___xxx__xxx____xxxx__x_> tabs;
 		public List<___xxx__xxx____xxxx__x_> ____x_x___xxxxxxxx____ { get { return tabs; } }
@@ -40,7 +40,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 
 
 
-		public _x_xxx_x_x_xxx__xxxx__xx(___xx__x_____xx_x_ tabOwner) {
+		public _x_xxx_x_x_xxx__xxxx__xx(XTabBar tabOwner) {
 			owner = tabOwner;
 
             // The strip is exactly one tab high.

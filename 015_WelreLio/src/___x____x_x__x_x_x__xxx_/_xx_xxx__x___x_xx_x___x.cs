@@ -8,7 +8,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
     public partial class _xx_xxx__x___x_xx_x___x : __xxxxxx__xxxxx___x_x_xx, ITabbedWindow
     {
-        private ___xx__x_____xx_x_ _xxx_x__x_x__x_x_x__x__;
+        private XTabBar _xxx_x__x_x__x_x_x__x__;
 
         private const int _xx__x_x___xxxx_x_xxx___ = 10;
 

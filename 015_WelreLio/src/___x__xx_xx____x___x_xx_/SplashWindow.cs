@@ -309,7 +309,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
                 // Show example images
                 y += (int)(15 * scale);
 
-                var examples = new _xxx_xx_xx_x_x_x_xxx__x
+                var examples = new BusySpinner
                 {
                     _x_xx_xx_x_xxxx___xx___x = _xxxx__x_xx__x_xx__._xx_xxxx___xx_xx__xxx__x
                 };

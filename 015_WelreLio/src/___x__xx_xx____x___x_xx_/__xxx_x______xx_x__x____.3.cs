@@ -296,7 +296,7 @@ public partial class __xxx_x______xx_x__x____
                     }
                     else
                     {
-                        target = ((_x____x_xx_____xx_xx_x_)____x_xxxxx_x_x___x___x.__x_xx__xx_x_xx_x_x__xx._xxx__xx____x_______x_)?._x__x_x__x___x_______x_x ?? _xxxx_xx____xxxx__xx_xxx.___x_xx_xxxx_x__xx___x_x;
+                        target = ((_x____x_xx_____xx_xx_x_)____x_xxxxx_x_x___x___x.__x_xx__xx_x_xx_x_x__xx._xxx__xx____x_______x_)?._x__x_x__x___x_______x_x ?? BrainTile.___x_xx_xxxx_x__xx___x_x;
                     }
                     if (target != null)
                     {

@@ -11,7 +11,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
   {
     private readonly Canvas canvas;
     private readonly VBox layout;
-    private readonly _x_xx__xxx_xx________x targetPicker;
+    private readonly ImageButton targetPicker;
     private _x___xx_x__x__x__x___xx searchPopup;
     public ___x___xxx_x_x__x_____x_.___xxx_x_____xxxxx_xxx_ __x_____xxxxx_x__xx____ { get; set; }
     private readonly __xx__xxx__xx__xxx brain;
@@ -106,7 +106,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
               Unscramble("\u001D\t\u0006\u0002\u001A\u001B\u00ADÇôêøÃþÑ×§ª¤¾±\u008B¯\u009C\u0094deytj\u000B|AS,)=/\t\u000C\u0004\u0007\u001Eèó",
                   @""), 0, false)
               + Unscramble("Í", "KØO\u0084["));
-      targetPicker = new _x_xx__xxx_xx________x(brain,
+      targetPicker = new ImageButton(brain,
           null, __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
               Unscramble("\u000C&71\u000B\u000C\\4åõéðÏÆÆÔÛË¯¢º\u0098\u008D\u0087\u0096\u009B\u0097ey:HGEUTJ\u0011$</\u0006\0\u001B",
                   "´ø¤õ\u000Cm«"), 0, false));

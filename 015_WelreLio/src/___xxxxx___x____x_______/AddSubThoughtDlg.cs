@@ -301,7 +301,7 @@ namespace WelreLio.___xxxxx___x____x_______
                 {
                     return;
                 }
-                _typeChooser = new _x______xxx__x__x__xx__x(Content, _xxxxxxxx_x_xxxx__xx_xx_.____x___x_xx__xxxx_x__xx(_typeButton), _typeButton.ParentWindow, _brain, _linkTypes.__xxx____x____xxxx_x__x_, _typeLink, LinkColor, _typeButton.Label, true);
+                _typeChooser = new _x______xxx__x__x__xx__x(Content, MenuPopup.____x___x_xx__xxxx_x__xx(_typeButton), _typeButton.ParentWindow, _brain, _linkTypes.__xxx____x____xxxx_x__x_, _typeLink, LinkColor, _typeButton.Label, true);
                 _typeChooser.__x__x__xxxxx_x_xxxx_xxx += (chooserSender, chooserArgs) =>
                 {
                     OnTypeChosen(_typeChooser, chooserArgs._x_x___xx__x_xx__xx__x_x);
@@ -673,7 +673,7 @@ namespace WelreLio.___xxxxx___x____x_______
                 {
                     return;
                 }
-                _thicknessChooser = new _xx___xxxx____xx__xxx_xx(Content, _xxxxxxxx_x_xxxx__xx_xx_.____x___x_xx__xxxx_x__xx(_thicknessButton), _thicknessButton.ParentWindow, _brain, null, false, null, true, false, false);
+                _thicknessChooser = new _xx___xxxx____xx__xxx_xx(Content, MenuPopup.____x___x_xx__xxxx_x__xx(_thicknessButton), _thicknessButton.ParentWindow, _brain, null, false, null, true, false, false);
                 _thicknessChooser._x_xxxx_x_xx____x_x__x__(_thicknessItems);
                 _thicknessChooser.__x__x__xxxxx_x_xxxx_xxx += (chooserSender, chooserArgs) =>
                 {

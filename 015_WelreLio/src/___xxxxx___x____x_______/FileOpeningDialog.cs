@@ -12,7 +12,7 @@ using Xwt.Drawing;
 
 namespace WelreLio.___xxxxx___x____x_______
 {
-    public sealed class FileOpeningDialog : _xxxxxxxx_x_xxxx__xx_xx_
+    public sealed class FileOpeningDialog : MenuPopup
     {
         private const int CloseButtonSize = 25;
         private static readonly double ButtonMarginRight = __xxxxxxx_x__xx____xx_x_._xx___x_x_xx__xxx_xx___ ? 0 : 5;

@@ -9,7 +9,7 @@ using WelreLio.__xxx_x__xxx_x____x_x___.__x_xxxxxxxx__x_x___;
 using Xwt;
 
 namespace WelreLio.___xxxxx___x____x_______ {
-    public class _x_xx__xxx_xxxxx_xx_xx__ : _xxxxxxxx_x_xxxx__xx_xx_ {
+    public class _x_xx__xxx_xxxxx_xx_xx__ : MenuPopup {
         public _x_xx__xxx_xxxxx_xx_xx__(Xwt.Widget owner) : base(owner) {}
 
         public void _xx_xxx___xxxx_x__xxx__x(_xx__xxx__xx_____xxxxx brain) {

@@ -137,7 +137,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
                         if (!__x_xx___x__xxx____xx_._x__x_xxxx_xx_xx_____xx_._xx_xx__xxxx_x___x_xx___)
                         {
-                            _x_x_x__xx_____x_xxx___._x____x__xxxx___xx_x(isRiptidesEnabled);
+                            FeatureToggleDialog._x____x__xxxx___xx_x(isRiptidesEnabled);
                         }
 
                         return false;

@@ -261,7 +261,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             menuButton._x_x___xx_xx__x____x_xx += (sender, args) =>
             {
                 CancelEdit();
-                var menu = _x__xxxxx_xx____x___x_xx._xxxxx____x_xx___xx_x_xx(menuButton);
+                var menu = MainMenu._xxxxx____x_xx___xx_x_xx(menuButton);
                 if (global::WelreLio.Common.PlatformInfo.IsWindows)
                 {
                     menuButton.____xxxxx_xxx__xx___x_ = true;
@@ -330,7 +330,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             filter = filter.ToLower().Trim();
             var groups = new Dictionary<string, List<WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x_x_____xx_xxxx__x__xx_>>();
 
-            foreach (var command in _x__xxxxx_xx____x___x_xx._xx_xxxx__xx_xxx_xxxxxx)
+            foreach (var command in MainMenu._xx_xxxx__xx_xxx_xxxxxx)
             {
                 if (command.___xx___x__xx_xx_x__xxx)
                 {
@@ -424,8 +424,8 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             if (selectedItem != null)
             {
                 selectedItem.IsSelected = true;
-                if (_x__xxxxx_xx____x___x_xx._x_x__x_xx___xx______xx_ == null)
-                    _x__xxxxx_xx____x___x_xx._x_x__x_xx___xx______xx_ += OnKeyPressed;
+                if (MainMenu._x_x__x_xx___xx______xx_ == null)
+                    MainMenu._x_x__x_xx___xx______xx_ += OnKeyPressed;
 
                 searchField.__x__x__xx_x_x_xxxx__xxx = true;
                 if (selectedItem.Command.__x__xx________xx_xx_xx)
@@ -495,7 +495,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             if (char.IsLetterOrDigit(binding.__x__xx__x____xx_xx_x.ConfigurationString[0]) && binding.__x__xx__x____xx_xx_x.ConfigurationString.Length == 1 && binding._x_xx_xx_xxx__x_________ == Xwt.KeyboardKeyModifiers.Shift)
                 return WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", ""));
 
-            foreach (var command in _x__xxxxx_xx____x___x_xx._xx_xxxx__xx_xxx_xxxxxx)
+            foreach (var command in MainMenu._xx_xxxx__xx_xxx_xxxxxx)
             {
                 foreach (var inputBinding in command.________x__xxxxx_x_xx__x)
                 {
@@ -537,8 +537,8 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             command.________x__xxxxx_x_xx__x.Add(newBinding);
 
-            _x__xxxxx_xx____x___x_xx._xx_xxx________xx____xx_();
-            _x__xxxxx_xx____x___x_xx.__xxxxx_xxxx__x_xxx_xx_x();
+            MainMenu._xx_xxx________xx____xx_();
+            MainMenu.__xxxxx_xxxx__x_xxx_xx_x();
 
             selectedItem.UpdateShortcut(command);
 
@@ -558,8 +558,8 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 if (ii is _x___xxx___xx_x__x_x_x__)
                     command.________x__xxxxx_x_xx__x.Remove(ii);
 
-            _x__xxxxx_xx____x___x_xx._xx_xxx________xx____xx_();
-            _x__xxxxx_xx____x___x_xx.__xxxxx_xxxx__x_xxx_xx_x();
+            MainMenu._xx_xxx________xx____xx_();
+            MainMenu.__xxxxx_xxxx__x_xxx_xx_x();
 
             if (fromConflict)
             {
@@ -577,7 +577,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             if (selectedItem != null)
                 selectedItem.IsSelected = false;
             selectedItem = null;
-            _x__xxxxx_xx____x___x_xx._x_x__x_xx___xx______xx_ -= OnKeyPressed;
+            MainMenu._x_x__x_xx___xx______xx_ -= OnKeyPressed;
             titleLabel.Opacity = 0;
             hintLabel.Opacity = 0;
             HideError();

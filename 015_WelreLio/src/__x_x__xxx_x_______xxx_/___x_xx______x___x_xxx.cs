@@ -121,7 +121,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			_x__________xx__x_x_x_x.PackStart (___xxx__x___xxx__xx);
 			___xxx__x___xxx__xx._x_x___xx_xx__x____x_xx += (__xx_x__x__x_xxxx__x__x, _x_x_x_x______xxxxxxx_x) => {
 				
-				_x__xxxxx_xx____x___x_xx.__x_xxx__x______xx_x_<____x___xxxxxxx_____x_._xxxx_xxx___x_______xxx>().___xxxx__xx__x___x__xxx_(
+				MainMenu.__x_xxx__x______xx_x_<____x___xxxxxxx_____x_._xxxx_xxx___x_______xxx>().___xxxx__xx__x___x__xxx_(
 					new _x____x____xx_x_xx_x_x_ (_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_));
 				
 			};
@@ -130,7 +130,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			_x__________xx__x_x_x_x.PackStart (___xxx__x___xxx__xx);
 			___xxx__x___xxx__xx._x_x___xx_xx__x____x_xx += (__xx_x__x__x_xxxx__x__x, _x_x_x_x______xxxxxxx_x) => {
 
-				_x__xxxxx_xx____x___x_xx.__x_xxx__x______xx_x_<____x___xxxxxxx_____x_.___x_xxx____xxxxx_x_xx>().___xxxx__xx__x___x__xxx_(
+				MainMenu.__x_xxx__x______xx_x_<____x___xxxxxxx_____x_.___x_xxx____xxxxx_x_xx>().___xxxx__xx__x___x__xxx_(
 					new _x____x____xx_x_xx_x_x_ (_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_));
 
 			};
@@ -139,7 +139,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			_x__________xx__x_x_x_x.PackStart (___xxx__x___xxx__xx);
 			___xxx__x___xxx__xx._x_x___xx_xx__x____x_xx += (__xx_x__x__x_xxxx__x__x, _x_x_x_x______xxxxxxx_x) => {
 
-				_x__xxxxx_xx____x___x_xx.__x_xxx__x______xx_x_<____x___xxxxxxx_____x_._x_xx__x__x__xxxxxx_xxx>().___xxxx__xx__x___x__xxx_(
+				MainMenu.__x_xxx__x______xx_x_<____x___xxxxxxx_____x_._x_xx__x__x__xxxxxx_xxx>().___xxxx__xx__x___x__xxx_(
 					new _x____x____xx_x_xx_x_x_ (_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_));
 
 			};
@@ -148,7 +148,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			_x__________xx__x_x_x_x.PackStart (___xxx__x___xxx__xx);
 			___xxx__x___xxx__xx._x_x___xx_xx__x____x_xx += (__xx_x__x__x_xxxx__x__x, _x_x_x_x______xxxxxxx_x) => {
 
-				_x__xxxxx_xx____x___x_xx.__x_xxx__x______xx_x_<____x___xxxxxxx_____x_.__x_________xxxx__xxxxx_>().___xxxx__xx__x___x__xxx_(
+				MainMenu.__x_xxx__x______xx_x_<____x___xxxxxxx_____x_.__x_________xxxx__xxxxx_>().___xxxx__xx__x___x__xxx_(
 					new _x____x____xx_x_xx_x_x_ (_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_));
 
 			};
@@ -157,7 +157,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			_x__________xx__x_x_x_x.PackStart (___xxx__x___xxx__xx);
 			___xxx__x___xxx__xx._x_x___xx_xx__x____x_xx += (__xx_x__x__x_xxxx__x__x, _x_x_x_x______xxxxxxx_x) => {
 
-				_x__xxxxx_xx____x___x_xx.__x_xxx__x______xx_x_<____x___xxxxxxx_____x_._xxxxx_xx___xxx_xx_____>().___xxxx__xx__x___x__xxx_(
+				MainMenu.__x_xxx__x______xx_x_<____x___xxxxxxx_____x_._xxxxx_xx___xxx_xx_____>().___xxxx__xx__x___x__xxx_(
 					new _x____x____xx_x_xx_x_x_ (_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_));
 
 			};
@@ -166,7 +166,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			_x__________xx__x_x_x_x.PackStart (___xxx__x___xxx__xx);
 			___xxx__x___xxx__xx._x_x___xx_xx__x____x_xx += (__xx_x__x__x_xxxx__x__x, _x_x_x_x______xxxxxxx_x) => {
 
-				_x__xxxxx_xx____x___x_xx.__x_xxx__x______xx_x_<____x___xxxxxxx_____x_._x____x__xx__x__x__x_x_>().___xxxx__xx__x___x__xxx_(
+				MainMenu.__x_xxx__x______xx_x_<____x___xxxxxxx_____x_._x____x__xx__x__x__x_x_>().___xxxx__xx__x___x__xxx_(
 					new _x____x____xx_x_xx_x_x_ (_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_));
 
 			};
@@ -175,7 +175,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			_x__________xx__x_x_x_x.PackStart (___xxx__x___xxx__xx);
 			___xxx__x___xxx__xx._x_x___xx_xx__x____x_xx += (__xx_x__x__x_xxxx__x__x, _x_x_x_x______xxxxxxx_x) => {
 
-				_x__xxxxx_xx____x___x_xx.__x_xxx__x______xx_x_<____x___xxxxxxx_____x_.___x_x_xx_x__xxx____x__>().___xxxx__xx__x___x__xxx_(
+				MainMenu.__x_xxx__x______xx_x_<____x___xxxxxxx_____x_.___x_x_xx_x__xxx____x__>().___xxxx__xx__x___x__xxx_(
 					new _x____x____xx_x_xx_x_x_ (_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_));
 
 			};
@@ -185,7 +185,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 					_xxxx_xxxxxx__x____x_xx_ (_xxxx_xxxxxx_xx__x_x_x_x ("`S'\u000B\"67\u000BB7\u001Fòãûùí\u008AâßØ§¢½û\u009E\u0096\u009E\u0085\u0097nt T\u007FWC^V\u00116#3", "¬±¸"), _xxxx_xxxxxx_xx__x_x_x_x ("ª\u009F\u009A\u0093gcp5v@]RR,\"6t \u000B\u001B\u001F\u0012ê", "[LZç©\u009EÓ\u0098Y~Vx`"));
 				_x__________xx__x_x_x_x.PackStart (__x__x_xx___x_x___x_x_x_);
 				__x__x_xx___x_x___x_x_x_._x_x___xx_xx__x____x_xx += (__xx_x__x__x_xxxx__x__x, _x_x_x_x______xxxxxxx_x) => {
-					var _xx___xxx____x__xxx_x_x_ = _x__xxxxx_xx____x___x_xx._x_x____xx_xxx_x_x_____ (__x__x_xx___x_x___x_x_x_);
+					var _xx___xxx____x__xxx_x_x_ = MainMenu._x_x____xx_xxx_x_x_____ (__x__x_xx___x_x___x_x_x_);
 					if (global::WelreLio.Common.PlatformInfo.IsWindows)
                     {
                         __x__x_xx___x_x___x_x_x_.____xxxxx_xxx__xx___x_ = true;
@@ -268,7 +268,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 					}
 
                     if (!___x______x_x__x_x_x && ___xx___x__x__x_x_xx_____.CalendarEvent != null | created) {
-                        _x__xxxxx_xx____x___x_xx.
+                        MainMenu.
                         __x_xxx__x______xx_x_<____x___xxxxxxx_____x_._______xxx__xx__xx_xx__x>().___xxxx__xx__x___x__xxx_(
 							new _x____x____xx_x_xx_x_x_ (_x_x__x_x_x__xxx__xxxxx.____xx____xxx_x_xx_xx_x));
 					}
@@ -281,7 +281,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 		{
 			if (________xxxx_____x______.HasValue)
             {
-				_x__xxxxx_xx____x___x_xx.___xxx__x_____x__x___xx (this, _________xx__xx__xxx__, _x_xx_x_xx_x____x___xxx);
+				MainMenu.___xxx__x_____x__x___xx (this, _________xx__xx__xxx__, _x_xx_x_xx_x____x___xxx);
 			}
 		}
 

@@ -182,7 +182,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
         private void OnMenuButtonClicked(object sender, EventArgs e)
         {
-            this.popupMenu = _x__xxxxx_xx____x___x_xx.___x__xxxxx_______xxxx_x(this.menuButton);
+            this.popupMenu = MainMenu.___x__xxxxx_______xxxx_x(this.menuButton);
             if (global::WelreLio.Common.PlatformInfo.IsWindows) {
                 this.menuButton.____xxxxx_xxx__xx___x_ = true;
                 this.menuOpen = true;

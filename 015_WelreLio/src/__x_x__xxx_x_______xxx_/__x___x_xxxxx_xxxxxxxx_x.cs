@@ -159,11 +159,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             this.toggleButton.____xxxxx_xxx__xx___x_ = true;
             this.toggleButton.Visible = this._xxx____x__x__x_xxx != null;
             this.IsPreviewVisible = _x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_._x_____xx_xx_x__xxxxx_;
-            this.toggleButton._x_x___xx_xx__x____x_xx += (sender, e) => { _x__xxxxx_xx____x___x_xx.__x_xxx__x______xx_x_<WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_.____x_____xx_xxxx___xxx_>().___xxxx__xx__x___x__xxx_(new _x____x____xx_x_xx_x_x_(_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_)); };
+            this.toggleButton._x_x___xx_xx__x____x_xx += (sender, e) => { MainMenu.__x_xxx__x______xx_x_<WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_.____x_____xx_xxxx___xxx_>().___xxxx__xx__x___x__xxx_(new _x____x____xx_x_xx_x_x_(_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_)); };
             this.editButton = CreateButton(Decode("\t,\"4\u000B\u0005\u0001", "~\n©\u0016ã]De"), Decode("@bsuO@\0aT,?60+6\u001F\u001B\u000BçûäþûÖ\u0082òÙµ¡\u00A0¸®", "\u0018|túó:Ù"));
             this.editButton.MarginRight = 5;
             this.editButton.Visible = this._xxx____x__x__x_xxx != null;
-            this.editButton._x_x___xx_xx__x____x_xx += (sender, e) => { _x__xxxxx_xx____x___x_xx.__x_xxx__x______xx_x_<WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_.______xxxx_x__xx__x_x__>().___xxxx__xx__x___x__xxx_(new _x____x____xx_x_xx_x_x_(_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_)); };
+            this.editButton._x_x___xx_xx__x____x_xx += (sender, e) => { MainMenu.__x_xxx__x______xx_x_<WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_.______xxxx_x__xx__x_x__>().___xxxx__xx__x___x__xxx_(new _x____x____xx_x_xx_x_x_(_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_)); };
             var node = this._xxx____x__x__x_xxx;
             if (node?.___xxx___xx_xxxxxx__xx_ == _x_x_____x_xx_xx___x_x_._xxx__xx_x____x___xx_xxx.LastLineWithContext || isInShoppingMode)
             {
@@ -211,11 +211,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                     this.parentWindow.____x_x_x_xx_x_x_x__xxx_ = this._xxx____x__x__x_xxx;
                     if (this.parentWindow._xxx_xx_x____x__xxx__x_x)
                     {
-                        _x__xxxxx_xx____x___x_xx._xx_xxxx_x_x_____xx_(null);
+                        MainMenu._xx_xxxx_x_x_____xx_(null);
                         return;
                     }
 
-                    _x__xxxxx_xx____x___x_xx._x_xxx____x_xx__xxx__x(null, true);
+                    MainMenu._x_xxx____x_xx__xxx__x(null, true);
                 }
             }
             else if (args.MultiplePress == 2)
@@ -244,11 +244,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 this.parentWindow.____x_x_x_xx_x_x_x__xxx_ = this._xxx____x__x__x_xxx;
                 if (this.parentWindow._xxx_xx_x____x__xxx__x_x)
                 {
-                    _x__xxxxx_xx____x___x_xx._xx_xxxx_x_x_____xx_(null);
+                    MainMenu._xx_xxxx_x_x_____xx_(null);
                     return;
                 }
 
-                _x__xxxxx_xx____x___x_xx._x_xxx____x_xx__xxx__x(null, true);
+                MainMenu._x_xxx____x_xx__xxx__x(null, true);
             }
         }
 

@@ -59,7 +59,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 						rangeBox.PackStart(menuButton);
 						menuButton._x_x___xx_xx__x____x_xx += (object sender, EventArgs e) =>
 						{
-							Menu menu = _x__xxxxx_xx____x___x_xx._xx_x_xxx__x_xxxxxxxx__x(menuButton);
+							Menu menu = MainMenu._xx_x_xxx__x_xxxxxxxx__x(menuButton);
 							if (global::WelreLio.Common.PlatformInfo.IsWindows)
 							{
 								menuButton.____xxxxx_xxx__xx___x_ = true;

@@ -36,7 +36,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 				{
 					return;
 				}
-				this.__xxx_x__x____x___xx__x = _x__xxxxx_xx____x___x_xx.___xx_____xx__xxx____xx_;
+				this.__xxx_x__x____x___xx__x = MainMenu.___xx_____xx__xxx____xx_;
 				this._xxxxxxxx_xxxxx__xx_x_x = new List<___x__x_xxxx_x_x_x___x_x>();
 				this._____xx__xx__x_x_x_x__ = new Dictionary<int, _xx_xxxx_x___xxx__xxx_x_>();
 				int num = 0;

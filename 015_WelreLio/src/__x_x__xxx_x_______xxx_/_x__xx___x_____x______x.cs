@@ -159,12 +159,12 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
         public void _x_xx_xxxx__xx_xx__x___x()
         {
-            _x__xxxxx_xx____x___x_xx.__x_xxx__x______xx_x_<WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x_xx_xxx__x_____x_x_xx>().___xxxx__xx__x___x__xxx_(new _x____x____xx_x_xx_x_x_(_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_));
+            MainMenu.__x_xxx__x______xx_x_<WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x_xx_xxx__x_____x_x_xx>().___xxxx__xx__x___x__xxx_(new _x____x____xx_x_xx_x_x_(_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_));
         }
 
         public void ___xxx__x_x___x____xxxxx()
         {
-            _x__xxxxx_xx____x___x_xx.__x_xxx__x______xx_x_<WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x_xxxxxx__x__x__xxx__xx>().___xxxx__xx__x___x__xxx_(new _x____x____xx_x_xx_x_x_(_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_));
+            MainMenu.__x_xxx__x______xx_x_<WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x_xxxxxx__x__x__xxx__xx>().___xxxx__xx__x___x__xxx_(new _x____x____xx_x_xx_x_x_(_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_));
         }
 
         public void ___x_xxxx__xxxxxxx__x()
@@ -174,7 +174,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
         public void _xxx_x_xxx___x_xx_xx_x__()
         {
-            _x__xxxxx_xx____x___x_xx.__x_xxx__x______xx_x_<WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x__x_xx______x_x_____x>().___xxxx__xx__x___x__xxx_(new _x____x____xx_x_xx_x_x_(_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_));
+            MainMenu.__x_xxx__x______xx_x_<WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x__x_xx______x_x_____x>().___xxxx__xx__x___x__xxx_(new _x____x____xx_x_xx_x_x_(_x_x__x_x_x__xxx__xxxxx._____x_x_x_x_xxx__x___x_));
         }
         #endregion
 

@@ -383,7 +383,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 _xx__xxx___x_xxx_x__xx_x.__x_x_____xx_xx__x__xxx_(
                     WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.___x__x__xx___x_xx__xx_.__xxx__x____x_xxx_xx_x__(
                         DecodeString( "ðûõï8 9ÐÚÍÕáåÔàðÎÔÚÐò", "½å\u0016¬" ) ), 295);
-                _x__xxxxx_xx____x___x_xx.__xxxxx_x__x__xxxxxx_xxx();
+                MainMenu.__xxxxx_x__x__xxxxxx_xxx();
                 return;
             }
 

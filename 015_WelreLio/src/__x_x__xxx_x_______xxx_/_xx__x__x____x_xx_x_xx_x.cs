@@ -6,7 +6,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 {
     public static class _xx__x__x____x_xx_x_xx_x
     {
-        public static event EventHandler<_xxxx_x_xx_x___x_x__x_x_> _x_xxxxx__xx___x_xxxx_xx;
+        public static event EventHandler<PointerPressEventArgs> _x_xxxxx__xx___x_xxxx_xx;
         public static event EventHandler<_____x__x_x_xx_xxx__xx__> _xxxxxxxxxx__x_xxxx_;
 
         public static void __xx___xxx____xxx____x_x(Point position, bool checkSelection)
@@ -79,7 +79,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             if (_x_xxxxx__xx___x_xxxx_xx is object)
             {
-                var args = new _xxxx_x_xx_x___x_x__x_x_(position.X, position.Y, 0);
+                var args = new PointerPressEventArgs(position.X, position.Y, 0);
                 _x_xxxxx__xx___x_xxxx_xx(null, args);
             }
         }

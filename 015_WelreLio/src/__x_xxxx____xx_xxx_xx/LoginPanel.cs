@@ -48,7 +48,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 			firstLinkLabel.NavigateToUrl += delegate
 			{
 				window.___x__xx_xx_x_x_xx = "";
-				window.__xxxxxx_x_x__x____x__x<__xxx___x__xx_x_xxx_x>(__xxxxxxxxxxx__x_x_x_xx_._xx__xx_____x_x__x_xxx);
+				window.__xxxxxx_x_x__x____x__x<ResetPasswordView>(__xxxxxxxxxxx__x_x_x_xx_._xx__xx_____x_x__x_xxx);
 			};
 			LinkLabel secondLinkLabel = new LinkLabel(_xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(DecodeString("O{xLHI\u001Bp,-86q%\u001F\u0011\u001AöìÑôýÊÙÝÎ", "Ñ\u000Eî<t#h\u009Ezáê"), 0, false));
 			secondLinkLabel.HeightRequest = 28.0;

@@ -123,7 +123,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                var brain = (WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xx__x_____xxx_xx_)__xxx_xxxxxx_x__x_xxxx_x;
                WelreLio._xxx_____xx_x_x_xx__x.__xx___xx_x_x_x____x.__xxxxx_xxx_xxx_x___x__ found =
                   brain._xx_____x_x_x_xx_xxxx__(
-                     ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)
+                     ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)
                         brain._x_xxx__xx_x_xx__xx__x__).Id,
                      WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____._xx_x_xx______xxx__x_x_._x_xxx__x__x__xxxx_____(),
                      editor._______x_x__x__x_xx____,

@@ -74,7 +74,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx {
       return new string(chars);
     }
     private void ApplyKind() {
-      clientController._xx____xx__xx_x______x_x(SelectedKind, ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x) currentItem).Id);
+      clientController._xx____xx__xx_x______x_x(SelectedKind, ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase) currentItem).Id);
       this.Dispose();
     }
 

@@ -18,7 +18,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             Guid currentTypeId = (brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_.TypeId.HasValue ? brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_.TypeId.Value : Guid.Empty);
             MenuItem noTypeItem;
             string noTypeText = WelreLio._xxx_____xx_x_x_xx__x._xxxxx__xxxxxxx_xx____xx.___x_xxx_x_x___x_xxxxx_x(__xx_x___xxx_x_x_x_xx__("ÍùöòÊË\u009Dî©§º±µ\u0090»\u0080\u0096qm}btAX\u001Cl.37%9\u0007", "}5\u0086P\u0019\t"), 0, false);
-            bool canEdit = brain.___x__xx__xx_x_xx_xx___x((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xx_x__x___x__x_x__x__x)3, ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_).Id);
+            bool canEdit = brain.___x__xx__xx_x_xx_xx___x((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xx_x__x___x__x_x__x__x)3, ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_).Id);
             if (currentTypeId == Guid.Empty)
             {
                 noTypeItem = __xxxxx__xxxxxx_xxx_x._x___xxx__x___x_x__x__(noTypeText, true);
@@ -40,7 +40,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 {
                     noTypeItem.Clicked += (object sender, EventArgs e) =>
                     {
-                        brain._xx_xx____xxxxx_x_xxxx__(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_).Id, Guid.Empty);
+                        brain._xx_xx____xxxxx_x_xxxx__(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_).Id, Guid.Empty);
                     };
                 }
                 else
@@ -81,18 +81,18 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
         private static void _x__xx___xxxxx_xx_xx_x(MenuItem parentItem, List<WelreLio.__x___x___xx__x_x_xxxxx.___xx_xxx____xx_x_x___xx<WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xx___xx___xx___x__x__xx>> nodes, string prefix, Guid currentTypeId)
         {
             ___x_xx_xx_xx_xx_x___x__._x_x_xx__x_____xxx_xx_ brain = _x___x__x_xxx_xxx__x__xx.______xx_xxx_x_x_x__xxx;
-            bool canEdit = brain.___x__xx__xx_x_xx_xx___x((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xx_x__x___x__x_x__x__x)3, ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_).Id);
+            bool canEdit = brain.___x__xx__xx_x_xx_xx___x((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xx_x__x___x__x_x__x__x)3, ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_).Id);
             foreach (WelreLio.__x___x___xx__x_x_xxxxx.___xx_xxx____xx_x_x___xx<WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xx___xx___xx___x__x__xx> node in nodes)
             {
                 WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xx___xx___xx___x__x__xx type = node.__x_____x_x_xxxxxx_;
-                if (currentTypeId == ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)type).Id)
+                if (currentTypeId == ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)type).Id)
                 {
                     CheckBoxMenuItem checkedItem = __xxxxx__xxxxxx_xxx_x._x___xxx__x___x_x__x__(prefix + type.Name, true);
                     if (canEdit)
                     {
                         checkedItem.Clicked += (object sender, EventArgs e) =>
                         {
-                            brain._xx_xx____xxxxx_x_xxxx__(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_).Id, Guid.Empty);
+                            brain._xx_xx____xxxxx_x_xxxx__(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_).Id, Guid.Empty);
                         };
                     }
                     else
@@ -109,7 +109,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                     {
                         item.Clicked += (object sender, EventArgs e) =>
                         {
-                            brain._xx_xx____xxxxx_x_xxxx__(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_).Id, ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)type).Id);
+                            brain._xx_xx____xxxxx_x_xxxx__(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)brain._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_).Id, ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)type).Id);
                         };
                     }
                     else
@@ -134,11 +134,11 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             MenuItem dialogItem;
             WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._x_x_xxx_xxx___xx__x_x.__x___x_x____x_x___xx__x typeTree;
             Guid? typeId;
-            if (brain._xx_x_x___x_xxxx__xxx__.__x_x_xxx__xx_xx___x_x_x != null && brain._xx_x_x___x_xxxx__xxx__._x_x_xx___x_xx_xx_x_xx_.Contains(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)brain._xx_x_x___x_xxxx__xxx__.__x_x_xxx__xx_xx___x_x_x).Id))
+            if (brain._xx_x_x___x_xxxx__xxx__.__x_x_xxx__xx_xx___x_x_x != null && brain._xx_x_x___x_xxxx__xxx__._x_x_xx___x_xx_xx_x_xx_.Contains(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)brain._xx_x_x___x_xxxx__xxx__.__x_x_xxx__xx_xx___x_x_x).Id))
             {
                 typeId = brain._xx_x_x___x_xxxx__xxx__.__x_x_xxx__xx_xx___x_x_x.TypeId;
                 commonTypeId = typeId.HasValue ? typeId.Value : Guid.Empty;
-                primaryId = ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)brain._xx_x_x___x_xxxx__xxx__.__x_x_xxx__xx_xx___x_x_x).Id;
+                primaryId = ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)brain._xx_x_x___x_xxxx__xxx__.__x_x_xxx__xx_xx___x_x_x).Id;
             }
             else
             {

@@ -65,7 +65,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             }
             else if (state._xx_x_x___x_xxxx__xxx__.__xx_x_xxxxx_xx__x_____ != null)
             {
-                state._xx_x_x___x_xxxx__xxx__.______xx__x_xx_xxxxxx__x(((_xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)state._xx_x_x___x_xxxx__xxx__.__xx_x_xxxxx_xx__x_____).Id, out viewCoordinates, ______xxxx__x_x_x_xxx__.Main);
+                state._xx_x_x___x_xxxx__xxx__.______xx__x_xx_xxxxxx__x(((_xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)state._xx_x_x___x_xxxx__xxx__.__xx_x_xxxxx_xx__x_____).Id, out viewCoordinates, ______xxxx__x_x_x_xxx__.Main);
                 items = _xxx_____xx_x__x__xx_xxx;
                 xpos = viewCoordinates.___x_x_xxx_xx__xx____.X;
                 ypos = viewCoordinates.___x_x_xxx_xx__xx____.Y;
@@ -73,7 +73,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             }
             else if (state._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_ != null)
             {
-                state._xx_x_x___x_xxxx__xxx__._x_____x_xx___x__x___xx_(((_xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)state._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_).Id, out point);
+                state._xx_x_x___x_xxxx__xxx__._x_____x_xx___x__x___xx_(((_xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)state._xx_x_x___x_xxxx__xxx__._x_x__xx_x___x__xxxx__x_).Id, out point);
                 items = _xx_x_x__x__xx_____x_x_x;
                 xpos = point._xx_x_xx__xx__x_xx_x____.X;
                 ypos = point._xx_x_xx__xx__x_xx_x____.Y;

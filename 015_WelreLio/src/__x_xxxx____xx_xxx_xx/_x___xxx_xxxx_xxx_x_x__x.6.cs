@@ -53,7 +53,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                 if (dialog._______x_x__x__x_xx____ != null)
                 {
                     WelreLio._xxx_____xx_x_x_xx__x.__xx___xx_x_x_x____x.__xxxxx_xxx_xxx_x___x__ found = brain._xx_____x_x_x_xx_xxxx__(
-                        ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)brain._x_xxx__xx_x_xx__xx__x__).Id,
+                        ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)brain._x_xxx__xx_x_xx__xx__x__).Id,
                         WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____._xx_x_xx______xxx__x_x_._x_xxx__x__x__xxxx_____(),
                         dialog._______x_x__x__x_xx____,
                         (WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xx_x_xx_x_xxx__x______x)1,
@@ -172,7 +172,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                         _x_x_x__xx_______x_xxx_x = e._x_xxxx_x___x_x_x_xxx;
                         if (e._x_xxxx_x___x_x_x_xxx.__x_xxxxx__x___x_xxx_xxx is WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._x__x_xx____xx_xxxxx_ chosen && e._xx_xxxxx_xx_xxx__x_xxx > 0)
                         {
-                            Guid id = ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)chosen).Id;
+                            Guid id = ((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)chosen).Id;
                             selected.Invoke(id);
                             ((System.ComponentModel.Component)____x_xx_x__xx____xx___).Dispose();
                         }

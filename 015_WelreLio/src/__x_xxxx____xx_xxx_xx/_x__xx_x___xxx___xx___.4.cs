@@ -82,11 +82,11 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
                         return;
                     }
                     WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._x__x_xx____xx_xxxxx_ tag = node.__x_____x_x_xxxxxx_;
-                    if (includedIds.Contains(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)tag).Id))
+                    if (includedIds.Contains(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)tag).Id))
                     {
                         row = new _x__x_xxxx_____xx___xx__(tag, _x__x_xxxx_____xx___xx__._xxx_x__x__xxxxxxxxx_x__.__x_xxx_x_x_____x_xxxxx_, depth, null);
                     }
-                    else if (excludedIds.Contains(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_._xxx___xxxx_xxxxx_x__x_x)tag).Id))
+                    else if (excludedIds.Contains(((WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.EntityBase)tag).Id))
                     {
                         row = new _x__x_xxxx_____xx___xx__(tag, _x__x_xxxx_____xx___xx__._xxx_x__x__xxxxxxxxx_x__._x_x_x_x_x_x__x__x_xx_, depth, null);
                     }

@@ -220,7 +220,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 
 		public static void ____xx_x__xx___xxx_x__x(String _xx___xxx__x_xxxxx____ = null, Boolean _xx_x__x_xxxx_x_x_x____ = false)
 		{
-			new _xxxx_x___x___xx___(_xx___xxx__x_xxxxx____, _xx_x__x_xxxx_x_x_x____)._x__x_xxxx__x_x__xx_xxx(_x_x_xxxx__xx_______xx.__xx_xx_xx___xx___xxxx_);
+			new UpgradeDialog(_xx___xxx__x_xxxxx____, _xx_x__x_xxxx_x_x_x____)._x__x_xxxx__x_x__xx_xxx(_x_x_xxxx__xx_______xx.__xx_xx_xx___xx___xxxx_);
 		}
 
 		public static bool ___xxxxx_x__x_x_xx_x_xxx

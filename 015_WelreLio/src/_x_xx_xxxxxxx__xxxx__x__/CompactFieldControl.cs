@@ -5,7 +5,7 @@ using WelreLio.Kernel;
 using Xwt;
 
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
-    public class CompactFieldControl : _x__x___x____xx____xx___ {
+    public class CompactFieldControl : CommandToolbarButton {
         public CompactFieldControl(_x_xx_x__xxx_x_xx_xx_ owner) : base(owner) {
             ___xx_xxx_x__x__x_x____x.Sensitive = true;
             ___xx_xxx_x__x__x_x____x.MarginLeft = 0;

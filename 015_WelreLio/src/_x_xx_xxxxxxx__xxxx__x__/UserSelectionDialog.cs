@@ -39,7 +39,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                     {
                         Guid userId = idEnumerator.Current;
                         WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_._xxxxxxx_xxxx__x_x___xx user = this._x__x_x__x_xxxx________x.___xx__x___xxxxx__xx__._xx_x_xxxx__x_x__x_____x.Single(candidate => candidate._x_x__x___x_x__x__xxxx_x == userId);
-                        WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_.__xxxx___xx__xxx_xxx___x profile = profiles.Single((WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_.__xxxx___xx__xxx_xxx___x entry) => ((WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_._xxxxxx___x__x__x_xxx___)entry)._x____x___x__xx_x_xxx_x == user._x__xxx_xx_xxxx_x__xx_xx);
+                        WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_.__xxxx___xx__xxx_xxx___x profile = profiles.Single((WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_.__xxxx___xx__xxx_xxx___x entry) => ((WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_.EntityBase)entry)._x____x___x__xx_x_xxx_x == user._x__xxx_xx_xxxx_x__xx_xx);
                         existingText = existingText + Decode("JQX_¦₯´", "") + user._x_xxxx_x____xx__x__ + Decode("âá", "]\u008CÅ\u0013×-\\>") + profile.__x_x__xx___x_xx___xxx_ + Decode("\u0094", "7-E\u0014öÆ\u001A") + Environment.NewLine;
                     }
                 }
@@ -57,7 +57,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                 while (candidateEnumerator.MoveNext())
                 {
                     WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_._xxxxxxx_xxxx__x_x___xx user = candidateEnumerator.Current;
-                    WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_.__xxxx___xx__xxx_xxx___x candidateProfile = profiles.Single((WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_.__xxxx___xx__xxx_xxx___x entry) => ((WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_._xxxxxx___x__x__x_xxx___)entry)._x____x___x__xx_x_xxx_x == user._x__xxx_xx_xxxx_x__xx_xx);
+                    WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_.__xxxx___xx__xxx_xxx___x candidateProfile = profiles.Single((WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_.__xxxx___xx__xxx_xxx___x entry) => ((WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_.EntityBase)entry)._x____x___x__xx_x_xxx_x == user._x__xxx_xx_xxxx_x__xx_xx);
                     comboBox.Items.Add(user._x_xxxx_x____xx__x__ + Decode(".=", "") + candidateProfile.__x_x__xx___x_xx___xxx_ + Decode("æ", "8£U\u009EÖïU%"));
                 }
             }

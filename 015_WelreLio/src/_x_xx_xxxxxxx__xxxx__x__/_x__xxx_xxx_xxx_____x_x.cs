@@ -5,7 +5,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__;
 
 public class _x__xxx_xxx_xxx_____x_x : __x__xx_xx_x__xxx_x_x__x
 {
-	public List<__xx_x_xxx_x_xx__x____x_> _x_xxxx_x__xx_x__xx__x_x { get; set; }
+	public List<SearchTabState> _x_xxxx_x__xx_x__xx__x_x { get; set; }
 	public override List<_xxx___xx_x_xx_xxx_x_x__> __xx__xx__x_x_____x_xxx {
 		get => throw new InvalidOperationException("Please use "+nameof(_x_xxxx_x__xx_x__xx__x_x)+"!");
 		set { }

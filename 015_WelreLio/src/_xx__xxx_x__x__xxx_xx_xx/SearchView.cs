@@ -84,10 +84,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		}
 	}
 	
-	public partial class _x_____xx_x_____xx_x__xx : VBox
+	public partial class RelatedThoughtsPanel : VBox
 	{
 		
-		private partial class _x__xx_x_xx_xxx__x_xx_x : _x_____xx_x_____xx_x__xx._x___x_x_____xx_x__xxx_x
+		private partial class _x__xx_x_xx_xxx__x_xx_x : RelatedThoughtsPanel._x___x_x_____xx_x__xxx_x
 		{
 			
 			public delegate void SelectTime(DateTime fromDate, DateTime toDate, WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x__xx_x___x_x_xx__xxxx rangeType);

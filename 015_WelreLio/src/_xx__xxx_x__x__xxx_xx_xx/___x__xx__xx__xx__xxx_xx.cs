@@ -263,7 +263,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 return;
             }
 
-            var binding = new ___xx____x__xxx__x_____x(e._x_xx___xx__xx__xx_x_x__, e.__xx_xx_x_x_______x_xx_x);
+            var binding = new CommandedKeyBinding(e._x_xx___xx__xx__xx_x_x__, e.__xx_xx_x_x_______x_xx_x);
 
             HideError();
 
@@ -279,7 +279,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             e._x__xxx__xxxxx_xx_x_xx_x = true;
         }
 
-        private string ValidateBinding(___xx____x__xxx__x_____x binding) {
+        private string ValidateBinding(CommandedKeyBinding binding) {
             if (binding._____xxxx_x______x_xx__x == 0 && !IsFunctionKey(binding._x_xxx_xx__x__x_xx__x___))
                 return _x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("ÒôÅÇÝÞî\u0097¼°º\u0086\u0098\u0094\u0096cb};WFSSW^4)\u00194\u0006\0\u0016\u001E\u001B÷ÛòèÏÁÁÑ", "ºI9Yr$\u001EA\u00ADÂ"), 0, false);
 
@@ -288,7 +288,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
             foreach (var command in _xx_xxxx_x_xxxxxxx___x._x_____x_xx_xx_xx_xx__xx)
                 foreach (IInputBinding input in command.___xxxxx_x__x___x__x_x_) {
-                    var existing = input as ___xx____x__xxx__x_____x;
+                    var existing = input as CommandedKeyBinding;
 
                     if (existing == null || existing._x_xxx_xx__x__x_xx__x___ != binding._x_xxx_xx__x__x_xx__x___ || existing._____xxxx_x______x_xx__x != binding._____xxxx_x______x_xx__x || command._xxx_x_x_xxxxxx____x_x == GetSelectedCommand()._xxx_x_x_xxxxxx____x_x) continue;
 
@@ -316,7 +316,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             return _successResult;
         }
 
-        private void AssignBinding(___xx____x__xxx__x_____x binding)
+        private void AssignBinding(CommandedKeyBinding binding)
         {
             ________x__x_x_x_xx__x_ command = _selectedRow.Command;
 
@@ -324,7 +324,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 if (binding != null)
                     command.___xxxxx_x__x___x__x_x_.Remove(input);
 
-            var newBinding = new ___xx____x__xxx__x_____x(binding._____xxxx_x______x_xx__x, binding._x_xxx_xx__x__x_xx__x___);
+            var newBinding = new CommandedKeyBinding(binding._____xxxx_x______x_xx__x, binding._x_xxx_xx__x__x_xx__x___);
 
             command.___xxxxx_x__x___x__x_x_.Add(newBinding);
             
@@ -340,7 +340,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_.________x__x_x_x_xx__x_ target = isOtherCommand ? command : GetSelectedCommand();
 
             foreach (var input in target.___xxxxx_x__x___x__x_x_.ToArray())
-                if (input is ___xx____x__xxx__x_____x)
+                if (input is CommandedKeyBinding)
                     target.___xxxxx_x__x___x__x_x_.Remove(input);
 
             _xx_xxxx_x_xxxxxxx___x.__x_xxxxxxx_xxxxx____x_();
@@ -380,7 +380,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             _errorLabel.Opacity = 0;
         }
 
-        public static string _x_x_x_xxxx__xxx_x___xxx(___xx____x__xxx__x_____x binding)
+        public static string _x_x_x_xxxx__xxx_x___xxx(CommandedKeyBinding binding)
         {
             if (binding == null)
                 return "";
@@ -503,11 +503,11 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 if (command == null)
                     return;
 
-                ___xx____x__xxx__x_____x binding = null;
+                CommandedKeyBinding binding = null;
 
                 foreach (IInputBinding input in command.___xxxxx_x__x___x__x_x_) {
-                    if (input is ___xx____x__xxx__x_____x) {
-                        binding = (___xx____x__xxx__x_____x)input;
+                    if (input is CommandedKeyBinding) {
+                        binding = (CommandedKeyBinding)input;
                         break;
                     }
                 }

@@ -108,7 +108,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 var Tmp = ________x__xx_x_xx__xx_._xxx_x_xx_xx_xxx__x__x(entry._xx__x_x_x___x_xx_x___x_)._xx_x_xxxxx__x_x_x__xxx_(_x_x___xxxxxx_x_x____xx_._x________xx_x__xx_x);
                 if (Tmp._x__xxxx___x_xxx__xxx__())
                 {
-                    __xxxxx_x__x_xx______x.__x______xxx___xx_xx___(Tmp.Item, entry._x__xxx_xxx_xx_x_x____x, option);
+                    AppServices.__x______xxx___xx_xx___(Tmp.Item, entry._x__xxx_xxx_xx_x_x____x, option);
                 }
             }
             catch (Exception exception)

@@ -168,7 +168,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static void ______x_x____x_x__x_xx_x(object sender, ____x___xxxxx_x_xx_xxxx._xxx__xxxx___x_x_x_xxx_ e)
         {
             _xxx_xxx_xx_x_xx_x_xxxx_._xx_xx_____xxxx__x___(e._xx_xx_x_xx_xx_x_xxx_x);
-            _x__xxx_x___xxx____xxx__._x_xx__xxxxxxx_xxx_xxx(e._xx_xx_x_xx_xx_x_xxx_x);
+            MediaPanel._x_xx__xxxxxxx_xxx_xxx(e._xx_xx_x_xx_xx_x_xxx_x);
         }
 
 

@@ -26,7 +26,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         }
 
 
-        public static __xxxxx_x__x_xx______x _xxxxx__xx_x___x_xxx__x_ { get; private set; }
+        public static AppServices _xxxxx__xx_x___x_xxx__x_ { get; private set; }
         public static INativeDesktopUtilities _xxxx_x__x____xx_xx_x_x_ { get; private set; }
         public static ___xx_x_xx_____xxx_xx_x ____xx___x_x___x__xx_x_ { get; private set; }
         public static __xx__x_x_xx____x_x_x__x _x__x__xx_x__x__x_xxx_ { get; private set; }
@@ -60,7 +60,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public static ____x___xxxxx_x_xx_xxxx._xxx_x_xxxxx_xx_xx__x__ __xxxx_x_xxx_xxxx____x_ { get; private set; }
         public static __xx_xxx__xxx___x___x_x __xx____xx_x_x____xxx_x { get; private set; }
         public static _xx___x__x__x_x_x__xxx __xxx_x_x_xxxx__x____xx { get; private set; }
-        public static __xxx_____x__xx__x__xxx_ _x_x_xxxxxxxx__x__x_x_x { get; private set; }
+        public static ImageLoader _x_x_xxxxxxxx__x__x_x_x { get; private set; }
         public static __xx__x___x_xxxx____x_x._xxx_xxx___xx____xx_____ _xxxxx_xx_xx_x_x__x__x__ { get; private set; }
         public static __xx__x___x_xxxx____x_x.____xxxx___xxx_____x_x __x_x__x_xxx___xxxxxx_x { get; private set; }
         public static ____x___xxxxx_x_xx_xxxx._xx_x__xxxxxx____xxx_xx ____xx_xxx_x_____xx_x_x_ { get; private set; }

@@ -73,7 +73,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			if (result._x__xxxx___x_xxx__xxx__() && result.Data.Attachments.Count > 0 && isCut)
 			{
 				_xxx_xxx_xx_x_xx_x_xxxx_._xx_xx_____xxxx__x___(item.____x_x__x_xxxxxx_xxx);
-				_x__xxx_x___xxx____xxx__._x_xx__xxxxxxx_xxx_xxx(item.____x_x__x_xxxxxx_xxx);
+				MediaPanel._x_xx__xxxxxxx_xxx_xxx(item.____x_x__x_xxxxxx_xxx);
 				operations._xxx_x_xx_x_______xx____(item._xx_xx___x_xx___xx___x_x, true);
 			}
 		}

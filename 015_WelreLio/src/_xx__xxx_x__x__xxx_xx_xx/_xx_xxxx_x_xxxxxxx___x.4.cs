@@ -299,12 +299,12 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 line += _xx_xx____x__x_x_xx_x_xx(
                     "\u008D", "o\u0015¿\u00AD4üô\u007F¯");
 
-                ___xx____x__xxx__x_____x keyBinding = null;
+                CommandedKeyBinding keyBinding = null;
                 foreach (var binding in command.___xxxxx_x__x___x__x_x_) {
-                    if (binding is ___xx____x__xxx__x_____x) {
+                    if (binding is CommandedKeyBinding) {
                         line += _xx_xx____x__x_x_xx_x_xx("-\u0008\r\u0019íèâó", "");
 
-                        keyBinding = binding as ___xx____x__xxx__x_____x;
+                        keyBinding = binding as CommandedKeyBinding;
 
                         break;
                     }
@@ -416,7 +416,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                     continue;
                 }
 
-                var keyBinding = binding as ___xx____x__xxx__x_____x;
+                var keyBinding = binding as CommandedKeyBinding;
                 if (keyBinding != null) {
                     if (command is _x_x_____x__________x_x_.___x_x_xx_xxxx_xxxxxx_xx) {
                         __x__xx___xxx____xx_x__.Add(

@@ -88,13 +88,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                         var entry = _xxx__x_x__x__xx__xxx___._x__x__xx_xx__xx_x_xx_xx(___x__xx__xx__xx__xxx_xx.__x_x_x____x_x_xx__x__x(command) + _xx_xx____x__x_x_xx_x_xx("\"70", "¦GÕ>Æ\u001Ag¶ó") + text);
                         entry.___xx___x___xxxxxx___xx_ = command._xxx_x_x_xxxxxx____x_x;
 
-                        ___xx____x__xxx__x_____x binding = null;
+                        CommandedKeyBinding binding = null;
 
                         foreach (var inputBinding in command.___xxxxx_x__x___x__x_x_)
                         {
-                            if(inputBinding is ___xx____x__xxx__x_____x)
+                            if(inputBinding is CommandedKeyBinding)
                             {
-                                binding = inputBinding as ___xx____x__xxx__x_____x;
+                                binding = inputBinding as CommandedKeyBinding;
                                 break;
                             }
                         }

@@ -191,13 +191,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 line += cmd.__x_x_x_xx__x_x__xxx_xxx;
                 line += _xxx___xx_xxxx_xxx_x("ø", "");
                 
-                __x_x__xx___x_xx_x___x_ alter = null;
+                CommandedKeyBinding alter = null;
                 foreach (var item in cmd._x______xxxxx_xx_xx_xxxx)
                 {
-                    if (item is __x_x__xx___x_xx_x___x_)
+                    if (item is CommandedKeyBinding)
                     {
                         line += _xxx___xx_xxxx_xxx_x("t#464\u0003\u001B\u0014", "");
-                        alter = item as __x_x__xx___x_xx_x___x_;
+                        alter = item as CommandedKeyBinding;
                         break;
                     }
                 }
@@ -296,7 +296,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                         IInputBinding baseklass = _x_xx_xx__x_x_____x_x__(commandstr);
                         if (baseklass != null)
                         {
-                            var keymodifier = baseklass as __x_x__xx___x_xx_x___x_;
+                            var keymodifier = baseklass as CommandedKeyBinding;
                             if (keymodifier != null)
                             {
                                 if (baseordmvalue is _xxx_____x__x___xx___xx_._x_xx___x_x____xx__xxx)

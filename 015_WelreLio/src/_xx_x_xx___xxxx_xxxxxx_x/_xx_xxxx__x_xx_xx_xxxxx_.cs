@@ -18,7 +18,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             }
         }
 
-        public List<_xx___xxxxx_x____x_x_> _____x_xxxx_xx________x { get; set; }
+        public List<SearchTabState> _____x_xxxx_xx________x { get; set; }
 
         public _xx_xxxx__x_xx_xx_xxxxx_(_x_xxx_xxx___xxxxx_xx_xx source)
         {
@@ -31,10 +31,10 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             _x___x____x_xx__x__x_x__ = source._x___x____x_xx__x__x_x__;
             ___xxxxx__x_xxxxx__x_ = source.___xxxxx__x_xxxxx__x_;
 
-            _____x_xxxx_xx________x = new List<_xx___xxxxx_x____x_x_>();
+            _____x_xxxx_xx________x = new List<SearchTabState>();
             foreach (_xx_x_x_x__xxx__x_xx tab in source._x_x_____xx_xxx__xxx__)
             {
-                _____x_xxxx_xx________x.Add(new _xx___xxxxx_x____x_x_(tab));
+                _____x_xxxx_xx________x.Add(new SearchTabState(tab));
             }
         }
         private static string DecodeString(string encoded, string seed)

@@ -25,7 +25,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			container.Register<IServerLogicConnectorFactory, _x_xxx___xxxxxxxxxxxx_x_>();
 			container.Register<IDataExchangeLoggerProvider, _xxxxxxxx__xxx_x_x__x_>();
 			container.Register<_xxxx___x____xxx__x__x_x>().AsSingleton();
-			_x_____x_xxxxxx__xx___x._x_x_xx__xxxxxxx_xx_x__._xx___x____x_____xx__(container,
+			_x_____x_xxxxxx__xx___x.ClientServiceRegistration._xx___x____x_____xx__(container,
 				application, platform);
 		}
 	}

@@ -105,7 +105,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			};
 			if (location == Point.Zero)
 			{
-				Rectangle anchorBounds = __x_xx_x___x_xxx_x_x_xx._xxxx_____x_x__xxxx(_anchorWidget);
+				Rectangle anchorBounds = MenuPopup._xxxx_____x_x__xxxx(_anchorWidget);
 				Point position = anchorBounds.Center;
 				position.X += -(base.Width / 2.0);
 				position.Y += anchorBounds.Height / 2.0 + (double)PopupGap;

@@ -8,7 +8,7 @@ using Xwt.Drawing;
 
 namespace WelreLio._xxx__xx_x_xx__xx___x_x
 {
-    public class SplashWindow : __x_xx_x___x_xxx_x_x_xx
+    public class SplashWindow : MenuPopup
     {
         private Image _backgroundImage;
 

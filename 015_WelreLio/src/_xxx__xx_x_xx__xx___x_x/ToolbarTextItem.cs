@@ -1,6 +1,6 @@
 namespace WelreLio._xxx__xx_x_xx__xx___x_x
 {
-	public class ToolbarTextItem : _____xx_x__x_xx_xxx_xx__
+	public class ToolbarTextItem : CommandToolbarButton
 	{
 		public ToolbarTextItem(__x_x___xxxxx__x__xx_x owner)
 			: base(owner)

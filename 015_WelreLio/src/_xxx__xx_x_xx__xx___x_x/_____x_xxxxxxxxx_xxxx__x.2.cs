@@ -30,7 +30,7 @@ using Xwt;
                 __x__x__xx_xxx_x_xxx_xx = true;
                 _xx___x___x_xxx_x__x_x__(null, null);
             };
-            var anchor = __x_xx_x___x_xxx_x_x_xx._xxxx_____x_x__xxxx(_xxx___x_____x_x_xxxxx);
+            var anchor = MenuPopup._xxxx_____x_x__xxxx(_xxx___x_____x_x_xxxxx);
             _xx____xxxxxx__x_xx____.___x___xxxx_x_xxxx_xx_(anchor, _xxx___x_____x_x_xxxxx.ParentWindow.Screen);
         }        
         private void ________x____xxxxxx_x_x_() 
@@ -117,7 +117,7 @@ using Xwt;
                 __x__x__xx_xxx_x_xxx_xx = true;
                 _xx___x___x_xxx_x__x_x__(null, null);
             };
-            var anchor = __x_xx_x___x_xxx_x_x_xx._xxxx_____x_x__xxxx(___x_x___xx_____x_____x_);
+            var anchor = MenuPopup._xxxx_____x_x__xxxx(___x_x___xx_____x_____x_);
             _xxx__xx__x_x__x_xx.___x___xxxx_x_xxxx_xx_(anchor, ___x_x___xx_____x_____x_.ParentWindow.Screen);
         }
         private void _xxxx_x__x___xxxx__x__x()
@@ -228,7 +228,7 @@ using Xwt;
                         _xx___x___x_xxx_x__x_x__(null, null);
                     }
                 };            
-            var anchor = __x_xx_x___x_xxx_x_x_xx._xxxx_____x_x__xxxx(_xx_x__x__x___x__x_xx_xx);
+            var anchor = MenuPopup._xxxx_____x_x__xxxx(_xx_x__x__x___x__x_xx_xx);
             _x___x_xxx__x__xxx_x_x_.___x___xxxx_x_xxxx_xx_(anchor, _xx_x__x__x___x__x_xx_xx.ParentWindow.Screen);
         }
         private void __xxx_x_xx_x__xxx__x__x_()

@@ -119,7 +119,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                         _xx_x_x__x__x_xx__x____x(__x__x___xxxx___x_xx_._x___x_x_xxxxxx_xx_x_x__, _x____xx_xxx_xx__xxx__x._x___x_x_xxxxxx_xx_x_x__, __xxx__xxxxxx__xx_xxx__);
                     }
 
-                    var anchorBounds = __x_xx_x___x_xxx_x_x_xx._xxxx_____x_x__xxxx(____xx____xx_x___xxxx__x);
+                    var anchorBounds = MenuPopup._xxxx_____x_x__xxxx(____xx____xx_x___xxxx__x);
                     ___x___xxxx_x_xxxx_xx_(anchorBounds, ((WindowFrame)this).Screen);
                 };
 

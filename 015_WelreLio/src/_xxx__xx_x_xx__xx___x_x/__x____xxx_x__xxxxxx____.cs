@@ -87,7 +87,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
                         lastWasSeparator = true;
                     }
                 }
-                Rectangle rectangle = __x_xx_x___x_xxx_x_x_xx._xxxx_____x_x__xxxx(___x__xx____x__x__xxx_xx);
+                Rectangle rectangle = MenuPopup._xxxx_____x_x__xxxx(___x__xx____x__x__xxx_xx);
                 rectangle.Width = 330.0;
                 __xxx___xx_x__xx__xx_xx = new _x__x_xx__x__x__xxxx_x__(base.Content, rectangle, ___x__xx____x__x__xxx_xx.ParentWindow, null, null, false, null, true, true, true);
                 __xxx___xx_x__xx__xx_xx._x__xx_xx__xx_xxx_x_xxx(____x_xx_xx_xxxx__x_x___);

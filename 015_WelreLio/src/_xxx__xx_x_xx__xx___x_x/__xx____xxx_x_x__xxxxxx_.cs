@@ -20,10 +20,10 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 		public static void ____x__xx_x_x_____x_x___(Point point, bool checkOverlays) {
 			if (checkOverlays && _xxx__x_x____xxxxx__x_xx._xxxx_x___xx_xxxx_x_xx_) {
-				List<__x_xx_x___x_xxx_x_x_xx> overlays = _xxx__x_x____xxxxx__x_xx._x_xx___xxx__x___xx_x_x();
+				List<MenuPopup> overlays = _xxx__x_x____xxxxx__x_xx._x_xx___xxx__x___xx_x_x();
 
-				__x_xx_x___x_xxx_x_x_xx first;
-				__x_xx_x___x_xxx_x_x_xx second;
+				MenuPopup first;
+				MenuPopup second;
 
 				if (overlays.Count >= 2) {
 					first = overlays[0];
@@ -43,7 +43,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 				}
 
 				if (overlays.Count > 0) {
-					__x_xx_x___x_xxx_x_x_xx top = overlays[0];
+					MenuPopup top = overlays[0];
 					if (top._x__xx_x_____x_x_______.Contains(point) == false &&
 						top._x_____x____xxxxxxxx__ == true) {
 						foreach (Rectangle area in

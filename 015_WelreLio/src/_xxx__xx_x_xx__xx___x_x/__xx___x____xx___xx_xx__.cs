@@ -321,7 +321,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
 
                 _typePicker = new __xxxxx__x_xx_x__xx___(
                         Content,
-                        __x_xx_x___x_xxx_x_x_xx._xxxx_____x_x__xxxx(_typeButton),
+                        MenuPopup._xxxx_____x_x__xxxx(_typeButton),
                         _typeButton.ParentWindow,
                         _dataService,
                         ((WelreLio._xxx______xxxxx_xx__xxx_.__xx_xx__xxx_xx_xxxx__<_xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._______x____xxxx___x___>)_linkTypes)._x_x_x__xx_x__x_x__xxxx_,
@@ -766,7 +766,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x {
             {
                 if (_thicknessPicker != null && _thicknessPicker.__x___xx__x_xxxx) return;
 
-                _thicknessPicker = new _x__x_xx__x__x__xxxx_x__(Content, __x_xx_x___x_xxx_x_x_xx._xxxx_____x_x__xxxx(_thicknessButton), ((Widget)_thicknessButton).ParentWindow,
+                _thicknessPicker = new _x__x_xx__x__x__xxxx_x__(Content, MenuPopup._xxxx_____x_x__xxxx(_thicknessButton), ((Widget)_thicknessButton).ParentWindow,
                         _dataService,
                         null, false, null,
                         true, false, false);

@@ -34,7 +34,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
         private Xwt.CheckBox _optionCheckBox;
 
-        private WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x._xx_xx__xxxxxxxx_______x _exportResult;
+        private WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x.ExportResult _exportResult;
 
         private System.Guid _operationId;
 
@@ -66,7 +66,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
             _cancellationSource = new System.Threading.CancellationTokenSource();
 
-            using (System.IO.Stream stream = System.Reflection.Assembly.GetAssembly(typeof(__xx_x__xxxxxx_x__x_xxxx)).GetManifestResourceStream(Decode("X{\u007FcZN_Sj\u000F7*\u000B\u0013\u0001\u0005RÆòá÷íÒåÑ×²\u009Dµ¯ªº\u0089\u009D×WZ>cfQ", "fW¦§ä¢Ob")))
+            using (System.IO.Stream stream = System.Reflection.Assembly.GetAssembly(typeof(ImportDialog)).GetManifestResourceStream(Decode("X{\u007FcZN_Sj\u000F7*\u000B\u0013\u0001\u0005RÆòá÷íÒåÑ×²\u009Dµ¯ªº\u0089\u009D×WZ>cfQ", "fW¦§ä¢Ob")))
             using (System.IO.StreamReader reader = new System.IO.StreamReader(stream))
             {
                 _descriptionsText = reader.ReadToEnd();

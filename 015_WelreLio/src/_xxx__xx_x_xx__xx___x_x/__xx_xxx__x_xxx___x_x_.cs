@@ -12,7 +12,7 @@ using WelreLio._x_____x_xxxxxx__xx___x._xxx___x_xx__xx_x_xxx__;
 
 namespace WelreLio._xxx__xx_x_xx__xx___x_x
 {
-    public class __xx_xxx__x_xxx___x_x_ : __x_xx_x___x_xxx_x_x_xx
+    public class __xx_xxx__x_xxx___x_x_ : MenuPopup
     {
         public __xx_xxx__x_xxx___x_x_(Widget owner) : base(owner)
         {

@@ -17,7 +17,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			set { }
 		}
 
-		public List<__x___xxxx_____x_x____> Tabs { get; set; }
+		public List<SearchTabState> Tabs { get; set; }
 
 		public _x___x_x__xxxx_________(_x___xxx_xxxxx_xx_xx_ source)
 		{
@@ -29,10 +29,10 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
             _______xx_x_x___xx___ = source._______xx_x_x___xx___;
             _____xx_x_x___xxxx__xx_ = source._____xx_x_x___xxxx__xx_;
             _x_x____xxx_x_____x_ = source._x_x____xxx_x_____x_;
-			Tabs = new List<__x___xxxx_____x_x____>();
+			Tabs = new List<SearchTabState>();
 			foreach (_xx_xxx___x___xx_x_x_xx item in source._x__xx____x_xx__xxx___x_)
 			{
-				Tabs.Add(new __x___xxxx_____x_x____(item));
+				Tabs.Add(new SearchTabState(item));
 			}
 		}
 

@@ -130,7 +130,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
 		private void ShowSearchPopup()
 		{
-			var popupBounds = __x_xx_x___x_xxx_x_x_xx._xxxx_____x_x__xxxx(thoughtPicker);
+			var popupBounds = MenuPopup._xxxx_____x_x__xxxx(thoughtPicker);
 
 			popupBounds.Width = 300;
 

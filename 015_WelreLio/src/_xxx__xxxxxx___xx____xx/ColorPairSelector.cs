@@ -14,7 +14,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
         public bool CanSwap;
 
-        private _x_x_xx_x__x_xx___x__xx
+        private ColorPickerPopup
             colorPicker;
 
         private bool showBackground = true;
@@ -164,7 +164,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             }
 
             // Picker offsets differ per square so it opens near the one clicked.
-            colorPicker = new _x_x_xx_x__x_xx___x__xx(this, current, fallback, true, foreground ? -5 : 5, foreground ? -15 : -5);
+            colorPicker = new ColorPickerPopup(this, current, fallback, true, foreground ? -5 : 5, foreground ? -15 : -5);
             colorPicker._xxx___x____xxx__xxxx___ += OnColorPicked;
             colorPicker.Show();
             // Set after Show; a pick reported during Show would be routed by the previous value.

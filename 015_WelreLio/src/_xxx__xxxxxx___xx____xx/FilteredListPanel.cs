@@ -9,7 +9,7 @@ using WelreLio._xxxx__xxx_x___x__xx_xx._x_x_________x_x_x_xxxxx;
 using Xwt;
 
 namespace WelreLio._xxx__xxxxxx___xx____xx {
-    public class FilteredListPanel : _xx_xx_x______xx_xx__xx {
+    public class FilteredListPanel : FilteredItemList {
         private readonly bool highlightListed;
         private readonly bool showHeader;
         private List<Guid> listedIds;
@@ -39,7 +39,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
             }
         }
         protected override bool _x______x___x_xx_x__xxx(___xxxxx_x_xx___xx__xx_ item) {
-            if(highlightListed && listedIds.Contains(((__xxxxxxxxxxxx____x__x_)item).Id)) {
+            if(highlightListed && listedIds.Contains(((EntityBase)item).Id)) {
                 return true;
             }
             return false;
@@ -77,9 +77,9 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 
             ___x__xx_xxx_xx_x_x__xxx = 0;
             __x_x___x_xxxxxxx__x_xx(___xxx___xx______x__xx_x, q._xx____x__x_xx_xxx_x__x_.__xxx__x_xxxxx____xx_xxx, ___x__xx_xxx_xx_x_x__xxx);
-            _xx_xx_x______xx_xx__xx._x_x__xx___xx_xx__xxx_.__xxx___x_x_x_xxxxx__xxx(_x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(DecodeText("0b$@\u000E\u001A\u0010\u0011ðªá÷ïÓÁÕÏ§\u00ADðúþ\u009EÝ\u008EÚoz>", "©Ò§»ÿÌ£Ù\u008egöo\u0007þ2\u0099"), new object[] { ___xxx___xx______x__xx_x.Count, s.ElapsedMilliseconds }), 66);
+            FilteredItemList._x_x__xx___xx_xx__xxx_.__xxx___x_x_x_xxxxx__xxx(_x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(DecodeText("0b$@\u000E\u001A\u0010\u0011ðªá÷ïÓÁÕÏ§\u00ADðúþ\u009EÝ\u008EÚoz>", "©Ò§»ÿÌ£Ù\u008egöo\u0007þ2\u0099"), new object[] { ___xxx___xx______x__xx_x.Count, s.ElapsedMilliseconds }), 66);
             __xx__x_____x__x_xxx_x(___xxx___xx______x__xx_x);
-            _xx_xx_x______xx_xx__xx._x_x__xx___xx_xx__xxx_.__xxx___x_x_x_xxxxx__xxx(_x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(DecodeText("\u001E\\\u000EZèüêûî\u0084ÏÛÊ°«¯¬¹\u0087ÊÜØ{6s5qP\u0004", "ÖáØÓz\u0097ZÄ\u0017g»"), new object[] { ___xxx___xx______x__xx_x.Count, s.ElapsedMilliseconds }), 69);
+            FilteredItemList._x_x__xx___xx_xx__xxx_.__xxx___x_x_x_xxxxx__xxx(_x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(DecodeText("\u001E\\\u000EZèüêûî\u0084ÏÛÊ°«¯¬¹\u0087ÊÜØ{6s5qP\u0004", "ÖáØÓz\u0097ZÄ\u0017g»"), new object[] { ___xxx___xx______x__xx_x.Count, s.ElapsedMilliseconds }), 69);
         }
         private static string DecodeText(string text, string key) {
             char seed = (char)(key[0] + key[1] + key[2] + key[3]);

@@ -252,7 +252,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			var calEvt = brain._x___xxxx_xxx_xxx_x_xx_x(itemId).CalendarEvent;
 			if (calEvt != null)
 			{
-				brain.___x_x_xx___xx_xxxxx__xx(calEvt, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x__xx_x__xx_x_x_x.__xx_x___x_x_x______x(start, end), WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xxxxxxx_xxxxx_x__xxxx__.None);
+				brain.___x_x_xx___xx_xxxxx__xx(calEvt, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.ProcessSearch.__xx_x___x_x_x______x(start, end), WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xxxxxxx_xxxxx_x__xxxx__.None);
 			}
 		}
 

@@ -14,7 +14,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         private bool _x___xx________x__xx_x__;
         private __x___x__x_xx__xxx_x__xx _xxxx_x__xxx__x__x__xxxx;
         private Action __x_xx__x_xx_xxxxx_x___;
-        private _x_x_xx_x__x_xx___x__xx ____xxxxxx_xxxx_x__xx_x;
+        private ColorPickerPopup ____xxxxxx_xxxx_x__xx_x;
         private WelreLio._x__x_xxxxx__xxx_xx._xx__xxx__x___xx_xx___ _xx_xx__xxxx___xx_xx__x_;
         private _xxxxxxx____x_x_____x_x_ _xx_xx_x___x__xxxx_x_x__;
         private Xwt.TextEntry _xxxx___x_xxxx_xxx___xxx;
@@ -544,7 +544,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
             this._xx_xx__xxxx___xx_xx__x_ = this._xx_xx_x__xxxx____x__x?.___xx__xxxxx_x_x__x_xx_x ?? this._xx_xx__xxxx___xx_xx__x_;
 
-            this.____xxxxxx_xxxx_x__xx_x = new _x_x_xx_x__x_xx___x__xx(
+            this.____xxxxxx_xxxx_x__xx_x = new ColorPickerPopup(
                 this._xx_xx_x___x__xxxx_x_x__,
                 _xxx_xxxxxxx_x___xxx,
                 this._xx_xx__xxxx___xx_xx__x_,

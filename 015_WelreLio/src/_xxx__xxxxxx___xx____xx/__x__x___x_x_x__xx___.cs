@@ -65,7 +65,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         private float _locationHeight;
 
         private bool _modalOpen = false;
-        private _x_x_xx_x__x_xx___x__xx _colorPicker;
+        private ColorPickerPopup _colorPicker;
 
         private WelreLio._x__x_xxxxx__xxx_xx._xx__xxx__x___xx_xx___ _defaultColor;
         private _xxxxxxx____x_x_____x_x_ _colorSwatch;
@@ -638,7 +638,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             {
                 recurrenceData = _recurrence._x____x__xx_x___xx_____();
             }
-            var changes = new WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x__xx_x__xx_x_x_x();
+            var changes = new WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.ProcessSearch();
             WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xxxxxxx_xxxxx_x__xxxx__ scope;
             if (calendarEvent.LocalStartDateTime.Date != _start.Date)
             {
@@ -885,7 +885,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
         private void ShowColorPicker()
         {
-            _colorPicker = new _x_x_xx_x__x_xx___x__xx(_colorSwatch, _color, _defaultColor, true, 0, 0);
+            _colorPicker = new ColorPickerPopup(_colorSwatch, _color, _defaultColor, true, 0, 0);
             _colorPicker._xxx___x____xxx__xxxx___ += OnColorPicked;
             _colorPicker.__x_xx____x_x__xxxx__xx(Screen);
             _colorPicker.Show();

@@ -25,7 +25,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 		{
 			get
 			{
-				return _store._____xx_xx_xxx______x_((_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.____x__x_x__x___x_x_xx_x)2, ((_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)__x__x_xx__x_x_xx___x_x.__x__xxxx_xx__xx_x_xx_.__x__xxx_x_x_x_x__xx__x_).Id);
+				return _store._____xx_xx_xxx______x_((_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.____x__x_x__x___x_x_xx_x)2, ((_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)__x__x_xx__x_x_xx___x_x.__x__xxxx_xx__xx_x_xx_.__x__xxx_x_x_x_x__xx__x_).Id);
 			}
 		}
 

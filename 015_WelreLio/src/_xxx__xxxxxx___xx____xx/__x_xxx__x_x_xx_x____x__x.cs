@@ -98,7 +98,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 		public static void __x__x__x_x____x_xxxxxxx(_x__x_x__xxxxxxx_xx___x anchor)
 		{
-			__x__xx_xxxxxxx__x_xxx_ popup = null;
+			SliderPopup popup = null;
 			anchor._xx_x_xxx_xxxxxxxx_x__ += (sender, e) =>
 			{
 				if (popup != null && popup._____x__xx_xxx_x___x_xx_)
@@ -110,7 +110,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 				{
 					return;
 				}
-				popup = new __x__xx_xxxxxxx__x_xxx_(editor, editor._xx_xx___x__x_xxx__x__ - 0.5, value =>
+				popup = new SliderPopup(editor, editor._xx_xx___x__x_xxx__x__ - 0.5, value =>
 				{
 					editor._xx_xx___x__x_xxx__x__ = value + 0.5;
 				});

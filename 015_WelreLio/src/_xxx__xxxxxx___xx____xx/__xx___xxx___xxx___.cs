@@ -193,7 +193,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			{
 				_previewWidget._xxxxx_x__x_x__x___x____(null, false, false);
 				var current = ((_xxxx__xxx_x___x__xx_xx._x_x___xxxxx_x_x___x_xxx)_context).
-					_x___xxxx_xxx_xxx_x_xx_x(((_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)calendarEvent).Id).CalendarEvent;
+					_x___xxxx_xxx_xxx_x_xx_x(((_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)calendarEvent).Id).CalendarEvent;
 				_previewWidget.__xx_x____x__xxx_x_x___x._xx_xx_x__xxxxxxx__x____(__x_xxx_xx_xx____xxx_xx.__x___xxxx_xx_x_x___xx(current));
 			}
 			else

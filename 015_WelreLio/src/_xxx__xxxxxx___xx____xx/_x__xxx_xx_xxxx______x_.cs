@@ -6,7 +6,7 @@ using WelreLio._xxx__xxxxxx___xx____xx;
 using Xwt;
 using Xwt.Drawing;
 using CalendarEvent = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___xx_x_xx_xx_x____x_x;
-using IdentifiedItem = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_;
+using IdentifiedItem = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase;
 
 namespace WelreLio._xxx__xxxxxx___xx____xx
 {

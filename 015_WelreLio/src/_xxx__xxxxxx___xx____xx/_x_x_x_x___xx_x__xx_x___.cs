@@ -93,7 +93,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 		internal static bool __xx_x___xxx_x__xx___x_x(System.Guid sourceId) { bool closedAny = false; foreach (var panel in Instances.ToArray()) { if (panel._sourceViewer.___xxx_x_xxx_x_x___xxx__ == sourceId) { panel.__x__xxx_____x_xx_x_xx_x(); closedAny = true; } } return closedAny; }
 		internal WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ __xxx__x_xx___xxx__xxxxx(WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__ change) {
 			if (change.Data != null && change.Data.Attachments.Count > 0 && change.Data.Attachments[0].SourceId == SourceId) {
-				_x_x_x___x__xx_x__x_x___(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)change.Data.Attachments[0]).Id); return change.Data.Attachments[0];
+				_x_x_x___x__xx_x__x_x___(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)change.Data.Attachments[0]).Id); return change.Data.Attachments[0];
 			} return null;
 		}
 		internal void _xxxxx_x__x_x__x___x____(WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.IAttachmentSource source, bool highlight, bool keepSelection) {
@@ -108,7 +108,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 				var attachmentsResult = ___xx___xxx_x__xx__x_x_x.___xx__xxxxxxxxxx___x_x_(source.Id, source._x_x__x_xx_xxx_x__xxx_xx, false); if (!attachmentsResult.__xxx__xxx_xx_x___xx___()) { return; }
 				var primary = ___xx___xxx_x__xx__x_x_x._x_xx_xxx_x_x___x(source.Id); if (primary != null) attachmentsResult.Item.Insert(0, primary);
 				if (attachmentsResult.Item.Count > 0) {
-					var entries = ___xx___xxx_x__xx__x_x_x._x___xx_x___xx__x_xxxxxx(attachmentsResult.Item); WelreLio._x_xxx__xx_xxx___._xxxx__xx_xx_x_xx__x___.____xxx_xx_x_xxx____x__ result = _xx___x_x_xx_xxxxxx_x_x_(entries[0], __x__xxxx___xxxxxx__xxx); if (result != WelreLio._x_xxx__xx_xxx___._xxxx__xx_xx_x_xx__x___.____xxx_xx_x_xxx____x__.CouldNotFindLink && result != WelreLio._x_xxx__xx_xxx___._xxxx__xx_xx_x_xx__x___.____xxx_xx_x_xxx____x__.Failed) _x_x_x___x__xx_x__x_x___(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)attachmentsResult.Item[0]).Id);
+					var entries = ___xx___xxx_x__xx__x_x_x._x___xx_x___xx__x_xxxxxx(attachmentsResult.Item); WelreLio._x_xxx__xx_xxx___._xxxx__xx_xx_x_xx__x___.____xxx_xx_x_xxx____x__ result = _xx___x_x_xx_xxxxxx_x_x_(entries[0], __x__xxxx___xxxxxx__xxx); if (result != WelreLio._x_xxx__xx_xxx___._xxxx__xx_xx_x_xx__x___.____xxx_xx_x_xxx____x__.CouldNotFindLink && result != WelreLio._x_xxx__xx_xxx___._xxxx__xx_xx_x_xx__x___.____xxx_xx_x_xxx____x__.Failed) _x_x_x___x__xx_x__x_x___(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)attachmentsResult.Item[0]).Id);
 				}
 			}
 		}

@@ -54,7 +54,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 				}
 				else if (dialog._x__x_x_______xx_x__xxx_ != null) // search for one
 				{
-					var result = _x__x___xxx__x__x____x_._xxx_x____x___xx____xx__(((__xxxxxxxxxxxx____x__x_)_x__x___xxx__x__x____x_._x__x_xxxx_xx___x_xxx_xx).Id, _x____x__xx_xx__xxxxxx_.___x_x___xxx___xx_x_.__xxx__xxx_x_xxxxxxxxxx(), dialog._x__x_x_______xx_x__xxx_, __x_xx_____x___xx_x____x.Thoughts, null, __x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___.__xx_x_x__x__xx___x___x_, false, __x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___._xx___x__xx_x__x_xxx_xx);
+					var result = _x__x___xxx__x__x____x_._xxx_x____x___xx____xx__(((EntityBase)_x__x___xxx__x__x____x_._x__x_xxxx_xx___x_xxx_xx).Id, _x____x__xx_xx__xxxxxx_.___x_x___xxx___xx_x_.__xxx__xxx_x_xxxxxxxxxx(), dialog._x__x_x_______xx_x__xxx_, __x_xx_____x___xx_x____x.Thoughts, null, __x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___.__xx_x_x__x__xx___x___x_, false, __x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___._xx___x__xx_x__x_xxx_xx);
 					if (result.Thoughts.Count > 0)
 					{
 						var url = __xx_x_xxxxxxx_x_xxx_x(result.Thoughts[0]);
@@ -141,7 +141,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
 						if (e.__xxxxx_xxxx__x_xx.___x_xxx_xx_x_xx___xxxx is ___xxxxx_x_xx___xx__xx_ sub_thought && e.____xx__xxx_xxx__xx__xx_ > 0)
 						{
-							var sub_thought_guid = ((__xxxxxxxxxxxx____x__x_)sub_thought).Id;
+							var sub_thought_guid = ((EntityBase)sub_thought).Id;
 							onThoughtChosen.Invoke(sub_thought_guid);
 							_x__xx__x_x__x__xxxx_x__.Dispose();
 						}

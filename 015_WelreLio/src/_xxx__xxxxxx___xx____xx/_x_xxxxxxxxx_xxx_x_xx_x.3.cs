@@ -129,7 +129,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
         var _xx_x_x___xx_x_x = __xxx_____x___xx_xx___xx._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx.TypeId.HasValue ? __xxx_____x___xx_xx___xx._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx.TypeId.Value : Guid.Empty;
         MenuItem xx__x_x_x_xx_x_x___;
         var xxx__x___x__x__xx_x = _x_xxx__xx_xxx___._xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(_x___x_xx__xxxxxx__xxx_("\n<=\u000F\u0005\u0016V+îâáüÊÝàÅÑµ©¡®\u0088\u008D\u009CØ¨kxjjDL", ""));
-        var _x_xx_xx_x_xxxx_xx_ = __xxx_____x___xx_xx___xx._____xx_xx_xxx______x_(____x__x_x__x___x_x_xx_x._______xxx_x_x__x__xx_xx_x, (__xxx_____x___xx_xx___xx._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx as __xxxxxxxxxxxx____x__x_).Id);
+        var _x_xx_xx_x_xxxx_xx_ = __xxx_____x___xx_xx___xx._____xx_xx_xxx______x_(____x__x_x__x___x_x_xx_x._______xxx_x_x__x__xx_xx_x, (__xxx_____x___xx_xx___xx._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx as EntityBase).Id);
         if (_xx_x_x___xx_x_x == Guid.Empty)
         {
             xx__x_x_x_xx_x_x___ = _x__xxxxxxxxx____xx_xxx.____xx_x__x__xx_xxxxxxxx(xxx__x___x__x__xx_x, true);
@@ -172,7 +172,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
                     var _xx__x____x__x___xx_xxx =
                         new ____xxxx_xxx___x_x_xx__x(______x_xxx____xx__xx_xx._x_xx_x_xx_x_xxxx_x___x_,
                             (__xxx_____x___xx_xx___xx._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx as
-                                __xxxxxxxxxxxx____x__x_).Id, __x_xx____x_xx__x_xx_.__x_xx_____x___xx_x____x,
+                                EntityBase).Id, __x_xx____x_xx__x_xx_.__x_xx_____x___xx_x____x,
                             __x_xx_____x___xx_x____x.__x_xx____x_xx__x_xx_);
                     _xx__x____x__x___xx_xxx._x__xxx_x____x__x____();
                 }
@@ -216,10 +216,10 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
             Image _x__xxxxxxxx__xxxx = new _x_xx_xxxxx__xxx_xxx_x(____xx__x_xxx_____x_xx,
                 __x_x__xxxx___x_xxx___ ==
                 (____xx__x_xxx_____x_xx as
-                    __xxxxxxxxxxxx____x__x_).Id, ___xxxx_xx__xxx_xx__xx_ * 16, 16, _x_x__x_xxx_xxxxx____x);
+                    EntityBase).Id, ___xxxx_xx__xxx_xx__xx_ * 16, 16, _x_x__x_xxx_xxxxx____x);
             if (global::WelreLio.Common.RuntimeOptions.IsWindows &&
                 __x_x__xxxx___x_xxx___ == (____xx__x_xxx_____x_xx as
-                    __xxxxxxxxxxxx____x__x_)
+                    EntityBase)
                 .Id)
             {
                 var ___x_x_x___x_x_ = _x__xxxxxxxxx____xx_xxx.____xx_x__x__xx_xxxxxxxx("", true);
@@ -237,7 +237,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
                         }
                         else
                         {
-                            _x_x__x_xxx_xxxxx____x._x_xx_xxxxx___xxxx_x__((_x_x__x_xxx_xxxxx____x._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx as __xxxxxxxxxxxx____x__x_).Id);
+                            _x_x__x_xxx_xxxxx____x._x_xx_xxxxx___xxxx_x__((_x_x__x_xxx_xxxxx____x._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx as EntityBase).Id);
                         }
                     });
                 }
@@ -258,7 +258,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
                     {
                         if (__x_x__xxxx___x_xxx___ ==
                             (____xx__x_xxx_____x_xx as
-                                __xxxxxxxxxxxx____x__x_).Id)
+                                EntityBase).Id)
                         {
                             if (_x_xxxxx__xxxx___xx__x_)
                             {
@@ -269,7 +269,7 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
                             }
                             else
                             {
-                                _x_x__x_xxx_xxxxx____x._x_xx_xxxxx___xxxx_x__((_x_x__x_xxx_xxxxx____x._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx as __xxxxxxxxxxxx____x__x_).Id);
+                                _x_x__x_xxx_xxxxx____x._x_xx_xxxxx___xxxx_x__((_x_x__x_xxx_xxxxx____x._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx as EntityBase).Id);
                             }
                         }
                         else if (_x_xxxxx__xxxx___xx__x_)
@@ -278,12 +278,12 @@ public partial class _x_xxxxxxxxx_xxx_x_xx_x
                             {
                                 _x_x__x_xxx_xxxxx____x._xxxx_xxxx_x___xxx_x_x(
                                     _x_x__x_xxx_xxxxx____x._x_x__xxxx___x_____xxx_x._x____xxxx_xxx___xxxxx__.ToList(),
-                                    (____xx__x_xxx_____x_xx as __xxxxxxxxxxxx____x__x_).Id);
+                                    (____xx__x_xxx_____x_xx as EntityBase).Id);
                             }
                         }
                         else
                         {
-                            _x_x__x_xxx_xxxxx____x.___xxxx__x__xxxx_____xxx((_x_x__x_xxx_xxxxx____x._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx as __xxxxxxxxxxxx____x__x_).Id, (____xx__x_xxx_____x_xx as __xxxxxxxxxxxx____x__x_).Id);
+                            _x_x__x_xxx_xxxxx____x.___xxxx__x__xxxx_____xxx((_x_x__x_xxx_xxxxx____x._x_x__xxxx___x_____xxx_x.__x__x_________x__xx__xx as EntityBase).Id, (____xx__x_xxx_____x_xx as EntityBase).Id);
                         }
                     });
                 }

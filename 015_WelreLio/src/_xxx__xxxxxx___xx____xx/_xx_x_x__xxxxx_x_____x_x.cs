@@ -177,7 +177,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 								}
 
 								if (!__x__x_xx__x_x_xx___x_x._x_x_xxxx_xx_____xx___.___x__xx_xx_xx_x_x_xxxx_) {
-									_xxxx___xx_x__xxx_xx_xxx._x____x_x_xx_xxx___xx__x(success);
+									FeatureToggleDialog._x____x_x_xx_xxx___xx__x(success);
 								}
 
 								return false;

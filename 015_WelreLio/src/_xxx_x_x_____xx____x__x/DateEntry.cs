@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace WelreLio._xxx_x_x_____xx____x__x
 {
-    public class DateEntry : __x__x____xx___xxxx_x__x
+    public class DateEntry : GlobalClickWidget
     {
         private DateTime _date;
         private bool _dateInitialized;

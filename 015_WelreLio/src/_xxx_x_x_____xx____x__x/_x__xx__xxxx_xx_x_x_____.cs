@@ -8,7 +8,7 @@ public class _x__xx__xxxx_xx_x_x_____ : VBox
     {
         HeightRequest = 170.0;
         WidthRequest = 260.0;
-        PackStart(new _xxx_xxxxx___xxxxx_x____
+        PackStart(new BusySpinner
         {
             HorizontalPlacement = WidgetPlacement.Center,
             WidthRequest = 30.0,

@@ -274,7 +274,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x {
                     if (__xx____x_x_xxx_x_x__xx_.__x_xx_xx_x__x_x_xx_x_xx.__x_x__x_x_x_xxx_x_x_x_x._xx____xxx____x_xxx_x__) {
                         source = __xx____x_x_xxx_x_x__xx_.__x_xx_xx_x__x_x_xx_x_xx.__x_x__x_x_x_xxx_x_x_x_x._xx_x_x__x__x_x_x_xx___.__x_xxx__xxxxx__x_____x_;
                     } else {
-                        source = ((_x____xx_x_xx_xx_xxx_xx_)___x_xxxx_xx__x_xx__xx._____x__xx_xx__xxxxx.__xx__x___x__x__xxx___x)?.__xx_x_xx_x_xxxxxxxx__x_ ?? _xxxxx_xxxxx_x_xxx__xx_x._xx____xx_x_x__xx___xx;
+                        source = ((_x____xx_x_xx_xx_xxx_xx_)___x_xxxx_xx__x_xx__xx._____x__xx_xx__xxxxx.__xx__x___x__x__xxx___x)?.__xx_x_xx_x_xxxxxxxx__x_ ?? BrainTile._xx____xx_x_x__xx___xx;
                     }
 
                     if (source != null) {

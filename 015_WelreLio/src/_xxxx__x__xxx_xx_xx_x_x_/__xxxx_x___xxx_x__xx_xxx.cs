@@ -15,7 +15,7 @@ public class __xxxx_x___xxx_x__xx_xxx : _x__xxxx__x_x_x_xxx_____
 		{ }
 	}
 
-	public List<__xxx_x_xxx___x______x_> _x___x_xx__xx_x____x_x { get; set; }
+	public List<SearchTabState> _x___x_xx__xx_x____x_x { get; set; }
 
 	public __xxxx_x___xxx_x__xx_xxx(_x__xxxx__x_x_x_xxx_____ ___xx__xx_x_xxx_x_x__)
 	{
@@ -29,7 +29,7 @@ public class __xxxx_x___xxx_x__xx_xxx : _x__xxxx__x_x_x_xxx_____
 		_____xx___xx_x___x_x_xx_ = ___xx__xx_x_xxx_x_x__._____xx___xx_x___x_x_xx_;
 		_x___x_xx__xx_x____x_x = new();
 		foreach (var _x_xxx__xxx_x_xx_x__ in ___xx__xx_x_xxx_x_x__._xxxx_x_xx____x_x___xx)
-			_x___x_xx__xx_x____x_x.Add(new __xxx_x_xxx___x______x_(_x_xxx__xxx_x_xx_x__));
+			_x___x_xx__xx_x____x_x.Add(new SearchTabState(_x_xxx__xxx_x_xx_x__));
 	}
 
 	private static string __x____x_xxx_x__x_____x_(string _xxxxxx___x_xx__x_xxx__x, string _xx_x_x___xxxx_x__xxxx__)

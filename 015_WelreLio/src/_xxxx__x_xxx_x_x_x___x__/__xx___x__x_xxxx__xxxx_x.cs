@@ -33,7 +33,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			return new string(chars);
 		}
 
-        public List<__xx___xx_xxxxx_xx___xx> ____xxxx__xx____x_____x
+        public List<SearchTabState> ____xxxx__xx____x_____x
         {
             get;
             set;
@@ -50,9 +50,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_xxxxx_x_xxxxxxx____ = source._xxxxx_x_xxxxxxx____;
 			_xxx_x_x________x_x__x__ = source._xxx_x_x________x_x__x__;
 
-            this.____xxxx__xx____x_____x = new List<__xx___xx_xxxxx_xx___xx>();
+            this.____xxxx__xx____x_____x = new List<SearchTabState>();
             foreach (____x_xx___xxxxx___x__x tab in source.___x_x__x__xx_x_xxxx_xx)
-                this.____xxxx__xx____x_____x.Add(new __xx___xx_xxxxx_xx___xx(tab));
+                this.____xxxx__xx____x_____x.Add(new SearchTabState(tab));
         }
     }
 }

@@ -40,7 +40,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         string descriptionsText;
         CheckBox selectionOnlyCheckBox;
 
-        __xxx_x_x____xxxxxxxx_x exportResult;
+        ExportResult exportResult;
         List<IBrainDataExporter> exporters = new List<IBrainDataExporter>();
         Guid exportId;
         _____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ progressItem;

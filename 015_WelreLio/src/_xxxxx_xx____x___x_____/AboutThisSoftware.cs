@@ -56,7 +56,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 	}
 	public class __xx__x_x_x_x_x_xxx_xxx_ : VBox
 	{
-		public __xx__x_x_x_x_x_xxx_xxx_(_xx_x_____xxxxx_x_xxxxx_ host)
+		public __xx__x_x_x_x_x_xxx_xxx_(AccountWindow host)
 		{
 			HeightRequest = 170;
 			WidthRequest = 400;

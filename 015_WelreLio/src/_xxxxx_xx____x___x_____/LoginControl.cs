@@ -13,13 +13,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
     public class LoginControl : VBox
     {
         private static readonly ILogger Logger = ______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(DecodeString("FÊÇ}", "FÊÇ}"));
-        private readonly _xx_x_____xxxxx_x_xxxxx_ _window;
+        private readonly AccountWindow _window;
 
         private TextEntry _emailEntry;
         private PasswordEntry _passwordEntry;
         private TextEntry _codeEntry;
 
-        public LoginControl(_xx_x_____xxxxx_x_xxxxx_ window, string email)
+        public LoginControl(AccountWindow window, string email)
         {
             _window = window;
             HeightRequest = 170;

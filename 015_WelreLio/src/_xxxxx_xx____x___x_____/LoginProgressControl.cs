@@ -9,7 +9,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 {
     public class LoginProgressControl : VBox
     {
-        public LoginProgressControl(_xx_x_____xxxxx_x_xxxxx_ window)
+        public LoginProgressControl(AccountWindow window)
         {
             HeightRequest = 170;
             WidthRequest = 260;

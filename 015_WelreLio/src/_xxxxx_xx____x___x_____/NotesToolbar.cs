@@ -1569,7 +1569,7 @@ public class NotesToolbar : Xwt.VBox {
         SetToggled(AlignLeftButton, paragraphState._xx__x_xx__xx____x_x_ == Ixlerio.__x__x__xxxxxx_xx___xxxx.Unspecified || paragraphState._xx__x_xx__xx____x_x_ == Ixlerio.__x__x__xxxxxx_xx___xxxx.Left);
         SetToggled(AlignCenterButton, paragraphState._xx__x_xx__xx____x_x_ == Ixlerio.__x__x__xxxxxx_xx___xxxx.Center);
         SetToggled(AlignRightButton, paragraphState._xx__x_xx__xx____x_x_ == Ixlerio.__x__x__xxxxxx_xx___xxxx.Right);
-        string styleName = Ixlerio._x_x_x_xx__xx_x_x_xxx_xx._xx___x____x_x_xxx__xx_(paragraphState);
+        string styleName = Ixlerio.IxlerioUtils._xx___x____x_x_xxx__xx_(paragraphState);
         UpdateCurrentStyle(styleName);
 
         bool canInsert = false;

@@ -207,7 +207,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 associateProgram = _xxx___xxxx__xx_x_x_xx_x._xxxx___xxx_x_x_x__xxxx();
                 flag = __xx__x__x___x____xx___x;
             }
-            _xx_x_____xxxxx_x_xxxxx_ associateProgram2 = new _xx_x_____xxxxx_x_xxxxx_(associateProgram);
+            AccountWindow associateProgram2 = new AccountWindow(associateProgram);
             if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_)
             {
                 Menu menu = ____xx____x_xx__x_xxx__._xxxx__xx_xxx____x_x_x__(null);
@@ -230,7 +230,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             if (_x_x_xx_xx_xx__xx_xxxxx && !_____x_xxxx_xxx_xx_xx_)
             {
                 _____x_xxxx_xxx_xx_xx_ = true;
-                new _xx_x_____xxxxx_x_xxxxx_(_xxx___xxxx__xx_x_x_xx_x._xx___xxx___x____xx_x_x().First((_x___xxxxxx_____x_xxxx_x _xx_xx_xxx_x_x__x_x_xx_) => _xx_xx_xxx_x_x__x_x_xx_.___xx__x_xxx_xx____xxx_x == _xx_xxx_____xxx_x_x___._x__x_____x_______x_xxx_), _xx_xxx_____xxx_x_x___._xxxx_x_x_xxx_xx__x_x___)
+                new AccountWindow(_xxx___xxxx__xx_x_x_xx_x._xx___xxx___x____xx_x_x().First((_x___xxxxxx_____x_xxxx_x _xx_xx_xxx_x_x__x_x_xx_) => _xx_xx_xxx_x_x__x_x_xx_.___xx__x_xxx_xx____xxx_x == _xx_xxx_____xxx_x_x___._x__x_____x_______x_xxx_), _xx_xxx_____xxx_x_x___._xxxx_x_x_xxx_xx__x_x___)
                 {
                     __xx__x___xxx_x___x___x = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__x_xx_xx__x_x__x_xxx__("", ""), 0, false)
                 }._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x);

@@ -570,7 +570,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     string innerText = BlockDocument.__xxx_x__xxx_x__x_____(
                         BlockDocument.__xxxxxxx__x_xxx_____xx_);
                     innerText = Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xxxx_xxx___xxxx____x__x.__x___x_xx_x___xx__xxxx_(innerText);
-                    innerText = Ixlerio._x_x_x_xx__xx_x_x_xxx_xx._xx_xxx_xx_x_xxx_xxxxx_(innerText, true, false);
+                    innerText = Ixlerio.IxlerioUtils._xx_xxx_xx_x_xxx_xxxxx_(innerText, true, false);
                     SetWholeContent(innerText);
                     showTopic = true;
                     break;

@@ -52,7 +52,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             colorIndicator = new ColorIndicator();
             UpdateIcons();
 
-            Xwt.ImageView menuIcon = new Xwt.ImageView(_________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_(DecodeString("ÇòÄêÝ×Ôªå\u0096¼\u0093\u008C\u009A\u009A\u008C*B\u007FxGB]\u001B~1+86\u000C\u0012\u000C\0\u000Eñ§ÑôêÌÃÝ\u0094±¦¨", ""), false));
+            Xwt.ImageView menuIcon = new Xwt.ImageView(DistribHelpers._xx_x__x___xxxx_x___xx_(DecodeString("ÇòÄêÝ×Ôªå\u0096¼\u0093\u008C\u009A\u009A\u008C*B\u007FxGB]\u001B~1+86\u000C\u0012\u000C\0\u000Eñ§ÑôêÌÃÝ\u0094±¦¨", ""), false));
 
             var iconBounds = new Xwt.Rectangle();
             var iconSpacing = 24.0;
@@ -139,7 +139,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
             if (record != null && record._x_x_________x_xx_x_xxx_.HasValue && record._x_x_________x_xx_x_xxx_.Value._x____xx_x_x_xxxxx___x_x != 0)
             {
-                colorIndicator.FillColor = _________xx_x_x_x__xx__._xxx_xxxx__xxxx__x_x_x_(record._x_x_________x_xx_x_xxx_.Value);
+                colorIndicator.FillColor = DistribHelpers._xxx_xxxx__xxxx__x_x_x_(record._x_x_________x_xx_x_xxx_.Value);
                 colorIndicator.Visible = true;
             }
             else

@@ -124,27 +124,27 @@ namespace WelreLio._xxxxxx_x_x_____x______
                         {
                             lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("BduwMN\u001EdG+/}\u0016\u000E\u000B\u000E\u001A<êïÀüÍÈÚÐÿ««¿¿º\u0095", ""), 0, false);
                             imgStatus.Image =
-                                _________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_(DecodeString("¥\u0090eE|tuM\u0004u]L-9;+L \u001D\u0016\u0019àÿ½ÉØÆÌåÉ¥¿§ªÎµ\u008B\u0098\u0093pn^vCFBvT\"$6=,H\u001D\u001A\u001C", "&\u0098\u000C'ßó¬\u0089"), true);
+                                DistribHelpers._xx_x__x___xxxx_x___xx_(DecodeString("¥\u0090eE|tuM\u0004u]L-9;+L \u001D\u0016\u0019àÿ½ÉØÆÌåÉ¥¿§ªÎµ\u008B\u0098\u0093pn^vCFBvT\"$6=,H\u001D\u001A\u001C", "&\u0098\u000C'ßó¬\u0089"), true);
                         }
                         else if (result._xx_x_x__x_x__xxx_____x)
                         {
                             lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("\u0003'40\u000C\r_+\u0006èîº×ÍÊÑÛý\u00AD\u00AD½½\u0084\u009B", "Ñ\u0082÷ú·,_àh©\u001B`á\u00189"), 0, false);
                             imgStatus.Image =
-                                _________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_(DecodeString(">\u0019\u001D=ôìýõ\u008CíÕÄÕ±££ô¨\u0085\u008E\u0091\u0098v\"@cOK|B\\0>!w,\u0008\r\u0014\u0010ÀâðöøÃÞ\u009AË¬®", "ù¡çæ\rB"), true);
+                                DistribHelpers._xx_x__x___xxxx_x___xx_(DecodeString(">\u0019\u001D=ôìýõ\u008CíÕÄÕ±££ô¨\u0085\u008E\u0091\u0098v\"@cOK|B\\0>!w,\u0008\r\u0014\u0010ÀâðöøÃÞ\u009AË¬®", "ù¡çæ\rB"), true);
                             
                         }
                         else if (result._xxx__xx___x________xx_x)
                         {
                             lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "·+³·>7"), 0, false);
                             imgStatus.Image =
-                                _________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_(DecodeString("Ðã÷ÛÒÆÇÛ\u0092\u0087¯¢³«\u0089\u009DÚ²nkv}l\u0008~MU!\u001A$6*\u0010\u001F](äåàâøçÃÓ×§¢½û¬\u008D\u008D", ""), true);
+                                DistribHelpers._xx_x__x___xxxx_x___xx_(DecodeString("Ðã÷ÛÒÆÇÛ\u0092\u0087¯¢³«\u0089\u009DÚ²nkv}l\u0008~MU!\u001A$6*\u0010\u001F](äåàâøçÃÓ×§¢½û¬\u008D\u008D", ""), true);
                         }
                         else
                         {
                             lblTitle.Text = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("Up to date", "\u008B§åO0þÀC&"), 0, false);
 
                             imgStatus.Image =
-                                _________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_(DecodeString("¥\u0090eE|tuM\u0004u]L-9;+L \u001D\u0016\u0019àÿ½ÉØÆÌåÉ¥¿§ªÎ²\u009E¡\u0093@jf|\u000EW@R", "é\u008A²Ê¶b"), true);
+                                DistribHelpers._xx_x__x___xxxx_x___xx_(DecodeString("¥\u0090eE|tuM\u0004u]L-9;+L \u001D\u0016\u0019àÿ½ÉØÆÌåÉ¥¿§ªÎ²\u009E¡\u0093@jf|\u000EW@R", "é\u008A²Ê¶b"), true);
                         }
 
                         

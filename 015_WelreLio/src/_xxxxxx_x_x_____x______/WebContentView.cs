@@ -56,7 +56,7 @@ public class WebContentView : IDisposable {
 				}
 
 				if (OpenLinksExternally)
-						_________xx_x_x_x__xx__._x_x_x___x_xxxxx_x__x_x_(url, true);
+						DistribHelpers._x_x_x___x_xxxxx_x__x_x_(url, true);
 				else
 						_webView._____x___xxx___xxx_ = url;
 		}

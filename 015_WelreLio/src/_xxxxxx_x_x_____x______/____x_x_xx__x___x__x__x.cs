@@ -936,7 +936,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             searchRow.Visible = true;
             replaceRow.Visible = true;
             searchSeparator.Visible = true;
-            _________xx_x_x_x__xx__._x_x____x__xxx_xx_x_x__x(10, () =>
+            DistribHelpers._x_x____x__xxx_xx_x_x__x(10, () =>
             {
                 searchEntry.SetFocus();
                 return false;
@@ -1037,7 +1037,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             if (updateScheduled)
                 return;
             updateScheduled = true;
-            _________xx_x_x_x__xx__._x_x____x__xxx_xx_x_x__x(50, () =>
+            DistribHelpers._x_x____x__xxx_xx_x_x__x(50, () =>
             {
                 foreach (var pending in pendingUpdates)
                 {
@@ -1205,7 +1205,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             if (width < 50)
             {
                 Log._xxxx_x_x__xx_xx_x__x_(WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_._xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(Decode("»\u0093pna9THAY^\"8q/6\u0002\u0019\u001C[ëú°áû×Õ\u0093Ô\u00A0º½¹ªÞË", "ÏÒ<\u0017&úÀÆ") + width + Decode("", "Ç-àr¯vCàÈ"), new object[0]), 1146);
-                _________xx_x_x_x__xx__._x_x____x__xxx_xx_x_x__x(500, () =>
+                DistribHelpers._x_x____x__xxx_xx_x_x__x(500, () =>
                 {
                     _____x_x_xx_xx__x_xx_xxx(true);
                     return false;
@@ -1572,7 +1572,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 }
                 if (styleKey != null)
                 {
-                    Image image = _________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_(string.Format(Decode("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÈåîñø×\u0085üÖ´¢½û§Ó\u0097ß\u0088n`", "Ìß\u00AD¯\u00A0U8|º\u008E\u0094"), styleKey), true);
+                    Image image = DistribHelpers._xx_x__x___xxxx_x___xx_(string.Format(Decode("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÈåîñø×\u0085üÖ´¢½û§Ó\u0097ß\u0088n`", "Ìß\u00AD¯\u00A0U8|º\u008E\u0094"), styleKey), true);
                     menuButton.Sensitive = true;
                     menuButton._x__x_x_xxxxx_x_x___xxx_ = image;
                     menuButton.__xx_x___xxx__xx_xx__xxx = Localizer.GetText(Decode("\\I@YZ,-~", "÷\nÆVQÓ2\u008A\u0087!S") + styleKey, 0, false);
@@ -1589,7 +1589,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                         styleKey = Decode("º\u0094wob6QI_YZ.\u00191%?\u0002\u001E\u0012\né", "î¦jô\u0011\u0007Iuû");
                         menuButton.Sensitive = false;
                     }
-                    Image image = _________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_(string.Format(Decode("Epzd_UR,g\u00142-\u000E\u0018\u001C\n¯Áâ÷úÁØ\u009C÷¯³«¦ò\u0098Ú\u008CÖpii", "l&²Ë\u001DÏ\u0006¨`¥3"), styleKey), true);
+                    Image image = DistribHelpers._xx_x__x___xxxx_x___xx_(string.Format(Decode("Epzd_UR,g\u00142-\u000E\u0018\u001C\n¯Áâ÷úÁØ\u009C÷¯³«¦ò\u0098Ú\u008CÖpii", "l&²Ë\u001DÏ\u0006¨`¥3"), styleKey), true);
                     menuButton._x__x_x_xxxxx_x_x___xxx_ = image;
                     menuButton.__xx_x___xxx__xx_xx__xxx = Localizer.GetText(Decode("ûÐ«\u00A0µµ\u0086Ç", "\\«ÌãY7»") + styleKey, 0, false);
                 }
@@ -1617,7 +1617,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                         styleKey = Decode("\u000F';3.J%\u001D\u000BíæâÅýÑËÖÊÞ¶¥", "");
                     }
                 }
-                Image image = _________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_(string.Format(Decode(";\u001E\u0018ÆùóðÎ\u0089êÐÏ¨¾¾¨ñ¯\u0080\u0095\u009Cfy?VpRHG\u00159y-y.\u000B\u000B", "½û;zä¸\u001DPe¸l"), styleKey), true);
+                Image image = DistribHelpers._xx_x__x___xxxx_x___xx_(string.Format(Decode(";\u001E\u0018ÆùóðÎ\u0089êÐÏ¨¾¾¨ñ¯\u0080\u0095\u009Cfy?VpRHG\u00159y-y.\u000B\u000B", "½û;zä¸\u001DPe¸l"), styleKey), true);
                 imageButton.Sensitive = true;
                 imageButton._x_xxx_xxxx__xx___x__xx_ = image;
             }
@@ -1669,14 +1669,14 @@ namespace WelreLio._xxxxxx_x_x_____x______
                     if (!colorPicker._xxx_____x__x____xxx_xx_.HasValue)
                         _x_xx____x__x_xxx__x._x_x_xx__x__x__xx___xx();
                     else
-                        _x_xx____x__x_xxx__x.__xx_xxxx__xx___x__xxx_(_________xx_x_x_x__xx__.__xxx_x__x_____xx__xxxxx(colorPicker._xxx_____x__x____xxx_xx_.Value));
+                        _x_xx____x__x_xxx__x.__xx_xxxx__xx___x__xxx_(DistribHelpers.__xxx_x__x_____xx__xxxxx(colorPicker._xxx_____x__x____xxx_xx_.Value));
                 }
                 else if (button == BackgroundColorButton)
                 {
                     if (!colorPicker._xxx_____x__x____xxx_xx_.HasValue)
                         _x_xx____x__x_xxx__x.____x__xxxx_xx();
                     else
-                        _x_xx____x__x_xxx__x._x_xx_x_x____xxx_x_x_x__(_________xx_x_x_x__xx__.__xxx_x__x_____xx__xxxxx(colorPicker._xxx_____x__x____xxx_xx_.Value));
+                        _x_xx____x__x_xxx__x._x_xx_x_x____xxx_x_x_x__(DistribHelpers.__xxx_x__x_____xx__xxxxx(colorPicker._xxx_____x__x____xxx_xx_.Value));
                 }
                 else
                 {
@@ -1836,20 +1836,20 @@ namespace WelreLio._xxxxxx_x_x_____x______
             if (TextColorButton != null)
             {
                 if (info._xx_xx__xx_x_____x__xx != SKColor.Empty)
-                    SetColorIcon(TextColorButton, _________xx_x_x_x__xx__.__xxxx__xxx____x_x__xxxx(____xx___x_x__xxxxx_xx__.___xxxxxxxx___x_x__xxxx_(info._xx_xx__xx_x_____x__xx)));
+                    SetColorIcon(TextColorButton, DistribHelpers.__xxxx__xxx____x_x__xxxx(____xx___x_x__xxxxx_xx__.___xxxxxxxx___x_x__xxxx_(info._xx_xx__xx_x_____x__xx)));
                 else
                     SetColorIcon(TextColorButton, defaultTextColor);
             }
             if (BackgroundColorButton != null)
             {
                 if (info._xxxxxx___x_xxxxx_xxx_x_ != SKColor.Empty)
-                    SetColorIcon(BackgroundColorButton, _________xx_x_x_x__xx__.__xxxx__xxx____x_x__xxxx(____xx___x_x__xxxxx_xx__.___xxxxxxxx___x_x__xxxx_(info._xxxxxx___x_xxxxx_xxx_x_)));
+                    SetColorIcon(BackgroundColorButton, DistribHelpers.__xxxx__xxx____x_x__xxxx(____xx___x_x__xxxxx_xx__.___xxxxxxxx___x_x__xxxx_(info._xxxxxx___x_xxxxx_xxx_x_)));
                 else
                     SetColorIcon(BackgroundColorButton, defaultBackgroundColor);
             }
 
-            defaultTextColor = _________xx_x_x_x__xx__.__xxxx__xxx____x_x__xxxx(____xx___x_x__xxxxx_xx__.___xxxxxxxx___x_x__xxxx_(_x_xx____x__x_xxx__x._x_x_xxxx____x__xx_x___x._x_x__x__x_xxxx__xx_x_x_));
-            defaultBackgroundColor = _________xx_x_x_x__xx__.__xxxx__xxx____x_x__xxxx(____xx___x_x__xxxxx_xx__.___xxxxxxxx___x_x__xxxx_(_x_xx____x__x_xxx__x._x_x_xxxx____x__xx_x___x._xxx__xx__x___xxx__x___));
+            defaultTextColor = DistribHelpers.__xxxx__xxx____x_x__xxxx(____xx___x_x__xxxxx_xx__.___xxxxxxxx___x_x__xxxx_(_x_xx____x__x_xxx__x._x_x_xxxx____x__xx_x___x._x_x__x__x_xxxx__xx_x_x_));
+            defaultBackgroundColor = DistribHelpers.__xxxx__xxx____x_x__xxxx(____xx___x_x__xxxxx_xx__.___xxxxxxxx___x_x__xxxx_(_x_xx____x__x_xxx__x._x_x_xxxx____x__xx_x___x._xxx__xx__x___xxx__x___));
             SetPressed(ParagraphToggle1, hint.____x_x__x___xx_xxxx___x);
             SetPressed(ParagraphToggle2, hint._x_xxxxx_____xx_xx__xx__);
             SetPressed(ParagraphToggle3, hint.__xx_x__x___xx_xxx__xxx);

@@ -55,7 +55,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 
 				var image = new ___x__x___x_x_x_xx_____(
 					ico,
-					_________xx_x_x_x__xx__._xxx_xxxx__xxxx__x_x_x_( x ),
+					DistribHelpers._xxx_xxxx__xxxx__x_x_x_( x ),
 					( forDrag && useDefault == false && x == dragged.__xxx_xx__x__xx_xx_xx_x ) || ( !forDrag && current == x ),
 					0,
 					16 );

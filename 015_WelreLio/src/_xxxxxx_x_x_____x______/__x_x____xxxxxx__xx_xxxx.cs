@@ -81,7 +81,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 			if (selectedIndex != -1) {
 
 				_list.SelectRow(selectedIndex);
-				_________xx_x_x_x__xx__._x_x____x__xxx_xx_x_x__x(1, () => {
+				DistribHelpers._x_x____x__xxx_xx_x_x__x(1, () => {
 					_list.ScrollToRow(Math.Min(items.Count - 1, selectedIndex + 3));
 					return false;
 				});
@@ -172,7 +172,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 				_list.SelectRow(row);
 				scrollRow = Math.Min(Math.Max(0, scrollRow), _list.Items.Count - 1);
 				_list.ScrollToRow(scrollRow);
-				_________xx_x_x_x__xx__._x_x____x__xxx_xx_x_x__x(1, () => {
+				DistribHelpers._x_x____x__xxx_xx_x_x__x(1, () => {
 					base.SelectionStart = 0;
 					base.SelectionLength = base.Text.Length;
 					return false;

@@ -15,13 +15,13 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
             }
             var brain = (_x_x_x__xx_xxxx_xx__x_xx)__x__xxx_x_x___x___x_xx_;
             if (!_xxxxx_____xxx__x_x_x) {
-                _xxxxxx__x_xxx____x_xxx = _________xx_x_x_x__xx__._xxx_xxxx__xxxx__x_x_x_(brain._x_x_xx_xx_x__x_____x_x_.____x__xx___x_xxxxx_xx_x._x_x_x__x__x_xx_x__x__x._xxx____xxxx_xxx_xx__);
-                _x___xx_xx___x_xx_x_xx = _________xx_x_x_x__xx__._xxx_xxxx__xxxx__x_x_x_(brain._x_x_xx_xx_x__x_____x_x_.____x__xx___x_xxxxx_xx_x._x_x_x__x__x_xx_x__x__x.__xx__xx__xx___xxxxxx_);
+                _xxxxxx__x_xxx____x_xxx = DistribHelpers._xxx_xxxx__xxxx__x_x_x_(brain._x_x_xx_xx_x__x_____x_x_.____x__xx___x_xxxxx_xx_x._x_x_x__x__x_xx_x__x__x._xxx____xxxx_xxx_xx__);
+                _x___xx_xx___x_xx_x_xx = DistribHelpers._xxx_xxxx__xxxx__x_x_x_(brain._x_x_xx_xx_x__x_____x_x_.____x__xx___x_xxxxx_xx_x._x_x_x__x__x_xx_x__x__x.__xx__xx__xx___xxxxxx_);
                 _xxxxx_____xxx__x_x_x = true;
             }
 
             if (___x_x_xx__xxx_x___xxxx_ == 0) {
-                _________xx_x_x_x__xx__._x_x____x__xxx_xx_x_x__x(100, delegate {
+                DistribHelpers._x_x____x__xxx_xx_x_x__x(100, delegate {
                     try {
                         ___x_x_xx__xxx_x___xxxx_ = (int)(((Widget)__xx___x_x_xx__x___xxxx_).ScreenBounds.Height / _x_xxx_xxxx_x_______xxxx);
                         __x___x_x___xxx_xxxx__xx(null, null);
@@ -34,9 +34,9 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
             }
 
             _____x__x___xx_____x___x = false;
-            _x_xxxx_____xx___x___xx = _________xx_x_x_x__xx__._xxx_xxxx__xxxx__x_x_x_(brain.__xx_x___x__xxxxxxx__._x_x_x__x__x_xx_x__x__x.__x__xx__xx_x_____x__x__);
-            __xx__xx__xxx_xxxxxxxx_ = _________xx_x_x_x__xx__._xxx_xxxx__xxxx__x_x_x_(brain.__xx_x___x__xxxxxxx__._x_x_x__x__x_xx_x__x__x.___x_xxx___xxx__xx_x__x);
-            ________x_x_____xx_xxx = _________xx_x_x_x__xx__._xxx_xxxx__xxxx__x_x_x_(brain.___xx_x_xx____xxxx__x__x.__xx_xxx_x_x__xx_x_x);
+            _x_xxxx_____xx___x___xx = DistribHelpers._xxx_xxxx__xxxx__x_x_x_(brain.__xx_x___x__xxxxxxx__._x_x_x__x__x_xx_x__x__x.__x__xx__xx_x_____x__x__);
+            __xx__xx__xxx_xxxxxxxx_ = DistribHelpers._xxx_xxxx__xxxx__x_x_x_(brain.__xx_x___x__xxxxxxx__._x_x_x__x__x_xx_x__x__x.___x_xxx___xxx__xx_x__x);
+            ________x_x_____xx_xxx = DistribHelpers._xxx_xxxx__xxxx__x_x_x_(brain.___xx_x_xx____xxxx__x__x.__xx_xxx_x_x__xx_x_x);
             _x_____xxx__xxxxxx__xxx_ = new System.Threading.Thread(() => {
                 ___x__x__xx__xxxx_x__x.___xx_x_xx__xxx__x_x_x__ result = null;
                 System.Guid requestId = Guid.NewGuid();

@@ -9,7 +9,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
     public class _x_xx_xx____x_x____xx_x : _xx_xx_______xxx___x_x_
     {
         public override List<____xx_x__xxxx_x___xx> __xxxx_xxx__xx____x_xxx_ { get => throw new InvalidOperationException (DecodeText ("n)-\r$<\r", "·OK\u0005®ÕJ")); set { } }
-        public List<_xx__xxx_____x___xxxxx__> ____xxx_xx__x_xxx_x_x_x_ { get; set; }
+        public List<SearchTabState> ____xxx_xx__x_xxx_x_x_x_ { get; set; }
 
         public _x_xx_xx____x_x____xx_x(_xx_xx_______xxx___x_x_ source)
         {
@@ -21,10 +21,10 @@ namespace WelreLio._xxxxxx_x_x_____x______
             _x___xx_x__x_xx__xxxxx = source._x___xx_x__x_xx__xxxxx;
             __xx__xxx__x_____xx__xxx = source.__xx__xxx__x_____xx__xxx;
             ____xx_xxxxx_xx___x____x = source.____xx_xxxxx_xx___x____x;
-            ____xxx_xx__x_xxx_x_x_x_ = new List<_xx__xxx_____x___xxxxx__>();
+            ____xxx_xx__x_xxx_x_x_x_ = new List<SearchTabState>();
             foreach (var state in source.__xxxx_xxx__xx____x_xxx_)
             {
-                ____xxx_xx__x_xxx_x_x_x_.Add(new _xx__xxx_____x___xxxxx__(state));
+                ____xxx_xx__x_xxx_x_x_x_.Add(new SearchTabState(state));
             }
         }
 

@@ -186,7 +186,7 @@ public partial class _xx__x_x__xxx___x_xxxxxx : VBox, Ixlerio._xxxxxx_xxxxx_xx_x
         {
             WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_x__xx____xxxx___x__x thought = ((WelreLio.____xxxxx_x_x__x_x___._x_x_x__xx_xxxx_xx__x_xx)_xxxxxxx___x_x_xxx___x_).____x__x_x__x_xx_xx____x(guid.Value);
             WelreLio._x__xx_xxx___x_xxxxx__xx._xx_x__xxx_xx_xx_xxx__ thoughtInfo = _xxxxxxx___x_x_xxx___x_.___x__x__xx___x_x____xx_(thought);
-            Xwt.Drawing.Image icon = _________xx_x_x_x__xx__.__xxxx_xxx_____x__xxx_x_(thoughtInfo, 32);
+            Xwt.Drawing.Image icon = DistribHelpers.__xxxx_xxx_____x__xxx_x_(thoughtInfo, 32);
             __x_xxx___xxxxxx__x____._xxxxxx___x___xx_x___x_x(___x__xx____x____x__xx_, thoughtInfo, icon, delegate
             {
                 icon.Dispose();
@@ -235,7 +235,7 @@ public partial class _xx__x_x__xxx___x_xxxxxx : VBox, Ixlerio._xxxxxx_xxxxx_xx_x
         }
         if (Ixlerio.__x__x_xx__xx___x_x__xx._xx____x__x_x_x___x_x_x_.__x___x___xxx____xxx_x__(linkText, out string title, out string url))
         {
-            Xwt.Drawing.Image icon = _________xx_x_x_x__xx__._x_x_x__xxx_xxxxxxx(url, 32);
+            Xwt.Drawing.Image icon = DistribHelpers._x_x_x__xxx_xxxxxxx(url, 32);
             __x_xxx___xxxxxx__x____.___x__xxx_x_xxxxxxx___(___x__xx____x____x__xx_, icon, title, url, delegate
             {
                 icon.Dispose();

@@ -69,7 +69,7 @@ public class _xx_xxxxx_xx___xx_x_x__ : VBox
         PackStart(loginButton, false);
         PackStart(signUpLink, false);
         PackStart(forgotPasswordLink, false);
-        _________xx_x_x_x__xx__._x_x____x__xxx_xx_x_x__x(10, delegate
+        DistribHelpers._x_x____x__xxx_xx_x_x__x(10, delegate
         {
             if (_emailEntry.Text == "")
             {

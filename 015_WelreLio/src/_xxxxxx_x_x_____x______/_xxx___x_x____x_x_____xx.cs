@@ -134,7 +134,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 					{
 						if(nameEntry.Text.Contains(Decode("Ú", "hé®Ï¤öç")))
 						{
-							nameEntry.Text = _________xx_x_x_x__xx__._x_xxx___xxx_xx_x____xxx(nameEntry.Text);
+							nameEntry.Text = DistribHelpers._x_xxx___xxx_xx_x____xxx(nameEntry.Text);
 						}
 					};
 					nameEntry.PlaceholderText =  WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x("The name of the link", 0, false);
@@ -264,7 +264,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				if(e.Key == Key.Return || e.Key == Key.NumPadEnter) { __x__xxxxx_x______xx____(false); }
 			};
 
-			_________xx_x_x_x__xx__._x_x_x__x_xx___x__x_x__x(nameEntry, 1024);
+			DistribHelpers._x_x_x__x_xx___x__x_x__x(nameEntry, 1024);
 		}
 		public void _xx_xx__x_x____x__x_xxx_()
 		{
@@ -276,12 +276,12 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				if(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x______x__x_x_xx_x_xxx_._x_x__xx_x_xx_xxxx__x__(link.Direction))
 				{
 					directionState = DirectionState.Reverse;
-					directionButton._x_xxx_xxxx__xx___x__xx_ = _________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_(Decode("ùÜÞ\u0080»±¾°Ë¨\u0096\u0089i}\u007Fg0lAR]$;a\u0014(\u0010\u001F\u001D\u0017ó©âüòÈæÔÞËè½º¼", ""), true);
+					directionButton._x_xxx_xxxx__xx___x__xx_ = DistribHelpers._xx_x__x___xxxx_x___xx_(Decode("ùÜÞ\u0080»±¾°Ë¨\u0096\u0089i}\u007Fg0lAR]$;a\u0014(\u0010\u001F\u001D\u0017ó©âüòÈæÔÞËè½º¼", ""), true);
 				}
 				else
 				{
 					directionState = DirectionState.Forward;
-					directionButton._x_xxx_xxxx__xx___x__xx_ = _________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_(Decode("²\u0085\u0091¹qkxv1bHGP6& y\u0017\u0008\r\u0014\u001Fò¦ÍãéÐÄÜÊî«§»·±\u0083\u0096\u0090t)~{{", ">þy0Ù"), true);
+					directionButton._x_xxx_xxxx__xx___x__xx_ = DistribHelpers._xx_x__x___xxxx_x___xx_(Decode("²\u0085\u0091¹qkxv1bHGP6& y\u0017\u0008\r\u0014\u001Fò¦ÍãéÐÄÜÊî«§»·±\u0083\u0096\u0090t)~{{", ">þy0Ù"), true);
 				}
 			}
 			if(!isTypeEditor) { LoadLinkType(); }
@@ -363,7 +363,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				nameEntry.SetFocus();
 				if(WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
 				{
-					_________xx_x_x_x__xx__._x_x____x__xxx_xx_x_x__x(0, ()=> { nameEntry.SelectionLength = 0; nameEntry.SelectionStart = nameEntry.Text.Length; return false; });
+					DistribHelpers._x_x____x__xxx_xx_x_x__x(0, ()=> { nameEntry.SelectionLength = 0; nameEntry.SelectionStart = nameEntry.Text.Length; return false; });
 				}
 			}
 		}
@@ -390,7 +390,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 		public override bool _xx__x_x____x_x_x__x_x__ { get { return (colorPicker == null || colorPicker._xx__x_x____x_x_x__x_x__) && (typeWindow == null || !typeWindow.Visible) && !isMenuOpen; } }
 
-		Xwt.Drawing.Color LinkColor { get { return (link._x_x__x_x_xxx_x_____x_x != null ? _________xx_x_x_x__xx__._xxx_xxxx__xxxx__x_x_x_(link._x_x__x_x_xxx_x_____x_x.Value) : (linkType != null && linkType._xxxx____x__x_____x_x_x_ != null ? _________xx_x_x_x__xx__._xxx_xxxx__xxxx__x_x_x_(linkType._xxxx____x__x_____x_x_x_.Value) : _________xx_x_x_x__xx__._xxx_xxxx__xxxx__x_x_x_(defaultColor))); } }
+		Xwt.Drawing.Color LinkColor { get { return (link._x_x__x_x_xxx_x_____x_x != null ? DistribHelpers._xxx_xxxx__xxxx__x_x_x_(link._x_x__x_x_xxx_x_____x_x.Value) : (linkType != null && linkType._xxxx____x__x_____x_x_x_ != null ? DistribHelpers._xxx_xxxx__xxxx__x_x_x_(linkType._xxxx____x__x_____x_x_x_.Value) : DistribHelpers._xxx_xxxx__xxxx__x_x_x_(defaultColor))); } }
 
 		void CycleDirection()
 		{
@@ -398,22 +398,22 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			{
 				case DirectionState.None:
 					directionState = DirectionState.Forward;
-					directionButton._x_xxx_xxxx__xx___x__xx_ = _________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_(Decode("5\0\n4\u000Fåâü·äÂÝÞÈ¬ºÿ\u0091²\u0087\u008A\u0091\u0088-HdlkICG\u0015. ><\u000C\u000C\u000B\u001B\u000E¯øáñ", "ßÀLtÊ!åb\u0010Ë\u008D+\u0004(}"), true);
+					directionButton._x_xxx_xxxx__xx___x__xx_ = DistribHelpers._xx_x__x___xxxx_x___xx_(Decode("5\0\n4\u000Fåâü·äÂÝÞÈ¬ºÿ\u0091²\u0087\u008A\u0091\u0088-HdlkICG\u0015. ><\u000C\u000C\u000B\u001B\u000E¯øáñ", "ßÀLtÊ!åb\u0010Ë\u008D+\u0004(}"), true);
 					break;
 				case DirectionState.Forward:
 					directionState = DirectionState.Reverse;
-					directionButton._x_xxx_xxxx__xx___x__xx_ = _________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_("ml}}#*`~.#s{{R!i]}p-ww-gurexd-62;,?Ck{n>!!cm-2:--\u007fe}\u007f{g)$:f*7,>3,9,.+b{", true);
+					directionButton._x_xxx_xxxx__xx___x__xx_ = DistribHelpers._xx_x__x___xxxx_x___xx_("ml}}#*`~.#s{{R!i]}p-ww-gurexd-62;,?Ck{n>!!cm-2:--\u007fe}\u007f{g)$:f*7,>3,9,.+b{", true);
 					break;
 				case DirectionState.Reverse:
 					if(directionCheckBox.State == CheckBoxState.On) 
 					{
 						directionState = DirectionState.Forward;
-						directionButton._x_xxx_xxxx__xx___x__xx_ = _________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_(Decode("LwCoFZ+'~\u0013;\u0016\u0007\u0007\u0015ñ¦ÆûüÃÎÁ\u0097\u0082²º¡³\u008D\u0099ß\u0094iieGuDBE\u0016O(*", "l²¥S\rïW¢Ûº9"), true);
+						directionButton._x_xxx_xxxx__xx___x__xx_ = DistribHelpers._xx_x__x___xxxx_x___xx_(Decode("LwCoFZ+'~\u0013;\u0016\u0007\u0007\u0015ñ¦ÆûüÃÎÁ\u0097\u0082²º¡³\u008D\u0099ß\u0094iieGuDBE\u0016O(*", "l²¥S\rïW¢Ûº9"), true);
 					}
 					else
 					{
 						directionState = DirectionState.None;
-						directionButton._x_xxx_xxxx__xx___x__xx_ = _________xx_x_x_x__xx__._xx_x__x___xxxx_x___xx_(Decode("", "\u001C5\u001Ek]m"), true);
+						directionButton._x_xxx_xxxx__xx___x__xx_ = DistribHelpers._xx_x__x___xxxx_x___xx_(Decode("", "\u001C5\u001Ek]m"), true);
 					}
 					break;
 			}

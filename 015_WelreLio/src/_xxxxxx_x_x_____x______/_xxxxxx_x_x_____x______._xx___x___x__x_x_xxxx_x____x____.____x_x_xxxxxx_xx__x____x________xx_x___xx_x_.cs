@@ -419,7 +419,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                         typedText ==
                         ___xx_xx___x_xx_xx_xx__x("íãã\u009D", "!UòH&øQ«"))
                     {
-                        _________xx_x_x_x__xx__._x_x____x__xxx_xx_x_x__x(50,
+                        DistribHelpers._x_x____x__xxx_xx_x_x__x(50,
                             () =>
                             {
                                 var start = _xxxx__xxxx_x_xxx_xxx___._xx_x__x_x___x_xx_x_x__(

@@ -532,7 +532,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                 OpenTab( __x_x_xx____x____xx_x_x.__x_x_x__x_x_x_xx_xxxxx, false );
             }
 
-            foreach ( __xxx_xx__x____x_xxxxxx_ tabState in pendingRestoreState._xxx__xxxx______x_xx )
+            foreach ( SearchTabState tabState in pendingRestoreState._xxx__xxxx______x_xx )
             {
                 if ( tabState.SelectBrain && !tabState.IsInboxTab )
                 {
@@ -613,7 +613,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             pendingRestoreState = null;
         }
 
-        public void RestoreTab( __xxx_xx__x____x_xxxxxx_ tabState )
+        public void RestoreTab( SearchTabState tabState )
         {
             if ( tabState.SelectBrain )
             {
@@ -1151,7 +1151,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
         public static void ShowAccountDialog( WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x.___xxx_x_x_x______x___ account )
         {
-            var dialog = new _xxx_xxx____xxx_x_xxxxx( account );
+            var dialog = new AccountWindow( account );
             dialog.__xxxxxxxx___xx__x_xxxxx( Current );
             if ( dialog.__x_xxxx_xxxxx__x_xxxx_x != Guid.Empty )
             {
@@ -1178,7 +1178,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                         if ( !userId.HasValue || userId.Value == WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x.___x_xx_xxxx__x_x_xx_._x__xx_x_xx__x_xx_____ )
                         {
                             ShowAccountDialog( __x_x_xx____x____xx_x_x._xxx_xxxxx__xxx_xx_._x__xx_xx_xx__x_xxxx__().Single( x =>
-                                ( (WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x.__x__xxxx_xxx_x___x___)x )._x_x_xx_xxx__xx_xx__x_x
+                                ( (WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x.EntityBase)x )._x_x_xx_xxx__xx_xx__x_x
                                     == WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x.___xxx_x_x_x______x___.__x_x___xxx_xxx_xx__x_ ) );
                         }
                         var window = Current;
@@ -1234,8 +1234,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                             else if ( choice == openOnlineOption )
                             {
                                 var account = __x_x_xx____x____xx_x_x._xxx_xxxxx__xxx_xx_.__x_x___x___xxxx__xxxxx_.SingleOrDefault( x => x.___xx_________x_xx == remoteBrain.__x_______xxx__x_x___x_ );
-                                if ( ( (WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x.__x__xxxx_xxx_x___x___)__x_x_xx____x____xx_x_x._xxx_xxxxx__xxx_xx_._x__xx_xx_xx__x_xxxx__().Single( x =>
-                                        ( (WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x.__x__xxxx_xxx_x___x___)x )._x_x_xx_xxx__xx_xx__x_x == account._xxxxx__xx_xx_xxxx____x_ ) )._x_x_xx_xxx__xx_xx__x_x
+                                if ( ( (WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x.EntityBase)__x_x_xx____x____xx_x_x._xxx_xxxxx__xxx_xx_._x__xx_xx_xx__x_xxxx__().Single( x =>
+                                        ( (WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x.EntityBase)x )._x_x_xx_xxx__xx_xx__x_x == account._xxxxx__xx_xx_xxxx____x_ ) )._x_x_xx_xxx__xx_xx__x_x
                                     == WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x.___xxx_x_x_x______x___.__x_x___xxx_xxx_xx__x_ )
                                 {
                                     _x__xxx_x_x__xxxx__xxx__._____xxx_xxx_xx___x___xx( string.Concat( new string[]

@@ -42,7 +42,7 @@ public class UserPickerDialog : __xx__xx___x____x_______
                 foreach (var userId in assignedUserIds)
                 {
                     var user = __x_x_xx____x____xx_x_x._xxx_xxxxx__xxx_xx_.__x_x___x___xxxx__xxxxx_.Single(candidate => candidate.___xx_________x_xx == userId);
-                    var profile = profiles.Single(item => ((WelreLio._x_x___x_xx_xx_xx______x.__x__xxxx_xxx_x___x___)item)._x_x_xx_xxx__xx_xx__x_x == user._xxxxx__xx_xx_xxxx____x_);
+                    var profile = profiles.Single(item => ((WelreLio._x_x___x_xx_xx_xx______x.EntityBase)item)._x_x_xx_xxx__xx_xx__x_x == user._xxxxx__xx_xx_xxxx____x_);
                     assignedText += DecodeString("", "Ë©¹z\u0017¼\u0098îÂmß") + user._xxxxxxx__x__xx_xxx____x + DecodeString("¾\u008D", "^\nïFEì¦*\u0017E") + profile._xxxxxxx_____xxx_x_x_ + DecodeString("ð", "x#1\r,") + Environment.NewLine;
                 }
 
@@ -53,7 +53,7 @@ public class UserPickerDialog : __xx__xx___x____x_______
 
             foreach (var user in availableUsers)
             {
-                var profile = profiles.Single(item => ((WelreLio._x_x___x_xx_xx_xx______x.__x__xxxx_xxx_x___x___)item)._x_x_xx_xxx__xx_xx__x_x == user._xxxxx__xx_xx_xxxx____x_);
+                var profile = profiles.Single(item => ((WelreLio._x_x___x_xx_xx_xx______x.EntityBase)item)._x_x_xx_xxx__xx_xx__x_x == user._xxxxx__xx_xx_xxxx____x_);
                 userCombo.Items.Add(user._xxxxxxx__x__xx_xxx____x + DecodeString("ix", "Hîe¬±¼íZ³u£") + profile._xxxxxxx_____xxx_x_x_ + DecodeString("#", "8¸\u008B\u008D\nöX®"));
             }
 

@@ -15,7 +15,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             }
         }
 
-        public List<__xxx_xx__x____x_xxxxxx_> _xxx__xxxx______x_xx { get; set; }
+        public List<SearchTabState> _xxx__xxxx______x_xx { get; set; }
 
         public __xx_x_xx___xx_xxx__x_x_(_x_x_xxxx____xx__xxx_x_ source)
         {
@@ -27,10 +27,10 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             this.____xx_x_x_xx___x_x___xx = source.____xx_x_x_xx___x_x___xx;
             this._xxx_x__xx_xxx__xxx_xx_x = source._xxx_x__xx_xxx__xxx_xx_x;
             this._xx_xx__xxxxxxxx_x__x_ = source._xx_xx__xxxxxxxx_x__x_;
-            this._xxx__xxxx______x_xx = new List<__xxx_xx__x____x_xxxxxx_>();
+            this._xxx__xxxx______x_xx = new List<SearchTabState>();
             foreach (var tab in source._xxxxx_____xx_x___xx___)
             {
-                this._xxx__xxxx______x_xx.Add(new __xxx_xx__x____x_xxxxxx_(tab));
+                this._xxx__xxxx______x_xx.Add(new SearchTabState(tab));
             }
         }
 

@@ -4,7 +4,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 {
 	public class _xx_x__xx__x___x___xxxx_ : VBox
 	{
-		public _xx_x__xx__x___x___xxxx_(_xxx_xxx____xxx_x_xxxxx owner)
+		public _xx_x__xx__x___x___xxxx_(AccountWindow owner)
 		{
 			HeightRequest = 170;
 			WidthRequest = 400;

@@ -382,7 +382,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 
         internal bool _xx_xx___xx_x_xx_x_x__x(___xx_____xxx___xxx position)
         {
-            ___xxxxxx_x__xxx_xxx__ request = new ___xxxxxx_x__xxx_xxx__(new ___x_xx__x_____x_xxxxx_()
+            ContainerBox request = new ContainerBox(new ___x_xx__x_____x_xxxxx_()
             {
                 _xxxx_xx_____x____xxx_x = position,
                 _xx_xxxxxx__x_x_xx_xx_x_ = position,
@@ -428,8 +428,8 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     break;
 
                 case ____x_x___x_xx_xxxxxxx_x._xx_x_xxxxxxx_x____x__xx:
-                    ___xxxxxx_x__xxx_xxx__ request =
-                        new ___xxxxxx_x__xxx_xxx__(new ___x_xx__x_____x_xxxxx_()
+                    ContainerBox request =
+                        new ContainerBox(new ___x_xx__x_____x_xxxxx_()
                         {
                             _xxxx_xx_____x____xxx_x = position,
                             _xx_xxxxxx__x_x_xx_xx_x_ = position,

@@ -161,7 +161,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 			}
 			string selectedText = "";
 			string plainText = "";
-			___xxxxxx_x__xxx_xxx__ selection = __xxx____x_x_xxxx_xx._x__xx__x_xxx_x__x____xx;
+			ContainerBox selection = __xxx____x_x_xxxx_xx._x__xx__x_xxx_x__x____xx;
 			var isEmptySelection = __xxx____x_x_xxxx_xx._x__xx__x_xxx_x__x____xx.___xx__x_x____x_xxx__x_x;
 			if (!isEmptySelection & wrapperEnabled) {
 				__xxx____x_x_xxxx_xx._xxx_x___x___x________x(true, true);

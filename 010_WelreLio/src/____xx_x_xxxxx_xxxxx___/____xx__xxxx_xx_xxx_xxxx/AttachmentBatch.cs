@@ -123,7 +123,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___.____xx__xxxx_xx_xxx_xxxx
                     if (location.StartsWith(Decode(" $8>XF_", ""), System.StringComparison.InvariantCultureIgnoreCase))
                     {
                         location = location.Substring(7);
-                        if (WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__._xx___xx_xx_x__x__xxx__x)
+                        if (WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._xx___xx_xx_x__x__xxx__x)
                         {
                             if (location.StartsWith(Decode("»", ""), System.StringComparison.InvariantCultureIgnoreCase))
                             {

@@ -38,7 +38,7 @@ public sealed class __x____xx____xx_x_x____
 
     private readonly IClientSyncOrchestrator _syncOrchestrator;
 
-    private readonly WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__ _settings;
+    private readonly WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo _settings;
 
     private readonly Dictionary<string, DateTime> _failureWarningTimes =
         new();
@@ -58,7 +58,7 @@ public sealed class __x____xx____xx_x_x____
         _xxxxx_x_xxxxxx___xxx_ bindingStore,
         WelreLio._xxxxxx___xxx____xx_x__x._xx_x_xxxx_x_x__x_xx_._x_xx__x_x__x__xx_x___ attemptTracker,
         IClientSyncOrchestrator syncOrchestrator,
-        WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__ settings,
+        WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo settings,
         __x_xxx_x___x_x__xxxxxx bindingResolver,
         WelreLio._xxxxxx___xxx____xx_x__x._x____xxxxxx____x_x_x__x notifier)
     {

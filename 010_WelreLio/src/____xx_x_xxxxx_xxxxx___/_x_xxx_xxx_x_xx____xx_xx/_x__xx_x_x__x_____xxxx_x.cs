@@ -3,9 +3,9 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___._x_xxx_xxx_x_xx____xx_xx
     public class _x__xx_x_x__x_____xxxx_x : __xx_x_x_xxx___x___xxxx
     {
         private readonly _xxx_xx___x__x___x__xx_ _client;
-        private readonly WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__ _settings;
+        private readonly WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo _settings;
 
-        public _x__xx_x_x__x_____xxxx_x(_xxx_xx___x__x___x__xx_ client, WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx_x_x_x_x__xx_x__ settings)
+        public _x__xx_x_x__x_____xxxx_x(_xxx_xx___x__x___x__xx_ client, WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo settings)
         {
             _client = client;
             _settings = settings;

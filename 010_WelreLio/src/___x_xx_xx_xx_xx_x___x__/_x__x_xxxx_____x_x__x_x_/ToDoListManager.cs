@@ -649,8 +649,8 @@ public class ToDoListManager
             if (source is _x__x_xx____xx_xxxxx_)
             {
                 var link = (_x__x_xx____xx_xxxxx_)source;
-                var linkIsInMinds = IsLinkInMinds(((_xxx___xxxx_xxxxx_x__x_x)link).Id);
-                if (_linkInMinds[((_xxx___xxxx_xxxxx_x__x_x)link).Id] != linkIsInMinds)
+                var linkIsInMinds = IsLinkInMinds(((EntityBase)link).Id);
+                if (_linkInMinds[((EntityBase)link).Id] != linkIsInMinds)
                 {
                     //
                     // Changed.
@@ -691,9 +691,9 @@ public class ToDoListManager
         if (RequiredParentIds.Count > 0)
         {
             var preceding =
-                Brain._xx_x_x__x_______x__x__(((_xxx___xxxx_xxxxx_x__x_x)link).Id, false, true)
+                Brain._xx_x_x__x_______x__x__(((EntityBase)link).Id, false, true)
                     .Data
-                    ._x_xxx_x__x_x_x_x_x___.Select(thought => ((_xxx___xxxx_xxxxx_x__x_x)thought).Id).ToList();
+                    ._x_xxx_x__x_x_x_x_x___.Select(thought => ((EntityBase)thought).Id).ToList();
             foreach (var kind in RequiredParentIds)
             {
                 if (preceding.Contains(kind))
@@ -1039,8 +1039,8 @@ public class ToDoListManager
         return SourceOrganizer.________xx_xx__x_xxx_xx
             .Where(source =>
                 source is _x__x_xx____xx_xxxxx_ &&
-                IsLinkInMinds(((_xxx___xxxx_xxxxx_x__x_x)source).Id)).Select(source =>
-                ((_xxx___xxxx_xxxxx_x__x_x)source).Id)
+                IsLinkInMinds(((EntityBase)source).Id)).Select(source =>
+                ((EntityBase)source).Id)
             .ToList();
     }
 }

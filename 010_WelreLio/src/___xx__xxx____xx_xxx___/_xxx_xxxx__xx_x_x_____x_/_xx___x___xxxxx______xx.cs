@@ -28,7 +28,7 @@ namespace WelreLio.___xx__xxx____xx_xxx___._xxx_xxxx__xx_x_x_____x_
         private WelreLio.garvabex._x__x__xx________x_xx_x_._x_xx_xxx_xxxxxx_xxxxx_x _registry;
         public __xx_xx___xx__x_xxx____x _xx_xx___xx__x__xx_xx__x { get { return _xxx___x_x__x_xxx__xx_xx.____xx___xxx_x_xxx__x__; } }
         public __xx_xx_xx____x_x_xxxx_ _xxx___x_x__x_xxx__xx_xx { get; }
-        public WelreLio.garvabex.__x___xx____xx__x_xxx_xx.__xx__xx__x_xx_xxxxx_xxx _x_xxx_x____x_xx__xxx_ { get; private set; }
+        public WelreLio.garvabex.__x___xx____xx__x_xxx_xx.BrainDatabaseContext _x_xxx_x____x_xx__xxx_ { get; private set; }
         public _xx__x_x__x___x_xx_x__xx _xxx__x__xx_x___xxx__xx_ { get; private set; }
         public _xx____x____xxx__x_xx_ _xxx_xx_x____xx_x_x_x_ { get; }
         public ___x_____x_______x__x(__xx_xx_xx____x_x_xxxx_ source, _x________xxxx_x_x_x__x config, WelreLio.garvabex._x__x__xx________x_xx_x_._x_xx_xxx_xxxxxx_xxxxx_x registry)
@@ -40,13 +40,13 @@ namespace WelreLio.___xx__xxx____xx_xxx___._xxx_xxxx__xx_x_x_____x_
             _xxx_xx_x____xx_x_x_x_ = _xx____x____xxx__x_xx_.__x__x__xxxx__x___xx_xx(source._xx_x___xxxx________xx__);
         }
 
-        private void SetConnection(WelreLio.garvabex.__x___xx____xx__x_xxx_xx.__xx__xx__x_xx_xxxxx_xxx connection)
+        private void SetConnection(WelreLio.garvabex.__x___xx____xx__x_xxx_xx.BrainDatabaseContext connection)
         {
             _x_xxx_x____x_xx__xxx_ = connection;
             _xxx__x__xx_x___xxx__xx_ = (connection is null) ? null : new _xx__x_x__x___x_xx_x__xx(_config.__xx____xxxxxx__x__xxx__, _xxx___x_x__x_xxx__xx_xx.____xx___xxx_x_xxx__x__, _registry, WelreLio.garvabex._x____x___x__x__xx_xx__.__xx_xxxx________xx_x_x_._x_x__xxx_x_xx_x_xx_, connection);
         }
 
-        internal void _xxx______xx___x__x__(WelreLio.garvabex.__x___xx____xx__x_xxx_xx.__xx__xx__x_xx_xxxxx_xxx connection, Action action)
+        internal void _xxx______xx___x__x__(WelreLio.garvabex.__x___xx____xx__x_xxx_xx.BrainDatabaseContext connection, Action action)
         {
             SetConnection(connection);
             action();

@@ -9,7 +9,7 @@ using WelreLio._xx__xx___xxxx_x___x____._x___x__x_x__x_xx_x_____;
 namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_
 {
     [Table("Accounts")]
-    public class Account : _xxxxxx___x__x__x_xxx___, IComparable
+    public class Account : EntityBase, IComparable
     {
         #region --assets--
 
@@ -160,7 +160,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_
         public static void RegisterModel(bool convertValues, ModelBuilder modelBuilder)
         {
             var entity = modelBuilder.Entity<Account>();
-            _xxxxxx___x__x__x_xxx___.__xxxxxxxx__xxxx__x__xx_(convertValues, entity);
+            EntityBase.__xxxxxxxx__xxxx__x__xx_(convertValues, entity);
 
             if (convertValues)
             {

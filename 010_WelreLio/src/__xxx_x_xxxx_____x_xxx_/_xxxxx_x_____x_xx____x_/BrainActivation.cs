@@ -8,7 +8,7 @@ using WelreLio._xx__xx___xxxx_x___x____._x___x__x_x__x_xx_x_____;
 namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_
 {
     [Table("BrainActivations")]
-    public sealed class BrainActivation : _xxxxxx___x__x__x_xxx___
+    public sealed class BrainActivation : EntityBase
     {
         #region --operators--
         #endregion
@@ -36,7 +36,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_
         public static void RegisterModel(bool convertValues, ModelBuilder modelBuilder)
         {
             var entity = modelBuilder.Entity<BrainActivation>();
-            _xxxxxx___x__x__x_xxx___.__xxxxxxxx__xxxx__x__xx_(convertValues, entity);
+            EntityBase.__xxxxxxxx__xxxx__x__xx_(convertValues, entity);
 
             if (convertValues)
             {

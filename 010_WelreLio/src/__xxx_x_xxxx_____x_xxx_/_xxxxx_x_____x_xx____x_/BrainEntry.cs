@@ -7,7 +7,7 @@ using WelreLio._xx__xx___xxxx_x___x____._x___x__x_x__x_xx_x_____;
 namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_
 {
     [Table("Brains")]
-    sealed class BrainEntry : _xxxxxx___x__x__x_xxx___
+    sealed class BrainEntry : EntityBase
     {
         #region --properties--
 
@@ -35,7 +35,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_
         {
             var entity = modelBuilder.Entity<BrainEntry>();
 
-            _xxxxxx___x__x__x_xxx___.__xxxxxxxx__xxxx__x__xx_(convertValues, entity);
+            EntityBase.__xxxxxxxx__xxxx__x__xx_(convertValues, entity);
         }
         #endregion
 

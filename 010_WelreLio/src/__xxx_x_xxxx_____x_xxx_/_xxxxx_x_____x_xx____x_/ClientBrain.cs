@@ -10,7 +10,7 @@ using WelreLio._xx__xx___xxxx_x___x____._x___x__x_x__x_xx_x_____;
 namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_
 {
     [Table("ClientBrains")]
-    public class ClientBrain : _xxxxxx___x__x__x_xxx___
+    public class ClientBrain : EntityBase
     {
         #region --assets--
 
@@ -78,7 +78,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxxxx_x_____x_xx____x_
         public static void RegisterModel(bool convertValues, ModelBuilder modelBuilder)
         {
             EntityTypeBuilder<ClientBrain> entity = modelBuilder.Entity<ClientBrain>();
-            _xxxxxx___x__x__x_xxx___.__xxxxxxxx__xxxx__x__xx_(convertValues, entity);
+            EntityBase.__xxxxxxxx__xxxx__x__xx_(convertValues, entity);
 
             if (convertValues)
             {

@@ -8,7 +8,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
 
     [Table("Accounts")]
     public class Account :
-        _x___xxx_xxx_xxxx__x__x,
+        EntityBase,
         System.IComparable
     {
         #region " Constants "
@@ -24,7 +24,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
         {
             var entityBuilder =
                 modelBuilder.Entity<Account>();
-            _x___xxx_xxx_xxxx__x__x._xxxx_x___x_xxx_xxxx_x_(
+            EntityBase._xxxx_x___x_xxx_xxxx_x_(
                 isSqlite,
                 entityBuilder);
 

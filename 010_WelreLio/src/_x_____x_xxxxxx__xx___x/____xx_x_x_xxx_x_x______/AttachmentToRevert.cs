@@ -5,7 +5,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
 
     [Table("AttachmentsToRevert")]
     public sealed class AttachmentToRevert :
-        _x___xxx_xxx_xxxx__x__x
+        EntityBase
     {
         #region " Methods "
         
@@ -14,7 +14,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
         {
             var entityBuilder =
                 modelBuilder.Entity<AttachmentToRevert>();
-            _x___xxx_xxx_xxxx__x__x._xxxx_x___x_xxx_xxxx_x_(
+            EntityBase._xxxx_x___x_xxx_xxxx_x_(
                 isSqlite,
                 entityBuilder);
 

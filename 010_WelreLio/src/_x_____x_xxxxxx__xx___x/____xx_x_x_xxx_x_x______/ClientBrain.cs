@@ -7,7 +7,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
 
     [Table("ClientBrains")]
     public class ClientBrain :
-        _x___xxx_xxx_xxxx__x__x
+        EntityBase
     {
         #region " Constants "
 
@@ -41,7 +41,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
         {
             var entityBuilder =
                 modelBuilder.Entity<ClientBrain>();
-            _x___xxx_xxx_xxxx__x__x._xxxx_x___x_xxx_xxxx_x_(
+            EntityBase._xxxx_x___x_xxx_xxxx_x_(
                 isSqlite,
                 entityBuilder);
 

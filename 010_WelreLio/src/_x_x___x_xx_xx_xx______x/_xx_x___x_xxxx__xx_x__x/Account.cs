@@ -1,7 +1,7 @@
 namespace WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x;
 
 [System.ComponentModel.DataAnnotations.Schema.Table("Accounts")]
-public class Account : __x__xxxx_xxx_x___x___, System.IComparable {
+public class Account : EntityBase, System.IComparable {
 
 	public const int Version = 0;
 
@@ -11,7 +11,7 @@ public class Account : __x__xxxx_xxx_x___x___, System.IComparable {
 
 	public static void CreateBuilder(bool storeAsText, Microsoft.EntityFrameworkCore.ModelBuilder modelBuilder) {
 		Microsoft.EntityFrameworkCore.Metadata.Builders.EntityTypeBuilder<Account> entity = modelBuilder.Entity<Account>();
-		__x__xxxx_xxx_x___x___._x_x__xx__xx___xxxxx_x__<Account>(storeAsText, entity);
+		EntityBase._x_x__xx__xx___xxxxx_x__<Account>(storeAsText, entity);
 		if (storeAsText) {
 			entity.Property<System.Guid>(account => account.UserId).HasConversion<string>();
 			entity.Property<System.Guid>(account => account.EndpointId).HasConversion<string>();

@@ -1,11 +1,11 @@
 namespace WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x;
 
 [System.ComponentModel.DataAnnotations.Schema.Table("Brains")]
-internal sealed class Brain : __x__xxxx_xxx_x___x___ {
+internal sealed class Brain : EntityBase {
 
 	public static void CreateBuilder(bool storeAsText, Microsoft.EntityFrameworkCore.ModelBuilder modelBuilder) {
 		Microsoft.EntityFrameworkCore.Metadata.Builders.EntityTypeBuilder<Brain> entity = modelBuilder.Entity<Brain>();
-		__x__xxxx_xxx_x___x___._x_x__xx__xx___xxxxx_x__<Brain>(storeAsText, entity);
+		EntityBase._x_x__xx__xx___xxxxx_x__<Brain>(storeAsText, entity);
 	}// CreateBuilder
 
 	[System.ComponentModel.DataAnnotations.Schema.Column("BrainState")]

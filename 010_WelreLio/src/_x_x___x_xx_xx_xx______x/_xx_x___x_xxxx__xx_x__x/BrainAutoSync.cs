@@ -1,11 +1,11 @@
 namespace WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x;
 
 [System.ComponentModel.DataAnnotations.Schema.Table("BrainAutoSync")]
-public sealed class BrainAutoSync : __x__xxxx_xxx_x___x___ {
+public sealed class BrainAutoSync : EntityBase {
 
 	public static void CreateBuilder(bool storeAsText, Microsoft.EntityFrameworkCore.ModelBuilder modelBuilder) {
 		Microsoft.EntityFrameworkCore.Metadata.Builders.EntityTypeBuilder<BrainAutoSync> entity = modelBuilder.Entity<BrainAutoSync>();
-		__x__xxxx_xxx_x___x___._x_x__xx__xx___xxxxx_x__<BrainAutoSync>(storeAsText, entity);
+		EntityBase._x_x__xx__xx___xxxxx_x__<BrainAutoSync>(storeAsText, entity);
 		if (storeAsText) {
 			entity.Property<System.Guid>(autoSync => autoSync.BrainId).HasConversion<string>();
 			entity.Property<System.Guid>(autoSync => autoSync.UserId).HasConversion<string>();

@@ -1,13 +1,13 @@
 namespace WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x;
 
 [System.ComponentModel.DataAnnotations.Schema.Table("ClientBrains")]
-public class ClientBrain : __x__xxxx_xxx_x___x___ {
+public class ClientBrain : EntityBase {
 
 	public const int Version = 5;
 
 	public static void CreateBuilder(bool storeAsText, Microsoft.EntityFrameworkCore.ModelBuilder modelBuilder) {
 		Microsoft.EntityFrameworkCore.Metadata.Builders.EntityTypeBuilder<ClientBrain> entity = modelBuilder.Entity<ClientBrain>();
-		__x__xxxx_xxx_x___x___._x_x__xx__xx___xxxxx_x__<ClientBrain>(storeAsText, entity);
+		EntityBase._x_x__xx__xx___xxxxx_x__<ClientBrain>(storeAsText, entity);
 		if (storeAsText) {
 			entity.Property<System.Guid>(brain => brain.BrainId).HasConversion<string>();
 			entity.Property<System.Guid>(brain => brain.UserId).HasConversion<string>();

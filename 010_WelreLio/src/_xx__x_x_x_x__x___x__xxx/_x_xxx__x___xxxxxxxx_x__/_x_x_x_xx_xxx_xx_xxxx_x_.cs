@@ -88,11 +88,11 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx._x_xxx__x___xxxxxxxx_x__
             return _requester._xx_xxx_x___x_xx___xx__<__x___xxxxxx_xx_x___x__x>(request);
         }
 
-        public override _x_x_______xx_x___xxx__<_xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___x_x__xx_xxxx_xx_xx_x_._xx_x_x_xxx_xxxx_x___xx> _x_xx_x_xx_xx__xx__x_x_x(string text)
+        public override _x_x_______xx_x___xxx__<_xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___x_x__xx_xxxx_xx_xx_x_.UserProfile> _x_xx_x_xx_xx__xx__x_x_x(string text)
         {
             var request = _requester.__xxx_x____x__x______x__(Unscramble("B}mPHFw-.94q\"\t\u0007<ôäã×þÇÄÇ×´\u008E\u00A0³³", ""))
                 ._x_______x_xxx_xx__x__x_(Unscramble("enuuMEWj)  4(\u0016\u0018\u0014", "5z¾\u0099\u0017¹üàÈ\u00852 ]kk3"), text);
-            return _requester._xx_xxx_x___x_xx___xx__<_x_x_______xx_x___xxx__<_xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___x_x__xx_xxxx_xx_xx_x_._xx_x_x_xxx_xxxx_x___xx>>(request);
+            return _requester._xx_xxx_x___x_xx___xx__<_x_x_______xx_x___xxx__<_xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___x_x__xx_xxxx_xx_xx_x_.UserProfile>>(request);
         }
 
         public override ___xxx__xx_x_x___x_x_xx_ _x___x____xxxx_xx_x____x()

@@ -218,7 +218,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx.__xxxxx_x_x_x__x____xxxx
         /// <summary>
         /// A null time is valid input here and is distinct from any DateTime value.
         /// </summary>
-        public abstract __xx____x__xxxx_xx_xxxx ____x__xx_x__x_x___x_xxx(Guid ownerId, Guid itemId, DateTime? time, __x__x__xx_x__xx_x_x_x firstMode, _xxxxxxx_xxxxx_x__xxxx__ secondMode);
+        public abstract __xx____x__xxxx_xx_xxxx ____x__xx_x__x_x___x_xxx(Guid ownerId, Guid itemId, DateTime? time, ProcessSearch firstMode, _xxxxxxx_xxxxx_x__xxxx__ secondMode);
         /// <summary>
         /// The int result and the progress callback are separate channels, and progress may fire
         /// many times before the result is produced.

@@ -76,21 +76,21 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
         /// Both helpers require exactly two touches and throw otherwise. The centre is the average
         /// of the two positions.
         /// </summary>
-        private PointF GetCenter(IReadOnlyList<_xx__xxxx_x___x_x_x_xx_x> touches)
+        private PointF GetCenter(IReadOnlyList<ValuedPoint> touches)
         {
             if (touches.Count != 2)
             {
                 throw new ArgumentException(DecodeString("oJB~!%&<\u0012]N0\u0004óïòìúÂ\u008DÑÃ£ª¤»§Å\u0098\u0084\u0095\"}\u007Fb}MI@", "ää)5>\u001C%Þa\u0012æ"));
             }
             PointF result = new PointF(0f, 0f);
-            foreach (_xx__xxxx_x___x_x_x_xx_x item in touches)
+            foreach (ValuedPoint item in touches)
             {
                 result = new PointF(result.X + item._xxx__xx_x_xxx_xxx_xxx.X, result.Y + item._xxx__xx_x_xxx_xxx_xxx.Y);
             }
             return new PointF(result.X / 2f, result.Y / 2f);
         }
 
-        private float GetDistance(IReadOnlyList<_xx__xxxx_x___x_x_x_xx_x> touches)
+        private float GetDistance(IReadOnlyList<ValuedPoint> touches)
         {
             if (touches.Count != 2)
             {
@@ -98,9 +98,9 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             }
             // The first touch goes to first and any later one to second. With exactly two touches,
             // neither is left null.
-            _xx__xxxx_x___x_x_x_xx_x first = null;
-            _xx__xxxx_x___x_x_x_xx_x second = null;
-            foreach (_xx__xxxx_x___x_x_x_xx_x item in touches)
+            ValuedPoint first = null;
+            ValuedPoint second = null;
+            foreach (ValuedPoint item in touches)
             {
                 if (first == null)
                 {
@@ -115,7 +115,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             return (float)Math.Sqrt(pointF.X * pointF.X + pointF.Y * pointF.Y);
         }
 
-        private void BeginPinch(IReadOnlyList<_xx__xxxx_x___x_x_x_xx_x> touches, DateTime time)
+        private void BeginPinch(IReadOnlyList<ValuedPoint> touches, DateTime time)
         {
             _lastTouchPoint = null;
             _touchStartPoint = null;
@@ -129,7 +129,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             _inertiaVelocity = new PointF(0f, 0f);
         }
 
-        public void TouchesBegan(IReadOnlyList<_xx__xxxx_x___x_x_x_xx_x> touches)
+        public void TouchesBegan(IReadOnlyList<ValuedPoint> touches)
         {
             int count = touches.Count;
             if (count > 2)
@@ -149,7 +149,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                 }
                 return;
             }
-            _xx__xxxx_x___x_x_x_xx_x touch = touches.FirstOrDefault();
+            ValuedPoint touch = touches.FirstOrDefault();
             if (touch == null)
             {
                 return;
@@ -340,7 +340,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             }
         }
 
-        public void TouchesMoved(IReadOnlyList<_xx__xxxx_x___x_x_x_xx_x> touches)
+        public void TouchesMoved(IReadOnlyList<ValuedPoint> touches)
         {
             int count = touches.Count;
             if (count > 2)
@@ -368,7 +368,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                 _lastPinchCenter = pointF;
                 return;
             }
-            _xx__xxxx_x___x_x_x_xx_x touch = touches.FirstOrDefault();
+            ValuedPoint touch = touches.FirstOrDefault();
             if (touch == null)
             {
                 return;
@@ -465,7 +465,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             }
         }
 
-        public void TouchesEnded(IReadOnlyList<_xx__xxxx_x___x_x_x_xx_x> touches)
+        public void TouchesEnded(IReadOnlyList<ValuedPoint> touches)
         {
             if (touches.Count > 2)
             {
@@ -477,7 +477,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             _lastPinchDistance = null;
             _initialPinchDistance = null;
             _twoFingerMode = TwoFingerMode.None;
-            _xx__xxxx_x___x_x_x_xx_x touch = touches.FirstOrDefault();
+            ValuedPoint touch = touches.FirstOrDefault();
             if (touch == null)
             {
                 return;

@@ -118,7 +118,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
 			{
 				// Fading in is chosen when the shown image differs from the current one; a zero
 				// state starts the fade, otherwise it fades out.
-				if (image != null && ((__xxxxxxxxxxxx____x__x_)image).Id != ((__xxxxxxxxxxxx____x__x_)___xxx_xx_x_x_xxx_xxxxxx).Id)
+				if (image != null && ((EntityBase)image).Id != ((EntityBase)___xxx_xx_x_x_xxx_xxxxxx).Id)
 				{
 					_xxx_x__xxxx_x_x__x_____._x_xx___x__xxx_x___x____(4f);
 				}

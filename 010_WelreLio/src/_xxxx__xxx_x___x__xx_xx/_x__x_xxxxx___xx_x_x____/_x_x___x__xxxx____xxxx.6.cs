@@ -55,7 +55,7 @@ public partial class _x_x___x__xxxx____xxxx
 		bool previousHadText = false;
 		foreach (___xxxxx_x_xx___xx__xx_ item in _______x__x___x__xx__xx_)
 		{
-			bool isCurrent = ___x_xxxx_x__x___xx__x__._x___x_x__xxxx_xxxxx_xx._x____xxx_xxxx___x__xx_(((__xxxxxxxxxxxx____x__x_)___xxx_xx_x_x_xxx_xxxxxx).Id, ((__xxxxxxxxxxxx____x__x_)item).Id);
+			bool isCurrent = ___x_xxxx_x__x___xx__x__._x___x_x__xxxx_xxxxx_xx._x____xxx_xxxx___x__xx_(((EntityBase)___xxx_xx_x_x_xxx_xxxxxx).Id, ((EntityBase)item).Id);
 			int itemLayer = isCurrent ? layer + 1 : layer;
 			if (showIcons)
 			{
@@ -317,7 +317,7 @@ public partial class _x_x___x__xxxx____xxxx
 		{
 			shape._xx_x_____x_x_x__x_x__x(1, _xx__xxx__x___xx_xx___.__xxxxxx_x__x_x__xx__x_x, _xx__xxx__x___xx_xx___._x__xx_xxxxxxxx_____xx_);
 		}
-		else if (___x_xxxx_x__x___xx__x__._x___xx__x__x_x_xx_xx_.__xxx__xxx_x___xxxx_xx_(((__xxxxxxxxxxxx____x__x_)___xxx_xx_x_x_xxx_xxxxxx).Id))
+		else if (___x_xxxx_x__x___xx__x__._x___xx__x__x_x_xx_xx_.__xxx__xxx_x___xxxx_xx_(((EntityBase)___xxx_xx_x_x_xxx_xxxxxx).Id))
 		{
 			shape._xx_x_____x_x_x__x_x__x(1, _xx___x__x_x____xx_x_xxx.___x_xxx_x_xx_______x_, _xx___x__x_x____xx_x_xxx.__xx__xx___xx__xxx_xx_x_);
 		}

@@ -164,7 +164,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
 			bool isDimmed = __xxx_xxxxx__x_x_x_xx_._x___x_x__xxxx_xxxxx_xx.__x___xxxxx_xx__x_xxx__(this);
 			// The ownership mark applies only when the ids match and the view is neither of the
 			// two excluded view types.
-			bool isOwnedByUser = _x_xxx__x_x_x___x_x__x.____x_x_xx_xx_x == ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)___xxx_xx_x_x_xxx_xxxxxx).Id && !(_x_xxx__x_x_x___x_x__x is _____x__xx__x_xxxx_xxx__._x_xx_x_xxxx_xxxx______) && !(_x_xxx__x_x_x___x_x__x is _____x__xx__x_xxxx_xxx__.__xx_x_x_x_x_xxxx__x_xx_);
+			bool isOwnedByUser = _x_xxx__x_x_x___x_x__x.____x_x_xx_xx_x == ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)___xxx_xx_x_x_xxx_xxxxxx).Id && !(_x_xxx__x_x_x___x_x__x is _____x__xx__x_xxxx_xxx__._x_xx_x_xxxx_xxxx______) && !(_x_xxx__x_x_x___x_x__x is _____x__xx__x_xxxx_xxx__.__xx_x_x_x_x_xxxx__x_xx_);
 			if (isOwnedByUser)
 			{
 				___xx_xxxxx_xx_xx_xxx_(__x_x_x_x__x__x_xxx_x_, isDimmed, centerX, centerY, bounds, alphaFraction, ringColor, _xx_x___x_xxxxxx_xx__xx_, 4 + layerOffset);

@@ -91,7 +91,7 @@ public partial class _x_x___x__xxxx____xxxx
 	}
 	public void Update(_xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_ thought, __x__x_xxx__xx_xx_xxxxx ownerView, bool inView, float newScale = -1f)
 	{
-		if (((_xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)Thought).Id != ((_xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)thought).Id)
+		if (((_xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)Thought).Id != ((_xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)thought).Id)
 		{
 			SetThought(thought, ownerView);
 			DisplayName = null;
@@ -102,8 +102,8 @@ public partial class _x_x___x__xxxx____xxxx
 		}
 		if (ownerView != null)
 		{
-			DisplayName = ownerView._xxx___x__xx_xx_xxx_xxx_(((_xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)thought).Id) ?? Thought._xxx___x_x___x__x_xxxx_x;
-			LinkCount = ownerView._xx_xx_x_x_x__x__x_xx_x_(((_xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)Thought).Id);
+			DisplayName = ownerView._xxx___x__xx_xx_xxx_xxx_(((_xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)thought).Id) ?? Thought._xxx___x_x___x__x_xxxx_x;
+			LinkCount = ownerView._xx_xx_x_x_x__x__x_xx_x_(((_xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)Thought).Id);
 		}
 		IsInView = inView;
 		if (newScale > 0f)
@@ -214,7 +214,7 @@ public partial class _x_x___x__xxxx____xxxx
 	}
 	private bool IsSameThought(_xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_ other)
 	{
-		return (object)other != null && ((_xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)other).Id == ((_xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)Thought).Id;
+		return (object)other != null && ((_xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)other).Id == ((_xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)Thought).Id;
 	}
 	public void SetExpanded(bool expanded)
 	{

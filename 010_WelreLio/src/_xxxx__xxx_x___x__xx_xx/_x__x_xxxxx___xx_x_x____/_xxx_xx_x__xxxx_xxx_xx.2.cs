@@ -54,7 +54,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____ {
             get {
                 // With no current layout this returns Guid.Empty rather than throwing.
                 if (_x__x_xxx_xxx_xxx___x_x != null) {
-                    return ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)_x__x_xxx_xxx_xxx___x_x.___x_xx_xx_xx____xx__xx._x_x__x__xxxxx__xxxxxxxx).Id;
+                    return ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)_x__x_xxx_xxx_xxx___x_x.___x_xx_xx_xx____xx__xx._x_x__x__xxxxx__xxxxxxxx).Id;
                 }
                 return default(System.Guid);
             }
@@ -127,10 +127,10 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____ {
                 WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.__x_xx_xx____xx___x_x thought = null;
                 // Skips nodes that were excluded by id, and nodes whose ACType matches enum value
                 // 1 while the flag on the data source is set.
-                if (__xxx_x_x__xx__xx_xxx__x.Contains(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)node.___xxx_xx_x_x_xxx_xxxxxx).Id) || node.___xxx_xx_x_x_xxx_xxxxxx.ACType == WelreLio._x_x_xxx__xx__x_xxx_x___.__x____xx___xxxxx__x___x._xx__x_x__x_x_xxxx_xx__((System.Enum)(WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxxxxx__x____xx__xxx)1) && _xxx_xx__x__xx__xxxx_x_x.__x_xxxxxxxx_xx__xx___) {
+                if (__xxx_x_x__xx__xx_xxx__x.Contains(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)node.___xxx_xx_x_x_xxx_xxxxxx).Id) || node.___xxx_xx_x_x_xxx_xxxxxx.ACType == WelreLio._x_x_xxx__xx__x_xxx_x___.__x____xx___xxxxx__x___x._xx__x_x__x_x_xxxx_xx__((System.Enum)(WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxxxxx__x____xx__xxx)1) && _xxx_xx__x__xx__xxxx_x_x.__x_xxxxxxxx_xx__xx___) {
                     return;
                 }
-                WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxxxx_xxxxxxx_xx_xxx_ result = _xxx_xx__x__xx__xxxx_x_x._xxxx____x_xxxx__xxx___x(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)node.___xxx_xx_x_x_xxx_xxxxxx).Id);
+                WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxxxx_xxxxxxx_xx_xxx_ result = _xxx_xx__x__xx__xxxx_x_x._xxxx____x_xxxx__xxx___x(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)node.___xxx_xx_x_x_xxx_xxxxxx).Id);
                 // Only a successful lookup touches the node; on failure the node is left as it
                 // was.
                 if (((WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxxxx_xxxxxxx_xx_xxx_>)result).__xxx__xxx_xx_x___xx___()) {
@@ -335,7 +335,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____ {
         
         public void _xx___xx__xx____xx_____(WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_ thought) {
             _x_xxx__xxxxx__x__xx_xxx?._xx_x__x__xxxxxx___x_x(new System.Action(() => {
-                ___xxxxx_xx_xxxx_xxxxx__(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)thought).Id);
+                ___xxxxx_xx_xxxx_xxxxx__(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)thought).Id);
             }));
         }
     }

@@ -41,7 +41,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
 			}
 			bool focusChanged = false;
 			bool isNewActive = true;
-			if (__xxx_xxxxx_x_xxxx_xx__ == ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)view._x_x__x__xxxxx__xxxxxxxx).Id)
+			if (__xxx_xxxxx_x_xxxx_xx__ == ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)view._x_x__x__xxxxx__xxxxxxxx).Id)
 			{
 				isNewActive = false;
 			}
@@ -50,14 +50,14 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
 				this._x__xxxx__xx______xx____<WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____.__xx____x_xxx_x_xxxxxxxx._x__xx_xx_x__x_____xx>()._x_xxx_xxxxxx___xxx____x = 0;
 				focusChanged = true;
 			}
-			__xxx_xxxxx_x_xxxx_xx__ = ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)view._x_x__x__xxxxx__xxxxxxxx).Id;
+			__xxx_xxxxx_x_xxxx_xx__ = ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)view._x_x__x__xxxxx__xxxxxxxx).Id;
 			if ((object)_x___x___x_x_x_xxx_x____ != null)
 			{
-				if (((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)_x___x___x_x_x_xxx_x____).Id != _xx__x__x_x_xx__x_xxxx__)
+				if (((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)_x___x___x_x_x_xxx_x____).Id != _xx__x__x_x_xx__x_xxxx__)
 				{
 					focusChanged = true;
 				}
-				_xx__x__x_x_xx__x_xxxx__ = ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)_x___x___x_x_x_xxx_x____).Id;
+				_xx__x__x_x_xx__x_xxxx__ = ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)_x___x___x_x_x_xxx_x____).Id;
 			}
 			bool sameSize = false;
 			CoreFx.System.Drawing.PointF size = new CoreFx.System.Drawing.PointF(_xxx__xx_xxxx_xxxx__x__x._x___xxxxxx_xxx_xx__x_xx, _xxx__xx_xxxx_xxxx__x__x._xxxx_x__xx___x_x__x_xx_);
@@ -110,7 +110,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
 			bool sameLayoutType = requiredLayoutType == currentLayoutType;
 			____x___xx_xx___xxxx_xx_ = _xxx__xx_xxxx_xxxx__x__x._xxxxxxx_x__x__xx_xx_xx;
 			__x_x_xx_xxxx_____x_x_x = new System.Nullable<CoreFx.System.Drawing.PointF>(size);
-			int[] visibleIds = ___x_x__xxx_____x___x_((object)_x__x_xxx_xxx_xxx___x_x as WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__._x_xx___x_xxx_xx_xx_xx_, ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)view._x_x__x__xxxxx__xxxxxxxx).Id);
+			int[] visibleIds = ___x_x__xxx_____x___x_((object)_x__x_xxx_xxx_xxx___x_x as WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__._x_xx___x_xxx_xx_xx_xx_, ((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)view._x_x__x__xxxxx__xxxxxxxx).Id);
 			bool sameIds = false;
 			if (_x_x_xxxxx_x_xxxxxx__x_x != null)
 			{
@@ -150,7 +150,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
 					_xxx__xx_xxxx_xxxx__x__x.__x__xxxxxx_x_x_x_x___x_ = ___x____xxxx_x__x_xx_x.___xxx___x_x_xxx__xxx___;
 				}
 			}
-			_______x_x_x__x_xxx_(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)view._x_x__x__xxxxx__xxxxxxxx).Id);
+			_______x_x_x__x_xxx_(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)view._x_x__x__xxxxx__xxxxxxxx).Id);
 			___x___xxxx_x____xx = 0f;
 			___x_xxxx__xx__xxxxxx__x = view;
 			_x_x_xxxxx_x_xxxxxx__x_x = visibleIds;
@@ -248,7 +248,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
 					focusItem = __xxxxxx_x__xxxxx______x;
 					if ((object)layout is WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__.___x_x__x__x_______x__ && __x___xx__x___xxx__x_x__ != null)
 					{
-						_x_x___x__xxxx____xxxx activeItem = layout.___xxxx__x______x___xxx_(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxxxxxxxxxxx____x__x_)__x___xx__x___xxx__x_x__.___xxx_xx_x_x_xxx_xxxxxx).Id);
+						_x_x___x__xxxx____xxxx activeItem = layout.___xxxx__x______x___xxx_(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)__x___xx__x___xxx__x_x__.___xxx_xx_x_x_xxx_xxxxxx).Id);
 						if (activeItem != null)
 						{
 							focusItem = activeItem;

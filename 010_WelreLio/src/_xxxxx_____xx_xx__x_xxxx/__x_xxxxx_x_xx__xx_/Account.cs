@@ -17,7 +17,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
     /// DO NOT USE CLIENT NETWORK OPERATIONS IN THIS OBJECT!
     /// </summary>
     [Table("Accounts")]
-    public class Account : ___x___x_____xxx_x_xx_, IComparable
+    public class Account : EntityBase, IComparable
     {
         public const int DefaultAccountKey = 0;
         [_x_x___xx__x_xx_xx_x___(IsUnique = true)]
@@ -94,7 +94,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
         public static void ConfigureModel(bool useValueConversions,ModelBuilder modelBuilder)
         {
             var OurModelBuilder = modelBuilder.Entity<Account>();
-            ___x___x_____xxx_x_xx_._xxx_xx______xxxxxxx_x_<Account>(useValueConversions, OurModelBuilder);
+            EntityBase._xxx_xx______xxxxxxx_x_<Account>(useValueConversions, OurModelBuilder);
             if (useValueConversions)
             {
                 OurModelBuilder.Property(entity 

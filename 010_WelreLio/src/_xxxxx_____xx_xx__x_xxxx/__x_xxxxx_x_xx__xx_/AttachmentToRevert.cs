@@ -12,7 +12,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
     /// DO NOT USE CLIENT NETWORK OPERATIONS IN THIS OBJECT!
     /// </summary>
     [Table("AttachmentsToRevert")]
-    public sealed class AttachmentToRevert : ___x___x_____xxx_x_xx_
+    public sealed class AttachmentToRevert : EntityBase
     {
         [Column("BrainId")]
         public Guid BrainId { get; set; }
@@ -23,7 +23,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
         public static void ConfigureModel(bool useValueConversions,ModelBuilder modelBuilder)
         {
             var OurModelBuilder = modelBuilder.Entity<AttachmentToRevert>();
-            ___x___x_____xxx_x_xx_._xxx_xx______xxxxxxx_x_<AttachmentToRevert>(useValueConversions, OurModelBuilder);
+            EntityBase._xxx_xx______xxxxxxx_x_<AttachmentToRevert>(useValueConversions, OurModelBuilder);
             if (useValueConversions)
             {
                 OurModelBuilder.Property(entity

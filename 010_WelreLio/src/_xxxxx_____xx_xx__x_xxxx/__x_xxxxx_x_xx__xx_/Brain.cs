@@ -11,7 +11,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
     /// DO NOT USE CLIENT NETWORK OPERATIONS IN THIS OBJECT!
     /// </summary>
     [Table("Brains")]
-    internal sealed class Brain : ___x___x_____xxx_x_xx_
+    internal sealed class Brain : EntityBase
     {
         [Column("BrainState")]
         public WelreLio.Core.Enums.BrainState BrainState { get; set; }
@@ -20,7 +20,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
         public static void ConfigureModel(bool useValueConversions,ModelBuilder modelBuilder)
         {
             var OurModelBuilder = modelBuilder.Entity<Brain>();
-            ___x___x_____xxx_x_xx_._xxx_xx______xxxxxxx_x_<Brain>(useValueConversions, OurModelBuilder);
+            EntityBase._xxx_xx______xxxxxxx_x_<Brain>(useValueConversions, OurModelBuilder);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
     /// DO NOT USE CLIENT NETWORK OPERATIONS IN THIS OBJECT!
     /// </summary>
     [Table("BrainActivations")]
-    public sealed class BrainActivation : ___x___x_____xxx_x_xx_
+    public sealed class BrainActivation : EntityBase
     {
         [Column("BrainId")]
         public Guid BrainId { get; set; }
@@ -27,7 +27,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
         public static void ConfigureModel(bool useValueConversions, ModelBuilder modelBuilder)
         {
             var OurModelBuilder = modelBuilder.Entity<BrainActivation>();
-            ___x___x_____xxx_x_xx_._xxx_xx______xxxxxxx_x_<BrainActivation>(useValueConversions, OurModelBuilder);
+            EntityBase._xxx_xx______xxxxxxx_x_<BrainActivation>(useValueConversions, OurModelBuilder);
             if (useValueConversions)
             {
                 OurModelBuilder.Property(entity

@@ -13,7 +13,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
     /// DO NOT USE CLIENT NETWORK OPERATIONS IN THIS OBJECT!
     /// </summary>
     [Table("BrainAutoSync")]
-    public sealed class BrainAutoSync : ___x___x_____xxx_x_xx_
+    public sealed class BrainAutoSync : EntityBase
     {
         [Column("BrainId")]
         public Guid BrainId { get; set; }
@@ -24,7 +24,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
         public static void ConfigureModel(bool useValueConversions,ModelBuilder modelBuilder)
         {
             var OurModelBuilder = modelBuilder.Entity<BrainAutoSync>();
-            ___x___x_____xxx_x_xx_._xxx_xx______xxxxxxx_x_<BrainAutoSync>(useValueConversions, OurModelBuilder);
+            EntityBase._xxx_xx______xxxxxxx_x_<BrainAutoSync>(useValueConversions, OurModelBuilder);
             if (useValueConversions)
             {
                 OurModelBuilder.Property(entity

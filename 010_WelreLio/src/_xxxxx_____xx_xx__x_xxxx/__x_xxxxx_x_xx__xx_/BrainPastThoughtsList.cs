@@ -13,7 +13,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
     /// DO NOT USE CLIENT NETWORK OPERATIONS IN THIS OBJECT!
     /// </summary>
     [Table("BrainPastThoughtsLists")]
-    public class BrainPastThoughtsList : ___x___x_____xxx_x_xx_
+    public class BrainPastThoughtsList : EntityBase
     {
         [Column("BrainId")]
         public Guid BrainId { get; set; }
@@ -48,7 +48,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
         public static void ConfigureModel(bool useValueConversions,ModelBuilder modelBuilder)
         {
             var OurModelBuilder = modelBuilder.Entity<BrainPastThoughtsList>();
-            ___x___x_____xxx_x_xx_._xxx_xx______xxxxxxx_x_<BrainPastThoughtsList>(useValueConversions, OurModelBuilder);
+            EntityBase._xxx_xx______xxxxxxx_x_<BrainPastThoughtsList>(useValueConversions, OurModelBuilder);
             if (useValueConversions)
             {
                 OurModelBuilder.Property(entity

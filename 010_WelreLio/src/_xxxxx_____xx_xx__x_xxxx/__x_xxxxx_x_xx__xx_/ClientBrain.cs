@@ -16,7 +16,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
     /// DO NOT USE CLIENT NETWORK OPERATIONS IN THIS OBJECT!
     /// </summary>
     [Table("ClientBrains")]
-    public class ClientBrain : ___x___x_____xxx_x_xx_
+    public class ClientBrain : EntityBase
     {
         /// <summary>
         /// A week
@@ -60,7 +60,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
         public static void ConfigureModel(bool useValueConversions,ModelBuilder modelBuilder)
         {
             var OurModelBuilder = modelBuilder.Entity<ClientBrain>();
-            ___x___x_____xxx_x_xx_._xxx_xx______xxxxxxx_x_<ClientBrain>(useValueConversions, OurModelBuilder);
+            EntityBase._xxx_xx______xxxxxxx_x_<ClientBrain>(useValueConversions, OurModelBuilder);
             if (useValueConversions)
             {
                 OurModelBuilder.Property(entity

@@ -66,8 +66,8 @@ namespace WelreLio._____x__x__x__xxx_______.__x_x__x_xxx___xx___x_
 
 			_xxx_xx_xxx_xxx__x__xx__ stage =
 				_graphicsManager._x_xx_xxxxx___xxx_x_x();
-			__xxxxx__xxxx_x_xx__xxx controller =
-				new __xxxxx__xxxx_x_xx__xxx(settings, hasImage, imagePath, stage);
+			BrainPreviewStage controller =
+				new BrainPreviewStage(settings, hasImage, imagePath, stage);
 			IOffscreenStageRenderer renderer =
 				_graphicsManager.__xx_x__xx_xxx___xx_(controller, _x__xxxx__xxxxx_x__xx___,
 					_x__xxxx__xxxxx_x__xx___);

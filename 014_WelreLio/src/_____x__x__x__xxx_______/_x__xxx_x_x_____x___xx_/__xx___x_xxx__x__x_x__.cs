@@ -217,7 +217,7 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_
                 .Sum(attachment => attachment.DataLength);
         }
 
-        public List<Guid> _xxxxx__xxxxx___x__xxxx<T>(_x_xx__x_x_x_xx_______x_.__xxxx_xx__xx___x_xx_xxx syncWindow) where T : ___x__x_x_xxx___xx___x_x, new()
+        public List<Guid> _xxxxx__xxxxx___x__xxxx<T>(_x_xx__x_x_x_xx_______x_.SyncWindow syncWindow) where T : ___x__x_x_xxx___xx___x_x, new()
         {
             var syncIds = syncWindow.__x__xxxxx___x__x__x_x__.Select(id => (Guid?)id).ToArray();
             return __x____x__xxxxxxx_xxx_x<T>()

@@ -43,7 +43,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
           return new string(chars);
         }
 
-        public bool HasChangesSince(__x___x_x__x_x_xx_x_x_ brainInfo, __xxxx_xx__xx___x_xx_xxx since) {
+        public bool HasChangesSince(__x___x_x__x_x_xx_x_x_ brainInfo, SyncWindow since) {
           using (__xx___x_xxx__x__x_x__ context = connectionManager._xxxxxx____xxx__x_xx_xxx(brainInfo)) {
             if (context._x___xx__x__________xxxx<_xx_xxxx_x___x__x_x_xx__>(since)) return true;
             if (context._x___xx__x__________xxxx<ThoughtLink>(since)) return true;
@@ -58,7 +58,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
             return false;
           }
         }
-        public async Task<bool> HasChangesSinceAsync(__x___x_x__x_x_xx_x_x_ brainInfo, __xxxx_xx__xx___x_xx_xxx since) {
+        public async Task<bool> HasChangesSinceAsync(__x___x_x__x_x_xx_x_x_ brainInfo, SyncWindow since) {
 
           using (__xx___x_xxx__x__x_x__ context = connectionManager._xxxxxx____xxx__x_xx_xxx(brainInfo)) {
             if (await context._x___xx____xxx_x_xx_xx<_xx_xxxx_x___x__x_x_xx__>(since)) return true;
@@ -93,7 +93,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
             logger._x____xx_xxx__x_x__x_x_(_xx__xxxx_x__xx___x_xxx_.Warn, job, Decode("óË£¯§£¹Ã\u008C\u0098\u0094e'~thK\nXK\u001F2\";{\u000E\u0006\u001E\u0010^ñã³ÿÙÜÝ×Þ°ñò", "\u0015²9±þ\u001Cë") + difference, 168);
           }
           CopyFolder(job, incomingFolder, stagingFolder);
-          _x_x__xx_xx_xxxxxxx_x_xx.__xx____xx_x_x___x_xx_x<_x__xxxx__x__xx_xx_xx_x>(Path.Combine(stagingFolder, ____xx_xxx____x__xxxxx__.__xx__xxx_x_xxx__x_x___x)).Single().__xxxxx__xx_____xx_x____(stagingFolder);
+          _x_x__xx_xx_xxxxxxx_x_xx.__xx____xx_x_x___x_xx_x<BrainExchangeInfo>(Path.Combine(stagingFolder, ____xx_xxx____x__xxxxx__.__xx__xxx_x_xxx__x_x___x)).Single().__xxxxx__xx_____xx_x____(stagingFolder);
           string brainFolder = pathProvider.___xxxxxx_x_x___x_xxxxx(job._xx_xx___xx___x___x_____);
           if (!deferApply) {
             if (Directory.Exists(brainFolder)) Directory.Delete(brainFolder, true);
@@ -119,7 +119,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
               string additionalTarget = pathProvider._x_xxxx____x____x__xx_xx(job._xx_xx___xx___x___x_____);
               CopyFolder(job, b, additionalTarget);
             }
-            messenger.__xx___xx_xx_x_xx___xxx(new _xx_xxx_x___x__xxxxxxxxx(job, deferApply));
+            messenger.__xx___xx_xx_x_xx___xxx(new SyncContext(job, deferApply));
           }
           string tempFolder = pathProvider._xx__x_xxxx_xx___x_xx_x_(job._xx_xx___xx___x___x_____);
           if (Directory.Exists(tempFolder)) Directory.Delete(tempFolder, true);

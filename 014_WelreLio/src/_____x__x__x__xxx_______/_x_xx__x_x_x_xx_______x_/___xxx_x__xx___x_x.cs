@@ -27,7 +27,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
         /// </summary>
         /// <param name="syncJob">The synchronization job.</param>
         /// <returns>The sink thoughts.</returns>
-        public HashSet<Guid> _xxx_xxxxxx_xxx__xx____(_xx_xxx_x___x__xxxxxxxxx syncJob)
+        public HashSet<Guid> _xxx_xxxxxx_xxx__xx____(SyncContext syncJob)
         {
             var thoughtPath = brainPathProvider.__xx____xxxxxxxx__xx__xx(syncJob._xx_xx___xx___x___x_____);
             var rootThoughtToVisitIds = new List<Guid>();
@@ -59,14 +59,14 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
         /// </summary>
         private sealed class SyncWork
         {
-            private readonly _xx_xxx_x___x__xxxxxxxxx syncJob;
+            private readonly SyncContext syncJob;
             private readonly _x__xxx_x_x_____x___xx_.__xx___x_xxx__x__x_x__ connection;
             private readonly System.Collections.Generic.IReadOnlyList<Guid> idsToVisit;
             private readonly IDataExchangeLogger logger;
             private readonly System.Collections.Generic.HashSet<Guid> visitedIds = new System.Collections.Generic.HashSet<Guid>();
             private readonly System.DateTime syncDateTime = System.DateTime.UtcNow;
 
-            public SyncWork(_xx_xxx_x___x__xxxxxxxxx syncJob, System.Collections.Generic.IReadOnlyList<Guid> idsToVisit,
+            public SyncWork(SyncContext syncJob, System.Collections.Generic.IReadOnlyList<Guid> idsToVisit,
                 _x__xxx_x_x_____x___xx_.__xx___x_xxx__x__x_x__ connection, IDataExchangeLoggerProvider loggerProvider)
             {
                 this.syncJob = syncJob;

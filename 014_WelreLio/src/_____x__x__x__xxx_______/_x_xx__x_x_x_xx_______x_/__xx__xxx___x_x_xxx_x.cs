@@ -27,14 +27,14 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
         /// <summary>
         /// Sync Options.
         /// </summary>
-        public __xxxx_xx__xx___x_xx_xxx _xx___xxxx__x_xxx_x_ { get; }
+        public SyncWindow _xx___xxxx__x_xxx_x_ { get; }
 
         public List<Guid> _x_____xx______x_xx_xxxx { get; }
 
         /// <summary>
         /// Private constructor to force use of Factory methods.
         /// </summary>
-        private __xx__xxx___x_x_xxx_x(Guid brainId, __x___x_x__x_x_xx_x_x_ destinationBrain, __xxxx_xx__xx___x_xx_xxx options, List<Guid> idList)
+        private __xx__xxx___x_x_xxx_x(Guid brainId, __x___x_x__x_x_xx_x_x_ destinationBrain, SyncWindow options, List<Guid> idList)
         {
             _xx_xx___xx___x___x_____ = brainId;
             ____x______xxxxx______x = destinationBrain;
@@ -48,7 +48,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
         /// <param name="destinationBrain">Destination brain config.</param>
         public static __xx__xxx___x_x_xxx_x __x_x___x__x___x__xxxx_(__x___x_x__x_x_xx_x_x_ destinationBrain)
         {
-            __xxxx_xx__xx___x_xx_xxx options = new __xxxx_xx__xx___x_xx_xxx
+            SyncWindow options = new SyncWindow
             {
                 BrainId = destinationBrain.__xx_xxx__xx_xxx__xxx_,
                 WindowOpenDateTime = DateTime.MinValue,

@@ -29,7 +29,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_ {
       logger = loggerProvider._xx___xxxxxxxxx_xx_xx___x(Unscramble("ÀóÇëÂÖ×«â\u0090µ\u0093\u008DÁ²\u009CqmVbB@NXZ!e\u0001 \u000E\u0004#\u0010\u000Eäïã", "¼\u0087Yö£ \u0085ð"));
     }
 
-    public void __xx___xx_xx_x_xx___xxx(_xx_xxx_x___x__xxxxxxxxx context) {
+    public void __xx___xx_xx_x_xx___xxx(SyncContext context) {
       logger._x____xx_xxx__x_x__x_x_(_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx__xxxx_x__xx___x_xxx_.Info, context, Unscramble("\u00133/'(\n\u0004\u0016X2ãÿóþ", "å&Äo\u00871ÎE-<Î"), 33);
       string locLocalPath = pathProvider._x_xxxx____x____x__xx_xx(context._xx_xx___xx___x___x_____);
       string locRemotePath = pathProvider.__xx____xxxxxxxx__xx__xx(context._xx_xx___xx___x___x_____);
@@ -116,23 +116,23 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_ {
       }
     }
 
-    private void MergeFile<T>(_xx_xxx_x___x__xxxxxxxxx context, string fileName)
+    private void MergeFile<T>(SyncContext context, string fileName)
       where T : ___x__x_x_xxx___xx___x_x, new() {
       MergeFile<T>(context, fileName, new HashSet<Guid>(), (_) => { });
     }
 
-    private void MergeFile<T>(_xx_xxx_x___x__xxxxxxxxx context,
+    private void MergeFile<T>(SyncContext context,
       string fileName, HashSet<Guid> excludedIds) where T : ___x__x_x_xxx___xx___x_x, new() {
       MergeFile<T>(context, fileName, excludedIds, (_) => { });
     }
 
-    private void MergeFile<T>(_xx_xxx_x___x__xxxxxxxxx context,
+    private void MergeFile<T>(SyncContext context,
       string fileName, Action<T> onWritten) where T : ___x__x_x_xxx___xx___x_x, new() {
       MergeFile<T>(context, fileName, new HashSet<Guid>(),
         onWritten);
     }
 
-    private void MergeFile<T>(_xx_xxx_x___x__xxxxxxxxx context, string fileName,
+    private void MergeFile<T>(SyncContext context, string fileName,
       HashSet<Guid> excludedIds, Action<T> onWritten) where T : ___x__x_x_xxx___xx___x_x, new() {
       HashSet<Guid> locSyncPoint;
       using (var repository =
@@ -174,7 +174,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_ {
       }
     }
 
-    private bool ShouldWrite<T>(_xx_xxx_x___x__xxxxxxxxx context, T firstItem,
+    private bool ShouldWrite<T>(SyncContext context, T firstItem,
       T secondItem, HashSet<Guid> syncPointIds, HashSet<Guid> excludedIds)
       where T : ___x__x_x_xxx___xx___x_x {
       if (firstItem != null && secondItem != null)

@@ -26,7 +26,7 @@ public sealed partial class ___x___xxxxxxxxx_x__x__x : IDisposable
     public string __x__xx___x__xx____xx { get; private set; } = null!;
     public Guid __xxx_xx____xx__x_xx__x { get; set; } = default!;
 
-    private readonly __xxxxxx_x_x_x_x__xx_x__ _xx__x_____x_x_xx_x_x_;
+    private readonly ClientInfo _xx__x_____x_x_xx_x_x_;
 
     private readonly bool _xx_____x_x__xxx_xx__x__;
 
@@ -57,7 +57,7 @@ public sealed partial class ___x___xxxxxxxxx_x__x__x : IDisposable
         _x_x___xx_xx_x_x_x_x____ = reader.ReadToEnd();
     }
 
-    public ___x___xxxxxxxxx_x__x__x(Guid brainId, __xxxxxx_x_x_x_x__xx_x__ databaseType, bool useStringIds, Action<DbContextOptionsBuilder> configureOptions)
+    public ___x___xxxxxxxxx_x__x__x(Guid brainId, ClientInfo databaseType, bool useStringIds, Action<DbContextOptionsBuilder> configureOptions)
     {
         __x____xx_xx_xx_x___xxxx = brainId;
 

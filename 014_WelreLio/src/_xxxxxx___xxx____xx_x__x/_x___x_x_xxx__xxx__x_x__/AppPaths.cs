@@ -9,11 +9,11 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x._x___x_x_xxx__xxx__x_x__;
 
 public class AppPaths
 {
-    private readonly __xxxxxx_x_x_x_x__xx_x__ _platform;
+    private readonly ClientInfo _platform;
 
     private readonly _xx_xx__xx__x___x_x___xx _settings;
 
-    public AppPaths(__xxxxxx_x_x_x_x__xx_x__ platform, _xx_xx__xx__x___x_x___xx settings)
+    public AppPaths(ClientInfo platform, _xx_xx__xx__x___x_x___xx settings)
     {
         _platform = platform;
         _settings = settings;

@@ -94,7 +94,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
             HashSet<Guid> attachmentFolderIds = new HashSet<Guid>();
             Dictionary<Guid, Guid> typeIdsByThought = new Dictionary<Guid, Guid>();
             int attachmentCount = 0; int attachmentTotal = _syncDataStore._x__xxx_x___xxxx__x____(job._x____x_xx__xxxx___x___, _x____x___x__x__xx_xx__.___x_xxx_x___x__x_xxxx_._x_xxxxxxxxx__x_xxx__xx_,
-            __xxxxxx__x_x___xx__x_xx._x___x_x_____x______x__); using (__xx__xx__x_xx_xxxxx_xxx attachmentConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+            __xxxxxx__x_x___xx__x_xx._x___x_x_____x______x__); using (BrainDatabaseContext attachmentConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
             {
                 this.ImportEntities<_x____x___x__x__xx_xx__.____x_______xxx_x_x__xxx>(job, __xxxxxx__x_x___xx__x_xx._x___x_x_____x______x__,
                 importedIds, attachmentConnection, cancellationToken, onEntityFailed, (_x____x___x__x__xx_xx__.____x_______xxx_x_x__xxx attachment) =>
@@ -165,7 +165,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
             }
 
             int linkCount = 0; int linkTotal = _syncDataStore._x__xxx_x___xxxx__x____(job._x____x_xx__xxxx___x___, _x____x___x__x__xx_xx__.___x_xxx_x___x__x_xxxx_._x_xxxxxxxxx__x_xxx__xx_,
-            __xxxxxx__x_x___xx__x_xx.__x_xx_x_xxxx__xxxx__x_); using (__xx__xx__x_xx_xxxxx_xxx linkConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+            __xxxxxx__x_x___xx__x_xx.__x_xx_x_xxxx__xxxx__x_); using (BrainDatabaseContext linkConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
             {
                 this.ImportEntities<_x____x___x__x__xx_xx__.___xx_____x_xxxx__xxxx__>(job, __xxxxxx__x_x___xx__x_xx.__x_xx_x_xxxx__xxxx__x_, importedIds, linkConnection, cancellationToken, onEntityFailed, (_x____x___x__x__xx_xx__.___xx_____x_xxxx__xxxx__ link) =>
                 {
@@ -192,7 +192,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
             }
 
             int thoughtCount = 0; int thoughtTotal = _syncDataStore._x__xxx_x___xxxx__x____(job._x____x_xx__xxxx___x___, _x____x___x__x__xx_xx__.___x_xxx_x___x__x_xxxx_._x_xxxxxxxxx__x_xxx__xx_,
-            __xxxxxx__x_x___xx__x_xx._____x_x_xx__x_xxxx_xx_x); using (__xx__xx__x_xx_xxxxx_xxx thoughtConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+            __xxxxxx__x_x___xx__x_xx._____x_x_xx__x_xxxx_xx_x); using (BrainDatabaseContext thoughtConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
             {
                 this.ImportEntities<_x____x___x__x__xx_xx__._xxxx__xxx__xxxxxxx_x>(job, __xxxxxx__x_x___xx__x_xx._____x_x_xx__x_xxxx_xx_x, importedIds, thoughtConnection, cancellationToken, onEntityFailed, (_x____x___x__x__xx_xx__._xxxx__xxx__xxxxxxx_x thought) =>
                 {
@@ -219,7 +219,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
             }
 
             int eventCount = 0; int eventTotal = _syncDataStore._x__xxx_x___xxxx__x____(job._x____x_xx__xxxx___x___, _x____x___x__x__xx_xx__.___x_xxx_x___x__x_xxxx_._x_xxxxxxxxx__x_xxx__xx_,
-            __xxxxxx__x_x___xx__x_xx._x_____xx__xx____x__xx__); using (__xx__xx__x_xx_xxxxx_xxx eventConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+            __xxxxxx__x_x___xx__x_xx._x_____xx__xx____x__xx__); using (BrainDatabaseContext eventConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
             {
                 this.ImportEntities<_x____x___x__x__xx_xx__._x_x_x_x___x_x_x__xxx_xx>(job, __xxxxxx__x_x___xx__x_xx._x_____xx__xx____x__xx__,
                 importedIds, eventConnection, cancellationToken, onEntityFailed, (_x____x___x__x__xx_xx__._x_x_x_x___x_x_x__xxx_xx calendarEvent) =>
@@ -242,7 +242,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
             __xxxxxx__x_x___xx__x_xx._xx__x_xxxxx___x______x_); internalTotal += _syncDataStore._x__xxx_x___xxxx__x____(job._x____x_xx__xxxx___x___, _x____x___x__x__xx_xx__.___x_xxx_x___x__x_xxxx_._x_xxxxxxxxx__x_xxx__xx_,
             __xxxxxx__x_x___xx__x_xx._xx__xxxxx_xx_xx_x_xxx_x); internalTotal += _syncDataStore._x__xxx_x___xxxx__x____(job._x____x_xx__xxxx___x___, _x____x___x__x__xx_xx__.___x_xxx_x___x__x_xxxx_._x_xxxxxxxxx__x_xxx__xx_,
             __xxxxxx__x_x___xx__x_xx._xxxxxx_xxx_x____x__xx); internalTotal += _syncDataStore._x__xxx_x___xxxx__x____(job._x____x_xx__xxxx___x___, _x____x___x__x__xx_xx__.___x_xxx_x___x__x_xxxx_._x_xxxxxxxxx__x_xxx__xx_,
-            __xxxxxx__x_x___xx__x_xx._xx_x___x__xx_xxx___x_x_); using (__xx__xx__x_xx_xxxxx_xxx settingConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+            __xxxxxx__x_x___xx__x_xx._xx_x___x__xx_xxx___x_x_); using (BrainDatabaseContext settingConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
             {
                 this.ImportEntities<_x____x___x__x__xx_xx__.__xxx__x_x_xx___x__x_>(job, __xxxxxx__x_x___xx__x_xx._xxxx___xxxxxx_x_x___, importedIds, settingConnection, cancellationToken, onEntityFailed, (_x____x___x__x__xx_xx__.__xxx__x_x_xx___x__x_ setting) =>
                 {
@@ -257,7 +257,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
                     __xx_x_xx_xx__x_x_xxx_xx(job, DecodeString("û×´¢¼»½\u008F£\u0085\u009Dmt.i<aXPQQ\u0015( /\u000B\u0007\u0017", "¾PbAU¥0"), internalTotal, internalCount);
                 });
             }
-            using (__xx__xx__x_xx_xxxxx_xxx modificationConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+            using (BrainDatabaseContext modificationConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
             {
                 this.ImportEntities<_x____x___x__x__xx_xx__._x_x_x_x_x__x___x_xxx__x>(job, __xxxxxx__x_x___xx__x_xx._xxx_xx_x_x___xx_xx, importedIds, modificationConnection, cancellationToken, onEntityFailed, (_x____x___x__x__xx_xx__._x_x_x_x_x__x___x_xxx__x modification) =>
                 {
@@ -265,7 +265,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
                     __xx_x_xx_xx__x_x_xxx_xx(job, DecodeString("Àþãû×ÂÒÖ\u0088¼ª»®Ä\u0097Ò´nlfptG", "JFP/)\u0002:;"), internalTotal, internalCount);
                 });
             }
-            using (__xx__xx__x_xx_xxxxx_xxx entryConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+            using (BrainDatabaseContext entryConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
             {
                 this.ImportEntities<_x____x___x__x__xx_xx__.___xx___xx_x_xxxx__x_x_>(job, __xxxxxx__x_x___xx__x_xx._xx__x_xxxxx___x______x_, importedIds, entryConnection, cancellationToken, onEntityFailed, (_x____x___x__x__xx_xx__.___xx___xx_x_xxxx__x_x_ item) =>
                 {
@@ -273,7 +273,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
                     __xx_x_xx_xx__x_x_xxx_xx(job, DecodeString("", "¸\u00815P"), internalTotal, internalCount);
                 });
             } List<_x____x___x__x__xx_xx__._x_____x__x_x______xxxxx> deletions = new List<_x____x___x__x__xx_xx__._x_____x__x_x______xxxxx>();
-            using (__xx__xx__x_xx_xxxxx_xxx deletionConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+            using (BrainDatabaseContext deletionConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
             {
                 this.ImportEntities<_x____x___x__x__xx_xx__._x_____x__x_x______xxxxx>(job, __xxxxxx__x_x___xx__x_xx._xx__xxxxx_xx_xx_x_xxx_x,
                 null, deletionConnection, cancellationToken, onEntityFailed, (_x____x___x__x__xx_xx__._x_____x__x_x______xxxxx deletion) =>
@@ -282,14 +282,14 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
                     progress(job._x____x_xx__xxxx___x___, _x____x___x__x__xx_xx__._xxxx__x_xxxxxx_xxx__x__.InsertingInternalItems, internalTotal, ++internalCount);
                     __xx_x_xx_xx__x_x_xxx_xx(job, DecodeString("µj\u007FwkNFB|H&'\"x#F9\u001B\u0016àúäøðÀ", "\u0005Ý3æî3\u008CO!"), internalTotal, internalCount);
                 });
-            } using (__xx__xx__x_xx_xxxxx_xxx recordConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+            } using (BrainDatabaseContext recordConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
             {
                 this.ImportEntities<_x____x___x__x__xx_xx__.___x__x__xxxx_xxx___x_x_>(job, __xxxxxx__x_x___xx__x_xx._xxxxxx_xxx_x____x__xx, importedIds, recordConnection, cancellationToken, onEntityFailed, (_x____x___x__x__xx_xx__.___x__x__xxxx_xxx___x_x_ item) =>
                 {
                     progress(job._x____x_xx__xxxx___x___, _x____x___x__x__xx_xx__._xxxx__x_xxxxxx_xxx__x__.InsertingInternalItems, internalTotal, ++internalCount);
                     __xx_x_xx_xx__x_x_xxx_xx(job, DecodeString(":\u0014õíýøüÈâÆÜ\u00AD´î©ü¥\u0083\u0094\u0094dCksuMCEQP(", "ï8}ÍDr.¿"), internalTotal, internalCount);
                 });
-            } using (__xx__xx__x_xx_xxxxx_xxx noteConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+            } using (BrainDatabaseContext noteConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
             {
                 this.ImportEntities<_x____x___x__x__xx_xx__._xxxxxxx____xx__x_xxxxx_>(job, __xxxxxx__x_x___xx__x_xx._xx_x___x__xx_xxx___x_x_,
                 importedIds, noteConnection, cancellationToken, onEntityFailed, (_x____x___x__x__xx_xx__._xxxxxxx____xx__x_xxxxx_ item) =>
@@ -307,7 +307,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
 
             if (removeMissing)
             {
-                using (__xx__xx__x_xx_xxxxx_xxx cleanupConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+                using (BrainDatabaseContext cleanupConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
                 {
                     HashSet<Guid> staleIds = new HashSet<Guid>(cleanupConnection._x__x_xx_x_x____x_x_x__x<_x____x___x__x__xx_xx__._x_____x__x_x______xxxxx>(importedIds));
 
@@ -324,7 +324,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
                 _x____x___x__x__xx_xx__._x_____x__x_x______xxxxx._xxxxx_xx_xx__xxxxx___xx.__x_______x_xx__x_xxxx__).Select(deletion => deletion.Id); var deletedLinkIds = deletions.Where(deletion => deletion.Type ==
                 _x____x___x__x__xx_xx__._x_____x__x_x______xxxxx._xxxxx_xx_xx__xxxxx___xx._xx_x__x____x_xxxx___).Select(deletion => deletion.Id); var deletedAttachmentIds = deletions.Where(deletion => deletion.Type ==
                 _x____x___x__x__xx_xx__._x_____x__x_x______xxxxx._xxxxx_xx_xx__xxxxx___xx.__x__xxxx___xx_xxx_x_x_x).Select(deletion => deletion.Id); var deletedNoteIds = deletions.Where(deletion => deletion.Type ==
-                _x____x___x__x__xx_xx__._x_____x__x_x______xxxxx._xxxxx_xx_xx__xxxxx___xx._xx_x_xxx_x_xxx_xxx__x_x).Select(deletion => deletion.Id); List<_x____x___x__x__xx_xx__.____x_______xxx_x_x__xxx> deletedAttachments; using (__xx__xx__x_xx_xxxxx_xxx deleteConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+                _x____x___x__x__xx_xx__._x_____x__x_x______xxxxx._xxxxx_xx_xx__xxxxx___xx._xx_x_xxx_x_xxx_xxx__x_x).Select(deletion => deletion.Id); List<_x____x___x__x__xx_xx__.____x_______xxx_x_x__xxx> deletedAttachments; using (BrainDatabaseContext deleteConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
                 {
                     deletedAttachments = deleteConnection._xx___xxx_xx__xx__xxxxx_<_x____x___x__x__xx_xx__.____x_______xxx_x_x__xxx>(new HashSet<Guid>(deletedAttachmentIds)); deleteConnection._xx_xxx_xx__xxx___x____<_x____x___x__x__xx_xx__._xxxx__xxx__xxxxxxx_x>(deletedThoughtIds); deleteConnection._xx_xxx_xx__xxx___x____<_x____x___x__x__xx_xx__.___xx_____x_xxxx__xxxx__>(deletedLinkIds); deleteConnection._xx_xxx_xx__xxx___x____<_x____x___x__x__xx_xx__.____x_______xxx_x_x__xxx>(deletedAttachmentIds); deleteConnection._xx_xxx_xx__xxx___x____<_x____x___x__x__xx_xx__._xxxxxxx____xx__x_xxxxx_>(deletedNoteIds); deleteConnection.___x___xx______x__x____x();
                 }
@@ -342,7 +342,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
                 }
 
                 _blobStore._x__xx____xx_xx_x_x_xxxx(job.__xx______xxxx_x_____x_x, new HashSet<_x____x___x__x__xx_xx__.____x_______xxx_x_x__xxx>(deletedAttachments));
-            } using (__xx__xx__x_xx_xxxxx_xxx fileConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+            } using (BrainDatabaseContext fileConnection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
             {
                 int updatedCount = 0; int processedCount = 0; HashSet<string> seenPaths = new HashSet<string>();
 
@@ -437,7 +437,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
         {
             // Insert sync points received from the other end.
             int syncPointTotal;
-            int syncPointCount = 0; using (__xx__xx__x_xx_xxxxx_xxx connection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+            int syncPointCount = 0; using (BrainDatabaseContext connection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
             {
                 if (_syncDataStore.__xx__x__xxx_xx________(job._x____x_xx__xxxx___x___,
                 _x____x___x__x__xx_xx__.___x_xxx_x___x__x_xxxx_._x_xxxxxxxxx__x_xxx__xx_, __xxxxxx__x_x___xx__x_xx.__x_xx_xx__xx____xxxxx_) == false)
@@ -474,7 +474,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
         }
 
         private void ImportEntities<T>(IDataExchangeJob job, string fileName,
-        HashSet<Guid> importedIds, __xx__xx__x_xx_xxxxx_xxx connection, CancellationToken? cancellationToken,
+        HashSet<Guid> importedIds, BrainDatabaseContext connection, CancellationToken? cancellationToken,
         Action<T> onEntityFailed, Action<T> onEntity) where T : _x____x___x__x__xx_xx__._x___x__xxx_xx_x____xx__, new()
         {
             int count = 0; using (StreamReader reader = _syncDataStore.___x_____x_xxx__x__x___x(job._x____x_xx__xxxx___x___, _x____x___x__x__xx_xx__.___x_xxx_x___x__x_xxxx_._x_xxxxxxxxx__x_xxx__xx_, fileName))

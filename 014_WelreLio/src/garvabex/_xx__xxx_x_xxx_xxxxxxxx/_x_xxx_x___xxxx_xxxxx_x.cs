@@ -31,7 +31,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
 
   public bool ____xxxx__xx_x__xxx____x(__xx_xx___xx__x_xxx____x brain, _xxxxxx_x_______x__xxx_ id)
   {
-   using (WelreLio.garvabex.__x___xx____xx__x_xxx_xx.__xx__xx__x_xx_xxxxx_xxx connection = _connectionManager.__x____xxx____xx__x___xx(brain))
+   using (WelreLio.garvabex.__x___xx____xx__x_xxx_xx.BrainDatabaseContext connection = _connectionManager.__x____xxx____xx__x___xx(brain))
    {
     if (connection._xxx___x_x__x_xxx____xx<WelreLio.garvabex._x____x___x__x__xx_xx__._xxxx__xxx__xxxxxxx_x>(id)) { return true; }
     if (connection._xxx___x_x__x_xxx____xx<WelreLio.garvabex._x____x___x__x__xx_xx__.___xx_____x_xxxx__xxxx__>(id)) { return true; }
@@ -60,7 +60,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
 
   public async System.Threading.Tasks.Task<bool> ____x_xxx__x_x_x_x__x(__xx_xx___xx__x_xxx____x brain, _xxxxxx_x_______x__xxx_ id)
   {
-   using (WelreLio.garvabex.__x___xx____xx__x_xxx_xx.__xx__xx__x_xx_xxxxx_xxx connection = _connectionManager.__x____xxx____xx__x___xx(brain))
+   using (WelreLio.garvabex.__x___xx____xx__x_xxx_xx.BrainDatabaseContext connection = _connectionManager.__x____xxx____xx__x___xx(brain))
    {
     if (await connection.__xxxx_______xx___xxx__x<WelreLio.garvabex._x____x___x__x__xx_xx__._xxxx__xxx__xxxxxxx_x>(id)) { return true; }
     if (await connection.__xxxx_______xx___xxx__x<WelreLio.garvabex._x____x___x__x__xx_xx__.___xx_____x_xxxx__xxxx__>(id)) { return true; }
@@ -78,7 +78,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
 
   public void ___xx___x_x____x____x__x(ISyncJob job)
   {
-   using (WelreLio.garvabex.__x___xx____xx__x_xxx_xx.__xx__xx__x_xx_xxxxx_xxx connection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+   using (WelreLio.garvabex.__x___xx____xx__x_xxx_xx.BrainDatabaseContext connection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
    {
     try
     {
@@ -204,7 +204,7 @@ namespace WelreLio.garvabex._xx__xxx_x_xxx_xxxxxxxx
 
   public void _x_____x______x__xx__x_(IDataExchangeJob job)
   {
-   using (WelreLio.garvabex.__x___xx____xx__x_xxx_xx.__xx__xx__x_xx_xxxxx_xxx connection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
+   using (WelreLio.garvabex.__x___xx____xx__x_xxx_xx.BrainDatabaseContext connection = _connectionManager.__x____xxx____xx__x___xx(job.__xx______xxxx_x_____x_x))
    {
     WelreLio.garvabex._x____x___x__x__xx_xx__._xx_xxx_x_x____x_x_x__xx syncPoint = connection.__x_x_xx_____xx_x____x<WelreLio.garvabex._x____x___x__x__xx_xx__._xx_xxx_x_x____x_x_x__xx>(job.__xx_xxxxxx_x______x__.CommonSyncPointId.Value);
     syncPoint._x____xxxx_xx_xx__x = job.__xx_xxxxxx_x______x__.NewSyncPointDateTime;

@@ -56,7 +56,7 @@ namespace WelreLio.ValviDex.Keyboard
 				{
 					return "";
 				}
-				___xx____x__xxx__x_____x binding = this._xxx___x___x_xx______xx_.___xxxxx_x__x___x__x_x_.OfType<___xx____x__xxx__x_____x>().FirstOrDefault<___xx____x__xxx__x_____x>();
+				CommandedKeyBinding binding = this._xxx___x___x_xx______xx_.___xxxxx_x__x___x__x_x_.OfType<CommandedKeyBinding>().FirstOrDefault<CommandedKeyBinding>();
 				if (binding == null)
 				{
 					return "";

@@ -189,7 +189,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
 				thought._xx___x__xx__xx___x__ (label);
 			}
 			if (calendarEvent != null) {
-				((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_x__x_xx_xx_xx_xx___.__x_xx__xxx__xx___x__x_x)._x____xx_xxxxx_________x (calendarEvent, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._x____x___xxxxx_xxx_xxx.__x_xxxxx__xxxx__xx____x, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xxx__x_xx_xxxxxxxxxx.WholeEvent);
+				((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_x__x_xx_xx_xx_xx___.__x_xx__xxx__xx___x__x_x)._x____xx_xxxxx_________x (calendarEvent, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.ProcessSearch.__x_xxxxx__xxxx__xx____x, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xxx__x_xx_xxxxxxxxxx.WholeEvent);
 			}
 		}
 
@@ -260,7 +260,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
 					scope = WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xxx__x_xx_xxxxxxxxxx.FutureEvents;
 				}
 			}
-			((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_x__x_xx_xx_xx_xx___.__x_xx__xxx__xx___x__x_x)._x____xx_xxxxx_________x (_calendarEvent, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._x____x___xxxxx_xxx_xxx.__xx_x__x_xx_x_x_____x__, scope);
+			((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_x__x_xx_xx_xx_xx___.__x_xx__xxx__xx___x__x_x)._x____xx_xxxxx_________x (_calendarEvent, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.ProcessSearch.__xx_x__x_xx_x_x_____x__, scope);
 			timeline._x__xxx____x_x___xx_xxx.__xxx__xx_xxxx______xxx ();
 			timeline._x__xxx____x_x___xx_xxx.___xxxx__x_x_xx__x_x_x_x = default(Guid?);
 		}

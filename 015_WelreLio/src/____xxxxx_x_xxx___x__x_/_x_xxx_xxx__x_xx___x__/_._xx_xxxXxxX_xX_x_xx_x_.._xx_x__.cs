@@ -52,7 +52,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 			}
 		}
 
-		public _x_x_x__x_xxxx_xxxxx_x _xxx__xx_x__xx__xx__x_x_(_x_x__x_xxxx___x_x__xxx brain, Guid brainId, string destination, bool selectedOnly, CancellationToken cancellationToken, _xxxx______xxxxxx_x progress)
+		public ExportResult _xxx__xx_x__xx__xx__x_x_(_x_x__x_xxxx___x_x__xxx brain, Guid brainId, string destination, bool selectedOnly, CancellationToken cancellationToken, _xxxx______xxxxxx_x progress)
 		{
 			Directory.CreateDirectory(destination);
 			string xml = Path.Combine(destination, brainId.ToString() + Decode("¤ÄòóÕ\u0082ÑÈ»", "\u0091ñPµW"));
@@ -63,7 +63,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 			File.Delete(xml);
 			progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("ÛÝÜÜÈµ\u008C¦·±\u008B\u008CÜ¼yx`digD_I,\":0", ""));
 			___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(progress);
-			return _x_x_x__x_xxxx_xxxxx_x.____xxx_x___x___x_xxxxx(null);
+			return ExportResult.____xxx_x___x___x_xxxxx(null);
 		}
 	}
 }

@@ -46,7 +46,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 			}
 		}
 
-		public _x_x_x__x_xxxx_xxxxx_x _xxx__xx_x__xx__xx__x_x_(_x_x__x_xxxx___x_x__xxx brain, Guid brainId, string destination, bool selectedOnly, CancellationToken cancellationToken, _xxxx______xxxxxx_x progress)
+		public ExportResult _xxx__xx_x__xx__xx__x_x_(_x_x__x_xxxx___x_x__xxx brain, Guid brainId, string destination, bool selectedOnly, CancellationToken cancellationToken, _xxxx______xxxxxx_x progress)
 		{
 			try
 			{
@@ -62,7 +62,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 				___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(progress);
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return _x_x_x__x_xxxx_xxxxx_x._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("!vf8Ú\u0085çäÄ¿#)\u0004u©þýüS\u0090\u0095ØX5\u0000ì_~¡ª¹äÈ¿²¦ÇÉ³èJOÀ\u0093q", "nO\u009Awq\u0019\u0099")));
+					return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("!vf8Ú\u0085çäÄ¿#)\u0004u©þýüS\u0090\u0095ØX5\u0000ì_~¡ª¹äÈ¿²¦ÇÉ³èJOÀ\u0093q", "nO\u009Awq\u0019\u0099")));
 				}
 				__x__xx___x_xx__xx_x_x_x exporter = new __x__xx___x_xx__xx_x_x_x(brain, data);
 				exporter._x_____x_xxxxx_____x_xxx();
@@ -71,15 +71,15 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 				___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx.__xx_x___x_x_xxxxxx_x__x(progress);
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return _x_x_x__x_xxxx_xxxxx_x._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u0010iYàwÈe\u0013\u009D\b\u0090ù\u0099A\u0099øätÑý÷\u007F4·$v *Ë: ½´ÉÉûºãÇ£", "ÁY<¤Ç")));
+					return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u0010iYàwÈe\u0013\u009D\b\u0090ù\u0099A\u0099øätÑý÷\u007F4·$v *Ë: ½´ÉÉûºãÇ£", "ÁY<¤Ç")));
 				}
 				File.WriteAllText(destination, exporter._xxx_xx_xx_x__x_____xx_(isDevelopment: true), new UTF8Encoding());
-				return _x_x_x__x_xxxx_xxxxx_x.____xxx_x___x___x_xxxxx(null);
+				return ExportResult.____xxx_x___x___x_xxxxx(null);
 			}
 			catch (Exception ex)
 			{
 				Logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("B7\u0004.упмц\u0093|_r!Y\\77\u001E?\u001FW+5+7!\u000F", "Ç¾îÜ\nÖ") + $"{ex}"));
-				return _x_x_x__x_xxxx_xxxxx_x._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("»~}{iVmYVR*+}\u001F\u0013\u001A\0\u00049ñùû÷ÇâÖÅÓ±¾", "²ªøND9o`")) + Decode("b", "wcÇ\u001C§\u009A÷9¤@H¾°ÝÎ\u0088") + ex.Message);
+				return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("»~}{iVmYVR*+}\u001F\u0013\u001A\0\u00049ñùû÷ÇâÖÅÓ±¾", "²ªøND9o`")) + Decode("b", "wcÇ\u001C§\u009A÷9¤@H¾°ÝÎ\u0088") + ex.Message);
 			}
 		}
 

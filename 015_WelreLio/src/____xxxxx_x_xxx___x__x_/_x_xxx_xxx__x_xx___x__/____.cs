@@ -46,7 +46,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 			}
 		}
 
-		public _x_x_x__x_xxxx_xxxxx_x _xxx__xx_x__xx__xx__x_x_(_x_x__x_xxxx___x_x__xxx brain, Guid brainId, string destination, bool selectedOnly, CancellationToken cancellationToken, _xxxx______xxxxxx_x progress)
+		public ExportResult _xxx__xx_x__xx__xx__x_x_(_x_x__x_xxxx___x_x__xxx brain, Guid brainId, string destination, bool selectedOnly, CancellationToken cancellationToken, _xxxx______xxxxxx_x progress)
 		{
 			try
 			{
@@ -59,7 +59,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 				__x_xxxxx____xxxx_x_xx_.__xx_x_x_x_xx___xx_x_x.__x__xx__x___xxx_ data = ((_xxx_xxxxxxxx____xx___x)brain)._xxxxx__x__xx____xx_xxxx(selectedIds, false).Item;
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return _x_x_x__x_xxxx_xxxxx_x._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("þº¹¿¥ª¡\u0085\u0092\u0096mn>T\u007FKOVV--+", "\u0083wüÃ\u009F")));
+					return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("þº¹¿¥ª¡\u0085\u0092\u0096mn>T\u007FKOVV--+", "\u0083wüÃ\u009F")));
 				}
 				progress._____xx___xx___xxxxxx__ = 4;
 				progress.__xx___xxx__xxx_xx_x_x_ = _xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("+\r\u000CìøåÜöÇÁÛÜì\u008A±»½\u0090\u0080\u0092\u008Ekgw_w@^RH\" 6", "\u0091Bè±jpWâ"));
@@ -68,7 +68,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 				exporter._x_____x_xxxxx_____x_xxx();
 				if (cancellationToken.IsCancellationRequested)
 				{
-					return _x_x_x__x_xxxx_xxxxx_x._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u00035$4\u0010\u001D4\u001E\u001Féãô´âÉÁÕØ¨§·½", "")));
+					return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("\u00035$4\u0010\u001D4\u001E\u001Féãô´âÉÁÕØ¨§·½", "")));
 				}
 				exporter._xx_xxx_xx_xx___x_xxx__x(destination, progress, ___x__x___xxx__xxxx_____._x__x____x_xxx__x__x_xxx, cancellationToken, delegate(string sourcePath, string destinationPath)
 				{
@@ -117,14 +117,14 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 				if (cancellationToken.IsCancellationRequested)
 				{
 					Directory.Delete(destination, recursive: true);
-					return _x_x_x__x_xxxx_xxxxx_x._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("KmlLXE|V'!;<L*\u0011\u0019\u001DààÿÿÅ", "")));
+					return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("KmlLXE|V'!;<L*\u0011\u0019\u001DààÿÿÅ", "")));
 				}
-				return _x_x_x__x_xxxx_xxxxx_x.____xxx_x___x___x_xxxxx(null);
+				return ExportResult.____xxx_x___x___x_xxxxx(null);
 			}
 			catch (Exception ex)
 			{
 				Logger.__xx_xx_xxxxxx_x_____xxx(_xx_xxxx__x_xxx__x______.___xxx__xxx_xx__xxxx__x(Decode("½ruag<G_CQQ!m1#\u0012\u0006\u0002\u0003D¥", "") + $"{ex}"));
-				return _x_x_x__x_xxxx_xxxxx_x._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("6\u0002ñçýâÙÍÊÞÖ§é\u008B§®\u008C\u0098µ\u008Drn`rY[Z^JK", "â×òÅ\u0017ã<×5")) + Decode("²", "6í~\u0016\u0001\nØ«¡tØô\u007FüÀ7") + ex.Message);
+				return ExportResult._x_x_x__x__x__x_x_x_xx_(_xxx__x__x__x_x_xx_x_x__.__x_x_xx__x_x_xx___xx_xx(Decode("6\u0002ñçýâÙÍÊÞÖ§é\u008B§®\u008C\u0098µ\u008Drn`rY[Z^JK", "â×òÅ\u0017ã<×5")) + Decode("²", "6í~\u0016\u0001\nØ«¡tØô\u007FüÀ7") + ex.Message);
 			}
 		}
 

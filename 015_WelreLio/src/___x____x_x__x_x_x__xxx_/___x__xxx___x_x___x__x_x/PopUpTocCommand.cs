@@ -18,7 +18,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
         public override void ___xx__xx_xx_____x___xx_(_xxxx_xx____x_xx__xx commandContext)
         {
-            _xxxx_xxxxx_x_xx______xx tocWindow = new _xxxx_xxxxx_x_xx______xx(______xx___x_xx___x__x);
+            SearchTooltip tocWindow = new SearchTooltip(______xx___x_xx___x__x);
             tocWindow.__x_xx__xx__xxxxxxx_x___();
         }
     }

@@ -26,7 +26,7 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
 
         public string __x_xx_xx_xxxx_x___x => Decode("îÙÜ", "F\u0092qP\u009Cð^òL!Nîw");
 
-        public __xx__x____xxx______xx__ _xxx___xx_x_xx____x_x(
+        public ExportResult _xxx___xx_x_xx____x_x(
             __x_xx_x______x__x_x__x_ brainData, Guid brainId, string outputPath, bool selectedOnly, CancellationToken cancellationToken,
             _x_xxxxx___xxxx_x__x_x activity)
         {
@@ -56,7 +56,7 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
 
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return __xx__x____xxx______xx__.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("ÐäÓÅÃÌû¯¬¸´\u0085Ç³\u0096\u0090ehxwGM", "ì÷¯\u0001e\u009C"), 0, false));
+                    return ExportResult.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("ÐäÓÅÃÌû¯¬¸´\u0085Ç³\u0096\u0090ehxwGM", "ì÷¯\u0001e\u009C"), 0, false));
                 }
 
                 WelreLio.__xxx_x__xxx_x____x_x___.__xxxx_x__x__x___xxx____ exporter = 
@@ -68,12 +68,12 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
 
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return __xx__x____xxx______xx__.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode(">úùÿåêáÅÒÖ®¯á\u0095¼\u008A\u0088\u0097\u0095mmk", "\u008F£ùN\u0014\nâàWb>"), 0, false));
+                    return ExportResult.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode(">úùÿåêáÅÒÖ®¯á\u0095¼\u008A\u0088\u0097\u0095mmk", "\u008F£ùN\u0014\nâàWb>"), 0, false));
                 }
 
                 File.WriteAllText(outputPath, exporter._xxxx_x___xx___x______x(true), new System.Text.UTF8Encoding());
 
-                return __xx__x____xxx______xx__.__x_xx_xx_xxx_xxxx_xxxx_(null);
+                return ExportResult.__x_xx_xx_xxx_xxxx_xxxx_(null);
             }
             catch (Exception ex)
             {
@@ -81,7 +81,7 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
                     WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(
                     Decode("\u0085µ¼º®Ã\u008E\u0084\u008Aiii5y[Z^JK|m", "«\u001EH®H~,\u0092") +
                     $"{ex}"), 81);
-                return __xx__x____xxx______xx__.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "×Hr×g¹Ð,"), 0, false) +
+                return ExportResult.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "×Hr×g¹Ð,"), 0, false) +
                     Decode("Í", "") + ex.Message);
             }
         }

@@ -29,7 +29,7 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
 
         public string __x_xx_xx_xxxx_x___x => null;
 
-        public __xx__x____xxx______xx__ _xxx___xx_x_xx____x_x(
+        public ExportResult _xxx___xx_x_xx____x_x(
             __x_xx_x______x__x_x__x_ brainData, Guid brainId, string outputPath, bool selectedOnly, CancellationToken cancellationToken,
             _x_xxxxx___xxxx_x__x_x activity)
         {
@@ -50,7 +50,7 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
             activity.___x___x_x_x_x_x____xx__ = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("`TCU3<\u000B?<\b\x04\u0015WÅÿþúî×éÞÕÏª¨\u00A0¾", "\u0094»hlYÞ©õ"), 0, false);
             _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._xx_x_x_x_x_xx__xxxxxx_x(activity);
 
-            return __xx__x____xxx______xx__.__x_xx_xx_xxx_xxxx_xxxx_(null);
+            return ExportResult.__x_xx_xx_xxx_xxxx_xxxx_(null);
         }
 
         private static string Decode(string text, string key)

@@ -37,7 +37,7 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
 
         public string __x_xx_xx_xxxx_x___x => null;
 
-        public __xx__x____xxx______xx__ _xxx___xx_x_xx____x_x(
+        public ExportResult _xxx___xx_x_xx____x_x(
             __x_xx_x______x__x_x__x_ brainData, Guid brainId, string outputPath, bool selectedOnly, CancellationToken cancellationToken,
             _x_xxxxx___xxxx_x__x_x activity)
         {
@@ -63,7 +63,7 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
 
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return __xx__x____xxx______xx__.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "u.×\u0004Z"), 0, false));
+                    return ExportResult.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "u.×\u0004Z"), 0, false));
                 }
 
                 activity.___xx_xx_x_xx_xxxx_xx_x_ = 4;
@@ -76,7 +76,7 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
 
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return __xx__x____xxx______xx__.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "Bòô(Â¯|\u001Aç~ç"), 0, false));
+                    return ExportResult.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "Bòô(Â¯|\u001Aç~ç"), 0, false));
                 }
 
                 exporter._x_x_x__xxxx_xxx__x_x___(
@@ -137,10 +137,10 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
                 if (cancellationToken.IsCancellationRequested)
                 {
                     Directory.Delete(outputPath, true);
-                    return __xx__x____xxx______xx__.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "\u0019i1\u00A0×<Í"), 0, false));
+                    return ExportResult.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", "\u0019i1\u00A0×<Í"), 0, false));
                 }
 
-                return __xx__x____xxx______xx__.__x_xx_xx_xxx_xxxx_xxxx_(null);
+                return ExportResult.__x_xx_xx_xxx_xxxx_xxxx_(null);
             }
             catch (Exception ex)
             {
@@ -148,7 +148,7 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
                     WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(
                     Decode("\u007F3: $}\0\u001E\0\u0010îà®ðäÓÅÃÌ\u0085æ", ")*Ý\t³KMö»f¤æ") +
                     $"{ex}"), 119);
-                return __xx__x____xxx______xx__.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", ""), 0, false) +
+                return ExportResult.____x_x__x__x__xx_x_x_x(WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("", ""), 0, false) +
                     Decode("¬", "") + ex.Message);
             }
         }

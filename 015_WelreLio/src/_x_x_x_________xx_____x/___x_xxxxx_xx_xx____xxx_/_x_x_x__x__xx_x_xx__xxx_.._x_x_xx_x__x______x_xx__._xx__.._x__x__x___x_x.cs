@@ -11,9 +11,9 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
 
         protected override void _____xx__x_xx_x_xx_xx___(___x_x_x__x____x__xxxx__ context)
         {
-            if (__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__ == null || _xxxxx____x__x_____xxx.____xx_xx__xxxx____x_xx) return;
+            if (__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__ == null || TipsPopup.____xx_xx__xxxx____x_xx) return;
 
-            _xxxxx____x__x_____xxx dialog = new _xxxxx____x__x_____xxx(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__.Content);
+            TipsPopup dialog = new TipsPopup(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__.Content);
             dialog._x_x_xx_x_x____x_x___x();
 
             Rectangle buttonBounds = __x_xxx_xx_x_xxxxxxxx_.__x_xx____xx____xxxxxxx_.GetWidgetScreenBounds(__x_xx__xxxx_x___xxxx__._x_x_xx_xx__xxxxx_x_xx__.Content);

@@ -188,7 +188,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                     string answer = null;
 
                     Application.Invoke(() => {
-                            using (var md = new __x___x_x__x_xx___xxx_x(
+                            using (var md = new UpdateDialog(
                                 updateInfo.Version,
                                 upType,
                                 msg,
@@ -365,7 +365,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                                 
                                 Application.Invoke(() =>
                                 {
-                                    using (var md = new __x___x_x__x_xx___xxx_x(
+                                    using (var md = new UpdateDialog(
                                         updateInfo.Version,
                                         upType,
                                         msg,

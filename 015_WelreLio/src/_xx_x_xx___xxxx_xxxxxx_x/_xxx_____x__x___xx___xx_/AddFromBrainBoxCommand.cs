@@ -10,7 +10,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 	{
 		protected override void __x_xx_xx_xx_x__x_xx___x(_xxx_x___x_x_x_x_x____ context)
 		{
-			_______xxx_xxxxx_x_x_x_ window = new _______xxx_xxxxx_x_x_x_(_xx_xxxx_xxxxxxxx__xxx_.__x__xx__x_x__xx___x___, _xx_xxxx_xxxxxxxx__xxx_._x___xx___x__xx__xxx__xx, _xx_xxxx_xxxxxxxx__xxx_._xxx_____xxx_xx__x_x_xx, true);
+			AttachmentsWindow window = new AttachmentsWindow(_xx_xxxx_xxxxxxxx__xxx_.__x__xx__x_x__xx___x___, _xx_xxxx_xxxxxxxx__xxx_._x___xx___x__xx__xxx__xx, _xx_xxxx_xxxxxxxx__xxx_._xxx_____xxx_xx__x_x_xx, true);
 			Point mouseLocation = Desktop.MouseLocation;
 			window.X = mouseLocation.X - window.Width / 2.0;
 			window.Y = mouseLocation.Y - window.Height / 2.0;

@@ -245,7 +245,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
         protected override void __x_xx_xx_xx_x__x_xx___x(_xxx_x___x_x_x_x_x____ context)
         {
             ______xxxxx__x____xxxxxx._xxx_x__x_______x__x___x(false);
-            ___xx_x_xx_x_xx__x__x__x toolbarItem = ______xxxxx__x____xxxxxx._x___xxx_x_x__x___xx_x_x.____xx_x_x__xx_______x_.___xxxx____x__x___xx__x_(DecodeString("", "\u0016ÑuOØ"));
+            CommandToolbarButton toolbarItem = ______xxxxx__x____xxxxxx._x___xxx_x_x__x___xx_x_x.____xx_x_x__xx_______x_.___xxxx____x__x___xx__x_(DecodeString("", "\u0016ÑuOØ"));
             Rectangle itemBounds = _x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x.__x_xxx_x_x_____x_xx_xx_(toolbarItem._xxx__x_x___x__x__xx__);
             ____x_x____x___x___xxx__ settingsWindow = new ____x_x____x___x___xxx__(toolbarItem._xxx__x_x___x__x__xx__);
             settingsWindow.__x_x_x__xxx_xx__xxx____(______xxxxx__x____xxxxxx.__x_____xx_x__xx__xxxx_x._xxxxx__x__x_x___xxx_x);

@@ -39,7 +39,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x
             }
         }
 
-        public _xx_xx__xxxxxxxx_______x _xxxx__x____xx_xxxx_x___(WelreLio._x_____x_xxxxxx__xx___x._xx__x_xx__xx_x_____xx brain, Guid brainId, string targetPath, bool selectedOnly, System.Threading.CancellationToken cancellationToken, __x__xxx_____xxxx_x__xx progress)
+        public ExportResult _xxxx__x____xx_xxxx_x___(WelreLio._x_____x_xxxxxx__xx___x._xx__x_xx__xx_x_____xx brain, Guid brainId, string targetPath, bool selectedOnly, System.Threading.CancellationToken cancellationToken, __x__xxx_____xxxx_x__xx progress)
         {
             Directory.CreateDirectory(targetPath);
             string folder = targetPath;
@@ -52,7 +52,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x
             WelreLio._xxx______xxxxx_xx__xxx_._x_x___xxx____xx____x_x_.__xx___x_x_xxxxxxx_xxxx(archivePath, targetPath, false);
             progress._xx_xxxx_xx_x____x___xx_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "£ð\\åq\u0088"), 0, false);
             ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(progress);
-            return _xx_xx__xxxxxxxx_______x.__xx_xx___xxx_x___xxxxx_(null);
+            return ExportResult.__xx_xx___xxx_x___xxxxx_(null);
         }
 
         private static string Decode(string text, string key)

@@ -59,7 +59,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x
             }
         }
 
-        public _xx_xx__xxxxxxxx_______x _xxxx__x____xx_xxxx_x___(WelreLio._x_____x_xxxxxx__xx___x._xx__x_xx__xx_x_____xx brain, Guid brainId, string targetPath, bool selectedOnly, CancellationToken cancellationToken, __x__xxx_____xxxx_x__xx progress)
+        public ExportResult _xxxx__x____xx_xxxx_x___(WelreLio._x_____x_xxxxxx__xx___x._xx__x_xx__xx_x_____xx brain, Guid brainId, string targetPath, bool selectedOnly, CancellationToken cancellationToken, __x__xxx_____xxxx_x__xx progress)
         {
             try
             {
@@ -80,7 +80,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x
                 WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx._x_x___xxx______xx_xx._x_x____x_x__x____x___x_ items = brain._xx___x_x___x_xxx__x____(selectedIds, false).Item;
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("QcRFBCz,-?5\u0006F,\u0017\u0013çîþõÅÃ", "\u0004Ð|ÂÍ*Ï\u0007¡k§"), 0, false));
+                    return ExportResult.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("QcRFBCz,-?5\u0006F,\u0017\u0013çîþõÅÃ", "\u0004Ð|ÂÍ*Ï\u0007¡k§"), 0, false));
                 }
                 progress._x_x__xx_x___x___x_x_x = 4;
                 progress._xx_xxxx_xx_x____x___xx_ = global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("<ø÷áçèçÃÐÔÐ¡ã\u0097º\u008E\u008A\u0085\u009B\u009Frdz|j@UE_7/;#", ""), 0, false);
@@ -89,7 +89,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x
                 exporter.__xxx__xxx_x_x__x_xxxxx_();
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u008B\u00AD¬\u008C\u0098\u0085¼ifbz{\riPV\\#!8>\u0006", ""), 0, false));
+                    return ExportResult.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u008B\u00AD¬\u008C\u0098\u0085¼ifbz{\riPV\\#!8>\u0006", ""), 0, false));
                 }
                 exporter.___x____x_xxx_x__xxxx__(targetPath, progress, ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_, cancellationToken, delegate(string sourcePath, string destinationPath)
                 {
@@ -135,14 +135,14 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x
                 if (cancellationToken.IsCancellationRequested)
                 {
                     Directory.Delete(targetPath, true);
-                    return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "<ç<\u000BSÖSj:"), 0, false));
+                    return ExportResult.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "<ç<\u000BSÖSj:"), 0, false));
                 }
-                return _xx_xx__xxxxxxxx_______x.__xx_xx___xxx_x___xxxxx_(null);
+                return ExportResult.__xx_xx___xxx_x___xxxxx_(null);
             }
             catch (Exception ex)
             {
                 Log._x_______x_xx__x_xxx____(__x_xxxx_xxxx_xx___xx___.______x__x___x_x_x_x_x(Decode("", "ÉÎõïÎ\u001C´æ¢öfeg") + string.Format("{0}", ex)), 128);
-                return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ü¸·¡§¨§\u0083\u0090\u0094o` PnQEC|J4$:<'\u0011\0\u0018\u000Cñ", "\u0093óãNki\u001AaVJ&Ûp"), 0, false) + Decode("ÿ", "è³.+b\u000EcCÇ") + ex.Message);
+                return ExportResult.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("ü¸·¡§¨§\u0083\u0090\u0094o` PnQEC|J4$:<'\u0011\0\u0018\u000Cñ", "\u0093óãNki\u001AaVJ&Ûp"), 0, false) + Decode("ÿ", "è³.+b\u000EcCÇ") + ex.Message);
             }
         }
     }

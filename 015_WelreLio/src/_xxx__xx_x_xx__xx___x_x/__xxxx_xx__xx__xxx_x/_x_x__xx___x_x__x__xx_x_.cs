@@ -56,7 +56,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x
             }
         }
 
-        public _xx_xx__xxxxxxxx_______x _xxxx__x____xx_xxxx_x___(WelreLio._x_____x_xxxxxx__xx___x._xx__x_xx__xx_x_____xx brain, Guid brainId, string targetPath, bool selectedOnly, System.Threading.CancellationToken cancellationToken, __x__xxx_____xxxx_x__xx progress)
+        public ExportResult _xxxx__x____xx_xxxx_x___(WelreLio._x_____x_xxxxxx__xx___x._xx__x_xx__xx_x_____xx brain, Guid brainId, string targetPath, bool selectedOnly, System.Threading.CancellationToken cancellationToken, __x__xxx_____xxxx_x__xx progress)
         {
             try
             {
@@ -80,7 +80,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x
                 ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(progress);
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0015/.\n\u001E\u0007>èéãùú\u008AèÓ×£¢¢¹¹\u0087", "n&*\u0091\u0089"), 0, false));
+                    return ExportResult.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("\u0015/.\n\u001E\u0007>èéãùú\u008AèÓ×£¢¢¹¹\u0087", "n&*\u0091\u0089"), 0, false));
                 }
                 WelreLio._x_____x_xxxxxx__xx___x._x__x__xxx_xxx_x_x____x exporter = new WelreLio._x_____x_xxxxxx__xx___x._x__x__xxx_xxx_x_x____x(brain, items);
                 exporter.__xxx__xxx_x_x__x_xxxxx_();
@@ -89,15 +89,15 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x.__xxxx_xx__xx__xxx_x
                 ___xx__xx__xx___xxx_x_x.____xxxx__x__x_x__x_x_._x___xx_xxx___xxxx__xx__(progress);
                 if (cancellationToken.IsCancellationRequested)
                 {
-                    return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\u0084¾NÝ\u009D"), 0, false));
+                    return ExportResult.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("", "\u0084¾NÝ\u009D"), 0, false));
                 }
                 File.WriteAllText(targetPath, exporter.___xx_x_x_x_x__x__x__xx_(true), new UTF8Encoding());
-                return _xx_xx__xxxxxxxx_______x.__xx_xx___xxx_x___xxxxx_(null);
+                return ExportResult.__xx_xx___xxx_x___xxxxx_(null);
             }
             catch (System.Exception ex)
             {
                 Log._x_______x_xx__x_xxx____(__x_xxxx_xxxx_xx___xx___.______x__x___x_x_x_x_x(Decode("\u001A\u0014\u001F\u001B\t¢íåå÷ËË\u0093ß¹¸\u00A0¤©ÞË", "\u0089cÐ¡Kd»Â³\u0095") + string.Format("{0}", ex)), 91);
-                return _xx_xx__xxxxxxxx_______x.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("`TCU3<\u000B?<\u0008\u0004\u0015WÅõüúîçßÃÑÑ¡\u0088¬«\u008D\u009B\u0084", "I\\\u0013l\tm÷\u0094¥"), 0, false) + Decode("\u0010", "") + ex.Message);
+                return ExportResult.____x__x__x___x__x___xx_(global::WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Decode("`TCU3<\u000B?<\u0008\u0004\u0015WÅõüúîçßÃÑÑ¡\u0088¬«\u008D\u009B\u0084", "I\\\u0013l\tm÷\u0094¥"), 0, false) + Decode("\u0010", "") + ex.Message);
             }
         }
     }

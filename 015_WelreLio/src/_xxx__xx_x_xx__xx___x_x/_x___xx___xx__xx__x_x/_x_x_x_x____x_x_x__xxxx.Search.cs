@@ -1065,7 +1065,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
         {
             if (_hintWindow == null)
             {
-                _hintWindow = new __x_xx_x___x_xxx_x_x_xx(this);
+                _hintWindow = new MenuPopup(this);
                 _hintWindow.Decorated = false;
                 _hintWindow.Resizable = false;
                 _hintWindow.Padding = 0;

@@ -56,7 +56,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x._x___xx___xx__xx__x_x
         private CheckBox _nearbyCheckBox;
         private CheckBox _selectionCheckBox;
 
-        private __x_xx_x___x_xxx_x_x_xx _hintWindow;
+        private MenuPopup _hintWindow;
 
         private bool _resultsWindowFlag;
         private bool _autoSelect;

@@ -44,7 +44,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 			}
 		}
 
-		public __xxx_x_x____xxxxxxxx_x _xx_____x_x_xx___xx_xxx_(_xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain, Guid brainId, string outputPath, bool selectionOnly, CancellationToken cancellationToken, __xx__x_x__x_xxx_x____x_ progress)
+		public ExportResult _xx_____x_x_xx___xx_xxx_(_xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain, Guid brainId, string outputPath, bool selectionOnly, CancellationToken cancellationToken, __xx__x_x__x_xxx_x____x_ progress)
 		{
 			Directory.CreateDirectory(outputPath);
 			string path = Path.Combine(outputPath, brainId.ToString() + DecodeString("\u0089ÿ×Ô°é¬§¦", "\u0091ö ûþB³W+cá"));
@@ -54,7 +54,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 			___x_xxx___xx_x_xxx___.___xxxx_x_x___x_xxx__x_x(path, outputPath, false);
 			progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "Í\u001A¨ÁÛÏ(``½"), 0, false);
 			_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progress);
-			return __xxx_x_x____xxxxxxxx_x.______xxx_xxxxxxxx_x_xx(null);
+			return ExportResult.______xxx_xxxxxxxx_x_xx(null);
 		}
 
 		private static string DecodeString(string encoded, string key)

@@ -49,9 +49,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 			}
 		}
 
-		public __xxx_x_x____xxxxxxxx_x _xx_____x_x_xx___xx_xxx_(_xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain, Guid brainId, string outputPath, bool selectionOnly, CancellationToken cancellationToken, __xx__x_x__x_xxx_x____x_ progress)
+		public ExportResult _xx_____x_x_xx___xx_xxx_(_xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain, Guid brainId, string outputPath, bool selectionOnly, CancellationToken cancellationToken, __xx__x_x__x_xxx_x____x_ progress)
 		{
-			__xxx_x_x____xxxxxxxx_x result;
+			ExportResult result;
 			try
 			{
 				List<Guid> list;
@@ -71,7 +71,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 				________xxx_xx_x_xxx__xx._xxx_____xx_____xx____x data = brain._xx_x__xxx_xxx_xx__xxxx_(list, false).Item;
 				if (cancellationToken.IsCancellationRequested)
 				{
-					result = __xxx_x_x____xxxxxxxx_x.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("×áÐÈÜÁøª«½·¸È®\u0095\u0095`o}tzB", ""), 0, false));
+					result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("×áÐÈÜÁøª«½·¸È®\u0095\u0095`o}tzB", ""), 0, false));
 				}
 				else
 				{
@@ -82,7 +82,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 					builder._________xx_xxxxx_x_____();
 					if (cancellationToken.IsCancellationRequested)
 					{
-						result = __xxx_x_x____xxxxxxxx_x.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "úÔË\u0010Ð¼\u0093±"), 0, false));
+						result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "úÔË\u0010Ð¼\u0093±"), 0, false));
 					}
 					else
 					{
@@ -130,11 +130,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 						if (cancellationToken.IsCancellationRequested)
 						{
 							Directory.Delete(outputPath, true);
-							result = __xxx_x_x____xxxxxxxx_x.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "&\u008Fx²|cÒËRD("), 0, false));
+							result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "&\u008Fx²|cÒËRD("), 0, false));
 						}
 						else
 						{
-							result = __xxx_x_x____xxxxxxxx_x.______xxx_xxxxxxxx_x_xx(null);
+							result = ExportResult.______xxx_xxxxxxxx_x_xx(null);
 						}
 					}
 				}
@@ -142,7 +142,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 			catch (Exception ex)
 			{
 				Log.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("", "G)\u0083!\u0096b") + string.Format("{0}", ex), Array.Empty<object>()), 118);
-				result = __xxx_x_x____xxxxxxxx_x.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÞÚÙßÅÊ\u0081¥²¶\u008E\u008FÁ³\u008Fwca^TZFXZ\u00013\"6\u0012\u0013", ""), 0, false) + DecodeString("î", "Ê¹D\u001CÇ&Y\u000FGj") + ex.Message);
+				result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÞÚÙßÅÊ\u0081¥²¶\u008E\u008FÁ³\u008Fwca^TZFXZ\u00013\"6\u0012\u0013", ""), 0, false) + DecodeString("î", "Ê¹D\u001CÇ&Y\u000FGj") + ex.Message);
 			}
 			return result;
 		}

@@ -48,9 +48,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 			}
 		}
 
-		public __xxx_x_x____xxxxxxxx_x _xx_____x_x_xx___xx_xxx_(_xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain, Guid brainId, string outputPath, bool selectionOnly, CancellationToken cancellationToken, __xx__x_x__x_xxx_x____x_ progress)
+		public ExportResult _xx_____x_x_xx___xx_xxx_(_xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain, Guid brainId, string outputPath, bool selectionOnly, CancellationToken cancellationToken, __xx__x_x__x_xxx_x____x_ progress)
 		{
-			__xxx_x_x____xxxxxxxx_x result;
+			ExportResult result;
 			try
 			{
 				List<Guid> list;
@@ -73,7 +73,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 				_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progress);
 				if (cancellationToken.IsCancellationRequested)
 				{
-					result = __xxx_x_x____xxxxxxxx_x.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("éËÊ®º»\u0092´\u0085\u0087\u009D\u009E/Knx~AG^\\$", ""), 0, false));
+					result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("éËÊ®º»\u0092´\u0085\u0087\u009D\u009E/Knx~AG^\\$", ""), 0, false));
 				}
 				else
 				{
@@ -84,19 +84,19 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 					_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progress);
 					if (cancellationToken.IsCancellationRequested)
 					{
-						result = __xxx_x_x____xxxxxxxx_x.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false));
+						result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false));
 					}
 					else
 					{
 						File.WriteAllText(outputPath, builder._x_x_xx_xxxx__xxx_x__x_x(true), new UTF8Encoding());
-						result = __xxx_x_x____xxxxxxxx_x.______xxx_xxxxxxxx_x_xx(null);
+						result = ExportResult.______xxx_xxxxxxxx_x_xx(null);
 					}
 				}
 			}
 			catch (Exception ex)
 			{
 				Log.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("ÜÒÕÁÇ\u009C§¿£±±\u0081Í\u0091\u0083secl%\u0006", "") + string.Format("{0}", ex), Array.Empty<object>()), 81);
-				result = __xxx_x_x____xxxxxxxx_x.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false) + DecodeString("\u001C", "°C\u001B\u0007t") + ex.Message);
+				result = ExportResult.___xx__x___xxx__x___xxx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false) + DecodeString("\u001C", "°C\u001B\u0007t") + ex.Message);
 			}
 			return result;
 		}

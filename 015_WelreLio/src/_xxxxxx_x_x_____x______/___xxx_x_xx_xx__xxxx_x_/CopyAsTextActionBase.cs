@@ -44,8 +44,8 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
                 }
                 ClipboardItem item =
                     ((_x_x_x__xx_xxxx_xx__x_xx)____xx____xx_xx__xx_)._x_x_xx__x_x___xx_x___(selectedThoughts, false).Item;
-                ____x_____xxx_x_xx_xxx__ exporter =
-                    new ____x_____xxx_x_xx_xxx__(____xx____xx_xx__xx_, item);
+                BrainFolderExporter exporter =
+                    new BrainFolderExporter(____xx____xx_xx__xx_, item);
                 exporter._x_xxx_x_xx__xx__x_x_x();
                 _x_xxx_xxx___xx___xxxxx_.__x__x__xxxxxx__x___x___(false);
                 Clipboard.SetText(exporter.__x___xx__xx_xxx_xxxxxxx(formatted));
@@ -234,7 +234,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
         }
 
         public static void ApplyBrainInfo(ClipboardItem item) {
-            item.__xxxxxx_x_xx______x___ = _________xx_x_x_x__xx__
+            item.__xxxxxx_x_xx______x___ = DistribHelpers
                 ._xx__xx______x_xxx__xx_x(____xx____xx_xx__xx_);
         }
 

@@ -29,7 +29,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 			if (!Xwt.Clipboard.ContainsData(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____)) {
 				return false;
 			}
-			byte[] data__ = (byte[])_________xx_x_x_x__xx__._x__xxxx_x__xxxxx_xx__xx(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____);
+			byte[] data__ = (byte[])DistribHelpers._x__xxxx_x__xxxxx_xx__xx(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____);
 			if (data__ == null) {
 				return false;
 			}
@@ -52,7 +52,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 		public override string __xxxxxxxxxx_xxx_x__x___(____x__x_xx_x____xxx___x ___x__x___x_x_x_x___xxx_) {
 			if (__xx_xxx__xxx_x_xx_x_x._xxxx_x_xxxx_x__x_xxx) {
 				if (_x_______xxxx_xxx______x()) {
-					WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_._x_x__x_x_x___x_xx___ thoughts__ = WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_._x_x__x_x_x___x_xx___.__xx______xx_xxx____x_xx((byte[])_________xx_x_x_x__xx__._x__xxxx_x__xxxxx_xx__xx(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____));
+					WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_._x_x__x_x_x___x_xx___ thoughts__ = WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_._x_x__x_x_x___x_xx___.__xx______xx_xxx____x_xx((byte[])DistribHelpers._x__xxxx_x__xxxxx_xx__xx(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____));
 					int count__ = System.Linq.Enumerable.Count<WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._xx_xxx_x_xxxxxxx__x_x_>(thoughts__._xx___x_x_xx_x_x_xxxxxx);
 					if (count__ == 1) {
 						return WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(____x_x___xxx_x__x__xx_x(1, ___xx__x_x___xx__x_xxx_x("", "fÕKRNª7å÷\u0097»ô\u008F")), 1, false) + ___xx__x_x___xx__x_xxx_x("\"", "Àf\u008BOAÙ*") + System.Linq.Enumerable.First<WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._xx_xxx_x_xxxxxxx__x_x_>(thoughts__._xx___x_x_xx_x_x_xxxxxx)._x__xx_xxxxxx____xxxxx_x;
@@ -74,7 +74,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 		private bool _x_x__xxxxx_x_xx_x_xx_() {
 			___xxx__x__x_x__x_xxx___ view__ = __xx_xxx__xxx_x_xx_x_x._xxx__xx_xxxx_xx_xx_xxxx;
 			if (_x_______xxxx_xxx______x()) {
-				WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_._x_x__x_x_x___x_xx___ thoughts__ = WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_._x_x__x_x_x___x_xx___.__xx______xx_xxx____x_xx((byte[])_________xx_x_x_x__xx__._x__xxxx_x__xxxxx_xx__xx(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____));
+				WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_._x_x__x_x_x___x_xx___ thoughts__ = WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_xx_x_xx___x_xx_x__x_._x_x__x_x_x___x_xx___.__xx______xx_xxx____x_xx((byte[])DistribHelpers._x__xxxx_x__xxxxx_xx__xx(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____));
 				if (view__.__xx__xxx__x__x_x__xxxx_.__x____x_____x_xx__x_x.__xx___x_xxx__x_____._x_x_xx_x_____xxx_____xx) {
 					StringBuilder links__ = new StringBuilder();
 					foreach (Guid thtId__ in thoughts__._xx__x_x_x_______xxxxx__) {
@@ -193,7 +193,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 			___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._xxx__x__xx_x_x_______x();
 		}
 		public static string __xx_x__x__x__xxx_x__x() {
-			byte[] data__ = (byte[])_________xx_x_x_x__xx__._x__xxxx_x__xxxxx_xx__xx(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____);
+			byte[] data__ = (byte[])DistribHelpers._x__xxxx_x__xxxxx_xx__xx(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____);
 			if (data__ == null) {
 				__x_x__x_xxx__x_xx_x._xxxx_x_x__xx_xx_x__x_(WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_._xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(___xx__x_x___xx__x_xxx_x("£\u0096ixssVj\\^N'#2(\u0005*\u001A\u0018\u0019èî²úÏÉÚÔÕ\u00AD¹ñèÿ\u0092\u0085\u009B\u008Edbek1", "gã^Né\u0011\u007F"), Array.Empty<object>()), 213);
 				return "";
@@ -232,7 +232,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 		}
 		public static WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._xx_xxx_x_xxxxxxx__x_x_ ___xxxx____x__xx_x___x__(out string _x____xx_____x_xxxxxxxx) {
 			_x____xx_____x_xxxxxxxx = null;
-			byte[] data__ = (byte[])_________xx_x_x_x__xx__._x__xxxx_x__xxxxx_xx__xx(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____);
+			byte[] data__ = (byte[])DistribHelpers._x__xxxx_x__xxxxx_xx__xx(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____);
 			if (data__ == null) {
 				__x_x__x_xxx__x_xx_x._xxxx_x_x__xx_xx_x__x_(WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_._xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(___xx__x_x___xx__x_xxx_x("!\u0014ìÿöðëåÁÝË\u00A0¦±¥º§\u0099\u009D\u009Enl0tqKXRS/;of}\u0010\u0003\u001D\u000Cçïúæ²", ""), Array.Empty<object>()), 256);
 				return null;
@@ -250,7 +250,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 			return null;
 		}
 		public static void __xx__x_x__x_xxxx______x(WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.IAttachmentSource _x__xx_x__xxxx__xx__x) {
-			byte[] data__ = (byte[])_________xx_x_x_x__xx__._x__xxxx_x__xxxxx_xx__xx(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____);
+			byte[] data__ = (byte[])DistribHelpers._x__xxxx_x__xxxxx_xx__xx(___xxxx_x_x_xx__x_____x._xxx_____xx______x_x____);
 			if (data__ == null) {
 				return;
 			}

@@ -57,7 +57,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________ {
 		}
 
 		protected override async Task _x_x_x______x_x_xxx_x_x_(_xxx_xxx_x_x_xx_x context, string text, CancellationToken cancellationToken, SynchronizationContext synchronizationContext, _xx__xxx__x__x_x____x__x handler = null) {
-			Ixlerio.____x_x_xxxxxx___x_x.___xxxxxx_x__xxx_xxx__ translationSettings = context.__xxx____x_x_xxxx_xx._x__xx__x_xxx_x__x____xx;
+			Ixlerio.____x_x_xxxxxx___x_x.ContainerBox translationSettings = context.__xxx____x_x_xxxx_xx._x__xx__x_xxx_x__x____xx;
 			bool useSettingsLanguage = context.__xxx____x_x_xxxx_xx._x__xx__x_xxx_x__x____xx.___xx__x_x____x_xxx__x_x;
 			string settingsLanguage = context.__xxx____x_x_xxxx_xx.____x_xx___x____xxx_x_xx._x_x__x__xxx_xx_x___xx__(translationSettings.__xxx_x_xxxxx_x__x___xx_, translationSettings.___x____x_xx__xxx__xx__, false);
 			string noteLanguage = context._xx_xx___x__x_x_x_xxxx._x_______xx_x___xxx__xx_(context.__xxxx____x__xx__xxx__);

@@ -83,7 +83,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
            SynchronizationContext syncContext,
            ____xx__x__x__x__x._xx__xxx__x__x_x____x__x options = default)
         {
-            Ixlerio.____x_x_xxxxxx___x_x.___xxxxxx_x__xxx_xxx__ selection
+            Ixlerio.____x_x_xxxxxx___x_x.ContainerBox selection
                = editorContext
                  .__xxx____x_x_xxxx_xx._x__xx__x_xxx_x__x____xx;
 

@@ -39,7 +39,7 @@ namespace WelreLio._x_x_xxxxxxxx_x_xx_xx___._xx_xx_xx___xx____xxx__.__x____x___x
 
 			container.Register<Ixlerio.___x____x_xx_xxx_xxx_xxx, Ixlerio._xx__xx_xx_x_x_x__x_x_xx._x__x_x__xx_xxx_x_x_x>().AsSingleton();
 
-			container.Register<IFileTypeAccessor, _x_xx____xxx__x_xx_x__x_>();
+			container.Register<IFileTypeAccessor, WindowsFileTypeAccessor>();
 
 			var sharedInstance = ____xxxxxx__xx__x___xx_x._xx_x___xx_xx_xxx_x_xx_x();
 			container.Register<_xxxxxxxxxx_x___x__xx__x>(

@@ -15,7 +15,7 @@ namespace WelreLio._x_xx_xxxxxx___xx__xxxx_.__x__xx_xxxxxx___xx_x_x_._xxxxx_x___
         {
             __x_x__xxx_x_______xxx_.___x___xx_x_x_x__x____x._______x___xxxxx__x_xx__(container, clientContext, coreContext);
             container.Register<WelreLio._x_x_xxx_x___x__x__x_x_.IGraphicsManager, WelreLio._x_xx_xxxxxx___xx__xxxx_.__x__xx_xxxxxx___xx_x_x_._x_xx_x_x_xxxx_x__xxx__x._x_xxxxx_xxxx_xx___>().AsSingleton();
-            container.Register<WelreLio.__x_x__xxx_x_______xxx_.INativeDesktopUtilities, _xxxxx_x__xx____xx_x_x_>().AsSingleton();
+            container.Register<WelreLio.__x_x__xxx_x_______xxx_.INativeDesktopUtilities, NativeDesktopUtilities>().AsSingleton();
             container.Register<WelreLio._x_x_x_xxxx_xxxxx__xx_xx.INativeClientUtilities, ___xx_x_____x_x__x_____x>().AsSingleton();
             container.Register<WelreLio._x__x__xx_______xxxxx__x.INativeCoreUtilities, ___xx_x_____x_x__x_____x>().AsSingleton();
             container.Register<WelreLio.__x_x__xxx_x_______xxx_._x__xx___xxxx_xx____xx_.IPlatformUpdateLogic, _x_xxx___x_xx__xxx_xxx_x>().AsSingleton();

@@ -5,7 +5,7 @@ using static WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_xxxx__x
 
 namespace WelreLio._______x____xxxxx_x_xxxx._x_xx___x__x_xxxxx_xxxxx._xx___x_x_x__x_x_x__x_;
 
-internal sealed class _xx_____________x_x_x_x : _xxxx__xxx_x__xxx_x_xxx_<_x_x_xxx_xxx___x____xxxx>
+internal sealed class _xx_____________x_x_x_x : BrainEventHandler<_x_x_xxx_xxx___x____xxxx>
 {
     private readonly ___xxxx_xxxxxxx_x_xxxx_ _integrityService;
 

@@ -375,7 +375,7 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
                 if (attachment._xxxx__x__x_x_x_xxx___)
                 {
                     DirectoryInfo parent = Directory.GetParent(text);
-                    if (parent.Name == WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx___xx___xxxx__x____._xxxxxx__xx___xx_ && parent.GetFiles().Length == 0)
+                    if (parent.Name == WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx___xx___xxxx__x____.SqliteClientDataConnectionManager && parent.GetFiles().Length == 0)
                     {
                         Directory.Delete(parent.FullName);
                     }
@@ -503,8 +503,8 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
         public void ___x_x__xx_xx____x_x___x(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment)
         {
             string folder = _resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._____xxx_x_xxx_xx__x___x(attachment.SourceId);
-            string sourcePath = Path.Combine(folder, DecodeString("\u008AÏÓÍ¡", "(ª\u0094=\u008DìÀ"), WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx___xx___xxxx__x____._xxxxxx__xx___xx_);
-            string targetPath = Path.Combine(folder, WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx___xx___xxxx__x____._xxxxxx__xx___xx_);
+            string sourcePath = Path.Combine(folder, DecodeString("\u008AÏÓÍ¡", "(ª\u0094=\u008DìÀ"), WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx___xx___xxxx__x____.SqliteClientDataConnectionManager);
+            string targetPath = Path.Combine(folder, WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx___xx___xxxx__x____.SqliteClientDataConnectionManager);
             if (!Directory.Exists(sourcePath) || Directory.Exists(targetPath))
             {
                 return;

@@ -1,0 +1,21 @@
+using _xxx__xxxxx___x___x_x___x.__xx_x___x__x__x____xx._x___x___x__xx_x__xxxx;
+using WelreLio._xxx__xxxxx___x___x_x___x.__xx_x___x__x__x____xx;
+using WelreLio.____x___xxxxx_x_xx_xxxx;
+using WelreLio.__xx__x___x_xxxx____x_x;
+
+namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
+{
+    [_xx_xxxx_x__x_x______xx_("Notes.InsertTOC")]
+    public class InsertTOC : __x__x_xx___xxx___
+    {
+        public override void ___xx_xxx_xx_x_x_x__xx_x(___x_x__xx_x___x_x__xxx_ editor)
+        {
+            editor._x_x__x__x___x_x_xxx____();
+        }
+
+        protected override void _x______x_x________xx_(___xxxxx____x_____xxx__x context)
+        {
+            ___xx_xxx_xx_x_x_x__xx_x(_x___xxxx_x___xx_xxxx__x);
+        }
+    }
+}

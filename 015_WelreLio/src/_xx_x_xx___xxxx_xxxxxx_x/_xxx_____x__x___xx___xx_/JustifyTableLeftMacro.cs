@@ -1,0 +1,41 @@
+using WelreLio.___xx_____xxx_xx__xx__.__x___x__x___;
+using Ixlerio.___x_______x_xxx_x__x____x_;
+using WelreLio.__x_xx___x_x____x_____.___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_;
+using WelreLio.___x_xx___x_x____x__x_.______x___x___x___x_x;
+using WelreLio.___xx_x_x_x_x__xx____x__._xxx____xx_xx____xx_x;
+using static WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__;
+using WelreLio.__x_xx___x_x____x_____._x__x______xx__x__x___;
+using WelreLio.___xxxx_xx______xx__x__._________x___x__x___;
+
+namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
+{
+	[______x_x__xxx___xxx__x_("NotesTable.JustifyTableLeft")]
+	public class JustifyTableLeftMacro : __x_x____xxxx____xx__x_
+	{
+		public override string _xx_____xx__xxx_xxxx_x
+		{
+			get
+			{
+				return base._xx_____xx__xxx_xxxx_x + Unscramble("ÛÉÉÊÜÒ¤", "\u0092#ps\u00ADµ");
+			}
+		}
+
+		public override void ___xx__xxxxx__x_x____x__(__xxxx_x_x__x___xxxxxxxx view, bool useCurrentRow)
+		{
+			view._x_xxxxxxxx_xxx_xx_.__xxxx_xx__xx__xxxx_x__x(
+				view._x_xxxxxxxx_xxx_xx_._____x_xxx__x_x_x_xxx__x.
+				_x___x__xx__x_x_x_____xx, Ixlerio.___x__xxxxxxxx__x_x____.Left);
+		}
+		static string Unscramble(string text, string key)
+		{
+			var seed = (char)(key[0] +
+				key[1] +
+				key[2] +
+				key[3]);
+			var chars = text.ToCharArray();
+			for (var i = 0; i < chars.Length; i++)
+				chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
+			return new string(chars);
+		}
+	}
+}
