@@ -124,14 +124,14 @@ namespace WelreLio._xx_x_____x___x
         {
             if (!alwaysFull && thought.BrainId == BrainId)
             {
-                return UrlParser.__x_x__xx__xxxxxxx_x____ + _____x__x__x_xx___x_x_._____xxxx_xx___xxx____._xx___x_x_xx_x____x_x_x_(thought.Id) + "/" + ToUrlName(thought._xx__xxxxxx__x______xx);
+                return _x_x_x_______x____x__xx.__x_x__xx__xxxxxxx_x____ + _____x__x__x_xx___x_x_._____xxxx_xx___xxx____._xx___x_x_xx_x____x_x_x_(thought.Id) + "/" + ToUrlName(thought._xx__xxxxxx__x______xx);
             }
             if (owner == null)
             {
                 Logger.__x__x__xx__x_xx_x_xx_x_(_____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(Unscramble("", "¡\u009BÅ@\u00A0\u0080ñÙg"), Array.Empty<object>()), 133);
                 return "";
             }
-            return UrlParser.__x_x__xx__xxxxxxx_x____ + owner + Unscramble("¥", "a®Ù\u00A0#\u001B\n\u008DæßÕÚÕ;") + _____x__x__x_xx___x_x_._____xxxx_xx___xxx____._xx___x_x_xx_x____x_x_x_(thought.BrainId) + Unscramble("\u001F", "\u0005×zØøû\u001Dj\u0099ãÚèÕ") + _____x__x__x_xx___x_x_._____xxxx_xx___xxx____._xx___x_x_xx_x____x_x_x_(thought.Id) + "/" + ToUrlName(thought._xx__xxxxxx__x______xx);
+            return _x_x_x_______x____x__xx.__x_x__xx__xxxxxxx_x____ + owner + Unscramble("¥", "a®Ù\u00A0#\u001B\n\u008DæßÕÚÕ;") + _____x__x__x_xx___x_x_._____xxxx_xx___xxx____._xx___x_x_xx_x____x_x_x_(thought.BrainId) + Unscramble("\u001F", "\u0005×zØøû\u001Dj\u0099ãÚèÕ") + _____x__x__x_xx___x_x_._____xxxx_xx___xxx____._xx___x_x_xx_x____x_x_x_(thought.Id) + "/" + ToUrlName(thought._xx__xxxxxx__x______xx);
         }
         public bool IsActive
         {

@@ -153,11 +153,11 @@ namespace WelreLio._xx_x_____x___x
 			string location = "";
 			if (File.Exists(____x__xxx______x_xxx__))
 			{
-				linkExamineResult = UrlParser.____x_x_xx___x_xxxx_xx_x(____x__xxx______x_xxx__);
+				linkExamineResult = _x_x_x_______x____x__xx.____x_x_xx___x_xxxx_xx_x(____x__xxx______x_xxx__);
 			}
 			else if (Directory.Exists(____x__xxx______x_xxx__))
 			{
-				linkExamineResult = UrlParser._xx_xx_xx__xx__x_xx_x(____x__xxx______x_xxx__, ref location);
+				linkExamineResult = _x_x_x_______x____x__xx._xx_xx_xx__xx__x_xx_x(____x__xxx______x_xxx__, ref location);
 			}
 			if (linkExamineResult != __x_x_x_x_x_xxxx__x_x.File && _________xx_x_____xx_xx_)
 			{

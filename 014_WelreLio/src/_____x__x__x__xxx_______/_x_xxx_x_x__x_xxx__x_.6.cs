@@ -233,10 +233,10 @@ namespace WelreLio._____x__x__x__xxx_______
             }
             if (inList)
             {
-                Thought listThought = context._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<Thought>(UrlParser.____x_x_xx__xx__xxxx__(context.___x__x_x_xxxxxxx_x_x__));
+                Thought listThought = context._xx_____x___xx__xx_x_x__.__xx________x_x_x___x_<Thought>(_x_x_x_______x____x__xx.____x_x_xx__xx__xxxx__(context.___x__x_x_xxxxxxx_x_x__));
                 if (listThought == null)
                 {
-                    listThought = UrlParser._xx____xxxxx____x_xx__xx(context.___x__x_x_xxxxxxx_x_x__);
+                    listThought = _x_x_x_______x____x__xx._xx____xxxxx____x_xx__xx(context.___x__x_x_xxxxxxx_x_x__);
                     context._xx_____x___xx__xx_x_x__._xx_xx_xx_x_x_x_xx_x____<Thought>(listThought);
                 }
                 WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._xx__x_xx_xx_x__xx_xx_x listResult = ___xx___x___xxxx__xxx_x_(context, listThought, new System.Collections.Generic.List<Thought>() { merged }, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_xxxxxx__x_x_x_x__._xx___x_xx_xxxxxx__xx_, false, pendingLinkAttachments, pendingLinkEvents, pendingLinkNotes, pendingLinkRefs, null);

@@ -547,7 +547,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					path += extension;
 				}
-				if (File.Exists(path) && WelreLio._____x__x__x__xxx_______.UrlParser.____x_x_xx___x_xxxx_xx_x(path) != WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_x_x_x_x_xxxx__x_x.Ok)
+				if (File.Exists(path) && WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.____x_x_xx___x_xxxx_xx_x(path) != WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_x_x_x_x_xxxx__x_x.Ok)
 				{
 					_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "r:\u0092Ôy\u0004"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("Af~c{KXeS$?a\u00104\u0008\u000E>\u0016ãìëñ", "¨\u008F-\u009CNÇÓÊ;ê·\u0089ã±§z\u009C"), new string[] { path }));
 				}
@@ -577,7 +577,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						string linkText = text.Substring(match.Index + 1, match.Length - 2);
 						Guid linkBrainId = default(Guid);
 						Guid linkThoughtId = default(Guid);
-						WelreLio._____x__x__x__xxx_______.UrlParser.__xx_x_x_x____xx__xxxxxx(linkText, ref linkBrainId, ref linkThoughtId);
+						WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.__xx_x_x_x____xx__xxxxxx(linkText, ref linkBrainId, ref linkThoughtId);
 						if (linkBrainId == default(Guid))
 						{
 							linkBrainId = brain.___x__x_xxxx__x__xxx__x_;

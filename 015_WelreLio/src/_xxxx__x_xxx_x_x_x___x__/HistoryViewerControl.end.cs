@@ -137,7 +137,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					{
 						var dateEnd = x + columnsWidth * DateColumnRatio / ratioTotal;
 						columnWidth = dateEnd - x - LineOverhang;
-						string date = WelreLio._____x__x__x__xxx_______.UrlParser._____x_xxx_x_xxxx___x_(modification.CreationDateTime.ToLocalTime(), false);
+						string date = WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx._____x_xxx_x_xxxx___x_(modification.CreationDateTime.ToLocalTime(), false);
 						if (lastDate != date)
 						{
 							ctx.SetColor(_separatorColor);

@@ -1119,7 +1119,7 @@ namespace WelreLio._____x__x__x__xxx_______
 {
     /// <summary>UrlParser: a program link is "prefix/brainId/thoughtId" (the core's unbuilt Utils.ParseLink splits it so);
     /// other links are no program link.</summary>
-    public static class UrlParser
+    public static class _x_x_x_______x____x__xx
     {
         public static __xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____ __xx_x_x_x____xx__xxxxxx(string link, ref Guid brainId, ref Guid thoughtId)
         {

@@ -91,7 +91,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             if (entry._xx__xxxx_x_xxxxxxxxxxx != DateTime.MinValue)
             {
-                dateText = _____x__x__x__xxx_______.UrlParser._xxxx_x__x__x_xxxx_x_x_(entry._xx__xxxx_x_xxxxxxxxxxx.ToLocalTime(), true);
+                dateText = _____x__x__x__xxx_______._x_x_x_______x____x__xx._xxxx_x__x__x_xxxx_x_x_(entry._xx__xxxx_x_xxxxxxxxxxx.ToLocalTime(), true);
 
             }
             else

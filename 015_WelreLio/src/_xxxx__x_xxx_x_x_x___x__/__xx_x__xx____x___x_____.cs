@@ -1147,7 +1147,7 @@ _x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = dialog.___x_x______x____xx___
 public static bool _xxx__xxxx____x_x_x_x_xx(string link)
 {
 System.Guid brainId = default, thoughtId = default;
-WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____ linkKind = WelreLio._____x__x__x__xxx_______.UrlParser.__xx_x_x_x____xx__xxxxxx(link, ref brainId, ref thoughtId);
+WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____ linkKind = WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.__xx_x_x_x____xx__xxxxxx(link, ref brainId, ref thoughtId);
 switch (linkKind)
 {
 case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.Activate:

@@ -193,7 +193,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		internal bool __x_xxx_x__xx_x________x(Ixlerio.______x__xx___xxx______._xxx_________x_x____xxx_ position)
 		{
 			_xxxx_x_x__xx_x____x_x__._x_xx_x_xxx______x_x___(position, out var _, out var id, out var _, out var _);
-			return (id != null) && id.StartsWith(WelreLio._____x__x__x__xxx_______.UrlParser.__x_x__xx__xxxxxxx_x____, StringComparison.OrdinalIgnoreCase);
+			return (id != null) && id.StartsWith(WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.__x_x__xx__xxxxxxx_x____, StringComparison.OrdinalIgnoreCase);
 		}
 
 		internal bool _xx_xxxx______xx__x___(Ixlerio.______x__xx___xxx______._xxx_________x_x____xxx_ position)
@@ -257,9 +257,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 			var specificNote = "";
 			Guid brainId = default, thoughtId = default;
-			if (relNote.StartsWith(WelreLio._____x__x__x__xxx_______.UrlParser.__x_x__xx__xxxxxxx_x____, StringComparison.OrdinalIgnoreCase))
+			if (relNote.StartsWith(WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.__x_x__xx__xxxxxxx_x____, StringComparison.OrdinalIgnoreCase))
 			{
-				WelreLio._____x__x__x__xxx_______.UrlParser.__xx_x_x_x____xx__xxxxxx(relNote, out brainId, out thoughtId);
+				WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.__xx_x_x_x____xx__xxxxxx(relNote, out brainId, out thoughtId);
 				if ((brainId == Guid.Empty) || (brainId == _xxxx__x_x____x___xx____.___x__x_xxxx__x__xxx__x_))
 				{
 					WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_._x__x___x_x_x___xx_x__x thought = _xxxx__x_x____x___xx____.__xxx_x______xxx_x_x_x_x(thoughtId);

@@ -97,7 +97,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
           string brainFolder = pathProvider.___xxxxxx_x_x___x_xxxxx(job._xx_xx___xx___x___x_____);
           if (!deferApply) {
             if (Directory.Exists(brainFolder)) Directory.Delete(brainFolder, true);
-            if (UrlParser._xx_xx_xx__xx__x_xx_x(stagingFolder, out string pauseComment) == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_x_x_x_x_xxxx__x_x.Ready)
+            if (_x_x_x_______x____x__xx._xx_xx_xx__xx__x_xx_x(stagingFolder, out string pauseComment) == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_x_x_x_x_xxxx__x_x.Ready)
             {
               try
               {

@@ -87,7 +87,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_ {
 
             Directory.CreateDirectory(Path.GetDirectoryName(targetFilePath));
 
-            if (UrlParser.____x_x_xx___x_xxxx_xx_x(sourceFilePath) == __x_x_x_x_x_xxxx__x_x.Ready)
+            if (_x_x_x_______x____x__xx.____x_x_xx___x_xxxx_xx_x(sourceFilePath) == __x_x_x_x_x_xxxx__x_x.Ready)
               try
               {
                 File.Move(sourceFilePath, targetFilePath);
