@@ -191,7 +191,7 @@ namespace LorroTo
         {
             if (mouseEvent.Window != null)
             {
-                ___xxxxxx___xx__x____x_.__x_xx___x__x_____x_xx__(GetScreenLocation(mouseEvent), true);
+                ApplicationMouseEvents.__x_xx___x__x_____x_xx__(GetScreenLocation(mouseEvent), true);
             }
             return mouseEvent;
         }
@@ -200,7 +200,7 @@ namespace LorroTo
         {
             if (mouseEvent.Window != null)
             {
-                ___xxxxxx___xx__x____x_.__xx_xxx__x_xxx_xxx___xx(GetScreenLocation(mouseEvent), true);
+                ApplicationMouseEvents.__xx_xxx__x_xxx_xxx___xx(GetScreenLocation(mouseEvent), true);
             }
             return mouseEvent;
         }

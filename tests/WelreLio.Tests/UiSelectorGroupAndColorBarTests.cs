@@ -12,8 +12,8 @@ namespace WelreLio.Tests
         [Fact]
         public void SelectorGroup_ClickSelectsOneButtonAndResetsTheOthers()
         {
-            var selected = _xx_xx_xx_xx__xx_xx_x_x_.____x_x_____xxx_xxx_x_xx;
-            var normal = _xx_xx_xx_xx__xx_xx_x_x_.___x__x__x_xx_xx_xx;
+            var selected = SelectorButtonState.____x_x_____xxx_xxx_x_xx;
+            var normal = SelectorButtonState.___x__x__x_xx_xx_xx;
             var group = new SelectorButtonGroup(3, 1);
             Assert.Equal(new[] { normal, selected, normal }, group.Buttons.Select(b => b.State));
 

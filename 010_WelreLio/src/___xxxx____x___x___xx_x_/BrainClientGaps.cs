@@ -734,7 +734,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         // in its place in the brain first. How it was taken in (a copy, a move) is the caller's: a move's source is
         // removed by the caller once the attachment stands.
         public ThoughtResult __xx___x__xx_x__xx____xx(Guid brainId, Attachment attachment, bool writeFile,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_ source, Stream content, string sourcePath)
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource source, Stream content, string sourcePath)
         {
             if (writeFile && attachment.IsStoredInSubfolder)
             {
@@ -913,7 +913,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
     using System.IO;
     using System.Linq;
     using ImportKind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx;
-    using ImportSource = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_;
+    using ImportSource = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource;
     using CreationMode = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__;
 
     // ThoughtAttachmentDestination of the readable client: an import into a thought (or other source) that is there

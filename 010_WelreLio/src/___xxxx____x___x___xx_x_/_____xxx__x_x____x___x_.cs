@@ -993,7 +993,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public override _x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ _x_x____x_x_x_x___xxxx__(
             string attachmentToReplace,
             ___x_x_xxxx_x__xx__xxxx_.___xx_x_________x_xxx__ target,
-            Dictionary<string, ____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_> locationTypes,
+            Dictionary<string, ____xx_xxxxx__x__xx_.ImportSource> locationTypes,
             _xxx_xxx_x__xxxxx_xxxxx_ conflictMode,
             bool openAfterImport, params string[] files)
         {
@@ -1155,7 +1155,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         continue;
                     }
 
-                    ____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_ locationType;
+                    ____xx_xxxxx__x__xx_.ImportSource locationType;
                     if (request._x_xx_x__xx_xxx_xxxx_xx.ContainsKey(item._xx_xxxx_____xx_x_xxxx__))
                     {
                         locationType = request._x_xx_x__xx_xxx_xxxx_xx[item._xx_xxxx_____xx_x_xxxx__];
@@ -1179,7 +1179,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                     var destination = item.__xxx__x__xxx_x_xx__x__x;
                     if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Url ||
-                        locationType == ____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Link)
+                        locationType == ____xx_xxxxx__x__xx_.ImportSource.Link)
                     {
                         Guid targetId = destination._xx___xxx_x_____x_____x
                             ? destination.___x_x_xxxxxxxx_x__xx_x_
@@ -1211,7 +1211,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
 
                     if (!item._xx_xx_x_x_x_xx___ && !destination._xx___xxx_x_____x_____x &&
-                        locationType != ____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Link)
+                        locationType != ____xx_xxxxx__x__xx_.ImportSource.Link)
                     {
                         Guid existingId;
                         string existingPath = null;
@@ -1361,7 +1361,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         }
 
                         if (createResult.IsSuccess() &&
-                            locationType == ____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Move)
+                            locationType == ____xx_xxxxx__x__xx_.ImportSource.Move)
                         {
                             string createdAttachmentFileName =
                                 PathResolver.GetAttachmentPath(relationship);
@@ -1433,7 +1433,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                              !_._xx_xx_x_x_x_xx___ &&
                              !_.______xxx___x______xxx__ &&
                              request._x_xx_x__xx_xxx_xxxx_xx[_._xx_xxxx_____xx_x_xxxx__] ==
-                             ____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Move))
+                             ____xx_xxxxx__x__xx_.ImportSource.Move))
                 {
                     Directory.Delete(item._xx_xxxx_____xx_x_xxxx__, true);
                 }

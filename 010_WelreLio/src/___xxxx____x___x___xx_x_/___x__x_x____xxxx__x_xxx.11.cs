@@ -306,7 +306,7 @@ partial class ___x__x_x____xxxx__x_xxx
 		using ( FileStream fs = File.OpenRead ( tempFile ) )
 		{
 			_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ result =
-				__xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx ( _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, temp, true, _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.PutAttachment, fs, tempFile );
+				__xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx ( _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, temp, true, _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.PutAttachment, fs, tempFile );
 
 			if ( result.__x_xxxx_xx_xx_x___xx__x() )
 			{

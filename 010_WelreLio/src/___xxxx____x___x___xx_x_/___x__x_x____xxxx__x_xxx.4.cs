@@ -177,7 +177,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             var existingPath = _x_____xx___xxxxxxx__xxx(location);
             if (string.IsNullOrEmpty(existingPath))
             {
-                var request = new _xx__xxxx_xx_x__xxxxxxxx(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(__x__x_x_x__x_xxxx_x_xx_.File, new string[] { filePath }), _xxx_xxx_x__xxxxx_xxxxx_.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new __x_xx__x___xxxxxxxx_x_x(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.Attachment.SourceKind.Brain), __xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.Replace, null, false);
+                var request = new _xx__xxxx_xx_x__xxxxxxxx(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(ImportSource.File, new string[] { filePath }), _xxx_xxx_x__xxxxx_xxxxx_.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new __x_xx__x___xxxxxxxx_x_x(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.Attachment.SourceKind.Brain), __xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.Replace, null, false);
                 request._x_xx_x_xxx_______x__x.Single().___x____xxxx_xxxxxxx__ = location;
                 request._x_xx_x_xxx_______x__x.Single().__________x_____x_xx_x = location;
                 ___xx______x_x_x_xx__x_x(request);

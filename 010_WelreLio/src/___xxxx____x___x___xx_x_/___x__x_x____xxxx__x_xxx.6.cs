@@ -125,7 +125,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                             stream.Length, modifiedUtc, storage, 0d) {
                         Id = id
                     };
-                    return __xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, attachment, false, __x__x_x_x__x_xxxx_x_xx_.______xxx_x__x_x__xxx_x, stream, "");
+                    return __xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, attachment, false, ImportSource.______xxx_x__x_x__xxx_x, stream, "");
                 default:
                     throw new Exception(__xxxx___x_x_x_x_x__x_x_("\u0099§³\u008D\u008DÑ\u0099tsovtNO_L\u001F24$>B", "±kBo9I") + $"{storage}");
             }
@@ -144,16 +144,16 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                             fileInfo.Length, fileInfo.LastWriteTimeUtc, storage, 0d) {
                         Id = id
                     };
-                    return __xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, attachment, false, __x__x_x_x__x_xxxx_x_xx_.______xxx_x__x_x__xxx_x, null, "");
+                    return __xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, attachment, false, ImportSource.______xxx_x__x_x__xxx_x, null, "");
                 default:
                     throw new Exception(__xxxx___x_x_x_x_x__x_x_("zFT,.p6*\u0011\r\u0010\u0012ìíáâ½ÐÒÂÜà", "\u008C\u0004Ä×Fªh") + $"{storage}");
             }
         }
-        public static Dictionary<string, __x__x_x_x__x_xxxx_x_xx_> __xx_x_xx_xxx__x___x_x_(
-            __x__x_x_x__x_xxxx_x_xx_ state,
+        public static Dictionary<string, ImportSource> __xx_x_xx_xxx__x___x_x_(
+            ImportSource state,
             params string[] paths
         ) {
-            Dictionary<string, __x__x_x_x__x_xxxx_x_xx_> result = new Dictionary<string, __x__x_x_x__x_xxxx_x_xx_>();
+            Dictionary<string, ImportSource> result = new Dictionary<string, ImportSource>();
             List<string> pending = paths.ToList();
             while (pending.Count > 0) {
                 string path = pending[0];

@@ -42,7 +42,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         private readonly __xxx___xxxx___xxxxxxx.IClientDataConnectionManager __xx____x_x__x_xxx__xx__;
         private readonly _xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.ICoreBlobStore __xxxx_x___x_x____;
         private readonly _xxxxxx__x_xxxxx__xxx__.IAllowProProvider __xx__x__xxxx_x__xxxx__;
-        private readonly __xxx___x_xx___xx_xxxxxx ___xxx_x__x__xxxx__x___;
+        private readonly DataConnectionMonitor ___xxx_x__x__xxxx__x___;
         
         private readonly List<_x_xxx_xxx_x_xx__xx____> _x______xx_x_________xxx;
 
@@ -67,7 +67,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             __xxx___xxxx___xxxxxxx.IClientDataConnectionManager clientDataConnectionManager,
             _xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.ICoreBlobStore blobStore,
             _xxxxxx__x_xxxxx__xxx__.IAllowProProvider allowProProvider,
-            __xxx___x_xx___xx_xxxxxx clientService
+            DataConnectionMonitor clientService
             )
         {
             __xxxx_x_xxx____xx__xxx = settings;

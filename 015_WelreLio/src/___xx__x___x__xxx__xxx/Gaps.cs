@@ -1,7 +1,7 @@
 // Gap and join: the selector buttons of this folder (SelectorButton, SelectorButtonGroup) stand on three names declared
 // nowhere. ___xxxx_xx_x__xx_xxx_x_x is the folder's button with an icon: built from a label or an image and a button style
 // (SelectorButton, RemindersPopup, _xx_x__xxx__x___x_____x.cs; the readable twin Desktop/BrainSwitcherPopup.cs names it
-// ImageButton at the same places; no ImageButton of the tree has these constructors), whose Icon the selector swaps per state. _xx_xx_xx_xx__xx_xx_x_x_
+// ImageButton at the same places; no ImageButton of the tree has these constructors), whose Icon the selector swaps per state. SelectorButtonState
 // is the selector's state (selected, normal, alternate). ___x_xx_xx_x__xx______xx is the folder's desktop helper: its
 // calls GetImage(name, adjustForTheme), StartTimer(1, callback), OpenLink(url, true), ToXwtColor(color) and
 // IsImageFile(path) are those of TBUtility.cs here (a copy of drasaren/DesktopHelpers.cs, neither built); the built copy
@@ -26,7 +26,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         }
     }
 
-    public enum _xx_xx_xx_xx__xx_xx_x_x_
+    public enum SelectorButtonState
     {
         ____x_x_____xxx_xxx_x_xx,
         ___x__x__x_xx_xx_xx,

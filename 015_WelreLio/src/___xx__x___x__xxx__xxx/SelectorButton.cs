@@ -3,28 +3,28 @@ using Xwt;
 
 namespace WelreLio.___xx__x___x__xxx__xxx {
 	public class SelectorButton : ___xxxx_xx_x__xx_xxx_x_x {
-		_xx_xx_xx_xx__xx_xx_x_x_ state;
+		SelectorButtonState state;
 		Image selectedImage;
 		Image normalImage;
 		Image alternateImage;
 		readonly SelectorButtonGroup group;
 
-		public WelreLio.___xx__x___x__xxx__xxx._xx_xx_xx_xx__xx_xx_x_x_ State {
+		public WelreLio.___xx__x___x__xxx__xxx.SelectorButtonState State {
 			get {
 				return state;
 			}
 			set {
 				state = value;
 				switch (value) {
-				case _xx_xx_xx_xx__xx_xx_x_x_.____x_x_____xxx_xxx_x_xx:
+				case SelectorButtonState.____x_x_____xxx_xxx_x_xx:
 					Icon = selectedImage;
 					break;
 
-				case _xx_xx_xx_xx__xx_xx_x_x_.___x__x__x_xx_xx_xx:
+				case SelectorButtonState.___x__x__x_xx_xx_xx:
 					Icon = normalImage;
 					break;
 
-				case _xx_xx_xx_xx__xx_xx_x_x_.__xxx_x_x_x__xx_____xxx_:
+				case SelectorButtonState.__xxx_x_x_x__xx_____xxx_:
 					Icon = alternateImage;
 					break;
 				}
@@ -53,10 +53,10 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 		}
 
 		public void Select() {
-			State = _xx_xx_xx_xx__xx_xx_x_x_.____x_x_____xxx_xxx_x_xx;
+			State = SelectorButtonState.____x_x_____xxx_xxx_x_xx;
 			foreach (SelectorButton button in group.Buttons) {
 				if (button != this) {
-					button.State = _xx_xx_xx_xx__xx_xx_x_x_.___x__x__x_xx_xx_xx;
+					button.State = SelectorButtonState.___x__x__x_xx_xx_xx;
 				}
 			}
 		}

@@ -10,9 +10,9 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 			for (int i = 0; i < count; i++) {
 				SelectorButton button = new SelectorButton(this);
 				if (i == selectedIndex) {
-					button.State = _xx_xx_xx_xx__xx_xx_x_x_.____x_x_____xxx_xxx_x_xx;
+					button.State = SelectorButtonState.____x_x_____xxx_xxx_x_xx;
 				} else {
-					button.State = _xx_xx_xx_xx__xx_xx_x_x_.___x__x__x_xx_xx_xx;
+					button.State = SelectorButtonState.___x__x__x_xx_xx_xx;
 				}
 				Buttons.Add(button);
 			}

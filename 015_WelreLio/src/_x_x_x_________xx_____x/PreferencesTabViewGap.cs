@@ -11,10 +11,10 @@ using Xwt.Drawing;
 
 namespace WelreLio._x_x_x_________xx_____x
 {
-    public class _xx_x_xx_x___x_xxxxxxxxx : Canvas
+    public class PreferencesTabView : Canvas
     {
         private readonly VBox _contentBox = new VBox();
-        private _x_x____x_x___x_xx_x___ _currentTab;
+        private PreferencesTabPage _currentTab;
 
         /// <summary>Draws over the view (the window's highlight of a searched setting).</summary>
         public Action<Context, Rectangle> _x___x___xxx_x_xx_x_x_;
@@ -22,13 +22,13 @@ namespace WelreLio._x_x_x_________xx_____x
         /// <summary>The tab strip: the tabs in the order they were added.</summary>
         public TabStrip _x_xx_x_xx_xx__x_x__x__ { get; } = new TabStrip();
 
-        public _xx_x_xx_x___x_xxxxxxxxx()
+        public PreferencesTabView()
         {
             AddChild(_contentBox);
         }
 
         /// <summary>The tab shown; setting it hides the one shown before.</summary>
-        public _x_x____x_x___x_xx_x___ ______x_x_xx______x___
+        public PreferencesTabPage ______x_x_xx______x___
         {
             get => _currentTab;
             set
@@ -45,9 +45,9 @@ namespace WelreLio._x_x_x_________xx_____x
         }
 
         /// <summary>Adds a page with its title and shows it.</summary>
-        public _x_x____x_x___x_xx_x___ ___x_x__xx_xxx_xxxx_x_(string title, Widget content)
+        public PreferencesTabPage ___x_x__xx_xxx_xxxx_x_(string title, Widget content)
         {
-            var tab = new _x_x____x_x___x_xx_x___(title, content);
+            var tab = new PreferencesTabPage(title, content);
             _contentBox.PackStart(content, true);
             _x_xx_x_xx_xx__x_x__x__._x_x_x_x_x__xxxx____xxx_.Add(tab);
             ______x_x_xx______x___ = tab;
@@ -66,14 +66,14 @@ namespace WelreLio._x_x_x_________xx_____x
 
         public class TabStrip
         {
-            public List<_x_x____x_x___x_xx_x___> _x_x_x_x_x__xxxx____xxx_ { get; } = new List<_x_x____x_x___x_xx_x___>();
+            public List<PreferencesTabPage> _x_x_x_x_x__xxxx____xxx_ { get; } = new List<PreferencesTabPage>();
         }
     }
 
     /// <summary>A page of the preferences window's tab view.</summary>
-    public class _x_x____x_x___x_xx_x___
+    public class PreferencesTabPage
     {
-        public _x_x____x_x___x_xx_x___(string title, Widget content)
+        public PreferencesTabPage(string title, Widget content)
         {
             Title = title;
             Content = content;

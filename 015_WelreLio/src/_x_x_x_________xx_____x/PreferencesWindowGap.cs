@@ -22,7 +22,7 @@ namespace WelreLio._x_x_x_________xx_____x
 {
     public partial class __xxxx_xx_xxx_xxxx__xx
     {
-        private _xx_x_xx_x___x_xxxxxxxxx __x________xx_x___x_xxx_;
+        private PreferencesTabView __x________xx_x___x_xxx_;
         private string __x_xx_x_xx__x_x_x__x_x;
         private ComboBox _xxx___x_xxx_xxxxx__x;
         private CheckBox ___xxxxxxx___xx_x_xx__xx;

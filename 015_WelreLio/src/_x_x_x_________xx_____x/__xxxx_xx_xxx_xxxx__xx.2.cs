@@ -173,8 +173,8 @@ namespace WelreLio._x_x_x_________xx_____x
 
 		public void _xxxxxxx__xxx_x__x__xx()
 		{
-			List<_x_x____x_x___x_xx_x___> tabs = this.__x________xx_x___x_xxx_._x_xx_x_xx_xx__x_x__x__._x_x_x_x_x__xxxx____xxx_;
-			_x_x____x_x___x_xx_x___ currentTab = this.__x________xx_x___x_xxx_.______x_x_xx______x___;
+			List<PreferencesTabPage> tabs = this.__x________xx_x___x_xxx_._x_xx_x_xx_xx__x_x__x__._x_x_x_x_x__xxxx____xxx_;
+			PreferencesTabPage currentTab = this.__x________xx_x___x_xxx_.______x_x_xx______x___;
 			int i = 0;
 			if (tabs.IndexOf(currentTab) < tabs.Count - 1)
 			{
@@ -185,8 +185,8 @@ namespace WelreLio._x_x_x_________xx_____x
 
 		public void _x_xx__xx__x_xxx_x_x___x()
 		{
-			List<_x_x____x_x___x_xx_x___> tabs = this.__x________xx_x___x_xxx_._x_xx_x_xx_xx__x_x__x__._x_x_x_x_x__xxxx____xxx_;
-			_x_x____x_x___x_xx_x___ currentTab = this.__x________xx_x___x_xxx_.______x_x_xx______x___;
+			List<PreferencesTabPage> tabs = this.__x________xx_x___x_xxx_._x_xx_x_xx_xx__x_x__x__._x_x_x_x_x__xxxx____xxx_;
+			PreferencesTabPage currentTab = this.__x________xx_x___x_xxx_.______x_x_xx______x___;
 			int num = tabs.Count - 1;
 			if (tabs.IndexOf(currentTab) > 0)
 			{

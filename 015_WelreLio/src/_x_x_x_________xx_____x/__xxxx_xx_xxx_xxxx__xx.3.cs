@@ -15,7 +15,7 @@ namespace WelreLio._x_x_x_________xx_____x
             Height = 650;
             Padding = 0;
 
-            __x________xx_x___x_xxx_ = new _xx_x_xx_x___x_xxxxxxxxx();
+            __x________xx_x___x_xxx_ = new PreferencesTabView();
             __x________xx_x___x_xxx_._x___x___xxx_x_xx_x_x_ = _x_x_x____xx_______x_xxx;
             Content = __x________xx_x___x_xxx_;
 
@@ -29,7 +29,7 @@ namespace WelreLio._x_x_x_________xx_____x
             __x_xx_x_xx__x_x_x__x_x = initialItem;
 
             VBox firstPage = new VBox { Spacing = 0, Margin = 15 };
-            _x_x____x_x___x_xx_x___ firstTab = __x________xx_x___x_xxx_.___x_x__xx_xxx_xxxx_x_(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", "ä\u0085yù`ê"), 0, false), firstPage);
+            PreferencesTabPage firstTab = __x________xx_x___x_xxx_.___x_x__xx_xxx_xxxx_x_(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", "ä\u0085yù`ê"), 0, false), firstPage);
             VBox box = firstPage;
             __x_x___xxx_xx_x_xxxxx_x(box, _xx__xx_x___x_xx______x("ÄîïùóÄ\u0084áÊÚ\u00A0¨¦¾\u008C\u008A\u0095\u0084ÐQdz\u007FM^", "z·fç\u0001E\u001B¶"), true);
 
@@ -129,7 +129,7 @@ namespace WelreLio._x_x_x_________xx_____x
             __xxx_____x_xxx_x_xx___x(box, ___x______x_xx_x____xx, true);
 
             VBox secondPage = new VBox { Spacing = 0, Margin = 15 };
-            _x_x____x_x___x_xx_x___ secondTab = __x________xx_x___x_xxx_.___x_x__xx_xxx_xxxx_x_(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", ""), 0, false), secondPage);
+            PreferencesTabPage secondTab = __x________xx_x___x_xxx_.___x_x__xx_xxx_xxxx_x_(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", ""), 0, false), secondPage);
             box = secondPage;
             __x_x___xxx_xx_x_xxxxx_x(box, _xx__xx_x___x_xx______x("³\u0097ga{|\u000CyBRX >64\u0002\r\u001CX)ìäçþÈÓÝ", "dæ\u0097\u0015"), true);
             __xxxxx_xxx_xx__x_x_x_x_ = _x__xx_xxx_xxx_x_x_xxx_();
@@ -233,7 +233,7 @@ namespace WelreLio._x_x_x_________xx_____x
             __xxx_____x_xxx_x_xx___x(box, _x_xxxx__xx___x_xx_x____, true);
 
             VBox thirdPage = new VBox { Spacing = 0, Margin = 15 };
-            _x_x____x_x___x_xx_x___ thirdTab = __x________xx_x___x_xxx_.___x_x__xx_xxx_xxxx_x_(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", ""), 0, false), thirdPage);
+            PreferencesTabPage thirdTab = __x________xx_x___x_xxx_.___x_x__xx_xxx_xxxx_x_(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", ""), 0, false), thirdPage);
             box = thirdPage;
             HBox pageColumns = new HBox { Spacing = 0 };
             thirdPage.PackStart(pageColumns);
@@ -411,7 +411,7 @@ namespace WelreLio._x_x_x_________xx_____x
             __xxx_____x_xxx_x_xx___x(box, _xx__x____xx_xx_x___x___, true);
 
             VBox fourthPage = new VBox { Spacing = 0, Margin = 15 };
-            _x_x____x_x___x_xx_x___ fourthTab = __x________xx_x___x_xxx_.___x_x__xx_xxx_xxxx_x_(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("MyvrJK\u001Dj3-)3/\u0001\u0005\u0011\u001Có©Ýìï×ÏÜ", ""), 0, false), fourthPage);
+            PreferencesTabPage fourthTab = __x________xx_x___x_xxx_.___x_x__xx_xxx_xxxx_x_(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("MyvrJK\u001Dj3-)3/\u0001\u0005\u0011\u001Có©Ýìï×ÏÜ", ""), 0, false), fourthPage);
             box = fourthPage;
             __x_x___xxx_xx_x_xxxxx_x(box, _xx__xx_x___x_xx______x("", ""), true);
             _xx___x_xx___xxxxxxxx__x = _x__xx_xxx_xxx_x_x_xxx_();
@@ -537,11 +537,11 @@ namespace WelreLio._x_x_x_________xx_____x
             fourthPage.PackStart(secondFieldsRow);
 
             __x__x__xxxxxx__xxx_xx = new _x____xx_xx_x_____x_x___(this);
-            _x_x____x_x___x_xx_x___ fifthTab = __x________xx_x___x_xxx_.___x_x__xx_xxx_xxxx_x_(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("`BSU/ `\u0005.\u0006\u000C\u0014\n\u001Aèîñè\u008CâÕÎÜª\u00AD¡¾", "\u00A0dÇW'3\u001DM"), 0, false), __x__x__xxxxxx__xxx_xx);
+            PreferencesTabPage fifthTab = __x________xx_x___x_xxx_.___x_x__xx_xxx_xxxx_x_(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("`BSU/ `\u0005.\u0006\u000C\u0014\n\u001Aèîñè\u008CâÕÎÜª\u00AD¡¾", "\u00A0dÇW'3\u001DM"), 0, false), __x__x__xxxxxx__xxx_xx);
             fifthTab._xxxxx_x_x_x_x__x__xxx_ += (sender, e) => __x__x__xxxxxx__xxx_xx.___x_x____xx_xx__x_xx_xx();
 
             VBox sixthPage = new VBox { Spacing = 0, Margin = 15 };
-            _x_x____x_x___x_xx_x___ sixthTab = __x________xx_x___x_xxx_.___x_x__xx_xxx_xxxx_x_(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", "ùSø\u0085WÉ%ç"), 0, false), sixthPage);
+            PreferencesTabPage sixthTab = __x________xx_x___x_xxx_.___x_x__xx_xxx_xxxx_x_(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", "ùSø\u0085WÉ%ç"), 0, false), sixthPage);
             box = sixthPage;
             __x_x___xxx_xx_x_xxxxx_x(box, _xx__xx_x___x_xx______x("", ""), true);
             _x___x_x__x_x__xx__xxxx(box, _xx__xx_x___x_xx______x("\"\u0004\u0015\u0017íî¾ÇìÀÊÖÈ¤¦¬³®Ê®\u008A\u0089dzf{xJ_SU\u0005?>9=\n\u0004\u0014\u001C", "¶é[j0\u0099!P¸+º"));

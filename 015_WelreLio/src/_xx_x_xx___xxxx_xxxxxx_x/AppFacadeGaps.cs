@@ -93,12 +93,12 @@ namespace WelreLio
         /// <summary>The system's icon for a file: the host shows none here.</summary>
         public Xwt.Drawing.Image GetFileIcon(string path, int? size) => null;
 
-        public ____x__xx_x_xx_x_x_x_x__ GetLauncherTypeForUrl(string url) => Launch(url);
+        public ExternalLauncherType GetLauncherTypeForUrl(string url) => Launch(url);
 
-        public ____x__xx_x_xx_x_x_x_x__ GetLauncherTypeForFile(string path) => File.Exists(path) ? Launch(path) : ____x__xx_x_xx_x_x_x_x__.___xxx___xx_x_xxx_;
+        public ExternalLauncherType GetLauncherTypeForFile(string path) => File.Exists(path) ? Launch(path) : ExternalLauncherType.___xxx___xx_x_xxx_;
 
         // Opens the link or file in the application the system has for it.
-        static ____x__xx_x_xx_x_x_x_x__ Launch(string target)
+        static ExternalLauncherType Launch(string target)
         {
             try
             {
@@ -107,11 +107,11 @@ namespace WelreLio
             }
             catch (UnauthorizedAccessException)
             {
-                return ____x__xx_x_xx_x_x_x_x__.__xxx____x_xx__x_xx_x_x;
+                return ExternalLauncherType.__xxx____x_xx__x_xx_x_x;
             }
             catch (Win32Exception)
             {
-                return ____x__xx_x_xx_x_x_x_x__._x_x_x__xx_xx_xxxx_x;
+                return ExternalLauncherType._x_x_x__xx_xx_xxxx_x;
             }
         }
     }

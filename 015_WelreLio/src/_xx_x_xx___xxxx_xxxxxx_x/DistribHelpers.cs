@@ -147,11 +147,11 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
         public static void OpenFile(string path)
         {
-            ____x__xx_x_xx_x_x_x_x__ operation;
+            ExternalLauncherType operation;
 
             if (path.EndsWith(WelreLio.___xx_x_x_x_x__xx____x__.__x__xx__x_x_x__x_x_xxxx.___xxx_x_xxxxx_xxx__x_x_, StringComparison.OrdinalIgnoreCase))
             {
-                operation = ____x__xx_x_xx_x_x_x_x__._x__x_x_x_x_x__xxxxx___;
+                operation = ExternalLauncherType._x__x_x_x_x_x__xxxxx___;
             }
             else
             {
@@ -161,27 +161,27 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             PerformOperation(operation);
         }
 
-        private static void PerformOperation(____x__xx_x_xx_x_x_x_x__ operation)
+        private static void PerformOperation(ExternalLauncherType operation)
         {
-            if (operation == ____x__xx_x_xx_x_x_x_x__.___xxx___xx_x_xxx_)
+            if (operation == ExternalLauncherType.___xxx___xx_x_xxx_)
             {
                 App.Dialogs.ShowError(WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 1, false));
 
                 return;
             }
-            else if (operation == ____x__xx_x_xx_x_x_x_x__._x_x_x__xx_xx_xxxx_x)
+            else if (operation == ExternalLauncherType._x_x_x__xx_xx_xxxx_x)
             {
                 App.Dialogs.ShowError(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("XyPYP_Zh\u000C /\u0003\n\u0018\u001A\u001Bëø½ÔÎéßÆÑ\u00AD¨³\u00AD\u0089\u0088\u0080´\u008FwdqpASKQ", "\u009CÞKNZSÈXdMV"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 1, false));
 
                 return;
             }
-            else if (operation == ____x__xx_x_xx_x_x_x_x__.__xxx____x_xx__x_xx_x_x)
+            else if (operation == ExternalLauncherType.__xxx____x_xx__x_xx_x_x)
             {
                 App.Dialogs.ShowError(WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 1, false));
 
                 return;
             }
-            else if (operation == ____x__xx_x_xx_x_x_x_x__._x__x_x_x_x_x__xxxxx___)
+            else if (operation == ExternalLauncherType._x__x_x_x_x_x__xxxxx___)
             {
                 App.Dialogs.ShowError(WelreLio.___xx_xxx_________xx_x__.Localization.GetText(DecodeString("åÊÅÎ¥¬·÷¡\u0093\u009A\u0094\u009FlfwwT\tk[_13!,:\u0002+\u001D\u0017ç", "®\u000Eß\u000Cà¹H\u00A0\u00863\u008B©u"), 0, false), WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 1, false));
             }
@@ -205,7 +205,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
                 Xwt.Application.ExecuteOnApplicationThread(() =>
                 {
-                    _x_xxx_xx_____x__xxxx__x dialog = new _x_xxx_xx_____x__xxxx__x(activationInfo.Item1, activationInfo.Item2);
+                    CrashReportDialog dialog = new CrashReportDialog(activationInfo.Item1, activationInfo.Item2);
                     string dialogResult = dialog.RunModal(______xxxxx__x____xxxxxx.__x_x__xx_xx__xx______);
 
                     tcs.SetResult(new Tuple<bool, string, bool>(dialog._____x______xx______xxx_, dialog.___x____x_x_x____x__x_xx, dialogResult == WelreLio.___xx_xxx_________xx_x__.Localization.GetText("", 0, false)));

@@ -4,7 +4,7 @@
 // ErrorReportDialog. ______xxxxx__x____xxxxxx is the main window
 // the menu conditions of this folder take (BrainVisible, LinkFocused: its shown brain, the WelreLioContext brain the
 // twin folders' MainWindowGap.cs and ValviDex/Keyboard conditions read).
-global using _x_xxx_xx_____x__xxxx__x = WelreLio.Dialogs.ErrorReportDialog;
+global using CrashReportDialog = WelreLio.Dialogs.ErrorReportDialog;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,7 +14,7 @@ using Xwt;
 namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 {
     /// <summary>How opening a link or file outside the program ended; the default value: it opened.</summary>
-    public enum ____x__xx_x_xx_x_x_x_x__
+    public enum ExternalLauncherType
     {
         /// <summary>The file is not there.</summary>
         ___xxx___xx_x_xxx_ = 1,

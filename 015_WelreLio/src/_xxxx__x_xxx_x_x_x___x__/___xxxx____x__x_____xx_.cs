@@ -357,8 +357,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 var actionButton = new ____xx______xxxxxx___x_x(
                     WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
                         Decode("Éßì®v­®x½×¤¹¸È±¼¿¯º±§§É¿ßÒ­®®¯·³ê", "4Ô\rGûÔ0\u0081]\u0016")),
-                    _x_____x_x_x_x_x_xxxx__.______x___x_xx_____x___x,
-                    _x_____x_x_x_x_x_xxxx__.__xxxxxx____x_x_x_xx__);
+                    UndoNotice.______x___x_xx_____x___x,
+                    UndoNotice.__xxxxxx____x_x_x_xx__);
 
                 var buttonWidth = 140*_scale;
                 var buttonHeight = 24*_scale;
@@ -370,7 +370,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                 actionButton.Clicked += (sender, args) =>
                 {
-                    _x_____x_x_x_x_x_xxxx__.___xxxxx_xxxxxx_x__xxx__();
+                    UndoNotice.___xxxxx_xxxxxx_x__xxx__();
                 };
             }
         }

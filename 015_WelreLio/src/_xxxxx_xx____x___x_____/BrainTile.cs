@@ -248,7 +248,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			{
 				return;
 			}
-			if( ___xxxxxx___xx__x____x_.____x__xxxxxxx_xxxxxxxx_(args))				
+			if( ApplicationMouseEvents.____x__xxxxxxx_xxxxxxxx_(args))				
 			{
 				__x_xx_x_x_xx__xxx_x_xx =  _brainInfo;
 				____xx____x_xx__x_xxx__._xxx__x_xx__xx__xx___() ; 

@@ -7,7 +7,7 @@
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
     // ClientCoordinator
-    public class _xx___xx_xx_xx_xx_xx___
+    public class ClientCoordinator
     {
     }
 }
@@ -15,7 +15,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx
 {
     // DataConnectionMonitor: the monitor the client database connection is handed (010 __xx_x_xxx___x_xx_____.cs)
-    public class __xxx___x_xx___xx_xxxxxx
+    public class DataConnectionMonitor
     {
     }
 }
@@ -23,17 +23,17 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx
 namespace WelreLio.__xx_xx_xxxx___xxx_x_x__
 {
     // SearchIndexer
-    public class ____x_x___x_x_____x__x_x
+    public class SearchIndexer
     {
     }
 
     // SearchResultProcessor
-    public class _xxx_x__xxxx_xxx___
+    public class SearchResultProcessor
     {
     }
 
     // SearchIndexUpdater
-    public class __xx__xxxx_xx__xx_x_xxx_
+    public class SearchIndexUpdater
     {
     }
 }

@@ -4,7 +4,7 @@
 // value, as 014's pop-up areas use it) is the built CoreFx.System.Drawing.RectangleF: the settings point at it.
 // The licence level (___x___xxxx__x___xx__x_x) is what the licence-date check takes with the date (LicenseActivationWindow.cs
 // passes the licence's code there; its readable twin Licensing/LicenseActivationDialog.cs LicenseCode).
-// The search engine (___xxxxxxxx_xx_x___x_x__, WelreLio.Model.SearchEngine in the readable Dialogs/WebSearchDialog.cs) has its
+// The search engine (SearchEngine, WelreLio.Model.SearchEngine in the readable Dialogs/WebSearchDialog.cs) has its
 // default list only: no file names the default engines, so none are listed.
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
 {
@@ -13,7 +13,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
         _x__xxxxxx_x_xxxx_x___xx,
     }
 
-    public enum __x__x_x_x__x_xxxx_x_xx_
+    public enum ImportSource
     {
         _x__xxxxxx_x_xxxx_x___xx,
         None,
@@ -35,9 +35,9 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
 
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
-    public class ___xxxxxxxx_xx_x___x_x__
+    public class SearchEngine
     {
-        public static readonly System.Collections.Generic.List<___xxxxxxxx_xx_x___x_x__> _x____x__xxx___x____x_x = new System.Collections.Generic.List<___xxxxxxxx_xx_x___x_x__>();
+        public static readonly System.Collections.Generic.List<SearchEngine> _x____x__xxx___x____x_x = new System.Collections.Generic.List<SearchEngine>();
     }
 
     public enum _xx__x_xx____xx_x_x_x__x

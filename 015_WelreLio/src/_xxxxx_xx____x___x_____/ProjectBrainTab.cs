@@ -190,7 +190,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             Content = BrainTabView;
 
             BrainTabView._xx_xx__xx_xx_____xxxx__(reload);
-            if (_x_xxx____x___x__x_____x.__xxxxx____x____xx___xx.____x__xxxx_xx_xx_xxxx<_xx___xx_xx_xx_xx_xx___>().___xxxx_xxxx_x___xxxxxxx(BrainId))
+            if (_x_xxx____x___x__x_____x.__xxxxx____x____xx___xx.____x__xxxx_xx_xx_xxxx<ClientCoordinator>().___xxxx_xxxx_x___xxxxxxx(BrainId))
             {
                 BrainTabView.__xx_x___xx__xxxx_xxx___ = true;
             }
@@ -212,7 +212,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             }
             else
             {
-                long total = WelreLio.__xx_xx_xxxx___xxx_x_x__.____x_x___x_x_____x__x_x.__xx___x_____xx_xxxx__(tab);
+                long total = WelreLio.__xx_xx_xxxx___xxx_x_x__.SearchIndexer.__xx___x_____xx_xxxx__(tab);
                 string name = tab._xxx_____x__xx_x_xxxxx_x;
                 _xxxx_x_xx___xx_xx_xxxx statusBar = _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx;
 

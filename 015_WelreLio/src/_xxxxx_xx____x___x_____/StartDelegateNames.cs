@@ -7,31 +7,31 @@ using Xwt;
 
 namespace WelreLio._xxxxx_xx____x___x_____
 {
-    public static class ___xxxxxx___xx__x____x_
+    public static class ApplicationMouseEvents
     {
         // the left button went down somewhere in the application's windows
-        public static event EventHandler<__x____xx_x_x_xxx__xx_x_> __x_xxxx__x____xx___xx_;
+        public static event EventHandler<ApplicationMouseEventArgs> __x_xxxx__x____xx___xx_;
 
         // the left button came up somewhere in the application's windows
-        public static event EventHandler<__x____xx_x_x_xxx__xx_x_> LeftButtonReleased;
+        public static event EventHandler<ApplicationMouseEventArgs> LeftButtonReleased;
 
         // the left button went down at this screen point (inWindow: the press hit one of the application's windows)
         public static void __x_xx___x__x_____x_xx__(Point location, bool inWindow)
         {
-            __x_xxxx__x____xx___xx_?.Invoke(null, new __x____xx_x_x_xxx__xx_x_(location.X, location.Y));
+            __x_xxxx__x____xx___xx_?.Invoke(null, new ApplicationMouseEventArgs(location.X, location.Y));
         }
 
         // the left button came up at this screen point
         public static void __xx_xxx__x_xxx_xxx___xx(Point location, bool inWindow)
         {
-            LeftButtonReleased?.Invoke(null, new __x____xx_x_x_xxx__xx_x_(location.X, location.Y));
+            LeftButtonReleased?.Invoke(null, new ApplicationMouseEventArgs(location.X, location.Y));
         }
     }
 
     // a mouse event's screen point
-    public class __x____xx_x_x_xxx__xx_x_ : EventArgs
+    public class ApplicationMouseEventArgs : EventArgs
     {
-        public __x____xx_x_x_xxx__xx_x_(double x, double y)
+        public ApplicationMouseEventArgs(double x, double y)
         {
             _xxxx_xx_xx___x_x_xxx_xx = x;
             _xx____x__x_x__x____xxxx = y;

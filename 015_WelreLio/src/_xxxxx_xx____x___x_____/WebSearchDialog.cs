@@ -56,7 +56,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             engineLabel = new _xxxx__xxx_xx_____xxx_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "ÑÕM\u0016rVn\u0085W«"), 0, false));
             engineRow.PackStart(engineLabel);
             engineCombo = new _xx_____xx___x_x_xxxxx_x();
-            foreach (___xxxxxxxx_xx_x___x_x__ engine in _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_x_xx_____x_xxxx_x_xxx)
+            foreach (SearchEngine engine in _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_x_xx_____x_xxxx_x_xxx)
             {
                 engineCombo.Items.Add(engine._x_xxx_____x____xx_x);
             }
@@ -101,9 +101,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         void Search()
         {
-            ___xxxxxxxx_xx_x___x_x__ engine = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_x_xx_____x_xxxx_x_xxx[engineCombo.SelectedIndex];
+            SearchEngine engine = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_x_xx_____x_xxxx_x_xxx[engineCombo.SelectedIndex];
             string encodedText = WebUtility.UrlEncode(searchEntry.Text);
-            _x_xx_xx__x__x_x_xx____.___x_x_x__xxx_xx_x___x_(string.Format(engine.____xx____x___x__x_xx_x_.Replace(___xxxxxxxx_xx_x___x_x__._x_xx__xx_xxx_xx_xxxxx__, Unscramble("¢Ð\u009A", "¼ûå;X\u0084âÐ\u0087vÞ19")), encodedText), true);
+            _x_xx_xx__x__x_x_xx____.___x_x_x__xxx_xx_x___x_(string.Format(engine.____xx____x___x__x_xx_x_.Replace(SearchEngine._x_xx__xx_xxx_xx_xxxxx__, Unscramble("¢Ð\u009A", "¼ûå;X\u0084âÐ\u0087vÞ19")), encodedText), true);
             _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x__x_x_x_x______x__xx_ = engineCombo.SelectedIndex;
             Close();
         }
@@ -116,7 +116,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         public void RefreshSearchEngines()
         {
             engineCombo.Items.Clear();
-            foreach (___xxxxxxxx_xx_x___x_x__ engine in _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_x_xx_____x_xxxx_x_xxx)
+            foreach (SearchEngine engine in _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_x_xx_____x_xxxx_x_xxx)
             {
                 engineCombo.Items.Add(engine._x_xxx_____x____xx_x);
             }

@@ -35,7 +35,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             // interface-to-type mappings rather than an explicit one.
             container.Register<WelreLio.Client.Connectors.IServerLogicConnectorFactory, WelreLio.Client.Connectors.RemoteServerLogicConnectorFactory>();
             container.Register<WelreLio.Core.DataExchange.IDataExchangeLoggerProvider, WelreLio.Core.DataExchange.DataExchangeLoggerProvider>();
-            container.Register<WelreLio.___xxxx____x___x___xx_x_._xx___xx_xx_xx_xx_xx___>().AsSingleton();
+            container.Register<WelreLio.___xxxx____x___x___xx_x_.ClientCoordinator>().AsSingleton();
             container.Register<WelreLio.Client.Data.IClientDataConnectionManager, WelreLio.Client.Data.SqliteClientDataConnectionManager>().AsSingleton();
             // Welrelio data connection manager is bound to the SQLite implementation, so core code
             // reaches storage through this interface only.
@@ -43,14 +43,14 @@ namespace WelreLio._xxxxx_xx____x___x_____
             container.Register<WelreLio.Client.IBrainAccessEntryProvider, WelreLio.Client.BrainAccessEntryProvider>().AsSingleton();
             container.Register<WelreLio.Core.IAllowProProvider, _x_xxx____x___x__x_____x>().AsSingleton();
             container.Register<WelreLio.ISearcher, WelreLio.Search.Indexing.LuceneSearcher>().AsSingleton();
-            container.Register<WelreLio.__xx_xx_xxxx___xxx_x_x__.____x_x___x_x_____x__x_x>().AsSingleton();
-            container.Register<WelreLio.__xx_xx_xxxx___xxx_x_x__._xxx_x__xxxx_xxx___>().AsSingleton();
+            container.Register<WelreLio.__xx_xx_xxxx___xxx_x_x__.SearchIndexer>().AsSingleton();
+            container.Register<WelreLio.__xx_xx_xxxx___xxx_x_x__.SearchResultProcessor>().AsSingleton();
             container.Register<WelreLio.ISearchResultAccessControlFilter, WelreLio.Search.SearchResultAccessControlFilter>().AsSingleton();
-            container.Register<WelreLio.__xx_xx_xxxx___xxx_x_x__.__xx__xxxx_xx__xx_x_xxx_>().AsSingleton();
+            container.Register<WelreLio.__xx_xx_xxxx___xxx_x_x__.SearchIndexUpdater>().AsSingleton();
             // Registered as multi-instance, so every resolution yields a new object; code that
             // needs shared state must not depend on this registration.
             container.Register<WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx, WelreLio.___xxxx____x___x___xx_x_._____xxx__x_x____x___x_>().AsMultiInstance();
-            container.Register<WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx.__xxx___x_xx___xx_xxxxxx>().AsSingleton();
+            container.Register<WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx.DataConnectionMonitor>().AsSingleton();
             container.Register<__x_xx____xx_x_xx_xx___x>().AsSingleton();
             container.Register<WelreLio.Client.IActivationPreventer, WelreLio.Desktop.ActivationPreventer>().AsSingleton();
 

@@ -96,7 +96,7 @@ public partial class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_
 
     public int _x__x_x_x_x______x__xx_ { get => this.Get<int>(Number2Key); set => this.Set(Number2Key, value); }
 
-    public System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__> _x_x_xx_____x_xxxx_x_xxx { get => this.Get<System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__>>(EntryListKey); set => this.Set(EntryListKey, value); }
+    public System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.SearchEngine> _x_x_xx_____x_xxxx_x_xxx { get => this.Get<System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.SearchEngine>>(EntryListKey); set => this.Set(EntryListKey, value); }
 
     public double _____xxx_x_xx { get => this.Get<double>(DecimalKey); set => this.Set(DecimalKey, value); }
 
@@ -153,7 +153,7 @@ public partial class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_
 
     public bool _x_xx_x______x__x_xxx_ { get => this.Get<bool>(Flag15Key); set => this.Set(Flag15Key, value); }
 
-    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_ _x_xx_x_xxxx___xx_x___x_ { get => this.Get<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_>(ModeKey); set => this.Set(ModeKey, value); }
+    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource _x_xx_x_xxxx___xx_x___x_ { get => this.Get<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource>(ModeKey); set => this.Set(ModeKey, value); }
 
     public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x _x_xxx__xxxxx__x_xx__ { get => this.Get<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x>(StyleKey); set => this.Set(StyleKey, value); }
 
@@ -296,7 +296,7 @@ public partial class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_
         base.LoadObject<System.Collections.Generic.List<_x_x_____xx_xxxx_x_x_x>>(ItemListKey, null);
         base.LoadObject<string>(Text9Key, null);
         base.LoadValue<int>(Number2Key, 0);
-        base.LoadObject<System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__>>(EntryListKey, WelreLio.___xxxx____x___x___xx_x_.___xxxxxxxx_xx_x___x_x__._x____x__xxx___x____x_x);
+        base.LoadObject<System.Collections.Generic.List<WelreLio.___xxxx____x___x___xx_x_.SearchEngine>>(EntryListKey, WelreLio.___xxxx____x___x___xx_x_.SearchEngine._x____x__xxx___x____x_x);
         base.LoadValue<double>(DecimalKey, -1);
         base.LoadValue<bool>(Flag08Key, false);
         base.LoadValue<Guid>(IdKey, WelreLio.Client.Persistence.Entities.Account.DefaultUserId);
@@ -324,7 +324,7 @@ public partial class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_
         base.LoadValue<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x>(LevelKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___xxxx__x___xx__x_x._x__xxxxxx_x_xxxx_x___xx);
         
         base.LoadObject<string>(Text6Key, "");
-        base.LoadValue<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_> (ModeKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_._x__xxxxxx_x_xxxx_x___xx);
+        base.LoadValue<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource> (ModeKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource._x__xxxxxx_x_xxxx_x___xx);
         base.LoadValue<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x> (StyleKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x._xx__x__xx_xx___x_x);
 
         base.LoadValue<bool>(Flag16Key, false);
@@ -342,7 +342,7 @@ public partial class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_
 
         if (base.TryReadStored<bool>(LegacyModeFlagKey, out bool legacyEnabled) == true)
         {
-            var mode = legacyEnabled == true ? WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Web : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.None;
+            var mode = legacyEnabled == true ? WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.Web : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.None;
             this.Clear(LegacyModeFlagKey);
             this._x_xx_x_xxxx___xx_x___x_ = mode;
         }

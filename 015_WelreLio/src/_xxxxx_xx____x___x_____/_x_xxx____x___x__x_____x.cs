@@ -236,7 +236,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 }._x_xxxxxxx__xxx__x_xx_(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x);
                 _____x_xxxx_xxx_xx_xx_ = false;
             }
-            __xxxxx____x____xx___xx.____x__xxxx_xx_xx_xxxx<_xx___xx_xx_xx_xx_xx___>().__x____x_xxx_xx__xxx();
+            __xxxxx____x____xx___xx.____x__xxxx_xx_xx_xxxx<ClientCoordinator>().__x____x_xxx_xx__xxx();
         }
     }
 }

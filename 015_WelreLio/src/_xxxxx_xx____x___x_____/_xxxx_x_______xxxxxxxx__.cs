@@ -31,15 +31,15 @@ namespace WelreLio._xxxxx_xx____x___x_____
 {
 	public class _xxxx_x_______xxxxxxxx__ : _x_xx_xxxx___x_xxx___xxx
 	{
-		public event EventHandler<__x____xx_x_x_xxx__xx_x_> ____xxx_x__xx_xxxxxx_x_x;
+		public event EventHandler<ApplicationMouseEventArgs> ____xxx_x__xx_xxxxxx_x_x;
 		public _xxxx_x_______xxxxxxxx__()
 		{
-			___xxxxxx___xx__x____x_.__x_xxxx__x____xx___xx_+=_xxxx_x___x_x____xxx_x_x;
+			ApplicationMouseEvents.__x_xxxx__x____xx___xx_+=_xxxx_x___x_x____xxx_x_x;
 			this.BackgroundColor = ___xxx__x___x___x_xx_._x__x___x_x__xx___x_xxx_;
 			this.TextColor = ___xxx__x___x___x_xx_._x_____x_x_x__xxxx__;
 		}
 
-		public void _xxxx_x___x_x____xxx_x_x(object sender , __x____xx_x_x_xxx__xx_x_ e )
+		public void _xxxx_x___x_x____xxx_x_x(object sender , ApplicationMouseEventArgs e )
 		{
 			if (!__xxxx__xx____x_x_x____x._x__xx____xxxx_x_xx_x_(this))
             {
@@ -64,7 +64,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 		protected override void Dispose(bool disposing)
 		{
 
-			___xxxxxx___xx__x____x_.__x_xxxx__x____xx___xx_-=_xxxx_x___x_x____xxx_x_x;
+			ApplicationMouseEvents.__x_xxxx__x____xx___xx_-=_xxxx_x___x_x____xxx_x_x;
 			base.Dispose(disposing);
 		}
 

@@ -6,7 +6,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
   {
     public System.Collections.Generic.IReadOnlyCollection<AttachmentCandidate> Candidates => (System.Collections.Generic.IReadOnlyCollection<AttachmentCandidate>) this._candidates.AsReadOnly();
 
-    public System.Collections.Generic.Dictionary<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_> TransferModes { get; private set; }
+    public System.Collections.Generic.Dictionary<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource> TransferModes { get; private set; }
 
     public _xxx_xxx_x__xxxxx_xxxxx_ Target { get; private set; }
 
@@ -40,7 +40,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 
     public AttachmentCandidateSet(
       System.Collections.Generic.IEnumerable<string> paths,
-      System.Collections.Generic.Dictionary<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_> transferModes,
+      System.Collections.Generic.Dictionary<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource> transferModes,
       _xxx_xxx_x__xxxxx_xxxxx_ target,
       WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ session,
       WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx dialogs,
@@ -56,7 +56,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
       this.IsSilent = isSilent;
       string blocker = null;
       foreach (
-        string path in System.Linq.Enumerable.ToList<string>(System.Linq.Enumerable.Select<System.Collections.Generic.KeyValuePair<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_>, string>(System.Linq.Enumerable.Where<System.Collections.Generic.KeyValuePair<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_>>((System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_>>) this.TransferModes, (System.Func<System.Collections.Generic.KeyValuePair<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_>, bool>) (entry => entry.Value == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Move)), (System.Func<System.Collections.Generic.KeyValuePair<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_>, string>) (entry => entry.Key))))
+        string path in System.Linq.Enumerable.ToList<string>(System.Linq.Enumerable.Select<System.Collections.Generic.KeyValuePair<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource>, string>(System.Linq.Enumerable.Where<System.Collections.Generic.KeyValuePair<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource>>((System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource>>) this.TransferModes, (System.Func<System.Collections.Generic.KeyValuePair<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource>, bool>) (entry => entry.Value == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.Move)), (System.Func<System.Collections.Generic.KeyValuePair<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource>, string>) (entry => entry.Key))))
       {
         if (File.Exists(path))
         {
@@ -64,14 +64,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
           if (WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x.__xx__xx__x_x_xx__x_x_x_(path) == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Ok)
             continue;
           dialogs.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(AttachmentCandidateSet.Unscramble("", ""), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(AttachmentCandidateSet.Unscramble("þ°»¿¥ð¦\u0083\u0083\u0093gmYymQIR^\u000E.\u00029+\u0001\u000F4\u0010ìâÃôåÁÏý×Ü\u00AD¨°", "\u000E$´Ôw\u0080çBÝ"), 0, false));
-          this.TransferModes[path] = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Copy;
+          this.TransferModes[path] = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.Copy;
           AttachmentCandidateSet.Log.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(string.Concat(AttachmentCandidateSet.Unscramble(" \u0012æòáýüÒÈÐ\u009B§±³²®\u0091\u0085\u009C\u0094\"~x~r@\u000CW_--;?3\u0003K", "\u000C\u0082\u00A0FÂ"), path, AttachmentCandidateSet.Unscramble("1\u0006k]W'i=6'E\u000E\u0016Zóíîò°ËÅÞÀà¨¼õµ\u008DÊ\u0084\u008Be'll<BD^LW#?t:\u0012\u0019\u001C\u001E\u001DäøúõÏ", "ÛYÃ&é¤¯F#¡®\u0016®ä")), System.Array.Empty<object>()), 73);
           break;
         }
         if (Directory.Exists(path) && WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._x_____x______xxx_xx__x(path, ref blocker) != WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Ok)
         {
           dialogs.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(AttachmentCandidateSet.Unscramble("\u0017+\u0012\u0008\u001C[+âøÿññÁùÝÏ®¬", ""), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(AttachmentCandidateSet.Unscramble("", "~î÷æ"), 0, false));
-          this.TransferModes[path] = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Copy;
+          this.TransferModes[path] = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.Copy;
           AttachmentCandidateSet.Log.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(string.Concat(AttachmentCandidateSet.Unscramble("", "PÌøá¸ì\u008DÁÇ"), blocker, AttachmentCandidateSet.Unscramble("\u0089\u008EóÕ¯¯ñµ¾\u009FÍ\u0096\u009E#xty{\u000BBZW;i?%~\u000C\u0002S\u000Fòí¯ôä\u0084ÊÜÖ´¯«§ü\u0082\u009A\u0081\u0094idoauLD", "ÞÔ~u>\u0098\u000BOo\u008D¯Ijt\u0090")), System.Array.Empty<object>()), 83);
           break;
         }
@@ -90,10 +90,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
           }
         }
         IAttachmentDestination attachmentDestination = createDestination();
-        AttachmentCandidate attachment = new AttachmentCandidate(str, this.TransferModes[str] != WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Link, nameHandling, displayName);
+        AttachmentCandidate attachment = new AttachmentCandidate(str, this.TransferModes[str] != WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.Link, nameHandling, displayName);
         attachment.Destination = attachmentDestination;
         this._candidates.Add(attachment);
-        if (attachment.IsValid && this.TransferModes[str] != WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_x_x__x_xxxx_x_xx_.Link && attachment.Kind == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.LocalFolder)
+        if (attachment.IsValid && this.TransferModes[str] != WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.Link && attachment.Kind == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.LocalFolder)
         {
           string archivesubpath = new DirectoryInfo(str).Parent.FullName;
           System.Collections.Generic.Queue<string> queue = new System.Collections.Generic.Queue<string>();

@@ -5,7 +5,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx {
     public sealed class __xx_x_xxx___x_xx_____ : IClientDataConnectionManager {
         private readonly string _databasePath;
 
-        public __xxx___x_xx___xx_xxxxxx _xx_______x____xxx_xx__x { get; set; }
+        public DataConnectionMonitor _xx_______x____xxx_xx__x { get; set; }
 
         private static string Decode(string text, string key) {
             char seed = ((char)(key[0] + key[1] +

@@ -110,7 +110,7 @@ namespace WelreLio.NotesEditor.Clipboard
                             if (mode == ClipboardEntry.PasteMode.Replace)
                             {
                                 brainService.___xx____xx_xxxx_xxx___(
-                                    BrainService.__xx_x_xx_xxx__x___x_x_(__x__x_x_x__x_xxxx_x_xx_.Image, new[] { imagePath }),
+                                    BrainService.__xx_x_xx_xxx__x___x_x_(ImportSource.Image, new[] { imagePath }),
                                     _xxx_xxx_x__xxxxx_xxxxx_.Copy,
                                     false,
                                     false,
@@ -119,7 +119,7 @@ namespace WelreLio.NotesEditor.Clipboard
                             else
                             {
                                 brainService._x_x____x_x_x_x___xxxx__(source, 
-                                    BrainService.__xx_x_xx_xxx__x___x_x_(__x__x_x_x__x_xxxx_x_xx_.Image, new[] { imagePath }), 
+                                    BrainService.__xx_x_xx_xxx__x___x_x_(ImportSource.Image, new[] { imagePath }), 
                                     _xxx_xxx_x__xxxxx_xxxxx_.Copy,
                                     false,
                                     new[] { imagePath });
@@ -136,12 +136,12 @@ namespace WelreLio.NotesEditor.Clipboard
                             mode => {
                                 if (mode == ClipboardEntry.PasteMode.Replace)
                                 {
-                                    brainService.___xx____xx_xxxx_xxx___(BrainService.__xx_x_xx_xxx__x___x_x_(__x__x_x_x__x_xxxx_x_xx_.File, dtList), _xxx_xxx_x__xxxxx_xxxxx_.Copy, false, false, dtList);
+                                    brainService.___xx____xx_xxxx_xxx___(BrainService.__xx_x_xx_xxx__x___x_x_(ImportSource.File, dtList), _xxx_xxx_x__xxxxx_xxxxx_.Copy, false, false, dtList);
                                 }
                                 else
                                 {
                                     brainService._x_x____x_x_x_x___xxxx__(source,
-                                      BrainService.__xx_x_xx_xxx__x___x_x_(__x__x_x_x__x_xxxx_x_xx_.File, dtList),
+                                      BrainService.__xx_x_xx_xxx__x___x_x_(ImportSource.File, dtList),
                                       _xxx_xxx_x__xxxxx_xxxxx_.Link,
                                       false, dtList);
                                 }
@@ -174,7 +174,7 @@ namespace WelreLio.NotesEditor.Clipboard
                         if (mode == ClipboardEntry.PasteMode.Replace)
                         {
                             brainService.___xx____xx_xxxx_xxx___(
-                                BrainService.__xx_x_xx_xxx__x___x_x_(__x__x_x_x__x_xxxx_x_xx_.Url, new[] { clipboardText }),
+                                BrainService.__xx_x_xx_xxx__x___x_x_(ImportSource.Url, new[] { clipboardText }),
                                 _xxx_xxx_x__xxxxx_xxxxx_.Copy,
                                 false,
                                 false,
@@ -183,7 +183,7 @@ namespace WelreLio.NotesEditor.Clipboard
                         else
                         {
                             brainService._x_x____x_x_x_x___xxxx__(source, 
-                                BrainService.__xx_x_xx_xxx__x___x_x_(__x__x_x_x__x_xxxx_x_xx_.Url, new[] { clipboardText }),
+                                BrainService.__xx_x_xx_xxx__x___x_x_(ImportSource.Url, new[] { clipboardText }),
                                 _xxx_xxx_x__xxxxx_xxxxx_.Link,
                                 false,
                                 new[] { clipboardText });

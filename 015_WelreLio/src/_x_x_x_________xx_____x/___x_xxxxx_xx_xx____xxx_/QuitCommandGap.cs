@@ -6,7 +6,7 @@ using WelreLio.Desktop.Commands;
 
 namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
 {
-    public abstract class __xxxx___x__x_____x____x : AppCommand
+    public abstract class QuitCommandBase : AppCommand
     {
         protected override void Execute(CommandContext context) => Xwt.Application.Exit();
     }

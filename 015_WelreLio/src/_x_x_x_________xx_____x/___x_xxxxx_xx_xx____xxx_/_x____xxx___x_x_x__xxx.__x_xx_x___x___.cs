@@ -4,7 +4,7 @@ using WelreLio._xx__xx__x_x_x___x__xxx_;
 namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
 {
     [__xx__x_xx__xx_xxxx_xxx_("Application.Quit")]
-    public class QuitCommand : __xxxx___x__x_____x____x
+    public class QuitCommand : QuitCommandBase
     {
         public override bool ___x__xx_xxxx_x________x => __x_xxxxxxxxx_x___xx_xxx;
 

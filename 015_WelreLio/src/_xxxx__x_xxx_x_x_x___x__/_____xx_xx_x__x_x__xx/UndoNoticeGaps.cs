@@ -1,6 +1,6 @@
 // Gap: the notice with an Undo button that View.Mindmap and View.Outline (MindmapViewCommand.cs, OutlineViewCommand.cs of
 // this folder, and the listed-out copies ExpandAllCommand.cs, ExpandedViewCommand.cs) show over the brain view after
-// changing the view mode, declared nowhere: _x_____x_x_x_x_x_xxxx__._x_xx__x__x____xx_x__x_x(view, text, seconds, undo).
+// changing the view mode, declared nowhere: UndoNotice._x_xx__x__x____xx_x__x_x(view, text, seconds, undo).
 // The readable twins (Desktop/Commands/ExpandAllCommand.cs, ExpandedViewCommand.cs) call it
 // Notifications.ShowWithUndo(DesktopApp.MainWindow.NotificationArea, text, 15, delegate { back to the normal view }).
 // Written from those callers: the text and an Undo button stand in a borderless window of its own for the given seconds
@@ -11,7 +11,7 @@ using System;
 
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
-    public static class _x_____x_x_x_x_x_xxxx__
+    public static class UndoNotice
     {
         /// <summary>ShowWithUndo: the notice over the view, for the given seconds.</summary>
         public static void _x_xx__x__x____xx_x__x_x(WelreLio.BrainView view, string text, int seconds, Action undo)

@@ -51,10 +51,10 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
             _xx_x__x__xx_xxxx_x_ attachment,
             bool allowMultiLine,
             out string? text,
-            out __x__x_x_x__x_xxxx_x_xx_ editMode)
+            out ImportSource editMode)
         {
             text = "";
-            editMode = __x__x_x_x__x_xxxx_x_xx_.SingleLine;
+            editMode = ImportSource.SingleLine;
 
             if (attachment._xxx_xx_x__x_x_x_x__x___ ==
                  ____xxx_xx__xxxx___x__xx.____x_x___xx____x________ ||
@@ -64,14 +64,14 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
                 text = attachment._x___x_xxxx___xxxxxx___;
 
                 editMode = allowMultiLine ?
-                    __x__x_x_x__x_xxxx_x_xx_.MultiLine :
-                    __x__x_x_x__x_xxxx_x_xx_.SingleLine;
+                    ImportSource.MultiLine :
+                    ImportSource.SingleLine;
             }
             else if (attachment._xxx_xx_x__x_x_x_x__x___ ==
                  ____xxx_xx__xxxx___x__xx._x_x_x__x___x_xxxx)
             {
                 text = attachment._xx___x__x_x_x_x_xxx_xx_;
-                editMode = __x__x_x_x__x_xxxx_x_xx_.Object;
+                editMode = ImportSource.Object;
             }
             else
                 throw new Exception($"{AttachmentActionBase.DecodeString("tFJNM!(&<\u0004G\u000F\u0001\u0008âéùõúÈÙ\u0094Ï»¹µíþ", "")}{attachment._xxx_xx_x__x_x_x_x__x___}");
