@@ -1075,7 +1075,7 @@ namespace WelreLio
                                       ? GuiColors._x_xxxxx_xxxxx_x_x_xx___
                                       : GuiColors.__x_x_x_____xx__x_x___x
                                 : GuiColors.____xxx_x___x__x_x__xx);
-                        _xxx_xx_x___xx__x__xx__.__x__xx_xxx_x____xx_xx(
+                        TitleBarLayoutHelper.__x__xx_xxx_x____xx_xx(
                             context, _x____x__x___xxxxxx__xxx,
                             bounds, _shortcutText,
                             RIGHT_HAND_SIDE_FONT_SIZE);

@@ -275,7 +275,7 @@ namespace WelreLio
                 _xxx_xx___x_x____xx_xxx_.Text = "";
                 _x_xxxx__xxx_xxxxxxx__x.Clear();
                 _xxxxxx_x_______x_x_xx_ = 0;
-                _xxx_xx_x___xx__x__xx__._x_xxxx_xx_x___xx_____x (___xx__x__xx__xxxxxxx__);
+                TitleBarLayoutHelper._x_xxxx_xx_x___xx_____x (___xx__x__xx__xxxxxxx__);
                 ___xx_xxx_xx__x___xx__x_ = 0;
                 _x_x_xx___x_xxxxx_xxx__x = false;
 

@@ -189,7 +189,7 @@ namespace WelreLio.Tests
                 var inbox = Assert.Single(Xwt.WindowFrame.OpenWindows.OfType<WelreLio._xxxx__x_xxx_x_x_x___x__.NoteWindow>());
                 Assert.Equal(userId, inbox.UserId);
                 Xwt.Rectangle titleBar = WelreLio.App.Platform.GetScreenBounds(window._xxx_____xxxx__xx_xx__);
-                Assert.Equal(new Xwt.Point(titleBar.Right - inbox.Width, titleBar.Top + WelreLio._xxxx__x_xxx_x_x_x___x__._x__xxxxxx__x_xxx_xx_.__x_x_x_xxx_xx____xx___), inbox.Location);
+                Assert.Equal(new Xwt.Point(titleBar.Right - inbox.Width, titleBar.Top + WelreLio._xxxx__x_xxx_x_x_x___x__.TitleBar.__x_x_x_xxx_xx____xx___), inbox.Location);
                 Assert.Equal(userId, requests.Last());
             }
             finally

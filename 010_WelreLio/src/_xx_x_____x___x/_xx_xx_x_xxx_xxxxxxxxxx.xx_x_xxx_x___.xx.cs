@@ -172,14 +172,14 @@ namespace WelreLio._xx_x_____x___x
                     // A search for a replacement is also needed when the view is in that
                     // particular mode and the item it points at is forgotten, even if the current
                     // item is still visible.
-                    mustSearch |= activeHidden || _x__xx__x__x__x_xxxx___.__xx_xxxx_x___xxx_xxx_xx.ViewMode == WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._xx__xxx__x_xx_xxxxx___.___xxx__x__x_xxx__x__xx_ && _x__xx__x__x__x_xxxx___._xx__xxxx_x_____x__x.ForgottenDateTime != null;
+                    mustSearch |= activeHidden || _x__xx__x__x__x_xxxx___.__xx_xxxx_x___xxx_xxx_xx.ViewMode == WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.___xxx__x__x_xxx__x__xx_ && _x__xx__x__x__x_xxxx___._xx__xxxx_x_____x__x.ForgottenDateTime != null;
                 }
 
                 if (___xxx__xx__x_xxxxxx_x_x)
                 {
                     // Same rule for private items: ACType 1 marks one.
                     activeHidden |= _xxxx_xx____x_xxx_xx?.ACType == 1;
-                    mustSearch |= activeHidden || _x__xx__x__x__x_xxxx___.__xx_xxxx_x___xxx_xxx_xx.ViewMode == WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._xx__xxx__x_xx_xxxxx___.___xxx__x__x_xxx__x__xx_ && _x__xx__x__x__x_xxxx___._xx__xxxx_x_____x__x.ACType == 1;
+                    mustSearch |= activeHidden || _x__xx__x__x__x_xxxx___.__xx_xxxx_x___xxx_xxx_xx.ViewMode == WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes.___xxx__x__x_xxx__x__xx_ && _x__xx__x__x__x_xxxx___._xx__xxxx_x_____x__x.ACType == 1;
                 }
 
                 if (mustSearch)

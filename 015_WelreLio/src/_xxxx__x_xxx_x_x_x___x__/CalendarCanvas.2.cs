@@ -11,7 +11,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             Font = Font.WithWeight(FontWeight.Bold);
 
             ctx.SetColor(GuiColors._xxx______xxxx__xxxx_x_);
-            _xxx_xx_x___xx__x__xx__.__x__xx_xxx_x____xx_xx(ctx, this, headerRect, displayedMonth.ToString(DecodeString("&?4Í§÷ìåÚ", "À±ê\u000E\u0088y£òôE¼ì\u0090")), 12);
+            TitleBarLayoutHelper.__x__xx_xxx_x____xx_xx(ctx, this, headerRect, displayedMonth.ToString(DecodeString("&?4Í§÷ìåÚ", "À±ê\u000E\u0088y£òôE¼ì\u0090")), 12);
 
             // Control the previous buttons
             var previousArrow = previousRect.Inflate(-6f, -6f);
@@ -34,7 +34,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             foreach (var dayNameRect in dayNameRects)
             {
                 var dayName = date.ToString("ddd").Substring(0, 1);
-                _xxx_xx_x___xx__x__xx__.__x__xx_xxx_x____xx_xx(ctx, this, dayNameRect, dayName, 8);
+                TitleBarLayoutHelper.__x__xx_xxx_x____xx_xx(ctx, this, dayNameRect, dayName, 8);
                 date += TimeSpan.FromDays(1);
             }
 
@@ -62,7 +62,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     ctx.SetColor(GuiColors.___xxxxx__x_xx_x_xxx___x);
                 }
 
-                _xxx_xx_x___xx__x__xx__.__x__xx_xxx_x____xx_xx(ctx, this, dayRect, date.Day.ToString(), 12);
+                TitleBarLayoutHelper.__x__xx_xxx_x____xx_xx(ctx, this, dayRect, date.Day.ToString(), 12);
 
                 if (date.Date == DateTime.Now.Date)
                 {

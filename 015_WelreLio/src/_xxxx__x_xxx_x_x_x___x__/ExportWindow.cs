@@ -146,8 +146,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___x_______x_____ = colorModeCheckBox.State == CheckBoxState.On;
 				outlineView._xxx_xx__x___x_x_x____x.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___x_______x_____);
 				textView._xxx_xx__x___x_x_x____x.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___x_______x_____);
-				outlineBox.BackgroundColor = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(outlineView._xxx_xx__x___x_x_x____x.__x__x___x______xx_x.__xxx_xxx_xx____xx__x__);
-				textBox.BackgroundColor = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(textView._xxx_xx__x___x_x_x____x.__x__x___x______xx_x.__xxx_xxx_xx____xx__x__);
+				outlineBox.BackgroundColor = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(outlineView._xxx_xx__x___x_x_x____x.__x__x___x______xx_x.__xxx_xxx_xx____xx__x__);
+				textBox.BackgroundColor = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(textView._xxx_xx__x___x_x_x____x.__x__x___x______xx_x.__xxx_xxx_xx____xx__x__);
 			};
 
 			if (thoughtIds.Count > 1)
@@ -245,7 +245,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			outlineWidget.WidthRequest = previewWidth;
 			outlineWidget.HeightRequest = 600;
 			ApplyPageLayout();
-			outlineBox = new VBox() { BackgroundColor = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(outlineView._xxx_xx__x___x_x_x____x.__x__x___x______xx_x.__xxx_xxx_xx____xx__x__) };
+			outlineBox = new VBox() { BackgroundColor = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(outlineView._xxx_xx__x___x_x_x____x.__x__x___x______xx_x.__xxx_xxx_xx____xx__x__) };
 			outlineBox.PackStart(outlineWidget);
 			outlineFrame = new FrameBox(outlineBox) { BorderWidth = 1, BorderColor = GuiColors.__xxx_____x_xx___x____xx };
 			previewBox.PackStart(outlineFrame, true, true);
@@ -261,7 +261,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			textView._xxx_xx__x___x_x_x____x._x_xx__x_x_x_xx_x_x_xxx = 80;
 			textWidget.WidthRequest = previewWidth;
 			textWidget.HeightRequest = 600;
-			textBox = new VBox() { BackgroundColor = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(textView._xxx_xx__x___x_x_x____x.__x__x___x______xx_x.__xxx_xxx_xx____xx__x__) };
+			textBox = new VBox() { BackgroundColor = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(textView._xxx_xx__x___x_x_x____x.__x__x___x______xx_x.__xxx_xxx_xx____xx__x__) };
 			textBox.PackStart(textWidget);
 			textFrame = new FrameBox(textBox) { BorderWidth = 1, BorderColor = GuiColors.__xxx_____x_xx___x____xx };
 			previewBox.PackStart(textFrame, true, true);

@@ -11,7 +11,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 #region Vars
 
         private Widget _anchor;
-        private _xxx_xx_x___xx__x__xx__.___xx__x__x____xx_x__xxx _arrowPosition;
+        private TitleBarLayoutHelper.___xx__x__x____xx_x__xxx _arrowPosition;
         public EventHandler<_x_x___xxx__xx_xx_xx____> __xx___x_x__xxxx__;
         private string _contextText;
         private WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xxx__xxx____x____x__x_ _headerView;
@@ -84,16 +84,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 if (location.Y + Height > v.Bottom)
                 {
                     location.Y = location.Y - (Height + _anchor.ScreenBounds.Height + ArrowGap * 2);
-                    _arrowPosition = _xxx_xx_x___xx__x__xx__.___xx__x__x____xx_x__xxx.___xx__xx_x_x_____xx;
+                    _arrowPosition = TitleBarLayoutHelper.___xx__x__x____xx_x__xxx.___xx__xx_x_x_____xx;
                 }
                 else
-                    _arrowPosition = _xxx_xx_x___xx__x__xx__.___xx__x__x____xx_x__xxx._xxx_____x___x_x____x___;
+                    _arrowPosition = TitleBarLayoutHelper.___xx__x__x____xx_x__xxx._xxx_____x___x_x____x___;
                 Location = location;
             }
             else
             {
                 _x_xx__x__x__xxx____(requestedLocation.X, requestedLocation.Y, _anchor);
-                _arrowPosition = _xxx_xx_x___xx__x__xx__.___xx__x__x____xx_x__xxx.__x_xx_x__x_xx___xxxxx__;
+                _arrowPosition = TitleBarLayoutHelper.___xx__x__x____xx_x__xxx.__x_xx_x__x_xx___xxxxx__;
             }
 
             var root = new VBox();
@@ -104,9 +104,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 Margin = 5
             };
 
-            if (_arrowPosition == _xxx_xx_x___xx__x__xx__.___xx__x__x____xx_x__xxx.___xx__xx_x_x_____xx)
+            if (_arrowPosition == TitleBarLayoutHelper.___xx__x__x____xx_x__xxx.___xx__xx_x_x_____xx)
                 body.MarginBottom = 17;
-            else if (_arrowPosition == _xxx_xx_x___xx__x__xx__.___xx__x__x____xx_x__xxx._xxx_____x___x_x____x___)
+            else if (_arrowPosition == TitleBarLayoutHelper.___xx__x__x____xx_x__xxx._xxx_____x___x_x____x___)
                 body.MarginTop = 17;
 
             body.Spacing = 0;
@@ -322,7 +322,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             bounds.Height += ___x_x_x__x___x__x__x__x;
             bounds.Width += _xxx__x____x__xx_x_;
 
-            if (_arrowPosition == _xxx_xx_x___xx__x__xx__.___xx__x__x____xx_x__xxx._xxx_____x___x_x____x___)
+            if (_arrowPosition == TitleBarLayoutHelper.___xx__x__x____xx_x__xxx._xxx_____x___x_x____x___)
                 bounds.Y += 12;
 
             bounds.Height -= 12;

@@ -30,7 +30,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             if (IsCancelKey(key))
             {
-                if (__xxx__x_xx___x__x__xxx_._xxx_x___x_xxx_x__x____x())
+                if (ToolWindow._xxx_x___x_xxx_x__x____x())
                     return true;
 
                 __xx_x__xx____x___x_____._x__x_x__x____xx__xxxxxx?

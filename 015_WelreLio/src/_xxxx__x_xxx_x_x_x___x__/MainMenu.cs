@@ -141,7 +141,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
             else
             {
-                _xxx_xx_x___xx__x__xx__.___x__xxx_xxx___xxxx__(contextMenu, parentItem);
+                TitleBarLayoutHelper.___x__xxx_xxx___xxxx__(contextMenu, parentItem);
             }
         }
 
@@ -270,7 +270,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _xx_xxxx_xx_____xxx_xx_(null, menu, _x__xxxxx__x___x_xx_x_x_, __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x, true, true);
             if (parentItem != null)
             {
-                _xxx_xx_x___xx__x__xx__.___x__xxx_xxx___xxxx__(menu, parentItem);
+                TitleBarLayoutHelper.___x__xxx_xxx___xxxx__(menu, parentItem);
             }
             else
             {
@@ -284,7 +284,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _xx_xxxx_xx_____xxx_xx_(null, menu, ____xxxx___x_xxxxxxx, __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x, true, true);
             if (parentItem != null)
             {
-                _xxx_xx_x___xx__x__xx__.___x__xxx_xxx___xxxx__(menu, parentItem);
+                TitleBarLayoutHelper.___x__xxx_xxx___xxxx__(menu, parentItem);
             }
             else
             {

@@ -1,5 +1,5 @@
 // Gap: what the scrambled main window __xx_x__xx____x___x_____.cs, its tab selector __xx_x_x____x_x_______.cs, tab bar
-// _x_xx__________x_____.cs and title bar (WelreLio._xxxx__x_xxx_x_x_x___x__._x__xxxxxx__x_xxx_xx_.cs) call and nobody
+// _x_xx__________x_____.cs and title bar (WelreLio._xxxx__x_xxx_x_x_x___x__.TitleBar.cs) call and nobody
 // declares. The readable twin Desktop/WindowManager.cs (and Desktop/TabStrip.cs for the tab bar)
 // names each member at the same place; the readable names are given beside them. Where a built class is the thing, it is joined: the saved
 // window and tab state (SearchTabs/SearchTabsState.cs, SearchTabState.cs, their scrambled copies), the brain in a window
@@ -11,7 +11,7 @@
 // - sign-in is not rebuilt: the account list holds the one cloud account (the title bar looks it up), nobody is signed
 //   in, no brain of an account is listed, sync and update checks do nothing, no sign-in or import dialog opens;
 // - the session saver, main menu, command registry and embedded host of the twin hold what the window hands them;
-// - three of these stand, fuller, in files of this folder that do not build yet (the search panel _xxx_x__x__xxxxx____x_xx.xwt.cs,
+// - three of these stand, fuller, in files of this folder that do not build yet (the search panel TabSearchPanel.xwt.cs,
 //   the note editor __xxx___xxx____xxx____xx/__xx_xxx__xxxx____x_.cs, the main menu's partials MainMenu*.cs):
 //   the type and the members the window calls are written here until those build, and then leave.
 // Values: the brain-link prefix is the core's hidden literal handed to the project's decoder; the extensions of a brain
@@ -64,7 +64,7 @@ namespace WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__
     }
 
     /// <summary>An account on a server (the twin's GetServers entries, cast to the account to read its server).</summary>
-    public class _x_xxxxx__x__xx_xx_____ : _x_x_xxxxxxx___xxx__
+    public class ServerAccount : _x_x_xxxxxxx___xxx__
     {
         public _x_x_xxxxxxx___xxx__ ___xxx_x___x_xx____x_ { get; set; } = _x_x_xx___xxx__xxxx_xx__;
     }
@@ -86,7 +86,7 @@ namespace WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__
 
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
-    using Account = WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_xxxxx__x__xx_xx_____;
+    using Account = WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount;
     using BrainInfo = WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_;
     using Server = WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__;
 
@@ -271,7 +271,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public DialogView __x_x__xx_xxx____xxxxx_x => null;
 
-        public _xxx_x__x__xxxxx____x_xx _x____x___x___x_xxx_____ => null;
+        public TabSearchPanel _x____x___x___x_xxx_____ => null;
 
         /// <summary>IsLoaded: the tab's content was loaded.</summary>
         public bool _x_____x_x_x_x__xx__x___ { get; private set; }
@@ -328,11 +328,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     }
 
     /// <summary>SearchPanel of a tab: its query editor and its box with the entry to focus, the two members the main window and
-    /// the tab selector read. The project's class of this full name (_xxx_x__x__xxxxx____x_xx.xwt.cs) is not built: it makes
+    /// the tab selector read. The project's class of this full name (TabSearchPanel.xwt.cs) is not built: it makes
     /// the split panel _x_xxx_xx___xxxx__x__xx_ as a widget (declared nowhere; only its enums stand, static, below), its side
     /// panel, header and result view (____x__x_x__xx__xx___x__, _xx__xxx_x_xxx_xx_xxxx__, ___xx__xx____x_xx_x___x: declared
     /// nowhere) and the note editor below.</summary>
-    public class _xxx_x__x__xxxxx____x_xx
+    public class TabSearchPanel
     {
         public WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xxx__xxxx____x_ _xx__xx_xx___x_xxx_xx_ { get; set; }
         public FocusPanel _xx_x__xxx_x_xxx__x_xx__ { get; set; }
@@ -348,17 +348,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
     /// <summary>BaseWindow (the twin's BaseWindow.GetAll): the open tool windows; NoteWindow and ReportWindow derive from
     /// it. None is built, so none is open.</summary>
-    public class __xxx__x_xx___x__x__xxx_ : Xwt.Window
+    public class ToolWindow : Xwt.Window
     {
-        private static readonly List<__xxx__x_xx___x__x__xxx_> open = new List<__xxx__x_xx___x__x__xxx_>();
+        private static readonly List<ToolWindow> open = new List<ToolWindow>();
 
-        public __xxx__x_xx___x__x__xxx_()
+        public ToolWindow()
         {
             open.Add(this);
             Closed += (sender, e) => open.Remove(this);
         }
 
-        public static IEnumerable<__xxx__x_xx___x__x__xxx_> _xxxx_x__x_x_xx_xx__xx_x() => open.ToList();
+        public static IEnumerable<ToolWindow> _xxxx_x__x_x_xx_xx__xx_x() => open.ToList();
 
         /// <summary>A tool window is open (Window.CloseTab closes it before any tab), and the call that closes the last one.</summary>
         public static bool __xxx_x_x_xxxx___xx__xx_ => open.Count > 0;
@@ -374,7 +374,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     }
 
     /// <summary>NoteWindow: a note in a window of its own, with its editor.</summary>
-    public class NoteWindow : __xxx__x_xx___x__x__xxx_
+    public class NoteWindow : ToolWindow
     {
 
         /// <summary>The user's inbox note in a window of its own, by the window it was opened from (View.OpenInbox).</summary>
@@ -389,7 +389,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     }
 
     /// <summary>ReportWindow: a report in a window of its own, with its editor.</summary>
-    public class ReportWindow : __xxx__x_xx___x__x__xxx_
+    public class ReportWindow : ToolWindow
     {
         public WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xxx__xxxx____x_ __x__xx___x____xx__xxx__ { get; set; }
     }
@@ -476,7 +476,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     }
 
     /// <summary>LayoutHelper: the title-bar widget under a point, and a rectangle scaled (Ui/WidgetExtensions.cs).</summary>
-    public static class _xxx_xx_x___xx__x__xx__
+    public static class TitleBarLayoutHelper
     {
         public static WelreLio.Design.ITitleBarWidget __xxx_x_____x_x_x__x___x(Xwt.Canvas canvas, double x, double y) => WelreLio.Ui.WidgetExtensions.TitleBarWidgetAt(canvas, x, y);
 
@@ -985,7 +985,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
     /// <summary>BrainArchive: reads the brain header of an archive file (none when the file is not a brain archive); no
     /// archive reader is built, so none is read.</summary>
-    public static class __xx_xxx_xx__xxxxx_xxx
+    public static class BrainArchiveReader
     {
         public static WelreLio.Core.Brains.BrainHeader __xxx_x_x_x_xxxxxxx____x(string file) => null;
     }
@@ -1063,9 +1063,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     }
 
     /// <summary>The account popup of the title bar (the user's picture, sign-out ...): a small window by the title bar.</summary>
-    public class _x_____x_x_______x_x__x : Xwt.Window
+    public class AccountPopup : Xwt.Window
     {
-        public _x_____x_x_______x_x__x(Xwt.Widget owner, Guid userId)
+        public AccountPopup(Xwt.Widget owner, Guid userId)
         {
             UserId = userId;
             Decorated = false;
@@ -1103,7 +1103,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 namespace WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_
 {
     /// <summary>LinkKind of a link to the program: show it, a brain, a tab, a thought of a brain, a thought of the brain in front.</summary>
-    public enum __________x__xx_xxx_____
+    public enum ProgramLinkKind
     {
         None,
         Activate,
@@ -1121,16 +1121,16 @@ namespace WelreLio._____x__x__x__xxx_______
     /// other links are no program link.</summary>
     public static class _x_x_x_______x____x__xx
     {
-        public static __xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____ __xx_x_x_x____xx__xxxxxx(string link, ref Guid brainId, ref Guid thoughtId)
+        public static __xxxx___x_xx___x_xx_xx_.ProgramLinkKind __xx_x_x_x____xx__xxxxxx(string link, ref Guid brainId, ref Guid thoughtId)
         {
             string[] parts = (link ?? string.Empty).TrimEnd('/').Split('/');
             if (parts.Length >= 3 && Guid.TryParse(parts[parts.Length - 2], out Guid brain) && Guid.TryParse(parts[parts.Length - 1], out Guid thought))
             {
                 brainId = brain;
                 thoughtId = thought;
-                return __xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.BrainThought;
+                return __xxxx___x_xx___x_xx_xx_.ProgramLinkKind.BrainThought;
             }
-            return __xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.None;
+            return __xxxx___x_xx___x_xx_xx_.ProgramLinkKind.None;
         }
     }
 }

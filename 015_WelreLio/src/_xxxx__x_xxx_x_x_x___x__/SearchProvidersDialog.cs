@@ -121,7 +121,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			UpdateHeight();
 		}
 		private void PackContent() {
-			_xxx_xx_x___xx__x__xx__._x_xxxx_xx_x___xx_____x(contentBox);
+			TitleBarLayoutHelper._x_xxxx_xx_x___xx_____x(contentBox);
 			contentBox.PackStart(headerBox);
 			contentBox.PackStart(rowsBox);
 			contentBox.PackStart(buttonsBox);

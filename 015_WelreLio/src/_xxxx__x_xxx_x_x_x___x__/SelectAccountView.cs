@@ -298,7 +298,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if(Settings._x______xxx__xx_x___xx_ != null)
             {
                 firstSwatch.___xx_xxxx_____x__xx__ = false;
-                firstSwatch._xxx_x_xx___xx__xx___x_x = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(Settings._x______xxx__xx_x___xx_.Value.WithAlpha(255));
+                firstSwatch._xxx_x_xx___xx__xx___x_x = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(Settings._x______xxx__xx_x___xx_.Value.WithAlpha(255));
             }
             else
             {
@@ -308,7 +308,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if(Settings._x_x_x_x_xx_xx_xxx__xx != null)
             {
                 secondSwatch.___xx_xxxx_____x__xx__ = false;
-                secondSwatch._xxx_x_xx___xx__xx___x_x = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(Settings._x_x_x_x_xx_xx_xxx__xx.Value.WithAlpha(255));
+                secondSwatch._xxx_x_xx___xx__xx___x_x = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(Settings._x_x_x_x_xx_xx_xxx__xx.Value.WithAlpha(255));
             }
             else
             {
@@ -318,7 +318,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if(Settings._xxxx_xx___xx_x_xx____x_ != null)
             {
                 thirdSwatch.___xx_xxxx_____x__xx__ = false;
-                thirdSwatch._xxx_x_xx___xx__xx___x_x = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(Settings._xxxx_xx___xx_x_xx____x_.Value.WithAlpha(255));
+                thirdSwatch._xxx_x_xx___xx__xx___x_x = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(Settings._xxxx_xx___xx_x_xx____x_.Value.WithAlpha(255));
             }
             else
             {
@@ -328,7 +328,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if(Settings.___xxx_xxxxx__xxxxx__x != null)
             {
                 fourthSwatch.___xx_xxxx_____x__xx__ = false;
-                fourthSwatch._xxx_x_xx___xx__xx___x_x = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(Settings.___xxx_xxxxx__xxxxx__x.Value.WithAlpha(255));
+                fourthSwatch._xxx_x_xx___xx__xx___x_x = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(Settings.___xxx_xxxxx__xxxxx__x.Value.WithAlpha(255));
             }
             else
             {
@@ -338,7 +338,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if(Settings.__xxxxxx_xx_xx___xxx__x_ != null)
             {
                 fifthSwatch.___xx_xxxx_____x__xx__ = false;
-                fifthSwatch._xxx_x_xx___xx__xx___x_x = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(Settings.__xxxxxx_xx_xx___xxx__x_.Value.WithAlpha(255));
+                fifthSwatch._xxx_x_xx___xx__xx___x_x = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(Settings.__xxxxxx_xx_xx___xxx__x_.Value.WithAlpha(255));
             }
             else
             {
@@ -348,7 +348,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if(Settings.____x__x____x__xx__x__ != null)
             {
                 sixthSwatch.___xx_xxxx_____x__xx__ = false;
-                sixthSwatch._xxx_x_xx___xx__xx___x_x = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(Settings.____x__x____x__xx__x__.Value.WithAlpha(255));
+                sixthSwatch._xxx_x_xx___xx__xx___x_x = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(Settings.____x__x____x__xx__x__.Value.WithAlpha(255));
             }
             else
             {
@@ -358,7 +358,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if(Settings.__xxxxx__x_xx_xxxx_ != null)
             {
                 seventhSwatch.___xx_xxxx_____x__xx__ = false;
-                seventhSwatch._xxx_x_xx___xx__xx___x_x = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(Settings.__xxxxx__x_xx_xxxx_.Value.WithAlpha(255));
+                seventhSwatch._xxx_x_xx___xx__xx___x_x = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(Settings.__xxxxx__x_xx_xxxx_.Value.WithAlpha(255));
             }
             else
             {
@@ -368,7 +368,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if(Settings._x_____x_xx__x_x___x_x != null)
             {
                 eighthSwatch.___xx_xxxx_____x__xx__ = false;
-                eighthSwatch._xxx_x_xx___xx__xx___x_x = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(Settings._x_____x_xx__x_x___x_x.Value.WithAlpha(255));
+                eighthSwatch._xxx_x_xx___xx__xx___x_x = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(Settings._x_____x_xx__x_x___x_x.Value.WithAlpha(255));
             }
             else
             {
@@ -378,7 +378,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if(Settings._xx__xxxxxx_x_____x_xxx != null)
             {
                 ninthSwatch.___xx_xxxx_____x__xx__ = false;
-                ninthSwatch._xxx_x_xx___xx__xx___x_x = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(Settings._xx__xxxxxx_x_____x_xxx.Value.WithAlpha(255));
+                ninthSwatch._xxx_x_xx___xx__xx___x_x = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(Settings._xx__xxxxxx_x_____x_xxx.Value.WithAlpha(255));
             }
             else
             {
@@ -388,7 +388,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if(Settings.___xx____x____xxx_xxx_ != null)
             {
                 tenthSwatch.___xx_xxxx_____x__xx__ = false;
-                tenthSwatch._xxx_x_xx___xx__xx___x_x = _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(Settings.___xx____x____xxx_xxx_.Value.WithAlpha(255));
+                tenthSwatch._xxx_x_xx___xx__xx___x_x = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(Settings.___xx____x____xxx_xxx_.Value.WithAlpha(255));
             }
             else
             {
@@ -398,7 +398,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private _x_x_____x_x__xxx__x_x__ CreateSwatch(SKColor color)
         {
-            return new _x_x_____x_x__xxx__x_x__(_xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(color), 6, 6, 8)
+            return new _x_x_____x_x__xxx__x_x__(TitleBarLayoutHelper.___x_____xx_xx_x__x_x(color), 6, 6, 8)
             {
                 HeightRequest = 14,
                 WidthRequest = 12
@@ -464,7 +464,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                             }
                             else
                             {
-                                Settings._x______xxx__xx_x___xx_ = _xxx_xx_x___xx__x__xx__._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
+                                Settings._x______xxx__xx_x___xx_ = TitleBarLayoutHelper._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
                             }
                             break;
                         case SelectAccountView.ColorSlot.Second:
@@ -474,7 +474,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                             }
                             else
                             {
-                                Settings._x_x_x_x_xx_xx_xxx__xx = _xxx_xx_x___xx__x__xx__._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
+                                Settings._x_x_x_x_xx_xx_xxx__xx = TitleBarLayoutHelper._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
                             }
                             break;
                         case SelectAccountView.ColorSlot.Third:
@@ -484,7 +484,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                             }
                             else
                             {
-                                Settings._xxxx_xx___xx_x_xx____x_ = _xxx_xx_x___xx__x__xx__._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
+                                Settings._xxxx_xx___xx_x_xx____x_ = TitleBarLayoutHelper._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
                             }
                             break;
                         case SelectAccountView.ColorSlot.Fourth:
@@ -494,7 +494,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                             }
                             else
                             {
-                                Settings.___xxx_xxxxx__xxxxx__x = _xxx_xx_x___xx__x__xx__._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
+                                Settings.___xxx_xxxxx__xxxxx__x = TitleBarLayoutHelper._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
                             }
                             break;
                         case SelectAccountView.ColorSlot.Fifth:
@@ -504,7 +504,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                             }
                             else
                             {
-                                Settings.__xxxxxx_xx_xx___xxx__x_ = _xxx_xx_x___xx__x__xx__._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
+                                Settings.__xxxxxx_xx_xx___xxx__x_ = TitleBarLayoutHelper._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
                             }
                             break;
                         case SelectAccountView.ColorSlot.Sixth:
@@ -514,7 +514,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                             }
                             else
                             {
-                                Settings.____x__x____x__xx__x__ = _xxx_xx_x___xx__x__xx__._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
+                                Settings.____x__x____x__xx__x__ = TitleBarLayoutHelper._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
                             }
                             break;
                         case SelectAccountView.ColorSlot.Seventh:
@@ -524,7 +524,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                             }
                             else
                             {
-                                Settings.__xxxxx__x_xx_xxxx_ = _xxx_xx_x___xx__x__xx__._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
+                                Settings.__xxxxx__x_xx_xxxx_ = TitleBarLayoutHelper._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
                             }
                             break;
                         case SelectAccountView.ColorSlot.Eighth:
@@ -534,7 +534,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                             }
                             else
                             {
-                                Settings._x_____x_xx__x_x___x_x = _xxx_xx_x___xx__x__xx__._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
+                                Settings._x_____x_xx__x_x___x_x = TitleBarLayoutHelper._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
                             }
                             break;
                         case SelectAccountView.ColorSlot.Ninth:
@@ -544,7 +544,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                             }
                             else
                             {
-                                Settings._xx__xxxxxx_x_____x_xxx = _xxx_xx_x___xx__x__xx__._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
+                                Settings._xx__xxxxxx_x_____x_xxx = TitleBarLayoutHelper._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
                             }
                             break;
                         case SelectAccountView.ColorSlot.Tenth:
@@ -554,7 +554,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                             }
                             else
                             {
-                                Settings.___xx____x____xxx_xxx_ = _xxx_xx_x___xx__x__xx__._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
+                                Settings.___xx____x____xxx_xxx_ = TitleBarLayoutHelper._x_x_xx___x_xxxxxx__xx(swatch._xxx_x_xx___xx__xx___x_x);
                             }
                             break;
                     }

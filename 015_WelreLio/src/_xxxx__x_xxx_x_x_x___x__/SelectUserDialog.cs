@@ -33,7 +33,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 foreach (Guid userId in memberIds)
                 {
                     ___x____xxxx_x_xxx____xx user = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.Single((___x____xxxx_x_xxx____xx candidate) => candidate._x__x_xx__xxx_x_xx__x___ == userId);
-                    _x_x_xxxxxxx___xxx__ organization = organizations.Single((_x_x_xxxxxxx___xxx__ entry) => ((_x_xxxxx__x__xx_xx_____)entry).___xxx_x___x_xx____x_ == user._________x_xxxxxx__x____);
+                    _x_x_xxxxxxx___xxx__ organization = organizations.Single((_x_x_xxxxxxx___xxx__ entry) => ((ServerAccount)entry).___xxx_x___x_xx____x_ == user._________x_xxxxxx__x____);
                     text = text + Decode("ð÷þÅÌ⃑Ú", "j\u009ByQØû") + user._x_xxx____x_xxxx_x_xx_x + Decode("\u001Dl", "") + organization.____xx_x__x_xxx___x_xx__ + Decode("Õ", "\t\u001A+®ü©") + Environment.NewLine;
                 }
                 layout.PackStart(new ______x_x_xxx______x__x
@@ -45,7 +45,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             List<___x____xxxx_x_xxx____xx> candidates = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.Where((___x____xxxx_x_xxx____xx user) => user._x_x__x_xx____xxx_xx___x && !memberIds.Contains(user._x__x_xx__xxx_x_xx__x___)).ToList();
             foreach (___x____xxxx_x_xxx____xx candidate in candidates)
             {
-                _x_x_xxxxxxx___xxx__ organization = organizations.Single((_x_x_xxxxxxx___xxx__ entry) => ((_x_xxxxx__x__xx_xx_____)entry).___xxx_x___x_xx____x_ == candidate._________x_xxxxxx__x____);
+                _x_x_xxxxxxx___xxx__ organization = organizations.Single((_x_x_xxxxxxx___xxx__ entry) => ((ServerAccount)entry).___xxx_x___x_xx____x_ == candidate._________x_xxxxxx__x____);
                 userCombo.Items.Add(candidate._x_xxx____x_xxxx_x_xx_x +
                     Decode("\u001Fn", "ëÌí\u00982p\u0080m,Ú") +
                     organization.____xx_x__x_xxx___x_xx__ +

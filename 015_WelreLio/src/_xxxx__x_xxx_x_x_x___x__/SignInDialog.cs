@@ -249,7 +249,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				Xwt.Application.Invoke(delegate
 				{
-					if (!_xxx_xx_x___xx__x__xx__._x_xx_______x_xxxxxxx__x(this._pageCanvas))
+					if (!TitleBarLayoutHelper._x_xx_______x_xxxxxxx__x(this._pageCanvas))
 					{
 						return;
 					}
@@ -259,7 +259,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					this._pageCanvas.HeightRequest = size.Height;
 					Xwt.Size size2 = this._pageCanvas.ScreenBounds.Size;
 					double x = (size2.Width - size.Width) / 2.0;
-					_xxx_xx_x___xx__x__xx__.____x___xx_x_xx_xxxxxxx_(this._pageCanvas, this._currentPage);
+					TitleBarLayoutHelper.____x___xx_x_xx_xxxxxxx_(this._pageCanvas, this._currentPage);
 					this._pageCanvas.SetChildBounds(this._currentPage, this.GetPageBounds(this._currentPage, x));
 					Xwt.Size preferredSize = this.Content.Surface.GetPreferredSize(false);
 					base.Height = preferredSize.Height;

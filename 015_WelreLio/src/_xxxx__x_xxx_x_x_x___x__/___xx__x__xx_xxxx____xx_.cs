@@ -59,7 +59,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		protected override void OnBoundsChanged()
 		{
 			base.OnBoundsChanged();
-			if (_isFirstLayout && _xxx_xx_x___xx__x__xx__._x_xx_______x_xxxxxxx__x(this))
+			if (_isFirstLayout && TitleBarLayoutHelper._x_xx_______x_xxxxxxx__x(this))
 			{
 				_isFirstLayout = false;
 				if (ScreenBounds.Width < NarrowWidth)

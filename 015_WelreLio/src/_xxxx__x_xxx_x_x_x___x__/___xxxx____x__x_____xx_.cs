@@ -98,7 +98,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 {
                     if (tickCount == 2)
                     {
-                        if (!_xxx_xx_x___xx__x__xx__._x_xx_______x_xxxxxxx__x(_skiaTestWidget))
+                        if (!TitleBarLayoutHelper._x_xx_______x_xxxxxxx__x(_skiaTestWidget))
                         {
                             s_logger.__xx_xx_xx_x__xxxx__x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x
                                                                             .__x_xx_xx_xxx_x_xxxx_x_x(
@@ -173,7 +173,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private void BuildContent()
         {
-            _xxx_xx_x___xx__x__xx__._x_xxxx_xx_x___xx_____x(_drawingCanvas);
+            TitleBarLayoutHelper._x_xxxx_xx_x___xx_____x(_drawingCanvas);
 
 
             var textColor = new Xwt.Drawing.Color(1.0, 1.0, 1.0, 0.7);

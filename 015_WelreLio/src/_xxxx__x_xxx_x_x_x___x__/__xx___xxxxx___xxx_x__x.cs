@@ -267,7 +267,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if (!_isBuilt || _tabView.___xx__xxx_xxx_______x__.Bounds.Width <= MinimumContentWidth)
             {
                 _isBuilt = true;
-                _xxx_xx_x___xx__x__xx__._x_xxxx_xx_x___xx_____x(this);
+                TitleBarLayoutHelper._x_xxxx_xx_x___xx_____x(this);
                 _signInBox = new HBox();
                 AddChild(_signInBox);
                 _tabView = new _x__x__x___xx_____xxx___();
@@ -307,7 +307,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _attachmentSource = source;
             if (!_x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__)
             {
-                _xxx_xx_x___xx__x__xx__._x_xxxx_xx_x___xx_____x(_signInBox);
+                TitleBarLayoutHelper._x_xxxx_xx_x___xx_____x(_signInBox);
                 var message =
                     (_dataModel._x_xxxxx_xx_x_xx__xx_xx_(source.Id,
                         source.___x___xxx___xx_xx_x_x_, false, false).Item.Count() > 0)

@@ -49,7 +49,7 @@ public const int __xx__xx_xxx_______x___x = 30;
 private Xwt.Screen currentScreen;
 private Xwt.Rectangle currentScreenBounds;
 private Xwt.Rectangle normalBounds;
-private _x__xxxxxx__x_xxx_xx_ titleBar;
+private TitleBar titleBar;
 private int titleOffset;
 private ITitleBarWidget pressedWidget;
 
@@ -118,7 +118,7 @@ public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx.__xx_xx
 {
 get
 {
-__xxx__x_xx___x__x__xxx_ item = __xxx__x_xx___x__x__xxx_._xxxx_x__x_x_xx_xx__xx_x().Where(candidate => candidate is NoteWindow || candidate is ReportWindow).SingleOrDefault();
+ToolWindow item = ToolWindow._xxxx_x__x_x_xx_xx__xx_x().Where(candidate => candidate is NoteWindow || candidate is ReportWindow).SingleOrDefault();
 if (item is ReportWindow)
 {
 return ((item as ReportWindow).__x__xx___x____xx__xxx__);
@@ -153,7 +153,7 @@ return (null);
 }}
 }
 
-public static _xxx_x__x__xxxxx____x_xx ___x_xx__x_xx_xxx__x_
+public static TabSearchPanel ___x_xx__x_xx_xxx__x_
 {
 get
 {
@@ -277,7 +277,7 @@ return (null);
 }
 }
 
-public _xxx_x__x__xxxxx____x_xx ___xxx____xx_x__x__xxx
+public TabSearchPanel ___xxx____xx_x__x__xxx
 {
 get
 {
@@ -1086,7 +1086,7 @@ return;
 }
 if (extension.Equals(WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._xxx__xx_xxxxx__xxx_x_._x__xxx__x__xxxxx_x_x, System.StringComparison.OrdinalIgnoreCase))
 {
-if (__xx_xxx_xx__xxxxx_xxx.__xxx_x_x_x_xxxxxxx____x(file) == null)
+if (BrainArchiveReader.__xxx_x_x_x_xxxxxxx____x(file) == null)
 {
 _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "PÌ¯£\u0013"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "f\u00967°³åÉS»\u0017üãÑ"), 0, false));
 return;
@@ -1147,12 +1147,12 @@ _x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = dialog.___x_x______x____xx___
 public static bool _xxx__xxxx____x_x_x_x_xx(string link)
 {
 System.Guid brainId = default, thoughtId = default;
-WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____ linkKind = WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.__xx_x_x_x____xx__xxxxxx(link, ref brainId, ref thoughtId);
+WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind linkKind = WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.__xx_x_x_x____xx__xxxxxx(link, ref brainId, ref thoughtId);
 switch (linkKind)
 {
-case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.Activate:
-case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.ActivateBrain:
-case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.ActivateTab:
+case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.Activate:
+case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.ActivateBrain:
+case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.ActivateTab:
 {
 if (_x_xxxx_x__xxxxx__x_x_x == null)
 {
@@ -1161,15 +1161,15 @@ ___x__x__x_x__x_x__xx___(null);
 System.Nullable<System.Guid> activeUserId = _x_xxxx_x__xxxxx__x_x_x._xxxx_x_x_xx_xx__x__xx;
 if (!activeUserId.HasValue || activeUserId.Value == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
 {
-___xxx_xxxxx_xx__x_x_xx(_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.___xxx__x_x____xxxx__x_().Single(account => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_xxxxx__x__xx_xx_____) account).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__));
+___xxx_xxxxx_xx__x_x_xx(_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.___xxx__x_x____xxxx__x_().Single(account => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount) account).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__));
 }
 var window = _x_xxxx_x__xxxxx__x_x_x;
 window.Present();
-if (linkKind == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.Activate || _x_x_xx__xxxxxxxxxxxxx_x != null)
+if (linkKind == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.Activate || _x_x_xx__xxxxxxxxxxxxx_x != null)
 {
 return true;
 }
-if (linkKind == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.ActivateTab)
+if (linkKind == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.ActivateTab)
 {
 window._____x_x___x__xx_x_x__x();
 }
@@ -1179,7 +1179,7 @@ window.__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x,
 }
 return true;
 }
-case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.BrainThought:
+case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.BrainThought:
 {
 WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ unavailableBrain;
 var window = _xxx___x__x_xxx__x_xx_(brainId, thoughtId, out unavailableBrain);
@@ -1204,8 +1204,8 @@ Logger._____x_x___x_xxxxx_x_x_x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx
 else if (choice == openInBrowser)
 {
 var user = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.SingleOrDefault(candidate => candidate._x__x_xx__xxx_x_xx__x___ == unavailableBrain._x_x_xxxx__xxxxx_x__xxx);
-var account = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.___xxx__x_x____xxxx__x_().Single(candidate => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_xxxxx__x__xx_xx_____) candidate).___xxx_x___x_xx____x_ == user._________x_xxxxxx__x____);
-if (((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_xxxxx__x__xx_xx_____) account).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__)
+var account = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.___xxx__x_x____xxxx__x_().Single(candidate => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount) candidate).___xxx_x___x_xx____x_ == user._________x_xxxxxx__x____);
+if (((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount) account).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__)
 {
 string url = WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._xxxx__xx__x_x_x__x_x__ + DecodeString(",'=\n\u0004\u0002W", "qÚ\u008Bv 4") + brainId.ToString() + DecodeString("\nX[U4/'\".K", "\u0090Bpáë¯eâ") + thoughtId.ToString();
 _xx_x_x______x____xx__._xxxx_xx___x___xxxxx__(url, true);
@@ -1226,7 +1226,7 @@ _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(Welre
 Logger.__xx_xx_xx_x__xxxx__x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("", "póxpÍ××P4{") + link + DecodeString("", "u-uÔ¦Olý\u000B³ó\r\u0002¤") + brainId.ToString() + DecodeString("", "¤vó=\u001Bi") + thoughtId.ToString(), System.Array.Empty<object>()), 1117);
 return true;
 }
-case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__________x__xx_xxx_____.Thought:
+case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.Thought:
 if (____xx__x__x__xx_xx__xxx != null && ___x___xxxxxx_x_xxx_xx__ != null)
 {
 var window = _x_xxxx_x__xxxxx__x_x_x;
@@ -1323,7 +1323,7 @@ return (12);
 
 public __xx_x_x____x_x_______ ____x__xx_x__x__x__x__xx { get; private set; }
 
-public _x__xxxxxx__x_xxx_xx_ _xxx_____xxxx__xx_xx__
+public TitleBar _xxx_____xxxx__xx_xx__
 {
 get
 {
@@ -1350,7 +1350,7 @@ secondaryLogoImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(DecodeName("ß
 menuImage = _xx_x_x______x____xx__.___xx__x___x_x__xxxxx(DecodeName("", "7R£fv\u0094\u008C"), true);
 }
 titleOffset = ((int) (iconImage.Width)) + 4;
-var topBar = new _x__xxxxxx__x_xxx_xx_(this, iconImage, logoImage, secondaryLogoImage, menuImage);
+var topBar = new TitleBar(this, iconImage, logoImage, secondaryLogoImage, menuImage);
 titleBar = topBar;
 titleBar.WidthRequest = 400;
 titleBar.HeightRequest = 525;
@@ -1364,7 +1364,7 @@ if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x
 var handler= new System.Func<____xx_x_x__x_x___xx_xx, double, double, Xwt.PointerButton, bool>((eventType, x, y, button) => {
 if (eventType == ____xx_x_x__x_x___xx_xx._xx__x__x__xx__x_x_xx)
 {
-var hitWidget = _xxx_xx_x___xx__x__xx__.__xxx_x_____x_x_x__x___x(titleBar, x, y);
+var hitWidget = TitleBarLayoutHelper.__xxx_x_____x_x_x__x___x(titleBar, x, y);
 pressedWidget = hitWidget;
 if (pressedWidget != null)
 {
@@ -1511,7 +1511,7 @@ if (!IsOnScreen(bounds, scaled))
 bounds = ___x_xxxx_xx_x____x__x_();
 if (scaled)
 {
-bounds = _xxx_xx_x___xx__x__xx__._xx___x__xx_x_____x__xxx(bounds, Xwt.Desktop.PrimaryScreen.ScaleFactor);
+bounds = TitleBarLayoutHelper._xx___x__xx_x_____x__xxx(bounds, Xwt.Desktop.PrimaryScreen.ScaleFactor);
 }
 bounds = AvoidOverlap(bounds);
 }return (bounds);
@@ -1528,7 +1528,7 @@ foreach (var screen in Xwt.Desktop.Screens)
 var visible = screen.VisibleBounds;
 if (scaled)
 {
-visible = _xxx_xx_x___xx__x__xx__._xx___x__xx_x_____x__xxx(visible, screen.ScaleFactor);
+visible = TitleBarLayoutHelper._xx___x__xx_x_____x__xxx(visible, screen.ScaleFactor);
 }
 if (visible.Inflate(10, 10).Contains(bounds))
 {

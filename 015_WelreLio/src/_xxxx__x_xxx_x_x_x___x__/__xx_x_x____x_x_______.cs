@@ -297,7 +297,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             
             MainMenu.____xxx__xx__xx_x_x__(ParentWindow as __xx_x__xx____x___x_____);
             
-            __xxx__x_xx___x__x__xxx_.___xx_xxxx___x__xxxx_x_();
+            ToolWindow.___xx_xxxx___x__xxxx_x_();
 
             if (content != null)
             {

@@ -241,7 +241,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     {
                         var menu = MainMenu.__xxx_x__xx_x_xxxx_x_xxx();
                         MainMenu._xx_xxxx_xx_____xxx_xx_(null, menu, definition.__xx__x__xxx__x___xx____, _x_x_xxx____xxxxxxx_____.ParentWindow as __xx_x__xx____x___x_____, true, true);
-                        _xxx_xx_x___xx__x__xx__.___x__xxx_xxx___xxxx__(menu, _x_x_xxx____xxxxxxx_____);
+                        TitleBarLayoutHelper.___x__xxx_xxx___xxxx__(menu, _x_x_xxx____xxxxxxx_____);
                     };
                     break;
                 case ____x_x__x___x___xx__x__.__xxxx____xx__x_____xx__:

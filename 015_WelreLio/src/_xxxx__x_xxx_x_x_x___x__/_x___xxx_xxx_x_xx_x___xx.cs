@@ -681,7 +681,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			stageWidget.ShouldPreventDragByLocation = (Point location) => __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._x__x___xxx___xxxx_x_xx(new CoreFx.System.Drawing.PointF((float)location.X, (float)location.Y));
 			stageWidget.DragOver += delegate(object sender, DragOverEventArgs e)
 			{
-				if (!_xxx_xx_x___xx__x__xx__._x_xx_______x_xxxxxxx__x(stageWidget))
+				if (!TitleBarLayoutHelper._x_xx_______x_xxxxxxx__x(stageWidget))
 				{
 					return;
 				}
@@ -710,9 +710,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				e.Success = true;
 				Logger._____x_x___x_xxxxx_x_x_x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(Decode("\u0092¯\u008B\u009B\u0082\u009Ce(`x=PCW\u00190++-rMD_V_ÖâçòÖÀßÙ\u0084å·ã§", ""), new object[1] { e.Position }), 612);
-				if (__xx_xxx_xx__xxxxx_xxx._xx__x__x___xxx_xx__x__(e.Data))
+				if (BrainArchiveReader._xx__x__x___xxx_xx__x__(e.Data))
 				{
-					__xx_xxx_xx__xxxxx_xxx.___x_x_x_x_xxx____x_x__x(e.Data);
+					BrainArchiveReader.___x_x_x_x_xxx____x_x__x(e.Data);
 					return;
 				}
 				DateTime now = DateTime.Now;
@@ -773,13 +773,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__xxxxxx__x_x_xxxx___x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxxxxx_xx__xx_x______x_));
 					break;
 				case PointerButton.Middle:
-					if (__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.__xx_xxxx_x___xxx_xxx_xx.ViewMode == default(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._xx__xxx__x_xx_xxxxx___))
+					if (__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.__xx_xxxx_x___xxx_xxx_xx.ViewMode == default(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes))
 					{
-						__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._xx_xx_xx____xx__xxx_x_x((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._xx__xxx__x_xx_xxxxx___)1);
+						__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._xx_xx_xx____xx__xxx_x_x((WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes)1);
 					}
-					else if (__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.__xx_xxxx_x___xxx_xxx_xx.ViewMode == (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._xx__xxx__x_xx_xxxxx___)1)
+					else if (__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.__xx_xxxx_x___xxx_xxx_xx.ViewMode == (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes)1)
 					{
-						__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._xx_xx_xx____xx__xxx_x_x(default(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._xx__xxx__x_xx_xxxxx___));
+						__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._xx_xx_xx____xx__xxx_x_x(default(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes));
 					}
 					break;
 				case PointerButton.Left:
@@ -871,7 +871,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			context.Rectangle(bounds);
 			context.Fill();
 			context.SetColor(GuiColors.__xx_xx____xx_xx_xxx___x);
-			_xxx_xx_x___xx__x__xx__.__x__xx_xxx_x____xx_xx(context, messageCanvas, bounds, Translate(Decode("BsnWJU\\n\t!\u00195\0\u000F\u001F\u000B\u001AÇûõòÎÈÒÛÛ", "@p//»µ½\"¡\u0006Ts\u000C\u0005ý"), 0), 14.0);
+			TitleBarLayoutHelper.__x__xx_xxx_x____xx_xx(context, messageCanvas, bounds, Translate(Decode("BsnWJU\\n\t!\u00195\0\u000F\u001F\u000B\u001AÇûõòÎÈÒÛÛ", "@p//»µ½\"¡\u0006Ts\u000C\u0005ý"), 0), 14.0);
 		}
 
 		private void OnCommandActivated(object sender, EventArgs e)
@@ -895,7 +895,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 			else if (__xx_xxx____x_xx_x_x__x_.__xx_x____xx_x_xx__xxx_ != null)
 			{
-				foreach (__xxx__x_xx___x__x__xxx_ item in __xxx__x_xx___x__x__xxx_._xxxx_x__x_x_xx_xx__xx_x())
+				foreach (ToolWindow item in ToolWindow._xxxx_x__x_x_xx_xx__xx_x())
 				{
 					if (item is _x__x______x____xxxx___x)
 					{
@@ -1246,7 +1246,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			_x_x_xx_xxxx__x___xx_xx_ obj = sender as _x_x_xx_xxxx__x___xx_xx_;
 			obj.___xxx_x_x_xxx___x_xxxxx -= OnSearchCompleted;
-			if (obj._xxxx_x_x__xx_x____x_x__.__xxx___x___xx_x___xxx_.__x____xxx_xxxx____x_x_x && _xxx_xx_x___xx__x__xx__._x_xx_______x_xxxxxxx__x(obj.__xxxxxxxx__x__x__xxxx__))
+			if (obj._xxxx_x_x__xx_x____x_x__.__xxx___x___xx_x___xxx_.__x____xxx_xxxx____x_x_x && TitleBarLayoutHelper._x_xx_______x_xxxxxxx__x(obj.__xxxxxxxx__x__x__xxxx__))
 			{
 				SkiaSharp.SKRect screenRectangle = obj._xxxx_x_x__xx_x____x_x__._x_x___xx_xxxx__xx_x_x(obj._xxxx_x_x__xx_x____x_x__.__xxx___x___xx_x___xxx_.__x_xxxxx___xx__xxx__x);
 				float height = (float)obj.__xxxxxxxx__x__x__xxxx__.ScreenBounds.Height;

@@ -287,14 +287,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public Xwt.Drawing.Color TextColor
         {
-            get { return _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(_xxxx_x_x__xx_x____x_x__.______xxxxx__xxxxxx__x_.___x____xx_x___xx__x__x); }
-            set { _xxxx_x_x__xx_x____x_x__.______xxxxx__xxxxxx__x_.___x____xx_x___xx__x__x = _xxx_xx_x___xx__x__xx__._x_x_xx___x_xxxxxx__xx(value); }
+            get { return TitleBarLayoutHelper.___x_____xx_xx_x__x_x(_xxxx_x_x__xx_x____x_x__.______xxxxx__xxxxxx__x_.___x____xx_x___xx__x__x); }
+            set { _xxxx_x_x__xx_x____x_x__.______xxxxx__xxxxxx__x_.___x____xx_x___xx__x__x = TitleBarLayoutHelper._x_x_xx___x_xxxxxx__xx(value); }
         }
 
         public Xwt.Drawing.Color BackgroundColor
         {
-            get { return _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(_xxxx_x_x__xx_x____x_x__.______xxxxx__xxxxxx__x_._xx__x___x_____x___x__); }
-            set { _xxxx_x_x__xx_x____x_x__.______xxxxx__xxxxxx__x_._xx__x___x_____x___x__ = _xxx_xx_x___xx__x__xx__._x_x_xx___x_xxxxxx__xx(value); }
+            get { return TitleBarLayoutHelper.___x_____xx_xx_x__x_x(_xxxx_x_x__xx_x____x_x__.______xxxxx__xxxxxx__x_._xx__x___x_____x___x__); }
+            set { _xxxx_x_x__xx_x____x_x__.______xxxxx__xxxxxx__x_._xx__x___x_____x___x__ = TitleBarLayoutHelper._x_x_xx___x_xxxxxx__xx(value); }
         }
 
         public Xwt.Drawing.Font Font

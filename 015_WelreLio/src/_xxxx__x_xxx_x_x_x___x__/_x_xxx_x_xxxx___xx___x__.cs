@@ -73,7 +73,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             e.Handled = true;
             dragSource = sender;
-            dragStartPoint = _xxx_xx_x___xx__x__xx__._x_xxxx_x____x_xx_x____((Widget)sender, e.Position);
+            dragStartPoint = TitleBarLayoutHelper._x_xxxx_x____x_xx_x____((Widget)sender, e.Position);
             dragStartLocation = base.Location;
             _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xx_x_____xx_x__xxx((Widget)sender);
         }
@@ -85,7 +85,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 return;
             }
 
-            Point value = _xxx_xx_x___xx__x__xx__._x_xxxx_x____x_xx_x____((Widget)sender, e.Position);
+            Point value = TitleBarLayoutHelper._x_xxxx_x____x_xx_x____((Widget)sender, e.Position);
             double num = dragStartPoint.X - value.X;
             double num2 = dragStartPoint.Y - value.Y;
             if (!isDragging && Math.Sqrt(num * num + num2 * num2) > 4.0)
@@ -119,7 +119,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             bounds.Y += 0.5;
             bounds.Width -= 1.0;
             bounds.Height -= 1.0;
-            __xx__xx_xxx_xx__xx___xx.___x_x_xxxxx_xxxxxx__x__(context, bounds, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 5.0f : 0.0f, Colors.Transparent, _xxx_xx_x___xx__x__xx__.___xx__x__x____xx_x__xxx.__x_xx_x__x_xx___xxxxx__);
+            __xx__xx_xxx_xx__xx___xx.___x_x_xxxxx_xxxxxx__x__(context, bounds, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 5.0f : 0.0f, Colors.Transparent, TitleBarLayoutHelper.___xx__x__x____xx_x__xxx.__x_xx_x__x_xx___xxxxx__);
         }
 
         void OnShown(object sender, EventArgs e)

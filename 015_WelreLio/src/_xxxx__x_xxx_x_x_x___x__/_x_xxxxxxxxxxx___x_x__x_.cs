@@ -65,7 +65,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             _x_xx_x_xx___x_x_xx___x = ___x_x__xxxx__x______xx_.Length;
 			_____x______xx___xx__x = 0;
 			_x__xx_xxxx__x__xx_xx___ = -1;
-			_xxx_xx_x___xx__x__xx__._x_xxxx_xx_x___xx_____x(_xx___xx_xx_xx__x_x____);
+			TitleBarLayoutHelper._x_xxxx_xx_x___xx_____x(_xx___xx_xx_xx__x_x____);
             _xx__x_xxx_xxxx__x_xx___.Clear();
             rowCache.Clear();
 			___x__xx_x__xx_x_x_xx__x.Visible = items.Count > 0;

@@ -136,7 +136,7 @@ namespace WelreLio.Interface.Thoughts
         {
             __xx______x__x__xx__x__x.BackgroundColor = _xxxxxx_xx__x__xx_x_x_x_;
             ___xx__x__xx__xxxxxxx__.BackgroundColor = _xxxxxx_xx__x__xx_x_x_x_;
-            _xxx_xx_x___xx__x__xx__._x_xxxx_xx_x___xx_____x(___xx__x__xx__xxxxxxx__);
+            TitleBarLayoutHelper._x_xxxx_xx_x___xx_____x(___xx__x__xx__xxxxxxx__);
             string message = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__x____x_xxx___x__xxx__("«dx`di\nb\\i2()'9\u0010\u0019", "N\u00A0ò\u0018IhÐoþ"), 0, false);
             if (_xxx___xxxxxxx______x_xx == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxxx_xxxx_____xx____.EntireBrain)
             {
@@ -166,7 +166,7 @@ namespace WelreLio.Interface.Thoughts
                         ____x__x_x____xxx_____x = null;
                     }
                 }
-                _xxx_xx_x___xx__x__xx__._x_xxxx_xx_x___xx_____x(___xx__x__xx__xxxxxxx__);
+                TitleBarLayoutHelper._x_xxxx_xx_x___xx_____x(___xx__x__xx__xxxxxxx__);
             };
         }
 
@@ -205,7 +205,7 @@ namespace WelreLio.Interface.Thoughts
             int start = Math.Max(firstIndex - _x___xx__x____xxxxx___x, 0);
             int count = Math.Min(__x_x___xx_x__x___x____x + ____x_____x_x_x__x__xxxx, _x_xxxx__xxx_xxxxxxx__x.Count - start);
             List<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__> visible = _x_xxxx__xxx_xxxxxxx__x.GetRange(start, count);
-            _xxx_xx_x___xx__x__xx__._x_xxxx_xx_x___xx_____x(___xx__x__xx__xxxxxxx__);
+            TitleBarLayoutHelper._x_xxxx_xx_x___xx_____x(___xx__x__xx__xxxxxxx__);
             if (__x_x__x__xx_xxx__xx__x)
             {
                 return;

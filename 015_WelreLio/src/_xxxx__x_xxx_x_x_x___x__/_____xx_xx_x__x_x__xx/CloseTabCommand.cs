@@ -14,16 +14,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// </summary>
         public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
-            return ____xx___x__x__xxxxxxx__.TargetWindow != null || __xxx__x_xx___x__x__xxx_.__xxx_x_x_xxxx___xx__xx_;
+            return ____xx___x__x__xxxxxxx__.TargetWindow != null || ToolWindow.__xxx_x_x_xxxx___xx__xx_;
         }
  
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // While that flag is set, its own handler runs instead and the active window's tab
             // stays open.
-            if (__xxx__x_xx___x__x__xxx_.__xxx_x_x_xxxx___xx__xx_)
+            if (ToolWindow.__xxx_x_x_xxxx___xx__xx_)
             {
-                __xxx__x_xx___x__x__xxx_.__x_x_x_x_x_____x_xx__x();
+                ToolWindow.__x_x_x_x_x_____x_xx__x();
                 return;
             }
             ____xx___x__x__xxxxxxx__.TargetWindow._____x_x___x__xx_x_x__x();

@@ -53,7 +53,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             if (Clipboard.ContainsData(TransferDataType.Image))
             {
                 imagePath =
-                    _xxx_xx_x___xx__x__xx__.____x_x___x_xxxx_x___x__(
+                    TitleBarLayoutHelper.____x_x___x_xxxx_x___x__(
                         Clipboard.GetImage(),
                         __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(")#0", "\u0087ùIÐ_\u001D "), 0, false),
                         -1);

@@ -1,7 +1,7 @@
 // Gap: what View.Normal (NormalViewCommand.cs of this folder) reaches through its base, declared nowhere: whether a plex is
 // shown and the plex itself (AppCommand._____x__xxxxxxx_x____x, AppCommand._x__xxxxx__xx__x___x_x_), the plex's settings
 // with their view mode and the call that sets it (__xx_xxxx_x___xxx_xxx_xx.ViewMode, _xx_xx_xx____xx__xxx_x_x), and the view
-// modes it compares (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._xx__xxx__x_xx_xxxxx___). The names line up, token for
+// modes it compares (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.PlexViewModes). The names line up, token for
 // token, with the readable twin of this folder's ExpandAllCommand.cs (Desktop/Commands/ExpandAllCommand.cs:
 // DesktopCommand.HasPlex, DesktopCommand.Plex, Plex.Settings.ViewMode, Plex.SetViewMode(ViewMode.Normal), ViewMode.Outline).
 // HasPlex and Plex stand as AppCommand.IsOutlineActive and AppCommand.Outline (Desktop/Commands/OutlineGaps.cs: the plex of
@@ -51,7 +51,7 @@ namespace WelreLio.Desktop.Actions
 namespace WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx
 {
     /// <summary>The plex's view modes under the names the scrambled view commands give them.</summary>
-    public static class _xx__xxx__x_xx_xxxxx___
+    public static class PlexViewModes
     {
         public const WelreLio.Model.Views.ViewMode ____x__xx___x_xxxx_x_x = WelreLio.Model.Views.ViewMode.Normal;
 

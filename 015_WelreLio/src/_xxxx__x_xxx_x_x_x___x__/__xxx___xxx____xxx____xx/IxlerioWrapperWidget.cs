@@ -141,18 +141,18 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
 		}
 		public Color TextColor
 		{
-			get => _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(Organizer.______xxxxx__xxxxxx__x_.___x____xx_x___xx__x__x);
+			get => TitleBarLayoutHelper.___x_____xx_xx_x__x_x(Organizer.______xxxxx__xxxxxx__x_.___x____xx_x___xx__x__x);
 
-			set => Organizer.______xxxxx__xxxxxx__x_.___x____xx_x___xx__x__x = _xxx_xx_x___xx__x__xx__._x_x_xx___x_xxxxxx__xx(value);
+			set => Organizer.______xxxxx__xxxxxx__x_.___x____xx_x___xx__x__x = TitleBarLayoutHelper._x_x_xx___x_xxxxxx__xx(value);
 		}
 
 		public Color BackgroundColor
 		{
-			get => _xxx_xx_x___xx__x__xx__.___x_____xx_xx_x__x_x(Organizer.______xxxxx__xxxxxx__x_._xx__x___x_____x___x__);
+			get => TitleBarLayoutHelper.___x_____xx_xx_x__x_x(Organizer.______xxxxx__xxxxxx__x_._xx__x___x_____x___x__);
 
 			set
 			{
-				Organizer.______xxxxx__xxxxxx__x_._xx__x___x_____x___x__ = _xxx_xx_x___xx__x__xx__._x_x_xx___x_xxxxxx__xx(value);
+				Organizer.______xxxxx__xxxxxx__x_._xx__x___x_____x___x__ = TitleBarLayoutHelper._x_x_xx___x_xxxxxx__xx(value);
 				Organizer.______xxxxx__xxxxxx__x_.______xx_x_x____x_xx___();
 			}
 		}

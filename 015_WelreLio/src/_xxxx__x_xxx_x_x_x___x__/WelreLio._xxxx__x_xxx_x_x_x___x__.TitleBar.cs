@@ -14,7 +14,7 @@ using Xwt.Drawing;
 
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
-	public class _x__xxxxxx__x_xxx_xx_ : Canvas
+	public class TitleBar : Canvas
 	{
 		private enum HitArea
 		{
@@ -58,7 +58,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public bool _xx_xxx__xxx_xx_xx_x_xxx => mouseInside;
 
-		public _x__xxxxxx__x_xxx_xx_(__xx_x__xx____x___x_____ owner, Image secondaryImage, Image secondaryHoverImage, Image commandImage, Image commandHoverImage)
+		public TitleBar(__xx_x__xx____x___x_____ owner, Image secondaryImage, Image secondaryHoverImage, Image commandImage, Image commandHoverImage)
 		{
 			this.owner = owner;
 			this.secondaryImage = secondaryImage;
@@ -73,7 +73,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			labelLayout.Text = DecodeString(":4ÕÍÝØÜè\u008Bÿö\u0084\u0082", "");
 			labelLayout.SetFontWeight(Xwt.Drawing.FontWeight.Bold, 0, labelLayout.Text.Length);
 			labelLayout.Font = labelLayout.Font.WithSize(20.0);
-			WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ environment = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.___xxx__x_x____xxxx__x_().Single((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ item) => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_xxxxx__x__xx_xx_____)item).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__);
+			WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ environment = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.___xxx__x_x____xxxx__x_().Single((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ item) => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount)item).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__);
 			showLabel = environment.____xx_x__x_xxx___xx__ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x__xx__x___xxxxx_xx__xx;
 		}
 
@@ -207,7 +207,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				return;
 			}
-			_x_____x_x_______x_x__x popup = new _x_____x_x_______x_x__x(this, __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x._xxxx_x_x_xx_xx__x__xx.Value);
+			AccountPopup popup = new AccountPopup(this, __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x._xxxx_x_x_xx_xx__x__xx.Value);
 			Rectangle monitorBounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(this);
 			Point point = new Point(monitorBounds.Right - popup.Width, monitorBounds.Top + __x_x_x_xxx_xx____xx___);
 			popup.Location = point;

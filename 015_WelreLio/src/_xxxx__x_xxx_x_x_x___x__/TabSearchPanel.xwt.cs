@@ -13,7 +13,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     /// Canvas that places a header widget across the top and the formatter below it, resizing both
     /// whenever its bounds change.
     /// </summary>
-    public class _xxx_x__x__xxxxx____x_xx : Canvas
+    public class TabSearchPanel : Canvas
     {
         Guid _id;
         private _x_xxx_xx___xxxx__x__xx_ _formatter;
@@ -27,7 +27,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public ___xx__xx____x_xx_x___x _x___x_x_xx_x_______x__ { get; private set; }
         public _xx__xxx_x_xxx_xx_xxxx__ _xx_x__xxx_x_xxx__x_xx__ { get; private set; }
 
-        public _xxx_x__x__xxxxx____x_xx(Guid id)
+        public TabSearchPanel(Guid id)
         {
             this._id = id;
             _formatter = new _x_xxx_xx___xxxx__x__xx_()
