@@ -10,14 +10,14 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
     public sealed class BrainUpdateHandler
     {
         private readonly __xxxxxx_xx__xx___xxx__._x____x____xxxx__xx__x_ updateClient;
-        private readonly ___x_xx_x__xx__x___xx__x host;
+        private readonly UserMessageService host;
         private readonly _xx__x_xx_xxxx_xx___xx brainStore;
         private readonly IGraphicsManager graphicsManager;
         private readonly Guid clientId;
         private readonly Action<string> fileReady;
         private readonly Action<string> brainRemoved;
 
-        private BrainUpdateHandler(___x_xx_x__xx__x___xx__x host, _xx__x_xx_xxxx_xx___xx brainStore, IGraphicsManager graphicsManager, Guid clientId, Action<string> fileReady, Action<string> brainRemoved)
+        private BrainUpdateHandler(UserMessageService host, _xx__x_xx_xxxx_xx___xx brainStore, IGraphicsManager graphicsManager, Guid clientId, Action<string> fileReady, Action<string> brainRemoved)
         {
             this.host = host;
             this.brainStore = brainStore;
@@ -221,11 +221,11 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
 
         public sealed class Factory
         {
-            private readonly ___x_xx_x__xx__x___xx__x host;
+            private readonly UserMessageService host;
             private readonly _xx__x_xx_xxxx_xx___xx brainStore;
             private readonly IGraphicsManager graphicsManager;
 
-            public Factory(___x_xx_x__xx__x___xx__x host, _xx__x_xx_xxxx_xx___xx brainStore, IGraphicsManager graphicsManager)
+            public Factory(UserMessageService host, _xx__x_xx_xxxx_xx___xx brainStore, IGraphicsManager graphicsManager)
             {
                 this.host = host;
                 this.brainStore = brainStore;

@@ -163,7 +163,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
 
         public string ResolveLinkUrl(string url, _x___x__xxxx___xx__x___x brain)
         {
-            if (url.StartsWith(_xxx__xxx_xxxx_xx_x__xx_._____x_x__xxx_xx____x__))
+            if (url.StartsWith(WebLinks._____x_x__xxx_xx____x__))
             {
                 var parts = url.Substring(8).Split('/');
                 string name = null;
@@ -171,7 +171,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
                 {
                     name = parts[parts.Length - 1];
                     Guid brainId = Guid.Empty, thoughtId = Guid.Empty;
-                    if (_xxx__xxx_xxxx_xx_x__xx_._x_x_x__xx____xx_x__xxxx(url, ref brainId, ref thoughtId) == _xx_x__xxxxxxx_xxxxxx_x_.Thought)
+                    if (WebLinks._x_x_x__xx____xx_x__xxxx(url, ref brainId, ref thoughtId) == _xx_x__xxxxxxx_xxxxxx_x_.Thought)
                     {
                         _xxxx__x__x_x_x____x_ context = _resolver.___xxxxxx_x__x__x_x_x__x<_xxxx__x__x_x_x____x_>();
                         context._x_xxxx_xx_xxxxx_xxxx__x(new List<Guid>(brain._xxx____x_x_xxx___x_x_x), brain.__xxxx___xx_x_xx__x_x__x, ___x_x_xx__x_x__xxx_x_x_.ProcessedAndLinked, brain.__xx___xxx_xxx__x__x___, GuidToString,

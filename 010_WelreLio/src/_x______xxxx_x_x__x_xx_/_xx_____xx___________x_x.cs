@@ -215,7 +215,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
         public void __xx_xxxx__x__xxx___xxx(
             string outputDirectory,
             __x___xx___xx_xxx_xx___ progress,
-            ___x_xx_x__xx__x___xx__x reporter,
+            UserMessageService reporter,
             CancellationToken cancellationToken,
             Action<string, string> createLink,
             Action<__xxx__xxx_x__xx._____xxxxxxx_x_x___x_xx, string, string> render)

@@ -138,10 +138,10 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
             {
                 return WelreLio.___xx_x_x_x_x__xx____x__.__xxx__xxx_x__xx.___xxx__xxx_x__xxx_x_xxx<WelreLio.___xx_x_x_x_x__xx____x__.__xxx__xxx_x__xx._x__x_xx_____xxx_xxx____>.__x_x__x_x____x_x_xxxxx();
             }
-            WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.____xx__xx_x___x_xxxx_x_ containerThought = context.__xx_xxx_____x_x____x_.__x_xxxx_x_xx_xx___x_xx_<WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.____xx__xx_x___x_xxxx_x_>(_xxx__xxx_xxxx_xx_x__xx_._xxx__x_xxxx________x_x(context.______x_____xxxxxx____x_));
+            WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.____xx__xx_x___x_xxxx_x_ containerThought = context.__xx_xxx_____x_x____x_.__x_xxxx_x_xx_xx___x_xx_<WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.____xx__xx_x___x_xxxx_x_>(WebLinks._xxx__x_xxxx________x_x(context.______x_____xxxxxx____x_));
             if (containerThought == null)
             {
-                containerThought = _xxx__xxx_xxxx_xx_x__xx_.____x__xxx_xxx_xxxx__x_x(context.______x_____xxxxxx____x_);
+                containerThought = WebLinks.____x__xxx_xxx_xxxx__x_x(context.______x_____xxxxxx____x_);
                 context.__xx_xxx_____x_x____x_._x_x_x___x_xx__xxx__xx_x<WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.____xx__xx_x___x_xxxx_x_>(containerThought);
             }
             context.__xx__x____x__xx_x__x_x_(___xxx__x___x__xx_x_x("", ":\u0010üÜÖ{"), Array.Empty<string>());
@@ -161,7 +161,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
             {
                 return WelreLio.___xx_x_x_x_x__xx____x__.__xxx__xxx_x__xx.___xxx__xxx_x__xxx_x_xxx<WelreLio.___xx_x_x_x_x__xx____x__.__xxx__xxx_x__xx.___xx_xx___x_x__xx____x>.__x_x__x_x____x_x_xxxxx();
             }
-            List<Guid> linkIds = (from matchingLink in (from link in context.__xx_xxx_____x_x____x_._xx__x_x_x____xx_xxx(_xxx__xxx_xxxx_xx_x__xx_._xxx__x_xxxx________x_x(context.______x_____xxxxxx____x_))
+            List<Guid> linkIds = (from matchingLink in (from link in context.__xx_xxx_____x_x____x_._xx__x_x_x____xx_xxx(WebLinks._xxx__x_xxxx________x_x(context.______x_____xxxxxx____x_))
                                                          where link.ThoughtIdB == thoughtId
                                                          select link).ToList<WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x___________x_x__x__xxx>()
                                   select matchingLink.Id).ToList<Guid>();

@@ -52,7 +52,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
     }
 
     /// <summary>Links that the program opens itself rather than in the browser.</summary>
-    public static class _xxx__xxx_xxxx_xx_x__xx_
+    public static class WebLinks
     {
         /// <summary>The start of a shared-item link.</summary>
         public const string _____x_x__xxx_xx____x__ = "welrelio-share://";

@@ -459,10 +459,10 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 
             if (isInCollection)
             {
-                var collectionThought = _xxx____xxx__xxx___xxx_.__xx_xxx_____x_x____x_.__x_xxxx_x_xx_xx___x_xx_<____xx__xx_x___x_xxxx_x_>(_xxx__xxx_xxxx_xx_x__xx_._xxx__x_xxxx________x_x(_xxx____xxx__xxx___xxx_.______x_____xxxxxx____x_));
+                var collectionThought = _xxx____xxx__xxx___xxx_.__xx_xxx_____x_x____x_.__x_xxxx_x_xx_xx___x_xx_<____xx__xx_x___x_xxxx_x_>(WebLinks._xxx__x_xxxx________x_x(_xxx____xxx__xxx___xxx_.______x_____xxxxxx____x_));
                 if (collectionThought == null)
                 {
-                    collectionThought = _xxx__xxx_xxxx_xx_x__xx_.____x__xxx_xxx_xxxx__x_x(_xxx____xxx__xxx___xxx_.______x_____xxxxxx____x_);
+                    collectionThought = WebLinks.____x__xxx_xxx_xxxx__x_x(_xxx____xxx__xxx___xxx_.______x_____xxxxxx____x_);
                     _xxx____xxx__xxx___xxx_.__xx_xxx_____x_x____x_._x_x_x___x_xx__xxx__xx_x<____xx__xx_x___x_xxxx_x_>(collectionThought);
                 }
 

@@ -50,7 +50,7 @@ namespace WelreLio._x__x_xxxxx__xxx_xx
         /// </summary>
         global::System.Action RedrawRequested { get; set; }
         bool IsBusy();
-        void Navigate(_____xxxx_xxx___xx_xx target, bool animate = false);
+        void Navigate(PointerInteraction target, bool animate = false);
         void Start();
         void Stop();
         bool IsRunning();
@@ -69,8 +69,8 @@ namespace WelreLio._x__x_xxxxx__xxx_xx
 
     public interface Interact<T>
     {
-        void Begin(T target, _____xxxx_xxx___xx_xx context);
-        void End(T target, _____xxxx_xxx___xx_xx context);
+        void Begin(T target, PointerInteraction context);
+        void End(T target, PointerInteraction context);
     }
 
     /// <summary>

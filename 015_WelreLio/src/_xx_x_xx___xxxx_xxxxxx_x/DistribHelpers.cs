@@ -135,7 +135,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                     url.Substring(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx.Length)
                 });
             }
-            else if (url.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__._xxx__xxx_xxxx_xx_x__xx_._____x_x__xxx_xx____x__))
+            else if (url.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__.WebLinks._____x_x__xxx_xx____x__))
             {
                 ______xxxxx__x____xxxxxx._xx_x_xxxx_x_x_x__xxx_x_(url);
             }

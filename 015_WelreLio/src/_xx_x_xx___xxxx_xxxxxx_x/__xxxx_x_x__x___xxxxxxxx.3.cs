@@ -59,7 +59,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             {
                 Guid brainId = Guid.Empty;
                 Guid thoughtId = Guid.Empty;
-                WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_x__xxxxxxx_xxxxxx_x_ linkType = WelreLio.___xx_x_x_x_x__xx____x__._xxx__xxx_xxxx_xx_x__xx_._x_x_x__xx____xx_x__xxxx(e.__x_xxxxxxx_x_x_______xx, ref brainId, ref thoughtId);
+                WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_x__xxxxxxx_xxxxxx_x_ linkType = WelreLio.___xx_x_x_x_x__xx____x__.WebLinks._x_x_x__xx____xx_x__xxxx(e.__x_xxxxxxx_x_x_______xx, ref brainId, ref thoughtId);
                 if (linkType == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_x__xxxxxxx_xxxxxx_x_.________x___x__xx___xxx__x_x_xxx)
                 {
                     ___xx_xx_____xx____x_xxx.__x__x_x__x_xxxxx_x__x._xx_x_____xxxxx__x_xxx__(new List<Guid> { thoughtId }, true);
@@ -84,7 +84,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             {
                 Guid brainId = Guid.Empty;
                 Guid thoughtId = Guid.Empty;
-                WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_x__xxxxxxx_xxxxxx_x_ linkType = WelreLio.___xx_x_x_x_x__xx____x__._xxx__xxx_xxxx_xx_x__xx_._x_x_x__xx____xx_x__xxxx(e.__x_xxxxxxx_x_x_______xx, ref brainId, ref thoughtId);
+                WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_x__xxxxxxx_xxxxxx_x_ linkType = WelreLio.___xx_x_x_x_x__xx____x__.WebLinks._x_x_x__xx____xx_x__xxxx(e.__x_xxxxxxx_x_x_______xx, ref brainId, ref thoughtId);
                 Guid? targetThoughtId = null;
                 if (linkType == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_x__xxxxxxx_xxxxxx_x_.________x___x__xx___xxx__x_x_xxx)
                 {

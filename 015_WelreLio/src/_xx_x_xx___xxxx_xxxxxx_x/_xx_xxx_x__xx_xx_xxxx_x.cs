@@ -752,7 +752,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 {
                     fileName += extension;
                 }
-                if (File.Exists(fileName) && WelreLio.___xx_x_x_x_x__xx____x__._xxx__xxx_xxxx_xx_x__xx_._xxxx___xxx___x___x___x_(fileName) != ___xx_x_x_____x_x_x_x_xx.Overwrite)
+                if (File.Exists(fileName) && WelreLio.___xx_x_x_x_x__xx____x__.WebLinks._xxxx___xxx___x___x___x_(fileName) != ___xx_x_x_____x_x_x_x_xx.Overwrite)
                 {
                     _x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_._xx__xxxxxxxxx_x_xxx_x__(
                         WelreLio.___xx_xxx_________xx_x__.Localization.GetText(Unscramble(
@@ -796,7 +796,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                         builder.Append(text.Substring(position, match.Index - position));
                         var reference = text.Substring(match.Index + 1, match.Length - 2);
                         System.Guid topicId = default, entryId = default;
-                        WelreLio.___xx_x_x_x_x__xx____x__._xxx__xxx_xxxx_xx_x__xx_._x_x_x__xx____xx_x__xxxx(reference, ref topicId, ref entryId);
+                        WelreLio.___xx_x_x_x_x__xx____x__.WebLinks._x_x_x__xx____xx_x__xxxx(reference, ref topicId, ref entryId);
                         if (topicId == default(System.Guid))
                         {
                             topicId = brain.____xxxx_x_xx_x__x____;

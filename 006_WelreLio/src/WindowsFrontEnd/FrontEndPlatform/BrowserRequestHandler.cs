@@ -28,7 +28,7 @@ internal sealed class BrowserRequestHandler : RequestHandler
             return false;
         }
 
-        if (url.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__._xxx__xxx_xxxx_xx_x__xx_._____x_x__xxx_xx____x__))
+        if (url.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__.WebLinks._____x_x__xxx_xx____x__))
         {
             Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._xxx__xxxx____x_x_x_x_xx(url); }, true);
             return false;

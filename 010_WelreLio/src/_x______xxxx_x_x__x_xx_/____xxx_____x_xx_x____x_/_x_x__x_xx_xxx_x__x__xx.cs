@@ -22,14 +22,14 @@ namespace WelreLio._x______xxxx_x_x__x_xx_.____xxx_____x_xx_x____x_
         private readonly _x___xx__xx_x__xxx_xxx_ jobRunner;
         private readonly _xxx__xx_x_xxx_x__xxx_x_ runOptions;
         private readonly __x_x__xx__xxxxxxx_x_x jobLookup;
-        private readonly ___x_xx_x__xx__x___xx__x messenger;
+        private readonly UserMessageService messenger;
 
         private readonly Dictionary<string, DateTime> warningTimes = new Dictionary<string, DateTime>();
 
         private bool started;
         private bool stopRequested;
 
-        public _x_x__x_xx_xxx_x__x__xx(_xx__x_xx_xxxx_xx___xx _xx_x_xx___x_xx___x_xx__, _x_xxx_x__xx_xx_x_x_____ ___xxx__x_x_xxx_x_______, _x_xx___xxxx_xx__xx_ _x_xxxx_x_x___x_xx____x_, _x___xx__xx_x__xxx_xxx_ _x___x_x_xxxx__xxxxx____, _xxx__xx_x_xxx_x__xxx_x_ __xxxx_x______xxx_x_x__x, __x_x__xx__xxxxxxx_x_x _x__x_____x__x_x_xx___xx, ___x_xx_x__xx__x___xx__x _x__xx_x_xxx_x_xx_xxx_xx)
+        public _x_x__x_xx_xxx_x__x__xx(_xx__x_xx_xxxx_xx___xx _xx_x_xx___x_xx___x_xx__, _x_xxx_x__xx_xx_x_x_____ ___xxx__x_x_xxx_x_______, _x_xx___xxxx_xx__xx_ _x_xxxx_x_x___x_xx____x_, _x___xx__xx_x__xxx_xxx_ _x___x_x_xxxx__xxxxx____, _xxx__xx_x_xxx_x__xxx_x_ __xxxx_x______xxx_x_x__x, __x_x__xx__xxxxxxx_x_x _x__x_____x__x_x_xx___xx, UserMessageService _x__xx_x_xxx_x_xx_xxx_xx)
         {
             repository = _xx_x_xx___x_xx___x_xx__;
             jobTracker = ___xxx__x_x_xxx_x_______;

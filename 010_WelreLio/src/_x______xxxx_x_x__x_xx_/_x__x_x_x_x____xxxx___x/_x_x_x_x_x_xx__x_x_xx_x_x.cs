@@ -48,7 +48,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._x__x_x_x_x____xxxx___x
 			private set;
 		}
 
-		public _x___x__x____x_x_xxx___x(IEnumerable<string> paths, Dictionary<string, ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x_______xxx__x__xx_x> pathKinds, _x_xxx_x_xx_x____xx___xx mode, ___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_._x_x__x__x_xxx__xx_x____ context, ___xx_x_x_x_x__xx____x__.___x_xx_x__xx__x___xx__x brain, Func<IAttachmentDestination> destinationFactory, ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_xx__xxxx._x___xxxxx_xx_x_xx_xxx_ option = ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_xx__xxxx._x___xxxxx_xx_x_xx_xxx_._x_xx_x____xx_____xx_, string label = null, bool flag = false)
+		public _x___x__x____x_x_xxx___x(IEnumerable<string> paths, Dictionary<string, ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x_______xxx__x__xx_x> pathKinds, _x_xxx_x_xx_x____xx___xx mode, ___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_._x_x__x__x_xxx__xx_x____ context, ___xx_x_x_x_x__xx____x__.UserMessageService brain, Func<IAttachmentDestination> destinationFactory, ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_xx__xxxx._x___xxxxx_xx_x_xx_xxx_ option = ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_xx__xxxx._x___xxxxx_xx_x_xx_xxx_._x_xx_x____xx_____xx_, string label = null, bool flag = false)
 		{
 			_items = new List<_xx__x__xxx_xx_xx_x__x>();
 			__xxx_xxx_xx_xx__xxxxx = pathKinds;
@@ -63,7 +63,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._x__x_x_x_x____xxxx___x
 			{
 				if (File.Exists(item))
 				{
-					if (___xx_x_x_x_x__xx____x__._xxx__xxx_xxxx_xx_x__xx_._xxxx___xxx___x___x___x_(item) == ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___xx_x_x_____x_x_x_x_xx._x__xx_x_xxx_x_xx____x)
+					if (___xx_x_x_x_x__xx____x__.WebLinks._xxxx___xxx___x___x___x_(item) == ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___xx_x_x_____x_x_x_x_xx._x__xx_x_xxx_x_xx____x)
 					{
 						continue;
 					}
@@ -72,7 +72,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._x__x_x_x_x____xxxx___x
 					Log._xxxxxx_xxx____________x(_xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(string.Concat(DecodeString("", ""), item, DecodeString("P¥ÊúöÄ\u0088Â×Ää©·ù\u0092\u0082\u008F\u0091Ñke~`\0H\\\u0015U-j$+:F\u000F\r[ãçÿãöÀÞ\u0093Û±¸£¿¾\u0085\u009F\u009B\u0096o", "~øá%\u009EÉë\u00188")), Array.Empty<object>()), 61);
 					break;
 				}
-				if (Directory.Exists(item) && ___xx_x_x_x_x__xx____x__._xxx__xxx_xxxx_xx_x__xx_._x____x_xx_x_xx______x_x(item, ref detectedName) != ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___xx_x_x_____x_x_x_x_xx._x__xx_x_xxx_x_xx____x)
+				if (Directory.Exists(item) && ___xx_x_x_x_x__xx____x__.WebLinks._x____x_xx_x_xx______x_x(item, ref detectedName) != ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.___xx_x_x_____x_x_x_x_xx._x__xx_x_xxx_x_xx____x)
 				{
 					brain._xx__xxxxxxxxx_x_xxx_x__(___xx_xxx_________xx_x__.Localization.GetText(DecodeString("ÏãêðÔ\u0083ãÚ°§¹¹¹±\u0085\u0087\u0096g", ""), 0, false), ___xx_xxx_________xx_x__.Localization.GetText(DecodeString("", "ïB*\u008C"), 0, false));
 					__xxx_xxx_xx_xx__xxxxx[item] = ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x_______xxx__x__xx_x.___xxxxxx_x____xx_xx_x__;

@@ -52,7 +52,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxx_x_xx_x_x__xxxx_____
 				return ___xxx_xx___xx_xxx_.Normal;
 			}
 
-			var baseName = _xxx__xxx_xxxx_xx_x__xx_.______x__xxxx___xxxx_xxx(text, out var key);
+			var baseName = WebLinks.______x__xxxx___xxxx_xxx(text, out var key);
 
 			string name;
 			var thought = _repository._x__x_xxxx_xxxxx_xxx_x_(key);

@@ -28,7 +28,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
 
         private _x__x_xxxxx__xxx_xx.IStageController _stageController;
 
-        private _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx _currentGesture;
+        private _x__x_xxxxx__xxx_xx.PointerInteraction _currentGesture;
 
         private PointF? _lastTouchPoint = null;
 
@@ -163,7 +163,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             _lastHitTarget = null;
             _inertiaPosition = new PointF(0f, 0f);
             object obj = _hitTester.__x___x_xxxxxxxxxx_____(value, _xxx_xx__x__xx__x___x___.Drag, ___xxx_x__xx_x_xx__x__.Touch);
-            _currentGesture = new _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx
+            _currentGesture = new _x__x_xxxxx__xxx_xx.PointerInteraction
             {
                 __x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Tap,
                 _xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch,
@@ -202,7 +202,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             object obj = _hitTester.__x___x_xxxxxxxxxx_____(center, _xxx_xx__x__xx__x___x___.Drag, ___xxx_x__xx_x_xx__x__.Touch);
             if (obj is _x__x_xxxxx___xx_x_x____.__xx____x_xxx_x_xxxxxxxx.__xx_x_xx___x___x_xx____ && _panStartPoint.HasValue && _panStartTime.HasValue)
             {
-                _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx
+                _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx.PointerInteraction
                 {
                     __x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Drag,
                     __x_x___x__x_x__xx______ = time,
@@ -248,7 +248,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             // Changes of 0.005 or less are not sent, so jitter does not produce zoom events.
             if (_twoFingerMode == TwoFingerMode.Zoom && Math.Abs(num) > 0.005f)
             {
-                _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx
+                _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx.PointerInteraction
                 {
                     __x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Zoom,
                     __x_x___x__x_x__xx______ = time,
@@ -287,7 +287,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                 {
                     DateTime now = DateTime.UtcNow;
                     _inertiaPosition = new PointF(_inertiaPosition.X + pointF.X, _inertiaPosition.Y + pointF.Y);
-                    _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx
+                    _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx.PointerInteraction
                     {
                         __x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Drag,
                         __x_x___x__x_x__xx______ = now,
@@ -317,7 +317,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             if (!_panStartTime.HasValue)
             {
                 PointF value = _lastTouchPoint.Value;
-                _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx val = new _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx(_currentGesture);
+                _x__x_xxxxx__xxx_xx.PointerInteraction val = new _x__x_xxxxx__xxx_xx.PointerInteraction(_currentGesture);
                 DateTime now = DateTime.UtcNow;
                 object obj = _hitTester.__x___x_xxxxxxxxxx_____(value, _currentGesture.__x___x__x_xxx_xx__x, ___xxx_x__xx_x_xx__x__.Touch);
                 val.__x___x__x_xxx_xx__x = _currentGesture.__x___x__x_xxx_xx__x;
@@ -381,7 +381,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             // The last finger position is stored in _inertiaPosition. TouchesEnded uses it to work
             // out the velocity of the swipe.
             PointF point = (_inertiaPosition = new PointF(position.X, touch._xxx__xx_x_xxx_xxx_xxx.Y));
-            _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx val = new _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx(_currentGesture);
+            _x__x_xxxxx__xxx_xx.PointerInteraction val = new _x__x_xxxxx__xxx_xx.PointerInteraction(_currentGesture);
             object target;
             if (_currentGesture.__x___x__x_xxx_xx__x == _xxx_xx__x__xx__x___x___.Drag)
             {
@@ -451,7 +451,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                 {
                     return;
                 }
-                _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx
+                _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx.PointerInteraction
                 {
                     __x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Drag,
                     __x_x___x__x_x__xx______ = now,
@@ -488,7 +488,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             // handling and the glide are then skipped.
             if (_currentGesture != null && _currentGesture.__x___x__x_xxx_xx__x == _xxx_xx__x__xx__x___x___.Drag)
             {
-                _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx endedGesture = new _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx(_currentGesture);
+                _x__x_xxxxx__xxx_xx.PointerInteraction endedGesture = new _x__x_xxxxx__xxx_xx.PointerInteraction(_currentGesture);
                 object obj = _hitTester.__x___x_xxxxxxxxxx_____(pointF, _xxx_xx__x__xx__x___x___.Drag, ___xxx_x__xx_x_xx__x__.Touch);
                 endedGesture.__x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Drag;
                 endedGesture._xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch;
@@ -502,7 +502,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             }
             if (_currentGesture != null && _currentGesture.___x_xxxx_____x___x_xxxx != null)
             {
-                _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx endedTap = new _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx(_currentGesture);
+                _x__x_xxxxx__xxx_xx.PointerInteraction endedTap = new _x__x_xxxxx__xxx_xx.PointerInteraction(_currentGesture);
                 endedTap._x_x_x___x_xxx__x_xxxxxx = pointF;
                 endedTap.__x_x___x__x_x__xx______ = now;
                 endedTap.__x___x_x__x__xx_xxx__ = endedTap.___x_xxxx_____x___x_xxxx;
@@ -518,7 +518,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                 object obj2 = _hitTester.__x___x_xxxxxxxxxx_____(pointF, _xxx_xx__x__xx__x___x___.Drag, ___xxx_x__xx_x_xx__x__.Touch);
                 if (obj2 != null)
                 {
-                    _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx val = new _x__x_xxxxx__xxx_xx._____xxxx_xxx___xx_xx
+                    _x__x_xxxxx__xxx_xx.PointerInteraction val = new _x__x_xxxxx__xxx_xx.PointerInteraction
                     {
                         _x_x_x___x_xxx__x_xxxxxx = pointF,
                         __x_x_xxx_x_xxxx__xx__x = pointF,

@@ -182,7 +182,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__.___x_x_xx____x_x_xx__xxx
 					Directory.Delete(targetFolder, true);
 				}
 
-				if (_xxx__xxx_xxxx_xx_x__xx_._x____x_xx_x_xx______x_x(extractFolder, out string _) == ___xx_x_x_____x_x_x_x_xx.Ready)
+				if (WebLinks._x____x_xx_x_xx______x_x(extractFolder, out string _) == ___xx_x_x_____x_x_x_x_xx.Ready)
 				{
 					try
 					{

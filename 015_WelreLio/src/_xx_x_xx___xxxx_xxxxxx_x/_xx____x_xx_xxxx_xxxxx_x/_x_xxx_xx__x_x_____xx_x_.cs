@@ -15,7 +15,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
         private readonly IPlatformUpdateLogic
            _platformUpdateLogic;
 
-        private readonly WelreLio.___xx_x_x_x_x__xx____x__.___x_xx_x__xx__x___xx__x
+        private readonly WelreLio.___xx_x_x_x_x__xx____x__.UserMessageService
             _updateHost;
 
         private readonly __x____xxxx_x_xx___x_xx_
@@ -30,7 +30,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
 
         public _x_xxx_xx__x_x_____xx_x_(
             IPlatformUpdateLogic platformUpdateLogic,
-            WelreLio.___xx_x_x_x_x__xx____x__.___x_xx_x__xx__x___xx__x updateHost,
+            WelreLio.___xx_x_x_x_x__xx____x__.UserMessageService updateHost,
             __x____xxxx_x_xx___x_xx_ updateSettings,
             WelreLio._x______xxxx_x_x__x_xx_._xx__x_xx_xxxx_xx___xx connectorProvider,
             WelreLio._x______xxxx_x_x__x_xx_.__xxxxxx_xx__xx___xxx__.IServerLogicConnectorFactory

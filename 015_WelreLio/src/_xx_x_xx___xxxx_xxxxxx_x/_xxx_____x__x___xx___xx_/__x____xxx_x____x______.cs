@@ -60,7 +60,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 			}
 		}
 
-		protected readonly WelreLio.___xx_x_x_x_x__xx____x__.___x_xx_x__xx__x___xx__x ___x_x_x__x_x__xxxx_____ =
+		protected readonly WelreLio.___xx_x_x_x_x__xx____x__.UserMessageService ___x_x_x__x_x__xxxx_____ =
 			_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_;
 
 		protected static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger _x_xx__x_____xxxxx_x____ =

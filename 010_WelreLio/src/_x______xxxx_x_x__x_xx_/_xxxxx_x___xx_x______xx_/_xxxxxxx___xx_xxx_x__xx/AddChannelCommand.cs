@@ -13,12 +13,12 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxxx_x___xx_x______xx_._xxxxxxx___x
             Decrypt("ÏÊÌòÅß¬¢ý\u0099\u008E\u009A\u008AØ¹dxrSO\\JQO-?+w4\u0006\u001D\u001E\u000F\u00ADÃýôúÁÌØú¶½±´¶\u0088\u0089\u009D\u008ELh}rZDXRs/<*1/\r\u001F\u000B-áôå", ""));
 
         private readonly IDependencyResolver _dependencyResolver;
-        private readonly ___x_xx_x__xx__x___xx__x _messageService;
+        private readonly UserMessageService _messageService;
         private readonly _x_xxxxxx______xx_x____x _discordService;
 
         public AddChannelCommand(
             IDependencyResolver dependencyResolver,
-            ___x_xx_x__xx__x___xx__x messageService,
+            UserMessageService messageService,
             _x_xxxxxx______xx_x____x discordService)
         {
             _dependencyResolver = dependencyResolver;
@@ -90,14 +90,14 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxxx_x___xx_x______xx_._xxxxxxx___x
 
         private sealed class ChannelNameAction : _x_xx___xxxxx__xx__x_xx
         {
-            private readonly ___x_xx_x__xx__x___xx__x _messageService;
+            private readonly UserMessageService _messageService;
             private readonly IDependencyResolver _dependencyResolver;
             private readonly ___x_x____xxx___x__xxxxx _guild;
             private readonly Guid _channelId;
             private readonly string _name = "";
 
             public ChannelNameAction(
-                ___x_xx_x__xx__x___xx__x messageService,
+                UserMessageService messageService,
                 IDependencyResolver dependencyResolver,
                 ___x_x____xxx___x__xxxxx guild,
                 Guid channelId,

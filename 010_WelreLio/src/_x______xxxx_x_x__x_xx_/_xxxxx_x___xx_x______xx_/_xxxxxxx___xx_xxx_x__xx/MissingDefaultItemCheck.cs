@@ -9,10 +9,10 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxxx_x___xx_x______xx_._xxxxxxx___x
 internal sealed class MissingDefaultItemCheck : _x_x_x_xxxxxx_x_x_xxxx
 {     
 
-    private readonly ___x_xx_x__xx__x___xx__x _ui; 
+    private readonly UserMessageService _ui; 
     private readonly IBrainDataConnectionManager _connectionManager; 
 
-    public MissingDefaultItemCheck( ___x_xx_x__xx__x___xx__x ui, IBrainDataConnectionManager connectionManager)
+    public MissingDefaultItemCheck( UserMessageService ui, IBrainDataConnectionManager connectionManager)
     { 
         _ui = ui; 
         _connectionManager = connectionManager; 
@@ -45,11 +45,11 @@ internal sealed class MissingDefaultItemCheck : _x_x_x_xxxxxx_x_x_xxxx
 
                private sealed class RecreateDefaultItemFix : _x_xx___xxxxx__xx__x_xx {
 
-                   private readonly ___x_xx_x__xx__x___xx__x _ui; 
+                   private readonly UserMessageService _ui; 
                    private readonly IBrainDataConnectionManager _connectionManager; 
                    private readonly _x___x__xxxx___xx__x___x _brain; 
 
-                   public RecreateDefaultItemFix( ___x_xx_x__xx__x___xx__x ui, IBrainDataConnectionManager connectionManager, _x___x__xxxx___xx__x___x brain): base(ui)
+                   public RecreateDefaultItemFix( UserMessageService ui, IBrainDataConnectionManager connectionManager, _x___x__xxxx___xx__x___x brain): base(ui)
                    {
                        _ui = ui;
                        _connectionManager = connectionManager;

@@ -9,38 +9,38 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____.__xx____x_xx
 public abstract class ChangeBehaviorBase
 {
 
-    public virtual void OnBeforeFirst(_____xxxx_xxx___xx_xx change) { }
-    public virtual void OnAfterFirst(_____xxxx_xxx___xx_xx change) { }
+    public virtual void OnBeforeFirst(PointerInteraction change) { }
+    public virtual void OnAfterFirst(PointerInteraction change) { }
 
-    public virtual void OnBeforeSecond(_____xxxx_xxx___xx_xx change) { }
+    public virtual void OnBeforeSecond(PointerInteraction change) { }
 
 
-    public virtual void OnAfterSecond(_____xxxx_xxx___xx_xx change) { }
+    public virtual void OnAfterSecond(PointerInteraction change) { }
 
-    public virtual void OnBeforeThird(_____xxxx_xxx___xx_xx change) { }
+    public virtual void OnBeforeThird(PointerInteraction change) { }
 
-    public virtual void OnAfterThird(_____xxxx_xxx___xx_xx change) { }
+    public virtual void OnAfterThird(PointerInteraction change) { }
 
-    public virtual void OnBeforeFourth(_____xxxx_xxx___xx_xx change) { }
+    public virtual void OnBeforeFourth(PointerInteraction change) { }
 
-    public virtual void OnAfterFourth(_____xxxx_xxx___xx_xx change) { }
-    public virtual void OnBeforeFifth(_____xxxx_xxx___xx_xx change) { }
+    public virtual void OnAfterFourth(PointerInteraction change) { }
+    public virtual void OnBeforeFifth(PointerInteraction change) { }
 
-    public virtual void OnAfterFifth(_____xxxx_xxx___xx_xx change) { }
+    public virtual void OnAfterFifth(PointerInteraction change) { }
 
-    public virtual void OnBeforeSixth(_____xxxx_xxx___xx_xx change) { }
+    public virtual void OnBeforeSixth(PointerInteraction change) { }
 
-    public virtual void OnAfterSixth(_____xxxx_xxx___xx_xx change) { }
+    public virtual void OnAfterSixth(PointerInteraction change) { }
 
-    public virtual void OnBeforeSeventh(_____xxxx_xxx___xx_xx change) { }
+    public virtual void OnBeforeSeventh(PointerInteraction change) { }
 
-    public virtual void OnAfterSeventh(_____xxxx_xxx___xx_xx change) { }
+    public virtual void OnAfterSeventh(PointerInteraction change) { }
 
     /// <summary>
     /// Call before applying the change. Kinds not listed in the switch fall through silently, with
     /// no hook and no exception.
     /// </summary>
-    public void HandleBefore(_____xxxx_xxx___xx_xx change)
+    public void HandleBefore(PointerInteraction change)
     {
         switch (change.__x___x__x_xxx_xx__x)
         {
@@ -95,7 +95,7 @@ public abstract class ChangeBehaviorBase
     /// Call after the change is applied. It mirrors HandleBefore, but the kind mapping differs, so
     /// a new kind must be added to both switches.
     /// </summary>
-    public void HandleAfter(_____xxxx_xxx___xx_xx change)
+    public void HandleAfter(PointerInteraction change)
     {
         switch (change.__x___x__x_xxx_xx__x)
         {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_;
 namespace WelreLio.___xx_x_x_x_x__xx____x__
 {
-    public class ___x_xx_x__xx__x___xx__x
+    public class UserMessageService
     {
         public event EventHandler<__x___xx___xx_xxx_xx___> ___xx_____x__xxx_____xxx;
         public event EventHandler<_x_x__xx___x_xx_xxxxx> __xx__x_x____x___x__x_x;

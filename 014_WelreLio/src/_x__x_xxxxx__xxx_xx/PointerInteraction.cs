@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace WelreLio._x__x_xxxxx__xxx_xx
 {
-    public class _____xxxx_xxx___xx_xx
+    public class PointerInteraction
     {
         public WelreLio.CanvasModel.PointerDevice       _xxx_xx___x_x__x___xxx__;
         public _xxx_xx__x__xx__x___x___     __x___x__x_xxx_xx__x;
@@ -19,7 +19,7 @@ namespace WelreLio._x__x_xxxxx__xxx_xx
         public bool                         _x___xx__x_x_xx__x__xx__;
 
 
-        public _____xxxx_xxx___xx_xx()
+        public PointerInteraction()
         {
         }
 
@@ -69,7 +69,7 @@ namespace WelreLio._x__x_xxxxx__xxx_xx
             }
         }
 
-        public _____xxxx_xxx___xx_xx(_____xxxx_xxx___xx_xx ___x_xxxxx_x_x_x_x___)
+        public PointerInteraction(PointerInteraction ___x_xxxxx_x_x_x_x___)
         {
             if (___x_xxxxx_x_x_x_x___ == null)
             {
@@ -83,9 +83,9 @@ namespace WelreLio._x__x_xxxxx__xxx_xx
             _xxx_xx___x_x__x___xxx__ = ___x_xxxxx_x_x_x_x___._xxx_xx___x_x__x___xxx__;
         }
 
-        public static _____xxxx_xxx___xx_xx _xx__xxxx__x_xx_x_x____x(_____xxxx_xxx___xx_xx _xx_________xx__xxx__xxx)
+        public static PointerInteraction _xx__xxxx__x_xx_x_x____x(PointerInteraction _xx_________xx__xxx__xxx)
         {
-            return new _____xxxx_xxx___xx_xx(_xx_________xx__xxx__xxx)
+            return new PointerInteraction(_xx_________xx__xxx__xxx)
             {
                 __x___x_x__x__xx_xxx__ = _xx_________xx__xxx__xxx.__x___x_x__x__xx_xxx__,
                 __x_x___x__x_x__xx______ = _xx_________xx__xxx__xxx.__x_x___x__x_x__xx______,
