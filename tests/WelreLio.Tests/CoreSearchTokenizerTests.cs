@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using Xunit;
-using SearchToken = WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.____xxx__x_______xxx_x;
-using SearchTokenizer = WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.___x__xx__x___x__xxxxx_;
+using SearchToken = WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.SearchToken;
+using SearchTokenizer = WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.SearchTokenizer;
 
 namespace WelreLio.Tests
 {
@@ -26,8 +26,8 @@ namespace WelreLio.Tests
                 Assert.Equal(thought.Id, token._xx__x_xx_xx__xx_______);
                 Assert.Equal(thought.BrainId, token._xx__x_xxxx__xx_xxx____x);
             });
-            var nameField = SearchToken._______x____xx_xxxxx_x_x.___xx____xx____x__x_x_;
-            var labelField = SearchToken._______x____xx_xxxxx_x_x.__xx__x__x_x_xx__x____x_;
+            var nameField = SearchToken.SourceField.___xx____xx____x__x_x_;
+            var labelField = SearchToken.SourceField.__xx__x__x_x_xx__x____x_;
             Assert.Equal(new[] { "cafe", "plan", "cp" },
                 tokens.Where(token => token.__xxx_xxx_x_x__x__x_x__x == nameField).Select(token => token.___x_xx_x_xxxxx____xx_x_));
             Assert.Equal(new[] { "weekly" },

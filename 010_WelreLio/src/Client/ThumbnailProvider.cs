@@ -23,7 +23,7 @@ using WelreLio.Imaging;
 // core's WebHelper.
 using ICoreQueue = WelreLio.Synchronization.Interfaces.ICoreQueue;
 using FaviconFileStore = WelreLio.Core.Paths.IBrainPathResolver;
-using BlobStoreResult = WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.NumberResult;
+using BlobStoreResult = WelreLio._x_xxx__xx_xxx___.ServiceResults.NumberResult;
 using AttachmentResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
 using BrainManager = WelreLio.Client.BrainTransactionProvider;
 using BrainContainer = WelreLio.Core.Data.BrainTransaction;

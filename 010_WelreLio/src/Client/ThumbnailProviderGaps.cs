@@ -29,7 +29,7 @@ using WelreLio.Core.Model.Thumbnails;
 using WelreLio.Data.Sqlite;
 using AttachmentResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
 using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx;
-using LinkResponse = WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.LinkResponse;
+using LinkResponse = WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.LinkResponse;
 
 namespace WelreLio.Core.Model.Thumbnails
 {
@@ -93,7 +93,7 @@ namespace WelreLio.Client
 
         extension(WelreLio.Core.Services.ICoreBlobStore blobStore)
         {
-            public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.NumberResult StoreFavicon(Stream data, string location)
+            public WelreLio._x_xxx__xx_xxx___.ServiceResults.NumberResult StoreFavicon(Stream data, string location)
             {
                 return ((WelreLio.Core.Storage.Local.CoreBlobStore)blobStore).WriteCachedImage(data, location);
             }
@@ -104,7 +104,7 @@ namespace WelreLio.Client
             }
         }
 
-        extension(WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.NumberResult result)
+        extension(WelreLio._x_xxx__xx_xxx___.ServiceResults.NumberResult result)
         {
             // the length the blob store wrote
             public long Id => result.Value;

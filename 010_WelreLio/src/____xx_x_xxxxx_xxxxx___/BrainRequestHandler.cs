@@ -98,7 +98,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 				{ 
 					 Task delay =
 						 Task . Delay( 500 ) ;
-					 Task< __xx___x____x__xx_xxx__._____xx_xxx__x__x_xx_x<DateTime>> modifiedTask =
+					 Task< BrainLogicResponses._____xx_xxx__x__x_xx_x<DateTime>> modifiedTask =
 						_downloader._xx_x__xxxx_____xx__x(
 							 ( ( ___x_xx_x___xxx_x__xxxx_._xx_xx_x_x_xxx_xx_x_x___ ) request . _____x_____xxx_x_x____x ) .
 							 BrainId , request . _x_xx_x_x__xxxxxxx_xxxxx ) ;
@@ -110,9 +110,9 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 							___xxxx_xxx__x_xxx_x_xx.INDETERMINATE );
 						_host.__x__xx___xx______xx_x( progress );
 					}
-					 __xx___x____x__xx_xxx__._____xx_xxx__x__x_xx_x<DateTime> modified =
+					 BrainLogicResponses._____xx_xxx__x__x_xx_x<DateTime> modified =
 						await modifiedTask;
-					if ( ( ( __xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<__xx___x____x__xx_xxx__._____xx_xxx__x__x_xx_x<DateTime>> ) modified )._xxx_x____xxx_x_x____xx( ) )
+					if ( ( ( BrainLogicResponses.ResponseBase<BrainLogicResponses._____xx_xxx__x__x_xx_x<DateTime>> ) modified )._xxx_x____xxx_x_x____xx( ) )
 					{
 						if ( progress != null )
 						{
@@ -148,7 +148,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 					if ( !localFile.Exists ||
 						__________x__x__xx_x_xxx._x_xx_x__x_x___x__xx_( lastModified ) > __________x__x__xx_x_xxx._x_xx_x__x_x___x__xx_( localFile .LastWriteTimeUtc ) )
 					{
-						 Task< __xx___x____x__xx_xxx__._xx___x____x_x__xx___xx> downloadTask =
+						 Task< BrainLogicResponses._xx___x____x_x__xx___xx> downloadTask =
 							_downloader._x_x__x__xx_x_x__x__x__x(
 								( ( ___x_xx_x___xxx_x__xxxx_._xx_xx_x_x_xxx_xx_x_x___ ) request . _____x_____xxx_x_x____x ) .
 								BrainId , request . _x_xx_x_x__xxxxxxx_xxxxx ) ;
@@ -164,9 +164,9 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 								__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( Unscramble( "" , " Ð?¬÷\u0012ó" ) , 0 , false );
 							_host.__x__xx___xx______xx_x( progress );
 						}
-						 __xx___x____x__xx_xxx__._xx___x____x_x__xx___xx download =
+						 BrainLogicResponses._xx___x____x_x__xx___xx download =
 							await downloadTask;
-						if ( ( ( __xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<__xx___x____x__xx_xxx__._xx___x____x_x__xx___xx> ) download )._xxx_x____xxx_x_x____xx( ) )
+						if ( ( ( BrainLogicResponses.ResponseBase<BrainLogicResponses._xx___x____x_x__xx___xx> ) download )._xxx_x____xxx_x_x____xx( ) )
 						{
 							if ( progress != null )
 							{

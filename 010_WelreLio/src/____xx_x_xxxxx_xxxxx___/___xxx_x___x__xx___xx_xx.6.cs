@@ -7,7 +7,7 @@ using WelreLio._xxxxxx___xxx____xx_x__x._x___x_x_xxx__xxx__x_x__;
  using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__;
+using WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses;
 using WelreLio.____xx_x_xxxxx_xxxxx___._x__x_x___x___x_____xx_x;
 using WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___;
 
@@ -129,7 +129,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
         {
             var result = _xx__x___xxx_xx___xxxx__(location.__x_xx_xxxxxx__x__xxxxx_)
                 .__xx__x_xx_x__xx__xx_(location.___x__x__xxxx_xx__x____x, thoughtId, loadOptions);
-            if (!((__x__x___x___xxx___xxxx<___xxx_xx_x__xxx_____x_>)result).__x___________x_xxx____x())
+            if (!((ResponseBase<___xxx_xx_x__xxx_____x_>)result).__x___________x_xxx____x())
                 return result;
             var pathResolver =
                 _xxxxx__x_x_xx_x____x_xx.___x__x_xxxxx_x____x__(location);
@@ -168,7 +168,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                     {
                         var download = await brain._xx_x_x__x_x_xx_x_xx_xx_
                             ._____xx__xx___________xx(brain.__x_x__x_xx____x_x__x_xx);
-                        if (((__x__x___x___xxx___xxxx<_xx___x____x_x__xx___xx>)download).__x___________x_xxx____x())
+                        if (((ResponseBase<_xx___x____x_x__xx___xx>)download).__x___________x_xxx____x())
                         {
                             download._xxx___xxxx_x_x_x__xxx__.CopyTo(stream);
                         }
@@ -176,7 +176,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                         {
                             ___x_xx_xxxx___x____x_.__xx__x_xxxxx_x_xxx__x_(
                                 __xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(
-                                    "Unable to get Avatar: " + string.Join("\\", ((__x__x___x___xxx___xxxx<_xx___x____x_x__xx___xx>)download).Errors),
+                                    "Unable to get Avatar: " + string.Join("\\", ((ResponseBase<_xx___x____x_x__xx___xx>)download).Errors),
                                     Array.Empty<object>()), 2133);
                         }
                     }
@@ -251,7 +251,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             }
             var repository = _xx__x___xxx_xx___xxxx__(ownerId);
 
-            if (((__x__x___x___xxx___xxxx<__xxxxx___xxx_xxx_xxx_x_>)repository.__xx_x_xx___xxx_xx_x(brainId, name))
+            if (((ResponseBase<__xxxxx___xxx_xxx_xxx_x_>)repository.__xx_x_xx___xxx_xx_x(brainId, name))
                 .__x___________x_xxx____x())
             {
                 ____x_____xx__x__xx_();
@@ -265,7 +265,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                 var brainInfo =
                     __x_x_x__x_x____xx_xx___(ownerId, brainId);
                 var settingsResult = repository.___xxxxxx_xx_xx__xxx_xxx(brainId);
-                if (((__x__x___x___xxx___xxxx<_xx____x____xxx_>)settingsResult).__x___________x_xxx____x())
+                if (((ResponseBase<_xx____x____xxx_>)settingsResult).__x___________x_xxx____x())
                 {
                     return new _x__xx_xxx_xxxxxx__xx_(
                         _xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x._x___xxx__xx__x__xxxxxx._xxxxx____x___x_x__x_x__(

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__;
+using WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses;
 using WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 
 namespace WelreLio.____xx_x_xxxxx_xxxxx___
@@ -444,7 +444,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             if (attachments == null) {
                 var response = ____x_x___x___xx___x____._xxxx______x___x_x_xxxxx(__xx_xx_xxxxx___xx_xxx__, thoughtId, location);
                 if (response._xxx_x____xxx_x_x____xx()) {
-                    return __x__x___x___xxx___xxxx<_____xx_xxx__x__x_xx_x<List<__xx___xxxx__xx__xxxxxx>>>.____xxxx____x____x__xx_(response.Errors);
+                    return ResponseBase<_____xx_xxx__x__x_xx_x<List<__xx___xxxx__xx__xxxxxx>>>.____xxxx____x____x__xx_(response.Errors);
                 }
 
                 attachments = response.Data.Attachments;

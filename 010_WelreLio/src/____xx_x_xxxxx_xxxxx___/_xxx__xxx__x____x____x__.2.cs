@@ -6,7 +6,7 @@ using System.Text;
 using Entities = WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 using LogFormat = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx;
 using PathTools = WelreLio._xx_x__x__x_x__x_x_xx._x___xx_xx_xx______x____;
-using Results = WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__;
+using Results = WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses;
 using Texts = WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x;
 
 namespace WelreLio.____xx_x_xxxxx_xxxxx___;

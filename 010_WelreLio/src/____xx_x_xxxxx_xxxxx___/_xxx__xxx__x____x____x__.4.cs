@@ -5,7 +5,7 @@ using System.Linq;
 using Ixlerio;
 using WelreLio._xxxxxx___xxx____xx_x__x;
 using WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
-using WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__;
+using WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses;
 using WelreLio._xx_x__x__x_x__x_x_xx;
 using WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___;
 using WelreLio.____xx_x_xxxxx_xxxxx___.____xx__xxxx_xx_xxx_xxxx;
@@ -233,12 +233,12 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 			}
 		}
 
-		protected _xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._x_xxx________x_xxxxx_ _xxxxxxxxxxx_xx_x_x__xx_()
+		protected _xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_xxx________x_xxxxx_ _xxxxxxxxxxx_xx_x_x__xx_()
 		{
-			_xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._x_xxx________x_xxxxx_ result = ____x_x___x___xx___x____.__x__x_xxx__x_x____xxx(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx);
+			_xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_xxx________x_xxxxx_ result = ____x_x___x___xx___x____.__x__x_xxx__x_x____xxx(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx);
 			if (!result.__x___________x_xxx____x())
 			{
-				return _xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._x_xxx________x_xxxxx_.___xxxxx_xx__xx____x(new List<__x__xxxxx_xx__x__x_x___>());
+				return _xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_xxx________x_xxxxx_.___xxxxx_xx__xx____x(new List<__x__xxxxx_xx__x__x_x___>());
 			}
 			return result;
 		}

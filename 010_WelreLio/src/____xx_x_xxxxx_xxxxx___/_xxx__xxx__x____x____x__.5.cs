@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
-using WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__;
+using WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses;
 
 namespace WelreLio.____xx_x_xxxxx_xxxxx___
 {

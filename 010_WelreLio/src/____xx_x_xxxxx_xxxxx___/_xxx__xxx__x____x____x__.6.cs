@@ -6,11 +6,11 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 {
     public abstract partial class _xxx__xxx__x____x____x__
     {
-        public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._____xx_xxx__x__x_xx_x<string> __xx_xx___xx_x_x__xxxx(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.IAttachmentSource _xx__x_xx__xx__xx__xxxxx)
+        public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._____xx_xxx__x__x_xx_x<string> __xx_xx___xx_x_x__xxxx(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.IAttachmentSource _xx__x_xx__xx__xx__xxxxx)
         {
             return ____x_x___x___xx___x____._xx_xx_xxxxx___xx__xx__(__xx_xx_xxxxx___xx_xxx__, _xx__x_xx__xx__xx__xxxxx);
         }
-        public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._____xx_xxx__x__x_xx_x<string> ___xx__xxx_xxx______x(System.Guid _xx___x_xx__xx_x_xx_____, System.Guid _x_x__x___x__xx_xxxx___)
+        public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._____xx_xxx__x__x_xx_x<string> ___xx__xxx_xxx______x(System.Guid _xx___x_xx__xx_x_xx_____, System.Guid _x_x__x___x__xx_xxxx___)
         {
             return ____x_x___x___xx___x____._xx____x_x__xxxx_x_x__xx(__xx_xx_xxxxx___xx_xxx__, _xx___x_xx__xx_x_xx_____, _x_x__x___x__xx_xxxx___);
         }

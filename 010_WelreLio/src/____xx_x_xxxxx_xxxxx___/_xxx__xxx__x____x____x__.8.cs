@@ -5,31 +5,31 @@ using System.Linq;
 
 namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 	public abstract partial class _xxx__xxx__x____x____x__ {
-		public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._x_xx___x____xx___xxxx_x _xxx_x__xxx_xxxx_x_x__(Guid brainId, Guid linkId, Guid thoughtIdA, Guid thoughtIdB, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_ relation) {
+		public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_xx___x____xx___xxxx_x _xxx_x__xxx_xxxx_x_x__(Guid brainId, Guid linkId, Guid thoughtIdA, Guid thoughtIdB, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_ relation) {
 			return ____x_x___x___xx___x____.__xxxxxx_x__xxxx___xxx_x(brainId, linkId, thoughtIdA, thoughtIdB, relation);
 		}
 
-		public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_ ___x_xxxxxx_xxxx_____xx(Guid brainId, List<Guid> thoughtIds) {
+		public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ ___x_xxxxxx_xxxx_____xx(Guid brainId, List<Guid> thoughtIds) {
 			return ____x_x___x___xx___x____._x_xxx_xx___x_xx__xx_x__(brainId, thoughtIds);
 		}
 
-		public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_ __x_x___x_xx__xxxx______(Guid thoughtId) {
+		public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ __x_x___x_xx__xxxx______(Guid thoughtId) {
 			return ____x_x___x___xx___x____._x_x_x__xxx_xx_x__xx__xx(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx, new List<Guid> {
 				thoughtId
 			});
 		}
 
-		public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_ ____x_xx_x_____xxx__x_xx(List<Guid> thoughtIds) {
+		public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ ____x_xx_x_____xxx__x_xx(List<Guid> thoughtIds) {
 			return ____x_x___x___xx___x____._x_x_x__xxx_xx_x__xx__xx(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx, thoughtIds);
 		}
 
-		public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._____xx_xxx__x__x_xx_x<List<Guid>> ___x_x_x__xx___x_x_xxx(Guid thoughtId, Guid targetThoughtId, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_ relation) {
+		public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._____xx_xxx__x__x_xx_x<List<Guid>> ___x_x_x__xx___x_x_xxx(Guid thoughtId, Guid targetThoughtId, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_ relation) {
 			return ____x_x___x___xx___x____._x_x___xx_x_x__xxxxxxx(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx, new List<Guid> {
 				thoughtId
 			}, targetThoughtId, relation);
 		}
 
-		public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._____xx_xxx__x__x_xx_x<List<Guid>> _x_x__xx_x___xxx__x_xxx_(List<Guid> thoughtIds, Guid targetThoughtId, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_ relation) {
+		public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._____xx_xxx__x__x_xx_x<List<Guid>> _x_x__xx_x___xxx__x_xxx_(List<Guid> thoughtIds, Guid targetThoughtId, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_ relation) {
 			return ____x_x___x___xx___x____._x_x___xx_x_x__xxxxxxx(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx, thoughtIds, targetThoughtId, relation);
 		}
 
@@ -47,8 +47,8 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 
 		public bool _____xx_x___x________x(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xxx_x__x__xx_xxxx_x__x entityKind, Guid entityId) {
 			if (entityKind == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xxx_x__x__xx_xxxx_x__x.Link) {
-				WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._x_xx___x____xx___xxxx_x link = _xxxxxx__xxxx___x__x_xx(entityId, true);
-				if (!((WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._x_xx___x____xx___xxxx_x>)link).__x___________x_xxx____x()) {
+				WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_xx___x____xx___xxxx_x link = _xxxxxx__xxxx___x__x_xx(entityId, true);
+				if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_xx___x____xx___xxxx_x>)link).__x___________x_xxx____x()) {
 					_xxx___x___x____x_xx_x__.____xxxxx___xx__xx_x__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_xx__x_xxxxx_x_x_____x_x("íÔÒ\u0086®¸¬\u009A\u0088\u0099\u009D\u008Fz*ryqHB@\u001B0,$%7\0\u001A\u0016Zíááý½ß\u009BÏ", "3\u0097\u001CÇgK"), new object[] { entityId }), 3335);
 					return false;
 				}
@@ -94,7 +94,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 			}
 		}
 
-		public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_ ___xx_____xx_____xxx__x_(string name, Guid brainId) {
+		public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_ ___xx_____xx_____xxx__x_(string name, Guid brainId) {
 			return ___xx_____xx_____xxx__x_(name, brainId, false);
 		}
 
@@ -132,15 +132,15 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 			return list.Count == 0;
 		}
 
-		public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._____x______x_xx_xx__x__ _x__x_xx_x_x_xxxx__x__x(Guid eventId) {
+		public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._____x______x_xx_xx__x__ _x__x_xx_x_x_xxxx__x__x(Guid eventId) {
 			WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____x_xxx__x_xx_x___x__ linkedThoughtAndLinkAndChildLinks = null;
 			linkedThoughtAndLinkAndChildLinks = _x_x____xxxx__xx__xxx_x.________x__xxx_x___xx__x.__x___x___x_xxx___xxx_x(eventId);
 			if (linkedThoughtAndLinkAndChildLinks != null)
 			{
-				return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._____x______x_xx_xx__x__._x__xx_x__xxxxx__xx_x_(linkedThoughtAndLinkAndChildLinks);
+				return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._____x______x_xx_xx__x__._x__xx_x__xxxxx__xx_x_(linkedThoughtAndLinkAndChildLinks);
 			}
-			WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._____x______x_xx_xx__x__ filteredCalendarEventInfoResponse = ____x_x___x___xx___x____.__x______x_xxx_x____xx(__xx_xx_xxxxx___xx_xxx__, eventId);
-			if (((WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._____x______x_xx_xx__x__>)filteredCalendarEventInfoResponse).__x___________x_xxx____x() && filteredCalendarEventInfoResponse.CalendarEvent != null)
+			WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._____x______x_xx_xx__x__ filteredCalendarEventInfoResponse = ____x_x___x___xx___x____.__x______x_xxx_x____xx(__xx_xx_xxxxx___xx_xxx__, eventId);
+			if (((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._____x______x_xx_xx__x__>)filteredCalendarEventInfoResponse).__x___________x_xxx____x() && filteredCalendarEventInfoResponse.CalendarEvent != null)
 			{
 				_x_x____xxxx__xx__xxx_x.________x__xxx_x___xx__x._xxxxx___xxx_x_x_xx__x_x(filteredCalendarEventInfoResponse.CalendarEvent);
 			}
@@ -151,29 +151,29 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 			return _x__x_xx_x_x_xxxx__x__x(calendarEvent.RecurringEventId.Value).CalendarEvent;
 		}
 
-		public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x_x___xx__x___xxxx_ __x___x__x_xx_x___x__(Guid thoughtId) {
+		public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_ __x___x__x_xx_x___x__(Guid thoughtId) {
 			return ____x_x___x___xx___x____._xxx__xx_xxxx___xxx___(__xx_xx_xxxxx___xx_xxx__, thoughtId);
 		}
 
-		public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._____xx_xxx__x__x_xx_x<List<Guid>> __xx_xxxx_xxx__x_xxx__x(Guid eventId) {
+		public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._____xx_xxx__x__x_xx_x<List<Guid>> __xx_xxxx_xxx__x_xxx__x(Guid eventId) {
 			return ____x_x___x___xx___x____.__xx_xxxx_x_xx_x__xx__xx(__xx_xx_xxxxx___xx_xxx__, eventId);
 		}
 
-		public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x_x___xx__x___xxxx_ _xxx_x____xx__xx_xx__x() {
+		public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_ _xxx_x____xx__xx_xx__x() {
 			return ____x_x___x___xx___x____._x____x___x_xxx_xx__x_x(__xx_xx_xxxxx___xx_xxx__);
 		}
 
-		public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x_x___xx__x___xxxx_ ___xx____xxx__x_x__xx___(DateTime start, DateTime end, bool ignoreRangeLimit = false) {
+		public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_ ___xx____xxx__x_x__xx___(DateTime start, DateTime end, bool ignoreRangeLimit = false) {
 			TimeSpan timeSpan = end - start;
 			if (!ignoreRangeLimit && timeSpan.TotalDays > 455.0 || _x_x____xxxx__xx__xxx_x == null)
 			{
-				return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x_x___xx__x___xxxx_._x___x__x_x___xxx__xx_x(new List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____x_xxx__x_xx_x___x__>());
+				return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_._x___x__x_x___xxx__xx_x(new List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____x_xxx__x_xx_x___x__>());
 			}
 			_x_x____xxxx__xx__xxx_x.________x__xxx_x___xx__x.___xxxx_xx__x__xxx_x_xx(start, end, out DateTime? value, out DateTime? period);
 			if (!_x_x____xxxx__xx__xxx_x.________x__xxx_x___xx__x._x__xx_x_xx__xx_xx___)
 			{
-				WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x_x___xx__x___xxxx_ calendarItemResponse = _xxxxxx_x__xxxxxxxx_xxx_._xxxx_xx_x_xx__xx_x__xx._x____x___x_xxx_xx__x_x(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx);
-				if (((WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x_x___xx__x___xxxx_>)calendarItemResponse).__x___________x_xxx____x())
+				WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_ calendarItemResponse = _xxxxxx_x__xxxxxxxx_xxx_._xxxx_xx_x_xx__xx_x__xx._x____x___x_xxx_xx__x_x(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx);
+				if (((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_>)calendarItemResponse).__x___________x_xxx____x())
 				{
 					_x_x____xxxx__xx__xxx_x.________x__xxx_x___xx__x.___xxxxx______xx__xxxxx(calendarItemResponse.CalendarEvents);
 				}
@@ -181,18 +181,18 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 			if (value.HasValue)
 			{
 				DateTime value2 = period.Value + TimeSpan.FromDays(30.0);
-				WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x_x___xx__x___xxxx_ calendarItemResponse2 = ____x_x___x___xx___x____.___x_x__x__xxx_x______x_(__xx_xx_xxxxx___xx_xxx__, value.Value, value2);
-				if (((WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x_x___xx__x___xxxx_>)calendarItemResponse2).__x___________x_xxx____x() && calendarItemResponse2.CalendarEvents != null)
+				WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_ calendarItemResponse2 = ____x_x___x___xx___x____.___x_x__x__xxx_x______x_(__xx_xx_xxxxx___xx_xxx__, value.Value, value2);
+				if (((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_>)calendarItemResponse2).__x___________x_xxx____x() && calendarItemResponse2.CalendarEvents != null)
 				{
 					_x_x____xxxx__xx__xxx_x.________x__xxx_x___xx__x.__xx__xxx__xxxx__xx__xx(calendarItemResponse2.CalendarEvents, value.Value, value2);
 				}
 			}
-			return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x_x___xx__x___xxxx_._x___x__x_x___xxx__xx_x(_x_x____xxxx__xx__xxx_x.________x__xxx_x___xx__x._xxxx_xxxxx_xx_xx____x(start, end));
+			return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_._x___x__x_x___xxx__xx_x(_x_x____xxxx__xx__xxx_x.________x__xxx_x___xx__x._xxxx_xxxxx_xx_xx____x(start, end));
 		}
 
-		public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x_x___xx__x___xxxx_ _x_xxxxxx__xx_xx___x___x(DateTime now) {
-			WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x_x___xx__x___xxxx_ calendarItemResponse = ___xx____xxx__x_x__xx___(now - TimeSpan.FromMinutes(40320.0), now + TimeSpan.FromMinutes(40320.0));
-			if (!((WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x_x___xx__x___xxxx_>)calendarItemResponse).__x___________x_xxx____x())
+		public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_ _x_xxxxxx__xx_xx___x___x(DateTime now) {
+			WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_ calendarItemResponse = ___xx____xxx__x_x__xx___(now - TimeSpan.FromMinutes(40320.0), now + TimeSpan.FromMinutes(40320.0));
+			if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_>)calendarItemResponse).__x___________x_xxx____x())
 			{
 				return calendarItemResponse;
 			}
@@ -226,7 +226,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 			}
 		}
 
-		public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._____x______x_xx_xx__x__ __x______x_xx_xx_x_x__xx(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____x_xxx__x_xx_x___x__ calendarEvent) {
+		public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._____x______x_xx_xx__x__ __x______x_xx_xx_x_x__xx(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____x_xxx__x_xx_x___x__ calendarEvent) {
 			return ____x_x___x___xx___x____.___x_x_xxxxx_xxxx_xx_x_(__xx_xx_xxxxx___xx_xxx__, calendarEvent);
 		}
 	}

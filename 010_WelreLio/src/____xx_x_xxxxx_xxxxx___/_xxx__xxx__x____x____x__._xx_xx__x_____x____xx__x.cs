@@ -10,22 +10,22 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
     public abstract partial class _xxx__xxx__x____x____x__
     {
         /// <summary>Sends information to the server.</summary>
-        public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_ __x__x_x_x_x_x__xx__x__(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____xxxxxx____x___x__x_ _____x__xxxxx__xx__x____, __xxxx__x_x_xx_x__xx_x _xx____xx__xx___x_xxxxx, string _x____x__x_xx_xxx______x, string __x__xx_x_x_xxxxx____x_x, bool _x____xx_xx___xx_x_x___x, Guid? ____xxx_xx____xxxx__x__ = null)
+        public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_ __x__x_x_x_x_x__xx__x__(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____xxxxxx____x___x__x_ _____x__xxxxx__xx__x____, __xxxx__x_x_xx_x__xx_x _xx____xx__xx___x_xxxxx, string _x____x__x_xx_xxx______x, string __x__xx_x_x_xxxxx____x_x, bool _x____xx_xx___xx_x_x___x, Guid? ____xxx_xx____xxxx__x__ = null)
         {
             Guid destinationThoughtId = ____xxx_xx____xxxx__x__ ?? ___x__x_x__x_x_x_x__x_.___xxx_x__x_xxx_x___xxx_?.Id ?? ___x__x_x__x_x_x_x__x_.__xxx_xx__x__xxxxxx_xxxx;
             return _x_xxxx__x__xxx____xxx_(new(new string[] { __x__xx_x_x_xxxxx____x_x }, __x__xx_____x__x_x__(_____x__xxxxx__xx__x____, [__x__xx_x_x_xxxxx____x_x]), _xx____xx__xx___x_xxxxx, _xx__x_xxxxxxxxx__xxxx__, _x__xxx___xxx_x__x__x_, () => new ____xx__xxxx_xx_xxx_xxxx._x___x___xx_xxx_xxxx_xxx(destinationThoughtId), WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x.__x____x_x______xxxx__x.None, _x____x__x_xx_xxx______x, _x____xx_xx___xx_x_x___x));
         }
         /// <summary>Called to load the active user ID for the current instance.</summary>
-        public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_ __x_____x_x_x_x__xx_x__(string _____x_____x_____xx__xxx)
+        public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ __x_____x_x_x_x__xx_x__(string _____x_____x_____xx__xxx)
         {
             if (!string.IsNullOrEmpty(_____x_____x_____xx__xxx))
             {
                 return ____x_x___x___xx___x____._x__xx___x__xx___x_xx__(__xx_xx_xxxxx___xx_xxx__, _____x_____x_____xx__xxx);
             }
-            return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_([_xx__x_xxxxx_x_x_____x_x("=ôìýõ\u0082ÇÑÚÛå©¾ª\u0095\u0091Î", "6JP®@d4/\u0081")]);
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_([_xx__x_xxxxx_x_x_____x_x("=ôìýõ\u0082ÇÑÚÛå©¾ª\u0095\u0091Î", "6JP®@d4/\u0081")]);
         }
         /// <summary>Called to change the user ID that this client represents.</summary>
-        public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_ _xxxx___x_____x__xxx_xxx(Guid __xx_x_xx_x___xx____xx_)
+        public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ _xxxx___x_____x__xxx_xxx(Guid __xx_x_xx_x___xx____xx_)
         {
             var result = ____x_x___x___xx___x____._xx__xx____x__xx___x__(__xx_xx_xxxxx___xx_xxx__, __xx_x_xx_x___xx____xx_);
             _x_x____xxxx__xx__xxx_x.__x__xxxx_x_____xx__.__xx____x_x___xx_xx_xx_x = __xx_x_xx_x___xx____xx_;
@@ -47,13 +47,13 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             _x_x_x_xxxx_xx__xxxxx_x(EventArgs.Empty);
         }
         /// <summary>Called to make a new thought.</summary>
-        public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x__xx__x________xx__x _xxxxxxxxx_xx__xx_xxx__x(Guid _xx_____xx_x___x_xx_x___, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_ _x_x______x__xxxx_, string _x___x_xx_x___x_x_xx_x__, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_ _x___xxxxx__x___xxx__xx_, Guid? _xxx__xxxxx___x_xx_x___x, bool _xx_x_xx_x_xx_xxx_x_xx_x, bool _xx___x_x___x___xx___, bool _xxxx_____xx____xxxx)
+        public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x__xx__x________xx__x _xxxxxxxxx_xx__xx_xxx__x(Guid _xx_____xx_x___x_xx_x___, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_ _x_x______x__xxxx_, string _x___x_xx_x___x_x_xx_x__, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_ _x___xxxxx__x___xxx__xx_, Guid? _xxx__xxxxx___x_xx_x___x, bool _xx_x_xx_x_xx_xxx_x_xx_x, bool _xx___x_x___x___xx___, bool _xxxx_____xx____xxxx)
         {
-            WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x__xx__x________xx__x reply = new();
+            WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x__xx__x________xx__x reply = new();
             string strippedName = _x___x_xx_x___x_x_xx_x__.Replace(_xx__x_xxxxx_x_x_____x_x("$", ";î¾6(\u0083"), "");
             if (!string.IsNullOrEmpty(strippedName) && WelreLio._xx_x__x__x_x__x_x_xx.__xxxxxxx_xxxx_xxxx_xxx._xxxx_______xx___x_xx_x_(strippedName, false))
             {
-                WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_ attachReply = _x_xx______x___xx__xx_(__x__xx_____x__x_x__(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____xxxxxx____x___x__x_.Thought, [strippedName]), __xxxx__x_x_xx_x__xx_x._x_______xxxxxx__xx__x_x, _x_x______x__xxxx_ == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_.Thought, false, [strippedName]);
+                WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_ attachReply = _x_xx______x___xx__xx_(__x__xx_____x__x_x__(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____xxxxxx____x___x__x_.Thought, [strippedName]), __xxxx__x_x_xx_x__xx_x._x_______xxxxxx__xx__x_x, _x_x______x__xxxx_ == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_.Thought, false, [strippedName]);
                 if (attachReply._xxx_x____xxx_x_x____xx())
                 {
                     reply.Errors.AddRange(attachReply.Errors);
@@ -120,11 +120,11 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             return reply;
         }
         /// <summary>Creates a new connection via the given thoughts.</summary>
-        public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_ ___x_x_xxx__x____x_x(List<Guid> ___xxx_xxxxxxxxx_xxxx)
+        public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ ___x_x_xxx__x____x_x(List<Guid> ___xxx_xxxxxxxxx_xxxx)
         {
             ____x_x___x___xx___x____.__x_xxxxxx__x_xx__x_x_x_(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx, ___xxx_xxxxxxxxx_xxxx);
             _xx_xxx_xxx____xxx___xxx();
-            return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_.___x__x_x_xxxxxxxx_x____(default(Hashtable));
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_.___x__x_x_xxxxxxxx_x____(default(Hashtable));
         }
         /// <summary>Handles loading a file, assuming whatever it is (for drag and drop functionality).</summary>
         protected WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x__x__x_xx___xx_x_xxxx _xxxxx_xxx_xx___xx____x(string _______x__xxx__x_x__x_, bool __xxx_x______x__xxx, bool _x_xx___xx__x_x_xx__xx__ = true)
@@ -173,7 +173,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             }
             return type;
         }
-        public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_ __x___xxxx_x_xx___xxxx_(Guid _xx_x_x__xxx___x__xx_x)
+        public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ __x___xxxx_x_xx___xxxx_(Guid _xx_x_x__xxx___x__xx_x)
         {
             using (_xxxxx_x__xx__x_xxx_xxx_.__x_______x__xxxx_x___x(null))
             {
@@ -181,12 +181,12 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             }
         }
         /// <summary>Removes the links from the related thoughts of the given thought to it, except for the thought to keep.</summary>
-        public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_ _x_x_xxxxxxxx___x_xxxx_x(Guid _____xx_x__xx__x__x____, Guid _xxxx_xxx_xx___xxxx_x___)
+        public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ _x_x_xxxxxxxx___x_xxxx_x(Guid _____xx_x__xx__x__x____, Guid _xxxx_xxx_xx___xxxx_x___)
         {
-            WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._x_x_x____xxx____xx__x_ graphReply = ___xx___xx_x_x__xxx__x(_____xx_x__xx__x__x____, false, false);
+            WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_x_x____xxx____xx__x_ graphReply = ___xx___xx_x_x__xxx__x(_____xx_x__xx__x__x____, false, false);
             if (!graphReply.__x___________x_xxx____x())
             {
-                return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_((List<string>)null);
+                return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_((List<string>)null);
             }
             List<Guid> relatedIds = graphReply.Data.__xx_x__xxx___xxx_x____x.Select(thought => thought.Id).Where(id => id != _xxxx_xxx_xx___xxxx_x___).ToList();
             List<Guid> linkIds = graphReply.Data.__x_x___xx__xx_xx____xx.Where(link => relatedIds.Contains(link.ThoughtIdA) && link.ThoughtIdB == _____xx_x__xx__x__x____).Select(link => link.Id).ToList();
@@ -196,7 +196,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             }
         }
         /// <summary>Preforms connection removals.</summary>
-        public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_ ___xx_xx___xxxxxx__xxxx_(List<Guid> __x__xx_x_____xxxxxxxx__)
+        public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ ___xx_xx___xxxxxx__xxxx_(List<Guid> __x__xx_x_____xxxxxxxx__)
         {
             using (_xxxxx_x__xx__x_xxx_xxx_.__x_______x__xxxx_x___x(null))
             {
@@ -204,7 +204,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             }
         }
         /// <summary>Deletes a connection with the specified ID.</summary>
-        public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_ __x_xx_____xxx_xxx__xxx(Guid ___xxxxx_xxxxxxxx_xxxx_)
+        public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ __x_xx_____xxx_xxx__xxx(Guid ___xxxxx_xxxxxxxx_xxxx_)
         {
             using (_xxxxx_x__xx__x_xxx_xxx_.__x_______x__xxxx_x___x(null))
             {

@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using WelreLio._xx_x__x__x_x__x_x_xx;
 using WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___;
 using WelreLio._xxxxxx___xxx____xx_x__x;
-using WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__;
+using WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses;
 using WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 using static WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx;
 

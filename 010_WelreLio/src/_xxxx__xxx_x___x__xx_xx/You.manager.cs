@@ -15,41 +15,41 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 				return (new System.Collections.Generic.HashSet<System.Guid>(_xxxxxx__xxxx_xx___x_x_(start, end, false).CalendarEvents.Where(calendarEvent => calendarEvent.SourceType == WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___xx_x_xx_xx_x____x_x.__x__xxxxxx_xxx_x__x_x__.Folder).Select(calendarEvent => calendarEvent.SourceId.Value)));
 			}
 		}
-		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx __x_xxx___x__xxxx__x_(System.Guid thoughtId, System.Collections.Generic.List<System.Guid> includedIds, System.Collections.Generic.List<System.Guid> excludedIds, System.Collections.Generic.List<System.Guid> typeIds, System.DateTime start, System.DateTime end, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ mode, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
+		public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx __x_xxx___x__xxxx__x_(System.Guid thoughtId, System.Collections.Generic.List<System.Guid> includedIds, System.Collections.Generic.List<System.Guid> excludedIds, System.Collections.Generic.List<System.Guid> typeIds, System.DateTime start, System.DateTime end, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ mode, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
 		{
 			return (_x_x___xx__x__xx___xxxxx._x_x_x__xxx_xx_x_______(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, thoughtId, includedIds, excludedIds, typeIds, start, end, mode, maxCount, sortOrder, options, query, __xx_x_xxx_xx___xxx_____(start, end, mode)));
 		}
-		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx __x__xx_xx_xx_xx_x_xx__(System.Guid thoughtId, System.DateTime start, System.DateTime end, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ mode, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
+		public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx __x__xx_xx_xx_xx_x_xx__(System.Guid thoughtId, System.DateTime start, System.DateTime end, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ mode, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
 		{
 			return (_x_x___xx__x__xx___xxxxx.___x_xx_x_xxxxx_xxxx_xx(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, thoughtId, start, end, mode, maxCount, sortOrder, options, query, __xx_x_xxx_xx___xxx_____(start, end, mode)));
 		}
-		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx _____xxx_xxx__x____x_xxx(System.Guid thoughtId, System.DateTime start, System.DateTime end, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ mode, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
+		public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx _____xxx_xxx__x____x_xxx(System.Guid thoughtId, System.DateTime start, System.DateTime end, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ mode, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
 		{
 			return (_x_x___xx__x__xx___xxxxx.___x_xx__x_xxxx___x_(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, thoughtId, start, end, mode, maxCount, sortOrder, options, query, __xx_x_xxx_xx___xxx_____(start, end, mode)));
 		}
-		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx _____x_xx_xxx_xx__xxxx__(System.Guid thoughtId, System.DateTime start, System.DateTime end, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ mode, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
+		public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx _____x_xx_xxx_xx__xxxx__(System.Guid thoughtId, System.DateTime start, System.DateTime end, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ mode, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
 		{
 			return (_x_x___xx__x__xx___xxxxx.__xx__xxx__xxxx____x__xx(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, thoughtId, start, end, mode, maxCount, sortOrder, options, query, __xx_x_xxx_xx___xxx_____(start, end, mode)));
 		}
-		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx __xx__x______xx_____x_xx(System.Guid thoughtId, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___x_x_x_xxx_xx_xx_xx_x_ kind, string name, int depth, System.DateTime start, System.DateTime end, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ mode, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
+		public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx __xx__x______xx_____x_xx(System.Guid thoughtId, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___x_x_x_xxx_xx_xx_xx_x_ kind, string name, int depth, System.DateTime start, System.DateTime end, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ mode, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
 		{
 			return (_x_x___xx__x__xx___xxxxx.______xxx_xx_xx______x__(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, thoughtId, kind, name, depth, start, end, mode, maxCount, sortOrder, options, query, __xx_x_xxx_xx___xxx_____(start, end, mode)));
 		}
-		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx _xxx_x_xx_x_xxx_x__xxx(System.Guid thoughtId, System.DateTime start, System.DateTime end, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ mode, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
+		public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx _xxx_x_xx_x_xxx_x__xxx(System.Guid thoughtId, System.DateTime start, System.DateTime end, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ mode, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
 		{
 			return (_x_x___xx__x__xx___xxxxx._x__xx_x_______x__xxx__x(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, thoughtId, start, end, mode, maxCount, sortOrder, options, query, __xx_x_xxx_xx___xxx_____(start, end, mode)));
 		}
-		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx ____x_____xx_xxxx_x_xx(System.Guid thoughtId, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
+		public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx ____x_____xx_xxxx_x_xx(System.Guid thoughtId, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
 		{
 			return (_x_x___xx__x__xx___xxxxx._xxxxx_x_xxxxxx_x_x___x(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, thoughtId, maxCount, sortOrder, options, query));
 		}
-		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx _____xx_xxx_x_xxxx_x__(System.Guid thoughtId, System.DateTime start, System.DateTime end, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ mode, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
+		public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx _____xx_xxx_x_xxxx_x__(System.Guid thoughtId, System.DateTime start, System.DateTime end, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ mode, int maxCount, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortOrder, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x options, string query)
 		{
 			return (_x_x___xx__x__xx___xxxxx.__x_x____x_x__x____x__(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, thoughtId, start, end, mode, maxCount, sortOrder, options, query));
 		}
-		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx ____xx__xx___xx_xx_xx_(System.Guid thoughtId, int offset, int count)
+		public WelreLio._x_xxx__xx_xxx___.ServiceResults.__x__xxx__xx_x___xx___xx ____xx__xx___xx_xx_xx_(System.Guid thoughtId, int offset, int count)
 		{
-			WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x_x__xx_x_____x_x_xx result = _x_x___xx__x__xx___xxxxx._xx_xxxxxx_xxxxxxxxx(thoughtId, offset, count);
+			WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_x__xx_x_____x_x_xx result = _x_x___xx__x__xx___xxxxx._xx_xxxxxx_xxxxxxxxx(thoughtId, offset, count);
 			return (_x_xx_x_______x___xx_x_(result._xx___xxx_x_xx_xxxxxx, true));
 		}
 		public void ____x__xx_x_xxxx____x__x(System.Guid thoughtId, System.IO.Stream stream)
@@ -151,27 +151,27 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 				_x_x__xxxx___x_____xxx_x.___xxxx__x_x__x__x___();
 			}
 		}
-		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx__x___x__x_xx__xxxxxx __x_x_xx_xx_xxxxxx___x(string text, System.Guid brainId)
+		public WelreLio._x_xxx__xx_xxx___.ServiceResults._xx__x___x__x_xx__xxxxxx __x_x_xx_xx_xxxxxx___x(string text, System.Guid brainId)
 		{
 			return (_x_x___xx__x__xx___xxxxx.__xxx_x_x_xx_____xx_(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, brainId, text));
 		}
-		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx__x___x__x_xx__xxxxxx _xxxxx_____x__x__x_x__(System.Guid thoughtId, System.Nullable<WelreLio._x__x_xxxxx__xxx_xx._xx__xxx__x___xx_xx___> kind)
+		public WelreLio._x_xxx__xx_xxx___.ServiceResults._xx__x___x__x_xx__xxxxxx _xxxxx_____x__x__x_x__(System.Guid thoughtId, System.Nullable<WelreLio._x__x_xxxxx__xxx_xx._xx__xxx__x___xx_xx___> kind)
 		{
 			return (_x_x___xx__x__xx___xxxxx.___xxx_x__x_x_xx____xxxx(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, thoughtId, kind));
 		}
-		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx__x___x__x_xx__xxxxxx __xxx___xxx___xxx_xxx___(int number, System.Guid thoughtId)
+		public WelreLio._x_xxx__xx_xxx___.ServiceResults._xx__x___x__x_xx__xxxxxx __xxx___xxx___xxx_xxx___(int number, System.Guid thoughtId)
 		{
 			return (_x_x___xx__x__xx___xxxxx._xx_x__x_x____x____x___x(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, thoughtId, number));
 		}
-		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx__x___x__x_xx__xxxxxx _xxxx__x___xxxxx_xx_xx__(int number, System.Guid thoughtId)
+		public WelreLio._x_xxx__xx_xxx___.ServiceResults._xx__x___x__x_xx__xxxxxx _xxxx__x___xxxxx_xx_xx__(int number, System.Guid thoughtId)
 		{
 			return (_x_x___xx__x__xx___xxxxx._x______xxx______xxxx_x(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, thoughtId, number));
 		}
-		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx__x___x__x_xx__xxxxxx _x__xxxx__xx__xx_xxx_(System.Guid firstId, System.Guid secondId)
+		public WelreLio._x_xxx__xx_xxx___.ServiceResults._xx__x___x__x_xx__xxxxxx _x__xxxx__xx__xx_xxx_(System.Guid firstId, System.Guid secondId)
 		{
 			return (_x_x___xx__x__xx___xxxxx.____x__x_____xxx___xxxx(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, firstId, secondId));
 		}
-		public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx__x___x__x_xx__xxxxxx _____x_x_xx__x___x_xx__x(string text)
+		public WelreLio._x_xxx__xx_xxx___.ServiceResults._xx__x___x__x_xx__xxxxxx _____x_x_xx__x___x_xx__x(string text)
 		{
 			return (_x_x___xx__x__xx___xxxxx._x_xx__xxxxxxx__xxx__x__(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, text));
 		}

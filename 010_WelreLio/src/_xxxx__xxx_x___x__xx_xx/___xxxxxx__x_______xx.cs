@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using WelreLio._x_xxx__xx_xxx___;
 using WelreLio._x_xxx__xx_xxx___.__xxx_x_xxx____x_xx__x_x;
-using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
+using WelreLio._x_xxx__xx_xxx___.ServiceResults;
 using WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 using WelreLio._x_x_xxx__xx__x_xxx_x___;
@@ -69,7 +69,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 
                 if (!exchangeData._x__x__x_x____x__xx__x__)
                 {
-                    var failure = _xx_xxxx__________x___xx<____x__x__x__xx_xx____>
+                    var failure = ServiceResultBase<____x__x__x__xx_xx____>
                         ._xxxxxx_x___x__xxxx__xx(new[] {
                             DecodeString("`K_VP2m'\"\u000C\nJW", "Óé:+nå\u0019") + exchangeData.__xx_x_x_x_xxx_x_xxx___ });
                     failure
@@ -399,7 +399,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 
                     if (!pageResult.__xxx__xxx_xx_x___xx___())
                     {
-                        return _xx_xxxx__________x___xx<_x_xxx_x_x__xxx_x_xx____<_xx_xx__xx__x_xxxxxxxxx_>>
+                        return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<_xx_xx__xx__x_xxxxxxxxx_>>
                             ._xxxxxx_x___x__xxxx__xx(new[] {
                                 _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
                                     DecodeString("\u008D\u009C\u0082\u0090ÔG{bxl\u000BjRS--+\u000226\u000E\u0006\u000BéâøðÏÚÄÒèÐ¯£\u00A0¨", "\u00ADQ\u001CÃ×\r"),
@@ -454,7 +454,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 
                 if (windowOpenDateTime.HasValue == false)
                 {
-                    return _xx_xxxx__________x___xx<_x_xxx_x_x__xxx_x_xx____<_xx_xx__xx__x_xxxxxxxxx_>>
+                    return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<_xx_xx__xx__x_xxxxxxxxx_>>
                         ._xxxxxx_x___x__xxxx__xx(new[] {
                             _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
                                 DecodeString("", "è*ZwV\u0087V«"), 0, false) });

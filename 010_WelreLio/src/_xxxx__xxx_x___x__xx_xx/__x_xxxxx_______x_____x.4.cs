@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Data.Sqlite;
 using WelreLio._x_xxx__xx_xxx___;
-using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
+using WelreLio._x_xxx__xx_xxx___.ServiceResults;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 using WelreLio._x_xxx__xx_xxx___.__x_xxxxx_xx_xxx____xxx_;
 using WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_;

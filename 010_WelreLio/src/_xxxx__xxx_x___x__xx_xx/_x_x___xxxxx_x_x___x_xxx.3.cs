@@ -172,21 +172,21 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx {
       Ixlerio._xxx__x_x__x_xxxx_xxxx.__x_x__x_x___x_xxxx_x_x._xx_xxxxx_xxx__x__xx___x._xx_x_xxxx___x_x_(path, (string)null);
     }
 
-    protected _x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x_xxxxx_x_xx_x_xx__xx_ _x__x____xxx_x_x__xx___x() {
+    protected _x_xxx__xx_xxx___.ServiceResults._x_xxxxx_x_xx_x_xx__xx_ _x__x____xxx_x_x__xx___x() {
       var result = _x_x___xx__x__xx___xxxxx.___xxxx_x___x_____xxx_x(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___);
       if (result.__xxx__xxx_xx_x___xx___()) {
         return result;
       }
-      return _x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x_xxxxx_x_xx_x_xx__xx_.__xx_____xxx__x_x_xx_x__(new List<_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x__xxx____xx________xx_>());
+      return _x_xxx__xx_xxx___.ServiceResults._x_xxxxx_x_xx_x_xx__xx_.__xx_____xxx__x_x_xx_x__(new List<_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x__xxx____xx________xx_>());
     }
 
-    public _x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__ _x_xx__x_x__xx_x__(Guid entityId, bool flag) {
+    public _x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__ _x_xx__x_x__xx_x__(Guid entityId, bool flag) {
       using (______x__x__x____x___x_x._x__x_xx____x_x___x___(null)) {
         return _x_x___xx__x__xx___xxxxx.__xx_x_xxxx_xx__x__xxx(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, entityId, flag);
       }
     }
 
-    public _x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__ _xxxxxx_xxxxxxx_xx__x__x(List<Guid> entityIds, bool flag, Action<int> progress) {
+    public _x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__ _xxxxxx_xxxxxxx_xx__x__x(List<Guid> entityIds, bool flag, Action<int> progress) {
       using (______x__x__x____x___x_x._x__x_xx____x_x___x___(null)) {
         return _x_x___xx__x__xx___xxxxx._x____x__xx_xx_xx_____x_(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, entityIds, flag, progress);
       }

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using WelreLio._x_xxx__xx_xxx___;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx;
-using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
+using WelreLio._x_xxx__xx_xxx___.ServiceResults;
 using WelreLio.Sys;
 
 namespace WelreLio._xxxx__xxx_x___x__xx_xx
@@ -237,7 +237,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                 _xx_xx_______xx___xx_x__ result = _x_x___xx__x__xx___xxxxx._xx_____xxxx__xx__x__x(__xx_xxxx__xxxx_x__xxx_, itemId, attachmentType);
                 if (result.__x_x__x_xxxx__xxxx_____())
                 {
-                    return _xx_xxxx__________x___xx<_x_xxx_x_x__xxx_x_xx____<List<_x___x___x_xxxx__xxxx__>>>._xxxxxx_x___x__xxxx__xx(result.Errors);
+                    return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<List<_x___x___x_xxxx__xxxx__>>>._xxxxxx_x___x__xxxx__xx(result.Errors);
                 }
                 attachments = result.Data.Attachments;
 

@@ -11,7 +11,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 		public WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ _x_xx_xxx_x_x___x(global::System.Guid itemId)
 		{
 			WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ entry = null;
-			WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxxxx__xx_x__x_xx_xxx details = ___xx_x_x_xxxxxx_x_xx__x(itemId);
+			WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxxxx__xx_x__x_xx_xxx details = ___xx_x_x_xxxxxx_x_xx__x(itemId);
 			// A null event list and an empty one are treated alike.
 			if (details.CalendarEvents != null && details.CalendarEvents.Count > 0)
 			{

@@ -14,7 +14,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
             int _xx______x_xxx__xxxx_x__
         )
         {
-            _x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<
+            _x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<
                 _x_xxx__xx_xxx___._xx__x__x_xxxx_xx_____x._xx_____xxxxxxx__xxxx_x
             > result;
             // The load runs inside this scope with no tracking id. The result is declared outside
@@ -370,7 +370,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
         /// Stores the file stream against the given target. The two follow-up calls run whether the
         /// store succeeded or not, and the result is returned unchanged.
         /// </summary>
-        public _x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx _x_xx__xxxxxxxx_x__x___x(
+        public _x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx _x_xx__xxxxxxxx_x__x___x(
             _x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxx_____xx__x__x__ _x__xxxx__xxx___x___, FileStream _____xx__xxx____xx_xx_xx
         )
         {
@@ -391,7 +391,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
         /// <summary>
         /// Changes one setting. The notification is raised even when the result reports a failure.
         /// </summary>
-        public _x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx _xx_x_x__xx___x__xxx_xxx(
+        public _x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx _xx_x_x__xx___x__xxx_xxx(
             _x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.BrainSettingKey __x__xxx_x___x_x_x_x, string value
         )
         {
@@ -406,7 +406,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
             );
             return result;
         }
-        public _x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<_x_xxx__xx_xxx___._x__x_xxxxx_xxxxx_xxxxx_> _xx_xxx_xxx_x_x___x_x__x(
+        public _x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<_x_xxx__xx_xxx___._x__x_xxxxx_xxxxx_xxxxx_> _xx_xxx_xxx_x_x___x_x__x(
             Guid __xx_____xxxxxx_x__xx, _x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.___xx_x_x___xx____x__ _____x___xx_x_x______,
             bool __xx_xxx_x_xx__x_x__xxx = false, bool _xxxxx___xx_xxx__xx_x_ = false
         )
@@ -426,9 +426,9 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                 );
             }
         }
-        public _x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.___xx_x_x___xx____x__> _x_____xxx______xxx_xxxx(
+        public _x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.___xx_x_x___xx____x__> _x_____xxx______xxx_xxxx(
             Guid __x_xx__x____xxx_xxxx,
-            _x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x__xxx_xx_x_x_xx__xx_x_ ___x__x_x____xxxx__x_xx,
+            _x_xxx__xx_xxx___.ServiceResults._x__xxx_xx_x_x_xx__xx_x_ ___x__x_x____xxxx__x_xx,
             bool ____x_________xxxxx__xxx = false
         )
         {
@@ -445,7 +445,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                 );
             }
         }
-        public _x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.___xx_x_x___xx____x__> __xxxx___x__xx__x__xx___(List<Guid> _x__xx_x_xxxxx___x___xx,
+        public _x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.___xx_x_x___xx____x__> __xxxx___x__xx__x__xx___(List<Guid> _x__xx_x_xxxxx___x___xx,
             bool _x_xx____xxx___x_xx_xx_x)
         {
             // Unlike the queries above, this one and the next run without a tracking scope.
@@ -453,7 +453,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                 __xx_xxxx__xxxx_x__xxx_, _x__xx_x_xxxxx___x___xx, _x_xx____xxx___x_xx_xx_x
             );
         }
-        public _x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.___x__xxx_x__xxx_xx__xx _x_x_x____x_xx_x___x__xx(Guid __x_xxx__x__xx__x_x_x_)
+        public _x_xxx__xx_xxx___.ServiceResults.___x__xxx_x__xxx_xx__xx _x_x_x____x_xx_x___x__xx(Guid __x_xxx__x__xx__x_x_x_)
         {
             return _x_x___xx__x__xx___xxxxx._xx_x______x___x__xx___(
                 __xx_xxxx__xxxx_x__xxx_, __x_xxx__x__xx__x_x_x_

@@ -105,7 +105,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
             WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_ activeThought;
             if (pastThoughtIds != null && pastThoughtIds.Count > 0)
             {
-                WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx pastThoughts = this._x_xx_x_______x___xx_x_(pastThoughtIds, true);
+                WelreLio._x_xxx__xx_xxx___.ServiceResults.__x__xxx__xx_x___xx___xx pastThoughts = this._x_xx_x_______x___xx_x_(pastThoughtIds, true);
                 index = pastThoughtIds.Count - 1;
                 while (index >= 0)
                 {
@@ -190,12 +190,12 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
             this._x_x__xxxx___x_____xxx_x.___xxxx__x_x__x__x___();
         }
 
-        public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<List<WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xxx_xx_xxxxx____x___x>> __xx_x__xxx_x_x__xx_x_(Guid _xx___x_x___xxxx_x___x_x, int _xxxxx___xx__x__x__xx_xx, bool _x__xx_x___xx__xxxxx__x)
+        public WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<List<WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xxx_xx_xxxxx____x___x>> __xx_x__xxx_x_x__xx_x_(Guid _xx___x_x___xxxx_x___x_x, int _xxxxx___xx__x__x__xx_xx, bool _x__xx_x___xx__xxxxx__x)
         {
             return this._x_x___xx__x__xx___xxxxx._x_x_x_x_x_x_x___x__x_(this._x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, _xx___x_x___xxxx_x___x_x, _xxxxx___xx__x__x__xx_xx, _x__xx_x___xx__xxxxx__x);
         }
 
-        public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<List<WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xxx_xx_xxxxx____x___x>> __xx_x__xxx_x_x__xx_x_(DateTime _xxxxxx_____x_xx__xx_xx_, DateTime _xxxx_x____x_xxxxxx_x_, int _xxxxx___xx__x__x__xx_xx)
+        public WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<List<WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xxx_xx_xxxxx____x___x>> __xx_x__xxx_x_x__xx_x_(DateTime _xxxxxx_____x_xx__xx_xx_, DateTime _xxxx_x____x_xxxxxx_x_, int _xxxxx___xx__x__x__xx_xx)
         {
             return this._x_x___xx__x__xx___xxxxx._x_x_x_x_x_x_x___x__x_(this._x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, _xxxxxx_____x_xx__xx_xx_, _xxxx_x____x_xxxxxx_x_, _xxxxx___xx__x__x__xx_xx);
         }
@@ -203,7 +203,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
         /// <summary>
         /// Gets any children on a link.
         /// </summary>
-        public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxxxx_xxxxxxx_xx_xxx_ _xxxx____x_xxxx__xxx___x(Guid __xxx__x__xx__xx___xx_x_)
+        public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxxxx_xxxxxxx_xx_xxx_ _xxxx____x_xxxx__xxx___x(Guid __xxx__x__xx__xx___xx_x_)
         {
             try
             {
@@ -219,7 +219,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                 {
                     throw;
                 }
-                return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxxxx_xxxxxxx_xx_xxx_>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxxxx_xxxxxxx_xx_xxx_>._xxxxxx_x___x__xxxx__xx((List<string>)null);
             }
         }
 
@@ -236,17 +236,17 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
             return source._x__xxxxxxxxxxxx_____x_(__x_______x_xx_x___x___x, false, _x__x_________xx__x_x__x, __x___x___x______x___xx, false, !_x____xxx__x_x_x___x___x && this.__x_xxxxxxxx_xx__xx___) ?? new WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.__x_xx_xx____xx___x_x(true);
         }
 
-        public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<string> _xxxx_x_x_x___x___x_x___(Guid _x__xx__xxx__xxxx___xx_, DateTime _x___x_x_x___x_x____xx_x)
+        public WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<string> _xxxx_x_x_x___x___x_x___(Guid _x__xx__xxx__xxxx___xx_, DateTime _x___x_x_x___x_x____xx_x)
         {
             return this._x_x___xx__x__xx___xxxxx.___xx_xx____xxxx___(this._x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, _x__xx__xxx__xxxx___xx_, _x___x_x_x___x_x____xx_x);
         }
 
-        public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<DateTime?> ___x_x_xxxx___xxxxxx__x(Guid _xxxxx_x_x________x_xx__)
+        public WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<DateTime?> ___x_x_xxxx___xxxxxx__x(Guid _xxxxx_x_x________x_xx__)
         {
             return this._x_x___xx__x__xx___xxxxx._xx_x___xxx_xxxx__xx_x_x(this._x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, _xxxxx_x_x________x_xx__);
         }
 
-        public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x ____x_x_xxxxxx____xx_(Guid __x__xx_x__x_xxxx___x_x_)
+        public WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_x_xx_x_x__x_xxxx_x_x ____x_x_xxxxxx____xx_(Guid __x__xx_x__x_xxxx___x_x_)
         {
             return this._x_x___xx__x__xx___xxxxx.__xx_xxx__xxx____xx___x(this._x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, __x__xx_x__x_xxxx___x_x_);
         }

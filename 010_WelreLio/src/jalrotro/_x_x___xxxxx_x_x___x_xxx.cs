@@ -5,7 +5,7 @@ using System.Linq;
 
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx;
-using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
+using WelreLio._x_xxx__xx_xxx___.ServiceResults;
 
 namespace WelreLio.jalrotro;
 
@@ -71,7 +71,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
         if(response.Data?.__xxx_________xx_xx___xx == true)
         {
             return
-                _xx_xxxx__________x___xx<_xx_xx_______xx___xx_x__>
+                ServiceResultBase<_xx_xx_______xx___xx_x__>
                 ._xxxxxx_x___x__xxxx__xx(
                     new string[]
                     {
@@ -79,7 +79,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
                     });
         }
         return
-            _xx_xxxx__________x___xx<_xx_xx_______xx___xx_x__>
+            ServiceResultBase<_xx_xx_______xx___xx_x__>
             ._xxxxxx_x___x__xxxx__xx(
                 new string[]
                 {

@@ -9,15 +9,15 @@ using Humanizer;
 
 public partial class ___xx_x_x_x_x_xxxxxx__x_
 {
-	public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx RememberThoughts(___x_____x_xxxx__xxxxxxx context,List<Guid> thoughtIds)
+	public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx RememberThoughts(___x_____x_xxxx__xxxxxxx context,List<Guid> thoughtIds)
     {
         if (!context.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
         {
-            return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
+            return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
         }
-        WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx mono_ret = _xxxxx__x___xx_x_xxx_xxx(context.__x_xx_x__xxxxxx_xxx_xx, new HashSet<Guid>(thoughtIds),true);
+        WelreLio._x_xxx__xx_xxx___.ServiceResults.__x__xxx__xx_x___xx___xx mono_ret = _xxxxx__x___xx_x_xxx_xxx(context.__x_xx_x__xxxxxx_xxx_xx, new HashSet<Guid>(thoughtIds),true);
         if (!mono_ret.__xxx__xxx_xx_x___xx___()) {
-            return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(mono_ret.Errors);
+            return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(mono_ret.Errors);
         }
 
         List<WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_> thoughts = mono_ret.Thoughts;
@@ -47,7 +47,7 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_
                 }
             }
             context.____xxxx__x__x____x_x_x.__xxxxx_____xx_x_x__xxx(thoughtIds.ToArray());
-            return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__(null);
+            return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__(null);
         }
         catch (Exception exception) {
             __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("÷£ç", ""),new object[]{exception}),7315);
@@ -55,16 +55,16 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_
                 throw;
             }
 
-            return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+            return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
         }
     }
 
-    public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<List<Guid>> LinkThoughtsToTarget(___x_____x_xxxx__xxxxxxx context,List<Guid> sourceThoughtIds,Guid targetThoughtId,WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_ relation)
+    public WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<List<Guid>> LinkThoughtsToTarget(___x_____x_xxxx__xxxxxxx context,List<Guid> sourceThoughtIds,Guid targetThoughtId,WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_ relation)
     {
         __x_x___x_xx__xxx__x_ brain = context.__x_xx_x__xxxxxx_xxx_xx;
         if (!brain.__xx____x_xx_xxx__xxx___)
         {
-            return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<List<Guid>>>._xxx_x_xx_xx_x_xx_x___x();
+            return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<List<Guid>>>._xxx_x_xx_xx_x_xx_x___x();
         }
         List<string> errors = new List<string>();
         List<Guid> linkIds = new List<Guid>();
@@ -109,7 +109,7 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_
                                 linkRelation = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxx__xx_x_x_x_xxxx_x.____________xxx__xx_xx_x(relation);
                             }
 
-                            WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx__x___x__x_xx__xxxxxx updateResult = __x_____xx_xx_x_xx_xxx(context,existingLink.Id,thoughtIdA,thoughtIdB,linkRelation);
+                            WelreLio._x_xxx__xx_xxx___.ServiceResults._xx__x___x__x_xx__xxxxxx updateResult = __x_____xx_xx_x_xx_xxx(context,existingLink.Id,thoughtIdA,thoughtIdB,linkRelation);
                             if (updateResult.__xxx__xxx_xx_x___xx___()) {
                                 linkIds.Add(existingLink.Id);
                             } else {
@@ -118,7 +118,7 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_
                         }
                         else
                         {
-                            WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x_xx___x__x____x_x___ createResult = _x__x____x_x_xx_x_xx___(context,sourceThoughtId,new List<Guid> {targetThoughtId},relation);
+                            WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_xx___x__x____x_x___ createResult = _x__x____x_x_xx_x_xx___(context,sourceThoughtId,new List<Guid> {targetThoughtId},relation);
                             if (createResult.__xxx__xxx_xx_x___xx___()) {
                                 linkIds.Add(createResult.Id);
                             } else {
@@ -132,24 +132,24 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_
 
         if (linkIds.Count > 0)
         {
-            return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<List<Guid>>._xx_xxx_x_xx_x__x____x_(linkIds);
+            return WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<List<Guid>>._xx_xxx_x_xx_x__x____x_(linkIds);
         }
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<List<Guid>>>._xxxxxx_x___x__xxxx__xx(errors.ToArray());
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<List<Guid>>>._xxxxxx_x___x__xxxx__xx(errors.ToArray());
     }
-    public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x_x___x_____xx__xx___ CopyAttachmentToStream(___x_____x_xxxx__xxxxxxx context,Guid attachmentId,FileStream targetStream)
+    public WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_x___x_____xx__xx___ CopyAttachmentToStream(___x_____x_xxxx__xxxxxxx context,Guid attachmentId,FileStream targetStream)
     {
         if (!context.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
         {
-            return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x_x___x_____xx__xx___>._xxx_x_xx_xx_x_xx_x___x();
+            return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_x___x_____xx__xx___>._xxx_x_xx_xx_x_xx_x___x();
         }
         WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ attachment = context._xxx__xx_x_x_x___x._xx___xx_x______xxxx_x<WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__>(attachmentId);
         return _x__x___x____x____xx_x_x.___x_x_xx_x__x_x__xx__x_(context.__x_xx_x__xxxxxx_xxx_xx,attachment,targetStream,false);
     }
-    public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.___x__xxx_x__xxx_xx__xx GetAttachmentContent(__x_x___x_xx__xxx__x_ brain,Guid attachmentId)
+    public WelreLio._x_xxx__xx_xxx___.ServiceResults.___x__xxx_x__xxx_xx__xx GetAttachmentContent(__x_x___x_xx__xxx__x_ brain,Guid attachmentId)
     {
         if (!brain._x__x_x_x___x_x_xx_xx_xx)
         {
-            return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.___x__xxx_x__xxx_xx__xx>._xxx_x_xx_xx_x_xx_x___x();
+            return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.___x__xxx_x__xxx_xx__xx>._xxx_x_xx_xx_x_xx_x___x();
         }
         WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ attachment;
         using (WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x.______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(brain))

@@ -2,24 +2,24 @@ using System.Collections.Generic;
 using System.Linq;
 namespace WelreLio._x_xxx__xx_xxx___;
 using System;
-using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
+using WelreLio._x_xxx__xx_xxx___.ServiceResults;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 public partial class ___xx_x_x_x_x_xxxxxx__x_ {
-    public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x _xxxxx_x_x__xxxxx_____x_(___x_____x_xxxx__xxxxxxx api, Guid thoughtId, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_____x___xx_x____x newKind)
+    public WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_x_xx_x_x__x_xxxx_x_x _xxxxx_x_x__xxxxx_____x_(___x_____x_xxxx__xxxxxxx api, Guid thoughtId, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_____x___xx_x____x newKind)
       {
         if (!api.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___) {
-            return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x>._xxx_x_xx_xx_x_xx_x___x();
+            return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxx_x_xx_xx_x_xx_x___x();
         }
         ___xxxxx_x_xx___xx__xx_ thought = api._xxx__xx_x_x_x___x._xx___xx_x______xxxx_x<___xxxxx_x_xx___xx__xx_>(thoughtId);
         if (thought.Kind == newKind) {
-            return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x._xxxx____x_x______x_(thought);
+            return WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_x_xx_x_x__x_xxxx_x_x._xxxx____x_x______x_(thought);
         }
         __x_xx_____x___xx_x____x oldKind = thought.Kind;
         __xxxxx_xxxxxxx_xx_xxx_ graph = ___xx_x_x__x___x__x_xxx_(
             api.__x_xx_x__xxxxxx_xxx_xx,
             thoughtId, false, true, false, false);
         if (!graph.__xxx__xxx_xx_x___xx___()) {
-            return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx(new string[] { ___x_xx_x___x_x___xx_xx_("5\u001Bèäêò½ÐÄ\u0092Þ¥³î¡´\u008C\u009F\u0096\u0090t'ig}SB", "") });
+            return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx(new string[] { ___x_xx_x___x_x___xx_xx_("5\u001Bèäêò½ÐÄ\u0092Þ¥³î¡´\u008C\u009F\u0096\u0090t'ig}SB", "") });
         }
         List<Guid> thoughtIds = new List<Guid> { thoughtId };
         api._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_("", ""), Array.Empty<string>());
@@ -140,7 +140,7 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_ {
                 thought.Label = null;
             }
             if (newKind == __x_xx_____x___xx_x____x.Tag || oldKind == __x_xx_____x___xx_x____x.Tag) {
-                WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<__x__x_xxxxx_x__x__x_xx._x___x____xx_x_xxxx_xxxx> tagResult = _xxx__xxxx_xxxx__xxx(api, thought);
+                WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<__x__x_xxxxx_x__x__x_xx._x___x____xx_x_xxxx_xxxx> tagResult = _xxx__xxxx_xxxx__xxx(api, thought);
                 if (tagResult.__xxx__xxx_xx_x___xx___()) {
                     thought._x_xxx_xxxx___xxx_xxx_xx = tagResult.Item;
                 } else {
@@ -182,13 +182,13 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_ {
                     }
                 }
             }
-            return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x._xxxx____x_x______x_(thought);
+            return WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_x_xx_x_x__x_xxxx_x_x._xxxx____x_x______x_(thought);
         } catch (Exception ex) {
             __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_(":x2", "öë\u0089ÔÂt\u00A0®[Cß"), ex));
             if (System.Diagnostics.Debugger.IsAttached) {
                 throw;
             }
         }
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx((List<string>)null);
       }
 }

@@ -9,7 +9,7 @@ using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 using WelreLio._x_xxx__xx_xxx___.__x_x_x____x_x____xx_xx;
 using WelreLio._x_xxx__xx_xxx___.__x_xxxxx_xx_xxx____xxx_;
 using WelreLio._x_xxx__xx_xxx___.___xx_x__x_x__xxx;
-using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
+using WelreLio._x_xxx__xx_xxx___.ServiceResults;
 using WelreLio._x_xxx__xx_xxx___._____xx_x___x;
 
 namespace WelreLio._x_xxx__xx_xxx___
@@ -20,14 +20,14 @@ namespace WelreLio._x_xxx__xx_xxx___
 		{
 			if (!brain.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
 			{
-				return _xx_xxxx__________x___xx<_xx_xx_______xx___xx_x__>._xxx_x_xx_xx_x_xx_x___x();
+				return ServiceResultBase<_xx_xx_______xx___xx_x__>._xxx_x_xx_xx_x_xx_x___x();
 			}
 			try
 			{
 				_x___x___x_xxxx__xxxx__ attachment = brain._xxx__xx_x_x_x___x._xx___xx_x______xxxx_x<_x___x___x_xxxx__xxxx__>(attachmentId);
 				if (attachment == null)
 				{
-					return _xx_xxxx__________x___xx<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]
+					return ServiceResultBase<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]
 					{
 						___x_xx_x___x_x___xx_xx_("", "Å%DBÜ¥Âd\u0019\u0007B")
 					});
@@ -35,7 +35,7 @@ namespace WelreLio._x_xxx__xx_xxx___
 				newName = __x_xxxxx__xxx__x_____._x_xx_xx_x__x_xx____x(newName);
 				if (newName == attachment.Name)
 				{
-					return _xx_xxxx__________x___xx<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]
+					return ServiceResultBase<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]
 					{
 						___x_xx_x___x_x___xx_xx_("", "u?ls\u001F")
 					});
@@ -73,7 +73,7 @@ namespace WelreLio._x_xxx__xx_xxx___
 				}
 				catch (IOException)
 				{
-					return _xx_xxxx__________x___xx<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]
+					return ServiceResultBase<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]
 					{
 						_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x_xx_x___x_x___xx_xx_("", "3ÚùC\toÁ5\u008D½)¬\u0014"), 0, false)
 					});
@@ -165,7 +165,7 @@ namespace WelreLio._x_xxx__xx_xxx___
 				{
 					throw;
 				}
-				return _xx_xxxx__________x___xx<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]
+				return ServiceResultBase<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]
 				{
 					ex.Message
 				});
@@ -203,7 +203,7 @@ namespace WelreLio._x_xxx__xx_xxx___
 				{
 					throw;
 				}
-				return _xx_xxxx__________x___xx<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]
+				return ServiceResultBase<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]
 				{
 					ex.Message
 				});

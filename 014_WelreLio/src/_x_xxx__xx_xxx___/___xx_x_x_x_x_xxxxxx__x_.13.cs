@@ -11,11 +11,11 @@ namespace WelreLio._x_xxx__xx_xxx___;
 
 public partial class ___xx_x_x_x_x_xxxxxx__x_
 {
-    ___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<_xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x___x____xx_x_xxxx_xxxx> _xxx__xxxx_xxxx__xxx(
+    ServiceResults._x_xxx_x_x__xxx_x_xx____<_xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x___x____xx_x_xxxx_xxxx> _xxx__xxxx_xxxx__xxx(
         ___x_____x_xxxx__xxxxxxx brain, _xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_ thought
     ) {
         if( ! brain.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
-            return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<_xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x___x____xx_x_xxxx_xxxx>>._xxx_x_xx_xx_x_xx_x___x();
+            return ServiceResults.ServiceResultBase<ServiceResults._x_xxx_x_x__xxx_x_xx____<_xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x___x____xx_x_xxxx_xxxx>>._xxx_x_xx_xx_x_xx_x___x();
 
         var attachments = brain._xxx__xx_x_x_x___x.___x_x_______x____x_xxxx(thought.Id);
         var hasData     = false;
@@ -115,7 +115,7 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_
                 }
             }
         }
-        return ___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<_xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x___x____xx_x_xxxx_xxxx>._xx_xxx_x_xx_x__x____x_(result);
+        return ServiceResults._x_xxx_x_x__xxx_x_xx____<_xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x___x____xx_x_xxxx_xxxx>._xx_xxx_x_xx_x__x____x_(result);
     }
 
     _xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ __xxxxxx__xx___x_x_x____(List<_xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__> candidates)

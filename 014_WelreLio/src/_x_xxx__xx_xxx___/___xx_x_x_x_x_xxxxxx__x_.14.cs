@@ -12,19 +12,19 @@ namespace WelreLio._x_xxx__xx_xxx___
 {
     public partial class ___xx_x_x_x_x_xxxxxx__x_
     {
-        public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx____x_x__x_xxxx____xx _x_x_xx_x_x_xx_xxx_x___(___x_____x_xxxx__xxxxxxx context, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_ sourceType, System.Guid sourceId, string name, string location, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxx_x_xxxx_x_xx_xx_xx_ kind, bool force, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x__xxxxxxx__x__xx_x__ mode, bool skipLookup = false)
+        public WelreLio._x_xxx__xx_xxx___.ServiceResults._xx____x_x__x_xxxx____xx _x_x_xx_x_x_xx_xxx_x___(___x_____x_xxxx__xxxxxxx context, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_ sourceType, System.Guid sourceId, string name, string location, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxx_x_xxxx_x_xx_xx_xx_ kind, bool force, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x__xxxxxxx__x__xx_x__ mode, bool skipLookup = false)
         {
             if (location != null && location.Length > 1024)
             {
-                return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx____x_x__x_xxxx____xx>._xxxxxx_x___x__xxxx__xx(new string[]{___x_xx_x___x_x___xx_xx_("dJSf=5/\nI\u0015\u000F\u001Dàé÷ÿÅ\u0088Â×Åä§··\u0087\u0093\u0086ÏÜ", "Ï\räoH\u0016\u00A0") + location});
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._xx____x_x__x_xxxx____xx>._xxxxxx_x___x__xxxx__xx(new string[]{___x_xx_x___x_x___xx_xx_("dJSf=5/\nI\u0015\u000F\u001Dàé÷ÿÅ\u0088Â×Åä§··\u0087\u0093\u0086ÏÜ", "Ï\räoH\u0016\u00A0") + location});
             }
             if (!context.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
             {
-                return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx____x_x__x_xxxx____xx>._xxx_x_xx_xx_x_xx_x___x();
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._xx____x_x__x_xxxx____xx>._xxx_x_xx_xx_x_xx_x___x();
             };
             if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(location))
             {
-                return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx____x_x__x_xxxx____xx>._xxxxxx_x___x__xxxx__xx(new string[]{___x_xx_x___x_x___xx_xx_("ÿÐ³´§»»Ã\u009A\u0090\u008Ch'ag<WCETZ", "")});
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._xx____x_x__x_xxxx____xx>._xxxxxx_x___x__xxxx__xx(new string[]{___x_xx_x___x_x___xx_xx_("ÿÐ³´§»»Ã\u009A\u0090\u008Ch'ag<WCETZ", "")});
             };
             if (kind == WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxx_x_xxxx_x_xx_xx_xx_.___xxxx____x_x_xxxx____)
             {
@@ -50,7 +50,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                 attachmentType = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_xxxx___x_x_____x_.___xxxx__x_x___x_x_x___x;
             }
             List<WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__> attachments = new List<WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__>();
-            WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__ result;
+            WelreLio._x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__ result;
             if (!skipLookup)
             {
                 using (WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x.______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(context.__x_xx_x__xxxxxx_xxx_xx))
@@ -60,39 +60,39 @@ namespace WelreLio._x_xxx__xx_xxx___
                 attachments = attachments.Except(attachments.Where(a => a.Location != location)).ToList();
                 if (!force && attachments.FirstOrDefault(a => a.SourceId == sourceId) != null)
                 {
-                    return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx____x_x__x_xxxx____xx._xxxxxxx_xx____xxxxxx_x_();
+                    return WelreLio._x_xxx__xx_xxx___.ServiceResults._xx____x_x__x_xxxx____xx._xxxxxxx_xx____xxxxxx_x_();
                 };
                 {
                     WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ existing = attachments.FirstOrDefault();
                     if (existing != null)
                     {
                         __xxxx___xxx_xxxx_xx____._x_xxx_xx__x_x_xxx_____(request);
-                        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx____x_x__x_xxxx____xx._x__xxxxxxxxxx_xxxx_x___(existing.SourceType, existing.SourceId, request.__x_x_xxx___xx_x__x__x);
+                        return WelreLio._x_xxx__xx_xxx___.ServiceResults._xx____x_x__x_xxxx____xx._x__xxxxxxxxxx_xxxx_x___(existing.SourceType, existing.SourceId, request.__x_x_xxx___xx_x__x__x);
                     };
                 }
             }
             result = _xx_xx__x________xx_x___(context, request);
             if (result.__xxx__xxx_xx_x___xx___())
             {
-                return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx____x_x__x_xxxx____xx.__xx_xx__x____xxxx_xx_x_(result.Data.Attachments.First());
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults._xx____x_x__x_xxxx____xx.__xx_xx__x____xxxx_xx_x_(result.Data.Attachments.First());
             }
             else
             {
-                return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx____x_x__x_xxxx____xx>._xxxxxx_x___x__xxxx__xx(result.Errors);
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._xx____x_x__x_xxxx____xx>._xxxxxx_x___x__xxxx__xx(result.Errors);
             };
         }
 
-        public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__ ___xx____xx_x___x__xx_x(___x_____x_xxxx__xxxxxxx context, System.Guid requestId)
+        public WelreLio._x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__ ___xx____xx_x___x__xx_x(___x_____x_xxxx__xxxxxxx context, System.Guid requestId)
         {
             if (!context.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
             {
-                return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__>._xxx_x_xx_xx_x_xx_x___x();
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__>._xxx_x_xx_xx_x_xx_x___x();
             }
             WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x_x_xxx__xxx_x__xxx_x__ request = __xxxx___xxx_xxxx_xx____.__x__xx_x_x_____xx_xx_(requestId);
             return _xx_xx__x________xx_x___(context, request);
         }
 
-        private WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__ _xx_xx__x________xx_x___(___x_____x_xxxx__xxxxxxx context, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x_x_xxx__xxx_x__xxx_x__ request)
+        private WelreLio._x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__ _xx_xx__x________xx_x___(___x_____x_xxxx__xxxxxxx context, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x_x_xxx__xxx_x__xxx_x__ request)
         {
             Guid sourceId;
             double s = 0;
@@ -153,7 +153,7 @@ namespace WelreLio._x_xxx__xx_xxx___
             return ___xx__x_x__xx_x_x__xx_(context, t, request._xx_x_x___xxx_xxx_x__xx_);
         }
 
-        private WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__ ___xx__x_x__xx_x_x__xx_(___x_____x_xxxx__xxxxxxx context, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ attachment, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x__xxxxxxx__x__xx_x__ mode = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x__xxxxxxx__x__xx_x__._x_xxxxx_xxxx___xxxx_x)
+        private WelreLio._x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__ ___xx__x_x__xx_x_x__xx_(___x_____x_xxxx__xxxxxxx context, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ attachment, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x__xxxxxxx__x__xx_x__ mode = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x__xxxxxxx__x__xx_x__._x_xxxxx_xxxx___xxxx_x)
         {
             try
             {
@@ -179,7 +179,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                     WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.___xx____x__xx_x_x__xxx queueItem = new WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.___xx____x__xx_x_x__xxx(context.__x_xx_x__xxxxxx_xxx_xx, attachment.Location, attachment.Id, mode);
                     __x_x__x__xx_xxx_xxx____.__xxx_xxx____x_x_x_xxx_x(queueItem, true);
                 }
-                return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__.____x_x__x_x_xx_x__x__xx(attachment);
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__.____x_x__x_x_xx_x__x__xx(attachment);
             }
             catch (Exception ex)
             {
@@ -188,7 +188,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                 {
                     throw;
                 }
-                return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]{ex.ToString()});
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]{ex.ToString()});
             }
         }
     }

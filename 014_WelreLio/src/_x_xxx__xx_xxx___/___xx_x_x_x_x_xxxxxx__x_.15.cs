@@ -27,12 +27,12 @@ namespace WelreLio._x_xxx__xx_xxx___ {
             // Validate all is ok
             __x_x___x_xx__xxx__x_ brain = session.__x_xx_x__xxxxxx_xxx_xx;
             if (!brain.__xx____x_xx_xxx__xxx___) {
-                return _xx_xxxx__________x___xx<Control_ThoughtBindExternalResult>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResultBase<Control_ThoughtBindExternalResult>._xxx_x_xx_xx_x_xx_x___x();
             }
             HashSet<Guid> ids = new HashSet<Guid>(thoughtIds);
-            ___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx loadResult = _xxxxx__x___xx_x_xxx_xxx(brain, ids, true);
+            ServiceResults.__x__xxx__xx_x___xx___xx loadResult = _xxxxx__x___xx_x_xxx_xxx(brain, ids, true);
             if (!loadResult.__xxx__xxx_xx_x___xx___()) {
-                return _xx_xxxx__________x___xx<Control_ThoughtBindExternalResult>._xxxxxx_x___x__xxxx__xx(loadResult.Errors);
+                return ServiceResultBase<Control_ThoughtBindExternalResult>._xxxxxx_x___x__xxxx__xx(loadResult.Errors);
             }
 
             List<Thought> thoughts = loadResult.Thoughts;
@@ -57,7 +57,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
                         attachment.Type != EntityType.CalendarEvent) {
                         Control_ThoughtBindResult bindResult = __x____x__x_x___xxx_xx(session, attachment.Id, true);
                         if (!bindResult.__xxx__xxx_xx_x___xx___()) {
-                            return _xx_xxxx__________x___xx<Control_ThoughtBindExternalResult>._xxxxxx_x___x__xxxx__xx(bindResult.Errors);
+                            return ServiceResultBase<Control_ThoughtBindExternalResult>._xxxxxx_x___x__xxxx__xx(bindResult.Errors);
                         }
                     }
                 }
@@ -78,7 +78,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
                     session.__x__xx__x_______xxx__xx._xxxx_xxxxx__xxx_xx_____(thought, DatabaseEntryRowAction.Delete);
                 } catch (Exception ex) {
                     __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(ex.Message), 4833);
-                    return _xx_xxxx__________x___xx<Control_ThoughtBindExternalResult>._xxxxxx_x___x__xxxx__xx();
+                    return ServiceResultBase<Control_ThoughtBindExternalResult>._xxxxxx_x___x__xxxx__xx();
                 }
 
                 if (thought.Kind == ThoughtKind.Type) {
@@ -100,7 +100,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
         public Control_ThoughtBindExternalResult ____x_x_x__xx_x_xx_x_xxx(___x_____x_xxxx__xxxxxxx session, FileStream targetStream) {
             // Validate all is ok
             if (!session.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___) {
-                return _xx_xxxx__________x___xx<Control_ThoughtBindExternalResult>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResultBase<Control_ThoughtBindExternalResult>._xxx_x_xx_xx_x_xx_x___x();
             }
 
             // Find the first attachment and download it locally
@@ -123,7 +123,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
         public Control_ThoughtBindExternalResult _xxx___x_xxx_x_x__x_xx_x(___x_____x_xxxx__xxxxxxx session, FileStream targetStream) {
             // Validate all is ok
             if (!session.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___) {
-                return _xx_xxxx__________x___xx<Control_ThoughtBindExternalResult>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResultBase<Control_ThoughtBindExternalResult>._xxx_x_xx_xx_x_xx_x___x();
             }
 
             // Find the first attachment and download it locally

@@ -1,4 +1,4 @@
-using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
+using WelreLio._x_xxx__xx_xxx___.ServiceResults;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 using WelreLio._x_x_xxx__xx__x_xxx_x___;
 using System.Linq;
@@ -211,7 +211,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 				// The first attachment lookup that fails ends the whole call and returns its
 				// errors, and the partial result is discarded.
 				if(attachments.__x_x__x_xxxx__xxxx_____()){
-					return _xx_xxxx__________x___xx<_x_xxx_x_x__xxx_x_xx____<_xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.___xx_x_x___xx____x__>>._xxxxxx_x___x__xxxx__xx(attachments.Errors);
+					return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<_xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.___xx_x_x___xx____x__>>._xxxxxx_x___x__xxxx__xx(attachments.Errors);
 				}
 
 				foreach(var at in attachments.Data.Attachments){
@@ -243,7 +243,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 				var ownerAttachments = __x___x_xxxx_xxxxx__x_(context, ti, meaning);
 
 				if(ownerAttachments.__x_x__x_xxxx__xxxx_____()){
-					return _xx_xxxx__________x___xx<_x_xxx_x_x__xxx_x_xx____<_xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.___xx_x_x___xx____x__>>._xxxxxx_x___x__xxxx__xx(ownerAttachments.Errors);
+					return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<_xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.___xx_x_x___xx____x__>>._xxxxxx_x___x__xxxx__xx(ownerAttachments.Errors);
 				}
 
 				foreach(var item in ownerAttachments.Data.Attachments){

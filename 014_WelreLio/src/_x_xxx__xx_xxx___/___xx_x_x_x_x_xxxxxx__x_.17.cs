@@ -8,7 +8,7 @@ using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 using WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x;
 using WelreLio._x_x_xxx__xx__x_xxx_x___;
 using WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_;
-using static WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
+using static WelreLio._x_xxx__xx_xxx___.ServiceResults;
 
 
 namespace WelreLio._x_xxx__xx_xxx___ {
@@ -208,7 +208,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 
 		public __xxx_xx_xxxxx_x__xxxx _x_x__x_xxx_xx___xxx(__x_x___x_xx__xxx__x_ brain, Guid originId, List<Guid> typeIds, List<Guid> includeIds, List<Guid> excludeIds, DateTime fromDate, DateTime toDate, _xx_____x___xx_xxx___xx_ dateKind, int limit, _x______xxx__xx_xxxx__x_ ordering, __xx_____x_xx_____x___x options, string text, HashSet<Guid> extraIds) {
 			if (!brain._x__x_x_x___x_x_xx_xx_xx) {
-				return _xx_xxxx__________x___xx<__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
+				return ServiceResultBase<__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
 			}
 
 			try {
@@ -245,7 +245,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 						if (!groupResult.__xxx__xxx_xx_x___xx___()) {
 							__xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("æÃÆÖ¥è¡¹©Ä\u008C\u0097\u008D!|nqn\u001E\u000BI\t=", ""), new object[] { groupResult.Errors[0] }), 6056);
 
-							return _xx_xxxx__________x___xx<__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+							return ServiceResultBase<__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
 						}
 
 						List<Guid> groupIds = groupResult.Thoughts.Select((___xxxxx_x_xx___xx__xx_ thought) => thought.Id).ToList();
@@ -297,7 +297,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 					throw;
 				}
 
-				return _xx_xxxx__________x___xx<__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+				return ServiceResultBase<__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
 			}
 		}
 
@@ -320,7 +320,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 
 		public __xxx_xx_xxxxx_x__xxxx ___x__xx_x__xxx_x___x_x(__x_x___x_xx__xxx__x_ brain, Guid originId, ___x_x_x_xxx_xx_xx_xx_x_ searchField, string searchText, int searchMode, DateTime fromDate, DateTime toDate, _xx_____x___xx_xxx___xx_ dateKind, int limit, _x______xxx__xx_xxxx__x_ ordering, __xx_____x_xx_____x___x options, string text, HashSet<Guid> extraIds) {
 			if (!brain._x__x_x_x___x_x_xx_xx_xx) {
-				return _xx_xxxx__________x___xx<__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
+				return ServiceResultBase<__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
 			}
 
 			try {
@@ -347,7 +347,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 					throw;
 				}
 
-				return _xx_xxxx__________x___xx<__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+				return ServiceResultBase<__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
 			}
 		}
 	}

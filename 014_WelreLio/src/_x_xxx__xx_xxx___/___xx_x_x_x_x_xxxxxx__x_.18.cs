@@ -6,10 +6,10 @@ namespace WelreLio._x_xxx__xx_xxx___
 {
     public partial class ___xx_x_x_x_x_xxxxxx__x_
     {
-        public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx _x_x_xxxx__x_x___x__xx(__x_x___x_xx__xxx__x_ brain, System.Guid contextId, DateTime fromDate, DateTime toDate, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ dateKind, int limit, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortBy, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x sortOrder, string filter, System.Collections.Generic.HashSet<System.Guid> scopeIds)
+        public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx _x_x_xxxx__x_x___x__xx(__x_x___x_xx__xxx__x_ brain, System.Guid contextId, DateTime fromDate, DateTime toDate, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ dateKind, int limit, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortBy, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x sortOrder, string filter, System.Collections.Generic.HashSet<System.Guid> scopeIds)
 {
     if (!brain._x__x_x_x___x_x_xx_xx_xx)
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
     try
     {
         HashSet<System.Guid> ids = new HashSet<System.Guid>();
@@ -29,15 +29,15 @@ namespace WelreLio._x_xxx__xx_xxx___
     {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("\u0091Á\u0085", "Nk%\u000C-\u001BG\u0092*"), new object[] { ex }), 6170);
         if (Debugger.IsAttached) throw;
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
     }
 }
 
 
-        public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx __xxxx__x______x__xx___x(__x_x___x_xx__xxx__x_ brain, System.Guid contextId, DateTime fromDate, DateTime toDate, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ dateKind, int limit, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortBy, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x sortOrder, string filter, System.Collections.Generic.HashSet<System.Guid> scopeIds)
+        public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx __xxxx__x______x__xx___x(__x_x___x_xx__xxx__x_ brain, System.Guid contextId, DateTime fromDate, DateTime toDate, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ dateKind, int limit, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortBy, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x sortOrder, string filter, System.Collections.Generic.HashSet<System.Guid> scopeIds)
 {
     if (!brain._x__x_x_x___x_x_xx_xx_xx)
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
     try
     {
         var ids = new HashSet<System.Guid>();
@@ -57,14 +57,14 @@ namespace WelreLio._x_xxx__xx_xxx___
     {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("R\0J", "â¤KVÃ\u007FP6+"), new object[] { ex }), 6199);
         if (Debugger.IsAttached) throw;
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
     }
 }
 
-        public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx ___x__x_xx____x_x__xx___(__x_x___x_xx__xxx__x_ brain, System.Guid contextId, DateTime fromDate, DateTime toDate, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ dateKind, int limit, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortBy, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x sortOrder, string filter, System.Collections.Generic.HashSet<System.Guid> scopeIds)
+        public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx ___x__x_xx____x_x__xx___(__x_x___x_xx__xxx__x_ brain, System.Guid contextId, DateTime fromDate, DateTime toDate, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ dateKind, int limit, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortBy, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x sortOrder, string filter, System.Collections.Generic.HashSet<System.Guid> scopeIds)
 {
     if (!brain._x__x_x_x___x_x_xx_xx_xx)
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
     try
     {
         var ids = new HashSet<System.Guid>();
@@ -83,7 +83,7 @@ namespace WelreLio._x_xxx__xx_xxx___
     {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("\u009DÝ\u0089", "\u000F½;ÞìA"), new object[] { ex }), 6226);
         if (Debugger.IsAttached) throw;
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
     }
 }
 
@@ -115,10 +115,10 @@ namespace WelreLio._x_xxx__xx_xxx___
     }
 }
 
-        public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx _xxxxx__xxxx____xx_x_x_(__x_x___x_xx__xxx__x_ brain, System.Guid contextId, DateTime fromDate, DateTime toDate, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ dateKind, int limit, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortBy, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x sortOrder, string filter, System.Collections.Generic.HashSet<System.Guid> scopeIds)
+        public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx _xxxxx__xxxx____xx_x_x_(__x_x___x_xx__xxx__x_ brain, System.Guid contextId, DateTime fromDate, DateTime toDate, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ dateKind, int limit, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortBy, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x sortOrder, string filter, System.Collections.Generic.HashSet<System.Guid> scopeIds)
 {
     if (!brain._x__x_x_x___x_x_xx_xx_xx)
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
     try
     {
         var ids = new HashSet<System.Guid>();
@@ -137,7 +137,7 @@ namespace WelreLio._x_xxx__xx_xxx___
     {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("´æ\u00A0", "Þlu\u000FÚ\\ÎT\"É¹ú"), new object[] { ex }), 6273);
         if (Debugger.IsAttached) throw;
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
     }
 }
 
@@ -175,10 +175,10 @@ namespace WelreLio._x_xxx__xx_xxx___
     }
 }
 
-        public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx __xx___x_xxxxx_x__xx_(__x_x___x_xx__xxx__x_ brain, System.Guid contextId, DateTime fromDate, DateTime toDate, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ dateKind, int limit, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortBy, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x sortOrder, string filter)
+        public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx __xx___x_xxxxx_x__xx_(__x_x___x_xx__xxx__x_ brain, System.Guid contextId, DateTime fromDate, DateTime toDate, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ dateKind, int limit, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortBy, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x sortOrder, string filter)
 {
     if (!brain._x__x_x_x___x_x_xx_xx_xx)
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
     try
     {
         var ids = new HashSet<System.Guid>();
@@ -197,14 +197,14 @@ namespace WelreLio._x_xxx__xx_xxx___
     {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("¥Õ\u0091", "À¥\u009EÙ.=q\u0094Az"), new object[] { ex }), 6331);
         if (Debugger.IsAttached) throw;
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
     }
 }
 
-public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx ___xx___xx_xxxxxx___x_x_(__x_x___x_xx__xxx__x_ brain, System.Guid contextId, int limit, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortBy, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x sortOrder, string filter)
+public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx ___xx___xx_xxxxxx___x_x_(__x_x___x_xx__xxx__x_ brain, System.Guid contextId, int limit, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_ sortBy, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x_xx_____x___x sortOrder, string filter)
 {
     if (!brain._x__x_x_x___x_x_xx_xx_xx)
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxx_x_xx_xx_x_xx_x___x();
     try
     {
         var ids = new HashSet<System.Guid>();
@@ -215,7 +215,7 @@ public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxx
     {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("a\u0011U", ""), new object[] { ex }), 6353);
         if (Debugger.IsAttached) throw;
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
     }
 }
 

@@ -7,14 +7,14 @@ namespace WelreLio._x_xxx__xx_xxx___
         /// <summary>
         /// Processes the events against the database.
         /// </summary>
-        public ___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<int> _xx__xx__xxxxxx__x______(
+        public ServiceResults._x_xxx_x_x__xxx_x_xx____<int> _xx__xx__xxxxxx__x______(
             ___x_____x_xxxx__xxxxxxx database,
             System.Collections.Generic.List<
             _xxx_x_x_xxx_xxxxxxxx_x_._x___xx_x_xx_xx_x____x_x>
             events,
             System.Action<int> progress)
         {
-            var result = new ___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<int> { };
+            var result = new ServiceResults._x_xxx_x_x__xxx_x_xx____<int> { };
             var count = 0;
             var proceed = true;
 

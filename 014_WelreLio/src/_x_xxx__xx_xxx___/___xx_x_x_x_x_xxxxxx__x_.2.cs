@@ -5,7 +5,7 @@ namespace WelreLio._x_xxx__xx_xxx___
     using System.Threading.Tasks;
     using _xx___xx_xxx___xxx_x___x;
     using _xxx_x_x_xxx_xxxxxxxx_x_;
-    using ___xxx_x_x_xx______xxxxx;
+    using ServiceResults;
 
     public partial class ___xx_x_x_x_x_xxxxxx__x_
     {
@@ -13,7 +13,7 @@ namespace WelreLio._x_xxx__xx_xxx___
         {
             if (!_x____xxx__xx__x_xxxxxx_(archonSession, brainId, fragmentKind))
             {
-                return Task.FromResult<_xx_xx_______xx___xx_x__>(_xx_xxxx__________x___xx<_xx_xx_______xx___xx_x__>._xxx_x_xx_xx_x_xx_x___x());
+                return Task.FromResult<_xx_xx_______xx___xx_x__>(ServiceResultBase<_xx_xx_______xx___xx_x__>._xxx_x_xx_xx_x_xx_x___x());
             }
 
             var fragmentsResult = new List<_x___x___x_xxxx__xxxx__>();
@@ -27,7 +27,7 @@ namespace WelreLio._x_xxx__xx_xxx___
             {
                 __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x
                 (_x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("ÇâúÔè×ËÒÐÒ££\u00A0¨\u00A0\u0090¾\u0096\u0093c-qcAL@CW*\"iz", "") + ex));
-                return Task.FromResult<_xx_xx_______xx___xx_x__>(_xx_xxxx__________x___xx<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new List<string> { ex.Data.ToString() }));
+                return Task.FromResult<_xx_xx_______xx___xx_x__>(ServiceResultBase<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new List<string> { ex.Data.ToString() }));
             }
 
             return Task.FromResult<_xx_xx_______xx___xx_x__>(_xx_xx_______xx___xx_x__.____x_x__x_x_xx_x__x__xx(fragmentsResult));
@@ -46,7 +46,7 @@ namespace WelreLio._x_xxx__xx_xxx___
         {
             if (!archonSession._x__x_x_x___x_x_xx_xx_xx)
             {
-                return _xx_xxxx__________x___xx<_x_xxx_x_x__xxx_x_xx____<string>>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<string>>._xxx_x_xx_xx_x_xx_x___x();
             }
 
             using var connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(archonSession);
@@ -56,7 +56,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                 return _x_xxx_x_x__xxx_x_xx____<string>._xx_xxx_x_xx_x__x____x_(thoughtText);
             }
 
-            return _xx_xxxx__________x___xx<_x_xxx_x_x__xxx_x_xx____<string>>._xxxxxx_x___x__xxxx__xx(_xx_xxxxx_____xx_xx_xx__._xx__xxx_x_xxxxx_xx_x___, ___x_xx_x___x_x___xx_xx_("%\u001D\r\u00A0ááàòÇ", "Ý*\nYïy"));
+            return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<string>>._xxxxxx_x___x__xxxx__xx(_xx_xxxxx_____xx_xx_xx__._xx__xxx_x_xxxxx_xx_x___, ___x_xx_x___x_x___xx_xx_("%\u001D\r\u00A0ááàòÇ", "Ý*\nYïy"));
         }
 
         /// <summary>
@@ -70,7 +70,7 @@ namespace WelreLio._x_xxx__xx_xxx___
         {
             if (!archonSession._x__x_x_x___x_x_xx_xx_xx)
             {
-                return _xx_xxxx__________x___xx<_x_xxx_x_x__xxx_x_xx____<DateTime?>>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<DateTime?>>._xxx_x_xx_xx_x_xx_x___x();
             }
 
             using var connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(archonSession);
@@ -88,7 +88,7 @@ namespace WelreLio._x_xxx__xx_xxx___
         {
             if (!archonSession._x__x_x_x___x_x_xx_xx_xx)
             {
-                return _xx_xxxx__________x___xx<__x_x_xx_x_x__x_xxxx_x_x>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResultBase<__x_x_xx_x_x__x_xxxx_x_x>._xxx_x_xx_xx_x_xx_x___x();
             }
 
             using var connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(archonSession);
@@ -124,13 +124,13 @@ namespace WelreLio._x_xxx__xx_xxx___
             // Validate
             if (string.IsNullOrWhiteSpace(ideaText))
             {
-                return _xx_xxxx__________x___xx<__x__xxx__xx_x___xx___xx>._xxxxxx_x___x__xxxx__xx(_xx_xxxxx_____xx_xx_xx__._xx__xxx_x_xxxxx_xx_x___, _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x(
+                return ServiceResultBase<__x__xxx__xx_x___xx___xx>._xxxxxx_x___x__xxxx__xx(_xx_xxxxx_____xx_xx_xx__._xx__xxx_x_xxxxx_xx_x___, _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x(
                     ___x_xx_x___x_x___xx_xx_("2\u000C÷ãá´õÀÀÃÚ¬\u0085³´\u0085µ\u008B\u0084\u0089myw}", "\u000EÄÌ×¿ºÝ®ä\u0091·"), 0, false));
             }
 
             if (!archonContext.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
             {
-                return _xx_xxxx__________x___xx<__x__xxx__xx_x___xx___xx>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResultBase<__x__xxx__xx_x___xx___xx>._xxx_x_xx_xx_x_xx_x___x();
             }
 
             // do execution
@@ -230,7 +230,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                 return __x__xxx__xx_x___xx___xx._x____x_x_xxxx____xxx_x_(addedThoughts);
             }
             // Some of the filter didn't pass
-            return _xx_xxxx__________x___xx<__x__xxx__xx_x___xx___xx>._xxxxxx_x___x__xxxx__xx(filters);
+            return ServiceResultBase<__x__xxx__xx_x___xx___xx>._xxxxxx_x___x__xxxx__xx(filters);
         }
 
         public __x_xx___x__x____x_x___ _x__x____x_x_xx_x_xx___(___x_____x_xxxx__xxxxxxx archonContext,
@@ -241,7 +241,7 @@ namespace WelreLio._x_xxx__xx_xxx___
 
             if (!archonContext.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
             {
-                return _xx_xxxx__________x___xx<__x_xx___x__x____x_x___>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResultBase<__x_xx___x__x____x_x___>._xxx_x_xx_xx_x_xx_x___x();
             }
 
             return _xxx_x___xxxxx_x_xx_x__(archonContext, brainId, ideaIds, ideaType);

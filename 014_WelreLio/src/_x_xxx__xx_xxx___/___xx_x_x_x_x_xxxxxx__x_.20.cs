@@ -6,10 +6,10 @@ namespace WelreLio._x_xxx__xx_xxx___
 {
     public partial class ___xx_x_x_x_x_xxxxxx__x_
     {
-        public ___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx __xxxx_x_xx_x__x____x_x(___x_____x_xxxx__xxxxxxx context, Guid calendarEventId, DateTime? instanceDate, _xxx_x_x_xxx_xxxxxxxx_x_.ProcessSearch changes, _xxx_x_x_xxx_xxxxxxxx_x_._xxxxxxx_xxxxx_x__xxxx__ scope)
+        public ServiceResults.__xx____x__xxxx_xx_xxxx __xxxx_x_xx_x__x____x_x(___x_____x_xxxx__xxxxxxx context, Guid calendarEventId, DateTime? instanceDate, _xxx_x_x_xxx_xxxxxxxx_x_.ProcessSearch changes, _xxx_x_x_xxx_xxxxxxxx_x_._xxxxxxx_xxxxx_x__xxxx__ scope)
         {
             if (!context.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
-                return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
             try 
             {
                 context._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_("MqBB\u001Av--91'&\r\u001F\u001FïìîäØÒÎÜÍ", ""), Array.Empty<string>());
@@ -134,19 +134,19 @@ namespace WelreLio._x_xxx__xx_xxx___
                 {
                     context.____xxxx__x__x____x_x_x._xx_xxx___xx_x____x(new Guid[] { sourceentry.SourceId.Value });
                 }
-                return ___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__(null);
+                return ServiceResults.__xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__(null);
             }
             catch (Exception ex)
             {
                 __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(ex.Message, Array.Empty<object>()), 7717);
             }
-            return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+            return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
         }
 
-        public ___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__ _xxx__xx__x_x__xx_x_ (__x_x___x_xx__xxx__x_ context, Guid assetId)
+        public ServiceResults._xx_xx_______xx___xx_x__ _xxx__xx__x_x__xx_x_ (__x_x___x_xx__xxx__x_ context, Guid assetId)
         {
             if (!context._x__x_x_x___x_x_xx_xx_xx)
-                return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>._xxx_x_xx_xx_x_xx_x___x();
             using (var calendarservice = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(context))
             {
                 try
@@ -154,23 +154,23 @@ namespace WelreLio._x_xxx__xx_xxx___
                     var recordtodelete = calendarservice._xx___xx_x______xxxx_x<_x___x___x_xxxx__xxxx__>(assetId);
                     //check access rights.. if the record doesnt belong to this person, return unauthorized.
                     if (recordtodelete != null && !_x____xxx__xx__x_xxxxxx_(context, recordtodelete.SourceId, recordtodelete.SourceType))
-                        return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__>._xxx_x_xx_xx_x_xx_x___x();
-                    return ___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__.____x_x__x_x_xx_x__x__xx(recordtodelete);
+                        return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>._xxx_x_xx_xx_x_xx_x___x();
+                    return ServiceResults._xx_xx_______xx___xx_x__.____x_x__x_x_xx_x__x__xx(recordtodelete);
                 }
                 catch (Exception ex)
                 {
                     __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("Ã\u008F»", "m\u00ADÝ¿YR"), new object[] { ex }), 7778);
                     if (System.Diagnostics.Debugger.IsAttached)
                         throw;
-                    return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[] { ex.Message });
+                    return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[] { ex.Message });
                 }
             }
         }
 
-        public ___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__ ___xxx_xx_x_xx__x___x_xx(___x_____x_xxxx__xxxxxxx context, Guid noteId)
+        public ServiceResults._xx_xx_______xx___xx_x__ ___xxx_xx_x_xx__x___x_xx(___x_____x_xxxx__xxxxxxx context, Guid noteId)
         {
             if (!context.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
-                return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>._xxx_x_xx_xx_x_xx_x___x();
             try
             {
                 _x___x___x_xxxx__xxxx__ notetodelete = context._xxx__xx_x_x_x___x._xx___xx_x______xxxx_x<_x___x___x_xxxx__xxxx__>(noteId);
@@ -194,9 +194,9 @@ namespace WelreLio._x_xxx__xx_xxx___
             catch (Exception ex)
             {
                 __xx_x_xxx_xxx___xx_x__x.__xxx__xxxxxxx_x___x____(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(ex.Message, Array.Empty<object>()), 7812);
-                return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new List<string>() { ex.Message});
+                return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new List<string>() { ex.Message});
             }
-          return ___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__.____x_x__x_x_xx_x__x__xx(new List<_x___x___x_xxxx__xxxx__>() { }) ;
+          return ServiceResults._xx_xx_______xx___xx_x__.____x_x__x_x_xx_x__x__xx(new List<_x___x___x_xxxx__xxxx__>() { }) ;
         }
     }
 }

@@ -7,16 +7,16 @@ namespace WelreLio._x_xxx__xx_xxx___
 {
   public partial class ___xx_x_x_x_x_xxxxxx__x_
   {
-    public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx _xxx_xxx__x____xxx___xx(___x_____x_xxxx__xxxxxxx context, System.Collections.Generic.List<System.Guid> linkIds)
+    public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx _xxx_xxx__x____xxx___xx(___x_____x_xxxx__xxxxxxx context, System.Collections.Generic.List<System.Guid> linkIds)
     {
       __x_x___x_xx__xxx__x_ session = context.__x_xx_x__xxxxxx_xxx_xx;
       if (!session.__xx____x_xx_xxx__xxx___)
       {
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
       }
       if (System.Linq.Enumerable.Count(linkIds) == 0)
       {
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__(null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__(null);
       }
       try
       {
@@ -35,15 +35,15 @@ namespace WelreLio._x_xxx__xx_xxx___
             WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxx__xx_x_x_x_xxxx_x link = context._xxx__xx_x_x_x___x._xx___xx_x______xxxx_x<WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxx__xx_x_x_x_xxxx_x>(current);
             if (link == null)
             {
-              return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[] { ___x_xx_x___x_x___xx_xx_("xI<ÿ®x", "ÈÒ^ÜçßÊ`f{o]ó\u008B\u0095¬") + current.ToString() });
+              return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[] { ___x_xx_x___x_x___xx_xx_("xI<ÿ®x", "ÈÒ^ÜçßÊ`f{o]ó\u008B\u0095¬") + current.ToString() });
             }
             WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xxxx_x_xx___xxxxx_xxx record;
             foreach (WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ child in context._xxx__xx_x_x_x___x.__x_x_xx_x_xxxxxxx_x_x_(link.Id))
             {
-              WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__ result = __x____x__x_x___xxx_xx(context, child.Id, true);
+              WelreLio._x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__ result = __x____x__x_x___xxx_xx(context, child.Id, true);
               if (!result.__xxx__xxx_xx_x___xx___())
               {
-                return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(result.Errors);
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(result.Errors);
               }
             }
             foreach (WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___xx_x_xx_xx_x____x_x calendarEvent in ___xx___x__x___x_x___(context.__x_xx_x__xxxxxx_xxx_xx, link.Id, false).CalendarEvents)
@@ -119,20 +119,20 @@ namespace WelreLio._x_xxx__xx_xxx___
           }
         }
         context.____xxxx__x__x____x_x_x._x__xx_x_xx____x_x(linkIds.ToArray<System.Guid>());
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__(null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__(null);
       }
       catch (System.Exception ex)
       {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(ex.ToString(), System.Array.Empty<object>()), 765);
       }
-      return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx((System.Collections.Generic.List<string>)null);
+      return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx((System.Collections.Generic.List<string>)null);
     }
 
-    public WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx _xxxxx__x___xx_x_xxx_xxx(__x_x___x_xx__xxx__x_ session, System.Collections.Generic.HashSet<System.Guid> thoughtIds, bool includeAll)
+    public WelreLio._x_xxx__xx_xxx___.ServiceResults.__x__xxx__xx_x___xx___xx _xxxxx__x___xx_x_xxx_xxx(__x_x___x_xx__xxx__x_ session, System.Collections.Generic.HashSet<System.Guid> thoughtIds, bool includeAll)
     {
       if (!session._x__x_x_x___x_x_xx_xx_xx)
       {
-        return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx>._xxx_x_xx_xx_x_xx_x___x();
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__x__xxx__xx_x___xx___xx>._xxx_x_xx_xx_x_xx_x___x();
       }
       using (WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x.______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(session))
       {
@@ -144,7 +144,7 @@ namespace WelreLio._x_xxx__xx_xxx___
           {
             list.RemoveAll((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_ thought) => thought.ACType == 1);
           }
-          return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx._x____x_x_xxxx____xxx_x_(list);
+          return WelreLio._x_xxx__xx_xxx___.ServiceResults.__x__xxx__xx_x___xx___xx._x____x_x_xxxx____xxx_x_(list);
         }
         catch (System.Exception ex)
         {
@@ -155,7 +155,7 @@ namespace WelreLio._x_xxx__xx_xxx___
           }
         }
       }
-      return WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx>._xxxxxx_x___x__xxxx__xx((System.Collections.Generic.List<string>)null);
+      return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__x__xxx__xx_x___xx___xx>._xxxxxx_x___x__xxxx__xx((System.Collections.Generic.List<string>)null);
     }
   }
 }

@@ -4,15 +4,15 @@ using System.Linq;
 using WelreLio.___;
 using WelreLio._xx_x___x_x_x_xx_x_x__x_.___xxx_xx_xx__x__;
 using WelreLio._x_xxx__xx_xxx___;
-using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
+using WelreLio._x_xxx__xx_xxx___.ServiceResults;
 using WelreLio._x_xxx__xx_xxx___._xx___xxxxx_x___xx_xx_;
 using WelreLio._x_x_x_x____x__x__xxx_xx__.___x__xxxx;
 using WelreLio._x_x_x___x_x_x___.___xxxxx_xxx;
 using WelreLio._x___xx_xxx_x_x_________x__._x_x__x__xxxx_xx;
 using WelreLio.Systems.Additional;
-using OperationResult = WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx;
-using NodeResult = WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x_xx___x__x____x_x___;
-using NodeListResult = WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx;
+using OperationResult = WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx;
+using NodeResult = WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_xx___x__x____x_x___;
+using NodeListResult = WelreLio._x_xxx__xx_xxx___.ServiceResults.__x__xxx__xx_x___xx___xx;
 using ThoughtEntity = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_;
 using LinkEntity = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxx__xx_x_x_x_xxxx_x;
 using RelationKind = WelreLio._x__x_xxxxx__xxx_xx._xx__xxx__x___xx_xx___;
@@ -41,11 +41,11 @@ namespace WelreLio._x_xxx__xx_xxx___
         public NodeResult _xxx_xxx__xx____xxxx_xx(___x_____x_xxxx__xxxxxxx services, List<Guid> childIds, string nodeNames, bool normalizeNames)
         {
             if (!services.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
-                return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<NodeResult>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResults.ServiceResultBase<NodeResult>._xxx_x_xx_xx_x_xx_x___x();
 
             NodeListResult xmlNested = _x_______x_x____xxx___x(services.__x_xx_x__xxxxxx_xxx_xx);
             if (!xmlNested.__xxx__xxx_xx_x___xx___())
-                return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<NodeResult>._xxxxxx_x___x__xxxx__xx(xmlNested.Errors);
+                return ServiceResults.ServiceResultBase<NodeResult>._xxxxxx_x___x__xxxx__xx(xmlNested.Errors);
 
             var thoughts = xmlNested.Thoughts;
             var relationshipNodes = nodeNames.Split(';', StringSplitOptions.None);
@@ -64,7 +64,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                     nodeNames = __x_xxxxx__xxx__x_____._x_xx_xx_x__x_xx____x(nodeNames);
                     var result = ___x_xxx__xx_xxxx(services, nodeRelationship, null, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_._x___xx__xxxx__x_x__xxx, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_____x___xx_x____x.Tag, null, null);
                     if (!result.__xxx__xxx_xx_x___xx___())
-                        return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<NodeResult>._xxxxxx_x___x__xxxx__xx(result.Errors);
+                        return ServiceResults.ServiceResultBase<NodeResult>._xxxxxx_x___x__xxxx__xx(result.Errors);
 
                     nodeForRelationship = result.Thought;
                     resultId = result.Thought.Id;
@@ -81,7 +81,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                 {
                     var children_relationship_result = _xxx_xxx__xx____xxxx_xx(services, childIds, nodeForRelationship.Id);
                     if (!children_relationship_result.__xxx__xxx_xx_x___xx___())
-                        return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<NodeResult>._xxxxxx_x___x__xxxx__xx(children_relationship_result.Errors);
+                        return ServiceResults.ServiceResultBase<NodeResult>._xxxxxx_x___x__xxxx__xx(children_relationship_result.Errors);
                 }
             }
 
@@ -91,18 +91,18 @@ namespace WelreLio._x_xxx__xx_xxx___
         public NodeResult _xxx_xxx__xx____xxxx_xx(___x_____x_xxxx__xxxxxxx services, List<Guid> childIds, Guid parentId)
         {
             if (!services.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
-                return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<NodeResult>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResults.ServiceResultBase<NodeResult>._xxx_x_xx_xx_x_xx_x___x();
 
             var xmlNested = _xxx_x___xxxxx_x_xx_x__(services, parentId, childIds, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.___xxxxx__xxx_xx__x____x, true);
             if (xmlNested.__xxx__xxx_xx_x___xx___())
                 return NodeResult._xx_____x_x____xxxxx_x(parentId, false);
-            return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<NodeResult>._xxxxxx_x___x__xxxx__xx(xmlNested.Errors);
+            return ServiceResults.ServiceResultBase<NodeResult>._xxxxxx_x___x__xxxx__xx(xmlNested.Errors);
         }
 
         public OperationResult _____xx___xx_xxx_x__x__(___x_____x_xxxx__xxxxxxx services, List<Guid> childIds, Guid parentId)
         {
             if (!services.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
-                return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<OperationResult>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResults.ServiceResultBase<OperationResult>._xxx_x_xx_xx_x_xx_x___x();
             services._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_(".ìíÿ¹ÌÀÁÜÌ¤\u009C®±", "\u0090gy\n"), System.Array.Empty<string>());
             foreach (var childId in childIds)
             {
@@ -121,11 +121,11 @@ namespace WelreLio._x_xxx__xx_xxx___
         public NodeResult __x__xx_xx_x______xx_(___x_____x_xxxx__xxxxxxx services, List<Guid> childIds, string typeName, bool normalizeName)
         {
             if (!services.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
-                return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<NodeResult>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResults.ServiceResultBase<NodeResult>._xxx_x_xx_xx_x_xx_x___x();
 
             NodeListResult xmlNested = __xxx__xxxx__x_x_xxxxx_x(services.__x_xx_x__xxxxxx_xxx_xx);
             if (!xmlNested.__xxx__xxx_xx_x___xx___())
-                return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<NodeResult>._xxxxxx_x___x__xxxx__xx(xmlNested.Errors);
+                return ServiceResults.ServiceResultBase<NodeResult>._xxxxxx_x___x__xxxx__xx(xmlNested.Errors);
 
             typeName = normalizeName ? __x_xxxxx__xxx__x_____.__xx__x_xx_x___xx_x(typeName) : typeName;
             ThoughtEntity typeThought = null;
@@ -147,7 +147,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                 typeName = __x_xxxxx__xxx__x_____._x_xx_xx_x__x_xx____x(typeName);
                 var result = ___x_xxx__xx_xxxx(services, typeName, null, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_._x___xx__xxxx__x_x__xxx, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_____x___xx_x____x.Type, null, null);
                 if (!result.__xxx__xxx_xx_x___xx___())
-                    return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<NodeResult>._xxxxxx_x___x__xxxx__xx(result.Errors);
+                    return ServiceResults.ServiceResultBase<NodeResult>._xxxxxx_x___x__xxxx__xx(result.Errors);
                 typeThought = result.Thought;
 
                 services.____xxxx__x__x____x_x_x.__xx__xxx_xx_x_xxx_xx();
@@ -166,7 +166,7 @@ namespace WelreLio._x_xxx__xx_xxx___
         public NodeResult __x__xx_xx_x______xx_(___x_____x_xxxx__xxxxxxx services, List<Guid> childIds, Guid typeId)
         {
             if (!services.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
-                return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<NodeResult>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResults.ServiceResultBase<NodeResult>._xxx_x_xx_xx_x_xx_x___x();
 
             services._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_("", ""), System.Array.Empty<string>());
             var nodeForRelationship = services._xxx__xx_x_x_x___x._xx___xx_x______xxxx_x<ThoughtEntity>(typeId);
@@ -194,7 +194,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                 var result = _xxx_x___xxxxx_x_xx_x__(services, nodeForRelationship, children, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.___xxxxx__xxx_xx__x____x, true);
 
                 if (result.__x_x__x_xxxx__xxxx_____())
-                    return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<NodeResult>._xxxxxx_x___x__xxxx__xx(result.Errors);
+                    return ServiceResults.ServiceResultBase<NodeResult>._xxxxxx_x___x__xxxx__xx(result.Errors);
             }
 
             services.____xxxx__x__x____x_x_x.__xxxxx_____xx_x_x__xxx(childIds.ToArray());
@@ -205,7 +205,7 @@ namespace WelreLio._x_xxx__xx_xxx___
         public OperationResult __x_x___x__x______x_xx_x(___x_____x_xxxx__xxxxxxx services, List<Guid> childIds)
         {
             if (!services.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
-                return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<OperationResult>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResults.ServiceResultBase<OperationResult>._xxx_x_xx_xx_x_xx_x___x();
 
             if (childIds.Count == 0)
                 return OperationResult.___xx_x___xx______xx__(null);

@@ -11,43 +11,43 @@ namespace WelreLio._x_xxx__xx_xxx___
 {
   public partial class ___xx_x_x_x_x_xxxxxx__x_
   {
-    public ___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx _x_______x_x____xxx___x(__x_x___x_xx__xxx__x_ context)
+    public ServiceResults.__x__xxx__xx_x___xx___xx _x_______x_x____xxx___x(__x_x___x_xx__xxx__x_ context)
     {
       if (!context._x__x_x_x___x_x_xx_xx_xx)
-        return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx>._xxx_x_xx_xx_x_xx_x___x();
+        return ServiceResults.ServiceResultBase<ServiceResults.__x__xxx__xx_x___xx___xx>._xxx_x_xx_xx_x_xx_x___x();
       using (______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(context))
-        return ___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx._x____x_x_xxxx____xxx_x_(((IEnumerable<___xxxxx_x_xx___xx__xx_>) connection.__x_x__xxx_x___xx____xx()).OrderBy(thought => thought.Name).ToList());
+        return ServiceResults.__x__xxx__xx_x___xx___xx._x____x_x_xxxx____xxx_x_(((IEnumerable<___xxxxx_x_xx___xx__xx_>) connection.__x_x__xxx_x___xx____xx()).OrderBy(thought => thought.Name).ToList());
     }
 
-    public ___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx __xxx__xxxx__x_x_xxxxx_x(__x_x___x_xx__xxx__x_ context)
+    public ServiceResults.__x__xxx__xx_x___xx___xx __xxx__xxxx__x_x_xxxxx_x(__x_x___x_xx__xxx__x_ context)
     {
       if (!context._x__x_x_x___x_x_xx_xx_xx)
-        return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx>._xxx_x_xx_xx_x_xx_x___x();
+        return ServiceResults.ServiceResultBase<ServiceResults.__x__xxx__xx_x___xx___xx>._xxx_x_xx_xx_x_xx_x___x();
       using (______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(context))
-        return ___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx._x____x_x_xxxx____xxx_x_(connection._____xx__xxxx__x___x__x_());
+        return ServiceResults.__x__xxx__xx_x___xx___xx._x____x_x_xxxx____xxx_x_(connection._____xx__xxxx__x___x__x_());
     }
 
-    public ___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<__x_x_xxx_x__xxxxx_xx_xx> _xx_x__xxxxxxxxxxxx__(__x_x___x_xx__xxx__x_ context, Guid id)
+    public ServiceResults._x_xxx_x_x__xxx_x_xx____<__x_x_xxx_x__xxxxx_xx_xx> _xx_x__xxxxxxxxxxxx__(__x_x___x_xx__xxx__x_ context, Guid id)
     {
       if (!context._x__x_x_x___x_x_xx_xx_xx)
-        return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<__x_x_xxx_x__xxxxx_xx_xx>>._xxx_x_xx_xx_x_xx_x___x();
+        return ServiceResults.ServiceResultBase<ServiceResults._x_xxx_x_x__xxx_x_xx____<__x_x_xxx_x__xxxxx_xx_xx>>._xxx_x_xx_xx_x_xx_x___x();
       using (______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(context))
-        return ___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<__x_x_xxx_x__xxxxx_xx_xx>._xx_xxx_x_xx_x__x____x_(connection._xx___xx_x______xxxx_x<__x_x_xxx_x__xxxxx_xx_xx>(id));
+        return ServiceResults._x_xxx_x_x__xxx_x_xx____<__x_x_xxx_x__xxxxx_xx_xx>._xx_xxx_x_xx_x__x____x_(connection._xx___xx_x______xxxx_x<__x_x_xxx_x__xxxxx_xx_xx>(id));
     }
 
-    public ___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<__x_x_xxx_x__xxxxx_xx_xx> _x___xx___xxx_xx_xxx_(__x_x___x_xx__xxx__x_ context, Guid sourceId, Guid fieldDefinitionId)
+    public ServiceResults._x_xxx_x_x__xxx_x_xx____<__x_x_xxx_x__xxxxx_xx_xx> _x___xx___xxx_xx_xxx_(__x_x___x_xx__xxx__x_ context, Guid sourceId, Guid fieldDefinitionId)
     {
       if (!context._x__x_x_x___x_x_xx_xx_xx)
-        return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<__x_x_xxx_x__xxxxx_xx_xx>>._xxx_x_xx_xx_x_xx_x___x();
+        return ServiceResults.ServiceResultBase<ServiceResults._x_xxx_x_x__xxx_x_xx____<__x_x_xxx_x__xxxxx_xx_xx>>._xxx_x_xx_xx_x_xx_x___x();
       using (______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(context))
-        return ___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<__x_x_xxx_x__xxxxx_xx_xx>._xx_xxx_x_xx_x__x____x_(connection._x_xx_xx_x__xx_x_x_x_x__(sourceId, fieldDefinitionId));
+        return ServiceResults._x_xxx_x_x__xxx_x_xx____<__x_x_xxx_x__xxxxx_xx_xx>._xx_xxx_x_xx_x__x____x_(connection._x_xx_xx_x__xx_x_x_x_x__(sourceId, fieldDefinitionId));
     }
 
-    public ___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx _____xxx___x__xx_x_x_xxx(___x_____x_xxxx__xxxxxxx session, __x_x_xxx_x__xxxxx_xx_xx fieldInstance)
+    public ServiceResults.__xx____x__xxxx_xx_xxxx _____xxx___x__xx_x_x_xxx(___x_____x_xxxx__xxxxxxx session, __x_x_xxx_x__xxxxx_xx_xx fieldInstance)
     {
       __x_x___x_xx__xxx__x_ context = session.__x_xx_x__xxxxxx_xxx_xx;
       if (!context.__xx____x_xx_xxx__xxx___)
-        return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
+        return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
       try
       {
         bool sourceIsType = false;
@@ -65,7 +65,7 @@ namespace WelreLio._x_xxx__xx_xxx___
         if (existing != null && existing.Id != fieldInstance.Id)
         {
           __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(string.Concat(___x_xx_x___x_x___xx_xx_("\u00104\u0001\u0007\u0016Y÷îúý¼ÇÏ×ÑÑ¯¹½´\u008CÉ", "ö\u0095de\n\u009CR"), $"{fieldInstance.FieldDefinitionId}", ___x_xx_x___x_x___xx_xx_("\u0094Ú®»µ¶º\u009CÌ\u0096\u0082kzdd>JB\u0013I.==58D", "\u0080Ü\u009F·"), $"{fieldInstance.SourceId}"), Array.Empty<object>()), 1684);
-          return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[1]
+          return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[1]
           {
             ___x_xx_x___x_x___xx_xx_("'\u0001\n\u001A\u0019¤êþëÅÆÊÌ\u009C¦²¸««\u0095Í\u009B\u0095#~yql\u0006^[N0*5", "$A&Õ¾Õ\u0094ä´")
           });
@@ -121,25 +121,25 @@ namespace WelreLio._x_xxx__xx_xxx___
           current = fieldInstance.DecimalValue.ToString();
         newValue = current;
         ___xxxxx_xxx___x__xxx(session, fieldInstance.SourceId, (____x__x_x__x___x_x_xx_x) fieldInstance.SourceType, changeType, oldValue, newValue, fieldInstance.Id, ____x__x_x__x___x_x_xx_x._xx___x________xxx_xxxx_, fieldInstance.FieldDefinitionId, ____x__x_x__x___x_x_xx_x._xx__x_xx____xx_x_xx__x_);
-        return ___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__(null);
+        return ServiceResults.__xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__(null);
       }
       catch (Exception ex)
       {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(ex.Message, Array.Empty<object>()), 1730);
       }
-      return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx((List<string>) null);
+      return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx((List<string>) null);
     }
 
-    public ___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx ___x_x_xxx__x_xxxxx_x___(___x_____x_xxxx__xxxxxxx session, Guid fieldInstanceId)
+    public ServiceResults.__xx____x__xxxx_xx_xxxx ___x_x_xxx__x_xxxxx_x___(___x_____x_xxxx__xxxxxxx session, Guid fieldInstanceId)
     {
       if (!session.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
-        return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
+        return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
       try
       {
         session._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_("sCPTl\r5;;\u0011\t5\u0013ääëßó×ßÓ×£¢", "\u00ADÖm4"), Array.Empty<string>());
         __x_x_xxx_x__xxxxx_xx_xx fieldInstance = session._xxx__xx_x_x_x___x._xx___xx_x______xxxx_x<__x_x_xxx_x__xxxxx_xx_xx>(fieldInstanceId);
         if (fieldInstance == null)
-          return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[1]
+          return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[1]
           {
             ___x_xx_x___x_x___xx_xx_("K}~NM\u0010~P6824\u0002\rO\u0018\u0012ð«ôöÕÉÊ\u0095\u0086ã", "å\u001AÇE-cÔAæÊb") + fieldInstanceId.ToString()
           });
@@ -171,21 +171,21 @@ namespace WelreLio._x_xxx__xx_xxx___
           text = fieldInstance.DecimalValue.ToString();
         string oldValue = text;
         ___xxxxx_xxx___x__xxx(session, fieldInstance.SourceId, (____x__x_x__x___x_x_xx_x) fieldInstance.SourceType, ____x__x____x__x_x__x.DeletedFieldInstance, oldValue, (string) null, fieldInstance.Id, ____x__x_x__x___x_x_xx_x._xx___x________xxx_xxxx_, fieldInstance.FieldDefinitionId, ____x__x_x__x___x_x_xx_x._xx__x_xx____xx_x_xx__x_);
-        return ___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__(null);
+        return ServiceResults.__xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__(null);
       }
       catch (Exception ex)
       {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(ex.Message, Array.Empty<object>()), 1778);
       }
-      return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx((List<string>) null);
+      return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx((List<string>) null);
     }
 
-    public ___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<__x_____xx_xx_x__x_x_xx_> _xxxx_xx_xx_xxx_x_x__xxx(__x_x___x_xx__xxx__x_ context, Guid id)
+    public ServiceResults._x_xxx_x_x__xxx_x_xx____<__x_____xx_xx_x__x_x_xx_> _xxxx_xx_xx_xxx_x_x__xxx(__x_x___x_xx__xxx__x_ context, Guid id)
     {
       if (!context._x__x_x_x___x_x_xx_xx_xx)
-        return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<__x_____xx_xx_x__x_x_xx_>>._xxx_x_xx_xx_x_xx_x___x();
+        return ServiceResults.ServiceResultBase<ServiceResults._x_xxx_x_x__xxx_x_xx____<__x_____xx_xx_x__x_x_xx_>>._xxx_x_xx_xx_x_xx_x___x();
       using (______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(context))
-        return ___xxx_x_x_xx______xxxxx._x_xxx_x_x__xxx_x_xx____<__x_____xx_xx_x__x_x_xx_>._xx_xxx_x_xx_x__x____x_(connection._xx___xx_x______xxxx_x<__x_____xx_xx_x__x_x_xx_>(id));
+        return ServiceResults._x_xxx_x_x__xxx_x_xx____<__x_____xx_xx_x__x_x_xx_>._xx_xxx_x_xx_x__x____x_(connection._xx___xx_x______xxxx_x<__x_____xx_xx_x__x_x_xx_>(id));
     }
   }
 }

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 namespace WelreLio._x_xxx__xx_xxx___ {
 	public partial class ___xx_x_x_x_x_xxxxxx__x_ {
-		private ___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x ___x_xxx__xx_xxxx(___x_____x_xxxx__xxxxxxx context, string name, string label, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_ relation, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_____x___xx_x____x kind, Guid? parentId = null, Guid? topicId = null) {
+		private ServiceResults.__x_x_xx_x_x__x_xxxx_x_x ___x_xxx__xx_xxxx(___x_____x_xxxx__xxxxxxx context, string name, string label, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_ relation, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_____x___xx_x____x kind, Guid? parentId = null, Guid? topicId = null) {
 			__x_x___x_xx__xxx__x_ access = context.__x_xx_x__xxxxxx_xxx_xx;
 			if (!access.__xx____x_xx_xxx__xxx___) {
-				return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x>._xxx_x_xx_xx_x_xx_x___x();
+				return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxx_x_xx_xx_x_xx_x___x();
 			}
 			_xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_ thought = _xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_.__xx_xx___x__x_xx_xx__x_(name);
 			thought.BrainId = context.___x_x__xxxxx_x_x__xxx_;
@@ -23,7 +23,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 			}
 			_xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_ topic;
 			if (parentId.HasValue) {
-				___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x parentResult = ___x_x__xx__xxx______x(context, parentId.Value);
+				ServiceResults.__x_x_xx_x_x__x_xxxx_x_x parentResult = ___x_x__xx__xxx______x(context, parentId.Value);
 				if (!parentResult.__xxx__xxx_xx_x___xx___()) {
 					return parentResult;
 				}
@@ -38,7 +38,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 				topicId = null;
 			}
 			if (topicId.HasValue) {
-				___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x topicRes = ___x_x__xx__xxx______x(context, topicId.Value);
+				ServiceResults.__x_x_xx_x_x__x_xxxx_x_x topicRes = ___x_x__xx__xxx______x(context, topicId.Value);
 				if (!topicRes.__xxx__xxx_xx_x___xx___()) {
 					return topicRes;
 				}
@@ -68,9 +68,9 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 			context.____xxxx__x__x____x_x_x.__xxxxx_____xx_x_x__xxx(thought.Id);
 			if (parentId.HasValue && relation != _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.Root) {
 				if (parent!=null) {
-					___xxx_x_x_xx______xxxxx.__x_xx___x__x____x_x___ parentLink = _xxx_x___xxxxx_x_xx_x__(context, parent , new List<_xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_> { thought }, relation , false);
+					ServiceResults.__x_xx___x__x____x_x___ parentLink = _xxx_x___xxxxx_x_xx_x__(context, parent , new List<_xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_> { thought }, relation , false);
 					if (!parentLink.__xxx__xxx_xx_x___xx___()) {
-						return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx(parentLink.Errors);
+						return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx(parentLink.Errors);
 					}
 				}
 
@@ -78,15 +78,15 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 			}
 			if (topicId.HasValue) {
 				if (topicId !=parentId) {
-					___xxx_x_x_xx______xxxxx.__x_xx___x__x____x_x___ topicLink = _xxx_x___xxxxx_x_xx_x__(context, topic , new List<_xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_> { thought }, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.___xxxxx__xxx_xx__x____x , false);
+					ServiceResults.__x_xx___x__x____x_x___ topicLink = _xxx_x___xxxxx_x_xx_x__(context, topic , new List<_xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_> { thought }, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.___xxxxx__xxx_xx__x____x , false);
 					if (!topicLink.__xxx__xxx_xx_x___xx___()) {
-						return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx(topicLink.Errors);
+						return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx(topicLink.Errors);
 					}
 
 					context.____xxxx__x__x____x_x_x.__xxxxx_____xx_x_x__xxx(topicId.Value);
 				}
 			}
-			return ___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x._xxxx____x_x______x_(thought);
+			return ServiceResults.__x_x_xx_x_x__x_xxxx_x_x._xxxx____x_x______x_(thought);
 		}
 	}
 }

@@ -9,9 +9,9 @@ namespace WelreLio._x_xxx__xx_xxx___
 {
     public partial class ___xx_x_x_x_x_xxxxxx__x_
     {
-        public ___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx ___x_x___x_xx__x__x___x(___x_____x_xxxx__xxxxxxx brain, List<Guid> thoughtIds, Guid templateThoughtId, Dictionary<Guid, Guid> linkTypeIds, Func<Guid, string> getNotes)
+        public ServiceResults.__x__xxx__xx_x___xx___xx ___x_x___x_xx__x__x___x(___x_____x_xxxx__xxxxxxx brain, List<Guid> thoughtIds, Guid templateThoughtId, Dictionary<Guid, Guid> linkTypeIds, Func<Guid, string> getNotes)
         {
-            ___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx s = new() { Thoughts = new List<___xxxxx_x_xx___xx__xx_>() };
+            ServiceResults.__x__xxx__xx_x___xx___xx s = new() { Thoughts = new List<___xxxxx_x_xx___xx__xx_>() };
 
             brain._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_("\u008D±\u0082\u0082Ú¶fxv}KNBA\\*=#", "×ÝÏÕ×ßÞêë×íç×"));
 
@@ -50,7 +50,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                 name += ___x_xx_x___x_x___xx_xx_("\u000CW", "üÄ¿î\u008Eõê³") + label;
             }
 
-            ___xxx_x_x_xx______xxxxx.__x__xxx__xx_x___xx___xx createResult = _xx__x_x_x_x___x_x__xx__(brain, name, __x_xx____x_xx__x_xx_._x___xx__xxxx__x_x__xxx, __x_xx_____x___xx_x____x.Normal, Guid.Empty, Guid.Empty, false, true);
+            ServiceResults.__x__xxx__xx_x___xx___xx createResult = _xx__x_x_x_x___x_x__xx__(brain, name, __x_xx____x_xx__x_xx_._x___xx__xxxx__x_x__xxx, __x_xx_____x___xx_x____x.Normal, Guid.Empty, Guid.Empty, false, true);
             ___xxxxx_x_xx___xx__xx_ merged = null;
 
             if (createResult.__xxx__xxx_xx_x___xx___())
@@ -431,7 +431,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                     listThought = _xx__xx_xxx__x__xxx__xx._xx__xxx_xx___xx___xx__x(brain.___x_x__xxxxx_x_x__xxx_);
                     brain._xxx__xx_x_x_x___x._xx_xxxxx____xx__x__x__<___xxxxx_x_xx___xx__xx_>(listThought);
                 }
-                ___xxx_x_x_xx______xxxxx.__x_xx___x__x____x_x___ listResult = _xxx_x___xxxxx_x_xx_x__(brain, listThought, new List<___xxxxx_x_xx___xx__xx_> { merged },
+                ServiceResults.__x_xx___x__x____x_x___ listResult = _xxx_x___xxxxx_x_xx_x__(brain, listThought, new List<___xxxxx_x_xx___xx__xx_> { merged },
                     __x_xx____x_xx__x_xx_.___xxxxx__xxx_xx__x____x, false, linkAttachments, linkEvents, linkNotes, linkPaths, null);
 
                 if (listResult.__x_x__x_xxxx__xxxx_____())
@@ -463,21 +463,21 @@ namespace WelreLio._x_xxx__xx_xxx___
                 jumpIds.Remove(childId);
             }
 
-            ___xxx_x_x_xx______xxxxx.__x_xx___x__x____x_x___ parentResult = _xxx_x___xxxxx_x_xx_x__(brain, merged.Id, parentIds, __x_xx____x_xx__x_xx_._xx____xx_xx__x___x_, false, linkAttachments, linkEvents, linkNotes, linkPaths, null);
+            ServiceResults.__x_xx___x__x____x_x___ parentResult = _xxx_x___xxxxx_x_xx_x__(brain, merged.Id, parentIds, __x_xx____x_xx__x_xx_._xx____xx_xx__x___x_, false, linkAttachments, linkEvents, linkNotes, linkPaths, null);
 
             if (parentResult.__x_x__x_xxxx__xxxx_____())
             {
                 __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("\uffd3\uffef\uffe6\uffe5\uffe6\uffda\uffdd\uffdc\uffdc\uffdc\uffdb\uffdb\uffdd\uffe3\uffe4\uffdd\n\0ֲֳִִֶֹּ֨ɶŶȴŬ¯ŵĹÉȼǺƅƍĻĮÁÇŪƚƋƅٶټ̶ӡ҆Ȧgbbfjd`erw", "\u0099ìZüÐ\u0099á|") + $"{merged.Id}" + ___x_xx_x___x_x___xx_xx_("ûü", "PçÎÎ©\u009Eâ²") + $"{parentResult.Errors}"));
             }
 
-            ___xxx_x_x_xx______xxxxx.__x_xx___x__x____x_x___ childResult = _xxx_x___xxxxx_x_xx_x__(brain, merged.Id, childIds, __x_xx____x_xx__x_xx_.___xxxxx__xxx_xx__x____x, false, linkAttachments, linkEvents, linkNotes, linkPaths, null);
+            ServiceResults.__x_xx___x__x____x_x___ childResult = _xxx_x___xxxxx_x_xx_x__(brain, merged.Id, childIds, __x_xx____x_xx__x_xx_.___xxxxx__xxx_xx__x____x, false, linkAttachments, linkEvents, linkNotes, linkPaths, null);
 
             if (childResult.__x_x__x_xxxx__xxxx_____())
             {
                 __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("PnQEC\u0018\\4(5/\u000B\u0007\u0017W2ìâøºÕÇ\u008FÙÓ¡ë½«À\u008A\u0081\u0087\u0099$HzpLC\\PRc\u001E97*\u0001\u0005\0\u0008¢ïÿå¾", "\"¡G\nBBKP<\u009Dt") + $"{merged.Id}" + ___x_xx_x___x_x___xx_xx_("\0\u0015", "¾y\u0082s\u0091?ø´êY4") + $"{childResult.Errors}"));
             }
 
-            ___xxx_x_x_xx______xxxxx.__x_xx___x__x____x_x___ jumpResult = _xxx_x___xxxxx_x_xx_x__(brain, merged.Id, jumpIds, __x_xx____x_xx__x_xx_.____x__x___xxxxx__x__x_, false, linkAttachments, linkEvents, linkNotes, linkPaths, null);
+            ServiceResults.__x_xx___x__x____x_x___ jumpResult = _xxx_x___xxxxx_x_xx_x__(brain, merged.Id, jumpIds, __x_xx____x_xx__x_xx_.____x__x___xxxxx__x__x_, false, linkAttachments, linkEvents, linkNotes, linkPaths, null);
 
             if (jumpResult.__x_x__x_xxxx__xxxx_____())
             {

@@ -80,17 +80,17 @@ namespace WelreLio._x_xxx__xx_xxx___
             }
         }
 
-        public ___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x _____x____xxxxx_xx___(___x_____x_xxxx__xxxxxxx brain, Dictionary<Guid, string> newNames)
+        public ServiceResults.__x_x_xx_x_x__x_xxxx_x_x _____x____xxxxx_xx___(___x_____x_xxxx__xxxxxxx brain, Dictionary<Guid, string> newNames)
         {
             if (!brain.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
             {
-                return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxx_x_xx_xx_x_xx_x___x();
             }
             brain._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_("", ""), Array.Empty<string>());
-            ___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x result = new ___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x();
+            ServiceResults.__x_x_xx_x_x__x_xxxx_x_x result = new ServiceResults.__x_x_xx_x_x__x_xxxx_x_x();
             foreach (Guid key in newNames.Keys)
             {
-                ___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x renameResult = _xxx_x_x_xxx__xx__xxx_xx(brain, key, newNames[key]);
+                ServiceResults.__x_x_xx_x_x__x_xxxx_x_x renameResult = _xxx_x_x_xxx__xx__xxx_xx(brain, key, newNames[key]);
                 if (renameResult.__x_x__x_xxxx__xxxx_____())
                 {
                     result.Errors.AddRange(renameResult.Errors);
@@ -99,17 +99,17 @@ namespace WelreLio._x_xxx__xx_xxx___
             return result;
         }
 
-        public ___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x _xxx_x_x_xxx__xx__xxx_xx(___x_____x_xxxx__xxxxxxx brain, Guid thoughtId, string newName)
+        public ServiceResults.__x_x_xx_x_x__x_xxxx_x_x _xxx_x_x_xxx__xx__xxx_xx(___x_____x_xxxx__xxxxxxx brain, Guid thoughtId, string newName)
         {
             if (string.IsNullOrWhiteSpace(newName))
             {
-                return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx(new string[] { ___x_xx_x___x_x___xx_xx_("kML&)%=;F\u0003\u001B\u0015¯ìýçêÜ\u008CÒÔ¥è¡¹³É\u009C\u009A\u0090um|f|GN\u0012W%0\041\u0006J\u0017\u0017\r¦ÞñïöÁßÂÙ\u00AD¸\u009D»\u008C\u008D", "\u0096géF\u009B¼") });
+                return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx(new string[] { ___x_xx_x___x_x___xx_xx_("kML&)%=;F\u0003\u001B\u0015¯ìýçêÜ\u008CÒÔ¥è¡¹³É\u009C\u009A\u0090um|f|GN\u0012W%0\041\u0006J\u0017\u0017\r¦ÞñïöÁßÂÙ\u00AD¸\u009D»\u008C\u008D", "\u0096géF\u009B¼") });
             }
             if (!brain.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
             {
-                return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxx_x_xx_xx_x_xx_x___x();
             }
-            ___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x thoughtResult = ___x_x__xx__xxx______x(brain, thoughtId);
+            ServiceResults.__x_x_xx_x_x__x_xxxx_x_x thoughtResult = ___x_x__xx__xxx______x(brain, thoughtId);
             if (!thoughtResult.__xxx__xxx_xx_x___xx___())
             {
                 return thoughtResult;
@@ -118,7 +118,7 @@ namespace WelreLio._x_xxx__xx_xxx___
             newName = __x_xxxxx__xxx__x_____._x_xx_xx_x__x_xx____x(newName);
             if (thought.Name.Equals(newName))
             {
-                return ___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x._xxxx____x_x______x_(thought);
+                return ServiceResults.__x_x_xx_x_x__x_xxxx_x_x._xxxx____x_x______x_(thought);
             }
             string oldName = thought.Name;
             brain._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_("\n\u0008\t\u001BUÐìþöóÀøÛÕ´¯§¢", ""), Array.Empty<string>());
@@ -132,7 +132,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                 brain.__x__xx__x_______xxx__xx._xxxx_xxxxx__xxx_xx_____(thought, _xxx_x_x_xxx_xxxxxxxx_x_.__xx_____x__x_xx__x_xx__.Update);
                 brain.____xxxx__x__x____x_x_x.__xxxxx_____xx_x_x__xxx(new Guid[1] { thoughtId });
                 brain.____xxxx__x__x____x_x_x._xx____xxx___x__x___x_();
-                return ___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x._xxxx____x_x______x_(thought);
+                return ServiceResults.__x_x_xx_x_x__x_xxxx_x_x._xxxx____x_x______x_(thought);
             }
             catch (Exception ex)
             {
@@ -142,7 +142,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                     throw;
                 }
             }
-            return ___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+            return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx((List<string>)null);
         }
 
         private Guid? FindLinkId(List<_xxx_x_x_xxx_xxxxxxxx_x_.___xxx__xx_x_x_x_xxxx_x> links, Guid thoughtIdA, Guid thoughtIdB)

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
-using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
+using WelreLio._x_xxx__xx_xxx___.ServiceResults;
 using WelreLio._x_xxx__xx_xxx___.__x_xxxxx_xx_xxx____xxx_;
 using WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_;
 
@@ -58,7 +58,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
         {
             if (!context.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
             {
-                return _xx_xxxx__________x___xx<__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResultBase<__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
             }
             context._xxx__xx_x_x_x___x._xx__x_x_____xx_xx___<T>();
             return __xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__(null);
@@ -151,7 +151,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
         {
             if (!context.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
             {
-                return _xx_xxxx__________x___xx<__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResultBase<__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
             }
             name = __x_xxxxx__xxx__x_____._x_xx_xx_x__x_xx____x(name);
             ____xxxxx__x_xxx__x_x__(context, BrainSettingKey.BrainName, name);
@@ -165,7 +165,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
         {
             if (!context.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
             {
-                return _xx_xxxx__________x___xx<__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResultBase<__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
             }
             ____xxxxx__x_xxx__x_x__(context, BrainSettingKey.HomeThoughtId, thoughtId.ToString());
             return __xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__(null);
@@ -175,7 +175,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
         {
             if (!session._x__x_x_x___x_x_xx_xx_xx)
             {
-                return _xx_xxxx__________x___xx<__xxxxx_xxxxxxx_xx_xxx_>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResultBase<__xxxxx_xxxxxxx_xx_xxx_>._xxx_x_xx_xx_x_xx_x___x();
             }
             if (session._xxx__xx___x__xxxx_x == _x_xxx__xxx_xxx__xxxxxx_.PublicReader)
             {
@@ -194,7 +194,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
         {
             if (!session._x__x_x_x___x_x_xx_xx_xx)
             {
-                return _xx_xxxx__________x___xx<_x_xxx_x_x__xxx_x_xx____<HashSet<Guid>>>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<HashSet<Guid>>>._xxx_x_xx_xx_x_xx_x___x();
             }
             using (______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(session))
             {
@@ -235,7 +235,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
                     __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("ß\u009BÏ", ""), new object[] { ex }), 0x103);
                     if (Debugger.IsAttached)
                         throw;
-                    return _xx_xxxx__________x___xx<_x_xxx_x_x__xxx_x_xx____<HashSet<Guid>>>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+                    return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<HashSet<Guid>>>._xxxxxx_x___x__xxxx__xx((List<string>)null);
                 }
             }
         }
@@ -244,7 +244,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
         {
             if (!_x____xxx__xx__x_xxxxxx_(session, thoughtId, access))
             {
-                return _xx_xxxx__________x___xx<_x_x__xx_x__xxx_x___x_>._xxx_x_xx_xx_x_xx_x___x();
+                return ServiceResultBase<_x_x__xx_x__xxx_x___x_>._xxx_x_xx_xx_x_xx_x___x();
             }
             _x___x___x_xxxx__xxxx__ note = _x____xxx_x_____x___x_x(session, thoughtId, __xxx_____xxx_xxx_x_x___.Undefined, default);
             if (note == null)

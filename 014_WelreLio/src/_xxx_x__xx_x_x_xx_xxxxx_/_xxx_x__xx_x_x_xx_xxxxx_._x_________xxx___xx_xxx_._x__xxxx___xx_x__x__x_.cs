@@ -34,21 +34,21 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
                 HashSet<Guid> attachmentIds = null;
                 int matchCount = 0;
                 int totalRowCount = 0;
-                HashSet<____xxx__x_______xxx_x._______x____xx_xxxxx_x_x> acceptedTypes = new HashSet<____xxx__x_______xxx_x._______x____xx_xxxxx_x_x>();
-                acceptedTypes.Add(____xxx__x_______xxx_x._______x____xx_xxxxx_x_x.___xx____xx____x__x_x_);
+                HashSet<SearchToken.SourceField> acceptedTypes = new HashSet<SearchToken.SourceField>();
+                acceptedTypes.Add(SearchToken.SourceField.___xx____xx____x__x_x_);
                 if (includeLinks)
                 {
-                    acceptedTypes.Add(____xxx__x_______xxx_x._______x____xx_xxxxx_x_x.__x_xx_x_x_xx__xx__xxx__);
+                    acceptedTypes.Add(SearchToken.SourceField.__x_xx_x_x_xx__xx__xxx__);
                 }
                 if (includeSecondaryMatches)
                 {
-                    acceptedTypes.Add(____xxx__x_______xxx_x._______x____xx_xxxxx_x_x.__xx__x__x_x_xx__x____x_);
+                    acceptedTypes.Add(SearchToken.SourceField.__xx__x__x_x_xx__x____x_);
                 }
                 if (includeAttachments)
                 {
-                    acceptedTypes.Add(____xxx__x_______xxx_x._______x____xx_xxxxx_x_x.____xxxxxxx___xx_xxx_xxx);
-                    acceptedTypes.Add(____xxx__x_______xxx_x._______x____xx_xxxxx_x_x._x_x_____x_xx__x__);
-                    acceptedTypes.Add(____xxx__x_______xxx_x._______x____xx_xxxxx_x_x._xx_xx_x_x___x_x_xx_xxx);
+                    acceptedTypes.Add(SearchToken.SourceField.____xxxxxxx___xx_xxx_xxx);
+                    acceptedTypes.Add(SearchToken.SourceField._x_x_____x_xx__x__);
+                    acceptedTypes.Add(SearchToken.SourceField._xx_xx_x_x___x_x_xx_xxx);
                 }
                 for (int termIndex = 0; termIndex < terms.Length; termIndex++)
                 {
@@ -66,15 +66,15 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
                     while (true)
                     {
                         int pageRowCount = 0;
-                        List<____xxx__x_______xxx_x> rows = connection.___x____x___xxxx__x_xxxx(term, page * 1000, 1000);
+                        List<SearchToken> rows = connection.___x____x___xxxx__x_xxxx(term, page * 1000, 1000);
                         int rowLimit;
-                        foreach (____xxx__x_______xxx_x row in rows.Where(candidate => acceptedTypes.Contains(candidate.__xxx_xxx_x_x__x__x_x__x)))
+                        foreach (SearchToken row in rows.Where(candidate => acceptedTypes.Contains(candidate.__xxx_xxx_x_x__x__x_x__x)))
                         {
-                            if (row.__xxx_xxx_x_x__x__x_x__x == ____xxx__x_______xxx_x._______x____xx_xxxxx_x_x.__x_xx_x_x_xx__xx__xxx__)
+                            if (row.__xxx_xxx_x_x__x__x_x__x == SearchToken.SourceField.__x_xx_x_x_xx__xx__xxx__)
                             {
                                 termLinkIds.Add(row._xx__x_xx_xx__xx_______);
                             }
-                            else if (row.__xxx_xxx_x_x__x__x_x__x == ____xxx__x_______xxx_x._______x____xx_xxxxx_x_x.____xxxxxxx___xx_xxx_xxx || row.__xxx_xxx_x_x__x__x_x__x == ____xxx__x_______xxx_x._______x____xx_xxxxx_x_x._x_x_____x_xx__x__ || row.__xxx_xxx_x_x__x__x_x__x == ____xxx__x_______xxx_x._______x____xx_xxxxx_x_x._xx_xx_x_x___x_x_xx_xxx)
+                            else if (row.__xxx_xxx_x_x__x__x_x__x == SearchToken.SourceField.____xxxxxxx___xx_xxx_xxx || row.__xxx_xxx_x_x__x__x_x__x == SearchToken.SourceField._x_x_____x_xx__x__ || row.__xxx_xxx_x_x__x__x_x__x == SearchToken.SourceField._xx_xx_x_x___x_x_xx_xxx)
                             {
                                 termAttachmentIds.Add(row._xx__x_xx_xx__xx_______);
                             }

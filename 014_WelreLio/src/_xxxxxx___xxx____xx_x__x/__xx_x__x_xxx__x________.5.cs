@@ -2,11 +2,11 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x;
 
 public partial class __xx_x__x_xxx__x________
 {
-    public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_ ____x_xx__xxxx_x__x_x_(__xxxxxxx_x_x__x___x__xx brain, System.Guid attachmentId, double position)
+    public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_ ____x_xx__xxxx_x__x_x_(__xxxxxxx_x_x__x___x__xx brain, System.Guid attachmentId, double position)
     {
         if (!brain._xxx__x__x_xxx_x_xxxx__x.__xx__x___xx_xxx_xx)
         {
-            return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_>._x__________x_x__xxx_x();
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>._x__________x_x__xxx_x();
         }
         try
         {
@@ -27,7 +27,7 @@ public partial class __xx_x__x_xxx__x________
                 brain._x_x__x_____xxxx__x_xxx._xxxxxxxxx___xx____x_x_(new System.Nullable<System.Guid>(attachment.SourceId), false);
                 brain._x_x__x_____xxxx__x_xxx._x___xxxxxx_x____xx_x_xx(new System.Guid[]{attachment.Id});
             }
-            return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_.___xx___x_xx__xxxx_xxxxx(new System.Collections.Generic.List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx>()
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_.___xx___x_xx__xxxx_xxxxx(new System.Collections.Generic.List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx>()
             {attachment});
         }
         catch(System.Exception ex)
@@ -37,14 +37,14 @@ public partial class __xx_x__x_xxx__x________
             {
                 throw;
             }
-            return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_>.____xxxx____x____x__xx_(new string[]{ex.Message});
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>.____xxxx____x____x__xx_(new string[]{ex.Message});
         }
     }
-    public System.Threading.Tasks.Task<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_> __xxxxx__x___x_xxx__xxxx(__xxxxxxx_x_x__x___x__xx brain, System.Guid attachmentId, string name)
+    public System.Threading.Tasks.Task<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_> __xxxxx__x___x_xxx__xxxx(__xxxxxxx_x_x__x___x__xx brain, System.Guid attachmentId, string name)
     {
         if(!brain._xxx__x__x_xxx_x_xxxx__x.__xx__x___xx_xxx_xx)
         {
-            return System.Threading.Tasks.Task.FromResult<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_>(WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_>._x__________x_x__xxx_x());
+            return System.Threading.Tasks.Task.FromResult<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>(WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>._x__________x_x__xxx_x());
         }
         try
         {
@@ -85,7 +85,7 @@ public partial class __xx_x__x_xxx__x________
                 brain._x_x____x__x___xxxxx_x_._xxx_xx__xx__x_________x<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xxxx_____xx____xxx>(thought, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xxx_xxxx__x__x_x_xxxx.Update);
                 brain._x_x__x_____xxxx__x_xxx.__________x__________xx(new System.Guid[]{thought.Id});
             }
-            return System.Threading.Tasks.Task.FromResult<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_>(WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_.___xx___x_xx__xxxx_xxxxx(new System.Collections.Generic.List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx>()
+            return System.Threading.Tasks.Task.FromResult<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>(WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_.___xx___x_xx__xxxx_xxxxx(new System.Collections.Generic.List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx>()
             {attachment}));
         }
         catch(System.Exception ex)
@@ -95,25 +95,25 @@ public partial class __xx_x__x_xxx__x________
             {
                 throw;
             }
-            return System.Threading.Tasks.Task.FromResult<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_>(WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_>.____xxxx____x____x__xx_(new string[]{ex.Message}));
+            return System.Threading.Tasks.Task.FromResult<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>(WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>.____xxxx____x____x__xx_(new string[]{ex.Message}));
         }
     }
-    public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_ _x__x____xx_x___xxxx_x_x(__xxxxxxx_x_x__x___x__xx brain, System.Guid attachmentId, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx attachmentType, string location)
+    public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ _x__x____xx_x___xxxx_x_x(__xxxxxxx_x_x__x___x__xx brain, System.Guid attachmentId, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx attachmentType, string location)
     {
         if(location.Length > 1024)
         {
-            return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[]{_xx___xxx_xxx_x_x_xx_("E\u007FfxCOCPR7j=7<\u0007\u0019\u001D\u0014ì©õïýÀÉ×ß¥è¢·¥Ä\u0087\u0097\u0097f|g8\u0017.", "[Ç#½ùhÕz\u0084§0") + location});
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[]{_xx___xxx_xxx_x_x_xx_("E\u007FfxCOCPR7j=7<\u0007\u0019\u001D\u0014ì©õïýÀÉ×ß¥è¢·¥Ä\u0087\u0097\u0097f|g8\u0017.", "[Ç#½ùhÕz\u0084§0") + location});
         }
         if(location.Length > _xx_x_x_xx_xxxxx_x__xxx_)
         {
             if(attachmentType == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx._xx____xxxx_x__xx____x_ || attachmentType == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx.___xx____xxxx__x____xxx_)
             {
-                return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[]{string.Concat(_xx___xxx_xxx_x_x_xx_("", "më\u0089\t§K"), $"{_xx_x_x_xx_xxxxx_x__xxx_}", _xx___xxx_xxx_x_x_xx_("\u001C3J", "½Cþ2\u009Ci\u001D|¥`v"), location)});
+                return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[]{string.Concat(_xx___xxx_xxx_x_x_xx_("", "më\u0089\t§K"), $"{_xx_x_x_xx_xxxxx_x__xxx_}", _xx___xxx_xxx_x_x_xx_("\u001C3J", "½Cþ2\u009Ci\u001D|¥`v"), location)});
             }
         }
         if(!brain._xxx__x__x_xxx_x_xxxx__x.__xx__x___xx_xxx_xx)
         {
-            return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_>._x__________x_x__xxx_x();
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>._x__________x_x__xxx_x();
         }
         try
         {
@@ -131,7 +131,7 @@ public partial class __xx_x__x_xxx__x________
             brain._x_x__x_____xxxx__x_xxx.__________x__________xx(new System.Guid[]{attachment.SourceId});
             brain._x_x__x_____xxxx__x_xxx._xxxxxxxxx___xx____x_x_(new System.Nullable<System.Guid>(attachment.SourceId), false);
             brain._x_x__x_____xxxx__x_xxx._x___xxxxxx_x____xx_x_xx(new System.Guid[]{attachment.Id});
-            return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_.___x__x_x_xxxxxxxx_x____(null);
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_.___x__x_x_xxxxxxxx_x____(null);
         }
         catch(System.Exception ex)
         {
@@ -140,14 +140,14 @@ public partial class __xx_x__x_xxx__x________
             {
                 throw;
             }
-            return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[]{ex.Message});
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[]{ex.Message});
         }
     }
-    public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_ __x_x____xx_x_x____(__xxxxxxx_x_x__x___x__xx brain, System.Guid attachmentId, System.DateTime modificationDateTime, long dataLength)
+    public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ __x_x____xx_x_x____(__xxxxxxx_x_x__x___x__xx brain, System.Guid attachmentId, System.DateTime modificationDateTime, long dataLength)
     {
         if(!brain._xxx__x__x_xxx_x_xxxx__x.__xx__x___xx_xxx_xx)
         {
-            return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_>._x__________x_x__xxx_x();
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>._x__________x_x__xxx_x();
         }
         try
         {
@@ -158,7 +158,7 @@ public partial class __xx_x__x_xxx__x________
             _x___x__xx_x___xxxx_x_x_(brain, (WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_xx_x_x_xxx_xx_x_x___)attachment, __xx__xxx_x_xxxxx__xxxx(attachment, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_x_____xx_xxx_x_x__x.__xxx___xxxx_x______x_x.ChangedContent), (string)null, (string)null);
             brain._x_x__x_____xxxx__x_xxx._xxxxxxxxx___xx____x_x_(new System.Nullable<System.Guid>(attachment.SourceId), false);
             brain._x_x__x_____xxxx__x_xxx._x___xxxxxx_x____xx_x_xx(new System.Guid[]{attachment.Id});
-            return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_.___x__x_x_xxxxxxxx_x____(null);
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_.___x__x_x_xxxxxxxx_x____(null);
         }
         catch(System.Exception ex)
         {
@@ -167,7 +167,7 @@ public partial class __xx_x__x_xxx__x________
             {
                 throw;
             }
-            return WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[]{ex.Message});
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[]{ex.Message});
         }
     }
 }

@@ -6,7 +6,7 @@ using System.IO;
 using WelreLio._xx_x__x__x_x__x_x_xx;
 using WelreLio._xx_x__x__x_x__x_x_xx._x___xx_xx_xx______x____;
 using WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___;
-using WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__;
+using WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses;
 
 namespace WelreLio._xxxxxx___xxx____xx_x__x
 {
@@ -27,13 +27,13 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                                                                 Boolean force = false 
                                                               )
             {
-                if( location.Length > 1024 ) return(__x__x___x___xxx___xxxx<__x_xx_x_xx__x_x_x__xx>.____xxxx____x____x__xx_(new string[] { _xx___xxx_xxx_x_x_xx_("Ôúã¶íÅßÚ\u0099¥¿\u00AD°¹\u0087\u008F\u0095Ømfv5pFDVLW|m", "\u0016åt\u0011È") + location }));
+                if( location.Length > 1024 ) return(ResponseBase<__x_xx_x_xx__x_x_x__xx>.____xxxx____x____x__xx_(new string[] { _xx___xxx_xxx_x_x_xx_("Ôúã¶íÅßÚ\u0099¥¿\u00AD°¹\u0087\u008F\u0095Ømfv5pFDVLW|m", "\u0016åt\u0011È") + location }));
                 
                 if( !brain._xxx__x__x_xxx_x_xxxx__x.__xx__x___xx_xxx_xx ) 
-                    return(__x__x___x___xxx___xxxx<__x_xx_x_xx__x_x_x__xx>._x__________x_x__xxx_x());
+                    return(ResponseBase<__x_xx_x_xx__x_x_x__xx>._x__________x_x__xxx_x());
                     
                 if( string.IsNullOrEmpty(name) || string.IsNullOrEmpty(location) ) 
-                    return(__x__x___x___xxx___xxxx<__x_xx_x_xx__x_x_x__xx>.____xxxx____x____x__xx_(new string[] { _xx___xxx_xxx_x_x_xx_("¦\u009B\u008Araaq=TJFQ`(<u(\n\u001E\u001D\u001D", "TJ\u001F.à\t\u0013Ê0>") }) );
+                    return(ResponseBase<__x_xx_x_xx__x_x_x__xx>.____xxxx____x____x__xx_(new string[] { _xx___xxx_xxx_x_x_xx_("¦\u009B\u008Araaq=TJFQ`(<u(\n\u001E\u001D\u001D", "TJ\u001F.à\t\u0013Ê0>") }) );
                     
                 if(  kind == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___x_xxx________x___x_x_._xxxx__xxxxxxx_x___xx_x && location.IndexOf(_xx___xxx_xxx_x_x_xx_("ö", "{\u0019uÂ" )) < 0 )
                     location = _xx___xxx_xxx_x_x_xx_("", "ÏoÕz\t¼æ\u009A\u000B") + location;
@@ -66,7 +66,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 
                 List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx> existing = new List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx>();
                 
-                WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_ added;
+                WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_ added;
                 if( force == false ) //----------------------------------------------------------------------------------------------
                 {
            
@@ -96,18 +96,18 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 if( added.__x___________x_xxx____x() )
                     return __x_xx_x_xx__x_x_x__xx.__xx_x_x___x_____x_x____(added.Data.Attachments.First());
                 
-                return __x__x___x___xxx___xxxx<__x_xx_x_xx__x_x_x__xx>.____xxxx____x____x__xx_(added.Errors); 
+                return ResponseBase<__x_xx_x_xx__x_x_x__xx>.____xxxx____x____x__xx_(added.Errors); 
             }
             
             
             // Add or update source and return
-            public WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_ _______xxx_xxx___xx____(
+            public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_ _______xxx_xxx___xx____(
                                                                                                                 __xxxxxxx_x_x__x___x__xx brain, 
                                                                                                                 Guid sourceId
                                                                                                               )
             {
                 if( brain._xxx__x__x_xxx_x_xxxx__x.__xx__x___xx_xxx_xx == false ) 
-                    return __x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_>._x__________x_x__xxx_x();
+                    return ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>._x__________x_x__xxx_x();
                     
                 var source = _xx___xxxx____x____x__xx._xx_x___x__xx_xx__xxxxxx(sourceId);
                 
@@ -116,7 +116,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
             
             
             // Add or update node and return
-            WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_ _x_x__xx__xx____x_xxx_(
+            WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_ _x_x__xx__xx____x_xxx_(
                                                                                                                            __xxxxxxx_x_x__x___x__xx brain, 
                                                                                                                         WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x._xxxx_x__x__x_xxx__xxx_x source )
             {
@@ -216,7 +216,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
             
             
             // Updates / Adds node to brain:
-            private WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_ _xxx__xxx__xx__x__xxxx__(
+            private WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_ _xxx__xxx__xx__x__xxxx__(
                                                                                                                                  __xxxxxxx_x_x__x___x__xx brain, 
                                                                                                                                  WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx node, 
                                                                                                                                  WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x.__x____x_x______xxxx__x position =
@@ -254,7 +254,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                         _x__xx_xxxxxxx__xxx_x_x.__xx_xx_xx_xxx_x_xx_x_x_(queued, true);
                     }
                     
-                    return(WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_.___xx___x_xx__xxxx_xxxxx(node));                       
+                    return(WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_.___xx___x_xx__xxxx_xxxxx(node));                       
                 }
                 catch( Exception ex )
                 {
@@ -263,7 +263,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                     if (System.Diagnostics.Debugger.IsAttached)
                         throw;
 
-                    return __x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_>.____xxxx____x____x__xx_(new string[] { ex.ToString() });
+                    return ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>.____xxxx____x____x__xx_(new string[] { ex.ToString() });
                 }
             }       
         #endregion

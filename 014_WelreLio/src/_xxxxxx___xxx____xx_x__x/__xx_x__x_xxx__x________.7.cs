@@ -1,6 +1,6 @@
 using WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 using WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx__xx_______x___;
-using WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__;
+using WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses;
 using WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___;
 
 namespace WelreLio._xxxxxx___xxx____xx_x__x
@@ -11,7 +11,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             if (!brain.__x__xx_______xxx_x_xxxx)
             {
-                return __x__x___x___xxx___xxxx<_xx_________xx_xxxx___>._x__________x_x__xxx_x();
+                return ResponseBase<_xx_________xx_xxxx___>._x__________x_x__xxx_x();
             }
 
             try
@@ -40,7 +40,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 }
                 else
                 {
-                    return __x__x___x___xxx___xxxx<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
+                    return ResponseBase<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
                 }
             }
         }
@@ -48,7 +48,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             if (!brain.__x__xx_______xxx_x_xxxx)
             {
-                return __x__x___x___xxx___xxxx<_xx_________xx_xxxx___>._x__________x_x__xxx_x();
+                return ResponseBase<_xx_________xx_xxxx___>._x__________x_x__xxx_x();
             }
 
             try
@@ -77,7 +77,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 }
                 else
                 {
-                    return __x__x___x___xxx___xxxx<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
+                    return ResponseBase<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
                 }
             }
         }
@@ -85,7 +85,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             if (!brain.__x__xx_______xxx_x_xxxx)
             {
-                return __x__x___x___xxx___xxxx<_xx_________xx_xxxx___>._x__________x_x__xxx_x();
+                return ResponseBase<_xx_________xx_xxxx___>._x__________x_x__xxx_x();
             }
 
             try
@@ -111,7 +111,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 }
                 else
                 {
-                    return __x__x___x___xxx___xxxx<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
+                    return ResponseBase<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
                 }
             }
         }
@@ -147,7 +147,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             if (!brain.__x__xx_______xxx_x_xxxx)
             {
-                return __x__x___x___xxx___xxxx<_xx_________xx_xxxx___>._x__________x_x__xxx_x();
+                return ResponseBase<_xx_________xx_xxxx___>._x__________x_x__xxx_x();
             }
 
             try
@@ -173,7 +173,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 }
                 else
                 {
-                    return __x__x___x___xxx___xxxx<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
+                    return ResponseBase<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
                 }
             }
         }
@@ -225,7 +225,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             if (!brain.__x__xx_______xxx_x_xxxx)
             {
-                return __x__x___x___xxx___xxxx<_xx_________xx_xxxx___>._x__________x_x__xxx_x();
+                return ResponseBase<_xx_________xx_xxxx___>._x__________x_x__xxx_x();
             }
 
             try
@@ -251,7 +251,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 }
                 else
                 {
-                    return __x__x___x___xxx___xxxx<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
+                    return ResponseBase<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
                 }
             }
         }
@@ -259,7 +259,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             if (!brain.__x__xx_______xxx_x_xxxx)
             {
-                return __x__x___x___xxx___xxxx<_xx_________xx_xxxx___>._x__________x_x__xxx_x();
+                return ResponseBase<_xx_________xx_xxxx___>._x__________x_x__xxx_x();
             }
 
             try
@@ -278,7 +278,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 }
                 else
                 {
-                    return __x__x___x___xxx___xxxx<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
+                    return ResponseBase<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
                 }
             }
         }

@@ -5,7 +5,7 @@ using System.Linq;
 using WelreLio._xx_x__x__x_x__x_x_xx;
 using WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___;
 using WelreLio._xxxxxx___xxx____xx_x__x;
-using WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__;
+using WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses;
 using WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx__xx_______x___;
 using WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 using WelreLio._xxxxxx___xxx____xx_x__x.___xx______xx_x_xxx__x;
@@ -19,7 +19,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
 		public _____xx_xxx__x__x_xx_x<__xx_xx_xxx___x_xx___xxx<___xx_xxxx_xxxx___x_, Guid>> __xxxx___x_xxx_x_____x__(___x_xx_xx__x__x_x_xxx_ connectionInfo)
 		{
 			if (!connectionInfo.__x__xx_______xxx_x_xxxx)
-			{ return __x__x___x___xxx___xxxx<_____xx_xxx__x__x_xx_x<__xx_xx_xxx___x_xx___xxx<___xx_xxxx_xxxx___x_, Guid>>>._x__________x_x__xxx_x(); }
+			{ return ResponseBase<_____xx_xxx__x__x_xx_x<__xx_xx_xxx___x_xx___xxx<___xx_xxxx_xxxx___x_, Guid>>>._x__________x_x__xxx_x(); }
 
 			using (var BrainData = __xxx___xx_xxx_xx__x._xx__x____x___xxx__x_x__(connectionInfo))
 			{
@@ -51,11 +51,11 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
 		public _x_xx___x____xx___xxxx_x __xx_x_x_xxx__xxx___x(__xxxxxxx_x_x__x___x__xx session, Guid thoughtId, Guid typeId)
 		{
 			if (!session._xxx__x__x_xxx_x_xxxx__x.__xx__x___xx_xxx_xx)
-			{ return __x__x___x___xxx___xxxx<_x_xx___x____xx___xxxx_x>._x__________x_x__xxx_x(); }
+			{ return ResponseBase<_x_xx___x____xx___xxxx_x>._x__________x_x__xxx_x(); }
 			if (!session._xxx__x__x_xxx_x_xxxx__x.___xx__x__x___xx_x_xxxx && typeId != Guid.Empty)
 			{
 				_xx_xxx__x_____xxx_xx_x._xx___xx___xx_xxxxxxx_xx(__xxxxxx_xx__x_x_x____x.TypesAndTags);
-				return __x__x___x___xxx___xxxx<_x_xx___x____xx___xxxx_x>.___xxxx__xxx_xx__xxx___x();
+				return ResponseBase<_x_xx___x____xx___xxxx_x>.___xxxx__xxx_xx__xxx___x();
 			}
 			try
 			{
@@ -89,13 +89,13 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
 				_xx__x_xxx__x__x___x__xx.__xx__x_xxxxx_x_xxx__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_xx___xxx_xxx_x_x_xx_("\u0019Y\r", "wQ4e÷"), exception), 6871);
 				if (Debugger.IsAttached) { throw; }
 
-				return __x__x___x___xxx___xxxx<_x_xx___x____xx___xxxx_x>.____xxxx____x____x__xx_(exception.Message);
+				return ResponseBase<_x_xx___x____xx___xxxx_x>.____xxxx____x____x__xx_(exception.Message);
 			}
 		}
 		public _x_xx___x____xx___xxxx_x _x_x__x__xx_____xx___xxx(__xxxxxxx_x_x__x___x__xx session, Guid linkId, int direction)
 		{
 			if (!session._xxx__x__x_xxx_x_xxxx__x.__xx__x___xx_xxx_xx)
-			{ return __x__x___x___xxx___xxxx<_x_xx___x____xx___xxxx_x>._x__________x_x__xxx_x(); }
+			{ return ResponseBase<_x_xx___x____xx___xxxx_x>._x__________x_x__xxx_x(); }
 			try
 			{
 				var Link = session._xxx__x_xxx_xx___xxx_x__.__xx_x_______x___xxx__xx<___xx_xxxx_xxxx___x_>(linkId);
@@ -117,13 +117,13 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
 				_xx__x_xxx__x__x___x__xx.__xx__x_xxxxx_x_xxx__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_xx___xxx_xxx_x_x_xx_("ì®Ø", ""), exception), 6791);
 				if (Debugger.IsAttached) { throw; }
 
-				return __x__x___x___xxx___xxxx<_x_xx___x____xx___xxxx_x>.____xxxx____x____x__xx_(exception.Message);
+				return ResponseBase<_x_xx___x____xx___xxxx_x>.____xxxx____x____x__xx_(exception.Message);
 			}
 		}
 		private _x_xx___x____xx___xxxx_x _xx_xxxxxx____x__x___(__xxxxxxx_x_x__x___x__xx session, Guid linkId, _xxx__xxx____x_x___x____ meaning)
 		{
 			if (!session._xxx__x__x_xxx_x_xxxx__x.__xx__x___xx_xxx_xx)
-			{ return __x__x___x___xxx___xxxx<_x_xx___x____xx___xxxx_x>._x__________x_x__xxx_x(); }
+			{ return ResponseBase<_x_xx___x____xx___xxxx_x>._x__________x_x__xxx_x(); }
 			try
 			{
 				var Link = session._xxx__x_xxx_xx___xxx_x__.__xx_x_______x___xxx__xx<___xx_xxxx_xxxx___x_>(linkId);
@@ -148,7 +148,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
 				_xx__x_xxx__x__x___x__xx.__xx__x_xxxxx_x_xxx__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_xx___xxx_xxx_x_x_xx_("\u000CNø", "§d\u009AÐ\u0002Tôà"), exception), 6756);
 				if (Debugger.IsAttached) { throw; }
 
-				return __x__x___x___xxx___xxxx<_x_xx___x____xx___xxxx_x>.____xxxx____x____x__xx_(exception.Message);
+				return ResponseBase<_x_xx___x____xx___xxxx_x>.____xxxx____x____x__xx_(exception.Message);
 			}
 		}
 	}

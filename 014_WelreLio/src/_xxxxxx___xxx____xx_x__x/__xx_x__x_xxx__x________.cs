@@ -7,7 +7,7 @@ using WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___;
 using WelreLio._xxxxxx___xxx____xx_x__x.__x_x__xxx_x__xx_x___;
 using WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx__xx_______x___;
 using WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx__xx______x___;
-using WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__;
+using WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses;
 using WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 using WelreLio._xxxxxx___xxx____xx_x__x.Data.Dao;
 
@@ -23,7 +23,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             if (!_x____x_xxx__xxx__x___x(brainAccess, userId, options))
             {
-                return Task.FromResult(__x__x___x___xxx___xxxx<___xxx_xx_x__xxx_____x_>._x__________x_x__xxx_x());
+                return Task.FromResult(ResponseBase<___xxx_xx_x__xxx_____x_>._x__________x_x__xxx_x());
             }
 
             var result = new List<__xx___xxxx__xx__xxxxxx>();
@@ -42,7 +42,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                         + $@"{ex}"),
                     538);
 
-                return Task.FromResult(__x__x___x___xxx___xxxx<___xxx_xx_x__xxx_____x_>.____xxxx____x____x__xx_(
+                return Task.FromResult(ResponseBase<___xxx_xx_x__xxx_____x_>.____xxxx____x____x__xx_(
                         new List<string> { ex.Data.ToString() }));
 
             }
@@ -57,7 +57,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             if (!brainAccess.__x__xx_______xxx_x_xxxx)
             {
-                return __x__x___x___xxx___xxxx<_____xx_xxx__x__x_xx_x<string>>._x__________x_x__xxx_x();
+                return ResponseBase<_____xx_xxx__x__x_xx_x<string>>._x__________x_x__xxx_x();
             }
 
             using (var context = __xxx___xx_xxx_xx__x._xx__x____x___xxx__x_x__(brainAccess))
@@ -67,7 +67,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 {
                     return _____xx_xxx__x__x_xx_x<string>._xx__x__x_____xx_xx__xx_(value);
                 }
-                return __x__x___x___xxx___xxxx<_____xx_xxx__x__x_xx_x<string>>.____xxxx____x____x__xx_(
+                return ResponseBase<_____xx_xxx__x__x_xx_x<string>>.____xxxx____x____x__xx_(
                     ___x_x__x_x_xxxxxx_xx_x_._xxxx___x___x__x_xx__xxx,
                     _xx___xxx_xxx_x_x_xx_("8\u0012ð«ôöÕÉÊ", ""));
             }
@@ -79,7 +79,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             if (!brainAccess.__x__xx_______xxx_x_xxxx)
             {
-                return __x__x___x___xxx___xxxx<_____xx_xxx__x__x_xx_x<DateTime?>>._x__________x_x__xxx_x();
+                return ResponseBase<_____xx_xxx__x__x_xx_x<DateTime?>>._x__________x_x__xxx_x();
             }
 
             using (var context = __xxx___xx_xxx_xx__x._xx__x____x___xxx__x_x__(brainAccess))
@@ -93,7 +93,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             if (!brainAccess.__x__xx_______xxx_x_xxxx)
             {
-                return __x__x___x___xxx___xxxx<_x_x____x__xxxxx_xx___x_>._x__________x_x__xxx_x();
+                return ResponseBase<_x_x____x__xxxxx_xx___x_>._x__________x_x__xxx_x();
             }
             using (var context = __xxx___xx_xxx_xx__x._xx__x____x___xxx__x_x__(brainAccess))
             {
@@ -115,7 +115,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             if (string.IsNullOrWhiteSpace(input))
             {
-                return __x__x___x___xxx___xxxx<___x__xx__x________xx__x>.
+                return ResponseBase<___x__xx__x________xx__x>.
                     ____xxxx____x____x__xx_(
                         ___x_x__x_x_xxxxxx_xx_x_._xxxx___x___x__x_xx__xxx,
                         __x____x____x___xxx__x_x.
@@ -123,7 +123,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
             }
             if (!brainSession._xxx__x__x_xxx_x_xxxx__x.__xx__x___xx_xxx_xx)
             {
-                return __x__x___x___xxx___xxxx<___x__xx__x________xx__x>._x__________x_x__xxx_x();
+                return ResponseBase<___x__xx__x________xx__x>._x__________x_x__xxx_x();
 
             }
             var thoughts = new List<_xxxx_____xx____xxx>();
@@ -226,7 +226,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 return ___x__xx__x________xx__x.____xxxxx__x_xxxx___xx__(thoughts);
             }
 
-            return __x__x___x___xxx___xxxx<___x__xx__x________xx__x>.
+            return ResponseBase<___x__xx__x________xx__x>.
                     ____xxxx____x____x__xx_(errors);
 
         }
@@ -238,7 +238,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
         {
             if (!brainSession._xxx__x__x_xxx_x_xxxx__x.__xx__x___xx_xxx_xx)
             {
-                return __x__x___x___xxx___xxxx<_xx_x_xx_x__xxxxx____>._x__________x_x__xxx_x();
+                return ResponseBase<_xx_x_xx_x__xxxxx____>._x__________x_x__xxx_x();
             }
             return _xx_xx___xx_xxx_xx(brainSession, activeThoughtId, baseThoughtIds, thoughtKind);
         }

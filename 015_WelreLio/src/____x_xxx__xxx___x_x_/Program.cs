@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Text;
 using WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___;
 using WelreLio._xxxxxx___xxx____xx_x__x;
-using WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__;
+using WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses;
 using WelreLio.____xx_x_xxxxx_xxxxx___;
 using WelreLio.____xx_x_xxxxx_xxxxx___._x__x_x___x___x_____xx_x;
 using Xwt;
@@ -212,7 +212,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			try
 			{
 				_____xx_xxx__x__x_xx_x<LicenseInfo> result = _x_x__x__xxx_x__x_____xx._x__x___x_xxx_x_x_x__x(account.__x_x_x_xx_xxx_x__xxxxx)._xxx______x__x_x_xx(____x__x_xx___x_x_______.____x_xx_x_x__xxxx_xx);
-				if (((__x__x___x___xxx___xxxx<_____xx_xxx__x__x_xx_x<LicenseInfo>>)result).__x___________x_xxx____x())
+				if (((ResponseBase<_____xx_xxx__x__x_xx_x<LicenseInfo>>)result).__x___________x_xxx____x())
 				{
 					return result.Item;
 				}
@@ -235,7 +235,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			try
 			{
 				_____xx_xxx__x__x_xx_x<LicenseInfo> result = _x_x__x__xxx_x__x_____xx._x__x___x_xxx_x_x_x__x(account.__x_x_x_xx_xxx_x__xxxxx)._xxx______x__x_x_xx(____x__x_xx___x_x_______.____x_xx_x_x__xxxx_xx);
-				if (apply && ((__x__x___x___xxx___xxxx<_____xx_xxx__x__x_xx_x<LicenseInfo>>)result).__x___________x_xxx____x())
+				if (apply && ((ResponseBase<_____xx_xxx__x__x_xx_x<LicenseInfo>>)result).__x___________x_xxx____x())
 				{
 					_xxxx____xxxxx_xxxxx_._xx__xxxx_x___x____xx(result.Item, account.___x__x_x_x_x__xxx_xx_, silent);
 				}

@@ -55,7 +55,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 ___x_xxxxxx_x__x_x_x__x_._xxxxx_x__x_x_x_xxx___x_(_x__xxx__x_xx_x_x__x__xx, false);
                 if (_x__xxx___xxxxxxxx_xxx == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx._____x__x__x_xx__x___x_x.Name)
                 {
-                    WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._x_x____x__xxxxx_xx___x_ thoughtInfo = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_xx__xx_x_x_____x__xx_x)._xx_xxxx_xx__x__x_xx_xx_(_x___x_xxxx____xxxx__x__);
+                    WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_x____x__xxxxx_xx___x_ thoughtInfo = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_xx__xx_x_x_____x__xx_x)._xx_xxxx_xx__x__x_xx_xx_(_x___x_xxxx____xxxx__x__);
                     if (name != thoughtInfo.Thought.___x__xx____xxxxx_xxxx)
                     {
                         string fullName = thoughtInfo.Thought.Name;
@@ -69,7 +69,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 }
                 else
                 {
-                    WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._x_xx___x____xx___xxxx_x linkInfo = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_xx__xx_x_x_____x__xx_x)._xxxxxx__xxxx___x__x_xx(_x___x_xxxx____xxxx__x__, true);
+                    WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_xx___x____xx___xxxx_x linkInfo = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_xx__xx_x_x_____x__xx_x)._xxxxxx__xxxx___x__x_xx(_x___x_xxxx____xxxx__x__, true);
                     if (name != linkInfo.Link.___x__xx____xxxxx_xxxx)
                     {
                         ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_xx__xx_x_x_____x__xx_x)._xx____x__x______x__xxx(name, _x___x_xxxx____xxxx__x__);
@@ -86,7 +86,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 ___x_xxxxxx_x__x_x_x__x_._xxxxx_x__x_x_x_xxx___x_(_x_xxx_xx__x___x___xx_x, false);
                 if (_x__xxx___xxxxxxxx_xxx == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx._____x__x__x_xx__x___x_x.Name)
                 {
-                    WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._x_x____x__xxxxx_xx___x_ thoughtInfo = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_xx__xx_x_x_____x__xx_x)._xx_xxxx_xx__x__x_xx_xx_(_x___x_xxxx____xxxx__x__);
+                    WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_x____x__xxxxx_xx___x_ thoughtInfo = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_xx__xx_x_x_____x__xx_x)._xx_xxxx_xx__x__x_xx_xx_(_x___x_xxxx____xxxx__x__);
                     if (label != thoughtInfo.Thought.Label)
                     {
                         ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_xx__xx_x_x_____x__xx_x).___x___x__x_xx__xxxx_xxx(label, _x___x_xxxx____xxxx__x__);

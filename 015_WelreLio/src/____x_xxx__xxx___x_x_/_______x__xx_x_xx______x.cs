@@ -22,7 +22,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
             WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____xxxxxx____x___x__x_ linkMode;
             WelreLio.____xx_x_xxxxx_xxxxx___.__xxx__x__x_xx_xx___._xxxxx_xxx__x_xxxx_xx target;
-            WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_ created;
+            WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_ created;
             bool isUrl;
             if (!_xx_____xx_x_xx_xxxx_x_(data, out isUrl))
             {

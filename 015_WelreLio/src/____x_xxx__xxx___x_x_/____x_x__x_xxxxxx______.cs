@@ -8,7 +8,7 @@ using WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___;
 using WelreLio._xxxxxx___xxx____xx_x__x;
 using WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 using WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx;
-using WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__;
+using WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses;
 using WelreLio._xxxxxx___xxx____xx_x__x.__xx___x_x_xx_x__xx_._xx_xxxx_xx__x__x_xx_xx_;
 using WelreLio._xxxxxx___xxx____xx_x__x._x_xx_x_xx_x_x_xx_xxx_x_;
 using WelreLio.____xx_x_xxxxx_xxxxx___._xxxxx_xxx__x_xxxx_xx;
@@ -564,8 +564,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     popup._xxx_x_x__xx_xxxxx___xx_( WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__( DecodeText( "\u0085ª¥®\u0085\u008C\u0097×Df{soeeST%", "\u0096\u008A9n5«" ), 0, false ), true );
                 } else
                 {
-                    WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._xx_x_xx_x__xxxxx____ created = __xxx_xxxxxxxx____x_xxx.__xxx___x____x__x_x( _brain, ((WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx___x_xxx_______x_x__)_thought).Id, popup.____xxxxx_x_x_xx_x_xx_ );
-                    if ( ((WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._xx_x_xx_x__xxxxx____>) created).__x___________x_xxx____x() )
+                    WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____ created = __xxx_xxxxxxxx____x_xxx.__xxx___x____x__x_x( _brain, ((WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx___x_xxx_______x_x__)_thought).Id, popup.____xxxxx_x_x_xx_x_xx_ );
+                    if ( ((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>) created).__x___________x_xxx____x() )
                     {
                         SetType( new System.Nullable<System.Guid>( created.Id ) );
                     } else
@@ -714,7 +714,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     Dispose();
                     return;
                 }
-                WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._x_x____x__xxxxx_xx___x_ result = _brain._xx_xxxx_xx__x__x_xx_xx_( ( ( WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx___x_xxx_______x_x__ ) _thought ).Id );
+                WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_x____x__xxxxx_xx___x_ result = _brain._xx_xxxx_xx__x__x_xx_xx_( ( ( WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx___x_xxx_______x_x__ ) _thought ).Id );
                 _thought = result.Thought;
                 if ( _thought.ForgottenDateTime.HasValue && !_brain._xxx____x_xx_x___xx__xx_ )
                 {

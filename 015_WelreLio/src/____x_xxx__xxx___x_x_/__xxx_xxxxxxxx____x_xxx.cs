@@ -198,7 +198,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			_typePopup.__x_x_x___xxxx_xxxxx__ = delegate { _typePopup.Dispose(); };
 		}
 
-		public static WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._xx_x_xx_x__xxxxx____
+		public static WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____
 			__xxx___x____x__x_x(
 			WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__ brain, Guid parentId, string name)
 		{
@@ -207,7 +207,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			if (trimmedName.Length == 0)
 			{
 				return
-					WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._xx_x_xx_x__xxxxx____>.
+					WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>.
 						____xxxx____x____x__xx_(
 							new[] { Decode("dPUZf.55\u000C\u0006\u0004W\u001Cà¬ö÷ÑÜÖ\u0098", "") });
 			}
@@ -239,7 +239,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 				else
 				{
 					var result = __xxx___x____x__x_x(Brain, Guid.Empty, popup.____xxxxx_x_x_xx_x_xx_);
-					if (((WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._xx_x_xx_x__xxxxx____>)result).__x___________x_xxx____x())
+					if (((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>)result).__x___________x_xxx____x())
 					{
 						SetType(result.Id);
 					}
@@ -372,7 +372,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 					{
 						var result = brain.__xx_x__xx_x__x_xxx_xxxx(parentId, tagName,
 							___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__xxxx____xx___xxxx___x);
-						if (((WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._xx_x_xx_x__xxxxx____>)result).
+						if (((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>)result).
 							__x___________x_xxx____x() && onTagCreated != null)
 						{
 							onTagCreated(result.Id);
@@ -593,7 +593,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 						_selectedTypeId, ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x
 							.__xxxx____xx___xxxx___x, true, includeAll);
 
-					if (!((WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x__xx__x________xx__x>)created)._xxx_x____xxx_x_x____xx())
+					if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x__xx__x________xx__x>)created)._xxx_x____xxx_x_x____xx())
 					{
 						foreach (var thought in created.Thoughts)
 						{
@@ -622,7 +622,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			}
 			else if (_searchKind == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_.Type)
 			{
-				WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._xx_x_xx_x__xxxxx____ typeResult;
+				WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____ typeResult;
 				if (_sourceThoughtIds != null && _sourceThoughtIds.Count > 1)
 				{
 					typeResult = Brain._x_xx_x_xx_xx_____x_x_xx(_sourceThoughtIds, __x_x__x_x_xxx_x_xx___x._xxxx_xx__xx_xx______xxx.Trim(),
@@ -634,7 +634,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 						__x_x__x_x_xxx_x_xx___x._xxxx_xx__xx_xx______xxx.Trim(), ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__xxxx____xx___xxxx___x);
 				}
 
-				if (!((WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._xx_x_xx_x__xxxxx____>)typeResult).__x___________x_xxx____x())
+				if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>)typeResult).__x___________x_xxx____x())
 				{
                 	Logger.__xx__x_xxxxx_x_xxx__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(Decode("", "") + typeResult.Errors[0], Array.Empty<object>()), 418);
 					return;
@@ -650,7 +650,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			}
 			else if (_searchKind == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_.Tag)
 			{
-				WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._xx_x_xx_x__xxxxx____ tagResult;
+				WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____ tagResult;
 				if (_sourceThoughtIds == null || _sourceThoughtIds.Count <= 1)
 				{
 					tagResult = Brain.__xx_x__xx_x__x_xxx_xxxx(_sourceThoughtId, __x_x__x_x_xxx_x_xx___x._xxxx_xx__xx_xx______xxx.Trim(),
@@ -663,7 +663,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 						___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__xxxx____xx___xxxx___x);
 				}
 
-				if (!((WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._xx_x_xx_x__xxxxx____>)tagResult).__x___________x_xxx____x())
+				if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>)tagResult).__x___________x_xxx____x())
 				{
                 	Logger.__xx__x_xxxxx_x_xxx__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(Decode("c_FT0i#2*\u0011\u0005\u001D\u001D¡üçùèÃÃÆ\u0099´¦©ïü", "") + tagResult.Errors[0], Array.Empty<object>()), 436);
 					return;

@@ -80,7 +80,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			}
 		}
 
-		public __xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_ __x_xxx_xxxx_xxx_x__x_(___x_xx_x___xxx_x__xxxx_.IAttachmentSource source,
+		public BrainLogicResponses.___xxx_xx_x__xxx_____x_ __x_xxx_xxxx_xxx_x__x_(___x_xx_x___xxx_x__xxxx_.IAttachmentSource source,
 			_____xx_xx__x_x_xx__x__ attachment)
 		{
 			var brain = ___xx____xxxxxx_xx_x__x._xxx___xxx_x_____xxxx_x;

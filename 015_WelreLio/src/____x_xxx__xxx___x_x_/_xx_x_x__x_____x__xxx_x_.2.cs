@@ -52,7 +52,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             __xxxxx_xx__x_x_x___xx = _xx__x_x__xx_x_____x_x_.___x_xxxxx_x_x_xxx__x__x(((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)__xx__xxx______x___x_x__).___x__x_x__x_x_x_x__x_.___x__x___xxx_xxx_x_x_x_);
             _x__xx_xxxx___x_x_x_x_ = new System.Threading.Thread(() =>
             {
-                WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._xx_________xx_xxxx___ results = null;
+                WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_________xx_xxxx___ results = null;
                 System.Guid searchId = System.Guid.NewGuid();
                 _x_xx_xxx_x____x_xxxx___.Add(searchId);
                 try
@@ -128,7 +128,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _x__xx_xxxx___x_x_x_x_.Start();
             ShowSearching();
         }
-        private void ShowResults(WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._xx_________xx_xxxx___ results)
+        private void ShowResults(WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_________xx_xxxx___ results)
         {
             _x_x_x_x_xx_____xxxxx_x.Clear();
             _x_x_xxxx___xx_xxxxx___x = 0;
@@ -197,14 +197,14 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             if (start + _xxxx__xx_x_x__xx__x____ + ___xx_x_x____xxxxx_xxxxx <= _xxx_xxx_____xxx__x__x_)
             {
                 int count = Math.Max(start + _xxxx__xx_x_x__xx__x____ + ___xx_x_x____xxxxx_xxxxx - _x_x_x_x_xx_____xxxxx_x.Count, _xxxx__xx_x_x__xx__x____ + ___xx_x_x____xxxxx_xxxxx);
-                WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x__xx__x________xx__x page = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)__xx__xxx______x___x_x__).__xxx__x___xxxx__x(___xx_x__x___xx__x__x_xx, _x_x_x_x_xx_____xxxxx_x.Count, count);
+                WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x__xx__x________xx__x page = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)__xx__xxx______x___x_x__).__xxx__x___xxxx__x(___xx_x__x___xx__x__x_xx, _x_x_x_x_xx_____xxxxx_x.Count, count);
                 _x_x_x_x_xx_____xxxxx_x.AddRange(page.Thoughts);
                 ShowFrom(start);
                 return;
             }
             if (_x_x_x_x_xx_____xxxxx_x.Count < _xxx_xxx_____xxx__x__x_)
             {
-                WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x__xx__x________xx__x rest = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)__xx__xxx______x___x_x__).__xxx__x___xxxx__x(___xx_x__x___xx__x__x_xx, _x_x_x_x_xx_____xxxxx_x.Count, _xxx_xxx_____xxx__x__x_ - _x_x_x_x_xx_____xxxxx_x.Count);
+                WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x__xx__x________xx__x rest = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)__xx__xxx______x___x_x__).__xxx__x___xxxx__x(___xx_x__x___xx__x__x_xx, _x_x_x_x_xx_____xxxxx_x.Count, _xxx_xxx_____xxx__x__x_ - _x_x_x_x_xx_____xxxxx_x.Count);
                 _x_x_x_x_xx_____xxxxx_x.AddRange(rest.Thoughts);
             }
             ShowFrom(_xxx_xxx_____xxx__x__x_ - _xxxx__xx_x_x__xx__x____);

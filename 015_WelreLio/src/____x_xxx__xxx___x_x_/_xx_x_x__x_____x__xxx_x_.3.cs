@@ -136,8 +136,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 							}
 						}
 
-						if (!((WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.__x__x___x___xxx___xxxx<
-								WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__._x_x____x__xxxxx_xx___x_>)__xx__xxx______x___x_x__._xx_xxxx_xx__x__x_xx_xx_(clickedRow.___x_xxx_x_x_x__x_x__x_x.Id))._xxx_x____xxx_x_x____xx())
+						if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<
+								WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_x____x__xxxxx_xx___x_>)__xx__xxx______x___x_x__._xx_xxxx_xx__x__x_xx_xx_(clickedRow.___x_xxx_x_x_x__x_x__x_x.Id))._xxx_x____xxx_x_x____xx())
 						{
 							try
 							{

@@ -102,9 +102,9 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
         public static void ApplyLicense(_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x_x_x_xxxxxx_______xxx_ licenseInfo, Guid userId, bool offerRestart) => UpdateLicense(null, licenseInfo, userId, null, offerRestart);
 
-        public static void ApplyAccountLicense(_x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x_x___xxxxxxxx___x_xxx account, Guid userId, string accountToken, bool offerRestart) => UpdateLicense(account, account.AccountInfo, userId, accountToken, offerRestart);
+        public static void ApplyAccountLicense(_x_xxx__xx_xxx___.ServiceResults.__x_x___xxxxxxxx___x_xxx account, Guid userId, string accountToken, bool offerRestart) => UpdateLicense(account, account.AccountInfo, userId, accountToken, offerRestart);
 
-        private static void UpdateLicense(_x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__x_x___xxxxxxxx___x_xxx account, _x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x_x_x_xxxxxx_______xxx_ licenseInfo, Guid userId, string accountToken, bool offerRestart)
+        private static void UpdateLicense(_x_xxx__xx_xxx___.ServiceResults.__x_x___xxxxxxxx___x_xxx account, _x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx._x_x_x_xxxxxx_______xxx_ licenseInfo, Guid userId, string accountToken, bool offerRestart)
         {
             if (__x__x_xx__x_x_xx___x_x.__xxxx____x___xxxxx_xx.___x_xxxxx_xxxxxx__xxxx(licenseInfo.LVUntil, licenseInfo.LVer, licenseInfo.AccountType, licenseInfo.LHCheck))
             {

@@ -463,7 +463,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
                 }
                 else
                 {
-                    _x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx__x___x__x_xx__xxxxxx refreshed =
+                    _x_xxx__xx_xxx___.ServiceResults._xx__x___x__x_xx__xxxxxx refreshed =
                         this.__xxx__x__x__x_x_x_x_x_.____x_xx__x__xx____x_x_x(
                             this._x__x__x_xxx_x__x_x__x_.Id, true);
 

@@ -38,8 +38,8 @@ using WelreLio._x_xxx__xx_xxx___._x_x_xxxxx__xxx_x__x_x;
 using WelreLio._x_xxx__xx_xxx___._x_xxx_xx_xxx_xx__;
 using WelreLio._x_xxx__xx_xxx___._x____xxx_x_x_;
 using WelreLio._x_xxx__xx_xxx___._x_x__xx_xxxxx______xxx;
-using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
-using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__;
+using WelreLio._x_xxx__xx_xxx___.ServiceResults;
+using WelreLio._x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__;
 using WelreLio._x____x_xx_xxxx__x_____x___;
 using WelreLio._x____x_xx_xxxx__x_____x___.___x____x_____x_xxx_;
 using Xwt;
@@ -258,7 +258,7 @@ public class __xx____xx__x___xxxx__x_ : Canvas
 			File.Create(filePath).Dispose();
 		}
 		bool alreadyKnown = WelreLio._x_xxx__xx_xxx___._xxxx__xx_xx_x_xx__x___.___xx_x___xx__xxxxxx_xx_(filePath);
-		WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__ attachmentId = ((WelreLio._xxxx__xxx_x___x__xx_xx._x_x___xxxxx_x_x___x_xxx)brain).____xx_xxx___x__x__xx_xx(attachmentSource, WelreLio._xxxx__xxx_x___x__xx_xx._x_x___xxxxx_x_x___x_xxx.___x____x_x_x__x____xxx_(WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.________x__x_x____x_x_x.FileDrop, filePath), WelreLio._xxxx__xxx_x___x__xx_xx.__x__xx_x__xx_x____x__x.Copy, false, filePath);
+		WelreLio._x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__ attachmentId = ((WelreLio._xxxx__xxx_x___x__xx_xx._x_x___xxxxx_x_x___x_xxx)brain).____xx_xxx___x__x__xx_xx(attachmentSource, WelreLio._xxxx__xxx_x___x__xx_xx._x_x___xxxxx_x_x___x_xxx.___x____x_x_x__x____xxx_(WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.________x__x_x____x_x_x.FileDrop, filePath), WelreLio._xxxx__xxx_x___x__xx_xx.__x__xx_x__xx_x____x__x.Copy, false, filePath);
 		WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ attachment = controller.__xxx__x_xx___xxx__xxxxx(attachmentId);
 		if (attachment == null || alreadyKnown)
 		{

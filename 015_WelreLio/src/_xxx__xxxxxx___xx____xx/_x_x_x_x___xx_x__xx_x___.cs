@@ -91,7 +91,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 		internal void ___xxx_x___x__xx____x_x(bool setFocus = true) { if (_x_x_x_xxx_x____x____xx) { _xx__x__xx__x_x____xxxx_ = null; } else { _xx__x__xx__x_x____xxxx_ = _sourceViewer; if (setFocus) { _sourceViewer.SetFocus(); } } }
 		public void __xxx_x_x_x___xxxx_x__x() { _xxxx_x_x____x__x____x__?.Dispose(); _sourceViewer?._x_xxxx_x__xxx___xx___(false); }
 		internal static bool __xx_x___xxx_x__xx___x_x(System.Guid sourceId) { bool closedAny = false; foreach (var panel in Instances.ToArray()) { if (panel._sourceViewer.___xxx_x_xxx_x_x___xxx__ == sourceId) { panel.__x__xxx_____x_xx_x_xx_x(); closedAny = true; } } return closedAny; }
-		internal WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ __xxx__x_xx___xxx__xxxxx(WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__ change) {
+		internal WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ __xxx__x_xx___xxx__xxxxx(WelreLio._x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__ change) {
 			if (change.Data != null && change.Data.Attachments.Count > 0 && change.Data.Attachments[0].SourceId == SourceId) {
 				_x_x_x___x__xx_x__x_x___(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)change.Data.Attachments[0]).Id); return change.Data.Attachments[0];
 			} return null;

@@ -69,7 +69,7 @@ public partial class _x_xxx__x_x_xx_x____x__x : VBox, IIxlerioNotesEditor
         _xxx__xxx____xx__xxxxxxx.___xxxx_x_x__x___xxx_x_x(__x_xxx_xxx__x___xxx__, retrieveContent: false);
         if (_xxxx_x_x_xx_x__xxxxxx == ThoughtContentType.Note)
         {
-            ___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x thoughtInfo = ((_x_x___xxxxx_x_x___x_xxx)_x__x___xxx__x__x____x_).____x_x_xxxxxx____xx_(___xxx_x_xxx_x_x___xxx__);
+            ServiceResults.__x_x_xx_x_x__x_xxxx_x_x thoughtInfo = ((_x_x___xxxxx_x_x___x_xxx)_x__x___xxx__x__x____x_).____x_x_xxxxxx____xx_(___xxx_x_xxx_x_x___xxx__);
             if (newName != thoughtInfo.Thought._xxx___x_x___x__x_xxxx_x)
             {
                 string fullName = thoughtInfo.Thought.Name;
@@ -84,7 +84,7 @@ public partial class _x_xxx__x_x_xx_x____x__x : VBox, IIxlerioNotesEditor
         }
         else
         {
-            ___xxx_x_x_xx______xxxxx._xx__x___x__x_xx__xxxxxx linkInfo = ((_x_x___xxxxx_x_x___x_xxx)_x__x___xxx__x__x____x_).____x_xx__x__xx____x_x_x(___xxx_x_xxx_x_x___xxx__, retrieveContent: true);
+            ServiceResults._xx__x___x__x_xx__xxxxxx linkInfo = ((_x_x___xxxxx_x_x___x_xxx)_x__x___xxx__x__x____x_).____x_xx__x__xx____x_x_x(___xxx_x_xxx_x_x___xxx__, retrieveContent: true);
             if (newName != linkInfo.Link._xxx___x_x___x__x_xxxx_x)
             {
                 ((_x_x___xxxxx_x_x___x_xxx)_x__x___xxx__x__x____x_).__x_x_xx_xx_xxxxxx___x(newName, ___xxx_x_xxx_x_x___xxx__);
@@ -103,7 +103,7 @@ public partial class _x_xxx__x_x_xx_x____x__x : VBox, IIxlerioNotesEditor
         _xxx__xxx____xx__xxxxxxx.___xxxx_x_x__x___xxx_x_x(_x____xxx____xxx___xxxx_, retrieveContent: false);
         if (_xxxx_x_x_xx_x__xxxxxx == ThoughtContentType.Note)
         {
-            ___xxx_x_x_xx______xxxxx.__x_x_xx_x_x__x_xxxx_x_x thoughtInfo = ((_x_x___xxxxx_x_x___x_xxx)_x__x___xxx__x__x____x_).____x_x_xxxxxx____xx_(___xxx_x_xxx_x_x___xxx__);
+            ServiceResults.__x_x_xx_x_x__x_xxxx_x_x thoughtInfo = ((_x_x___xxxxx_x_x___x_xxx)_x__x___xxx__x__x____x_).____x_x_xxxxxx____xx_(___xxx_x_xxx_x_x___xxx__);
             if (label != thoughtInfo.Thought.Label)
             {
                 ((_x_x___xxxxx_x_x___x_xxx)_x__x___xxx__x__x____x_).___x_x_x_xx_x_________xx(label, ___xxx_x_xxx_x_x___xxx__);

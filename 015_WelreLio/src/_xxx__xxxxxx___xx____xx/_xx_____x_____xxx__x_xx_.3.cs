@@ -53,7 +53,7 @@ public partial class _xx_____x_____xxx__x_xx_ : VBox
             ( ( WelreLio._xxxx__xxx_x___x__xx_xx._x_x___xxxxx_x_x___x_xxx )_x__x_xxx_xxx_x__xx__x )._x_x__xxxx___x_____xxx_x._____xxxx_x_____________ );
 
         ___xx__x_x___x_xx_x__x_x = new Thread(new ThreadStart(delegate {
-            WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx result = null;
+            WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx result = null;
             Guid searchId = Guid.NewGuid();
             ___xx___x__x_____xx__x_x.Add (searchId);
             try
@@ -162,7 +162,7 @@ public partial class _xx_____x_____xxx__x_xx_ : VBox
         ShowLoading();
     }
 
-    void ShowResult(WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx result)
+    void ShowResult(WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx result)
     {
         __x__xxxx_x_x_xxxx_____.Clear();
         _x______x____xxx_x_x_x__ = 0; 

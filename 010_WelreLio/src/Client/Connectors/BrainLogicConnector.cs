@@ -9,14 +9,14 @@ using WelreLio.Core.Response;
 using WelreLio.Core.Undo;
 using WelreLio.Graphics;
 using WelreLio.Sys;
-using WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__;
+using WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses;
 using WelreLio.Collections;
 using Color = WelreLio.Graphics.ArgbColor;
 using NoteType = WelreLio.Core.Model.NoteFormat;
 using ModificationLog = WelreLio.Core.Model.Modification;
-using NotesResponse = WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.NoteResponse;
-using LinkListResponse = WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.LinksResponse;
-using CalendarEventListResponse = WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.CalendarEventsResponse;
+using NotesResponse = WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.NoteResponse;
+using LinkListResponse = WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.LinksResponse;
+using CalendarEventListResponse = WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.CalendarEventsResponse;
 
 namespace WelreLio.Client.Connectors
 {

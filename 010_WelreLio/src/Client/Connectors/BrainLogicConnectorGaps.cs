@@ -1,6 +1,6 @@
 // Gap: the replies and values of the local brain logic that the brain-logic connector (BrainLogicConnector.cs) declares
 // in its calls and that no file of the tree declares under any name. The replies it shares with the built responses of
-// 014 _xxxxxx___xxx____xx_x__x/__xx___x____x__xx_xxx__ (IdResponse, LinkResponse, LinksResponse, NoteResponse,
+// 014 _xxxxxx___xxx____xx_x__x/BrainLogicResponses (IdResponse, LinkResponse, LinksResponse, NoteResponse,
 // CalendarEventResponse, CalendarEventsResponse, BrainSettingsResponse) and its ModificationLog (the built
 // WelreLio.Core.Model.Modification) are joined there by name; the rest are written here. Each reply is a Response<T>
 // (the status, errors and failure flag its callers read, as BasicResponse is); the values handed through carry only the

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using WelreLio._xxxxxx___xxx____xx_x__x;
 using WelreLio._xxxxxx___xxx____xx_x__x.__xxxxxx__xx_______x___;
-using WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__;
+using WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses;
 using WelreLio._xxxxxx___xxx____xx_x__x.__xxx_x_x__xx_xx__x__x;
 using WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 using WelreLio._xx_x__x__x_x__x_x_xx;
@@ -65,7 +65,7 @@ public sealed class _x_xxx_xx_____x__x_x___
         if (!item.___x_xxx_xxx_x_____x_xx_)
         {
             _x_xxxx_x__x___x_x__xxxx failure =
-                __x__x___x___xxx___xxxx<_x_xxxx_x__x___x_x__xxxx>.____xxxx____x____x__xx_(
+                ResponseBase<_x_xxxx_x__x___x_x__xxxx>.____xxxx____x____x__xx_(
                     new[]{Decrypt("t_+\"<.A\u001B\u0016\u0018\u001E¾«", "l\u0088çZ\u0084ò¹") + item._xx_x_xxx__x__x__xxxxx_x});
             failure.____x__x_x_x_xx_x_xx_x__ =
                 item._xx_x_x_xx_____x__x_;
@@ -346,7 +346,7 @@ public sealed class _x_xxx_xx_____x__x_x___
             var result = peer._xx_xx_xxxx___xx__xx__x_(connection.___x__x__xxxx_xx__x____x, offset);
             if (!result.__x___________x_xxx____x())
             {
-                return __x__x___x___xxx___xxxx<_____xx_xxx__x__x_xx_x<____xx____x_x___xxxx___x>>.____xxxx____x____x__xx_(new[]
+                return ResponseBase<_____xx_xxx__x__x_xx_x<____xx____x_x___xxxx___x>>.____xxxx____x____x__xx_(new[]
                 {
                     __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
                         Decrypt("óÞÀÖ\u0092\u0086¸£·\u00adÈ«\u0095\u0092oouLptH@I+,&2\r\u001c\u0002\u0010*îááâî", "K\u0099sHÝ\u0016÷\u001bÑ"), new[]
@@ -408,7 +408,7 @@ result
 
         if (!windowOpen.HasValue)
         {
-            return __x__x___x___xxx___xxxx<_____xx_xxx__x__x_xx_x<____xx____x_x___xxxx___x>>
+            return ResponseBase<_____xx_xxx__x__x_xx_x<____xx____x_x___xxxx___x>>
                   .____xxxx____x____x__xx_(new[]
                   {
                       __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(

@@ -1,7 +1,7 @@
 using Ixlerio.__xxxxxx_x_xx_x___x_xxx;
 using Ixlerio._xxx__x_x__x_xxxx_xxxx;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
-using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
+using WelreLio._x_xxx__xx_xxx___.ServiceResults;
 using WelreLio._x_x_xxx__xx__x_xxx_x___;
 using WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_;
 using WelreLio._x_xxx__xx_xxx___;
@@ -205,7 +205,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx.__x__x___x____xxxxxxx__
                     isLoading = true;
                     footerQueue.
                         __xxxxxxxx_xx_x__x_x_x(FooterKey, FooterValue);
-                    WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx thoughts = BrainModel.__xx__x______xx_____x_xx(Guid.NewGuid(),
+                    WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx thoughts = BrainModel.__xx__x______xx_____x_xx(Guid.NewGuid(),
                         WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___x_x_x_xxx_xx_xx_xx_x_.LastRemembered, "", 0, DateTime.MinValue, DateTime.MaxValue,
                         WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_.None,
                         10000, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x______xxx__xx_xxxx__x_.__x_xxx_x_,
@@ -213,7 +213,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx.__x__x___x____xxxxxxx__
                     Log.__xx_x_x_x_xx_xx____x__(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(string.Concat(
                         DecodeString("0\u0003\u001D\u000Cçïúæ¼ÔÃÅÐ\u009F¨¢\u00A0¾\u0091É\u0082\u0092\u008AtdqmGM\u0010^Pe", ""),
                         $"{stopwatch.ElapsedMilliseconds}"), System.Array.Empty<object>()), 125);
-                    if (((WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxx_xx_xxxxx_x__xxxx>)thoughts).__xxx__xxx_xx_x___xx___())
+                    if (((WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>)thoughts).__xxx__xxx_xx_x___xx___())
                     {
                         pendingThoughtIds = thoughts.__xx_x_x____x__xxx_x_;
                         int removeCount = 0;

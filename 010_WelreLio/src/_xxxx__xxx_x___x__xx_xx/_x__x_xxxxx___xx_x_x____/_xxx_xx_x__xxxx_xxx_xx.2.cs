@@ -130,10 +130,10 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____ {
                 if (__xxx_x_x__xx__xx_xxx__x.Contains(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)node.___xxx_xx_x_x_xxx_xxxxxx).Id) || node.___xxx_xx_x_x_xxx_xxxxxx.ACType == WelreLio._x_x_xxx__xx__x_xxx_x___.__x____xx___xxxxx__x___x._xx__x_x__x_x_xxxx_xx__((System.Enum)(WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxxxxx__x____xx__xxx)1) && _xxx_xx__x__xx__xxxx_x_x.__x_xxxxxxxx_xx__xx___) {
                     return;
                 }
-                WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxxxx_xxxxxxx_xx_xxx_ result = _xxx_xx__x__xx__xxxx_x_x._xxxx____x_xxxx__xxx___x(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)node.___xxx_xx_x_x_xxx_xxxxxx).Id);
+                WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxxxx_xxxxxxx_xx_xxx_ result = _xxx_xx__x__xx__xxxx_x_x._xxxx____x_xxxx__xxx___x(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)node.___xxx_xx_x_x_xxx_xxxxxx).Id);
                 // Only a successful lookup touches the node; on failure the node is left as it
                 // was.
-                if (((WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx._xx_xxxx__________x___xx<WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.__xxxxx_xxxxxxx_xx_xxx_>)result).__xxx__xxx_xx_x___xx___()) {
+                if (((WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxxxx_xxxxxxx_xx_xxx_>)result).__xxx__xxx_xx_x___xx___()) {
                     thought = result.Data;
                     node._______x__x___x__xx__xx_ = thought._xx_x__x__xxxx__x__x____;
                     // The node is filled from the thought only when its flag is not yet set.

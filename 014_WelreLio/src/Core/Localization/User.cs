@@ -48,7 +48,7 @@ namespace WelreLio.Core.Localization
         [DataMember(Name = "AccountType")]
         public WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_x_x_xx____x_____xx AccountType { get; set; }
 
-        public static User FromSyncUser(WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.UserInfo user)
+        public static User FromSyncUser(WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.UserInfo user)
         {
             User result = new User();
             result.UserId = user.UserId.Value;

@@ -7,7 +7,7 @@ global using _xxx_x____xxxx_xxxxxxxx = WelreLio.Core.Model.SyncEntityBase;
 // SearchableEntityType (_x_xxx__xx_xxx___/_xxx_x_x_xxx_xxxxxxxx_x_/SearchableEntityType.cs).
 global using SearchableEntityKind = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType;
 // _x___x___x_xxxx__xxxx__: the attachment entity under its scrambled name (the attachment results of _x_xxx__xx_xxx___/
-// ___xxx_x_x_xx______xxxxx and the blob store read its Type, Name, DataLength, SourceId, Id; its nested source kind is
+// ServiceResults and the blob store read its Type, Name, DataLength, SourceId, Id; its nested source kind is
 // Thought/Link): WelreLio.Core.Model.Attachment, the built one.
 global using _x___x___x_xxxx__xxxx__ = WelreLio.Core.Model.Attachment;
 // ___x__x_x_xxx___xx___x_x: the entities' base in the scrambled copy _____x__x__x__xxx_______ (its field instance and field

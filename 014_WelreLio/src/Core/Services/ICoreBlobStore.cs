@@ -23,7 +23,7 @@ namespace WelreLio.Core.Services {
 		/// The overwrite flag decides whether existing content for this attachment may be replaced.
 		/// The returned StreamResult carries the outcome of the write.
 		/// </summary>
-		WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.StreamResult UploadAttachment(CoreContext context, WelreLio.Core.Model.Attachment attachment, System.IO.Stream content, bool overwrite);
+		WelreLio._x_xxx__xx_xxx___.ServiceResults.StreamResult UploadAttachment(CoreContext context, WelreLio.Core.Model.Attachment attachment, System.IO.Stream content, bool overwrite);
 		/// <summary>
 		/// Takes a HashSet, so each attachment in one call appears at most once.
 		/// </summary>
@@ -34,7 +34,7 @@ namespace WelreLio.Core.Services {
 		/// <summary>
 		/// Works on a raw path with no attachment record or context involved.
 		/// </summary>
-		WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.StreamResult SaveStream(System.IO.Stream stream, string path);
+		WelreLio._x_xxx__xx_xxx___.ServiceResults.StreamResult SaveStream(System.IO.Stream stream, string path);
 		WelreLio.Core.Results.OperationResult DeleteFile(string path);
         WelreLio.Core.Results.OperationResult FileExists(string path);
 		WelreLio.Core.Results.OperationResult CreateDirectory(string path);

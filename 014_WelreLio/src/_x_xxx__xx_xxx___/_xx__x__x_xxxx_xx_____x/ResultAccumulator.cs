@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using WelreLio._x_xxx__xx_xxx___.__x_x_x____x_x____xx_xx;
-using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
+using WelreLio._x_xxx__xx_xxx___.ServiceResults;
 
 namespace WelreLio._x_xxx__xx_xxx___._xx__x__x_xxxx_xx_____x;
 

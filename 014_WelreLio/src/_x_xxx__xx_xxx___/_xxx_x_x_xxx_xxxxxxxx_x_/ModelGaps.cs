@@ -6,7 +6,7 @@ namespace WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_
     }
 }
 
-// Gap: the brain visibility and the brain accessor that SharingInfoResult (___xxx_x_x_xx______xxxxx) reports, named in
+// Gap: the brain visibility and the brain accessor that SharingInfoResult (ServiceResults) reports, named in
 // this namespace (the accessor nested in its brain type, as 010's sharing requests name it); declared nowhere. Only the
 // visibility SharingInfoResult compares with.
 namespace WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_

@@ -13,13 +13,13 @@ using _xx___xxxxxxx_x_x_xx = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x___
 namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
 {
     [Table("SearchTokens")]
-    public class ____xxx__x_______xxx_x
+    public class SearchToken
     {
         const int MaxTermLength = 128;
 
         public static void _x_xx_______x_xx_xxxx_(bool legacySchema, ModelBuilder modelBuilder)
         {
-            var entity = modelBuilder.Entity<____xxx__x_______xxx_x>();
+            var entity = modelBuilder.Entity<SearchToken>();
             if (legacySchema)
             {
                 entity.Ignore(token => token._x__x____xxx);
@@ -54,11 +54,11 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
         [_xx___xxxxxxx_x_x_xx(IgnoreCase = true), Column("Term")] public string ___x_xx_x_xxxxx____xx_x_ { get; set; }
         [_xx___xxxxxxx_x_x_xx, Column("SourceId")] public Guid _xx__x_xx_xx__xx_______ { get; set; }
         [Column("BrainId")] public Guid _xx__x_xxxx__xx_xxx____x { get; set; }
-        [Column("SourceField")] public _______x____xx_xxxxx_x_x __xxx_xxx_x_x__x__x_x__x { get; set; }
+        [Column("SourceField")] public SourceField __xxx_xxx_x_x__x__x_x__x { get; set; }
 
-        public ____xxx__x_______xxx_x() { }
+        public SearchToken() { }
 
-        public ____xxx__x_______xxx_x(Guid brainId, string term, _______x____xx_xxxxx_x_x sourceField, Guid sourceId)
+        public SearchToken(Guid brainId, string term, SourceField sourceField, Guid sourceId)
         {
             _xx__x_xxxx__xx_xxx____x = brainId;
             __xxx_xxx_x_x__x__x_x__x = sourceField;
@@ -78,7 +78,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
         static readonly ILogger Logger = _xx_x_xxx_xxxx__x_xx_.___xx_xx_xx_x_x_xx_xxx__(Decode("ÛþøæÙÓÐ®é\u008Dº®\u0086Ä¼\u0097dbb;OFKC[W\u0012\"?>\u000C", "\u008C-dqÍð;ÁR\rËmû"));
 
 
-        public enum _______x____xx_xxxxx_x_x
+        public enum SourceField
         {
             ___xx____xx____x__x_x_ = 1,
             __xx__x__x_x_xx__x____x_ = 2,
@@ -89,11 +89,11 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
         }
     }
 
-    public class ___x__xx__x___x__xxxxx_
+    public class SearchTokenizer
     {
-        public static List<____xxx__x_______xxx_x> _x__x___xx___xxxx_xx_x__(_xxx_x____xxxx_xxxxxxxx source)
+        public static List<SearchToken> _x__x___xx___xxxx_xx_x__(_xxx_x____xxxx_xxxxxxxx source)
         {
-            var tokens = new List<____xxx__x_______xxx_x>();
+            var tokens = new List<SearchToken>();
 
             if (source is __x_x__xx_x__xxx_x_x____)
             {
@@ -101,14 +101,14 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
 
                 foreach (var word in Tokenize(labeledEntity.Name, true))
                 {
-                    tokens.Add(new ____xxx__x_______xxx_x(labeledEntity.BrainId, word, ____xxx__x_______xxx_x._______x____xx_xxxxx_x_x.___xx____xx____x__x_x_, source.Id));
+                    tokens.Add(new SearchToken(labeledEntity.BrainId, word, SearchToken.SourceField.___xx____xx____x__x_x_, source.Id));
                 }
 
                 if (labeledEntity.Label != null)
                 {
                     foreach (var word in Tokenize(labeledEntity.Label, false))
                     {
-                        tokens.Add(new ____xxx__x_______xxx_x(labeledEntity.BrainId, word, ____xxx__x_______xxx_x._______x____xx_xxxxx_x_x.__xx__x__x_x_xx__x____x_, source.Id));
+                        tokens.Add(new SearchToken(labeledEntity.BrainId, word, SearchToken.SourceField.__xx__x__x_x_xx__x____x_, source.Id));
                     }
                 }
             }
@@ -120,7 +120,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
                 {
                     foreach (var word in Tokenize(namedEntity.Name, false))
                     {
-                        tokens.Add(new ____xxx__x_______xxx_x(namedEntity.BrainId, word, ____xxx__x_______xxx_x._______x____xx_xxxxx_x_x.__x_xx_x_x_xx__xx__xxx__, source.Id));
+                        tokens.Add(new SearchToken(namedEntity.BrainId, word, SearchToken.SourceField.__x_xx_x_x_xx__xx__xxx__, source.Id));
                     }
                 }
             }
@@ -132,7 +132,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
                 {
                     foreach (var word in Tokenize(describedEntity.Summary, false))
                     {
-                        tokens.Add(new ____xxx__x_______xxx_x(describedEntity.BrainId, word, ____xxx__x_______xxx_x._______x____xx_xxxxx_x_x.____xxxxxxx___xx_xxx_xxx, source.Id));
+                        tokens.Add(new SearchToken(describedEntity.BrainId, word, SearchToken.SourceField.____xxxxxxx___xx_xxx_xxx, source.Id));
                     }
                 }
 
@@ -140,7 +140,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
                 {
                     foreach (var word in Tokenize(describedEntity.Description, false))
                     {
-                        tokens.Add(new ____xxx__x_______xxx_x(describedEntity.BrainId, word, ____xxx__x_______xxx_x._______x____xx_xxxxx_x_x._x_x_____x_xx__x__, source.Id));
+                        tokens.Add(new SearchToken(describedEntity.BrainId, word, SearchToken.SourceField._x_x_____x_xx__x__, source.Id));
                     }
                 }
 
@@ -148,7 +148,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
                 {
                     foreach (var word in Tokenize(describedEntity.Location, false))
                     {
-                        tokens.Add(new ____xxx__x_______xxx_x(describedEntity.BrainId, word, ____xxx__x_______xxx_x._______x____xx_xxxxx_x_x._xx_xx_x_x___x_x_xx_xxx, source.Id));
+                        tokens.Add(new SearchToken(describedEntity.BrainId, word, SearchToken.SourceField._xx_xx_x_x___x_x_xx_xxx, source.Id));
                     }
                 }
             }

@@ -1,5 +1,5 @@
 // Gap: entity types of this namespace (the brain entities, as 015 names it) that the response classes of
-// __xx___x____x__xx_xxx__ carry (a brain, a calendar event, a calendar data item, an item map entry, an operation's
+// BrainLogicResponses carry (a brain, a calendar event, a calendar data item, an item map entry, an operation's
 // data, the brain settings) and that no file declares; no caller here reads a member of them.
 namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_
 {
@@ -31,7 +31,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_
         DigiFormula,
     }
 
-    // The kind of a note that NoteResponse (__xx___x____x__xx_xxx__) carries beside its text; no caller reads a member.
+    // The kind of a note that NoteResponse (BrainLogicResponses) carries beside its text; no caller reads a member.
     public enum ____x____xx_xxxxxx____
     {
     }

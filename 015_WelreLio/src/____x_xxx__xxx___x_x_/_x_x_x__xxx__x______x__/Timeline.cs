@@ -111,7 +111,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
 				}
 				if (dialog._xxxxx__x_x_xxx___xx_xx_ != null)
 				{
-					WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___x__xx__x________xx__x created = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_x__x_xx_xx_xx_xx___._xxxxxx__xx___x_x___x.__x_x_xx__xx____x_xx_xxx)._xxxxxxxxx_xx__xx_xxx__x (Guid.Empty, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_.None, dialog._xxxxx__x_x_xxx___xx_xx_, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_.Normal, default(Guid?), ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__xxxx____xx___xxxx___x, false, true);
+					WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x__xx__x________xx__x created = ((WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_x__x_xx_xx_xx_xx___._xxxxxx__xx___x_x___x.__x_x_xx__xx____x_xx_xxx)._xxxxxxxxx_xx__xx_xxx__x (Guid.Empty, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_.None, dialog._xxxxx__x_x_xxx___xx_xx_, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_.Normal, default(Guid?), ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__xxxx____xx___xxxx___x, false, true);
 					if (created.Thoughts.Count > 0) {
 						__x__xx_xx_x_x__x_x___x (((WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx___x_xxx_______x_x__)created.Thoughts [0]).Id, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____x_xxx__x_xx_x___x__._xx_xx_xxx__x_x_xxx__x_x.Thought);
 					}

@@ -220,7 +220,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 							beforePaste();
 						}
 						foreach (WelreLio._xxxxxx___xxx____xx_x__x._____xx_xx__x_x_xx__x__ attachment in ___xx__x_x__x_______x._xx____x__xx_xx__xx__x._x__x_xx_xxxxx_xxxxxxx_()._xx_x___xxxx_x_x___xx__x) {
-							WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_ link = ___xx__x_x__x_______x._x___x____x_xx___xxx__x.__x_xxx_xxxx_xxx_x__x_(source, attachment);
+							WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_ link = ___xx__x_x__x_______x._x___x____x_xx___xxx__x.__x_xxx_xxxx_xxx_x__x_(source, attachment);
 							if (___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__xx_x___xx_xx_x__x__x) {
 								view.__x____x_xxx__xxx_xxxx_x(link);
 							}
@@ -235,7 +235,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 							beforePaste();
 						}
 						string imagePath = __x_x_x_xx__xxx___xx_x.__xx__xx__x_x_x___x_xxx_(Clipboard.GetImage(), WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Decode("»sifx3tJAM%#\u00078=\x0004\x000F?\x0019\x0012ã", "£¥\x0011\x009FëV\v/"), 0, false), -1);
-						WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_ link = brain._xxx_xxxx_x_x__x_____x_x(source, WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__.__x__xx_____x__x_x__(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____xxxxxx____x___x__x_._____xx_xx___xxxx_x_xx, new string[]{imagePath}), WelreLio.____xx_x_xxxxx_xxxxx___.__xxxx__x_x_xx_x__xx_x._x_xx_______x_xx____, false, new string[]{imagePath});
+						WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_ link = brain._xxx_xxxx_x_x__x_____x_x(source, WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__.__x__xx_____x__x_x__(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____xxxxxx____x___x__x_._____xx_xx___xxxx_x_xx, new string[]{imagePath}), WelreLio.____xx_x_xxxxx_xxxxx___.__xxxx__x_x_xx_x__xx_x._x_xx_______x_xx____, false, new string[]{imagePath});
 						if (___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__xx_x___xx_xx_x__x__x) {
 							view.__x____x_xxx__xxx_xxxx_x(link);
 						}
@@ -255,7 +255,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 							if (beforePaste != null) {
 								beforePaste();
 							}
-							WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_ link = brain._xxx_xxxx_x_x__x_____x_x(source, WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__.__x__xx_____x__x_x__(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____xxxxxx____x___x__x_.File, uris), WelreLio.____xx_x_xxxxx_xxxxx___.__xxxx__x_x_xx_x__xx_x.None, false, uris);
+							WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_ link = brain._xxx_xxxx_x_x__x_____x_x(source, WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__.__x__xx_____x__x_x__(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____xxxxxx____x___x__x_.File, uris), WelreLio.____xx_x_xxxxx_xxxxx___.__xxxx__x_x_xx_x__xx_x.None, false, uris);
 							if (___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__xx_x___xx_xx_x__x__x) {
 								view.__x____x_xxx__xxx_xxxx_x(link);
 							}
@@ -282,7 +282,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 					if (beforePaste != null) {
 						beforePaste();
 					}
-					WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.___xxx_xx_x__xxx_____x_ link = brain._xxx_xxxx_x_x__x_____x_x(source, WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__.__x__xx_____x__x_x__(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____xxxxxx____x___x__x_.Url, new string[]{url}), WelreLio.____xx_x_xxxxx_xxxxx___.__xxxx__x_x_xx_x__xx_x.None, false, new string[]{url});
+					WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_ link = brain._xxx_xxxx_x_x__x_____x_x(source, WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__.__x__xx_____x__x_x__(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____xxxxxx____x___x__x_.Url, new string[]{url}), WelreLio.____xx_x_xxxxx_xxxxx___.__xxxx__x_x_xx_x__xx_x.None, false, new string[]{url});
 					if (___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__xx_x___xx_xx_x__x__x) {
 						view.__x____x_xxx__xxx_xxxx_x(link);
 					}

@@ -53,7 +53,7 @@ public class DeleteAttachmentCommand : _x_x_xxxxx___x___x__xxxx
     {
       List<____x__xxxxx______x_x__> attachmentInfoEditors = ____x__xxxxx______x_x__._xxx_x_xxxxxxxxx_xx_x_xx(attachments[0]._x_xx_xx_x__xxxx__xxx___);
       List<__x____xxx__x_x_x__xxx> attachmentEditors = __x____xxx__x_x_x__xxx._x_____xx_____x_x_xxxxx_(attachments[0]._x_xx_xx_x__xxxx__xxx___);
-      ___xxx_x_x_xx______xxxxx._xx_xx_______xx___xx_x__ ipcCallResult = brain._x_xx__x_x__xx_x__(attachments[0]._xx____x__x__x____x__x_, true);
+      ServiceResults._xx_xx_______xx___xx_x__ ipcCallResult = brain._x_xx__x_x__xx_x__(attachments[0]._xx____x__x__x____x__x_, true);
       if (ipcCallResult.__x_x__x_xxxx__xxxx_____())
       {
         __x__x_xx__x_x_xx___x_x._x__x______x__x__xxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 1, false), ipcCallResult.Errors is not null && ipcCallResult.Errors.Count != 0 ? ipcCallResult.Errors[0] : _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(Decode("", ""), 1, false));

@@ -2,8 +2,8 @@
 // The blob read it returns (FromStream with the file's time, or nothing found) is the built StreamResult, its length
 // result (Ok with the written length) the built NumberResult, its plain outcome (Ok) the built OperationResult of
 // WelreLio.Core.Results; Failure<T> makes the failure of each of these from the messages it is given.
-global using CoreBlobData = WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.StreamResult;
-global using LengthResult = WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx.NumberResult;
+global using CoreBlobData = WelreLio._x_xxx__xx_xxx___.ServiceResults.StreamResult;
+global using LengthResult = WelreLio._x_xxx__xx_xxx___.ServiceResults.NumberResult;
 global using ResultItem = WelreLio.Core.Results.OperationResult;
 
 namespace WelreLio.Core.Results
@@ -11,7 +11,7 @@ namespace WelreLio.Core.Results
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
+    using WelreLio._x_xxx__xx_xxx___.ServiceResults;
 
     public static class Failure<T>
     {
@@ -49,7 +49,7 @@ namespace WelreLio.Core.Storage.Local
     using System;
     using System.Collections.Generic;
     using System.IO;
-    using WelreLio._x_xxx__xx_xxx___.___xxx_x_x_xx______xxxxx;
+    using WelreLio._x_xxx__xx_xxx___.ServiceResults;
     using WelreLio.Core.Model;
     using WelreLio.Core.Results;
     using FileUtilities = WelreLio.Core.Files.BrainFileUtility;

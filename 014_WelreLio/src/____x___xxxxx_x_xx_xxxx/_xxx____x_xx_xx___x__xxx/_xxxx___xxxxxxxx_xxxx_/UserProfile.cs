@@ -101,7 +101,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxx
         /// </summary>
         /// <param name="model">The model.</param>
         /// <returns>The user profile.</returns>
-        public static UserProfile FromModel(WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.UserInfo model)
+        public static UserProfile FromModel(WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.UserInfo model)
         {
             return new UserProfile()
             {

@@ -94,7 +94,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         /// </summary>
         /// <param name="accountInfo">The account info.</param>
         /// <returns></returns>
-        public static AccountInfo Create(WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.UserInfo accountInfo)
+        public static AccountInfo Create(WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.UserInfo accountInfo)
         {
             return new AccountInfo()
             {

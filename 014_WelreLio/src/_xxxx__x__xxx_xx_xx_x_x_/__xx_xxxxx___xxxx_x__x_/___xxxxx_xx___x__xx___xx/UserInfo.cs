@@ -6,7 +6,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx_
 {
     public sealed class UserInfo
     {
-        public static UserInfo FromAccount(WelreLio._xxxxxx___xxx____xx_x__x.__xx___x____x__xx_xxx__.UserInfo account)
+        public static UserInfo FromAccount(WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.UserInfo account)
         {
             return new UserInfo()
             {
