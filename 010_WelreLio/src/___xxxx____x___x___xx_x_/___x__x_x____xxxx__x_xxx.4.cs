@@ -149,12 +149,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public void ______x_xxxxxx_x__x_x__()
         {
             _x____x_x_xxxx__x____xx(WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx);
-            _xxx__x__x_____xxxx__xx_._xx_x__xx__xxx___xxxxxx_(new _xxxxxx_xxxxxxxxxx__x(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, _x_x___xx_xx_xx_xxxx__, false));
+            _xxx__x__x_____xxxx__xx_._xx_x__xx__xxx___xxxxxx_(new CreationResult(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, _x_x___xx_xx_xx_xxxx__, false));
         }
         public void _xxxx_xx____x_x_x_x__x_x(string filePath)
         {
             ___xx_xx_xx_xx____x_x_xx(filePath, WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx);
-            _xxx__x__x_____xxxx__xx_._xx_x__xx__xxx___xxxxxx_(new _xxxxxx_xxxxxxxxxx__x(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, _x_x___xx_xx_xx_xxxx__, false));
+            _xxx__x__x_____xxxx__xx_._xx_x__xx__xxx___xxxxxx_(new CreationResult(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, _x_x___xx_xx_xx_xxxx__, false));
         }
         protected WelreLio.Core.Model.Attachment _xxx_xxxxxxx_x__x_x__xx_(string location)
         {

@@ -99,7 +99,7 @@ public abstract partial class ClientBase
 
     protected readonly _x__xx___x_____xxx_xxxx _manager;
     private readonly WelreLio._xx__xx___xxxx_x___x____._x___x__x_x__x_xx_x_____.ISyncDataStore _syncDataStore;
-    protected readonly WelreLio._xx__xx___xxxx_x___x____._x__xx_xxx____x_xxx____x _core;
+    protected readonly WelreLio._xx__xx___xxxx_x___x____.GuiEvents _core;
     protected readonly WelreLio._xx__xx___xxxx_x___x____._____xxx___x_x_x_x_x_.__x_x_______x__x_xxxx___ _service;
     private readonly _x__x___xx_x__x__xxxx__x _helper;
     private readonly WelreLio._xx__xx___xxxx_x___x____.__x_x_xx__x__xx__xxxx_x_ _tracker;
@@ -115,7 +115,7 @@ public abstract partial class ClientBase
     private readonly object _stateLock = new();
     private readonly object _updateLock = new();
 
-    protected ClientBase(WelreLio._xx__xx___xxxx_x___x____._x__xx_xxx____x_xxx____x core,
+    protected ClientBase(WelreLio._xx__xx___xxxx_x___x____.GuiEvents core,
         _x__xx___x_____xxx_xxxx manager,
         IClientLogic clientLogic,
         WelreLio._xx__xx___xxxx_x___x____._x___x__x_x__x_xx_x_____.ISyncDataStore syncDataStore,

@@ -9,7 +9,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
     {
         private readonly WelreLio.__xxx_x_xxxx_____x_xxx_.____x__x__xx___x_xxx__x_.____x___x_x____x_xx_xx brainService;
 
-        private readonly WelreLio._xx__xx___xxxx_x___x____._x__xx_xxx____x_xxx____x host;
+        private readonly WelreLio._xx__xx___xxxx_x___x____.GuiEvents host;
 
         private readonly IClientLogic clientLogic;
 
@@ -21,7 +21,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
 
         private readonly Action<string> logOut;
 
-        private UserEventHandler(WelreLio._xx__xx___xxxx_x___x____._x__xx_xxx____x_xxx____x host, IClientLogic clientLogic,
+        private UserEventHandler(WelreLio._xx__xx___xxxx_x___x____.GuiEvents host, IClientLogic clientLogic,
                                  WelreLio.__x__xxxxx_x_xx__x______.IGraphicsManager graphicsManager, Guid userId, Action<string> openFile, Action<string> logOut)
         {
             this.host = host;
@@ -41,13 +41,13 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
 
         public sealed class Factory
         {
-            private readonly WelreLio._xx__xx___xxxx_x___x____._x__xx_xxx____x_xxx____x host;
+            private readonly WelreLio._xx__xx___xxxx_x___x____.GuiEvents host;
 
             private readonly IClientLogic clientLogic;
 
             private readonly WelreLio.__x__xxxxx_x_xx__x______.IGraphicsManager graphicsManager;
 
-            public Factory(WelreLio._xx__xx___xxxx_x___x____._x__xx_xxx____x_xxx____x host, IClientLogic clientLogic, WelreLio.__x__xxxxx_x_xx__x______.IGraphicsManager graphicsManager)
+            public Factory(WelreLio._xx__xx___xxxx_x___x____.GuiEvents host, IClientLogic clientLogic, WelreLio.__x__xxxxx_x_xx__x______.IGraphicsManager graphicsManager)
             {
                 this.host = host;
 

@@ -20,7 +20,7 @@ public partial class __x_garvabexx_ : IClientLogic
     private readonly IBrainDataConnectionManager ___xxxxx___xxx___xxxxx__;
     private readonly _x__x___xx_x__x__xxxx__x __xx_xxxxxx_x_x__x__x_x_;
     private readonly IBrainFilePathResolverFactory __x___xx_x___x__x___xx;
-    private readonly _x__xx_xxx____x_xxx____x _xx_x____xx__x____xx____;
+    private readonly GuiEvents _xx_x____xx__x____xx____;
     private readonly IDependencyResolver __x___xxx__x_x_x_xx__xx_;
     private readonly IClientDataConnectionManager _xx_x__xx_xx_x___x______;
     private readonly ICoreBlobStore __xx_xx_xxxx_xxx_xxxxxx;
@@ -49,7 +49,7 @@ public partial class __x_garvabexx_ : IClientLogic
                                   IBrainDataConnectionManager _x__x_xxxx__x__xx_x____,
                                   _x__x___xx_x__x__xxxx__x _xx_xxx_____x__x__x_xxxx,
                                   IBrainFilePathResolverFactory __xx_xxxx_xxxx_x__xxxxx,
-                                  _x__xx_xxx____x_xxx____x __xx__x______x_____xxxx_,
+                                  GuiEvents __xx__x______x_____xxxx_,
                                   IDependencyResolver __xxxxx_x__x__x___xx,
                                   IClientDataConnectionManager ____xxxxxx_xx___x____x,
                                   ICoreBlobStore _____x___xx_xx_xxx_xxxx,

@@ -20,7 +20,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
         private readonly _x___xxxx_x_xx_x_xx_x___ _sessionFactory;
         private readonly _x_x_x_x___xx_____xxxxx _deviceLogic;
         private readonly IClientLogic _clientLogic;
-        private readonly _x__xx_xxx____x_xxx____x _userInterface;
+        private readonly GuiEvents _userInterface;
         private readonly __x__xxxxx_x_xx__x______.IGraphicsManager _graphicsManager;
         private readonly _xx_x_x____xxx_x_x__xx_<Tuple<Guid, _____xx_xx_xxx___xx_x.__x__x__xx____x_xx_xx_x, _x_xxxx_x_x_xxxxx___x__x>> _changeQueue;
 
@@ -36,7 +36,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
             , _x___xxxx_x_xx_x_xx_x___ sessionFactory,
             _x_x_x_x___xx_____xxxxx deviceLogic,
             IClientLogic clientLogic
-            , _x__xx_xxx____x_xxx____x userInterface,
+            , GuiEvents userInterface,
             __x__xxxxx_x_xx__x______.IGraphicsManager graphicsManager
             )
         {

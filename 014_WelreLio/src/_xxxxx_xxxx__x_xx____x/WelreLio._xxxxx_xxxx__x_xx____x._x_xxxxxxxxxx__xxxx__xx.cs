@@ -55,7 +55,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
                 var block = context._xxxxxx___x___x___x___._x__x___xxxxx__x_x__xx__<__x__xx__x_xxxxxx_xx__x.__xxxx__xxx__xx_xxx_xx_x>(blockId);
 
                 // Decode.
-                name = __xxx_____x__x__xxx_xxxx._xxx______xxxx_x______(name);
+                name = ImportHelpers._xxx______xxxx_x______(name);
 
                 // Update block.
                 context._xx__x___x__x___x_x___x(__x_x___x_______x____("\t\r\u000E\u001EV,ãùØòÌÂþÖÓ\u00A0", "{\u009CÛhÚ|\u0010y.YêÔ"));

@@ -26,7 +26,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
                 var attachment = context._xxxxxx___x___x___x___._x__x___xxxxx__x_x__xx__<_x__x_xx__x_x_xxx_xx_x>(attachmentId);
                 context._xx_x___xx_x_x_xx__x___.___xxxx_____x_xxxx__x<_x__x_xx__x_x_xxx_xx_x>(attachment, _x_x__xx__x_xx_xx_____xx.Update);
 
-                newName = __xxx_____x__x__xxx_xxxx._xxx______xxxx_x______(newName);
+                newName = ImportHelpers._xxx______xxxx_x______(newName);
 
                 var oldAttachmentName = attachment.Name;
 

@@ -79,7 +79,7 @@ public partial class __xx_x___x_x___xx_x__xx
             }
             if (attachment.Type != __x__xx__x_xxxxxx_xx__x._x_xx__x_xxxx__x_xxxxx_x._xx___x__x_x___x_ && attachment.Type != __x__xx__x_xxxxxx_xx__x._x_xx__x_xxxx__x_xxxxx_x._xxx_x_xxxxxx__xxxxxxx_x && attachment.Type != __x__xx__x_xxxxxx_xx__x._x_xx__x_xxxx__x_xxxxx_x._x_x__x_x_xx_xxx_x_xx_x_)
             {
-                attachment.Name = __xxx_____x__x__xxx_xxxx._xxx______xxxx_x______(attachment.Name);
+                attachment.Name = ImportHelpers._xxx______xxxx_x______(attachment.Name);
             }
             if (data != null)
             {

@@ -134,7 +134,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     /// <summary>
     /// Event Arguments for Progress events.
     /// </summary>
-    public class _x__x_xxx_x_x____xxx_xx_ : System.EventArgs
+    public class ProgressEventArgs : System.EventArgs
     {
         /// <summary>
         /// Gets the Text for this Event.
@@ -142,10 +142,10 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         public string __xxxx_x_x__x__x______x { get; }
 
         /// <summary>
-        /// Initializes a new instance of the _x__x_xxx_x_x____xxx_xx_ class.
+        /// Initializes a new instance of the ProgressEventArgs class.
         /// </summary>
         /// <param name="_x_x_xxx____x_xxx_____x">The Text ot the Event.</param>
-        public _x__x_xxx_x_x____xxx_xx_(string _x_x_xxx____x_xxx_____x)
+        public ProgressEventArgs(string _x_x_xxx____x_xxx_____x)
         {
             __xxxx_x_x__x__x______x = _x_x_xxx____x_xxx_____x;
         }
@@ -154,7 +154,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     /// <summary>
     /// Return value for creation and duplication functions.
     /// </summary>
-    public class _xxxxxx_xxxxxxxxxx__x
+    public class CreationResult
     {
         /// <summary>
         /// Gets the Id of the created element.
@@ -172,12 +172,12 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         public bool _x_xx__xxxxx___x_x____x { get; }
 
         /// <summary>
-        /// Initializes a new instance of the _xxxxxx_xxxxxxxxxx__x class.
+        /// Initializes a new instance of the CreationResult class.
         /// </summary>
         /// <param name="_x_x___x__xx___xxxxxxxxx">Id of created idea.</param>
         /// <param name="_xx_x______xxx__x____x__">Ḅrain ID of created idea.</param>
         /// <param name="__xx__xxxxx__xxx____xxx_">Whether a ournal was created or saved.</param>
-        public _xxxxxx_xxxxxxxxxx__x(Guid _x_x___x__xx___xxxxxxxxx, Guid _xx_x______xxx__x____x__, bool __xx__xxxxx__xxx____xxx_ = false)
+        public CreationResult(Guid _x_x___x__xx___xxxxxxxxx, Guid _xx_x______xxx__x____x__, bool __xx__xxxxx__xxx____xxx_ = false)
         {
             _xx_xxxx__xx_x__x__x_xx_ = _x_x___x__xx___xxxxxxxxx;
             _xx_____xxx__x_x__xx_x_ = _xx_x______xxx__x____x__;

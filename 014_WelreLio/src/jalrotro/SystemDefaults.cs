@@ -16,12 +16,12 @@ namespace WelreLio.jalrotro
                 Decode("-\u0005\u001B\réæâÆåÍÉá×Ö¨¹", "?¥\u0098æ\u001C®ZºlRÞÛ\n")), brainId, __xxxxxxx_xxxx_xxxx_xxx._xxxxx_xxx__x_x_xx__xxxx);
         }
 
-        public static ___x_xx_x___xxx_x__xxxx_.___xxx_________xx__xxx__ CreateFirstFieldDefinition(
+        public static ___x_xx_x___xxx_x__xxxx_.CustomFieldDefinition CreateFirstFieldDefinition(
             Guid sourceId)
         {
             var brainId = GetBrainId(sourceId);
             var id = ____xxx__xx_x__x__x_x_xx.__x__xxx__x__x_x_x_xxxx(brainId, FirstFieldKey);
-            return new ___x_xx_x___xxx_x__xxxx_.___xxx_________xx__xxx__
+            return new ___x_xx_x___xxx_x__xxxx_.CustomFieldDefinition
             {
                 Id = id,
                 BrainId = brainId,
@@ -32,13 +32,13 @@ namespace WelreLio.jalrotro
             };
         }
 
-        public static ___x_xx_x___xxx_x__xxxx_._x___x__x__x_x__xx___xx_ CreateFirstFieldValue(
+        public static ___x_xx_x___xxx_x__xxxx_.CustomFieldInstance CreateFirstFieldValue(
             Guid sourceId)
         {
             var brainId = GetBrainId(sourceId);
 
             var id = GetFirstFieldValueId(sourceId);
-            return new ___x_xx_x___xxx_x__xxxx_._x___x__x__x_x__xx___xx_
+            return new ___x_xx_x___xxx_x__xxxx_.CustomFieldInstance
             {
                 Id = id,
                 BrainId = brainId,
@@ -46,7 +46,7 @@ namespace WelreLio.jalrotro
                 ModificationDateTime = FirstFieldDate,
                 FieldDefinitionId = ____xxx__xx_x__x__x_x_xx.__x__xxx__x__x_x_x_xxxx(brainId, FirstFieldKey),
                 SourceId = brainId,
-                SourceType = ___x_xx_x___xxx_x__xxxx_._x___x__x__x_x__xx___xx_
+                SourceType = ___x_xx_x___xxx_x__xxxx_.CustomFieldInstance
                     .__x____xx__xxx_____x___._xx_________x___xxx___xx,
                 TextValue = ""
             };
@@ -135,11 +135,11 @@ namespace WelreLio.jalrotro
         private static readonly string SystemItemKey =
             nameof(___x_xx_x___xxx_x__xxxx_.__x___x_xx_x_xx_xx___xx_.__xx___x_xx___xxxxxxxxx);
 
-        public static ___x_xx_x___xxx_x__xxxx_.___xxx_________xx__xxx__ CreateSecondFieldDefinition(Guid sourceId)
+        public static ___x_xx_x___xxx_x__xxxx_.CustomFieldDefinition CreateSecondFieldDefinition(Guid sourceId)
         {
             var brainId = GetBrainId(sourceId);
             var id = ____xxx__xx_x__x__x_x_xx.__x__xxx__x__x_x_x_xxxx(brainId, SecondFieldKey);
-            return new ___x_xx_x___xxx_x__xxxx_.___xxx_________xx__xxx__
+            return new ___x_xx_x___xxx_x__xxxx_.CustomFieldDefinition
             {
                 Id = id,
                 BrainId = brainId,
@@ -150,11 +150,11 @@ namespace WelreLio.jalrotro
             };
         }
 
-        public static ___x_xx_x___xxx_x__xxxx_._x___x__x__x_x__xx___xx_ CreateSecondFieldValue(Guid sourceId)
+        public static ___x_xx_x___xxx_x__xxxx_.CustomFieldInstance CreateSecondFieldValue(Guid sourceId)
         {
             var brainId = GetBrainId(sourceId);
             var id = GetSecondFieldValueId(sourceId);
-            return new ___x_xx_x___xxx_x__xxxx_._x___x__x__x_x__xx___xx_
+            return new ___x_xx_x___xxx_x__xxxx_.CustomFieldInstance
             {
                 Id = id,
                 BrainId = brainId,
@@ -162,7 +162,7 @@ namespace WelreLio.jalrotro
                 ModificationDateTime = SecondFieldDate,
                 FieldDefinitionId = ____xxx__xx_x__x__x_x_xx.__x__xxx__x__x_x_x_xxxx(brainId, SecondFieldKey),
                 SourceId = brainId,
-                SourceType = ___x_xx_x___xxx_x__xxxx_._x___x__x__x_x__xx___xx_
+                SourceType = ___x_xx_x___xxx_x__xxxx_.CustomFieldInstance
                     .__x____xx__xxx_____x___._xx_________x___xxx___xx,
                 TextValue = ""
             };
@@ -173,12 +173,12 @@ namespace WelreLio.jalrotro
             return ____xxx__xx_x__x__x_x_xx.__x__xxx__x__x_x_x_xxxx(GetBrainId(sourceId), SecondValueKey);
         }
 
-        public static ___x_xx_x___xxx_x__xxxx_.___xxx_________xx__xxx__ CreateThirdFieldDefinition(Guid sourceId)
+        public static ___x_xx_x___xxx_x__xxxx_.CustomFieldDefinition CreateThirdFieldDefinition(Guid sourceId)
         {
             var brainId = GetBrainId(sourceId);
             var id = ____xxx__xx_x__x__x_x_xx.__x__xxx__x__x_x_x_xxxx(brainId, ThirdFieldKey);
 
-            return new ___x_xx_x___xxx_x__xxxx_.___xxx_________xx__xxx__
+            return new ___x_xx_x___xxx_x__xxxx_.CustomFieldDefinition
             {
                 Id = id,
                 BrainId = brainId,
@@ -189,12 +189,12 @@ namespace WelreLio.jalrotro
             };
         }
 
-        public static ___x_xx_x___xxx_x__xxxx_._x___x__x__x_x__xx___xx_ CreateThirdFieldValue(
+        public static ___x_xx_x___xxx_x__xxxx_.CustomFieldInstance CreateThirdFieldValue(
             Guid sourceId)
         {
             var brainId = GetBrainId(sourceId);
             var id = GetThirdFieldValueId(sourceId);
-            return new ___x_xx_x___xxx_x__xxxx_._x___x__x__x_x__xx___xx_
+            return new ___x_xx_x___xxx_x__xxxx_.CustomFieldInstance
             {
                 Id = id,
                 BrainId = brainId,
@@ -202,7 +202,7 @@ namespace WelreLio.jalrotro
                 ModificationDateTime = ThirdFieldDate,
                 FieldDefinitionId = ____xxx__xx_x__x__x_x_xx.__x__xxx__x__x_x_x_xxxx(brainId, ThirdFieldKey),
                 SourceId = brainId,
-                SourceType = ___x_xx_x___xxx_x__xxxx_._x___x__x__x_x__xx___xx_
+                SourceType = ___x_xx_x___xxx_x__xxxx_.CustomFieldInstance
                     .__x____xx__xxx_____x___._xx_________x___xxx___xx,
                 TextValue = ""
             };
@@ -213,12 +213,12 @@ namespace WelreLio.jalrotro
             return ____xxx__xx_x__x__x_x_xx.__x__xxx__x__x_x_x_xxxx(GetBrainId(sourceId), ThirdValueKey);
         }
 
-        public static ___x_xx_x___xxx_x__xxxx_.___xxx_________xx__xxx__ CreateFourthFieldDefinition(
+        public static ___x_xx_x___xxx_x__xxxx_.CustomFieldDefinition CreateFourthFieldDefinition(
             Guid sourceId)
         {
             var brainId = GetBrainId(sourceId);
             var id = ____xxx__xx_x__x__x_x_xx.__x__xxx__x__x_x_x_xxxx(brainId, FourthFieldKey);
-            return new ___x_xx_x___xxx_x__xxxx_.___xxx_________xx__xxx__
+            return new ___x_xx_x___xxx_x__xxxx_.CustomFieldDefinition
             {
                 Id = id,
                 BrainId = brainId,
@@ -229,11 +229,11 @@ namespace WelreLio.jalrotro
             };
         }
 
-        public static ___x_xx_x___xxx_x__xxxx_._x___x__x__x_x__xx___xx_ CreateFourthFieldValue(Guid sourceId)
+        public static ___x_xx_x___xxx_x__xxxx_.CustomFieldInstance CreateFourthFieldValue(Guid sourceId)
         {
             var brainId = GetBrainId(sourceId);
             var id = GetFourthFieldValueId(sourceId);
-            return new ___x_xx_x___xxx_x__xxxx_._x___x__x__x_x__xx___xx_
+            return new ___x_xx_x___xxx_x__xxxx_.CustomFieldInstance
             {
                 Id = id,
                 BrainId = brainId,
@@ -241,7 +241,7 @@ namespace WelreLio.jalrotro
                 ModificationDateTime = FourthFieldDate,
                 FieldDefinitionId = ____xxx__xx_x__x__x_x_xx.__x__xxx__x__x_x_x_xxxx(brainId, FourthFieldKey),
                 SourceId = brainId,
-                SourceType = ___x_xx_x___xxx_x__xxxx_._x___x__x__x_x__xx___xx_
+                SourceType = ___x_xx_x___xxx_x__xxxx_.CustomFieldInstance
                     .__x____xx__xxx_____x___._xx_________x___xxx___xx,
                 TextValue = ""
             };

@@ -16,7 +16,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         public readonly ___xx_x___x_x_xx_xx_x_x _xxx____x__x__x_xxx;
         public readonly string _x_x_x__xxxx___x__xx___x;
         private readonly string title;
-        private _x_x___xx__xx_xxx_x__x_x.____x___x__x___x mode;
+        private FileAnalyzer.____x___x__x___x mode;
         private readonly _x_xxxx___x__xx__xxxxx_ parentWindow;
         private _x____x_x_xx_xx_xxxx___x preview;
         private __x_x_x_x_xx_xxx__xx__x toggleButton;
@@ -27,7 +27,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         /// <param name="parentWindow">the window that contains this node</param>
         /// <param name="title">the string title to display when the node data is blank</param>
         /// <param name="rankInList">The zero-indexed rank of this node in an ordered list</param>
-        public __x___x_xxxxx_xxxxxxxx_x(_x_xxxx___x__xx__xxxxx_ parentWindow, string title, ___xx_x___x_x_xx_xx_x_x node, int rankInList, int rankMaxCount, _x_x___xx__xx_xxx_x__x_x.____x___x__x___x mode, Action dive, Action up, Action down, Action addSibling)
+        public __x___x_xxxxx_xxxxxxxx_x(_x_xxxx___x__xx__xxxxx_ parentWindow, string title, ___xx_x___x_x_xx_xx_x_x node, int rankInList, int rankMaxCount, FileAnalyzer.____x___x__x___x mode, Action dive, Action up, Action down, Action addSibling)
         {
             this.parentWindow = parentWindow;
             this.title = title;
@@ -43,7 +43,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             this.Build();
         }
 
-        public __x___x_xxxxx_xxxxxxxx_x(_x_xxxx___x__xx__xxxxx_ parentWindow, string title, string text, _x_x___xx__xx_xxx_x__x_x.____x___x__x___x mode, Action dive, Action up, Action down, Action addSibling)
+        public __x___x_xxxxx_xxxxxxxx_x(_x_xxxx___x__xx__xxxxx_ parentWindow, string title, string text, FileAnalyzer.____x___x__x___x mode, Action dive, Action up, Action down, Action addSibling)
         {
             this.parentWindow = parentWindow;
             this.title = title;
@@ -186,9 +186,9 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             this.____xxxxx_xx___xxx_xxx__.PackEnd(this.toggleButton);
             this.content = this._x_x_x__xxxx___x__xx___x != null ? this._x_x_x__xxxx___x__xx___x : this.IsAnnotationContent ? this._xxx____x__x__x_xxx.___x__x__x__xxx_xx_x_x_x : this._xxx____x__x__x_xxx.__xx__xxx__x_______xx__;
 
-            if (this.mode == _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.ActiveSelection)
+            if (this.mode == FileAnalyzer.____x___x__x___x.ActiveSelection)
             {
-                var activeFilePath = _x_x___xx__xx_xxx_x__x_x._xx_xxxxxxx__x_xxx____xx(this._xxx____x__x__x_xxx.___x__x__x__xxx_xx_x_x_x);
+                var activeFilePath = FileAnalyzer._xx_xxxxxxx__x_xxx____xx(this._xxx____x__x__x_xxx.___x__x__x__xxx_xx_x_x_x);
                 if (activeFilePath != null)
                 {
                     var json = this.BuildJson(activeFilePath, __xxxxxxxxxxx_x___xx.__x_x_____x_x__xx____xx_);
@@ -279,7 +279,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             var root = Decode("#NYYW|u28:\u001CL\u001C\u0014âçáâøÜßßÜ®²óò®\u0086\u009E\u0084\u008An'htpPO\n\u001F\u001F59-7\u0007TW\u0015\u001FæçôèÎÝÁÒ\u0087ä", "")
                        + id
                        + Decode("k'+\u000COL", "jÕf¤Ç")
-                       + _x_x___xx__xx_xxx_x__x_x._x_____x____x_x_x_x___
+                       + FileAnalyzer._x_____x____x_x_x_x___
                        + Decode("", "")
                        + rawText
                        + Decode("®¶ÂÈÊÌ\u0082ÿå¹¬²\u008AÓ", "~j>k¯\u0019");
@@ -332,14 +332,14 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 this.toggleButton.Sensitive = false;
             }
 
-            if (this.mode == _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.ActiveSelectionAlmostDone)
+            if (this.mode == FileAnalyzer.____x___x__x___x.ActiveSelectionAlmostDone)
             {
                 this.__x_xx_xxx___xx___xx__x_ = new _x_xxx_x___xx__x___x_xx_();
                 this.__x_xx_xxx___xx___xx__x_.______x__x__xxxx__x_xx_(this.content);
                 this.__x_xx_xxx___xx___xx__x_.__xx_x_x____xx_xxxxxx___ += this.OnActiveSelectionDone;
                 this.PackStart(this.__x_xx_xxx___xx___xx__x_, true, true);
             }
-            else if (this.mode == _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.IsAnnotation)
+            else if (this.mode == FileAnalyzer.____x___x__x___x.IsAnnotation)
             {
                 this.__x_xxx_x_x____xxx_xx = new ___x_____x____xxxxx_xxx();
                 if (this.IsAnnotationContent)
@@ -353,13 +353,13 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
                 this.PackStart(this.__x_xxx_x_x____xxx_xx, true, true);
             }
-            else if (this.mode == _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.Annotation)
+            else if (this.mode == FileAnalyzer.____x___x__x___x.Annotation)
             {
                 this.__xxxxx_____xx_x__xx_x = new _xx_x_xx__x____x_x__x_x();
                 this.__xxxxx_____xx_x__xx_x._x_x_x_x_x__xxx_xxx_____(this.content, this.IsAnnotationContent, ___x___x_x____x_x__x_xxx._x__xx___xx____x_x__xxx_);
                 this.PackStart(this.__xxxxx_____xx_x__xx_x, true, true);
             }
-            else if (this.mode == _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.LastLineWithContext)
+            else if (this.mode == FileAnalyzer.____x___x__x___x.LastLineWithContext)
             {
                 this._xxx__xxxx____x_xxx_xx = new __xxxx_xxx_x_xxxx__x_x();
                 if (this.IsAnnotationContent)
@@ -373,7 +373,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
                 this.PackStart(this._xxx__xxxx____x_xxx_xx, true, true);
             }
-            else if (this.mode == _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.Node || this.mode == _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.NodeWithContext)
+            else if (this.mode == FileAnalyzer.____x___x__x___x.Node || this.mode == FileAnalyzer.____x___x__x___x.NodeWithContext)
             {
                 Ixlerio._xxxxx_____x_x_x_xx_____.__x_x__x_x__xxxxx___x voltaType = this.content.EndsWith(Decode("\u0004\\\\", "\u009B+\u008AØß~e^"), StringComparison.OrdinalIgnoreCase) ? Ixlerio._xxxxx_____x_x_x_xx_____.__x_x__x_x__xxxxx___x.Audio : Ixlerio._xxxxx_____x_x_x_xx_____.__x_x__x_x__xxxxx___x.Text;
                 Ixlerio.__xxxx_xx_xxx__xx_xxx__ nodeType = _x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_.__x_xx_x___xxx_x__xxx__x == Ixlerio.__xxxx_xx_xxx__xx_xxx__.Normal ? Ixlerio.__xxxx_xx_xxx__xx_xxx__.Normal : Ixlerio.__xxxx_xx_xxx__xx_xxx__.Image;
@@ -381,7 +381,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 this.______x_xxxxx__xxxx___x._xxxxx_x_xxx______x_x_x(this._xxx____x__x__x_xxx);
                 this.PackStart(this.______x_xxxxx__xxxx___x, true, true);
             }
-            else if (this.mode == _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.NodesAndLinks)
+            else if (this.mode == FileAnalyzer.____x___x__x___x.NodesAndLinks)
             {
                 this.__xx___x___x_xx___xxxx_x = new _x__xx__xxx_xxxxxx___x();
                 if (this.IsAnnotationContent)
@@ -400,18 +400,18 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
                 this.PackStart(this.__xx___x___x_xx___xxxx_x, true, true);
             }
-            else if (this.mode == _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.ActiveSelection)
+            else if (this.mode == FileAnalyzer.____x___x__x___x.ActiveSelection)
             {
                 this.__xxxxx_____xx_x__xx_x = new _xx_x_xx__x____x_x__x_x();
                 this.__xxxxx_____xx_x__xx_x._x_x_x_x_x__xxx_xxx_____(this.content, false, ___x___x_x____x_x__x_xxx._x__xx___xx____x_x__xxx_);
                 this.PackStart(this.__xxxxx_____xx_x__xx_x, true, true);
             }
-            else if (this.mode == _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.Shopping || this.mode == _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.ShoppingRemoveMode)
+            else if (this.mode == FileAnalyzer.____x___x__x___x.Shopping || this.mode == FileAnalyzer.____x___x__x___x.ShoppingRemoveMode)
             {
                 this.IsPreviewVisible = true;
                 this.toggleButton.Sensitive = false;
 
-                if (_x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_._x___xx__x____x_xx_x_xx && this.mode != _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.ShoppingRemoveMode)
+                if (_x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_._x___xx__x____x_xx_x_xx && this.mode != FileAnalyzer.____x___x__x___x.ShoppingRemoveMode)
                 {
                     string result = null;
                     Task.Run(

@@ -47,7 +47,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 				_x__x_x____xx_x_x_xxx_xx = resolver.______xxx_xxxx__xx_x_xx_<WelreLio.Client.ClientSync.IClientSyncOrchestrator>();
 				_____x_x_x_xx__x___x___ = resolver.______xxx_xxxx__xx_x_xx_<_xx___x_x__xxx__x__xx_>();
 				___xxx_x_xxx_x__xx__x_ = resolver.______xxx_xxxx__xx_x_xx_<WelreLio.__xxx_x_xxxx_____x_xxx_._x__xx___x_____xxx_xxxx>();
-				__x___xx__xx_________x_ = resolver.______xxx_xxxx__xx_x_xx_<WelreLio._xx__xx___xxxx_x___x____._x__xx_xxx____x_xxx____x>();
+				__x___xx__xx_________x_ = resolver.______xxx_xxxx__xx_x_xx_<WelreLio._xx__xx___xxxx_x___x____.GuiEvents>();
 				_x__xx__xxx_xx_x__x_x_ = new ______x___xxx_x__x__();
 				_x_xx__xxxx__xx_x__xx = new _xxx__x_x_xxx_x_xx_x___();
 				__x__xxxxx_x_x_xx___x = new ____x_xxxxxxx__xx__xx___();

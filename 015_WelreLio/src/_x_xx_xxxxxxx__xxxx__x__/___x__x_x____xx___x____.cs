@@ -56,7 +56,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 		int themeLineIndex = 1;
 
-		protected readonly WelreLio._xx__xx___xxxx_x___x____._x__xx_xxx____x_xxx____x _xx_x_____xxxx_x_xxxxxx = _x__x_x__x_xxxx________x.__x___xx__xx_________x_;
+		protected readonly WelreLio._xx__xx___xxxx_x___x____.GuiEvents _xx_x_____xxxx_x_xxxxxx = _x__x_x__x_xxxx________x.__x___xx__xx_________x_;
 
 		public ___x__x_x____xx___x____ (Ixlerio._x_xx___x_xxx_x_x___xxx_.IPrintSheet provider)
 		{

@@ -187,7 +187,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             }, true);
         }
 
-        public static void _xx_x_x_x__xxx__x__x_(object ___x__x_x___xxx_x__xx_x, WelreLio._xxxxxx__x_xxxxx__xxx__._x__x_xxx_x_x____xxx_xx_ _xx__x__xxx_xxxx_xx_x)
+        public static void _xx_x_x_x__xxx__x__x_(object ___x__x_x___xxx_x__xx_x, WelreLio._xxxxxx__x_xxxxx__xxx__.ProgressEventArgs _xx__x__xxx_xxxx_xx_x)
         {
             __x___x__x_x_x__xxx_____.__x__x_xxxxxxxxxxx_xx_xx(_xx__x__xxx_xxxx_xx_x.__xxxx_x_x__x__x______x);
             ____xxx__xxx_xx__xx__x_.__xxxxxxxxx__x__x__x(_xx__x__xxx_xxxx_xx_x.__xxxx_x_x__x__x______x);

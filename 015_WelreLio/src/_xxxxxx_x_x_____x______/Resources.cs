@@ -96,7 +96,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 fname = WebUtility.UrlDecode(fname);
                 if (File.Exists(fname))
                 {
-                    mimeType = _x__xx_xxx___x_xxxxx__xx._x_____xxx____xx___x_xx_._x_xx__xxxxxxxxx_x__x_xx(fname);
+                    mimeType = _x__xx_xxx___x_xxxxx__xx.FileTypeDetector._x_xx__xxxxxxxxx_x__x_xx(fname);
                     stream = new FileStream(fname, FileMode.Open, FileAccess.Read);
                     return true;
                 }
@@ -119,7 +119,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             stream = typeof(Resources).Assembly.GetManifestResourceStream(resName);
             if (stream != null)
             {
-                mimeType = _x__xx_xxx___x_xxxxx__xx._x_____xxx____xx___x_xx_._x_xx__xxxxxxxxx_x__x_xx(resName);
+                mimeType = _x__xx_xxx___x_xxxxx__xx.FileTypeDetector._x_xx__xxxxxxxxx_x__x_xx(resName);
                 return true;
             }
 

@@ -168,7 +168,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_.___x_xx____xx___xx_xxx_
 
     public sealed class __x_x_x__xxx_xxx_xx____
     {
-        public __x_x_x__xxx_xxx_xx____(IEnumerable<string> locations, Dictionary<string, _x_xx_xx_xx_x__xx_xx___x> locationStates, _x_xx_xxxxxxx_x_x_x___ owner, __x_x_______x__x_xxxx___ context, _x__xx_xxx____x_xxx____x notifier, Func<IAttachmentDestination> destinationFactory, ___x_x_x__x_x__xx_x___ mode = ___x_x_x__x_x__xx_x___._x_xx_x__x_xxx_x__x_xx, string title = null, bool flag = false)
+        public __x_x_x__xxx_xxx_xx____(IEnumerable<string> locations, Dictionary<string, _x_xx_xx_xx_x__xx_xx___x> locationStates, _x_xx_xxxxxxx_x_x_x___ owner, __x_x_______x__x_xxxx___ context, GuiEvents notifier, Func<IAttachmentDestination> destinationFactory, ___x_x_x__x_x__xx_x___ mode = ___x_x_x__x_x__xx_x___._x_xx_x__x_xxx_x__x_xx, string title = null, bool flag = false)
         {
             this.attachments = new List<_x__xx____xx___x__xxxx__>();
 

@@ -133,7 +133,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
         }
 
         public __xxxx_xx_xx___xxxxx_x_x BuildPackage(ISyncJob job) {
-          __xx__xxx___x_x_xxx_x request = __xx__xxx___x_x_xxx_x.__x___x__x_x_x_xxx_xx__x(job, new List<Guid>());
+          LocalSyncJob request = LocalSyncJob.__x___x__x_x_x_xxx_xx__x(job, new List<Guid>());
           return packageBuilder.__xxx_x_____xxxx_x__xxx(request, false, (message, progress) => { });
         }
 

@@ -19,7 +19,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x {
         /// empty.
         /// </summary>
         public CaptureExtensionUISettingsRecord(){}
-        public CaptureExtensionUISettingsRecord(__xxxx_x_xx__x__________ settings){
+        public CaptureExtensionUISettingsRecord(SearchOptions settings){
             Option1=settings.__x___xx_x___x__x__;
             Option2=settings._xxxxxx__x_x__x_xxx_xx;
             Option3=settings.__xx__xxx_xx___x__x_xx_;
@@ -34,7 +34,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x {
         /// <summary>
         /// Builds a new transfer object on each call and mirrors the constructor field for field.
         /// </summary>
-        public __xxxx_x_xx__x__________ ToSettings()=>new __xxxx_x_xx__x__________{
+        public SearchOptions ToSettings()=>new SearchOptions{
             __x___xx_x___x__x__=Option1,
             _xxxxxx__x_x__x_xxx_xx=Option2,
             __xx__xxx_xx___x__x_xx_=Option3,

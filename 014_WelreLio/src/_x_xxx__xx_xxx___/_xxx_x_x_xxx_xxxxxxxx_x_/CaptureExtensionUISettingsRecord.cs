@@ -18,7 +18,7 @@ public record CaptureExtensionUISettingsRecord
     /// Copies field by field. A field added to the settings class must also be added here and in
     /// the conversion back, or its value silently falls back to the default.
     /// </summary>
-    public CaptureExtensionUISettingsRecord(_xxx_x_x____x_xx______ settings)
+    public CaptureExtensionUISettingsRecord(PanelSettings settings)
     {
         ______xxx_xx_xx__x___xx_ = settings.___x_x__x_xx___xxx;
         __x_x__x__x____x_xx___x_ = settings._x_xxx_x___xx_x_x______;
@@ -46,7 +46,7 @@ public record CaptureExtensionUISettingsRecord
     /// <summary>
     /// Returns a new mutable object each time, so editing the result never changes this record.
     /// </summary>
-    public _xxx_x_x____x_xx______ _xx___x__x___x__xxx___x_() => new ()
+    public PanelSettings _xx___x__x___x__xxx___x_() => new ()
     {
         ___x_x__x_xx___xxx = ______xxx_xx_xx__x___xx_,
         _x_xxx_x___xx_x_x______ = __x_x__x__x____x_xx___x_,

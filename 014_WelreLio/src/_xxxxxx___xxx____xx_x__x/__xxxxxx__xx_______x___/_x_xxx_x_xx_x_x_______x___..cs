@@ -84,8 +84,8 @@ public sealed partial class ___x___xxxxxxxxx_x__x__x : IDisposable
             ___x___xxx_____x______xx._xx__x___xxxx_x_xx__xx<___x_xx_x___xxx_x__xxxx_.__x__xxxxx_xx__x__x_x___>(_____xxx_xx_____xxxxx_);
             ___x___xxx_____x______xx._xx__x___xxxx_x_xx__xx<___x_xx_x___xxx_x__xxxx_._xx___xx_xxxxxxxxxx_>(_____xxx_xx_____xxxxx_);
             ___x___xxx_____x______xx._xx__x___xxxx_x_xx__xx<___x_xx_x___xxx_x__xxxx_.____x_xxx__x_xx_x___x__>(_____xxx_xx_____xxxxx_);
-            ___x___xxx_____x______xx._xx__x___xxxx_x_xx__xx<___x_xx_x___xxx_x__xxxx_.___xxx_________xx__xxx__>(_____xxx_xx_____xxxxx_);
-            ___x___xxx_____x______xx._xx__x___xxxx_x_xx__xx<___x_xx_x___xxx_x__xxxx_._x___x__x__x_x__xx___xx_>(_____xxx_xx_____xxxxx_);
+            ___x___xxx_____x______xx._xx__x___xxxx_x_xx__xx<___x_xx_x___xxx_x__xxxx_.CustomFieldDefinition>(_____xxx_xx_____xxxxx_);
+            ___x___xxx_____x______xx._xx__x___xxxx_x_xx__xx<___x_xx_x___xxx_x__xxxx_.CustomFieldInstance>(_____xxx_xx_____xxxxx_);
             ___x___xxx_____x______xx._xx__x___xxxx_x_xx__xx<___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_>(_____xxx_xx_____xxxxx_);
             ___x___xxx_____x______xx._xx__x___xxxx_x_xx__xx<___x_xx_x___xxx_x__xxxx_.__x_x_____xx_xxx_x_x__x>(_____xxx_xx_____xxxxx_);
             ___x___xxx_____x______xx._xx__x___xxxx_x_xx__xx<___x_xx_x___xxx_x__xxxx_.__x___x_xx_x_xx_xx___xx_>(_____xxx_xx_____xxxxx_);
@@ -103,8 +103,8 @@ public sealed partial class ___x___xxxxxxxxx_x__x__x : IDisposable
         this.____x_xx_xxx__x__xxx__<___x_xx_x___xxx_x__xxxx_.__x__xxxxx_xx__x__x_x___>();
         this.____x_xx_xxx__x__xxx__<___x_xx_x___xxx_x__xxxx_._xx___xx_xxxxxxxxxx_>();
         this.____x_xx_xxx__x__xxx__<___x_xx_x___xxx_x__xxxx_.____x_xxx__x_xx_x___x__>();
-        this.____x_xx_xxx__x__xxx__<___x_xx_x___xxx_x__xxxx_.___xxx_________xx__xxx__>();
-        this.____x_xx_xxx__x__xxx__<___x_xx_x___xxx_x__xxxx_._x___x__x__x_x__xx___xx_>();
+        this.____x_xx_xxx__x__xxx__<___x_xx_x___xxx_x__xxxx_.CustomFieldDefinition>();
+        this.____x_xx_xxx__x__xxx__<___x_xx_x___xxx_x__xxxx_.CustomFieldInstance>();
         this.____x_xx_xxx__x__xxx__<___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_>();
         this.____x_xx_xxx__x__xxx__<___x_xx_x___xxx_x__xxxx_.__x_x_____xx_xxx_x_x__x>();
         this.____x_xx_xxx__x__xxx__<___x_xx_x___xxx_x__xxxx_.__x___x_xx_x_xx_xx___xx_>();

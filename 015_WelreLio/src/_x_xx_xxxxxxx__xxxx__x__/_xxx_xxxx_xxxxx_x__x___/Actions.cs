@@ -65,7 +65,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
 
         private void StartRebuild()
         {
-            WelreLio._xx__xx___xxxx_x___x____._x__xx_xxx____x_xxx____x notifications = _x__x_x__x_xxxx________x.__x___xx__xx_________x_;
+            WelreLio._xx__xx___xxxx_x___x____.GuiEvents notifications = _x__x_x__x_xxxx________x.__x___xx__xx_________x_;
             WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx progress = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__xxx_xx_xx__x__xx____(string.Format(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("´\u008Fde}IDI]UU!9|\u001B\u0012\u0006\u0007\u001B5íîôàöÈÊ", "s)²§\u008F&æé3\u0007½"), 0, false), CurrentBrain._xx__x_xx______x_x_x_.__x_xx__xx_x___x_xx_x_x), CurrentBrain.__x_xx__x_x_xxxxxxx_xxx_, CurrentBrain._xx__x_xx______x_x_x_._x____xx__xx_x__x_x___, WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_.InProgress, WelreLio._xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x.Progress);
             _x__x_x__x_xxxx________x._xxxxxx__x_xxxx_x_x__xx.__x_x_xx_xx__xxxx_x___xx(CurrentBrain._xx__x_xx______x_x_x_._x____xx__xx_x__x_x___, CurrentBrain.__x_xx__x_x_xxxxxxx_xxx_, new Action<Guid>((Guid brainId) =>
             {

@@ -19,7 +19,7 @@ public class CT_AssignGuid : BrainCommandBase
                 System.Guid busyToken = _x__x_x__x_xxxx________x._x__xx__xxx_xx_x__x_x_.__x_xx_xxx__x__x______(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", "fÄÀÂ\u0008¡\n"), 0, false));
                 using (_x__x_x__x_xxxx________x._xx___xxxxxxx_x__x___.___x_____xxx__xx_xx__xx<WelreLio.__xxx_x_xxxx_____x_xxx_.___xxx__xxxx_x__xx__xxx_>().________x_xx_xx__xxx_xx_((System.Tuple<System.Guid, System.Guid>)null))
                 {
-                    WelreLio._xx__xx___xxxx_x___x____._x__xx_xxx____x_xxx____x notifications = _x__x_x__x_xxxx________x.__x___xx__xx_________x_;
+                    WelreLio._xx__xx___xxxx_x___x____.GuiEvents notifications = _x__x_x__x_xxxx________x.__x___xx__xx_________x_;
                     WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx progressItem = WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._x__xx_xxx_______(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecodeString("", ""), new string[]{brain.__x_xx__xx_x___x_xx_x_x}), (WelreLio._xx__xx___xxxx_x___x____._x_xx__xxxx_xx_x___x__xx._xxx_xx__xx_xxx_x_xxx_)0, (WelreLio._xx__xx___xxxx_x___x____.___x__xxx__xx___x_x_x)1);
                     notifications.____xxx__x_x____x_x_xxxx(progressItem);
                     WelreLio._xx__xx___xxxx_x___x____.___x__x_xx_x_xx_xx___x_.___x_xxx____x_x_____x_xx result = _x__x_x__x_xxxx________x.___xx__x___xxxxx__xx__.__xx__x__xxx__x_____xx(brain._xx_x_xx_x_x____xx__x___, new System.Action<int>((int progress) => {

@@ -11,13 +11,13 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxx___xx___x_x__x_x___x.__xxxx_x__x_
 internal sealed class FileNameWhitespaceChecker : _xx_xxx___x__xxxx_xxxx_x<_____xx_xx_xxx___xx_x>
 {
     private readonly IDependencyResolver dependencyResolver;
-    private readonly _x__xx_xxx____x_xxx____x messageService;
+    private readonly GuiEvents messageService;
     private readonly _x_x_x_x___xx_____xxxxx brainAccessor;
     private readonly IBrainFilePathResolverFactory filePathResolverFactory;
 
     public FileNameWhitespaceChecker(
         IDependencyResolver dependencyResolver,
-        _x__xx_xxx____x_xxx____x messageService,
+        GuiEvents messageService,
         _x_x_x_x___xx_____xxxxx brainAccessor,
         IBrainFilePathResolverFactory filePathResolverFactory)
     {
@@ -71,14 +71,14 @@ internal sealed class FileNameWhitespaceChecker : _xx_xxx___x__xxxx_xxxx_x<_____
 
     sealed class RenameFileChangeProcessor : _x___xx________x___x_x_
     {
-        private readonly _x__xx_xxx____x_xxx____x messageService;
+        private readonly GuiEvents messageService;
         private readonly IDependencyResolver dependencyResolver;
         private readonly __xx___x_x____x_xx_xxx__ brain;
         private readonly Guid fileId;
         private readonly string newName = "";
         public override string ____x_xxxxxx_xx____xx___ => GeneralLocalizer.Instance(Decrypt("iUO#\0>#;\u0002\u001E\u001A\u000Eø¦ÝóóÅÆ×", "[_Õ\u009C´¨\u0010õh"), 0, false);
 
-        public RenameFileChangeProcessor(_x__xx_xxx____x_xxx____x messageService, IDependencyResolver dependencyResolver, __xx___x_x____x_xx_xxx__ brain, Guid fileId, string newName) : base(messageService)
+        public RenameFileChangeProcessor(GuiEvents messageService, IDependencyResolver dependencyResolver, __xx___x_x____x_xx_xxx__ brain, Guid fileId, string newName) : base(messageService)
         {
             this.messageService = messageService;
             this.dependencyResolver = dependencyResolver;

@@ -12,11 +12,11 @@ internal sealed class _______xx_x_x__x_xxxxx__ : _x_xx___xx_x__x_xx_x_x_
     private static readonly ILogger Log =
         ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecryptString("ÖáõÕìÄÅÝ\u0094\u0082§½³ó\u00A0\u008A\u0086\u0098Hf{szVBF@n\u0013/&7\u0010D<\u0011\u000CõäúüêÆÝÒê\u00AD£¦½\u0089\u009C«\u0097\u0089dE}nDO]_I=\u001F3*\u000B", ""));
 
-    private readonly _x__xx_xxx____x_xxx____x _service;
+    private readonly GuiEvents _service;
     private readonly IBrainDataConnectionManager _connectionManager;
 
     public _______xx_x_x__x_xxxxx__(
-        _x__xx_xxx____x_xxx____x service,
+        GuiEvents service,
         IBrainDataConnectionManager connectionManager)
     {
         _service = service;
@@ -88,7 +88,7 @@ internal sealed class _______xx_x_x__x_xxxxx__ : _x_xx___xx_x__x_xx_x_x_
 
     private sealed class CurrentChildFix : _x___xx________x___x_x_
     {
-        private readonly _x__xx_xxx____x_xxx____x _service;
+        private readonly GuiEvents _service;
         private readonly IBrainDataConnectionManager _connectionManager;
         private readonly _x_xxxx_x_x_xxxxx___x__x _brain;
 
@@ -96,7 +96,7 @@ internal sealed class _______xx_x_x__x_xxxxx__ : _x_xx___xx_x__x_xx_x_x_
             _xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(DecryptString("", "ib3áÈÖ0"), 0, false);
 
         public CurrentChildFix(
-            _x__xx_xxx____x_xxx____x service,
+            GuiEvents service,
             IBrainDataConnectionManager connectionManager,
             _x_xxxx_x_x_xxxxx___x__x brain) : base(service)
         {

@@ -9,7 +9,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___x_x__xx_x
     /// <summary>
     ///     Look dictionary for Thoughts that will be used by multiple services for accessing Thought objects from thought ids
     /// </summary>
-    public abstract class _x_x_x_xxx__xx___xxxx__x<TThought> where TThought : _x_xx_x____x__x_x______, IKeyedItem<Guid>, ITypedEntity
+    public abstract class ThoughtLookUp<TThought> where TThought : _x_xx_x____x__x_x______, IKeyedItem<Guid>, ITypedEntity
     {
         #region Variables
         /// <summary>
@@ -66,7 +66,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___x_x__xx_x
         private object _sync = new object();
         #endregion Sync
 
-        public _x_x_x_xxx__xx___xxxx__x()
+        public ThoughtLookUp()
         {
             ___xx__x_x___x__x____x_();
         }
@@ -208,7 +208,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___x_x__xx_x
         private static readonly ILogger Logger = ___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(DecodeString("õÀÊôÏ¥¢¼÷£\u0088\u009C\u0090ÒIdv|L\tzG]-98=1\u0012C=\u000FçäÄåûÀ", ""));
     }
 
-    public class _xxxxx___xx__xxx_x__xx__ : _x_x_x_xxx__xx___xxxx__x<_xxxxxx____x_x__x__xxxxx>
+    public class _xxxxx___xx__xxx_x__xx__ : ThoughtLookUp<_xxxxxx____x_x__x__xxxxx>
     {
         protected override void _xxxxxxxx___x__xx__x(_xxxxxx____x_x__x__xxxxx source, _xxxxxx____x_x__x__xxxxx target)
         {

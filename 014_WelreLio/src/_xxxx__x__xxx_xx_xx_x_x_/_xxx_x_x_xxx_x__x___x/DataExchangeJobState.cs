@@ -11,7 +11,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
     /// <summary>
     /// Holds the state of a data exchange job
     /// </summary>
-    public sealed class _xx_______x_xxxx__x___x_ : IDataExchangeJob, IDataExchangeLoggable
+    public sealed class DataExchangeJobState : IDataExchangeJob, IDataExchangeLoggable
     {
         /// <summary>
         /// An initial gateway job
@@ -46,7 +46,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
         /// <param name="operationName">The operation name</param>
         /// <param name="operationTypeId">The exchange operation type</param>
         /// <param name="gatewayJob">The initial gateway job</param>
-        public _xx_______x_xxxx__x___x_(
+        public DataExchangeJobState(
             Guid operationId, Guid rootOwnerId,
             string operationName,      Guid operationTypeId,
             _x_x______x_x__xx_xxx__ gatewayJob)

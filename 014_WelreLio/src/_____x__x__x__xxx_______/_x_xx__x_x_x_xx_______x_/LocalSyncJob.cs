@@ -7,7 +7,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
     /// <summary>
     /// This represents a local sync job.
     /// </summary>
-    public class __xx__xxx___x_x_xxx_x : IDataExchangeLoggable
+    public class LocalSyncJob : IDataExchangeLoggable
     {
         /// <summary>
         /// Brain Id.
@@ -34,7 +34,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
         /// <summary>
         /// Private constructor to force use of Factory methods.
         /// </summary>
-        private __xx__xxx___x_x_xxx_x(Guid brainId, __x___x_x__x_x_xx_x_x_ destinationBrain, SyncWindow options, List<Guid> idList)
+        private LocalSyncJob(Guid brainId, __x___x_x__x_x_xx_x_x_ destinationBrain, SyncWindow options, List<Guid> idList)
         {
             _xx_xx___xx___x___x_____ = brainId;
             ____x______xxxxx______x = destinationBrain;
@@ -46,7 +46,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
         /// Factory method that creates a sync job.
         /// </summary>
         /// <param name="destinationBrain">Destination brain config.</param>
-        public static __xx__xxx___x_x_xxx_x __x_x___x__x___x__xxxx_(__x___x_x__x_x_xx_x_x_ destinationBrain)
+        public static LocalSyncJob __x_x___x__x___x__xxxx_(__x___x_x__x_x_xx_x_x_ destinationBrain)
         {
             SyncWindow options = new SyncWindow
             {
@@ -55,12 +55,12 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
                 WindowCloseDateTime = DateTime.MaxValue
             };
 
-            return (new __xx__xxx___x_x_xxx_x(_____xxxx_xx___xxx____._x___xx_x_xx_____xxxx_xx(), destinationBrain, options, new List<Guid>()));
+            return (new LocalSyncJob(_____xxxx_xx___xxx____._x___xx_x_xx_____xxxx_xx(), destinationBrain, options, new List<Guid>()));
         }
 
-        public static __xx__xxx___x_x_xxx_x __x___x__x_x_x_xxx_xx__x(ISyncJob syncJob, List<Guid> idList)
+        public static LocalSyncJob __x___x__x_x_x_xxx_xx__x(ISyncJob syncJob, List<Guid> idList)
         {
-            return (new __xx__xxx___x_x_xxx_x(syncJob._xx_xx___xx___x___x_____, syncJob._x_xxx____xx_xx_x__, syncJob.______xx___x__xx___x__xx, idList));
+            return (new LocalSyncJob(syncJob._xx_xx___xx___x___x_____, syncJob._x_xxx____xx_xx_x__, syncJob.______xx___x__xx___x__xx, idList));
         }
     }
 }

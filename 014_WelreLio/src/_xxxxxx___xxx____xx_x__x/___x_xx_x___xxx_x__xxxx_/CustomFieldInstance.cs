@@ -13,7 +13,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 /// </summary>
 [DataContract]
 [Table("FieldInstances")]
-public sealed class _x___x__x__x_x__xx___xx_ : WelreLio.Core.Model.SyncEntityBase
+public sealed class CustomFieldInstance : WelreLio.Core.Model.SyncEntityBase
 {
     /// <summary>
     /// Runs the shared base configuration first. When the flag is set, both Guid keys are stored as
@@ -21,7 +21,7 @@ public sealed class _x___x__x__x_x__xx___xx_ : WelreLio.Core.Model.SyncEntityBas
     /// </summary>
     public static void _x_x__x____xxxxx_xx____x(bool ___x__xx_xx__xxx___x_xx_, ModelBuilder _xxxx___x_x__xxx___xx__x)
     {
-        var _x_xx__xxx____xx_____ = _xxxx___x_x__xxx___xx__x.Entity<_x___x__x__x_x__xx___xx_>();
+        var _x_xx__xxx____xx_____ = _xxxx___x_x__xxx___xx__x.Entity<CustomFieldInstance>();
         WelreLio.Core.Model.SyncEntityBase.Configure(___x__xx_xx__xxx___x_xx_, _x_xx__xxx____xx_____);
 
         if (___x__xx_xx__xxx___x_xx_)

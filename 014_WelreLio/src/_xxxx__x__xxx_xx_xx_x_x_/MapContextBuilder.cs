@@ -9,7 +9,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_ {
     /// <summary>
     /// Builds the MapContext of a single Thought, containing incoming and outgoing relations to/from other thoughts.
     /// </summary>
-    public abstract class _x_x____xxx_xx_xx_xxx_x {
+    public abstract class MapContextBuilder {
         protected readonly Guid _xx_xx_xx_xx___xx__x_x__;
 
         protected abstract bool __x_xx_xxxx___x_xxxxxxx(Guid _xxxx________xx__x____x_, bool __x__xxx___xx_x_x_x__x_x);
@@ -25,7 +25,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_ {
         /// <summary>
         /// Instantiate a new MapContext builder for a Thought
         /// </summary>
-        public _x_x____xxx_xx_xx_xxx_x(Guid _x__x________xx_xx___x_) {
+        public MapContextBuilder(Guid _x__x________xx_xx___x_) {
             _xx_xx_xx_xx___xx__x_x__ = _xxxxx_x__x__x_xxx___xxx.__xx_xx__x_xx_xx__xxx___(_x__x________xx_xx___x_, _xxxxx_x__x__x_xxx___xxx.__xxxx__xx__xx_xx_xxxxx_.___x_xx___x_xx_x__x_x_);
         }
 

@@ -16,7 +16,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____.____xx__x__xx__xx_x_x__
     /// <summary>
     /// Applies exchanged data files into the current brain databases.
     /// </summary>
-    public class ___x_x___x_xx__x___x_
+    public class DataExchangeApplier
     {
         private readonly __x_x_xx__x__xx__xxxx_x_ _settings;
         private readonly ICoreBlobStore _blobStore;
@@ -30,7 +30,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____.____xx__x__xx__xx_x_x__
         private const int AttachmentGcInterval = 10000;
         private const int MaxTrackedNewIds = 500000;
 
-        public ___x_x___x_xx__x___x_(
+        public DataExchangeApplier(
             __x_x_xx__x__xx__xxxx_x_ settings,
             ICoreBlobStore blobStore,
             ISyncDataStore syncDataStore,

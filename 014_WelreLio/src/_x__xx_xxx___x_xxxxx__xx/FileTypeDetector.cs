@@ -7,7 +7,7 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
     /// <summary>
     /// 文件类型检测工具类
     /// </summary>
-    public partial class _x_____xxx____xx___x_xx_
+    public partial class FileTypeDetector
     {
         // 常用文件扩展名到 MIME 类型的映射
         private static readonly Dictionary<string, string> _x_x___xxx_x__xx__x____;

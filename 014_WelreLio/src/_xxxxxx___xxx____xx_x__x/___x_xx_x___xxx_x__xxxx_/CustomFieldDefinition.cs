@@ -10,7 +10,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 /// </summary>
 [DataContract]
 [Table("FieldDefinitions")]
-public sealed class ___xxx_________xx__xxx__ : WelreLio.Core.Model.SyncEntityBase
+public sealed class CustomFieldDefinition : WelreLio.Core.Model.SyncEntityBase
 {
     /// <summary>
     /// Only the shared base mapping applies; unlike field values, no string conversion is added
@@ -18,7 +18,7 @@ public sealed class ___xxx_________xx__xxx__ : WelreLio.Core.Model.SyncEntityBas
     /// </summary>
     public static void _x_x__x____xxxxx_xx____x(bool ___x__xx_xx__xxx___x_xx_, ModelBuilder _xxxx___x_x__xxx___xx__x)
     {
-        var _x_xx__xxx____xx_____ = _xxxx___x_x__xxx___xx__x.Entity<___xxx_________xx__xxx__>();
+        var _x_xx__xxx____xx_____ = _xxxx___x_x__xxx___xx__x.Entity<CustomFieldDefinition>();
         WelreLio.Core.Model.SyncEntityBase.Configure(___x__xx_xx__xxx___x_xx_, _x_xx__xxx____xx_____);
     }
 

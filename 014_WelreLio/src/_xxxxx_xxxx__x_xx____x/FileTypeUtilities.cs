@@ -8,7 +8,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
     /// File type detection and extension mapping utilities.
     /// Provides methods to determine file types by extension and MIME types.
     /// </summary>
-    public partial class __xxxx__xxxxxxxxxx_x_x__
+    public partial class FileTypeUtilities
     {
         static string _x_x_xxx_x__x_x_xx_x_x__(string _x_xxxxxx__x_xxxxx_xxx_, string _xxx______x___x_xxx__)
         {

@@ -8,7 +8,7 @@ namespace WelreLio._x__x__xxx__xxxx_____xxx._xx_x_xx_xxxx___x__x____
     /// <summary>
     /// RepeatCircle
     /// </summary>
-    public sealed class _xx_x_xx__xx_x____x___xx : _x__xx_x__xx__xxxxxx__xx
+    public sealed class RepeatCircle : _x__xx_x__xx__xxxxxx__xx
     {
         #region Static Type
         public static int _xx_xxxx_x__xx_xxx__xxxx;
@@ -33,7 +33,7 @@ namespace WelreLio._x__x__xxx__xxxx_____xxx._xx_x_xx_xxxx___x__x____
         }
 
         #region Constructor
-        public _xx_x_xx__xx_x____x___xx()
+        public RepeatCircle()
         {
             _xx_xxxx_x__xx_xxx__xxxx++;
         }

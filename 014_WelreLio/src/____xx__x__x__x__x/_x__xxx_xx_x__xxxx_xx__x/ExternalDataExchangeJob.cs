@@ -17,7 +17,7 @@ namespace WelreLio.____xx__x__x__x__x._x__xxx_xx_x__xxxx_xx__x
     /// <summary>
     /// Represents a data exchange job for synchronizing data from an external source.
     /// </summary>
-    public sealed class _x____xx_xxx__x_x_x_x_x : IDataExchangeJob, IDataExchangeLoggable
+    public sealed class ExternalDataExchangeJob : IDataExchangeJob, IDataExchangeLoggable
     {
         /// <summary>
         /// All properties are get-only and set only in the constructor.
@@ -33,7 +33,7 @@ namespace WelreLio.____xx__x__x__x__x._x__xxx_xx_x__xxxx_xx__x
         /// The jobName argument is never stored, and sourceId is stored separately from the source
         /// object without being checked against it.
         /// </summary>
-        public _x____xx_xxx__x_x_x_x_x(Guid jobId, Guid targetId, String jobName, Guid sourceId, _xx_xxx_xx_xx__xxxxx___ source)
+        public ExternalDataExchangeJob(Guid jobId, Guid targetId, String jobName, Guid sourceId, _xx_xxx_xx_xx__xxxxx___ source)
         {
             __x___x___x__x__x_xxxxxx = source;
             _xxx__xx__x_x__x__xxx_ = sourceId;

@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 /// <summary>
 /// Mutable panel settings kept in public fields. The four flags start as true.
 /// </summary>
-public class _xxx_x_x____x_xx______
+public class PanelSettings
 {
     public bool ___x_x__x_xx___xxx = true;
     

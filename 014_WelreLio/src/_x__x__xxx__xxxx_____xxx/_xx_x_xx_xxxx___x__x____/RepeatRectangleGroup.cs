@@ -10,7 +10,7 @@ namespace WelreLio._x__x__xxx__xxxx_____xxx._xx_x_xx_xxxx___x__x____
     /// <summary>
     /// RepeatRectangleGroup
     /// </summary>
-    public sealed class ___x__x_xx_x_xx___x__xx_ : _x__xx_x__xx__xxxxxx__xx
+    public sealed class RepeatRectangleGroup : _x__xx_x__xx__xxxxxx__xx
     {
         #region Static Type
         public static int ____x_x___xxx___xxx___;
@@ -25,7 +25,7 @@ namespace WelreLio._x__x__xxx__xxxx_____xxx._xx_x_xx_xxxx___x__x____
         }
 
         #region Constructor
-        public ___x__x_xx_x_xx___x__xx_()
+        public RepeatRectangleGroup()
         {
             ____x_x___xxx___xxx___++;
         }

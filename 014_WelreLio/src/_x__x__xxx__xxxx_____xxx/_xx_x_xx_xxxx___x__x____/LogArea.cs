@@ -10,7 +10,7 @@ namespace WelreLio._x__x__xxx__xxxx_____xxx._xx_x_xx_xxxx___x__x____
     /// <summary>
     /// logArea
     /// </summary>
-    public class _xxx__x_xxx_x___x : _x__xx_x__xx__xxxxxx__xx
+    public class LogArea : _x__xx_x__xx__xxxxxx__xx
     {
         #region Param
         private __xxx_____x_x__xx___x_x areaMode;
@@ -32,7 +32,7 @@ namespace WelreLio._x__x__xxx__xxxx_____xxx._xx_x_xx_xxxx___x__x____
         public static int _xx_xxx_xxxxxxx___x_xxx_;
         #endregion
         #region Constructor
-        public _xxx__x_xxx_x___x()
+        public LogArea()
         {
             _xx_xxx_xxxxxxx___x_xxx_++;
         }

@@ -5,7 +5,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x
     /// <summary>
     /// Holds search option settings, all enabled by default, with empty text and empty ids.
     /// </summary>
-    public class __xxxx_x_xx__x__________
+    public class SearchOptions
     {
         public bool ____x_x__xxxxx_xxxxx_;
         public WelreLio.CaptureExtension.Models.ApplicationCaptureType __xxxxx_x_xxxxx___x__x_;

@@ -13,7 +13,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
     /// <summary>
     /// Utility class for file analysis.
     /// </summary>
-    public static class _x_x___xx__xx_xxx_x__x_x
+    public static class FileAnalyzer
     {
         #region Binary files
         public static bool _x_x___xx____x_xx___x___(string _xxxxx_x_x_______x_x__x_)
@@ -216,7 +216,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
         }
         #endregion Web addresses
         #region Classification
-        public static _x_x___xx__xx_xxx_x__x_x.____x___x__x___x _xx_xx_xx_xx_x_xxx_x_x_(___xx_x___x_x_xx_xx_x_x ___xxxxx__x_x_x_xxxxx__, bool __x____xxxxx_x__x__x_, bool ___xxx___x_xx__xx__xxx__, Func<string, bool> ____x____x_x__x_xx, Func<string, bool> __x____x__x_xx__x_x__x__)
+        public static FileAnalyzer.____x___x__x___x _xx_xx_xx_xx_x_xxx_x_x_(___xx_x___x_x_xx_xx_x_x ___xxxxx__x_x_x_xxxxx__, bool __x____xxxxx_x__x__x_, bool ___xxx___x_xx__xx__xxx__, Func<string, bool> ____x____x_x__x_xx, Func<string, bool> __x____x__x_xx__x_x__x__)
         {
             string extension = Path.GetExtension(___xxxxx__x_x_x_xxxxx__.__xx__xxx__x_______xx__).ToLowerInvariant();
             if (extension.Length > 1)
@@ -234,27 +234,27 @@ namespace WelreLio._x__x__xx_______xxxxx__x
                 {
                     if (matchesSecondFilter)
                     {
-                        return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x._______x_x_xx_x_x_x___x_;
+                        return FileAnalyzer.____x___x__x___x._______x_x_xx_x_x_x___x_;
                     }
                     else if (matchesFirstFilter)
                     {
-                        return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.__x__x__x___xxxxxxx__x_x;
+                        return FileAnalyzer.____x___x__x___x.__x__x__x___xxxxxxx__x_x;
                     }
                     else if (___xx_x_____x__x_xxxx_xx(___xxxxx__x_x_x_xxxxx__.___x__x__x__xxx_xx_x_x_x))
                     {
-                        return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.__x_xxx___xxxxxx___xxxx_;
+                        return FileAnalyzer.____x___x__x___x.__x_xxx___xxxxxx___xxxx_;
                     }
                     else if (!_____x_xxxxxxxx_x__xx__._xxx_x__x____xxxx______x && _x_xx_xxxx___xx____x__x_(___xxxxx__x_x_x_xxxxx__.___x__x__x__xxx_xx_x_x_x))
                     {
-                        return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.__xxxx____x_x_xxxx_xx_x_;
+                        return FileAnalyzer.____x___x__x___x.__xxxx____x_x_xxxx_xx_x_;
                     }
                     else if (___x_x___x__x_xx__xxxx_x(___xxxxx__x_x_x_xxxxx__.___x__x__x__xxx_xx_x_x_x))
                     {
-                        return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x._x________xx__xx_x__x_x_;
+                        return FileAnalyzer.____x___x__x___x._x________xx__xx_x__x_x_;
                     }
-                    return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x._xx_x_x__x_xx_x__xx_xx__;
+                    return FileAnalyzer.____x___x__x___x._xx_x_x__x_xx_x__xx_xx__;
                 }
-                else return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x._x________xx__xx_x__x_x_;
+                else return FileAnalyzer.____x___x__x___x._x________xx__xx_x__x_x_;
             }
             bool isFileKind = ___xxxxx__x_x_x_xxxxx__.___xxx___xx_xxxxxx__xx_ == WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_._xxx__xx_x____x___xx_xxx._xxx___xx_x__xxxx___x_ ||
                        ___xxxxx__x_x_x_xxxxx__.___xxx___xx_xxxxxx__xx_ == WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_._xxx__xx_x____x___xx_xxx._xx_xx_x__x_____x__x__x_ ||
@@ -264,43 +264,43 @@ namespace WelreLio._x__x__xx_______xxxxx__x
                        ___xxxxx__x_x_x_xxxxx__.___xxx___xx_xxxxxx__xx_ == WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_._xxx__xx_x____x___xx_xxx._xx_x_xx__x_xxxxxxxx_x_x;
             if (isFileKind && !File.Exists(___xxxxx__x_x_x_xxxxx__.__xx__xxx__x_______xx__))
             {
-                return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.__x__x_x____xx___x_xx__x;
+                return FileAnalyzer.____x___x__x___x.__x__x_x____xx___x_xx__x;
             }
             if (isFileKind & matchesFixed)
             {
                 if (!___xxx___x_xx__xx__xxx__)
                 {
-                    return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x._x________xx__xx_x__x_x_;
+                    return FileAnalyzer.____x___x__x___x._x________xx__xx_x__x_x_;
                 }
-                return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.__x_xxx___xxxxxx___xxxx_;
+                return FileAnalyzer.____x___x__x___x.__x_xxx___xxxxxx___xxxx_;
             }
             else if (isFileKind && matchesSecondFilter)
             {
-                return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x._______x_x_xx_x_x_x___x_;
+                return FileAnalyzer.____x___x__x___x._______x_x_xx_x_x_x___x_;
             }
             else if (isFileKind & matchesFirstFilter)
             {
-                return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.__x__x__x___xxxxxxx__x_x;
+                return FileAnalyzer.____x___x__x___x.__x__x__x___xxxxxxx__x_x;
             }
             else if (isFileKind && __xx_x_________xx_____xx(___xxxxx__x_x_x_xxxxx__.__xx__xxx__x_______xx__))
             {
-                return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.____x__x__xx__xxx_xx_x_;
+                return FileAnalyzer.____x___x__x___x.____x__x__xx__xxx_xx_x_;
             }
             else if (isFileKind && ____x___xxxx_x__xx___x_x(___xxxxx__x_x_x_xxxxx__.__xx__xxx__x_______xx__) || _x_x___xx____x_xx___x___(___xxxxx__x_x_x_xxxxx__.__xx__xxx__x_______xx__))
             {
                 if (____x___xxxx_x__xx___x_x(___xxxxx__x_x_x_xxxxx__.__xx__xxx__x_______xx__))
                 {
-                    return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x.__xx_____x__x_xxxx__xx_;
+                    return FileAnalyzer.____x___x__x___x.__xx_____x__x_xxxx__xx_;
                 }
-                return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x._xx_x_x__x_xx_x__xx_xx__;
+                return FileAnalyzer.____x___x__x___x._xx_x_x__x_xx_x__xx_xx__;
             }
             else if (isFileKind & matchesDefault)
             {
-                return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x._xx_xxxx_xxxxx_x__x__x_x;
+                return FileAnalyzer.____x___x__x___x._xx_xxxx_xxxxx_x__x__x_x;
             }
             else
             {
-                return _x_x___xx__xx_xxx_x__x_x.____x___x__x___x._x________xx__xx_x__x_x_;
+                return FileAnalyzer.____x___x__x___x._x________xx__xx_x__x_x_;
             }
         }
         public static bool ___x_x___x__x_xx__xxxx_x(string ___xxx__x_xxxx___x_x____)

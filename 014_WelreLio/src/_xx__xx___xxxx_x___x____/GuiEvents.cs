@@ -3,7 +3,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____;
 /// <summary>
 /// Event handler for the GUI, with events like the new selected Item, messages, prompts and busy state.
 /// </summary>
-public class _x__xx_xxx____x_xxx____x
+public class GuiEvents
 {
     private readonly HashSet<Guid> _activeIds = new();
 
