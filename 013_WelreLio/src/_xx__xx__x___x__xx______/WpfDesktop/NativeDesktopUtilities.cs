@@ -296,7 +296,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 
         public void __xxxxx_x__x____xxxx_xx_()
         {
-            _x___x__xx_xx___x._____x_xx__xxxxxx__x___x();
+            WindowsNativeServices._____x_xx__xxxxxx__x___x();
         }
 
         private bool LaunchUpdater()

@@ -50,7 +50,7 @@
 //   whether the title bar is built _x_x_x____x__x_x_xxx__xx (HasTitleBar: a menu host is set); the floating windows
 //   _xxx_xx__xx__xx___x_x_x (FloatingWindow.GetAll / RefreshAll): the open windows set up as 015 FloatingWindow.cs sets itself up
 //   (undecorated, out of the taskbar), redrawn by redrawing their canvas.
-// - Refusing: the native-services start _x___x__xx_xx___x._____x_xx__xxxxxx__x___x (the readable copy's
+// - Refusing: the native-services start WindowsNativeServices._____x_xx__xxxxxx__x___x (the readable copy's
 //   NativeServices.Initialize), which no version of any file holds and nothing built calls.
 using System;
 using System.Collections.Generic;
@@ -228,7 +228,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         }
     }
 
-    internal static class _x___x__xx_xx___x
+    internal static class WindowsNativeServices
     {
         public static void _____x_xx__xxxxxx__x___x() => throw new NotSupportedException();
     }
