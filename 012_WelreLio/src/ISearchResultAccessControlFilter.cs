@@ -2,7 +2,7 @@ namespace WelreLio
 {
     /// <summary>
     /// The filter that search results pass through before they are shown, registered by the
-    /// desktop front end. The searcher's paged search (Search/Indexing: _xx_xx_xxxxx______x_xx_.3.cs) hands it each batch
+    /// desktop front end. The searcher's paged search (Search/Indexing: LuceneSearcher.3.cs) hands it each batch
     /// of index records and turns what it lets through into results (FilterResults of the readable filters, 015
     /// SearchFilters/BrainAccessSearchFilter.cs, on the records: brain, kind, item and attachment).
     /// </summary>

@@ -1,6 +1,6 @@
 // Gap of DiagnosticsManager.cs (declared nowhere under this name): FileManager.WriteToZipOutputStream puts a file into
 // the open diagnostic bundle under an entry name; the core's brain-file utility holds the same step as AddZipEntry
-// (014 Core/Files/_xxx_x__x_xxx__xx_.ZipFileMethods.cs), so the call is handed on to it.
+// (014 Core/Files/BrainFileUtility.ZipFileMethods.cs), so the call is handed on to it.
 using Ionic.Zip;
 
 namespace WelreLio.Client

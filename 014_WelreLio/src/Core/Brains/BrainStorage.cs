@@ -1,6 +1,6 @@
 // Gap: BrainStorage is declared nowhere. FileSyncDataStore names it WelreLio.Core.Brains.BrainStorage; BrainFileUtility
 // (WelreLio.Core.Files), 010's BrainExportService and 015's AppConfig name it plainly: the alias below reaches them.
-// BrainFileUtility's methods (src/Core/Files/_xxx_x__x_xxx__xx_.BrainFileUtilityMethods.cs) ask it for the brains
+// BrainFileUtility's methods (src/Core/Files/BrainFileUtility.BrainFileUtilityMethods.cs) ask it for the brains
 // folder, a brain's folder (FileSyncDataStore and BrainExportService ask the same), and the folder and file of a file
 // written in chunks by its id. As the other copies of the brain paths lay them out (___xx_x_x_x_x__xx____x__/
 // _x_xx__xx__x___x___x_x_/_x_x__x__x_xxx__xx_x____.cs, Core/IO/FileUtilities.cs' GetPartialFileFolder/GetPartialFilePath):

@@ -1,4 +1,4 @@
-// Gap: BrainFileUtility's methods (_xxx_x__x_xxx__xx_.BrainFileUtilityMethods.cs: OpenBrainsFolder, OpenBrainFolder) hand a
+// Gap: BrainFileUtility's methods (BrainFileUtility.BrainFileUtilityMethods.cs: OpenBrainsFolder, OpenBrainFolder) hand a
 // folder to the native utilities' OpenFolder, which the core's INativeCoreUtilities (Core/CoreContracts.cs) does not
 // declare; the other copies of the file utilities call it the same way (CoreFileUtilities.cs, the scrambled
 // ______x_____xx_xxx___), and the scrambled copy of the contract declares it (_x_xxx__xx_xxx___/INativeCoreUtilities.cs).

@@ -1,5 +1,5 @@
 // Gap: the text helper of WelreLio._xxx______xxxxx_xx__xxx_ that the search tokenizer (SearchTokenizer in
-// _xx_xx_x_xx_xxx___.cs beside this file) calls, declared nowhere; only the three members it calls. From its calls:
+// SearchToken.cs beside this file) calls, declared nowhere; only the three members it calls. From its calls:
 // every word and the search text go through _x_x__xx___x__xx_xxx before they are compared (a term is matched without
 // regard to case), a thought's name and the text the initials are taken from go through __x_x________xx__xxx__x first
 // (its accents dropped, so "Café" and "Cafe" give one token), and _xx_xxxx_x_x___x__xx_xx are the characters words are

@@ -1,4 +1,4 @@
-// Join: the entities the search tokenizer (SearchTokenizer in _xx_xx_x_xx_xxx___.cs beside this file) takes
+// Join: the entities the search tokenizer (SearchTokenizer in SearchToken.cs beside this file) takes
 // apart under their scrambled names, declared nowhere as types of their own. The labeled one (Name and Label, its
 // name tokens simplified) is the thought (015's callers name this type ThoughtEntity); the one with a summary, a
 // description and a location is the calendar event (CalendarEvent's own Summary, Description and Location). The
