@@ -28,7 +28,7 @@ using WelreLio.Core.Model;
 using WelreLio.Core.Model.Thumbnails;
 using WelreLio.Data.Sqlite;
 using AttachmentResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
-using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx;
+using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord;
 using LinkResponse = WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.LinkResponse;
 
 namespace WelreLio.Core.Model.Thumbnails

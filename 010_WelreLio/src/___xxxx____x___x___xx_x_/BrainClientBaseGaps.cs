@@ -23,7 +23,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         // CheckPath: whether the file (or every file in the folder) at the path can be opened for reading and/or writing
         // while no other program holds it (the client reads a file it copies, writes one it deletes, and both for one it
         // moves or renames); a path that is not there holds nothing.
-        protected WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x __xx__xx_x_x__xxxxx____x(
+        protected WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.PathStatus __xx__xx_x_x__xxxxx____x(
             string path, bool read, bool write)
         {
             var files = System.IO.Directory.Exists(path)
@@ -42,15 +42,15 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
                 catch (System.IO.IOException)
                 {
-                    return WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Locked;
+                    return WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.PathStatus.Locked;
                 }
                 catch (UnauthorizedAccessException)
                 {
-                    return WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Locked;
+                    return WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.PathStatus.Locked;
                 }
             }
 
-            return WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked;
+            return WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.PathStatus.Unlocked;
         }
 
         // GetBelleRen of the readable ThoughtServiceBase.4.cs: the thought's plex, the thoughts linked to it (with its
@@ -240,7 +240,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // ImportCompleted of the readable client (WelreLioClientBase.ImportCompleted): told of each import request a client
         // has taken in.
-        public static EventHandler<__x__x_xx__x___x_x__xx__._xx__xxxx_xx_x__xxxxxxxx> ___xx_xxx_x__x__xx_x_x_x;
+        public static EventHandler<__x__x_xx__x___x_x__xx__.ImportRequest> ___xx_xxx_x__x__xx_x_x_x;
 
         // IsConnected2 of the readable ThoughtServiceBase.cs: forgotten thoughts are shown (set by the switch the base's
         // unbuilt copy .10.cs holds); off, they are left out of search hits.
@@ -261,7 +261,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         // GetThought of the readable ThoughtServiceBase.4.cs.
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx _xxxxxxx___x_x_xx___xx__(Guid thoughtId)
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord _xxxxxxx___x_x_xx___xx__(Guid thoughtId)
         {
             return __xxx___xxx__x__x_xx___.GetThought(_x_x___xx_xx_xx_xxxx__, thoughtId);
         }
@@ -305,7 +305,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         // to the target thought, or to a new child thought of the parent named by the title.
         protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ _x__x__x___x___x_x_xxxxx(
             string title, string sourcePath, WelreLio.Core.Model.Attachment.SourceKind sourceType, Guid targetId,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx kind, bool isNewThought,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind kind, bool isNewThought,
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__ creationMode,
             string linkUrl)
         {
@@ -322,9 +322,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 sourceType = WelreLio.Core.Model.Attachment.SourceKind.Thought;
             }
 
-            var type = kind == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Url
+            var type = kind == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind.Url
                 ? WelreLio.Core.Model.AttachmentType.WebLink
-                : kind == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder
+                : kind == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind.Folder
                     ? WelreLio.Core.Model.AttachmentType.ExternalFolder
                     : WelreLio.Core.Model.AttachmentType.ExternalFile;
             var location = type == WelreLio.Core.Model.AttachmentType.WebLink ? linkUrl : sourcePath;
@@ -413,7 +413,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
     // EventHub of the readable ThoughtServiceBase_partial.cs: the brain-changed messages the base sends to the rest of the
     // program, handed to the client's messenger (no part of the built program listens for them yet).
-    public static class _xxx__x__x_____xxxx__xx_
+    public static class EventHub
     {
         // Publish
         public static void _xx_x__xx__xxx___xxxxxx_<T>(T message)
@@ -423,12 +423,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     }
 
     // NavigationHistory of the readable client: the thoughts the client went to, in order.
-    public class _x_xx___xx___xxxx_xx_xxx
+    public class NavigationHistory
     {
         private readonly ___x__x_x____xxxx__x_xxx owner;
         private readonly List<Guid> thoughtIds = new List<Guid>();
 
-        public _x_xx___xx___xxxx_xx_xxx(___x__x_x____xxxx__x_xxx owner)
+        public NavigationHistory(___x__x_x____xxxx__x_xxx owner)
         {
             this.owner = owner;
         }
@@ -450,13 +450,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         // TryPrepare of the readable client: an item is ready to be taken in for the given client while its file or folder
         // is still there (an address always is); its target is a thought that is there already, so nothing is made for it.
         public static bool _x__x__x_xxx_x_xxxxx_xx_(this __x__x_xx__x___x_x__xx__.ImportItem item, ___x__x_x____xxxx__x_xxx client,
-            ____x_x_xx__x_________x_ context)
+            ImportContext context)
         {
             switch (item.___xxxx____xxx_x_xx)
             {
-                case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.File:
+                case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind.File:
                     return System.IO.File.Exists(item._xx_xxxx_____xx_x_xxxx__);
-                case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder:
+                case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind.Folder:
                     return System.IO.Directory.Exists(item._xx_xxxx_____xx_x_xxxx__);
                 default:
                     return true;
@@ -472,7 +472,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x
 
     // IBrainView of the readable client (its View, which the readable base takes in the place where this base takes
     // this interface): the brain's view, which the platform implements; only the members the client and its base call.
-    public interface _x__xx___x_x_xxx_x____x
+    public interface IBrainView
     {
         // OnBrainOpened
         void __xx__x_x___xxx__xxx_xxx(___x__x_x____xxxx__x_xxx client, bool isNewBrain);

@@ -54,13 +54,13 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
     }
 
     // ThoughtRecord of the readable ThoughtServiceBase: a thought looked up.
-    public class _xx_____x_x_x_xx_x___xxx : WelreLio.CommonCore.Results.ResultBase<_xx_____x_x_x_xx_x___xxx>
+    public class ThoughtRecord : WelreLio.CommonCore.Results.ResultBase<ThoughtRecord>
     {
         public WelreLio.Core.Model.Thought Thought { get; set; }
     }
 
     // SyncEvent of the readable client: a change the sync hands on, with the source it touched.
-    public class ___xxx_____x_x__x_x
+    public class SyncEvent
     {
         public SourceData Data { get; set; } = new SourceData();
 
@@ -75,7 +75,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
 {
     // ImportKind of the readable client: what an import item is.
-    public enum __x____x_____xx__x__xxx
+    public enum ImportKind
     {
         File,
         Folder,
@@ -83,14 +83,14 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     }
 
     // PathStatus of the readable client: whether a file or folder can be used as asked, or another program holds it.
-    public enum _xx__xxxx__xxx__x_x__x_x
+    public enum PathStatus
     {
         Unlocked,
         Locked,
     }
 
     // CopyMode of the readable client: how a file is taken into the brain.
-    public enum _x__xxxxxx_xx_____x_x_x
+    public enum CopyMode
     {
         Copy,
     }
@@ -222,7 +222,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     }
 
     // UserInteraction of the readable client: the messages and questions to the user; the platform answers them.
-    public interface _xxxx_x_xx___xx_xx_xxxx
+    public interface IUserInteraction
     {
         // ShowMessage: a message with a title, and the buttons it offers.
         void __x__xxx_xx___xx___x____(string title, string message, string[] buttons = null);
@@ -235,16 +235,16 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
         // ShowNotification: a notice shown to the user without a question (015 hands its notices to the desktop's
         // dialogs the same way).
-        void __xxx__xx_xx_____x__x_x(___x_____x___x__xx__x__ notification);
+        void __xxx__xx_xx_____x__x_x(Notice notification);
     }
 
     // A notice to the user: its text, the brain (or other source) it is about, its kind and how it is shown; made by
     // the client when a search finds no path between two thoughts (Information) or an attachment cannot be placed
     // (Warning).
-    public class ___x_____x___x__xx__x__
+    public class Notice
     {
         // The notice's kind.
-        public enum ____xx___x____xx_______
+        public enum NoticeKind
         {
             Information,
             Warning,
@@ -254,21 +254,21 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
         public string Source { get; private set; }
 
-        public ____xx___x____xx_______ Kind { get; private set; }
+        public NoticeKind Kind { get; private set; }
 
-        public _x_xxxxx___xx_x_x_xx__x_ Options { get; private set; }
+        public NoticeOptions Options { get; private set; }
 
         // Create
-        public static ___x_____x___x__xx__x__ __x_xxxxx_xx_xxx_xx__x_(string message, string source,
-            ____xx___x____xx_______ kind, _x_xxxxx___xx_x_x_xx__x_ options)
+        public static Notice __x_xxxxx_xx_xxx_xx__x_(string message, string source,
+            NoticeKind kind, NoticeOptions options)
         {
-            return new ___x_____x___x__xx__x__ { Message = message, Source = source, Kind = kind, Options = options };
+            return new Notice { Message = message, Source = source, Kind = kind, Options = options };
         }
     }
 
     // How a notice is shown: none of the extras.
     [Flags]
-    public enum _x_xxxxx___xx_x_x_xx__x_
+    public enum NoticeOptions
     {
         None = 0,
     }
@@ -375,13 +375,13 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
     // ImportContext of the readable client: what an import item gets ready for (TryPrepare).
-    public enum ____x_x_xx__x_________x_
+    public enum ImportContext
     {
         ImportAttachments,
     }
 
     // ImportWarning of the readable client: what an import request found while reading its paths.
-    public enum _xxx____x_xx__x_x_xxxxx_
+    public enum ImportWarning
     {
         DuplicateItems,
         InaccessibleItems,
@@ -397,7 +397,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     // The registry of open brain contexts (RegisterBrainContext/UnregisterBrainContext of the readable BrainDataManager,
     // which keys them by their context id, here the base's InstanceId); the client's registration registers it as a
     // singleton, the base registers each context it makes.
-    public class ____xx_____x_x___xxx
+    public class BrainContextRegistry
     {
         private readonly System.Collections.Concurrent.ConcurrentDictionary<Guid, IOpenBrainContext> contexts =
             new System.Collections.Concurrent.ConcurrentDictionary<Guid, IOpenBrainContext>();
@@ -422,7 +422,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     }
 
     // AttachmentChange of the readable client: what happened to the attachments an item event names.
-    public enum __xx_xxx___x__xxxxx_x_x
+    public enum AttachmentChange
     {
         AttachmentsAdded,
     }
@@ -526,7 +526,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
     // AttachmentWriteScheduler of the readable client (its Schedule): the write of a source's attachments scheduled for the
     // brain the access context opens.
-    public interface _x__xx_xxxxx__xx_x___x_
+    public interface AttachmentWriteScheduler
     {
         void __x___x__xx__x_x_xxxx___(Guid sourceId, WelreLio.Core.Model.Attachment.SourceKind sourceType,
             WelreLio.Core.Model.AccessContext accessContext);
@@ -534,7 +534,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
     // BrainWatcher of the readable client (Start): what the client holds while a brain is open, the brain and the client
     // state for it.
-    public static class _xx_x____x_xx__xx____
+    public static class BrainWatcher
     {
         // Start
         public static ___xx_xxx_________xx_x_ ____x___x_x_xx___x_x_xx(_xx_xx_xx___xxx_x_x_xx__ brain)
@@ -663,7 +663,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_
     }
 
     // ImportTarget of the readable client: the thought (or other source) an import goes to.
-    public class ___xx_x_________x_xxx__
+    public class ImportTarget
     {
         // ThoughtId
         public Guid _x___xx_xxxx_x____xxxx { get; set; }
@@ -807,7 +807,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         // CopyAttachmentFile: an attachment's file or folder copied from where it lies to the destination (which must
         // not be there yet); its record is the caller's. Refused with the reason when the copy fails.
         public ThoughtResult _xxx___xxx_xx_x___x_____(Guid brainId, Guid attachmentId, string sourcePath, string destinationPath,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x mode)
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.CopyMode mode)
         {
             try
             {
@@ -898,10 +898,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
 namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___x_x_xxx__xx_x_xx_x
 {
     // AttachmentsChangedEventArgs of the readable client: what changed (ChangeType) and the attachments it touched.
-    public class _xxx_x_xx_x____x : EventArgs
+    public class AttachmentsChangedEventArgs : EventArgs
     {
         // ChangeType
-        public WelreLio.___xxxx____x___x___xx_x_.__xx_xxx___x__xxxxx_x_x __x_xx__x_x__x_x_x______ { get; set; }
+        public WelreLio.___xxxx____x___x___xx_x_.AttachmentChange __x_xx__x_x__x_x_x______ { get; set; }
 
         // Attachments
         public List<WelreLio.Core.Model.Attachment> __xxxx__x____x_x__xx__x { get; set; }
@@ -912,7 +912,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 {
     using System.IO;
     using System.Linq;
-    using ImportKind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx;
+    using ImportKind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind;
     using ImportSource = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource;
     using CreationMode = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__;
 
@@ -986,18 +986,18 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
     // (Client/AttachmentCreationOperationGroup.cs): a move that cannot be made becomes a copy and the user is told, a
     // linked folder is not walked, hidden entries are left out, a place longer than 150 characters is refused; a name
     // given for the import is the title of what was dropped.
-    public class _xx__xxxx_xx_x__xxxxxxxx
+    public class ImportRequest
     {
         private const int MaxRelativeNameLength = 150;
 
         private readonly List<ImportItem> items = new List<ImportItem>();
-        private readonly HashSet<WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_> warnings =
-            new HashSet<WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_>();
+        private readonly HashSet<WelreLio.___xxxx____x___x___xx_x_.ImportWarning> warnings =
+            new HashSet<WelreLio.___xxxx____x___x___xx_x_.ImportWarning>();
 
-        public _xx__xxxx_xx_x__xxxxxxxx(IEnumerable<string> paths, Dictionary<string, ImportSource> operations,
+        public ImportRequest(IEnumerable<string> paths, Dictionary<string, ImportSource> operations,
             WelreLio.___xxxx____x___x___xx_x_._xxx_xxx_x__xxxxx_xxxxx_ conflictResolution,
             WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ fileSystem,
-            WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx userInteraction,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.IUserInteraction userInteraction,
             Func<__x_xx__x___xxxxxxxx_x_x> destinationFactory, CreationMode creationMode,
             string proposedName, bool openAfterImport)
         {
@@ -1010,7 +1010,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
             {
                 if (!seen.Add(path))
                 {
-                    warnings.Add(WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_.DuplicateItems);
+                    warnings.Add(WelreLio.___xxxx____x___x___xx_x_.ImportWarning.DuplicateItems);
                     continue;
                 }
 
@@ -1049,7 +1049,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
                     }
                     catch (UnauthorizedAccessException)
                     {
-                        warnings.Add(WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_.InaccessibleItems);
+                        warnings.Add(WelreLio.___xxxx____x___x___xx_x_.ImportWarning.InaccessibleItems);
                         continue;
                     }
 
@@ -1077,7 +1077,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 
             if (items.Any(item => item.___xxxx____xxx_x_xx != ImportKind.Url && !item.___xx_x____xx_x__x_xx_x))
             {
-                warnings.Add(WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_.PathTooLong);
+                warnings.Add(WelreLio.___xxxx____x___x___xx_x_.ImportWarning.PathTooLong);
             }
         }
 
@@ -1088,12 +1088,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
         public Dictionary<string, ImportSource> _x_xx_x__xx_xxx_xxxx_xx { get; }
 
         // Warnings
-        public ICollection<WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_> _xxxx_xx_xxxxxxx_xx__xxx => warnings;
+        public ICollection<WelreLio.___xxxx____x___x___xx_x_.ImportWarning> _xxxx_xx_xxxxxxx_xx__xxx => warnings;
 
         // CanWrite: every file and folder is there and can be read, and none takes too long a place.
         public bool _x__x__x_x_xxx___x___x_ =>
-            !warnings.Contains(WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_.PathTooLong) &&
-            !warnings.Contains(WelreLio.___xxxx____x___x___xx_x_._xxx____x_xx__x_x_xxxxx_.InaccessibleItems);
+            !warnings.Contains(WelreLio.___xxxx____x___x___xx_x_.ImportWarning.PathTooLong) &&
+            !warnings.Contains(WelreLio.___xxxx____x___x___xx_x_.ImportWarning.InaccessibleItems);
 
         // ConflictResolution
         public WelreLio.___xxxx____x___x___xx_x_._xxx_xxx_x__xxxxx_xxxxx_ _xxxxxx__xx_xx__xxxx_x_ { get; }
@@ -1383,7 +1383,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
     using WelreLio.Data.Sqlite;
     using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
     using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
-    using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx;
+    using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord;
     using NoteResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_;
     using NoteKind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x;
 
@@ -1598,11 +1598,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         }
 
         // GetAttachmentList (____x_x_xxxxx__xxxxx_x_x): every attachment of the brain with the path of its file.
-        public WelreLio.___xxxx____x___x___xx_x_._x_x___x__x_xx_xxx_xxx__ ____x_x_xxxxx__xxxxx_x_x(Guid brainId)
+        public WelreLio.___xxxx____x___x___xx_x_.AttachmentListResult ____x_x_xxxxx__xxxxx_x_x(Guid brainId)
         {
             using (var context = Open(brainId))
             {
-                return WelreLio.___xxxx____x___x___xx_x_._x_x___x__x_xx_xxx_xxx__._x_xx_x_x________xx__x(context.Set<Attachment>()
+                return WelreLio.___xxxx____x___x___xx_x_.AttachmentListResult._x_xx_x_x________xx__x(context.Set<Attachment>()
                     .Where(attachment => attachment.BrainId == brainId)
                     .AsEnumerable()
                     .Select(attachment => new WelreLio.___xxxx____x___x___xx_x_._x____xxx___xxx_x_x_x_x(attachment,
@@ -1648,7 +1648,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         // the count taken in, or the reasons of those that failed.
         public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int> _xx_____x___xx__x_xx_x__(
             Guid brainId, List<Guid> attachmentIds, Dictionary<Guid, string> names, Dictionary<Guid, string> locations,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x mode, bool overwrite, Action<int> progress)
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.CopyMode mode, bool overwrite, Action<int> progress)
         {
             var errors = new List<string>();
             var done = 0;
@@ -1751,14 +1751,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     }
 
     // AttachmentListResult of the readable ThoughtServiceBase_partial.cs: the brain's attachments with their paths.
-    public partial class _x_x___x__x_xx_xxx_xxx__ : WelreLio.CommonCore.Results.ResultBase<_x_x___x__x_xx_xxx_xxx__>
+    public partial class AttachmentListResult : WelreLio.CommonCore.Results.ResultBase<AttachmentListResult>
     {
         public List<_x____xxx___xxx_x_x_x_x> Items { get; set; } = new List<_x____xxx___xxx_x_x_x_x>();
 
         // FromItems
-        public static _x_x___x__x_xx_xxx_xxx__ _x_xx_x_x________xx__x(List<_x____xxx___xxx_x_x_x_x> items)
+        public static AttachmentListResult _x_xx_x_x________xx__x(List<_x____xxx___xxx_x_x_x_x> items)
         {
-            return new _x_x___x__x_xx_xxx_xxx__ { Items = items };
+            return new AttachmentListResult { Items = items };
         }
     }
 
@@ -1838,7 +1838,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
     using WelreLio.Data.Sqlite;
     using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
     using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
-    using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx;
+    using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord;
     using PlexResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.____xxx__xx_x___x_x__;
 
     // The thought look-ups of the base's .6.cs (the readable ThoughtServiceBase.3.cs's Repository calls). The brain

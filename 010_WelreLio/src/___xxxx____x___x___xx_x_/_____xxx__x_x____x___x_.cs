@@ -9,13 +9,13 @@ using WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_;
 using WelreLio.__xx_xx_xxxx___xxx_x_x__;
 using ____xx_xxxxx__x__xx_ = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 using _x_x_xxxx___x__xxxx__xx = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx;
-using ____x_xx_x__xx__xx_xxx_x = WelreLio.___xxxx____x___x___xx_x_.__xxx___x_x_xxx__xx_x_xx_x._xxx_x_xx_x____x;
+using ____x_xx_x__xx__xx_xxx_x = WelreLio.___xxxx____x___x___xx_x_.__xxx___x_x_xxx__xx_x_xx_x.AttachmentsChangedEventArgs;
 
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
     public class _____xxx__x_x____x___x_ : ___x__x_x____xxxx__x_xxx
     {
-        private readonly _x__xx_xxxxx__xx_x___x_ _relationshipUpdater;
+        private readonly AttachmentWriteScheduler _relationshipUpdater;
 
         private WelreLio.Core.IO.BrainFilePathResolver PathResolver
         {
@@ -38,15 +38,15 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         private readonly byte[] _utf8Bom = { 0xEF, 0xBB, 0xBF };
 
         public _____xxx__x_x____x___x_(
-            WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx messenger,
-            ____xx_____x_x___xxx settings,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.IUserInteraction messenger,
+            BrainContextRegistry settings,
             IClientLogic clientLogic,
             WelreLio.Core.DataStore.ISyncDataStore syncDataStore,
             WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ fileSystem,
             ___xx___xxxxx_xxx_x_x repository,
             WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x______xxx_xx_xx_ attachmentServices,
-            WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x._x__xx___x_x_xxx_x____x noteServices,
-            _x__xx_xxxxx__xx_x___x_ relationshipUpdater,
+            WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x.IBrainView noteServices,
+            AttachmentWriteScheduler relationshipUpdater,
             WelreLio.Client.IFileSystemEventProcessor historyTracker,
             WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription thumbnailService,
             WelreLio.Core.IO.IBrainFilePathResolverFactory filePathResolverFactory,
@@ -78,7 +78,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             string displayName = null, bool isNewBrain = false)
         {
             _x_xxxx__xx__x__xx_xx_x_ = new _________x_x_x__xxxxxxx();
-            _x___xx_xx_xx_xxxx_x_x_x = new _x_xx___xx___xxxx_xx_xxx(this);
+            _x___xx_xx_xx_xxxx_x_x_x = new NavigationHistory(this);
             InitSoftwareVersion();
 
             ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
@@ -88,7 +88,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 brainInfo.___x___x__xxx__xx_x, SoftwareVersion));
 
             __x_xx_x__x____x___x___x =
-                _xx_x____x_xx__xx____.____x___x_x_xx___x_x_xx(brainInfo);
+                BrainWatcher.____x___x_x_xx___x_x_xx(brainInfo);
 
             if (brainInfo._xx_x_xx__x_xx__x___x__.___x_x___xx__xx__xxxx_)
             {
@@ -459,7 +459,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> __x_x__x__x_____x_xx____(
             WelreLio.Core.Model.Attachment attachment,
-            ____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x transferMode)
+            ____xx_xxxxx__x__xx_.CopyMode transferMode)
         {
             if (!File.Exists(attachment.Location) && !Directory.Exists(attachment.Location))
             {
@@ -484,7 +484,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 string attachmentPath = PathResolver.GetAttachmentPath(attachment);
                 if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
-                    ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
+                    ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                 {
                     return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
                         string>>.Failure((List<string>)null);
@@ -607,7 +607,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> __xxx_x__xxx__x_x_x__xx(List<WelreLio.Core.Model.Attachment> attachments,
-            ____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x transferMode, Action<int> progress)
+            ____xx_xxxxx__x__xx_.CopyMode transferMode, Action<int> progress)
         {
             var errors = new _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>();
             var attachmentIds = new List<Guid>();
@@ -628,11 +628,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     pass = false;
                 }
 
-                if (transferMode == ____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x.Copy)
+                if (transferMode == ____xx_xxxxx__x__xx_.CopyMode.Copy)
                 {
                     string attachmentPath = PathResolver.GetAttachmentPath(attachment);
                     if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, false) !=
-                        ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
+                        ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                     {
                         errors.Errors.AddRange(WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>>
                             .Failure((List<string>)null).Errors);
@@ -703,7 +703,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             __xxxx____xx_xx_x__x_xxx(
                 WelreLio.Core.Model.Attachment attachment,
                 string destinationPath,
-                ____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x transferMode)
+                ____xx_xxxxx__x__xx_.CopyMode transferMode)
         {
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
@@ -714,7 +714,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         PathResolver.GetAttachmentPath(
                             attachment);
                     if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
-                        ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
+                        ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                     {
                         return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
                             string>>.Failure((List<string>)null);
@@ -807,7 +807,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> _xxxx_xxx_xxx_x_________(
             List<WelreLio.Core.Model.Attachment> attachments,
             string directory,
-            ____xx_xxxxx__x__xx_._x__xxxxxx_xx_____x_x_x transferMode,
+            ____xx_xxxxx__x__xx_.CopyMode transferMode,
             Action<int> progress)
         {
             var errors = new _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>();
@@ -824,7 +824,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 {
                     var attachmentPath = PathResolver.GetAttachmentPath(attachment);
                     if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
-                        ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
+                        ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                     {
                         errors.Errors.Add(DecodeString("uS--o?.D\u0002\u001CYõôëµ", "") +
                                           attachmentPath);
@@ -965,7 +965,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
         }
 
-        protected override void _x__xxx_xx_xxxxxxxxxx_x_(_x_x_xxxx___x__xxxx__xx.___xxx_____x_x__x_x sourceResult,
+        protected override void _x__xxx_xx_xxxxxxxxxx_x_(_x_x_xxxx___x__xxxx__xx.SyncEvent sourceResult,
             string attachmentName, WelreLio.Core.Model.Attachment.SourceKind sourceType)
         {
             var attachmentsResult = _xxx_xx__xx__xx_xx___x_x(sourceResult.Data.___xx_xxxx___x__x_x.Value,
@@ -992,7 +992,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public override _x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ _x_x____x_x_x_x___xxxx__(
             string attachmentToReplace,
-            ___x_x_xxxx_x__xx__xxxx_.___xx_x_________x_xxx__ target,
+            ___x_x_xxxx_x__xx__xxxx_.ImportTarget target,
             Dictionary<string, ____xx_xxxxx__x__xx_.ImportSource> locationTypes,
             _xxx_xxx_x__xxxxx_xxxxx_ conflictMode,
             bool openAfterImport, params string[] files)
@@ -1021,14 +1021,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__ creationMode = attachmentToReplace != null
                 ? ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.AddOrUpdateAttachment
                 : ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.AddAttachment;
-            return ___xx______x_x_x_xx__x_x(new __x__x_xx__x___x_x__xx__._xx__xxxx_xx_x__xxxxxxxx(
+            return ___xx______x_x_x_xx__x_x(new __x__x_xx__x___x_x__xx__.ImportRequest(
                 invalidFiles, locationTypes, conflictMode, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x,
                 () => new __x__x_xx__x___x_x__xx__.__x_xx__x___xxxxxxxx_x_x(target._x___xx_xxxx_x____xxxx, target._x_x__xx_xx___xxx__xx),
                 creationMode, attachmentToReplace, openAfterImport));
         }
 
         protected override _x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ ___xx______x_x_x_xx__x_x(
-            __x__x_xx__x___x_x__xx__._xx__xxxx_xx_x__xxxxxxxx request)
+            __x__x_xx__x___x_x__xx__.ImportRequest request)
         {
             List<WelreLio.Core.Model.Attachment> createdRelationships;
             var brain = _x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__;
@@ -1039,8 +1039,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                       WelreLio.Core.Model.Attachment.SourceKind.Brain))
                 {
                     if (request._x_xx_x_xxx_______x__x.Any(_ =>
-                            _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.File ||
-                            _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder))
+                            _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.File ||
+                            _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.Folder))
                     {
                         _x__xx______xx__x______x.__x__xx_xxxxxx__x_xx__x_(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.FileAttachments);
                         return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
@@ -1053,7 +1053,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             foreach (var item in request._x_xx_x_xxx_______x__x.Where(_ =>
-                         _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.File))
+                         _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.File))
             {
                 try
                 {
@@ -1087,7 +1087,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             createdRelationships = new List<WelreLio.Core.Model.Attachment>();
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
-                if (request._xxxx_xx_xxxxxxx_xx__xxx.Contains(_xxx____x_xx__x_x_xxxxx_.DuplicateItems))
+                if (request._xxxx_xx_xxxxxxx_xx__xxx.Contains(ImportWarning.DuplicateItems))
                 {
                     if (!request._x__x__x_x_xxx___x___x_)
                     {
@@ -1099,17 +1099,17 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                     else
                     {
-                        var notification = WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.__x_xxxxx_xx_xxx_xx__x_(
+                        var notification = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.__x_xxxxx_xx_xxx_xx__x_(
                             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
                                 DecodeString("", "Åtý¨«q\u00AD\n\u0005¼\u0015"), 0, false),
                             _xx__x_x__xxxxxxx_xxx_x_,
-                            WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.____xx___x____xx_______.Warning,
-                            WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxxxx___xx_x_x_xx__x_.None);
+                            WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Warning,
+                            WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.None);
                         _x__xx______xx__x______x.__xxx__xx_xx_____x__x_x(notification);
                     }
                 }
 
-                if (request._xxxx_xx_xxxxxxx_xx__xxx.Contains(_xxx____x_xx__x_x_xxxxx_.InaccessibleItems))
+                if (request._xxxx_xx_xxxxxxx_xx__xxx.Contains(ImportWarning.InaccessibleItems))
                 {
                     _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
                         WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
@@ -1118,12 +1118,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             DecodeString("[W^\\Ho\r=$2\u0016*\u0011\u001AåôýüòÄìØÔÚ", ""), 1, false));
                 }
 
-                if (request._xxxx_xx_xxxxxxx_xx__xxx.Contains(_xxx____x_xx__x_x_xxxxx_.PathTooLong))
+                if (request._xxxx_xx_xxxxxxx_xx__xxx.Contains(ImportWarning.PathTooLong))
                 {
                     StringBuilder longPaths = new();
                     foreach (var item in request._x_xx_x_xxx_______x__x.Where(_ =>
-                                 _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.File ||
-                                 _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder))
+                                 _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.File ||
+                                 _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.Folder))
                     {
                         if (!item.___xx_x____xx_x__x_xx_x)
                         {
@@ -1148,7 +1148,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                 foreach (var item in request._x_xx_x_xxx_______x__x.OrderByDescending(_ =>
                              !_._xx_xx_x_x_x_xx___ &&
-                             _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder))
+                             _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.Folder))
                 {
                     if (item.______xxx___x______xxx__)
                     {
@@ -1178,7 +1178,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
 
                     var destination = item.__xxx__x__xxx_x_xx__x__x;
-                    if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Url ||
+                    if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.Url ||
                         locationType == ____xx_xxxxx__x__xx_.ImportSource.Link)
                     {
                         Guid targetId = destination._xx___xxx_x_____x_____x
@@ -1289,7 +1289,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             {
                                 string uniqueName = Path.GetFileName(
                                     WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.___x_xx_xx_xxxxxxxx_x_x(existingPath));
-                                if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder)
+                                if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.Folder)
                                 {
                                     foreach (var child in request._x_xx_x_xxx_______x__x.Where(_ =>
                                                  _._xx_xx_x_x_x_xx___ &&
@@ -1305,7 +1305,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             }
                             else
                             {
-                                if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder)
+                                if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.Folder)
                                 {
                                     foreach (var child in request._x_xx_x_xxx_______x__x.Where(_ =>
                                                  _._xx_xx_x_x_x_xx___ &&
@@ -1321,7 +1321,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         }
                     }
 
-                    if (!item._x__x__x_xxx_x_xxxxx_xx_(this, ____x_x_xx__x_________x_.ImportAttachments))
+                    if (!item._x__x__x_xxx_x_xxxxx_xx_(this, ImportContext.ImportAttachments))
                     {
                         return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
                             .Failure(new string[]
@@ -1331,7 +1331,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
 
                     WelreLio.Core.Model.AttachmentType attachmentType;
-                    if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.File)
+                    if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.File)
                     {
                         attachmentType = item._xx_xx_x_x_x_xx___
                             ? WelreLio.Core.Model.AttachmentType.InternalSubFile
@@ -1351,7 +1351,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         item._x__x_xx____xx_xxxxxx__x, item.__________x_____x_xx_x, item._x_xx___xx_xx_xx__xx___x,
                         item._x_xxxx____x__xx_x_xxx_, attachmentType, position);
                     _x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ createResult;
-                    if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.File)
+                    if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.File)
                     {
                         using (FileStream fileStream = File.OpenRead(item._xx_xxxx_____xx_x_xxxx__))
                         {
@@ -1429,7 +1429,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
 
                 foreach (var item in request._x_xx_x_xxx_______x__x.Where(_ =>
-                             _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.Folder &&
+                             _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.Folder &&
                              !_._xx_xx_x_x_x_xx___ &&
                              !_.______xxx___x______xxx__ &&
                              request._x_xx_x__xx_xxx_xxxx_xx[_._xx_xxxx_____xx_x_xxxx__] ==
@@ -1451,7 +1451,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                 _____x_xx______xx_xxx(new ____x_xx_x__xx__xx_xxx_x
                 {
-                    __x_xx__x_x__x_x_x______ = __xx_xxx___x__xxxxx_x_x.AttachmentsAdded,
+                    __x_xx__x_x__x_x_x______ = AttachmentChange.AttachmentsAdded,
                     __xxxx__x____x_x__xx__x = createdRelationships
                 });
             }
@@ -1487,7 +1487,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             FileInfo fileInfo = new(attachmentPath);
                             fileInfo.IsReadOnly = false;
                             if (__xx__xx_x_x__xxxxx____x(attachmentPath, false, true) !=
-                                ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
+                                ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                             {
                                 return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
                                     .Failure((List<string>)null);
@@ -1530,7 +1530,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                                 FileInfo fileInfo = new(attachmentPath);
                                 fileInfo.IsReadOnly = false;
                                 if (__xx__xx_x_x__xxxxx____x(attachmentPath, false, true) !=
-                                    ____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Unlocked)
+                                    ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                                 {
                                     return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
                                         .Failure((List<string>)null);

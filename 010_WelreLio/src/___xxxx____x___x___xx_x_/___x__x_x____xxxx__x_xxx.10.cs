@@ -137,7 +137,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             // The field is assigned before RefreshActiveThought, which reads it to decide what
             // stays visible.
             _x___xxxxxxxxxx_x_xx_xxx = value;
-            _xx_x____x_xx__xx____.__x_x__x_xx_x_x___xx____(_x___xx__xx__x_xx__xx);
+            BrainWatcher.__x_x__x_xx_x_x___xx____(_x___xx__xx__x_xx__xx);
             RefreshActiveThought();
         }
 
@@ -149,12 +149,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
             // Assigned before the refresh, which reads this field.
             _x__xx__x_xxx_xx_xxx___x = value;
-            _xx_x____x_xx__xx____.__x_x__x_xx_x_x___xx____(_x___xx__xx__x_xx__xx);
+            BrainWatcher.__x_x__x_xx_x_x___xx____(_x___xx__xx__x_xx__xx);
             RefreshActiveThought();
             // A notice is posted only when hiding is switched on, after the view has moved.
             if (_x__xx__x_xxx_xx_xxx___x)
             {
-                var notification = ___x_____x___x__xx__x__.__x_xxxxx_xx_xxx_xx__x_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxx___x_x_x_x_x__x_x_("XyPYP_Zh\u001D&2\u0014\u0008\u0004\u0012*íãæýÉÜÜþÔ\u00A0¯··", "G©iº<\u0002\u0010më"), 0, false), _xx__x_x__xxxxxxx_xxx_x_, ___x_____x___x__xx__x__.____xx___x____xx_______.Info, _x_xxxxx___xx_x_x_xx__x_.None);
+                var notification = Notice.__x_xxxxx_xx_xxx_xx__x_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxx___x_x_x_x_x__x_x_("XyPYP_Zh\u001D&2\u0014\u0008\u0004\u0012*íãæýÉÜÜþÔ\u00A0¯··", "G©iº<\u0002\u0010më"), 0, false), _xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Info, NoticeOptions.None);
                 _x__xx______xx__x______x.__xxx__xx_xx_____x__x_x(notification);
             }
         }

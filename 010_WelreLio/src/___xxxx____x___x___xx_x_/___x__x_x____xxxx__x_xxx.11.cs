@@ -14,7 +14,7 @@ using WelreLio._xxxxxx__x_xxxxx__xxx__;
 using WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx;
 using WelreLio._xxxxxx__x_xxxxx__xxx__._xx___xxx_x___xx___x___;
 using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
-using WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__;
+using WelreLio._xxxxxx__x_xxxxx__xxx__.Notice;
 
 namespace WelreLio.___xxxx____x___x___xx_x_;
 
@@ -310,7 +310,7 @@ partial class ___x__x_x____xxxx__x_xxx
 
 			if ( result.__x_xxxx_xx_xx_x___xx__x() )
 			{
-				_x__xx______xx__x______x.__xxx__xx_xx_____x__x_x ( _xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.___x__x_x__x__xxx_x__x_x ( _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx( __xxxx___x_x_x_x_x__x_x_( "þÖÊ®º»ø\u008E\u0085\u009D\u0097ºnfi\u007FoIJFP/)", "û ¾ÑL" ), 0, false ), _x_x___xx_xx_xx_xxxx__, _x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, _xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.____xx___x____xx_______.Attachment, _xxxxxx__x_xxxxx__xxx__._x_xxxxx___xx_x_x_xx__x_.Add ) );
+				_x__xx______xx__x______x.__xxx__xx_xx_____x__x_x ( _xxxxxx__x_xxxxx__xxx__.Notice.___x__x_x__x__xxx_x__x_x ( _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx( __xxxx___x_x_x_x_x__x_x_( "þÖÊ®º»ø\u008E\u0085\u009D\u0097ºnfi\u007FoIJFP/)", "û ¾ÑL" ), 0, false ), _x_x___xx_xx_xx_xxxx__, _x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, _xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Attachment, _xxxxxx__x_xxxxx__xxx__.NoticeOptions.Add ) );
                 return result.Data.Attachments[0];
 			}
 

@@ -165,15 +165,15 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		_xx_xx_______xx_____x_x_(startThoughtId, true, null);
 		if (focusedItem == null)
 		{
-			_x_xx_xx____x_xx_x____.____x____xx_x______xx_xx(new WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.___xx_x_________x_xxx__(startThoughtId, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought, WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___._____x__xxx__xxx__x_));
+			_x_xx_xx____x_xx_x____.____x____xx_x______xx_xx(new WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.ImportTarget(startThoughtId, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought, WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___._____x__xxx__xxx__x_));
 		}
 		else if (focusedItem._x__xxx_____x___xx_xx___ == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought)
 		{
-			_x_xx_xx____x_xx_x____.____x____xx_x______xx_xx(new WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.___xx_x_________x_xxx__(focusedItem.Id, focusedItem._x__xxx_____x___xx_xx___, WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___._____x__xxx__xxx__x_));
+			_x_xx_xx____x_xx_x____.____x____xx_x______xx_xx(new WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.ImportTarget(focusedItem.Id, focusedItem._x__xxx_____x___xx_xx___, WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___._____x__xxx__xxx__x_));
 		}
 		else
 		{
-			_x_xx_xx____x_xx_x____.__xxxx_xxx_x____x___(new WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.___xx_x_________x_xxx__(focusedItem.Id, focusedItem._x__xxx_____x___xx_xx___, WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___._____x__xxx__xxx__x_));
+			_x_xx_xx____x_xx_x____.__xxxx_xxx_x____x___(new WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.ImportTarget(focusedItem.Id, focusedItem._x__xxx_____x___xx_xx___, WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___._____x__xxx__xxx__x_));
 		}
 		_x_xx_xx____x_xx_x____._xxxxxx__xxx_x_____x_x();
 	}
@@ -260,7 +260,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// Gets a thought.
 	/// </summary>
 	/// <param name="thoughtId">The thought id.</param>
-	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx GetThought(Guid thoughtId)
+	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord GetThought(Guid thoughtId)
 	{
 		return __xxx___xxx__x__x_xx___._xx____x_x_x___xx___x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId);
 	}
@@ -269,7 +269,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// Gets the thought or link an item reference points to.
 	/// </summary>
 	/// <param name="itemReference">The item reference.</param>
-	public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource GetAttachmentSource(___x_x_xxxx_x__xx__xxxx_.___xx_x_________x_xxx__ itemReference)
+	public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource GetAttachmentSource(___x_x_xxxx_x__xx__xxxx_.ImportTarget itemReference)
 	{
 		if (itemReference._x_x__xx_xx___xxx__xx == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought)
 		{

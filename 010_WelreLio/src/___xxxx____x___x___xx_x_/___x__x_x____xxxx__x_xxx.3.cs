@@ -108,9 +108,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public __x___x_x_xxx_x_xx_x __x__xxx_xxxxxxxx_(string __x___xxx_xx__xx_x__xxx)
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx thoughtResult = __xxx___xxx__x__x_xx___.__x__xxxx__xxx__xx__xxx(_x_x___xx_xx_xx_xxxx__, __x___xxx_xx__xx_x__xxx, _x___xxxxxxxxxx_x_xx_xxx, IsSyncing);
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord thoughtResult = __xxx___xxx__x__x_xx___.__x__xxxx__xxx__xx__xxx(_x_x___xx_xx_xx_xxxx__, __x___xxx_xx__xx_x__xxx, _x___xxxxxxxxxx_x_xx_xxx, IsSyncing);
 
-            if (((WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx_____x_x_x_xx_x___xxx>)thoughtResult).IsSuccess())
+            if (((WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord>)thoughtResult).IsSuccess())
             {
                 return thoughtResult.Thought;
             }
@@ -136,21 +136,21 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             if (list.Count == 0)
             {
                 _x__xx______xx__x______x.__xxx__xx_xx_____x__x_x(
-                    ___x_____x___x__xx__x__.__x_xxxxx_xx_xxx_xx__x_(
+                    Notice.__x_xxxxx_xx_xxx_xx__x_(
                        _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxx___x_x_x_x_x__x_x_("a\\,\"-!\u000C\u0002\u001E\u0019:\u001AòúñþÌ\u0087þØî¤¸»\u009C\u008E\u009D\u0081\u0092ªlx{sOkC_^/8", "ùÁ¸½R\u008C\u0084Üs\u0016ð'å"), new[] { 8.ToString(__xxxx___x_x_x_x_x__x_x_("?H", "ç¤;©sñ\u00119lw")) }),
                        _xx__x_x__xxxxxxx_xxx_x_,
-                       ___x_____x___x__xx__x__.____xx___x____xx_______.Information,
-                       _x_xxxxx___xx_x_x_xx__x_.None));
+                       Notice.NoticeKind.Information,
+                       NoticeOptions.None));
                 return;
             }
             else
             {
                 _x__xx______xx__x______x.__xxx__xx_xx_____x__x_x(
-                    ___x_____x___x__xx__x__.__x_xxxxx_xx_xxx_xx__x_(
+                    Notice.__x_xxxxx_xx_xxx_xx__x_(
                         _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxx___x_x_x_x_x__x_x_("ýÐÐ¦©¥\u0088¾\u0092\u0085¶\u009Ew}t}q\u0008}UO*\u000F?\"0\u0001!\u0016\tòéèó", "U\u008EÏúeA\rF\u000F"), new[] { pathLength.ToString(__xxxx___x_x_x_x_x__x_x_("\u00A0Å", "ñ\u0007'Î\u000BÃêûZr")) }),
                         _xx__x_x__xxxxxxx_xxx_x_,
-                        ___x_____x___x__xx__x__.____xx___x____xx_______.Information,
-                        _x_xxxxx___xx_x_x_xx__x_.None));
+                        Notice.NoticeKind.Information,
+                        NoticeOptions.None));
 
                 _x_xx_xx____x_xx_x____._x_xxx___x__x_xxxxx___xx(list, true);
             }

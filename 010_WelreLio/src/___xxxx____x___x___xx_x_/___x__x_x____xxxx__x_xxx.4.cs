@@ -149,12 +149,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public void ______x_xxxxxx_x__x_x__()
         {
             _x____x_x_xxxx__x____xx(WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx);
-            _xxx__x__x_____xxxx__xx_._xx_x__xx__xxx___xxxxxx_(new CreationResult(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, _x_x___xx_xx_xx_xxxx__, false));
+            EventHub._xx_x__xx__xxx___xxxxxx_(new CreationResult(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, _x_x___xx_xx_xx_xxxx__, false));
         }
         public void _xxxx_xx____x_x_x_x__x_x(string filePath)
         {
             ___xx_xx_xx_xx____x_x_xx(filePath, WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx);
-            _xxx__x__x_____xxxx__xx_._xx_x__xx__xxx___xxxxxx_(new CreationResult(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, _x_x___xx_xx_xx_xxxx__, false));
+            EventHub._xx_x__xx__xxx___xxxxxx_(new CreationResult(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, _x_x___xx_xx_xx_xxxx__, false));
         }
         protected WelreLio.Core.Model.Attachment _xxx_xxxxxxx_x__x_x__xx_(string location)
         {
@@ -177,7 +177,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             var existingPath = _x_____xx___xxxxxxx__xxx(location);
             if (string.IsNullOrEmpty(existingPath))
             {
-                var request = new _xx__xxxx_xx_x__xxxxxxxx(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(ImportSource.File, new string[] { filePath }), _xxx_xxx_x__xxxxx_xxxxx_.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new __x_xx__x___xxxxxxxx_x_x(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.Attachment.SourceKind.Brain), __xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.Replace, null, false);
+                var request = new ImportRequest(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(ImportSource.File, new string[] { filePath }), _xxx_xxx_x__xxxxx_xxxxx_.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new __x_xx__x___xxxxxxxx_x_x(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.Attachment.SourceKind.Brain), __xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.Replace, null, false);
                 request._x_xx_x_xxx_______x__x.Single().___x____xxxx_xxxxxxx__ = location;
                 request._x_xx_x_xxx_______x__x.Single().__________x_____x_xx_x = location;
                 ___xx______x_x_x_xx__x_x(request);
@@ -208,7 +208,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             _x_xx_xx____x_xx_x____.___xx__x___xxx_x__x__x_._x_x_xx_x__xx__x__xx_xx_(path);
             Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__xx__x_x_xxx_xx_x__x.____x___xx_x__xx____xx_._x_xx__x_xx__x_x___xxx__(path, (string)null);
         }
-        protected _x_x___x__x_xx_xxx_xxx__ _x________xxxxxxxxx_x__()
+        protected AttachmentListResult _x________xxxxxxxxx_x__()
         {
             var result = __xxx___xxx__x__x_xx___.____x_x_xxxxx__xxxxx_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x);
             if (result.IsSuccess())
@@ -217,7 +217,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
             else
             {
-                return _x_x___x__x_xx_xxx_xxx__._x_xx_x_x________xx__x(new List<_x____xxx___xxx_x_x_x_x>());
+                return AttachmentListResult._x_xx_x_x________xx__x(new List<_x____xxx___xxx_x_x_x_x>());
             }
         }
         public _x_x_x_xx__x____x_xx_xx_ ___xxx_x_x_xx_x_x_xxxxx(System.Guid thoughtId, bool includeLinked)

@@ -53,19 +53,19 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             matches.UnionWith(nested);
             return matches;
         }
-        public _xx_____x_x_x_xx_x___xxx __x____x___xx_x_x_xxx__(string value, Guid id) {
+        public ThoughtRecord __x____x___xx_x_x_xxx__(string value, Guid id) {
             return __xxx___xxx__x__x_xx___.___xxxx__xxxx___x__x_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
         }
         public _x_x_x_xx__x____x_xx_xx_ _x_x____x_xx____x_xx_xxx(string value, Guid id) {
             return __xxx___xxx__x__x_xx___.__xxx___xxx_xxx_xx__x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
         }
-        public _xx_____x_x_x_xx_x___xxx __x__xx_xxxx_xx____x___(DateTime date, Guid id) {
+        public ThoughtRecord __x__xx_xxxx_xx____x___(DateTime date, Guid id) {
             return __xxx___xxx__x__x_xx___._xxxxx____xxxx_xxx_xxx_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, date);
         }
-        public _xx_____x_x_x_xx_x___xxx _xx_x___x_xx__xxxxx__x__(string value, Guid id) {
+        public ThoughtRecord _xx_x___x_xx__xxxxx__x__(string value, Guid id) {
             return __xxx___xxx__x__x_xx___._xx____x_x____x_xxx_xxx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
         }
-        public _xx_____x_x_x_xx_x___xxx _x__xx_xxx_xx_xxx_(Guid id, _x___x__xx_x__x__xx_x__? option, bool flag) {
+        public ThoughtRecord _x__xx_xxx_xx_xxx_(Guid id, _x___x__xx_x__x__xx_x__? option, bool flag) {
             return __xxx___xxx__x__x_xx___._____x__x__xxxxx_xxx_xx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, option, flag);
         }
         public _x_xxx_x__xxx__xx_x_x_x_ _x__xxxxxxx_xx_xx_xxx__(List<Guid> ids) {
@@ -93,7 +93,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             _x_xx__xx_xxxx_xx__x_xxx();
             return result;
         }
-        public _xx_____x_x_x_xx_x___xxx _xx_x_xx_x____xxx__xxx_(___xxxxxx__xx_x_xx_x___ kind, Guid id) {
+        public ThoughtRecord _xx_x_xx_x____xxx__xxx_(___xxxxxx__xx_x_xx_x___ kind, Guid id) {
             return __xxx___xxx__x__x_xx___.__xx_xxxxxx___xxxxx_xxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, kind);
         }
         private _x_x_x_xx__x____x_xx_xx_ _xx___xx_____xxxxx_xxx__(

@@ -92,7 +92,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		return _x_x_x___xx_x_xx_.Link;
 	}
 
-	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> ___x_xx_xxxxx_____x____(___x_x_xxxx_x__xx__xxxx_.___xx_x_________x_xxx__ _x_____x_xxx_xx_xxxxx__x)
+	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> ___x_xx_xxxxx_____x____(___x_x_xxxx_x__xx__xxxx_.ImportTarget _x_____x_xxx_xx_xxxxx__x)
 	{
 		// If the kind is neither Thought nor Link, source stays null and is passed on as is.
 		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource? source = null;

@@ -125,15 +125,15 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                 if (events.Any() || types.Any())
                 {
-                    var updates = new List<___xx_x_________x_xxx__>();
+                    var updates = new List<ImportTarget>();
                     foreach (Guid id in types)
                     {
-                        updates.Add(new ___xx_x_________x_xxx__(id, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Type, _x___xx_x__xxx_x__xxx___._xxxxxx_x_x____x_x____x));
+                        updates.Add(new ImportTarget(id, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Type, _x___xx_x__xxx_x__xxx___._xxxxxx_x_x____x_x____x));
                     }
 
                     foreach (Guid id in events)
                     {
-                        updates.Add(new ___xx_x_________x_xxx__(id, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Event, _x___xx_x__xxx_x__xxx___._xxxxxx_x_x____x_x____x));
+                        updates.Add(new ImportTarget(id, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Event, _x___xx_x__xxx_x__xxx___._xxxxxx_x_x____x_x____x));
                     }
 
                     _x_xx_xx____x_xx_x____._xxxxx____x_xx__xx__x_x?.__xx_xx__x_x_xx_x__x_x__(updates);

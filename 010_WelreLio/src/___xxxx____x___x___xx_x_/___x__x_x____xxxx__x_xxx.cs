@@ -42,8 +42,8 @@ using WelreLio.___xxxx____x___x___xx_x_.__xxx___x_x_xxx__xx_x_xx_x;
 using WelreLio.__xx_xx_xxxx___xxx_x_x__;
 using WelreLio.__xx_xx_xxxx___xxx_x_x__.__x___xxxx___xx___xx_;
 using WelreLio.__xx_xx_xxxx___xxx_x_x__._xxxx_x_xx___x___x_x__xx___xxxxx_x;
-using ___x___x___x_____x_xx_x_ = WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__._xx__xxxx_xx_x__xxxxxxxx;
-using ____x_xx_x__xx__xx_xxx_x = WelreLio.___xxxx____x___x___xx_x_.__xxx___x_x_xxx__xx_x_xx_x._xxx_x_xx_x____x;
+using ___x___x___x_____x_xx_x_ = WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__.ImportRequest;
+using ____x_xx_x__xx__xx_xxx_x = WelreLio.___xxxx____x___x___xx_x_.__xxx___x_x_xxx__xx_x_xx_x.AttachmentsChangedEventArgs;
 
 namespace WelreLio.___xxxx____x___x___xx_x_
 {
@@ -102,7 +102,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
         };
 
-        protected readonly ____xx_____x_x___xxx Registry;
+        protected readonly BrainContextRegistry Registry;
 
         public Guid InstanceId { get; private set; }
 
@@ -131,7 +131,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         protected const bool DefaultFlag = true;
 
-        protected readonly _xxxx_x_xx___xx_xx_xxxx _x__xx______xx__x______x;
+        protected readonly IUserInteraction _x__xx______xx__x______x;
 
         protected readonly IClientLogic ClientLogic;
         private readonly ISyncDataStore SyncDataStore;
@@ -312,7 +312,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x______xxx_xx_xx_ Context { get; private set; }
 
-        public WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x._x__xx___x_x_xxx_x____x _x_xx_xx____x_xx_x____ { get; private set; }
+        public WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x.IBrainView _x_xx_xx____x_xx_x____ { get; private set; }
 
         public ___xx_xxx_________xx_x_ __x_xx_x__x____x___x___x { get; protected set; }
 
@@ -343,7 +343,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public _________x_x_x__xxxxxxx _x_xxxx__xx__x__xx_xx_x_ { get; protected set; }
 
-        public _x_xx___xx___xxxx_xx_xxx _x___xx_xx_xx_xxxx_x_x_x { get; protected set; }
+        public NavigationHistory _x___xx_xx_xx_xxxx_x_x_x { get; protected set; }
 
         protected WelreLio.Core.Model.Attachment CurrentObject { get; set; }
 
@@ -372,12 +372,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
         }
 
-        protected ___x__x_x____xxxx__x_xxx(_xxxx_x_xx___xx_xx_xxxx services, ____xx_____x_x___xxx registry,
+        protected ___x__x_x____xxxx__x_xxx(IUserInteraction services, BrainContextRegistry registry,
             IClientLogic clientLogic, ISyncDataStore syncDataStore,
             WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ fileStore,
             ___xx___xxxxx_xxx_x_x loader,
             WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x______xxx_xx_xx_ context,
-            WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x._x__xx___x_x_xxx_x____x options,
+            WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x.IBrainView options,
             WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription cache,
             WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ settingsStore,
             _x_xxx___x_x_xxx_xx_xx__ host, WelreLio.Client.IFileSystemEventProcessor fileSystemEventProcessor,
@@ -488,13 +488,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ _x_x____x_x_x_x___xxxx__(string command,
-            WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.___xx_x_________x_xxx__ request,
+            WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.ImportTarget request,
             Dictionary<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource> values,
             _xxx_xxx_x__xxxxx_xxxxx_ options, bool silent,
             params string[] arguments);
 
         protected abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ ___xx______x_x_x_xx__x_x(
-            WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__._xx__xxxx_xx_x__xxxxxxxx notification);
+            WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__.ImportRequest notification);
 
         public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ _xxx______xx_xx_xx____x(
             Guid itemId);
@@ -514,7 +514,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected abstract void _x____x_x_xxxx__x____xx(string path);
         protected abstract string _x_____xx___xxxxxxx__xxx(string path);
 
-        protected abstract void _x__xxx_xx_xxxxxxxxxx_x_(WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx_____x_x__x_x change,
+        protected abstract void _x__xxx_xx_xxxxxxxxxx_x_(WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.SyncEvent change,
             string name,
             WelreLio.Core.Model.Attachment.SourceKind kind);
 

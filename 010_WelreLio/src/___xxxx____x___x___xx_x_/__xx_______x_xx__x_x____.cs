@@ -37,7 +37,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         private readonly _xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.IBrainDataConnectionManager _xxx_xx_x_x__x___x_x_x_;
         private readonly ___xx___xxxxx_xxx_x_x ___x____x_x_xxx_x__xxx_;
         private readonly _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.IBrainFilePathResolverFactory __x____xx__x_x__x_xx;
-        private readonly _xxxx_x_xx___xx_xx_xxxx _xx___x__xx__xxx____x___;
+        private readonly IUserInteraction _xx___x__xx__xxx____x___;
         private readonly _xxxxxx__x_xxxxx__xxx__.IDependencyResolver __xxxxx_xxx_xx_x__xx__;
         private readonly __xxx___xxxx___xxxxxxx.IClientDataConnectionManager __xx____x_x__x_xxx__xx__;
         private readonly _xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.ICoreBlobStore __xxxx_x___x_x____;
@@ -62,7 +62,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             _xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.IBrainDataConnectionManager brainDataConnectionManager,
             ___xx___xxxxx_xxx_x_x folderProvider,
             _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.IBrainFilePathResolverFactory filePathResolverFactory,
-            _xxxx_x_xx___xx_xx_xxxx messageService,
+            IUserInteraction messageService,
             _xxxxxx__x_xxxxx__xxx__.IDependencyResolver dependencyResolver,
             __xxx___xxxx___xxxxxxx.IClientDataConnectionManager clientDataConnectionManager,
             _xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.ICoreBlobStore blobStore,

@@ -20,7 +20,7 @@ public static class _x__x_x_xxx_xxx____xxx
 		container.Register<WelreLio.Client.ThumbnailProvider>().AsSingleton();
 		container.Register<_x_x__x_x__x_x____xxxx_>().AsSingleton();
 		container.Register<_x__xxx___xx__x_xx_xxx__>().AsSingleton();
-		container.Register<____xx_____x_x___xxx>().AsSingleton();
+		container.Register<BrainContextRegistry>().AsSingleton();
 		WelreLio.Core.CoreRegistration.RegisterServices(container, options);
 	}
 }

@@ -8,7 +8,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 	{
 		private readonly WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__._xx___x_x_x_x__x_xxx__xx _brainSource;
 
-		private readonly WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx _userInterface;
+		private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.IUserInteraction _userInterface;
 
 		private readonly IClientLogic _clientLogic;
 
@@ -20,7 +20,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
 		private readonly global::System.Action<string> _onMessage;
 
-		private _xxx___x_x_____xxx_____x(WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx userInterface, IClientLogic clientLogic, WelreLio.___x_x____xxx_x_____xx__.IGraphicsManager graphicsManager, global::System.Guid ownerId, global::System.Action<string> onFileReady, global::System.Action<string> onMessage)
+		private _xxx___x_x_____xxx_____x(WelreLio._xxxxxx__x_xxxxx__xxx__.IUserInteraction userInterface, IClientLogic clientLogic, WelreLio.___x_x____xxx_x_____xx__.IGraphicsManager graphicsManager, global::System.Guid ownerId, global::System.Action<string> onFileReady, global::System.Action<string> onMessage)
 		{
 			_userInterface = userInterface;
 			_clientLogic = clientLogic;
@@ -52,12 +52,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 				case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.__x___x_x_xxx___x_xx__x:
 				case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.________xx__xx___x_x__:
 					{
-						_userInterface.__xxx__xx_xx_____x__x_x(WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("v':#69\0B6\u0002õíýøüÈêÆÍ¡¤¦¸¹\u008D\u009E²\u0094idepx", "\u0010ùjÆ"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.____xx___x____xx_______.___xx__xx_xxx___x__x___xx__, WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxxxx___xx_x_x_xx__x_.Default));
+						_userInterface.__xxx__xx_xx_____x__x_x(WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("v':#69\0B6\u0002õíýøüÈêÆÍ¡¤¦¸¹\u008D\u009E²\u0094idepx", "\u0010ùjÆ"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xx__xx_xxx___x__x___xx__, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Default));
 						return;
 					}
 				case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx._xxxx___xxxxxxx__:
 					{
-						_userInterface.__xxx__xx_xx_____x__x_x(WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("3àÿàûÆÍ\u0081ÿÓ°®\u00A0·\u0081\u008Bª\u009C\u008EahfvR^oAH\")95:\u0008\u00197\u0017ëêûòú", "¡ ;\u0081s{\u008A"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.____xx___x____xx_______.___xx__xx_xxx___x__x___xx__, WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxxxx___xx_x_x_xx__x_.Default));
+						_userInterface.__xxx__xx_xx_____x__x_x(WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("3àÿàûÆÍ\u0081ÿÓ°®\u00A0·\u0081\u008Bª\u009C\u008EahfvR^oAH\")95:\u0008\u00197\u0017ëêûòú", "¡ ;\u0081s{\u008A"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xx__xx_xxx___x__x___xx__, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Default));
 						return;
 					}
 				case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.__xx____xx_x__x:
@@ -77,7 +77,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 		private async Task DownloadBrainAsync(WelreLio._xxxxxx__x_xxxxx__xxx__._xx_x__x__xx_xxxx_x_ message)
 		{
 			string confirmButton = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", ""), 0, false);
-			WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__ notification = null;
+			WelreLio._xxxxxx__x_xxxxx__xxx__.Notice notification = null;
 			try
 			{
 				global::System.IO.FileInfo localFile = new global::System.IO.FileInfo(message._x___x_xxxx___xxxxxx___);
@@ -90,7 +90,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 					global::System.Threading.Tasks.Task firstDone = await global::System.Threading.Tasks.Task.WhenAny(dateTask, delayTask);
 					if (dateTask != firstDone)
 					{
-						notification = WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("°jnzvDi[B\\'#?<\u000E\u0013&\u0010\u0010óïã¶ÜÎÈ×Ð«§·\u0091±\u0097\u00A0\u0092\u008EgzdA{W_ZU/", "Bm¢«#À}ÙÑ\u0089\u0013"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.____xx___x____xx_______.___x__xxxxxxx_____x_xx, WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxxxx___xx_x_x_xx__x_.Progress);
+						notification = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("°jnzvDi[B\\'#?<\u000E\u0013&\u0010\u0010óïã¶ÜÎÈ×Ð«§·\u0091±\u0097\u00A0\u0092\u008EgzdA{W_ZU/", "Bm¢«#À}ÙÑ\u0089\u0013"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___x__xxxxxxx_____x_xx, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Progress);
 						_userInterface.__xxx__xx_xx_____x__x_x(notification);
 					}
 					WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<global::System.DateTime> dateResult = await dateTask;
@@ -98,7 +98,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 					{
 						if (notification != null)
 						{
-							notification._x_xx____x_x__xxxx___ = WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.____xx___x____xx_______.___xxx_____xxxx__x___;
+							notification._x_xx____x_x__xxxx___ = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xxx_____xxxx__x___;
 							_userInterface.__xxx__xx_xx_____x__x_x(notification);
 							notification = null;
 						}
@@ -138,7 +138,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 						{
 							if (notification == null)
 							{
-								notification = WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__._xxx__xx____xxx_x__x_x__("", WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.____xx___x____xx_______.___x__xxxxxxx_____x_xx, WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxxxx___xx_x_x_xx__x_.Progress);
+								notification = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__("", WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___x__xxxxxxx_____x_xx, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Progress);
 							}
 							notification.__x___xxxxxxxx___x_xx__x = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("юяшд%м4м┠Епря┌╙╥▐┌╙╥▐ф┌", "\u0001Ú¶\"Ký^<Ï\u008FÓ"), 0, false);
 							_userInterface.__xxx__xx_xx_____x__x_x(notification);
@@ -148,7 +148,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 						{
 							if (notification != null)
 							{
-								notification._x_xx____x_x__xxxx___ = WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.____xx___x____xx_______.___xxx_____xxxx__x___;
+								notification._x_xx____x_x__xxxx___ = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xxx_____xxxx__x___;
 								_userInterface.__xxx__xx_xx_____x__x_x(notification);
 								notification = null;
 							}
@@ -199,7 +199,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 				Log.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(string.Concat(DecodeString("▄▐▐▒▌▀▀▌▀▌▀▀▐▀▌▐▒ь▀▀▀▒▐▌▀▀▐▀▌▀▀▀▄▐▐▀▀X▀▐▐▌▐▐▀_╛y▄▒▄  สั་ " + '|' + "? ▀▌`▐▐▀▌?▐╕", "&b\u0010®wvO"), $"{message.__xx____x_xxxx__x_x_x}", DecodeString("\t\u001A", "FR5e¿EÝÏ\u0097"), $"{ex}"), global::System.Array.Empty<object>()), 216);
 				if (notification != null)
 				{
-					notification._x_xx____x_x__xxxx___ = WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.____xx___x____xx_______.___xxx_____xxxx__x___;
+					notification._x_xx____x_x__xxxx___ = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xxx_____xxxx__x___;
 					_userInterface.__xxx__xx_xx_____x__x_x(notification);
 					notification = null;
 				}
@@ -213,7 +213,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 			{
 				if (notification != null)
 				{
-					notification._x_xx____x_x__xxxx___ = WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.____xx___x____xx_______.___xxx_____xxxx__x___;
+					notification._x_xx____x_x__xxxx___ = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___xxx_____xxxx__x___;
 					_userInterface.__xxx__xx_xx_____x__x_x(notification);
 					notification = null;
 				}
@@ -233,13 +233,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
 		public sealed class _xx___xxxx__xx__x_xx__xx
 		{
-			private readonly WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx _userInterface;
+			private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.IUserInteraction _userInterface;
 
 			private readonly IClientLogic _clientLogic;
 
 			private readonly WelreLio.___x_x____xxx_x_____xx__.IGraphicsManager _graphicsManager;
 
-			public _xx___xxxx__xx__x_xx__xx(WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx userInterface, IClientLogic clientLogic, WelreLio.___x_x____xxx_x_____xx__.IGraphicsManager graphicsManager)
+			public _xx___xxxx__xx__x_xx__xx(WelreLio._xxxxxx__x_xxxxx__xxx__.IUserInteraction userInterface, IClientLogic clientLogic, WelreLio.___x_x____xxx_x_____xx__.IGraphicsManager graphicsManager)
 			{
 				_userInterface = userInterface;
 				_clientLogic = clientLogic;

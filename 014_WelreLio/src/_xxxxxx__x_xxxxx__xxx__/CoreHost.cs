@@ -103,7 +103,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
             if (Context.___xxxx____x___x____xx__())
             {
-                _xxx__x__x_____xxxx__xx_.__x_xxx_xxxxxxx__xxxxx__(new _x_x___xxx_x_x____x__x(Context));
+                EventHub.__x_xxx_xxxxxxx__xxxxx__(new _x_x___xxx_x_x____x__x(Context));
             }
         }
 

@@ -11,7 +11,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             container.Register<CoreSettings>(settings);
             container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.ICoreQueue, WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.____x_x_xx____xxx_x__xx_.__xxxx_xxx___xxxx____xxx>().AsSingleton();
             container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.ICoreCache, WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.____x_x_xx____xxx_x__xx_.__xx___xxx_________xx_x_>().AsSingleton();
-            container.Register<_xxxx_x_xx___xx_xx_xxxx>().AsSingleton();
+            container.Register<IUserInteraction>().AsSingleton();
             container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_>().AsSingleton();
             container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__._xxx__x_xxxxxxxx__xx__x_>().AsSingleton();
             container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__._x_xxx___x_xxxxxxxx_x_xx>().AsSingleton();

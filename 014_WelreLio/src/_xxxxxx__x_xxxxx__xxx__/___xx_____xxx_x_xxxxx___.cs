@@ -58,11 +58,11 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             return _x______x_x_x_x____x__x<DateTime?>.___x_x_xx__xx___x_x___x_(connection._xxxx_xxx_xx___xx_____x(thoughtId));
         }
 
-        public _xx_____x_x_x_xx_x___xxx ___xxx__x______xx_xx_xxx(_x_xxx_xxx_x_xx__xx____ context, Guid thoughtId)
+        public ThoughtRecord ___xxx__x______xx_xx_xxx(_x_xxx_xxx_x_xx__xx____ context, Guid thoughtId)
         {
             if (!context.___x_xx_xxxxx_xxxx_xx___)
             {
-                return __x_______xxx___xx_xxx_<_xx_____x_x_x_xx_x___xxx>._x___xxxxxx_xxx_xxxxx__x();
+                return __x_______xxx___xx_xxx_<ThoughtRecord>._x___xxxxxx_xxx_xxxxx__x();
             }
             using _x__xxx____xxxx_____x_ connection = ____xx_xx___x_xx_xxxxxx_.__xxxx_x__x___x_____xx__(context);
             return _x__x___x__xxx___x__(context, connection, thoughtId);

@@ -14,7 +14,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         {
             var stringBuilder = new StringBuilder();
             stringBuilder.Append(NetworkUtils._xx_x_xxxxx___xx_xxx("<¦") + Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xxxx_xxx___xxxx____x__x._xxx__x_x__xxxx__x__x___(calendarEvent.Summary, false) + DecodeString("\u0099", "\u0008D\u0099\u00AD;ß¼m`\u001DLÞÚ"));
-            stringBuilder.Append(NetworkUtils._xx_x_xxxxx___xx_xxx("") + Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xxxx_xxx___xxxx____x__x._xxx__x_x__xxxx__x__x___(___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x._x__xx___x_x_xxx_x____x.__xxx_____x__xx______(calendarEvent.LocalStartDateTime, calendarEvent.LocalEndDateTime, calendarEvent.IsAllDay, true, true, false), false) + NetworkUtils._xx_x_xxxxx___xx_xxx(""));
+            stringBuilder.Append(NetworkUtils._xx_x_xxxxx___xx_xxx("") + Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xxxx_xxx___xxxx____x__x._xxx__x_x__xxxx__x__x___(___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x.IBrainView.__xxx_____x__xx______(calendarEvent.LocalStartDateTime, calendarEvent.LocalEndDateTime, calendarEvent.IsAllDay, true, true, false), false) + NetworkUtils._xx_x_xxxxx___xx_xxx(""));
             if (!string.IsNullOrEmpty(calendarEvent.Location))
             {
                 stringBuilder.Append(Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xxxx_xxx___xxxx____x__x._xxx__x_x__xxxx__x__x___(calendarEvent.Location, false) + DecodeString("ÆÙ", "þÑÊ1 â\u0094h8\u0013"));

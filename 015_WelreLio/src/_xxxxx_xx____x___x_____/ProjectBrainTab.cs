@@ -214,14 +214,14 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 long total = WelreLio.__xx_xx_xxxx___xxx_x_x__.SearchIndexer.__xx___x_____xx_xxxx__(tab);
                 string name = tab._xxx_____x__xx_x_xxxxx_x;
-                _xxxx_x_xx___xx_xx_xxxx statusBar = _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx;
+                IUserInteraction statusBar = _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx;
 
-                ___x_____x___x__xx__x__ status = ___x_____x___x__xx__x__.___x__x_x__x__xxx_x__x_x(
+                Notice status = Notice.___x__x_x__x__xxx_x__x_x(
                     string.Format(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("ÒåÿÌÂàß\u00A0º¬¾¸\u0096Å°\u008B`aa_s@NJP. ", ""), 0, false), name),
                     nodeId,
                     tabId,
-                    ___x_____x___x__xx__x__.____xx___x____xx_______.Info,
-                    _x_xxxxx___xx_x_x_xx__x_.Persistent);
+                    Notice.NoticeKind.Info,
+                    NoticeOptions.Persistent);
 
                 _x_xxx____x___x__x_____x._xx_x_xx_xxxxx__xx_xxxx_.__xxxx_x_xxxx_xxx___x(
 
@@ -235,19 +235,19 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
                     (id, logCount, errorCount, backlogCount) =>
                     {
-                        status._x_xx____x_x__xxxx___ = ___x_____x___x__xx__x__.____xx___x____xx_______.Error;
+                        status._x_xx____x_x__xxxx___ = Notice.NoticeKind.Error;
                         statusBar.__xxx__xx_xx_____x__x_x(status);
 
                         var message = string.Format(
                             _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("¨\u0083\u0099ii]p}QIY]Mh\u000F&:\u000B\u00079\u0019\u001AàôÁÿÒÝÃÂ", "´\u0008#\u000B¥öÑ\u0087{ýTq"), 0, false),
                             logCount, errorCount, backlogCount);
 
-                        statusBar.__xxx__xx_xx_____x__x_x(___x_____x___x__xx__x__.___x__x_x__x__xxx_x__x_x(
+                        statusBar.__xxx__xx_xx_____x__x_x(Notice.___x__x_x__x__xxx_x__x_x(
                             message,
                             nodeId,
                             tabId,
-                            ___x_____x___x__xx__x__.____xx___x____xx_______.Warning,
-                            _x_xxxxx___xx_x_x_xx__x_.Transient));
+                            Notice.NoticeKind.Warning,
+                            NoticeOptions.Transient));
                     },
 
 
@@ -272,7 +272,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
                     (id, error) =>
                     {
-                        status._x_xx____x_x__xxxx___ = ___x_____x___x__xx__x__.____xx___x____xx_______.Error;
+                        status._x_xx____x_x__xxxx___ = Notice.NoticeKind.Error;
                         statusBar.__xxx__xx_xx_____x__x_x(status);
 
                         log.___xx_____xx__xx_x_xx_x_(_x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
@@ -283,12 +283,12 @@ namespace WelreLio._xxxxx_xx____x___x_____
                             _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("ÎáûÈÆüÓÜ¶¨º¼\u0092É¬\u0087\u009Dme[wDBV|R %<(3\u0003\u0019\u0011", "Õ;µÅÑ.\u000C"), 0, false),
                             name);
 
-                        statusBar.__xxx__xx_xx_____x__x_x(___x_____x___x__xx__x__.___x__x_x__x__xxx_x__x_x(
+                        statusBar.__xxx__xx_xx_____x__x_x(Notice.___x__x_x__x__xxx_x__x_x(
                             message,
                             nodeId,
                             tabId,
-                            ___x_____x___x__xx__x__.____xx___x____xx_______.Warning,
-                            _x_xxxxx___xx_x_x_xx__x_.Transient));
+                            Notice.NoticeKind.Warning,
+                            NoticeOptions.Transient));
                     }
                     );
             }

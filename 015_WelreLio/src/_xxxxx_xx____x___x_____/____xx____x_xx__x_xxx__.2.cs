@@ -38,7 +38,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         menuItem.Clicked += (sender, args) =>
                         {
                             manager.__xxx___x____xx___x_xx_x(offset);
-                            ___x_____x___x__xx__x__ target = ___x_____x___x__xx__x__.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("", new string[] { offset == -1 ? title : (-offset).ToString() + "!!!9!**/######" }), _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x._x_x___xx_xx_xx_xxxx__, _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x._x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, ___x_____x___x__xx__x__.____xx___x____xx_______.History, _x_xxxxx___xx_x_x_xx__x_.None);
+                            Notice target = Notice.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("", new string[] { offset == -1 ? title : (-offset).ToString() + "!!!9!**/######" }), _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x._x_x___xx_xx_xx_xxxx__, _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x._x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, Notice.NoticeKind.History, NoticeOptions.None);
                             _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(target);
                         };
                         subList.Add(menuItem);
@@ -79,7 +79,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         menuItem.Clicked += (sender, args) =>
                         {
                             manager.__xxx___x____xx___x_xx_x(j);
-                            ___x_____x___x__xx__x__ target = ___x_____x___x__xx__x__.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("", new string[] { j == 1 ? title : j.ToString() + ": " }), _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x._x_x___xx_xx_xx_xxxx__, _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x._x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, ___x_____x___x__xx__x__.____xx___x____xx_______.History, _x_xxxxx___xx_x_x_xx__x_.None);
+                            Notice target = Notice.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("", new string[] { j == 1 ? title : j.ToString() + ": " }), _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x._x_x___xx_xx_xx_xxxx__, _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x._x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, Notice.NoticeKind.History, NoticeOptions.None);
                             _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(target);
                         };
                         idList.Add(menuItem);

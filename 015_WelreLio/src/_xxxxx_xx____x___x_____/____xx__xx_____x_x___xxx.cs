@@ -25,7 +25,7 @@ public partial class ____xx__xx_____x_x___xxx : VBox, IIxlerioNotesEditor
 		var fileName = $"{_x__xx_xx___x__x__x_x___}{__x____xx_xxx_____xx_x_x("9", "ú\u0007ÇJjiÌê")}{fileNameEnd}{__x____xx_xxx_____xx_x_x("7HSCY", "0Êx¥'")}";
 		var filePath = System.IO.Path.Combine(inpMemoryLogsPath, fileName);
 
-		var thoughtIds = new List<___x_x_xxxx_x__xx__xxxx_.___xx_x_________x_xxx__>
+		var thoughtIds = new List<___x_x_xxxx_x__xx__xxxx_.ImportTarget>
 		{
 			new(_x__x_xxx__xx_x_xx_x__x_._x_xx_xx____x_xx_x____._xxxx_____x___xx__x__xx.Id,
 				_x__x_xxx__xx_x_xx_x__x_._x_xx_xx____x_xx_x____._xxxx_____x___xx__x__xx._x__xxx_____x___xx_xx___, ___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___.None),
@@ -78,7 +78,7 @@ public partial class ____xx__xx_____x_x___xxx : VBox, IIxlerioNotesEditor
 		var exporter = _xx_x_xxx_xxx_x__x___xxx.__xxxxx_xxx___x__x_x____(this._xx_x___x_x_xx_____xx_());
 		exporter._xx_x_xxx__x__xxxxx_xx__ = this.___xxxxx_xxxxx_xxxx_xxx_._xx_x_xxx__x__xxxxx_xx__;
 		exporter._x_x____xxx_x_xxxxx_xxxx(this._x_xxxxx_x__xx___xxxx__(), ignoreCache);
-		var exportLog = ___x_____x___x__xx__x__.__x_xxxxx_xx_xxx_xx__x_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__x____xx_xxx_____xx_x_x("", "°ªÝ+\u0097ÅeãÇrÕ"), 0, false), this._x__x_xxx__xx_x_xx_x__x_._xx__x_x__xxxxxxx_xxx_x_, ___x_____x___x__xx__x__.____xx___x____xx_______.InProgress, _x_xxxxx___xx_x_x_xx__x_.Export);
+		var exportLog = Notice.__x_xxxxx_xx_xxx_xx__x_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__x____xx_xxx_____xx_x_x("", "°ªÝ+\u0097ÅeãÇrÕ"), 0, false), this._x__x_xxx__xx_x_xx_x__x_._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.InProgress, NoticeOptions.Export);
 		_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(exportLog);
 
 		var manifestIO = Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__x__x__x_x_x___x__xx.___xxx__xx____x_x_x_x__x(_x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x____xxx_x_xx_x__x_x__, _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx_x___x_xx_xxx_xx___);
@@ -90,7 +90,7 @@ public partial class ____xx__xx_____x_x___xxx : VBox, IIxlerioNotesEditor
 			Console.WriteLine($"{__x____xx_xxx_____xx_x_x("", "")}{step}{__x____xx_xxx_____xx_x_x("v-\u0005\u000C\u0017\n\u00A0¯", "§3\tr\u0011j<")}{(progress * 100).ToString(__x____xx_xxx_____xx_x_x("¹Ï", "-ä\u000BÚÖ"))}{__x____xx_xxx_____xx_x_x("vs", "\u008D?7O\u001B¦\r\u008CFÔ")}");
 		}, () =>
 		{
-			exportLog._x_xx____x_x__xxxx___ = ___x_____x___x__xx__x__.____xx___x____xx_______.Exported;
+			exportLog._x_xx____x_x__xxxx___ = Notice.NoticeKind.Exported;
 			_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(exportLog);
 			onCompleted?.Invoke();
 		});

@@ -183,14 +183,14 @@ public partial class _x__xx_xxxx_xxxxx____xx_ : VBox
                     }
                     catch (_xxx_x__xx____xxx_x_xx)
                     {
-                        ___x_____x___x__xx__x__ message = ___x_____x___x__xx__x__.__x_xxxxx_xx_xxx_xx__x_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxx_xx_x__x_xxx__xx("ûØ·¸³¾\u0085Éº\u009D\u0093qlzmiT~GU5+%=", ""), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, ___x_____x___x__xx__x__.____xx___x____xx_______.Error, _x_xxxxx___xx_x_x_xx__x_.Ok);
+                        Notice message = Notice.__x_xxxxx_xx_xxx_xx__x_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxx_xx_x__x_xxx__xx("ûØ·¸³¾\u0085Éº\u009D\u0093qlzmiT~GU5+%=", ""), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Error, NoticeOptions.Ok);
                         _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(message);
                     }
                 }
                 else
                 {
-                    _xxxx_x_xx___xx_xx_xxxx dialogs = _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx;
-                    ___x_____x___x__xx__x__ message = ___x_____x___x__xx__x__.__x_xxxxx_xx_xxx_xx__x_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxx_xx_x__x_xxx__xx("", "Å\u0005\u0014ãÑ&"), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, ___x_____x___x__xx__x__.____xx___x____xx_______.Error, _x_xxxxx___xx_x_x_xx__x_.Ok);
+                    IUserInteraction dialogs = _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx;
+                    Notice message = Notice.__x_xxxxx_xx_xxx_xx__x_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxx_xx_x__x_xxx__xx("", "Å\u0005\u0014ãÑ&"), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Error, NoticeOptions.Ok);
                     dialogs.__xxx__xx_xx_____x__x_x(message);
                 }
             };

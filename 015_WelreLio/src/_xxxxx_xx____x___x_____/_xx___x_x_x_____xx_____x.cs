@@ -842,7 +842,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 }
 
 
-                if (File.Exists(path) && _xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x.__xx__xx__x_x_xx__x_x_x_(path) != _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.self)
+                if (File.Exists(path) && _xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x.__xx__xx__x_x_xx__x_x_x_(path) != _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.PathStatus.self)
                 {
                     _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(
                         _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "R¦¢q_j")),
@@ -952,11 +952,11 @@ namespace WelreLio._xxxxx_xx____x___x_____
             ((Ixlerio.____xxxxxx__x___x__x___._x_xx_xxxx_xxx_xx____x)pager)._x_x____xxx_x_xxxxx_xxxx(_style, _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.___xxx__x_xx____x_x____x);
 
 
-            var progress = _xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.__x_xxxxx_xx_xxx_xx__x_(
+            var progress = _xxxxxx__x_xxxxx__xxx__.Notice.__x_xxxxx_xx_xxx_xx__x_(
                 _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "")),
                 ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource)._xx__x_x__xxxxxxx_xxx_x_,
-                _xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.____xx___x____xx_______.Running,
-                _xxxxxx__x_xxxxx__xxx__._x_xxxxx___xx_x_x_xx__x_.Export);
+                _xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Running,
+                _xxxxxx__x_xxxxx__xxx__.NoticeOptions.Export);
             _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(progress);
 
             var pageSize = Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__x__x__x_x_x___x__xx.___xxx__xx____x_x_x_x__x(
@@ -978,7 +978,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     Console.WriteLine(Decode("H[`\rQC2&\"#;\u0001L", "ÓW¼0=á\t·\u009E") + $"{chaptersProcessed}" + Decode("³êÀÏÊÅ\u009Dì", "\u0082ân¿»/A") + $"{(percentage * 100).ToString(Decode("Þ¦", ""))}" + Decode("|I", ""));
                 },
                 () => {
-                    progress._x_xx____x_x__xxxx___ = _xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__.____xx___x____xx_______.Done;
+                    progress._x_xx____x_x__xxxx___ = _xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Done;
                     _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(progress);
                     _x_xx_xx__x__x_x_xx____._x__x_xx_x__xx_x_x____(path);
                 });
@@ -995,13 +995,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 
 
-            var builders = new List<___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.___xx_x_________x_xxx__>();
+            var builders = new List<___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.ImportTarget>();
 
             foreach (var 条目id in _itemIds)
             {
                 builders.Add(
 
-                    new ___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.___xx_x_________x_xxx__(
+                    new ___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.ImportTarget(
                         条目id, _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.wholeScripture, ___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___.unknown)
 
                 );

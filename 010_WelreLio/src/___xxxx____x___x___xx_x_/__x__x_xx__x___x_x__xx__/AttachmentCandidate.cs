@@ -11,7 +11,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 
     public IAttachmentDestination Destination { get; set; }
 
-    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx Kind { get; private set; }
+    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind Kind { get; private set; }
 
     public string Location { get; private set; }
 
@@ -29,13 +29,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 
     public bool IsHandled { get; set; }
 
-    public IEnumerable<_xxx____x_xx__x_x_xxxxx_> Errors => this._errors;
+    public IEnumerable<ImportWarning> Errors => this._errors;
 
     public bool IsValid { get; private set; }
 
     public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__ NameHandling { get; private set; }
 
-    private readonly List<_xxx____x_xx__x_x_xxxxx_> _errors = new List<_xxx____x_xx__x_x_xxxxx_>();
+    private readonly List<ImportWarning> _errors = new List<ImportWarning>();
 
     public AttachmentCandidate(
       string location,
@@ -73,7 +73,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
           }
           if (Directory.Exists(location))
           {
-            this.Kind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.LocalFolder;
+            this.Kind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind.LocalFolder;
             this.Name = new DirectoryInfo(location).Name;
             this.Subpath = this.Name;
             this._baseName = this.Name;
@@ -82,7 +82,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
           else if (File.Exists(location))
           {
             FileInfo fileInfo = new FileInfo(location);
-            this.Kind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.LocalFile;
+            this.Kind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind.LocalFile;
             this.Name = Path.GetFileName(location);
             this.Subpath = this.Name;
             this.Length = fileInfo.Length;
@@ -92,12 +92,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
           }
           else
           {
-            this._errors.Add(_xxx____x_xx__x_x_xxxxx_._x____xxxx_xxx_xx__xxx_);
+            this._errors.Add(ImportWarning._x____xxxx_xxx_xx__xxx_);
             this.IsValid = false;
           }
           if (location.Length > 1024)
           {
-            this._errors.Add(_xxx____x_xx__x_x_xxxxx_._x_x_x_xxxxxx__xx_x_xxx);
+            this._errors.Add(ImportWarning._x_x_x_xxxxxx__xx_x_xxx);
             this.IsValid = false;
           }
           if (this.IsValid && this.Name.Length > 150 && truncateLongNames)
@@ -108,10 +108,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
         }
         else
         {
-          this.Kind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.URL;
+          this.Kind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind.URL;
           if (location.Length > 1024)
           {
-            this._errors.Add(_xxx____x_xx__x_x_xxxxx_._x_x_x_xxxxxx__xx_x_xxx);
+            this._errors.Add(ImportWarning._x_x_x_xxxxxx__xx_x_xxx);
             this.Location = location.Substring(0, 1024);
             this.Subpath = this.Location;
           }
@@ -126,7 +126,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
     internal void FlagSubpathTooLong()
     {
       this.IsValid = false;
-      this._errors.Add(_xxx____x_xx__x_x_xxxxx_.__x___xx_xx_xx_x__x____x);
+      this._errors.Add(ImportWarning.__x___xx_xx_xx_x__x____x);
     }
 
     public bool Attach(

@@ -14,7 +14,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 
     public bool AllValid => System.Linq.Enumerable.Count<AttachmentCandidate>((System.Collections.Generic.IEnumerable<AttachmentCandidate>) this._candidates, (System.Func<AttachmentCandidate, bool>) (candidate => !candidate.IsValid)) == 0;
 
-    public System.Collections.Generic.IEnumerable<_xxx____x_xx__x_x_xxxxx_> Errors => System.Linq.Enumerable.SelectMany<AttachmentCandidate, _xxx____x_xx__x_x_xxxxx_>((System.Collections.Generic.IEnumerable<AttachmentCandidate>) this._candidates, (System.Func<AttachmentCandidate, System.Collections.Generic.IEnumerable<_xxx____x_xx__x_x_xxxxx_>>) (candidate => candidate.Errors));
+    public System.Collections.Generic.IEnumerable<ImportWarning> Errors => System.Linq.Enumerable.SelectMany<AttachmentCandidate, ImportWarning>((System.Collections.Generic.IEnumerable<AttachmentCandidate>) this._candidates, (System.Func<AttachmentCandidate, System.Collections.Generic.IEnumerable<ImportWarning>>) (candidate => candidate.Errors));
 
     public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__ NameHandling { get; private set; }
 
@@ -43,7 +43,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
       System.Collections.Generic.Dictionary<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource> transferModes,
       _xxx_xxx_x__xxxxx_xxxxx_ target,
       WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ session,
-      WelreLio._xxxxxx__x_xxxxx__xxx__._xxxx_x_xx___xx_xx_xxxx dialogs,
+      WelreLio._xxxxxx__x_xxxxx__xxx__.IUserInteraction dialogs,
       System.Func<IAttachmentDestination> createDestination,
       WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__ nameHandling = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.Default,
       string displayName = null,
@@ -61,14 +61,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
         if (File.Exists(path))
         {
           AttachmentCandidateSet.RemoveReadOnlyAttribute(path);
-          if (WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x.__xx__xx__x_x_xx__x_x_x_(path) == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Ok)
+          if (WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x.__xx__xx__x_x_xx__x_x_x_(path) == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.PathStatus.Ok)
             continue;
           dialogs.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(AttachmentCandidateSet.Unscramble("", ""), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(AttachmentCandidateSet.Unscramble("þ°»¿¥ð¦\u0083\u0083\u0093gmYymQIR^\u000E.\u00029+\u0001\u000F4\u0010ìâÃôåÁÏý×Ü\u00AD¨°", "\u000E$´Ôw\u0080çBÝ"), 0, false));
           this.TransferModes[path] = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.Copy;
           AttachmentCandidateSet.Log.___xx_____xx__xx_x_xx_x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(string.Concat(AttachmentCandidateSet.Unscramble(" \u0012æòáýüÒÈÐ\u009B§±³²®\u0091\u0085\u009C\u0094\"~x~r@\u000CW_--;?3\u0003K", "\u000C\u0082\u00A0FÂ"), path, AttachmentCandidateSet.Unscramble("1\u0006k]W'i=6'E\u000E\u0016Zóíîò°ËÅÞÀà¨¼õµ\u008DÊ\u0084\u008Be'll<BD^LW#?t:\u0012\u0019\u001C\u001E\u001DäøúõÏ", "ÛYÃ&é¤¯F#¡®\u0016®ä")), System.Array.Empty<object>()), 73);
           break;
         }
-        if (Directory.Exists(path) && WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._x_____x______xxx_xx__x(path, ref blocker) != WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__xxxx__xxx__x_x__x_x.Ok)
+        if (Directory.Exists(path) && WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._x_____x______xxx_xx__x(path, ref blocker) != WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.PathStatus.Ok)
         {
           dialogs.__x__xxx_xx___xx___x____(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(AttachmentCandidateSet.Unscramble("\u0017+\u0012\u0008\u001C[+âøÿññÁùÝÏ®¬", ""), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(AttachmentCandidateSet.Unscramble("", "~î÷æ"), 0, false));
           this.TransferModes[path] = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.Copy;
@@ -93,7 +93,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
         AttachmentCandidate attachment = new AttachmentCandidate(str, this.TransferModes[str] != WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.Link, nameHandling, displayName);
         attachment.Destination = attachmentDestination;
         this._candidates.Add(attachment);
-        if (attachment.IsValid && this.TransferModes[str] != WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.Link && attachment.Kind == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x____x_____xx__x__xxx.LocalFolder)
+        if (attachment.IsValid && this.TransferModes[str] != WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.Link && attachment.Kind == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind.LocalFolder)
         {
           string archivesubpath = new DirectoryInfo(str).Parent.FullName;
           System.Collections.Generic.Queue<string> queue = new System.Collections.Generic.Queue<string>();

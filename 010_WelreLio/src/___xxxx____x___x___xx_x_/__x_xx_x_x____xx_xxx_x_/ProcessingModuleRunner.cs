@@ -91,7 +91,7 @@ public sealed class ProcessingModuleRunner
         RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__x__xx_xxx___xxx_xx_>(all);
         if (all.Warnings.___xxxx____x___x____xx__())
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._xxx__x__x_____xxxx__xx_.__x_xxx_xxxxxxx__xxxxx__(new WelreLio._xxxxxx__x_xxxxx__xxx__._x_x___xxx_x_x____x__x(all.Warnings));
+            WelreLio._xxxxxx__x_xxxxx__xxx__.EventHub.__x_xxx_xxxxxxx__xxxxx__(new WelreLio._xxxxxx__x_xxxxx__xxx__._x_x___xxx_x_x____x__x(all.Warnings));
         }
         return new(all.Issues, all.Messages.ToList());
     }

@@ -275,7 +275,7 @@ internal sealed class _xxx_xx_x_x_xx__x____x_x : _xx___xx____x_xxx__x__x
 		{
 			case ___xx__xxx____x_x_x_xx_ entrySource:
 				_owner._x_xx__x__x___xxxx_x___x._____xxx_xxxxxx__xx_xxxx(
-					new ___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.___xx_x_________x_xxx__(entrySource.SourceId,
+					new ___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.ImportTarget(entrySource.SourceId,
 						entrySource.SourceType, (___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___)(-1)));
 				break;
 			case __x___x_x_xxx_x_xx_x attachmentSource:

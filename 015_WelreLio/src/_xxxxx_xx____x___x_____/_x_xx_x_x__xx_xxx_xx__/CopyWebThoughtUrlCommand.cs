@@ -42,12 +42,12 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 					text = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("$\u0015\u0004\räëö´äÌÆÂ\u0093\u0087¤¢\u00A0·\u0082\u008C¡\u0094k~uqTr|yz\"#=", ""), 0, false);
 				}
 
-				var message = ___x_____x___x__xx__x__.___x__x_x__x__xxx_x__x_x(
+				var message = Notice.___x__x_x__x__xxx_x__x_x(
 					text,
 					brain._x_x___xx_xx_xx_xxxx__,
 					brain._x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx,
-					___x_____x___x__xx__x__.____xx___x____xx_______.WebLink,
-					_x_xxxxx___xx_x_x_xx__x_.None);
+					Notice.NoticeKind.WebLink,
+					NoticeOptions.None);
 
 				_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(message);
 			}

@@ -69,7 +69,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
         {
             _x_x__x___xxx_x_x__xx_xx(session, null, __xx_x_x___x____xxx__x);
         }
-        protected override async System.Threading.Tasks.Task _x_xx_x__x__xx__xx____xx(____xx__xx_____x_x___xxx session, string input, System.Threading.CancellationToken cancellationToken, System.Threading.SynchronizationContext uiContext, WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__ progress = null)
+        protected override async System.Threading.Tasks.Task _x_xx_x__x__xx__xx____xx(____xx__xx_____x_x___xxx session, string input, System.Threading.CancellationToken cancellationToken, System.Threading.SynchronizationContext uiContext, WelreLio._xxxxxx__x_xxxxx__xxx__.Notice progress = null)
         {
             var selection = session.___xxxxx_xxxxx_xxxx_xxx_._xxx_____x___xxxx_xxx;
             bool hasSelection = session.___xxxxx_xxxxx_xxxx_xxx_._xxx_____x___xxxx_xxx._x__x_x_xx_xx_x_xx_;

@@ -50,7 +50,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
             _x_x__x___xxx_x_x__xx_xx(context, null, __xx_x_x___x____xxx__x);
         }
 
-        protected override async Task _x_xx_x__x__xx__xx____xx(____xx__xx_____x_x___xxx context, string argument, System.Threading.CancellationToken cancellationToken, System.Threading.SynchronizationContext synchronizationContext, ___x_____x___x__xx__x__ progress = null)
+        protected override async Task _x_xx_x__x__xx__xx____xx(____xx__xx_____x_x___xxx context, string argument, System.Threading.CancellationToken cancellationToken, System.Threading.SynchronizationContext synchronizationContext, Notice progress = null)
         {
             _xx_x_x___x____xxx_x_x_ selection = context.___xxxxx_xxxxx_xxxx_xxx_._xxx_____x___xxxx_xxx;
             bool hasSelection = context.___xxxxx_xxxxx_xxxx_xxx_._xxx_____x___xxxx_xxx._x__x_x_xx_xx_x_xx_;

@@ -59,7 +59,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 			string targetWords,
 			System.Threading.CancellationToken cancellationToken,
 			System.Threading.SynchronizationContext syncContext,
-			WelreLio._xxxxxx__x_xxxxx__xxx__.___x_____x___x__xx__x__ options = null)
+			WelreLio._xxxxxx__x_xxxxx__xxx__.Notice options = null)
 		{
 			string reminder;
 			string textToAI;

@@ -14,7 +14,7 @@ public class _x__xx_x____xxxxxxxx__x_ : _____x__xxx_xx_xx__ {
 		_x_x__x___xxx_x_x__xx_xx(context, null, __xx_x_x___x____xxx__x);
 	}
 
-	protected override async Tasks _x_xx_x__x__xx__xx____xx(____xx__xx_____x_x___xxx context, string text, CancellationToken cancellationToken, SynchronizationContext syncContext, ___x_____x___x__xx__x__? origin = null) {
+	protected override async Tasks _x_xx_x__x__xx__xx____xx(____xx__xx_____x_x___xxx context, string text, CancellationToken cancellationToken, SynchronizationContext syncContext, Notice? origin = null) {
 		_x__x_xx_x___x__xxxxx_xx settings;
 		if (_x_xxx____x___x__x_____x._____xx_xxxx_xxxxx_x___x == null)
 			settings = new _x__x_xx_x___x__xxxxx_xx() {
