@@ -323,8 +323,8 @@ namespace WelreLio {
 
 			[MigrationVersion(25)]
 			private void MigrateToVersion25() {
-				foreach(string file in Directory.GetFiles(_storageLocations._x___xxx__x___x___x__xxx(), DecodeString("´", "\u000F\u0015M-§Y") + ______x_____xx_xxx___.___xxx_xx_xx_x_xx__xxxx)) {
-					string targetFile = file.Substring(0, file.Length - ______x_____xx_xxx___.___xxx_xx_xx_x_xx__xxxx.Length) + ______x_____xx_xxx___._x___x_xx_xxx__xx__xx_x;
+				foreach(string file in Directory.GetFiles(_storageLocations._x___xxx__x___x___x__xxx(), DecodeString("´", "\u000F\u0015M-§Y") + DatabaseFolderHelpers.___xxx_xx_xx_x_xx__xxxx)) {
+					string targetFile = file.Substring(0, file.Length - DatabaseFolderHelpers.___xxx_xx_xx_x_xx__xxxx.Length) + DatabaseFolderHelpers._x___x_xx_xxx__xx__xx_x;
 					if(File.Exists(targetFile)) {
 						File.Delete(file);
 					} else {

@@ -11,7 +11,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 {
     public abstract partial class ___x__x_x____xxxx__x_xxx
     {
-        public _x______x_x_x_x____x__x<_xxx__xx_xx__xxxx_____x_> GetMemories(Guid requesterId, __xx___xx___x____x__xx.__x_xx___x_x_x_x___x__x_ request, bool fromCache = false, bool lazyLoading = false)
+        public _x______x_x_x_x____x__x<SyncChangeSet> GetMemories(Guid requesterId, __xx___xx___x____x__xx.__x_xx___x_x_x_x___x__x_ request, bool fromCache = false, bool lazyLoading = false)
         {
             using var _ = _x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null);
             return __xxx___xxx__x__x_xx___.__x_x_x_x___xxxxx_x__x_(this._x_x___xx_xx_xx_xxxx__, requesterId, request, fromCache, lazyLoading);

@@ -44,15 +44,15 @@ namespace WelreLio._x______xxxx_x_x__x_xx_ {
 					if(choice==optionReplace) {
 						bool deleted;
 						if(item.Type==_xx_xx__xxxxx_x_xxxxx_x.File) {
-							deleted = ______x_____xx_xxx___._xxxx_x__x__x___xxxx___x(targetPath);
+							deleted = DatabaseFolderHelpers._xxxx_x__x__x___xxxx___x(targetPath);
 						}else {
-							deleted = ______x_____xx_xxx___._xxxx_____x_x__x______x(targetPath, true);
+							deleted = DatabaseFolderHelpers._xxxx_____x_x__x______x(targetPath, true);
 						}
 						if(!deleted) {
 							return ___xxx__xxx_x__xxx_x_xxx<_xx_x_xxxx__xx_____x___<String>>.__xxx___xx_x_xx_xxx_x(new String[] { _xx___xx__xx__xx_x_x_xxx("", "Cñ¹«ÈéÚê\u0092²\u0091") + targetPath + _xx___xx__xx__xx_x_x_xxx(".", "") });
 						}
 					}else if(choice==optionKeepBoth) {
-						targetPath=______x_____xx_xxx___._xx__x___xx__xxxx_xxxx_x(targetPath);
+						targetPath=DatabaseFolderHelpers._xx__x___xx__xxxx_xxxx_x(targetPath);
 					}else {
 						return _xx_x_xxxx__xx_____x___<String>.______belretec_("");
 					}
@@ -112,16 +112,16 @@ namespace WelreLio._x______xxxx_x_x__x_xx_ {
 					if(choice == optionReplace) {
 						bool deleted;
 						if(item.Type == _xx_xx__xxxxx_x_xxxxx_x.File) {
-							deleted = ______x_____xx_xxx___._xxxx_x__x__x___xxxx___x(target);
+							deleted = DatabaseFolderHelpers._xxxx_x__x__x___xxxx___x(target);
 						}else {
-							deleted = ______x_____xx_xxx___._xxxx_____x_x__x______x(target, true);
+							deleted = DatabaseFolderHelpers._xxxx_____x_x__x______x(target, true);
 						}
 						if(!deleted) {
 							_x_xx_xx__xxx__x_x_xx_x_._xxxxxx_xxx____________x(_xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(_xx___xx__xx__xx_x_x_xxx("Òùñ\u0081Ù\u0094É§¹¼¶½\u0080Ì\u0096\u0082kzd~pB\u000CRN5),>0\u0001\u0005\u0006Y", "") + target + _xx___xx__xx__xx_x_x_xxx("\u0090", "ÏhÂÃ¹fÊûpc")),1450);
 							continue;
 						}
 					}else if(choice == optionKeepBoth) {
-						target=______x_____xx_xxx___._xx__x___xx__xxxx_xxxx_x(target);
+						target=DatabaseFolderHelpers._xx__x___xx__xxxx_xxxx_x(target);
 					}else {
 						continue;
 					}					
@@ -220,7 +220,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_ {
 		}
 
 		public _xx_x_xxxx__xx_____x___<List<___xxxxxxxxxxx_xxxxx>> __x____x_xx__x______x_xx() {
-			_x_xx______x_xx_xx_x_x__ attachments = _xxx__xxx___xxx__xxxxx_._xxxxxxxxxxx____xx_x__(____xxxx_x_xx_x__x____,_xx_xx__xxxxx_x_xxxxx_x.File,______x_____xx_xxx___.__x_x__x______________(__x_xx_xxx_xxx_xxx__xx_x.Binding));
+			_x_xx______x_xx_xx_x_x__ attachments = _xxx__xxx___xxx__xxxxx_._xxxxxxxxxxx____xx_x__(____xxxx_x_xx_x__x____,_xx_xx__xxxxx_x_xxxxx_x.File,DatabaseFolderHelpers.__x_x__x______________(__x_xx_xxx_xxx_xxx__xx_x.Binding));
 			return _xx__xxx_x__xxxxx_xxx_x(attachments);
 		}
 	}

@@ -57,7 +57,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
             container.Register<IHttpClientFactory, _____xx_x_xx_x___x__x>().AsSingleton();
             container.Register<WelreLio._x_x___x_xx_xx_xx______x.________x__x__xxx__x_x__.IClientSyncOrchestrator, WelreLio._x_x___x_xx_xx_xx______x.________x__x__xxx__x_x__.__xxx__xxxxxx___xx_x__x>()
                 .AsSingleton();
-            container.Register<WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.ISyncDataStore, WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x._x__x_x_x_x_x____xxx_x>()
+            container.Register<WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.ISyncDataStore, WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.FileSystemSyncDataStore>()
                 .AsSingleton();
             container.Register<IAttachmentSourceDirectoryVerifier, __xxxx_xx__xx_xx_xxx_xxx>().AsSingleton();
             container.Register<WelreLio._x_x___x_xx_xx_xx______x.________x__x__xxx__x_x__.__x__xxxx_x_x_x_xxx___>().AsSingleton();

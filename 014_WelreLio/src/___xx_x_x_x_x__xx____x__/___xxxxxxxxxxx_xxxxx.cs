@@ -51,7 +51,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
                 {
                     if (_x_xxx___xxxxx_____xx__ == _xx_xx__xxxxx_x_xxxxx_x._x___xx_xx_x_x__xxx___)
                     {
-                        return _item.Name == _x_xx__xx__x___x___x_x_.______x_____xx_xxx___.__x_x__x______________(__x_xx_xxx_xxx_xxx__xx_x.MarkdownText);
+                        return _item.Name == _x_xx__xx__x___x___x_x_.DatabaseFolderHelpers.__x_x__x______________(__x_xx_xxx_xxx_xxx__xx_x.MarkdownText);
                     }
 
                     return false;

@@ -19,7 +19,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
             container.Register<_xx_x___x_x__x_____xx.ICoreQueue, _xx_x___x_x__x_____xx.______x_xx_x_xxxx_xx__x.______x_xxxxx_x___xxxxx>().AsSingleton();
             container.Register<_xx_x___x_x__x_____xx.ICoreCache, _xx_x___x_x__x_____xx.______x_xx_x_xxxx_xx__x.___x_xx__xxxx_x_____xx>().AsSingleton();
             container.Register<UserMessageService>().AsSingleton();
-            container.Register<_x_xx__xx__x___x___x_x_.______x_____xx_xxx___>().AsSingleton();
+            container.Register<_x_xx__xx__x___x___x_x_.DatabaseFolderHelpers>().AsSingleton();
             container.Register<___x_x_xx____x_x_xx__xxx._____x__x_x___x__x__x_xx>().AsSingleton();
             container.Register<___x_x_xx____x_x_xx__xxx.___xxxxxx_xx_________xx_>().AsSingleton();
             container.Register<___x_x_xx____x_x_xx__xxx._x__xx_x_xx__xx_xx_xxx_x>().AsSingleton();

@@ -7,7 +7,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     /// <summary>
     /// Represents changes to be made during synchronization.
     /// </summary>
-    public class _xxx__xx_xx__xxxx_____x_
+    public class SyncChangeSet
     {
         /// <summary>
         /// Dictionary of Ḅrain IDs and names for creation.
@@ -52,7 +52,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <summary>
         /// Initializes a new instance of the synchronization changes class.
         /// </summary>
-        public _xxx__xx_xx__xxxx_____x_()
+        public SyncChangeSet()
         {
             ____x_xxxxxxx__x___x_x_x = new Dictionary<Guid, string>();
             _x_x___x____xx__xxx_xx_ = new Dictionary<Guid, string>();

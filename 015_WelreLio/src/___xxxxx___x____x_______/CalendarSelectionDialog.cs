@@ -112,14 +112,14 @@ namespace WelreLio.___xxxxx___x____x_______
         {
             System.Threading.Tasks.Task.Run(() =>
             {
-                __x_xxx___x_x_xxxxx__xx<List<_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x._xx_x_______x__xx_x_xx__>> result = calendarService.____xx_x__xx_x___x_x_x();
+                __x_xxx___x_x_xxxxx__xx<List<_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.OAuthCalendarAccount>> result = calendarService.____xx_x__xx_x___x_x_x();
                 string currentCalendarId = calendarService.__x_x__x__xx_xx_xx_x_xx_(brain.___x__x_xxx__xx_x__xxxx_).CalendarId;
                 Xwt.Application.Invoke(() =>
                 {
-                    if (((__x_xx_x_xxx__xx_x_xx_xx<__x_xxx___x_x_xxxxx__xx<List<_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x._xx_x_______x__xx_x_xx__>>>)result).___x__xx______x_xxx___())
+                    if (((__x_xx_x_xxx__xx_x_xx_xx<__x_xxx___x_x_xxxxx__xx<List<_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.OAuthCalendarAccount>>>)result).___x__xx______x_xxx___())
                     {
                         _xx__xx__x_x_xxx_xx_x_x_._xx__x_x__x___x_xx__xx._x___xx_x__xxxx_xxxx____(_x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("\u0095±¾\u008A\u0082\u0093ÕDe~\u007FsCnUW''46,6\t\u0007\u000Eèæèå³ðÂÆÕ¥", "êz@,\u000Fyüç\u0085"), 0, false), _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("Ay`vR\tiPR&88;\u001A\u0014\u001F\u001B\tÆìäö÷ÉßÿÕ¦¯ª²", "5Jâ¡ðO÷-`IzÁ\u001E)=\u008C"), 0, false), new string[] { _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("\u00AD\u0083\u0089qc}4bD@EX", ""), 0, false) });
-                        Log.__x__xx_xx_xx__x__xxx__(_xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(Decode("·\u0094vfuv8R\rS^6i362\0\u0002\u0017\u001Bóû¯úô×ß\u009C\u0099\u0092¢¯¦³\u008DÐÑ", "") + ((__x_xx_x_xxx__xx_x_xx_xx<__x_xxx___x_x_xxxxx__xx<List<_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x._xx_x_______x__xx_x_xx__>>>)result).Errors[0]));
+                        Log.__x__xx_xx_xx__x__xxx__(_xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(Decode("·\u0094vfuv8R\rS^6i362\0\u0002\u0017\u001Bóû¯úô×ß\u009C\u0099\u0092¢¯¦³\u008DÐÑ", "") + ((__x_xx_x_xxx__xx_x_xx_xx<__x_xxx___x_x_xxxxx__xx<List<_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.OAuthCalendarAccount>>>)result).Errors[0]));
                         return;
                     }
 
@@ -129,7 +129,7 @@ namespace WelreLio.___xxxxx___x____x_______
                     calendarStore.SetValue(calendarStore.AddRow(), nameField, _x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(Decode("mYVR*+}\u001D\u000E\u0007\u0008\u001A\u0018ÇêþüÎÃÏÇï¦¾¥±±\u0081\u009EÚµlYhv|N_[U+31#7\n\u0002", "34§\u001A\u0085"), 0, false));
                     selectedRow = 0;
 
-                    foreach (_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x._xx_x_______x__xx_x_xx__ account in result.Item)
+                    foreach (_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.OAuthCalendarAccount account in result.Item)
                     {
                         string email = account.EmailAddress;
                         foreach (_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.TasksHistories calendar in account.Calendars)

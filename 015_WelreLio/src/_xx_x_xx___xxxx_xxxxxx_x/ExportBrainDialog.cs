@@ -38,10 +38,10 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         if (
           !this.filePath.
             EndsWith(
-              ___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.______x_____xx_xxx___._x_xxx_x__xx_x___xxx__,
+              ___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.DatabaseFolderHelpers._x_xxx_x__xx_x___xxx__,
               StringComparison.Ordinal)) {
           this.filePath +=
-            ___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.______x_____xx_xxx___._x_xxx_x__xx_x___xxx__;
+            ___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.DatabaseFolderHelpers._x_xxx_x__xx_x___xxx__;
         }
 
         this.pathEntry.Text =
@@ -117,7 +117,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         basePath +
         WelreLio.___xx_x_x_x_x__xx____x__.
           _x_xx__xx__x___x___x_x_.
-          ______x_____xx_xxx___.
+          DatabaseFolderHelpers.
           _x_xxx_x__xx_x___xxx__;
 
       if (System.IO.File.Exists(path)) {
@@ -134,7 +134,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
               "°Ü~\u0089!âòkc\u001B\u001BúÀ") +
             WelreLio.___xx_x_x_x_x__xx____x__.
               _x_xx__xx__x___x___x_x_.
-              ______x_____xx_xxx___.
+              DatabaseFolderHelpers.
               _x_xxx_x__xx_x___xxx__;
         }
         while (System.IO.File.Exists(path));

@@ -172,7 +172,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			{
 				string thoughtPrefix = _x_xxxxxxxx_xxx_xx_._xx__xxx_xx__xx_____x_ + __xxx__xx__xxx_xxxx_xx_x("\u001F", "");
 
-				string brainPrefix = WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.______x_____xx_xxx___._x_x_xx_x___xx_____x____ + __xxx__xx__xxx_xxxx_xx_x("E", "ÝhÐSZ\u0003$È");
+				string brainPrefix = WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.DatabaseFolderHelpers._x_x_xx_x___xx_____x____ + __xxx__xx__xxx_xxxx_xx_x("E", "ÝhÐSZ\u0003$È");
 
 				if (e.__x___xxx_x_x____xx_x___.StartsWith(thoughtPrefix) || e.__x___xxx_x_x____xx_x___.StartsWith(brainPrefix))
 				{

@@ -68,11 +68,11 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             if (_x_x___x____x__xxx__x == null || _x_x___x____x__xxx__x._x_xxx___xxxxx_____xx__ == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.Internal)
             {
-                _x_xxxxxxxx_xxx_xx_._xx__xxx_xx__xx_____x_ = WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.______x_____xx_xxx___.____xx__xx_x__xxx_xx_x__ + __xxx__xx__xxx_xxxx_xx_x("d", "Óþ{ü9_¶ÖP©þ") + WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.______x_____xx_xxx___.____x__xx_x_x__x_x_xx_x;
+                _x_xxxxxxxx_xxx_xx_._xx__xxx_xx__xx_____x_ = WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.DatabaseFolderHelpers.____xx__xx_x__xxx_xx_x__ + __xxx__xx__xxx_xxxx_xx_x("d", "Óþ{ü9_¶ÖP©þ") + WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.DatabaseFolderHelpers.____x__xx_x_x__x_x_xx_x;
             }
             else
             {
-                _x_xxxxxxxx_xxx_xx_._xx__xxx_xx__xx_____x_ = WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.______x_____xx_xxx___.____x__xx_x_x__x_x_xx_x;
+                _x_xxxxxxxx_xxx_xx_._xx__xxx_xx__xx_____x_ = WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.DatabaseFolderHelpers.____x__xx_x_x__x_x_xx_x;
             }
         }
 

@@ -635,16 +635,16 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 // point attachment links at the topic's own folder
                 text = text.Replace(
                     Unscramble("ü\u0080", "\u0083Bðê")
-                    + WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.______x_____xx_xxx___.____xx__xx_x__xxx_xx_x__
+                    + WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.DatabaseFolderHelpers.____xx__xx_x__xxx_xx_x__
                     + Unscramble("V", "th¹â\u001C\u0085?¼¡Yß")
-                    + WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.______x_____xx_xxx___.____x__xx_x_x__x_x_xx_x
+                    + WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.DatabaseFolderHelpers.____x__xx_x_x__x_x_xx_x
                     + Unscramble("Ô", "RÁÂ%³C\u0006â\u0093e"),
                     Unscramble("ó\u009DÚª¦´âðÉ", "±\u0094>*ðJô\u0017¹Õ")
                     + brain.___xxxxxx___xx_xxxxx_x_x(topicId).Replace('\\', '/')
                     + Unscramble("²", "V\u0015ºw!-ã")
-                    + WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.______x_____xx_xxx___.____xx__xx_x__xxx_xx_x__
+                    + WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.DatabaseFolderHelpers.____xx__xx_x__xxx_xx_x__
                     + Unscramble("ë", "\u0099ÏëoãUMö¸l")
-                    + WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.______x_____xx_xxx___.____x__xx_x_x__x_x_xx_x
+                    + WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.DatabaseFolderHelpers.____x__xx_x_x__x_x_xx_x
                     + Unscramble("\u0008", "?>æÂ|v¦¬l\u0013"));
                 if (!string.IsNullOrWhiteSpace(text))
                 {

@@ -7,7 +7,7 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x
     /// <summary>
     /// Local filesystem-based implementation of sync data storage
     /// </summary>
-    public class _x__x_x_x_x_x____xxx_x : ISyncDataStore
+    public class FileSystemSyncDataStore : ISyncDataStore
     {
         public static readonly string __x___x__xxx__x_x_x__xx_ = DecodeString("`", "\u0019ß\t*\u0010³ê8Zõ{1");
         public static readonly string _xxx___xxx_x_x__xxx_x_ = DecodeString("r", "ôÅ·\u00ADS\u0005w");
@@ -23,7 +23,7 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x
         /// </summary>
         /// <param name="directoryProvider">Resolves the root directory for an identifier</param>
         /// <param name="nativeUtilities">Native helpers, used to query free disk space</param>
-        public _x__x_x_x_x_x____xxx_x(WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx_x__xxx_x_xx__x__xx_ directoryProvider, INativeCoreUtilities nativeUtilities)
+        public FileSystemSyncDataStore(WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx_x__xxx_x_xx__x__xx_ directoryProvider, INativeCoreUtilities nativeUtilities)
         {
             _directoryProvider = directoryProvider;
             _nativeUtilities = nativeUtilities;

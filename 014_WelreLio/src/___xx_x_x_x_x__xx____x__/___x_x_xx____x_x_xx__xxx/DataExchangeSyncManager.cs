@@ -190,12 +190,12 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__.___x_x_xx____x_x_xx__xxx
 					}
 					catch (Exception)
 					{
-						_x_xx__xx__x___x___x_x_.______x_____xx_xxx___.__x__x_xxx__x__xxx_xxx(extractFolder, targetFolder, true, false, true);
+						_x_xx__xx__x___x___x_x_.DatabaseFolderHelpers.__x__x_xxx__x__xxx_xxx(extractFolder, targetFolder, true, false, true);
 					}
 				}
 				else
 				{
-					_x_xx__xx__x___x___x_x_.______x_____xx_xxx___.__x__x_xxx__x__xxx_xxx(extractFolder, targetFolder, true, false, true);
+					_x_xx__xx__x___x___x_x_.DatabaseFolderHelpers.__x__x_xxx__x__xxx_xxx(extractFolder, targetFolder, true, false, true);
 				}
 			}
 			else
@@ -275,7 +275,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__.___x_x_xx____x_x_xx__xxx
 				string a = _pathProvider._xxx__x__xxx_xx_x_x__xx(job.___x_x_xx___x__xxxx_x_x);
 				try
 				{
-					_x_xx__xx__x___x___x_x_.______x_____xx_xxx___._xxxx_____x_x__x______x(a, true);
+					_x_xx__xx__x___x___x_x_.DatabaseFolderHelpers._xxxx_____x_x__x______x(a, true);
 				}
 				catch (Exception c)
 				{

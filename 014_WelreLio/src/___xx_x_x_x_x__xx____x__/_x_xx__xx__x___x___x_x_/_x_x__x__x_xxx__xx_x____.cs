@@ -15,9 +15,9 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_
 
         #endregion
 
-        public string _____xx____x_x_xxxxxx(System.Guid brainId) => System.IO.Path.Combine(_xxx__x__xxx_xx_x_x__xx(brainId), ______x_____xx_xxx___._x_x___x__xx_xxxx_xxxxx_);
+        public string _____xx____x_x_xxxxxx(System.Guid brainId) => System.IO.Path.Combine(_xxx__x__xxx_xx_x_x__xx(brainId), DatabaseFolderHelpers._x_x___x__xx_xxxx_xxxxx_);
 
-        public string _xx___xxxx__xxx_x___xx(System.Guid brainId) => System.IO.Path.Combine(_xxx__x__xxx_xx_x_x__xx(brainId), ______x_____xx_xxx___._x_xx_xxx_xx_x__xx__);
+        public string _xx___xxxx__xxx_x___xx(System.Guid brainId) => System.IO.Path.Combine(_xxx__x__xxx_xx_x_x__xx(brainId), DatabaseFolderHelpers._x_xx_xxx_xx_x__xx__);
         public string _xxx__x__xxx_xx_x_x__xx(System.Guid brainId)
         {
             var folderName = System.Convert.ToBase64String(brainId.ToByteArray()).Substring(0, 22);
@@ -26,14 +26,14 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_
             return System.IO.Path.Combine(_directories._____x__x_x_xx_x_x_xx_x_, folderName);
         }
 
-        public string _xxx_x_x__x__x_x_x_xxx_x(System.Guid brainId) => System.IO.Path.Combine(_xxx__x__xxx_xx_x_x__xx(brainId), ______x_____xx_xxx___._x_xxxx__xx_x____x_x__xx);
-        public string ___xx_x_xx_xx_x_x__x_xxx(System.Guid brainId) => System.IO.Path.Combine(_xxx__x__xxx_xx_x_x__xx(brainId), ______x_____xx_xxx___._x_xx_xx_x__x__xxx___x_x);
-        public string ___x__xxx__xxx_xx____x__(System.Guid brainId) => System.IO.Path.Combine(_xxx__x__xxx_xx_x_x__xx(brainId), ______x_____xx_xxx___._x_xxx_x__xxxxx_xx_x_x);
-        public string _x_x____x_xxxxx___xx_x__(System.Guid brainId) => System.IO.Path.Combine(_xxx__x__xxx_xx_x_x__xx(brainId), ______x_____xx_xxx___.__x____xx_x_x___xx_x___);
-        public string _xx_x_xxx___xxx_x______x(System.Guid brainId) => System.IO.Path.Combine(_xxx__x__xxx_xx_x_x__xx(brainId), ______x_____xx_xxx___._xxx__xxx___xx___x___xxx);
+        public string _xxx_x_x__x__x_x_x_xxx_x(System.Guid brainId) => System.IO.Path.Combine(_xxx__x__xxx_xx_x_x__xx(brainId), DatabaseFolderHelpers._x_xxxx__xx_x____x_x__xx);
+        public string ___xx_x_xx_xx_x_x__x_xxx(System.Guid brainId) => System.IO.Path.Combine(_xxx__x__xxx_xx_x_x__xx(brainId), DatabaseFolderHelpers._x_xx_xx_x__x__xxx___x_x);
+        public string ___x__xxx__xxx_xx____x__(System.Guid brainId) => System.IO.Path.Combine(_xxx__x__xxx_xx_x_x__xx(brainId), DatabaseFolderHelpers._x_xxx_x__xxxxx_xx_x_x);
+        public string _x_x____x_xxxxx___xx_x__(System.Guid brainId) => System.IO.Path.Combine(_xxx__x__xxx_xx_x_x__xx(brainId), DatabaseFolderHelpers.__x____xx_x_x___xx_x___);
+        public string _xx_x_xxx___xxx_x______x(System.Guid brainId) => System.IO.Path.Combine(_xxx__x__xxx_xx_x_x__xx(brainId), DatabaseFolderHelpers._xxx__xxx___xx___x___xxx);
 
         public string ___x____x_xx_xx___xx_xx_() => System.IO.Path.Combine(_x___xx___xx_x_xxxxxx___(), System.Guid.NewGuid().ToString(Decode("K", "C\u001CÀäv\u0087")));
-        public string _xxx____x_xxxx_xxx______() => System.IO.Path.Combine(_x___xx___xx_x_xxxxxx___(), ______x_____xx_xxx___._x_x_xx_x___xx_____x____);
+        public string _xxx____x_xxxx_xxx______() => System.IO.Path.Combine(_x___xx___xx_x_xxxxxx___(), DatabaseFolderHelpers._x_x_xx_x___xx_____x____);
         public string _x___xx___xx_x_xxxxxx___()
         {
             var path = System.IO.Path.Combine(_directories.__x__x__xx___x__xxxxx, Decode("\u0014\"#%", ""));

@@ -11,7 +11,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_
     /// <summary>
     /// File and folder helpers for the database directory.
     /// </summary>
-    public class ______x_____xx_xxx___
+    public class DatabaseFolderHelpers
     {
         /// <summary>
         /// Maximum filename length in Windows and Mac is 260.
@@ -43,7 +43,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_
             return __x_xxxx__xx_____xx_x_x_ + suffix;
         }
 
-        public ______x_____xx_xxx___(_x_x__x__x_xxx__xx_x____ databasePath, INativeCoreUtilities nativeUtilities)
+        public DatabaseFolderHelpers(_x_x__x__x_xxx__xx_x____ databasePath, INativeCoreUtilities nativeUtilities)
         {
             _databasePath = databasePath;
             _nativeUtilities = nativeUtilities;

@@ -21,7 +21,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x
     /// The calendars reachable through one OAuth2 authorization, with the account's email address.
     /// </summary>
     [DataContract]
-    public sealed class _xx_x_______x__xx_x_xx__
+    public sealed class OAuthCalendarAccount
     {
         [DataMember(Name = "OAuth2AuthorizationId")]
         public Guid OAuth2AuthorizationId { get; set; }

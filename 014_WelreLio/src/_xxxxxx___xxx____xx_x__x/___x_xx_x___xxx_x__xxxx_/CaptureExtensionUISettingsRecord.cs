@@ -29,7 +29,7 @@ public record CaptureExtensionUISettingsRecord
     /// Copies field by field. A field added to the settings class must also be added here and in
     /// the method below, or it is lost on a round trip.
     /// </summary>
-    public CaptureExtensionUISettingsRecord(__xxxxxxxxx__________x_x _xx__x_x__x_xx_x__x_)
+    public CaptureExtensionUISettingsRecord(CaptureExtensionSettings _xx__x_x__x_xx_x__x_)
     {
         __x_x_x__xxxxxx___x_x__ = _xx__x_x__x_xx_x__x_._xxx_xxx_x__x______x_;
         _x__x__x__x__x_xxxxxxx__ = _xx__x_x__x_xx_x__x_._xx___xxx____x_xxxx_x_x;
@@ -46,9 +46,9 @@ public record CaptureExtensionUISettingsRecord
     /// <summary>
     /// Builds a new settings object from the record and leaves the record unchanged.
     /// </summary>
-    public __xxxxxxxxx__________x_x _x____xx____xxx___xxxx()
+    public CaptureExtensionSettings _x____xx____xxx___xxxx()
     {
-        return new __xxxxxxxxx__________x_x
+        return new CaptureExtensionSettings
         {
             _xxx_xxx_x__x______x_ = __x_x_x__xxxxxx___x_x__,
             _xx___xxx____x_xxxx_x_x = _x__x__x__x__x_xxxxxxx__,

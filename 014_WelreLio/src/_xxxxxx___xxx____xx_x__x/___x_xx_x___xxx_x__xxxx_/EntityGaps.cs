@@ -21,7 +21,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_
     {
     }
 
-    // The access an accessor holds on a brain (_x___x__x_xxx_xx_xxx_xx_.AccessType), declared nowhere; the account identity
+    // The access an accessor holds on a brain (BrainAccessGrant.AccessType), declared nowhere; the account identity
     // of _xxx__x__x_x_xxx (IxviTix.cs) reads it as the account's rank and names these members.
     public enum _x_x_x___xxxxxxx_x__x_x_
     {

@@ -8,7 +8,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_
     /// <summary>
     /// Mutable settings, turned into and out of the capture-extension record.
     /// </summary>
-    public class __xxxxxxxxx__________x_x
+    public class CaptureExtensionSettings
     {
         public bool ____x_______x__x_______x;
 

@@ -10,7 +10,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_;
 /// serialized.
 /// </summary>
 [DataContract]
-public class _x___x__x_xxx_xx_xxx_xx_
+public class BrainAccessGrant
 {
     [DataMember(Name = "AccessorId", IsRequired = true)]
     public Guid AccessorId { get; set; } = Guid.Empty;
@@ -21,13 +21,13 @@ public class _x___x__x_xxx_xx_xxx_xx_
     [DataMember(Name = "AccessType", IsRequired = true)]
     public _x_x_x___xxxxxxx_x__x_x_ AccessType { get; set; }
 
-    public _x___x__x_xxx_xx_xxx_xx_() { }
+    public BrainAccessGrant() { }
 
     /// <summary>
     /// The first parameter becomes BrainId and the second AccessorId, which is the reverse of the
     /// declaration order above. Swapping them compiles silently.
     /// </summary>
-    public _x___x__x_xxx_xx_xxx_xx_(Guid _x__x__xx_xxx_x__xxx___, Guid __xxxx_xxxx_xxx_xxxx_x_, _x_x_x___xxxxxxx_x__x_x_ _xxxx_x___x___x___x__)
+    public BrainAccessGrant(Guid _x__x__xx_xxx_x__xxx___, Guid __xxxx_xxxx_xxx_xxxx_x_, _x_x_x___xxxxxxx_x__x_x_ _xxxx_x___x___x___x__)
     {
         BrainId = _x__x__xx_xxx_x__xxx___;
         AccessorId = __xxxx_xxxx_xxx_xxxx_x_;

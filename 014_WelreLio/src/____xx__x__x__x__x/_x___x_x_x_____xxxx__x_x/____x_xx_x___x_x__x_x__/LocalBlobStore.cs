@@ -9,7 +9,7 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
     /// <summary>
     /// Lokaler Dateisystem-Blobstore.
     /// </summary>
-    public sealed class __x_x_____xx_x_x_xxx_ : ICoreBlobStore
+    public sealed class LocalBlobStore : ICoreBlobStore
     {
         private readonly WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx_x__xxx_x_xx__x__xx_ _pathProvider;
         private readonly WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.IBrainFilePathResolverFactory _resolverFactory;
@@ -17,7 +17,7 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
         /// <summary>
         /// Initialisiert den Blobstore.
         /// </summary>
-        public __x_x_____xx_x_x_xxx_(WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx_x__xxx_x_xx__x__xx_ pathProvider, WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.IBrainFilePathResolverFactory resolverFactory)
+        public LocalBlobStore(WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx_x__xxx_x_xx__x__xx_ pathProvider, WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.IBrainFilePathResolverFactory resolverFactory)
         {
             _pathProvider = pathProvider;
             _resolverFactory = resolverFactory;
