@@ -6,7 +6,7 @@ using System.Reflection;
 using WelreLio;
 using WelreLio.___xx_x_x_x_x__xx____x__;
 using WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_;
-using WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx;
+using WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework;
 using WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_;
 using WelreLio.___xx_x_x_x_x__xx____x__.__xxx__xxx_x__xx;
 using WelreLio._x______xxxx_x_x__x_xx_._xxxxx_x___xx_x______xx_;

@@ -3,7 +3,7 @@ using System.IO;
 using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using WelreLio.___xx_x_x_x_x__xx____x__;
-using WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx;
+using WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework;
 using WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_;
 using WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_;
 using WelreLio._xxxxxx__xx__xx_xxxxxx;

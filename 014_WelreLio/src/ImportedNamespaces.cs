@@ -355,7 +355,7 @@ namespace WelreLio._xx__xx__x_x_x___x__xxx_._x_x_x_xx__xxxx_xxxx_ { }
 namespace WelreLio._xx__xx__x_x_x___x__xxx_._xx_x_xx__xx_xxxx_x___ { }
 namespace WelreLio._xx__xx__x_x_x__x__xx_ { }
 namespace WelreLio._xx__xxxx_x_xxx_x_xx { }
-namespace WelreLio._xx_x___x_x__x_____xx { }
+namespace WelreLio.EntityFramework { }
 namespace WelreLio._xx_x___x_x_x_xx_x_x__x_.___xxx_xx_xx__x__ { }
 namespace WelreLio._xx_x__x__x_x__x_x_xx.__x___x___xxxxxx_x_x_xx._x_x_x______ { }
 namespace WelreLio._xx_x__x__x_x__x_x_xx.__xxxxxxx_xxxx_xxxx_xxx__xx_ { }

@@ -5,7 +5,7 @@ using System.Net;
 using System.Threading;
 using SkiaSharp;
 using WelreLio.___xx_x_x_x_x__xx____x__;
-using WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx;
+using WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework;
 using WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_;
 using WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_xx__xxxx;
 using WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_;

@@ -16,7 +16,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_ {
         private readonly string __xx__xxx__x__xxxxxx_x_x;
         private readonly Lazy<WelreLio.___xx_x_x_x_x__xx____x__.__xx_xx___xxxxxx__x__x_.__x_______xx_xx_xxxxxxx_> __x__x___x__x_xx_xxxxxxx;
         private readonly ___xx_xxxx_x_xx_x___x_x ___x_xx__x_x__x__x_xxx;
-        private readonly WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IBrainDataConnectionManager _xxxxx_x_x_x__x__xxx__x;
+        private readonly WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.IBrainDataConnectionManager _xxxxx_x_x_x__x__xxx__x;
         private readonly ___x_xxxxxx____xxxxx_xx _x_x__xx__x_x__x_x____x_;
         private readonly IBrainFilePathResolverFactory __xxx_x_xx__x_x__x_x__;
         private readonly WelreLio.___xx_x_x_x_x__xx____x__.UserMessageService _x_x_x___xxxxxxxx_xxx__;
@@ -24,7 +24,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_ {
         private readonly WelreLio.Core.IDependencyResolver _x__xx_x_x__xx_x_xxxxxx_;
         private readonly ____xx_xxx_xxxxxxx_xx__x __x_x_xx_xx___xxxx_x___x;
         private readonly IClientDataConnectionManager _x___x_x__x__x_xxx__x;
-        private readonly WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.ICoreBlobStore _xx____xx_x__x__x___xxx;
+        private readonly WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.ICoreBlobStore _xx____xx_x__x__x___xxx;
         private List<__xxxxx___xx___xx_xxx___._xxxx_xx_x_xx_x__xxx_xxx> _xxx_xx_xx__xxxxxx__x;
         private readonly List<_x___x__xxxx___xx__x___x> ___x__xx_____x_x_x_x___x;
         public System.Collections.Generic.IReadOnlyCollection<_x___x__xxxx___xx__x___x> __xx___x_xx_x_x_xxxxxx_x {
@@ -47,7 +47,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_ {
         private readonly Dictionary<Guid, __x__xx___x________xx> _x_xx____xx______xx_x_ = new Dictionary<Guid, __x__xx___x________xx>();
         private readonly Dictionary<Guid, _x_x__x____xxx___x> _xxxxx__x____xx____xx_x_ = new Dictionary<Guid, _x_x__x____xxx___x>();
         private readonly Dictionary<Guid, _x____x____xxxx__xx__x_> __xx_xx__x__xx__x_x_xxx_ = new Dictionary<Guid, _x____x____xxxx__xx__x_>();
-        public _xx__x_xx_xxxx_xx___xx(___xx_xxxx_x_xx_x___x_x appContext, WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IBrainDataConnectionManager brainDataConnectionManager, ___x_xxxxxx____xxxxx_xx pathProvider, IBrainFilePathResolverFactory filePathResolverFactory, WelreLio.___xx_x_x_x_x__xx____x__.UserMessageService messageService, IServerLogicConnectorFactory serverLogicConnectorFactory, WelreLio.Core.IDependencyResolver dependencyResolver, ____xx_xxx_xxxxxxx_xx__x options, IClientDataConnectionManager clientDataConnectionManager, WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.ICoreBlobStore blobStore) {
+        public _xx__x_xx_xxxx_xx___xx(___xx_xxxx_x_xx_x___x_x appContext, WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.IBrainDataConnectionManager brainDataConnectionManager, ___x_xxxxxx____xxxxx_xx pathProvider, IBrainFilePathResolverFactory filePathResolverFactory, WelreLio.___xx_x_x_x_x__xx____x__.UserMessageService messageService, IServerLogicConnectorFactory serverLogicConnectorFactory, WelreLio.Core.IDependencyResolver dependencyResolver, ____xx_xxx_xxxxxxx_xx__x options, IClientDataConnectionManager clientDataConnectionManager, WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.ICoreBlobStore blobStore) {
             ___x_xx__x_x__x__x_xxx = appContext;
             _xxxxx_x_x_x__x__xxx__x = brainDataConnectionManager;
             _x_x__xx__x_x__x_x____x_ = pathProvider;

@@ -177,7 +177,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
             {
                 return WelreLio.___xx_x_x_x_x__xx____x__.__xxx__xxx_x__xx.___xxx__xxx_x__xxx_x_xxx<WelreLio.___xx_x_x_x_x__xx____x__.__xxx__xxx_x__xx._xx_x_xxxx__xx_____x___<List<WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx_xx_x_xxxx_xxx_xx>>>.__x_x__x_x____x_x_xxxxx();
             }
-            using (WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx._x_xx_x_xx_xx_xx__xx_x connection = this._xx__xx_____x__x____xx__.__x_xx_xxx_xxx_xx__xx_xx(brain))
+            using (WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework._x_xx_x_xx_xx_xx__xx_x connection = this._xx__xx_____x__x____xx__.__x_xx_xxx_xxx_xx__xx_xx(brain))
             {
                 return WelreLio.___xx_x_x_x_x__xx____x__.__xxx__xxx_x__xx._xx_x_xxxx__xx_____x___<List<WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx_xx_x_xxxx_xxx_xx>>.______belretec_(connection.___xxx_x_x____x__x_x_x_x(thoughtId, maxCount, includeRelated));
             }
@@ -189,7 +189,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
             {
                 return WelreLio.___xx_x_x_x_x__xx____x__.__xxx__xxx_x__xx.___xxx__xxx_x__xxx_x_xxx<WelreLio.___xx_x_x_x_x__xx____x__.__xxx__xxx_x__xx._xx_x_xxxx__xx_____x___<List<WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx_xx_x_xxxx_xxx_xx>>>.__x_x__x_x____x_x_xxxxx();
             }
-            using (WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx._x_xx_x_xx_xx_xx__xx_x connection = this._xx__xx_____x__x____xx__.__x_xx_xxx_xxx_xx__xx_xx(brain))
+            using (WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework._x_xx_x_xx_xx_xx__xx_x connection = this._xx__xx_____x__x____xx__.__x_xx_xxx_xxx_xx__xx_xx(brain))
             {
                 return WelreLio.___xx_x_x_x_x__xx____x__.__xxx__xxx_x__xx._xx_x_xxxx__xx_____x___<List<WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx_xx_x_xxxx_xxx_xx>>.______belretec_(connection._x_x_x_xxxx__xxx_x__xx(from, to, maxCount));
             }

@@ -339,7 +339,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
         /// </summary>
         /// <param name="attachment">Attach extés</param>
         /// <param name="removeQueryString">Indica si es vol eliminar el query string de l'url del vídeo (el podria necessitar per a estadístiques de visionat o extracció de caràtula)</param>
-        public static AttachmentHelpers.__x_xx_x____xx___x_____x __xxx_x__x____x__x___x(___xxxxxxxxxxx_xxxxx attachment, bool removeQueryString, Func<string, bool> firstResolver, Func<string, bool> secondResolver)
+        public static AttachmentHelpers.AttachmentViewerKind __xxx_x__x____x__x___x(___xxxxxxxxxxx_xxxxx attachment, bool removeQueryString, Func<string, bool> firstResolver, Func<string, bool> secondResolver)
         {
             // Obté l'extensió
             string extension = System.IO.Path.GetExtension(attachment.________x________xxx_xx).ToLowerInvariant();
@@ -365,13 +365,13 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
                 // Illegal per a la indexació o web. S'ha de canviar el nom del recurs. LINUX i caràcters especials sempre falla
                 if (removeQueryString)
                 {
-                    if (inSecondGroup) { return AttachmentHelpers.__x_xx_x____xx___x_____x._____xxx_x__xx_xx___x; }
-                    if (inFirstGroup) { return AttachmentHelpers.__x_xx_x____xx___x_____x.__xxx_x_x__x_xx__x____; }
-                    if (_x__x_x__x_xx__x__xx_(attachment.__xxx_x____xxxxxxx_x_xx_)) { return AttachmentHelpers.__x_xx_x____xx___x_____x.__xxxx__xxx___x__x_xx__; }
-                    if (_x_x_xxxx_x_xx__xxx___(attachment.__xxx_x____xxxxxxx_x_xx_)) { return AttachmentHelpers.__x_xx_x____xx___x_____x._x_x__x_xxxxx__xx__x___; }
-                    return AttachmentHelpers.__x_xx_x____xx___x_____x.____xx_x_xxx___x_xxxx_;
+                    if (inSecondGroup) { return AttachmentHelpers.AttachmentViewerKind._____xxx_x__xx_xx___x; }
+                    if (inFirstGroup) { return AttachmentHelpers.AttachmentViewerKind.__xxx_x_x__x_xx__x____; }
+                    if (_x__x_x__x_xx__x__xx_(attachment.__xxx_x____xxxxxxx_x_xx_)) { return AttachmentHelpers.AttachmentViewerKind.__xxxx__xxx___x__x_xx__; }
+                    if (_x_x_xxxx_x_xx__xxx___(attachment.__xxx_x____xxxxxxx_x_xx_)) { return AttachmentHelpers.AttachmentViewerKind._x_x__x_xxxxx__xx__x___; }
+                    return AttachmentHelpers.AttachmentViewerKind.____xx_x_xxx___x_xxxx_;
                 }
-                return AttachmentHelpers.__x_xx_x____xx___x_____x._xxx_xxxxxxx__xx__x_x___;
+                return AttachmentHelpers.AttachmentViewerKind._xxx_xxxxxxx__xx__x_x___;
             }
 
             // Obté si pot ser una imatge o video
@@ -386,16 +386,16 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
             // Mira si el recurs local no existeix. En, aquest cas, mala cosa.
             if (isMedia && !System.IO.File.Exists(attachment.________x________xxx_xx))
             {
-                return AttachmentHelpers.__x_xx_x____xx___x_____x._x__x__x_x_x___xxxxxx_;
+                return AttachmentHelpers.AttachmentViewerKind._x__x__x_x_x___xxxxxx_;
             }
 
             // Tema d'imatge compartit
-            if (isMedia & isSharedImage) { return AttachmentHelpers.__x_xx_x____xx___x_____x.__xxxx__xxx___x__x_xx__; }
-            if (isMedia & inSecondGroup) { return AttachmentHelpers.__x_xx_x____xx___x_____x._____xxx_x__xx_xx___x; }
-            if (isMedia & inFirstGroup) { return AttachmentHelpers.__x_xx_x____xx___x_____x.__xxx_x_x__x_xx__x____; }
+            if (isMedia & isSharedImage) { return AttachmentHelpers.AttachmentViewerKind.__xxxx__xxx___x__x_xx__; }
+            if (isMedia & inSecondGroup) { return AttachmentHelpers.AttachmentViewerKind._____xxx_x__xx_xx___x; }
+            if (isMedia & inFirstGroup) { return AttachmentHelpers.AttachmentViewerKind.__xxx_x_x__x_xx__x____; }
 
             // Tema d'imatge RAW
-            if (isMedia && __xx_xx_xxxxx_x___x__x(attachment.________x________xxx_xx)) { return AttachmentHelpers.__x_xx_x____xx___x_____x._x_____xxx_x_xxx_xx_x__; }
+            if (isMedia && __xx_xx_xxxxx_x___x__x(attachment.________x________xxx_xx)) { return AttachmentHelpers.AttachmentViewerKind._x_____xxx_x_xxx_xx_x__; }
 
             // Tema de imatge Exif
             if (isMedia && _xx_xx___x__xx____xx__x_(attachment.________x________xxx_xx) || __x_x_xx__xxxxxxxxxxx(attachment.________x________xxx_xx))
@@ -403,28 +403,28 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
                 // Exif
                 if (_xx_xx___x__xx____xx__x_(attachment.________x________xxx_xx))
                 {
-                    return AttachmentHelpers.__x_xx_x____xx___x_____x._x___x_x_xxxxxxxx___xxx;
+                    return AttachmentHelpers.AttachmentViewerKind._x___x_x_xxxxxxxx___xxx;
                 }
                 // Jukebox
                 else
                 {
-                    return AttachmentHelpers.__x_xx_x____xx___x_____x.____xx_x_xxx___x_xxxx_;
+                    return AttachmentHelpers.AttachmentViewerKind.____xx_x_xxx___x_xxxx_;
                 }
             }
 
             // Tema dels documents de webs
             if (isMedia & isWebDocument)
             {
-                return AttachmentHelpers.__x_xx_x____xx___x_____x.__x_x_xx_x__xxx__xxx___;
+                return AttachmentHelpers.AttachmentViewerKind.__x_x_xx_x__xxx__xxx___;
             }
 
-            return AttachmentHelpers.__x_xx_x____xx___x_____x._xxx_xxxxxxx__xx__x_x___;
+            return AttachmentHelpers.AttachmentViewerKind._xxx_xxxxxxx__xx__x_x___;
         }
 
         /// <summary>
         /// Tipus d'attach
         /// </summary>
-        public enum __x_xx_x____xx___x_____x
+        public enum AttachmentViewerKind
         {
             /// <summary>
             /// Sense definir

@@ -4,7 +4,7 @@ using WelreLio.___xx_x_x_x_x__xx____x__;
 using WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_;
 using WelreLio.___xx_x_x_x_x__xx____x__.___x_x_xx____x_x_xx__xxx;
 using WelreLio.___xx_x_x_x_x__xx____x__.__x__xx__xxxx___x_____xx;
-using WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx;
+using WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework;
 using WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_;
 using WelreLio._xxxxxx__xx__xx_xxxxxx;
 using WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__;
@@ -13,7 +13,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 {
     public class _x_xxx_xxxxxx__x_x_xxx : IDisposable
     {
-        public _x_xxx_xxxxxx__x_x_xxx(_xxx___xx_xxx__xxxx_.__x_xxx_x_x_x___x_x___ mode, _x___x__xxxx___xx__x___x context, __x__xx__xxxx___x_____xx._x_xx___xxxx_xx__xx_ errorReporter, _xxx___xx_xxx__xxxx_._xxxxxx_x__x_xxx____xxxx dependencyResolver, _xx_x___x_x__x_____xx._x_xx_x_xx_xx_xx__xx_x cache)
+        public _x_xxx_xxxxxx__x_x_xxx(_xxx___xx_xxx__xxxx_.__x_xxx_x_x_x___x_x___ mode, _x___x__xxxx___xx__x___x context, __x__xx__xxxx___x_____xx._x_xx___xxxx_xx__xx_ errorReporter, _xxx___xx_xxx__xxxx_._xxxxxx_x__x_xxx____xxxx dependencyResolver, EntityFramework._x_xx_x_xx_xx_xx__xx_x cache)
         {
             this.mode = mode;
             this.___x__x_xx__xxx______xxx = context;
@@ -32,7 +32,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 
         public __x__xx__xxxx___x_____xx._x__x_x_x_x___x_xx__x_x_ ___xxx_x_xxx_x_xxx_xxx { get; private set; }
 
-        public _xx_x___x_x__x_____xx._x_xx_x_xx_xx_xx__xx_x __xx_xxx_____x_x____x_ { get; }
+        public EntityFramework._x_xx_x_xx_xx_xx__xx_x __xx_xxx_____x_x____x_ { get; }
 
         public _x___x__xxxx___xx__x___x ___x__x_xx__xxx______xxx { get; private set; }
 

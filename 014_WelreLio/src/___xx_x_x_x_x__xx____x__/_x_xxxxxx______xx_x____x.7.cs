@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
-using WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx;
+using WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework;
 using WelreLio._xx_____x__x_xxx___x_xx;
 using WelreLio._xxxxx__x___xx__x_xx_x;
 using WelreLio._xxxxxx__xx__xx_xxxxxx;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx;
+using WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework;
 using WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_;
 using WelreLio.___xx_x_x_x_x__xx____x__.__xxx__xxx_x__xx;
 using WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__;

@@ -10,7 +10,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 return resolver.Resolve<__x____xxxx_x_xx___x_xx_>();
             });
             container.Register<WelreLio._x______xxxx_x_x__x_xx_._xx__x_xx_xxxx_xx___xx>().AsSingleton();
-            container.Register<WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.ICoreBlobStore, WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.______x_xx_x_xxxx_xx__x._x___xx_x___x______xx_x>().AsSingleton();
+            container.Register<WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.ICoreBlobStore, WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.______x_xx_x_xxxx_xx__x._x___xx_x___x______xx_x>().AsSingleton();
             container.Register<WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.IBrainFilePathResolverFactory, WelreLio._x______xxxx_x_x__x_xx_.___x_xx_xxx_______x__x__>().AsSingleton();
             container.Register<WelreLio._x______xxxx_x_x__x_xx_.___x__xxx__xxx_x_xx___x_>().AsSingleton();
             container.Register<WelreLio._x______xxxx_x_x__x_xx_._x_x__x_x_x_______x_____>().AsSingleton();

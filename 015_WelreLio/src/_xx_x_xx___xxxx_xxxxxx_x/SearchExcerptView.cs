@@ -37,7 +37,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x{
 		public readonly ___xxxxxxxxxxx_xxxxx _xxxxx_xxxx___xx__xx___x;
 		public readonly string _____xx__x__x__xxxx_xx_x;
 		readonly string title;
-		AttachmentHelpers.__x_xx_x____xx___x_____x viewerKind;
+		AttachmentHelpers.AttachmentViewerKind viewerKind;
 		readonly _xxx__x_xx__xxxx__x____ owner;
 		public _xx_xx_xx_x__xx___x___ _x__xxx__x__xx___x_xx_xx {
 			get;
@@ -77,8 +77,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x{
 		static readonly ILogger logger = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Unscramble("Pcw[RFG[\u0012\u0007/\"3+\t\u001DZ:öýñôöÈÉÝÎ\u0091ºª\u00A0´\u0081\u009C\u0097\u008B", "`k»|("));
 		Label titleLabel;
 		public Guid? ___xx_xx_xx___x_x_xxxx_ { get { return _xxxxx_xxxx___xx__xx___x?._x____x_x________xx____x; } }
-		public SearchExcerptView ( _xxx__x_xx__xxxx__x____ owner , string title , ___xxxxxxxxxxx_xxxxx attachment , int index , int count , AttachmentHelpers.__x_xx_x____xx___x_____x viewerKind , Action onClose , Action onPrevious , Action onNext , Action onAction ) { this.owner = owner; this.title = title; _xxxxx_xxxx___xx__xx___x = attachment; _____xx__x__x__xxxx_xx_x = null; this.viewerKind = viewerKind; this.onClose = onClose; this.onPrevious = onPrevious; this.onNext = onNext; this.onAction = onAction; this.index = index; this.count = count; Build(); }
-		public SearchExcerptView ( _xxx__x_xx__xxxx__x____ owner , string title , string location , AttachmentHelpers.__x_xx_x____xx___x_____x viewerKind , Action onClose , Action onPrevious , Action onNext , Action onAction ) { this.owner = owner; this.title = title; _xxxxx_xxxx___xx__xx___x = null; _____xx__x__x__xxxx_xx_x = location; this.viewerKind = viewerKind; this.onClose = onClose; this.onPrevious = onPrevious; this.onNext = onNext; this.onAction = onAction; index = -1; count = -1; Build(); }
+		public SearchExcerptView ( _xxx__x_xx__xxxx__x____ owner , string title , ___xxxxxxxxxxx_xxxxx attachment , int index , int count , AttachmentHelpers.AttachmentViewerKind viewerKind , Action onClose , Action onPrevious , Action onNext , Action onAction ) { this.owner = owner; this.title = title; _xxxxx_xxxx___xx__xx___x = attachment; _____xx__x__x__xxxx_xx_x = null; this.viewerKind = viewerKind; this.onClose = onClose; this.onPrevious = onPrevious; this.onNext = onNext; this.onAction = onAction; this.index = index; this.count = count; Build(); }
+		public SearchExcerptView ( _xxx__x_xx__xxxx__x____ owner , string title , string location , AttachmentHelpers.AttachmentViewerKind viewerKind , Action onClose , Action onPrevious , Action onNext , Action onAction ) { this.owner = owner; this.title = title; _xxxxx_xxxx___xx__xx___x = null; _____xx__x__x__xxxx_xx_x = location; this.viewerKind = viewerKind; this.onClose = onClose; this.onPrevious = onPrevious; this.onNext = onNext; this.onAction = onAction; index = -1; count = -1; Build(); }
 		bool usesLink { get { return _____xx__x__x__xxxx_xx_x != null || _xxxxx_xxxx___xx__xx___x._x_xxx___xxxxx_____xx__ == _xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x._xx_xx__xxxxx_x_xxxxx_x_____xxxxx__xxxx__x_xxx_x__xx_x__x__xxxx_x__xxxx__x; } }
 		public HBox _xx___xxxx___x_x___xxxx_ { get; private set; }
 		void Build ( ) { 
@@ -151,7 +151,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x{
 			_xx___xxxx___x_x___xxxx_.PackEnd(openButton);
 			_xx___xxxx___x_x___xxxx_.PackEnd(detailsButton);
 			contentLocation = _____xx__x__x__xxxx_xx_x != null ? _____xx__x__x__xxxx_xx_x : usesLink ? _xxxxx_xxxx___xx__xx___x.__xxx_x____xxxxxxx_x_xx_ : _xxxxx_xxxx___xx__xx___x.________x________xxx_xx;
-			if ( viewerKind == AttachmentHelpers.__x_xx_x____xx___x_____x.__x_xxx___x_x_xx_xxxxxxxxx_x__x ) { 
+			if ( viewerKind == AttachmentHelpers.AttachmentViewerKind.__x_xxx___x_x_xx_xxxxxxxxx_x__x ) { 
 				string source = AttachmentHelpers._xxxxxxx_x_xx_xxxx___ ( _xxxxx_xxxx___xx__xx___x.__xxx_x____xxxxxxx_x_xx_ );
 				if ( source != null ) {
 					string page = BuildPage ( source , _x_xx__xxxx_x_xxxxxxx__.__x__x___xxx_____x_x_xxx );
@@ -223,12 +223,12 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x{
 		}
 		void ShowContent ( ) {
 			if (_xxxxx_xxxx___xx__xx___x == null) detailsButton.Sensitive = false;
-			if (viewerKind == AttachmentHelpers.__x_xx_x____xx___x_____x._xxxx____x___xxx___xxxx_x_) {
+			if (viewerKind == AttachmentHelpers.AttachmentViewerKind._xxxx____x___xxx___xxxx_x_) {
 				_x____x__xxxx_xxxxx___x = new ____x_x___xx____xx_x__x();
 				_x____x__xxxx_xxxxx___x.__xxx_x_x_xxxxx__xxxx__x ( contentLocation );
 				_x____x__xxxx_xxxxx___x._x____x__xxxxx__xxxx_xx_ += OnViewerRequested;
 				base.PackStart ( _x____x__xxxx_xxxxx___x , true , true );
-			} else if ( viewerKind == AttachmentHelpers.__x_xx_x____xx___x_____x.__xxx____x__xx__xxxx_xxx) { 
+			} else if ( viewerKind == AttachmentHelpers.AttachmentViewerKind.__xxx____x__xx__xxxx_xxx) { 
 				_x__xxx__x__xx___x_xx_xx = new _xx_xx_xx_x__xx___x___();
 				if ( usesLink ) {
 					_x__xxx__x__xx___x_xx_xx . _xx___xx____x______xx_xx( contentLocation );
@@ -236,11 +236,11 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x{
 					_x__xxx__x__xx___x_xx_xx . __xxx_x__x__x____x__xx_x ( contentLocation );
 				}
 				base.PackStart ( _x__xxx__x__xx___x_xx_xx , true , true );
-			} else if ( viewerKind == AttachmentHelpers.__x_xx_x____xx___x_____x.__x_x_xx____xx_xx__x_ ) { 
+			} else if ( viewerKind == AttachmentHelpers.AttachmentViewerKind.__x_x_xx____xx_xx__x_ ) { 
 				_xx____x_xxxxx_x___ = new _xx___x__x_x____x_xxxxxx ( );
 				_xx____x_xxxxx_x___ .__xx___xxxxx_xxx_x__xx__ ( contentLocation , usesLink , _x____xx_x_x_x__x__xx_x_ ._xx_x__xxx___x_x__xxxxx_ );
 				base.PackStart ( _xx____x_xxxxx_x___ , true , true );
-			} else if ( viewerKind == AttachmentHelpers.__x_xx_x____xx___x_____x.__x_xxx___x__xxxxxxxx_ ) { 
+			} else if ( viewerKind == AttachmentHelpers.AttachmentViewerKind.__x_xxx___x__xxxxxxxx_ ) { 
 				_x__x__xx_x_x____xx___x_ = new ____xxxx__xxx_xxxxxx__();
 				if ( usesLink ) {
 					_x__x__xx_x_x____xx___x_ ._x__xx__x_xx_x_x_x___x_ ( contentLocation );
@@ -248,13 +248,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x{
 					_x__x__xx_x_x____xx___x_ ._xx___xxxxx_xx__xxxx___x( contentLocation );
 				}
 				base.PackStart ( _x__x__xx_x_x____xx___x_ , true , true );
-			} else if ( viewerKind == AttachmentHelpers.__x_xx_x____xx___x_____x.__xxxxxx__xx____xx___x_xxxx || viewerKind == AttachmentHelpers.__x_xx_x____xx___x_____x.__xxx___xx_x______x_xxx ) { 
+			} else if ( viewerKind == AttachmentHelpers.AttachmentViewerKind.__xxxxxx__xx____xx___x_xxxx || viewerKind == AttachmentHelpers.AttachmentViewerKind.__xxx___xx_x______x_xxx ) { 
 				Ixlerio.__xxx_x__xx_xx_x_xxxxxxx.____xxx__x____xx___x_x_x format = contentLocation.EndsWith ( Unscramble("\u0093©¯" , "\u001DºzkÀýS@Cä\u008Eq") , StringComparison.OrdinalIgnoreCase ) ? Ixlerio.__xxx_x__xx_xx_x_xxxxxxx.____xxx__x____xx___x_x_x.____x_xx_____xx__x____xx___x_x_x : Ixlerio.__xxx_x__xx_xx_x_xxxxxxx.____xxx__x____xx___x_x_x.__xxx__xxx__xx__xxx__x_; Ixlerio.__x_xxx__xxxxx___x__xxx_ mode = _x__x_x_xx____x____xx_xx._x__x_x_xx__xxx__xx_xxxx.__x_x_x_xx_xxxxxx______ == (Ixlerio.__x_xxx__xxxxx___x__xxx_)0 ? (Ixlerio.__x_xxx__xxxxx___x__xxx_)0 : (Ixlerio.__x_xxx__xxxxx___x__xxx_)3 ; 
 				_x__x_xxx_x___x___x___x_ = new __xxxx_x_x__x___xxxxxxxx(owner._xxx_xxxxx_x__x__x____x_ ,
 					null , format , mode , !owner._xxx_xxxxx_x__x__x____x_. _x___x___xxx__xxxxx_x () , false , !(owner._____x__x_x__xxxxx___ == _xxxxxxx____x_x__x__xx_.__x_x_xxx_xx_x__x__xx__x));
 				_x__x_xxx_x___x___x___x_.___x__xx_x_x_x__xxx__xxx(_xxxxx_xxxx___xx__xx___x);
 				base.PackStart( _x__x_xxx_x___x___x___x_ , true , true );
-			} else if ( viewerKind == AttachmentHelpers.__x_xx_x____xx___x_____x.__xxx___xx_x__xxxxx_ ) { 
+			} else if ( viewerKind == AttachmentHelpers.AttachmentViewerKind.__xxx___xx_x__xxxxx_ ) { 
 				_xxxx_x__xx_xxxxx_x__x_x = new __x___x_xxx_xxxxxxxxx_x ();
 				if ( usesLink ) {
 					_xxxx_x__xx_xxxxx_x__x_x . ____xx____x__xx__x__x_x( contentLocation );
@@ -265,14 +265,14 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x{
 					_xxxx_x__xx_xxxxx_x__x_x . __xx______x_x__xxx_x_xxx . _x_x_xx__xxxxx_xx_x_____ ( );
 				}
 				base.PackStart ( _xxxx_x__xx_xxxxx_x__x_x , true , true );
-			} else if ( viewerKind == AttachmentHelpers.__x_xx_x____xx___x_____x.__x_xxx___x_x_xx_xxxxxxxxx_x__x ) { 
+			} else if ( viewerKind == AttachmentHelpers.AttachmentViewerKind.__x_xxx___x_x_xx_xxxxxxxxx_x__x ) { 
 				_xx____x_xxxxx_x___ = new _xx___x__x_x____x_xxxxxx ( );
 				_xx____x_xxxxx_x___ .__xx___xxxxx_xxx_x__xx__ ( contentLocation , false , _x____xx_x_x_x__x__xx_x_ ._xx_x__xxx___x_x__xxxxx_ );
 				base.PackStart ( _xx____x_xxxxx_x___ , true , true );
-			} else if ( viewerKind == AttachmentHelpers.__x_xx_x____xx___x_____x.__x_xx_x_x_xxxxxxxxx || viewerKind == AttachmentHelpers.__x_xx_x____xx___x_____x.__xxxxx_x_x_x__xx_x__x_ ) { 
+			} else if ( viewerKind == AttachmentHelpers.AttachmentViewerKind.__x_xx_x_x_xxxxxxxxx || viewerKind == AttachmentHelpers.AttachmentViewerKind.__xxxxx_x_x_x__xx_x__x_ ) { 
 				DetailsVisible = true;
 				detailsButton.Sensitive = false;
-				if ( _x__x_x_xx____x____xx_xx . _x__x_x_xx__xxx__xx_xxxx . _xxx_xxx__x_xx__x__xx && viewerKind != AttachmentHelpers.__x_xx_x____xx___x_____x.__xxxxx_x_x_x__xx_x__x_ ) { 
+				if ( _x__x_x_xx____x____xx_xx . _x__x_x_xx__xxx__xx_xxxx . _xxx_xxx__x_xx__x__xx && viewerKind != AttachmentHelpers.AttachmentViewerKind.__xxxxx_x_x_x__xx_x__x_ ) { 
 					string previewPath = null; System.Threading.Tasks.Task.Run( ( ) => { 
 						previewPath = _x__x_x_xx____x____xx_xx.__xx_xxx_x_x__xx__xx_x_x . _x______xx__x_x_xxxx_x_x ( _xxxxx_xxxx___xx__xx___x . ________x________xxx_xx , 1024 , 500L ) . Result; } ) .ContinueWith( task => {
 						if ( task . IsFaulted )

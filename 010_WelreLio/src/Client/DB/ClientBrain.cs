@@ -5,7 +5,7 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using WelreLio.Sys.Serialisation;
 
 using DbRecord = WelreLio.Client.Database.EntityBase;
-using Serialisable = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
+using Serialisable = WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.IndexedColumnAttribute;
 
 namespace WelreLio.Client.DB;
 

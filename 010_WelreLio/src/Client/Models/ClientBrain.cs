@@ -5,7 +5,7 @@ using WelreLio.Common.Attributes;
 using System.ComponentModel.DataAnnotations.Schema;
 
 using ISqliteDataModel = WelreLio.Client.Database.EntityBase;
-using WelreLioClientOnlyProperty = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
+using WelreLioClientOnlyProperty = WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.IndexedColumnAttribute;
 
 namespace WelreLio.Client.Models;
 

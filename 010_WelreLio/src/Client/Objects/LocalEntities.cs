@@ -26,7 +26,7 @@ if ( convertGuids )
   }
 		}
 
-[WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute ( IsUnique = true ) ]
+[WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.IndexedColumnAttribute ( IsUnique = true ) ]
 [Column ( "UserId" ) ] public System . Guid UserId { get ; set ; }
 [Column ( "Username" ) ] public string Username { get ; set ; }
 [Column ( "FirstName" ) ] public string FirstName { get ; set ; }
@@ -47,7 +47,7 @@ return new string ( chars );
 [Column ( "EmailAddress" ) ] public string EmailAddress { get ; set ; }
 [Column ( "OfflineAccessToken" ) ] public string OfflineAccessToken { get ; set ; }
 [Column ( "EndpointId" ) ] public Guid EndpointId { get ; set ; }
-[WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute ( IsUnique = true ) ]
+[WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.IndexedColumnAttribute ( IsUnique = true ) ]
 [Column ( "AccountKey" ) ] public int AccountKey { get ; set ; }
 [NotMapped ( ) ]
 public string AccountFolderName => ( Decode("\r","¨X¶\u00A0") + AccountKey . ToString ( ) . PadLeft ( 2 , '0' ) ) ;
@@ -197,7 +197,7 @@ return ( new ClientBrain { Id = ( System . Guid . NewGuid ( ) ) , BrainId = brai
 [Column ( "BrainId" ) ] public System . Guid BrainId { get ; set ; }
 [Column ( "UserId" ) ] public System . Guid UserId { get ; set ; }
 [Column ( "AutoSync" ) ] public bool AutoSync { get ; set ; }
-[WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute ( IsUnique = true ) ]
+[WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.IndexedColumnAttribute ( IsUnique = true ) ]
 [Column ( "BrainKey" ) ] public int BrainKey { get ; set ; }
 [NotMapped ( ) ]
 public string BrainFolderName => ( Decode("õ","öMîtɤêÑ") + BrainKey . ToString ( ) . PadLeft ( 2 , '0' ) ) ;

@@ -8,7 +8,7 @@ using WelreLio.Core.Data;
 #pragma warning disable 8632
 
 using DbEntity = WelreLio.Storage.Entities.EntityBase;
-using ColumnIndex = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
+using ColumnIndex = WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.IndexedColumnAttribute;
 
 namespace WelreLio.ClientServerPrototype.Data;
 

@@ -3,7 +3,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 using WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___;
-using _xxx_xxxxx________xxx_x_ = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
+using _xxx_xxxxx________xxx_x_ = WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.IndexedColumnAttribute;
 
 namespace WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____
 {

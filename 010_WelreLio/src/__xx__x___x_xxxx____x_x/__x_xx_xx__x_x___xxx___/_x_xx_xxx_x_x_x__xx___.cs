@@ -40,7 +40,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x.__x_xx_xx__x_x___xxx___ {
             } else {
                 bottom += 10.8f;
             }
-            this.__x_x_x_xx__xxxx__xx._xx_x_xx__xxx_xx_x__xx(WelreLio._x_x__xx__x_x_x__xxxx_xx._xx___x_x_xxx_x__x_xx_x._xxxxxx____x____xx__._x_____xx_x_xxxx___xxx_()._x_x_xxxxx_x____x__x_x(nowX, top)._______x__x__x_x_xxxx_x(nowX, bottom)._x__xx_xx__xxx__x__xx__())._xx_x_xxx___xxx_x_x_xx(1007);
+            this.__x_x_x_xx__xxxx__xx._xx_x_xx__xxx_xx_x__xx(WelreLio._x_x__xx__x_x_x__xxxx_xx.DrawingCommands._xxxxxx____x____xx__._x_____xx_x_xxxx___xxx_()._x_x_xxxxx_x____x__x_x(nowX, top)._______x__x__x_x_xxxx_x(nowX, bottom)._x__xx_xx__xxx__x__xx__())._xx_x_xxx___xxx_x_x_xx(1007);
             if (this.__xx___x_xxxxxx_x_x_x___.HasValue) {
                 DateTime hoverTime = this._x_x______x_xxxx_x_x_x_(this._x__xx__x_x___xx_xxx__x(this.__xx___x_xxxxxx_x_x_x___.Value.___x_x__xx__xxxx__xxx_xx));
                 float hoverX = this.__x___xxx___xx_xx_xxx___(hoverTime);
@@ -48,7 +48,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x.__x_xx_xx__x_x___xxx___ {
                 bottom = Math.Max(this.__xx__x_x____xxxxx_____x._xxxxxx_x__x_________xx_, this._xxxxx__xxxxx____x_x__xx._xxxxxx_x__x_________xx_);
                 this.__x_x_x_xx__xxxx__xx._x_____x_xx__x_xxxxxxx_x = 1f;
                 this.__x_x_x_xx__xxxx__xx._xxx_x__xx_x__x_xx_xx___ = ___x_x__x_x_xx_xx_x._x_xx___xx_xx__xxx__x__x;
-                this.__x_x_x_xx__xxxx__xx._xx_x_xx__xxx_xx_x__xx(WelreLio._x_x__xx__x_x_x__xxxx_xx._xx___x_x_xxx_x__x_xx_x._xxxxxx____x____xx__._x_____xx_x_xxxx___xxx_()._x_x_xxxxx_x____x__x_x(nowX, top)._______x__x__x_x_xxxx_x(hoverX, top)._______x__x__x_x_xxxx_x(hoverX, bottom)._x_x_xxxxx_x____x__x_x(nowX, top)._x__xx_xx__xxx__x__xx__())._xx_x_xxx___xxx_x_x_xx(1007);
+                this.__x_x_x_xx__xxxx__xx._xx_x_xx__xxx_xx_x__xx(WelreLio._x_x__xx__x_x_x__xxxx_xx.DrawingCommands._xxxxxx____x____xx__._x_____xx_x_xxxx___xxx_()._x_x_xxxxx_x____x__x_x(nowX, top)._______x__x__x_x_xxxx_x(hoverX, top)._______x__x__x_x_xxxx_x(hoverX, bottom)._x_x_xxxxx_x____x__x_x(nowX, top)._x__xx_xx__xxx__x__xx__())._xx_x_xxx___xxx_x_x_xx(1007);
                 top = top + 2f;
                 this.__x_x_x_xx__xxxx__xx.___x___x_x_x__xx__xxxx_ = ___x_x__x_x_xx_xx_x.___xx____xxx_xx_x___x_x_;
                 dateLabel = null;
@@ -204,7 +204,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x.__x_xx_xx__x_x___xxx___ {
             this.__x_x_x_xx__xxxx__xx._x_x_x__xxxx___x___xxx_x(bounds, 0, 0)._xx_x_xxx___xxx_x_x_xx(0);
             this.__x_x_x_xx__xxxx__xx._x_____x_xx__x_xxxxxxx_x = 0.5f;
             this.__x_x_x_xx__xxxx__xx._xxx_x__xx_x__x_xx_xx___ = ___x_x__x_x_xx_xx_x.____x_x_x__x__xx_x_xx__x;
-            this.__x_x_x_xx__xxxx__xx._xx_x_xx__xxx_xx_x__xx(WelreLio._x_x__xx__x_x_x__xxxx_xx._xx___x_x_xxx_x__x_xx_x._xxxxxx____x____xx__._x_____xx_x_xxxx___xxx_()._x_x_xxxxx_x____x__x_x(bounds._xx______xx___xxxxx_xx_, bounds._x_x_xx___x_x____x_____ + 0.5f)._______x__x__x_x_xxxx_x(bounds._xx______xx___xxxxx_xx_ + bounds.__x_x_x__xx________, bounds._x_x_xx___x_x____x_____ + 0.5f)._x__xx_xx__xxx__x__xx__())._xx_x_xxx___xxx_x_x_xx(0);
+            this.__x_x_x_xx__xxxx__xx._xx_x_xx__xxx_xx_x__xx(WelreLio._x_x__xx__x_x_x__xxxx_xx.DrawingCommands._xxxxxx____x____xx__._x_____xx_x_xxxx___xxx_()._x_x_xxxxx_x____x__x_x(bounds._xx______xx___xxxxx_xx_, bounds._x_x_xx___x_x____x_____ + 0.5f)._______x__x__x_x_xxxx_x(bounds._xx______xx___xxxxx_xx_ + bounds.__x_x_x__xx________, bounds._x_x_xx___x_x____x_____ + 0.5f)._x__xx_xx__xxx__x__xx__())._xx_x_xxx___xxx_x_x_xx(0);
         }
         private void DrawEventViews(_x_xx_x_xx_xxx___x___xx_ bounds) {
             foreach (_x____xxx_x__xxx_x__x_x view in this.____xx___x___xxxxx__x_x_) {

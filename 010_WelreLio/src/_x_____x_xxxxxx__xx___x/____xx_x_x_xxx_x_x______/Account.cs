@@ -4,7 +4,7 @@ namespace WelreLio._x_____x_xxxxxx__xx___x.____xx_x_x_xxx_x_x______
     using Microsoft.EntityFrameworkCore;
 
     using WelreLio._xxx_x__xx_x_x_xx_xxxxx_.____x__x_xx_xx_xx_x_xx_x;
-    using _xx___xxxxxxx_x_x_xxAttribute = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
+    using _xx___xxxxxxx_x_x_xxAttribute = WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.IndexedColumnAttribute;
 
     [Table("Accounts")]
     public class Account :

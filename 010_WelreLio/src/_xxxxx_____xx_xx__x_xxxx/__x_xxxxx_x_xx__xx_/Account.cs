@@ -7,7 +7,7 @@ using WelreLio.___xx_xxx_________xx_x__;
 using WelreLio.___xx_xxx_________xx_x__._xx_x__x_x_xx_xxx____xx;
 using WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_;
 using Microsoft.EntityFrameworkCore;
-using _x_x___xx__x_xx_xx_x___ = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
+using _x_x___xx__x_xx_xx_x___ = WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.IndexedColumnAttribute;
 
 namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_
 {

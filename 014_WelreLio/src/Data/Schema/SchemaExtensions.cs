@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using System.Reflection;
-using WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx;
+using WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework;
 
 
 namespace WelreLio.Data.Schema;

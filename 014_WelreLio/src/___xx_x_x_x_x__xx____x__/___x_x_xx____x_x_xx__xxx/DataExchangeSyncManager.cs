@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using WelreLio.___xx_x_x_x_x__xx____x__;
-using WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx;
+using WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework;
 using WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_;
 using INativeCoreUtilities = WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities;
 

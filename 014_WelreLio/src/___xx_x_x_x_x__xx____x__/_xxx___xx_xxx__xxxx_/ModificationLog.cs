@@ -9,7 +9,7 @@ using WelreLio.__xxx_____xxx____xxxx;
 using WelreLio._xx_____x___x_x_x_x_x;
 using WelreLio._xx__x__x__x_x_x_xx___;
 using WelreLio._xx__xx__x_x_x__x__xx_;
-using WelreLio._xx_x___x_x__x_____xx;
+using WelreLio.EntityFramework;
 using WelreLio._xxx__x_xxxx___xx__x;
 using WelreLio._xxx___xxx__x_xx_xxx;
 using WelreLio._xxx_xxx_x_x__xxx___x;
@@ -148,21 +148,21 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_
              };
     }
 
-    [WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.____xxx___x_x_x__x_xx_xx]
+    [WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.____xxx___x_x_x__x_xx_xx]
     [Column("SourceId")] [DataMember(Name = "SourceId")]
     public Guid SourceId { get; set; }
 
     [Column("SourceType")] [DataMember(Name = "SourceType")]
     public _x_x_xx_xx__x_x_x____x__ SourceType { get; set; }
 
-    [WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.____xxx___x_x_x__x_xx_xx]
+    [WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.____xxx___x_x_x__x_xx_xx]
     [Column("ExtraAId")] [DataMember(Name = "ExtraAId")]
     public Guid ExtraAId { get; set; }
 
     [Column("ExtraAType")] [DataMember(Name = "ExtraAType")]
     public _x_x_xx_xx__x_x_x____x__ ExtraAType { get; set; }
 
-    [WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.____xxx___x_x_x__x_xx_xx]
+    [WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.____xxx___x_x_x__x_xx_xx]
     [Column("ExtraBId")] [DataMember(Name = "ExtraBId")]
     public Guid ExtraBId { get; set; }
 
@@ -186,7 +186,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_
     public string NewValueDisplay =>
       _xxxxxx__xx__xx_xxxxxx.__x__xxx_xxxxxx_x__xx__x.___xxx_x_x_x_x__x___xx_(NewValue);
 
-    [WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.____xxx___x_x_x__x_xx_xx]
+    [WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.____xxx___x_x_x__x_xx_xx]
     [Column("UserId")] [DataMember(Name = "UserId")]
     public Guid UserId { get; set; }
 

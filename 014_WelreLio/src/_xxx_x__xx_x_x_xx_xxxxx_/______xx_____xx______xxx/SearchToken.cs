@@ -8,7 +8,7 @@ using WelreLio._xxx______xxxxx_xx__xxx_;
 using WelreLio._xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___;
 using WelreLio._xxx_x__xx_x_x_xx_xxxxx_.____x__x_xx_xx_xx_x_xx_x;
 // The column index attribute under its scrambled name (as 010's Account.cs names it); its flag here is the index's IgnoreCase (a search term repeats across sources, so not IsUnique).
-using _xx___xxxxxxx_x_x_xx = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
+using _xx___xxxxxxx_x_x_xx = WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.IndexedColumnAttribute;
 
 namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx
 {

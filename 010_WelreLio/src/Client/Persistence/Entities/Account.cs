@@ -6,7 +6,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using WelreLio.Client.Persistence;
 using WelreLio.Common.Annotations;
 using EntityBase = WelreLio.Client.Model.EntityBase;
-using TrackedProperty = WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx.IndexedColumnAttribute;
+using TrackedProperty = WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework.IndexedColumnAttribute;
 
 namespace WelreLio.Client.Persistence.Entities;
 

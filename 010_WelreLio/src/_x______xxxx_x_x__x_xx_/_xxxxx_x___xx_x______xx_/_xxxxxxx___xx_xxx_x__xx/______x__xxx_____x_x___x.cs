@@ -13,7 +13,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxxx_x___xx_x______xx_._xxxxxxx___x
                 bool isOrphan;
                 if (global::WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxxx___xxx_x_xx___x__x.__xxx_x__x_____xx____x_.Thought == item.SourceType)
                 {
-                    global::WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx._x_xx_x_xx_xx_xx__xx_x repository = context.____xx__x_x_____xx_x__x;
+                    global::WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework._x_xx_x_xx_xx_xx__xx_x repository = context.____xx__x_x_____xx_x__x;
                     sourceId = item.SourceId;
                     Guid sourceGuid = (Guid)sourceId;
                     isOrphan = null == repository.__x_xxxx_x_xx_xx___x_xx_<global::WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.____xx__xx_x___x_xxxx_x_>(sourceGuid);
@@ -21,7 +21,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxxx_x___xx_x______xx_._xxxxxxx___x
                 else if (global::WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxxx___xxx_x_xx___x__x.__xxx_x__x_____xx____x_.Link ==
                          item.SourceType)
                 {
-                    global::WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx._x_xx_x_xx_xx_xx__xx_x repository =
+                    global::WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework._x_xx_x_xx_xx_xx__xx_x repository =
                         context.____xx__x_x_____xx_x__x;
                     sourceId = item.SourceId;
                     Guid sourceGuid = (Guid)sourceId;

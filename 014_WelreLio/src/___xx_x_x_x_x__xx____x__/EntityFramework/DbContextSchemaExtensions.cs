@@ -6,7 +6,7 @@ using System.Reflection;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata;
 
-namespace WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx
+namespace WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework
 {
 	public static class DbContextSchemaExtensions
 	{

@@ -7,7 +7,7 @@ using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore;
 using WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_;
 
-namespace WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx {
+namespace WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework {
     public sealed partial class _x_xx_x_xx_xx_xx__xx_x : IDisposable {
         public void _xx_x_x_xxxx______x___x(Guid ____x__xxx_xx_x_x__xxx_, bool ___xxx__x___xx__xx___, bool __x____xx__xxxx_x__xx,
                                                 out Dictionary<Guid, ____xx__xx_x___x_xxxx_x_> __________x_x_x_x___,

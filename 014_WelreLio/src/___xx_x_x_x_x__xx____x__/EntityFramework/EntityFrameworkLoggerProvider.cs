@@ -3,7 +3,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
 using AppLogging = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__;
 
-namespace WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx
+namespace WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework
 {
 	internal sealed class EntityFrameworkLoggerProvider : ILoggerProvider, IDisposable
 	{

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using Microsoft.EntityFrameworkCore;
 
-namespace WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx
+namespace WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework
 {
 	[AttributeUsage(AttributeTargets.Property)]
 	public sealed class IndexedColumnAttribute : Attribute

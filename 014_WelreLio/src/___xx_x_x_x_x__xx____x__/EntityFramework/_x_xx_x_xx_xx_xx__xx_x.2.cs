@@ -5,7 +5,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_;
 
-namespace WelreLio.___xx_x_x_x_x__xx____x__._xx_x___x_x__x_____xx
+namespace WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework
 {
 	public sealed partial class _x_xx_x_xx_xx_xx__xx_x : IDisposable
 	{

@@ -1,5 +1,5 @@
 using System;
-namespace WelreLio._x_x__xx__x_x_x__xxxx_xx._xx___x_x_xxx_x__x_xx_x
+namespace WelreLio._x_x__xx__x_x_x__xxxx_xx.DrawingCommands
 {
     public sealed class TextCommand : _xx__________xx_______x_
     {

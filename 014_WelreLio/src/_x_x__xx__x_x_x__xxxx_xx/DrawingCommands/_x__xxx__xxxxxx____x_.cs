@@ -3,7 +3,7 @@ using WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx;
 using WelreLio._x_x__xx__x_x_x__xxxx_xx.__x_x____x__xx____x____;
 using CoreFx.System.Drawing;
 
-namespace WelreLio._x_x__xx__x_x_x__xxxx_xx._xx___x_x_xxx_x__x_xx_x
+namespace WelreLio._x_x__xx__x_x_x__xxxx_xx.DrawingCommands
 {
 	public class _x__xxx__xxxxxx____x_ : _xx__________xx_______x_
 	{
