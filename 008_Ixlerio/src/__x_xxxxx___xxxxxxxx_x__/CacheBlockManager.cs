@@ -112,7 +112,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
                             foreach (var item in _cacheDictionary.Values)
                             {
                                 if (!item._x___xxx_xxx_x_x_xxx_ &&
-                                    item._x___xx__xx_x___x___xx_ > Settings.__xxx___xxxxxx_xxx__xxxx)
+                                    item._x___xx__xx_x___x___xx_ > _xxx____xxx______x__x_x.__xxx___xxxxxx_xxx__xxxx)
                                 {
                                     item.__xxx__x_xx_x___x__xx___();
                                 }

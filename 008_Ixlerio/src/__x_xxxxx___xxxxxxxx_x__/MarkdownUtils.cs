@@ -316,7 +316,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
     public static Boolean IsBlockBoundary(String line)
     {
       Int32 indent;
-      return !Settings._x_xxx___x__xxx__xxxx__x ||
+      return !_xxx____xxx______x__x_x._x_xxx___x__xxx__xxxx__x ||
              line.Trim().Length == 0 ||
              IsHeader(line) ||
              GetBulletType(line, out indent) != _x_x___xx___xx_xxx_x__xx._x_xxxx_x__x_xx_xxxxx___ ||
@@ -1306,7 +1306,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
           }
       }
 
-      if (fullMarkup || Settings._xx__x_xx__x_x_x______x_)
+      if (fullMarkup || _xxx____xxx______x__x_x._xx__x_xx__x_x_x______x_)
         if (work.Length < LargeTextThreshold)
         {
           matches = __x_x_x_xx__x_xx__xxx._x______x_xxxx___xxxxx.Matches(work);
@@ -1326,7 +1326,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
             work = new String(refChars);
           }
 
-          if (Settings._xx__x__xx_x_xxxx_xxx__)
+          if (_xxx____xxx______x__x_x._xx__x__xx_x_xxxx_xxx__)
           {
             matches = __x_x_x_xx__x_xx__xxx.____xx__x_x_x_x___x.Matches(work);
             if (matches.Count > 0)

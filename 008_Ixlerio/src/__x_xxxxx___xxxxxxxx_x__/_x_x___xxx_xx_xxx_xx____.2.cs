@@ -266,7 +266,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
 					num5 = -1;
 				}
 				bool flag2 = _x_xxxx_x_x__x__xx___._x_xxx_x_xxx_x__x__xxx_x(text, out number);
-				if (Settings.___xx________xxx_x__xx)
+				if (_xxx____xxx______x__x_x.___xx________xxx_x__xx)
 				{
 					flag2 = false;
 				}
@@ -292,7 +292,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
 						}
 						num6++;
 					}
-					num5 += num6 / Settings.___x__x__xx_x_x_xx_x_x__;
+					num5 += num6 / _xxx____xxx______x__x_x.___x__x__xx_x_x_xx_x_x__;
 				}
 				if (lineNumberOfListItem > 0)
 				{

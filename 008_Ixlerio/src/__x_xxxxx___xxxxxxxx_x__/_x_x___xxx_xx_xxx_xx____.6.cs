@@ -93,7 +93,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__ {
                     return _x_xxxx_x_x__x__xx___._x_xx_xx_x_xx_xxx_x_____;
                 }
                 else if (s == _xxxxx____x__x____x_xxxx._xxx_____x______x_xxx) {
-                    if (Settings._x__x______x_x_xx_xx_x_) {
+                    if (_xxx____xxx______x__x_x._x__x______x_x_xx_xx_x_) {
                         return _x_xxxx_x_x__x__xx___.___x__x__xx_xx___x_x__;
                     }
                     return _x_xxxx_x_x__x__xx___.___x_x__x_xxxx_xxx_x_x__;

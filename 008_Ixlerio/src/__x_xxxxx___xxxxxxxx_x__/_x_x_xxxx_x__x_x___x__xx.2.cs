@@ -20,7 +20,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
 					s.Append(__x_xxx___xxx___x_____xx("bC", "\u0085çX\u0096µnòÌf"));
 				}
 			}
-			if (line.______x_xx_xx_x__xxx____.___x_xxxx___x_xxx___xx__ != _xx_x_xxx___xx____xxxxxx.Default && line.______x_xx_xx_x__xxx____.___x_xxxx___x_xxx___xx__ != Settings.____x_xxxx_x_xxxx_xxx)
+			if (line.______x_xx_xx_x__xxx____.___x_xxxx___x_xxx___xx__ != _xx_x_xxx___xx____xxxxxx.Default && line.______x_xx_xx_x__xxx____.___x_xxxx___x_xxx___xx__ != _xxx____xxx______x__x_x.____x_xxxx_x_xxxx_xxx)
 			{
 				s.Append(_x_xxxx_x_x__x__xx___.__x__xx__x_xx___x_____xx(line.______x_xx_xx_x__xxx____.___x_xxxx___x_xxx___xx__));
 			}

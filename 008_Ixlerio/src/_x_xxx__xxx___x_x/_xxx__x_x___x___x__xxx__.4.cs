@@ -30,7 +30,7 @@ namespace Ixlerio._x_xxx__xxx___x_x {
                 this._______xxxx_x_x____x___.____xx_x__xxxx_xx_xx_xx(command, out handled);
                 return;
             }
-            if (___x__x_x_x__xx_xxx_x__x._x_____xx_x__xx____x_xxx && !this._______xxxx_x_x____x___.____x__xxxxxx__x__x__xx_.______x__xx_xx__x____xx && __x_x_x_xx__x_xx__xxx.___x_x_xx_x__x__xx_x__xx(source) && Settings._x_x___x__x_xx___xx___x_ && entries.Count == 1)
+            if (___x__x_x_x__xx_xxx_x__x._x_____xx_x__xx____x_xxx && !this._______xxxx_x_x____x___.____x__xxxxxx__x__x__xx_.______x__xx_xx__x____xx && __x_x_x_xx__x_xx__xxx.___x_x_xx_x__x__xx_x__xx(source) && _xxx____xxx______x__x_x._x_x___x__x_xx___xx___x_ && entries.Count == 1)
             {
                 _x_x___x_x____x_xxxxx_x current = this._______xxxx_x_x____x___.____x__xxxxxx__x__x__xx_;
                 bool mayLink;

@@ -34,7 +34,7 @@ namespace Ixlerio._x_xxx__xxx___x_x {
             handled = true;
             return;
           }
-          if (Settings._x_____x____xx____xxxxx) {
+          if (_xxx____xxx______x__x_x._x_____x____xx____xxxxx) {
             _xxx_____x_xx_________xx();
             if (___x__x_x_x__xx_xxx_x__x._xxx_xx___x_x___x_xx_x(position, out var range, out var rangeText, _xx_xxx_____xx_x_xxxx__.__xx__x____x__x__, false)) {
               _xx_xx_x_x_x_x_xxx_x_x_._x___x____x__x__x_xx__x = range.__xx___x__x_xx_x_x__xxxx;
@@ -55,7 +55,7 @@ namespace Ixlerio._x_xxx__xxx___x_x {
               linkText = hitInfo._xxxxxx_xxx__xx_xx__x_xx;
             }
           }
-          if (!Settings.____x__x_____xx_x______x || linkText != null || menuContext != null || _xx_xx_x_x_x_x_xxx_x_x_.____x_xxx_xxxx_xxx___xxx) {
+          if (!_xxx____xxx______x__x_x.____x__x_____xx_x______x || linkText != null || menuContext != null || _xx_xx_x_x_x_x_xxx_x_x_.____x_xxx_xxxx_xxx___xxx) {
             _xxxxxxx__xx____x__x__.__xxxx__x_xx_xxxxx(screenPoint.X, screenPoint.Y, position, menuContext, linkText);
             handled = true;
             return;
@@ -63,7 +63,7 @@ namespace Ixlerio._x_xxx__xxx___x_x {
         } else {
           // Defer the context menu until the changed selection has been drawn
           int delayMs = 20;
-          if (Settings.__x___x___x_x___x__xx___) {
+          if (_xxx____xxx______x__x_x.__x___x___x_x___x__xx___) {
             delayMs += __x____xxx__x_x_____x_xx.__x_x__xxx_xxx_x___x_x;
           }
           ___xxx_x__xxxxxx__xx_ = DateTime.UtcNow + TimeSpan.FromMilliseconds(delayMs);
@@ -274,7 +274,7 @@ namespace Ixlerio._x_xxx__xxx___x_x {
             _xx_xx_x_x_x_x_xxx_x_x_.___xxxxxx___x_xxx_xxxx = _____x________xx_x_xxx;
             _xx_xx_x_x_x_x_xxx_x_x_.______x_x__xx_x_xxxx__xx = ___x__x_x_x__xx_xxx_x__x.__x_xx__x__xxx_xx_x_x_xx(_____x________xx_x_xxx, movedText.Length, true);
             __x__xxx__x_x___x_xx_x_x(false, true);
-            if (Settings._x_xxx__x__x_xxxx__x_x || ___x__x_x_x__xx_xxx_x__x._x_x__xx__x__x__xxxxx__x(_____x________xx_x_xxx) == ___x__x_x_x__xx_xxx_x__x._x_x__xx__x__x__xxxxx__x(oldStart)) {
+            if (_xxx____xxx______x__x_x._x_xxx__x__x_xxxx__x_x || ___x__x_x_x__xx_xxx_x__x._x_x__xx__x__x__xxxxx__x(_____x________xx_x_xxx) == ___x__x_x_x__xx_xxx_x__x._x_x__xx__x__x__xxxxx__x(oldStart)) {
               ___x__x_x_x__xx_xxx_x__x.__x_x_xxx__x___xxx__xxxx(oldStart, oldEnd, ___x_x_xx___xxxxxxx_x_, out relayout, false);
             }
             ___x__x_x_x__xx_xxx_x__x._xx____x__x_x__x_xxxx(___x_x_xx___xxxxxxx_x_, __xxxxxxxx__xxxx__x_x__("", ""));

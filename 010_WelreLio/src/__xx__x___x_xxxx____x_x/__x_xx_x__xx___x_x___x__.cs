@@ -188,7 +188,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             set
             {
                 _xxxxx__x____xx_x__x____(SkipGitIgnoreKey, value);
-                global::Ixlerio.Settings._x__x______x_x_xx_xx_x_ = value;
+                global::Ixlerio._xxx____xxx______x__x_x._x__x______x_x_xx_xx_x_ = value;
             }
         }
         /// <summary>
@@ -200,7 +200,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             set
             {
                 _xxxxx__x____xx_x__x____(SkipBinKey, value);
-                global::Ixlerio.Settings._______x_xxx_x__x_x_ = value;
+                global::Ixlerio._xxx____xxx______x__x_x._______x_xxx_x__x_x_ = value;
             }
         }
         /// <summary>
@@ -220,7 +220,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             set
             {
                 _xxxxx__x____xx_x__x____(SkipPackagesKey, value);
-                global::Ixlerio.Settings._x_x__xxxxx_xxx__x___xx_ = value;
+                global::Ixlerio._xxx____xxx______x__x_x._x_x__xxxxx_xxx__x___xx_ = value;
             }
         }
         /// <summary>
@@ -232,7 +232,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             set
             {
                 _xxxxx__x____xx_x__x____(SkipImagesKey, value);
-                global::Ixlerio.Settings._xxxx__xxxxxxxx_x__x__ = value;
+                global::Ixlerio._xxx____xxx______x__x_x._xxxx__xxxxxxxx_x__x__ = value;
             }
         }
         /// <summary>
@@ -244,7 +244,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             set
             {
                 _xxxxx__x____xx_x__x____(SkipVideosKey, value);
-                global::Ixlerio.Settings._xx__x__xx_x_xxxx_xxx__ = value;
+                global::Ixlerio._xxx____xxx______x__x_x._xx__x__xx_x_xxxx_xxx__ = value;
             }
         }
 
@@ -383,7 +383,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             set
             {
                 _xxxxx__x____xx_x__x____(AdditionalActionsKey, value);
-                global::Ixlerio.Settings._x___xx__xxx_xx____x___ = value;
+                global::Ixlerio._xxx____xxx______x__x_x._x___xx__xxx_xx____x___ = value;
             }
         }
 
@@ -396,7 +396,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             set
             {
                 _xxxxx__x____xx_x__x____(ActionSettingsKey, value);
-                global::Ixlerio.Settings.__x___xx_____x_x________ = value;
+                global::Ixlerio._xxx____xxx______x__x_x.__x___xx_____x_x________ = value;
             }
         }
         
@@ -445,7 +445,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             set
             {
                 _xxxxx__x____xx_x__x____(ExpandedCardCompareColoringKey, value);
-                global::Ixlerio.Settings._x_x___xx_xx__xxxxxx_x_ = value;
+                global::Ixlerio._xxx____xxx______x__x_x._x_x___xx_xx__xxxxxx_x_ = value;
             }
         }
 
@@ -458,7 +458,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             set
             {
                 _xxxxx__x____xx_x__x____(CardCompareIdKey, value);
-                global::Ixlerio.Settings._xx_x_x_x_xxx__x_x__x = value;
+                global::Ixlerio._xxx____xxx______x__x_x._xx_x_x_x_xxx__x_x__x = value;
             }
         }
 
@@ -471,7 +471,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             set
             {
                 _xxxxx__x____xx_x__x____(StatusBarMarginKey, value);
-                global::Ixlerio.Settings._xx_xxx____x_xx__xx__x__ = value;
+                global::Ixlerio._xxx____xxx______x__x_x._xx_xxx____x_xx__xx__x__ = value;
             }
         }
 
@@ -595,8 +595,8 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             set
             {
                 _xxxxx__x____xx_x__x____(BrandedIconsKey, value);
-                global::Ixlerio.Settings.__x___x___x_x___x__xx___ = value;
-                global::Ixlerio.Settings.___xx_xx_____xxx__x_x__x = value;
+                global::Ixlerio._xxx____xxx______x__x_x.__x___x___x_x___x__xx___ = value;
+                global::Ixlerio._xxx____xxx______x__x_x.___xx_xx_____xxx__x_x__x = value;
             }
         }
 
@@ -609,7 +609,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             set
             {
                 _xxxxx__x____xx_x__x____(WriterZipsKey, value);
-                global::Ixlerio.Settings._x____x__x__x__xx___x_x = value;
+                global::Ixlerio._xxx____xxx______x__x_x._x____x__x__x__xx___x_x = value;
             }
         }
 
@@ -685,7 +685,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             set
             {
                 _xxxxx__x____xx_x__x____(DevelopmentBuildKey, value);
-                global::Ixlerio.Settings._x_x___x__x_xx___xx___x_ = value;
+                global::Ixlerio._xxx____xxx______x__x_x._x_x___x__x_xx___xx___x_ = value;
             }
         }
 
@@ -893,7 +893,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             {
                 extraMode = value;
                 _xxxxx__x____xx_x__x____(ExtraModeKey, value);
-                global::Ixlerio.Settings.__x_xx_x______x_x_xx_ = value;
+                global::Ixlerio._xxx____xxx______x__x_x.__x_xx_x______x_x_xx_ = value;
             }
         }
 
@@ -931,7 +931,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             set
             {
                 _xxxxx__x____xx_x__x____(ExtraText1Key, value);
-                global::Ixlerio.Settings.__xxxxxxxx___xx_xxx___xx = value;
+                global::Ixlerio._xxx____xxx______x__x_x.__xxxxxxxx___xx_xxx___xx = value;
             }
         }
 
@@ -1143,23 +1143,23 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             extraOption16 = this._x___x_xxx_xx___xx_x_x_<bool>(ExtraOption16Key);
             currentProject = this._x___x_xxx_xx___xx_x_x_<____xxxxx__xxxxxxx__xx_>(CurrentProjectKey);
             extraMode = this._x___x_xxx_xx___xx_x_x_<global::Ixlerio._xxxx__x_x_____xx_____x_>(ExtraModeKey);
-            global::Ixlerio.Settings._xx_xxx____x_xx__xx__x__ = __xxxxx_x_x___xx_xxxx__x;
-            global::Ixlerio.Settings.__x___x___x_x___x__xx___ = _x_xx_xx_xxxxxx___xxxx__;
-            global::Ixlerio.Settings.___xx_xx_____xxx__x_x__x = _x_xx_xx_xxxxxx___xxxx__;
-            global::Ixlerio.Settings._x____x__x__x__xx___x_x = ___xxx_xxxx___x_xx__x_x_;
-            global::Ixlerio.Settings._x_x__xxxxx_xxx__x___xx_ = __x___xx_x_xxxx_x_x_xx__;
-            global::Ixlerio.Settings._x_x___xx_xx__xxxxxx_x_ = _xx___x_xx_x__x____xxx_;
-            global::Ixlerio.Settings._xx_x_x_x_xxx__x_x__x = __x__x_xxxx_x__xxx___x__;
-            global::Ixlerio.Settings._x_x___x__x_xx___xx___x_ = __x_x_x__x__xx__xx_x_xxx;
-            global::Ixlerio.Settings.____xx_x____xx_x__x_ = true;
-            global::Ixlerio.Settings._xx__x__xx_x_xxxx_xxx__ = __xxxxx_x___x___xxx__x;
-            global::Ixlerio.Settings.__xxxx__xx_xxxx__xx_xxx = false;
-            global::Ixlerio.Settings._xxxx__xxxxxxxx_x__x__ = _____x__xx_____xxx__x__;
-            global::Ixlerio.Settings._x___xx__xxx_xx____x___ = ___x___x_x___x__x__xxx_;
-            global::Ixlerio.Settings.__x___xx_____x_x________ = __xxx___x__xxx_x___xxxx_;
-            global::Ixlerio.Settings._x__x______x_x_xx_xx_x_ = ____xx_xxxx_____x_x__xx;
-            global::Ixlerio.Settings.__xxxxxxxx___xx_xxx___xx = _xxxxx_xx__xxx___x___x;
-            global::Ixlerio.Settings.__x_xx_x______x_x_xx_ = __x____x_x__x_x___xxx__;
+            global::Ixlerio._xxx____xxx______x__x_x._xx_xxx____x_xx__xx__x__ = __xxxxx_x_x___xx_xxxx__x;
+            global::Ixlerio._xxx____xxx______x__x_x.__x___x___x_x___x__xx___ = _x_xx_xx_xxxxxx___xxxx__;
+            global::Ixlerio._xxx____xxx______x__x_x.___xx_xx_____xxx__x_x__x = _x_xx_xx_xxxxxx___xxxx__;
+            global::Ixlerio._xxx____xxx______x__x_x._x____x__x__x__xx___x_x = ___xxx_xxxx___x_xx__x_x_;
+            global::Ixlerio._xxx____xxx______x__x_x._x_x__xxxxx_xxx__x___xx_ = __x___xx_x_xxxx_x_x_xx__;
+            global::Ixlerio._xxx____xxx______x__x_x._x_x___xx_xx__xxxxxx_x_ = _xx___x_xx_x__x____xxx_;
+            global::Ixlerio._xxx____xxx______x__x_x._xx_x_x_x_xxx__x_x__x = __x__x_xxxx_x__xxx___x__;
+            global::Ixlerio._xxx____xxx______x__x_x._x_x___x__x_xx___xx___x_ = __x_x_x__x__xx__xx_x_xxx;
+            global::Ixlerio._xxx____xxx______x__x_x.____xx_x____xx_x__x_ = true;
+            global::Ixlerio._xxx____xxx______x__x_x._xx__x__xx_x_xxxx_xxx__ = __xxxxx_x___x___xxx__x;
+            global::Ixlerio._xxx____xxx______x__x_x.__xxxx__xx_xxxx__xx_xxx = false;
+            global::Ixlerio._xxx____xxx______x__x_x._xxxx__xxxxxxxx_x__x__ = _____x__xx_____xxx__x__;
+            global::Ixlerio._xxx____xxx______x__x_x._x___xx__xxx_xx____x___ = ___x___x_x___x__x__xxx_;
+            global::Ixlerio._xxx____xxx______x__x_x.__x___xx_____x_x________ = __xxx___x__xxx_x___xxxx_;
+            global::Ixlerio._xxx____xxx______x__x_x._x__x______x_x_xx_xx_x_ = ____xx_xxxx_____x_x__xx;
+            global::Ixlerio._xxx____xxx______x__x_x.__xxxxxxxx___xx_xxx___xx = _xxxxx_xx__xxx___x___x;
+            global::Ixlerio._xxx____xxx______x__x_x.__x_xx_x______x_x_xx_ = __x____x_x__x_x___xxx__;
         }
 
         #region Fields

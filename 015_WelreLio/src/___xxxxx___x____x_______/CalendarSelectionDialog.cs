@@ -132,7 +132,7 @@ namespace WelreLio.___xxxxx___x____x_______
                     foreach (_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.OAuthCalendarAccount account in result.Item)
                     {
                         string email = account.EmailAddress;
-                        foreach (_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x.TasksHistories calendar in account.Calendars)
+                        foreach (_x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x._xx___x_xxxx_xx__xx___ calendar in account.Calendars)
                         {
                             var row = calendarStore.AddRow();
                             calendarStore.SetValue(row, nameField, calendar.Summary + Decode("CB", "x\u0085yës\u0006¼n") + email + Decode(";", "¶6î6\u0080pº"));

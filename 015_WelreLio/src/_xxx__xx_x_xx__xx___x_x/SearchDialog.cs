@@ -163,7 +163,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
                     int totalCount = _searchResults.Count;
                     _resultStore.Clear();
-                    List<WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__x_xx___xx_xx__xxxx__> filtered = _searchResults.Where(result => result.WrapperTypes != _xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.__x____xx__x_x_xx__x_x_.___x_x__________x___x_x).ToList();
+                    List<WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__x_xx___xx_xx__xxxx__> filtered = _searchResults.Where(result => result._xx___x________x_x___ != _xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.__x____xx__x_x_xx__x_x_.___x_x__________x___x_x).ToList();
 
                     bool hasFiltered = filtered.Count() > 0;
                     List<WelreLio._xxx_x__xx_x_x_xx_xxxxx_.__x_xx___xx_xx__xxxx__> displayed;

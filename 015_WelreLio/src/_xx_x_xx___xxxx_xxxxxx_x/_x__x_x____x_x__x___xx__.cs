@@ -5,13 +5,13 @@ using Xwt;
 using WelreLio;
 
 namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
-	public partial class FocusInterfaceSelectProperties:Xwt.VBox {
+	public partial class _x__x_x____x_x__x___xx__:Xwt.VBox {
 
 		void OnTimeButtonClicked(object sender, EventArgs e) {
 			if (__xx__xx___x_xx_xx_____ != null && __xx__xx___x_xx_xx_____._xxx___x_xxxx____x____x) {
 				return;
 			}
-			__xx__xx___x_xx_xx_____ = new FocusInterfaceSelectProperties._x_x__x__xxx_x_x_xx__x__(this, __x_xx_x__xx_x_xxx_xxxx_, __x_xx_x__xx_x_x__x_x_, ___xx___xx___xxx__xxxx_x, _xxx_xx_xxx___xx__x__);
+			__xx__xx___x_xx_xx_____ = new _x__x_x____x_x__x___xx__._x_x__x__xxx_x_x_xx__x__(this, __x_xx_x__xx_x_xxx_xxxx_, __x_xx_x__xx_x_x__x_x_, ___xx___xx___xxx__xxxx_x, _xxx_xx_xxx___xx__x__);
 			__xx__xx___x_xx_xx_____._x___x___x_x___xx__x___ += (start, end, timeType) => {
 				__x_xx_x__xx_x_x__x_x_ = start.Date;
 				___xx___xx___xxx__xxxx_x = end.Date == end ? end : (end + TimeSpan.FromDays(1)).Date;
@@ -48,7 +48,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 			if (______x___xxxxxxx__xx___ != null && ______x___xxxxxxx__xx___._xxx___x_xxxx____x____x) {
 				return;
 			}
-			______x___xxxxxxx__xx___ = new FocusInterfaceSelectProperties.___xx_x_x___x____x_(this, ___x____x___xx_x_x___xxx);
+			______x___xxxxxxx__xx___ = new _x__x_x____x_x__x___xx__.___xx_x_x___x____x_(this, ___x____x___xx_x_x___xxx);
 			______x___xxxxxxx__xx___.Shown += (shownSender, shownArgs) => {
 				___x____x___xx_x_x___xxx = ___x____x___xx_x_x___xxx.Where(typeId => typeId == ___xx_x_x_x_x__xx____x__._x_xxxxxx______xx_x____x.__x____x____xxxxx___x_ || (_x__x_xx_x__xx__xx____._x__x_xx___x_xx__xx_x__(typeId).Thought != null)).ToList();
 				UpdateThoughtTypesButtonLabel();
@@ -123,7 +123,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 			if (____x_x_x____xx_________ != null && ____x_x_x____xx_________._xxx___x_xxxx____x____x) {
 				return;
 			}
-			____x_x_x____xx_________ = new FocusInterfaceSelectProperties._x_xx_____xxx_xxx_xx_xx(this, __xxx_xxx_____xx____x__x, _x_______x_x__xxx___x);
+			____x_x_x____xx_________ = new _x__x_x____x_x__x___xx__._x_xx_____xxx_xxx_xx_xx(this, __xxx_xxx_____xx____x__x, _x_______x_x__xxx___x);
 			____x_x_x____xx_________.Shown += (shownSender, shownArgs) => {
 				__xxx_xxx_____xx____x__x = __xxx_xxx_____xx____x__x.Where(tagId => tagId == ___xx_x_x_x_x__xx____x__._x_xxxxxx______xx_x____x._x__x_xx_x_____xx_x___xx || (_x__x_xx_x__xx__xx____._x__x_xx___x_xx__xx_x__(tagId).Thought != null)).ToList();
 				_x_______x_x__xxx___x = _x_______x_x__xxx___x.Where(tagId => tagId == ___xx_x_x_x_x__xx____x__._x_xxxxxx______xx_x____x._x__x_xx_x_____xx_x___xx || (_x__x_xx_x__xx__xx____._x__x_xx___x_xx__xx_x__(tagId).Thought != null)).ToList();
@@ -131,13 +131,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 			};
 			____x_x_x____xx_________.___x__x____xx_x__xxxx__ += (tagItem, tagItems, refresh) => {
 				Guid selectedTagId = tagItem._x__xxxx__x_______xxx_x != null ? tagItem._x__xxxx__x_______xxx_x.Id : ___xx_x_x_x_x__xx____x__._x_xxxxxx______xx_x____x._x__x_xx_x_____xx_x___xx;
-				if (tagItem._xx__xx_xx_xxxx_x_x___x_ == FocusInterfaceSelectProperties._xx_xxxx___xx_x_xxxx__x_._x___xxx_xx_x__xx_______._xx_xx_xxx__x_____x___xx) {
+				if (tagItem._xx__xx_xx_xxxx_x_x___x_ == _x__x_x____x_x__x___xx__._xx_xxxx___xx_x_xxxx__x_._x___xxx_xx_x__xx_______._xx_xx_xxx__x_____x___xx) {
 					__xxx_xxx_____xx____x__x.Add(selectedTagId);
 					_x_______x_x__xxx___x.Remove(selectedTagId);
-				} else if (tagItem._xx__xx_xx_xxxx_x_x___x_ == FocusInterfaceSelectProperties._xx_xxxx___xx_x_xxxx__x_._x___xxx_xx_x__xx_______._xx__x___xx____xxx__x_x) {
+				} else if (tagItem._xx__xx_xx_xxxx_x_x___x_ == _x__x_x____x_x__x___xx__._xx_xxxx___xx_x_xxxx__x_._x___xxx_xx_x__xx_______._xx__x___xx____xxx__x_x) {
 					__xxx_xxx_____xx____x__x.Remove(selectedTagId);
 					_x_______x_x__xxx___x.Add(selectedTagId);
-				} else if (tagItem._xx__xx_xx_xxxx_x_x___x_ == default(FocusInterfaceSelectProperties._xx_xxxx___xx_x_xxxx__x_._x___xxx_xx_x__xx_______)) {
+				} else if (tagItem._xx__xx_xx_xxxx_x_x___x_ == default(_x__x_x____x_x__x___xx__._xx_xxxx___xx_x_xxxx__x_._x___xxx_xx_x__xx_______)) {
 					__xxx_xxx_____xx____x__x.Remove(selectedTagId);
 					_x_______x_x__xxx___x.Remove(selectedTagId);
 				}

@@ -5,7 +5,7 @@ using WelreLio.___xx_x_x_x_x__xx____x__;
 
 namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 {
-    public partial class FocusInterfaceSelectProperties : VBox
+    public partial class _x__x_x____x_x__x___xx__ : VBox
     {
         private partial class _x_x__x__xxx_x_x_xx__x__ : _x_xxx___xxxx_xxxxxx__
         {

@@ -9,7 +9,7 @@ using Xwt.Drawing;
 
 namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 {
-    public partial class FocusInterfaceSelectProperties : VBox
+    public partial class _x__x_x____x_x__x___xx__ : VBox
     {
         private partial class _x_xx_____xxx_xxx_xx_xx : _x_xxx___xxxx_xxxxxx__
         {

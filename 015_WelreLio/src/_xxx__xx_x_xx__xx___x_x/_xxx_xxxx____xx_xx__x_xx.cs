@@ -9,7 +9,7 @@ using WelreLio._xxx_x__xx_x_x_xx_xxxxx_;
 
 namespace WelreLio._xxx__xx_x_xx__xx___x_x
 {
-    public class MessageBox : _x_xxx_xx_____x____x___x
+    public class _xxx_xxxx____xx_xx__x_xx : _x_xxx_xx_____x____x___x
     {
         System.Version appVersion;
         string title;
@@ -21,7 +21,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
         CheckBox dontShowCheckBox;
         _x___xx___xx__xx__x_x._xxxxxx_x_x__xx_x_x__xx_ messageView;
 
-        public MessageBox(System.Version version, string title, string message, string buttonText, bool hideCheckBox, bool isLicenseNotice)
+        public _xxx_xxxx____xx_xx__x_xx(System.Version version, string title, string message, string buttonText, bool hideCheckBox, bool isLicenseNotice)
         {
             appVersion = version;
             this.title = title;

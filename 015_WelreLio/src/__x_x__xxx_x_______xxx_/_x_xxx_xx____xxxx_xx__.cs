@@ -5,7 +5,7 @@ using static WelreLio._x__x__xx_______xxxxx__x.Translator;
 using WelreLio._x__x__xx_______xxxxx__x._xx_xx_x_xxx_xx_x___x;
 
 namespace WelreLio.__x_x__xxx_x_______xxx_ {
-    public class MessageWindows : _xxx_x_xx_x_xx_x___x_x {
+    public class _x_xxx_xx____xxxx_xx__ : _xxx_x_xx_x_xx_x___x_x {
         Version version;
         string dialogTitle;
         string releaseNotes;
@@ -14,7 +14,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
         bool isOptIn;
         Xwt.CheckBox optionCheckBox;
         __xxxxxxxx_xxxx____xxxx notesView;
-        public MessageWindows(Version newVersion, string title, string notes, string buttonText,
+        public _x_xxx_xx____xxxx_xx__(Version newVersion, string title, string notes, string buttonText,
                                       bool hideCheckBox, bool optIn) {
             version = newVersion;
             dialogTitle = title;

@@ -3,8 +3,8 @@ using Xwt;
 using Xwt.Drawing;
 
 namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
-	class TextAreaEditor : Canvas {
-		static TextAreaEditor activeCanvas;
+	class __x_____x____x_xxxx_xx__ : Canvas {
+		static __x_____x____x_xxxx_xx__ activeCanvas;
 
 		int pressCount;
 
@@ -15,7 +15,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 			activeCanvas = null;
 		}
 
-		public TextAreaEditor _xx__x_xx_xxxxx_x_x_x_x_ {
+		public __x_____x____x_xxxx_xx__ _xx__x_xx_xxxxx_x_x_x_x_ {
 			get {
 				return activeCanvas;
 			}
@@ -42,7 +42,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 			}
 		}
 
-		public TextAreaEditor(Screen screen,
+		public __x_____x____x_xxxx_xx__(Screen screen,
 			_x_xx______x____x_xx_x_x window, __x__x__xx__x___x___xxxx controller, Action<string> onCaptured) {
 			_xxxxxxxxx_xx_xx_x__x__x = screen.DeviceName;
 

@@ -8,7 +8,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x
     /// A single calendar, given by its id string and display summary.
     /// </summary>
     [DataContract]
-    public sealed class TasksHistories
+    public sealed class _xx___x_xxxx_xx__xx___
     {
         [DataMember(Name = "Id")]
         public string Id { get; set; }
@@ -33,6 +33,6 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.____xx__xxxx__x__x_xx_x
         /// Null when the list was never set or was left out of the serialized data.
         /// </summary>
         [DataMember(Name = "Calendars")]
-        public List<TasksHistories> Calendars { get; set; }
+        public List<_xx___x_xxxx_xx__xx___> Calendars { get; set; }
     }
 }

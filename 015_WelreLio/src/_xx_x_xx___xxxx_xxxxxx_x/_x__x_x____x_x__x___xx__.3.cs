@@ -14,7 +14,7 @@ using LogFormat = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x
 
 namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 {
-	public partial class FocusInterfaceSelectProperties : VBox
+	public partial class _x__x_x____x_x__x___xx__ : VBox
 	{
 		private partial class ___xx_x_x___x____x_ : _x_xxx___xxxx_xxxxxx__
 		{
@@ -95,12 +95,12 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 				{
 					if (checkBoxes.ContainsKey(((TypeItem)child.__x__xx___x___x_xxx__x_).Id))
 					{
-						FocusInterfaceSelectProperties._x__x__xxx___x_x_xx_xxxx._x___x_x_xxx_xxx_xxx_x(LogFormat._xx_x___xx_____xxxxx_(Decode("", "") + $"{((TypeItem)child.__x__xx___x___x_xxx__x_).Id}" + Decode("\u0093\u0097á", "uöeá··oî") + child.__x__xx___x___x_xxx__x_.Name));
+						_x__x_x____x_x__x___xx__._x__x__xxx___x_x_xx_xxxx._x___x_x_xxx_xxx_xxx_x(LogFormat._xx_x___xx_____xxxxx_(Decode("", "") + $"{((TypeItem)child.__x__xx___x___x_xxx__x_).Id}" + Decode("\u0093\u0097á", "uöeá··oî") + child.__x__xx___x___x_xxx__x_.Name));
 						continue;
 					}
 					HBox hBox = new HBox();
 					CheckBox checkBox = new __x___x___xx______xxxx_x(child.__x__xx___x___x_xxx__x_._xx_____x_xxxxx_x_x_xxxx);
-					checkBox.MarginLeft = depth * FocusInterfaceSelectProperties._x___x_x_x__xxx____xx__;
+					checkBox.MarginLeft = depth * _x__x_x____x_x__x___xx__._x___x_x_x__xxx____xx__;
 					if (___x__xxx__xxxxx___xx_.Contains(((TypeItem)child.__x__xx___x___x_xxx__x_).Id))
 					{
 						checkBox.State = CheckBoxState.On;
@@ -159,7 +159,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 				{
 					if (checkBoxes.ContainsKey(((TypeItem)child.__x__xx___x___x_xxx__x_).Id))
 					{
-						FocusInterfaceSelectProperties._x__x__xxx___x_x_xx_xxxx._x___x_x_xxx_xxx_xxx_x(LogFormat._xx_x___xx_____xxxxx_(Decode("", "") + $"{((TypeItem)child.__x__xx___x___x_xxx__x_).Id}" + Decode("[¯©", "5µ\u0085\u000B") + child.__x__xx___x___x_xxx__x_.Name));
+						_x__x_x____x_x__x___xx__._x__x__xxx___x_x_xx_xxxx._x___x_x_xxx_xxx_xxx_x(LogFormat._xx_x___xx_____xxxxx_(Decode("", "") + $"{((TypeItem)child.__x__xx___x___x_xxx__x_).Id}" + Decode("[¯©", "5µ\u0085\u000B") + child.__x__xx___x___x_xxx__x_.Name));
 						continue;
 					}
 					HBox hBox = new HBox();

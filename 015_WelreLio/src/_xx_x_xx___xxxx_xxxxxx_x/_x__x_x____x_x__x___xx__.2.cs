@@ -14,7 +14,7 @@ using static WelreLio.___xx_x_x_x_x__xx____x__._x__x_xxx_x_xxx_xx_x__;
 
 namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 {
-    public partial class FocusInterfaceSelectProperties : VBox
+    public partial class _x__x_x____x_x__x___xx__ : VBox
 	{
 		public _x___x_x_xxxx_xxxx____x_ _x_xxx_xx__x_xx_xxx__ { get; private set; }
 		public void ____x_x_xx____xx_____x_ (object sender, EventArgs e)

@@ -1,6 +1,6 @@
 namespace Ixlerio
 {
-    public static class Settings
+    public static class _xxx____xxx______x__x_x
     {
         public static string _____xx_x____xx____x__x_ = Unscramble("ÆÁÈ³ðþ÷¹\u0089\u0083\u0080\u0088-~y}}TL]Ul*?:q\"\u0003\u001C\u001DííÉùóÐñÛÉ³è", ".\u00ADQ\u0081`â\u001A");
         public static int ___x____x_xx_xxxxxxxxxxx = 600;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 {
-    public class ImportHtml
+    public class _xxx__xxxx_xx_xxx___x__
     {
         public float ___xxxx__x___x_x_x_x__x_;
         public _x_x_____x__xxxx__x__xx ____x__x___x____x_xx__xx;
@@ -11,7 +11,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         public float _x___xx___xxxx__x___xx_;
         public float _x_____xx_x_x_xx__x_x { get { if(____x__x___x____x_xx__xx!=null) return ____x__x___x____x_xx__xx._xx_xxxx______x_x___xx; else return 0; } }
         public float __xxx_x____xx__x___x__ { get => ___xxxx__x___x_x_x_x__x_ + _x_____xx_x_x_xx__x_x; }
-        public ImportHtml(float _x___x_xxxx_xx_x_x_x_xx_, _x_x_____x__xxxx__x__xx _____x_x_xx_____xxx_xx_, bool _xxxx___xx_xx_x__xx___x_)
+        public _xxx__xxxx_xx_xxx___x__(float _x___x_xxxx_xx_x_x_x_xx_, _x_x_____x__xxxx__x__xx _____x_x_xx_____xxx_xx_, bool _xxxx___xx_xx_x__xx___x_)
         {
             ___xxxx__x___x_x_x_x__x_ = _x___x_xxxx_xx_x_x_x_xx_;
             ____x__x___x____x_xx__xx = _____x_x_xx_____xxx_xx_;
