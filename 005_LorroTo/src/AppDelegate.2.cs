@@ -136,7 +136,7 @@ namespace LorroTo
             WelreLio.Core.IDependencyResolver resolver = new WelreLio.Core.TinyIoCDependencyResolver(container);
             DependencyContainer services = new DependencyContainer(resolver);
             MacMain.RegisterServices(container, services, settings);
-            ((__x_x________x__xxx_xx_x)services)._x____x_xx_xxx__x_xxxx(RunOnApplicationThread);
+            ((IClientDependencies)services)._x____x_xx_xxx__x_xxxx(RunOnApplicationThread);
 
             NSNotificationCenter.DefaultCenter.AddObserver(NSTextInputContext.KeyboardSelectionDidChangeNotification, delegate (NSNotification selectionChange)
             {

@@ -7,7 +7,7 @@ namespace LorroTo
     internal static partial class MacMain
     {
         public static void RegisterServices(TinyIoCContainer container,
-                                            WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x clientConfig,
+                                            WelreLio.___xxxx____x___x___xx_x_.IClientDependencies clientConfig,
                                             WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions coreConfig)
         {
             WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, clientConfig, coreConfig);

@@ -350,7 +350,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.___x___x_xx
 namespace WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x__x_xx__xx_x_x { }
 namespace WelreLio.___xxxx____x___x___xx_x_.___x_xxx_x___xxxx_____x { }
 namespace WelreLio.___xxxx____x___x___xx_x_.___xxxxx__x___x__xxxx { }
-namespace WelreLio.___xxxx____x___x___xx_x_.__x______xxx_xx_xx_._xx_x_xxx_x_x_x___x_xx_x { }
+namespace WelreLio.___xxxx____x___x___xx_x_.IAttachmentServices._xx_x_xxx_x_x_x___x_xx_x { }
 namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___x__x____x__xxx_ { }
 namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__ { }
 namespace WelreLio.___xxxx____x___x___xx_x_._x__x___xxxxxx__xxxxxx { }

@@ -6,7 +6,7 @@ using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 namespace WelreLio.___xxxx____x___x___xx_x_.__x_xx_x_x____xx_xxx_x_.
 _x____xxxxx___x____x_xx_;
 internal abstract class MissingIdModule<T> : EntityProcessingModule<T> where
-    T : ____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_, new()
+    T : ____xx_xxxxx__x__xx_.IBrainEntity, new()
 {
     public override void Process(ProcessingContext context, T entity)
     {

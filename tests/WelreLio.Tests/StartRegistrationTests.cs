@@ -37,10 +37,10 @@ namespace WelreLio.Tests
         [Fact]
         public void Start_AfterTheRegistration_RunsTheClientsStart_WhichStopsAtTheMetaDatabaseSchema()
         {
-            Assert.Same(services, resolver.Resolve<WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x>());
+            Assert.Same(services, resolver.Resolve<WelreLio.___xxxx____x___x___xx_x_.IClientDependencies>());
 
             var stop = Assert.Throws<Microsoft.Data.Sqlite.SqliteException>(() =>
-                ((WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x)services)._x____x_xx_xxx__x_xxxx(action => action()));
+                ((WelreLio.___xxxx____x___x___xx_x_.IClientDependencies)services)._x____x_xx_xxx__x_xxxx(action => action()));
 
             Assert.Contains("DbContextExtensions", stop.StackTrace);
             Assert.True(File.Exists(Path.Combine(directory, "MetaDB", "WelreLioMeta.db")));

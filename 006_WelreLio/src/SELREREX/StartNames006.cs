@@ -5,7 +5,7 @@
 // awaits with the services object, the resolver and its callback once the windows stand (015 Desktop/DesktopApp.cs StartAsync,
 // which the other Windows start, 013 SELREREX/WelreLioApp.cs, awaits as desktopCoreContainer.InitializeAppAsync).
 global using CentralManagerV3 = WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer;
-global using ICentralManagerV3 = WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x;
+global using ICentralManagerV3 = WelreLio.___xxxx____x___x___xx_x_.IClientDependencies;
 global using Bootstrapper = WelreLio.Desktop.DesktopApp;
 // The start's WindowManager is the UI's main window, built as 015 _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs (the
 // scrambled twin of Desktop/WindowManager.cs, whose names the start calls): the window in front (Current), a link handed to

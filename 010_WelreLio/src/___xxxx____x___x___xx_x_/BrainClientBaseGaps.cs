@@ -55,7 +55,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // GetBelleRen of the readable ThoughtServiceBase.4.cs: the thought's plex, the thoughts linked to it (with its
         // siblings, those linked to them).
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.____xxx__xx_x___x_x__ _x__xxx__x__xxx____xxxx(Guid thoughtId,
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.PlexResult _x__xxx__x__xxx____xxxx(Guid thoughtId,
             bool includeSiblings, bool readOnly = false)
         {
             return __xxx___xxx__x__x_xx___.GetRelatedThoughts(_x_x___xx_xx_xx_xxxx__, thoughtId, includeSiblings);
@@ -306,7 +306,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ _x__x__x___x___x_x_xxxxx(
             string title, string sourcePath, WelreLio.Core.Model.Attachment.SourceKind sourceType, Guid targetId,
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind kind, bool isNewThought,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__ creationMode,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode creationMode,
             string linkUrl)
         {
             var sourceId = targetId;

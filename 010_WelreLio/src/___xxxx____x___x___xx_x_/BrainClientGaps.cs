@@ -46,9 +46,9 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
     }
 
     // The note read for a thought (its NoteType is Markdown or Html).
-    public class ___xxx___xx_x_xxxxxxx_x_ : WelreLio.CommonCore.Results.ResultBase<___xxx___xx_x_xxxxxxx_x_>
+    public class NoteResult : WelreLio.CommonCore.Results.ResultBase<NoteResult>
     {
-        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x NoteType { get; set; }
+        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind NoteType { get; set; }
 
         public string Notes { get; set; }
     }
@@ -99,7 +99,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     // __x__x_xxxx__xx_x__x, two it converts to text (_x_xx__x___x_ and __x__x_xxxx__xx_x__x), one it takes as plain text
     // (_xxx_x__x__x___x_, also the note file's default name) and one it refuses; its .3.cs names Markdown by the name
     // the readable Client/BrainContext.3.cs gives it (GetNotesFileName(NoteType.Markdown)).
-    public enum __xx_x__xxxx___x_xx__x_x
+    public enum NoteKind
     {
         Html,
         Markdown,
@@ -187,13 +187,13 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     }
 
     // An entity of a brain (the client casts a thought to it for its BrainId).
-    public interface _xx____x__xxx_xxx__xx_x_
+    public interface IBrainEntity
     {
         Guid BrainId { get; }
     }
 
     // The link between two thoughts as the base's search reads it (the built Link).
-    public interface __xx_x___xx__x____xx_x__ : ISearchableEntity, __x___x__xx__x_____xx__
+    public interface ILink : ISearchableEntity, __x___x__xx__x_____xx__
     {
         Guid ThoughtIdA { get; }
 
@@ -473,9 +473,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // Links
         public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__> __x_x_xx_x_xxx___ { get; } =
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink> __x_x_xx_x_xxx___ { get; } =
             new WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<
-                WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__>();
+                WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink>();
 
         // The attachment kept under its id, or null.
         public WelreLio.Core.Model.Attachment _x_xxx_x_xx_x_x__xx____(Guid attachmentId)
@@ -658,7 +658,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 namespace WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_
 {
     // The attachment services the client takes.
-    public interface __x______xxx_xx_xx_
+    public interface IAttachmentServices
     {
     }
 
@@ -914,7 +914,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
     using System.Linq;
     using ImportKind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind;
     using ImportSource = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource;
-    using CreationMode = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__;
+    using CreationMode = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode;
 
     // ThoughtAttachmentDestination of the readable client: an import into a thought (or other source) that is there
     // already, so no thought is made for it (as the built Client/AttachmentCreation/ExistingEntityAttachmentDestination.cs).
@@ -1164,7 +1164,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx
 {
     // How an import makes its attachments: new ones, or one that replaces the attachment of the same name.
-    public enum ___xxx_xx_x_x_x_xx__xx__
+    public enum CreationMode
     {
         AddAttachment,
         AddOrUpdateAttachment,
@@ -1243,13 +1243,13 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
     // WelreLio.Core.Notes.NoteFileNames, Markdown and plain text by their format, the others as a rich (HTML) note.
     public partial class _xxx_x_xx_xxx___xx_xx_
     {
-        public static string ___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x noteType)
+        public static string ___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind noteType)
         {
             switch (noteType)
             {
-                case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.Markdown:
+                case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.Markdown:
                     return WelreLio.Core.Notes.NoteFileNames.GetFileName(WelreLio.Core.Model.NoteFormat.MarkdownText);
-                case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x._xxx_x__x__x___x_:
+                case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind._xxx_x__x__x___x_:
                     return WelreLio.Core.Notes.NoteFileNames.GetFileName(WelreLio.Core.Model.NoteFormat.PlainText);
                 default:
                     return WelreLio.Core.Notes.NoteFileNames.GetFileName(WelreLio.Core.Model.NoteFormat.Undefined);
@@ -1364,13 +1364,13 @@ namespace WelreLio.Core.Model
     // its base cast them to (their Id, BrainId, ThoughtIdA, ThoughtIdB and Name are the built ones).
     public partial class Thought : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity,
         WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__,
-        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity
     {
     }
 
-    public partial class Link : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__,
+    public partial class Link : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink,
         WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__,
-        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity
     {
     }
 }
@@ -1384,8 +1384,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
     using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
     using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
     using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord;
-    using NoteResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_;
-    using NoteKind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x;
+    using NoteResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult;
+    using NoteKind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind;
 
     // The brain operations the base's note, thought, setting and page paths call, on the same data store: a thought's
     // record is the brain database's thought row (its id, brain and name: the context maps no other column), given back
@@ -1765,7 +1765,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     // The note result's text replaced (SetNotes): the base hands the text on after its links are put right.
     public static class NoteResultNames
     {
-        public static void _x__x_xx__xxxxxx_x_x_xxx(this WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_ note,
+        public static void _x__x_xx__xxxxxx_x_x_xxx(this WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult note,
             string notes)
         {
             note.Notes = notes;
@@ -1803,7 +1803,7 @@ namespace WelreLio.Client
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
 {
     // LinkResult of the readable ThoughtServiceBase.4.cs (GetBelleRen): a thought's plex, the thoughts linked to it (Links).
-    public class ____xxx__xx_x___x_x__ : WelreLio.CommonCore.Results.ResultBase<____xxx__xx_x___x_x__>
+    public class PlexResult : WelreLio.CommonCore.Results.ResultBase<PlexResult>
     {
         public PlexData Data { get; set; } = new PlexData();
 
@@ -1839,7 +1839,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
     using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
     using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
     using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord;
-    using PlexResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.____xxx__xx_x___x_x__;
+    using PlexResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.PlexResult;
 
     // The thought look-ups of the base's .6.cs (the readable ThoughtServiceBase.3.cs's Repository calls). The brain
     // database keeps a thought's id, brain and name only: a look-up by date or kind is refused with that reason.
@@ -1974,7 +1974,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
 {
     // AccessControlType (014's client logic aliases the name to it): a thought's access, as its ACType holds it; the tree
     // compares a private thought's ACType with 1. The base's .4.cs names the private access of a thought Thought.
-    public enum _____x_xx_x_xx______x___
+    public enum AccessControlType
     {
         Public = 0,
         Private = 1,

@@ -11,7 +11,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_;
 public class BrainDesignContextProvider
 {
     private readonly AppDescription _context;
-    private readonly __x_x________x__xxx_xx_x _dependency;
+    private readonly IClientDependencies _dependency;
     private readonly _xxx__xxxxxx_xxxx_____ _store;
     private readonly _x___x__x_x__xx_____x___.IBrainDataConnectionManager _connectionManager;
     private readonly IAllowProProvider _allowProProvider;
@@ -24,7 +24,7 @@ public class BrainDesignContextProvider
         _getPermission;
 
     public BrainDesignContextProvider(AppDescription context,
-        __x_x________x__xxx_xx_x dependency,
+        IClientDependencies dependency,
         _xxx__xxxxxx_xxxx_____ store,
         _x___x__x_x__xx_____x___.IBrainDataConnectionManager connectionManager,
         IAllowProProvider allowProProvider)

@@ -8,7 +8,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     /// it with the invoker that runs work on its UI thread (the macOS start's AppDelegate): the client's
     /// start, ClientStartup.Start. The front end's services object, a ClientStartup, implements it.
     /// </summary>
-    public interface __x_x________x__xxx_xx_x
+    public interface IClientDependencies
     {
         void _x____x_xx_xxx__x_xxxx(Action<Action> invoker);
     }

@@ -40,7 +40,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
 {
-    public enum ___xxx__xxxxxxxx_x_x
+    public enum ThoughtOrder
     {
         __xxx___x__xx_x_xx__xxx_,
         _xx__x__xx_xx___x_x, // the desktop settings' default (015 __x_xxxxxx__x__xx____x_.cs)

@@ -44,7 +44,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             WelreLio.Core.DataStore.ISyncDataStore syncDataStore,
             WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ fileSystem,
             ___xx___xxxxx_xxx_x_x repository,
-            WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x______xxx_xx_xx_ attachmentServices,
+            WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.IAttachmentServices attachmentServices,
             WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x.IBrainView noteServices,
             AttachmentWriteScheduler relationshipUpdater,
             WelreLio.Client.IFileSystemEventProcessor historyTracker,
@@ -236,7 +236,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 var shortFileName = Path.GetFileName(fileName);
                 if (!shortFileName.StartsWith(DecodeString("è", "êÐà*è\""), StringComparison.InvariantCultureIgnoreCase)
                     && !shortFileName.StartsWith(
-                        WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x_x__x___x_x__xxx__x(____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.Markdown),
+                        WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x_x__x___x_x__xxx__x(____xx_xxxxx__x__xx_.NoteKind.Markdown),
                         StringComparison.InvariantCultureIgnoreCase))
                 {
                     attachmentIds.Add(___x__x_x____xxxx__x_xxx.___xx___xxxxxx___x_x_x_x(fileName));
@@ -249,9 +249,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public override _x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ ___xxx___xxx__x_xx___x_(Guid sourceId,
             WelreLio.Core.Model.Attachment.SourceKind sourceType,
             string content, bool keepLinks,
-            ____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x format)
+            ____xx_xxxxx__x__xx_.NoteKind format)
         {
-            if (format == ____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.Markdown)
+            if (format == ____xx_xxxxx__x__xx_.NoteKind.Markdown)
             {
                 string attachmentsDirectory = ___xx__x_x____x___x_xxxx(sourceId);
                 content = ___x__x_x____xxxx__x_xxx.__x___xxx___xx____xxxx_(content,
@@ -260,7 +260,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 _x_x____xxxx_xxx___x_x_(sourceId, content);
             }
 
-            if (format == ____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.Html)
+            if (format == ____xx_xxxxx__x__xx_.NoteKind.Html)
             {
                 content =
                     __xxxx__xxx_xxxx__x__(sourceId, sourceType, content,
@@ -1018,9 +1018,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
             }
 
-            ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__ creationMode = attachmentToReplace != null
-                ? ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.AddOrUpdateAttachment
-                : ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.AddAttachment;
+            ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode creationMode = attachmentToReplace != null
+                ? ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode.AddOrUpdateAttachment
+                : ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode.AddAttachment;
             return ___xx______x_x_x_xx__x_x(new __x__x_xx__x___x_x__xx__.ImportRequest(
                 invalidFiles, locationTypes, conflictMode, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x,
                 () => new __x__x_xx__x___x_x__xx__.__x_xx__x___xxxxxxxx_x_x(target._x___xx_xxxx_x____xxxx, target._x_x__xx_xx___xxx__xx),

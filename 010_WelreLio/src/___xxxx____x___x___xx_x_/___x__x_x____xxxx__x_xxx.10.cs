@@ -53,32 +53,32 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return categoriesIds;
         }
 
-        public _xx___x______xx_x_x_x_ GetMemories(Guid thoughtId, List<Guid> thoughtsIds, List<Guid> modifierThoughtIds, List<Guid> linkThoughtsIds, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ___xxx__xxxxxxxx_x_x sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
+        public _xx___x______xx_x_x_x_ GetMemories(Guid thoughtId, List<Guid> thoughtsIds, List<Guid> modifierThoughtIds, List<Guid> linkThoughtsIds, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
             return __xxx___xxx__x__x_xx___._xxxx_____xxxxxxx_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, thoughtsIds, modifierThoughtIds, linkThoughtsIds, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
         }
 
-        public _xx___x______xx_x_x_x_ GetMemories(Guid thoughtId, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ___xxx__xxxxxxxx_x_x sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
+        public _xx___x______xx_x_x_x_ GetMemories(Guid thoughtId, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
             return __xxx___xxx__x__x_xx___.__x__xxxxx_xx_x_x___xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
         }
         
-        public _xx___x______xx_x_x_x_ GetMemoriesForRootThoughtTabFiltering(Guid thoughtId, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ___xxx__xxxxxxxx_x_x sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
+        public _xx___x______xx_x_x_x_ GetMemoriesForRootThoughtTabFiltering(Guid thoughtId, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
             return __xxx___xxx__x__x_xx___._xx__x_x__xxxx_x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
         }
         
-        public _xx___x______xx_x_x_x_ GetMemoriesForFolderTabFiltering(Guid thoughtId, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ___xxx__xxxxxxxx_x_x sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
+        public _xx___x______xx_x_x_x_ GetMemoriesForFolderTabFiltering(Guid thoughtId, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
             return __xxx___xxx__x__x_xx___._x__x____xxxxxxx_x__xx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
         }
 
-        public _xx___x______xx_x_x_x_ GetMemoriesForPredefinedYouTabFiltering(Guid thoughtId, __x__xxx_xx__xxxxx_xx__x tabType, string tabName, int tabIndex, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ___xxx__xxxxxxxx_x_x sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
+        public _xx___x______xx_x_x_x_ GetMemoriesForPredefinedYouTabFiltering(Guid thoughtId, __x__xxx_xx__xxxxx_xx__x tabType, string tabName, int tabIndex, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
             return __xxx___xxx__x__x_xx___._xxxxxxxxxxx__xx__xx_x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, tabType, tabName, tabIndex, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
         }
 
-        public _xx___x______xx_x_x_x_ GetChildMemories(Guid thoughtId, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ___xxx__xxxxxxxx_x_x sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
+        public _xx___x______xx_x_x_x_ GetChildMemories(Guid thoughtId, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
             return __xxx___xxx__x__x_xx___._x_x_xxx_x__x_xx__x_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
         }
@@ -86,7 +86,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         /// <summary>
         /// Recent memories take no date range, so no app category ids are computed.
         /// </summary>
-        public _xx___x______xx_x_x_x_ GetRecentMemories(Guid thoughtId, int maxResults, ___xxx__xxxxxxxx_x_x sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
+        public _xx___x______xx_x_x_x_ GetRecentMemories(Guid thoughtId, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
             return __xxx___xxx__x__x_xx___._x_x___x_x_x____xxx_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, maxResults, sortOrder, scope, searchString);
         }
@@ -94,7 +94,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         /// <summary>
         /// This overload passes the filter but no app category ids.
         /// </summary>
-        public _xx___x______xx_x_x_x_ GetThoughtMemories(Guid thoughtId, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ___xxx__xxxxxxxx_x_x sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
+        public _xx___x______xx_x_x_x_ GetThoughtMemories(Guid thoughtId, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
             return __xxx___xxx__x__x_xx___.__xx_____x___x__xxxxxxx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString);
         }

@@ -260,7 +260,7 @@ partial class ___x__x_x____xxxx__x_xxx
 		}
 
 			@as.ReportType							=	@do;
-			@as.ReportSortOrder						=	_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x.NoteLastEdited;
+			@as.ReportSortOrder						=	_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ThoughtOrder.NoteLastEdited;
 			@as.ReportThoughtAccessType												=	@in;
 			@as.SelectedTypes						=	on;
 			@as.WithTags							=	or;

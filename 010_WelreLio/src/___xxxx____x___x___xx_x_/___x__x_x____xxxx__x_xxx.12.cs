@@ -56,7 +56,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public void ____x_x__x__xxxx_x__x(Guid id, Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x> callback, CancellationTokenSource cancellationTokenSource) { __xxx___xxx__x__x_xx___._____xx__x____xxxxxx___x(_x_x___xx_xx_xx_xxxx__, id, callback, cancellationTokenSource); }
 
-        public void _xxxx_x__x_xxx__xxx_x__(Guid id, Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__> callback, CancellationTokenSource cancellationTokenSource) { __xxx___xxx__x__x_xx___._xx_x__xx_x_xxx_xx___x(_x_x___xx_xx_xx_xxxx__, id, callback, cancellationTokenSource); }
+        public void _xxxx_x__x_xxx__xxx_x__(Guid id, Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink> callback, CancellationTokenSource cancellationTokenSource) { __xxx___xxx__x__x_xx___._xx_x__xx_x_xxx_xx___x(_x_x___xx_xx_xx_xxxx__, id, callback, cancellationTokenSource); }
 
         public void __xxx_____xxx_xxxxx_x__x(Guid id, Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> callback, CancellationTokenSource cancellationTokenSource) { __xxx___xxx__x__x_xx___.____xxx___xx_x_____x__x_(_x_x___xx_xx_xx_xxxx__, id, callback, cancellationTokenSource); }
 

@@ -204,7 +204,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// Loads the data of a thought, returning a failed result instead of throwing unless a debugger is attached.
 	/// </summary>
 	/// <param name="thoughtId">The thought id.</param>
-	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.____xxx__xx_x___x_x__ LoadSafely(Guid thoughtId)
+	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.PlexResult LoadSafely(Guid thoughtId)
 	{
 		try
 		{
@@ -217,7 +217,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 			{
 				throw;
 			}
-			return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.____xxx__xx_x___x_x__>.__x_xxx_x_______x_x_x_xx((List<string>)null);
+			return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.PlexResult>.__x_xxx_x_______x_x_x_xx((List<string>)null);
 		}
 	}
 
@@ -312,7 +312,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		}
 		else if (itemType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Link)
 		{
-			WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ link = _____xx__xx_xx_xxxx_xxx_(itemId, true).Link;
+			WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink link = _____xx__xx_xx_xxxx_xxx_(itemId, true).Link;
 			if (string.IsNullOrEmpty(link.___xx_x__xxxxxx_xxxxxxx))
 			{
 				string nameA = ((GetThought(link.ThoughtIdA) == null) ? link.ThoughtIdA.ToString() : GetThought(link.ThoughtIdA).Thought.___xx_x__xxxxxx_xxxxxxx);
@@ -343,7 +343,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		}
 		else if (itemType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Link)
 		{
-			WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ link = _____xx__xx_xx_xxxx_xxx_(itemId, true).Link;
+			WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink link = _____xx__xx_xx_xxxx_xxx_(itemId, true).Link;
 			if (string.IsNullOrEmpty(link.___xx_x__xxxxxx_xxxxxxx))
 			{
 				string nameA = ((GetThought(link.ThoughtIdA) == null) ? link.ThoughtIdA.ToString() : GetThought(link.ThoughtIdA).Thought.___xx_x__xxxxxx_xxxxxxx);
@@ -366,7 +366,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <returns>The <see cref="string"/>.</returns>
 	public string GetLinkDescription(Guid linkId)
 	{
-		WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ link = _____xx__xx_xx_xxxx_xxx_(linkId, true).Link;
+		WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink link = _____xx__xx_xx_xxxx_xxx_(linkId, true).Link;
 		string nameA = ((GetThought(link.ThoughtIdA) == null) ? link.ThoughtIdA.ToString() : GetThought(link.ThoughtIdA).Thought.___xx_x__xxxxxx_xxxxxxx);
 		string nameB = ((GetThought(link.ThoughtIdB) == null) ? link.ThoughtIdB.ToString() : GetThought(link.ThoughtIdB).Thought.___xx_x__xxxxxx_xxxxxxx);
 		return WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxx___x_x_x_x_x__x_x_("", "ÉIx¼NãßÏ{òM\u0091="), nameA, nameB);

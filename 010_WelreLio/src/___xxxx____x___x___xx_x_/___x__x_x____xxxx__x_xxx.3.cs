@@ -17,23 +17,23 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     {
         protected static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger ___xxxxxxx___xx__x____x = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(typeof(___x__x_x____xxxx__x_xxx));
 
-        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ ___xxx___xxx__x_xx___x_(System.Guid _x___xxxx__x____x____x, WelreLio.Core.Model.Attachment.SourceKind _xxx_xx_x_xxx_x_x_x___x, string ___xx___xxx____xx___x, bool __x___xx__x__xxxx______x, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x _xxx___xxx_xxxx___xx_x_x);
+        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ ___xxx___xxx__x_xx___x_(System.Guid _x___xxxx__x____x____x, WelreLio.Core.Model.Attachment.SourceKind _xxx_xx_x_xxx_x_x_x___x, string ___xx___xxx____xx___x, bool __x___xx__x__xxxx______x, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind _xxx___xxx_xxxx___xx_x_x);
         protected abstract string ___xx__x_x____x___x_xxxx(System.Guid _x_xx_xx_x_xx__x___x__x_);
 
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_ ___xx___x_xxxx_x__xxx___(System.Guid __xx_____xxxxx_xx__x_x_x, WelreLio.Core.Model.Attachment.SourceKind _x__x_xxx_xxxxx__xx_x__, bool _x__xxx____xx__xxx_x__xx, bool _xxx__x_xxx_x____x_x_xxx, bool _x___xxxx_x_x__xxx__x__x, string _x_x_x_x_xx_xx__xxx_xx)
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult ___xx___x_xxxx_x__xxx___(System.Guid __xx_____xxxxx_xx__x_x_x, WelreLio.Core.Model.Attachment.SourceKind _x__x_xxx_xxxxx__xx_x__, bool _x__xxx____xx__xxx_x__xx, bool _xxx__x_xxx_x____x_x_xxx, bool _x___xxxx_x_x__xxx__x__x, string _x_x_x_x_xx_xx__xxx_xx)
         {
             if (__xx_____xxxxx_xx__x_x_x == default(System.Guid))
             {
                 if (Selection == null || __x_____x__x__x__xxx_xx_ == null)
-                    return WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_>.Failure(new[] { __xxxx___x_x_x_x_x__x_x_("áÔ¬¿¶°«Æ\u0083\u009B\u008F#xty{_", "") });
+                    return WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult>.Failure(new[] { __xxxx___x_x_x_x_x__x_x_("áÔ¬¿¶°«Æ\u0083\u009B\u008F#xty{_", "") });
 
                 __xx_____xxxxx_xx__x_x_x = ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)__x_____x__x__x__xxx_xx_).Id;
                 _x__x_xxx_xxxxx__xx_x__ = WelreLio.Core.Model.Attachment.SourceKind.__xx__x___x_xxx_xx__x_;
             }
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_ noteResult = __xxx___xxx__x__x_xx___._x_x___xxxx___x__x___x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, __xx_____xxxxx_xx__x_x_x, _x__x_xxx_xxxxx__xx_x__);
-            if (((WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_>)noteResult).IsSuccess())
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult noteResult = __xxx___xxx__x__x_xx___._x_x___xxxx___x__x___x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, __xx_____xxxxx_xx__x_x_x, _x__x_xxx_xxxxx__xx_x__);
+            if (((WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult>)noteResult).IsSuccess())
             {
-                if (noteResult.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.Markdown || noteResult.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.Html)
+                if (noteResult.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.Markdown || noteResult.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.Html)
                 {
                     string notesText = WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._xx__x___x_x______xxx_(noteResult.Notes);
                     if (_x___xxxx_x_x__xxx__x__x && !_x___xx__xx__x_xx__xx.____x_x__x___x____x)
@@ -70,7 +70,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>> _xx_x_xx___x__xxx___x__()
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ attachmentsResult = __xxx___xxx__x__x_xx___._x_x_____x____x_x___x__(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.AttachmentType.__xxxx____x, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.____x_xx___xx_x___));
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ attachmentsResult = __xxx___xxx__x__x_xx___._x_x_____x____x_x___x__(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.AttachmentType.__xxxx____x, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.____x_xx___xx_x___));
             if (((WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>)attachmentsResult).HasFailed())
                 return ((WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>)attachmentsResult).ConvertTo<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>>();
             return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>.___x_x_xx__xx___x_x___x_(attachmentsResult.Data.Attachments);
@@ -309,7 +309,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity _x_xx_xx_x_x_x__x______ = _xxxxxx_x_____x__xx___[_xx___x___xx__x_xx____];
                 if (_x_xx_xx_x_x_x__x______.SearchableEntityType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx.Thought)
                 {
-                    ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__>)__x_xx_x__x____x___x___x.__x_x_xx_x_xxx___).___xx_xx__x___x__xx_xxx((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__)_x_xx_xx_x_x_x__x______);
+                    ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink>)__x_xx_x__x____x___x___x.__x_x_xx_x_xxx___).___xx_xx__x___x__xx_xxx((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink)_x_xx_xx_x_x_x__x______);
                 }
                 __xx_x_xxx__x_x_x__x_x_.Add(_x__x__xx_____xx_xxx____.___xxx___x_x___xxxx_xxxx(_x_xx_xx_x_x_x__x______));
             }

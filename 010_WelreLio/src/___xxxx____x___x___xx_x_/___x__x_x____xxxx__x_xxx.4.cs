@@ -73,21 +73,21 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         {
                             continue;
                         }
-                        if (IsSyncing && (thought.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought)))
+                        if (IsSyncing && (thought.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(AccessControlType.Thought)))
                         {
                             continue;
                         }
                     }
-                    else if (result._x______xxxx_xxxx______x is __xx_x___xx__x____xx_x__)
+                    else if (result._x______xxxx_xxxx______x is ILink)
                     {
-                        var link = result._x______xxxx_xxxx______x as __xx_x___xx__x____xx_x__;
+                        var link = result._x______xxxx_xxxx______x as ILink;
                         var thoughtA = _xxxxxxx___x_x_xx___xx__(link.ThoughtIdA).Thought;
                         var thoughtB = _xxxxxxx___x_x_xx___xx__(link.ThoughtIdB).Thought;
                         if (!_x___xxxxxxxxxx_x_xx_xxx && (thoughtA.ForgottenDateTime.HasValue || thoughtB.ForgottenDateTime.HasValue))
                         {
                             continue;
                         }
-                        if (IsSyncing && (thoughtA.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought) || thoughtB.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(_____x_xx_x_xx______x___.Thought)))
+                        if (IsSyncing && (thoughtA.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(AccessControlType.Thought) || thoughtB.ACType == _xx_xx_x_x_______xx__x_._x_____x_____xxxx___xxx_(AccessControlType.Thought)))
                         {
                             continue;
                         }
@@ -177,7 +177,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             var existingPath = _x_____xx___xxxxxxx__xxx(location);
             if (string.IsNullOrEmpty(existingPath))
             {
-                var request = new ImportRequest(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(ImportSource.File, new string[] { filePath }), _xxx_xxx_x__xxxxx_xxxxx_.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new __x_xx__x___xxxxxxxx_x_x(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.Attachment.SourceKind.Brain), __xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.Replace, null, false);
+                var request = new ImportRequest(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(ImportSource.File, new string[] { filePath }), _xxx_xxx_x__xxxxx_xxxxx_.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new __x_xx__x___xxxxxxxx_x_x(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.Attachment.SourceKind.Brain), __xx___xx___x____x__xx.CreationMode.Replace, null, false);
                 request._x_xx_x_xxx_______x__x.Single().___x____xxxx_xxxxxxx__ = location;
                 request._x_xx_x_xxx_______x__x.Single().__________x_____x_xx_x = location;
                 ___xx______x_x_x_xx__x_x(request);

@@ -19,7 +19,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             if (visited == null) {
                 visited = new HashSet<__x___x_x_xxx_x_xx_x>();
             }
-            ____xxx__xx_x___x_x__ related = _x__xxx__x__xxx____xxxx(parentId, false, false);
+            PlexResult related = _x__xxx__x__xxx____xxxx(parentId, false, false);
             HashSet<__x___x_x_xxx_x_xx_x> matches = new HashSet<__x___x_x_xxx_x_xx_x>();
             foreach (string label in labels.Split(',').Select(part => part.Trim()).ToList()) {
                 if (label.Length > 0) {

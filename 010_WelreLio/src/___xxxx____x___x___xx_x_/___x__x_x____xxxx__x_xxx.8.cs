@@ -17,7 +17,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		var _x__x_x_xxx___x__xxxx = new System.Collections.Generic.HashSet<System.Guid>(___xxxx_x_____x_x_x_x_xx);
 
 		// parents:
-		var _xxxxxxxx_x_xxxx_xx = new System.Collections.Generic.List<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__>();
+		var _xxxxxxxx_x_xxxx_xx = new System.Collections.Generic.List<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink>();
 
 		// get locally available thoughts and links from the snapshot:
 		_xxxxxxxx_x_xxxx_xx.AddRange(__x_xx_x__x____x___x___x._x__xxx__x_xxx__x___xxx(_x__x_x_xxx___x__xxxx));
@@ -54,7 +54,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		// if it is not there it gets it from the server and adds it:
 
 		// contained in local snap ?
-		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__? _hasLink = null;
+		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink? _hasLink = null;
 		// When false, the snapshot is neither read nor written, so every call goes to the server.
 		if (____xxx__xx__x__x_xx_x)
 		{
@@ -80,7 +80,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <summary>
 	/// Returns null on a failed request and also when a successful result holds no link.
 	/// </summary>
-	public _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__? _x___x___x___x_xxxx_____(System.Guid _xxx____x__xxx__xx_xxx, System.Guid _x_xxx__x_xx__x_xxx_x__, out bool _x___xxxx_x_xx_x__x__xx_)
+	public _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink? _x___x___x___x_xxxx_____(System.Guid _xxx____x__xxx__xx_xxx, System.Guid _x_xxx__x_xx__x_xxx_x__, out bool _x___xxxx_x_xx_x__x__xx_)
 	{
 		// The out flag is set by this server call even when the request fails.
 		_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_ _x_x_x___xx_x_xx_ = __xxx___xxx__x__x_xx___._x_xx_x__xxx_xx____xx_x(_x_x___xx_xx_xx_xxxx__, _xxx____x__xxx__xx_xxx, _x_xxx__x_xx__x_xxx_x__, out _x___xxxx_x_xx_x__x__xx_);

@@ -27,7 +27,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     foreach (Guid id in __x_xxx__xx_xx__x__x_xxx._x_x_x__xx__x___xx_x_x__)
                     {
                         ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x thought = _x_x__xxxx___x_x____x__(id);
-                        ___xxx___xx_x_xxxxxxx_x_ argumentReference = ___xx___x_xxxx_x__xxx___(id, thought, false, false, false, __xxxx___x_x_x_x_x__x_x_("6\u0010òèç", ""));
+                        NoteResult argumentReference = ___xx___x_xxxx_x__xxx___(id, thought, false, false, false, __xxxx___x_x_x_x_x__x_x_("6\u0010òèç", ""));
 
                         if (argumentReference.__x_xxxx_xx_xx_x___xx__x())
                         {
@@ -169,7 +169,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
                 else
                 {
-                    ____xxx__xx_x___x_x__ brainResult = _x__xxx__x__xxx____xxxx(current.Id, true, false);
+                    PlexResult brainResult = _x__xxx__x__xxx____xxxx(current.Id, true, false);
 
                     if (!__x_xxx__xx_xx__x__x_xxx._x___x__xxxxx___x_xx_xx_(current.Id) &&
                         filter != null &&

@@ -31,8 +31,8 @@ using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x__xx_x__x;
 using WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x;
 using WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x._x__x_xx_xxxxxxxx_x__;
 using WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x.__xx___xx_____x_x_x_x;
-using WelreLio.___xxxx____x___x___xx_x_.__x______xxx_xx_xx_;
-using WelreLio.___xxxx____x___x___xx_x_.__x______xxx_xx_xx_._xx_x_xxx_x_x_x___x_xx_x;
+using WelreLio.___xxxx____x___x___xx_x_.IAttachmentServices;
+using WelreLio.___xxxx____x___x___xx_x_.IAttachmentServices._xx_x_xxx_x_x_x___x_xx_x;
 using WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_;
 using WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.___x___x_xxx__x__;
 using WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x__x_xx__xx_x_x;
@@ -277,7 +277,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             string                                 serverUrl, bool forceRemote = false)
         {
             return GetUrl(_x_x___xx_xx_xx_xxxx__,
-                ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_)item).BrainId,
+                ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)item).BrainId,
                 ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)item).Id, item.___xx_x__xxxxxx_xxxxxxx,
                 serverUrl, forceRemote);
         }
@@ -310,7 +310,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 $"{WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._x_xx__x__xx__xxx_xx__xx}{serverUrl}{Decode("\"", "»v¬Öä{/'lódñJ£x³l¨BòÄ\u009BhÂ¤kgüç/ÄÏg~YÜÃ4òúÃ®ÑÔÈÞ¥²>r%wÃqÀs3ÏSÚ²9Lß¥+ÑÚ\u00874")}{WelreLio._x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x.__xx___x___xx__xx_xxxxx_(brainId)}{Decode("k", "\u009BJög×Pv§")}{WelreLio._x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x.__xx___x___xx__xx_xxxxx_(itemId)}{(title != null ? "/" + ToSlug(title) : "")}";
         }
 
-        public WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x______xxx_xx_xx_ Context { get; private set; }
+        public WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.IAttachmentServices Context { get; private set; }
 
         public WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x.IBrainView _x_xx_xx____x_xx_x____ { get; private set; }
 
@@ -376,7 +376,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             IClientLogic clientLogic, ISyncDataStore syncDataStore,
             WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ fileStore,
             ___xx___xxxxx_xxx_x_x loader,
-            WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x______xxx_xx_xx_ context,
+            WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.IAttachmentServices context,
             WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x.IBrainView options,
             WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription cache,
             WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ settingsStore,

@@ -132,19 +132,19 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     modified = attachment.FileModificationDateTime.Value;
                 }
 
-                WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.___xxx___xx_x_xxxxxxx_x_ note = ___xx___x_xxxx_x__xxx___(brainId, owner, false, false, flag, __xxxx___x_x_x_x_x__x_x_("e]M%4", "¯\u008C¦H"));
+                WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult note = ___xx___x_xxxx_x__xxx___(brainId, owner, false, false, flag, __xxxx___x_x_x_x_x__x_x_("e]M%4", "¯\u008C¦H"));
                 if (note.IsSuccess() && note.Notes != "")
                 {
-                    WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x noteType = note.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.__xx___xxxx__x_x__x_x_x ? WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.__x__x_xxxx__xx_x__x : note.NoteType;
-                    if (noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x._x_xx__x___x_ || noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.__x__x_xxxx__xx_x__x)
+                    WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind noteType = note.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.__xx___xxxx__x_x__x_x_x ? WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.__x__x_xxxx__xx_x__x : note.NoteType;
+                    if (noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind._x_xx__x___x_ || noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.__x__x_xxxx__xx_x__x)
                     {
-                        text = Ixlerio.Markdown.ReverseMarkdownConverter.ToMarkdown(note.Notes, noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x._x_xx__x___x_, true, false);
+                        text = Ixlerio.Markdown.ReverseMarkdownConverter.ToMarkdown(note.Notes, noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind._x_xx__x___x_, true, false);
                     }
-                    else if (noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x._xxx_x__x__x___x_)
+                    else if (noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind._xxx_x__x__x___x_)
                     {
                         text = note.Notes;
                     }
-                    else if (noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x._xx_x_xx__x___x__xx__x)
+                    else if (noteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind._xx_x_xx__x___x__xx__x)
                     {
                         throw new Exception(__xxxx___x_x_x_x_x__x_x_("", "\u0087ã¸\u0084§'"));
                     }
@@ -155,7 +155,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
             }
 
-            location = attachment != null ? attachment.Location : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x._xxx_x__x__x___x_);
+            location = attachment != null ? attachment.Location : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind._xxx_x__x__x___x_);
             return text;
         }
 

@@ -33,7 +33,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         private readonly string ____xx____x_xx_x_x_____x;
         private readonly Lazy<_xxxxxx__x_xxxxx__xxx__._x____xxx_x_xx__xxxxx_x.__x_x__x_xx_x_xx___x__x> _x__xxxxxxxx_x___xx_xxx_;
-        private readonly __x_x________x__xxx_xx_x __xxxx_x_xxx____xx__xxx;
+        private readonly IClientDependencies __xxxx_x_xxx____xx__xxx;
         private readonly _xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.IBrainDataConnectionManager _xxx_xx_x_x__x___x_x_x_;
         private readonly ___xx___xxxxx_xxx_x_x ___x____x_x_xxx_x__xxx_;
         private readonly _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.IBrainFilePathResolverFactory __x____xx__x_x__x_xx;
@@ -58,7 +58,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
         
         public __xx_______x_xx__x_x____(
-            __x_x________x__xxx_xx_x settings,
+            IClientDependencies settings,
             _xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.IBrainDataConnectionManager brainDataConnectionManager,
             ___xx___xxxxx_xxx_x_x folderProvider,
             _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.IBrainFilePathResolverFactory filePathResolverFactory,

@@ -59,7 +59,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             string datafile;
             if (job._xxxx_x_xxx__xx__x__xx !=
-                ___xxx_xx_x_x_x_xx__xx__.None)
+                CreationMode.None)
             {
                 using (var set = brain.______x__x___x_x_xx__(job._x____x__x_xx_xxxxxx_xx_.___x__xxx_xxx_x_x_xxxxxx))
                 {
@@ -80,7 +80,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         if (thought.__x_xxxx_xx_xx_x___xx__x() && thought.Data.Attachments[0] != null)
                         {
                             if (job._xxxx_x_xxx__xx__x__xx ==
-                                ___xxx_xx_x_x_x_xx__xx__.Link)
+                                CreationMode.Link)
                             {
                                 link = _thoughtService._x__xx____x_x_xx_xx_xxxx(set, job._xxxx___xxxxxxxxx__xxx, _dfn, false);
                             }
@@ -121,7 +121,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             var path = _paths._x_xx____xx__xxx__xxx_(url);
             if (!File.Exists(path))
             {
-                var job = new _xx_x_______x_x__x_x_(entry, Decode("ÆÁÈ³ðþ÷", "¶<\u00856") + url, thoughtId, ___xxx_xx_x_x_x_xx__xx__.None);
+                var job = new _xx_x_______x_x__x_x_(entry, Decode("ÆÁÈ³ðþ÷", "¶<\u00856") + url, thoughtId, CreationMode.None);
                 _queue._xxxxxx__x____xxxx___x_(job, false);
             }
 

@@ -9,7 +9,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_;
 
 public static class _x__x_x_xxx_xxx____xxx
 {
-	public static void ___x_xxxxx_xxx_____x_x__(TinyIoCContainer container, __x_x________x__xxx_xx_x instance, CoreStartOptions options)
+	public static void ___x_xxxxx_xxx_____x_x__(TinyIoCContainer container, IClientDependencies instance, CoreStartOptions options)
 	{
 		container.Register(instance);
 		container.Register<IHttpClientFactory, ___xx____x_xxx__xx_x_x_>().AsSingleton();

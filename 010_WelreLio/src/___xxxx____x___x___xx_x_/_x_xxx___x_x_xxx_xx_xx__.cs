@@ -1369,8 +1369,8 @@ _xx_xxx___xx__xxxxx__x_._xxx_xxx__xxxxx______x);
 _x___x_xx____xxx_x_xxx__._xxx__xx_____x_x_xx_);
             LoadObject<string>(Key27,
 Ixlerio.SpellChecker.Dictionaries[0]);
-            LoadValue<___xxx__xxxxxxxx_x_x>(Key29,
-___xxx__xxxxxxxx_x_x.__xxx___x__xx_x_xx__xxx_);
+            LoadValue<ThoughtOrder>(Key29,
+ThoughtOrder.__xxx___x__xx_x_xx__xxx_);
             LoadValue<bool>(Key56, true);
             LoadValue<bool>(Key57, false);
             LoadValue<bool>(Key58, true);
@@ -1554,14 +1554,14 @@ Decode("kPLVRL \"0?\u0012F\u0006\u0018\táíóúÅËÏÛÛ¶«¶½", "Õ^\u0015�
 Decode("", "rôÅ£h");
 
         public _xxxxxx__x_xxxxx__xxx__.
-____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x
+____xx_xxxxx__x__xx_.ThoughtOrder
             _x_x___xxx_x_x_x____xx__
         {
             get
             {
                 return Get
                     <_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
-                    .___xxx__xxxxxxxx_x_x>(Key29);
+                    .ThoughtOrder>(Key29);
             }
             set
             {

@@ -81,12 +81,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 			try
 			{
 				global::System.IO.FileInfo localFile = new global::System.IO.FileInfo(message._x___x_xxxx___xxxxxx___);
-				WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____.__xxxxx___x___xx___xxx_ brainEntry = global::System.Linq.Enumerable.Single<WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____.__xxxxx___x___xx___xxx_>(_clientLogic.____x_xx_x___xxx____xx__, (WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____.__xxxxx___x___xx___xxx_ entry) => entry._xx___xx_xx_xxxx__x__xx_ == ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_)message._x_xx_x_xx_x_xxxx_xxxx).BrainId && entry.__xx_x__x__xxx__xxxxx__x == _ownerId
+				WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____.__xxxxx___x___xx___xxx_ brainEntry = global::System.Linq.Enumerable.Single<WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____.__xxxxx___x___xx___xxx_>(_clientLogic.____x_xx_x___xxx____xx__, (WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____.__xxxxx___x___xx___xxx_ entry) => entry._xx___xx_xx_xxxx__x__xx_ == ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)message._x_xx_x_xx_x_xxxx_xxxx).BrainId && entry.__xx_x__x__xxx__xxxxx__x == _ownerId
 				);
-				if (( !localFile.Exists ) || ( ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_)message._x_xx_x_xx_x_xxxx_xxxx).CreationDateTime < brainEntry._xx____xx__x_x_x___xxxx ))
+				if (( !localFile.Exists ) || ( ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)message._x_xx_x_xx_x_xxxx_xxxx).CreationDateTime < brainEntry._xx____xx__x_x_x___xxxx ))
 				{
 					global::System.Threading.Tasks.Task delayTask = global::System.Threading.Tasks.Task.Delay(500);
-					global::System.Threading.Tasks.Task<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<global::System.DateTime>> dateTask = _brainSource.__xxx__xx___xx__x_xx_xx(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_)message._x_xx_x_xx_x_xxxx_xxxx).BrainId, message.__xx____x_xxxx__x_x_x);
+					global::System.Threading.Tasks.Task<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<global::System.DateTime>> dateTask = _brainSource.__xxx__xx___xx__x_xx_xx(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)message._x_xx_x_xx_x_xxxx_xxxx).BrainId, message.__xx____x_xxxx__x_x_x);
 					global::System.Threading.Tasks.Task firstDone = await global::System.Threading.Tasks.Task.WhenAny(dateTask, delayTask);
 					if (dateTask != firstDone)
 					{
@@ -132,7 +132,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 					}
 					if (needsDownload)
 					{
-						global::System.Threading.Tasks.Task<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx____xx_x__x> downloadTask = _brainSource._xxx_____x_x_x_x__x_xx_(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_)message._x_xx_x_xx_x_xxxx_xxxx).BrainId, message.__xx____x_xxxx__x_x_x);
+						global::System.Threading.Tasks.Task<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx____xx_x__x> downloadTask = _brainSource._xxx_____x_x_x_x__x_xx_(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)message._x_xx_x_xx_x_xxxx_xxxx).BrainId, message.__xx____x_xxxx__x_x_x);
 						firstDone = await global::System.Threading.Tasks.Task.WhenAny(downloadTask, delayTask);
 						if (downloadTask != firstDone)
 						{

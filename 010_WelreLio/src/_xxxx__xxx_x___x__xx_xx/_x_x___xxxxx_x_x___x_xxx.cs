@@ -16,14 +16,14 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
         {
             string statePath = __xx__x__xxx__x_xx_x_.______xx___x_x______x_xx(this._x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___);
 
-            _x__x_xxxxx___xx_x_x____._x__x_x__xxx__x__xxxx state = null;
+            _x__x_xxxxx___xx_x_x____.MapViewState state = null;
             string json = null;
             if (File.Exists(statePath))
             {
                 try
                 {
                     json = File.ReadAllText(statePath);
-                    state = JsonConvert.DeserializeObject<_x__x_xxxxx___xx_x_x____._x__x_x__xxx__x__xxxx>(json);
+                    state = JsonConvert.DeserializeObject<_x__x_xxxxx___xx_x_x____.MapViewState>(json);
                 }
                 catch (Exception ex)
                 {
@@ -67,7 +67,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
             }
 
             string statePath = __xx__x__xxx__x_xx_x_.______xx___x_x______x_xx(this._x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___);
-            _x__x_xxxxx___xx_x_x____._x__x_x__xxx__x__xxxx state = this._x_x__xxxx___x_____xxx_x._xx__x_x__xxxx___x______;
+            _x__x_xxxxx___xx_x_x____.MapViewState state = this._x_x__xxxx___x_____xxx_x._xx__x_x__xxxx___x______;
             state.FocusedItemId = new Guid?(this._x_x__xxxx___x_____xxx_x._x___x___xx_x___xxxx_xx_.Id);
             state.FocusedItemType = this._x_x__xxxx___x_____xxx_x._x___x___xx_x___xxxx_xx_._x_x__x_xx_xxx_x__xxx_xx;
 
@@ -87,7 +87,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
             }
         }
 
-        public void _xxxx_xx_xxx__x_xx__x__(_x__x_xxxxx___xx_x_x____._x__x_x__xxx__x__xxxx __x_xxxx_xx_x_x_xx__x__x)
+        public void _xxxx_xx_xxx__x_xx__x__(_x__x_xxxxx___xx_x_x____.MapViewState __x_xxxx_xx_x_x_xx__x__x)
         {
             List<Guid> pastThoughtIds;
             int index;

@@ -44,19 +44,19 @@ namespace WelreLio.DataAccess
 			System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
 		}
 
-		public static string GetNotesFileName(_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x format)
+		public static string GetNotesFileName(_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind format)
         {
             string text = null;
             switch (format)
             {
-                case _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.MarkdownText:
+                case _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.MarkdownText:
                     text = DecodeString("Ðki", "¥ø¤»h©\u008DØ");
                     break;
-                case _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.PlainText:
+                case _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.PlainText:
                     text = DecodeString("H\u0019\u000C\u000F", "M½âxÎåÜ=");
                     break;
-                case _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.RichNoteWithNoParagraphGaps:
-                case _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x__xxxx___x_xx__x_x.RichNoteWithParagraphGaps:
+                case _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.RichNoteWithNoParagraphGaps:
+                case _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.RichNoteWithParagraphGaps:
                     return DecodeString("\u009F\u0097tb};tWG]", "ÂB¶6t.\u0089");
                 default:
                     throw new Exception(DecodeString("¦\u0094ig\u007F`p\u0005b\\N$\u001C6&8D", "\u008F\u0003â~") + format);

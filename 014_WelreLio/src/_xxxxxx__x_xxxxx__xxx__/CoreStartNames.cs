@@ -36,7 +36,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     // : ClientPlatform, IocContainer.cs : the client start ___xx_xx__xxxxxxxxxxx_x_ of 010 WelreLio.Client.cs), and the call
     // the start makes on it after the registration, with the UI thread's invoker (006 WelreLioApp.cs: with none), is the
     // client start's Start (004 AppDelegate.cs calls that copy's start method there).
-    public class DependencyContainer : WelreLio.Client.ClientStartup, WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x, WelreLio.Core.IPlatformServices
+    public class DependencyContainer : WelreLio.Client.ClientStartup, WelreLio.___xxxx____x___x___xx_x_.IClientDependencies, WelreLio.Core.IPlatformServices
     {
         private readonly WelreLio.Core.IDependencyResolver resolver;
 

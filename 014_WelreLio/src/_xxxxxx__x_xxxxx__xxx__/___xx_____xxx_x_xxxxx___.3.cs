@@ -28,7 +28,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 			List<Guid> parentIds = new List<Guid>();
 			List<Guid> childIds = new List<Guid>();
 			List<Guid> jumpIds = new List<Guid>();
-			Dictionary<____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__, List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>> linkAttachments = new Dictionary<____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__, List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>>();
+			Dictionary<____xx_xxxxx__x__xx_.ILink, List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>> linkAttachments = new Dictionary<____xx_xxxxx__x__xx_.ILink, List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>>();
 			Dictionary<Guid, List<____xx_xxxxx__x__xx_.BrainCalendarEvent>> linkEvents = new Dictionary<Guid, List<____xx_xxxxx__x__xx_.BrainCalendarEvent>>();
 			Dictionary<Guid, List<string>> linkNoteKeys = new Dictionary<Guid, List<string>>();
 			Dictionary<Guid, string> linkNotes = new Dictionary<Guid, string>();
@@ -94,7 +94,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 				{
 					if (parentThought.Kind != ____xx_xxxxx__x__xx_.___xxxxxx__xx_x_xx_x___.Type)
 					{
-						____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ parentLink = neighborhood.____xx_x___xx_xxx_xx__x_.FirstOrDefault((____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ candidate) => candidate.ThoughtIdA == parentThought.Id && candidate.ThoughtIdB == sourceThought.Id);
+						____xx_xxxxx__x__xx_.ILink parentLink = neighborhood.____xx_x___xx_xxx_xx__x_.FirstOrDefault((____xx_xxxxx__x__xx_.ILink candidate) => candidate.ThoughtIdA == parentThought.Id && candidate.ThoughtIdB == sourceThought.Id);
 						List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments = ___xxx___xx__xxxx_x___xx(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, parentLink.Id, parentLink._x__xxx_____x___xx_xx___).Data.Attachments;
 						List<____xx_xxxxx__x__xx_.BrainCalendarEvent> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, parentLink.Id, true).CalendarEvents;
 						string notes = "";
@@ -124,7 +124,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 							}
 							else
 							{
-								____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ existingLink = linkAttachments.Keys.FirstOrDefault((____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ candidate) => (candidate.ThoughtIdA == parentThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdB)) || (candidate.ThoughtIdB == parentThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdA)));
+								____xx_xxxxx__x__xx_.ILink existingLink = linkAttachments.Keys.FirstOrDefault((____xx_xxxxx__x__xx_.ILink candidate) => (candidate.ThoughtIdA == parentThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdB)) || (candidate.ThoughtIdB == parentThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdA)));
 								if (existingLink == null)
 								{
 									parentIds.Add(parentThought.Id);
@@ -158,7 +158,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 				}
 				foreach (____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x childThought in neighborhood.__x_xxx______xxxx______x)
 				{
-					____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ childLink = neighborhood.____xx_x___xx_xxx_xx__x_.FirstOrDefault((____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ candidate) => candidate.ThoughtIdA == sourceThought.Id && candidate.ThoughtIdB == childThought.Id);
+					____xx_xxxxx__x__xx_.ILink childLink = neighborhood.____xx_x___xx_xxx_xx__x_.FirstOrDefault((____xx_xxxxx__x__xx_.ILink candidate) => candidate.ThoughtIdA == sourceThought.Id && candidate.ThoughtIdB == childThought.Id);
 					List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments = ___xxx___xx__xxxx_x___xx(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, childLink.Id, childLink._x__xxx_____x___xx_xx___).Data.Attachments;
 					List<____xx_xxxxx__x__xx_.BrainCalendarEvent> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, childLink.Id, true).CalendarEvents;
 					string notes = "";
@@ -188,7 +188,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 						}
 						else
 						{
-							____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ existingLink = linkAttachments.Keys.FirstOrDefault((____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ candidate) => (candidate.ThoughtIdA == childThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdB)) || (candidate.ThoughtIdB == childThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdA)));
+							____xx_xxxxx__x__xx_.ILink existingLink = linkAttachments.Keys.FirstOrDefault((____xx_xxxxx__x__xx_.ILink candidate) => (candidate.ThoughtIdA == childThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdB)) || (candidate.ThoughtIdB == childThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdA)));
 							if (existingLink == null)
 							{
 								childIds.Add(childThought.Id);
@@ -224,7 +224,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 				}
 				foreach (____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x jumpThought in neighborhood._xxxxxx_x_xx_x_x_xxx_x)
 				{
-					____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ jumpLink = neighborhood.____xx_x___xx_xxx_xx__x_.FirstOrDefault((____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ candidate) => (candidate.ThoughtIdA == jumpThought.Id && candidate.ThoughtIdB == sourceThought.Id) || (candidate.ThoughtIdA == sourceThought.Id && candidate.ThoughtIdB == jumpThought.Id));
+					____xx_xxxxx__x__xx_.ILink jumpLink = neighborhood.____xx_x___xx_xxx_xx__x_.FirstOrDefault((____xx_xxxxx__x__xx_.ILink candidate) => (candidate.ThoughtIdA == jumpThought.Id && candidate.ThoughtIdB == sourceThought.Id) || (candidate.ThoughtIdA == sourceThought.Id && candidate.ThoughtIdB == jumpThought.Id));
 					List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments = ___xxx___xx__xxxx_x___xx(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, jumpLink.Id, jumpLink._x__xxx_____x___xx_xx___).Data.Attachments;
 					List<____xx_xxxxx__x__xx_.BrainCalendarEvent> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, jumpLink.Id, true).CalendarEvents;
 					string notes = "";
@@ -254,7 +254,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 						}
 						else
 						{
-							____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ existingLink = linkAttachments.Keys.FirstOrDefault((____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ candidate) => (candidate.ThoughtIdA == jumpThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdB)) || (candidate.ThoughtIdB == jumpThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdA)));
+							____xx_xxxxx__x__xx_.ILink existingLink = linkAttachments.Keys.FirstOrDefault((____xx_xxxxx__x__xx_.ILink candidate) => (candidate.ThoughtIdA == jumpThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdB)) || (candidate.ThoughtIdB == jumpThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdA)));
 							if (existingLink == null)
 							{
 								jumpIds.Add(jumpThought.Id);
@@ -292,7 +292,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 				}
 				foreach (____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x tagThought in neighborhood.____x____x_x__x___xx___)
 				{
-					____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ tagLink = neighborhood.____xx_x___xx_xxx_xx__x_.FirstOrDefault((____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ candidate) => candidate.ThoughtIdA == tagThought.Id && candidate.ThoughtIdB == sourceThought.Id);
+					____xx_xxxxx__x__xx_.ILink tagLink = neighborhood.____xx_x___xx_xxx_xx__x_.FirstOrDefault((____xx_xxxxx__x__xx_.ILink candidate) => candidate.ThoughtIdA == tagThought.Id && candidate.ThoughtIdB == sourceThought.Id);
 					List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments = ___xxx___xx__xxxx_x___xx(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, tagLink.Id, tagLink._x__xxx_____x___xx_xx___).Data.Attachments;
 					List<____xx_xxxxx__x__xx_.BrainCalendarEvent> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, tagLink.Id, true).CalendarEvents;
 					string notes = "";
@@ -322,7 +322,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 						}
 						else
 						{
-							____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ existingLink = linkAttachments.Keys.FirstOrDefault((____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ candidate) => (candidate.ThoughtIdA == tagThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdB)) || (candidate.ThoughtIdB == tagThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdA)));
+							____xx_xxxxx__x__xx_.ILink existingLink = linkAttachments.Keys.FirstOrDefault((____xx_xxxxx__x__xx_.ILink candidate) => (candidate.ThoughtIdA == tagThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdB)) || (candidate.ThoughtIdB == tagThought.Id && sourceThoughts.Exists((____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought) => thought.Id == candidate.ThoughtIdA)));
 							if (existingLink == null)
 							{
 								parentIds.Add(tagThought.Id);

@@ -9,7 +9,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 {
     public partial class ___xx_____xxx_x_xxxxx___
     {
-        public _xx___x______xx_x_x_x_ GetTypesBrain(_x_xxx_xxx_x_xx__xx____ connection, Guid thoughtId, DateTime fromDate, DateTime toDate, ___xx___x__xx_x_x___x_x dateFilter, int count, ___xxx__xxxxxxxx_x_x sortField, __xx_x_x_x_xxxx______xx_ sortOrder, string searchText, HashSet<Guid> candidateIds)
+        public _xx___x______xx_x_x_x_ GetTypesBrain(_x_xxx_xxx_x_xx__xx____ connection, Guid thoughtId, DateTime fromDate, DateTime toDate, ___xx___x__xx_x_x___x_x dateFilter, int count, ThoughtOrder sortField, __xx_x_x_x_xxxx______xx_ sortOrder, string searchText, HashSet<Guid> candidateIds)
         {
             if (!connection.___x_xx_xxxxx_xxxx_xx___) return __x_______xxx___xx_xxx_<_xx___x______xx_x_x_x_>._x___xxxxxx_xxx_xxxxx__x();
             
@@ -40,7 +40,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             }
         }
 
-        public _xx___x______xx_x_x_x_ GetTagsBrain(_x_xxx_xxx_x_xx__xx____ connection, Guid thoughtId, DateTime fromDate, DateTime toDate, ___xx___x__xx_x_x___x_x dateFilter, int count, ___xxx__xxxxxxxx_x_x sortField, __xx_x_x_x_xxxx______xx_ sortOrder, string searchText, HashSet<Guid> candidateIds)
+        public _xx___x______xx_x_x_x_ GetTagsBrain(_x_xxx_xxx_x_xx__xx____ connection, Guid thoughtId, DateTime fromDate, DateTime toDate, ___xx___x__xx_x_x___x_x dateFilter, int count, ThoughtOrder sortField, __xx_x_x_x_xxxx______xx_ sortOrder, string searchText, HashSet<Guid> candidateIds)
         {
             if (!connection.___x_xx_xxxxx_xxxx_xx___) return __x_______xxx___xx_xxx_<_xx___x______xx_x_x_x_>._x___xxxxxx_xxx_xxxxx__x();
             
@@ -69,7 +69,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             }
         }
 
-        public _xx___x______xx_x_x_x_ GetForgottenBrain(_x_xxx_xxx_x_xx__xx____ connection, Guid thoughtId, DateTime fromDate, DateTime toDate, ___xx___x__xx_x_x___x_x dateFilter, int count, ___xxx__xxxxxxxx_x_x sortField, __xx_x_x_x_xxxx______xx_ sortOrder, string searchText, HashSet<Guid> candidateIds)
+        public _xx___x______xx_x_x_x_ GetForgottenBrain(_x_xxx_xxx_x_xx__xx____ connection, Guid thoughtId, DateTime fromDate, DateTime toDate, ___xx___x__xx_x_x___x_x dateFilter, int count, ThoughtOrder sortField, __xx_x_x_x_xxxx______xx_ sortOrder, string searchText, HashSet<Guid> candidateIds)
         {
             if (!connection.___x_xx_xxxxx_xxxx_xx___) return __x_______xxx___xx_xxx_<_xx___x______xx_x_x_x_>._x___xxxxxx_xxx_xxxxx__x();
             
@@ -119,7 +119,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             }
         }
 
-        public _xx___x______xx_x_x_x_ GetNotForgottenBrain(_x_xxx_xxx_x_xx__xx____ connection, Guid thoughtId, DateTime fromDate, DateTime toDate, ___xx___x__xx_x_x___x_x dateFilter, int count, ___xxx__xxxxxxxx_x_x sortField, __xx_x_x_x_xxxx______xx_ sortOrder, string searchText, HashSet<Guid> candidateIds)
+        public _xx___x______xx_x_x_x_ GetNotForgottenBrain(_x_xxx_xxx_x_xx__xx____ connection, Guid thoughtId, DateTime fromDate, DateTime toDate, ___xx___x__xx_x_x___x_x dateFilter, int count, ThoughtOrder sortField, __xx_x_x_x_xxxx______xx_ sortOrder, string searchText, HashSet<Guid> candidateIds)
         {
             if (!connection.___x_xx_xxxxx_xxxx_xx___) return __x_______xxx___xx_xxx_<_xx___x______xx_x_x_x_>._x___xxxxxx_xxx_xxxxx__x();
             
@@ -180,7 +180,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             }
         }
         
-        public _xx___x______xx_x_x_x_ GetBrainByDate(_x_xxx_xxx_x_xx__xx____ connection, Guid thoughtId, DateTime fromDate, DateTime toDate, ___xx___x__xx_x_x___x_x dateFilter, int count, ___xxx__xxxxxxxx_x_x sortField, __xx_x_x_x_xxxx______xx_ sortOrder, string searchText)
+        public _xx___x______xx_x_x_x_ GetBrainByDate(_x_xxx_xxx_x_xx__xx____ connection, Guid thoughtId, DateTime fromDate, DateTime toDate, ___xx___x__xx_x_x___x_x dateFilter, int count, ThoughtOrder sortField, __xx_x_x_x_xxxx______xx_ sortOrder, string searchText)
         {
             if (!connection.___x_xx_xxxxx_xxxx_xx___) return __x_______xxx___xx_xxx_<_xx___x______xx_x_x_x_>._x___xxxxxx_xxx_xxxxx__x();
             
@@ -207,7 +207,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             }
         }
         
-        public _xx___x______xx_x_x_x_ GetViewedBrain(_x_xxx_xxx_x_xx__xx____ connection, Guid thoughtId, int count, ___xxx__xxxxxxxx_x_x sortField, __xx_x_x_x_xxxx______xx_ sortOrder, string searchText)
+        public _xx___x______xx_x_x_x_ GetViewedBrain(_x_xxx_xxx_x_xx__xx____ connection, Guid thoughtId, int count, ThoughtOrder sortField, __xx_x_x_x_xxxx______xx_ sortOrder, string searchText)
         {
             if (!connection.___x_xx_xxxxx_xxxx_xx___) return __x_______xxx___xx_xxx_<_xx___x______xx_x_x_x_>._x___xxxxxx_xxx_xxxxx__x();
             

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using AccessControlType = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._____x_xx_x_xx______x___;
+using AccessControlType = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.AccessControlType;
 using AttachmentReference = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_;
 using AttachmentSearchResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
 using AttachmentType = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx;
@@ -13,7 +13,7 @@ using SearchResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x
 using SyncAction = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xxx_xxx_xxx_xx__xxxxx__;
 using TextHelper = WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x;
 using Thought = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x;
-using ThoughtOrder = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x;
+using ThoughtOrder = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ThoughtOrder;
 using ThoughtRelation = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x_x_x_xxxx______xx_;
 using UpdateResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
 

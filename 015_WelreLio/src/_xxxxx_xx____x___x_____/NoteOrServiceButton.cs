@@ -128,7 +128,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 				}
 				var sliderValue = ____x_xxxx_xx____xxx_xx_._xxx_x___x___x__xxx_xx__ (zoom);
 				popup = new _xxxxxxx__x__x__x_xxxxxx (button, sliderValue, delegate(double value) {
-					WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__x______xxx_xx_xx_ target = _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_;
+					WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.IAttachmentServices target = _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_;
 					float newZoom = ____x_xxxx_xx____xxx_xx_._x___x_x______xxx__xx (value);
 					if (target != null) {
 						target._xxxx__xx_x___x_xxxxxxx (newZoom);

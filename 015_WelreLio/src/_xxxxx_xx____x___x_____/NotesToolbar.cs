@@ -743,7 +743,7 @@ public class NotesToolbar : Xwt.VBox {
         if (source is WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thoughtSource) {
             matchesSelection = ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)thoughtSource).Id == _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.___x__xxxx__xxxx___xxxx
                 && _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.____xxx_x__xx_xx_xxxxx == null;
-        } else if (source is WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ linkSource) {
+        } else if (source is WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink linkSource) {
             matchesSelection = _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.____xxx_x__xx_xx_xxxxx != null
                 && ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)linkSource).Id == ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)_xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.____xxx_x__xx_xx_xxxxx).Id
                 && (_xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_._x_xxxxx_xxxxxxxx_x____x == null
@@ -767,7 +767,7 @@ public class NotesToolbar : Xwt.VBox {
             float offset = (_xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.___x_xx_xxxxxx___x_xxx_._xxxx____x__x_xx_x_xx_.___x_x_xx___xx__x_xxx_ - _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.___x_xx_xxxxxx___x_xxx_.___x_x___xxxxxx_x_xxxx_._xx_xx_xx__xx_x___xx__x) * 2f;
             x = _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.___x_xx_xxxxxx___x_xxx_.___x_x___xxxxxx_x_xxxx_._xx___x_xxx_xx_x__x_x_x_;
             y = _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.___x_xx_xxxxxx___x_xxx_.___x_x___xxxxxx_x_xxxx_._xx_xx_xx__xx_x___xx__x + offset;
-        } else if (source is WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ linkAnchor) {
+        } else if (source is WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink linkAnchor) {
             WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._xx____x_x____xxx linkInfo;
             _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.__xxx__xx_xxx_xx_x_x__x(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)linkAnchor).Id, out linkInfo);
             if (linkInfo == null) {

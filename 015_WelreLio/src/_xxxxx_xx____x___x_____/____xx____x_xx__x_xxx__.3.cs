@@ -82,13 +82,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			return menu;
 		}
 
-		private static void ____xx___x__xx____x(MenuItem parentMenu, List<_x_xxxx___xx_xx_xx_x_.______xx__x_xxxxxxxxx<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__>> nodes, string prefix, Guid selectedTypeId)
+		private static void ____xx___x__xx____x(MenuItem parentMenu, List<_x_xxxx___xx_xx_xx_x_.______xx__x_xxxxxxxxx<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink>> nodes, string prefix, Guid selectedTypeId)
 		{
 			___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx context = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x;
 			bool canEdit = context._____xxx____x_x___xx___(_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx.SubType, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_).Id);
-			foreach (_x_xxxx___xx_xx_xx_x_.__xx_x_x__xx_____x_xx__x<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__, Guid> node in nodes)
+			foreach (_x_xxxx___xx_xx_xx_x_.__xx_x_x__xx_____x_xx__x<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink, Guid> node in nodes)
 			{
-				_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__ type = ((_x_xxxx___xx_xx_xx_x_.______xx__x_xxxxxxxxx<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__>)node).___x_x__xxx________x_xx;
+				_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink type = ((_x_xxxx___xx_xx_xx_x_.______xx__x_xxxxxxxxx<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink>)node).___x_x__xxx________x_xx;
 				if (selectedTypeId == ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)type).Id)
 				{
 					CheckBoxMenuItem checkItem = _xxx______xxxx__xx_xxxx_.___xxxxx_xxxxxx_xx______(prefix + type.Name, true);
@@ -123,7 +123,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 					_x__xxxxx__x___x_xxxx__(item);
 					((Collection<MenuItem>)parentMenu.SubMenu.Items).Add(item);
 				}
-				____xx___x__xx____x(parentMenu, ((_x_xxxx___xx_xx_xx_x_.______xx__x_xxxxxxxxx<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__>)node)._x___x___x__x_x_x_x__x, prefix + __xx__x__xx_xxx___x____x("Ý%", "Â,¸V;G(v\u0092º\u00A0$8\u0082\""), selectedTypeId);
+				____xx___x__xx____x(parentMenu, ((_x_xxxx___xx_xx_xx_x_.______xx__x_xxxxxxxxx<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink>)node)._x___x___x__x_x_x_x__x, prefix + __xx__x__xx_xxx___x____x("Ý%", "Â,¸V;G(v\u0092º\u00A0$8\u0082\""), selectedTypeId);
 			}
 		}
 

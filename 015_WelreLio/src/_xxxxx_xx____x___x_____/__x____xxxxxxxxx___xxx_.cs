@@ -12,7 +12,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         /// </summary>
         public static void _xxx_xx__xx__xxx_x__xxx(
             TinyIoC.TinyIoCContainer container,
-            WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x clientSettings,
+            WelreLio.___xxxx____x___x___xx_x_.IClientDependencies clientSettings,
             WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions coreSettings)
         {
             container.Register<__x_xxxxxx__x__xx____x_>().AsSingleton();

@@ -155,7 +155,7 @@ public partial class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_
 
     public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource _x_xx_x_xxxx___xx_x___x_ { get => this.Get<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource>(ModeKey); set => this.Set(ModeKey, value); }
 
-    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x _x_xxx__xxxxx__x_xx__ { get => this.Get<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x>(StyleKey); set => this.Set(StyleKey, value); }
+    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ThoughtOrder _x_xxx__xxxxx__x_xx__ { get => this.Get<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ThoughtOrder>(StyleKey); set => this.Set(StyleKey, value); }
 
     public bool __xxx_x__xx____x__xxx_x
     {
@@ -325,7 +325,7 @@ public partial class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_
         
         base.LoadObject<string>(Text6Key, "");
         base.LoadValue<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource> (ModeKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource._x__xxxxxx_x_xxxx_x___xx);
-        base.LoadValue<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x> (StyleKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x._xx__x__xx_xx___x_x);
+        base.LoadValue<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ThoughtOrder> (StyleKey, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ThoughtOrder._xx__x__xx_xx___x_x);
 
         base.LoadValue<bool>(Flag16Key, false);
         base.LoadObject<System.Collections.Generic.List<string>>(NameListKey, new());

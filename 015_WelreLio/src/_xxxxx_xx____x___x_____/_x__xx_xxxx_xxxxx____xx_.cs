@@ -58,7 +58,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         private string searchFilter = "";
         private int batchSize = 5;
 
-        private WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x sortOrder = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_xxx__xxxxx__x_xx__;
+        private WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ThoughtOrder sortOrder = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_xxx__xxxxx__x_xx__;
         private WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x_x_x_xxxx______xx_ accessType = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x_x_x_xxxx______xx_.___xxx_xx____xx;
 
         public _x__xx_xxxx_xxxxx____xx_(WelreLio.___xxxx____x___x___xx_x_._____xxx__x_x____x___x_ brain, __x__xx__x__xxx____xxx owner)
@@ -146,7 +146,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         #region thoughts sorting
 
-        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__xxxxxxxx_x_x _xxx_xxx______xxx__x_x_x
+        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ThoughtOrder _xxx_xxx______xxx__x_x_x
         {
             get { return sortOrder; }
             private set

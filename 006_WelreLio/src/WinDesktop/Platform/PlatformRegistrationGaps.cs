@@ -2,7 +2,7 @@
 // names and no file declares under that name.
 // Joined (one thing under another name):
 // - ClientMode: what the start hands the registration second and the registration hands the client registration, in the
-//   place where MacMain.RegisterServices takes the client's dependencies interface (__x_x________x__xxx_xx_x, which the
+//   place where MacMain.RegisterServices takes the client's dependencies interface (IClientDependencies, which the
 //   start's services object implements; the Windows start hands that object, 006 SELREREX/WelreLioApp.cs).
 // - IPlatformSettings and PlatformSettingsFactory.Create: the description of the system that the registration puts in
 //   the container, read from the registry: the built reader 013 Desktop/Platform/PlatformInfoProvider.cs
@@ -17,7 +17,7 @@
 // nowhere): the Windows twin of 005 MacNativeUtilities (with MacNativeUtilitiesGaps.cs), with the same members and
 // Windows behaviour: a folder opened in the shell, the WPF clipboard, the brains folder watched with a FileSystemWatcher,
 // a network path as a UNC path or one on a network drive, a cloud-synced folder as one under OneDrive.
-global using ClientMode = WelreLio.___xxxx____x___x___xx_x_.__x_x________x__xxx_xx_x;
+global using ClientMode = WelreLio.___xxxx____x___x___xx_x_.IClientDependencies;
 global using IPlatformSettings = WelreLio.Core.PlatformInfo;
 global using PlatformSettingsFactory = WelreLio.Desktop.Platform.PlatformInfoProvider;
 global using WindowsPlatformServices = WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer;

@@ -33,14 +33,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 
     public bool IsValid { get; private set; }
 
-    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__ NameHandling { get; private set; }
+    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode NameHandling { get; private set; }
 
     private readonly List<ImportWarning> _errors = new List<ImportWarning>();
 
     public AttachmentCandidate(
       string location,
       bool truncateLongNames,
-      WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__ nameHandling,
+      WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode nameHandling,
       string displayName = null)
     {
       this.IsValid = true;

@@ -16,7 +16,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 
     public System.Collections.Generic.IEnumerable<ImportWarning> Errors => System.Linq.Enumerable.SelectMany<AttachmentCandidate, ImportWarning>((System.Collections.Generic.IEnumerable<AttachmentCandidate>) this._candidates, (System.Func<AttachmentCandidate, System.Collections.Generic.IEnumerable<ImportWarning>>) (candidate => candidate.Errors));
 
-    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__ NameHandling { get; private set; }
+    public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode NameHandling { get; private set; }
 
     private static void RemoveReadOnlyAttribute(string path)
     {
@@ -45,7 +45,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
       WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ session,
       WelreLio._xxxxxx__x_xxxxx__xxx__.IUserInteraction dialogs,
       System.Func<IAttachmentDestination> createDestination,
-      WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__ nameHandling = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.___xxx_xx_x_x_x_xx__xx__.Default,
+      WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode nameHandling = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode.Default,
       string displayName = null,
       bool isSilent = false)
     {

@@ -54,7 +54,7 @@ public sealed class ProcessingModuleRunner
         var all = type.GetMethods().Where(method => method.IsPublic && method.ReturnType == typeof(void)).ToList();
         if (all.Count == 0)
             return;
-        var candidates = all.Where(method => method.GetParameters().Length == 2 && method.GetParameters()[0].ParameterType == typeof(ProcessingContext) && method.GetParameters()[1].ParameterType.IsSubclassOf(typeof(____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_))).ToList();
+        var candidates = all.Where(method => method.GetParameters().Length == 2 && method.GetParameters()[0].ParameterType == typeof(ProcessingContext) && method.GetParameters()[1].ParameterType.IsSubclassOf(typeof(____xx_xxxxx__x__xx_.IBrainEntity))).ToList();
         if (candidates.Count == 0)
             return;
         if (candidates.Count > 1)
@@ -84,7 +84,7 @@ public sealed class ProcessingModuleRunner
         RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent>(all);
         RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___>(all);
         RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x__x___x_____xx_>(all);
-        RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_x___xx__x____xx_x__>(all);
+        RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink>(all);
         RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>(all);
         RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x___xxx__xxx____xxxx__>(all);
         RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x>(all);
@@ -95,7 +95,7 @@ public sealed class ProcessingModuleRunner
         }
         return new(all.Issues, all.Messages.ToList());
     }
-    private void RunEntityModules<T>(ProcessingContext context) where T : ____xx_xxxxx__x__xx_._xx____x__xxx_xxx__xx_x_, new()
+    private void RunEntityModules<T>(ProcessingContext context) where T : ____xx_xxxxx__x__xx_.IBrainEntity, new()
     {
         if (!_entityModules.ContainsKey(typeof(T)))
             return;

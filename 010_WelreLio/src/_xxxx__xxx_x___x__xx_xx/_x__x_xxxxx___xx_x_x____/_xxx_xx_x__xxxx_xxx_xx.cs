@@ -98,7 +98,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
 				requiredLayoutType = typeof(WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__._x_xxx_xxxxx____x___xxx);
 				break;
 			case __xx_x_xxx_x__xxx__xxxxx._____x_x___xx___x__x__x:
-				requiredLayoutType = typeof(WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__.__xx_x__x_xxxx__x__x__xx);
+				requiredLayoutType = typeof(WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__.MindMapLayout);
 				break;
 			case __xx_x_xxx_x__xxx__xxxxx._xxxx__xx__xxx___xx___x:
 				requiredLayoutType = typeof(WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__.___x_x__x__x_______x__);
@@ -189,7 +189,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
 					layout = WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__.__x__x_xxx__xx_xx_xxxxx.__x___xx_x_xx_x_____xx_<WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__._x_xxx_xxxxx____x___xxx>(this, _xxx__xx_xxxx_xxxx__x__x, visibleIds, view, panOffset, levels, ratio, __xxxx__x_xx__xxx__x___._x_x_xxx_x_xx_x_xxxxx_x_, ___x____xxxx_x__x_xx_x._x_x__xxxxx_xx_x___x__x_, bounds, isNewActive, __xxxx__x_xx__xxx__x___.___x_____xx_xx___x_x___, displayOptions);
 					break;
 				case __xx_x_xxx_x__xxx__xxxxx._____x_x___xx___x__x__x:
-					layout = WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__.__x__x_xxx__xx_xx_xxxxx.__x___xx_x_xx_x_____xx_<WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__.__xx_x__x_xxxx__x__x__xx>(this, _xxx__xx_xxxx_xxxx__x__x, visibleIds, view, panOffset, 0, ratio, __xxxx__x_xx__xxx__x___._x_x_xxx_x_xx_x_xxxxx_x_, ___x____xxxx_x__x_xx_x._x_x__xxxxx_xx_x___x__x_, bounds, isNewActive, __xxxx__x_xx__xxx__x___.___x_____xx_xx___x_x___, displayOptions);
+					layout = WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__.__x__x_xxx__xx_xx_xxxxx.__x___xx_x_xx_x_____xx_<WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__.MindMapLayout>(this, _xxx__xx_xxxx_xxxx__x__x, visibleIds, view, panOffset, 0, ratio, __xxxx__x_xx__xxx__x___._x_x_xxx_x_xx_x_xxxxx_x_, ___x____xxxx_x__x_xx_x._x_x__xxxxx_xx_x___x__x_, bounds, isNewActive, __xxxx__x_xx__xxx__x___.___x_____xx_xx___x_x___, displayOptions);
 					break;
 				case __xx_x_xxx_x__xxx__xxxxx._xxxx__xx__xxx___xx___x:
 					layout = WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__.__x__x_xxx__xx_xx_xxxxx.__x___xx_x_xx_x_____xx_<WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__.___x_x__x__x_______x__>(this, _xxx__xx_xxxx_xxxx__x__x, visibleIds, view, panOffset, 0, ratio, __xxxx__x_xx__xxx__x___._x_x_xxx_x_xx_x_xxxxx_x_, ___x____xxxx_x__x_xx_x._x_x__xxxxx_xx_x___x__x_, bounds, isNewActive, __xxxx__x_xx__xxx__x___.___x_____xx_xx___x_x___, displayOptions);
@@ -212,7 +212,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
 				{
 					___x__x__xx__xxx_x__x_x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(string.Concat(_______xxxxx__x_____xx("ëÇÎ¬¸ñ¼ª\u0094\u0084\u009A\u009C#K\u007FqrGYQw#0?\"*\u0016L^ZÄðìóíÐÂÝ×úÍ", "\u0089Ï\u0018=£"), $"{ex}"), System.Array.Empty<object>()), 315);
 				}
-				if ((object)layout is WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__._x_xxx_xxxxx____x___xxx || (object)layout is WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__.__xx_x__x_xxxx__x__x__xx)
+				if ((object)layout is WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__._x_xxx_xxxxx____x___xxx || (object)layout is WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__x_xxxx_xxx__.MindMapLayout)
 				{
 					if (_x____xx_xxx_xxx_xx_x_x_.___________________xxx_ != (WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_)3)
 					{

@@ -108,7 +108,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
                     if (!skipEntryPass)
                     {
-                        _xx_xx__x__x_xxxx_xx_x_._xxxx_x__x_xxx__xxx_x__(______x_x_xx__x_x______x._xx__xx__x_____xxxx_xx, (__xx_x___xx__x____xx_x__ entry) =>
+                        _xx_xx__x__x_xxxx_xx_x_._xxxx_x__x_xxx__xxx_x__(______x_x_xx__x_x______x._xx__xx__x_____xxxx_xx, (ILink entry) =>
                         {
                             hc.__x_xxx___xx_x__x_x__xx_(_xx_xx__x__x_xxxx_xx_x_, entry, null, ref __x_x_xxxxxx_xxx___x_, ref ___xxx_xxxx_x_x_xxx_____, false, () =>
                             {

@@ -281,7 +281,7 @@ internal sealed class _xxx_xx_x_x_xx__x____x_x : _xx___xx____x_xxx__x__x
 			case __x___x_x_xxx_x_xx_x attachmentSource:
 				_owner._x_xx__x__x___xxxx_x___x._____xxx_xxxxxx__xx_xxxx(attachmentSource);
 				break;
-			case __xx_x___xx__x____xx_x__ otherAttachmentSource:
+			case ILink otherAttachmentSource:
 				_owner._x_xx__x__x___xxxx_x___x._____xxx_xxxxxx__xx_xxxx(otherAttachmentSource);
 				break;
 			case BrainCalendarEvent ownerSource:

@@ -12,7 +12,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__
 	/// Mind-map layout: the selected item sits at the centre, one relation group runs down a column
 	/// to its right, and the other two fill columns to its upper left and lower left.
 	/// </summary>
-	public class __xx_x__x_xxxx__x__x__xx : __x__x_xxx__xx_xx_xxxxx
+	public class MindMapLayout : __x__x_xxx__xx_xx_xxxxx
 	{
 		private const float SpacingScale = 1.25f;
 		public override void _x______x_xx__x__x___xx_(_xxxx__xxx_x____x__x__x __x_x_xx___xxx_x_xx__xx, float ______xx__x__x___x_xxxx)
@@ -275,7 +275,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____._____x__xx__
 			}
 		}
 
-		public __xx_x__x_xxxx__x__x__xx()
+		public MindMapLayout()
 		{
 			__xx__xx_x__x___x____x_x();
 		}

@@ -10,7 +10,7 @@ namespace WelreLio.___xx__xxx____xx_xxx___.___xx_xx_xxxx___x_xx_
     /// Implements IClientSyncOrchestrator without doing any work, so callers can hold an
     /// orchestrator while nothing is synchronized.
     /// </summary>
-    public sealed class __xx_x__xxx_x_xx_____xxx
+    public sealed class NullClientSyncOrchestrator
         : IClientSyncOrchestrator
     {
         /// <summary>

@@ -3,7 +3,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____ {
     /// View state kept per map. The attribute keeps these properties from being removed by
     /// trimming.
     /// </summary>
-    public class _x__x_x__xxx__x__xxxx {
+    public class MapViewState {
         [WelreLio._x_x_xxx__xx__x_xxx_x___.UmbraPreserveAttribute]
         public float ActiveThoughtRatio {
             get;
@@ -103,7 +103,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____ {
         /// and a notes font size of 100. DraggedNodes, the id properties and FontSize keep their
         /// language defaults.
         /// </summary>
-        public _x__x_x__xxx__x__xxxx() {
+        public MapViewState() {
             ActiveThoughtRatio = 0.5f;
             ViewMode = __xx_x_xxx_x__xxx__xxxxx.___xx_x_xx_xxxxxxxxxxxx_;
             PanOffset = new CoreFx.System.Drawing.PointF(0, 0);
