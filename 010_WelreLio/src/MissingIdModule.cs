@@ -3,7 +3,7 @@ using System.Collections.Concurrent;
 using WelreLio._xxxxxx__x_xxxxx__xxx__;
 using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 
-namespace WelreLio.___xxxx____x___x___xx_x_.__x_xx_x_x____xx_xxx_x_.
+namespace WelreLio.___xxxx____x___x___xx_x_.EntityProcessing.
 _x____xxxxx___x____x_xx_;
 internal abstract class MissingIdModule<T> : EntityProcessingModule<T> where
     T : ____xx_xxxxx__x__xx_.IBrainEntity, new()

@@ -1,10 +1,10 @@
 using TinyIoC;
 using WelreLio._xxxxx_xxxx__x_xx____x;
 using WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x;
-using WelreLio._x_x_x____xx___xxx_x_x;
+using WelreLio.BackgroundSync;
 using WelreLio._x__xx_____x____xx_xx_x_._x_x_x____xx_x__xxxx___;
-using WelreLio._x__xx_____x____xx_xx_x_._x_x_x____xx___xxx_x_x;
-using WelreLio._x__xx_____x____xx_xx_x_._x_x_x____xx___xxx_x_x._xx__xx_xxxxx_x_x_;
+using WelreLio._x__xx_____x____xx_xx_x_.BackgroundSync;
+using WelreLio._x__xx_____x____xx_xx_x_.BackgroundSync._xx__xx_xxxxx_x_x_;
 using WelreLio._xxxxx_xxxx__x_xx____x.____x_xx__x____xx___x_x;
 using WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__;
 

@@ -3,7 +3,7 @@ using Xwt;
 using Xwt.Drawing;
 using WelreLio._xxxxx_xxxx__x_xx____x.__xxxx_xx_____xx_xx_;
 using WelreLio._x__xx_____x____xx_xx_x_;
-using WelreLio._x__xx_____x____xx_xx_x_.__xxx__xxx__xx__x_x_xx_x;
+using WelreLio._x__xx_____x____xx_xx_x_.LinkMatching;
 using Ixlerio.__xxxxx__x______x____xx;
 using Ixlerio._xxx_x__xxx___x___x_xxx;
 using WelreLio._x_xxxxxx_x__xx_xx__x__x.ToDo;
@@ -17,7 +17,7 @@ using WelreLio._xxxxx_xxxx__x_xx____x.ToDos;
 
 namespace WelreLio.__x_x___xx_x_x_x___xx__x
 {
-	public class __xxxx___x_x___x_x_x_xxx : Canvas, WelreLio._x__xx_____x____xx_xx_x_.__xxx__xxx__xx__x_x_xx_x.IToDoListControl
+	public class __xxxx___x_x___x_x_x_xxx : Canvas, WelreLio._x__xx_____x____xx_xx_x_.LinkMatching.IToDoListControl
 	{
 		private _x_xxxx___x_x_x___x_x_x _controller;
 

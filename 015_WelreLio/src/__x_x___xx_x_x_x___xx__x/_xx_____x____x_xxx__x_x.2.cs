@@ -15,16 +15,16 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
     {
         private void  __x__x_x_xxxxx_____x_x             (object                         sender      ,_xx_xx_x_x__x_xxx__x_xxx  args)
         {     
-            if (args._x_xxxx__xx_xx__xxxx__x.StartsWith(__xxx__xxx__xx__x_x_xx_x._x_______________x_xx__x.__x_xxx_xxxxxxx_x_____x_))
+            if (args._x_xxxx__xx_xx__xxxx__x.StartsWith(LinkMatching._x_______________x_xx__x.__x_xxx_xxxxxxx_x_____x_))
             {
                 ___x___x_xx__xxx__xx._x__x_x_xxxx_x_x__x___x=null;
-                 ____x_____x_x_xx_xxxxx__=new _x__xx_____x____xx_xx_x_.__xxx__xxx__xx__x_x_xx_x._x_______________x_xx__x (args._x_xxxx__xx_xx__xxxx__x );
+                 ____x_____x_x_xx_xxxxx__=new _x__xx_____x____xx_xx_x_.LinkMatching._x_______________x_xx__x (args._x_xxxx__xx_xx__xxxx__x );
                          ____x_____x_x_xx_xxxxx__.__x_xxx_xx_x___x__xx___ =args._x______x_xx__xxx_______;
                  switch (____x_____x_x_xx_xxxxx__._x__xxx_x_xxx______xxxx_)
-                {                 case __xxx__xxx__xx__x_x_xx_x._xx_xxxx_xx__x_x_x.SwitchBrain :
+                {                 case LinkMatching._xx_xxxx_xx__x_x_x.SwitchBrain :
                         __xx_x_xx_xx_x_xx__xx___(_x____xxxx___x_____xxxxx._x____xx_xxxxxx_x___ ,args.____xxxxxx___x_xxxx_x___  ,args.__xxx_xxx_x_xx____x___  ,null    );        
                         break;
-                    case __xxx__xxx__xx__x_x_xx_x._xx_xxxx_xx__x_x_x.EditNode:
+                    case LinkMatching._xx_xxxx_xx__x_x_x.EditNode:
                         bool alternateView=__x_xx___x__xxx____xx_._x__x_xxxx_xx_xx_____xx_.__xxxxx____x_x_x____xxx_;
                         if (!alternateView)
                         {
@@ -43,7 +43,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                             _xx_xxxx_xxxxx_xx__xxx_._x__x__xxxxx__x_x_x___x<_xxxx__x__xxx_x_x__x_x_x.__x_xx__xx__xx_x__xxx>().__xx__x_xx_xxx__xx_xx___(new _x_x_x_xxx____xx_xxxxx_(_xxx_x_xx_xxx_xx____xx__.___xx_x_x_x__x___xxx_x))   ;
                         }
                         break;
-                    case __xxx__xxx__xx__x_x_xx_x._xx_xxxx_xx__x_x_x.RestructureBrain:
+                    case LinkMatching._xx_xxxx_xx__x_x_x.RestructureBrain:
                         var calendarEvent = ((____x_____xx_x_x_xx___xx)(_xx___xx_x_x_x_xx_x_x)).____x____x_x_x__x___x__x(____x_____x_x_xx_xxxxx__._xx_xxxxxx___xx___x_x_xx.Value).CalendarEvent;
                         var desktopIdeasBubble = __xx__x_xx_x_xx_xx_x__x_.____xxx_xx___xx_x_x_x_x_  ;
                         if (desktopIdeasBubble is not null)
@@ -193,7 +193,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         }
 
         public Ixlerio.__xxxxx__x______x____xx.___xx___x__x_xxx_x_xxxx_ _xx_x_x_x__x_x___x__xx_ { get;private set; }
-        public _x__xx_____x____xx_xx_x_.__xxx__xxx__xx__x_x_xx_x._x_______________x_xx__x ____x_____x_x_xx_xxxxx__ { get;set; }
+        public _x__xx_____x____xx_xx_x_.LinkMatching._x_______________x_xx__x ____x_____x_x_xx_xxxxx__ { get;set; }
         public void ____xxxx__xxxx_____x_x__(float x    ,float y      ,Ixlerio._xxx_x__xxx___x___x_xxx.__xx___xxxx____x_x_xx_x_ position   )
         {
             __x__xxx____xxx_xx__x__x   =position;
@@ -202,7 +202,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             _x_xxx_xxx_x__x_xx_x_x._xx__x__x___x_xx_____x_x(position,out var linkText              ,out var linkTarget          ,out var linkStart  ,out var linkEnd                ,out var isLink      );
 
-            if(linkTarget != null && linkTarget.StartsWith(__xxx__xxx__xx__x_x_xx_x._x_______________x_xx__x.__x_xxx_xxxxxxx_x_____x_))
+            if(linkTarget != null && linkTarget.StartsWith(LinkMatching._x_______________x_xx__x.__x_xxx_xxxxxxx_x_____x_))
             {
 
                 ___x___x_xx__xxx__xx._x__x_x_xxxx_x_x__x___x = null;
@@ -230,17 +230,17 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             if(____x_____x_x_xx_xxxxx__ is not null)
             {
-                if(____x_____x_x_xx_xxxxx__._x__xxx_x_xxx______xxxx_ == __xxx__xxx__xx__x_x_xx_x._xx_xxxx_xx__x_x_x.EditNode)
+                if(____x_____x_x_xx_xxxxx__._x__xxx_x_xxx______xxxx_ == LinkMatching._xx_xxxx_xx__x_x_x.EditNode)
                 {
                     _xx_xxxx_xxxxx_xx__xxx_._xxx_xx_____x_xxxx_x_x(null,false);
                     return;
-                }else if(____x_____x_x_xx_xxxxx__._x__xxx_x_xxx______xxxx_ == __xxx__xxx__xx__x_x_xx_x._xx_xxxx_xx__x_x_x.RestructureBrain)
+                }else if(____x_____x_x_xx_xxxxx__._x__xxx_x_xxx______xxxx_ == LinkMatching._xx_xxxx_xx__x_x_x.RestructureBrain)
                 {
                     __xx__x_xx_x_xx_xx_x__x_.____xxx_xx___xx_x_x_x_x_._xx_xxxxx___xxxx____._xxx__xx__xx_xxxxx_x___x._x____x_xxx__x_xx__xx_x_ = ____x_____x_x_xx_xxxxx__._xx_xxxxxx___xx___x_x_xx;
                     __xx_x_xx_xx_x_xx__xx___(  _x____xxxx___x_____xxxxx._______xxxxxx_x_xxxx  ,x,  y, null   );
                     return;
 
-                }else if(____x_____x_x_xx_xxxxx__ ._x__xxx_x_xxx______xxxx_ == __xxx__xxx__xx__x_x_xx_x._xx_xxxx_xx__x_x_x.SwitchBrain)
+                }else if(____x_____x_x_xx_xxxxx__ ._x__xxx_x_xxx______xxxx_ == LinkMatching._xx_xxxx_xx__x_x_x.SwitchBrain)
                 {
                     __xx_x_xx_xx_x_xx__xx___(  _x____xxxx___x_____xxxxx._x____xx_xxxxxx_x___ ,x,  y, null   );
                     return;
@@ -266,7 +266,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
             }
         
-		void _x_x_xx_____x_xx____xxx(__xxx__xxx__xx__x_x_xx_x._x_______________x_xx__x descriptor)
+		void _x_x_xx_____x_xx____xxx(LinkMatching._x_______________x_xx__x descriptor)
 		{
             
             var brainContext=Guid.Parse(descriptor.______xxx___xxxx_x_x_xx[0]);

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using WelreLio;
 using WelreLio._x__xx_____x____xx_xx_x_;
-using WelreLio._x__xx_____x____xx_xx_x_.__xxx__xxx__xx__x_x_xx_x;
+using WelreLio._x__xx_____x____xx_xx_x_.LinkMatching;
 using WelreLio.__x_x___xx_x_x_x___xx__x;
 using WelreLio._xxxxx_xxxx__x_xx____x;
 using WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x;

@@ -18,12 +18,12 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 		readonly IIxlerioWrapperView ______xxx__xxx__x_xxx_;
 
 		public readonly WelreLio._x__xx_____x____xx_xx_x_.__xx_x_xxx___x_xxxxxxx_x _xx___xx_x_x_x_xx_x_x;
-		public readonly WelreLio._x__xx_____x____xx_xx_x_.__xxx__xxx__xx__x_x_xx_x.____xx_x___xxxxxx__xx _______x_xxxxxxxx__xxxx;
+		public readonly WelreLio._x__xx_____x____xx_xx_x_.LinkMatching.____xx_x___xxxxxx__xx _______x_xxxxxxxx__xxxx;
 
 		Ixlerio._xxx_x__xxx___x___x_xxx.__xx___xxxx____x_x_xx_x_ __x__xxx____xxx_xx__x__x;
 		____xxxxxxx_xx_xx_x___x ___x__xx__xx_xxxxx;
 		____x___xx_x___xxx___x_ _x__x____x___x_xx___x_xx;
-		WelreLio._x__xx_____x____xx_xx_x_.__xxx__xxx__xx__x_x_xx_x._____xxxxx_xxx_____xx_ _xx_xx_x_xxxx__x______x_;
+		WelreLio._x__xx_____x____xx_xx_x_.LinkMatching._____xxxxx_xxx_____xx_ _xx_xx_x_xxxx__x______x_;
 		______x_xxxxx______xxxxx _xx____x__xx_xxxx_xxxx;
 		bool ____x_x____x_xxxxx__x___;
 
@@ -192,14 +192,14 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 						out assetLocationPath))
 				{
 					if (assetLocationPath.StartsWith(
-							WelreLio._x__xx_____x____xx_xx_x_.__xxx__xxx__xx__x_x_xx_x.
+							WelreLio._x__xx_____x____xx_xx_x_.LinkMatching.
 								_x_______________x_xx__x.__x_xxx_xxxxxxx_x_____x_ +
-							WelreLio._x__xx_____x____xx_xx_x_.__xxx__xxx__xx__x_x_xx_x.
+							WelreLio._x__xx_____x____xx_xx_x_.LinkMatching.
 								_xx_xxxx_xx__x_x_x.NetAssets.ToString())
 						|| assetLocationPath.StartsWith(
-							WelreLio._x__xx_____x____xx_xx_x_.__xxx__xxx__xx__x_x_xx_x.
+							WelreLio._x__xx_____x____xx_xx_x_.LinkMatching.
 								_x_______________x_xx__x.__x_xxx_xxxxxxx_x_____x_ +
-							WelreLio._x__xx_____x____xx_xx_x_.__xxx__xxx__xx__x_x_xx_x.
+							WelreLio._x__xx_____x____xx_xx_x_.LinkMatching.
 								_xx_xxxx_xx__x_x_x.CloudStorageLocation.ToString()))
 					{
 						return assetLocationPath;
@@ -374,7 +374,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 			__x_x_xxxx_xxx___xx__x__._xx______x____x__xx_x_x_();
 
 			_______x_xxxxxxxx__xxxx =
-                new WelreLio._x__xx_____x____xx_xx_x_.__xxx__xxx__xx__x_x_xx_x.____xx_x___xxxxxx__xx(_xx___xx_x_x_x_xx_x_x, this);
+                new WelreLio._x__xx_____x____xx_xx_x_.LinkMatching.____xx_x___xxxxxx__xx(_xx___xx_x_x_x_xx_x_x, this);
 
 			_xxx_xx__x__xx_x___x_x_x();
 			_x_xxx_xxx_x__x_xx_x_x.__x_x_x___xx____xx_____ =
@@ -387,7 +387,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 				new ___xxxxx_x___xx__x___x__(this, editable);
 			____xx_x_____xxxxx__.____xx_x___x_x__x__xx_ = true;
 
-			_xx_xx_x_xxxx__x______x_ = new WelreLio._x__xx_____x____xx_xx_x_.__xxx__xxx__xx__x_x_xx_x._____xxxxx_xxx_____xx_(
+			_xx_xx_x_xxxx__x______x_ = new WelreLio._x__xx_____x____xx_xx_x_.LinkMatching._____xxxxx_xxx_____xx_(
                 (WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain,
                 __x_xx___x__xxx____xx_.____x_xx__x_x__xx_____x._xx_xxx___xxx_xx_xx__x<Ixlerio.__xxx_x______x__x__x_x__>(),
 				WelreLio._xxxxx_xxxx__x_xx____x.____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x);
@@ -488,7 +488,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 				for (int index = 0; index < matches.Count; index++)
 				{
 					if (matches[index].____x_____xxx_xxxxx__x[2].__xx___xx__x_x__xxx__xx.StartsWith(
-						WelreLio._x__xx_____x____xx_xx_x_.__xxx__xxx__xx__x_x_xx_x._x_______________x_xx__x.__x_xxx_xxxxxxx_x_____x_))
+						WelreLio._x__xx_____x____xx_xx_x_.LinkMatching._x_______________x_xx__x.__x_xxx_xxxxxxx_x_____x_))
 					{
 						text =
 							text.Replace(

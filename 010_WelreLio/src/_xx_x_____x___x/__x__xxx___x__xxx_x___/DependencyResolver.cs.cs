@@ -11,7 +11,7 @@ namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___
     }
 }
 
-namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___._xxxxxx_xxxxxx___xxxx__x
+namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___.RecordHandlers
 {
     internal abstract class EmptyIdRecordHandler<T> : RecordHandler<T> where T : ___x__x_x_xxx___xx___x_x, new()
     {

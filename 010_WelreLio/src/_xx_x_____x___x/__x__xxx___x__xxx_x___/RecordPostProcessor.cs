@@ -5,7 +5,7 @@ using System.Reflection;
 using WelreLio._____x__x__x__xxx_______;
 using WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_;
 using WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___;
-using WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___._xxxxxx_xxxxxx___xxxx__x;
+using WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___.RecordHandlers;
 using WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx;
 
 namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___

@@ -9,7 +9,7 @@ using WelreLio._xxxxxx__x_xxxxx__xxx__;
 using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 using WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x;
 using WelreLio.___xxxx____x___x___xx_x_;
-using WelreLio.___xxxx____x___x___xx_x_.__x_xx_x_x____xx_xxx_x_;
+using WelreLio.___xxxx____x___x___xx_x_.EntityProcessing;
 using Xwt;
 using Xwt.Drawing;
 

@@ -1,8 +1,0 @@
-using System.Collections.Concurrent;
-using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
-
-namespace WelreLio.___xxxx____x___x___xx_x_.__x_xx_x_x____xx_xxx_x_;
-internal abstract class EntityProcessingModule<T> : object where T : ____xx_xxxxx__x__xx_.IBrainEntity
-{
-    public abstract void Process(ProcessingContext context, T entity);
-}
