@@ -11,12 +11,12 @@ namespace WelreLio.Client
     {
         private readonly WelreLio.Core.IDependencyResolver _dependencyResolver;
         private readonly WelreLio._xxx_x__xx_x_x_xx_xxxxx_.____x__x_xx_xx_xx_x_xx_x.ICoreBlobStore _blobStore;
-        private readonly WelreLio._xxx_x__xx_x_x_xx_xxxxx_.AttachmentApi _brainService;
+        private readonly WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x___xxxxxx__x_x_x___x _brainService;
         private readonly WelreLio._xxx_x__xx_x_x_xx_xxxxx_.____x__x_xx_xx_xx_x_xx_x.ICoreQueue _queue;
         private readonly WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxx_x__x_xxx__xx_.______x_x__x_x_xx___xxx _iconPaths;
         private readonly WelreLio._x_____x_xxxxxx__xx___x.____xxx___xxxxxxx_xxxx_.IClientDataConnectionManager _connectionManager;
 
-        public WebLinkIconService(WelreLio.Core.IDependencyResolver dependencyResolver, WelreLio._xxx_x__xx_x_x_xx_xxxxx_.____x__x_xx_xx_xx_x_xx_x.ICoreBlobStore blobStore, WelreLio._xxx_x__xx_x_x_xx_xxxxx_.AttachmentApi brainService, WelreLio._xxx_x__xx_x_x_xx_xxxxx_.____x__x_xx_xx_xx_x_xx_x.ICoreQueue queue, WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxx_x__x_xxx__xx_.______x_x__x_x_xx___xxx iconPaths, WelreLio._x_____x_xxxxxx__xx___x.____xxx___xxxxxxx_xxxx_.IClientDataConnectionManager connectionManager)
+        public WebLinkIconService(WelreLio.Core.IDependencyResolver dependencyResolver, WelreLio._xxx_x__xx_x_x_xx_xxxxx_.____x__x_xx_xx_xx_x_xx_x.ICoreBlobStore blobStore, WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x___xxxxxx__x_x_x___x brainService, WelreLio._xxx_x__xx_x_x_xx_xxxxx_.____x__x_xx_xx_xx_x_xx_x.ICoreQueue queue, WelreLio._xxx_x__xx_x_x_xx_xxxxx_._xxx_x__x_xxx__xx_.______x_x__x_x_xx___xxx iconPaths, WelreLio._x_____x_xxxxxx__xx___x.____xxx___xxxxxxx_xxxx_.IClientDataConnectionManager connectionManager)
         {
             _dependencyResolver = dependencyResolver;
             _blobStore = blobStore;

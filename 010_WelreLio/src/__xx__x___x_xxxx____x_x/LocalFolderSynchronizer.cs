@@ -18,7 +18,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
         private readonly IBrainDataConnectionManager _connectionManager;
         private readonly IBrainFilePathResolverFactory _pathResolverFactory;
         private readonly ____xxxx__x_x_x___x__xxx _sessionFactory;
-        private readonly SearchPager _brainOperations;
+        private readonly __x__x_x__x____xxx__xx _brainOperations;
         private readonly __xxxxxxx_xxxxxxxx_xxxxx _syncNotifier;
         private readonly _xxx_x_xxxxx_xx_xx__x__ _messenger;
         private readonly IGraphicsManager _graphicsManager;
@@ -27,7 +27,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
         public LocalFolderSynchronizer(IBrainDataConnectionManager connectionManager,
             IBrainFilePathResolverFactory pathResolverFactory,
             ____xxxx__x_x_x___x__xxx sessionFactory,
-            SearchPager brainOperations,
+            __x__x_x__x____xxx__xx brainOperations,
             __xxxxxxx_xxxxxxxx_xxxxx syncNotifier,
             _xxx_x_xxxxx_xx_xx__x__ messenger,
             IGraphicsManager graphicsManager)
@@ -512,7 +512,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
                     {
                         var extension = Path.GetExtension(itemPath).
                                                         ToLower();
-                        if (SearchPager.__xx_xxx_x_x___x_xx__x_x.Contains(extension))
+                        if (__x__x_x__x____xxx__xx.__xx_xxx_x_x___x_xx__x_x.Contains(extension))
                         {
                             if (item.Type == ___xx___xx_xxxx__x____x.File ||
                                 item.Type == ___xx___xx_xxxx__x____x.Image)

@@ -12,7 +12,7 @@ using WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__;
 using WelreLio._x_xxx_x__x_x_x_x_xx;
 using WelreLio._xxxxx_xxxx__x_xx____x;
 using WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x;
-using WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument;
+using WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x;
 using WelreLio._xxxxx_xxxx__x_xx____x._x_xxxxxxxxxx__xxxx__xx;
 namespace WelreLio._x__xx_____x____xx_xx_x_
 {
@@ -72,12 +72,12 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                     ____x_xx_x_x_xxxxxxx:
                 {
                     _ui._x___xxx_x_xxxxxx_x_x__x
-                        (WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument._xx_x___xxxx_xx__xx____x(
+                        (WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xx_x___xxxx_xx__xx____x(
                             WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
                                 Decode(
                                     "", ""),
                                 0, false),
-                            WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.QueryMethod.Success,
+                            WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Success,
                             WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x._xxx_x_xxxxx_x_xx___));
 
                     return;
@@ -86,13 +86,13 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                     .___xxx_x__x_xx__x__x_x_:
                 {
                     _ui._x___xxx_x_xxxxxx_x_x__x
-                        (WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument._xx_x___xxxx_xx__xx____x(
+                        (WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xx_x___xxxx_xx__xx____x(
                             WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
                                 Decode(
                                     "¸\u0099wxs~E\tg[H&8?93\"\u0004\u0006\u001EáýÿåçäØÇÛ¢\u00A0¢³³\u0090¨\u009E\u0090bcjr",
                                     ""),
                                 0, false),
-                            WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.QueryMethod.Success,
+                            WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Success,
                             WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x
                                 ._xxx_x_xxxxx_x_xx___));
 
@@ -124,7 +124,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                         "Ë\u0090ÑGíí"),
                     0, false);
 
-            WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument notification
+            WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x notification
                 = null;
             try
             {
@@ -161,13 +161,13 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                     if (pendingDate != (object)completed)
                     {
                         notification =
-                            WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument._xx_x___xxxx_xx__xx____x(
+                            WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xx_x___xxxx_xx__xx____x(
                                 WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
                                     Decode(
                                         "\u0003:>\n\u0006\u00149\u000Bòì÷óÏÌÞÃö\u00A0\u00A0£¿\u0093Æ¬\u009E\u0098fgztFn@Dq%?7*\u00141\u000B\u0007\u000Fêåÿ",
                                         "wµÔL\u0003Þtè\u0089$\u000C"),
                                     0, false),
-                                WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.QueryMethod
+                                WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__
                                     .________xx_xx__x_x_,
                                 WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x
                                     .___xxxxx___x___xx__xx_x);
@@ -183,7 +183,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                         if (notification != null)
                         {
                             notification.__x_x__xxx__xx__xx_x_x_x =
-                                WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.QueryMethod
+                                WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__
                                     .___xxxxx_x______x__x;
                             _ui._x___xxx_x_xxxxxx_x_x__x(notification);
                             notification = null;
@@ -267,10 +267,10 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                         {
                             if (notification == null)
                             {
-                                notification = WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument
+                                notification = WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x
                                     ._xx_x___xxxx_xx__xx____x("",
-                                        WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument
-                                            .QueryMethod.________xx_xx__x_x_,
+                                        WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x
+                                            ._xxxxxxx_x__x__x_x__.________xx_xx__x_x_,
                                         WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x
                                             .___xxxxx___x___xx__xx_x);
                             }
@@ -295,8 +295,8 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                             if (notification != null)
                             {
                                 notification.__x_x__xxx__xx__xx_x_x_x =
-                                    WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument
-                                        .QueryMethod
+                                    WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x
+                                        ._xxxxxxx_x__x__x_x__
                                         .___xxxxx_x______x__x;
                                 _ui._x___xxx_x_xxxxxx_x_x__x(notification);
                                 notification = null;
@@ -388,7 +388,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                 if (notification != null)
                 {
                     notification.__x_x__xxx__xx__xx_x_x_x =
-                        WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.QueryMethod
+                        WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__
                             .___xxxxx_x______x__x;
                     _ui._x___xxx_x_xxxxxx_x_x__x(notification);
                     notification = null;
@@ -421,7 +421,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                 if (notification != null)
                 {
                     notification.__x_x__xxx__xx__xx_x_x_x =
-                        WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.QueryMethod.
+                        WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.
                         ___xxxxx_x______x__x;
                     _ui._x___xxx_x_xxxxxx_x_x__x(notification);
                     notification = null;

@@ -185,10 +185,10 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                     }
                     else
                     {
-                        var notification = QueryArgument.__x_x_xx_______x_x_x_x_x(
+                        var notification = _x__x__xxx__x__x__x_x__x.__x_x_xx_______x_x_x_x_x(
                             _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(DecodeString("1\tðæâ¹Ë×ÀöÂ¢\u00ADª²¸\u0080¦\u0093\u0081MmaqiL", "Q\u008D¶Þ\\'_v"), 0, false),
                             _x_xx__x_xx__x_xx_xxxx_,
-                            QueryArgument.QueryMethod.Information,
+                            _x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Information,
                             _x_xx_x_xxx_x_xxxxxx_x_x.Normal);
                         _x__x___xxxxx_x_xx___xxx._x___xxx_x_xxxxxx_x_x__x(notification);
                     }

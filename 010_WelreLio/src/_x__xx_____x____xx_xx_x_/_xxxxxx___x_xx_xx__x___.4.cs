@@ -21,9 +21,9 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
         {
             _xx___x_x____x__x____xxx._x_____x___x___x___x_x_(brain);
 
-            var progress = QueryArgument._xx_x___xxxx_xx__xx____x(
+            var progress = _x__x__xxx__x__x__x_x__x._xx_x___xxxx_xx__xx____x(
                 _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(___x_xx_xx_x_xxxxxxxx_x_("\u001A\u000C\r\u001F\u0015æ¦ËóñÁß×û²¦§»ò§\u008F\u009D\u009Dtn`r", ""), 0, false),
-                QueryArgument.QueryMethod.___x_x_x___xxx___xxx_____x,
+                _x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.___x_x_x___xxx___xxx_____x,
                 _x_xx_x_xxx_x_xxxxxx_x_x.Progress);
             progress.__x___xxxxxx_x__xxx__ = 1;
 
@@ -58,7 +58,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
 
                         if (showProgress)
                         {
-                            progress.__x_x__xxx__xx__xx_x_x_x = QueryArgument.QueryMethod.Warning;
+                            progress.__x_x__xxx__xx__xx_x_x_x = _x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Warning;
                             _xx__x_xx__xx___xx_xx__._x___xxx_x_xxxxxx_x_x__x(progress);
                             _xx__x_xx__xx___xx_xx__._xxxxxxxx__x_x_x_x___x_x(
                                 _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(___x_xx_xx_x_xxxxxxxx_x_("\u0085¡®º²\u0083Å¶\u009Cmm{s_VJ[Wn\u0013'!0\u0006", "-2a\u0001}hâÚ\u0001"), 0, false),
@@ -229,7 +229,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                     ___x_xx_xx_x_xxxxxxxx_x_("SwD@\\]o\u000C*:8\u0010\u000E0\u000Báîà»ØÆÆÔÌÚ¢", "\u00061?\u00A0+ìÆ\\W"),
                     new string[] { filePath });
 
-                progress.__x_x__xxx__xx__xx_x_x_x = QueryArgument.QueryMethod._xxxx_xxx____x_xxx_x_;
+                progress.__x_x__xxx__xx__xx_x_x_x = _x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__._xxxx_xxx____x_xxx_x_;
 
                 _xx__x_xx__xx___xx_xx__._x___xxx_x_xxxxxx_x_x__x(progress);
             }
@@ -335,10 +335,10 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
                     }
                     else
                     {
-                        _xx__x_xx__xx___xx_xx__._x___xxx_x_xxxxxx_x_x__x(QueryArgument.__x_xx__x_xxxxx_____(
+                        _xx__x_xx__xx___xx_xx__._x___xxx_x_xxxxxx_x_x__x(_x__x__xxx__x__x__x_x__x.__x_xx__x_xxxxx_____(
                             result.Errors.FirstOrDefault() ?? String.Empty,
                             accountId,
-                            QueryArgument.QueryMethod.Error,
+                            _x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Error,
                             _x_xx_x_xxx_x_xxxxxx_x_x.___xx_xx_x_xx_x_x__x_x));
                     }
                 }

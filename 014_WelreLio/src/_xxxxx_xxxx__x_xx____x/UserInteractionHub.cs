@@ -10,7 +10,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
 
         public bool ThrowOnUnavailableFeature { get; set; }
 
-        public event EventHandler<QueryArgument> ActionRequested;
+        public event EventHandler<_x__x__xxx__x__x__x_x__x> ActionRequested;
 
         public event EventHandler<__x__x_x_xxxx_xxx___xx__> MessageRequested;
 
@@ -61,7 +61,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
             }
         }
 
-        public void RequestAction(QueryArgument request)
+        public void RequestAction(_x__x__xxx__x__x__x_x__x request)
         {
             ActionRequested?.Invoke(this, request);
         }

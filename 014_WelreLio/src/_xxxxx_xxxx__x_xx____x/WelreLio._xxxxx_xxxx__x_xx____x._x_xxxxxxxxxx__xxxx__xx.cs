@@ -11,7 +11,7 @@ using WelreLio._____xxxxxx__x__x_;
 using WelreLio._x_xxxxxxxxxx__x_x_xxx;
 namespace WelreLio._xxxxx_xxxx__x_xx____x
 {
-    public partial class AttachmentProcessor
+    public partial class __xx_x___x_x___xx_x__xx
     {
         public _x_xxxxxxxxxx__xxxx__xx.___x_xx_____x_____x____<List<Guid>> _x_xxxxxxx______x_xxxx(______x_x___xx______xx request)
         {
@@ -241,6 +241,6 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
             }
         } // ____x__xxx__x__xxxx___xx()
 
-    } // public partial class AttachmentProcessor
+    } // public partial class __xx_x___x_x___xx_x__xx
 
 } // namespace WelreLio._xxxxx_xxxx__x_xx____x

@@ -158,13 +158,13 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                 if (!File.Exists(keyFile)) return;
                 __x_xx___x__xxx____xx_._xxx_xxx_x_xxxx___xxxx_._x_x_x__________x_xx__(keyFile);
                 var request =
-                    WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.__x_x_x_xx___xxxxxxx_x__(
+                    WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x.__x_x_x_xx___xxxxxxx_x__(
                         WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
                             DecodeString("\u008C¦·±\u008B\u008CÜ»sifxILN_\\n\u0010/90\u0013\u000B\u0001\u001D\rÅâäòÇÍ",
                                 ""), 0, false),
                         ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain).__x___xxxx__x_x______x__,
                         ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain).__x_xx__xxxxx__xxxx_xx__.___x__x__x_x_x______x_,
-                        WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.QueryMethod.WordPress,
+                        WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.WordPress,
                         WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x.__xx___xx___x__x_x__x____);
                 ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain).__xx__x_x___xxx_x__xxxx_._x____x__xxx__x_x_x__x__
                         ._x___xxx_x_xxxxxx_x_x__x(request);

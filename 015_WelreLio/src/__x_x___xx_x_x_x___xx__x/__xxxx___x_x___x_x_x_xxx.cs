@@ -308,7 +308,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 			___x_x_xx_x_xx__xxxx__ exporter = ___x_x_xx_x_xx__xxxx__._x_x_x_xx_x_x____x__x_xx(_controller.___x__x__x_xxx_x__xxxx_x);
 			exporter.__x_x_x___xx____xx_____ = Organizer.__x_x_x___xx____xx_____;
 			exporter.__________xx_xxxxx_x__(Organizer._x_xxxxx_xxxxx_xxxxxxxxx, preAction);
-			WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument progress = WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.__x_x_xx_______x_x_x_x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("¶oskfYGCEWMh\u0008,+\r\u001B\u0004\u001E\u0010âÜ÷ü", "ë¸@\u0014\"©G\u0092"), 0, false), ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)_xx_x__xx_____xxx_x__x__)._x_xx__x_xx__x_xx_xxxx_, WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.QueryMethod.________xxxxx_x__xx_xxx_, WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x.___x_xx_x_xxxxx_x____xx_x_x);
+			WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x progress = WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x.__x_x_xx_______x_x_x_x_x(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("¶oskfYGCEWMh\u0008,+\r\u001B\u0004\u001E\u0010âÜ÷ü", "ë¸@\u0014\"©G\u0092"), 0, false), ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)_xx_x__xx_____xxx_x__x__)._x_xx__x_xx__x_xx_xxxx_, WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.________xxxxx_x__xx_xxx_, WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x.___x_xx_x_xxxxx_x____xx_x_x);
 			__x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___xxx_x_xxxxxx_x_x__x(progress);
 			Ixlerio._xxx_x__xxx___x___x_xxx.__x_xx___xx_x_xx__x_xx__ options = Ixlerio._xxx_x__xxx___x___x_xxx._x_xx__x___xx_xxxxxx_x_.___x_____x____xxxx_____(__x_xx___x__xxx____xx_._x__x_xxxx_xx_xx_____xx_.__x_xxxxxx_x__x__xx__x__, __x_xx___x__xxx____xx_._x__x_xxxx_xx_xx_____xx_._xxx_xx_x__x_xxxx__x_xx);
 			exporter._xxx_____x_xx____x_xx__(tip, title, _xx_xxxx__xx___xx_x_xx__.____xx_xxxx_xxx_xxx_xxx_, options, 75, false, delegate(int count, float fraction)
@@ -318,7 +318,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 				Console.WriteLine(Decode("?2;¤îêéÏÕÚÐØã", "öï0X\u0014Õ¥Iùq¶") + count + Decode("\u009A±©¨³®ÄÃ", "") + (fraction * 100f).ToString(Decode("\u001Ch", "QVaI&")) + Decode("H]", ""));
 			}, delegate
 			{
-				progress.__x_x__xxx__xx__xx_x_x_x = WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.QueryMethod.__xxx____x___xxx___x_xx_xxx;
+				progress.__x_x__xxx__xx__xx_x_x_x = WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.__xxx____x___xxx___x_xx_xxx;
 				__x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___xxx_x_xxxxxx_x_x__x(progress);
 				after?.Invoke();
 			});

@@ -56,7 +56,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
         private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger logger = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(Decode("ôÏË÷Î¢£¿ö\u009B\u0083\u009E\u009F\u008Flz?]gVBFO\u0006 1;1\u0002", "«Õø&j¦Rj=\u00A0"));
 
-        WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument progressItem;
+        WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x progressItem;
 
         WelreLio.__x_x___xx_x_x_x___xx__x.__xx____x_xxx_x__xx___x_.__xxxxxx_x___xx_x__xxx progressView;
 
@@ -340,11 +340,11 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                     try
                     {
                         operationId = Guid.NewGuid();
-                        progressItem = WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.__xxx_xx_xxx___x_x_x_xxx("",
-                            brain._x_xx__x_xx__x_xx_xxxx_, WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.QueryMethod.____, WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x.______xxx);
+                        progressItem = WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x.__xxx_xx_xxx___x_x_x_xxx("",
+                            brain._x_xx__x_xx__x_xx_xxxx_, WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.____, WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x.______xxx);
                         progressItem.____x_xxx_x________xxxx_ = operationId;
                         progressItem._x_xx_x_xxx__xxx___x____ = WelreLio._xxxxx_xxxx__x_xx____x.__xxxx____x____xxxxx___.__x_______x___;
-                        progressItem.__x_x__xxx__xx__xx_x_x_x = WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.QueryMethod.____;
+                        progressItem.__x_x__xxx__xx__xx_x_x_x = WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.____;
 
                         ReportProgress(WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Decode("", "\u001DFìì"), 0, false), 0);
 
@@ -373,7 +373,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
             operationId = Guid.Empty;
             if (progressItem != null)
             {
-                progressItem.__x_x__xxx__xx__xx_x_x_x = WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.QueryMethod.Finished;
+                progressItem.__x_x__xxx__xx__xx_x_x_x = WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Finished;
                 __x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___xxx_x_xxxxxx_x_x__x(progressItem);
                 progressItem = null;
             }

@@ -31,11 +31,11 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                         {
                             brain.__x____x__x__xx_x_x_x__x(index);
 
-                            var navigationEvent = WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.__x_x_x_xx___xxxxxxx_x__(
+                            var navigationEvent = WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x.__x_x_x_xx___xxxxxxx_x__(
                                 WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("4åôýôûÆ\u0084ôÜÖ²ã\u0086¾\u0086\u0086", "\\ ýbéâ"), index == -1 ? name : (-index).ToString() + _xx_xx__x_xx__x_xx___x_("×\u009Fey}tLZ", "")),
                                 __xx__x_xx_x_xx_xx_x__x_._x_xxxxx___xxx_xx__xx_xx.__x___xxxx__x_x______x__,
                                 __xx__x_xx_x_xx_xx_x__x_._x_xxxxx___xxx_xx__xx_xx.__x_xx__xxxxx__xxxx_xx__.___x__x__x_x_x______x_,
-                                WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.QueryMethod.Navigation,
+                                WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Navigation,
                                 WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x.None);
                             __x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___xxx_x_xxxxxx_x_x__x(navigationEvent);
                         };
@@ -78,11 +78,11 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
                         {
                             brain.__x____x__x__xx_x_x_x__x(index);
 
-                            var navigationEvent = WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.__x_x_x_xx___xxxxxxx_x__(
+                            var navigationEvent = WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x.__x_x_x_xx___xxxxxxx_x__(
                                 WelreLio._xxxxx_xxxx__x_xx____x._xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(_xx_xx__x_xx__x_xx___x_("4åôýôûÆ\u0084ôÜÖ²ã\u0086¾\u0086\u0086", "Ù(d\u0013\u009Bç¾½&Â"), index == 1 ? name : index.ToString() + _xx_xx__x_xx__x_xx___x_("3{B\\FYS7", "°ÖÁÉ\u0013")),
                                 __xx__x_xx_x_xx_xx_x__x_._x_xxxxx___xxx_xx__xx_xx.__x___xxxx__x_x______x__,
                                 __xx__x_xx_x_xx_xx_x__x_._x_xxxxx___xxx_xx__xx_xx.__x_xx__xxxxx__xxxx_xx__.___x__x__x_x_x______x_,
-                                WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument.QueryMethod.Navigation,
+                                WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Navigation,
                                 WelreLio._xxxxx_xxxx__x_xx____x._x_xx_x_xxx_x_xxxxxx_x_x.None);
                             __x_xx___x__xxx____xx_._xx_xxx_______x____x__._x___xxx_x_xxxxxx_x_x__x(navigationEvent);
                         };

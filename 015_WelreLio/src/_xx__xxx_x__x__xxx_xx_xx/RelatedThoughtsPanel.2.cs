@@ -86,7 +86,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
             _xx_xxx_____x_xx__xxxxx_.Shown += (shownSender, shownArgs) =>
             {
-                __xxx_x___xx___x = __xxx_x___xx___x.Where(id => id == SearchPager.____xxx__x_x_xx__x_x___x || _xxx_x_x_xx__x_x_x__x___._xxxxx_x_x_x______xx__(id).Thought != null).ToList();
+                __xxx_x___xx___x = __xxx_x___xx___x.Where(id => id == __x__x_x__x____xxx__xx.____xxx__x_x_xx__x_x___x || _xxx_x_x_xx__x_x_x__x___._xxxxx_x_x_x______xx__(id).Thought != null).ToList();
 
                 _______x_xxx_xxx___xx_xx();
             };
@@ -204,14 +204,14 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
             __x_xx__xx____xx___x_.Shown += (shownSender, shownArgs) =>
             {
-                ____x_xxxxxx_______x = ____x_xxxxxx_______x.Where(id => id == SearchPager.__xx_x_xxxx__x_xxxxx___ || _xxx_x_x_xx__x_x_x__x___._xxxxx_x_x_x______xx__(id).Thought != null).ToList();
-                ____x_x_x__xx_x_xxxxxxxx = ____x_x_x__xx_x_xxxxxxxx.Where(id => id == SearchPager.__xx_x_xxxx__x_xxxxx___ || _xxx_x_x_xx__x_x_x__x___._xxxxx_x_x_x______xx__(id).Thought != null).ToList();
+                ____x_xxxxxx_______x = ____x_xxxxxx_______x.Where(id => id == __x__x_x__x____xxx__xx.__xx_x_xxxx__x_xxxxx___ || _xxx_x_x_xx__x_x_x__x___._xxxxx_x_x_x______xx__(id).Thought != null).ToList();
+                ____x_x_x__xx_x_xxxxxxxx = ____x_x_x__xx_x_xxxxxxxx.Where(id => id == __x__x_x__x____xxx__xx.__xx_x_xxxx__x_xxxxx___ || _xxx_x_x_xx__x_x_x__x___._xxxxx_x_x_x______xx__(id).Thought != null).ToList();
                 ___x______xx_xx_xxxx___x();
             };
 
             __x_xx__xx____xx___x_._xxxx_x_xxx_x____x__x__ += (tagItem, tagItems, notifyChange) =>
             {
-                var id = tagItem._x_xxx_xx__x_x_x__x__xxx != null ? tagItem._x_xxx_xx__x_x_x__x__xxx.Id : SearchPager.__xx_x_xxxx__x_xxxxx___;
+                var id = tagItem._x_xxx_xx__x_x_x__x__xxx != null ? tagItem._x_xxx_xx__x_x_x__x__xxx.Id : __x__x_x__x____xxx__xx.__xx_x_xxxx__x_xxxxx___;
 
                 if (tagItem._x_x__x__xxxxxxxxxxx__ == RelatedThoughtsPanel._x_x__x__x_x__x_xx___xx_._x_xx_xx_xx___x___x_xx__.__xxx___x__x__x__xx__x_)
                 {

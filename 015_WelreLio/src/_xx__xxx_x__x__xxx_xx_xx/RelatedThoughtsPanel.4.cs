@@ -53,13 +53,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			{
 				HBox row = new HBox();
 				CheckBox checkBox = new ____xx_x_x_xx___xx_x_x_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("üÖ§¡»¼Ì½\u0098\u0098\u008Bae`KPF@RL1%6)O=\u0001\u0002\u0004ôîö", "⊸\udf11\udb98犛⅜"), 0, false));
-				if (__xx_x_xx_xx_xxxx_xx_x_x.Contains(WelreLio.____x___xxxxx_x_xx_xxxx.SearchPager.____xxx__x_x_xx__x_x___x))
+				if (__xx_x_xx_xx_xxxx_xx_x_x.Contains(WelreLio.____x___xxxxx_x_xx_xxxx.__x__x_x__x____xxx__xx.____xxx__x_x_xx__x_x___x))
 				{
 					checkBox.State = CheckBoxState.On;
 				}
 				checkBox.Clicked += delegate
 				{
-					OnThoughtTypeToggled(WelreLio.____x___xxxxx_x_xx_xxxx.SearchPager.____xxx__x_x_xx__x_x___x, null, checkBox);
+					OnThoughtTypeToggled(WelreLio.____x___xxxxx_x_xx_xxxx.__x__x_x__x____xxx__xx.____xxx__x_x_xx__x_x___x, null, checkBox);
 				};
 				((Widget)row).ButtonPressed += delegate(object sender, ButtonEventArgs e)
 				{
@@ -74,11 +74,11 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 						{
 							checkBox.State = CheckBoxState.On;
 						}
-						OnThoughtTypeToggled(WelreLio.____x___xxxxx_x_xx_xxxx.SearchPager.____xxx__x_x_xx__x_x___x, null, checkBox);
+						OnThoughtTypeToggled(WelreLio.____x___xxxxx_x_xx_xxxx.__x__x_x__x____xxx__xx.____xxx__x_x_xx__x_x___x, null, checkBox);
 					}
 				};
 				((Box)row).PackStart(checkBox);
-				checkBoxes.Add(WelreLio.____x___xxxxx_x_xx_xxxx.SearchPager.____xxx__x_x_xx__x_x___x, checkBox);
+				checkBoxes.Add(WelreLio.____x___xxxxx_x_xx_xxxx.__x__x_x__x____xxx__xx.____xxx__x_x_xx__x_x___x, checkBox);
 				((Box)_____xxx_xx_xxx_xx_x_).PackStart(row);
 			}
 

@@ -169,11 +169,11 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     tagRows = new List<_x_x__x__x_x__x_xx___xx_>();
 
                     _x_x__x__x_x__x_xx___xx_ allRow;
-                    if (selectedIds.Contains(WelreLio.____x___xxxxx_x_xx_xxxx.SearchPager.__xx_x_xxxx__x_xxxxx___))
+                    if (selectedIds.Contains(WelreLio.____x___xxxxx_x_xx_xxxx.__x__x_x__x____xxx__xx.__xx_x_xxxx__x_xxxxx___))
                     {
                         allRow = new _x_x__x__x_x__x_xx___xx_(null, _x_x__x__x_x__x_xx___xx_._x_xx_xx_xx___x___x_xx__.__xxx___x__x__x__xx__x_, 0);
                     }
-                    else if (excludedIds.Contains(WelreLio.____x___xxxxx_x_xx_xxxx.SearchPager.__xx_x_xxxx__x_xxxxx___))
+                    else if (excludedIds.Contains(WelreLio.____x___xxxxx_x_xx_xxxx.__x__x_x__x____xxx__xx.__xx_x_xxxx__x_xxxxx___))
                     {
 
                         allRow = new _x_x__x__x_x__x_xx___xx_(null, _x_x__x__x_x__x_xx___xx_._x_xx_xx_xx___x___x_xx__.__xx___x__xxxx_x____x___, 0);

@@ -72,7 +72,7 @@ using Xwt;
             _xxx__xx__x_x__x_xx.Shown += delegate
             {
                 _x_xxx__x__x_x_x_x_x___x = _x_xxx__x__x_x_x_x_x___x.Where(
-                    id => id == WelreLio._xxx_x__xx_x_x_xx_xxxxx_.AttachmentApi._____x_x__x_x_x__xxxxx_
+                    id => id == WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x___xxxxxx__x_x_x___x._____x_x__x_x_x__xxxxx_
                     || _x_x_xxx_x___x__xx_x__x._____xxx__xx_____xxx____(id).Thought is not null).ToList();
                 _xxxx_x__x___xxxx__x__x();
             };
@@ -183,10 +183,10 @@ using Xwt;
             _x___x_xxx__x__xxx_x_x_.Shown += delegate
             {
                 _xx_x__x__x_xx__x_xx___x = _xx_x__x__x_xx__x_xx___x.Where(
-                    id => id == WelreLio._xxx_x__xx_x_x_xx_xxxxx_.AttachmentApi.__x_x_x_x_x_x_x_x_____xx
+                    id => id == WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x___xxxxxx__x_x_x___x.__x_x_x_x_x_x_x_x_____xx
                     || _x_x_xxx_x___x__xx_x__x._____xxx__xx_____xxx____(id).Thought is not null).ToList();
                 __xx_xx_xxx__xx_____xx = __xx_xx_xxx__xx_____xx.Where(
-                    id => id == WelreLio._xxx_x__xx_x_x_xx_xxxxx_.AttachmentApi.__x_x_x_x_x_x_x_x_____xx
+                    id => id == WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x___xxxxxx__x_x_x___x.__x_x_x_x_x_x_x_x_____xx
                     || _x_x_xxx_x___x__xx_x__x._____xxx__xx_____xxx____(id).Thought is not null).ToList();
                 __xxx_x_xx_x__xxx__x__x_();
             };
@@ -195,7 +195,7 @@ using Xwt;
                 {
                     var tagId = tag._xxx___xx___xx_x___xx_xx is not null ? 
                         ((_x___x___xx_xxxxx__x__x_)tag._xxx___xx___xx_x___xx_xx).Id
-                         : WelreLio._xxx_x__xx_x_x_xx_xxxxx_.AttachmentApi.__x_x_x_x_x_x_x_x_____xx;
+                         : WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x___xxxxxx__x_x_x___x.__x_x_x_x_x_x_x_x_____xx;
                     if(tag._xx_xxxx__x__xxxxx_x__x_ == 
                         _____x_xxxxxxxxx_xxxx__x.___xx_x_xx__x__x__x__x_x.__x__xx___xxxx_x_x_xx__.___x__xx_x__xx_xxxxx__xx)
                     {

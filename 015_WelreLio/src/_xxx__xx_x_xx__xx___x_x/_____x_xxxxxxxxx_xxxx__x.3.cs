@@ -181,12 +181,12 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 
                     _____x_xx_x__xxx_x_x_xx = new List<___xx_x_xx__x__x__x__x_x>();
 
-                    if (___xxxxxxxx_xxx_x_xxxx_x.Contains(AttachmentApi.__x_x_x_x_x_x_x_x_____xx))
+                    if (___xxxxxxxx_xxx_x_xxxx_x.Contains(_x___xxxxxx__x_x_x___x.__x_x_x_x_x_x_x_x_____xx))
                         _xx_x_xxx_xxxx___ = new ___xx_x_xx__x__x__x__x_x(
                             null,
                             ___xx_x_xx__x__x__x__x_x.__x__xx___xxxx_x_x_xx__.___x__xx_x__xx_xxxxx__xx, 0,
                             null);
-                    else if (_xxx___xx__xxxxx_xx__xx.Contains(AttachmentApi.__x_x_x_x_x_x_x_x_____xx))
+                    else if (_xxx___xx__xxxxx_xx__xx.Contains(_x___xxxxxx__x_x_x___x.__x_x_x_x_x_x_x_x_____xx))
                         _xx_x_xxx_xxxx___ = new ___xx_x_xx__x__x__x__x_x(
                             null,
                             ___xx_x_xx__x__x__x__x_x.__x__xx___xxxx_x_x_xx__._xx_xxxxx___xx_xxxx_x_x_, 0,

@@ -155,12 +155,12 @@ namespace WelreLio._x__xx_____x____xx_xx_x_.BackgroundSync
                                     Array.Empty<object>()),
                                 121);
                             _eventPublisher._x___xxx_x_xxxxxx_x_x__x(
-                                QueryArgument.__x_x_x_xx___xxxxxxx_x__(
+                                _x__x__xxx__x__x__x_x__x.__x_x_x_xx___xxxxxxx_x__(
                                     _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
                                         Decode("\u0082¡±\u0085Ã§\u0090jzaqqAlAO-\u001A)9=", "ù|·£è"), 0, false),
                                     accessContext._x_xxx___x_xxx_x_xx_x_x,
                                     accessContext.______xxxx_x_x_x_____xx_,
-                                    QueryArgument.QueryMethod.Warning,
+                                    _x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Warning,
                                     _x_xx_x_xxx_x_xxxxxx_x_x.None));
                             _lastWarningTimes[accessContext.__x__xx_xxx_xx_x___x__xx] =
                                 DateTime.UtcNow;
@@ -177,12 +177,12 @@ namespace WelreLio._x__xx_____x____xx_xx_x_.BackgroundSync
                                 Array.Empty<object>()),
                             130);
                         _eventPublisher._x___xxx_x_xxxxxx_x_x__x(
-                            QueryArgument.__x_x_x_xx___xxxxxxx_x__(
+                            _x__x__xxx__x__x__x_x__x.__x_x_x_xx___xxxxxxx_x__(
                                 _xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(
                                     Decode("(ûçó¹ÍÎÅÃÊ¨¦¨\u0097¨\u0090\u0084¡\u0080ok", "âû#yZõ\u009D±\u0093¢"), 0, false),
                                 accessContext._x_xxx___x_xxx_x_xx_x_x,
                                 accessContext.______xxxx_x_x_x_____xx_,
-                                QueryArgument.QueryMethod.Warning,
+                                _x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Warning,
                                 _x_xx_x_xxx_x_xxxxxx_x_x.None));
                         _lastWarningTimes.Add(accessContext.__x__xx_xxx_xx_x___x__xx, DateTime.UtcNow);
                     }

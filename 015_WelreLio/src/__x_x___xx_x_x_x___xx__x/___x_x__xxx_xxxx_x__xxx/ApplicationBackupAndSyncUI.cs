@@ -49,7 +49,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x.___x_x__xxx_xxxx_x__xxx {
 			}
 		}
 
-		public _x__xxx_xx_xx_x____xxx_x _x__xxxxx___xxx__xx(WelreLio._x__xx_____x____xx_xx_x_.__xx_x_xxx___x_xxxxxxx_x brain, System.Guid thoughtId, string exportPath, bool selectedOnly, System.Threading.CancellationToken cancellationToken, WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument progress) {
+		public _x__xxx_xx_xx_x____xxx_x _x__xxxxx___xxx__xx(WelreLio._x__xx_____x____xx_xx_x_.__xx_x_xxx___x_xxxxxxx_x brain, System.Guid thoughtId, string exportPath, bool selectedOnly, System.Threading.CancellationToken cancellationToken, WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x progress) {
 			try {
 				System.Collections.Generic.List<System.Guid> selectedIds;
 				if (selectedOnly && ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain).__xx__x_x___xxx_x__xxxx_._xxxx_xxxxx_x_x__x__x___.Count != 0) {
@@ -163,7 +163,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x.___x_x__xxx_xxxx_x__xxx {
 			}
 		}
 
-		public _x__xxx_xx_xx_x____xxx_x _x__xxxxx___xxx__xx(WelreLio._x__xx_____x____xx_xx_x_.__xx_x_xxx___x_xxxxxxx_x brain, System.Guid thoughtId, string exportPath, bool selectedOnly, System.Threading.CancellationToken cancellationToken, WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument progress) {
+		public _x__xxx_xx_xx_x____xxx_x _x__xxxxx___xxx__xx(WelreLio._x__xx_____x____xx_xx_x_.__xx_x_xxx___x_xxxxxxx_x brain, System.Guid thoughtId, string exportPath, bool selectedOnly, System.Threading.CancellationToken cancellationToken, WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x progress) {
 			System.IO.Directory.CreateDirectory(exportPath);
 			string archivePath = System.IO.Path.Combine(exportPath, thoughtId.ToString() + DecodeString("", "KTÐÀÉýµ\\U\u001C\u0094<"));
 			__x_xx___x__xxx____xx_.____x_xx__x_x__xx_____x._xx_xxx___xxx_xx_xx__x<WelreLio._x__xx_____x____xx_xx_x_.___x_xxx___x_x__x__x___>()._______xxxxx_x_x__xx___x(((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain).__x_xx__xxxxx__xxxx_xx__.__x_xxxx_x____x__x___xx_, archivePath, true, progress);
@@ -212,7 +212,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x.___x_x__xxx_xxxx_x__xxx {
 			}
 		}
 
-		public _x__xxx_xx_xx_x____xxx_x _x__xxxxx___xxx__xx(WelreLio._x__xx_____x____xx_xx_x_.__xx_x_xxx___x_xxxxxxx_x brain, System.Guid thoughtId, string exportPath, bool selectedOnly, System.Threading.CancellationToken cancellationToken, WelreLio._xxxxx_xxxx__x_xx____x.QueryArgument progress) {
+		public _x__xxx_xx_xx_x____xxx_x _x__xxxxx___xxx__xx(WelreLio._x__xx_____x____xx_xx_x_.__xx_x_xxx___x_xxxxxxx_x brain, System.Guid thoughtId, string exportPath, bool selectedOnly, System.Threading.CancellationToken cancellationToken, WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x progress) {
 			try {
 				System.Collections.Generic.List<System.Guid> selectedIds;
 				if (selectedOnly && ((WelreLio._x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)brain).__xx__x_x___xxx_x__xxxx_._xxxx_xxxxx_x_x__x__x___.Count != 0) {

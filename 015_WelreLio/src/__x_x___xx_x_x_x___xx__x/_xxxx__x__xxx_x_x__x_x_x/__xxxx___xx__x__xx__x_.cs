@@ -131,11 +131,11 @@ public abstract class __xxxx___xx__x__xx__x_ : ___x___xxxxxxxx_xxxx___
                               done, total, actionName));
             var notifier = __x_xx___x__xxx____xx_._xx_xxx_______x____x__;
             var brain = (_x__xx_____x____xx_xx_x_.____x_____xx_x_x_xx___xx)______xxx____x_xx____._x___x_x_____x_xx_____xx;
-            var notification = QueryArgument.__x_x_x_xx___xxxxxxx_x__(
+            var notification = _x__x__xxx__x__x__x_x__x.__x_x_x_xx___xxxxxxx_x__(
                 string.Format(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("", "É\u001F6ÀË"), 0, false), done, total, actionName),
                 brain.__x___xxxx__x_x______x__,
                 brain.__x_xx__xxxxx__xxxx_xx__.___x__x__x_x_x______x_,
-                QueryArgument.QueryMethod.InProgress,
+                _x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.InProgress,
                 _x_xx_x_xxx_x_xxxxxx_x_x.Normal
                 );
             notifier._x___xxx_x_xxxxxx_x_x__x(notification);
@@ -164,7 +164,7 @@ public abstract class __xxxx___xx__x__xx__x_ : ___x___xxxxxxxx_xxxx___
                     notifier._x___xxx_x_xxxxxx_x_x__x(notification);
                 }
             }
-            notification.__x_x__xxx__xx__xx_x_x_x = QueryArgument.QueryMethod.Completed;
+            notification.__x_x__xxx__xx__xx_x_x_x = _x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Completed;
             notifier._x___xxx_x_xxxxxx_x_x__x(notification);
             string message = "";
             int failed = total - done;
@@ -180,8 +180,8 @@ public abstract class __xxxx___xx__x__xx__x_ : ___x___xxxxxxxx_xxxx___
             {
                 message = string.Format(_xxx_xx_x_x__xx__x_____x.__x_xxx___x_x_x_x____(Unscramble("", "Ò×îd»µ5Ú\u0084\u0014"), 0, false), done, actionName);
                 notifier._x___xxx_x_xxxxxx_x_x__x(
-                        QueryArgument.__x_x_x_xx___xxxxxxx_x__(message, brain.__x___xxxx__x_x______x__, brain.__x_xx__xxxxx__xxxx_xx__.___x__x__x_x_x______x_,
-                            QueryArgument.QueryMethod.Success,
+                        _x__x__xxx__x__x__x_x__x.__x_x_x_xx___xxxxxxx_x__(message, brain.__x___xxxx__x_x______x__, brain.__x_xx__xxxxx__xxxx_xx__.___x__x__x_x_x______x_,
+                            _x__x__xxx__x__x__x_x__x._xxxxxxx_x__x__x_x__.Success,
                         _x_xx_x_xxx_x_xxxxxx_x_x.Normal));
 
             }

@@ -7,9 +7,9 @@ namespace WelreLio.__xx__x___x_xxxx____x_x._x__x__x______xxxxxx__x._xx__xxxxxx_x
 {
     internal sealed class MissingSourceAdapter : _x__xxx____x_x_xxx__x_x<_xx____xxx_x___x______x>
     {
-        private readonly SearchPager _sourceService;
+        private readonly __x__x_x__x____xxx__xx _sourceService;
 
-        public MissingSourceAdapter(SearchPager sourceService)
+        public MissingSourceAdapter(__x__x_x__x____xxx__xx sourceService)
         {
             _sourceService = sourceService;
         }

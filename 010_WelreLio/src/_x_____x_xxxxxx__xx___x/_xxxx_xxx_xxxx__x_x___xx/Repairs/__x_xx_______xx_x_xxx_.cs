@@ -17,11 +17,11 @@ namespace WelreLio._x_____x_xxxxxx__xx___x._xxxx_xxx_xxxx__x_x___xx.Repairs
 
         private readonly __xxx_xxx__x_xxxx__x____ _taskHost;
 
-        private readonly AttachmentApi _itemService;
+        private readonly _x___xxxxxx__x_x_x___x _itemService;
 
         private readonly IBrainFilePathResolverFactory _pathResolverFactory;
 
-        public __x_xx_______xx_x_xxx_(IDependencyResolver dependencyResolver, __xxx_xxx__x_xxxx__x____ taskHost, AttachmentApi itemService, IBrainFilePathResolverFactory pathResolverFactory)
+        public __x_xx_______xx_x_xxx_(IDependencyResolver dependencyResolver, __xxx_xxx__x_xxxx__x____ taskHost, _x___xxxxxx__x_x_x___x itemService, IBrainFilePathResolverFactory pathResolverFactory)
         {
             _dependencyResolver = dependencyResolver;
             _taskHost = taskHost;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using WelreLio._xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___;
 using WelreLio._xxx_x__xx_x_x_xx_xxxxx_;
-using WelreLio._xxx_x__xx_x_x_xx_xxxxx_.AttachmentApi;
+using WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x___xxxxxx__x_x_x___x;
 using WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx;
 
 namespace WelreLio._x_____x_xxxxxx__xx___x._xxxx_xxx_xxxx__x_x___xx.Repairs
@@ -52,9 +52,9 @@ namespace WelreLio._x_____x_xxxxxx__xx___x._xxxx_xxx_xxxx__x_x___xx.Repairs
 
     internal sealed class _xxx__x___xx___xx__xxx_x : _xx_x_xxxx_x____xx_x_x_<__x_x__xx_x__xxx_x_x____>
     {
-        private readonly AttachmentApi _itemService;
+        private readonly _x___xxxxxx__x_x_x___x _itemService;
 
-        public _xxx__x___xx___xx__xxx_x(AttachmentApi itemService)
+        public _xxx__x___xx___xx__xxx_x(_x___xxxxxx__x_x_x___x itemService)
         {
             _itemService = itemService;
         }
@@ -75,9 +75,9 @@ namespace WelreLio._x_____x_xxxxxx__xx___x._xxxx_xxx_xxxx__x_x___xx.Repairs
 
     internal sealed class _x___x___x____x_xxxxxxx_ : _xx_x_xxxx_x____xx_x_x_<_______x____xxxx___x___>
     {
-        private readonly AttachmentApi _itemService;
+        private readonly _x___xxxxxx__x_x_x___x _itemService;
 
-        public _x___x___x____x_xxxxxxx_(AttachmentApi itemService)
+        public _x___x___x____x_xxxxxxx_(_x___xxxxxx__x_x_x___x itemService)
         {
             _itemService = itemService;
         }

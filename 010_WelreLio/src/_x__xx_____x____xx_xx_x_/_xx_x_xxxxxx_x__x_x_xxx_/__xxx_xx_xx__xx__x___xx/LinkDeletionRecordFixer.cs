@@ -3,8 +3,8 @@ using WelreLio._xxxxx_xxxx__x_xx____x;
 using WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x;
 internal sealed class LinkDeletionRecordFixer : DeletionRecordFixer<__xxxx__xxx__xx_xxx_xx_x>
 {
-    private readonly AttachmentProcessor service;
-    public LinkDeletionRecordFixer(AttachmentProcessor service)
+    private readonly __xx_x___x_x___xx_x__xx service;
+    public LinkDeletionRecordFixer(__xx_x___x_x___xx_x__xx service)
     {
         this.service = service;
     }

@@ -5,7 +5,7 @@ using WelreLio._xxx_x__xx_x_x_xx_xxxxx_;
 
 namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
 {
-    public partial class AttachmentApi
+    public partial class _x___xxxxxx__x_x_x___x
     {
         public WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_________xxx___xx_xxx_._x__xx____xxxxx_________ ___xxx_x_x_xxxx__x(_x_x____x___xxx_xxx__xx_ context, System.Guid thoughtId, WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx.____x_x_xxxxxxx__x__xx_x newKind)
         {

@@ -9,7 +9,7 @@ using WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx;
 
 namespace WelreLio.____x___xxxxx_x_xx_xxxx
 {
-	public partial class SearchPager
+	public partial class __x__x_x__x____xxx__xx
 	{
 		public _xxxxxx_xxx_____x_xxxx__ _x__xx_____xx____xx__x__(__x__xxxxxxxxx_xxx____x brain, _xx____xxx_x___x______x.____x__x_xx_x____xxx_x__ sourceType, Guid sourceId, string name, string location, _x_x_xxxxx_x_x___xx__xxx attachmentType, bool allowDuplicate, _xxx____x_xx_xx___x__xxx._xxxx___xxxxxxxx_xxxx_._xx__xx____x_xx_xxx_____ processing, bool skipExistingCheck = false)
 		{

@@ -7,7 +7,7 @@ using WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x;
 
 namespace WelreLio.____x___xxxxx_x_xx_xxxx
 {
-    public partial class SearchPager
+    public partial class __x__x_x__x____xxx__xx
     {
         public _xxxx_x_x_xxxxx______xx_ __xxxxxx_xxx__x__xx__x_(__x__xxxxxxxxx_xxx____x _xxx_____x_xxx_____xxxx_, Guid _xx_____x_xxxx_xx__x____, _xxx____x_xx_xx___x__xxx.__x___x_xx__xxx_xx___x_x _x_xxxx_xxxx____x_xx_xxx)
         {

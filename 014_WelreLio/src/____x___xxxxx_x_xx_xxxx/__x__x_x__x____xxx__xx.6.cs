@@ -5,7 +5,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
     using global::System.Linq;
     using global::WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x;
     using global::WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx;
-    public partial class SearchPager
+    public partial class __x__x_x__x____xxx__xx
     {
         public _x___x_xxx__x_x__x__x._x_xx__xxx_x_x_____xx_x<int> _x_xx_xx____xxx__x____(__x__xxxxxxxxx_xxx____x context, List<__x_____xx___xx___x__x__> events, Action<int> progressCallback)
         {

@@ -16,7 +16,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
     /// <summary>
     /// API methods for managing attachments.
     /// </summary>
-    public partial class AttachmentApi
+    public partial class _x___xxxxxx__x_x_x___x
     {
         /// <summary>
         /// Creates an attachment out of the given location and adds it to welrelio.

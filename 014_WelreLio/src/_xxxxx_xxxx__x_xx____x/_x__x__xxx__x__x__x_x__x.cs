@@ -5,17 +5,17 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
     /// <summary>
     /// Query argument for an unit
     /// </summary>
-    public class QueryArgument
+    public class _x__x__xxx__x__x__x_x__x
     {
         /// <summary>
         /// Field for property: 
         /// </summary>
-        private QueryMethod _xxx_x_xx_x___xxx_x_x_;
+        private _xxxxxxx_x__x__x_x__ _xxx_x_xx_x___xxx_x_x_;
 
         /// <summary>
         /// Type of the query
         /// </summary>
-        public enum QueryMethod
+        public enum _xxxxxxx_x__x__x_x__
         {
             ______x_x_x__xxxxx____x,
             _xxx_x_x__x__xxxxxx__x_,
@@ -62,7 +62,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
         /// <summary>
         /// Defines the type of query
         /// </summary>
-        public QueryMethod __x_x__xxx__xx__xx_x_x_x
+        public _xxxxxxx_x__x__x_x__ __x_x__xxx__xx__xx_x_x_x
         {
             set
             {
@@ -71,19 +71,19 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
                 int _xxx____xxx____xx__ = 1;
                 switch (_xxx_x_xx_x___xxx_x_x_)
                 {
-                    case QueryMethod.______x_x_x__xxxxx____x:
+                    case _xxxxxxx_x__x__x_x__.______x_x_x__xxxxx____x:
                         _xxx____xxx____xx__ = 0;
                         break;
-                    case QueryMethod._xxx_x_x__x__xxxxxx__x_:
+                    case _xxxxxxx_x__x__x_x__._xxx_x_x__x__xxxxxx__x_:
                         _xxx____xxx____xx__ = 1;
                         break;
-                    case QueryMethod.___xx_xxxxxxxx_x_xx:
+                    case _xxxxxxx_x__x__x_x__.___xx_xxxxxxxx_x_xx:
                         _xxx____xxx____xx__ = 500;
                         break;
-                    case QueryMethod.__xxxx__x__xx___xx______:
+                    case _xxxxxxx_x__x__x_x__.__xxxx__x__xx___xx______:
                         _xxx____xxx____xx__ = 2000;
                         break;
-                    case QueryMethod.__x_x__x_x__x__x_xxxx_x_:
+                    case _xxxxxxx_x__x__x_x__.__x_x__x_x__x__x_xxxx_x_:
                         _xxx____xxx____xx__ = 3000;
                         break;
                 }
@@ -99,7 +99,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
         /// <summary>
         /// Default constructor
         /// </summary>
-        public QueryArgument()
+        public _x__x__xxx__x__x__x_x__x()
         {
             __x___xxxxxx_x__xxx__ = -1;
         }
@@ -146,47 +146,47 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
         /// Set current perspective
         /// </summary>
         /// <typeparam name="string">String describing who</typeparam>
-        /// <typeparam name="QueryMethod">Enum describing how we gather the data (previously x method)</typeparam>
+        /// <typeparam name="_xxxxxxx_x__x__x_x__">Enum describing how we gather the data (previously x method)</typeparam>
         /// <typeparam name="_x_xx_x_xxx_x_xxxxxx_x_x">Parameter for the method</typeparam>
         /// <returns>A new query object</returns>
-        public static QueryArgument _xx_x___xxxx_xx__xx____x(string _____xxxx_x__x_xx__xxx_, QueryMethod ___x____xxxx_xx__xx__, _x_xx_x_xxx_x_xxxxxx_x_x _xx_x___x_x_xx__x_x___x_)
+        public static _x__x__xxx__x__x__x_x__x _xx_x___xxxx_xx__xx____x(string _____xxxx_x__x_xx__xxx_, _xxxxxxx_x__x__x_x__ ___x____xxxx_xx__xx__, _x_xx_x_xxx_x_xxxxxx_x_x _xx_x___x_x_xx__x_x___x_)
         {
-            return _x_xxx__x_x__x__xx_x_xxx(new QueryArgument{_x_xx_x_xxx__xxx___x____ = __xxxx____x____xxxxx___._x_x___x_xxxxx_xx_x_xxx}, _____xxxx_x__x_xx__xxx_, ___x____xxxx_xx__xx__, _xx_x___x_x_xx__x_x___x_);
+            return _x_xxx__x_x__x__xx_x_xxx(new _x__x__xxx__x__x__x_x__x{_x_xx_x_xxx__xxx___x____ = __xxxx____x____xxxxx___._x_x___x_xxxxx_xx_x_xxx}, _____xxxx_x__x_xx__xxx_, ___x____xxxx_xx__xx__, _xx_x___x_x_xx__x_x___x_);
         }
 
         /// <summary>
         /// Set linkInfoById perspective
         /// </summary>
-        public static QueryArgument __x_x_xx_______x_x_x_x_x(string _xxx__xxxx_x_x__x__xx_xx, System.Guid __x___xxx_xxx_xxx__xxxxx, QueryMethod _xxxx_________xx_xxx_xx_, _x_xx_x_xxx_x_xxxxxx_x_x _xx_xxx_xxx_x_xxx__x____)
+        public static _x__x__xxx__x__x__x_x__x __x_x_xx_______x_x_x_x_x(string _xxx__xxxx_x_x__x__xx_xx, System.Guid __x___xxx_xxx_xxx__xxxxx, _xxxxxxx_x__x__x_x__ _xxxx_________xx_xxx_xx_, _x_xx_x_xxx_x_xxxxxx_x_x _xx_xxx_xxx_x_xxx__x____)
         {
-            return _x_xxx__x_x__x__xx_x_xxx(new QueryArgument{_x_xx_x_xxx__xxx___x____ = __xxxx____x____xxxxx___.__x__xxxx___x_xx_x__xx_x, __x___xxxxxx__x_xx______ = __x___xxx_xxx_xxx__xxxxx}, _xxx__xxxx_x_x__x__xx_xx, _xxxx_________xx_xxx_xx_, _xx_xxx_xxx_x_xxx__x____);
+            return _x_xxx__x_x__x__xx_x_xxx(new _x__x__xxx__x__x__x_x__x{_x_xx_x_xxx__xxx___x____ = __xxxx____x____xxxxx___.__x__xxxx___x_xx_x__xx_x, __x___xxxxxx__x_xx______ = __x___xxx_xxx_xxx__xxxxx}, _xxx__xxxx_x_x__x__xx_xx, _xxxx_________xx_xxx_xx_, _xx_xxx_xxx_x_xxx__x____);
         }
 
         /// <summary>
         /// Set link graph perspective with thought id
         /// </summary>
-        public static QueryArgument __xxx_xx_xxx___x_x_x_xxx(string _xx____xxx__xx_xxx_x_x_x, System.Guid _x__x__x___x___xxxxx_x_x, QueryMethod _x__x_xx__x____x_______x, _x_xx_x_xxx_x_xxxxxx_x_x ____x___x_xxxx_xxx_xxxxx)
+        public static _x__x__xxx__x__x__x_x__x __xxx_xx_xxx___x_x_x_xxx(string _xx____xxx__xx_xxx_x_x_x, System.Guid _x__x__x___x___xxxxx_x_x, _xxxxxxx_x__x__x_x__ _x__x_xx__x____x_______x, _x_xx_x_xxx_x_xxxxxx_x_x ____x___x_xxxx_xxx_xxxxx)
         {
-            return _x_xxx__x_x__x__xx_x_xxx(new QueryArgument{_x_xx_x_xxx__xxx___x____ = __xxxx____x____xxxxx___._xx__xx_x_xx__x_______x, __x___xxxxxx__x_xx______ = _x__x__x___x___xxxxx_x_x}, _xx____xxx__xx_xxx_x_x_x, _x__x_xx__x____x_______x, ____x___x_xxxx_xxx_xxxxx);
+            return _x_xxx__x_x__x__xx_x_xxx(new _x__x__xxx__x__x__x_x__x{_x_xx_x_xxx__xxx___x____ = __xxxx____x____xxxxx___._xx__xx_x_xx__x_______x, __x___xxxxxx__x_xx______ = _x__x__x___x___xxxxx_x_x}, _xx____xxx__xx_xxx_x_x_x, _x__x_xx__x____x_______x, ____x___x_xxxx_xxx_xxxxx);
         }
 
         /// <summary>
         /// Set link graph perspective with link id
         /// </summary>
-        public static QueryArgument __x_x_x_xx___xxxxxxx_x__(string ___x_x__xx____x_xx_xxx, System.Guid __x_x__xxxx__xx________x, System.Guid _x_x______x_xx___x__xx_x, QueryMethod _x__xxxxxx_xxxx__x___x_x, _x_xx_x_xxx_x_xxxxxx_x_x __x__x_x_xxxxxx____xx__x)
+        public static _x__x__xxx__x__x__x_x__x __x_x_x_xx___xxxxxxx_x__(string ___x_x__xx____x_xx_xxx, System.Guid __x_x__xxxx__xx________x, System.Guid _x_x______x_xx___x__xx_x, _xxxxxxx_x__x__x_x__ _x__xxxxxx_xxxx__x___x_x, _x_xx_x_xxx_x_xxxxxx_x_x __x__x_x_xxxxxx____xx__x)
         {
-            return _x_xxx__x_x__x__xx_x_xxx(new QueryArgument{_x_xx_x_xxx__xxx___x____ = __xxxx____x____xxxxx___.__x_xx___xx_xxx___x__x__, ____xxxx__x__xxx___x__ = __x_x__xxxx__xx________x, _xxxx__xxx__xxx_xx__x__ = _x_x______x_xx___x__xx_x}, ___x_x__xx____x_xx_xxx, _x__xxxxxx_xxxx__x___x_x, __x__x_x_xxxxxx____xx__x);
+            return _x_xxx__x_x__x__xx_x_xxx(new _x__x__xxx__x__x__x_x__x{_x_xx_x_xxx__xxx___x____ = __xxxx____x____xxxxx___.__x_xx___xx_xxx___x__x__, ____xxxx__x__xxx___x__ = __x_x__xxxx__xx________x, _xxxx__xxx__xxx_xx__x__ = _x_x______x_xx___x__xx_x}, ___x_x__xx____x_xx_xxx, _x__xxxxxx_xxxx__x___x_x, __x__x_x_xxxxxx____xx__x);
         }
 
         /// <summary>
         /// Set link graph perspective
         /// </summary>
-        public static QueryArgument __x_xx__x_xxxxx_____(string _xx_x____xxxxxx_x_xx___x, System.Guid __x_xxx_xx___x_x__x_xx__, QueryMethod __x_x_xxxx_xx__x______xx, _x_xx_x_xxx_x_xxxxxx_x_x __xxx__x__________xx___)
+        public static _x__x__xxx__x__x__x_x__x __x_xx__x_xxxxx_____(string _xx_x____xxxxxx_x_xx___x, System.Guid __x_xxx_xx___x_x__x_xx__, _xxxxxxx_x__x__x_x__ __x_x_xxxx_xx__x______xx, _x_xx_x_xxx_x_xxxxxx_x_x __xxx__x__________xx___)
         {
-            return _x_xxx__x_x__x__xx_x_xxx(new QueryArgument{_x_xx_x_xxx__xxx___x____ = __xxxx____x____xxxxx___.__xx_x___x___xx_xx___xx_, _xxxx__xxx__xxx_xx__x__ = __x_xxx_xx___x_x__x_xx__}, _xx_x____xxxxxx_x_xx___x, __x_x_xxxx_xx__x______xx, __xxx__x__________xx___);
+            return _x_xxx__x_x__x__xx_x_xxx(new _x__x__xxx__x__x__x_x__x{_x_xx_x_xxx__xxx___x____ = __xxxx____x____xxxxx___.__xx_x___x___xx_xx___xx_, _xxxx__xxx__xxx_xx__x__ = __x_xxx_xx___x_x__x_xx__}, _xx_x____xxxxxx_x_xx___x, __x_x_xxxx_xx__x______xx, __xxx__x__________xx___);
         }
 
-        private static QueryArgument _x_xxx__x_x__x__xx_x_xxx(QueryArgument ___xxx_x______xx_x_x__x_, string _xx___x___x_xxx_____xx,QueryMethod _x__xxx_xxx___x___xx_x__, _x_xx_x_xxx_x_xxxxxx_x_x __xx__xx_x_x_x__x__xx_x_)
+        private static _x__x__xxx__x__x__x_x__x _x_xxx__x_x__x__xx_x_xxx(_x__x__xxx__x__x__x_x__x ___xxx_x______xx_x_x__x_, string _xx___x___x_xxx_____xx,_xxxxxxx_x__x__x_x__ _x__xxx_xxx___x___xx_x__, _x_xx_x_xxx_x_xxxxxx_x_x __xx__xx_x_x_x__x__xx_x_)
         {
             ___xxx_x______xx_x_x__x_.____x_xxx_x________xxxx_ = System.Guid.NewGuid();
             ___xxx_x______xx_x_x__x_.__x__xx_x__x___xx_xx__x_ = _xx___x___x_xxx_____xx;
@@ -195,7 +195,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
             return ___xxx_x______xx_x_x__x_;
         }
 
-        public static bool __xxx__x_x__xxxxxx__x__x(QueryArgument __xxxx__x_xx__x_xx_x__x, System.Guid ___x__x__x_x_x_x_xxx__xx, System.Nullable<System.Guid> ___xxxxx_xx___xxx__xx__x,
+        public static bool __xxx__x_x__xxxxxx__x__x(_x__x__xxx__x__x__x_x__x __xxxx__x_xx__x_xx_x__x, System.Guid ___x__x__x_x_x_x_xxx__xx, System.Nullable<System.Guid> ___xxxxx_xx___xxx__xx__x,
             System.Nullable<System.Guid> _x___xxxxx__x___xx_x___x, System.Nullable<__xxxx____x____xxxxx___> ___xx_xx____xxx_xx_x_xx)
         {
             

@@ -10,7 +10,7 @@ using WelreLio._xxx_x__xx_x_x_xx_xxxxx_.______xx_____xx______xxx;
 
 namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
 {
-    public partial class AttachmentApi
+    public partial class _x___xxxxxx__x_x_x___x
     {
         public _x__xxxx___xx_x__x__x__ _xx__xx___x___x_x_xx_x_(___xx_xxxxx__xx_x__xx_x_ context, string searchText, bool includeSecondaryMatches, bool includeForgotten, bool excludePrivate, bool includeLinks, bool includeAttachments)
         {

@@ -9,7 +9,7 @@ using WelreLio._xxxxx_xxxx__x_xx____x.___x_xx__xx__xxxx__x_;
 
 namespace WelreLio._xxxxx_xxxx__x_xx____x
 {
-    public partial class AttachmentProcessor
+    public partial class __xx_x___x_x___xx_x__xx
     {
         public Task<_x_xxxxxxxxxx__xxxx__xx.___x__xx_xx__xx_x_x_x__> __xx___x_x_xx_xxx_x_x__(__x_xx___x____xxx_x_x context, Guid attachmentId, string newName)
         {

@@ -13,7 +13,7 @@ using WelreLio._xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___;
 
 namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
 {
-	public partial class AttachmentApi
+	public partial class _x___xxxxxx__x_x_x___x
 	{
 		public __xxx__x_xxxx__x_xxx_xx _x____x___x_x___x_x___x(_x_x____x___xxx_xxx__xx_ _x___xxxxx_xxx_xx_xxxx__, List<Guid> _xx___xxx___x_________x_, Dictionary<Guid, string> ___xxx__x__xxx_xxxx___, Dictionary<Guid, string> __xxxx_xx_____x_xxxxx_x, _x____xxxx_x__xx___x__xx _x__x__x__xx____x_x_xxx_, bool _xx___xx____x_xxxx_xx__, Action<int> ___xxxxx___x_xxxx___x___)
 		{

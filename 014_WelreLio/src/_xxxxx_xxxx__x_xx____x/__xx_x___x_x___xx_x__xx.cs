@@ -8,7 +8,7 @@ using System.Linq;
 /// <summary>
 /// Attachment class, handles attachment processing, storage, and retrieval for various file types.
 /// </summary>
-public partial class AttachmentProcessor
+public partial class __xx_x___x_x___xx_x__xx
 {
     /// <summary>
     /// Adds an attachment, stores its data and records the matching undo steps.

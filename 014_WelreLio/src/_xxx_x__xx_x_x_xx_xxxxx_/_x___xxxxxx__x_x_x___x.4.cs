@@ -7,7 +7,7 @@ namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
     using WelreLio._xxx_x__xx_x_x_xx_xxxxx_.____x__x_xx_xx_xx_x_xx_x;
     using WelreLio._xxx______xxxxx_xx__xxx_.___xx_x_xx__x_x_xx__x___;
 
-    public partial class AttachmentApi
+    public partial class _x___xxxxxx__x_x_x___x
     {
         public _xxxx_xxxxx_x_xx_xxx_xx_ ___x__x___x__xx_x__x_(___xx_xxxxx__xx_x__xx_x_ request, Guid id, DateTime dateTimeStart, DateTime dateTimeEnd, _x_x_xx_xx_xxx___xx_x___ dataType, int count, _x__xx_xx_x__x____xx__x_ subTypeFilter, _x_xx___x_____x__xx_xx_ dataTypeFilter, string searchText, HashSet<Guid> restrictTo)
         {

@@ -9,7 +9,7 @@ using WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__;
 
 namespace WelreLio.____x___xxxxx_x_xx_xxxx
 {
-    public partial class SearchPager
+    public partial class __x__x_x__x____xxx__xx
     {
         private _x___x_xxx__x_x__x__x._xxxx_x_x_xxxxx______xx_ _x____xx__xxxx_x__xxx(__x_x_xxxxxxxxx_xxx__x_ session, _x_____xx__xxx_xxxx__x.___xx_xx_xxx___xxx___ store, Guid thoughtId)
         {

@@ -5,7 +5,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
     using System;
     using System.Collections.Generic;
 
-    public partial class SearchPager
+    public partial class __x__x_x__x____xxx__xx
     {
         public System.Threading.Tasks.Task<WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x.___x__xx___xxxx___x_xx_x> _x__x___xx_xxx_x_x__x__x(__x__xxxxxxxxx_xxx____x brain, System.Guid attachmentId, string newName)
         {

@@ -9,7 +9,7 @@ using WelreLio._xxx_x__xx_x_x_xx_xxxxx_._x_________xxx___xx_xxx_;
 
 namespace WelreLio._xxx_x__xx_x_x_xx_xxxxx_
 {
-	public partial class AttachmentApi
+	public partial class _x___xxxxxx__x_x_x___x
 	{
 		private void __xx____xxx____xx___x___(_x_x____x___xxx_xxx__xx_ brain, Guid thoughtId, _x____xxx___x__x______x activity, DateTime? minStartDate = null)
 		{

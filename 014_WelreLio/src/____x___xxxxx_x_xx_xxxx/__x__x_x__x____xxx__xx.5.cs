@@ -16,7 +16,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
     /// <summary>
     /// Handles the paging and fetching of searches based on the given paging action
     /// </summary>
-    public partial class SearchPager
+    public partial class __x__x_x__x____xxx__xx
     {
         /// <summary>
         /// Given a search (model) does a lookup and checks our database
