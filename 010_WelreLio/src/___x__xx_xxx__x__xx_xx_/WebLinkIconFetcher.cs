@@ -71,7 +71,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 						message._x__xxx_x_xxx___xxxxx_xx, message._x__xx_xxxx_x____x_xx_xx);
 					if (title == null)
 					{
-						title = ___x_xx_x___xx__x__x._x_x__x__x__xxx_xx_x_x._x____xxx_xx_xxxx___x_x(
+						title = ___x_xx_x___xx__x__x.AsyncWebHelper._x____xxx_xx_xxxx___x_x(
 							message._x__xxx_x_xxx___xxxxx_xx, 2000).Result;
 					}
 					if (title == null)
@@ -329,7 +329,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 			string storageKey)
 		{
 			System.Net.HttpWebResponse response =
-			___x_xx_x___xx__x__x._x_x__x__x__xxx_xx_x_x.__xx_x_x___xx_x__x_____x(
+			___x_xx_x___xx__x__x.AsyncWebHelper.__xx_x_x___xx_x__x_____x(
 				iconUrl, 2000).Result;
 			if (response != null && response.StatusCode == System.Net.HttpStatusCode.OK &&
 					!response.ContentType.StartsWith(Decode("f|XS", "ÂÉ9L\u0093V%\u0090p"),
@@ -395,7 +395,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 			string pageUrl)
 		{
 			System.Net.HttpWebResponse response =
-			___x_xx_x___xx__x__x._x_x__x__x__xxx_xx_x_x.__xx_x_x___xx_x__x_____x(
+			___x_xx_x___xx__x__x.AsyncWebHelper.__xx_x_x___xx_x__x_____x(
 				pageUrl, 2000).Result;
 			if (response == null || response.StatusCode != System.Net.HttpStatusCode.OK)
 			{

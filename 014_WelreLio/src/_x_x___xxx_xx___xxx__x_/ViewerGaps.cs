@@ -3,7 +3,7 @@
 // _______x_xx__xx_x: the platform flags. Its flag _____xxx_x_x_xxx_xx_xx__ is the Mac's: the readable twin of 015
 // _x__xxxxxxxx__xx_x____.cs (Dialogs/0x89d6...Program.cs) makes the same 45/50 height choice on WelreLio.Sys.Platform.IsMac,
 // which it hands on to.
-// _x_x__x__x__xxx_xx_x_x: the web helper (WelreLio.Utilities.WebHelper, which FileTypeHelper
+// AsyncWebHelper: the web helper (WelreLio.Utilities.WebHelper, which FileTypeHelper
 // calls, under another name) in the awaited form that ViewerResolver.IsPlayableUrlAsync and 010's WebLinkIconFetcher (.Result, StatusCode,
 // ContentType) call and that WebHelper lacks: WebHelper's response, off the calling thread; null when it can't be had.
 namespace WelreLio._x_x___xxx_xx___xxx__x_
@@ -16,7 +16,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
 
 namespace WelreLio.___x_xx_x___xx__x__x
 {
-    public static class _x_x__x__x__xxx_xx_x_x
+    public static class AsyncWebHelper
     {
         public static System.Threading.Tasks.Task<System.Net.HttpWebResponse> __xx_x_x___xx_x__x_____x(string url, int timeout)
             => System.Threading.Tasks.Task.Run(() => WelreLio.Utilities.WebHelper.GetResponse(url, timeout) as System.Net.HttpWebResponse);
