@@ -49,7 +49,7 @@ namespace Ixlerio.MacEditor
 
         public IxlerioEditorView(DocumentKind organizerKind, CGRect frame) : base(frame)
         {
-            _clipboard = new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorClipboard((Ixlerio.IIxlerioWrapperView)this);
+            _clipboard = new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorClipboard(this);
             _instanceId = _instanceCount++;
             switch (organizerKind)
             {
@@ -1116,7 +1116,7 @@ namespace Ixlerio.MacEditor
         [Export("firstRectForCharacterRange:actualRange:")]
         public CGRect GetFirstRect(NSRange range, out NSRange actualRange)
         {
-            var position = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__((long) range.Location);
+            var position = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__(range.Location);
             var characterBounds = _xxxx_xx____x__x_x_xx_x._xx_xx____xxx_xx_xxx__x(position);
             var screenRect = ConvertRectToView(RectExtensions.GetCGRect(characterBounds), null);
 
@@ -1132,8 +1132,8 @@ namespace Ixlerio.MacEditor
         [Export("attributedSubstringForProposedRange:actualRange:")]
         public NSAttributedString GetAttributedSubstring(NSRange range, out NSRange actualRange)
         {
-            var start = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__((long)range.Location);
-            var end = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__((long)(range.Location + range.Length));
+            var start = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__(range.Location);
+            var end = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__(range.Location + range.Length);
             var text = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.______x_x_xxx________(start, end, false);
 
             var attributedText = new NSAttributedString(text);
@@ -1255,7 +1255,7 @@ namespace Ixlerio.MacEditor
                 return;
             }
 
-            var start = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__((long)replacementRange.Location);
+            var start = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__(replacementRange.Location);
             var end = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x_x_xx_x_x__xxx___xxx__(start, (int)replacementRange.Length, true);
             _xxxx_xx____x__x_x_xx_x._x_xxxxxxx_x__x_____x_(text, start, end, out _, false);
         }
@@ -1297,7 +1297,7 @@ namespace Ixlerio.MacEditor
             }
             else
             {
-                start = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__((long)replacementRange.Location);
+                start = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__(replacementRange.Location);
                 var end = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x_x_xx_x_x__xxx___xxx__(start, (int)replacementRange.Length, true);
                 _xxxx_xx____x__x_x_xx_x._x_xxxxxxx_x__x_____x_(text, start, end, out _, false);
             }

@@ -287,7 +287,7 @@ public class MacSpellChecker : PlatformSpellChecker
             nSRange = spellChecker.CheckSpelling(word, documentTag);
         }
 
-        if (nSRange.Location == documentTag && nSRange.Length == (nint)word.Length)
+        if (nSRange.Location == documentTag && nSRange.Length == word.Length)
         {
             return false;
         }
@@ -324,12 +324,12 @@ public class MacSpellChecker : PlatformSpellChecker
         {
             dispatcher(delegate
             {
-                array = spellChecker.GuessesForWordRange(new NSRange(documentTag, (nint)word.Length), word, language, documentTag);
+                array = spellChecker.GuessesForWordRange(new NSRange(documentTag, word.Length), word, language, documentTag);
             });
         }
         else
         {
-            array = spellChecker.GuessesForWordRange(new NSRange(documentTag, (nint)word.Length), word, language, documentTag);
+            array = spellChecker.GuessesForWordRange(new NSRange(documentTag, word.Length), word, language, documentTag);
         }
 
         if (array == null)
