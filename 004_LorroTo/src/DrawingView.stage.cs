@@ -53,7 +53,7 @@ namespace LorroTo
             this.Controller = controller;
 
             this.Layout = Controller.CreateLayout();
-            this.Layout.HostView = (object)View;
+            this.Layout.HostView = View;
             this.Controller.RedrawRequested = RequestRedraw;
 
             // Frame and bounds are given the same size, so converted window points map one to one
