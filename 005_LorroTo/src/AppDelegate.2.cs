@@ -62,7 +62,7 @@ namespace LorroTo
                 {
                     try
                     {
-                        ((_x_xx_x_x__xx_xxx_xx__.__xx____xx_x_xxxx__xx__x)____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<_x_xx_x_x__xx_xxx_xx__._xx_x_xxx__x___x___x___>()).__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_.Windows));
+                        ____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<_x_xx_x_x__xx_xxx_xx__._xx_x_xxx__x___x___x___>().__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_.Windows));
                     }
                     catch (System.Collections.Generic.KeyNotFoundException)
                     {
@@ -70,7 +70,7 @@ namespace LorroTo
                 }
                 else if (_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.___x_x_xx__xx_x___x___x_)
                 {
-                    ((WindowFrame)_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x).Show();
+                    _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.Show();
                 }
 
                 if (_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x != null)
@@ -79,7 +79,7 @@ namespace LorroTo
                     {
                         if (!_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.__xx_x_xxxx_xx_x_xxx___x._x_xx____x_x__xxxxxxx_xx)
                         {
-                            ((_xxx_x____xxxxxx_x_x_x_x.__x_xx_xxxx__x__xx__xxx)_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.__xx_x_xxxx_xx_x_xxx___x._x__xxxxx__xxx__xx__x_xx).SetFocus();
+                            _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x.__xx_x_xxxx_xx_x_xxx___x._x__xxxxx__xxx__xx__x_xx.SetFocus();
                             return;
                         }
                     }
@@ -161,7 +161,7 @@ namespace LorroTo
                 ThreadExtensions._x_________x_xx__x_x_x = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_x____xxx__xxx_x_x_x__;
             }).ContinueWith(delegate (Task startup)
             {
-                ((NSObject)this).InvokeOnMainThread(delegate
+                this.InvokeOnMainThread(delegate
                 {
                     _x_xxx____x___x__x_____x._x___xxx_xxx__x_xx_x____ = textInputContext.SelectedKeyboardInputSource.Contains(Decode("æøíÑßßÜ´¯¡±", string.Empty));
                 });
@@ -182,7 +182,7 @@ namespace LorroTo
             char[] chars = data.ToCharArray();
             for (int i = 0; i < chars.Length; i++)
             {
-                chars[i] = (char)((int)chars[i] ^ (int)((int)seed + i * 7) % 255);
+                chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
             }
             return new string(chars);
         }

@@ -96,7 +96,7 @@ namespace LorroTo
 				Log.Error (MessageFormatter.Format (Decode ("ÁïüðÆÎ\u0091ÌÐæª±¯Â\u008F\u0082\u0092\u009B&~dzAL\u001E\u0017i, ?z\0\u001B\u001C\u0003\u0010á«æñÅÕË\u0095Õ°ê¢¨¾\u0085\u0088ÚÛSkep%\u0006", "§°SÛR") + path + Decode ("\u007FKM2(Ã©ùä¾ËÙßÖá¬º³ý\u0090\u0084Ò\u009Csz`d=", "á\u001Dsìý\u0007µÊL") + (error == null ? Decode ("êþþõ", "") : error.Description)));
 				return long.MaxValue;
 			}
-			return unchecked((long)((ulong)attributes.FreeSize));
+			return unchecked((long)attributes.FreeSize);
 		}
 
 		public bool IsProtectedPath (string path)
@@ -123,7 +123,7 @@ namespace LorroTo
 			char num = (char)(key[0] + key[1] + key[2] + key[3]);
 			char[] array = text.ToCharArray ();
 			for (int num2 = 0; num2 < array.Length; num2++) {
-				array[num2] = (char)(array[num2] ^ ((int)num + num2 * 7) % 255);
+				array[num2] = (char)(array[num2] ^ (num + num2 * 7) % 255);
 			}
 			return new string (array);
 		}

@@ -538,7 +538,7 @@ namespace LorroTo
         {
             if (MainWindow.Instance != null)
             {
-                ((FloatingPanelHost)MainWindow.Instance.PanelHost).UpdateRelativePositions();
+                MainWindow.Instance.PanelHost.UpdateRelativePositions();
             }
         }
 
@@ -556,7 +556,7 @@ namespace LorroTo
             Xwt.Drawing.Color color)
         {
             Xwt.Mac.TextEntryBackend backend = (Xwt.Mac.TextEntryBackend)Xwt.Toolkit.GetBackend(textEntry);
-            ((NSCell)backend.Widget.Cell).FieldEditorForView(backend.ViewObject.View).InsertionPointColor =
+            backend.Widget.Cell.FieldEditorForView(backend.ViewObject.View).InsertionPointColor =
                 NSColor.FromRgba((NFloat)(float)color.Red, (NFloat)(float)color.Green,
                     (NFloat)(float)color.Blue, (NFloat)(float)color.Alpha);
         }
@@ -676,7 +676,7 @@ namespace LorroTo
                 {
                     using (Xwt.Drawing.Image image = Xwt.Drawing.Image.FromNativeImage(nsImage))
                     {
-                        return image.WithBoxSize((double)size.Value);
+                        return image.WithBoxSize(size.Value);
                     }
                 }
 
@@ -920,7 +920,7 @@ namespace LorroTo
                    ImageIO.CGImageDestination.Create(
                        NSUrl.FromFilename(fileName), (string)MobileCoreServices.UTType.PNG, 1))
             {
-                cGImageDestination.AddImage(cGImage, (ImageIO.CGImageDestinationOptions)null);
+                cGImageDestination.AddImage(cGImage, null);
                 cGImageDestination.Close();
             }
 
@@ -947,11 +947,11 @@ namespace LorroTo
         public void ShowModal(Xwt.Window window,
             Xwt.Window owner)
         {
-            Xwt.Toolkit.CurrentEngine.InvokePlatformCode((Action)(() =>
+            Xwt.Toolkit.CurrentEngine.InvokePlatformCode(() =>
             {
                 window.Show();
                 NSApplication.SharedApplication.RunModalForWindow(GetNativeWindow(window));
-            }));
+            });
         }
 
         public void EndModal(Xwt.Window window)
@@ -1117,8 +1117,8 @@ namespace LorroTo
                 };
                 editorView._x_x____xxxx_xx_xx__x += (sender, e) =>
                 {
-                    widget.HeightRequest = (double)e.____xx____x_x___x_x_x_;
-                    editorView.SetFrameSize(new CoreGraphics.CGSize(widget.Size.Width, (double)e.____xx____x_x___x_x_x_));
+                    widget.HeightRequest = e.____xx____x_x___x_x_x_;
+                    editorView.SetFrameSize(new CoreGraphics.CGSize(widget.Size.Width, e.____xx____x_x___x_x_x_));
                 };
                 wrapperView = editorView;
                 return widget;

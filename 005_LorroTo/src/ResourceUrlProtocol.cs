@@ -54,7 +54,7 @@ namespace LorroTo
 			{
 				// A length of -1 leaves the content length unknown, so the whole stream is read as
 				// it comes.
-				var response = new Foundation.NSHttpUrlResponse(Request.Url, contentType, (nint)(-1), (string)null);
+				var response = new Foundation.NSHttpUrlResponse(Request.Url, contentType, -1, null);
 				// Caching is not allowed, so every request loads again from the app's content.
 				client.ReceivedResponse(this, response, Foundation.NSUrlCacheStoragePolicy.NotAllowed);
 				Foundation.NSData data = Foundation.NSData.FromStream(stream);
