@@ -115,7 +115,7 @@ public sealed class SkiaImageManager : ImageManagerBase<SKBitmap>
 				Success = true,
 				Image = val,
 				Size = new SizeF(val.Width * num2, val.Height * num2),
-				BitsPerPixel = (int)((long)val.BytesPerPixel * 8L)
+				BitsPerPixel = (int)(val.BytesPerPixel * 8L)
 			};
 		}
 		return new ImageLoadResult<SKBitmap>
@@ -147,7 +147,7 @@ public sealed class SkiaImageManager : ImageManagerBase<SKBitmap>
 			result.Success = true;
 			result.Image = val;
 			result.Size = new SizeF(val.Width, val.Height);
-			result.BitsPerPixel = (int)((long)val.BytesPerPixel * 8L);
+			result.BitsPerPixel = (int)(val.BytesPerPixel * 8L);
 		}
 		return result;
 	}
