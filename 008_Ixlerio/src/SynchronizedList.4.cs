@@ -81,7 +81,7 @@ namespace Ixlerio
         {
             lock (syncRoot)
             {
-                return (IEnumerator)items.GetEnumerator();
+                return items.GetEnumerator();
             }
         }
 

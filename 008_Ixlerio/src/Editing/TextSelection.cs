@@ -198,7 +198,7 @@ namespace Ixlerio.Editing
 
         public static bool operator ==(TextSelection left, TextSelection right)
         {
-            if ((object)left == (object)right)
+            if (left == (object)right)
             {
                 return true;
             }

@@ -63,7 +63,7 @@ namespace Ixlerio.Features
         /// <returns>A string representation of the <see cref="IntTriple"/> instance.</returns>
         public override string ToString()
         {
-            return Decode("\n", "\u0085XUîÂè") + string.Format("{0}", (object)X) + Decode("²\u0085", "Ö¯îçñ@") + string.Format("{0}", (object)Y) + Decode("ç", "");
+            return Decode("\n", "\u0085XUîÂè") + string.Format("{0}", X) + Decode("²\u0085", "Ö¯îçñ@") + string.Format("{0}", Y) + Decode("ç", "");
         }
 
         /// <summary>

@@ -502,7 +502,7 @@ namespace Ixlerio.Images
 			{
 				var size = containerSize;
 				var relative = _relativeWidth;
-				float? result = ((relative == null) ? ((float?)null) : (size * relative + 0.5f));
+				float? result = ((relative == null) ? null : (size * relative + 0.5f));
 				return (int)result;
 			}
 

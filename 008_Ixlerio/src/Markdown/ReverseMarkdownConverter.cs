@@ -704,7 +704,7 @@ namespace Ixlerio.Markdown
         private static bool RemoveAttributes(HtmlDocument document)
         {
             bool modified = false;
-            foreach (HtmlNode element in document.DocumentNode.Descendants().Where(node => node.NodeType == HtmlNodeType.Element).Where(node => node.Name == Decode("\u008D", "\u0097Ôí£x×÷\u009Aüõ") && node.GetAttributeValue(Decode("\u0010\u0016àûü", "\u0093Èç/xE"), (string)null) != null))
+            foreach (HtmlNode element in document.DocumentNode.Descendants().Where(node => node.NodeType == HtmlNodeType.Element).Where(node => node.Name == Decode("\u008D", "\u0097Ôí£x×÷\u009Aüõ") && node.GetAttributeValue(Decode("\u0010\u0016àûü", "\u0093Èç/xE"), null) != null))
             {
                 element.Attributes.Remove(Decode("s{\u007FV_", "Ó IÒÄ"));
                 modified = true;

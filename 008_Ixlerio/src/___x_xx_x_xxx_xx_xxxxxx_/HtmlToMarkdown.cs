@@ -630,7 +630,7 @@ namespace Ixlerio.___x_xx_x_xxx_xx_xxxxxx_
 		{
 			bool result = false;
 			foreach (HtmlNode item in from element in document.DocumentNode.Descendants().Where(node => node.NodeType == HtmlNodeType.Element)
-									  where element.Name == DecodeString("È", "ýù\u0018¨ýö") && element.GetAttributeValue(DecodeString("\u0099nhcd", "¿i\u0081P5\u0004¸"), (string)null) != null
+									  where element.Name == DecodeString("È", "ýù\u0018¨ýö") && element.GetAttributeValue(DecodeString("\u0099nhcd", "¿i\u0081P5\u0004¸"), null) != null
 									  select element)
 			{
 				item.Attributes.Remove(DecodeString("LZ\\78", "ÜxI\u0090&µ0À8uG?\u0092"));
