@@ -157,7 +157,7 @@ namespace Ixlerio.WpfEditor
 		}
 		public IxlerioView(__xxxx_xx_xxx__xx_xxx__ columnKind, ScrollViewer hostScrollViewer)
 		{
-			editCommands = new _xxx_x_xx__x__xx__xx____((IIxlerioWrapperView)this);
+			editCommands = new _xxx_x_xx__x__xx__xx____(this);
 			_xx__x_xx_xx__x_xx_x_x__._x___x____xxxx___x_xxxx = true;
 			scrollViewer = hostScrollViewer;
 			switch (columnKind)
@@ -270,7 +270,7 @@ namespace Ixlerio.WpfEditor
 		private void OnDrop(object sender, System.Windows.DragEventArgs e)
 		{
 			_x_xxx_xx_xx__xxx_x____ = false;
-			System.Func<object, bool> dropHandler = (System.Func<object, bool>)_xx__x_xxxx_x_x_x_x_x_x_._____xx_x_____xxx___x__;
+			System.Func<object, bool> dropHandler = _xx__x_xxxx_x_x_x_x_x_x_._____xx_x_____xxx___x__;
 			if (dropHandler != null && dropHandler(e.Data))
 			{
 				return;
@@ -466,7 +466,7 @@ namespace Ixlerio.WpfEditor
 		{
 			if (this.scrollViewer != null)
 			{
-				this.scrollViewer.ScrollToVerticalOffset(this.scrollViewer.VerticalOffset - System.Math.Round((double)e.Delta * 0.5));
+				this.scrollViewer.ScrollToVerticalOffset(this.scrollViewer.VerticalOffset - System.Math.Round(e.Delta * 0.5));
 				e.Handled = true;
 			}
 		}
@@ -1256,7 +1256,7 @@ namespace Ixlerio.WpfEditor
 				((_x___xxx___x__xx_____xxx)exporter).__x_xxxx_xxx___x__xx___(pageSelection, true);
 			}
 			string text = System.IO.Path.Combine(_xx__x_xx_xx__x_xx_x_x__.__xxx_xx_xx_x__xx__xx___, DecodeString("êÀÁÃ\u0097±º¦¸©\u008D\u0085\u0095×qli", "áfñd"));
-			exporter._x_x__xxxxx_xxx_x_xx_xx(text, (string)null, (string)null, _xx__x_xx_xx__x_xx_x_x__._xxxxx_x_x___xx_x___xx_, _xx__x_xx_xx__x_xx_x_x__.__x_xxx_x_x_x___x_x__, 75, false, delegate(int page, float progress)
+			exporter._x_x__xxxxx_xxx_x_xx_xx(text, null, null, _xx__x_xx_xx__x_xx_x_x__._xxxxx_x_x___xx_x___xx_, _xx__x_xx_xx__x_xx_x_x__.__x_xxx_x_x_x___x_x__, 75, false, delegate(int page, float progress)
 			{
 				Log.__x_x_____xx_xx__x__xxx_(WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.___x__x__xx___x_xx__xx_.__xxx__x____x_xxx_xx_x__(DecodeString("Éäá\u008EÐÄ³¥£¬º\u0082Í", "fûUáð\u0004\u0082ä \u001BÒ&y\nÞ~") + string.Format("{0}", page) + DecodeString("", "U'j\u0003ê@É") + (progress * 100f).ToString(DecodeString("^&", "ÚÓwé")) + DecodeString(".;", "Ôv¨\u0017\u0004L"), new object[0]), 1245);
 			}, delegate
@@ -1282,7 +1282,7 @@ namespace Ixlerio.WpfEditor
 					{
 						PdfCommon.Initialize(WelreLio._x__x_xx___x___xxx__xxx_._x_xxx__xx__x___x_xxxxx._x_x__xxxx__xx_xx_xxxx_, null, null);
 						string fullPath = System.IO.Path.GetFullPath(pdfPath);
-						PdfDocument pdfDocument = PdfDocument.Load(fullPath, (PdfForms)null, (string)null);
+						PdfDocument pdfDocument = PdfDocument.Load(fullPath, null, null);
 						PdfPrintDocument pdfPrintDocument = new PdfPrintDocument(pdfDocument, 0);
 						pdfPrintDocument.PrinterSettings.PrinterName = printDialog.PrintQueue.FullName;
 						if (printDialog.PageRangeSelection == System.Windows.Controls.PageRangeSelection.UserPages)
@@ -1380,11 +1380,11 @@ namespace Ixlerio.WpfEditor
 		}
 		private static string DecodeString(string encoded, string key)
 		{
-			char c = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
+			char c = (char)(key[0] + key[1] + key[2] + key[3]);
 			char[] array = encoded.ToCharArray();
 			for (int i = 0; i < array.Length; i++)
 			{
-				array[i] = (char)(array[i] ^ (((int)c + i * 7) % 255));
+				array[i] = (char)(array[i] ^ ((c + i * 7) % 255));
 			}
 			return new string(array);
 		}
