@@ -119,12 +119,12 @@ public abstract class SettingsBase
 		try
 		{
 			var num2 = Newtonsoft.Json.JsonConvert.DeserializeObject<T?>(text2);
-			_values[key.ToLowerInvariant()] = (object)num2.GetValueOrDefault(defaultValue);
+			_values[key.ToLowerInvariant()] = num2.GetValueOrDefault(defaultValue);
 		}
 		catch (Exception ex2)
 		{
 			Logger.Error(LogFormat.Format(string.Concat(new string[] { Decode("Oq~r@H\u0013N.h+3.\u0001\u0019\u001B\u0018ìîôð¼ÕËÝÍÚæ«»©Â", ""), key, Decode(":OpÙì³\u0082®ÞÚÛ×³¾¼±ÌÕ£¿¦ÊÏ\u94ee\u8195\u871b\u8b27\u90cf\u8639~~Sl\\úÏïÝä¢É×ðóâÜë¤«\u00ad¯", "ùí·¦\u0001\u0085îà*R>"), text2, Decode("ñ.'<52\u000B\0\u0019\u0016od}zsHAy?ùëêæéÍÄÜ\u0083à", "@ðôÕ\u0089èN\u0099uØw"), $"{ex2}" }), System.Array.Empty<object>()), 118);
-			_values[key.ToLowerInvariant()] = (object)defaultValue;
+			_values[key.ToLowerInvariant()] = defaultValue;
 		}
 	}
 
@@ -140,12 +140,12 @@ public abstract class SettingsBase
 			var values = _values;
 			var lowerKey = key.ToLowerInvariant();
 			var num = Newtonsoft.Json.JsonConvert.DeserializeObject<T>(text2);
-			values[lowerKey] = (object)(num ?? defaultValue);
+			values[lowerKey] = num ?? defaultValue;
 		}
 		catch (Exception ex)
 		{
 			Logger.Error(LogFormat.Format(string.Concat(new string[] { Decode("HtuOOU\u0018K)m0>\u0011\u000C\u0002\u001E\u001Féåéÿ\u0081ÞÎÚÈ¡ë´¶\u0092Ç", "&Ãr±ól:ÝDG\t;"), key, Decode("rC8\u0010\u000F_ðìøîÇ\u0093º\u009A\u0093èáþ÷ÌÅÂÛÐ(!>7\u000C\"", ""), text2, Decode("\u001D3\u0008\u0001\u001E\u0017leb{pIF_T\u00ADª\u0084ÐäÀÏÁÌÖ©£îû", "O\u0086Qïö\u001B\u0003ù"), $"{ex}" }), System.Array.Empty<object>()), 135);
-			_values[key.ToLowerInvariant()] = (object)defaultValue;
+			_values[key.ToLowerInvariant()] = defaultValue;
 		}
 	}
 
@@ -156,7 +156,7 @@ public abstract class SettingsBase
 		var arr = text.ToCharArray();
 		for (int i = 0; i < arr.Length; i++)
 		{
-			arr[i] = (char)(arr[i] ^ ((int)(c + (i * 7)) % 255));
+			arr[i] = (char)(arr[i] ^ ((c + (i * 7)) % 255));
 		}
 		return new string(arr);
 	}

@@ -51,7 +51,7 @@ namespace WelreLio.Client
 
         public Guid? Peek()
         {
-            return ( list.Count > 0 ) ? list[0] : (Guid?)null;
+            return ( list.Count > 0 ) ? list[0] : null;
         }
 
         /// <summary>

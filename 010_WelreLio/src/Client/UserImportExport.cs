@@ -65,7 +65,7 @@ namespace WelreLio.Client
 
 				if (existingBrainAccessContext != null)
 				{
-					accessContext = (AccessContext)existingBrainAccessContext;
+					accessContext = existingBrainAccessContext;
 				}
 				else
 				{
@@ -151,7 +151,7 @@ namespace WelreLio.Client
 									var statusMessage = Localization.GetText("Import.UpdatedIcons", index.ToString("N0"), importResult.ThoughtIdsWithAttachmentChanges.Count.ToString("N0"));
 									// The multiplication is done before the division so that the
 									// integer result is not truncated to 0.
-									var progress = 81 + (int)(18 * index / importResult.ThoughtIdsWithAttachmentChanges.Count);
+									var progress = 81 + 18 * index / importResult.ThoughtIdsWithAttachmentChanges.Count;
 									progressDelegate(statusMessage, progress);
 									dataExchangeLogger.Log(LogLevel.Info, job, $"Updating icon: {index} / {importResult.ThoughtIdsWithAttachmentChanges.Count}.");
 								}

@@ -31,7 +31,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 _x__x_xxx_xxxxx__xx_x__ = WelreLio.Core.Model.Attachment.SourceKind.__xx__x___x_xxx_xx__x_;
             }
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult noteResult = __xxx___xxx__x__x_xx___._x_x___xxxx___x__x___x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, __xx_____xxxxx_xx__x_x_x, _x__x_xxx_xxxxx__xx_x__);
-            if (((WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult>)noteResult).IsSuccess())
+            if (noteResult.IsSuccess())
             {
                 if (noteResult.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.Markdown || noteResult.NoteType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.Html)
                 {
@@ -55,9 +55,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             string text = "";
             string unusedText;
             System.DateTime unusedDate;
-            if ((object)_xxxxxxx___x_x_xx___xx__(__x_xx___x_x_xx_x_xx_).Thought != null)
+            if (_xxxxxxx___x_x_xx___xx__(__x_xx___x_x_xx_x_xx_).Thought != null)
                 text = _x__xx__xxxx__xxxx___(__x_xx___x_x_xx_x_xx_, WelreLio.Core.Model.Attachment.SourceKind.__xx__x___x_xxx_xx__x_, out unusedText, out unusedDate, true);
-            else if ((object)_____xx__xx_xx_xxxx_xxx_(__x_xx___x_x_xx_x_xx_, true).Link != null)
+            else if (_____xx__xx_xx_xxxx_xxx_(__x_xx___x_x_xx_x_xx_, true).Link != null)
                 text = _x__xx__xxxx__xxxx___(__x_xx___x_x_xx_x_xx_, WelreLio.Core.Model.Attachment.SourceKind.___x__xxx__x_xxx_x__x, out unusedText, out unusedDate, true);
             else
                 throw new Exception(string.Concat(__xxxx___x_x_x_x_x__x_x_("ÃóÅÉÞÜà³¡õº\u008A\u0084\u0095Øtoa`{K^\u0011WMf!=5\tI\u0007\u001E\ní¬àõÔÚÌÓô\u00A0ñò", "%LVÎñÉV"), $"{__x_xx___x_x_xx_x_xx_}", __xxxx___x_x_x_x_x__x_x_("t", "\u009EãÝù\u009BÒ")));
@@ -71,8 +71,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>> _xx_x_xx___x__xxx___x__()
         {
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ attachmentsResult = __xxx___xxx__x__x_xx___._x_x_____x____x_x___x__(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.AttachmentType.__xxxx____x, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.____x_xx___xx_x___));
-            if (((WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>)attachmentsResult).HasFailed())
-                return ((WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>)attachmentsResult).ConvertTo<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>>();
+            if (attachmentsResult.HasFailed())
+                return attachmentsResult.ConvertTo<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>>();
             return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>.___x_x_xx__xx___x_x___x_(attachmentsResult.Data.Attachments);
         }
 
@@ -110,7 +110,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord thoughtResult = __xxx___xxx__x__x_xx___.__x__xxxx__xxx__xx__xxx(_x_x___xx_xx_xx_xxxx__, __x___xxx_xx__xx_x__xxx, _x___xxxxxxxxxx_x_xx_xxx, IsSyncing);
 
-            if (((WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord>)thoughtResult).IsSuccess())
+            if (thoughtResult.IsSuccess())
             {
                 return thoughtResult.Thought;
             }
@@ -169,8 +169,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             List<Guid> __xx_x_x_x_xx___xxxxx_ = new List<Guid>();
 
             HashSet<Guid> _x___x_x____xx_xx__x = new HashSet<Guid>();
-            _x___x_x____xx_xx__x.UnionWith(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<__x___x_x_xxx_x_xx_x>)_x_xxx_xx__x____xx____x()).__x_xx_xxx__x_xx_x___x_().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)x).Id));
-            _x___x_x____xx_xx__x.UnionWith(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<__x___x_x_xxx_x_xx_x>)_x__xx_____x______xxx_x_()).__x_xx_xxx__x_xx_x___x_().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)x).Id));
+            _x___x_x____xx_xx__x.UnionWith(_x_xxx_xx__x____xx____x().__x_xx_xxx__x_xx_x___x_().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)x).Id));
+            _x___x_x____xx_xx__x.UnionWith(_x__xx_____x______xxx_x_().__x_xx_xxx__x_xx_x___x_().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)x).Id));
 
             int _x_x_x_x______x__xx__xx__ = 0;
             bool __xx______xx_xx__x___ = false;
@@ -309,7 +309,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity _x_xx_xx_x_x_x__x______ = _xxxxxx_x_____x__xx___[_xx___x___xx__x_xx____];
                 if (_x_xx_xx_x_x_x__x______.SearchableEntityType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx.Thought)
                 {
-                    ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink>)__x_xx_x__x____x___x___x.__x_x_xx_x_xxx___).___xx_xx__x___x__xx_xxx((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink)_x_xx_xx_x_x_x__x______);
+                    __x_xx_x__x____x___x___x.__x_x_xx_x_xxx___.___xx_xx__x___x__xx_xxx((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink)_x_xx_xx_x_x_x__x______);
                 }
                 __xx_x_xxx__x_x_x__x_x_.Add(_x__x__xx_____xx_xxx____.___xxx___x_x___xxxx_xxxx(_x_xx_xx_x_x_x__x______));
             }

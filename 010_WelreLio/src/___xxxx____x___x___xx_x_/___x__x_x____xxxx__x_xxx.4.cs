@@ -206,7 +206,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 return;
             }
             _x_xx_xx____x_xx_x____.___xx__x___xxx_x__x__x_._x_x_xx_x__xx__x__xx_xx_(path);
-            Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__xx__x_x_xxx_xx_x__x.____x___xx_x__xx____xx_._x_xx__x_xx__x_x___xxx__(path, (string)null);
+            Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__xx__x_x_xxx_xx_x__x.____x___xx_x__xx____xx_._x_xx__x_xx__x_x___xxx__(path, null);
         }
         protected AttachmentListResult _x________xxxxxxxxx_x__()
         {

@@ -1404,7 +1404,7 @@ __xxx_xx_xxxxxx____xx__x._x___x_x___xx_xx___xxxx_);
 Ixlerio.Styling.PageSizes.All[0].Name);
             LoadValue<bool>(Key80, false);
             LoadValue<Ixlerio.__xxxxx__x___xxxx___x__x>(Key109,
-(Ixlerio.__xxxxx__x___xxxx___x__x)0);
+0);
             LoadValue<bool>(Key81, true);
             LoadValue<bool>(Key105, false);
             LoadValue<bool>(Key106, true);

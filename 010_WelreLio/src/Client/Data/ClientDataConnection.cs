@@ -146,7 +146,7 @@ namespace WelreLio.Client.Data
             foreach (AttachmentToRevert e in ctx.Set<AttachmentToRevert>().Where(a => a.BrainId == brainId))
             {
                 ctx.Remove(e);
-                AttachmentToRevert newEntity = (AttachmentToRevert)(object)ctx.Entry(e).CurrentValues.ToObject();
+                AttachmentToRevert newEntity = (AttachmentToRevert)ctx.Entry(e).CurrentValues.ToObject();
                 newEntity.BrainId = newBrainId;
                 // Child ids pass through the same GuidTransformer, so one old id maps to the same
                 // new id in every table.
@@ -160,7 +160,7 @@ namespace WelreLio.Client.Data
             foreach (Model.Brain e in ctx.Set<Model.Brain>().Where(o => o.Id == brainId))
             {
                 ctx.Remove(e);
-                Model.Brain newEntity = (Model.Brain)(object)ctx.Entry(e).CurrentValues.ToObject();
+                Model.Brain newEntity = (Model.Brain)ctx.Entry(e).CurrentValues.ToObject();
                 newEntity.Id = newBrainId;
                 ctx.Add(newEntity);
             }
@@ -168,7 +168,7 @@ namespace WelreLio.Client.Data
             foreach (ClientBrain e in ctx.Set<ClientBrain>().Where(o => o.BrainId == brainId))
             {
                 ctx.Remove(e);
-                ClientBrain newEntity = (ClientBrain)(object)ctx.Entry(e).CurrentValues.ToObject();
+                ClientBrain newEntity = (ClientBrain)ctx.Entry(e).CurrentValues.ToObject();
                 newEntity.BrainId = newBrainId;
                 newEntity.Id = guidTransformer.Map(newEntity.Id);
                 // The copy counts as never synced and purely local, so it is treated as a new
@@ -181,7 +181,7 @@ namespace WelreLio.Client.Data
             foreach (ClientBrainAccessEntry e in ctx.Set<ClientBrainAccessEntry>().Where(o => o.BrainId == brainId))
             {
                 ctx.Remove(e);
-                ClientBrainAccessEntry newEntity = (ClientBrainAccessEntry)(object)ctx.Entry(e).CurrentValues.ToObject();
+                ClientBrainAccessEntry newEntity = (ClientBrainAccessEntry)ctx.Entry(e).CurrentValues.ToObject();
                 newEntity.BrainId = newBrainId;
                 newEntity.Id = guidTransformer.Map(newEntity.Id);
                 ctx.Add(newEntity);

@@ -833,7 +833,7 @@ namespace WelreLio.Client.Sync
 					{
 						string path = resolver.GetPath(attachment);
 						_graphicsManager.ImageCache.Evict(path);
-						global::Ixlerio.Imaging.Caching.ImageCache.Remove(path, (string)null);
+						global::Ixlerio.Imaging.Caching.ImageCache.Remove(path, null);
 					}
 					if (snapshot != null)
 					{

@@ -48,12 +48,12 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
 
             private static string Decode(string input, string key)
             {
-                char c = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
+                char c = (char)(key[0] + key[1] + key[2] + key[3]);
                 char[] array = input.ToCharArray();
                 for (int i = 0; i < array.Length; i++)
                 {
-                    int num = ((int)c + i * 7) % 255;
-                    array[i] = (char)((int)array[i] ^ num);
+                    int num = (c + i * 7) % 255;
+                    array[i] = (char)(array[i] ^ num);
                 }
 
                 return new string(array);
@@ -81,11 +81,11 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
 
             public bool IsSameAs(StateData other)
             {
-                if (WelreLio.Client.Plex.Deq.DictionaryEqual<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>((IDictionary<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>)ThoughtStates, (IDictionary<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>)other.ThoughtStates) && PressedIndex == other.PressedIndex)
+                if (WelreLio.Client.Plex.Deq.DictionaryEqual<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>(ThoughtStates, other.ThoughtStates) && PressedIndex == other.PressedIndex)
                 {
                     if (MarkedId == other.MarkedId && PressedThought == other.PressedThought && PairEndId == other.PairEndId && PairStartId == other.PairStartId)
                     {
-                        return WelreLio.Client.Plex.Deq.DictionaryEqual<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>((IDictionary<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>)LinkStates, (IDictionary<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>)other.LinkStates);
+                        return WelreLio.Client.Plex.Deq.DictionaryEqual<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>(LinkStates, other.LinkStates);
                     }
                 }
 

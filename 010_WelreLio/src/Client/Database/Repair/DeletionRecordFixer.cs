@@ -11,16 +11,16 @@ namespace WelreLio.Client.Database.Repair
 
 		public override void Fix(RepairContext context, T entity)
 		{
-			if (context.Repository.IsDeleted<T>(((WelreLio.Core.Model.SyncEntityBase)entity).Id))
+			if (context.Repository.IsDeleted<T>(entity.Id))
 			{
 				return;
 			}
-			Tombstone deletedItem = context.Repository.Find<Tombstone>(((WelreLio.Core.Model.SyncEntityBase)entity).Id);
+			Tombstone deletedItem = context.Repository.Find<Tombstone>(entity.Id);
 			if (deletedItem == null)
 			{
 				return;
 			}
-			DeletionRecordFixer<T>.Log.Warn(LogMessage.Create(typeof(T).Name + DeletionRecordFixer<T>.Unscramble(" ", "ÝûBãÎ;Ïwj¿\u0019µÆòä") + string.Format("{0}", ((WelreLio.Core.Model.SyncEntityBase)entity).Id) + DeletionRecordFixer<T>.Unscramble("~\r\r\0Zà¨ÛùðÆØÆÖ®¢", ""), Array.Empty<object>()), 31);
+			DeletionRecordFixer<T>.Log.Warn(LogMessage.Create(typeof(T).Name + DeletionRecordFixer<T>.Unscramble(" ", "ÝûBãÎ;Ïwj¿\u0019µÆòä") + string.Format("{0}", entity.Id) + DeletionRecordFixer<T>.Unscramble("~\r\r\0Zà¨ÛùðÆØÆÖ®¢", ""), Array.Empty<object>()), 31);
 			entity.SyncUpdateDateTime = new DateTime?(DateTime.UtcNow);
 			context.Repository.Save<T>(entity, false, false);
 			context.Repository.Delete<Tombstone>(deletedItem);
@@ -46,7 +46,7 @@ namespace WelreLio.Client.Database.Repair
 			char[] array = text.ToCharArray();
 			for (int i = 0; i < array.Length; i++)
 			{
-				array[i] = (char)((int)array[i] ^ ((int)c + i * 7) % 255);
+				array[i] = (char)(array[i] ^ (c + i * 7) % 255);
 			}
 			return new string(array);
 		}

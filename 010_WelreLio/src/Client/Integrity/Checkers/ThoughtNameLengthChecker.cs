@@ -11,14 +11,14 @@ namespace WelreLio.Client.Integrity.Checkers {
             string originalName = thought.Name;
             if (!string.IsNullOrWhiteSpace(thought.Name) && thought.Name.Length > 1024)
             {
-                Log.Warn(WelreLio.Sys.Logging.LogMessage.Create(string.Concat(new string[]{Decode("\u00195\r\u0001Q\u0016\u001Eëè´þÚÊÕÒÚ¶ì", ""), $"{1024}", Decode("b*86,\u0004\u000F\u0007\u001Fóû¡¶ÉÖÂßÔ©©©ûü¯\u0083\u009F\u0093Ic45", ""), $"{((WelreLio.Core.Model.SyncEntityBase)thought).Id}", Decode("%", "æ\u009D5QI\n")}), System.Array.Empty<object>()), 22);
+                Log.Warn(WelreLio.Sys.Logging.LogMessage.Create(string.Concat(new string[]{Decode("\u00195\r\u0001Q\u0016\u001Eëè´þÚÊÕÒÚ¶ì", ""), $"{1024}", Decode("b*86,\u0004\u000F\u0007\u001Fóû¡¶ÉÖÂßÔ©©©ûü¯\u0083\u009F\u0093Ic45", ""), $"{thought.Id}", Decode("%", "æ\u009D5QI\n")}), System.Array.Empty<object>()), 22);
                 thought.Name = thought.Name.Remove(1024);
                 changed = true;
             }
             if (changed)
             {
                 context.Repository.Save<WelreLio.Core.Model.Thought>(thought, true, false);
-                context.ChangeTracker.MarkModified(new System.Guid[]{((WelreLio.Core.Model.SyncEntityBase)thought).Id});
+                context.ChangeTracker.MarkModified(new System.Guid[]{thought.Id});
             }
             if (changed)
             {

@@ -23,10 +23,10 @@ namespace WelreLio.Client.Maintenance.Validators
     private static string Reveal(string text, string key)
     {
       if (key.Length < 4) return text;
-      char ch1 = (char) ((uint) key[0] + (uint) key[1] + (uint) key[2] + (uint) key[3]);
+      char ch1 = (char) (key[0] + (uint) key[1] + key[2] + key[3]);
       char[] charArray = text.ToCharArray();
       for (int index = 0; index < charArray.Length; ++index)
-        charArray[index] = (char) ((int) charArray[index] ^ ((int) ch1 + index * 7) % (int) byte.MaxValue);
+        charArray[index] = (char) (charArray[index] ^ (ch1 + index * 7) % byte.MaxValue);
       return new string(charArray);
     }
 
@@ -54,7 +54,7 @@ namespace WelreLio.Client.Maintenance.Validators
         needsSave = true;
         thought.TypeId = new Guid?();
       }
-      else if ((object) context.Repository.FindLink(typeId, thought.Id) == null)
+      else if (context.Repository.FindLink(typeId, thought.Id) == null)
       {
         Log.Warn(LogMessage.Format($"{Reveal("\u00ADigzquP\u000B", "")}{thought.Id}{Reveal("\u0007FTOc\u001E((:F$0[", "")}{typeId}{Reveal("JM\u0016\u000Eö©äÿû×É\u0093Ó²è¡¹ý¨\u0082\u009C\u0092!|`6iLN\u0012m97+{|\"J=\u0011\u0011í\u00ADàô\u0082ÝØÒ\u009E\u0091µ£¿Á\u009F\u0086\u009A\u0091%nv:BZJWI!/|", "")}"));
         OperationResult<List<Guid>> result = this._thoughtTypeService.AssignTypes(context.Database, new List<Guid>() { typeId }, thought.Id, TypeLinkMode.Add);

@@ -6,7 +6,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_.___x__x__xx_xxx_xxx_x_x.CacheActions;
 internal abstract class RefreshCacheAction<T> : CacheAction<T>
 where T : WelreLio.Core.Model.SyncEntityBase, new() {
     public override void Execute(IntegrityCheckContext context, T entity) {
-        if (((WelreLio.Core.Model.SyncEntityBase) entity).Id == Guid.Empty)
+        if (entity.Id == Guid.Empty)
         {
             context.Repository.Insert<T>(entity);
             context.Messages.Add(Localization.GetText(Decode("", "O\u009E`Ú\u0089%"), 0, false));
