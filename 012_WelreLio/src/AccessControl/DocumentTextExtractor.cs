@@ -612,7 +612,7 @@ namespace WelreLio.AccessControl
                 return "";
 
             SlidePart slidePart =
-                (SlidePart)((OpenXmlPartContainer)presentationPart)
+                (SlidePart)presentationPart
                 .GetPartById(relationshipId);
 
             StringBuilder text = new StringBuilder();
