@@ -124,7 +124,7 @@ namespace WelreLio.Deployment.Detection {
 
 			AspectRatio = mediaElement.NaturalVideoHeight == 0
 				? 0d
-				: (double)mediaElement.NaturalVideoWidth / (double)mediaElement.NaturalVideoHeight;
+				: mediaElement.NaturalVideoWidth / (double)mediaElement.NaturalVideoHeight;
 			HasVideo = true;
 			Opened?.Invoke(this, EventArgs.Empty);
 		}

@@ -569,7 +569,7 @@ namespace WelreLio.WindowsApp.Stage
             var isNoteTopMost = NoteWindows.FloatingNoteWindow != null && 
                                 ((Xwt.WPFBackend.WindowBackend)NoteWindows.FloatingNoteWindow.WindowBackend).Window.IsActive;
             var isNoteFocused = NoteWindows.FocusedNote != null &&
-                ((NoteView)NoteWindows.FocusedNote).StageController == _stageController;
+                NoteWindows.FocusedNote.StageController == _stageController;
 
             var eventLocation = _GetMouseLocation();
 

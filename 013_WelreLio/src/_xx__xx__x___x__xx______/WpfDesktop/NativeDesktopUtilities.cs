@@ -396,7 +396,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         {
             if (MainStage.__x_x_xxxxx_x____x_x__xx == null)
                 return null;
-            if (Xwt.Toolkit.CurrentEngine.GetNativeWindow((Xwt.Window)MainStage.__x_x_xxxxx_x____x_x__xx) is not
+            if (Xwt.Toolkit.CurrentEngine.GetNativeWindow(MainStage.__x_x_xxxxx_x____x_x__xx) is not
                 Xwt.WPFBackend.WindowFrameBackend frame)
                 return null;
             return System.Drawing.Graphics.FromHwnd(new System.Windows.Interop.WindowInteropHelper(frame.Window).Handle);
@@ -564,8 +564,8 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         public void _x_x_x____xx___x______xx(Xwt.Window window)
         {
             var wpfWindw = (Xwt.WPFBackend.WindowBackend)Xwt.Toolkit.CurrentEngine.GetNativeWindow(window);
-            ((Xwt.WPFBackend.WindowFrameBackend)wpfWindw).Window.AllowsTransparency = true;
-            ((Xwt.WPFBackend.WindowFrameBackend)wpfWindw).Window.Background = System.Windows.Media.Brushes.Transparent;
+            wpfWindw.Window.AllowsTransparency = true;
+            wpfWindw.Window.Background = System.Windows.Media.Brushes.Transparent;
         }
 
         public void __x_x_x_x_x_x_xx______xx(Xwt.Widget widget, string name, string label)
@@ -576,7 +576,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 
         public void _xxxxxx_x_xxxx__x___xx(Xwt.Window window, string styleKey)
         {
-            ((Xwt.WPFBackend.WindowFrameBackend)(Xwt.WPFBackend.WindowBackend)Xwt.Toolkit.CurrentEngine.GetNativeWindow(window)).Window.Style =
+            ((Xwt.WPFBackend.WindowBackend)Xwt.Toolkit.CurrentEngine.GetNativeWindow(window)).Window.Style =
                 (System.Windows.Style)ThemeResources.__x_x_x___x_x__x_x_xx___[styleKey];
         }
 
@@ -835,7 +835,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 
                 stage._x_xx__xxxx__x_x_x_x__x = menuReplacement;
 
-                GetNativeElement(((Xwt.Window)stage).Content)
+                GetNativeElement(stage.Content)
                     .SetValue(System.Windows.Shell.WindowChrome.IsHitTestVisibleInChromeProperty, true);
 
             }
@@ -847,7 +847,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 
         public WelreLio.Design.IInteractiveFilePreview _x_xx__xxxxx___x___x_xxx(Xwt.Window window) =>
             new WelreLio.WinDesktop.Preview.PreviewHandlerHost(
-                ((Xwt.WPFBackend.WindowFrameBackend)(Xwt.WPFBackend.WindowBackend)
+                ((Xwt.WPFBackend.WindowBackend)
                     Xwt.Toolkit.CurrentEngine.GetNativeWindow(window)).Window);
 
         public void __xx_xxx_xx_xxx____xx_xx(Xwt.Window window, bool value)
@@ -880,7 +880,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         };
 
         public bool _x_x_x____xxx_x______(Xwt.Window window) =>
-            ((Xwt.WPFBackend.WindowFrameBackend)(Xwt.WPFBackend.WindowBackend)
+            ((Xwt.WPFBackend.WindowBackend)
                 Xwt.Toolkit.CurrentEngine.GetNativeWindow(window)).Window.IsActive;
 
         public bool ___x_xxxxxx___x__xxx_x() => true;
@@ -890,8 +890,8 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         {
             if (MainStage._x_x__xxx_x_xx__xxxx____ != null)
             {
-                ((WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_.BrainCanvas)MainStage
-                    ._x_x__xxx_x_xx__xxxx____.__x__xxx_xx__x__xx_x____).__xx_____xxxx_x____xx__();
+                MainStage
+                    ._x_x__xxx_x_xx__xxxx____.__x__xxx_xx__x__xx_x____.__xx_____xxxx_x____xx__();
                 WelreLio.___xx__x___x__xxx__xxx._xxx_xx__xx__xx___x_x_x._x_x_x_xxx______x___x_xx();
             }
         }
@@ -1096,8 +1096,8 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 
         public void __x__xx_______x___x_x__(Xwt.Window window, Xwt.Widget ownerContent)
         {
-            var owner = ((Xwt.WPFBackend.WindowFrameBackend)(Xwt.Toolkit.CurrentEngine.GetNativeWindow((Xwt.Window)ownerContent.ParentWindow) as Xwt.WPFBackend.WindowBackend)).Window;
-            ((Xwt.WPFBackend.WindowFrameBackend)(Xwt.Toolkit.CurrentEngine.GetNativeWindow(window) as Xwt.WPFBackend.WindowBackend)).Window.Owner = owner;
+            var owner = (Xwt.Toolkit.CurrentEngine.GetNativeWindow((Xwt.Window)ownerContent.ParentWindow) as Xwt.WPFBackend.WindowBackend).Window;
+            (Xwt.Toolkit.CurrentEngine.GetNativeWindow(window) as Xwt.WPFBackend.WindowBackend).Window.Owner = owner;
         }
 
         public void _xx_x_x______xxx_xx__xx_(Xwt.Window window, Xwt.Widget widget)
@@ -1278,8 +1278,8 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 
             if (HasMixedScaleFactors())
             { // WPF bug so that the window will be sized and positioned correctly when it is created
-                ((Xwt.WindowFrame)dialog).Show();
-                ((Xwt.WindowFrame)dialog).Hide();
+                dialog.Show();
+                dialog.Hide();
             }
 
             Xwt.Toolkit.CurrentEngine.InvokePlatformCode(() =>
@@ -1302,7 +1302,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
 
         public void _x___xx____xx__x_x____x(Xwt.Window window)
         {
-            ((Xwt.WPFBackend.WindowFrameBackend)(Xwt.WPFBackend.WindowBackend)
+            ((Xwt.WPFBackend.WindowBackend)
                 Xwt.Toolkit.CurrentEngine.GetNativeWindow(window)).Window.Close();
         }
 
@@ -1313,7 +1313,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         {
             if (ownerContent is not null)
                 __x__xx_______x___x_x__(window, ownerContent);
-            ((Xwt.WindowFrame)window).Show();
+            window.Show();
         }
 
         public void _xxxx__x__x_x__x_xxx_xx_(Xwt.Widget widget, bool value,
@@ -1396,7 +1396,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             if (nativeView == false)
             {
                 var holder = new IxlerioViewHolder();
-                holder.View = new Ixlerio.WpfEditor.IxlerioView(setup, (System.Windows.Controls.ScrollViewer)null);
+                holder.View = new Ixlerio.WpfEditor.IxlerioView(setup, null);
                 holder.View.______x__x____x_xx__x_x_();
 
                 holder.Widget = Xwt.Toolkit.CurrentEngine.WrapWidget(holder.View);
