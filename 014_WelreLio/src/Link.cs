@@ -217,7 +217,7 @@ namespace WelreLio.Core.Model
                 if (value.HasValue)
                     ColorInt = value.Value.ToArgb();
                 else
-                    ColorInt = (int?)null;
+                    ColorInt = null;
             }
         }
         /// <summary>

@@ -61,7 +61,7 @@ public static class BrainUtils
                     0, false);
             return string.Format(Unscramble("\u0096ÄÁMw1", "°")
                                  + unit,
-                (double)bytes / 1024.0);
+                bytes / 1024.0);
         }
 
         if (bytes < 1073741824) //under 1GB?
@@ -73,7 +73,7 @@ public static class BrainUtils
                                                                   ,
                     "DoøQ÷þËÖ")
                                  + unit,
-                (double)bytes / 1048576.0);
+                bytes / 1048576.0);
         }
 
         var gigabyteUnit =
@@ -81,7 +81,7 @@ public static class BrainUtils
                 0, false);
         return string.Format(Unscramble("Dvw\u001Ai\u001FI", "̉Þm")
                              + gigabyteUnit,
-            (double)bytes / 1073741824.0);
+            bytes / 1073741824.0);
     }
 
     /// <summary>
@@ -144,7 +144,7 @@ public static class BrainUtils
         }
         else
         {
-            return (double)percent / 100.0;
+            return percent / 100.0;
         }
     }
 

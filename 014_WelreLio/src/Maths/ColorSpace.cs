@@ -104,9 +104,9 @@ namespace WelreLio.Maths
             if (green < 0) green = 0;
             if (blue < 0) blue = 0;
 
-            double r = (double)red / 255.0;
-            double g = (double)green / 255.0;
-            double b = (double)blue / 255.0;
+            double r = red / 255.0;
+            double g = green / 255.0;
+            double b = blue / 255.0;
 
             x = RgbToXyzMatrix[0, 0] * r + RgbToXyzMatrix[0, 1] * g + RgbToXyzMatrix[0, 2] * b;
             y = RgbToXyzMatrix[1, 0] * r + RgbToXyzMatrix[1, 1] * g + RgbToXyzMatrix[1, 2] * b;

@@ -109,7 +109,7 @@ public static class _x__xxx_xxxxxx_x____xx {
 
   public static string _x___xxx_x_xxxxx____xx__(string _x__x___x___x_xxxx) {
     using(FileStream _xxxx_x_xx__xx_x_x_x_ = new FileStream(_x__x___x___x_xxxx, FileMode.Open, FileAccess.Read)) {
-      return _x___xxx_x_xxxxx____xx__((Stream)_xxxx_x_xx__xx_x_x_x_);
+      return _x___xxx_x_xxxxx____xx__(_xxxx_x_xx__xx_x_x_x_);
     }
   }
 

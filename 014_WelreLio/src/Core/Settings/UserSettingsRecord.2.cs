@@ -68,7 +68,7 @@ public record UserSettingsRecord
         // The cast picks the Dictionary copy constructor, so the record holds its own snapshot and
         // later edits to the settings never reach it. The source must really be an
         // IDictionary<Guid, DateTime>, or the cast throws at run time.
-        this.BrainsLastAccessed = new Dictionary<Guid, DateTime>((IDictionary<Guid, DateTime>)userSettings.BrainsLastAccessed);
+        this.BrainsLastAccessed = new Dictionary<Guid, DateTime>(userSettings.BrainsLastAccessed);
         // A copy for the same reason. Order and any duplicate ids are kept exactly as they are in
         // the source list.
         this.FavoriteBrainsIdsList = new List<Guid>(userSettings.FavoriteBrainsIds);

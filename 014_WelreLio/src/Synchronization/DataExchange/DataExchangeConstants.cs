@@ -45,7 +45,7 @@ namespace WelreLio.Synchronization.DataExchange
 
       public static readonly Guid RootBrainId = Guid.Parse(DecodeString("æíÔÛÂÉ18\"&-\u0014\u001B\u001F\tpw~xlSZAUO¶½¤«\u0092\u0099\u0080\u0087\u008Eõÿ", "\u0094t\\q\u0087ùó»Î"));
 
-      public static readonly Encoding FileEncoding = Encoding.GetEncoding(DecodeString("²º³Ñ<", ""), (EncoderFallback)new EncoderReplacementFallback(DecodeString(",", "")), (DecoderFallback)new DecoderReplacementFallback(DecodeString("×", "D°=¶o©l")));
+      public static readonly Encoding FileEncoding = Encoding.GetEncoding(DecodeString("²º³Ñ<", ""), new EncoderReplacementFallback(DecodeString(",", "")), new DecoderReplacementFallback(DecodeString("×", "D°=¶o©l")));
 
       private static string DecodeString(string encoded, string key)
       {

@@ -32,7 +32,7 @@ public partial class StoragePaths
     {
         var text = Convert.ToBase64String(id.ToByteArray()).Substring(0, 22);
         if (_environment._xxxx__x_xxx_x_xxxx_xx == ____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_.Windows &&
-            (int)_environment._xx_x_x____x__x_xxx_xx_ == 0) text = text.Substring(0, 5);
+            _environment._xx_x_x____x__x_xxx_xx_ == 0) text = text.Substring(0, 5);
 
         return Path.Combine(GetShortRootFolder(), text);
     }

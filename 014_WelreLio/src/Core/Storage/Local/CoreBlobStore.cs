@@ -197,7 +197,7 @@ namespace WelreLio.Core.Storage.Local
                 File.Delete(path);
             }
 
-            return Failure<LengthResult>.Create((List<string>)null);
+            return Failure<LengthResult>.Create(null);
         }
 
         public ResultItem CreateCachedFile(string key)

@@ -100,10 +100,10 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
                 while (pending.Count > 0)
                 {
                     var current = pending.Dequeue();
-                    var parent = ((KeyedTreeNode<TItem, Guid>)current).Value;
-                    foreach (KeyedTreeNode<TItem, Guid> child in ((KeyedTreeNode<TItem, Guid>)current).Children)
+                    var parent = current.Value;
+                    foreach (KeyedTreeNode<TItem, Guid> child in current.Children)
                     {
-                        var item = ((KeyedTreeNode<TItem, Guid>)child).Value;
+                        var item = child.Value;
                         if (_items.ContainsKey(item.Id))
                         {
                             Log.________x_xxx___x__xxxxx(WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(Decode("¬\u008F\u009Eiep:UZJS\u001D097<@\u0003\u000B\u0001\u0019àþôü¿\u008B\u008DÝÜ¬¦¢¾°\u0082Ì\u0090\u0083aeyt>IE]Qo", "\u0091®£\u000CucHKN\u001Bá\u0001ÏÁ\u0005·"), Array.Empty<object>()), 63);
@@ -126,15 +126,15 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         public void Add(TItem element)
         {
             TItem typeItem = default(TItem);
-            if (((ITypedEntity)element).TypeId.HasValue)
+            if (element.TypeId.HasValue)
             {
-                if (!((ITypedEntity)element).TypeId.Value.Equals(Guid.Empty))
+                if (!element.TypeId.Value.Equals(Guid.Empty))
                 {
-                    if (!_items.ContainsKey(((ITypedEntity)element).TypeId.Value))
+                    if (!_items.ContainsKey(element.TypeId.Value))
                     {
                         return;
                     }
-                    typeItem = _items[((ITypedEntity)element).TypeId.Value];
+                    typeItem = _items[element.TypeId.Value];
                 }
             }
             OnItemAdded(typeItem, element);
