@@ -79,11 +79,11 @@ namespace WelreLio.Desktop
         private static string DecodeString(string text, string key)
         {
             if (key.Length < 4) return text;
-            char seed = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
+            char seed = (char)(key[0] + key[1] + key[2] + key[3]);
             char[] chars = text.ToCharArray();
             for (int i = 0; i < chars.Length; i++)
             {
-                chars[i] = (char)((int)chars[i] ^ ((int)seed + i * 7) % 255);
+                chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
             }
             return new string(chars);
         }
@@ -111,9 +111,9 @@ namespace WelreLio.Desktop
             byte red = byte.Parse(hex.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
             byte green = byte.Parse(hex.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
             byte blue = byte.Parse(hex.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
-            double r = (double)red / 255.0;
-            double g = (double)green / 255.0;
-            double b = (double)blue / 255.0;
+            double r = red / 255.0;
+            double g = green / 255.0;
+            double b = blue / 255.0;
             return new Xwt.Drawing.Color(r, g, b);
         }
 

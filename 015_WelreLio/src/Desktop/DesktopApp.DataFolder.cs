@@ -202,7 +202,7 @@ public partial class DesktopApp : IAllowProProvider
                 Log.Warning(LogMessage.Format(
                     Decode("ãÚÊª¤¶ø\u009D\u0094\u008C\u009D\u0095p*uqmCN@T00p1?\u000C\0\u0016\u001E¯", "\u00869zt\u0089!¥þ]^¥Ñr")), 1364);
                 progress.Close();
-                ((WindowFrame)AppWindows.CreateMainWindow(null)).Show();
+                AppWindows.CreateMainWindow(null).Show();
                 UsageTracker.Current.Track(UsageEvent.DataFolderMoveFailed);
                 return;
             }

@@ -743,27 +743,27 @@ namespace WelreLio.Gui
 			if (orientation == SplitOrientation.Vertical) {
 				var space = line.Top - bounds.Top;
 				if (space > 0) {
-					firstBounds = new Rectangle (bounds.Left, bounds.Top, (double)(int)bounds.Width, space + FirstPanelOverlap);
+					firstBounds = new Rectangle (bounds.Left, bounds.Top, (int)bounds.Width, space + FirstPanelOverlap);
 				} else {
-					firstBounds = new Rectangle (bounds.Left, bounds.Top, (double)(int)bounds.Width, 0);
+					firstBounds = new Rectangle (bounds.Left, bounds.Top, (int)bounds.Width, 0);
 				}
 				space = bounds.Height - (line.Top - bounds.Top);
 				if (space > 0) {
-					secondBounds = new Rectangle (bounds.Left, line.Top + line.Height - SecondPanelOverlap, (double)(int)bounds.Width, space + SecondPanelOverlap);
+					secondBounds = new Rectangle (bounds.Left, line.Top + line.Height - SecondPanelOverlap, (int)bounds.Width, space + SecondPanelOverlap);
 				} else {
-					secondBounds = new Rectangle (bounds.Left, line.Top + line.Height, (double)(int)bounds.Width, 0);
+					secondBounds = new Rectangle (bounds.Left, line.Top + line.Height, (int)bounds.Width, 0);
 				}
 				if (collapsed != CollapsedPanel.None) {
 					line.Top = line.Top + (collapsed == CollapsedPanel.Second ? -4 : 4);
 				}
 				line.Width = line.Width - ButtonSize;
-				SetChildBounds (orientationButton, new Rectangle ((double)(int)(bounds.Left + line.Width), (double)((int)(line.Top - 8) + 1), ButtonSize, ButtonSize));
+				SetChildBounds (orientationButton, new Rectangle ((int)(bounds.Left + line.Width), (int)(line.Top - 8) + 1, ButtonSize, ButtonSize));
 				line.Width = line.Width - ButtonSize;
-				SetChildBounds (swapButton, new Rectangle ((double)(int)(bounds.Left + line.Width), (double)((int)(line.Top - 8) + 1), ButtonSize, ButtonSize));
+				SetChildBounds (swapButton, new Rectangle ((int)(bounds.Left + line.Width), (int)(line.Top - 8) + 1, ButtonSize, ButtonSize));
 				line.Width = line.Width - ButtonSize;
-				SetChildBounds (collapseEndButton, new Rectangle ((double)(int)(bounds.Left + line.Width), (double)((int)(line.Top - 8) + 1), ButtonSize, ButtonSize));
+				SetChildBounds (collapseEndButton, new Rectangle ((int)(bounds.Left + line.Width), (int)(line.Top - 8) + 1, ButtonSize, ButtonSize));
 				line.Width = line.Width - ButtonSize;
-				SetChildBounds (collapseStartButton, new Rectangle ((double)(int)(bounds.Left + line.Width), (double)((int)(line.Top - 8) + 1), ButtonSize, ButtonSize));
+				SetChildBounds (collapseStartButton, new Rectangle ((int)(bounds.Left + line.Width), (int)(line.Top - 8) + 1, ButtonSize, ButtonSize));
 			} else {
 				var space = line.Left - bounds.Left;
 				if (space > 0)
@@ -779,13 +779,13 @@ namespace WelreLio.Gui
 					line.Left = line.Left + (collapsed == CollapsedPanel.Second ? -4 : 4);
 				}
 				line.Height = line.Height - ButtonSize;
-				SetChildBounds (orientationButton, new Rectangle ((double)((int)(line.Left - 8) + 1), (double)(int)(bounds.Top + line.Height), ButtonSize, ButtonSize));
+				SetChildBounds (orientationButton, new Rectangle ((int)(line.Left - 8) + 1, (int)(bounds.Top + line.Height), ButtonSize, ButtonSize));
 				line.Height = line.Height - ButtonSize;
-				SetChildBounds (swapButton, new Rectangle ((double)((int)(line.Left - 8) + 1), (double)(int)(bounds.Top + line.Height), ButtonSize, ButtonSize));
+				SetChildBounds (swapButton, new Rectangle ((int)(line.Left - 8) + 1, (int)(bounds.Top + line.Height), ButtonSize, ButtonSize));
 				line.Height = line.Height - ButtonSize;
-				SetChildBounds (collapseEndButton, new Rectangle ((double)((int)(line.Left - 8) + 1), (double)(int)(bounds.Top + line.Height), ButtonSize, ButtonSize));
+				SetChildBounds (collapseEndButton, new Rectangle ((int)(line.Left - 8) + 1, (int)(bounds.Top + line.Height), ButtonSize, ButtonSize));
 				line.Height = line.Height - ButtonSize;
-				SetChildBounds (collapseStartButton, new Rectangle ((double)((int)(line.Left - 8) + 1), (double)(int)(bounds.Top + line.Height), ButtonSize, ButtonSize));
+				SetChildBounds (collapseStartButton, new Rectangle ((int)(line.Left - 8) + 1, (int)(bounds.Top + line.Height), ButtonSize, ButtonSize));
 			}
 			if (!dragging)
 				UpdateHandle ();

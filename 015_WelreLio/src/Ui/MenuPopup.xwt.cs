@@ -78,7 +78,7 @@ namespace WelreLio.UI
 			char[] array = text.ToCharArray();
 			for (int i = 0; i < array.Length; i++)
 			{
-				array[i] = (char)((uint)array[i] ^ ((uint)(c + i * 7) % 255u));
+				array[i] = (char)(array[i] ^ ((uint)(c + i * 7) % 255u));
 			}
 			return new string(array);
 		}
@@ -88,7 +88,7 @@ namespace WelreLio.UI
 			Rectangle rectangle = UIExtensions.WidgetHelper.GetScreenBounds(widget);
 			if (widget is Button)
 			{
-				return new Rectangle(rectangle.X + (double)HMarginOffset, rectangle.Y + (double)VMarginOffset, rectangle.Width + (double)WMarginOffset, rectangle.Height + (double)HMarginOffset2);
+				return new Rectangle(rectangle.X + HMarginOffset, rectangle.Y + VMarginOffset, rectangle.Width + WMarginOffset, rectangle.Height + HMarginOffset2);
 			}
 			return rectangle;
 		}
@@ -251,7 +251,7 @@ namespace WelreLio.UI
 					rectangle.Height = Math.Min(screen.VisibleBounds.Height, height);
 					rectangle.Top = screen.VisibleBounds.Bottom - rectangle.Height;
 				}
-				else if (around.Bottom + (double)emergencyMarginHeight <= screen.VisibleBounds.Bottom)
+				else if (around.Bottom + emergencyMarginHeight <= screen.VisibleBounds.Bottom)
 				{
 					rectangle.Height = screen.VisibleBounds.Bottom - around.Bottom;
 				}
@@ -259,7 +259,7 @@ namespace WelreLio.UI
 				{
 					rectangle.Y = around.Top - height;
 				}
-				else if (around.Top - (double)emergencyMarginHeight >= screen.VisibleBounds.Top)
+				else if (around.Top - emergencyMarginHeight >= screen.VisibleBounds.Top)
 				{
 					rectangle.Height = around.Top - screen.VisibleBounds.Top;
 					rectangle.Y = around.Top - rectangle.Height;

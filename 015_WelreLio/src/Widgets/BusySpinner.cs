@@ -43,8 +43,8 @@ namespace WelreLio.Widgets
 			ctx.Translate(bounds.Center);
 			ctx.Rotate(phase * 360.0);
 			for (int i = 0; i < SpokeCount; i++) {
-				ctx.SetColor(SpokeColor.WithAlpha(0.25 + 0.75 / (double)SpokeCount * (double)i));
-				ctx.Rotate(360.0 / (double)SpokeCount);
+				ctx.SetColor(SpokeColor.WithAlpha(0.25 + 0.75 / SpokeCount * i));
+				ctx.Rotate(360.0 / SpokeCount);
 				ctx.MoveTo(num * 0.2, 0.0);
 				ctx.LineTo(num * 0.45, 0.0);
 				ctx.Stroke();

@@ -20,7 +20,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         public enum ____xx___xx_xx__x__xx
         {
-            ___x_x__xxxx__xxx_x_xx__ = (int)WidgetExtensions.ArrowSide.None,
+            ___x_x__xxxx__xxx_x_xx__ = WidgetExtensions.ArrowSide.None,
         }
 
         public static void __x__xxxxxxxxx_x_x_x___(Xwt.Drawing.Context context, Xwt.Rectangle rect, double radius, ____xx___xx_xx__x__xx side, double arrowSize, double arrowPosition) =>

@@ -11,7 +11,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         public InitialsImage(string text, int size)
         {
             _text = text;
-            _size = new Size((double)size, (double)size);
+            _size = new Size(size, size);
         }
 
         protected override void OnDraw(Context ctx, Rectangle bounds)

@@ -36,18 +36,18 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
             base.Content = mainBox;
             this.statusEntry = new __x_xxx__x__x_x__xxxxx_x{
                     Sensitive = false,};
-            ((Box)(mainBox)).PackStart(this.statusEntry);
+            mainBox.PackStart(this.statusEntry);
             _xxx___x__xx_xx_xxxxx_xx toggleButton = new _xxx___x__xx_xx_xxxxx_xx(Decode(
                         "", 
                         "\x009Eû¬\x001BBºÓÛÏ"));
-            ((Box)(mainBox)).PackStart(toggleButton);
+            mainBox.PackStart(toggleButton);
             toggleButton.Clicked += delegate (object sender, EventArgs e) {
                 this.imageLoadingEnabled = !this.imageLoadingEnabled;
             };
             _xxx___x__xx_xx_xxxxx_xx collectButton = new _xxx___x__xx_xx_xxxxx_xx(Decode(
                         "ãËËÔÎã\u009E´««Æ¬\u0086\u009Eb*78XG_VZ%,p\u00141\t\0\u0016\u0019õ", 
                         "F(oÂ\x009FFÔ"));
-            ((Box)(mainBox)).PackStart(collectButton);
+            mainBox.PackStart(collectButton);
             collectButton.Clicked += delegate (object sender, EventArgs e) {
                 this.ClearTestArea();
                 System.GC.Collect(99, System.GCCollectionMode.Forced, true);
@@ -55,21 +55,21 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
             _xxx___x__xx_xx_xxxxx_xx nestButton = new _xxx___x__xx_xx_xxxxx_xx(Decode(
                         "", 
                         "\x0091È/Ìm÷vg¡ê"));
-            ((Box)(mainBox)).PackStart(nestButton);
+            mainBox.PackStart(nestButton);
             nestButton.Clicked += delegate (object sender, EventArgs e) {
                 this.AddNestedBoxes();
             };
             _xxx___x__xx_xx_xxxxx_xx buttonsButton = new _xxx___x__xx_xx_xxxxx_xx(Decode(
                         "", 
                         "\x0096X\x009DP¤É"));
-            ((Box)(mainBox)).PackStart(buttonsButton);
+            mainBox.PackStart(buttonsButton);
             buttonsButton.Clicked += delegate (object sender, EventArgs e) {
                 this.AddManyButtons();
             };
             _xxx___x__xx_xx_xxxxx_xx scrollButton = new _xxx___x__xx_xx_xxxxx_xx(Decode(
                         "", 
                         ""));
-            ((Box)(mainBox)).PackStart(scrollButton);
+            mainBox.PackStart(scrollButton);
             scrollButton.Clicked += delegate (object sender, EventArgs e) {
                 int runs = 0;
                 _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(100, delegate {
@@ -88,7 +88,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
                     ExpandVertical = true,
                     ExpandHorizontal = true,};
             this.testArea.BackgroundColor = Colors.Yellow;
-            ((Box)(mainBox)).PackStart(this.testArea);
+            mainBox.PackStart(this.testArea);
             base.Show();
             _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(50, delegate {
                 if (this.imageLoadingEnabled) {
@@ -116,7 +116,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
                 _xxx___x__xx_xx_xxxxx_xx button = new _xxx___x__xx_xx_xxxxx_xx(_x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(Decode(
                                 "ãÖ\u00A0\u008E¡»\u0088\u0086Á²\u0098vgguQ\u0006f[\\#.!w!\u0005\u0001\0\u0008\u00ADúÿÿ", 
                                 "è88^¦")));
-                ((Box)(this.testArea)).PackStart(button);
+                this.testArea.PackStart(button);
             }
         }
 
@@ -125,7 +125,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
             this.scrollView = new _x__x__xxx__xx__x___xx_x{Content = new _xxx___x__xx_xx_xxxxx_xx(Decode(
                             "gSD", 
                             "l\x0006Isøé")),};
-            ((Box)(this.testArea)).PackStart(this.scrollView, true);
+            this.testArea.PackStart(this.scrollView, true);
         }
 
         private void AddNestedBoxes() {
@@ -135,7 +135,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
         }
 
         private void ClearTestArea() {
-            ((Box)(this.testArea)).Clear();
+            this.testArea.Clear();
             if ((this.scrollView != null)) {
                 this.scrollView.Dispose();
                 this.scrollView = null;

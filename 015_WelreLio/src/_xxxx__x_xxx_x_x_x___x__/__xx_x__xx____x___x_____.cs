@@ -850,7 +850,7 @@ protected override void OnClosed()
 {
 if (_x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__ != null)
 {
-((Xwt.WindowFrame) _x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__).Close();
+_x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__.Close();
 _x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__ = null;
 }
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_
@@ -1587,7 +1587,7 @@ else
 {
 titleOffset = ((int) (iconImage.Width));
 }
-if (((Xwt.Widget) (____x__xx_x__x__x__x__xx)).ParentWindow == this)
+if (____x__xx_x__x__x__x__xx.ParentWindow == this)
 {
 var childBounds = new Xwt.Rectangle(0, _____x___x_xxxxx____xxxx, titleBar.Bounds.Width, titleBar.Bounds.Height - _____x___x_xxxxx____xxxx);
 titleBar.SetChildBounds(____x__xx_x__x__x__x__xx, childBounds);

@@ -279,7 +279,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 {
                     if ( current != excludedTab )
                     {
-                        Rectangle rectangle = new Rectangle( (double)x, 0.0, (double)_xx__xxxxx_x__x_xxxx__x_, 23.0 );
+                        Rectangle rectangle = new Rectangle( x, 0.0, (double)_xx__xxxxx_x__x_xxxx__x_, 23.0 );
                         SetChildBounds( current, rectangle );
                         if ( updateHover )
                         {
@@ -296,7 +296,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     x += (int)_xx__xxxxx_x__x_xxxx__x_ + 4;
                 }
             }
-            SetChildBounds( _addButton, new Rectangle( (double)x - 3.0, 0.0, 30.0, 20.0 ) );
+            SetChildBounds( _addButton, new Rectangle( x - 3.0, 0.0, 30.0, 20.0 ) );
             if ( __x_xx___x__xxx__x_x__x != null )
             {
                 __x_xx___x__xxx__x_x__x( this, System.EventArgs.Empty );
@@ -330,7 +330,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             int i = 0;
             foreach ( TabItem current in _xx__xxxxx_____xxxxx_xx_ )
             {
-                if ( tabX < (double)x + _xx__xxxxx_x__x_xxxx__x_ / 2.0 )
+                if ( tabX < x + _xx__xxxxx_x__x_xxxx__x_ / 2.0 )
                 {
                     break;
                 }
@@ -359,7 +359,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             get
             {
-                _computedTabWidth = System.Math.Min( 325.0, (VisibleTabCount > 0) ? ((base.Bounds.Width - ((double)__xx__xxxx_x__xxx_xxxxx_ + (double)__x___xxx___xxxx_x_xx__x + -8.0)) / (double)VisibleTabCount + -4.0) : 325.0 );
+                _computedTabWidth = System.Math.Min( 325.0, (VisibleTabCount > 0) ? ((base.Bounds.Width - (__xx__xxxx_x__xxx_xxxxx_ + (double)__x___xxx___xxxx_x_xx__x + -8.0)) / VisibleTabCount + -4.0) : 325.0 );
                 _computedTabWidth = System.Math.Max( _computedTabWidth, 60.0 );
                 if ( _lockedTabWidth == 0.0 || ! _isMouseOver )
                 {

@@ -73,7 +73,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             WebClient webClient = new WebClient();
             webClient.DownloadProgressChanged += delegate(object sender, DownloadProgressChangedEventArgs e)
             {
-                progressBar.Fraction = (double)e.ProgressPercentage / 100.0;
+                progressBar.Fraction = e.ProgressPercentage / 100.0;
             };
             int num = url.LastIndexOf('.');
             string empty = string.Empty;
@@ -190,7 +190,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             char[] array = text.ToCharArray();
             for (int i = 0; i < array.Length; i++)
             {
-                array[i] = (char)(((int)array[i]) ^ ((((int)c) + i * 7) % 255));
+                array[i] = (char)(array[i] ^ ((c + i * 7) % 255));
             }
             return new string(array);
         }

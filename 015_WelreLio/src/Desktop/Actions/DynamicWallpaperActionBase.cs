@@ -10,7 +10,7 @@ public abstract class DynamicWallpaperActionBase : BrainAction
            IsEnabled(parameters);
 
     public override bool IsEnabled(ActionParameters parameters) =>
-        BrainAction.HasActiveThought && (BrainAction.ActiveThought as Thought).Kind == ThoughtKind.Type;
+        BrainAction.HasActiveThought && BrainAction.ActiveThought.Kind == ThoughtKind.Type;
 
     protected bool HasWallpaper()
     {

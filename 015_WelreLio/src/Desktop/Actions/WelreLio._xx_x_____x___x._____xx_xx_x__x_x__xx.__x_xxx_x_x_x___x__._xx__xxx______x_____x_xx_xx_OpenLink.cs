@@ -35,7 +35,7 @@ namespace WelreLio.Desktop.Actions
         protected override void OnExecute(ActionContext context) 
         { 
             // CanExecute has checked IsLinkSelected, which is what makes this cast valid.
-            var link = (WelreLio.Core.Model.Link)(object)SelectedItem;
+            var link = (WelreLio.Core.Model.Link)SelectedItem;
 
             var id = link.TypeId;
 

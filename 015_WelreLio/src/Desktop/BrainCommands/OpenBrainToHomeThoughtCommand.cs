@@ -26,7 +26,7 @@ namespace WelreLio.Desktop.BrainCommands
 		{
 			if (Workspace.PrepareBrain(Brain.UserId, Brain.BrainId, false))
 			{
-				App.Brains.SetHistory(Brain.BrainId, Brain.UserId, (List<Guid>)null);
+				App.Brains.SetHistory(Brain.BrainId, Brain.UserId, null);
 				Workspace.Tabs.Open(Brain);
 			}
 		}

@@ -8,9 +8,9 @@ namespace WelreLio.Desktop.Commands
     {
         public override bool IsEnabled(CommandContext context)
         {
-            if (CommandBase.IsThoughtSelected && ((Thought)CommandBase.ActiveThought).Kind == ThoughtKind.Normal && CommandBase.CanEditBrain && !((Thought)CommandBase.ActiveThought).ForgottenDateTime.HasValue && ((Thought)CommandBase.ActiveThought).ACType == ThoughtACType.Normal)
+            if (CommandBase.IsThoughtSelected && CommandBase.ActiveThought.Kind == ThoughtKind.Normal && CommandBase.CanEditBrain && !CommandBase.ActiveThought.ForgottenDateTime.HasValue && CommandBase.ActiveThought.ACType == ThoughtACType.Normal)
             {
-                return ((Thought)CommandBase.ActiveThought).Id != CommandBase.BrainWindow.Brain.HomeThoughtId;
+                return CommandBase.ActiveThought.Id != CommandBase.BrainWindow.Brain.HomeThoughtId;
             }
 
             return false;

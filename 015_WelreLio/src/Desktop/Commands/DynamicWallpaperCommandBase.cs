@@ -11,7 +11,7 @@ namespace WelreLio.Desktop.Commands
 
         public override bool IsVisible(CommandContext context)
         {
-            return CommandBase.HasActiveThought && (CommandBase.ActiveThought as WelreLio.Core.Model.Thought).Kind == WelreLio.Core.Model.ThoughtKind.Type;
+            return CommandBase.HasActiveThought && CommandBase.ActiveThought.Kind == WelreLio.Core.Model.ThoughtKind.Type;
         }
 
         protected bool HasWallpaper()

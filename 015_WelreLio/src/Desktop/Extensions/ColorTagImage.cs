@@ -31,13 +31,13 @@ namespace WelreLio.Desktop.Extensions
         }
       }
       this.leftOffset = leftOffset;
-      size.Height = (double) height;
+      size.Height = height;
       using (TextLayout textLayout = new TextLayout())
       {
         textLayout.Text = text;
         textLayout.Font = textLayout.Font.WithSize(size.Height * 0.8);
         Size textSize = textLayout.GetSize();
-        size.Width = (double) SwatchAreaWidth + textSize.Width + 6.0 + (double) leftOffset;
+        size.Width = SwatchAreaWidth + textSize.Width + 6.0 + leftOffset;
       }
     }
 
@@ -45,10 +45,10 @@ namespace WelreLio.Desktop.Extensions
     
     private static string Decode(string encoded, string key)
     {
-      char ch = (char) ((uint) key[0] + (uint) key[1] + (uint) key[2] + (uint) key[3]);
+      char ch = (char) (key[0] + (uint) key[1] + key[2] + key[3]);
       char[] charArray = encoded.ToCharArray();
       for (int index = 0; index < charArray.Length; ++index)
-        charArray[index] = (char) ((uint) charArray[index] ^ ((uint) ch + (uint) index * 7U) % (int) byte.MaxValue);
+        charArray[index] = (char) (charArray[index] ^ (ch + (uint) index * 7U) % byte.MaxValue);
       return new string(charArray);
     }
 
@@ -57,7 +57,7 @@ namespace WelreLio.Desktop.Extensions
       Rectangle rectangle = bounds;
       rectangle.Y += !DisplayMode.ShowCheckMarks ? 1 : 0;
       rectangle.Height -= !DisplayMode.ShowCheckMarks ? 1 : 0;
-      rectangle.X += (double) leftOffset;
+      rectangle.X += leftOffset;
       rectangle.Width = 20.0;
       context.SetColor(color);
       context.RoundRectangle(rectangle, 2.0);

@@ -19,7 +19,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 			_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(context.__x_xx_xxx_x__xx_xx_x_x == __xxxxxxxx__xx___xx_____.__xx_x__x__xx_xx__x__xx_ ? 300 : 0,
 				() =>
 				{
-					((Widget) __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x._x___xxxxx___x__x(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x)).SetFocus();
+					__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x._x___xxxxx___x__x(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x).SetFocus();
 					return false;
 				});
 		}
