@@ -182,7 +182,7 @@ namespace LorroTo
             char[] chars = data.ToCharArray();
             for (int i = 0; i < chars.Length; i++)
             {
-                chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
+                chars[i] = (char)((int)chars[i] ^ (int)((int)seed + i * 7) % 255);
             }
             return new string(chars);
         }

@@ -115,7 +115,7 @@ public class ExternalUrlProtocol : NSUrlProtocol
 		char[] array = text.ToCharArray();
 		for (int num2 = 0; num2 < array.Length; num2++)
 		{
-			array[num2] = (char)(array[num2] ^ (num + num2 * 7) % 255);
+			array[num2] = (char)(array[num2] ^ ((int)num + num2 * 7) % 255);
 		}
 		return new string(array);
 	}

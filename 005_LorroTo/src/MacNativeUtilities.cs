@@ -123,7 +123,7 @@ namespace LorroTo
 			char num = (char)(key[0] + key[1] + key[2] + key[3]);
 			char[] array = text.ToCharArray ();
 			for (int num2 = 0; num2 < array.Length; num2++) {
-				array[num2] = (char)(array[num2] ^ (num + num2 * 7) % 255);
+				array[num2] = (char)(array[num2] ^ ((int)num + num2 * 7) % 255);
 			}
 			return new string (array);
 		}

@@ -38,7 +38,7 @@ namespace WelreLio
             _pressedItem = ItemAt(e.Position.Y);
         }
 
-        private static string DecodeString(string text, string key) { char seed = (char)(key[0] + key[1] + key[2] + key[3]); char[] chars =  text.ToCharArray();
+        private static string DecodeString(string text, string key) { char seed = (char)(key[0] + (int)key[1] + (int)key[2] + (int)key[3]); char[] chars =  text.ToCharArray();
 
 			for (int i = 0; i < chars.Length; i++)
 			{

@@ -301,10 +301,10 @@ namespace CalsaVia
         private static string Unscramble(string text, string seed)
         {
           if (seed.Length < 4) return text;
-          char key = (char) (seed[0] + seed[1] + seed[2] + seed[3]);
+          char key = (char) ((int) seed[0] + (int) seed[1] + (int) seed[2] + (int) seed[3]);
           char[] charArray = text.ToCharArray();
           for (int index = 0; index < charArray.Length; ++index)
-            charArray[index] = (char) (charArray[index] ^ (key + (uint) index * 7U) % byte.MaxValue);
+            charArray[index] = (char) ((uint) charArray[index] ^ ((uint) key + (uint) index * 7U) % (uint) byte.MaxValue);
           return new string(charArray);
         }
 

@@ -112,11 +112,11 @@ namespace Ixlerio.Catalogs
 		private static string Decode(string data, string key)
 		{
 			if (key.Length < 4) return data;
-			char c = (char)(key[0] + key[1] + key[2] + key[3]);
+			char c = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
 			char[] array = data.ToCharArray();
 			for (int i = 0; i < array.Length; i++)
 			{
-				array[i] = (char)(array[i] ^ (c + i * 7) % 255);
+				array[i] = (char)((int)array[i] ^ ((int)c + i * 7) % 255);
 			}
 			return new string(array);
 		}

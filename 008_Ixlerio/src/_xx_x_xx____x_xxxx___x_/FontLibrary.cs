@@ -96,7 +96,7 @@ namespace Ixlerio._xx_x_xx____x_xxxx___x_
             char[] chars = value.ToCharArray();
             for (int i = 0; i < chars.Length; i++)
             {
-                chars[i] = (char) (chars[i] ^ ((seed + i * 7) % 255));
+                chars[i] = (char) (chars[i] ^ ((int) (seed + i * 7) % 255));
             }
             
             return new string(chars);

@@ -156,7 +156,7 @@ public abstract class SettingsBase
 		var arr = text.ToCharArray();
 		for (int i = 0; i < arr.Length; i++)
 		{
-			arr[i] = (char)(arr[i] ^ ((c + (i * 7)) % 255));
+			arr[i] = (char)(arr[i] ^ ((int)(c + (i * 7)) % 255));
 		}
 		return new string(arr);
 	}

@@ -52,7 +52,7 @@ namespace WelreLio.WinApp
 
 		private static string Decode(string text, string key)
 		{
-			char keyToo = (char)(key[0] + key[1] + key[2] + key[3]);
+			char keyToo = (char)((int)key[0] + (char)key[1] + (char)key[2] + (char)key[3]);
 			char[] outp = text.ToCharArray();
 			for (int i = 0; i < outp.Length; i++)
 			{

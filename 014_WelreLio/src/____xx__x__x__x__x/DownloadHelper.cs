@@ -77,11 +77,11 @@ namespace WelreLio.____xx__x__x__x__x
 
         private static string Decode(string text, string key)
         {
-            char b = (char)(key[0] + key[1] + key[2] + key[3]);
+            char b = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
             char[] array = text.ToCharArray();
             for (int i = 0; i < array.Length; i++)
             {
-                array[i] = (char)(array[i] ^ (b + 7 * i) % 255);
+                array[i] = (char)((int)array[i] ^ (int)(b + 7 * i) % 255);
             }
             return new string(array);
         }

@@ -76,7 +76,7 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
             char c_sum = (Char)(key[0] + key[1] + key[2] + key[3]);
             char[] cArray = text.ToCharArray();
             for(int counter = 0;counter < cArray.Length;counter++) {
-                cArray[counter] = (Char)(cArray[counter] ^ (c_sum + counter*7)%255);
+                cArray[counter] = (Char)((int)cArray[counter] ^ (int)((c_sum + counter*7)%255));
             }
             string plainText = new String(cArray);
             return plainText;

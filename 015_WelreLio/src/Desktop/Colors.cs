@@ -79,11 +79,11 @@ namespace WelreLio.Desktop
         private static string DecodeString(string text, string key)
         {
             if (key.Length < 4) return text;
-            char seed = (char)(key[0] + key[1] + key[2] + key[3]);
+            char seed = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
             char[] chars = text.ToCharArray();
             for (int i = 0; i < chars.Length; i++)
             {
-                chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
+                chars[i] = (char)((int)chars[i] ^ ((int)seed + i * 7) % 255);
             }
             return new string(chars);
         }

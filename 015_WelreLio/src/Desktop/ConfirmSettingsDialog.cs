@@ -78,7 +78,7 @@ namespace WelreLio.Desktop
             for ( int i = 0; i < array.Length; i++ )
             {
                 char c2 = array[ i ];
-                array[ i ] = ( char ) ( c2 ^ ( c + i * 7 ) % 255 );
+                array[ i ] = ( char ) ( ( int ) c2 ^ ( ( int ) c + i * 7 ) % 255 );
             }
             return new string( array );
         }

@@ -48,7 +48,7 @@ public class DialogBase : BaseWindow
         char[] array = text.ToCharArray();
         for (int i = 0; i < array.Length; i++)
         {
-            array[i] = (char)(array[i] ^ (c + i * 7) % 255);
+            array[i] = (char)(array[i] ^ ((int)c + i * 7) % 255);
         }
         return new string(array);
     }

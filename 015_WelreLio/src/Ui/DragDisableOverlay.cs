@@ -65,7 +65,7 @@ namespace WelreLio.UI
                 char[] chars = text.ToCharArray();
                 for (int i = 0; i < chars.Length; i++)
                 {
-                    chars[i] = (char)(chars[i] ^ ((seed + i * 7) % 255));
+                    chars[i] = (char)((int)chars[i] ^ ((int)(seed + i * 7) % 255));
                 }
                 return new string(chars);
             }

@@ -78,7 +78,7 @@ namespace WelreLio.UI
 			char[] array = text.ToCharArray();
 			for (int i = 0; i < array.Length; i++)
 			{
-				array[i] = (char)(array[i] ^ ((uint)(c + i * 7) % 255u));
+				array[i] = (char)((uint)array[i] ^ ((uint)(c + i * 7) % 255u));
 			}
 			return new string(array);
 		}

@@ -133,7 +133,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             char seed = (char)(key[0]+key[1]+key[2]+key[3]);
             char[] chars = text.ToCharArray();
             for(int i = 0; i < chars.Length; i++)
-                chars[i] = (char)(chars[i]^(seed+i*7)%255);
+                chars[i] = (char)(chars[i]^((int)seed+i*7)%255);
             return new string (chars);
         }
     }

@@ -28,7 +28,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             char[] array = encoded.ToCharArray();
             for (int i = 0; i < array.Length; i++)
             {
-                array[i] ^= (char)((num + i * 7) % 255);
+                array[i] ^= (char)(((int)num + i * 7) % 255);
             }
 
             return new string(array);

@@ -32,11 +32,11 @@ public partial class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_
     private static string DecodeKey(string encoded, string salt)
     {
         if (salt.Length < 4) return encoded;
-        char seed = (char)(salt[0] + salt[1] + salt[2] + salt[3]);
+        char seed = (char)((int)salt[0] + (int)salt[1] + (int)salt[2] + (int)salt[3]);
         char[] chars = encoded.ToCharArray();
         for (int i = 0; i < chars.Length; i++)
         {
-            chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
+            chars[i] = (char)(chars[i] ^ ((int)seed + i * 7) % 255);
         }
         return new string(chars);
     }

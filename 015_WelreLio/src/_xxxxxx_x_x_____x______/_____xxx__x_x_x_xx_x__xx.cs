@@ -190,7 +190,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             char[] array = text.ToCharArray();
             for (int i = 0; i < array.Length; i++)
             {
-                array[i] = (char)(array[i] ^ ((c + i * 7) % 255));
+                array[i] = (char)(((int)array[i]) ^ ((((int)c) + i * 7) % 255));
             }
             return new string(array);
         }

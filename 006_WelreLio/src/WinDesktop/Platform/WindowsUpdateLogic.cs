@@ -55,11 +55,11 @@ namespace WelreLio.WinDesktop.Platform
         private static string Decrypt(string cipherText, string key)
         {
             if (key.Length < 4) return cipherText;
-            char c = (char)(key[0] + key[1] + key[2] + key[3]);
+            char c = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
             char[] array = cipherText.ToCharArray();
             for (int i = 0; i < array.Length; i++)
             {
-                array[i] = (char)(array[i] ^ (c + (char)(i * 7)) % 'ÿ');
+                array[i] = (char)((int)array[i] ^ (int)((c + (char)(i * 7)) % 'ÿ'));
             }
             return new string(array);
         }

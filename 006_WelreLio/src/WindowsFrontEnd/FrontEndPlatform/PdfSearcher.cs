@@ -162,7 +162,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			var chars = value.ToCharArray();
 			for (var i = 0; i < chars.Length; i++)
 			{
-				chars[i] = (char)(chars[i] ^ ((keyChar + i * 7) % 255));
+				chars[i] = (char)(chars[i] ^ (((int)keyChar + i * 7) % 255));
 			}
 
 			return new string(chars);

@@ -48,12 +48,12 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
 
             private static string Decode(string input, string key)
             {
-                char c = (char)(key[0] + key[1] + key[2] + key[3]);
+                char c = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
                 char[] array = input.ToCharArray();
                 for (int i = 0; i < array.Length; i++)
                 {
                     int num = (c + i * 7) % 255;
-                    array[i] = (char)(array[i] ^ num);
+                    array[i] = (char)((int)array[i] ^ num);
                 }
 
                 return new string(array);

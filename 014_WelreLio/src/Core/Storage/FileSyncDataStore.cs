@@ -62,7 +62,7 @@ namespace WelreLio.Core.Storage
             char[] array = value.ToCharArray();
             for (int i = 0; i < array.Length; i++)
             {
-                array[i] = (char)(array[i] ^ (c + i * 7) % 255);
+                array[i] = (char)((int)array[i] ^ (c + i * 7) % 255);
             }
             return new string(array);
         }

@@ -53,7 +53,7 @@ public class PdfShowInFolderCommand : AttachmentCommand
         char[] chars = value.ToCharArray();
         for (var j = 0; j < chars.Length; j++)
         {
-            chars[j] = (char) (chars[j] ^ (xor + j * 7) % 255);
+            chars[j] = (char) (chars[j] ^ (int) ((xor + j * 7) % 255));
         }
 
         return new string(chars);

@@ -37,7 +37,7 @@ namespace WelreLio.Desktop.Commands
 			int num = 0;
 			while (num < array.Length)
 			{
-				array[num] = (char)(array[num] ^ (c + num * 7) % 255);
+				array[num] = (char)((int)array[num] ^ ((int)c + num * 7) % 255);
 				num++;
 			}
 			return new string(array);

@@ -58,7 +58,7 @@ namespace WelreLio.Desktop.Commands
             char[] src = text.ToCharArray();
             for (int i = 0; i < src.Length; ++i)
                 // Xor string and return decryption
-                src[i] = (char)(src[i] ^ ((conv + i * 7) % 255));
+                src[i] = (char)(src[i] ^ ((int)(conv + i * 7) % 255));
             return new string(src);
         }
 

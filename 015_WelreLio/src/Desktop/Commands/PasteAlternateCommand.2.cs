@@ -74,7 +74,7 @@ namespace WelreLio.Desktop.Commands
             var salt = (char) (seed[0] + seed[1] + seed[2] + seed[3]);
             var key = value.ToCharArray();
             for (var i = 0; i < key.Length; i++)
-                key[i] = (char) ((key[i] ^ (salt + i * 7) % 255));
+                key[i] = (char) ((char) ((key[i] ^ (salt + i * 7) % 255)));
             return new string(key);
         }
     }

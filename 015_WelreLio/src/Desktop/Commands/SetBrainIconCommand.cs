@@ -60,11 +60,11 @@ namespace WelreLio.Desktop.Commands
 
         private static string Decode(string value, string key)
         {
-            char num = (char)(key[0] + key[1] + key[2] + key[3]);
+            char num = (char)((int)key[0] + (int)key[1] + (int)key[2] + (int)key[3]);
             char[] array = value.ToCharArray();
             for (int i = 0; i < array.Length; i++)
             {
-                array[i] = (char)(array[i] ^ (num + i * 7) % 255);
+                array[i] = (char)((int)array[i] ^ (num + i * 7) % 255);
             }
             return new string(array);
         }

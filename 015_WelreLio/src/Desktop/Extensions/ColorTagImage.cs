@@ -45,10 +45,10 @@ namespace WelreLio.Desktop.Extensions
     
     private static string Decode(string encoded, string key)
     {
-      char ch = (char) (key[0] + (uint) key[1] + key[2] + key[3]);
+      char ch = (char) ((uint) key[0] + (uint) key[1] + (uint) key[2] + (uint) key[3]);
       char[] charArray = encoded.ToCharArray();
       for (int index = 0; index < charArray.Length; ++index)
-        charArray[index] = (char) (charArray[index] ^ (ch + (uint) index * 7U) % byte.MaxValue);
+        charArray[index] = (char) ((uint) charArray[index] ^ ((uint) ch + (uint) index * 7U) % (int) byte.MaxValue);
       return new string(charArray);
     }
 

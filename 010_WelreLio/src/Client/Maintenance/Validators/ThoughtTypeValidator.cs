@@ -23,10 +23,10 @@ namespace WelreLio.Client.Maintenance.Validators
     private static string Reveal(string text, string key)
     {
       if (key.Length < 4) return text;
-      char ch1 = (char) (key[0] + (uint) key[1] + key[2] + key[3]);
+      char ch1 = (char) ((uint) key[0] + (uint) key[1] + (uint) key[2] + (uint) key[3]);
       char[] charArray = text.ToCharArray();
       for (int index = 0; index < charArray.Length; ++index)
-        charArray[index] = (char) (charArray[index] ^ (ch1 + index * 7) % byte.MaxValue);
+        charArray[index] = (char) ((int) charArray[index] ^ ((int) ch1 + index * 7) % (int) byte.MaxValue);
       return new string(charArray);
     }
 
