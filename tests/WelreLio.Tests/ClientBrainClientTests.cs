@@ -39,7 +39,7 @@ namespace WelreLio.Tests
             RegisterDefaults<WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.IAttachmentServices>();
             RegisterDefaults<WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x.IBrainView>();
             RegisterDefaults<WelreLio.___xxxx____x___x___xx_x_.AttachmentWriteScheduler>();
-            RegisterDefaults<WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____>();
+            RegisterDefaults<WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______.ISettingsStore>();
         }
 
         public void Dispose()

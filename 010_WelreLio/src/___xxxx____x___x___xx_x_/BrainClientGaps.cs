@@ -181,7 +181,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     }
 
     // An entity with an id (the client casts a thought to it for its Id).
-    public interface __x___x__xx__x_____xx__
+    public interface IIdEntity
     {
         Guid Id { get; }
     }
@@ -193,7 +193,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     }
 
     // The link between two thoughts as the base's search reads it (the built Link).
-    public interface ILink : ISearchableEntity, __x___x__xx__x_____xx__
+    public interface ILink : ISearchableEntity, IIdEntity
     {
         Guid ThoughtIdA { get; }
 
@@ -331,7 +331,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
     // The file helpers the client calls when the user replaces a file or folder of the brain (TryDeleteFile and
     // TryDeleteDirectory of the readable client): false where it could not be removed; a folder removed with its
     // content when asked.
-    public partial class _xxx_x_xx_xxx___xx_xx_
+    public partial class FileUtils
     {
         // TryDeleteFile
         public static bool ___x__x_xxxx___xxxxxxxx_(string path)
@@ -1155,7 +1155,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______
 {
     // The settings store the client takes; its ClearStack (the readable Client/BrainContext.cs clears the undo stack the
     // same way once a brain's minimum versions change, as they may change what the brain's records hold).
-    public interface _xxx__xxxxxx_xxxx_____
+    public interface ISettingsStore
     {
         void _x_x___xx______(WelreLio.Core.Model.AccessContext accessContext);
     }
@@ -1241,7 +1241,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
 {
     // The note file's name for a note format (GetNotesFileName of the readable Client/BrainContext.3.cs): the built
     // WelreLio.Core.Notes.NoteFileNames, Markdown and plain text by their format, the others as a rich (HTML) note.
-    public partial class _xxx_x_xx_xxx___xx_xx_
+    public partial class FileUtils
     {
         public static string ___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind noteType)
         {
@@ -1262,7 +1262,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x___
 {
     // A set of a brain's items as the base reads them (its snapshot, its pending changes and the session's links):
     // added to, looked up by id, listed.
-    public class _x___x__x_x_xx_xxxx__x__<T> where T : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__
+    public class _x___x__x_x_xx_xxxx__x__<T> where T : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity
     {
         private readonly Dictionary<Guid, T> items = new Dictionary<Guid, T>();
 
@@ -1363,13 +1363,13 @@ namespace WelreLio.Core.Model
     // The built thought and link under the entity, brain-entity, searchable-entity and link contracts the brain client and
     // its base cast them to (their Id, BrainId, ThoughtIdA, ThoughtIdB and Name are the built ones).
     public partial class Thought : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity,
-        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__,
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity,
         WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity
     {
     }
 
     public partial class Link : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink,
-        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__,
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity,
         WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity
     {
     }
@@ -1483,7 +1483,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         private string NotePath(Guid sourceId, NoteKind noteType)
         {
             return Path.Combine(pathResolver._x___x__xxxx_xxx_x_x___x(sourceId),
-                WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x_x__x___x_x__xxx__x(noteType));
+                WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x_x__x___x_x__xxx__x(noteType));
         }
 
         // SaveNote (_x__xxxx_x__x_x_x__xx_xx): the note's text written to its note file in the source's data folder, and the
@@ -2102,7 +2102,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
     // The folders a Markdown note's images lie in, as the note links them: the thought's data folder (the built
     // BrainFileUtility.DataFolderName the path resolver places attachments in) and the Markdown images folder
     // ("md-images", as the readable Client/BrainContext.2.cs links them: "(.data/md-images/" + the file's name).
-    public partial class _xxx_x_xx_xxx___xx_xx_
+    public partial class FileUtils
     {
         public static string _____x__x_x_xx__xxx_x___ => WelreLio.Core.Files.BrainFileUtility.DataFolderName;
 

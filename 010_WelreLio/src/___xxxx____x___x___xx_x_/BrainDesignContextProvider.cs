@@ -12,7 +12,7 @@ public class BrainDesignContextProvider
 {
     private readonly AppDescription _context;
     private readonly IClientDependencies _dependency;
-    private readonly _xxx__xxxxxx_xxxx_____ _store;
+    private readonly ISettingsStore _store;
     private readonly _x___x__x_x__xx_____x___.IBrainDataConnectionManager _connectionManager;
     private readonly IAllowProProvider _allowProProvider;
     private List<Guid> _groupIds;
@@ -25,7 +25,7 @@ public class BrainDesignContextProvider
 
     public BrainDesignContextProvider(AppDescription context,
         IClientDependencies dependency,
-        _xxx__xxxxxx_xxxx_____ store,
+        ISettingsStore store,
         _x___x__x_x__xx_____x___.IBrainDataConnectionManager connectionManager,
         IAllowProProvider allowProProvider)
     {

@@ -51,7 +51,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription thumbnailService,
             WelreLio.Core.IO.IBrainFilePathResolverFactory filePathResolverFactory,
             WelreLio.ISearcher searcher,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ indexService,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______.ISettingsStore indexService,
             _x_xxx___x_x_xxx_xx_xx__ eventAggregator,
             WelreLio.Client.IActivationPreventer activationPreventer)
             : base(
@@ -236,7 +236,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 var shortFileName = Path.GetFileName(fileName);
                 if (!shortFileName.StartsWith(DecodeString("è", "êÐà*è\""), StringComparison.InvariantCultureIgnoreCase)
                     && !shortFileName.StartsWith(
-                        WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x_x__x___x_x__xxx__x(____xx_xxxxx__x__xx_.NoteKind.Markdown),
+                        WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x_x__x___x_x__xxx__x(____xx_xxxxx__x__xx_.NoteKind.Markdown),
                         StringComparison.InvariantCultureIgnoreCase))
                 {
                     attachmentIds.Add(___x__x_x____xxxx__x_xxx.___xx___xxxxxx___x_x_x_x(fileName));
@@ -750,9 +750,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     {
                         if (!(attachment.Type ==
                               WelreLio.Core.Model.AttachmentType.InternalFile
-                              ? WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.
+                              ? WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.
                                   ___x__x_xxxx___xxxxxxxx_(destinationPath)
-                              : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.
+                              : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.
                                   __x_____x________x_x___(destinationPath, true)))
                         {
                             return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.
@@ -861,8 +861,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     if (choice == replaceButton)
                     {
                         bool deleted = attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFile
-                            ? WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x__x_xxxx___xxxxxxxx_(path)
-                            : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.__x_____x________x_x___(path,
+                            ? WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x__x_xxxx___xxxxxxxx_(path)
+                            : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.__x_____x________x_x___(path,
                                 true);
                         if (!deleted)
                         {

@@ -68,7 +68,7 @@ partial class ___x__x_x____xxxx__x_xxx
 
 			___xxxxx_xxxx_x_______x.IsVirtual ?
 				__xxx___xxx__x__x_xx___._xxx__xx___x__x___x_xxx ( _x_x___xx_xx_xx_xxxx__, ___xxxxx_xxxx_x_______x.RecurringEventId.Value, ___xxxxx_xxxx_x_______x.LocalStartDateTime, _x___xxx__x_xxx___x, _x__xxxxx_x_xxx__xxx__xx ) :
-				__xxx___xxx__x__x_xx___._xxx__xx___x__x___x_xxx ( _x_x___xx_xx_xx_xxxx__, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)___xxxxx_xxxx_x_______x).Id, null, _x___xxx__x_xxx___x, _x__xxxxx_x_xxx__xxx__xx );
+				__xxx___xxx__x__x_xx___._xxx__xx___x__x___x_xxx ( _x_x___xx_xx_xx_xxxx__, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)___xxxxx_xxxx_x_______x).Id, null, _x___xxx__x_xxx___x, _x__xxxxx_x_xxx__xxx__xx );
 	}
 	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int> __xx___x_x_x____x_xxx_x (
 		List<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent>	 __x__x_xx_xxxxx__xxx____,
@@ -302,7 +302,7 @@ partial class ___x__x_x____xxxx__x_xxx
 			file.Length,
 			file.LastWriteTimeUtc,
 			__x__xxx_x___x_xxx____x ? _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.Note : _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.Null, 0 );
-			temp.Location = _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x__xxxx__x___xx___xx + ( ( _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__ )temp ).Id;
+			temp.Location = _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x__xxxx__x___xx___xx + ( ( _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity )temp ).Id;
 		using ( FileStream fs = File.OpenRead ( tempFile ) )
 		{
 			_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ result =

@@ -27,7 +27,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (Selection == null || __x_____x__x__x__xxx_xx_ == null)
                     return WelreLio.CommonCore.Results.ResultBase<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult>.Failure(new[] { __xxxx___x_x_x_x_x__x_x_("áÔ¬¿¶°«Æ\u0083\u009B\u008F#xty{_", "") });
 
-                __xx_____xxxxx_xx__x_x_x = ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)__x_____x__x__x__xxx_xx_).Id;
+                __xx_____xxxxx_xx__x_x_x = ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)__x_____x__x__x__xxx_xx_).Id;
                 _x__x_xxx_xxxxx__xx_x__ = WelreLio.Core.Model.Attachment.SourceKind.__xx__x___x_xxx_xx__x_;
             }
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult noteResult = __xxx___xxx__x__x_xx___._x_x___xxxx___x__x___x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, __xx_____xxxxx_xx__x_x_x, _x__x_xxx_xxxxx__xx_x__);
@@ -63,14 +63,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 throw new Exception(string.Concat(__xxxx___x_x_x_x_x__x_x_("ÃóÅÉÞÜà³¡õº\u008A\u0084\u0095Øtoa`{K^\u0011WMf!=5\tI\u0007\u001E\ní¬àõÔÚÌÓô\u00A0ñò", "%LVÎñÉV"), $"{__x_xx___x_x_xx_x_xx_}", __xxxx___x_x_x_x_x__x_x_("t", "\u009EãÝù\u009BÒ")));
 
             foreach (string t in System.IO.Directory.EnumerateFiles(___xx__x_x____x___x_xxxx(__x_xx___x_x_xx_x_xx_)).ToList())
-                text = text.Replace(__xxxx___x_x_x_x_x__x_x_("", "8é©õ\u0081Å\u0014åÏz") + System.IO.Path.GetFileName(t), __xxxx___x_x_x_x_x__x_x_("äè", "VOã0Õ\u009Dáóß¡ÙÈæA") + WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_._____x__x_x_xx__xxx_x___ + __xxxx___x_x_x_x_x__x_x_("n", "Ã÷Y,Ü´=\u0006Ò=Ê5c") + WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_._x_x________xxxx__x_x + __xxxx___x_x_x_x_x__x_x_("\u0016", "]æº:\u001C¸") + System.IO.Path.GetFileName(t));
+                text = text.Replace(__xxxx___x_x_x_x_x__x_x_("", "8é©õ\u0081Å\u0014åÏz") + System.IO.Path.GetFileName(t), __xxxx___x_x_x_x_x__x_x_("äè", "VOã0Õ\u009Dáóß¡ÙÈæA") + WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils._____x__x_x_xx__xxx_x___ + __xxxx___x_x_x_x_x__x_x_("n", "Ã÷Y,Ü´=\u0006Ò=Ê5c") + WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils._x_x________xxxx__x_x + __xxxx___x_x_x_x_x__x_x_("\u0016", "]æº:\u001C¸") + System.IO.Path.GetFileName(t));
 
             return text;
         }
 
         protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>> _xx_x_xx___x__xxx___x__()
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ attachmentsResult = __xxx___xxx__x__x_xx___._x_x_____x____x_x___x__(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.AttachmentType.__xxxx____x, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.____x_xx___xx_x___));
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ attachmentsResult = __xxx___xxx__x__x_xx___._x_x_____x____x_x___x__(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.AttachmentType.__xxxx____x, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.____x_xx___xx_x___));
             if (attachmentsResult.HasFailed())
                 return attachmentsResult.ConvertTo<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>>();
             return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>.___x_x_xx__xx___x_x___x_(attachmentsResult.Data.Attachments);
@@ -169,8 +169,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             List<Guid> __xx_x_x_x_xx___xxxxx_ = new List<Guid>();
 
             HashSet<Guid> _x___x_x____xx_xx__x = new HashSet<Guid>();
-            _x___x_x____xx_xx__x.UnionWith(_x_xxx_xx__x____xx____x().__x_xx_xxx__x_xx_x___x_().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)x).Id));
-            _x___x_x____xx_xx__x.UnionWith(_x__xx_____x______xxx_x_().__x_xx_xxx__x_xx_x___x_().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)x).Id));
+            _x___x_x____xx_xx__x.UnionWith(_x_xxx_xx__x____xx____x().__x_xx_xxx__x_xx_x___x_().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)x).Id));
+            _x___x_x____xx_xx__x.UnionWith(_x__xx_____x______xxx_x_().__x_xx_xxx__x_xx_x___x_().Select(x => ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)x).Id));
 
             int _x_x_x_x______x__xx__xx__ = 0;
             bool __xx______xx_xx__x___ = false;

@@ -26,7 +26,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                     foreach (__x___x_x_xxx_x_xx_x item in related.Data._xxxxx___x______xxxx__xx) {
                         if (!visited.Contains(item) &&
                             !matches.Contains(item) &&
-                            !((__x___x__xx__x_____xx__)item).Id.Equals(parentId) &&
+                            !((IIdEntity)item).Id.Equals(parentId) &&
                             item.Kind == ___xxxxxx__xx_x_xx_x___.Tag) {
                             if (item.___xx_x__xxxxxx_xxxxxxx.Split(',').Select(
                                     part => part.Trim()).ToList().Contains(label)) {
@@ -43,7 +43,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             foreach (__x___x_x_xxx_x_xx_x match in matches) {
                 nested.UnionWith(
                     _x____xx_xxxxxxxxx_xx__x(
-                        ((__x___x__xx__x_____xx__)match).Id,
+                        ((IIdEntity)match).Id,
                         labels,
                         visited,
                         depth + 1

@@ -157,7 +157,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription __x_x_____xx_xx__x_x____;
         protected readonly WelreLio.Client.IFileSystemEventProcessor _x___xxx__xx__x_x_xx_;
 
-        private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ SettingsStore;
+        private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______.ISettingsStore SettingsStore;
 
         protected readonly WelreLio.ISearcher _xxxxx____xxxxxxxxx_xx;
 
@@ -278,7 +278,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             return GetUrl(_x_x___xx_xx_xx_xxxx__,
                 ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)item).BrainId,
-                ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)item).Id, item.___xx_x__xxxxxx_xxxxxxx,
+                ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)item).Id, item.___xx_x__xxxxxx_xxxxxxx,
                 serverUrl, forceRemote);
         }
 
@@ -379,7 +379,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.IAttachmentServices context,
             WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x.IBrainView options,
             WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription cache,
-            WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ settingsStore,
+            WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______.ISettingsStore settingsStore,
             _x_xxx___x_x_xxx_xx_xx__ host, WelreLio.Client.IFileSystemEventProcessor fileSystemEventProcessor,
             WelreLio.Core.IO.IBrainFilePathResolverFactory brainFilePathResolverFactory,
             WelreLio.ISearcher searcher, WelreLio.Client.IActivationPreventer activationPreventer)

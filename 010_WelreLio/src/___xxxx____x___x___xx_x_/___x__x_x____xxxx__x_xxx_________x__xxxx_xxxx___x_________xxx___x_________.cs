@@ -86,7 +86,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                     File.Delete(sourcePath);
 
-                    content = content.Replace(originalReference, __xxxx___x_x_x_x_x__x_x_("?", "nÙ\u001A´\r\u0090-*üª") + WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_._____x__x_x_xx__xxx_x___ + __xxxx___x_x_x_x_x__x_x_("{", "sÖc¦µ\u00127£") + WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_._x_x________xxxx__x_x + __xxxx___x_x_x_x_x__x_x_("\u0002", "\u0003þ;ïl\"`qµ\u0094\u0008#Ï") + newFileName);
+                    content = content.Replace(originalReference, __xxxx___x_x_x_x_x__x_x_("?", "nÙ\u001A´\r\u0090-*üª") + WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils._____x__x_x_xx__xxx_x___ + __xxxx___x_x_x_x_x__x_x_("{", "sÖc¦µ\u00127£") + WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils._x_x________xxxx__x_x + __xxxx___x_x_x_x_x__x_x_("\u0002", "\u0003þ;ïl\"`qµ\u0094\u0008#Ï") + newFileName);
                 }
             }
             return content;
@@ -155,7 +155,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
             }
 
-            location = attachment != null ? attachment.Location : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind._xxx_x__x__x___x_);
+            location = attachment != null ? attachment.Location : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind._xxx_x__x__x___x_);
             return text;
         }
 

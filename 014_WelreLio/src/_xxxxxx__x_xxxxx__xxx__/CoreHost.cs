@@ -9,7 +9,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
         private readonly ____xx_xxxxx__x__xx_._xx_x__xxxxxx_xxxx_xx_x_ _clientKind;
 
-        private readonly ___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ _sessionHandler;
+        private readonly ___xxxx____xx___x_______.ISettingsStore _sessionHandler;
 
         private bool _started;
 
@@ -31,7 +31,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             private set;
         }
 
-        public CoreHost(____xx_xxxxx__x__xx_._xx_x__xxxxxx_xxxx_xx_x_ clientKind, _x_xxx_xxx_x_xx__xx____ descriptor, ___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ sessionHandler, ____xx_xxxxx__x__xx_.__xxx_______x_______xxx_ settings, _x___x__x_x__xx_____x___._x__xxx____xxxx_____x_ storage)
+        public CoreHost(____xx_xxxxx__x__xx_._xx_x__xxxxxx_xxxx_xx_x_ clientKind, _x_xxx_xxx_x_xx__xx____ descriptor, ___xxxx____xx___x_______.ISettingsStore sessionHandler, ____xx_xxxxx__x__xx_.__xxx_______x_______xxx_ settings, _x___x__x_x__xx_____x___._x__xxx____xxxx_____x_ storage)
         {
             _clientKind = clientKind;
             Descriptor = descriptor;

@@ -247,14 +247,14 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             AttachmentReference icon = result.Data.Attachments.FirstOrDefault(_attachment =>
                 _attachment.IsIcon
                 && _attachment.Type == AttachmentType._x_x___x_xxxx____x_xx_
-                && _attachment.Name == __xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.____xx__xx_x__xxxxxxx__);
+                && _attachment.Name == __xx___xxxx__xx___xxx_x.FileUtils.____xx__xx_x__xxxxxxx__);
 
             if (icon == null)
             {
                 icon = new AttachmentReference(_context._x_xx_xx__x__x_x_x,
                     _thoughtId, AttachmentReference.______x___x_x__x__x__x._x_xxx__xxxxxx_xxxx__x_x,
-                    __xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.____xx__xx_x__xxxxxxx__,
-                    __xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.____xx__xx_x__xxxxxxx__,
+                    __xx___xxxx__xx___xxx_x.FileUtils.____xx__xx_x__xxxxxxx__,
+                    __xx___xxxx__xx___xxx_x.FileUtils.____xx__xx_x__xxxxxxx__,
                     iconStream.Length,
                     DateTime.UtcNow,
                     AttachmentType._x_x___x_xxxx____x_xx_, 0d)

@@ -590,11 +590,11 @@ namespace WelreLio.Windows {
                 string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(path);
                 string text = _x_xxx____x___x__x_____x._____x__xxx___x__x___xx.__x_xx_x_x__x__xxxx_xx(fileNameWithoutExtension + Unscramble("¿èñÁ", ""));
                 image.Save(text, Xwt.Drawing.ImageFileType.Jpeg);
-                brain._xx___x_xxx_xxxxx_x(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)thought).Id, text);
+                brain._xx___x_xxx_xxxxx_x(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)thought).Id, text);
                 File.Delete(text);
             }
             else {
-                brain._xx___x_xxx_xxxxx_x(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)thought).Id, path);
+                brain._xx___x_xxx_xxxxx_x(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)thought).Id, path);
             }
             recentIcons.RemoveAll((recent) => recent == path);
             recentIcons.Insert(0, path);

@@ -54,7 +54,7 @@ namespace WelreLio._xxxxx_xx____x___x_____ {
         }
 
         private void Apply() {
-            _service._xx_x_xx_x____xxx__xxx_(SelectedKind, ((__x___x__xx__x_____xx__)_item).Id);
+            _service._xx_x_xx_x____xxx__xxx_(SelectedKind, ((IIdEntity)_item).Id);
             Dispose();
         }
 

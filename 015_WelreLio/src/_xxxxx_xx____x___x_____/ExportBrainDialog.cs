@@ -30,9 +30,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
             if (dialog.Run(_xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x))
             {
                 _filePath = dialog.FileName;
-                if (!_filePath!.EndsWith(_xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.__x_x_x____x____x___xx_, StringComparison.Ordinal))
+                if (!_filePath!.EndsWith(_xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.__x_x_x____x____x___xx_, StringComparison.Ordinal))
                 {
-                    _filePath += _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.__x_x_x____x____x___xx_;
+                    _filePath += _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.__x_x_x____x____x___xx_;
                 }
                 _filePathEntry.Text = _filePath;
             }
@@ -62,14 +62,14 @@ namespace WelreLio._xxxxx_xx____x___x_____
             string folder = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._xx__x_x__x_x_xxxxxxx_x_ ?? Directory.GetParent(_x_xxx____x___x__x_____x.__xxx__xx__xxx_xx__x._xx_x__x_xx__xxxx_x_xxx)!.FullName;
             string name = _x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.__x__xx__xx_xx__x___x_x(_source._xxx_____x__xx_x_xxxxx_x, false, true) + DecodeString("å", "@çZCF\u001F") + DateTime.Now.ToString(DecodeString("", ""));
             string basePath = Path.Combine(folder, name);
-            string path = basePath + _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.__x_x_x____x____x___xx_;
+            string path = basePath + _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.__x_x_x____x____x___xx_;
 
             if (File.Exists(path))
             {
                 int counter = 0;
                 do
                 {
-                    path = string.Concat(basePath, DecodeString("M\\", "]Æ\u00AD\u009B\u0087lØkä}\nöx\u0013þ"), ++counter, DecodeString("¨", "\u009E7\u0007¤_ÑÁ\u0013o×\u001B3î¡E"), _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.__x_x_x____x____x___xx_);
+                    path = string.Concat(basePath, DecodeString("M\\", "]Æ\u00AD\u009B\u0087lØkä}\nöx\u0013þ"), ++counter, DecodeString("¨", "\u009E7\u0007¤_ÑÁ\u0013o×\u001B3î¡E"), _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.__x_x_x____x____x___xx_);
                 } while (File.Exists(path));
             }
 

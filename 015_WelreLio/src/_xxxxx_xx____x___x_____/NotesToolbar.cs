@@ -741,11 +741,11 @@ public class NotesToolbar : Xwt.VBox {
         bool matchesSelection = true;
         WelreLio.Core.Model.IAttachmentSource source = _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_._xxxx_____x___xx__x__xx;
         if (source is WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thoughtSource) {
-            matchesSelection = ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)thoughtSource).Id == _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.___x__xxxx__xxxx___xxxx
+            matchesSelection = ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)thoughtSource).Id == _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.___x__xxxx__xxxx___xxxx
                 && _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.____xxx_x__xx_xx_xxxxx == null;
         } else if (source is WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink linkSource) {
             matchesSelection = _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.____xxx_x__xx_xx_xxxxx != null
-                && ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)linkSource).Id == ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)_xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.____xxx_x__xx_xx_xxxxx).Id
+                && ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)linkSource).Id == ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)_xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.____xxx_x__xx_xx_xxxxx).Id
                 && (_xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_._x_xxxxx_xxxxxxxx_x____x == null
                     || _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_._x_xxxxx_xxxxxxxx_x____x._x__xxx_____x___xx_xx___ == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Note);
         }
@@ -769,7 +769,7 @@ public class NotesToolbar : Xwt.VBox {
             y = _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.___x_xx_xxxxxx___x_xxx_.___x_x___xxxxxx_x_xxxx_._xx_xx_xx__xx_x___xx__x + offset;
         } else if (source is WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink linkAnchor) {
             WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._xx____x_x____xxx linkInfo;
-            _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.__xxx__xx_xxx_xx_x_x__x(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)linkAnchor).Id, out linkInfo);
+            _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_.__xxx__xx_xxx_xx_x_x__x(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)linkAnchor).Id, out linkInfo);
             if (linkInfo == null) {
                 return;
             }

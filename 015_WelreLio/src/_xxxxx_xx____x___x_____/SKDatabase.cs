@@ -146,7 +146,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 return; // No change in file
             }
 
-            if (WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x__x_xxxx___xxxxxxxx_(_filePath))
+            if (WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x__x_xxxx___xxxxxxxx_(_filePath))
             {
                 _filePath = databaseFilePath; // Change the hash
                 var writerStream = new StreamWriter(_x_xxx____x___x__x_____x._____xx___x_x__xxx_xxx__._xx_x__xxx_x______x__xxx(_name), false);
@@ -156,7 +156,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 string backupPath = _x_xxx____x___x__x_____x._____xx___x_x__xxx_xxx__._x_xxxxxxx__x______xxxxx(_name);
                 _____x_x_x__x_xxx_xxx__x._xx_x__xxx_xx_x_xx__xxxx(databaseFilePath, backupPath);
                 _logger._x__xxx___xx_xxx_x__xx_x(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(DecodeString("", "") + _name + DecodeString("", "\u008B¢¼Ê4Þ'þáÐ\u00995")));
-                WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.__x_____x________x_x___(_x_xxx____x___x__x_____x._____xx___x_x__xxx_xxx__._x_x_x___xxx_xx_xx___x_x(), true);
+                WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.__x_____x________x_x___(_x_xxx____x___x__x_____x._____xx___x_x__xxx_xxx__._x_x_x___xxx_xx_xx___x_x(), true);
             }
             else
             {
@@ -230,7 +230,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         /// <returns></returns>
         public static bool IsValidTransferData(ITransferData data)
         {
-            return data != null && data.Uris != null && data.Uris.Count() == 1 && System.IO.Path.GetExtension(data.Uris[0].AbsolutePath) == WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_._xxx__x__x_xxxxx___x__x;
+            return data != null && data.Uris != null && data.Uris.Count() == 1 && System.IO.Path.GetExtension(data.Uris[0].AbsolutePath) == WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils._xxx__x__x_xxxxx___x__x;
         }
 
         /// <summary>
@@ -313,7 +313,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             // Update UI
             RefreshViews(true);
 
-            WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.__x_____x________x_x___(_x_xxx____x___x__x_____x._____xx___x_x__xxx_xxx__._x_x_x___xxx_xx_xx___x_x(), true);
+            WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.__x_____x________x_x___(_x_xxx____x___x__x_____x._____xx___x_x__xxx_xxx__._x_x_x___xxx_xx_xx___x_x(), true);
 
             _logger._x__xxx___xx_xxx_x__xx_x(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(DecodeString("", "±ÉY\u009Eð£yïr{üç\u0004") + _name + DecodeString("®°àÿÖ\u008CÒÊ±¤¦³¹Ê", "x\u000FÊ7\u0089¸h")));
         }
@@ -324,7 +324,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         public void Delete()
         {
             _logger._x__xxx___xx_xxx_x__xx_x(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(DecodeString("", "P¥úñóÚØ1ÞÃ") + _name + DecodeString("\u0081", "¨\u008Dº¾¡©/\u008B0")));
-            WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x__x_xxxx___xxxxxxxx_(_filePath);
+            WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x__x_xxxx___xxxxxxxx_(_filePath);
         }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             bool done = false;
             while (!done)
             {
-                files = Directory.GetFiles(folder, DecodeString("\u0099", "") + WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_._xxx__x__x_xxxxx___x__x).ToList();
+                files = Directory.GetFiles(folder, DecodeString("\u0099", "") + WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils._xxx__x__x_xxxxx___x__x).ToList();
                 files.Sort();
                 done = true;
                 for (int i = 0; i < files.Count - 1; i++)
@@ -391,7 +391,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         done = false;
                         FileInfo file = new FileInfo(files[i]);
                         FileInfo nextFile = new FileInfo(files[i + 1]);
-                        if (WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.___x__x_xxxx___xxxxxxxx_(file.LastWriteTime > nextFile.LastWriteTime ? files[i + 1] : files[i]))
+                        if (WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x__x_xxxx___xxxxxxxx_(file.LastWriteTime > nextFile.LastWriteTime ? files[i + 1] : files[i]))
                         {
                             break;
                         }

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using WelreLio._xxxxxx__x_xxxxx__xxx__;
 using WelreLio.___xxxx____x___x___xx_x_;
 using WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____;
-using FileUtils = WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_;
+using FileUtils = WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils;
 // using Localization = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__; (joined: the global alias Localization names the built class WelreLio.___xx_xxx_________xx_x__.Localization)
 using LogText = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_;
 

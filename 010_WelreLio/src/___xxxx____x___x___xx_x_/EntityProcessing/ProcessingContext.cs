@@ -10,7 +10,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.EntityProcessing;
 internal sealed class ProcessingContext
 {
     private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription _environment;
-    private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ _options;
+    private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______.ISettingsStore _options;
 
     public WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xxx_x_xx__xx____ Root => Input._xx_x_xx__x_xx__x___x__;
     public _xx_xx_xx___xxx_x_x_xx__ Input { get; }
@@ -24,7 +24,7 @@ internal sealed class ProcessingContext
     public ProcessingContext(
         _xx_xx_xx___xxx_x_x_xx__ input,
         WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription environment,
-        WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______._xxx__xxxxxx_xxxx_____ options)
+        WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______.ISettingsStore options)
     {
         Input = input;
         _environment = environment;

@@ -380,7 +380,7 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
         int ____x_xx_xx__xx___xx_xx_, long _____________xxxx_xx____)
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx(_x_x______x_x__x____x__("ø×Ë¶¢¼\u0099³\u0084\u0083\u0092×Wugay`FX]Q2\u001E-5\u0001-\u0015\u001B\näÏûïÏÃ", "¼\u009DxØuñ\u0085"), ____x_____x_xxx___x___x_._x______x__x__xxx__x_)
-            .___x_xx_x_xx__x___xxxxx(WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxx_x_xx_xxx___xx_xx_.____xx_x______xxx_x_xx__,
+            .___x_xx_x_xx__x___xxxxx(WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.____xx_x______xxx_x_xx__,
                 __xxx__xx_x____xx__xx_, ____x_xx_xx__xx___xx_xx_)
             .______x_xxxx_x_xxxxxxx_("", ___x__xx__xx__x_x___x_)
             .______x_xxxx_x_xxxxxxx_("", __x__x__xxx_xxx__xx_xxxx)

@@ -203,9 +203,9 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                     }
 
                     batch.Add(thing._x__xxx__x_xxx___xxxx__ ?
-                        _x__x__xx_____xx_xxx____._xxx__x____xxx_xxxx_xx(thing.SourceId, ((____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)thing).Id, thing.SourceType)
+                        _x__x__xx_____xx_xxx____._xxx__x____xxx_xxxx_xx(thing.SourceId, ((____xx_xxxxx__x__xx_.IIdEntity)thing).Id, thing.SourceType)
                         :
-                        _x__x__xx_____xx_xxx____.__xxx___x_xx___xx_xx_x_(thing.SourceId, thing.Name, ((____xx_xxxxx__x__xx_.__x___x__xx__x_____xx__)thing).Id, thing.SourceType));
+                        _x__x__xx_____xx_xxx____.__xxx___x_xx___xx_xx_x_(thing.SourceId, thing.Name, ((____xx_xxxxx__x__xx_.IIdEntity)thing).Id, thing.SourceType));
 
                     addedCount++;
 

@@ -43,7 +43,7 @@ public partial class StoragePaths
 
     public string GetWellKnownWorkingFilePath()
     {
-        return Path.Combine(GetWorkingFolder(), _xxx_x_xx_xxx___xx_xx_._x_x____xxxxxx__x_xxxx);
+        return Path.Combine(GetWorkingFolder(), FileUtils._x_x____xxxxxx__x_xxxx);
     }
 
     public string GetNamedWorkingFilePath(){

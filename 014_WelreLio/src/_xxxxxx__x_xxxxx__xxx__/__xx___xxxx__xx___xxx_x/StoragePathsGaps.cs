@@ -30,7 +30,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
     // folder. The line of the scrambled client logic (010 __xx_______x_xx__x_x____.4.cs) that reads it is, in its readable
     // twin (Client/ClientLogic.SyncSettings.cs), the client's brain file extension (WelreLio.Shared.Constants.FileNames.BrainExtension,
     // which no file gives).
-    public partial class _xxx_x_xx_xxx___xx_xx_
+    public partial class FileUtils
     {
         public static string _x_x____xxxxxx__x_xxxx => WelreLio.Shared.Constants.FileNames.BrainExtension;
     }

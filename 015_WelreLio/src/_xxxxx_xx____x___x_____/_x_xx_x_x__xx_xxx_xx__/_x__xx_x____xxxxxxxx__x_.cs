@@ -64,7 +64,7 @@ public class _x__xx_x____xxxxxxxx__x_ : _____x__xxx_xx_xx__ {
 
 		string? notebook = null;
 		if (choice._xx_xx_x_x__xx___xx___xx || choice.__x__x__x_xxxxx__xx_xxx_ != null)
-			notebook = choice._xx_xx_x_x__xx___xx___xx ? CollectExamples(((__x___x__xx__x_____xx__)choice.__xx_xxxxxx______x_x__x_).Id) : choice.__x__x__x_xxxxx__xx_xxx_.___xx_x__xxxxxx_xxxxxxx;
+			notebook = choice._xx_xx_x_x__xx___xx___xx ? CollectExamples(((IIdEntity)choice.__xx_xxxxxx______x_x__x_).Id) : choice.__x__x__x_xxxxx__xx_xxx_.___xx_x__xxxxxx_xxxxxxx;
 
 		string instructions = string.Concat(new string[] {
 			Unscramble("\u001E! |\u0002\u0018\u0014X\u001Eè\u00ADõèÑÀÃÃß«¸ó®\u0089\u0089\u009BÖ\u009A`bvh@\\JE\u001D)* 2\u0004\u0008\u0019\u001B\\íååýì\u0086ËÛÉâ¼£²¬\u0096Ì\u009C\u0094\"h0dn@OZ\\(-+v)\u000B\u001B\u001B\u001A®§×úé\u0083ËÃÝ\u009F©£¸¢Â\u0088\u009C\u009B\u0091qhp;VF\u0010DN -8z\u0008\u0006O\u0002\u0015á«ò", ""),

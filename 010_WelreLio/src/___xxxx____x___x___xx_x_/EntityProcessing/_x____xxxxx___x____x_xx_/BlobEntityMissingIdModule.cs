@@ -12,7 +12,7 @@ internal sealed class BlobEntityMissingIdModule : MissingIdModule<__x___x_x_xxx_
     public override void Process(ProcessingContext context, __x___x_x_xxx_x_xx_x entity)
     {
         base.Process(context, entity);
-        if (((__x___x__xx__x_____xx__)entity).Id == Guid.Empty)
-            _blobStore._x___xx___xx_xxxx__xxx(context.Root, ((__x___x__xx__x_____xx__)entity).Id);
+        if (((IIdEntity)entity).Id == Guid.Empty)
+            _blobStore._x___xx___xx_xxxx__xxx(context.Root, ((IIdEntity)entity).Id);
     }
 }
