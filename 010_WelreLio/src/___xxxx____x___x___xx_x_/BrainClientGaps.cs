@@ -158,7 +158,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     // search of thoughts only, or of thoughts' names only. The base's .4.cs names the full search Default and the names-only
     // search Exact (Full and NamesOnly where the readable copy calls them), 012's searcher halves Standard and
     // ThoughtNamesOnly.
-    public enum _x___xx___xx__________x
+    public enum ThoughtSearchMode
     {
         Standard,
         ThoughtsOnly,
@@ -207,7 +207,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
 
     // MatchField of the readable ThoughtServiceBase_partial.cs: the field a search hit matched on, by the number of the
     // built search result's match field.
-    public enum __x__x_____x____xx_x____
+    public enum SearchMatchField
     {
         Thought,
         NoteInfo,
@@ -575,7 +575,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
     // ConflictResolution of the readable client: what an import does with a name already there (the readable
     // ThoughtServiceBase_partial.cs names the last ImportBehavior.Attach).
-    public enum _xxx_xxx_x__xxxxx_xxxxx_
+    public enum ImportConflictResolution
     {
         Ask,
         Replace,
@@ -592,11 +592,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
     // AttachmentInfo of the readable client: an attachment with the path of its file ("" where it has none, as for a
     // brain kept only in the cloud).
-    public class _xx_x__x__xx_xxxx_x_
+    public class AttachmentFileInfo
     {
         private readonly WelreLio.Core.Model.Attachment attachment;
 
-        public _xx_x__x__xx_xxxx_x_(WelreLio.Core.Model.Attachment attachment, string filePath)
+        public AttachmentFileInfo(WelreLio.Core.Model.Attachment attachment, string filePath)
         {
             this.attachment = attachment;
             _x___x_xxxx___xxxxxx___ = filePath;
@@ -995,7 +995,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
             new HashSet<WelreLio.___xxxx____x___x___xx_x_.ImportWarning>();
 
         public ImportRequest(IEnumerable<string> paths, Dictionary<string, ImportSource> operations,
-            WelreLio.___xxxx____x___x___xx_x_._xxx_xxx_x__xxxxx_xxxxx_ conflictResolution,
+            WelreLio.___xxxx____x___x___xx_x_.ImportConflictResolution conflictResolution,
             WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ fileSystem,
             WelreLio._xxxxxx__x_xxxxx__xxx__.IUserInteraction userInteraction,
             Func<__x_xx__x___xxxxxxxx_x_x> destinationFactory, CreationMode creationMode,
@@ -1096,7 +1096,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
             !warnings.Contains(WelreLio.___xxxx____x___x___xx_x_.ImportWarning.InaccessibleItems);
 
         // ConflictResolution
-        public WelreLio.___xxxx____x___x___xx_x_._xxx_xxx_x__xxxxx_xxxxx_ _xxxxxx__xx_xx__xxxx_x_ { get; }
+        public WelreLio.___xxxx____x___x___xx_x_.ImportConflictResolution _xxxxxx__xx_xx__xxxx_x_ { get; }
 
         // LinkTarget: how the attachments are made.
         public CreationMode ___x_______x_xx__x__xx { get; }
@@ -1338,8 +1338,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             // MatchedOn: the built match field, by number.
-            public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_____x____xx_x____ ______xxx_xx____xxx__ =>
-                (WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_____x____xx_x____)(int)result.MatchField;
+            public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.SearchMatchField ______xxx_xx____xxx__ =>
+                (WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.SearchMatchField)(int)result.MatchField;
 
             // DisplayName
             public string ____xxxxx____x__x__x_xxx
@@ -1742,7 +1742,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 {
     // An attachment of the brain with the path of its file (the items of AttachmentListResult of the readable
     // ThoughtServiceBase_partial.cs).
-    public class _x____xxx___xxx_x_x_x_x : _xx_x__x__xx_xxxx_x_
+    public class _x____xxx___xxx_x_x_x_x : AttachmentFileInfo
     {
         public _x____xxx___xxx_x_x_x_x(WelreLio.Core.Model.Attachment attachment, string filePath)
             : base(attachment, filePath)
@@ -2051,7 +2051,7 @@ namespace WelreLio._x_xxxx___xx_xx_xx_x_
 
     // HtmlUtility of the readable Client/BrainContext.cs (ReplaceIframesWithUrls): an embedded frame in a note's HTML
     // stored as the address it shows, so the stored note keeps links, not players.
-    public static class ___x___xxxxxxx___x_xx__
+    public static class NoteHtmlUtility
     {
         private static readonly Regex IframeRegex =
             new Regex(@"<iframe[^>]*?src=[""']([^""']*)[""'][^>]*>\s*</iframe>", RegexOptions.IgnoreCase | RegexOptions.Singleline);

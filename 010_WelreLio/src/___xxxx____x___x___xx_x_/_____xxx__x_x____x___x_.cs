@@ -104,26 +104,26 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         /// <summary>
         /// Official attachments (and their sub attachments) of the specified source
         /// </summary>
-        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<_xx_x__x__xx_xxxx_x_>> _xxx_xx__xx__xx_xx___x_x(Guid sourceId,
+        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<AttachmentFileInfo>> _xxx_xx__xx__xx_xx___x_x(Guid sourceId,
             WelreLio.Core.Model.Attachment.SourceKind sourceType)
         {
             var relationshipsResult = _x_xxxx_x_xxx_x_xxxxxxx_(sourceId, sourceType, true);
             if (relationshipsResult.HasFailed())
             {
-                return relationshipsResult.ConvertTo<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<_xx_x__x__xx_xxxx_x_>>>();
+                return relationshipsResult.ConvertTo<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<AttachmentFileInfo>>>();
             }
 
-            return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<_xx_x__x__xx_xxxx_x_>>.___x_x_xx__xx___x_x___x_(
+            return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<AttachmentFileInfo>>.___x_x_xx__xx___x_x___x_(
                 _x__xxxx_xxxxxxxxx_x___(relationshipsResult.Item));
         }
 
-        public List<_xx_x__x__xx_xxxx_x_> _xxx_xx__xxx______x_x_xx(Guid sourceId,
+        public List<AttachmentFileInfo> _xxx_xx__xxx______x_x_xx(Guid sourceId,
            WelreLio.Core.Model.Attachment.SourceKind sourceType, string parentLocation)
         {
             var attachmentsResult = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType);
             if (attachmentsResult.HasFailed())
             {
-                return new List<_xx_x__x__xx_xxxx_x_>();
+                return new List<AttachmentFileInfo>();
             }
 
             var attachments = attachmentsResult.Data.Attachments!.OrderBy(_ => _.Position)
@@ -134,7 +134,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 _._x___x_xxxx___xxxxxx___ != parentLocation).ToList();
         }
 
-        public _xx_x__x__xx_xxxx_x_ _xx____x_x___x________x_(
+        public AttachmentFileInfo _xx____x_x___x________x_(
             WelreLio.Core.Model.Attachment attachment)
         {
             if (attachment == null)
@@ -148,16 +148,16 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return new(attachment, locationResult);
         }
 
-        public List<_xx_x__x__xx_xxxx_x_> _x__xxxx_xxxxxxxxx_x___(
+        public List<AttachmentFileInfo> _x__xxxx_xxxxxxxxx_x___(
             List<WelreLio.Core.Model.Attachment> relationships)
         {
-            List<_xx_x__x__xx_xxxx_x_> attachments = new();
+            List<AttachmentFileInfo> attachments = new();
             foreach (var attachment in relationships)
             {
                 var locationResult = _x___xx__xx__x_xx__xx.____x_x__x___x____x || attachment.Location == null
                     ? ""
                     : PathResolver.GetAttachmentPath(attachment);
-                _xx_x__x__xx_xxxx_x_ attachmentRelationship = new(attachment, locationResult);
+                AttachmentFileInfo attachmentRelationship = new(attachment, locationResult);
                 attachments.Add(attachmentRelationship);
             }
 
@@ -975,7 +975,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 return;
             }
 
-            foreach (_xx_x__x__xx_xxxx_x_ attachment in attachmentsResult.Item)
+            foreach (AttachmentFileInfo attachment in attachmentsResult.Item)
             {
                 if (attachment._xx___x__x_x_x_x_xxx_xx_
                     .Equals(
@@ -994,7 +994,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             string attachmentToReplace,
             ___x_x_xxxx_x__xx__xxxx_.ImportTarget target,
             Dictionary<string, ____xx_xxxxx__x__xx_.ImportSource> locationTypes,
-            _xxx_xxx_x__xxxxx_xxxxx_ conflictMode,
+            ImportConflictResolution conflictMode,
             bool openAfterImport, params string[] files)
         {
             if (!_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__.__xx_xxx__xxxxxxx___xx &&
@@ -1239,8 +1239,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                         if (!string.IsNullOrEmpty(existingPath))
                         {
-                            _xxx_xxx_x__xxxxx_xxxxx_ conflictMode = request._xxxxxx__xx_xx__xxxx_x_;
-                            if (conflictMode == _xxx_xxx_x__xxxxx_xxxxx_.Ask)
+                            ImportConflictResolution conflictMode = request._xxxxxx__xx_xx__xxxx_x_;
+                            if (conflictMode == ImportConflictResolution.Ask)
                             {
                                 string title =
                                     WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
@@ -1264,19 +1264,19 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                                     new string[] { cancelButton, keepBothButton, replaceButton });
                                 if (choice == replaceButton)
                                 {
-                                    conflictMode = _xxx_xxx_x__xxxxx_xxxxx_.Replace;
+                                    conflictMode = ImportConflictResolution.Replace;
                                 }
                                 else if (choice == keepBothButton)
                                 {
-                                    conflictMode = _xxx_xxx_x__xxxxx_xxxxx_.KeepBoth;
+                                    conflictMode = ImportConflictResolution.KeepBoth;
                                 }
                                 else
                                 {
-                                    conflictMode = _xxx_xxx_x__xxxxx_xxxxx_.Skip;
+                                    conflictMode = ImportConflictResolution.Skip;
                                 }
                             }
 
-                            if (conflictMode == _xxx_xxx_x__xxxxx_xxxxx_.Replace)
+                            if (conflictMode == ImportConflictResolution.Replace)
                             {
                                 var deleteResult = ___xxx_x_x_xx_x_x_xxxxx(existingId, true);
                                 if (deleteResult.HasFailed())
@@ -1285,7 +1285,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                                         .Failure(deleteResult.Errors);
                                 }
                             }
-                            else if (conflictMode == _xxx_xxx_x__xxxxx_xxxxx_.KeepBoth)
+                            else if (conflictMode == ImportConflictResolution.KeepBoth)
                             {
                                 string uniqueName = Path.GetFileName(
                                     WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.___x_xx_xx_xxxxxxxx_x_x(existingPath));
@@ -1588,7 +1588,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         public async Task<List<_x__x__xx_____xx_xxx____>> _x_x_x_xx__xxx_xx_xxx_x_(string query, int maxResults,
-            ____xx_xxxxx__x__xx_._x___xx___xx__________x searchScope,
+            ____xx_xxxxx__x__xx_.ThoughtSearchMode searchScope,
             Action<List<_x__x__xx_____xx_xxx____>> onResults, CancellationTokenSource cancellation)
         {
             return (await _xxxxx____xxxxxxxxx_xx._xx_xx___x_xxx__xx__xx_x(query, maxResults, this, onResults, cancellation,
@@ -1596,7 +1596,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         public async Task<List<_x__x__xx_____xx_xxx____>> _xx_xxx_____xx__xxx_(string query, int maxResults,
-            List<Guid> sourceIds, ____xx_xxxxx__x__xx_._x___xx___xx__________x searchScope,
+            List<Guid> sourceIds, ____xx_xxxxx__x__xx_.ThoughtSearchMode searchScope,
             Action<List<_x__x__xx_____xx_xxx____>> onResults, CancellationTokenSource cancellation)
         {
             return (await _xxxxx____xxxxxxxxx_xx.__xxx__x_x_x__x_x__x(query, maxResults, _x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx,

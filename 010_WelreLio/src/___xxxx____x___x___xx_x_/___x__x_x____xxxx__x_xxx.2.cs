@@ -378,7 +378,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <returns>The <see cref="string"/>.</returns>
 	private static string SanitizeName(string text)
 	{
-		return WelreLio._x_xxxx___xx_xx_xx_x_.___x___xxxxxxx___x_xx__._xxxxx_x_x_x____x_x___(___xxxx_xxx__x___x__xx_, text, __xxxx___x_x_x_x_x__x_x_("Ê\u009D\u0098qy+", "#>\u001Emýþü¡£"), __xxxx___x_x_x_x_x__x_x_("'", "¦¼¢\u0001]&\u0091&="));
+		return WelreLio._x_xxxx___xx_xx_xx_x_.NoteHtmlUtility._xxxxx_x_x_x____x_x___(___xxxx_xxx__x___x__xx_, text, __xxxx___x_x_x_x_x__x_x_("Ê\u009D\u0098qy+", "#>\u001Emýþü¡£"), __xxxx___x_x_x_x_x__x_x_("'", "¦¼¢\u0001]&\u0091&="));
 	}
 
 	/// <summary>

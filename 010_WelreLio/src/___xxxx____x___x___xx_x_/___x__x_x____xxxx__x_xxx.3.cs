@@ -86,7 +86,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             System.Threading.Tasks.Task.Run(async () =>
             {
                 var _x_xxxx_x___xx__x___x__x = await _xxxxx____xxxxxxxxx_xx._xx_xx___x_xxx__xx__xx_x(_xxxxx____xxxxxxxxx_xx._x_xx_xxx___xx_x_xxxx_x(_x___xxxxxxx___xxxx),
-                                           100, this, null, null, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x___xx___xx__________x.Default, null);
+                                           100, this, null, null, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ThoughtSearchMode.Default, null);
 
                 ______x_x_xx__x______x_x = _x_xxxx_x___xx__x___x__x.___xxxxxxx__xxx_xxx_x_x;
             }).GetAwaiter().GetResult();
@@ -94,7 +94,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             foreach (var _x_xx_x_x_x__xx_x__xx in ______x_x_xx__x______x_x)
             {
-                if (_x_xx_x_x_x__xx_x__xx.______xxx_xx____xxx__ == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_____x____xx_x____.NoteInfo &&
+                if (_x_xx_x_x_x__xx_x__xx.______xxx_xx____xxx__ == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.SearchMatchField.NoteInfo &&
                     _x_xx_x_x_x__xx_x__xx._x______xxxx_xxxx______x != null &&
                     _x_xx_x_x_x__xx_x__xx._x______xxxx_xxxx______x is __x___x_x_xxx_x_xx_x asd)
                 {

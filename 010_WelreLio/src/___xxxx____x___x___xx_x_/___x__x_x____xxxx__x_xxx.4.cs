@@ -18,7 +18,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             var stopwatch = Stopwatch.StartNew();
             var searchText = prepareQuery ? _xxxxx____xxxxxxxxx_xx._x_xx_xxx___xx_x_xxxx_x(query) : query;
-            var results = _xxxxx____xxxxxxxxx_xx._xx_xx___x_xxx__xx__xx_x(searchText, maxResults, this, null, null, _x___xx___xx__________x.Default, null).Result.___xxxxxxx__xxx_xxx_x_x;
+            var results = _xxxxx____xxxxxxxxx_xx._xx_xx___x_xxx__xx__xx_x(searchText, maxResults, this, null, null, ThoughtSearchMode.Default, null).Result.___xxxxxxx__xxx_xxx_x_x;
             results = results.Where(_ => _.__x_x_x_x_xxx____xx_____ == __xx_xxxx_x_x___xx__xxxx.Thought).ToList();
             ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("OahBIYUZ(9\u0007>\u0003\u001B\u0013\u001F^æäöùÊØÀßÓ°ëãù\u00A0Ç", "äTbr\u000BìÉ4") + stopwatch.ElapsedMilliseconds.ToString()));
             var resolved = _xxxx__x__xxx_x_x_xx_x_x(results, includeUnresolved);
@@ -28,9 +28,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public int ___xxxx____xxx_x____xx_(string name, int maxResults = 100)
         {
             var count = 0;
-            foreach (var result in _xxxxx____xxxxxxxxx_xx._xx_xx___x_xxx__xx__xx_x(_xxxxx____xxxxxxxxx_xx._x_xx_xxx___xx_x_xxxx_x(name), maxResults, this, null, null, _x___xx___xx__________x.Exact, null).Result.___xxxxxxx__xxx_xxx_x_x)
+            foreach (var result in _xxxxx____xxxxxxxxx_xx._xx_xx___x_xxx__xx__xx_x(_xxxxx____xxxxxxxxx_xx._x_xx_xxx___xx_x_xxxx_x(name), maxResults, this, null, null, ThoughtSearchMode.Exact, null).Result.___xxxxxxx__xxx_xxx_x_x)
             {
-                if (result.______xxx_xx____xxx__ == __x__x_____x____xx_x____.Thought && result._x______xxxx_xxxx______x != null && result._x______xxxx_xxxx______x is __x___x_x_xxx_x_xx_x thought && thought.___xx_x__xxxxxx_xxxxxxx.ToLower() == name.ToLower())
+                if (result.______xxx_xx____xxx__ == SearchMatchField.Thought && result._x______xxxx_xxxx______x != null && result._x______xxxx_xxxx______x is __x___x_x_xxx_x_xx_x thought && thought.___xx_x__xxxxxx_xxxxxxx.ToLower() == name.ToLower())
                 {
                     count++;
                 }
@@ -177,7 +177,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             var existingPath = _x_____xx___xxxxxxx__xxx(location);
             if (string.IsNullOrEmpty(existingPath))
             {
-                var request = new ImportRequest(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(ImportSource.File, new string[] { filePath }), _xxx_xxx_x__xxxxx_xxxxx_.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new __x_xx__x___xxxxxxxx_x_x(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.Attachment.SourceKind.Brain), __xx___xx___x____x__xx.CreationMode.Replace, null, false);
+                var request = new ImportRequest(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(ImportSource.File, new string[] { filePath }), ImportConflictResolution.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new __x_xx__x___xxxxxxxx_x_x(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.Attachment.SourceKind.Brain), __xx___xx___x____x__xx.CreationMode.Replace, null, false);
                 request._x_xx_x_xxx_______x__x.Single().___x____xxxx_xxxxxxx__ = location;
                 request._x_xx_x_xxx_______x__x.Single().__________x_____x_xx_x = location;
                 ___xx______x_x_x_xx__x_x(request);

@@ -490,7 +490,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ _x_x____x_x_x_x___xxxx__(string command,
             WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.ImportTarget request,
             Dictionary<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource> values,
-            _xxx_xxx_x__xxxxx_xxxxx_ options, bool silent,
+            ImportConflictResolution options, bool silent,
             params string[] arguments);
 
         protected abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ ___xx______x_x_x_xx__x_x(

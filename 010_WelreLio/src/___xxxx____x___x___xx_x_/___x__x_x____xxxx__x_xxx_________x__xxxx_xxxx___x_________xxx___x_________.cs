@@ -18,7 +18,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             html = html.Replace(______x_______x_x_x___(htmlDocumentUrl, removeSelfLinks), WelreLio.Core.Model.Attachment.___x___xx___x____xx___xx);
             html = ___x____xxxx_x__x___xx__(html);
-            html = WelreLio._x_xxxx___xx_xx_xx_x_.___x___xxxxxxx___x_xx__.__xxxxxx_x_xxxx______xx_(html);
+            html = WelreLio._x_xxxx___xx_xx_xx_x_.NoteHtmlUtility.__xxxxxx_x_xxxx______xx_(html);
             return html;
         }
         protected string _xx_x_______xxxx_xxx__x(string html)

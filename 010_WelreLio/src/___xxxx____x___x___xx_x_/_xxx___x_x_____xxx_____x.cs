@@ -36,7 +36,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 			return global::System.Threading.Tasks.Task.Run(new global::System.Func<string>(()=>_userInterface._x___xx_xx____x____x_(title, text, buttons)));
 		}
 
-		public void _xx_xx_xxxx_____x_xxxx_x(WelreLio._xxxxxx__x_xxxxx__xxx__._xx_x__x__xx_xxxx_x_ message)
+		public void _xx_xx_xxxx_____x_xxxx_x(WelreLio._xxxxxx__x_xxxxx__xxx__.AttachmentFileInfo message)
 		{
 			switch (message._xxx_xx_x__x_x_x_x__x___)
 			{
@@ -74,7 +74,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 			}
 		}
 
-		private async Task DownloadBrainAsync(WelreLio._xxxxxx__x_xxxxx__xxx__._xx_x__x__xx_xxxx_x_ message)
+		private async Task DownloadBrainAsync(WelreLio._xxxxxx__x_xxxxx__xxx__.AttachmentFileInfo message)
 		{
 			string confirmButton = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("", ""), 0, false);
 			WelreLio._xxxxxx__x_xxxxx__xxx__.Notice notification = null;

@@ -5,14 +5,14 @@ namespace WelreLio._xxxxx_xx____x___x_____
 {
 	public class ItemEventArgs : EventArgs
 	{
-		public _xx_x__x__xx_xxxx_x_ Item
+		public AttachmentFileInfo Item
 		{
 			get;
 			private set;
 		}
 
 		public ItemEventArgs(
-			_xx_x__x__xx_xxxx_x_ item)
+			AttachmentFileInfo item)
 		{
 			Item = item;
 		}

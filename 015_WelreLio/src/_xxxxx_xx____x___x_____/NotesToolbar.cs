@@ -1198,7 +1198,7 @@ public class NotesToolbar : Xwt.VBox {
                     ___xx__x___xxxxxxxxxx__x._x__x__x__x_x_xxxx___x__,
                     _xxx_xx___xx___xxxx_xx.__xxxxxxx____xx_xxxx_,
                     ___x_x_xx___x_xx___._xxx__xxx_x___xx___x__x,
-                    WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x__x_____x____xx_x____.Normal);
+                    WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.SearchMatchField.Normal);
                 menuItem._x_x___x___x__xxx_____x_ = string.Format(Unscramble("\u0090£·\u009B\u0092\u0086\u0087\u009BÒ@narTH^\u001Bu.+6=,H#\u001B\u000Fçú¾ì®Ø\u0082ÃÔ¦", "\u001BÜ\u0008Ä'\u008Bú×!t"), item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x);
                 menuItem._xxx_x____x_xxx_xxx_____ = true;
                 menuItem._x_xx_xx_xxx___xxxxxxx_x = item._x_xxxxx_x__x_xxxxxx__x_;

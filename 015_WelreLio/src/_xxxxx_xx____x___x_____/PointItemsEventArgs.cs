@@ -8,10 +8,10 @@ namespace WelreLio._xxxxx_xx____x___x_____
     public class PointItemsEventArgs : EventArgs
     {
         public Point Location;
-        public List<_xx_x__x__xx_xxxx_x_ > Items;
+        public List<AttachmentFileInfo > Items;
         public bool Flag;
         public bool Handled;
-        public PointItemsEventArgs(Point location, List<_xx_x__x__xx_xxxx_x_> items, bool flag)
+        public PointItemsEventArgs(Point location, List<AttachmentFileInfo> items, bool flag)
         {
             Location = location;
             Items = items;

@@ -187,7 +187,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     }
                     item.Clicked += (sender, args) =>
                     {
-                        _xx_x__x__xx_xxxx_x_ opened = manager._xx____x_x___x________x_(brain);
+                        AttachmentFileInfo opened = manager._xx____x_x___x________x_(brain);
                         _xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__.__xx_xx_xxxxxxx__xx___xx._xxxx_x_____xx__xxx(opened);
                     };
 

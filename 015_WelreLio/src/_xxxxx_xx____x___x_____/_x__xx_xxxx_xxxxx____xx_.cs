@@ -80,7 +80,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         }
 
 
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._xx_x__x__xx_xxxx_x_ _xx_xxxx__xxx___xx__xx { get; private set; }
+        public WelreLio._xxxxxx__x_xxxxx__xxx__.AttachmentFileInfo _xx_xxxx__xxx___xx__xx { get; private set; }
 
         public bool _x____xx_____x__xx__x__x => parametersChanged;
 
@@ -228,7 +228,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_[] presets = ((WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)brain).___x___x_xxxx_x_x_x____x();
 
-                WelreLio._xxxxxx__x_xxxxx__xxx__._xx_x__x__xx_xxxx_x_ existing = brain._xx____x_x___x________x_(
+                WelreLio._xxxxxx__x_xxxxx__xxx__.AttachmentFileInfo existing = brain._xx____x_x___x________x_(
                 presets.SingleOrDefault(preset => preset.Name == presetName));
 
                 if (existing != null)
@@ -283,7 +283,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             parametersChanged = false;
         }
 
-        public void _xxxx_x_____xx__xxx(WelreLio._xxxxxx__x_xxxxx__xxx__._xx_x__x__xx_xxxx_x_ search)
+        public void _xxxx_x_____xx__xxx(WelreLio._xxxxxx__x_xxxxx__xxx__.AttachmentFileInfo search)
         {
             _xx_xxxx__xxx___xx__xx = search;
 
@@ -321,7 +321,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             parametersChanged = false;
         }
 
-        public void _x_x__x__x__xx___x_xx_xx(WelreLio._xxxxxx__x_xxxxx__xxx__._xx_x__x__xx_xxxx_x_ search, bool confirm)
+        public void _x_x__x__x__xx___x_xx_xx(WelreLio._xxxxxx__x_xxxxx__xxx__.AttachmentFileInfo search, bool confirm)
         {
             if (confirm)
             {

@@ -8,7 +8,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 
     public System.Collections.Generic.Dictionary<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource> TransferModes { get; private set; }
 
-    public _xxx_xxx_x__xxxxx_xxxxx_ Target { get; private set; }
+    public ImportConflictResolution Target { get; private set; }
 
     public bool IsSilent { get; private set; }
 
@@ -41,7 +41,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
     public AttachmentCandidateSet(
       System.Collections.Generic.IEnumerable<string> paths,
       System.Collections.Generic.Dictionary<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource> transferModes,
-      _xxx_xxx_x__xxxxx_xxxxx_ target,
+      ImportConflictResolution target,
       WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ session,
       WelreLio._xxxxxx__x_xxxxx__xxx__.IUserInteraction dialogs,
       System.Func<IAttachmentDestination> createDestination,

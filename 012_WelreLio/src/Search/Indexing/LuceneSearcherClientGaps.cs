@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 using Lucene.Net.Documents;
 using Lucene.Net.Search;
 using SearchResult = WelreLio.Search.SearchResult;
-using SearchMode = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x___xx___xx__________x;
+using SearchMode = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ThoughtSearchMode;
 
 namespace WelreLio
 {

@@ -17,7 +17,7 @@ namespace WelreLio.Search.Indexing;
 
 public partial class LuceneSearcher : ISearcher, IDisposable
 {
-    public async Task<SearchOutcome> _xx_xx___x_xxx__xx__xx_x(string searchText, int maxResults, ___x__x_x____xxxx__x_xxx brain, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_._x___xx___xx__________x searchMode = ____xx_xxxxx__x__xx_._x___xx___xx__________x.Standard, bool? includeForgotten = null)
+    public async Task<SearchOutcome> _xx_xx___x_xxx__xx__xx_x(string searchText, int maxResults, ___x__x_x____xxxx__x_xxx brain, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_.ThoughtSearchMode searchMode = ____xx_xxxxx__x__xx_.ThoughtSearchMode.Standard, bool? includeForgotten = null)
     {
         ___xx___xxx____x__x_x__x?._x____x_x_x_x__xx___xxx();
 
@@ -27,7 +27,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
         var pageSize  = maxResults + maxResults / 2;
 
-        var thoughtsOnly = searchMode == ____xx_xxxxx__x__xx_._x___xx___xx__________x.ThoughtsOnly || searchMode == ____xx_xxxxx__x__xx_._x___xx___xx__________x.ThoughtNamesOnly;
+        var thoughtsOnly = searchMode == ____xx_xxxxx__x__xx_.ThoughtSearchMode.ThoughtsOnly || searchMode == ____xx_xxxxx__x__xx_.ThoughtSearchMode.ThoughtNamesOnly;
 
         var stopwatch = Stopwatch.StartNew();
 
@@ -270,7 +270,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
         return allResults;
     }
     
-    public async Task<SearchOutcome> __xxx__x_x_x__x_x__x(string searchText, int maxResults, Guid brainId, List<Guid> thoughtIds, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_._x___xx___xx__________x searchMode = ____xx_xxxxx__x__xx_._x___xx___xx__________x.Standard, bool? includeForgotten = null)
+    public async Task<SearchOutcome> __xxx__x_x_x__x_x__x(string searchText, int maxResults, Guid brainId, List<Guid> thoughtIds, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_.ThoughtSearchMode searchMode = ____xx_xxxxx__x__xx_.ThoughtSearchMode.Standard, bool? includeForgotten = null)
     {
         ___xx___xxx____x__x_x__x?._x____x_x_x_x__xx___xxx();
 
@@ -282,7 +282,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
         return ___x_______x_x_x_xx_xxx(searchText, maxResults, brainId, null, thoughtIds, false, resultsCallback, cancellationTokenSource, searchMode, includeForgotten);
     }
 
-    public async Task<SearchOutcome> __x_xx__x__xxx_xx(string searchText, int maxResults, Guid brainId, List<Guid> scopeThoughtIds, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_._x___xx___xx__________x searchMode = ____xx_xxxxx__x__xx_._x___xx___xx__________x.Standard, bool? includeForgotten = null)
+    public async Task<SearchOutcome> __x_xx__x__xxx_xx(string searchText, int maxResults, Guid brainId, List<Guid> scopeThoughtIds, Action<List<_x__x__xx_____xx_xxx____>> resultsCallback, CancellationTokenSource cancellationTokenSource, ____xx_xxxxx__x__xx_.ThoughtSearchMode searchMode = ____xx_xxxxx__x__xx_.ThoughtSearchMode.Standard, bool? includeForgotten = null)
     {
         ___xx___xxx____x__x_x__x?._x____x_x_x_x__xx___xxx();
 

@@ -21,7 +21,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
         , bool alternate
         , Action<List<_x__x__xx_____xx_xxx____>> onResults
         , CancellationTokenSource? cancellation
-        , _x___xx___xx__________x searchMode = default
+        , ThoughtSearchMode searchMode = default
         , bool? filterFlag = default
     ) {
 
@@ -227,7 +227,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
     }
 
     public async Task<SearchOutcome> _x__xx__x__xx_xxxx___xx_(string keyword, int pageSize, ___x__x_x____xxxx__x_xxx context, List<Guid> scopeIds, Action<List<_x__x__xx_____xx_xxx____>> onResults, CancellationTokenSource cancellation
-        , _x___xx___xx__________x searchMode = default
+        , ThoughtSearchMode searchMode = default
         , bool? filterFlag = default
     ) {
 

@@ -12,7 +12,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Lucene.Net.Documents;
 using SearchResult = WelreLio.Search.SearchResult;
-using SearchMode = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x___xx___xx__________x;
+using SearchMode = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ThoughtSearchMode;
 
 // Namespaces .2.cs imports, unused, that no file of the project declares: declared here, empty, so the imports resolve.
 namespace WelreLio.__xx_xxxx_xx_________x { }

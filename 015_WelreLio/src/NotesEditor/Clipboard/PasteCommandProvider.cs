@@ -111,7 +111,7 @@ namespace WelreLio.NotesEditor.Clipboard
                             {
                                 brainService.___xx____xx_xxxx_xxx___(
                                     BrainService.__xx_x_xx_xxx__x___x_x_(ImportSource.Image, new[] { imagePath }),
-                                    _xxx_xxx_x__xxxxx_xxxxx_.Copy,
+                                    ImportConflictResolution.Copy,
                                     false,
                                     false,
                                     new[] { imagePath });
@@ -120,7 +120,7 @@ namespace WelreLio.NotesEditor.Clipboard
                             {
                                 brainService._x_x____x_x_x_x___xxxx__(source, 
                                     BrainService.__xx_x_xx_xxx__x___x_x_(ImportSource.Image, new[] { imagePath }), 
-                                    _xxx_xxx_x__xxxxx_xxxxx_.Copy,
+                                    ImportConflictResolution.Copy,
                                     false,
                                     new[] { imagePath });
                             }
@@ -136,13 +136,13 @@ namespace WelreLio.NotesEditor.Clipboard
                             mode => {
                                 if (mode == ClipboardEntry.PasteMode.Replace)
                                 {
-                                    brainService.___xx____xx_xxxx_xxx___(BrainService.__xx_x_xx_xxx__x___x_x_(ImportSource.File, dtList), _xxx_xxx_x__xxxxx_xxxxx_.Copy, false, false, dtList);
+                                    brainService.___xx____xx_xxxx_xxx___(BrainService.__xx_x_xx_xxx__x___x_x_(ImportSource.File, dtList), ImportConflictResolution.Copy, false, false, dtList);
                                 }
                                 else
                                 {
                                     brainService._x_x____x_x_x_x___xxxx__(source,
                                       BrainService.__xx_x_xx_xxx__x___x_x_(ImportSource.File, dtList),
-                                      _xxx_xxx_x__xxxxx_xxxxx_.Link,
+                                      ImportConflictResolution.Link,
                                       false, dtList);
                                 }
                             }, false);
@@ -175,7 +175,7 @@ namespace WelreLio.NotesEditor.Clipboard
                         {
                             brainService.___xx____xx_xxxx_xxx___(
                                 BrainService.__xx_x_xx_xxx__x___x_x_(ImportSource.Url, new[] { clipboardText }),
-                                _xxx_xxx_x__xxxxx_xxxxx_.Copy,
+                                ImportConflictResolution.Copy,
                                 false,
                                 false,
                                 new[] { clipboardText });
@@ -184,7 +184,7 @@ namespace WelreLio.NotesEditor.Clipboard
                         {
                             brainService._x_x____x_x_x_x___xxxx__(source, 
                                 BrainService.__xx_x_xx_xxx__x___x_x_(ImportSource.Url, new[] { clipboardText }),
-                                _xxx_xxx_x__xxxxx_xxxxx_.Link,
+                                ImportConflictResolution.Link,
                                 false,
                                 new[] { clipboardText });
                         }

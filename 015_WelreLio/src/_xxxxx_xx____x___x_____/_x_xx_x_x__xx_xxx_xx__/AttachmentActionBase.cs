@@ -48,7 +48,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
         }
 
         protected void GetEditContent(
-            _xx_x__x__xx_xxxx_x_ attachment,
+            AttachmentFileInfo attachment,
             bool allowMultiLine,
             out string? text,
             out ImportSource editMode)
