@@ -74,14 +74,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         // GetSnapshot and GetPendingChanges of the readable ThoughtServiceBase.3.cs: the thoughts the open brain's session
         // has read and those it has changed (empty sets before a brain is open); ReleaseCaches: the copies a query took of
         // them are the session's own sets here, so there is nothing to let go.
-        protected _xx___x_x_____xx__xxx_x _x__xx_____x______xxx_x_()
+        protected ThoughtSnapshot _x__xx_____x______xxx_x_()
         {
-            return __x_xx_x__x____x___x___x?.Snapshot ?? new _xx___x_x_____xx__xxx_x();
+            return __x_xx_x__x____x___x___x?.Snapshot ?? new ThoughtSnapshot();
         }
 
-        protected __x_________xxx_x____ _x_xxx_xx__x____xx____x()
+        protected PendingThoughtChanges _x_xxx_xx__x____xx____x()
         {
-            return __x_xx_x__x____x___x___x?.Pending ?? new __x_________xxx_x____();
+            return __x_xx_x__x____x___x___x?.Pending ?? new PendingThoughtChanges();
         }
 
         protected void _x_xx__xx_xxxx_xx__x_xxx()

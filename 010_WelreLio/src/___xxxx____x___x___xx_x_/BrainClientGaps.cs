@@ -451,7 +451,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
     // The session of an open brain: the brain and the client state.
     // It keeps the attachments read for the brain, by id and by the source they belong to, so the base reads each once.
-    public class ___xx_xxx_________xx_x_
+    public class OpenBrainSession
     {
         private readonly Dictionary<Guid, WelreLio.Core.Model.Attachment> attachmentsById =
             new Dictionary<Guid, WelreLio.Core.Model.Attachment>();
@@ -465,16 +465,16 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // The brain's thoughts the session has read (the base's snapshot), those changed and not yet stored (its pending
         // changes) and the links it has read.
-        public WelreLio.___xxxx____x___x___xx_x_._xx___x_x_____xx__xxx_x Snapshot { get; } =
-            new WelreLio.___xxxx____x___x___xx_x_._xx___x_x_____xx__xxx_x();
+        public WelreLio.___xxxx____x___x___xx_x_.ThoughtSnapshot Snapshot { get; } =
+            new WelreLio.___xxxx____x___x___xx_x_.ThoughtSnapshot();
 
-        public WelreLio.___xxxx____x___x___xx_x_.__x_________xxx_x____ Pending { get; } =
-            new WelreLio.___xxxx____x___x___xx_x_.__x_________xxx_x____();
+        public WelreLio.___xxxx____x___x___xx_x_.PendingThoughtChanges Pending { get; } =
+            new WelreLio.___xxxx____x___x___xx_x_.PendingThoughtChanges();
 
         // Links
-        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<
+        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.BrainItemSet<
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink> __x_x_xx_x_xxx___ { get; } =
-            new WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<
+            new WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.BrainItemSet<
                 WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink>();
 
         // The attachment kept under its id, or null.
@@ -537,9 +537,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     public static class BrainWatcher
     {
         // Start
-        public static ___xx_xxx_________xx_x_ ____x___x_x_xx___x_x_xx(_xx_xx_xx___xxx_x_x_xx__ brain)
+        public static OpenBrainSession ____x___x_x_xx___x_x_xx(_xx_xx_xx___xxx_x_x_xx__ brain)
         {
-            return new ___xx_xxx_________xx_x_
+            return new OpenBrainSession
             {
                 __x_xx_xx_x______x___xx_ = brain,
                 _x_x__x__x_x_xxxx__ = new WelreLio._xxxxxx__x_xxxxx__xxx__.__x_x_x_xxx_x__xxx__xx(),
@@ -1262,7 +1262,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x___
 {
     // A set of a brain's items as the base reads them (its snapshot, its pending changes and the session's links):
     // added to, looked up by id, listed.
-    public class _x___x__x_x_xx_xxxx__x__<T> where T : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity
+    public class BrainItemSet<T> where T : WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity
     {
         private readonly Dictionary<Guid, T> items = new Dictionary<Guid, T>();
 
@@ -1819,13 +1819,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 {
     // The base's snapshot of a brain's thoughts (Snapshot of the readable ThoughtServiceBase.3.cs) and its pending changes
     // (PendingChanges): sets of thoughts looked up by id.
-    public class _xx___x_x_____xx__xxx_x :
-        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<WelreLio.Core.Model.Thought>
+    public class ThoughtSnapshot :
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.BrainItemSet<WelreLio.Core.Model.Thought>
     {
     }
 
-    public class __x_________xxx_x____ :
-        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__x_x_xx_xxxx__x__<WelreLio.Core.Model.Thought>
+    public class PendingThoughtChanges :
+        WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.BrainItemSet<WelreLio.Core.Model.Thought>
     {
     }
 }

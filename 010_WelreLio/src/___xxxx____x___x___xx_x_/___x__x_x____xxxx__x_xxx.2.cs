@@ -229,7 +229,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <param name="isInternalUse">The isInternalUse.</param>
 	public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__xx_____x__x__xx_ GetThoughtDetails(Guid thoughtId, bool includeForgottenThoughts = true, bool isInternalUse = false)
 	{
-		___xx_xxx_________xx_x_ source = __x_xx_x__x____x___x___x;
+		OpenBrainSession source = __x_xx_x__x____x___x___x;
 		if (source == null)
 		{
 			return new WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__xx_____x__x__xx_(true);

@@ -81,8 +81,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
         public _x_xxx_x__xxx__xx_x_x_x_ ___xx__x_x_x_xx____xxx(List<Guid> ids, int mode) {
             if (mode != 0) {
                 //Skip exist 
-                _xx___x_x_____xx__xxx_x firstKnown = _x__xx_____x______xxx_x_();
-                __x_________xxx_x____ secondKnown = _x_xxx_xx__x____xx____x();
+                ThoughtSnapshot firstKnown = _x__xx_____x______xxx_x_();
+                PendingThoughtChanges secondKnown = _x_xxx_xx__x____xx____x();
                 ids = ids.Where(id =>
                     id != _x___xx__xx__x_xx__xx.__x_x_xx__xx_x___x___xx
                     && !firstKnown._x__xxxxxxx__xxx_x___x_(id)

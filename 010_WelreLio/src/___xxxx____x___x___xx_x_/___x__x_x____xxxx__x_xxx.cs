@@ -314,7 +314,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x.IBrainView _x_xx_xx____x_xx_x____ { get; private set; }
 
-        public ___xx_xxx_________xx_x_ __x_xx_x__x____x___x___x { get; protected set; }
+        public OpenBrainSession __x_xx_x__x____x___x___x { get; protected set; }
 
         public _xx_xx_xx___xxx_x_x_xx__ _x___xx__xx__x_xx__xx
         {

@@ -216,7 +216,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             bool isBrainValid = manager._____xxx____x_x___xx___(__xx_xxxx_x_x___xx__xxxx.Brain, _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_._xxx_xxxxx___x___xx_x___.Id);
 
 
-            __xx___xx___x____x__xx.__x_________xxx_x____ selectedTab = manager._x_xxx_xx__x____xx____x();
+            __xx___xx___x____x__xx.PendingThoughtChanges selectedTab = manager._x_xxx_xx__x____xx____x();
 
             if (!isSet)
             {

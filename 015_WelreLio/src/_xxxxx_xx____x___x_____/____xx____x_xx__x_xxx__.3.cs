@@ -136,7 +136,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			Guid primaryLinkId;
 			MenuItem clearItem;
 			MenuItem editItem;
-			_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._xx___x_x_____xx__xxx_x linkTypes;
+			_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.ThoughtSnapshot linkTypes;
 			if (context._x_xx_xx____x_xx_x____.___x__x_xx_x_x_xxx__x_xx != null && context._x_xx_xx____x_xx_x____._xxxxx_x_x____xxx___.Contains(((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context._x_xx_xx____x_xx_x____.___x__x_xx_x_x_xxx__x_xx).Id))
 			{
 				typeId = context._x_xx_xx____x_xx_x____.___x__x_xx_x_x_xxx__x_xx.TypeId ?? Guid.Empty;
