@@ -9,13 +9,13 @@ public partial class ClientLogic : IClientLogic
 	private readonly string _instanceKey;
 	private readonly Lazy<WelreLio._x_xxx__xx_xxx___._x__x__x_xx_xx_x_x_xx.___x_x_x___xx_xxx_x_x___> _lazyService;
 	private readonly ___xx_x__xxx__xxx__x_ _appContext;
-	private readonly WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x.IBrainDataConnectionManager _brainDataConnectionManager;
+	private readonly WelreLio._x_xxx__xx_xxx___.CoreStorage.IBrainDataConnectionManager _brainDataConnectionManager;
 	private readonly __x_____xxx_____x___x___ _pathProvider;
 	private readonly WelreLio._x_xxx__xx_xxx___.__x_xxxxx_xx_xxx____xxx_.IBrainFilePathResolverFactory _brainFilePathResolverFactory;
 	private readonly WelreLio._x_xxx__xx_xxx___.__x_xx__xxxx_x_x_x_x_x__ _userNotifier;
 	private readonly WelreLio.Core.IDependencyResolver _dependencyResolver;
 	private readonly WelreLio._xxxx__xxx_x___x__xx_xx.______xx_xx___xx__x_____.IClientDataConnectionManager _clientDataConnectionManager;
-	private readonly WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x.ICoreBlobStore _coreBlobStore;
+	private readonly WelreLio._x_xxx__xx_xxx___.CoreStorage.ICoreBlobStore _coreBlobStore;
 	private readonly WelreLio._x_xxx__xx_xxx___.IAllowProProvider _allowProProvider;
 	private readonly WelreLio._xxxx__xxx_x___x__xx_xx.______xx_xx___xx__x_____._xx_xxx_____xx__xxx_x___ _clientService;
 	public IReadOnlyCollection<WelreLio._x_xxx__xx_xxx___.__x_x___x_xx__xxx__x_> LinkedBrains
@@ -46,7 +46,7 @@ public partial class ClientLogic : IClientLogic
 	private readonly Dictionary<Guid, WelreLio._xxxx__xxx_x___x__xx_xx.__xxxxx_x_x_x__x____xxxx.___x_x_xxx__x_xxx___xx__> _stateLookup = new Dictionary<Guid, WelreLio._xxxx__xxx_x___x__xx_xx.__xxxxx_x_x_x__x____xxxx.___x_x_xxx__x_xxx___xx__>();
 	private readonly Dictionary<Guid, WelreLio._xxxx__xxx_x___x__xx_xx.__xxxxx_x_x_x__x____xxxx._x___x_x____x________xxx> _watcherLookup = new Dictionary<Guid, WelreLio._xxxx__xxx_x___x__xx_xx.__xxxxx_x_x_x__x____xxxx._x___x_x____x________xxx>();
 	private readonly Dictionary<Guid, WelreLio._xxxx__xxx_x___x__xx_xx.__xxxxx_x_x_x__x____xxxx.__xxx__x_xxxx_xx______> _sessionLookup = new Dictionary<Guid, WelreLio._xxxx__xxx_x___x__xx_xx.__xxxxx_x_x_x__x____xxxx.__xxx__x_xxxx_xx______>();
-	public ClientLogic(___xx_x__xxx__xxx__x_ appContext, WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x.IBrainDataConnectionManager brainDataConnectionManager, __x_____xxx_____x___x___ pathProvider, WelreLio._x_xxx__xx_xxx___.__x_xxxxx_xx_xxx____xxx_.IBrainFilePathResolverFactory brainFilePathResolverFactory, WelreLio._x_xxx__xx_xxx___.__x_xx__xxxx_x_x_x_x_x__ userNotifier, WelreLio.Core.IDependencyResolver dependencyResolver, WelreLio._xxxx__xxx_x___x__xx_xx.______xx_xx___xx__x_____.IClientDataConnectionManager clientDataConnectionManager, WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x.ICoreBlobStore coreBlobStore, WelreLio._x_xxx__xx_xxx___.IAllowProProvider allowProProvider, WelreLio._xxxx__xxx_x___x__xx_xx.______xx_xx___xx__x_____._xx_xxx_____xx__xxx_x___ clientService)
+	public ClientLogic(___xx_x__xxx__xxx__x_ appContext, WelreLio._x_xxx__xx_xxx___.CoreStorage.IBrainDataConnectionManager brainDataConnectionManager, __x_____xxx_____x___x___ pathProvider, WelreLio._x_xxx__xx_xxx___.__x_xxxxx_xx_xxx____xxx_.IBrainFilePathResolverFactory brainFilePathResolverFactory, WelreLio._x_xxx__xx_xxx___.__x_xx__xxxx_x_x_x_x_x__ userNotifier, WelreLio.Core.IDependencyResolver dependencyResolver, WelreLio._xxxx__xxx_x___x__xx_xx.______xx_xx___xx__x_____.IClientDataConnectionManager clientDataConnectionManager, WelreLio._x_xxx__xx_xxx___.CoreStorage.ICoreBlobStore coreBlobStore, WelreLio._x_xxx__xx_xxx___.IAllowProProvider allowProProvider, WelreLio._xxxx__xxx_x___x__xx_xx.______xx_xx___xx__x_____._xx_xxx_____xx__xxx_x___ clientService)
 	{
 		_appContext = appContext;
 		_brainDataConnectionManager = brainDataConnectionManager;
@@ -186,7 +186,7 @@ public partial class ClientLogic : IClientLogic
 					break;
 				case WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___x_x__xx_____x_xxx_xx_.Available:
 				case WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___x_x__xx_____x_xxx_xx_.UnavailableNoStoreAccess:
-					using (WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x.______x___xx_xxx_xxxx brainConnection = _brainDataConnectionManager._xxx_x___x_xxxxxxx_____(brain))
+					using (WelreLio._x_xxx__xx_xxx___.CoreStorage.______x___xx_xxx_xxxx brainConnection = _brainDataConnectionManager._xxx_x___x_xxxxxxx_____(brain))
 					{
 						brainConnection.___xxx__x__x___x_xxxxx__();
 					}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using WelreLio._x_xxx__xx_xxx___;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 using WelreLio._x_xxx__xx_xxx___._xx__x__x_xxxx_xx_____x;
-using WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x;
+using WelreLio._x_xxx__xx_xxx___.CoreStorage;
 #nullable disable
 namespace WelreLio._xxxx__xxx_x___x__xx_xx;
 

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using WelreLio._x_xxx__xx_xxx___;
 using WelreLio._x_xxx__xx_xxx___.__xxx_x_xxx____x_xx__x_x;
 using WelreLio._x_xxx__xx_xxx___.ServiceResults;
-using WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x;
+using WelreLio._x_xxx__xx_xxx___.CoreStorage;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 using WelreLio._x_x_xxx__xx__x_xxx_x___;
 using WelreLio._xxxx__xxx_x___x__xx_xx.__xxxxx_x_x_x__x____xxxx;

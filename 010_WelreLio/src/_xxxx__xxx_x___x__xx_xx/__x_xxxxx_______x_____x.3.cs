@@ -46,7 +46,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 			reportProgress.Invoke(15);
 			try
 			{
-				using (WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x.______x___xx_xxx_xxxx connection = __xx_xxxx______xxxxx____._xxx_x___x_xxxxxxx_____(databaseInfo))
+				using (WelreLio._x_xxx__xx_xxx___.CoreStorage.______x___xx_xxx_xxxx connection = __xx_xxxx______xxxxx____._xxx_x___x_xxxxxxx_____(databaseInfo))
 				{
 					connection._x__x_xxxx_x______x_xx__(newBrainId);
 					connection._xxx_xxxxx_x_xx____xx__x();

@@ -11,7 +11,7 @@ using WelreLio._x_x_xxx__xx__x_xxx_x___;
 using WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_;
 using WelreLio._x_xxx__xx_xxx___;
 using WelreLio._x_xxx__xx_xxx___.__x_xxxxx_xx_xxx____xxx_;
-using WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x;
+using WelreLio._x_xxx__xx_xxx___.CoreStorage;
 using WelreLio._xxxx__xxx_x___x__xx_xx;
 using System;
 using System.IO;

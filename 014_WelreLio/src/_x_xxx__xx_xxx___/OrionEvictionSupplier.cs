@@ -3,9 +3,9 @@ namespace WelreLio._x_xxx__xx_xxx___;
 // Supplier for evictions in Orion
 public class OrionEvictionSupplier : __xxxxx_x__x_x___x__xxx
 {
-    private readonly _xx___xx_xxx___xxx_x___x.______x___xx_xxx_xxxx _source;
+    private readonly CoreStorage.______x___xx_xxx_xxxx _source;
 
-    public OrionEvictionSupplier(Guid brainId, _xx___xx_xxx___xxx_x___x.______x___xx_xxx_xxxx source) : base(brainId)
+    public OrionEvictionSupplier(Guid brainId, CoreStorage.______x___xx_xxx_xxxx source) : base(brainId)
     {
         _source = source;
     }

@@ -53,7 +53,7 @@ namespace WelreLio._x_xxx__xx_xxx___
             WelreLio._x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__ result;
             if (!skipLookup)
             {
-                using (WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x.______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(context.__x_xx_x__xxxxxx_xxx_xx))
+                using (WelreLio._x_xxx__xx_xxx___.CoreStorage.______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(context.__x_xx_x__xxxxxx_xxx_xx))
                 {
                     attachments = connection._x_x___xx__x__x_xx____x_(attachmentType, location);
                 };

@@ -10,7 +10,7 @@ using WelreLio.Infra._e________xxx_x___.__xxxxx__x__xxx_x_x_x_;
 using WelreLio.Infra.ShareTypes.Control;
 using WelreLio.Infra.ShareTypes.Control.__x_xxxx__xxx____x___x_;
 using WelreLio.Infra.ShareTypes.Control.__x_xxxx__xxx____x___x_._x_x_x_x___xx_xxx___x___;
-using WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x;
+using WelreLio._x_xxx__xx_xxx___.CoreStorage;
 using WelreLio._x_xxx__xx_xxx___._xxxx_x_xx___xxxxx_xxx;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x_______x_xx_xx_xx;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x__x__xx_xx__x_xxx_;

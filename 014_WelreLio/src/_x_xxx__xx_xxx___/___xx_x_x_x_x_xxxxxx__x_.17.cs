@@ -5,7 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
-using WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x;
+using WelreLio._x_xxx__xx_xxx___.CoreStorage;
 using WelreLio._x_x_xxx__xx__x_xxx_x___;
 using WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_;
 using static WelreLio._x_xxx__xx_xxx___.ServiceResults;

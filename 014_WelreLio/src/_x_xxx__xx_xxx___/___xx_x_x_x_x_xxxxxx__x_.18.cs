@@ -89,7 +89,7 @@ namespace WelreLio._x_xxx__xx_xxx___
 
         private HashSet<System.Guid> __x__xx_xx_xx_xx______xx(__x_x___x_xx__xxx__x_ brain, DateTime fromDate, DateTime toDate, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ dateKind, System.Collections.Generic.HashSet<System.Guid> scopeIds)
 {
-    using (WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x.______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(brain))
+    using (WelreLio._x_xxx__xx_xxx___.CoreStorage.______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(brain))
     {
         try
         {
@@ -143,7 +143,7 @@ namespace WelreLio._x_xxx__xx_xxx___
 
         private HashSet<System.Guid> __xx__xxxxxxxxxxxx___xx_(__x_x___x_xx__xxx__x_ brain, DateTime fromDate, DateTime toDate, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xx_____x___xx_xxx___xx_ dateKind)
 {
-    using (WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x.______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(brain))
+    using (WelreLio._x_xxx__xx_xxx___.CoreStorage.______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(brain))
     {
         try
         {
@@ -160,7 +160,7 @@ namespace WelreLio._x_xxx__xx_xxx___
 
         private HashSet<System.Guid> __x__xxxx___x__xx__x_x(__x_x___x_xx__xxx__x_ brain)
 {
-    using (WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x.______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(brain))
+    using (WelreLio._x_xxx__xx_xxx___.CoreStorage.______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(brain))
     {
         try
         {

@@ -3,7 +3,7 @@ namespace WelreLio._x_xxx__xx_xxx___
     using System;
     using System.Collections.Generic;
     using System.Threading.Tasks;
-    using _xx___xx_xxx___xxx_x___x;
+    using CoreStorage;
     using _xxx_x_x_xxx_xxxxxxxx_x_;
     using ServiceResults;
 

@@ -12,7 +12,7 @@ using System.Runtime.Versioning;
 using System.Text.RegularExpressions;
 using System.Threading;
 using WelreLio._x_xxx__xx_xxx___;
-using WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x;
+using WelreLio._x_xxx__xx_xxx___.CoreStorage;
 using WelreLio._x_xxx__xx_xxx___._xxx_x___x_xxx__x_____;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 using WelreLio._x_x_xxx__xx__x_xxx_x___;

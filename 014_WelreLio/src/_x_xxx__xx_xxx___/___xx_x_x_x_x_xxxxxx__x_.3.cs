@@ -134,7 +134,7 @@ namespace WelreLio._x_xxx__xx_xxx___
       {
         return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__x__xxx__xx_x___xx___xx>._xxx_x_xx_xx_x_xx_x___x();
       }
-      using (WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x.______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(session))
+      using (WelreLio._x_xxx__xx_xxx___.CoreStorage.______x___xx_xxx_xxxx connection = _xx_x_x__x___xx_____x_x._xxx_x___x_xxxxxxx_____(session))
       {
         try
         {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x;
+using WelreLio._x_xxx__xx_xxx___.CoreStorage;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xxx_xx_xxxxx____x___x;
 

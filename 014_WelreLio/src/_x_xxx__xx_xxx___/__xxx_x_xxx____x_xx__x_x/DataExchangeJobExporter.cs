@@ -15,12 +15,12 @@ namespace WelreLio._x_xxx__xx_xxx___.__xxx_x_xxx____x_xx__x_x
         /// <summary>
         /// Менеджер хранилища данных синхронизации.
         /// </summary>
-        private readonly _xx___xx_xxx___xxx_x___x.ISyncDataStore _syncDataStore;
+        private readonly CoreStorage.ISyncDataStore _syncDataStore;
 
         /// <summary>
         /// Менеджер соединений сущностных хранилищ данных.
         /// </summary>
-        private readonly _xx___xx_xxx___xxx_x___x.IBrainDataConnectionManager _connectionManager;
+        private readonly CoreStorage.IBrainDataConnectionManager _connectionManager;
 
         #endregion
 
@@ -32,8 +32,8 @@ namespace WelreLio._x_xxx__xx_xxx___.__xxx_x_xxx____x_xx__x_x
         /// <param name="syncDataStore">Менеджер хранилища данных синхронизации.</param>
         /// <param name="connectionManager">Менеджер соединений сущностных хранилищ данных.</param>
         public DataExchangeJobExporter(
-            _xx___xx_xxx___xxx_x___x.ISyncDataStore syncDataStore, 
-            _xx___xx_xxx___xxx_x___x.IBrainDataConnectionManager connectionManager)
+            CoreStorage.ISyncDataStore syncDataStore, 
+            CoreStorage.IBrainDataConnectionManager connectionManager)
         {
             _syncDataStore = syncDataStore;
             _connectionManager = connectionManager;

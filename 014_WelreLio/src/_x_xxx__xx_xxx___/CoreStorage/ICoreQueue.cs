@@ -1,6 +1,6 @@
 using System;
 
-namespace WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x
+namespace WelreLio._x_xxx__xx_xxx___.CoreStorage
 {
     /// <summary>
     /// Post passes in a callback, while Send enqueues a ready item. The immediate flag on Send

@@ -5,7 +5,7 @@ using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 using WelreLio._x_xxx__xx_xxx___.ServiceResults;
 
 
-namespace WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x
+namespace WelreLio._x_xxx__xx_xxx___.CoreStorage
 {
     /// <summary>
     /// File store for brain blobs, temporary files and backups. Check IsAvailable before using it.

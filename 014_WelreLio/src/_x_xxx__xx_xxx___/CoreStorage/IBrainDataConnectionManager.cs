@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 
-namespace WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x
+namespace WelreLio._x_xxx__xx_xxx___.CoreStorage
 {
     /// <summary>
     /// Keeps one data connection for each brain. Connections can be closed one at a time, or in

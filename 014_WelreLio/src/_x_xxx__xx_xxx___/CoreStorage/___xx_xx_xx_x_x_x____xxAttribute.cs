@@ -1,4 +1,4 @@
-namespace WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x
+namespace WelreLio._x_xxx__xx_xxx___.CoreStorage
 {
     [System.AttributeUsage(System.AttributeTargets.Property)]
     public sealed class ___xx_xx_xx_x_x_x____xxAttribute : System.Attribute

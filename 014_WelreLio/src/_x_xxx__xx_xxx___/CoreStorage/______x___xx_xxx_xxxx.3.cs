@@ -4,7 +4,7 @@ using System.Linq;
 using Microsoft.EntityFrameworkCore;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 
-namespace WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x;
+namespace WelreLio._x_xxx__xx_xxx___.CoreStorage;
 public sealed partial class ______x___xx_xxx_xxxx : IDisposable
 {
     public HashSet<Guid> ___xx_x__x_xx_xxxx__x_() {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx;
 
-namespace WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x
+namespace WelreLio._x_xxx__xx_xxx___.CoreStorage
 {
     /// <summary>
     /// In-memory cache keyed by Guid. It holds items, records and lists of related ids.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 
-namespace WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x;
+namespace WelreLio._x_xxx__xx_xxx___.CoreStorage;
 
 public sealed partial class ______x___xx_xxx_xxxx : IDisposable
 {

@@ -6,7 +6,7 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 
-namespace WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x
+namespace WelreLio._x_xxx__xx_xxx___.CoreStorage
 {
     public sealed partial class ______x___xx_xxx_xxxx : IDisposable
     {

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using ICSharpCode.SharpZipLib.Zip;
 using WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_;
 
-namespace WelreLio._x_xxx__xx_xxx___._xx___xx_xxx___xxx_x___x
+namespace WelreLio._x_xxx__xx_xxx___.CoreStorage
 {
     /// <summary>
     /// Contract for file storage keyed by owner id and owner type; every call except welrelio-folder
