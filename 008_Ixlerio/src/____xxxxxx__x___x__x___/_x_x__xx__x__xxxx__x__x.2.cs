@@ -241,13 +241,13 @@ namespace Ixlerio.____xxxxxx__x___x__x___
             }
 
             Guid imageId = Guid.NewGuid();
-            string extension = _x___x_xx_x_xx_xx__xx.__x___x_x__xxxx__x_xxxx_;
+            string extension = StaticEditorOptions.__x___x_x__xxxx__x_xxxx_;
             string fileName = string.Concat(new string[] { _xx_x_xxxx__xx___x_x___x._xxx__xxxxx____x__x_xxx, __x_xx___xx___x__x___xxx("#", "ÀOÌ/µûÜë"), $"{imageId}", __x_xx___xx___x__x___xxx("¯", "5!XÒ\u0007VÒBE)"), extension });
             string filePath = System.IO.Path.Combine(___x____x_xx_x__x_x__x__._x_x__xx___x_x__x______x(caret), fileName);
 
             try
             {
-                IxlerioUtils._x_xxxx___xxx_x__x__x_xx(bitmap, filePath, _x___x_xx_x_xx_xx__xx._x_____xxxxxx___x___xx_, _x___x_xx_x_xx_xx__xx.__xxx_x_xxxxx___x___);
+                IxlerioUtils._x_xxxx___xxx_x__x__x_xx(bitmap, filePath, StaticEditorOptions._x_____xxxxxx___x___xx_, StaticEditorOptions.__xxx_x_xxxxx___x___);
             }
             catch (Exception ex)
             {
@@ -310,7 +310,7 @@ namespace Ixlerio.____xxxxxx__x___x__x___
             {
                 markdown = __x_x___xxx__x_xxx_xxx(markdown);
             }
-            else if (_x___x_xx_x_xx_xx__xx._xxx__x___xx_x_xxx___xxx)
+            else if (StaticEditorOptions._xxx__x___xx_x_xxx___xxx)
             {
                 markdown = _xxxxxx__xx_x__xxxx_x(markdown, caret);
             }

@@ -171,7 +171,7 @@ namespace Ixlerio.____xxxxxx__x___x__x___
                 }
             }
             float measured;
-            if(_x___x_xx_x_xx_xx__xx._x___x_x_xx____xxxx_xx){
+            if(StaticEditorOptions._x___x_x_xx____xxxx_xx){
                 measured = _xxxxx__xx_xx_xx_____x_x._xxx__x__x____x__xx_x___(__x_x____x___xxx__x_xx__, text);
             } else {
                 measured = __x_x____x___xxx__x_xx__.MeasureText(text);

@@ -532,7 +532,7 @@ public class ImageResource : IDisposable
 	{
 		var num = GetAspectRatio(imageWidth, imageHeight);
 		var num2 = (int) Math.Floor(availableSize / num);
-		if (_x___x_xx_x_xx_xx__xx._x_xx___xxx_xxxx__x__x && availableSize < num2)
+		if (StaticEditorOptions._x_xx___xxx_xxxx__x__x && availableSize < num2)
 		{
 			num2 = (int) availableSize;
 		}

@@ -120,7 +120,7 @@ public class StyleRangeMap
                     {
                         formula.Color = element._x_x___xx_x____x__x____;
                         element.__x_x__x_x_______x____x =
-                            _xx__xx__x_x_xxx_xx_x__x.____x___xx_x__xx____xx_
+                            FileManagerShell.____x___xx_x__xx____xx_
                                 .____xxxxxxxx_x_____x___x(formula.Serialized, null);
                     }
                 }

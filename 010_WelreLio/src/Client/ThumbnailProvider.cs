@@ -24,7 +24,7 @@ using WelreLio.Imaging;
 using ICoreQueue = WelreLio.Synchronization.Interfaces.ICoreQueue;
 using FaviconFileStore = WelreLio.Core.Paths.IBrainPathResolver;
 using BlobStoreResult = WelreLio._x_xxx__xx_xxx___.ServiceResults.NumberResult;
-using AttachmentResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
+using AttachmentResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult;
 using BrainManager = WelreLio.Client.BrainTransactionProvider;
 using BrainContainer = WelreLio.Core.Data.BrainTransaction;
 using WebHelper = WelreLio.Utilities.WebHelper;

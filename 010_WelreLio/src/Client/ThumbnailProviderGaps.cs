@@ -27,7 +27,7 @@ using WelreLio.Core.Data;
 using WelreLio.Core.Model;
 using WelreLio.Core.Model.Thumbnails;
 using WelreLio.Data.Sqlite;
-using AttachmentResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
+using AttachmentResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult;
 using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord;
 using LinkResponse = WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.LinkResponse;
 

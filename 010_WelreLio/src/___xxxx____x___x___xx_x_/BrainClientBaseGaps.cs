@@ -90,7 +90,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // LoadLink of the base's .8.cs (a copy of the readable ThoughtServiceBase.5.cs, not built): the link with the id,
         // read from the brain's data store (the copy keeps the session's links first; this base reads the store).
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_ _____xx__xx_xx_xxxx_xxx_(Guid linkId,
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientLinkResult _____xx__xx_xx_xxxx_xxx_(Guid linkId,
             bool useSession = true)
         {
             return __xxx___xxx__x__x_xx___.GetLink(_x_x___xx_xx_xx_xxxx__, linkId);
@@ -303,7 +303,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // CreateLinkThought of the readable client: an address (or a file or folder taken in by its path) attached as a link
         // to the target thought, or to a new child thought of the parent named by the title.
-        protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ _x__x__x___x___x_x_xxxxx(
+        protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult _x__x__x___x___x_x_xxxxx(
             string title, string sourcePath, WelreLio.Core.Model.Attachment.SourceKind sourceType, Guid targetId,
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind kind, bool isNewThought,
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode creationMode,
@@ -315,7 +315,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 var created = __xxx___xxx__x__x_xx___.CreateChildThought(_x_x___xx_xx_xx_xxxx__, targetId, title);
                 if (created.HasFailed())
                 {
-                    return created.ConvertTo<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>();
+                    return created.ConvertTo<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult>();
                 }
 
                 sourceId = created.Thought.Id;

@@ -3,7 +3,7 @@
 // worked out from the callers and from the readable versions of the same files (Client/WelreLioClient.cs,
 // Client/BrainContext.cs, Sync/ThoughtServiceBase.3.cs and ThoughtServiceBase_partial.cs; all unbuilt). The results
 // derive from the built WelreLio.CommonCore.Results.ResultBase, whose Failure, IsSuccess, HasFailed and ConvertTo the
-// files call under other names. The brain operations (_x__x___x_xxxx____x, BrainOperations of the readable client) work
+// files call under other names. The brain operations (ClientBrainOperations, BrainOperations of the readable client) work
 // on the built brain database (011 BrainDataContext: its thought rows, attachments, links, brain settings and brain
 // users); built classes the files name under other names are joined here (the thought, link and search result, the
 // attachment's hidden flag, the access context's user, the short id, the note file names, the data folder).
@@ -13,25 +13,25 @@ using System.Collections.Generic;
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
 {
     // Result<T> of the readable client: a value or the errors.
-    public class _x______x_x_x_x____x__x<T> : WelreLio.CommonCore.Results.ResultBase<_x______x_x_x_x____x__x<T>>
+    public class ClientValueResult<T> : WelreLio.CommonCore.Results.ResultBase<ClientValueResult<T>>
     {
         public T Item { get; set; }
 
-        public static _x______x_x_x_x____x__x<T> ___x_x_xx__xx___x_x___x_(T item)
+        public static ClientValueResult<T> ___x_x_xx__xx___x_x___x_(T item)
         {
-            return new _x______x_x_x_x____x__x<T> { Item = item };
+            return new ClientValueResult<T> { Item = item };
         }
     }
 
     // ThoughtResult of the readable client: the attachments an operation on a thought gives back.
-    public class _x_x_x_xx__x____x_xx_xx_ : WelreLio.CommonCore.Results.ResultBase<_x_x_x_xx__x____x_xx_xx_>
+    public class ClientThoughtResult : WelreLio.CommonCore.Results.ResultBase<ClientThoughtResult>
     {
         public AttachmentsData Data { get; set; } = new AttachmentsData();
 
         // FromAttachments
-        public static _x_x_x_xx__x____x_xx_xx_ _xx___x__x_xx_xxx_x_xx_x(List<WelreLio.Core.Model.Attachment> attachments)
+        public static ClientThoughtResult _xx___x__x_xx_xxx_x_xx_x(List<WelreLio.Core.Model.Attachment> attachments)
         {
-            return new _x_x_x_xx__x____x_xx_xx_ { Data = new AttachmentsData { Attachments = attachments } };
+            return new ClientThoughtResult { Data = new AttachmentsData { Attachments = attachments } };
         }
 
         public sealed class AttachmentsData
@@ -41,7 +41,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
     }
 
     // OperationResult of the readable client.
-    public class _x_xxx_x__xxx__xx_x_x_x_ : WelreLio.CommonCore.Results.ResultBase<_x_xxx_x__xxx__xx_x_x_x_>
+    public class ClientOperationResult : WelreLio.CommonCore.Results.ResultBase<ClientOperationResult>
     {
     }
 
@@ -122,7 +122,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     // SearchableEntityKind of the readable client: the kind of a searchable entity, numbered as the searcher's index
     // stores a document's kind (012's built documents half: 2 a thought, 3 a link, 4 an attachment; 012's search halves
     // read Thing as the attachment kind); the index stores no calendar event, whose number is chosen apart from those.
-    public enum __xx_xxxx_x_x___xx__xxxx
+    public enum ClientSearchableEntityKind
     {
         Thought = 2,
         Link = 3,
@@ -135,19 +135,19 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     // The kind of the built SearchableEntityType under this kind (none for the kinds it has no counterpart of).
     public static class SearchableEntityKinds
     {
-        public static __xx_xxxx_x_x___xx__xxxx FromEntityType(
+        public static ClientSearchableEntityKind FromEntityType(
             WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType entityType)
         {
             switch (entityType)
             {
                 case WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.Thought:
-                    return __xx_xxxx_x_x___xx__xxxx.Thought;
+                    return ClientSearchableEntityKind.Thought;
                 case WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.Link:
-                    return __xx_xxxx_x_x___xx__xxxx.Link;
+                    return ClientSearchableEntityKind.Link;
                 case WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.Attachment:
-                    return __xx_xxxx_x_x___xx__xxxx.Thing;
+                    return ClientSearchableEntityKind.Thing;
                 case WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType.CalendarEvent:
-                    return __xx_xxxx_x_x___xx__xxxx.CalendarEvent;
+                    return ClientSearchableEntityKind.CalendarEvent;
                 default:
                     return default;
             }
@@ -176,7 +176,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
     public interface ISearchableEntity : WelreLio.Core.Model.ISearchableEntity
     {
         // SearchableEntityType: the built kind under this kind.
-        new __xx_xxxx_x_x___xx__xxxx SearchableEntityType =>
+        new ClientSearchableEntityKind SearchableEntityType =>
             SearchableEntityKinds.FromEntityType(((WelreLio.Core.Model.ISearchableEntity)this).SearchableEntityType);
     }
 
@@ -292,7 +292,7 @@ namespace WelreLio._x_xxxx___xx_xx_xx_x_
 {
     // The short form of an id in a thought's address (the 22-character URL-safe base64 of its bytes, as the built
     // WelreLio.Sys.ShortGuidExtensions.ToShortGuid gives it).
-    public static class _xx___xx___xx_xxx____x
+    public static class GuidHelpers
     {
         public static string __xx___x___xx__xx_xxxxx_(Guid id)
         {
@@ -428,7 +428,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     }
 
     // ThoughtSelection of the readable client: the thought the client has active.
-    public class _________x_x_x__xxxxxxx
+    public class ActiveThoughtSelection
     {
         private Guid? activeId;
 
@@ -459,7 +459,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         private readonly Dictionary<Guid, List<WelreLio.Core.Model.Attachment>> attachmentsBySource =
             new Dictionary<Guid, List<WelreLio.Core.Model.Attachment>>();
 
-        public _xx_xx_xx___xxx_x_x_xx__ __x_xx_xx_x______x___xx_ { get; set; }
+        public OpenBrainInfo __x_xx_xx_x______x___xx_ { get; set; }
 
         public WelreLio._xxxxxx__x_xxxxx__xxx__.__x_x_x_xxx_x__xxx__xx _x_x__x__x_x_xxxx__ { get; set; }
 
@@ -537,7 +537,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     public static class BrainWatcher
     {
         // Start
-        public static OpenBrainSession ____x___x_x_xx___x_x_xx(_xx_xx_xx___xxx_x_x_xx__ brain)
+        public static OpenBrainSession ____x___x_x_xx___x_x_xx(OpenBrainInfo brain)
         {
             return new OpenBrainSession
             {
@@ -585,7 +585,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     }
 
     // An attachment looked up by id for the base (the record, none when it is not there).
-    public class _xx__x__x____x___xxx
+    public class AttachmentLookup
     {
         public WelreLio.Core.Model.Attachment Attachment { get; set; }
     }
@@ -619,7 +619,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     }
 
     // ExtendedBrainInfo of the readable BrainContext: the open brain.
-    public class _xx_xx_xx___xxx_x_x_xx__
+    public class OpenBrainInfo
     {
         // Id
         public Guid ___x___x__xxx__xx_x { get; set; }
@@ -647,12 +647,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public WelreLio.Core.Model.AccessContext _xx_x_xx__x_xx__x___x__ { get; set; }
 
         // BrainOperations: the brain's records on its data store.
-        public WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__._x__x___x_xxxx____x __xx_x____xxxxxxx_x__x__ { get; set; }
+        public WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__.ClientBrainOperations __xx_x____xxxxxxx_x__x__ { get; set; }
     }
 
     public delegate void UpdateTabNameHandler(string name);
 
-    public delegate void UpdateTabBrainStatusHandler(_xx_xx_xx___xxx_x_x_xx__ brain);
+    public delegate void UpdateTabBrainStatusHandler(OpenBrainInfo brain);
 }
 
 namespace WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_
@@ -679,19 +679,19 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
     using System.Linq;
     using WelreLio.Core.Model;
     using WelreLio.Data.Sqlite;
-    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
-    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
+    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult;
+    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientOperationResult;
 
     // BrainOperations of the readable client: a brain's records read and written on its data store, the built brain
     // database (011 BrainDataContext, opened for the brain by the registered brain data manager, one context per
     // operation), the files of its internal attachments placed by the brain's path resolver. Only the operations the
     // client's import, attachment, copy and delete paths call are here.
-    public partial class _x__x___x_xxxx____x
+    public partial class ClientBrainOperations
     {
         private readonly WelreLio.Core.Data.IBrainDataConnectionManager connectionManager;
         private readonly WelreLio.Core.IO.BrainFilePathResolver pathResolver;
 
-        public _x__x___x_xxxx____x(WelreLio.Core.Data.IBrainDataConnectionManager connectionManager,
+        public ClientBrainOperations(WelreLio.Core.Data.IBrainDataConnectionManager connectionManager,
             WelreLio.Core.IO.BrainFilePathResolver pathResolver)
         {
             this.connectionManager = connectionManager;
@@ -722,11 +722,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         }
 
         // GetMinPosition: the lowest position among a source's attachments (0 with none), so a new one goes before them.
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<double> __x__x_x_x___x__xx_x_x_x(
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<double> __x__x_x_x___x__xx_x_x_x(
             Guid brainId, Guid sourceId, Attachment.SourceKind sourceType)
         {
             var attachments = _x__x____xx_x___x_xxxx_(brainId, sourceId, sourceType).Data.Attachments;
-            return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<double>.___x_x_xx__xx___x_x___x_(
+            return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<double>.___x_x_xx__xx___x_x___x_(
                 attachments.Count == 0 ? 0d : attachments.Min(attachment => attachment.Position));
         }
 
@@ -918,9 +918,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 
     // ThoughtAttachmentDestination of the readable client: an import into a thought (or other source) that is there
     // already, so no thought is made for it (as the built Client/AttachmentCreation/ExistingEntityAttachmentDestination.cs).
-    public class __x_xx__x___xxxxxxxx_x_x
+    public class ExistingThoughtImportTarget
     {
-        public __x_xx__x___xxxxxxxx_x_x(Guid thoughtId, WelreLio.Core.Model.Attachment.SourceKind sourceType)
+        public ExistingThoughtImportTarget(Guid thoughtId, WelreLio.Core.Model.Attachment.SourceKind sourceType)
         {
             _x_xxx__x____x____x__x_ = thoughtId;
             _xx_xx________xx_x__x_ = sourceType;
@@ -947,7 +947,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
         public ImportKind ___xxxx____xxx_x_xx { get; set; }
 
         // Target
-        public __x_xx__x___xxxxxxxx_x_x __xxx__x__xxx_x_xx__x__x { get; set; }
+        public ExistingThoughtImportTarget __xxx__x__xxx_x_xx__x__x { get; set; }
 
         // SourcePath
         public string _xx_xxxx_____xx_x_xxxx__ { get; set; }
@@ -998,7 +998,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
             WelreLio.___xxxx____x___x___xx_x_.ImportConflictResolution conflictResolution,
             WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x._xxxxx_x__xx___xxxx_ fileSystem,
             WelreLio._xxxxxx__x_xxxxx__xxx__.IUserInteraction userInteraction,
-            Func<__x_xx__x___xxxxxxxx_x_x> destinationFactory, CreationMode creationMode,
+            Func<ExistingThoughtImportTarget> destinationFactory, CreationMode creationMode,
             string proposedName, bool openAfterImport)
         {
             _xxxxxx__xx_xx__xxxx_x_ = conflictResolution;
@@ -1101,7 +1101,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
         // LinkTarget: how the attachments are made.
         public CreationMode ___x_______x_xx__x__xx { get; }
 
-        private static ImportItem CreateItem(string path, __x_xx__x___xxxxxxxx_x_x target, bool nested)
+        private static ImportItem CreateItem(string path, ExistingThoughtImportTarget target, bool nested)
         {
             var item = new ImportItem { __xxx__x__xxx_x_xx__x__x = target, _xx_xxxx_____xx_x_xxxx__ = path, _xx_xx_x_x_x_xx___ = nested };
             if (Directory.Exists(path))
@@ -1320,7 +1320,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         extension(SearchResult result)
         {
             // Kind: the entity kind of the built one.
-            public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx __x_x_x_x_xxx____xx_____ =>
+            public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind __x_x_x_x_xxx____xx_____ =>
                 WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.SearchableEntityKinds.FromEntityType(result.EntityType);
 
             // IsExternal: a hit that names no entity of the brain (a text hit, its id empty), which the brain's records
@@ -1381,8 +1381,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
     using System.Linq;
     using WelreLio.Core.Model;
     using WelreLio.Data.Sqlite;
-    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
-    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
+    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult;
+    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientOperationResult;
     using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord;
     using NoteResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult;
     using NoteKind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind;
@@ -1390,7 +1390,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
     // The brain operations the base's note, thought, setting and page paths call, on the same data store: a thought's
     // record is the brain database's thought row (its id, brain and name: the context maps no other column), given back
     // as the built Thought; a note is the note file in the thought's data folder with its note attachment record.
-    public partial class _x__x___x_xxxx____x
+    public partial class ClientBrainOperations
     {
         private static Thought ToThought(BrainDataThought row)
         {
@@ -1646,7 +1646,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         // CopyAttachments (_xx_____x___xx__x_xx_x__): external attachments taken into their source's data folder: each
         // file or folder copied (or moved) from its location under the new name given for it, and its record made internal;
         // the count taken in, or the reasons of those that failed.
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int> _xx_____x___xx__x_xx_x__(
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<int> _xx_____x___xx__x_xx_x__(
             Guid brainId, List<Guid> attachmentIds, Dictionary<Guid, string> names, Dictionary<Guid, string> locations,
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.CopyMode mode, bool overwrite, Action<int> progress)
         {
@@ -1693,8 +1693,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
             }
 
             return errors.Count > 0
-                ? WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>.Failure(errors)
-                : WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>.___x_x_xx__xx___x_x___x_(done);
+                ? WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<int>.Failure(errors)
+                : WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<int>.___x_x_xx__xx___x_x___x_(done);
         }
 
         // UpdateBrainUser (__xxxx_xxx_xxx_x): the brain's user record stored (made when it is not there).
@@ -1717,15 +1717,15 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         }
 
         // GetBrainUser (_xx_x__x__xx_x__x_xxx_xx): the brain's user record with the id.
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<BrainUser> _xx_x__x__xx_x__x_xxx_xx(
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<BrainUser> _xx_x__x__xx_x__x_xxx_xx(
             Guid brainId, Guid userId)
         {
             using (var context = Open(brainId))
             {
                 var user = context.Set<BrainUser>().Find(userId);
                 return user == null
-                    ? WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<BrainUser>.Failure("No user " + userId)
-                    : WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<BrainUser>.___x_x_xx__xx___x_x___x_(user);
+                    ? WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<BrainUser>.Failure("No user " + userId)
+                    : WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<BrainUser>.___x_x_xx__xx___x_x___x_(user);
             }
         }
     }
@@ -1836,14 +1836,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
     using System.Linq;
     using WelreLio.Core.Model;
     using WelreLio.Data.Sqlite;
-    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
-    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
+    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult;
+    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientOperationResult;
     using ThoughtRecord = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord;
     using PlexResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.PlexResult;
 
     // The thought look-ups of the base's .6.cs (the readable ThoughtServiceBase.3.cs's Repository calls). The brain
     // database keeps a thought's id, brain and name only: a look-up by date or kind is refused with that reason.
-    public partial class _x__x___x_xxxx____x
+    public partial class ClientBrainOperations
     {
         // GetBelleRen: the thoughts linked to a thought either way, and with the siblings, the other thoughts linked to
         // those.
@@ -1962,10 +1962,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
         }
 
         // The attachment's record and the records that share its file (the base's .7.cs lists them).
-        public WelreLio.___xxxx____x___x___xx_x_._xx__x__x____x___xxx ____x_x_x____xxx___xxxx_(Guid brainId, Guid attachmentId)
+        public WelreLio.___xxxx____x___x___xx_x_.AttachmentLookup ____x_x_x____xxx___xxxx_(Guid brainId, Guid attachmentId)
         {
             var attachment = _x_x____xxx_x_x____x___x(brainId, attachmentId).Data.Attachments.FirstOrDefault();
-            return new WelreLio.___xxxx____x___x___xx_x_._xx__x__x____x___xxx { Attachment = attachment };
+            return new WelreLio.___xxxx____x___x___xx_x_.AttachmentLookup { Attachment = attachment };
         }
     }
 }
@@ -1994,7 +1994,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx
 {
     // LinkResult of the readable base's LoadLink: a link looked up.
-    public class __x_x___x___x___xxx_xx_ : WelreLio.CommonCore.Results.ResultBase<__x_x___x___x___xxx_xx_>
+    public class ClientLinkResult : WelreLio.CommonCore.Results.ResultBase<ClientLinkResult>
     {
         public WelreLio.Core.Model.Link Link { get; set; }
     }
@@ -2006,17 +2006,17 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
     using WelreLio.Core.Model;
 
     // The link look-ups of the base's .3.cs and .4.cs.
-    public partial class _x__x___x_xxxx____x
+    public partial class ClientBrainOperations
     {
         // GetLink: the link with the id.
-        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_ GetLink(Guid brainId, Guid linkId)
+        public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientLinkResult GetLink(Guid brainId, Guid linkId)
         {
             using (var context = Open(brainId))
             {
                 var link = context.Set<Link>().Find(linkId);
                 return link == null
-                    ? WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_.Failure("No link " + linkId)
-                    : new WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_ { Link = link };
+                    ? WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientLinkResult.Failure("No link " + linkId)
+                    : new WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientLinkResult { Link = link };
             }
         }
 
@@ -2068,7 +2068,7 @@ namespace Ixlerio._x_x__xxx_x_xx_xx_x_x_x
 {
     // Shell.Reveal of the readable ThoughtServiceBase_partial.cs: the platform's file manager opened on a path, as the built
     // PDF attachment commands open it (015 WelreLio.Commands.TheWorld.Platform.ShowFolder).
-    public static class _xx__xx__x_x_xxx_xx_x__x
+    public static class FileManagerShell
     {
         public static PlatformShell ____x___xx_x__xx____xx_ { get; } = new PlatformShell();
 
@@ -2127,12 +2127,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
 namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
 {
-    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_;
-    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_;
+    using ThoughtResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult;
+    using OperationResult = WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientOperationResult;
 
     // The thought flags of the readable Client/BrainContext.2.cs (SetThoughtNotesIndicator, SetThoughtEventCount): the
     // brain database's thought rows keep neither, so both are refused with that reason.
-    public partial class _x__x___x_xxxx____x
+    public partial class ClientBrainOperations
     {
         public OperationResult __x__xxxxxxx_xxx___x_(Guid brainId, Guid thoughtId, bool hasNotes)
         {

@@ -1,7 +1,7 @@
 // Gap: the kinds the client preferences (_x_xxx___x_x_xxx_xx_xx__.cs) store and default to, declared nowhere under any name
 // (its readable copy Character/_Character.Preferences__.cs names them ModeF, ModeG ... only). Only the members it names; with
 // one or two named, their order is chosen here (the first named is the first value).
-// Join: the editor's static options, which the preferences write as Ixlerio._x___x_xx_x_xx_xx__xx, stand built as
+// Join: the editor's static options, which the preferences write as Ixlerio.StaticEditorOptions, stand built as
 // Ixlerio.EditorOptions (008 Gaps/EditorOptions.cs), written by the other client settings version
 // (_xxxxx_____xx_xx__x_xxxx/_x_x__x_xx_xxx__xxxxxxxx.cs); each member below is the option at the same place in the two
 // versions' load blocks (the same seventeen assignments in the same order, the true and false constants and the one value
@@ -66,7 +66,7 @@ namespace Ixlerio
     {
     }
 
-    public static class _x___x_xx_x_xx_xx__xx
+    public static class StaticEditorOptions
     {
         public static float _xxxxxxxx__x_x___x_x_xxx { get => EditorOptions._xx_x__xx_xxxx_xx_xxx___; set => EditorOptions._xx_x__xx_xxxx_xx_xxx___ = value; }
         public static bool ___x_xxx_xx__xxxx__x____ { get => EditorOptions._xxxxx_xx_x_x_x_xxxx_xxx; set => EditorOptions._xxxxx_xx_x_x_x_xxxx_xxx = value; }

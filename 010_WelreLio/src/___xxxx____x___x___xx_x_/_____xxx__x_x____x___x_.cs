@@ -74,10 +74,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             _relationshipUpdater = relationshipUpdater;
         }
 
-        protected override void _x____xxx_x__x_x_xxxxx__(_xx_xx_xx___xxx_x_x_xx__ brainInfo,
+        protected override void _x____xxx_x__x_x_xxxxx__(OpenBrainInfo brainInfo,
             string displayName = null, bool isNewBrain = false)
         {
-            _x_xxxx__xx__x__xx_xx_x_ = new _________x_x_x__xxxxxxx();
+            _x_xxxx__xx__x__xx_xx_x_ = new ActiveThoughtSelection();
             _x___xx_xx_xx_xxxx_x_x_x = new NavigationHistory(this);
             InitSoftwareVersion();
 
@@ -104,16 +104,16 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         /// <summary>
         /// Official attachments (and their sub attachments) of the specified source
         /// </summary>
-        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<AttachmentFileInfo>> _xxx_xx__xx__xx_xx___x_x(Guid sourceId,
+        public _x_x_xxxx___x__xxxx__xx.ClientValueResult<List<AttachmentFileInfo>> _xxx_xx__xx__xx_xx___x_x(Guid sourceId,
             WelreLio.Core.Model.Attachment.SourceKind sourceType)
         {
             var relationshipsResult = _x_xxxx_x_xxx_x_xxxxxxx_(sourceId, sourceType, true);
             if (relationshipsResult.HasFailed())
             {
-                return relationshipsResult.ConvertTo<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<AttachmentFileInfo>>>();
+                return relationshipsResult.ConvertTo<_x_x_xxxx___x__xxxx__xx.ClientValueResult<List<AttachmentFileInfo>>>();
             }
 
-            return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<AttachmentFileInfo>>.___x_x_xx__xx___x_x___x_(
+            return _x_x_xxxx___x__xxxx__xx.ClientValueResult<List<AttachmentFileInfo>>.___x_x_xx__xx___x_x___x_(
                 _x__xxxx_xxxxxxxxx_x___(relationshipsResult.Item));
         }
 
@@ -246,7 +246,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return attachmentIds;
         }
 
-        public override _x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ ___xxx___xxx__x_xx___x_(Guid sourceId,
+        public override _x_x_xxxx___x__xxxx__xx.ClientOperationResult ___xxx___xxx__x_xx___x_(Guid sourceId,
             WelreLio.Core.Model.Attachment.SourceKind sourceType,
             string content, bool keepLinks,
             ____xx_xxxxx__x__xx_.NoteKind format)
@@ -457,7 +457,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return PathResolver.GetAttachmentPath(attachment);
         }
 
-        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> __x_x__x__x_____x_xx____(
+        public _x_x_xxxx___x__xxxx__xx.ClientValueResult<string> __x_x__x__x_____x_xx____(
             WelreLio.Core.Model.Attachment attachment,
             ____xx_xxxxx__x__xx_.CopyMode transferMode)
         {
@@ -471,7 +471,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         DecodeString(
                             "õÚµ¾µ¼\u0087Ç±\u0083\u008Agn|vGGD\u0019}$\"=5\u0015'\u001F\u0013\u0013ÉâáêÉÉÉóÕ¯¯", ""),
                         1, false));
-                return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
                     string>>.Failure(new string[]
                 {
                     WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
@@ -486,7 +486,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
                     ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                 {
-                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
                         string>>.Failure((List<string>)null);
                 }
             }
@@ -494,7 +494,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             var location = attachment.Location;
             if (!___x__x_x____xxxx__x_xxx.__x____xx____xx_x_xx(attachment.Type, location, out string validationError))
             {
-                return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
                         string>>.Failure(new string[] { validationError });
             }
 
@@ -507,7 +507,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 _x_xxxx_x_xxx_x_xxxxxxx_(attachment.SourceId, attachment.SourceType, false);
             if (relationshipsResult.HasFailed())
             {
-                return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
                         string>>.Failure(relationshipsResult.Errors);
             }
 
@@ -537,7 +537,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     var deleteResult = ___xxx_x_x_xx_x_x_xxxxx(existingAttachment.__xx____x_xxxx__x_x_x, true);
                     if (deleteResult.HasFailed())
                     {
-                        return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                        return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
                             string>>.Failure(deleteResult.Errors);
                     }
                 }
@@ -549,7 +549,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
                 else
                 {
-                    return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>.___x_x_xx__xx___x_x___x_("");
+                    return _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>.___x_x_xx__xx___x_x___x_("");
                 }
             }
 
@@ -594,7 +594,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
                 else
                 {
-                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
                             string>>.Failure(new string[]
                     {
                         DecodeString("ïÃÂÚ®\u00A0´÷¿\u0091\u0098\u0092\u0099jduyj\u0005XJJ$h", "á;\u0095ó®Jzèü!\u0003") +
@@ -603,13 +603,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
             }
 
-            return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>.___x_x_xx__xx___x_x___x_(destinationPath);
+            return _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>.___x_x_xx__xx___x_x___x_(destinationPath);
         }
 
-        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> __xxx_x__xxx__x_x_x__xx(List<WelreLio.Core.Model.Attachment> attachments,
+        public _x_x_xxxx___x__xxxx__xx.ClientValueResult<string> __xxx_x__xxx__x_x_x__xx(List<WelreLio.Core.Model.Attachment> attachments,
             ____xx_xxxxx__x__xx_.CopyMode transferMode, Action<int> progress)
         {
-            var errors = new _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>();
+            var errors = new _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>();
             var attachmentIds = new List<Guid>();
             var names = new Dictionary<Guid, string>();
             var locations = new Dictionary<Guid, string>();
@@ -619,7 +619,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 var pass = true;
                 if (!File.Exists(attachment.Location) && !Directory.Exists(attachment.Location))
                 {
-                    errors.Errors.AddRange(WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>>
+                    errors.Errors.AddRange(WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<int>>
                         .Failure(new string[]
                         {
                             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
@@ -634,7 +634,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, false) !=
                         ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                     {
-                        errors.Errors.AddRange(WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>>
+                        errors.Errors.AddRange(WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<int>>
                             .Failure((List<string>)null).Errors);
                         pass = false;
                     }
@@ -654,7 +654,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 var relationshipsResult = _x_xxxx_x_xxx_x_xxxxxxx_(attachment.SourceId, attachment.SourceType, false);
                 if (relationshipsResult.HasFailed())
                 {
-                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
                         string>>.Failure(relationshipsResult.Errors);
                 }
 
@@ -685,7 +685,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     false, progress);
                 if (cloneResult.HasFailed())
                 {
-                    errors.Errors.AddRange(WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int>>
+                    errors.Errors.AddRange(WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<int>>
                         .Failure(new string[]
                         {
                             string.Format(
@@ -699,7 +699,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return errors;
         }
 
-        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>
+        public _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>
             __xxxx____xx_xx_x__x_xxx(
                 WelreLio.Core.Model.Attachment attachment,
                 string destinationPath,
@@ -716,7 +716,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     if (__xx__xx_x_x__xxxxx____x(attachmentPath, true, true) !=
                         ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                     {
-                        return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                        return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
                             string>>.Failure((List<string>)null);
                     }
                 }
@@ -756,7 +756,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                                   __x_____x________x_x___(destinationPath, true)))
                         {
                             return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.
-                                _x______x_x_x_x____x__x<string>>.Failure(new string[]
+                                ClientValueResult<string>>.Failure(new string[]
                                 {
                                     DecodeString("ãÆÀ\u0092Èã¸´¨³\u0087\u008E\u0091ÛfrxkkOCS\u001B#=$6=\r\u0001\u0016\u0014õ¨",
                                         "º%ÄûN\u0011") + destinationPath +
@@ -772,7 +772,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                     else
                     {
-                        return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>.___x_x_xx__xx___x_x___x_("");
+                        return _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>.___x_x_xx__xx___x_x___x_("");
                     }
                 }
 
@@ -791,7 +791,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
                 else
                 {
-                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<
+                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<
                             string>>.Failure(new string[]
                     {
                         DecodeString("", "±\u001B°\u001D\u0099®") +
@@ -799,18 +799,18 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     });
                 }
 
-                return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>.___x_x_xx__xx___x_x___x_(
+                return _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>.___x_x_xx__xx___x_x___x_(
                     destinationPath);
             }
         }
 
-        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> _xxxx_xxx_xxx_x_________(
+        public _x_x_xxxx___x__xxxx__xx.ClientValueResult<string> _xxxx_xxx_xxx_x_________(
             List<WelreLio.Core.Model.Attachment> attachments,
             string directory,
             ____xx_xxxxx__x__xx_.CopyMode transferMode,
             Action<int> progress)
         {
-            var errors = new _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>();
+            var errors = new _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>();
             var attachmentIds = new List<Guid>();
             var paths = new Dictionary<Guid, string>();
             var locations = new Dictionary<Guid, string>();
@@ -903,7 +903,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     true, progress);
                 if (cloneResult.HasFailed())
                 {
-                    errors.Errors.AddRange(WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>>
+                    errors.Errors.AddRange(WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientValueResult<string>>
                         .Failure(new string[]
                         {
                             string.Format(
@@ -921,7 +921,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                 }
 
-                return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>.___x_x_xx__xx___x_x___x_(
+                return _x_x_xxxx___x__xxxx__xx.ClientValueResult<string>.___x_x_xx__xx___x_x___x_(
                     directory);
             }
         }
@@ -990,7 +990,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
         }
 
-        public override _x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ _x_x____x_x_x_x___xxxx__(
+        public override _x_x_xxxx___x__xxxx__xx.ClientThoughtResult _x_x____x_x_x_x___xxxx__(
             string attachmentToReplace,
             ___x_x_xxxx_x__xx__xxxx_.ImportTarget target,
             Dictionary<string, ____xx_xxxxx__x__xx_.ImportSource> locationTypes,
@@ -1001,7 +1001,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 _x_xxxx_x_xxx_x_xxxxxxx_(target._x___xx_xxxx_x____xxxx, target._x_x__xx_xx___xxx__xx, false).Item.Any())
             {
                 _x__xx______xx__x______x.__x__xx_xxxxxx__x_xx__x_(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.MultipleAttachments);
-                return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
                     .Failure(new string[] { DecodeString("", "") });
             }
 
@@ -1023,11 +1023,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 : ____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.CreationMode.AddAttachment;
             return ___xx______x_x_x_xx__x_x(new __x__x_xx__x___x_x__xx__.ImportRequest(
                 invalidFiles, locationTypes, conflictMode, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x,
-                () => new __x__x_xx__x___x_x__xx__.__x_xx__x___xxxxxxxx_x_x(target._x___xx_xxxx_x____xxxx, target._x_x__xx_xx___xxx__xx),
+                () => new __x__x_xx__x___x_x__xx__.ExistingThoughtImportTarget(target._x___xx_xxxx_x____xxxx, target._x_x__xx_xx___xxx__xx),
                 creationMode, attachmentToReplace, openAfterImport));
         }
 
-        protected override _x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ ___xx______x_x_x_xx__x_x(
+        protected override _x_x_xxxx___x__xxxx__xx.ClientThoughtResult ___xx______x_x_x_xx__x_x(
             __x__x_xx__x___x_x__xx__.ImportRequest request)
         {
             List<WelreLio.Core.Model.Attachment> createdRelationships;
@@ -1043,7 +1043,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.Folder))
                     {
                         _x__xx______xx__x______x.__x__xx_xxxxxx__x_xx__x_(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.FileAttachments);
-                        return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                        return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
                             .Failure(new string[]
                             {
                                 DecodeString("Fnbp<B^EY\\. 15\u0016\u001AP\u0016\u000Cà¬÷óÒÉÍÚØ\u00A0", "ÀV\u008A^Vë\u001EO\u000BÁC")
@@ -1076,7 +1076,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         });
                     ___xxxxxxx___xx__x____x._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.
                         ________x___xx_____x_x_(DecodeString("", "B*\u000FØ¡-q¯á\u0018-¡\u0097") + item._xx_xxxx_____xx_x_xxxx__));
-                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
                         .Failure(new string[]
                         {
                             DecodeString("", "\u00AD?\\k\u0082") + item._xx_xxxx_____xx_x_xxxx__
@@ -1142,7 +1142,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                 if (!request._x__x__x_x_xxx___x___x_)
                 {
-                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
                         .Failure(new string[] { DecodeString("", "\u0014_\u000Cm\u0006ò") });
                 }
 
@@ -1219,7 +1219,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             destination._xx_xx________xx_x__x_, false);
                         if (relationshipsResult.HasFailed())
                         {
-                            return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                            return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
                                 .Failure(relationshipsResult.Errors);
                         }
 
@@ -1281,7 +1281,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                                 var deleteResult = ___xxx_x_x_xx_x_x_xxxxx(existingId, true);
                                 if (deleteResult.HasFailed())
                                 {
-                                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
                                         .Failure(deleteResult.Errors);
                                 }
                             }
@@ -1323,7 +1323,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                     if (!item._x__x__x_xxx_x_xxxxx_xx_(this, ImportContext.ImportAttachments))
                     {
-                        return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>
+                        return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
                             .Failure(new string[]
                             {
                                 DecodeString("k0, 6,\0(\u0016\tõáá÷éÍÄÜ\u0099¦¦§¹¹\u0087", "")
@@ -1350,7 +1350,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         destination._x_xxx__x____x____x__x_, destination._xx_xx________xx_x__x_,
                         item._x__x_xx____xx_xxxxxx__x, item.__________x_____x_xx_x, item._x_xx___xx_xx_xx__xx___x,
                         item._x_xxxx____x__xx_x_xxx_, attachmentType, position);
-                    _x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ createResult;
+                    _x_x_xxxx___x__xxxx__xx.ClientThoughtResult createResult;
                     if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.File)
                     {
                         using (FileStream fileStream = File.OpenRead(item._xx_xxxx_____xx_x_xxxx__))
@@ -1457,10 +1457,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             ___x__x_x____xxxx__x_xxx.___xx_xxx_x__x__xx_x_x_x?.Invoke(this, request);
-            return _x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_._xx___x__x_xx_xxx_x_xx_x(createdRelationships);
+            return _x_x_xxxx___x__xxxx__xx.ClientThoughtResult._xx___x__x_xx_xxx_x_xx_x(createdRelationships);
         }
 
-        public override _x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ _xxx______xx_xx_xx____x(Guid thoughtId)
+        public override _x_x_xxxx___x__xxxx__xx.ClientOperationResult _xxx______xx_xx_xx____x(Guid thoughtId)
         {
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
@@ -1468,7 +1468,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     thoughtId, WelreLio.Core.Model.Attachment.SourceKind.Thought);
                 if (attachmentsResult.HasFailed())
                 {
-                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
+                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientOperationResult>
                         .Failure((List<string>)null);
                 }
 
@@ -1489,7 +1489,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             if (__xx__xx_x_x__xxxxx____x(attachmentPath, false, true) !=
                                 ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                             {
-                                return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
+                                return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientOperationResult>
                                     .Failure((List<string>)null);
                             }
                         }
@@ -1501,7 +1501,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
         }
 
-        public override _x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ ___x__x__xx_x_x_xxx__x_(List<Guid> thoughtIds)
+        public override _x_x_xxxx___x__xxxx__xx.ClientOperationResult ___x__x__xx_x_x_xxx__x_(List<Guid> thoughtIds)
         {
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
@@ -1511,7 +1511,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         thoughtId, WelreLio.Core.Model.Attachment.SourceKind.Thought);
                     if (attachmentsResult.HasFailed())
                     {
-                        return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
+                        return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientOperationResult>
                             .Failure((List<string>)null);
                     }
 
@@ -1532,7 +1532,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                                 if (__xx__xx_x_x__xxxxx____x(attachmentPath, false, true) !=
                                     ____xx_xxxxx__x__xx_.PathStatus.Unlocked)
                                 {
-                                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>
+                                    return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientOperationResult>
                                         .Failure((List<string>)null);
                                 }
                             }

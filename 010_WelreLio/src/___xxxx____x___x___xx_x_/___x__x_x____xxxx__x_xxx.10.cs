@@ -11,19 +11,19 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 {
     public abstract partial class ___x__x_x____xxxx__x_xxx
     {
-        public _x______x_x_x_x____x__x<SyncChangeSet> GetMemories(Guid requesterId, __xx___xx___x____x__xx.__x_xx___x_x_x_x___x__x_ request, bool fromCache = false, bool lazyLoading = false)
+        public ClientValueResult<SyncChangeSet> GetMemories(Guid requesterId, __xx___xx___x____x__xx.__x_xx___x_x_x_x___x__x_ request, bool fromCache = false, bool lazyLoading = false)
         {
             using var _ = _x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null);
             return __xxx___xxx__x__x_xx___.__x_x_x_x___xxxxx_x__x_(this._x_x___xx_xx_xx_xxxx__, requesterId, request, fromCache, lazyLoading);
         }
 
-        public _x______x_x_x_x____x__x<__xx___xx___x____x__xx.__x_xx___x_x_x_x___x__x_> GetMemory(Guid requesterId, __xx_xxxx__x_x__xxx_xxxx request, bool fromCache = false)
+        public ClientValueResult<__xx___xx___x____x__xx.__x_xx___x_x_x_x___x__x_> GetMemory(Guid requesterId, __xx_xxxx__x_x__xxx_xxxx request, bool fromCache = false)
         {
             using var _ = _x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null);
             return __xxx___xxx__x__x_xx___.___xxxx_x___x_x__xxx__(this._x_x___xx_xx_xx_xxxx__, _x_xx_xx____x_xx_x____.__x_x__xxxx_x____xx_x_xx.Id, requesterId, request, fromCache);
         }
 
-        public _x______x_x_x_x____x__x<__xx___xx___x____x__xx.__x_xx___x_x_x_x___x__x_> GetMemories(List<Guid> memoriesIds, bool lazyLoading)
+        public ClientValueResult<__xx___xx___x____x__xx.__x_xx___x_x_x_x___x__x_> GetMemories(List<Guid> memoriesIds, bool lazyLoading)
         {
             return __xxx___xxx__x__x_xx___._x______x__xxx_xx__xxxxx(this._x_x___xx_xx_xx_xxxx__, memoriesIds, lazyLoading);
         }
@@ -247,7 +247,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
         }
 
-        public __x_x___x___x___xxx_xx_ PostText(string text, Guid thoughtId)
+        public ClientLinkResult PostText(string text, Guid thoughtId)
         {
             return __xxx___xxx__x__x_xx___._x_xx_x___xxx____x__xxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, text);
         }

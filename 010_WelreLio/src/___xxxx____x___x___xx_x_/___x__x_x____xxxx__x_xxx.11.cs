@@ -59,7 +59,7 @@ partial class ___x__x_x____xxxx__x_xxx
 		return __xxx___xxx__x__x_xx___.__x_x___x__x___x___x_x_ ( _x_x___xx_xx_xx_xxxx__, _xxx____xxxxxx_xxx______ );
 	}
 
-	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ _x____xx___x_x_x__xxxxx_ (
+	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientOperationResult _x____xx___x_x_x__xxxxx_ (
 		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent			___xxxxx_xxxx_x_______x,
 		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._____x_xx__xxxxxx__x__x_			_x___xxx__x_xxx___x,
 		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____xxx____xx_____xxxxxx			_x__xxxxx_x_xxx__xxx__xx )
@@ -70,7 +70,7 @@ partial class ___x__x_x____xxxx__x_xxx
 				__xxx___xxx__x__x_xx___._xxx__xx___x__x___x_xxx ( _x_x___xx_xx_xx_xxxx__, ___xxxxx_xxxx_x_______x.RecurringEventId.Value, ___xxxxx_xxxx_x_______x.LocalStartDateTime, _x___xxx__x_xxx___x, _x__xxxxx_x_xxx__xxx__xx ) :
 				__xxx___xxx__x__x_xx___._xxx__xx___x__x___x_xxx ( _x_x___xx_xx_xx_xxxx__, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)___xxxxx_xxxx_x_______x).Id, null, _x___xxx__x_xxx___x, _x__xxxxx_x_xxx__xxx__xx );
 	}
-	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int> __xx___x_x_x____x_xxx_x (
+	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<int> __xx___x_x_x____x_xxx_x (
 		List<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent>	 __x__x_xx_xxxxx__xxx____,
 		Action<int>														___xx_xx___xxx____xxx_x )
 	{
@@ -305,7 +305,7 @@ partial class ___x__x_x____xxxx__x_xxx
 			temp.Location = _xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x__xxxx__x___xx___xx + ( ( _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity )temp ).Id;
 		using ( FileStream fs = File.OpenRead ( tempFile ) )
 		{
-			_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ result =
+			_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult result =
 				__xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx ( _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, temp, true, _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.PutAttachment, fs, tempFile );
 
 			if ( result.__x_xxxx_xx_xx_x___xx__x() )

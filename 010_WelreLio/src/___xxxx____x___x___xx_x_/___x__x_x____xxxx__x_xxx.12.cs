@@ -27,13 +27,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             // Get attachment IDs that need a new rename suggestion. This excludes duplicates, since they are already renamed
             var result = new List<WelreLio._xxxxxx__x_xxxxx__xxx__._x__x__xx_____xx_xxx____>();
-            var newResultIds = distinctSuggestions.Where(other => other.__x_x_x_x_xxx____xx_____ is WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx.NewAttachmentResult or WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx.DuplicateAttachmentResult)
+            var newResultIds = distinctSuggestions.Where(other => other.__x_x_x_x_xxx____xx_____ is WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind.NewAttachmentResult or WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind.DuplicateAttachmentResult)
                 .Select(other => other._____x______xxxxxxx__xx_)
                 .ToList();
 
             foreach (var suggestion in distinctSuggestions)
             {
-                if (suggestion.__x_x_x_x_xxx____xx_____ != WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx.RenameExisting || !newResultIds.Contains(suggestion._____x______xxxxxxx__xx_))
+                if (suggestion.__x_x_x_x_xxx____xx_____ != WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind.RenameExisting || !newResultIds.Contains(suggestion._____x______xxxxxxx__xx_))
                 {
                     result.Add(suggestion);
                 }

@@ -184,7 +184,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <param name="itemId">The item id.</param>
 	/// <param name="itemTypes">The item types to use.</param>
 	/// <param name="bypassCache">The bypassCache.</param>
-	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>> GetItems(Guid itemId, int itemTypes, bool bypassCache)
+	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>> GetItems(Guid itemId, int itemTypes, bool bypassCache)
 	{
 		return __xxx___xxx__x__x_xx___._x__x__xxx__xx_x_x__x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, itemId, itemTypes, bypassCache);
 	}
@@ -195,7 +195,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <param name="dateTimeFrom">The start of the range.</param>
 	/// <param name="dateTimeTo">The end of the range.</param>
 	/// <param name="itemTypes">The item types to use.</param>
-	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>> GetItems(DateTime dateTimeFrom, DateTime dateTimeTo, int itemTypes)
+	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>> GetItems(DateTime dateTimeFrom, DateTime dateTimeTo, int itemTypes)
 	{
 		return __xxx___xxx__x__x_xx___._x__x__xxx__xx_x_x__x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, dateTimeFrom, dateTimeTo, itemTypes);
 	}
@@ -242,7 +242,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// </summary>
 	/// <param name="thoughtIdA">The thought id.</param>
 	/// <param name="relationDate">The relation date.</param>
-	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> GetRelationText(Guid thoughtIdA, DateTime relationDate)
+	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<string> GetRelationText(Guid thoughtIdA, DateTime relationDate)
 	{
 		return __xxx___xxx__x__x_xx___._x_x_xxxxxxx__x_x____x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtIdA, relationDate);
 	}
@@ -251,7 +251,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// Gets the date of an item.
 	/// </summary>
 	/// <param name="itemId">The item id.</param>
-	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<DateTime?> GetItemDate(Guid itemId)
+	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<DateTime?> GetItemDate(Guid itemId)
 	{
 		return __xxx___xxx__x__x_xx___._xxxxxxxx___x____x_____(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, itemId);
 	}

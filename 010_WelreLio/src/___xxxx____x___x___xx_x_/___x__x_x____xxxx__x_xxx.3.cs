@@ -17,7 +17,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     {
         protected static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger ___xxxxxxx___xx__x____x = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(typeof(___x__x_x____xxxx__x_xxx));
 
-        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ ___xxx___xxx__x_xx___x_(System.Guid _x___xxxx__x____x____x, WelreLio.Core.Model.Attachment.SourceKind _xxx_xx_x_xxx_x_x_x___x, string ___xx___xxx____xx___x, bool __x___xx__x__xxxx______x, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind _xxx___xxx_xxxx___xx_x_x);
+        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientOperationResult ___xxx___xxx__x_xx___x_(System.Guid _x___xxxx__x____x____x, WelreLio.Core.Model.Attachment.SourceKind _xxx_xx_x_xxx_x_x_x___x, string ___xx___xxx____xx___x, bool __x___xx__x__xxxx______x, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind _xxx___xxx_xxxx___xx_x_x);
         protected abstract string ___xx__x_x____x___x_xxxx(System.Guid _x_xx_xx_x_xx__x___x__x_);
 
         public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.NoteResult ___xx___x_xxxx_x__xxx___(System.Guid __xx_____xxxxx_xx__x_x_x, WelreLio.Core.Model.Attachment.SourceKind _x__x_xxx_xxxxx__xx_x__, bool _x__xxx____xx__xxx_x__xx, bool _xxx__x_xxx_x____x_x_xxx, bool _x___xxxx_x_x__xxx__x__x, string _x_x_x_x_xx_xx__xxx_xx)
@@ -68,12 +68,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return text;
         }
 
-        protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>> _xx_x_xx___x__xxx___x__()
+        protected WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>> _xx_x_xx___x__xxx___x__()
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ attachmentsResult = __xxx___xxx__x__x_xx___._x_x_____x____x_x___x__(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.AttachmentType.__xxxx____x, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.____x_xx___xx_x___));
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult attachmentsResult = __xxx___xxx__x__x_xx___._x_x_____x____x_x___x__(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.AttachmentType.__xxxx____x, WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x_x__x___x_x__xxx__x(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.NoteKind.____x_xx___xx_x___));
             if (attachmentsResult.HasFailed())
-                return attachmentsResult.ConvertTo<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>>();
-            return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>.___x_x_xx__xx___x_x___x_(attachmentsResult.Data.Attachments);
+                return attachmentsResult.ConvertTo<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>>();
+            return WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<System.Collections.Generic.List<WelreLio.Core.Model.Attachment>>.___x_x_xx__xx___x_x___x_(attachmentsResult.Data.Attachments);
         }
 
         public __x___x_x_xxx_x_xx_x __x_____xx____xx_____x(string _x___xxxxxxx___xxxx, int _xx______x_x__xx___xx__ = 100)
@@ -307,7 +307,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             for (int _xx___x___xx__x_xx____ = 0; _xx___x___xx__x_xx____ < _xxxxxx_x_____x__xx___.Count; _xx___x___xx__x_xx____++)
             {
                 WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ISearchableEntity _x_xx_xx_x_x_x__x______ = _xxxxxx_x_____x__xx___[_xx___x___xx__x_xx____];
-                if (_x_xx_xx_x_x_x__x______.SearchableEntityType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx.Thought)
+                if (_x_xx_xx_x_x_x__x______.SearchableEntityType == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind.Thought)
                 {
                     __x_xx_x__x____x___x___x.__x_x_xx_x_xxx___.___xx_xx__x___x__xx_xxx((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink)_x_xx_xx_x_x_x__x______);
                 }

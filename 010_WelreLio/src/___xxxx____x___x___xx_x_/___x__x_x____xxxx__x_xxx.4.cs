@@ -19,7 +19,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             var stopwatch = Stopwatch.StartNew();
             var searchText = prepareQuery ? _xxxxx____xxxxxxxxx_xx._x_xx_xxx___xx_x_xxxx_x(query) : query;
             var results = _xxxxx____xxxxxxxxx_xx._xx_xx___x_xxx__xx__xx_x(searchText, maxResults, this, null, null, ThoughtSearchMode.Default, null).Result.___xxxxxxx__xxx_xxx_x_x;
-            results = results.Where(_ => _.__x_x_x_x_xxx____xx_____ == __xx_xxxx_x_x___xx__xxxx.Thought).ToList();
+            results = results.Where(_ => _.__x_x_x_x_xxx____xx_____ == ClientSearchableEntityKind.Thought).ToList();
             ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("OahBIYUZ(9\u0007>\u0003\u001B\u0013\u001F^æäöùÊØÀßÓ°ëãù\u00A0Ç", "äTbr\u000BìÉ4") + stopwatch.ElapsedMilliseconds.ToString()));
             var resolved = _xxxx__x__xxx_x_x_xx_x_x(results, includeUnresolved);
             ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__xxxx___x_x_x_x_x__x_x_("", ",l¥\u009FüB") + stopwatch.ElapsedMilliseconds.ToString()));
@@ -40,7 +40,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public List<_x__x__xx_____xx_xxx____> _xxxx__x__xxx_x_x_xx_x_x(List<_x__x__xx_____xx_xxx____> results, bool includeUnresolved)
         {
             var entities = new Dictionary<System.Guid, ISearchableEntity>();
-            var ids = results.Where(_ => _.__x_x_x_x_xxx____xx_____ == __xx_xxxx_x_x___xx__xxxx.Thought && !_.___xxxx_xxx____x__xx__x_).Select(_ => _._____x______xxxxxxx__xx_).Distinct().ToList();
+            var ids = results.Where(_ => _.__x_x_x_x_xxx____xx_____ == ClientSearchableEntityKind.Thought && !_.___xxxx_xxx____x__xx__x_).Select(_ => _._____x______xxxxxxx__xx_).Distinct().ToList();
             var thoughtsResult = _x_____xxx_x_x__x_(ids, true);
             if (!thoughtsResult.IsSuccess())
             {
@@ -177,7 +177,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             var existingPath = _x_____xx___xxxxxxx__xxx(location);
             if (string.IsNullOrEmpty(existingPath))
             {
-                var request = new ImportRequest(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(ImportSource.File, new string[] { filePath }), ImportConflictResolution.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new __x_xx__x___xxxxxxxx_x_x(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.Attachment.SourceKind.Brain), __xx___xx___x____x__xx.CreationMode.Replace, null, false);
+                var request = new ImportRequest(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(ImportSource.File, new string[] { filePath }), ImportConflictResolution.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new ExistingThoughtImportTarget(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.Attachment.SourceKind.Brain), __xx___xx___x____x__xx.CreationMode.Replace, null, false);
                 request._x_xx_x_xxx_______x__x.Single().___x____xxxx_xxxxxxx__ = location;
                 request._x_xx_x_xxx_______x__x.Single().__________x_____x_xx_x = location;
                 ___xx______x_x_x_xx__x_x(request);
@@ -206,7 +206,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 return;
             }
             _x_xx_xx____x_xx_x____.___xx__x___xxx_x__x__x_._x_x_xx_x__xx__x__xx_xx_(path);
-            Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__xx__x_x_xxx_xx_x__x.____x___xx_x__xx____xx_._x_xx__x_xx__x_x___xxx__(path, null);
+            Ixlerio._x_x__xxx_x_xx_xx_x_x_x.FileManagerShell.____x___xx_x__xx____xx_._x_xx__x_xx__x_x___xxx__(path, null);
         }
         protected AttachmentListResult _x________xxxxxxxxx_x__()
         {
@@ -220,14 +220,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 return AttachmentListResult._x_xx_x_x________xx__x(new List<_x____xxx___xxx_x_x_x_x>());
             }
         }
-        public _x_x_x_xx__x____x_xx_xx_ ___xxx_x_x_xx_x_x_xxxxx(System.Guid thoughtId, bool includeLinked)
+        public ClientThoughtResult ___xxx_x_x_xx_x_x_xxxxx(System.Guid thoughtId, bool includeLinked)
         {
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
                 return __xxx___xxx__x__x_xx___.__xxxx__xx__xx_xx_xx___x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, includeLinked);
             }
         }
-        public _x_x_x_xx__x____x_xx_xx_ ___x_x___xxx_xx____x_x__(List<System.Guid> thoughtIds, bool includeLinked, Action<int> progress)
+        public ClientThoughtResult ___x_x___xxx_xx____x_x__(List<System.Guid> thoughtIds, bool includeLinked, Action<int> progress)
         {
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {

@@ -56,7 +56,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
         public ThoughtRecord __x____x___xx_x_x_xxx__(string value, Guid id) {
             return __xxx___xxx__x__x_xx___.___xxxx__xxxx___x__x_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
         }
-        public _x_x_x_xx__x____x_xx_xx_ _x_x____x_xx____x_xx_xxx(string value, Guid id) {
+        public ClientThoughtResult _x_x____x_xx____x_xx_xxx(string value, Guid id) {
             return __xxx___xxx__x__x_xx___.__xxx___xxx_xxx_xx__x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
         }
         public ThoughtRecord __x__xx_xxxx_xx____x___(DateTime date, Guid id) {
@@ -68,17 +68,17 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
         public ThoughtRecord _x__xx_xxx_xx_xxx_(Guid id, _x___x__xx_x__x__xx_x__? option, bool flag) {
             return __xxx___xxx__x__x_xx___._____x__x__xxxxx_xxx_xx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, option, flag);
         }
-        public _x_xxx_x__xxx__xx_x_x_x_ _x__xxxxxxx_xx_xx_xxx__(List<Guid> ids) {
+        public ClientOperationResult _x__xxxxxxx_xx_xx_xxx__(List<Guid> ids) {
             return __xxx___xxx__x__x_xx___.__xxxxx_x_x___xxx___xxx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, ids);
         }
-        public _x_xxx_x__xxx__xx_x_x_x_ _x_xxxx_xx_x__xx_xx__x_(
+        public ClientOperationResult _x_xxxx_xx_x__xx_xx__x_(
             Guid id,
             List<Guid> ids,
             _x___x__xx_x__x__xx_x__? firstOption, 
             _x___x__xx_x__x__xx_x__? secondOption) {
             return __xxx___xxx__x__x_xx___._x_x_xx__x__x_____xx_x_x(id, ids, firstOption, secondOption);
         }
-        public _x_xxx_x__xxx__xx_x_x_x_ ___xx__x_x_x_xx____xxx(List<Guid> ids, int mode) {
+        public ClientOperationResult ___xx__x_x_x_xx____xxx(List<Guid> ids, int mode) {
             if (mode != 0) {
                 //Skip exist 
                 ThoughtSnapshot firstKnown = _x__xx_____x______xxx_x_();
@@ -89,28 +89,28 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                     && !secondKnown._x__xxxxxxx__xxx_x___x_(id)
                 ).ToList();
             }
-            _x_xxx_x__xxx__xx_x_x_x_ result = __xxx___xxx__x__x_xx___._xxxxx_xx_x_x_xx_xx_x___(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, ids, mode);
+            ClientOperationResult result = __xxx___xxx__x__x_xx___._xxxxx_xx_x_x_xx_xx_x___(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, ids, mode);
             _x_xx__xx_xxxx_xx__x_xxx();
             return result;
         }
         public ThoughtRecord _xx_x_xx_x____xxx__xxx_(___xxxxxx__xx_x_xx_x___ kind, Guid id) {
             return __xxx___xxx__x__x_xx___.__xx_xxxxxx___xxxxx_xxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, kind);
         }
-        private _x_x_x_xx__x____x_xx_xx_ _xx___xx_____xxxxx_xxx__(
+        private ClientThoughtResult _xx___xx_____xxxxx_xxx__(
             string filePath,
             Guid ownerId,
             WelreLio.Core.Model.Attachment.SourceKind kind
             ) {
             return _xx_x__xx_x_____xx_____x(filePath, ownerId, kind, WelreLio.Core.Model.AttachmentType.On);
         }
-        public _x_x_x_xx__x____x_xx_xx_ _xxxxx_x_x_x_x____xx_xx(
+        public ClientThoughtResult _xxxxx_x_x_x_x____xx_xx(
             string filePath,
             Guid ownerId,
             WelreLio.Core.Model.Attachment.SourceKind kind
         ) {
             return _xx_x__xx_x_____xx_____x(filePath, ownerId, kind, WelreLio.Core.Model.AttachmentType.W64);
         }
-        protected _x_x_x_xx__x____x_xx_xx_ _xx_x__xx_x_____xx_____x(Stream stream,
+        protected ClientThoughtResult _xx_x__xx_x_____xx_____x(Stream stream,
             DateTime modifiedUtc, string fileName,
             Guid ownerId,
             WelreLio.Core.Model.Attachment.SourceKind kind,
@@ -130,7 +130,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                     throw new Exception(__xxxx___x_x_x_x_x__x_x_("\u0099§³\u008D\u008DÑ\u0099tsovtNO_L\u001F24$>B", "±kBo9I") + $"{storage}");
             }
         }
-        private _x_x_x_xx__x____x_xx_xx_ _xx_x__xx_x_____xx_____x(string filePath,
+        private ClientThoughtResult _xx_x__xx_x_____xx_____x(string filePath,
             Guid ownerId, WelreLio.Core.Model.Attachment.SourceKind kind,
             WelreLio.Core.Model.AttachmentType storage) {
             switch (storage) {
@@ -198,20 +198,20 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             if (attachment != null) {
                 return attachment;
             }
-            _x_x_x_xx__x____x_xx_xx_ response = __xxx___xxx__x__x_xx___._x_x____xxx_x_x____x___x(_x_x___xx_xx_xx_xxxx__, attachmentId);
+            ClientThoughtResult response = __xxx___xxx__x__x_xx___._x_x____xxx_x_x____x___x(_x_x___xx_xx_xx_xxxx__, attachmentId);
             if (response.IsSuccess() && response.Data.Attachments != null && response.Data.Attachments.Count > 0) {
                 __x_xx_x__x____x___x___x.___x_x_xx__xx__xxx___x(response.Data.Attachments.FirstOrDefault());
             }
             return __x_xx_x__x____x___x___x._x_xxx_x_xx_x_x__xx____(attachmentId);
         }
-        public _x______x_x_x_x____x__x<List<WelreLio.Core.Model.Attachment>> _x_xxxx_x_xxx_x_xxxxxxx_(Guid parentId,
+        public ClientValueResult<List<WelreLio.Core.Model.Attachment>> _x_xxxx_x_xxx_x_xxxxxxx_(Guid parentId,
             WelreLio.Core.Model.Attachment.SourceKind kind, bool skipCheck) {
             List<WelreLio.Core.Model.Attachment> attachments = null;
             __x_xx_x__x____x___x___x._x_x_xx____xxxxxx___xx__(parentId, out attachments);
             if (attachments == null) {
                 var response = __xxx___xxx__x__x_xx___.__xx___xxxx__x(_x_x___xx_xx_xx_xxxx__, parentId, kind);
                 if (response.HasFailed()) {
-                    return WelreLio.CommonCore.Results.ResultBase<_x______x_x_x_x____x__x<List<WelreLio.Core.Model.Attachment>>>.Failure(response.Errors);
+                    return WelreLio.CommonCore.Results.ResultBase<ClientValueResult<List<WelreLio.Core.Model.Attachment>>>.Failure(response.Errors);
                 }
                 attachments = response.Data.Attachments;
                 __x_xx_x__x____x___x___x.__x___x_x_xxxx__xxx___xx(parentId, attachments);
@@ -219,14 +219,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             if (!skipCheck) {
                 _x_x_xxx_x_xxx_xxx_xxxx(attachments);
             }
-            return _x______x_x_x_x____x__x<List<WelreLio.Core.Model.Attachment>>.___x_x_xx__xx___x_x___x_(
+            return ClientValueResult<List<WelreLio.Core.Model.Attachment>>.___x_x_xx__xx___x_x___x_(
                 attachments.OrderBy(item => item.Position).ThenBy(item => item.Name)
                     .ToList());
         }
-        public _x_x_x_xx__x____x_xx_xx_ __x__xxx_x__x_x_xxxx_x__(Guid parentId, WelreLio.Core.Model.Attachment.SourceKind kind) {
+        public ClientThoughtResult __x__xxx_x__x_x_xxxx_x__(Guid parentId, WelreLio.Core.Model.Attachment.SourceKind kind) {
             return __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x_x___xx_xx_xx_xxxx__, parentId, kind);
         }
-        public _xx__x__x____x___xxx _xxx__x__x__x__xx__xxxxx(Guid attachmentId) {
+        public AttachmentLookup _xxx__x__x__x__xx__xxxxx(Guid attachmentId) {
             return __xxx___xxx__x__x_xx___.____x_x_x____xxx___xxxx_(_x_x___xx_xx_xx_xxxx__, attachmentId);
         }
     }

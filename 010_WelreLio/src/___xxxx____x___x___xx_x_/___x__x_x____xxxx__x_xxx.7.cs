@@ -12,7 +12,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                         Guid itemId)
             {
                 ___xx__xxx____x_x_x_xx_ result = null;
-                _xx__x__x____x___xxx entity = __xx_x__x_xx_x__xxx_x_xx(
+                AttachmentLookup entity = __xx_x__x_xx_x__xxx_x_xx(
                                                 itemId);
 
                 // Both checks are needed: a null list and an empty list each leave the result

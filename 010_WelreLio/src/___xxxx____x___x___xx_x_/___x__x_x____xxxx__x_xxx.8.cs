@@ -48,7 +48,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		return _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_xx___x_x________.__xx__x__x_xxxxx__xxx___(_xxxxxxxx_x_xxxx_xx);
 	}
 
-	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_ _____xx__xx_xx_xxxx_xxx_(System.Guid _____x_x______x______x__, bool ____xxx__xx__x__x_xx_x = true)
+	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientLinkResult _____xx__xx_xx_xxxx_xxx_(System.Guid _____x_x______x______x__, bool ____xxx__xx__x__x_xx_x = true)
 	{
 		// gets link from local snapshot:
 		// if it is not there it gets it from the server and adds it:
@@ -59,7 +59,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		if (____xxx__xx__x__x_xx_x)
 		{
 			_hasLink = __x_xx_x__x____x___x___x.____xxxx_xx_x_____xx___(_____x_x______x______x__);
-			if (_hasLink is not null) return _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_.__xxxxxxxx_x_xxx_x_____x(_hasLink);
+			if (_hasLink is not null) return _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientLinkResult.__xxxxxxxx_x_xxx_x_____x(_hasLink);
 		}
 
 		// not contained in local snap, so return from server:
@@ -83,7 +83,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	public _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink? _x___x___x___x_xxxx_____(System.Guid _xxx____x__xxx__xx_xxx, System.Guid _x_xxx__x_xx__x_xxx_x__, out bool _x___xxxx_x_xx_x__x__xx_)
 	{
 		// The out flag is set by this server call even when the request fails.
-		_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_x___x___x___xxx_xx_ _x_x_x___xx_x_xx_ = __xxx___xxx__x__x_xx___._x_xx_x__xxx_xx____xx_x(_x_x___xx_xx_xx_xxxx__, _xxx____x__xxx__xx_xxx, _x_xxx__x_xx__x_xxx_x__, out _x___xxxx_x_xx_x__x__xx_);
+		_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientLinkResult _x_x_x___xx_x_xx_ = __xxx___xxx__x__x_xx___._x_xx_x__xxx_xx____xx_x(_x_x___xx_xx_xx_xxxx__, _xxx____x__xxx__xx_xxx, _x_xxx__x_xx__x_xxx_x__, out _x___xxxx_x_xx_x__x__xx_);
 
 		// returned value undefined as the server request failed:
 		if (!_x_x_x___xx_x_xx_.__x_xxxx_xx_xx_x___xx__x()) return null;
@@ -92,7 +92,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		return _x_x_x___xx_x_xx_.Link;
 	}
 
-	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> ___x_xx_xxxxx_____x____(___x_x_xxxx_x__xx__xxxx_.ImportTarget _x_____x_xxx_xx_xxxxx__x)
+	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<string> ___x_xx_xxxxx_____x____(___x_x_xxxx_x__xx__xxxx_.ImportTarget _x_____x_xxx_xx_xxxxx__x)
 	{
 		// If the kind is neither Thought nor Link, source stays null and is passed on as is.
 		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource? source = null;
@@ -115,13 +115,13 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <summary>
 	/// Takes the source directly, so no thought or link lookup happens.
 	/// </summary>
-	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> ___x_xx_xxxxx_____x____(_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource __xx_x__xx_xx___________)
+	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<string> ___x_xx_xxxxx_____x____(_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource __xx_x__xx_xx___________)
 	{
 		return __xxx___xxx__x__x_xx___.__x_xxx_x_xx_______xx_xx(_x_x___xx_xx_xx_xxxx__, __xx_x__xx_xx___________);
 	}
 
 	//the below overload is useful for subchoices: for subchoice of no actual connecting (text) thought thought-media (binary thing) is set:
-	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string> __x_x_xx_xx_x____xxxx__(System.Guid __x__x_xx__x_x_xxxx___xx, System.Guid _xx__x_xx_x__xxx___x__)
+	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<string> __x_x_xx_xx_x____xxxx__(System.Guid __x__x_xx__x_x_xxxx___xx, System.Guid _xx__x_xx_x__xxx___x__)
 	{
 		// returns entire resource-connection (media/data and its MIME, e.g. as per thought/specific child selected-pin)
 		return __xxx___xxx__x__x_xx___._xxxx_x_x__x___xxxx___(_x_x___xx_xx_xx_xxxx__, __x__x_xx__x_x_xxxx___xx, _xx__x_xx_x__xxx___x__);

@@ -296,7 +296,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             if (!forceRemote && brainId == currentBrainId)
             {
                 return
-                    $"{WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._x_xx__x__xx__xxx_xx__xx}{WelreLio._x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x.__xx___x___xx__xx_xxxxx_(itemId)}{(title != null ? "/" + ToSlug(title) : "")}";
+                    $"{WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._x_xx__x__xx__xxx_xx__xx}{WelreLio._x_xxxx___xx_xx_xx_x_.GuidHelpers.__xx___x___xx__xx_xxxxx_(itemId)}{(title != null ? "/" + ToSlug(title) : "")}";
             }
 
             if (serverUrl == null)
@@ -307,7 +307,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             return
-                $"{WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._x_xx__x__xx__xxx_xx__xx}{serverUrl}{Decode("\"", "»v¬Öä{/'lódñJ£x³l¨BòÄ\u009BhÂ¤kgüç/ÄÏg~YÜÃ4òúÃ®ÑÔÈÞ¥²>r%wÃqÀs3ÏSÚ²9Lß¥+ÑÚ\u00874")}{WelreLio._x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x.__xx___x___xx__xx_xxxxx_(brainId)}{Decode("k", "\u009BJög×Pv§")}{WelreLio._x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x.__xx___x___xx__xx_xxxxx_(itemId)}{(title != null ? "/" + ToSlug(title) : "")}";
+                $"{WelreLio._xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x._x_xx__x__xx__xxx_xx__xx}{serverUrl}{Decode("\"", "»v¬Öä{/'lódñJ£x³l¨BòÄ\u009BhÂ¤kgüç/ÄÏg~YÜÃ4òúÃ®ÑÔÈÞ¥²>r%wÃqÀs3ÏSÚ²9Lß¥+ÑÚ\u00874")}{WelreLio._x_xxxx___xx_xx_xx_x_.GuidHelpers.__xx___x___xx__xx_xxxxx_(brainId)}{Decode("k", "\u009BJög×Pv§")}{WelreLio._x_xxxx___xx_xx_xx_x_.GuidHelpers.__xx___x___xx__xx_xxxxx_(itemId)}{(title != null ? "/" + ToSlug(title) : "")}";
         }
 
         public WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.IAttachmentServices Context { get; private set; }
@@ -316,7 +316,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public OpenBrainSession __x_xx_x__x____x___x___x { get; protected set; }
 
-        public _xx_xx_xx___xxx_x_x_xx__ _x___xx__xx__x_xx__xx
+        public OpenBrainInfo _x___xx__xx__x_xx__xx
         {
             get { return __x_xx_x__x____x___x___x?.__x_xx_xx_x______x___xx_; }
         }
@@ -334,14 +334,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
         }
 
-        protected WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__._x__x___x_xxxx____x __xxx___xxx__x__x_xx___
+        protected WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__.ClientBrainOperations __xxx___xxx__x__x_xx___
         {
             get { return __x_xx_x__x____x___x___x.__x_xx_xx_x______x___xx_.__xx_x____xxxxxxx_x__x__; }
         }
 
         public string SoftwareVersion { get; protected set; }
 
-        public _________x_x_x__xxxxxxx _x_xxxx__xx__x__xx_xx_x_ { get; protected set; }
+        public ActiveThoughtSelection _x_xxxx__xx__x__xx_xx_x_ { get; protected set; }
 
         public NavigationHistory _x___xx_xx_xx_xxxx_x_x_x { get; protected set; }
 
@@ -403,11 +403,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             registry._x_x__x__x___x_xx_xx_x_(this);
         }
 
-        protected abstract void _x____xxx_x__x_x_xxxxx__(_xx_xx_xx___xxx_x_x_xx__ settings,
+        protected abstract void _x____xxx_x__x_x_xxxxx__(OpenBrainInfo settings,
             string path = null,
             bool readOnly = false);
 
-        public void OpenBrain(_xx_xx_xx___xxx_x_x_xx__ settings,
+        public void OpenBrain(OpenBrainInfo settings,
             string path = null, bool readOnly = false)
         {
             try
@@ -487,22 +487,22 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
         }
 
-        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ _x_x____x_x_x_x___xxxx__(string command,
+        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult _x_x____x_x_x_x___xxxx__(string command,
             WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.ImportTarget request,
             Dictionary<string, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource> values,
             ImportConflictResolution options, bool silent,
             params string[] arguments);
 
-        protected abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ ___xx______x_x_x_xx__x_x(
+        protected abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult ___xx______x_x_x_xx__x_x(
             WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__.ImportRequest notification);
 
-        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ _xxx______xx_xx_xx____x(
+        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientOperationResult _xxx______xx_xx_xx____x(
             Guid itemId);
 
         protected abstract void _x_xx_xxxx_x_x__x_xxxx__(Guid itemId, string name,
             out string firstPath, out string secondPath);
 
-        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ ___x__x__xx_x_x_xxx__x_(List<Guid> itemIds);
+        public abstract WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientOperationResult ___x__x__xx_x_x_xxx__x_(List<Guid> itemIds);
 
         protected abstract HashSet<string> ____xx__xxxxx__xxx_x__(Guid itemId);
 

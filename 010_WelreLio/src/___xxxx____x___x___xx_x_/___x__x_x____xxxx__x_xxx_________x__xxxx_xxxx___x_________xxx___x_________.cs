@@ -105,7 +105,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public WelreLio.Core.Model.Attachment __xxxxxx__x__x_x___x_(Guid brainId, WelreLio.Core.Model.Attachment.SourceKind owner)
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<WelreLio.Core.Model.Attachment>> result = _x_xxxx_x_xxx_x_xxxxxxx_(brainId, owner, true);
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<List<WelreLio.Core.Model.Attachment>> result = _x_xxxx_x_xxx_x_xxxxxxx_(brainId, owner, true);
             if (result.IsSuccess())
             {
                 System.Collections.Generic.List<WelreLio.Core.Model.Attachment> attachments = result.Item
@@ -159,9 +159,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return text;
         }
 
-        public void _xxxxxx_x____xx_xx_____x(Guid id, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx state)
+        public void _xxxxxx_x____xx_xx_____x(Guid id, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind state)
         {
-            if (state == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx.__xx___xxxx__x_x__x_x_x)
+            if (state == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind.__xx___xxxx__x_x__x_x_x)
             {
                 __xxx___xxx__x__x_xx___.__x__xxxxxxx_xxx___x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, false);
             }
@@ -172,7 +172,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
         public WelreLio.Core.Model.BrainUser _x_____xx_xxxxx_x_x___(Guid id)
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<WelreLio.Core.Model.BrainUser> result = __xxx___xxx__x__x_xx___._xx_x__x__xx_x__x_xxx_xx(_x_x___xx_xx_xx_xxxx__, id);
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<WelreLio.Core.Model.BrainUser> result = __xxx___xxx__x__x_xx___._xx_x__x__xx_x__x_xxx_xx(_x_x___xx_xx_xx_xxxx__, id);
             if (!result.IsSuccess())
             {
                 return null;

@@ -68,7 +68,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     if (_dfn == null) _dfn = url;
                     if (_dfn != null)
                     {
-                        _x_x_x_xx__x____x_xx_xx_ thought, link;
+                        ClientThoughtResult thought, link;
                         int i = 0;
                         do
                         {

@@ -223,7 +223,7 @@ Get<global::Ixlerio.__xxxxx__x___xxxx___x__x>(Key109);
             set
             {
                 this.Set(Key105, value);
-                Ixlerio._x___x_xx_x_xx_xx__xx.__x__x__xxx__x___x_x__x = value;
+                Ixlerio.StaticEditorOptions.__x__x__xxx__x___x_x__x = value;
             }
         }
 
@@ -249,7 +249,7 @@ key[2] + key[3]);
             set
             {
                 this.Set(Key106, value);
-                Ixlerio._x___x_xx_x_xx_xx__xx._x_____xxx_x__xxx_x__x_ = value;
+                Ixlerio.StaticEditorOptions._x_____xxx_x__xxx_x__x_ = value;
             }
         }
 
@@ -272,7 +272,7 @@ key[2] + key[3]);
             set
             {
                 this.Set(Key108, value);
-                Ixlerio._x___x_xx_x_xx_xx__xx.__xx__xx__xx_____x_xx_ = value;
+                Ixlerio.StaticEditorOptions.__xx__xx__xx_____x_xx_ = value;
             }
         }
 
@@ -284,7 +284,7 @@ key[2] + key[3]);
             set
             {
                 this.Set(Key100, value);
-                Ixlerio._x___x_xx_x_xx_xx__xx._xx__xx_xxxxx_x_x_xx_ = value;
+                Ixlerio.StaticEditorOptions._xx__xx_xxxxx_x_x_xx_ = value;
             }
         }
 
@@ -296,7 +296,7 @@ key[2] + key[3]);
             set
             {
                 this.Set(Key113, value);
-                Ixlerio._x___x_xx_x_xx_xx__xx._x_xx_xxxxx_x____xxx_x = value;
+                Ixlerio.StaticEditorOptions._x_xx_xxxxx_x____xxx_x = value;
             }
         }
 
@@ -487,7 +487,7 @@ Get<__xxx_xx_xxxxxx____xx__x>(Key90);
             set
             {
                 this.Set(Key96, value);
-                Ixlerio._x___x_xx_x_xx_xx__xx._xx_xx_x___xxxx___x_x_x = value;
+                Ixlerio.StaticEditorOptions._xx_xx_x___xxxx___x_x_x = value;
             }
         }
 
@@ -499,7 +499,7 @@ Get<__xxx_xx_xxxxxx____xx__x>(Key90);
             set
             {
                 this.Set(Key97, value);
-                Ixlerio._x___x_xx_x_xx_xx__xx.__x____xxxxx__x__x_xx_x_ = value;
+                Ixlerio.StaticEditorOptions.__x____xxxxx__x__x_xx_x_ = value;
             }
         }
 
@@ -555,7 +555,7 @@ Get<__xxx_xx_xxxxxx____xx__x>(Key90);
             set
             {
                 this.Set(Key98, value);
-                Ixlerio._x___x_xx_x_xx_xx__xx.____xx__xx_x_xx_x_x___x_ = value;
+                Ixlerio.StaticEditorOptions.____xx__xx_x_xx_x_x___x_ = value;
             }
         }
 
@@ -567,7 +567,7 @@ Get<__xxx_xx_xxxxxx____xx__x>(Key90);
             set
             {
                 this.Set(Key99, value);
-                Ixlerio._x___x_xx_x_xx_xx__xx.__x_xxxxxx_xx__xx_xx_x_x = value;
+                Ixlerio.StaticEditorOptions.__x_xxxxxx_xx__xx_xx_x_x = value;
             }
         }
 
@@ -579,7 +579,7 @@ Get<__xxx_xx_xxxxxx____xx__x>(Key90);
             set
             {
                 this.Set(Key64, value);
-                Ixlerio._x___x_xx_x_xx_xx__xx._xxxxxxxx__x_x___x_x_xxx = value;
+                Ixlerio.StaticEditorOptions._xxxxxxxx__x_x___x_x_xxx = value;
             }
         }
 
@@ -768,8 +768,8 @@ Get<int>(Key72);
             set
             {
                 this.Set(Key81, value);
-                Ixlerio._x___x_xx_x_xx_xx__xx.___x_xxx_xx__xxxx__x____ = value;
-                Ixlerio._x___x_xx_x_xx_xx__xx._x__x_x__x_x_xx____x__x = value;
+                Ixlerio.StaticEditorOptions.___x_xxx_xx__xxxx__x____ = value;
+                Ixlerio.StaticEditorOptions._x__x_x__x_x_xx____x__x = value;
             }
         }
 
@@ -781,7 +781,7 @@ Get<int>(Key72);
             set
             {
                 this.Set(Key82, value);
-                Ixlerio._x___x_xx_x_xx_xx__xx.____x_xx__xxxxxxx_x___x_ = value;
+                Ixlerio.StaticEditorOptions.____x_xx__xxxxxxx_x___x_ = value;
             }
         }
 
@@ -882,7 +882,7 @@ Get<int>(Key59);
             set
             {
                 this.Set(Key56, value);
-                Ixlerio._x___x_xx_x_xx_xx__xx._xxxxx__xxxx_xx__xx__x_x = value;
+                Ixlerio.StaticEditorOptions._xxxxx__xxxx_xx__xx__x_x = value;
             }
         }
 
@@ -1137,7 +1137,7 @@ Get<int>(Key59);
             {
                 cachedEnumD = value;
                 this.Set(Key53, value);
-                Ixlerio._x___x_xx_x_xx_xx__xx._xxx__xx_x___xx_xx_xx_x_ = value;
+                Ixlerio.StaticEditorOptions._xxx__xx_x___xx_xx_xx_x_ = value;
             }
         }
 
@@ -1201,7 +1201,7 @@ Get<int>(Key59);
             set
             {
                 this.Set(Key26, value);
-                Ixlerio._x___x_xx_x_xx_xx__xx.__xxxxxx_xx__x___xxx_ = value;
+                Ixlerio.StaticEditorOptions.__xxxxxx_xx__x___xxx_ = value;
             }
         }
 
@@ -1474,23 +1474,23 @@ Decode("sdavoH]", ""));
             cachedEnumC = Get<_x_xxx_xx__xx_x_x____x_>(Key52);
             cachedEnumD = Get<global::Ixlerio._x___xx___xxx_x__xxx_>(Key53);
 
-            Ixlerio._x___x_xx_x_xx_xx__xx._xxxxxxxx__x_x___x_x_xxx = ___x_x_x___x___xxxxx____;
-            Ixlerio._x___x_xx_x_xx_xx__xx.___x_xxx_xx__xxxx__x____ = _xx_x___xx___x______xxx;
-            Ixlerio._x___x_xx_x_xx_xx__xx._x__x_x__x_x_xx____x__x = _xx_x___xx___x______xxx;
-            Ixlerio._x___x_xx_x_xx_xx__xx.____x_xx__xxxxxxx_x___x_ = ____xx_xx__xx__x_x_x_xx;
-            Ixlerio._x___x_xx_x_xx_xx__xx.__xx__xx__xx_____x_xx_ = __x__x_____x____xx_xxx_x;
-            Ixlerio._x___x_xx_x_xx_xx__xx.____xx__xx_x_xx_x_x___x_ = __xx_xxxxxx_xx_xx__x__x_;
-            Ixlerio._x___x_xx_x_xx_xx__xx.__x_xxxxxx_xx__xx_xx_x_x = __x_xxxx_xxx____x_xx__x_;
-            Ixlerio._x___x_xx_x_xx_xx__xx._xxxxx__xxxx_xx__xx__x_x = __x__xxxxx___xx__xxx_;
-            Ixlerio._x___x_xx_x_xx_xx__xx.___x___x___x_xxx_xx_x_x_ = true;
-            Ixlerio._x___x_xx_x_xx_xx__xx._x_xx_xxxxx_x____xxx_x = _x__xxx_x_xx_x___xxxx__x;
-            Ixlerio._x___x_xx_x_xx_xx__xx._x_x__x_x_xxxxx__xx__x_x = false;
-            Ixlerio._x___x_xx_x_xx_xx__xx._xx__xx_xxxxx_x_x_xx_ = ___xxx__xxx__x_x____xx;
-            Ixlerio._x___x_xx_x_xx_xx__xx._xx_xx_x___xxxx___x_x_x = _x_xxxx_x__xxxxx_x_x_x__;
-            Ixlerio._x___x_xx_x_xx_xx__xx.__x____xxxxx__x__x_xx_x_ = ______xx_xx___x_x__x__;
-            Ixlerio._x___x_xx_x_xx_xx__xx.__x__x__xxx__x___x_x__x = _xx____x__xxx_________xx;
-            Ixlerio._x___x_xx_x_xx_xx__xx.__xxxxxx_xx__x___xxx_ = ___x__xxx_x_xxxx________;
-            Ixlerio._x___x_xx_x_xx_xx__xx._xxx__xx_x___xx_xx_xx_x_ = __xx_x_x_x____xx_____x;
+            Ixlerio.StaticEditorOptions._xxxxxxxx__x_x___x_x_xxx = ___x_x_x___x___xxxxx____;
+            Ixlerio.StaticEditorOptions.___x_xxx_xx__xxxx__x____ = _xx_x___xx___x______xxx;
+            Ixlerio.StaticEditorOptions._x__x_x__x_x_xx____x__x = _xx_x___xx___x______xxx;
+            Ixlerio.StaticEditorOptions.____x_xx__xxxxxxx_x___x_ = ____xx_xx__xx__x_x_x_xx;
+            Ixlerio.StaticEditorOptions.__xx__xx__xx_____x_xx_ = __x__x_____x____xx_xxx_x;
+            Ixlerio.StaticEditorOptions.____xx__xx_x_xx_x_x___x_ = __xx_xxxxxx_xx_xx__x__x_;
+            Ixlerio.StaticEditorOptions.__x_xxxxxx_xx__xx_xx_x_x = __x_xxxx_xxx____x_xx__x_;
+            Ixlerio.StaticEditorOptions._xxxxx__xxxx_xx__xx__x_x = __x__xxxxx___xx__xxx_;
+            Ixlerio.StaticEditorOptions.___x___x___x_xxx_xx_x_x_ = true;
+            Ixlerio.StaticEditorOptions._x_xx_xxxxx_x____xxx_x = _x__xxx_x_xx_x___xxxx__x;
+            Ixlerio.StaticEditorOptions._x_x__x_x_xxxxx__xx__x_x = false;
+            Ixlerio.StaticEditorOptions._xx__xx_xxxxx_x_x_xx_ = ___xxx__xxx__x_x____xx;
+            Ixlerio.StaticEditorOptions._xx_xx_x___xxxx___x_x_x = _x_xxxx_x__xxxxx_x_x_x__;
+            Ixlerio.StaticEditorOptions.__x____xxxxx__x__x_xx_x_ = ______xx_xx___x_x__x__;
+            Ixlerio.StaticEditorOptions.__x__x__xxx__x___x_x__x = _xx____x__xxx_________xx;
+            Ixlerio.StaticEditorOptions.__xxxxxx_xx__x___xxx_ = ___x__xxx_x_xxxx________;
+            Ixlerio.StaticEditorOptions._xxx__xx_x___xx_xx_xx_x_ = __xx_x_x_x____xx_____x;
         }
 
         private static readonly string Key8 =

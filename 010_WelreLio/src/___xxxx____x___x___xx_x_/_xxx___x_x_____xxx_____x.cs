@@ -86,15 +86,15 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 				if (( !localFile.Exists ) || ( ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)message._x_xx_x_xx_x_xxxx_xxxx).CreationDateTime < brainEntry._xx____xx__x_x_x___xxxx ))
 				{
 					global::System.Threading.Tasks.Task delayTask = global::System.Threading.Tasks.Task.Delay(500);
-					global::System.Threading.Tasks.Task<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<global::System.DateTime>> dateTask = _brainSource.__xxx__xx___xx__x_xx_xx(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)message._x_xx_x_xx_x_xxxx_xxxx).BrainId, message.__xx____x_xxxx__x_x_x);
+					global::System.Threading.Tasks.Task<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<global::System.DateTime>> dateTask = _brainSource.__xxx__xx___xx__x_xx_xx(((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)message._x_xx_x_xx_x_xxxx_xxxx).BrainId, message.__xx____x_xxxx__x_x_x);
 					global::System.Threading.Tasks.Task firstDone = await global::System.Threading.Tasks.Task.WhenAny(dateTask, delayTask);
 					if (dateTask != firstDone)
 					{
 						notification = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice._xxx__xx____xxx_x__x_x__(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("°jnzvDi[B\\'#?<\u000E\u0013&\u0010\u0010óïã¶ÜÎÈ×Ð«§·\u0091±\u0097\u00A0\u0092\u008EgzdA{W_ZU/", "Bm¢«#À}ÙÑ\u0089\u0013"), 0, false), WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.___x__xxxxxxx_____x_xx, WelreLio._xxxxxx__x_xxxxx__xxx__.NoticeOptions.Progress);
 						_userInterface.__xxx__xx_xx_____x__x_x(notification);
 					}
-					WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<global::System.DateTime> dateResult = await dateTask;
-					if (((WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<global::System.DateTime>>)dateResult).____x___x_____xxxx__x__x())
+					WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<global::System.DateTime> dateResult = await dateTask;
+					if (((WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<global::System.DateTime>>)dateResult).____x___x_____xxxx__x__x())
 					{
 						if (notification != null)
 						{
@@ -187,7 +187,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 							}
 						}
 						_graphicsManager._xx__x__xxx_xx_xx_xxxxx_._x_x_xx_x__xx__x__xx_xx_(message._x___x_xxxx___xxxxxx___);
-						Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__xx__x_x_xxx_xx_x__x.____x___xx_x__xx____xx_._x_xx__x_xx__x_x___xxx__(message._x___x_xxxx___xxxxxx___, (string)null);
+						Ixlerio._x_x__xxx_x_xx_xx_x_x_x.FileManagerShell.____x___xx_x__xx____xx_._x_xx__x_xx__x_x___xxx__(message._x___x_xxxx___xxxxxx___, (string)null);
 						global::System.IO.File.SetLastWriteTimeUtc(message._x___x_xxxx___xxxxxx___, serverTime);
 					}
 				}

@@ -1,12 +1,12 @@
-// Gap: the answer types of the brain logic under their scrambled names, declared nowhere: the base __x_xx____x_x______xx_<T>
-// and the answer with an item _x_x__xx____xxx______xx_<T>, in the namespace their callers name. Called by the open brain's
+// Gap: the answer types of the brain logic under their scrambled names, declared nowhere: the base LogicResponse<T>
+// and the answer with an item LogicGenericResponse<T>, in the namespace their callers name. Called by the open brain's
 // model (this folder, __x_xx____x_xxx__xx_x_xx.cs and .2-.10), the scrambled brain logic (014 _xxxx__x__xxx_xx_xx_x_x_/
 // __xxxx_x_x_xx_x_xx_x___*.cs) and its 015 users. They are the built Response<T> and GenericResponse<T> (014
 // Core/Response/BasicResponse.cs) under other names, paired by the model's readable twin Client/BrainContext.cs
 // (ConvertAttachmentsResponseToResolvedAttachmentList: HasErrors, ConvertTo, CreateSuccess, Item): so the base derives from
 // Response<T> and each scrambled member hands on to the built one. _xx___x____xxx__xx__xx_x is HasErrors and
 // __xxx___x_xx_xx_____xx_ IsSuccess, as their callers test them ("succeeded and a thought came back"). The plain answer
-// _x_x_xxx_x_xx______x__ is BasicResponse (its factory, called with no data by every caller, answers success) and
+// LogicBasicResponse is BasicResponse (its factory, called with no data by every caller, answers success) and
 // ___x_xxx__x__xx_x_x__ is IdResponse (nothing is read from it), paired the same way.
 using System.Collections;
 using System.Collections.Generic;
@@ -14,7 +14,7 @@ using System.Linq;
 
 namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x
 {
-    public abstract class __x_xx____x_x______xx_<T> : WelreLio.Core.Response.Response<T> where T : __x_xx____x_x______xx_<T>, new()
+    public abstract class LogicResponse<T> : WelreLio.Core.Response.Response<T> where T : LogicResponse<T>, new()
     {
         // CreateError
         public static T _x____xx___x__x__xx_xx(IEnumerable<string> errors)
@@ -42,22 +42,22 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x
     }
 
     // GenericResponse<T>
-    public class _x_x__xx____xxx______xx_<T> : __x_xx____x_x______xx_<_x_x__xx____xxx______xx_<T>>
+    public class LogicGenericResponse<T> : LogicResponse<LogicGenericResponse<T>>
     {
         public T Item { get; set; }
 
         // CreateSuccess(item)
-        public static _x_x__xx____xxx______xx_<T> _x____xx__xx___xx(T item)
+        public static LogicGenericResponse<T> _x____xx__xx___xx(T item)
         {
-            return new _x_x__xx____xxx______xx_<T> { Item = item };
+            return new LogicGenericResponse<T> { Item = item };
         }
     }
 
     // BasicResponse
-    public class _x_x_xxx_x_xx______x__ : __x_xx____x_x______xx_<_x_x_xxx_x_xx______x__>
+    public class LogicBasicResponse : LogicResponse<LogicBasicResponse>
     {
         // CreateSuccess
-        public static _x_x_xxx_x_xx______x__ ____xx_xxx_x_x_x___xx_x(Hashtable data)
+        public static LogicBasicResponse ____xx_xxx_x_x_x___xx_x(Hashtable data)
         {
             return CreateSuccess();
         }

@@ -167,8 +167,8 @@ namespace WelreLio._xx_xx_x__xx______x____x
 
                     var modifiedResult = await modifiedTask;
 
-                    if (((WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<
-                            WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x__xx____xxx______xx_<
+                    if (((WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<
+                            WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<
                                 DateTime>>) modifiedResult)
                         ._xx___x____xxx__xx__xx_x())
                     {
@@ -282,7 +282,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                         var downloadResult =
                             await downloadTask;
 
-                        if (((WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<
+                        if (((WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<
                                 WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._xxx__x_xxxx____xx_x_>)
                             downloadResult)
                         ._xx___x____xxx__xx__xx_x())

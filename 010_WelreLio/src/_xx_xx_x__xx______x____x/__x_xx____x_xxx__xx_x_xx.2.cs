@@ -131,7 +131,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
             return text;
         }
 
-        public _x_x_xxx_x_xx______x__ _x__x__xxx____x_xxxx__(Guid id, _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___ kind, String text, Boolean useFirstPrefix, _x_x_x___x__x___x__x_xx format)
+        public LogicBasicResponse _x__x__xxx____x_xxxx__(Guid id, _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___ kind, String text, Boolean useFirstPrefix, _x_x_x___x__x___x__x_xx format)
         {
             String name = __x___x_x___x__xx_x_x__x(id);
 
@@ -196,7 +196,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                 Guid oldId;
                 if (!File.Exists(path)
                     && Guid.TryParse(Path.GetFileNameWithoutExtension(path), out oldId)
-                    && !((__x_xx____x_x______xx_<__xx_xxxxx_x___x_xx__x__>)_xxxx_xx___x_xxxx___x___._x______xxxx_xx__x_x_(____x_xxxx_____xxx_xxxx_, id, kind, path, oldId, _x_xx__x___x_x_x_x____x_.NotesAsset)).__xxx___x_xx_xx_____xx_())
+                    && !((LogicResponse<__xx_xxxxx_x___x_xx__x__>)_xxxx_xx___x_xxxx___x___._x______xxxx_xx__x_x_(____x_xxxx_____xxx_xxxx_, id, kind, path, oldId, _x_xx__x___x_x_x_x____x_.NotesAsset)).__xxx___x_xx_xx_____xx_())
                 {
                     _xxxxxx_xx_xxx_xx___x_xx attachment = _x_x__x_x_xx___x_xx__x__(oldId);
                     if (attachment == null || !File.Exists(attachment.__xxxxx__xxxxxxxxxxx__x_))
@@ -346,8 +346,8 @@ namespace WelreLio._xx_xx_x__xx______x____x
 
         public __xxxxxxxxxx_xxx____xx_x _xxx_x__xxx___x_x___x___(Guid id)
         {
-            _x_x__xx____xxx______xx_<__xxxxxxxxxx_xxx____xx_x> result = _xxxx_xx___x_xxxx___x___.___xx_x___xxx__xxx_x__xx(____x_xxxx_____xxx_xxxx_, id);
-            if (((__x_xx____x_x______xx_<_x_x__xx____xxx______xx_<__xxxxxxxxxx_xxx____xx_x>>)result).__xxx___x_xx_xx_____xx_())
+            LogicGenericResponse<__xxxxxxxxxx_xxx____xx_x> result = _xxxx_xx___x_xxxx___x___.___xx_x___xxx__xxx_x__xx(____x_xxxx_____xxx_xxxx_, id);
+            if (((LogicResponse<LogicGenericResponse<__xxxxxxxxxx_xxx____xx_x>>)result).__xxx___x_xx_xx_____xx_())
             {
                 return result.Item;
             }

@@ -67,7 +67,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
             }
         }
 
-        public _x_x__xx____xxx______xx_<List<_xxxxxx_xx_xxx_xx___x_xx>> ___xxx__x__xx___xxx_xx_()
+        public LogicGenericResponse<List<_xxxxxx_xx_xxx_xx___x_xx>> ___xxx__x__xx___xxx_xx_()
         {
             var request = _xxxx_xx___x_xxxx___x___._xxx___x_x_xx_x_x____x_x(
                 ____x_xxxx_____xxx_xxxx_,
@@ -106,7 +106,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
             {
                 if (_x_xxx_xx__x__x_x___xxx_ == null || __xxxx___xx_xxx____x__x == null)
                 {
-                    return __x_xx____x_x______xx_<_x__x_x__xxx_x_xxxxx__x_>._x____xx___x__x__xx_xx(
+                    return LogicResponse<_x__x_x__xxx_x_xxxxx__x_>._x____xx___x__x__xx_xx(
                         ___x__xx_x_x_x_x___x___x("ËÎÂÁÜª½ð¹±\u0091Ì\u0081\u009Fcmi", ""));
                 }
 

@@ -67,12 +67,12 @@ namespace WelreLio._xx_xx_x__xx______x____x
             return _xxxx_xx___x_xxxx___x___._x__xxx___xx_x___xxxxxx_(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, __x_x________xxx_xxx_xxx);
         }
 
-        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__ _x______x__________x____()
+        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse _x______x__________x____()
         {
             return _xxxx_xx___x_xxxx___x___._xx_x__xx_x___xxx__xx__x(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__);
         }
 
-        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__ __x_xxxx_x___x_x_xx_xxx(Guid ___xxx_x_xxxxxxx__xx__)
+        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse __x_xxxx_x___x_x_xx_xxx(Guid ___xxx_x_xxxxxxx__xx__)
         {
             return _xxxx_xx___x_xxxx___x___._x_x__x_x__xx_____x_x__(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, ___xxx_x_xxxxxxx__xx__);
         }
@@ -102,12 +102,12 @@ namespace WelreLio._xx_xx_x__xx______x____x
             return _xxxx_xx___x_xxxx___x___.____x__xx_xx____________(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, _x_x__xx_x__x_________xx, _x_xxx______xxx__x_xx_, _xxxx_xxxx__xxxxx__xxxx);
         }
 
-        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__ _x__xx_x_x___x___xxxxxx(Guid __x__x__xxx____xxx_x_x__, Guid ___xx_x_______x_xxx____)
+        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse _x__xx_x_x___x___xxxxxx(Guid __x__x__xxx____xxx_x_x__, Guid ___xx_x_______x_xxx____)
         {
             return _xxxx_xx___x_xxxx___x___._xxx__x______xxx__x__xxx(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, new List<Guid> { __x__x__xxx____xxx_x_x__ }, ___xx_x_______x_xxx____);
         }
 
-        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__ _xx_xxxx__x__xxx_x____xx(List<Guid> __x_xxxx___x_xxxx_x____, Guid __xxx_x__xx__x_xx_x____)
+        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse _xx_xxxx__x__xxx_x____xx(List<Guid> __x_xxxx___x_xxxx_x____, Guid __xxx_x__xx__x_xx_x____)
         {
             return _xxxx_xx___x_xxxx___x___._xxx__x______xxx__x__xxx(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, __x_xxxx___x_xxxx_x____, __xxx_x__xx__x_xx_x____);
         }
@@ -139,12 +139,12 @@ namespace WelreLio._xx_xx_x__xx______x____x
             return _xxxx_xx___x_xxxx___x___.__xxx__x_x__x_______x___(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, ____xxx_xx___x__x_x_xxx, _x_xx_xxx___xx_xxx__xx_, __xxxxxx__xx_x_x_xxxx_xx);
         }
 
-        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__ _xx_x___xx_____xx_xxx_(Guid __xx_x__x_xx_x_xxx__x_x_)
+        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse _xx_x___xx_____xx_xxx_(Guid __xx_x__x_xx_x_xxx__x_x_)
         {
             return _xxxx_xx___x_xxxx___x___.__x_x___x_____x_xx___x(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, new List<Guid> { __xx_x__x_xx_x_xxx__x_x_ });
         }
 
-        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__ __xx____xx__x_x_____x_(List<Guid> _xxxx_xx_x__x____xxx__x_)
+        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse __xx____xx__x_x_____x_(List<Guid> _xxxx_xx_x__x____xxx__x_)
         {
             return _xxxx_xx___x_xxxx___x___.__x_x___x_____x_xx___x(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, _xxxx_xx_x__x____xxx__x_);
         }

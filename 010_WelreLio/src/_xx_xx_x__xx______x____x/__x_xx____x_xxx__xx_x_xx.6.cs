@@ -7,7 +7,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
     public partial class __x_xx____x_xxx__xx_x_xx
     {
 
-        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__ _xxx_x_xx_x_x_x__xxx___(List<System.Guid> thoughtIds, int mode)
+        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse _xxx_x_xx_x_x_x__xxx___(List<System.Guid> thoughtIds, int mode)
         {
             if (mode != 0)
             {

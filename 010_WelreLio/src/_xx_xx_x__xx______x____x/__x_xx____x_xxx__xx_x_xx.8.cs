@@ -10,17 +10,17 @@ namespace WelreLio._xx_xx_x__xx______x____x
 {
 	public partial class __x_xx____x_xxx__xx_x_xx
 	{
-		public _x_x_xxx_x_xx______x__ Rename(string name)
+		public LogicBasicResponse Rename(string name)
 		{
 			if (string.IsNullOrEmpty(name))
 			{
-				return __x_xx____x_x______xx_<_x_x_xxx_x_xx______x__>._x____xx___x__x__xx_xx(new string[] { ___x__xx_x_x_x_x___x___x("*\u001D\u0017\u0014ê«üøÍÂ\u008EÐÑ³¾¨ù", "½d\u0094±\u00AD5") });
+				return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx(new string[] { ___x__xx_x_x_x_x___x___x("*\u001D\u0017\u0014ê«üøÍÂ\u008EÐÑ³¾¨ù", "½d\u0094±\u00AD5") });
 			}
 			return _xxxx_xx___x_xxxx___x___._xxx_xx____xx____x_xx(____x_xxxx_____xxx_xxxx_, name);
 		}
-		public _x_x_xxx_x_xx______x__ SetHomeThought(Guid thoughtId)
+		public LogicBasicResponse SetHomeThought(Guid thoughtId)
 		{
-			_x_x_xxx_x_xx______x__ result = _xxxx_xx___x_xxxx___x___._xx___x_xxx_xxx_xxx_x___(____x_xxxx_____xxx_xxxx_, thoughtId);
+			LogicBasicResponse result = _xxxx_xx___x_xxxx___x___._xx___x_xxx_xxx_xxx_x___(____x_xxxx_____xxx_xxxx_, thoughtId);
 			_xx_x____xx__x__x___x___._xxxxxx_xxxxx_x_xxxxx_x.__xxx___x__x_x_xx_x____ = thoughtId;
 			_xx_x____xx__x__x___x___._xx__x_xxxxxxx_xxxx___xx.__x___xx__x_xx___x____x = thoughtId;
 			return result;
@@ -134,11 +134,11 @@ namespace WelreLio._xx_xx_x__xx______x____x
 			}
 			return result;
 		}
-		public _x_x_xxx_x_xx______x__ ForgetThoughts(List<Guid> thoughtIds)
+		public LogicBasicResponse ForgetThoughts(List<Guid> thoughtIds)
 		{
 			_xxxx_xx___x_xxxx___x___._xx_________x_x_x_xx_(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, thoughtIds);
 			__xx_x_x___x__xxxx___xx();
-			return _x_x_xxx_x_xx______x__.____xx_xxx_x_x_x___xx_x((Hashtable)null);
+			return LogicBasicResponse.____xx_xxx_x_x_x___xx_x((Hashtable)null);
 		}
 		private ___x____xxxxx_xx___xxxx_ CheckFileAccess(string path, bool isDelete, bool showMessage = true)
 		{
@@ -186,14 +186,14 @@ namespace WelreLio._xx_xx_x__xx______x____x
 			}
 			return status;
 		}
-		public _x_x_xxx_x_xx______x__ DeleteThought(Guid thoughtId)
+		public LogicBasicResponse DeleteThought(Guid thoughtId)
 		{
 			using (_x__xxx_____x_xxx__xx__x._xx___x_x__xxx_xx_x__(null))
 			{
 				__xx_xxxxx_x___x_xx__x__ loaded = _xxxx_xx___x_xxxx___x___.__x__x__xxxx___xxxxxxx__(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, thoughtId, _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___.IncludeAttachments);
 				if (loaded._xx___x____xxx__xx__xx_x())
 				{
-					return __x_xx____x_x______xx_<_x_x_xxx_x_xx______x__>._x____xx___x__x__xx_xx((List<string>)null);
+					return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx((List<string>)null);
 				}
 				IEnumerable<_x__xx_x_x_x_xxx_x______> fileAttachments = loaded.Data.Attachments.Where((_x__xx_x_x_x_xxx_x______ candidate) => candidate.Type == _x_xx__x___x_x_x_x____x_.InternalFile || candidate.Type == _x_xx__x___x_x_x_x____x_.ExternalUrl || candidate.Type == _x_xx__x___x_x_x_x____x_.InternalFolder || candidate.Type == _x_xx__x___x_x_x_x____x_.ExternalFile);
 				foreach (_x__xx_x_x_x_xxx_x______ attachment in fileAttachments.ToList<_x__xx_x_x_x_xxx_x______>())
@@ -206,7 +206,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 							new FileInfo(path).IsReadOnly = false;
 							if (CheckFileAccess(path, false, true) != ___x____xxxxx_xx___xxxx_.Available)
 							{
-								return __x_xx____x_x______xx_<_x_x_xxx_x_xx______x__>._x____xx___x__x__xx_xx((List<string>)null);
+								return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx((List<string>)null);
 							}
 						}
 					}

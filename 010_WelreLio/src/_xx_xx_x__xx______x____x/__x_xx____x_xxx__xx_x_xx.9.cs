@@ -128,7 +128,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
             return response;
         }
 
-        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x__xx____xxx______xx_<string> ___xxx_xxxxxx__x_xx_xx__(____x___x___xxxxxx_x_x_.__x__xx_xx___xxxx_xx____ request)
+        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<string> ___xxx_xxxxxx__x_xx_xx__(____x___x___xxxxxx_x_x_.__x__xx_xx___xxxx_xx____ request)
         {
             _xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource source = null;
             // For any other type, source stays null when it is passed to the server call.
@@ -143,12 +143,12 @@ namespace WelreLio._xx_xx_x__xx______x____x
             return _xxxx_xx___x_xxxx___x___.__xxxx_xxx___xxxxxxxxx_x(____x_xxxx_____xxx_xxxx_, source);
         }
 
-        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x__xx____xxx______xx_<string> ___xxx_xxxxxx__x_xx_xx__(_xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource source)
+        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<string> ___xxx_xxxxxx__x_xx_xx__(_xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.IAttachmentSource source)
         {
             return _xxxx_xx___x_xxxx___x___.__xxxx_xxx___xxxxxxxxx_x(____x_xxxx_____xxx_xxxx_, source);
         }
 
-        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x__xx____xxx______xx_<string> _xxx_x__x_x_xxx____x_x_(Guid sourceId, Guid attachmentId)
+        public _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<string> _xxx_x__x_x_xxx____x_x_(Guid sourceId, Guid attachmentId)
         {
             return _xxxx_xx___x_xxxx___x___.____xxx____xx_xxxxxxxx(____x_xxxx_____xxx_xxxx_, sourceId, attachmentId);
         }

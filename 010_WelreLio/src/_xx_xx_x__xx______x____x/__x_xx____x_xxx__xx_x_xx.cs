@@ -151,7 +151,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 		/// <param name="itemId">The ID for the thought or link.</param>
 		/// <param name="itemType">The type of the item.</param>
 		/// <returns>A list of attachments or a specific subtype.</returns>
-		public _x_x__xx____xxx______xx_<List<_xxxxxx_xx_xxx_xx___x_xx>> FetchAttachments(Guid itemId, _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___ itemType)
+		public LogicGenericResponse<List<_xxxxxx_xx_xxx_xx___x_xx>> FetchAttachments(Guid itemId, _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___ itemType)
 		{
 			var response =  _xxxx_xx___x_xxxx___x___.__xxxxx_xxxxx_x_x_xx__xx(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, itemId, itemType);
 			return LoadAttachmentViews(response);
@@ -161,12 +161,12 @@ namespace WelreLio._xx_xx_x__xx______x____x
 		/// <summary>
 		/// Loads the attachments into a list of view objects from the given returned list.
 		/// </summary>
-		private _x_x__xx____xxx______xx_<List<_xxxxxx_xx_xxx_xx___x_xx>> LoadAttachmentViews(__xx_xxxxx_x___x_xx__x__ response)
+		private LogicGenericResponse<List<_xxxxxx_xx_xxx_xx___x_xx>> LoadAttachmentViews(__xx_xxxxx_x___x_xx__x__ response)
 		{
 			var attachments = new List<_xxxxxx_xx_xxx_xx___x_xx>();
 			if (response._xx___x____xxx__xx__xx_x())
 			{
-				return response.__x__x__x__xx_x_x_xxxxxx<_x_x__xx____xxx______xx_<List<_xxxxxx_xx_xxx_xx___x_xx>>>();
+				return response.__x__x__x__xx_x_x_xxxxxx<LogicGenericResponse<List<_xxxxxx_xx_xxx_xx___x_xx>>>();
 			}
 
 			foreach (var attachment in response.Data.Attachments)
@@ -183,7 +183,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 				attachments.Add(view);
 			}
 
-			return _x_x__xx____xxx______xx_<List<_xxxxxx_xx_xxx_xx___x_xx>>._x____xx__xx___xx(attachments);
+			return LogicGenericResponse<List<_xxxxxx_xx_xxx_xx___x_xx>>._x____xx__xx___xx(attachments);
 		}
 
 		/// <summary>
@@ -194,7 +194,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 		/// <param name="checkPresenceOnly">Whether we are just checking for the presence of items, which may be true even for unloaded items (if they have attachments).</param>
 		/// <param name="includeCalendarEvents">If true, also puts the calendar events of the item at the top of the list.</param>
 		/// <returns>A result holding the attachment list.</returns>
-		public _x_x__xx____xxx______xx_<List<_xxxxxx_xx_xxx_xx___x_xx>> GetAttachmentList(Guid itemId, _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___ itemType, bool checkPresenceOnly, bool includeCalendarEvents = false)
+		public LogicGenericResponse<List<_xxxxxx_xx_xxx_xx___x_xx>> GetAttachmentList(Guid itemId, _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___ itemType, bool checkPresenceOnly, bool includeCalendarEvents = false)
 		{
 			List<_xxxxxx_xx_xxx_xx___x_xx> attachments = null;
 			_xx_x____xx__x__x___x___.___xx_xxx_xx_x_xx_x_x___(itemId, out attachments);
@@ -224,7 +224,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 				}
 			}
 
-			return _x_x__xx____xxx______xx_<List<_xxxxxx_xx_xxx_xx___x_xx>>._x____xx__xx___xx(sortedAttachments);
+			return LogicGenericResponse<List<_xxxxxx_xx_xxx_xx___x_xx>>._x____xx__xx___xx(sortedAttachments);
 		}
 
 		/// <summary>
@@ -241,7 +241,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 		/// Fetches the events for the given item.
 		/// </summary>
 		/// <returns>A list of events.</returns>
-		public _x_x__xx____xxx______xx_<List<__x_x_xxx_____x_x__x___x>> FetchEvents(Guid itemId, int count, bool includeAll)
+		public LogicGenericResponse<List<__x_x_xxx_____x_x__x___x>> FetchEvents(Guid itemId, int count, bool includeAll)
 		{
 			return _xxxx_xx___x_xxxx___x___._xxxx_xxxx_x______xxxx(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, itemId, count, includeAll);
 		}
@@ -250,7 +250,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 		/// Fetches the events between the given dates.
 		/// </summary>
 		/// <returns>A list of events.</returns>
-		public _x_x__xx____xxx______xx_<List<__x_x_xxx_____x_x__x___x>> FetchEvents(DateTime startDate, DateTime endDate, int count)
+		public LogicGenericResponse<List<__x_x_xxx_____x_x__x___x>> FetchEvents(DateTime startDate, DateTime endDate, int count)
 		{
 			return _xxxx_xx___x_xxxx___x___._xxxx_xxxx_x______xxxx(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, startDate, endDate, count);
 		}
@@ -269,7 +269,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 				____xxxxx_x_xx_xxxxxxx_._____xx___xx_x_x_xx_x_x_(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x__xx_x_x_x_x___x___x("\u0012@\n", "\u000F\u008A\u00AD\"Úx÷9IÄ\\oÖ"), new object[] { ex }), 536);
 				if (Debugger.IsAttached)
 					throw;
-				return __x_xx____x_x______xx_<_x__xx_x___xx___xxxx___>._x____xx___x__x__xx_xx((List<string>)null);
+				return LogicResponse<_x__xx_x___xx___xxxx___>._x____xx___x__x__xx_xx((List<string>)null);
 			}
 		}
 
@@ -292,7 +292,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 		/// <summary>
 		/// Fetches the text for the given item and date.
 		/// </summary>
-		public _x_x__xx____xxx______xx_<string> FetchText(Guid itemId, DateTime date)
+		public LogicGenericResponse<string> FetchText(Guid itemId, DateTime date)
 		{
 			return _xxxx_xx___x_xxxx___x___._x___x_x___xxxxx_x___xx_(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, itemId, date);
 		}
@@ -302,7 +302,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 		/// <summary>
 		/// Gets a date for the given item from the client history state.
 		/// </summary>
-		public _x_x__xx____xxx______xx_<DateTime?> FetchDate(Guid itemId)
+		public LogicGenericResponse<DateTime?> FetchDate(Guid itemId)
 		{
 			return _xxxx_xx___x_xxxx___x___._x_xxx__x_x___x___xxxx(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, itemId);
 		}

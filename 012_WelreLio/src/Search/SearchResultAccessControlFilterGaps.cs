@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.Threading;
 using WelreLio.Core.Model;
 using IndexRecord = WelreLio._xxxxxx__x_xxxxx__xxx__.IndexRecord;
-using ItemKind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx;
+using ItemKind = WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind;
 using SearchableEntityType = WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.SearchableEntityType;
 
 namespace WelreLio.Search

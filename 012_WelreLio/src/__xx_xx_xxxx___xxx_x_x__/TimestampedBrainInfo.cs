@@ -6,6 +6,6 @@ public class TimestampedBrainInfo
     /// <summary>
     /// Holds null until assigned; the DateTime defaults to MinValue.
     /// </summary>
-    public _xx_xx_xx___xxx_x_x_xx__ _xx____xx__x__xxx_____x_ { get; set; } = null!;
+    public OpenBrainInfo _xx____xx__x__xxx_____x_ { get; set; } = null!;
     public DateTime _x__________x__xx_x_x__x { get; set; }
 }

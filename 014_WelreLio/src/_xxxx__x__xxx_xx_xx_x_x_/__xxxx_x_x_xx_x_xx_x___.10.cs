@@ -9,7 +9,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
     public WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_ _____x_xxx___x__x___x__(_x_x______x_x__xx_xxx__ brain, Guid searchId, DateTime fromDate, DateTime toDate, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__x__xxx__x____xxxx_x dateFilter, int maxResults, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_xxx_x__xx__xxx___x sortOrder, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_x__x___xx_______x_x_x options, string query, HashSet<Guid> filterIds)
     {
         if (!brain._x_x_x______xx_xx___x_x)
-            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
+            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
                 ._x_xx___xxx___xxx____x();
         try
         {
@@ -40,7 +40,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
             if (Debugger.IsAttached)
                 throw;
             return
-                WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
+                WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
                     >._x____xx___x__x__xx_xx(default(List<string>));
         }
     }
@@ -48,7 +48,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
     public WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_ _________xx___x_x__xxxx_(_x_x______x_x__xx_xxx__ brain, Guid searchId, DateTime fromDate, DateTime toDate, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__x__xxx__x____xxxx_x dateFilter, int maxResults, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_xxx_x__xx__xxx___x sortOrder, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_x__x___xx_______x_x_x options, string query, HashSet<Guid> filterIds)
     {
         if (!brain._x_x_x______xx_xx___x_x)
-            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
+            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
                 ._x_xx___xxx___xxx____x();
         try
         {
@@ -79,7 +79,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
             if (Debugger.IsAttached)
                 throw;
             return
-                WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
+                WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
                     >._x____xx___x__x__xx_xx(default(List<string>));
         }
     }
@@ -87,7 +87,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
     public WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_ ___x__xxxx_____x__x_xxx_(_x_x______x_x__xx_xxx__ brain, Guid searchId, DateTime fromDate, DateTime toDate, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__x__xxx__x____xxxx_x dateFilter, int maxResults, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_xxx_x__xx__xxx___x sortOrder, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_x__x___xx_______x_x_x options, string query, HashSet<Guid> filterIds)
     {
         if (!brain._x_x_x______xx_xx___x_x)
-            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
+            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
                 ._x_xx___xxx___xxx____x();
         try
         {
@@ -117,7 +117,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
             if (Debugger.IsAttached)
                 throw;
             return
-                WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
+                WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
                     >._x____xx___x__x__xx_xx(default(List<string>));
         }
     }
@@ -160,7 +160,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
     public WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_ ____x_xxxxxx_xx_xx__x__x(_x_x______x_x__xx_xxx__ brain, Guid searchId, DateTime fromDate, DateTime toDate, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__x__xxx__x____xxxx_x dateFilter, int maxResults, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_xxx_x__xx__xxx___x sortOrder, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x_x__x___xx_______x_x_x options, string query, HashSet<Guid> filterIds)
     {
         if (!brain._x_x_x______xx_xx___x_x)
-            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
+            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
                 ._x_xx___xxx___xxx____x();
         try
         {
@@ -191,7 +191,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
             if (Debugger.IsAttached)
                 throw;
             return
-                WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
+                WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
                     >._x____xx___x__x__xx_xx(default(List<string>));
         }
     }
@@ -249,7 +249,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
         string query)
     {
         if (!brain._x_x_x______xx_xx___x_x)
-            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
+            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
                 ._x_xx___xxx___xxx____x();
         try
         {
@@ -280,7 +280,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
             if (Debugger.IsAttached)
                 throw;
             return
-                WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
+                WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
                     >._x____xx___x__x__xx_xx(default(List<string>));
         }
     }
@@ -292,7 +292,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
         string query)
     {
         if (!brain._x_x_x______xx_xx___x_x)
-            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
+            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
                 ._x_xx___xxx___xxx____x();
         try
         {
@@ -310,7 +310,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
             if (Debugger.IsAttached)
                 throw;
             return
-                WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
+                WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
                     >._x____xx___x__x__xx_xx(default(List<string>));
         }
     }

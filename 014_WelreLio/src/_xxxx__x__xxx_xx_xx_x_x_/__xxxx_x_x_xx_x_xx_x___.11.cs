@@ -6,9 +6,9 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 {
     public partial class __xxxx_x_x_xx_x_xx_x___
     {
-        public WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x__xx____xxx______xx_<int> DeleteEvents(__xx____xxx___x_x__x_x_ session, List<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx_x_x__xx_xxxx> events, Action<int> progress)
+        public WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<int> DeleteEvents(__xx____xxx___x_x__x_x_ session, List<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx_x_x__xx_xxxx> events, Action<int> progress)
         {
-            WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x__xx____xxx______xx_<int> result = new WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x__xx____xxx______xx_<int>();
+            WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<int> result = new WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<int>();
             var count = 0;
             var proceed = true;
             session._xx__x_xxx__xxx__x___x_x(___x___x____xxx_xxxxx__x("\u0096¤µ·ñ¢\u0088\u0098\u009EwoRysCCPZ0\u000C&20\u0011\u001F", ")À\u0097B¢C\u001E"), Array.Empty<string>());

@@ -9,13 +9,13 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 
   public partial class __xxxx_x_x_xx_x_xx_x___
   {
-    public _x_x_xxx_x_xx______x__ ____x_x_xx_xxxx_xxx_xx_(
+    public LogicBasicResponse ____x_x_xx_xxxx_xxx_xx_(
       __xx____xxx___x_x__x_x_ _______xx_____xx__xx__, Guid _____xx___x__xxxxx_x___x, DateTime? __xx_____x__xx__x_x_xx, 
       ___x____xx__xxx__x__x_ _____x_x_x____xx_x_x_x_, _xx__xx______x_x__xx_x ______xxxx_xx_x___x_x_xx)
     {
       if (!_______xx_____xx__xx__.___xxxx__xx___xx_____x_x._xxx__xx_xxxxxxx_x_x__x_)
       {
-        return __x_xx____x_x______xx_<_x_x_xxx_x_xx______x__>._x_xx___xxx___xxx____x();
+        return LogicResponse<LogicBasicResponse>._x_xx___xxx___xxx____x();
       }
 
       try
@@ -177,7 +177,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
           _______xx_____xx__xx__._xx_xxx__xx_x____xx_xxx_._xxxxx__xxxxxxxxx__xx___(new Guid[] { calendarEvent.SourceId.Value });
         }
 
-        return _x_x_xxx_x_xx______x__.____xx_xxx_x_x_x___xx_x(null);
+        return LogicBasicResponse.____xx_xxx_x_x_x___xx_x(null);
       }
       catch (Exception ex)
       {
@@ -187,7 +187,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
             ex.Message), 7585);
       }
 
-      return __x_xx____x_x______xx_<_x_x_xxx_x_xx______x__>._x____xx___x__x__xx_xx((List<string>)null);
+      return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx((List<string>)null);
     }
 
     public static string[] ___xx_x__x_xx__x___x___x(string _x___x___xx__x_x__x_x_x,

@@ -14,7 +14,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 		{
 			if (!connection._x_x_x______xx_xx___x_x)
 			{
-				return __x_xx____x_x______xx_<___xxx____x_xxxxxx_x____>._x_xx___xxx___xxx____x();
+				return LogicResponse<___xxx____x_xxxxxx_x____>._x_xx___xxx___xxx____x();
 			}
 			try
 			{
@@ -26,7 +26,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 			catch (Exception ex)
 			{
 				_xx__x_x_xx__xxx_xxxx___._____xx___xx_x_x_xx_x_x_(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("aH@x#%59:\u0004\u001E6\u000Cäæû¶øÜÈ×É´®¡»ü", "") + string.Format("{0}", ex), Array.Empty<object>()), 8316);
-				return __x_xx____x_x______xx_<___xxx____x_xxxxxx_x____>._x____xx___x__x__xx_xx(new string[1] { ex.ToString() });
+				return LogicResponse<___xxx____x_xxxxxx_x____>._x____xx___x__x__xx_xx(new string[1] { ex.ToString() });
 			}
 		}
 
@@ -34,7 +34,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 		{
 			if (!connection._x_x_x______xx_xx___x_x)
 			{
-				return __x_xx____x_x______xx_<___x_xxxxxxx____xx____x_>._x_xx___xxx___xxx____x();
+				return LogicResponse<___x_xxxxxxx____xx____x_>._x_xx___xxx___xxx____x();
 			}
 			try
 			{
@@ -46,7 +46,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 			catch (Exception ex)
 			{
 				_xx__x_x_xx__xxx_xxxx___._____xx___xx_x_x_xx_x_x_(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("", "b$5*ÖþÊ±½æ\u0014¶\u000Cn") + string.Format("{0}", ex), Array.Empty<object>()), 8333);
-				return __x_xx____x_x______xx_<___x_xxxxxxx____xx____x_>._x____xx___x__x__xx_xx(new string[1] { ex.ToString() });
+				return LogicResponse<___x_xxxxxxx____xx____x_>._x____xx___x__x__xx_xx(new string[1] { ex.ToString() });
 			}
 		}
 
@@ -54,7 +54,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 		{
 			if (!connection._x_x_x______xx_xx___x_x)
 			{
-				return __x_xx____x_x______xx_<___x_xxxxxxx____xx____x_>._x_xx___xxx___xxx____x();
+				return LogicResponse<___x_xxxxxxx____xx____x_>._x_xx___xxx___xxx____x();
 			}
 			try
 			{
@@ -66,27 +66,27 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 			catch (Exception ex)
 			{
 				_xx__x_x_xx__xxx_xxxx___._____xx___xx_x_x_xx_x_x_(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("", "\u0013\u0089:îï.yt") + string.Format("{0}", ex), Array.Empty<object>()), 8352);
-				return __x_xx____x_x______xx_<___x_xxxxxxx____xx____x_>._x____xx___x__x__xx_xx(new string[1] { ex.ToString() });
+				return LogicResponse<___x_xxxxxxx____xx____x_>._x____xx___x__x__xx_xx(new string[1] { ex.ToString() });
 			}
 		}
 
-		public _x_x__xx____xxx______xx_<List<Guid>> ____x___xxxxx_xxxxx_x_(_x_x______x_x__xx_xxx__ connection, Guid id)
+		public LogicGenericResponse<List<Guid>> ____x___xxxxx_xxxxx_x_(_x_x______x_x__xx_xxx__ connection, Guid id)
 		{
 			if (!connection._x_x_x______xx_xx___x_x)
 			{
-				return __x_xx____x_x______xx_<_x_x__xx____xxx______xx_<List<Guid>>>._x_xx___xxx___xxx____x();
+				return LogicResponse<LogicGenericResponse<List<Guid>>>._x_xx___xxx___xxx____x();
 			}
 			try
 			{
 				using (__xx_xxxxxx__xx_x_x____ database = _x_xx_xxx_xx__xxxxx__xxx._x_x_x_x____xx_x______(connection))
 				{
-					return _x_x__xx____xxx______xx_<List<Guid>>._x____xx__xx___xx(database.__xx_x_xx_x___x_xx_x_x_(id));
+					return LogicGenericResponse<List<Guid>>._x____xx__xx___xx(database.__xx_x_xx_x___x_xx_x_x_(id));
 				}
 			}
 			catch (Exception ex)
 			{
 				_xx__x_x_xx__xxx_xxxx___._____xx___xx_x_x_xx_x_x_(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("\u009E\u0085\u0093¼\u0090\u009Fqy`pN@g[O7+?;:\u0015+\u001B\tÁèüòðÁÍÁÿ·\u00AD¡¢ý\u0081\u0093\u0091\u009Cq|fys\u0004", "ÂüB×ÃiY\u0019O(0") + string.Format("{0}", ex), Array.Empty<object>()), 8368);
-				return __x_xx____x_x______xx_<_x_x__xx____xxx______xx_<List<Guid>>>._x____xx___x__x__xx_xx(new string[1] { ex.ToString() });
+				return LogicResponse<LogicGenericResponse<List<Guid>>>._x____xx___x__x__xx_xx(new string[1] { ex.ToString() });
 			}
 		}
 
@@ -94,7 +94,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 		{
 			if (!connection._x_x_x______xx_xx___x_x)
 			{
-				return __x_xx____x_x______xx_<___x_xxxxxxx____xx____x_>._x_xx___xxx___xxx____x();
+				return LogicResponse<___x_xxxxxxx____xx____x_>._x_xx___xxx___xxx____x();
 			}
 			try
 			{
@@ -106,7 +106,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 			catch (Exception ex)
 			{
 				_xx__x_x_xx__xxx_xxxx___._____xx___xx_x_x_xx_x_x_(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("\u0096½«´\u0088\u0097\u008EqxxvxeLX^,-1%\u001B\u0013\t\u001D\u000Eò¨êîþÁÛÆÐ¯©î", "oÃv(6~>?") + string.Format("{0}", ex), Array.Empty<object>()), 8384);
-				return __x_xx____x_x______xx_<___x_xxxxxxx____xx____x_>._x____xx___x__x__xx_xx(new string[1] { ex.ToString() });
+				return LogicResponse<___x_xxxxxxx____xx____x_>._x____xx___x__x__xx_xx(new string[1] { ex.ToString() });
 			}
 		}
 
@@ -114,7 +114,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 		{
 			if (!session.___xxxx__xx___xx_____x_x._xxx__xx_xxxxxxx_x_x__x_)
 			{
-				return __x_xx____x_x______xx_<___xxx____x_xxxxxx_x____>._x_xx___xxx___xxx____x();
+				return LogicResponse<___xxx____x_xxxxxx_x____>._x_xx___xxx___xxx____x();
 			}
 			session._xx__x_xxx__xxx__x___x_x(___x___x____xxx_xxxxx__x("äÖÛ©ã\u0097©\u0087\u0088\u0084\u0092½gaquFHBrH \"'", "\u0010ÒË\u0003WYàCl"), Array.Empty<string>());
 			SaveCalendarEvent(session, calendarEvent);
@@ -122,7 +122,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 			return ___xxx____x_xxxxxx_x____.__x__x_x_x_xx_xxxx_(calendarEvent);
 		}
 
-		public _x_x__xx____xxx______xx_<List<__xxx_xxxx_x_xx___xxx___>> _xx___xxx__xxxxxx_xx___(__xx____xxx___x_x__x_x_ session, __xx_xxxxx___xxxx_x__x_.___xxxx____x____x___x_x scope, string searchText, string replacementText, bool ignoreCase, bool isRegex)
+		public LogicGenericResponse<List<__xxx_xxxx_x_xx___xxx___>> _xx___xxx__xxxxxx_xx___(__xx____xxx___x_x__x_x_ session, __xx_xxxxx___xxxx_x__x_.___xxxx____x____x___x_x scope, string searchText, string replacementText, bool ignoreCase, bool isRegex)
 		{
 			List<__xxx_xxxx_x_xx___xxx___> list = new List<__xxx_xxxx_x_xx___xxx___>();
 			HashSet<Tuple<Guid, string>> hashSet;
@@ -169,10 +169,10 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 				__xxx_xxxx_x_xx___xxx___ item2 = new __xxx_xxxx_x_xx___xxx___(scope, item.Item1, item.Item2, text, someSummaryWasTruncated);
 				list.Add(item2);
 			}
-			return _x_x__xx____xxx______xx_<List<__xxx_xxxx_x_xx___xxx___>>._x____xx__xx___xx(list);
+			return LogicGenericResponse<List<__xxx_xxxx_x_xx___xxx___>>._x____xx__xx___xx(list);
 		}
 
-		public _x_x_xxx_x_xx______x__ __x___x_x____x___xx_xx_x(__xx____xxx___x_x__x_x_ session, List<__xxx_xxxx_x_xx___xxx___> matches, Action<int> reportProgress)
+		public LogicBasicResponse __x___x_x____x___xx_xx_x(__xx____xxx___x_x__x_x_ session, List<__xxx_xxxx_x_xx___xxx___> matches, Action<int> reportProgress)
 		{
 			session._xx__x_xxx__xxx__x___x_x(___x___x____xxx_xxxxx__x("\u008C\u008E\u0083\u0081ÛºmevXNC|PL/+2=", ""), Array.Empty<string>());
 			int num = matches.Count;
@@ -209,7 +209,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 					reportProgress(num2 * 100 / num);
 				}
 			}
-			return _x_x_xxx_x_xx______x__.____xx_xxx_x_x_x___xx_x(null);
+			return LogicBasicResponse.____xx_xxx_x_x_x___xx_x(null);
 		}
 
 		private void SaveCalendarEvent(__xx____xxx___x_x__x_x_ session, __xx_xxxxx___xxxx_x__x_._x__xx_x_x__xx_xxxx calendarEvent)

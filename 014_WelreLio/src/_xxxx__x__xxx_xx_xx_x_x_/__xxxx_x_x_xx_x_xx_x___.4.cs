@@ -16,7 +16,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
             _x_x______x_x__xx_xxx__ brain = ____x_____x_x_x_x_x__x__.___xxxx__xx___xx_____x_x;
             if (!brain._xxx__xx_xxxxxxx_x_x__x_)
             {
-                return __x_xx____x_x______xx_<__xx_xxxxx_x___x_xx__x__>._x_xx___xxx___xxx____x();
+                return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x_xx___xxx___xxx____x();
             }
             if (!(_xx___xxx___xxxxxx_____ == __xxx__xxx__x__x_x_____x.Copy & _x____xx_xxxxx_x__x____x))
             {
@@ -63,7 +63,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                     {
                         throw;
                     }
-                    result.Errors.AddRange(__x_xx____x_x______xx_<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]
+                    result.Errors.AddRange(LogicResponse<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]
                         {
                             ex.Message
                         }).Errors);
@@ -84,14 +84,14 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
         {
             if (!__x__xx_x__xxx_xx_x_xx.___xxxx__xx___xx_____x_x._xxx__xx_xxxxxxx_x_x__x_)
             {
-                return __x_xx____x_x______xx_<__xx_xxxxx_x___x_xx__x__>._x_xx___xxx___xxx____x();
+                return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x_xx___xxx___xxx____x();
             }
             try
             {
                 _x__xx_x_x_x_xxx_x______ attachment = __x__xx_x__xxx_xx_x_xx.__x_x_xx__xxxxx_____xx_x.__x_x__x_xx__xxxxx__xx_x<_x__xx_x_x_x_xxx_x______>(_xx__xxxxxx_____xx_xxxx_);
                 if (attachment == null)
                 {
-                    return __x_xx____x_x______xx_<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]
+                    return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]
                     {
                         ___x___x____xxx_xxxxx__x("", "À\u0007GÞ\u0088/")
                     });
@@ -136,7 +136,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 }
                 catch (System.IO.IOException)
                 {
-                    return __x_xx____x_x______xx_<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]
+                    return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]
                     {
                         _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("¾qx~j1kBB^\u0004(9;;\u0001*\u001A\u0016äÅîïÿÁçÝÚ«¢ª", "¹ \u008B\u0096"), 0, false)
                     });
@@ -217,7 +217,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 {
                     throw;
                 }
-                return __x_xx____x_x______xx_<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]
+                return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]
                 {
                     ex.Message
                 });

@@ -16,7 +16,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
         /// types, link types and attachments. It returns the attachment lookup's errors at the
         /// first failure, and the partial bundle is dropped.
         /// </summary>
-        public _x_x__xx____xxx______xx_<_xx_xx__xxxx________xxxx> _x__xxx__x_x_x_xx__xxxx(_x_x______x_x__xx_xxx__ ___x_x__xxx___x_x_xx___, Guid __x_xx_x_x_x___x_x_, List<Guid> _x__xx_x__xxxx__x__x_xxx, bool _x_x_____x________x_xx)
+        public LogicGenericResponse<_xx_xx__xxxx________xxxx> _x__xxx__x_x_x_xx__xxxx(_x_x______x_x__xx_xxx__ ___x_x__xxx___x_x_xx___, Guid __x_xx_x_x_x___x_x_, List<Guid> _x__xx_x__xxxx__x__x_xxx, bool _x_x_____x________x_xx)
         {
             _xx_xx__xxxx________xxxx result = new _xx_xx__xxxx________xxxx();
             result.___xx_x_xx__xxxxx___x = _x__xx_x__xxxx__x__x_xxx;
@@ -126,7 +126,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         // for every later note.
                         if (tagTree == null)
                         {
-                            _x_x__xx____xxx______xx_<_xx____x____x_xxxx_x_xx<__xx_xxxxxxxxx_xxxx_xxxx, Guid>> tagTreeResult = this.__xxx_x_xxxxx____x_x_xxx(___x_x__xxx___x_x_xx___, _xxx_xxxxxx_x__xx_x_x_x.Tag);
+                            LogicGenericResponse<_xx____x____x_xxxx_x_xx<__xx_xxxxxxxxx_xxxx_xxxx, Guid>> tagTreeResult = this.__xxx_x_xxxxx____x_x_xxx(___x_x__xxx___x_x_xx___, _xxx_xxxxxx_x__xx_x_x_x.Tag);
                             tagTreeResult.__xxx___x_xx_xx_____xx_();
                             tagTree = tagTreeResult.Item;
                         }
@@ -155,7 +155,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         result.__xx_x__x____x__xx_____.Add(details.____x____xx____xxx_xx_x);
                         if (typeTree == null)
                         {
-                            _x_x__xx____xxx______xx_<_xx____x____x_xxxx_x_xx<__xx_xxxxxxxxx_xxxx_xxxx, Guid>> typeTreeResult = this.__xxx_x_xxxxx____x_x_xxx(___x_x__xxx___x_x_xx___, _xxx_xxxxxx_x__xx_x_x_x.Type);
+                            LogicGenericResponse<_xx____x____x_xxxx_x_xx<__xx_xxxxxxxxx_xxxx_xxxx, Guid>> typeTreeResult = this.__xxx_x_xxxxx____x_x_xxx(___x_x__xxx___x_x_xx___, _xxx_xxxxxx_x__xx_x_x_x.Type);
                             typeTreeResult.__xxx___x_xx_xx_____xx_();
                             typeTree = typeTreeResult.Item;
                         }
@@ -180,7 +180,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                     {
                         if (linkTypeTree == null)
                         {
-                            _x_x__xx____xxx______xx_<_xx____x____x_xxxx_x_xx<__x_xxxx__x_xx_x_xx___x, Guid>> linkTypeTreeResult = this.___x_xxxx_xx_xxx_x_xx(___x_x__xxx___x_x_xx___);
+                            LogicGenericResponse<_xx____x____x_xxxx_x_xx<__x_xxxx__x_xx_x_xx___x, Guid>> linkTypeTreeResult = this.___x_xxxx_xx_xxx_x_xx(___x_x__xxx___x_x_xx___);
                             linkTypeTreeResult.__xxx___x_xx_xx_____xx_();
                             linkTypeTree = linkTypeTreeResult.Item;
                         }
@@ -201,7 +201,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                     attachmentsResult = this._xxxx__x__x_xxxx_xx__x_x(___x_x__xxx___x_x_xx___, currentThought.Id, _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___.__xxx_xx____x__x_xx__xxx);
                     if (attachmentsResult._xx___x____xxx__xx__xx_x())
                     {
-                        return __x_xx____x_x______xx_<_x_x__xx____xxx______xx_<_xx_xx__xxxx________xxxx>>._x____xx___x__x__xx_xx(attachmentsResult.Errors);
+                        return LogicResponse<LogicGenericResponse<_xx_xx__xxxx________xxxx>>._x____xx___x__x__xx_xx(attachmentsResult.Errors);
                     }
                     foreach (_x__xx_x_x_x_xxx_x______ item in attachmentsResult.Data.Attachments)
                     {
@@ -226,7 +226,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 __xx_xxxxx_x___x_xx__x__ objectAttachments = this._xxxx__x__x_xxxx_xx__x_x(___x_x__xxx___x_x_xx___, guid, meaning);
                 if (objectAttachments._xx___x____xxx__xx__xx_x())
                 {
-                    return __x_xx____x_x______xx_<_x_x__xx____xxx______xx_<_xx_xx__xxxx________xxxx>>._x____xx___x__x__xx_xx(objectAttachments.Errors);
+                    return LogicResponse<LogicGenericResponse<_xx_xx__xxxx________xxxx>>._x____xx___x__x__xx_xx(objectAttachments.Errors);
                 }
                 foreach (_x__xx_x_x_x_xxx_x______ item in objectAttachments.Data.Attachments)
                 {
@@ -243,7 +243,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 }
                 result.__xx__x_______x_xxx____.Add(clusterThoughts);
             }
-            return _x_x__xx____xxx______xx_<_xx_xx__xxxx________xxxx>._x____xx__xx___xx(result);
+            return LogicGenericResponse<_xx_xx__xxxx________xxxx>._x____xx__xx___xx(result);
         }
     }
 }

@@ -9,13 +9,13 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 {
     public partial class __xxxx_x_x_xx_x_xx_x___
     {
-        public _x_x__xx____xxx______xx_<__x__x_xx_x___xx_______x> __x__x__xx__xx__x___xxx_(__xx____xxx___x_x__x_x_ brain, Guid targetThoughtId, __xx_xxxxx___xxxx_x__x_.___xxxxx_xx___x__xx___xx._xx_xx__xxxx________xxxx importData, bool skipConflictCheck, bool secondaryFlag)
+        public LogicGenericResponse<__x__x_xx_x___xx_______x> __x__x__xx__xx__x___xxx_(__xx____xxx___x_x__x_x_ brain, Guid targetThoughtId, __xx_xxxxx___xxxx_x__x_.___xxxxx_xx___x__xx___xx._xx_xx__xxxx________xxxx importData, bool skipConflictCheck, bool secondaryFlag)
         {
             // Validation
             _x_x______x_x__xx_xxx__ brainInfo = brain.___xxxx__xx___xx_____x_x;
             if (!brainInfo._xxx__xx_xxxxxxx_x_x__x_)
             {
-                return __x_xx____x_x______xx_<_x_x__xx____xxx______xx_<__x__x_xx_x___xx_______x>>._x_xx___xxx___xxx____x();
+                return LogicResponse<LogicGenericResponse<__x__x_xx_x___xx_______x>>._x_xx___xxx___xxx____x();
             }
 
             if (!skipConflictCheck)
@@ -46,9 +46,9 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                     var nestedResult = __x_xx__x___xxxxxxx____x(brain, targetThoughtId, importData, conflictActions, skipConflictCheck, secondaryFlag);
                     if (nestedResult._xx___x____xxx__xx__xx_x())
                     {
-                        return __x_xx____x_x______xx_<_x_x__xx____xxx______xx_<__x__x_xx_x___xx_______x>>._x____xx___x__x__xx_xx(nestedResult.Errors);
+                        return LogicResponse<LogicGenericResponse<__x__x_xx_x___xx_______x>>._x____xx___x__x__xx_xx(nestedResult.Errors);
                     }
-                    return _x_x__xx____xxx______xx_<__x__x_xx_x___xx_______x>._x____xx__xx___xx(new __x__x_xx_x___xx_______x());
+                    return LogicGenericResponse<__x__x_xx_x___xx_______x>._x____xx__xx___xx(new __x__x_xx_x___xx_______x());
                 }
             }
 
@@ -184,27 +184,27 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 }
 
                 _xxxxxx_x_x_x_xx___xxxxx._xxxxxxx_xx____xx_x_x_(importData);
-                return _x_x__xx____xxx______xx_<__x__x_xx_x___xx_______x>._x____xx__xx___xx(result);
+                return LogicGenericResponse<__x__x_xx_x___xx_______x>._x____xx__xx___xx(result);
             }
             else
             {
                 var importResult = __x_xx__x___xxxxxxx____x(brain, targetThoughtId, importData, new ___xxxxxxxxx__xxxx_____x(), skipConflictCheck, secondaryFlag);
                 if (importResult._xx___x____xxx__xx__xx_x())
                 {
-                    return __x_xx____x_x______xx_<_x_x__xx____xxx______xx_<__x__x_xx_x___xx_______x>>._x____xx___x__x__xx_xx(importResult.Errors);
+                    return LogicResponse<LogicGenericResponse<__x__x_xx_x___xx_______x>>._x____xx___x__x__xx_xx(importResult.Errors);
                 }
             }
 
 
-            return _x_x__xx____xxx______xx_<__x__x_xx_x___xx_______x>._x____xx__xx___xx(new __x__x_xx_x___xx_______x());
+            return LogicGenericResponse<__x__x_xx_x___xx_______x>._x____xx__xx___xx(new __x__x_xx_x___xx_______x());
         }
 
-        public _x_x_xxx_x_xx______x__ _x_x____xx__x___xxx_x_xx(__xx____xxx___x_x__x_x_ brain, Guid targetThoughtId, Guid importId, ___xxxxxxxxx__xxxx_____x conflictActions, bool skipConflictCheck)
+        public LogicBasicResponse _x_x____xx__x___xxx_x_xx(__xx____xxx___x_x__x_x_ brain, Guid targetThoughtId, Guid importId, ___xxxxxxxxx__xxxx_____x conflictActions, bool skipConflictCheck)
         {
             // Validation.
             if (!brain.___xxxx__xx___xx_____x_x._xxx__xx_xxxxxxx_x_x__x_)
             {
-                return __x_xx____x_x______xx_<_x_x_xxx_x_xx______x__>._x_xx___xxx___xxx____x();
+                return LogicResponse<LogicBasicResponse>._x_xx___xxx___xxx____x();
             }
 
             var importData = _xxxxxx_x_x_x_xx___xxxxx.__xxx_x_xxx___x_xxxxx_x_(importId);

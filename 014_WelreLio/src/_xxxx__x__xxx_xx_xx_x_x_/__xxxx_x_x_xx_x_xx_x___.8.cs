@@ -10,7 +10,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 {
     public partial class __xxxx_x_x_xx_x_xx_x___
     {
-		private _x_x_xxx_x_xx______x__ __x_xx__x___xxxxxxx____x(__xx____xxx___x_x__x_x_ session, Guid targetThoughtId, __xx_xxxxx___xxxx_x__x_.___xxxxx_xx___x__xx___xx._xx_xx__xxxx________xxxx pastedBrain, ___xxx_x__xx__xxxx__x__x.___xxxxxxxxx__xxxx_____x pasteActions, bool isInternalPaste, bool isModify = false)
+		private LogicBasicResponse __x_xx__x___xxxxxxx____x(__xx____xxx___x_x__x_x_ session, Guid targetThoughtId, __xx_xxxxx___xxxx_x__x_.___xxxxx_xx___x__xx___xx._xx_xx__xxxx________xxxx pastedBrain, ___xxx_x__xx__xxxx__x__x.___xxxxxxxxx__xxxx_____x pasteActions, bool isInternalPaste, bool isModify = false)
         {
             var allPastedThoughtIDs = new Guid[] { targetThoughtId };
 
@@ -23,7 +23,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 
             if (pastedThoughts.Count == 0)
             {
-                return _x_x_xxx_x_xx______x__.____xx_xxx_x_x_x___xx_x(null);
+                return LogicBasicResponse.____xx_xxx_x_x_x___xx_x(null);
             }
             else
             {
@@ -362,7 +362,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 
                                 if (linkResult._xx___x____xxx__xx__xx_x())
                                 {
-                                    return __x_xx____x_x______xx_<_x_x_xxx_x_xx______x__>._x____xx___x__x__xx_xx(linkResult.Errors);
+                                    return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx(linkResult.Errors);
                                 }
                             }
                         }
@@ -430,7 +430,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                             var deleteResult = _xxxx__x__xx__xxxx_xx___(session, currentAttachmentId, true);
                             if (deleteResult._xx___x____xxx__xx__xx_x())
                             {
-                                return __x_xx____x_x______xx_<_x_x_xxx_x_xx______x__>._x____xx___x__x__xx_xx(deleteResult.Errors);
+                                return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx(deleteResult.Errors);
                             }
                         }
                     }
@@ -449,7 +449,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                             {
                                 if (fileResult._xx___x____xxx__xx__xx_x())
                                 {
-                                    return __x_xx____x_x______xx_<_x_x_xxx_x_xx______x__>._x____xx___x__x__xx_xx(fileResult.Errors);
+                                    return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx(fileResult.Errors);
                                 }
                                 if (!fileResult._xx_x_xxxxx__xx_x_x_x___)
                                 {
@@ -541,7 +541,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 
                         if (deleteResult._xx___x____xxx__xx__xx_x())
                         {
-                            return __x_xx____x_x______xx_<_x_x_xxx_x_xx______x__>._x____xx___x__x__xx_xx(deleteResult.Errors);
+                            return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx(deleteResult.Errors);
                         }
                     }
                 }
@@ -555,12 +555,12 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 
                         if (deleteResult._xx___x____xxx__xx__xx_x())
                         {
-                            return __x_xx____x_x______xx_<_x_x_xxx_x_xx______x__>._x____xx___x__x__xx_xx(deleteResult.Errors);
+                            return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx(deleteResult.Errors);
                         }
                     }
                 }
 
-                return _x_x_xxx_x_xx______x__.____xx_xxx_x_x_x___xx_x(null);
+                return LogicBasicResponse.____xx_xxx_x_x_x___xx_x(null);
             }
         }
 	}

@@ -6,7 +6,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 {
     public partial class ___xx_____xxx_x_xxxxx___
     {
-        private _x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_ ___x__x__x_____xx_xx___(_xx_xxxx___xx_x_xxxxxx_x context, ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment, bool recordUndo, bool moveBlobToTrash)
+        private _x_x_xxxx___x__xxxx__xx.ClientThoughtResult ___x__x__x_____xx_xx___(_xx_xxxx___xx_x_xxxxxx_x context, ____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment, bool recordUndo, bool moveBlobToTrash)
         {
             Guid modifiedThoughtId = Guid.Empty;
 
@@ -127,7 +127,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             catch (Exception ex)
             {
                 ___x___x____xxxxxx__x__x._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__x___xx____x___xx_xxx_x("r j", "\u0016 YyYv°5Y{"), ex), 1108);
-                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_>.__x_xxx_x_______x_x_x_xx(new List<string> { ex.Message });
+                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>.__x_xxx_x_______x_x_x_xx(new List<string> { ex.Message });
             }
 
             if (!modifiedThoughtId.Equals(Guid.Empty))
@@ -136,7 +136,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             if (attachment.IsWallpaper || attachment.IsBrainIcon)
                 _x__xxx_x_x_x_x___xx___x(context);
 
-            return _x_x_xxxx___x__xxxx__xx._x_x_x_xx__x____x_xx_xx_._xx___x__x_xx_xxx_x_xx_x(new List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>());
+            return _x_x_xxxx___x__xxxx__xx.ClientThoughtResult._xx___x__x_xx_xxx_x_xx_x(new List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>());
         }
 
         public _x_x_xxxx___x__xxxx__xx._x_xxx_x__x____x___xxx _xxxx_x_xx__x__x__xx__x(_xx_xxxx___xx_x_xxxxxx_x context, Guid targetThoughtId)
@@ -161,11 +161,11 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             return _xx_x_x_x__x__xxx_xx__x_(context, iconThought, new List<____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x> { targetThought }, ____xx_xxxxx__x__xx_.___xxx__x___x_xx__xxxxx.__x_x__x____x__xx__xx_x_, false, null, null, null, null, null);
         }
 
-        public _x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ _x__x__xx___xxx______x_(_xx_xxxx___xx_x_xxxxxx_x context, Guid thoughtId)
+        public _x_x_xxxx___x__xxxx__xx.ClientOperationResult _x__x__xx___xxx______x_(_xx_xxxx___xx_x_xxxxxx_x context, Guid thoughtId)
         {
             _x_xxx_xxx_x_xx__xx____ session = context._________xxx_x__x_xx__xx;
             if (!session.___x_x___xx__xx__xxxx_)
-                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>._x___xxxxxx_xxx_xxxxx__x();
+                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx.ClientOperationResult>._x___xxxxxx_xxx_xxxxx__x();
 
             List<Guid> linkIds = context.__x_xxx_x__x_xx___xx____._x_xxxx__xx_xx_xxxx__x(__xxxx_xx______xx___x_x.____x_x_x__x_x__xx___xx(context._x_xx_xx__x__x_x_x))
                 .Where(link => link.ThoughtIdB == thoughtId)
@@ -180,25 +180,25 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             return __x___x___x_xxx_x__x(context, linkIds);
         }
 
-        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>> ______xxx_xx__x_xx_xx__x(_x_xxx_xxx_x_xx__xx____ session, Guid thoughtId, int maxCount, bool includeAll)
+        public _x_x_xxxx___x__xxxx__xx.ClientValueResult<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>> ______xxx_xx__x_xx_xx__x(_x_xxx_xxx_x_xx__xx____ session, Guid thoughtId, int maxCount, bool includeAll)
         {
             if (!session.___x_xx_xxxxx_xxxx_xx___)
-                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>>>._x___xxxxxx_xxx_xxxxx__x();
+                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx.ClientValueResult<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>>>._x___xxxxxx_xxx_xxxxx__x();
 
             using (var connection = ____xx_xx___x_xx_xxxxxx_.__xxxx_x__x___x_____xx__(session))
             {
-                return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>>.___x_x_xx__xx___x_x___x_(connection._xxx_x_x__xx_xx__x__xx_(thoughtId, maxCount, includeAll));
+                return _x_x_xxxx___x__xxxx__xx.ClientValueResult<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>>.___x_x_xx__xx___x_x___x_(connection._xxx_x_x__xx_xx__x__xx_(thoughtId, maxCount, includeAll));
             }
         }
 
-        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>> ______xxx_xx__x_xx_xx__x(_x_xxx_xxx_x_xx__xx____ session, DateTime from, DateTime to, int maxCount)
+        public _x_x_xxxx___x__xxxx__xx.ClientValueResult<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>> ______xxx_xx__x_xx_xx__x(_x_xxx_xxx_x_xx__xx____ session, DateTime from, DateTime to, int maxCount)
         {
             if (!session.___x_xx_xxxxx_xxxx_xx___)
-                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>>>._x___xxxxxx_xxx_xxxxx__x();
+                return _x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_x_x_xxxx___x__xxxx__xx.ClientValueResult<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>>>._x___xxxxxx_xxx_xxxxx__x();
 
             using (var connection = ____xx_xx___x_xx_xxxxxx_.__xxxx_x__x___x_____xx__(session))
             {
-                return _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>>.___x_x_xx__xx___x_x___x_(connection._x_x__x_xx_xxxxx__x_xx_(from, to, maxCount));
+                return _x_x_xxxx___x__xxxx__xx.ClientValueResult<List<____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>>.___x_x_xx__xx___x_x___x_(connection._x_x__x_xx_xxxxx__x_xx_(from, to, maxCount));
             }
         }
     }

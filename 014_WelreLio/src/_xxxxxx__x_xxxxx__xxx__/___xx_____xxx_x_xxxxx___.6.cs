@@ -7,9 +7,9 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     public partial class ___xx_____xxx_x_xxxxx___ {
 
 
-        public _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int> ____xxxxx_x___xxxx_x__x( _xx_xxxx___xx_x_xxxxxx_x session , List<____xx_xxxxx__x__xx_.BrainCalendarEvent> events,  Action<int> progress ) {
+        public _x_x_xxxx___x__xxxx__xx.ClientValueResult<int> ____xxxxx_x___xxxx_x__x( _xx_xxxx___xx_x_xxxxxx_x session , List<____xx_xxxxx__x__xx_.BrainCalendarEvent> events,  Action<int> progress ) {
 
-            _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int> result = new _x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<int> ();
+            _x_x_xxxx___x__xxxx__xx.ClientValueResult<int> result = new _x_x_xxxx___x__xxxx__xx.ClientValueResult<int> ();
 
             int count = 0;
 

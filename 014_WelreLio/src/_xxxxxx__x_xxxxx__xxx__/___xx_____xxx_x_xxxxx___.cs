@@ -12,11 +12,11 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 {
     public partial class ___xx_____xxx_x_xxxxx___
     {
-        public Task<_x_x_x_xx__x____x_xx_xx_> _xxx___x__xxxx_xx__x_x_(_x_xxx_xxx_x_xx__xx____ context, Guid brainId, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind, string name)
+        public Task<ClientThoughtResult> _xxx___x__xxxx_xx__x_x_(_x_xxx_xxx_x_xx__xx____ context, Guid brainId, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x kind, string name)
         {
             if (!_xxx___xx___xxx_x__xxx__(context, brainId, kind))
             {
-                return Task.FromResult(__x_______xxx___xx_xxx_<_x_x_x_xx__x____x_xx_xx_>._x___xxxxxx_xxx_xxxxx__x());
+                return Task.FromResult(__x_______xxx___xx_xxx_<ClientThoughtResult>._x___xxxxxx_xxx_xxxxx__x());
             }
 
             List<___xx__xxx____x_x_x_xx_> matches = new();
@@ -28,34 +28,34 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             catch (Exception ex)
             {
                 ___x___x____xxxxxx__x__x.___xx_____xx__xx_x_xx_x_(__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(__x___xx____x___xx_xxx_x("", "m\u00168\u0018Y") + $"{ex}", Array.Empty<object>()), 538);
-                return Task.FromResult(__x_______xxx___xx_xxx_<_x_x_x_xx__x____x_xx_xx_>.__x_xxx_x_______x_x_x_xx(new List<string>() { ex.Data.ToString() }));
+                return Task.FromResult(__x_______xxx___xx_xxx_<ClientThoughtResult>.__x_xxx_x_______x_x_x_xx(new List<string>() { ex.Data.ToString() }));
             }
-            return Task.FromResult(_x_x_x_xx__x____x_xx_xx_._xx___x__x_xx_xxx_x_xx_x(matches));
+            return Task.FromResult(ClientThoughtResult._xx___x__x_xx_xxx_x_xx_x(matches));
         }
 
-        public _x______x_x_x_x____x__x<string> _x__xxxxxxx__x___xxx___x(_x_xxx_xxx_x_xx__xx____ context, Guid thoughtId, DateTime date)
+        public ClientValueResult<string> _x__xxxxxxx__x___xxx___x(_x_xxx_xxx_x_xx__xx____ context, Guid thoughtId, DateTime date)
         {
             if (!context.___x_xx_xxxxx_xxxx_xx___)
             {
-                return __x_______xxx___xx_xxx_<_x______x_x_x_x____x__x<string>>._x___xxxxxx_xxx_xxxxx__x();
+                return __x_______xxx___xx_xxx_<ClientValueResult<string>>._x___xxxxxx_xxx_xxxxx__x();
             }
             using _x__xxx____xxxx_____x_ connection = ____xx_xx___x_xx_xxxxxx_.__xxxx_x__x___x_____xx__(context);
 
             var payload = connection._x____xxx______x__xx____(thoughtId, date);
 
             return payload is not null
-                ? _x______x_x_x_x____x__x<string>.___x_x_xx__xx___x_x___x_(payload)
-                : __x_______xxx___xx_xxx_<_x______x_x_x_x____x__x<string>>.__x_xxx_x_______x_x_x_xx(__xxxx_xxx_x_xx_xxx_x.__xxx___x__xxxxx_x_xx__, __x___xx____x___xx_xxx_x("D~l?@BAU&", ""));
+                ? ClientValueResult<string>.___x_x_xx__xx___x_x___x_(payload)
+                : __x_______xxx___xx_xxx_<ClientValueResult<string>>.__x_xxx_x_______x_x_x_xx(__xxxx_xxx_x_xx_xxx_x.__xxx___x__xxxxx_x_xx__, __x___xx____x___xx_xxx_x("D~l?@BAU&", ""));
         }
 
-        public _x______x_x_x_x____x__x<DateTime?> _xxxxx___x_______xxxx_x_(_x_xxx_xxx_x_xx__xx____ context, Guid thoughtId)
+        public ClientValueResult<DateTime?> _xxxxx___x_______xxxx_x_(_x_xxx_xxx_x_xx__xx____ context, Guid thoughtId)
         {
             if (!context.___x_xx_xxxxx_xxxx_xx___)
             {
-                return __x_______xxx___xx_xxx_<_x______x_x_x_x____x__x<DateTime?>>._x___xxxxxx_xxx_xxxxx__x();
+                return __x_______xxx___xx_xxx_<ClientValueResult<DateTime?>>._x___xxxxxx_xxx_xxxxx__x();
             }
             using _x__xxx____xxxx_____x_ connection = ____xx_xx___x_xx_xxxxxx_.__xxxx_x__x___x_____xx__(context);
-            return _x______x_x_x_x____x__x<DateTime?>.___x_x_xx__xx___x_x___x_(connection._xxxx_xxx_xx___xx_____x(thoughtId));
+            return ClientValueResult<DateTime?>.___x_x_xx__xx___x_x___x_(connection._xxxx_xxx_xx___xx_____x(thoughtId));
         }
 
         public ThoughtRecord ___xxx__x______xx_xx_xxx(_x_xxx_xxx_x_xx__xx____ context, Guid thoughtId)

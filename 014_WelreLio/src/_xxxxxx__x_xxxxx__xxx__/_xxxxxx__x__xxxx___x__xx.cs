@@ -18,7 +18,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <returns> <c>true</c> if the Ḅrain has that ID; otherwise, <c>false</c>.</returns>
         public static bool _xx____x_xx______xx___(Guid ____xxx_xx_xx_xx___xx___, Guid _xxx__x__x____x_xx_x___x)
         {
-            return ____xxx_xx_xx_xx___xx___ == _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(_xxx__x__x____x_xx_x___x, ___xx_x_xx_____x__x_x_);
+            return ____xxx_xx_xx_xx___xx___ == _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(_xxx__x__x____x_xx_x___x, ___xx_x_xx_____x__x_x_);
         }
 
         private static string _x__x_xx___x___x_x__xx_(string _x__x_x___xx___xxx_xx_, string _x__xx_____x___x_____x)
@@ -41,7 +41,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         {
             Guid _xxx__x___x__x_x_xx_xx = _xxx_xx___xxxxxxxxxx_x(_xxx_xx__x_xx_x__x_xx__);
             return ____xx_xxxxx__x__xx_._x___xxx__xxx____xxxx__.__x__xxxx__x___xxxx(
-                _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(_xxx__x___x__x_x_xx_xx, _x__x_xx___x___x_x__xx_("YywQERV\u00121!5\r\u000B\u0002\u001C\r", "õòñ5)\u0099&`pîim")),
+                _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(_xxx__x___x__x_x_xx_xx, _x__x_xx___x___x_x__xx_("YywQERV\u00121!5\r\u000B\u0002\u001C\r", "õòñ5)\u0099&`pîim")),
                 _xxx__x___x__x_x_xx_xx,
                 _x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.___xxx__xx__x_x_x___x_x);
         }
@@ -54,7 +54,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         public static ____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___ ___xx_x_xxx_xx___x_x___x(Guid ___xx__________xxxx_____)
         {
             Guid _xxx__x___x__x_x_xx_xx = _xxx_xx___xxxxxxxxxx_x(___xx__________xxxx_____);
-            Guid _x_x_x__x_xx_x_xx = _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(_xxx__x___x__x_x_xx_xx, __x_x__x___x_x_xxxxx____);
+            Guid _x_x_x__x_xx_x_xx = _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(_xxx__x___x__x_x_xx_xx, __x_x__x___x_x_xxxxx____);
             return new ____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___()
             {
                 Id = _x_x_x__x_xx_x_xx,
@@ -80,7 +80,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
                 BrainId = _xx___x__xx____x_x__,
                 CreationDateTime = __x___x__xx__xxxx_x_xx_x,
                 ModificationDateTime = __x___x__xx__xxxx_x_xx_x,
-                FieldDefinitionId = _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(_xx___x__xx____x_x__, __x_x__x___x_x_xxxxx____),
+                FieldDefinitionId = _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(_xx___x__xx____x_x__, __x_x__x___x_x_xxxxx____),
                 SourceId = _xx___x__xx____x_x__,
                 SourceType = ____xx_xxxxx__x__xx_.____x__x___x_____xx_._x_xxxx_xxxx___xx_xx___x.___x_______xx____x__x,
                 TextValue = ""
@@ -94,7 +94,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <returns>The ournal field ID.</returns>
         public static Guid __x_x_x_xx_xxxxx_xxx___x(Guid ___x_xx___x__xx__x__xx_)
         {
-            return _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(_xxx_xx___xxxxxxxxxx_x(___x_xx___x__xx__x__xx_), ____xxx__x_xx__x__x_x_x);
+            return _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(_xxx_xx___xxxxxxxxxx_x(___x_xx___x__xx__x__xx_), ____xxx__x_xx__x__x_x_x);
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <returns>The Ḅrain ID.</returns>
         public static Guid _xxx_xx___xxxxxxxxxx_x(Guid __xxxx__x__x__x_xxxxxx_)
         {
-            return _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(__xxxx__x__x__x_xxxxxx_, ___xx_x_xx_____x__x_x_);
+            return _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(__xxxx__x__x__x_xxxxxx_, ___xx_x_xx_____x__x_x_);
         }
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <returns>The sanitation ḞieldID.</returns>
         public static Guid _xxxx_xx__x__xx__x_xx__x(Guid __xxxxx_____xx___x_xxx)
         {
-            return _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(_xxx_xx___xxxxxxxxxx_x(__xxxxx_____xx___x_xxx), __x_xx_____x_x_x__x_xx_);
+            return _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(_xxx_xx___xxxxxxxxxx_x(__xxxxx_____xx___x_xxx), __x_xx_____x_x_x__x_xx_);
         }
 
         /// <summary>
@@ -142,7 +142,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         public static ____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___ __xx_x__x_x_x_x__xx___x_(Guid __xx_xx_xx_x____xx_x_x)
         {
             Guid _x_x_x__x_xx_x_xx = _xxx_xx___xxxxxxxxxx_x(__xx_xx_xx_x____xx_x_x);
-            Guid _xxx__x___x__x_x_xx_xx = _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(_x_x_x__x_xx_x_xx, ___x______x__xx_xxxx_);
+            Guid _xxx__x___x__x_x_xx_xx = _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(_x_x_x__x_xx_x_xx, ___x______x__xx_xxxx_);
             return new ____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___()
             {
                 Id = _xxx__x___x__x_x_xx_xx,
@@ -168,7 +168,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
                 BrainId = _xxx__x___x__x_x_xx_xx,
                 CreationDateTime = __xxx__x__xxxx_x_xx___,
                 ModificationDateTime = __xxx__x__xxxx_x_xx___,
-                FieldDefinitionId = _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(_xxx__x___x__x_x_xx_xx, ___x______x__xx_xxxx_),
+                FieldDefinitionId = _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(_xxx__x___x__x_x_xx_xx, ___x______x__xx_xxxx_),
                 SourceId = _xxx__x___x__x_x_xx_xx,
                 SourceType = ____xx_xxxxx__x__xx_.____x__x___x_____xx_._x_xxxx_xxxx___xx_xx___x.___x_______xx____x__x,
                 TextValue = ""
@@ -182,7 +182,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <returns>The textual note ḞieldID.</returns>
         public static Guid _xxxx____xx_xxx_x__xx__(Guid __x_x___x_xxxxx__xx_xxxx)
         {
-            return _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(_xxx_xx___xxxxxxxxxx_x(__x_x___x_xxxxx__xx_xxxx), _xxxx_x__xx__x________xx);
+            return _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(_xxx_xx___xxxxxxxxxx_x(__x_x___x_xxxxx__xx_xxxx), _xxxx_x__xx__x________xx);
         }
 
         /// <summary>
@@ -195,7 +195,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             Guid _x_x___x_xxxxx__xx_xxxx = _xxx_xx___xxxxxxxxxx_x(_x_xxx___x__xx_xxxxx_);
             return new ____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___()
             {
-                Id = _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(_x_x___x_xxxxx__xx_xxxx, __x___xx_xx__x_x_xxx_xx_),
+                Id = _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(_x_x___x_xxxxx__xx_xxxx, __x___xx_xx__x_x_xxx_xx_),
                 BrainId = _x_x___x_xxxxx__xx_xxxx,
                 CreationDateTime = __xxx_x_xxxx_x____xx_,
                 ModificationDateTime = __xxx_x_xxxx_x____xx_,
@@ -218,7 +218,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
                 BrainId = _xxx__x___x__x_x_xx_xx,
                 CreationDateTime = __xxx_x_xxxx_x____xx_,
                 ModificationDateTime = __xxx_x_xxxx_x____xx_,
-                FieldDefinitionId = _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(_xxx__x___x__x_x_xx_xx, __x___xx_xx__x_x_xxx_xx_),
+                FieldDefinitionId = _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(_xxx__x___x__x_x_xx_xx, __x___xx_xx__x_x_xxx_xx_),
                 SourceId = _xxx__x___x__x_x_xx_xx,
                 SourceType = ____xx_xxxxx__x__xx_.____x__x___x_____xx_._x_xxxx_xxxx___xx_xx___x.___x_______xx____x__x,
                 TextValue = ""
@@ -232,7 +232,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <returns>The caption ḞieldID.</returns>
         public static Guid __xx_xxxx_x_x_x__x______(Guid _xxxx__xxxxx__x__x_x___x)
         {
-            return _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(_xxx_xx___xxxxxxxxxx_x(_xxxx__xxxxx__x__x_x___x), __xxxx_xx_x_x_xxxxx___x_);
+            return _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(_xxx_xx___xxxxxxxxxx_x(_xxxx__xxxxx__x__x_x___x), __xxxx_xx_x_x_xxxxx___x_);
         }
 
         /// <summary>
@@ -245,7 +245,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             Guid _xx_x__x__xx_x__xxxxxxx = _xxx_xx___xxxxxxxxxx_x(__xx_xx_x_xx___xxx__x);
             return new ____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___()
             {
-                Id = _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(_xx_x__x__xx_x__xxxxxxx, _xx__x___xx_xxxx_x______),
+                Id = _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(_xx_x__x__xx_x__xxxxxxx, _xx__x___xx_xxxx_x______),
                 BrainId = _xx_x__x__xx_x__xxxxxxx,
                 CreationDateTime = _xx_x__xxxxx_x_xx_xxx_x,
                 ModificationDateTime = _xx_x__xxxxx_x_xx_xxx_x,
@@ -268,7 +268,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
                 BrainId = _xx_x__x__xx_x__xxxxxxx,
                 CreationDateTime = _xx_x__xxxxx_x_xx_xxx_x,
                 ModificationDateTime = _xx_x__xxxxx_x_xx_xxx_x,
-                FieldDefinitionId = _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(_xx_x__x__xx_x__xxxxxxx, _xx__x___xx_xxxx_x______),
+                FieldDefinitionId = _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(_xx_x__x__xx_x__xxxxxxx, _xx__x___xx_xxxx_x______),
                 SourceId = _xx_x__x__xx_x__xxxxxxx,
                 SourceType = ____xx_xxxxx__x__xx_.____x__x___x_____xx_._x_xxxx_xxxx___xx_xx___x.___x_______xx____x__x,
                 TextValue = ""
@@ -282,7 +282,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         /// <returns>The relation note ID.</returns>
         public static Guid _x__xxx_x_x__x_xxxxxxxx(Guid ___x__x_xxx_xx_xx__xx__)
         {
-            return _x_xxxx___xx_xx_xx_x_._xx___xx___xx_xxx____x._x_x____x__x__x__xx_x__x(_xxx_xx___xxxxxxxxxx_x(___x__x_xxx_xx_xx__xx__), _xx__x___xx_xxxx_x______);
+            return _x_xxxx___xx_xx_xx_x_.GuidHelpers._x_x____x__x__x__xx_x__x(_xxx_xx___xxxxxxxxxx_x(___x__x_xxx_xx_xx__xx__), _xx__x___xx_xxxx_x______);
         }
 
         private static readonly DateTime __x___x__xx__xxxx_x_xx_x = new DateTime(2022, 12, 1, 0, 0, 0, DateTimeKind.Utc);

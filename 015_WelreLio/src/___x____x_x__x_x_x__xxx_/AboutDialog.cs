@@ -137,11 +137,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                 var result = valueSource();
                 bool hasValue;
                 long value;
-                if (result is WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x__xx____xxx______xx_<int> intResult) {
+                if (result is WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<int> intResult) {
                     hasValue = intResult.__xxx___x_xx_xx_____xx_();
                     value = intResult.Item;
                 }
-                else if (result is WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x__xx____xxx______xx_<long> longResult) {
+                else if (result is WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<long> longResult) {
                     hasValue = longResult.__xxx___x_xx_xx_____xx_();
                     value = longResult.Item;
                 }

@@ -58,8 +58,8 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 			else if (sourceType == __xx_xxxxx___xxxx_x__x_._xxx_xx_x_xxxx__x_x_x.Link)
 				source = brain._x_xxxxxxx_xx_xx__xx__(sourceId).Link;
 			if (source == null) {
-				___xxx_x__xx__xxxx__x__x._x_x__xx____xxx______xx_<string> name = brain.__xx_xx_x__xxxx__xxxx___(sourceId, DateTime.UtcNow);
-				if (((___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<___xxx_x__xx__xxxx__x__x._x_x__xx____xxx______xx_<string>>)name).__xxx___x_xx_xx_____xx_())
+				___xxx_x__xx__xxxx__x__x.LogicGenericResponse<string> name = brain.__xx_xx_x__xxxx__xxxx___(sourceId, DateTime.UtcNow);
+				if (((___xxx_x__xx__xxxx__x__x.LogicResponse<___xxx_x__xx__xxxx__x__x.LogicGenericResponse<string>>)name).__xxx___x_xx_xx_____xx_())
 					titleLabel.Text = name.Item;
 			} else
 				titleLabel.Text = brain.___xxx_xxxxxx__x_xx_xx__(source).Item;

@@ -252,7 +252,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 			var mergeResult = _brainContext._x___x_xxxxxxxxx_x_xx_x_(((WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xxx__xx_xxxxxxxxx_____)_brainContext.__xxxx___xx_xxx____x__x).Id, snapshot, true, false);
 
-			WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x__xx____xxx______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__x__x_xx_x___xx_______x>> mergeStatus = mergeResult;
+			WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__x__x_xx_x___xx_______x>> mergeStatus = mergeResult;
 
 			if (mergeStatus._xx___x____xxx__xx__xx_x())
 			{
@@ -271,7 +271,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 					if (dialog.____xxxxx__x_x____x____ != null)
 					{
-						WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__> applyStatus = _brainContext.__xx_xxx__xxxxxxxxxxxx__(mergeResult.Item._xx__xx____xxx_xx_xx___, dialog.____xxxxx__x_x____x____, true);
+						WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse> applyStatus = _brainContext.__xx_xxx__xxxxxxxxxxxx__(mergeResult.Item._xx__xx____xxx_xx_xx___, dialog.____xxxxx__x_x____x____, true);
 
 						if (applyStatus._xx___x____xxx__xx__xx_x())
 						{
@@ -319,7 +319,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 				_importCancellation.Token,
 				ReportProgress);
 
-			WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x__xx____xxx______xx_<List<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__x_x_x_xx___x__xxx_xx>>> importStatus = importResult;
+			WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<List<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__x_x_x_xx___x__xxx_xx>>> importStatus = importResult;
 
 			if (importStatus._xx___x____xxx__xx__xx_x())
 			{

@@ -18,8 +18,8 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             var current = ______xxxxx__x____xxxxxx._x___xxx_x_x__x___xx_x_x;
 
             var sender = current._x_x____x_x_xx_xx__x__x;
-            _x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_._x_x_x______xxx_xx_xxxxx openPacket = null;
-            _x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_.____xxx__x__x__x____ boxWrapper = null;
+            _x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_.CanvasThoughtItem openPacket = null;
+            _x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_.CanvasLinkItem boxWrapper = null;
             List<____x_x__x_xx___x_______> items = null;
             Menu menu = null;
             float alertX = 0;

@@ -147,7 +147,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             }
             else
             {
-                _x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_._x_x_x______xxx_xx_xxxxx info;
+                _x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_.CanvasThoughtItem info;
                 if (brain.__x__x_x__x_xxxxx_x__x.__xxxx_xxxxx__xxx____x__(brain.__x__x_x__x_xxxxx_x__x._____x_____x_x____x_x_x_[0], out info, _x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_.__x_x_x___x_x__xxxx__xxx._____xx_x_x__x_________))
                 {
                     commonIds = info.__xx___x_________xxx___.Select<___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.____xx__xx_x___x_xxxx_x_, Guid>((___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.____xx__xx_x___x_xxxx_x_ tag) =>
@@ -165,7 +165,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 {
                     if (!(selectedId == primaryId))
                     {
-                        _x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_._x_x_x______xxx_xx_xxxxx otherInfo;
+                        _x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_.CanvasThoughtItem otherInfo;
                         if (brain.__x__x_x__x_xxxxx_x__x.__xxxx_xxxxx__xxx____x__(selectedId, out otherInfo, _x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_.__x_x_x___x_x__xxxx__xxx._____xx_x_x__x_________))
                         {
                             commonIds = otherInfo.__xx___x_________xxx___.Select<___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.____xx__xx_x___x_xxxx_x_, Guid>((___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.____xx__xx_x___x_xxxx_x_ tag) =>

@@ -39,10 +39,10 @@ namespace WelreLio._xxxxx_xx____x___x_____
 		public const int __xx_xxx__xxx_xxxxx__ = 256;
 		public const int _xx_xx__xxxx_xxx___x__ = 20;
 		
-		private _xx_xx_xx___xxx_x_x_xx__ _brainInfo;
+		private OpenBrainInfo _brainInfo;
 		private _xxxx__x__x_xx_x_x____._xx_x_x_x__x_x____x__xx _status;
 		private bool _isSelected;
-		public Action<_xx_xx_xx___xxx_x_x_xx__> _xxxxx___x_x_xx_xx___;
+		public Action<OpenBrainInfo> _xxxxx___x_x_xx_xx___;
 		private Rectangle _typeIconBounds;
 		private Rectangle _roleIconBounds;
 		private Rectangle _descriptionBounds;
@@ -50,7 +50,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 		private ImageView _typeIcon;
 		private global::Xwt.ImageView _roleIcon;
 		
-        public static _xx_xx_xx___xxx_x_x_xx__ __x_xx_x_x_xx__xxx_x_xx { get; set; }
+        public static OpenBrainInfo __x_xx_x_x_xx__xxx_x_xx { get; set; }
 		
 		public Guid _x__________x_xx_xx__x__
 		{
@@ -70,7 +70,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 		private ImageView _thumbnail = new global::Xwt.ImageView();
 
-		public BrainTile (_xx_xx_xx___xxx_x_x_xx__ brainInfo , bool isSelected )
+		public BrainTile (OpenBrainInfo brainInfo , bool isSelected )
 		{
 			_brainInfo = brainInfo;
 			_isSelected = isSelected;
@@ -123,7 +123,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			base.Margin = _xx_xx__xxxx_xxx___x__;
 		}
 
-		public void ___xx__x___xx_x__x_xxx__( _xx_xx_xx___xxx_x_x_xx__ brainInfo )
+		public void ___xx__x___xx_x__x_xxx__( OpenBrainInfo brainInfo )
 		{
 			_brainInfo = brainInfo;
 			UpdateIcons();
@@ -193,7 +193,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 				Application.Invoke(delegate { _thumbnail.Image=image.WithSize(256); });
 			
 		}
-		public static async Task<Xwt.Drawing.Image> ___x_xxx___x_xx____x( _xx_xx_xx___xxx_x_x_xx__ brainInfo )
+		public static async Task<Xwt.Drawing.Image> ___x_xxx___x_xx____x( OpenBrainInfo brainInfo )
 		{
 			if( brainInfo == null)
 			{

@@ -9,14 +9,14 @@ namespace WelreLio._xxxxx_xx____x___x_____
 {
     internal class ExportBrainDialog : _xxx_x_x_xx_xxx__x______
     {
-        private readonly ___xxxx____x___x___xx_x_._xx_xx_xx___xxx_x_x_xx__ _source;
+        private readonly ___xxxx____x___x___xx_x_.OpenBrainInfo _source;
         private string _filePath;
         private bool _useSecondOption;
         private TextEntry _filePathEntry;
         private Button _browseButton;
         private Button _okButton;
 
-        public ExportBrainDialog(___xxxx____x___x___xx_x_._xx_xx_xx___xxx_x_x_xx__ source)
+        public ExportBrainDialog(___xxxx____x___x___xx_x_.OpenBrainInfo source)
         {
             _source = source;
             _filePath = GetDefaultFilePath();

@@ -206,8 +206,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         _window._x___x_xxx___x__xx__xxx_<LoginControl>(__xxx___xx___xxxx_x__x_x.___xx____x___xxxxx_x__x_);
                         return;
                     }
-                    WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_ verificationResult = await _window.__x__x_xxxx___xx_xx___._xxxx_x__x_xx__xx___xx_x(userId, _codeEntry.Text);
-                    if (!((WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_xxx_x__xxx__xx_x_x_x_>)verificationResult).__x_xxxx_xx_xx_x___xx__x())
+                    WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientOperationResult verificationResult = await _window.__x__x_xxxx___xx_xx___._xxxx_x__x_xx__xx___xx_x(userId, _codeEntry.Text);
+                    if (!((WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientOperationResult>)verificationResult).__x_xxxx_xx_xx_x___xx__x())
                     {
                         message = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("ÿ«¨¼¸¹Ë\u00AD\u0090\u0099m|~c0q[\\| +;9/%\u001E\u0006\u0011ÃèêðÊÆØØÞÖ¥¬\u00A0²\u008D\u0087¶\u0096\u0097jhp", "á\u0004¸\u001DÕ·ügâ"), 0, false);
                         _window.__xx__x___xxx_x___x___x = message;

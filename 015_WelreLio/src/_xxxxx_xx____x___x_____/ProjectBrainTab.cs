@@ -74,7 +74,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 oldcontent.Dispose();
             }
         }
-        public void OpenTab(_xx_xx_xx___xxx_x_x_xx__ tab, bool reload)
+        public void OpenTab(OpenBrainInfo tab, bool reload)
         {
             ClearContent();
             TabFrame = null;
@@ -173,7 +173,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         /// <summary>
         /// Deal all types of tabs
         /// </summary>
-        public void ShowBrainTabView(_xx_xx_xx___xxx_x_x_xx__ tab, ___x_x_xxxx_x__xx__xxxx_.__xxx__x__x__xxxxx state = null, bool reload = false)
+        public void ShowBrainTabView(OpenBrainInfo tab, ___x_x_xxxx_x__xx__xxxx_.__xxx__x__x__xxxxx state = null, bool reload = false)
         {
             showsFrame = false;
             _x__x__xx_xxx_x_xx__x_xx._x_xx___xxxx_x__x_xxx__x orientation;
@@ -200,7 +200,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         }
 
 
-        private void SynchronizeTab(_xx_xx_xx___xxx_x_x_xx__ tab, bool showProgress)
+        private void SynchronizeTab(OpenBrainInfo tab, bool showProgress)
         {
             var tabId = tab._xxxxxx__x__x_xxxxx;
 
@@ -334,7 +334,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             __x__xx_x_xx_x__x_xx_xx._xxxx__xx___x_____x_xx_();
         }
 
-        private void UpdateBrainStatus(_xx_xx_xx___xxx_x_x_xx__ tab)
+        private void UpdateBrainStatus(OpenBrainInfo tab)
         {
             Xwt.Application.Invoke(() =>
             {

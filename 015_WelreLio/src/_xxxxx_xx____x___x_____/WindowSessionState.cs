@@ -21,7 +21,7 @@ using WelreLio._x_xxxx___xx_xx_xx_x_;
 using WelreLio.___xxxx____x___x___xx_x_;
 using WelreLio.___xxxx____x___x___xx_x_._x_x__x_xxx___xxxxxx_xx_;
 using WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____;
-using WelreLio.___xxxx____x___x___xx_x_._xx_xx_xx___xxx_x_x_xx__;
+using WelreLio.___xxxx____x___x___xx_x_.OpenBrainInfo;
 using Rectangle = Xwt.Rectangle;
 using WindowState = Xwt.WindowState;
 namespace WelreLio._xxxxx_xx____x___x_____
@@ -206,7 +206,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 				}
 			}
 			userIds.RemoveAll((Guid userId) => userId != WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____._x_x__x_xxx___xxxxxx_xx_._xx_xx_xxx__x___xx_x__x_ && _x_xxx____x___x__x_____x._xxx___xxxx__xx_x_x_xx_x.___x_x_xx__x__x_xxx___.Count((WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____._x_x__x_xxx___xxxxxx_xx_ account) => account.__x_______x__xxx__x_ == userId && account._x__xxxx_xx_x_______x_x) == 0);
-			Dictionary<Guid, List<WelreLio.___xxxx____x___x___xx_x_._xx_xx_xx___xxx_x_x_xx__>> brainsByUser = new Dictionary<Guid, List<WelreLio.___xxxx____x___x___xx_x_._xx_xx_xx___xxx_x_x_xx__>>();
+			Dictionary<Guid, List<WelreLio.___xxxx____x___x___xx_x_.OpenBrainInfo>> brainsByUser = new Dictionary<Guid, List<WelreLio.___xxxx____x___x___xx_x_.OpenBrainInfo>>();
 			foreach (Guid userId in userIds)
 			{
 				brainsByUser.Add(userId, _x_xxx____x___x__x_____x._xxx___xxxx__xx_x_x_xx_x._xx_xx_x__x_x___x_xxxx(userId, true, true, false));
@@ -214,7 +214,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			ResolveBrains(windowStates, brainsByUser);
 			if (HasUnresolvedTabs(windowStates))
 			{
-				Dictionary<Guid, List<WelreLio.___xxxx____x___x___xx_x_._xx_xx_xx___xxx_x_x_xx__>> refreshedBrainsByUser = new Dictionary<Guid, List<WelreLio.___xxxx____x___x___xx_x_._xx_xx_xx___xxx_x_x_xx__>>();
+				Dictionary<Guid, List<WelreLio.___xxxx____x___x___xx_x_.OpenBrainInfo>> refreshedBrainsByUser = new Dictionary<Guid, List<WelreLio.___xxxx____x___x___xx_x_.OpenBrainInfo>>();
 				foreach (Guid userId in userIds)
 				{
 					refreshedBrainsByUser.Add(userId, _x_xxx____x___x__x_____x._xxx___xxxx__xx_x_x_xx_x._xx_xx_x__x_x___x_xxxx(userId, true, true, true));
@@ -285,7 +285,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			});
 		}
 
-		private static List<_xx_x_x___xxxx_x_xx__x_x> ResolveBrains(List<_xx_x_x___xxxx_x_xx__x_x> windowStates, Dictionary<Guid, List<WelreLio.___xxxx____x___x___xx_x_._xx_xx_xx___xxx_x_x_xx__>> brainsByUser)
+		private static List<_xx_x_x___xxxx_x_xx__x_x> ResolveBrains(List<_xx_x_x___xxxx_x_xx__x_x> windowStates, Dictionary<Guid, List<WelreLio.___xxxx____x___x___xx_x_.OpenBrainInfo>> brainsByUser)
 		{
 			foreach (_xx_x_x___xxxx_x_xx__x_x windowState in windowStates)
 			{
@@ -293,7 +293,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 				{
 					if (brainsByUser.ContainsKey(tabState.UserId))
 					{
-						WelreLio.___xxxx____x___x___xx_x_._xx_xx_xx___xxx_x_x_xx__ brain = brainsByUser[tabState.UserId].FirstOrDefault((WelreLio.___xxxx____x___x___xx_x_._xx_xx_xx___xxx_x_x_xx__ candidate) => candidate.___x___x__xxx__xx_x == tabState.BrainId);
+						WelreLio.___xxxx____x___x___xx_x_.OpenBrainInfo brain = brainsByUser[tabState.UserId].FirstOrDefault((WelreLio.___xxxx____x___x___xx_x_.OpenBrainInfo candidate) => candidate.___x___x__xxx__xx_x == tabState.BrainId);
 						if (brain != null)
 						{
 							if (brain.___xxx___xx_x______xx__)

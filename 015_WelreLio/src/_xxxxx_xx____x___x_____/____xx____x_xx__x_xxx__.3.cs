@@ -21,7 +21,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			Guid typeId = context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_.TypeId.HasValue ? context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_.TypeId.Value : Guid.Empty;
 			MenuItem noTypeItem;
 			string noTypeText = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("\u0080¢³µ\u008F\u0080À¡\u0094k~uqTw\\ZL&8%1:\u0015C!\u0015öðàòú", ""), 0, false);
-			bool canEdit = context._____xxx____x_x___xx___(_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx.SubType, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_).Id);
+			bool canEdit = context._____xxx____x_x___xx___(_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind.SubType, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_).Id);
 			if (typeId == Guid.Empty)
 			{
 				noTypeItem = _xxx______xxxx__xx_xxxx_.___xxxxx_xxxxxx_xx______(noTypeText, true);
@@ -85,7 +85,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 		private static void ____xx___x__xx____x(MenuItem parentMenu, List<_x_xxxx___xx_xx_xx_x_.______xx__x_xxxxxxxxx<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink>> nodes, string prefix, Guid selectedTypeId)
 		{
 			___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx context = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x;
-			bool canEdit = context._____xxx____x_x___xx___(_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx.SubType, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_).Id);
+			bool canEdit = context._____xxx____x_x___xx___(_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind.SubType, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_).Id);
 			foreach (_x_xxxx___xx_xx_xx_x_.__xx_x_x__xx_____x_xx__x<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink, Guid> node in nodes)
 			{
 				_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink type = ((_x_xxxx___xx_xx_xx_x_.______xx__x_xxxxxxxxx<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink>)node).___x_x__xxx________x_xx;

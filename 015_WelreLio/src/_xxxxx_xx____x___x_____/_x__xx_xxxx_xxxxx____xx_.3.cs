@@ -218,7 +218,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
     public class __x_xx_xx____x_xx_x__ : ______x___x_xx__x__xxxx
     {
-        public WelreLio.___xxxx____x___x___xx_x_._xx_xx_xx___xxx_x_x_xx__ __xx__xx_xx_xx_xx_xx_x;
+        public WelreLio.___xxxx____x___x___xx_x_.OpenBrainInfo __xx__xx_xx_xx_xx_xx_x;
 
         public __x_xx_xx____x_xx_x__(______x___x_xx__x__xxxx source)
         {

@@ -97,9 +97,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
             Xwt.Application.ExecuteOnApplicationThread(delegate
             {
                 _xx_x___xxx__x_x_x_xx_x_ associateProgram = _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x;
-                _xx_xx_xx___xxx_x_x_xx__ appComServerSelectionHandler_ = (from _x_x_xx_x____x___xx_x__ in _xxx___xxxx__xx_x_x_xx_x._xx_xx_x__x_x___x_xxxx(_x_xxxx__x_x_xxxxxxx___, true, true, false)
+                OpenBrainInfo appComServerSelectionHandler_ = (from _x_x_xx_x____x___xx_x__ in _xxx___xxxx__xx_x_x_xx_x._xx_xx_x__x_x___x_xxxx(_x_xxxx__x_x_xxxxxxx___, true, true, false)
                                                                           where _x_x_xx_x____x___xx_x__.___x___x__xxx__xx_x == _x_xxxx________xxx_xx_xx._xxxxxxxx_____x__x_xxxx && _x_x_xx_x____x___xx_x__._xxxxxx__x__x_xxxxx == _x_xxxx________xxx_xx_xx._x___x_xx__xx_xx_xx__x
-                                                                          select _x_x_xx_x____x___xx_x__).SingleOrDefault<_xx_xx_xx___xxx_x_x_xx__>();
+                                                                          select _x_x_xx_x____x___xx_x__).SingleOrDefault<OpenBrainInfo>();
                 if (appComServerSelectionHandler_ != null)
                 {
                     if (associateProgram != null)

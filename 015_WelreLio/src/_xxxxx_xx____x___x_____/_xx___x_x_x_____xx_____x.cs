@@ -896,7 +896,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         var result = await ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource)._x___xx__xx__x_xx__xx.______x____xx_xxxx__x_x_.___xx_xx_x__xx_x___x___(
                             brainId, thoughtId, _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x___xxx_x_xxx_xx__x__x.Name);
 
-                        if (((_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x______x_x_x_x____x__x<string>>)result).__x_xxxx_xx_xx_x___xx__x() && result.Item != null)
+                        if (((_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<string>>)result).__x_xxxx_xx_xx_x___xx__x() && result.Item != null)
                         {
                             linkText = result.Item;
                         }

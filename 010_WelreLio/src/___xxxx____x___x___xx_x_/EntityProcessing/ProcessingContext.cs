@@ -13,7 +13,7 @@ internal sealed class ProcessingContext
     private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______.ISettingsStore _options;
 
     public WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xxx_x_xx__xx____ Root => Input._xx_x_xx__x_xx__x___x__;
-    public _xx_xx_xx___xxx_x_x_xx__ Input { get; }
+    public OpenBrainInfo Input { get; }
     public WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___._x__xxx____xxxx_____x_ Connection { get; private set; }
     public WelreLio._xxxxxx__x_xxxxx__xxx__._xx_xxxx___xx_x_xxxxxx_x Writer { get; private set; }
 
@@ -22,7 +22,7 @@ internal sealed class ProcessingContext
     public HashSet<string> Messages { get; } = new();
 
     public ProcessingContext(
-        _xx_xx_xx___xxx_x_x_xx__ input,
+        OpenBrainInfo input,
         WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription environment,
         WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______.ISettingsStore options)
     {

@@ -66,7 +66,7 @@ public sealed class ProcessingModuleRunner
         var module = _resolver.______x_xx_xx_x___xxxx__(type);
         _entityModules[entityType].Add(module, module_methodf);
     }
-    public Tuple<System.Collections.Generic.List<ProcessingIssue>, List<string>> Run(_xx_xx_xx___xxx_x_x_xx__ input)
+    public Tuple<System.Collections.Generic.List<ProcessingIssue>, List<string>> Run(OpenBrainInfo input)
     {
         using var scope = _resolver.______x_xx_xx_x___xxxx__<_x___xx__x_xxxx__x_xxx_>()._xx_x_xx__xx____x___xxx_(null);
         var all = new ProcessingContext(input, _environment, _options);

@@ -19,13 +19,13 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
         __x__xxxxxx_x_xxxx_____x = __xxx____xx_xxx_x__x__x;
     }
 
-    public override _x______x_x_x_x____x__x<bool> _________xx_xxx__x__x_x(
+    public override ClientValueResult<bool> _________xx_xxx__x__x_x(
         Guid ___xx__xxx__x_xxx_xxxxx_)
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx("")
             .______x_xxxx_x_xxxxxxx_("", ___xx__xxx__x_xxx_xxxxx_);
 
-        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<_x______x_x_x_x____x__x<bool>>(request);
+        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<ClientValueResult<bool>>(request);
     }
 
     public override bool ____xx_x___x_x_xx_x_xx()
@@ -57,22 +57,22 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
         return new string(chars);
     }
     
-    public override async Task<_x_xxx_x__xxx__xx_x_x_x_>
+    public override async Task<ClientOperationResult>
         _xxxx_x__x_xx__xx___xx_x(Guid _xxxxxxxx_x__x__xx___xx_, string _xxx__xx_x___xxxx_xx)
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx(_x_x______x_x__x____x__(" \u001FóþêäÑËÌÛÚï\u0086»¡´Ì¾\u0086\u0097FfmasQkDLW", "\u008Evd\ný¾"))
             .______x_xxxx_x_xxxxxxx_("", _xxxxxxxx_x__x__xx___xx_)
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("\u000C\u0019\u0019á", ""), _xxx__xx_x___xxxx_xx);
         return await _xx__xxx_x_____xxxxxx_._x_x_xxxx_x_x_x____xx__
-            <_x_xxx_x__xxx__xx_x_x_x_>(request);
+            <ClientOperationResult>(request);
     }
 
-    public override _x_xxx_x__xxx__xx_x_x_x_ _x___xx_x_x_x_x_xxx__xx_(Guid __x_xx_xx_x_x__xx__x_x)
+    public override ClientOperationResult _x___xx_x_x_x_x_xxx__xx_(Guid __x_xx_xx_x_x__xx__x_x)
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx("")
             .______x_xxxx_x_xxxxxxx_("", __x_xx_xx_x_x__xx__x_x);
 
-        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<_x_xxx_x__xxx__xx_x_x_x_>(request);
+        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<ClientOperationResult>(request);
     }
 
     public override async Task<__xxx_x___xxx__xx____xx_>
@@ -103,14 +103,14 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
     }
 
     public override
-        _x______x_x_x_x____x__x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.__xxxxxx___xx_x_xxxx__x_>
+        ClientValueResult<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.__xxxxxx___xx_x_xxxx__x_>
         _x_xxx_xx_x___xxxxxxx__(string ____x__x__xxx__xx__x_xx)
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx("")
             .______x_xxxx_x_xxxxxxx_("", ____x__x__xxx__xx__x_xx);
 
         return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x
-            <_x______x_x_x_x____x__x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.__xxxxxx___xx_x_xxxx__x_>>(request);
+            <ClientValueResult<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.__xxxxxx___xx_x_xxxx__x_>>(request);
     }
 
     public override __xxx__xxx___xxx_xxxxxx _x_x__xxxxx_xx___x_x_xx()
@@ -120,18 +120,18 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
         return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<__xxx__xxx___xxx_xxxxxx>(request);
     }
 
-    public override _x______x_x_x_x____x__x<string> _xx_x_x____x__x_x__x()
+    public override ClientValueResult<string> _xx_x_x____x__x_x__x()
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx(_x_x______x_x__x____x__("Qlba{W`\\](+`\u00118\u0010$\u0002\u001CîÆçÔìÊáÔÁ", ""));
 
-        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<_x______x_x_x_x____x__x<string>>(request);
+        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<ClientValueResult<string>>(request);
     }
 
-    public override _x______x_x_x_x____x__x<string> _xxx_____xx_xxxx_xx_x__x()
+    public override ClientValueResult<string> _xxx_____xx_xxxx_xx_x__x()
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx("", ____x_____x_xxx___x___x_.___x___x__xxx_xx_x_xx___);
 
-        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<_x______x_x_x_x____x__x<string>>(request);
+        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<ClientValueResult<string>>(request);
     }
 
     public override ___xx___x____x_xxx_x_ _x_xxxxx_x__x_____x__(
@@ -146,7 +146,7 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
         return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<___xx___x____x_xxx_x_>(request);
     }
 
-    public override _x______x_x_x_x____x__x<System.Collections.Generic.List<Guid>>
+    public override ClientValueResult<System.Collections.Generic.List<Guid>>
         _xxxx_xx_x_xx___xxxxx_xx(
             Guid __xxxxx_x__xxx_x__x__x_,
             int _xxxxxxxx_x_x__xx_x__x__)
@@ -156,10 +156,10 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("nPJ@M", ""), _xxxxxxxx_x_x__xx_x__x__);
 
         return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x
-            <_x______x_x_x_x____x__x<System.Collections.Generic.List<Guid>>>(request);
+            <ClientValueResult<System.Collections.Generic.List<Guid>>>(request);
     }
 
-    public override async Task<_x______x_x_x_x____x__x<string>>
+    public override async Task<ClientValueResult<string>>
         ___xx_xx_x__xx_x___x___(Guid ___xx_xx_x__x_____x_x_x_,
             Guid? _x_xxx_xx___x__________x, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x___xxx_x_xxx_xx__x__x
                 _____x__x_x_xxx_x_xxx_x_)
@@ -170,7 +170,7 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("QMA]$<\u001B/-\u0001", "eF¬Ì\u0090£"), _____x__x_x_xxx_x_xxx_x_);
 
         return await _xx__xxx_x_____xxxxxx_.__xx_x__x_xxx_xxx__xxxx_
-            <_x______x_x_x_x____x__x<string>>(request);
+            <ClientValueResult<string>>(request);
     }
 
     public override async Task<_xxx___xxxxx_x_xx_xxxx__> __xxxx_xx_xx_____x_x__x(
@@ -182,7 +182,7 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             <_xxx___xxxxx_x_xx_xxxx__>(request);
     }
 
-    public override async Task<_x______x_x_x_x____x__x<bool>>
+    public override async Task<ClientValueResult<bool>>
         _x____xxx_x__x_x__xxxxx(
             Guid _x_xx_xx_x_x__xxxx_xx_x_,
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x___xx_x____xxxxxxx_x_ _x_x___x_xx_xxx__x__xx,
@@ -195,25 +195,25 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             .______x_xxxx_x_xxxxxxx_("", _xx_xxx__xx_x_x__x__xx);
 
         return await _xx__xxx_x_____xxxxxx_.__xx_x__x_xxx_xxx__xxxx_
-            <_x______x_x_x_x____x__x<bool>>(request);
+            <ClientValueResult<bool>>(request);
     }
 
-    public override async Task<_x_xxx_x__xxx__xx_x_x_x_>
+    public override async Task<ClientOperationResult>
         __x__xxxxx_xx_x_xxxx(Guid _x______xxxxxx_xx_xx_xx_)
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx(_x_x______x_x__x____x__("®`~e\u007FSd@QT'd\u0001<\u000E\u00038\u0010\u000EêìøûþÒÄÛÕ\u008E\u00A0¾¼", "/D\u00ADÜ\u009CgÓôs"))
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("õôëçÕÇ", "\u000C\u0090¨;@\u0083j"), _x______xxxxxx_xx_xx_xx_);
         return await _xx__xxx_x_____xxxxxx_._x_x_xxxx_x_x_x____xx__
-            <_x_xxx_x__xxx__xx_x_x_x_>(request);
+            <ClientOperationResult>(request);
     }
 
-    public override async Task<_x_xxx_x__xxx__xx_x_x_x_>
+    public override async Task<ClientOperationResult>
         __x_xx_x__x___xx__xxxx__(string _x_x_x____x__x_x_x_xx)
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx(_x_x______x_x__x____x__("ÆùÑÜÔÊó©ª½¸Íº\u0095\u0099\u009AVlghUFBSl ?6.$\u0005\u000E\u001F\u0011", "\u0006iª{íá\u001E\u000CÒO"))
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("UTKGR\"'4", "\u000Cª81EÛ"), _x_x_x____x__x_x_x_xx);
         return await _xx__xxx_x_____xxxxxx_._x_x_xxxx_x_x_x____xx__
-            <_x_xxx_x__xxx__xx_x_x_x_>(request);
+            <ClientOperationResult>(request);
     }
 
     public override _xx____xx_x__x __x__x_xxxxx___x_xxxx__x(
@@ -257,7 +257,7 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
     }
 
     public override
-        _x______x_x_x_x____x__x<WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__.___xxxxxx_x__xx__xxxx__x>
+        ClientValueResult<WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__.___xxxxxx_x__xx__xxxx__x>
         ____x___xx___xx__x____xx(
             Guid __x___xx_xx_xx_x_xx__xx_,
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__.___x_xxxx___x_x_xx_xx_x_ __x__x_x_x_______x_x___,
@@ -270,10 +270,10 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             .______x_xxxx_x_xxxxxxx_("", ________xxx_x_x__x___xxx);
 
         return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x
-            <_x______x_x_x_x____x__x<WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__.___xxxxxx_x__xx__xxxx__x>>(request);
+            <ClientValueResult<WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__.___xxxxxx_x__xx__xxxx__x>>(request);
     }
 
-    public override _x_xxx_x__xxx__xx_x_x_x_ ___xxx___xxx_x_x_x__x_(
+    public override ClientOperationResult ___xxx___xxx_x_x_x__x_(
         Guid _x_xx__xxxx___x__x_x___,
         string _xx__xxx__xxxx_xx_xxxxxx)
     {
@@ -281,20 +281,20 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("ßÊÔ¢\u0081«", ""), _x_xx__xxxx___x__x_x___)
             .______x_xxxx_x_xxxxxxx_("", _xx__xxx__xxxx_xx_xxxxxx);
 
-        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<_x_xxx_x__xxx__xx_x_x_x_>(request);
+        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<ClientOperationResult>(request);
     }
 
-    public override _x______x_x_x_x____x__x<
+    public override ClientValueResult<
         System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x____xx_xxxx__x__x__xxx> >
         __x_xx__xxx__xx___xxxxx_()
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx("", ____x_____x_xxx___x___x_._x______x__x__xxx__x_);
 
         return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x
-            <_x______x_x_x_x____x__x<System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x____xx_xxxx__x__x__xxx>>>(request);
+            <ClientValueResult<System.Collections.Generic.List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x____xx_xxxx__x__x__xxx>>>(request);
     }
 
-    public override _x_xxx_x__xxx__xx_x_x_x_ _xx_x__xxx_x_xx__x_x_x__(
+    public override ClientOperationResult _xx_x__xxx_x_xx__x_x_x__(
         Guid __x_x__xx___xxxxx__x__x,
         Guid __x_x_xxxx_xxxxxxx___,
         string _xxx__x_x_xxx_x_xxx__x__)
@@ -304,18 +304,18 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("8\u001F\u0010\u0018\u001BHÀýûþòÖÂÈØ´®¡»\u0095\u0087", ""), __x_x_xxxx_xxxxxxx___)
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("4?\t\t\u001D\u001EàúÆò", "o¨;\u0004Î"), _xxx__x_x_xxx_x_xxx__x__);
 
-        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<_x_xxx_x__xxx__xx_x_x_x_>(request);
+        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<ClientOperationResult>(request);
     }
 
-    public override _x_xxx_x__xxx__xx_x_x_x_ __xxxxx_x_xxxx_x___x(Guid _xxxxxxx___xx_x_x_____x_)
+    public override ClientOperationResult __xxxxx_x_xxxx_x___x(Guid _xxxxxxx___xx_x_x_____x_)
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx(_x_x______x_x__x____x__("'\u001EðÿõåÒÊËÚÙî\u008C¦¥¼\u0097\u0098\u009D\u009Ahi{sZKDUU%\u0004/99\r\u000E\u0010\n", "CD Ìöe&\u008F*Æ"), ____x_____x_xxx___x___x_._x______x__x__xxx__x_)
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("VI# >\u001E:", "o\u0018¹òáÍ?+T\u000E"), _xxxxxxx___xx_x_x_____x_);
 
-        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<_x_xxx_x__xxx__xx_x_x_x_>(request);
+        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<ClientOperationResult>(request);
     }
 
-    public override async Task<_x______x_x_x_x____x__x<DateTime>> __xxx__xx___xx__x_xx_xx(
+    public override async Task<ClientValueResult<DateTime>> __xxx__xx___xx__x_xx_xx(
         Guid _xxx___x__xxxx_xx_xxx_x, Guid __xxxxx_x__xxxx___x_xx_)
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx(_x_x______x_x__x____x__("]pnUOCtP!$7t%\u000C\u00046\nñíðòÌÍÁÂð«¯»¿\u0089\u0082\u008A±\u009DpnFpMB", "\u0003hZHsFF\r"), ____x_____x_xxx___x___x_._x______x__x__xxx__x_)
@@ -323,7 +323,7 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("MGN +';8\n\u001F;\u001D", "\"¡Ç\u00A0zÛ¼/"), __xxxxx_x__xxxx___x_xx_);
 
         return await _xx__xxx_x_____xxxxxx_.__xx_x__x_xxx_xxx__xxxx_
-            <_x______x_x_x_x____x__x<DateTime>>(request);
+            <ClientValueResult<DateTime>>(request);
     }
 
     public override async Task<_xx____xx_x__x> _xxx_____x_x_x_x__x_xx_(Guid __x___xx____x_x__xx__,
@@ -337,25 +337,25 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             <_xx____xx_x__x>(request);
     }
 
-    public override _x_xxx_x__xxx__xx_x_x_x_ _xx__x_______xxx___xx__x(Guid __x___xxx_____x_xxxxx_xx)
+    public override ClientOperationResult _xx__x_______xxx___xx__x(Guid __x___xxx_____x_xxxxx_xx)
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx(_x_x______x_x__x____x__("7\u000E\0\u000FåõÂúûÊÉ\u009EêÚ«¢¢¾§\u0091\u0084\u0092\u008ChlxZAJ_BP1", "\u00A0i\u0084Õí6p<·B'=¦"), ____x_____x_xxx___x___x_._x______x__x__xxx__x_)
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("Øÿ°¸»è\u00A0\u009D\u009B\u009E\u0092wei{UA@Xt ", ""), __x___xxx_____x_xxxxx_xx);
 
-        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<_x_xxx_x__xxx__xx_x_x_x_>(request);
+        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<ClientOperationResult>(request);
     }
 
-    public override _x_xxx_x__xxx__xx_x_x_x_ ___x_x_xxx_xxxxx_xx__xx_(System.IO.Stream ___x_x_x__xxxxxxx___xx)
+    public override ClientOperationResult ___x_x_xxx_xxxxx_xx__xx_(System.IO.Stream ___x_x_x__xxxxxxx___xx)
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx("", ____x_____x_xxx___x___x_._x______x__x__xxx__x_)
             ._x_x_x__x_xxxxx__x__xxxx(_x_x______x_x__x____x__("àÂÓÞ®¨½¡µ\u0080¨\u0084\u0096dkk;fJZ", "S &\u000B\u0098ü\u0082."), ___x_x_x__xxxxxxx___xx);
 
         return _xx__xxx_x_____xxxxxx_._xxx_xxxxx_x__xx_x__x_xx
-            <_x_xxx_x__xxx__xx_x_x_x_>(request);
+            <ClientOperationResult>(request);
     }
 
     public override
-        _x______x_x_x_x____x__x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x_x__x___xxx_x_xx_>
+        ClientValueResult<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x_x__x___xxx_x_xx_>
         _xxx__x__x_xxx___xxx_x_(Guid __xxx_x_x_x_xx__xxx_,
             Guid _xxxx_____xxxx_x_xxxx_,
             WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__.___x_xxxx___x_x_xx_xx_x_ __xx_xx___x_x__x___x_x_x,
@@ -372,10 +372,10 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("I[B\\'#?<\u000E\u0013\u001D!\u0013ÑïçýíÒ", "\u0082\u008BÏJ"), _x_xx_xxx____xxxx_xxxxxx);
 
         return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x
-            <_x______x_x_x_x____x__x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x_x__x___xxx_x_xx_>>(request);
+            <ClientValueResult<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x_x__x___xxx_x_xx_>>(request);
     }
 
-    public override _x_xxx_x__xxx__xx_x_x_x_ ___x____x__xx______xx___(Guid ___x__xx__xx__x_x___x_,
+    public override ClientOperationResult ___x____x__xx______xx___(Guid ___x__xx__xx__x_x___x_,
         byte[] __xxx__xx_x____xx__xx_, int __x__x__xxx_xxx__xx_xxxx,
         int ____x_xx_xx__xx___xx_xx_, long _____________xxxx_xx____)
     {
@@ -386,20 +386,20 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             .______x_xxxx_x_xxxxxxx_("", __x__x__xxx_xxx__xx_xxxx)
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("\u008Cosoy^Z^TKl## ", "ì[Oarô\u0014¿\u0018²(D"), _____________xxxx_xx____);
 
-        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<_x_xxx_x__xxx__xx_x_x_x_>(request);
+        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<ClientOperationResult>(request);
     }
 
-    public override _x_xxx_x__xxx__xx_x_x_x_ ___x_xx___xxxx_xxx_xx_x_(Guid __x_xxxx__x______xx__xxx,
+    public override ClientOperationResult ___x_xx___xxxx_xxx_xx_x_(Guid __x_xxxx__x______xx__xxx,
         long __xx__x__x__x_xx_x_x_x_x)
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx(_x_x______x_x__x____x__("ûÊÄË¡¹\u009E¶\u0087\u008E\u008DÚµjbfpAKGOY\0&8=1\u0012>\r\u0015áÍõûêÄ", "ý+n\u0011"), ____x_____x_xxx___x___x_._x______x__x__xxx__x_)
             .______x_xxxx_x_xxxxxxx_("", __x_xxxx__x______xx__xxx)
             .______x_xxxx_x_xxxxxxx_("", __xx__x__x__x_xx_x_x_x_x);
 
-        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<_x_xxx_x__xxx__xx_x_x_x_>(request);
+        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<ClientOperationResult>(request);
     }
 
-    public override _x_xxx_x__xxx__xx_x_x_x_ _____xx__xxxx_xxxxxxx__x(Guid _x_x_xx___x_xxxx___xx,
+    public override ClientOperationResult _____xx__xxxx_xxxxxxx__x(Guid _x_x_xx___x_xxxx___xx,
         int _x_xx__x_x__xxxxx_xxx__, string _xxx_xxx____x_xxxxx_xxxx)
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx("", ____x_____x_xxx___x___x_._x______x__x__xxx__x_)
@@ -407,7 +407,7 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("DF@R(\t>-1\u0012", ""), _x_xx__x_x__xxxxx_xxx__)
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("\u008F\u008DÅ", "«LÕ\u0015©yôçLìò"), _xxx_xxx____x_xxxxx_xxxx);
 
-        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<_x_xxx_x__xxx__xx_x_x_x_>(request);
+        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<ClientOperationResult>(request);
     }
 
     public override _xxxx_x____x_xxxxx_x__xx ____x____xx____x_xx____(Guid _xxx_x__x_xxx__x_x_xx_x_)
@@ -419,17 +419,17 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             <_xxxx_x____x_xxxxx_x__xx>(request);
     }
 
-    public override _x_xxx_x__xxx__xx_x_x_x_ _x___xxxx_x_xx______xx_(
+    public override ClientOperationResult _x___xxxx_x_xx______xx_(
         Guid ____xxxx_x_xx_x_xx___xx)
     {
         var request = _xx__xxx_x_____xxxxxx_._x__x__xxxxx_x_xx_xx_xxx("")
             .______x_xxxx_x_xxxxxxx_("", ____xxxx_x_xx_x_xx___xx);
 
-        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<_x_xxx_x__xxx__xx_x_x_x_>(request);
+        return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x<ClientOperationResult>(request);
     }
 
     public override
-        _x______x_x_x_x____x__x<WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__.__x_x___x__x_x__x__x_x_x>
+        ClientValueResult<WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__.__x_x___x__x_x__x__x_x_x>
         __x__xx_xxx_x_x_x_x_xx_(Guid _xx_x_x_xx____xx____xx_,
             bool _x__xx_x__xx_____x_x___)
     {
@@ -438,11 +438,11 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("getk\\JDQU6\u000752:+\t\u0004)øæìÆòÍÅÆ", "»\u0011ö?"), _x__xx_x__xx_____x_x___);
 
         return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x
-            <_x______x_x_x_x____x__x<WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__.__x_x___x__x_x__x__x_x_x>>(request);
+            <ClientValueResult<WelreLio._xxxxxx__x_xxxxx__xxx__._x_xxx_xx_x_x_xx__xxx__.__x_x___x__x_x__x__x_x_x>>(request);
     }
 
     public override 
-        _x______x_x_x_x____x__x<
+        ClientValueResult<
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xxx_____x_xx__xxx___._xx__xxxxxxxx_x_xxxxx___ >
         __xx___xxx__x__xxxxx_x__(
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xxxxxxx__x___x_xxx__xxx _xxx__x______x__x_x__x__)
@@ -451,12 +451,12 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             .______x_xxxx_x_xxxxxxx_("", _xxx__x______x__x_x__x__);
 
         return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x
-            <_x______x_x_x_x____x__x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xxx_____x_xx__xxx___
+            <ClientValueResult<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xxx_____x_xx__xxx___
                 ._xx__xxxxxxxx_x_xxxxx___ >>(request);
     }
 
     public override 
-        _x______x_x_x_x____x__x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xxx_____x_xx__xxx___
+        ClientValueResult<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xxx_____x_xx__xxx___
             ._xx__xxxxxxxx_x_xxxxx___ > 
         __x_____x_x__x__x_x_x_(
             WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xxxxxxx__x___x_xxx__xxx _x_xx_x_xx_x_xxx___x_xx, bool _________x_xx_xxx_xx_x_x,
@@ -467,11 +467,11 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             .______x_xxxx_x_xxxxxxx_("", _________x_xx_xxx_xx_x_x)
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("O^dZ+-\u0005'9\u0017\r\u0017\u001FÎîéóï", "XHP5I8¬\u007F\u001CÝ¡"), _x__x__x_x_x_x_xx___x_x);
         return _xx__xxx_x_____xxxxxx_._xxx_xxxxx_x__xx_x__x_xx
-            <_x______x_x_x_x____x__x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xxx_____x_xx__xxx___
+            <ClientValueResult<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xxx_____x_xx__xxx___
                 ._xx__xxxxxxxx_x_xxxxx___ >>(request);
     }
 
-    public override _x______x_x_x_x____x__x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xxx_____x_xx__xxx___
+    public override ClientValueResult<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xxx_____x_xx__xxx___
             .___x______xx__x_xxxx__x> 
         _x__xxx_x_x_xx__xx__(bool _xxx_xx_x_x_x__xxxx_x)
     {
@@ -479,7 +479,7 @@ public class _x__x___xxxx____xxxxx_xx : _xx___x_x_x_x__x_xxx__xx
             .______x_xxxx_x_xxxxxxx_(_x_x______x_x__x____x__("qlgN@R4,", ""), _xxx_xx_x_x_x__xxxx_x);
 
         return _xx__xxx_x_____xxxxxx_._x_xx_x__x__x___xxx_x__x
-            <_x______x_x_x_x____x__x<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xxx_____x_xx__xxx___
+            <ClientValueResult<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xxx_____x_xx__xxx___
                 .___x______xx__x_xxxx__x>>(request);
     }
 }

@@ -3,16 +3,16 @@
 // states. No built file names a member of them; they are partial for the members their other callers name.
 namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
 {
-    public partial class _x_x_x______xxx_xx_xxxxx
+    public partial class CanvasThoughtItem
     {
-        public enum _xx___xxx___xxx_xx_xx_
+        public enum ThoughtVisualState
         {
         }
     }
 
-    public partial class ____xxx__x__x__x____
+    public partial class CanvasLinkItem
     {
-        public enum _xxx__xxxxx_x_____x_
+        public enum LinkVisualState
         {
         }
     }

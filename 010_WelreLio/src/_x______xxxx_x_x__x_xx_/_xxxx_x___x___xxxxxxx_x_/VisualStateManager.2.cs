@@ -10,9 +10,9 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
 {
     public partial class VisualStateManager
     {
-        public void SetThoughtState(_x_x_x______xxx_xx_xxxxx thought, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_ state)
+        public void SetThoughtState(CanvasThoughtItem thought, CanvasThoughtItem.ThoughtVisualState state)
         {
-            if (state == default(_x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_))
+            if (state == default(CanvasThoughtItem.ThoughtVisualState))
             {
                 _current.ThoughtStates.Remove(thought);
                 return;
@@ -21,7 +21,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
             _current.ThoughtStates[thought] = state;
         }
 
-        public _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_ GetThoughtState(_x_x_x______xxx_xx_xxxxx thought)
+        public CanvasThoughtItem.ThoughtVisualState GetThoughtState(CanvasThoughtItem thought)
         {
             if (_current.ThoughtStates.ContainsKey(thought))
             {
@@ -30,13 +30,13 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
 
             if (_host.__xxx_x_x_x_xxx_x___<_xx____xxx__x__xx_x___._x_xx__xxxx_xxx__xxxxx_x>().__xxxx_xx_xxxx_______xx != null && _host.__xxx_x_x_x_xxx_x___<_xx____xxx__x__xx_x___._x_xx__xxxx_xxx__xxxxx_x>().__xxxx_xx_xxxx_______xx.__xx__x__xxxx_xxx__x_xx == thought)
             {
-                return _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_.____xx____xx_xxx_xxx;
+                return CanvasThoughtItem.ThoughtVisualState.____xx____xx_xxx_xxx;
             }
 
-            return _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_.____x__x__xx_xxx_x_xxx_x;
+            return CanvasThoughtItem.ThoughtVisualState.____x__x__xx_xxx_x_xxx_x;
         }
 
-        public void SetPressedThought(_x_x_x______xxx_xx_xxxxx thought, int index, bool pressed)
+        public void SetPressedThought(CanvasThoughtItem thought, int index, bool pressed)
         {
             if (pressed)
             {
@@ -54,12 +54,12 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
             _current.PressedIndex = -1;
         }
 
-        public bool IsThoughtPressed(_x_x_x______xxx_xx_xxxxx thought)
+        public bool IsThoughtPressed(CanvasThoughtItem thought)
         {
             return IsThoughtPressedWith(thought, 0) || IsThoughtPressedWith(thought, 1) || IsThoughtPressedWith(thought, 2);
         }
 
-        private int GetButtonIndex(____xxx__x__x__x____ link)
+        private int GetButtonIndex(CanvasLinkItem link)
         {
             if (link.__xxxxx_xxx___x_x_xx_xx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxx_x__xx__x_x_x___x_x.MouseLeftDown)
             {
@@ -74,7 +74,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
             return 2;
         }
 
-        public bool IsThoughtPressedWith(_x_x_x______xxx_xx_xxxxx thought, int index)
+        public bool IsThoughtPressedWith(CanvasThoughtItem thought, int index)
         {
             if (_host.__xxx_x_x_x_xxx_x___<_xx____xxx__x__xx_x___._x_xx__xxxx_xxx__xxxxx_x>().__xxxx_xx_xxxx_______xx != null && _host.__xxx_x_x_x_xxx_x___<_xx____xxx__x__xx_x___._x_xx__xxxx_xxx__xxxxx_x>().__xxxx_xx_xxxx_______xx.__xx__x__xxxx_xxx__x_xx == thought && GetButtonIndex(_host.__xxx_x_x_x_xxx_x___<_xx____xxx__x__xx_x___._x_xx__xxxx_xxx__xxxxx_x>().__xxxx_xx_xxxx_______xx) == index)
             {
@@ -84,24 +84,24 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
             return _current.PressedThought == thought && _current.PressedIndex == index;
         }
 
-        public void ApplyLinkState(____xxx__x__x__x____ link, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_ state)
+        public void ApplyLinkState(CanvasLinkItem link, CanvasThoughtItem.ThoughtVisualState state)
         {
             link._x_xx_x_x_xx_x____xx__(state);
         }
 
-        public ____xxx__x__x__x____._xxx__xxxxx_x_____x_ GetLinkState(____xxx__x__x__x____ link)
+        public CanvasLinkItem.LinkVisualState GetLinkState(CanvasLinkItem link)
         {
             if (_current.LinkStates.ContainsKey(link))
             {
                 return _current.LinkStates[link];
             }
 
-            return ____xxx__x__x__x____._xxx__xxxxx_x_____x_._xxxxx_x_xx__x_xx_x_x_;
+            return CanvasLinkItem.LinkVisualState._xxxxx_x_xx__x_xx_x_x_;
         }
 
-        public void SetLinkState(____xxx__x__x__x____ link, ____xxx__x__x__x____._xxx__xxxxx_x_____x_ state)
+        public void SetLinkState(CanvasLinkItem link, CanvasLinkItem.LinkVisualState state)
         {
-            if (state == default(____xxx__x__x__x____._xxx__xxxxx_x_____x_))
+            if (state == default(CanvasLinkItem.LinkVisualState))
             {
                 _current.LinkStates.Remove(link);
                 return;
@@ -110,19 +110,19 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
             _current.LinkStates[link] = state;
         }
 
-        private bool ShareSameItem(_x_x_x______xxx_xx_xxxxx first, _x_x_x______xxx_xx_xxxxx second)
+        private bool ShareSameItem(CanvasThoughtItem first, CanvasThoughtItem second)
         {
             return first != null && second != null && first._xx__xxxx__xxx_xxx__xx__ != null && second._xx__xxxx__xxx_xxx__xx__ != null && first._xx__xxxx__xxx_xxx__xx__.Id == second._xx__xxxx__xxx_xxx__xx__.Id;
         }
 
-        public bool IsFaded(_x_x_x______xxx_xx_xxxxx thought)
+        public bool IsFaded(CanvasThoughtItem thought)
         {
             if (HasActiveLink)
             {
                 return ActiveLink.__xx__x__xxxx_xxx__x_xx != thought && ActiveLink.___x_xx_____x__x_xxxx_ != thought && _host.__xxx_x_x_x_xxx_x___<_xx____xxx__x__xx_x___._x_xx__xxxx_xxx__xxxxx_x>()._xx_x__x_x_x_x__xx__xx__ != thought;
             }
 
-            ____xxx__x__x__x____ link = _host.__xxx_x_x_x_xxx_x___<_xx____xxx__x__xx_x___.____x_xx_xxx____xx__xxx>()._x__xxxx___xx____x_xxxx_;
+            CanvasLinkItem link = _host.__xxx_x_x_x_xxx_x___<_xx____xxx__x__xx_x___.____x_xx_xxx____xx__xxx>()._x__xxxx___xx____x_xxxx_;
             if (link != null && (ShareSameItem(link.__xx__x__xxxx_xxx__x_xx, thought) || ShareSameItem(link.___x_xx_____x__x_xxxx_, thought)) && !(thought.___xxxx_xx_x_xx_______x_ is __xx_x_xxx_x___xx___x_xx._xx_xx__x_xxx___x_xxx) && !(thought.___xxxx_xx_x_xx_______x_ is __xx_x_xxx_x___xx___x_xx.__x_x___xxxx_x__x_x_))
             {
                 return false;
@@ -136,14 +136,14 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
             return false;
         }
 
-        public bool IsFaded(____xxx__x__x__x____ link)
+        public bool IsFaded(CanvasLinkItem link)
         {
             if (HasActiveLink)
             {
                 return ActiveLink != link;
             }
 
-            ____xxx__x__x__x____ otherLink = _host.__xxx_x_x_x_xxx_x___<_xx____xxx__x__xx_x___.____x_xx_xxx____xx__xxx>()._x__xxxx___xx____x_xxxx_;
+            CanvasLinkItem otherLink = _host.__xxx_x_x_x_xxx_x___<_xx____xxx__x__xx_x___.____x_xx_xxx____xx__xxx>()._x__xxxx___xx____x_xxxx_;
             if (otherLink != null && link._______x_xx_x_x__xx___x == otherLink._______x_xx_x_x__xx___x)
             {
                 return false;
@@ -157,7 +157,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
             return false;
         }
 
-        public ____xxx__x__x__x____ ActiveLink
+        public CanvasLinkItem ActiveLink
         {
             get
             {

@@ -41,8 +41,8 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
                     PressedIndex = PressedIndex,
                     PairEndId = PairEndId,
                     PairStartId = PairStartId,
-                    ThoughtStates = new Dictionary<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>(ThoughtStates),
-                    LinkStates = new Dictionary<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>(LinkStates)
+                    ThoughtStates = new Dictionary<CanvasThoughtItem, CanvasThoughtItem.ThoughtVisualState>(ThoughtStates),
+                    LinkStates = new Dictionary<CanvasLinkItem, CanvasLinkItem.LinkVisualState>(LinkStates)
                 };
             }
 
@@ -70,8 +70,8 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
             public void CopyFrom(StateData other)
             {
                 Clear();
-                CopyEntries<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>(LinkStates, other.LinkStates);
-                CopyEntries<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>(ThoughtStates, other.ThoughtStates);
+                CopyEntries<CanvasLinkItem, CanvasLinkItem.LinkVisualState>(LinkStates, other.LinkStates);
+                CopyEntries<CanvasThoughtItem, CanvasThoughtItem.ThoughtVisualState>(ThoughtStates, other.ThoughtStates);
                 PressedIndex = other.PressedIndex;
                 PressedThought = other.PressedThought;
                 MarkedId = other.MarkedId;
@@ -81,11 +81,11 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
 
             public bool IsSameAs(StateData other)
             {
-                if (WelreLio.Client.Plex.Deq.DictionaryEqual<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>(ThoughtStates, other.ThoughtStates) && PressedIndex == other.PressedIndex)
+                if (WelreLio.Client.Plex.Deq.DictionaryEqual<CanvasThoughtItem, CanvasThoughtItem.ThoughtVisualState>(ThoughtStates, other.ThoughtStates) && PressedIndex == other.PressedIndex)
                 {
                     if (MarkedId == other.MarkedId && PressedThought == other.PressedThought && PairEndId == other.PairEndId && PairStartId == other.PairStartId)
                     {
-                        return WelreLio.Client.Plex.Deq.DictionaryEqual<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>(LinkStates, other.LinkStates);
+                        return WelreLio.Client.Plex.Deq.DictionaryEqual<CanvasLinkItem, CanvasLinkItem.LinkVisualState>(LinkStates, other.LinkStates);
                     }
                 }
 
@@ -94,15 +94,15 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
 
             public int PressedIndex = -1;
 
-            public _x_x_x______xxx_xx_xxxxx PressedThought;
+            public CanvasThoughtItem PressedThought;
 
             public Guid? MarkedId = null;
 
-            public Dictionary<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_> ThoughtStates = new Dictionary<_x_x_x______xxx_xx_xxxxx, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_>();
+            public Dictionary<CanvasThoughtItem, CanvasThoughtItem.ThoughtVisualState> ThoughtStates = new Dictionary<CanvasThoughtItem, CanvasThoughtItem.ThoughtVisualState>();
 
             public Guid? PairStartId = null;
 
-            public Dictionary<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_> LinkStates = new Dictionary<____xxx__x__x__x____, ____xxx__x__x__x____._xxx__xxxxx_x_____x_>();
+            public Dictionary<CanvasLinkItem, CanvasLinkItem.LinkVisualState> LinkStates = new Dictionary<CanvasLinkItem, CanvasLinkItem.LinkVisualState>();
 
             public Guid? PairEndId = null;
         }

@@ -36,9 +36,9 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxx_x___x___xxxxxxx_x_
             _current.Clear();
         }
 
-        public void ResetThoughtState(_x_x_x______xxx_xx_xxxxx thought)
+        public void ResetThoughtState(CanvasThoughtItem thought)
         {
-            SetThoughtState(thought, _x_x_x______xxx_xx_xxxxx._xx___xxx___xxx_xx_xx_.____x__x__xx_xxx_x_xxx_x);
+            SetThoughtState(thought, CanvasThoughtItem.ThoughtVisualState.____x__x__xx_xxx_x_xxx_x);
         }
     }
 }

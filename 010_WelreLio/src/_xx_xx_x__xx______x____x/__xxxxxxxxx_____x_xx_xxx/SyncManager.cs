@@ -529,7 +529,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 		{
 			this.HandleError(job, DecodeString("\u0015' v0\u0005\u0005\u000BYòâúçõÆÙ", ""), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "Ê\u0016$t"), 0, false), null, false);
 		}
-		private bool ShouldRetry<T>(__x__xxxxx_xxx_x__x___x job, WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<T> result, int attempt) where T : WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x_xx____x_x______xx_<T>, new()
+		private bool ShouldRetry<T>(__x__xxxxx_xxx_x__x___x job, WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<T> result, int attempt) where T : WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<T>, new()
 		{
 			string error = result.Errors.SingleOrDefault<string>() ?? "";
 			if (result.___x_xxx_x_xx__xx_xxxxxx)
@@ -648,7 +648,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("\u0001 \u000E\u0004@ \u000CïåðüöÈÊ", "\u0007<KÃ\u0081\u000BØ~ù"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressUploading, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, (int)((decimal)job.__x__x__x_xx_x_x__xx / (decimal)totalBytes * MaxAttempts));
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
-				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__ result = this._transferClient._x_xxx_x_xx___x_x_x_x_xx(job, deltaFile, job.__x__x__x_xx_x_x__xx, delegate(long uploadedBytes)
+				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse result = this._transferClient._x_xxx_x_xx___x_x_x_x_xx(job, deltaFile, job.__x__x__x_xx_x_x__xx, delegate(long uploadedBytes)
 				{
 					lock (this._syncLock)
 					{
@@ -678,7 +678,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 					}
 					return;
 				}
-				if (!this.ShouldRetry<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__>(job, result, attempt))
+				if (!this.ShouldRetry<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>(job, result, attempt))
 				{
 					return;
 				}
@@ -690,7 +690,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString(")øæì¸ÍÖÎÂØ²®\u00A0²\u008E\u0086\u0087\u009E\u008CeCoa}", "\u0084òY©8~o~M"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressWaitingForRemoteDelta, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
-				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x__xx____xxx______xx_<long> result = this._transferClient.__x__x__xxx__xx____x_x__(job);
+				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<long> result = this._transferClient.__x__x__xxx__xx____x_x__(job);
 				if (result.__xxx___x_xx_xx_____xx_())
 				{
 					lock (this._syncLock)
@@ -736,7 +736,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 						return;
 					}
 				}
-				if (!this.ShouldRetry<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x__xx____xxx______xx_<long>>(job, result, attempt))
+				if (!this.ShouldRetry<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<long>>(job, result, attempt))
 				{
 					return;
 				}
@@ -748,7 +748,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("*ùéí»ØÌÝßÔÐ§©½µ\u0085", ""), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressDownloading, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, (int)((decimal)job._x_____xx_xx_x__x__x___x / (decimal)job._xx_x_x_x__x___xxxxx_ * MaxAttempts));
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
-				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__ result = this._transferClient.__x__x_x____xxxx___x____(job, job._x_____xx_xx_x__x__x___x, delegate(long downloadedBytes)
+				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse result = this._transferClient.__x__x_x____xxxx___x____(job, job._x_____xx_xx_x__x__x___x, delegate(long downloadedBytes)
 				{
 					lock (this._syncLock)
 					{
@@ -766,7 +766,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 					this.MergeLocally(job);
 					return;
 				}
-				if (!this.ShouldRetry<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__>(job, result, attempt))
+				if (!this.ShouldRetry<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>(job, result, attempt))
 				{
 					return;
 				}
@@ -778,7 +778,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("@cOK\u0001fO+(7*\u0013\u000E\0\u00128âþðÊúËÂÀÞ®°", "P\u0084Sê\u0007"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressWaitingForRemoteMerge, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
-				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__ result = this._transferClient._x__x_xx__x____xxxxxx_x_(job);
+				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse result = this._transferClient._x__x_xx__x____xxxxxx_x_(job);
 				if (result.__xxx___x_xx_xx_____xx_())
 				{
 					lock (this._syncLock)
@@ -788,7 +788,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 					this.CommitSyncPoints(job);
 					return;
 				}
-				if (!this.ShouldRetry<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__>(job, result, attempt))
+				if (!this.ShouldRetry<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>(job, result, attempt))
 				{
 					return;
 				}
@@ -837,7 +837,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "Ã\u0084à£è3ÚEä@"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressWaitingForRemoteMerge, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
-				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__ result = this._transferClient._xxxx__x_x_____xxxx__x_(job);
+				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse result = this._transferClient._xxxx__x_x_____xxxx__x_(job);
 				if (result.__xxx___x_xx_xx_____xx_())
 				{
 					lock (this._syncLock)
@@ -847,7 +847,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 					this.FinalizeJob(job);
 					return;
 				}
-				if (!this.ShouldRetry<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__>(job, result, attempt))
+				if (!this.ShouldRetry<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>(job, result, attempt))
 				{
 					return;
 				}
@@ -859,7 +859,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 			this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("5\u0014\u001A\u0018¬ÏùùÿÉÅÉÓ¯¯", ""), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressCommitting, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Indeterminate, -1);
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
-				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__ result = this._transferClient.Finalize(job);
+				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse result = this._transferClient.Finalize(job);
 				if (result.__xxx___x_xx_xx_____xx_())
 				{
 					this.FinishJob(job);
@@ -911,7 +911,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 					}
 					return;
 				}
-				if (!this.ShouldRetry<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_x_xxx_x_xx______x__>(job, result, attempt))
+				if (!this.ShouldRetry<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>(job, result, attempt))
 				{
 					return;
 				}

@@ -9,15 +9,15 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx.______x_____x_xx_x_
     {
     }
 
-    public class _x_xxx___xx_x_xx__x_____ : WelreLio.Client.ClientSync.SyncStartedEventArgs
+    public class OrchestratorSyncStartedEventArgs : WelreLio.Client.ClientSync.SyncStartedEventArgs
     {
     }
 
-    public class _____x___xxx_x__x_xxxxxx : WelreLio.Client.ClientSync.SyncEventArgs
+    public class OrchestratorSyncEventArgs : WelreLio.Client.ClientSync.SyncEventArgs
     {
     }
 
-    public class ____xxx_xx___________x_ : WelreLio.Client.ClientSync.SyncProgressEventArgs
+    public class OrchestratorSyncProgressEventArgs : WelreLio.Client.ClientSync.SyncProgressEventArgs
     {
     }
 

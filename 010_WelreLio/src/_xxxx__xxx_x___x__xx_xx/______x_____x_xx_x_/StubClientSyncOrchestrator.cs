@@ -9,10 +9,10 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx.______x_____x_xx_x_
         /// Events are declared but never raised here, so subscribers attach without error and
         /// receive nothing.
         /// </summary>
-        public event EventHandler<_x_xxx___xx_x_xx__x_____>? _x_____xxxx__xxx____xxx;
-        public event EventHandler<_____x___xxx_x__x_xxxxxx>? ___xx_____xxxxxxx__xxxxx;
-        public event EventHandler<_____x___xxx_x__x_xxxxxx>? _xxx_xx__xx__x_xxxxxxx_x;
-        public event EventHandler<____xxx_xx___________x_>? _x___xx_____xxx_________;
+        public event EventHandler<OrchestratorSyncStartedEventArgs>? _x_____xxxx__xxx____xxx;
+        public event EventHandler<OrchestratorSyncEventArgs>? ___xx_____xxxxxxx__xxxxx;
+        public event EventHandler<OrchestratorSyncEventArgs>? _xxx_xx__xx__x_xxxxxxx_x;
+        public event EventHandler<OrchestratorSyncProgressEventArgs>? _x___xx_____xxx_________;
 
         /// <summary>
         /// Neither argument is used: the condition is never evaluated and the callback never

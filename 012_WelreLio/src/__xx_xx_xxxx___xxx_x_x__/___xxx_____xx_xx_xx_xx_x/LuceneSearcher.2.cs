@@ -124,11 +124,11 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
             var document = documents[index];
 
-            Enum.TryParse(document.Get(DocumentKindField), out ____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx entityType);
+            Enum.TryParse(document.Get(DocumentKindField), out ____xx_xxxxx__x__xx_.ClientSearchableEntityKind entityType);
 
             switch (entityType)
             {
-                case ____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx.Thought:
+                case ____xx_xxxxx__x__xx_.ClientSearchableEntityKind.Thought:
 
                     var thought = brain
                         ._xxxxxxx___x_x_xx___xx__(new Guid(document.Get(IdField))).Thought;
@@ -144,7 +144,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                 break;
 
 
-                case ____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx.Link:
+                case ____xx_xxxxx__x__xx_.ClientSearchableEntityKind.Link:
 
                     if (thoughtsOnly)
                     {
@@ -177,7 +177,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                 break;
 
 
-                case ____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx.Thing:
+                case ____xx_xxxxx__x__xx_.ClientSearchableEntityKind.Thing:
 
                     if (thoughtsOnly)
                     {
@@ -212,7 +212,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                 break;
 
 
-                case ____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx.CalendarEvent:
+                case ____xx_xxxxx__x__xx_.ClientSearchableEntityKind.CalendarEvent:
 
                     if (thoughtsOnly)
                     {

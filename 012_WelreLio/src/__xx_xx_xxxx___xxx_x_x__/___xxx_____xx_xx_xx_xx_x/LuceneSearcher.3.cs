@@ -163,8 +163,8 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
 
             var document = documents[index];
 
-            _ = Enum.TryParse(document.Get(DocumentKindField), out __xx_xxxx_x_x___xx__xxxx kind);
-            if (matchOnly && kind != (__xx_xxxx_x_x___xx__xxxx)2) {
+            _ = Enum.TryParse(document.Get(DocumentKindField), out ClientSearchableEntityKind kind);
+            if (matchOnly && kind != (ClientSearchableEntityKind)2) {
                 continue;
             }
 
@@ -176,11 +176,11 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
             _ = Enum.TryParse(document.Get(AccessTypeField), out ______x___x_x__x__x__x level);
             item.__x_x_xx_xxxx_x_xxxx_x = level;
 
-            if (kind == (__xx_xxxx_x_x___xx__xxxx)4) {
+            if (kind == (ClientSearchableEntityKind)4) {
                 item.__xxxx____x_x_xx_x__xx_ = new Guid(document.Get(OwnerIdField));
                 item._xx_x____x_x__xx_x__x___ = new Guid(document.Get(IdField));
             }
-            else if (kind == (__xx_xxxx_x_x___xx__xxxx)3) {
+            else if (kind == (ClientSearchableEntityKind)3) {
                 item.__xxxx____x_x_xx_x__xx_ = new Guid(document.Get(IdField));
             }
             else {

@@ -55,7 +55,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     {
         public Guid _x___xx__xx__xxx_xxx___x { get; set; }
 
-        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx_xxxx_x_x___xx__xxxx __xx__x____xx_____xxx_ { get; set; }
+        public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind __xx__x____xx_____xxx_ { get; set; }
 
         public WelreLio.Core.Model.Attachment.SourceKind __x_x_xx_xxxx_x_xxxx_x { get; set; }
 

@@ -38,7 +38,7 @@ internal sealed class _xxx_xx_x_x_xx__x____x_x : _xx___xx____x_xxx__x__x
 
 	private readonly ___xxx__xxx___x_x_x__x _service;
 	private readonly __x__xx__x__xxx____xxx _owner;
-	private readonly _xx_xx_xx___xxx_x_x_xx__ _source;
+	private readonly OpenBrainInfo _source;
 
 	private bool _isLoading;
 
@@ -47,12 +47,12 @@ internal sealed class _xxx_xx_x_x_xx__x____x_x : _xx___xx____x_xxx__x__x
 	{
 	}
 
-	public _xxx_xx_x_x_xx__x____x_x(_xx_xx_xx___xxx_x_x_xx__ source)
+	public _xxx_xx_x_x_xx__x____x_x(OpenBrainInfo source)
 		: this(null, source)
 	{
 	}
 
-	private _xxx_xx_x_x_xx__x____x_x(__x__xx__x__xxx____xxx owner, _xx_xx_xx___xxx_x_x_xx__ source)
+	private _xxx_xx_x_x_xx__x____x_x(__x__xx__x__xxx____xxx owner, OpenBrainInfo source)
 	{
 		_owner = owner;
 		_source = source;
