@@ -630,45 +630,45 @@ namespace Ixlerio
         }
 
 
-        public static string __xx_x_xxx_x_xx_x_x___xx(_xxx__x_x_x_xxxx__x_ lineType)
+        public static string __xx_x_xxx_x_xx_x_x___xx(ParagraphBlockType lineType)
         {
             string prefix = "";
             switch (lineType)
             {
-                case _xxx__x_x_x_xxxx__x_.H1:
+                case ParagraphBlockType.H1:
                     prefix = Decode("&d", "");
                     break;
-                case _xxx__x_x_x_xxxx__x_.H2:
+                case ParagraphBlockType.H2:
                     prefix = Decode("!b", "þ_\u009DM");
                     break;
-                case _xxx__x_x_x_xxxx__x_.H3:
+                case ParagraphBlockType.H3:
                     prefix = Decode("@\u001C", "q\u000C\u0012\u0098ïe\u0008¨Eoñ\\F©");
                     break;
-                case _xxx__x_x_x_xxxx__x_.H4:
+                case ParagraphBlockType.H4:
                     prefix = Decode("\u0081Ä", "Ûû$íÜÀ\u000EÍ\u0015");
                     break;
-                case _xxx__x_x_x_xxxx__x_.H5:
+                case ParagraphBlockType.H5:
                     prefix = Decode("G\u0003", "");
                     break;
-                case _xxx__x_x_x_xxxx__x_.H6:
+                case ParagraphBlockType.H6:
                     prefix = Decode("\u0082Ç", "c5ÙxéÓ\u0087¨");
                     break;
-                case _xxx__x_x_x_xxxx__x_.BulletUnordered:
+                case ParagraphBlockType.BulletUnordered:
                     prefix = Decode("GY_V$<<", "=RNG_ð¼\u0084Þ\u0084´\u0085]");
                     break;
-                case _xxx__x_x_x_xxxx__x_.BulletOrdered:
+                case ParagraphBlockType.BulletOrdered:
                     prefix = Decode("", "");
                     break;
-                case _xxx__x_x_x_xxxx__x_.BulletTodo:
+                case ParagraphBlockType.BulletTodo:
                     prefix = Decode("", "&fµ\u0099y¤S³§\u0019");
                     break;
-                case _xxx__x_x_x_xxxx__x_.BulletDone:
+                case ParagraphBlockType.BulletDone:
                     prefix = Decode("", "\\\u0011ò`\u000C0Û¢ó");
                     break;
-                case _xxx__x_x_x_xxxx__x_.Code:
+                case ParagraphBlockType.Code:
                     prefix = Decode("¹¢²", "");
                     break;
-                case _xxx__x_x_x_xxxx__x_.Normal:
+                case ParagraphBlockType.Normal:
                     prefix = Decode("\n", "Ù\u0016ð\u0099¾>");
                     break;
             }

@@ -1,7 +1,7 @@
 using Xunit;
-using Counter = Ixlerio.__xxxx__xx__x_xxxxxx___._xx___xxxxxxx__x_x__x;
-using Kind = Ixlerio.__xxxx__xx__x_xxxxxx___._x_xxxx_x__x__xxx_____x;
-using Mark = Ixlerio.__xxxx__xx__x_xxxxxx___.___x_xxxxxxx_xx_xxx_xxxx;
+using Counter = Ixlerio.__xxxx__xx__x_xxxxxx___.FormatMarkCounter;
+using Kind = Ixlerio.__xxxx__xx__x_xxxxxx___.FormatMarkKind;
+using Mark = Ixlerio.__xxxx__xx__x_xxxxxx___.FormatMark;
 
 namespace WelreLio.Tests
 {

@@ -2,11 +2,11 @@ using WelreLio._xx_x_C_____x__x__x___.__x__x___x__xxx_;
 
 namespace Ixlerio.Content
 {
-    public class BracketLinkParser : _xxxxxx__x_x___xx_x_xx_x
+    public class BracketLinkParser : BracketLinkReplacerBase
     {
-        public static List<__xxxxxx__x__x__x___x_xx> FindMatches(string text)
+        public static List<BracketLinkMatch> FindMatches(string text)
         {
-            var matches = new List<__xxxxxx__x__x__x___x_xx>();
+            var matches = new List<BracketLinkMatch>();
             if (text == null)
             {
                 return matches;
@@ -48,7 +48,7 @@ namespace Ixlerio.Content
                     matches.Add(new(
                         new[]
                         {
-                            new __xxxxxx_x_x____xx_xxx(openIndex, text[openIndex..(closeIndex + 1)]), new __xxxxxx_x_x____xx_xxx(openIndex + 2, text[(openIndex + 2)..middleIndex]), new __xxxxxx_x_x____xx_xxx(middleIndex + 2, text[(middleIndex + 2)..closeIndex])
+                            new BracketLinkGroup(openIndex, text[openIndex..(closeIndex + 1)]), new BracketLinkGroup(openIndex + 2, text[(openIndex + 2)..middleIndex]), new BracketLinkGroup(middleIndex + 2, text[(middleIndex + 2)..closeIndex])
                         }));
                     searchStart = closeIndex + 1;
                 }
@@ -57,9 +57,9 @@ namespace Ixlerio.Content
             return matches;
         }
 
-        public static string ReplaceAll(string text, Func<__xxxxxx__x__x__x___x_xx, string> replacement, int maxCount = -1, int startIndex = 0)
+        public static string ReplaceAll(string text, Func<BracketLinkMatch, string> replacement, int maxCount = -1, int startIndex = 0)
         {
-            return _xxxxxx__x_x___xx_x_xx_x._xx_____xxxx_xx_xxxxxx(text, FindMatches(text), replacement, maxCount, startIndex);
+            return BracketLinkReplacerBase._xx_____xxxx_xx_xxxxxx(text, FindMatches(text), replacement, maxCount, startIndex);
         }
 
         private static string Decode(string cipherText, string key)

@@ -26,25 +26,25 @@ namespace Ixlerio.Content
     }
 
     // Base of BracketLinkParser: Ixlerio.TextModel.MatchReplacer under the scrambled names its callers give it.
-    public class _xxxxxx__x_x___xx_x_xx_x : Ixlerio.TextModel.MatchReplacer
+    public class BracketLinkReplacerBase : Ixlerio.TextModel.MatchReplacer
     {
-        public class __xxxxxx_x_x____xx_xxx : MatchGroup
+        public class BracketLinkGroup : MatchGroup
         {
-            public __xxxxxx_x_x____xx_xxx(int index, string value) : base(index, value)
+            public BracketLinkGroup(int index, string value) : base(index, value)
             {
             }
         }
 
-        public class __xxxxxx__x__x__x___x_xx : MatchResult
+        public class BracketLinkMatch : MatchResult
         {
-            public __xxxxxx__x__x__x___x_xx(params __xxxxxx_x_x____xx_xxx[] groups) : base(groups)
+            public BracketLinkMatch(params BracketLinkGroup[] groups) : base(groups)
             {
             }
         }
 
-        internal static string _xx_____xxxx_xx_xxxxxx(string text, System.Collections.Generic.List<__xxxxxx__x__x__x___x_xx> matches, System.Func<__xxxxxx__x__x__x___x_xx, string> replacer, int count = -1, int start = 0)
+        internal static string _xx_____xxxx_xx_xxxxxx(string text, System.Collections.Generic.List<BracketLinkMatch> matches, System.Func<BracketLinkMatch, string> replacer, int count = -1, int start = 0)
         {
-            return Replace(text, matches.ConvertAll(match => (MatchResult)match), match => replacer((__xxxxxx__x__x__x___x_xx)match), count, start);
+            return Replace(text, matches.ConvertAll(match => (MatchResult)match), match => replacer((BracketLinkMatch)match), count, start);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Ixlerio.Styling {
   public class StyleScopes {
     List<Scope> scopes = new List<Scope>();
 
-    public StyleScopes(List<___x_xxxxxxx_xx_xxx_xxxx> tokens, int startOffset, int length) {
+    public StyleScopes(List<FormatMark> tokens, int startOffset, int length) {
       int depth = 0;
       var scope = new Scope(0, length, 0);
       scopes.Add(scope);
@@ -16,12 +16,12 @@ namespace Ixlerio.Styling {
       var openScopes = new Stack<Scope>();
       // Gather group ends
       foreach (var token in tokens) {
-        if (token.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.__x__xx_x_x__x__xx_____ && !token.__xx_x____x_x_x_x__x_xx_) {
+        if (token.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x__xx_x_x__x__xx_____ && !token.__xx_x____x_x_x_x__x_xx_) {
           depth++;
           scope = new Scope(token.___x__x__xx____x__xxx_xx - startOffset, -1, depth);
           scopes.Add(scope);
           openScopes.Push(scope);
-        } else if (token.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.___xx____xx_xx___xxx____ && token.__xx_x____x_x_x_x__x_xx_) {
+        } else if (token.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___xx____xx_xx___xxx____ && token.__xx_x____x_x_x_x__x_xx_) {
           depth--;
           scope = openScopes.Pop();
           scope.End = token.___x__x__xx____x__xxx_xx - startOffset;
@@ -29,7 +29,7 @@ namespace Ixlerio.Styling {
       }
       foreach (var token in tokens) {
         // Preprocessing
-        if (token.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.___xx_x_x_x_x___x_xxx_x_ && token.__xx_x____x_x_x_x__x_xx_) {
+        if (token.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___xx_x_x_x_x___x_xxx_x_ && token.__xx_x____x_x_x_x__x_xx_) {
           for (int i = scopes.Count - 1; i >= 0; i--) {
             scope = scopes[i];
             if (scope.Start <= token.___x__x__xx____x__xxx_xx - startOffset && scope.End > token.___x__x__xx____x__xxx_xx - startOffset) {

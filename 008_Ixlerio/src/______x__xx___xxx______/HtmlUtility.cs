@@ -3,7 +3,7 @@ namespace Ixlerio.______x__xx___xxx______
     /// <summary>
     /// Utility class for HTML.
     /// </summary>
-    public class HtmlUtility : __xxxx_x__x_xxxxxx__xxx
+    public class HtmlUtility : HtmlUtilityReplacerBase
     {
         #region Images
         /// <summary>
@@ -11,9 +11,9 @@ namespace Ixlerio.______x__xx___xxx______
         /// </summary>
         /// <param name="html">HTML</param>
         /// <returns>A list of links.</returns>
-        public static System.Collections.Generic.List<_xx___x_____xxx____xxxx_> FindImageLinks( string html )
+        public static System.Collections.Generic.List<HtmlUtilityMatch> FindImageLinks( string html )
         {
-            var links = new System.Collections.Generic.List<_xx___x_____xxx____xxxx_>();
+            var links = new System.Collections.Generic.List<HtmlUtilityMatch>();
             int i = 0;
             for( ; ; )
             {
@@ -45,13 +45,13 @@ namespace Ixlerio.______x__xx___xxx______
                     continue;
                 }
 
-                var link = new _xx___x_____xxx____xxxx_( new ___xxx__xxxx_x___x_xx_[]
+                var link = new HtmlUtilityMatch( new HtmlUtilityGroup[]
                 {
-                    new ___xxx__xxxx_x___x_xx_( startOfLink,
+                    new HtmlUtilityGroup( startOfLink,
                         html.Substring( startOfLink, endOfLink - startOfLink + 1 )),
-                    new ___xxx__xxxx_x___x_xx_( startOfLink + 2,
+                    new HtmlUtilityGroup( startOfLink + 2,
                         html.Substring( startOfLink + 2, endOfUrl - ( startOfLink + 2 ))),
-                    new ___xxx__xxxx_x___x_xx_( endOfUrl + 2,
+                    new HtmlUtilityGroup( endOfUrl + 2,
                         html.Substring( endOfUrl + 2, endOfLink - (endOfUrl + 2 )))
                 } );
                 links.Add( link );
@@ -65,9 +65,9 @@ namespace Ixlerio.______x__xx___xxx______
         /// string.
         /// </summary>
         public static string ReplaceImageLinks( string text,
-           System.Func<_xx___x_____xxx____xxxx_, string> replacer, int count = -1, int start = 0 )
+           System.Func<HtmlUtilityMatch, string> replacer, int count = -1, int start = 0 )
         {
-            return __xxxx_x__x_xxxxxx__xxx._xxxxxxxxxx_x__xxx_x____( text, FindImageLinks( text ), replacer, count, start );
+            return HtmlUtilityReplacerBase._xxxxxxxxxx_x__xxx_x____( text, FindImageLinks( text ), replacer, count, start );
         }
         #endregion
         private static string Decode(string text, string key)

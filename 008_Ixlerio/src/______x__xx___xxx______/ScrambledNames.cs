@@ -5,25 +5,25 @@ namespace Ixlerio.______x__xx___xxx______
 {
     // Base of the parser of this folder that names it: Ixlerio.TextModel.MatchReplacer under the names its callers
     // give it: its match, its group and its replacement of a list of matches, handed on to MatchReplacer.
-    public class __xxxx_x__x_xxxxxx__xxx : Ixlerio.TextModel.MatchReplacer
+    public class HtmlUtilityReplacerBase : Ixlerio.TextModel.MatchReplacer
     {
-        public class ___xxx__xxxx_x___x_xx_ : MatchGroup
+        public class HtmlUtilityGroup : MatchGroup
         {
-            public ___xxx__xxxx_x___x_xx_(int index, string value) : base(index, value)
+            public HtmlUtilityGroup(int index, string value) : base(index, value)
             {
             }
         }
 
-        public class _xx___x_____xxx____xxxx_ : MatchResult
+        public class HtmlUtilityMatch : MatchResult
         {
-            public _xx___x_____xxx____xxxx_(params ___xxx__xxxx_x___x_xx_[] groups) : base(groups)
+            public HtmlUtilityMatch(params HtmlUtilityGroup[] groups) : base(groups)
             {
             }
         }
 
-        internal static string _xxxxxxxxxx_x__xxx_x____(string text, System.Collections.Generic.List<_xx___x_____xxx____xxxx_> matches, System.Func<_xx___x_____xxx____xxxx_, string> replacer, int count = -1, int start = 0)
+        internal static string _xxxxxxxxxx_x__xxx_x____(string text, System.Collections.Generic.List<HtmlUtilityMatch> matches, System.Func<HtmlUtilityMatch, string> replacer, int count = -1, int start = 0)
         {
-            return Replace(text, matches.ConvertAll(match => (MatchResult)match), match => replacer((_xx___x_____xxx____xxxx_)match), count, start);
+            return Replace(text, matches.ConvertAll(match => (MatchResult)match), match => replacer((HtmlUtilityMatch)match), count, start);
         }
     }
 }

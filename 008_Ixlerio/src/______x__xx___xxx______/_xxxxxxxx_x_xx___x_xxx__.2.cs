@@ -50,7 +50,7 @@ namespace Ixlerio.______x__xx___xxx______ {
                             if (indent == baseIndent) { content = _xx_x_xxx__x___x_xxxx_x._xx_xx_____x_x__xxx___(content); content = _xxx_xxxx_xx_______xxxxx("\u0081\u0098", "t.l\u009COòÂK") + content.Trim() + _xxx_xxxx_xx_______xxxxx("FY", "Ç\u00AD³CÔî\u001DP¥\u001E="); }
 
                             while (true) {
-                                List<__xxxx_x__x_xxxxxx__xxx._xx___x_____xxx____xxxx_> links = ___xx_xx_xx_xxx_xxxxxx_.___xx__xxxx___x_xx_x_x_(content);
+                                List<HtmlUtilityReplacerBase.HtmlUtilityMatch> links = ___xx_xx_xx_xxx_xxxxxx_.___xx__xxxx___x_xx_x_x_(content);
                                 if (links.Count == 0) break;
                                 content = content.Replace(links[0]._x_x_x__x_xx____x_x_xxx, links[0]._x_x____x_______x_x__[1].__xx__xx_x__xxx_____);
                             }

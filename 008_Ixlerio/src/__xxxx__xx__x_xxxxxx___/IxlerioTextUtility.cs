@@ -99,7 +99,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
         public readonly static __x____xx____xxx____xx BoldTag = new __x____xx____xxx____xx(
             false,
             Decode("ÚÝ", ""),
-            _x_xxxx_x__x__xxx_____x._xx__xxxx___xx_xx___x_,
+            FormatMarkKind._xx__xxxx___xx_xx___x_,
             false,
             false,
             false
@@ -108,7 +108,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
         public readonly static __x____xx____xxx____xx BoldAlternateTag = new __x____xx____xxx____xx(
             false,
             Decode("<5", ""),
-            _x_xxxx_x__x__xxx_____x._xx__xxxx___xx_xx___x_,
+            FormatMarkKind._xx__xxxx___xx_xx___x_,
             false,
             false,
             false
@@ -117,7 +117,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
         public readonly static __x____xx____xxx____xx BoldCompatibleTag = new __x____xx____xxx____xx(
             false,
             Decode("ëò", "ßG¹Ê×ï\u00A0*Í²"),
-            _x_xxxx_x__x__xxx_____x._xx__xxxx___xx_xx___x_,
+            FormatMarkKind._xx__xxxx___xx_xx___x_,
             false,
             false,
             false
@@ -126,7 +126,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
         public readonly static __x____xx____xxx____xx StrikeTag = new __x____xx____xxx____xx(
             false,
             Decode("x", "»?\tN\u001DÓ\u0084è"),
-            _x_xxxx_x__x__xxx_____x._____x_x________x__xx_xx,
+            FormatMarkKind._____x_x________x__xx_xx,
             false,
             false,
             false
@@ -135,7 +135,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
         public readonly static __x____xx____xxx____xx StrikeSymbolTag = new __x____xx____xxx____xx(
             false,
             "\uF50A",
-            _x_xxxx_x__x__xxx_____x._____x_x________x__xx_xx,
+            FormatMarkKind._____x_x________x__xx_xx,
             false,
             false,
             false
@@ -145,7 +145,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
             false,
             Decode("\u0004K", ""),
             Decode("®÷", "ÍsJH¿aÉ"),
-            _x_xxxx_x__x__xxx_____x.__xx___x____x_x_x_xx,
+            FormatMarkKind.__xx___x____x_x_x_xx,
             false,
             false,
             false
@@ -154,7 +154,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
         public readonly static __x____xx____xxx____xx SuperscriptTag = new __x____xx____xxx____xx(
             false,
             Decode("+", "V;|g\u0086Ð^jk¨Äð"),
-            _x_xxxx_x__x__xxx_____x.__xxxx_xxxx__xxx_xxxx__x,
+            FormatMarkKind.__xxxx_xxxx__xxx_xxxx__x,
             false,
             true,
             false
@@ -163,7 +163,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
         public readonly static __x____xx____xxx____xx SubscriptTag = new __x____xx____xxx____xx(
             false,
             Decode("Ñ", ""),
-            _x_xxxx_x__x__xxx_____x.__x_x__xx_xxxx___xxx_xxx,
+            FormatMarkKind.__x_x__xx_xxxx___xxx_xxx,
             false,
             true,
             false
@@ -173,7 +173,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
             false,
             Decode("|Q", "&\u0085Y\u001EKJÎ"),
             Decode("mH", "\u0080\tü\u0089"),
-            _x_xxxx_x__x__xxx_____x._x___xxx___xxxxxxxxx_xxx,
+            FormatMarkKind._x___xxx___xxxxxxxxx_xxx,
             false,
             false,
             false
@@ -183,7 +183,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
             false,
             EmbedStart,
             EmbedEnd,
-            _x_xxxx_x__x__xxx_____x.___xx_xx___________xxx__,
+            FormatMarkKind.___xx_xx___________xxx__,
             false,
             false,
             false
@@ -192,7 +192,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
         public readonly static __x____xx____xxx____xx NoteLinkTag = new __x____xx____xxx____xx(
             true,
             "\uF400",
-            _x_xxxx_x__x__xxx_____x.__x_xxx__x____xxxxx____,
+            FormatMarkKind.__x_xxx__x____xxxxx____,
             false,
             false,
             true
@@ -201,7 +201,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
         public readonly static __x____xx____xxx____xx NoteReferenceTag = new __x____xx____xxx____xx(
             true,
             "\uF404",
-            _x_xxxx_x__x__xxx_____x._xxx_x_x_xx___x___xxx__,
+            FormatMarkKind._xxx_x_x_xx___x___xxx__,
             false,
             false,
             true
@@ -210,7 +210,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
         public readonly static __x____xx____xxx____xx NoteAnchorTag = new __x____xx____xxx____xx(
             true,
             "\uF406",
-            _x_xxxx_x__x__xxx_____x._xx__x_____xxxxx_xx_x_xx,
+            FormatMarkKind._xx__x_____xxxxx_xx_x_xx,
             false,
             false,
             true
@@ -219,7 +219,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
         public readonly static __x____xx____xxx____xx NoteFieldTag = new __x____xx____xxx____xx(
             true,
             "\uF407",
-            _x_xxxx_x__x__xxx_____x._x__xx_x__xx____x_xxx_,
+            FormatMarkKind._x__xx_x__xx____x_xxx_,
             false,
             false,
             true
@@ -228,7 +228,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
         public readonly static __x____xx____xxx____xx LineStrikeTag = new __x____xx____xxx____xx(
             false,
             Decode("ß", "g.±9~ò\u009DO¹\u009F)\u0011A\u00AD¥ÁÛË"),
-            _x_xxxx_x__x__xxx_____x._____x_x________x__xx_xx,
+            FormatMarkKind._____x_x________x__xx_xx,
             true,
             false,
             false
@@ -237,7 +237,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
         public readonly static __x____xx____xxx____xx LineMarkedTag = new __x____xx____xxx____xx(
             false,
             Decode("\u0093", "6«\u008B_oÂèÞ¸³ÇÃw"),
-            _x_xxxx_x__x__xxx_____x._x___xxx___xxxxxxxxx_xxx,
+            FormatMarkKind._x___xxx___xxxxxxxxx_xxx,
             true,
             false,
             false
@@ -672,7 +672,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
 
             StringBuilder result = new StringBuilder();
             int lastCopied = 0;
-            foreach (___x_xxxxxxx_xx_xxx_xxxx m in hotspots)
+            foreach (FormatMark m in hotspots)
             {
                 var before = FindTag(m.__xxxxx_x__xxx_x_xx___xx, fromTags);
                 var after = FindTag(m.__xxxxx_x__xxx_x_xx___xx, toTags);
@@ -717,7 +717,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
             return result.ToString();
         }
         private static __x____xx____xxx____xx FindTag(
-            _x_xxxx_x__x__xxx_____x hotspotType,
+            FormatMarkKind hotspotType,
             __x____xx____xxx____xx[] tags)
         {
             return tags.FirstOrDefault(tag => tag.__xxxx_xxx__x__xx_xxx_x == hotspotType);
@@ -753,7 +753,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
         }
 
         public static string ReplaceTag(
-            _x_xxxx_x__x__xxx_____x hotspotType,
+            FormatMarkKind hotspotType,
             string text,
             string unusedText,
             string unusedFormat,
@@ -795,7 +795,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
             return result.ToString();
         }
 
-        public static List<___x_xxxxxxx_xx_xxx_xxxx> FindHotspots(
+        public static List<FormatMark> FindHotspots(
             string text,
             ____xxxxx_xxx_x__xx_xx_x lineType,
             int indentLevel, int quoteLength,
@@ -809,16 +809,16 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                 tags,
                 parseMarkup, allowSpacedMarkers, caretIndex);
 
-            List<___x_xxxxxxx_xx_xxx_xxxx> shifted = new List<___x_xxxxxxx_xx_xxx_xxxx>();
-            foreach (var i in found) shifted.Add(new ___x_xxxxxxx_xx_xxx_xxxx(i.__xxxxx_x__xxx_x_xx___xx, i.___x__x__xx____x__xxx_xx - 1, i.__xx_x____x_x_x_x__x_xx_, i._xx___x_xxx_xx__xx_xx__, i._x__x______x__xxxxxx__));
+            List<FormatMark> shifted = new List<FormatMark>();
+            foreach (var i in found) shifted.Add(new FormatMark(i.__xxxxx_x__xxx_x_xx___xx, i.___x__x__xx____x__xxx_xx - 1, i.__xx_x____x_x_x_x__x_xx_, i._xx___x_xxx_xx__xx_xx__, i._x__x______x__xxxxxx__));
             return shifted;
         }
 
-        internal static bool IsInsideHotspot(_x_xxxx_x__x__xxx_____x hotspotType, int position, List<___x_xxxxxxx_xx_xxx_xxxx> hotspots)
+        internal static bool IsInsideHotspot(FormatMarkKind hotspotType, int position, List<FormatMark> hotspots)
         {
             bool found = false;
 
-            foreach (___x_xxxxxxx_xx_xxx_xxxx c in hotspots)
+            foreach (FormatMark c in hotspots)
             {
                 if (c.___x__x__xx____x__xxx_xx > position) break;
                 if (c.__xxxxx_x__xxx_x_xx___xx == hotspotType) found = c.__xx_x____x_x_x_x__x_xx_;
@@ -911,7 +911,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
             return ranges;
         }
 
-        public static List<___x_xxxxxxx_xx_xxx_xxxx> FindHotspots(
+        public static List<FormatMark> FindHotspots(
             string text,
             string prefix, string suffix,
             ____xxxxx_xxx_x__xx_xx_x lineType,
@@ -934,7 +934,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
 
             caretIndex += (prefix + Decode("\u0009", "")).Length;
 
-            List<___x_xxxxxxx_xx_xxx_xxxx> hotspots = new List<___x_xxxxxxx_xx_xxx_xxxx>();
+            List<FormatMark> hotspots = new List<FormatMark>();
 
             if (lineType == ____xxxxx_xxx_x__xx_xx_x.Code)
                 parseMarkup = false;
@@ -957,13 +957,13 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                             if (items.Length > 0) link = items[0];
                         }
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.___x___xxxx_____x_xx_x,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.___x___xxxx_____x_xx_x,
                             hardTab._____x__x_x_x____xxxx_x_[1]._xxxx_____xx_x__x_x_x - 2,
                             true, null, link));
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.___x___xxxx_____x_xx_x,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.___x___xxxx_____x_xx_x,
                             hardTab._____x__x_x_x____xxxx_x_[2]._xxxx_____xx_x__x_x_x + hardTab._____x__x_x_x____xxxx_x_[2].__x_x_xx__x_x_xxx__x_x__ + 1,
                             false, null, null));
 
@@ -987,33 +987,33 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                     int copied = 0;
                     foreach (var range in quoted.Ranges)
                     {
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x._x__xx__x__x__xx_xxx,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind._x__xx__x__x__xx_xxx,
                             range.Start,
                             hardTabRanges, true, null, null));
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x._x__xx__x__x__xx_xxx,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind._x__xx__x__x__xx_xxx,
                             range.End,
                             hardTabRanges, false, null, null));
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.__xxx______x_xx__x_x___x,
                             range.Start - range.DelimiterLength,
                             hardTabRanges, true, null, null));
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.__xxx______x_xx__x_x___x,
                             range.Start,
                             hardTabRanges, false, null, null));
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.__xxx______x_xx__x_x___x,
                             range.End,
                             hardTabRanges, true, null, null));
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.__xxx______x_xx__x_x___x,
                             range.End + range.DelimiterLength,
                             hardTabRanges, false, null, null));
 
@@ -1040,51 +1040,51 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                     __xxx___x_xxxx_xx_x__x_ formula = new __xxx___x_xxxx_xx_x__x_() { Expression = m.Groups[2].Value };
                     if (caretIndex >= codeStart && caretIndex <= codeEnd)
                     {
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.___xxxxx__xx___x_____xx,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.___xxxxx__xx___x_____xx,
                             codeStart, hardTabRanges, true, null, formula._x_xx__xx_x___x_xxx_x___));
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.___xxxxx__xx___x_____xx,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.___xxxxx__xx___x_____xx,
                             codeEnd, hardTabRanges, false, null, null));
 
                         for (var j = 0; j < formula.Expression.Length; j += 1)
                         {
                             if (formula.Expression[j] == TabCharacter)
                             {
-                                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._x__xxxxxxxxxx_xx____xx_,
+                                hotspots.Add(new FormatMark(FormatMarkKind._x__xxxxxxxxxx_xx____xx_,
                                     codeStart + j, hardTabRanges, true, null, null));
 
-                                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._x__xxxxxxxxxx_xx____xx_,
+                                hotspots.Add(new FormatMark(FormatMarkKind._x__xxxxxxxxxx_xx____xx_,
                                     codeStart + j + 1, hardTabRanges, false, null, null));
                             }
                         }
                     }
                     else
                     {
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.__x____x_x__xx__xxxxx_x,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.__x____x_x__xx__xxxxx_x,
                             codeStart, hardTabRanges, true, null, formula._x_xx__xx_x___x_xxx_x___));
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.__x____x_x__xx__xxxxx_x,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.__x____x_x__xx__xxxxx_x,
                             codeEnd, hardTabRanges, false, null, null));
                     }
 
-                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                        _x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x,
+                    hotspots.Add(new FormatMark(
+                        FormatMarkKind.__xxx______x_xx__x_x___x,
                         codeStart - InlineCodeDelimiter.Length, hardTabRanges, true, null, null));
 
-                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                        _x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x,
+                    hotspots.Add(new FormatMark(
+                        FormatMarkKind.__xxx______x_xx__x_x___x,
                         codeStart, hardTabRanges, false, null, null));
 
-                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                        _x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x,
+                    hotspots.Add(new FormatMark(
+                        FormatMarkKind.__xxx______x_xx__x_x___x,
                         codeEnd, hardTabRanges, true, null, null));
 
-                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                        _x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x,
+                    hotspots.Add(new FormatMark(
+                        FormatMarkKind.__xxx______x_xx__x_x___x,
                         codeEnd + InlineCodeDelimiter.Length, hardTabRanges, false, null, null));
 
                     working = working.Remove(codeStart) + new string('x', codeEnd - codeStart) + working.Substring(codeEnd);
@@ -1095,8 +1095,8 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                 {
                     if (!quoted.Contains(i) && working[i] == '\\' && EscapableCharacters.Contains(working[i + 1]))
                     {
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, i, hardTabRanges, true, null, null));
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, i + 1, hardTabRanges, false, null, null));
+                        hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, i, hardTabRanges, true, null, null));
+                        hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, i + 1, hardTabRanges, false, null, null));
                         i += 1;
                     }
                 }
@@ -1108,8 +1108,8 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
 
             if (quoteLength > 0)
             {
-                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, textStart - quoteLength, hardTabRanges, true, null, null));
-                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, textStart, hardTabRanges, false, null, null));
+                hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, textStart - quoteLength, hardTabRanges, true, null, null));
+                hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, textStart, hardTabRanges, false, null, null));
             }
 
             int headingLevel = parseMarkup ? GetHeadingLevel(lineType) : 0;
@@ -1120,13 +1120,13 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
             {
                 if (headingLevel > 0)
                 {
-                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._xxx__xxx__x_x_x_xx___xx, textStart, hardTabRanges, true, null, null));
-                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._xxx__xxx__x_x_x_xx___xx, textStart + text.Length, hardTabRanges, false, null, null));
+                    hotspots.Add(new FormatMark(FormatMarkKind._xxx__xxx__x_x_x_xx___xx, textStart, hardTabRanges, true, null, null));
+                    hotspots.Add(new FormatMark(FormatMarkKind._xxx__xxx__x_x_x_xx___xx, textStart + text.Length, hardTabRanges, false, null, null));
 
-                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, textStart, hardTabRanges, true, null, null));
-                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, textStart + headingLevel, hardTabRanges, false, null, null));
-                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, textStart + headingLevel, hardTabRanges, true, null, null));
-                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, textStart + headingLevel + 1, hardTabRanges, false, null, null));
+                    hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, textStart, hardTabRanges, true, null, null));
+                    hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, textStart + headingLevel, hardTabRanges, false, null, null));
+                    hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, textStart + headingLevel, hardTabRanges, true, null, null));
+                    hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, textStart + headingLevel + 1, hardTabRanges, false, null, null));
 
                     contentStart += headingLevel + 1;
                 }
@@ -1134,15 +1134,15 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                 {
                     int digits = ParseOrderedNumber(text.Substring(quoteLength + tabCount)).ToString().Length;
 
-                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._x_xx_xxx_x___x_xx______, textStart + tabCount, hardTabRanges, true, null, null));
-                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._x_xx_xxx_x___x_xx______, textStart + tabCount + digits + 2, hardTabRanges, false, null, null));
+                    hotspots.Add(new FormatMark(FormatMarkKind._x_xx_xxx_x___x_xx______, textStart + tabCount, hardTabRanges, true, null, null));
+                    hotspots.Add(new FormatMark(FormatMarkKind._x_xx_xxx_x___x_xx______, textStart + tabCount + digits + 2, hardTabRanges, false, null, null));
 
                     contentStart += digits + 1 + tabCount;
                 }
                 else if (IsBullet(lineType))
                 {
-                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._xxx___x_x_xx_x__x__xx, textStart + tabCount, hardTabRanges, true, null, null));
-                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._xxx___x_x_xx_x__x__xx, textStart + tabCount + 1, hardTabRanges, false, null, null));
+                    hotspots.Add(new FormatMark(FormatMarkKind._xxx___x_x_xx_x__x__xx, textStart + tabCount, hardTabRanges, true, null, null));
+                    hotspots.Add(new FormatMark(FormatMarkKind._xxx___x_x_xx_x__x__xx, textStart + tabCount + 1, hardTabRanges, false, null, null));
 
                     contentStart += 2 + tabCount;
                 }
@@ -1150,14 +1150,14 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                 {
                     if (lineType == ____xxxxx_xxx_x__xx_xx_x.HR)
                     {
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._xx_x_xx_x_xx___x_xxxxxx, textStart, hardTabRanges, true, null, null));
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._xx_x_xx_x_xx___x_xxxxxx, textStart + text.Length, hardTabRanges, true, null, null));
+                        hotspots.Add(new FormatMark(FormatMarkKind._xx_x_xx_x_xx___x_xxxxxx, textStart, hardTabRanges, true, null, null));
+                        hotspots.Add(new FormatMark(FormatMarkKind._xx_x_xx_x_xx___x_xxxxxx, textStart + text.Length, hardTabRanges, true, null, null));
                         return hotspots;
                     }
                     if (IsFormatLine(text))
                     {
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, textStart, hardTabRanges, true, null, null));
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, textStart + text.Length, hardTabRanges, false, null, null));
+                        hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, textStart, hardTabRanges, true, null, null));
+                        hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, textStart + text.Length, hardTabRanges, false, null, null));
                         return hotspots;
                     }
                 }
@@ -1165,29 +1165,29 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
 
             if (tabCount > 0)
             {
-                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.______x___x___xxxxxxxxx, textStart, hardTabRanges, true, null, null));
-                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.______x___x___xxxxxxxxx, textStart + tabCount, hardTabRanges, false, null, null));
+                hotspots.Add(new FormatMark(FormatMarkKind.______x___x___xxxxxxxxx, textStart, hardTabRanges, true, null, null));
+                hotspots.Add(new FormatMark(FormatMarkKind.______x___x___xxxxxxxxx, textStart + tabCount, hardTabRanges, false, null, null));
             }
 
             if (working.Contains('\uF401') || working.Contains('\uF402') || working.Contains('\uF400') || working.Contains('\uF403'))
             {
-                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx__xxx_xx___x_xx_xxx, textStart - quoteLength, hardTabRanges, true, null, null));
-                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx__xxx_xx___x_xx_xxx, textStart + text.Length, hardTabRanges, false, null, null));
+                hotspots.Add(new FormatMark(FormatMarkKind.__xxx__xxx_xx___x_xx_xxx, textStart - quoteLength, hardTabRanges, true, null, null));
+                hotspots.Add(new FormatMark(FormatMarkKind.__xxx__xxx_xx___x_xx_xxx, textStart + text.Length, hardTabRanges, false, null, null));
             }
 
             WelreLio._xxxxxxxxx_xx________x__._x_x_xx__xx_xxxx__x_xxxx._xxxxx____x__xx__x_xx_.____x_xx__xx__xx_x__(working, (spanStart, spanLength) => {
-                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.___xx_x__xx_xxx___xxxx__, spanStart, hardTabRanges, true, null, null));
-                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.___xx_x__xx_xxx___xxxx__, spanStart + spanLength, hardTabRanges, false, null, null));
+                hotspots.Add(new FormatMark(FormatMarkKind.___xx_x__xx_xxx___xxxx__, spanStart, hardTabRanges, true, null, null));
+                hotspots.Add(new FormatMark(FormatMarkKind.___xx_x__xx_xxx___xxxx__, spanStart + spanLength, hardTabRanges, false, null, null));
             });
 
             WelreLio._xxxxxxxxx_xx________x__._x_x_xx__xx_xxxx__x_xxxx._xxxxx____x__xx__x_xx_.__x__xxx_x__x___xxx_xx(working, (spanStart, spanLength) => {
-                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._xx__x__xxx_x___xx______, spanStart, hardTabRanges, true, null, null));
-                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._xx__x__xxx_x___xx______, spanStart + spanLength, hardTabRanges, false, null, null));
+                hotspots.Add(new FormatMark(FormatMarkKind._xx__x__xxx_x___xx______, spanStart, hardTabRanges, true, null, null));
+                hotspots.Add(new FormatMark(FormatMarkKind._xx__x__xxx_x___xx______, spanStart + spanLength, hardTabRanges, false, null, null));
             });
 
             _x_xx_xxxx_xxxx__x___xxx.___x_x__xx__x_xxxxx_xx_(working, (spanStart, spanLength) => {
-                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._______xx__xx_____x_x__x, spanStart, hardTabRanges, true, null, null));
-                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._______xx__xx_____x_x__x, spanStart + spanLength, hardTabRanges, false, null, null));
+                hotspots.Add(new FormatMark(FormatMarkKind._______xx__xx_____x_x__x, spanStart, hardTabRanges, true, null, null));
+                hotspots.Add(new FormatMark(FormatMarkKind._______xx__xx_____x_x__x, spanStart + spanLength, hardTabRanges, false, null, null));
             });
 
             if (parseMarkup)
@@ -1197,8 +1197,8 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                 {
                     foreach (Match m in urls)
                     {
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._x_x_xx_xx_x_x___x, m.Groups[0].Index, hardTabRanges, true, null, null));
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._x_x_xx_xx_x_x___x, m.Groups[0].Index + m.Groups[0].Length, hardTabRanges, false, null, null));
+                        hotspots.Add(new FormatMark(FormatMarkKind._x_x_xx_xx_x_x___x, m.Groups[0].Index, hardTabRanges, true, null, null));
+                        hotspots.Add(new FormatMark(FormatMarkKind._x_x_xx_xx_x_x___x, m.Groups[0].Index + m.Groups[0].Length, hardTabRanges, false, null, null));
                     }
                 }
 
@@ -1222,34 +1222,34 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                         int valueStart = nameGroup._xxxx_____xx_x__x_x_x + nameGroup.__x_x_xx__x_x_xxx__x_x__ + 1;
                         int valueLength = colorTag._x_xx__xxx___xxxx__xx__ - (nameGroup.__x_x_xx__x_x_xxx__x_x__ + 2);
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.__xxx______x_xx__x_x___x,
                             nameStart - 1, hardTabRanges, true, value, null));
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.__xxx______x_xx__x_x___x,
                             nameStart, hardTabRanges, false, null, null));
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.__x__x_xxx_xxx__x__x____,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.__x__x_xxx_xxx__x__x____,
                             nameStart, hardTabRanges, true, value, null));
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.__x__x_xxx_xxx__x__x____,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.__x__x_xxx_xxx__x__x____,
                             valueStart - 1, hardTabRanges, false, null, null));
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.__xxx______x_xx__x_x___x,
                             valueStart - 1, hardTabRanges, true, value, null));
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind.__xxx______x_xx__x_x___x,
                             valueStart, hardTabRanges, false, null, null));
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x._xx_x_x_xxx__x___xxxx,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind._xx_x_x_xxx__x___xxxx,
                             valueStart, hardTabRanges, true, value, null));
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(
-                            _x_xxxx_x__x__xxx_____x._xx_x_x_xxx__x___xxxx,
+                        hotspots.Add(new FormatMark(
+                            FormatMarkKind._xx_x_x_xxx__x___xxxx,
                             valueStart + valueLength, hardTabRanges, false, null, null));
                     }
                     working = new string(masked);
@@ -1268,11 +1268,11 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                         var name = m.Groups[1].Value;
                         int position = m.Groups[0].Index;
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, position, hardTabRanges, true, null, null));
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, position + m.Groups[0].Length, hardTabRanges, false, null, null));
+                        hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, position, hardTabRanges, true, null, null));
+                        hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, position + m.Groups[0].Length, hardTabRanges, false, null, null));
 
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.___xx_x_x_x_x___x_xxx_x_, position, hardTabRanges, true, null, name));
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.___xx_x_x_x_x___x_xxx_x_, position + m.Groups[0].Length, hardTabRanges, false, null, null));
+                        hotspots.Add(new FormatMark(FormatMarkKind.___xx_x_x_x_x___x_xxx_x_, position, hardTabRanges, true, null, name));
+                        hotspots.Add(new FormatMark(FormatMarkKind.___xx_x_x_x_x___x_xxx_x_, position + m.Groups[0].Length, hardTabRanges, false, null, null));
                     }
                     working = new string(masked);
                 }
@@ -1284,8 +1284,8 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                     foreach (Match m in schedules)
                     {
                         int d = m.Groups[0].Index;
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._x__x__xxx__x___x_xxxxx_, d, hardTabRanges, true, null, null));
-                        hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x._x__x__xxx__x___x_xxxxx_, d + m.Groups[0].Length, hardTabRanges, false, null, null));
+                        hotspots.Add(new FormatMark(FormatMarkKind._x__x__xxx__x___x_xxxxx_, d, hardTabRanges, true, null, null));
+                        hotspots.Add(new FormatMark(FormatMarkKind._x__x__xxx__x___x_xxxxx_, d + m.Groups[0].Length, hardTabRanges, false, null, null));
                     }
                 }
             }
@@ -1306,8 +1306,8 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
 
                             for (var k = m.Index; k < m.Index + m.Length; k += 1) masked[k] = 'x';
 
-                            hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.____x__xxx_x_xx___xxxxx_, m.Index + 1, hardTabRanges, true, content, null));
-                            hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.____x__xxx_x_xx___xxxxx_, m.Index + m.Length, hardTabRanges, false, null, null));
+                            hotspots.Add(new FormatMark(FormatMarkKind.____x__xxx_x_xx___xxxxx_, m.Index + 1, hardTabRanges, true, content, null));
+                            hotspots.Add(new FormatMark(FormatMarkKind.____x__xxx_x_xx___xxxxx_, m.Index + m.Length, hardTabRanges, false, null, null));
                         }
                         working = new string(masked);
                     }
@@ -1328,8 +1328,8 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
 
                                 for (int k = start; k < start + length; k += 1) masked[k] = 'x';
 
-                                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.____x__xxx_x_xx___xxxxx_, start, hardTabRanges, true, content, null));
-                                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.____x__xxx_x_xx___xxxxx_, start + length, hardTabRanges, false, null, null));
+                                hotspots.Add(new FormatMark(FormatMarkKind.____x__xxx_x_xx___xxxxx_, start, hardTabRanges, true, content, null));
+                                hotspots.Add(new FormatMark(FormatMarkKind.____x__xxx_x_xx___xxxxx_, start + length, hardTabRanges, false, null, null));
                             }
 
                             working = new string(masked);
@@ -1354,8 +1354,8 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
 
                                 for (int k = start; k < start + length; k += 1) masked[k] = 'x';
 
-                                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.____x__xxx_x_xx___xxxxx_, start, hardTabRanges, true, content, null));
-                                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.____x__xxx_x_xx___xxxxx_, start + length, hardTabRanges, false, null, null));
+                                hotspots.Add(new FormatMark(FormatMarkKind.____x__xxx_x_xx___xxxxx_, start, hardTabRanges, true, content, null));
+                                hotspots.Add(new FormatMark(FormatMarkKind.____x__xxx_x_xx___xxxxx_, start + length, hardTabRanges, false, null, null));
                             }
                             working = new string(masked);
                         }
@@ -1379,24 +1379,24 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                         bool closed;
                         if (FindTagSpan(working, open, close, searchFrom, tag.__xx__x_xxx____xxxxxxxxx, tag._x___x_xxxx__xx_xx_xx_x_, allowSpacedMarkers || tag.__xx_x_x___xxx_xxxxx_xx_, out openIndex, out closeIndex, out closed))
                         {
-                            hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(tag.__xxxx_xxx__x__xx_xxx_x, openIndex + open.Length, hardTabRanges, true, null, null));
-                            hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(tag.__xxxx_xxx__x__xx_xxx_x, closeIndex, hardTabRanges, false, null, null));
-                            hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, openIndex, hardTabRanges, true, null, null));
-                            hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, openIndex + open.Length, hardTabRanges, false, null, null));
-                            if (tag.__xxxx_xxx__x__xx_xxx_x == _x_xxxx_x__x__xxx_____x.___xx_xx___________xxx__)
+                            hotspots.Add(new FormatMark(tag.__xxxx_xxx__x__xx_xxx_x, openIndex + open.Length, hardTabRanges, true, null, null));
+                            hotspots.Add(new FormatMark(tag.__xxxx_xxx__x__xx_xxx_x, closeIndex, hardTabRanges, false, null, null));
+                            hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, openIndex, hardTabRanges, true, null, null));
+                            hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, openIndex + open.Length, hardTabRanges, false, null, null));
+                            if (tag.__xxxx_xxx__x__xx_xxx_x == FormatMarkKind.___xx_xx___________xxx__)
                             {
-                                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__x__xx_x_x__x__xx_____, openIndex, hardTabRanges, true, null, null));
-                                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__x__xx_x_x__x__xx_____, openIndex + open.Length, hardTabRanges, false, null, null));
+                                hotspots.Add(new FormatMark(FormatMarkKind.__x__xx_x_x__x__xx_____, openIndex, hardTabRanges, true, null, null));
+                                hotspots.Add(new FormatMark(FormatMarkKind.__x__xx_x_x__x__xx_____, openIndex + open.Length, hardTabRanges, false, null, null));
                             }
 
                             if (closed)
                             {
-                                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, closeIndex, hardTabRanges, true, null, null));
-                                hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, closeIndex + close.Length, hardTabRanges, false, null, null));
-                                if (tag.__xxxx_xxx__x__xx_xxx_x == _x_xxxx_x__x__xxx_____x.___xx_xx___________xxx__)
+                                hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, closeIndex, hardTabRanges, true, null, null));
+                                hotspots.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, closeIndex + close.Length, hardTabRanges, false, null, null));
+                                if (tag.__xxxx_xxx__x__xx_xxx_x == FormatMarkKind.___xx_xx___________xxx__)
                                 {
-                                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.___xx____xx_xx___xxx____, closeIndex, hardTabRanges, true, null, null));
-                                    hotspots.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.___xx____xx_xx___xxx____, closeIndex + close.Length, hardTabRanges, false, null, null));
+                                    hotspots.Add(new FormatMark(FormatMarkKind.___xx____xx_xx___xxx____, closeIndex, hardTabRanges, true, null, null));
+                                    hotspots.Add(new FormatMark(FormatMarkKind.___xx____xx_xx___xxx____, closeIndex + close.Length, hardTabRanges, false, null, null));
                                 }
                             }
                             else close = "";
@@ -1433,21 +1433,21 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
         }
 
         private static void InheritHotspotContent(
-            List<___x_xxxxxxx_xx_xxx_xxxx> hotspots)
+            List<FormatMark> hotspots)
         {
             for (int i = 1; i < hotspots.Count; i += 1)
             {
-                ___x_xxxxxxx_xx_xxx_xxxx previous = hotspots[i - 1], current = hotspots[i];
-                if (previous.___x__x__xx____x__xxx_xx == current.___x__x__xx____x__xxx_xx && previous.__xx_x____x_x_x_x__x_xx_ && current.__xx_x____x_x_x_x__x_xx_ && current.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.___x___xxxx_____x_xx_x)
+                FormatMark previous = hotspots[i - 1], current = hotspots[i];
+                if (previous.___x__x__xx____x__xxx_xx == current.___x__x__xx____x__xxx_xx && previous.__xx_x____x_x_x_x__x_xx_ && current.__xx_x____x_x_x_x__x_xx_ && current.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___x___xxxx_____x_xx_x)
                 {
-                    if (previous.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.__x__x_xxx_xxx__x__x____ || previous.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.____x__xxx_x_xx___xxxxx_)
-                        hotspots[i] = new ___x_xxxxxxx_xx_xxx_xxxx(hotspots[i].__xxxxx_x__xxx_x_xx___xx, hotspots[i].___x__x__xx____x__xxx_xx, hotspots[i].__xx_x____x_x_x_x__x_xx_, previous._xx___x_xxx_xx__xx_xx__, hotspots[i]._x__x______x__xxxxxx__);
+                    if (previous.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x__x_xxx_xxx__x__x____ || previous.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.____x__xxx_x_xx___xxxxx_)
+                        hotspots[i] = new FormatMark(hotspots[i].__xxxxx_x__xxx_x_xx___xx, hotspots[i].___x__x__xx____x__xxx_xx, hotspots[i].__xx_x____x_x_x_x__x_xx_, previous._xx___x_xxx_xx__xx_xx__, hotspots[i]._x__x______x__xxxxxx__);
                 }
             }
         }
 
         internal static List<Tuple<int, int>> FindTagRanges(
-            _x_xxxx_x__x__xxx_____x hotspotType, string text,
+            FormatMarkKind hotspotType, string text,
             ____xxxxx_xxx_x__xx_xx_x lineType, int indentLevel,
             int quoteLength, __x____xx____xxx____xx[] tags)
         {
@@ -1471,7 +1471,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
             bool skip = false;
 
             int position = 0, start = 0, end = 0;
-            foreach (___x_xxxxxxx_xx_xxx_xxxx m in hotspots)
+            foreach (FormatMark m in hotspots)
             {
                 if (m.___x__x__xx____x__xxx_xx > position)
                 {
@@ -1479,7 +1479,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___ {
                     skip |= genericDepth == 0 && tagDepth > 0;
                 }
 
-                if (m.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x)
+                if (m.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__xxx______x_xx__x_x___x)
                 {
                     genericDepth += m.__xx_x____x_x_x_x__x_xx_ ? 1 : -1;
                 }

@@ -67,7 +67,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 {
     // The kind of a format change; the members its callers name.
-    public enum _x_xxxx_x__x__xxx_____x
+    public enum FormatMarkKind
     {
         _______xx__xx_____x_x__x,
         ______x___x___xxxxxxxxx,
@@ -106,20 +106,20 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
     }
 
     // A format token: its kind, offset, whether it switches the format on, and its two texts (counted by
-    // _xx___xxxxxxx__x_x__x, read by Ixlerio.Styling.StyleScopes).
-    public class ___x_xxxxxxx_xx_xxx_xxxx
+    // FormatMarkCounter, read by Ixlerio.Styling.StyleScopes).
+    public class FormatMark
     {
-        public _x_xxxx_x__x__xxx_____x __xxxxx_x__xxx_x_xx___xx;
+        public FormatMarkKind __xxxxx_x__xxx_x_xx___xx;
         public int ___x__x__xx____x__xxx_xx;
         public bool __xx_x____x_x_x_x__x_xx_;
         public string _xx___x_xxx_xx__xx_xx__;
         public string _x__x______x__xxxxxx__;
 
-        public ___x_xxxxxxx_xx_xxx_xxxx()
+        public FormatMark()
         {
         }
 
-        public ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x kind, int offset, bool on, string firstText, string secondText)
+        public FormatMark(FormatMarkKind kind, int offset, bool on, string firstText, string secondText)
         {
             __xxxxx_x__xxx_x_xx___xx = kind;
             ___x__x__xx____x__xxx_xx = offset;

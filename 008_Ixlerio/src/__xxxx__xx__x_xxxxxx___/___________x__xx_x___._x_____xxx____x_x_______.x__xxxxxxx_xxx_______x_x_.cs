@@ -43,7 +43,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
                         
                         ____xxxxx_xxx_x__xx_xx_x lineState = isCode? ____xxxxx_xxx_x__xx_xx_x.Code: __x__x__xxxx__x_xxxx__._x_xxx__xx__xx__x___x___(fullLine, _xx_____xx_x__xx_xxx__x_(lineIndex), out align, out indentSize, out highlightOffset, out unusedOffset, new Func<____xxxxx_xxx_x__xx_xx_x, __x__x_xxx_xxx_x_xxxxxxx>(_x____x_____xxxxxxxx_xx));
                         
-                        List<___x_xxxxxxx_xx_xxx_xxxx> highlightDescriptions = __x__x__xxxx__x_xxxx__.__x_x__xxx__xxx_xx(fullLine, lineState, indentSize, highlightOffset, _x____xx__xx___x___x___, true, true, -1);
+                        List<FormatMark> highlightDescriptions = __x__x__xxxx__x_xxxx__.__x_x__xxx__xxx_xx(fullLine, lineState, indentSize, highlightOffset, _x____xx__xx___x___x___, true, true, -1);
                         
                         if (_xx_____xx_x__xx_xxx__x_(lineIndex))
                         {
@@ -118,21 +118,21 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
                                 }
                             }
                             
-                            ___x_xxxxxxx_xx_xxx_xxxx[] openingHighlights = ____x_xx____x_xx_x_x_(highlightDescriptions, columnIndex, false);
+                            FormatMark[] openingHighlights = ____x_xx____x_xx_x_x_(highlightDescriptions, columnIndex, false);
                             
                             Array.Sort(openingHighlights);
                             
-                            foreach (___x_xxxxxxx_xx_xxx_xxxx highlight in openingHighlights)
+                            foreach (FormatMark highlight in openingHighlights)
                             {
                                 result.Append(__xx___x__x_x_xxxxx___x(highlight));
                             }
                             
-                            ___x_xxxxxxx_xx_xxx_xxxx[] closingHighlights = ____x_xx____x_xx_x_x_(highlightDescriptions, columnIndex, true);
+                            FormatMark[] closingHighlights = ____x_xx____x_xx_x_x_(highlightDescriptions, columnIndex, true);
                             
                             Array.Sort(closingHighlights);
                             Array.Reverse(closingHighlights);
                             
-                            foreach (___x_xxxxxxx_xx_xxx_xxxx highlight in closingHighlights)
+                            foreach (FormatMark highlight in closingHighlights)
                             {
                                 result.Append(__xx___x__x_x_xxxxx___x(highlight));
                             }

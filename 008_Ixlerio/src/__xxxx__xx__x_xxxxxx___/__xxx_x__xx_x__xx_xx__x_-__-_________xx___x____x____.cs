@@ -55,33 +55,33 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
         readonly string subParagraphIndent = string.Concat(_xxx_x_x_xxx__xx_x__x_x("u2%q[", "\u0081£ÌW¿EÀH"), _xxx_xxx_xx____xxxxx____); // Indentation d'un sous paragraphe
 
 
-        _x_xxxx_x__x__xxx_____x[] linkTypesByPriority = new []
+        FormatMarkKind[] linkTypesByPriority = new []
             {
                 // Dans l'ordre des priorités
 
                 // Link interne WIKI
-                _x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x
+                FormatMarkKind.__xxx______x_xx__x_x___x
 
                 // Link de Ixlerio possesseur
-                , _x_xxxx_x__x__xxx_____x._xx_x_x_xxx__x___xxxx
+                , FormatMarkKind._xx_x_x_xxx__x___xxxx
 
                 // $(: Calc :)
-                , _x_xxxx_x__x__xxx_____x._x_x_xx_xx_x_x___x
+                , FormatMarkKind._x_x_xx_xx_x_x___x
 
                 // Bouton
-                , _x_xxxx_x__x__xxx_____x._xxx___x_x_xx_x__x__xx
+                , FormatMarkKind._xxx___x_x_xx_x__x__xx
 
                 // Image externe :
-                , _x_xxxx_x__x__xxx_____x.___x___xxxx_____x_xx_x
+                , FormatMarkKind.___x___xxxx_____x_xx_x
 
                 // Image interne :
-                , _x_xxxx_x__x__xxx_____x.__x____x_x__xx__xxxxx_x
+                , FormatMarkKind.__x____x_x__xx__xxxxx_x
 
                 // display: flex
-                , _x_xxxx_x__x__xxx_____x.______x___x___xxxxxxxxx
+                , FormatMarkKind.______x___x___xxxxxxxxx
 
                 // label
-                , _x_xxxx_x__x__xxx_____x._x_xx_xxx_x___x_xx______
+                , FormatMarkKind._x_xx_xxx_x___x_xx______
             };
 
         Dictionary<_x_x_x_xxx_xx_x_x__x, HashSet<__xxx_x___x__xxx__x_x_xx>> rangesByKey =

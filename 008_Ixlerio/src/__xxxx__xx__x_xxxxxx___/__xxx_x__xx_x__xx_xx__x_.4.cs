@@ -11,7 +11,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___;
 
 public partial class __xxx_x__xx_x__xx_xx__x_
 {
-    private ___x_xxxxxxx_xx_xxx_xxxx[] _xx______xx_xx_____xx(IEnumerable<___x_xxxxxxx_xx_xxx_xxxx> entries, int minLevel, int maxLevel)
+    private FormatMark[] _xx______xx_xx_____xx(IEnumerable<FormatMark> entries, int minLevel, int maxLevel)
     {
         int nCount = 0;
 
@@ -23,7 +23,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             }
         }
 
-        var result = new ___x_xxxxxxx_xx_xxx_xxxx[nCount];
+        var result = new FormatMark[nCount];
         int j = 0;
 
         foreach (var entry in entries)
@@ -37,7 +37,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
         return result;
     }
 
-    private ___x_xxxxxxx_xx_xxx_xxxx[] ____x_xx____x_xx_x_x_(List<___x_xxxxxxx_xx_xxx_xxxx> entries, int level, bool isOpening)
+    private FormatMark[] ____x_xx____x_xx_x_x_(List<FormatMark> entries, int level, bool isOpening)
     {
         int nCount = 0;
 
@@ -49,7 +49,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             }
         }
 
-        var result = new ___x_xxxxxxx_xx_xxx_xxxx[nCount];
+        var result = new FormatMark[nCount];
         int j = 0;
 
         foreach (var entry in entries)
@@ -63,9 +63,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
         return result;
     }
 
-    private ___x_xxxxxxx_xx_xxx_xxxx? _x____x_xx_xx_xxxxxx__(___x_xxxxxxx_xx_xxx_xxxx sectionStart, List<___x_xxxxxxx_xx_xxx_xxxx> entries)
+    private FormatMark? _x____x_xx_xx_xxxxxx__(FormatMark sectionStart, List<FormatMark> entries)
     {
-        ___x_xxxxxxx_xx_xxx_xxxx? sectionEnd = null;
+        FormatMark? sectionEnd = null;
         int nSectionDepth = 0;
         int targetDepth = -1;
 
@@ -73,7 +73,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
         {
             var entry = entries[i];
 
-            if (entry.__xxxxx_x__xxx_x_xx___xx != _x_xxxx_x__x__xxx_____x.___xx_xx___________xxx__)
+            if (entry.__xxxxx_x__xxx_x_xx___xx != FormatMarkKind.___xx_xx___________xxx__)
             {
                 continue;
             }
@@ -109,7 +109,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
 
         for (int k = entries.IndexOf(sectionEnd.Value) - 1; k >= 0; k--)
         {
-            if (entries[k].__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.___xx_x_x_x_x___x_xxx_x_ && entries[k].__xx_x____x_x_x_x__x_xx_)
+            if (entries[k].__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___xx_x_x_x_x___x_xxx_x_ && entries[k].__xx_x____x_x_x_x__x_xx_)
             {
                 return entries[k];
             }
@@ -120,9 +120,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
         return null;
     }
 
-    private string ___xxx_xxxx__x_xx___xxx_(___x_xxxxxxx_xx_xxx_xxxx entry, ___x_xxxxxxx_xx_xxx_xxxx? sectionHeader, int size, Ixlerio._x____x_x_xx_xxxx__xxxx.___x___xxxx_x_xxx__x__xx theme, string linkPrefix, string linkReplacement, Func<string, bool> isKnownTarget)
+    private string ___xxx_xxxx__x_xx___xxx_(FormatMark entry, FormatMark? sectionHeader, int size, Ixlerio._x____x_x_xx_xxxx__xxxx.___x___xxxx_x_xxx__x__xx theme, string linkPrefix, string linkReplacement, Func<string, bool> isKnownTarget)
     {
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x._xx__xxxx___xx_xx___x_)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._xx__xxxx___xx_xx___x_)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -132,7 +132,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("\u0085¢ù", "©/Ü\u0004z");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x._____x_x________x__xx_xx)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._____x_x________x__xx_xx)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -142,7 +142,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("Ú\u0084Ê", "\u008F\u009Aºb\u009CééÌ\u007F");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x._x___xxx___xxxxxxxxx_xxx)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._x___xxx___xxxxxxxxx_xxx)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -152,7 +152,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("\u008EÌþ", "ÖÏÆ\u0007çÐª\u0094" + "â\u0016ü\u0097Z¢T.ïüÔ.");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.__xx___x____x_x_x_xx)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__xx___x____x_x_x_xx)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -162,7 +162,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("'Q\u0017", "% ,¤*Ì\u0014B+o\bfÆ)è_Æ\u008E´ä");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x._x__xx__x__x__xx_xxx)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._x__xx__x__x__xx_xxx)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -172,7 +172,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("¡ÇÄÖÜþ", "\u000E%È¡ß\u00A0¯R\u0011D");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.__xxxx_xxxx__xxx_xxxx__x)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__xxxx_xxxx__xxx_xxxx__x)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -182,7 +182,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("y?&*_", "|m\u009E¼\u0097");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.__x_x__xx_xxxx___xxx_xxx)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x_x__xx_xxxx___xxx_xxx)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -192,7 +192,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("¤ìÓÏ\u008A", "ôé§\u0012");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.__x__x_xxx_xxx__x__x____)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x__x_xxx_xxx__x__x____)
         {
             string suffix = "";
 
@@ -208,7 +208,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("Ãøó\u0085¥ÃÃú÷Ô¨\u008A\f8§³#à´²+¡P©a§\u0096L,", "}^J`zçÀA\u0096d²Å6ÿÀãx") + entry._xx___x_xxx_xx__xx_xx__ + _xxx_x_x_xxx__xx_x__x_x("Ø", "0&ÐÓi©\u00ADr\u0093¿") + suffix + _xxx_x_x_xxx__xx_x__x_x("f", "Úé\u0084NÂÇP¥Òü\u0005¾&ë\u0085j");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.___x___xxxx_____x_xx_x && entry.__xx_x____x_x_x_x__x_xx_)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___x___xxxx_____x_xx_x && entry.__xx_x____x_x_x_x__x_xx_)
         {
             if (linkPrefix != null && entry._x__x______x__xxxxxx__.StartsWith(linkPrefix))
             {
@@ -220,7 +220,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("", "") + entry._x__x______x__xxxxxx__ + _xxx_x_x_xxx__xx_x__x_x("BG\u001D\u0001\u0005ïï¬ºûÏÞÄ×£°ê÷·\u008B\u0080\u009A\u0094g20a{WXZY $b71\r\u000C\u001CCâèúáóÎ\u0091\u0093\u0097\u0081", "O¡h\u0007\u0004md");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.__x____x_x__xx__xxxxx_x && entry.__xx_x____x_x_x_x__x_xx_)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x____x_x__xx__xxxxx_x && entry.__xx_x____x_x_x_x__x_xx_)
         {
             __xxx___x_xxxx_xx_x__x_ mathData = JsonConvert.DeserializeObject<__xxx___x_xxxx_xx_x__x_>(entry._x__x______x__xxxxxx__.Replace(_xxx_x_x_xxx__xx_x__x_x("\u001D\u0016\ní¶¼µ", "§±\u008B\u008B"), ""));
 
@@ -237,7 +237,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
                 _xxx_x_x_xxx__xx_x__x_x("Ü å4", "ÉRÀÍ¾A");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.___xx_xx___________xxx__)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___xx_xx___________xxx__)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -253,9 +253,9 @@ public partial class __xxx_x__xx_x__xx_xx__x_
         return string.Empty;
     }
 
-    string __xx___x__x_x_xxxxx___x(___x_xxxxxxx_xx_xxx_xxxx entry)
+    string __xx___x__x_x_xxxxx___x(FormatMark entry)
     {
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x._xx__xxxx___xx_xx___x_)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._xx__xxxx___xx_xx___x_)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -265,7 +265,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("p1d", "UÏ/IE$ù\\");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x._____x_x________x__xx_xx)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._____x_x________x__xx_xx)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -275,7 +275,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("g\u000BW", ";\u008EÔ¼\nóü");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x._x___xxx___xxxxxxxxx_xxx)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._x___xxx___xxxxxxxxx_xxx)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -285,7 +285,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("\nHz", "ká\u001CÌùGÌ");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.__xx___x____x_x_x_xx)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__xx___x____x_x_x_xx)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -295,7 +295,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("\u0010@\u0004", "\u0016¢Øöð\u0080\u0081\u0092FUÐ£b\u0016\u0010");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x._x__xx__x__x__xx_xxx)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._x__xx__x__x__xx_xxx)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -305,7 +305,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("ü¤¡±¹Ý", "ãÐÃá\u0007\u007F1Y^ÔÞ¡÷U\u009DÞAw\u0084\u0088¨Ï\u0094¹ÉË£Sìp\u009C\u0015Qt8\u001E£ôÖ¬Å?\u001AT¿8Þ²Ó-¿¾uù\\\u0007\u0010À\u0097\u00838p");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.__xxxx_xxxx__xxx_xxxx__x)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__xxxx_xxxx__xxx_xxxx__x)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -315,7 +315,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("V\u0002\r\u000F¸", "¿±³E(\u000B+\u0006{c");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.__x_x__xx_xxxx___xxx_xxx)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x_x__xx_xxxx___xxx_xxx)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -325,7 +325,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("\u008DËÊ¤ó", "");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.__x__x_xxx_xxx__x__x____)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x__x_xxx_xxx__x__x____)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -335,7 +335,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("", "");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x._xx_x_x_xxx__x___xxxx)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._xx_x_x_xxx__x___xxxx)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -345,7 +345,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("¿ùáùñ\u0086ÎØÚ±ºíõ²\u008C\u0082\u0098Ø<", "f\n\u0084\u008E±È7£:îç\u000FÛ");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__xxx______x_xx__x_x___x)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -355,7 +355,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("ê®\u0094\u008A\u009CÙbdnen\u0019\tA@33+8~]", "");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.___x___xxxx_____x_xx_x)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___x___xxxx_____x_xx_x)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -365,7 +365,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("w!)\u0001\tN\u0016\u0010âùâ¥½ÏÀÕÜ§ëî", "ýû%,²¬h\u00ADº,");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.__x____x_x__xx__xxxxx_x)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.__x____x_x__xx__xxxxx_x)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {
@@ -375,7 +375,7 @@ public partial class __xxx_x__xx_x__xx_xx__x_
             return _xxx_x_x_xxx__xx_x__x_x("¤Áâ8\u0006\u0099ÛÐ¶´Zìó1àÅBÀ\u0098CÐ$Ú\u008F¤ºú8", "ÑU¿)\u008Dp-yÅl z");
         }
 
-        if (entry.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.___xx_xx___________xxx__)
+        if (entry.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___xx_xx___________xxx__)
         {
             if (!entry.__xx_x____x_x_x_x__x_xx_)
             {

@@ -22,11 +22,11 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 			Int32 detectedCount;
 			contentKind = isCode ? ____xxxxx_xxx_x__xx_xx_x.Code : __x__x__xxxx__x_xxxx__._x_xxx__xx__xx__x___x___(text, _xx_____xx_x__xx_xxx__x_(_x_x__xx_x_xx____xx), out detected, out rangeStart, out rangeEnd, out detectedCount, _x____x_____xxxxxxxx_xx);
 			text = __x__x__xxxx__x_xxxx__._xx__xxx_xxxxx_xx_x__x_x(text, "", "", contentKind, rangeStart, rangeEnd, _x____xx__xx___x___x___, _x___xxxxx____x________);
-			rangeEnd -= _xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x._xx__xxxx___xx_xx___x_, ref text, rangeStart, rangeEnd, contentKind).Sum(range => range.Item2);
-			rangeEnd -= _xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x._x__xx__x__x__xx_xxx, ref text, rangeStart, rangeEnd, contentKind).Sum(range => range.Item2);
-			rangeEnd -= _xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x._____x_x________x__xx_xx, ref text, rangeStart, rangeEnd, contentKind).Sum(range => range.Item2);
-			rangeEnd -= _xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x.__xx___x____x_x_x_xx, ref text, rangeStart, rangeEnd, contentKind).Sum(range => range.Item2);
-			rangeEnd -= _xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x._x___xxx___xxxxxxxxx_xxx, ref text, rangeStart, rangeEnd, contentKind).Sum(range => range.Item2);
+			rangeEnd -= _xxx____xxxxx_xx_xxxxxx_(FormatMarkKind._xx__xxxx___xx_xx___x_, ref text, rangeStart, rangeEnd, contentKind).Sum(range => range.Item2);
+			rangeEnd -= _xxx____xxxxx_xx_xxxxxx_(FormatMarkKind._x__xx__x__x__xx_xxx, ref text, rangeStart, rangeEnd, contentKind).Sum(range => range.Item2);
+			rangeEnd -= _xxx____xxxxx_xx_xxxxxx_(FormatMarkKind._____x_x________x__xx_xx, ref text, rangeStart, rangeEnd, contentKind).Sum(range => range.Item2);
+			rangeEnd -= _xxx____xxxxx_xx_xxxxxx_(FormatMarkKind.__xx___x____x_x_x_xx, ref text, rangeStart, rangeEnd, contentKind).Sum(range => range.Item2);
+			rangeEnd -= _xxx____xxxxx_xx_xxxxxx_(FormatMarkKind._x___xxx___xxxxxxxxx_xxx, ref text, rangeStart, rangeEnd, contentKind).Sum(range => range.Item2);
 			text = __x__x__xxxx__x_xxxx__._xx__xxx_xxxxx_xx_x__x_x(text, "", "", contentKind, rangeStart, rangeEnd, _x___xxxxx____x________, _x____xx__xx___x___x___);
 			if (originalText != text) {
 				__xxx_x___x__xxx__x_x_xx blockStart = new __xxx_x___x__xxx__x_x_xx(_x_x__xx_x_xx____xx, 0);
@@ -38,7 +38,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 				__xxx_x___xx_xxxx_______(_x_xx_xxxx____x____xx_x, _xxx_x_x_xxx__xx_x__x_x("GyNEG]m#)!5\u0006\u0008\u001E\u00038êþþûÕÜÆØÚ\u0090ªµª", "IA£æ\u0012!"));
 			}
 		}
-		private List<Tuple<Int32, Int32>> _xxx____xxxxx_xx_xxxxxx_(_x_xxxx_x__x__xxx_____x kind, ref String text, Int32 rangeStart, Int32 rangeEnd, ____xxxxx_xxx_x__xx_xx_x contentKind) {
+		private List<Tuple<Int32, Int32>> _xxx____xxxxx_xx_xxxxxx_(FormatMarkKind kind, ref String text, Int32 rangeStart, Int32 rangeEnd, ____xxxxx_xxx_x__xx_xx_x contentKind) {
 			List<Tuple<Int32, Int32>> ranges = __x__x__xxxx__x_xxxx__._x_x__xxx__xxxx_xxx_xx_(kind, text, contentKind, rangeStart, rangeEnd, _x___xxxxx____x________);
 			if (ranges.Count > 0) {
 				StringBuilder builder = new StringBuilder();
@@ -70,10 +70,10 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 		}
 		public List<__xxx_x__xx_x__xx_xx__x_._x_xx__x_x__xx_x__> _x___xxx_xx___x_____xx_x(String _xxxxxxx_x__x_x___xx_x_x, Boolean _x__xx_x_x__x_xx_xx_x_xx, Boolean _____xxxx_____x__x____) {
 			____xxxxx_xxx_x__xx_xx_x contentKind;
-			List<___x_xxxxxxx_xx_xxx_xxxx> markers;
+			List<FormatMark> markers;
 			if (_x__xx_x_x__x_xx_xx_x_xx) {
 				contentKind = ____xxxxx_xxx_x__xx_xx_x.Code;
-				markers = new List<___x_xxxxxxx_xx_xxx_xxxx>();
+				markers = new List<FormatMark>();
 			} else {
 				__x__x_xxx_xxx_x_xxxxxxx detected;
 				Int32 rangeStart = 0;
@@ -84,23 +84,23 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 			}
 			return _x___xxx_xx___x_____xx_x(_xxxxxxx_x__x_x___xx_x_x, contentKind, markers, _____xxxx_____x__x____);
 		}
-		private List<__xxx_x__xx_x__xx_xx__x_._x_xx__x_x__xx_x__> _x___xxx_xx___x_____xx_x(String text, ____xxxxx_xxx_x__xx_xx_x contentKind, List<___x_xxxxxxx_xx_xxx_xxxx> markers, Boolean addLineBreaks) {
+		private List<__xxx_x__xx_x__xx_xx__x_._x_xx__x_x__xx_x__> _x___xxx_xx___x_____xx_x(String text, ____xxxxx_xxx_x__xx_xx_x contentKind, List<FormatMark> markers, Boolean addLineBreaks) {
 			List<__xxx_x__xx_x__xx_xx__x_._x_xx__x_x__xx_x__> result = new List<__xxx_x__xx_x__xx_xx__x_._x_xx__x_x__xx_x__>();
-			markers = markers.Where<___x_xxxxxxx_xx_xxx_xxxx>(item => ____xx_x_x_x______x_x__.Contains(item.__xxxxx_x__xxx_x_xx___xx)).ToList<___x_xxxxxxx_xx_xxx_xxxx>();
-			List<___x_xxxxxxx_xx_xxx_xxxx> extraMarkers = new List<___x_xxxxxxx_xx_xxx_xxxx>();
-			foreach (___x_xxxxxxx_xx_xxx_xxxx marker in markers) {
-				if (marker.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x._xxx___x_x_xx_x__x__xx && !marker.__xx_x____x_x_x_x__x_xx_) {
-					extraMarkers.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, marker.___x__x__xx____x__xxx_xx, true, (String) null, (String) null));
-					extraMarkers.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, marker.___x__x__xx____x__xxx_xx + 1, false, (String) null, (String) null));
+			markers = markers.Where<FormatMark>(item => ____xx_x_x_x______x_x__.Contains(item.__xxxxx_x__xxx_x_xx___xx)).ToList<FormatMark>();
+			List<FormatMark> extraMarkers = new List<FormatMark>();
+			foreach (FormatMark marker in markers) {
+				if (marker.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind._xxx___x_x_xx_x__x__xx && !marker.__xx_x____x_x_x_x__x_xx_) {
+					extraMarkers.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, marker.___x__x__xx____x__xxx_xx, true, (String) null, (String) null));
+					extraMarkers.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, marker.___x__x__xx____x__xxx_xx + 1, false, (String) null, (String) null));
 				}
 			}
-			extraMarkers.Add(new ___x_xxxxxxx_xx_xxx_xxxx(_x_xxxx_x__x__xxx_____x.__xxx______x_xx__x_x___x, text.Length + 1, true, (String) null, (String) null));
+			extraMarkers.Add(new FormatMark(FormatMarkKind.__xxx______x_xx__x_x___x, text.Length + 1, true, (String) null, (String) null));
 			markers.AddRange(extraMarkers);
 			markers.Sort();
 			Int32 depth = 0;
 			Int32 lastPosition = 0;
 			for (Int32 index = 0; index < markers.Count; index++) {
-				___x_xxxxxxx_xx_xxx_xxxx current = markers[index];
+				FormatMark current = markers[index];
 				Int32 newDepth = depth + (current.__xx_x____x_x_x_x__x_xx_ ? 1 : -1);
 				if (newDepth > 0 && depth == 0) {
 					for (Int32 i = lastPosition; i < current.___x__x__xx____x__xxx_xx; i++) {
@@ -110,7 +110,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
 							result.Add(new __xxx_x__xx_x__xx_xx__x_._x_xx__x_x__xx_x__(text[i], i));
 						}
 					}
-					if (addLineBreaks && current.__xxxxx_x__xxx_x_xx___xx == _x_xxxx_x__x__xxx_____x.___x___xxxx_____x_xx_x && current.__xx_x____x_x_x_x__x_xx_) {
+					if (addLineBreaks && current.__xxxxx_x__xxx_x_xx___xx == FormatMarkKind.___x___xxxx_____x_xx_x && current.__xx_x____x_x_x_x__x_xx_) {
 						result.Add(new __xxx_x__xx_x__xx_xx__x_._x_xx__x_x__xx_x__('\n', current.___x__x__xx____x__xxx_xx));
 					}
 				}

@@ -18,29 +18,29 @@ __x_x____xxxx____xx__xx_(_xxx__x___x__xxx____x___(
 ));
 
 
-private static readonly _xxxx__xx_xx__x_xx___x[] FirstKinds = {
-    _xxxx__xx_xx__x_xx___x._____x__xx___x_xxxx_xx,
-    _xxxx__xx_xx__x_xx___x._x_xx_xx_x____xx_xxxxx_,
+private static readonly CaretDirection[] FirstKinds = {
+    CaretDirection._____x__xx___x_xxxx_xx,
+    CaretDirection._x_xx_xx_x____xx_xxxxx_,
 
-    _xxxx__xx_xx__x_xx___x.__x_xxxx__x_xxxxxxx_x,
+    CaretDirection.__x_xxxx__x_xxxxxxx_x,
 
-    _xxxx__xx_xx__x_xx___x._xxxxx_xx_____x_x_x_xxx,
-    _xxxx__xx_xx__x_xx___x._x_xxxx_x___x_x_xx_x__xx,
-    _xxxx__xx_xx__x_xx___x._xxx_______xx_x_xx_xxx_x };
-private static readonly _xxxx__xx_xx__x_xx___x[] SecondKinds = {
-    _xxxx__xx_xx__x_xx___x.________x_x_xx______, _xxxx__xx_xx__x_xx___x._xx__x_xxx_xx__xx_x__x_,
-    _xxxx__xx_xx__x_xx___x._x_xx___x__x_x_xxxxx___,
-    _xxxx__xx_xx__x_xx___x.___x_xxxxxx_xxx___x__x__,
-    _xxxx__xx_xx__x_xx___x._xxxx___xx__x_xx___xx__x,
-    _xxxx__xx_xx__x_xx___x.__xx_x___xxx__xxxx_x_x };
-private static readonly _xxxx__xx_xx__x_xx___x[] ThirdKinds = {
-    _xxxx__xx_xx__x_xx___x._x_x_x_x____xxxxxxxx_x_x,
-    _xxxx__xx_xx__x_xx___x._x__xx_x____xx_x__x__x,
-    _xxxx__xx_xx__x_xx___x.__x__xxx___xx_x_xx__x_xx };
-private static readonly _xxxx__xx_xx__x_xx___x[] FourthKinds = {
-    _xxxx__xx_xx__x_xx___x.____xxxx_xx__xxxxxxx_xx,
-    _xxxx__xx_xx__x_xx___x.__x_xxxxx__x_x_x_xx__,
-    _xxxx__xx_xx__x_xx___x._xx_x__x_xx__xx____xxx };
+    CaretDirection._xxxxx_xx_____x_x_x_xxx,
+    CaretDirection._x_xxxx_x___x_x_xx_x__xx,
+    CaretDirection._xxx_______xx_x_xx_xxx_x };
+private static readonly CaretDirection[] SecondKinds = {
+    CaretDirection.________x_x_xx______, CaretDirection._xx__x_xxx_xx__xx_x__x_,
+    CaretDirection._x_xx___x__x_x_xxxxx___,
+    CaretDirection.___x_xxxxxx_xxx___x__x__,
+    CaretDirection._xxxx___xx__x_xx___xx__x,
+    CaretDirection.__xx_x___xxx__xxxx_x_x };
+private static readonly CaretDirection[] ThirdKinds = {
+    CaretDirection._x_x_x_x____xxxxxxxx_x_x,
+    CaretDirection._x__xx_x____xx_x__x__x,
+    CaretDirection.__x__xxx___xx_x_xx__x_xx };
+private static readonly CaretDirection[] FourthKinds = {
+    CaretDirection.____xxxx_xx__xxxxxxx_xx,
+    CaretDirection.__x_xxxxx__x_x_x_xx__,
+    CaretDirection._xx_x__x_xx__xx____xxx };
 
 
 private static readonly string FirstText = _xxx__x___x__xxx____x___(

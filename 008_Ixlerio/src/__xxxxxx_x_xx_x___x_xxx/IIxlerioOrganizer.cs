@@ -108,18 +108,18 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
         /// Overloaded on the first argument's type. Both overloads take the same two trailing
         /// flags, so one call site can switch types without reordering them.
         /// </summary>
-        void ______xx_xx_x___x_(_xxxx__xx_xx__x_xx___x view, bool flag1, bool flag2);
+        void ______xx_xx_x___x_(CaretDirection view, bool flag1, bool flag2);
         void ______xx_xx_x___x_(__xx_x____xxxxxx_xx___x_ element, bool flag1, bool flag2);
         void _x_x__x_xxx_x_x___x__xxx(float value);
         void _xx__xxx__x_x_xxxxxx_xxx(string text);
-        __xx_x____xxxxxx_xx___x_ _xxxx___x____x___x_____(_xxxx__xx_xx__x_xx___x view, __xx_x____xxxxxx_xx___x_ element);
-        bool ___xx____________xx__(__xx_x____xxxxxx_xx___x_ element, _xxxx__xx_xx__x_xx___x view);
-        bool _____x__x_x____x_x_xxx(__xx_x____xxxxxx_xx___x_ element, _xxxx__xx_xx__x_xx___x view);
+        __xx_x____xxxxxx_xx___x_ _xxxx___x____x___x_____(CaretDirection view, __xx_x____xxxxxx_xx___x_ element);
+        bool ___xx____________xx__(__xx_x____xxxxxx_xx___x_ element, CaretDirection view);
+        bool _____x__x_x____x_x_xxx(__xx_x____xxxxxx_xx___x_ element, CaretDirection view);
         /// <summary>
         /// Yields two elements through out parameters. Both must be assigned by every
         /// implementation before it returns, as C# requires.
         /// </summary>
-        void _xx_xxx__xx_xx__x__xxxx(__xx_x____xxxxxx_xx___x_ element, _xxxx__xx_xx__x_xx___x view, out __xx_x____xxxxxx_xx___x_ firstElement, out __xx_x____xxxxxx_xx___x_ secondElement);
+        void _xx_xxx__xx_xx__x__xxxx(__xx_x____xxxxxx_xx___x_ element, CaretDirection view, out __xx_x____xxxxxx_xx___x_ firstElement, out __xx_x____xxxxxx_xx___x_ secondElement);
         void ______xxxx___xx_____xx__();
         SKRect _____x_xxx_xx_xxx_xx(__xx_x____xxxxxx_xx___x_ element);
         /// <summary>

@@ -72,7 +72,7 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
     }
 
     /// <summary>The directions a caret moves in (the sheet's moves and jumps switch over these members).</summary>
-    public enum _xxxx__xx_xx__x_xx___x
+    public enum CaretDirection
     {
         DocumentEnd,
         DocumentStart,

@@ -358,29 +358,29 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
             state._x___xx_x_xx_xx__x_x____ = caret;
         }
 
-        public bool ___x__xxxx___x______xxx_(__xx_x____xxxxxx_xx___x_ position, _xxxx__xx_xx__x_xx___x direction)
+        public bool ___x__xxxx___x______xxx_(__xx_x____xxxxxx_xx___x_ position, CaretDirection direction)
         {
             char before, after;
             _x________xxx_xx_x_xx_x_._xx_xx___x__xx_x_xx_x_xx(_xx_xx_x_x_x_xxxx_xx_x_.____x_xx_x____xxx__xxxx_(position.__xx__xxx___x__x_x_____), position._xx___x__x___x__x_x_____, out before, out after);
-            if (direction == _xxxx__xx_xx__x_xx___x._x_xx_xx_x____xx_xxxxx_)
+            if (direction == CaretDirection._x_xx_xx_x____xx_xxxxx_)
             {
                 return _x________xxx_xx_x_xx_x_.___x___x_xx_xx__x__x_x__(before) && !_x________xxx_xx_x_xx_x_.___x___x_xx_xx__x__x_x__(after);
             }
 
-            if (direction == _xxxx__xx_xx__x_xx___x._xx__x_xxx_xx__xx_x__x_)
+            if (direction == CaretDirection._xx__x_xxx_xx__xx_x__x_)
             {
                 return !_x________xxx_xx_x_xx_x_.___x___x_xx_xx__x__x_x__(before) && _x________xxx_xx_x_xx_x_.___x___x_xx_xx__x__x_x__(after);
             }
 
-            if (direction == _xxxx__xx_xx__x_xx___x.__x_xxxx__x_xxxxxxx_x)
+            if (direction == CaretDirection.__x_xxxx__x_xxxxxxx_x)
             {
                 return _x________xxx_xx_x_xx_x_._xxx__xxxxxxx___xx_x_(before) && !_x________xxx_xx_x_xx_x_._xxx__xxxxxxx___xx_x_(after);
             }
 
-            return direction == _xxxx__xx_xx__x_xx___x._x_xx___x__x_x_xxxxx___ && (!_x________xxx_xx_x_xx_x_._xxx__xxxxxxx___xx_x_(before) && _x________xxx_xx_x_xx_x_._xxx__xxxxxxx___xx_x_(after));
+            return direction == CaretDirection._x_xx___x__x_x_xxxxx___ && (!_x________xxx_xx_x_xx_x_._xxx__xxxxxxx___xx_x_(before) && _x________xxx_xx_x_xx_x_._xxx__xxxxxxx___xx_x_(after));
         }
 
-        public bool ___x____x_xx__xxxx_x_xxx(__xx_x____xxxxxx_xx___x_ position, _xxxx__xx_xx__x_xx___x direction)
+        public bool ___x____x_xx__xxxx_x_xxx(__xx_x____xxxxxx_xx___x_ position, CaretDirection direction)
         {
             if (___x__xxxx___x______xxx_(position, direction))
             {
@@ -389,12 +389,12 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
 
             char before, after;
             _x________xxx_xx_x_xx_x_._xx_xx___x__xx_x_xx_x_xx(_xx_xx_x_x_x_xxxx_xx_x_.____x_xx_x____xxx__xxxx_(position.__xx__xxx___x__x_x_____), position._xx___x__x___x__x_x_____, out before, out after);
-            if (direction == _xxxx__xx_xx__x_xx___x.__x_xxxx__x_xxxxxxx_x || direction == _xxxx__xx_xx__x_xx___x._x_xx___x__x_x_xxxxx___)
+            if (direction == CaretDirection.__x_xxxx__x_xxxxxxx_x || direction == CaretDirection._x_xx___x__x_x_xxxxx___)
             {
                 return !_x________xxx_xx_x_xx_x_.____xxxx_xxxxxxxxx_xxxx_(before) && !_x________xxx_xx_x_xx_x_.____xxxx_xxxxxxxxx_xxxx_(after);
             }
 
-            return (direction == _xxxx__xx_xx__x_xx___x._x_xx_xx_x____xx_xxxxx_ || direction == _xxxx__xx_xx__x_xx___x._xx__x_xxx_xx__xx_x__x_) && (_x________xxx_xx_x_xx_x_.___x___x_xx_xx__x__x_x__(before) && !_x________xxx_xx_x_xx_x_.___x___x_xx_xx__x__x_x__(after));
+            return (direction == CaretDirection._x_xx_xx_x____xx_xxxxx_ || direction == CaretDirection._xx__x_xxx_xx__xx_x__x_) && (_x________xxx_xx_x_xx_x_.___x___x_xx_xx__x__x_x__(before) && !_x________xxx_xx_x_xx_x_.___x___x_xx_xx__x__x_x__(after));
         }
     }
 }

@@ -11,34 +11,34 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
     /// Each pair of directions maps to its first member. Directions outside the pairs are returned
     /// unchanged.
     /// </summary>
-    private _xxxx__xx_xx__x_xx___x GetBackwardDirection(_xxxx__xx_xx__x_xx___x direction)
+    private CaretDirection GetBackwardDirection(CaretDirection direction)
     {
         switch (direction)
         {
-            case _xxxx__xx_xx__x_xx___x._____x__xx___x_xxxx_xx:
-                return _xxxx__xx_xx__x_xx___x._____x__xx___x_xxxx_xx;
-            case _xxxx__xx_xx__x_xx___x.________x_x_xx______:
-                return _xxxx__xx_xx__x_xx___x._____x__xx___x_xxxx_xx;
+            case CaretDirection._____x__xx___x_xxxx_xx:
+                return CaretDirection._____x__xx___x_xxxx_xx;
+            case CaretDirection.________x_x_xx______:
+                return CaretDirection._____x__xx___x_xxxx_xx;
 
-            case _xxxx__xx_xx__x_xx___x._x_xx_xx_x____xx_xxxxx_:
-                return _xxxx__xx_xx__x_xx___x._x_xx_xx_x____xx_xxxxx_;
-            case _xxxx__xx_xx__x_xx___x._xx__x_xxx_xx__xx_x__x_:
-                return _xxxx__xx_xx__x_xx___x._x_xx_xx_x____xx_xxxxx_;
+            case CaretDirection._x_xx_xx_x____xx_xxxxx_:
+                return CaretDirection._x_xx_xx_x____xx_xxxxx_;
+            case CaretDirection._xx__x_xxx_xx__xx_x__x_:
+                return CaretDirection._x_xx_xx_x____xx_xxxxx_;
 
-            case _xxxx__xx_xx__x_xx___x.__x_xxxx__x_xxxxxxx_x:
-                return _xxxx__xx_xx__x_xx___x.__x_xxxx__x_xxxxxxx_x;
-            case _xxxx__xx_xx__x_xx___x._x_xx___x__x_x_xxxxx___:
-                return _xxxx__xx_xx__x_xx___x.__x_xxxx__x_xxxxxxx_x;
+            case CaretDirection.__x_xxxx__x_xxxxxxx_x:
+                return CaretDirection.__x_xxxx__x_xxxxxxx_x;
+            case CaretDirection._x_xx___x__x_x_xxxxx___:
+                return CaretDirection.__x_xxxx__x_xxxxxxx_x;
 
-            case _xxxx__xx_xx__x_xx___x._x__xx_x____xx_x__x__x:
-                return _xxxx__xx_xx__x_xx___x._x__xx_x____xx_x__x__x;
-            case _xxxx__xx_xx__x_xx___x.__x_xxxxx__x_x_x_xx__:
-                return _xxxx__xx_xx__x_xx___x._x__xx_x____xx_x__x__x;
+            case CaretDirection._x__xx_x____xx_x__x__x:
+                return CaretDirection._x__xx_x____xx_x__x__x;
+            case CaretDirection.__x_xxxxx__x_x_x_xx__:
+                return CaretDirection._x__xx_x____xx_x__x__x;
 
-            case _xxxx__xx_xx__x_xx___x._x_x_x_x____xxxxxxxx_x_x:
-                return _xxxx__xx_xx__x_xx___x._x_x_x_x____xxxxxxxx_x_x;
-            case _xxxx__xx_xx__x_xx___x.____xxxx_xx__xxxxxxx_xx:
-                return _xxxx__xx_xx__x_xx___x._x_x_x_x____xxxxxxxx_x_x;
+            case CaretDirection._x_x_x_x____xxxxxxxx_x_x:
+                return CaretDirection._x_x_x_x____xxxxxxxx_x_x;
+            case CaretDirection.____xxxx_xx__xxxxxxx_xx:
+                return CaretDirection._x_x_x_x____xxxxxxxx_x_x;
 
             default:
                 return direction;
@@ -49,41 +49,41 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
     /// Each pair maps to its second member. This mirrors the backward mapping, and the default
     /// returns the input unchanged.
     /// </summary>
-    private _xxxx__xx_xx__x_xx___x GetForwardDirection(_xxxx__xx_xx__x_xx___x direction)
+    private CaretDirection GetForwardDirection(CaretDirection direction)
     {
         switch (direction)
         {
-            case _xxxx__xx_xx__x_xx___x._____x__xx___x_xxxx_xx:
-                return _xxxx__xx_xx__x_xx___x.________x_x_xx______;
-            case _xxxx__xx_xx__x_xx___x.________x_x_xx______:
-                return _xxxx__xx_xx__x_xx___x.________x_x_xx______;
+            case CaretDirection._____x__xx___x_xxxx_xx:
+                return CaretDirection.________x_x_xx______;
+            case CaretDirection.________x_x_xx______:
+                return CaretDirection.________x_x_xx______;
 
-            case _xxxx__xx_xx__x_xx___x._x_xx_xx_x____xx_xxxxx_:
-                return _xxxx__xx_xx__x_xx___x._xx__x_xxx_xx__xx_x__x_;
-            case _xxxx__xx_xx__x_xx___x._xx__x_xxx_xx__xx_x__x_:
-                return _xxxx__xx_xx__x_xx___x._xx__x_xxx_xx__xx_x__x_;
+            case CaretDirection._x_xx_xx_x____xx_xxxxx_:
+                return CaretDirection._xx__x_xxx_xx__xx_x__x_;
+            case CaretDirection._xx__x_xxx_xx__xx_x__x_:
+                return CaretDirection._xx__x_xxx_xx__xx_x__x_;
 
-            case _xxxx__xx_xx__x_xx___x.__x_xxxx__x_xxxxxxx_x:
-                return _xxxx__xx_xx__x_xx___x._x_xx___x__x_x_xxxxx___;
-            case _xxxx__xx_xx__x_xx___x._x_xx___x__x_x_xxxxx___:
-                return _xxxx__xx_xx__x_xx___x._x_xx___x__x_x_xxxxx___;
+            case CaretDirection.__x_xxxx__x_xxxxxxx_x:
+                return CaretDirection._x_xx___x__x_x_xxxxx___;
+            case CaretDirection._x_xx___x__x_x_xxxxx___:
+                return CaretDirection._x_xx___x__x_x_xxxxx___;
 
-            case _xxxx__xx_xx__x_xx___x._x__xx_x____xx_x__x__x:
-                return _xxxx__xx_xx__x_xx___x.__x_xxxxx__x_x_x_xx__;
-            case _xxxx__xx_xx__x_xx___x.__x_xxxxx__x_x_x_xx__:
-                return _xxxx__xx_xx__x_xx___x.__x_xxxxx__x_x_x_xx__;
+            case CaretDirection._x__xx_x____xx_x__x__x:
+                return CaretDirection.__x_xxxxx__x_x_x_xx__;
+            case CaretDirection.__x_xxxxx__x_x_x_xx__:
+                return CaretDirection.__x_xxxxx__x_x_x_xx__;
 
-            case _xxxx__xx_xx__x_xx___x._x_x_x_x____xxxxxxxx_x_x:
-                return _xxxx__xx_xx__x_xx___x.____xxxx_xx__xxxxxxx_xx;
-            case _xxxx__xx_xx__x_xx___x.____xxxx_xx__xxxxxxx_xx:
-                return _xxxx__xx_xx__x_xx___x.____xxxx_xx__xxxxxxx_xx;
+            case CaretDirection._x_x_x_x____xxxxxxxx_x_x:
+                return CaretDirection.____xxxx_xx__xxxxxxx_xx;
+            case CaretDirection.____xxxx_xx__xxxxxxx_xx:
+                return CaretDirection.____xxxx_xx__xxxxxxx_xx;
 
             default:
                 return direction;
         }
     }
 
-    public void _____xx_____xx_xx_xx__x(__xx_x____xxxxxx_xx___x_ position, _xxxx__xx_xx__x_xx___x direction, out __xx_x____xxxxxx_xx___x_ lower, out __xx_x____xxxxxx_xx___x_ upper)
+    public void _____xx_____xx_xx_xx__x(__xx_x____xxxxxx_xx___x_ position, CaretDirection direction, out __xx_x____xxxxxx_xx___x_ lower, out __xx_x____xxxxxx_xx___x_ upper)
     {
         lower = position;
         upper = position;
@@ -124,7 +124,7 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
         }
     }
 
-    public __xx_x____xxxxxx_xx___x_ _xxxx_x___xxx__xx_xxxx__(_xxxx__xx_xx__x_xx___x moveDirection, __xx_x____xxxxxx_xx___x_ origin)
+    public __xx_x____xxxxxx_xx___x_ _xxxx_x___xxx__xx_xxxx__(CaretDirection moveDirection, __xx_x____xxxxxx_xx___x_ origin)
     {
         bool isLeft = _____x_xx____xxxx_x___x.Contains(moveDirection);
         bool isRight = _xxx__xx______xxx__xx_x.Contains(moveDirection);
@@ -151,23 +151,23 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
 
         switch (moveDirection)
         {
-            case _xxxx__xx_xx__x_xx___x._____x__xx___x_xxxx_xx:
+            case CaretDirection._____x__xx___x_xxxx_xx:
                 // The flag is set before every move that changes rc. The two directions handled at
                 // 300 and 303 do not set it.
                 __x__xx_xx__x_x__xx_x___.__x_xxxxxxxx_xx_xxx__x_ = true;
                 rc = __xx_x____xxxxxx_xx___x_._xxx___x_____x___xx__xxx(rc, -1);
                 break;
-            case _xxxx__xx_xx__x_xx___x._x_xx_xx_x____xx_xxxxx_:
+            case CaretDirection._x_xx_xx_x____xx_xxxxx_:
 
                 __x__xx_xx__x_x__xx_x___.__x_xxxxxxxx_xx_xxx__x_ = true;
                 rc = __xx_____x_xxx_x___xx_xx(rc, -1, false);
                 break;
 
-            case _xxxx__xx_xx__x_xx___x.__x_xxxx__x_xxxxxxx_x:
+            case CaretDirection.__x_xxxx__x_xxxxxxx_x:
                 __x__xx_xx__x_x__xx_x___.__x_xxxxxxxx_xx_xxx__x_ = true;
                 rc = ____xxxx_x___xx__x_x___(rc, -1);
                 break;
-            case _xxxx__xx_xx__x_xx___x._x_xxxx_x___x_x_xx_x__xx:
+            case CaretDirection._x_xxxx_x___x_x_xx_x__xx:
                 __x__xx_xx__x_x__xx_x___.__x_xxxxxxxx_xx_xxx__x_ = true;
                 rc = ___xx___x___xx_x_xx_x__x(rc);
                 // Reaching row 0 means the top was hit. The row is then pushed down to the first
@@ -208,31 +208,31 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
                 }
                 break;
 
-            case _xxxx__xx_xx__x_xx___x.________x_x_xx______:
+            case CaretDirection.________x_x_xx______:
                 __x__xx_xx__x_x__xx_x___.__x_xxxxxxxx_xx_xxx__x_ = true;
                 rc = __xx_x____xxxxxx_xx___x_._xxx___x_____x___xx__xxx(rc, 1);
                 break;
-            case _xxxx__xx_xx__x_xx___x._xx__x_xxx_xx__xx_x__x_:
+            case CaretDirection._xx__x_xxx_xx__xx_x__x_:
                 __x__xx_xx__x_x__xx_x___.__x_xxxxxxxx_xx_xxx__x_ = true;
                 rc = __xx_____x_xxx_x___xx_xx(rc, 1, false);
                 break;
-            case _xxxx__xx_xx__x_xx___x._x_xx___x__x_x_xxxxx___:
+            case CaretDirection._x_xx___x__x_x_xxxxx___:
                 __x__xx_xx__x_x__xx_x___.__x_xxxxxxxx_xx_xxx__x_ = true;
                 rc = ____xxxx_x___xx__x_x___(rc, 1);
                 break;
-            case _xxxx__xx_xx__x_xx___x._xxxx___xx__x_xx___xx__x:
+            case CaretDirection._xxxx___xx__x_xx___xx__x:
                 __x__xx_xx__x_x__xx_x___.__x_xxxxxxxx_xx_xxx__x_ = true;
                 rc = _____x__x_xxxxx__x__x(rc);
                 break;
-            case _xxxx__xx_xx__x_xx___x._x_x_x_x____xxxxxxxx_x_x:
-            case _xxxx__xx_xx__x_xx___x.____xxxx_xx__xxxxxxx_xx:
-            case _xxxx__xx_xx__x_xx___x.__x__xxx___xx_x_xx__x_xx:
-            case _xxxx__xx_xx__x_xx___x._xx_x__x_xx__xx____xxx:
+            case CaretDirection._x_x_x_x____xxxxxxxx_x_x:
+            case CaretDirection.____xxxx_xx__xxxxxxx_xx:
+            case CaretDirection.__x__xxx___xx_x_xx__x_xx:
+            case CaretDirection._xx_x__x_xx__xx____xxx:
 
                 int direction = isDown ? 1 : -1;
                 // These two directions move by a quarter of the margin, for example 5 units for a
                 // margin of 20. The other two move by a full visible window.
-                if (moveDirection == _xxxx__xx_xx__x_xx___x.____xxxx_xx__xxxxxxx_xx || moveDirection == _xxxx__xx_xx__x_xx___x._x_x_x_x____xxxxxxxx_x_x)
+                if (moveDirection == CaretDirection.____xxxx_xx__xxxxxxx_xx || moveDirection == CaretDirection._x_x_x_x____xxxxxxxx_x_x)
                 {
                     stepTop = __x_x___xx_x_x_xxxx__ * .25f;
                 }
@@ -328,13 +328,13 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
 
                 break;
 
-            case _xxxx__xx_xx__x_xx___x._x__xx_x____xx_x__x__x:
+            case CaretDirection._x__xx_x____xx_x__x__x:
                 rc = _x_x__x_x_xx__xx____xx(rc, -1);
                 break;
-            case _xxxx__xx_xx__x_xx___x.__x_xxxxx__x_x_x_xx__:
+            case CaretDirection.__x_xxxxx__x_x_x_xx__:
                 rc = _x_x__x_x_xx__xx____xx(rc, 1);
                 break;
-            case _xxxx__xx_xx__x_xx___x._xxxxx_xx_____x_x_x_xxx:
+            case CaretDirection._xxxxx_xx_____x_x_x_xxx:
                 {
                     // Jump to first cell
                     __x__xx_xx__x_x__xx_x___.__x_xxxxxxxx_xx_xxx__x_ = true;
@@ -351,7 +351,7 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
                     rc = screenInfos[currentInfoIndex]._x__x_x_xxxx_x_xxx_xxxx;
                 }
                 break;
-            case _xxxx__xx_xx__x_xx___x.___x_xxxxxx_xxx___x__x__:
+            case CaretDirection.___x_xxxxxx_xxx___x__x__:
                 {
                     // Jump to last cell
                     __x__xx_xx__x_x__xx_x___.__x_xxxxxxxx_xx_xxx__x_ = true;
@@ -368,11 +368,11 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
                     rc = screenInfos[currentInfoIndex]._xxxx_x_xxx____xx__x_xx_;
                 }
                 break;
-            case _xxxx__xx_xx__x_xx___x.__xx_x___xxx__xxxx_x_x:
+            case CaretDirection.__xx_x___xxx__xxxx_x_x:
                 __x__xx_xx__x_x__xx_x___.__x_xxxxxxxx_xx_xxx__x_ = true;
                 rc = ___x___x_x_____xxxxx__xx(rc, 1);
                 break;
-            case _xxxx__xx_xx__x_xx___x._xxx_______xx_x_xx_xxx_x:
+            case CaretDirection._xxx_______xx_x_xx_xxx_x:
                 __x__xx_xx__x_x__xx_x___.__x_xxxxxxxx_xx_xxx__x_ = true;
                 rc = ___x___x_x_____xxxxx__xx(rc, -1);
                 break;
@@ -381,14 +381,14 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
         // End-of-column jumps and horizontal moves choose an edge alignment. Every other move uses
         // the default alignment.
         _x____xx__x_xx___x_x__ alignment;
-        if (moveDirection == _xxxx__xx_xx__x_xx___x.___x_xxxxxx_xxx___x__x__)
+        if (moveDirection == CaretDirection.___x_xxxxxx_xxx___x__x__)
         {
             // Jumped to the last row in the column, so
             // we want to make sure the destination
             // cell is aligned to the bottom.
             alignment = _x____xx__x_xx___x_x__.__x____x____xx__x__x_x__;
         }
-        else if (moveDirection == _xxxx__xx_xx__x_xx___x._xxxxx_xx_____x_x_x_xxx)
+        else if (moveDirection == CaretDirection._xxxxx_xx_____x_x_x_xxx)
         {
             // Jumped to the first row in the column, so
             // we want to make sure the destination
@@ -417,10 +417,10 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
     }
 
     // Jump around arrows
-    public void __xxxx_xxx______xx__x(_xxxx__xx_xx__x_xx___x direction, bool extend, bool refresh)
+    public void __xxxx_xxx______xx__x(CaretDirection direction, bool extend, bool refresh)
     {
         // Only these four directions repeat. Every other direction moves exactly once.
-        if (direction != _xxxx__xx_xx__x_xx___x._____x__xx___x_xxxx_xx && direction != _xxxx__xx_xx__x_xx___x.________x_x_xx______ && direction != _xxxx__xx_xx__x_xx___x._x_xx_xx_x____xx_xxxxx_ && direction != _xxxx__xx_xx__x_xx___x._xx__x_xxx_xx__xx_x__x_)
+        if (direction != CaretDirection._____x__xx___x_xxxx_xx && direction != CaretDirection.________x_x_xx______ && direction != CaretDirection._x_xx_xx_x____xx_xxxxx_ && direction != CaretDirection._xx__x_xxx_xx__xx_x__x_)
         {
             JumpOnce(direction, extend, refresh);
             return;
@@ -449,7 +449,7 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
         }
     }
 
-    private void JumpOnce(_xxxx__xx_xx__x_xx___x direction, bool extend, bool refresh)
+    private void JumpOnce(CaretDirection direction, bool extend, bool refresh)
     {
         // With extend set, a true result here ends the move before anything is pushed or changed.
         if (extend && _xx_xx_x_x_x_xxxx_xx_x_._x__xx_______x___xx_xx(__x__xxxxx_xxxxxx_xxx___, out string numberFormat))

@@ -91,16 +91,16 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
             if (!__xxx__xxxxxx_xx__xxxx_._______x____xx___x_xxx_ && expandBlocks)
             {
                 if (backward)
-                    __xxxx_xxx______xx__x(_xxxx__xx_xx__x_xx___x._x_xx_xx_x____xx_xxxxx_, true, true);
+                    __xxxx_xxx______xx__x(CaretDirection._x_xx_xx_x____xx_xxxxx_, true, true);
                 else
                 {
                     // Read before the forward expansion, so the second expansion runs only if the
                     // first turned the state on.
                     var wasExpanded = _xx_xx_x_x_x_xxxx_xx_x_._x_x__xxxxxxxxxxx___x_(_x_xxx_xxxxxxxx_x_xx_x.___x_xxxx__xx_xx_xxx_x._x__xxxx__xxx_xx____x_);
 
-                    __xxxx_xxx______xx__x(_xxxx__xx_xx__x_xx___x._xx__x_xxx_xx__xx_x__x_, true, true);
+                    __xxxx_xxx______xx__x(CaretDirection._xx__x_xxx_xx__xx_x__x_, true, true);
                     if (!wasExpanded && _xx_xx_x_x_x_xxxx_xx_x_._x_x__xxxxxxxxxxx___x_(_x_xxx_xxxxxxxx_x_xx_x.___x_xxxx__xx_xx_xxx_x.__x__x____xxxxx___xxx))
-                        __xxxx_xxx______xx__x(_xxxx__xx_xx__x_xx___x._____x__xx___x_xxxx_xx, true, true);
+                        __xxxx_xxx______xx__x(CaretDirection._____x__xx___x_xxxx_xx, true, true);
                 }
             }
 

@@ -47,7 +47,7 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx {
                 _xxx__x_x__x_xxxx_xxxx.__xx_x____xxxxxx_xx___x_ compositeBegining = composite._xxxx_x_xxx____xx__x_xx_;
                 _x_x___x___xx_xxx__x__xx( compositeBegining );
 
-                __xxxx_xxx______xx__x( _xxxx__xx_xx__x_xx___x.________x_x_xx______, false, true );
+                __xxxx_xxx______xx__x( CaretDirection.________x_x_xx______, false, true );
 
                 return __xxx__xxxxxx_xx__xxxx_._x___xx_x_xx_xx__x_x____;
               }

@@ -242,13 +242,13 @@ namespace Ixlerio._x____x_x_xx_xxxx__xxxx
             return result;
         }
 
-        private void _x_______x___x__xx__(List<___x_xxxxxxx_xx_xxx_xxxx> references, int position,
-                                          out _xx___xxxxxxx__x_x__x range, out ___x_xxxxxxx_xx_xxx_xxxx lastReference,
+        private void _x_______x___x__xx__(List<FormatMark> references, int position,
+                                          out FormatMarkCounter range, out FormatMark lastReference,
                                           out int count)
         {
-            range = new _xx___xxxxxxx__x_x__x();
+            range = new FormatMarkCounter();
             count = 0;
-            lastReference = ___x_xxxxxxx_xx_xxx_xxxx._x_x___x__xxx_x_xxx___x;
+            lastReference = FormatMark._x_x___x__xxx_x_xxx___x;
             while (count < references.Count)
             {
                 if (references[count].___x__x__xx____x__xxx_xx >=

@@ -11,7 +11,7 @@ global using __xxxx____x_xxx____x = Ixlerio.TextAlignment;
 namespace Ixlerio
 {
     // The kind of a paragraph (Ixlerio.BlockType).
-    public enum _xxx__x_x_x_xxxx__x_
+    public enum ParagraphBlockType
     {
         Unknown = 0,
         Normal = 1,

@@ -232,7 +232,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                         float extraIndent;
                         ____xxx_xx_____x_x_x_x__.__xx_x____x_xxxx_xxx(
                             ____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(text, true, out cellAlignment, out level, out startIndex, out endIndex,
-                                new Func<_xxx__x_x_x_xxxx__x_, __xxxx____x_xxx____x>(_renderer.____x__x_x____x___xx_xx_._xxx_x__x____xxxx_xx_xx_.______xx____xxxx_x_x_x_)),
+                                new Func<ParagraphBlockType, __xxxx____x_xxx____x>(_renderer.____x__x_x____x___xx_xx_._xxx_x__x____xxxx_xx_xx_.______xx____xxxx_x_x_x_)),
                             ____xxx_xx_____x_x_x_x__.__xxxx__x_x_xxx_x_x__xxx(text), level, true,
                             out firstIndent, out restIndent, out extraIndent);
                         _xxx___x_x__xx_x__x__xx_<____xx_x___xxxxx_x___x_x> items = new _xxx___x_x__xx_x__x__xx_<____xx_x___xxxxx_x___x_x>();

@@ -90,11 +90,11 @@ public class __x_xx_xxxxxxxx_xxxxxxx : IIxlerioOrganizer
 
     private DateTime _lastRefreshTime = DateTime.MinValue;
 
-    private Dictionary<_xxx__x_x_x_xxxx__x_, _xx____xx_x_x__xxxx____> _blockStyles =
-        new Dictionary<_xxx__x_x_x_xxxx__x_, _xx____xx_x_x__xxxx____>();
+    private Dictionary<ParagraphBlockType, _xx____xx_x_x__xxxx____> _blockStyles =
+        new Dictionary<ParagraphBlockType, _xx____xx_x_x__xxxx____>();
 
-    private Dictionary<_xxx__x_x_x_xxxx__x_, __xxxx____x_xxx____x> _blockColors =
-        new Dictionary<_xxx__x_x_x_xxxx__x_, __xxxx____x_xxx____x>();
+    private Dictionary<ParagraphBlockType, __xxxx____x_xxx____x> _blockColors =
+        new Dictionary<ParagraphBlockType, __xxxx____x_xxx____x>();
 
     public _x__xx_x__xxxx_x__xxx___ ___x__x______x__xx__x_x_ { get; private set; } = new _x__xx_x__xxxx_x__xxx___();
 
@@ -479,7 +479,7 @@ public class __x_xx_xxxxxxxx_xxxxxxx : IIxlerioOrganizer
         _xx_xxx_xxx_x____xxx_xx_.__xxx_x______xx_x_____(_x_x___xxxxx_xx____xxx_x);
     }
 
-    public void __xxx_x__xxx___x_xx__(_xxx__x_x_x_xxxx__x_ _x_x___x_x__xxxx__xxx)
+    public void __xxx_x__xxx___x_xx__(ParagraphBlockType _x_x___x_x__xxxx__xxx)
     {
         _xx_xxx_xxx_x____xxx_xx_._x____xx_x_xxx_xx_x_____(_x_x___x_x__xxxx__xxx, __x__xx_xx_xx________xx);
     }
@@ -590,11 +590,11 @@ public class __x_xx_xxxxxxxx_xxxxxxx : IIxlerioOrganizer
         string textBefore = __x___garvabex_x.__x__x_____x_x_xx___xxx(lineBefore);
         string anchorText = __x___garvabex_x.__x__x_____x_x_xx___xxx(
             __x__xx_xx_xx________xx._xx_x_x_x_xxx____xx_____.__x_x_xxx_x_xxxxx__x_xx);
-        _xxx__x_x_x_xxxx__x_ typeBefore = Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(
+        ParagraphBlockType typeBefore = Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(
             textBefore, false, out _, out _, out _, out _, null);
-        _xxx__x_x_x_xxxx__x_ anchorType = Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(
+        ParagraphBlockType anchorType = Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(
             anchorText, false, out _, out _, out _, out _, null);
-        _xxx__x_x_x_xxxx__x_? nextType = null;
+        ParagraphBlockType? nextType = null;
         if (__x___garvabex_x._xxx__x_x__xxx__x_xx_x > lineBefore + 1)
         {
             nextType = Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(
@@ -615,11 +615,11 @@ public class __x_xx_xxxxxxxx_xxxxxxx : IIxlerioOrganizer
 
         int lineAfter = __x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x.__x_x_xxx_x_xxxxx__x_xx;
         string textAfter = __x___garvabex_x.__x__x_____x_x_xx___xxx(lineAfter);
-        _xxx__x_x_x_xxxx__x_ typeAfter = Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(
+        ParagraphBlockType typeAfter = Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(
             textAfter, false, out _, out _, out _, out _, null);
         bool isSpecialLine = __x___garvabex_x.__xx_x__x___x_x___xx_x(lineAfter) ||
                              Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__._x_xx_xxxxx_x__xxxxxxx(textAfter);
-        bool isCode = typeAfter == _xxx__x_x_x_xxxx__x_.Code;
+        bool isCode = typeAfter == ParagraphBlockType.Code;
         if (isSpecialLine | isCode)
         {
             __x___garvabex_x.____x_____xxxx__x__xx_x_(__x__xx_xx_xx________xx,
@@ -638,7 +638,7 @@ public class __x_xx_xxxxxxxx_xxxxxxx : IIxlerioOrganizer
                                   string.IsNullOrEmpty(textBefore.Substring(prefixBefore));
             if (!(lineChanged | mergedIntoNext) &&
                 (caretLine != __x__xx_xx_xx________xx._xx_x_x_x_xxx____xx_____.__x_x_xxx_x_xxxxx__x_xx || typeAfter != anchorType) &&
-                (typeBefore != _xxx__x_x_x_xxxx__x_.HR || typeAfter != _xxx__x_x_x_xxxx__x_.Normal) &&
+                (typeBefore != ParagraphBlockType.HR || typeAfter != ParagraphBlockType.Normal) &&
                 (!Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__._x_____xxxx___xxx_xxxxxx(textBefore) ||
                  Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__._x_____xxxx___xxx_xxxxxx(textAfter)) &&
                 prefixAfter >= prefixBefore)
@@ -1321,10 +1321,10 @@ public class __x_xx_xxxxxxxx_xxxxxxx : IIxlerioOrganizer
 
     public bool _x__xxx__xx_x__x___x__xx => __xx_xxxx_x_xxx_x_x_x_x_._____x__x_xxx___x_x____x;
 
-    public _xx____xx_x_x__xxxx____ _xxxx_x__xx_xxx__x__x_(_xxx__x_x_x_xxxx__x_ __x__xx_____x_xx______x) =>
+    public _xx____xx_x_x__xxxx____ _xxxx_x__xx_xxx__x__x_(ParagraphBlockType __x__xx_____x_xx______x) =>
         _blockStyles.TryGetValue(__x__xx_____x_xx______x, out _xx____xx_x_x__xxxx____ value) ? value : _xx____xx_x_x__xxxx____.None;
 
-    public __xxxx____x_xxx____x ______xx____xxxx_x_x_x_(_xxx__x_x_x_xxxx__x_ _x_____xxx_x_x____x___x) =>
+    public __xxxx____x_xxx____x ______xx____xxxx_x_x_x_(ParagraphBlockType _x_____xxx_x_x____x___x) =>
         _blockColors.TryGetValue(_x_____xxx_x_x____x___x, out __xxxx____x_xxx____x value) ? value : __xxxx____x_xxx____x.Default;
 
     public __xxxx____x_xxx____x _xx__xx__xx__x__x_xx__xx(Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx ___x__xxx____x_xxx__xxx) =>

@@ -91,13 +91,13 @@ namespace Ixlerio._x___x_x____x___x____x__
                     if (lineText.EndsWith(_x_x_x__x_xx_x___xx_x_x_("\u001Dfo", "ÆÝÀÛ")))
                     {
                         lineText = lineText.Remove(lineText.Length - 3) + _x_x_x__x_xx_x___xx_x_x_("\u0085\u0092", "u\u00AD0X\u0085»");
-                        _xxx__x_x_x_xxxx__x_ listType;
+                        ParagraphBlockType listType;
                         int number;
                         string prefix;
                         __xxxx____x_xxx____x listInfo;
                         listType = ____xxx_x___x____x_x__.______x_x___xxx_x____xx(_xxxx___x__x__xx_xx.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x, _xxxx___x__x__xx_xx.__x__xx_xx_xx________xx._xx_x_x_x_xxx____xx_____, out listInfo, false);
                         int indent, level;
-                        if (Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__._x__x____xxxx_xx_x__x(lineText, out indent, out number, out level, out prefix) && listType != _xxx__x_x_x_xxxx__x_.BulletOrdered)
+                        if (Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__._x__x____xxxx_xx_x__x(lineText, out indent, out number, out level, out prefix) && listType != ParagraphBlockType.BulletOrdered)
                         {
                             result = $"{prefix}{number}" + _x_x_x__x_xx_x___xx_x_x_("V_", "³d\u0007Yõ\u0084ó;?²ãVÈ");
                         }

@@ -35,14 +35,14 @@ namespace Ixlerio._x___x_x____x___x____x__
             int indentLevel = 0;
             int markerLength = 0;
             __xxxx____x_xxx____x alignment = __xxxx____x_xxx____x.Default;
-            _xxx__x_x_x_xxxx__x_ blockKind;
+            ParagraphBlockType blockKind;
             if (useFormatting)
             {
-                blockKind = isCode ? _xxx__x_x_x_xxxx__x_.Code : ____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(text, isContinued, out alignment, out indentLevel, out markerLength, out int markerCount, new Func<_xxx__x_x_x_xxxx__x_, __xxxx____x_xxx____x>(_xxxx___x__x__xx_xx.______xx____xxxx_x_x_x_));
+                blockKind = isCode ? ParagraphBlockType.Code : ____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(text, isContinued, out alignment, out indentLevel, out markerLength, out int markerCount, new Func<ParagraphBlockType, __xxxx____x_xxx____x>(_xxxx___x__x__xx_xx.______xx____xxxx_x_x_x_));
             }
             else
             {
-                blockKind = _xxx__x_x_x_xxxx__x_.Normal;
+                blockKind = ParagraphBlockType.Normal;
             }
             if (alignment == __xxxx____x_xxx____x.Default)
             {

@@ -55,7 +55,7 @@ namespace Ixlerio._x___x_x____x___x____x__ {
 
                 ___xx_xx__x__x_x_____x_x.____xxxx_xx__x_xxxx__x__();
 
-                var sectionType = _xxx__x_x_x_xxxx__x_.Normal;
+                var sectionType = ParagraphBlockType.Normal;
                 int sectionState = 0;
                 float sectionTop = y;
 
@@ -66,7 +66,7 @@ namespace Ixlerio._x___x_x____x___x____x__ {
                 float maxtop = bounds.Bottom + newmaxtop;
                 bool endedEarly = false;
                 // Used to keep track of and detect header changes
-                var lastSectionType = _xxx__x_x_x_xxxx__x_.Unknown;
+                var lastSectionType = ParagraphBlockType.Unknown;
                 int lastSectionPage = -1;
                 ___xx_xx_xx___xx____xx._x_x____xxxxxxxx__x__x_();
                 ___xx_xx_xx___xx____xx._x__x_xxxx__x__x_xxx(bounds);
@@ -157,7 +157,7 @@ namespace Ixlerio._x___x_x____x___x____x__ {
                         for (int i = 0; i < columns.Count; i++) {
                             List<____xx_x___xxxxx_x___x_x> nss = columns[i];
                             float colmean = y;
-                            _xxx__x_x_x_xxxx__x_ columntype;
+                            ParagraphBlockType columntype;
                             int colstate;
                             if (_xxx____xx_x_xx__xxxxx._xxxx_x_x_x__xx_____xx.__x_x_xxx_x_xxxxx__x_xx == page) {
                                 if (___x__x___x_x____xx_x_x && ___x_x_xx_x___xx___xxx__ != null) {

@@ -137,12 +137,12 @@ namespace Ixlerio._x___x_x____x___x____x__ {
             _x__xxxx_x_x__x_x_x_xxxx(false);
             if (_xxxxx___x_xx__x_xxx__x) {
                 __x___xxx__x_xx_x__x_x_(null, (organizer, current) => {
-                    organizer.__xx_xxx__xx___xx_xx_x.___x___xx_xx_____xx_x__(organizer.__x__xx_xx_xx________xx, _xx_xxxxx_x__xxx_xxxxxx.__xxxx_xxxxxxxxxxx___xxx, _xxx__x_x_x_xxxx__x_.Normal, __xxxx____x_xxx____x.Default, 0, 0
+                    organizer.__xx_xxx__xx___xx_xx_x.___x___xx_xx_____xx_x__(organizer.__x__xx_xx_xx________xx, _xx_xxxxx_x__xxx_xxxxxx.__xxxx_xxxxxxxxxxx___xxx, ParagraphBlockType.Normal, __xxxx____x_xxx____x.Default, 0, 0
                        , "", "", SKColor.Empty, SKColor.Empty, null);
                 });
                 return;
             }
-            _xxxx___x__x__xx_xx.__xx_xxx__xx___xx_xx_x.___x___xx_xx_____xx_x__(_xxx_xxxx_xx__x_x__x_xx_, _xx_xxxxx_x__xxx_xxxxxx.__xxxx_xxxxxxxxxxx___xxx, _xxx__x_x_x_xxxx__x_.Normal, __xxxx____x_xxx____x.Default, 0, 0
+            _xxxx___x__x__xx_xx.__xx_xxx__xx___xx_xx_x.___x___xx_xx_____xx_x__(_xxx_xxxx_xx__x_x__x_xx_, _xx_xxxxx_x__xxx_xxxxxx.__xxxx_xxxxxxxxxxx___xxx, ParagraphBlockType.Normal, __xxxx____x_xxx____x.Default, 0, 0
                , "", "", SKColor.Empty, SKColor.Empty, null);
         }
 

@@ -6,14 +6,14 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___;
 /// <summary>
 /// X? lý các ??ng scripts trong Markdown.
 /// </summary>
-public class MarkdownDynamicScripts : _x_x___xx_xx_x__xx__xxxx
+public class MarkdownDynamicScripts : DynamicScriptReplacerBase
 {
     /// <summary>
     /// Phân tích các ??ng dynamic scripts trong Markdown văn bản.
     /// </summary>
-    public static List<_xxxxxx__x_x____xxx_xx_x> ParseScripts(string text)
+    public static List<DynamicScriptMatch> ParseScripts(string text)
     {
-        List<_xxxxxx__x_x____xxx_xx_x> results = [];
+        List<DynamicScriptMatch> results = [];
 
         if (text == null)
             return results;
@@ -58,11 +58,11 @@ public class MarkdownDynamicScripts : _x_x___xx_xx_x__xx__xxxx
                 Target = text.Substring(middle + 2, end - (middle + 2))
             };
 
-            results.Add(new _xxxxxx__x_x____xxx_xx_x(new _x_xxxx__xxx_xxxxxx__x_[]
+            results.Add(new DynamicScriptMatch(new DynamicScriptGroup[]
             {
-                new _x_xxxx__xxx_xxxxxx__x_(start, parts.Full),
-                new _x_xxxx__xxx_xxxxxx__x_(start + 2, parts.Label),
-                new _x_xxxx__xxx_xxxxxx__x_(middle + 2, parts.Target)
+                new DynamicScriptGroup(start, parts.Full),
+                new DynamicScriptGroup(start + 2, parts.Label),
+                new DynamicScriptGroup(middle + 2, parts.Target)
             }));
 
             searchFrom = end + 1;
@@ -77,11 +77,11 @@ public class MarkdownDynamicScripts : _x_x___xx_xx_x__xx__xxxx
     /// </summary>
     public static string ReplaceScripts(
         string text,
-        Func<_xxxxxx__x_x____xxx_xx_x, string> replacer,
+        Func<DynamicScriptMatch, string> replacer,
         int limit = -1,
         int startIndex = 0)
     {
-        return _x_x___xx_xx_x__xx__xxxx._x___x__xxx__xxxx_xxxxx(text, ParseScripts(text), replacer, limit, startIndex);
+        return DynamicScriptReplacerBase._x___x__xxx__xxxx_xxxxx(text, ParseScripts(text), replacer, limit, startIndex);
     }
 
     private static string DecodeString(string value, string key)

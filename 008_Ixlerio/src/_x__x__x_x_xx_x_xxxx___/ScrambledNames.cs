@@ -10,25 +10,25 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___
 
     // Base of MarkdownDynamicScripts: Ixlerio.TextModel.MatchReplacer under the names this folder's callers give it: its match,
     // its group and its replacement of a list of matches, handed on to MatchReplacer.
-    public class _x_x___xx_xx_x__xx__xxxx : Ixlerio.TextModel.MatchReplacer
+    public class DynamicScriptReplacerBase : Ixlerio.TextModel.MatchReplacer
     {
-        public class _x_xxxx__xxx_xxxxxx__x_ : MatchGroup
+        public class DynamicScriptGroup : MatchGroup
         {
-            public _x_xxxx__xxx_xxxxxx__x_(int index, string value) : base(index, value)
+            public DynamicScriptGroup(int index, string value) : base(index, value)
             {
             }
         }
 
-        public class _xxxxxx__x_x____xxx_xx_x : MatchResult
+        public class DynamicScriptMatch : MatchResult
         {
-            public _xxxxxx__x_x____xxx_xx_x(_x_xxxx__xxx_xxxxxx__x_[] groups) : base(groups)
+            public DynamicScriptMatch(DynamicScriptGroup[] groups) : base(groups)
             {
             }
         }
 
-        internal static string _x___x__xxx__xxxx_xxxxx(string text, System.Collections.Generic.List<_xxxxxx__x_x____xxx_xx_x> matches, System.Func<_xxxxxx__x_x____xxx_xx_x, string> replacer, int count = -1, int start = 0)
+        internal static string _x___x__xxx__xxxx_xxxxx(string text, System.Collections.Generic.List<DynamicScriptMatch> matches, System.Func<DynamicScriptMatch, string> replacer, int count = -1, int start = 0)
         {
-            return Replace(text, matches.ConvertAll(match => (MatchResult)match), match => replacer((_xxxxxx__x_x____xxx_xx_x)match), count, start);
+            return Replace(text, matches.ConvertAll(match => (MatchResult)match), match => replacer((DynamicScriptMatch)match), count, start);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Ixlerio._x__x__x_x_xx_x_xxxx___ { public partial class _x_x__x____xxxx
                             for (int level = minIndent; level < indent; level++) { builder.Append(_xx_xx_xxxx____x__xxx__x("\u0008\u001D", "\t\u0017")); }
                             if (indent == minIndent) { text = __x_x___xx__x_x_x__x___._x___xxx__xxxx_xx__x__xx(text); text = _xx_xx_xxxx____x__xxx__x("ÂÅ", "®{>\u009Dq=É") + text.Trim() + _xx_xx_xxxx____x__xxx__x("ÛÒ", "\rq\u001CWÁñ\u0091´EÒ"); }
                             while (true) {
-                                List<_x_x___xx_xx_x__xx__xxxx._xxxxxx__x_x____xxx_xx_x> matches = __x____x__x____x_x____xx._x__x__xx___xxxxx_x_xx_x(text);
+                                List<DynamicScriptReplacerBase.DynamicScriptMatch> matches = __x____x__x____x_x____xx._x__x__xx___xxxxx_x_xx_x(text);
                                 if (matches.Count == 0) { break; }
                                 text = text.Replace(matches[0].___x__xx_xxx__x__xxx, matches[0]._x_x_xx_x_xx_xxxxxxxx__[1].___xx__xx__xx_xxxxxx__x_);
                             }

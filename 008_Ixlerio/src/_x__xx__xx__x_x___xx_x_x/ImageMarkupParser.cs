@@ -3,11 +3,11 @@ using System.Collections.Generic;
 
 namespace Ixlerio._x__xx__xx__x_x___xx_x_x;
 
-public class ImageMarkupParser : _xx____xx__x_xx_x__x__x
+public class ImageMarkupParser : LineMarkupReplacerBase
 {
-    public static List<__x__xx__x____xx_xxx__> FindMatches(string text)
+    public static List<LineMarkupMatch> FindMatches(string text)
     {
-        List<__x__xx__x____xx_xxx__> matches = new List<__x__xx__x____xx_xxx__>();
+        List<LineMarkupMatch> matches = new List<LineMarkupMatch>();
         if (text == null)
         {
             return matches;
@@ -48,11 +48,11 @@ public class ImageMarkupParser : _xx____xx__x_xx_x__x__x
                 continue;
             }
 
-            __x__xx__x____xx_xxx__ match = new __x__xx__x____xx_xxx__(new[]
+            LineMarkupMatch match = new LineMarkupMatch(new[]
             {
-                new _____xx___xx_xx__x____xx(start, text.Substring(start, end - start + 1)),
-                new _____xx___xx_xx__x____xx(start + 2, text.Substring(start + 2, middle - (start + 2))),
-                new _____xx___xx_xx__x____xx(middle + 2, text.Substring(middle + 2, end - (middle + 2)))
+                new LineMarkupGroup(start, text.Substring(start, end - start + 1)),
+                new LineMarkupGroup(start + 2, text.Substring(start + 2, middle - (start + 2))),
+                new LineMarkupGroup(middle + 2, text.Substring(middle + 2, end - (middle + 2)))
             });
             matches.Add(match);
             searchFrom = end + 1;
@@ -62,10 +62,10 @@ public class ImageMarkupParser : _xx____xx__x_xx_x__x__x
     }
 
     public static string Replace(string text,
-        Func<__x__xx__x____xx_xxx__, string> evaluator, int count = -1,
+        Func<LineMarkupMatch, string> evaluator, int count = -1,
         int startAt = 0)
     {
-        return _xx____xx__x_xx_x__x__x.___xxx__xx___xx_xxx_x___(text,
+        return LineMarkupReplacerBase.___xxx__xx___xx_xxx_x___(text,
             FindMatches(text), evaluator,
             count, startAt);
     }

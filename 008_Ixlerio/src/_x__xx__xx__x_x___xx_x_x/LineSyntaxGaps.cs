@@ -196,22 +196,22 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // The image parser under the name the line parser calls: ImageMarkupParser of this folder.
     public static class ___xx_xxx_xx__x_xx_xxxxx
     {
-        public static List<_xx____xx__x_xx_x__x__x.__x__xx__x____xx_xxx__> _x____x__x__xx_x__x__(string text) => ImageMarkupParser.FindMatches(text);
+        public static List<LineMarkupReplacerBase.LineMarkupMatch> _x____x__x__xx_x__x__(string text) => ImageMarkupParser.FindMatches(text);
     }
 
     // The link parser under the name the line parser calls: Ixlerio.Content.LinkPatternRegex, its matches handed on
     // as this folder's match type.
     public static class MarkdownLinkFinder
     {
-        public static List<_xx____xx__x_xx_x__x__x.__x__xx__x____xx_xxx__> __xxx__x_x_xxx_xx_x__x__(string text)
+        public static List<LineMarkupReplacerBase.LineMarkupMatch> __xxx__x_x_xxx_xx_x__x__(string text)
         {
-            return Ixlerio.Content.LinkPatternRegex.Matches(text).ConvertAll(match => new _xx____xx__x_xx_x__x__x.__x__xx__x____xx_xxx__(
-                match.Groups.Select(group => new _xx____xx__x_xx_x__x__x._____xx___xx_xx__x____xx(group.Index, group.Value)).ToArray()));
+            return Ixlerio.Content.LinkPatternRegex.Matches(text).ConvertAll(match => new LineMarkupReplacerBase.LineMarkupMatch(
+                match.Groups.Select(group => new LineMarkupReplacerBase.LineMarkupGroup(group.Index, group.Value)).ToArray()));
         }
 
-        public static string ___xxx__xx___xx_xxx_x___(string text, Func<_xx____xx__x_xx_x__x__x.__x__xx__x____xx_xxx__, string> evaluator, int count, int startAt)
+        public static string ___xxx__xx___xx_xxx_x___(string text, Func<LineMarkupReplacerBase.LineMarkupMatch, string> evaluator, int count, int startAt)
         {
-            return _xx____xx__x_xx_x__x__x.___xxx__xx___xx_xxx_x___(text, __xxx__x_x_xxx_xx_x__x__(text), evaluator, count, startAt);
+            return LineMarkupReplacerBase.___xxx__xx___xx_xxx_x___(text, __xxx__x_x_xxx_xx_x__x__(text), evaluator, count, startAt);
         }
     }
 

@@ -22,7 +22,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			}
 		}
 
-		public delegate void LinkFound(_xx____xx__x_xx_x__x__x.__x__xx__x____xx_xxx__ match);
+		public delegate void LinkFound(LineMarkupReplacerBase.LineMarkupMatch match);
 
 		public class _x__xxxxxxx_x___xx__x__x {
 			public List<_x_xx_xx_____x__xxxx__xx> ___x_x__xx___x_x___x____ { get { return _ranges; } }

@@ -60,11 +60,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 {
     // Base of the parser of this folder that names it: Ixlerio.TextModel.MatchReplacer under the names its callers
     // give it: its match, its group and its replacement of a list of matches, handed on to MatchReplacer.
-    public class _xx____xx__x_xx_x__x__x : Ixlerio.TextModel.MatchReplacer
+    public class LineMarkupReplacerBase : Ixlerio.TextModel.MatchReplacer
     {
-        public class _____xx___xx_xx__x____xx : MatchGroup
+        public class LineMarkupGroup : MatchGroup
         {
-            public _____xx___xx_xx__x____xx(int index, string value) : base(index, value)
+            public LineMarkupGroup(int index, string value) : base(index, value)
             {
             }
 
@@ -74,22 +74,22 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             public string __xxxx___xx_x_x_x_xx__xx => Value;
         }
 
-        public class __x__xx__x____xx_xxx__ : MatchResult
+        public class LineMarkupMatch : MatchResult
         {
-            public __x__xx__x____xx_xxx__(params _____xx___xx_xx__x____xx[] groups) : base(groups)
+            public LineMarkupMatch(params LineMarkupGroup[] groups) : base(groups)
             {
             }
 
             // The match's groups, index, length and value under the names the line syntax reads.
-            public _____xx___xx_xx__x____xx[] _xx_xxx_x_xxxxxxx_x___xx => (_____xx___xx_xx__x____xx[])Groups;
+            public LineMarkupGroup[] _xx_xxx_x_xxxxxxx_x___xx => (LineMarkupGroup[])Groups;
             public int ____xxxxx__x____xx__x_x => Index;
             public int _x_xx__xxxx___x_xxx_x_x_ => Length;
             public string _____xx__xx___xxx__x_x_ => Value;
         }
 
-        internal static string ___xxx__xx___xx_xxx_x___(string text, System.Collections.Generic.List<__x__xx__x____xx_xxx__> matches, System.Func<__x__xx__x____xx_xxx__, string> replacer, int count = -1, int start = 0)
+        internal static string ___xxx__xx___xx_xxx_x___(string text, System.Collections.Generic.List<LineMarkupMatch> matches, System.Func<LineMarkupMatch, string> replacer, int count = -1, int start = 0)
         {
-            return Replace(text, matches.ConvertAll(match => (MatchResult)match), match => replacer((__x__xx__x____xx_xxx__)match), count, start);
+            return Replace(text, matches.ConvertAll(match => (MatchResult)match), match => replacer((LineMarkupMatch)match), count, start);
         }
     }
 }

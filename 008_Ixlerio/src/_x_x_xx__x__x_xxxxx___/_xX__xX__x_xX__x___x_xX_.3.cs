@@ -19,8 +19,8 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
 				bool include = index == lineIndex;
 				if (!include)
 				{
-					_xxx__x_x_x_xxxx__x_ kind = ____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(lineText, _x__xxx___x___xx____x_x_(index), out _, out _, out _, out _, null);
-					include = kind != _xxx__x_x_x_xxxx__x_.Normal && kind != _xxx__x_x_x_xxxx__x_.HR;
+					ParagraphBlockType kind = ____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(lineText, _x__xxx___x___xx____x_x_(index), out _, out _, out _, out _, null);
+					include = kind != ParagraphBlockType.Normal && kind != ParagraphBlockType.HR;
 				}
 				if (include)
 				{
@@ -45,10 +45,10 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
 			StringBuilder builder = new StringBuilder();
 			for (int i = lines.Count - 1; i >= 0; i--)
 			{
-				string content = ____xxx_xx_____x_x_x_x__._x____xxx__xxxxxxx__x__(lines[i], out _xxx__x_x_x_xxxx__x_ kind, out string prefix );
+				string content = ____xxx_xx_____x_x_x_x__._x____xxx__xxxxxxx__x__(lines[i], out ParagraphBlockType kind, out string prefix );
 				string marker = 11 <= (int)kind && (int)kind <= 13 ? prefix : __x_x_xxx_xxxx_xx__x__x_("&3", "ë.J§Ã\u0098\u0019ÂÅ$yLÔSÆE");
 				builder.Append(new string('\t', indent++) + marker);
-				if (kind == _xxx__x_x_x_xxxx__x_.Code || __xx_x__x___x_x___xx_x(lineIndex))
+				if (kind == ParagraphBlockType.Code || __xx_x__x___x_x___xx_x(lineIndex))
 				{
 					builder.Append(__x_x_xxx_xxxx_xx__x__x_("¥", "") + content.Trim() + __x_x_xxx_xxxx_xx__x__x_("Ý", "crL\u009B\u0007`ø®Â"));
 				}

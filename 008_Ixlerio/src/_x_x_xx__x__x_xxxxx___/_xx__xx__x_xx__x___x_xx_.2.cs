@@ -236,7 +236,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
                     continue;
                 }
                 string text = __x__x_____x_x_xx___xxx(row);
-                _xxx__x_x_x_xxxx__x_ ___x_xxxx_x__x______;
+                ParagraphBlockType ___x_xxxx_x__x______;
                 int __x___xxxx____x_x_x_x__;
                 int ___x__xxxx_____xxxx__;
                 __xxxx____x_xxx____x _x___x_x_x___xx__xx;
@@ -245,7 +245,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
                 ___x_xxxx_x__x______ = ____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(text, _x__xxx___x___xx____x_x_(row), out _x___x_x_x___xx__xx, out __x___xxxx____x_x_x_x__, out xxxx__x_x__x_xxx_x__, out ___x__xx_x_x__xxxx___, _x__x__x_x_x_xxx_x_x_xx);
                 ___x__xxxx_____xxxx__ = ____xxx_xx_____x_x_x_x__.__xxxx__x_x_xxx_x_x__xxx(text);
                 int xx__x_x__x__x_x_xx_x = 0;
-                if ((___x_xxxx_x__x______ == _xxx__x_x_x_xxxx__x_.BulletDone) || (___x_xxxx_x__x______ == _xxx__x_x_x_xxxx__x_.BulletOrdered) || (___x_xxxx_x__x______ == _xxx__x_x_x_xxxx__x_.BulletTodo) || (___x_xxxx_x__x______ == _xxx__x_x_x_xxxx__x_.BulletUnordered)) {
+                if ((___x_xxxx_x__x______ == ParagraphBlockType.BulletDone) || (___x_xxxx_x__x______ == ParagraphBlockType.BulletOrdered) || (___x_xxxx_x__x______ == ParagraphBlockType.BulletTodo) || (___x_xxxx_x__x______ == ParagraphBlockType.BulletUnordered)) {
                     xx__x_x__x__x_x_xx_x = ___x__xxxx_____xxxx__ + 1;
                 }
                 if (text.StartsWith(__x_x_xxx_xxxx_xx__x__x_("\u0093ê", "")) && text.IndexOf(__x_x_xxx_xxxx_xx__x__x_("½´", "\u0019ÂCx;h\u001F¸L"), 2) == text.Length - 2) {
@@ -279,12 +279,12 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
                 if (__x___xxxx____x_x_x_x__ > 0) {
                     xx__x_x__x__x_x_xx_x = __x___xxxx____x_x_x_x__;
                 }
-                bool isHeading = ___x_xxxx_x__x______ >= _xxx__x_x_x_xxxx__x_.HeadingLevelOne && ___x_xxxx_x__x______ <= _xxx__x_x_x_xxxx__x_.HeadingLevelSix && __x___xxxx____x_x_x_x__ == 0 && !__xx_x__x___x_x___xx_x(row);
+                bool isHeading = ___x_xxxx_x__x______ >= ParagraphBlockType.HeadingLevelOne && ___x_xxxx_x__x______ <= ParagraphBlockType.HeadingLevelSix && __x___xxxx____x_x_x_x__ == 0 && !__xx_x__x___x_x___xx_x(row);
                 if (isHeading) {
                     if (row > _x_x__x__xx_xxx__x_x____) {
                         break;
                     }
-                    int headingLevel = ___x_xxxx_x__x______ - _xxx__x_x_x_xxxx__x_.HeadingLevelOne + 1;
+                    int headingLevel = ___x_xxxx_x__x______ - ParagraphBlockType.HeadingLevelOne + 1;
                     level = x_xxx_x_xx_x_xx_xx___x + headingLevel;
                     ___xx_x_xx__xxxxxx_x_x_x[row].__x___xxxxxxx_x_x__x_xxx = _xx__xx__x_xx__x___x_xx_.__x_____xx_xx_x_xx__x_x_.__xxx_x_xx__xxx__x______;
                     ___xx_x_xx__xxxxxx_x_x_x[row].___xxx_x_xx_x_xx__xx___x = level;

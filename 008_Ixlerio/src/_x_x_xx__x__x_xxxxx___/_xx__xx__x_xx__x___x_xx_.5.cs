@@ -26,9 +26,9 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
             using (var localMaap = new Ixlerio._x___x_x____x___x____x__._x__xx_x___x__x_xx____(null, this)) {
                 var md = new StringBuilder();
 
-                _xxx__x_x_x_xxxx__x_? bx;
-                _xxx__x_x_x_xxxx__x_? by = null;
-                var curType = _xxx__x_x_x_xxxx__x_.Unknown;
+                ParagraphBlockType? bx;
+                ParagraphBlockType? by = null;
+                var curType = ParagraphBlockType.Unknown;
 
                 var cIndent = 0;
                 var prevDIndent = 0;
@@ -66,7 +66,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
                     var newCIndent = 0;
                     var newDIndent = 0;
                     var localElement = localMaap.__xxxx___x_xx_____x_x__x(p);
-                    _xxx__x_x_x_xxxx__x_ newType = isMlStart ? _xxx__x_x_x_xxxx__x_.Code : ____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(line, _x__xxx___x___xx____x_x_(p), out curAlignment, out pIndent, out newCIndent, out newDIndent, _x__x__x_x_x_xxx_x_x_xx);
+                    ParagraphBlockType newType = isMlStart ? ParagraphBlockType.Code : ____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(line, _x__xxx___x___xx____x_x_(p), out curAlignment, out pIndent, out newCIndent, out newDIndent, _x__x__x_x_x_xxx_x_x_xx);
                     var pars = ____xxx_xx_____x_x_x_x__._x_x__xxx___xx_xx__x___x(line, newType, pIndent, newCIndent, _xxx__xx___xxx___xx__x, true, true, -1);
                     if (localElement != null) {
                         curCaption = false;
@@ -114,14 +114,14 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
                     by = bx;
                     prevDIndent = dIndent;
                     if (curType != newType) {
-                        if (newType==_xxx__x_x_x_xxxx__x_.Code) {
+                        if (newType==ParagraphBlockType.Code) {
                             md.Append(__x_x_xxx_xxxx_xx__x__x_("D\u001Bïû´øÎÈÃÄ\u0083ç¯¼¾\u0084Å\u008D\u009A\u0092fg1:RXJZQ'#7:\u000BZL\u0013\u001Dïùôº¡", ""));
                         }
-                        if (curType == _xxx__x_x_x_xxxx__x_.Code) {
+                        if (curType == ParagraphBlockType.Code) {
                             md.Append(__x_x_xxx_xxxx_xx__x__x_("7=}IQ\u0010", "à[\u0091=®¤ßä["));
                         }
                     }
-                    if (newType == _xxx__x_x_x_xxxx__x_.Code) {
+                    if (newType == ParagraphBlockType.Code) {
                         //Add everything, no parse
                         md.Append(__x_x_xxx_xxxx_xx__x__x_("Î\u009Dh~1", "") + HttpUtility.HtmlEncode(line));
                         if (withAnchors)
@@ -188,7 +188,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
                             var part = pars2[i];
                             filter.____xxx___xx________x__x = part._x_x_xxxxx_xxxxx__xx_x__;
 
-                            if (newType == _xxx__x_x_x_xxxx__x_.HR) break;
+                            if (newType == ParagraphBlockType.HR) break;
                             foreach (var anotherPart in pars.Where(filter.lk).ToList())
                             {
                                 __x___x_x_xxxxxxxxx__? at = null;
@@ -256,7 +256,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
                         {
                             md.Append(__x_x_xxx_xxxx_xx__x__x_("KQöüòô\u009F", "ÊY5\u001Ev¹/!H"));
                         }
-                        if (!opened && newType != _xxx__x_x_x_xxxx__x_.HR)
+                        if (!opened && newType != ParagraphBlockType.HR)
                         {
                             md.Append(__x_x_xxx_xxxx_xx__x__x_("\u0099ÎÁ\u0095ÿ", "x\u009C§è"));
                         }

@@ -13,7 +13,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
     public partial class _xx__xx__x_xx__x___x_xx_
     {
         private string _xx__x___x_xx___x____xx(
-            _xxx__x_x_x_xxxx__x_ format,
+            ParagraphBlockType format,
             out string before,
             out string after)
         {
@@ -22,16 +22,16 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
 
             switch (format)
             {
-                case _xxx__x_x_x_xxxx__x_.Normal:
+                case ParagraphBlockType.Normal:
 
                     return __x_x_xxx_xxxx_xx__x__x_("Ä", "");
 
-                case _xxx__x_x_x_xxxx__x_.BulletUnordered:
-                case _xxx__x_x_x_xxxx__x_.BulletOrdered:
+                case ParagraphBlockType.BulletUnordered:
+                case ParagraphBlockType.BulletOrdered:
 
                     return __x_x_xxx_xxxx_xx__x__x_("*$", "\u0007G®IÉ±}¼·\u009D");
 
-                case _xxx__x_x_x_xxxx__x_.BulletTodo:
+                case ParagraphBlockType.BulletTodo:
 
                     before = __x_x_xxx_xxxx_xx__x__x_("23\u0015\u0018\nWíá", "");
 
@@ -39,7 +39,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
 
                     return __x_x_xxx_xxxx_xx__x__x_("FX", "");
 
-                case _xxx__x_x_x_xxxx__x_.BulletDone:
+                case ParagraphBlockType.BulletDone:
 
                     before = __x_x_xxx_xxxx_xx__x__x_("wtPSW\u0018P*", "");
 
@@ -47,16 +47,16 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
 
                     return __x_x_xxx_xxxx_xx__x__x_("1\r", "8ç,\u0011<1ñJöØ");
 
-                case _xxx__x_x_x_xxxx__x_.H1:
-                case _xxx__x_x_x_xxxx__x_.H2:
-                case _xxx__x_x_x_xxxx__x_.H3:
-                case _xxx__x_x_x_xxxx__x_.H4:
-                case _xxx__x_x_x_xxxx__x_.H5:
-                case _xxx__x_x_x_xxxx__x_.H6:
+                case ParagraphBlockType.H1:
+                case ParagraphBlockType.H2:
+                case ParagraphBlockType.H3:
+                case ParagraphBlockType.H4:
+                case ParagraphBlockType.H5:
+                case ParagraphBlockType.H6:
 
                     return __x_x_xxx_xxxx_xx__x__x_("O", "") + (char)('1' + (int)format - 2);
 
-                case _xxx__x_x_x_xxxx__x_.HR:
+                case ParagraphBlockType.HR:
 
                     return __x_x_xxx_xxxx_xx__x__x_("ÀÝ", "P5MÕöòG\u0092-");
             }
@@ -64,19 +64,19 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
             throw new Exception(__x_x_xxx_xxxx_xx__x__x_("", "Cxþ0RÆÝ"));
         }
 
-        private _xxx__x_x_x_xxxx__x_? __x__xxx_____x__xxxx_xx_(_xxx__x_x_x_xxxx__x_ format)
+        private ParagraphBlockType? __x__xxx_____x__xxxx_xx_(ParagraphBlockType format)
         {
             switch (format)
             {
-                case _xxx__x_x_x_xxxx__x_.BulletUnordered:
-                case _xxx__x_x_x_xxxx__x_.BulletOrdered:
+                case ParagraphBlockType.BulletUnordered:
+                case ParagraphBlockType.BulletOrdered:
 
                     return format;
 
-                case _xxx__x_x_x_xxxx__x_.BulletTodo:
-                case _xxx__x_x_x_xxxx__x_.BulletDone:
+                case ParagraphBlockType.BulletTodo:
+                case ParagraphBlockType.BulletDone:
 
-                    return _xxx__x_x_x_xxxx__x_.BulletTodo;
+                    return ParagraphBlockType.BulletTodo;
 
                 default:
 
@@ -85,18 +85,18 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
         }
 
         public string _______xx_xxx_xxxx_x(
-            _xxx__x_x_x_xxxx__x_ format,
+            ParagraphBlockType format,
             string number = null)
         {
             switch (format)
             {
-                case _xxx__x_x_x_xxxx__x_.BulletUnordered:
-                case _xxx__x_x_x_xxxx__x_.BulletTodo:
-                case _xxx__x_x_x_xxxx__x_.BulletDone:
+                case ParagraphBlockType.BulletUnordered:
+                case ParagraphBlockType.BulletTodo:
+                case ParagraphBlockType.BulletDone:
 
                     return __x_x_xxx_xxxx_xx__x__x_("ÀÐ", ";Ül1Ý\u000E");
 
-                case _xxx__x_x_x_xxxx__x_.BulletOrdered:
+                case ParagraphBlockType.BulletOrdered:
 
                     string s = "";
 

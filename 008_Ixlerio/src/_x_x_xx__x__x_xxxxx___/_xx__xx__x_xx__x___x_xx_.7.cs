@@ -292,7 +292,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
       bool isCodeLine = __xx_x__x___x_x___xx_x(lineNumber);
       int start = 0;
       int end = 0;
-      _xxx__x_x_x_xxxx__x_ kind = isCodeLine ? _xxx__x_x_x_xxxx__x_.Code : ____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(query, _x__xxx___x___xx____x_x_(lineNumber), out __xxxx____x_xxx____x info, out start, out end, out int extra, _x__x__x_x_x_xxx_x_x_xx);
+      ParagraphBlockType kind = isCodeLine ? ParagraphBlockType.Code : ____xxx_xx_____x_x_x_x__._xxx__x_x__x__xxxx__x__(query, _x__xxx___x___xx____x_x_(lineNumber), out __xxxx____x_xxx____x info, out start, out end, out int extra, _x__x__x_x_x_xxx_x_x_xx);
       return ____xxx_xx_____x_x_x_x__._x_x__xxx___xx_xx__x___x(query, kind, start, end, _xxx__xx___xxx___xx__x, !(___x_xx__xxxxxxx__xx_xx_ == ___xx_x___xx_xx___xx___._xxxxx_____x_x___xx__x_x), false, -1);
     }
 

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 
 namespace Ixlerio._x_xx__xxxx_x__x__x___
 {
-    public class ImageLinkParser : _x_xxx___xxxxxxxx_xxxx_
+    public class ImageLinkParser : ImageLinkReplacerBase
     {
-        public static List<_x_xxx___xxxxxxxx_xxxx_._x_xxxx_xxxx__xxx_xx__> FindImageLinks(string markdown)
+        public static List<ImageLinkReplacerBase.ImageLinkMatch> FindImageLinks(string markdown)
         {
-            var result = new List<_x_xxx___xxxxxxxx_xxxx_._x_xxxx_xxxx__xxx_xx__>();
+            var result = new List<ImageLinkReplacerBase.ImageLinkMatch>();
             if (markdown == null) return result;
 
             int searchFrom = 0;
@@ -26,19 +26,19 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
                 int secondParen = markdown.IndexOf('(', sep + 2);
                 if (secondParen > sep + 2 && secondParen < end) { searchFrom = start + 1; continue; }
 
-                result.Add(new _x_xxx___xxxxxxxx_xxxx_._x_xxxx_xxxx__xxx_xx__(new[] {
-                    new _x_xxx___xxxxxxxx_xxxx_.____x__x_x_x_x__xx_xxx(start,         markdown.Substring(start,           end - start + 1)),
-                    new _x_xxx___xxxxxxxx_xxxx_.____x__x_x_x_x__xx_xxx(start + 2,     markdown.Substring(start + 2,       sep - (start + 2))),
-                    new _x_xxx___xxxxxxxx_xxxx_.____x__x_x_x_x__xx_xxx(sep + 2,       markdown.Substring(sep + 2,         end - (sep + 2)))
+                result.Add(new ImageLinkReplacerBase.ImageLinkMatch(new[] {
+                    new ImageLinkReplacerBase.ImageLinkGroup(start,         markdown.Substring(start,           end - start + 1)),
+                    new ImageLinkReplacerBase.ImageLinkGroup(start + 2,     markdown.Substring(start + 2,       sep - (start + 2))),
+                    new ImageLinkReplacerBase.ImageLinkGroup(sep + 2,       markdown.Substring(sep + 2,         end - (sep + 2)))
                 }));
                 searchFrom = end + 1;
             }
             return result;
         }
 
-        public static string ReplaceImageLinks(string markdown, System.Func<_x_xxx___xxxxxxxx_xxxx_._x_xxxx_xxxx__xxx_xx__, string> evaluator, int count = -1, int startAt = 0)
+        public static string ReplaceImageLinks(string markdown, System.Func<ImageLinkReplacerBase.ImageLinkMatch, string> evaluator, int count = -1, int startAt = 0)
         {
-            return _x_xxx___xxxxxxxx_xxxx_.___xxx_x___x_x___x_xxx_x(markdown, FindImageLinks(markdown), evaluator, count, startAt);
+            return ImageLinkReplacerBase.___xxx_x___x_x___x_xxx_x(markdown, FindImageLinks(markdown), evaluator, count, startAt);
         }
 
         static string Decode(string data, string key)

@@ -13,25 +13,25 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
 {
     // Base of the parser of this folder that names it: Ixlerio.TextModel.MatchReplacer under the names its callers
     // give it: its match, its group and its replacement of a list of matches, handed on to MatchReplacer.
-    public class _x_xxx___xxxxxxxx_xxxx_ : Ixlerio.TextModel.MatchReplacer
+    public class ImageLinkReplacerBase : Ixlerio.TextModel.MatchReplacer
     {
-        public class ____x__x_x_x_x__xx_xxx : MatchGroup
+        public class ImageLinkGroup : MatchGroup
         {
-            public ____x__x_x_x_x__xx_xxx(int index, string value) : base(index, value)
+            public ImageLinkGroup(int index, string value) : base(index, value)
             {
             }
         }
 
-        public class _x_xxxx_xxxx__xxx_xx__ : MatchResult
+        public class ImageLinkMatch : MatchResult
         {
-            public _x_xxxx_xxxx__xxx_xx__(params ____x__x_x_x_x__xx_xxx[] groups) : base(groups)
+            public ImageLinkMatch(params ImageLinkGroup[] groups) : base(groups)
             {
             }
         }
 
-        internal static string ___xxx_x___x_x___x_xxx_x(string text, System.Collections.Generic.List<_x_xxxx_xxxx__xxx_xx__> matches, System.Func<_x_xxxx_xxxx__xxx_xx__, string> replacer, int count = -1, int start = 0)
+        internal static string ___xxx_x___x_x___x_xxx_x(string text, System.Collections.Generic.List<ImageLinkMatch> matches, System.Func<ImageLinkMatch, string> replacer, int count = -1, int start = 0)
         {
-            return Replace(text, matches.ConvertAll(match => (MatchResult)match), match => replacer((_x_xxxx_xxxx__xxx_xx__)match), count, start);
+            return Replace(text, matches.ConvertAll(match => (MatchResult)match), match => replacer((ImageLinkMatch)match), count, start);
         }
     }
 }

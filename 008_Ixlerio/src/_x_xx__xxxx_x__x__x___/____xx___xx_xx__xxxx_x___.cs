@@ -278,7 +278,7 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
         private static List<Tuple<_xxxx_xxxxxxxxxx__xx_, string>> ___xxxxx___xx_____xxxx(string text, int lineIndex)
         {
             List<Tuple<_xxxx_xxxxxxxxxx__xx_, string>> result = new List<Tuple<_xxxx_xxxxxxxxxx__xx_, string>>();
-            foreach (_x_xxx___xxxxxxxx_xxxx_._x_xxxx_xxxx__xxx_xx__ match in _x___x__xxx_x___x____x__._x_x____x___x_____x_x__x(text))
+            foreach (ImageLinkReplacerBase.ImageLinkMatch match in _x___x__xxx_x___x____x__._x_x____x___x_____x_x__x(text))
             {
                 _xxxx_xxxxxxxxxx__xx_ range = new _xxxx_xxxxxxxxxx__xx_(new _x______x_xx____x_x_x_xx(lineIndex, match.___x_x_x_xxxx_x________), new _x______x_xx____x_x_x_xx(lineIndex, match.___x_x_x_xxxx_x________ + match._x_x_xx_x__x_xxx__x__x__));
                 string name = match._xxxx_x_x______xx__xx__x[2]._x___xxxxx___x_x_x_x;
@@ -312,7 +312,7 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
         {
             List<Tuple<_xxxx_xxxxxxxxxx__xx_, string>> result = new List<Tuple<_xxxx_xxxxxxxxxx__xx_, string>>();
 
-            foreach (_x_xxx___xxxxxxxx_xxxx_._x_xxxx_xxxx__xxx_xx__ match in _x__x_xxxxxxx__xxxxxx__x._x__xx_x_x_xxx_xxx_xxx_x (text))
+            foreach (ImageLinkReplacerBase.ImageLinkMatch match in _x__x_xxxxxxx__xxxxxx__x._x__xx_x_x_xxx_xxx_xxx_x (text))
             {
                 _xxxx_xxxxxxxxxx__xx_ range = new _xxxx_xxxxxxxxxx__xx_(
                     new _x______x_xx____x_x_x_xx(lineIndex, match.___x_x_x_xxxx_x________),

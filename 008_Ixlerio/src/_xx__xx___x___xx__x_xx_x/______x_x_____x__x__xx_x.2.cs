@@ -97,7 +97,7 @@ namespace Ixlerio._xx__xx___x___xx__x_xx_x
             string? linkText = null;
             _x______x_xx____x_x_x_xx? linkStart = null;
             int linkLength = 0;
-            Ixlerio._x_xx__xxxx_x__x__x___.__xxx___xxx_xx___xx_x__.LinkFound onLinkFound = (Ixlerio._x_xx__xxxx_x__x__x___._x_xxx___xxxxxxxx_xxxx_._x_xxxx_xxxx__xxx_xx__ link) =>
+            Ixlerio._x_xx__xxxx_x__x__x___.__xxx___xxx_xx___xx_x__.LinkFound onLinkFound = (Ixlerio._x_xx__xxxx_x__x__x___.ImageLinkReplacerBase.ImageLinkMatch link) =>
             { 
                 if (link.___x_x_x_xxxx_x________ <= offset && link.___x_x_x_xxxx_x________ + link._x_x_xx_x__x_xxx__x__x__ >= offset)
                 {
@@ -141,10 +141,10 @@ namespace Ixlerio._xx__xx___x___xx__x_xx_x
             Ixlerio._x_xx__xxxx_x__x__x___._x______x_xx____x_x_x_xx __xxx_x________xxx___x_x, string ___xxxxx___xx_x__xxxxx__, string _xxxxxx_x_x_x__xx____xx_)
         {
             var offset = __xxx_x________xxx___x_x._x__x__xxx__x__xx__xx_x_;
-            Ixlerio._x_xx__xxxx_x__x__x___._x_xxx___xxxxxxxx_xxxx_._x_xxxx_xxxx__xxx_xx__? foundLink = null;
+            Ixlerio._x_xx__xxxx_x__x__x___.ImageLinkReplacerBase.ImageLinkMatch? foundLink = null;
 
             var onLinkFound = new Ixlerio._x_xx__xxxx_x__x__x___.__xxx___xxx_xx___xx_x__.LinkFound(
-                (Ixlerio._x_xx__xxxx_x__x__x___._x_xxx___xxxxxxxx_xxxx_._x_xxxx_xxxx__xxx_xx__ link) =>
+                (Ixlerio._x_xx__xxxx_x__x__x___.ImageLinkReplacerBase.ImageLinkMatch link) =>
                 {
                     if (link.___x_x_x_xxxx_x________ <= offset && link.___x_x_x_xxxx_x________ + link._x_x_xx_x__x_xxx__x__x__ >= offset)
                         foundLink = link;
@@ -213,7 +213,7 @@ namespace Ixlerio._xx__xx___x___xx__x_xx_x
                 return false;
             bool canLink = true;
             Ixlerio._x_xx__xxxx_x__x__x___.__xxx___xxx_xx___xx_x__.LinkFound onLinkFound =
-                (Ixlerio._x_xx__xxxx_x__x__x___._x_xxx___xxxxxxxx_xxxx_._x_xxxx_xxxx__xxx_xx__ link) =>
+                (Ixlerio._x_xx__xxxx_x__x__x___.ImageLinkReplacerBase.ImageLinkMatch link) =>
                 {
                     if ((link.___x_x_x_xxxx_x________ <= _____x_xxxxxx___xxxxx__x._x__x__xxx__x__xx__xx_x_ && link.___x_x_x_xxxx_x________ + link._x_x_xx_x__x_xxx__x__x__ >= _____x_xxxxxx___xxxxx__x._x__x__xxx__x__xx__xx_x_)
                         || (link.___x_x_x_xxxx_x________ <= _xxxxx_x_x__x_x___xxxxx._x__x__xxx__x__xx__xx_x_ && link.___x_x_x_xxxx_x________ + link._x_x_xx_x__x_xxx__x__x__ >= _xxxxx_x_x__x_x___xxxxx._x__x__xxx__x__xx__xx_x_)

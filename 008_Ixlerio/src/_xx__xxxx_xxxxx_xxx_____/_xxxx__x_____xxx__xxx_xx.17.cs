@@ -187,7 +187,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         public void _x__x_xxxx__x_xxx_______(Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ _x___xx_x__x_x_____x___x, string __x_xx___x___x____x__xxx, string __x___xx__xxxx_____x__x_)
         {
             int column = _x___xx_x__x_x_____x___x.____x_xxx_xxxxx___xxxx__;
-            Ixlerio._x__xx__xx__x_x___xx_x_x._xx____xx__x_xx_x__x__x.__x__xx__x____xx_xxx__ found = null;
+            Ixlerio._x__xx__xx__x_x___xx_x_x.LineMarkupReplacerBase.LineMarkupMatch found = null;
             Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxx_xx_xx_xx___x__x_x_(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(_x___xx_x__x_x_____x___x.__xx___x_x__x_x_xxxxx___), link =>
             {
                 if (link.____xxxxx__x____xx__x_x <= column &&

@@ -1221,41 +1221,41 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			StylePopup popup = new StylePopup(this, bounds, __x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx, false, null, true, false);
 			popup.__xx_xx__xx__x__xx_x____ += (sender, e) =>
 			{
-				Ixlerio._xxx__x_x_x_xxxx__x_ style = (Ixlerio._xxx__x_x_x_xxxx__x_)1;
+				Ixlerio.ParagraphBlockType style = (Ixlerio.ParagraphBlockType)1;
 				switch (e._x_x_x_______xxxx___._xx_____xxxx_x_x_x_xx_x.NameForSearch)
 				{
 					case "h1":
-						style = (Ixlerio._xxx__x_x_x_xxxx__x_)2;
+						style = (Ixlerio.ParagraphBlockType)2;
 						break;
 					case "h2":
-						style = (Ixlerio._xxx__x_x_x_xxxx__x_)3;
+						style = (Ixlerio.ParagraphBlockType)3;
 						break;
 					case "h3":
-						style = (Ixlerio._xxx__x_x_x_xxxx__x_)4;
+						style = (Ixlerio.ParagraphBlockType)4;
 						break;
 					case "h4":
-						style = (Ixlerio._xxx__x_x_x_xxxx__x_)5;
+						style = (Ixlerio.ParagraphBlockType)5;
 						break;
 					case "h5":
-						style = (Ixlerio._xxx__x_x_x_xxxx__x_)6;
+						style = (Ixlerio.ParagraphBlockType)6;
 						break;
 					case "h6":
-						style = (Ixlerio._xxx__x_x_x_xxxx__x_)7;
+						style = (Ixlerio.ParagraphBlockType)7;
 						break;
 					case "p":
-						style = (Ixlerio._xxx__x_x_x_xxxx__x_)1;
+						style = (Ixlerio.ParagraphBlockType)1;
 						break;
 					case "bullets":
-						style = (Ixlerio._xxx__x_x_x_xxxx__x_)10;
+						style = (Ixlerio.ParagraphBlockType)10;
 						break;
 					case "numbers":
-						style = (Ixlerio._xxx__x_x_x_xxxx__x_)13;
+						style = (Ixlerio.ParagraphBlockType)13;
 						break;
 					case "checkboxes":
-						style = (Ixlerio._xxx__x_x_x_xxxx__x_)14;
+						style = (Ixlerio.ParagraphBlockType)14;
 						break;
 					case "pre":
-						style = (Ixlerio._xxx__x_x_x_xxxx__x_)8;
+						style = (Ixlerio.ParagraphBlockType)8;
 						break;
 					default:
 						throw new Exception(DecodeString("ØúþÚÙÕÔÊ\u00A0¨ó®\u008E\u0098Ï\u009A\u0098si\u007F:R\\VZXd", "@å34\u0003äâ") + e._x_x_x_______xxxx___._xx_____xxxx_x_x_x_xx_x.NameForSearch);
@@ -1539,7 +1539,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 				}
 				else
 				{
-					Ixlerio._xxx__x_x_x_xxxx__x_ paragraphStyle = ______x_xx_xxxx__x__xxx.______x_x___xxx_x____xx(_xx_xx____xxx_x_x_x_xxxx.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x, _xx_xx____xxx_x_x_x_xxxx.__x__xx_xx_xx________xx._xx_x_x_x_xxx____xx_____, ref alignmentHint, false);
+					Ixlerio.ParagraphBlockType paragraphStyle = ______x_xx_xxxx__x__xxx.______x_x___xxx_x____xx(_xx_xx____xxx_x_x_x_xxxx.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x, _xx_xx____xxx_x_x_x_xxxx.__x__xx_xx_xx________xx._xx_x_x_x_xxx____xx_____, ref alignmentHint, false);
 					paragraphFormat._x___x___x___x_xx_x = _xx_xx____xxx_x_x_x_xxxx.___x__x______x__xx__x_x_.____xxxxxxx_xxx_xxxx_xx(paragraphStyle);
 				}
 			}

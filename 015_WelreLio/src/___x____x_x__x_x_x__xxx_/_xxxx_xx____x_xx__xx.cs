@@ -116,7 +116,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
             var isWithinLinePrefix = false;
             if (noSelection) {
-	            Ixlerio._xxx__x_x_x_xxxx__x_ lineStyle = default;
+	            Ixlerio.ParagraphBlockType lineStyle = default;
 	            string linePrefix = default;
 	            var prefixLength = Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__.__xx___xxx_xx___xxxx____(
 	                _xxxxxx_x____x_x__xx.__x__x_____x_x_xx___xxx(_x_x_xx_x____xx__x___x__.__x_x_xxx_x_xxxxx__x_xx),
@@ -225,9 +225,9 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                     out _);
 
                 if (responseStatus._xx_xxxxxx__x_x__xx__xx == Ixlerio._x_x_xx__x__x_xxxxx___.___xxx_x_x__xx_xx____x_x.__xxx___x__xx______x__) {
-                    _xxxxx_x__x__xxx_xxx_x_x.__xxx_x__xxx___x_xx__(Ixlerio._xxx__x_x_x_xxxx__x_.___x__x__xxxxx__xx______x);
+                    _xxxxx_x__x__xxx_xxx_x_x.__xxx_x__xxx___x_xx__(Ixlerio.ParagraphBlockType.___x__x__xxxxx__xx______x);
                 } else {
-                    _xxxxx_x__x__xxx_xxx_x_x.__xxx_x__xxx___x_xx__(Ixlerio._xxx__x_x_x_xxxx__x_.__xxx_xx______x__xx_xx_x__);
+                    _xxxxx_x__x__xxx_xxx_x_x.__xxx_x__xxx___x_xx__(Ixlerio.ParagraphBlockType.__xxx_xx______x__xx_xx_x__);
                 }
                 break;
             }

@@ -384,7 +384,7 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio.Notes.IIxlerioNote
     /// </summary>
     private string ____xxxxx__x__xx__x__x_x(string text)
     {
-        List<Ixlerio.___xxx________xx_xxx___._xxxxxx__x_x___xx_x_xx_x.__xxxxxx__x__x__x___x_xx> matches;
+        List<Ixlerio.___xxx________xx_xxx___.BracketLinkReplacerBase.BracketLinkMatch> matches;
         bool replaced;
         // The text is scanned again after every replacement, because a replacement changes the
         // text the earlier matches came from.

@@ -497,8 +497,8 @@ public partial class _x_xxx__x_x_xx_x____x__x : VBox, IIxlerioNotesEditor
 
     public bool _xxx_xx_xxx__x_xxxxxxx()
     {
-        _xxx___x_x____x____x_xx_.______xx_xx_x___x_(_xxxx__xx_xx__x_xx___x.DocumentStart, false, false);
-        _xxx___x_x____x____x_xx_.______xx_xx_x___x_(_xxxx__xx_xx__x_xx___x.DocumentEnd, true, false);
+        _xxx___x_x____x____x_xx_.______xx_xx_x___x_(CaretDirection.DocumentStart, false, false);
+        _xxx___x_x____x____x_xx_.______xx_xx_x___x_(CaretDirection.DocumentEnd, true, false);
 
         Ixlerio._xxx__x_x__x_xxxx_xxxx._xx___xx_xxx____x___ selection = new Ixlerio._xxx__x_x__x_xxxx_xxxx._xx___xx_xxx____x___();
         selection._x__x__x_x____xx__x_x_x(_xxx___x_x____x____x_xx_.___x_xxxx__xx_xx_xxx_x);

@@ -243,16 +243,16 @@ namespace WelreLio._xx_xx_x__xx______x____x.__x_xx__xx__x_x_xxxxx___
 			if (line.Length > 0)
 			{
 				int column = Math.Min(line.Length - 1, position.__x__x___xxx_x_____xxx_);
-				_xxx__x_x_x_xxxx__x_ lineKind = default(_xxx__x_x_x_xxxx__x_);
+				ParagraphBlockType lineKind = default(ParagraphBlockType);
 				string marker = null;
 				int prefixLength = ____xxx_xx_____x_x_x_x__.__xx___xxx_xx___xxxx____(line, ref lineKind, ref marker);
-				if (lineKind == (_xxx__x_x_x_xxxx__x_)11 || lineKind == (_xxx__x_x_x_xxxx__x_)12)
+				if (lineKind == (ParagraphBlockType)11 || lineKind == (ParagraphBlockType)12)
 				{
 					if (column == prefixLength - 2 || column == prefixLength - 1)
 					{
 						_xx___x_xx_x_x__xxxxxxx start = new _xx___x_xx_x_x__xxxxxxx(lineIndex, prefixLength - 2);
 						_xx___x_xx_x_x__xxxxxxx end = new _xx___x_xx_x_x__xxxxxxx(lineIndex, prefixLength);
-						string replacement = ((lineKind == (_xxx__x_x_x_xxxx__x_)11) ? Unscramble("\u0094æ", "\u0012ð`\\Q!(") : Unscramble("ÜØ", "JRxÜ/@\u0082ó\u0007'U"));
+						string replacement = ((lineKind == (ParagraphBlockType)11) ? Unscramble("\u0094æ", "\u0012ð`\\Q!(") : Unscramble("ÜØ", "JRxÜ/@\u0082ó\u0007'U"));
 						this.Organizer._xx__xxxx___xx_xxx_x_x(replacement, start, end, out bool _, true);
 						e.__xxxxx____xx__x__xx___x = true;
 					}
@@ -307,7 +307,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__x_xx__xx__x_x_xxxxx___
 				}
 				string text2 = text.Substring(num, num2 - num);
 				string value = text.Substring(num - 3, 2);
-				_xxx__x_x_x_xxxx__x_ lineKind = default(_xxx__x_x_x_xxxx__x_);
+				ParagraphBlockType lineKind = default(ParagraphBlockType);
 				string marker = null;
 				int num3 = ____xxx_xx_____x_x_x_x__.__xx___xxx_xx___xxxx____(sourceLine, ref lineKind, ref marker);
 				num3 -= 2;
@@ -666,7 +666,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__x_xx__xx__x_x_xxxxx___
 			text = text.Replace(Unscramble("À", "䆍䗋䌫㰖㓼"), string.Concat($"{'\uF401'}", Unscramble("\u0005", "ݼݾݰݱݲᩂ扣")));
 			string[] array = text.Split('\n');
 			string lastLine = array[array.Length - 1];
-			_xxx__x_x_x_xxxx__x_ lineKind = default(_xxx__x_x_x_xxxx__x_);
+			ParagraphBlockType lineKind = default(ParagraphBlockType);
 			string marker = null;
 			int num = ____xxx_xx_____x_x_x_x__.__xx___xxx_xx___xxxx____(lastLine, ref lineKind, ref marker);
 			if (lastLine.Length > num)

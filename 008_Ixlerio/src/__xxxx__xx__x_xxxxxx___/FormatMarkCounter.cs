@@ -3,18 +3,18 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___;
 /// <summary>
 /// Keeps a running count per flag kind.
 /// </summary>
-public class _xx___xxxxxxx__x_x__x
+public class FormatMarkCounter
 {
-    public _xx___xxxxxxx__x_x__x() { }
-    private System.Collections.Generic.Dictionary<_x_xxxx_x__x__xxx_____x,int> ____x_x__xxxx__xx_xxx__x =
-        new System.Collections.Generic.Dictionary<_x_xxxx_x__x__xxx_____x, int>();
+    public FormatMarkCounter() { }
+    private System.Collections.Generic.Dictionary<FormatMarkKind,int> ____x_x__xxxx__xx_xxx__x =
+        new System.Collections.Generic.Dictionary<FormatMarkKind, int>();
 
     /// <summary>
     /// Adds one when the flag is set and subtracts one otherwise. A kind not yet seen starts at
     /// zero, so a count can go below zero.
     /// </summary>
     public void __xxx_xx_x_x_xxx__xx_xx(
-        ___x_xxxxxxx_xx_xxx_xxxx _x__xx____xxx___x__x_xx)
+        FormatMark _x__xx____xxx___x__x_xx)
     {
         if (!____x_x__xxxx__xx_xxx__x.ContainsKey(
                 _x__xx____xxx___x__x_xx.__xxxxx_x__xxx_x_xx___xx))
@@ -32,7 +32,7 @@ public class _xx___xxxxxxx__x_x__x
     /// Unknown kinds and counts of zero or below both read as false.
     /// </summary>
     public bool __x__xx_xxx_xxxx____xx_(
-        _x_xxxx_x__x__xxx_____x _x__x_xx__x_x_xx_x_x_)
+        FormatMarkKind _x__x_xx__x_x_xx_x_x_)
     {
         return ____x_x__xxxx__xx_xxx__x.ContainsKey(_x__x_xx__x_x_xx_x_x_)
                && ____x_x__xxxx__xx_xxx__x[_x__x_xx__x_x_xx_x_x_] > 0;
