@@ -110,7 +110,7 @@ partial class IxlerioEditor
 		{
 			text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(start.__xx___x_x__x_x_xxxxx___);
 			// A position at the line's end holds no character and never stops the forward scan.
-			if (start.____x_xxx_xxxxx___xxxx__ < text.Length && (!checkLocation || !_____x_xxxxx__xxxxxx____._xxxxxx___xxxxxxxxx__x(text[start.____x_xxx_xxxxx___xxxx__])) && (!all || !_____x_xxxxx__xxxxxx____.
+			if (start.____x_xxx_xxxxx___xxxx__ < text.Length && (!checkLocation || !TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[start.____x_xxx_xxxxx___xxxx__])) && (!all || !TextCharacterClasses.
 				    ____xx_x__xx_xx__x_____(text[start.____x_xxx_xxxxx___xxxx__])))
 			{
 				break;
@@ -123,7 +123,7 @@ partial class IxlerioEditor
 		{
 			text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(end.__xx___x_x__x_x_xxxxx___);
 			// Tests the character before end, so column 0 never stops the backward scan.
-			if (end.____x_xxx_xxxxx___xxxx__ > 0 && (!checkLocation || !_____x_xxxxx__xxxxxx____._xxxxxx___xxxxxxxxx__x(text[end.____x_xxx_xxxxx___xxxx__ - 1])) && (!all || !_____x_xxxxx__xxxxxx____.
+			if (end.____x_xxx_xxxxx___xxxx__ > 0 && (!checkLocation || !TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[end.____x_xxx_xxxxx___xxxx__ - 1])) && (!all || !TextCharacterClasses.
 				    ____xx_x__xx_xx__x_____(text[end.____x_xxx_xxxxx___xxxx__ - 1])))
 			{
 				break;
@@ -134,8 +134,8 @@ partial class IxlerioEditor
 
 		if (end <= start) return span;
 
-		var lineStart = ___x_xxx___xxx_x_x___x__.____x__x_x_xxxxx_x_xx_(start, _____x__x_xx_xx_xx_x_xx.____x______x___x_____xx, false, false, false, false);
-		var lineEnd = ___x_xxx___xxx_x_x___x__.____x__x_x_xxxxx_x_xx_(end, _____x__x_xx_xx_xx_x_xx.__xxx_x_x_x_xx__xx__xx_, false, false, false, false);
+		var lineStart = ___x_xxx___xxx_x_x___x__.____x__x_x_xxxxx_x_xx_(start, PositionSnapMode.____x______x___x_____xx, false, false, false, false);
+		var lineEnd = ___x_xxx___xxx_x_x___x__.____x__x_x_xxxxx_x_xx_(end, PositionSnapMode.__xxx_x_x_x_xx__xx__xx_, false, false, false, false);
 
 		var level = new __xx___xx_xx_x_____x_xx
 		{
@@ -183,8 +183,8 @@ partial class IxlerioEditor
 		{
 			// Line edges count as spaces; a caret between two spaces, or between two '|', selects
 			// nothing.
-			var spaceBefore = caret.____x_xxx_xxxxx___xxxx__ == 0 || _____x_xxxxx__xxxxxx____._xxxxxx___xxxxxxxxx__x(text[caret.____x_xxx_xxxxx___xxxx__ - 1]);
-			var spaceAfter = caret.____x_xxx_xxxxx___xxxx__ == text.Length || _____x_xxxxx__xxxxxx____._xxxxxx___xxxxxxxxx__x(text[caret.____x_xxx_xxxxx___xxxx__]);
+			var spaceBefore = caret.____x_xxx_xxxxx___xxxx__ == 0 || TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[caret.____x_xxx_xxxxx___xxxx__ - 1]);
+			var spaceAfter = caret.____x_xxx_xxxxx___xxxx__ == text.Length || TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[caret.____x_xxx_xxxxx___xxxx__]);
 			if (spaceBefore & spaceAfter) return;
 
 			var pipeBefore = caret.____x_xxx_xxxxx___xxxx__ > 0 && text[caret.____x_xxx_xxxxx___xxxx__ - 1] == '|';
@@ -195,12 +195,12 @@ partial class IxlerioEditor
 		// At column 0 there is nothing to step back over, so start stays at the caret.
 		var start = caret.____x_xxx_xxxxx___xxxx__ == 0 ? caret : ___xxxxxxxxxx__xxxx__xxx(caret, -1, true);
 		var end = ___xxxxxxxxxx__xxxx__xxx(caret, 1, true);
-		start = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(start, _____x__x_xx_xx_xx_x_xx.____x______x___x_____xx, __xx____x__x__xx_xxxx__, false, false, false);
-		end = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(end, _____x__x_xx_xx_xx_x_xx.__xxx_x_x_x_xx__xx__xx_, __xx____x__x__xx_xxxx__, false, false, false);
+		start = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(start, PositionSnapMode.____x______x___x_____xx, __xx____x__x__xx_xxxx__, false, false, false);
+		end = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(end, PositionSnapMode.__xxx_x_x_x_xx__xx__xx_, __xx____x__x__xx_xxxx__, false, false, false);
 		var afterStart = ___xxxxxxxxxx__xxxx__xxx(start, 1, true);
-		afterStart = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(afterStart, _____x__x_xx_xx_xx_x_xx.__xxx_x_x_x_xx__xx__xx_, __xx____x__x__xx_xxxx__, false, false, false);
+		afterStart = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(afterStart, PositionSnapMode.__xxx_x_x_x_xx__xx__xx_, __xx____x__x__xx_xxxx__, false, false, false);
 		var beforeEnd = ___xxxxxxxxxx__xxxx__xxx(end, -1, true);
-		beforeEnd = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(beforeEnd, _____x__x_xx_xx_xx_x_xx.____x______x___x_____xx, __xx____x__x__xx_xxxx__, false, false, false);
+		beforeEnd = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(beforeEnd, PositionSnapMode.____x______x___x_____xx, __xx____x__x__xx_xxxx__, false, false, false);
 
 		var range = new __xx___xx_xx_x_____x_xx();
 		var skip = false;
@@ -208,8 +208,8 @@ partial class IxlerioEditor
 		// which side to select.
 		if (caret == beforeEnd && caret == afterStart)
 		{
-			var boundaryBefore = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(____xxx_xx__x_x__xxx____.__xxxxx____xxx__x____(caret, -1), _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false) != ____xxx_xx__x_x__xxx____.__xxxxx____xxx__x____(caret, -1);
-			var boundaryAfter = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(____xxx_xx__x_x__xxx____.__xxxxx____xxx__x____(caret, 1), _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false) != ____xxx_xx__x_x__xxx____.__xxxxx____xxx__x____(caret, 1);
+			var boundaryBefore = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(____xxx_xx__x_x__xxx____.__xxxxx____xxx__x____(caret, -1), PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false) != ____xxx_xx__x_x__xxx____.__xxxxx____xxx__x____(caret, -1);
+			var boundaryAfter = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(____xxx_xx__x_x__xxx____.__xxxxx____xxx__x____(caret, 1), PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false) != ____xxx_xx__x_x__xxx____.__xxxxx____xxx__x____(caret, 1);
 			// Boundaries on both sides leave result null.
 			if (boundaryBefore & boundaryAfter)
 			{
@@ -227,7 +227,7 @@ partial class IxlerioEditor
 				range.__xxx__xx_x_x_x__x______ = caret;
 				range.__xx___xx_x__x_xxxxxx__ = start;
 			}
-			else if (caret.____x_xxx_xxxxx___xxxx__ > 0 && _____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(text[caret.____x_xxx_xxxxx___xxxx__ - 1]))
+			else if (caret.____x_xxx_xxxxx___xxxx__ > 0 && TextCharacterClasses._____xx_xxxxx__x____(text[caret.____x_xxx_xxxxx___xxxx__ - 1]))
 			{
 				range.__x_xx_xxx__x_x_x_xxx___ = start;
 				range.__xxx__xx_x_x_x__x______ = caret;
@@ -307,8 +307,8 @@ partial class IxlerioEditor
 		// The snap direction depends on the span's orientation: one value when past the end,
 		// another when before the start, ____x______x___x_____xx otherwise.
 		___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(toggleLocation,
-			___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ > ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ ? _____x__x_xx_xx_xx_x_xx.___________xxx : (___xx_xxx_xx_x_xx_x_x__x
-			.__xx___xx_x__x_xxxxxx__ < ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ ? _____x__x_xx_xx_xx_x_xx._xxx_xx_xx_x___x_x_____ : _____x__x_xx_xx_xx_x_xx.____x______x___x_____xx), __xx____x__x__xx_xxxx__, false, false, false);
+			___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ > ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ ? PositionSnapMode.___________xxx : (___xx_xxx_xx_x_xx_x_x__x
+			.__xx___xx_x__x_xxxxxx__ < ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ ? PositionSnapMode._xxx_xx_xx_x___x_x_____ : PositionSnapMode.____x______x___x_____xx), __xx____x__x__xx_xxxx__, false, false, false);
 	}
 
 	private void __x_x_xx_x_xx_x_xxx__xx_(____xxx_xx__x_x__xxx____ location)

@@ -88,7 +88,7 @@ namespace Ixlerio.______x__xx_xxxxx_xx_x
             // search over phrases is necessary to help solving partial phrases that may not have score anymore
 
             ____x_____x__xxx__x__._xxxxx_x_xxx___(_xx_xx___x__xx____x__xx._x_______xx_x_xx__xxxx_x(_xx_xx___x__xx____x__xx.__x_x___xxxxxxx_x__xxxxx(___x_______xx________xx.____x____xxxxx_xxx__xxxx), ___x_______xx________xx.____x____xxxxx_xxx__xxxx),
-                delegate (____xx_xxx__x__x__x_x_xx.__x__x_xx____x_x___x_xx_ phrase)
+                delegate (CodeReplacerBase.CodeMatch phrase)
                 {
                     if (phrase._x__xxxx___xxx___x_xx <= position && phrase._x__xxxx___xxx___x_xx + phrase._____x_____x_xx_x__xxx__ >= position)
                     {
@@ -128,9 +128,9 @@ namespace Ixlerio.______x__xx_xxxxx_xx_x
         public void _xx_____xxxx_x__x_xxxxx(___xxx__xx_x____x_xxx_xx ___xxx__xx__xxxx_____x__, string __x_x___xxx____xxx_x_xx_, string __xxx_x_x_x_x_x_xxxx_xx)
         {
             int position = ___xxx__xx__xxxx_____x__._x_x_xx__xxx_x___x_xx__x;
-            ____xx_xxx__x__x__x_x_xx.__x__x_xx____x_x___x_xx_ link = null;
+            CodeReplacerBase.CodeMatch link = null;
             ____x_____x__xxx__x__._xxxxx_x_xxx___(_xx_xx___x__xx____x__xx.__x_x___xxxxxxx_x__xxxxx(___xxx__xx__xxxx_____x__.____x____xxxxx_xxx__xxxx),
-                delegate (____xx_xxx__x__x__x_x_xx.__x__x_xx____x_x___x_xx_ phrase)
+                delegate (CodeReplacerBase.CodeMatch phrase)
                 {
                     if (phrase._x__xxxx___xxx___x_xx <= position && phrase._x__xxxx___xxx___x_xx + phrase._____x_____x_xx_x__xxx__ >= position)
                         link = phrase;
@@ -203,7 +203,7 @@ namespace Ixlerio.______x__xx_xxxxx_xx_x
                 return false;
             var suitable = true;
             ____x_____x__xxx__x__._xxxxx_x_xxx___(_xx_xx___x__xx____x__xx.__x_x___xxxxxxx_x__xxxxx(__x__x_xxxxx_xx__xx_x__x.____x____xxxxx_xxx__xxxx),
-                delegate (____xx_xxx__x__x__x_x_xx.__x__x_xx____x_x___x_xx_ phrase)
+                delegate (CodeReplacerBase.CodeMatch phrase)
                 {
                     if (phrase._x__xxxx___xxx___x_xx <= __x__x_xxxxx_xx__xx_x__x._x_x_xx__xxx_x___x_xx__x
                         && phrase._x__xxxx___xxx___x_xx + phrase._____x_____x_xx_x__xxx__ >= __x__x_xxxxx_xx__xx_x__x._x_x_xx__xxx_x___x_xx__x

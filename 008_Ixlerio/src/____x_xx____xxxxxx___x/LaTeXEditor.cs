@@ -240,7 +240,7 @@ public partial class LaTeXEditor
 	static List<Tuple<___xx_xx____xx_xxxxxx__, string>> GetMathMatches(string text, int lineIndex)
 	{
 		List<Tuple<___xx_xx____xx_xxxxxx__, string>> result = new List<Tuple<___xx_xx____xx_xxxxxx__, string>>();
-		foreach (__x__x__x__x_xx_x__x___._xx__xx_x____xx_xxx__x_x match in _xxx_x____x____x__x__x_x._xx_____x_x_xxxx___x_x(text))
+		foreach (MarkdownFinderBase.MarkdownFinderMatch match in _xxx_x____x____x__x__x_x._xx_____x_x_xxxx___x_x(text))
 		{
 			___xx_xx____xx_xxxxxx__ range = new ___xx_xx____xx_xxxxxx__(new ___x__x_xx__x_____x__x_(lineIndex, match._x_xxxx__xx_x__x_xxx_x__), new ___x__x_xx__x_____x__x_(lineIndex, match._x_xxxx__xx_x__x_xxx_x__ + match.__xx__x_x_x___xx___x_x_));
 			string name = match.___x_xx__xxxxx_xxx_xxx_x[2]._____xxxxx__xx__xxxxxx_x;
@@ -272,7 +272,7 @@ public partial class LaTeXEditor
 	static List<Tuple<___xx_xx____xx_xxxxxx__, string>> GetCommandMatches(string text, int lineIndex)
 	{
 		List<Tuple<___xx_xx____xx_xxxxxx__, string>> result = new List<Tuple<___xx_xx____xx_xxxxxx__, string>>();
-		foreach (__x__x__x__x_xx_x__x___._xx__xx_x____xx_xxx__x_x match in _xxx______x_x_x_x___x._x___xx_x_xx__________x_(text))
+		foreach (MarkdownFinderBase.MarkdownFinderMatch match in _xxx______x_x_x_x___x._x___xx_x_xx__________x_(text))
 		{
 			___xx_xx____xx_xxxxxx__ range = new ___xx_xx____xx_xxxxxx__(new ___x__x_xx__x_____x__x_(lineIndex, match._x_xxxx__xx_x__x_xxx_x__), new ___x__x_xx__x_____x__x_(lineIndex, match._x_xxxx__xx_x__x_xxx_x__ + match.__xx__x_x_x___xx___x_x_));
 			string name = match.___x_xx__xxxxx_xxx_xxx_x[2]._____xxxxx__xx__xxxxxx_x;

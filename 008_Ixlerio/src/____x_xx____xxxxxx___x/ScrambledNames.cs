@@ -22,25 +22,25 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 
     // Base of this folder's markdown finders (_xxx______x_x_x_x___x): a match of groups (group 0 is the
     // whole match) and the replacement of a list of matches in a text; member names as the callers write them.
-    public class __x__x__x__x_xx_x__x___
+    public class MarkdownFinderBase
     {
-        public class _x_x___x_xx__xxxxx_x__x
+        public class MarkdownFinderGroup
         {
             public readonly int _x_xxxx__xx_x__x_xxx_x__;
             public readonly string _____xxxxx__xx__xxxxxx_x;
 
-            public _x_x___x_xx__xxxxx_x__x(int index, string value)
+            public MarkdownFinderGroup(int index, string value)
             {
                 _x_xxxx__xx_x__x_xxx_x__ = index;
                 _____xxxxx__xx__xxxxxx_x = value;
             }
         }
 
-        public class _xx__xx_x____xx_xxx__x_x
+        public class MarkdownFinderMatch
         {
-            public readonly _x_x___x_xx__xxxxx_x__x[] ___x_xx__xxxxx_xxx_xxx_x;
+            public readonly MarkdownFinderGroup[] ___x_xx__xxxxx_xxx_xxx_x;
 
-            public _xx__xx_x____xx_xxx__x_x(_x_x___x_xx__xxxxx_x__x[] groups)
+            public MarkdownFinderMatch(MarkdownFinderGroup[] groups)
             {
                 ___x_xx__xxxxx_xxx_xxx_x = groups;
             }
@@ -51,8 +51,8 @@ namespace Ixlerio.____x_xx____xxxxxx___x
         }
 
         // Replaces the matches that start at or after offset, in order, at most limit of them (all if negative).
-        protected static string ___x__xxxx_x__x____xxx__(string text, System.Collections.Generic.List<_xx__xx_x____xx_xxx__x_x> matches,
-            Func<_xx__xx_x____xx_xxx__x_x, string> replacer, int limit, int offset)
+        protected static string ___x__xxxx_x__x____xxx__(string text, System.Collections.Generic.List<MarkdownFinderMatch> matches,
+            Func<MarkdownFinderMatch, string> replacer, int limit, int offset)
         {
             var sb = new System.Text.StringBuilder();
             int pos = 0, count = 0;

@@ -523,7 +523,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 
 							while (true)
 							{
-								List<__x__x__x__x_xx_x__x___._xx__xx_x____xx_xxx__x_x> encodings = _xxx_x____x____x__x__x_x._xx_____x_x_xxxx___x_x(line);
+								List<MarkdownFinderBase.MarkdownFinderMatch> encodings = _xxx_x____x____x__x__x_x._xx_____x_x_xxxx___x_x(line);
 								if (encodings.Count == 0)
 									break;
 

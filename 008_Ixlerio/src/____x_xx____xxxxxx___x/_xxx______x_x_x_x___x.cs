@@ -3,11 +3,11 @@ using System.Collections.Generic;
 
 namespace Ixlerio.____x_xx____xxxxxx___x
 {
-    public class _xxx______x_x_x_x___x : __x__x__x__x_xx_x__x___
+    public class _xxx______x_x_x_x___x : MarkdownFinderBase
     {
-        public static List<__x__x__x__x_xx_x__x___._xx__xx_x____xx_xxx__x_x> _x___xx_x_xx__________x_(string text)
+        public static List<MarkdownFinderBase.MarkdownFinderMatch> _x___xx_x_xx__________x_(string text)
         {
-            List<__x__x__x__x_xx_x__x___._xx__xx_x____xx_xxx__x_x> matches = new List<__x__x__x__x_xx_x__x___._xx__xx_x____xx_xxx__x_x>();
+            List<MarkdownFinderBase.MarkdownFinderMatch> matches = new List<MarkdownFinderBase.MarkdownFinderMatch>();
 
             // Nil test
             if (text == null)
@@ -50,11 +50,11 @@ namespace Ixlerio.____x_xx____xxxxxx___x
                     continue;
                 }
 
-                _xx__xx_x____xx_xxx__x_x match = new _xx__xx_x____xx_xxx__x_x(new _x_x___x_xx__xxxxx_x__x[]
+                MarkdownFinderMatch match = new MarkdownFinderMatch(new MarkdownFinderGroup[]
 			    {
-                    new _x_x___x_xx__xxxxx_x__x(openIndex, text.Substring(openIndex, (closeIndex - openIndex) + 1)),
-                    new _x_x___x_xx__xxxxx_x__x(openIndex + 2, text.Substring(openIndex + 2, middleIndex - (openIndex + 2))),
-                    new _x_x___x_xx__xxxxx_x__x(middleIndex + 2, text.Substring(middleIndex + 2, closeIndex - (middleIndex + 2))),
+                    new MarkdownFinderGroup(openIndex, text.Substring(openIndex, (closeIndex - openIndex) + 1)),
+                    new MarkdownFinderGroup(openIndex + 2, text.Substring(openIndex + 2, middleIndex - (openIndex + 2))),
+                    new MarkdownFinderGroup(middleIndex + 2, text.Substring(middleIndex + 2, closeIndex - (middleIndex + 2))),
 			    });
                 matches.Add(match);
 
@@ -64,9 +64,9 @@ namespace Ixlerio.____x_xx____xxxxxx___x
             return matches;
         }
 
-        public static string ___x__xxxx_x__x____xxx__(string text, Func<_xx__xx_x____xx_xxx__x_x, string> replacer, int limit = -1, int offset = 0)
+        public static string ___x__xxxx_x__x____xxx__(string text, Func<MarkdownFinderMatch, string> replacer, int limit = -1, int offset = 0)
         {
-            return __x__x__x__x_xx_x__x___.___x__xxxx_x__x____xxx__(text, _x___xx_x_xx__________x_(text), replacer, limit, offset);
+            return MarkdownFinderBase.___x__xxxx_x__x____xxx__(text, _x___xx_x_xx__________x_(text), replacer, limit, offset);
         }
 
         private static string Decode(string encoded, string key)

@@ -6,16 +6,16 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
     /// <summary>
     /// 文本标记解析器 - 查找文本中的标记并交由回调替换
     /// </summary>
-    public class MarkerParser : __x_xxxx_xxx___x__xx
+    public class MarkerParser : MarkdownReplacerBase
     {
         /// <summary>
         /// 查找文本中的所有标记
         /// </summary>
         /// <param name="text"></param>
         /// <returns></returns>
-        public static List<__x__x_x_x_xx__xx_x___> FindMarkers(string text)
+        public static List<MarkdownMatch> FindMarkers(string text)
         {
-            var result = new List<__x__x_x_x_xx__xx_x___>();
+            var result = new List<MarkdownMatch>();
             var searchStart = 0;
 
             while (true)
@@ -45,10 +45,10 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
                 }
 
                 // 构建并添加该标记：[整个标记, 第一部分, 第二部分]，各自带起始位置
-                var marker = new __x__x_x_x_xx__xx_x___(new __xx__xxxxx_x__x_x_x__[] {
-                        new __xx__xxxxx_x__x_x_x__(openIndex, text.Substring(openIndex, closeIndex - openIndex + 1)),
-                        new __xx__xxxxx_x__x_x_x__(openIndex + 2, text.Substring(openIndex + 2, middleIndex - (openIndex + 2))),
-                        new __xx__xxxxx_x__x_x_x__(middleIndex + 2, text.Substring(middleIndex + 2, closeIndex - (middleIndex + 2)))
+                var marker = new MarkdownMatch(new MarkdownMatchGroup[] {
+                        new MarkdownMatchGroup(openIndex, text.Substring(openIndex, closeIndex - openIndex + 1)),
+                        new MarkdownMatchGroup(openIndex + 2, text.Substring(openIndex + 2, middleIndex - (openIndex + 2))),
+                        new MarkdownMatchGroup(middleIndex + 2, text.Substring(middleIndex + 2, closeIndex - (middleIndex + 2)))
                     });
                 result.Add(marker);
 
@@ -66,9 +66,9 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
         /// <param name="limit"></param>
         /// <param name="start"></param>
         /// <returns></returns>
-        public static string ReplaceMarkers(string text, System.Func<__x__x_x_x_xx__xx_x___, string> callback, int limit = -1, int start = 0)
+        public static string ReplaceMarkers(string text, System.Func<MarkdownMatch, string> callback, int limit = -1, int start = 0)
         {
-            return __x_xxxx_xxx___x__xx._x_xx_____x_xxx_xx__x(text, FindMarkers(text), callback, limit, start);
+            return MarkdownReplacerBase._x_xx_____x_xxx_xx__x(text, FindMarkers(text), callback, limit, start);
         }
 
         /// <summary>字符串解密 - 使用异或和位置混淆</summary>

@@ -145,7 +145,7 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx {
         public void _x_x__x__xx_x_____x_x_x(__xx_x____xxxxxx_xx___x_ _xx___x____xxx_____xx_, string _x_x_xxxxx_xx_x_xx___x_,
                                             string ________xxxxxxx___x____) {
             int iColumnIndex = _xx___x____xxx_____xx_._xx___x__x___x__x_x_____;
-            _xx__xx_x_xx_xx_x_xxxx__.__x_x__xxxxxx____xx_x_ xFoundLink = null;
+            HtmlReplacerBase.HtmlMatch xFoundLink = null;
             _xxxxx_x___xx___xx_____x.___x__x_xx__xx_x__xxx_xx(_xx_xx_x_x_x_xxxx_xx_x_.____x_xx_x____xxx__xxxx_(_xx___x____xxx_____xx_.__xx__xxx___x__x_x_____),
                                                               (xLink) => {
                                                                   if (xLink._____x_x_xx__x_x_x_x__ <=

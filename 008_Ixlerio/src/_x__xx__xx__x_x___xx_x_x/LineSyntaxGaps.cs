@@ -169,18 +169,18 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     }
 
     // A tag found in a line (the block label of MarkdownParser.ParseBlockLabel), made from the tag text.
-    public class _xxxx___xxx__x___xxx_
+    public class MarkdownBlockLabel
     {
         public readonly string Text;
 
-        private _xxxx___xxx__x___xxx_(string text)
+        private MarkdownBlockLabel(string text)
         {
             Text = text;
         }
 
-        public static _xxxx___xxx__x___xxx_ _x_x___xxx_xx_x_x___xx_(string text)
+        public static MarkdownBlockLabel _x_x___xxx_xx_x_x___xx_(string text)
         {
-            return new _xxxx___xxx__x___xxx_(text);
+            return new MarkdownBlockLabel(text);
         }
     }
 
@@ -194,7 +194,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     }
 
     // The image parser under the name the line parser calls: ImageMarkupParser of this folder.
-    public static class ___xx_xxx_xx__x_xx_xxxxx
+    public static class ImageMarkupFinder
     {
         public static List<LineMarkupReplacerBase.LineMarkupMatch> _x____x__x__xx_x__x__(string text) => ImageMarkupParser.FindMatches(text);
     }
@@ -216,7 +216,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     }
 
     // The marker characters under the name the line parser calls: Ixlerio.Editing.MarkerCharacters.
-    public static class _xxx_x__x_xxx__xxx____
+    public static class MarkdownMarkerCharacters
     {
         public static void _xxx_x__x_xx__xx_xx__xxx(string text, WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound found)
         {
@@ -335,7 +335,7 @@ namespace WelreLio._xxxxxx__x___xxx_xxxx_
 {
     // The character classes under the names the line parser and the text model call: WelreLio.Text.CharacterClasses
     // (whitespace, punctuation, word characters, separators).
-    public static class _____x_xxxxx__xxxxxx____
+    public static class TextCharacterClasses
     {
         public static bool _xxxxxx___xxxxxxxxx__x(char character) => WelreLio.Text.CharacterClasses.IsWhitespace(character);
 

@@ -313,7 +313,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 						countEquals++;
 						continue;
 					default:
-						if(!_xxx_x__x_xxx__xxx____._xx_x__xx__x___xx__xxx_x(character))
+						if(!MarkdownMarkerCharacters._xx_x__xx__x___xx__xxx_x(character))
 							return false;
 						break;
 				}
@@ -362,7 +362,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				text = text.Remove(tagMatch.Index);
 			}
 
-			text = _xxx_x__x_xxx__xxx____._____x__x_x__xx___x_xxxx(text);
+			text = MarkdownMarkerCharacters._____x__x_x__xx___x_xxxx(text);
 
 			columns = 0;
 			MatchCollection separators = _xx_x_____x__x____xx__x_.Matches(text);
@@ -973,7 +973,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 					tokens.Add(new MarkupTag(MarkupType.__x_xxx_xx_x_____x___xx, foundAt + foundLength, removedSections, false, null, null));
 				}));
 
-			_xxx_x__x_xxx__xxx____._xxx_x__x_xx__xx_xx__xxx(working,
+			MarkdownMarkerCharacters._xxx_x__x_xx__xx_xx__xxx(working,
 				new WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx.TargetCharacterTypeFound((int foundAt, int foundLength) => {
 					tokens.Add(new MarkupTag(MarkupType._x_xxxx_x__x__xx__x_x_x, foundAt, removedSections, true, null, null));
 					tokens.Add(new MarkupTag(MarkupType._x_xxxx_x__x__xx__x_x_x, foundAt + foundLength, removedSections, false, null, null));
@@ -988,7 +988,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 					}
 				}
 
-				var images = ___xx_xxx_xx__x_xx_xxxxx._x____x__x__xx_x__x__(working);
+				var images = ImageMarkupFinder._x____x__x__xx_x__x__(working);
 				if(images.Count > 0) {
 					char[] masked = working.ToArray();
 					foreach(var image in images) {
@@ -1397,12 +1397,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				if(!asymmetric
 				   && !ignoreSpacing
 				   && openAt < text.Length - 1
-				   && WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._xxxxxx___xxxxxxxxx__x(text[openAt + open.Length]))
+				   && WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[openAt + open.Length]))
 					reject = true;
 
 				if(needsLeadingBreak) {
 					if(openAt == 0 ||
-					   WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._xxxxxx___xxxxxxxxx__x(text[openAt - 1])) {
+					   WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[openAt - 1])) {
 						reject = true;
 					}
 				}
@@ -1426,10 +1426,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 							closed = true;
 							break;
 						}
-						if(WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____.____xx_x__xx_xx__x_____(character)) {
+						if(WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.____xx_x__xx_xx__x_____(character)) {
 							fallback = searchStart;
 						}
-						else if(WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._xxxxxx___xxxxxxxxx__x(character)) {
+						else if(WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxxxxx___xxxxxxxxx__x(character)) {
 							closed = false;
 
 							if(fallback != -1) {
@@ -1466,7 +1466,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 						if(!asymmetric) {
 							if(!ignoreSpacing
 							   && closeAt > 0
-							   && WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._xxxxxx___xxxxxxxxx__x(text[closeAt - 1]))
+							   && WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[closeAt - 1]))
 								reject = true;
 						}
 						else {
@@ -1493,13 +1493,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			bool before = false;
 			bool after = false;
 			if(position > 0) {
-				if(WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(text[position - 1])
+				if(WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(text[position - 1])
 				   || (text[position - 1] == tag[0] && tag.Length == 1))
 					before = true;
 			}
 
 			if(position < text.Length - tag.Length) {
-				if(WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(text[position + tag.Length])
+				if(WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(text[position + tag.Length])
 				   || (text[position + tag.Length] == tag[0] && tag.Length == 1))
 					after = true;
 			}
@@ -1604,7 +1604,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		public static bool __x____xxxx_x_x__x__x__(string text, out string title, out string location)
 		{
-			var matches = ___xx_xxx_xx__x_xx_xxxxx._x____x__x__xx_x__x__(text);
+			var matches = ImageMarkupFinder._x____x__x__xx_x__x__(text);
 			if(matches.Count == 1 && matches[0].____xxxxx__x____xx__x_x == 0 && matches[0]._x_xx__xxxx___x_xxx_x_x_ == text.Length) {
 				title = matches[0]._xx_xxx_x_xxxxxxx_x___xx[1].__xxxx___xx_x_x_x_xx__xx;
 				location = matches[0]._xx_xxx_x_xxxxxxx_x___xx[2].__xxxx___xx_x_x_x_xx__xx;
@@ -1617,7 +1617,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		internal static void _xxxx_xx_xx_xx___x__x_x_(string text, LinkFound found)
 		{
-			foreach(var match in ___xx_xxx_xx__x_xx_xxxxx._x____x__x__xx_x__x__(text))
+			foreach(var match in ImageMarkupFinder._x____x__x__xx_x__x__(text))
 				found(match);
 		}
 
@@ -1635,7 +1635,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				ReportRegexMatches(text, found, EmphasisRegex, 8);
 			}
 
-			foreach(var match in ___xx_xxx_xx__x_xx_xxxxx._x____x__x__xx_x__x__(text)) {
+			foreach(var match in ImageMarkupFinder._x____x__x__xx_x__x__(text)) {
 				int start = match._xx_xxx_x_xxxxxxx_x___xx[1].___x__x__xx_x_x__x__x_x_ + match._xx_xxx_x_xxxxxxx_x___xx[1]._xx_____xx_x_____x__xx_ + 1;
 				found(start, match._x_xx__xxxx___x_xxx_x_x_ - (match._xx_xxx_x_xxxxxxx_x___xx[1]._xx_____xx_x_____x__xx_ + 2), match._____xx__xx___xxx__x_x_);
 			}
@@ -1751,22 +1751,22 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return match.Value;
 		}
 
-		public static _xxxx___xxx__x___xxx_ ____x__xxx_x___xx___xx__(string text, out int index, out int length)
+		public static MarkdownBlockLabel ____x__xxx_x___xx___xx__(string text, out int index, out int length)
 		{
 			string tag = ____x__xx__xxxx_xx_xx(text, out index, out length);
 			if(tag == null)
 				return null;
-			return _xxxx___xxx__x___xxx_._x_x___xxx_xx_x_x___xx_(tag);
+			return MarkdownBlockLabel._x_x___xxx_xx_x_x___xx_(tag);
 		}
 
-		public static _xxxx___xxx__x___xxx_ _x__x__x__xxxxx___xx_x_x(string text, out int index, out int length)
+		public static MarkdownBlockLabel _x__x__x__xxxxx___xx_x_x(string text, out int index, out int length)
 		{
 			index = -1;
 			length = -1;
 			Match match = __xxxxx_xxxxxxx__xxxxxxx.Match(text);
 			if(!match.Success)
 				return null;
-			_xxxx___xxx__x___xxx_ result = ____x__xxx_x___xx___xx__(match.Value, out index, out length);
+			MarkdownBlockLabel result = ____x__xxx_x___xx___xx__(match.Value, out index, out length);
 			index = index + match.Index;
 			return result;
 		}

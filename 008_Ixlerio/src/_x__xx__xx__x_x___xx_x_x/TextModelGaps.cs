@@ -55,27 +55,27 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     }
 
     // A text change: the range from one position to another, or a shift of the text after a position by a delta.
-    public class _x__xxxxx__x__xx____x_ : EventArgs
+    public class TextRangeChangeEventArgs : EventArgs
     {
         public readonly ____xxx_xx__x_x__xxx____ From;
         public readonly ____xxx_xx__x_x__xxx____ To;
         public readonly int Delta;
 
-        private _x__xxxxx__x__xx____x_(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to, int delta)
+        private TextRangeChangeEventArgs(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to, int delta)
         {
             From = from;
             To = to;
             Delta = delta;
         }
 
-        public static _x__xxxxx__x__xx____x_ __x___x_x_xxx_x_x_xxx(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to)
+        public static TextRangeChangeEventArgs __x___x_x_xxx_x_x_xxx(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to)
         {
-            return new _x__xxxxx__x__xx____x_(from, to, 0);
+            return new TextRangeChangeEventArgs(from, to, 0);
         }
 
-        public static _x__xxxxx__x__xx____x_ _xxx____x___x_x_x_xx___(____xxx_xx__x_x__xxx____ position, int delta)
+        public static TextRangeChangeEventArgs _xxx____x___x_x_x_xx___(____xxx_xx__x_x__xxx____ position, int delta)
         {
-            return new _x__xxxxx__x__xx____x_(position, position, delta);
+            return new TextRangeChangeEventArgs(position, position, delta);
         }
     }
 
@@ -150,7 +150,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public string ____x_x_x_x_xxxxxxx_xxx_;
         public string __x_xxxx__x______xx__x__;
 
-        public void __x____xx__xx__xxxx_xxx(_xxxx___xxx__x___xxx_ tag)
+        public void __x____xx__xx__xxxx_xxx(MarkdownBlockLabel tag)
         {
         }
 
@@ -158,7 +158,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     }
 
     // How a position is snapped (the other versions' SnapMode); the model's parts name none of its values.
-    public enum _____x__x_xx_xx_xx_x_xx
+    public enum PositionSnapMode
     {
     }
 
@@ -207,12 +207,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         // A character of a line as laid out: the character and where it stands in the line.
-        public class ____xx_xx_xxxxxx_xx_x__
+        public class LaidOutCharacter
         {
             public readonly char ____xx__x__x___x___xx_xx;
             public readonly int _xxx___x_xxxxx_x_x_____;
 
-            public ____xx_xx_xxxxxx_xx_x__(char character, int index)
+            public LaidOutCharacter(char character, int index)
             {
                 ____xx__x__x___x___xx_xx = character;
                 _xxx___x_xxxxx_x_x_____ = index;
@@ -234,13 +234,13 @@ namespace Ixlerio._x_x_x__x__x_x___x_xx_
 {
     // A replacement in a text: Ixlerio.ExtendedClasses.TextEdit under the name the text model gives it, with
     // its replacements applied in order, each moving the ones after it.
-    public class _xxx_xxxx__x_xxxx_xx_xx_ : Ixlerio.ExtendedClasses.TextEdit
+    public class TextEditReplacement : Ixlerio.ExtendedClasses.TextEdit
     {
-        public _xxx_xxxx__x_xxxx_xx_xx_(int position, int length, string replacement) : base(position, length, replacement)
+        public TextEditReplacement(int position, int length, string replacement) : base(position, length, replacement)
         {
         }
 
-        public static string __xx___x_xxxxx_____xx_xx(string text, List<_xxx_xxxx__x_xxxx_xx_xx_> edits)
+        public static string __xx___x_xxxxx_____xx_xx(string text, List<TextEditReplacement> edits)
         {
             return ApplyEdits(text, edits.ConvertAll<Ixlerio.ExtendedClasses.TextEdit>(edit => edit));
         }
@@ -401,8 +401,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public event EventHandler<LineEventArgs> _x_x_x__x_x_xxx_x_x__;
         public event EventHandler<LineEventArgs> _xx_x_xx___xx_xxx_xxxxxx;
         public event EventHandler<LineEventArgs> _x_xxx_xxx_x_x__x__x_xx;
-        public event EventHandler<_x__xxxxx__x__xx____x_> _xx_x___x_x__xx_x_____;
-        public event EventHandler<_x__xxxxx__x__xx____x_> _____xx_xx__x___xx___x_;
+        public event EventHandler<TextRangeChangeEventArgs> _xx_x___x_x__xx_x_____;
+        public event EventHandler<TextRangeChangeEventArgs> _____xx_xx__x___xx___x_;
         public event EventHandler _____x_xx_xxx_____xx__;
 
         // The first block, which the model's first line opens.
@@ -576,7 +576,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // A position snapped into the text (Document.Snap of the other versions): onto an existing line and within its
         // length. How the other versions snap further by mode (to word edges, past hidden marks) stands in no part of
         // this model, so the mode and the three options change nothing here.
-        private ____xxx_xx__x_x__xxx____ _x___xx_x_____xx___xxxxx(____xxx_xx__x_x__xxx____ position, _____x__x_xx_xx_xx_x_xx mode, bool extend, bool first, bool second, bool third, HashSet<____xxx_xx__x_x__xxx____> seen, HashSet<____xxx_xx__x_x__xxx____> visited)
+        private ____xxx_xx__x_x__xxx____ _x___xx_x_____xx___xxxxx(____xxx_xx__x_x__xxx____ position, PositionSnapMode mode, bool extend, bool first, bool second, bool third, HashSet<____xxx_xx__x_x__xxx____> seen, HashSet<____xxx_xx__x_x__xxx____> visited)
         {
             if (position == ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x || _x_x___xx_x__xxxxx_x_ == 0)
             {

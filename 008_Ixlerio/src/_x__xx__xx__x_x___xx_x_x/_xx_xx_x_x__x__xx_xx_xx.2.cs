@@ -294,7 +294,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
                 if (!outOfBand)  // If out of band mode
                 {
-                    text = _xxx_x__x_xxx__xxx____.__xxx_x_xxxxxxx__xx_xx__(text);
+                    text = MarkdownMarkerCharacters.__xxx_x_xxxxxxx__xx_xx__(text);
                 }
                 string lineText = ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___);
                 string newText = string.IsNullOrEmpty(lineText) ? text
@@ -313,7 +313,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         if (MarkdownLineParser._xxxx____xx_xxx___xxx_xx(lineText, out int pipeCount) || MarkdownLineParser._xxxx____xx_xxx___xxx_xx(newText, out _))
                         {
                             int rowEnd = lineText.Length;
-                            _xxxx___xxx__x___xxx_ marker = MarkdownLineParser._x__x__x__xxxxx___xx_x_x(lineText, out _, out _);
+                            MarkdownBlockLabel marker = MarkdownLineParser._x__x__x__xxxxx___xx_x_x(lineText, out _, out _);
                             if (marker != null)
                                 rowEnd = lineText.Remove(lineText.LastIndexOf(marker.ToString())).Length;
                             if (position.____x_xxx_xxxxx___xxxx__ == rowEnd)
@@ -418,7 +418,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 }
                 newLength += lines.Length - 1;
                 delta = newLength - lineText.Length;
-                _xx_x___x_x__xx_x_____?.Invoke(this, _x__xxxxx__x__xx____x_._xxx____x___x_x_x_xx___(position, delta));
+                _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs._xxx____x___x_x_x_xx___(position, delta));
                 for (int next = (____xxx__x_x_xxx_x_x__(position.__xx___x_x__x_x_xxxxx___, source, context) + 1);
                      next < position.__xx___x_x__x_x_xxxxx___ + lines.Length;
                      next = (____xxx__x_x_xxx_x_x__(next, source, context) + 1)) ;
@@ -437,7 +437,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 }
                 newLength += lines.Length - 1;
                 delta = newLength - lineText.Length;
-                _______x_xx_x_x_xx_x__x_(_x__xxxxx__x__xx____x_._xxx____x___x_x_x_xx___(position, delta));
+                _______x_xx_x_x_xx_x__x_(TextRangeChangeEventArgs._xxx____x___x_x_x_xx___(position, delta));
 
                 return _xx__xxxxxxx___xxx_xx(position, delta, true);
             }

@@ -64,7 +64,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 }
                 while (true)
                 {
-                  var links = ___xx_xxx_xx__x_xx_xxxxx._x____x__x__xx_x__x__(content);
+                  var links = ImageMarkupFinder._x____x__x__xx_x__x__(content);
                   if (links.Count == 0)
                     break;
                   content = content.Replace(links[0]._____xx__xx___xxx__x_x_, links[0]._xx_xxx_x_xxxxxxx_x___xx[1].__xxxx___xx_x_x_x_xx__xx);
@@ -240,15 +240,15 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
           _x_x_x__xx__x__x___xxx__(context,
             __xx_xx_x__xxx_x_xxx___("", "LK\u0015)"));
         }
-        _xx_x___x_x__xx_x_____?.Invoke(this, _x__xxxxx__x__xx____x_.__x___x_x_xxx_x_x_xxx(from,
+        _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs.__x___x_x_xxx_x_x_xxx(from,
           to));
-        _______x_xx_x_x_xx_x__x_(_x__xxxxx__x__xx____x_.__x___x_x_xxx_x_x_xxx(from, to));
+        _______x_xx_x_x_xx_x__x_(TextRangeChangeEventArgs.__x___x_x_xxx_x_x_xxx(from, to));
         changed = true;
         return from;
       }
     }
 
-    void _______x_xx_x_x_xx_x__x_(_x__xxxxx__x__xx____x_ args)
+    void _______x_xx_x_x_xx_x__x_(TextRangeChangeEventArgs args)
     {
       if (_x_xxxx___x_xxx__x_x_x_.____xx_xx__xxxxxx___x_)
       {

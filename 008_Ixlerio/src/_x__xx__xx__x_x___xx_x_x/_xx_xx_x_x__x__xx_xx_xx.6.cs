@@ -19,7 +19,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             int columnCount = block._x_x_xxx__x_x_xxxx_xxx_ - 2;
             int rowCount = block._x__xxxx_xxxxx_x__x__xxx -
                            block.__xx__xxx_xx_x_xx___x___ + 1;
-            _xxxx___xxx__x___xxx_ header = MarkdownLineParser
+            MarkdownBlockLabel header = MarkdownLineParser
                 ._x__x__x__xxxxx___xx_x_x(headerLine, out int _, out int _);
             __x___x__xx_x__x__x__x_x style = new __x___x__xx_x__x__x__x_x();
             if (header != null)

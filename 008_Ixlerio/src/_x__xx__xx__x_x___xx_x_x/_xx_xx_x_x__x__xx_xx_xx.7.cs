@@ -33,7 +33,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     "S×ßøOnÓ²G"
                 )
             );
-            List<_x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_> replacements = new List<_x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_>();
+            List<_x_x_x__x__x_x___x_xx_.TextEditReplacement> replacements = new List<_x_x_x__x__x_x___x_xx_.TextEditReplacement>();
             MarkupDefinition[] markers = new MarkupDefinition[5]
             {
                 MarkdownLineParser.___x_xx_xxx__xx_____xx__,
@@ -77,7 +77,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     {
                         replacements.Add
                         (
-                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            new _x_x_x__x__x_x___x_xx_.TextEditReplacement
                             (
                                 openStart,
                                 text2.Length,
@@ -90,7 +90,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         );
                         replacements.Add
                         (
-                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            new _x_x_x__x__x_x___x_xx_.TextEditReplacement
                             (
                                 closeStart,
                                 text3.Length,
@@ -106,7 +106,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     {
                         replacements.Add
                         (
-                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            new _x_x_x__x__x_x___x_xx_.TextEditReplacement
                             (
                                 openStart,
                                 text2.Length,
@@ -119,7 +119,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         );
                         replacements.Add
                         (
-                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            new _x_x_x__x__x_x___x_xx_.TextEditReplacement
                             (
                                 closeStart,
                                 text3.Length,
@@ -135,7 +135,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     {
                         replacements.Add
                         (
-                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            new _x_x_x__x__x_x___x_xx_.TextEditReplacement
                             (
                                 openStart,
                                 text2.Length,
@@ -148,7 +148,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         );
                         replacements.Add
                         (
-                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            new _x_x_x__x__x_x___x_xx_.TextEditReplacement
                             (
                                 closeStart,
                                 text3.Length,
@@ -164,7 +164,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     {
                         replacements.Add
                         (
-                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            new _x_x_x__x__x_x___x_xx_.TextEditReplacement
                             (
                                 openStart,
                                 text2.Length,
@@ -177,7 +177,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         );
                         replacements.Add
                         (
-                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            new _x_x_x__x__x_x___x_xx_.TextEditReplacement
                             (
                                 closeStart,
                                 text3.Length,
@@ -207,7 +207,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                             ) + text4.Substring(2, text4.Length - 4);
                             replacements.Add
                             (
-                                new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                                new _x_x_x__x__x_x___x_xx_.TextEditReplacement
                                 (
                                     num + linkOffset,
                                     linkLength,
@@ -221,7 +221,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         }
                         replacements.Add
                         (
-                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            new _x_x_x__x__x_x___x_xx_.TextEditReplacement
                             (
                                 openStart,
                                 text2.Length,
@@ -238,7 +238,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         );
                         replacements.Add
                         (
-                            new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                            new _x_x_x__x__x_x___x_xx_.TextEditReplacement
                             (
                                 closeStart,
                                 text3.Length,
@@ -272,7 +272,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     item = initialStart;
                 }
             }
-            string text8 = _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_.__xx___x_xxxxx_____xx_xx
+            string text8 = _x_x_x__x__x_x___x_xx_.TextEditReplacement.__xx___x_xxxxx_____xx_xx
             (
                 source,
                 replacements
@@ -303,7 +303,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 }
                 replacements.Add
                 (
-                    new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                    new _x_x_x__x__x_x___x_xx_.TextEditReplacement
                     (
                         foundStart,
                         foundLength,
@@ -322,7 +322,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 );
                 replacements.Add
                 (
-                    new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                    new _x_x_x__x__x_x___x_xx_.TextEditReplacement
                     (
                         insertPosition,
                         0,
@@ -339,7 +339,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 );
                 replacements.Add
                 (
-                    new _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_
+                    new _x_x_x__x__x_x___x_xx_.TextEditReplacement
                     (
                         text8.Length,
                         0,
@@ -351,7 +351,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     )
                 );
             }
-            return _x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_.__xx___x_xxxxx_____xx_xx
+            return _x_x_x__x__x_x___x_xx_.TextEditReplacement.__xx___x_xxxxx_____xx_xx
             (
                 text8,
                 replacements
@@ -522,7 +522,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             );
             for (int i = 0; i < chars.Length; i++)
             {
-                if (_xxx_x__x_xxx__xxx____._xx_x__xx__x___xx__xxx_x(chars[i]))
+                if (MarkdownMarkerCharacters._xx_x__xx__x___xx__xxx_x(chars[i]))
                 {
                     chars[i] = ' ';
                     changed = true;
@@ -532,18 +532,18 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             {
                 text = new string(chars);
             }
-            if (position.____x_xxx_xxxxx___xxxx__ >= text.Length || !_____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(text[position.____x_xxx_xxxxx___xxxx__]))
+            if (position.____x_xxx_xxxxx___xxxx__ >= text.Length || !TextCharacterClasses._____xx_xxxxx__x____(text[position.____x_xxx_xxxxx___xxxx__]))
             {
                 wordStart = (wordEnd = position);
                 return "";
             }
             int num = -1;
-            for (int num2 = position.____x_xxx_xxxxx___xxxx__; num2 >= 0 && _____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(text[num2]); num2--)
+            for (int num2 = position.____x_xxx_xxxxx___xxxx__; num2 >= 0 && TextCharacterClasses._____xx_xxxxx__x____(text[num2]); num2--)
             {
                 num = num2;
             }
             int num3 = -1;
-            for (int num4 = position.____x_xxx_xxxxx___xxxx__; num4 < text.Length && _____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(text[num4]); num4++)
+            for (int num4 = position.____x_xxx_xxxxx___xxxx__; num4 < text.Length && TextCharacterClasses._____xx_xxxxx__x____(text[num4]); num4++)
             {
                 num3 = num4;
             }
@@ -557,14 +557,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             ____xxx_xx__x_x__xxx____ position
         )
         {
-            _____x_xxxxx__xxxxxx____.____xx___xxx__x_x_xx_x
+            TextCharacterClasses.____xx___xxx__x_x_xx_x
             (
                 ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___),
                 position.____x_xxx_xxxxx___xxxx__,
                 out char before,
                 out char after
             );
-            return _____x_xxxxx__xxxxxx____._xxxxxx___xxxxxxxxx__x(before) || _____x_xxxxx__xxxxxx____._xx___xx__x__x_xx_x_(before);
+            return TextCharacterClasses._xxxxxx___xxxxxxxxx__x(before) || TextCharacterClasses._xx___xx__x__x_xx_x_(before);
         }
         public bool
         _xxx_x_x__xxx____x_x__x
@@ -572,14 +572,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             ____xxx_xx__x_x__xxx____ position
         )
         {
-            _____x_xxxxx__xxxxxx____.____xx___xxx__x_x_xx_x
+            TextCharacterClasses.____xx___xxx__x_x_xx_x
             (
                 ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___),
                 position.____x_xxx_xxxxx___xxxx__,
                 out char before,
                 out char after
             );
-            return _____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(before) && _____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(after);
+            return TextCharacterClasses._____xx_xxxxx__x____(before) && TextCharacterClasses._____xx_xxxxx__x____(after);
         }
         public bool
         _xxxx_______x__x__x_xxx
@@ -587,14 +587,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             ____xxx_xx__x_x__xxx____ position
         )
         {
-            _____x_xxxxx__xxxxxx____.____xx___xxx__x_x_xx_x
+            TextCharacterClasses.____xx___xxx__x_x_xx_x
             (
                 ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___),
                 position.____x_xxx_xxxxx___xxxx__,
                 out char before,
                 out char after
             );
-            return !_____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(before) && _____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(after);
+            return !TextCharacterClasses._____xx_xxxxx__x____(before) && TextCharacterClasses._____xx_xxxxx__x____(after);
         }
         public bool
         ______xx___x__x_x_x
@@ -602,14 +602,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             ____xxx_xx__x_x__xxx____ position
         )
         {
-            _____x_xxxxx__xxxxxx____.____xx___xxx__x_x_xx_x
+            TextCharacterClasses.____xx___xxx__x_x_xx_x
             (
                 ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___),
                 position.____x_xxx_xxxxx___xxxx__,
                 out char before,
                 out char after
             );
-            return _____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(before) && !_____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(after);
+            return TextCharacterClasses._____xx_xxxxx__x____(before) && !TextCharacterClasses._____xx_xxxxx__x____(after);
         }
         private void
         _x_x__x_x__x___xx_xx___x

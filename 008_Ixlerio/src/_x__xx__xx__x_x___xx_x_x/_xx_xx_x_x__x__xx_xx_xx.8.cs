@@ -160,7 +160,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 					offset , true ) ;
 		}
 		
-		public List<____xx_xx_xxxxxx_xx_x__> _x_x__xx_x__xxxx____x__x ( 
+		public List<LaidOutCharacter> _x_x__xx_x__xxxx____x__x ( 
 				string text , 
 				bool isCode , bool includeBreaks ) {
 			
@@ -189,14 +189,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 					includeBreaks ) ;
 		}
 		
-		private List<____xx_xx_xxxxxx_xx_x__> _x_x__xx_x__xxxx____x__x ( 
+		private List<LaidOutCharacter> _x_x__xx_x__xxxx____x__x ( 
 				string text , 
 				LineType format , 
 				List< MarkupTag > markers , 
 				bool includeBreaks ) {
 
-			List<____xx_xx_xxxxxx_xx_x__> result = 
-						new List<____xx_xx_xxxxxx_xx_x__> ( ) ;
+			List<LaidOutCharacter> result = 
+						new List<LaidOutCharacter> ( ) ;
 			
 			markers = markers . Where ( 
 					marker => 
@@ -226,15 +226,15 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				if ( newDepth > 0 && depth == 0 ) {
 					for ( int j = previousPosition ; j < marker . ___x__x_x______x_ ; j ++ ) {
 						if ( j == text . Length ) {
-							result . Add ( new _xx_xx_x_x__x__xx_xx_xx.____xx_xx_xxxxxx_xx_x__ ( '\0' , j ) ) ;
+							result . Add ( new _xx_xx_x_x__x__xx_xx_xx.LaidOutCharacter ( '\0' , j ) ) ;
 						}else {
 							result . Add (
-								new _xx_xx_x_x__x__xx_xx_xx.____xx_xx_xxxxxx_xx_x__ (
+								new _xx_xx_x_x__x__xx_xx_xx.LaidOutCharacter (
 									text [ j ] , j ) ) ;
 						}
 					}
 					if ( includeBreaks && marker . _xxx_x_x_x_x_xxx__x_x_xx == MarkupType . _x_xx_x_x_x________xx__x && marker . _x_x__x_x____x_xxxxx_ ) {
-						result . Add ( new _xx_xx_x_x__x__xx_xx_xx.____xx_xx_xxxxxx_xx_x__ ( '\n' , marker . ___x__x_x______x_ ) ) ;
+						result . Add ( new _xx_xx_x_x__x__xx_xx_xx.LaidOutCharacter ( '\n' , marker . ___x__x_x______x_ ) ) ;
 					}
 				}
 				previousPosition = marker . ___x__x_x______x_ ;
@@ -282,7 +282,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				}
 			}
 			
-			List<____xx_xx_xxxxxx_xx_x__> characters = _x_x__xx_x__xxxx____x__x ( text , ____xx_x______xx__xxx___ ( line ) , true ) ;
+			List<LaidOutCharacter> characters = _x_x__xx_x__xxxx____x__x ( text , ____xx_x______xx__xxx___ ( line ) , true ) ;
 			
 			if ( column >= characters . Count ) {
 				if ( ! __x__x__xx___x___xx_ ( line ) ) {
@@ -333,7 +333,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				}
 			}
 			
-			List<____xx_xx_xxxxxx_xx_x__> characters = _x_x__xx_x__xxxx____x__x ( text , ____xx_x______xx__xxx___ ( line ) , true ) ;
+			List<LaidOutCharacter> characters = _x_x__xx_x__xxxx____x__x ( text , ____xx_x______xx__xxx___ ( line ) , true ) ;
 			for ( int i = 0 ; i < characters . Count ; i ++ ) {
 				if ( characters [ i ] . _xxx___x_xxxxx_x_x_____ >= column ) {
 					location . ___x_xx__x__xx______x__ = i ;
@@ -359,7 +359,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 		
 		public ____xxx_xx__x_x__xxx____ ____x__x_x_xxxxx_x_xx_ ( 
 				____xxx_xx__x_x__xxx____ position , 
-				_____x__x_xx_xx_xx_x_xx direction , 
+				PositionSnapMode direction , 
 				bool extend , 
 				bool firstOption = false , 
 				bool secondOption = false , 

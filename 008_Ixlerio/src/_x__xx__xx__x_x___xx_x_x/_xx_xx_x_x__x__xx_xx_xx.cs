@@ -41,7 +41,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         private List<string> _xxx__x__xxx__xxxxxx_xxx = new List<string>();
         private List<_xx_xx_x_x__x__xx_xx_xx.UpdateItem> _x_xxxx________x_x_xx___ = new List<_xx_xx_x_x__x__xx_xx_xx.UpdateItem>();
         private List<_xx_xx_x_x__x__xx_xx_xx.LineRecord> _xx_x_x_x__xxx____x__xx_ = new List<_xx_xx_x_x__x__xx_xx_xx.LineRecord>();
-        private Queue<_x__xxxxx__x__xx____x_> _xx_xxxxxxx_xxx_xxxxxx_ = new Queue<_x__xxxxx__x__xx____x_>();
+        private Queue<TextRangeChangeEventArgs> _xx_xxxxxxx_xxx_xxxxxx_ = new Queue<TextRangeChangeEventArgs>();
         private Dictionary<Guid, _xx_xx_x_x__x__xx_xx_xx.LineBlock> _xx__x_xxxx_____xx_x_xx = new Dictionary<Guid, _xx_xx_x_x__x__xx_xx_xx.LineBlock>();
 
         private Regex ___x____xxx__xxx_x_x__ = new Regex(string.Concat(new string[] { __xx_xx_x__xxx_x_xxx___("Î\u008AqiaJJ\u000FXF@,\"s", ""), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("íäµµ\u008F\u009C³Û\u009BdazvXt\u0015jjnc\t\u0007", ""), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("^!81c\u000EK[U6\u0015}$7\u001F\t/@Ýß¥¾Æú", "Èh0¡«\u0090òÝ`"), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("Ù\u00A0»°Ü\u008FÍÚÐ¬¸\u008Dâ\u0083±ÇÜ\u00A0]", "1õ>\u001FR@1êÈM"), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("", "ø.é\u0011\u000E"), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("", ""), _x________x_x__x_x_x__x_, __xx_xx_x__xxx_x_xxx___("\u0082Û", "") }));
@@ -88,7 +88,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             _xx_x_x_x__xxx____x__xx_.Clear();
             _xx__x_xxxx_____xx_x_xx.Clear();
             _xx___xx__x___xxxxx___x(0, default(Guid?));
-            _xx_x___x_x__xx_x_____?.Invoke(this, _x__xxxxx__x__xx____x_.__x___x_x_xxx_x_x_xxx(_x_x__xxxx_xx_xx__xx_x_x(__x_x__xxx_xx_x_xx_), _xxxx_xx_xxxx____xx__xx));
+            _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs.__x___x_x_xxx_x_x_xxx(_x_x__xxxx_xx_xx__xx_x_x(__x_x__xxx_xx_x_xx_), _xxxx_xx_xxxx____xx__xx));
             _x_xxxx___x_xxx__x_x_x_._x_x__xxx__x_____x__x_x_();
             _xx_xxxxxxx_xxx_xxxxxx_.Clear();
             _x_xxxx________x_x_xx___.Clear();

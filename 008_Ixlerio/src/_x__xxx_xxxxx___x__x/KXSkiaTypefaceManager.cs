@@ -136,7 +136,7 @@ namespace Ixlerio._x__xxx_xxxxx___x__x
             if (options._x__x____x__xx_x__xxxx_)
             {
                 workingKey.MatchCharacter = options._x__x____x__xx_x__xxxx_;
-                if (WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx._xx_xxx___xx_x_x__x_____.____xxxx_x_x_x__x___xxxx(WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____.__xxx__xxxxx__xxx_xx_x_x(options._xxx_xx_xxxx_x__x_x_xx)))
+                if (WelreLio._xxxxxx__x___xxx_xxxx_.____x_xx____xxxxx._xx_xxx___xx_x_x__x_____.____xxxx_x_x_x__x___xxxx(WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.__xxx__xxxxx__xxx_xx_x_x(options._xxx_xx_xxxx_x__x_x_xx)))
                     workingKey.UseDefault = true;
             }
             else if (options.__x__x_xx_xxxx_x_xx__xxx || preferDefaultFamily)

@@ -1,17 +1,17 @@
-using static Ixlerio._x_x_xxxx______xx___x__x.____xx_xxx__x__x__x_x_xx;
+using static Ixlerio._x_x_xxxx______xx___x__x.CodeReplacerBase;
 
 namespace Ixlerio._x_x_xxxx______xx___x__x
 {
-    public class CodeMatcher : ____xx_xxx__x__x__x_x_xx
+    public class CodeMatcher : CodeReplacerBase
     {
         public static System.Collections.Generic.List<
-            ____xx_xxx__x__x__x_x_xx.__x__x_xx____x_x___x_xx_
+            CodeReplacerBase.CodeMatch
             > FindMatches(string text)
         {
             System.Collections.Generic.List
-                <____xx_xxx__x__x__x_x_xx.__x__x_xx____x_x___x_xx_>
+                <CodeReplacerBase.CodeMatch>
                 matches = new System.Collections.Generic.List
-                <____xx_xxx__x__x__x_x_xx.__x__x_xx____x_x___x_xx_>();
+                <CodeReplacerBase.CodeMatch>();
             int position = 0;
             while (true)
             {
@@ -46,12 +46,12 @@ namespace Ixlerio._x_x_xxxx______xx___x__x
                     else
                     {
                         matches.Add(
-                            new ____xx_xxx__x__x__x_x_xx.__x__x_xx____x_x___x_xx_(
-                            new ____xx_xxx__x__x__x_x_xx.__x_______xx__x__xxxx_xx(start,
+                            new CodeReplacerBase.CodeMatch(
+                            new CodeReplacerBase.CodeMatchGroup(start,
                             text.Substring(start, end - start + 1)),
-                            new ____xx_xxx__x__x__x_x_xx.__x_______xx__x__xxxx_xx(start + 2,
+                            new CodeReplacerBase.CodeMatchGroup(start + 2,
                             text.Substring(start + 2, middle - (start + 2))),
-                            new ____xx_xxx__x__x__x_x_xx.__x_______xx__x__xxxx_xx(middle + 2,
+                            new CodeReplacerBase.CodeMatchGroup(middle + 2,
                             text.Substring(middle + 2, end - (middle + 2))))
                          );
                         position = end + 1;
@@ -62,11 +62,11 @@ namespace Ixlerio._x_x_xxxx______xx___x__x
         }
         public static string Replace(string
             text,
-            System.Func<____xx_xxx__x__x__x_x_xx.__x__x_xx____x_x___x_xx_, string
+            System.Func<CodeReplacerBase.CodeMatch, string
                 > replacer,
             int count = -1, int startIndex = 0)
         {
-            return ____xx_xxx__x__x__x_x_xx.__xxx_xxxx__x_xx_xx____(text,
+            return CodeReplacerBase.__xxx_xxxx__x_xx_xx____(text,
                 FindMatches(text),
                 replacer, count, startIndex);
         }

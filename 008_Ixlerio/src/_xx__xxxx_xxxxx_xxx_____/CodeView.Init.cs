@@ -75,12 +75,12 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
                     var previousChar = text[index - 1];
                     var nextChar = text[index];
-                    bool previousIsWord = _____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(previousChar);
-                    bool nextIsWord = _____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(nextChar);
-                    bool previousIsSpace = _____x_xxxxx__xxxxxx____._xxxxxx___xxxxxxxxx__x(previousChar);
-                    bool nextIsSpace = _____x_xxxxx__xxxxxx____._xxxxxx___xxxxxxxxx__x(nextChar);
-                    bool previousIsSymbol = _____x_xxxxx__xxxxxx____.____xx_x__xx_xx__x_____(previousChar);
-                    bool nextIsSymbol = _____x_xxxxx__xxxxxx____.____xx_x__xx_xx__x_____(nextChar);
+                    bool previousIsWord = TextCharacterClasses._____xx_xxxxx__x____(previousChar);
+                    bool nextIsWord = TextCharacterClasses._____xx_xxxxx__x____(nextChar);
+                    bool previousIsSpace = TextCharacterClasses._xxxxxx___xxxxxxxxx__x(previousChar);
+                    bool nextIsSpace = TextCharacterClasses._xxxxxx___xxxxxxxxx__x(nextChar);
+                    bool previousIsSymbol = TextCharacterClasses.____xx_x__xx_xx__x_____(previousChar);
+                    bool nextIsSymbol = TextCharacterClasses.____xx_x__xx_xx__x_____(nextChar);
 
                     if (previousIsWord & nextIsSymbol || previousIsSymbol & nextIsWord || (stopAtWordStart && (previousIsSpace & nextIsWord || previousIsSpace & nextIsSymbol) || stopAtWordEnd && (previousIsWord & nextIsSpace || previousIsSymbol & nextIsSpace)))
                     {

@@ -234,7 +234,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
             if(columnWidthSpec == null) {
 
                 columnWidthSpec = new Ixlerio._x__xx__xx__x_x___xx_x_x.__x___x__xx_x__x__x__x_x();
-                Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_ entry;
+                Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel entry;
                 int first, second;
                 entry = MarkupSyntax._x__x__x__xxxxx___xx_x_x(document.___xx__x_xxxxxx_________(StartLine),out first,out second);
                 if(entry != null)

@@ -376,7 +376,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
         public void _xxxx_xxxxxx_x__xxx_x__x(Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ __xxx__xxx_xx_x_x_xxxx, bool __xxx_xx_xxx_xx_x_x__x, bool __xx_x_x_x_xxx____xx_x_) {
 
             _x_xx_x_xxxx_xxx__x___x_();
-            var position = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(__xxx__xxx_xx_x_x_xxxx, _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
+            var position = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(__xxx__xxx_xx_x_x_xxxx, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
          
           
             if (!__xxx_xx_xxx_xx_x_x__x)
@@ -403,23 +403,23 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
 
          
 
-            WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____.____xx___xxx__x_x_xx_x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(_x__x___xxx_xxxxxxxxxxxx.__xx___x_x__x_x_xxxxx___), _x__x___xxx_xxxxxxxxxxxx.____x_xxx_xxxxx___xxxx__, out var before, out var after);
+            WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.____xx___xxx__x_x_xx_x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(_x__x___xxx_xxxxxxxxxxxx.__xx___x_x__x_x_xxxxx___), _x__x___xxx_xxxxxxxxxxxx.____x_xxx_xxxxx___xxxx__, out var before, out var after);
 
             if (__xxxxxx_xxx_x_x_x_x__x == _xx_x_________xx__x_._xx_______xx___x_xxxx_x)
             {
-                return WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(before) && !WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(after);
+                return WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(before) && !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(after);
             }
             else if (__xxxxxx_xxx_x_x_x_x__x == _xx_x_________xx__x_.____x_x_x_xxxxxxxx_xx)
             {
-                return !WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(before) && WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(after);
+                return !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(before) && WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(after);
             }
             else if (__xxxxxx_xxx_x_x_x_x__x == _xx_x_________xx__x_.___xxxx__x_xxxx__xx__x_)
             {
-                return WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._xxx_x_x_xx__x__xx_xxx__(before) && !WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._xxx_x_x_xx__x__xx_xxx__(after);
+                return WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxx_x_x_xx__x__xx_xxx__(before) && !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxx_x_x_xx__x__xx_xxx__(after);
             }
            else if (__xxxxxx_xxx_x_x_x_x__x == _xx_x_________xx__x_._x__x_xxx__x_x_x____x___)
             {
-                return !WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._xxx_x_x_xx__x__xx_xxx__(before) && WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._xxx_x_x_xx__x__xx_xxx__(after);
+                return !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxx_x_x_xx__x__xx_xxx__(before) && WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxx_x_x_xx__x__xx_xxx__(after);
             }
             else { return false; }
   
@@ -429,15 +429,15 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
             if (_xx__x_x_x_x_xx_x__x_x_x(_xxxxx_xxxxx_x____x_, ____x_x_xx_x_xxxxx_x_x_)) 
             { return true; }
 
-            WelreLio. _xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____.____xx___xxx__x_x_xx_x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(_xxxxx_xxxxx_x____x_.__xx___x_x__x_x_xxxxx___), _xxxxx_xxxxx_x____x_.____x_xxx_xxxxx___xxxx__, out var before, out var after);
+            WelreLio. _xxxxxx__x___xxx_xxxx_.TextCharacterClasses.____xx___xxx__x_x_xx_x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(_xxxxx_xxxxx_x____x_.__xx___x_x__x_x_xxxxx___), _xxxxx_xxxxx_x____x_.____x_xxx_xxxxx___xxxx__, out var before, out var after);
 
             if (____x_x_xx_x_xxxxx_x_x_ == _xx_x_________xx__x_.___xxxx__x_xxxx__xx__x_ || ____x_x_xx_x_xxxxx_x_x_ == _xx_x_________xx__x_._x__x_xxx__x_x_x____x___)
             {
-                return !WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._xxxxxx___xxxxxxxxx__x(before) && !WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._xxxxxx___xxxxxxxxx__x(after);
+                return !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxxxxx___xxxxxxxxx__x(before) && !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._xxxxxx___xxxxxxxxx__x(after);
             }
             else if (____x_x_xx_x_xxxxx_x_x_ == _xx_x_________xx__x_._xx_______xx___x_xxxx_x || ____x_x_xx_x_xxxxx_x_x_ == _xx_x_________xx__x_.____x_x_x_xxxxxxxx_xx)
             {
-                return WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(before) && !WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._____xx_xxxxx__x____(after);
+                return WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(before) && !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(after);
             }
 
             else

@@ -102,7 +102,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
 			var maxOffset = (int) __x_xxx_x_x____xx___x__._x__xx_xxxx___xx__x_xxxx().Height - _x____xxxx___x_xxxxxx___ * 2;
 
-			_____x__x_xx_xx_xx_x_xx alignment;
+			PositionSnapMode alignment;
 			switch (direction)
 			{
 				case _xx_x_________xx__x_.____x__xx_x__xxxxx__x__:
@@ -179,7 +179,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
 					target = __x_xx_xx_x____x_xx____x._x_x______xxxxxx(x, center.Y + offset * sign, false);
 
-					target = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(target, _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x,
+					target = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(target, PositionSnapMode._xxxxx____xx_xx_x___x_x,
 						__xx____x__x__xx_xxxx__,
 						false,
 						false,
@@ -211,7 +211,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
 						target = __x_xx_xx_x____x_xx____x._x_x______xxxxxx(x, center.Y + offset * sign, false);
 
-						target = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(target, _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x,
+						target = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(target, PositionSnapMode._xxxxx____xx_xx_x___x_x,
 							__xx____x__x__xx_xxxx__,
 							false,
 							false,
@@ -285,23 +285,23 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
 			if (direction == _xx_x_________xx__x_._xxx_xx___x___x_x____x)
 			{
-				alignment = _____x__x_xx_xx_xx_x_xx.____x______x___x_____xx;
+				alignment = PositionSnapMode.____x______x___x_____xx;
 			}
 			else if (direction == _xx_x_________xx__x_.__x_x_x____xxx__x__x_xx)
 			{
-				alignment = _____x__x_xx_xx_xx_x_xx.__xxx_x_x_x_xx__xx__xx_;
+				alignment = PositionSnapMode.__xxx_x_x_x_xx__xx__xx_;
 			}
 			else if (inFirstSet)
 			{
-				alignment = _____x__x_xx_xx_xx_x_xx.____x______x___x_____xx;
+				alignment = PositionSnapMode.____x______x___x_____xx;
 			}
 			else if (inSecondSet)
 			{
-				alignment = _____x__x_xx_xx_xx_x_xx.__xxx_x_x_x_xx__xx__xx_;
+				alignment = PositionSnapMode.__xxx_x_x_x_xx__xx__xx_;
 			}
 			else
 			{
-				alignment = _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x;
+				alignment = PositionSnapMode._xxxxx____xx_xx_x___x_x;
 			}
 
 			target = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(target, alignment,
@@ -351,7 +351,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 				___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______
 				);
 
-			var insideBlock = ___x_xxx___xxx_x_x___x__.__xx__xx_xx__xxxxx___x_(target, out _x_x_xxx_xx_____xxx_x_x_ block, out text, _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x, true);
+			var insideBlock = ___x_xxx___xxx_x_x___x__.__xx__xx_xx__xxxxx___x_(target, out _x_x_xxx_xx_____xxx_x_x_ block, out text, PositionSnapMode._xxxxx____xx_xx_x___x_x, true);
 			if (insideBlock && extend)
 			{
 				_x__x_x_x_____x___x___x(false, true);

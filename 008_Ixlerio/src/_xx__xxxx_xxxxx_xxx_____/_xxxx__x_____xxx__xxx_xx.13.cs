@@ -164,7 +164,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 				if (sameRow)
 					begin = new ____xxx_xx__x_x__xxx____(begin.__xx___x_x__x_x_xxxxx___ - 1, 0);
 				else
-					begin = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(begin, _____x__x_xx_xx_xx_x_xx.____x______x___x_____xx, __xx____x__x__xx_xxxx__, true, false, false);
+					begin = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(begin, PositionSnapMode.____x______x___x_____xx, __xx____x__x__xx_xxxx__, true, false, false);
 
 				other = end;
 			}
@@ -174,7 +174,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 				if (sameRow)
 					other = ___x_xxx___xxx_x_x___x__.______x_x_x_xxxxxx_xxx_(other.__xx___x_x__x_x_xxxxx___ + 1);
 				else
-					other = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(other, _____x__x_xx_xx_xx_x_xx.__xxx_x_x_x_xx__xx__xx_, __xx____x__x__xx_xxxx__, true, false, false);
+					other = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(other, PositionSnapMode.__xxx_x_x_x_xx__xx__xx_, __xx____x__x__xx_xxxx__, true, false, false);
 
 				begin = end;
 			}

@@ -76,7 +76,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             string shAlias = __xx_xx___xx_x__xx__x_x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(
                 __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___);
             int shAliasLen = shAlias.Length;
-            _xxxx___xxx__x___xxx_ idSaveInfo = MarkdownLineParser._x__x__x__xxxxx___xx_x_x(shAlias, out _, out _);
+            MarkdownBlockLabel idSaveInfo = MarkdownLineParser._x__x__x__xxxxx___xx_x_x(shAlias, out _, out _);
             if (idSaveInfo is not null)
             {
                 shAliasLen = shAlias.Length - idSaveInfo.ToString()!.Length;
@@ -192,7 +192,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
 
         __xxxx_x___xx____xxxx_ |= l_changed;
 
-        l_topShToPreserve = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(l_topShToPreserve, _____x__x_xx_xx_xx_x_xx.__xxx_x_x_x_xx__xx__xx_, __xx____x__x__xx_xxxx__);
+        l_topShToPreserve = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(l_topShToPreserve, PositionSnapMode.__xxx_x_x_x_xx__xx__xx_, __xx____x__x__xx_xxxx__);
         __x_xx_xxx___x__x_xxx_x(l_topShToPreserve);
 
         ___xx_xxx_xx_x_xx_x_x__x.__x_xxx_x__xxx__x_x_xxx = true;

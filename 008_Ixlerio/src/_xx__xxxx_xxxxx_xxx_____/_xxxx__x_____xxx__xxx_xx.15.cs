@@ -105,7 +105,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 		____xxx_xx__x_x__xxx____ _xxx_xxxxx___xx_xx__x_
 	)
 	{
-		var _xx_x_xx__xxx_______x = new List<_xxx_xxxx__x_xxxx_xx_xx_>();
+		var _xx_x_xx__xxx_______x = new List<TextEditReplacement>();
 
 		MarkdownLineParser._xx___x_xxxxxx_x_xxx_x__
 		(
@@ -162,7 +162,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 
 				if (_xx_xx_x___x_x___x_xxx_ != _x_xxxx__xxxxx_xxx_xx_)
 				{
-					_xx_x_xx__xxx_______x.Add(new _xxx_xxxx__x_xxxx_xx_xx_
+					_xx_x_xx__xxx_______x.Add(new TextEditReplacement
 					(
 						_xxxxx___xxx__xxxx_,
 						_x_xxxx__xxxxx_xxx_xx_.Length,
@@ -172,20 +172,20 @@ public partial class _xxxx__x_____xxx__xxx_xx
 			}
 		);
 
-		______x___xxx_xx__x_x___ = Ixlerio._x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_.__xx___x_xxxxx_____xx_xx(______x___xxx_xx__x_x___, _xx_x_xx__xxx_______x);
+		______x___xxx_xx__x_x___ = Ixlerio._x_x_x__x__x_x___x_xx_.TextEditReplacement.__xx___x_xxxxx_____xx_xx(______x___xxx_xx__x_x___, _xx_x_xx__xxx_______x);
 		return ______x___xxx_xx__x_x___;
 	}
 
 	string __xxxx___x_xx__x_x_xx_x_(string _x__x_x___xx___x___xx_xx)
 	{
-		var __x___x_x__xx__xx_x___x = new List<_xxx_xxxx__x_xxxx_xx_xx_>();
+		var __x___x_x__xx__xx_x___x = new List<TextEditReplacement>();
 
 		MarkdownLineParser._xxx____x__x_x__xxx_x___
 		(
 			_x__x_x___xx___x___xx_xx, 
 			(_xxxxx___xxx__xxxx_, ____xxxxx_____x__xxx____) =>
 			{
-				__x___x_x__xx__xx_x___x.Add(new _xxx_xxxx__x_xxxx_xx_xx_
+				__x___x_x__xx__xx_x___x.Add(new TextEditReplacement
 				(
 					_xxxxx___xxx__xxxx_,
 					 ____xxxxx_____x__xxx____.Length,
@@ -194,7 +194,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 			}
 		);
 		
-		_x__x_x___xx___x___xx_xx = Ixlerio._x_x_x__x__x_x___x_xx_._xxx_xxxx__x_xxxx_xx_xx_.__xx___x_xxxxx_____xx_xx(_x__x_x___xx___x___xx_xx, __x___x_x__xx__xx_x___x);
+		_x__x_x___xx___x___xx_xx = Ixlerio._x_x_x__x__x_x___x_xx_.TextEditReplacement.__xx___x_xxxxx_____xx_xx(_x__x_x___xx___x___xx_xx, __x___x_x__xx__xx_x___x);
 		return _x__x_x___xx___x___xx_xx;
 	}
 

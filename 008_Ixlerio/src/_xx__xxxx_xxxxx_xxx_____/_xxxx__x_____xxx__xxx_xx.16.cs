@@ -141,7 +141,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
                             if (!atBreak)
                             {
                                 var lastChar = previous._xxx_xx_xxxx_x__x_x_xx[previous._xxx_xx_xxxx_x__x_x_xx.Length - 1];
-                                atBreak = WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____.__xx___x_x_x_x____x_xxxx(lastChar, segmentText[0]);
+                                atBreak = WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.__xx___x_x_x_x____x_xxxx(lastChar, segmentText[0]);
                             }
                             if (atBreak) break;
                             // step back through the line until we find a place where it may be broken
@@ -153,7 +153,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
                                 if (candidate == null) break;
                                 removed.Add(candidate);
                                 if (!candidate.__x____x___x_______x___ && candidate._xxx_xx_xxxx_x__x_x_xx != _________xx_x_x__x__x__x("K", "¾\u00A0:Ñh\"éÁy")) continue;
-                                var head = WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____._x_xxxxxxx_xxx_____x_x(candidate._xxx_xx_xxxx_x__x_x_xx, candidate._xxx_xx_xxxx_x__x_x_xx.Length - 1, true, ref noBreakPoint);
+                                var head = WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._x_xxxxxxx_xxx_____x_x(candidate._xxx_xx_xxxx_x__x_x_xx, candidate._xxx_xx_xxxx_x__x_x_xx.Length - 1, true, ref noBreakPoint);
                                 if (!noBreakPoint)
                                 {
                                     previous = candidate.__xxxxxxxxx__xxxx_x__x_x;
@@ -185,7 +185,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
                                 if (!canBreak)
                                 {
                                     var lastChar = candidatePrevious._xxx_xx_xxxx_x__x_x_xx[candidatePrevious._xxx_xx_xxxx_x__x_x_xx.Length - 1];
-                                    canBreak = WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____.__xx___x_x_x_x____x_xxxx(lastChar, candidate._xxx_xx_xxxx_x__x_x_xx[0]);
+                                    canBreak = WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.__xx___x_x_x_x____x_xxxx(lastChar, candidate._xxx_xx_xxxx_x__x_x_xx[0]);
                                 }
                                 if (canBreak)
                                 {

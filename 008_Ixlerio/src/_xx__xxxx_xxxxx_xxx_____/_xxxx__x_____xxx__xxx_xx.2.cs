@@ -7,7 +7,7 @@ using _xx_xx__x_xxxxxx_x_x = Ixlerio._x__xx__xx__x_x___xx_x_x._____xxxxxx__xx___
 using _x___xxxxxx___xx__x_ = Ixlerio._x__xx__xx__x_x___xx_x_x._x___xxxxxx___xx__x_;
 using _xx__x__x____x__x___xx = Ixlerio._x__xx__xx__x_x___xx_x_x._xx__x__x____x__x___xx;
 using LineEventArgs = Ixlerio._x__xx__xx__x_x___xx_x_x.LineEventArgs;
-using _x__xxxxx__x__xx____x_ = Ixlerio._x__xx__xx__x_x___xx_x_x._x__xxxxx__x__xx____x_;
+using TextRangeChangeEventArgs = Ixlerio._x__xx__xx__x_x___xx_x_x.TextRangeChangeEventArgs;
 using ______xxxx_____x__x_x___x = Ixlerio._x__xx__xx__x_x___xx_x_x.______xxxx_____x__x_x___x;
 using __xx_x__xx_x_____xx = Ixlerio._x__xx__xx__x_x___xx_x_x.__xx_x__xx_x_____xx;
 using __xx___xx_xx_x_____x_xx = Ixlerio._x__xx__xx__x_x___xx_x_x.__xx___xx_xx_x_____x_xx;
@@ -385,12 +385,12 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 					// A fit of one character, on text shorter than two characters or where the
 					// pair check holds, takes the first character directly instead of calling the
 					// splitter.
-					if (_xxxxx_x__x_xxxxxxxxxx_x == 1 && (__xxxx__xx_________x__._xxx_xx_xxxx_x__x_x_xx.Length < 2 || _____x_xxxxx__xxxxxx____.__xx___x_x_x_x____x_xxxx(__xxxx__xx_________x__._xxx_xx_xxxx_x__x_x_xx[0], __xxxx__xx_________x__._xxx_xx_xxxx_x__x_x_xx[1]))) {
+					if (_xxxxx_x__x_xxxxxxxxxx_x == 1 && (__xxxx__xx_________x__._xxx_xx_xxxx_x__x_x_xx.Length < 2 || TextCharacterClasses.__xx___x_x_x_x____x_xxxx(__xxxx__xx_________x__._xxx_xx_xxxx_x__x_x_xx[0], __xxxx__xx_________x__._xxx_xx_xxxx_x__x_x_xx[1]))) {
 							if (_xxx_x___xx_x_____x_ == "") { ___xx___xx_x_xxxx___ = ""; }
 							else { ___xx___xx_x_xxxx___ = _xxx_x___xx_x_____x_.Substring(0, 1); }
 					}
 					else {
-					___xx___xx_x_xxxx___ = _____x_xxxxx__xxxxxx____._x_xxxxxxx_xxx_____x_x(_xxx_x___xx_x_____x_, _xxxxx_x__x_xxxxxxxxxx_x, true, ref _xxxx_x___x_xx__xxxxxx_);
+					___xx___xx_x_xxxx___ = TextCharacterClasses._x_xxxxxxx_xxx_____x_x(_xxx_x___xx_x_____x_, _xxxxx_x__x_xxxxxxxxxx_x, true, ref _xxxx_x___x_xx__xxxxxx_);
 					}
 					// The consumed count advances by the emitted line's length, and the next
 					// remainder is cut from the original text, not from the normalized copy.
@@ -423,9 +423,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             // followed by one redraw.
             ____x____xx____xx_x__x_ = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
             _xxx_x_xxxxxx_x_x_xxxxx_ = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
-            ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___, _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
-            ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______, _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
-            ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__, _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
+            ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
+            ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
+            ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
             _xxx__x___xx_x_xx____xx.___x_____xxxx___x__xx_xx();
             __xx_xx___xx_x__xx__x_x_.__x_x__x_x_xx_______x_xx();
         }

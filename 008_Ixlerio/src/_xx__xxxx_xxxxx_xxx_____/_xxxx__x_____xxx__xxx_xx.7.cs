@@ -434,7 +434,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             }
             else
             {
-                ___x__x__xxxx__xxx_x____(__xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(_xx_xxx_xx_xxx_xxxx__, _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false), null);
+                ___x__x__xxxx__xxx_x____(__xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(_xx_xxx_xx_xxx_xxxx__, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false), null);
             }
         }
         else
@@ -442,7 +442,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             ___x__x__xxxx__xxx_x____(null, null);
             _x_xx_x_xxxx_xxx__x___x_();
             Ixlerio._x__xx__xx__x_x___xx_x_x.__xx___xx_xx_x_____x_xx selection = ___xx_xxx_xx_x_xx_x_x__x;
-            Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ position = (___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = (___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(_xx_xxx_xx_xxx_xxxx__, _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false)));
+            Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ position = (___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = (___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(_xx_xxx_xx_xxx_xxxx__, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false)));
             selection.__x_xx_xxx__x_x_x_xxx___ = position;
             _x__x_x_x_____x___x___x(false, true);
             ___xx__x_xx_xx__x__xx__.__x_________x_x_xxx_xx__ = true;

@@ -73,7 +73,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     if (MarkdownParserSettings._x___x_xxxx___xx__xxx_xx)
                     {
                         _x_xx_x_xxxx_xxx__x___x_();
-                        if (___x_xxx___xxx_x_x___x__.__xx__xx_xx__xxxxx___x_(position, out _x_x_xxx_xx_____xxx_x_x_ wordRange, out string _, _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x, false))
+                        if (___x_xxx___xxx_x_x___x__.__xx__xx_xx__xxxxx___x_(position, out _x_x_xxx_xx_____xxx_x_x_ wordRange, out string _, PositionSnapMode._xxxxx____xx_xx_x___x_x, false))
                         {
                             ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = wordRange.__xxx_xx___x_xxxx_xx_xx;
                             ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = wordRange.__xx__xx__xx_xxx__xx_x__;
@@ -81,7 +81,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                         }
                         else if (!___x_xxx___xxx_x_x___x__._x___xx__x_xxxxxxxx_x__x(position.__xx___x_x__x_x_xxxxx___, true))
                         {
-                            ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(position, _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
+                            ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(position, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
                             selectionChanged = _x__x_x_x_____x___x___x(false, true);
                         }
                     }
@@ -279,8 +279,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     {
                         ____xxx_xx__x_x__xxx____ lineStart = _x_____x__xxxxx__x___(position, -1);
                         ____xxx_xx__x_x__xxx____ lineEnd = _x_____x__xxxxx__x___(position, 1);
-                        lineStart = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(lineStart, _____x__x_xx_xx_xx_x_xx.____x______x___x_____xx, __xx____x__x__xx_xxxx__, false, false, false);
-                        lineEnd = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(lineEnd, _____x__x_xx_xx_xx_x_xx.__xxx_x_x_x_xx__xx__xx_, __xx____x__x__xx_xxxx__, false, false, false);
+                        lineStart = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(lineStart, PositionSnapMode.____x______x___x_____xx, __xx____x__x__xx_xxxx__, false, false, false);
+                        lineEnd = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(lineEnd, PositionSnapMode.__xxx_x_x_x_xx__xx__xx_, __xx____x__x__xx_xxxx__, false, false, false);
                         ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = lineStart;
                         ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = lineEnd;
                         ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = lineStart;
@@ -288,7 +288,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 }
                 else
                 {
-                    ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(position, _____x__x_xx_xx_xx_x_xx._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, true);
+                    ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(position, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, true);
                     if (!isShift)
                     {
                         ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___;

@@ -11,11 +11,11 @@ using WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_;
 namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
 {
     // html parsing
-    public class HtmlParser : _xx__xx_x_xx_xx_x_xxxx__
+    public class HtmlParser : HtmlReplacerBase
     {
-        public static List<__x_x__xxxxxx____xx_x_> ParseMarkup(string text)
+        public static List<HtmlMatch> ParseMarkup(string text)
         {
-            List<__x_x__xxxxxx____xx_x_> elements = new List<__x_x__xxxxxx____xx_x_>();
+            List<HtmlMatch> elements = new List<HtmlMatch>();
             
             if (text == null)
                 return elements;
@@ -60,13 +60,13 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
 
                 elements.Add
                 (
-                    new __x_x__xxxxxx____xx_x_
+                    new HtmlMatch
                     (
-                        new __x_x_xx_xxxxx__x_x___x[]
+                        new HtmlMatchGroup[]
                         {
-                            new __x_x_xx_xxxxx__x_x___x(start, text.Substring(start, end - start+1)),
-                            new __x_x_xx_xxxxx__x_x___x(start+2, text.Substring(start+2, separator - (start+2))),
-                            new __x_x_xx_xxxxx__x_x___x(separator+2, text.Substring(separator+2, end - (separator+2)))
+                            new HtmlMatchGroup(start, text.Substring(start, end - start+1)),
+                            new HtmlMatchGroup(start+2, text.Substring(start+2, separator - (start+2))),
+                            new HtmlMatchGroup(separator+2, text.Substring(separator+2, end - (separator+2)))
                         }
                     )
                 );
@@ -77,9 +77,9 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
             return elements;
         }
 
-        public static string ReplaceMarkup(string text, Func<__x_x__xxxxxx____xx_x_, string> replacer, int count = -1, int start = 0)
+        public static string ReplaceMarkup(string text, Func<HtmlMatch, string> replacer, int count = -1, int start = 0)
         {
-            return _xx__xx_x_xx_xx_x_xxxx__._xxx___x_xx_x__xxx____(text, ParseMarkup(text), replacer, count, start);
+            return HtmlReplacerBase._xxx___x_xx_x__xxx____(text, ParseMarkup(text), replacer, count, start);
         }
 
         private static string Decrypt(string data, string key)

@@ -19,25 +19,25 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
 
     // Base of HtmlParser: Ixlerio.TextModel.MatchReplacer under the names this folder's callers give it: its match,
     // its group and its replacement of a list of matches, handed on to MatchReplacer.
-    public class _xx__xx_x_xx_xx_x_xxxx__ : Ixlerio.TextModel.MatchReplacer
+    public class HtmlReplacerBase : Ixlerio.TextModel.MatchReplacer
     {
-        public class __x_x_xx_xxxxx__x_x___x : MatchGroup
+        public class HtmlMatchGroup : MatchGroup
         {
-            public __x_x_xx_xxxxx__x_x___x(int index, string value) : base(index, value)
+            public HtmlMatchGroup(int index, string value) : base(index, value)
             {
             }
         }
 
-        public class __x_x__xxxxxx____xx_x_ : MatchResult
+        public class HtmlMatch : MatchResult
         {
-            public __x_x__xxxxxx____xx_x_(params __x_x_xx_xxxxx__x_x___x[] groups) : base(groups)
+            public HtmlMatch(params HtmlMatchGroup[] groups) : base(groups)
             {
             }
         }
 
-        internal static string _xxx___x_xx_x__xxx____(string text, System.Collections.Generic.List<__x_x__xxxxxx____xx_x_> matches, System.Func<__x_x__xxxxxx____xx_x_, string> replacer, int count = -1, int start = 0)
+        internal static string _xxx___x_xx_x__xxx____(string text, System.Collections.Generic.List<HtmlMatch> matches, System.Func<HtmlMatch, string> replacer, int count = -1, int start = 0)
         {
-            return Replace(text, matches.ConvertAll(match => (MatchResult)match), match => replacer((__x_x__xxxxxx____xx_x_)match), count, start);
+            return Replace(text, matches.ConvertAll(match => (MatchResult)match), match => replacer((HtmlMatch)match), count, start);
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 
-public class __x_x_xx__xx_x_______xxx : _xx__xx_x_xx_xx_x_xxxx__
+public class __x_x_xx__xx_x_______xxx : HtmlReplacerBase
 {
     #region Pattern
     private static readonly string Pattern = Decrypt(
@@ -14,7 +14,7 @@ public class __x_x_xx__xx_x_______xxx : _xx__xx_x_xx_xx_x_xxxx__
         RegexOptions.IgnoreCase | RegexOptions.Compiled);
     #endregion
 
-    public static List<__x_x__xxxxxx____xx_x_> _xx__xxxxx___x_x_xx___x_(string _x___x__xx_x_x_____x___x)
+    public static List<HtmlMatch> _xx__xxxxx___x_x_xx___x_(string _x___x__xx_x_x_____x___x)
     {
         var masked = HtmlParser.ReplaceMarkup(_x___x__xx_x_x_____x___x,
             previous => new string('x', previous.Length));
@@ -22,18 +22,18 @@ public class __x_x_xx__xx_x_______xxx : _xx__xx_x_xx_xx_x_xxxx__
 
         var matches = PatternRegex.Matches(masked);
 
-        var result = new List<__x_x__xxxxxx____xx_x_>();
+        var result = new List<HtmlMatch>();
 
         foreach (Match match in matches)
         {
-            var found = new __x_x__xxxxxx____xx_x_(
-                new __x_x_xx_xxxxx__x_x___x(match.Index,
+            var found = new HtmlMatch(
+                new HtmlMatchGroup(match.Index,
                     _x___x__xx_x_x_____x___x.Substring(match.Index,
                         match.Value.Length)),
-                new __x_x_xx_xxxxx__x_x___x(match.Groups[1].Index,
+                new HtmlMatchGroup(match.Groups[1].Index,
                     _x___x__xx_x_x_____x___x.Substring(match.Groups[1].Index,
                         match.Groups[1].Value.Length)),
-                new __x_x_xx_xxxxx__x_x___x(match.Groups[2].Index,
+                new HtmlMatchGroup(match.Groups[2].Index,
                     _x___x__xx_x_x_____x___x.Substring(match.Groups[2].Index,
                         match.Groups[2].Value.Length))
             );
@@ -46,11 +46,11 @@ public class __x_x_xx__xx_x_______xxx : _xx__xx_x_xx_xx_x_xxxx__
 
     public static string _xxx___x_xx_x__xxx____(
         string _xxx____x__xxx__xx_____x,
-        System.Func<__x_x__xxxxxx____xx_x_, string> ___x___x_xx___xxx__x__x,
+        System.Func<HtmlMatch, string> ___x___x_xx___xxx__x__x,
         int _x___x__x___xxx__x_x_x__ = -1,
         int _xxxx_xxx_x____xxx_x__x_ = 0)
     {
-        return _xx__xx_x_xx_xx_x_xxxx__._xxx___x_xx_x__xxx____(
+        return HtmlReplacerBase._xxx___x_xx_x__xxx____(
             _xxx____x__xxx__xx_____x,
             _xx__xxxxx___x_x_xx___x_(_xxx____x__xxx__xx_____x),
             ___x___x_xx___xxx__x__x,

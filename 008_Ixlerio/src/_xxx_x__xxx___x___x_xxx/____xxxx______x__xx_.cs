@@ -1,11 +1,11 @@
 namespace Ixlerio._xxx_x__xxx___x___x_xxx;
 public class ____xxxx______x__xx_
-    : Ixlerio.____x_xx____xxxxxx___x.__x__x__x__x_xx_x__x___
+    : Ixlerio.____x_xx____xxxxxx___x.MarkdownFinderBase
 {
 
-    public static List<Ixlerio.____x_xx____xxxxxx___x.__x__x__x__x_xx_x__x___._xx__xx_x____xx_xxx__x_x> __x_xxxx___xx___xx_x(string text)
+    public static List<Ixlerio.____x_xx____xxxxxx___x.MarkdownFinderBase.MarkdownFinderMatch> __x_xxxx___xx___xx_x(string text)
     {
-        List<Ixlerio.____x_xx____xxxxxx___x.__x__x__x__x_xx_x__x___._xx__xx_x____xx_xxx__x_x> result = new List<Ixlerio.____x_xx____xxxxxx___x.__x__x__x__x_xx_x__x___._xx__xx_x____xx_xxx__x_x>();
+        List<Ixlerio.____x_xx____xxxxxx___x.MarkdownFinderBase.MarkdownFinderMatch> result = new List<Ixlerio.____x_xx____xxxxxx___x.MarkdownFinderBase.MarkdownFinderMatch>();
         if (text == null)
         {
             return result;
@@ -37,11 +37,11 @@ public class ____xxxx______x__xx_
                 continue;
             }
 
-            _xx__xx_x____xx_xxx__x_x match = new _xx__xx_x____xx_xxx__x_x(new[]
+            MarkdownFinderMatch match = new MarkdownFinderMatch(new[]
             {
-                new _x_x___x_xx__xxxxx_x__x(start, text.Substring(start, end - start + 1)),
-                new _x_x___x_xx__xxxxx_x__x(start + 2, text.Substring(start + 2, middle - (start + 2))),
-                new _x_x___x_xx__xxxxx_x__x(middle + 2, text.Substring(middle + 2, end - (middle + 2)))
+                new MarkdownFinderGroup(start, text.Substring(start, end - start + 1)),
+                new MarkdownFinderGroup(start + 2, text.Substring(start + 2, middle - (start + 2))),
+                new MarkdownFinderGroup(middle + 2, text.Substring(middle + 2, end - (middle + 2)))
             });
             result.Add(match);
             searchFrom = end + 1;
@@ -50,9 +50,9 @@ public class ____xxxx______x__xx_
         return result;
     }
 
-    public static string ___x__xxxx_x__x____xxx__(string text, Func<Ixlerio.____x_xx____xxxxxx___x.__x__x__x__x_xx_x__x___._xx__xx_x____xx_xxx__x_x, string> replacer, int maxCount = -1, int startIndex = 0)
+    public static string ___x__xxxx_x__x____xxx__(string text, Func<Ixlerio.____x_xx____xxxxxx___x.MarkdownFinderBase.MarkdownFinderMatch, string> replacer, int maxCount = -1, int startIndex = 0)
     {
-        return Ixlerio.____x_xx____xxxxxx___x.__x__x__x__x_xx_x__x___.___x__xxxx_x__x____xxx__(text, ____xxxx______x__xx_.__x_xxxx___xx___xx_x(text), replacer, maxCount, startIndex);
+        return Ixlerio.____x_xx____xxxxxx___x.MarkdownFinderBase.___x__xxxx_x__x____xxx__(text, ____xxxx______x__xx_.__x_xxxx___xx___xx_x(text), replacer, maxCount, startIndex);
     }
 
     private static string Decode(string text, string key)

@@ -204,7 +204,7 @@ namespace WelreLio.Desktop
             string previewText = BuildPreviewText();
             previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.__xx_x__x_xxx_x___x__xxx(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.__x_x__xxx_xx_x_xx_, previewText);
             Ixlerio._x__xx__xx__x_x___xx_x_x.__x___x__xx_x__x__x__x_x sampleSettings = sampleSource._x___x____xxx__x_x__x.____x____xxxxx_xx_xx_x(sampleSource._x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___)._xxxx__xxxxxxxx_____xxx_();
-            Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_ settingsWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_();
+            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel settingsWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel();
             sampleSettings._x____xx_xxx___x_xxx__x(settingsWriter, true);
             InitialSettingsText = settingsWriter.__xxxx_xxxx_xxxx_x_x_x(Decode("", "iås\u0093å\u008F"), Decode("\u0096\u0093h~\u007Fw\rPGQH+9", ""));
             ColorOverrides.__x____xx__xx__xxxx_xxx(settingsWriter);
@@ -679,10 +679,10 @@ namespace WelreLio.Desktop
         {
             int start;
             int length;
-            Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_ existingSettings = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(settingsLine), out start, out length);
+            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel existingSettings = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(settingsLine), out start, out length);
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ startPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, start);
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ endPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, start + length);
-            Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_ settingsWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_();
+            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel settingsWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel();
             ColorOverrides._x____xx_xxx___x_xxx__x(settingsWriter, true);
             if (existingSettings != null)
             {
@@ -736,17 +736,17 @@ namespace WelreLio.Desktop
             UpdateSwatches();
             int start;
             int length;
-            Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_ existingSettings = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(settingsLine), out start, out length);
+            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel existingSettings = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(settingsLine), out start, out length);
             if (existingSettings == null)
             {
-                Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_ defaultWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_();
+                Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel defaultWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel();
                 defaultWriter._x_x__xxxxx___x_x__xxx_x(Decode("", "\u0090\nÜpA»ü\u001C\u00ADh\u0012Tg&Wª"), Decode("üEÀÇåãð\u0001\u0004¤õù²TÈïÅ\u0001´ûø¡pjg¬è€xo\u007F67U", "³0\u000Fæ5\u0080¢\u001EA}pIäï"), InitialSettingsText);
                 ColorOverrides.__x____xx__xx__xxxx_xxx(defaultWriter);
                 return;
             }
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ startPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, start);
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ endPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, start + length);
-            Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_ resetWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x._xxxx___xxx__x___xxx_();
+            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel resetWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel();
             resetWriter._x_x__xxxxx___x_x__xxx_x(Decode("", ""), Decode("²·³\u0093\u0080\u009AÖtculwU", "ÙÕ\u001B\u0007ÈµD\u0008&à³}Î"), InitialSettingsText);
             ColorOverrides.__x____xx__xx__xxxx_xxx(resetWriter);
             previewWrapper.__xxxxxx__x_xx_x_x___x_._x_xxx____x_x_xx_xxxxx_x(resetWriter.ToString(), startPosition, endPosition, out var _, true);

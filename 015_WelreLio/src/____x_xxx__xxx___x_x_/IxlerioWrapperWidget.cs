@@ -68,7 +68,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         public Widget ContentWidget { get; private set; }
 
         public event EventHandler<____x__x__x____xxxx_xx> Navigated;
-        public event EventHandler<_x__xxxxx__x__xx____x_> TargetChanged;
+        public event EventHandler<TextRangeChangeEventArgs> TargetChanged;
 
         public event EventHandler<KeyEventArgs> KeyPressed;
 
@@ -334,7 +334,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         {
             while (true)
             {
-                var grammarResults = ___xx_xxx_xx__x_xx_xxxxx._x____x__x__xx_x__x__(notesText);
+                var grammarResults = ImageMarkupFinder._x____x__x__xx_x__x__(notesText);
                 if (grammarResults.Count == 0)
                 {
                     break;
@@ -360,7 +360,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
             notesText = notesText.Replace(_xx_xx_x_x__x__xx_xx_xx._x__x_x__xxxx_x__xxxx__x, "");
 
-            notesText = _xxx_x__x_xxx__xxx____.__xxx_x_xxxxxxx__xx_xx__(notesText);
+            notesText = MarkdownMarkerCharacters.__xxx_x_xxxxxxx__xx_xx__(notesText);
 
             return notesText;
         }

@@ -985,7 +985,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             } );
 
             _labelEntry = new WelreLio.____x_xxx__xxx___x_x_.___xxx_x___xx__x__x__x__._xxx_xxxxx_xx____x_x__xx( Ixlerio._x__xx__xx__x_x___xx_x_x.TextEditingMode.DefaultPlaceholder, true, !IsEditable, true );
-            _labelEntry._x__x____x_xxxx__xx_x__x += new System.EventHandler<Ixlerio._x__xx__xx__x_x___xx_x_x._x__xxxxx__x__xx____x_>( ( object sender, Ixlerio._x__xx__xx__x_x___xx_x_x._x__xxxxx__x__xx____x_ e ) =>
+            _labelEntry._x__x____x_xxxx__xx_x__x += new System.EventHandler<Ixlerio._x__xx__xx__x_x___xx_x_x.TextRangeChangeEventArgs>( ( object sender, Ixlerio._x__xx__xx__x_x___xx_x_x.TextRangeChangeEventArgs e ) =>
             {
                 UpdateLabelButton();
             } );

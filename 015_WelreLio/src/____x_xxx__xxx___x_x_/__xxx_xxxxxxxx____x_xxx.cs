@@ -121,7 +121,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			AttachTypeButton();
 
 			__x_x__x_x_xxx_x_xx___x._x__x____x_xxxx__xx_x__x += delegate(object sender,
-				Ixlerio._x__xx__xx__x_x___xx_x_x._x__xxxxx__x__xx____x_ e)
+				Ixlerio._x__xx__xx__x_x___xx_x_x.TextRangeChangeEventArgs e)
 			{
 				if (__x_x__x_x_xxx_x_xx___x._xxxx_xx__xx_xx______xxx.Contains(Decode(";", "]ã+ÄÑ")))
 				{

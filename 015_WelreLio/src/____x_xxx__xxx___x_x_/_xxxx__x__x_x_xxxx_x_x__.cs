@@ -176,7 +176,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         {
             OnCountsChanged(null, null);
         }
-        private void OnCountsChanged(object sender, Ixlerio._x__xx__xx__x_x___xx_x_x._x__xxxxx__x__xx____x_ e)
+        private void OnCountsChanged(object sender, Ixlerio._x__xx__xx__x_x___xx_x_x.TextRangeChangeEventArgs e)
         {
             Xwt.Application.Invoke(() =>
             {

@@ -433,7 +433,7 @@ public partial class _x_xx_xx____x_xxx_xx_xxx : VBox, IIxlerioNotesEditor
     /// </summary>
     private string ___xxxxx_xxx___x_x_xx___(string text)
     {
-        List<Ixlerio.____x_xx____xxxxxx___x.__x__x__x__x_xx_x__x___._xx__xx_x____xx_xxx__x_x> matches;
+        List<Ixlerio.____x_xx____xxxxxx___x.MarkdownFinderBase.MarkdownFinderMatch> matches;
         do
         {
             matches = _xxx_x____x____x__x__x_x._xx_____x_x_xxxx___x_x(text);

@@ -481,7 +481,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
         private string _xx_x__x_xx_x__xx___x(string _x_x_xx__xx__xx_xxxx_x)
         {
-            List<_xx__xx_x_xx_xx_x_xxxx__.__x_x__xxxxxx____xx_x_> matches;
+            List<HtmlReplacerBase.HtmlMatch> matches;
             bool replaced;
             do
             {

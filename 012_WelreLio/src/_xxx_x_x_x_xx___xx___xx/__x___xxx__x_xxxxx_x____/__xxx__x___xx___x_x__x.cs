@@ -13,7 +13,7 @@ using EntityIndexKind = WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxx
 using TimestampedEntity = WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_xx_x_x_xxx_xx_x_x___;
 using IdentifiedEntity = WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx___x_xxx_______x_x__;
 using LogMessage = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx;
-using TextNormalizer = WelreLio._xxxxxx__x___xxx_xxxx_._____x_xxxxx__xxxxxx____;
+using TextNormalizer = WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses;
 
 namespace WelreLio._xxx_x_x_x_xx___xx___xx.__x___xxx__x_xxxxx_x____;
 
