@@ -228,7 +228,7 @@ namespace LorroTo
             }
             if (keyboardKey != null)
             {
-                if (_xx____xxxxx____xx_x___.___x_xxx___x_x_x_xxx__(keyboardKey))
+                if (ShortcutBlocker.___x_xxx___x_x_x_xxx__(keyboardKey))
                 {
                     return null;
                 }

@@ -17,7 +17,7 @@
 //   assembly-qualified name, as the copies declare it on their app class (015 _x_x_x_________xx_____x/__x_xxx_xx_x_xxxxxxxx_.2.cs
 //   _xxxx_x___x__xx___x_x__x, whose FromItems the copy _____xxxx_x_x_xxxx_x_xxx.cs calls at that step; the startup class
 //   _xxxxx_xx____x___x_____/_x_xxx____x___x__x_____x.cs ______xx____x_x_xx_x; both not built); the package here is the built Bundle.
-// Join: MainWindow is the built main window (015 _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs, the macOS start's app
+// Join: MainWindow is the built main window (015 _xxxx__x_xxx_x_x_x___x__/DesktopMainWindow.cs, the macOS start's app
 // model, Gaps/AppModelName.cs; the readable twin 004 Main.ki.cs names it MainWindow; RegisterMainWindow takes it).
 // UpdateFloatingPanels (MainWindow.Instance.PanelHost as FloatingPanelHost, UpdateRelativePositions) is the search box of the
 // brain view in front told to end its search: the scrambled copy ____xxxx___xxx_xx_xx_.cs reads the main
@@ -35,7 +35,7 @@
 //   ZoomContainerView ("IxlerioScrollView", made on that kind, its Editor the view) with the view's link event (a click, not a
 //   hover) handed on as LinkActivated; NavigationHelper.Open is the start's app model opening a link handed to the app
 //   (the built main window's _xxx__xxxx____x_x_x_x_xx, which AppDelegate.2.cs hands a URL to under the app model's name).
-global using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
+global using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow;
 global using FloatingPanelHost = WelreLio.ViewPanel;
 using System;
 

@@ -10,7 +10,7 @@ using BrainClient = WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx;
 namespace WelreLio.Tests
 {
     // The brain client (010 ___xxxx____x___x___xx_x_/_____xxx__x_x____x___x_.cs on its base ___x__x_x____xxxx__x_xxx) as the
-    // client registration (015 __x____xxxxxxxxx___xxx_.cs, with the client's own 010 _x__x_x_xxx_xxx____xxx.cs and the core's)
+    // client registration (015 DesktopServiceRegistrar.cs, with the client's own 010 _x__x_x_xxx_xxx____xxx.cs and the core's)
     // registers it, resolved from the container on a temp data root. What the front end registers (the user interaction,
     // the brain view, the message service, the native utilities ...) is handed in as proxies that answer defaults; the
     // searcher the registration binds is given its index folder. Opening a brain is not run: the base's static fields stop
@@ -27,7 +27,7 @@ namespace WelreLio.Tests
         {
             var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { _xx__x___xxx_x_x____x__ = directory, _x_xxx_x___xxx___x_xx___ = Path.Combine(directory, "short"), _xxx__x_x______x_xx___xx = Path.Combine(directory, "config") };
             var services = new WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer(new TinyIoCDependencyResolver(container));
-            WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, services, settings);
+            WelreLio._xxxxx_xx____x___x_____.DesktopServiceRegistrar._xxx_xx__xx__xxx_x__xxx(container, services, settings);
             searcher = new LuceneSearcher(Path.Combine(directory, "index"));
             container.Register<WelreLio.ISearcher>(searcher);
             container.Register(new CoreConfiguration { ApplicationDataDirectory = directory, BrainDataDirectory = Path.Combine(directory, "Brains") });

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace WelreLio.Tests
 {
-    // A service the start's registration (015 __x____xxxxxxxxx___xxx_.cs) builds, resolved from it: the
+    // A service the start's registration (015 DesktopServiceRegistrar.cs) builds, resolved from it: the
     // client's notification manager (with its registered user notifier), which shows its alerts as the toolkit's message dialogs.
     public class ClientNotificationManagerAlertTests : System.IDisposable
     {
@@ -18,7 +18,7 @@ namespace WelreLio.Tests
         {
             var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { _xx__x___xxx_x_x____x__ = directory };
             var services = new WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer(new WelreLio.Core.TinyIoCDependencyResolver(container));
-            WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, services, settings);
+            WelreLio._xxxxx_xx____x___x_____.DesktopServiceRegistrar._xxx_xx__xx__xxx_x__xxx(container, services, settings);
         }
 
         public void Dispose()

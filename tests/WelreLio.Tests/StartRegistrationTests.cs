@@ -7,7 +7,7 @@ using Xunit;
 namespace WelreLio.Tests
 {
     // The steps of the program's start after its registrations (005 AppDelegate.2.cs DidFinishLaunching), run on the
-    // registration MacMain.RegisterServices calls first: the desktop's (015 __x____xxxxxxxxx___xxx_), which ends with the
+    // registration MacMain.RegisterServices calls first: the desktop's (015 DesktopServiceRegistrar), which ends with the
     // client's own and the core's. The start itself stops before them (StartTests); these are the steps it would run next.
     [Collection("UI start's services")] // the UI start keeps the services it is handed in DesktopApp
     public class StartRegistrationTests : IDisposable
@@ -22,7 +22,7 @@ namespace WelreLio.Tests
             var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { _xx__x___xxx_x_x____x__ = directory };
             resolver = new WelreLio.Core.TinyIoCDependencyResolver(container);
             services = new WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer(resolver);
-            WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, services, settings);
+            WelreLio._xxxxx_xx____x___x_____.DesktopServiceRegistrar._xxx_xx__xx__xxx_x__xxx(container, services, settings);
         }
 
         public void Dispose()

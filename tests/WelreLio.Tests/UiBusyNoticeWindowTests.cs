@@ -11,7 +11,7 @@ namespace WelreLio.Tests
         [Fact]
         public void BusyNotice_ShowsMessageAndSpinner_AndIsDecoratedAgainOnClose()
         {
-            var window = new WelreLio.__x_x__xxx_x_______xxx_._xx_x_xxxx_xx__x__xx_xx_("Saving");
+            var window = new WelreLio.__x_x__xxx_x_______xxx_.BusyNoticeWindow("Saving");
             Assert.False(window.Decorated);
 
             var box = Assert.IsType<Xwt.VBox>(window.Content);

@@ -10,7 +10,7 @@ namespace WelreLio.Tests
         [Fact]
         public void EntryRegistry_RemovedEntryLeavesTheCombinedText()
         {
-            var registry = new WelreLio._xxx__xx_x_xx__xx___x_x.__x_x_xx_____xxx__xx_x__();
+            var registry = new WelreLio._xxx__xx_x_xx__xx___x_x.EntryRegistry();
             Assert.False(registry.__xx_xx___x___xx__x_xxxx());
 
             Guid first = registry.__xx_x___x__x__xx_____xx("Syncing brain");

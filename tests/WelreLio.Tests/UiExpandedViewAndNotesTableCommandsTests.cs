@@ -3,7 +3,7 @@ using System.Linq;
 using WelreLio._xxxx__x_xxx_x_x_x___x__;
 using Xunit;
 using BrainInfo = WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_;
-using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
+using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow;
 
 namespace WelreLio.Tests
 {

@@ -16,7 +16,7 @@ namespace WelreLio.Tests
             var popup = new HookedPopup(new Xwt.Button("open"));
             try
             {
-                var background = Assert.IsType<_x_xx_x____x_x__xx_xx__x>(((Xwt.Window)popup).Content);
+                var background = Assert.IsType<DrawCallbackCanvas>(((Xwt.Window)popup).Content);
                 Assert.Same(popup.Shown, background.Content);
                 Assert.False(popup.Shown.Visible);
 

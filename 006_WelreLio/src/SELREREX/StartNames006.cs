@@ -7,10 +7,10 @@
 global using CentralManagerV3 = WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer;
 global using ICentralManagerV3 = WelreLio.___xxxx____x___x___xx_x_.IClientDependencies;
 global using Bootstrapper = WelreLio.Desktop.DesktopApp;
-// The start's WindowManager is the UI's main window, built as 015 _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs (the
+// The start's WindowManager is the UI's main window, built as 015 _xxxx__x_xxx_x_x_x___x__/DesktopMainWindow.cs (the
 // scrambled twin of Desktop/WindowManager.cs, whose names the start calls): the window in front (Current), a link handed to
 // the app (HandleLink) and files handed to it (OpenFiles), under the names the start calls.
-global using WindowManager = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
+global using WindowManager = WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow;
 // The start's SettingsStore, where it sets the preference defaults found in the registry by key, is the preferences' base
 // (010 PreferencesBase.cs), whose overrides by key the preferences read before their stored values; the other Windows
 // start, 013 SELREREX/WelreLioApp.cs, sets them as Preferences.SetPreferenceValue at the same step.

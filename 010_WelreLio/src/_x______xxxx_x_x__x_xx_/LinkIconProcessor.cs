@@ -342,7 +342,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
 
                     if (response.ContentType.StartsWith(Decode("uNKV]\u00105;3", "F5s-\u0001\u0097"), StringComparison.OrdinalIgnoreCase))
                     {
-                        using (SKBitmap bitmap = __x_xx____x__xx_x__x__x._xx_x___xx_x__xx_xx_xx_(response.GetResponseStream(), 128, 128, out Exception error))
+                        using (SKBitmap bitmap = ScaledImageDecoder._xx_x___xx_x__xx_xx_xx_(response.GetResponseStream(), 128, 128, out Exception error))
                         using (var buffer = new MemoryStream())
                         {
                             if (bitmap != null && bitmap.Encode(buffer, SKEncodedImageFormat.Png, 100))

@@ -1,5 +1,5 @@
 // Gap: the access check of the searcher's paged search (Search/Indexing: LuceneSearcher.3.cs hands each batch of
-// index records to the registered filter, 015 __x____xxxxxxxxx___xxx_.cs binds WelreLio.ISearchResultAccessControlFilter to
+// index records to the registered filter, 015 DesktopServiceRegistrar.cs binds WelreLio.ISearchResultAccessControlFilter to
 // this class). Its rule is BrainAccessSearchFilter.FilterResults (015 SearchFilters/BrainAccessSearchFilter.cs, out: about
 // fifteen of its names stand nowhere), read on the records and on the built brain access entries: a brain that already
 // has its full count of hits is skipped; a record passes while the user holds read, write or owner access to its brain

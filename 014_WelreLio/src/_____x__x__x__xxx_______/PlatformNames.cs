@@ -1,4 +1,4 @@
-// Join: the platform flags that the main window (015 _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs) and 21 other files
+// Join: the platform flags that the main window (015 _xxxx__x_xxx_x_x_x___x__/DesktopMainWindow.cs) and 21 other files
 // read as ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx and .__x_x_x__xx_xxx_xx_xxxx_ of this namespace: they are
 // PlatformInfo/OS .IsMac and .IsWindows in the main window's readable twins (Desktop/WindowManager.cs, Desktop/MainWindow.cs).
 // Declared nowhere under this name, it hands on to the core's built client info: its scrambled version

@@ -1,5 +1,5 @@
 // Gap: names of the program's start that no file declares. The core's start settings, which the macOS start (005
-// AppDelegate) fills and hands to the service registrations (005 MacMain.RegisterServices, 015 __x____xxxxxxxxx___xxx_,
+// AppDelegate) fills and hands to the service registrations (005 MacMain.RegisterServices, 015 DesktopServiceRegistrar,
 // 010 _x__x_x_xxx_xxx____xxx), the storage paths and the client's database manager; the platform they name; and the
 // services object the start builds on the container's resolver and hands on as the client's dependencies; the app
 // description's platform flags and the factory MacMain makes it with; the log file's name. Only the members those files set and read.

@@ -1,4 +1,4 @@
-// Gaps of ActivationPreventer.cs. The start's registration (_xxxxx_xx____x___x_____/__x____xxxxxxxxx___xxx_.cs) registers it as
+// Gaps of ActivationPreventer.cs. The start's registration (_xxxxx_xx____x___x_____/DesktopServiceRegistrar.cs) registers it as
 // WelreLio.Client.IActivationPreventer, whose member is written Prevent(); the class writes the same question as
 // IsActivationPrevented() (the form the client's UiController calls): Prevent() answers through it.
 // NoteGenerationTracker (declared nowhere): the two flags its twins keep (Workspace/Umbra.cs, NotesEditor/KeyHandler.cs,

@@ -10,7 +10,7 @@ using WelreLio.Common.Logging;
 using WelreLio.Core;
 using WelreLio.Localizations;
 using Xwt;
-using AppWindows = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
+using AppWindows = WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow;
 using IFileChangeMonitor = WelreLio.Client.IFileSystemEventProcessor;
 
 namespace WelreLio.Desktop;

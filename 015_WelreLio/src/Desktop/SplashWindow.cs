@@ -248,7 +248,7 @@ namespace WelreLio.Desktop
                 secondsLeft = seconds;
                 onTimeout = timeoutAction;
                 window = new _x_____xxxx_xxxx______xx(
-                    __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x.___xxxx__xx____x____xxx, 300, 80);
+                    DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x.___xxxx__xx____x____xxx, 300, 80);
                 VBox box = new VBox {HorizontalPlacement = WidgetPlacement.Center};
                 TabsDropDownButton iconButton = new TabsDropDownButton(
                     _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._xx__xxx___x______x_xxxx(

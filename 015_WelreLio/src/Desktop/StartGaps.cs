@@ -434,7 +434,7 @@ namespace WelreLio.Desktop {
         public void Handle(RefreshCommand command) => lastCommand = command;
     }
 
-    public class ProgressWindow : WelreLio.__x_x__xxx_x_______xxx_._xx_x_xxxx_xx__x__xx_xx_ {
+    public class ProgressWindow : WelreLio.__x_x__xxx_x_______xxx_.BusyNoticeWindow {
         public ProgressWindow(string message) : base(message) {
         }
 
@@ -542,13 +542,13 @@ namespace WelreLio {
 // move calls them.
 namespace WelreLio.Desktop {
     public static class MainWindowStartNames {
-        extension(WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____) {
-            public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____ MainWindow => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x;
+        extension(WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow) {
+            public static WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow MainWindow => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x;
 
-            public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____ CreateMainWindow(Guid? userId) => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.___x__x__x_x__x_x__xx___(userId);
+            public static WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow CreateMainWindow(Guid? userId) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___x__x__x_x__x_x__xx___(userId);
 
             /// <summary>Closes the main windows (CloseAll).</summary>
-            public static void CloseAll(bool closingAll) => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.__x_xx_____xx_xx_x____xx(closingAll);
+            public static void CloseAll(bool closingAll) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.__x_xx_____xx_xx_x____xx(closingAll);
         }
     }
 }

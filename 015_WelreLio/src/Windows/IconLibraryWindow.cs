@@ -82,7 +82,7 @@ namespace WelreLio.Windows {
 
         private ___x___xx_xxx_xx_x__x__x shuffleButton;
 
-        private WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x.__x_xx_xxxx__x__xx__xxx searchField;
+        private WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x.SearchTextEntry searchField;
 
         private WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thought;
 
@@ -196,7 +196,7 @@ namespace WelreLio.Windows {
             vBox.PackStart(suggestedRadio);
             vBox.PackStart(randomRadio);
             vBox.PackStart(recentRadio);
-            searchField = new WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x.__x_xx_xxxx__x__xx__xxx(Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx.Standard, true, false, true);
+            searchField = new WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x.SearchTextEntry(Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx.Standard, true, false, true);
             searchField._xx____x___xx_xxxxx_x_xx = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("O", "&=,Ú\u008DëE;Ly"), 0, false);
             searchField.___xx__xxx_xx_x__x_xxx += RefreshIcons;
             vBox.PackStart(searchField);

@@ -3,7 +3,7 @@
 // the project, so its two members hold their plainest values.
 namespace WelreLio.__xxx_xxx__xx_xxxxx_____._xx___xxxx__x__xx____.__x__xx___x_xxx_____._xxxx_xx_x_
 {
-    public static class ___x____xx_x______x___x
+    public static class CommandStrings
     {
         public const string CMD_PHRASE_PLURAL = "_PLURAL";
         public const string mainTitle = "WelreLio";

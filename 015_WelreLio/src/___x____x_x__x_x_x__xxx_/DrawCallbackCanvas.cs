@@ -6,12 +6,12 @@ using Xwt.Drawing;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
-    public class _x_xx_x____x_x__xx_xx__x : Canvas
+    public class DrawCallbackCanvas : Canvas
     {
         private readonly Action<Context, Rectangle, Rectangle> draw;
         private Widget content;
 
-        public _x_xx_x____x_x__xx_xx__x(Action<Context, Rectangle, Rectangle> draw)
+        public DrawCallbackCanvas(Action<Context, Rectangle, Rectangle> draw)
         {
             this.draw = draw;
         }

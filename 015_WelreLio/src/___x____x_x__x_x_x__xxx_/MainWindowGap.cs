@@ -1,5 +1,5 @@
 // Gap: this folder's main window, the type MenuStateHandler.cs (the base of the menu-state handlers) hands its handlers; declared nowhere under this name, its fullest
-// copy (_xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs) is not built yet. Only the brain view the ThoughtFocused
+// copy (_xxxx__x_xxx_x_x_x___x__/DesktopMainWindow.cs) is not built yet. Only the brain view the ThoughtFocused
 // and CursorInTable handlers read: their twins (ValviDex/Keyboard) read the same chains on WelreLioContext.Brain.
 namespace WelreLio.___x____x_x__x_x_x__xxx_
 {

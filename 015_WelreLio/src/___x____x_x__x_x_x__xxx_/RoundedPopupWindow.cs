@@ -6,7 +6,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
     /// </summary>
     public class RoundedPopupWindow : __xx_x___xxxxxxxx_x_x_x {
 
-        protected _x_xx_x____x_x__xx_xx__x backgroundCanvas;
+        protected DrawCallbackCanvas backgroundCanvas;
         public Xwt.Drawing.Color BackgroundColor;
 
         public RoundedPopupWindow (Xwt.Widget owner)
@@ -22,7 +22,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             BackgroundColor = Xwt.Drawing.Colors.Transparent;
             Padding = 0;
 
-            backgroundCanvas = new _x_xx_x____x_x__xx_xx__x (DrawBackground);
+            backgroundCanvas = new DrawCallbackCanvas (DrawBackground);
 
             _xxxxx_____x_xxxx___x.
                 _x_x_x_x__xxxxxxx__xxx__.

@@ -11,7 +11,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
     {
         private Image _backgroundImage;
         private Canvas _rootCanvas;
-        private _x_xx_x____x_x__xx_xx__x _contentCanvas;
+        private DrawCallbackCanvas _contentCanvas;
         private string _headerText;
         private string _subText;
         private string _optionText;
@@ -102,7 +102,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             _rootCanvas = new Canvas();
             base.Content = _rootCanvas;
             
-            _contentCanvas = new _x_xx_x____x_x__xx_xx__x(OnDraw);
+            _contentCanvas = new DrawCallbackCanvas(OnDraw);
             _rootCanvas.AddChild(_contentCanvas, new Rectangle(0, 0, base.Width, base.Height));
             
             _contentCanvas.ButtonReleased += delegate

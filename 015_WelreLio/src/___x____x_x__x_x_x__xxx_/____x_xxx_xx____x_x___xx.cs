@@ -12,7 +12,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         private double _contentHeight;
 
-        private _x_xx_x____x_x__xx_xx__x _canvas;
+        private DrawCallbackCanvas _canvas;
 
         public Color BackgroundColor;
 
@@ -36,7 +36,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             base.Width = Math.Max(200, width);
             base.Height = Math.Max(200, height);
             base.Padding = 0.0;
-            _canvas = new _x_xx_x____x_x__xx_xx__x(DrawBackground);
+            _canvas = new DrawCallbackCanvas(DrawBackground);
             base.Content = _canvas;
             base.Closed += OnClosed;
             base.Shown += OnShown;

@@ -22,7 +22,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		bool _isWide;
 		private const int WideWidth = 500;
 		private const int NarrowWidth = 300;
-		_x_xx_x____x_x__xx_xx__x _canvas;
+		DrawCallbackCanvas _canvas;
 		__x_xx____x_xxx__xx_x_xx _model;
         ______x_xx__xx_xxx_x_xx_ _list;
 		____x___x___xxxxxx_x_x_.__x__xx_xx___xxxx_xx____ _item;
@@ -224,7 +224,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             this.Decorated = false;
             this.Resizable = false;
 
-            _canvas = new _x_xx_x____x_x__xx_xx__x(DrawBackground);
+            _canvas = new DrawCallbackCanvas(DrawBackground);
 
             Content = _canvas;
 

@@ -28,7 +28,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		public __x_xx_x_____xx_x_xxxx_x __x___xx___xxx____xxx__ { get { return ParentWindow as __x_xx_x_____xx_x_xxxx_x; } }
 		private Widget stageWidget;
 		private _x_x_x_xxx_xx_____xx_x_ popupFactory;
-		private _x_xx_x____x_x__xx_xx__x overlayCanvas;
+		private DrawCallbackCanvas overlayCanvas;
 		private WelreLio.Core.Model.IAttachmentSource currentSource;
 		private bool currentSourceIsAlternate;
 		public bool _x__xx_x_xxx___xxxxx_ {
@@ -428,7 +428,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 __x__x_x_xx__xx_xx_x_xx = false
             };
             _xxxxx_____x_xxxx___x._x_x_x_x__xxxxxxx__xxx__.____xxxxx__x_x____xxxx_x(mainPaned, true);
-            overlayCanvas = new _x_xx_x____x_x__xx_xx__x(DrawOverlay);
+            overlayCanvas = new DrawCallbackCanvas(DrawOverlay);
             AddChild(overlayCanvas);
             _xx_x_xx_xxx___xx_x__x = new __xxx_x___xx___xx_x_xxxx {
                 ___xxxxxxx_xxx__xx____x_ = __xxx_x___xx___xx_x_xxxx.__xxx_______x_xx___x__xx.___x_x_xxx_x___x__x__,

@@ -33,7 +33,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         private bool blockClose;
         private _xx_xx__xx_xxx_xxx__x__x colorPicker;
         private WelreLio.__xxxxx___xx____x__xx__._____xx_x_x__xx__xx_x defaultColor;
-        private _x_xx_x____x_x__xx_xx__x colorSwatch;
+        private DrawCallbackCanvas colorSwatch;
         private Guid eventId;
         private DateTime startDateTime;
         private DateTime endDateTime;

@@ -39,7 +39,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 sourceMenuButton.MarginBottom = 4;
             }
             sourceRow.PackStart(sourceMenuButton);
-            colorSwatch = new _x_xx_x____x_x__xx_xx__x(DrawColorSwatch)
+            colorSwatch = new DrawCallbackCanvas(DrawColorSwatch)
             {
                 WidthRequest = 18,
                 MarginTop = 6,

@@ -136,7 +136,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             {
                 Directory.Delete(folderPath);
                 ___x__xx_x____x___x_xxx_.__xx____x__x__xx____xx_x(true);
-                var progressWindow = new _xx_x_xxxx_xx__x__xx_xx_(Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), 0, false));
+                var progressWindow = new BusyNoticeWindow(Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), 0, false));
                 progressWindow.___xx_xx___xxxxx_xx_x(null);
                 var delay = Task.Delay(1000);
                 var moveTask = Task.Run(() => MoveDataFolder(currentPath, folderPath, hasOtherEntries));

@@ -1,6 +1,6 @@
 // Gap: this folder's main window as its command handler (___x_x_x____x___xxx_x_, twin of _xxxxx_xx____x___x_____/CommandHandler.cs)
 // uses it (the window in front, and a new one); declared nowhere under this name, as the main windows of the other scrambled folders (their
-// MainWindowGap.cs files); its fullest copy (_xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs) is not built. Only the
+// MainWindowGap.cs files); its fullest copy (_xxxx__x_xxx_x_x_x___x__/DesktopMainWindow.cs) is not built. Only the
 // members this folder's built files call.
 using System;
 

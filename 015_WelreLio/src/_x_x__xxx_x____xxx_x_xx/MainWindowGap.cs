@@ -1,5 +1,5 @@
 // Gap: this folder's main window as API.PresentMainWindow and the menu conditions use it (the window in front); declared nowhere under
-// this name, its fullest copy (_xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs) is not built yet. Only the
+// this name, its fullest copy (_xxxx__x_xxx_x_x_x___x__/DesktopMainWindow.cs) is not built yet. Only the
 // members this folder's built files call.
 
 namespace WelreLio._x_x__xxx_x____xxx_x_xx

@@ -42,7 +42,7 @@ public class MenuNode
 			{
 				return "";
 			}
-			return _x____xx_xx_x_____x_x___._______xxxx_xx_x_x_x_xx_(shortcut);
+			return PreferencesShortcutsPanel._______xxxx_xx_x_x_x_xx_(shortcut);
 		}
 	}
 

@@ -43,13 +43,13 @@ namespace WelreLio._x_x_x_________xx_____x
         extension(WelreLio.WelreLioContext)
         {
             /// <summary>The brain views showing the brain with this id, all of them for Guid.Empty.</summary>
-            public static List<WelreLio.BrainView> __x__x_xxxx_x__xxx__x__x(Guid brainId) => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.__x_xxx_x_xx_xx__(brainId);
+            public static List<WelreLio.BrainView> __x__x_xxxx_x__xxx__x__x(Guid brainId) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.__x_xxx_x_xx_xx__(brainId);
 
             /// <summary>The brain view of the main window in front.</summary>
-            public static WelreLio.BrainView __x____x__xx_xxx_xx___x => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__;
+            public static WelreLio.BrainView __x____x__xx_xxx_xx___x => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___x___xxxxxx_x_xxx_xx__;
 
             /// <summary>The main window in front.</summary>
-            public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____ _x_x_xx_xx__xxxxx_x_xx__ => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x;
+            public static WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow _x_x_xx_xx__xxxxx_x_xx__ => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x;
         }
 
         extension(WelreLio.BrainView view)

@@ -1,4 +1,4 @@
-// Gap: the shortcuts panel of the preferences window's fifth page (_x____xx_xx_x_____x_x___), declared nowhere. The window
+// Gap: the shortcuts panel of the preferences window's fifth page (PreferencesShortcutsPanel), declared nowhere. The window
 // (__xxxx_xx_xxx_xxxx__xx.3.cs) makes it with itself and calls its page-shown method when the page is shown; the window's
 // helper piece (.2) takes its static title of a command for the toolbar-visibility items, and MenuNode.cs its static
 // formatting of a shortcut. Its role is that of Desktop/ShortcutEditorPanel.cs (GetCommandTitle, FormatBinding, a list of
@@ -13,7 +13,7 @@ using Xwt;
 
 namespace WelreLio._x_x_x_________xx_____x
 {
-    public class _x____xx_xx_x_____x_x___ : VBox
+    public class PreferencesShortcutsPanel : VBox
     {
         readonly Window window;
 
@@ -25,7 +25,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
         readonly ListView list;
 
-        public _x____xx_xx_x_____x_x___(Window window)
+        public PreferencesShortcutsPanel(Window window)
         {
             this.window = window;
             store = new ListStore(titleField, shortcutField);

@@ -143,7 +143,7 @@ namespace WelreLio._x_x_x_________xx_____x
         private ______x___x_x_xx__xx___x ______x__xx__x_x___x_x_x;
         private __xx_xx___xx_xx__xx___ _x_xxx__x_x_x__x___xx_x_;
         private _xxx__x__x__x_x__x_xx_x _x__x__x___x__xx_x___xxx;
-        private _x____xx_xx_x_____x_x___ __x__x__xxxxxx__xxx_xx;
+        private PreferencesShortcutsPanel __x__x__xxxxxx__xxx_xx;
         private ComboBox _x_xxxx_x_xx__x_xx_x__x_;
         private Label _x___xx_x__x__xx_x_____;
         private CheckBox __xxx__x_xx_xx__xxx____;

@@ -51,7 +51,7 @@ namespace WelreLio._x_x_x_________xx_____x
 					{
 						_x___xxx_xxx_xx__ item = new _x___xxx_xxx_xx__(_xx_xx___x_x_____x___x_.____x____x_____xxx___, __xxxxxxx__xxxx_xx___x._x__xxx_xx__x__x__xxxx, _xx___x_x__xx_______xx_x.__x_xx__________xxxxxxx_, default(WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx._x_x____x__x___x___xxx));
 						item._xxxxxx___x__x_x__x_xx_ = !__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._x__xxx______x_xxxxx_xxx(current.__x_x___xx___xx_xxxx_x__._x___x_xx_xxxxx_x_xxx);
-						item._xx__xx_x_x_xx_x__x__xx_ = _x____xx_xx_x_____x_x___._x_x_x_x__xxxx__xxx__xx(current.__x_x___xx___xx_xxxx_x__);
+						item._xx__xx_x_x_xx_x__x__xx_ = PreferencesShortcutsPanel._x_x_x_x__xxxx__xxx__xx(current.__x_x___xx___xx_xxxx_x__);
 						this._x__xxxx___x_xxxxxx_x__.Add(item);
 						this.__xx__x_x___x_x__xxxxxx.Add(num, current);
 						num++;

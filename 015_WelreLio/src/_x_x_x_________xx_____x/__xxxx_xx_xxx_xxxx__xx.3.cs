@@ -536,7 +536,7 @@ namespace WelreLio._x_x_x_________xx_____x
             secondFieldsRow.PackStart(_x__x__x___x__xx_x___xxx);
             fourthPage.PackStart(secondFieldsRow);
 
-            __x__x__xxxxxx__xxx_xx = new _x____xx_xx_x_____x_x___(this);
+            __x__x__xxxxxx__xxx_xx = new PreferencesShortcutsPanel(this);
             PreferencesTabPage fifthTab = __x________xx_x___x_xxx_.___x_x__xx_xxx_xxxx_x_(WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("`BSU/ `\u0005.\u0006\u000C\u0014\n\u001Aèîñè\u008CâÕÎÜª\u00AD¡¾", "\u00A0dÇW'3\u001DM"), 0, false), __x__x__xxxxxx__xxx_xx);
             fifthTab._xxxxx_x_x_x_x__x__xxx_ += (sender, e) => __x__x__xxxxxx__xxx_xx.___x_x____xx_xx__x_xx_xx();
 

@@ -35,15 +35,15 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         /// <summary>Opens a brain command link: the built main window's brain link handler (TryOpenBrainLink), which the
         /// twin dispatch 006 BrowserRequestHandler.OnBeforeBrowse hands the same links to; it hands a link to
         /// UrlCommandHandler only past its check against the brain link prefix, a hidden string.</summary>
-        public static void _x__xx______xx__xx_x__x_(string url) => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.__x_xx___x_xx_xx__x____(url);
+        public static void _x__xx______xx__xx_x__x_(string url) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.__x_xx___x_xx_xx__x____(url);
 
         /// <summary>Opens a shared item's link: the built main window's program-link handler, which 006
         /// BrowserRequestHandler hands the same links to.</summary>
-        public static void _xx_x_xxxx_x_x_x__xxx_x_(string url) => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._xxx__xxxx____x_x_x_x_xx(url);
+        public static void _xx_x_xxxx_x_x_x__xxx_x_(string url) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._xxx__xxxx____x_x_x_x_xx(url);
 
         /// <summary>Opens the files handed to the program: the built main window's file handler (OpenFiles), which
         /// 006 BrowserRequestHandler hands an open-file link's path to.</summary>
-        public static void __xxxxx__xxx_xx_xx___xx_(string[] arguments) => WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.___xxxx___x_______x___(arguments);
+        public static void __xxxxx__xxx_xx_xx___xx_(string[] arguments) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___xxxx___x_______x___(arguments);
 
         /// <summary>Saves what is open; the brains save as they change, so nothing is waiting here.</summary>
         public static void _xxx_x__x_______x__x___x(bool askFirst)
@@ -75,7 +75,7 @@ namespace WelreLio._xxxxxx__xx__xx_xxxxxx
 
 namespace WelreLio.___x___x_x__xxx_x_xx_xx
 {
-    public static class __x_xx____x__xx_x__x__x
+    public static class ScaledImageDecoder
     {
         /// <summary>Decodes an image file, scaled to the size asked for (-1: as it is).</summary>
         public static SKBitmap _xx_x___xx_x__xx_xx_xx_(string path, int width, int height)

@@ -14,7 +14,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
         {
             if (path.EndsWith(DecodeString("#gmE", "OJã\u008FCK`ù3"), StringComparison.OrdinalIgnoreCase))
             {
-                SKBitmap bitmap = WelreLio.___x___x_x__xxx_x_xx_xx.__x_xx____x__xx_x__x__x._xx_x___xx_x__xx_xx_xx_(path, width, height);
+                SKBitmap bitmap = WelreLio.___x___x_x__xxx_x_xx_xx.ScaledImageDecoder._xx_x___xx_x__xx_xx_xx_(path, width, height);
                 Image image = App.MainWindow.ImageFromBitmap(bitmap);
                 bitmap.Dispose();
                 return image;
@@ -39,7 +39,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             }
             catch (NotSupportedException)
             {
-                using (SKBitmap bitmap = WelreLio.___x___x_x__xxx_x_xx_xx.__x_xx____x__xx_x__x__x._xx_x___xx_x__xx_xx_xx_(path, width, height))
+                using (SKBitmap bitmap = WelreLio.___x___x_x__xxx_x_xx_xx.ScaledImageDecoder._xx_x___xx_x__xx_xx_xx_(path, width, height))
                 {
                     if (bitmap != null)
                     {

@@ -118,7 +118,7 @@ namespace WelreLio._xxx__xx_x_xx__xx___x_x
 			get;
 			private set;
 		}
-		public static __x_x_xx_____xxx__xx_x__ Commands
+		public static EntryRegistry Commands
 		{
 			get;
 			private set;

@@ -212,7 +212,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     {
                         var dialog = new _x_xxx_x_x__xxxx__x__x_( result.Item );
 
-                        dialog._x__xxxxx_xx_xxxx___( __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x );
+                        dialog._x__xxxxx_xx_xxxx___( DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x );
 
                         if ( dialog._x___x_xxx__xx__x_____x_ != null )
                         {
@@ -241,7 +241,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 WelreLio._____x__x__x__xxx_______.__x___x_x__x_x_xx_x_x_? thoughtId = null;
 
                 if ( mergeIntoCurrent )
-                    thoughtId = __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx._xxxx__x__x_x_x_______x_;
+                    thoughtId = DesktopMainWindow.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx._xxxx__x__x_x_x_______x_;
 
                 var result = importService._x_x_____xx___x_x_xxxxx( operationId , analysisResult._x_xxx____x_xxx__xx_xx_x , newBrainId , newBrainPath , thoughtId , analysisResult._x_x____xxx_x____xx__ , selectedImporter._____x_x_x__xx_x_x__x_x , analysisResult._xxxx_xxx_xxxx_x__xxxxxx , importCancellation.Token , ReportProgress );
 
@@ -287,19 +287,19 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                             if ( target != null )
                             {
-                                if ( __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x != null )
+                                if ( DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x != null )
                                 {
-                                    if ( __xx_x__xx____x___x_____._x_x_xx__xxxxxxxxxxxxx_x != null )
+                                    if ( DesktopMainWindow._x_x_xx__xxxxxxxxxxxxx_x != null )
                                     {
-                                        __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x._____xx__x_xx_x_x___xxx_( target );
+                                        DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x._____xx__x_xx_x_x___xxx_( target );
                                         return;
                                     }
 
-                                    __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x.__x__xx_x_xx_xxxxxx_xxx( target , null , newDBId , true );
+                                    DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x.__x__xx_x_xx_xxxxxx_xxx( target , null , newDBId , true );
                                     return;
                                 }
 
-                                __xx_x__xx____x___x_____.__xxxx_x_xxxxxxx__x_x___( target );
+                                DesktopMainWindow.__xxxx_x_xxxxxxx__x_x___( target );
                             }
                         }
                     }
@@ -363,7 +363,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 var folderDialog = new SelectFolderDialog( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "Ë?\u000F\u0091´û¼È5§F'" ) , 0 , false ) );
                 folderDialog.Multiselect = false;
 
-                if ( !folderDialog.Run( __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x ) )
+                if ( !folderDialog.Run( DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x ) )
                     return;
 
                 sourcePath = folderDialog.Folder;
@@ -376,7 +376,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 fileDialog.ActiveFilter = fileDialog.Filters[ 0 ];
                 fileDialog.Multiselect = false;
 
-                if ( !fileDialog.Run( __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x ) )
+                if ( !fileDialog.Run( DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x ) )
                     return;
 
                 sourcePath = fileDialog.FileName;
@@ -404,8 +404,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                     if ( mergeIntoCurrent )
                     {
-                        targetThoughtId = __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx.____xxx______x_xx______x;
-                        thoughtBrainId = ( ( _x_x___xxxx__xxx__xx__x ) __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx._xxxx_xx____x_xxx_xx ).Id;
+                        targetThoughtId = DesktopMainWindow.____xx__x__x__xx_xx__xxx._xx_x_xx___xx____xxxxx.____xxx______x_xx______x;
+                        thoughtBrainId = ( ( _x_x___xxxx__xxx__xx__x ) DesktopMainWindow.____xx__x__x__xx_xx__xxx._xxxx_xx____x_xxx_xx ).Id;
                     }
                     else
                     {

@@ -522,7 +522,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
 
             // The checkbox and label are refreshed only when there is something to count against.
-            if (__xx_x__xx____x___x_____._x_x_xx__xxxxxxxxxxxxx_x != null)
+            if (DesktopMainWindow._x_x_xx__xxxxxxxxxxxxx_x != null)
             {
                 _xxxx_x____x___xxxxxxx_();
             }
@@ -570,7 +570,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
 
             // With no selection source or no selection the count is 0.
-            var selected = __xx_x__xx____x___x_____._x_x_xx__xxxxxxxxxxxxx_x?.__xxx_xx__xx_xx___xx_x_;
+            var selected = DesktopMainWindow._x_x_xx__xxxxxxxxxxxxx_x?.__xxx_xx__xx_xx___xx_x_;
             if (selected != null)
             {
                 foreach (var id in ids)
@@ -591,7 +591,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             // Any toggle, on or off, re-runs the filtering. The checkbox state is read through the
             // boolean property.
-            __xx_x__xx____x___x_____._x_x_xx__xxxxxxxxxxxxx_x._______x__xxx_____x____x();
+            DesktopMainWindow._x_x_xx__xxxxxxxxxxxxx_x._______x__xxx_____x____x();
         }
 
         private static string DecodeString(string data, string key)

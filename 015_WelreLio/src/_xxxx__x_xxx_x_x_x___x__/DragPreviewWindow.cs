@@ -85,7 +85,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             // Both widgets are removed from the canvas first, because the view is about to be
             // placed in another window and should not stay attached here.
             this.canvas.Clear();
-            __xx_x__xx____x___x_____ newWindow = __xx_x__xx____x___x_____.___x_x__x_x_xxx_xx__x_x(view);
+            DesktopMainWindow newWindow = DesktopMainWindow.___x_x__x_x_xxx_xx__x_x(view);
             newWindow.Width = windowSize.Width;
             newWindow.Height = windowSize.Height;
             // Example: with the second flag set and the preview at (100, 50), the new window goes
@@ -98,7 +98,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
             Dispose();
         }
-        public void MoveToWindow(__xx_x__xx____x___x_____ targetWindow)
+        public void MoveToWindow(DesktopMainWindow targetWindow)
         {
             // The view is detached here before the target window takes it, for the same reason as
             // above.

@@ -540,7 +540,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			FileDialogFilter filter = new FileDialogFilter(filterName, new string[] { Unscramble("ê", "o#7öe]ë\u0096e\u001D") + extension });
 			dialog.Filters.Add(filter);
 			dialog.ActiveFilter = filter;
-			if (dialog.Run(__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x))
+			if (dialog.Run(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x))
 			{
 				string path = dialog.FileName;
 				if (!path.EndsWith(extension, StringComparison.InvariantCultureIgnoreCase))

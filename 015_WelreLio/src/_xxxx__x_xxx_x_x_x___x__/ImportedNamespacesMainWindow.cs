@@ -1,4 +1,4 @@
-// Namespaces that the main window __xx_x__xx____x___x_____.cs imports and that no file of the project declares:
+// Namespaces that the main window DesktopMainWindow.cs imports and that no file of the project declares:
 // declared here, empty, so that those imports resolve; the types it needs are filled where they belong.
 namespace WelreLio.Core.Logic.AutomationRules.Extensions { }
 namespace WelreLio.Core.Logic.AutomationRules.Models { }

@@ -10,14 +10,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 	public partial class MainMenu
 	{
 		public static void _xx_xxxx_xx_____xxx_xx_ (__x___xx___x__x_xxxxx___ parentItem, Xwt.Menu menu,
-			IEnumerable<__x___xx___x__x_xxxxx___> items, __xx_x__xx____x___x_____ context,
+			IEnumerable<__x___xx___x__x_xxxxx___> items, DesktopMainWindow context,
 			bool isSubMenu,  bool clearMenu = true)
 		{
 			if (parentItem != null)
 			{
 				if (parentItem.__x__x___x____xx__x___x_ == __xx_x______xx__xx__x_xx("TvCR]PX\u0017\">-8\u000E\u0019", "¥\u008CmrÁ>@\tðÅ²") || parentItem.__x__x___x____xx__x___x_ == __xx_x______xx__xx__x_xx("", "Úxîñéà\u0095Ö\u0004ûV\u0088t"))
 				{
-					_ = __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx;
+					_ = DesktopMainWindow.____xx__x__x__xx_xx__xxx;
 				}
 			}
 

@@ -1,5 +1,5 @@
-// Gap: what the scrambled main window __xx_x__xx____x___x_____.cs, its tab selector __xx_x_x____x_x_______.cs, tab bar
-// _x_xx__________x_____.cs and title bar (WelreLio._xxxx__x_xxx_x_x_x___x__.TitleBar.cs) call and nobody
+// Gap: what the scrambled main window DesktopMainWindow.cs, its tab selector MainWindowTabSelector.cs, tab bar
+// MainWindowTabBar.cs and title bar (WelreLio._xxxx__x_xxx_x_x_x___x__.TitleBar.cs) call and nobody
 // declares. The readable twin Desktop/WindowManager.cs (and Desktop/TabStrip.cs for the tab bar)
 // names each member at the same place; the readable names are given beside them. Where a built class is the thing, it is joined: the saved
 // window and tab state (SearchTabs/SearchTabsState.cs, SearchTabState.cs, their scrambled copies), the brain in a window
@@ -138,7 +138,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 dialog.Title = title;
                 dialog.Content = new Xwt.Label(message) { Margin = 10, Wrap = Xwt.WrapMode.Word, WidthRequest = 500 };
                 dialog.___x__x___x_x_xx__x__(buttons[0], buttons.Skip(1).ToArray());
-                return dialog.RunModal(__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x);
+                return dialog.RunModal(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x);
             }
         }
 
@@ -406,9 +406,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static TimeSpan __xxx_x__x_x_xx___xxxx__ => DateTime.UtcNow - lastActivity;
 
         /// <summary>UpdateFor (the main partial, not built yet, rebuilds the menu for the window): the window in front.</summary>
-        public static __xx_x__xx____x___x_____ MenuWindow { get; private set; }
+        public static DesktopMainWindow MenuWindow { get; private set; }
 
-        public static void ____xxx__xx__xx_x_x__(__xx_x__xx____x___x_____ window)
+        public static void ____xxx__xx__xx_x_x__(DesktopMainWindow window)
         {
             MenuWindow = window;
             lastActivity = DateTime.UtcNow;
@@ -454,7 +454,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static void ___x___x_xxxxxxx_xxx___()
         {
             SavedWindows.Clear();
-            SavedWindows.AddRange(__xx_x__xx____x___x_____._xx_____x__xxxx__xxxx___.Select(window => window.ScreenBounds));
+            SavedWindows.AddRange(DesktopMainWindow._xx_____x__xxxx__xxxx___.Select(window => window.ScreenBounds));
             IsSavePending = false;
         }
     }
@@ -806,7 +806,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     /// <summary>A tab of the tab bar: its title, the content it shows, whether it is the selected one and hovered.</summary>
     public partial class TabItem
     {
-        public TabItem(string title, _x_xx__________x_____ strip, Xwt.Widget content, WelreLio._xx_x_____x___x.BrainAvailability kind)
+        public TabItem(string title, MainWindowTabBar strip, Xwt.Widget content, WelreLio._xx_x_____x___x.BrainAvailability kind)
         {
             Title = title;
             _____xx_x_xxxxx_xx__ = strip;
@@ -824,7 +824,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public Xwt.Widget ___xxxx_x_x______x_xx__ => _____xxxxxx___xx_xxx__;
 
         /// <summary>The tab bar holding the tab.</summary>
-        public _x_xx__________x_____ _____xx_x_xxxxx_xx__ { get; set; }
+        public MainWindowTabBar _____xx_x_xxxxx_xx__ { get; set; }
 
         /// <summary>IsSelected; IsHovered follows the pointer over the tab.</summary>
         public bool _______x__xx_x__xx_x__xx { get; set; }

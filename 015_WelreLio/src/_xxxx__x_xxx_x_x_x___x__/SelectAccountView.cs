@@ -50,7 +50,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public _x__xx_xxx__xxxxxx_x___x Settings { get; private set; }
         public bool IsDefault { get; private set; }
         public string AccountName { get; private set; }
-        private _x_x_xx_xxxx__x___xx_xx_ application = __xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__._xxx__xxxxx_xxx___x_x__x;
+        private _x_x_xx_xxxx__x___xx_xx_ application = DesktopMainWindow.___x___xxxxxx_x_xxx_xx__._xxx__xxxxx_xxx___x_x__x;
         private __xx_xx_x__x_xxx_xx_ schemeStore = new __xx_xx_x__x_xxx_xx_();
         private int settingsLine = 1;
         protected readonly ___x____xx_____x_____x_x alerts = _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___;

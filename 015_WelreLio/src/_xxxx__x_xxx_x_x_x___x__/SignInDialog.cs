@@ -397,9 +397,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				this._closing = true;
 			}
 			_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___x__xx__xx__xxxxx_x = true;
-			if (__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x == null)
+			if (DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x == null)
 			{
-				__xx_x__xx____x___x_____.___x__x__x_x__x_x__xx___(default(System.Nullable<System.Guid>)).Show();
+				DesktopMainWindow.___x__x__x_x__x_x__xx___(default(System.Nullable<System.Guid>)).Show();
 			}
 			return base.OnCloseRequested();
 		}

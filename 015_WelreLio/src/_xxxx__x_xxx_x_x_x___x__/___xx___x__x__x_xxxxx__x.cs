@@ -168,7 +168,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 	            reportName = enteredName;
             },
                 false);
-			nameDialog._x__xxxxx_xx_xxxx___(__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x);
+			nameDialog._x__xxxxx_xx_xxxx___(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x);
             if (!string.IsNullOrWhiteSpace(reportName))
             {
                 var existingReport = brain.___x_xx_xx__x_____xxx().SingleOrDefault(report =>
@@ -378,7 +378,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 				pageSize = (int)(resultsScrollView.ScreenBounds.Height / RowHeight);
 
-				if (__xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__ != null && options.__xxx_xx__x_xxxx_xx && reportItems.Count > 0)
+				if (DesktopMainWindow.___x___xxxxxx_x_xxx_xx__ != null && options.__xxx_xx__x_xxxx_xx && reportItems.Count > 0)
 				{
 					_xx_x_xx____x_xx____xxx_(0);
 				}

@@ -27,7 +27,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         private WelreLio._xx_x___xx___xxx______x_.ISkiaTestView _skiaTestView;
         private double ImageScale => _scale * 0.5d;
 
-        public ___xxxx____x__x_____xx_(string licenseeText, string licenseDetails, bool showLoadingIndicator, string statusText, bool closeOnClick) : base(__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x?.Content)
+        public ___xxxx____x__x_____xx_(string licenseeText, string licenseDetails, bool showLoadingIndicator, string statusText, bool closeOnClick) : base(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x?.Content)
         {
             _licenseeText = licenseeText;
             _licenseDetails = licenseDetails;

@@ -190,12 +190,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				if (popup is { } && popup.____x_x_x__xx__x_xxx_xx_ is true) return;
 
 				var currentValue = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_x_xx__x_xxxx_x_xx____;
-				if(__xx_x__xx____x___x_____._x__x_x__x____xx__xxxxxx is {} activeWindow)
+				if(DesktopMainWindow._x__x_x__x____xx__xxxxxx is {} activeWindow)
 					currentValue = activeWindow._xx_x_x_xx_____x_xxxx_x_;
 				float sliderValue = _x__x______x____xxxx___x.__x_____xx_x___x_xxx_xx_(currentValue);
 				popup = new _x____xx____xx_x_xxx__(widget, sliderValue, new System.Action<double>((value) =>
 				{
-                    var window = __xx_x__xx____x___x_____._x__x_x__x____xx__xxxxxx;
+                    var window = DesktopMainWindow._x__x_x__x____xx__xxxxxx;
 					float converted = _x__x______x____xxxx___x.__x_xx___xx_xx___x__xxx_(value);
 					window?.___x_xx______x_x___x__xx(converted);
 				}));
@@ -240,7 +240,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     _x_x_xxx____xxxxxxx_____.___xx___xx__xxx______x += (sender, e) =>
                     {
                         var menu = MainMenu.__xxx_x__xx_x_xxxx_x_xxx();
-                        MainMenu._xx_xxxx_xx_____xxx_xx_(null, menu, definition.__xx__x__xxx__x___xx____, _x_x_xxx____xxxxxxx_____.ParentWindow as __xx_x__xx____x___x_____, true, true);
+                        MainMenu._xx_xxxx_xx_____xxx_xx_(null, menu, definition.__xx__x__xxx__x___xx____, _x_x_xxx____xxxxxxx_____.ParentWindow as DesktopMainWindow, true, true);
                         TitleBarLayoutHelper.___x__xxx_xxx___xxxx__(menu, _x_x_xxx____xxxxxxx_____);
                     };
                     break;
@@ -267,7 +267,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						Decode("`E\\U^()z", "Ysìi\u0018") + definition.__x__x___x____xx__x___x_);
 					_x_x_xxx____xxxxxxx_____.___xx___xx__xxx______x += (sender, e) =>
                     {
-						if (__xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__._x____xxxxx_xx_x_x_x_xx is { } openWindow && openWindow.____x_x_x__xx__x_xxx_xx_)
+						if (DesktopMainWindow.___x___xxxxxx_x_xxx_xx__._x____xxxxx_xx_x_x_x_xx is { } openWindow && openWindow.____x_x_x__xx__x_xxx_xx_)
 							return;
 
 						if (definition.__x_xxx__x_x_x___xx_x == ____x_x__x___x___xx__x__.__x_x_x_x_______x_x___x)
@@ -349,7 +349,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 				case ____x_x__x___x___xx__x__.__xxxx______x__x_xxx_x__:
 					_x_x_xxx____xxxxxxx_____.Sensitive = _xx__xxxxx__x__xx_xxx_x.__xx__x_x__x_xxxx__x__x_ is {} ?
-						_xx__xxxxx__x__xx_xxx_x.__xx__x_x__x_xxxx__x__x_.___xxxx____xx__x__x_xxx(_x_x_xxx____xxxxxxx_____.ParentWindow as __xx_x__xx____x___x_____) :
+						_xx__xxxxx__x__xx_xxx_x.__xx__x_x__x_xxxx__x__x_.___xxxx____xx__x__x_xxx(_x_x_xxx____xxxxxxx_____.ParentWindow as DesktopMainWindow) :
 						true;
 					
 					break;

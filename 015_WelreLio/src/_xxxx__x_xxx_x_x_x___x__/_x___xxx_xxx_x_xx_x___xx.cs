@@ -84,11 +84,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 		}
 
-		public __xx_x__xx____x___x_____ _xxxxxxx_xx_xx__x__x__x
+		public DesktopMainWindow _xxxxxxx_xx_xx__x__x__x
 		{
 			get
 			{
-				return base.ParentWindow as __xx_x__xx____x___x_____;
+				return base.ParentWindow as DesktopMainWindow;
 			}
 		}
 
@@ -328,7 +328,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public bool _xx____xx_xx___x__x_xxxx(WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx._x___xxx__x______x___x__ view)
 		{
-			return __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx != null && __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx._x__xx__x__x__x_xxxx___ == view;
+			return DesktopMainWindow.____xx__x__x__xx_xx__xxx != null && DesktopMainWindow.____xx__x__x__xx_xx__xxx._x__xx__x__x__x_xxxx___ == view;
 		}
 
 		public _xxxxxxx__xx_xxx_x_x_x_ _x____xxxxx_xx_x_x_x_xx
@@ -382,7 +382,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 			else if (kind == ____xx___x__x_x_x___._xx_xxx_xxx_xx___xxx__xx)
 			{
-				__xx_x__xx____x___x_____.__x_x__x_x__xx__xx_xx__x(false);
+				DesktopMainWindow.__x_x__x_x__xx__xx_xx__x(false);
 				bounds.Width = 400.0;
 				bounds.Left = rectangle.Right - bounds.Width;
 				_x____xxxxx_xx_x_x_x_xx = popupFactory._xxx_x___x__x___xxx_xxx_(bounds, edit._x_x_xxx____xxxxxxx_____.ParentWindow);
@@ -902,7 +902,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						((WindowFrame)item).Close();
 					}
 				}
-				new _x__x______x____xxxx___x(__xx_xxx____x_xx_x_x__x_.__xx_x____xx_x_xx__xxx_._xxx_xx_x_x_x_xxx__xxx_, __xx_xxx____x_xx_x_x__x_.__xx_x____xx_x_xx__xxx_.__x___xx__xx__x__x_xxx__)._xx_xx_xx__x_x_x__xx___x(__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x);
+				new _x__x______x____xxxx___x(__xx_xxx____x_xx_x_x__x_.__xx_x____xx_x_xx__xxx_._xxx_xx_x_x_x_xxx__xxx_, __xx_xxx____x_xx_x_x__x_.__xx_x____xx_x_xx__xxx_.__x___xx__xx__x__x_xxx__)._xx_xx_xx__x_x_x__xx___x(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x);
 			}
 			else if (__xx_xxx____x_xx_x_x__x_._x___x_x_xx__x___xx__x__?.__xxxxx_xxxx_x_x_xxxx___ == ___x___x_x__x_xx___xx_x.__xxx_xx___xx_x___xx_xx)
 			{
@@ -1287,7 +1287,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					reminderWindow = null;
 				};
-				reminderWindow._xx_xx_xx__x_x_x__xx___x(__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x);
+				reminderWindow._xx_xx_xx__x_x_x__xx___x(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x);
 			}
 		}
 

@@ -16,7 +16,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			___x_____xxx_xx_x_x_.ValueChanged += delegate
 			{
 				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x_xx__x______xx__ = (float)(___x_____xxx_xx_x_x_.Value / 10);
-				__xx_x__xx____x___x_____._x__x_x__x____xx__xxxxxx?._xx_xx__xx_x___xxx___xx_();
+				DesktopMainWindow._x__x_x__x____xx__xxxxxx?._xx_xx__xx_x___xxx___xx_();
 			};
 
 			___x_x__x___xxx__xxxxxx_.Value = _x_xx__xx__xx_xxx_x_x_xx(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x____xxxxxxxxxx___xx);
@@ -32,13 +32,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x____xxxxxxxxxx___xx != _x__x___x_x_x__xxx_xx)
 					{
 						_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x____xxxxxxxxxx___xx = _x__x___x_x_x__xxx_xx;
-						__xx_x__xx____x___x_____._x__x_x__x____xx__xxxxxx?._xx_xx__xx_x___xxx___xx_();
+						DesktopMainWindow._x__x_x__x____xx__xxxxxx?._xx_xx__xx_x___xxx___xx_();
 					}
 				}
 			};
 
-			if (__xx_x__xx____x___x_____._x__x_x__x____xx__xxxxxx != null)
-				_ = __xx_x__xx____x___x_____._x__x_x__x____xx__xxxxxx._xx_x_x_xx_____x_xxxx_x_;
+			if (DesktopMainWindow._x__x_x__x____xx__xxxxxx != null)
+				_ = DesktopMainWindow._x__x_x__x____xx__xxxxxx._xx_x_x_xx_____x_xxxx_x_;
 			else
 				_ = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_x_xx__x_xxxx_x_xx____;
 
@@ -122,8 +122,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			{
 				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx___xx__x__x_x_______x = _x__xx__xx__x_x_x____xxx.State == Xwt.CheckBoxState.On;
-				if (__xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__ != null)
-					__xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__._xxx__xxxxx_xxx___x_x__x._x_x_x___xx__x_xx_x_x__();
+				if (DesktopMainWindow.___x___xxxxxx_x_xxx_xx__ != null)
+					DesktopMainWindow.___x___xxxxxx_x_xxx_xx__._xxx__xxxxx_xxx___x_x__x._x_x_x___xx__x_xx_x_x__();
 
 				___x____x__xx_xx__xxx__x.Sensitive = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx___xx__x__x_x_______x;
 			};
@@ -134,8 +134,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			{
 				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__xxxxx_xxxx_xxx__x__x = ___x____x__xx_xx__xxx__x.State == Xwt.CheckBoxState.On;
-				if (__xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__ != null)
-					__xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__._xxx__xxxxx_xxx___x_x__x._x_x_x___xx__x_xx_x_x__();
+				if (DesktopMainWindow.___x___xxxxxx_x_xxx_xx__ != null)
+					DesktopMainWindow.___x___xxxxxx_x_xxx_xx__._xxx__xxxxx_xxx___x_x__x._x_x_x___xx__x_xx_x_x__();
 			};
 
 			__xx_xxxxx_xxxxx__xx__xx.State = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x__x_xx_xx_xxx_x_xxx ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
@@ -175,7 +175,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_xx_xxxxx_xx___x_x___xx_.Toggled += delegate
 			{
 				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__x____xxx_x__x_x = _xx_xxxxx_xx___x_x___xx_.State == Xwt.CheckBoxState.On;
-				foreach (DialogView _x_xxx_x_x__xxxx_xx__xx in __xx_x__xx____x___x_____.__x_____x_xx___x_xx_xxxx())
+				foreach (DialogView _x_xxx_x_x__xxxx_xx__xx in DesktopMainWindow.__x_____x_xx___x_xx_xxxx())
 				{
 					_x_xxx_x_x__xxxx_xx__xx.__x___x___xxxxx_x_xx___x(false);
 				}
@@ -338,7 +338,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx_x_xxxx_x_xxx___ = __xxxxxx_xxx_xxxx_x_xx.State == Xwt.CheckBoxState.On;
 
-				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in __xx_x__xx____x___x_____.__x_xxx_x_xx_xx__(Guid.Empty))
+				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in DesktopMainWindow.__x_xxx_x_xx_xx__(Guid.Empty))
 				{
 					_xx_x___xxxxx_xxx___x_x__x._xxx__xxxxx_xxx___x_x__x.__xxxxxx_____xx___xx(true);
 				}
@@ -350,7 +350,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			{
 				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_x___x_x_x___x__xx__xx = (_xx_x_____x___x.__xx_x_x____xxxxxxxx____)___xx_____x__xx__x_x_xxx.SelectedIndex;
-				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in __xx_x__xx____x___x_____.__x_xxx_x_xx_xx__(Guid.Empty))
+				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in DesktopMainWindow.__x_xxx_x_xx_xx__(Guid.Empty))
 				{
 					_xx_x___xxxxx_xxx___x_x__x._xxx__xxxxx_xxx___x_x__x.__xx_x__xxxxx__xx____xx_();
 				}
@@ -571,7 +571,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 
 					Xwt.SelectFolderDialog _xxx_x__xxxxxxxxx_ = new Xwt.SelectFolderDialog(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("", "§¤©çW¡\u0015µátñ\u009Bw"), 0, false));
-					if (!_xxx_x__xxxxxxxxx_.Run(__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x))
+					if (!_xxx_x__xxxxxxxxx_.Run(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x))
 						return;
 
 					_x_xx__xx__x_xxx___x_xx_._x_xxxxxxx_xxx_xxx__xxxx(_xxx_x__xxxxxxxxx_.Folder, false);
@@ -584,7 +584,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			{
 				Xwt.SelectFolderDialog _xxx_x_xx_x__x___xxxxxx = new Xwt.SelectFolderDialog(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x_xx__x_x_x_____xx_x___("", "\u001C¤/çpº¯\u001B¸Í"), 0, false));
-				if (!_xxx_x_xx_x__x___xxxxxx.Run(__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x))
+				if (!_xxx_x_xx_x__x___xxxxxx.Run(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x))
 					return;
 
 				string _xx__x_______xxxxx___x = System.IO.Path.Combine(_xxx_x_xx_x__x___xxxxxx.Folder, _x_xx__x_x_x_____xx_x___("£\u0094qaxvx", ">7_ "));
@@ -664,7 +664,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				if (float.TryParse(_xx_x_xx______x__xxxx__.SelectedItem.ToString(), out float _x_x__x_x_x_xx_xxxxxx___))
 				{
 					_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____xxx_xx__x_xxxxxx___ = _x_x__x_x_x_xx_xxxxxx___;
-					foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in __xx_x__xx____x___x_____.__x_xxx_x_xx_xx__(Guid.Empty))
+					foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in DesktopMainWindow.__x_xxx_x_xx_xx__(Guid.Empty))
 					{
 						_xx_x___xxxxx_xxx___x_x__x._xxx__xxxxx_xxx___x_x__x._xxxx_x_x__xx_x____x_x__._x_x__x_x_x_xx_xxxxxx___ = _x_x__x_x_x_xx_xxxxxx___;
 					}
@@ -678,7 +678,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			{
 				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxxx_____x_xxx__xx__x_x = (float)_x__xxx_x___xx_x___x_x_.SelectedItem;
-				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in __xx_x__xx____x___x_____.__x_xxx_x_xx_xx__(Guid.Empty))
+				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in DesktopMainWindow.__x_xxx_x_xx_xx__(Guid.Empty))
 				{
 					_xx_x___xxxxx_xxx___x_x__x._xxx__xxxxx_xxx___x_x__x._xxxx_x_x__xx_x____x_x__._x___x_xx_xx____xx_x_x_();
 				}
@@ -689,7 +689,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			__x__x__x_x_xxx___.SelectionChanged += delegate
 			{
 				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.___xx___xx_x_xx__x__ = (int)__x__x__x_x_xxx___.SelectedItem;
-				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in __xx_x__xx____x___x_____.__x_xxx_x_xx_xx__(Guid.Empty))
+				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in DesktopMainWindow.__x_xxx_x_xx_xx__(Guid.Empty))
 				{
 					_xx_x___xxxxx_xxx___x_x__x._xxx__xxxxx_xxx___x_x__x.__xxx_x_x_x____xx_xxxxxx();
 				}
@@ -707,7 +707,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_xxx___x_xx_x___x__xx_x_.SelectionChanged += delegate
 			{
 				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____xxx_xxxxxxx_xxx__x_x = (Ixlerio.__xx__xxxx_x_____xxxxxx)_xxx___x_xx_x___x__xx_x_.SelectedItem;
-				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in __xx_x__xx____x___x_____.__x_xxx_x_xx_xx__(Guid.Empty))
+				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in DesktopMainWindow.__x_xxx_x_xx_xx__(Guid.Empty))
 				{
 					_xx_x___xxxxx_xxx___x_x__x.__x__xx__x_xx_____xx_xx_();
 				}
@@ -724,7 +724,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_xx_x__xxxxx_x__xx_x__x_.Toggled += delegate
 			{
 				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__xx___xxx_xx___x___xx = _xx_x__xxxxx_x__xx_x__x_.State == Xwt.CheckBoxState.On;
-				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in __xx_x__xx____x___x_____.__x_xxx_x_xx_xx__(Guid.Empty))
+				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in DesktopMainWindow.__x_xxx_x_xx_xx__(Guid.Empty))
 				{
 					_xx_x___xxxxx_xxx___x_x__x._xxx__xxxxx_xxx___x_x__x._xxxx_x_x__xx_x____x_x__._x___x_xx_xx____xx_x_x_();
 				}
@@ -800,7 +800,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xx__x_____xxx__x_x____ = _xxx_xx_xxxx___x_x_x_x_.State == Xwt.CheckBoxState.On;
 
-				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in __xx_x__xx____x___x_____.__x_xxx_x_xx_xx__(Guid.Empty))
+				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in DesktopMainWindow.__x_xxx_x_xx_xx__(Guid.Empty))
 				{
 					_xx_x___xxxxx_xxx___x_x__x._xxx__xxxxx_xxx___x_x__x._xxxx_x_x__xx_x____x_x__._x___x_xx_xx____xx_x_x_();
 				}
@@ -845,7 +845,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxxxx__x___x_xxxx__xxx = _xx__x__x_xxxx____x_x___.State == Xwt.CheckBoxState.On;
 
-				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in __xx_x__xx____x___x_____.__x_xxx_x_xx_xx__(Guid.Empty))
+				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in DesktopMainWindow.__x_xxx_x_xx_xx__(Guid.Empty))
 				{
 					_xx_x___xxxxx_xxx___x_x__x._xxx__xxxxx_xxx___x_x__x.__xxxxxx_____xx___xx(true);
 				}
@@ -857,7 +857,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___x_x_xx_xxxxxxx___ = __xx__xx___x__x____xx_.State == Xwt.CheckBoxState.On;
 
-				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in __xx_x__xx____x___x_____.__x_xxx_x_xx_xx__(Guid.Empty))
+				foreach (_x___xxx_xxx_x_xx_x___xx _xx_x___xxxxx_xxx___x_x__x in DesktopMainWindow.__x_xxx_x_xx_xx__(Guid.Empty))
 				{
 					_xx_x___xxxxx_xxx___x_x__x._xxx__xxxxx_xxx___x_x__x._xxxx_x_x__xx_x____x_x__._x___x_xx_xx____xx_x_x_();
 				}

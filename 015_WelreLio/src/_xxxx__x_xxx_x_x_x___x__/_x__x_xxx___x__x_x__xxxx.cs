@@ -291,7 +291,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 folderDialog.Multiselect = false;
                 folderDialog.CanCreateFolders = true;
 
-                if (!folderDialog.Run(__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x))
+                if (!folderDialog.Run(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x))
                     return;
 
                 if (Directory.Exists(folderDialog.Folder) && !_xx_x_x______x____xx__._x_x_xx______xxxxx_____x(folderDialog.Folder))
@@ -307,7 +307,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 var saveDialog = new SaveFileDialog(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("¦ÇÉ½Ä¥ ¼·ÏÕÃ", "PhÞÁ\"Ód?"), 0));
                 saveDialog.InitialFileName = Decode("Y ", "½Â\u0092¸\u0006ÀaÏ") + DateTime.Now.ToString(Decode("ê©fFP¼*fa1DW¦z", "í\u0002õºÊ,¸??")) + Decode("\u001E", "¶\u000B\u000F_o3(") + currentExporter._xxx___xx_xx__x_xxx_x__x;
 
-                if (!saveDialog.Run(__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x))
+                if (!saveDialog.Run(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x))
                     return;
 
                 exportPath = saveDialog.FileName;

@@ -119,7 +119,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
                         var filter = new Xwt.FileDialogFilter(_x___xxx_xx__x_xxx__xxx_(";6?\u00A0Áçùù", "è\u0091ì\u0004ó+"), new string[]{_x___xxx_xx__x_xxx__xxx_("", "gÉ\u0013\u0090")});
                         dialog.Filters.Add(filter);
                         dialog.ActiveFilter = filter;
-                        if (!dialog.Run(__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x)) {
+                        if (!dialog.Run(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x)) {
                                 return;
                         }
                         string extension = _x___xxx_xx__x_xxx__xxx_("\u0089ÞÑÚ", "\u008D\u0014µPk"), fileName = dialog.FileName;

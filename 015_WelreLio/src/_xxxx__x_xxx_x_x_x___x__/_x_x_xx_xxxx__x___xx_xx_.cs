@@ -113,7 +113,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                         string text2 = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("L`hWE_\u0016p\r", "\u008EÕð¸"), 0, false);
                         if (_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(text, on, new string[] { text2, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("/\u0001\u000Föæþ¹ÝÄÂÐß\u00AD", ""), 0, false) }) == text2)
                         {
-                            __xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__._xx_x_xx__xx______xxx_x.__x__xx__x___xxxxxx_x___._x_xx_xx____xxx_x_xxx = _x_x__x___xx_______x___.____xx_x_xx___xxxx__x___;
+                            DesktopMainWindow.___x___xxxxxx_x_xxx_xx__._xx_x_xx__xx______xxx_x.__x__xx__x___xxxxxx_x___._x_xx_xx____xxx_x_xxx = _x_x__x___xx_______x___.____xx_x_xx___xxxx__x___;
                             MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_xxx__x_x__x_xxx_xx>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
                             return;
                         }
@@ -134,7 +134,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._____xx__xxxx_x_xxxxxx_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
                     break;
                 case WelreLio._xx_x_____x___x.__x_x___x___xxx_x_x_xxxx._xx_____x_____xx___x____._x__xxx___x__xxx___xxx__:
-                    __xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__._xx_x_xx__xx______xxx_x.__x__xx__x___xxxxxx_x___._x_xx_xx____xxx_x_xxx = _x_x__x___xx_______x___.____xx_x_xx___xxxx__x___;
+                    DesktopMainWindow.___x___xxxxxx_x_xxx_xx__._xx_x_xx__xx______xxx_x.__x__xx__x___xxxxxx_x___._x_xx_xx____xxx_x_xxx = _x_x__x___xx_______x___.____xx_x_xx___xxxx__x___;
                     MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__xx_xx__xxx_x_xx_xx_x_>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xxx_xx_xx_xx_xx__x));
                     break;
                 default:

@@ -269,7 +269,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					}
 				}
 			}
-			var noteForm = new _x_x_x_x__x__x__x_xxx_xx(__xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__, true, true, true);
+			var noteForm = new _x_x_x_x__x__x__x_xxx_xx(DesktopMainWindow.___x___xxxxxx_x_xxx_xx__, true, true, true);
 			noteForm.__x_xx__x_x___x__xxxx(_x__x____x_x_x_xx_xxx(ole, false));
 			if (specificNote != "")
 			{

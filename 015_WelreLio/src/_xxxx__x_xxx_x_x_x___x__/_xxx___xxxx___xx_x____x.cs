@@ -72,7 +72,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         int CountEvents(DateTime startDate, DateTime endDate)
         {
-            WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain = __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx;
+            WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain = DesktopMainWindow.____xx__x__x__xx_xx__xxx;
             if (brain == null)
             {
                 return 0;
@@ -107,7 +107,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         void UpdateCount()
         {
             int num = 0;
-            if (__xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx != null)
+            if (DesktopMainWindow.____xx__x__x__xx_xx__xxx != null)
             {
                 num = CountEvents(startDatePicker._x__x_xxx_x_x____xxxx__x, endDatePicker._x__x_xxx_x_x____xxxx__x);
             }
@@ -129,7 +129,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         void OnImport()
         {
-            WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain = __xx_x__xx____x___x_____.____xx__x__x__xx_xx__xxx;
+            WelreLio._xx_x_____x___x._xx_xx_x_xxx_xxxxxxxxxx brain = DesktopMainWindow.____xx__x__x__xx_xx__xxx;
             if (brain != null)
             {
                 WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.________x_xx_x__x__xxx_x queryResult = brain._x___x__x_xx__xx___x__(startDatePicker._x__x_xxx_x_x____xxxx__x, endDatePicker._x__x_xxx_x_x____xxxx__x, true);
@@ -154,7 +154,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                         }
 
                         int importedCount = importResult.Item;
-                        __xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__._xx_x_xx__xx______xxx_x.__x__xx__x___xxxxxx_x___._x_____xx_x__xx__x____();
+                        DesktopMainWindow.___x___xxxxxx_x_xxx_xx__._xx_x_xx__xx______xxx_x.__x__xx__x___xxxxxx_x___._x_____xx_x__xx__x____();
                         _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "w+a'$W"), new string[] { importedCount.ToString(Decode("\u00AB\u00DC", "\u00AD\u00C3]\u0017\u0007f2k`")) }), brain.___x__x_xxxx__x__xxx__x_, brain._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Success, WelreLio._____x__x__x__xxx_______.NotificationPriority.Transient));
                         _x_xx__xx__x_xxx___x_xx_.__x_x_x__xxx__x__x__xxx._xx_xx_x__x_xx_xx__xx___(operationId);
                     }));

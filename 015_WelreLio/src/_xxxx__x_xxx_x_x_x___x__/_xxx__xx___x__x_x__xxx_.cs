@@ -286,9 +286,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
             else if (args.MultiplePress == 2)
             {
-                if (__xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__ != null)
+                if (DesktopMainWindow.___x___xxxxxx_x_xxx_xx__ != null)
                 {
-                    __xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__.__x_x____x_x____x__xxx();
+                    DesktopMainWindow.___x___xxxxxx_x_xxx_xx__.__x_x____x_x____x__xxx();
                 }
             }
         }

@@ -1,4 +1,4 @@
-// Gap: five services that the client registration (__x____xxxxxxxxx___xxx_.cs) registers as singletons and that no file
+// Gap: five services that the client registration (DesktopServiceRegistrar.cs) registers as singletons and that no file
 // declares under any name: its readable copy Desktop/Initializers.cs names them ClientCoordinator, SearchIndexer,
 // SearchResultProcessor, SearchIndexUpdater and DataConnectionMonitor, and the other copies of the registration (the
 // DesktopServiceRegistration.cs files, ValviDexContainerInitializer.cs) name them under names declared nowhere either.

@@ -1,5 +1,5 @@
 // Gap: this folder's main window as CommandHandler use it (the window in front, and a new one); declared nowhere under
-// this name. It is the UI's main window, built as _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs (the window manager
+// this name. It is the UI's main window, built as _xxxx__x_xxx_x_x_x___x__/DesktopMainWindow.cs (the window manager
 // of Desktop/WindowManager.cs): this folder's unbuilt users call on it what the built window holds (the window in front,
 // the open windows, a new window for a user, the brain in front, closing them all), the conditions take it as the window
 // they read, and the macOS start (005 AppDelegate.2.cs, its readable older twin 004 Main.ki.cs AppController.MainWindow)
@@ -15,12 +15,12 @@
 // - its active panel (ActivePanel: the brain the conditions read, with the widget that takes the keyboard in it,
 //   FocusTarget, and whether that has it, HasFocus; FocusTarget is the panel's text entry, as the start reads it): the
 //   built window's tabs hold no such panel (the dialog and search panels its twin hangs on a tab are not built), so none.
-global using _xx_x___xxx__x_x_x_xx_x_ = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
+global using _xx_x___xxx__x_x_x_xx_x_ = WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow;
 using System;
 
 namespace WelreLio._xxxxx_xx____x___x_____
 {
-    using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
+    using MainWindow = WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow;
 
     public static class MainWindowNames
     {
@@ -63,7 +63,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         public bool _x_xx____x_x__xxxxxxx_xx => _x__xxxxx__xxx__xx__x_xx.HasFocus;
 
         /// <summary>The widget that takes the keyboard in the panel.</summary>
-        public _xxx_x____xxxxxx_x_x_x_x.__x_xx_xxxx__x__xx__xxx _x__xxxxx__xxx__xx__x_xx { get; set; }
+        public _xxx_x____xxxxxx_x_x_x_x.SearchTextEntry _x__xxxxx__xxx__xx__x_xx { get; set; }
     }
 
     public static class MainWindowBrainViewNames
@@ -81,7 +81,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x
     /// <summary>The single-line text entry of this folder's panels and toolbars (its search and replace fields, created as
     /// (mode, ...) in the unbuilt NotesToolbar.cs and _x___xx_xxxx__xx_xxxxxx_.cs; readable twin: SearchTextEntry of
     /// Desktop/Xwt/Notes/NoteHtmlViewer.cs), declared nowhere; the start focuses it as a panel's focus target.</summary>
-    public class __x_xx_xxxx__x__xx__xxx : Xwt.TextEntry
+    public class SearchTextEntry : Xwt.TextEntry
     {
     }
 }

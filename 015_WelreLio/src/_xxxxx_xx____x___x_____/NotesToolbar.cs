@@ -32,12 +32,12 @@ public class NotesToolbar : Xwt.VBox {
     private WelreLio.___x_x____xxx_x_____xx__._x___x__xx_x__x__xx_x__? _lastTextColor;
     private WelreLio.___x_x____xxx_x_____xx__._x___x__xx_x__x__xx_x__? _lastHighlightColor;
     private Xwt.HBox _searchRow;
-    private WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x.__x_xx_xxxx__x__xx__xxx _searchEntry;
+    private WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x.SearchTextEntry _searchEntry;
     private ____x__x_xxxx____xx_xx__ _findNextButton;
     private ____x__x_xxxx____xx_xx__ _findPreviousButton;
     private ____x__x_xxxx____xx_xx__ _closeSearchButton;
     private Xwt.HBox _replaceRow;
-    private WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x.__x_xx_xxxx__x__xx__xxx _replaceEntry;
+    private WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x.SearchTextEntry _replaceEntry;
     private Xwt.Button _replaceButton;
     private Xwt.Button _replaceAllButton;
     private Xwt.VBox _searchSeparator;
@@ -447,7 +447,7 @@ public class NotesToolbar : Xwt.VBox {
         }
 
         _searchRow = new Xwt.HBox { Spacing = 0, Visible = false };
-        _searchEntry = new WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x.__x_xx_xxxx__x__xx__xxx(Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx.PlainText, true, false, true) {
+        _searchEntry = new WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x.SearchTextEntry(Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx.PlainText, true, false, true) {
             MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 5 : 2,
             MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 2 : 0,
             MarginLeft = 5,
@@ -476,7 +476,7 @@ public class NotesToolbar : Xwt.VBox {
         _searchRow.PackStart(_closeSearchButton);
 
         _replaceRow = new Xwt.HBox { Spacing = 0, Visible = false };
-        _replaceEntry = new WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x.__x_xx_xxxx__x__xx__xxx(Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx.PlainText, true, false, true) {
+        _replaceEntry = new WelreLio._xxxxx_xx____x___x_____._xxx_x____xxxxxx_x_x_x_x.SearchTextEntry(Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx.PlainText, true, false, true) {
             MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 5 : 2,
             MarginLeft = 5,
             MarginRight = 2

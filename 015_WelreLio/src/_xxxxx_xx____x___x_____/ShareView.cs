@@ -71,8 +71,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
         private __x___x_x__xx__xxxx_x_x_ optionCheck;
         private ComboBox formatCombo;
         private IIxlerioWrapperView previewView;
-        private __x_xx_xxxx__x__xx__xxx linkBox;
-        private __x_xx_xxxx__x__xx__xxx searchBox;
+        private SearchTextEntry linkBox;
+        private SearchTextEntry searchBox;
         Label rangeLabel;
         Button previousButton;
         Button nextButton;
@@ -145,7 +145,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             var linkPanel = new VBox() { HeightRequest = 100 };
             panel.PackStart(linkPanel);
 
-            linkBox = new __x_xx_xxxx__x__xx__xxx((Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx)2, false, true, false);
+            linkBox = new SearchTextEntry((Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx)2, false, true, false);
             linkBox._x_____xxx__xxx_x__xxx__ = LinkMarkup;
             linkBox._x_xx_xxx___x_xxx__x__x._x_xxx_x_x__xxx_xx_xxx_._xx__x_____x_xx__x__xx_(0, 0, 0, 10);
             linkPanel.PackStart(linkBox);
@@ -153,7 +153,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             var toolbar = new HBox() { MarginTop = 5, MarginBottom = 10 };
             panel.PackStart(toolbar);
 
-            searchBox = new __x_xx_xxxx__x__xx__xxx((Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx)(1), true, false, true) { WidthRequest = 150 };
+            searchBox = new SearchTextEntry((Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx)(1), true, false, true) { WidthRequest = 150 };
             searchBox._xx____x___xx_xxxxx_x_xx = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("2\u0014åçýþ\u008EáÁÛÈ\u0090¯½½¼\u0092\u0082\u0086ÕPopj|Nk[U6:", ""), 0, false);
             searchBox.___xx__xxx_xx_x__x_xxx += OnSearchChanged;
             searchBox.___xx___xx_xxxxx_xxxxx = true;

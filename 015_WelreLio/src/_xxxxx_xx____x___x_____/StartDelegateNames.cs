@@ -66,19 +66,19 @@ namespace WelreLio._xxxxx_xx____x___x_____
     // a key it takes goes to no shortcut): the key router of the windows of the UI that the start runs (WelreLio.Desktop's
     // DesktopApp; its key windows, Desktop/AppWindow.cs, register with WindowKeyRouter): Escape closes the top popup or
     // cancels the running operation, and the key window in front takes the key
-    public static class _xx____xxxxx____xx_x___
+    public static class ShortcutBlocker
     {
         public static bool ___x_xxx___x_x_x_xxx__(KeyboardKey key) => WelreLio.Desktop.WindowKeyRouter.HandleKey(key);
     }
 
-    // the desktop's environment, which the UI registration (__x____xxxxxxxxx___xxx_.cs) registers as a singleton; it stands
+    // the desktop's environment, which the UI registration (DesktopServiceRegistrar.cs) registers as a singleton; it stands
     // nowhere, under this name or the names the other copies of the registration give it, and no file reads a member of it
     public class __x_xx____xx_x_xx_xx___x
     {
     }
 }
 
-// Namespaces that the UI registration (__x____xxxxxxxxx___xxx_.cs) imports and that no file declares: declared here,
+// Namespaces that the UI registration (DesktopServiceRegistrar.cs) imports and that no file declares: declared here,
 // empty, so that its imports resolve (no code in WelreLio.Sys or CalsaVia names Xwt or Application by a qualified name).
 namespace CalsaVia.Application { }
 namespace WelreLio.Sys.Xwt { }

@@ -4,7 +4,7 @@
 // sync: services not built here) and leaves the UI loop. It is DesktopApp.Shutdown under this class's name (the class's
 // .2.cs, a copy of Desktop/DesktopApp.DataFolder.cs, calls it where that calls Shutdown with the same five flags): handed on there.
 // Also the core's licence queries (WelreLio.Core.IAllowProProvider), which the class declares (its main partial) and the
-// UI registration (__x____xxxxxxxxx___xxx_.cs) registers it for; no file of the class holds the three members (nor does
+// UI registration (DesktopServiceRegistrar.cs) registers it for; no file of the class holds the three members (nor does
 // its readable twin Desktop/DesktopApp.cs). They are handed on to the app class's fields piece DesktopServices (the same
 // class: its answers, Desktop/DesktopServicesGaps.cs, are unlicensed: no pro, no editing, expired).
 // Also the start that the macOS start (005 AppDelegate.2.cs) runs: ._xxx__xxxxxx__xxxx_xxxx_(services, resolver, onReady)
@@ -17,7 +17,7 @@
 // answers not valid (so the stored licence date reads as none: expired); the pro flag, the start's (AppEnvironment.IsProEdition:
 // unlicensed); and the message service, the start's dialog service (DesktopApp's, which shows the start's messages).
 // Also the desktop settings the app controller (____xx____x_xx__x_xxx__.cs) reads of the class: the settings singleton the UI
-// registration (__x____xxxxxxxxx___xxx_.cs) registers, resolved by the start as DesktopApp.StartAsync resolves its settings.
+// registration (DesktopServiceRegistrar.cs) registers, resolved by the start as DesktopApp.StartAsync resolves its settings.
 namespace WelreLio._xxxxx_xx____x___x_____
 {
     public partial class _x_xxx____x___x__x_____x : WelreLio.Core.IAllowProProvider

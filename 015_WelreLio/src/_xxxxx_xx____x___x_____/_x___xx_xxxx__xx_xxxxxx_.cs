@@ -46,7 +46,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         private Button expandAllButton;
         private Button collapseAllButton;
-        private _xxx_x____xxxxxx_x_x_x_x.__x_xx_xxxx__x__xx__xxx filterEntry;
+        private _xxx_x____xxxxxx_x_x_x_x.SearchTextEntry filterEntry;
 
         private _x___xx_xxxx__xx_xxxxxx_.CommandItem selectedItem;
         private _x___xx_xxxx__xx_xxxxxx_.CommandItem lastChangedItem;
@@ -105,7 +105,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 commandList._x_xx__x_x___xxxxx_xx_x_();
             };
 
-            filterEntry = new _xxx_x____xxxxxx_x_x_x_x.__x_xx_xxxx__x__xx__xxx(Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx.Search, true, false, true)
+            filterEntry = new _xxx_x____xxxxxx_x_x_x_x.SearchTextEntry(Ixlerio._x_x__xxx_x_xx_xx_x_x_x.__xxxx__xxx__xx_xx_xxx.Search, true, false, true)
             {
                 WidthRequest = 200,
                 VerticalPlacement = WidgetPlacement.Center,

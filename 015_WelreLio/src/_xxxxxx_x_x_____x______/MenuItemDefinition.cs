@@ -60,7 +60,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 				// Only the first gesture of this type is shown. With none, the shortcut text is
 				// empty.
-				var gesture = Command.___xx___xx_xxxx_xxx_x___.OfType<_x_x_xx__x_xx_xx____x__x>().FirstOrDefault();
+				var gesture = Command.___xx___xx_xxxx_xxx_x___.OfType<KeyboardInputBinding>().FirstOrDefault();
 
 				if (gesture == null)
 				{

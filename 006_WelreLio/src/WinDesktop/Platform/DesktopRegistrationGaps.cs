@@ -1,6 +1,6 @@
 // Gap (join): DesktopRegistration.Register, which the Windows platform registration (PlatformRegistration.cs) calls first,
 // in the place where the macOS start's registration (005 MacMain.RegisterServices) calls the client registration: the
-// desktop's client registration is built as 015 _xxxxx_xx____x___x_____/__x____xxxxxxxxx___xxx_.cs (its readable copy
+// desktop's client registration is built as 015 _xxxxx_xx____x___x_____/DesktopServiceRegistrar.cs (its readable copy
 // 015 Desktop/DesktopRegistration.cs, under this name, is not built). It hands on to it with the same three things; the
 // core settings the Windows start makes (SELREREX/StartRegistrationGaps.cs) are the core's start settings it takes.
 namespace WelreLio.WinDesktop.Platform
@@ -9,7 +9,7 @@ namespace WelreLio.WinDesktop.Platform
     {
         public static void Register(TinyIoC.TinyIoCContainer container, ClientMode clientMode, WelreLio.Core.CoreOptions coreOptions)
         {
-            WelreLio._xxxxx_xx____x___x_____.__x____xxxxxxxxx___xxx_._xxx_xx__xx__xxx_x__xxx(container, clientMode,
+            WelreLio._xxxxx_xx____x___x_____.DesktopServiceRegistrar._xxx_xx__xx__xxx_x__xxx(container, clientMode,
                 (WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions)coreOptions);
         }
     }

@@ -18,19 +18,19 @@ internal sealed class BrowserRequestHandler : RequestHandler
         var url = request.Url;
         if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx.___xxx____x_x_xx___x_x_x))
         {
-            Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.__x_xx___x_xx_xx__x____(url); }, true);
+            Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.__x_xx___x_xx_xx__x____(url); }, true);
             return false;
         }
 
         if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx))
         {
-            Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.___xxxx___x_______x___(new[] { url.Substring(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx.Length) }); }, true);
+            Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___xxxx___x_______x___(new[] { url.Substring(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx.Length) }); }, true);
             return false;
         }
 
         if (url.StartsWith(WelreLio.___xx_x_x_x_x__xx____x__.WebLinks._____x_x__xxx_xx____x__))
         {
-            Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._xxx__xxxx____x_x_x_x_xx(url); }, true);
+            Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._xxx__xxxx____x_x_x_x_xx(url); }, true);
             return false;
         }
 

@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Security.Principal;
 using AppState = WelreLio.App;
-using MainStage = WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____;
+using MainStage = WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow;
 using NativeRect = WelreLio.WinDesktop.Preview.NativeRect;
 using OpenResult = WelreLio.Design.OpenFileResult;
 using SkiaBackendType = WelreLio.___xx__x___x__xxx__xxx.SkiaBackendType;

@@ -2,7 +2,7 @@
 // which 015's unbuilt scrambled Design folder declares (___xx__x___x__xxx__xxx/_xx_____xx_xxxx_xx__xxx_*.cs, the app state) or
 // nobody declares (the main stage _x_xxx____x_x_x_xxxx_xxx).
 // - Joined: the app state is the built app facade WelreLio.App (015 _xx_x_xx___xxxx_xxxxxx_x/AppFacade*.cs), the main stage the
-//   built main window (015 _xxxx__x_xxx_x_x_x___x__/__xx_x__xx____x___x_____.cs; the class casts it to an Xwt window and tests
+//   built main window (015 _xxxx__x_xxx_x_x_x___x__/DesktopMainWindow.cs; the class casts it to an Xwt window and tests
 //   windows against it), see the class's using aliases. The app state's dark-theme flag __xxx_xxxx_xxxxxx__xxx__ (light glyphs
 //   and logo, the dark window styles) is the facade's IsDarkTheme; its exit ____x_xxx_xx__xxx_x____ (five flags, then
 //   Application.Exit) is the UI start's DesktopApp.Shutdown with the same five flags (as 006 UpdateManagerGaps.cs joins the update
@@ -153,16 +153,16 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             }
         }
 
-        extension(WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____)
+        extension(WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow)
         {
-            public static WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____ __x_x_xxxxx_x____x_x__xx =>
-                WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x;
+            public static WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow __x_x_xxxxx_x____x_x__xx =>
+                WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x;
 
             public static WelreLio.BrainView _x_x__xxx_x_xx__xxxx____ =>
-                WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____.___x___xxxxxx_x_xxx_xx__;
+                WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___x___xxxxxx_x_xxx_xx__;
         }
 
-        extension(WelreLio._xxxx__x_xxx_x_x_x___x__.__xx_x__xx____x___x_____ stage)
+        extension(WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow stage)
         {
             public object _x_xx__xxxx__x_x_x_x__x
             {

@@ -20,7 +20,7 @@ namespace WelreLio.DesktopXwt.CrossPlatform
                 Ixlerio.__xx__xxxx_x_____xxxxxx.__x_xxx___x__xx_x___x_x : 
                 Ixlerio.__xx__xxxx_x_____xxxxxx.__x_xx____x_xx____x_x_x;
             
-            foreach (var item in __xx_x__xx____x___x_____.__x_xxx_x_xx_xx__( Guid.Empty))
+            foreach (var item in DesktopMainWindow.__x_xxx_x_xx_xx__( Guid.Empty))
             {
                 item.__x__xx__x_xx_____xx_xx_();
             }

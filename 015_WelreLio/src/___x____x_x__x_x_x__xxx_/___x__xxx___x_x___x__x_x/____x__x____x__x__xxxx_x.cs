@@ -1,5 +1,5 @@
 using System;
-using GB = WelreLio.__xxx_xxx__xx_xxxxx_____._xx___xxxx__x__xx____.__x__xx___x_xxx_____._xxxx_xx_x_.___x____xx_x______x___x;
+using GB = WelreLio.__xxx_xxx__xx_xxxxx_____._xx___xxxx__x__xx____.__x__xx___x_xxx_____._xxxx_xx_x_.CommandStrings;
 
 namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x {
 	[__xx_____xx____x__xx__xx("Application.Documentation")]

@@ -16,7 +16,7 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
             {
                 __xxx___x_x_xxxxxxx_x_x_.____x_x___xxx_xxx___x(dialog.FileName);
                 __xxx___x_x_xxxxxxx_x_x_.______x_____x____x_xxx__();
-                _x____xx_xx_x_____x_x___.___xx_xx_x__xxx___x_xx_x();
+                PreferencesShortcutsPanel.___xx_xx_x__xxx___x_xx_x();
             }
         }
 

@@ -14,7 +14,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// </summary>
         public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
-            foreach (__xx_x__xx____x___x_____ current in __xx_x__xx____x___x_____._xx_____x__xxxx__xxxx___)
+            foreach (DesktopMainWindow current in DesktopMainWindow._xx_____x__xxxx__xxxx___)
             {
                 if (!current.___x__xxx___xxx_x__xx___)
                 {
@@ -26,8 +26,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
  
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
-            __xx_x__xx____x___x_____ mainWindow = __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x;
-            foreach (__xx_x__xx____x___x_____ current in __xx_x__xx____x___x_____._xx_____x__xxxx__xxxx___)
+            DesktopMainWindow mainWindow = DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x;
+            foreach (DesktopMainWindow current in DesktopMainWindow._xx_____x__xxxx__xxxx___)
             {
                 // Windows with the flag set are not presented.
                 if (!current.___x__xxx___xxx_x__xx___)

@@ -22,7 +22,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             // When the main window's flag is set, the tab and view come from the other property.
             // The view is reached through an "as" cast, so that tab's content must be of the cast
             // type.
-            if (__xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx)
+            if (DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx)
             {
                 tab = ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_;
                 view = (____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_._____xxxxxx___xx_xxx__ as TabContent)._xxx________x__x_xx__x;

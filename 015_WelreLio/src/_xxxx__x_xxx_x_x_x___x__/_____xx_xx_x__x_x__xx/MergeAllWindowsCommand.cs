@@ -12,16 +12,16 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         public override bool CanExecute(___________x_xxxxx_xx_x context)
         {
             // Needs an active window without the flag checked here, and more than one window.
-            return ____xx___x__x__xxxxxxx__.TargetWindow != null && !____xx___x__x__xxxxxxx__.TargetWindow.___x__xxx___xxx_x__xx___ && __xx_x__xx____x___x_____._xxx____xx_x___x_xxxxx_x > 1;
+            return ____xx___x__x__xxxxxxx__.TargetWindow != null && !____xx___x__x__xxxxxxx__.TargetWindow.___x__xxx___xxx_x__xx___ && DesktopMainWindow._xxx____xx_x___x_xxxxx_x > 1;
         }
  
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // Both loops run over copies because moving tabs changes the window and tab
             // collections during enumeration. The active window is skipped as the target.
-            foreach (__xx_x__xx____x___x_____ current in new List<__xx_x__xx____x___x_____>(__xx_x__xx____x___x_____._xx_____x__xxxx__xxxx___))
+            foreach (DesktopMainWindow current in new List<DesktopMainWindow>(DesktopMainWindow._xx_____x__xxxx__xxxx___))
             {
-                if (current != __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x)
+                if (current != DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x)
                 {
                     foreach (TabItem tab in new List<TabItem>(current.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_))
                     {

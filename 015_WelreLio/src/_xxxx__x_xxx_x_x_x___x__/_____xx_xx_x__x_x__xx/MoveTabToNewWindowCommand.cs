@@ -17,7 +17,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
  
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
-            TabItem tab = __xx_x__xx____x___x_____._x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx
+            TabItem tab = DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx
                     ? ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_
                     : ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
  
@@ -28,7 +28,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             // close the front Tab in this window
             ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.____xx___x_x__xx_x__xxxx(tab, true);
  
-            __xx_x__xx____x___x_____ window = __xx_x__xx____x___x_____.___x_x__x_x_xxx_xx__x_x(tabCopy);
+            DesktopMainWindow window = DesktopMainWindow.___x_x__x_x_xxx_xx__x_x(tabCopy);
             // The new window takes the source's size.
             window.Width = ____xx___x__x__xxxxxxx__.TargetWindow.Width;
             window.Height = ____xx___x__x__xxxxxxx__.TargetWindow.Height;

@@ -4,7 +4,7 @@ using WelreLio.Sys.Xwt;
 
 namespace WelreLio._xxxxx_xx____x___x_____
 {
-    public static class __x____xxxxxxxxx___xxx_
+    public static class DesktopServiceRegistrar
     {
         /// <summary>
         /// Registers the desktop services into the container at start-up; call once, before

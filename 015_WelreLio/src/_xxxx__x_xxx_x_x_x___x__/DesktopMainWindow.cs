@@ -30,7 +30,7 @@ using WelreLio_MUI_UI_Models;
 using TheBrondouXwtApp.Scripts._________x_xxx_xx___xxx_.___x__xxxxxx_x_xxx_xx__;
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
-public class __xx_x__xx____x___x_____ : Xwt.Window
+public class DesktopMainWindow : Xwt.Window
 {
 private bool isFullScreen;
 private bool wasNativeFullScreen;
@@ -53,7 +53,7 @@ private TitleBar titleBar;
 private int titleOffset;
 private ITitleBarWidget pressedWidget;
 
-public static __xx_x__xx____x___x_____ _x_xxxx_x__xxxxx__x_x_x { get; private set; }
+public static DesktopMainWindow _x_xxxx_x__xxxxx__x_x_x { get; private set; }
 
 public Xwt.Rectangle _xx_x_x_x__x__x_x_x_xxx_ { get; private set; }
 
@@ -106,7 +106,7 @@ return (null);
 }}
 }
 
-public static System.Collections.Generic.IReadOnlyCollection<__xx_x__xx____x___x_____> _xx_____x__xxxx__xxxx___
+public static System.Collections.Generic.IReadOnlyCollection<DesktopMainWindow> _xx_____x__xxxx__xxxx___
 {
 get
 {
@@ -367,7 +367,7 @@ ___x___xxxxxx_x_xxx_xx__.______x_____x_x__x_x_xx();
 }
 }
 
-private __xx_x__xx____x___x_____(WelreLio.SearchTabs.SearchTabsState settings)
+private DesktopMainWindow(WelreLio.SearchTabs.SearchTabsState settings)
 {
 if (CheckPendingUpdate())
 {
@@ -391,14 +391,14 @@ allWindows.Add(this);
 isFirstWindow = false;
 }
 
-public static __xx_x__xx____x___x_____ __xx____x_____x__xx__(WelreLio.SearchTabs.SearchTabsState settings)
+public static DesktopMainWindow __xx____x_____x__xx__(WelreLio.SearchTabs.SearchTabsState settings)
 {
-return (new __xx_x__xx____x___x_____(settings));
+return (new DesktopMainWindow(settings));
 }
 
-public static __xx_x__xx____x___x_____ __xxxx_x_xxxxxxx__x_x___(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, System.Nullable<System.Guid> thoughtId, System.Nullable<Xwt.Rectangle> bounds = null)
+public static DesktopMainWindow __xxxx_x_xxxxxxx__x_x___(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, System.Nullable<System.Guid> thoughtId, System.Nullable<Xwt.Rectangle> bounds = null)
 {
-var window = new __xx_x__xx____x___x_____(null);
+var window = new DesktopMainWindow(null);
 Xwt.Rectangle r;
 if (bounds.HasValue)
 {
@@ -423,9 +423,9 @@ window.___xxxx__xx____x____xxx.__xx__xxxx__x_x_x__x__._x__xx__x_x____x__xxxxxx(t
 }return (window);
 }
 
-public static __xx_x__xx____x___x_____ ___x__x__x_x__x_x__xx___(System.Nullable<System.Guid> userId)
+public static DesktopMainWindow ___x__x__x_x__x_x__xx___(System.Nullable<System.Guid> userId)
 {
-var window = new __xx_x__xx____x___x_____(null);
+var window = new DesktopMainWindow(null);
 if (!window.isUpdating)
 {
 if (userId.HasValue)
@@ -439,9 +439,9 @@ window.__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x,
 return (window);
 }
 
-public static __xx_x__xx____x___x_____ ___x_x__x_x_xxx_xx__x_x(TabItem tab)
+public static DesktopMainWindow ___x_x__x_x_xxx_xx__x_x(TabItem tab)
 {
-var window = new __xx_x__xx____x___x_____(null);
+var window = new DesktopMainWindow(null);
 if (!window.isUpdating)
 {
 window.___x__x____xx______x___(tab);
@@ -473,7 +473,7 @@ return (countdown > -1);
 Xwt.Desktop.ScreensChanged += (sender, e) =>
 {
 Logger._____x_x___x_xxxxx_x_x_x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("äÝ·©¶´\u0092«\u0087\u0097\u0093biw:D^JXId97:\u0005\u000E\u0018\u0010\u0018\u00ADªÇùóÏÉÕÏ«§·÷¿\u0089\u0080Ó\u00ADkgtxi\u0005N\\O/,<", ""), System.Array.Empty<object>()), 381);
-foreach (__xx_x__xx____x___x_____ win in allWindows)
+foreach (DesktopMainWindow win in allWindows)
 {
 _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xxx_x_x_xxxx__x__xx__(win);
 win.__xx_xxx___xx_xxxxxxx_();
@@ -728,7 +728,7 @@ _x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = (____x__xx_x__x__x__x__xx.__x
 }
 MainMenu.____xxx__xx__xx_x_x__(this);
 titleBar.QueueDraw();
-foreach (__xx_x__xx____x___x_____ win in allWindows)
+foreach (DesktopMainWindow win in allWindows)
 {
 if (_x_xxxx_x__xxxxx__x_x_x != win && win.___xxxx__xx____x____xxx != null)
 {
@@ -796,7 +796,7 @@ ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = previous;
 }view.__xx_x_xx___xx_xx___x(brain, userState);
 view._xxxxxxxx_xx_xxxxx_xx();
 view.____x__xxx__x__xxx__();
-MainMenu.____xxx__xx__xx_x_x__(view.ParentWindow as __xx_x__xx____x___x_____);
+MainMenu.____xxx__xx__xx_x_x__(view.ParentWindow as DesktopMainWindow);
 WindowSession._xx__x__xx_xx_x__x_xxxx_();
 return (tab);
 }
@@ -903,7 +903,7 @@ CloseWindows(null, closingAll);
 
 private static void CloseWindows(System.Nullable<System.Guid> userId, bool closingAll)
 {
-var windows = new List<__xx_x__xx____x___x_____>(allWindows);
+var windows = new List<DesktopMainWindow>(allWindows);
 isClosingAll = closingAll;
 foreach (var win in windows)
 {
@@ -938,9 +938,9 @@ _xx_x_x_x__x__x_x_x_xxx_ = windowRect;
 WindowSession._xx__x__xx_xx_x__x_xxxx_();
 }
 
-public static System.Collections.Generic.Dictionary<Xwt.Rectangle, __xx_x__xx____x___x_____> ____xxx_x___x_x_x___x___()
+public static System.Collections.Generic.Dictionary<Xwt.Rectangle, DesktopMainWindow> ____xxx_x___x_x_x___x___()
 {
-var result = new System.Collections.Generic.Dictionary<Xwt.Rectangle, __xx_x__xx____x___x_____>();
+var result = new System.Collections.Generic.Dictionary<Xwt.Rectangle, DesktopMainWindow>();
 foreach (var win in allWindows)
 if (win.Opacity != 0)
 {
@@ -1020,7 +1020,7 @@ return false;
 public static System.Collections.Generic.List<WelreLio.BrainView> __x_xxx_x_xx_xx__(System.Guid brainId)
 {
 var result = new System.Collections.Generic.List<WelreLio.BrainView>();
-foreach (__xx_x__xx____x___x_____ win in _xx_____x__xxxx__xxxx___)
+foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
 {
 foreach (TabItem tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
 {
@@ -1040,7 +1040,7 @@ return (result);
 public static System.Collections.Generic.List<DialogView> __x_____x_xx___x_xx_xxxx()
 {
 var result = new System.Collections.Generic.List<DialogView>();
-foreach (__xx_x__xx____x___x_____ win in _xx_____x__xxxx__xxxx___)
+foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
 {
 foreach (TabItem tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
 {
@@ -1243,7 +1243,7 @@ return false;
 }
 }
 
-public static __xx_x__xx____x___x_____ _xxx___x__x_xxx__x_xx_(System.Guid brainId, System.Nullable<System.Guid> thoughtId, out WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ unavailableBrain)
+public static DesktopMainWindow _xxx___x__x_xxx__x_xx_(System.Guid brainId, System.Nullable<System.Guid> thoughtId, out WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ unavailableBrain)
 {
 unavailableBrain = null;
 if (____xx__x__x__xx_xx__xxx != null && ___x___xxxxxx_x_xxx_xx__ != null && ____xx__x__x__xx_xx__xxx.___x__x_xxxx__x__xxx__x_ == brainId)
@@ -1255,7 +1255,7 @@ current.Present();
 }
 return (current);
 }
-foreach (__xx_x__xx____x___x_____ win in _xx_____x__xxxx__xxxx___)
+foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
 {
 if (win.___xxxx__xx____x____xxx != null && win.___xxxx__xx____x____xxx.__xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_ == brainId)
 {
@@ -1263,7 +1263,7 @@ win.Present();
 return (win);
 }
 }
-foreach (__xx_x__xx____x___x_____ win in _xx_____x__xxxx__xxxx___)
+foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
 {
 foreach (TabItem tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
 {
@@ -1321,7 +1321,7 @@ return (12);
 }}
 }
 
-public __xx_x_x____x_x_______ ____x__xx_x__x__x__x__xx { get; private set; }
+public MainWindowTabSelector ____x__xx_x__x__x__x__xx { get; private set; }
 
 public TitleBar _xxx_____xxxx__xx_xx__
 {
@@ -1354,7 +1354,7 @@ var topBar = new TitleBar(this, iconImage, logoImage, secondaryLogoImage, menuIm
 titleBar = topBar;
 titleBar.WidthRequest = 400;
 titleBar.HeightRequest = 525;
-var topBarWidgetContainer = new __xx_x_x____x_x_______(this);
+var topBarWidgetContainer = new MainWindowTabSelector(this);
 ____x__xx_x__x__x__x__xx = topBarWidgetContainer;
 titleBar.AddChild(____x__xx_x__x__x__x__xx);
 titleBar.BoundsChanged += OnTitleBarBoundsChanged;
@@ -1543,7 +1543,7 @@ bool overlapping;
 do
 {
 overlapping = false;
-foreach (__xx_x__xx____x___x_____ win in allWindows)
+foreach (DesktopMainWindow win in allWindows)
 {
 if (win != this)
 {
@@ -1650,7 +1650,7 @@ _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_xx_xxx_xxx_x_xxx__x_(this,
 }
 
 private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeString("ÍÈÂìÇÝª¤ÿ\u009Cº\u0095\u0086\u0080\u0094s$\\yvHz]U&&'", "³ð\u0011ã\u000B·I!/Rz+"));
-private static System.Collections.Generic.List<__xx_x__xx____x___x_____> allWindows = new System.Collections.Generic.List<__xx_x__xx____x___x_____>();
+private static System.Collections.Generic.List<DesktopMainWindow> allWindows = new System.Collections.Generic.List<DesktopMainWindow>();
 private static bool isFirstWindow = true;
 private static bool isClosingAll = false;
 private static System.Collections.Generic.HashSet<System.Guid> openedUserIds = new System.Collections.Generic.HashSet<System.Guid>();

@@ -4,11 +4,11 @@ using Xwt.Drawing;
 
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
-    public class _x_xx__________x_____ : Canvas
+    public class MainWindowTabBar : Canvas
     {
         public delegate void ButtonEventDelegate( ButtonEventArgs args, Widget widget );
 
-        private __xx_x_x____x_x_______ _owner;
+        private MainWindowTabSelector _owner;
 
         private TabsDropDownButton _addButton;
 
@@ -32,7 +32,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private double _computedTabWidth;
 
-        public __xx_x_x____x_x_______ _x__x_xxx__xx_x_xxx_x_x_
+        public MainWindowTabSelector _x__x_xxx__xx_x_xxx_x_x_
         {
             get
             {
@@ -84,7 +84,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
         }
 
-        public _x_xx__________x_____( __xx_x_x____x_x_______ owner )
+        public MainWindowTabBar( MainWindowTabSelector owner )
         {
             _owner = owner;
             HeightRequest = 23.0;
@@ -137,7 +137,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     e.Handled = true;
                     if ( lastClickTicks > 0L && System.DateTime.UtcNow.Ticks - lastClickTicks <= DesktopConstants.__x__xx__xxx__xxxxx_xx )
                     {
-                        ( ParentWindow as __xx_x__xx____x___x_____ )?.__x__xx_x_xx__x_xxxx___();
+                        ( ParentWindow as DesktopMainWindow )?.__x__xx_x_xx__x_xxxx___();
                     }
                     lastClickTicks = System.DateTime.UtcNow.Ticks;
                 };

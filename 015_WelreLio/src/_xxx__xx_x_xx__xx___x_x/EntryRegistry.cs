@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace WelreLio._xxx__xx_x_xx__xx___x_x
 {
-	public class __x_x_xx_____xxx__xx_x__ {
+	public class EntryRegistry {
 		Dictionary<Guid, string> entries = new Dictionary<Guid, string>();
 
 		string Decode(string value, string key)

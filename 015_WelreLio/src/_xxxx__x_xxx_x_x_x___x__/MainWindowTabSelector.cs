@@ -5,19 +5,19 @@ using Xwt.Drawing;
 
 namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
-    public class __xx_x_x____x_x_______ : Canvas
+    public class MainWindowTabSelector : Canvas
     {
-        private __xx_x__xx____x___x_____ mainWindow;
-        private _x_xx__________x_____ tabStrip;
+        private DesktopMainWindow mainWindow;
+        private MainWindowTabBar tabStrip;
         private TabItem currentTab;
         private TabItem mainTab = null;
         private bool tabStripHidden;
 
         // Getters.
-        public __xx_x__xx____x___x_____ __xx_xx_xxxx_x___xxx__xx => mainWindow;
+        public DesktopMainWindow __xx_xx_xxxx_x___xxx__xx => mainWindow;
         public Rectangle __x___x__x__x__x_xxx_x__ => _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xx__x___xx_xxxx___xx_(currentTab.___xxxx_x_x______x_xx__);
         public int ___xxx_xx_x_xx__xxx_xxxx => tabStrip.Children.Count() - 1;
-        public _x_xx__________x_____ __xxxxx_xxxx_x_x___x___ => tabStrip;
+        public MainWindowTabBar __xxxxx_xxxx_x_x___x___ => tabStrip;
         
         // Getters/Setters.
         public bool ____x___xx__xxxxx_x____
@@ -35,13 +35,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         // Events.
         public event EventHandler __xxx_x_x____xx____xxxxx;
-        public event EventHandler<_x___xx____xx____xx_> _x__xx_x_xx___x__x___xxx;
+        public event EventHandler<TabItemEventArgs> _x__xx_x_xx___x__x___xxx;
 
-        public __xx_x_x____x_x_______(__xx_x__xx____x___x_____ window)
+        public MainWindowTabSelector(DesktopMainWindow window)
         {
             mainWindow = window;
 
-            tabStrip = new _x_xx__________x_____(this);
+            tabStrip = new MainWindowTabBar(this);
             if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
             {
                 tabStrip.ButtonReleased += (sender, e) =>
@@ -204,7 +204,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             if (_x__xx_x_xx___x__x___xxx != null)
             {
-                _x__xx_x_xx___x__x___xxx(this, new _x___xx____xx____xx_(tab));
+                _x__xx_x_xx___x__x___xxx(this, new TabItemEventArgs(tab));
             }
 
             ____xx___x_x__xx_x__xxxx(tab, false);
@@ -291,11 +291,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 {
                     _x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = content.__x___xx__x_xxxx____xx;
 
-                    ((__xx_x__xx____x___x_____)ParentWindow)._xxx_____xxxx__xx_xx__.QueueDraw();
+                    ((DesktopMainWindow)ParentWindow)._xxx_____xxxx__xx_xx__.QueueDraw();
                 }
             }
             
-            MainMenu.____xxx__xx__xx_x_x__(ParentWindow as __xx_x__xx____x___x_____);
+            MainMenu.____xxx__xx__xx_x_x__(ParentWindow as DesktopMainWindow);
             
             ToolWindow.___xx_xxxx___x__xxxx_x_();
 

@@ -16,12 +16,12 @@ using Xwt;
 
 namespace WelreLio.__x_x__xxx_x_______xxx_
 {
-    public class _xx_x_xxxx_xx__x__xx_xx_ :
+    public class BusyNoticeWindow :
         _x__x_x__x__xx___xx_xxx_
     {
         #region PUBLIC CONSTRUCTORS
 
-        public _xx_x_xxxx_xx__x__xx_xx_(string message)
+        public BusyNoticeWindow(string message)
         {
             Width = 300;
             Height = 170;

@@ -2,15 +2,15 @@ using Xwt;
 
 namespace WelreLio._xxxxxx_x_x_____x______
 {
-    public class _x_x_xx__x_xx_xx____x__x : IInputBinding
+    public class KeyboardInputBinding : IInputBinding
     {
-        public _x_x_xx__x_xx_xx____x__x(Xwt.KeyboardKeyModifiers __xxx_x_x_xxx_xx__x_xx__, Xwt.KeyboardKey ____x__xxx__xx_xxxx__xxx)
+        public KeyboardInputBinding(Xwt.KeyboardKeyModifiers __xxx_x_x_xxx_xx__x_xx__, Xwt.KeyboardKey ____x__xxx__xx_xxxx__xxx)
         {
             __x___x______xx_x______ = ____x__xxx__xx_xxxx__xxx;
             __xx_x___x_xx___xx_x_xx_ = __xxx_x_x_xxx_xx__x_xx__;
         }
 
-        public _x_x_xx__x_xx_xx____x__x()
+        public KeyboardInputBinding()
         {
         }
 
