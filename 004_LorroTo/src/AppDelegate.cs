@@ -98,7 +98,7 @@ namespace LorroTo
 			logger._x_x__xxx_xx_xx_xx__x_x(_xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(Decode("qX[W'g*0:\u0002\u001F\u001D\u000C_äÿõòÌÚ\u0090ÛÑ¦\u00AD§³\u008E\u0086ÕÖ", "i.KAß\u000E\u008A") + paths.__x_____x_xx_x_x_x_xx__x, new object[]
 				{
 				}), 92);
-			_x____xxxx_xxxx__x___._x_xx__xxx_x__x___x__x_x(Path.Combine(paths._xxx_x___xxxxx__xx_x____, __xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_._x____xx_xxxx___x_xxxx_));
+			_x____xxxx_xxxx__x___._x_xx__xxx_x__x___x__x_x(Path.Combine(paths._xxx_x___xxxxx__xx_x____, __xx__xxx_xx_x_xxxxx___x.IFilePathResolver._x____xx_xxxx___x_xxxx_));
 			string bundleIdentifier = NSRunningApplication.CurrentApplication.BundleIdentifier;
 			NSWorkspace.SharedWorkspace.NotificationCenter.AddObserver(NSWorkspace.DidActivateApplicationNotification, delegate(NSNotification activation)
 				{

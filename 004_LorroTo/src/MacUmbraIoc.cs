@@ -132,7 +132,7 @@ namespace LorroTo
 					deviceIdentifier,
 					System.Reflection.Assembly.GetEntryAssembly ().GetName ().Version,
 					WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x___xx_xxx_xxxxx__x__xx.Desktop,
-					WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____.Mac,
+					WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.OsType.Mac,
 					osVersion,
 					osVersionString);
 			return systemInfo;

@@ -18,7 +18,7 @@ namespace WelreLio.Tests
 
             var request = new ImageRequest
             {
-                Source = new WelreLio._xxx_____xx_x_x_xx__x._x_x_x__x__xxxxxxx_____x { Location = "brains/b1/picture.png" },
+                Source = new WelreLio._xxx_____xx_x_x_xx__x.ImageSourceInfo { Location = "brains/b1/picture.png" },
                 Size = new SizeF(200, 200),
                 SizeMode = ZoomMode.Fit,
             };

@@ -46,10 +46,10 @@ namespace WelreLio.Tests
                 Id = Guid.NewGuid(),
                 Size = new SizeF(200, 200),
                 SizeMode = ZoomMode.Fit,
-                Source = new WelreLio._xxx_____xx_x_x_xx__x._x_x_x__x__xxxxxxx_____x
+                Source = new WelreLio._xxx_____xx_x_x_xx__x.ImageSourceInfo
                 {
                     Location = "icons/dark.png",
-                    Kind = WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__.____x__xxx_xx___xxx_,
+                    Kind = WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.ImageSourceKind.____x__xxx_xx___xxx_,
                     AllowTint = true,
                 },
             };

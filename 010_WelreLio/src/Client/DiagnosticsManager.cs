@@ -9,7 +9,7 @@ using WelreLio.Core.Diagnostics;
 using WelreLio.Core.FileSystem;
 using WelreLio.Core.Model;
 using PlatformInfo = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x;
-using OsType = WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____;
+using OsType = WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.OsType;
 using DiagnosticReport = WelreLio.DataExchange.Diagnostics.ErrorReport;
 using ErrorReport = WelreLio.DataExchange.Diagnostics.ErrorRecord;
 

@@ -268,7 +268,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                 if (((ResponseBase<_xx____x____xxx_>)settingsResult).__x___________x_xxx____x())
                 {
                     return new _x__xx_xxx_xxxxxx__xx_(
-                        _xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x._x___xxx__xx__x__xxxxxx._xxxxx____x___x_x__x_x__(
+                        _xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x.BrainEntity._xxxxx____x___x_x__x_x__(
                             brainId, settingsResult.BrainSettings), ownerId, repository, null, location,
                         pathResolver, _x___x_____x___xx_xx__.__x___x_x___x___x_xxxx_, true, avatarPath, brainInfo, true);
                 }

@@ -106,7 +106,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                     if (changedIds.Count > 0)
                     {
                         _logger._x_xxxxxx__x_x_xx_x(
-                            _x_xxxxx_____x_xxxx___x_.Info,
+                            ExchangeLogLevel.Info,
                             request,
                             DecodeString("âÒÈ\u00A0¾§³\u008F\u008FÏ", "") +
                             $"{changedIds.Count:#,0}" +

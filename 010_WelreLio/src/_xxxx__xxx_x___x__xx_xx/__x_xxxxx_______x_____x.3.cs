@@ -24,14 +24,14 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 			}
 			reportProgress.Invoke(1);
 			_x_x__xxx______xxx__xx__(databaseInfo, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x_xxxx__xxx___x_xxx_x_.BackupPerpartion);
-			WelreLio._x_xxx__xx_xxx___.__xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new WelreLio._x_xxx__xx_xxx___.__xx__x_x_x_x___x_x__xx_(databaseInfo._x_x_x____xxx___xx__x__x, databaseInfo._x__x__xxxxxxxxxx_x, false));
+			WelreLio._x_xxx__xx_xxx___.__xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new WelreLio._x_xxx__xx_xxx___.BusMessageEventArgs(databaseInfo._x_x_x____xxx___xx__x__x, databaseInfo._x__x__xxxxxxxxxx_x, false));
 			Guid oldBrainId = databaseInfo._x__x__xxxxxxxxxx_x;
 			Guid newBrainId = Guid.NewGuid();
 			____x__x______x_xxx_xxxx.__xx_x_x_x_xx_xx____x__(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(__x___x__xx__x____xx_xxx("o[[//&8:D)\0\u0018éé®ÒÉêî\u0091ÞÍ©\u00A0ô\u00A0Ò\u0094Ð\u0083\u0091&v%f", "T(\u009E\u0011"), new object[2] { oldBrainId, newBrainId }), 1296);
 			if (IsBrainFolderLocked(databaseInfo))
 			{
 				_x_x__xxx______xxx__xx__(databaseInfo, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x_xxxx__xxx___x_xxx_x_.Ready);
-				WelreLio._x_xxx__xx_xxx___.__xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new WelreLio._x_xxx__xx_xxx___.__xx__x_x_x_x___x_x__xx_(databaseInfo._x_x_x____xxx___xx__x__x, databaseInfo._x__x__xxxxxxxxxx_x, false));
+				WelreLio._x_xxx__xx_xxx___.__xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new WelreLio._x_xxx__xx_xxx___.BusMessageEventArgs(databaseInfo._x_x_x____xxx___xx__x__x, databaseInfo._x__x__xxxxxxxxxx_x, false));
 				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx._xxxxxx_x___x__xxxx__xx(new string[] { _xxx____xx_x____xxx_x_ });
 			}
 			string brainsFolder = ____x___xx____xxx__xx__._xx__x___xx_x_xx_xxx_x__(databaseInfo);
@@ -62,7 +62,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 				File.Move(metaFilePath, metaFilePath + __x___x__xx__x____xx_xxx("j-30\u000C\u0002\n", ""));
 				File.Move(backupFilePath, metaFilePath);
 				_x_x__xxx______xxx__xx__(databaseInfo, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x_xxxx__xxx___x_xxx_x_.Ready);
-				WelreLio._x_xxx__xx_xxx___.__xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new WelreLio._x_xxx__xx_xxx___.__xx__x_x_x_x___x_x__xx_(databaseInfo._x_x_x____xxx___xx__x__x, databaseInfo._x__x__xxxxxxxxxx_x, false));
+				WelreLio._x_xxx__xx_xxx___.__xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new WelreLio._x_xxx__xx_xxx___.BusMessageEventArgs(databaseInfo._x_x_x____xxx___xx__x__x, databaseInfo._x__x__xxxxxxxxxx_x, false));
 				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx._xxxxxx_x___x__xxxx__xx(new string[] { _______x___x_x_x________ });
 			}
 			reportProgress.Invoke(25);
@@ -133,7 +133,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx._xxxxxx_x___x__xxxx__xx(new string[] { _______x___x_x_x________ });
 			}
 			_x_x__xxx______xxx__xx__(newBrainId, databaseInfo._x_x_x____xxx___xx__x__x, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x_xxxx__xxx___x_xxx_x_.Ready);
-			WelreLio._x_xxx__xx_xxx___.__xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new WelreLio._x_xxx__xx_xxx___.__xx__x_x_x_x___x_x__xx_(databaseInfo._x_x_x____xxx___xx__x__x, databaseInfo._x__x__xxxxxxxxxx_x, false));
+			WelreLio._x_xxx__xx_xxx___.__xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new WelreLio._x_xxx__xx_xxx___.BusMessageEventArgs(databaseInfo._x_x_x____xxx___xx__x__x, databaseInfo._x__x__xxxxxxxxxx_x, false));
 			return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx.___xx_x___xx______xx__((Hashtable)null);
 		}
 

@@ -278,7 +278,7 @@ public partial class __x_xxxxx_______x_____x : IClientLogic
 
             __x_x___x_xx__xxx__x_ token = _xxxxx__x___x____x____xx(ownerId, brainId, false);
 
-            __xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new __xx__x_x_x_x___x_x__xx_(token._x_x_x____xxx___xx__x__x, token._x__x__xxxxxxxxxx_x, false));
+            __xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new BusMessageEventArgs(token._x_x_x____xxx___xx__x__x, token._x__x__xxxxxxxxxx_x, false));
 
             __x__xxx_xxxxxxxx_xxx_xx resolver = ____x___xx____xxx__xx__._x_x__xx__x___x_xxx__xxx(token);
 
@@ -322,6 +322,6 @@ public partial class __x_xxxxx_______x_____x : IClientLogic
             connection.__xxxx_xx_____xx__x__x();
         }
 
-        __xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new __xx__x_x_x_x___x_x__xx_(target.__x__x___x_x_x__x_xxx_x_, Guid.Empty, false));
+        __xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new BusMessageEventArgs(target.__x__x___x_x_x__x_xxx_x_, Guid.Empty, false));
     }
 }

@@ -119,12 +119,12 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx {
 
     public void __xxxxx_xx_x_xx_x_x___x_() {
       ___xx__xxxxxxxx_x_xx(_xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__._xx_x_xx_xxxxx_x___x_x__);
-      __xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new __xx__x_x_x_x___x_x__xx_(_x_xxx_x__x_x_xxx__x____._x___x__x_xx_xxx_xxxxxx._x_x_x____xxx___xx__x__x, __xx_xxxx__xxxx_x__xxx_, false));
+      __xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new BusMessageEventArgs(_x_xxx_x__x_x_xxx__x____._x___x__x_xx_xxx_xxxxxx._x_x_x____xxx___xx__x__x, __xx_xxxx__xxxx_x__xxx_, false));
     }
 
     public void _xxx_xx__x_x__x_x_x_x_xx(string filePath) {
       __x__xx___x__x__xx_x_x_x(filePath, _xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__._xx_x_xx_xxxxx_x___x_x__);
-      __xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new __xx__x_x_x_x___x_x__xx_(_x_xxx_x__x_x_xxx__x____._x___x__x_xx_xxx_xxxxxx._x_x_x____xxx___xx__x__x, __xx_xxxx__xxxx_x__xxx_, false));
+      __xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new BusMessageEventArgs(_x_xxx_x__x_x_xxx__x____._x___x__x_xx_xxx_xxxxxx._x_x_x____xxx___xx__x__x, __xx_xxxx__xxxx_x__xxx_, false));
     }
 
     protected _xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ __xxx_x_____x___xxx__(string location) {

@@ -142,7 +142,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
             }
 
             var configuration = _dependencyResolver.__xx_xx_xxxx___xx_x___x< _xxx_x__xxx________xxx_x>();
-            var syncHandler = _dependencyResolver.__xx_xx_xxxx___xx_x___x< _x_x___x__x_xx__x__x_>();
+            var syncHandler = _dependencyResolver.__xx_xx_xxxx___xx_x___x< IFilePathResolver>();
             var settings = _dependencyResolver.__xx_xx_xxxx___xx_x___x< _x_x__x_xx_xxx__xxxxxxxx>();
             _x_x_xx___xxx_x_x_x___.__x_x__xxx____xx___x(configuration, syncHandler,
                 settings._x___xxx_xxxxxx_xx_x___x);

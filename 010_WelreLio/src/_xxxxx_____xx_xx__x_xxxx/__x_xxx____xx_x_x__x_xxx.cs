@@ -19,7 +19,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
 
         private readonly _x_xxx_x__x_____xx__xxx _xxx____x__xxxxx_xx_x_x_;
 
-        private readonly WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_ __xx____xxx__xxx_____x;
+        private readonly WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x.IFilePathResolver __xx____xxx__xxx_____x;
 
         private readonly _xx_x_xx_x_xx___xxx__x_x _x___xx_xx______x_xxxxx_;
 
@@ -279,7 +279,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
         public double _x_x_xxx__x_xxx_______x_ { get; set; }
 
         #region Constructor
-        public __x_xxx____xx_x_x__x_xxx(WelreLio.___xx_xxx_________xx_x__._xx_x_xx_x_x_xx____xxxx brainService, _x_x__xx_xx_xxxxx_xxxxx_ registry, _x_xxx_x__x_____xx__xxx settingsSource, WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_ fileService, _xx_x_xx_x_xx___xxx__x_x statePathProvider, WelreLio._xxxxx_____xx_xx__x_xxxx._xxx_xx___xx_x__x_x__._x__xxx_x_xxx__x__x_x_x_ view, WelreLio._xxxxx_____xx_xx__x_xxxx._x___xx_x_xxxxxx____xx_._x_xxxxxxx_x_____x__xxx_ output, __xx__x_x_xxx___x______ messageService, _x____________x_xx_x_x_ telemetry, WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x input, WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x.IBrainFilePathResolverFactory pathResolverFactory, WelreLio.___xx_xxx_________xx_x__.__x_xx___x_x__x__xxx_._xx__xxx_x_xx__xxx_____x settingsWriter, _x_x__x_xx_xxx__xxxxxxxx runner)
+        public __x_xxx____xx_x_x__x_xxx(WelreLio.___xx_xxx_________xx_x__._xx_x_xx_x_x_xx____xxxx brainService, _x_x__xx_xx_xxxxx_xxxxx_ registry, _x_xxx_x__x_____xx__xxx settingsSource, WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x.IFilePathResolver fileService, _xx_x_xx_x_xx___xxx__x_x statePathProvider, WelreLio._xxxxx_____xx_xx__x_xxxx._xxx_xx___xx_x__x_x__._x__xxx_x_xxx__x__x_x_x_ view, WelreLio._xxxxx_____xx_xx__x_xxxx._x___xx_x_xxxxxx____xx_._x_xxxxxxx_x_____x__xxx_ output, __xx__x_x_xxx___x______ messageService, _x____________x_xx_x_x_ telemetry, WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x input, WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x.IBrainFilePathResolverFactory pathResolverFactory, WelreLio.___xx_xxx_________xx_x__.__x_xx___x_x__x__xxx_._xx__xxx_x_xx__xxx_____x settingsWriter, _x_x__x_xx_xxx__xxxxxxxx runner)
         {
             ____xx_____xxxx_x_x_____ = Guid.NewGuid();
             ____xxxx__x_x_x__x___x = brainService;

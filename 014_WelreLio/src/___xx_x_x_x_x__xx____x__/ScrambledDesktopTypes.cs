@@ -16,7 +16,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_
     }
 
     /// <summary>Where an icon is loaded from: an embedded resource or a file.</summary>
-    public enum _x_x__xx____xx_xxxx__xx_
+    public enum IconSourceKind
     {
         Embedded,
         File,
@@ -28,13 +28,13 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
     using _xxx___xx_xxx__xxxx_;
 
     /// <summary>An icon: an embedded resource of this assembly, or image files on disk.</summary>
-    public class __xx_x_xxxxxxx__x_x____x
+    public class IconDescriptor
     {
-        public _x_x__xx____xx_xxxx__xx_ _x_x___xx__xx_x_x__xx_xx { get; }
+        public IconSourceKind _x_x___xx__xx_x_x__xx_xx { get; }
 
         public string __x_xxxx_xx_xxx____x_x_x { get; }
 
-        __xx_x_xxxxxxx__x_x____x(_x_x__xx____xx_xxxx__xx_ source, string resourceName)
+        IconDescriptor(IconSourceKind source, string resourceName)
         {
             _x_x___xx__xx_x_x__xx_xx = source;
             __x_xxxx_xx_xxx____x_x_x = resourceName;
@@ -42,13 +42,13 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
 
         // The built-in icons: resources of this assembly under the names the tree ships (none are embedded yet,
         // so loading them fails and DistribHelpers logs it).
-        public static __xx_x_xxxxxxx__x_x____x ____xxx_x___xx__x_xx__ { get; } = new __xx_x_xxxxxxx__x_x____x(_x_x__xx____xx_xxxx__xx_.Embedded, "Icons.Link.png");
-        public static __xx_x_xxxxxxx__x_x____x ___xxx_x____xxxxxx__ { get; } = new __xx_x_xxxxxxx__x_x____x(_x_x__xx____xx_xxxx__xx_.Embedded, "Icons.File.png");
-        public static __xx_x_xxxxxxx__x_x____x _x__xx____x__x_x__x { get; } = new __xx_x_xxxxxxx__x_x____x(_x_x__xx____xx_xxxx__xx_.Embedded, "Icons.ExternalFile.png");
-        public static __xx_x_xxxxxxx__x_x____x _xxxx_x__x__x_____xx_x_x { get; } = new __xx_x_xxxxxxx__x_x____x(_x_x__xx____xx_xxxx__xx_.Embedded, "Icons.Missing.png");
+        public static IconDescriptor ____xxx_x___xx__x_xx__ { get; } = new IconDescriptor(IconSourceKind.Embedded, "Icons.Link.png");
+        public static IconDescriptor ___xxx_x____xxxxxx__ { get; } = new IconDescriptor(IconSourceKind.Embedded, "Icons.File.png");
+        public static IconDescriptor _x__xx____x__x_x__x { get; } = new IconDescriptor(IconSourceKind.Embedded, "Icons.ExternalFile.png");
+        public static IconDescriptor _xxxx_x__x__x_____xx_x_x { get; } = new IconDescriptor(IconSourceKind.Embedded, "Icons.Missing.png");
 
         /// <summary>An icon read from the first of the given image files.</summary>
-        public static __xx_x_xxxxxxx__x_x____x ___xxx___x__xx_xx__x_xxx(string[] files) => new __xx_x_xxxxxxx__x_x____x(_x_x__xx____xx_xxxx__xx_.File, files[0]);
+        public static IconDescriptor ___xxx___x__xx_xx__x_xxx(string[] files) => new IconDescriptor(IconSourceKind.File, files[0]);
     }
 
     /// <summary>Links that the program opens itself rather than in the browser.</summary>

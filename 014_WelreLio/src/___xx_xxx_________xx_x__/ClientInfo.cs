@@ -12,7 +12,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
 
         public WelreLio.Core.ClientKind ClientType { get; }
 
-        public _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ Platform { get; }
+        public _xx_xxxx___xx_x____xxx_.OsType Platform { get; }
 
         public Version AppVersion { get; }
 
@@ -28,7 +28,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
             }
         }
 
-        private ClientInfo(string appName, Guid id, Version appVersion, WelreLio.Core.ClientKind clientType, _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ platform, Version osVersion, string osDescription)
+        private ClientInfo(string appName, Guid id, Version appVersion, WelreLio.Core.ClientKind clientType, _xx_xxxx___xx_x____xxx_.OsType platform, Version osVersion, string osDescription)
         {
             this.AppName = appName;
             this.Id = id;
@@ -43,11 +43,11 @@ namespace WelreLio.___xx_xxx_________xx_x__
         {
             get
             {
-                return this.Platform == _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____.Android || this.Platform == _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____.Ios;
+                return this.Platform == _xx_xxxx___xx_x____xxx_.OsType.Android || this.Platform == _xx_xxxx___xx_x____xxx_.OsType.Ios;
             }
         }
 
-        public static ClientInfo Create(string appName, Version appVersion, WelreLio.Core.ClientKind clientType, _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ platform, Version osVersion, string osDescription)
+        public static ClientInfo Create(string appName, Version appVersion, WelreLio.Core.ClientKind clientType, _xx_xxxx___xx_x____xxx_.OsType platform, Version osVersion, string osDescription)
         {
             Guid id = WelreLio.Common.GuidUtility.Create(AppNamespace, appName);
             return new ClientInfo(appName, id, appVersion, clientType, platform, osVersion, osDescription);

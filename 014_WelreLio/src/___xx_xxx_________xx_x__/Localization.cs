@@ -52,7 +52,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
             return new string(characters);
         }
         //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
-        static void ExtractLanguageFiles(_xxx_x__xxx________xxx_x settings, _x_x___x__x_xx__x__x_ resolver, string language)
+        static void ExtractLanguageFiles(_xxx_x__xxx________xxx_x settings, IFilePathResolver resolver, string language)
         {
             //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
             string resourceName = ResourcePrefix + language + Decode("", "");
@@ -98,7 +98,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
                     //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
                     string[] fields = line.Replace(Decode("g,", "d!\u0019\u009C\u00AD[,"), Decode("-", "")).Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                     //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
-                    if (settings._x____x___xx__xx_xx_x_x != _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____.Windows)
+                    if (settings._x____x___xx__xx_xx_x_x != _xx_xxxx___xx_x____xxx_.OsType.Windows)
                     {
                         //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
                         for (int index = 1; index < fields.Length; index++)
@@ -137,7 +137,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
         public static readonly string DateTimeSeparator = Decode("\u0018\u001B", "¬¿ §hOïÞ\u0017\u0007Y¹");
         static bool _usingOverride = false;
         //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
-        public static void Initialize(_xxx_x__xxx________xxx_x settings, _x_x___x__x_xx__x__x_ resolver, string language)
+        public static void Initialize(_xxx_x__xxx________xxx_x settings, IFilePathResolver resolver, string language)
         {
             //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
             if (_initialized) return;

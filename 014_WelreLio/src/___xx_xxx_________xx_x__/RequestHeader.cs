@@ -51,7 +51,7 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
         }
 
         [JsonProperty(Required = Required.Always, PropertyName = "OsType")]
-        public _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ OsType {
+        public _xx_xxxx___xx_x____xxx_.OsType OsType {
             get;
             set;
         }

@@ -41,7 +41,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
         /// Load language files for translation
         /// </summary>
         public static void _xx_xxxx__x_xx_xx_xx__xx(ClientInfo settings,
-            WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_ paths,
+            WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x.IFilePathResolver paths,
             string language)
         {
             if (_loaded)
@@ -119,7 +119,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
         }
 
         private static void ExtractLanguageFile(ClientInfo settings,
-            WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_ paths, string language)
+            WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x.IFilePathResolver paths, string language)
         {
             string languageFileName =
                 LanguageFilePrefix + language +

@@ -3,7 +3,7 @@ namespace WelreLio._x__x_xxxxx__xxx_xx
 {
     /// <summary>The kind of a recorded pointer/touch interaction (PointerInteraction.__x___x__x_xxx_xx__x; its readable
     /// twins name the field Button/Kind). Members: the kinds ChangeBehaviorBase routes to its hooks.</summary>
-    public enum _xxx_xx__x__xx__x___x___
+    public enum InteractionKind
     {
         xxxxx_____x__x___x_x__xx___,
         ________________x__xx_____x,

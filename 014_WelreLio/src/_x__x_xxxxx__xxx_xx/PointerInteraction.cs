@@ -7,7 +7,7 @@ namespace WelreLio._x__x_xxxxx__xxx_xx
     public class PointerInteraction
     {
         public WelreLio.CanvasModel.PointerDevice       _xxx_xx___x_x__x___xxx__;
-        public _xxx_xx__x__xx__x___x___     __x___x__x_xxx_xx__x;
+        public InteractionKind     __x___x__x_xxx_xx__x;
         public PointF                       __x_x_xxx_x_xxxx__xx__x;
         public PointF                       _x_x_x___x_xxx__x_xxxxxx;
         public DateTime                     _xxx____x_x_x_xx___xxxx_;

@@ -5,15 +5,15 @@ namespace WelreLio._x_xxx__xx_xxx___;
 
 public static class BusEvents
 {
-    public static event EventHandler<__xx__x_x_x_x___x_x__xx_>? MessagePosted;
+    public static event EventHandler<BusMessageEventArgs>? MessagePosted;
 
     public static event EventHandler<BrainBusEventArgs>? BrainRefresh;
 
     public static event EventHandler<BrainBusEventArgs>? BrainRefreshLate;
 
-    public static event EventHandler<__xxxx__xxx____x_x_xxxx_>? StatusPosted;
+    public static event EventHandler<BusStatusEventArgs>? StatusPosted;
 
-    public static void PostMessage(__xx__x_x_x_x___x_x__xx_ args)
+    public static void PostMessage(BusMessageEventArgs args)
     {
         MessagePosted?.Invoke(null, args);
     }
@@ -24,7 +24,7 @@ public static class BusEvents
         BrainRefreshLate?.Invoke(null, args);
     }
 
-    public static void PostStatus(__xxxx__xxx____x_x_xxxx_ args)
+    public static void PostStatus(BusStatusEventArgs args)
     {
         StatusPosted?.Invoke(null, args);
     }

@@ -14,11 +14,11 @@ namespace WelreLio._x_xxx__xx_xxx___
 
     // The arguments of the bus's posted messages and statuses (BusEvents.PostMessage / PostStatus); no built file reads
     // a member of them.
-    public class __xx__x_x_x_x___x_x__xx_ : EventArgs
+    public class BusMessageEventArgs : EventArgs
     {
     }
 
-    public class __xxxx__xxx____x_x_xxxx_ : EventArgs
+    public class BusStatusEventArgs : EventArgs
     {
     }
 }

@@ -6,11 +6,11 @@
 // The kinds ImageManager tells apart (a file, an embedded resource, a named image), under the names it gives them.
 namespace WelreLio._xxx_____xx_x_x_xx__x
 {
-    public struct _x_x_x__x__xxxxxxx_____x
+    public struct ImageSourceInfo
     {
         public string Location { get; set; }
 
-        public __xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__ Kind { get; set; }
+        public __xxx_xx_x____x_xxxx__x_.ImageSourceKind Kind { get; set; }
 
         public bool AllowTint { get; set; }
 
@@ -20,7 +20,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
 
 namespace WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_
 {
-    public enum ___xx_xxx____xx__xxxx__
+    public enum ImageSourceKind
     {
         ____x__xxx_xx___xxx_,
         _xx__x_x_____x_xx__xx_,

@@ -6,7 +6,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     {
         public static void Register(TinyIoCContainer container, CoreSettings settings)
         {
-            IDependencyResolver item = new __xxxx___xxx__xx___xx(container);
+            IDependencyResolver item = new TinyIoCContainerResolver(container);
             container.Register<IDependencyResolver>(item);
             container.Register<CoreSettings>(settings);
             container.Register<WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.ICoreQueue, WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.____x_x_xx____xxx_x__xx_.__xxxx_xxx___xxxx____xxx>().AsSingleton();

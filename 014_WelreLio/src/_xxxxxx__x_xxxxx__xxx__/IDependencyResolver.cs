@@ -1,4 +1,4 @@
-// Gap: the service locator that __xxxx___xxx__xx___xx (Xxxx_Xxxx.cs) implements and the client's processing modules
+// Gap: the service locator that TinyIoCContainerResolver (Xxxx_Xxxx.cs) implements and the client's processing modules
 // call under these member names; declared nowhere. It resolves services as WelreLio.Core.IDependencyResolver does.
 using System;
 

@@ -86,16 +86,16 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     /// <summary>
     /// To be used if dependency injection is available.
     /// </summary>
-    public sealed class __xxxx___xxx__xx___xx :
+    public sealed class TinyIoCContainerResolver :
         IDependencyResolver
     {
         private readonly TinyIoC.TinyIoCContainer _xx_xx_x___xxx_xx_x__x__;
 
         /// <summary>
-        /// Initializes a new instance of the __xxxx___xxx__xx___xx class.
+        /// Initializes a new instance of the TinyIoCContainerResolver class.
         /// </summary> 
         /// <param name="_x_xx_____x____x">container.</param>
-        public __xxxx___xxx__xx___xx(
+        public TinyIoCContainerResolver(
             TinyIoC.TinyIoCContainer _x_xx_____x____x)
         {
             _xx_xx_x___xxx_xx_x__x__ = _x_xx_____x____x;

@@ -48,7 +48,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
 				if (!string.IsNullOrEmpty(thought._xxx___x___xxx__xxxxx_xx.__xxxxx_x___xxx___xx_xxx))
 				{
-					if (thought._xxx___x___xxx__xxxxx_xx.__x___x_xx__x__x___xx__x == ___xx_xxx____xx__xxxx__.Builtin)
+					if (thought._xxx___x___xxx__xxxxx_xx.__x___x_xx__x__x___xx__x == ImageSourceKind.Builtin)
 					{
 						try
 						{

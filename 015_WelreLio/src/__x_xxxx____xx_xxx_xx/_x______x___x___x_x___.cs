@@ -484,15 +484,15 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             {
                 try
                 {
-                    if (icon.__x___x_xx__x__x___xx__x == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__.File)
+                    if (icon.__x___x_xx__x__x___xx__x == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.ImageSourceKind.File)
                     {
                         image = __xx_x___xx_xxx_x____x.___x_xxxx_xxx_x__xx____.____x_x_x_____xx__xx_xxx(icon.__xxxxx_x___xxx___xx_xxx, -1, -1);
                     }
-                    else if (icon.__x___x_xx__x__x___xx__x == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__.Resource)
+                    else if (icon.__x___x_xx__x__x___xx__x == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.ImageSourceKind.Resource)
                     {
                         image = __xx_x___xx_xxx_x____x.___x_xxxx_xxx_x__xx____.__x_xxx_x_____xx_____x(icon.__xxxxx_x___xxx___xx_xxx);
                     }
-                    else if (icon.__x___x_xx__x__x___xx__x == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__.Url)
+                    else if (icon.__x___x_xx__x__x___xx__x == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.ImageSourceKind.Url)
                     {
                         image = __xx_x___xx_xxx_x____x.___x_xxxx_xxx_x__xx____._xxx_x_x_x_______x__x_xx(icon.__xxxxx_x___xxx___xx_xxx, null);
                     }
@@ -1029,7 +1029,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
         public void ____xx_____xxxxxxxxxxxxx()
         {
-            _thought._xxx___x___xxx__xxxxx_xx = WelreLio._xxx_____xx_x_x_xx__x._x_x_x__x__xxxxxxx_____x.____xxx__x__x_xxx___xxx;
+            _thought._xxx___x___xxx__xxxxx_xx = WelreLio._xxx_____xx_x_x_xx__x.ImageSourceInfo.____xxx__x__x_xxx___xxx;
             _iconView._xx___xxxx_x_x_xxx_x_x_ = null;
             _iconView.ShowPlaceholder = true;
         }

@@ -85,7 +85,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             }
         }
 
-        public static WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_ AppFolders { get; private set; }
+        public static WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x.IFilePathResolver AppFolders { get; private set; }
         public static WelreLio._xxxxx_____xx_xx__x_xxxx._xx_x_xx_x_xx___xxx__x_x UserFolders { get; private set; }
         public static WelreLio._xxxxx_____xx_xx__x_xxxx._x_x__xx_xx_xxxxx_xxxxx_ SessionService { get; private set; }
         public static WelreLio.___xx_xxx_________xx_x__._xx_x_xx_x_x_xx____xxxx Dialogs { get; private set; }
@@ -414,7 +414,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             {
                 Host = host;
                 DesktopUtilities = resolver.__xx_xx_xxxx___xx_x___x<INativeDesktopUtilities>();
-                AppFolders = resolver.__xx_xx_xxxx___xx_x___x<WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_>();
+                AppFolders = resolver.__xx_xx_xxxx___xx_x___x<WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x.IFilePathResolver>();
                 UserFolders = resolver.__xx_xx_xxxx___xx_x___x<WelreLio._xxxxx_____xx_xx__x_xxxx._xx_x_xx_x_xx___xxx__x_x>();
                 Configuration = resolver.__xx_xx_xxxx___xx_x___x<WelreLio._x_x__xxx_x____xxx_x_xx.__xx_x_xxx__xxx__x_x_x_.____xxx_xx_x__x_xx_xxx_>();
                 Settings = resolver.__xx_xx_xxxx___xx_x___x<___xx_x__xx_xx___xxx_>();

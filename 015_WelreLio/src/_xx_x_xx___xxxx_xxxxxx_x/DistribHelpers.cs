@@ -478,14 +478,14 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             if (glyph.StartsWith(DecodeString("\u00AD¦§¹¨\u008CÐ", "ë\u0091å]`ìòØ")))
             {
-                image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.__xx_x_xxxxxxx__x_x____x.____xxx_x___xx__x_xx__, size);
+                image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor.____xxx_x___xx__x_xx__, size);
             }
             else
             {
                 string imagePath = App.IconCache.GetIconPath(WelreLio._xxxxxx__xx__xx_xxxxxx.__x__xxx_xxxxxx_x__xx__x.__x____xx_xxxx___xxx_x(glyph));
                 if (File.Exists(imagePath))
                 {
-                    image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.__xx_x_xxxxxxx__x_x____x.___xxx___x__xx_xx__x_xxx(new string[] { imagePath }), size);
+                    image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor.___xxx___x__xx_xx__x_xxx(new string[] { imagePath }), size);
                     if (image is null)
                     {
                         File.Delete(imagePath);
@@ -494,7 +494,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
                 if (image is null)
                 {
-                    image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.__xx_x_xxxxxxx__x_x____x.___xxx_x____xxxxxx__, size);
+                    image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor.___xxx_x____xxxxxx__, size);
                 }
             }
 
@@ -518,7 +518,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             {
                 if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x && (button._x_xxx___xxxxx_____xx__ == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.Maximize || button._x_xxx___xxxxx_____xx__ == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.Minimize))
                 {
-                    image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.__xx_x_xxxxxxx__x_x____x._x__xx____x__x_x__x, size);
+                    image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor._x__xx____x__x_x__x, size);
                 }
                 else
                 {
@@ -541,23 +541,23 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             {
                 _logger._x___x_x_xxx_xxx_xxx_x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(DecodeString("\u008B\u0096\u0085\u009D\u009D\"}xr>CM_V#),=}\r\u0008\u001D\u0017\u00A0ááç¼ÂÞÅÙÜ®\u00A0±µ\u0096É", "\u001Cãdz²") + string.Format("{0}", button), Array.Empty<object>()), 413);
 
-                image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.__xx_x_xxxxxxx__x_x____x._xxxx_x__x__x_____xx_x_x, size);
+                image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor._xxxx_x__x__x_____xx_x_x, size);
             }
 
             return image;
         }
 
-        private static Xwt.Drawing.Image LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.__xx_x_xxxxxxx__x_x____x icon, int size)
+        private static Xwt.Drawing.Image LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor icon, int size)
         {
             try
             {
                 Xwt.Drawing.Image image = null;
 
-                if (icon._x_x___xx__xx_x_x__xx_xx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x_x__xx____xx_xxxx__xx_.Embedded)
+                if (icon._x_x___xx__xx_x_x__xx_xx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.IconSourceKind.Embedded)
                 {
                     image = App.Images.LoadResourceImage(typeof(WelreLio._xxxx__x__xxx_xx_xx_x_x_.CoreSettings).Assembly, icon.__x_xxxx_xx_xxx____x_x_x);
                 }
-                else if (icon._x_x___xx__xx_x_x__xx_xx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._x_x__xx____xx_xxxx__xx_.File)
+                else if (icon._x_x___xx__xx_x_x__xx_xx == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.IconSourceKind.File)
                 {
                     image = App.Images.LoadImage(icon.__x_xxxx_xx_xxx____x_x_x, -1, -1);
                 }

@@ -76,7 +76,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 						   ? DateTime.MinValue
 						   : ___xx___xx___xxx__xxxx_x.ToUniversalTime() + TimeSpan.FromDays(1);
 					switch (__x_x________x_xx___xx_x) {
-					case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxx__xxxx___xxxx_xxx__.__xx_xx_xxx__xx_x_______:
+					case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.ReportType.__xx_xx_xxx__xx_x_______:
 						result = _x__x_xx_x__xx__xx____._xxxx_x____xx_xx_xx_xx_x(__xxxx__xx__xxx_xx_x__x,
 							fromDate, toDate,
 						    _xxx_xx_xxx___xx__x__, 
@@ -84,12 +84,12 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 							_xxx_xxxxx_____x__x__, ____xxx_xxxx_xxx_xxx_x_,
 						    __x_xxxx__x___x__x____xx);
 						break;
-					case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxx__xxxx___xxxx_xxx__.__x_xx_x_x__xx_xx_xx_x__xx:
+					case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.ReportType.__x_xx_x_x__xx_xx_xx_x__xx:
 						result = _x__x_xx_x__xx__xx____._xxxx_x___x_____xx__x_x(__xxxx__xx__xxx_xx_x__x, fromDate, toDate,
 						    _xxx_xx_xxx___xx__x__, __xx_xx___xxx_x_xxxx__xx + ____xx____x_xxxx___x_xx_, _xxx_xxxxx_____x__x__,
 						    ____xxx_xxxx_xxx_xxx_x_, __x_xxxx__x___x__x____xx);
 						break;
-					case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxx__xxxx___xxxx_xxx__.__x__xx_____x____x_xx_:
+					case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.ReportType.__x__xx_____x____x_xx_:
 						result = _x__x_xx_x__xx__xx____._xx_xx_x__x__xxx_(__xxxx__xx__xxx_xx_x__x, fromDate, toDate,
 						                                                         _xxx_xx_xxx___xx__x__,
 						                                                         __xx_xx___xxx_x_xxxx__xx + ____xx____x_xxxx___x_xx_,
@@ -98,14 +98,14 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 						                                                         __x_xxxx__x___x__x____xx);
 						break;
 
-					case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxx__xxxx___xxxx_xxx__.___x_x________x_x_x_x_x:
+					case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.ReportType.___x_x________x_x_x_x_x:
 						result = _x__x_xx_x__xx__xx____.__xxxx___xxxx_x_x_xx_x__(__xxxx__xx__xxx_xx_x__x,
 						                                                                __xx_xx___xxx_x_xxxx__xx + ____xx____x_xxxx___x_xx_,
 						                                                                _xxx_xxxxx_____x__x__,
 						                                                                ____xxx_xxxx_xxx_xxx_x_,
 						                                                                __x_xxxx__x___x__x____xx);
 						break;
-					case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxx__xxxx___xxxx_xxx__.__xx_x__x__xx_xxx:
+					case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.ReportType.__xx_x__x__xx_xxx:
 						int interval = -1;
 						if (int.TryParse(___x_x_xx_x_x__xx_xxxxxx, out interval)) {
 							interval *= 1000;
@@ -119,14 +119,14 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 						                                                      ____xxx_xxxx_xxx_xxx_x_,
 						                                                      __x_xxxx__x___x__x____xx);
 						break;
-					case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxx__xxxx___xxxx_xxx__.__x_xx_x_x_x__xx_x_xxxx:
+					case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.ReportType.__x_xx_x_x_x__xx_x_xxxx:
 						result = _x__x_xx_x__xx__xx____.___x_x____xx___xx_x(__xxxx__xx__xxx_xx_x__x,
 							fromDate, toDate,
 						    _xxx_xx_xxx___xx__x__,
 						    __xx_xx___xxx_x_xxxx__xx + ____xx____x_xxxx___x_xx_, _xxx_xxxxx_____x__x__,
 						    ____xxx_xxxx_xxx_xxx_x_, __x_xxxx__x___x__x____xx);
 						break;
-					case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxx__xxxx___xxxx_xxx__.__x___x_xxxx_xxx_x____xx:
+					case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.ReportType.__x___x_xxxx_xxx_x____xx:
 						result = _x__x_xx_x__xx__xx____._x_xx___xx_x__xxxx__x_x(__xxxx__xx__xxx_xx_x__x, fromDate, toDate,
 						                                                               _xxx_xx_xxx___xx__x__,
 						                                                               __xx_xx___xxx_x_xxxx__xx + ____xx____x_xxxx___x_xx_,

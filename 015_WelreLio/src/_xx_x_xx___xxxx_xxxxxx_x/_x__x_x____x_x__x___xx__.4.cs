@@ -302,7 +302,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             internal __x____xx__xx__xx_x__x ________x_x____x___x__xx;
 
-            internal _xxxxxx___xx_xxx_xx__xx _x__xx________x__xxx_x__;
+            internal TimeFilterType _x__xx________x__xxx_x__;
         }
     }
 }

@@ -9,7 +9,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     {
         private partial class _x_x__x__xxx_x_x_xx__x__ : _x_xxx___xxxx_xxxxxx__
         {
-            public _x_x__x__xxx_x_x_xx__x__(Widget owner, Button anchorButton, DateTime startTime, DateTime endTime, _xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx mode) : base(owner, false)
+            public _x_x__x__xxx_x_x_xx__x__(Widget owner, Button anchorButton, DateTime startTime, DateTime endTime, _xxx___xx_xxx__xxxx_.TimeFilterType mode) : base(owner, false)
             {
                 {
                     _xxxx_____x_xxxx_____xxx = anchorButton;
@@ -63,13 +63,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
                     switch (mode)
                     {
-                        case _xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx.____x___x_x___xx__x___:
+                        case _xxx___xx_xxx__xxxx_.TimeFilterType.____x___x_x___xx__x___:
                             firstKindRadio.Active = true;
                             break;
-                        case _xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx._____xxxx___x______xx__x:
+                        case _xxx___xx_xxx__xxxx_.TimeFilterType._____xxxx___x______xx__x:
                             secondKindRadio.Active = true;
                             break;
-                        case _xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx._x__xx__xx___x________xx:
+                        case _xxx___xx_xxx__xxxx_.TimeFilterType._x__xx__xx___x________xx:
                             thirdKindRadio.Active = true;
                             break;
                         default:
@@ -77,7 +77,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                             rangeRow.Visible = false;
                             break;
                     }
-                    if (mode != _xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx.___xx__x___x_x_____x__x_)
+                    if (mode != _xxx___xx_xxx__xxxx_.TimeFilterType.___xx__x___x_x_____x__x_)
                     {
                         _x__xx_x__xxxx__xxxxx_xx._xx____x__xx_xxx___xx__ = startTime;
                         ________x_x____x___x__xx._xx____x__xx_xxx___xx__ = endTime;
@@ -88,19 +88,19 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                         {
                             if (anyTimeRadio.Group.ActiveRadioButton == firstKindRadio)
                             {
-                                _x__xx________x__xxx_x__ = _xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx.____x___x_x___xx__x___;
+                                _x__xx________x__xxx_x__ = _xxx___xx_xxx__xxxx_.TimeFilterType.____x___x_x___xx__x___;
                             }
                             else if (anyTimeRadio.Group.ActiveRadioButton == secondKindRadio)
                             {
-                                _x__xx________x__xxx_x__ = _xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx._____xxxx___x______xx__x;
+                                _x__xx________x__xxx_x__ = _xxx___xx_xxx__xxxx_.TimeFilterType._____xxxx___x______xx__x;
                             }
                             else if (anyTimeRadio.Group.ActiveRadioButton == thirdKindRadio)
                             {
-                                _x__xx________x__xxx_x__ = _xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx._x__xx__xx___x________xx;
+                                _x__xx________x__xxx_x__ = _xxx___xx_xxx__xxxx_.TimeFilterType._x__xx__xx___x________xx;
                             }
                             else
                             {
-                                _x__xx________x__xxx_x__ = _xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx.___xx__x___x_x_____x__x_;
+                                _x__xx________x__xxx_x__ = _xxx___xx_xxx__xxxx_.TimeFilterType.___xx__x___x_x_____x__x_;
                             }
 
                             if (anyTimeRadio.Group.ActiveRadioButton == anyTimeRadio)
@@ -154,7 +154,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 return new String(chars);
             }
 
-            public delegate void SelectTime(DateTime start, DateTime end, _xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx mode);
+            public delegate void SelectTime(DateTime start, DateTime end, _xxx___xx_xxx__xxxx_.TimeFilterType mode);
         }
     }
 }

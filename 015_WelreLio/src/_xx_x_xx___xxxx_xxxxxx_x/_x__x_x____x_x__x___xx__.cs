@@ -31,13 +31,13 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 			}
 			string prefix = "";
 			switch (_xxx_xx_xxx___xx__x__) {
-			case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx.Created:
+			case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.TimeFilterType.Created:
 				prefix = ___xx_xxx_________xx_x__.Localization.GetText(__xx_x__x____xxxx_xx__("î¦º¾ª«È\u00A0\u009B\u009Fjlx}{", "´À¸\u008EÎ?\u0087Sp"), 0, false) + __xx_x__x____xxxx_xx__("<-", "");
 				break;
-			case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx.Modified:
+			case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.TimeFilterType.Modified:
 				prefix = ___xx_xxx_________xx_x__.Localization.GetText(__xx_x__x____xxxx_xx__("î", "\u0080Âaq\u007F÷"), 0, false) + __xx_x__x____xxxx_xx__("ª·", "\u0006/2)÷E²\u0095Ê");
 				break;
-			case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx.Visited:
+			case ___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.TimeFilterType.Visited:
 				prefix = ___xx_xxx_________xx_x__.Localization.GetText(__xx_x__x____xxxx_xx__("", "T\u00A0®%."), 0, false) + __xx_x__x____xxxx_xx__("«¸", "»Bt\u001F\u0098\u000B");
 				break;
 			}
@@ -236,7 +236,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
 			UpdateTagsButtonLabel();
 			__x_xx_x__xx_x_x__x_x_ = DateTime.MinValue;
 			___xx___xx___xxx__xxxx_x = DateTime.MinValue;
-			_xxx_xx_xxx___xx__x__ = default(___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxxxx___xx_xxx_xx__xx);
+			_xxx_xx_xxx___xx__x__ = default(___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_.TimeFilterType);
 			UpdateTimeButtonLabel();
 			_xx_xx_x_x_x__xx_x_xxxx = "";
 			_x____x___xxx_x___x_xxxx.Text = "";

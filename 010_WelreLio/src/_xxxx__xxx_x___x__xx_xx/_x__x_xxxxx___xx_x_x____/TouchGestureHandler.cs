@@ -162,10 +162,10 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             _inertiaVelocity = new PointF(0f, 0f);
             _lastHitTarget = null;
             _inertiaPosition = new PointF(0f, 0f);
-            object obj = _hitTester.__x___x_xxxxxxxxxx_____(value, _xxx_xx__x__xx__x___x___.Drag, ___xxx_x__xx_x_xx__x__.Touch);
+            object obj = _hitTester.__x___x_xxxxxxxxxx_____(value, InteractionKind.Drag, ___xxx_x__xx_x_xx__x__.Touch);
             _currentGesture = new _x__x_xxxxx__xxx_xx.PointerInteraction
             {
-                __x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Tap,
+                __x___x__x_xxx_xx__x = InteractionKind.Tap,
                 _xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch,
                 ___x_xxxx_____x___x_xxxx = obj,
                 _xxx____x_x_x_xx___xxxx_ = now,
@@ -178,7 +178,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             // threshold.
             if (obj is _x__x_xxxxx___xx_x_x____.__xx____x_xxx_x_xxxxxxxx._x__xxx__x_x__xx_x_xxxxx)
             {
-                _currentGesture.__x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Drag;
+                _currentGesture.__x___x__x_xxx_xx__x = InteractionKind.Drag;
             }
             _stageController._x____x____xxx_x____xxx_(_currentGesture, false);
         }
@@ -199,12 +199,12 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             {
                 return;
             }
-            object obj = _hitTester.__x___x_xxxxxxxxxx_____(center, _xxx_xx__x__xx__x___x___.Drag, ___xxx_x__xx_x_xx__x__.Touch);
+            object obj = _hitTester.__x___x_xxxxxxxxxx_____(center, InteractionKind.Drag, ___xxx_x__xx_x_xx__x__.Touch);
             if (obj is _x__x_xxxxx___xx_x_x____.__xx____x_xxx_x_xxxxxxxx.__xx_x_xx___x___x_xx____ && _panStartPoint.HasValue && _panStartTime.HasValue)
             {
                 _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx.PointerInteraction
                 {
-                    __x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Drag,
+                    __x___x__x_xxx_xx__x = InteractionKind.Drag,
                     __x_x___x__x_x__xx______ = time,
                     _xxx____x_x_x_xx___xxxx_ = _panStartTime.Value,
                     _x_x_x___x_xxx__x_xxxxxx = center,
@@ -250,7 +250,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             {
                 _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx.PointerInteraction
                 {
-                    __x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Zoom,
+                    __x___x__x_xxx_xx__x = InteractionKind.Zoom,
                     __x_x___x__x_x__xx______ = time,
                     _xxx____x_x_x_xx___xxxx_ = time,
                     _x_x_x___x_xxx__x_xxxxxx = new PointF(num, num),
@@ -289,7 +289,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                     _inertiaPosition = new PointF(_inertiaPosition.X + pointF.X, _inertiaPosition.Y + pointF.Y);
                     _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx.PointerInteraction
                     {
-                        __x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Drag,
+                        __x___x__x_xxx_xx__x = InteractionKind.Drag,
                         __x_x___x__x_x__xx______ = now,
                         _xxx____x_x_x_xx___xxxx_ = _inertiaStartTime,
                         _x_x_x___x_xxx__x_xxxxxx = _inertiaPosition,
@@ -333,7 +333,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                 // current gesture.
                 if (val._xxx____xx_____xxx_x__xx > LongPressMilliseconds)
                 {
-                    val.__x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Drag;
+                    val.__x___x__x_xxx_xx__x = InteractionKind.Drag;
                     _currentGesture = val;
                     _stageController._x____x____xxx_x____xxx_(val, false);
                 }
@@ -383,10 +383,10 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             PointF point = (_inertiaPosition = new PointF(position.X, touch._xxx__xx_x_xxx_xxx_xxx.Y));
             _x__x_xxxxx__xxx_xx.PointerInteraction val = new _x__x_xxxxx__xxx_xx.PointerInteraction(_currentGesture);
             object target;
-            if (_currentGesture.__x___x__x_xxx_xx__x == _xxx_xx__x__xx__x___x___.Drag)
+            if (_currentGesture.__x___x__x_xxx_xx__x == InteractionKind.Drag)
             {
-                target = _hitTester.__x___x_xxxxxxxxxx_____(point, _xxx_xx__x__xx__x___x___.Drag, ___xxx_x__xx_x_xx__x__.Touch);
-                val.__x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Drag;
+                target = _hitTester.__x___x_xxxxxxxxxx_____(point, InteractionKind.Drag, ___xxx_x__xx_x_xx__x__.Touch);
+                val.__x___x__x_xxx_xx__x = InteractionKind.Drag;
                 val._xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch;
                 val.__x_x___x__x_x__xx______ = now;
                 val.__x___x_x__x__xx_xxx__ = target;
@@ -428,14 +428,14 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             {
                 _panStartTime = now;
             }
-            object obj = _hitTester.__x___x_xxxxxxxxxx_____(point, _xxx_xx__x__xx__x___x___.Scroll, ___xxx_x__xx_x_xx__x__.Touch);
+            object obj = _hitTester.__x___x_xxxxxxxxxx_____(point, InteractionKind.Scroll, ___xxx_x__xx_x_xx__x__.Touch);
             _lastHitTarget = obj;
             // Once a scroll target has been hit, _isScrolling stays set for the rest of the touch.
             // Later moves then skip the tap branch, and long press stays blocked.
             if (obj != null && obj is _x__x_xxxxx___xx_x_x____.__xx____x_xxx_x_xxxxxxxx.______x__x_x_xx_____x_)
             {
                 _isScrolling = true;
-                val.__x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Scroll;
+                val.__x___x__x_xxx_xx__x = InteractionKind.Scroll;
                 val.__x___x_x__x__xx_xxx__ = obj;
                 val.__x_x_xxx_x_xxxx__xx__x = new PointF(0f, 0f);
                 // A scroll event carries the change since the last move, not the distance from the
@@ -453,7 +453,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                 }
                 _stageController._x____x____xxx_x____xxx_(new _x__x_xxxxx__xxx_xx.PointerInteraction
                 {
-                    __x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Drag,
+                    __x___x__x_xxx_xx__x = InteractionKind.Drag,
                     __x_x___x__x_x__xx______ = now,
                     _xxx____x_x_x_xx___xxxx_ = _panStartTime.Value,
                     _x_x_x___x_xxx__x_xxxxxx = point,
@@ -486,11 +486,11 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             PointF pointF = new PointF(touch._xxx__xx_x_xxx_xxx_xxx.X, touch._xxx__xx_x_xxx_xxx_xxx.Y);
             // A drag ends with a final drag event marked as finished, at the lift point. Tap
             // handling and the glide are then skipped.
-            if (_currentGesture != null && _currentGesture.__x___x__x_xxx_xx__x == _xxx_xx__x__xx__x___x___.Drag)
+            if (_currentGesture != null && _currentGesture.__x___x__x_xxx_xx__x == InteractionKind.Drag)
             {
                 _x__x_xxxxx__xxx_xx.PointerInteraction endedGesture = new _x__x_xxxxx__xxx_xx.PointerInteraction(_currentGesture);
-                object obj = _hitTester.__x___x_xxxxxxxxxx_____(pointF, _xxx_xx__x__xx__x___x___.Drag, ___xxx_x__xx_x_xx__x__.Touch);
-                endedGesture.__x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Drag;
+                object obj = _hitTester.__x___x_xxxxxxxxxx_____(pointF, InteractionKind.Drag, ___xxx_x__xx_x_xx__x__.Touch);
+                endedGesture.__x___x__x_xxx_xx__x = InteractionKind.Drag;
                 endedGesture._xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch;
                 endedGesture.__x_x___x__x_x__xx______ = now;
                 endedGesture.__x___x_x__x__xx_xxx__ = obj;
@@ -507,7 +507,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                 endedTap.__x_x___x__x_x__xx______ = now;
                 endedTap.__x___x_x__x__xx_xxx__ = endedTap.___x_xxxx_____x___x_xxxx;
                 endedTap._xxx__x_x_xx_x__x__xxx = true;
-                endedTap.__x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Tap;
+                endedTap.__x___x__x_xxx_xx__x = InteractionKind.Tap;
                 endedTap._xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch;
                 _stageController._x____x____xxx_x____xxx_(endedTap, false);
             }
@@ -515,7 +515,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             // finished, the second finished. This runs in addition to the tap above.
             if (!_movedBeyondThreshold)
             {
-                object obj2 = _hitTester.__x___x_xxxxxxxxxx_____(pointF, _xxx_xx__x__xx__x___x___.Drag, ___xxx_x__xx_x_xx__x__.Touch);
+                object obj2 = _hitTester.__x___x_xxxxxxxxxx_____(pointF, InteractionKind.Drag, ___xxx_x__xx_x_xx__x__.Touch);
                 if (obj2 != null)
                 {
                     _x__x_xxxxx__xxx_xx.PointerInteraction val = new _x__x_xxxxx__xxx_xx.PointerInteraction
@@ -526,7 +526,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                         _xxx____x_x_x_xx___xxxx_ = now,
                         __x___x_x__x__xx_xxx__ = obj2,
                         ___x_xxxx_____x___x_xxxx = obj2,
-                        __x___x__x_xxx_xx__x = _xxx_xx__x__xx__x___x___.Drag,
+                        __x___x__x_xxx_xx__x = InteractionKind.Drag,
                         _xxx__x_x_xx_x__x__xxx = false,
                         _xxx_xx___x_x__x___xxx__ = ___xxx_x__xx_x_xx__x__.Touch
                     };

@@ -278,7 +278,7 @@ public partial class _x_x___x__xxxx____xxxx
             // Its text box is wider and taller than the badge.
             RectangleF rect = new RectangleF(_xx_xxx_x_x___xx__xxx_x.X - badgeSize / 2f, _xx_xxx_x_x___xx__xxx_x.Y - badgeSize, badgeSize, badgeSize);
             RectangleF rectText = new RectangleF(_xx_xxx_x_x___xx__xxx_x.X - badgeSize / 2f, _xx_xxx_x_x___xx__xxx_x.Y - badgeSize, badgeSize * 1.5f, badgeSize * 1.2f);
-            _x_x__x__xx_x_xx___x_xxx(canvas, rect).____x__xx___xx__x___xxx(rectText, 0f, (_x__x_xxxxx__xxx_xx._xxx_xx__x__xx__x___x___)0).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<_xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____.__xx____x_xxx_x_xxxxxxxx._xxx_x_x_x__x_x___xx__xx>().__xxxx_____x_x__xx____(this, condition: true))._xx_x_xxx__x_x__x__x_x_(layer);
+            _x_x__x__xx_x_xx___x_xxx(canvas, rect).____x__xx___xx__x___xxx(rectText, 0f, (_x__x_xxxxx__xxx_xx.InteractionKind)0).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<_xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____.__xx____x_xxx_x_xxxxxxxx._xxx_x_x_x__x_x___xx__xx>().__xxxx_____x_x__xx____(this, condition: true))._xx_x_xxx__x_x__x__x_x_(layer);
             canvas._x___x_x_x______x_______ = color;
             canvas._xx_x___xx__xx_xxx__x_x = color;
             _x__x_xxxxx__xxx_xx._xxx___xx_x_xx__x_xx__._x_x_xx_xxxx_xxx______x._x___x___x_xxxx__x_(_xx_xxx_x_x___xx__xxx_x.X, _xx_xxx_x_x___xx__xxx_x.Y - size / 1.5f, size * 0.85f, canvas).__xx_x____x__xxxxxx__xx(layer);
@@ -289,7 +289,7 @@ public partial class _x_x___x__xxxx____xxxx
             // and twice the badge width.
             RectangleF bottomRect = new RectangleF(____xxxxxx_x___x_xxxxx.X - badgeSize / 2f, ____xxxxxx_x___x_xxxxx.Y, badgeSize, badgeSize);
             RectangleF bottomRectText = new RectangleF(____xxxxxx_x___x_xxxxx.X - badgeSize, ____xxxxxx_x___x_xxxxx.Y, badgeSize * 2f, badgeSize);
-            _xx_____xx_x_x_x_x_xxxxx(canvas, bottomRect).____x__xx___xx__x___xxx(bottomRectText, 0f, (_x__x_xxxxx__xxx_xx._xxx_xx__x__xx__x___x___)0).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<_xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____.__xx____x_xxx_x_xxxxxxxx._xxx_x_x_x__x_x___xx__xx>().__xxxx_____x_x__xx____(this, condition: false))._xx_x_xxx__x_x__x__x_x_(layer);
+            _xx_____xx_x_x_x_x_xxxxx(canvas, bottomRect).____x__xx___xx__x___xxx(bottomRectText, 0f, (_x__x_xxxxx__xxx_xx.InteractionKind)0).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<_xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____.__xx____x_xxx_x_xxxxxxxx._xxx_x_x_x__x_x___xx__xx>().__xxxx_____x_x__xx____(this, condition: false))._xx_x_xxx__x_x__x__x_x_(layer);
             canvas._x___x_x_x______x_______ = color;
             canvas._xx_x___xx__xx_xxx__x_x = color;
             _x__x_xxxxx__xxx_xx._xxx___xx_x_xx__x_xx__._x_x_xx_xxxx_xxx______x.___x___x_xxx_xxx__xx__x(____xxxxxx_x___x_xxxxx.X, ____xxxxxx_x___x_xxxxx.Y + size / 1.6f, size * 0.85f, canvas).__xx_x____x__xxxxxx__xx(layer);

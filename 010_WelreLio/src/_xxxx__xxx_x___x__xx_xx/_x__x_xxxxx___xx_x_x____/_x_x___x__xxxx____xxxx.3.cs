@@ -109,7 +109,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____ {
                 this._xx_x_x_____x_x__x__xx_x.____x_xxx___xxxx__xx___ = firstGate;
             // The hit region is twice the drawn radius, which makes the point easier to grab than
             // it looks.
-            graphics._xxxx_x__x_x_x____x_x_x(this.__________x_x_x__xx__xx, radius)._xx_x_x__xx_x_x_x___xx_x(this.__________x_x_x__xx__xx, radius * 2f, _x__x_xxxxx__xxx_xx._xxx_xx__x__xx__x___x___.____x____x__x__xxx__xx__, new _x__x_xxxxx__xxx_xx.___xxx_x__xx_x_xx__x__?(_x__x_xxxxx__xxx_xx.___xxx_x__xx_x_xx__x__.None)).__x_xxxx_xxxxxxxx__xx((object)firstGate)._xx_x_xxx__x_x__x__x_x_(zIndex);
+            graphics._xxxx_x__x_x_x____x_x_x(this.__________x_x_x__xx__xx, radius)._xx_x_x__xx_x_x_x___xx_x(this.__________x_x_x__xx__xx, radius * 2f, _x__x_xxxxx__xxx_xx.InteractionKind.____x____x__x__xxx__xx__, new _x__x_xxxxx__xxx_xx.___xxx_x__xx_x_xx__x__?(_x__x_xxxxx__xxx_xx.___xxx_x__xx_x_xx__x__.None)).__x_xxxx_xxxxxxxx__xx((object)firstGate)._xx_x_xxx__x_x__x__x_x_(zIndex);
             // Point 1 is drawn only when this flag is set. It is tagged as a Child link in slot 1.
             if (this.___xxx_x_xxxxxxxxx_xx__)
             {
@@ -124,7 +124,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____ {
                 __xx____x_xxx_x_xxxxxxxx.__xxxxx____xx____xx_x__x secondGate = _xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<__xx____x_xxx_x_xxxxxxxx._____x__x__xx_xx___x_xx>().__x_x___xxxxx_x__xxxx_xx(__xxxxx_x_x_x_x___x_xxx._xx__xx_____x_xx_xx__xxx.__xx_xx__x___xxx____xx_, __xxxxx_x_x_x_x___x_xxx._xx__xx_____x_xx_xx__xxx.___xx_xx_xxx_xx__x__x, 1, __x_xx___x_xxx__xxxx_x, _x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.Child, this);
                 if (this._xx_x_x_____x_x__x__xx_x != null)
                     this._xx_x_x_____x_x__x__xx_x._xx__xxxx_x_xx_x_xxxxxx_ = secondGate;
-                graphics._xxxx_x__x_x_x____x_x_x(this.___x_x____x_x____x__x__x, radius)._xx_x_x__xx_x_x_x___xx_x(this.___x_x____x_x____x__x__x, radius * 2f, _x__x_xxxxx__xxx_xx._xxx_xx__x__xx__x___x___.____x____x__x__xxx__xx__, new _x__x_xxxxx__xxx_xx.___xxx_x__xx_x_xx__x__?(_x__x_xxxxx__xxx_xx.___xxx_x__xx_x_xx__x__.None)).__x_xxxx_xxxxxxxx__xx((object)secondGate)._xx_x_xxx__x_x__x__x_x_(zIndex);
+                graphics._xxxx_x__x_x_x____x_x_x(this.___x_x____x_x____x__x__x, radius)._xx_x_x__xx_x_x_x___xx_x(this.___x_x____x_x____x__x__x, radius * 2f, _x__x_xxxxx__xxx_xx.InteractionKind.____x____x__x__xxx__xx__, new _x__x_xxxxx__xxx_xx.___xxx_x__xx_x_xx__x__?(_x__x_xxxxx__xxx_xx.___xxx_x__xx_x_xx__x__.None)).__x_xxxx_xxxxxxxx__xx((object)secondGate)._xx_x_xxx__x_x__x__x_x_(zIndex);
             }
             // Without this flag, the side point is skipped entirely, so only points 0 and 1 can
             // exist.
@@ -166,7 +166,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____ {
             __xx____x_xxx_x_xxxxxxxx.__xxxxx____xx____xx_x__x sideGate = _xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<__xx____x_xxx_x_xxxxxxxx._____x__x__xx_xx___x_xx>().__x_x___xxxxx_x__xxxx_xx(fromSide, toSide, 2, __x_xx___x_xxx__xxxx_x, _x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.Jump, this);
             if (this._xx_x_x_____x_x__x__xx_x != null)
                 this._xx_x_x_____x_x__x__xx_x._x__x__x__x____xxx__ = sideGate;
-            graphics._xxxx_x__x_x_x____x_x_x(sidePoint, radius)._xx_x_x__xx_x_x_x___xx_x(sidePoint, radius * 2f, _x__x_xxxxx__xxx_xx._xxx_xx__x__xx__x___x___.____x____x__x__xxx__xx__, new _x__x_xxxxx__xxx_xx.___xxx_x__xx_x_xx__x__?(_x__x_xxxxx__xxx_xx.___xxx_x__xx_x_xx__x__.None)).__x_xxxx_xxxxxxxx__xx((object)sideGate)._xx_x_xxx__x_x__x__x_x_(zIndex);
+            graphics._xxxx_x__x_x_x____x_x_x(sidePoint, radius)._xx_x_x__xx_x_x_x___xx_x(sidePoint, radius * 2f, _x__x_xxxxx__xxx_xx.InteractionKind.____x____x__x__xxx__xx__, new _x__x_xxxxx__xxx_xx.___xxx_x__xx_x_xx__x__?(_x__x_xxxxx__xxx_xx.___xxx_x__xx_x_xx__x__.None)).__x_xxxx_xxxxxxxx__xx((object)sideGate)._xx_x_xxx__x_x__x__x_x_(zIndex);
         }
 
         public void ___xx_xx___x___xxxxxx__() => ____xxxx_xxx___xxxx__x__.__x_x__xxx_x__xxx__x_xx();

@@ -328,7 +328,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
                 // The circular clip takes the larger side as its diameter, so the clip circle
                 // covers the whole picture rectangle.
                 float diameter = System.Math.Max(___xx_xxx_x_xx_x__xx__x_.Width, ___xx_xxx_x_xx_x__xx__x_.Height);
-                drawing.____x__xx___xx__x___xxx(new RectangleF(center.X - diameter / 2f, center.Y - diameter / 2f, diameter, diameter), 0f, default(_x__x_xxxxx__xxx_xx._xxx_xx__x__xx__x___x___)).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<_xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____.__xx____x_xxx_x_xxxxxxxx.__xxxx__x_xx__xx_x___x_>()._xxx_____x_xxxxxxxx_xx__(this))._xx_x_xxx__x_x__x__x_x_(imageLayer);
+                drawing.____x__xx___xx__x___xxx(new RectangleF(center.X - diameter / 2f, center.Y - diameter / 2f, diameter, diameter), 0f, default(_x__x_xxxxx__xxx_xx.InteractionKind)).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<_xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____.__xx____x_xxx_x_xxxxxxxx.__xxxx__x_xx__xx_x___x_>()._xxx_____x_xxxxxxxx_xx__(this))._xx_x_xxx__x_x__x__x_x_(imageLayer);
             }
             _x__x___x_x_x_xx_x____(graphics, false, badgeBounds, ___xxx_xx_x_x_xxx_xxxxxx._x_xxx_xxxx___xxx_xxx_xx.____x_xx_xxx_xx_xxxxx___, 20);
             __x___xx_xx____xxx_xxx_x(graphics, badgeBounds, overlayLayer, 20);

@@ -71,7 +71,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
 				_xx_x_x_____x_x__x__xx_x = _xx_x_x__x_xxx__xxxx();
 				// With an image, the shape is clipped to the image placed at the centre of the
 				// bounds before it is drawn.
-				shape.____x__xx___xx__x___xxx(bounds, rotation, _xxx_xx__x__xx__x___x___.center).__x_xxxx_xxxxxxxx__xx(_xx_x_x_____x_x__x__xx_x)._xx_x_xxx__x_x__x__x_x_(zIndex);
+				shape.____x__xx___xx__x___xxx(bounds, rotation, InteractionKind.center).__x_xxxx_xxxxxxxx__xx(_xx_x_x_____x_x__x__xx_x)._xx_x_xxx__x_x__x__x_x_(zIndex);
 			}
 			else
 			{

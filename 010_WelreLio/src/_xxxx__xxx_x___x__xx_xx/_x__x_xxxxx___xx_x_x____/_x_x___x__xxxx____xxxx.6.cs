@@ -107,7 +107,7 @@ public partial class _x_x___x__xxxx____xxxx
 							scale = iconSize / imageSize.Height;
 						}
 						RectangleF iconRect = new RectangleF(x + (iconSize - imageSize.Width * scale) / 2f, iconY + (iconSize - imageSize.Height * scale) / 2f, imageSize.Width * scale, imageSize.Height * scale);
-						graphics.__xxxxx__x__x_xx___xxxx(icon, iconRect, false).____x__xx___xx__x___xxx(iconRect, 0f, (_xxx_xx__x__xx__x___x___)0).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<_x__xx_xx_xx___xxx_xxx__>().__x__x__x_x___x___x_x_x(this, item))._xx_x_xxx__x_x__x__x_x_(itemLayer);
+						graphics.__xxxxx__x__x_xx___xxxx(icon, iconRect, false).____x__xx___xx__x___xxx(iconRect, 0f, (InteractionKind)0).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<_x__xx_xx_xx___xxx_xxx__>().__x__x__x_x___x___x_x_x(this, item))._xx_x_xxx__x_x__x__x_x_(itemLayer);
 						if (isCurrent)
 						{
 							graphics.__x__x_xx_x_xxxx___xx_xx = 1f;
@@ -157,7 +157,7 @@ public partial class _x_x___x__xxxx____xxxx
 						// region; otherwise it is drawn but not clickable.
 						if (showAllLabels)
 						{
-							graphics._x__xx_x_x__xx_x_xx_____(rectangleF, 2f, 0f).____x__xx___xx__x___xxx(rectangleF, 0f, (_xxx_xx__x__xx__x___x___)0).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<_x__xx_xx_xx___xxx_xxx__>().__x__x__x_x___x___x_x_x(this, item))._xx_x_xxx__x_x__x__x_x_(itemLayer);
+							graphics._x__xx_x_x__xx_x_xx_____(rectangleF, 2f, 0f).____x__xx___xx__x___xxx(rectangleF, 0f, (InteractionKind)0).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<_x__xx_xx_xx___xxx_xxx__>().__x__x__x_x___x___x_x_x(this, item))._xx_x_xxx__x_x__x__x_x_(itemLayer);
 						}
 						else
 						{
@@ -204,7 +204,7 @@ public partial class _x_x___x__xxxx____xxxx
 		{
 			graphics._xx_x___xx__xx_xxx__x_x = color;
 			graphics._x___x_x_x______x_______ = color;
-			graphics._x__xx_x_x__xx_x_xx_____(pillRect, padding, 0f).____x__xx___xx__x___xxx(pillRect, 0f, (_xxx_xx__x__xx__x___x___)0).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<_xx_xxxx__xxxx____x_____>()._x________x_x_xxxx_x____(node, _xx_x___xxx_x_xxxx____xx as _____x__xx__x_xxxx_xxx__._x__xx___x__xxxx___x__xx, true))._xx_x_xxx__x_x__x__x_x_(4);
+			graphics._x__xx_x_x__xx_x_xx_____(pillRect, padding, 0f).____x__xx___xx__x___xxx(pillRect, 0f, (InteractionKind)0).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<_xx_xxxx__xxxx____x_____>()._x________x_x_xxxx_x____(node, _xx_x___xxx_x_xxxx____xx as _____x__xx__x_xxxx_xxx__._x__xx___x__xxxx___x__xx, true))._xx_x_xxx__x_x__x__x_x_(4);
 			graphics._xx_x___xx__xx_xxx__x_x = _xx__xxx__x___xx_xx___._x__xx_xxxxxxxx_____xx_;
 			graphics._x___x_x_x______x_______ = _xx__xxx__x___xx_xx___._x__xx_xxxxxxxx_____xx_;
 			WelreLio._x__x_xxxxx__xxx_xx._xxx___xx_x_xx__x_xx__._x_x_xx_xxxx_xxx______x.__xxx__x_xx_x_x_xx_____(center.X - padding - radius, center.Y, markSize, graphics).__xx_x____x__xxxxxx__xx(4);
@@ -218,7 +218,7 @@ public partial class _x_x___x__xxxx____xxxx
 		{
 			hasMark = false;
 		}
-		graphics._xxxx_x__x_x_x____x_x_x(center, radius)._xx_x_x__xx_x_x_x___xx_x(center, radius, (_xxx_xx__x__xx__x___x___)0, (___xxx_x__xx_x_xx__x__?)null).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<_xx_xxxx__xxxx____x_____>()._x________x_x_xxxx_x____(node, _xx_x___xxx_x_xxxx____xx as _____x__xx__x_xxxx_xxx__._x__xx___x__xxxx___x__xx, false))._xx_x_xxx__x_x__x__x_x_(4);
+		graphics._xxxx_x__x_x_x____x_x_x(center, radius)._xx_x_x__xx_x_x_x___xx_x(center, radius, (InteractionKind)0, (___xxx_x__xx_x_xx__x__?)null).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<_xx_xxxx__xxxx____x_____>()._x________x_x_xxxx_x____(node, _xx_x___xxx_x_xxxx____xx as _____x__xx__x_xxxx_xxx__._x__xx___x__xxxx___x__xx, false))._xx_x_xxx__x_x__x__x_x_(4);
 		if (hasMark)
 		{
 			graphics._x___x_x_x______x_______ = color;
@@ -323,7 +323,7 @@ public partial class _x_x___x__xxxx____xxxx
 		}
 		if (registerHitArea)
 		{
-			shape.____x__xx___xx__x___xxx(bounds, cornerRadius, (_xxx_xx__x__xx__x___x___)0).__x_xxxx_xxxxxxxx__xx((object)_xx_x_x__x_xxx__xxxx())._xx_x_xxx__x_x__x__x_x_(layer);
+			shape.____x__xx___xx__x___xxx(bounds, cornerRadius, (InteractionKind)0).__x_xxxx_xxxxxxxx__xx((object)_xx_x_x__x_xxx__xxxx())._xx_x_xxx__x_x__x__x_x_(layer);
 		}
 		else
 		{

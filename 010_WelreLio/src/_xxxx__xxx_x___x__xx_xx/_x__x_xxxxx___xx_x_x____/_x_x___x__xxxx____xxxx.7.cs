@@ -101,7 +101,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             }
             else if (badgeKind == _x__x_x______x_x_xx_x._xxx_xx_x_xxxx__x_xx____)
             {
-                canvas.__xxxxx__x__x_xx___xxxx(image, iconRect, false).____x__xx___xx__x___xxx(iconRect, 0f, (WelreLio._x__x_xxxxx__xxx_xx._xxx_xx__x__xx__x___x___)0).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____.__xx____x_xxx_x_xxxxxxxx.__xx_x_x_xxxxxx_xxx__x__>()._xx___x___xxx_x_x___x_x(this))._xx_x_xxx__x_x__x__x_x_(20);
+                canvas.__xxxxx__x__x_xx___xxxx(image, iconRect, false).____x__xx___xx__x___xxx(iconRect, 0f, (WelreLio._x__x_xxxxx__xxx_xx.InteractionKind)0).__x_xxxx_xxxxxxxx__xx((object)_xx_x___xxx_x_xxxx____xx.______xx_xxx_xx__xx__x<WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____.__xx____x_xxx_x_xxxxxxxx.__xx_x_x_xxxxxx_xxx__x__>()._xx___x___xxx_x_x___x_x(this))._xx_x_xxx__x_x__x__x_x_(20);
                 if (___x_xxxx_x__x___xx__x__._x___x_x__xxxx_xxxxx_xx.__x__xxx__xxxx_xx_xx_x_(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)___xxx_xx_x_x_xxx_xxxxxx).Id))
                 {
                     canvas.__x__x_xx_x_xxxx___xx_xx = 1f;
@@ -161,7 +161,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____
             }
             else
             {
-                canvas.__xxxxx__x__x_xx___xxxx(image, iconRect, false).____x__xx___xx__x___xxx(iconRect, 0f, (WelreLio._x__x_xxxxx__xxx_xx._xxx_xx__x__xx__x___x___)0)._xx_x_xxx__x_x__x__x_x_(20);
+                canvas.__xxxxx__x__x_xx___xxxx(image, iconRect, false).____x__xx___xx__x___xxx(iconRect, 0f, (WelreLio._x__x_xxxxx__xxx_xx.InteractionKind)0)._xx_x_xxx__x_x__x__x_x_(20);
             }
             _x_x_xx_x_xx__x__x____++;
         }

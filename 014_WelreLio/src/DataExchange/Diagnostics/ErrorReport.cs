@@ -29,7 +29,7 @@ namespace WelreLio.DataExchange.Diagnostics
 		}
 
 		[DataMember(Name="OperatingSystemType")]
-		public WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ OperatingSystemType
+		public WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.OsType OperatingSystemType
 		{
 			get;
 			set;

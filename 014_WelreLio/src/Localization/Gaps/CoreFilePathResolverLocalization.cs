@@ -5,7 +5,7 @@ using System.IO;
 
 namespace WelreLio.Core.FileSystem
 {
-    public partial class CoreFilePathResolver : WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_
+    public partial class CoreFilePathResolver : WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x.IFilePathResolver
     {
         // GetFullPath
         public string _x_xxxx_xx_x_x___xx(string fileName)

@@ -2,7 +2,7 @@
 // full path of the file in the program's folders; declared nowhere. WelreLio.Core.FileSystem.CoreFilePathResolver implements it.
 namespace WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x
 {
-    public partial interface _x_x___x__x_xx__x__x_
+    public partial interface IFilePathResolver
     {
         // GetFullPath
         string _x_xxxx_xx_x_x___xx(string fileName);

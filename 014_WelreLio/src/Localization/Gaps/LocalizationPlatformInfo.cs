@@ -9,7 +9,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
         public bool _xx__xxxxxxxx_x_x___xxx_ { get; set; }
 
         // Platform: the system the program runs on.
-        public _xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____ _x____x___xx__xx_xx_x_x { get; set; }
+        public _xx_xxxx___xx_x____xxx_.OsType _x____x___xx__xx_xx_x_x { get; set; }
 
         // MachineId, ApplicationVersion, OsVersion, OsDescription: what RequestHeader signs into each request and
         // ErrorReport records.
@@ -35,7 +35,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
 namespace WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_
 {
     // Gap: the platform kinds the callers compare with (ClientInfo, BrainPathProvider, Localization, MacUmbraIoc).
-    public enum __xxx_x_x___xx__xxx_____
+    public enum OsType
     {
         Windows,
         Mac,

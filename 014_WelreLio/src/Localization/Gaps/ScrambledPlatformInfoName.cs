@@ -5,4 +5,4 @@ global using _xxx_x__xxx________xxx_x = WelreLio.___xx_xxx_________xx_x__._xxx_x
 // (ErrorReportGenerator makes new ErrorReport(ApplicationInfo) and sets its OperatingSystemType from an
 // OperatingSystemKind); neither name is declared anywhere.
 global using ApplicationInfo = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x;
-global using OperatingSystemKind = WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.__xxx_x_x___xx__xxx_____;
+global using OperatingSystemKind = WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.OsType;

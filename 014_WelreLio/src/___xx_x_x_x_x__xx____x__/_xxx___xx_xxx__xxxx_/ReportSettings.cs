@@ -12,10 +12,10 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_
     public string Name { get; set; }
 
     [DataMember(Name = "ReportType")]
-    public _xxxx__xxxx___xxxx_xxx__ ReportType { get; set; }
+    public ReportType ReportType { get; set; }
 
     [DataMember(Name = "ReportThoughtAccessType")]
-    public __xx_______xx__x__xxxx__ ReportThoughtAccessType { get; set; }
+    public ThoughtAccessType ReportThoughtAccessType { get; set; }
 
     [DataMember(Name = "ReportSortOrder")]
     public _xx_xxx_xxxx______x_xxx ReportSortOrder { get; set; }
@@ -36,10 +36,10 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_
     public DateTime EndTime { get; set; }
 
     [DataMember(Name = "TimeFilterType")]
-    public _xxxxxx___xx_xxx_xx__xx TimeFilterType { get; set; }
+    public TimeFilterType TimeFilterType { get; set; }
 
     [DataMember(Name = "AttachmentFilterType")]
-    public __x__xxxxxxxxxx__xx__x AttachmentFilter { get; set; }
+    public AttachmentFilter AttachmentFilter { get; set; }
 
     [DataMember(Name = "AttachmentsQueryTextEntry")]
     public string AttachmentsQueryTextEntry { get; set; }
@@ -54,7 +54,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_
     {
       this.Name = name;
       this.ReportSortOrder = _xx_xxx_xxxx______x_xxx._x_____x__xx___xx_xx___;
-      this.ReportThoughtAccessType = __xx_______xx__x__xxxx__._x_xx__xxxxxxxx__x_xx_x;
+      this.ReportThoughtAccessType = ThoughtAccessType._x_xx__xxxxxxxx__x_xx_x;
     }
   }
 }

@@ -4,11 +4,11 @@
 // ReportType, AttachmentFilter and TimeFilterType.
 namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_
 {
-    public enum _xxxx__xxxx___xxxx_xxx__
+    public enum ReportType
     {
     }
 
-    public enum __xx_______xx__x__xxxx__
+    public enum ThoughtAccessType
     {
         _x_xx__xxxxxxxx__x_xx_x,
     }
@@ -18,11 +18,11 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_
         _x_____x__xx___xx_xx___,
     }
 
-    public enum _xxxxxx___xx_xxx_xx__xx
+    public enum TimeFilterType
     {
     }
 
-    public enum __x__xxxxxxxxxx__xx__x
+    public enum AttachmentFilter
     {
     }
 }

@@ -17,11 +17,11 @@ namespace WelreLio.___xx_xxx_________xx_x__._x_xx__xx__xx_xxxxxx_
         private readonly __x___x____x___xxxxx___x _databaseValidator;
         private readonly _xxx_xxx_x__x_____xxxx _changeSynchronizer;
         private readonly IBrainDataConnectionManager _connectionManager;
-        private readonly __xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_ _pathProvider;
+        private readonly __xx__xxx_xx_x_xxxxx___x.IFilePathResolver _pathProvider;
 
         private readonly IDataExchangeLogger _logger;
         private readonly INativeCoreUtilities _nativeUtilities;
-        public DataExchangeService(__x__x_xxx___xxxxx_xxx_ eventPublisher, __x___xx__x_xx___xxx_x_ databaseActivator, __x___x____x___xxxxx___x databaseValidator, _xxx_xxx_x__x_____xxxx changeSynchronizer, IBrainDataConnectionManager connectionManager, __xx__xxx_xx_x_xxxxx___x._x_x___x__x_xx__x__x_ pathProvider, IDataExchangeLoggerProvider loggerProvider, INativeCoreUtilities nativeUtilities)
+        public DataExchangeService(__x__x_xxx___xxxxx_xxx_ eventPublisher, __x___xx__x_xx___xxx_x_ databaseActivator, __x___x____x___xxxxx___x databaseValidator, _xxx_xxx_x__x_____xxxx changeSynchronizer, IBrainDataConnectionManager connectionManager, __xx__xxx_xx_x_xxxxx___x.IFilePathResolver pathProvider, IDataExchangeLoggerProvider loggerProvider, INativeCoreUtilities nativeUtilities)
         {
             this._eventPublisher = eventPublisher;
             this._databaseActivator = databaseActivator;

@@ -16,10 +16,10 @@ namespace WelreLio.___xx_xxx_________xx_x__._x_xx__xx__xx_xxxxxx_
 
 		private readonly IBrainDataConnectionManager _connectionManager;
 		private readonly IBrainFilePathResolverFactory _pathResolverFactory;
-		private readonly _x_x___x__x_xx__x__x_ _pathProvider;
+		private readonly IFilePathResolver _pathProvider;
 		private readonly IDataExchangeLogger _logger;
 
-		public __x__x_xxx___xxxxx_xxx_(_x_x___x__x_xx__x__x_ pathProvider, IBrainFilePathResolverFactory pathResolverFactory, IBrainDataConnectionManager connectionManager, ____xx__xxxxxx__x___x_xx idSource, IDataExchangeLoggerProvider loggerProvider)
+		public __x__x_xxx___xxxxx_xxx_(IFilePathResolver pathProvider, IBrainFilePathResolverFactory pathResolverFactory, IBrainDataConnectionManager connectionManager, ____xx__xxxxxx__x___x_xx idSource, IDataExchangeLoggerProvider loggerProvider)
 		{
 			_pathProvider = pathProvider;
 			_pathResolverFactory = pathResolverFactory;

@@ -12,7 +12,7 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 		IImageManager
 	{
 		private readonly WelreLio.__x___x___xx__x_x_xxxxx
-			._xxx_xx___xxx__xxx_<ImageRequest> loadQueue;
+			.WorkQueue<ImageRequest> loadQueue;
 
 		protected abstract LoadedImage<TImage> LoadFromStream(Stream stream);
 
@@ -40,7 +40,7 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 		public ImageManager()
 		{
 			loadQueue =
-					new WelreLio.__x___x___xx__x_x_xxxxx._xxx_xx___xxx__xxx_<ImageRequest>
+					new WelreLio.__x___x___xx__x_x_xxxxx.WorkQueue<ImageRequest>
 					(2, ProcessRequest);
 		}
 
@@ -137,18 +137,18 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 				TImage image;
 				SizeF size, fittedSize, limitedSize;
 
-				if (request.Source.Kind == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__.____x__xxx_xx___xxx_)
+				if (request.Source.Kind == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.ImageSourceKind.____x__xxx_xx___xxx_)
 				{
 					loaded = LoadFromFile(request.Source.Location);
 				}
-				else if (request.Source.Kind == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__._xx__x_x_____x_xx__xx_)
+				else if (request.Source.Kind == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.ImageSourceKind._xx__x_x_____x_xx__xx_)
 				{
 					using (Stream stream = typeof(IImageManager).Assembly.GetManifestResourceStream(request.Source.Location))
 					{
 						loaded = LoadFromStream(stream);
 					}
 				}
-				else if (request.Source.Kind == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.___xx_xxx____xx__xxxx__._____x_______xxx_x__x__x)
+				else if (request.Source.Kind == WelreLio._xxx_____xx_x_x_xx__x.__xxx_xx_x____x_xxxx__x_.ImageSourceKind._____x_______xxx_x__x__x)
 				{
 					loaded = LoadFromName(request.Source.Location);
 				}

@@ -12,7 +12,7 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 
 		public bool IsValid { get { return Source.IsValid; } }
 
-		public WelreLio._xxx_____xx_x_x_xx__x._x_x_x__x__xxxxxxx_____x Source { get; set; }
+		public WelreLio._xxx_____xx_x_x_xx__x.ImageSourceInfo Source { get; set; }
 
 		public CoreFx.System.Drawing.SizeF Size { get; set; }
 

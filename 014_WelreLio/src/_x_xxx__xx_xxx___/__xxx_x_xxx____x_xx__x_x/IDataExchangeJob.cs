@@ -26,9 +26,9 @@ namespace WelreLio._x_xxx__xx_xxx___.__xxx_x_xxx____x_xx__x_x
         /// The compiler fills in lineNumber with the caller's line, so callers should leave it at
         /// its default.
         /// </summary>
-        void Log(WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x_xxxxx_____x_xxxx___x_ level, IDataExchangeLoggable source, string message,
+        void Log(WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.ExchangeLogLevel level, IDataExchangeLoggable source, string message,
                    [CallerLineNumber] int lineNumber = 0);
-        Task LogAsync(WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x_xxxxx_____x_xxxx___x_ level, IDataExchangeLoggable source, string message,
+        Task LogAsync(WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.ExchangeLogLevel level, IDataExchangeLoggable source, string message,
                              [CallerLineNumber] int lineNumber = 0);
     }
 

@@ -6,7 +6,7 @@ namespace WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_
     {
     }
 
-    public enum _x_xxxxx_____x_xxxx___x_
+    public enum ExchangeLogLevel
     {
     }
 }

@@ -9,9 +9,9 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses
     public class BrainResponse:ResponseBase<BrainResponse>
     {
         [DataMember(Name = "brain")]
-        public WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x._x___xxx__xx__x__xxxxxx Brain { get; set; }
+        public WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x.BrainEntity Brain { get; set; }
 
-        public static BrainResponse Create(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x._x___xxx__xx__x__xxxxxx brain)
+        public static BrainResponse Create(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x.BrainEntity brain)
         {
             var response = new BrainResponse();
             response.Brain = brain;

@@ -11,13 +11,13 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses
     {
 
         [DataMember(Name = "data")]
-        public List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x._x___xxx__xx__x__xxxxxx> Data { get; set; }
+        public List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x.BrainEntity> Data { get; set; }
 
         /// <summary>
         /// Stores the caller's list itself rather than a copy, so later changes to that list show
         /// through Data.
         /// </summary>
-        public static BrainsResponse Create(List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x._x___xxx__xx__x__xxxxxx> data)
+        public static BrainsResponse Create(List<WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x.BrainEntity> data)
         {
             var response = new BrainsResponse();
             response.Data = data;

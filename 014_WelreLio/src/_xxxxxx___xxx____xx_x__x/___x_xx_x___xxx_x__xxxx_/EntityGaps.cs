@@ -39,7 +39,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_
 
 namespace WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x
 {
-    public class _x___xxx__xx__x__xxxxxx
+    public class BrainEntity
     {
     }
 

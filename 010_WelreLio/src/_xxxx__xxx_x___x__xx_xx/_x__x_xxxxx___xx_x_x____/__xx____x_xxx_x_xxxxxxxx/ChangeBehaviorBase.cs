@@ -44,7 +44,7 @@ public abstract class ChangeBehaviorBase
     {
         switch (change.__x___x__x_xxx_xx__x)
         {
-            case _xxx_xx__x__xx__x___x___.xxxxx_____x__x___x_x__xx___:
+            case InteractionKind.xxxxx_____x__x___x_x__xx___:
                 {
                     OnBeforeFirst(change);
                     break;
@@ -52,38 +52,38 @@ public abstract class ChangeBehaviorBase
             // Two kinds share OnBeforeSecond here, but only the first of them reaches
             // OnAfterSecond. An override of OnBeforeSecond must not expect a matching after-call
             // for both kinds.
-            case _xxx_xx__x__xx__x___x___.________________x__xx_____x:
-            case _xxx_xx__x__xx__x___x___.___xxx_x___x_____x__xx____x:
+            case InteractionKind.________________x__xx_____x:
+            case InteractionKind.___xxx_x___x_____x__xx____x:
                 {
                     OnBeforeSecond(change);
                     break;
                 }
-            case _xxx_xx__x__xx__x___x___.x_____x_xx_x__x_____xx_x___:
+            case InteractionKind.x_____x_xx_x__x_____xx_x___:
                 {
                     OnBeforeThird(change);
                     break;
                 }
-            case _xxx_xx__x__xx__x___x___.x__x___x_xx_____xxx_________:
+            case InteractionKind.x__x___x_xx_____xxx_________:
                 {
                     OnBeforeFourth(change);
                     break;
                 }
-            case _xxx_xx__x__xx__x___x___.x___x_x______x_xx_x_xxx____x:
+            case InteractionKind.x___x_x______x_xx_x_xxx____x:
                 {
                     OnBeforeFifth(change);
                     break;
                 }
-            case _xxx_xx__x__xx__x___x___.__x_________x_xxx_xx_xx_x_xx:
+            case InteractionKind.__x_________x_xxx_xx_xx_x_xx:
                 {
                     OnBeforeSixth(change);
                     break;
                 }
             // This kind deliberately has no before-hook and no after-hook, so no override sees it.
-            case _xxx_xx__x__xx__x___x___.________x_xx__x___x_x________:
+            case InteractionKind.________x_xx__x___x_x________:
                 {
                     break;
                 }
-            case _xxx_xx__x__xx__x___x___.x_x______xxxx_xxxx___x_xxxx___:
+            case InteractionKind.x_x______xxxx_xxxx___x_xxxx___:
                 {
                     OnBeforeSeventh(change);
                     break;
@@ -99,46 +99,46 @@ public abstract class ChangeBehaviorBase
     {
         switch (change.__x___x__x_xxx_xx__x)
         {
-            case _xxx_xx__x__xx__x___x___.xxxxx_____x__x___x_x__xx___:
+            case InteractionKind.xxxxx_____x__x___x_x__xx___:
                 {
                     OnAfterFirst(change);
                     break;
                 }
-            case _xxx_xx__x__xx__x___x___.________________x__xx_____x:
+            case InteractionKind.________________x__xx_____x:
                 {
                     OnAfterSecond(change);
                     break;
                 }
-            case _xxx_xx__x__xx__x___x___.x_____x_xx_x__x_____xx_x___:
+            case InteractionKind.x_____x_xx_x__x_____xx_x___:
                 {
                     OnAfterThird(change);
                     break;
                 }
-            case _xxx_xx__x__xx__x___x___.x__x___x_xx_____xxx_________:
+            case InteractionKind.x__x___x_xx_____xxx_________:
                 {
                     OnAfterFourth(change);
                     break;
                 }
-            case _xxx_xx__x__xx__x___x___.x___x_x______x_xx_x_xxx____x:
+            case InteractionKind.x___x_x______x_xx_x_xxx____x:
                 {
                     OnAfterFifth(change);
                     break;
                 }
-            case _xxx_xx__x__xx__x___x___.__x_________x_xxx_xx_xx_x_xx:
+            case InteractionKind.__x_________x_xxx_xx_xx_x_xx:
                 {
                     OnAfterSixth(change);
                     break;
                 }
             // This kind runs OnBeforeSecond but gets no after-hook.
-            case _xxx_xx__x__xx__x___x___.___xxx_x___x_____x__xx____x:
+            case InteractionKind.___xxx_x___x_____x__xx____x:
                 {
                     break;
                 }
-            case _xxx_xx__x__xx__x___x___.________x_xx__x___x_x________:
+            case InteractionKind.________x_xx__x___x_x________:
                 {
                     break;
                 }
-            case _xxx_xx__x__xx__x___x___.x_x______xxxx_xxxx___x_xxxx___:
+            case InteractionKind.x_x______xxxx_xxxx___x_xxxx___:
                 {
                     OnAfterSeventh(change);
                     break;

@@ -26,6 +26,6 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_
         /// <summary>
         /// Encapsulates the origin of the barcode and the payload.
         /// </summary>
-        public ___xxxxx_xx__xxx_x___xx_ Origin { get; set; }
+        public BarcodeOrigin Origin { get; set; }
     }
 }
