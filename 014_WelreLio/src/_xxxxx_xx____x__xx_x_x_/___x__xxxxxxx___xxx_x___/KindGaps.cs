@@ -1,4 +1,4 @@
-// Gap: the kind that _xxx____xx_______x__xx_x keeps (010's request sends it as an int under this namespace),
+// Gap: the kind that TranscodeResult keeps (010's request sends it as an int under this namespace),
 // declared nowhere.
 namespace WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___
 {

@@ -2,7 +2,7 @@ using System;
 
 namespace WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___x_x__xx_xxxx_xx_xx_x_
 {
-    public class _xxx____xx_______x__xx_x
+    public class TranscodeResult
     {
         #region Properties
         /// <summary>
