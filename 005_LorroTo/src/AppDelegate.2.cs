@@ -62,7 +62,7 @@ namespace LorroTo
                 {
                     try
                     {
-                        ____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<_x_xx_x_x__xx_xxx_xx__._xx_x_xxx__x___x___x___>().__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_.Windows));
+                        AppController.__xx_x__xx__xxxx_xx_xxx_<_x_xx_x_x__xx_xxx_xx__.NewMainWindowCommand>().__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_.Windows));
                     }
                     catch (System.Collections.Generic.KeyNotFoundException)
                     {
@@ -233,7 +233,7 @@ namespace LorroTo
                     return null;
                 }
                 KeyboardKeyModifiers modifiers = ToKeyboardKeyModifiers(keyEvent.ModifierFlags);
-                if (____xx____x_xx__x_xxx__._xx__x__x__x__xx_xxxxx__(keyboardKey, modifiers, keyEvent.IsARepeat))
+                if (AppController._xx__x__x__x__xx_xxxxx__(keyboardKey, modifiers, keyEvent.IsARepeat))
                 {
                     return null;
                 }

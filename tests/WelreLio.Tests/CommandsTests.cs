@@ -116,11 +116,11 @@ namespace WelreLio.Tests
             try
             {
                 WelreLio.Desktop.Actions.ActionBase.Brain = brain;
-                Assert.False(WelreLio._xxxxx_xx____x___x_____.____xx____x_xx__x_xxx__._xx__x__x__x__xx_xxxxx__(one, Xwt.KeyboardKeyModifiers.Shift, false));
-                Assert.False(WelreLio._xxxxx_xx____x___x_____.____xx____x_xx__x_xxx__._xx__x__x__x__xx_xxxxx__(one, Xwt.KeyboardKeyModifiers.Command, true));
+                Assert.False(WelreLio._xxxxx_xx____x___x_____.AppController._xx__x__x__x__xx_xxxxx__(one, Xwt.KeyboardKeyModifiers.Shift, false));
+                Assert.False(WelreLio._xxxxx_xx____x___x_____.AppController._xx__x__x__x__xx_xxxxx__(one, Xwt.KeyboardKeyModifiers.Command, true));
                 Assert.Equal(WelreLio.Model.Views.ViewMode.Mindmap, plex.ViewMode);
 
-                Assert.True(WelreLio._xxxxx_xx____x___x_____.____xx____x_xx__x_xxx__._xx__x__x__x__xx_xxxxx__(one, Xwt.KeyboardKeyModifiers.Command, false));
+                Assert.True(WelreLio._xxxxx_xx____x___x_____.AppController._xx__x__x__x__xx_xxxxx__(one, Xwt.KeyboardKeyModifiers.Command, false));
                 Assert.Equal(WelreLio.Model.Views.ViewMode.Normal, plex.ViewMode);
             }
             finally
@@ -657,13 +657,13 @@ namespace WelreLio.Tests
         public void AddMenus_ShowsTheVisibleCommandEntriesOnly()
         {
             var menu = new Xwt.Menu();
-            var entries = new List<WelreLio._xxxxx_xx____x___x_____._xxx_x___x_______xx__x_>
+            var entries = new List<WelreLio._xxxxx_xx____x___x_____.MenuEntry>
             {
-                new WelreLio._xxxxx_xx____x___x_____._xxx_x___x_______xx__x_ { _xxx___x_xxx__xxxx___xxx = new EntryCommand("Shown", true) },
-                new WelreLio._xxxxx_xx____x___x_____._xxx_x___x_______xx__x_ { _xxx___x_xxx__xxxx___xxx = new EntryCommand("Hidden", false) },
+                new WelreLio._xxxxx_xx____x___x_____.MenuEntry { _xxx___x_xxx__xxxx___xxx = new EntryCommand("Shown", true) },
+                new WelreLio._xxxxx_xx____x___x_____.MenuEntry { _xxx___x_xxx__xxxx___xxx = new EntryCommand("Hidden", false) },
             };
 
-            WelreLio._xxxxx_xx____x___x_____.____xx____x_xx__x_xxx__._x______x_xx_xx____x_xx(null, menu, entries, null, false);
+            WelreLio._xxxxx_xx____x___x_____.AppController._x______x_xx_xx____x_xx(null, menu, entries, null, false);
 
             Assert.Single(menu.Items);
             Assert.Equal("Shown", menu.Items[0].Label);
@@ -676,7 +676,7 @@ namespace WelreLio.Tests
         public void Resolve_GivesTheReopenCommand_WhichOpensAMainWindowInFront()
         {
             Xwt.Application.Initialize();
-            var command = WelreLio._xxxxx_xx____x___x_____.____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__._xx_x_xxx__x___x___x___>();
+            var command = WelreLio._xxxxx_xx____x___x_____.AppController.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.NewMainWindowCommand>();
             try
             {
                 Assert.Null(WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x);

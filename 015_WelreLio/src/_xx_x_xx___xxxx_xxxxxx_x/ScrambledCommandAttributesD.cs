@@ -11,7 +11,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
 namespace WelreLio._xxxxx_xx____x___x_____
 {
-    // read by ____xx____x_xx__x_xxx__.cs, which registers each provider under this name
+    // read by AppController.cs, which registers each provider under this name
     [AttributeUsage(AttributeTargets.Class)]
     public class ______xx_x_xxxxx_x_x_x_Attribute : Attribute
     {
@@ -23,7 +23,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         }
     }
 
-    // read by ____xx____x_xx__x_xxx__.cs, which registers each provider under this name
+    // read by AppController.cs, which registers each provider under this name
     [AttributeUsage(AttributeTargets.Class)]
     public class _x__x_____xxx_x__x__xx_Attribute : Attribute
     {

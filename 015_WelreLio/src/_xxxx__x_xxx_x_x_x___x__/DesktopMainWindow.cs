@@ -1093,7 +1093,7 @@ return;
 }
 if (brain != null)
 {
-var addDialog = new ImportWizard(brain, ImportWizard._xx_x_xxx_x_x_xx_x__x_xx.__xxx_xxx__xxx______xx, null);
+var addDialog = new ImportWizard(brain, ImportWizard.ImportWizardMode.__xxx_xxx__xxx______xx, null);
 addDialog._x__xxxxx_xx_xxxx___(_x_xxxx_x__xxxxx__x_x_x);
 return;
 }

@@ -1017,13 +1017,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     /// <summary>ImportWizard: adds files to the brain in the given mode.</summary>
     public class ImportWizard : MainWindowDialog
     {
-        public enum _xx_x_xxx_x_x_xx_x__x_xx
+        public enum ImportWizardMode
         {
             None,
             __xxx_xxx__xxx______xx,
         }
 
-        public ImportWizard(WelreLio.Core.Brain brain, _xx_x_xxx_x_x_xx_x__x_xx mode, string[] files)
+        public ImportWizard(WelreLio.Core.Brain brain, ImportWizardMode mode, string[] files)
         {
             Brain = brain;
             Mode = mode;
@@ -1031,7 +1031,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public WelreLio.Core.Brain Brain { get; }
 
-        public _xx_x_xxx_x_x_xx_x__x_xx Mode { get; }
+        public ImportWizardMode Mode { get; }
     }
 
     /// <summary>SignInDialog: signs in to the account's server; sign-in is not rebuilt, so nobody signs in. It holds only the

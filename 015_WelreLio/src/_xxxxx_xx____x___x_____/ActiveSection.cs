@@ -4,7 +4,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 {
     public class ActiveSection : ___x_xx___x_xx_x_____x_
     {
-        public ActiveSection(_xxx_x___x_______xx__x_ source)
+        public ActiveSection(MenuEntry source)
             : base(source)
         {
             // Forces the item sensitive so it stays enabled, with no side margins.

@@ -1,5 +1,5 @@
 // Gap (also the command base's run member and the reopen command the macOS start resolves, Window.NewWindow, declared
-// nowhere under its scrambled name): the app controller's missing partial (____xx____x_xx__x_xxx__.cs, main partial, names it; no partial holds it) and the
+// nowhere under its scrambled name): the app controller's missing partial (AppController.cs, main partial, names it; no partial holds it) and the
 // names that partial uses and nothing declares. Its start: the class makes its commands and its conditions when first used
 // (nothing calls the two makers; the XML loader waits on its hidden resource name and is not started). Its menu lists (48 lists of menu entries, set by its XML loader); its
 // tables of commands by name and by type and of conditions by name (filled by its command and condition makers, read by its
@@ -26,9 +26,9 @@ using WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__;
 
 namespace WelreLio._xxxxx_xx____x___x_____
 {
-    public partial class ____xx____x_xx__x_xxx__
+    public partial class AppController
     {
-        static List<_xxx_x___x_______xx__x_> _xx__x_xx___xx_xx______, _xxx__x_xxx_xx___xx__xx_, _x__x_xxxx_xxx_xxx____x_, _x__x_xx_xxxx___xx__xxx,
+        static List<MenuEntry> _xx__x_xx___xx_xx______, _xxx__x_xxx_xx___xx__xx_, _x__x_xxxx_xxx_xxx____x_, _x__x_xx_xxxx___xx__xxx,
             _x____xx_____x__xxx___xx, _xxx_______xxx____xx__x_, _xxxxxxxxx__xxxxxxx___x_, _xxx__xx___x_xx____xx_xx, ___x_______xxx_xx_x___x_,
             _x_x_xxx_____x__xx__x___, _xxxx__xxx___x__xx_xxxxx, ________x__x____xx__x___, __xxxx_xxx______x_____xx, ___x__xx_x_x______x_xx__,
             __x__x_xxx_x___x__x____x, ___xxxxxx_x__xx_xxxxxxx_, _xxx__xx_x_xx_x___xx_, ___xxxx_x_x_xx______x_xx, _x_x_________xxx_x_x___x,
@@ -45,7 +45,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         static readonly Dictionary<string, _x_____x_x__x_xx_xx_> __x_x_x__xxx_x_xx____x__ = new Dictionary<string, _x_____x_x__x_xx_xx_>();
 
-        static ____xx____x_xx__x_xxx__()
+        static AppController()
         {
             _xxxxxxxx_xx_xx_xx__x__x();
             _x___x_xxx___xx_xx__xx__();
@@ -53,9 +53,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         static string __xx__x__xx_xxx___x____x(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
 
-        static List<_xxx_x___x_______xx__x_> _xxx___xxxx_xxxxx__xxxx_(System.Xml.XmlNode parentNode)
+        static List<MenuEntry> _xxx___xxxx_xxxxx__xxxx_(System.Xml.XmlNode parentNode)
         {
-            var entries = new List<_xxx_x___x_______xx__x_>();
+            var entries = new List<MenuEntry>();
             foreach (System.Xml.XmlNode node in parentNode.ChildNodes)
             {
                 string type = node.Attributes[__xx__x__xx_xxx___x____x("\u00115#?", "î\u001CaØiº:Mô\u000CJÙQ\u0018")]?.Value;
@@ -63,16 +63,16 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 if (type == "Command")
                 {
                     _xx______xxxx__xx____x_.TryGetValue(valueAttribute.Value, out __xx____xx_x_xxxx__xx__x command);
-                    entries.Add(new _xxx_x___x_______xx__x_ { _xxxx__x_x___x_xxxxx__x_ = valueAttribute.Value, _x___x__x_xx_____xx_xx = ___xx_x__xx______x_xxxxx.___xx_x___xxxx____x_xx, _xxx___x_xxx__xxxx___xxx = command });
+                    entries.Add(new MenuEntry { _xxxx__x_x___x_xxxxx__x_ = valueAttribute.Value, _x___x__x_xx_____xx_xx = MenuEntryKind.___xx_x___xxxx____x_xx, _xxx___x_xxx__xxxx___xxx = command });
                 }
             }
             return entries;
         }
 
-        static List<MenuItem> _xxx__x____x_x__x_xx_x(_xx_x___xxx__x_x_x_xx_x_ window, _xxx_x___x_______xx__x_ entry)
+        static List<MenuItem> _xxx__x____x_x__x_xx_x(_xx_x___xxx__x_x_x_xx_x_ window, MenuEntry entry)
         {
             var menuItems = new List<MenuItem>();
-            if (entry._x___x__x_xx_____xx_xx != ___xx_x__xx______x_xxxxx.___xx_x___xxxx____x_xx || entry._xxx___x_xxx__xxxx___xxx == null)
+            if (entry._x___x__x_xx_____xx_xx != MenuEntryKind.___xx_x___xxxx____x_xx || entry._xxx___x_xxx__xxxx___xxx == null)
                 return menuItems;
 
             var command = entry._xxx___x_xxx__xxxx___xxx;
@@ -109,18 +109,18 @@ namespace WelreLio._xxxxx_xx____x___x_____
         }
     }
 
-    public class _xxx_x___x_______xx__x_
+    public class MenuEntry
     {
         public string _xxxx__x_x___x_xxxxx__x_ { get; set; }
 
-        public ___xx_x__xx______x_xxxxx _x___x__x_xx_____xx_xx { get; set; }
+        public MenuEntryKind _x___x__x_xx_____xx_xx { get; set; }
 
         public _x_____x_x__x_xx_xx_ _______xxxxxx__x__xx___ { get; set; }
 
         public __xx____xx_x_xxxx__xx__x _xxx___x_xxx__xxxx___xxx { get; set; }
     }
 
-    public enum ___xx_x__xx______x_xxxxx
+    public enum MenuEntryKind
     {
         ___xx_x___xxxx____x_xx,
         _x_xxx____x_____xx__x,
@@ -168,7 +168,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
     /// <summary>The command the macOS start runs when the app is reopened with no main window: Window.NewWindow, as the built
     /// _____xx_xx_x__x_x__xx/NewWindowCommand.cs does it (a new main window for the user signed in, shown).</summary>
     [______xx_x_xxxxx_x_x_x_("Window.NewWindow")]
-    public class _xx_x_xxx__x___x___x___ : __xx____xx_x_xxxx__xx__x
+    public class NewMainWindowCommand : __xx____xx_x_xxxx__xx__x
     {
         protected override void OnExecute(CommandContext context) =>
             WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___x__x__x_x__x_x__xx___(null).Show();

@@ -251,7 +251,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			if( ApplicationMouseEvents.____x__xxxxxxx_xxxxxxxx_(args))				
 			{
 				__x_xx_x_x_xx__xxx_x_xx =  _brainInfo;
-				____xx____x_xx__x_xxx__._xxx__x_xx__xx__xx___() ; 
+				AppController._xxx__x_xx__xx__xx___() ; 
 				return;
 			}
 
@@ -260,7 +260,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 				if (_descriptionBounds.Contains(args.X,args.Y))
 				{
 					__x_xx_x_x_xx__xxx_x_xx =  _brainInfo;
-					____xx____x_xx__x_xxx__._xxx__x_xx__xx__xx___() ;
+					AppController._xxx__x_xx__xx__xx___() ;
 				}
 				else
 				{

@@ -1,5 +1,5 @@
 // Gap: the base of this folder's conditions ([_x__x_____xxx_x__x__xx_("CursorInTable")] class CursorInTableCondition ...,
-// which the registry ____xx____x_xx__x_xxx__.cs finds by reflection and hands out by name); declared nowhere. Its members
+// which the registry AppController.cs finds by reflection and hands out by name); declared nowhere. Its members
 // are the two its conditions override, as in the built twin base of ValviDex/Keyboard (__x_x_x_x_x_x__x___xx__x): whether
 // the condition holds for the main window in front, and a flag every condition answers true.
 namespace WelreLio._xxxxx_xx____x___x_____

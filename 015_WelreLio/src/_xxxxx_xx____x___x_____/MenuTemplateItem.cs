@@ -8,7 +8,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 {
     public class MenuTemplateItem 
     { 
-        public ___xx_x__xx______x_xxxxx Kind { get; set; } 
+        public MenuEntryKind Kind { get; set; } 
         public WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.__xx____xx_x_xxxx__xx__x Command { get; set; } 
         public _x_____x_x__x_xx_xx_ Condition { get; set; } 
         public List<MenuTemplateItem> Children { get; set; } 
@@ -17,11 +17,11 @@ namespace WelreLio._xxxxx_xx____x___x_____
         { 
             string title = string.Empty;
 
-            if (Kind == ___xx_x__xx______x_xxxxx.___xx_x___xxxx____x_xx) 
+            if (Kind == MenuEntryKind.___xx_x___xxxx____x_xx) 
             { 
                 title = Command._xx___x_x_xxx_x_______xx(context); 
             } 
-            else if (Kind == ___xx_x__xx______x_xxxxx._x_xxx____x_____xx__x) 
+            else if (Kind == MenuEntryKind._x_xxx____x_____xx__x) 
             { 
                 title = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx
                     (Decrypt("Íâàà²", "\u008D¼oÆw,1") + Argument, 0, false); 

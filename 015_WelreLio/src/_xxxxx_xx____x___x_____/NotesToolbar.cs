@@ -78,8 +78,8 @@ public class NotesToolbar : Xwt.VBox {
 
     private Dictionary<string, string> _styleNamesByKey = new Dictionary<string, string>();
     private List<Xwt.HBox> _rows = new List<Xwt.HBox>();
-    public List<_xxx_x___x_______xx__x_> ToggleableDropDownItems = new List<_xxx_x___x_______xx__x_>();
-    public List<_xxx_x___x_______xx__x_> SecondaryDropDownItems = new List<_xxx_x___x_______xx__x_>();
+    public List<MenuEntry> ToggleableDropDownItems = new List<MenuEntry>();
+    public List<MenuEntry> SecondaryDropDownItems = new List<MenuEntry>();
     private readonly List<List<Xwt.Widget>> _layouts = new List<List<Xwt.Widget>>();
     private readonly List<double> _layoutWidths = new List<double>();
     private readonly Dictionary<string, Xwt.Widget> _widgetsByKey = new Dictionary<string, Xwt.Widget>();
@@ -284,21 +284,21 @@ public class NotesToolbar : Xwt.VBox {
     private void BuildWidgets() {
         _widgetsBuilt = true;
         int topMargin = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 5 : 0;
-        IReadOnlyCollection<_xxx_x___x_______xx__x_>[] itemSets = new IReadOnlyCollection<_xxx_x___x_______xx__x_>[] {
-            ____xx____x_xx__x_xxx__.__x___x_xx____x__xxx___,
-            ____xx____x_xx__x_xxx__._xxx____xx_xx_x___xx__,
-            ____xx____x_xx__x_xxx__.__xx_xx_x___xxx_____xxxx,
-            ____xx____x_xx__x_xxx__.___xxxx_x_xx_____xxx_,
-            ____xx____x_xx__x_xxx__._x__xx_x_x_xx__xx__xx__x,
-            ____xx____x_xx__x_xxx__.__x_x_x_x__x_xxx_____x_
+        IReadOnlyCollection<MenuEntry>[] itemSets = new IReadOnlyCollection<MenuEntry>[] {
+            AppController.__x___x_xx____x__xxx___,
+            AppController._xxx____xx_xx_x___xx__,
+            AppController.__xx_xx_x___xxx_____xxxx,
+            AppController.___xxxx_x_xx_____xxx_,
+            AppController._x__xx_x_x_xx__xx__xx__x,
+            AppController.__x_x_x_x__x_xxx_____x_
         };
         Dictionary<string, Xwt.Widget> widgetsByName = new Dictionary<string, Xwt.Widget>();
 
         for (int layoutIndex = 0; layoutIndex < itemSets.Length; layoutIndex++) {
-            IReadOnlyCollection<_xxx_x___x_______xx__x_> items = itemSets[layoutIndex];
+            IReadOnlyCollection<MenuEntry> items = itemSets[layoutIndex];
             _layouts.Add(new List<Xwt.Widget>());
             double totalWidth = 0d;
-            foreach (_xxx_x___x_______xx__x_ item in items) {
+            foreach (MenuEntry item in items) {
                 string name = item._x___x__x_xx_____xx_xx.ToString() ?? "";
                 if (name != Unscramble("", "á\u0088J!?U") && name != Unscramble("", "")) {
                     if (item._xxx___x_xxx__xxxx___xxx != null && item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x != null) {
@@ -307,7 +307,7 @@ public class NotesToolbar : Xwt.VBox {
                         name = name + Unscramble("\u009A", "<ÕZYS!ö\u008A") + item._xxxx__x_x___x_xxxxx__x_;
                     }
                 }
-                if (item._x___x__x_xx_____xx_xx == ___xx_x__xx______x_xxxxx.Button || item._x___x__x_xx_____xx_xx == ___xx_x__xx______x_xxxxx.____x__x___x__xxx__xxx_ || item._x___x__x_xx_____xx_xx == ___xx_x__xx______x_xxxxx._xx__xx_xx__x_x_x_xxx_xx) {
+                if (item._x___x__x_xx_____xx_xx == MenuEntryKind.Button || item._x___x__x_xx_____xx_xx == MenuEntryKind.____x__x___x__xxx__xxx_ || item._x___x__x_xx_____xx_xx == MenuEntryKind._xx__xx_xx__x_x_x_xxx_xx) {
                     Xwt.Widget widget = null;
                     if (widgetsByName.ContainsKey(name)) {
                         widget = widgetsByName[name];
@@ -334,7 +334,7 @@ public class NotesToolbar : Xwt.VBox {
                     _layouts[layoutIndex].Add(widget);
                     double width = widget.MarginLeft + widget.MarginRight + widget.WidthRequest;
                     totalWidth += width;
-                } else if (item._x___x__x_xx_____xx_xx == ___xx_x__xx______x_xxxxx._x_xxx____x_____xx__x) {
+                } else if (item._x___x__x_xx_____xx_xx == MenuEntryKind._x_xxx____x_____xx__x) {
                     _____x_x___xxx__x__xxxx_ factory = new _____x_x___xxx__x__xxxx_(item);
                     Xwt.Widget widget = factory.__x_x_x___xx__xx_xx_xxx_;
                     widget.Margin = 1;
@@ -342,14 +342,14 @@ public class NotesToolbar : Xwt.VBox {
                     _layouts[layoutIndex].Add(widget);
                     double width = widget.MarginLeft + widget.MarginRight + widget.WidthRequest;
                     totalWidth += width;
-                } else if (item._x___x__x_xx_____xx_xx == ___xx_x__xx______x_xxxxx.____xx_x_xx_x__x_x_x) {
+                } else if (item._x___x__x_xx_____xx_xx == MenuEntryKind.____xx_x_xx_x__x_x_x) {
                     _layouts[layoutIndex].Add(new _____x_x_x_x_x_xx__xx___ {
                         MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 4 : 0,
                         MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ ? 2 : 2
                     });
                     double width = 3d;
                     totalWidth += width;
-                } else if (item._x___x__x_xx_____xx_xx == ___xx_x__xx______x_xxxxx.____x__x__xx_xx___x___x_) {
+                } else if (item._x___x__x_xx_____xx_xx == MenuEntryKind.____x__x__xx_xx___x___x_) {
                     ____x__x__x_xx_xxx_xxx_ dropDown;
                     if (widgetsByName.ContainsKey(name)) {
                         dropDown = widgetsByName[name] as ____x__x__x_xx_xxx_xxx_;
@@ -375,7 +375,7 @@ public class NotesToolbar : Xwt.VBox {
                     _layouts[layoutIndex].Add(dropDown);
                     double width = 150d;
                     totalWidth += width;
-                } else if (item._x___x__x_xx_____xx_xx == ___xx_x__xx______x_xxxxx._________xxx___xx_xxx_xx) {
+                } else if (item._x___x__x_xx_____xx_xx == MenuEntryKind._________xxx___xx_xxx_xx) {
                     if (widgetsByName.ContainsKey(name)) {
                         ToggleableDropDown = widgetsByName[name] as ____x__x__x_xx_xxx_xxx_;
                     } else {
@@ -402,7 +402,7 @@ public class NotesToolbar : Xwt.VBox {
                     double width = 70d;
                     ToggleableDropDown.Visible = _toggleableDropDownVisible;
                     totalWidth += width;
-                } else if (item._x___x__x_xx_____xx_xx == ___xx_x__xx______x_xxxxx.__xxxxxxx_xx_x_____x_xx_) {
+                } else if (item._x___x__x_xx_____xx_xx == MenuEntryKind.__xxxxxxx_xx_x_____x_xx_) {
                     if (widgetsByName.ContainsKey(name)) {
                         SecondaryDropDown = widgetsByName[name] as ____x__x__x_xx_xxx_xxx_;
                     } else {
@@ -428,7 +428,7 @@ public class NotesToolbar : Xwt.VBox {
                     _layouts[layoutIndex].Add(SecondaryDropDown);
                     double width = 65d;
                     totalWidth += width;
-                } else if (item._x___x__x_xx_____xx_xx == ___xx_x__xx______x_xxxxx._x____x_x__x__xx__x____x) {
+                } else if (item._x___x__x_xx_____xx_xx == MenuEntryKind._x____x_x__x__xx__x____x) {
                     if (widgetsByName.ContainsKey(name)) {
                         _statusLabel = widgetsByName[name] as Xwt.Label;
                     } else {
@@ -601,9 +601,9 @@ public class NotesToolbar : Xwt.VBox {
             Document.____xxxxxx_xx_xx_xxx__x_(_owner.____xx_x_x__xxx____xx, true);
             _owner._x___xxxxxx_x___xxxxx(false);
             ConfirmationBarVisible = false;
-            ____xx____x_xx__x_xxx__._xxx_xxxx_xxx__xx__x___ = null;
+            AppController._xxx_xxxx_xxx__xx__x___ = null;
             Editor._x___x_xx_x_x_x_x__xxxx = false;
-            ____xx____x_xx__x_xxx__.IsNoteGenerationPendingConfirmation = false;
+            AppController.IsNoteGenerationPendingConfirmation = false;
             Editor.____________xxx_xx_xx___ = false;
             previewCombo.SelectedIndex = 1;
         };
@@ -623,12 +623,12 @@ public class NotesToolbar : Xwt.VBox {
             Editor._x___x____x_x__x____x__x(_owner._xx_xx_x_xxxxxxxx_x_xx_x, false);
             _owner._x___xxxxxx_x___xxxxx(false);
             ConfirmationBarVisible = false;
-            ____xx____x_xx__x_xxx__._xxx_xxxx_xxx__xx__x___ = null;
+            AppController._xxx_xxxx_xxx__xx__x___ = null;
             Editor._x___x_xx_x_x_x_x__xxxx = false;
-            ____xx____x_xx__x_xxx__.IsNoteGenerationPendingConfirmation = false;
+            AppController.IsNoteGenerationPendingConfirmation = false;
             Editor.____________xxx_xx_xx___ = false;
             _x_xxx____x___x__x_____x.__x___x_x______xxxx_x__x = true;
-            ____xx____x_xx__x_xxx__._xx__x_x_xx__xx_xx_x_xx.__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_._x____xx_x_x____x_xxxx__));
+            AppController._xx__x_x_xx__xx_xx_x_xx.__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_._x____xx_x_x____x_xxxx__));
             previewCombo.SelectedIndex = 1;
         };
         _discardButton = new ___x___xx_xxx_xx_x__x__x(
@@ -646,9 +646,9 @@ public class NotesToolbar : Xwt.VBox {
             Document.____xxxxxx_xx_xx_xxx__x_(_owner.____xx_x_x__xxx____xx, true);
             _owner._x___xxxxxx_x___xxxxx(false);
             ConfirmationBarVisible = false;
-            ____xx____x_xx__x_xxx__._xxx_xxxx_xxx__xx__x___ = null;
+            AppController._xxx_xxxx_xxx__xx__x___ = null;
             Editor._x___x_xx_x_x_x_x__xxxx = false;
-            ____xx____x_xx__x_xxx__.IsNoteGenerationPendingConfirmation = false;
+            AppController.IsNoteGenerationPendingConfirmation = false;
             Editor.____________xxx_xx_xx___ = false;
             previewCombo.SelectedIndex = 1;
         };
@@ -667,7 +667,7 @@ public class NotesToolbar : Xwt.VBox {
             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("\0:(\u0006\u00194\u001C\u0016òâæµöÈÒÛÛ", "?ú\u000B\tBç"), 0, false)
             + Unscramble("¼", "\u0015ç ih¿dj"));
         _formatSelector1 = new ____x_xx_x___xx__x_x_x_(
-            ____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__._x_xxxx_xx__xxx_______x>(),
+            AppController.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__._x_xxxx_xx__xxx_______x>(),
             Unscramble("", "=lÞB¸q"),
             Unscramble("cHCX]-.\u007F\u00160\u0012\u0008\u0007/ãëüò°ñÍÑÖ¤\u009C§³°\u0081", "5áÁG\u0011q")) {
             MarginTop = 2,
@@ -682,28 +682,28 @@ public class NotesToolbar : Xwt.VBox {
         };
         _formatRow.PackStart(firstSeparator);
         _formatSelector2 = new ____x_xx_x___xx__x_x_x_(
-            ____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.___xxx__x__x_xx___x_x__x>(),
+            AppController.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.___xxx__x__x_xx___x_x__x>(),
             Unscramble("", "¹7\u0081g\u0095Ø>"),
             Unscramble("", "h¼æBÖî")) {
             MarginTop = 2,
             WidthRequest = PickerWidth
         };
         _formatSelector3 = new ____x_xx_x___xx__x_x_x_(
-            ____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.__x_x_x__x__x_xxx_x_xxx_>(),
+            AppController.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.__x_x_x__x__x_xxx_x_xxx_>(),
             Unscramble("·\u0082\u0094ºrfg{2gOBSK)=z\u0012\u000F\u0008\u0017\u0012\r«ÂüîÄÛ\u0081øÒ°®¡÷\u00AD\u0088\u0098\u0090¿ag~KI@FA\u00123$6", "epÂK«\u0081\u001D"),
             Unscramble("", "jt\u0006óóø¤L®étYM")) {
             MarginTop = 2,
             WidthRequest = PickerWidth
         };
         _formatSelector4 = new ____x_xx_x___xx__x_x_x_(
-            ____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__._xxx_xxx_xxxx_x_xx_x_x_>(),
+            AppController.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__._xxx_xxx_xxxx_x_xx_x_x_>(),
             Unscramble("ØûÿãÚÎßÓê\u008F·ª\u008B\u0093\u0081\u0085ÒMfs~ET\0{S7/\"v\u0011\t\u0019\u0011\u0008¬ÄÿáûæÉßÖ\u0094¸á¦³\u0083", "p\u008E2[Åà\u009B7×¾\u00ADTX`@\u009F"),
             Unscramble("", "")) {
             MarginTop = 2,
             WidthRequest = PickerWidth
         };
         _formatSelector5 = new ____x_xx_x___xx__x_x_x_(
-            ____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.___xx__x_x___xx_xxxx_x_>(),
+            AppController.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.___xx__x_x___xx_xxxx_x_>(),
             Unscramble("", "G]\u000FcÖ³²\u0005ñ¾+\u000C"),
             Unscramble("", "Ãõ\u009CL\u0089EöÊ")) {
             MarginTop = 2,
@@ -719,7 +719,7 @@ public class NotesToolbar : Xwt.VBox {
         };
         _formatRow.PackStart(secondSeparator);
         _formatSelector6 = new ____x_xx_x___xx__x_x_x_(
-            ____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__._xxxxxxxxxx_x_x_x__x>(),
+            AppController.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__._xxxxxxxxxx_x_x_x__x>(),
             Unscramble("", "?\u0091$ç"),
             Unscramble("3\u0018\u0013èíýþ\u008FæÀÂØ·\u009F³»\u008C\u0082À±\u0089tg{zASKvS/?<6\u0010\u0014?\u001B\u000C", "®7\u0011yE¦\u008F«R\r")) {
             MarginTop = 2,
@@ -737,7 +737,7 @@ public class NotesToolbar : Xwt.VBox {
         return button;
     }
 
-    public void ShowDropDownMenu(____x__x__x_xx_xxx_xxx_ dropDown, List<_xxx_x___x_______xx__x_> items) {
+    public void ShowDropDownMenu(____x__x__x_xx_xxx_xxx_ dropDown, List<MenuEntry> items) {
         bool matchesSelection = true;
         WelreLio.Core.Model.IAttachmentSource source = _xx_x___xxx__x_x_x_xx_x_.__x__x_x_x_xxx___xxx_xx_._xxxx_____x___xx__x__xx;
         if (source is WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x thoughtSource) {
@@ -753,8 +753,8 @@ public class NotesToolbar : Xwt.VBox {
             && this.Size.Width > BaseSpacing
             && _xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__.__xx_x___xx_x_xxxxxxx_x_.___xxxx___x_xxxx_xxxx__ == null;
         if (anchorToDropDown && matchesSelection) {
-            Xwt.Menu menu = ____xx____x_xx__x_xxx__._xx__x____x_xxx__xxxx___();
-            ____xx____x_xx__x_xxx__._x______x_xx_xx____x_xx(null, menu, items, dropDown.ParentWindow as _xx_x___xxx__x_x_x_xx_x_, true, true);
+            Xwt.Menu menu = AppController._xx__x____x_xxx__xxxx___();
+            AppController._x______x_xx_xx____x_xx(null, menu, items, dropDown.ParentWindow as _xx_x___xxx__x_x_x_xx_x_, true, true);
             __xxxx__xx____x_x_x____x._x____x__x__x_xx_xxxxx__(menu, dropDown);
             return;
         }
@@ -776,8 +776,8 @@ public class NotesToolbar : Xwt.VBox {
             x = linkInfo.__x_x__x___xxx__xxxxxxxx._x_x_xxxxx_____x_xxxx___;
             y = linkInfo.__x_x__x___xxx__xxxxxxxx.___x_x_xx___xx__x_xxx_;
         }
-        Xwt.Menu popupMenu = ____xx____x_xx__x_xxx__._xx__x____x_xxx__xxxx___();
-        ____xx____x_xx__x_xxx__._x______x_xx_xx____x_xx(null, popupMenu, items, _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x, true, true);
+        Xwt.Menu popupMenu = AppController._xx__x____x_xxx__xxxx___();
+        AppController._x______x_xx_xx____x_xx(null, popupMenu, items, _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x, true, true);
         popupMenu.Popup(_xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__.__x____x_x__xxxxxxxx_xx_, x, y);
     }
 
@@ -1189,11 +1189,11 @@ public class NotesToolbar : Xwt.VBox {
         }
     }
 
-    public static void AttachStyleMenu(Xwt.Widget dropDown, List<_xxx_x___x_______xx__x_> items) {
+    public static void AttachStyleMenu(Xwt.Widget dropDown, List<MenuEntry> items) {
         dropDown.TooltipText = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", ""), 1, false);
         if (_styleMenuItems == null) {
             _styleMenuItems = new List<__x____xxx__x__x_x_x_>();
-            foreach (_xxx_x___x_______xx__x_ item in items) {
+            foreach (MenuEntry item in items) {
                 __x____xxx__x__x_x_x_ menuItem = new __x____xxx__x__x_x_x_(
                     ___xx__x___xxxxxxxxxx__x._x__x__x__x_x_xxxx___x__,
                     _xxx_xx___xx___xxxx_xx.__xxxxxxx____xx_xxxx_,
@@ -1221,20 +1221,20 @@ public class NotesToolbar : Xwt.VBox {
         }
     }
 
-    public static void AttachMenu(Xwt.Widget dropDown, List<_xxx_x___x_______xx__x_> items, string tooltip) {
+    public static void AttachMenu(Xwt.Widget dropDown, List<MenuEntry> items, string tooltip) {
         dropDown.TooltipText = tooltip;
         if (dropDown is ____x__x__x_xx_xxx_xxx_ menuDropDown) {
             menuDropDown._x_xx__xxxxx___xx_xx_xx_ += (sender, e) => {
-                Xwt.Menu menu = ____xx____x_xx__x_xxx__._xx__x____x_xxx__xxxx___();
-                ____xx____x_xx__x_xxx__._x______x_xx_xx____x_xx(null, menu, items, dropDown.ParentWindow as _xx_x___xxx__x_x_x_xx_x_, true, true);
+                Xwt.Menu menu = AppController._xx__x____x_xxx__xxxx___();
+                AppController._x______x_xx_xx____x_xx(null, menu, items, dropDown.ParentWindow as _xx_x___xxx__x_x_x_xx_x_, true, true);
                 __xxxx__xx____x_x_x____x._x____x__x__x_xx_xxxxx__(menu, dropDown);
             };
             return;
         }
         if (dropDown is ____x__x_xxxx____xx_xx__ menuButton) {
             menuButton.____xx______xxxx_xx_ += (sender, e) => {
-                Xwt.Menu menu = ____xx____x_xx__x_xxx__._xx__x____x_xxx__xxxx___();
-                ____xx____x_xx__x_xxx__._x______x_xx_xx____x_xx(null, menu, items, dropDown.ParentWindow as _xx_x___xxx__x_x_x_xx_x_, true, true);
+                Xwt.Menu menu = AppController._xx__x____x_xxx__xxxx___();
+                AppController._x______x_xx_xx____x_xx(null, menu, items, dropDown.ParentWindow as _xx_x___xxx__x_x_x_xx_x_, true, true);
                 __xxxx__xx____x_x_x____x._x____x__x__x_xx_xxxxx__(menu, dropDown);
             };
         }
@@ -1299,12 +1299,12 @@ public class NotesToolbar : Xwt.VBox {
         popup.___x______xx_xxxxxx(_styleMenuItems);
     }
 
-    public void RegisterStyleNames(List<_xxx_x___x_______xx__x_> items) {
+    public void RegisterStyleNames(List<MenuEntry> items) {
         if (_styleKeysRegistered || items == null) {
             return;
         }
         _styleKeysRegistered = true;
-        foreach (_xxx_x___x_______xx__x_ item in items) {
+        foreach (MenuEntry item in items) {
             string key = item._xxx___x_xxx__xxxx___xxx.__xx_x_x___x____xxx__x;
             string styleName = item.__xxx___x_x_x__x__x____;
             _styleNamesByKey[key] = styleName;

@@ -81,7 +81,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             ShowBrainTabView(tab, null, reload);
             UpdateTabTitle();
             UpdateBrainStatus(tab);
-            ____xx____x_xx__x_xxx__._xxxx__xx_xxx____x_x_x__(ParentWindow as _xx_x___xxx__x_x_x_xx_x_);
+            AppController._xxxx__xx_xxx____x_x_x__(ParentWindow as _xx_x___xxx__x_x_x_xx_x_);
         }
 
         public void SwitchBrain(System.Guid brainId)
@@ -120,9 +120,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
                     BrainTile.__x_xx_x_x_xx__xxx_x_xx = tab;
                     if (Keyboard.CurrentModifiers.HasFlag(AppDescription._x_x___xx__x_xxx_____x_ ? ModifierKeys.Command : ModifierKeys.Control))
-                        ____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<_x_xx_x_x__xx_xxx_xx__._xx_xx___xx_____x_xxx_xx>().__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_._x____xx_x_x____x_xxxx__));
+                        AppController.__xx_x__xx__xxxx_xx_xxx_<_x_xx_x_x__xx_xxx_xx__._xx_xx___xx_____x_xxx_xx>().__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_._x____xx_x_x____x_xxxx__));
                     else
-                        ____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<_x_xx_x_x__xx_xxx_xx__.__xx____x_xx______xxx__x>().__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_._x____xx_x_x____x_xxxx__));
+                        AppController.__xx_x__xx__xxxx_xx_xxx_<_x_xx_x_x__xx_xxx_xx__.__xx____x_xx______xxx__x>().__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_._x____xx_x_x____x_xxxx__));
 
                     BrainTile.__x_xx_x_x_xx__xxx_x_xx = null;
                 };

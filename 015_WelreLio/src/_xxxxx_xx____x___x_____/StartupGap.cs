@@ -16,7 +16,7 @@
 // class, held by no partial of it: the licence-date check (App.LicenseValidator.IsValid in their readable twins), which
 // answers not valid (so the stored licence date reads as none: expired); the pro flag, the start's (AppEnvironment.IsProEdition:
 // unlicensed); and the message service, the start's dialog service (DesktopApp's, which shows the start's messages).
-// Also the desktop settings the app controller (____xx____x_xx__x_xxx__.cs) reads of the class: the settings singleton the UI
+// Also the desktop settings the app controller (AppController.cs) reads of the class: the settings singleton the UI
 // registration (DesktopServiceRegistrar.cs) registers, resolved by the start as DesktopApp.StartAsync resolves its settings.
 namespace WelreLio._xxxxx_xx____x___x_____
 {

@@ -156,7 +156,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 				}
 				_x_xx_xx__x__x_x_xx____._x__xxx___xxxx_xx__xxx_(200, delegate
 				{
-					____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<_x_xx_x_x__xx_xxx_xx__._____xxxx____x__x_xx_x__>().__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_.___x____x_x_xxxx_xxx_x_x));
+					AppController.__xx_x__xx__xxxx_xx_xxx_<_x_xx_x_x__xx_xxx_xx__._____xxxx____x__x_xx_x__>().__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_.___x____x_x_xxxx_xxx_x_x));
 					return false;
 				});
 			}
@@ -171,7 +171,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 				Logger._x__xxx___xx_xxx_x__xx_x(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(DecodeString("", "Þæ\u0013{9\u0008GùÚeÈ"), Array.Empty<object>()));
 				if (!silent)
 				{
-					____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<_x_xx_x_x__xx_xxx_xx__._xx_x_xxx__x___x___x___>().__xx___x__x_x____x_xx_x_(openArgs);
+					AppController.__xx_x__xx__xxxx_xx_xxx_<_x_xx_x_x__xx_xxx_xx__.NewMainWindowCommand>().__xx___x__x_x____x_xx_x_(openArgs);
 					ScheduleStartScreen();
 				}
 				return;
@@ -330,7 +330,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 		{
 			_x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xxx_xx___xx___xx____xx = _xx_xx__x_xxx_xx_____x_x._x__xx_xxx___x_x__xx_x__;
 			_x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xxx_____xxxxx___xxx_x = null;
-			____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<_x_xx_x_x__xx_xxx_xx__._xx_x_xxx__x___x___x___>().__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_.___x____x_x_xxxx_xxx_x_x));
+			AppController.__xx_x__xx__xxxx_xx_xxx_<_x_xx_x_x__xx_xxx_xx__.NewMainWindowCommand>().__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_.___x____x_x_xxxx_xxx_x_x));
 			ScheduleStartScreen();
 		}
 	}

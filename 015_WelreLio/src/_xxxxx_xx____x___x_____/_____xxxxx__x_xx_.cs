@@ -124,7 +124,7 @@ public class _____xxxxx__x_xx_
 
     private Menu BuildMenu(____x__x_xxxx____xx_xx__ menuButton)
     {
-        Menu menu = ____xx____x_xx__x_xxx__._xx__x____x_xxx__xxxx___();
+        Menu menu = AppController._xx__x____x_xxx__xxxx___();
         foreach (int days in _dayRanges)
         {
             CheckBoxMenuItem item = CreateDaysItem(days);

@@ -178,7 +178,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             _x_xxx_____xx_xxxxxx_x_x.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x_xx_x______x__x_xxx_ ? CheckBoxState.On : CheckBoxState.Off;
             _x_xxx_____xx_xxxxxx_x_x.Toggled += delegate
             {
-                ____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.__xxxx__xxxx_x__xxx_>().__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_.___x____x_x_xxxx_xxx_x_x));
+                AppController.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.__xxxx__xxxx_x__xxx_>().__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_.___x____x_x_xxxx_xxx_x_x));
             };
 
             _x_xx_x_xx_____xxx_x.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.___xxx_x_x_xxxx_x_xxxxx_ ? CheckBoxState.On : CheckBoxState.Off;
@@ -375,7 +375,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             ____x__xx_xxx___xx_xx__.Toggled += delegate
             {
                 if (_x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._xx_xx___x_xx__x_xx_xx_ != (____x__xx_xxx___xx_xx__.State == CheckBoxState.On))
-                    ____xx____x_xx__x_xxx__.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__._x_____x_x___xx_x_x__x_x>().__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_._x____xx_x_x____x_xxxx__));
+                    AppController.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__._x_____x_x___xx_x_x__x_x>().__xx___x__x_x____x_xx_x_(new _xx_xx___x_xxxxx_xx__x__(__x_x__x_xxxxx__x__xx_._x____xx_x_x____x_xxxx__));
             };
 
             _xxx___x__xxxx_x_x___x_x.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._xxx_xx_xx_____x_x_ ? CheckBoxState.On : CheckBoxState.Off;

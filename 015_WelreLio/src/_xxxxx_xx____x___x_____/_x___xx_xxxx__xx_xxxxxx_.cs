@@ -163,7 +163,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 ____xxx_xxx_____xx_xx_();
 
-                var menu = ____xx____x_xx__x_xxx__._x_xx___xx_xx_x__xx_xx__(menuButton);
+                var menu = AppController._x_xx___xx_xx_x__xx_xx__(menuButton);
 
                 if (_xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__)
                 {
@@ -235,7 +235,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             filter = filter.ToLower().Trim();
             var groups = 
                 new Dictionary<string, List<_x_xx_x_x__xx_xxx_xx__.__xx____xx_x_xxxx__xx__x>>();
-            foreach (var command in ____xx____x_xx__x_xxx__.__x_xx_xxx__xx_xxxx_x_x_)
+            foreach (var command in AppController.__x_xx_xxx__xx_xxxx_x_x_)
             {
                 if (command._x_xx_x_xx_xx_x____x_xxx)
                 {
@@ -332,9 +332,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 selectedItem.IsSelected = true;
 
-                if (____xx____x_xx__x_xxx__.__xxx__xx_x__xxxx_xx__xx == null)
+                if (AppController.__xxx__xx_x__xxxx_xx__xx == null)
                 {
-                    ____xx____x_xx__x_xxx__.__xxx__xx_x__xxxx_xx__xx += OnKeyPressed;
+                    AppController.__xxx__xx_x__xxxx_xx__xx += OnKeyPressed;
                 }
 
                 filterEntry._xxx_x__xxxxx_x__x_x____ = true;
@@ -426,7 +426,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 return _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(D("", "ðU\u008DWö\u008F"), 0, false);
             }
 
-            foreach (var command in ____xx____x_xx__x_xxx__.__x_xx_xxx__xx_xxxx_x_x_)
+            foreach (var command in AppController.__x_xx_xxx__xx_xxxx_x_x_)
             {
                 foreach (var binding in command._xx_x_xx_xxxx____xxx___x)
                 {
@@ -494,8 +494,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             command._xx_x_xx_xxxx____xxx___x.Add(newBinding);
 
-            ____xx____x_xx__x_xxx__._x_xx____xx__xxx____();
-            ____xx____x_xx__x_xxx__._x_x_x_x__xxx_xx_x_x___x();
+            AppController._x_xx____xx__xxx____();
+            AppController._x_x_x_x__xxx_xx_x_x___x();
 
             selectedItem.UpdateShortcut(command);
 
@@ -521,8 +521,8 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     command._xx_x_xx_xxxx____xxx___x.Remove(binding);
                 }
             }
-            ____xx____x_xx__x_xxx__._x_xx____xx__xxx____();
-            ____xx____x_xx__x_xxx__._x_x_x_x__xxx_xx_x_x___x();
+            AppController._x_xx____xx__xxx____();
+            AppController._x_x_x_x__xxx_xx_x_x___x();
 
             if (fromOtherCommand)
             {
@@ -544,7 +544,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 selectedItem.IsSelected = false;
             }
             selectedItem = null;
-            ____xx____x_xx__x_xxx__.__xxx__xx_x__xxxx_xx__xx -= OnKeyPressed;
+            AppController.__xxx__xx_x__xxxx_xx__xx -= OnKeyPressed;
             headerLabel.Opacity = 0;
             descriptionLabel.Opacity = 0;
             HideError();

@@ -153,7 +153,7 @@ public partial class _x__xx_xxxx_xxxxx____xx_ : VBox
             {
                 if (secondary)
                 {
-                    ____xx____x_xx__x_xxx__._xxx_______x_x_x___xx(clicked.__x_x_xxxxx___x_xx__x__x.Id);
+                    AppController._xxx_______x_x_x___xx(clicked.__x_x_xxxxx___x_xx__x__x.Id);
                     return;
                 }
                 if (Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Command) || Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))

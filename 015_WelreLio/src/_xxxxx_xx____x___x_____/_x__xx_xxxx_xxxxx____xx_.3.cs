@@ -92,7 +92,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
                 chooseDateRangeButton.____xx______xxxx_xx_ += (sender, e) =>
                 {
-                    var contextualMenu = ____xx____x_xx__x_xxx__.__x__x___xx_xx__x__xx__(chooseDateRangeButton);
+                    var contextualMenu = AppController.__x__x___xx_xx__x__xx__(chooseDateRangeButton);
 
                     if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__)
                     {

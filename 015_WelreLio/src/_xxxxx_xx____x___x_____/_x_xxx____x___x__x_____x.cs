@@ -210,7 +210,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             AccountWindow associateProgram2 = new AccountWindow(associateProgram);
             if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_)
             {
-                Menu menu = ____xx____x_xx__x_xxx__._xxxx__xx_xxx____x_x_x__(null);
+                Menu menu = AppController._xxxx__xx_xxx____x_x_x__(null);
                 associateProgram2.MainMenu = menu;
             }
             associateProgram2.__xxx_x_xx_x_xx_xx__x_x_ = flag;

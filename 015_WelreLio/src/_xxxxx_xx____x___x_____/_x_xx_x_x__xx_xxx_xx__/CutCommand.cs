@@ -21,7 +21,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 						&& __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx._x__xxxxx__xxx__xx__x_xx.__xx_xxx__x_xx___xx_._xxx_____x___xxxx_xxx._x__x_x_xx_xx_x_xx_;
 				}
 
-				if (____xx____x_xx__x_xxx__._xxx__x___x_xx_xx___x_x)
+				if (AppController._xxx__x___x_xx_xx___x_x)
 				{
 					return __xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.___xx__xxx___x__x_xxxxx_.___xxxxx_xxxxx_xxxx_xxx_._xxx_____x___xxxx_xxx._x__x_x_xx_xx_x_xx_ &&
 						   !__xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.___xx__xxx___x__x_xxxxx_.___xxxxx_xxxxx_xxxx_xxx_.____________xxx_xx_xx___;
@@ -50,7 +50,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 
 		public override string _xx___x_x_xxx_x_______xx(_xx_xx___x_xxxxx_xx__x__ parameter)
 		{
-			if (____xx____x_xx__x_xxx__._xxx__x___x_xx_xx___x_x)
+			if (AppController._xxx__x___x_xx_xx___x_x)
 			{
 				if (__xx____xx_x_xxxx__xx__x._xxx_x_____xxx___x_x_xxx && 
 				    !string.IsNullOrEmpty(__xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.___xx__xxx___x__x_xxxxx_.___x__x_x__x____x_xxx))
@@ -65,7 +65,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 
 		public override string __x_x____x__xx___xxx_xxx(_xx_xx___x_xxxxx_xx__x__ parameter)
 		{
-			if (____xx____x_xx__x_xxx__._xxx__x___x_xx_xx___x_x)
+			if (AppController._xxx__x___x_xx_xx___x_x)
 			{
 				if (__xx____xx_x_xxxx__xx__x._xxx_x_____xxx___x_x_xxx && 
 				    !string.IsNullOrEmpty(__xx____xx_x_xxxx__xx__x.___x_x_x____x_xxx__xxxxx.___xx__xxx___x__x_xxxxx_.___x__x_x__x____x_xxx))

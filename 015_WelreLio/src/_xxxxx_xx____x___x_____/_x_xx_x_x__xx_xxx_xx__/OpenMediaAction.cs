@@ -10,7 +10,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
             MediaPlayer._xxxxx___xxx_x_x_xx_xxxx();
 
             var handler =
-                ____xx____x_xx__x_xxx__.
+                AppController.
                 __xx_x__xx__xxxx_xx_xxx_<_xxxx____xxx__x__x__xx__>();
 
             handler.__xx___x__x_x____x_xx_x_(context);

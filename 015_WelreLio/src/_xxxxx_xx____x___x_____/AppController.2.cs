@@ -9,9 +9,9 @@ using WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_;
 
 namespace WelreLio._xxxxx_xx____x___x_____
 {
-    public partial class ____xx____x_xx__x_xxx__
+    public partial class AppController
     {
-        private static List<MenuItem> _xx___x_x_x_x__x_x__xx__(_xxx_x___x_______xx__x_ owner, bool back)
+        private static List<MenuItem> _xx___x_x_x_x__x_x__xx__(MenuEntry owner, bool back)
         {
             List<MenuItem> result = new List<MenuItem>();
 
@@ -155,7 +155,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             return result;
         }
 
-        private static MenuItem ____xx_x__x___xx___x_x__(_xxx_x___x_______xx__x_ owner)
+        private static MenuItem ____xx_x__x___xx___x_x__(MenuEntry owner)
         {
             var manager = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x;
             MenuItem level1Item = new MenuItem(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("#REF!$#NAME?%", 0, false));
@@ -198,10 +198,10 @@ namespace WelreLio._xxxxx_xx____x___x_____
             return level1Item;
         }
 
-        private static MenuItem ___x_x_x_____x__xxxx_x__(_xxx_x___x_______xx__x_ owner, ___xx_x__xx______x_xxxxx type)
+        private static MenuItem ___x_x_x_____x__xxxx_x__(MenuEntry owner, MenuEntryKind type)
         {
             var manager = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x;
-            bool isSet = type == ___xx_x__xx______x_xxxxx.__x_xx___x_____x_x_xxxx_;
+            bool isSet = type == MenuEntryKind.__x_xx___x_____x_x_xxxx_;
 
             MenuItem level0Item = new MenuItem(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(isSet ? "CONCAT(" : "FILTER(", 0, false));
 

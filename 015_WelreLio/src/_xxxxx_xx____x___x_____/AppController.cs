@@ -5,12 +5,12 @@ using Xwt;
 
 namespace WelreLio._xxxxx_xx____x___x_____;
 
-public partial class ____xx____x_xx__x_xxx__
+public partial class AppController
 {
 	/// <summary>
 	/// Add the top - level menus to the menu
 	/// </summary>
-	public static void _x______x_xx_xx____x_xx( _xxx_x___x_______xx__x_ selected, Menu menu, IEnumerable<_xxx_x___x_______xx__x_> entries, _xx_x___xxx__x_x_x_xx_x_ filter, bool inContext, bool clearMenu = true )
+	public static void _x______x_xx_xx____x_xx( MenuEntry selected, Menu menu, IEnumerable<MenuEntry> entries, _xx_x___xxx__x_x_x_xx_x_ filter, bool inContext, bool clearMenu = true )
 	{
 		if( selected != null )
 		{
@@ -30,9 +30,9 @@ public partial class ____xx____x_xx__x_xxx__
 				continue;
 			}
 
-			if( entry._x___x__x_xx_____xx_xx != ___xx_x__xx______x_xxxxx._x_xxx____x_____xx__x || entry._______xxxxxx__x__xx___ == null || entry._______xxxxxx__x__xx___._____xxx_x_x__xxxxxx_xxx( filter ) )
+			if( entry._x___x__x_xx_____xx_xx != MenuEntryKind._x_xxx____x_____xx__x || entry._______xxxxxx__x__xx___ == null || entry._______xxxxxx__x__xx___._____xxx_x_x__xxxxxx_xxx( filter ) )
 			{
-				if( entry._x___x__x_xx_____xx_xx == default( ___xx_x__xx______x_xxxxx ) && !entry._xxx___x_xxx__xxxx___xxx.__x___xxx_xx_xx__xx_xx_x( matcher ) )
+				if( entry._x___x__x_xx_____xx_xx == default( MenuEntryKind ) && !entry._xxx___x_xxx__xxxx___xxx.__x___xxx_xx_xx__xx_xx_x( matcher ) )
 				{
 					continue;
 				}
@@ -216,7 +216,7 @@ public partial class ____xx____x_xx__x_xxx__
 	{
 		string xml = @"";
 
-		using( var stream = System.Reflection.Assembly.GetAssembly( typeof( ____xx____x_xx__x_xxx__ ) ).GetManifestResourceStream( __xx__x__xx_xxx___x____x( "", "\u0012¢\u001CõK" ) ) )
+		using( var stream = System.Reflection.Assembly.GetAssembly( typeof( AppController ) ).GetManifestResourceStream( __xx__x__xx_xxx___x____x( "", "\u0012¢\u001CõK" ) ) )
 		{
 			using( var reader = new System.IO.StreamReader( stream ) )
 			{

@@ -7,9 +7,9 @@ using Xwt;
 
 namespace WelreLio._xxxxx_xx____x___x_____
 {
-	public partial class ____xx____x_xx__x_xxx__
+	public partial class AppController
 	{
-		private static MenuItem ___xx_x___x_x____xx_xx_x(_xxx_x___x_______xx__x_ source) 
+		private static MenuItem ___xx_x___x_x____xx_xx_x(MenuEntry source) 
 		{
 			___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx context = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x;
 			MenuItem menu = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("", "?\u0012\u0087÷óZ.è"), 0, false));
@@ -127,7 +127,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			}
 		}
 
-		private static MenuItem __x_xxxxxxxxxxx___xx_x(_xxx_x___x_______xx__x_ source) 
+		private static MenuItem __x_xxxxxxxxxxx___xx_x(MenuEntry source) 
 		{
 			MenuItem menu = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("", "²nü\u0082§)\u0080Þ"), 0, false));
 			menu.SubMenu = new __x_x__x_x__x__xxxx__xx_();
@@ -210,7 +210,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			_x_xxx____x___x__x_____x._xxxxxx_x__x_xxxxxxxx_x._xxxxx_xx_xx_____x____xx(___x___xxx_xx__xx_xx_x, _x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___ ? __xx__x__xx_xxx___x____x("", "") : __xx__x__xx_xxx___x____x("", "!/Gû\u0010\u000E±'î¯R¶"));
 		}
 
-		private static MenuItem __xx_x_x_x______xxxx_x__(_xxx_x___x_______xx__x_ source)
+		private static MenuItem __xx_x_x_x______xxxx_x__(MenuEntry source)
 		{
 			MenuItem menu = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("~_/=a\u00058\u0008\u000E\u0011\réèàÅîÊÜÐÛÆ", "Ó\u008Blg\u009Feé"), 0, false))
 			{
