@@ -1,8 +1,8 @@
 using Ixlerio.TextModel;
 using Xunit;
 using EditAction = Ixlerio.___xxx________xx_xxx___.TextEditAction;
-using SelectionState = Ixlerio.___xxx________xx_xxx___.___x_xxxxx_xx_x___xxx___;
-using SelectionStateBuilder = Ixlerio.___xxx________xx_xxx___.__xx_x___xx_xxx_x_xxxx_x;
+using SelectionState = Ixlerio.___xxx________xx_xxx___.SavedSelectionState;
+using SelectionStateBuilder = Ixlerio.___xxx________xx_xxx___.SavedSelectionStateBuilder;
 
 namespace WelreLio.Tests
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SkiaSharp;
 using Xunit;
-using RectOps = Ixlerio._x___x_x____x___x____x__.____x_x__xx_x_xxx_x_x___;
+using RectOps = Ixlerio._x___x_x____x___x____x__.RectOperations;
 
 namespace WelreLio.Tests
 {
@@ -55,7 +55,7 @@ namespace WelreLio.Tests
         {
             var start = new SKRect(0, 0, 100, 100);
             var end = new SKRect(100, 200, 300, 500);
-            var easeIn = RectOps._xxxxx_xxx___________xx_._x_x_x________x_xxx;
+            var easeIn = RectOps.RectAnimationEasing._x_x_x________x_xxx;
 
             SKRect half = RectOps.___xx_xxxx____x_xxx__xx(start, end, 0.5f, easeIn);
             Assert.Equal(new SKRect(25, 50, 150, 200), half);

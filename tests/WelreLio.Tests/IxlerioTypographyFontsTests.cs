@@ -41,13 +41,13 @@ namespace WelreLio.Tests
             string fontsFolder = Path.Combine(Path.GetTempPath(), "fonts-" + Guid.NewGuid().ToString("N"));
             AppPaths.FontsFolder = fontsFolder;
             AppPaths.FontsUrl = "http://127.0.0.1:" + port + "/";
-            var downloaded = new TaskCompletionSource<_xx_xxx_x__xxxx_x__xx__x>();
+            var downloaded = new TaskCompletionSource<BooleanEventArgs>();
             FontLibrary.Instance.FontsChanged += (sender, e) => downloaded.TrySetResult(e);
 
             FontLibrary.EnsureFontFamily("Test Family 7");
 
             Assert.True(FontLibrary.IsAvailableOrPending("Test Family 7"));
-            _xx_xxx_x__xxxx_x__xx__x args = await downloaded.Task.WaitAsync(TimeSpan.FromSeconds(20));
+            BooleanEventArgs args = await downloaded.Task.WaitAsync(TimeSpan.FromSeconds(20));
             await serve;
             Assert.False(args._xx_x_xx_xxxx_xx__x__xx_);
             string familyFolder = Path.Combine(fontsFolder, "Test_Family_7");

@@ -10,7 +10,7 @@ namespace WelreLio.Tests
         [Fact]
         public void CodeSpanRanges_HoldAPositionFromTheStartThroughTheEnd()
         {
-            var ranges = new LineSyntax._x__xxxxxxx_x___xx__x__x();
+            var ranges = new LineSyntax.LineCodeSpanList();
             ranges.__x____x__xx_xx__xxxx__(3, 7, 1);
 
             Assert.False(ranges.___x__x_xx__xx_x_xxx____(2));

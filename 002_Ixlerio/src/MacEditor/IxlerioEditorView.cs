@@ -450,7 +450,7 @@ namespace Ixlerio.MacEditor
             {
                 var previousRect = canvasView.Viewport;
                 canvasView.Viewport = rect;
-                foreach (var uncoveredRect in Ixlerio._x___x_x____x___x____x__.____x_x__xx_x_xxx_x_x___.Subtract(previousRect, rect))
+                foreach (var uncoveredRect in Ixlerio._x___x_x____x___x____x__.RectOperations.Subtract(previousRect, rect))
                 {
                     SetNeedsDisplayInRect(RectExtensions.GetCGRect(uncoveredRect));
                 }
@@ -484,8 +484,8 @@ namespace Ixlerio.MacEditor
                 1);
             foreach (var highlight in highlightRects)
             {
-                highlight.Inflate(-Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxx_xxx_x_xxxxxxx_x__._xx_xx_xx__x__x_xxx__,
-                    -Ixlerio._x_xx___x_xxx_x_x___xxx_._xxxx_xxx_x_xxxxxxx_x__._xx_xx_xx__x__x_xxx__);
+                highlight.Inflate(-Ixlerio._x_xx___x_xxx_x_x___xxx_.SheetMetrics._xx_xx_xx__x__x_xxx__,
+                    -Ixlerio._x_xx___x_xxx_x_x___xxx_.SheetMetrics._xx_xx_xx__x__x_xxx__);
                 var scaled = WelreLio._x___x__xxx_x_x_x____x_x._____x____xx__xx_x_x___.
                     Scale(highlight, _xxxx_xx____x__x_x_xx_x._xx_x_xx_xx____xxxxxxxx_);
                 if (scaled.IntersectsWith(dirty))

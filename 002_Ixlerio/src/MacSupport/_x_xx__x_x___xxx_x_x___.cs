@@ -1492,7 +1492,7 @@ namespace Ixlerio.MacSupport
 				var		previousValue = canvasView.Viewport;
 				canvasView.Viewport = rect;
 
-				foreach ( var changedRect in ____x_x__xx_x_xxx_x_x___.Subtract( previousValue, rect ) ) {
+				foreach ( var changedRect in RectOperations.Subtract( previousValue, rect ) ) {
 					SetNeedsDisplayInRect( RectExtensions.GetCGRect( changedRect ) );
 				}
 			}

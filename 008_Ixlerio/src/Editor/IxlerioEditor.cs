@@ -92,7 +92,7 @@ partial class IxlerioEditor
 	/// result to the bounds given by ____x__x_x_xxxxx_x_xx_. An empty span, or one made only of
 	/// skipped characters, comes back unchanged.
 	/// </summary>
-	private _x__xx_x___x___xxx___x _x___xx__x_xxxxxx_xx__xx(_x__xx_x___x___xxx___x span, bool checkLocation, bool all)
+	private SelectionStateSnapshot _x___xx__x_xxxxxx_xx__xx(SelectionStateSnapshot span, bool checkLocation, bool all)
 	{
 		if (span._x_x__x____x_xxx__x_xx == span.____xx_x_x__x___x__xx_x_) return span;
 
@@ -167,7 +167,7 @@ partial class IxlerioEditor
 		___xx__x_xx_xx__x__xx__.__x_________x_x_xxx_xx__ = true;
 	}
 
-	private void ___x_xx_xxxxxx_x_xx__xx_(_x__xx_x___x___xxx___x selection, bool checkSpaces, bool extend, out _x__xx_x___x___xxx___x result)
+	private void ___x_xx_xxxxxx_x_xx__xx_(SelectionStateSnapshot selection, bool checkSpaces, bool extend, out SelectionStateSnapshot result)
 	{
 		result = null;
 		// When this flag is set there is no result, only the message with code 3768.
@@ -259,7 +259,7 @@ partial class IxlerioEditor
 			range.__xx___xx_x__x_xxxxxx__ = start;
 		}
 
-		if (!skip) result = new _x__xx_x___x___xxx___x(range);
+		if (!skip) result = new SelectionStateSnapshot(range);
 	}
 
 	public void __xxx_x_xxx_x____x_xxxxx(bool checkSpaces, bool extend)

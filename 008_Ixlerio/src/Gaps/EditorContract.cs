@@ -227,7 +227,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     }
 
     /// <summary>The sheet's measures: the inset of a highlight rectangle.</summary>
-    public static class _xxxx_xxx_x_xxxxxxx_x__
+    public static class SheetMetrics
     {
         public static readonly float _xx_xx_xx__x__x_xxx__;
     }

@@ -11,9 +11,9 @@ using SkiaSharp.Extended.Svg;
 using CSharpMath.Rendering.FrontEnd;
 using CSharpMath.SkiaSharp;
 using CSharpMath.Structures;
-using ImageReference = Ixlerio._xx_xxx__x_x____x__xx_xx._xxx_x_x__x_x_x_x_x___x_;
-using ImageSources = Ixlerio._xx_xxx__x_x____x__xx_xx.___xxxx_xxx_xxx___x___x_;
-using MathSource = Ixlerio._xx_xxx__x_x____x__xx_xx.__xxxxx_xx___x__xxx;
+using ImageReference = Ixlerio._xx_xxx__x_x____x__xx_xx.ImageSourceInfo;
+using ImageSources = Ixlerio._xx_xxx__x_x____x__xx_xx.MediaHelper;
+using MathSource = Ixlerio._xx_xxx__x_x____x__xx_xx.LatexSource;
 using ImageSettings = Ixlerio.EditorOptions;
 using BitmapHelper = WelreLio.SkiaCommon.SkiaBitmapDecoder;
 

@@ -196,7 +196,7 @@ namespace Ixlerio.TextEditing
             this.Caret  = other;
         }
 
-        public void Restore( _x__xx_x___x___xxx___x state )
+        public void Restore( SelectionStateSnapshot state )
         {
             if ( this.IsReadOnly )
             {

@@ -7,7 +7,7 @@ using HtmlAgilityPack;
 using System.Net;
 using ReverseMarkdown;
 using System.IO;
-using _xx_x___x_xxx___x___xx_x = Ixlerio.___x_xx_x_xxx_xx_xxxxxx_._____x_xxxxxx__x_xx;
+using _xx_x___x_xxx___x___xx_x = Ixlerio.___x_xx_x_xxx_xx_xxxxxx_.ByPassTagConverter;
 using __x_____x__xx___xxxxxx_ = Ixlerio.Converters.ClassAwareStrongConverter;
 using __xxxx__xx__xxx_x_x__xx = Ixlerio.Converters.ClassAwareBlockQouteConverter;
 using _x_xx_xx__xxxx__x_x_x = Ixlerio.Converters.ClassAwarePreConverter;

@@ -7,7 +7,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
     // Where a document change comes from, as the document's insert methods and change events carry it
     // (user input, the other insert forms, a change raised for one branch). The built caller
     // (__________x____x__xx__x.6.cs) only names the type; the members come with the callers that name them.
-    public enum __x______xxx_x___x__xxx_
+    public enum DocumentChangeSource
     {
     }
     // The text position of this folder (___x__x_xx__x_____x__x_: line, column, None, Shift, ordering) is

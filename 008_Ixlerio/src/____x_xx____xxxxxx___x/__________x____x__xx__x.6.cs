@@ -160,12 +160,12 @@ public partial class __________x____x__xx__x
         public readonly int _xxx_x______xx_xxx_xxxx;
         public readonly bool _xxx_xxx___x____xx_____x;
         public readonly bool ___xx_xxxx___xxxx__x__;
-        public readonly __x______xxx_x___x__xxx_ __xx_x_x__x___x_x_xxx___;
+        public readonly DocumentChangeSource __xx_x_x__x___x_x_xxx___;
         public readonly __x____x_x__x__x_xxx_x__ ___x_xxx_x___xx____xxxx_;
 
         public _xxxxx_x_xx_____xx___x_x(__________x____x__xx__x.__x___x__xxxx__x_xxxxx kind, int firstValue,
             int secondValue,
-            bool firstFlag, bool secondFlag, __x______xxx_x___x__xxx_ action,
+            bool firstFlag, bool secondFlag, DocumentChangeSource action,
             __x____x_x__x__x_xxx_x__ actionArgs)
         {
             __x_x__xx___x_xxxxxx_x_x = kind;

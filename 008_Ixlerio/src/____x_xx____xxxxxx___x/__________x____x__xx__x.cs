@@ -19,7 +19,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 					{
 						if (zone._xxxxxx___xxxx____x_x__ == _____x_xxx__xxx_x_xxx__x._x__xx_x_x__xxxxx__x__)
 						{
-							_x_xx_xx____xx_x_x_x_(zone._xxx__xx_xx_x__xxx___xx_, __x______xxx_x___x__xxx_.__x_____x___xx__xxx_x___, null);
+							_x_xx_xx____xx_x_x_x_(zone._xxx__xx_xx_x__xxx___xx_, DocumentChangeSource.__x_____x___xx__xxx_x___, null);
 						}
 					}
 					_xx__x__x_xx_x__xxx___x_ = false;
@@ -30,7 +30,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 		}
 
 		/// Raise a change event for a single branch.
-		public void _x_xx_xx____xx_x_x_x_(int branch, __x______xxx_x___x__xxx_ source, __x____x_x__x__x_xxx_x__ context)
+		public void _x_xx_xx____xx_x_x_x_(int branch, DocumentChangeSource source, __x____x_x__x__x_xxx_x__ context)
 		{
 			if (branch < _x_x_xx_x_x__x__x_xx_x)
 			{
@@ -40,7 +40,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 			}
 		}
 
-		void _x__xxxxx_xxxx_xx_x_x___(int firstBranch, int count, __x______xxx_x___x__xxx_ source, __x____x_x__x__x_xxx_x__ context)
+		void _x__xxxxx_xxxx_xx_x_x___(int firstBranch, int count, DocumentChangeSource source, __x____x_x__x__x_xxx_x__ context)
 		{
 			_xx___x_xxxxxxxxxx___x?.Invoke(
 				this, new __x_xx___x___x_x__xxx__x(
@@ -48,7 +48,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 		}
 
 		void _____x______xx_______(
-			int firstBranch, int count, __x______xxx_x___x__xxx_ source, __x____x_x__x__x_xxx_x__ context)
+			int firstBranch, int count, DocumentChangeSource source, __x____x_x__x__x_xxx_x__ context)
 		{
 			__x____x___x__x__x_x_x_[__xx___xx__xx__xxxxx__xx(firstBranch)]._xxxxx____x_x___xxx_xxx_ = true;
 			_____xxx___x___xxx____xx?.Invoke(
@@ -68,21 +68,21 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 			___x__x_xx__x_____x__x_ position, string text, __x____x_x__x__x_xxx_x__ context, out bool inserted, out bool bulletAdded,
 			bool force = false)
 		{
-			return _x_xxxx___x_x_x__xxxx___(position, text, __x______xxx_x___x__xxx_.__x__x___xxxxxxx_x_x_xx_, context, out inserted, out bulletAdded, false, force);
+			return _x_xxxx___x_x_x__xxxx___(position, text, DocumentChangeSource.__x__x___xxxxxxx_x_x_xx_, context, out inserted, out bulletAdded, false, force);
 		}
 
 		public ___x__x_xx__x_____x__x_ ___x__xx__xxx_xxxx____x(
 			___x__x_xx__x_____x__x_ position, string text, __x____x_x__x__x_xxx_x__ context, out bool inserted, out bool bulletAdded,
 			bool force = false)
 		{
-			return _x_xxxx___x_x_x__xxxx___(position, text, __x______xxx_x___x__xxx_.__x_xx_x_____xxx_x_xx, context, out inserted, out bulletAdded, false, force);
+			return _x_xxxx___x_x_x__xxxx___(position, text, DocumentChangeSource.__x_xx_x_____xxx_x_xx, context, out inserted, out bulletAdded, false, force);
 		}
 
 		public ___x__x_xx__x_____x__x_ __x__x_xx_x___x__x_xxx__(
 			___x__x_xx__x_____x__x_ position, string text, __x____x_x__x__x_xxx_x__ context, out bool inserted,
 			out bool bulletAdded)
 		{
-			return _x_____x__x_x_x___x_x___(position, text, true, true, __x______xxx_x___x__xxx_._xxxxxx____x_x_x___xxxxx, context, out inserted, out bulletAdded, false);
+			return _x_____x__x_x_x___x_x___(position, text, true, true, DocumentChangeSource._xxxxxx____x_x_x___xxxxx, context, out inserted, out bulletAdded, false);
 		}
 
 		///	<summary>
@@ -96,7 +96,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 		/// </param>
 		/// <param name="force"> Internal use only. </param>
 		internal ___x__x_xx__x_____x__x_ _x_xxxx___x_x_x__xxxx___(
-			___x__x_xx__x_____x__x_ position, string text, __x______xxx_x___x__xxx_ source, __x____x_x__x__x_xxx_x__ context, out bool inserted, out bool bulletAdded,
+			___x__x_xx__x_____x__x_ position, string text, DocumentChangeSource source, __x____x_x__x__x_xxx_x__ context, out bool inserted, out bool bulletAdded,
 			bool completeBranches = false, bool force = false)
 		{
 			return _x_____x__x_x_x___x_x___(
@@ -115,7 +115,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 		/// <returns> The position after the inserted text. </returns>
 		___x__x_xx__x_____x__x_ _x_____x__x_x_x___x_x___(
 			___x__x_xx__x_____x__x_ position, string text, bool raw, bool force,
-			__x______xxx_x___x__xxx_ source, __x____x_x__x__x_xxx_x__ context, out bool inserted, out bool bulletAdded, bool completeBranches = false)
+			DocumentChangeSource source, __x____x_x__x__x_xxx_x__ context, out bool inserted, out bool bulletAdded, bool completeBranches = false)
 		{
 			lock (_x__xx_xx___x__xxxx_x)
 			{
@@ -167,7 +167,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 				string[] lines = fullText.Split(new[] { '\n', }, StringSplitOptions.None);
 
 				int length, delta;
-				if (source == __x______xxx_x___x__xxx_.__x__x___xxxxxxx_x_x_xx_)
+				if (source == DocumentChangeSource.__x__x___xxxxxxx_x_x_xx_)
 				{
 					if ((text == _x________xx___x_xxxxx_x("b", "") || text == __x_x_x___x__xxx_xx_x_x_.____xx__xx_xx_xxxxxx_x_x)
 						&& _xx_x__xxx___x_x__x__x_x && !completeBranches)
@@ -299,7 +299,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 				}
 
 				// Is it bullet / toc / format edits.
-				if (source == __x______xxx_x___x__xxx_.__x__x___xxxxxxx_x_x_xx_ || source == __x______xxx_x___x__xxx_.__x_xx_x_____xxx_x_xx)
+				if (source == DocumentChangeSource.__x__x___xxxxxxx_x_x_xx_ || source == DocumentChangeSource.__x_xx_x_____xxx_x_xx)
 				{
 					_xx_xx__xxx___xx_xx__xx(context, _x________xx___x_xxxxx_x("", ""), false);
 				}
@@ -343,7 +343,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 
 				_x____x_x__x______xx___(source, context);
 
-				if (source == __x______xxx_x___x__xxx_.__x__x___xxxxxxx_x_x_xx_ || source == __x______xxx_x___x__xxx_.__x_xx_x_____xxx_x_xx)
+				if (source == DocumentChangeSource.__x__x___xxxxxxx_x_x_xx_ || source == DocumentChangeSource.__x_xx_x_____xxx_x_xx)
 				{
 					__x_xxx___x_x_xxx__x__(context, _x________xx___x_xxxxx_x("åÝÉ¤º»\u0082¸\u009C\u009F»\u0097um}x|H", "R\u009FKo@"));
 				}
@@ -626,7 +626,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 			___x__x_xx__x_____x__x_ start, ___x__x_xx__x_____x__x_ end, __x____x_x__x__x_xxx_x__ context, out bool changed,
 			bool force = false)
 		{
-			return _x_x____x_x_x__x____x_x_(start, end, __x______xxx_x___x__xxx_.__x__x___xxxxxxx_x_x_xx_, context, out changed, force);
+			return _x_x____x_x_x__x____x_x_(start, end, DocumentChangeSource.__x__x___xxxxxxx_x_x_xx_, context, out changed, force);
 		}
 	}
 }

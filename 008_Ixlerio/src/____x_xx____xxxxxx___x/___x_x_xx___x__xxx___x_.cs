@@ -161,7 +161,7 @@ public class ___x_x_xx___x__xxx___x_
 
 	private void RefreshItem(int index)
 	{
-		if (index < _model._x_x_xx_x_x__x__x_xx_x) _model._x_xx_xx____xx_x_x_x_(index, __x______xxx_x___x__xxx_._xxxxxx____x_x_x___xxxxx, new __x____x_x__x__x_xxx_x__(new __xx__xx__x__xxxx__x____()));
+		if (index < _model._x_x_xx_x_x__x__x_xx_x) _model._x_xx_xx____xx_x_x_x_(index, DocumentChangeSource._xxxxxx____x_x_x___xxxxx, new __x____x_x__x__x_xxx_x__(new __xx__xx__x__xxxx__x____()));
 	}
 
 	public void __x_xx___x_x_x_x_xxx_x__(int index, bool staggered)

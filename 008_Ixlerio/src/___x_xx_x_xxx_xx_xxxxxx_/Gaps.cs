@@ -6,8 +6,8 @@ using ReverseMarkdown;
 
 namespace Ixlerio.___x_xx_x_xxx_xx_xxxxxx_
 {
-    public class _____x_xxxxxx__x_xx : ReverseMarkdown.Converters.ByPass
+    public class ByPassTagConverter : ReverseMarkdown.Converters.ByPass
     {
-        public _____x_xxxxxx__x_xx(Converter converter) : base(converter) { }
+        public ByPassTagConverter(Converter converter) : base(converter) { }
     }
 }

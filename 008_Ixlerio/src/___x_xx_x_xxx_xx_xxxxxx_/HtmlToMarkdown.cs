@@ -202,7 +202,7 @@ namespace Ixlerio.___x_xx_x_xxx_xx_xxxxxx_
 				SmartHrefHandling = true
 			};
 			Converter converter = new Converter(cFG);
-			converter.Register(DecodeString("ééþàè", "Ô¡.ÛÛ"), new _____x_xxxxxx__x_xx(converter));
+			converter.Register(DecodeString("ééþàè", "Ô¡.ÛÛ"), new ByPassTagConverter(converter));
 			converter.Register(DecodeString("", "úÓQI"), new ____xxx_xx_xxx____xxx__(converter));
 			converter.Register(DecodeString("áìÐ", "VåÑ\u0084\u0092ôg()"), new _xxxxx_xxxxx__xxxx_xx_(converter));
 			converter.Register(DecodeString("y", "wi½m\u001Dê5ÏU»:¹\u0081\ntë"), new _xxx_x__xx_xx__x___x_x(converter));

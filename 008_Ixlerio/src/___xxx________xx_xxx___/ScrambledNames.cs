@@ -4,12 +4,12 @@
 namespace Ixlerio.___xxx________xx_xxx___
 {
     // A text selection's saved state (declared nowhere): the caret and the selection's start and end, fixed when
-    // made from a builder (__xx_x___xx_xxx_x_xxxx_x) that the edit actions and the editors fill.
-    public class ___x_xxxxx_xx_x___xxx___
+    // made from a builder (SavedSelectionStateBuilder) that the edit actions and the editors fill.
+    public class SavedSelectionState
     {
         public readonly _xx_x_____xxxx_x_____xx_ __x__xxxx_x_x_xxxx_x, _x__xxxx_x_x__xxxx__x_x_, _xxx__x__xx___x_x__x__xx;
 
-        public ___x_xxxxx_xx_x___xxx___(__xx_x___xx_xxx_x_xxxx_x builder)
+        public SavedSelectionState(SavedSelectionStateBuilder builder)
         {
             __x__xxxx_x_x_xxxx_x = builder.__x__xxxx_x_x_xxxx_x;
             _x__xxxx_x_x__xxxx__x_x_ = builder._x__xxxx_x_x__xxxx__x_x_;
@@ -17,12 +17,12 @@ namespace Ixlerio.___xxx________xx_xxx___
         }
     }
 
-    // The builder of ___x_xxxxx_xx_x___xxx___: the same three positions, settable, copied from a saved state.
-    public class __xx_x___xx_xxx_x_xxxx_x
+    // The builder of SavedSelectionState: the same three positions, settable, copied from a saved state.
+    public class SavedSelectionStateBuilder
     {
         public _xx_x_____xxxx_x_____xx_ __x__xxxx_x_x_xxxx_x, _x__xxxx_x_x__xxxx__x_x_, _xxx__x__xx___x_x__x__xx;
 
-        public void __x_x__xxxx__x___xx__xx_(___x_xxxxx_xx_x___xxx___ state)
+        public void __x_x__xxxx__x___xx__xx_(SavedSelectionState state)
         {
             __x__xxxx_x_x_xxxx_x = state.__x__xxxx_x_x_xxxx_x;
             _x__xxxx_x_x__xxxx__x_x_ = state._x__xxxx_x_x__xxxx__x_x_;

@@ -15,12 +15,12 @@ namespace Ixlerio.___xxx________xx_xxx___
 
         public _xx_x_____xxxx_x_____xx_ _x__xx_xx_xxx__xxx__xx_ { get; private set; }
 
-        public ___x_xxxxx_xx_x___xxx___ __x_x__x__xx__xxx_x_____ { get; set; }
+        public SavedSelectionState __x_x__x__xx__xxx_x_____ { get; set; }
 
         public static TextEditAction _xxxx_x_x______x_xxxx_xx(
             _xx_x_____xxxx_x_____xx_ position,
             int count,
-            ___x_xxxxx_xx_x___xxx___ style)
+            SavedSelectionState style)
         {
             return new TextEditAction(TextEditActionKind.__xxxxxx______x_x_x_xxx_,
                 position, 
@@ -32,7 +32,7 @@ namespace Ixlerio.___xxx________xx_xxx___
         public static TextEditAction _x_xx__xxx______x___x_xx(
             _xx_x_____xxxx_x_____xx_ position,
             string text,
-            ___x_xxxxx_xx_x___xxx___ style)
+            SavedSelectionState style)
         {
             return new TextEditAction(TextEditActionKind._x_x__x_xx____xx_x__x___, 
                 position, 
@@ -42,7 +42,7 @@ namespace Ixlerio.___xxx________xx_xxx___
         }
 
         public static TextEditAction __xxx__x_xx__x__xxxxxxx_(
-            ___x_xxxxx_xx_x___xxx___ style,
+            SavedSelectionState style,
             string text)
         {
             return new TextEditAction(
@@ -53,7 +53,7 @@ namespace Ixlerio.___xxx________xx_xxx___
         }
 
         public static TextEditAction _x_x__xxx_____xxxxxx(
-            ___x_xxxxx_xx_x___xxx___ style,
+            SavedSelectionState style,
             string text)
         {
             return new TextEditAction(
@@ -67,7 +67,7 @@ namespace Ixlerio.___xxx________xx_xxx___
                                 _xx_x_____xxxx_x_____xx_ position,
                                 string text,
                                 int count,
-                                ___x_xxxxx_xx_x___xxx___ style)
+                                SavedSelectionState style)
         {
             ____xx_x__x_xxxxx___xx = kind;
             _x__xx_xx_xxx__xxx__xx_ = position;
@@ -105,7 +105,7 @@ namespace Ixlerio.___xxx________xx_xxx___
                     _x__xx_xx_xxx__xxx__xx_ = new _xx_x_____xxxx_x_____xx_(_x__xx_xx_xxx__xxx__xx_.Line + lineDelta, _x__xx_xx_xxx__xxx__xx_.Column);
                     positionShifted = true;
                 }
-            var builder = new __xx_x___xx_xxx_x_xxxx_x();
+            var builder = new SavedSelectionStateBuilder();
             bool styleShifted = false;
             builder.__x_x__xxxx__x___xx__xx_(__x_x__x__xx__xxx_x_____);
             if (builder.__x__xxxx_x_x_xxxx_x >= from)
@@ -125,7 +125,7 @@ namespace Ixlerio.___xxx________xx_xxx___
             }
             if (styleShifted)
             {
-                __x_x__x__xx__xxx_x_____ = new ___x_xxxxx_xx_x___xxx___(builder);
+                __x_x__x__xx__xxx_x_____ = new SavedSelectionState(builder);
             }
             return positionShifted || styleShifted;
         }

@@ -37,7 +37,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 			_redoEntries.Clear();
 		}
 
-		public void Undo(___x_xxxxx_xx_x___xxx___ context, Action<___x_xxxxx_xx_x___xxx___> restoreState)
+		public void Undo(SavedSelectionState context, Action<SavedSelectionState> restoreState)
 		{
 			if (!CanUndo)
 			{
@@ -82,7 +82,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 				true);
 		}
 
-		public void Redo(___x_xxxxx_xx_x___xxx___ context, Action<___x_xxxxx_xx_x___xxx___> restoreState)
+		public void Redo(SavedSelectionState context, Action<SavedSelectionState> restoreState)
 		{
 			if (!CanRedo)
 			{
@@ -185,7 +185,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 			}
 		}
 
-		private _xx_x_____xxxx_x_____xx_ Apply(TextEditAction entry, ___xx_____x_x_xx___x_xx_ origin, ___x_xxxxx_xx_x___xxx___ context)
+		private _xx_x_____xxxx_x_____xx_ Apply(TextEditAction entry, ___xx_____x_x_xx___x_xx_ origin, SavedSelectionState context)
 		{
 			bool firstResult;
 			bool secondResult;
@@ -292,13 +292,13 @@ namespace Ixlerio.___xxx________xx_xxx___
 			return node;
 		}
 
-		internal void BeginGroup(___x_xxxxx_xx_x___xxx___ context, string name, bool insertIntoOpenGroup = false)
+		internal void BeginGroup(SavedSelectionState context, string name, bool insertIntoOpenGroup = false)
 		{
 			Add(TextEditAction.__xxx__x_xx__x__xxxxxxx_(context, name), ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx, insertIntoOpenGroup);
 			_groupDepth++;
 		}
 
-		internal void EndGroup(___x_xxxxx_xx_x___xxx___ context, string name)
+		internal void EndGroup(SavedSelectionState context, string name)
 		{
 			Add(TextEditAction._x_x__xxx_____xxxxxx(context, name), ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx);
 			_groupDepth--;

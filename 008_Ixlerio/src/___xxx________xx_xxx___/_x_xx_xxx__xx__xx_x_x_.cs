@@ -162,7 +162,7 @@ namespace Ixlerio.___xxx________xx_xxx___
         {
             if (row < _model.___x____xxxx__xx_xx_)
             {
-                _model._x____xxx__x__x_x_xx_x__(row, ___xx_____x_x_xx___x_xx_._xx_xx__x__x_xx______xxx, new ___x_xxxxx_xx_x___xxx___(new __xx_x___xx_xxx_x_xxxx_x()));
+                _model._x____xxx__x__x_x_xx_x__(row, ___xx_____x_x_xx___x_xx_._xx_xx__x__x_xx______xxx, new SavedSelectionState(new SavedSelectionStateBuilder()));
             }
         }
 

@@ -20,7 +20,7 @@ namespace Ixlerio.___xxx________xx_xxx___;
 
 public partial class _xxx_xx__x_x_xx__x_
 {
-    private void __x____xx_x__x____x_x__x(System.Text.StringBuilder html, bool editMode, ___x_xxxxx_xx_x___xxx___ selection, string headerLine, Ixlerio._x_xx___x_xxx_x_x___xxx_.__x____xxx_xxxxx_x_xx block, System.Collections.Generic.Dictionary<string, string> variables, string scope, string source, System.Nullable<int> anchor)
+    private void __x____xx_x__x____x_x__x(System.Text.StringBuilder html, bool editMode, SavedSelectionState selection, string headerLine, Ixlerio._x_xx___x_xxx_x_x___xxx_.__x____xxx_xxxxx_x_xx block, System.Collections.Generic.Dictionary<string, string> variables, string scope, string source, System.Nullable<int> anchor)
     {
       int columnCount = block.__x__xxxxxxxxx_xx_x_x__ - 2;
       int rowCount = block._xx____xx_xx__x__x_x_xx - block._xxxxx_xx_xx_xxx_xx__x_ + 1;
@@ -57,9 +57,9 @@ public partial class _xxx_xx__x_x_xx__x_
             html.Append(_xxx_____x_xx_x_xx__x_("\u001F^Y\u0018L248>_K", "\u0094å2v\u0003") + cellAttributes + _xxx_____x_xx_x_xx__x_("H", "") + cellId + _xxx_____x_xx_x_xx__x_("\u008C", ""));
           else
             html.Append(_xxx_____x_xx_x_xx__x_("h/\n", "ÜëIB}tQÁI;QIóõ\u0086") + cellId + _xxx_____x_xx_x_xx__x_("Z", ""));
-          ___x_xxxxx_xx_x___xxx___ cellSelection = null;
+          SavedSelectionState cellSelection = null;
           if (selection != null)
-            cellSelection = new ___x_xxxxx_xx_x___xxx___(new __xx_x___xx_xxx_x_xxxx_x()
+            cellSelection = new SavedSelectionState(new SavedSelectionStateBuilder()
             {
               __x__xxxx_x_x_xxxx_x = ___xxx_x_xxx_xx______x_(selection.___xxxx__x__x__x__xx_xx, block._xxxxx_xx_xx_xxx_xx__x_, cellOffsets, column, cellText),
               _x__xxxx_x_x__xxxx__x_x_ = ___xxx_x_xxx_xx______x_(selection._x__x_xxx___xxx___x__xx, block._xxxxx_xx_xx_xxx_xx__x_, cellOffsets, column, cellText),
@@ -103,9 +103,9 @@ public partial class _xxx_xx__x_x_xx__x_
             {
               html.Append(_xxx_____x_xx_x_xx__x_("", "yù\u0002Ü\u009Aö") + _x_x_xxxxx_xx___xxxx_x_xAttribute(_xxx_____x_xx_x_xx__x_("06\u0012\u0003\u000B\u0007F£»áà¿ÕÂØÒ¦", "õàÚ\u00A0æ\u0080ß»Ï\u009D#*\u0013"), styles.__x_____x_x_x_x_xxx_x__) + _xxx_____x_xx_x_xx__x_("e", "") + cellId + _xxx_____x_xx_x_xx__x_("¯", "Å©`Á¥\u0007ßd×\\í²&lYh"));
             }
-            ___x_xxxxx_xx_x___xxx___ cellSelection = null;
+            SavedSelectionState cellSelection = null;
             if (selection != null)
-              cellSelection = new ___x_xxxxx_xx_x___xxx___(new __xx_x___xx_xxx_x_xxxx_x()
+              cellSelection = new SavedSelectionState(new SavedSelectionStateBuilder()
               {
                 __x__xxxx_x_x_xxxx_x = ___xxx_x_xxx_xx______x_(selection.___xxxx__x__x__x__xx_xx, lineIndex, cellOffsets, column, cellText),
                 _x__xxxx_x_x__xxxx__x_x_ = ___xxx_x_xxx_xx______x_(selection._x__x_xxx___xxx___x__xx, lineIndex, cellOffsets, column, cellText),

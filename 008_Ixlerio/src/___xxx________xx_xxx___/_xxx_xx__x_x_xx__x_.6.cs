@@ -21,7 +21,7 @@ namespace Ixlerio.___xxx________xx_xxx___
         /// Strips inline formatting from one line and records the change as a single undoable edit.
         /// It does nothing while the flag below is set.
         /// </summary>
-        public void ___xx__xxxxx____xxxx__(int lineIndex,___x_xxxxx_xx_x___xxx___ editor)
+        public void ___xx__xxxxx____xxxx__(int lineIndex,SavedSelectionState editor)
         {
             if(__xxxxxxxxx___x_xxxxx_x)
                 return;

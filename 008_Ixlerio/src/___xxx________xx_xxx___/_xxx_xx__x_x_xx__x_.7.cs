@@ -278,7 +278,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 			return caret;
 		}
 
-		public bool ____xx_xxx_xxx_x_x_x___(___x_xxxxx_xx_x___xxx___ source, out string result)
+		public bool ____xx_xxx_xxx_x_x_x___(SavedSelectionState source, out string result)
 		{
 			result = null;
 
@@ -334,7 +334,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 		/// </summary>
 		/// <param name="text">Text, that is in question.</param>
 		/// <param name="suffix">Text, that is added at the end of the ixlerio text at the end.</param>
-		public void _x_x_x__x_x_x_x_xxxx__xx(___x_xxxxx_xx_x___xxx___ text, string suffix, bool flag = false)
+		public void _x_x_x__x_x_x_x_xxxx__xx(SavedSelectionState text, string suffix, bool flag = false)
 		{
 			_x___x__xx_xxxxx___xx__x(this, null);
 			_xx__xx_x__xxxxx__x_x_x.__xx_x_____xxx_x_x_____x(text, suffix, flag);
@@ -345,7 +345,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 		/// </summary>
 		/// <param name="text">Text, that is in question.</param>
 		/// <param name="suffix">Text, that is added at the end of the ixlerio text at the end.</param>
-		public void _x___x_x___x_xx_xxx_x_x_(___x_xxxxx_xx_x___xxx___ text, string suffix)
+		public void _x___x_x___x_xx_xxx_x_x_(SavedSelectionState text, string suffix)
 		{
 			_xx__xx_x__xxxxx__x_x_x._xx____x_x_x__x____x_x_x(text, suffix);
 		}
@@ -409,7 +409,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 			return Tester._xx__x____x__xxx____xxx_._xx_x_xxxx_x_xxx_x___(content, suffix);
 		}
 
-		internal void ___xx_______x_xxxx_x__x_(___x_xxxxx_xx_x___xxx___ source)
+		internal void ___xx_______x_xxxx_x__x_(SavedSelectionState source)
 		{
 			bool first, second;
 			_x_x_xxxxxxx____xxx____(source._x____xxxxxx_xxxx___x_xx, _xx_x_xx__xx____xxxx__x_, source, out first, out second, false);

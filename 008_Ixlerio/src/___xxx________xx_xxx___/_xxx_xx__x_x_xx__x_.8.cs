@@ -158,8 +158,8 @@ public partial class _xxx_xx__x_x_xx__x_
             }
 
             _x____xxx__x__x_x_xx_x__(last._x_x__xxx___xx____xxx_x,
-                ___xx_____x_x_xx___x_xx_._xx_xx__x__x_xx______xxx, new ___x_xxxxx_xx_x___xxx___(
-                    new __xx_x___xx_xxx_x_xxxx_x()));
+                ___xx_____x_x_xx___x_xx_._xx_xx__x__x_xx______xxx, new SavedSelectionState(
+                    new SavedSelectionStateBuilder()));
         }
     }
 
@@ -196,7 +196,7 @@ public partial class _xxx_xx__x_x_xx__x_
 
     internal void __xx__x___x__xx_x_xxxxx(_xx_x_____xxxx_x_____xx_ start,
         _xx_x_____xxxx_x_____xx_ end, string tagName,
-        string attributeName, string value, ___x_xxxxx_xx_x___xxx___ undoGroup,
+        string attributeName, string value, SavedSelectionState undoGroup,
         bool isPart = false)
     {
         switch (start._x_x__xxx___xx____xxx_x)
@@ -426,12 +426,12 @@ public partial class _xxx_xx__x_x_xx__x_
         public readonly bool _xxxx__xx_x___xx_xxx;
         public readonly bool _xx__xxxxxxxxx_xxx__xxx_;
         public readonly ___xx_____x_x_xx___x_xx_ _x__xxx___x_xxx_xx_xxxxx;
-        public readonly ___x_xxxxx_xx_x___xxx___ __x_xx_x_x_xxxx_xx_xx_x;
+        public readonly SavedSelectionState __x_xx_x_x_xxxx_xx_xx_x;
 
         public _x_x__x_x_xx_xx____x_x_x(_xxx__x_______xx__xx_xx kind,
             int offset, int count,
             bool first, bool second, ___xx_____x_x_xx___x_xx_ attribute,
-            ___x_xxxxx_xx_x___xxx___ undoGroup)
+            SavedSelectionState undoGroup)
         {
             this.___x_xx_x_x_xx_xxxx_xx__ = kind;
             this.__x__xxxx__x_xx__x____x = offset;

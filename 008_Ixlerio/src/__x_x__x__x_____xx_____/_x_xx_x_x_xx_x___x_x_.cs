@@ -59,7 +59,7 @@ namespace Ixlerio.__x_x__x__x_____xx_____
 
 		public virtual void ______xx__xx_____xxxxxx()
 		{
-			_xx_xxxx__xx_xxx____._x__x_x___x__xx___x__x(false, __x______xxx_x___x__xxx_.__x__x___xxxxxxx_x_x_xx_);
+			_xx_xxxx__xx_xxx____._x__x_x___x__xx___x__x(false, DocumentChangeSource.__x__x___xxxxxxx_x_x_xx_);
 		}
 
 		private void RenderLayout(int marginX, int marginY, int width, int preloadBlockCount, Action<_xxxxx_xxxx___x_xx_xx_x> render)

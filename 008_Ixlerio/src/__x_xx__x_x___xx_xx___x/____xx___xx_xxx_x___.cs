@@ -65,7 +65,7 @@ namespace Ixlerio.__x_xx__x_x___xx_xx___x
                     path += __xxxx_x__x_xxxxxxx____._xxxx__x_xxx__x_x_xxx_xx;
                     break;
             }
-            loadedTexts[___x_xx_x__x__x_x__x_xxx] = await ___xxxx_xxx_xxx___x___x_._xx____xxx_x___x_xxx(path, true);
+            loadedTexts[___x_xx_x__x__x_x__x_xxx] = await MediaHelper._xx____xxx_x___x_xxx(path, true);
         }
 
         /// <summary>

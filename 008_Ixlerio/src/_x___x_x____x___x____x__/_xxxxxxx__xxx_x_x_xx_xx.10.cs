@@ -193,8 +193,8 @@ namespace Ixlerio._x___x_x____x___x____x__
         }
         private void _____x_xx_xxx__x_xxxx__(SkiaSharp.SKRect oldRect, SkiaSharp.SKRect newRect)
         {
-            List<SkiaSharp.SKRect> removedParts = ____x_x__xx_x_xxx_x_x___.Subtract(oldRect, newRect);
-            List<SkiaSharp.SKRect> addedParts = ____x_x__xx_x_xxx_x_x___.Subtract(newRect, oldRect);
+            List<SkiaSharp.SKRect> removedParts = RectOperations.Subtract(oldRect, newRect);
+            List<SkiaSharp.SKRect> addedParts = RectOperations.Subtract(newRect, oldRect);
             // Convert the subtraction outputs to a single list.
             addedParts.AddRange(removedParts);
             foreach (SkiaSharp.SKRect part in addedParts)
@@ -212,7 +212,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                 _xxxx_xx_x___x_x__xx_xx = ______x_x__x____xxx_xx(focus);
                 if (__x_xx_x_x______x___x___ != _xxxx_xx_x___x_x__xx_xx)
                 {
-                    var distance = ____x_x__xx_x_xxx_x_x___.___x_xx_____x__xxx_x___x(__x_xx_x_x______x___x___, _xxxx_xx_x___x_x__xx_xx);
+                    var distance = RectOperations.___x_xx_____x__xxx_x___x(__x_xx_x_x______x___x___, _xxxx_xx_x___x_x__xx_xx);
                     if (distance < _xx_____x_x__x_x_xxx___x._x___x__xx_x___xxx_x_)
                     {
                         TimeSpan duration;
@@ -237,7 +237,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                         _x_x___x_xx__xx_x__x_xx_ = allowGrow && __x_xx_x_x______x___x___.Right < _xxxx_xx_x___x_x__xx_xx.Right && __x_xx_x_x______x___x___.MidY > _xxxx_xx_x___x_x__xx_xx.Top && __x_xx_x_x______x___x___.MidY < _xxxx_xx_x___x_x__xx_xx.Bottom;
                         ____xx_____xxx_xx_x_xx_x = 0f;
                         ___x__xxx___x__xxxx__ = 0f;
-                        if (____x_x__xx_x_xxx_x_x___._xx__x___x_xxx__xxxx_(__x_xx_x_x______x___x___, _xxxx_xx_x___x_x__xx_xx) < 1.5)
+                        if (RectOperations._xx__x___x_xxx__xxxx_(__x_xx_x_x______x___x___, _xxxx_xx_x___x_x__xx_xx) < 1.5)
                         {
                             ____xx_____xxx_xx_x_xx_x = System.Math.Abs(__x_xx_x_x______x___x___.Left - _xxxx_xx_x___x_x__xx_xx.Left) / 100f;
                         }
@@ -298,7 +298,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             // Try to get a merged rectangle of them.
             if (rect.MidY > rect2.Top && rect.MidY < rect2.Bottom)
             {
-                return ____x_x__xx_x_xxx_x_x___._xxxxxxxxxx_x_xxxx__xx_(rect, rect2);
+                return RectOperations._xxxxxxxxxx_x_xxxx__xx_(rect, rect2);
             }
             else
             {

@@ -23,7 +23,7 @@ namespace Ixlerio._x___x_x____x___x____x__
 
             // Every later step, including layout, uses this adjusted rectangle, not the one passed
             // in.
-            rect = ____x_x__xx_x_xxx_x_x___.__x_________xxxxxx_x____(rect);
+            rect = RectOperations.__x_________xxxxxx_x____(rect);
 
             int firstIndex, lastIndex;
             // The layout pass supplies the visible index range used by the marked-range loop.

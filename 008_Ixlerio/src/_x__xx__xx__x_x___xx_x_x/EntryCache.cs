@@ -13,11 +13,11 @@ public class EntryCache
 
     public static readonly EntryCache Instance = new EntryCache();
 
-    private readonly Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx> _entries = new Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx>();
+    private readonly Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage> _entries = new Dictionary<string, Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage>();
 
     private readonly object _sync = new object();
 
-    public Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx Get(string path, string folder)
+    public Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage Get(string path, string folder)
     {
         if (path == null)
         {
@@ -34,7 +34,7 @@ public class EntryCache
                 return _entries[key];
             }
 
-            Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx entry = new Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx(path, folder);
+            Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage entry = new Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage(path, folder);
             entry.__xxx__x_xxxxx_xxx___x();
             _entries[key] = entry;
             return entry;
@@ -66,7 +66,7 @@ public class EntryCache
                 {
                     lock (_sync)
                     {
-                        foreach (Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx entry in _entries.Values)
+                        foreach (Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage entry in _entries.Values)
                         {
                             if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ > Ixlerio.EditorOptions.____x__xx_xxx__xx__xxx_)
                             {

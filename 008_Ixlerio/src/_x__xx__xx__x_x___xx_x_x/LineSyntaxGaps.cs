@@ -283,7 +283,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         // A piece of Markdown as HTML (IxlerioUtilities.RenderHtml): a text model of its own holding the text, exported
         // line by line with the selection's markers.
-        public static string _x_x__x_x___xx_xx_xx_xx(string text, bool withMarkup, _x__xx_x___x___xxx___x selection, Dictionary<string, string> variables, string firstContext, string secondContext)
+        public static string _x_x__x_x___xx_xx_xx_xx(string text, bool withMarkup, SelectionStateSnapshot selection, Dictionary<string, string> variables, string firstContext, string secondContext)
         {
             var model = new _xx_xx_x_x__x__xx_xx_xx(TextEditingMode._xx__xxx__x__xx_x_xx_xx_, false);
             model.__xxx_x__xxx_x____xxxxxx(new ____xxx_xx__x_x__xxx____(0, 0), text ?? "", null, out _, out _);

@@ -10,12 +10,12 @@ using System.Text.RegularExpressions;
 namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 	public static class MarkdownLineParser {
 
-		public struct _x_xx_xx_____x__xxxx__xx {
+		public struct LineCodeSpan {
 			public readonly int __x_x_x_xxxxxx___x_x_x_x;
 			public readonly int _x__xx_x____x___xxxx__x;
 			public readonly int _x_x__x__x_xxxx___xx_xxx;
 
-			public _x_xx_xx_____x__xxxx__xx(int start, int end, int markerLength) {
+			public LineCodeSpan(int start, int end, int markerLength) {
 				__x_x_x_xxxxxx___x_x_x_x = start;
 				_x__xx_x____x___xxxx__x = end;
 				_x_x__x__x_xxxx___xx_xxx = markerLength;
@@ -24,11 +24,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		public delegate void LinkFound(LineMarkupReplacerBase.LineMarkupMatch match);
 
-		public class _x__xxxxxxx_x___xx__x__x {
-			public List<_x_xx_xx_____x__xxxx__xx> ___x_x__xx___x_x___x____ { get { return _ranges; } }
+		public class LineCodeSpanList {
+			public List<LineCodeSpan> ___x_x__xx___x_x___x____ { get { return _ranges; } }
 
 			public void __x____x__xx_xx__xxxx__(int start, int end, int markerLength) {
-				_ranges.Add(new _x_xx_xx_____x__xxxx__xx(start, end, markerLength));
+				_ranges.Add(new LineCodeSpan(start, end, markerLength));
 			}
 
 			public bool ___x__x_xx__xx_x_xxx____(int position) {
@@ -37,7 +37,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 			public override string ToString() {
 				StringBuilder builder = new StringBuilder();
-				foreach(_x_xx_xx_____x__xxxx__xx range in _ranges) {
+				foreach(LineCodeSpan range in _ranges) {
 					builder.Append(range.__x_x_x_xxxxxx___x_x_x_x.ToString() + DecodeString("_", "") + range._x__xx_x____x___xxxx__x.ToString() + DecodeString("0\u0003", "\u001AÀ\u009E¢qÒô"));
 				}
 				return builder.ToString();
@@ -52,7 +52,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				return new string(characters);
 			}
 
-			private List<_x_xx_xx_____x__xxxx__xx> _ranges = new List<_x_xx_xx_____x__xxxx__xx>();
+			private List<LineCodeSpan> _ranges = new List<LineCodeSpan>();
 		}
 
 		public delegate void TextFound(int start, int length, string value);
@@ -690,7 +690,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 		}
 
 		public static string ___xxxxxx_____x__xx____x(string text) {
-			MarkdownLineParser._x__xxxxxxx_x___xx__x__x ranges = __xxx____x_______x__x__x(text);
+			MarkdownLineParser.LineCodeSpanList ranges = __xxx____x_______x__x__x(text);
 
 			foreach(Match match in __x______x__xxx___xx_x_x.Matches(text)) {
 				int start = match.Groups[2].Index;
@@ -738,10 +738,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return SpecialCharacters.Contains(character);
 		}
 
-		public static MarkdownLineParser._x__xxxxxxx_x___xx__x__x __xxx____x_______x__x__x(
+		public static MarkdownLineParser.LineCodeSpanList __xxx____x_______x__x__x(
 			string text)
 		{
-			MarkdownLineParser._x__xxxxxxx_x___xx__x__x ranges = new MarkdownLineParser._x__xxxxxxx_x___xx__x__x();
+			MarkdownLineParser.LineCodeSpanList ranges = new MarkdownLineParser.LineCodeSpanList();
 			if(text == DecodeString("els", "") || text.Length > 3 && text.StartsWith(DecodeString("ipw", "")) && text.IndexOf('`', 3) == -1) {
 				return ranges;
 			}
@@ -831,11 +831,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 					original = working;
 				}
 
-				MarkdownLineParser._x__xxxxxxx_x___xx__x__x codeRanges = __xxx____x_______x__x__x(working);
+				MarkdownLineParser.LineCodeSpanList codeRanges = __xxx____x_______x__x__x(working);
 				if(codeRanges.___x_x__xx___x_x___x____.Count > 0) {
 					StringBuilder builder = new StringBuilder();
 					int copied = 0;
-					foreach(MarkdownLineParser._x_xx_xx_____x__xxxx__xx range in codeRanges.___x_x__xx___x_x___x____) {
+					foreach(MarkdownLineParser.LineCodeSpan range in codeRanges.___x_x__xx___x_x___x____) {
 						tokens.Add(new MarkupTag(MarkupType._x__xxx___xxx_x____x_x_x, range.__x_x_x_xxxxxx___x_x_x_x, removedSections, true, null, null));
 						tokens.Add(new MarkupTag(MarkupType._x__xxx___xxx_x____x_x_x, range._x__xx_x____x___xxxx__x, removedSections, false, null, null));
 						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, range.__x_x_x_xxxxxx___x_x_x_x - range._x_x__x__x_xxxx___xx_xxx, removedSections, true, null, null));

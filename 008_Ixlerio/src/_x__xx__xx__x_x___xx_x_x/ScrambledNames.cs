@@ -2,7 +2,7 @@
 // found), each with only what its callers use; scrambled names as the callers write them.
 // The position and selection state are also named, unqualified, by Ixlerio.TextEditing.TextSelection.
 global using ____xxx_xx__x_x__xxx____ = Ixlerio.TextModel.TextPosition;
-global using _x__xx_x___x___xxx___x = Ixlerio._x__xx__xx__x_x___xx_x_x._x__xx_x___x___xxx___x;
+global using SelectionStateSnapshot = Ixlerio._x__xx__xx__x_x___xx_x_x.SelectionStateSnapshot;
 using System;
 
 namespace Ixlerio._x__xx__xx__x_x___xx_x_x
@@ -29,7 +29,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
     // A selection state as TextSelection.Restore reads it: start, end, caret and the marked range. Also the
     // saved selection that the built Ixlerio.Editing.TextSelection.Restore puts back (its SelectionSnapshot is this).
-    public class _x__xx_x___x___xxx___x
+    public class SelectionStateSnapshot
     {
         public ____xxx_xx__x_x__xxx____ _x_xx__xxxxxxxx_x_xx__x;
         public ____xxx_xx__x_x__xxx____ _________x_xxx_xx__xx_x;
@@ -37,12 +37,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public ____xxx_xx__x_x__xxx____ ____x_xx_xx_xx_x__xxxxx;
         public ____xxx_xx__x_x__xxx____ ___xx_x__x__x__x___x__x;
 
-        public _x__xx_x___x___xxx___x()
+        public SelectionStateSnapshot()
         {
         }
 
         // A selection made from a range (start, end, caret), as the text model's table export makes one per cell.
-        public _x__xx_x___x___xxx___x(__xx___xx_xx_x_____x_xx range)
+        public SelectionStateSnapshot(__xx___xx_xx_x_____x_xx range)
         {
             _x_xx__xxxxxxxx_x_xx__x = range.__x_xx_xxx__x_x_x_xxx___;
             _________x_xxx_xx__xx_x = range.__xxx__xx_x_x_x__x______;

@@ -41,9 +41,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public readonly int _xxxx__xx____xx___xxx_x_;
         public readonly bool _xx_x_xxx_x___xx_x___x_;
         public readonly EditSource __x___xxxxxx___xxxxx__x;
-        public readonly _x__xx_x___x___xxx___x _x__xx_xx_xx_x__xx______;
+        public readonly SelectionStateSnapshot _x__xx_xx_xx_x__xx______;
 
-        public LineEventArgs(LineChangeKind kind, int index, int count, bool edited, bool last, EditSource source, _x__xx_x___x___xxx___x context)
+        public LineEventArgs(LineChangeKind kind, int index, int count, bool edited, bool last, EditSource source, SelectionStateSnapshot context)
         {
             _x_xx_x_xxxx_xx__xx___xx = kind;
             ___x_x_x_xx___x_xx_xx___ = index;
@@ -256,9 +256,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public readonly ____xxx_xx__x_x__xxx____ Position;
         public readonly int Length;
         public readonly string RemovedText;
-        public readonly _x__xx_x___x___xxx___x Context;
+        public readonly SelectionStateSnapshot Context;
 
-        private EditRecord(____xxx_xx__x_x__xxx____ position, int length, string removedText, _x__xx_x___x___xxx___x context)
+        private EditRecord(____xxx_xx__x_x__xxx____ position, int length, string removedText, SelectionStateSnapshot context)
         {
             Position = position;
             Length = length;
@@ -266,12 +266,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             Context = context;
         }
 
-        public static EditRecord __xxx_xx_x_xx__x__xx__(____xxx_xx__x_x__xxx____ position, int length, _x__xx_x___x___xxx___x context)
+        public static EditRecord __xxx_xx_x_xx__x__xx__(____xxx_xx__x_x__xxx____ position, int length, SelectionStateSnapshot context)
         {
             return new EditRecord(position, length, null, context);
         }
 
-        public static EditRecord __x_xxx_xxx_x_x__xxxxxxx(____xxx_xx__x_x__xxx____ position, string removedText, _x__xx_x___x___xxx___x context)
+        public static EditRecord __x_xxx_xxx_x_x__xxxxxxx(____xxx_xx__x_x__xxx____ position, string removedText, SelectionStateSnapshot context)
         {
             return new EditRecord(position, removedText.Length, removedText, context);
         }
@@ -462,9 +462,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         // Groups of changes that undo takes back as one.
-        private void _x__xx_____xx___xxxx_x(_x__xx_x___x___xxx___x context, string name, bool wrap) => _x_xxxx___x_xxx__x_x_x_.Open(name);
+        private void _x__xx_____xx___xxxx_x(SelectionStateSnapshot context, string name, bool wrap) => _x_xxxx___x_xxx__x_x_x_.Open(name);
 
-        private void _x_x_x__xx__x__x___xxx__(_x__xx_x___x___xxx___x context, string name) => _x_xxxx___x_xxx__x_x_x_.Close(name);
+        private void _x_x_x__xx__x__x___xxx__(SelectionStateSnapshot context, string name) => _x_xxxx___x_xxx__x_x_x_.Close(name);
 
         // Sets a line's text and its record.
         private void ___x_xxxx__x__x___x_xx_x(int line, string text)
@@ -502,7 +502,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         // Removes lines and tells the listeners.
-        private void ___x______x__x__xxxx_xxx(int line, int count, EditSource source, _x__xx_x___x___xxx___x context)
+        private void ___x______x__x__xxxx_xxx(int line, int count, EditSource source, SelectionStateSnapshot context)
         {
             _xxx__x__xxx__xxxxxx_xxx.RemoveRange(line, count);
             _xx_x_x_x__xxx____x__xx_.RemoveRange(line, count);

@@ -142,7 +142,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         // Update the given token Id.
-        private int ____xxx__x_x_xxx_x_x__(int line, EditSource source, _x__xx_x___x___xxx___x context)
+        private int ____xxx__x_x_xxx_x_x__(int line, EditSource source, SelectionStateSnapshot context)
         {
             _xx__x_xxxx_____xx_x_xx[_x_x_x_xx__xxxxxxx___x__(line)].____xxxx_xx____x_x_xxxx = true;
 
@@ -198,7 +198,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             }
         }
 
-        public void __xxx__xx_x_x_x_xx_xxxx(int line, EditSource source, _x__xx_x___x___xxx___x context)
+        public void __xxx__xx_x_x_x_xx_xxxx(int line, EditSource source, SelectionStateSnapshot context)
         {
             if (line < _x_x___xx_x__xxxxx_x_)
             {
@@ -206,12 +206,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             }
         }
 
-        private void ___xxx_xx_______x_xxxx__(int start, int count, EditSource source, _x__xx_x___x___xxx___x context)
+        private void ___xxx_xx_______x_xxxx__(int start, int count, EditSource source, SelectionStateSnapshot context)
         {
             _x_xxx_xxx_x_x__x__x_xx?.Invoke(this, new(LineChangeKind._xxxxxx_x_____xxx___xx__, start, count, true, true, source, context));
         }
 
-        private void __x_x___x_xxx__x_xx_xxx_(int start, int count, EditSource source, _x__xx_x___x___xxx___x context)
+        private void __x_x___x_xxx__x_xx_xxx_(int start, int count, EditSource source, SelectionStateSnapshot context)
         {
             _xx__x_xxxx_____xx_x_xx[_x_x_x_xx__xxxxxxx___x__(start)].____xxxx_xx____x_x_xxxx = true;
 
@@ -222,7 +222,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // The plain caret change
         //
         public ____xxx_xx__x_x__xxx____ _x_x_xxxxx_xxx_x_x____xx(____xxx_xx__x_x__xxx____ position,
-                      string text, _x__xx_x___x___xxx___x context,
+                      string text, SelectionStateSnapshot context,
                       out bool changed, out bool handled,
                       bool force = false)
         {
@@ -236,7 +236,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // A change to the paragraph text
         //
         public ____xxx_xx__x_x__xxx____ _____x__x_____x__xxx_x__(____xxx_xx__x_x__xxx____ position,
-                            string text, _x__xx_x___x___xxx___x context,
+                            string text, SelectionStateSnapshot context,
                             out bool changed, out bool handled,
                             bool force = false)
         {
@@ -250,7 +250,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // but shouldn't trigger a reparse (e.g. marking a list item)
         //
         public ____xxx_xx__x_x__xxx____ __xxx_x__xxx_x____xxxxxx(____xxx_xx__x_x__xxx____ position,
-                          string text, _x__xx_x___x___xxx___x context,
+                          string text, SelectionStateSnapshot context,
                           out bool changed, out bool handled)
         {
             return ____x_x_xx_____x___x_x_(position, text, true, true,
@@ -259,14 +259,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         }
 
         internal ____xxx_xx__x_x__xxx____ _x_x_xxxxx_xxx_x_x____xx(____xxx_xx__x_x__xxx____ position,
-                                string text, EditSource source, _x__xx_x___x___xxx___x context,
+                                string text, EditSource source, SelectionStateSnapshot context,
                                 out bool changed, out bool handled, bool recursive = false, bool force = false)
         {
             return ____x_x_xx_____x___x_x_(position, text, false, force, source, context,
                        out changed, out handled, recursive);
         }
 
-        private ____xxx_xx__x_x__xxx____ ____x_x_xx_____x___x_x_(____xxx_xx__x_x__xxx____ position, string text, bool outOfBand, bool force, EditSource source, _x__xx_x___x___xxx___x context, out bool changed, out bool handled, bool recursive = false)
+        private ____xxx_xx__x_x__xxx____ ____x_x_xx_____x___x_x_(____xxx_xx__x_x__xxx____ position, string text, bool outOfBand, bool force, EditSource source, SelectionStateSnapshot context, out bool changed, out bool handled, bool recursive = false)
         {
             // Respond to a change, either from the foreground or from the background.
             lock (_x__x___x_xxx_xxx_x__x_)

@@ -144,7 +144,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     }
 
     public ____xxx_xx__x_x__xxx____ _xxx_x_x__x___xx_xx_x_(____xxx_xx__x_x__xxx____ from,
-      ____xxx_xx__x_x__xxx____ to, _x__xx_x___x___xxx___x context,
+      ____xxx_xx__x_x__xxx____ to, SelectionStateSnapshot context,
         out bool changed, bool force = false)
     {
       return _x_____x_x_xx_x__xx___x(from, to,
@@ -153,7 +153,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     }
 
     public ____xxx_xx__x_x__xxx____ _xxx_x_x__x___xx_xx_x_(____xxx_xx__x_x__xxx____ position,
-      int count, _x__xx_x___x___xxx___x context, out bool changed)
+      int count, SelectionStateSnapshot context, out bool changed)
     {
       return _xxx_x_x__x___xx_xx_x_(position, count,
           EditSource.__x__x_______x__x____xx, context,
@@ -161,7 +161,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     }
 
     internal ____xxx_xx__x_x__xxx____ _xxx_x_x__x___xx_xx_x_(____xxx_xx__x_x__xxx____ position,
-      int count, EditSource mode, _x__xx_x___x___xxx___x context,
+      int count, EditSource mode, SelectionStateSnapshot context,
         out bool changed)
     {
       var other = _xx__xxxxxxx___xxx_xx(position, count, true);
@@ -174,7 +174,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
           context, out changed, false);
     }
     ____xxx_xx__x_x__xxx____ _x_____x_x_xx_x__xx___x(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to,
-        EditSource mode, _x__xx_x___x___xxx___x context,
+        EditSource mode, SelectionStateSnapshot context,
           out bool changed, bool force = false)
     {
       lock (_x__x___x_xxx_xxx_x__x_)
@@ -284,7 +284,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       }
     }
     void __x___x__xx_xx__xxxxxx__(EditSource mode,
-      _x__xx_x___x___xxx___x context)
+      SelectionStateSnapshot context)
     {
       var current = new List<int>();
       _xx__x__x__xx__x_xx__(current);

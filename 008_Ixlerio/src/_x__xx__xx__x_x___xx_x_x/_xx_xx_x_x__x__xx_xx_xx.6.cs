@@ -7,7 +7,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         private void _x___xxxxxxxxx_x_x_x__x_(
             System.Text.StringBuilder builder,
             bool withMarkup,
-            _x__xx_x___x___xxx___x selection,
+            SelectionStateSnapshot selection,
             string headerLine,
             __xxx___xxx_xx______x block,
             System.Collections.Generic.Dictionary<string,
@@ -103,10 +103,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                                    __xx_xx_x__xxx_x_xxx___("\u008A", "K$\u000C9ÏÃ¨¾\u008D\u008D(®"));
                 }
 
-                _x__xx_x___x___xxx___x cellSelection = null;
+                SelectionStateSnapshot cellSelection = null;
                 if (selection != null)
                 {
-                    cellSelection = new _x__xx_x___x___xxx___x(new __xx___xx_xx_x_____x_xx
+                    cellSelection = new SelectionStateSnapshot(new __xx___xx_xx_x_____x_xx
                     {
                         __x_xx_xxx__x_x_x_xxx___ = _x__x_____xxx_x__xxxxx(selection
                             ._x_xx__xxxxxxxx_x_xx__x, block.__xx__xxx_xx_x_xx___x___, cellOffsets, column,
@@ -191,10 +191,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                                        __xx_xx_x__xxx_x_xxx___("Þ", ""));
                     }
 
-                    _x__xx_x___x___xxx___x cellSelection = null;
+                    SelectionStateSnapshot cellSelection = null;
                     if (selection != null)
                     {
-                        cellSelection = new _x__xx_x___x___xxx___x(new __xx___xx_xx_x_____x_xx
+                        cellSelection = new SelectionStateSnapshot(new __xx___xx_xx_x_____x_xx
                         {
                             __x_xx_xxx__x_x_x_xxx___ = _x__x_____xxx_x__xxxxx(selection
                                 ._x_xx__xxxxxxxx_x_xx__x, lineIndex, cellOffsets, column, cellText),

@@ -10,7 +10,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 {
 	public partial class _xx_xx_x_x__x__xx_xx_xx
 	{
-		public void _xx_x_xxx__xxx__xx_x___x ( int lineIndex , _x__xx_x___x___xxx___x context )
+		public void _xx_x_xxx__xxx__xx_x___x ( int lineIndex , SelectionStateSnapshot context )
 		{
 			if (____x_____x__x____x___) {
 				return ;

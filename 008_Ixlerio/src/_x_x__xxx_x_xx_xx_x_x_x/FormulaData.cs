@@ -27,16 +27,16 @@ public class FormulaData
         }
     }
     
-    internal string Serialized => Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_ + JsonConvert.SerializeObject(this);
+    internal string Serialized => Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage._xxxxx_xx__xx_____x_xx_ + JsonConvert.SerializeObject(this);
 
     internal static FormulaData Parse(string text)
     {
-        if(!text.StartsWith(Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_))
+        if(!text.StartsWith(Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage._xxxxx_xx__xx_____x_xx_))
         {
             throw new Exception(Decode("°o~nzt@\u000B[T! +u=\u0007\u000E\u0003\u001D\u000Cõ\u00AD", "u\u0096\u0080m24") + text);    
         }
 
-        return JsonConvert.DeserializeObject<FormulaData>(text.Substring(Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_.Length));
+        return JsonConvert.DeserializeObject<FormulaData>(text.Substring(Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage._xxxxx_xx__xx_____x_xx_.Length));
     }
 
     private static string Decode(string data, string key)

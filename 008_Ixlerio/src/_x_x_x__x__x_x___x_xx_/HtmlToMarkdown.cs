@@ -9,7 +9,7 @@ using HtmlAgilityPack;
 using ReverseMarkdown;
 using LineTools = Ixlerio.Markdown.MarkdownHelper;
 using CharTools = WelreLio.Text.CharacterClasses;
-using ___x_x__x_____xx_xx__x = Ixlerio.___x_xx_x_xxx_xx_xxxxxx_._____x_xxxxxx__x_xx;
+using ___x_x__x_____xx_xx__x = Ixlerio.___x_xx_x_xxx_xx_xxxxxx_.ByPassTagConverter;
 using __x_____xxx__x__x_xx_x = Ixlerio.Converters.ClassAwareStrongConverter;
 using _x_x_xx_x_xx__x_xx__xxx_ = Ixlerio.Converters.ClassAwareBlockQouteConverter;
 using ___xx_____x___xxxx_x__ = Ixlerio.Converters.ClassAwarePreConverter;

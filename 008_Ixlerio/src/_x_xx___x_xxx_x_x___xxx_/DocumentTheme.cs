@@ -133,7 +133,7 @@ return new string(chars);
             Name = null;
             ResetColors();
             DefaultFontFamilies = new string[] { null };
-            DefaultFontWeight = _xxxx_xxx_x_xxxxxxx_x__.__xx_x_x__x_xx_x_xxxxx_x;
+            DefaultFontWeight = SheetMetrics.__xx_x_x__x_xx_x_xxxxx_x;
             HeadingScaleFactor = HeadingScaleFactors[2];
         }
 
@@ -204,7 +204,7 @@ return new string(chars);
     {
     if (!FontWeightDict.ContainsKey(style)) { 
         if (style >= __xxx__x___x_x_x_xxxxx_.H2 && style <= __xxx__x___x_x_x_xxxxx_.H6) {
-            return _xxxx_xxx_x_xxxxxxx_x__._xx_xxxx_x__x_xxxxxx_x;
+            return SheetMetrics._xx_xxxx_x__x_xxxxxx_x;
         } else { 
             return DefaultFontWeight;
         }
@@ -388,7 +388,7 @@ return new string(chars);
     string uiFontFamily = Ixlerio._xxxxx__xxx_x__x_x____.__xxxxx__x_xxx____xxxx_.___xxx____x_x__xxxx_x_x.__________xx_x__x_x___xx.Replace(DecodeString("ç", "¶¿géõ"), DecodeString("\u0018", "i½\\¯Oýulô"));
     string uiFontStyle = DecodeString("", "\u0086V\u0006åûþów");
 
-    fontFamilies.Add(uiFontFamily + DecodeString("â", "]Lþ0t2ÏKU") + _xxxx_xxx_x_xxxxxxx_x__.__xx_x_x__x_xx_x_xxxxx_x.ToString());
+    fontFamilies.Add(uiFontFamily + DecodeString("â", "]Lþ0t2ÏKU") + SheetMetrics.__xx_x_x__x_xx_x_xxxxx_x.ToString());
 
     if (DefaultFontFamilies.Length > 0 && DefaultFontFamilies[0] != null) {
         textFontFamily = DefaultFontFamilies[0];
@@ -398,13 +398,13 @@ return new string(chars);
         DecodeString("®", "`©6E0´oâªj»"));
     }
 
-    fontFamilies.Add(textFontFamily + DecodeString("Á", "\u0010ûÎ!ñö1ùé") + _xxxx_xxx_x_xxxxxxx_x__.__xx_x_x__x_xx_x_xxxxx_x.ToString() +
+    fontFamilies.Add(textFontFamily + DecodeString("Á", "\u0010ûÎ!ñö1ùé") + SheetMetrics.__xx_x_x__x_xx_x_xxxxx_x.ToString() +
         DecodeString("Ê\u008FØ\u0092/hx", "\u0006bg\u0017W#³SÏU^°e\u0004In"));
 
     foreach (var style in FontFamiliesDict.Keys)
     {
         var family = GetFontFamily(style).Replace(' ', '+');
-        family += DecodeString("Ó", "î}\u008Fíç±ß\u0012þ") + _xxxx_xxx_x_xxxxxxx_x__.__xx_x_x__x_xx_x_xxxxx_x.ToString() + DecodeString("e2{7I\u000E\u001A", "øºËÉ");
+        family += DecodeString("Ó", "î}\u008Fíç±ß\u0012þ") + SheetMetrics.__xx_x_x__x_xx_x_xxxxx_x.ToString() + DecodeString("e2{7I\u000E\u001A", "øºËÉ");
             fontFamilies.Add(family);
     }
 

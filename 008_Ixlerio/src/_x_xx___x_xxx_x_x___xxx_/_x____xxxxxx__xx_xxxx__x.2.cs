@@ -16,7 +16,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
 {
     public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, IDisposable
     {
-        internal String __xx___xxxx_xx___x_xxx_(String input, Ixlerio.___xxx________xx_xxx___.___x_xxxxx_xx_x___xxx___ selection, out Boolean replaced, out Boolean handled)
+        internal String __xx___xxxx_xx___x_xxx_(String input, Ixlerio.___xxx________xx_xxx___.SavedSelectionState selection, out Boolean replaced, out Boolean handled)
         {
             String converted;
             var prefix = ___xx___x_xx_xx_x_xx___._xxx_xx_x_xx_x_xx____x_x(selection.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x).Substring(0, selection.____x_xx_xx_x_____x_____.___xxx_xx_xx_____xxx___x);

@@ -133,9 +133,9 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, System.IDisposabl
                         }
                         up.__xxxx_xxxx___x_x__x__ = uf * _____xx_xxx________x__x;
                         ur -= up._x__xxx_xx_xx_x__x__x_x_ + up.__xxxx_xxxx___x_x__x__;
-                        if (ur < _xxxx_xxx_x_xxxxxxx_x__._xxxx__x__xxxxx_xxx__xx)
+                        if (ur < SheetMetrics._xxxx__x__xxxxx_xxx__xx)
                         {
-                            ur = _xxxx_xxx_x_xxxxxxx_x__._xxxx__x__xxxxx_xxx__xx;
+                            ur = SheetMetrics._xxxx__x__xxxxx_xxx__xx;
                         }
                     }
                     float uw;

@@ -110,7 +110,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, IDisposable {
             return segment._xx_xx_x__xx____x___x_x_._____xx_xxxx__x_x__xx_xx(index);
         }
         if (segment.___xxx_x_x_x_x_xx____) {
-            return segment._x____x_xx_xxx___xxx_ * _xxxx_xxx_x_xxxxxxx_x__.___x___xxxx_x_xxxxxx___;
+            return segment._x____x_xx_xxx___xxx_ * SheetMetrics.___x___xxxx_x_xxxxxx___;
         }
         if (segment._x_x_x_x__xx_x___) {
             return 0f;
@@ -119,7 +119,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, IDisposable {
             return 0f;
         }
         if (segment.___xx_x________x_xxx____) {
-            return segment._x____x_xx_xxx___xxx_ * _xxxx_xxx_x_xxxxxxx_x__._x__x__x_xxx___xxxxxxx;
+            return segment._x____x_xx_xxx___xxx_ * SheetMetrics._x__x__x_xxx___xxxxxxx;
         }
         string cacheKey = segment.__x__xxx_x_______x_x_x_x;
         float cachedWidth;
@@ -130,10 +130,10 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, IDisposable {
         bool notCacheable = false;
         if (segment.__xxx__x_____x___xx__xx) {
             int count = ((charCount == -1) ? segment._xxxx_xx__xx_xxxx_x_x.Length : charCount);
-            width = _____xx_xxx________x__x * count * _xxxx_xxx_x_xxxxxxx_x__.__x_xxx__xxx_____xxxxx__;
+            width = _____xx_xxx________x__x * count * SheetMetrics.__x_xxx__xxx_____xxxxx__;
         } else if (segment.___x_x__xx__x_xx_xxx_x) {
             int count = ((charCount == -1) ? segment._xxxx_xx__xx_xxxx_x_x.Length : charCount);
-            width = segment.____x__xx_xx_xx__x_xxx__ * count * _xxxx_xxx_x_xxxxxxx_x__.____x___x__xxx___x_xxx_;
+            width = segment.____x__xx_xx_xx__x_xxx__ * count * SheetMetrics.____x___x__xxx___x_xxx_;
         } else {
             string text = segment._xxxx_xx__xx_xxxx_x_x;
             width = _xxxxx_x_____x__x_x_((charCount == -1) ? __x_x_xxxxx___xx__x_x__x.______xx_xxx_xx_xx_x__(text) : __x_x_xxxxx___xx__x_x__x.______xx_xxx_xx_xx_x__(text.Substring(0, charCount)), segment, out notCacheable, _xx__xxx__x_x_x_x_xx_x_x);
@@ -227,7 +227,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, IDisposable {
     public float _xxxxx_x_____x__x_x_(string text, _____x_xxxxxx____x___xx_ segment, out bool notCacheable, int maxWidth = -1) {
         __x_xx__xx____x__xxx__xx.Typeface = Ixlerio._xxxxx__xxx_x__x_x____.__xxxxx__x_xxx____xxxx_.___xxx____x_x__xxxx_x_x._xx_xxx__x_____xxx____x_(segment, ______xxxx___x___x_x____, out notCacheable, out var isFakeBoldText, out var isSkewX);
         __x_xx__xx____x__xxx__xx.FakeBoldText = isFakeBoldText;
-        __x_xx__xx____x__xxx__xx.TextSkewX = (isSkewX ? _xxxx_xxx_x_xxxxxxx_x__._xxxx_x___xxxx___xxxxx_ : 0f);
+        __x_xx__xx____x__xxx__xx.TextSkewX = (isSkewX ? SheetMetrics._xxxx_x___xxxx___xxxxx_ : 0f);
         __x_xx__xx____x__xxx__xx.TextSize = segment._x____x_xx_xxx___xxx_;
         if (maxWidth > 0) {
             int maxChars = (int)((float)maxWidth / (__x_xx__xx____x__xxx__xx.FontMetrics.XHeight * 0.4f));
@@ -246,7 +246,7 @@ public partial class _x____xxxxxx__xx_xxxx__x : IIxlerioSheet, IDisposable {
 
     private SKRect ___x_x_xx_x_xx__x___ {
         get {
-            return new SKRect(_xx_x__x_xxxxxxxxxxxxx_.X - _xxxx_xxx_x_xxxxxxx_x__._xxxx_xx_x__x___x__x_xx, _xx_x__x_xxxxxxxxxxxxx_.Y - (float)(_xxx_xx__xx_x____xxxxxxx / 2), _xx_x__x_xxxxxxxxxxxxx_.X + _xxxx_xxx_x_xxxxxxx_x__._xxxx_xx_x__x___x__x_xx, _xx_x__x_xxxxxxxxxxxxx_.Y + (float)(_xxx_xx__xx_x____xxxxxxx / 2));
+            return new SKRect(_xx_x__x_xxxxxxxxxxxxx_.X - SheetMetrics._xxxx_xx_x__x___x__x_xx, _xx_x__x_xxxxxxxxxxxxx_.Y - (float)(_xxx_xx__xx_x____xxxxxxx / 2), _xx_x__x_xxxxxxxxxxxxx_.X + SheetMetrics._xxxx_xx_x__x___x__x_xx, _xx_x__x_xxxxxxxxxxxxx_.Y + (float)(_xxx_xx__xx_x____xxxxxxx / 2));
         }
     }
 

@@ -27,11 +27,11 @@ public class TextStyle
 			TextColor = Ixlerio.ColorHelper.FromHex(value);
 		}
 	}
-	internal  string                  Serialized => Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_ + JsonConvert.SerializeObject(this);
+	internal  string                  Serialized => Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage._xxxxx_xx__xx_____x_xx_ + JsonConvert.SerializeObject(this);
 	internal static TextStyle Parse
-	(string serialized) => serialized.StartsWith(Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_) is false
+	(string serialized) => serialized.StartsWith(Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage._xxxxx_xx__xx_____x_xx_) is false
 		? throw new Exception(Decode("", "ð®¬ªàw") + serialized)
-		: JsonConvert.DeserializeObject<TextStyle>(serialized.Substring(Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_.Length));
+		: JsonConvert.DeserializeObject<TextStyle>(serialized.Substring(Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage._xxxxx_xx__xx_____x_xx_.Length));
 	private static string Decode(
 
 		string value,

@@ -8,7 +8,7 @@ using HtmlAgilityPack;
 using ReverseMarkdown;
 
 using TableSyntax = Ixlerio.Markdown.MarkdownHelper;
-using __xxx_xx______x____xx__x = Ixlerio.___x_xx_x_xxx_xx_xxxxxx_._____x_xxxxxx__x_xx;
+using __xxx_xx______x____xx__x = Ixlerio.___x_xx_x_xxx_xx_xxxxxx_.ByPassTagConverter;
 using _x_____x_x___x___x__x___ = Ixlerio.Converters.ClassAwareStrongConverter;
 using ___x_x_xxxx___x_xxx_x_x = Ixlerio.Converters.ClassAwareBlockQouteConverter;
 using ___xxxx__x_x_x___x_x_xx = Ixlerio.Converters.ClassAwarePreConverter;

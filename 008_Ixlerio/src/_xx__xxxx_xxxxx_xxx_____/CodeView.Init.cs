@@ -167,7 +167,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             return new ____xxx_xx__x_x__xxx____(line, cellStarts[targetCell]);
         }
 
-        internal void _x_xxx___xx_xxx_x_x_xx_(LineType kind, _x__xx_x___x___xxx___x area)
+        internal void _x_xxx___xx_xxx_x_x_xx_(LineType kind, SelectionStateSnapshot area)
         {
             if (kind == LineType.HR)
             {

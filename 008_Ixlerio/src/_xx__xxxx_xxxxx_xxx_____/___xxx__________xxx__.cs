@@ -119,7 +119,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 }
             }
 
-            string markup = string.Join(" ",organizer._x_xxx_xx__xxx_xx___xx._x__xx___xx_xx_xx_x_xxx(blocks,out _x__xx__xx__x_x___xx_x_x._x__xx_x___x___xxx___x markupInfo));
+            string markup = string.Join(" ",organizer._x_xxx_xx__xxx_xx___xx._x__xx___xx_xx_xx_x_xxx(blocks,out _x__xx__xx__x_x___xx_x_x.SelectionStateSnapshot markupInfo));
             markup = _x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x_x_x____xx__xxx_xx_xxx(markup,organizer._x__x_x____xxxx__x_xxxxx.________xx_x___xxxxxx__(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx));
 
 

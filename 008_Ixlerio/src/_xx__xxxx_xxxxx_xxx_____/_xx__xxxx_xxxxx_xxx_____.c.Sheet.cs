@@ -1,7 +1,7 @@
 using System; using System.Collections.Generic; using System.IO; using System.Net; using Newtonsoft.Json; using SkiaSharp;
 namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
     public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable {
-        internal string _xx_x_x_xxxxxxxx______xx(string typedText, Ixlerio._x__xx__xx__x_x___xx_x_x._x__xx_x___x___xxx___x position, out bool handled, out bool skipFurther) {
+        internal string _xx_x_x_xxxxxxxx______xx(string typedText, Ixlerio._x__xx__xx__x_x___xx_x_x.SelectionStateSnapshot position, out bool handled, out bool skipFurther) {
             string heading;
             string prefix = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(position._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___).Substring(0, position._x_x__x____x_xxx__x_xx.____x_xxx_xxxxx___xxxx__);
             handled = false;

@@ -8,7 +8,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 {
     public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
     {
-        internal void DrawFocus(_x__xx_x___x___xxx___x position, bool hideFocus)
+        internal void DrawFocus(SelectionStateSnapshot position, bool hideFocus)
         {
             ____x____xx___xxx_xx_x_();
 
@@ -213,7 +213,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 __xx_xxx__xxxx_x_xx_x_(change);
         }
 
-        void ScrollToPosition(_x__xx_x___x___xxx___x position, bool immediate, bool allowSlide)
+        void ScrollToPosition(SelectionStateSnapshot position, bool immediate, bool allowSlide)
         {
             bool foundCached = false;
             if (!___xx_xx_x___xx___x____.IsEmpty && !immediate && MarkdownParserSettings.___xx__x_____x_x_xx_xxx_)
@@ -274,7 +274,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
         public void __x_xxx_xx_xx_x__x_x_xx() => ______xxx__xxxx___xxxx_x = DateTime.UtcNow;
 
-        SKRect GetPositionRect(_x__xx_x___x___xxx___x position)
+        SKRect GetPositionRect(SelectionStateSnapshot position)
         {
             var tokenRect = __xxxx_xx__x__x___xxxx_x(position._x_xx__xxxxxxxx_x_xx__x);
             if (position._x_xx__xxxxxxxx_x_xx__x == position._________x_xxx_xx__xx_x)

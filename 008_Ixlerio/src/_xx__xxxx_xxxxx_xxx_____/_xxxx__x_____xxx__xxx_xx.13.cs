@@ -16,7 +16,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 		____xxx_xx__x_x__xxx____ begin, other;
 		bool sameRow, isStructured, changed;
 		_x_x_xxx_xx_____xxx_x_x_ diff;
-		_x__xx_x___x___xxx___x previous;
+		SelectionStateSnapshot previous;
 		if (!___xx_xxx_xx_x_xx_x_x__x.___xxx_x_x_xx_x__xx___)
 		{
 			var text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row);
@@ -182,13 +182,13 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 		previous = __x__xxx_________x__x_xx;
 		if (isStructured)
 		{
-			_x__xx_x___x___xxx___x range;
+			SelectionStateSnapshot range;
 			if (begin != ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
 			{
 				var selection = new __xx___xx_xx_x_____x_xx();
 				selection.__x_xx_xxx__x_x_x_xxx___ = selection.__xxx__xx_x_x_x__x______ = begin;
 				selection.__xx___xx_x__x_xxxxxx__ = other;
-				range = new _x__xx_x___x___xxx___x(selection);
+				range = new SelectionStateSnapshot(selection);
 			}
 			else
 			{
@@ -338,13 +338,13 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 	}
 
 
-	private void __xx____xxx_x_xxxxxxx_xx(_x__xx_x___x___xxx___x range)
+	private void __xx____xxx_x_xxxxxxx_xx(SelectionStateSnapshot range)
 	{
 		___xx_xxx_xx_x_xx_x_x__x._x_xxx_x____xx__x__xx_xx(range);
 	}
 
 
-	public void _____xx__xxxxxx__x_xx_x_(_x__xx_x___x___xxx___x range, bool silent)
+	public void _____xx__xxxxxx__x_xx_x_(SelectionStateSnapshot range, bool silent)
 	{
 		_x_xx_x_xxxx_xxx__x___x_();
 		___xx_xxx_xx_x_xx_x_x__x._x_xxx_x____xx__x__xx_xx(range);

@@ -56,7 +56,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             __x_x___x_x___xxx_xx_x__ = isCommand;
             handled = false;
             _x__x__xx__xxxx____x_xx = null;
-            __x_x_xxxxx___x__xx___x = new _x__xx_x___x___xxx___x(___xx_xxx_xx_x_xx_x_x__x);
+            __x_x_xxxxx___x__xx___x = new SelectionStateSnapshot(___xx_xxx_xx_x_xx_x_x__x);
             _xxxxx_x______x_xx_xx_x hitElement = _xxx__x___xx_x_xx____xx.__x__xx_xxx_xx_x__xx___x(x, y);
 
             if (button == 1)

@@ -201,7 +201,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             }
         }
         
-        public bool __x__x_x__xx_x_xx__x_(Ixlerio._x__xx__xx__x_x___xx_x_x._x__xx_x___x___xxx___x selection)
+        public bool __x__x_x__xx_x_xx__x_(Ixlerio._x__xx__xx__x_x___xx_x_x.SelectionStateSnapshot selection)
         {
             return __x_xx_xx_x____x_xx____x.__xx___xxx__x_x_xx_(selection._x_x__x____x_xxx__x_xx, selection.____xx_x_x__x___x__xx_x_);
         }

@@ -43,7 +43,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         private bool __x_x___x_x___xxx_xx_x__;
         private bool _x______xx___xx____xx_x;
         private _x_x_xxx_xx_____xxx_x_x_ _x__x__xx__xxxx____x_xx;
-        private _x__xx_x___x___xxx___x __x_x_xxxxx___x__xx___x;
+        private SelectionStateSnapshot __x_x_xxxxx___x__xx___x;
         private ____xxx_xx__x_x__xxx____ _x_xx__xxxx___x_x__xxxx_;
         private _x_x_xxx_xx_____xxx_x_x_ _x___xx______xxx_xx_xxx_;
         private DateTime ______xxx__xxxx___xxxx_x;
@@ -423,7 +423,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
         public int __x________xxx__x_xxx_ => _x__x_xxx____xx___x_x_x;
 
-        public _x__xx_x___x___xxx___x __x__xxx_________x__x_xx => new _x__xx_x___x___xxx___x(___xx_xxx_xx_x_xx_x_x__x);
+        public SelectionStateSnapshot __x__xxx_________x__x_xx => new SelectionStateSnapshot(___xx_xxx_xx_x_xx_x_x__x);
 
         public float _xxxx_x_xxxx_xxx___xxx_x { get; set; }
         /// <summary>

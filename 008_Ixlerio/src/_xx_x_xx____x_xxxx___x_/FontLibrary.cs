@@ -16,7 +16,7 @@ namespace Ixlerio._xx_x_xx____x_xxxx___x_
 {
     public class FontLibrary
     {
-        public EventHandler<_xx_xxx_x__xxxx_x__xx__x> FontsChanged;
+        public EventHandler<BooleanEventArgs> FontsChanged;
 
         private static readonly Logging.ILogger Logger = 
             Logging.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_("CalsaVia");
@@ -223,7 +223,7 @@ namespace Ixlerio._xx_x_xx____x_xxxx___x_
                 
                 pendingFamilyDownloads.Remove(familyName);
                 LayoutCache.Instance.Invalidate();
-                FontsChanged?.Invoke(this, new _xx_xxx_x__xxxx_x__xx__x(false));
+                FontsChanged?.Invoke(this, new BooleanEventArgs(false));
             });  
         }
 
@@ -266,7 +266,7 @@ namespace Ixlerio._xx_x_xx____x_xxxx___x_
                    
                 pendingSingleDownloads.Remove(safeName);
                 LayoutCache.Instance.Invalidate();
-                FontsChanged?.Invoke(this, new _xx_xxx_x__xxxx_x__xx__x(true));
+                FontsChanged?.Invoke(this, new BooleanEventArgs(true));
             });
         }
 

@@ -13,7 +13,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
     public class FileCacheHelper
     {
 
-        public _xx___x__xxxxxxx_xx GetFile(string path, string root)
+        public CachedNoteImage GetFile(string path, string root)
         {
             if (path == null)
             {
@@ -29,7 +29,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                     cache[key].__xxx__x_xxxxx_xxx___x();
                     return cache[key];
                 }
-                _xx___x__xxxxxxx_xx entry = new _xx___x__xxxxxxx_xx(path, root);
+                CachedNoteImage entry = new CachedNoteImage(path, root);
                 entry.__xxx__x_xxxxx_xxx___x();
                 cache[key] = entry;
 
@@ -51,7 +51,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             return root.Replace('\\', '/') + Decode("b", "") + path.Replace('\\', '/');
         }
 
-        private Dictionary<string, _xx___x__xxxxxxx_xx> cache = new Dictionary<string, _xx___x__xxxxxxx_xx>();
+        private Dictionary<string, CachedNoteImage> cache = new Dictionary<string, CachedNoteImage>();
         private object syncRoot = new object();
 
 

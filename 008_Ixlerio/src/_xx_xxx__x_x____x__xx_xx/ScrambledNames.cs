@@ -17,14 +17,14 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
     /// <summary>An image source as the image class gets it: the path, and the options after '#'
     /// (ParseOptions). The option names are hidden constants that stand nowhere, so scale, fixed
     /// scale and label stay unset.</summary>
-    public class _xxx_x_x__x_x_x_x_x___x_
+    public class ImageSourceInfo
     {
         public readonly string _xx___xxxxx___x___xxxxx;
         public readonly string ___x_x_x__xx_xxx__xx_xxx;
         public readonly int? _xx____x__x_xx_xx__xx_xx;
         public readonly int? _x___x_xx___x__xx_xxxx_;
 
-        public _xxx_x_x__x_x_x_x_x___x_(string source)
+        public ImageSourceInfo(string source)
         {
             int hashIndex = source.IndexOf('#');
             _xx___xxxxx___x___xxxxx = hashIndex == -1 ? source : source.Substring(0, hashIndex);
@@ -32,7 +32,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
     }
 
     /// <summary>Where an image source is fetched from: web addresses and data URIs.</summary>
-    public static class ___xxxx_xxx_xxx___x___x_
+    public static class MediaHelper
     {
         public static readonly HttpClient __x_xx_x___x_xx__xx_xx = new HttpClient();
 
@@ -61,16 +61,16 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 
     /// <summary>A formula image source: the expression after the image class's math prefix (up to the
     /// options after '#') and the colour it is drawn in.</summary>
-    public class __xxxxx_xx___x__xxx
+    public class LatexSource
     {
         public string Expression;
         public SKColor _x_xxx_____x_xxx__xx___ = SKColors.Black;
 
-        public static __xxxxx_xx___x__xxx ___x__x______xxxxx(string source)
+        public static LatexSource ___x__x______xxxxx(string source)
         {
-            string text = source.Substring(_xx___x__xxxxxxx_xx._xxxxx_xx__xx_____x_xx_.Length);
+            string text = source.Substring(CachedNoteImage._xxxxx_xx__xx_____x_xx_.Length);
             int hashIndex = text.IndexOf('#');
-            return new __xxxxx_xx___x__xxx { Expression = hashIndex == -1 ? text : text.Substring(0, hashIndex) };
+            return new LatexSource { Expression = hashIndex == -1 ? text : text.Substring(0, hashIndex) };
         }
     }
 }

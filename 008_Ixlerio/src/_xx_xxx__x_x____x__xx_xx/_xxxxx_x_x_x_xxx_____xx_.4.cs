@@ -46,7 +46,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                     {
                         output.Append(_xx_xxx__xxx__xxx_xx___x("Õ\u0084\u009FÀ", "äu@OÍù\u0011N"));
                     }
-                    output.Append(___xxxx_xxx_xxx___x___x_.__x____xxx_xxxxx__xx__x_(_____x_x__xx_x__xxx_xx__._x_xxx_x_x_x__x_xx___x_(cell, null), null) ?? "");
+                    output.Append(MediaHelper.__x____xxx_xxxxx__xx__x_(_____x_x__xx_x__xxx_xx__._x_xxx_x_x_x__x_xx___x_(cell, null), null) ?? "");
                     output.Append(_xx_xxx__xxx__xxx_xx___x("ïõ\u0095\u0080Ñ", ""));
                 }
             }
@@ -81,7 +81,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                                 + _x__xxx_xxx__xx__x_xxxxAttribute(_xx_xxx__xxx__xxx_xx___x("$\"&?\u0007\u001BJWOõô³éÎÄÆÒ", "AhJR+ä¢ªÌò8Nû\u008D\u000F\u000F"),
                                 attributes._xx__xxx____xxx_xx__x__x) + _xx_xxx__xxx__xxx_xx___x("±¤", "×\u008CgÇù\u0018ìô"));
                         }
-                        output.Append(___xxxx_xxx_xxx___x___x_.__x____xxx_xxxxx__xx__x_(_____x_x__xx_x__xxx_xx__._x_xxx_x_x_x__x_xx___x_(cell, null), replacements) ?? "");
+                        output.Append(MediaHelper.__x____xxx_xxxxx__xx__x_(_____x_x__xx_x__xxx_xx__._x_xxx_x_x_x__x_xx___x_(cell, null), replacements) ?? "");
                         if (column == columnCount - 1 & addLinks)
                         {
                             output.Append($"{__xxx_x____x_xx__x__xx_}{layout.___x_x____xxxx_x___xx_ + row + 1}{______x_x_xx_x_x_x_xx_x}");

@@ -206,7 +206,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
     internal void _x__x_x_xxx__xxxx__x_xx(int line) {
       ___xx____x____x_x__xxx_x?.Invoke(this, new _x_xxx_x__x___x___x_(__xxxx_x_x__xx______xx__._x_x_x________x__xxx__x_, line, 1, false, true, __xx_xx_xx__xx_x_xxxx_x._x__xx___xxx_xxxxx_xx___, null));
     }
-    internal void _x_x____xxxx_x_x(_xx___x__xxxxxxx_xx owner) {
+    internal void _x_x____xxxx_x_x(CachedNoteImage owner) {
       lock (_xxxxx_xx_xx___x____x__) {
         foreach (var position in _xxxxx_xx_xx___x____x__[owner]) {
           _x__x_x_xxx__xxxx__x_xx(position.__xxx_x___x____x_xxxx);
@@ -214,7 +214,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
         _xxxxx_xx_xx___x____x__.Remove(owner);
       }
     }
-    internal void ________xxx___xx__xxxxxx(_xx___x__xxxxxxx_xx owner, __xxx__x_xxx__xxx__x___x position) {
+    internal void ________xxx___xx__xxxxxx(CachedNoteImage owner, __xxx__x_xxx__xxx__x___x position) {
       lock (_xxxxx_xx_xx___x____x__) {
         if (!_xxxxx_xx_xx___x____x__.ContainsKey(owner)) {
           _xxxxx_xx_xx___x____x__[owner] = new HashSet<__xxx__x_xxx__xxx__x___x>();

@@ -24,7 +24,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 			{
 				var value = __xxxxx__x_xx___xx_x__x_(_xx_xxxxx__x_xxxxxx_x_, true, out _, out _);
 				var parsedType = _xx_____xxxx____xxxxx___.Unknown;
-				___xxxx_xxx_xxx___x___x_._x_xxx_xx_xx______x_x_x(value, false, (Ixlerio.IIxlerioOrganizer organizer) =>
+				MediaHelper._x_xxx_xx_xx______x_x_x(value, false, (Ixlerio.IIxlerioOrganizer organizer) =>
 					{
 						parsedType = organizer.__xx__x_x_x_x_xx__x_x._____x___x___xxxxx_____x(organizer._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_, organizer._xx_xxx_x__xx_x__x_x___x._x__x_xxx_xxxx_xx_xx__, out subType, ___xxx____xxx_____xx__x);
 					});

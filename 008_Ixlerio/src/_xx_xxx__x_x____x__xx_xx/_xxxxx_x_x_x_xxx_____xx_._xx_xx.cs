@@ -66,7 +66,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                                                         }
 
                                                         if ( indent == minIndent ) {
-                                                                content = ___xxxx_xxx_xxx___x___x_._____x_xx___xxx____x( content );
+                                                                content = MediaHelper._____x_xx___xxx____x( content );
                                                                 content = _xx_xxx__xxx__xxx_xx___x( "=4", "ÆSC¹\u0087\u0014+" ) + content.Trim() + _xx_xxx__xxx__xxx_xx___x( "tO", "¦øýÀûSë7Z;ç\u001B" );
                                                         }
 

@@ -121,7 +121,7 @@ namespace Ixlerio.belretec
 				}
 
 				List<_x_x__xxx_x___x___xx_xx> sceneDocuments = Organizer._x___xx__xxxx___x_xx_xx
-					? ___xxxx_xxx_xxx___x___x_.__x_x_x________x__xx_(text)
+					? MediaHelper.__x_x_x________x__xx_(text)
 					: Organizer._xxx_xxx_xx___xx____x.__xxxx___x_x____x_x_x_x(Organizer._xx_xxx_x__xx_x__x_x___x);
 
 				var documentFolder = Organizer.__xx__x_x_x_x_xx__x_x._x_xxx_x__x__xxxxxx___(Organizer._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_);
@@ -163,7 +163,7 @@ namespace Ixlerio.belretec
 
 				var serialized = string.Join(Decode("÷", "ÏÇM\u0019/HçWç'ÏÓÆ"), Organizer._xxx_xxx_xx___xx____x.__x__xxx__xx_x_x__xxxxx_(sceneDocuments, out _));
 				serialized = _____x_x__xx_x__xxx_xx__.___x__xxx_xxx___x_x_x___(serialized, documentFolder);
-				var html = ___xxxx_xxx_xxx___x___x_.__x____xxx_xxxxx__xx__x_(serialized, null);
+				var html = MediaHelper.__x____xxx_xxxxx__xx__x_(serialized, null);
 				string imagePath = null;
 				SKBitmap bitmap = null;
 
@@ -172,7 +172,7 @@ namespace Ixlerio.belretec
 					_____x_x__xx_x__xxx_xx__.___x_x__x__x_x__x__x_x_(text, (index, relativePath) =>
 					{
 						var imageSource = __xx_xxxx__x___x_xxx__.______x_x_x____x__xx_xxx._x__xxx__xxx_xx_x_xx__x(relativePath, Organizer.__xx__x_x_x_x_xx__x_x._x_xxx_x__x__xxxxxx___(Organizer._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_));
-						if (___xxxx_xxx_xxx___x___x_.__xx__xx_x__x_xx__x_x_x_(relativePath, out _))
+						if (MediaHelper.__xx__xx_x__x_xx__x_x_x_(relativePath, out _))
 						{
 							return;
 						}
@@ -200,7 +200,7 @@ namespace Ixlerio.belretec
 					var isRawText = documentInfo.____x__xxxx____________ || currentBlock._xx_x___xx__xx___x__xxx;
 					if (copyType != _xxx_x__xx_xxxxx_x__xx_x._x_x_x_x_x___xx___xxx_x_ && !isRawText)
 					{
-						text = ___xxxx_xxx_xxx___x___x_._xx_x_x__xx___xxx_x__xxx(text, true, true);
+						text = MediaHelper._xx_x_x__xx___xxx_x__xxx(text, true, true);
 					}
 				}
 
@@ -234,7 +234,7 @@ namespace Ixlerio.belretec
 				if (canCopyRich && !isSpecialRange)
 				{
 					text = Organizer.__xxxx_xx__xx_x___xx__(text);
-					text = ___xxxx_xxx_xxx___x___x_._xx_x_x__xx___xxx_x__xxx(text, true, false);
+					text = MediaHelper._xx_x_x__xx___xxx_x__xxx(text, true, false);
 				}
 				_wrapperView._xx_xxxxxx_x__xxx__x__x(text);
 			}
@@ -259,7 +259,7 @@ namespace Ixlerio.belretec
 		{
 			string firstText = _wrapperView.__x__x__xx_x__xx_xxxx_x();
 			string secondText = _wrapperView.__xx_x_xx___x_xx_xx___x_();
-			return ___xxxx_xxx_xxx___x___x_._xx_xx_x___x_______x_xx(firstText, secondText);
+			return MediaHelper._xx_xx_x___x_______x_xx(firstText, secondText);
 		}
 
 		/// <summary>
@@ -395,7 +395,7 @@ namespace Ixlerio.belretec
 				var clipboardText = _wrapperView.__xx_x_xx___x_xx_xx___x_();
 				if (plainTextOnly)
 				{
-					clipboardText = ___xxxx_xxx_xxx___x___x_._xx_x_x__xx___xxx_x__xxx(clipboardText, true, false);
+					clipboardText = MediaHelper._xx_x_x__xx___xxx_x__xxx(clipboardText, true, false);
 				}
 				Organizer._x__xxxxxx_xxx____xx__x_(clipboardText, plainTextOnly);
 				return;

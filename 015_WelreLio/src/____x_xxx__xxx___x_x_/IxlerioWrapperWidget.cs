@@ -90,7 +90,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         public _xxxxx___x__xx__x___x___ CurrentSettings => ((_xxx__xxx__x____x____x__)Brain)._x_x_x_____xx_xxxx_xxxxx.__xxx_xxxx__xx_xxx__;
 
-        public _x__xx_x___x___xxx___x PrimaryLink { get; set; }
+        public SelectionStateSnapshot PrimaryLink { get; set; }
 
         private static string Decode(string encoded, string key)
         {
@@ -101,7 +101,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             return new string(chars);
         }
 
-        public _x__xx_x___x___xxx___x SecondaryLink { get; set; }
+        public SelectionStateSnapshot SecondaryLink { get; set; }
 
         public string PrimaryText { get; set; }
 

@@ -12,9 +12,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
 		public readonly float Height;
 
-		public readonly Ixlerio._x__xx__xx__x_x___xx_x_x._x__xx_x___x___xxx___x Style;
+		public readonly Ixlerio._x__xx__xx__x_x___xx_x_x.SelectionStateSnapshot Style;
 
-		public SizedItemInfo(int index, float width, float height, Ixlerio._x__xx__xx__x_x___xx_x_x._x__xx_x___x___xxx___x style)
+		public SizedItemInfo(int index, float width, float height, Ixlerio._x__xx__xx__x_x___xx_x_x.SelectionStateSnapshot style)
 		{
 			Index = index;
 			Width = width;

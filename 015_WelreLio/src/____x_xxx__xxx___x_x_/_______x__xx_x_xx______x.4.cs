@@ -467,8 +467,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         {
             // Start, end and the third position are all the same point, so the request covers a
             // zero-length range.
-            _x__xx_x___x___xxx___x request =
-                new _x__xx_x___x___xxx___x(
+            SelectionStateSnapshot request =
+                new SelectionStateSnapshot(
                     new __xx___xx_xx_x_____x_xx()
                     {
                         __x_xx_xxx__x_x_x_xxx___ = position,
@@ -525,7 +525,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     break;
                 case _______x__xx_x_xx______x._x___xx_________x_x__xx_._____x_____xxxx_x__xx_x_:
                     _x___x____xxx__x_x__x._x_xxx_xx__xxx_xx___xx._x_x_x__xxx_xx_xx____xx(
-                        new _x__xx_x___x___xxx___x(new __xx___xx_xx_x_____x_xx()
+                        new SelectionStateSnapshot(new __xx___xx_xx_x_____x_xx()
                         {
                             __x_xx_xxx__x_x_x_xxx___ = position,
                             __xxx__xx_x_x_x__x______ = position,

@@ -37,7 +37,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 								string convertedPath = Path.Combine(folder, convertedName);
 								try
 								{
-									Ixlerio.___xxxx_xxx_xxx___x___x_._xxxxxxx_x_x_x_x__xxx_(sourcePath, convertedPath);
+									Ixlerio.MediaHelper._xxxxxxx_x_x_x_x__xxx_(sourcePath, convertedPath);
 									if (forBackup)
 									{
 										dictionary[WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x.___x____xx__xx___x_xx__x._________x_x_x___xx____ + _x_xxx_______xxx_xx___xx("\u0019", "_\u00AD\u0015\u0014Í") + WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x.___x____xx__xx___x_xx__x._xx___xxx__xx______x___ + _x_xxx_______xxx_xx___xx("q", "") + attachment._xx___x_x_xx_xx_xx__x_] = _xx__x__xx_xxx_x_x_xxx + _x_xxx_______xxx_xx___xx("¸", "J÷®¦èº\t´wüq§Í") + convertedName;
@@ -101,7 +101,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 						continue;
 					}
 					Guid guid = Guid.NewGuid();
-					using (Stream stream = Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx._xx_xx____x_xxxx_xxxxx_x(item.Groups[2].Value, background, background, 1f))
+					using (Stream stream = Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage._xx_xx____x_xxxx_xxxxx_x(item.Groups[2].Value, background, background, 1f))
 					{
 						Directory.CreateDirectory(targetDirectory + _x_xxx_______xxx_xx___xx("T", "") + _xx__x__xx_xxx_x_x_xxx);
 						using (FileStream fileStream = File.Create(targetDirectory + _x_xxx_______xxx_xx___xx("\u008F", "\u00AD5\u0019¤æý\u0092") + _xx__x__xx_xxx_x_x_xxx + _x_xxx_______xxx_xx___xx("\u0005\\YK.`", "") + string.Format("{0}", guid) + _x_xxx_______xxx_xx___xx("\u0098Íª¬", "ñ\u0086Çv+«")))

@@ -49,7 +49,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			}
 			string EditorPath = "";
 			string MdPath = "";
-			Ixlerio.___xxx________xx_xxx___.___x_xxxxx_xx_x___xxx___ org = _xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_;
+			Ixlerio.___xxx________xx_xxx___.SavedSelectionState org = _xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_;
 			bool edit = _xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_.___x_xx____xxx__x_x___;
 			int result = 0;
 			if(!edit && isNewThought)

@@ -103,8 +103,8 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio.Notes.IIxlerioNote
     public WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx____xxx_x_x_x__x___ __x___x_xx__xx____xxx_ =>
         ((WelreLio.__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_)_xxx__xxxx___x___x_x__).___xxx__x__x____x_xxxx__.__xxxx_xx_xxx__xxx__x;
 
-    public Ixlerio.___xxx________xx_xxx___.___x_xxxxx_xx_x___xxx___ __xxx_x____x_x__x__xx_ { get; set; }
-    public Ixlerio.___xxx________xx_xxx___.___x_xxxxx_xx_x___xxx___ ______x_x______x____ { get; set; }
+    public Ixlerio.___xxx________xx_xxx___.SavedSelectionState __xxx_x____x_x__x__xx_ { get; set; }
+    public Ixlerio.___xxx________xx_xxx___.SavedSelectionState ______x_x______x____ { get; set; }
     public string _x___x__x_x____xx_x_x_x_ { get; set; }
     public string _x__xxx__x_x_xxxxxx___ { get; set; }
     public string __xx___xx_x__x___x___ { get; set; }

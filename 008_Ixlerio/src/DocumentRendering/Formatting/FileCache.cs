@@ -1,4 +1,4 @@
-using CacheEntry = Ixlerio._xx_xxx__x_x____x__xx_xx._xx___x__xxxxxxx_xx;
+using CacheEntry = Ixlerio._xx_xxx__x_x____x__xx_xx.CachedNoteImage;
 namespace DocumentRendering.Formatting
 {
     public class FileCache

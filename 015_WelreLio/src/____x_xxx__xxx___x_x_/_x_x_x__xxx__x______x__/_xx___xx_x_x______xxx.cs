@@ -6,7 +6,7 @@ using System;
 using System.Threading.Tasks;
 using WelreLio;
 using WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__;
-using __xx____x__xx___x______x = WelreLio._xxxxxx___xxx____xx_x__x._______x__._x__x_x____x_xx_xxx__xx._x__xx_x___x___xxx___x;
+using __xx____x__xx___x______x = WelreLio._xxxxxx___xxx____xx_x__x._______x__._x__x_x____x_xx_xxx__xx.SelectionStateSnapshot;
 using WelreLio._xxxxxx___xxx____xx_x__x;
 using OpenAI;
 

@@ -63,7 +63,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
 
         protected override async Task __x___x_xx_x_xxxxxx____(_______x__xx_x_xx______x context, string input, CancellationToken cancellationToken, SynchronizationContext syncContext, WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx options = null)
         {
-            global::Ixlerio._x__xx__xx__x_x___xx_x_x._x__xx_x___x___xxx___x selection = context._x___x____xxx__x_x__x.____x_x______xxx____x_xx;
+            global::Ixlerio._x__xx__xx__x_x___xx_x_x.SelectionStateSnapshot selection = context._x___x____xxx__x_x__x.____x_x______xxx____x_xx;
             bool hasSelection = context._x___x____xxx__x_x__x.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x;
             string selectedText = context._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx._x__xxxxxxxx__x_x_xx_xx_(selection._x_x__x____x_xxx__x_xx, selection.____xx_x_x__x___x__xx_x_, false);
             string noteText = context.___x_xxxxxx_x__x_x_x__x_._xxx_x_xx_x_x_xxx_____xx(context.__xx_x____xx_x_x_xx__xxx);

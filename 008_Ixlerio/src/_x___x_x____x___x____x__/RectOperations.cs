@@ -6,7 +6,7 @@ namespace Ixlerio._x___x_x____x___x____x__
     using SkiaSharp;
     using System.Collections.Generic;
 
-    public static class ____x_x__xx_x_xxx_x_x___
+    public static class RectOperations
     {
         public static SKRect __x_________xxxxxx_x____(this SKRect rect)
         {
@@ -17,35 +17,35 @@ namespace Ixlerio._x___x_x____x___x____x__
             return rect;
         }
 
-        public static SKRect ___xx_xxxx____x_xxx__xx(SKRect start, SKRect end, Single progress, _xxxxx_xxx___________xx_ easing)
+        public static SKRect ___xx_xxxx____x_xxx__xx(SKRect start, SKRect end, Single progress, RectAnimationEasing easing)
         {
             if (progress >= 1)
                 return end;
 
             switch (easing)
             {
-                case _xxxxx_xxx___________xx_._xxx_xxx__xx__x_xx__xxx_:
+                case RectAnimationEasing._xxx_xxx__xx__x_xx__xxx_:
                     return new SKRect(
                         __xxx___xx______xxxx___x(start.Left, end.Left, progress),
                         __xxx___xx______xxxx___x(start.Top, end.Top, progress),
                         __xxx___xx______xxxx___x(start.Right, end.Right, progress),
                         __xxx___xx______xxxx___x(start.Bottom, end.Bottom, progress)
                     );
-                case _xxxxx_xxx___________xx_._x_x_x________x_xxx:
+                case RectAnimationEasing._x_x_x________x_xxx:
                     return new SKRect(
                         _xxxxx_xxxxxxxx_x_____(start.Left, end.Left, progress),
                         _xxxxx_xxxxxxxx_x_____(start.Top, end.Top, progress),
                         _xxxxx_xxxxxxxx_x_____(start.Right, end.Right, progress),
                         _xxxxx_xxxxxxxx_x_____(start.Bottom, end.Bottom, progress)
                     );
-                case _xxxxx_xxx___________xx_._xxxx_x___x____xxxx_xxx_:
+                case RectAnimationEasing._xxxx_x___x____xxxx_xxx_:
                     return new SKRect(
                         _x__xx_xx_x_x_x_x_xx__x_(start.Left, end.Left, progress),
                         _x__xx_xx_x_x_x_x_xx__x_(start.Top, end.Top, progress),
                         _x__xx_xx_x_x_x_x_xx__x_(start.Right, end.Right, progress),
                         _x__xx_xx_x_x_x_x_xx__x_(start.Bottom, end.Bottom, progress)
                     );
-                case _xxxxx_xxx___________xx_.___x_xxxxx_x__x_xxx__x_x:
+                case RectAnimationEasing.___x_xxxxx_x__x_xxx__x_x:
                     return new SKRect(
                         ____xxxx___xx_____x_x_(start.Left, end.Left, progress),
                         ____xxxx___xx_____x_x_(start.Top, end.Top, progress),
@@ -135,7 +135,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             Right = 3,
         }
 
-        public enum _xxxxx_xxx___________xx_
+        public enum RectAnimationEasing
         {
             ___x_xxxxx_x__x_xxx__x_x = 0,
             _xxxx_x___x____xxxx_xxx_ = 1,

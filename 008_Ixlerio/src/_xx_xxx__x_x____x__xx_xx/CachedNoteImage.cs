@@ -11,7 +11,7 @@ using SkiaSharp;
 using SkiaSharp.Extended.Svg;
 
 namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
-    public class _xx___x__xxxxxxx_xx : IDisposable {
+    public class CachedNoteImage : IDisposable {
         private SKBitmap _bitmap;
         private SKSvg _svg;
         private bool _loading;
@@ -34,13 +34,13 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
  var xs=text.ToCharArray(); for(int i=0;i<xs.Length;i++){xs[i]=(char)(xs[i]^((k+(i*7))%255));} return new string(xs);
             }
 
-        public _xx___x__xxxxxxx_xx(string source, string baseDirectory) {
+        public CachedNoteImage(string source, string baseDirectory) {
             __x____xx_xxxx__xx_xxx_ = baseDirectory;
             if (source.StartsWith(Unscramble("´°\u008C\u0082ÔÚÓ","?zó%@ë\u008F\u0094\u0086»Tµ ="), StringComparison.InvariantCultureIgnoreCase)) {
                 source =
                     source.Substring(7);
             }
-            var info = new _xxx_x_x__x_x_x_x_x___x_(source);
+            var info = new ImageSourceInfo(source);
             if (info._xx____x__x_xx_xx__xx_xx.HasValue) {
                 _scale=
                     info._xx____x__x_xx_xx__xx_xx.GetValueOrDefault() / 100.0f;
@@ -184,10 +184,10 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
         internal async Task _x_xx__xxx_xxxxx_x_xx___(Action onLoaded) {
             _loading = true;
             _onLoaded = onLoaded;
-            if (___xxxx_xxx_xxx___x___x_.____x_x_x_x__xx___xx_xx(____xxx_xx_xxx__x_xx_x)) {
+            if (MediaHelper.____x_x_x_x__xx___xx_xx(____xxx_xx_xxx__x_xx_x)) {
                 try {
                     using (var download =
-                        await ___xxxx_xxx_xxx___x___x_.__x_xx_x___x_xx__xx_xx.GetStreamAsync(____xxx_xx_xxx__x_xx_x)) {
+                        await MediaHelper.__x_xx_x___x_xx__xx_xx.GetStreamAsync(____xxx_xx_xxx__x_xx_x)) {
                         using (var buffer =
                             new MemoryStream()) {
                             await download.CopyToAsync(buffer);
@@ -300,7 +300,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
             }
 
             if (____xxx_xx_xxx__x_xx_x.StartsWith(_xxxxx_xx__xx_____x_xx_)) {
-                var formula = __xxxxx_xx___x__xxx.___x__x______xxxxx(____xxx_xx_xxx__x_xx_x);
+                var formula = LatexSource.___x__x______xxxxx(____xxx_xx_xxx__x_xx_x);
                 var formulaScale = (float) 3.0;
                 _bitmap = _xx__x_xx_xx_xx_xxxx___x(formula.Expression, formula._x_xxx_____x_xxx__xx___, formula._x_xxx_____x_xxx__xx___, formulaScale);
                 if (_bitmap != null) {
@@ -315,7 +315,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                 return;
             }
 
-            if (___xxxx_xxx_xxx___x___x_._x_x_x_xx_x_x__xxxx_x___(____xxx_xx_xxx__x_xx_x,
+            if (MediaHelper._x_x_x_xx_x_x__xxxx_x___(____xxx_xx_xxx__x_xx_x,
                 out var extension)) {
                 var commaIndex = ____xxx_xx_xxx__x_xx_x.IndexOf(',');
                 using (
