@@ -10,7 +10,7 @@ using BrainClient = WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx;
 namespace WelreLio.Tests
 {
     // The brain client (010 ___xxxx____x___x___xx_x_/_____xxx__x_x____x___x_.cs on its base ___x__x_x____xxxx__x_xxx) as the
-    // client registration (015 DesktopServiceRegistrar.cs, with the client's own 010 _x__x_x_xxx_xxx____xxx.cs and the core's)
+    // client registration (015 DesktopServiceRegistrar.cs, with the client's own 010 BrainClientRegistration.cs and the core's)
     // registers it, resolved from the container on a temp data root. What the front end registers (the user interaction,
     // the brain view, the message service, the native utilities ...) is handed in as proxies that answer defaults; the
     // searcher the registration binds is given its index folder. Opening a brain is not run: the base's static fields stop

@@ -70,7 +70,7 @@ namespace WelreLio.Tests
             container.Register<WelreLio.Client.Data.IClientDataConnectionManager, WelreLio.Client.Data.SqliteClientDataConnectionManager>().AsSingleton();
             container.Register<WelreLio.Core.Data.IBrainDataConnectionManager, SqliteBrainDataConnectionManager>().AsSingleton();
             container.Register<IBrainAccessEntryProvider, BrainAccessEntryProvider>().AsSingleton();
-            // as the client's own registration (010 _x__x_x_xxx_xxx____xxx.cs) registers it
+            // as the client's own registration (010 BrainClientRegistration.cs) registers it
             container.Register<ThumbnailProvider>().AsSingleton();
 
             ((SqliteBrainDataConnectionManager)container.Resolve<WelreLio.Core.Data.IBrainDataConnectionManager>()).CreateDatabase(new BrainDescriptor { Id = brainId });

@@ -29,7 +29,7 @@ namespace WelreLio._x___x__xxx_x_x_x____x_x
     }
 
     /// <summary>The loader of images that SkiaSharp cannot decode (the view sets one on AppKit).</summary>
-    public static class _x__x___xx______x__x_x__
+    public static class ImageLoaderFallback
     {
         public static Func<Stream, SKBitmap> FallbackImageLoader { get; set; }
     }

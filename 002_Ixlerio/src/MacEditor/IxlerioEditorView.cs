@@ -79,7 +79,7 @@ namespace Ixlerio.MacEditor
                 ClipboardHelper.ExternalDataPasteboardType
             };
 
-            WelreLio._x___x__xxx_x_x_x____x_x._x__x___xx______x__x_x__.FallbackImageLoader = stream =>
+            WelreLio._x___x__xxx_x_x_x____x_x.ImageLoaderFallback.FallbackImageLoader = stream =>
             {
                 stream.Seek(0, SeekOrigin.Begin);
                 return NSImage.FromStream(stream).ToSKBitmap();

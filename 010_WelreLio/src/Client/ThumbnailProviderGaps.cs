@@ -1,5 +1,5 @@
 // Gap: what the thumbnail provider (ThumbnailProvider.cs, registered by the client's registration
-// ___xxxx____x___x___xx_x_/_x__x_x_xxx_xxx____xxx.cs) names and no file declares, and the members it calls on classes built
+// ___xxxx____x___x___xx_x_/BrainClientRegistration.cs) names and no file declares, and the members it calls on classes built
 // under other names (its join lines name them). Worked out from the provider, its scrambled twin
 // (___xxxx____x___x___xx_x_/_x__x__xxx_xxxxxx_xxx__x.cs) and its unbuilt readable versions (WebIconFetcher.cs,
 // IconDownloader.cs):

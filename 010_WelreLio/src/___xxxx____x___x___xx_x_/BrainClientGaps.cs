@@ -167,7 +167,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_
         Exact = ThoughtNamesOnly,
     }
 
-    public class ___x___x_x_xx_x_xx__xxx_
+    public class ClientBrainUser
     {
     }
 

@@ -4,7 +4,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 {
     /// <summary>
     /// The client's dependencies as the front end hands them to the client's service registration
-    /// (_x__x_x_xxx_xxx____xxx) and to the client logic; the front end then starts the client through
+    /// (BrainClientRegistration) and to the client logic; the front end then starts the client through
     /// it with the invoker that runs work on its UI thread (the macOS start's AppDelegate): the client's
     /// start, ClientStartup.Start. The front end's services object, a ClientStartup, implements it.
     /// </summary>

@@ -1,4 +1,4 @@
-// Gap: three services that the client's own registration (_x__x_x_xxx_xxx____xxx.cs, the last line of 015's client
+// Gap: three services that the client's own registration (BrainClientRegistration.cs, the last line of 015's client
 // registration) registers as singletons and that no file declares under any name: no other file names them, and no
 // file calls a member of them. Its readable copies name the services in these places differently from each other
 // (Client/Configuration.cs: StoreFileLocationProvider, BrainSettingsGetter, DataConnectionManager; ClientSync/

@@ -40,9 +40,9 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
 
     public bool IsDefault { get; set; }
 
-    public WelreLio.____x___xxxxx_x_xx_xxxx._x__x_x__x_x__xxxxx_x_x_._xxxx_xx__x__xx_xx_x__xx Layout { get; set; }
+    public WelreLio.____x___xxxxx_x_xx_xxxx._x__x_x__x_x__xxxxx_x_x_.ClientOptionsLayout Layout { get; set; }
 
-    public __xxxx_xxxx_xx_x_xxxxx_ Mode { get; set; }
+    public ClientOptionsMode Mode { get; set; }
 
     public bool IsSelected { get; set; }
   }

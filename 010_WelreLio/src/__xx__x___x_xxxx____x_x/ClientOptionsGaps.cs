@@ -2,14 +2,14 @@
 // the caller sets and reads back through an auto-property; no built file names a member of them.
 namespace WelreLio.____x___xxxxx_x_xx_xxxx._x__x_x__x_x__xxxxx_x_x_
 {
-    public enum _xxxx_xx__x__xx_xx_x__xx
+    public enum ClientOptionsLayout
     {
     }
 }
 
 namespace WelreLio.__xx__x___x_xxxx____x_x
 {
-    public enum __xxxx_xxxx_xx_x_xxxxx_
+    public enum ClientOptionsMode
     {
     }
 }

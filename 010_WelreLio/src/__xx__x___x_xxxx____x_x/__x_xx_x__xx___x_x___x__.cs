@@ -12,7 +12,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
 
         private bool extraOption13;
 
-        private ___x___x___xxx____x_xxxx layout;
+        private ClientLayout layout;
 
         private _xx_x__xx_____xx_x___x_ cursorColumn;
 
@@ -278,9 +278,9 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
         /// <summary>
         /// The current theme the user has selected.
         /// </summary>
-        public ___xx__xx__xxxxxx_xx___x _x_x___x__xx_xxxx_x_x_xx
+        public ClientTheme _x_x___x__xx_xxxx_x_x_xx
         {
-            get => this._x___x_xxx_xx___xx_x_x_<___xx__xx__xxxxxx_xx___x>(ThemeKey);
+            get => this._x___x_xxx_xx___xx_x_x_<ClientTheme>(ThemeKey);
             set => _xxxxx__x____xx_x__x____(ThemeKey, value);
         }
 
@@ -837,7 +837,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
         /// <summary>
         /// The current layout to use.
         /// </summary>
-        public ___x___x___xxx____x_xxxx _x__xx_x__xxx_____x_
+        public ClientLayout _x__xx_x__xxx_____x_
         {
             get => layout;
             set
@@ -1054,7 +1054,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             this._x____x___xxx___xxx__xx<bool>(IncludeSystemFilesKey, false);
             this._x____x___xxx___xxx__xx<____xxxxx__xxxxxxx__xx_>(CurrentProjectKey, ____xxxxx__xxxxxxx__xx_._xxx_____xxx__xx_xx___xx);
             this._x____x___xxx___xxx__xx<global::Ixlerio._xxxx__x_x_____xx_____x_>(ExtraModeKey, (global::Ixlerio._xxxx__x_x_____xx_____x_)0);
-            this._x____x___xxx___xxx__xx<___x___x___xxx____x_xxxx>(LayoutKey, ___x___x___xxx____x_xxxx.________xx_____x_____xxx);
+            this._x____x___xxx___xxx__xx<ClientLayout>(LayoutKey, ClientLayout.________xx_____x_____xxx);
             this._x____x___xxx___xxx__xx<_xx_x__xx_____xx_x___x_>(CursorColumnKey, _xx_x__xx_____xx_x___x_._x_x_xx_xx_xx_x__xxx_);
             this._x____x___xxx___xxx__xx<_xx_x__xx_____xx_x___x_>(CursorRowKey, _xx_x__xx_____xx_x___x_._x__x__xxxx__x__x__x___);
             this._x____x___xxx___xxx__xx<bool>(ExtraOption14Key, true);
@@ -1071,7 +1071,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             this._x____x___xxx___xxx__xx<bool>(ScanSkipKey, true);
             this.______xx__x_x__xx_x____x<string>(CurrentFolderKey, null);
             this._x____x___xxx___xxx__xx<bool>(IdeWriterZipsKey, true);
-            this._x____x___xxx___xxx__xx<___xx__xx__xxxxxx_xx___x>(ThemeKey, ___xx__xx__xxxxxx_xx___x.___xx___xxxxxx_xxx____x_);
+            this._x____x___xxx___xxx__xx<ClientTheme>(ThemeKey, ClientTheme.___xx___xxxxxx_xxx____x_);
             this._x____x___xxx___xxx__xx<float>(InactiveOpacityKey, 1.2f);
             this._x____x___xxx___xxx__xx<float>(StatusBarMarginKey, 1.6f);
             this._x____x___xxx___xxx__xx<int>(BackgroundImageKey, 80);
@@ -1137,7 +1137,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
             this.______xx__x_x__xx_x____x<string>(CurrentTrayUserKey, null);
             this.______xx__x_x__xx_x____x<string>(ExtraText3Key, null);
             extraOption13 = this._x___x_xxx_xx___xx_x_x_<bool>(ExtraOption13Key);
-            layout = this._x___x_xxx_xx___xx_x_x_<___x___x___xxx____x_xxxx>(LayoutKey);
+            layout = this._x___x_xxx_xx___xx_x_x_<ClientLayout>(LayoutKey);
             cursorColumn = this._x___x_xxx_xx___xx_x_x_<_xx_x__xx_____xx_x___x_>(CursorColumnKey);
             cursorRow = this._x___x_xxx_xx___xx_x_x_<_xx_x__xx_____xx_x___x_>(CursorRowKey);
             extraOption16 = this._x___x_xxx_xx___xx_x_x_<bool>(ExtraOption16Key);

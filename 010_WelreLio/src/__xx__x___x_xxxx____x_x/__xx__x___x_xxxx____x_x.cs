@@ -2,7 +2,7 @@ using WelreLio.__xxxx_x__xx_x_xx_x_x___;
 
 namespace WelreLio.__xx__x___x_xxxx____x_x
 {
-	public enum ___x___x___xxx____x_xxxx
+	public enum ClientLayout
 	{
 		________xx_____x_____xxx = 0,
 		_x_x_xx_xx________xx__ = 1,
@@ -24,7 +24,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
 		__x_x_x_xx__xxxxx___x = 1,
 	}
 
-	public enum _x__x_x__xx_xx_xxxx
+	public enum SuggestionMode
 	{
 		__x___x__xx_xx__x__xx__ = 0,
 		_____x_xx_x___xx_x__x_xx = 1,
@@ -65,7 +65,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
 		___xxxx_x_x______xx_____ = 2,
 	}
 
-	public enum ___xx__xx__xxxxxx_xx___x
+	public enum ClientTheme
 	{
 		___x__xxxx____x_x_x_x_ = 0,
 		_x____xx_x__xxxxx_x_x_ = 1,

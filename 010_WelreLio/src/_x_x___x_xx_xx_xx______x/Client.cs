@@ -132,7 +132,7 @@ public class ____xxxxx_xx___xxxx__ : IFileSystemEventProcessor
                 fileEvent.___xxx_x_x__x_xxxx_xxx_x);
         }
 
-        _synchronizer.Value.____xx_x______xx_xxxxx_(entryId, (WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__) (-1),
+        _synchronizer.Value.____xx_x______xx_xxxxx_(entryId, (WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__) (-1),
                                                     entry);
     }
 }

@@ -3,7 +3,7 @@
 // No built file names a member of them; both are partial for the members their other callers name.
 namespace WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___
 {
-    public partial class ____xxxx__xxxxxx_x__x_xx
+    public partial class AttachmentEntity
     {
     }
 }

@@ -33,12 +33,12 @@ public class __x_xx_x_x__xx____xx : __xxxxx_xxx__x_x_xxx_xxx
         _____xxx__xxx____xx_x_x?._xx_xxx_xxx_x___xx______(this, isReload);
     }
 
-    public List<____xxxx__xxxxxx_x__x_xx> ________x__xxxxx___xx(Guid thoughtId, ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ locationType, string folderPath)
+    public List<AttachmentEntity> ________x__xxxxx___xx(Guid thoughtId, AttachmentEntity._x__x__xx_x_x___xxxx__ locationType, string folderPath)
     {
         __x___x_xx_x_xxx_xx_xxx result = _xx_xxx__x_xxxxxx__x_x__.__x_x____x__xxxxxxx_x_x_(_x___x_xx___x_x__xx___x_, thoughtId, locationType);
         if( ((___xx_xx___x_x_x_x__xxxx<__x___x_xx_x_xxx_xx_xxx>)result).___x___xx_x_x_xx_xxxxx__() )
         {
-            return new List<____xxxx__xxxxxx_x__x_xx>();
+            return new List<AttachmentEntity>();
         }
         return result.Data.Attachments.OrderBy(attachment => attachment.Position).ThenBy(attachment => attachment.Name).Where(attachment => attachment.Location.StartsWith(folderPath) && attachment.Location != folderPath).ToList();
     }
@@ -48,7 +48,7 @@ public class __x_xx_x_x__xx____xx : __xxxxx_xxx__x_x_xxx_xxx
         var keyChar = (char) (key[0] + key[1] + key[2] + key[3]); var chars = text.ToCharArray(); for( int i = 0; i < chars.Length; i++ ) { chars[i] = (char) (chars[i] ^ ((keyChar + (i * 7)) % 255)); } return new string(chars);
     }
 
-    public override ___x__xxx__xx___xx__x_ __x_xxx_xxx__xx_x__xx___(Guid thoughtId, ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ locationType, string path, bool flag, ___xx_x__xxxx_xxx__xxxxx attachmentType)
+    public override ___x__xxx__xx___xx__x_ __x_xxx_xxx__xx_x__xx___(Guid thoughtId, AttachmentEntity._x__x__xx_x_x___xxxx__ locationType, string path, bool flag, ___xx_x__xxxx_xxx__xxxxx attachmentType)
     {
         if( attachmentType != ___xx_x__xxxx_xxx__xxxxx.FileSystem )
         {
@@ -64,30 +64,30 @@ public class __x_xx_x_x__xx____xx : __xxxxx_xxx__x_x_xxx_xxx
         relativePath = DecodeString("1", "\u009F_\u001Cý=") + __xx___xx___xxxx__x____._xxxxxxx__x_x__x_xxx_xx + DecodeString("Ê", "") + __xx___xx___xxxx__x____._x_x_x__x__xxxx____x_xx + DecodeString("\u0002", "wM\u0098Ï\u000Bé-{ý\u009A") + fileName;
     }
 
-    public override void ___x_xxxx_____xx__x_x_x_(Guid id, ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ locationType)
+    public override void ___x_xxxx_____xx__x_x_x_(Guid id, AttachmentEntity._x__x__xx_x_x___xxxx__ locationType)
     {
     }
 
     protected override void _xx__xxxxxxxxx_xxxxxx(string location)
     {
-        __x___x_xx_x_xxx_xx_xxx result = _xx_xxx__x_xxxxxx__x_x__.__x_x____x__xxxxxxx_x_x_(__x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_, __x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_, ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.Brain);
+        __x___x_xx_x_xxx_xx_xxx result = _xx_xxx__x_xxxxxx__x_x__.__x_x____x__xxxxxxx_x_x_(__x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_, __x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_, AttachmentEntity._x__x__xx_x_x___xxxx__.Brain);
         if( ((___xx_xx___x_x_x_x__xxxx<__x___x_xx_x_xxx_xx_xxx>)result)._x_xx_x__xx_xxx__xx_x() )
         {
-            foreach( ____xxxx__xxxxxx_x__x_xx attachment in result.Data.Attachments.Where(item => item.Location == location) )
+            foreach( AttachmentEntity attachment in result.Data.Attachments.Where(item => item.Location == location) )
             {
                 ___x___xx_x_x____x__xx__(((_xx_xx__xxx____xxx__x)attachment).Id, true);
             }
         }
     }
 
-    protected override void ___x____x_xxxx____xx_(__xxxxx__xxxxx_x_xx__x_ thought, string location, ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ locationType)
+    protected override void ___x____x_xxxx____xx_(__xxxxx__xxxxx_x_xx__x_ thought, string location, AttachmentEntity._x__x__xx_x_x___xxxx__ locationType)
     {
         __x___x_xx_x_xxx_xx_xxx result = _xx_xxx__x_xxxxxx__x_x__.__xxxxx_xx__xx__x__xx_x(_x___x_xx___x_x__xx___x_, thought.Data._xxxx__x__xxxx___x__x_.Value, locationType);
         if( !((___xx_xx___x_x_x_x__xxxx<__x___x_xx_x_xxx_xx_xxx>)result)._x_xx_x__xx_xxx__xx_x() )
         {
             return;
         }
-        foreach( ____xxxx__xxxxxx_x__x_xx attachment in result.Data.Attachments.ToList() )
+        foreach( AttachmentEntity attachment in result.Data.Attachments.ToList() )
         {
             if( attachment.Location.Equals(location, StringComparison.InvariantCultureIgnoreCase) )
             {
@@ -110,11 +110,11 @@ public class __x_xx_x_x__xx____xx : __xxxxx_xxx__x_x_xxx_xxx
 
     protected override __x___x_xx_x_xxx_xx_xxx __xxxx_x_xxxxxx__x__(_x___xx_xx___x_x_x_xx_._____xxxx_xx_xxx__xx__x request)
     {
-        List<____xxxx__xxxxxx_x__x_xx> attachments;
+        List<AttachmentEntity> attachments;
         _xx_xxx_xx_xx__xxxxx___ settings = __x____x__xx_x_xx_xx__x.__xx__xxxx___xx__xx__x_x;
         if( !settings._x__xx__x____x_____x_xx )
         {
-            if( !(request.__xx___xxx_xxx_x_x__x_x.Count == 1 && request.__xx___xxx_xxx_x_x__x_x.Single().___x___x__xx_xx_x__xxxx_.___x_x__xx___xx___x_x_ == ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.Brain) )
+            if( !(request.__xx___xxx_xxx_x_x__x_x.Count == 1 && request.__xx___xxx_xxx_x_x__x_x.Single().___x___x__xx_xx_x__xxxx_.___x_x__xx___xx___x_x_ == AttachmentEntity._x__x__xx_x_x___xxxx__.Brain) )
             {
                 if( request.__xx___xxx_xxx_x_x__x_x.Any(item => item._x___xxxxx_x________x__ == ___x_x______x_x__x___x.Read || item._x___xxxxx_x________x__ == ___x_x______x_x__x___x.LookupRelative) )
                 {
@@ -139,7 +139,7 @@ public class __x_xx_x_x__xx____xx : __xxxxx_xxx__x_x_xxx_xxx
                 return ___xx_xx___x_x_x_x__xxxx<__x___x_xx_x_xxx_xx_xxx>._xx_x__x__x__x_x_____xxx(new[] { DecodeString("", "t\u0083D\u0018kZ>") + source.__x_x_xx_xxx__x_xxx_x__x });
             }
         }
-        attachments = new List<____xxxx__xxxxxx_x__x_xx>();
+        attachments = new List<AttachmentEntity>();
         using( _x__x__xx____xxx_x______._xx___x_x_xxxx_x_xx_x_xx(null) )
         {
             if( request.__xxxxxxxxx__x_x__x___x_.Contains(_x___x___x____x_xx__x__._____xxx_xx_xxx_x__x_xx_) )
@@ -186,7 +186,7 @@ public class __x_xx_x_x__xx____xx : __xxxxx_xxx__x_x_xxx_xxx
                     {
                         __xxxx_x__x_xxx_x_____x_ attachmentKind;
                         double position;
-                        ____xxxx__xxxxxx_x__x_xx newAttachment;
+                        AttachmentEntity newAttachment;
                         __x___x_xx_x_xxx_xx_xxx addResult;
                         if( !source.__x_x_xx__xx_x_x____xxxx && !source.___x___x__xx_xx_x__xxxx_.__xxx_____x_x_x_xx_xx___ && request.__xx_______xxxxx_____xx_[source.__x_x_xx_xxx__x_xxx_x__x] != _x_xxx_x__x_x___xx__xx_x.Link )
                         {
@@ -250,7 +250,7 @@ public class __x_xx_x_x__xx____xx : __xxxxx_xxx__x_x_xxx_xxx
                         }
                         attachmentKind = source._x___xxxxx_x________x__ == ___x_x______x_x__x___x.Read ? source.__x_x_xx__xx_x_x____xxxx ? __xxxx_x__x_xxx_x_____x_.InternalChild : __xxxx_x__x_xxx_x_____x_.InternalFile : source.__x_x_xx__xx_x_x____xxxx ? __xxxx_x__x_xxx_x_____x_.ExternalChild : __xxxx_x__x_xxx_x_____x_.ExternalFile;
                         position = _xx_xxx__x_xxxxxx__x_x__._x_x__xx______xxxx_x__x(__x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_, source.___x___x__xx_xx_x__xxxx_._x_x_x__xx_x____x__xx_x_, source.___x___x__xx_xx_x__xxxx_.___x_x__xx___xx___x_x_).Item-1;
-                        newAttachment = new ____xxxx__xxxxxx_x__x_xx(__x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_, source.___x___x__xx_xx_x__xxxx_._x_x_x__xx_x____x__xx_x_, source.___x___x__xx_xx_x__xxxx_.___x_x__xx___xx___x_x_, source.___x_x______xx___xxxx__, source.__xxx__x__x_x_x___x___x, source.___xxxxx_xx_xxx_x_______, source.__xxx_xxx____xxx_______, attachmentKind, position);
+                        newAttachment = new AttachmentEntity(__x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_, source.___x___x__xx_xx_x__xxxx_._x_x_x__xx_x____x__xx_x_, source.___x___x__xx_xx_x__xxxx_.___x_x__xx___xx___x_x_, source.___x_x______xx___xxxx__, source.__xxx__x__x_x_x___x___x, source.___xxxxx_xx_xxx_x_______, source.__xxx_xxx____xxx_______, attachmentKind, position);
                         if( source._x___xxxxx_x________x__ == ___x_x______x_x__x___x.Read )
                         {
                             using( var stream = File.OpenRead(source.__x_x_xx_xxx__x_xxx_x__x) )
@@ -326,10 +326,10 @@ public class __x_xx_x_x__xx____xx : __xxxxx_xxx__x_x_xxx_xxx
 
     protected override void _x_xx_____x___x_x_xxxx__(bool force)
     {
-        ____xxxx__xxxxxx_x__x_xx? found = null;
+        AttachmentEntity? found = null;
         if( _x_x_x_xx_xx__xx___x_x_._____x__x_xxxx_x__x_xxxx.HasValue )
         {
-            __x___x_xx_x_xxx_xx_xxx result = _xx_xxx__x_xxxxxx__x_x__.__xxxxx_xx__xx__x__xx_x(__x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_, _x_x_x_xx_xx__xx___x_x_._____x__x_xxxx_x__x_xxxx.Value, ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.Thought);
+            __x___x_xx_x_xxx_xx_xxx result = _xx_xxx__x_xxxxxx__x_x__.__xxxxx_xx__xx__x__xx_x(__x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_, _x_x_x_xx_xx__xx___x_x_._____x__x_xxxx_x__x_xxxx.Value, AttachmentEntity._x__x__xx_x_x___xxxx__.Thought);
             if( ((___xx_xx___x_x_x_x__xxxx<__x___x_xx_x_xxx_xx_xxx>)result)._x_xx_x__xx_xxx__xx_x() )
             {
                 found = result.Data.Attachments.SingleOrDefault(attachment => attachment.Name.StartsWith(DecodeString("âýÏÆÁÙÏ£¿ú", "")));

@@ -78,7 +78,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
             _____xxx__xxx____xx_x_x?._xx_xxx_xxx_x___xx______(this, isNewBrain);
         }
 
-        public _x_xx__x_xx_xxxx_x__xxxx<List<___xxxx____xx__x____x_x_>> __x___x_xx_x___x___xx_x_(Guid sourceId, ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ sourceType)
+        public _x_xx__x_xx_xxxx_x__xxxx<List<___xxxx____xx__x____x_x_>> __x___x_xx_x___x___xx_x_(Guid sourceId, AttachmentEntity._x__x__xx_x_x___xxxx__ sourceType)
         {
             var attachmentsResult = _xx__xx___xx__xxxxx__x__(sourceId, sourceType, true);
             if (attachmentsResult.___x___xx_x_x_xx_xxxxx__())
@@ -87,7 +87,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
         }
 
         public List<___xxxx____xx__x____x_x_> _x_x___x___x_x___x__xx_(Guid sourceId,
-            ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ sourceType, string folderPath)
+            AttachmentEntity._x__x__xx_x_x___xxxx__ sourceType, string folderPath)
         {
             var result = _xx_xxx__x_xxxxxx__x_x__.__x_x____x__xxxxxxx_x_x_(_x___x_xx___x_x__xx___x_, sourceId,
                 sourceType);
@@ -101,7 +101,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                     attachment.__x____xxx___xxxxx_xx__x.StartsWith(folderPath) && attachment.__x____xxx___xxxxx_xx__x != folderPath).ToList();
         }
 
-        public ___xxxx____xx__x____x_x_ __xx__x___xxxx_x__x_x_x(____xxxx__xxxxxx_x__x_xx attachment)
+        public ___xxxx____xx__x____x_x_ __xx__x___xxxx_x__x_x_x(AttachmentEntity attachment)
         {
             if (attachment == null)
                 return null;
@@ -111,7 +111,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
         }
 
         public List<___xxxx____xx__x____x_x_> _xxx___x__x_xxxx__x_x(
-            List<____xxxx__xxxxxx_x__x_xx> attachments)
+            List<AttachmentEntity> attachments)
         {
             var views = new List<___xxxx____xx__x____x_x_>();
             foreach (var attachment in attachments)
@@ -138,7 +138,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
         }
 
         private Dictionary<Guid, Guid> CopyReferencedImages(Guid sourceId,
-            ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ sourceType, string content)
+            AttachmentEntity._x__x__xx_x_x___xxxx__ sourceType, string content)
         {
             var replacedIds = new Dictionary<Guid, Guid>();
             HashSet<string> imageNames = FindReferencedImageNames(content);
@@ -150,7 +150,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                 if (!Guid.TryParse(Path.GetFileNameWithoutExtension(imagePath), out Guid imageId))
                     continue;
                 if (_xx_xxx__x_xxxxxx__x_x__.__x__xx___x____________x(_x___x_xx___x_x__xx___x_, sourceId, sourceType, imagePath, imageId, __xxxx_x__x_xxx_x_____x_.NoteImage)._x_xx_x__xx_xxx__xx_x()) continue;
-                ____xxxx__xxxxxx_x__x_xx original = _x_x_xx__x__x_x_xx_x_xxx(imageId);
+                AttachmentEntity original = _x_x_xx__x__x_x_xx_x_xxx(imageId);
                 ___xxxx____xx__x____x_x_ originalView = __xx__x___xxxx_x__x_x_x(original);
                 if (originalView != null && File.Exists(originalView.__x____xxx___xxxxx_xx__x))
                 {
@@ -189,7 +189,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
         }
 
         public override ___x__xxx__xx___xx__x_ __x_xxx_xxx__xx_x__xx___(Guid sourceId,
-            ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ sourceType, string content, bool keepAbsolutePaths,
+            AttachmentEntity._x__x__xx_x_x___xxxx__ sourceType, string content, bool keepAbsolutePaths,
             ___xx_x__xxxx_xxx__xxxxx contentType)
         {
             if (contentType == ___xx_x__xxxx_xxx__xxxxx.Html)
@@ -324,7 +324,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
             }
         }
 
-        public override void ___x_xxxx_____xx__x_x_x_(Guid sourceId, ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ sourceType) => _folderRefresher.____xx_x______xx_xxxxx_(sourceId, sourceType, __x____x__xx_x_xx_xx__x.__xx__xxxx___xx__xx__x_x);
+        public override void ___x_xxxx_____xx__x_x_x_(Guid sourceId, AttachmentEntity._x__x__xx_x_x___xxxx__ sourceType) => _folderRefresher.____xx_x______xx_xxxxx_(sourceId, sourceType, __x____x__xx_x_xx_xx__x.__xx__xxxx___xx__xx__x_x);
 
         protected override string? _x_x__xxxxx____x__xx__x_(string attachmentKey)
         {
@@ -333,7 +333,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
             return PathResolver._x____xxxx__x__xxxx_xx(attachment);
         }
 
-        public _x_xx__x_xx_xxxx_x__xxxx<string> _x_x_xx______x_x_xxxxx(____xxxx__xxxxxx_x__x_xx attachment,
+        public _x_xx__x_xx_xxxx_x__xxxx<string> _x_x_xx______x_x_xxxxx(AttachmentEntity attachment,
             _x____xx___x_x__x___ copyMode)
         {
             if (!File.Exists(attachment.Location) && !Directory.Exists(attachment.Location))
@@ -452,7 +452,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
         }
 
         public _x_xx__x_xx_xxxx_x__xxxx<string>
-            _x_x_xx______x____x___x(List<____xxxx__xxxxxx_x__x_xx> attachments,
+            _x_x_xx______x____x___x(List<AttachmentEntity> attachments,
                 _x____xx___x_x__x___ copyMode, Action<int> progress)
         {
             var result = new _x_xx__x_xx_xxxx_x__xxxx<string>();
@@ -535,7 +535,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
         }
 
         public _x_xx__x_xx_xxxx_x__xxxx<string>
-            _x__xxx_xxx____x____x__x(____xxxx__xxxxxx_x__x_xx attachment,
+            _x__xxx_xxx____x____x__x(AttachmentEntity attachment,
                 string targetPath, _x____xx___x_x__x___ copyMode)
         {
             using (_x__x__xx____xxx_x______._xx___x_x_xxxx_x_xx_x_xx(null))
@@ -612,7 +612,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
         }
 
         public _x_xx__x_xx_xxxx_x__xxxx<string> _x_x_xxx___xxxx_____x___(
-            List<____xxxx__xxxxxx_x__x_xx> attachments,
+            List<AttachmentEntity> attachments,
             string targetFolder,
             _x____xx___x_x__x___ copyMode, Action<int> progress)
         {
@@ -620,7 +620,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
             var ids = new List<Guid>();
             var targets = new Dictionary<Guid, string>();
             var sources = new Dictionary<Guid, string>();
-            foreach (____xxxx__xxxxxx_x__x_xx attachment in attachments)
+            foreach (AttachmentEntity attachment in attachments)
             {
                 string targetPath = Path.Combine(targetFolder, attachment.Name);
                 bool isValid = true;
@@ -695,7 +695,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                                     exportResult.Errors[0])
                             }).Errors);
 
-                foreach (____xxxx__xxxxxx_x__x_xx attachment in attachments)
+                foreach (AttachmentEntity attachment in attachments)
                     if (attachment.Type == __xxxx_x__x_xxx_x_____x_.Folder)
                         ___x_xxxx_____xx__x_x_x_(attachment.SourceId, attachment.SourceType);
                 return _x_xx__x_xx_xxxx_x__xxxx<string>.___x_______x__xxx__xxx_x(targetFolder);
@@ -717,9 +717,9 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
         protected override void _xx__xxxxxxxxx_xxxxxx(string location)
         {
             var result = _xx_xxx__x_xxxxxx__x_x__.__x_x____x__xxxxxxx_x_x_(__x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_,
-                __x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_, ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.Brain);
+                __x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_, AttachmentEntity._x__x__xx_x_x___xxxx__.Brain);
             if (result._x_xx_x__xx_xxx__xx_x())
-                foreach (____xxxx__xxxxxx_x__x_xx attachment in result.Data.Attachments.Where(item => item.Location == location))
+                foreach (AttachmentEntity attachment in result.Data.Attachments.Where(item => item.Location == location))
                 {
                     ___x___xx_x_x____x__xx__(((_xx_xx__xxx____xxx__x)attachment).Id, true);
                     var path = PathResolver._x____xxxx__x__xxxx_xx(attachment);
@@ -728,7 +728,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
         }
 
         protected override void ___x____x_xxxx____xx_(__xxxxx__xxxxx_x_xx__x_ thoughtResult,
-            string path, ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ sourceType)
+            string path, AttachmentEntity._x__x__xx_x_x___xxxx__ sourceType)
         {
             var attachmentsResult = __x___x_xx_x___x___xx_x_(thoughtResult.Data._xxxx__x__xxxx___x__x_.Value, sourceType);
             if (!attachmentsResult._x_xx_x__xx_xxx__xx_x())
@@ -780,11 +780,11 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
         protected override __x___x_xx_x_xxx_xx_xxx __xxxx_x_xxxxxx__x__(
             _____xxxx_xx_xxx__xx__x request)
         {
-            List<____xxxx__xxxxxx_x__x_xx> addedAttachments;
+            List<AttachmentEntity> addedAttachments;
             var settings = __x____x__xx_x_xx_xx__x.__xx__xxxx___xx__xx__x_x;
 
             if (!settings._x__xx__x____x_____x_xx)
-                if (!(request.__xx___xxx_xxx_x_x__x_x.Count == 1 && request.__xx___xxx_xxx_x_x__x_x.Single().___x___x__xx_xx_x__xxxx_.___x_x__xx___xx___x_x_ == ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.Brain))
+                if (!(request.__xx___xxx_xxx_x_x__x_x.Count == 1 && request.__xx___xxx_xxx_x_x__x_x.Single().___x___x__xx_xx_x__xxxx_.___x_x__xx___xx___x_x_ == AttachmentEntity._x__x__xx_x_x___xxxx__.Brain))
                     if (request.__xx___xxx_xxx_x_x__x_x.Any(task => task._x___xxxxx_x________x__ == ___x_x______x_x__x___x.File ||
                                                                      task._x___xxxxx_x________x__ == ___x_x______x_x__x___x.Folder))
                     {
@@ -812,7 +812,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                     });
                 }
 
-            addedAttachments = new List<____xxxx__xxxxxx_x__x_xx>();
+            addedAttachments = new List<AttachmentEntity>();
             using (_x__x__xx____xxx_x______._xx___x_x_xxxx_x_xx_x_xx(null))
             {
                 if (request.__xxxxxxxxx__x_x__x___x_.Contains(_x___x___x____x_xx__x__._____xxx_xx_xxx_x__x_xx_))
@@ -1008,7 +1008,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
 
                     double position = _xx_xxx__x_xxxxxx__x_x__._x_x__xx______xxxx_x__x(__x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_,
                         task.___x___x__xx_xx_x__xxxx_._x_x_x__xx_x____x__xx_x_, task.___x___x__xx_xx_x__xxxx_.___x_x__xx___xx___x_x_).Item - 1d;
-                    var newAttachment = new ____xxxx__xxxxxx_x__x_xx(__x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_,
+                    var newAttachment = new AttachmentEntity(__x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_,
                         task.___x___x__xx_xx_x__xxxx_._x_x_x__xx_x____x__xx_x_, task.___x___x__xx_xx_x__xxxx_.___x_x__xx___xx___x_x_,
                         task.___x_x______xx___xxxx__, task.__xxx__x__x_x_x___x___x, task.___xxxxx_xx_xxx_x_______,
                         task.__xxx_xxx____xxx_______, attachmentType, position);
@@ -1089,7 +1089,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
             using (_x__x__xx____xxx_x______._xx___x_x_xxxx_x_xx_x_xx(null))
             {
                 var result = _xx_xxx__x_xxxxxx__x_x__.__x_x____x__xxxxxxx_x_x_(__x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_, thoughtId,
-                    ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.Thought);
+                    AttachmentEntity._x__x__xx_x_x___xxxx__.Thought);
                 if (result.___x___xx_x_x_xx_xxxxx__())
                     return ___xx_xx___x_x_x_x__xxxx<___x__xxx__xx___xx__x_>._xx_x__x__x__x_x_____xxx((List<string>)null);
 
@@ -1121,7 +1121,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
                 foreach (Guid thoughtId in thoughtIds)
                 {
                     var result = _xx_xxx__x_xxxxxx__x_x__.__x_x____x__xxxxxxx_x_x_(__x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_, thoughtId,
-                        ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.Thought);
+                        AttachmentEntity._x__x__xx_x_x___xxxx__.Thought);
                     if (result.___x___xx_x_x_xx_xxxxx__())
                         return ___xx_xx___x_x_x_x__xxxx<___x__xxx__xx___xx__x_>._xx_x__x__x__x_x_____xxx((List<string>)null);
 
@@ -1149,12 +1149,12 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
 
         protected override void _x_xx_____x___x_x_xxxx__(bool force)
         {
-            ____xxxx__xxxxxx_x__x_xx? previous = null;
-            ____xxxx__xxxxxx_x__x_xx? current = null;
+            AttachmentEntity? previous = null;
+            AttachmentEntity? current = null;
             if (_x_x_x_xx_xx__xx___x_x_._____x__x_xxxx_x__x_xxxx.HasValue)
             {
                 var result = _xx_xxx__x_xxxxxx__x_x__.__xxxxx_xx__xx__x__xx_x(__x____x__xx_x_xx_xx__x._xxx_xx_x_xxx__xx___x_,
-                    _x_x_x_xx_xx__xx___x_x_._____x__x_xxxx_x__x_xxxx.Value, ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.Thought);
+                    _x_x_x_xx_xx__xx___x_x_._____x__x_xxxx_x__x_xxxx.Value, AttachmentEntity._x__x__xx_x_x___xxxx__.Thought);
                 if (result._x_xx_x__xx_xxx__xx_x())
                     current = result.Data.Attachments.FirstOrDefault(attachment =>
                         attachment.Name?.StartsWith(Decode("", "ÖÇ\u007Fª")) ?? false);

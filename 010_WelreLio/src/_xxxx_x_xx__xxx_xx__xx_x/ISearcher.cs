@@ -48,7 +48,7 @@ namespace WelreLio._xxxx_x_xx__xxx_xx__xx_x
 
         Task IndexAttachmentAsync(WelreLio._x_x___x_xx_xx_xx______x.__xxxxx_xxx__x_x_xxx_xxx brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.IAttachmentSource source, IEnumerable<Guid> thoughtIds = null);
 
-        Task IndexAttachmentItemAsync(WelreLio._x_x___x_xx_xx_xx______x.__xxxxx_xxx__x_x_xxx_xxx brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx item, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.IAttachmentSource source);
+        Task IndexAttachmentItemAsync(WelreLio._x_x___x_xx_xx_xx______x.__xxxxx_xxx__x_x_xxx_xxx brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity item, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.IAttachmentSource source);
 
         Task IndexAttachmentEntryAsync(WelreLio._x_x___x_xx_xx_xx______x.__xxxxx_xxx__x_x_xxx_xxx brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.___xxx___xx_x_x____x_x_ entry, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.IAttachmentSource source);
 
@@ -66,7 +66,7 @@ namespace WelreLio._xxxx_x_xx__xxx_xx__xx_x
 
         List<string> GetTerms(string query);
 
-        Task UpdateIndexAsync(WelreLio._x_x___x_xx_xx_xx______x.__xxxxx_xxx__x_x_xxx_xxx brain, List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.IAttachmentSource> sources, List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx> items, List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.___xxx___xx_x_x____x_x_> entries, List<Guid> removedIds);
+        Task UpdateIndexAsync(WelreLio._x_x___x_xx_xx_xx______x.__xxxxx_xxx__x_x_xxx_xxx brain, List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.IAttachmentSource> sources, List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity> items, List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.___xxx___xx_x_x____x_x_> entries, List<Guid> removedIds);
 
         Task<bool> OptimizeAsync();
 

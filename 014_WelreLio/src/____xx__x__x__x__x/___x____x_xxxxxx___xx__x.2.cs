@@ -21,7 +21,7 @@ namespace WelreLio.____xx__x__x__x__x
             List<___x______x_xx__x__x__> targetThoughts,
             _______x___x_xx____x_x_ linkOptions,
             bool includeReverseLinks,
-            Dictionary<_xx___xxxxxxxx_xx__x__xx, List<____xxxx__xxxxxx_x__x_xx>> linkAttachments = null,
+            Dictionary<_xx___xxxxxxxx_xx__x__xx, List<AttachmentEntity>> linkAttachments = null,
             Dictionary<Guid, List<___xxx___xx_x_x____x_x_>> linkItems = null,
             Dictionary<Guid, string> linkNotes = null,
             Dictionary<Guid, List<string>> linkFiles = null,
@@ -179,7 +179,7 @@ namespace WelreLio.____xx__x__x__x__x
                                         link.Thickness = template.Thickness;
                                         link._xxx_x_x_xxxxxxx_x_x__x_ = template._xxx_x_x_xxxxxxx_x_x__x_;
 
-                                        List<____xxxx__xxxxxx_x__x_xx> attachments = _x__xx_xx_xx______x__x_(context._x_x_____xxx__x_________, link.Id, link.__xxxxx____x__xx_xx_xxx).Data.Attachments;
+                                        List<AttachmentEntity> attachments = _x__xx_xx_xx______x__x_(context._x_x_____xxx__x_________, link.Id, link.__xxxxx____x__xx_xx_xxx).Data.Attachments;
 
                                         _xx_xxxx____x(context, template.Id, link.Id, template.__xxxxx____x__xx_xx_xxx, link.__xxxxx____x__xx_xx_xxx,
                                             linkAttachments[template], linkItems[template.Id], attachments, resolvePath,

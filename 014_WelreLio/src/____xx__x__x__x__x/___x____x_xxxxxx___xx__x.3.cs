@@ -28,7 +28,7 @@ namespace WelreLio.____xx__x__x__x__x
 
                 var state = new l();
 
-                state._x__xxx____xx__xxx_xx_x = thread.__________xx__xxxxxx___x._x_x__xx____xx__xx__<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>(attachmentId);
+                state._x__xxx____xx__xxx_xx_x = thread.__________xx__xxxxxx___x._x_x__xx____xx__xx__<__x_xxxxxx_xxxx___x___.AttachmentEntity>(attachmentId);
 
                 if (state._x__xxx____xx__xxx_xx_x == null)
                 {
@@ -98,7 +98,7 @@ namespace WelreLio.____xx__x__x__x__x
                 thread.____x______xx__xx_xxx_._x__x_x_____x_x_x_xxx_xx._____x_xx___x___x_x_x__(new ___xx_x_x__xx_xx_xxx____(state._x__xxx____xx__xxx_xx_x.Id));
 
                 // save new location
-                thread.____x______xx__xx_xxx_._xxxx__xx_x_xxxxxx__x_xx<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>(state._x__xxx____xx__xxx_xx_x, __x_xxxxxx_xxxx___x___._x_____xxx___xxxx__x__xx.Update);
+                thread.____x______xx__xx_xxx_._xxxx__xx_x_xxxxxx__x_xx<__x_xxxxxx_xxxx___x___.AttachmentEntity>(state._x__xxx____xx__xxx_xx_x, __x_xxxxxx_xxxx___x___._x_____xxx___xxxx__x__xx.Update);
 
                 state.___x___xxxx_x__x_xx_x__x = state._x__xxx____xx__xxx_xx_x.Location;
 
@@ -150,14 +150,14 @@ namespace WelreLio.____xx__x__x__x__x
 
                 if (previousPath != null)
                 {
-                    thread.____x______xx__xx_xxx_._xxxx__xx_x_xxxxxx__x_xx<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>(state._x__xxx____xx__xxx_xx_x, __x_xxxxxx_xxxx___x___._x_____xxx___xxxx__x__xx.MoveAttachmentToPath, previousPath);
-                    thread.____x______xx__xx_xxx_.___x___x_xxxxxxx_x___xx_<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>(state._x__xxx____xx__xxx_xx_x, __x_xxxxxx_xxxx___x___._x_____xxx___xxxx__x__xx.RestoreAttachmentFromPath, previousPath);
+                    thread.____x______xx__xx_xxx_._xxxx__xx_x_xxxxxx__x_xx<__x_xxxxxx_xxxx___x___.AttachmentEntity>(state._x__xxx____xx__xxx_xx_x, __x_xxxxxx_xxxx___x___._x_____xxx___xxxx__x__xx.MoveAttachmentToPath, previousPath);
+                    thread.____x______xx__xx_xxx_.___x___x_xxxxxxx_x___xx_<__x_xxxxxx_xxxx___x___.AttachmentEntity>(state._x__xxx____xx__xxx_xx_x, __x_xxxxxx_xxxx___x___._x_____xxx___xxxx__x__xx.RestoreAttachmentFromPath, previousPath);
                 }
 
-                thread.__________xx__xxxxxx___x.__x____x___xx___x_x_xxx_<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>(state._x__xxx____xx__xxx_xx_x, true, false);
+                thread.__________xx__xxxxxx___x.__x____x___xx___x_x_xxx_<__x_xxxxxx_xxxx___x___.AttachmentEntity>(state._x__xxx____xx__xxx_xx_x, true, false);
                 ___x_______x__xxxx_xx(thread, (__x_xxxxxx_xxxx___x___.__x_x_x____xxx_x__xx__)state._x__xxx____xx__xxx_xx_x, __x_xxxxxx_xxxx___x___._x__xxx_xxxx____x_xxx__x._x_xx__x_x__x_xxxxx_x_.ChangedName, oldName, state._x__xxx____xx__xxx_xx_x.Name);
 
-                thread.____x______xx__xx_xxx_.___x___x_xxxxxxx_x___xx_<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>(state._x__xxx____xx__xxx_xx_x, __x_xxxxxx_xxxx___x___._x_____xxx___xxxx__x__xx.Update);
+                thread.____x______xx__xx_xxx_.___x___x_xxxxxxx_x___xx_<__x_xxxxxx_xxxx___x___.AttachmentEntity>(state._x__xxx____xx__xxx_xx_x, __x_xxxxxx_xxxx___x___._x_____xxx___xxxx__x__xx.Update);
                 #endregion
                 #region update reference
 
@@ -183,7 +183,7 @@ namespace WelreLio.____xx__x__x__x__x
                 #endregion
                 #region complete and sync
 
-                if (state._x__xxx____xx__xxx_xx_x.SourceType == __x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.____x___x__x_xxx____xx_x)
+                if (state._x__xxx____xx__xxx_xx_x.SourceType == __x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__.____x___x__x_xxx____xx_x)
                 {
                     _xx_x_x_xxxxx_x______xx_(thread, state._x__xxx____xx__xxx_xx_x.SourceId, true);
                 }
@@ -191,7 +191,7 @@ namespace WelreLio.____xx__x__x__x__x
                 thread.__xx_x_xxx_x__x_xxxxx_xx._xx__x__x_x_xx_xx_____x(state._x__xxx____xx__xxx_xx_x.SourceId, false);
                 thread.__xx_x_xxx_x__x_xxxxx_xx._x__x___xx_xxx_xx___xx__(state._x__xxx____xx__xxx_xx_x.Id);
                 #endregion
-                return __x___x_xx_x_xxx_xx_xxx.__xx_xx__x_x_xxx_x__x(new List<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>() { state._x__xxx____xx__xxx_xx_x });
+                return __x___x_xx_x_xxx_xx_xxx.__xx_xx__x_x_xxx_x__x(new List<__x_xxxxxx_xxxx___x___.AttachmentEntity>() { state._x__xxx____xx__xxx_xx_x });
             }
             catch (Exception ex)
             {
@@ -206,14 +206,14 @@ namespace WelreLio.____xx__x__x__x__x
             }
         }
 
-        private __x___x_xx_x_xxx_xx_xxx CopyAttachmentAsNew(_xxxxxxx_x____x__xxx___ thread, __x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment, string newName)
+        private __x___x_xx_x_xxx_xx_xxx CopyAttachmentAsNew(_xxxxxxx_x____x__xxx___ thread, __x_xxxxxx_xxxx___x___.AttachmentEntity attachment, string newName)
         {
             try
             {
                 thread.__x_xx__x__xxx_x____xx__("¯×ç¼½ÐÑºÃÎ¿¸¬Á©§¼ÖèÌIìMæÏ¤¯¯§", System.Array.Empty<string>());
                 thread.____x______xx__xx_xxx_._x__x_x_____x_x_x_xxx_xx.__xxxxx_x__xx___x__x____();
 
-                var copy = new __x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx(thread._x____x_xx___xxx_x_xx_x, attachment.SourceId, attachment.SourceType, newName, newName, attachment.DataLength, DateTime.Now, attachment.Type, attachment.Position);
+                var copy = new __x_xxxxxx_xxxx___x___.AttachmentEntity(thread._x____x_xx___xxx_x_xx_x, attachment.SourceId, attachment.SourceType, newName, newName, attachment.DataLength, DateTime.Now, attachment.Type, attachment.Position);
 
                 __x_________x____xx_x_x_.__xxxx_x___x_x_xxxx__x_x(thread._x_x_____xxx__x_________, copy, attachment);
 
@@ -227,7 +227,7 @@ namespace WelreLio.____xx__x__x__x__x
                     throw new Exception("\\@ACSYd?=y\u0012\u0002\u0003\u001A\næª÷ñóÃ");
                 }
 
-                return __x___x_xx_x_xxx_xx_xxx.__xx_xx__x_x_xxx_x__x(new List<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>() { copy });
+                return __x___x_xx_x_xxx_xx_xxx.__xx_xx__x_x_xxx_x__x(new List<__x_xxxxxx_xxxx___x___.AttachmentEntity>() { copy });
             }
             catch (Exception ex)
             {
@@ -254,7 +254,7 @@ namespace WelreLio.____xx__x__x__x__x
 
             try
             {
-                var attachment = thread.__________xx__xxxxxx___x._x_x__xx____xx__xx__<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>(attachmentId);
+                var attachment = thread.__________xx__xxxxxx___x._x_x__xx____xx__xx__<__x_xxxxxx_xxxx___x___.AttachmentEntity>(attachmentId);
                 string oldPosition = attachment.Position.ToString();
 
                 attachment.Position = position;
@@ -269,8 +269,8 @@ namespace WelreLio.____xx__x__x__x__x
                     thread.____x______xx__xx_xxx_._x__x_x_____x_x_x_xxx_xx.__xxxxx_x__xx___x__x____();
                     thread.____x______xx__xx_xxx_._x__x_x_____x_x_x_xxx_xx._____x_xx___x___x_x_x__(new ___xx_x_x__xx_xx_xxx____(attachment.Id));
 
-                    thread.____x______xx__xx_xxx_._xxxx__xx_x_xxxxxx__x_xx<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>(attachment, __x_xxxxxx_xxxx___x___._x_____xxx___xxxx__x__xx.Update);
-                    thread.____x______xx__xx_xxx_.___x___x_xxxxxxx_x___xx_<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>(attachment, __x_xxxxxx_xxxx___x___._x_____xxx___xxxx__x__xx.Update);
+                    thread.____x______xx__xx_xxx_._xxxx__xx_x_xxxxxx__x_xx<__x_xxxxxx_xxxx___x___.AttachmentEntity>(attachment, __x_xxxxxx_xxxx___x___._x_____xxx___xxxx__x__xx.Update);
+                    thread.____x______xx__xx_xxx_.___x___x_xxxxxxx_x___xx_<__x_xxxxxx_xxxx___x___.AttachmentEntity>(attachment, __x_xxxxxx_xxxx___x___._x_____xxx___xxxx__x__xx.Update);
 
                     _xx_x_x_xxxxx_x______xx_(thread, attachment.SourceId, true);
                     thread.__xx_x_xxx_x__x_xxxxx_xx._x_x_xx_x__x___x_x__x_x(attachment.SourceId);
@@ -278,7 +278,7 @@ namespace WelreLio.____xx__x__x__x__x
                     thread.__xx_x_xxx_x__x_xxxxx_xx._x__x___xx_xxx_xx___xx__(attachment.Id);
                 }
 
-                return __x___x_xx_x_xxx_xx_xxx.__xx_xx__x_x_xxx_x__x(new List<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>() { attachment });
+                return __x___x_xx_x_xxx_xx_xxx.__xx_xx__x_x_xxx_x__x(new List<__x_xxxxxx_xxxx___x___.AttachmentEntity>() { attachment });
             }
             catch (Exception ex)
             {

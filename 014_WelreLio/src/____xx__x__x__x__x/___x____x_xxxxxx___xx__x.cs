@@ -11,7 +11,7 @@ namespace WelreLio.____xx__x__x__x__x
 {
     public partial class ___x____x_xxxxxx___xx__x
     {
-        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ __x__x__x____x_x_xxx___(_xxxxxxx_x____x__xxx___ context, Guid thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ entryType, string text, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.___xx_x__xxxx_xxx__xxxxx noteType)
+        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ __x__x__x____x_x_xxx___(_xxxxxxx_x____x__xxx___ context, Guid thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__ entryType, string text, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.___xx_x__xxxx_xxx__xxxxx noteType)
         {
             if (!context._x_x_____xxx__x_________._xxxx_xx_xx___xx___x_x__)
             {
@@ -31,7 +31,7 @@ namespace WelreLio.____xx__x__x__x__x
             {
                 data[index + 3] = textBytes[index];
             }
-            WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment = _x___x_xxx__xx__xxx__x(context._x_x_____xxx__x_________, thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.___xx_x__xxxx_xxx__xxxxx.Undefined, null);
+            WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity attachment = _x___x_xxx__xx__xxx__x(context._x_x_____xxx__x_________, thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.___xx_x__xxxx_xxx__xxxxx.Undefined, null);
             bool hadNoNote = (attachment == null);
             string fileName = WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx___xx___xxxx__x____.__xxxxx____x_xxxxxxxx__(noteType);
             if (attachment == null || (fileName != attachment.Name && text.Length > 0))
@@ -50,7 +50,7 @@ namespace WelreLio.____xx__x__x__x__x
             {
                 isNew = true;
                 WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_ format = (noteType == WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.___xx_x__xxxx_xxx__xxxxx.RichNoteWithParagraphGaps || noteType == WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.___xx_x__xxxx_xxx__xxxxx.RichNoteWithNoParagraphGaps) ? WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_.Rich : WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_.Plain;
-                attachment = new WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx(context._x____x_xx___xxx_x_xx_x, thoughtId, entryType, fileName, fileName, data.Length, DateTime.UtcNow, format, 0);
+                attachment = new WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity(context._x____x_xx___xxx_x_xx_x, thoughtId, entryType, fileName, fileName, data.Length, DateTime.UtcNow, format, 0);
                 attachment.NoteType = noteType;
             }
             else
@@ -81,7 +81,7 @@ namespace WelreLio.____xx__x__x__x__x
                 _x_xx__x____x___x_xx(context, attachment.Id, true);
                 if (attachment.NoteType == WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.___xx_x__xxxx_xxx__xxxxx.MarkdownText)
                 {
-                    WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx otherNote = _x___x_xxx__xx__xxx__x(context._x_x_____xxx__x_________, thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.___xx_x__xxxx_xxx__xxxxx.Undefined, attachment.Id);
+                    WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity otherNote = _x___x_xxx__xx__xxx__x(context._x_x_____xxx__x_________, thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.___xx_x__xxxx_xxx__xxxxx.Undefined, attachment.Id);
                     if (otherNote != null)
                     {
                         _x_xx__x____x___x_xx(context, otherNote.Id, true);
@@ -101,11 +101,11 @@ namespace WelreLio.____xx__x__x__x__x
                 ___x_______x__xxxx_xx(context, (WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.__x_x_x____xxx_x__xx__)attachment, hadNoNote ? WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._x__xxx_xxxx____x_xxx__x._x_xx__x_x__x_xxxxx_x_.Modified : WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._x__xxx_xxxx____x_xxx__x._x_xx__x_x__x_xxxxx_x_.ModifiedCornerStoneNote, null, null);
             }
             context.__xx_x_xxx_x__x_xxxxx_xx._x__x___xx_xxx_xx___xx__(new Guid[] { attachment.Id });
-            if (entryType == WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.____x___x__x_xxx____xx_x)
+            if (entryType == WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__.____x___x__x_xxx____xx_x)
             {
                 context.__xx_x_xxx_x__x_xxxxx_xx._x_x_xx_x__x___x_x__x_x(new Guid[] { thoughtId })._xx__x__x_x_xx_xx_____x(thoughtId, true);
             }
-            else if (entryType == WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.__x_xx_xx_xxxx_xx___xxx_)
+            else if (entryType == WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__.__x_xx_xx_xxxx_xx___xxx_)
             {
                 context.__xx_x_xxx_x__x_xxxxx_xx.____xxx____xx_x_xx_x___x(new Guid[] { thoughtId })._xx__x__x_x_xx_xx_____x(thoughtId, true);
             }
@@ -132,12 +132,12 @@ namespace WelreLio.____xx__x__x__x__x
         }
         public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.__x___x_xx_x_xxx_xx_xxx ___x__x___xxxxx_x____xxx(_xx_xxx_xx_xx__xxxxx___ context, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_ format, string name)
         {
-            List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx> attachments = new List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>();
+            List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity> attachments = new List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity>();
             try
             {
                 using (__x__xx___x_xx__x_x_x_x executor = __x____xxxxxx__xxx_x_x_.__x_xx__x__xxx_xxxxxx_x_(context))
                 {
-                    List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx> found = executor._xx__xxx__x____xx___xx_x(format, name);
+                    List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity> found = executor._xx__xxx__x____xx___xx_x(format, name);
                     if (found.Count > 0) attachments.AddRange(found);
                 }
             }
@@ -148,7 +148,7 @@ namespace WelreLio.____xx__x__x__x__x
             }
             return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.__x___x_xx_x_xxx_xx_xxx.__xx_xx__x_x_xxx_x__x(attachments);
         }
-        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.__x___x_xx_x_xxx_xx_xxx __x_xxx___xxx_xx_xxx__(_xx_xxx_xx_xx__xxxxx___ context, Guid thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ entryType)
+        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.__x___x_xx_x_xxx_xx_xxx __x_xxx___xxx_xx_xxx__(_xx_xxx_xx_xx__xxxxx___ context, Guid thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__ entryType)
         {
             if (!_welnorax_xxx____x___x(context, thoughtId, entryType))
             {
@@ -167,7 +167,7 @@ namespace WelreLio.____xx__x__x__x__x
                 return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___xx_xx___x_x_x_x__xxxx<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.__x___x_xx_x_xxx_xx_xxx>._xx_x__x__x__x_x_____xxx(new String[] { ex.ToString() });
             }
         }
-        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<double> _xxx_x_x__x__xxx_x__x(_xx_xxx_xx_xx__xxxxx___ context, Guid thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ entryType)
+        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<double> _xxx_x_x__x__xxx_x__x(_xx_xxx_xx_xx__xxxxx___ context, Guid thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__ entryType)
         {
             if (!_welnorax_xxx____x___x(context, thoughtId, entryType))
             {
@@ -177,7 +177,7 @@ namespace WelreLio.____xx__x__x__x__x
             {
                 using (__x__xx___x_xx__x_x_x_x executor = __x____xxxxxx__xxx_x_x_.__x_xx__x__xxx_xxxxxx_x_(context))
                 {
-                    List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx> attachments = executor._xx__xxx__x____xx___xx_x(thoughtId);
+                    List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity> attachments = executor._xx__xxx__x____xx___xx_x(thoughtId);
                     double minPosition = 0;
                     if (attachments.Count > 0)
                     {
@@ -202,7 +202,7 @@ namespace WelreLio.____xx__x__x__x__x
             }
             return new string(chars);
         }
-        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.__x___x_xx_x_xxx_xx_xxx _x__xx_xx_xx______x__x_(_xx_xxx_xx_xx__xxxxx___ context, Guid thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ entryType)
+        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.__x___x_xx_x_xxx_xx_xxx _x__xx_xx_xx______x__x_(_xx_xxx_xx_xx__xxxxx___ context, Guid thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__ entryType)
         {
             if (!_welnorax_xxx____x___x(context, thoughtId, entryType))
             {
@@ -221,13 +221,13 @@ namespace WelreLio.____xx__x__x__x__x
                 return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___xx_xx___x_x_x_x__xxxx<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.__x___x_xx_x_xxx_xx_xxx>._xx_x__x__x__x_x_____xxx(new String[] { ex.ToString() });
             }
         }
-        public Task<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.__x___x_xx_x_xxx_xx_xxx> __xx_____x___x___xx__xx_(_xx_xxx_xx_xx__xxxxx___ context, Guid thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ entryType, string name)
+        public Task<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.__x___x_xx_x_xxx_xx_xxx> __xx_____x___x___xx__xx_(_xx_xxx_xx_xx__xxxxx___ context, Guid thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__ entryType, string name)
         {
             if (!_welnorax_xxx____x___x(context, thoughtId, entryType))
             {
                 return Task.FromResult(WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___xx_xx___x_x_x_x__xxxx<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.__x___x_xx_x_xxx_xx_xxx>._x______xxxx______x__xx_());
             }
-            List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx> attachments = new List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>();
+            List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity> attachments = new List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity>();
             try
             {
                 using (__x__xx___x_xx__x_x_x_x executor = __x____xxxxxx__xxx_x_x_.__x_xx__x__xxx_xxxxxx_x_(context))

@@ -31,7 +31,7 @@ namespace WelreLio.____xx__x__x__x__x
                 requestData.__x_xx__x__xxx_x____xx__(_xxxxx___________xxxxx_("", "HP\u009BR¨\u000Ci"),
                     Array.Empty<string>());
 
-                var image = requestData.__________xx__xxxxxx___x._x_x__xx____xx__xx__<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>(imageId);
+                var image = requestData.__________xx__xxxxxx___x._x_x__xx____xx__xx__<__x_xxxxxx_xxxx___x___.AttachmentEntity>(imageId);
 
 				requestData.____x______xx__xx_xxx_._xxxx__xx_x_xxxxxx__x_xx
 						(image, __x_xxxxxx_xxxx___x___._x_____xxx___xxxx__x__xx.Update);
@@ -125,7 +125,7 @@ namespace WelreLio.____xx__x__x__x__x
 
 				return Task.FromResult<_x_xx__x______xx__xxx_.__x___x_xx_x_xxx_xx_xxx>(
 					_x_xx__x______xx__xxx_.__x___x_xx_x_xxx_xx_xxx.__xx_xx__x_x_xxx_x__x(
-						new List<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx> { image }));
+						new List<__x_xxxxxx_xxxx___x___.AttachmentEntity> { image }));
 			}
 			catch (Exception exception)
 			{
@@ -179,7 +179,7 @@ namespace WelreLio.____xx__x__x__x__x
 			try
 			{
 				var image =
-					requestData.__________xx__xxxxxx___x._x_x__xx____xx__xx__<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>(imageId);
+					requestData.__________xx__xxxxxx___x._x_x__xx____xx__xx__<__x_xxxxxx_xxxx___x___.AttachmentEntity>(imageId);
 
 				requestData.__x_xx__x__xxx_x____xx__(
 					_xxxxx___________xxxxx_("bP!#}\t\u0004\u001C.\u0002\tåèúôÅÉÚùÓ\u00A0«¥±°\u0088", "¾¬öÔî"),
@@ -250,7 +250,7 @@ namespace WelreLio.____xx__x__x__x__x
                 var image =
                     requestData
                     .__________xx__xxxxxx___x
-                    ._x_x__xx____xx__xx__<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>(imageId);
+                    ._x_x__xx____xx__xx__<__x_xxxxxx_xxxx___x___.AttachmentEntity>(imageId);
 
                 image.
                     FileModificationDateTime = fileModificationDateTime;

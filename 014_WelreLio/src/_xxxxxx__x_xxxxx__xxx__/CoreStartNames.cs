@@ -1,13 +1,13 @@
 // Gap: names of the program's start that no file declares. The core's start settings, which the macOS start (005
 // AppDelegate) fills and hands to the service registrations (005 MacMain.RegisterServices, 015 DesktopServiceRegistrar,
-// 010 _x__x_x_xxx_xxx____xxx), the storage paths and the client's database manager; the platform they name; and the
+// 010 BrainClientRegistration), the storage paths and the client's database manager; the platform they name; and the
 // services object the start builds on the container's resolver and hands on as the client's dependencies; the app
 // description's platform flags and the factory MacMain makes it with; the log file's name. Only the members those files set and read.
 using System;
 
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 {
-    // the core's options as the start hands them on: 010 _x__x_x_xxx_xxx____xxx passes them to the core's registration
+    // the core's options as the start hands them on: 010 BrainClientRegistration passes them to the core's registration
     // (Core/CoreRegistration.RegisterServices), which takes CoreOptions
     public class CoreStartOptions : WelreLio.Core.CoreOptions
     {
@@ -27,7 +27,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     }
 
     // the start's services object: made on the container's resolver, registered as the client's dependencies
-    // (010 _x__x_x_xxx_xxx____xxx), then started with the UI thread's invoker; the start hands it to the UI's start as the
+    // (010 BrainClientRegistration), then started with the UI thread's invoker; the start hands it to the UI's start as the
     // platform services (its readable twins: 004 Main.ki.cs DependencyContainer(resolver), which DesktopApp.5.cs takes as
     // PlatformServices and asks GetService<T>): the services the container resolves, and the data root and its support
     // folder as the start sets them on the core's settings (004 Main.ki.cs DataDirectory, SupportDirectory), which the

@@ -206,7 +206,7 @@ public partial class __x_xxxxxxxx___x_x_xx_xx
         if (brain is null)
             return null;
         menuItem.SubMenu = new _xx_xx_x__x______x__x();
-        if (_xxx_xx__xx__xx___x_x_x.__x_xx____xx_xx_______x)
+        if (OpenFloatingWindows.__x_xx____xx_xx_______x)
         {
             return menuItem;
         }
@@ -265,7 +265,7 @@ public partial class __x_xxxxxxxx___x_x_xx_xx
         if (brain is null || brain._xxxxxx_xxx_xxxxxx_x__xx.__x__x__x_xx_____xx_xx__ is null)
             return null;
         menuItem.SubMenu = new _xx_xx_x__x______x__x();
-        if (_xxx_xx__xx__xx___x_x_x.__x_xx____xx_xx_______x)
+        if (OpenFloatingWindows.__x_xx____xx_xx_______x)
         {
             return menuItem;
         }

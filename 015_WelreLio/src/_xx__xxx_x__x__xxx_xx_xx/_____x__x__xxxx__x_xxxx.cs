@@ -15,7 +15,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 	using Logging = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__;
 	using Platform = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo;
 	using Relation = WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._x__x__xxxx__x_x_;
-	using SuggestionMode = WelreLio.__xx__x___x_xxxx____x_x._x__x_x__xx_xx_xxxx;
+	using SuggestionMode = WelreLio.__xx__x___x_xxxx____x_x.SuggestionMode;
 	using Thought = WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x_____x_x__xx_x___;
 	using ThoughtKind = WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x___x_xx__xxx_xx___x_x;
 	using ThoughtResult = WelreLio.____x___xxxxx_x_xx_xxxx._x___x_xxx__x_x__x__x.__xx_x___x_x__x__x__x_x;

@@ -44,7 +44,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 if (lText.Length > maxLength)
                     lText = lText.Remove(maxLength);
 
-                var searchResults = _x_x_x__x_xxxxx______x_._xx_xx___x_x____xxx__x__(lText, _x__x_x__xx_xx_xxxx.___x__x_x______x_________xx___);
+                var searchResults = _x_x_x__x_xxxxx______x_._xx_xx___x_x____xxx__x__(lText, SuggestionMode.___x__x_x______x_________xx___);
 
                 var exactMatches = (from match in searchResults where match._x_x_____xxxx_xxxxxxxx.NameForSearch == thought._x_x___xx__x_xxxxx_x_x_ select match).ToList();
 

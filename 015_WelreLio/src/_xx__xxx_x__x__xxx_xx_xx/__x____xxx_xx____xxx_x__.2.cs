@@ -512,7 +512,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			///////////////////////////////////////////////
 			
 			_xxx_____xxx__x___xx___x .SelectedIndex = (int)__x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._x__xx_x__xxx_____x_;
-			_xxx_____xxx__x___xx___x .SelectionChanged += (s, e) => __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._x__xx_x__xxx_____x_ = (WelreLio.__xx__x___x_xxxx____x_x.___x___x___xxx____x_xxxx)_xxx_____xxx__x___xx___x .SelectedIndex;
+			_xxx_____xxx__x___xx___x .SelectionChanged += (s, e) => __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._x__xx_x__xxx_____x_ = (WelreLio.__xx__x___x_xxxx____x_x.ClientLayout)_xxx_____xxx__x___xx___x .SelectedIndex;
 
 			///////////////////////////////////////////////
 			
@@ -870,7 +870,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			
 			__xxxx_x_xxx_xx__xxx__xx .SelectionChanged += (s, e) => {
 
-				__x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._x_x___x__xx_xxxx_x_x_xx = (WelreLio.__xx__x___x_xxxx____x_x.___xx__xx__xxxxxx_xx___x)(object)__xxxx_x_xxx_xx__xxx__xx .SelectedItem;
+				__x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._x_x___x__xx_xxxx_x_x_xx = (WelreLio.__xx__x___x_xxxx____x_x.ClientTheme)(object)__xxxx_x_xxx_xx__xxx__xx .SelectedItem;
 
 				_x__xx_x____xx___xxxxxxx ();
 

@@ -56,7 +56,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             // Runs after all registrations above so the client's own step can override or build on
             // them; TinyIoC keeps the last registration for a type.
-            WelreLio.___xxxx____x___x___xx_x_._x__x_x_xxx_xxx____xxx.___x_xxxxx_xxx_____x_x__(container, clientSettings, coreSettings);
+            WelreLio.___xxxx____x___x___xx_x_.BrainClientRegistration.___x_xxxxx_xxx_____x_x__(container, clientSettings, coreSettings);
         }
     }
 }

@@ -35,7 +35,7 @@ public class _____xxxxx__x_xx_
 
     private Label _filterLabel;
 
-    private ___x___x_x_xx_x_xx__xxx_ _selectedUser;
+    private ClientBrainUser _selectedUser;
 
     public _____xxxxx__x_xx_(__x__xx__x__xxx____xxx context, ___x__x_x____xxxx__x_xxx services)
     {
@@ -107,7 +107,7 @@ public class _____xxxxx__x_xx_
         return checkBoxMenuItem;
     }
 
-    private CheckBoxMenuItem CreateUserItem(___x___x_x_xx_x_xx__xxx_ user)
+    private CheckBoxMenuItem CreateUserItem(ClientBrainUser user)
     {
         string text = user.__xxx_xxx___xxx__xx_x_;
         CheckBoxMenuItem checkBoxMenuItem = _xxx______xxxx__xx_xxxx_.___xxxxx_xxxxxx_xx______(text, check: false);
@@ -153,9 +153,9 @@ public class _____xxxxx__x_xx_
         if (_window != null)
         {
             menu.Items.Add(new SeparatorMenuItem());
-            List<___x___x_x_xx_x_xx__xxx_> list = Enumerable.ToList(Enumerable.OrderBy(_window.__xx__xx__x_x_xx_xx__(), (___x___x_x_xx_x_xx__xxx_ x) => x.__xxx_xxx___xxx__xx_x_));
+            List<ClientBrainUser> list = Enumerable.ToList(Enumerable.OrderBy(_window.__xx__xx__x_x_xx_xx__(), (ClientBrainUser x) => x.__xxx_xxx___xxx__xx_x_));
             CheckBoxMenuItem userItem;
-            foreach (___x___x_x_xx_x_xx__xxx_ user in list)
+            foreach (ClientBrainUser user in list)
             {
                 userItem = CreateUserItem(user);
                 menu.Items.Add(userItem);

@@ -456,7 +456,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
 
                 string content =
                             ((WelreLio._x_x___x_xx_xx_xx______x.__xxxxx_xxx__x_x_xxx_xxx) _brain).
-                            _xxx_x_xxxxxx__xx___xx__(thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.__xxxx_x__xx__xx_x__, out string attachmentPath, out DateTime modified, true);
+                            _xxx_x_xxxxxx__xx___xx__(thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__.__xxxx_x__xx__xx_x__, out string attachmentPath, out DateTime modified, true);
                 content = content.Replace(Decode("-_", "è\u009BË åÑ0dÑ") + WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx___xx___xxxx__x____._xxxxxxx__x_x__x_xxx_xx + Decode("\u001A", "*\u0010\u0087sTê¾G -ºðÁ") + WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx___xx___xxxx__x____._x_x_x__x__xxxx____x_xx +
                             Decode("S", "\u0089)\u0012·GO"),
                         Decode("\u001C`)?1\u0001Q]V", "") + _brain._x_xx_xxx_xx_xxx__x_xx_x(thoughtId).Replace('\\', '/') +
@@ -473,9 +473,9 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
 
                 if (__x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x___xx__xxxxxxx_x__x__x) {
                     contentExporter._x_x___x__x___xx___x_x__(thoughtId,
-                        WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.__xxxx_x__xx__xx_x__, false);
+                        WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__.__xxxx_x__xx__xx_x__, false);
                     await contentExporter.__x_xxxxxx__xxxx_xx__xx._x__x___x______xxx_xx__x(thoughtId,
-                        WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.__xxxx_x__xx__xx_x__, false, false);
+                        WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__.__xxxx_x__xx__xx_x__, false, false);
                     string extra = contentExporter.__x_xxxxxx__xxxx_xx__xx._xxx_xxxx__xxx___xxx_x__();
                     builder.Append(extra);
                 }
@@ -671,7 +671,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
 
             foreach (var thoughtId in _thoughtIds) {
                 entries.Add(new WelreLio._x_x___x_xx_xx_xx______x.__xx__x___xxxx__xx__x_._xx__x___x___x__x__xx(
-                            thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.__xxxx_x__xx__xx_x__, WelreLio._x_x___x_xx_xx_xx______x.__xx__x___xxxx__xx__x_._xxxxx__x__x__xx_xx_xxx.All));
+                            thoughtId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__.__xxxx_x__xx__xx_x__, WelreLio._x_x___x_xx_xx_xx______x.__xx__x___xxxx__xx__x_._xxxxx__x__x__xx_xx_xxx.All));
             }
 
             Dictionary<string, string> files = _xxx_xxx_x_x_xx_x.__x_x_x____x_x___x__xx_(

@@ -13,7 +13,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         {
             // The search must be in place before the overload below builds the menu, since the
             // menu is built while it is set.
-            __xx__x___xxxx__xx__x_._xx__x___x___x__x__xx search = new __xx__x___xxxx__xx__x_._xx__x___x___x__x__xx(id, __x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.Recent, __xx__x___xxxx__xx__x_._xxxxx__x__x__xx_xx_xxx.All);
+            __xx__x___xxxx__xx__x_._xx__x___x___x__x__xx search = new __xx__x___xxxx__xx__x_._xx__x___x___x__x__xx(id, __x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__.Recent, __xx__x___xxxx__xx__x_._xxxxx__x__x__xx_xx_xxx.All);
             __x_xx____xxx_x__xx___x._xx__xxxxx__xx_x___xxxx_._x__xx__x_xx_____x_x__x_(search);
             _x_xxx__x_xx__xx_xx__x();
         }
@@ -143,7 +143,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         {
             // Same search setup as the other overload, followed by copying two values. All three
             // are reset together when the menu closes.
-            __xx__x___xxxx__xx__x_._xx__x___x___x__x__xx search = new __xx__x___xxxx__xx__x_._xx__x___x___x__x__xx(id, __x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.Recent, __xx__x___xxxx__xx__x_._xxxxx__x__x__xx_xx_xxx.All);
+            __xx__x___xxxx__xx__x_._xx__x___x___x__x__xx search = new __xx__x___xxxx__xx__x_._xx__x___x___x__x__xx(id, __x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__.Recent, __xx__x___xxxx__xx__x_._xxxxx__x__x__xx_xx_xxx.All);
             __x_xx____xxx_x__xx___x._xx__xxxxx__xx_x___xxxx_._x__xx__x_xx_____x_x__x_(search);
             // These two copies are set to null again in the close handler. Anything else that sets
             // them must expect that reset.
@@ -236,7 +236,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         public static void ___x__xx___x__x___xx_xx_(System.Guid id)
         {
             // Same as the other search setup, but with People in place of Recent.
-            __xx__x___xxxx__xx__x_._xx__x___x___x__x__xx search = new __xx__x___xxxx__xx__x_._xx__x___x___x__x__xx(id, __x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.People, __xx__x___xxxx__xx__x_._xxxxx__x__x__xx_xx_xxx.All);
+            __xx__x___xxxx__xx__x_._xx__x___x___x__x__xx search = new __xx__x___xxxx__xx__x_._xx__x___x___x__x__xx(id, __x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__.People, __xx__x___xxxx__xx__x_._xxxxx__x__x__xx_xx_xxx.All);
             __x_xx____xxx_x__xx___x._xx__xxxxx__xx_x___xxxx_._x__xx__x_xx_____x_x__x_(search);
             ___x__xx___x__x___xx_xx_();
         }

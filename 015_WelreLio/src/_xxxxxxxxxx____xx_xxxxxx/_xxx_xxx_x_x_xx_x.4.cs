@@ -21,7 +21,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             var notesText = notes.__xx__xxx_xx_xxx______xx(0, notes._x_x_x__x__xx_x_xxx_x___ - 1, (Dictionary<string, string>)null);
             foreach (var entry in entries) {
                 var attachmentsResult = ((__xxxxx_xxx__x_x_xxx_xxx)brain)._xx__xx___xx__xxxxx__x__(entry._x_x_x___x___xx_x__xxxx_, entry._x_x_x_x_x___x_____xxx__, true);
-                if (((WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___xx_xx___x_x_x_x__xxxx<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>>>)attachmentsResult)._x_xx_x__xx_xxx__xx_x()) {
+                if (((WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___xx_xx___x_x_x_x__xxxx<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<List<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity>>>)attachmentsResult)._x_xx_x__xx_xxx__xx_x()) {
                     var attachments = brain._xxx___x__x_xxxx__x_x(attachmentsResult.Item);
                     var attachmentFolder = Path.Combine(targetFolder, _x______xx____x____x_xx_);
                     foreach (var attachment in attachments.Where(candidate => candidate.___xx_x__xxxx__x_x_____x == (WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_)12).ToList()) {

@@ -50,7 +50,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
                     case ___x__x_xxxx_x_xx____xxx._x_xx_x_x_x__x___x_xx__x.____x______x_x___x__xx_x_x:
                         bool useFirstDialog = __x_x_xx____x____xx_x_x._x__xx_x_xxx_x_x_xxx_xxx._x_xxx__x_xxx_xxx__x___x;
                         if (!useFirstDialog) {
-                            __x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx note = ((__xxxxx_xxx__x_x_xxx_xxx)_x___xx___xxx_x_x____xx)._x_x_xx__x__x_x_xx_x_xxx (__x_x_xx_x_xxx_____xxx.___xxx_x_xxx____x___.Value);
+                            __x_xxxxxx_xxxx___x___.AttachmentEntity note = ((__xxxxx_xxx__x_x_xxx_xxx)_x___xx___xxx_x_x____xx)._x_x_xx__x__x_x_xx_x_xxx (__x_x_xx_x_xxx_____xxx.___xxx_x_xxx____x___.Value);
                             ___xxxx____xx__x____x_x_ thought = _x___xx___xxx_x_x____xx.__xx__x___xxxx_x__x_x_x (note);
                             if (__x___x_xxx_xxx_x_xxxx.__x____x_x_x_x_x_x_xx__ (thought, __x___x_xxx_xxx_x_xxxx.___x_xx__xxx__xxxxx) == default && !__xx__x_x_x_xx___x_xxxxx (thought)) {
                                 useFirstDialog = true;
@@ -152,7 +152,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         {
             string name = __x_x_xx____x____xx_x_x.__x____x__x_xx_xxx_x_x_x._xx____x__x__xxx___x_xx (_x___xx_x______x_x_xxx ("ýÕµ\u00ADâ", "") + index + _x___xx_x______x_x_xxx ("F", "") + noteId + _x___xx_x______x_x_xxx ("", "ß\u0098yl\u0094½zü>"));
             int start = index;
-            string text = _xx_xx_x_x_xxx___x_xx_ (noteId, ____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__._xx_xx__xxx_x_x____x__x_x, out DateTime modified);
+            string text = _xx_xx_x_x_xxx___x_xx_ (noteId, ____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__._xx_xx__xxx_x_x____x__x_x, out DateTime modified);
 
             Tuple<Guid, int> key = new Tuple<Guid, int> (noteId, index);
             if (!_x_xxx____x__x_x__x_x_.TryGetValue (key, out Tuple<DateTime, int> entry) || entry.Item1 < modified) {
@@ -173,7 +173,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             _x_xxx____x__x_x__x_x_.Clear ();
         }
 
-        public string _xx_xx_x_x_xxx___x_xx_ (Guid noteId, ____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ mode, out DateTime modified)
+        public string _xx_xx_x_x_xxx___x_xx_ (Guid noteId, ____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__ mode, out DateTime modified)
         {
             string content = ((__xxxxx_xxx__x_x_xxx_xxx)_x___xx___xxx_x_x____xx)._xxx_x_xxxxxx__xx___xx__ (noteId, mode, out string _, out modified, false);
 
@@ -289,7 +289,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             int length = int.Parse (link._xxx_xxxxx___x__xx__x_xx[4]);
             DateTime expectedModified = new DateTime (long.Parse (link._xxx_xxxxx___x__xx__x_xx[5]));
 
-            string content = ((__xxxxx_xxx__x_x_xxx_xxx)_x___xx___xxx_x_x____xx)._xxx_x_xxxxxx__xx___xx__ (noteId, __x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__._xx_xx__xxx_x_x____x__x_x, out string _, out DateTime modified, false);
+            string content = ((__xxxxx_xxx__x_x_xxx_xxx)_x___xx___xxx_x_x____xx)._xxx_x_xxxxxx__xx___xx__ (noteId, __x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__._xx_xx__xxx_x_x____x__x_x, out string _, out DateTime modified, false);
             if (expectedModified != modified) {
                 _xx_x_x__x_xxx_x_xx_____._xxxx________x_x_xxxxxx_ (_x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__ (_x___xx_x______x_x_xxx ("½\u0095vlc7xJ^\u0013", "\u009DÄf+Îgi") + noteId + _x___xx_x______x_x_xxx ("", "ÇbãÈá\u008B\u001C")), 1119);
                 string title = _x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx (_x___xx_x______x_x_xxx ("", ""), 0, false);
@@ -311,7 +311,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             lines[lineIndex] = line;
             content = string.Join (_x___xx_x______x_x_xxx ("b", "\u00A0{)#P\u0092\u009A"), lines);
 
-            ((__xxxxx_xxx__x_x_xxx_xxx)_x___xx___xxx_x_x____xx).__x_xxx_xxx__xx_x__xx___ (noteId, __x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__._xx_xx__xxx_x_x____x__x_x, content, false, __x_xxxxxx_xxxx___x___.___xx_x__xxxx_xxx__xxxxx.Move);
+            ((__xxxxx_xxx__x_x_xxx_xxx)_x___xx___xxx_x_x____xx).__x_xxx_xxx__xx_x__xx___ (noteId, __x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__._xx_xx__xxx_x_x____x__x_x, content, false, __x_xxxxxx_xxxx___x___.___xx_x__xxxx_xxx__xxxxx.Move);
             _x_x___x__x___xx___x_x__ (___xx_x__xxx_x____xxx_x_, _x__x_x_x_x___x____xxx__, false);
         }
 

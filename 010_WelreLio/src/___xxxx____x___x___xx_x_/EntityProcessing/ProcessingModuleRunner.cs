@@ -80,7 +80,7 @@ public sealed class ProcessingModuleRunner
         // call module methods for specific entity type
         RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>(all);
         RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x____xxx___xxx_x_x_x_x>(all);
-        RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___x_x_xx_x_xx__xxx_>(all);
+        RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientBrainUser>(all);
         RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent>(all);
         RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___>(all);
         RunEntityModules<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x__x___x_____xx_>(all);

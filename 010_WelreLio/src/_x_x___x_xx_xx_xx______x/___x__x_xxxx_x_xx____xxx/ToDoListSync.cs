@@ -14,7 +14,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x.___x__x_xxxx_x_xx____xxx
     using Thought = WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.___x______x_xx__x__x__;
     using ThoughtBase = WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._xx_xx__xxx____xxx__x;
     using ViewMode = WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._xx_x_x_xx_x____x___xx_x;
-    using NoteKind = WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__;
+    using NoteKind = WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__;
     using Translations = WelreLio.____xx__x__x__x__x._x__x__x_xx_x__x_x;
     using Filtering = WelreLio._x_x___x_xx_xx_xx______x._xx_x___x_xxxx__xx_x__x.__xx__xxxx_x___x_xxx_xx_;
     using IxlerioText = Ixlerio.____x_x_xxxxxx___x_x;

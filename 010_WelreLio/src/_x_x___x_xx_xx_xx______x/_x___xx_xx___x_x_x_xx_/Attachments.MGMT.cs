@@ -351,7 +351,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x._x___xx_xx___x_x_x_xx_
     {
         public Guid _x_x_x__xx_x____x__xx_x_ { get; private set; }
 
-        public GuidAttachmentDestination(Guid id, ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ kind)
+        public GuidAttachmentDestination(Guid id, AttachmentEntity._x__x__xx_x_x___xxxx__ kind)
         {
             this._x_x_x__xx_x____x__xx_x_ = id;
             this.___x_x__xx___xx___x_x_ = kind;
@@ -362,7 +362,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x._x___xx_xx___x_x_x_xx_
             return true;
         }
 
-        public ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ ___x_x__xx___xx___x_x_ { get; private set; }
+        public AttachmentEntity._x__x__xx_x_x___xxxx__ ___x_x__xx___xx___x_x_ { get; private set; }
 
         public bool __xxx_____x_x_x_xx_xx___
         {

@@ -8,7 +8,7 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx._xxx_xxxx____xx__x__x_xx {
 
         public System.Guid TargetId { get; }
 
-        public __xxxxx_xxxxx_xx_xx__xxx ItemKind { get; }
+        public BackupItemKind ItemKind { get; }
 
         public int ItemCount { get; }
 
@@ -22,7 +22,7 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx._xxx_xxxx____xx__x__x_xx {
         /// Arguments are stored unchecked; counts may be negative or ProcessedCount may exceed
         /// ItemCount.
         /// </summary>
-        public BackupProgressEventArgs(System.Guid sourceId, System.Guid targetId, __xxxxx_xxxxx_xx_xx__xxx itemKind, int itemCount, WelreLio._xxxxx_xx____x__xx_x_x_._xxxxx_x_xx_x__x__xx____ state, int processedCount, WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._x_x______xx_xxxxxx_x_x_ phase) {
+        public BackupProgressEventArgs(System.Guid sourceId, System.Guid targetId, BackupItemKind itemKind, int itemCount, WelreLio._xxxxx_xx____x__xx_x_x_._xxxxx_x_xx_x__x__xx____ state, int processedCount, WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___._x_x______xx_xxxxxx_x_x_ phase) {
             SourceId = sourceId;
             TargetId = targetId;
             ItemKind = itemKind;

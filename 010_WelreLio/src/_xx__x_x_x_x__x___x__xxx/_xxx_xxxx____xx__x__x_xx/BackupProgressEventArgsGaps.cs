@@ -2,7 +2,7 @@
 // report carries (the sync job of this folder carries the same two). No caller names a value.
 namespace WelreLio._xx__x_x_x_x__x___x__xxx._xxx_xxxx____xx__x__x_xx
 {
-    public enum __xxxxx_xxxxx_xx_xx__xxx
+    public enum BackupItemKind
     {
     }
 }

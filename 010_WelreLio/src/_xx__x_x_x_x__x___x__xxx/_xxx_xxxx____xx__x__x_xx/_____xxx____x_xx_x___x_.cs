@@ -17,7 +17,7 @@ public sealed class _____xxx____x_xx_x___x_ : _xxxxx_xx____x__xx_x_x_.____xx_x__
     public Guid __x___xx_x___x_x_x_x_ { get; private set; }
     public Guid _xx_x__x_x_xxx_x__xxxx_ { get; private set; }
     public Guid _xxx__xx_x_xx_x_x___x__ { get; private set; }
-    public __xxxxx_xxxxx_xx_xx__xxx _x__x_x_x_xx__xx_____x_ { get; private set; }
+    public BackupItemKind _x__x_x_x_xx__xx_____x_ { get; private set; }
     public ____x__xx__xx_xx__x__xx_ ____x__xx__xx_xx__x__xx_ { get; private set; }
     public __xx___x___xxx_x_x_xxxx __xx___x___xxx_x_x_xxxx { get; private set; }
     public bool ___xxxxxxx____xx_x_x_xxx { get; private set; }

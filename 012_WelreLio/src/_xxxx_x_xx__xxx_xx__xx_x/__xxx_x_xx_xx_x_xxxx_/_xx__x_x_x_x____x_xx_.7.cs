@@ -12,12 +12,12 @@ namespace WelreLio._xxxx_x_xx__xxx_xx__xx_x.__xxx_x_xx_xx_x_xxxx_;
 
 public partial class _xx__x_x_x_x____x_xx_ : ISearcher, IDisposable
 {
-	public async Task UpdateChangedAttachmentsAsync(List<IAttachmentSource> sources, List<____xxxx__xxxxxx_x__x_xx> attachments, List<___xxx___xx_x_x____x_x_> externalAttachments, List<Guid> removedIds, __xxxxx_xxx__x_x_xxx_xxx brain)
+	public async Task UpdateChangedAttachmentsAsync(List<IAttachmentSource> sources, List<AttachmentEntity> attachments, List<___xxx___xx_x_x____x_x_> externalAttachments, List<Guid> removedIds, __xxxxx_xxx__x_x_xxx_xxx brain)
 	{
 		List<IAttachmentSource> list = (from source in sources
 			where !______x_x_xx_x_xxx_xx_x_(source.Id, source.ModificationDateTime.Ticks)
 			select source).ToList();
-		List<____xxxx__xxxxxx_x__x_xx> list2 = (from attachment in attachments
+		List<AttachmentEntity> list2 = (from attachment in attachments
 			where !______x_x_xx_x_xxx_xx_x_(((_xx_xx__xxx____xxx__x)attachment).Id, ((__x_x_x____xxx_x__xx__)attachment).ModificationDateTime.Ticks)
 			select attachment).ToList();
 		List<___xxx___xx_x_x____x_x_> list3 = (from external in externalAttachments
@@ -39,7 +39,7 @@ public partial class _xx__x_x_x_x____x_xx_ : ISearcher, IDisposable
 			int thought_id = 0;
 			int ac_type = 0;
 			IEnumerable<Guid>? direct_link_ids = null;
-			if (att.__xxxxx____x__xx_xx_xxx == ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.Thought)
+			if (att.__xxxxx____x__xx_xx_xxx == AttachmentEntity._x__x__xx_x_x___xxxx__.Thought)
 			{
 				_x__x_xx___x_xx_____x.___x__x_xxx_x__x__xx____? thoughtInfo = null;
 				try
@@ -59,15 +59,15 @@ public partial class _xx__x_x_x_x____x_xx_ : ISearcher, IDisposable
 			is_changes = true;
 			____xxx_x_x___x_x_xx_x._xx_xxx_xxx__x__xx____x(Messages._x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(_xx__x_x_x_x____x_xx_._xx_xx__x_____x___xxx_x("ÈæëóåíÅÆÜ§µ§¡¥\u00A0\u0082\u0094\u009Bkb|5iSNPLZ\"m'4\u0017\u001B\u0013\u0012^ñäòî\u0081ßÎÅ\u009D«¾¦ù\u008F\u0081Î\u0091\u009Dpn2pN\u0007LG]*$q", "") + $"{brain._x___x_xx___x_x__xx___x_}" + _xx__x_x_x_x____x_xx_._xx_xx__x_____x___xxx_x("", "ÓýZ\u000C9\u0014I") + $"{att.Id}" + _xx__x_x_x_x____x_xx_._xx_xx__x_____x___xxx_x("", "ò¼>Õ¯§Ã") + att.Name + _xx__x_x_x_x____x_xx_._xx_xx__x_____x___xxx_x("-*FqkN\r", "jÞ\u0091(\u0017`þì") + $"{thought_id}" + _xx__x_x_x_x____x_xx_._xx_xx__x_____x___xxx_x("©ñãêÄÏÛ×¤¦»¥ó", "Ú®×(çFSî\u008CÕ"), Array.Empty<object>()), 1459);
 		}
-		foreach (____xxxx__xxxxxx_x__x_xx att2 in list2)
+		foreach (AttachmentEntity att2 in list2)
 		{
 			IAttachmentSource? thought2;
 			switch (att2.SourceType)
 			{
-			case ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.Link:
+			case AttachmentEntity._x__x__xx_x_x___xxxx__.Link:
 				thought2 = brain.______x___xx______xx_xx(att2.SourceId, true).Link;
 				break;
-			case ____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.Thought:
+			case AttachmentEntity._x__x__xx_x_x___xxxx__.Thought:
 				thought2 = brain.___xx__x_xx___xxx___x_x_(att2.SourceId).Thought;
 				break;
 			default:

@@ -17,7 +17,7 @@ namespace WelreLio._xxxx_x_xx__xxx_xx__xx_x.__xxx_x_xx_xx_x_xxxx_
             ____x____x_x_x_xxx_xx__,
         }
 
-        private async Task _xx__xx___x_x__x_xx__x(____xxxx__xxxxxx_x__x_xx voucher, IAttachmentSource source, __xxxxx_xxx__x_x_xxx_xxx items)
+        private async Task _xx__xx___x_x__x_xx__x(AttachmentEntity voucher, IAttachmentSource source, __xxxxx_xxx__x_x_xxx_xxx items)
         {
             if (_xxx__xx_x_xx___xx_x__x)
                 return;

@@ -461,7 +461,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         public bool _xx_______x_x_x__x__x(IntPtr handle)
         {
 
-            foreach (var window in WelreLio.___xx__x___x__xxx__xxx._xxx_xx__xx__xx___x_x_x._x___xxxxx_x_x_x_xxxx__x())
+            foreach (var window in WelreLio.___xx__x___x__xxx__xxx.OpenFloatingWindows._x___xxxxx_x_x_x_xxxx__x())
             {
                 if (GetWindowHandle(window) == handle)
                 {
@@ -892,7 +892,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
             {
                 MainStage
                     ._x_x__xxx_x_xx__xxxx____.__x__xxx_xx__x__xx_x____.__xx_____xxxx_x____xx__();
-                WelreLio.___xx__x___x__xxx__xxx._xxx_xx__xx__xx___x_x_x._x_x_x_xxx______x___x_xx();
+                WelreLio.___xx__x___x__xxx__xxx.OpenFloatingWindows._x_x_x_xxx______x___x_xx();
             }
         }
 
@@ -1173,7 +1173,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         {
             if (IsWebViewFocused)
             {
-                _xx______x______xxx_._x__x__xxxx____xx_xx____();
+                WebViewFocusHolder._x__x__xxxx____xx_xx____();
                 return;
             }
 
@@ -1184,7 +1184,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         {
             if (IsWebViewFocused)
             {
-                _xx______x______xxx_._x__x__xxxx____xx_xx____();
+                WebViewFocusHolder._x__x__xxxx____xx_xx____();
                 return;
             }
 

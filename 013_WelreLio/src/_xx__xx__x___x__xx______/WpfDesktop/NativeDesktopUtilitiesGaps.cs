@@ -37,7 +37,7 @@
 // - Joined: the attachment web view the class makes is the built 006 view CefAttachmentWebView (on its built
 //   placement kind WebViewPlacement, which the class's version names _xx__x_xxxxxxxxxx_xx_xx_; renamed in the class); its
 //   static focus flag ___x____xxxxx_x_x__x_x__ (the 013 readable copy's AttachmentWebView.HasFocus, set on the browser's focus
-//   events) is whether keyboard focus is inside such a view. The web view's focus holder _xx______x______xxx_, called instead of
+//   events) is whether keyboard focus is inside such a view. The web view's focus holder WebViewFocusHolder, called instead of
 //   the app's paste and select-all while a web view has the focus, is declared nowhere and no file shows what it does: the
 //   browser handles its own paste and select-all keys, so it does nothing.
 // - Joined: the main stage's active brain _x_x__xxx_x_xx__xxxx____ (the readable copy's MainWindow.ActiveBrain) is the brain view
@@ -48,7 +48,7 @@
 //   Settings, their smooth-animation flag its SmoothAnimations.
 // - Written: the main stage's title-bar menu host _x_xx__xxxx__x_x_x_x__x (MenuHost), which the class's own title bar sets, and
 //   whether the title bar is built _x_x_x____x__x_x_xxx__xx (HasTitleBar: a menu host is set); the floating windows
-//   _xxx_xx__xx__xx___x_x_x (FloatingWindow.GetAll / RefreshAll): the open windows set up as 015 FloatingWindow.cs sets itself up
+//   OpenFloatingWindows (FloatingWindow.GetAll / RefreshAll): the open windows set up as 015 FloatingWindow.cs sets itself up
 //   (undecorated, out of the taskbar), redrawn by redrawing their canvas.
 // - Refusing: the native-services start WindowsNativeServices._____x_xx__xxxxxx__x___x (the readable copy's
 //   NativeServices.Initialize), which no version of any file holds and nothing built calls.
@@ -221,7 +221,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         }
     }
 
-    internal static class _xx______x______xxx_
+    internal static class WebViewFocusHolder
     {
         public static void _x__x__xxxx____xx_xx____()
         {
@@ -248,7 +248,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         CPU
     }
 
-    internal static class _xxx_xx__xx__xx___x_x_x
+    internal static class OpenFloatingWindows
     {
         public static IEnumerable<Xwt.Window> _x___xxxxx_x_x_x_xxxx__x() =>
             Xwt.WindowFrame.OpenWindows.OfType<Xwt.Window>().Where(window => !window.Decorated && !window.ShowInTaskbar);

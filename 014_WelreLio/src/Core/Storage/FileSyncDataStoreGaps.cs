@@ -1,5 +1,5 @@
 // Gap: what the sync data store (FileSyncDataStore.cs beside this file) names and no file declares, and the built contract
-// it implements under another shape. The client's own registration (010 ___xxxx____x___x___xx_x_/_x__x_x_xxx_xxx____xxx.cs)
+// it implements under another shape. The client's own registration (010 ___xxxx____x___x___xx_x_/BrainClientRegistration.cs)
 // binds WelreLio.Core.DataStore.ISyncDataStore to a store declared nowhere; its line-for-line copy
 // (_______x____xxxxx_x_xxxx/__xxxx_xx_x_xxxx_x__xx.cs) names 014 __xx__x__x_x__xxxxxx_x_x/________x_x_xx__x__xxxx/_x___x_x__________xxxxx_.
 // That class and its nine other versions in 014 (this one, Core/FileHandling/FileSyncDataStore.cs, LocalSyncDataStore and

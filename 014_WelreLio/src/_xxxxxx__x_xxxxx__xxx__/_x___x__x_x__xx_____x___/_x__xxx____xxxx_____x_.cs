@@ -26,7 +26,7 @@ public sealed partial class _x__xxx____xxxx_____x_:IDisposable{
  __xx__x_xx_x____x_____x_=new _x__xxx____xxxx_____x_._xxxx_______xx_x__x_x__x(____x_xxxx_x____xxxx_xxx);_xx_xxxx_xx____xxx__x_x_();__x__xx_________xx_xx___=DateTime.UtcNow;__xxx_xx_x____xx_x_xx___=true;}
  public void _x__xxx_x___xxx_xx_x_xx(){if(_x___xxxx_x__xx_xxx__x_x){_x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>(____x_xxxx_x____xxxx_xxx);
  _x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x____xxx___xxx_x_x_x_x>(____x_xxxx_x____xxxx_xxx);
- _x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___x_x_xx_x_xx__xxx_>(____x_xxxx_x____xxxx_xxx);
+ _x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientBrainUser>(____x_xxxx_x____xxxx_xxx);
  _x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent>(____x_xxxx_x____xxxx_xxx);
  _x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___>(____x_xxxx_x____xxxx_xxx);
  _x__x___x_x_x__x____x__.__x_xx____x___x_xx_x_xx<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x__x___x_____xx_>(____x_xxxx_x____xxxx_xxx);
@@ -39,7 +39,7 @@ public sealed partial class _x__xxx____xxxx_____x_:IDisposable{
  RelationalDatabaseFacadeExtensions.ExecuteSqlInterpolated(____x_xxxx_x____xxxx_xxx.Database,System.Runtime.CompilerServices.FormattableStringFactory.Create("UPDATE [Attachments] SET [NoteType] = 0 WHERE [NoteType] IS NULL",Array.Empty<object?>()));
  this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_>();
  this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x____xxx___xxx_x_x_x_x>();
- this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___x___x_x_xx_x_xx__xxx_>();
+ this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientBrainUser>();
  this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent>();
  this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___>();
  this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x__x___x_____xx_>();

@@ -7,7 +7,7 @@ using WelreLio.____xx__x__x__x__x;
 using Thread = WelreLio.____xx__x__x__x__x.___xxxx____xx__x____x_x_;
 using AttachmentKind = WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_;
 using TransferMode = WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___._x____xx___x_x__x___;
-using AttachmentId = WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx;
+using AttachmentId = WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity;
 using TransferResult = WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<string>;
 using ProgressNotification = WelreLio.____xx__x__x__x__x._xx__xxx__x__x_x____x__x;
 

@@ -18,7 +18,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
                 foreach (Guid itemId in _xx__x_x__xxx__xxx_x_xxx.___x_xx__xxxx_x__x_x___._______xxx____x_xx_xxx)
                 {
                     //Find the attachments linking to this item...
-                    var links = ((__xxxxx_xxx__x_x_xxx_xxx)_xx__x_x__xxx__xxx_x_xxx._xx_x_xxx_x_xxxxx__x___)._xx__xx___xx__xxxxx__x__(itemId, __x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__.__x_x_xxxx_x__xxx_x___, false).Item;
+                    var links = ((__xxxxx_xxx__x_x_xxx_xxx)_xx__x_x__xxx__xxx_x_xxx._xx_x_xxx_x_xxxxx__x___)._xx__xx___xx__xxxxx__x__(itemId, __x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__.__x_x_xxxx_x__xxx_x___, false).Item;
                     var attachmentList = _xx__x_x__xxx__xxx_x_xxx._xx_x_xxx_x_xxxxx__x___._xxx___x__x_xxxx__x_x(links);
                     uploadItems.AddRange(attachmentList.FindAll(attachment => attachment.___xx_x__xxxx__x_x_____x == __x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_.________xxx__xx_ || attachment.___xx_x__xxxx__x_x_____x == __x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_.__xxx___x__x__xx_));
                 }
@@ -78,7 +78,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
                 _xx__xxx__x__x_x____x__x status = _xx__xxx__x__x_x____x__x._x_xxxxxx_xx__x___x_xx_(string.Format(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(Unscramble("", ""), 0, false), processedCount, totalCount, typeLabel), ((__xxxxx_xxx__x_x_xxx_xxx)_xx__x_x__xxx__xxx_x_xxx._xx_x_xxx_x_xxxxx__x___)._x___x_xx___x_x__xx___x_, ((__xxxxx_xxx__x_x_xxx_xxx)_xx__x_x__xxx__xxx_x_xxx._xx_x_xxx_x_xxxxx__x___).__x____x__xx_x_xx_xx__x.__x_______xxx__x_x___x_, _xx__xxx__x__x_x____x__x._x__x__xx_x_xx____x_xx_x.____xx__x_x_x_x__, _xxxx_____x_x_x_xxxx_xxx.__x____xxx__xxxxx);
                 statusPanel.___x__x__xxxx_xxxx___x_(status);
 
-                List<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx> attachmentList = new List<__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>();
+                List<__x_xxxxxx_xxxx___x___.AttachmentEntity> attachmentList = new List<__x_xxxxxx_xxxx___x___.AttachmentEntity>();
                 string messageDetail;
                 int attachmentLeft;
                 foreach (___xxxx____xx__x____x_x_ attachment in UploadItems)

@@ -3,7 +3,7 @@ using WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_;
 
 namespace WelreLio.____xxxxx_x_x__x_x___.___x___xxxxxx__x__xx_xx_._x_xx___xx_x___x____x_
 {
-    sealed class LinkDeletionRecordFixer : ___xx_xx_x_xxx_x_xxx_x<_xx_xxx_x_xxxxxxx__x_x_>
+    sealed class LinkDeletionRecordFixer : RestoreTombstonedEntityCheck<_xx_xxx_x_xxxxxxx__x_x_>
     {
         private readonly __x_x__x_xx_______xxx_ _service;
         public LinkDeletionRecordFixer(__x_x__x_xx_______xxx_ service)

@@ -3,7 +3,7 @@ using WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_;
 
 namespace WelreLio.____xxxxx_x_x__x_x___.___x___xxxxxx__x__xx_xx_._x_xx___xx_x___x____x_
 {
-    sealed class LinkDeletionRecordFixer : ___xx_xx_x_xxx_x_xxx_x<_x______x__x_x_xx_x_xxx_>
+    sealed class LinkDeletionRecordFixer : RestoreTombstonedEntityCheck<_x______x__x_x_xx_x_xxx_>
     {
         private readonly __x_x__x_xx_______xxx_ _service;
         public LinkDeletionRecordFixer(__x_x__x_xx_______xxx_ service)

@@ -63,7 +63,7 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
             return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x_x_x__xxxx___xx_x__.___xx___x__x__xxxxx___xx(num);
         }
 
-        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx____x_xxx_x__x__xxx _x_x___xxx_x__x____xx___(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment)
+        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx____x_xxx_x__x__xxx _x_x___xxx_x__x____xx___(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity attachment)
         {
             string path = _resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._x____xxxx__x__xxxx_xx(attachment);
             return OpenStoredFile(path);
@@ -75,7 +75,7 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
             return OpenStoredFile(path);
         }
 
-        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<long> _x________x_xxxx__xxx__x(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment)
+        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<long> _x________x_xxxx__xxx__x(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity attachment)
         {
             string path = _resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._x____xxxx__x__xxxx_xx(attachment);
             if (!File.Exists(path))
@@ -86,7 +86,7 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
             return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<long>.___x_______x__xxx__xxx_x(new FileInfo(path).Length);
         }
 
-        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x_x_x__xxxx___xx_x__ ____x__xx_xxx_xx_x____xx(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment, Stream data, bool overwrite)
+        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x_x_x__xxxx___xx_x__ ____x__xx_xxx_xx_x____xx(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity attachment, Stream data, bool overwrite)
         {
             long num = -1L;
             string text = _resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._x____xxxx__x__xxxx_xx(attachment);
@@ -154,9 +154,9 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
             return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x_x_x__xxxx___xx_x__.___xx___x__x__xxxxx___xx(num);
         }
 
-        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ _____x__xx_x___x_x_x_x_x(_xx_xxx_xx_xx__xxxxx___ brain, HashSet<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx> attachments)
+        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ _____x__xx_x___x_x_x_x_x(_xx_xxx_xx_xx__xxxxx___ brain, HashSet<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity> attachments)
         {
-            foreach (WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment in attachments)
+            foreach (WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity attachment in attachments)
             {
                 string path = _resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._x____xxxx__x__xxxx_xx(attachment);
                 if (File.Exists(path))
@@ -353,7 +353,7 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
             }
         }
 
-        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ __x_x_xxx____x__xxx__x_(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment, Guid targetId)
+        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ __x_x_xxx____x__xxx__x_(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity attachment, Guid targetId)
         {
             string text = _resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._x____xxxx__x__xxxx_xx(attachment);
             string text2 = _pathProvider.__xx_xx__x__xxxxxx_x_xx(attachment, targetId);
@@ -389,7 +389,7 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
             return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_._x__xx__x_x______xx_xx_(null);
         }
 
-        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx> _x__x_x_x__xxx_xxx__xx_x(_xx_xxx_xx_xx__xxxxx___ brain, Guid sourceId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx._x__x__xx_x_x___xxxx__ kind, Guid attachmentId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_ attachmentType, string location)
+        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity> _x__x_x_x__xxx_xxx__xx_x(_xx_xxx_xx_xx__xxxxx___ brain, Guid sourceId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity._x__x__xx_x_x___xxxx__ kind, Guid attachmentId, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_ attachmentType, string location)
         {
             if (attachmentType != WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_._xxxxxxx__x___xx_x_xx___ && attachmentType != WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.__xxxx_x__x_xxx_x_____x_._xxx__x___x_xxxx_xxxx_xx)
             {
@@ -399,14 +399,14 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
             WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_._xx_x___xxx__xx__xx__ obj = _resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain);
             string fileName = Path.GetFileName(location);
             double mimeWeight = 0.0;
-            WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx namedAboveData = new WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx(brain._xx_xxx________xxx___x_x, sourceId, kind, fileName, fileName, 0L, null, attachmentType, mimeWeight);
+            WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity namedAboveData = new WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity(brain._xx_xxx________xxx___x_x, sourceId, kind, fileName, fileName, 0L, null, attachmentType, mimeWeight);
             namedAboveData.Id = attachmentId;
             string text = obj._x____xxxx__x__xxxx_xx(namedAboveData);
             string text2 = _pathProvider.__xx_xx__x__xxxxxx_x_xx(namedAboveData, attachmentId);
             if (!File.Exists(text2))
             {
                 Log._xxxx________x_x_xxxxxx_(WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._x____xx__x_xx_x_xx___xx.__xxx__xxx_xx______xx__(DecodeString("/\u0012\u0014ïçû¶ïÁØÆÖ²¢î´¨\u0097\u008B\u0092\u0090mb`a<EX^U\u001F2?5(\nSP\u000CNø", "-ËÛ\u0097Xº"), text2));
-                return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___xx_xx___x_x_x_x__xxxx<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>>._xx_x__x__x__x_x_____xxx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "°aÇ<üm,Ë"), 0, false));
+                return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___xx_xx___x_x_x_x__xxxx<WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity>>._xx_x__x__x__x_x_____xxx(_x__x__x_xx_x__x_x.__x_xx____xxx__xx_xx_xx(DecodeString("", "°aÇ<üm,Ë"), 0, false));
             }
 
             Directory.CreateDirectory(Path.GetDirectoryName(text));
@@ -414,10 +414,10 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
             FileInfo fileInfo = new FileInfo(text);
             namedAboveData.DataLength = fileInfo.Length;
             namedAboveData.FileModificationDateTime = fileInfo.LastWriteTimeUtc;
-            return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx>.___x_______x__xxx__xxx_x(namedAboveData);
+            return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_._x_xx__x_xx_xxxx_x__xxxx<WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity>.___x_______x__xxx__xxx_x(namedAboveData);
         }
 
-        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ _x__x_x_x__xxx_xxx__xx_x(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment, Guid sourceId)
+        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ _x__x_x_x__xxx_xxx__xx_x(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity attachment, Guid sourceId)
         {
             string text = _resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._x____xxxx__x__xxxx_xx(attachment);
             string text2 = _pathProvider.__xx_xx__x__xxxxxx_x_xx(attachment, sourceId);
@@ -446,27 +446,27 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
             return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_._x__xx__x_x______xx_xx_(null);
         }
 
-        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ _xx__x__xxx___xx___x_xx(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment, string targetPath)
+        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ _xx__x__xxx___xx___x_xx(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity attachment, string targetPath)
         {
             string text = _resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._x____xxxx__x__xxxx_xx(attachment);
             _x_x___xxx__x_xxxx_xx(text, targetPath);
             return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_._x__xx__x_x______xx_xx_(null);
         }
 
-        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ _x___x_x_xx____xx_xxx__(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment, string targetPath)
+        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ _x___x_x_xx____xx_xxx__(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity attachment, string targetPath)
         {
             MoveWithRetry(_resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._x____xxxx__x__xxxx_xx(attachment), targetPath);
             return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_._x__xx__x_x______xx_xx_(null);
         }
 
-        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ ____xxx_xx___xxxxx___xx_(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment, string sourcePath)
+        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ ____xxx_xx___xxxxx___xx_(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity attachment, string sourcePath)
         {
             string text = _resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._x____xxxx__x__xxxx_xx(attachment);
             MoveWithRetry(sourcePath, text);
             return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_._x__xx__x_x______xx_xx_(null);
         }
 
-        public bool _____xxx__xxxx___xx_x___(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment)
+        public bool _____xxx__xxxx___xx_x___(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity attachment)
         {
             return File.Exists(_resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._x____xxxx__x__xxxx_xx(attachment));
         }
@@ -476,14 +476,14 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
             WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx___xx___xxxx__x____._x_xxx___x________xx__x(_resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._____xxx_x_xxx_xx__x___x(sourceId), recursive: true);
         }
 
-        public void ___x_xx_x___x___xxx_xx_x(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment, string newName)
+        public void ___x_xx_x___x___xxx_xx_x(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity attachment, string newName)
         {
             string text = _resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._x____xxxx__x__xxxx_xx(attachment);
             string directoryName = Path.GetDirectoryName(text);
             File.Move(text, Path.Combine(directoryName, newName));
         }
 
-        public void __x____xxx_x_x__x_____(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment, string newName)
+        public void __x____xxx_x_x__x_____(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity attachment, string newName)
         {
             string text = _resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._x____xxxx__x__xxxx_xx(attachment);
             string directoryName = Path.GetDirectoryName(text);
@@ -494,13 +494,13 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
             }
         }
 
-        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ __x_x_x__xx_xxxx____xx(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment)
+        public WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_ __x_x_x__xx_xxxx____xx(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity attachment)
         {
             Directory.CreateDirectory(_resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._x____xxxx__x__xxxx_xx(attachment));
             return WelreLio.____xx__x__x__x__x._x_xx__x______xx__xxx_.___x__xxx__xx___xx__x_._x__xx__x_x______xx_xx_(null);
         }
 
-        public void ___x_x__xx_xx____x_x___x(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.____xxxx__xxxxxx_x__x_xx attachment)
+        public void ___x_x__xx_xx____x_x___x(_xx_xxx_xx_xx__xxxxx___ brain, WelreLio.____xx__x__x__x__x.__x_xxxxxx_xxxx___x___.AttachmentEntity attachment)
         {
             string folder = _resolverFactory.__x__xxxx_xx_x_xxxxx_x__(brain)._____xxx_x_xxx_xx__x___x(attachment.SourceId);
             string sourcePath = Path.Combine(folder, DecodeString("\u008AÏÓÍ¡", "(ª\u0094=\u008DìÀ"), WelreLio.____xx__x__x__x__x._xx_x__x_xxx_xx_xxx_.__xx___xx___xxxx__x____.SqliteClientDataConnectionManager);

@@ -3,7 +3,7 @@ using WelreLio.Client.Integrity.Checks;
 
 namespace WelreLio.____xxxxx_x_x__x_x___.___x___xxxxxx__x__xx_xx_._x_xx___xx_x___x____x_
 {
-    sealed class ____xxx__x_x__x____xxxx_ : ___xx_xx_x_xxx_x_xxx_x<WelreLio.Core.Model.Attachment>
+    sealed class RestoreTombstonedAttachmentCheck : RestoreTombstonedEntityCheck<WelreLio.Core.Model.Attachment>
     {
         protected override string GetItemName(IntegrityCheckContext context, WelreLio.Core.Model.Attachment item) => item.Name;
     }

@@ -1,6 +1,6 @@
 namespace WelreLio.____xxxxx_x_x__x_x___;
 
-public class __x__x___x___x_xx_xxx_xx : IFileSystemEventProcessor
+public class NoOpFileSystemEventProcessor : IFileSystemEventProcessor
 {
     public System.IDisposable _x_x__x_x_____x_x__(System.Tuple<System.Guid, System.Guid> suppressedPair)
     {

@@ -7,7 +7,7 @@ using ___xx____x_xxx__xx_x_x_ = WelreLio.Client.HttpClientFactory;
 
 namespace WelreLio.___xxxx____x___x___xx_x_;
 
-public static class _x__x_x_xxx_xxx____xxx
+public static class BrainClientRegistration
 {
 	public static void ___x_xxxxx_xxx_____x_x__(TinyIoCContainer container, IClientDependencies instance, CoreStartOptions options)
 	{
