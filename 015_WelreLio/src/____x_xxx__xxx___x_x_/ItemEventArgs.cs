@@ -4,7 +4,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 {
 	public class ItemEventArgs : EventArgs
 	{
-		public __xx____xx___x_xx_xx_x Item
+		public ListItemBase Item
 		{
 			get;
 			private set;
@@ -26,7 +26,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			private set;
 		}
 
-		public ItemEventArgs(__xx____xx___x_xx_xx_x item, int index, bool isNew)
+		public ItemEventArgs(ListItemBase item, int index, bool isNew)
 		{
 			this.Item = item;
 			this.Index = index;

@@ -37,7 +37,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         private ____xxx_xx__x_x__xxx____ _overrideTarget;
         private _____x_xx_xxx__xx__x_ _editorState;
 
-        private __xx____xx___x_xx_xx_x _helper;
+        private ListItemBase _helper;
 
         private _____x___x_x__xx_x____xx _frameController;
         private ___xxx_xxxx____xx__x_x_ _inputState;

@@ -2,7 +2,7 @@
 // handlers); declared nowhere under any name. Only what the built callers use: the type.
 namespace WelreLio.____x_xxx__xxx___x_x_
 {
-    public class __xx____xx___x_xx_xx_x : Xwt.Canvas
+    public class ListItemBase : Xwt.Canvas
     {
     }
 }

@@ -16,7 +16,7 @@ using WelreLio;
 
 namespace WelreLio.____x_xxx__xxx___x_x_
 {
-    public class TextListItem : __xx____xx___x_xx_xx_x
+    public class TextListItem : ListItemBase
     {
         private const double BaseFontSize = 11.0;
 

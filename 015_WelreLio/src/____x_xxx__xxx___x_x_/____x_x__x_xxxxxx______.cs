@@ -544,7 +544,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             ApplyTypeColors();
         }
 
-        private void OnTypeChosen( ____x_xx_x_x_x_____xxxx popup, __xx____xx___x_xx_xx_x choice )
+        private void OnTypeChosen( ____x_xx_x_x_x_____xxxx popup, ListItemBase choice )
         {
             var disposePopup = true;
             if ( choice._xx_xx_xxxx_xxxx_x_xx___ == ___xxx_x_x___x_x_____.Selected )
@@ -651,7 +651,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
         }
 
-        private void OnTagChosen( ____x_xx_x_x_x_____xxxx popup, __xx____xx___x_xx_xx_x choice )
+        private void OnTagChosen( ____x_xx_x_x_x_____xxxx popup, ListItemBase choice )
         {
             if ( choice._xx_xx_xxxx_xxxx_x_xx___ == ___xxx_x_x___x_x_____.Selected && choice.___x_xxx_x_x_x__x_x__x_x != null )
             {

@@ -219,7 +219,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		}
 
 		private bool ApplyTypeSelection(
-			____x_xx_x_x_x_____xxxx popup, __xx____xx___x_xx_xx_x selection)
+			____x_xx_x_x_x_____xxxx popup, ListItemBase selection)
 		{
 			var applied = true;
 
@@ -387,7 +387,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		}
 
 		private void ApplyTagSelection(
-			____x_xx_x_x_x_____xxxx popup, __xx____xx___x_xx_xx_x selection)
+			____x_xx_x_x_x_____xxxx popup, ListItemBase selection)
 		{
 			if (selection._xx_xx_xxxx_xxxx_x_xx___ == ___xxx_x_x___x_x_____.Existing)
 			{

@@ -38,7 +38,7 @@ namespace WelreLio.Desktop
     {
         /// <summary>ProxyProtocol in Ui/PreferencesWindow.cs; this version's Summarize and Rewrite commands read it as the AI
         /// model choice (PreferencesImportsGaps.cs).</summary>
-        public WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx._x_xx__x_________xx___xx ___x__x_x___xx_x__xx_x__ { get; set; }
+        public WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.AiModelKind ___x__x_x___xx_x__xx_x__ { get; set; }
 
         /// <summary>SendUsageStatistics in Ui/PreferencesWindow.cs.</summary>
         public bool ________xx_xx___x_x_xxxx { get; set; }

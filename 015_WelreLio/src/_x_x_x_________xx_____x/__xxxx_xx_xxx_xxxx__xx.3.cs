@@ -547,9 +547,9 @@ namespace WelreLio._x_x_x_________xx_____x
             _x___x_x__x_x__xx__xxxx(box, _xx__xx_x___x_xx______x("\"\u0004\u0015\u0017íî¾ÇìÀÊÖÈ¤¦¬³®Ê®\u008A\u0089dzf{xJ_SU\u0005?>9=\n\u0004\u0014\u001C", "¶é[j0\u0099!P¸+º"));
             __x_x___xxx_xx_x_xxxxx_x(box, _xx__xx_x___x_xx______x("\u009A\u008C\u008D\u009F\u0095e'@e{CIA_/+*%s%\u0002!\u001CôóçûûÐ", "!æ|Zák\u001B\u000B=9R\u009E_9"), false);
             _x_xxxx_x_xx__x_xx_x__x_ = _x__xx_xxx_xxx_x_x_xxx_();
-            _x_xxxx_x_xx__x_xx_x__x_.Items.Add(new _x__x_xx__x_x_x_xxx___xx((WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx._x_xx__x_________xx___xx)1, _xx__xx_x___x_xx______x("PVY]V+353~M+#.¬¼à¿", "Fê\"Ë$Â\u0098\u0017(±")));
-            _x_xxxx_x_xx__x_xx_x__x_.Items.Add(new _x__x_xx__x_x_x_xxx___xx((WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx._x_xx__x_________xx___xx)5, _xx__xx_x___x_xx______x("", "\u0011+\r~÷")));
-            _x_xxxx_x_xx__x_xx_x__x_.Items.Add(new _x__x_xx__x_x_x_xxx___xx((WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx._x_xx__x_________xx___xx)7, _xx__xx_x___x_xx______x("LBM\r\u0013A", "Ý;\\\u0095Îïv")));
+            _x_xxxx_x_xx__x_xx_x__x_.Items.Add(new _x__x_xx__x_x_x_xxx___xx((WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.AiModelKind)1, _xx__xx_x___x_xx______x("PVY]V+353~M+#.¬¼à¿", "Fê\"Ë$Â\u0098\u0017(±")));
+            _x_xxxx_x_xx__x_xx_x__x_.Items.Add(new _x__x_xx__x_x_x_xxx___xx((WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.AiModelKind)5, _xx__xx_x___x_xx______x("", "\u0011+\r~÷")));
+            _x_xxxx_x_xx__x_xx_x__x_.Items.Add(new _x__x_xx__x_x_x_xxx___xx((WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.AiModelKind)7, _xx__xx_x___x_xx______x("LBM\r\u0013A", "Ý;\\\u0095Îïv")));
             _x___xx_x__x__xx_x_____ = ___x______xx_xx_x___xx(box, _x_xxxx_x_xx__x_xx_x__x_, ___x_xx_xx___xx____x_xxx.__xxx__x_xxxxx_xxx_xxxx, _xx__xx_x___x_xx______x("ÂãÂýëÒÄÚÜ±", "I¯â§¨þ\u0096;¶"), _xx__xx_x___x_xx______x("³\u0090Lgksq", ""), _____xxxxxx_xx___xx_xxx_, 20);
 
             HBox sixthLinkRow = new HBox { MarginLeft = 20 };

@@ -8,10 +8,10 @@ using Xwt;
 namespace WelreLio._x_x_x_________xx_____x {
 	public partial class __xxxx_xx_xxx_xxxx__xx : _xxx__xxx___xx___x_xxx, ITabbedWindow {
 		public class _x__x_xx__x_x_x_xxx___xx {
-			public __xxxx_x______x_x__xx_xx._x_xx__x_________xx___xx _xx_xx__x_x__xx___xxxx { get; private set; }
+			public __xxxx_x______x_x__xx_xx.AiModelKind _xx_xx__x_x__xx___xxxx { get; private set; }
 			private string _______xxx__x_xx______x { get; set; }
 
-			public _x__x_xx__x_x_x_xxx___xx(__xxxx_x______x_x__xx_xx._x_xx__x_________xx___xx value, String text) {
+			public _x__x_xx__x_x_x_xxx___xx(__xxxx_x______x_x__xx_xx.AiModelKind value, String text) {
 				_xx_xx__x_x__xx___xxxx = value;
 				_______xxx__x_xx______x = text;
 			}

@@ -3,7 +3,7 @@ using Xwt.Drawing;
 
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
     public class DragPreviewWindow : Window {
-        _xxx_xx__xx__xx panel;
+        DockedPanel panel;
 
         PreviewCanvas previewCanvas;
 
@@ -30,7 +30,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             WelreLio.Common.PlatformInfo.IsGtk ? -13 :
             _x__x_x__x_xxxx________x._xxxxxx__xxx_x__x___x_ ? -1 : -24;
 
-        public DragPreviewWindow(_xxx_xx__xx__xx panel, double x,
+        public DragPreviewWindow(DockedPanel panel, double x,
             double y, Size floatingSize) {
 
             _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx._xx__x_x__xx_xx__x_x_xxx(this);

@@ -2,7 +2,7 @@
 // PanelHost, Toolbar/Popup.cs, holds a TabView). Only what the built callers use: the type.
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 {
-    public class _xxx_xx__xx__xx : Xwt.Canvas
+    public class DockedPanel : Xwt.Canvas
     {
     }
 }

@@ -3,14 +3,14 @@ using Xwt.Drawing;
 
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
     public class PanelHost : Widget {
-        _xxx_xx__xx__xx panel;
-        public _xxx_xx__xx__xx Panel {
+        DockedPanel panel;
+        public DockedPanel Panel {
             get {
                 return panel;
             }
         }
 
-        public PanelHost( _xxx_xx__xx__xx panel ) {
+        public PanelHost( DockedPanel panel ) {
             this.panel = panel;
         }
         public void SetContent( Widget content ) {

@@ -382,7 +382,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 					}
 					else if (item._xxx_xx_____x__xxx_xxx == _x_x_xxx___x_x_xxx_xxxx.___xx_xx_x_x_xx_xx__xx)
 					{
-						_layouts[i].Add(new _xx____x_xx__xx__xx_x_x
+						_layouts[i].Add(new ToolbarSeparator
 						{
 							MarginTop = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 4 : 0),
 							MarginBottom = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) ? 2 : 2)
@@ -621,7 +621,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			};
 			_tableRow.PackStart(tableLabel);
 			_tableRow.PackStart(_tableStyleButton);
-			_xx____x_xx__xx__xx_x_x separator1 = new _xx____x_xx__xx__xx_x_x
+			ToolbarSeparator separator1 = new ToolbarSeparator
 			{
 				MarginTop = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 4 : 2),
 				MarginBottom = 2.0
@@ -651,7 +651,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			_tableRow.PackStart(_tableAddColumnButton);
 			_tableRow.PackStart(_tableDeleteRowButton);
 			_tableRow.PackStart(_tableDeleteColumnButton);
-			_xx____x_xx__xx__xx_x_x separator2 = new _xx____x_xx__xx__xx_x_x
+			ToolbarSeparator separator2 = new ToolbarSeparator
 			{
 				MarginTop = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 4 : 2),
 				MarginBottom = 2.0

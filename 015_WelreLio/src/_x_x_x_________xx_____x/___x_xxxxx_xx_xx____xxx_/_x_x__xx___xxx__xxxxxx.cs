@@ -106,7 +106,7 @@ namespace WelreLio._x_x_x_________xx_____x.___x_xxxxx_xx_xx____xxx_
 				+ Decode(";=bD@\u0019#(*0|\u0001\u0006\u001E\u001B\u0014õ¡´ë×Ý\u0090ÃÖ·©¶ú\u0081È\u008D\u0097\u009EnxzyJ\u0008L^\\6*1-\u0005\u0015\u001DU\u0013íªåðúÏß\u0094Ôµ§ð»·\u008B\u0089Ó\u009B`ffr>QDV\u001A1)=7:\u0016\n\u0002\u0011¬§úýù\u0083ÉÞÖË££\u00A0û\u0096\u0086Ð\u0084\u008Bt\u007F{nLM\u0010^Pe-s9\u000E\u000C\nV\u001Fèäñò\u0080ÈÀ\u0095È«¯ñ´¶\u0088\u0088Ô\u0099ff~o3\u0006Y\\^,i$?,\0\tS\u0017îúê¶ý\u0084ÉÓÚ«³§¶·Ã\u0089\u0099\u0099rfmayQY\u0011WQf9<>\u000B\u001BP\u0018\të¬ÿóÏÍ\u008FÔØ¨¤¥ù\u0094\u008F\u008BÕ\u009Fkef|NS\u000EASc9$*-\t\u0018\u001A\u001F¢àþ·ÿ\u0085ÏÜÞ¤è\u00ADº²\u0087\u0080Üó", "\u001F3_dù¤\u0019");
 			string userPrompt = Decode("¿\u0097\u0081u({y=w^_T!5'/9Y`{", "\u009D9+é") + sourceText;
 			float temperature = 0.7f;
-			string model = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___x__x_x___xx_x__xx_x__ == WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx._x_xx__x_________xx___xx.Human ? OpenAI.ObjectModels.Models.Gpt_4o : _____x__x___x__x_x_x_x_.__xx___x_x_xxx_____xxx_x(__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___x__x_x___xx_x__xx_x__);
+			string model = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___x__x_x___xx_x__xx_x__ == WelreLio._xx__xx__x_x_x___x__xxx_.__xxxx_x______x_x__xx_xx.AiModelKind.Human ? OpenAI.ObjectModels.Models.Gpt_4o : _____x__x___x__x_x_x_x_.__xx___x_x_xxx_____xxx_x(__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.___x__x_x___xx_x__xx_x__);
 			context._xxxx__xxx__xxxx_xx___xx.__x_x_x__x_x_xx_xx____(position, position, false);
 			bool done;
 			context._xxxx__xxx__xxxx_xx___xx.____x_xx__xx_x___xxx__(Decode("jmCXQ\u0089\u0080", "\u000E\u001BóC"), out done, true);
