@@ -329,7 +329,7 @@ namespace WelreLio.Desktop
         public bool _xxxxxxx_x_x_xx_x_xxx__ { get; set; }
 
         /// <summary>LinkStyle in Ui/PreferencesWindow.cs.</summary>
-        public WelreLio.__x__x_xx____x______x_x_.___xx__xx____xxx__x____x __x__xxx_xxx_x____x_xxx { get; set; }
+        public WelreLio.__x__x_xx____x______x_x_.LinkCurveStyle __x__xxx_xxx_x____x_xxx { get; set; }
 
         /// <summary>LabelAlignment in Ui/PreferencesWindow.cs.</summary>
         public Ixlerio.TextAlignment _x__x_xxxxx__xxxxx__ { get; set; }
@@ -338,13 +338,13 @@ namespace WelreLio.Desktop
         public WelreLio.__x__x_xx____x______x_x_._x___x__xx___x__xx___xxx _x_x_x_x_xxxx_________x_ { get; set; }
 
         /// <summary>ParentLabelVisibility in Ui/PreferencesWindow.cs.</summary>
-        public WelreLio.__x__x_xx____x______x_x_._xxxxxxx__x__x_x_x____ _xx_xx_x__xx_xxx_x____xx { get; set; }
+        public WelreLio.__x__x_xx____x______x_x_.LabelVisibility _xx_xx_x__xx_xxx_x____xx { get; set; }
 
         /// <summary>ChildLabelVisibility in Ui/PreferencesWindow.cs.</summary>
-        public WelreLio.__x__x_xx____x______x_x_._xxxxxxx__x__x_x_x____ _xxxx_xx_x__xx__xxx___ { get; set; }
+        public WelreLio.__x__x_xx____x______x_x_.LabelVisibility _xxxx_xx_x__xx__xxx___ { get; set; }
 
         /// <summary>ChildExpansion in Ui/PreferencesWindow.cs.</summary>
-        public WelreLio.__x__x_xx____x______x_x_.______xxx__xx__x__xx____ _____x__x_x__x_x_x___x { get; set; }
+        public WelreLio.__x__x_xx____x______x_x_.ExpansionMode _____x__x_x__x_x_x___x { get; set; }
 
         /// <summary>The notes layout (see above).</summary>
         public Ixlerio.___xx_x_x___xxxx______xx _xx_xxx____x__xx_xxx_x_ { get; set; }
@@ -356,7 +356,7 @@ namespace WelreLio.Desktop
 
 namespace WelreLio.__x__x_xx____x______x_x_
 {
-    public enum ___xx__xx____xxx__x____x
+    public enum LinkCurveStyle
     {
     }
 
@@ -364,11 +364,11 @@ namespace WelreLio.__x__x_xx____x______x_x_
     {
     }
 
-    public enum _xxxxxxx__x__x_x_x____
+    public enum LabelVisibility
     {
     }
 
-    public enum ______xxx__xx__x__xx____
+    public enum ExpansionMode
     {
     }
 }

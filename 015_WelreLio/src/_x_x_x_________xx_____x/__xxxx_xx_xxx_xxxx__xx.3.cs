@@ -258,10 +258,10 @@ namespace WelreLio._x_x_x_________xx_____x
             ___x______xx_xx_x___xx(box, __xx_x_xx___x_x_xx_x_xx, ___x_xx_xx___xx____x_xxx._xx_x_x_xx_____xx_x_, _xx__xx_x___x_xx______x("", ""), _xx__xx_x___x_xx______x("", "\u0084(¿ß=\u0004kÑ¨%Ç"), _____xx__x_xx______x___x, 20);
 
             __x_x__x___xx__x_x_x_ = _x__xx_xxx_xxx_x_x_xxx_();
-            __x_x__x___xx__x_x_x_.Items.Add((WelreLio.__x__x_xx____x______x_x_.______xxx__xx__x__xx____)0, WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("\u007F+(<89K<\u0001\u001FçíýóóÇÎÁ\u0097\u0088®ª°", "ðt\u001E·Èaû\u0015_}Û"), 0, false));
-            __x_x__x___xx__x_x_x_.Items.Add((WelreLio.__x__x_xx____x______x_x_.______xxx__xx__x__xx____)1, WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", "´;vsD«\u000C\u009B%"), 0, false));
-            __x_x__x___xx__x_x_x_.Items.Add((WelreLio.__x__x_xx____x______x_x_.______xxx__xx__x__xx____)2, WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("BduwMN\u001EgL *6(\u0004\u0006\u000C\u0013\u000EªÉ÷õÏÐ", "\u0094|è\u000Cã×r"), 0, false));
-            __x_x__x___xx__x_x_x_.Items.Add((WelreLio.__x__x_xx____x______x_x_.______xxx__xx__x__xx____)3, WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", "\u000C\u001Cµà\u00A0Æèá|0\u0085Ë"), 0, false));
+            __x_x__x___xx__x_x_x_.Items.Add((WelreLio.__x__x_xx____x______x_x_.ExpansionMode)0, WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("\u007F+(<89K<\u0001\u001FçíýóóÇÎÁ\u0097\u0088®ª°", "ðt\u001E·Èaû\u0015_}Û"), 0, false));
+            __x_x__x___xx__x_x_x_.Items.Add((WelreLio.__x__x_xx____x______x_x_.ExpansionMode)1, WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", "´;vsD«\u000C\u009B%"), 0, false));
+            __x_x__x___xx__x_x_x_.Items.Add((WelreLio.__x__x_xx____x______x_x_.ExpansionMode)2, WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("BduwMN\u001EgL *6(\u0004\u0006\u000C\u0013\u000EªÉ÷õÏÐ", "\u0094|è\u000Cã×r"), 0, false));
+            __x_x__x___xx__x_x_x_.Items.Add((WelreLio.__x__x_xx____x______x_x_.ExpansionMode)3, WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(_xx__xx_x___x_xx______x("", "\u000C\u001Cµà\u00A0Æèá|0\u0085Ë"), 0, false));
             ___x______xx_xx_x___xx(box, __x_x__x___xx__x_x_x_, ___x_xx_xx___xx____x_xxx._xx_x_x_xx_____xx_x_, _xx__xx_x___x_xx______x("", ""), _xx__xx_x___x_xx______x("", "\u0016Ñ?\u0012-2]·"), _____xx__x_xx______x___x, 20);
 
             __x_______x__xx__x_____x = _x__xx_xxx_xxx_x_x_xxx_();

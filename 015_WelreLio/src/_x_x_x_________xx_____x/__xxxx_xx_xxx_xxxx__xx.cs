@@ -347,7 +347,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			___xx_xx_x__xx__x_x_x___.SelectedIndex = (int)__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.__x__xxx_xxx_x____x_xxx;
 			___xx_xx_x__xx__x_x_x___.SelectionChanged += (sender, e) =>
 			{
-				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.__x__xxx_xxx_x____x_xxx = (WelreLio.__x__x_xx____x______x_x_.___xx__xx____xxx__x____x)___xx_xx_x__xx__x_x_x___.SelectedIndex;
+				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx.__x__xxx_xxx_x____x_xxx = (WelreLio.__x__x_xx____x______x_x_.LinkCurveStyle)___xx_xx_x__xx__x_x_x___.SelectedIndex;
 
 				foreach (_x____xxx_x____xx___xxx window in __x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty))
 					window._xxxx___xxx_xxxx_x_x___x._x__x_x_x_x__x_x____x___();
@@ -411,14 +411,14 @@ namespace WelreLio._x_x_x_________xx_____x
 			___xxx___xxx___xx_xx__x.SelectedIndex = (int)__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xx_xx_x__xx_xxx_x____xx;
 			___xxx___xxx___xx_xx__x.SelectionChanged += (sender, e) =>
 			{
-				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xx_xx_x__xx_xxx_x____xx = (WelreLio.__x__x_xx____x______x_x_._xxxxxxx__x__x_x_x____)___xxx___xxx___xx_xx__x.SelectedIndex;
+				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xx_xx_x__xx_xxx_x____xx = (WelreLio.__x__x_xx____x______x_x_.LabelVisibility)___xxx___xxx___xx_xx__x.SelectedIndex;
 				__xx_xx____x_x__x__x__();
 			};
 
 			_x_x_xx_xxx_xxxx__xxxx_.SelectedIndex = (int)__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xxxx_xx_x__xx__xxx___;
 			_x_x_xx_xxx_xxxx__xxxx_.SelectionChanged += (sender, e) =>
 			{
-				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xxxx_xx_x__xx__xxx___ = (WelreLio.__x__x_xx____x______x_x_._xxxxxxx__x__x_x_x____)_x_x_xx_xxx_xxxx__xxxx_.SelectedIndex;
+				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._xxxx_xx_x__xx__xxx___ = (WelreLio.__x__x_xx____x______x_x_.LabelVisibility)_x_x_xx_xxx_xxxx__xxxx_.SelectedIndex;
 				__xx_xx____x_x__x__x__();
 			};
 
@@ -699,7 +699,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			__x_x__x___xx__x_x_x_.SelectedItem = __x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._____x__x_x__x_x_x___x;
 			__x_x__x___xx__x_x_x_.SelectionChanged += (sender, e) =>
 			{
-				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._____x__x_x__x_x_x___x = (WelreLio.__x__x_xx____x______x_x_.______xxx__xx__x__xx____)__x_x__x___xx__x_x_x_.SelectedItem;
+				__x_xxx_xx_x_xxxxxxxx_.__xx_____x_x_x_x__x___xx._____x__x_x__x_x_x___x = (WelreLio.__x__x_xx____x______x_x_.ExpansionMode)__x_x__x___xx__x_x_x_.SelectedItem;
 				___xxxx_x__xx____xx_x__();
 			};
 

@@ -234,12 +234,12 @@ namespace WelreLio.__x__x_xx____x______x_x_.__xxx_x_xx_x_x_x___x
             var defaultBackColor = __xx____x____xxxx_____xx.__x_x__x_x_xx__xx_xxx_x_.__xxx___xxxx_xxxxxx_xxx(effectiveAlpha,
                 __xx_xxxx_xxx__xxx_x___x._xxx_xxxxxxxxxx____x_x_x);
 
-            var showIcons = _xxxx_x___x_xxx_____x__.__x_xxx_xxx__xx______x_x == _xxxxxxx__x__x_x_x____.__xx___x_x__x___x_xxxxx ||
-                            (_xxxx_x___x_xxx_____x__.__x_xxx_xxx__xx______x_x == _xxxxxxx__x__x_x_x____._xxxx__xx____x_x___x___ &&
+            var showIcons = _xxxx_x___x_xxx_____x__.__x_xxx_xxx__xx______x_x == LabelVisibility.__xx___x_x__x___x_xxxxx ||
+                            (_xxxx_x___x_xxx_____x__.__x_xxx_xxx__xx______x_x == LabelVisibility._xxxx__xx____x_x___x___ &&
                              mode == _xxxx___x_xxxx_x_xxx___._xxx____x__x_xx_xxx_x___.______xxxxx_x__x_x__x___);
-            var showFullLabels = _xxxx_x___x_xxx_____x__._x_x_xxxxx_xxx_x_xxx == _xxxxxxx__x__x_x_x____.__xx___x_x__x___x_xxxxx;
+            var showFullLabels = _xxxx_x___x_xxx_____x__._x_x_xxxxx_xxx_x_xxx == LabelVisibility.__xx___x_x__x___x_xxxxx;
             var showLabels = showFullLabels ||
-                             (_xxxx_x___x_xxx_____x__._x_x_xxxxx_xxx_x_xxx == _xxxxxxx__x__x_x_x____._xxxx__xx____x_x___x___ &&
+                             (_xxxx_x___x_xxx_____x__._x_x_xxxxx_xxx_x_xxx == LabelVisibility._xxxx__xx____x_x___x___ &&
                               mode == _xxxx___x_xxxx_x_xxx___._xxx____x__x_xx_xxx_x___.______xxxxx_x__x_x__x___);
 
             // Layers for the row: 16 in the slow-fade mode, 11 when flagged and 7 otherwise; a
