@@ -12,7 +12,7 @@ namespace WelreLio.Desktop
     {
         internal static PlatformServices.UiPlatform _xx_xxx_x_x_xx_xxx___xx => PlatformServices.UiPlatform.Instance;
 
-        // _____xxx__x_x_x_xx_x__xx.cs against its twins (__x_x__xxx_x_______xxx_/AttachmentItem.cs, AttachmentDownload.cs):
+        // DownloadingImageCanvas.cs against its twins (__x_x__xxx_x_______xxx_/AttachmentItem.cs, AttachmentDownload.cs):
         // the app's image loader (App.Images, whose _xx_xxxxxx___x_xxx__x___(path, width, height) is LoadImage) and its temporary
         // files (App.TempFiles, whose _x_xx__xx_xx__xx_xxx__(name) is GetPath).
         internal static WelreLio._xx_x_xx___xxxx_xxxxxx_x.ImageLoader __xxxxx___xx__xx_x__x___ => global::WelreLio.App.Images;

@@ -7,7 +7,7 @@ using Xwt.Drawing;
 
 namespace WelreLio._xxxxxx_x_x_____x______
 {
-    public class _____xxx__x_x_x_xx_x__xx : Canvas
+    public class DownloadingImageCanvas : Canvas
     {
         private Image image;
         private VBox progressBox;
@@ -19,7 +19,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
         private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Logger = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(DecodeString("", ""));
         private static int tempFileCounter = 1;
 
-        public _____xxx__x_x_x_xx_x__xx()
+        public DownloadingImageCanvas()
         {
             progressBox = new VBox { Spacing = 0 };
             base.AddChild(progressBox);
