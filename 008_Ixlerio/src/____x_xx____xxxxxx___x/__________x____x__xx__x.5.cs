@@ -371,7 +371,7 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 			return ___x_x____xx_____xxxx__x(new ___x__x_xx__x_____x__x_(src0, 0), src1, true);
 		}
 
-		public List<__________x____x__xx__x._x__xxx__x_x___x_x_xxxxx> __xx_xx___x____xxxxxx__x(string text, bool isCode, bool insertBreaks)
+		public List<__________x____x__xx__x.IndexedChar> __xx_xx___x____xxxxxx__x(string text, bool isCode, bool insertBreaks)
 		{
 			var type = isCode ? _x__x__xxx_xx___.Code : __x_x_x___x__xxx_xx_x_x_._x_xxx_______x_x_x__xxx(text, false, out __x___x__x__x_____xx_xx_ lhs, out int segmentation, out int decimalTag, out int mixed, _xx_xxx__x__x_x_xx____x);
 
@@ -380,9 +380,9 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 			return __xx_xx___x____xxxxxx__x(text, type, markers, insertBreaks);
 		}
 
-		private List<__________x____x__xx__x._x__xxx__x_x___x_x_xxxxx> __xx_xx___x____xxxxxx__x(string text, _x__x__xxx_xx___ type, List<_xx_x_x_xxx__x___xxxx> markers, bool insertBreaks)
+		private List<__________x____x__xx__x.IndexedChar> __xx_xx___x____xxxxxx__x(string text, _x__x__xxx_xx___ type, List<_xx_x_x_xxx__x___xxxx> markers, bool insertBreaks)
 		{
-			var result = new List<__________x____x__xx__x._x__xxx__x_x___x_x_xxxxx>();
+			var result = new List<__________x____x__xx__x.IndexedChar>();
 
 			markers = markers.Where(marker => _______x__xx_x_xx____xx.Contains(marker._xxx_xx_xx_x__x_xx__x_x_)).ToList();
 
@@ -410,12 +410,12 @@ namespace Ixlerio.____x_xx____xxxxxx___x
 					for (int j = indent; j < thisType.___xx_xxxxx_xx_x_xx_x__x; j++)
 					{
 						if (j == text.Length)
-							result.Add(new __________x____x__xx__x._x__xxx__x_x___x_x_xxxxx('\0', j));
+							result.Add(new __________x____x__xx__x.IndexedChar('\0', j));
 						else
-							result.Add(new __________x____x__xx__x._x__xxx__x_x___x_x_xxxxx(text[j], j));
+							result.Add(new __________x____x__xx__x.IndexedChar(text[j], j));
 					}
 					if (insertBreaks && thisType._xxx_xx_xx_x__x_xx__x_x_ == __x___xxx__x__x______x_x._x_xxx__x_xx_xxx_____xx && thisType._x____x_x____xxxx__xx__x)
-						result.Add(new __________x____x__xx__x._x__xxx__x_x___x_x_xxxxx('\n', thisType.___xx_xxxxx_xx_x_xx_x__x));
+						result.Add(new __________x____x__xx__x.IndexedChar('\n', thisType.___xx_xxxxx_xx_x_xx_x__x));
 				}
 
 

@@ -38,12 +38,12 @@ public partial class __________x____x__xx__x
     public static readonly string _x___x____x____x_xxxxx_ =
         _x________xx___x_xxxxx_x("ATB^k959\u000E\u000C", "\u0001U%®¸yÒnX)");
 
-    public struct _x__xxx__x_x___x_x_xxxxx
+    public struct IndexedChar
     {
         public readonly int __xxx_xxxx___x_x_x_x__;
         public readonly char ____x_x__xx_xx____x_x;
 
-        internal _x__xxx__x_x___x_x_xxxxx(char character, int value)
+        internal IndexedChar(char character, int value)
         {
             ____x_x__xx_xx____x_x = character;
             __xxx_xxxx___x_x_x_x__ = value;

@@ -253,12 +253,12 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
         /// Only the first flag is required. The remaining three default to false, so adding a new
         /// optional flag must go at the end to keep existing calls valid.
         /// </summary>
-        __xx_x____xxxxxx_xx___x_ ___xx_x__xxxx__xxxx____(__xx_x____xxxxxx_xx___x_ element, _x____xx__x_xx___x_x__ mode, bool flag1, bool flag2 = false, bool flag3 = false, bool flag4 = false);
+        __xx_x____xxxxxx_xx___x_ ___xx_x__xxxx__xxxx____(__xx_x____xxxxxx_xx___x_ element, SnapMode mode, bool flag1, bool flag2 = false, bool flag3 = false, bool flag4 = false);
         /// <summary>
         /// The mode argument defaults to a specific enum member. Renaming or removing that member
         /// breaks every call that omits the argument.
         /// </summary>
-        void _x_xxx_xxxx___xxx___x_xx(_x____xx__x_xx___x_x__ mode = _x____xx__x_xx___x_x__.__x____x____xx__x__x_x__);
+        void _x_xxx_xxxx___xxx___x_xx(SnapMode mode = SnapMode.__x____x____xx__x__x_x__);
         /// <summary>
         /// Takes ten positional arguments, several of the same type. Swapping int or string
         /// arguments compiles without error, so keep the order exact.

@@ -97,7 +97,7 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
     }
 
     /// <summary>The three modes the organizer's calls are made in (the members its callers name).</summary>
-    public enum _x____xx__x_xx___x_x__
+    public enum SnapMode
     {
         __x____x____xx__x__x_x__,
         ______x_x__x___x_xxx,

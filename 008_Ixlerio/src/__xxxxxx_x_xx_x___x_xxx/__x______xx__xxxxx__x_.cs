@@ -28,7 +28,7 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
             var host = new ____xxxx_xxxxxxx_xx_x___();
             var exporter = (__x______xx__xxxxx__x_)host._x____xxxx_x___x_xx__xx;
             exporter.___x_x_x_x_x_xxx__xxx_xx = document;
-            exporter._x_xxx_xxxx___xxx___x_xx(_x____xx__x_xx___x_x__.__x____x____xx__x__x_x__);
+            exporter._x_xxx_xxxx___xxx___x_xx(SnapMode.__x____x____xx__x__x_x__);
 
             return exporter;
         }

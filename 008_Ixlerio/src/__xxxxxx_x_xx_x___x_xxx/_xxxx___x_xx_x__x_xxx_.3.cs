@@ -93,7 +93,7 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
 					if (_xx_x_xxx__xxx_xx__x_x_.___x_x_xx___xx_xxx_xx__)
 					{
 						_x___x___xxxx_x_xx_x____();
-						if (_xx_xx_x_x_x_xxxx_xx_x_._xxx_x_xx__x__xxx__x_x_(position, out var range, out _, _x____xx__x_xx___x_x__.______x_x__x___x_xxx, false))
+						if (_xx_xx_x_x_x_xxxx_xx_x_._xxx_x_xx__x__xxx__x_x_(position, out var range, out _, SnapMode.______x_x__x___x_xxx, false))
 						{
 							__xxx__xxxxxx_xx__xxxx_._x___xx_x_xx_xx__x_x____ = range._x__x_x_xxxx_x_xxx_xxxx;
 							__xxx__xxxxxx_xx__xxxx_.__x___x_x_x_x_xx____x_ = range._xxxx_x_xxx____xx__x_xx_;
@@ -103,7 +103,7 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
 						else if (!_xx_xx_x_x_x_xxxx_xx_x_._xxx_x_x___xx_____xxx_x(position.__xx__xxx___x__x_x_____, true))
 						{
 							__xxx__xxxxxx_xx__xxxx_._x___xx_x_xx_xx__x_x____ = __xxx__xxxxxx_xx__xxxx_._xxx___xxx__x___x_x____
-								= __xxx__xxxxxx_xx__xxxx_.__x___x_x_x_x_xx____x_ = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(position, _x____xx__x_xx___x_x__.______x_x__x___x_xxx, _xxx_xx__x_xx_x_xx_xx_, false, false, false);
+								= __xxx__xxxxxx_xx__xxxx_.__x___x_x_x_x_xx____x_ = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(position, SnapMode.______x_x__x___x_xxx, _xxx_xx__x_xx_x_xx_xx_, false, false, false);
 							selectionHandled = __xxxxx__x_xxx____x___x(false, true);
 						}
 					}
@@ -278,8 +278,8 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
 					{
 						var start = _x_x__x_x_xx__xx____xx(position, -1);
 						var end = _x_x__x_x_xx__xx____xx(position, 1);
-						start = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(start, _x____xx__x_xx___x_x__.__x____x____xx__x__x_x__, _xxx_xx__x_xx_x_xx_xx_, false, false, false);
-						end = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(end, _x____xx__x_xx___x_x__.__x___xxxx_x_xxxxxxxx_, _xxx_xx__x_xx_x_xx_xx_, false, false, false);
+						start = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(start, SnapMode.__x____x____xx__x__x_x__, _xxx_xx__x_xx_x_xx_xx_, false, false, false);
+						end = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(end, SnapMode.__x___xxxx_x_xxxxxxxx_, _xxx_xx__x_xx_x_xx_xx_, false, false, false);
 						__xxx__xxxxxx_xx__xxxx_._x___xx_x_xx_xx__x_x____ = start;
 						__xxx__xxxxxx_xx__xxxx_._xxx___xxx__x___x_x____ = end;
 						__xxx__xxxxxx_xx__xxxx_.__x___x_x_x_x_xx____x_ = start;
@@ -287,7 +287,7 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
 				}
 				else
 				{
-					__xxx__xxxxxx_xx__xxxx_._x___xx_x_xx_xx__x_x____ = __xxx__xxxxxx_xx__xxxx_._xxx___xxx__x___x_x____ = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(position, _x____xx__x_xx___x_x__.______x_x__x___x_xxx, _xxx_xx__x_xx_x_xx_xx_, false, false, true);
+					__xxx__xxxxxx_xx__xxxx_._x___xx_x_xx_xx__x_x____ = __xxx__xxxxxx_xx__xxxx_._xxx___xxx__x___x_x____ = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(position, SnapMode.______x_x__x___x_xxx, _xxx_xx__x_xx_x_xx_xx_, false, false, true);
 					if (!shift)
 						__xxx__xxxxxx_xx__xxxx_.__x___x_x_x_x_xx____x_ = __xxx__xxxxxx_xx__xxxx_._x___xx_x_xx_xx__x_x____;
 				}

@@ -335,7 +335,7 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
         public void __xxxx_xxx______xx__x(__xx_x____xxxxxx_xx___x_ position, bool keepAnchor, bool refresh)
         {
             _x___x___xxxx_x_xx_x____();
-            var caret = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(position, _x____xx__x_xx___x_x__.______x_x__x___x_xxx, _xxx_xx__x_xx_x_xx_xx_, false, false, false);
+            var caret = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(position, SnapMode.______x_x__x___x_xxx, _xxx_xx__x_xx_x_xx_xx_, false, false, false);
             if (!keepAnchor)
             {
                 __xxx__xxxxxx_xx__xxxx_.__x___x_x_x_x_xx____x_ = caret;

@@ -245,7 +245,7 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
                 rc = _x_x___x__x__x_x_x__xxx._xx__x__x_x_x_xxx____(step, current.Y + stepTop * direction, false);
 
                 // Adjust start and end
-                rc = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(rc, _x____xx__x_xx___x_x__.______x_x__x___x_xxx, _xxx_xx__x_xx_x_xx_xx_, false, false, true);
+                rc = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(rc, SnapMode.______x_x__x___x_xxx, _xxx_xx__x_xx_x_xx_xx_, false, false, true);
 
                 var newBounds = _x_x___x__x__x_x_x__xxx._xxxx___x____xxx_xx___(rc);
 
@@ -285,7 +285,7 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
 
                     rc = _x_x___x__x__x_x_x__xxx._xx__x__x_x_x_xxx____(step, current.Y + stepTop * direction, false);
 
-                    rc = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(rc, _x____xx__x_xx___x_x__.______x_x__x___x_xxx, _xxx_xx__x_xx_x_xx_xx_, false, false, true);
+                    rc = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(rc, SnapMode.______x_x__x___x_xxx, _xxx_xx__x_xx_x_xx_xx_, false, false, true);
 
                     newBounds = _x_x___x__x__x_x_x__xxx._xxxx___x____xxx_xx___(rc);
 
@@ -380,13 +380,13 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
 
         // End-of-column jumps and horizontal moves choose an edge alignment. Every other move uses
         // the default alignment.
-        _x____xx__x_xx___x_x__ alignment;
+        SnapMode alignment;
         if (moveDirection == CaretDirection.___x_xxxxxx_xxx___x__x__)
         {
             // Jumped to the last row in the column, so
             // we want to make sure the destination
             // cell is aligned to the bottom.
-            alignment = _x____xx__x_xx___x_x__.__x____x____xx__x__x_x__;
+            alignment = SnapMode.__x____x____xx__x__x_x__;
         }
         else if (moveDirection == CaretDirection._xxxxx_xx_____x_x_x_xxx)
         {
@@ -394,19 +394,19 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
             // we want to make sure the destination
             // cell is shown immediately below any
             // frozen headers.
-            alignment = _x____xx__x_xx___x_x__.__x___xxxx_x_xxxxxxxx_;
+            alignment = SnapMode.__x___xxxx_x_xxxxxxxx_;
         }
         else if (isLeft)
         {
-            alignment = _x____xx__x_xx___x_x__.__x____x____xx__x__x_x__;
+            alignment = SnapMode.__x____x____xx__x__x_x__;
         }
         else if (isRight)
         {
-            alignment = _x____xx__x_xx___x_x__.__x___xxxx_x_xxxxxxxx_;
+            alignment = SnapMode.__x___xxxx_x_xxxxxxxx_;
         }
         else
         {
-            alignment = _x____xx__x_xx___x_x__.______x_x__x___x_xxx;
+            alignment = SnapMode.______x_x__x___x_xxx;
         }
 
         // The final alignment call may move rc again, so the returned position can differ from the
@@ -466,7 +466,7 @@ public partial class _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, IDisposable
         // The move starts from one endpoint for horizontal moves and the other for vertical ones.
         var position = _xxxx_x___xxx__xx_xxxx__(direction, horizontal ? __xxx__xxxxxx_xx__xxxx_._x___xx_x_xx_xx__x_x____ : __xxx__xxxxxx_xx__xxxx_._xxx___xxx__x___x_x____);
 
-        var changed = _xx_xx_x_x_x_xxxx_xx_x_._xxx_x_xx__x__xxx__x_x_(position, out var endRow, out numberFormat, _x____xx__x_xx___x_x__.______x_x__x___x_xxx, true);
+        var changed = _xx_xx_x_x_x_xxxx_xx_x_._xxx_x_xx__x__xxx__x_x_(position, out var endRow, out numberFormat, SnapMode.______x_x__x___x_xxx, true);
         // An extending move that lands in a range stops after this call. The selection fields
         // below are left as they were.
         if (changed && extend)

@@ -151,7 +151,7 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
                     if (atBlockEdge)
                         start = new _xxx__x_x__x_xxxx_xxxx.__xx_x____xxxxxx_xx___x_(start.__xx__xxx___x__x_x_____ - 1, 0);
                     else
-                        start = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(start, _x____xx__x_xx___x_x__.__x____x____xx__x__x_x__, _xxx_xx__x_xx_x_xx_xx_, true, false, false);
+                        start = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(start, SnapMode.__x____x____xx__x__x_x__, _xxx_xx__x_xx_x_xx_xx_, true, false, false);
                     end = anchor;
                 }
                 else
@@ -161,7 +161,7 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
                     if (atBlockEdge)
                         end = _xx_xx_x_x_x_xxxx_xx_x_.___x__x_xx__x_xxx_xxxxx(end.__xx__xxx___x__x_x_____ + 1);
                     else
-                        end = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(end, _x____xx__x_xx___x_x__.__x___xxxx_x_xxxxxxxx_, _xxx_xx__x_xx_x_xx_xx_, true, false, false);
+                        end = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____(end, SnapMode.__x___xxxx_x_xxxxxxxx_, _xxx_xx__x_xx_x_xx_xx_, true, false, false);
                     start = anchor;
                 }
             }

@@ -167,7 +167,7 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx {
 
         modified = modified || formulaChanged;
 
-        result = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____( result, _x____xx__x_xx___x_x__.__x___xxxx_x_xxxxxxxx_, _xxx_xx__x_xx_x_xx_xx_, false, false, false );
+        result = _x_xxx_xxxxxxxx_x_xx_x.___xx_x__xxxx__xxxx____( result, SnapMode.__x___xxxx_x_xxxxxxxx_, _xxx_xx__x_xx_x_xx_xx_, false, false, false );
 
         _x_x___x___xx_xxx__x__xx( result );
 

@@ -3,7 +3,7 @@
 
 namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 {
-    public class __xxx__x_xxx__xxx__x___x
+    public class IxlerioDocPosition
     {
     }
 }

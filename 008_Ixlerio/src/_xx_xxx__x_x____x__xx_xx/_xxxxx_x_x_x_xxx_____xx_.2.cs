@@ -160,14 +160,14 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             return true;
         }
 
-        public __xxx__x_xxx__xxx__x___x __x_xx__xxx___x__x_xx__(int lineIndex)
+        public IxlerioDocPosition __x_xx__xxx___x__x_xx__(int lineIndex)
         {
-            return new __xxx__x_xxx__xxx__x___x(lineIndex, 0);
+            return new IxlerioDocPosition(lineIndex, 0);
         }
 
-        public __xxx__x_xxx__xxx__x___x _x_xxx_xx_x__x___xxx_xx_(int lineIndex)
+        public IxlerioDocPosition _x_xxx_xx_x__x___xxx_xx_(int lineIndex)
         {
-            return new __xxx__x_xxx__xxx__x___x(lineIndex, __x___xxx_xxx___x__xx_xx(lineIndex));
+            return new IxlerioDocPosition(lineIndex, __x___xxx_xxx___x__xx_xx(lineIndex));
         }
 
         private void ___xx_x__xxx_____xxxx__(int lineIndex, string newText)
@@ -226,7 +226,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
         {
             int num = 0;
             Guid key = _x_xxx_x_xxxx_x__xxx__(startLine);
-            __xxx__x_xxx__xxx__x___x blockStart, blockEnd;
+            IxlerioDocPosition blockStart, blockEnd;
             __x_x_xx_xxx_x__xxxxx___(key, false, out blockStart, out blockEnd);
             int baseIndent = ___xxxx_xxx_xxx__x___x_x[key]._x_xxx___xxxxxxx__x___xx;
             bool formatted = ___xxxx_xxx_xxx__x___x_x[key]._x_x_xxxx______x__x__x_x;
@@ -340,12 +340,12 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             return num;
         }
 
-        public __xxx__x_xxx__xxx__x___x _xx_xxx____x__x_x__xxx_x(string search, int lineIndex)
+        public IxlerioDocPosition _xx_xxx____x__x_x__xxx_x(string search, int lineIndex)
         {
             return __xxx_xxx_x______xx___xx(search, __x_xx__xxx___x__x_xx__(lineIndex), _x_xxx_xx_x__x___xxx_xx_(lineIndex));
         }
 
-        public __xxx__x_xxx__xxx__x___x __xxx_xxx_x______xx___xx(string search, __xxx__x_xxx__xxx__x___x from, __xxx__x_xxx__xxx__x___x to)
+        public IxlerioDocPosition __xxx_xxx_x______xx___xx(string search, IxlerioDocPosition from, IxlerioDocPosition to)
         {
             for (int i = from.__xxx_x___x____x_xxxx; i <= to.__xxx_x___x____x_xxxx; i++)
             {
@@ -362,10 +362,10 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                 int num = text.IndexOf(search, startIndex);
                 if (num != -1)
                 {
-                    return new __xxx__x_xxx__xxx__x___x(i, num);
+                    return new IxlerioDocPosition(i, num);
                 }
             }
-            return __xxx__x_xxx__xxx__x___x._____xx__xx_xxx_xxx_x;
+            return IxlerioDocPosition._____xx__xx_xxx_xxx_x;
         }
 
         public int __x_x__xxx______xxxx____(int lineIndex)

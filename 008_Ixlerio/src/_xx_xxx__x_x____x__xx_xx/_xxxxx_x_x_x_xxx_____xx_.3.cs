@@ -222,22 +222,22 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             this._____x__x___x___x__xx__x?.Invoke(this, new _x_xxx_x__x___x___x_(__xxxx_x_x__xx______xx__.__xxxxx__xx_xx_, startLine, count, true, true, mode, context));
         }
 
-        public __xxx__x_xxx__xxx__x___x __xxx____xx__xxx__xxxxx(__xxx__x_xxx__xxx__x___x position, String text, __xx_x___x____xx__x__xx context, out bool inserted, out bool completed, bool force = false)
+        public IxlerioDocPosition __xxx____xx__xxx__xxxxx(IxlerioDocPosition position, String text, __xx_x___x____xx__x__xx context, out bool inserted, out bool completed, bool force = false)
         {
             return this.__xxx____xx__xxx__xxxxx(position, text, __xx_xx_xx__xx_x_xxxx_x.___x_x_x_x__x_x_x_xx_x__, context, out inserted, out completed, false, force);
         }
 
-        public __xxx__x_xxx__xxx__x___x __xx___xx_____xxxx_xx___(__xxx__x_xxx__xxx__x___x position, String text, __xx_x___x____xx__x__xx context, out bool inserted, out bool completed)
+        public IxlerioDocPosition __xx___xx_____xxxx_xx___(IxlerioDocPosition position, String text, __xx_x___x____xx__x__xx context, out bool inserted, out bool completed)
         {
             return this.____xxxx_x_x_xx__xx(position, text, true, true, __xx_xx_xx__xx_x_xxxx_x._xxxxx__x_x_x_x____x_x, context, out inserted, out completed, false);
         }
 
-        internal __xxx__x_xxx__xxx__x___x __xxx____xx__xxx__xxxxx(__xxx__x_xxx__xxx__x___x position, String text, __xx_xx_xx__xx_x_xxxx_x mode, __xx_x___x____xx__x__xx context, out bool inserted, out bool completed, bool noCompletion = false, bool force = false)
+        internal IxlerioDocPosition __xxx____xx__xxx__xxxxx(IxlerioDocPosition position, String text, __xx_xx_xx__xx_x_xxxx_x mode, __xx_x___x____xx__x__xx context, out bool inserted, out bool completed, bool noCompletion = false, bool force = false)
         {
             return this.____xxxx_x_x_xx__xx(position, text, false, force, mode, context, out inserted, out completed, noCompletion);
         }
 
-        private __xxx__x_xxx__xxx__x___x ____xxxx_x_x_xx__xx(__xxx__x_xxx__xxx__x___x position, String text, bool raw, bool force,
+        private IxlerioDocPosition ____xxxx_x_x_xx__xx(IxlerioDocPosition position, String text, bool raw, bool force,
                          __xx_xx_xx__xx_x_xxxx_x mode, __xx_x___x____xx__x__xx context, out bool inserted, out bool completed, bool noCompletion = false)
         {
             lock (this.__xx________x_xxx_xx_x__)
@@ -281,7 +281,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                       && !noCompletion)
                     {
                         string beforeCaret, afterCaret;
-                        __xxx__x_xxx__xxx__x___x cellStart;
+                        IxlerioDocPosition cellStart;
                         int columnCount, cellCount, trailingIndex;
                         bool innerInserted, innerCompleted;
 
@@ -297,10 +297,10 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 
                             if (position._____x_x_xx____x____x___ == rowEnd)
                             {
-                                __xxx__x_xxx__xxx__x___x target = position;
+                                IxlerioDocPosition target = position;
                                 if (trailing != null)
                                 {
-                                    target = new __xxx__x_xxx__xxx__x___x(position.__xxx_x___x____x_xxxx,
+                                    target = new IxlerioDocPosition(position.__xxx_x___x____x_xxxx,
                                       position._____x_x_xx____x____x___ + trailing.ToString().Length);
                                 }
 
@@ -311,7 +311,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                                 }
                                 else
                                 {
-                                    __xxx__x_xxx__xxx__x___x rowStart = new __xxx__x_xxx__xxx__x___x(
+                                    IxlerioDocPosition rowStart = new IxlerioDocPosition(
                                       position.__xxx_x___x____x_xxxx, 0);
                                     this._x_xxxx_xxx_x_xxxxx_xx(rowStart, emptyRow.Length, context, out innerCompleted);
                                     return rowStart;
@@ -322,7 +322,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                             {
                                 beforeCaret = null;
                                 afterCaret = null;
-                                cellStart = __xxx__x_xxx__xxx__x___x._____xx__xx_xxx_xxx_x;
+                                cellStart = IxlerioDocPosition._____xx__xx_xxx_xxx_x;
                             }
                             else
                             {
@@ -348,13 +348,13 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                                       cellBegin, position._____x_x_xx____x____x___ - cellBegin);
                                     afterCaret =
                                       oldLine.Substring(position._____x_x_xx____x____x___, cellEnd - position._____x_x_xx____x____x___);
-                                    cellStart = new __xxx__x_xxx__xxx__x___x(position.__xxx_x___x____x_xxxx, cellBegin);
+                                    cellStart = new IxlerioDocPosition(position.__xxx_x___x____x_xxxx, cellBegin);
                                 }
                                 else
                                 {
                                     beforeCaret = null;
                                     afterCaret = null;
-                                    cellStart = __xxx__x_xxx__xxx__x___x._____xx__xx_xxx_xxx_x;
+                                    cellStart = IxlerioDocPosition._____xx__xx_xxx_xxx_x;
                                 }
                             }
                         }
@@ -362,10 +362,10 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                         {
                             beforeCaret = newLines[0];
                             afterCaret = newLines[1];
-                            cellStart = new __xxx__x_xxx__xxx__x___x(position.__xxx_x___x____x_xxxx, 0);
+                            cellStart = new IxlerioDocPosition(position.__xxx_x___x____x_xxxx, 0);
                         }
 
-                        if (cellStart != __xxx__x_xxx__xxx__x___x._____xx__xx_xxx_xxx_x)
+                        if (cellStart != IxlerioDocPosition._____xx__xx_xxx_xxx_x)
                         {
                             string completion = _____x_x__xx_x__xxx_xx__.__xxxx_xx_x__x_x______x(beforeCaret);
                             if (completion.Length > 0)
@@ -447,8 +447,8 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             }
         }
 
-        public __xxx__x_xxx__xxx__x___x _xxxxxx_x_xxxxxx__xxxxxx(
-          __xxx__x_xxx__xxx__x___x position, int offset, bool expand = true)
+        public IxlerioDocPosition _xxxxxx_x_xxxxxx__xxxxxx(
+          IxlerioDocPosition position, int offset, bool expand = true)
         {
             if (offset == 0)
             {
@@ -468,14 +468,14 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                     int available = text.Length - column;
                     if (available >= remaining)
                     {
-                        return new __xxx__x_xxx__xxx__x___x(line, column + remaining);
+                        return new IxlerioDocPosition(line, column + remaining);
                     }
 
                     remaining -= available + 1;
                     line++;
                     column = 0;
                 } while (line < this._xxxx____xxxxxxx___xx);
-                return new __xxx__x_xxx__xxx__x___x(line - 1, text.Length);
+                return new IxlerioDocPosition(line - 1, text.Length);
             }
             else
             {
@@ -485,7 +485,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                     int available = column;
                     if (available >= remaining)
                     {
-                        return new __xxx__x_xxx__xxx__x___x(line, column - remaining);
+                        return new IxlerioDocPosition(line, column - remaining);
                     }
 
                     remaining -= available + 1;

@@ -257,11 +257,11 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             return text.Substring(start, end - start);
         }
 
-        public string GetTextBetween(__xxx__x_xxx__xxx__x___x start, __xxx__x_xxx__xxx__x___x end, 
+        public string GetTextBetween(IxlerioDocPosition start, IxlerioDocPosition end, 
             bool upperCase = false)
         {
-            if (start == __xxx__x_xxx__xxx__x___x._____xx__xx_xxx_xxx_x ||
-                end == __xxx__x_xxx__xxx__x___x._____xx__xx_xxx_xxx_x)
+            if (start == IxlerioDocPosition._____xx__xx_xxx_xxx_x ||
+                end == IxlerioDocPosition._____xx__xx_xxx_xxx_x)
             {
                 return "";
             }
@@ -295,8 +295,8 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             return result;
         }
 
-        public string FindWordAt(__xxx__x_xxx__xxx__x___x position, out __xxx__x_xxx__xxx__x___x wordStart, 
-            out __xxx__x_xxx__xxx__x___x wordEnd)
+        public string FindWordAt(IxlerioDocPosition position, out IxlerioDocPosition wordStart, 
+            out IxlerioDocPosition wordEnd)
         {
             string line = _xxx_xxxxxxxxxx_xxxxxx_x(position.__xxx_x___x____x_xxxx);
             var chars = line.ToCharArray();
@@ -348,19 +348,19 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                 }
                 last = i;
             }
-            wordStart = new __xxx__x_xxx__xxx__x___x(position.__xxx_x___x____x_xxxx, first);
-            wordEnd = new __xxx__x_xxx__xxx__x___x(position.__xxx_x___x____x_xxxx, last + 1);
+            wordStart = new IxlerioDocPosition(position.__xxx_x___x____x_xxxx, first);
+            wordEnd = new IxlerioDocPosition(position.__xxx_x___x____x_xxxx, last + 1);
             return line.Substring(first, last - first + 1);
         }
 
-        public bool FollowsBoundaryChar(__xxx__x_xxx__xxx__x___x position)
+        public bool FollowsBoundaryChar(IxlerioDocPosition position)
         {
             WelreLio._______xx_x__xx____x_x__._xxx__x_x__x____xxxx_xxx._x__x_____x_x_xxxx__x__x(_xxx_xxxxxxxxxx_xxxxxx_x(position.__xxx_x___x____x_xxxx), position._____x_x_xx____x____x___,
                 out var before, out var after);
             return WelreLio._______xx_x__xx____x_x__._xxx__x_x__x____xxxx_xxx.__xxxx_x____xx_x_x___(before) || WelreLio._______xx_x__xx____x_x__._xxx__x_x__x____xxxx_xxx.___xxxxxxxx_xx_xx_x_x__x(before);
         }
 
-        public bool IsInsideWord(__xxx__x_xxx__xxx__x___x position)
+        public bool IsInsideWord(IxlerioDocPosition position)
         {
             WelreLio._______xx_x__xx____x_x__._xxx__x_x__x____xxxx_xxx._x__x_____x_x_xxxx__x__x(_xxx_xxxxxxxxxx_xxxxxx_x(position.__xxx_x___x____x_xxxx), position._____x_x_xx____x____x___,
                 out var before, out var after);

@@ -7,7 +7,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx;
 
 public partial class _xxxxx_x_x_x_xxx_____xx_
 {
-    public bool _x_xx_x_x_x___x_____xxx(__xxx__x_xxx__xxx__x___x ___x___xx_xx_xxx_xx_x__)
+    public bool _x_xx_x_x_x___x_____xxx(IxlerioDocPosition ___x___xx_xx_xxx_xx_x__)
     {
         WelreLio._______xx_x__xx____x_x__._xxx__x_x__x____xxxx_xxx._x__x_____x_x_xxxx__x__x(
             _xxx_xxxxxxxxxx_xxxxxx_x(___x___xx_xx_xxx_xx_x__.__xxx_x___x____x_xxxx),
@@ -18,7 +18,7 @@ public partial class _xxxxx_x_x_x_xxx_____xx_
         WelreLio._______xx_x__xx____x_x__._xxx__x_x__x____xxxx_xxx._xx_xxx_xxx__xxx___xxxxx(next);
     }
 
-    public bool _xxxxxxx__x___x__xxxx_xx(__xxx__x_xxx__xxx__x___x __x____xx__x__x_x__x___)
+    public bool _xxxxxxx__x___x__xxxx_xx(IxlerioDocPosition __x____xx__x__x_x__x___)
     {
         WelreLio._______xx_x__xx____x_x__._xxx__x_x__x____xxxx_xxx._x__x_____x_x_xxxx__x__x(
             _xxx_xxxxxxxxxx_xxxxxx_x(__x____xx__x__x_x__x___.__xxx_x___x____x_xxxx),
@@ -164,22 +164,22 @@ public partial class _xxxxx_x_x_x_xxx_____xx_
         }
     }
 
-    private __xxx__x_xxx__xxx__x___x _xx___xx__xxx_____xx_xx_
+    private IxlerioDocPosition _xx___xx__xxx_____xx_xx_
 	{
 		get
 		{
-			return new __xxx__x_xxx__xxx__x___x(0, 0);
+			return new IxlerioDocPosition(0, 0);
 		}
 	}
 
-	private  __xxx__x_xxx__xxx__x___x ____xx_x_xx__xx_xx__xxxx
+	private  IxlerioDocPosition ____xx_x_xx__xx_xx__xxxx
 	{
 		get
 		{
 			if (_xxxx____xxxxxxx___xx == 0)
-				return new __xxx__x_xxx__xxx__x___x(0, 0);
+				return new IxlerioDocPosition(0, 0);
 
-			return new __xxx__x_xxx__xxx__x___x(_xxxx____xxxxxxx___xx - 1,
+			return new IxlerioDocPosition(_xxxx____xxxxxxx___xx - 1,
 						_xxx_xxxxxxxxxx_xxxxxx_x(_xxxx____xxxxxxx___xx - 1).Length);
 		}
 	}
@@ -214,7 +214,7 @@ public partial class _xxxxx_x_x_x_xxx_____xx_
 
 		if (originalLine != line) 
 		{
-			__xxx__x_xxx__xxx__x___x position = new __xxx__x_xxx__xxx__x___x(__xxxx__xxxx_x_____x__, 0);
+			IxlerioDocPosition position = new IxlerioDocPosition(__xxxx__xxxx_x_____x__, 0);
 			_x__x__xxx_xx_xxx___x_xx(_xxxxxxx__x_____x_x____x, _xx_xxx__xxx__xxx_xx___x("", "/0H¼ \u0013T52uE;"), false);
 			bool done, adjusted;
 			_x_xxxx_xxx_x_xxxxx_xx(position, originalLine.Length, _xxxxxxx__x_____x_x____x, out done);
@@ -242,12 +242,12 @@ public partial class _xxxxx_x_x_x_xxx_____xx_
         return ranges;
     }
                         	    
-	public long __x_xx_xx_xx__x_xx_____(__xxx__x_xxx__xxx__x___x __x__x_xxx__x_xxx__x_xx_ ) {
+	public long __x_xx_xx_xx__x_xx_____(IxlerioDocPosition __x__x_xxx__x_xxx__x_xx_ ) {
 	    return __x__x_xxx__x_xxx__x_xx_.__xxx_x___x____x_xxxx    * __xxxx_x__x_x_xxxx___xx_ 
 	         + __x__x_xxx__x_xxx__x_xx_._____x_x_xx____x____x___ ;
 	}
 	
-	public int _xx_x__x_xxx__x__xxx_xx_(__xxx__x_xxx__xxx__x___x ____x_x___x_xx_x___x__x )
+	public int _xx_x__x_xxx__x__xxx_xx_(IxlerioDocPosition ____x_x___x_xx_x___x__x )
 	{
 		return ___x_______xxxxxx_x_x__(
 		    _____xx__xx_xx__xx____x_,
@@ -255,7 +255,7 @@ public partial class _xxxxx_x_x_x_xxx_____xx_
 			____x_x___x_xx_x___x__x );
 	}
 	
-	public __xxx__x_xxx__xxx__x___x _xxx___xx_x_x_xx___x____(long _xxxx_x_xxx____________x)
+	public IxlerioDocPosition _xxx___xx_x_x_xx___x____(long _xxxx_x_xxx____________x)
 	{
 		int line = (int)(_xxxx_x_xxx____________x / __xxxx_x__x_x_xxxx___xx_);
 		int column = (int)(_xxxx_x_xxx____________x % __xxxx_x__x_x_xxxx___xx_);
@@ -263,7 +263,7 @@ public partial class _xxxxx_x_x_x_xxx_____xx_
         {
 			column -= 1_000_000;
 		}
-		return _xxxxxx_x_xxxxxx__xxxxxx(new __xxx__x_xxx__xxx__x___x(line, 0), column, true);
+		return _xxxxxx_x_xxxxxx__xxxxxx(new IxlerioDocPosition(line, 0), column, true);
 	}
 	
 	public List<VisibleChar> __x_x_x___xxx_xxxx(int __xxxx_____x__x__xxx_xx)
@@ -328,7 +328,7 @@ public partial class _xxxxx_x_x_x_xxx_____xx_
         return result;
     }
 	
-	public __xxx__x_xxx__xxx__x___x _x____x__x_x_____x_x___(long _x_x_xx_x_xx__x___xx__)
+	public IxlerioDocPosition _x____x__x_x_____x_x___(long _x_x_xx_x_xx__x___xx__)
 	{
 		int line = (int)(_x_x_xx_x_xx__x___xx__ / __xxxx_x__x_x_xxxx___xx_);
 		int column = (int)(_x_x_xx_x_xx__x___xx__ % __xxxx_x__x_x_xxxx___xx_);
@@ -338,25 +338,25 @@ public partial class _xxxxx_x_x_x_xxx_____xx_
 			line--;
 		}
 
-		if (line >= _xxxx____xxxxxxx___xx) return __xxx__x_xxx__xxx__x___x._____xx__xx_xxx_xxx_x;
+		if (line >= _xxxx____xxxxxxx___xx) return IxlerioDocPosition._____xx__xx_xxx_xxx_x;
 
 		var characters = __x_x_x___xxx_xxxx(line);
 		if (column < 0) 
 			column = characters.Count + column;
 		
-		if (column >= characters.Count) return __xxx__x_xxx__xxx__x___x._____xx__xx_xxx_xxx_x;
+		if (column >= characters.Count) return IxlerioDocPosition._____xx__xx_xxx_xxx_x;
 
-		return column > 0 ? new __xxx__x_xxx__xxx__x___x(line, characters[column - 1]._xx_xx______xxx___xx____ + 1)
-					   : new __xxx__x_xxx__xxx__x___x(line, characters[column]._xx_xx______xxx___xx____);
+		return column > 0 ? new IxlerioDocPosition(line, characters[column - 1]._xx_xx______xxx___xx____ + 1)
+					   : new IxlerioDocPosition(line, characters[column]._xx_xx______xxx___xx____);
 	}
 
-	public __xxx__x_xxx__xxx__x___x __x_x_xx____xx_x__xx____(int _xxxx_x_xx__xxxxx_xx)
+	public IxlerioDocPosition __x_x_xx____xx_x__xx____(int _xxxx_x_xx__xxxxx_xx)
 	{
 		return _xxxxxx_x_xxxxxx__xxxxxx(_xx___xx__xxx_____xx_xx_,
 			_xxxx_x_xx__xxxxx_xx, true);
 	}
 
-    private int ___x_______xxxxxx_x_x__(List<string> __xxx_x__x__xx_x_x__xx_x, int _x_x__x__x_xxx_xxxx_xx, __xxx__x_xxx__xxx__x___x ____xxxxx_xxxx__x_xx___x)
+    private int ___x_______xxxxxx_x_x__(List<string> __xxx_x__x__xx_x_x__xx_x, int _x_x__x__x_xxx_xxxx_xx, IxlerioDocPosition ____xxxxx_xxxx__x_xx___x)
     {
         int lineCount = ____xxxxx_xxxx__x_xx___x.__xxx_x___x____x_xxxx - _x_x__x__x_xxx_xxxx_xx;
         int offset = ____xxxxx_xxxx__x_xx___x._____x_x_xx____x____x___;
@@ -367,8 +367,8 @@ public partial class _xxxxx_x_x_x_xxx_____xx_
         return offset;
     }
 
-	public __xxx__x_xxx__xxx__x___x _x_xx_xxx__x_x_x___x_x_x(__xxx__x_xxx__xxx__x___x _xx_x___xx__x_xx___x___, _x_x__xx__xxxxx_____x__x _x____x_xx_x___xx_x_x_x, bool ___xxx_x___x__xx___xxx_, bool __xx__x___xx_x_x__x_x_ = false, bool _x__xxx__x__xx__xxxx__xx = false, bool _x_xx_x_xx_x_xx____xx_ = false)
+	public IxlerioDocPosition _x_xx_xxx__x_x_x___x_x_x(IxlerioDocPosition _xx_x___xx__x_xx___x___, _x_x__xx__xxxxx_____x__x _x____x_xx_x___xx_x_x_x, bool ___xxx_x___x__xx___xxx_, bool __xx__x___xx_x_x__x_x_ = false, bool _x__xxx__x__xx__xxxx__xx = false, bool _x_xx_x_xx_x_xx____xx_ = false)
 	{
-		return __x_x______x_x__x______(_xx_x___xx__x_xx___x___, _x____x_xx_x___xx_x_x_x, ___xxx_x___x__xx___xxx_, __xx__x___xx_x_x__x_x_, _x__xxx__x__xx__xxxx__xx, _x_xx_x_xx_x_xx____xx_, new HashSet<__xxx__x_xxx__xxx__x___x>(), new HashSet<__xxx__x_xxx__xxx__x___x>());
+		return __x_x______x_x__x______(_xx_x___xx__x_xx___x___, _x____x_xx_x___xx_x_x_x, ___xxx_x___x__xx___xxx_, __xx__x___xx_x_x__x_x_, _x__xxx__x__xx__xxxx__xx, _x_xx_x_xx_x_xx____xx_, new HashSet<IxlerioDocPosition>(), new HashSet<IxlerioDocPosition>());
 	}
 }

@@ -5,8 +5,8 @@ using System.Text.RegularExpressions;
 
 namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
   public partial class _xxxxx_x_x_x_xxx_____xx_ {
-    private __xxx__x_xxx__xxx__x___x __x_x______x_x__x______(__xxx__x_xxx__xxx__x___x position, _x_x__xx__xxxxx_____x__x direction, bool adjustForMarkup, bool textSearchOption, bool skipBoundsCheck, bool strictCheck, HashSet<__xxx__x_xxx__xxx__x___x> visitedBackward, HashSet<__xxx__x_xxx__xxx__x___x> visitedForward) {
-      __xxx__x_xxx__xxx__x___x original = __xxx__x_xxx__xxx__x___x._____xxx__xxxxx__xxx__x_(position, 0);
+    private IxlerioDocPosition __x_x______x_x__x______(IxlerioDocPosition position, _x_x__xx__xxxxx_____x__x direction, bool adjustForMarkup, bool textSearchOption, bool skipBoundsCheck, bool strictCheck, HashSet<IxlerioDocPosition> visitedBackward, HashSet<IxlerioDocPosition> visitedForward) {
+      IxlerioDocPosition original = IxlerioDocPosition._____xxx__xxxxx__xxx__x_(position, 0);
       bool alreadyVisited = false;
       if (direction == _x_x__xx__xxxxx_____x__x._x_xx_____xx___x_xxx_x_) {
         if (visitedBackward.Contains(position)) {
@@ -24,25 +24,25 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
       if (alreadyVisited) {
         throw new Exception(_xx_xxx__xxx__xxx_xx___x("", "xí¨2") + string.Format("{0}", position) + _xx_xxx__xxx__xxx_xx___x("\u001F", "\u0003æ6\u001F¹IÊ") + string.Format("{0}", direction) + _xx_xxx__xxx__xxx_xx___x("F", "Ó.eþÑØH\tÌ]") + string.Format("{0}", adjustForMarkup));
       }
-      if (position == __xxx__x_xxx__xxx__x___x._____xx__xx_xxx_xxx_x) {
+      if (position == IxlerioDocPosition._____xx__xx_xxx_xxx_x) {
         return position;
       }
       if (position.__xxx_x___x____x_xxxx < 0) {
         throw new Exception(_xx_xxx__xxx__xxx_xx___x("", "G'¶¶hÊ!\u0014±f6\u000F\u0015Ò") + string.Format("{0}", position.__xxx_x___x____x_xxxx));
       }
       if (position.__xxx_x___x____x_xxxx >= _xxxx____xxxxxxx___xx) {
-        position = new __xxx__x_xxx__xxx__x___x(_xxxx____xxxxxxx___xx - 1, _____xx__xx_xx__xx____x_[_xxxx____xxxxxxx___xx - 1].Length);
+        position = new IxlerioDocPosition(_xxxx____xxxxxxx___xx - 1, _____xx__xx_xx__xx____x_[_xxxx____xxxxxxx___xx - 1].Length);
       }
-      var result = _xxxxxx_x_xxxxxx__xxxxxx(new __xxx__x_xxx__xxx__x___x(position.__xxx_x___x____x_xxxx, 0), position._____x_x_xx____x____x___, true);
+      var result = _xxxxxx_x_xxxxxx__xxxxxx(new IxlerioDocPosition(position.__xxx_x___x____x_xxxx, 0), position._____x_x_xx____x____x___, true);
       var lineText = _xxx_xxxxxxxxxx_xxxxxx_x(result.__xxx_x___x____x_xxxx);
       bool isPlainLine = _xxxx_x_____x_x__xxxxxx(position.__xxx_x___x____x_xxxx) || _____x_x__xx_x__xxx_xx__.____xxx_x_xx___xxx_xx(lineText);
       if (!EditorOptions.__xxxx_xx_x_x_x__x____xx) {
         int indent = _____x_x__xx_x__xxx_xx__.____x_xxx___x_xx_xx___xx(lineText);
         if (indent > result._____x_x_xx____x____x___) {
           if (direction == _x_x__xx__xxxxx_____x__x._x_xx_____xx___x_xxx_x_ && result.__xxx_x___x____x_xxxx > 0) {
-            result = _xxxxxx_x_xxxxxx__xxxxxx(new __xxx__x_xxx__xxx__x___x(result.__xxx_x___x____x_xxxx, 0), -1, true);
+            result = _xxxxxx_x_xxxxxx__xxxxxx(new IxlerioDocPosition(result.__xxx_x___x____x_xxxx, 0), -1, true);
           }
-          result = new __xxx__x_xxx__xxx__x___x(result.__xxx_x___x____x_xxxx, indent);
+          result = new IxlerioDocPosition(result.__xxx_x___x____x_xxxx, indent);
         }
       }
       if (adjustForMarkup && __x_xxx___x__x_x_xxx__x) {
@@ -50,24 +50,24 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
         var maskedText = _____x_x__xx_x__xxx_xx__._xx__x_x___x_____xxx___x(lineText.Replace(_____x_x__xx_x__xxx_xx__.____xxx_xx____xx_x___, '~'));
         if (prefixLength > 0 && result._____x_x_xx____x____x___ < prefixLength) {
           if (direction == _x_x__xx__xxxxx_____x__x._x_xx_____xx___x_xxx_x_ && result.__xxx_x___x____x_xxxx > 0 && !_____xxx_xx__x_xx_xx_xx(result.__xxx_x___x____x_xxxx - 1, true)) {
-            result = new __xxx__x_xxx__xxx__x___x(result.__xxx_x___x____x_xxxx - 1, _xxx_xxxxxxxxxx_xxxxxx_x(result.__xxx_x___x____x_xxxx - 1).Length);
+            result = new IxlerioDocPosition(result.__xxx_x___x____x_xxxx - 1, _xxx_xxxxxxxxxx_xxxxxx_x(result.__xxx_x___x____x_xxxx - 1).Length);
             return __x_x______x_x__x______(result, _x_x__xx__xxxxx_____x__x._x_xx_____xx___x_xxx_x_, adjustForMarkup, textSearchOption, skipBoundsCheck, strictCheck, visitedBackward, visitedForward);
           }
-          result = new __xxx__x_xxx__xxx__x___x(result.__xxx_x___x____x_xxxx, prefixLength);
+          result = new IxlerioDocPosition(result.__xxx_x___x____x_xxxx, prefixLength);
         } else if (_____x_x__xx_x__xxx_xx__._x_xx_x_x_x__x__xx__xxxx(lineText) || _____x_x__xx_x__xxx_xx__.__xxx___xxx_x_x__x_xxx_(lineText) || _____x_x__xx_x__xxx_xx__.__xx____x_xxxx_xx__x__x(lineText)) {
           if (result._____x_x_xx____x____x___ > 0) {
             if (direction == _x_x__xx__xxxxx_____x__x._x_xx_____xx___x_xxx_x_) {
-              result = new __xxx__x_xxx__xxx__x___x(result.__xxx_x___x____x_xxxx, 0);
+              result = new IxlerioDocPosition(result.__xxx_x___x____x_xxxx, 0);
             } else {
-              result = new __xxx__x_xxx__xxx__x___x(result.__xxx_x___x____x_xxxx + 1, 0);
+              result = new IxlerioDocPosition(result.__xxx_x___x____x_xxxx + 1, 0);
             }
           }
         } else if (WelreLio._xxx__xxx__xx__x__x_xxxx._xxxxx___x_xx__xx__x__.Contains(maskedText, _____x_x__xx_x__xxx_xx__.____xxx_xx____xx_x___)) {
           if (result._____x_x_xx____x____x___ > 0 && result._____x_x_xx____x____x___ < maskedText.Length && maskedText[result._____x_x_xx____x____x___] == _____x_x__xx_x__xxx_xx__.____xxx_xx____xx_x___) {
             if (direction == _x_x__xx__xxxxx_____x__x._x_xx_____xx___x_xxx_x_ || direction == default(_x_x__xx__xxxxx_____x__x)) {
-              result = __xxx__x_xxx__xxx__x___x._____xxx__xxxxx__xxx__x_(result, -1);
+              result = IxlerioDocPosition._____xxx__xxxxx__xxx__x_(result, -1);
             } else {
-              result = __xxx__x_xxx__xxx__x___x._____xxx__xxxxx__xxx__x_(result, 1);
+              result = IxlerioDocPosition._____xxx__xxxxx__xxx__x_(result, 1);
             }
           }
         } else {
@@ -82,20 +82,20 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
               }
               closeIndex = token.__x__x__xx__x_x__x_xx__;
               if (openIndex < result._____x_x_xx____x____x___ && closeIndex > result._____x_x_xx____x____x___) {
-                result = new __xxx__x_xxx__xxx__x___x(result.__xxx_x___x____x_xxxx, direction == _x_x__xx__xxxxx_____x__x._x_xx_____xx___x_xxx_x_ || direction == default(_x_x__xx__xxxxx_____x__x) ? openIndex : closeIndex);
+                result = new IxlerioDocPosition(result.__xxx_x___x____x_xxxx, direction == _x_x__xx__xxxxx_____x__x._x_xx_____xx___x_xxx_x_ || direction == default(_x_x__xx__xxxxx_____x__x) ? openIndex : closeIndex);
                 if (result._____x_x_xx____x____x___ >= lineText.Length) {
                   if (result.__xxx_x___x____x_xxxx < _xxxx____xxxxxxx___xx - 1) {
-                    result = new __xxx__x_xxx__xxx__x___x(result.__xxx_x___x____x_xxxx + 1, 0);
+                    result = new IxlerioDocPosition(result.__xxx_x___x____x_xxxx + 1, 0);
                     return __x_x______x_x__x______(result, _x_x__xx__xxxxx_____x__x.___xx____x_xx___x_x____x, adjustForMarkup, textSearchOption, skipBoundsCheck, strictCheck, visitedBackward, visitedForward);
                   }
-                  result = new __xxx__x_xxx__xxx__x___x(result.__xxx_x___x____x_xxxx, openIndex);
+                  result = new IxlerioDocPosition(result.__xxx_x___x____x_xxxx, openIndex);
                 }
               }
             } else if (token._xx_x_xx_x_xxx_x_____ == __xx_xxxx____xxx_xxx._x_xx__x_x_x____xxxx_x_x && token._xx_xxx_x_x_x_xxx_x_x_ && token.__x__x__xx__x_x__x_xx__ == result._____x_x_xx____x____x___) {
               if (direction == _x_x__xx__xxxxx_____x__x._x_xx_____xx___x_xxx_x_ || direction == default(_x_x__xx__xxxxx_____x__x)) {
-                result = __xxx__x_xxx__xxx__x___x._____xxx__xxxxx__xxx__x_(result, -1);
+                result = IxlerioDocPosition._____xxx__xxxxx__xxx__x_(result, -1);
               } else {
-                result = __xxx__x_xxx__xxx__x___x._____xxx__xxxxx__xxx__x_(result, 1);
+                result = IxlerioDocPosition._____xxx__xxxxx__xxx__x_(result, 1);
               }
             }
           }
@@ -108,7 +108,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
       new Action<int, int>((start, length) => {
         _xx__x_x_x_xx__x_xxxx_x(start, length, result._____x_x_xx____x____x___, direction, out snapped);
         if (snapped != -1) {
-          result = new __xxx__x_xxx__xxx__x___x(result.__xxx_x___x____x_xxxx, snapped);
+          result = new IxlerioDocPosition(result.__xxx_x___x____x_xxxx, snapped);
         }
 
       })));
@@ -118,22 +118,22 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
           bool allowAtEnd = __xx____xx__xxxx__x___x(position.__xxx_x___x____x_xxxx) && !____xxx__x___x__xxxx_x_x(position, position) && _____x_x__xx_x__xxx_xx__.___x__xxx_xxxxx_x_x_x__x.IsMatch(text);
           _xx__x_x_x_xx__x_xxxx_x(start, length, result._____x_x_xx____x____x___, direction, out snapped, allowAtEnd);
           if (snapped != -1) {
-            result = new __xxx__x_xxx__xxx__x___x(result.__xxx_x___x____x_xxxx, snapped);
+            result = new IxlerioDocPosition(result.__xxx_x___x____x_xxxx, snapped);
           }
 
         })));
       }
       if (!skipBoundsCheck) {
-        __xxx__x_xxx__xxx__x___x anchor = result;
+        IxlerioDocPosition anchor = result;
         int step = direction == _x_x__xx__xxxxx_____x__x.___xx____x_xx___x_x____x ? 1 : -1;
         int bounces = 0;
         bool wholeDocument;
-        __xxx__x_xxx__xxx__x___x lowerBound;
-        __xxx__x_xxx__xxx__x___x upperBound;
+        IxlerioDocPosition lowerBound;
+        IxlerioDocPosition upperBound;
         if (direction == default(_x_x__xx__xxxxx_____x__x)) {
           wholeDocument = false;
-          lowerBound = new __xxx__x_xxx__xxx__x___x(result.__xxx_x___x____x_xxxx, 0);
-          upperBound = new __xxx__x_xxx__xxx__x___x(result.__xxx_x___x____x_xxxx, lineText.Length);
+          lowerBound = new IxlerioDocPosition(result.__xxx_x___x____x_xxxx, 0);
+          upperBound = new IxlerioDocPosition(result.__xxx_x___x____x_xxxx, lineText.Length);
         } else {
           wholeDocument = true;
           lowerBound = _xx___xx__xxx_____xx_xx_;
@@ -214,15 +214,15 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
         _xxxxx_xx_xx___x____x__.Remove(owner);
       }
     }
-    internal void ________xxx___xx__xxxxxx(CachedNoteImage owner, __xxx__x_xxx__xxx__x___x position) {
+    internal void ________xxx___xx__xxxxxx(CachedNoteImage owner, IxlerioDocPosition position) {
       lock (_xxxxx_xx_xx___x____x__) {
         if (!_xxxxx_xx_xx___x____x__.ContainsKey(owner)) {
-          _xxxxx_xx_xx___x____x__[owner] = new HashSet<__xxx__x_xxx__xxx__x___x>();
+          _xxxxx_xx_xx___x____x__[owner] = new HashSet<IxlerioDocPosition>();
         }
         _xxxxx_xx_xx___x____x__[owner].Add(position);
       }
     }
-    public string __xxxxx__x_xx___xx_x__x_(__xxx__x_xxx__xxx__x___x position, bool addPadding, out int start, out string padding) {
+    public string __xxxxx__x_xx___xx_x__x_(IxlerioDocPosition position, bool addPadding, out int start, out string padding) {
       if (!____xxx__x___x__xxxx_x_x(position, position)) {
         throw new Exception("" + string.Format("{0}", position) + _xx_xxx__xxx__xxx_xx___x("", "èÌÊ¥\u0090A¤Ôì"));
       }

@@ -13,7 +13,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 
 		#region itextlist
 
-		public _xx_____xxxx____xxxxx___ _____x___x___xxxxx_____x(__xxx__x_xxx__xxx__x___x _xx_xxxxx__x_xxxxxx_x_, __xxx__x_xxx__xxx__x___x __xxxx_xx__xxxxx_x__x, out _x_xx___x_xxxxx__x_x_x_ _x_xxxxxx__x_xx_xxx_x__, bool ___xxx____xxx_____xx__x = false)
+		public _xx_____xxxx____xxxxx___ _____x___x___xxxxx_____x(IxlerioDocPosition _xx_xxxxx__x_xxxxxx_x_, IxlerioDocPosition __xxxx_xx__xxxxx_x__x, out _x_xx___x_xxxxx__x_x_x_ _x_xxxxxx__x_xx_xxx_x__, bool ___xxx____xxx_____xx__x = false)
 		{
 			var itemType = _xx_____xxxx____xxxxx___.Normal;
 			_x_xx___x_xxxxx__x_x_x_ subType = _x_xx___x_xxxxx__x_x_x_.Unknown;
@@ -135,7 +135,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 		{
 			lock (__xx________x_xxx_xx_x__)
 			{
-				__xxx__x_xxx__xxx__x___x start, end;
+				IxlerioDocPosition start, end;
 				__x_x_xx_xxx_x__xxxxx___(____x___x__x__x_xxxxx_xx, false, out start, out end);
 
 				//Get line text without its stored marker
@@ -190,21 +190,21 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 		#endregion //__xx___x_x__x_x__x_x_xx_x__
 		#region _xx_x__xx_xxx_x_x_xx_____x
 
-		internal void _xxx_xx__x_x___x_xxx_x__(__xxx__x_xxx__xxx__x___x _xx_x__x_xx__x___xxxx__x, __xxx__x_xxx__xxx__x___x ____x__xxx_xx___xx__xxx_, string _x____xx_x_x__x_xxxxx_x, string ___x__x_xx__x_xx_xxx____, string value, __xx_x___x____xx__x__xx _xxx_____x__xx__x____x, bool ____xx_x_______x__ = false)
+		internal void _xxx_xx__x_x___x_xxx_x__(IxlerioDocPosition _xx_x__x_xx__x___xxxx__x, IxlerioDocPosition ____x__xxx_xx___xx__xxx_, string _x____xx_x_x__x_xxxxx_x, string ___x__x_xx__x_xx_xxx____, string value, __xx_x___x____xx__x__xx _xxx_____x__xx__x____x, bool ____xx_x_______x__ = false)
 		{
 			//Range over several lines: apply per line
 			if (_xx_x__x_xx__x___xxxx__x.__xxx_x___x____x_xxxx < ____x__xxx_xx___xx__xxx_.__xxx_x___x____x_xxxx)
 			{
 				_x__x__xxx_xx_xxx___x_xx(_xxx_____x__xx__x____x, _xx_xxx__xxx__xxx_xx___x("ÊâéÌÞïÁÈ±£³\u00AD«\u0083¹\u009B©bdv}", ""), false);
 
-				_xxx_xx__x_x___x_xxx_x__(_xx_x__x_xx__x___xxxx__x, new __xxx__x_xxx__xxx__x___x(_xx_x__x_xx__x___xxxx__x.__xxx_x___x____x_xxxx, _xxx_xxxxxxxxxx_xxxxxx_x(_xx_x__x_xx__x___xxxx__x.__xxx_x___x____x_xxxx).Length), _x____xx_x_x__x_xxxxx_x, ___x__x_xx__x_xx_xxx____, value, _xxx_____x__xx__x____x, true);
+				_xxx_xx__x_x___x_xxx_x__(_xx_x__x_xx__x___xxxx__x, new IxlerioDocPosition(_xx_x__x_xx__x___xxxx__x.__xxx_x___x____x_xxxx, _xxx_xxxxxxxxxx_xxxxxx_x(_xx_x__x_xx__x___xxxx__x.__xxx_x___x____x_xxxx).Length), _x____xx_x_x__x_xxxxx_x, ___x__x_xx__x_xx_xxx____, value, _xxx_____x__xx__x____x, true);
 
 				for (int line = _xx_x__x_xx__x___xxxx__x.__xxx_x___x____x_xxxx + 1; line < ____x__xxx_xx___xx__xxx_.__xxx_x___x____x_xxxx; line++)
 				{
-					_xxx_xx__x_x___x_xxx_x__(new __xxx__x_xxx__xxx__x___x(line, 0), new __xxx__x_xxx__xxx__x___x(line, _xxx_xxxxxxxxxx_xxxxxx_x(line).Length), _x____xx_x_x__x_xxxxx_x, ___x__x_xx__x_xx_xxx____, value, _xxx_____x__xx__x____x, true);
+					_xxx_xx__x_x___x_xxx_x__(new IxlerioDocPosition(line, 0), new IxlerioDocPosition(line, _xxx_xxxxxxxxxx_xxxxxx_x(line).Length), _x____xx_x_x__x_xxxxx_x, ___x__x_xx__x_xx_xxx____, value, _xxx_____x__xx__x____x, true);
 				}
 
-				_xxx_xx__x_x___x_xxx_x__(new __xxx__x_xxx__xxx__x___x(____x__xxx_xx___xx__xxx_.__xxx_x___x____x_xxxx, 0), ____x__xxx_xx___xx__xxx_, _x____xx_x_x__x_xxxxx_x, ___x__x_xx__x_xx_xxx____, value, _xxx_____x__xx__x____x, true);
+				_xxx_xx__x_x___x_xxx_x__(new IxlerioDocPosition(____x__xxx_xx___xx__xxx_.__xxx_x___x____x_xxxx, 0), ____x__xxx_xx___xx__xxx_, _x____xx_x_x__x_xxxxx_x, ___x__x_xx__x_xx_xxx____, value, _xxx_____x__xx__x____x, true);
 
 				__xxx__xxxxxxx__xxx_xxxx(_xxx_____x__xx__x____x, _xx_xxx__xxx__xxx_xx___x("G}dw[hDCL,.&.\u0004<\0$\u001Cêì÷", "\u008C~$ÖÃ\u001B\u0092y"));
 
@@ -229,8 +229,8 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 			//Empty selection covers the whole line
 			if (_xx_x__x_xx__x___xxxx__x == ____x__xxx_xx___xx__xxx_)
 			{
-				_xx_x__x_xx__x___xxxx__x = new __xxx__x_xxx__xxx__x___x(_xx_x__x_xx__x___xxxx__x.__xxx_x___x____x_xxxx, 0);
-				____x__xxx_xx___xx__xxx_ = new __xxx__x_xxx__xxx__x___x(_xx_x__x_xx__x___xxxx__x.__xxx_x___x____x_xxxx, tran.Length);
+				_xx_x__x_xx__x___xxxx__x = new IxlerioDocPosition(_xx_x__x_xx__x___xxxx__x.__xxx_x___x____x_xxxx, 0);
+				____x__xxx_xx___xx__xxx_ = new IxlerioDocPosition(_xx_x__x_xx__x___xxxx__x.__xxx_x___x____x_xxxx, tran.Length);
 			}
 
 			//Prune any round trip links
@@ -246,12 +246,12 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 					{
 						if ((m.Index + m.Length) == _xx_x__x_xx__x___xxxx__x._____x_x_xx____x____x___)
 						{
-							_xx_x__x_xx__x___xxxx__x = new __xxx__x_xxx__xxx__x___x(_xx_x__x_xx__x___xxxx__x.__xxx_x___x____x_xxxx, m.Index);
+							_xx_x__x_xx__x___xxxx__x = new IxlerioDocPosition(_xx_x__x_xx__x___xxxx__x.__xxx_x___x____x_xxxx, m.Index);
 							found = true;
 						}
 						if (m.Index == ____x__xxx_xx___xx__xxx_._____x_x_xx____x____x___)
 						{
-							____x__xxx_xx___xx__xxx_ = new __xxx__x_xxx__xxx__x___x(____x__xxx_xx___xx__xxx_.__xxx_x___x____x_xxxx, m.Index + m.Length);
+							____x__xxx_xx___xx__xxx_ = new IxlerioDocPosition(____x__xxx_xx___xx__xxx_.__xxx_x___x____x_xxxx, m.Index + m.Length);
 							found = true;
 						}
 					}
@@ -292,7 +292,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 				__x_x___x_x_xx_x___x__x current = markup;
 				while (current != null)
 				{
-					var position = __xxx__x_xxx__xxx__x___x._____xxx__xxxxx__xxx__x_(_xx_x__x_xx__x___xxxx__x, offset);
+					var position = IxlerioDocPosition._____xxx__xxxxx__xxx__x_(_xx_x__x_xx__x___xxxx__x, offset);
 					_x_xxxx_xxx_x_xxxxx_xx(position, length, _xxx_____x__xx__x____x, out _);
 					____x__xxx_xx___xx__xxx_ = ____x__xxx_xx___xx__xxx_._xx_x___x_xx___xxxx__xx(position, length);
 					tran = _xxx_xxxxxxxxxx_xxxxxx_x(_xx_x__x_xx__x___xxxx__x.__xxx_x___x____x_xxxx);

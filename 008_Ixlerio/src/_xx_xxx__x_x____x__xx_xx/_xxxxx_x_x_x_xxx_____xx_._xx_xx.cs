@@ -18,7 +18,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                         StringBuilder text = new StringBuilder();
 
                         // Get correct start and end coordinates for the coordinates specified.
-                        __x_x_xx_xxx_x__xxxxx___( blockId, false, out __xxx__x_xxx__xxx__x___x start, out __xxx__x_xxx__xxx__x___x end );
+                        __x_x_xx_xxx_x__xxxxx___( blockId, false, out IxlerioDocPosition start, out IxlerioDocPosition end );
                         if ( start.__xxx_x___x____x_xxxx == end.__xxx_x___x____x_xxxx ) {
                                 return _x_x__xxxxx_x__x_x_xxxxx;
                         }
@@ -146,14 +146,14 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                 /// <summary>
                 /// Get a count between 2 CodeFileButeCoordinates inclusive
                 /// </summary>
-                public int _xxx_xxx_x_x_x__xxx__x_x( __xxx__x_xxx__xxx__x___x start, __xxx__x_xxx__xxx__x___x end ) {
+                public int _xxx_xxx_x_x_x__xxx__x_x( IxlerioDocPosition start, IxlerioDocPosition end ) {
                         if ( start.__xxx_x___x____x_xxxx == end.__xxx_x___x____x_xxxx ) {
                                 return end._____x_x_xx____x____x___ - start._____x_x_xx____x____x___;
                         }
 
                         // Swap the parms to always go forward
                         if ( start > end ) {
-                                __xxx__x_xxx__xxx__x___x swap = start;
+                                IxlerioDocPosition swap = start;
                                 start = end;
                                 end = swap;
                         }
@@ -176,24 +176,24 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                 /// <summary>
                 /// For a given set of coordinates, return what they would be with no sub CodeFileBlocks.
                 /// </summary>
-                public __xxx__x_xxx__xxx__x___x _x_xxxx_xxx_x_xxxxx_xx( __xxx__x_xxx__xxx__x___x start, __xxx__x_xxx__xxx__x___x end,
+                public IxlerioDocPosition _x_xxxx_xxx_x_xxxxx_xx( IxlerioDocPosition start, IxlerioDocPosition end,
                         __xx_x___x____xx__x__xx origin, out bool changed, bool force = false )
                 {
                         return __x___xx_____xx_xxx_xxxx( start, end, __xx_xx_xx__xx_x_xxxx_x.___x_x_x_x__x_x_x_xx_x__,
                             origin, out changed, force );
                 }
 
-                public __xxx__x_xxx__xxx__x___x _x_xxxx_xxx_x_xxxxx_xx( __xxx__x_xxx__xxx__x___x position,
+                public IxlerioDocPosition _x_xxxx_xxx_x_xxxxx_xx( IxlerioDocPosition position,
                         int length, __xx_x___x____xx__x__xx origin, out bool changed )
                 {
                         return _x_xxxx_xxx_x_xxxxx_xx( position, length,
                             __xx_xx_xx__xx_x_xxxx_x.___x_x_x_x__x_x_x_xx_x__, origin, out changed );
                 }
 
-                internal __xxx__x_xxx__xxx__x___x _x_xxxx_xxx_x_xxxxx_xx( __xxx__x_xxx__xxx__x___x position,
+                internal IxlerioDocPosition _x_xxxx_xxx_x_xxxxx_xx( IxlerioDocPosition position,
                         int length, __xx_xx_xx__xx_x_xxxx_x mode, __xx_x___x____xx__x__xx origin, out bool changed )
                 {
-                        __xxx__x_xxx__xxx__x___x other = _xxxxxx_x_xxxxxx__xxxxxx( position, length, true );
+                        IxlerioDocPosition other = _xxxxxx_x_xxxxxx__xxxxxx( position, length, true );
                         if ( other < position ) {
                                 return __x___xx_____xx_xxx_xxxx( other, position, mode, origin, out changed );
                         }
@@ -204,8 +204,8 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                 /// <summary>
                 /// Note: all calls re. this should go thru the ChangeBlock to get the lock.
                 /// </summary>
-                private __xxx__x_xxx__xxx__x___x __x___xx_____xx_xxx_xxxx( __xxx__x_xxx__xxx__x___x start,
-                        __xxx__x_xxx__xxx__x___x end, __xx_xx_xx__xx_x_xxxx_x mode, __xx_x___x____xx__x__xx origin,
+                private IxlerioDocPosition __x___xx_____xx_xxx_xxxx( IxlerioDocPosition start,
+                        IxlerioDocPosition end, __xx_xx_xx__xx_x_xxxx_x mode, __xx_x___x____xx__x__xx origin,
                             out bool changed, bool force = false )
                 {
                         lock ( __xx________x_xxx_xx_x__ ) {

@@ -150,14 +150,14 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 
         public bool SkipRangeCheck { get; set; }
 
-        public bool IsMarkedAt(__xxx__x_xxx__xxx__x___x position,
+        public bool IsMarkedAt(IxlerioDocPosition position,
             bool allowSkip = true, bool checkSpans = false)
         {
             return IsMarkedBetween(position, position,
                 allowSkip, checkSpans);
         }
 
-        public bool IsMarkedAtStrict(__xxx__x_xxx__xxx__x___x position,
+        public bool IsMarkedAtStrict(IxlerioDocPosition position,
             bool allowSkip = true, bool checkSpans = false)
         {
             return IsMarkedBetweenStrict(position, position,
@@ -170,7 +170,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
         /// Marker8 + "y" + Marker8 + "z", column 4 counts 2 and column 2 counts 1. The column must
         /// not exceed the line length.
         /// </summary>
-        public bool HasBalancedMarkersBefore(__xxx__x_xxx__xxx__x___x position)
+        public bool HasBalancedMarkersBefore(IxlerioDocPosition position)
         {
             if (!IsMarkerTypeB)
             {
@@ -198,7 +198,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
         /// <summary>
         /// IsForced overrides every other check. Only Marker0 is looked for on the line.
         /// </summary>
-        public bool HasMarkersOnLine(__xxx__x_xxx__xxx__x___x position)
+        public bool HasMarkersOnLine(IxlerioDocPosition position)
         {
             if (IsForced)
             {
@@ -219,8 +219,8 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             return false;
         }
 
-        public bool IsMarkedBetween(__xxx__x_xxx__xxx__x___x start,
-            __xxx__x_xxx__xxx__x___x end, bool allowSkip = true,
+        public bool IsMarkedBetween(IxlerioDocPosition start,
+            IxlerioDocPosition end, bool allowSkip = true,
             bool checkSpans = false)
         {
             // With allowSkip and SkipRangeCheck both set, no scanning happens.
@@ -238,8 +238,8 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
         /// <summary>
         /// SkipRangeCheck is never consulted here, and marker lines are judged in strict mode.
         /// </summary>
-        public bool IsMarkedBetweenStrict(__xxx__x_xxx__xxx__x___x start,
-            __xxx__x_xxx__xxx__x___x end, bool allowSkip = true,
+        public bool IsMarkedBetweenStrict(IxlerioDocPosition start,
+            IxlerioDocPosition end, bool allowSkip = true,
             bool checkSpans = false)
         {
             return HasMarkerInRange(start, end,
@@ -406,8 +406,8 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             {
                 // The span runs from the match index to index plus length on the single given
                 // line.
-                var span = new __xxxx_x______x__xx___x(new __xxx__x_xxx__xxx__x___x(lineIndex,
-                    match._x_x_x_xxxx_x_x_xx_x__x), new __xxx__x_xxx__xxx__x___x(lineIndex,
+                var span = new __xxxx_x______x__xx___x(new IxlerioDocPosition(lineIndex,
+                    match._x_x_x_xxxx_x_x_xx_x__x), new IxlerioDocPosition(lineIndex,
                     match._x_x_x_xxxx_x_x_xx_x__x + match.__xx_xxxxxx_x__xx__xx));
                 var strRef = match._x_xxxx__x_x__xxxx___xx_[2].__xx_xx____xx___x_x_x__;
                 // The value is the first space-separated word of group 2. If the group holds only
@@ -430,7 +430,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
         /// either marker, and throws if either marker is absent. For "a" + Marker7 + "xy" + Marker7
         /// at column 1, it returns "xy".
         /// </summary>
-        public string GetMarkerContent(__xxx__x_xxx__xxx__x___x position)
+        public string GetMarkerContent(IxlerioDocPosition position)
         {
             string text = _xxx_xxxxxxxxxx_xxxxxx_x(position.__xxx_x___x____x_xxxx);
             if (text[position._____x_x_xx____x____x___] != Marker7)
@@ -454,8 +454,8 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             var listToReturn = new List<Tuple<__xxxx_x______x__xx___x, string>>();
             foreach (var match in _x_x___xxxx______xxxxxxx.____x___xx_x___x_x_____x(line))
             {
-                var span = new __xxxx_x______x__xx___x(new __xxx__x_xxx__xxx__x___x(lineIndex,
-                    match._x_x_x_xxxx_x_x_xx_x__x), new __xxx__x_xxx__xxx__x___x(lineIndex,
+                var span = new __xxxx_x______x__xx___x(new IxlerioDocPosition(lineIndex,
+                    match._x_x_x_xxxx_x_x_xx_x__x), new IxlerioDocPosition(lineIndex,
                     match._x_x_x_xxxx_x_x_xx_x__x + match.__xx_xxxxxx_x__xx__xx));
                 // Unlike FindSpans, group 2 is kept whole here.
                 var value = match._x_xxxx__x_x__xxxx___xx_[2].__xx_xx____xx___x_x_x__;
@@ -485,7 +485,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             return spans.Count > 0;
         }
 
-        public bool TryFindNearestSpan(__xxx__x_xxx__xxx__x___x position,
+        public bool TryFindNearestSpan(IxlerioDocPosition position,
             out __xxxx_x______x__xx___x nearestSpan, out string nearestValue,
             _x_x__xx__xxxxx_____x__x searchMode = _x_x__xx__xxxxx_____x__x.___xxxxx_x_x_x_x_xxxx_x_,
             bool strict = true)
@@ -493,8 +493,8 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             var line = _xxx_xxxxxxxxxx_xxxxxx_x(position.__xxx_x___x____x_xxxx);
             nearestValue = null;
             // The sentinel span is returned whenever the method returns false.
-            nearestSpan = new __xxxx_x______x__xx___x(__xxx__x_xxx__xxx__x___x._____xx__xx_xxx_xxx_x,
-                __xxx__x_xxx__xxx__x___x._____xx__xx_xxx_xxx_x);
+            nearestSpan = new __xxxx_x______x__xx___x(IxlerioDocPosition._____xx__xx_xxx_xxx_x,
+                IxlerioDocPosition._____xx__xx_xxx_xxx_x);
 
             if (!IsMarkerLine(line, position.__xxx_x___x____x_xxxx, strict))
             {
@@ -541,7 +541,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
         }
 
         public bool TryGetSpanAt(
-            __xxx__x_xxx__xxx__x___x position,
+            IxlerioDocPosition position,
             out __xxxx_x______x__xx___x result)
         {
             var line = _xxx_xxxxxxxxxx_xxxxxx_x(position.__xxx_x___x____x_xxxx);
@@ -577,8 +577,8 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
         /// Marker lines count as marked from any column. With checkSpans, the only exception is a
         /// range whose start and end both equal the first position of a span on that line.
         /// </summary>
-        public bool HasMarkerInRange(__xxx__x_xxx__xxx__x___x start,
-            __xxx__x_xxx__xxx__x___x end, bool checkSpans = false,
+        public bool HasMarkerInRange(IxlerioDocPosition start,
+            IxlerioDocPosition end, bool checkSpans = false,
             bool strict = false)
         {
             for (int i = start.__xxx_x___x____x_xxxx;
@@ -686,7 +686,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
 
         internal List<__xxxx_x______x__xx___x> GetUnmarkedRanges()
         {
-            var positions = new List<__xxx__x_xxx__xxx__x___x>();
+            var positions = new List<IxlerioDocPosition>();
             bool inRange = false;
             for (int i = 0; i < _____xx__xx_xx__xx____x_.Count; i++)
             {
@@ -698,7 +698,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                 {
                     if (!inRange)
                     {
-                        positions.Add(new __xxx__x_xxx__xxx__x___x(i, 0));
+                        positions.Add(new IxlerioDocPosition(i, 0));
                         inRange = true;
                     }
 
@@ -708,12 +708,12 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                 bool hasMarker = markerIndex != -1 || isBlock;
                 if (inRange && hasMarker)
                 {
-                    positions.Add(new __xxx__x_xxx__xxx__x___x(i - 1, _____xx__xx_xx__xx____x_[i - 1].Length));
+                    positions.Add(new IxlerioDocPosition(i - 1, _____xx__xx_xx__xx____x_[i - 1].Length));
                 }
 
                 if (!inRange && !hasMarker)
                 {
-                    positions.Add(new __xxx__x_xxx__xxx__x___x(i, 0));
+                    positions.Add(new IxlerioDocPosition(i, 0));
                 }
 
                 inRange = false;
@@ -730,7 +730,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                 {
                     if (line[j] == Marker0)
                     {
-                        positions.Add(new __xxx__x_xxx__xxx__x___x(i, j + (open ? 0 : 1)));
+                        positions.Add(new IxlerioDocPosition(i, j + (open ? 0 : 1)));
                         open = !open;
                         continue;
                     }
@@ -741,7 +741,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                     {
                         if (open)
                         {
-                            positions.Add(new __xxx__x_xxx__xxx__x___x(i, j));
+                            positions.Add(new IxlerioDocPosition(i, j));
                         }
 
                         open = false;
@@ -753,7 +753,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                 // so it is closed at the line end.
                 if (open)
                 {
-                    positions.Add(new __xxx__x_xxx__xxx__x___x(i, line.Length));
+                    positions.Add(new IxlerioDocPosition(i, line.Length));
                     open = false;
                 }
             }

@@ -177,7 +177,7 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx {
             if (selection != null)
                 organizer.____x__x_x______xx__x__(selection, false);
 
-            _x_x_x___x_x_xxxxx_x__._x_xxx_xxxx___xxx___x_xx(_x____xx__x_xx___x_x__.__x____x____xx__x__x_x__);
+            _x_x_x___x_x_xxxxx_x__._x_xxx_xxxx___xxx___x_xx(SnapMode.__x____x____xx__x__x_x__);
         }
 
         internal string __x_________xxx____x_(string marker, __x_x_xxxx___x_xx____xxx selection, out __x_x_xxxx___x_xx____xxx newSelection) {

@@ -54,8 +54,8 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
             if (end <= start) {
                 return selection;
             }
-            start = _xx_x_xx_xx_x_x_xxxxx_x(start, _x____xx__x_xx___x_x__.__x____x____xx__x__x_x__, false, false, false, false);
-            end = _xx_x_xx_xx_x_x_xxxxx_x(end, _x____xx__x_xx___x_x__.__x___xxxx_x_xxxxxxxx_, false, false, false, false);
+            start = _xx_x_xx_xx_x_x_xxxxx_x(start, SnapMode.__x____x____xx__x__x_x__, false, false, false, false);
+            end = _xx_x_xx_xx_x_x_xxxxx_x(end, SnapMode.__x___xxxx_x_xxxxxxxx_, false, false, false, false);
             
             _xx___xx_xxx____x___ updated_sel_range = new _xx___xx_xxx____x___();
             updated_sel_range.__x___x_x_x_x_xx____x_ = startIsAnchor ? start : end;

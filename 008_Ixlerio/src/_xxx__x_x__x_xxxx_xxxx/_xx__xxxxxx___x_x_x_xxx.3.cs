@@ -147,16 +147,16 @@ public partial class _xx__xxxxxx___x_x_x_xxx
         return result;
     }
 
-    public __xx_x____xxxxxx_xx___x_ _xx_x_xx_xx_x_x_xxxxx_x(__xx_x____xxxxxx_xx___x_ position, _x____xx__x_xx___x_x__ direction, bool skipPrefixes, bool textOption = false, bool allowInside = false, bool skipOption = false)
+    public __xx_x____xxxxxx_xx___x_ _xx_x_xx_xx_x_x_xxxxx_x(__xx_x____xxxxxx_xx___x_ position, SnapMode direction, bool skipPrefixes, bool textOption = false, bool allowInside = false, bool skipOption = false)
     {
         return __xx_x__x_xxx_x_x____xx_(position, direction, skipPrefixes, textOption, allowInside, skipOption, new HashSet<__xx_x____xxxxxx_xx___x_>(), new HashSet<__xx_x____xxxxxx_xx___x_>());
     }
 
-    private __xx_x____xxxxxx_xx___x_ __xx_x__x_xxx_x_x____xx_(__xx_x____xxxxxx_xx___x_ position, _x____xx__x_xx___x_x__ direction, bool skipPrefixes, bool textOption, bool allowInside, bool skipOption, HashSet<__xx_x____xxxxxx_xx___x_> visitedBackward, HashSet<__xx_x____xxxxxx_xx___x_> visitedForward)
+    private __xx_x____xxxxxx_xx___x_ __xx_x__x_xxx_x_x____xx_(__xx_x____xxxxxx_xx___x_ position, SnapMode direction, bool skipPrefixes, bool textOption, bool allowInside, bool skipOption, HashSet<__xx_x____xxxxxx_xx___x_> visitedBackward, HashSet<__xx_x____xxxxxx_xx___x_> visitedForward)
     {
         __xx_x____xxxxxx_xx___x_ original = __xx_x____xxxxxx_xx___x_._xxx___x_____x___xx__xxx(position, 0);
         bool repeated = false;
-        if (direction == _x____xx__x_xx___x_x__.__x____x____xx__x__x_x__)
+        if (direction == SnapMode.__x____x____xx__x__x_x__)
         {
             if (visitedBackward.Contains(position))
             {
@@ -199,7 +199,7 @@ public partial class _xx__xxxxxx___x_x_x_xxx
             int indent = _xxxxx_x___xx___xx_____x._xx_xx___xxx_xxx__x___x(lineText);
             if (indent > result._xx___x__x___x__x_x_____)
             {
-                if (direction == _x____xx__x_xx___x_x__.__x____x____xx__x__x_x__ && result.__xx__xxx___x__x_x_____ > 0)
+                if (direction == SnapMode.__x____x____xx__x__x_x__ && result.__xx__xxx___x__x_x_____ > 0)
                 {
                     result = ___xxxxxx_xxx____xxx_x_x(new __xx_x____xxxxxx_xx___x_(result.__xx__xxx___x__x_x_____, 0), -1, normalize: true);
                 }
@@ -212,10 +212,10 @@ public partial class _xx__xxxxxx___x_x_x_xxx
             string maskedText = _xxxxx_x___xx___xx_____x._xxxx__x___x_xxx__x__x__(lineText.Replace(_xxxxx_x___xx___xx_____x._x_x___xxx_xx__xxx_xx_x, '~'));
             if (prefixLength > 0 && result._xx___x__x___x__x_x_____ < prefixLength)
             {
-                if (direction == _x____xx__x_xx___x_x__.__x____x____xx__x__x_x__ && result.__xx__xxx___x__x_x_____ > 0 && !_xxx_x_x___xx_____xxx_x(result.__xx__xxx___x__x_x_____ - 1, inList: true))
+                if (direction == SnapMode.__x____x____xx__x__x_x__ && result.__xx__xxx___x__x_x_____ > 0 && !_xxx_x_x___xx_____xxx_x(result.__xx__xxx___x__x_x_____ - 1, inList: true))
                 {
                     result = new __xx_x____xxxxxx_xx___x_(result.__xx__xxx___x__x_x_____ - 1, ____x_xx_x____xxx__xxxx_(result.__xx__xxx___x__x_x_____ - 1).Length);
-                    return __xx_x__x_xxx_x_x____xx_(result, _x____xx__x_xx___x_x__.__x____x____xx__x__x_x__, skipPrefixes, textOption, allowInside, skipOption, visitedBackward, visitedForward);
+                    return __xx_x__x_xxx_x_x____xx_(result, SnapMode.__x____x____xx__x__x_x__, skipPrefixes, textOption, allowInside, skipOption, visitedBackward, visitedForward);
                 }
                 result = new __xx_x____xxxxxx_xx___x_(result.__xx__xxx___x__x_x_____, prefixLength);
             }
@@ -223,7 +223,7 @@ public partial class _xx__xxxxxx___x_x_x_xxx
             {
                 if (result._xx___x__x___x__x_x_____ > 0)
                 {
-                    if (direction == _x____xx__x_xx___x_x__.__x____x____xx__x__x_x__)
+                    if (direction == SnapMode.__x____x____xx__x__x_x__)
                     {
                         result = new __xx_x____xxxxxx_xx___x_(result.__xx__xxx___x__x_x_____, 0);
                     }
@@ -237,7 +237,7 @@ public partial class _xx__xxxxxx___x_x_x_xxx
             {
                 if (result._xx___x__x___x__x_x_____ > 0 && result._xx___x__x___x__x_x_____ < maskedText.Length && maskedText[result._xx___x__x___x__x_x_____] == _xxxxx_x___xx___xx_____x._x_x___xxx_xx__xxx_xx_x)
                 {
-                    if (direction == _x____xx__x_xx___x_x__.__x____x____xx__x__x_x__ || direction == default)
+                    if (direction == SnapMode.__x____x____xx__x__x_x__ || direction == default)
                     {
                         result = __xx_x____xxxxxx_xx___x_._xxx___x_____x___xx__xxx(result, -1);
                     }
@@ -264,13 +264,13 @@ public partial class _xx__xxxxxx___x_x_x_xxx
                         closeStart = token._x_xx_xx__x_xxxxx_xxx_xx;
                         if (openEnd < result._xx___x__x___x__x_x_____ && closeStart > result._xx___x__x___x__x_x_____)
                         {
-                            result = new __xx_x____xxxxxx_xx___x_(result.__xx__xxx___x__x_x_____, (direction == _x____xx__x_xx___x_x__.__x____x____xx__x__x_x__ || direction == default) ? openEnd : closeStart);
+                            result = new __xx_x____xxxxxx_xx___x_(result.__xx__xxx___x__x_x_____, (direction == SnapMode.__x____x____xx__x__x_x__ || direction == default) ? openEnd : closeStart);
                             if (result._xx___x__x___x__x_x_____ >= lineText.Length)
                             {
                                 if (result.__xx__xxx___x__x_x_____ < _xx___xx___xx_xx_x___xx - 1)
                                 {
                                     result = new __xx_x____xxxxxx_xx___x_(result.__xx__xxx___x__x_x_____ + 1, 0);
-                                    return __xx_x__x_xxx_x_x____xx_(result, _x____xx__x_xx___x_x__.__x___xxxx_x_xxxxxxxx_, skipPrefixes, textOption, allowInside, skipOption, visitedBackward, visitedForward);
+                                    return __xx_x__x_xxx_x_x____xx_(result, SnapMode.__x___xxxx_x_xxxxxxxx_, skipPrefixes, textOption, allowInside, skipOption, visitedBackward, visitedForward);
                                 }
                                 result = new __xx_x____xxxxxx_xx___x_(result.__xx__xxx___x__x_x_____, openEnd);
                             }
@@ -278,7 +278,7 @@ public partial class _xx__xxxxxx___x_x_x_xxx
                     }
                     else if (token._x_xx_x__x__xx_x_x_xxx == _xxxx_x__x_x__x_x_x_xx._xxxxxx_xx__xxxx____x__x && token.__xx__x_xxx__xxx_x_xxx_ && token._x_xx_xx__x_xxxxx_xxx_xx == result._xx___x__x___x__x_x_____)
                     {
-                        if (direction == _x____xx__x_xx___x_x__.__x____x____xx__x__x_x__ || direction == default)
+                        if (direction == SnapMode.__x____x____xx__x__x_x__ || direction == default)
                         {
                             result = __xx_x____xxxxxx_xx___x_._xxx___x_____x___xx__xxx(result, -1);
                         }
@@ -318,7 +318,7 @@ public partial class _xx__xxxxxx___x_x_x_xxx
         if (!allowInside)
         {
             __xx_x____xxxxxx_xx___x_ startPosition = result;
-            int step = ((direction == _x____xx__x_xx___x_x__.__x___xxxx_x_xxxxxxxx_) ? 1 : (-1));
+            int step = ((direction == SnapMode.__x___xxxx_x_xxxxxxxx_) ? 1 : (-1));
             int attempts = 0;
             bool widened;
             __xx_x____xxxxxx_xx___x_ lowerBound;
@@ -373,9 +373,9 @@ public partial class _xx__xxxxxx___x_x_x_xxx
     {
         text = null;
         _xx_____xxxx_xx__x_x__ outline;
-        if (!_xxx_x_xx__x__xxx__x_x_(target._x__xxxx__xxx_xx____x_, out outline, out text, _x____xx__x_xx___x_x__.______x_x__x___x_xxx, exact: true))
+        if (!_xxx_x_xx__x__xxx__x_x_(target._x__xxxx__xxx_xx____x_, out outline, out text, SnapMode.______x_x__x___x_xxx, exact: true))
         {
-            _xxx_x_xx__x__xxx__x_x_(target.__x__x____xxxxx___xxx, out outline, out text, _x____xx__x_xx___x_x__.______x_x__x___x_xxx, exact: true);
+            _xxx_x_xx__x__xxx__x_x_(target.__x__x____xxxxx___xxx, out outline, out text, SnapMode.______x_x__x___x_xxx, exact: true);
         }
         if (text != null)
         {

@@ -6,7 +6,7 @@ namespace Ixlerio.belretec
 {
     public partial class ___xx____xxxxx_x__xx_xx : IIxlerioSheet, IDisposable
     {
-        public Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x ___x__x__x_x_xx_x_xxx(string action, out bool changed, out bool navigated)
+        public Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition ___x__x__x_x_xx_x_xxx(string action, out bool changed, out bool navigated)
         {
             changed = false;
             navigated = false;
@@ -32,7 +32,7 @@ namespace Ixlerio.belretec
             ____xxxx__xxxx____xxx__();
             Ixlerio._xx_xxx__x_x____x__xx_xx.__xx_x___x____xx__x__xx curCell = ______x_xx____xxx_x__x_x;
             ___xxxxx__xx__x___x_xxx_();
-            Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x ce = _x_x______x____x_xx___x_._x__x_xx_x__xx_x__xxx___;
+            Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition ce = _x_x______x____x_xx___x_._x__x_xx_x__xx_x__xxx___;
             var row = ce.__xxx_x___x____x_xxxx;
 
 
@@ -45,7 +45,7 @@ namespace Ixlerio.belretec
                     {
                         if (rs._x_xxxxx__xxx_xx_xxx__xx(ce))
                         {
-                            Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x rt = rs._x_x_xx__xx___xx__x___;
+                            Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition rt = rs._x_x_xx__xx___xx__x___;
                             __xx___x__x_x____xxxxxxx(rt);
                             ___xxx__x____x_xxxxxx_(__x__x_x__x_x__x_____._____x__x_xx_____x___xx_, false, true);
                             return _x_x______x____x_xx___x_._x____x_xxxx_xx_xx____x_;
@@ -74,7 +74,7 @@ namespace Ixlerio.belretec
                         || action.StartsWith(__xx_xxx_x__x__xxx__x_("±\u0088", "§A¾F\u009BG`}<E\u000EE_"), StringComparison.OrdinalIgnoreCase))
                     {
                         _xx___xxx__x____x_x_x___(ce, __x_xxxx__x_xx______._x_xx___x__xxxxxxxx_, null);
-                        ce = Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x._____xxx__xxxxx__xxx__x_(ce, 1);
+                        ce = Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition._____xxx__xxxxx__xxx__x_(ce, 1);
                         changed = true;
                     }
                 }
@@ -95,7 +95,7 @@ namespace Ixlerio.belretec
             }
 
             ___x_______x_xxx_xx___xx(__xx_xxx_x__x__xxx__x_("ÒÌÚÕÅÊ\u0091©«®³\u008D\u009F\u009A\u009Cfe}}rMCS^0\"=7", ""), false);
-            Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x oldCell, oldLongTapCell;
+            Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition oldCell, oldLongTapCell;
             if (_x_x______x____x_xx___x_.__x__x____x_xxxxx_xx___)
             {
                 oldCell = _x_x______x____x_xx___x_._x______xxxxx_xxxx_x__x_;
@@ -111,7 +111,7 @@ namespace Ixlerio.belretec
                 oldCell = null;
                 oldLongTapCell = null;
             }
-            Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x newCe = null;
+            Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition newCe = null;
             var entryChanged = false;
             Ixlerio._xx_xxx__x_x____x__xx_xx.__xxxx_x______x__xx___x oldList;
             if (!_x_x______x____x_xx___x_.__x__x____x_xxxxx_xx___
@@ -211,15 +211,15 @@ namespace Ixlerio.belretec
                 if (navNotFocus == __xx_xxx_x__x__xxx__x_("\u009Dä", "íK\u009Dâ1ºbO") + Ixlerio._xx_xxx__x_x____x__xx_xx._xxxxx_x_x_x_xxx_____xx_._xx_xx_xx_xxxx_x__x__x__ + __xx_xxx_x__x__xxx__x_("»\u0082", "½m.F©·Ý¢"))
                 {
                     var prefix = __xx_xxx_x__x__xxx__x_("¶Õ¤$", "");
-                    Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x ss = new Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x(_x_x______x____x_xx___x_._x__x_xx_x__xx_x__xxx___.__xxx_x___x____x_xxxx, _x_x______x____x_xx___x_._x__x_xx_x__xx_x__xxx___._____x_x_xx____x____x___ - prefix.Length);
-                    Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x se = new Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x(_x_x______x____x_xx___x_._x__x_xx_x__xx_x__xxx___.__xxx_x___x____x_xxxx, ss._____x_x_xx____x____x___ + 2);
-                    Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x se2 = new Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x(_x_x______x____x_xx___x_._x__x_xx_x__xx_x__xxx___.__xxx_x___x____x_xxxx, ss._____x_x_xx____x____x___ + navNotFocus.Length - 2);
+                    Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition ss = new Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition(_x_x______x____x_xx___x_._x__x_xx_x__xx_x__xxx___.__xxx_x___x____x_xxxx, _x_x______x____x_xx___x_._x__x_xx_x__xx_x__xxx___._____x_x_xx____x____x___ - prefix.Length);
+                    Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition se = new Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition(_x_x______x____x_xx___x_._x__x_xx_x__xx_x__xxx___.__xxx_x___x____x_xxxx, ss._____x_x_xx____x____x___ + 2);
+                    Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition se2 = new Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition(_x_x______x____x_xx___x_._x__x_xx_x__xx_x__xxx___.__xxx_x___x____x_xxxx, ss._____x_x_xx____x____x___ + navNotFocus.Length - 2);
                     __x__xx____xx_x_x__xx__x(navNotFocus, ss, _x_x______x____x_xx___x_._x__x_xx_x__xx_x__xxx___, out selectionChanged, false);
                     _xx___xxx_x_____x_xx__x_._x_xxxx_x__xxx__xxx___x(se, se2, true);
                 }
                 else
                 {
-                    __x__xx____xx_x_x__xx__x(navNotFocus, new Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x(_x_x______x____x_xx___x_._x__x_xx_x__xx_x__xxx___.__xxx_x___x____x_xxxx, 0), _x_x______x____x_xx___x_._x__x_xx_x__xx_x__xxx___, out selectionChanged, false);
+                    __x__xx____xx_x_x__xx__x(navNotFocus, new Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition(_x_x______x____x_xx___x_._x__x_xx_x__xx_x__xxx___.__xxx_x___x____x_xxxx, 0), _x_x______x____x_xx___x_._x__x_xx_x__xx_x__xxx___, out selectionChanged, false);
                 }
 
                 while (cells.Count > 0)

@@ -89,7 +89,7 @@ namespace Ixlerio.belretec
 					var selectionChanged = false;
 					if (Organizer.__xx__x_x_x_x_xx__x_x.__xx____xx__xxxx__x___x(start.__xxx_x___x____x_xxxx))
 					{
-						start = new __xxx__x_xxx__xxx__x___x(start.__xxx_x___x____x_xxxx, 0);
+						start = new IxlerioDocPosition(start.__xxx_x___x____x_xxxx, 0);
 						selectionChanged = true;
 					}
 					if (Organizer.__xx__x_x_x_x_xx__x_x.__xx____xx__xxxx__x___x(end.__xxx_x___x____x_xxxx))
@@ -112,11 +112,11 @@ namespace Ixlerio.belretec
 				{
 					if (innerWord != null)
 					{
-						Organizer._x_xxxx_x__xxx__xxx___x(__xxx__x_xxx__xxx__x___x._____xxx__xxxxx__xxx__x_(wordStart, 1), __xxx__x_xxx__xxx__x___x._____xxx__xxxxx__xxx__x_(wordStart, innerWord.Length + 1), false);
+						Organizer._x_xxxx_x__xxx__xxx___x(IxlerioDocPosition._____xxx__xxxxx__xxx__x_(wordStart, 1), IxlerioDocPosition._____xxx__xxxxx__xxx__x_(wordStart, innerWord.Length + 1), false);
 					}
 					else
 					{
-						Organizer._x_xxxx_x__xxx__xxx___x(wordStart, __xxx__x_xxx__xxx__x___x._____xxx__xxxxx__xxx__x_(wordStart, word.Length), false);
+						Organizer._x_xxxx_x__xxx__xxx___x(wordStart, IxlerioDocPosition._____xxx__xxxxx__xxx__x_(wordStart, word.Length), false);
 					}
 				}
 

@@ -5,8 +5,8 @@ namespace Ixlerio.belretec
 {
     public class ValueChange
     {
-        public readonly __xxx__x_xxx__xxx__x___x PreviousValue;
-        public readonly __xxx__x_xxx__xxx__x___x CurrentValue;
+        public readonly IxlerioDocPosition PreviousValue;
+        public readonly IxlerioDocPosition CurrentValue;
         public readonly object Tag;
         public readonly string Name;
 
@@ -14,7 +14,7 @@ namespace Ixlerio.belretec
         /// Name comes before tag here, the reverse of the ItemsChange constructor. Since tag is an
         /// object, swapped string arguments still compile.
         /// </summary>
-        public ValueChange(__xxx__x_xxx__xxx__x___x previousValue, __xxx__x_xxx__xxx__x___x currentValue, string name, object tag)
+        public ValueChange(IxlerioDocPosition previousValue, IxlerioDocPosition currentValue, string name, object tag)
         {
             PreviousValue = previousValue;
             CurrentValue = currentValue;

@@ -427,7 +427,7 @@ namespace Ixlerio.belretec
 			_x_x_xx____x___xxxx__xx_ CreateSegment(string strSegment, string strFirst, string strSecond, _x_x_xx____x___xxxx__xx_ previous, int iLine)
 			{
 				return new _x_x_xx____x___xxxx__xx_(strSegment, format, kind,
-					new Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x(iLineIndex, iLinePosition + iStart), strFirst, strSecond, fontSize,
+					new Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition(iLineIndex, iLinePosition + iStart), strFirst, strSecond, fontSize,
 					previous, iLine, __xxx_xxx_x_xx_xxxx__x, ___xx__x___xx__x__x_____, __xx__x_xxx______x_xx___, _xx___xxx_x_____x_xx__x_._x_xx_xxxx___xx_x__xxx_x);
 			}
 		}

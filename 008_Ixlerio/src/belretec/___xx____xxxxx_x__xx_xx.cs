@@ -8,7 +8,7 @@ using WelreLio.Sys.CSV;
 using Ixlerio.belretec._______xxxx_xxx__xx__x;
 
 using SheetTable = Ixlerio._xx_xxx__x_x____x__xx_xx._x_____x_____x_x__x__x__;
-using CellPosition = Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x;
+using CellPosition = Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition;
 using InputRange = Ixlerio._xx_xxx__x_x____x__xx_xx.___xxx___xxxxxxxx__;
 using CellText = Ixlerio._xx_xxx__x_x____x__xx_xx._____x_x__xx_x__xxx_xx__;
 

@@ -343,7 +343,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 					}
 					else
 					{
-						SKRect sKRect2 = _xx__xxx_x_x_x_xx_x__.__x____x___xx_xxxxx_xxxx(new __xxx__x_xxx__xxx__x___x(scrollState._x___xxx_x_xx___xxx__x_x, 0));
+						SKRect sKRect2 = _xx__xxx_x_x_x_xx_x__.__x____x___xx_xxxxx_xxxx(new IxlerioDocPosition(scrollState._x___xxx_x_xx___xxx__x_x, 0));
 						if (sKRect2 == SKRect.Empty)
 						{
 							_xx_x__xx_xx___x___xxx();

@@ -57,7 +57,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
             _xx__xxx_x_x_x_xx_x__._x__x_x__xxx_xxx_x_xxx_x(value, out var _);
 
-            value2 = new Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x(value2.__xxx_x___x____x_xxxx + 1, 1);
+            value2 = new Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition(value2.__xxx_x___x____x_xxxx + 1, 1);
 
             _xx__xxx_x_x_x_xx_x__._x_x_x_xxx__x____xx_xxx(value2, false, false);
         }
@@ -354,8 +354,8 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     {
                         __x_xxx__xx__xx__x__x__._x___xxxx_x_x____x_x(50, delegate
                         {
-                            Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x left = Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x._____xxx__xxxxx__xxx__x_(e.___xxxxx_xx_xxx_x_____, -num);
-                            Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x right = Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x._____xxx__xxxxx__xxx__x_(e.___xxxxx_xx_xxx_x_____, num);
+                            Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition left = Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition._____xxx__xxxxx__xxx__x_(e.___xxxxx_xx_xxx_x_____, -num);
+                            Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition right = Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition._____xxx__xxxxx__xxx__x_(e.___xxxxx_xx_xxx_x_____, num);
                             _xx__xxx_x_x_x_xx_x__.____x_xxxx__xxx_____xxx("", left, right, out var id, false);
                             _xx__xxx_x_x_x_xx_x__._x_xxxx_x__xxx__xxx___x(left, left, false);
                             _xx__xx_x__x___xx__xxx._xxx__xx__xx__x_xxxxx__x<___x_x__xx____xx___xx.__xxx_xxx_x__xxxxxxx___x>()._____xx_____x_____x_x__x(new _x_xx_x___x____x___x___(_x___x____x_xx_x__x_.____xx_xxx_xxxx_xx_xxxx_));

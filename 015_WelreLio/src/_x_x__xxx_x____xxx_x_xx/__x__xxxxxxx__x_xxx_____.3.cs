@@ -73,7 +73,7 @@ public partial class __x__xxxxxxx__x_xxx_____ : Xwt.VBox, Ixlerio.Notes.IIxlerio
 			foreach (Match item in Ixlerio._xx_xxx__x_x____x__xx_xx._____x_x__xx_x__xxx_xx__._x___xx_______x_xx____xx.Matches(input)) {
 				// Each match index is paired with the start paragraph and shifted by the start's offset,
 				// so the offset counts from the start of that paragraph.
-				if (___x_xx_xx_xxxx___xx____._xx___xx_x_xx_xxx__(new Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x(_xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_.__xxx_x___x____x_xxxx, _xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_._____x_x_xx____x____x___ + item.Index), out var _)) {
+				if (___x_xx_xx_xxxx___xx____._xx___xx_x_xx_xxx__(new Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition(_xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_.__xxx_x___x____x_xxxx, _xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_._____x_x_xx____x____x___ + item.Index), out var _)) {
 					return true;
 				}
 			}
@@ -100,7 +100,7 @@ public partial class __x__xxxxxxx__x_xxx_____ : Xwt.VBox, Ixlerio.Notes.IIxlerio
 	/// Order of precedence: an offset that does not pass the parsed length wins over everything,
 	/// then a link, then the item from the other lookup.
 	/// </summary>
-	internal _xxxx__xxx_xxxx__x_xx _x_xxx__x___x_____x_xx_x(Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x position) {
+	internal _xxxx__xxx_xxxx__x_xx _x_xxx__x___x_____x_xx_x(Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition position) {
 		var s = _x_xx___xxx_xx___x_xxx_(position, out var linkPosition);
 		var flag = _xx_xxxxxxx_xx_xxxx_x_(position);
 		var flag2 = _xx__xxx_x_x_x_xx_x__._xx_x___x_x____xx_x__xx(position) != null;
@@ -118,18 +118,18 @@ public partial class __x__xxxxxxx__x_xxx_____ : Xwt.VBox, Ixlerio.Notes.IIxlerio
 		if (flag2) return __x__xxxxxxx__x_xxx_____._xxxx__xxx_xxxx__x_xx.__x___x_xx__xx__xx_xx___;
 		return __x__xxxxxxx__x_xxx_____._xxxx__xxx_xxxx__x_xx._xxx_xxx_xx_x_xxxx_x_x_x;
 	}
-	internal bool _x_xx___xxx_xx___x_xxx_(Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x position, out Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x linkPosition) {
+	internal bool _x_xx___xxx_xx___x_xxx_(Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition position, out Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition linkPosition) {
 		_xx__xxx_x_x_x_xx_x__._x_xxxx__xx___x_xxx__xx_(position, out var _, out var text, out linkPosition, out var _);
 		// The position counts as a link whenever the lookup yields link text, even when that text
 		// is empty.
 		return text != null;
 	}
-	internal bool _xx_xx______x___xxxx(Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x position) {
+	internal bool _xx_xx______x___xxxx(Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition position) {
 		_xx__xxx_x_x_x_xx_x__._x_xxxx__xx___x_xxx__xx_(position, out var _, out var text, out var _, out var _);
 		// The prefix match ignores case, so the prefix in any casing passes.
 		return text?.StartsWith(WelreLio.___xx_xxx_________xx_x__._xxx_x_xx_____xxx_xx_xxx._x__xxx_x__xx_____x_xxx_, StringComparison.OrdinalIgnoreCase) ?? false;
 	}
-	internal bool _xx_xxxxxxx_xx_xxxx_x_(Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x position) {
+	internal bool _xx_xxxxxxx_xx_xxxx_x_(Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition position) {
 		// A collapsed range: all three points sit at the clicked position.
 		var range = new Ixlerio._xx_xxx__x_x____x__xx_xx.__xx_x___x____xx__x__xx(new Ixlerio._xx_xxx__x_x____x__xx_xx._____xxx__x_xxxxxxxxx_xx
 		{
@@ -143,11 +143,11 @@ public partial class __x__xxxxxxx__x_xxx_____ : Xwt.VBox, Ixlerio.Notes.IIxlerio
 	internal void __xx__x_xxxx_xx_xxxx____() {
 		_x_x_x__x__x_xxx_x__xx_x(_x_x_x__xx_x__x_x___xx_x);
 	}
-	internal void __xx_xxxx_xx_xxx_xx_x_x(Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x position) {
+	internal void __xx_xxxx_xx_xxx_xx_x_x(Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition position) {
 		switch (_x_xxx__x___x_____x_xx_x(position)) {
 		case __x__xxxxxxx__x_xxx_____._xxxx__xxx_xxxx__x_xx._x_xx_xxxxx_xx____xx_x__: {
 			_xx__xxx_x_x_x_xx_x__._x_xxxx__xx___x_xxx__xx_(position, out var _, out var name, out var _, out var _);
-			var args = new Ixlerio.belretec.__xx____xx__xxxx__x__xx(name, 0f, 0f, Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x._____xx__xx_xxx_xxx_x, false);
+			var args = new Ixlerio.belretec.__xx____xx__xxxx__x__xx(name, 0f, 0f, Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition._____xx__xx_xxx_xxx_x, false);
 			___xxx__xxx__x_xxx_(this, args);
 			break;
 		}
@@ -183,7 +183,7 @@ public partial class __x__xxxxxxx__x_xxx_____ : Xwt.VBox, Ixlerio.Notes.IIxlerio
 			break;
 		}
 	}
-	internal void _x_x_x__x__x_xxx_x__xx_x(Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x position) {
+	internal void _x_x_x__x__x_xxx_x__xx_x(Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition position) {
 		_xx__xxx_x_x_x_xx_x__._x_xxxx__xx___x_xxx__xx_(position, out var name, out var text, out var linkPosition, out var _);
 		// Without link text at the position there is nothing to edit, so no dialog opens.
 		if (text == null) {
@@ -244,7 +244,7 @@ public partial class __x__xxxxxxx__x_xxx_____ : Xwt.VBox, Ixlerio.Notes.IIxlerio
 		};
 		((WindowFrame)dialog).Show();
 	}
-	private Point _____xxxxx_xx_xxx_x_xxx(Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x position, bool above) {
+	private Point _____xxxxx_xx_xxx_x_xxx(Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition position, bool above) {
 		SKRect sKRect = _xx__xxx_x_x_x_xx_x__._xx____xx_x_x_____xx___x(position);
 		Rectangle rectangle = _xxx_x__x__x__xxxx__xx__.__xxxx__x_x_x_xx___x_x_._xxxxx_x_x_x_x_x__xx_xx_(_xx_x___x__xx___x_____x_);
 		// The text rectangle is offset by the origin of the returned rectangle. Passing "above"

@@ -10,7 +10,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
        internal void ____xx_____x__xxx_x_x(Action<Guid> onThoughtChosen)
        {
             Guid thoughtId;
-            Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x linkPosition;
+            Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition linkPosition;
             if(__x_x_____xxxx___xx == null)
             {
                 var link = _xx__xxx_x_x_x_xx_x__._xx_x___x_x____xx_x__xx(_x_x_x__xx_x__x_x___xx_x);
@@ -64,11 +64,11 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         {
             if (!_xxx_x__x__x__xxxx__xx__._x___x_x__x_xxxx_xx_._x_x____x__xxxx_x_xxx_xx || !____xxx_x__x__xxx_x____x.__x_x____xx_xxxxx____xx)
                 return null;
-            Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x start, end;
+            Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition start, end;
             ___x_xx_xx_xxxx___xx____.__x_x_xx_xxx_x__xxxxx___(__x_xxxxxx__x_xx__xxxx, false, out start, out end);
 
             var found = ___x_xx_xx_xxxx___xx____.__xxx_xxx_x______xx___xx(thoughtId.ToString(), start, end);
-            if(found == Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x._____xx__xx_xxx_xxx_x)
+            if(found == Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition._____xx__xx_xxx_xxx_x)
                 return null;
             var index = ___x_xx_xx_xxxx___xx____._xxx_xxxxxxxxxx_xxxxxx_x(found.__xxx_x___x____x_xxxx).LastIndexOf(_x_xxx_______xxx_xx___xx("\u0083þ½°Ü", "½ß\u00056A\u0099"), found._____x_x_xx____x____x___);
             if (index == -1)
@@ -76,7 +76,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 ___x_x__xx__x__x_x_xx_xx._xxxxx_xx__x_xx_xx__xxx_(WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._xxx_x_xx____x_xxx_xx___.___xxx_x_____x____x_xxx_(_x_xxx_______xxx_xx___xx("", "@\u009C\u00ADóQ]ê·oé") + $"{thoughtId}"));
             }
             else
-                found = new Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x(found.__xxx_x___x____x_xxxx, index);
+                found = new Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition(found.__xxx_x___x____x_xxxx, index);
             return _____xxxxx_xx_xxx_x_xxx(found, true);
         }
         internal void _xxxx_x_xxx__xx__x_xx_xx()
@@ -110,7 +110,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             if (___x_xx_xx_xxxx___xx____._x_xxx_x_xxxx_x__xxx__(_xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_.__xxx_x___x____x_xxxx) != _x_x_xxxxx__xx_xx___xx_)
                 return;
             string linkText, linkError;
-            Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x linkPosition;
+            Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition linkPosition;
             bool linkFlag;
             _xx__xxx_x_x_x_xx_x__._x_xxxx__xx___x_xxx__xx_(_xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_, out linkText, out linkError, out linkPosition, out linkFlag);
             if (linkError != null)

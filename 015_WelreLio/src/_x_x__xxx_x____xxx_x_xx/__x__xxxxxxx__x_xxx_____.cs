@@ -186,14 +186,14 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
     public void __xxx_x_xxxxx__xxx____(
     float x,
     float y,
-    __xxx__x_xxx__xxx__x___x position)
+    IxlerioDocPosition position)
     {
       ___xx_x_x_xxx_x_xxxxxxx_ = position;
       __x_x_____xxxx___xx = _xx__xxx_x_x_x_xx_x__._xx_x___x_x____xx_x__xx(position);
       _xx_xx_xx__x__x_xxxx_xx_ = null;
       string linkText;
       string linkUrl;
-      __xxx__x_xxx__xxx__x___x linkPosition;
+      IxlerioDocPosition linkPosition;
       bool linkFlag;
       _xx__xxx_x_x_x_xx_x__._x_xxxx__xx___x_xxx__xx_(position, out linkText, out linkUrl, out linkPosition, out linkFlag);
       if (linkUrl != null && linkUrl.StartsWith(WelreLio._xxxxx_____xx_xx__x_xxxx.__x_x_x__xx_x___x_x____x.____x_x_xxx_xx_x_xx__x__.__x_xx_x_x__x__xx__x_xx))
@@ -206,8 +206,8 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
       }
       if (!___x_xx_xx_xxxx___xx____._x__xx__xxx___xx_x___(___xx_x_x_xxx_x_xxxxxxx_, ___xx_x_x_xxx_x_xxxxxxx_, false, false))
       {
-        ___x_xx_xx_xxxx___xx____.__x_x_xx_xxx_x__xxxxx___(____x___x___x_x_x_xx__xx, false, out __xxx__x_xxx__xxx__x___x selectionStart, out linkPosition);
-        ___x_xx_xx_xxxx___xx____.__x_x_xx_xxx_x__xxxxx___(__x__x__x_xx__x_xxxx_x_x, false, out linkPosition, out __xxx__x_xxx__xxx__x___x selectionEnd);
+        ___x_xx_xx_xxxx___xx____.__x_x_xx_xxx_x__xxxxx___(____x___x___x_x_x_xx__xx, false, out IxlerioDocPosition selectionStart, out linkPosition);
+        ___x_xx_xx_xxxx___xx____.__x_x_xx_xxx_x__xxxxx___(__x__x__x_xx__x_xxxx_x_x, false, out linkPosition, out IxlerioDocPosition selectionEnd);
         List<MenuItem> menuItemList = _xx__xx_x__x___xx__xxx._____x_x__x_x_x__x__(position, _xx__xxx_x_x_x_xx_x__);
         if (___xx_x_x_xxx_x_xxxxxxx_ >= selectionStart && ___xx_x_x_xxx_x_xxxxxxx_ <= selectionEnd)
         {

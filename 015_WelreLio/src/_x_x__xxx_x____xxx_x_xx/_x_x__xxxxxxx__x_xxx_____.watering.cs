@@ -53,7 +53,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 		public readonly WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxx____xx_x_x__x_xxx __xx_xx___x____xx_xxxx;
 		public readonly WelreLio._xxxxx_____xx_xx__x_xxxx.__x_x_x__xx_x___x_x____x._x_xxxx__x_x_x_x___x_xx _xx__xxx__x_____x____x__;
 
-		Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x selectedTarget;
+		Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition selectedTarget;
 		_xxx____x_x_____xxx____x pendingTarget;
 		garvabex auxiliaryState;
 		WelreLio._xxxxx_____xx_xx__x_xxxx.__x_x_x__xx_x___x_x____x._xx_xx_____x_x__xxx__xx_ tabFolder;
@@ -64,7 +64,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
 		__x___x__x_x_x_x__x_xx_ host;
 		readonly WelreLio.___xx_xxx_________xx_x__.__x_xx___x_x__x__xxx_._xx__xxx_x_xx__xxx_____x editorSettings;
-		Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x previousTarget;
+		Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition previousTarget;
 		__x__xxxxxxx__x_xxx_____._xx_xx__x_x_xxx__x_x_x_ pendingState;
 
 		const int OrganizerCapacity = 100;
@@ -114,7 +114,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
         #endregion
 
-        public Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x _x_x_x__xx_x__x_x___xx_x
+        public Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition _x_x_x__xx_x__x_x___xx_x
 		{
 			get
 			{

@@ -242,9 +242,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             menu.Popup(_________xxx_x__xx__x___);
         }
 
-        public static List<Xwt.MenuItem> _____x_x__x_x_x__x__(Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x position, Ixlerio.IIxlerioOrganizer organizer)
+        public static List<Xwt.MenuItem> _____x_x__x_x_x__x__(Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition position, Ixlerio.IIxlerioOrganizer organizer)
         {
-            Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x start, end;
+            Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition start, end;
             List<MenuItem> items = null;
             string word = organizer.__xx__x_x_x_x_xx__x_x._x_xx_xxx___xx_xx_x_x_x(position, out start, out end);
 

@@ -35,7 +35,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx.__x_x_x__xx_x___x_x____x {
 			get { return this._x___xx_xxxx_xxxx__x_x_ == _x__x__x_x___x__x_xxx_x.Attachment; }
 		}
 
-		public Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x _x_x_xx____xx_xxxx {
+		public Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition _x_x_xx____xx_xxxx {
 			get;
 			set;
 		}

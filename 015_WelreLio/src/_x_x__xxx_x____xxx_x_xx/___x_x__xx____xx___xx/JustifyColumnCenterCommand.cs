@@ -24,7 +24,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx {
 			return ____xx_xx_x_x___xxxx__xx != null || base._xx______xx____x___xxxxx (context) && __xx_xxxx_xxxxxxxx_;
 		}
 		public override void _xxxxxxx_xxxx_x___x_____ (__x__xxxxxxx__x_xxx_____ target, bool useContextItem) {
-			Ixlerio._xx_xxx__x_x____x__xx_xx.__xxx__x_xxx__xxx__x___x item = target._xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_;
+			Ixlerio._xx_xxx__x_x____x__xx_xx.IxlerioDocPosition item = target._xx__xxx_x_x_x_xx_x__._xx_xxx_x__xx_x__x_x___x._x_xx_x_xxxx__xxx_x___x_;
 			if (useContextItem && ____xx_xx_x_x___xxxx__xx != null) {
 				item = ____xx_xx_x_x___xxxx__xx._x__x__x__xxx___x_x_xxx_;
 			}
