@@ -19,7 +19,7 @@ namespace LorroTo
 	[Register("AppDelegate")]
 	public class AppDelegate : NSApplicationDelegate
 	{
-		private static readonly ILogger logger = _x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Decode("Z}yaXPQQ\u000B,7u#\u0019\03\u001BééôûÕÍ", "ÎÝI\u0018"));
+		private static readonly ILogger logger = _x____xxxx_xxxx__x___.GetLogger(Decode("Z}yaXPQQ\u000B,7u#\u0019\03\u001BééôûÕÍ", "ÎÝI\u0018"));
 
 		private NSTextInputContext textInputContext = new NSTextInputContext();
 		

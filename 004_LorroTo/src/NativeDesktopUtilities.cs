@@ -49,7 +49,7 @@ namespace LorroTo {
 
         Dictionary<NSWindow, NSView> titleBarViews = new Dictionary<NSWindow, NSView>();
 
-        static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger log = LogFactory.___x_x___x__x____x_xxxx(Unscramble("÷ÂÔúÍ§¤º\u0096\u0083\u008AÞº\u009FeCuoK_Us[6''5\u0011=\u001B\u001F\u0011íÿûüÓ", "Qû\u000EH\u0005½?"));
+        static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger log = LogFactory.GetLogger(Unscramble("÷ÂÔúÍ§¤º\u0096\u0083\u008AÞº\u009FeCuoK_Us[6''5\u0011=\u001B\u001F\u0011íÿûüÓ", "Qû\u000EH\u0005½?"));
 
         DateTime lastActiveCheckTime = DateTime.UtcNow;
         bool lastActiveState = true;

@@ -189,7 +189,7 @@ namespace LorroTo
             }
             return new string (chars);
         }
-        static readonly ILogger Logger = _x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Decode("cjoîK5\tK®n£HF", "\u0012\u0007îÄ¹w^\u0016)gõEh"));
+        static readonly ILogger Logger = _x____xxxx_xxxx__x___.GetLogger(Decode("cjoîK5\tK®n£HF", "\u0012\u0007îÄ¹w^\u0016)gõEh"));
         static readonly HashSet<string> ProxiedUrls = new HashSet<string>();
     }
 }

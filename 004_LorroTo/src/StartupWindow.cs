@@ -17,7 +17,7 @@ namespace LorroTo
 		}
 
         private static readonly ILogger Log =
-				_x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx (
+				_x____xxxx_xxxx__x___.GetLogger (
                     Unscramble(
 						"\x00" +
 						"",

@@ -27,7 +27,7 @@ namespace LorroTo
 	sealed class _x_x_____x__x_xx___x_x__ : INativeDesktopUtilities
 	{
 		private Foundation.NSFileManager fileManager;
-		private readonly static ILogger Log = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Unscramble("µ\u0080\u008A´\u008Fde}W@K\u0001{\\'\u00053-\t\u0011\u000B1\u0019ðáå÷ïóÙÝ×«½¹²\u00AD", "[e]rlapsd~pu_NuVqfQ`ppTat!-x0-&)\u007F8x 5#;:-%a?cxe:/y$(&q-:``v|;9:9wF_U"));
+		private readonly static ILogger Log = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(Unscramble("µ\u0080\u008A´\u008Fde}W@K\u0001{\\'\u00053-\t\u0011\u000B1\u0019ðáå÷ïóÙÝ×«½¹²\u00AD", "[e]rlapsd~pu_NuVqfQ`ppTat!-x0-&)\u007F8x 5#;:-%a?cxe:/y$(&q-:``v|;9:9wF_U"));
 
 		Dictionary<Xwt.Widget, NSTrackingArea> trackingAreas = new Dictionary<Xwt.Widget, NSTrackingArea>();
 		Dictionary<NSWindow, NSView> titlebarViews = new Dictionary<NSWindow, NSView>();

@@ -10,7 +10,7 @@ using static WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___;
 
 public class AppCacheUrlProtocol : NSUrlProtocol
 {
-    static readonly ILogger Logger = _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("ðÃ×û²¦§»\u0091\u0082\u0089ßªejaaysnwnV#:1)7\u001B\u001C'\u000CêøüùÎÄ", ""));
+    static readonly ILogger Logger = _xx___x_xx__x___x_x_x_x.GetLogger(Decode("ðÃ×û²¦§»\u0091\u0082\u0089ßªejaaysnwnV#:1)7\u001B\u001C'\u000CêøüùÎÄ", ""));
     static readonly HashSet<string> InterceptedUrls = [];
 
     HttpWebResponse? _response;

@@ -213,6 +213,6 @@ namespace LorroTo
 		}
 
 		private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Log = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_
-			._x__x__xx_xxx_x_x______(Unscramble(CUyjuAl.KuJcAwN, "\u000EPé\u0001îèäk"));
+			.GetLogger(Unscramble(CUyjuAl.KuJcAwN, "\u000EPé\u0001îèäk"));
 	}
 }

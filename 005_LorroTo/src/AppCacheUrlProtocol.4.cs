@@ -10,7 +10,7 @@ namespace LorroTo
 {
 	public class AppCacheUrlProtocol : NSUrlProtocol
 	{
-		private static readonly ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(DecodeString("fQ%\u0005<45\r'\u0010\u001BQÔèùôÖÌàóø\u0093¥¶\u00AD\u0084\u009Aº\u0084\u0091U~|nNK@Z", "ÞÖ\u0014hDUS\u0086\"ïÑÆeE\u008FÐ\u0097o"));
+		private static readonly ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(DecodeString("fQ%\u0005<45\r'\u0010\u001BQÔèùôÖÌàóø\u0093¥¶\u00AD\u0084\u009Aº\u0084\u0091U~|nNK@Z", "ÞÖ\u0014hDUS\u0086\"ïÑÆeE\u008FÐ\u0097o"));
 
 		private static readonly HashSet<string> _proxiedUrls = new HashSet<string>();
 

@@ -194,7 +194,7 @@ namespace LorroTo
         {
         }        
         static readonly HashSet<string> InterceptedUrls = new HashSet<string>();
-        static readonly ILogger Log = ___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(
+        static readonly ILogger Log = ___x__xxxxxx_x_x_xx_xx.GetLogger(
               Unscramble("T\u007fµ¾¶Ç£ûÝ²è'°¤¹ÍÇ", "\u0089Äo\u0084@$Ù?\u000C\u000E0ø×"));
         static string Unscramble(string text,string key)
         {

@@ -28,7 +28,7 @@ namespace LorroTo
     {
         private static string[] pendingFiles;
         private NSTextInputContext textInputContext = new NSTextInputContext();
-        private static readonly __x_xxxx___xxx__xx_xx__x.ILogger Log = __x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Decode("z]Y\u00018011+\u000C\u0017UÃùàÓûÉÉÔÛµ\u00AD", "ãÏ¤Õh\u0008"));
+        private static readonly __x_xxxx___xxx__xx_xx__x.ILogger Log = __x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(Decode("z]Y\u00018011+\u000C\u0017UÃùàÓûÉÉÔÛµ\u00AD", "ãÏ¤Õh\u0008"));
 
         public override void DidFinishLaunching (NSNotification notification)
         {

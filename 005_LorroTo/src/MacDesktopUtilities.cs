@@ -29,7 +29,7 @@ namespace LorroTo
 	internal sealed class MacDesktopUtilities : WelreLio.___x__xx_xx____x___x_xx_.INativeDesktopUtilities
 	{
 		private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger logger =
-WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("âÕ¡\u0089\u00A0¸\u0089\u0089£\u0094\u009F*FsznFZ\\J&\u000E4+4\u0012\u0002\u0004.öàüþêÌÉÀ"
+WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(Decode("âÕ¡\u0089\u00A0¸\u0089\u0089£\u0094\u009F*FsznFZ\\J&\u000E4+4\u0012\u0002\u0004.öàüþêÌÉÀ"
 , "\u00A0c³þ\u0094"));
 
 		private NSFileManager fileManager;

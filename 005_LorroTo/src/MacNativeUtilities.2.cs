@@ -118,7 +118,7 @@ namespace LorroTo
                 return false;
             }
         }
-        static readonly ILogger Log = ___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(
+        static readonly ILogger Log = ___x__xxxxxx_x_x_xx_xx.GetLogger(
               Unscramble("S(\u0019\u0015aN?Iá,v", "u4U`"));
         static string Unscramble(string text,string key)
         {

@@ -110,7 +110,7 @@ namespace LorroTo
 		}
 
 		private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Log = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_
-			._x__x__xx_xxx_x_x______(Unscramble("¡\u0094aI`xIIcT_m\u00040,6\u0010\u00087\u0014ðìÅã÷Éßú×±¤", "\u009Fw\u009BCY²"));
+			.GetLogger(Unscramble("¡\u0094aI`xIIcT_m\u00040,6\u0010\u00087\u0014ðìÅã÷Éßú×±¤", "\u009Fw\u009BCY²"));
 
 		#region INativeClientUtilities
 

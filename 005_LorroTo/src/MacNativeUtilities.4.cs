@@ -12,7 +12,7 @@ using WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___;
 public class MacNativeUtilities : INativeCoreUtilities, INativeClientUtilities
 {
     readonly _x__xx___xxx_xxx_x____xx _fileEventListener;
-    static readonly ILogger Logger = _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("D\u007F{g^RS/\u0005.5s*\n\u0006\u0010öâÍúîÆÿÅÑÓµ\u0084¹«\u008E", "<\"¤\rT³\u0099$4"));
+    static readonly ILogger Logger = _xx___x_xx__x___x_x_x_x.GetLogger(Decode("D\u007F{g^RS/\u0005.5s*\n\u0006\u0010öâÍúîÆÿÅÑÓµ\u0084¹«\u008E", "<\"¤\rT³\u0099$4"));
     FSEventStream _eventStream;
 
     public MacNativeUtilities(_x__xx___xxx_xxx_x____xx fileEventListener)

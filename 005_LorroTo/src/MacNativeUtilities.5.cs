@@ -12,7 +12,7 @@ namespace LorroTo
 {
 	public class MacNativeUtilities : INativeCoreUtilities, INativeClientUtilities
 	{
-		private static readonly ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(DecodeString("", "`F×."));
+		private static readonly ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(DecodeString("", "`F×."));
 
 		private readonly ____xxxxx_xx___xxxx__ _eventSink;
 

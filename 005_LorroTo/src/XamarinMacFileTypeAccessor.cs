@@ -13,7 +13,7 @@ namespace LorroTo
 #pragma warning disable RECS0165, SS1006
     public class XamarinMacFileTypeAccessor : IFileTypeAccessor
     {
-        private static readonly ILogger log = _xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(DecodeString("", "6\u0005ØV\\zt?"));
+        private static readonly ILogger log = _xxxxxxxxxx_xx_x___xxx_x.GetLogger(DecodeString("", "6\u0005ØV\\zt?"));
 
         private static readonly string typePrefix = DecodeString("\u0086\u0083\u009EÔcy`{{\u000BEDU3#a", "×¹dïk\u0088Ô\u007Fó@");
 

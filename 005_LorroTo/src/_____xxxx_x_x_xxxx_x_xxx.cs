@@ -33,7 +33,7 @@ namespace LorroTo
 {
     sealed class _____xxxx_x_x_xxxx_x_xxx : INativeDesktopUtilities
     {
-        static readonly __xxxxxx__xxx___xx_x_x__.ILogger Logger = __xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______("");
+        static readonly __xxxxxx__xxx___xx_x_x__.ILogger Logger = __xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger("");
         NSFileManager fileManager;
 
         public _____xxxx_x_x_xxxx_x_xxx()

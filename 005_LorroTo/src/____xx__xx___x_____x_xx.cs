@@ -14,7 +14,7 @@ using Xwt.Drawing;
 
 namespace LorroTo {
   public class ____xx__xx___x_____x_xx : IFileTypeAccessor {
-    private static readonly ILogger Log = ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecodeString("'\u0012äÊý÷ôÊæÓÚî\u0081§¹¹·\u0093\u0081\u009DAdmpoPEC", "ß\u009E´@kI\nÍ¶\u009B"));
+    private static readonly ILogger Log = ____x_xxx__xx_x___xxx_x.GetLogger(DecodeString("'\u0012äÊý÷ôÊæÓÚî\u0081§¹¹·\u0093\u0081\u009DAdmpoPEC", "ß\u009E´@kI\nÍ¶\u009B"));
     private static readonly string TypePrefix = DecodeString("", "ãÂø£t\u0083Ð°\u000Fê\u000Fâk\nJ");
 
     public List<____x___xx__xxx___x_x___> GetFileTypes() {

@@ -1092,7 +1092,7 @@ namespace LorroTo
 			throw new NotSupportedException();
 		}
 
-		private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Decode("\t\u000C\u000E0\u000BáîàØýÀ\u0084üÙÜ\u0088¬\u00A0²\u0094\u008C´\u0092\u008Dmy{kw]Y[W1%6)", "J{\u008E\tÙ]lí¡¿Å"));
+		private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(Decode("\t\u000C\u000E0\u000BáîàØýÀ\u0084üÙÜ\u0088¬\u00A0²\u0094\u008C´\u0092\u008Dmy{kw]Y[W1%6)", "J{\u008E\tÙ]lí¡¿Å"));
 
 		public void _x___xxx_xxxxxxx_x_x_x__(Xwt.Window window, bool value)
 		{

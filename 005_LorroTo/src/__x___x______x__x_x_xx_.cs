@@ -14,7 +14,7 @@ namespace LorroTo
         string IPlatformUpdateLogic.GetInstallerLocation(Version version) => __x__xxx__xxx_x_xxxxx_x_(version);
 
         private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Logger =
-            WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(
+            WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(
                 Decode("bU!\t 8\t\t#\u0014\u001F\u00ADÚýùëÀÂÆÖ\u0097¹´¶ª\u0080\u00A0\u009C\u009DkjYznI", "Æ6=ûu\u0095"));
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace WelreLio.Drawing.SkiaSharp
 
 #pragma warning disable 0414
 
-        private static readonly ILogger logger = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(DecodeString("LwCoFZ+\'~\u0013,\u0004\u001B\u001A\u0014" +
+        private static readonly ILogger logger = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(DecodeString("LwCoFZ+\'~\u0013,\u0004\u001B\u001A\u0014" +
             "æ¦ÜýôÅøÚØ²·à\u0086·\u008A\u008B¢\u0090au~\\qBMTu^(,3>\u0010", "IEÏ¹/ïN\u009D"));
 
 #pragma warning restore 0414

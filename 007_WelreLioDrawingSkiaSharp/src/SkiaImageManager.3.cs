@@ -124,7 +124,7 @@ namespace WelreLio.Drawing.SkiaSharp
             return new __xxxx_x_x_x_xx__<SKBitmap> { __xxx_xxxxx_xxx_xxx___xx = false };
         }
 
-        private static readonly ILogger Logger = _x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(DecodeString("[~xfYSP.i\n'=\u0014\u0003\u001F\u001FQÕæýúñÁÑÅÎë\u009F¸³\u0080»\u0087\u0097\u008FuE~{FMbWS%,7+", ""));
+        private static readonly ILogger Logger = _x__xx_xx_x_xx___x_x_x_.GetLogger(DecodeString("[~xfYSP.i\n'=\u0014\u0003\u001F\u001FQÕæýúñÁÑÅÎë\u009F¸³\u0080»\u0087\u0097\u008FuE~{FMbWS%,7+", ""));
 
         private static readonly SKColor TransparentColor = new SKColor(0, 0, 0, 0);
 

@@ -45,6 +45,6 @@ namespace Ixlerio
 		private static string DecodeString(string encoded, string keyText) { char key = (char)(keyText[0] + keyText[1] + keyText[2] + keyText[3]); char[] ch = encoded.ToCharArray(); for (int i = 0; i < ch.Length; i++) ch[i] = (char)(ch[i] ^ (key + (i * 7)) % 255); return new string(ch); }
 		private static List<Action> PollActions = new List<Action>();
 		private static bool isPolling = false;
-		private static readonly Logging.ILogger Logger = Logging.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecodeString("", "né(é\u0085\u008F"));
+		private static readonly Logging.ILogger Logger = Logging.____x_xxx__xx_x___xxx_x.GetLogger(DecodeString("", "né(é\u0085\u008F"));
 	}
 }

@@ -71,7 +71,7 @@ namespace Ixlerio
         }
 
         private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Logger =
-            WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Decode("x_;)a\u00028\u001C\u001F \u001CãèéûõÙÏÃ", "¬ú2Yçg~ÛdÈ"));
+            WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(Decode("x_;)a\u00028\u001C\u001F \u001CãèéûõÙÏÃ", "¬ú2Yçg~ÛdÈ"));
 
         private static List<System.Action> PollActions = new List<System.Action>();
 

@@ -17,7 +17,7 @@ namespace Ixlerio
 {
     public static class Ext
     {
-        private static readonly Logging.ILogger Logger = Logging.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Unscramble("", "3\u0096±\u0007&\u0018TwªYÐ`\u0006*(R´¦"));
+        private static readonly Logging.ILogger Logger = Logging.__x_xx__x_x____x____x_x_.GetLogger(Unscramble("", "3\u0096±\u0007&\u0018TwªYÐ`\u0006*(R´¦"));
         public static HttpClient Client = new();
         public static HttpClient NoCacheClient = new();
         static Ext()

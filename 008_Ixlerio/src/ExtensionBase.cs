@@ -6,7 +6,7 @@ using WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x;
 
 namespace Ixlerio {
     public abstract class ExtensionBase {
-        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("x_;)a\u0005-\u0001\u0007\u001E:èâíþùÑ", "[¿¡vw"));
+        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__.GetLogger(DecodeString("x_;)a\u0005-\u0001\u0007\u001E:èâíþùÑ", "[¿¡vw"));
         
         public static void AddTimerAction(Action action) {
             if (action != null) {

@@ -6,7 +6,7 @@ using WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x;
 
 namespace Ixlerio {
     public abstract class ExtensionHandlerBase {
-        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("Iljv0qIKN\u0013-,9:\n\u0002\u0008\u001Cò", "\u0092t\u0086t"));
+        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__.GetLogger(DecodeString("Iljv0qIKN\u0013-,9:\n\u0002\u0008\u001Cò", "\u0092t\u0086t"));
         
         public static void AddTimerAction(Action action) {
             TimerActions.Add(action);

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 namespace Ixlerio {
     public abstract class HostServiceBase {
-        private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Decode(@"S__xx_", "¢èK0Ã3\u0093\u008F") );
+        private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(Decode(@"S__xx_", "¢èK0Ã3\u0093\u008F") );
 
         public static List<string> DefaultEntries = new List<string>() { WelreLio.__xxxx_x__xx_x_xx_x_x___._x_xx_____x_xx_x__xxx_x._______x__x__xx_xxx_xx__,
                                                                                 Decode("ÍÁ\u009Bè\u0097", "\u008CcCu\t"),

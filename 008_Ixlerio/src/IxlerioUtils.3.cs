@@ -47,7 +47,7 @@ public static class IxlerioUtils
     {
         Logger =
             WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._______xx_x__x___xxxx_xxx.
-            __xxxx_x__xxxx_xx_x__xx(DecodeString("\u0084³§\u0085Å¹\u009C{iZbtHBFP%4", ""));
+            GetLogger(DecodeString("\u0084³§\u0085Å¹\u009C{iZbtHBFP%4", ""));
         __xx____x_xx_x_xx___xxx_ = new HttpClient();
         __xxxx___xxx_____xxx = new HttpClient();
         _wrapperView = null;

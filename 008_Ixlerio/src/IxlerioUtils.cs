@@ -20,7 +20,7 @@ namespace Ixlerio
 
     public static class IxlerioUtils
     {
-        private static readonly ILogger logger = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(Unscramble("", ""));
+        private static readonly ILogger logger = __x__x____x_x__x__x_xx_x.GetLogger(Unscramble("", ""));
 
         /// <summary>
         /// Client for regular downloads.

@@ -45,7 +45,7 @@ namespace Ixlerio
         static MarkdownEditorCore()
         {
             // set up logger
-            _logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x("");
+            _logger = _xx_x_x__xxx____x_x__.GetLogger("");
 
             // set up network members
             ___x__xxxx__x_____xxx_ = new HttpClient();

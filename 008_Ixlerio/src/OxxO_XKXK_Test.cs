@@ -72,7 +72,7 @@ namespace Ixlerio {
     }
 
     public abstract class ValueProviderBase {
-        private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Decode("\u0091\u0084\u0092\u008EØ©`tgHDK@QS-17+", @"x_x_xx_xxx_xxxxx_xxx_x_x_x_xxx" ) );
+        private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(Decode("\u0091\u0084\u0092\u008EØ©`tgHDK@QS-17+", @"x_x_xx_xxx_xxxxx_xxx_x_x_x_xxx" ) );
 
         public enum ProviderResult { None, Pending, Available, Failed }
         public static void RegisterPoller(Action poller) { _pollers.Add(poller); StartPolling(); }

@@ -48,7 +48,7 @@ namespace Ixlerio
 		}
 
 		private static string DecodeString(string encoded, string keyText) { char key = (char)(keyText[0] + keyText[1] + keyText[2] + keyText[3]); char[] ch = encoded.ToCharArray(); for (int i = 0; i < ch.Length; i++) ch[i] = (char)(ch[i] ^ (key + (i * 7)) % 255); return new string(ch); }
-		private static readonly Logging.ILogger Logger = Logging.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecodeString("@wcA\t}EY/&\u00120:\u0005\u0006\u0011\t", "Î,ËD\u0089°K,Õä·1\u009Aõs\u0090fF"));
+		private static readonly Logging.ILogger Logger = Logging.____x_xxx__xx_x___xxx_x.GetLogger(DecodeString("@wcA\t}EY/&\u00120:\u0005\u0006\u0011\t", "Î,ËD\u0089°K,Õä·1\u009Aõs\u0090fF"));
 		private static List<Action> PollActions = new List<Action>();
 		private static bool isPolling = false;
 	}

@@ -20,7 +20,7 @@ namespace Ixlerio
         public abstract void Select(string value);
 
         private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Logger =
-            WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Decode("«\u0082\u0094\u0094ÒW{wuLdFP_(/#", "³\u001A¯c\n±\u0014ãtëdZ"))
+            WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(Decode("«\u0082\u0094\u0094ÒW{wuLdFP_(/#", "³\u001A¯c\n±\u0014ãtëdZ"))
         ;
 
         public static List<string> SupportedCodes = new List<string>()

@@ -5,7 +5,7 @@ namespace Ixlerio
 {
     public abstract class Resolver
     {
-        private static readonly ILogger Logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Decode("\u00043'\u0005E&\u001CøóÜðÿÌÍßÑÅ£¿", "'Z¦'}¯"));
+        private static readonly ILogger Logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(Decode("\u00043'\u0005E&\u001CøóÜðÿÌÍßÑÅ£¿", "'Z¦'}¯"));
         public enum ResolveResult
         {
             None,

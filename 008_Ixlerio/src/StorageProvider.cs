@@ -5,7 +5,7 @@ namespace Ixlerio
 {
     public abstract class StorageProvider
     {
-        private static readonly ILogger Logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Decode("ïÎÈØî\u0094¾°°\u008F©\u0099\u009Dclkg", "BÓ2\\\u0006ÙR\u009D"));
+        private static readonly ILogger Logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(Decode("ïÎÈØî\u0094¾°°\u008F©\u0099\u009Dclkg", "BÓ2\\\u0006ÙR\u009D"));
         public abstract void Initialize(string name, string path, string options, System.Action<System.Action> dispatcher);
         public abstract void Shutdown();
         public abstract bool Exists(string path);

@@ -8,7 +8,7 @@ namespace Ixlerio
 {
     public abstract partial class ValueProvider
     {
-        private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger _logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(DecodeString("\u0019<\u001A\u0006@!\u0019ûþÃýüÉÊÚÒ¸¬¢", "\u0011\u0007gÒAò-Ýì¤"));
+        private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger _logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger(DecodeString("\u0019<\u001A\u0006@!\u0019ûþÃýüÉÊÚÒ¸¬¢", "\u0011\u0007gÒAò-Ýì¤"));
 
         public enum _x__x__xx___xx__x_x_x_
         {

@@ -12,7 +12,7 @@ namespace Ixlerio {
             ___x__x__x__x_xx____xxx_ = 2,
             ____x__xxxx_xx____x_x = 3
         }
-        private static readonly global::WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger _xx_x_xx__xx_xx_x_xxx = global::WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(__x__x_x__x_x_x__x_x__xx("\n-57s0\u000E\n\rÒâíúûÍÃËÝÍ", ""));
+        private static readonly global::WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger _xx_x_xx__xx_xx_x_xxx = global::WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(__x__x_x__x_x_x__x_x__xx("\n-57s0\u000E\n\rÒâíúûÍÃËÝÍ", ""));
         public static void _x_x_x_x_xxxxx_x_xxxx_(System.Action _x_xxxxx___________x_xx) {
             ___xxxx_____x_xx___x.Add(_x_xxxxx___________x_xx);
             _x_x__x_xx____xxx_x___();

@@ -7,7 +7,7 @@ namespace Ixlerio
 {
     public abstract partial class _xxxx__xxxxxxxx__xx_xx
     {
-        private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger _logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______("/>\"0.:m&4$55`9# 5mq`uoP2f'F1&.*?\u00066#!=;9");
+        private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger _logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger("/>\"0.:m&4$55`9# 5mq`uoP2f'F1&.*?\u00066#!=;9");
         public static List<string> ________xx_x_xx_xx__x___ = new()
         {
             WelreLio.__x__x_xx_xx_xx___x__x_._x__xxxxxx__xxxxxx__x_x.___xxxx_____x_x_x_x,

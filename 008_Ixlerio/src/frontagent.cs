@@ -45,7 +45,7 @@ namespace Ixlerio
         public abstract void Apply(System.String value);
         public abstract void Release(System.String value);
 
-        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(Decode("1äòî¸ÎÔÎÞÕ\u0083¯«¶·\u0086\u0098", "\u0019d\u0085whAV"));
+        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(Decode("1äòî¸ÎÔÎÞÕ\u0083¯«¶·\u0086\u0098", "\u0019d\u0085whAV"));
         public static System.Collections.Generic.List<System.String> Codes = new System.Collections.Generic.List<System.String> {
             WelreLio._xx_x__x__x_x__x_x_xx.__xxxxxxx_xxxx_xxxx_xxx._x___x____x___xx__xx___x, Decode("\n\u0018PÑØ", "«XÆ¤7N¹Es:\u0002"), Decode("-!{\u001A&", "«ýâ»"), Decode("\r\u0011", "'\u001AË\\QÂ\u0089"), Decode("\0\u000E", "\u0001K]ºW"), Decode("êå", ""), Decode("Û¶", ":\u00879ÂÜ·¢¾\u0002"), Decode("-?", "G\u008Fá\u008BìBVÁ¨áÜZü|\u001Dø$\u0014"), Decode("ÜÛí\u0089\u0081", "ol\u0094B°ºD\u001FPx$´\u0003U"), Decode("\u008D\u0086", "¼¦\u00ADÒ"), Decode("\u008B\u0082Þ´M", "-Ç`\u0090-\u000C]1P\u009D_x4"), Decode("3&", "`{º¬"), Decode("»¦ô¢µ", "gD]ÂrG\u0007êÔ"), Decode("µ¸þ\u008Aµ", "oî\\\u000BÒî\u001E\u0002£f¿"), Decode("º¦", "")
         };

@@ -46,7 +46,7 @@ namespace Ixlerio
 
         public abstract ResolveResult Resolve(System.String key, out System.Object result, System.Boolean flag);
 
-        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(Decode("õ\u00A0¶²ôµ\u008D\u0097\u0082¯`o|}OAUSO", "¼\u009836©\u0018¼ø"));
+        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(Decode("õ\u00A0¶²ôµ\u008D\u0097\u0082¯`o|}OAUSO", "¼\u009836©\u0018¼ø"));
 
         static System.String Decode(System.String text, System.String key)
         {

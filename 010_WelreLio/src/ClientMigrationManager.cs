@@ -663,7 +663,7 @@ namespace WelreLio {
 			private void MigrateToVersion41() {
 			}
 
-			private static readonly ILogger Log = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecodeString("m(\"\u000C'=\n\u0004_;\u0010ôèºÖËÎÂÖÊ¬£½ô¬\u0081\u0088\u0084\u009Cqca", "Ñ¶ö¹ã"));
+			private static readonly ILogger Log = __x_xx__x_x____x____x_x_.GetLogger(DecodeString("m(\"\u000C'=\n\u0004_;\u0010ôèºÖËÎÂÖÊ¬£½ô¬\u0081\u0088\u0084\u009Cqca", "Ñ¶ö¹ã"));
 
 			class MigrationVersionAttribute : Attribute {
 				public int Version {

@@ -12,7 +12,7 @@ namespace WelreLio
 
         sealed class _xxx_xx_____x_x__xxx_x_x : _xx__x__x__x_xx__xx_xx_x<_x___________x_x__x__xxx>
         {
-            private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Decode("ÎÉÍíÄÜ\u00AD¥ü\u009A\u008F\u0095\u008BÛ¸e\u007FsPNSKRN*>(v\u000B\u0007\u001E\u001F\u0008¬ÅùùõóÍßÓ¥¡»¯\u0099\u0085\u009F\u0093°o|jqoM_Km!4%", "Öì.¨~\u000E"));
+            private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.GetLogger(Decode("ÎÉÍíÄÜ\u00AD¥ü\u009A\u008F\u0095\u008BÛ¸e\u007FsPNSKRN*>(v\u000B\u0007\u001E\u001F\u0008¬ÅùùõóÍßÓ¥¡»¯\u0099\u0085\u009F\u0093°o|jqoM_Km!4%", "Öì.¨~\u000E"));
             private readonly IDependencyResolver _resolver;
             private readonly _x_xxxxxx______xx_x____x _linkMerger;
             public _xxx_xx_____x_x__xxx_x_x(_x_xxxxxx______xx_x____x linkMerger, IDependencyResolver resolver)

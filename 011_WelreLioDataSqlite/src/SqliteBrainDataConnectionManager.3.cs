@@ -15,7 +15,7 @@ namespace WelreLio.Data.Sqlite;
 public sealed class SqliteBrainDataConnectionManager : IBrainDataConnectionManager
 {
     private static readonly ILogger Logger =
-        _x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(
+        _x___x_xx___x____x_xxx__.GetLogger(
             Decode("vAUuL$%=t\"\u0007\u001D\u0013SÀêæø\u008EôßÙÕ·¯\u0093ª¾\u008F\u0083°\u009AwkRwqHHWO+&>\u001A?\u000B\r\u0014\u001Fó",
                 "Oduø]uk"));
 

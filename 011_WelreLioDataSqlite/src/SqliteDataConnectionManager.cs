@@ -13,7 +13,7 @@ namespace WelreLio.Data.Sqlite
 {
     public sealed class SqliteDataConnectionManager : IBrainDataConnectionManager
     {
-        private static readonly ILogger Log = _xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(DecodeString("ReqYPHYY\u0010\u0006#!?O,\u000E\u0002\u001CªØãõÉÓË÷Î¢£¿\u009C¾\u0092\u008C·\u0094mdt{kOBZv#'10;\u0017", "×Îtêf=\u009BW=\u0086"));
+        private static readonly ILogger Log = _xxxx__x____x____xxx_x_.GetLogger(DecodeString("ReqYPHYY\u0010\u0006#!?O,\u000E\u0002\u001CªØãõÉÓË÷Î¢£¿\u009C¾\u0092\u008C·\u0094mdt{kOBZv#'10;\u0017", "×Îtêf=\u009BW=\u0086"));
 
         private readonly ____xx__xxxx_xx__x____xx _options;
         private readonly IBrainFilePathResolverFactory _pathResolverFactory;

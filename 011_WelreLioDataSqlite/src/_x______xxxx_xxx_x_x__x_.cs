@@ -18,7 +18,7 @@ namespace WelreLio.Data.Sqlite
     {
         private readonly _xxx__xx_x_xxx_x__xxx_x_ _appDataLocation;
         private readonly IBrainFilePathResolverFactory _filePathResolverFactory;
-        private static readonly ILogger _logger = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecodeString("", "âj\u0010G¼"));
+        private static readonly ILogger _logger = __x_xx__x_x____x____x_x_.GetLogger(DecodeString("", "âj\u0010G¼"));
 
         /// <summary>
         /// Initializes a new instance of the <see cref="_x______xxxx_xxx_x_x__x_"/> class.

@@ -17,7 +17,7 @@ namespace WelreLio.Data.Sqlite
 {
     public sealed class _xx__xxx______x_x_xx_xx_ : IBrainDataConnectionManager
     {
-        private static readonly ILogger Logger = LogManager._x_xx_x__x_x_xxx___xxxxx(Secret("Ðã÷ÛÒÆÇÛ\u0092\u0080¥£½ñ¢\u008C\u0080\u009A-Y`tvRHvI# >\u0013?\u0011\r0\u0015ïæêõéÍÄÜô¡©¯²¹\u0091", "K\u0007ò?^,Qý\u001CnÍøÍ"));
+        private static readonly ILogger Logger = LogManager.GetLogger(Secret("Ðã÷ÛÒÆÇÛ\u0092\u0080¥£½ñ¢\u008C\u0080\u009A-Y`tvRHvI# >\u0013?\u0011\r0\u0015ïæêõéÍÄÜô¡©¯²¹\u0091", "K\u0007ò?^,Qý\u001CnÍøÍ"));
         private readonly DataContextSettings _contextSettings;
         private readonly IBrainFilePathResolverFactory _filePathResolverFactory;
         public _xx__xxx______x_x_xx_xx_(DataContextSettings contextSettings, IBrainFilePathResolverFactory filePathResolverFactory)

@@ -34,7 +34,7 @@ public sealed class _xx_x_x___x_x__xxx_x_x : IBrainDataConnectionManager
 
     public bool ___xx__x_x__xxx_xx_xx_xx => false;
 
-    private readonly static ILogger Log = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(Decode("(ëïÓêþÏÃ\u009aø\u00ad»µù\u009a\u0084\u0098\u0092ÔQx|~j@nA[(&\u000B7)\u0005(\u001D\u0017îâíáõÌÄüÙÑ§ª±©", "6ðgí)0N"));
+    private readonly static ILogger Log = _xx_x_xxxxxxxx__x__x.GetLogger(Decode("(ëïÓêþÏÃ\u009aø\u00ad»µù\u009a\u0084\u0098\u0092ÔQx|~j@nA[(&\u000B7)\u0005(\u001D\u0017îâíáõÌÄüÙÑ§ª±©", "6ðgí)0N"));
 
     private string GetDatabaseFilePath(_xxx____xx_____xx___x_ brain)
     {

@@ -482,7 +482,7 @@ namespace WelreLio
                 return "";
             }
 
-            static readonly _xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Logger = _xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_( Decode( "ªnhViC@^\u0019}*>6t\"\u0007\u001D\u0013(ðâþðÔÎËÆ", ".txt" ) );
+            static readonly _xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Logger = _xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger( Decode( "ªnhViC@^\u0019}*>6t\"\u0007\u001D\u0013(ðâþðÔÎËÆ", ".txt" ) );
 
             public static readonly string LinkPrefix = Decode( "ÌÇÝª¤ë÷ð", "\u0010¬(É¢ß©5\\j" );
             static Random RandomGenerator = new System.Random();

@@ -125,7 +125,7 @@ namespace WelreLio
 
                 return false;
             }
-            static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Log = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_( Unscramble("1\u0004\u00168óéæø³àÎÁÒ´¨¾û\u0099\u008E\u0088\u0094\u009CdbjByAxTKP3?7>*\u000C\u001C\u0007\u001B÷", "´Isót5" ) );
+            static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Log = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger( Unscramble("1\u0004\u00168óéæø³àÎÁÒ´¨¾û\u0099\u008E\u0088\u0094\u009CdbjByAxTKP3?7>*\u000C\u001C\u0007\u001B÷", "´Isót5" ) );
         }
     }
 }

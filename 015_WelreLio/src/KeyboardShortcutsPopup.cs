@@ -880,7 +880,7 @@ namespace WelreLio
             }
 
             private static readonly ILogger Log =
-                __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decode(
+                __x__xx_x_xxxx__x_x_x__x.GetLogger(Decode(
                     "OJLrE_,\"}\u001E\u0004\u001B\u0004\u0002\u0012ô¥ÙüÙÅÁÔÎ§\u0099¹·\u00AD\u0092\u008E\u0081\u008FpI~vkTBX",
                     "СԻЪıѝї𐒏𐒹𐒹𐒫𐒼𐓁𐓁𐓍"));
 

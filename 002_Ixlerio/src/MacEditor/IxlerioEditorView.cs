@@ -20,7 +20,7 @@ namespace Ixlerio.MacEditor
     {
         private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = 
             WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.
-                __x___x__x_x__xx_x__x__(
+                GetLogger(
                     Decode("", 
                         "\u001DrdgóH\u0017xÇ"));
 

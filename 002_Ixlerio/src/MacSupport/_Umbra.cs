@@ -239,7 +239,7 @@ namespace Ixlerio.MacSupport
 
 public class MacSpellChecker : PlatformSpellChecker
 {
-    private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Unscramble("bU!\t 8\t\t#\u0014\u001F\u00ADÇðûÌÖÈØ×\u0081¡µ´µ\u0080\u009E", "QðC°µ\u009BsO"));
+    private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(Unscramble("bU!\t 8\t\t#\u0014\u001F\u00ADÇðûÌÖÈØ×\u0081¡µ´µ\u0080\u009E", "QðC°µ\u009BsO"));
 
     private readonly nint documentTag = 0;
 
@@ -559,7 +559,7 @@ namespace Ixlerio.MacSupport
 
 public class ScaleAwareGLView : SKGLView
 {
-    private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Unscramble("\u008E©©»Ï¥\u008E\u0095ÓCek\u007FE{dqq\u0012\"7.", "j\u0001¤µØÀ¿Ùí¬\u008AjÝw"));
+    private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(Unscramble("\u008E©©»Ï¥\u008E\u0095ÓCek\u007FE{dqq\u0012\"7.", "j\u0001¤µØÀ¿Ùí¬\u008AjÝw"));
 
     private nfloat backingScale = default(nfloat);
 

@@ -20,7 +20,7 @@ using WelreLio.__xxxx_xxx_x_x_x___x_x;
 namespace Ixlerio.MacSupport
 {
 	public class _x_xx__x_x___xxx_x_x___ : NSView, IIxlerioWrapperView, INSTextInputClient {
-		private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger log = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x( Decode( "v!13w-\u0006\r[7æððÏíÇÝÄÞ°\u009F¹²©", "" ) );
+		private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger log = _xx_x_x__xxx____x_x__.GetLogger( Decode( "v!13w-\u0006\r[7æððÏíÇÝÄÞ°\u009F¹²©", "" ) );
 		private _xxxx_xx_x__x______xxx__	clipboard;
 		private PlatformSpellChecker	spellChecker;
 

@@ -18,7 +18,7 @@ namespace Ixlerio.__x_xxxxx_xxxx__x____x
     [DesignTimeVisible(true)]
     public class IxlerioCanvasViewMac : SKCanvasView, IMacIxlerioCanvasView
     {
-		private static readonly ILogger logger = _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(DecodeString("÷¦°°ö\u0092\u0087\u008EÚ°fppKTeLZM#:\u0006>;\u0012", ""));
+		private static readonly ILogger logger = _xx___x_xx__x___x_x_x_x.GetLogger(DecodeString("÷¦°°ö\u0092\u0087\u008EÚ°fppKTeLZM#:\u0006>;\u0012", ""));
 
 		_xx___x_x___x__xxxx__x displayContext;
 		SKPaint backgroundPaint;

@@ -14,7 +14,7 @@ namespace CalsaVia
 
         private int _groupDepth;
 
-        private static readonly WelreLioSys.ILogger Logger = WelreLioSys._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Unscramble("iLJV\u0010\u0008#7?\rF:\u0018\u0019ëÆó÷ÁÀËÇ", "Àt\u0083iâ]}o\u000Cx"));
+        private static readonly WelreLioSys.ILogger Logger = WelreLioSys._x____xxxx_xxxx__x___.GetLogger(Unscramble("iLJV\u0010\u0008#7?\rF:\u0018\u0019ëÆó÷ÁÀËÇ", "Àt\u0083iâ]}o\u000Cx"));
 
         private LinkedList<UndoStep> _undoSteps = new LinkedList<UndoStep>();
 

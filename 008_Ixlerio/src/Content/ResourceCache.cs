@@ -101,7 +101,7 @@ namespace Ixlerio.Content
             return new string(array);
         }
 
-        private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Decode("îÉÉÛï\u0085\u00A0²¸\u0088Å¹\u009C{iF{|CN\u007FX.&)0.", "\u001Dð`7ßßµÕ$"));
+        private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(Decode("îÉÉÛï\u0085\u00A0²¸\u0088Å¹\u009C{iF{|CN\u007FX.&)0.", "\u001Dð`7ßßµÕ$"));
 
         public static readonly ResourceCache Instance = new ResourceCache();
     }

@@ -26,7 +26,7 @@ namespace Ixlerio.Images
         public readonly string Caption;
         DateTime _lastAccess;
         Action _onLoaded;
-        static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Log = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(DecodeString("7æðð¶ÒÉÉÑ×ì\u0082µ\u00AD¿¬\u0081\u0092\u009Dg", "ð£\u0089^å8§"));
+        static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Log = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(DecodeString("7æðð¶ÒÉÉÑ×ì\u0082µ\u00AD¿¬\u0081\u0092\u009Dg", "ð£\u0089^å8§"));
         public NoteImage(string source, string baseDirectory)
         {
             BaseDirectory = baseDirectory;

@@ -130,7 +130,7 @@ namespace Ixlerio.______x__xx___xxx______
         /// WelreLio logging.
         /// </summary>
         private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log =
-           WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x( 
+           WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger( 
                                   Decode("dSG%e\u001F6\u0004\u0002\u0002[7æððÑòÇÊÑö£§±°»\u0097", "#¿zÑi\u0011\u000C")
                                     );
 

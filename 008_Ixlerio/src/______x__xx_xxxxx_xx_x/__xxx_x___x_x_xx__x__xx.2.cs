@@ -30,7 +30,7 @@ namespace Ixlerio.______x__xx_xxxxx_xx_x
         private readonly static string _x____x_x__xx_x_xxx_x_xx = __xx_x_____xx___x_xx_x("Qv}D\u0005\u0018e.ofjbM@-\u0016V¬²½ûÂÉ\u0094", "");
         private readonly static string _x_x_x_x_x_x__x___x_xx = __xx_x_____xx___x_xx_x("", "è\u009D=\u0084.¢£cñ");
 
-        private static readonly WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.ILogger _x_x__xxxxx__xxx_xxx___x = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(__xx_x_____xx___x_xx_x("\u0017\u0006\u0010\u0010V)ïèãµéÌÊÖí\u00AD©¶®", "ýúðr\u001E"));
+        private static readonly WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.ILogger _x_x__xxxxx__xxx_xxx___x = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x.GetLogger(__xx_x_____xx___x_xx_x("\u0017\u0006\u0010\u0010V)ïèãµéÌÊÖí\u00AD©¶®", "ýúðr\u001E"));
 
         internal _x___xxx_xx____xxx_xxx _xxx__xxxxxx_x___xx_xx_(___xxx__xx_x____x_xxx_xx cell)
         {          

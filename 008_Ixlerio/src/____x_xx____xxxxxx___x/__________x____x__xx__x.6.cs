@@ -8,7 +8,7 @@ public partial class __________x____x__xx__x
     #region Logger
 
     static readonly ILogger __x_x_xxxx__xx__x_xx_ =
-        _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(_x________xx___x_xxxxx_x("", "²¡\u0015*\nU"));
+        _xx___x_xx__x___x_x_x_x.GetLogger(_x________xx___x_xxxxx_x("", "²¡\u0015*\nU"));
 
     #endregion
     public static readonly string ___x_xxx_xx_x_x_ = _x________xx___x_xxxxx_x("½Â\u0080\u0094`%L", "");

@@ -9,7 +9,7 @@ namespace Ixlerio.____xxxxx_xx_xxx_x__x_x
 {
     public class _______xx____x_xxx_xx_x_
     {
-        private static readonly ILogger Log = _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("EpfB\u0004|W[#!z\u0010\u0007\u0013\u0011>\u0013äëö×ÀÆÎÑØ¶", ""));
+        private static readonly ILogger Log = _xx___x_xx__x___x_x_x_x.GetLogger(Decode("EpfB\u0004|W[#!z\u0010\u0007\u0013\u0011>\u0013äëö×ÀÆÎÑØ¶", ""));
      
         public _x_x__x___xx_xx_xx__xxx _x_x__xx_xx__x_x__x_xxx_(string resourcePath, string basePath)
         {

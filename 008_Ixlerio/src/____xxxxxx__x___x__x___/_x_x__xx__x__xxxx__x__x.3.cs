@@ -26,7 +26,7 @@ namespace Ixlerio.____xxxxxx__x___x__x___;
 public partial class _x_x__xx__x__xxxx__x__x : IIxlerioSheet, IDisposable
 {
     private static string __x_xx___xx___x__x___xxx(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
-    private static readonly ILogger _x__xx___xxx_x_xx_ = ______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(__x_xx___xx___x__x___xxx("\u001D8\u001E\n\\/éâù»×ÆÐÐë×£¨\u00A0", ""));
+    private static readonly ILogger _x__xx___xxx_x_xx_ = ______xx_x__x___xxxx_xxx.GetLogger(__x_xx___xx___x__x___xxx("\u001D8\u001E\n\\/éâù»×ÆÐÐë×£¨\u00A0", ""));
     private static readonly __x____xxxx___x_xxxxx__x[] _xx_xx__xx_x__xxx___xx__ = new __x____xxxx___x_xxxxx__x[6] { __x____xxxx___x_xxxxx__x.__xx__xxxxxx_xx_xxxx____, __x____xxxx___x_xxxxx__x._xx_x___x__x_xx_x_x__x__, __x____xxxx___x_xxxxx__x.__xx_x__x__xxxxx_x_x_x, __x____xxxx___x_xxxxx__x.____xxx_x_xxxx__xx__xx_, __x____xxxx___x_xxxxx__x.__x___x______xx_xxx_xx_x, __x____xxxx___x_xxxxx__x._____x_xx_xx_xx___xx_x_ };
     private static readonly __x____xxxx___x_xxxxx__x[] ____x_x__x__xx__xxxxxx__ = new __x____xxxx___x_xxxxx__x[6] { __x____xxxx___x_xxxxx__x.__x_x_xx__x_xx_____x, __x____xxxx___x_xxxxx__x.__x__x__xxxxxxx_x__xxx__, __x____xxxx___x_xxxxx__x.__x_xx__xx__x__xx___x_x_, __x____xxxx___x_xxxxx__x._x__xx__xx_x_xx__xxx, __x____xxxx___x_xxxxx__x.__xxxxx__x____x__xx___, __x____xxxx___x_xxxxx__x.__x__x_x_xxxx___x______x };
     private static readonly __x____xxxx___x_xxxxx__x[] _xx_xxx__x_xx___xxxxx_x_ = new __x____xxxx___x_xxxxx__x[3] { __x____xxxx___x_xxxxx__x.__xxxx_____x_x___xx_x__x, __x____xxxx___x_xxxxx__x.____xx_xxx_xx_x_x__xx__x, __x____xxxx___x_xxxxx__x.____xxxx_x___xx_xxx_x__x };

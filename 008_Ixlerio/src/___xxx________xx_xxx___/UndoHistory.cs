@@ -7,7 +7,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 {
 	public class UndoHistory
 	{
-		private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Decode("\u009E¹\u0099\u008Bßµocky2vDUWr'#5<\u0007\u001B", "7p!\r3e2q"));
+		private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(Decode("\u009E¹\u0099\u008Bßµocky2vDUWr'#5<\u0007\u001B", "7p!\r3e2q"));
 
 		private _xxx_xx__x_x_xx__x_ _document;
 

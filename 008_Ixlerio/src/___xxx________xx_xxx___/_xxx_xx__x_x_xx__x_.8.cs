@@ -389,7 +389,7 @@ public partial class _xxx_xx__x_x_xx__x_
 
     private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger
         __x_x_x___x_xx__x_x__ = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x
-            .____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(
+            .____x_xxx__xx_x___xxx_x.GetLogger(
                 "");
     public static readonly string _xx_x__x__x_x___xx_x_xx = "";
     public static readonly string _xxx___x_x___x_x__xxxx_ = "";

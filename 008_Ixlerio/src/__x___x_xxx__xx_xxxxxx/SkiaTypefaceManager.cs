@@ -19,7 +19,7 @@ public class SkiaTypefaceManager : ISkiaTypefaceManager
     private string[] defaultFamilies = new string[1] { Decode("", "") };
     private object cacheLock = new object();
     private Dictionary<TypefaceKey, CacheEntry> cache = new Dictionary<TypefaceKey, CacheEntry>();
-    private static readonly ILogger Log = _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("µcwu5vP@R\u0010\u00115#?\u0007\t\u000C\u00130ååóþÅÕ", "S¹á\u0010\n¬\u0082!"));
+    private static readonly ILogger Log = _xx___x_xx__x___x_x_x_x.GetLogger(Decode("µcwu5vP@R\u0010\u00115#?\u0007\t\u000C\u00130ååóþÅÕ", "S¹á\u0010\n¬\u0082!"));
     public static readonly SkiaTypefaceManager Instance = new SkiaTypefaceManager();
     public SkiaTypefaceManager()
     {

@@ -17,7 +17,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx
 {
     public class ImageLoader : IDisposable
     {
-        private static readonly LogApi.ILogger Log = LogApi.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(Unscramble("\u00014\">H \u001B\u001Fçå¾ÜûßÍú×\u00A0¯ª", "\nF+Î[·"));
+        private static readonly LogApi.ILogger Log = LogApi.__x__x____x_x__x__x_xx_x.GetLogger(Unscramble("\u00014\">H \u001B\u001Fçå¾ÜûßÍú×\u00A0¯ª", "\nF+Î[·"));
 
         private SKBitmap? _bitmap;
         private SKSvg? _svg;

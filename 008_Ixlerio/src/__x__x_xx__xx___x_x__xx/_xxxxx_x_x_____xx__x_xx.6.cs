@@ -223,7 +223,7 @@ namespace Ixlerio.__x__x_xx__xx___x_x__xx {
 			return new string(chars);
 		}
 
-		private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger __x_xx_x__xxx____x_xxx_x = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(__xxxxxxxxxx_xxxxxxxx_xx("ô£·µõ¯\u0086\u0094\u0092\u0092(I{xWDUYJ", ""));
+		private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger __x_xx_x__xxx____x_xxx_x = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(__xxxxxxxxxx_xxxxxxxx_xx("ô£·µõ¯\u0086\u0094\u0092\u0092(I{xWDUYJ", ""));
 		public static readonly string _x__xxxx__x_xx_xx_xxx_xx = __xxxxxxxxxx_xxxxxxxx_xx("", "ùúÚTØ\u009E");
 		public static readonly string _x_x_x_x_xx______xx_xxxx = __xxxxxxxxxx_xxxxxxxx_xx("", "K¡\u0017ØÇPDë\u0092");
 		public static readonly string _xxxxx____xxx__xx__x_x_ = __xxxxxxxxxx_xxxxxxxx_xx("ó\u0080ÕÈ¶¸½«¥\u0089\u008AÚ¡", "Z¤þª¹)½ã");

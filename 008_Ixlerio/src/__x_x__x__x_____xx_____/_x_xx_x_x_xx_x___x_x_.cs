@@ -483,6 +483,6 @@ namespace Ixlerio.__x_x__x__x_____xx_____
 			return new string(array);
 		}
 
-		private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Log = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Unscramble("", "[àZ¾Lk\u001E"));
+		private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Log = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(Unscramble("", "[àZ¾Lk\u001E"));
 	}
 }

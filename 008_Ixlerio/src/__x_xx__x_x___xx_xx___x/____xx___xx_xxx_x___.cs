@@ -189,7 +189,7 @@ namespace Ixlerio.__x_xx__x_x___xx_xx___x
             return new string(chars);
         }
 
-        private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(
+        private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(
             DecodeString("Èïëù±òÔÄÞì\u008F¿¹ª¶\u0089\u009F\u009Fa}yxpmI_J$:", "°;i.\u008Bæ\u0006ÑÈ")
         );
 

@@ -148,7 +148,7 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
         /// ILogger
         /// </summary>
         private static readonly _xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Logger =
-            WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(DecodeString("\u0082µ\u00AD¿Ë¡\u009C\u009Ege>\\{_MzW /*\u001B<\n\n\u0015\u001Cò", "*ÚqS\u0006\u0092ID\t\u008A¯£EAÇtò"));
+            WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(DecodeString("\u0082µ\u00AD¿Ë¡\u009C\u009Ege>\\{_MzW /*\u001B<\n\n\u0015\u001Cò", "*ÚqS\u0006\u0092ID\t\u008A¯£EAÇtò"));
 
         /// <summary>
         /// 单态设计模式

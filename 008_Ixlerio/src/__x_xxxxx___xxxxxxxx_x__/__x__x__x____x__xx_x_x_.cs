@@ -315,6 +315,6 @@ namespace Ixlerio.__x_xxxxx___xxxxxxxx_x__
             while (next.Previous != null) list.Remove(next.Previous);
         }
 
-        static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Log = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Decode("DsgE\u0005\u007FV$\"\"{\t\r\u000E\u001E5\u001EèìóþÐ", "¢\u0087Ô\u0010'fÝ="));
+        static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Log = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(Decode("DsgE\u0005\u007FV$\"\"{\t\r\u000E\u001E5\u001EèìóþÐ", "¢\u0087Ô\u0010'fÝ="));
     }
 }

@@ -23,7 +23,7 @@ namespace Ixlerio.__xxx__x_x___xxx___x__x_
     public class __x_______x_____x_ : _xx_x_______xx_xxxxxxxx
     {
         private static readonly Log.ILogger Logger =
-            Log.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecodeString("", "ñÅ|]\u0008\u0014øK"));
+            Log.__x_xx__x_x____x____x_x_.GetLogger(DecodeString("", "ñÅ|]\u0008\u0014øK"));
 
         public static __x_______x_____x_ ____x_xx_xx___x__x_xxxxx(__xxx_x__xx_xx_x_xxxxxxx._x_xxx_xxx__xxx__xx__x document)
         {

@@ -8,7 +8,7 @@ namespace Ixlerio.__xxx_x__xx_xx_x_xxxxxxx
 {
     public class FileWatcherRegistry
     {
-        private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Decode("QDRN\u0018p+/75N,\u000B\u000F\u001DÊçðÿúëÌÚÚ¥¬¢", "rÚ\u0086FÚêyúý"));
+        private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(Decode("QDRN\u0018p+/75N,\u000B\u000F\u001DÊçðÿúëÌÚÚ¥¬¢", "rÚ\u0086FÚêyúý"));
 
         public static readonly FileWatcherRegistry Instance = new FileWatcherRegistry();
 

@@ -436,6 +436,6 @@ namespace Ixlerio.__xxx_x__xx_xx_x_xxxxxxx
 			return new string(chars);
 		}
 
-		private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Decode("\u001E9\u0019\u000B_5\u0010âèøµ÷ÇÔØó¤¢²½\u0084\u009A", "|6ÙÈG¶Ã^Q\tm"));
+		private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.GetLogger(Decode("\u001E9\u0019\u000B_5\u0010âèøµ÷ÇÔØó¤¢²½\u0084\u009A", "|6ÙÈG¶Ã^Q\tm"));
 	}
 }

@@ -274,7 +274,7 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
             return new string(chars);
         }
 
-        private static readonly ILogger _xxx___x_xxx_x__x__x_x_ = _x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(_xxx_x_x_xxx__xx_x__x_x("cJL\\j\u0006==\u0005\u000B@1\u0013àÿüýñÒ", "eÎu~q?"));
+        private static readonly ILogger _xxx___x_xxx_x__x__x_x_ = _x_xxxx_xxxxxxxxx_x__x_x.GetLogger(_xxx_x_x_xxx__xx_x__x_x("cJL\\j\u0006==\u0005\u000B@1\u0013àÿüýñÒ", "eÎu~q?"));
         public static readonly string ______x__xxx___xx__x_x_ = _xxx_x_x_xxx__xx_x__x_x("¸Å\u0085\u0097c(S", "6g¼\u0089Lä®Sp");
         public static readonly string _____x__x__xx___x__xxxxx = _xxx_x_x_xxx__xx_x__x_x("N3@_CKP4b\t", "\u001DÓe¾G¯ú¿\\è");
         public static readonly string ____x_x_xx___xx_______xx = _xxx_x_x_xxx__xx_x__x_x("#PåøæèÍÛõÙÚê\u0091", "};7\u0088");

@@ -576,6 +576,6 @@ namespace Ixlerio.__xxxx__xx__x_xxxxxx___
             return new string(chars);
         }
 
-        private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Decode("\u008A\u00ADµ·ó©\u0084\u0096\u009Cm&ZxyKfSW! +'", "èR\u0096ïo'"));
+        private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(Decode("\u008A\u00ADµ·ó©\u0084\u0096\u009Cm&ZxyKfSW! +'", "èR\u0096ïo'"));
     }
 }

@@ -18,7 +18,7 @@ namespace Ixlerio.__xxxxx__x______x____xx;
 
 public partial class ___x__x_x__xx_x__x_xxx_ : IIxlerioSheet, IDisposable {
     private static string ___xxx__xx_xxxx___x_xxx(string text, string key) => WelreLio.EncodedStringTable.Decode(text, key);
-	private static readonly ILogger? __x_x__x__xx_xx_x____xxx = _xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(___xxx__xx_xxxx___x_xxx("»\u0092\u0084g#BrG^\u001E|[?-\02\u0004\r\u001B", "\u001BQR2\u0080¦DY"));
+	private static readonly ILogger? __x_x__x__xx_xx_x____xxx = _xxxx__x____x____xxx_x_.GetLogger(___xxx__xx_xxxx___x_xxx("»\u0092\u0084g#BrG^\u001E|[?-\02\u0004\r\u001B", "\u001BQR2\u0080¦DY"));
 	private static readonly __x___x_x_xx_xxx_x__x_x_[] __x_____x__x__xx___xxxxx = new __x___x_x_xx_xxx_x__x_x_[6] { __x___x_x_xx_xxx_x__x_x_.__x_xxx__x_xxxxxx___xxx_, __x___x_x_xx_xxx_x__x_x_.___x_xxx_xx__x_xxxxx_xx, __x___x_x_xx_xxx_x__x_x_.__xxx_xxx____xx__x_x__x, __x___x_x_xx_xxx_x__x_x_.___x___x_x____xxx_xx_x__, __x___x_x_xx_xxx_x__x_x_._xxx_x____xx_x_xx____xx_, __x___x_x_xx_xxx_x__x_x_.__x_x_x_x_x__xx_xx__x_x };
 	private static readonly __x___x_x_xx_xxx_x__x_x_[] ____xx___xx__x__xxx_x__x = new __x___x_x_xx_xxx_x__x_x_[6] { __x___x_x_xx_xxx_x__x_x_.______xxxx____x______x__, __x___x_x_xx_xxx_x__x_x_._xx__x_x_x_x_x_x_x_xxxx_, __x___x_x_xx_xxx_x__x_x_._xxx___xxx______x_xx_x, __x___x_x_xx_xxx_x__x_x_.___x___x_x__x_xx__x_xx__, __x___x_x_xx_xxx_x__x_x_._x_x_xxx___x_xxx_xxxxx, __x___x_x_xx_xxx_x__x_x_._xxx____xxx_x_x___x__xxx };
 	private static readonly __x___x_x_xx_xxx_x__x_x_[] ____x_x_xx___xx__x___xxx = new __x___x_x_xx_xxx_x__x_x_[3] { __x___x_x_xx_xxx_x__x_x_.____x__xxxx_xx_x__xx__x, __x___x_x_xx_xxx_x__x_x_._xx___x______xx_x_xxx_, __x___x_x_xx_xxx_x__x_x_._x__xxx_xx__xx_xx_x__x_ };

@@ -12,7 +12,7 @@ _xxxx___x_xx_x__x_xxx_ : IIxlerioSheet, System.IDisposable
 private static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.
 __xxx_xx_xx_xx__x_x__xx_.ILogger Log = WelreLio.
 _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.
-__x_x____xxxx____xx__xx_(_xxx__x___x__xxx____x___(
+GetLogger(_xxx__x___x__xxx____x___(
     "\u0081\u00B4\u00A2\u00BE\u00C8\u00BB\u009D\u009Et$Z}eG~\\^'=",
     "\f\u008A\u00EEE\u001Ee\u00A4"
 ));

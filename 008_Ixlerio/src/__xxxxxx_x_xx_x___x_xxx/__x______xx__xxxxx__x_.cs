@@ -477,7 +477,7 @@ namespace Ixlerio.__xxxxxx_x_xx_x___x_xxx
             return new string(chars);
         }
 
-        private static readonly ILogger Logger = _x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(DecodeString("", "å~G\u0087}\u0011V5\u00AD"));
+        private static readonly ILogger Logger = _x___x_xx___x____x_xxx__.GetLogger(DecodeString("", "å~G\u0087}\u0011V5\u00AD"));
 
     }
 

@@ -12,7 +12,7 @@ namespace Ixlerio._x____x_x_xx_xxxx__xxxx
 {
     public partial class __xxx_x_x___x__x__x___x_ : IIxlerioSheet, IDisposable
     {
-        private static readonly ILogger _xx_x___x_x__xx___x_ = _x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x("MindmapExtensions");
+        private static readonly ILogger _xx_x___x_x__xx___x_ = _x_xxxx_xxxxxxxxx_x__x_x.GetLogger("MindmapExtensions");
         internal ____xx_x___x_x__xxxx_xx __x_xx__xx_x_xx____xx___(__xxx_x___x__xxx__x_x_xx position)
         {
             if (!_xx_x_xxx__xxxx_____x__x || _xxx_x_x__xx_x_x_x_xxxx_ == null)

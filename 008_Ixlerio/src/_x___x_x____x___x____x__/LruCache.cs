@@ -12,7 +12,7 @@ namespace Ixlerio.Collections
     /// <typeparam name="TValue">Value 类型</typeparam>
     public class LruCache<TKey, TValue>
     {
-        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(typeof(LruCache<TKey, TValue>));
+        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(typeof(LruCache<TKey, TValue>));
         
         // Key -> Value
         private ConcurrentDictionary<TKey, TValue> _values;

@@ -9,7 +9,7 @@ namespace Ixlerio._x___x_x____x___x____x__;
 public class __x_xx_xxxxxxxx_xxxxxxx : IIxlerioOrganizer
 {
     private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _logger =
-        WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(
+        WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(
             Unscramble("¼\u009B|l:MKLG\u0019m,!#6\u0004#\n\u000C\u001CËùõøÎÎÔÐÎ", ""));
 
     private _xxxxxxx__xxx_x_x_xx_xx _engine;

@@ -439,6 +439,6 @@ namespace Ixlerio._x___x_x____x___x____x__
 
         internal _xxxx____x_xxxxx__x__x_x ___xxxxx____x_x__x_xxx_x(int index) => _layout[index]._xxxx__xx_x__x_xx_xx_xx;
 
-        private static readonly ILogger Log = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("", ".!O»\u0092Q\u0090{m"));
+        private static readonly ILogger Log = _xx_x_x__xxx____x_x__.GetLogger(DecodeString("", ".!O»\u0092Q\u0090{m"));
     }
 }

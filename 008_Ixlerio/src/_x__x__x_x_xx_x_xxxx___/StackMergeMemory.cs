@@ -558,7 +558,7 @@ chars[i] = (char)(chars[i] ^ (seed + i * 7) % 255);
 return new string(chars);
 }
 private static readonly ILogger Log =
-WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(
+WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(
  Decode(
  "gV@ f\u000299\u0001\u0007\\,îãáØýÍËÖÝÍ", "" 
  ));

@@ -380,7 +380,7 @@ public partial class _x_x__x____xxxx_x_xx___
         return new string(chars);
     }
 
-    private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger ___xxx_x__x_xxx_____xx__ = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(_xx_xx_xxxx____x__xxx__x("", ""));
+    private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger ___xxx_x__x_xxx_____xx__ = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(_xx_xx_xxxx____x__xxx__x("", ""));
     public static readonly string ___x_x__xx_xx____x_x_x_ = _xx_xx_xxxx____x__xxx__x("ê\u0097Ë©®û\u0086", "\u009CI\u00965sÌ\nv[");
     public static readonly string __x__xx__x_xxx___xx____ = _xx_xx_xxxx____x__xxx__x("ù\u0086ÓÂÌ¶£¡õ¼", "+BßU)c}");
     public static readonly string __x______x_x_x__x__xx__x = _xx_xx_xxxx____x__xxx__x("ºéìÝò½æ\u0083äÜë", "@KcÒóÛtÛ>©ôÙ");

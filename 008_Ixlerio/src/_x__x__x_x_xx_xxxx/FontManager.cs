@@ -404,7 +404,7 @@ namespace Ixlerio._x__x__x_x_xx_xxxx
 			return result;
 		}
 
-		private static readonly ILogger Logger = _xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(FontManager.DecodeString(".\t\t\u001B¯Üöæø\u008AÿËÉ¥¡¯¶¹°\u009E\u009E\u008Aa`k", "Ó\u0085j¡\r\u00823ïn"));
+		private static readonly ILogger Logger = _xxxxxxxxxx_xx_x___xxx_x.GetLogger(FontManager.DecodeString(".\t\t\u001B¯Üöæø\u008AÿËÉ¥¡¯¶¹°\u009E\u009E\u008Aa`k", "Ó\u0085j¡\r\u00823ïn"));
 
 		private static readonly string EmbeddedPrefix = FontManager.DecodeString("÷éà\u00A0", "");
 

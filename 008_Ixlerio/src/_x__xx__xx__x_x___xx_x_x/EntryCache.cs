@@ -9,7 +9,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x;
 
 public class EntryCache
 {
-    private static readonly ILogger Log = __x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(Decode("\u0098ÜùÓÌÅÖÌÞÏàîºÀÅ´Ç¾À±ôñëúØá", ""));
+    private static readonly ILogger Log = __x__x__x_xxx_xxxx_x_x__.GetLogger(Decode("\u0098ÜùÓÌÅÖÌÞÏàîºÀÅ´Ç¾À±ôñëúØá", ""));
 
     public static readonly EntryCache Instance = new EntryCache();
 

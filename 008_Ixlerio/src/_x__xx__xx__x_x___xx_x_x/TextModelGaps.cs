@@ -343,7 +343,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     public partial class _xx_xx_x_x__x__xx_xx_xx
     {
         // The model's log.
-        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger _x__x_xx___xx__xx_xx_ = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(typeof(_xx_xx_x_x__x__xx_xx_xx));
+        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger _x__x_xx___xx__xx_xx_ = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(typeof(_xx_xx_x_x__x__xx_xx_xx));
 
         // The model's identity, mode, flag given at creation and change tracker.
         private string _xxx___xx__x___xx_x_;

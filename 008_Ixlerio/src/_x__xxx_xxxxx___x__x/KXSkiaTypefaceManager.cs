@@ -27,7 +27,7 @@ namespace Ixlerio._x__xxx_xxxxx___x__x
         private const int DefaultWeight = 400;
 
         private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Log =
-            WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(Unscramble("iLJV\u0010\u00115#?O<\u0016\u0006\u0018âêñüíÆÀÔÛ¦¸", "þêý:õB\u001E×Èt×Ö8"));
+            WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(Unscramble("iLJV\u0010\u00115#?O<\u0016\u0006\u0018âêñüíÆÀÔÛ¦¸", "þêý:õB\u001E×Èt×Ö8"));
 
         /// <summary>
         /// Font query structure; a logical grouping which can be cached.

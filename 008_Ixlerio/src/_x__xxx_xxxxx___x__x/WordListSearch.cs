@@ -14,7 +14,7 @@ namespace Ixlerio._x__xxx_xxxxx___x__x
 {
     public class WordListSearch
     {
-        private static readonly ILogger Logger = __x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(Decode("ÞùÙË\u009FìÆ¶¨ú\u009D\u008D\u0087\u0084¤\u009BjhwoKF^\u007F[)<6(", "kÞ5\u0016i"));
+        private static readonly ILogger Logger = __x__x__x_xxx_xxxx_x_x__.GetLogger(Decode("ÞùÙË\u009FìÆ¶¨ú\u009D\u008D\u0087\u0084¤\u009BjhwoKF^\u007F[)<6(", "kÞ5\u0016i"));
 
         public const int PageSize = 25;
 

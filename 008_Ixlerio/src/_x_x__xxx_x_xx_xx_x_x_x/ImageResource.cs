@@ -24,7 +24,7 @@ using Path = System.IO.Path;
 public class ImageResource : IDisposable
 {
 	private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log =
-		__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(
+		__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(
 			Decode("", ""));
 
 	public static readonly string LatexPrefix = Decode("ª¯¡´ÙÅÞ", "\u000B\u0001ëÏ\u0005è\u001B");

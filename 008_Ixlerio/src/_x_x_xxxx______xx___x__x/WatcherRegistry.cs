@@ -100,7 +100,7 @@ namespace Ixlerio._x_x_xxxx______xx___x__x
             return new string(chars);
         }
         private static readonly WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.ILogger
-            Log = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(Decode("VAQS\u0017\r(*00M!\u0014\u0002\u001EÏàõüÇäÑÙß¢©¡", "'ÁOäá\u0017ÓÂ]"));
+            Log = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x.GetLogger(Decode("VAQS\u0017\r(*00M!\u0014\u0002\u001EÏàõüÇäÑÙß¢©¡", "'ÁOäá\u0017ÓÂ]"));
         public static readonly WatcherRegistry
             Instance = new WatcherRegistry();
     }

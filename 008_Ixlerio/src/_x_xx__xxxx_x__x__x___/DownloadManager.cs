@@ -15,7 +15,7 @@ namespace Ixlerio._x_xx__xxxx_x__x__x___
 {
     public class DownloadManager
     {
-        static readonly ILogger Logger = _x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(Decode("*呼号腾然苠醳셖⁗Ⰼ荼屦턔鶸薳쯉檝䂚蘉疦Ꝓ", "?Ú}¹?\u001AÑÔ+É;¦8"));
+        static readonly ILogger Logger = _x__xx_xx_x_xx___x_x_x_.GetLogger(Decode("*呼号腾然苠醳셖⁗Ⰼ荼屦턔鶸薳쯉檝䂚蘉疦Ꝓ", "?Ú}¹?\u001AÑÔ+É;¦8"));
 
         public static readonly DownloadManager Instance = new DownloadManager();
         Dictionary<string, _x_xx_x_x_x__x_x___x__> _downloads = new();

@@ -10,7 +10,7 @@ namespace Ixlerio._x_xx_xx__x_x_xxxxx_xx_x
     public class UndoRedoHistory
     {
         private static readonly _xx_xx_____xxxx_xx_x_x.ILogger Logger =
-_xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(DecodeString("6áñó·íÈÊÐÐí\u009F¿¼°«\u008C\u009A\u009Adoc", "#)Çi\u0099å1\u0087n"));
+_xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(DecodeString("6áñó·íÈÊÐÐí\u009F¿¼°«\u008C\u009A\u009Adoc", "#)Çi\u0099å1\u0087n"));
         private readonly _xxxxx____x_x_x___xx_xx_ _editor;
 
         private int _groupDepth;

@@ -19,7 +19,7 @@ namespace Ixlerio._xx__xx___x___xx__x_xx_x
         private static readonly string __x_xx___x_xxxx_x__xx__ = _xxxxxxx_xx__x__xxxx___x("", "»\u000EU\tïØ\u008Eá"); 
         private static readonly string ____x__xx_xxxxxxx_xxxxx = _xxxxxxx_xx__x__xxxx___x("h]$+|s<\tF]C½¤»Äñ\u008F\u0087\u008B\u0092¢©°ó", "");   
         private static readonly string _x_xxxxxx___x__xxx__x___ = _xxxxxxx_xx__x__xxxx___x("0TS¤¤ÊúÒÌÞãÝÏª¬·¾¶\u0081\u0099\u0084ºixvwGgU@R,\"6\u001ABFN+", "");
-        private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger _xx_xx____x_x____x___x__ = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(_xxxxxxx_xx__x__xxxx___x("Èïëù±ðÄÑÌì\u0082µ\u00AD¿¶\u0084\u0096\u009Fv", "=.k¬ºh&"));
+        private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger _xx_xx____x_x____x___x__ = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger(_xxxxxxx_xx__x__xxxx___x("Èïëù±ðÄÑÌì\u0082µ\u00AD¿¶\u0084\u0096\u009Fv", "=.k¬ºh&"));
 
         private void _xx_xxx___x_xx__xxx_x_()
         {

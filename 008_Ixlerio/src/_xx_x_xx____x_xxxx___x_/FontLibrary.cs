@@ -19,7 +19,7 @@ namespace Ixlerio._xx_x_xx____x_xxxx___x_
         public EventHandler<BooleanEventArgs> FontsChanged;
 
         private static readonly Logging.ILogger Logger = 
-            Logging.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_("CalsaVia");
+            Logging.___x__xxxxxx_x_x_xx_xx.GetLogger("CalsaVia");
 
         private static readonly string ResourcePrefix = Decode("K%4t", "ñK\u0006õP\u0019$");
 

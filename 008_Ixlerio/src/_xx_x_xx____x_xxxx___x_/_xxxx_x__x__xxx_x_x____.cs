@@ -72,7 +72,7 @@ namespace Ixlerio._xx_x_xx____x_xxxx___x_
               out needsFakeItalic);
         }
         private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Logger =
-          WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(
+          WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(
           Decryptor("", "XDÒm\u0082\r>Î"));
         public static readonly _xxxx_x__x__xxx_x_x____ _____x__x____xx_xxxxx___ = new _xxxx_x__x__xxx_x_x____();
         private object _cacheLock = new object();

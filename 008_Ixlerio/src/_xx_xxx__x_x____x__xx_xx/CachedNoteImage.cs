@@ -441,7 +441,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
             }
         }
 
-        private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Unscramble("",""));
+        private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(Unscramble("",""));
         public static readonly string _xxxxx_xx__xx_____x_xx_ = Unscramble("",
                 "bßèÜù\u0086Æí8M");
 

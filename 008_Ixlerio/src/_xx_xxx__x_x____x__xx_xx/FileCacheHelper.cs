@@ -102,7 +102,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
             }
         }
 
-        readonly static WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Log = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Decode("äÓÇ¥å\u009F¶\u0084\u0082\u0082Û·aqsPMFIPq\"$0?:\u0014", "ï|eÝù"));
+        readonly static WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Log = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(Decode("äÓÇ¥å\u009F¶\u0084\u0082\u0082Û·aqsPMFIPq\"$0?:\u0014", "ï|eÝù"));
         public static readonly FileCacheHelper Instance = new FileCacheHelper();
 
         private static string Decode(string encoded, string key)

@@ -29,7 +29,7 @@ namespace Ixlerio._xx_xxxxxxxx__xxxx___xx
     }
 
     public class DocumentCache
-    {private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(DecodeString("Iljv0hCW_-f\u00043'\u0005\"\u001F\u0018çâÃôòÂÍÔÊ", "¼\u000E²\u0084FN¤d"));
+    {private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(DecodeString("Iljv0hCW_-f\u00043'\u0005\"\u001F\u0018çâÃôòÂÍÔÊ", "¼\u000E²\u0084FN¤d"));
 
         public static readonly DocumentCache Instance = new DocumentCache();
         private System.Collections.Generic.Dictionary<string, __x_x_x_x__xxx__x_x_x_x> _documents = new System.Collections.Generic.Dictionary<string, __x_x_x_x__xxx__x_x_x_x>();

@@ -60,7 +60,7 @@ namespace Ixlerio._xxx__x_x__x_xxxx_xxxx
 
         private static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Logger =
             WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__
-            .__x_x____xxxx____xx__xx_(Decrypt("¦\u0091\u0081b$\\w{CA\u001Ap'31\u001E3\u0004\u000B\u00167àæîñøÖ", ""));
+            .GetLogger(Decrypt("¦\u0091\u0081b$\\w{CA\u001Ap'31\u001E3\u0004\u000B\u00167àæîñøÖ", ""));
         public static readonly MarkupCache Instance = new MarkupCache();
         private MarkupCache()
         {

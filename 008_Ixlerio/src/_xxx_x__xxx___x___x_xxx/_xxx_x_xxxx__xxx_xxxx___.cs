@@ -5,7 +5,7 @@ namespace Ixlerio._xxx_x__xxx___x___x_xxx;
 public class _xxx_x_xxxx__xxx_xxxx___
 {
     private static readonly ILogger Logger = 
-        _xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(Decode("", "ÖâAd\u0004u~\u009E]"));
+        _xxxx__x____x____xxx_x_.GetLogger(Decode("", "ÖâAd\u0004u~\u009E]"));
 
     public static readonly _xxx_x_xxxx__xxx_xxxx___ __xx_x_x_x_xxx_xxx_xxxx_ = new();
 

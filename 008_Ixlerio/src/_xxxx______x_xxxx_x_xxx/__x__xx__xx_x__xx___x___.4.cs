@@ -10,7 +10,7 @@ public partial class __x__xx__xx_x__xx___x___ : IIxlerioSheet, IDisposable
 {
     private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger ___xx_x__xxx_x_xx___x___ =
         WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_
-            .____x___x__x_x_xxxx__x__(
+            .GetLogger(
                 _xx____xxxxxx__x___xx("ñ¤²®ø\u008B\u008D\u008E\u0085×JmuwNLNWM", ""));
 
     private static readonly ___x_xxxx____xxx_xxx__x[] _x___xxx_xxxx_xx_xx___xx = new ___x_xxxx____xxx_xxx__x[]

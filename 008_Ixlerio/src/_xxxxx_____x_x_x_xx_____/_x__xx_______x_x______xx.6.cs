@@ -11,7 +11,7 @@ namespace Ixlerio._xxxxx_____x_x_x_xx_____ {
     public partial class _x__xx_______x_x______xx {
         static _x__xx_______x_x______xx() {
             _xx_xx__x___x_x_____xxx_ =
-                WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(__xxxxx_x__x_x__x_x_xx_("æÑÁ£ç\u009D¸º\u0080\u0080Ý¾mjez{KX", "6ë¸Òw\u0083ö\u008F"));
+                WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(__xxxxx_x__x_x__x_x_xx_("æÑÁ£ç\u009D¸º\u0080\u0080Ý¾mjez{KX", "6ë¸Òw\u0083ö\u008F"));
             _x_xxx_xx__xx_x_x____x_ =
                 __xxxxx_x__x_x__x_x_xx_(".S÷åò·Â", "\u001F\u008BÓöh\u00A04ªe°");
             _x_xxxxx___xx___x___x___ =

@@ -15,7 +15,7 @@ using WelreLio._x_xx_x_x_xxxx___xx_x;
 namespace Ixlerio._xxxxx__xxx_x__x_x____ {
 	public class FontManager
 		{
-		static readonly ILogger Log =  ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Unscramble("Y|ZF\0aE3/\u007F\u000C&\u0016\u0008\u0012\u001AáìÃãñ×ÍÔß", ""));
+		static readonly ILogger Log =  ____x_xxx__xx_x___xxx_x.GetLogger(Unscramble("Y|ZF\0aE3/\u007F\u000C&\u0016\u0008\u0012\u001AáìÃãñ×ÍÔß", ""));
 		
 		static readonly		string						EmbeddedPrefix		= Unscramble("\0\u001Có½", "-\u001Az°\u0095");
 		

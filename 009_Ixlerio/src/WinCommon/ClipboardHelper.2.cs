@@ -19,7 +19,7 @@ namespace Ixlerio.WinCommon
 {
     public class ClipboardHelper
     {
-        private static readonly ILogger Log = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeString("\u000F.(8N0\u0007\u001B\u0018ìýâ¶ÈÏÃÐÔµº\u0093»·\u0095\u008E\u009C\u009BpmXrrUIA", ""));
+        private static readonly ILogger Log = __x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeString("\u000F.(8N0\u0007\u001B\u0018ìýâ¶ÈÏÃÐÔµº\u0093»·\u0095\u008E\u009C\u009BpmXrrUIA", ""));
 
         private const int MaxRetries = 10;
         private const int RetryDelayMilliseconds = 10;

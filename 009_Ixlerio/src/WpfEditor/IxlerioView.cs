@@ -75,7 +75,7 @@ namespace Ixlerio.WpfEditor
 		public EventHandler __xxx_xx____xx____x__x_x;
 		static IxlerioView()
 		{
-			Log = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(DecodeString("ÅðæÂ\u0084æÑÑ¢¢£¨Ì¢\u0095\u008D\u009FQ\u007FukRLBaW ;", ""));
+			Log = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(DecodeString("ÅðæÂ\u0084æÑÑ¢¢£¨Ì¢\u0095\u008D\u009FQ\u007FukRLBaW ;", ""));
 			_xx__xxx_x_x_x________xx = null;
 			_xxx_x_x_xx__x__x__x__ = null;
 			encodedFileListFormat = DecodeString("", "");

@@ -29,7 +29,7 @@ public sealed class BrainCommandHandler
     private readonly Action<string> _openFile;
     private readonly Action<string> _quit;
     private static readonly Logging.ILogger Log =
-        Logging.___x__xx_x_____x__x_x._xxxxx_x___xxxx_x (DecodeString ("ÀóÇëÂÖ×«â\u0090¶\u0088\u008D\u0081\u0082ÓHcqsMMnBI%(:4\u0005\t\u001A=\u0019ïúôê", ""));
+        Logging.___x__xx_x_____x__x_x.GetLogger (DecodeString ("ÀóÇëÂÖ×«â\u0090¶\u0088\u008D\u0081\u0082ÓHcqsMMnBI%(:4\u0005\t\u001A=\u0019ïúôê", ""));
 
     private BrainCommandHandler (Host host,
                                  IClientLogic clientLogic,

@@ -809,7 +809,7 @@ namespace WelreLio.Client
         #endregion
 
         #region Fields
-        private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger _logger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(M("ÇòÄêÝ×Ôªå\u0091µ\u0089\u0082\u0080\u0081ÒJdf|S\tzZx,\u00068++.\u0008\u0018\u000Bçû", "¼D=U\t\u009F¢"));
+        private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger _logger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(M("ÇòÄêÝ×Ôªå\u0091µ\u0089\u0082\u0080\u0081ÒJdf|S\tzZx,\u00068++.\u0008\u0018\u000Bçû", "¼D=U\t\u009F¢"));
 
         private static readonly string _statusKey = M("éùò", "");
         private static readonly string _statusArg = M("\u0012\u0016\u000C", "v\u000B\u000BãÔÞF$\u009Cb@");

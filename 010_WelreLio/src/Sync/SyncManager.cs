@@ -28,7 +28,7 @@ namespace WelreLio.Sync
 {
     public class SyncManager
     {
-        private static readonly ILogger _logger = LogManager.___xx__x_xx__xx_xx__x_x_(DecodeString("ÉÌÎðË¡®\u00A0û\u009F\u008C\u0098\u0094ÖHnkg}QIYAz>=;)\u0016\u000C\u0002", "á}GöÓ\u0084±\u008A"));
+        private static readonly ILogger _logger = LogManager.GetLogger(DecodeString("ÉÌÎðË¡®\u00A0û\u009F\u008C\u0098\u0094ÖHnkg}QIYAz>=;)\u0016\u000C\u0002", "á}GöÓ\u0084±\u008A"));
 
         private readonly BrainStore _store;
         private readonly BrainData _brainData;

@@ -13,7 +13,7 @@ namespace WelreLio._______x____xxxxx_x_xxxx
 {
     public sealed class ClientMessageHandler
     {
-        private static readonly ILogger Log = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(Decode("\u0087²\u0084ª\u009D\u0097\u0094k\"PvHMAB\u0013\t$00\u000C\u0002/\u0001\u0008âéùõúÈÙüÞ®¹µ¥", ""));
+        private static readonly ILogger Log = _xx_x_xxxxxxxx__x__x.GetLogger(Decode("\u0087²\u0084ª\u009D\u0097\u0094k\"PvHMAB\u0013\t$00\u000C\u0002/\u0001\u0008âéùõúÈÙüÞ®¹µ¥", ""));
         
         public sealed class Factory
         {

@@ -71,7 +71,7 @@ public partial class __x_xxx___xxx_______xx : IClientLogic
         }
     }
 
-    static readonly ____x_xx_xxx__xx__x_xxx.ILogger _x__xx___xx_____xxx__x_x = ____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(___xx___xx_x___xx__x_xx("Ôïë×îÂÃß\u0096üª¤±µ\u0096Ç³\u009B\u0097cc`WMNYT", "cOm`ZÚ\u008A\u0012Q&"));
+    static readonly ____x_xx_xxx__xx__x_xxx.ILogger _x__xx___xx_____xxx__x_x = ____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(___xx___xx_x___xx__x_xx("Ôïë×îÂÃß\u0096üª¤±µ\u0096Ç³\u009B\u0097cc`WMNYT", "cOm`ZÚ\u008A\u0012Q&"));
     static readonly string _xx_x__x_x___xx______x_x = ___xx___xx_x___xx__x_xx("", "G´¾ãÝÞ\u0002w;ª~l1pÖ");
 
     static readonly System.Text.RegularExpressions.Regex _x____x__xxxxxxx__x_x = new System.Text.RegularExpressions.Regex(___xx___xx_x___xx__x_xx("", "ã¡\u001Bþ"));

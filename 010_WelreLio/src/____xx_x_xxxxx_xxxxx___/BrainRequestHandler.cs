@@ -12,7 +12,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 {
 	public sealed class BrainRequestHandler
 	{
-		private static readonly ILogger Logger = __x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(
+		private static readonly ILogger Logger = __x__x__x_xxx_xxxx_x_x__.GetLogger(
 			Unscramble( "\"\u0015áÉàøÉÉ\u0080öÐª¯¿¬ñ«\u0082\u0096\u0092ooPlkGN\\V''$\u001F;\t\u001C\u0016\u0008" , "¦é>§\u0011\u0087¡¡" ) );
 
 		private readonly _x_xxx_xxx_x_xx____xx_xx.__xx_x_x_xxx___x___xxxx _downloader;

@@ -1284,6 +1284,6 @@ namespace WelreLio.____xxxxx_x_x__x_x___
 
         protected static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger
             Log = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x
-                .____x_x_xxx___x_x_x__x_(DecodeString("»\u009E\u0098G~rsO\u0006lZT!%&w$\u0002\u001D\u001E\u0008ìúÓêþÏÃ÷Ô¬½µ¯ª", "Î\u000Cá3ù"));
+                .GetLogger(DecodeString("»\u009E\u0098G~rsO\u0006lZT!%&w$\u0002\u001D\u001E\u0008ìúÓêþÏÃ÷Ô¬½µ¯ª", "Î\u000Cá3ù"));
     }
 }

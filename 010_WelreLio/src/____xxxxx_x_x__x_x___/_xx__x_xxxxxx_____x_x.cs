@@ -281,6 +281,6 @@ public sealed class _xx__x_xxxxxx_____x_x {
     }
 
     private static readonly __xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Logger =
-        __xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(
+        __xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(
             Decode("JMIqH !!x\u001E\u0008\u0002\u0017\u0017ô©ÃúþÊÆÔùË²¬·³\u008F\u008C\u009E\u0083¶cad~P", "Çö\u0001^(\u00A0Öc"));
 }

@@ -358,7 +358,7 @@ public class ApiClient
 
     private static readonly _x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger
         Logger
-            = LogManager._xx_x___x_x__x_____xxx_(
+            = LogManager.GetLogger(
                 Decode("_z|bUO\\Rm\t=1:\u0008\u0019Z)çäÿãûæÀÚß¯¼", "B6áÛô³\"\v"));
 
     private static readonly string[] SpecialNotFoundPaths =

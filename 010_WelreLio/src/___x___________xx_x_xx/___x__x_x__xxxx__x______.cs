@@ -17,7 +17,7 @@ namespace WelreLio.___x___________xx_x_xx
 {
     public class ___x__x_x__xxxx__x______
     {
-        private static readonly ILogger Log = _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("þÙÝý´¬½µÌª\u009F\u0085\u009B(OfzKGtVJ$\u000124\0\u000F\n\u0004", "ÐÉò\u001D1JZ1"));
+        private static readonly ILogger Log = _xx___x_xx__x___x_x_x_x.GetLogger(Decode("þÙÝý´¬½µÌª\u009F\u0085\u009B(OfzKGtVJ$\u000124\0\u000F\n\u0004", "ÐÉò\u001D1JZ1"));
         private readonly ConcurrentDictionary<Guid, _x____x_xx_____xx_xx_x_> _tabs = new ConcurrentDictionary<Guid, _x____x_xx_____xx_xx_x_>();
         private readonly ConcurrentDictionary<string, __x_xx_xxxx_x_x__xx_xxx> _brainSessions = new ConcurrentDictionary<string, __x_xx_xxxx_x_x__xx_xxx>();
         private readonly ConcurrentDictionary<string, DateTime> _lastActivity = new ConcurrentDictionary<string, DateTime>();

@@ -979,7 +979,7 @@ private static string Decode(string text, string key)
                 ._x_______xxx_xxx__x_x_
                 ._xx__x_xxx________x_x___
                 ._xx___x_xx__x___x_x_x_x
-                ._xx_x___x_x__x_____xxx_(
+                .GetLogger(
                     Decode(
                         "¨lnPkAN@\u001B\u007F/#46+H;\u0001\u0017áèþÕìÄÅÝù®¦»³¥\u0090",
                         "*\u0086)#Ç/Ò"

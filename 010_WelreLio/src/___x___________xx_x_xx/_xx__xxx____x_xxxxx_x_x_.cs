@@ -376,6 +376,6 @@ namespace WelreLio.___x___________xx_x_xx
             _statusNotifier._xx____x____xx_xx___x__x(status);
         }
 
-        static readonly ILogger Logger = _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("¯koSj~OC\u001Ax. 59*K9\0\u001FóÁâæòÖß÷Á°¨¼¡", ""));
+        static readonly ILogger Logger = _xx___x_xx__x___x_x_x_x.GetLogger(Decode("¯koSj~OC\u001Ax. 59*K9\0\u001FóÁâæòÖß÷Á°¨¼¡", ""));
     }
 }

@@ -39,7 +39,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 {
     public sealed class AttachmentSourceDirectoryVerifier : IAttachmentSourceDirectoryVerifier
     {
-        private static readonly ILogger Log = LogManager._x___xx__x___x_xx_xx__x(Unscramble("rEQy0(99p&\0\u001A\u001Fïü¡×éÐÊÑÑ\u00AD¢\u00A0¡\u008F\u008C\u009F\u0083\u009BeCggy@^^JF\u0010(&2\u0004\0\u0015\u0005", ",I\u0083-pNC\u000C8"));
+        private static readonly ILogger Log = LogManager.GetLogger(Unscramble("rEQy0(99p&\0\u001A\u001Fïü¡×éÐÊÑÑ\u00AD¢\u00A0¡\u008F\u008C\u009F\u0083\u009BeCggy@^^JF\u0010(&2\u0004\0\u0015\u0005", ",I\u0083-pNC\u000C8"));
         private readonly IBrainDataConnectionManager _dataConnectionManager;
         private readonly IBrainFilePathResolverFactory _filePathResolverFactory;
         private readonly _x___xxx_____xxx_xx__x_ _brainDataProvider;

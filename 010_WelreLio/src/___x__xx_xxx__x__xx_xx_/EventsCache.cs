@@ -38,7 +38,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 
         private EventDictionary _events;
         private const int CacheEventLimit = 3000;
-        private static readonly ILogger Logger = _x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Decode("ËÎÈöÉ£\u00A0¾ù\u009D\u0089\u0085\u0096\u0094v'Svr@BW[3\r933\u0010(\u0013\u001Aèâ", ""));
+        private static readonly ILogger Logger = _x_xxxx_xxxxxxxxx_x__x_x.GetLogger(Decode("ËÎÈöÉ£\u00A0¾ù\u009D\u0089\u0085\u0096\u0094v'Svr@BW[3\r933\u0010(\u0013\u001Aèâ", ""));
 
         /// <summary>
         /// Indicates whether the current cache has recurrences populated

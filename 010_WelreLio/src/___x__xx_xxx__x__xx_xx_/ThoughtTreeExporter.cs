@@ -28,7 +28,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 			}
 		}
 
-		private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Unscramble("", "\"*ºXº¾\u009BK\u0089Cý\u008EB\\"));
+		private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(Unscramble("", "\"*ºXº¾\u009BK\u0089Cý\u008EB\\"));
 		private const int MaxNameLength = 25;
 		private static readonly string SortKeySeparator = Unscramble("íîá¬¬¨£¡OI.!\u0002", "\u0088\"hº$xÚ±×");
 		private static readonly string DuplicateMarker = Unscramble("\u008A\u0090", "S\u0089\u0019³Óôý6¢Â¼Ü");

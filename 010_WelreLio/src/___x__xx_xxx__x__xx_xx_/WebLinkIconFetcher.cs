@@ -562,7 +562,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 		static readonly
 			WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger
 			Log =
-		___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(
+		___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(
 			Decode("ÆñÅåÜÔÕ\u00ADä\u0092´¶\u0083\u0083\u0080ÕEc}}[IZZW-(42,", ""));
 		static readonly string
 		SectionStart = Decode("\u0004W#,0", "");

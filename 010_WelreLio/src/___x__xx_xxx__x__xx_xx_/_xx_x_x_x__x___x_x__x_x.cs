@@ -288,6 +288,6 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
             status.__xxxxxxxx__x____xx___xx = (int)(ratio * 100f);
             _uiService._xx_____xx__xx_xx__xxxxx(status);
         }
-        private static readonly Logging.ILogger Logger = Logging._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(DecodeString("\u000C7\u0003/\u0006\u001Aëç¾ÔòÌÉÝÎï\u009D¼³¯\u00AD\u0086\u0082\u0096s|JnmKYF", ""));
+        private static readonly Logging.ILogger Logger = Logging._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(DecodeString("\u000C7\u0003/\u0006\u001Aëç¾ÔòÌÉÝÎï\u009D¼³¯\u00AD\u0086\u0082\u0096s|JnmKYF", ""));
     }
 }

@@ -19,7 +19,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
     public partial class _______xx_x_x__x__xx_x_ : IClientLogic
     {
         private static readonly WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger __xx_x_x_x___x___x_x__x =
-            WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(__x_x_xx_xx_xx__x___xxx_("", ""));
+            WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(__x_x_xx_xx_xx__x___xxx_("", ""));
 
         private static readonly string _x__x_x_x_x________x_ = __x_x_xx_xx_xx__x___xxx_("", "\u0011\u000Cä·O5Þyí");
 

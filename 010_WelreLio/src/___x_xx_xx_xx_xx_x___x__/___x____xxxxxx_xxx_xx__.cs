@@ -434,5 +434,5 @@ public class ___x____xxxxxx_xxx_xx__ : _x_x_xx__x_____xxx_xx_
         return __x_xx_xxxx__x__x___xx__(__xx_x____x_xx___x____, _xxx__x_x__xx__x__x__x__, true);
     }
 
-    protected readonly static WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger _xxxxxxxxx_xx_xx_x_xx__x = WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(_xx_xxxxx_______xxx("bU!\t 8\t\t@6\u0010êïÿì±ðØØØ£§\u0092¥¿\u008C\u0082°\u0095l}uoj", "¿¢¸\u001B¹NÑ"));
+    protected readonly static WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger _xxxxxxxxx_xx_xx_x_xx__x = WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(_xx_xxxxx_______xxx("bU!\t 8\t\t@6\u0010êïÿì±ðØØØ£§\u0092¥¿\u008C\u0082°\u0095l}uoj", "¿¢¸\u001B¹NÑ"));
 }

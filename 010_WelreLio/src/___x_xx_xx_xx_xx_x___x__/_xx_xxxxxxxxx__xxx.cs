@@ -28,7 +28,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__
         private static readonly TimeSpan InstanceLogInterval = TimeSpan.FromMinutes(10);
 
         private static readonly WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger _logger =
-            WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(DecodeString("JMIqH !!x\u001E\u000B\u0019\u0017WÂõïüòçËÅÙò§£µ¼\u0087\u009B", ""));
+            WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(DecodeString("JMIqH !!x\u001E\u000B\u0019\u0017WÂõïüòçËÅÙò§£µ¼\u0087\u009B", ""));
 
         private DateTime _lastInstanceLog = DateTime.UtcNow;
 

@@ -22,7 +22,7 @@ namespace WelreLio.___xx__xxx____xx_xxx___
         private readonly __x_x_xx___x_x_xxx___xx_ userInterface;
         private readonly _xxx_x__xx__xxx_xx____x attachmentManager;
         private readonly _xx_x____xxx_xx_x___x<Tuple<Guid, ____x_______xxx_x_x__xxx._____x_xxxxxx__xxx_x__, __xx_xx___xx__x_xxx____x>> pendingQueue;
-        private static readonly ILogger Log = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x._xxxxx_x___xxxx_x( Unscramble( "\u00A0\u0093fHcyvH\u0003wW+,>#p$\u0018\u0007\u001BâàâóóÐøÝÌ²¤«\u0091µ\u0091\u008F\u0092\u008CouwCyQCWQZ4", "\u001Eó@¢&\u0099X~s" ) );
+        private static readonly ILogger Log = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x.GetLogger( Unscramble( "\u00A0\u0093fHcyvH\u0003wW+,>#p$\u0018\u0007\u001BâàâóóÐøÝÌ²¤«\u0091µ\u0091\u008F\u0092\u008CouwCyQCWQZ4", "\u001Eó@¢&\u0099X~s" ) );
         private object syncRoot = new object();
         private HashSet<string> deletedPaths = new HashSet<string>();
         private HashSet<Guid> reportedThoughts = new HashSet<Guid>();

@@ -9,7 +9,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 {
     public abstract class PreferencesBase
     {
-        static readonly ILogger Log = ______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Unscramble("vAUuL$%=t\"\u0004\u0006\u0013\u0013ð¥ÁüÔÓÇÛÛ\u0084¸¾\u00AD¯", ""));
+        static readonly ILogger Log = ______xx_x__x___xxxx_xxx.GetLogger(Unscramble("vAUuL$%=t\"\u0004\u0006\u0013\u0013ð¥ÁüÔÓÇÛÛ\u0084¸¾\u00AD¯", ""));
 
         bool _loaded;
         private readonly IClientDataConnectionManager _connectionManager;

@@ -10,7 +10,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     {
         private readonly WelreLio.Client.ProxySettings _settings;
 
-        private static readonly ILogger Log = ______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Unscramble("", "bÀ¥#ê\u00039\u0091³Î"));
+        private static readonly ILogger Log = ______xx_x__x___xxxx_xxx.GetLogger(Unscramble("", "bÀ¥#ê\u00039\u0091³Î"));
         public ProxyHttpClientFactory(WelreLio.Client.ProxySettings settings)
         {
             _settings = settings;

@@ -1604,7 +1604,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         protected static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger ___xxxxxxx___xx__x____x =
-            WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(
+            WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(
                 DecodeString("5\0\n4\u000Fåâü·ãËÇÐÒ·ä\u0095½¬\u008D\u0099\u009B\u008BAxpqqeBZO'1$", ""));
     }
 }

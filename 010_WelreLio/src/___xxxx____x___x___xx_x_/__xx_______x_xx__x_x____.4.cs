@@ -69,7 +69,7 @@ public partial class __xx_______x_xx__x_x____ : IClientLogic
 		connection._x_x_xxxx___x__xx__x_x();
 	}
 
-	private static readonly _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger _xx_x__xx__xx_xx__xx_x__ = _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(___xx_xx__x____x_xxxxx_("\u008C·\u0083¯\u0086\u009Ajd?[sOHZOl\n<>;\u000B\u0018?\u0015æáì", "¸°ªÄ§\u008Dâ_êã\\Ö"));
+	private static readonly _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger _xx_x__xx__xx_xx__xx_x__ = _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(___xx_xx__x____x_xxxxx_("\u008C·\u0083¯\u0086\u009Ajd?[sOHZOl\n<>;\u000B\u0018?\u0015æáì", "¸°ªÄ§\u008Dâ_êã\\Ö"));
 
 	private static readonly string ____xx__xx_x_xxxxxx_x_ = ___xx_xx__x____x_xxxxx_("\u001C\u001D0:P\u000F³¸¶¥ëÎ\u009BÓÏ¶þüÿåÅÉ\u00A0Ý", "");
 

@@ -409,7 +409,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         private static readonly ILogger Log =
-            ______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Decode("Pcw[RFG[\u0012\0&8=1\u0012C2\u0012îìÔøéËÀÜÛ¥\u00AD½", "¿tZuÑ¶x"));
+            ______xx_x__x___xxxx_xxx.GetLogger(Decode("Pcw[RFG[\u0012\0&8=1\u0012C2\u0012îìÔøéËÀÜÛ¥\u00AD½", "¿tZuÑ¶x"));
         private static string Decode(string text, string key)
         {
             char seed = (char)(key[0] + key[1] + key[2] + key[3]);

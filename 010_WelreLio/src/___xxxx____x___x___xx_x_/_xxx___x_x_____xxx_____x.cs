@@ -229,7 +229,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 			return new string(chars);
 		}
 
-		private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(DecodeString("ÀóÇëÂÖ×«â\u0090¶\u0088\u008D\u0081\u0082ÓHcqsMMnBI%(:4\u0005\t\u001A=\u0019ïúôê", "ìÂf~\u0017"));
+		private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(DecodeString("ÀóÇëÂÖ×«â\u0090¶\u0088\u008D\u0081\u0082ÓHcqsMMnBI%(:4\u0005\t\u001A=\u0019ïúôê", "ìÂf~\u0017"));
 
 		public sealed class _xx___xxxx__xx__x_xx__xx
 		{

@@ -910,7 +910,7 @@ public class _____xx_x__xxx_xxx___x_
     /// <summary>
     /// Add logging functionality.
     /// </summary>
-    private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(DecodeString("ÇòÄêÝ×Ôªå\u0091¶\u0092\u0082À½\u0095ayskCOWpD3%#,:\u0014", "Ö*?S\u0095»åÙ]\u0088x"));
+    private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger(DecodeString("ÇòÄêÝ×Ôªå\u0091¶\u0092\u0082À½\u0095ayskCOWpD3%#,:\u0014", "Ö*?S\u0095»åÙ]\u0088x"));
 
     /// <summary>
     /// Separator used for naming concatenation.

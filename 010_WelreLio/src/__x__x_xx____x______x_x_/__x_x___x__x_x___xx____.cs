@@ -1235,6 +1235,6 @@ namespace WelreLio.__x__x_xx____x______x_x_
             return (await _x_xxxxxx_xx__xx___x__x._x_xxx___xx_x_xx__x___xx(query, maxResults, _xxx_x____x__xxxxx_x___._x__x_x____xxxx_xxx_x_xx, itemIds, onResults, cancellation, options, null))._x_x_x_xxx_xxxx__x_x_xx;
         }
 
-        protected static readonly Logging.ILogger Logger = Logging._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(Unscramble("øÛß\u0083º®¿³Ê¨\u009E\u0090df{8YAXYM/7\u000C'=\n\u00042\u0017\u0011òèìï", "ú\u0002KdÞ"));
+        protected static readonly Logging.ILogger Logger = Logging._x__xx_xx_x_xx___x_x_x_.GetLogger(Unscramble("øÛß\u0083º®¿³Ê¨\u009E\u0090df{8YAXYM/7\u000C'=\n\u00042\u0017\u0011òèìï", "ú\u0002KdÞ"));
     }
 }

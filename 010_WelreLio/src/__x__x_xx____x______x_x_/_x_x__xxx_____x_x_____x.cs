@@ -11,7 +11,7 @@ namespace WelreLio.__x__x_xx____x______x_x_
 {
 	public class _x_x__xxx_____x_x_____x
 	{
-		private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Log = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______("Start Client");
+		private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Log = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger("Start Client");
 		private static readonly string SearchToken = Decode("·úüÁÃ", "±\u009E\u008E¬âá²\u001F ø?ÈNÙ\u001B");
 		private static readonly string SearchTokenFull = Decode("§ÊÌÑÓ\u0080", "¦¥§§Ì!\u0097ö");
 		private static readonly string EndToken = Decode("", "Á\u0007\u001D|¤");

@@ -51,7 +51,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
 {
   public partial class ClientService
   {
-    private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(____xxxxxx__x_x_x__x__xx("ÀóÇëÂÖ×«â\u0090¶\u0088\u008D\u0081\u0082ÓF`z\u007FO\\cYZ-(", ""));
+    private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(____xxxxxx__x_x_x__x__xx("ÀóÇëÂÖ×«â\u0090¶\u0088\u008D\u0081\u0082ÓF`z\u007FO\\cYZ-(", ""));
     private static readonly string DefaultText = ____xxxxxx__x_x_x__x__xx("", "\u00AD¡Wi\u0098JÑÕ%\u0095");
     private static readonly Regex PrimaryPattern = new Regex(____xxxxxx__x_x_x__x__xx("¬¬)73RtCBFJ~\u001C~xe>AX\\", ""));
     private static readonly Regex SecondaryPattern = new Regex(____xxxxxx__x_x_x__x__xx("ÎÕ¶\u009A\u0090÷Ó¦¡»¥ã¿ÛßÀ\\#&2", ""));

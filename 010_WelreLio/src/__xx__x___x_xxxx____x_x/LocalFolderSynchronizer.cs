@@ -48,7 +48,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x
         private HashSet<string> _locallyDeletedPaths = new HashSet<string>();
         private HashSet<Guid> _warnedBrainIds = new HashSet<Guid>();
 
-        private static readonly ILogger Log = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Unscramble("¨lnPkAN@\u001B\u007F/#46+H,\0\u000FãêøúûËØàÕ´º¬³\u0099\u008D\u0099\u0097\u009Aug}oKAY[_)\"<", "2ZY\u0017"));
+        private static readonly ILogger Log = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(Unscramble("¨lnPkAN@\u001B\u007F/#46+H,\0\u000FãêøúûËØàÕ´º¬³\u0099\u008D\u0099\u0097\u009Aug}oKAY[_)\"<", "2ZY\u0017"));
 
         public void QueueSync(Guid brainId,
             _xx____xxx_x___x______x.____x__x_xx_x____xxx_x__ sourceType,

@@ -34,7 +34,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x {
 			}
 		}
 
-		private static readonly ILogger Log = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(DecodeString("o*,\u0012%?\u000C\u0002]9îúê¸ÕÍÎÀØ²¤¦¬\u0099\u009B\u009A\u009E\u008Atb|", "}ºý\u0005Pqâ"));
+		private static readonly ILogger Log = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(DecodeString("o*,\u0012%?\u000C\u0002]9îúê¸ÕÍÎÀØ²¤¦¬\u0099\u009B\u009A\u009E\u008Atb|", "}ºý\u0005Pqâ"));
 
 		private static readonly string SortKeySeparator = DecodeString("ÒÃ;FJNI{bv\u0003zg", "ºË~í");
 

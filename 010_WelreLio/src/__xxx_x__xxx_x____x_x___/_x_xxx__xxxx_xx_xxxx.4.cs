@@ -114,7 +114,7 @@ namespace WelreLio.__xxx_x__xxx_x____x_x___
         }
 
         private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger ___xxxxxx_x_xxxx___x__ =
-            WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(
+            WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(
                 __x_xxxxx_xx_xxxxx____x("Cv@nA[(&a\u00151\r\u000E\u001C\r®ÄâüùÍÞý×Ø¯®", "¡\u0095iv¥pARFM"));
 
         private static readonly string ___x_xx___xx_____x_xxx_x = __x_xxxxx_xx_xxxxx____x("", "8ÍY S¤]\u0003");

@@ -295,7 +295,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
             return new string(characters);
         }
 
-        private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(
+        private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(
             Decode("{^X\u0006930\u000EI-\u0019\u0015æäå¶ÒÉÏÝ×§\u0088¤£¿\u0086\u0084\u009E\u009Fl}XrrUIA", ""));
     }
 }

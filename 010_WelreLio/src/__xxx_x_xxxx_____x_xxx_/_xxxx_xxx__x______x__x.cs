@@ -28,7 +28,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_
         private HashSet<string> _expectedPaths = new();
         private HashSet<Guid> _reportedWatchPoints = new();
 
-        private static readonly ILogger Logger = ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Decode("ReqYPHYY\u0010\u0006 :?\u000F\u001CA7\tðêññÍÂÀÁï¬¿£»º¢\u0084\u0086\u009E`~~jfpHFR$ 5%", "\u000F¯\u0086ÀÏ7øY{\u001Eèc~"));
+        private static readonly ILogger Logger = ____x_xxx__xx_x___xxx_x.GetLogger(Decode("ReqYPHYY\u0010\u0006 :?\u000F\u001CA7\tðêññÍÂÀÁï¬¿£»º¢\u0084\u0086\u009E`~~jfpHFR$ 5%", "\u000F¯\u0086ÀÏ7øY{\u001Eèc~"));
 
         public _xxxx_xxx__x______x__x(
             IBrainDataConnectionManager dataConnectionManager,

@@ -217,7 +217,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
             }
         }
 
-        private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Decode("wBTzM'$:u!\u0005\u0019\u0012\u0010ñ¢ÞõÃÁÃÓü°¿³º\u0088\u008A\u008B\u009B\u0088Ln~iEU", "·Ôî§\u0093bbÙfºqXñ¥¼Ò"));
+        private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(Decode("wBTzM'$:u!\u0005\u0019\u0012\u0010ñ¢ÞõÃÁÃÓü°¿³º\u0088\u008A\u008B\u009B\u0088Ln~iEU", "·Ôî§\u0093bbÙfºqXñ¥¼Ò"));
 
         public sealed class Factory
         {

@@ -130,7 +130,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
             return id.ToString();
         }
         
-        private static readonly ILogger Log = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Decode("åÐÚ\u0084¿µ²\u008CÇ³\u009B\u0097cc`5d@\\Rz*;=6\u000E\t\u000B\u0013\u000F", "ø·Ò.ÉÍ"));
+        private static readonly ILogger Log = __x_xx__x_x____x____x_x_.GetLogger(Decode("åÐÚ\u0084¿µ²\u008CÇ³\u009B\u0097cc`5d@\\Rz*;=6\u000E\t\u000B\u0013\u000F", "ø·Ò.ÉÍ"));
         private _xx_xx____x_xx__x__x_x_ FindBestLink(Guid brainId, Guid thoughtId, List<Guid> relatedIds)
         {
             _x_x____x_xxxx__xxxx_x__ best = null;

@@ -7,7 +7,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
 {
     public sealed class ProxyHttpClientFactory : WelreLio.Client.IHttpClientFactory
     {
-        private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecryptString("Ôïë×îÂÃß\u0096üª¤±µ\u0096Ç£\u0083\u009FhiuiFaDCN\u0006 :?\u000F\u001C)\u0017\u001Eðäàà", "faQgê\u0091\u00ADY"));
+        private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.GetLogger(DecryptString("Ôïë×îÂÃß\u0096üª¤±µ\u0096Ç£\u0083\u009FhiuiFaDCN\u0006 :?\u000F\u001C)\u0017\u001Eðäàà", "faQgê\u0091\u00ADY"));
         private readonly WelreLio.Client.ProxySettings _settings;
         public ProxyHttpClientFactory(WelreLio.Client.ProxySettings settings)
         {

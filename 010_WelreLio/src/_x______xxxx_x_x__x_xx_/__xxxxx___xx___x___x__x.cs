@@ -8,7 +8,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
 {
     public abstract class __xxxxx___xx___x___x__x
     {
-        private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecryptString("Ôïë×îÂÃß\u0096üª¤±µ\u0096Ç£\u0092\u008Ardz|e[_BN", "r#Ó\u0017\u008Bô"));
+        private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.GetLogger(DecryptString("Ôïë×îÂÃß\u0096üª¤±µ\u0096Ç£\u0092\u008Ardz|e[_BN", "r#Ó\u0017\u008Bô"));
         private bool _loaded;
 
         private readonly WelreLio.Client.Data.IClientDataConnectionManager _connectionManager;

@@ -34,7 +34,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_
         }
 
         private const int MaxNameLength = 25;
-        private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Decode(
+        private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(Decode(
 "NIMmD\\-%|\u001A\u000F\u0015\u000B[4êïãùíÅÅÍþº¹¿¥ª\u0080\u009E",
 "\u008EåI\\\u0082,½¼F"));
         private static readonly string KeySeparator = Decode(

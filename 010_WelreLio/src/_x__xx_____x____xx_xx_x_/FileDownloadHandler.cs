@@ -432,7 +432,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
         private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger
             Logger =
                 WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_
-                    .____xxxxx_x__x_x_xx__xx(
+                    .GetLogger(
                         Decode(
                             "", "µ\u0004Aí\u0014s"))
 

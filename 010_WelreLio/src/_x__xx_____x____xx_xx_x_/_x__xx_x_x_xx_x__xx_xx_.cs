@@ -20,7 +20,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_
 {
     public class _x__xx_x_x_xx_x__xx_xx_ : ____x_____xx_x_x_xx___xx
     {
-        protected readonly static _x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger _x__xx__x_xx___xxx__xxxx = _x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(DecodeString("m(\"\u000C'=\n\u0004_;\u0013ïèúï\u008CÿÅÛÝ¤¢\u0091¨\u0080\u0081\u0081µ\u0092kxvbU", ""));
+        protected readonly static _x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger _x__xx__x_xx___xxx__xxxx = _x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.GetLogger(DecodeString("m(\"\u000C'=\n\u0004_;\u0013ïèúï\u008CÿÅÛÝ¤¢\u0091¨\u0080\u0081\u0081µ\u0092kxvbU", ""));
 
 
         public _x__xx_x_x_xx_x__xx_xx_(WelreLio._xxxxx_xxxx__x_xx____x._x_xx__xx_xxx_xxx__xx_ userInterface, __xxx_xx_x__x_x__xxx___x environment, IClientLogic clientLogic, 

@@ -9,7 +9,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_;
 
 public partial class _xxxxxx___x_xx_xx__x___ : IClientLogic
 {
-    private static readonly ILogger __xx_x_xx__x___x__x_x___ = _xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(
+    private static readonly ILogger __xx_x_xx__x___x__x_x___ = _xxxx__x____x____xxx_x_.GetLogger(
         ___x_xx_xx_x_xxxxxxxx_x_("Pcw[RFG[\u0012\0&8=1\u0012C7\u0017ëìþãÒÊËÚÙ", "ÏTX\u0087")
     );
 

@@ -19,7 +19,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
         private GetAccountsInUse _getAccountsInUse = null;
         public EventHandler<_xxxxx___xx__xx_xxx__x__> LicenseExceedingChanged;
 
-        private static readonly ILogger Logger = _xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(Decode("\u0088\u008B\u008F³\u008Aan`;_OCTVKh\u000C78\r\u001C\u001E\u0003-ñíçïÒýßÒÜ°®\u00A0", "\u0012JÆ\u0081¡P9\\ù\\"));
+        private static readonly ILogger Logger = _xxxxxxxxxx_xx_x___xxx_x.GetLogger(Decode("\u0088\u008B\u008F³\u008Aan`;_OCTVKh\u000C78\r\u001C\u001E\u0003-ñíçïÒýßÒÜ°®\u00A0", "\u0012JÆ\u0081¡P9\\ù\\"));
 
         private readonly IClientLogic _clientLogic;
 

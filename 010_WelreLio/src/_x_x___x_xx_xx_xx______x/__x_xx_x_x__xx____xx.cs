@@ -358,5 +358,5 @@ public class __x_xx_x_x__xx____xx : __xxxxx_xxx__x_x_xxx_xxx
         return __x___xx_______xxxx___x(path, id, true);
     }
 
-    protected static readonly _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger ___xxx__xxx___x__xx_xxx_ = _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(DecodeString("", ">ØvÛóu\u0012\u009C°"));
+    protected static readonly _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger ___xxx__xxx___x__xx_xxx_ = _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(DecodeString("", ">ØvÛóu\u0012\u009C°"));
 }

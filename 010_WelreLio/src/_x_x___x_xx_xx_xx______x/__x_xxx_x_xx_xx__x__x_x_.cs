@@ -1199,6 +1199,6 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
         }
 
         protected static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger ___xxx__xxx___x__xx_xxx_ =
-            _xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(Decode("", ""));
+            _xxxxxxxxxx_xx_x___xxx_x.GetLogger(Decode("", ""));
     }
 }

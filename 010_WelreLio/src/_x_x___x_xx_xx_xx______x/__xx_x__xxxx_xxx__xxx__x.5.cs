@@ -36,7 +36,7 @@ using WelreLio._x_x___x_xx_xx_xx______x.___xx_x_________x_x___;
 
 namespace WelreLio._x_x___x_xx_xx_xx______x {
     public partial class __xx_x__xxxx_xxx__xxx__x: IClientLogic {
-        private static readonly _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger _x___x_xxxxxx_xx_xxx_xxx = _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(__xx__xx___xxx__x____("u@JtO%\"<w#\u000B\u0007\u0010\u0012÷¤ÒôöÃÃÀ÷\u00AD®¹´", ""));
+        private static readonly _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger _x___x_xxxxxx_xx_xxx_xxx = _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(__xx__xx___xxx__x____("u@JtO%\"<w#\u000B\u0007\u0010\u0012÷¤ÒôöÃÃÀ÷\u00AD®¹´", ""));
         private static readonly string __xx_x_xxxxx___xx_x__x_x = __xx__xx___xxx__x____("\u0016'>$Zõµ¾¬¯ÕÀ\u0081ÙÉ°ôæñÛÏÓ¦Û", "B¨ã\u008E;Aâ§ÕßÕkÎ");
         private static readonly Regex ___xx_x_xx__xx__xx__ = new Regex(__xx__xx___xxx__x____("×Å¿¡\u0099èÚÝ¨¼¼è\u0086ÔÆË¤*!+", "Bòtß3³"));
         private static readonly Regex _xx_xxxx____xxxxx___x_xx = new Regex(__xx__xx___xxx__x____("/:W¹±ÐòÅÀÄÄ\u0080\u009Eüþã¼ÃÆÒ", "´^rëQ\u0007"));

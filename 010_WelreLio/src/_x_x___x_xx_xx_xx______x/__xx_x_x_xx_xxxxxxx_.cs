@@ -22,7 +22,7 @@ public sealed class __xx_x_x_xx_xxxxxxx_
 
     private readonly Action<string> _notifyPendingUpload;
 
-    private static readonly _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Logger = _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(Decode("ÉÌÎðË¡®\u00A0û\u009F\u008F\u0083\u0094\u0096t)Cz~JFTyK2,73\u000F\u000C\u001E\u00036ààãÿÓ", "\u001Eáuì*ýäû¼"));
+    private static readonly _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Logger = _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(Decode("ÉÌÎðË¡®\u00A0û\u009F\u008F\u0083\u0094\u0096t)Cz~JFTyK2,73\u000F\u000C\u001E\u00036ààãÿÓ", "\u001Eáuì*ýäû¼"));
 
     private __xx_x_x_xx_xxxxxxx_(WelreLio.____xx__x__x__x__x._x_xx___x_x_xx__xx__x__ userInterface, IClientLogic clientLogic, WelreLio.__xx_xxxxx__x_____x__x_x.IGraphicsManager graphicsManager, Guid userId, Action<string> openFile, Action<string> notifyPendingUpload)
     {

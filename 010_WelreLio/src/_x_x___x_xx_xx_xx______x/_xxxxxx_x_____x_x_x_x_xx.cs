@@ -62,7 +62,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x
             }
         }
 
-        private static readonly ILogger Log = _xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(Unscramble("<\u0007\u0013?öêû÷\u008EäÂÜÙ\u00AD¾ÿ\u009E¶\u008A\u0088°\u0094td}w~BHF", "ÉtzrZY\x90Ç\fÏÿ"));
+        private static readonly ILogger Log = _xxxxxxxxxx_xx_x___xxx_x.GetLogger(Unscramble("<\u0007\u0013?öêû÷\u008EäÂÜÙ\u00AD¾ÿ\u009E¶\u008A\u0088°\u0094td}w~BHF", "ÉtzrZY\x90Ç\fÏÿ"));
 
         private void OnIconRequest(__xxxxx_x_x_x_xxx_x___xx request)
         {

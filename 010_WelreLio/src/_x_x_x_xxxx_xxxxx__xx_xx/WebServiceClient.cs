@@ -460,7 +460,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
                 Array.Empty<object>()), 380);
         }
         private static readonly ILogger Logger =
-            _x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(
+            _x___xxxx_x_____xxx.GetLogger(
                 Decode(
                                       "" + "",
                 "suøXTW\u0010\u009FZÓ"));

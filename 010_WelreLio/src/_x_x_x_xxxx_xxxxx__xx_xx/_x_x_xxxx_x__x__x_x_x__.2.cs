@@ -68,7 +68,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
             }
         }
 
-        private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger _x_x__xxxxxx__xx_xx__x_ = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(
+        private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger _x_x__xxxxxx__xx_xx__x_ = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(
             __x_x____x__x_x_x_x_x_x_("fQ%\u0005<45\rD2\u0014\u0016ããàµáÅÙÒÐ±\u0080¼½\u0088\u008B", "\u00126\u0005äFH+4")
     );
 

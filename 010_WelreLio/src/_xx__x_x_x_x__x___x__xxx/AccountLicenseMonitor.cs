@@ -13,7 +13,7 @@ public sealed class AccountLicenseMonitor
     public delegate List<_x_xx_______x_xxx__x_x._xxxxx_xxx_x__xx___x__xx> GetAccountsInUse();
 
     private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Logger =
-    WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Decrypt("*íéÑèÀÁÁ\u0098þ¨¢··\u0094É¯\u0096\u009Fk~|msSOAI0\u001F!<>\u0012\u0008\u0006", ""));
+    WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(Decrypt("*íéÑèÀÁÁ\u0098þ¨¢··\u0094É¯\u0096\u009Fk~|msSOAI0\u001F!<>\u0012\u0008\u0006", ""));
 
     private static readonly TimeSpan CheckInterval = TimeSpan.FromMinutes(2.0);
 

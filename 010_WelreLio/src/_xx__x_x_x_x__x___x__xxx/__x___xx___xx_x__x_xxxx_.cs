@@ -16,7 +16,7 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx;
 public class __x___xx___xx_x__x_xxxx_
 {
     private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger _log =
-        WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(
+        WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(
             Quote("ÎÉÍíÄÜ\u00AD¥ü\u009A\u008C\u008E\u008B\u009B\u0088*M{uEcABR/%0<:\u0014", "ëäÒöª(\u0019Ð !\u008A%Û\u001E"));
 
     private static readonly string _startMarker = Quote("´çóüÀ", "T\x00898rµ");

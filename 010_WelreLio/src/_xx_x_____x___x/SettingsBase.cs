@@ -158,6 +158,6 @@ namespace WelreLio._xx_x_____x___x {
             return new string(chars);
         }
 
-        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decode("çÒ¤\u008A½·´\u008AÅ±\u0095hmab3wNFM)))\u0012.\u000C\u001F\u0001", "Ø9u,`\u0089ïä"));
+        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(Decode("çÒ¤\u008A½·´\u008AÅ±\u0095hmab3wNFM)))\u0012.\u000C\u001F\u0001", "Ø9u,`\u0089ïä"));
     }
 }

@@ -12,7 +12,7 @@ namespace WelreLio._xx_x_____x___x
 
     public class ___x___xxxxx_xxxxx_xx
     {
-        static readonly ILogger _logger = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeString("", "ýØ%@¶·"));
+        static readonly ILogger _logger = __x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeString("", "ýØ%@¶·"));
 
         readonly IDependencyResolver _resolver;
         readonly WelreLio._____x__x__x__xxx_______._xxx_x__x___xxxx__x_xx_._xx_x_xxxxxx____x____xx_ _sourceService;

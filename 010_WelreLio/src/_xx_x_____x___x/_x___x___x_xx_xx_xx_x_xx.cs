@@ -386,7 +386,7 @@ namespace WelreLio._xx_x_____x___x {
 			}
 			return new _x___x___x_xx_xx_xx_x_xx.TreeNode(thoughtId, path, sortKey.ToLower());
 		}
-		private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decode("àÓ§\u008B¢¶·\u008BÂ°\u0095pl>_w@^RH\" 6\u0013%\u0014\u0004\0\råõ", "\u0096¨o\u0006Ïê"));
+		private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(Decode("àÓ§\u008B¢¶·\u008BÂ°\u0095pl>_w@^RH\" 6\u0013%\u0014\u0004\0\råõ", "\u0096¨o\u0006Ïê"));
 		private static readonly string SortKeySeparator = Decode("ñâå¨¨¬¯\\CU\"%\u0006", "ß\u008E\u008DÕ¨ÒÀ");
 		private static readonly string JumpMarker = Decode("^¤", "\u0013kX¦BMú");
 		private static readonly string NoteLinePrefix = Decode("Ö#", "#józÎ³=·");

@@ -187,7 +187,7 @@ namespace WelreLio._xx_x_____x___x
             return false;
         }
 
-        static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(
+        static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(
             Decode("\u008C·\u0083¯\u0086\u009Ajd?[pTH\u001Ax#*82\n\r\u0003\u0006\u001DéüÈäüÔÃðÌ©«ª°®",
             "\nÅ\u0002\u0007@ö"));
     }

@@ -467,7 +467,7 @@ namespace WelreLio._xx_x_____x___x
 			return new string(chars);
 		}
 
-		private static readonly ILogger Log = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decode("\u001F:<\"\u0015\u000F\u001C\u0012\u00ADÉýñúÈÙ\u009Aú¶½±´¶\u0088\u0089\u009D\u008EQfee}@hZH$+;9/\u001D=\u0017\u000Béáçðî", "{c®½\u009FÉ"));
+		private static readonly ILogger Log = __x__xx_x_xxxx__x_x_x__x.GetLogger(Decode("\u001F:<\"\u0015\u000F\u001C\u0012\u00ADÉýñúÈÙ\u009Aú¶½±´¶\u0088\u0089\u009D\u008EQfee}@hZH$+;9/\u001D=\u0017\u000Béáçðî", "{c®½\u009FÉ"));
 
 		private readonly IBrainDataConnectionManager dataConnectionManager;
 

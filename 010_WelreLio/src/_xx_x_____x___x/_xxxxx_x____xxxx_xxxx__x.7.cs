@@ -99,7 +99,7 @@ namespace WelreLio._xx_x_____x___x
         }
 
         static readonly ILogger _x__xx_xxx___xxx__x___x_
-            = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(
+            = __x__xx_x_xxxx__x_x_x__x.GetLogger(
                 _xxx__xx__xxx__xx_xx_x("]xr\\WMZTo\u000B#?8\n\u001F\\:ìîëûèïÅÖÑÜ", ""));
 
         static readonly string _xx_x___xx_xx__x__xxx

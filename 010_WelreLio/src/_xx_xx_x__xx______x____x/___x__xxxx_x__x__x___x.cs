@@ -446,7 +446,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 
         private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger
             Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x
-                ._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode(
+                ._xx_x_x__xxx____x_x__.GetLogger(Decode(
                     "\u001E9=\u001D\u0014\u000C\u001D\u0015¬ÊüþûËØ\u009D÷®ª¦º¸¥\u009F\u0086\u0098b`bssPcWU0\"<",
                     "^X\u0096ü\u00ADÜjp\u0014"));
 

@@ -21,7 +21,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
         private readonly _____xxxx_xxxx___x_x_x__ _pathParser;
 
         private static readonly ILogger Log =
-            _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Unscramble("µ\u0080\u008A´\u008Fde}4bDFSS0e\u00115\t\u0002\0\u0001=÷þðû÷ËÈÚÏ\u0091¬±¥½\u008D\u00A0\u009C\u009Dkj", "æÑË]\u0082Ô"));
+            _xx_x_x__xxx____x_x__.GetLogger(Unscramble("µ\u0080\u008A´\u008Fde}4bDFSS0e\u00115\t\u0002\0\u0001=÷þðû÷ËÈÚÏ\u0091¬±¥½\u008D\u00A0\u009C\u009Dkj", "æÑË]\u0082Ô"));
 
         public __xxx_xx_x__x__x_xx__x(IBrainDataConnectionManager connectionManager, IBrainFilePathResolverFactory pathResolverFactory, INativeClientUtilities nativeUtilities, _____xxxx_xxxx___x_x_x__ pathParser)
         {

@@ -672,7 +672,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 		}
 		#endregion
 
-		private static readonly ___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = ___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("", "9(W¥\u0001q"));
+		private static readonly ___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = ___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(Decode("", "9(W¥\u0001q"));
 		private static readonly string PathSeparator = Decode("©ª\u00ADÐàôçå\u0088\u008Cõìý", "S$ì%¥");
 		private static readonly string DuplicateMarker = Decode("èò", null);
 		private static readonly string NotePrefix = Decode("üø", "%3\u0089ïI©ñÃBÏw*\u0086");

@@ -414,7 +414,7 @@ public sealed class ___xxxxx_xxxxxxxxx_x
 
 	private static readonly ILogger _logger =
 		_x___x_xx___x____x_xxx__
-			.__x_x____xxxx____xx__xx_(
+			.GetLogger(
 				Unscramble(
 					"BuAi@X))`\u00160\n\u000F\u001F\u000CQËâöòÎÌñÃÊ¤¯»·\u0084\u0086\u009B¾\u0098i|vh",
 					"rÄksÍl\"}dÂøìJ"

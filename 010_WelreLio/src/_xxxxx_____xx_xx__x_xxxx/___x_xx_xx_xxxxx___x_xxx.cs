@@ -19,7 +19,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
         private readonly _x_xxx_x__x_____xx__xxx _pathRegistry;
 
         private static readonly _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger =
- _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(
+ _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(
                 Decode("GrDj]WT*e\u00115\t\u0002\0\u0001RÀæøýñÒìÀÏ£ª¸º»\u008B\u0098\u00A0\u009Fc{s\u007FRJKZY", "êT5\u009E¿î\u001E3"));
 
         public ___x_xx_xx_xxxxx___x_xxx(IBrainDataConnectionManager connectionManager,

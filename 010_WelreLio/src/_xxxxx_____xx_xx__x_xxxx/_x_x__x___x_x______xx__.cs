@@ -441,7 +441,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx {
             return new TreeEntry( thoughtId, pathIds, sortKey.ToLower() );
         }
 
-        static readonly _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Log = _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx( DecodeString( "gR$\n=74\nE1\u0016òâ\u00A0ÝõÆØÐÊÜ®´\u0091£\u0092\u0086\u0082\u0083\u009Bt", "Ñ£õÇ\u009EàV" ) );
+        static readonly _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Log = _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger( DecodeString( "gR$\n=74\nE1\u0016òâ\u00A0ÝõÆØÐÊÜ®´\u0091£\u0092\u0086\u0082\u0083\u009Bt", "Ñ£õÇ\u009EàV" ) );
 
         static string DecodeString( string text, string key ) {
             var seed = (char)( key[0] + key[1] + key[2] + key[3] );

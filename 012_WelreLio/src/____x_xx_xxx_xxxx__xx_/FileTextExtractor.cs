@@ -97,7 +97,7 @@ namespace WelreLio.____x_xx_xxx_xxxx__xx_
             }
         }
 
-        private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Log = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(
+        private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Log = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(
                DecodeString("KNHvI# >y\r\0\r\u0001\u0019é¦ÛóåÐîÊÍ²¦\u00AD¡³\u0091",
                             "2@'ç\u0090£½|\"9v$Ü"));
 

@@ -91,7 +91,7 @@ namespace WelreLio.___xx_xxxx__x_____x_x__
             return new string(chars);
         }
 
-        private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Unscramble("`S'\u000B\"67\u000BB \u001Fàúìþ³÷ÎÓË£¯\u009A°¯\u0097\u008F\u0083", "%+#À¼\u000E0J%"));
+        private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(Unscramble("`S'\u000B\"67\u000BB \u001Fàúìþ³÷ÎÓË£¯\u009A°¯\u0097\u008F\u0083", "%+#À¼\u000E0J%"));
         private static System.Random _random = new System.Random();
 
         private System.Threading.CancellationTokenSource _cancellationSource = new System.Threading.CancellationTokenSource();

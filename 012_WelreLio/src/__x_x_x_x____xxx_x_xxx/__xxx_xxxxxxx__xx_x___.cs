@@ -14,7 +14,7 @@ namespace WelreLio.__x_x_x_x____xxx_x_xxx;
 
 public partial class __xxx_xxxxxxx__xx_x___ : ISearcher, System.IDisposable
 {
-    private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger _x_xx_x__xxxx______x_x_ = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(__xxx_xxx_x_xx_xxx_x_x__("sFP~1+86q5\u0008\u0015\táá¾ÛëÆÉÝßï\u0084ºµ¸\u008A\u008E¡\u009C`zl~xV", ""));
+    private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger _x_xx_x__xxxx______x_x_ = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.GetLogger(__xxx_xxx_x_xx_xxx_x_x__("sFP~1+86q5\u0008\u0015\táá¾ÛëÆÉÝßï\u0084ºµ¸\u008A\u008E¡\u009C`zl~xV", ""));
 
     private static readonly string ____xx_xxx_x_x_x___xxx_ = __xxx_xxx_x_xx_xxx_x_x__("^\"):-/H\u0004\u001A\u0018íäàûûÑÉ", "þÖâ\u0083");
 

@@ -16,7 +16,7 @@ namespace WelreLio.__x_xxx____x_xxx___xx__x
 		private const int PollIntervalMilliseconds = 10000;
 		private const int MaxConcurrentIndexers = 4;
 
-		private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Logger = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(Decode("¬hbLg}JD\u001FkZ'?73L \u001E\u0013\u001BýÅýîÄÏÝßÉ½\u0088º¼\u0083\u008C\u008B\u0087", "ÚLGHQ\"ËèÊÛ±s"));
+		private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Logger = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.GetLogger(Decode("¬hbLg}JD\u001FkZ'?73L \u001E\u0013\u001BýÅýîÄÏÝßÉ½\u0088º¼\u0083\u008C\u008B\u0087", "ÚLGHQ\"ËèÊÛ±s"));
 
 		private IClientLogic _clientLogic;
 		private __x__x____x___xxxx____xx _brainOpener;

@@ -13,7 +13,7 @@ namespace WelreLio.DataAccess
 {
     public class StorageFileUtilities
     {
-        private static readonly _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Logger = _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(DecodeString("", "H:<\u001F¶\u007Fo±Ä"));
+        private static readonly _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Logger = _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(DecodeString("", "H:<\u001F¶\u007Fo±Ä"));
 
 		public static readonly string KnownName01 = DecodeString("Ý\u0098ps", "");
 		public static readonly string KnownName02 = DecodeString("ÙÏÁÑÈ", "õ4Æ®ªv\t\u0080à9\u001E8");

@@ -286,7 +286,7 @@ namespace WelreLio._____x__x__x__xxx_______
             return new string(chars);
         }
 
-        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decode("¾\u0099\u009DBuo|r\ri^JZh\u0019<4\u0017\u000E\u0018\u00039÷íãòãÝÆÚÙ¡¹", "W°L\u0096?í\u008C¨"));
+        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(Decode("¾\u0099\u009DBuo|r\ri^JZh\u0019<4\u0017\u000E\u0018\u00039÷íãòãÝÆÚÙ¡¹", "W°L\u0096?í\u008C¨"));
 
         private static readonly HashSet<Guid> ReportedMissingIds = new HashSet<Guid>();
     }

@@ -66,7 +66,7 @@ namespace WelreLio._____x__x__x__xxx_______
 		}
 
 
-		private static readonly _xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = _xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Strings.Массаракш);
+		private static readonly _xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = _xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(Strings.Массаракш);
 
 
 

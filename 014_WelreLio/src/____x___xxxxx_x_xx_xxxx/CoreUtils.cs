@@ -102,7 +102,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx {
 
 
 
-    private static readonly ILogger Logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Decrypt("ÑäöØÓÉÆØ\u0093\u0087¤\u00A0¼Î¤\u0081\u0087\u0099Q\u007F{uISGPO", "xUkLÌ-\u008Cé"));
+    private static readonly ILogger Logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(Decrypt("ÑäöØÓÉÆØ\u0093\u0087¤\u00A0¼Î¤\u0081\u0087\u0099Q\u007F{uISGPO", "xUkLÌ-\u008Cé"));
 
     public static readonly string LinkPrefix = Decrypt("", "FXeê\u0005\u0003e");
 

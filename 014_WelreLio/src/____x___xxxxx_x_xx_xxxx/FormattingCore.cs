@@ -190,7 +190,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
 		/// Used to log errors.
 		/// </summary>
 		private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Logger =
-			WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(
+			WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(
 				XorString("m(\"\u000C'=\n\u0004_+\u0006õ£ØôÁÈÜÞÄ¤¸ºµ\u008F", ""));
 
 		//************************************  Public Methods

@@ -113,7 +113,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__
             this.__xx_xxx_____x_x____x_.Dispose();
         }
 
-        private static readonly ILogger logger = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Unscramble("", "\u001DÚÚ\u0091^"));
+        private static readonly ILogger logger = __x_xx__x_x____x____x_x_.GetLogger(Unscramble("", "\u001DÚÚ\u0091^"));
 
         private readonly _xxx___xx_xxx__xxxx_.__x_xxx_x_x_x___x_x___ mode;
 

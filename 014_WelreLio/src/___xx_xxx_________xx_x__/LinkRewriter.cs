@@ -7,7 +7,7 @@ using WelreLio._xxx__xxx__xx__x__x_xxxx;
 namespace WelreLio.___xx_xxx_________xx_x__ {
 	public static class LinkRewriter
 	{
-		private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(DecodeString("", "À¦\u0091]\u0006â¯'"));
+		private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(DecodeString("", "À¦\u0091]\u0006â¯'"));
 
 		private static readonly string TextLinkStart = DecodeString("R\u0011òâè¨¾", "Ø\u0096U\u00AD;3g÷") + _xxx_x_xx_____xxx_xx_xxx._x__xxx_x__xx_____x_xxx_;
 		private static readonly string MarkdownLinkStart = DecodeString("»", "ÒgØ\u0080Ý") + _xxx_x_xx_____xxx_xx_xxx._x__xxx_x__xx_____x_xxx_;

@@ -10,7 +10,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
     public static class Localization
     {
         //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
-        static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Log = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Decode("è«¯\u0093ª¾\u008F\u0083Ú¨zy?TpELXR8($>1\u000B", "\u009B\u0008ç1þ^(>(\"\u0008îØvÎ"));
+        static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Log = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(Decode("è«¯\u0093ª¾\u008F\u0083Ú¨zy?TpELXR8($>1\u000B", "\u009B\u0008ç1þ^(>(\"\u0008îØvÎ"));
         //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
         static void LoadAvailableLanguages(bool onlyWithExtras)
         {

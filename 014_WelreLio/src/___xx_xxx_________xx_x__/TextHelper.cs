@@ -7,7 +7,7 @@ using WelreLio._xxx__xxx__xx__x__x_xxxx;
 namespace WelreLio.___xx_xxx_________xx_x__ {
 	public class TextHelper
 	{
-		private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(DecodeString("1\u0004\u00168óéæø³çÄÀÜî\u0089¯¸µ\u008D\u008D¹\u009Dlwkg", "üøn\u0001Ìä©l\u0090L\u00176&r"));
+		private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(DecodeString("1\u0004\u00168óéæø³çÄÀÜî\u0089¯¸µ\u008D\u008D¹\u009Dlwkg", "üøn\u0001Ìä©l\u0090L\u00176&r"));
 
 		private static List<string> _lowercaseWords;
 

@@ -107,7 +107,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
             return percent <= 0 ? 1.5 : 1.0 * percent / 100.0;
         }
 
-        private static readonly _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = _x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Unscramble("z]Y\u00018011H.\u001B\tç§ÓøìÀùÇÓ\u00AD¡»¿¸\u0097", "Óa}{±¬»U¸h"));
+        private static readonly _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = _x____xxxx_xxxx__x___.GetLogger(Unscramble("z]Y\u00018011H.\u001B\tç§ÓøìÀùÇÓ\u00AD¡»¿¸\u0097", "Óa}{±¬»U¸h"));
         
         public static readonly string UrlPrefix = Unscramble("|WMZT{g`", "\u0010çí8µá");
 

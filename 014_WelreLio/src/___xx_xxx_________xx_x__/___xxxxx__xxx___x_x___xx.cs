@@ -8,7 +8,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
     /// </summary>
     public class ___xxxxx__xxx___x_x___xx : IDisposable
     {
-        private static readonly ILogger Logger = _x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Decode("Epzd_UR,g\u00138,\0B1\u0008àááÂïÅÅÁØ£³§º²", "ë¨á\u009A\u0004"));
+        private static readonly ILogger Logger = _x____xxxx_xxxx__x___.GetLogger(Decode("Epzd_UR,g\u00138,\0B1\u0008àááÂïÅÅÁØ£³§º²", "ë¨á\u009A\u0004"));
 
         private readonly _xx_xxxx___xx_x____xxx_._x___xx_xxx_xxxxx__x__xx _storageMode;
         private readonly __x_xx___x_x__x__xxx_._xx__xxx_x_xx__xxx_____x _loader;

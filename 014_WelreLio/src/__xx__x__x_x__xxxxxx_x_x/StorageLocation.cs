@@ -81,7 +81,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x {
             return new string(chars);
         }
 
-        private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Logger = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(DecodeString("", ""));
+        private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Logger = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(DecodeString("", ""));
         public static readonly StorageLocation Empty = default;
         public static readonly StorageLocation Preset1 = new StorageLocation(WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._xx_x__xxxxxx_x_x____x_.____xx_xx_x__x_x____x___, value: DecodeString("", ""));
         public static readonly StorageLocation Preset2 = new StorageLocation(WelreLio.__xx__x__x_x__xxxxxx_x_x.__x_xxxxx____xxxx_x_xx_._xx_x__xxxxxx_x_x____x_.____xx_xx_x__x_x____x___, value: DecodeString("úÝÙ\u0081¸°±±È®\u009B\u0089f$C}lIXFX':~\u001E=\n\u0002\0TÌéæú³ÔÅÕ", ""));

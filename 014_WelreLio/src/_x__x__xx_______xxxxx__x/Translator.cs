@@ -31,7 +31,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
 
         public static readonly string _x_x__xxx__x_x_x__x_x__x = Unscramble("\u0017b", "\u001B!\u000Fï£");
         private static readonly string MissingTextPrefix = Unscramble("LhmtpJPPLV)#tdB", "§8ô+\u0019\\");
-        private static readonly ILogger Logger = _x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(Unscramble("k.(\u0016)\u0003\0\u001EY-üÿ½ÖÎËÎÚÔ¾ª¦°\u008F\u0089", "BÇÞV"));
+        private static readonly ILogger Logger = _x___xxxx_x_____xxx.GetLogger(Unscramble("k.(\u0016)\u0003\0\u001EY-üÿ½ÖÎËÎÚÔ¾ª¦°\u008F\u0089", "BÇÞV"));
         private static Dictionary<string, string[]> _texts = new();
         private static Dictionary<string, string[]> _defaultTexts = new();
         private static bool _loaded = false;

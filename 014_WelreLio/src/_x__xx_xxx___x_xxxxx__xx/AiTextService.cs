@@ -9,7 +9,7 @@ public class AiTextService
 {
     private readonly OpenAIService _service;
 
-    private static readonly ILogger Log = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(Unscramble("ÃöÀîÁÛ¨¦á\u0095²\u0096\u008EÜ¸HK`xiAEF|. ';9", ""));
+    private static readonly ILogger Log = __x__x____x_x__x__x_xx_x.GetLogger(Unscramble("ÃöÀîÁÛ¨¦á\u0095²\u0096\u008EÜ¸HK`xiAEF|. ';9", ""));
 
     private static readonly Dictionary<string, string> ErrorMessages = new()
     {

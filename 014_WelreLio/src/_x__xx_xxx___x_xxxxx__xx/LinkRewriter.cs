@@ -9,7 +9,7 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
 {
     public static class LinkRewriter
     {
-        private static readonly ILogger logger = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_("__xxxxxx_x____x__x__x__");
+        private static readonly ILogger logger = __x__x____x_x__x__x_xx_x.GetLogger("__xxxxxx_x____x__x__x__");
 
         public static void RewriteFile(Guid sourceOwnerId, Guid targetOwnerId, GuidMapper idMap, string filePath, WelreLio.Core.Model.NoteFormat format)
         {

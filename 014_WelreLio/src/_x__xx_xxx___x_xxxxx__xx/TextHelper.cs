@@ -6,7 +6,7 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
 {
     public class TextHelper
     {
-        private static readonly ILogger logger = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(DecodeText("º\u009D\u0099FyspN\tmZN&d\u001F92\u000F\u0003\u00133çåàòì", "\néØ\"0í¥±"));
+        private static readonly ILogger logger = __x__x____x_x__x__x_xx_x.GetLogger(DecodeText("º\u009D\u0099FyspN\tmZN&d\u001F92\u000F\u0003\u00133çåàòì", "\néØ\"0í¥±"));
         public static string NormalizeMessage(string message)
         {
             message = message.Replace('\n', ' ');

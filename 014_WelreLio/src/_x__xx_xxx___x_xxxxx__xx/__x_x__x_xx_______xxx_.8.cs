@@ -8,7 +8,7 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
 {
     public partial class __x_x__x_xx_______xxx_
     {
-        private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger ____x_x__x_xx__________x = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(_____xx_____x_xx_x_x_xxx("@sGkBVW+b\u00105\u0013\rA4\u000FåâüÕÏÀÇÖ", "£\u0007&CÎÓ\u007F"));
+        private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger ____x_x__x_xx__________x = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(_____xx_____x_xx_x_x_xxx("@sGkBVW+b\u00105\u0013\rA4\u000FåâüÕÏÀÇÖ", "£\u0007&CÎÓ\u007F"));
 
         public static readonly string[] __xx__x_xxx__xx_xxxx_xxx = new string[]
         {

@@ -6,7 +6,7 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx;
 public struct _xxx_x_______xx___xx_x_
 {
     private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Logger =
-        WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(
+        WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(
             DecodeString("", "\u0015ÌÃ'\u0010!íd"));
 
     public static readonly _xxx_x_______xx___xx_x_ _x_x___xx___x_x_______ = default(_xxx_x_______xx___xx_x_);

@@ -40,7 +40,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_ {
         };
 
         private OpenAIService? _openAiService = null;
-        private static readonly ILogger Logger = _x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Decrypt("TokWnBC_\u0016|)?1u# 3\u0018\u0010ñéýîäÆÈßÓ¡", ""));
+        private static readonly ILogger Logger = _x_xxxx_xxxxxxxxx_x__x_x.GetLogger(Decrypt("TokWnBC_\u0016|)?1u# 3\u0018\u0010ñéýîäÆÈßÓ¡", ""));
 
         public OpenAIChatClient(string apiKey, [NotNull] HttpClient httpClient)
         {

@@ -28,7 +28,7 @@ namespace WelreLio._x_xxx__xx_xxx___;
 
 public partial class ___xx_x_x_x_x_xxxxxx__x_
 {
-    private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger __xx_x_xxx_xxx___xx_x__x = _x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(___x_xx_x___x_x___xx_xx_("", "$Æ©×ð»"));
+    private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger __xx_x_xxx_xxx___xx_x__x = _x___x_xx___x____x_xxx__.GetLogger(___x_xx_x___x_x___xx_xx_("", "$Æ©×ð»"));
 
     public static readonly string[] ____x__x_x__xx__xx_x__x = new[]
     {

@@ -8,7 +8,7 @@ namespace WelreLio._x_xxx__xx_xxx___;
 public static class _x__xxx_xxxxxx_x____xx {
 
   private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger __x__x_____xx_xxxxxxx__x =
-    _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_("");
+    _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger("");
 
   public enum __x______xx_x_xx____xx {
 

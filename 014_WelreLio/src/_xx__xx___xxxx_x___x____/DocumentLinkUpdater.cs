@@ -138,6 +138,6 @@ namespace WelreLio._xx__xx___xxxx_x___x____
       return new string(chars);
     }
     private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Logger =
-    WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecryptString("¬hbLg}JD\u001F{P4(z\u0015\r\u001D\u0015#\u000CäâõõÓÅÎÂÔ«¥\u009E¶\u0087\u008E\u008D", "@Wmó¤=<"));
+    WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(DecryptString("¬hbLg}JD\u001F{P4(z\u0015\r\u001D\u0015#\u000CäâõõÓÅÎÂÔ«¥\u009E¶\u0087\u008E\u008D", "@Wmó¤=<"));
   }
 }

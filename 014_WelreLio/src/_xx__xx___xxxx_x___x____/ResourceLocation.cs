@@ -7,7 +7,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____;
 
 public struct ResourceLocation
 {
-    private static readonly ILogger Logger = ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Decode("", ""));
+    private static readonly ILogger Logger = ____x_xxx__xx_x___xxx_x.GetLogger(Decode("", ""));
     public static readonly ResourceLocation Empty;
     public static readonly ResourceLocation BuiltIn1 = new ResourceLocation(__xx_xx__xxx_x___x_xxx_x.______x_xxxxx_x_____xxxx, Decode("FqEe\\TU-d\u00127-\u0003C&\u001EñæååýÀß\u009Dó¢§¡¥ó°\u008A\u0095×qfh", "½\u001C:ý*"));
     public static readonly ResourceLocation BuiltIn2 = new ResourceLocation(__xx_xx__xxx_x___x_xxx_x.______x_xxxxx_x_____xxxx, Decode("ÍÈÂìÇÝª¤ÿ\u009B°\u0094\u0088Ú©fy~mmEHG\u0015\u000B*?9-K!\u0012\u0013í¦ÿøú", ""));

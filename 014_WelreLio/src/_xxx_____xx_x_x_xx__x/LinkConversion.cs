@@ -8,7 +8,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
 	public static class LinkConversion
 	{
 		private static readonly __x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger _logger =
-			__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(Decode("¨lnPkAN@\u001B\u007F,84v\u0011\t\u0019\u0011/ðèþññ×ÁÒÎ¨§¡\u009A²\u0083\u0082\u0091", ""));
+			__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(Decode("¨lnPkAN@\u001B\u007F,84v\u0011\t\u0019\u0011/ðèþññ×ÁÒÎ¨§¡\u009A²\u0083\u0082\u0091", ""));
 
 		public static void ConvertFile(Guid oldId,
 			Guid newId,

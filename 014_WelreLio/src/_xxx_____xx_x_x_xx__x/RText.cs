@@ -8,7 +8,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x
 {
 	public class RText
 	{
-		private static readonly __x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger _logger = __x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(Decode("", "ìÒ.\u000Bý|Y"));
+		private static readonly __x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger _logger = __x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(Decode("", "ìÒ.\u000Bý|Y"));
 
 
 		/// <summary>

@@ -20,7 +20,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 {
 	public class CoreTransaction : IDisposable
 	{
-		static readonly ILogger Logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decrypt("", "Ö\u000Bí\u000B\u000F\t¢)ÞÈb\u0096\"a"));
+		static readonly ILogger Logger = _xx_x_x__xxx____x_x__.GetLogger(Decrypt("", "Ö\u000Bí\u000B\u000F\t¢)ÞÈb\u0096\"a"));
 
 		readonly _xxxxx_________xx_xxxxx _kind;
 		readonly __xxxx___x_x_x_xxxx__xx_._x_x__xx_xx_x_x___x__x_ _historyManager;

@@ -9,7 +9,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 {
     public static class FileCrypto
     {
-        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("u@JtO%\"<w#\b\u001C\u0010RÕëäôë", "ÚOô\u0002'#f³¬m"));
+        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(Decode("u@JtO%\"<w#\b\u001C\u0010RÕëäôë", "ÚOô\u0002'#f³¬m"));
         public const int CurrentVersion = 1;
         private const int DefaultBufferSize = 1048576;
         public static readonly string FileExtension = Decode("\u0011$?15\u0001", "\u0094\u0086aÂäÉÕê");

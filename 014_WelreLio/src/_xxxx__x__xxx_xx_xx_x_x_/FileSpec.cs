@@ -9,7 +9,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 		public bool IsResolved;
 
 		static readonly ILogger Logger =
-			_xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("ÙüþàÛÑÞÐë\u008F¼¨\u0084Æ¦\u009B\u009CbiA\u007FP]JEI", ""));
+			_xx_x_x__xxx____x_x__.GetLogger(Decode("ÙüþàÛÑÞÐë\u008F¼¨\u0084Æ¦\u009B\u009CbiA\u007FP]JEI", ""));
 
 		public static readonly FileSpec Empty = default;
 

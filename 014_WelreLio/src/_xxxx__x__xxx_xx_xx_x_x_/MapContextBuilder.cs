@@ -19,7 +19,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_ {
         protected abstract List<__x_xxxx__x_xx_x_xx___x> _xxxx_xx__xx_xxxx_xxx_xx(HashSet<Guid> __xx_xxxxxx_xx___x_xx_, bool _xxx_x_____x_xx_xxxx__);
         protected abstract bool _xxx_x__x_x__xxxx(Guid _x_xxxxx_x_x___xxxxxx_xx);
 
-        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("¿\u009A\u009CCzn\u007Fs\nh]K%i\u001A=3\u0016\r\u0019\u000C8ôìäóàÜÙÛÚ\u00A0¾", "\u0082ó.GÐ"));
+        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__.GetLogger(DecodeString("¿\u009A\u009CCzn\u007Fs\nh]K%i\u001A=3\u0016\r\u0019\u000C8ôìäóàÜÙÛÚ\u00A0¾", "\u0082ó.GÐ"));
         private static readonly HashSet<Guid> ReportedMissingIds = new HashSet<Guid>();
 
         /// <summary>

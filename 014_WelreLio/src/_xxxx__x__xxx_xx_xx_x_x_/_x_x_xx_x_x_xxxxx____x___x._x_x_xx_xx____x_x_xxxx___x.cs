@@ -92,7 +92,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
             }
         }
 
-        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(___x___x____xxx_xxxxx__x("ÿÚÜ\u0082µ¯¼²Í©\u009E\u008Ae)Lg}JD}WX/.", "4ÉgFÁ"));
+        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__.GetLogger(___x___x____xxx_xxxxx__x("ÿÚÜ\u0082µ¯¼²Í©\u009E\u008Ae)Lg}JD}WX/.", "4ÉgFÁ"));
 
         public static readonly string[] __x_x______x_xxxxxx__x_x = { ___x___x____xxx_xxxxx__x("§àùù", "¶.\u0092\u0012ñyk¸qÑ"), ___x___x____xxx_xxxxx__x("h*==", "\u008E\u0083Êi0]Aý"), ___x___x____xxx_xxxxx__x("^\u001D\u000Eâ", "\u009FY¿·\u00AD·@¡#Î±q¾\u000C"), ___x___x____xxx_xxxxx__x("å¸©\u0085\u0080", "MI]&/\u008BÐ'\u008F\u00ADû÷\u0003Àë"), ___x___x____xxx_xxxxx__x("i,8,", "\u0091:¼¾JÈ=ó³"), ___x___x____xxx_xxxxx__x("¿ìöÀ", "µp\u0097\u0084pyXô9ô\u0088ì¦\u0092Î"), ___x___x____xxx_xxxxx__x("\u001CM)!(", "®-0&~\tmÂ6§\u0093+") };
 

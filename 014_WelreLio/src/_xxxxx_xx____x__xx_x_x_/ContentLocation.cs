@@ -57,7 +57,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_
 
         #region Public Members
 
-        private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Logger = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(DecodeText("öÁÕõÌ¤¥½ô¢\u0087\u009D\u0093ÓLar}DzJGH!8&", "I-»p\r\\l="));
+        private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Logger = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(DecodeText("öÁÕõÌ¤¥½ô¢\u0087\u009D\u0093ÓLar}DzJGH!8&", "I-»p\r\\l="));
 
         public static readonly ContentLocation Empty = default(ContentLocation);
         public static readonly ContentLocation Preset1 = new ContentLocation(LocationKind._____xx_xx_x_x__xxx___, DecodeText("", ""));

@@ -7,7 +7,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_
 {
     public static class GuidReferenceRefresher
     {
-        private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Logger = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Decode("OJLrE_,\"}\u0019\u000E\u001A\nX3ëÿ÷ÍÒÆÀÓÓ±§°¬¶\u0089\u0083¸\u0094dcr", ")ù7Àýà¶u\u0093ü°0î"));
+        private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Logger = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(Decode("OJLrE_,\"}\u0019\u000E\u001A\nX3ëÿ÷ÍÒÆÀÓÓ±§°¬¶\u0089\u0083¸\u0094dcr", ")ù7Àýà¶u\u0093ü°0î"));
         private static readonly string DefaultTagStart = string.Concat(Decode("*yjz@\u0010\u0016", "\u00A0:w·\u000EfÔ\u000C\rþdâ\u0014"), ___xx_xxxxxxxx___xxx_xx.__xx___x_x__xx_x__xxx_xx);
         private static readonly string MarkdownTagStart = string.Concat(Decode("F", "¬ÍT\u009Fµ"), ___xx_xxxxxxxx___xxx_xx.__xx___x_x__xx_x__xxx_xx);
         private static readonly string DefaultTagEnd = Decode("þ", "");

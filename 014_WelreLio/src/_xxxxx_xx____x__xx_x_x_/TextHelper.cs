@@ -6,7 +6,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_
 {
     public class TextHelper
     {
-        private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Logger = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Decode("®jlRe\u007FLB\u001Dy.:*x\u0013\u0005\u0006\u001B\u0017çÏëùìÆØ", "ú³\u009F¬ÝP"));
+        private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Logger = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(Decode("®jlRe\u007FLB\u001Dy.:*x\u0013\u0005\u0006\u001B\u0017çÏëùìÆØ", "ú³\u009F¬ÝP"));
 
         public static string ToSingleLine(string text)
         {

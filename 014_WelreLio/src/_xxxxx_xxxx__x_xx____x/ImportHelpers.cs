@@ -14,7 +14,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
     /// </summary>
     public class ImportHelpers
     {
-        static readonly ILogger ____xx___x_xx_x_xx_xxx = LoggerFactory.____xxxxx_x__x_x_xx__xx(_x__x_xx__x_x___x_xx("aT&\u0008#96\u0008C7\u0014ðì¾ÙÿÈÅÝÝ\u0089\u00AD£¦¸\u0096", " UnQJä"));
+        static readonly ILogger ____xx___x_xx_x_xx_xxx = LoggerFactory.GetLogger(_x__x_xx__x_x___x_xx("aT&\u0008#96\u0008C7\u0014ðì¾ÙÿÈÅÝÝ\u0089\u00AD£¦¸\u0096", " UnQJä"));
 
         /// <summary>
         /// Sanitize text to be used as a summary

@@ -8,7 +8,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x
     public static class _x___x_xx_xx_x__x__xx__x
     {
 
-        private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger _x_____x_x_xx_xxxxx___ = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(_x_xxxxxx__x_xxxxx_xxx_("", "8¡Ê°\u008E"));
+        private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger _x_____x_x_xx_xxxxx___ = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.GetLogger(_x_xxxxxx__x_xxxxx_xxx_("", "8¡Ê°\u008E"));
 
         /// <summary>
         ///     Updates Guids in data object, based on a dictionary of

@@ -151,6 +151,6 @@ public class BrainSession : IDisposable
     }
 
 
-    private static readonly ILogger Logger = __x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(
+    private static readonly ILogger Logger = __x__x__x_xxx_xxxx_x_x__.GetLogger(
         Decode("", "àÙ\u008E\u0002W¿ûe"));
 }

@@ -12,7 +12,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x {
 			}
 			return new string( chars );
 		}
-		private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Log = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx( Unscramble( "", "z®#{h®\u008B" ) );
+		private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Log = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger( Unscramble( "", "z®#{h®\u008B" ) );
 		public async System.Threading.Tasks.Task<string> CompleteAsync( string systemPrompt, string userPrompt, float temperature, string model, System.Threading.CancellationToken cancellationToken ) {
 			System.Threading.Tasks.Task<OpenAI.ObjectModels.ResponseModels.ChatCompletionCreateResponse> completionTask = openAiService.ChatCompletion.CreateCompletion(
 				   new OpenAI.ObjectModels.RequestModels.ChatCompletionCreateRequest {

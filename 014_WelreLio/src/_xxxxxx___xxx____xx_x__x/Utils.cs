@@ -9,7 +9,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x;
 
 public static class Utils
 {
-    private static readonly ILogger Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(DecodeString("KNHvI# >y\u001D\n\u001E\u0016TÂçýóÈÐÂÞÐ´®«¦", "¨YPÌz1R"));
+    private static readonly ILogger Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(DecodeString("KNHvI# >y\u001D\n\u001E\u0016TÂçýóÈÐÂÞÐ´®«¦", "¨YPÌz1R"));
 
     private static Random RandomGenerator = new Random();
     public static readonly string LinkPrefix = DecodeString("ËÂÖ×«öüõ", "ùr^ÞÂ\tnóì");

@@ -5,7 +5,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 {
     public class CoreHost : IDisposable
     {
-        private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Unscramble("¯koSj~OC\u001Ax-;5y\u001C\u0017\r\u001A\u0014ÕúîøîÅÈÆÐ¯©", ""));
+        private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(Unscramble("¯koSj~OC\u001Ax-;5y\u001C\u0017\r\u001A\u0014ÕúîøîÅÈÆÐ¯©", ""));
 
         private readonly ____xx_xxxxx__x__xx_._xx_x__xxxxxx_xxxx_xx_x_ _clientKind;
 

@@ -76,7 +76,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
             MissingTextPrefix = Decipher("§\u009D\u009A`dfl|PB]W`xn", "jWÏZìÝúÁ\u008BÍ");
 
             // The logger.
-            Log = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Decipher("", "\u0012óÒ\u0006|Þ"));
+            Log = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(Decipher("", "\u0012óÒ\u0006|Þ"));
 
             // The caches.
             CultureCache = new Dictionary<string, Dictionary<string, string[]>>();

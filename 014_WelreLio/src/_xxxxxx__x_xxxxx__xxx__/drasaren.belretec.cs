@@ -122,7 +122,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
         #region Fields
         private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Logger =
-            WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Decode("gR$\n=74\nE1\u0016òâ\u00A0ÜñÂÍÔêÚ·¸±¨\u0096", "Xä\u0004ñbò\u001Bµbö"));
+            WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(Decode("gR$\n=74\nE1\u0016òâ\u00A0ÜñÂÍÔêÚ·¸±¨\u0096", "Xä\u0004ñbò\u001Bµbö"));
 
         public static readonly LocationId Empty = default(LocationId);
 

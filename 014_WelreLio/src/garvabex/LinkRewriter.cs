@@ -9,7 +9,7 @@ namespace WelreLio.garvabex
 {
     public static class LinkRewriter
     {
-        private static readonly ILogger Logger = ___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(DecodeString("", "t«Åç"));
+        private static readonly ILogger Logger = ___x__xx_x_____x__x_x.GetLogger(DecodeString("", "t«Åç"));
         private static readonly string HtmlLinkStart = string.Concat(DecodeString("2qRBH\u0008\u001E", ""), __x_____xxxx__xxxx_xxxx_._x_xx__x_xx___xxx_xxx_);
         private static readonly string MarkdownLinkStart = string.Concat(DecodeString("Á", ""), __x_____xxxx__xxxx_xxxx_._x_xx__x_xx___xxx_xxx_);
         private static readonly string HtmlLinkEnd = DecodeString("\"", "æ;Æ\u0017òãå£ÉÐì\u0081\u0090á");

@@ -10,7 +10,7 @@ namespace WelreLio.garvabex
 {
     public class TextUtils
     {
-        private static readonly ILogger Logger = ___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(DecodeString("", "\u0016Zjt~\u001Eýìç"));
+        private static readonly ILogger Logger = ___x__xx_x_____x__x_x.GetLogger(DecodeString("", "\u0016Zjt~\u001Eýìç"));
         public static string NormalizeSingleLine(string text)
         {
             text = text.Replace('\n', ' ');

@@ -358,7 +358,7 @@ namespace WelreLio.Attachments
 				return this._toolbar.Visible;
 			}
 		}
-		private static readonly ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(DecodeString("\u0096¡µ\u0095¬\u0084\u0085\u009DÔFlc|jJ\\\u001Dx3)&8\n\u0001\t0\u000Bïðýðî", ""));
+		private static readonly ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(DecodeString("\u0096¡µ\u0095¬\u0084\u0085\u009DÔFlc|jJ\\\u001Dx3)&8\n\u0001\t0\u000Bïðýðî", ""));
 		private static readonly string BackImageResource = DecodeString("¬hbLg}JD\u001F|Z5& 4\u0012G9\u001A\u001Fâéà´ãÚÀÁÎ¡¹\u0086¶\u008F\u008B\u008C\u0094\u008E*IszK\t^[[", "");
 		private static readonly string ForwardImageResource = DecodeString("", "\u0006ëbq<ÅÏ");
 		private static readonly string ReloadImageResource = DecodeString("ÞùýÝÔÌÝÕì\u008Dµ¤µ\u0091\u0083\u0083ÔKdqp{V\u0002qH.?<3/0\u0004\u001D\u0015âæü»ÎÆÆÞÙÛè½º¼", "÷ÊpW\u009F");

@@ -216,7 +216,7 @@ public class TBIcon : Canvas
 		return new string(array);
 	}
 
-	private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(Decode("@sGkBVW+b\u0017?\u0012\u0003\u001B\u0019\rªÉàøÉÉâÜÏ·\u0083¥½²", "\u0087ì«óS\u000E÷"));
+	private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger(Decode("@sGkBVW+b\u0017?\u0012\u0003\u001B\u0019\rªÉàøÉÉâÜÏ·\u0083¥½²", "\u0087ì«óS\u000E÷"));
 
 	private class TBIconPreview : Canvas
 	{

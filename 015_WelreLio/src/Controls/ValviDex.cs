@@ -265,7 +265,7 @@ namespace WelreLio.Controls
 		
 		private bool dateInitialized;
 		
-		private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(DecodeString("x[_\u0003:.?3J/\u0017\nëóáå²çËÅÝú¨¹¦¢", "}a- &B\u0094\u0019"));
+		private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(DecodeString("x[_\u0003:.?3J/\u0017\nëóáå²çËÅÝú¨¹¦¢", "}a- &B\u0094\u0019"));
 		
 		private _x_xxxx_xxx____x__x___x calendar;
 		

@@ -22,7 +22,7 @@ namespace WelreLio.Desktop
             Slot9 = 9
         }
 
-        protected static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Log = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(Decode("Y|~`[Q^Pk\u00086)\n\u001C\0\u0006SÊäæüÓóÆÐÑ¦\u008E¸¹³\u0089\u008A", "È9M½C&\u0099Ý\n\u001D"));
+        protected static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Log = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(Decode("Y|~`[Q^Pk\u00086)\n\u001C\0\u0006SÊäæüÓóÆÐÑ¦\u008E¸¹³\u0089\u008A", "È9M½C&\u0099Ý\n\u001D"));
 
         private Ixlerio._xx__xxxx_xxxxx_xxx_____.IIxlerioWrapperView previewWrapper;
 

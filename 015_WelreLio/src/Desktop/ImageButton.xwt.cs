@@ -21,7 +21,7 @@ namespace WelreLio.Desktop
 	public class ImageButton : Canvas
 	{
 		private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log =
-			WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(
+			WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(
 				Decode("è«¯\u0093ª¾\u008F\u0083Ú¿fyzlpV\u0003uO6(3?3\0\u0002\u0007)îýýõøæÞÆÍ¯©",
 					"ÃËRÚ\u00836Xã\rÊ"));
 		private ImageBox _imageBox;

@@ -133,7 +133,7 @@ namespace WelreLio.Desktop
 
 		private static Image _extensionIcon;
 
-		private static readonly _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(
+		private static readonly _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(
 				DecodeString("ðÃ×û²¦§»ò§\u008F\u0082\u0093th~;XFYZLP6\u00049:\u0005\u000C=\u0016\u0010äëöè", "")
 		);
 	}

@@ -19,7 +19,7 @@ namespace WelreLio.Gui {
         public const int StartupCountdownSeconds = 10;
         public const int CascadeOffset = 30;
 
-        private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Log = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Decode("", "Í^ùÊ\u0003"));
+        private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Log = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(Decode("", "Í^ùÊ\u0003"));
         private static readonly List<MainWindow> windows = new List<MainWindow>();
         private static bool isFirstWindow = true;
         private static bool skipSavingState = false;

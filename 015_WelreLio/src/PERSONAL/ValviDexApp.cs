@@ -35,7 +35,7 @@ public class ValviDexApp
 
   public const DesktopPlatform PLATFORM = DesktopPlatform.Mac;
   private const int MIN_WAIT = 60000;
-  private static readonly Logging.ILogger Log = Logging._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Unscramble("%\u0010\u001AÄÿõòÌ\u0087ôÒÍ®¸¼ªÏª\u009D\u0097\u0094kHviJ\\@F", "i:m`YÇhÆ\u00AD÷h\u001C+\u0090\u0005Y\u009D"));
+  private static readonly Logging.ILogger Log = Logging._xx_x_x__xxx____x_x__.GetLogger(Unscramble("%\u0010\u001AÄÿõòÌ\u0087ôÒÍ®¸¼ªÏª\u009D\u0097\u0094kHviJ\\@F", "i:m`YÇhÆ\u00AD÷h\u001C+\u0090\u0005Y\u009D"));
   private static readonly int MaxFolderPathLength = RuntimeInfo._xx_x_xx____x_______xx ? 50 : 100;
   private static System.Guid _currentAccountId = Guid.Empty;
   private static System.Version AppVersion = new System.Version(10, 0, 56, 0);

@@ -161,7 +161,7 @@ namespace WelreLio.Widgets
                 }
             }
         }
-        private static readonly ___x__xxx_____x__xxxxx__.ILogger Log = ___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(Unscramble("ÜçóßÖÊÛ×î\u0083«¦·\u0097\u0085\u0081ÖBuo|roCBLv2(9", ""));
+        private static readonly ___x__xxx_____x__xxxxx__.ILogger Log = ___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.GetLogger(Unscramble("ÜçóßÖÊÛ×î\u0083«¦·\u0097\u0085\u0081ÖBuo|roCBLv2(9", ""));
         private class TileFace : Canvas
         {
             private Label nameLabel;

@@ -22,7 +22,7 @@ namespace WelreLio.Windows {
             Random,
             Recent
         }
-        private static readonly ILogger Logger = ______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Unscramble("ÜçóßÖÊÛ×î\u0083«¦·\u0097\u0085\u0081ÖIda{XJK]WX", "=5#ò\u0086¶"));
+        private static readonly ILogger Logger = ______xx_x__x___xxxx_xxx.GetLogger(Unscramble("ÜçóßÖÊÛ×î\u0083«¦·\u0097\u0085\u0081ÖIda{XJK]WX", "=5#ò\u0086¶"));
 
         private static List<string> indexedIconNames = new List<string>();
 

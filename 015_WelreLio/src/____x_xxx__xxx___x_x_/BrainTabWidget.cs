@@ -395,6 +395,6 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
         }
 
-        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger s_Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(Decode("$\u001F\u001BÇþòóÏ\u0086ëÓÎ¯¿½©Î¥\u009C\u0094\u0095j_s{cH@AY->", ""));
+        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger s_Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(Decode("$\u001F\u001BÇþòóÏ\u0086ëÓÎ¯¿½©Î¥\u009C\u0094\u0095j_s{cH@AY->", ""));
     }
 }

@@ -211,7 +211,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_{
 		#endregion
 
 		#region Commands
-		private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger _x__xx_x_xx__x____xxx = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(_____xx_x____xxx_xxxxxx_("lW#\u000F&:\u000B\u0007^3\u001BöççõÑ\u0086ìÙÐ©ª¼½\u00AD\u0086\u0080\u0094\u009Bay", ""));
+		private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger _x__xx_x_xx__x____xxx = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(_____xx_x____xxx_xxxxxx_("lW#\u000F&:\u000B\u0007^3\u001BöççõÑ\u0086ìÙÐ©ª¼½\u00AD\u0086\u0080\u0094\u009Bay", ""));
 		private static Dictionary<string, WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__._x__x_xx_xx_xx_xx___> _x__xx_x_xxx_xx_xx___xx_ = new Dictionary<string, WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__._x__x_xx_xx_xx_xx___>();
 		private static Dictionary<Type, WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__._x__x_xx_xx_xx_xx___> __xx__x_xx__x__xx_x___x_ = new Dictionary<Type, WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__._x__x_xx_xx_xx_xx___>();
 		private static Dictionary<Xwt.KeyboardKey, Dictionary<Xwt.KeyboardKeyModifiers, List<WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__._x__x_xx_xx_xx_xx___>>> __xx__xxx_xx___xxxx__x_ = new Dictionary<Xwt.KeyboardKey, Dictionary<Xwt.KeyboardKeyModifiers, List<WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__._x__x_xx_xx_xx_xx___>>>();

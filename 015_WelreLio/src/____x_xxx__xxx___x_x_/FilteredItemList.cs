@@ -211,6 +211,6 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             return new string(array);
         }
 
-        protected static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Log = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(Unscramble("¯koSj~OC\u001A\u007F':;#1\u0015B;\u0013äúîäþÌÂÑØ¬\u0093¦º©\u0084\u0082\u0085\u008BPh~zjFX", "á\u008E-^tÕ¤Hg"));
+        protected static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Log = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(Unscramble("¯koSj~OC\u001A\u007F':;#1\u0015B;\u0013äúîäþÌÂÑØ¬\u0093¦º©\u0084\u0082\u0085\u008BPh~zjFX", "á\u008E-^tÕ¤Hg"));
     }
 }

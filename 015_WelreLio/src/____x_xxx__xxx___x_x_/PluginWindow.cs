@@ -475,7 +475,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
         }
 
-        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(Decode("ÜçóßÖÊÛ×î\u0083«¦·\u0097\u0085\u0081ÖAszt\u007FKGTVK\u0016?1-\u000B\u000C\u0007\u0012\u000C", "\u009FvP\"v[h©"));
+        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(Decode("ÜçóßÖÊÛ×î\u0083«¦·\u0097\u0085\u0081ÖAszt\u007FKGTVK\u0016?1-\u000B\u000C\u0007\u0012\u000C", "\u009FvP\"v[h©"));
 
         private void CreateDetailsPanel()
         {

@@ -31,7 +31,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 {
     public class ____x_x__x_xxxxxx______ : _x___x_xx_xxx___xx__xx__, CancellableDialog
     {
-        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Log = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx( DecodeText( "¨lnPkAN@\u001Bx&9:,0\u0016C \u0013íü÷ÿêõÞÜÊ¤º»¿¸\u0097¯\u009B\u0098mgh", "Ò©®Ñ¼¸glgyä" ) );
+        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Log = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger( DecodeText( "¨lnPkAN@\u001Bx&9:,0\u0016C \u0013íü÷ÿêõÞÜÊ¤º»¿¸\u0097¯\u009B\u0098mgh", "Ò©®Ñ¼¸glgyä" ) );
 
         private WelreLio.____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__ _brain;
         private WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xxxx_____xx____xxx _thought;

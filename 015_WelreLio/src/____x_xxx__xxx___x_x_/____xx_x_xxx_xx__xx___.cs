@@ -533,7 +533,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         }
 
         private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger _x_xx__x_xxxxxxx__xx__ = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.
-            __x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(_xxx_x_x_x_x_xx_xx_x_x("", ""));
+            __x__x__x_xxx_xxxx_x_x__.GetLogger(_xxx_x_x_x_x_xx_xx_x_x("", ""));
 
         private static readonly double _x__x_xx___x____xx_x_x_ =
             WelreLio._xxxxxx___xxx____xx_x__x.ClientInfo._x___x__x_x___xx__x_x___ ? 0 : 5;

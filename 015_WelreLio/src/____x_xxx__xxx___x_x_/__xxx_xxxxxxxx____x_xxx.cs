@@ -11,7 +11,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 	public class __xxx_xxxxxxxx____x_xxx : _x___x_xx_xxx___xx__xx__, CancellableDialog
 	{
 		private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Logger =
-			WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(
+			WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(
 				Decode("VauUlDE]\u0014\u0005-<=)\u000B\u001B\\:òâïáù÷ÂÞÍØ®¹\u0090²\u0083\u0085\u009F\u0090",
 					"ZkÄw5À\u0018\u00ADºì_\u000E"));
 

@@ -183,6 +183,6 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             return new string(array);
         }
 
-        static readonly ILogger Log = __x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(DecodeString("X{\u007FcZN_Sj\u000F7*\u000B\u0013\u0001\u0005RÂãÅððÓÊÜÏ\u0085¬¾²¬\u0084\u0098\u009A\u0095lMyvrJK", ""));
+        static readonly ILogger Log = __x__x__x_xxx_xxxx_x_x__.GetLogger(DecodeString("X{\u007FcZN_Sj\u000F7*\u000B\u0013\u0001\u0005RÂãÅððÓÊÜÏ\u0085¬¾²¬\u0084\u0098\u009A\u0095lMyvrJK", ""));
     }
 }

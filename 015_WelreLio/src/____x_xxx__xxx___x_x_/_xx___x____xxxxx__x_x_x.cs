@@ -294,6 +294,6 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
             }
             return height;
         }
-        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Log = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(DecodeString("aT&\u0008#96\u0008C0\u001Eñâäøî\u008BïÒÖ¤¦«·¯¡\u009D\u0097\u0097uDfeisBV^%3", ""));
+        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Log = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(DecodeString("aT&\u0008#96\u0008C0\u001Eñâäøî\u008BïÒÖ¤¦«·¯¡\u009D\u0097\u0097uDfeisBV^%3", ""));
     }
 }

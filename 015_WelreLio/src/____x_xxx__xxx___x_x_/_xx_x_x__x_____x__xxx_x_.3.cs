@@ -241,7 +241,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 		#region Private Members
 
 		private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Logger =
-			WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(WelreLio.IxlerioApp.___x____x(WelreLio.IxlerioApp.Lib.Symbols.BugZap));
+			WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(WelreLio.IxlerioApp.___x____x(WelreLio.IxlerioApp.Lib.Symbols.BugZap));
 
 
 		private static readonly int DefaultListWidth = 252;

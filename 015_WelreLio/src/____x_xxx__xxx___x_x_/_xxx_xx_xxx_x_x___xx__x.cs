@@ -35,7 +35,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         private int gridOffsetX;
 
-        private static readonly ILogger Log = __x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(DecodeString("ÃöÀîÁÛ¨¦á\u0092¸\u0097\u0080\u0086\u0096q&FurJo[X,()", ""));
+        private static readonly ILogger Log = __x__x__x_xxx_xxxx_x_x__.GetLogger(DecodeString("ÃöÀîÁÛ¨¦á\u0092¸\u0097\u0080\u0086\u0096q&FurJo[X,()", ""));
 
         private _xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xxxx_____xx____xxx thought;
 

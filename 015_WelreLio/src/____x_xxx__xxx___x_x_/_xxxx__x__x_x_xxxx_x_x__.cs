@@ -294,7 +294,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
 
         static readonly global::WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger
-            Log = global::WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(Unscramble("", ""));
+            Log = global::WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(Unscramble("", ""));
     
 
         public bool __xx_xx_xx__xx_x_x___x__

@@ -10,7 +10,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         private bool widgetcreated;
         private WelreLio.____x_xxx__xxx___x_x_.___xxx_x___xx__x__x__x__._xxx_xxxxx_xx____x_x__xx videoControl;
-        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(decode("", "³Í\u0016\u000C»"));
+        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(decode("", "³Í\u0016\u000C»"));
         #endregion fields
 
         public Widget Widget { get; private set; }

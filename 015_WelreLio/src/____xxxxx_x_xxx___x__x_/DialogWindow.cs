@@ -218,6 +218,6 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
                 widget.WidthRequest = width;
         }
 
-        static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Logger = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(DecodeString("Ì÷ÃïÆÚ«§þ\u0093»\u0096\u0087\u0087\u0095r'Re\u007FLBwS $ 1", "Ù¤9àZ\u0088\u001CN"));
+        static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Logger = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(DecodeString("Ì÷ÃïÆÚ«§þ\u0093»\u0096\u0087\u0087\u0095r'Re\u007FLBwS $ 1", "Ù¤9àZ\u0088\u001CN"));
     }
 }

@@ -362,7 +362,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             !isHomeShown;
 
         private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Log =
-            WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(
+            WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(
                 DecodeString("", "µÐH\\Þ.W"));
     }
 }

@@ -27,7 +27,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
 		// ==================== Private static readonly fields ====================
 	
-		private static readonly ILogger _logger = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(Decode("ILNpK!. {\u0018\u0006\u0019\u001A\u000C\u0010ö£ÝöÃÎÕá×\u00A0»¶¨", "í?Ê%\u0095\u000C²\u00A0A"));
+		private static readonly ILogger _logger = _xx_x_xxxxxxxx__x__x.GetLogger(Decode("ILNpK!. {\u0018\u0006\u0019\u001A\u000C\u0010ö£ÝöÃÎÕá×\u00A0»¶¨", "í?Ê%\u0095\u000C²\u00A0A"));
 	
 		// ==================== Private static fields ====================
 

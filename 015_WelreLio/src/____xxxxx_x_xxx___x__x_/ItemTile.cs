@@ -42,7 +42,7 @@ public class ItemTile : Canvas
     private Rectangle typeIconBounds;
     private Rectangle infoIconBounds;
 
-    private static readonly ILogger logger = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__
+    private static readonly ILogger logger = _xx_x_xxxxxxxx__x__x.GetLogger
         (DecodeString("1\u0004\u00168óéæø³àÎÁÒ´¨¾û\u009E\u0091\u008B\u0098\u0096Ln}aUWO\\", "±Ù\u0087R®Þáx"));
 
     public ItemTile(_xx___x_xxx_x_x_x_x_xxx tileItem, bool useAltStyle)

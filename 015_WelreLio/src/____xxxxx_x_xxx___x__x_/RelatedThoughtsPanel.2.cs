@@ -222,7 +222,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
             __x_____x___xxxx_x_xx_x._x___x_______x__xxxx_x_x._xxxxxxxx__xxxxx__xx_x = now.Date == now ? now : (now + TimeSpan.FromDays(1)).Date;
         }
 
-        static readonly __xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Logger = __xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(__xx__x_xx_____xx_x_xxx("", "8Í\u0014>ª×ç\u0081Wñ"));
+        static readonly __xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Logger = __xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(__xx__x_xx_____xx_x_xxx("", "8Í\u0014>ª×ç\u0081Wñ"));
         static readonly int DefaultThoughtLimit = 252;
 
         class ThoughtListPopup : _xxx___x_x____x___xxx_

@@ -23,7 +23,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 		/// <summary>
         /// Logger used by this class.
         /// </summary>
-        static readonly ILogger Log = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(Decode("\u00061\u0005%\u001C\u0014\u0015í¤ÕýìÍÙÛËì\u008C´¾ª§\u009E\u0092\u0093lHst{V_wS $ 1", "íó:6\u0003B"));
+        static readonly ILogger Log = _xx_x_xxxxxxxx__x__x.GetLogger(Decode("\u00061\u0005%\u001C\u0014\u0015í¤ÕýìÍÙÛËì\u008C´¾ª§\u009E\u0092\u0093lHst{V_wS $ 1", "íó:6\u0003B"));
 
 		/// <summary>
 		/// Data field for the accessor Id.

@@ -697,7 +697,7 @@ public class ThoughtIconPicker : __xxx_x___x_xx____x_x_x
         }
     }
 
-    private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Log = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(DecodeString(
+    private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Log = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(DecodeString(
 		        "^y}]TL]Ul\r5$5\u0011\u0003\u0003TÈëàøÙÍÊÞÖ§",
 		        ""));
     private static List<string>                    emojiNames = new();

@@ -1254,7 +1254,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         #region Static
 
-        static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Log = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(Unscramble("&\u0011åÅüôõÍ\u0084õÝÌ\u00AD¹»«Ì¢\u0095\u008D\u009FRb{w@HB", "Â¾¯A#«n"));
+        static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Log = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(Unscramble("&\u0011åÅüôõÍ\u0084õÝÌ\u00AD¹»«Ì¢\u0095\u008D\u009FRb{w@HB", "Â¾¯A#«n"));
 
         static HashSet<____x____xxxx_xx___xx> PendingLayouts = new HashSet<____x____xxxx_xx___xx>();
         static bool _layoutScheduled = false;

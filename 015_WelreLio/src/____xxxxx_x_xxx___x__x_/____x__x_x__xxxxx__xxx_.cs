@@ -385,6 +385,6 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         #endregion
 
-        private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Logger = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(Decode("X{\u007FcZN_Sj\u000F7*\u000B\u0013\u0001\u0005RÂèþíëâÄÕ×\u00AD®", ")º·pçIÑ®<"));
+        private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Logger = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(Decode("X{\u007FcZN_Sj\u000F7*\u000B\u0013\u0001\u0005RÂèþíëâÄÕ×\u00AD®", ")º·pçIÑ®<"));
     }
 }

@@ -17,7 +17,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 	{
 		private const int IconSize = 25;
 		private const int WindowWidth = 350;
-		private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(DecodeString("", "¶\u009CÇ«LñïA"));
+		private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.GetLogger(DecodeString("", "¶\u009CÇ«LñïA"));
 		private __x_____xxxxxx_xxxx_x__ _mainWindow;
 		private Guid _transformLinkId;
 		private ___x_xxx_xxxx_x_x__x_xxx _transformLink;

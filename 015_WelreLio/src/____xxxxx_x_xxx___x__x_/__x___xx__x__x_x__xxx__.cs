@@ -325,7 +325,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 
         #endregion
 
-        protected static readonly __xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Logger = __xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(DecodeString("ýØÒü·\u00ADº´Ï¬\u008A\u0085\u0096qcc4sMLSS0\u0008:8\u000E\0\u000B\u0006,ìúþîúÔ", "l\u001Aè:9e`¡"));
+        protected static readonly __xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Logger = __xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(DecodeString("ýØÒü·\u00ADº´Ï¬\u008A\u0085\u0096qcc4sMLSS0\u0008:8\u000E\0\u000B\u0006,ìúþîúÔ", "l\u001Aè:9e`¡"));
 
 	}
 }

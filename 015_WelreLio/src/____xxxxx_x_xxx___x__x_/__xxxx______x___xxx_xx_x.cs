@@ -567,7 +567,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_ {
 			_xx_xxx_xx__x_xxxxxxx_x ( _xx__x_xx_x_____x_x_xxx._xxx_x_____x_x_xxx_xxx__.Screen );
 		}
 
-		private static readonly Logging.ILogger Log = Logging._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__ (DecodeString("§ÛÂÂººªä²\u00AD¯·ª²ÈÊØø456=48ï²ÞÉòäØï\u001E$.\u001E\u001DûûÝ8M2\u008Bê", "\u001E$.Î8M2\u008Bê"));
+		private static readonly Logging.ILogger Log = Logging._xx_x_xxxxxxxx__x__x.GetLogger (DecodeString("§ÛÂÂººªä²\u00AD¯·ª²ÈÊØø456=48ï²ÞÉòäØï\u001E$.\u001E\u001DûûÝ8M2\u008Bê", "\u001E$.Î8M2\u008Bê"));
 		private static readonly double ButtonMarginLeft = PlatformInfo._xxxx__xx______x_xx_xxx_ ? 0 : 10;
 		private static readonly double ButtonWidth = PlatformInfo._xxxx__xx______x_xx_xxx_ ? 150 : 135;
 

@@ -16,7 +16,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_;
 
 public partial class _x____xxxxx__xxx____xxx : VBox, IIxlerioNotesEditor
 {
-    private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(txt_2634);
+    private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.GetLogger(txt_2634);
 
     private static bool s_flag = false;
 

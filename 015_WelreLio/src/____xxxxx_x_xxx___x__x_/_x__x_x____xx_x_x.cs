@@ -7,7 +7,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
 {
 	public partial class __x_x____xx_x_x_____x
 	{
-		private static readonly __xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger __xxx__x______xxx_xx___ = __xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(______xxxx__xxx_x___xx("", "K\u001E<\u0014"));
+		private static readonly __xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger __xxx__x______xxx_xx___ = __xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(______xxxx__xxx_x___xx("", "K\u001E<\u0014"));
 		private static Dictionary<string, ____x__xxx__x_x__x__._xx__x____xx____xxxxxx> _x___xxxx___xx_x__xx_x__ = new Dictionary<string, ____x__xxx__x_x__x__._xx__x____xx____xxxxxx>();
 		private static Dictionary<Type, ____x__xxx__x_x__x__._xx__x____xx____xxxxxx> _xxx__xxxx__x____xxxx__ = new Dictionary<Type, ____x__xxx__x_x__x__._xx__x____xx____xxxxxx>();
 		private static Dictionary<KeyboardKey, Dictionary<KeyboardKeyModifiers, List<____x__xxx__x_x__x__._xx__x____xx____xxxxxx>>> __x__xxxx_x__x___x___x_x = new Dictionary<KeyboardKey, Dictionary<KeyboardKeyModifiers, List<____x__xxx__x_x__x__._xx__x____xx____xxxxxx>>>();

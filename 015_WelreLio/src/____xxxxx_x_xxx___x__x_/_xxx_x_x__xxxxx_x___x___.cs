@@ -755,7 +755,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_
         }
 
 
-        private static readonly ILogger _xxxxxxxx_xx___xx__x_xx_ = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(_x_x__x_xxx_x___xxx_("&\u0011åÅüôõÍ\u0084õÝÌ\u00AD¹»«Ìª\u0082\u0092\u009Frh@sM\\W_J\u0001%26\u000E\u000F", "\u000C¶·÷Xgv>]"));
+        private static readonly ILogger _xxxxxxxx_xx___xx__x_xx_ = _xx_x_xxxxxxxx__x__x.GetLogger(_x_x__x_xxx_x___xxx_("&\u0011åÅüôõÍ\u0084õÝÌ\u00AD¹»«Ìª\u0082\u0092\u009Frh@sM\\W_J\u0001%26\u000E\u000F", "\u000C¶·÷Xgv>]"));
         private static readonly int _x________x__x_xxx_xxx_ = __x__xx____xx_xxxx__xx_x._xxxx__xx______x_xx_xxx_ ? 14 : 12;
         private static readonly int __x_xx_xx_x__xx___x_xx = __x__xx____xx_xxxx__xx_x._xxxx__xx______x_xx_xxx_ ? 6 : 4;
         private static readonly double ___xx_x_x_x__x__x_x_x_x = __x__xx____xx_xxxx__xx_x._xxxx__xx______x_xx_xxx_ ? 0 : 10;

@@ -711,7 +711,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_{
 			return (sb.ToString());
 		}
 
-		protected static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger _xxxxxxxx_xx___xx__x_xx_ = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(Decode("\u008B\u008E\u0088¶\u0089bc\u007F6[C^_O-9~\u00191\u0011\t\0.éíâóÙÍÊÞÖ§", "\u0087å2@ë+>"));
+		protected static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger _xxxxxxxx_xx___xx__x_xx_ = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(Decode("\u008B\u008E\u0088¶\u0089bc\u007F6[C^_O-9~\u00191\u0011\t\0.éíâóÙÍÊÞÖ§", "\u0087å2@ë+>"));
 		
 
 		#region Nested type: ColorSlot

@@ -223,7 +223,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         #region ErrorReporting
         private static readonly WelreLio.___x_xxx_x__x_x_____xxx
           ._x_x_xxxxx____xx_x_xxx_x.ILogger logger = WelreLio.___x_xxx_x__x_x_____xxx
-          ._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("", "Ê\u008D\u001EÉåyv±°Ãé"));
+          ._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(DecodeString("", "Ê\u008D\u001EÉåyv±°Ãé"));
 
         private static string DecodeString(string value,
           string key)

@@ -195,7 +195,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 }
             }
         }
-        private static readonly global::WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = global::WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("§\u0092gKbvwK\u0002w_2#;9-J)\0\u0018ééÂüï×ãÅÝÒ", "ú¢Æ´Ë"));
+        private static readonly global::WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = global::WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(Decode("§\u0092gKbvwK\u0002w_2#;9-J)\0\u0018ééÂüï×ãÅÝÒ", "ú¢Æ´Ë"));
         private class TileContent : Xwt.Canvas
         {
             private Xwt.Label captionLabel;

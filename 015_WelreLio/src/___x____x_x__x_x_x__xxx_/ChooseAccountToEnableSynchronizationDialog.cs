@@ -17,7 +17,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         private DataField<string> _x__xx_xx_____x__x_x__xx = new DataField<string>();
         private DataField<Guid> _xxx_x__xx______x_xxxxx = new DataField<Guid>();
 
-        private static readonly ___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _xx_xxxx___xx____x_x__x = ___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(__x__xx__x_xxx__xxx___x("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÌéá÷úÁîÊÍ¥µ\u00A0´°¢\u0089\u0092\u0097uizfXJK]WX", "\u0091]ð*ê\u000B`8§ç\tb"));
+        private static readonly ___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _xx_xxxx___xx____x_x__x = ___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(__x__xx__x_xxx__xxx___x("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÌéá÷úÁîÊÍ¥µ\u00A0´°¢\u0089\u0092\u0097uizfXJK]WX", "\u0091]ð*ê\u000B`8§ç\tb"));
 
         public ChooseAccountToEnableSynchronizationDialog(Guid __x_x_xx_x__xx_x_x____)
         {

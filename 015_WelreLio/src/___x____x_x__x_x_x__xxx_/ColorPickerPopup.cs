@@ -29,7 +29,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         private bool canClose = true;
 
-        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(
+        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(
             DecryptString("*íéÑèÀÁÁ\u0098ù¡¸¹\u00AD\u008F\u0097À¶\u0093hd`IOW[E", "")
         );
 

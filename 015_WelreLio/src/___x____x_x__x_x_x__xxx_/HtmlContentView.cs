@@ -15,7 +15,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
 		private static string htmlFooter;
 
-		private static readonly ILogger logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("7\u0002\u0014:\rçäúµæÌÃÜÊª¼ý\u0089\u0088\u0085\u009F\u009A\u0098RiqMSI_FX6", "\u001D¡¾å&QàËu\u0089\u0093Á÷"));
+		private static readonly ILogger logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(DecodeString("7\u0002\u0014:\rçäúµæÌÃÜÊª¼ý\u0089\u0088\u0085\u009F\u009A\u0098RiqMSI_FX6", "\u001D¡¾å&QàËu\u0089\u0093Á÷"));
 
 		private static int nextId = 0;
 

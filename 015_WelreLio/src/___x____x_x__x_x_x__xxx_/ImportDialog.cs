@@ -980,7 +980,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 
 	private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger
-		Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("]xr\\WMZTo\u000C*%6\u0010\u0004\u0002WÉêþúî×îØÙÓ©ª", ""));
+		Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(Decode("]xr\\WMZTo\u000C*%6\u0010\u0004\u0002WÉêþúî×îØÙÓ©ª", ""));
 }
 #pragma warning restore 67
 }

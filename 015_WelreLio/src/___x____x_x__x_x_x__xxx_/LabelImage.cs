@@ -10,7 +10,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
 	public class LabelImage : DrawingImage
 	{
-		private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("Ðã÷ÛÒÆÇÛ\u0092\u0087¯¢³«\u0089\u009DÚ¶fddLwIXSS6\0=69\0", "\u0003TGå¹j\u0092"));
+		private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(Decode("Ðã÷ÛÒÆÇÛ\u0092\u0087¯¢³«\u0089\u009DÚ¶fddLwIXSS6\0=69\0", "\u0003TGå¹j\u0092"));
 
 		private __xx_xxxxxxxxx_xxxx_xxxx label;
 		private int leftOffset;

@@ -304,6 +304,6 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             return new string(chars);
         }
 
-        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("ÄÿûçÞÒÓ¯æ\u008B³®\u008F\u009F\u009D\u0089/[vx~kEwA)3\n<=\u000F\u0005\u0016", "·ú2«|C\u0018`c\u0001¾"));
+        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(Decode("ÄÿûçÞÒÓ¯æ\u008B³®\u008F\u009F\u009D\u0089/[vx~kEwA)3\n<=\u000F\u0005\u0016", "·ú2«|C\u0018`c\u0001¾"));
     }
 }

@@ -16,7 +16,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
     public partial class RelatedThoughtsPanel : Xwt.VBox
     {
-        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _______xx__x___x_xx_x_x = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x("TheGraph");
+        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _______xx__x___x_xx_x_x = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger("TheGraph");
         private static readonly int _xx__xxxxxxxx___x___x__ = 252;
 
         public void __xxx__xx_x_xxxxx__xx___(List<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx> thoughts)

@@ -48,7 +48,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
         }
         
-        static readonly Logging.ILogger Log = Logging._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("", "êEñFñ9"));
+        static readonly Logging.ILogger Log = Logging._xx_x_x__xxx____x_x__.GetLogger(DecodeString("", "êEñFñ9"));
 
         public SplashWindow(string headerText, string subText, bool showOption, string optionText, bool closeOnClick)
             : base(__x_xx_x_____xx_x_xxxx_x._____xxx__xx_xxxxxxx_xxx?.Content)

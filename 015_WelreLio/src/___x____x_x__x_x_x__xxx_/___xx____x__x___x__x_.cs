@@ -30,7 +30,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_;
 
 public class ___xx____x__x___x__x_ : RoundedPopupWindow
 {
-    private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("Sfp^QKXV\u0011\u0002('0\u0016\u0006\0Y2ìÿçÊÎØÀÀØ¶", "úØHêª^\u0086"));
+    private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = _xx_x_x__xxx____x_x__.GetLogger(DecodeString("Sfp^QKXV\u0011\u0002('0\u0016\u0006\0Y2ìÿçÊÎØÀÀØ¶", "úØHêª^\u0086"));
 
     public const int __xxxxxxxxxxx_xx_x_xx_x = 16;
 

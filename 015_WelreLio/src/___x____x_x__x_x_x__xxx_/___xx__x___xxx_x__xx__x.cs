@@ -102,6 +102,6 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             base.Dispose(disposing);
         }
 
-        protected static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _xx_xxxx___xx____x_x__x = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("µ\u0080\u008A´\u008Fde}4eM\\]I+;|\u001A\u000F\n\u0003\u001A\u0012ÀâøôûÔÈÚë\u00AD¹¿¡»\u0097", ""));
+        protected static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _xx_xxxx___xx____x_x__x = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(Decode("µ\u0080\u008A´\u008Fde}4eM\\]I+;|\u001A\u000F\n\u0003\u001A\u0012ÀâøôûÔÈÚë\u00AD¹¿¡»\u0097", ""));
     }
 }

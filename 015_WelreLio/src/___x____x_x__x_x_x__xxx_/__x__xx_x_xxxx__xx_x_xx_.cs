@@ -36,7 +36,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
         /// </summary>
         private Action _onCurrentAttachmentChanged;
 
-        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeText("ÉÌÎðË¡®\u00A0û\u0098\u0086\u0099\u009A\u008Cow TxGkEL^%%9>\u000C\u001D'\u001E\u001Aâéç", ""));
+        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(DecodeText("ÉÌÎðË¡®\u00A0û\u0098\u0086\u0099\u009A\u008Cow TxGkEL^%%9>\u000C\u001D'\u001E\u001Aâéç", ""));
         private static bool _folderCreated = false;
         private static bool _storeFilled = false;
         private static List<__xx_xx_xxxxxx_x_xx__xx_> _fileItems = null;

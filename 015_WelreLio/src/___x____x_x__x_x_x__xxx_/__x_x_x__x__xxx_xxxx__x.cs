@@ -59,7 +59,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		private bool tipsBarVisible;
         private const int Version = 1;
         private static System.DateTime lastIdCheck = System.DateTime.MinValue;
-        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("©miQh@AA\u0018y!89-\u000F\u0017@7\u000EâãÿÎöÃÚ÷Ô¬½¢¸²", "c¡d\u0094\u007FSòO"));
+        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(DecodeString("©miQh@AA\u0018y!89-\u000F\u0017@7\u000EâãÿÎöÃÚ÷Ô¬½¢¸²", "c¡d\u0094\u007FSòO"));
         private System.Tuple<System.Guid, System.Guid, string> pendingEditorText;
         private ___xx____x__x___x__x_ activePopup;
         private bool overlayMode;

@@ -15,7 +15,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 	{
 		protected Action __xx_x_____x_x__x__xx_x;
 
-		private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString(
+		private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(DecodeString(
             "\u008C·\u0083¯\u0086\u009Ajd?\\zUF@T2g\u000281\u0011.\u0001\u001BèæËÿüÈÄÕ", ""));
 		private static readonly List<_x____xx_____xxx_xxxx_> openDialogs = new List<_x____xx_____xxx_xxxx_>();
 		private bool primaryHadFocus;

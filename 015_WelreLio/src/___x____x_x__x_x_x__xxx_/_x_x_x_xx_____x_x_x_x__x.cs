@@ -78,7 +78,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         private List<String> recentIcons = new List<String>();
 
-        static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("", "\u0012FtùwT\u0087(gqB"));
+        static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(Decode("", "\u0012FtùwT\u0087(gqB"));
 
         DateTime excludeFrom = DateTime.MinValue;
         DateTime excludeUntil = DateTime.MinValue;

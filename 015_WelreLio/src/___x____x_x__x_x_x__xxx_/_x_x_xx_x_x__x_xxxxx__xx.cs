@@ -430,7 +430,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
         }
 
-        private static readonly ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(_x_x_xx_x_x__x_xxxxx__xx.Decode("", ""));
+        private static readonly ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(_x_x_xx_x_x__x_xxxxx__xx.Decode("", ""));
         private static int _tempFileCounter = 1;
         private static List<_x_x_xx_x_x__x_xxxxx__xx> _instances = new List<_x_x_xx_x_x__x_xxxxx__xx>();
     }

@@ -9,7 +9,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 {
     public partial class _x_x_xxxx_x__x___xxx_x_x : RoundedPopupWindow, CancellableDialog
     {
-        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("", ""));
+        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(Decode("", ""));
         private WelreLio._xx_xx_x__xx______x____x.__x_xx____x_xxx__xx_x_xx brain;
         private _x_x_x_xx_x_____x__xx___ calendar;
         private const int DefaultReminderMinutes = 10;

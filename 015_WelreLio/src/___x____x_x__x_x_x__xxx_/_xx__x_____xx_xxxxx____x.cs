@@ -438,6 +438,6 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
         #endregion
 
-        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("~Y]}4,=5L-\u0015\u0004\u0015ñãã´âÉÃÓÓ\u00A0ª\u00A0\u009C\u0096\u0082\u0080\u0081°mxfNICIPH", ""));
+        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__.GetLogger(DecodeString("~Y]}4,=5L-\u0015\u0004\u0015ñãã´âÉÃÓÓ\u00A0ª\u00A0\u009C\u0096\u0082\u0080\u0081°mxfNICIPH", ""));
     }
 }

@@ -209,6 +209,6 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
             }
         }
 
-        protected static readonly ___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _xx_xxxx___xx____x_x__x = ___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("!\u0014æÈãùöÈ\u0083ðÞ±¢¤¸®Ë¤\u009A\u009FphbtvLORV\u0015  #:\u000C\u001F\u0001)ï÷áãùÑ", ""));
+        protected static readonly ___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _xx_xxxx___xx____x_x__x = ___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(DecodeString("!\u0014æÈãùöÈ\u0083ðÞ±¢¤¸®Ë¤\u009A\u009FphbtvLORV\u0015  #:\u000C\u001F\u0001)ï÷áãùÑ", ""));
     }
 }

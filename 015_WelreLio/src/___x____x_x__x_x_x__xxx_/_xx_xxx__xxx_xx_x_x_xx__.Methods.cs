@@ -219,7 +219,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 			return new string(chars);
 		}
 
-		private static readonly ILogger Logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("*íéÑèÀÁÁ\u0098ù¡¸¹\u00AD\u008F\u0097À¥\u009Dw\u007FwZOIHYU >\u00151>\n\u0002\u0013", ""));
+		private static readonly ILogger Logger = _xx_x_x__xxx____x_x__.GetLogger(Decode("*íéÑèÀÁÁ\u0098ù¡¸¹\u00AD\u008F\u0097À¥\u009Dw\u007FwZOIHYU >\u00151>\n\u0002\u0013", ""));
 
 		private static readonly string ExpandedIconPath = Decode("\u0095\u00A0ª\u0094¯\u0085\u0082\u009C×Em|}iK[\u001Cp-&)0/M(\u0004\u000C\u000BéãçµçÑÀÖÐ¡\u008D¡¨\u008E\u009FÂ\u0099\u008D`b=jOO", "");
 

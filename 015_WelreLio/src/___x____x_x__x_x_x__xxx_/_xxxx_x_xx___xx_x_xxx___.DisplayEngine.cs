@@ -8,7 +8,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 		private const double RowSpacing = 0d;
 		private const double ColorIconSize = 20d;
 
-		private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("~Y]}4,=5L-\u0015\u0004\u0015ñãã´êÍÕ×é«¤¾»\u0081\u0095", "e\u0017áË\u0093."));
+		private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(DecodeString("~Y]}4,=5L-\u0015\u0004\u0015ñãã´êÍÕ×é«¤¾»\u0081\u0095", "e\u0017áË\u0093."));
 		private static HashSet<_xxxx_x_xx___xx_x_xxx___> PendingLayouts = new HashSet<_xxxx_x_xx___xx_x_xxx___>();
 		private static bool _deferredLayoutScheduled = false;
 		private static List<_x_x_xx_x__xxx__xxx_x__> _styleMenuItems = null;

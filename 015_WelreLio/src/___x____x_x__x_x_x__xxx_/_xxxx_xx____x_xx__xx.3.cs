@@ -10,7 +10,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
     /// </summary>
     public partial class _xxxx_xx____x_xx__xx : VBox, Ixlerio.Notes.IIxlerioNotesEditor
     {
-        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _x__xxx__x__xx_x = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(nameof(_xxxx_xx____x_xx__xx));
+        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _x__xxx__x__xx_x = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(nameof(_xxxx_xx____x_xx__xx));
 
         public void _xx_xx_____x__xxxxx_xxx_(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx thought, bool useDefault)
         {

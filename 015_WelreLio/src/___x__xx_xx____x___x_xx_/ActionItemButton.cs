@@ -142,7 +142,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             context.SetColor(___xx__x_x____x___x_x__.__xx_x_xxxxxx__xxxx__xx);
             context.Stroke();
         }
-        private static readonly ILogger Logger = _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(SecretConstants.tag);
+        private static readonly ILogger Logger = _xx___x_xx__x___x_x_x_x.GetLogger(SecretConstants.tag);
 
         private static string DecodeString(string value, string key)
         {

@@ -351,7 +351,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
 
 
-		static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Logger = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode ("", "Þ<«\u0085Ñ"));
+		static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Logger = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(Decode ("", "Þ<«\u0085Ñ"));
 
 
 

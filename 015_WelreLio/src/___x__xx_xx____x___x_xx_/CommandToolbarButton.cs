@@ -22,7 +22,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
 	public class CommandToolbarButton
 	{
-		private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Log = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("1\u0004\u00168óéæø³àÎÁÒ´¨¾û\u0088\u008C\u0085\u009D\u009AauL`hWE_qQ \"", "= +Üz\u0083Å\\8E»"));
+		private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Log = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(Decode("1\u0004\u00168óéæø³àÎÁÒ´¨¾û\u0088\u008C\u0085\u009D\u009AauL`hWE_qQ \"", "= +Üz\u0083Å\\8E»"));
 
 		private string tooltipBase;
 		public __xx_x_x_xxx_xxx_xx_ _xx_xx__xx__xxxxx__xxx { get; private set; }

@@ -252,6 +252,6 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         /// <summary>
         /// 页面的记录器
         /// </summary>
-        private static readonly ILogger Logger = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(DecryptString("", "\u0007\u0083_,íÀ"));
+        private static readonly ILogger Logger = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(DecryptString("", "\u0007\u0083_,íÀ"));
     }
 }

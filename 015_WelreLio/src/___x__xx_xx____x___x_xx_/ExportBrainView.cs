@@ -385,7 +385,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
             _xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx._xx____x____xx_xx___x__x(backgroundProcess);
         }
 
-        private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Logger = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("¥\u0090eE|tuM\u0004u]L-9;+L,\u0008\u0007\u0011÷ø×óÀÄÀÑ", "®ùyÏ«tÞ\u0002"));
+        private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Logger = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(Decode("¥\u0090eE|tuM\u0004u]L-9;+L,\u0008\u0007\u0011÷ø×óÀÄÀÑ", "®ùyÏ«tÞ\u0002"));
 
         private enum ExportState
         {

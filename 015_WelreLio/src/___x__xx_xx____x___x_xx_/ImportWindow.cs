@@ -29,7 +29,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         private static readonly Logging.ILogger
             Log =
-            Logging._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("", "wV\u0086t"));
+            Logging._xx___x_xx__x___x_x_x_x.GetLogger(Decode("", "wV\u0086t"));
 
         private Importers.___xx__x_x_x__xxxxxxx__ _importPlan;
 

@@ -63,6 +63,6 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
    return new string(chars);
   }
         private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Logger =
-            WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("\u00E7\u00D2\u00A4\u008A\u00BD\u00B7\u00B4\u008A\u00C5\u00B6\u009Crc{ym\ni@X))\r:1\u000E\u000B\u001F\u001C", "^W\u00EF\u000E\u00EC9\u00C9"));
+            WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(Decode("\u00E7\u00D2\u00A4\u008A\u00BD\u00B7\u00B4\u008A\u00C5\u00B6\u009Crc{ym\ni@X))\r:1\u000E\u000B\u001F\u001C", "^W\u00EF\u000E\u00EC9\u00C9"));
     }
 }

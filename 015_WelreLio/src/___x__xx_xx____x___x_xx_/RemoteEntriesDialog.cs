@@ -9,7 +9,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_;
 
 public class RemoteEntriesDialog:__x_xxx__x_x__x____x_
 {
-    readonly static ILogger Log=_xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(DecodeString("ÏÊÌòÅß¬¢ý\u009E\u0084\u009B\u0084\u0082\u0092u\"^{OIHSx<?7+\u000E\u0006\u00024\u001FàåäöëÕéÝÚ®¦·","\u0088/öìo(,"));
+    readonly static ILogger Log=_xx___x_xx__x___x_x_x_x.GetLogger(DecodeString("ÏÊÌòÅß¬¢ý\u009E\u0084\u009B\u0084\u0082\u0092u\"^{OIHSx<?7+\u000E\u0006\u00024\u001FàåäöëÕéÝÚ®¦·","\u0088/öìo(,"));
     readonly __x_xxxxxxx___xxx__xx__x remoteService;
     Button removeButton;
     DataField<String> textField=new();

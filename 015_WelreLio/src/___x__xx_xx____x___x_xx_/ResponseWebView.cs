@@ -16,7 +16,7 @@ public class ResponseWebView : IDisposable
     
     private readonly int _id;
 
-    private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger s_logger = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("/êìÒåÿÌÂ\u009Dþ¤»¤¢²\u0094Å¡\u0090lxcsJAIeK!7>0.", ""));
+    private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger s_logger = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(Decode("/êìÒåÿÌÂ\u009Dþ¤»¤¢²\u0094Å¡\u0090lxcsJAIeK!7>0.", ""));
 
     private static int s_nextId = 0;
     private static Dictionary<int, ResponseWebView> s_instances = new Dictionary<int, ResponseWebView>();

@@ -28,7 +28,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         private Xwt.Widget testWidget;
         private WelreLio._____x___xxxx_xxx_xx_xx.ISkiaTestView testView;
         static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Log =
-            WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("Cv@nA[(&a\u00128\u0017\0\u0006\u0016ð©Ï÷óÖÞõÑÞª¢³", "°\u0012?\u0015¿´"));
+            WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(Decode("Cv@nA[(&a\u00128\u0017\0\u0006\u0016ð©Ï÷óÖÞõÑÞª¢³", "°\u0012?\u0015¿´"));
 
         private int LeftColumnX
         {

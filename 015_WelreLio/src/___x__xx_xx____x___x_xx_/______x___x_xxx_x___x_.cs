@@ -30,7 +30,7 @@ using ThemeColors = ___xx__x_x____x___x_x__;
 
 public partial class ______x___x_xxx_x___x_ : VBox
 {
-	private static readonly ILogger Log = LogManager._xx_x___x_x__x_____xxx_(___x_xx_xx_x__x___x___x("LwCoFZ+'~\u0013;\u0016\u0007\u0007\u0015ñ¦ÝóíËÙÆé¡©«¹", ";l\u008Bä¥."));
+	private static readonly ILogger Log = LogManager.GetLogger(___x_xx_xx_x__x___x___x("LwCoFZ+'~\u0013;\u0016\u0007\u0007\u0015ñ¦ÝóíËÙÆé¡©«¹", ";l\u008Bä¥."));
 
 	private static readonly int PanelWidth = 252;
 

@@ -136,7 +136,7 @@ public class ___x__xxx_xxxxxx_xx_____ : _xx_x_x_x______x_xx_x
 
 	private const int MaxRecentImages = 144;
 
-	private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Log = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(DecodeString("ÃöÀîÁÛ¨¦á\u0092¸\u0097\u0080\u0086\u0096q&FurJo[X,()", "¹3ïºò"));
+	private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Log = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(DecodeString("ÃöÀîÁÛ¨¦á\u0092¸\u0097\u0080\u0086\u0096q&FurJo[X,()", "¹3ïºò"));
 
 	private int thumbnailSize = 40;
 

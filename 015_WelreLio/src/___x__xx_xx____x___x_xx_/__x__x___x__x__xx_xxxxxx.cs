@@ -62,7 +62,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
         protected readonly _x_xxxxxx_x__xx_x__x___x __x_x_xx__x_x_____xxx__x = _xxxxxxxx_xx__x___xx_x__.___x_xxx_x__xx_xxxxx_xx;
 
-        protected static readonly ILogger _xx_x______x___x_xxx_x = _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(DecodeString("wBTzM'$:u&\u000C\u0003\u001C\nêü½ÔÎÜÊÅé¬®¿¼¤\u008E\u008F\u0099\u0093c", ""));
+        protected static readonly ILogger _xx_x______x___x_xxx_x = _xx___x_xx__x___x_x_x_x.GetLogger(DecodeString("wBTzM'$:u&\u000C\u0003\u001C\nêü½ÔÎÜÊÅé¬®¿¼¤\u008E\u008F\u0099\u0093c", ""));
 
         public __x__x___x__x__xx_xxxxxx(_____xx___xx_xx_xx_xxx theme) : base()
         {

@@ -16,7 +16,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
     {
         #region Fields
 
-        private readonly static WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Log = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Unscramble("", "Õ²\u00AD\u0004\u0080{"));
+        private readonly static WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Log = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(Unscramble("", "Õ²\u00AD\u0004\u0080{"));
 
         private bool _initialized;
         private WelreLio.___x__xx_xx____x___x_xx_._x___xxxx___xx__x_xx_xxx._xx__xx_xxx_x_x__xx___xx _homeThoughtView;

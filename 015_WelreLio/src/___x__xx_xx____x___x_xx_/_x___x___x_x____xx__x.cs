@@ -25,7 +25,7 @@ public class _x___x___x_x____xx__x {
 
 	public bool __xxx_xxxx___x_xx_x_x_x;
 
-	private static readonly ILogger Log = _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_( Decode( "rEQy0(99p!\t\0\u0011õçÿ¸ÉÌÎßÜ", "" ) );
+	private static readonly ILogger Log = _xx___x_xx__x___x_x_x_x.GetLogger( Decode( "rEQy0(99p!\t\0\u0011õçÿ¸ÉÌÎßÜ", "" ) );
 
 	public string __x_x__x____x__xx____xx => filePath;
 

@@ -15,7 +15,7 @@ using Xwt;
 
 namespace WelreLio.___x__xx_xx____x___x_xx_ {
     public partial class __xxx_x______xx_x__x____ {
-        private static readonly ILogger _log = _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(__x_xxxxxx_x_xxx_xx___("¢\u0095`Na{HF\x01rX7 &6\x0010I-\x001A\x0011îëÿüÒÇÃÕÜ§»", "\x0017Ø\u0095q-"));
+        private static readonly ILogger _log = _xx___x_xx__x___x_x_x_x.GetLogger(__x_xxxxxx_x_xxx_xx___("¢\u0095`Na{HF\x01rX7 &6\x0010I-\x001A\x0011îëÿüÒÇÃÕÜ§»", "\x0017Ø\u0095q-"));
 
         private static Dictionary<string, ____x_xxxxx_x_x___x___x.__x_xx__xx_x_xx_x_x__xx> _commandsByName = new Dictionary<string, ____x_xxxxx_x_x___x___x.__x_xx__xx_x_xx_x_x__xx>();
 

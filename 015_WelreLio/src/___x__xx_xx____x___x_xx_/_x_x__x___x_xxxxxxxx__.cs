@@ -19,7 +19,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         private const int VerticalPadding = 16;
         private float _textHeight;
 
-        private static readonly ILogger _logger = _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_("");
+        private static readonly ILogger _logger = _xx___x_xx__x___x_x_x_x.GetLogger("");
 
         private ___x___________xx_x_xx._x____x_xx_____xx_xx_x_ Brain => _host.__xxx_xxxx_________x_;
 

@@ -55,7 +55,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 			return result;
 		}
 
-		private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger _x___x_xx_xxxxxx___xxx__ = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(____xx_xx_______x__xxx("2\u0005\u00119ðèùù°áÉÀÑµ§¿ø\u0096\u0081\u0091\u0093·n|jeX@BFV2", "×\u008B»GÕ\u0098M]yvçt½Bè"));
+		private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger _x___x_xx_xxxxxx___xxx__ = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(____xx_xx_______x__xxx("2\u0005\u00119ðèùù°áÉÀÑµ§¿ø\u0096\u0081\u0091\u0093·n|jeX@BFV2", "×\u008B»GÕ\u0098M]yvçt½Bè"));
 		private static bool __x____x_xx__xxx_xx_____ = false;
 		private static readonly string _xxxxx__xx__x__xxx______ = ____xx_xx_______x__xxx("¿ÅÙ\u00AD[7#,A\u0008\u0003m\u0017\u0017\u0004\u0016dv[4[^\"ª¤Èª\u008C\u0091î\u009Bû¥æ´\u0084\u009Bß\u0093Ø§4&+X\raO\u0018Z\u001E1e%r=]YBÃ¤Öö³ÃñÈ\u008E¼å\u0094æðÝªß¿`%iKf\u0010V\u001Fbpjw\u0014q%\u000B\\\u001E\"ý¼¦æ\u008Bõ\u009F\u0099Ú¤¸²\u0086Î\u0085\u008BÛ\u0094hmt\u007FRt\0\u001Eftfk\u0018M!\u000FX\u001AÞñ©å²ý\u009D\u0099\u0082\u0083ä\u0096¶ó\u0083±\u0088Î\u007F$K'3\u001Cm\u001E| e)\u000B&P\u0016_\"°ª·Ô±åË\u009CÞâ½ù©ö¹ÙÝÎ¿+Ku6DtK\u0006\u000C8e\u000FtI\u0018\u0001\u0011\u0001óîðéÜÍÞÒÀ°¼¶¤¸\u008F\u008BÝ", "§[-³\u000BZt\u0016");
 		private static readonly Regex __xxxx_xx__x______xx_ = new Regex(_xxxxx__xx__x__xxx______, RegexOptions.Compiled);

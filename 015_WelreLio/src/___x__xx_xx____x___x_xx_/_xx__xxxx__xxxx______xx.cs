@@ -9,7 +9,7 @@ using KtpType = WelreLio._xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.__x__xx
 #nullable enable
 namespace WelreLio.___x__xx_xx____x___x_xx_ {
     public class _xx__xxxx__xxxx______xx : Xwt.VBox {
-        private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger logger = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_( Unscramble( "", "\u000Cy\"q3Îë\u008D" ) );
+        private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger logger = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger( Unscramble( "", "\u000Cy\"q3Îë\u008D" ) );
         private readonly ___x_xx_xx_x_x___x_xxx_ app;
         public readonly ____x____x_xxxxxxxxx_xx __xx_xx_xx___xxxxx____xx;
         public readonly string _x_xx_xx_xx_x___xx__;

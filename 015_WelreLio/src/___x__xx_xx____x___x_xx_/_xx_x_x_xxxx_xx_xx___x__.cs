@@ -22,7 +22,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
         private _x__x_x__x__xxxx_x__xxxx<string> _hoverThrottle;
         private __x_xx_x_xxxxx_x_xxxxxxx _hoveredItem;
 
-        protected static readonly ILogger _xx_x______x___x_xxx_x = _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_("");
+        protected static readonly ILogger _xx_x______x___x_xxx_x = _xx___x_xx__x___x_x_x_x.GetLogger("");
         private static readonly string ThrottleKey = DecodeString("8\n\u0003", "iMs4Ú{@}q\\2\r\u0092\u008Fñµ\u009A");
         private static readonly string ThrottleValue = "";
 

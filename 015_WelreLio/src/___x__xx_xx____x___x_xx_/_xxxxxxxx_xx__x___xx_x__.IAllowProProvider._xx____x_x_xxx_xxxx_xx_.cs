@@ -231,7 +231,7 @@ namespace WelreLio.___x__xx_xx____x___x_xx_
 
     private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger __xx__xx_x_xx_xx_xxxxxxx =
       WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.
-        _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(
+        _xx___x_xx__x___x_x_x_x.GetLogger(
           _x_x_x_xxxx__xxxxxxxx_xx(
             "ÍÈÂìÇÝª¤ÿ\u009Cº\u0095\u0086\u0080\u0094s$Sj~OCp^1\"$8.", "±7p@jo°ö*ò"));
 

@@ -16,7 +16,7 @@ namespace WelreLio.___x_x_x_xx_x_x_x_x_x____
 {
 	public class __x_xxxx___xx____x_xxx__ : IBrainDataExporter
 	{
-		private static readonly ILogger logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("\u0017\"4\u001A-\u0007\u0004\u001AUÆìãüêÊÜ\u009Dÿ¹¸\u00A0¤©\u0081\u0099\u0081×GgcrxVi@X))\n4(\u0002/\t\u0008\u0010ôùñé", "ï\u0095Ãù³\u0011ü"));
+		private static readonly ILogger logger = _xx_x_x__xxx____x_x__.GetLogger(Decode("\u0017\"4\u001A-\u0007\u0004\u001AUÆìãüêÊÜ\u009Dÿ¹¸\u00A0¤©\u0081\u0099\u0081×GgcrxVi@X))\n4(\u0002/\t\u0008\u0010ôùñé", "ï\u0095Ãù³\u0011ü"));
 
 		public string __x_x__xxxxx_x___xx____x => Decode("ñÃ²¦¢£»\u0097Âµ\u0095nmuem", "I\rá|-&²Ìü\u009F\u0082×È");
 

@@ -15,7 +15,7 @@ namespace WelreLio.___x_x_x_xx_x_x_x_x_x____
 {
 	public class _x_xxxxxxxxx_x_x_xxxxxx : IBrainDataExporter
 	{
-		private static readonly ILogger logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("1\u0004\u00168óéæø³àÎÁÒ´¨¾û\u0099\u009B\u009A\u009E\u008Atb|f2wOILp3982\u000C\u000C2\u0005\u001Fìâ×ûÕÉêÎÍ«¹¦¼\u0092", "¾è5\u0088é\u00A0\u00906j"));
+		private static readonly ILogger logger = _xx_x_x__xxx____x_x__.GetLogger(Decode("1\u0004\u00168óéæø³àÎÁÒ´¨¾û\u0099\u009B\u009A\u009E\u008Atb|f2wOILp3982\u000C\u000C2\u0005\u001Fìâ×ûÕÉêÎÍ«¹¦¼\u0092", "¾è5\u0088é\u00A0\u00906j"));
 
 		public string __x_x__xxxxx_x___xx____x => Decode("", "Óín\u009AYÌ\u009B]");
 

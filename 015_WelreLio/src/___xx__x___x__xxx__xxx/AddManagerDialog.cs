@@ -479,6 +479,6 @@ public class AddManagerDialog : __x_xx_x_xx_x_____x__x
     }
 
     private static readonly ___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger =
-        ___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(
+        ___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(
             Decode("9\u001C\u001EÀûñþð\u008BèÖÉª¼\u00A0¦ó¢\u0082\u009C\u009D@fkDxTGSZ%\u0003'40\u000C\r", "_H£\"wÚ\u0008S\u008Fõ]"));
 }

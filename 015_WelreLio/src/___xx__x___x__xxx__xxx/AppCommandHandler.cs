@@ -28,7 +28,7 @@ public class AppCommandHandler {
             ((Xwt.WindowFrame)_x_xxx____x_x_x_xxxx_xxx._xxxxx__xx_xx_xx_xxx_x_(null)).Show();
         }
     }
-    private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Log = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(DecodeString("«îåÚ×÷ÿô¨½¼¿¸¼", "\x376\x353\x34b\x357\x338\x34e\x370\x34b\x325\x35d\x34f\x342\x356\x343\x358\x35d\x347\x340\x325\x327\x32b\x331\x310\x329\x320\x325\x30f\x30e\x30b\x316\x354\x316\x302\x33c\x311\x335"));
+    private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Log = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(DecodeString("«îåÚ×÷ÿô¨½¼¿¸¼", "\x376\x353\x34b\x357\x338\x34e\x370\x34b\x325\x35d\x34f\x342\x356\x343\x358\x35d\x347\x340\x325\x327\x32b\x331\x310\x329\x320\x325\x30f\x30e\x30b\x316\x354\x316\x302\x33c\x311\x335"));
     private static string DecodeString(string value, string key) {
         char seed = (char)(key[0] + key[1] + key[2] + key[3]);
         char[] chars = value.ToCharArray();

@@ -11,7 +11,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 		public const int TileSize = 256;
 		public const int TileMargin = 20;
 
-		private static readonly ___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Log = ___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Unscramble("Cv@nA[(&a\u00128\u0017\0\u0006\u0016ð©ÌçýÊÄýÑÌ²\u0084\u00A0¾\u008F", ""));
+		private static readonly ___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Log = ___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(Unscramble("Cv@nA[(&a\u00128\u0017\0\u0006\u0016ð©ÌçýÊÄýÑÌ²\u0084\u00A0¾\u008F", ""));
 
 		private ___x__xx_xxx__x__xx_xx_.__xxx___x_xxxx____xxx___ imageRecord;
 		private ___x__xx_xxx__x__xx_xx_._xxx_x_xx_x________xx_.__x_xxx_x___x_x_x_x__x__ thought;

@@ -81,7 +81,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
             instances.Remove(id);
         }
 
-        private static readonly ILogger logger = _x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(DecodeString("ePZ\u0004?52\u000CG4\u0012\rîøüê\u008FûÆÛÍ¨®\u0085¼\u0082°\u009C\u0094\u008Ctn`", "\u0096#é\u008DÜµ"));
+        private static readonly ILogger logger = _x_xxxx_xxxxxxxxx_x__x_x.GetLogger(DecodeString("ePZ\u0004?52\u000CG4\u0012\rîøüê\u008FûÆÛÍ¨®\u0085¼\u0082°\u009C\u0094\u008Ctn`", "\u0096#é\u008DÜµ"));
         private static int nextId = 0;
         private static Dictionary<int, HtmlContentView> instances = new Dictionary<int, HtmlContentView>();
 

@@ -182,7 +182,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			ctx.Stroke();
 		}
 
-		private static readonly ILogger Log = _x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(
+		private static readonly ILogger Log = _x_xxxx_xxxxxxxxx_x__x_x.GetLogger(
 			DecodeString("ÜçóßÖÊÛ×î\u0083«¦·\u0097\u0085\u0081ÖAszt\u007FKGTVK\u0015\"!)\u0001\u000C2\u0002\nñãý", "³§¦\u0086`âÇ\u0080"));
 
 	}

@@ -19,7 +19,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         }
 
         private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Log =
-            WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x("__a6a83fa6");
+            WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger("__a6a83fa6");
 
         public ImageDownloadCanvas()
         {

@@ -48,7 +48,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
             Spacing = 0;
         }
 
-        static readonly ILogger _log = _x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x( Decode( "n)-\r$<\r\u0005\\=åôåáóÓ\u0084üÝÛ¯¬\u0084·\u0083\u0090\u0095\u0085¶i~`", "" ) );
+        static readonly ILogger _log = _x_xxxx_xxxxxxxxx_x__x_x.GetLogger( Decode( "n)-\r$<\r\u0005\\=åôåáóÓ\u0084üÝÛ¯¬\u0084·\u0083\u0090\u0095\u0085¶i~`", "" ) );
 
         protected override void Dispose( bool disposing ) {
             Stop();

@@ -11,7 +11,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 {
     public class NotebookImageResolver
     {
-        private static readonly _x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x("");
+        private static readonly _x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger("");
         private static Image? cachedStubIcon;
 
         public NotebookImageResolver()

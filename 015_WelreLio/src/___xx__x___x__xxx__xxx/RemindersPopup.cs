@@ -35,7 +35,7 @@ public sealed class RemindersPopup : _xxx_xxxxx____xxxxx___
 
 	private VBox _contentBox;
 
-	private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(DecodeString("ÇòÄêÝ×Ôªå\u0096¼\u0093\u008C\u009A\u009A\u008C*JqzOR@Ax*+=78", "ñâ9\u0085Sãò"));
+	private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(DecodeString("ÇòÄêÝ×Ôªå\u0096¼\u0093\u008C\u009A\u009A\u008C*JqzOR@Ax*+=78", "ñâ9\u0085Sãò"));
 
 	private static readonly double ButtonMarginRight = WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._xxx_xxxxxxxxx_x____xxxx ? 0.0 : 5.0;
 

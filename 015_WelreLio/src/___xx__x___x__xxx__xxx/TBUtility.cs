@@ -16,7 +16,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 		private static HashSet<string> resourceNames;
 		private static Image cachedPlaceholderIcon;
 
-		private static readonly ___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger logger = ___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Decode("", ""));
+		private static readonly ___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger logger = ___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(Decode("", ""));
 		private static Dictionary<string, Image> imageCache = new Dictionary<string, Image>();
 
 		private static bool isDialogShown = false;

@@ -222,7 +222,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                   );
       }
 
-      private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x( Decode("-èâÌçýÊÄ\u009FüÚµ¦\u00A0´\u0092Ç¤\u009F\u009Bkh", "H|Br»¯ë{"));
+      private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger( Decode("-èâÌçýÊÄ\u009FüÚµ¦\u00A0´\u0092Ç¤\u009F\u009Bkh", "H|Br»¯ë{"));
       /// <summary>
       /// Reads the first integers of the file as a content signature
       /// </summary>

@@ -20,7 +20,7 @@ using Xwt;
 /// </summary>
 public partial class _______x_xxx__xx_xxxx_x : VBox, IIxlerioNotesEditor
 {
-    private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Log = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(____xx_x____xx__x_x____("~Y]}4,=5L-\u0015\u0004\u0015ñãã´êÍÕ×ó«¿·ª¥\u0083\u0087\u0081\u0093v", ""));
+    private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Log = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(____xx_x____xx__x_x____("~Y]}4,=5L-\u0015\u0004\u0015ñãã´êÍÕ×ó«¿·ª¥\u0083\u0087\u0081\u0093v", ""));
 
     private static bool sharedFlag = false;
 

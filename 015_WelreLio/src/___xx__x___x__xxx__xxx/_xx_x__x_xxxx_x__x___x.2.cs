@@ -62,7 +62,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			private List<Guid> thoughtIds;
 		}
 
-		private static readonly ___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Log = ___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(__xxxxx__xx_____x____x("KNHvI# >y\u001A\0\u001F\u0018\u000Eîø¡ÄøÔÄÀÍ\u0090¦\u00A0°°", "6AÍÙëM_\u009E\u0008^Ô"));
+		private static readonly ___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Log = ___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(__xxxxx__xx_____x____x("KNHvI# >y\u001A\0\u001F\u0018\u000Eîø¡ÄøÔÄÀÍ\u0090¦\u00A0°°", "6AÍÙëM_\u009E\u0008^Ô"));
 
 		private static readonly int DefaultWidth = 252;
 

@@ -43,7 +43,7 @@ namespace WelreLio.___xxxxx___x____x_______
         private string _defaultThicknessText = WelreLio._x_xx__xx_____xxx___x__x.______x_x__xxxx_x_xx__._x____x_x______x_______x(DecodeString("ÀâóõÏÀ\u0080ùÕ\u00AD¡\u0081ª°\u0096\u0088\u0086\u008Fjob6[CKUN.=", "â1\tg\u0084\u0006"), 0, false);
         private List<Widget> _containers = new List<Widget>();
 
-        private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(DecodeString("ÝøòÜ×ÍÚÔï\u008Cª¥¶\u0090\u0084\u0082×Maa}MVDB\\23'0/'\u0003\u0010\u0014\u0010á", "Ê\u0085û=<\u009B^"));
+        private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(DecodeString("ÝøòÜ×ÍÚÔï\u008Cª¥¶\u0090\u0084\u0082×Maa}MVDB\\23'0/'\u0003\u0010\u0014\u0010á", "Ê\u0085û=<\u009B^"));
         private static readonly double ButtonMarginLeft = WelreLio.Common.PlatformInfo.IsGtk ? 0 : 10;
         private static readonly double ButtonWidth = WelreLio.Common.PlatformInfo.IsGtk ? 150 : 135;
 

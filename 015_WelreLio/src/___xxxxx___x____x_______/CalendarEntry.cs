@@ -6,7 +6,7 @@ namespace WelreLio.___xxxxx___x____x_______
 {
 	public class CalendarEntry : _x____xx_x______x_xx___x
 	{
-		private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(DecodeString("Pcw[RFG[\u0012\u0007/\"3+\t\u001DZ?ãýõÒðÑÞÊ", "¼Í)P\r\u0093"));
+		private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(DecodeString("Pcw[RFG[\u0012\u0007/\"3+\t\u001DZ?ãýõÒðÑÞÊ", "¼Í)P\r\u0093"));
 		public class DateChangedEventArgs : EventArgs
 		{
 			public DateTime Date { get; set; }

@@ -13,7 +13,7 @@ namespace WelreLio.___xxxxx___x____x_______
 {
     public class CalendarSelectionDialog : ___x____x_____x_xxxxxx_
     {
-        private static readonly ILogger Log = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(Decode(" \u0013çËâö÷Ë\u0082÷ß²£»¹\u00ADÊ¬\u009D\u0096fdjU|HN\\]!5\u001D0(\u0017\u0003\u001F\u001F\u000CÂäõ÷ÍÎ", "\u0015ñòzÑC"));
+        private static readonly ILogger Log = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(Decode(" \u0013çËâö÷Ë\u0082÷ß²£»¹\u00ADÊ¬\u009D\u0096fdjU|HN\\]!5\u001D0(\u0017\u0003\u001F\u001F\u000CÂäõ÷ÍÎ", "\u0015ñòzÑC"));
 
         private Button connectButton;
         private ListView calendarList;

@@ -432,6 +432,6 @@ namespace WelreLio.___xxxxx___x____x_______
             logger._x___xxx__xxxxxxx____xx_(_xx__xxxx_____xx___x_x_x._xxxxxxx_xxxx___x_x_x__x(T("", ""), Array.Empty<object>()), 360);
         }
 
-        private static readonly ILogger logger = _x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(T("o*,\u0012%?\u000C\u0002]>äûäâòÔ\u0085óÚ£¨»»¨§\u0083\u0090\u0094o`", "V¼\u0091\u0096§x7¤"));
+        private static readonly ILogger logger = _x_x_xxxx_x__xxxxx____x_.GetLogger(T("o*,\u0012%?\u000C\u0002]>äûäâòÔ\u0085óÚ£¨»»¨§\u0083\u0090\u0094o`", "V¼\u0091\u0096§x7¤"));
     }
 }

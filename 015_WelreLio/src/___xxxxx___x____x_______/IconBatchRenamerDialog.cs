@@ -15,7 +15,7 @@ namespace WelreLio.___xxxxx___x____x_______; public class ImportDialog : ___x___
 		Stopped,
 		Failed
 	}
-	private static readonly __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Logger = __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(DecodeString("", "½¿/\u0084´ÍO®\u000B"));
+	private static readonly __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Logger = __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(DecodeString("", "½¿/\u0084´ÍO®\u000B"));
 	private _x_xx__xx_____xxx___x__x.__xxxx_____xx____x__xxx._x_x_xx__xxx_x__xx_x_x_.__x___x__xx___x__x__xx__ _processResult;
 	private readonly List<_x_xx__xx_____xxx___x__x.__xxxx_____xx____x__xxx._x_x_xx__xxx_x__xx_x_x_.___xx__xxx__x___xxx_x> _importers;
 	private _x_xx__xx_____xxx___x__x.__xxxx_____xx____x__xxx._x_x_xx__xxx_x__xx_x_x_.___xx__xxx__x___xxx_x _selectedImporter;

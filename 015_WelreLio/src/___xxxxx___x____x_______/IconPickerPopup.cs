@@ -52,7 +52,7 @@ public class IconPickerPopup : __xx__x__x_x__xx_____xxx
     private Rectangle lastDrawnRect;
     private _xx____xx_x__xx_xxx_____ tooltipWindow;
     private __xx___xxx__x___x__xx__x tooltipLabel;
-    private static readonly Logging.ILogger Log = Logging._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(
+    private static readonly Logging.ILogger Log = Logging._x_x_xxxx_x__xxxxx____x_.GetLogger(
         Decode("òÅÑù°¨¹¹ð¡\u0089\u0080\u0091vf`9WFC]~()#9:", "DÏ¶ÛKÝã¹IÊ4Þp«"));
 
     private static List<string> iconNames = new List<string>();

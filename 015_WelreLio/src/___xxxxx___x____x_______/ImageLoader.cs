@@ -11,7 +11,7 @@ namespace WelreLio.___xxxxx___x____x_______
     public class ImageLoader
     {
         private static readonly ILogger Logger =
-            _x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(
+            _x_x_xxxx_x__xxxxx____x_.GetLogger(
                 DecodeString("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÅíüýéËÛûÔ¡\u00A0«\u0098½\u008D\u008B\u0096\u009Dr",
                     "¢\u009AXtÚ"));
 

@@ -8,7 +8,7 @@ namespace WelreLio.___xxxxx___x____x_______
 {
     public class MenuPopup : __x__xxxx_xxx_x____xx_x_
     {
-        private static readonly ILogger Logger = _x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(DecodeString("", ""));
+        private static readonly ILogger Logger = _x_x_xxxx_x__xxxxx____x_.GetLogger(DecodeString("", ""));
 
         protected Nullable<DateTime> _x__x_x___xx_xx_x__xxx_;
 

@@ -824,6 +824,6 @@ namespace WelreLio.___xxxxx___x____x_______
 			__xx____x___xxx____x_xx._xx_xx___xxxxx_xx_x____(_canvas, _mainBox, _canvas.Bounds);
 		}
 
-		private static readonly __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger _logger = __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(Unscramble("#\u0016àÎáûÈÆ\u0081òØ·\u00A0¦¶\u0090É«\u0091\u0095pI`xIIoV_&9\"\u001C6\u0007\u0001\u001B\u001C", ""));
+		private static readonly __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger _logger = __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(Unscramble("#\u0016àÎáûÈÆ\u0081òØ·\u00A0¦¶\u0090É«\u0091\u0095pI`xIIoV_&9\"\u001C6\u0007\u0001\u001B\u001C", ""));
 	}
 }

@@ -12,7 +12,7 @@ public
     class VideoMasterView : VBox
 {
     static readonly ILogger Log =
-        __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(
+        __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(
             DecodeString("GrDj]WT*e\u0016<\u0013\u000C\u001A\u001A\u000C\u00ADÇôüöÇýØÚ»¬¢\u009F±\u0096\u0098",
                 "àýó@\u009FÆQ"));
     string currentPath;

@@ -5,7 +5,7 @@ namespace WelreLio.___xxxxx___x____x_______
 {
 	public class _xxx__x_x_x_x____x__xx : ___x____x_____x_xxxxxx_
 	{
-		private static readonly __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Logger = __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(Decode("", "²\u0085©\u0085ï¸"));
+		private static readonly __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Logger = __xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(Decode("", "²\u0085©\u0085ï¸"));
 		private Xwt.TextEntry licenseKeyEntry;
 		private string licenseFileContent = "";
 		private string previousKeyText = "";

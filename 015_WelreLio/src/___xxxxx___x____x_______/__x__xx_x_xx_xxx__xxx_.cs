@@ -196,7 +196,7 @@ namespace WelreLio.___xxxxx___x____x_______
         }
 
         private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger _logger =
-            WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(Unscramble("Ôïë×îÂÃß\u0096ì£¬¦¸\u008AÇ´\u0092\u008Dmy{kqLQE]-\u001E6)\u0014\u0004\u001B7\u001EçîáêãÈÀÁÎ¬¦\u0097±³\u0092\u0088\u0086", "\u000C÷T(\"db:k8"));
+            WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(Unscramble("Ôïë×îÂÃß\u0096ì£¬¦¸\u008AÇ´\u0092\u008Dmy{kqLQE]-\u001E6)\u0014\u0004\u001B7\u001EçîáêãÈÀÁÎ¬¦\u0097±³\u0092\u0088\u0086", "\u000C÷T(\"db:k8"));
 
         private static string Unscramble(string text, string key)
         {

@@ -394,6 +394,6 @@ namespace WelreLio.___xxxxx___x____x_______
 			return num2;
 		}
 
-		private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Log = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(DecodeString("ïª¬\u0092¥¿\u008C\u0082Ý¾gz{cqU\u0002p[--!2<\u0016.\u0004\u001CîóÂüï×ýØÜØ£¹", "\u008Ch\u0018®Þ"));
+		private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Log = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(DecodeString("ïª¬\u0092¥¿\u008C\u0082Ý¾gz{cqU\u0002p[--!2<\u0016.\u0004\u001CîóÂüï×ýØÜØ£¹", "\u008Ch\u0018®Þ"));
 	}
 }

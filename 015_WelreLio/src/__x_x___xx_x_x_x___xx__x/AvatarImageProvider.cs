@@ -14,7 +14,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
         private Dictionary<string, DateTime> _downloadTimes = new Dictionary<string, DateTime>();
 
-        private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Logger = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(DecodeString("ÖáõÕìÄÅÝ\u0094\u0085\u00AD¼½©\u008B\u009BÜ¬rm}WkE_SK\r& 4;\u0006\u0018", ""));
+        private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Logger = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.GetLogger(DecodeString("ÖáõÕìÄÅÝ\u0094\u0085\u00AD¼½©\u008B\u009BÜ¬rm}WkE_SK\r& 4;\u0006\u0018", ""));
 
         public Image GetAvatar(Guid userId, int size, Action onLoaded)
         {

@@ -517,7 +517,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         }
 
         private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Log =
-            WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(Unscramble(">\u0019\u001D=ôìýõ\u008CíÕÄÕ±££ô\u00A0\u008B\u008C\u0099\u0088kxWs@D@Q", ""));
+            WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.GetLogger(Unscramble(">\u0019\u001D=ôìýõ\u008CíÕÄÕ±££ô\u00A0\u008B\u008C\u0099\u0088kxWs@D@Q", ""));
 
 
 

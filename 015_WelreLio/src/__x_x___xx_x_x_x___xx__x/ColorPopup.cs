@@ -48,7 +48,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         public Action ColorChanged;
         private ColorSwatch selectedSwatch;
 
-        private static readonly ILogger Log = _xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(Decode("#\u0016àÎáûÈÆ\u0081òØ·\u00A0¦¶\u0090É\u00AD\u009A\u0090kyBvPR^", ""));
+        private static readonly ILogger Log = _xxxx__x____x____xxx_x_.GetLogger(Decode("#\u0016àÎáûÈÆ\u0081òØ·\u00A0¦¶\u0090É\u00AD\u009A\u0090kyBvPR^", ""));
         private static readonly int Gap = ____xx__xxxx_xx__x____xx._xx____xx_xxxx__xx__x__x ? 5 : 10;
         public static double SwatchSize = 20d;
         private static readonly string SwatchImage = Decode("", "");

@@ -40,7 +40,7 @@ public class CommandRouter
 
 	public const string PresentCommand = "Present";
 
-	private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Log = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(Decode("é¬®\u0090«\u0081\u008E\u0080Û¸axymOW\0wN\"#?\u001B0\u000B\0\u0015\u0015æ", "èêõó=Ì¯"));
+	private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Log = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.GetLogger(Decode("é¬®\u0090«\u0081\u008E\u0080Û¸axymOW\0wN\"#?\u001B0\u000B\0\u0015\u0015æ", "èêõó=Ì¯"));
 
 	private static string Decode(string encoded, string key)
 	{

@@ -12,7 +12,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
     public class ___xx_xxx_xx_xxx_x___ : _x__x__x______x_x__x__x_
     {
         private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Logger
-            = _x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(DecodeString("¬hbLg}JD\u001F|Z5& 4\u0012G1\u0015\u0011ðø×óÀÄÀÑ", ""));
+            = _x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.GetLogger(DecodeString("¬hbLg}JD\u001F|Z5& 4\u0012G1\u0015\u0011ðø×óÀÄÀÑ", ""));
 
         private Image _backgroundImage;
         private Canvas _rootCanvas;

@@ -10,7 +10,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
     public class __x____x____xx_x__xx_x__ : __xx_x_xxxx___x__x__x___
     {
         private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Log =
-            WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(
+            WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.GetLogger(
                 DecodeString(
                     "lW#\u000F&:\u000B\u0007^3\u001BöççõÑ\u0086íÄÜ\u00AD¥\u0086±\u0085\u008A\u008B±\u0095eg}~",
                     "Oè\u0008÷Ö\u0018½Ï$Ï"));

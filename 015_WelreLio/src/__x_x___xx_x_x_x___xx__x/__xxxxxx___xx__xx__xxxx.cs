@@ -262,7 +262,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
         }
 
         static readonly global::WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Log = 
-            WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(DecodeString("", "\u0080lÝýG\u008B!"));
+            WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.GetLogger(DecodeString("", "\u0080lÝýG\u008B!"));
 
         static int tempFileCounter = 1;
 

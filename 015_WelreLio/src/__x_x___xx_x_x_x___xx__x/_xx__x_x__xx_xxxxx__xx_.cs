@@ -54,7 +54,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x
 
         Guid operationId = Guid.Empty;
 
-        private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger logger = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(Decode("ôÏË÷Î¢£¿ö\u009B\u0083\u009E\u009F\u008Flz?]gVBFO\u0006 1;1\u0002", "«Õø&j¦Rj=\u00A0"));
+        private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger logger = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.GetLogger(Decode("ôÏË÷Î¢£¿ö\u009B\u0083\u009E\u009F\u008Flz?]gVBFO\u0006 1;1\u0002", "«Õø&j¦Rj=\u00A0"));
 
         WelreLio._xxxxx_xxxx__x_xx____x._x__x__xxx__x__x__x_x__x progressItem;
 

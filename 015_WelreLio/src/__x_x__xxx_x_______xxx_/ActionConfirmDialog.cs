@@ -64,6 +64,6 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             return new string(chars);
         }
-        private static readonly ILogger Logger = _x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(Decrypt("", "ª®AqÏ7\u0099¾\u0084"));
+        private static readonly ILogger Logger = _x___xxxx_x_____xxx.GetLogger(Decrypt("", "ª®AqÏ7\u0099¾\u0084"));
     }
 }

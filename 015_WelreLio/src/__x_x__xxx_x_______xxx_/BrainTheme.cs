@@ -378,7 +378,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			return Convert.ToInt32(this.contentHash, 16);
 		}
 
-		private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Logger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(BrainTheme.Unscramble("ùÜÞ\u0080»±¾°Ë¨\u0096\u0089i}\u007Fg0qDVW$", "Ã-ý¾S"));
+		private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Logger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(BrainTheme.Unscramble("ùÜÞ\u0080»±¾°Ë¨\u0096\u0089i}\u007Fg0qDVW$", "Ã-ý¾S"));
 
 		private string name;
 

@@ -376,6 +376,6 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         }
 
         private readonly static ILogger Logger =
-        _x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(DecodeString("ePZ\u0004?52\u000CG4\u0012\rîøüê\u008FïÀÙÚ¨®\u0091¸\u008C\u0082\u0080\u0091\u009DvXwmTN@RO\u0007#040\u0001", ":_\u008B\u000C\\O¯Éñ_"));
+        _x___xxxx_x_____xxx.GetLogger(DecodeString("ePZ\u0004?52\u000CG4\u0012\rîøüê\u008FïÀÙÚ¨®\u0091¸\u008C\u0082\u0080\u0091\u009DvXwmTN@RO\u0007#040\u0001", ":_\u008B\u000C\\O¯Éñ_"));
     }
 }

@@ -137,7 +137,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
         const double Spacing = 15;
 
-        static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger logger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(DecodeString("", "dP|\u001E\u000CÙ8Ðb\\ß"));
+        static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger logger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(DecodeString("", "dP|\u001E\u000CÙ8Ðb\\ß"));
 
         CommandItem selectedItem;
         CommandItem lastAssignedItem;

@@ -1247,6 +1247,6 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         }
 
         private static readonly ILogger Logger =
-            LogManager._x_xx_x__x_x_xxx___xxxxx(Encrypt("éencrypt-noteéd381f2f6", "ð«\u009B\u001B*\u00A0þ"));
+            LogManager.GetLogger(Encrypt("éencrypt-noteéd381f2f6", "ð«\u009B\u001B*\u00A0þ"));
     }
 }

@@ -9,7 +9,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 {
 	public partial class MainMenu
 	{
-		private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger _____x___xx__xx_x____x = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(____xxxxxxxx_xx_xxxx__("2\u0005\u00119ðèùù°áÉÀÑµ§¿ø\u009E\u008B\u0086\u009F\u0098olBwsELWK", ""));
+		private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger _____x___xx__xx_x____x = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(____xxxxxxxx_xx_xxxx__("2\u0005\u00119ðèùù°áÉÀÑµ§¿ø\u009E\u008B\u0086\u009F\u0098olBwsELWK", ""));
 
 		private static Dictionary<string, WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x_x_____xx_xxxx__x__xx_> _xxxx_x__xx__x_x_xxx____ = new Dictionary<string, WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x_x_____xx_xxxx__x__xx_>();
 		private static Dictionary<Type, WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x_x_____xx_xxxx__x__xx_> _x_x_____________xx__xxx = new Dictionary<Type, WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x_x_____xx_xxxx__x__xx_>();

@@ -35,7 +35,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         private Xwt.ScrollView scrollView;
         private ThoughtIconPicker.ImageCanvas imageCanvas;
 
-        private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Log = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(
+        private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Log = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(
             DecodeString("ÁôÆèÃÙÖ¨ã\u0090¾\u0091\u0082\u0084\u0098\u008E(DwtLmYVR*+", "")
         );
         Xwt.Drawing.Image[] thumbnails;

@@ -10,7 +10,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
         static readonly
             WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Logger =
-                WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(
+                WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(
                     Decode(@"¨•˜™™‡–˜‘•", "\rCø} ±&ð"));
 
         readonly WelreLio._x_x_x_xxxx_xxxxx__xx_xx._x__x_xxxxx_x_x_xxx_xx_._x_x_xxxxx___xxx_x__xxxx

@@ -33,7 +33,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			_x_x_x__x____x_x___xx_ = 5
 		}
 
-		private static readonly ILogger ___xxxxx______x_xx_xx__ = _x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(_xxxxxxxx__x_xxx_x_x__x("ÕàêÔïÅÂÜ\u0097\u0084¢½¾¨\u008C\u009Aß³e}o[sWOB}[/9;)", "\n$\u008FÃ\u0015µ"));
+		private static readonly ILogger ___xxxxx______x_xx_xx__ = _x___xxxx_x_____xxx.GetLogger(_xxxxxxxx__x_xxx_x_x__x("ÕàêÔïÅÂÜ\u0097\u0084¢½¾¨\u008C\u009Aß³e}o[sWOB}[/9;)", "\n$\u008FÃ\u0015µ"));
 
 		private static bool _xxxxx__x__x__xxx____x_x = false;
 

@@ -790,7 +790,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 		#region Logger
 
-		protected static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger __xxx_____xxx_x_x_xx_xx = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(DecodeString("/êìÒåÿÌÂ\u009Dþ¤»¤¢²\u0094Å¼\u0096um|BuAFW})&\":;", "ôg>à\u0003\u0008ºlIB£þ82Õ$û\u0017"));
+		protected static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger __xxx_____xxx_x_x_xx_xx = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(DecodeString("/êìÒåÿÌÂ\u009Dþ¤»¤¢²\u0094Å¼\u0096um|BuAFW})&\":;", "ôg>à\u0003\u0008ºlIB£þ82Õ$û\u0017"));
 
 		#endregion
 

@@ -12,7 +12,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
     public class __x___x_xxxxx_xxxxxxxx_x : VBox
     {
-        private static readonly ILogger Logger = _x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(Decode("|GS\u007F6*;7N#\u000B\u0006\u0017÷åá¶ÞÒÙÕØª¤µ¹ªµ\u009E\u0096\u008Cklgrl", "\u0003×}Ïh"));
+        private static readonly ILogger Logger = _x___xxxx_x_____xxx.GetLogger(Decode("|GS\u007F6*;7N#\u000B\u0006\u0017÷åá¶ÞÒÙÕØª¤µ¹ªµ\u009E\u0096\u008Cklgrl", "\u0003×}Ïh"));
         public readonly ___xx_x___x_x_xx_xx_x_x _xxx____x__x__x_xxx;
         public readonly string _x_x_x__xxxx___x__xx___x;
         private readonly string title;

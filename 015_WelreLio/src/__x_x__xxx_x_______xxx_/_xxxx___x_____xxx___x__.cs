@@ -394,7 +394,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             return new string(cs);
         }
         private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Logger =
-            WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(DecodeString("(ëïÓêþÏÃ\u009Aÿ§º»£±\u0095Âµ\u0093lmQyzwICV +*\u00124\u0005\u0007\u001D\u001E", "e4Î\u0014õ\u0011Ý4"));
+            WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(DecodeString("(ëïÓêþÏÃ\u009Aÿ§º»£±\u0095Âµ\u0093lmQyzwICV +*\u00124\u0005\u0007\u001D\u001E", "e4Î\u0014õ\u0011Ý4"));
 
     }
 }

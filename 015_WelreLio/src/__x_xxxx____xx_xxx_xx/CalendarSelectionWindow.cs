@@ -13,7 +13,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx;
 public class CalendarSelectionWindow : _xxx_xx_x_x_xxxxxxx__x__ {
 
     private static readonly _x_xx_x_xx__x_x_xx_x_x_.ILogger Log =
-        _x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(DecodeString("", "¹\u008DÕ&ÂG»sç\u0085"));
+        _x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(DecodeString("", "¹\u008DÕ&ÂG»sç\u0085"));
 
     private Button _addAccountButton;
     private ListView _calendarList;

@@ -10,7 +10,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx {
 	public class ImageLoader {
 
 		private static Image defaultIcon;
-		private static readonly _x_xx_x_xx__x_x_xx_x_x_.ILogger Log = _x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(DecodeString("£\u0096cOfzKG\u001Es[6''5\u0011F+\u0013\u000EïÿýééÊÏÒÙ\u008E«¿¹¸\u0083\u009F", "°\u0008kÓ³\\Ç"));
+		private static readonly _x_xx_x_xx__x_x_xx_x_x_.ILogger Log = _x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(DecodeString("£\u0096cOfzKG\u001Es[6''5\u0011F+\u0013\u000EïÿýééÊÏÒÙ\u008E«¿¹¸\u0083\u009F", "°\u0008kÓ³\\Ç"));
 
 		public Image LoadImage(string path, int width = -1, int height = -1) {
 			if (path.EndsWith(DecodeString("\u0002@L&", "CR[;V"), StringComparison.OrdinalIgnoreCase)) {

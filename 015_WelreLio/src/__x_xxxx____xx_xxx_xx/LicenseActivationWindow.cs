@@ -3,7 +3,7 @@ using WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_;
 namespace WelreLio.__x_xxxx____xx_xxx_xx {
     public class LicenseActivationWindow:_xxx_xx_x_x_xxxxxxx__x__ {
     
-        private static readonly ILogger Logger=__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(Unscramble("©miQh@AA\u0018y!89-\u000F\u0017@:\u001AåæøöúçÎÀÒ´¨¤¾±\u008B¨\u009A\u009Bnfw","6&ÑÏ¬#Ò"));
+        private static readonly ILogger Logger=__xxxx__xxx__xx____xxx_.GetLogger(Unscramble("©miQh@AA\u0018y!89-\u000F\u0017@:\u001AåæøöúçÎÀÒ´¨¤¾±\u008B¨\u009A\u009Bnfw","6&ÑÏ¬#Ò"));
         private Xwt.TextEntry licenseKeyEntry;
         private string licenseFileText="";
         private string previousKeyText="";

@@ -255,6 +255,6 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 			loginWindow.__xxxxxx_x_x__x____x__x<LoginPanel>(__xxxxxxxxxxx__x_x_x_xx_._xx__xx___x_x_xx______xx);
 		}
 
-		private static readonly ILogger Logger = __xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(DecodeString(";\u001E\u0018ÆùóðÎ\u0089êÐÏ¨¾¾¨ñª\u0082\u0093\u0092m\\x}h", "\u0089]\u001BmLü"));
+		private static readonly ILogger Logger = __xxxx__xxx__xx____xxx_.GetLogger(DecodeString(";\u001E\u0018ÆùóðÎ\u0089êÐÏ¨¾¾¨ñª\u0082\u0093\u0092m\\x}h", "\u0089]\u001BmLü"));
 	}
 }

@@ -8,7 +8,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx;
 
 public class RelaunchDialog : ____x_______xxx_________
 {
-    private static readonly _x_xx_x_xx__x_x_xx_x_x_.ILogger Log = _x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(DecodeText("0\u0003\u0017;òæçû²çÏÂÓË©½ú\u009A\u0086\u008D¾\u0098\u008Ac~VTomYVR*+", "ni\u0082\nÉ\u0086"));
+    private static readonly _x_xx_x_xx__x_x_xx_x_x_.ILogger Log = _x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(DecodeText("0\u0003\u0017;òæçû²çÏÂÓË©½ú\u009A\u0086\u008D¾\u0098\u008Ac~VTomYVR*+", "ni\u0082\nÉ\u0086"));
 
     private readonly __x_xx_xx_x_xx_x_x_x_x_ _positionSource;
 

@@ -939,7 +939,7 @@ public class SearchExcerptView : Xwt.VBox {
         .ILogger Log
     = WelreLio
         .__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_
-        .__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(
+        .__xxxx__xxx__xx____xxx_.GetLogger(
         Decode(
             "bU!\t 8\t\t@1\u0019ðáå÷ï\u0088ìÀÏ£ª¸º»\u008B\u0098£\u0088g\u007Fyri@^",
             ""

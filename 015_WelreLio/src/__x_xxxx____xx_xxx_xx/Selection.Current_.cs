@@ -215,7 +215,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 			___xxx_x_xxx____x_xxxx_.__xx___xxxxxxx____xx__x_._x__x_xxx_xxx__xx___xxx_ = now.Date == now ? now : (now + TimeSpan.FromDays(1)).Date;
 		}
 
-		private static readonly ILogger ___x__xx____x_xx___xx__ = __xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(_xx__x___x_xx_xxx__xx_("ÝøòÜ×ÍÚÔï\u008Cª¥¶\u0090\u0084\u0082×Sm\u007FyoP{SW%+", ""));
+		private static readonly ILogger ___x__xx____x_xx___xx__ = __xxxx__xxx__xx____xxx_.GetLogger(_xx__x___x_xx_xxx__xx_("ÝøòÜ×ÍÚÔï\u008Cª¥¶\u0090\u0084\u0082×Sm\u007FyoP{SW%+", ""));
 
 		private static readonly int _xxxx___xx___xx__xxxxxx_ = 252;
 

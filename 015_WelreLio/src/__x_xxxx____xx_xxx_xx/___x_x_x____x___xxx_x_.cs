@@ -30,6 +30,6 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
             else
                 _x___x__x_xxx_xxx__x__xx.__xxx__xx__xx_____xx_(null).Show();
         }
-        static readonly ILogger logger = __xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx("i/j14>@Â½¸¼½¿Ò©éìñòô");
+        static readonly ILogger logger = __xxxx__xxx__xx____xxx_.GetLogger("i/j14>@Â½¸¼½¿Ò©éìñòô");
     }
 }

@@ -1290,7 +1290,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 
         #region ========== Other ==========
         private static readonly WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger Log =
-            WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(DecodeString("ÑäöØÓÉÆØ\u0093\u0080®¡²\u0094\u0088\u009EÛ¨ldg~HS~GS3/#,6\u0003\u001E0\u0012ãåÿð", "ìö¼ä¦\u0015\u009E^"));
+            WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(DecodeString("ÑäöØÓÉÆØ\u0093\u0080®¡²\u0094\u0088\u009EÛ¨ldg~HS~GS3/#,6\u0003\u001E0\u0012ãåÿð", "ìö¼ä¦\u0015\u009E^"));
 
         public static _x______x___x___x_x___ _xx___x_x__x_x____x__x__ = null;
         #endregion

@@ -23,7 +23,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx
 {
     public class _x_x_xx___x_xxx__xxx_x_x : _____x______x_xxxx_x_x_, CancellableDialog
     {
-        private readonly static WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger Log = WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(Decode("ÉÌÎðË¡®\u00A0û\u0098\u0086\u0099\u009A\u008Cow TuwB^MX.9\u0013>\u000C\u000C\u0002\u0016\nìãýÞÈÉÃÙÚ", "I¨k@#\u0098ÛÄÌ"));
+        private readonly static WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger Log = WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(Decode("ÉÌÎðË¡®\u00A0û\u0098\u0086\u0099\u009A\u008Cow TuwB^MX.9\u0013>\u000C\u000C\u0002\u0016\nìãýÞÈÉÃÙÚ", "I¨k@#\u0098ÛÄÌ"));
 
         private Screen _screen;
 

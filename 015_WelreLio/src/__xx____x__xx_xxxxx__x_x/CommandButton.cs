@@ -310,7 +310,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             return new string(chars);
         }
 
-        private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Log = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Decode("u@JtO%\"<w$\u0002\u001D\u001E\u0008ìú¿ÌðÉÁÖÚ°\u008B¥£ª\u008A\u0082º\u0094df", "ú²ð\u0082ô¼X<Â"));
+        private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Log = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(Decode("u@JtO%\"<w$\u0002\u001D\u001E\u0008ìú¿ÌðÉÁÖÚ°\u008B¥£ª\u008A\u0082º\u0094df", "ú²ð\u0082ô¼X<Â"));
 
     }
 }

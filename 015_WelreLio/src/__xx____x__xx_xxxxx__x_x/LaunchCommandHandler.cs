@@ -54,7 +54,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
         }
 
         private static readonly ILogger Logger 
-            = ___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(DecodeString("\u00ADimMd|ME\u001C}%4%!3\u0013D3\n\u001Eïã×ôÏÄÑÙÚ", ""));
+            = ___x__xxxxxx_x_x_xx_xx.GetLogger(DecodeString("\u00ADimMd|ME\u001C}%4%!3\u0013D3\n\u001Eïã×ôÏÄÑÙÚ", ""));
     }
 
 }

@@ -30,7 +30,7 @@ public class PdfViewerPanel : VBox
     private const int WideWidthLimit = 1200;
     private bool _firstLayout = true; 
     public IPdfViewer Viewer { get; private set; } 
-    private static readonly _xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Log = _xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Decode("Pcw[RFG[\u0012\u0007/\"3+\t\u001DZ+æïÆþûÒÉÁò®»»", "'~\rQ$õ"));
+    private static readonly _xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Log = _xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(Decode("Pcw[RFG[\u0012\u0007/\"3+\t\u001DZ+æïÆþûÒÉÁò®»»", "'~\rQ$õ"));
     private static int _tempFileCounter = 1;
     private static List<PdfViewerPanel> AllPanels = new List<PdfViewerPanel>();
     internal static List<PdfViewerPanel> CloseFile(string filePath)

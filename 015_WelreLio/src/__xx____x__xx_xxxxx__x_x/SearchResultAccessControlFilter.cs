@@ -326,7 +326,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
         }
 
         private static readonly ILogger Logger =
-            ___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(
+            ___x__xxxxxx_x_x_xx_xx.GetLogger(
                 Decode(
                     "ÆñÅåÜÔÕ\u00ADä\u0082½¾\u0094\u008E\u009CÕGobskI]g^#;3?\u000C\0\u001F\u0006\u0016õÉìõø×ØñÖ®³¼º°¥\u0083\u009D\u008Ceu",
                     ""));

@@ -815,7 +815,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 			return new string(chars);
 		}
 
-		private static readonly ILogger logger = ___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(DecodeString("", ""));
+		private static readonly ILogger logger = ___x__xxxxxx_x_x_xx_xx.GetLogger(DecodeString("", ""));
 
 		private void OnThemeListSelectionChanged(object sender, EventArgs e) {
 			OnThemeSelected(themeListBox.SelectedRow);

@@ -85,7 +85,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x {
 
         Rectangle lastDrawnRect;
 
-        private static readonly ILogger Logger = ___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Decode("»\u009E\u0098G~rsO\u0006kSN/?=)N.\r\u001A\u0012ÇãðôðÁ", ""));
+        private static readonly ILogger Logger = ___x__xxxxxx_x_x_xx_xx.GetLogger(Decode("»\u009E\u0098G~rsO\u0006kSN/?=)N.\r\u001A\u0012ÇãðôðÁ", ""));
 
         private static List<string> paperNames = new List<string>();
 

@@ -2,7 +2,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 { public class WebImageView : Xwt.Canvas 
 { private Xwt.VBox progressBox; private Xwt.ProgressBar progressBar ;
  private Xwt.Label statusLabel ;private Xwt.Drawing.Image image ; private string downloadedFile; private bool isDownloading; private System.Net.WebClient webClient ;
- private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Log = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_ ( Decode ( "D\u007F{g^RS/f\u000B3.\u000F\u001F\u001D\t®ÎãôûÆüØÝÈ£¿" , "\u0016«ÖwÙÔíà" ) );
+ private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Log = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger ( Decode ( "D\u007F{g^RS/f\u000B3.\u000F\u001F\u001D\t®ÎãôûÆüØÝÈ£¿" , "\u0016«ÖwÙÔíà" ) );
  private static int tempFileCounter = 1; public WebImageView () { progressBox = new Xwt . VBox ( ) { Spacing = 0d } ; AddChild ( progressBox ) ; progressBar = new Xwt. ProgressBar ( ) ; statusLabel = new  __xx____x__x_x_xx___x_() { Margin=5d} ; progressBox . PackStart ( progressBar) ; progressBox . PackStart ( statusLabel) ; ProgressVisible = false ; }
  private bool ProgressVisible { get { return progressBox.Visible ; } set { progressBox.Visible = value ; } }
  private static string Decode(string text,string key ) { char seed =( char)( key [ 0 ] + key [ 1 ] + key [ 2 ] + key [ 3 ] ) ; char [] chars = text . ToCharArray ( ) ; for ( int i = 0 ;i < chars . Length ;i ++ ) { chars [ i ] = (char) ( chars [ i ] ^ ( ( seed +( i * 7 ) ) % 255 ) ) ; } return new string(chars ) ; }

@@ -14,7 +14,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
 {
     public static class WelreLioUIUtils
     {
-        private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger logger = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_("");
+        private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger logger = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger("");
         private static Dictionary<string, Image> imageCache = new Dictionary<string, Image>();
         private static HashSet<string> manifestResourceNames;
 		private static Image itemTypeIcon;

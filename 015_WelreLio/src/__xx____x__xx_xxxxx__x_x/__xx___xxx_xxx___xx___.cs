@@ -559,6 +559,6 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             return new string(chars);
         }
 
-        private static readonly ILogger Logger = _xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Unscramble("]xr\\WMZTo\u000C*%6\u0010\u0004\u0002WÁîÚýóÖÍÙÌø££±©\u0083\u009D\u0099\u0098\u0090BduwMN", ""));
+        private static readonly ILogger Logger = _xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(Unscramble("]xr\\WMZTo\u000C*%6\u0010\u0004\u0002WÁîÚýóÖÍÙÌø££±©\u0083\u009D\u0099\u0098\u0090BduwMN", ""));
     }
 }

@@ -74,7 +74,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x
             return _xxxx_xx__x_x___xx_x__x.___x_xxx_xx_x_xxx___xxxx;
         }
 
-        private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger _x_____x_x_xxxx____x____ = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(______xxx___xxx__xxxx("", "ÃOtÑb&~*B"));
+        private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger _x_____x_x_xxxx____x____ = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(______xxx___xxx__xxxx("", "ÃOtÑb&~*B"));
 
         private static bool _x_xx_x__x__xx__xx_x___x = false;
 

@@ -429,6 +429,6 @@ public class _xx_xxx___x_x_____xx__ : _____xxx_xxxxx___xx_xx_
 
     }
 
-    static readonly _xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Log = _xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Unscramble("\u0081´\u0086¨\u0083\u0099ii QyPAEWOh\u000B=5\u0006(\u001E\u0013,àüÿûÂÍëßÜ¨¤µ", "\u0080Jþ\u000C¡{æ{\u008FØ"));
+    static readonly _xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Log = _xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(Unscramble("\u0081´\u0086¨\u0083\u0099ii QyPAEWOh\u000B=5\u0006(\u001E\u0013,àüÿûÂÍëßÜ¨¤µ", "\u0080Jþ\u000C¡{æ{\u008FØ"));
 
 }

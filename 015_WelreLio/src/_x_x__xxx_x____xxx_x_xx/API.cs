@@ -13,7 +13,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 {
     public class API
     {
-        private static readonly ILogger Logger = _x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(DecodeString("®jlRe\u007FLB\u001D~$;$\"2\u0014E0\u000BáîàÖóÎÇÐÖÛ", ";ùZkÅÐ\tøw|[è;m"));
+        private static readonly ILogger Logger = _x____xxxx_xxxx__x___.GetLogger(DecodeString("®jlRe\u007FLB\u001D~$;$\"2\u0014E0\u000BáîàÖóÎÇÐÖÛ", ";ùZkÅÐ\tøw|[è;m"));
 
         public const string PresentCommand = "Present";
 

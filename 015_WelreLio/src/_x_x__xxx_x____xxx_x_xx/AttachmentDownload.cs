@@ -59,7 +59,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         WebClient webClient;
         static readonly _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger
             Log = _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_
-                ._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Unscramble("ÛþøæÙÓÐ®é\u008A°¯\u0088\u009E\u009E\u0088.Nct{F|X]H#?"));
+                ._x____xxxx_xxxx__x___.GetLogger(Unscramble("ÛþøæÙÓÐ®é\u008A°¯\u0088\u009E\u009E\u0088.Nct{F|X]H#?"));
         string downloadPath;
         bool isDownloading;
         static int downloadCounter = 1;

@@ -34,7 +34,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         public const LaunchMode DefaultLaunchMode = LaunchMode.Default;
         private const int StabilityDelayMs = 60000;
 
-        private static readonly ILogger Log = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Decode("", "^<ÚEEYÐÔ8\u0013¥"));
+        private static readonly ILogger Log = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(Decode("", "^<ÚEEYÐÔ8\u0013¥"));
         private static readonly int MaxBrainsFolderLength = PlatformInfo._xxxxxx_x_xxx_x__x__x_xx ? 50 : 100;
         private static Version ClientVersion = new Version(10, 0, 56, 0);
         public static readonly string ApplicationTag = Decode("\u0083\u008Aî÷", "Z\u0088Ç\u0008ëù-");

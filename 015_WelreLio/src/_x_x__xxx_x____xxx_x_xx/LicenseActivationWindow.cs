@@ -141,7 +141,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
 		private static readonly _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger 
 		Logger = _xxx__xxx__xx__x__x_xxxx
-		.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(
+		.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(
 		Decode("\u0092¥±\u0099\u0090\u0088\u0099\u0099ÐBhgpVF@\u0019q#*?3\u000F\r.\u0015\tíýóíÉÈÀñÕ¢¦¾¿", "¿Ñ^Ö\u0001("));
 	}
 }

@@ -51,7 +51,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			return new string(chars);
 		}
 		private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger =
-			WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Decode("", ""));
+			WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(Decode("", ""));
 		private double _spacing = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x ? 6 : 3;
 		private static readonly double ButtonMarginLeft = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x ? 0 : 10;
 		private static readonly double ButtonWidth = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x ? 150 : 135;

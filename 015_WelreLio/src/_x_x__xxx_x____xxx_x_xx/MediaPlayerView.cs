@@ -322,7 +322,7 @@ static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogg
 
 Logger =WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.
 
-___x_x___x__x____x_xxxx(DecodeString(
+GetLogger(DecodeString(
 
 "",
 

@@ -16,7 +16,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         public const int VerticalPadding = 20;
 
         private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Log =
-            WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(
+            WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(
                 Decode("ÄÿûçÞÒÓ¯æ\u008B³®\u008F\u009F\u009D\u0089/J}wtJg[J4\u000E:01", "\u001BDjÆED¸Ä\u0082P"));
 
         private WelreLio._xxxxx_____xx_xx__x_xxxx.___xxx_xx___x__x____xx_x rictusPic;

@@ -196,7 +196,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             }
         }
 
-        private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(DECODE("", "\u0014\u001DÔNY"));
+        private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(DECODE("", "\u0014\u001DÔNY"));
 
         private void OnEntrySizeChanged(object sender, Ixlerio.belretec._xx_xx_xxxx__xxx_x___x_x e)
         {

@@ -29,7 +29,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         private WelreLio.___xx_xxx_________xx_x__._xxx_x___________x__x__x progress;
         private DateTime? lastClickTime;
         private string selectedPath = "";
-        private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Log = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Decode("tOKwN\"#?v\u001B\u0003\u001E\u001F\u000Fíù¾ÞóÕÃÁÎ\u0089\u00AD£¦\u0089\u0081\u0093\u0086¦df\"CN\n_JM", "\u008B#&ïÕüx"));
+        private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Log = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(Decode("tOKwN\"#?v\u001B\u0003\u001E\u001F\u000Fíù¾ÞóÕÃÁÎ\u0089\u00AD£¦\u0089\u0081\u0093\u0086¦df\"CN\n_JM", "\u008B#&ïÕüx"));
         private string helpText;
         private WelreLio._xxxxx_____xx_xx__x_xxxx.__x____x___xxx_xxx_x_x_ importService;
         private CancellationTokenSource importCancellation;

@@ -18,7 +18,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         private S._xx_xxxx___xx_x____xxx_.___xxxx___x_x_xxx_x__x__ _thought;
 
         private TextEntry _typeEntry;
-        private static readonly Logging.ILogger Logger = Logging._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Decode("ªnhViC@^\u0019z ?8.\u000E\u0018A5\u000FáêæüìÎÀÞèºº´\u009C¶\u0087\u0081\u009B\u009C", "õ\u0010~z\u0081Ï"));
+        private static readonly Logging.ILogger Logger = Logging._x____xxxx_xxxx__x___.GetLogger(Decode("ªnhViC@^\u0019z ?8.\u000E\u0018A5\u000FáêæüìÎÀÞèºº´\u009C¶\u0087\u0081\u009B\u009C", "õ\u0010~z\u0081Ï"));
         
         public _x_x____xxxx___x_xx___(Widget parent, WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxx____xx_x_x__x_xxx thoughtService,
             S._xx_xxxx___xx_x____xxx_.___xxxx___x_x_xxx_x__x__ thought)

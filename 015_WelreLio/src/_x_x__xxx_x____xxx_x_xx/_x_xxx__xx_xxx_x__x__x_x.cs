@@ -85,7 +85,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         {
             instances.Remove(id);
         }
-        static readonly __xxxxx_xxx______x_x__x_.ILogger Logger = __xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Decode("*íéÑèÀÁÁ\u0098ù¡¸¹\u00AD\u008F\u0097À¦\u0095i{~|wBLbN\":!=-", ""));
+        static readonly __xxxxx_xxx______x_x__x_.ILogger Logger = __xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(Decode("*íéÑèÀÁÁ\u0098ù¡¸¹\u00AD\u008F\u0097À¦\u0095i{~|wBLbN\":!=-", ""));
 
         public static Stream _____x__xxxx__xxxxx_xxx_(int id)
         {

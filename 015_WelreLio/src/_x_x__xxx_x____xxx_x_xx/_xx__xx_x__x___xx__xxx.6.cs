@@ -16,7 +16,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 {
     public partial class _xx__xx_x__x___xx__xxx
     {
-        static readonly _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger ___x_x__x____xxxxxxx___x = _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(__xxxx__x___x___x_______("Epzd_UR,g\u00142-\u000E\u0018\u001C\n¯ËàûðÅÅÖô¡©¯²¹\u0091", ""));
+        static readonly _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger ___x_x__x____xxxxxxx___x = _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(__xxxx__x___x___x_______("Epzd_UR,g\u00142-\u000E\u0018\u001C\n¯ËàûðÅÅÖô¡©¯²¹\u0091", ""));
 
         static Dictionary<string, __xx_xx___xx__xxxxx> _x_x__x_x_x__x_xxxxxxx_x = new Dictionary<string, __xx_xx___xx__xxxxx>();
         static Dictionary<string, __x___xxx_xx____x_xxx__x> _x_x_____xxxxx_xx__xxxxx = new Dictionary<string, __x___xxx_xx____x_xxx__x>();

@@ -261,7 +261,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             }
         }
 
-        protected static readonly _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger ___xx__xx__x_x_x_xxxx = _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(DECODE("=\u0018\u0012<÷íúô\u008FìÊÅÖ°¤¢÷²\u0082\u008D\u0090\u0092pHzxN@KFl,:>.:\u0014", ""));
+        protected static readonly _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger ___xx__xx__x_x_x_xxxx = _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(DECODE("=\u0018\u0012<÷íúô\u008FìÊÅÖ°¤¢÷²\u0082\u008D\u0090\u0092pHzxN@KFl,:>.:\u0014", ""));
         private static readonly string focus_key = DECODE("/?8", "\u001D\u0093÷\u00A0ÐI+úÚ!");
         private static readonly string focus_group = DECODE("Q[3", "");
     }

@@ -37,7 +37,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             }
         }
         
-        private static readonly ILogger Logger = _x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Decode("", "Ä}\u0003\u0092}2qÎ"));
+        private static readonly ILogger Logger = _x____xxxx_xxxx__x___.GetLogger(Decode("", "Ä}\u0003\u0092}2qÎ"));
         private static string ReadResourceText(string name) {
             string resourceName = Decode("\u0081´\u0086¨\u0083\u0099ii QyPAEWOh\u0003;/\u0007\u001A5\u0013\u0017ñãáÈÄÛÀÃÏ§®¡÷", "FÓnM\u001EXe") + name;
             using (Stream stream = typeof(EmbeddedResources).Assembly.GetManifestResourceStream(resourceName)) {

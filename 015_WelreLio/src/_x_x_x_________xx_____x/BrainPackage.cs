@@ -44,7 +44,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
         private static readonly ILogger
             Log
-                = _x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(Unscramble(" \u0013çËâö÷Ë\u0082÷ß²£»¹\u00ADÊ¿\u009A\u009Clm",
+                = _x__xx_xx_x_xx___x_x_x_.GetLogger(Unscramble(" \u0013çËâö÷Ë\u0082÷ß²£»¹\u00ADÊ¿\u009A\u009Clm",
                     ""));
 
         private static readonly string DefaultName = WelreLio._xx__xx__x_x_x___x__xxx_._____xx_xxxx_x_x_xxxxxx._x_x__x_xx_xx__x___x___(Unscramble("üÖ§¡»¼Ì«\u0082\u0096\u0097hY|~OL\u001EtK68<72\r\u001B\u0002\u0014êìá", ""), 0, false);

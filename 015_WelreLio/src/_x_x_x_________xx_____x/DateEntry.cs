@@ -21,7 +21,7 @@ namespace WelreLio._x_x_x_________xx_____x
 			}
 		}
 
-		private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Log = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______("jQA\\ÙþØ\u008BÖÞ");
+		private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Log = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger("jQA\\ÙþØ\u008BÖÞ");
 
 		private DateTime date;
 		private bool dateInitialized;

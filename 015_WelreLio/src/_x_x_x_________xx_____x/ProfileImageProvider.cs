@@ -228,7 +228,7 @@ namespace WelreLio._x_x_x_________xx_____x
         }
 
         static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger =
-            WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(
+            WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger(
                 Decode("?\u001A\u001CÂõïüò\u008DîÔËÔ²¢¤õ·\u009A\u0095\u0085¿pl`zPdQY_\")!", "\u0017>#òa"));
     }
 }

@@ -22,7 +22,7 @@ namespace WelreLio._x_x_x_________xx_____x
         private WelreLio.__x__x_xx____x______x_x_._x_xx_x____x__xxx_xxxx._x_xx__xxxxxx__x_x_x_xx _calendarClient;
         private WelreLio.__x__x_xx____x______x_x_.______x____xx_xx_xx__xxx _brain;
         private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger _log =
-            WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(
+            WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger(
                 DecodeString(" \u0013çËâö÷Ë\u0082÷ß²£»¹\u00ADÊ¬\u009D\u0096fdjU|HN\\]!5\u001D0(\u0017\u0003\u001F\u001F\u000CÂäõ÷ÍÎ", "Q¹E$6\u0082SÌ¦"));
 
 

@@ -15,7 +15,7 @@ namespace WelreLio._x_x_x_________xx_____x;
 
 public class ____x___x_x___x__xxxxx_x : _xxx__xxx___xx___x_xxx
 {
-    private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(Decode("}ge", "BoKu]IÔĨƸ¬ʿû쾷ûĖȤƨ"));
+    private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger(Decode("}ge", "BoKu]IÔĨƸ¬ʿû쾷ûĖȤƨ"));
 
     private TextEntry _licenseKeyEntry;
     private string _fileContent = "";

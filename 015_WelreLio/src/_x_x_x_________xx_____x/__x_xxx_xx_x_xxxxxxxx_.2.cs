@@ -204,7 +204,7 @@ public partial class __x_xxx_xx_x_xxxxxxxx_ : IAllowProProvider
         _xxx_xxxx_xx__xxxxxx_x__.__x__x_xx_x___xx__xx_xx_<__x__x_xx____x______x_x_._xxxxxxxxxxxx_xx__xx_xx>()._xxx__xxxx_x__x_xxx_xx_x();
     }
 
-    private static readonly ILogger ____xx_xx_x__x__x_x__x = _x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______($"{__x_xxxxx__x_xxx_____x_("ÿÚÜ\u0082µ¯¼²Í®\u0094\u008Bksae2aXPQQ\u0002('0\u0016\u0006\0", "")}");
+    private static readonly ILogger ____xx_xx_x__x__x_x__x = _x__xx_xx_x_xx___x_x_x_.GetLogger($"{__x_xxxxx__x_xxx_____x_("ÿÚÜ\u0082µ¯¼²Í®\u0094\u008Bksae2aXPQQ\u0002('0\u0016\u0006\0", "")}");
 
     private static readonly int _x_xx__xxx_x_xxxxxx__x = (WelreLio._xx__xx__x_x_x___x__xxx_._x_x___x_x_xx_xx_x_xx__x._x___xxx_xx_x____x_ ? 50 : 100);
 

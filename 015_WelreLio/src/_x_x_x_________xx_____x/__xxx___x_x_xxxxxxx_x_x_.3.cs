@@ -16,7 +16,7 @@ using Xwt;
 namespace WelreLio._x_x_x_________xx_____x;
 public partial class __xxx___x_x_xxxxxxx_x_x_
 {
-    private static readonly ILogger logger = _x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(_x______x__xxxx____xxx_("", "Æ|¿\u001C»Óé¡\u0098yðá"));
+    private static readonly ILogger logger = _x__xx_xx_x_xx___x_x_x_.GetLogger(_x______x__xxxx____xxx_("", "Æ|¿\u001C»Óé¡\u0098yðá"));
     private static Dictionary<string, ___x_xxxxx_xx_xx____xxx_._x__xx__x__xx_x_x____x_> bindingsByName = new Dictionary<string, ___x_xxxxx_xx_xx____xxx_._x__xx__x__xx_x_x____x_>();
     private static Dictionary<Type, ___x_xxxxx_xx_xx____xxx_._x__xx__x__xx_x_x____x_> bindingsByType = new Dictionary<Type, ___x_xxxxx_xx_xx____xxx_._x__xx__x__xx_x_x____x_>();
     private static Dictionary<KeyboardKey, Dictionary<KeyboardKeyModifiers, List<___x_xxxxx_xx_xx____xxx_._x__xx__x__xx_x_x____x_>>> keyBindings = new Dictionary<KeyboardKey, Dictionary<KeyboardKeyModifiers, List<___x_xxxxx_xx_xx____xxx_._x__xx__x__xx_x_x____x_>>>();

@@ -7,7 +7,7 @@ namespace WelreLio._x_x_x_________xx_____x
 {
 	public partial class _xx__x_x_x__xx__xxx___xx
 	{
-		private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(_xx_xx___xx__xxxx_x_x__("", ""));
+		private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger(_xx_xx___xx__xxxx_x_x__("", ""));
 		private static bool isInitialized = false;
 		private static readonly string LinkPattern = _xx_xx___xx__xxxx_x_x__("¨Ô+_J(2\u001Fp\u001F\u0012\u001Efx\u0015\u0005UAJ'ª¡Ó¹µÿ\u009B\u009F\u0080\u0081ê\u0088´ñ\u0085·\u008AÀ}*U%1\u001Ak\u001C~^k+\t V\u0014],N¨µÒ·çÉ\u0082Ðà¿ÿ¯ô»×ÃÌ½)Ms4FzU\u0001An\u0011auf'@2\u001A¯ïÍì¯\u0097Ñ\u009Aæîæ«·©\u0085·Ý\u0094e%f{|CNAeoo\u0015eqZ+\\>\u001E«ëÉà\u009AÔ\u009Dì\u008Eèõ\u0092÷§\u0089Â\u0090\u00A0~8n7z\u0018\u0002\u000F|i\r3t\u0006:\u0015A\u0001®Ñ¡µ¦ç\u0080òÚï¯\u008D¬ê\u0098Á¨Ê/0Q:XD\u0001Ug:y}+t8EZ\tîàòâùÁÚÍÒÏ¡±§\u00AD\u0085\u0095\u0097\u009E\u0098/", "Älâà\u008F\u0001\u00AD");
 		private static readonly Regex LinkRegex = new Regex(LinkPattern, RegexOptions.Compiled);

@@ -365,7 +365,7 @@ namespace WelreLio._x_x_x_________xx_____x
 				}
 		}
 
-		private static readonly ILogger logger = _x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(DecodeString("","\u0083á?\u0016ÍÑ¨"));
+		private static readonly ILogger logger = _x__xx_xx_x_xx___x_x_x_.GetLogger(DecodeString("","\u0083á?\u0016ÍÑ¨"));
 		private static int tempFileCounter = 1;
 		private static List<_xx_x__x_x_x___xx_x__x_x> openViewers = new List<_xx_x__x_x_x___xx_x__x_x>();
 	}

@@ -25,7 +25,7 @@ namespace WelreLio._x_x_x_________xx_____x
 	public class _xx_xxx__x______xxxx_xx_ : _xxx__xxx___xx___x_xxx
 	{
 		// Static logger
-		private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(DecodeString("ÃöÀîÁÛ¨¦á\u0092¸\u0097\u0080\u0086\u0096q&BwsELW|83+'2\u0002\u00060\u001B\u001CéøúïÑíÙÖÒª«", "¤\u0086ýn$\u001Bdx"));
+		private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger(DecodeString("ÃöÀîÁÛ¨¦á\u0092¸\u0097\u0080\u0086\u0096q&BwsELW|83+'2\u0002\u00060\u001B\u001CéøúïÑíÙÖÒª«", "¤\u0086ýn$\u001Bdx"));
 
 		// Connection data
 		private readonly WelreLio.__x__x_xx____x______x_x_._x_xx_x____x__xxx_xxxx._x_xx__xxxxxx__x_x_x_xx connection;

@@ -698,7 +698,7 @@ namespace WelreLio._x_x_x_________xx_____x
 
 								.
 
-								_x__x__xx_xxx_x_x______(
+								GetLogger(
 
 										DecodeLogName(
 

@@ -18,7 +18,7 @@ using WelreLio.Design;
 // ReSharper disable AccessToStaticMemberViaDerivedType
 namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
     public class AiPromptDialog : _xxxxxx____xxxx__xxx_x_, CancellableDialog {
-        private static readonly ILogger Log = ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(
+        private static readonly ILogger Log = ____x_xxx__xx_x___xxx_x.GetLogger(
             DecodeString("FqEe\\TU-d\u0015=,\r\u0019\u001B\u000B¬ÈùÃöÊÙÔÒµ\u008Fª¸¸\u0096\u008A\u0086\u0090nfK\u007F|HDU",
                 "\u001FQc>&\u0019¯Ê°©ÂæÛ"));
 

@@ -5,7 +5,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
     /// </summary>
     public class AppCommandHandler {
         private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Logger =
-            WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(
+            WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(
                 DecodeString(
                     "¶\u0081\u0095µ\u008Cgdz5fLC\\J*<}\u0018\u0013\t\u0006\u0018>ëæÿø" +
                     "ÎÃ",

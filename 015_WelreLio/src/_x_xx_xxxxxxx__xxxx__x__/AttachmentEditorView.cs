@@ -422,7 +422,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
 
         private static readonly ILogger Logger =
-            ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(
+            ____x_xxx__xx_x___xxx_x.GetLogger(
                 Decode("n)-\r$<\r\u0005\\=åôåáóÓ\u0084óÊÞ¯£\u0083¾\u0080«\u0082\u0098\u0089uhf",""));
 
         private static readonly string BackIcon =

@@ -8,7 +8,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
   public class CloudAccountInfoDialog : ___x__x_xx__xxx_x__x__
   {
     private static readonly _x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Logger = 
-      _x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__( DecodeString("²\u0085\u0091¹qkxv1bHGP6& y\u0013\u0004\u0002\u0012\u001DäÍ÷âøÖÅÓÕ\u0081¤\u00ADº©\u008D\u009E\u0082¼ifbz{","ï½vÂù»G\u0084Zô") ); 
+      _x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger( DecodeString("²\u0085\u0091¹qkxv1bHGP6& y\u0013\u0004\u0002\u0012\u001DäÍ÷âøÖÅÓÕ\u0081¤\u00ADº©\u008D\u009E\u0082¼ifbz{","ï½vÂù»G\u0084Zô") ); 
 
     private readonly __xxx_x_xxxx_____x_xxx_.____x__x__xx___x_xxx__x_.____x___x_x____x_xx_xx _client;
     private          Button         _removeButton;

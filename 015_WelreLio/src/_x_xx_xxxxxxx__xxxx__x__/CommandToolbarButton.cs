@@ -336,7 +336,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             _x_x___x____xx_x__x_x__();
         }
 
-        private static readonly ILogger log = ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(
+        private static readonly ILogger log = ____x_xxx__xx_x___xxx_x.GetLogger(
             DecodeString("\u00025\u0001)\0\u0018éé\u00A0ÑùÐÁÅ×Ïè\u0099»´\u008E\u008B\u0091\u0085¼sy`tL`^QQ", "KÓVà³é¥"));
     }
 }

@@ -9,7 +9,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
     ///<summary>Some helper methods to help ImageHandling.</summary>
     public class ImageHelper
     {
-        static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Logger = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Decode("2\u0005\u00119ðèùù°áÉÀÑµ§¿ø\u0099\u0081\u0098\u0099\u008DnxF{|CN\u007FX.&)0.", "Y?@\u008DRÝ\u001B¶'3~ÐË"));
+        static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Logger = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(Decode("2\u0005\u00119ðèùù°áÉÀÑµ§¿ø\u0099\u0081\u0098\u0099\u008DnxF{|CN\u007FX.&)0.", "Y?@\u008DRÝ\u001B¶'3~ÐË"));
 
         static Image extractedFileIcon;
 

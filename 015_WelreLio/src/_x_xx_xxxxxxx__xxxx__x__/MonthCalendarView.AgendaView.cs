@@ -164,7 +164,7 @@ public class AgendaView : Canvas
 
     private static readonly Logging.ILogger
         Log =
-            Logging.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(
+            Logging.____x_xxx__xx_x___xxx_x.GetLogger(
                 Decode("ò²¥î¼º9¿Ò", "EIïð("));
 
     public AgendaView(List<CalendarEvent>? events,

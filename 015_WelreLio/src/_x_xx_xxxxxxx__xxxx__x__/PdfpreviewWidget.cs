@@ -21,7 +21,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         private const int MinSidebarWidth = 500;
         private const int MinFullHeight = 500;
         private const int MinWideWidth = 1200;
-        private static readonly ILogger Logger = ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Decode("Z4-ï¯¯ù´\b\u007F\"mfRjZ³×ÐÁ¬¨ªºH\u0015#? :,2$", "\u000F\u000Bâý\u0080¡¤µðÖ+A\u0017"));
+        private static readonly ILogger Logger = ____x_xxx__xx_x___xxx_x.GetLogger(Decode("Z4-ï¯¯ù´\b\u007F\"mfRjZ³×ÐÁ¬¨ªºH\u0015#? :,2$", "\u000F\u000Bâý\u0080¡¤µðÖ+A\u0017"));
         private string _filePath;
         private Widget _viewerWidget;
         private ProgressBar _progressBar;

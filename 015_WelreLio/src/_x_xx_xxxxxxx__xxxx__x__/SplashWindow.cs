@@ -295,6 +295,6 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             }
             return new string(chars);
         }
-        private static readonly ILogger Logger = ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecodeString("çÒ¤\u008A½·´\u008AÅ¶\u009Crc{ym\njPV53\n<=\u000F\u0005\u0016", "\u001Eék@\u000E"));
+        private static readonly ILogger Logger = ____x_xxx__xx_x___xxx_x.GetLogger(DecodeString("çÒ¤\u008A½·´\u008AÅ¶\u009Crc{ym\njPV53\n<=\u000F\u0005\u0016", "\u001Eék@\u000E"));
     }
 }

@@ -32,7 +32,7 @@ using _____x_xxx_____x_x___;
 public class _____x_xxx_____x_x__x__ : VBox
 {
     private static readonly _x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Logger =
-        _x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Unscramble("", "\u0012ô>\tk»\u009D"));
+        _x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(Unscramble("", "\u0012ô>\tk»\u009D"));
     public readonly WelreLio._xx__xx___xxxx_x___x____._x___x_xxxxxxx__x_x____? ____x_x_xxxxx_xx_xx_____;
     public readonly string? ____x_x_xx_xxxxxxx_xx___;
     private readonly string _title;

@@ -128,6 +128,6 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			base.Close();
 		}
 
-		private static readonly ILogger Logger = ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Decrypt("", "Ç\u0018È:Ï+q"));
+		private static readonly ILogger Logger = ____x_xxx__xx_x___xxx_x.GetLogger(Decrypt("", "Ç\u0018È:Ï+q"));
 	}
 }

@@ -847,7 +847,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 		}
 
 		protected static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger _xxxx_x__x____x____x___x =
-			WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__ (
+			WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger (
 				Decode ("9\u001C\u001EÀûñþð\u008BèÖÉª¼\u00A0¦óª\u0084\u0086\u009Cr\\gspAo[X,()", ""));
 
 		private enum ColorSlot : int

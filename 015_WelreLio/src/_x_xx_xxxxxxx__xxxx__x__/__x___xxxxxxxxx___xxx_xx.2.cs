@@ -45,7 +45,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 {
     public partial class __x___xxxxxxxxx___xxx_xx
     {
-        private static readonly ILogger __xxx__xxxx_xxxx__xxx___ = ___x_xxx_xx_x_xxx_x__x_.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(___x_x_xxx___x_x__x(
+        private static readonly ILogger __xxx__xxxx_xxxx__xxx___ = ___x_xxx_xx_x_xxx_x__x_.____x_xxx__xx_x___xxx_x.GetLogger(___x_x_xxx___x_x__x(
             "ڑ1ŷL\nY8\"Ňr\nՐޥԒSڻֳ\nԎt(ُ\nّOڶ@\nۖҴ\nBp\nѮ7łrަlYް\nςCڒ[ט؎ﭕتee]",
             "] ïÑs×£c¢fæ"));
         private static Dictionary<string, _xx____x__x___x___xx_x_> __xx_xx_xxx_xx___xx_x = new Dictionary<string, _xx____x__x___x___xx_x_>();

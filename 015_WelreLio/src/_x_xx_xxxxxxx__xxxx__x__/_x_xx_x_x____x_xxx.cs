@@ -664,7 +664,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
         }
 
         private static readonly _x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log =
-          _x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Decode(@"", @""));
+          _x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(Decode(@"", @""));
 
         protected override void Dispose(bool disposing)
         {

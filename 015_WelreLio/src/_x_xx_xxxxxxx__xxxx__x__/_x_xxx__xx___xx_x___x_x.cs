@@ -20,7 +20,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
 
         private readonly System.Collections.Generic.Dictionary<Item, Xwt.Label> _itemLabels;
 
-        private static readonly Logging.ILogger Log = Logging.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Decode("¤\u009F\u009BD\u007FurL\u0007tRM.8<*O)\u000C\u0015\u0012ñåæÝÉÆÂÚÛ", "\u00048D")); 
+        private static readonly Logging.ILogger Log = Logging.____x_xxx__xx_x___xxx_x.GetLogger(Decode("¤\u009F\u009BD\u007FurL\u0007tRM.8<*O)\u000C\u0015\u0012ñåæÝÉÆÂÚÛ", "\u00048D")); 
         private readonly _x__x_x_____x_xx__xxx_x _owner;
 
         private readonly Xwt.VBox _detailsBox;

@@ -11,7 +11,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
     public class BrainzerView
     {
 
-        private static readonly ILogger Logger = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Decode("4\u000F\u000B7\u000Eâãÿ¶ÛÃÞßÏ\u00AD¹þ\u0080»\u0089\u008F\u009C\u0097gYqy{IaRT /*$", ""));
+        private static readonly ILogger Logger = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(Decode("4\u000F\u000B7\u000Eâãÿ¶ÛÃÞßÏ\u00AD¹þ\u0080»\u0089\u008F\u009C\u0097gYqy{IaRT /*$", ""));
 
         private IAttachmentWebView _webView;
 

@@ -11,7 +11,7 @@ using SkiaSharp;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
     public static class DesktopHelper {
-        private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Decode("¾\u0099\u009DBuo|r\rnTKT2\"$u7\u001D\u0019\u001B\u0017ñåöé", "üGCcÌ^çÂ\u009D"));
+        private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(Decode("¾\u0099\u009DBuo|r\rnTKT2\"$u7\u001D\u0019\u001B\u0017ñåöé", "üGCcÌ^çÂ\u009D"));
 
         public static SKColor ToSkColor(this WelreLio._x_x__xx__x_x_x__xxxx_xx.___x__xx_xxxx___x_xx___ color) {
             return new SKColor((UInt32)color.__xxx_xx_xx___xxx__xxx__());

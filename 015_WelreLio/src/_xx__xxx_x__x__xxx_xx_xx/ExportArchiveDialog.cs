@@ -59,7 +59,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         private readonly DataField<string> detailField = new DataField<string>();
 
-        private static readonly ILogger Log = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Decode("ñÄÖø³©¦¸ó\u00A0\u008E\u0081\u0092ug\u007F8[MEVx.#\u001C0,\u000F\u000B\u0012\u001D;ïìøôÅ", ""));
+        private static readonly ILogger Log = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(Decode("ñÄÖø³©¦¸ó\u00A0\u008E\u0081\u0092ug\u007F8[MEVx.#\u001C0,\u000F\u000B\u0012\u001D;ïìøôÅ", ""));
 
         public ExportArchiveDialog(_xxxx_x__x_xx___x_xx____ source)
         {

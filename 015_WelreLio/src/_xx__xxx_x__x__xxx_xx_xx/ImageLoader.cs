@@ -8,7 +8,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {
     public class ImageLoader
     {
-        private static readonly __xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Logger = __xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Decode("", "Ký\u00137\u0013DÁ\u0006:¡ßê:."));
+        private static readonly __xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Logger = __xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(Decode("", "Ký\u00137\u0013DÁ\u0006:¡ßê:."));
         static Image _cachedImage;
 
         public Image ___xxxxx_xx_xxxxx_x_x_(string path, int width = -1, int height = -1)

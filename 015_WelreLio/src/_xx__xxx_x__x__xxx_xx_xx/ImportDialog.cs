@@ -631,7 +631,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Logger =
             WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.
-                _xx_x_____xx__x____x__xx(Unscramble(";\u001E\u0018ÆùóðÎ\u0089êÐÏ¨¾¾¨ñ¯\u0080\u0084\u0094q~Uq~JBS", ""));
+                GetLogger(Unscramble(";\u001E\u0018ÆùóðÎ\u0089êÐÏ¨¾¾¨ñ¯\u0080\u0084\u0094q~Uq~JBS", ""));
 
     }
 

@@ -129,7 +129,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
             currentPath = null;
         }
-        static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Log = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(
+        static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Log = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(
 
             DecodeString("\u0081´\u0086¨\u0083\u0099ii QyPAEWOh\01?\u000B\u0008 \u001B\u001FüéáÒÎÛÛ", "v&µ\u0083õ\u001B½i="));
 

@@ -17,7 +17,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {
 	public class NotesToolbar : VBox
 	{
-		private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Log = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Unscramble("\\gs_VJ[Wn\u0003+&7\u0017\u0005\u0001V4ã÷õÏÍÆÜÕß·", "f\u0084XÄýCpðÝÏæ/4"));
+		private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Log = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(Unscramble("\\gs_VJ[Wn\u0003+&7\u0017\u0005\u0001V4ã÷õÏÍÆÜÕß·", "f\u0084XÄýCpðÝÏæ/4"));
 
 		private readonly ___x_x__xx_x___x_x__xxx_ _editorHost;
 

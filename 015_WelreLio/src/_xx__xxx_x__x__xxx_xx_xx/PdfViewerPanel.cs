@@ -432,7 +432,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			}
 		}
 
-		private static readonly ILogger Logger = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(DecodeString("øÛß\u0083º®¿³Ê¯\u0097\u008Aj|`f3tOTo)\"90.+\u0005\u0002\u000C", "Hí¾·Õ²]yà±;/Þ\u009Aì"));
+		private static readonly ILogger Logger = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(DecodeString("øÛß\u0083º®¿³Ê¯\u0097\u008Aj|`f3tOTo)\"90.+\u0005\u0002\u000C", "Hí¾·Õ²]yà±;/Þ\u009Aì"));
 
 		private static int _downloadCounter = 1;
 

@@ -205,7 +205,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
         static readonly int TextBoxPadding = Platform._x_x__xx_____x____xxxxx_ ? 6 : 4;
         static readonly double ButtonMargin = Platform._x_x__xx_____x____xxxxx_ ? 0 : 10;
 
-        static readonly Logging.ILogger Log = Logging.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(UnscrambleText("", "z}\u0016ù*h"));
+        static readonly Logging.ILogger Log = Logging.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(UnscrambleText("", "z}\u0016ù*h"));
 		
 		#endregion
         

@@ -21,7 +21,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
         #region Declarations
 
-        private static readonly ILogger Log = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Unscramble("h+/\u0013*>\u000F\u0003Z?çúûãñÕ\u0082øß¸ª\u00A0·¯\u0080¸\u009A\u0096s|lciWh]W45!9", "ÚÔõ\u0096SZ\u0016|ð"));
+        private static readonly ILogger Log = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(Unscramble("h+/\u0013*>\u000F\u0003Z?çúûãñÕ\u0082øß¸ª\u00A0·¯\u0080¸\u009A\u0096s|lciWh]W45!9", "ÚÔõ\u0096SZ\u0016|ð"));
 
         private readonly Dictionary<________x__x_x_x_xx__x_, CommandRow> _rowsByCommand = new Dictionary<________x__x_x_x_xx__x_, CommandRow>();
         private string _successResult = Unscramble("", "");

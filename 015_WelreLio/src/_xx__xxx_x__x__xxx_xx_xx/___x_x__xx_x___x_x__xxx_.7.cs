@@ -74,7 +74,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
 
 
-        private static readonly ILogger _xx__x_xx_______x___xx_ = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(___xx_x___xxxxx___x_x_("", "ëw¨\u000E§²%<"));
+        private static readonly ILogger _xx__x_xx_______x___xx_ = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(___xx_x___xxxxx___x_x_("", "ëw¨\u000E§²%<"));
         private static bool ___xxx_xx__x__x____x___ = false;
         private static readonly string __xxxx__x_xx__x___x__xx_ = @"(http|ftp|https):\/\/[\w-]+(\.[\w-]+)+([\w.,@?^=%&amp;:\/~+#-]*[\w@?^=%&amp;\/~+#-])";
         private static readonly Regex __xx__xxx_xxx_x_xx_x_x_ = new Regex(__xxxx__x_xx__x___x__xx_, RegexOptions.Compiled);

@@ -11,7 +11,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 {
     public partial class __x____x__x_xx_xxxx_xxx
     {
-        private static readonly ILogger _x_x__xxx____xxxxx_x_xx = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(_xxx_xx_x_xxx_xxxxx_xx_x("ÛþøæÙÓÐ®é\u008A°¯\u0088\u009E\u009E\u0088.E|tuMnTKT2\"$", ""));
+        private static readonly ILogger _x_x__xxx____xxxxx_x_xx = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(_xxx_xx_x_xxx_xxxxx_xx_x("ÛþøæÙÓÐ®é\u008A°¯\u0088\u009E\u009E\u0088.E|tuMnTKT2\"$", ""));
 
         private static List<___xx___xxx__x___xxxxx_x> _x___xx_xx_xxxx_x_xxxxxx()
         {

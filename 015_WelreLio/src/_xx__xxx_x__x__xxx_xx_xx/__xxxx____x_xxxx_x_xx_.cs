@@ -126,7 +126,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			return new string(chars);
 		}
 		
-		private static readonly ILogger Logger = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Decode("TokWnBC_\u0016{#>?/\r\u0019^5\u000CäåýÍÄÊíÄÒ³¸·«", "G×\u0011Ï\u0094¡"));
+		private static readonly ILogger Logger = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(Decode("TokWnBC_\u0016{#>?/\r\u0019^5\u000CäåýÍÄÊíÄÒ³¸·«", "G×\u0011Ï\u0094¡"));
 		
 		private static readonly string BackIconResource = Decode("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÈåîñø×\u0085ðË¯°½°®·\u0085\u009E\u0094bf|;^BIZ\u0016O(*", "ï`Ùß\u008FÁY");
 		

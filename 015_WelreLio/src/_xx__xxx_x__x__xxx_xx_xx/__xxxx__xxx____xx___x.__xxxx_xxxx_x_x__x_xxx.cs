@@ -967,7 +967,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
 		#region Static Helpers
 
-		protected static readonly __xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger ____xx_x__xxx___xxxxx_ = __xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Unscramble("", ""));
+		protected static readonly __xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger ____xx_x__xxx___xxxxx_ = __xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(Unscramble("", ""));
 
 		#endregion
 

@@ -11,7 +11,7 @@ using WelreLio.____x___xxxxx_x_xx_xxxx;
 
 namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
     public class _x_xx____x_x__x__x___xxx : _xx_x_xx_x_x_x__x_xxx_x_ {
-        static readonly ILogger logger = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Decode("", "®jedÁ\u009A"));
+        static readonly ILogger logger = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(Decode("", "®jedÁ\u009A"));
         const int SpacingUnit = 4;
         Image backgroundImage;
         Xwt.Canvas rootCanvas;

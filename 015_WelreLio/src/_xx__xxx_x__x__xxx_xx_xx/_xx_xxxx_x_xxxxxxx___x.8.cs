@@ -13,7 +13,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
     public partial class _xx_xxxx_x_xxxxxxx___x
     {
-        private static readonly ILogger _x__xxxxx___xxxx__xx____ = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(_xx_xx____x__x_x_xx_x_xx(".éíÍäüÍÅ\u009Cý¥´¥¡³\u0093Ä²\u0097mjo{xnK_YX#?", ""));
+        private static readonly ILogger _x__xxxxx___xxxx__xx____ = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(_xx_xx____x__x_x_xx_x_xx(".éíÍäüÍÅ\u009Cý¥´¥¡³\u0093Ä²\u0097mjo{xnK_YX#?", ""));
 
         static Dictionary<string, _x_x_____x__________x_x_.________x__x_x_x_xx__x_> _x_x_x_x__x_xx_xx_xxxx_x = new Dictionary<string, _x_x_____x__________x_x_.________x__x_x_x_xx__x_>();
         static Dictionary<Type, _x_x_____x__________x_x_.________x__x_x_x_xx__x_> __x__x__x_xxxxx_x_x____ = new Dictionary<Type, _x_x_____x__________x_x_.________x__x_x_x_xx__x_>();

@@ -464,7 +464,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
         }
 
         private static readonly ILogger Log =
-            LogManager._xx_x_____xx__x____x__xx(
+            LogManager.GetLogger(
                 Unscramble("öÁÕõÌ¤¥½ô¥\u008D\u009C\u009D\u0089j|=NIMBS", ""));
         private static readonly string CurrentName =
             Settings._x_xxx__xxx_xx_x___x_xx(

@@ -222,7 +222,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			return new string(chars);
 		}
 
-		private static readonly _xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Logger = _xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Unscramble("\t\u000C\u000E0\u000Báîà»ØÆÙÚÌÐ¶ã\u0093´\u008D\u008E\u009C\u0092½gaquFHBd[18:4\u0006\u001B+\u001F\u001Cèäõ", ""));
+		private static readonly _xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Logger = _xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(Unscramble("\t\u000C\u000E0\u000Báîà»ØÆÙÚÌÐ¶ã\u0093´\u008D\u008E\u009C\u0092½gaquFHBd[18:4\u0006\u001B+\u001F\u001Cèäõ", ""));
 
 		private struct CalendarSelection
 		{

@@ -146,6 +146,6 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			return new string(buffer);
 		}
 
-		private static readonly ILogger Log = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Decode("=\u0018\u0012<÷íúô\u008FìÊÅÖ°¤¢÷¥\u008A\u008C\u0090\u0098`nvNEE|PO,?#;:.\u0008\u0018\u000Bçû", "Áî´\u0004T\u0082Uiç"));
+		private static readonly ILogger Log = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(Decode("=\u0018\u0012<÷íúô\u008FìÊÅÖ°¤¢÷¥\u008A\u008C\u0090\u0098`nvNEE|PO,?#;:.\u0008\u0018\u000Bçû", "Áî´\u0004T\u0082Uiç"));
 	}
 }

@@ -10,7 +10,7 @@ using Xwt.Drawing;
 
 namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x {
     public class CommandToolbarButton {
-        private static readonly ILogger Log = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Decode("", "\u00012ý~\u0004\u0084m}ÆÆ+óê"));
+        private static readonly ILogger Log = __x_xx__x_x____x____x_x_.GetLogger(Decode("", "\u00012ý~\u0004\u0084m}ÆÆ+óê"));
         private _____xx___x_____x_x__x_x CreateButton(string imagePath, string commandId) {
             _commandId = commandId;
             Image image = null;

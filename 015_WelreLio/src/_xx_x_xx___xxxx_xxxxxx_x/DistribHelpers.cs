@@ -11,7 +11,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     {
         #region Fields
 
-        private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger _logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x("");
+        private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger _logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger("");
         private static HashSet<string> _resourceNames;
         private static Xwt.Drawing.Image _brainIcon;
 

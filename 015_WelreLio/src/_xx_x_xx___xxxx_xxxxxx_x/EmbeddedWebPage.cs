@@ -67,7 +67,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     {
         private IAttachmentWebView webView = null;
 
-        private static readonly ILogger Log = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecodeString("", ""));
+        private static readonly ILogger Log = __x_xx__x_x____x____x_x_.GetLogger(DecodeString("", ""));
 
         private Widget hostWidget = null;
 

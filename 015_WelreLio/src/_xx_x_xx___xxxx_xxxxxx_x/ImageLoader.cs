@@ -102,7 +102,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             }
             return App.MainWindow.GetFileIcon(path, size);
         }
-        private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecodeString("", "èWËÕ\rë\u0004Ë'u"));
+        private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(DecodeString("", "èWËÕ\rë\u0004Ë'u"));
         private static Image _cachedIcon;
     }
 }

@@ -19,7 +19,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 		#region Logger
 
 		/// <summary>Логгер.</summary>
-		static readonly ILogger Log = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Deobfuscate("", "\u008EÄZ\u0082ªs²"));
+		static readonly ILogger Log = __x_xx__x_x____x____x_x_.GetLogger(Deobfuscate("", "\u008EÄZ\u0082ªs²"));
 
 		#endregion
 

@@ -74,7 +74,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x{
 		readonly Action onAction;
 		Action pendingAction;
 		string contentLocation;
-		static readonly ILogger logger = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Unscramble("Pcw[RFG[\u0012\u0007/\"3+\t\u001DZ:öýñôöÈÉÝÎ\u0091ºª\u00A0´\u0081\u009C\u0097\u008B", "`k»|("));
+		static readonly ILogger logger = __x_xx__x_x____x____x_x_.GetLogger(Unscramble("Pcw[RFG[\u0012\u0007/\"3+\t\u001DZ:öýñôöÈÉÝÎ\u0091ºª\u00A0´\u0081\u009C\u0097\u008B", "`k»|("));
 		Label titleLabel;
 		public Guid? ___xx_xx_xx___x_x_xxxx_ { get { return _xxxxx_xxxx___xx__xx___x?._x____x_x________xx____x; } }
 		public SearchExcerptView ( _xxx__x_xx__xxxx__x____ owner , string title , ___xxxxxxxxxxx_xxxxx attachment , int index , int count , AttachmentHelpers.AttachmentViewerKind viewerKind , Action onClose , Action onPrevious , Action onNext , Action onAction ) { this.owner = owner; this.title = title; _xxxxx_xxxx___xx__xx___x = attachment; _____xx__x__x__xxxx_xx_x = null; this.viewerKind = viewerKind; this.onClose = onClose; this.onPrevious = onPrevious; this.onNext = onNext; this.onAction = onAction; this.index = index; this.count = count; Build(); }

@@ -551,7 +551,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			});
 		}
 
-		private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecodeString("ePZ\u0004?52\u000CG4\u0012\rîøüê\u008FãÊÏß«ª\u00A0½³\u008F\u0081\u0087\u0088g~fjcH@AN,&", "\u0005wÜ×\rL\u0096ä"));
+		private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(DecodeString("ePZ\u0004?52\u000CG4\u0012\rîøüê\u008FãÊÏß«ª\u00A0½³\u008F\u0081\u0087\u0088g~fjcH@AN,&", "\u0005wÜ×\rL\u0096ä"));
 
 		private static readonly string CommandSymbol = (___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_.____xx__x_xxxx_xx__x ? '⌘'.ToString() : DecodeString("\u0002%+", "]ýÝ\u0008@"));
 

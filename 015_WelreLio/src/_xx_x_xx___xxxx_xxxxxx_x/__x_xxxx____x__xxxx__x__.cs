@@ -139,7 +139,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 			}
 		}
 		static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger log =
-			WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Decode("£\u0096cOfzKG\u001Es[6''5\u0011F-\u0004\u001CíåÞðÓÓçÁÙ®",""));
+			WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(Decode("£\u0096cOfzKG\u001Es[6''5\u0011F-\u0004\u001CíåÞðÓÓçÁÙ®",""));
         async Task LoadImageAsync()
         {
 			string imagePath;

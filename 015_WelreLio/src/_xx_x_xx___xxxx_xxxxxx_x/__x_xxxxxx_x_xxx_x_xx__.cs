@@ -20,7 +20,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     /// </summary>
     public class __x_xxxxxx_x_xxx_x_xx__ : _xxx___x__x_xxx_xx_xx___
     {
-        private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecodeString("", "å±ÛI8¸\u0098ÅcTè"));
+        private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.GetLogger(DecodeString("", "å±ÛI8¸\u0098ÅcTè"));
 
         /// <summary>
         /// Background image

@@ -22,7 +22,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
     {
 
         private static bool _xxx___x_xxxx_x_____x = false;
-        private static readonly ILogger ____xx_x_xxx_xxx_xxx__xx = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(__xxx__xx__xxx_xxxx_xx_x("¤\u009F\u009BD\u007FurL\u0007tRM.8<*O#\n\u000C\u001CÊäæüÓâÊÜÈ¬¸", "§79ØÍ?³r"));
+        private static readonly ILogger ____xx_x_xxx_xxx_xxx__xx = __x_xx__x_x____x____x_x_.GetLogger(__xxx__xx__xxx_xxxx_xx_x("¤\u009F\u009BD\u007FurL\u0007tRM.8<*O#\n\u000C\u001CÊäæüÓâÊÜÈ¬¸", "§79ØÍ?³r"));
         private static readonly string ___xx___xx_x__x__xxxxx_x = __xxx__xx__xxx_xxxx_xx_x("M77sv\u0004\u0016{\u0014{~\u0002JD1!±¥¶Ë¶\u008D÷\u009D\u0091\u009B÷ãì\u009DÎ¬\u0090ÕfZu-a\u000Eq\u0001\u0015\u0006\u0007`\u0012:O\u000F-\u000CJø¡Èª\u008C\u0091î\u009Bû¥æ´\u0084\u009BÓ\u0093Ø§4&+X\raO\u0018Z\u001E1e%r=]YBÃ¤Öö³ÃñÈ\u008Bóµæ\u008AòÊ\u008F\u0093\u008D`T {y\tB_X'\"=\tsK1AUFÇ\u00A0Òú\u008FÏíÌ\u0086¸á\u0088êÌÑ®Û»d!uGZ\u001CR\u001Bftfk\u0018M!\u000FX\u001AÞñ¥å²ý\u009D\u0099\u0082\u0083ä\u0096¶ó\u0083±\u0088Î\u007F$K'3\u001Cm\u001E| e)\u000B&UY\u000FPÜ©¦åòÄÖÆÝÝ¶±¾«\u0085\u0095\u0083\u0081\u0099zj}}\u000B", "\t\u0097\u000Bey·0\u008B[9z\u00ADt\u009F\u008B¶Gk");
         private static readonly Regex ___xx_xx_x_xxx__x__x__x_ = new Regex(___xx___xx_x__x__xxxxx_x, RegexOptions.Compiled);
         private static Dictionary<Tuple<Guid, int>, Tuple<DateTime, int>> ___x__x__x__xx_x_xx_ = new Dictionary<Tuple<Guid, int>, Tuple<DateTime, int>>();

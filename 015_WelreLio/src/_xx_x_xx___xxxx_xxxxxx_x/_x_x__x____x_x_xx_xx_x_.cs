@@ -344,7 +344,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
     private static readonly ILogger Logger =
       __x_xx__x_x____x____x_x_.
-        ____x_______xx___x_xx_x(
+        GetLogger(
           DecodeText(
             "TokWnBC_\u0016{#>?/\r\u0019^5\u000CäåýÞÈÉÃÙÚ",
             "$`&U\u0091ý"));

@@ -18,7 +18,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 	{
 		#region Fields
 
-		private static readonly ILogger _xxxxx__x_x__x_x__xx_x_ = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(_xxx___xx_xxxx_xxx_x("", ""));
+		private static readonly ILogger _xxxxx__x_x__x_x__xx_x_ = __x_xx__x_x____x____x_x_.GetLogger(_xxx___xx_xxxx_xxx_x("", ""));
 
 		private static Dictionary<string, _xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_._xx_xxxx_xxxxxxxx__xxx_> _x_x____x___xxxx___xxx_ = new Dictionary<string, _xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_._xx_xxxx_xxxxxxxx__xxx_>();
 

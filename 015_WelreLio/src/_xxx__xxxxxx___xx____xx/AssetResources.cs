@@ -6,7 +6,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 {
   public static class AssetResources
   {
-    static readonly ILogger logger = _x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(AssetResources.DecodeString("ûÞØ\u0086¹³°\u008EÉª\u0090\u008Fo\u007F}i\u000EbCWY'.4<\u0008\u0003\u000F&\u001EñæååýÀäÖÖ±\u00AD½", "i\u000CßZ¸\u001DqþÉ"));
+    static readonly ILogger logger = _x___x_xx___x____x_xxx__.GetLogger(AssetResources.DecodeString("ûÞØ\u0086¹³°\u008EÉª\u0090\u008Fo\u007F}i\u000EbCWY'.4<\u0008\u0003\u000F&\u001EñæååýÀäÖÖ±\u00AD½", "i\u000CßZ¸\u001DqþÉ"));
 
     public static string LoadTextResources(string name)
     {

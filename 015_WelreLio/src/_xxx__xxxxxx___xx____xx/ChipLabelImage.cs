@@ -6,7 +6,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 {
     public class ChipLabelImage : DrawingImage
     {
-        private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger log = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(Unscramble("/êìÒåÿÌÂ\u009Dþ¤»¤¢²\u0094Å¿\u009Co}[~rQLZM\t*/29", ""));
+        private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger log = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(Unscramble("/êìÒåÿÌÂ\u009Dþ¤»¤¢²\u0094Å¿\u009Co}[~rQLZM\t*/29", ""));
         private _x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_ item;
         private int leftOffset;
         private Size size;

@@ -346,7 +346,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             return new string(chars);
         }
 
-        private static readonly ILogger logger = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(
+        private static readonly ILogger logger = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(
             Unscramble(
                 "D\u007F{g^RS/f\u000B3.\u000F\u001F\u001D\t®ÄáùóÑúÞÈÊ¶", "hýVS+¯Y\u0013"
                 ));

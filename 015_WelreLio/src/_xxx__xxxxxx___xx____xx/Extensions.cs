@@ -141,7 +141,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
     public class ImageLoader
     {
-        private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(DecodeString("", "&\u009DíS\u00AD<"));
+        private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(DecodeString("", "&\u009DíS\u00AD<"));
 
         private static Xwt.Drawing.Image _cachedFileIcon;
 

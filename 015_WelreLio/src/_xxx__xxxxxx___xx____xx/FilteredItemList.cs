@@ -162,6 +162,6 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			}
 		}
 		
-		protected readonly static _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger _x_x__xx___xx_xx__xxx_ = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(Decode("ÉÌÎðË¡®\u00A0û\u0098\u0086\u0099\u009A\u008Cow ]uFXPJ\\.$7:\u000E=\u0018\u0018\u000BâäçéñÇßÙË¡¹", "\u0090^HfË+u"));
+		protected readonly static _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger _x_x__xx___xx_xx__xxx_ = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(Decode("ÉÌÎðË¡®\u00A0û\u0098\u0086\u0099\u009A\u008Cow ]uFXPJ\\.$7:\u000E=\u0018\u0018\u000BâäçéñÇßÙË¡¹", "\u0090^HfË+u"));
 	}
 }

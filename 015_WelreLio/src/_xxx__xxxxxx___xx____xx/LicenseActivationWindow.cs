@@ -17,7 +17,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         private TextEntry keyEntry;
         private string importedKeyText = "";
         private string previousKeyText = "";
-        private static readonly ILogger logger = __xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(Decode("ãÖ\u00A0\u008E¡»\u0088\u0086Á²\u0098vgguQ\u0006`P[(\"<<!\u0004\u001A\u001C\nâþø÷ñâÄÕ×\u00AD®", "\u0010¶Ï!`c"));
+        private static readonly ILogger logger = __xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(Decode("ãÖ\u00A0\u008E¡»\u0088\u0086Á²\u0098vgguQ\u0006`P[(\"<<!\u0004\u001A\u001C\nâþø÷ñâÄÕ×\u00AD®", "\u0010¶Ï!`c"));
 
         public LicenseActivationWindow()
         {

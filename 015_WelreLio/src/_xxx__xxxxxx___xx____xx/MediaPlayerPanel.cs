@@ -13,7 +13,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
         private string _text;
         public IMediaPlayer Player { get { return _playerHost._xx____xx__xx__xx_xxx_; } }
         public string CurrentPath { get { return _currentPath; } }
-        private static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_("Fr");
+        private static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger("Fr");
         internal static List<MediaPlayerPanel> Stop(string path)
         {
             var by = new List<MediaPlayerPanel>();

@@ -5,7 +5,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 {
     public class SwatchLabelImage : DrawingImage
     {
-        private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger log = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(Unscramble("", "\u0012\u0088S\u00ADKm¥"));
+        private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger log = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(Unscramble("", "\u0012\u0088S\u00ADKm¥"));
         private int leftOffset;
         private Size size;
         private const int SwatchSpace = 25;

@@ -6,7 +6,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
     {
         public const string __xxxx__xxxxxx__x__x___ = "Present";
 
-        private static readonly ILogger Logger = _x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(DecodeString("", "%á¹vW$\u0002obûðù\u000E"));
+        private static readonly ILogger Logger = _x___x_xx___x____x_xxx__.GetLogger(DecodeString("", "%á¹vW$\u0002obûðù\u000E"));
 
         internal static bool ___xxxxx___xxxx_x__xxxxx(string commandLine)
         {

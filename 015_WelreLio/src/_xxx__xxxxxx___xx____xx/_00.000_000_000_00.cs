@@ -150,7 +150,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
 			}
 		}
 
-		static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(Decode("\\gs_VJ[Wn\u0003+&7\u0017\u0005\u0001V;çùñÞÌÝÂÎ", ""));
+		static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(Decode("\\gs_VJ[Wn\u0003+&7\u0017\u0005\u0001V;çùñÞÌÝÂÎ", ""));
 		static string Decode (string text, string key) { char seed = (char) (key [0] + key [1] + key [2] + key [3]); char [] chars = (text.ToCharArray ()); for (int i = 0; i < chars.Length; i++) chars [i] = (char) (chars [i] ^ ((seed + i * 7)) % 255); return new string (chars);}
 
 		public class DateChangedEventArgs : EventArgs {

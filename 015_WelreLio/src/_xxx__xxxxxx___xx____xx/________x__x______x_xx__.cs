@@ -40,7 +40,7 @@ public class ________x__x______x_xx__ : __x_x__xx__xxxx______
     private bool _canClose = true;
     private readonly DataField<string> _firstColumnField = new DataField<string>();
     private readonly DataField<string> _secondColumnField = new DataField<string>();
-    private static readonly ILogger Logger = _x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(Decode("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕEc\u007F|^HIf^2%14;!\u0005\u0012\u0016îï", "m½\u008CÓ¡ð\u0017×=w"));
+    private static readonly ILogger Logger = _x___x_xx___x____x_xxx__.GetLogger(Decode("ßúüâÕÏÜÒí\u008E´«´\u0092\u0082\u0084ÕEc\u007F|^HIf^2%14;!\u0005\u0012\u0016îï", "m½\u008CÓ¡ð\u0017×=w"));
 
     /// <summary>
     /// Create a window that queries records and processes them

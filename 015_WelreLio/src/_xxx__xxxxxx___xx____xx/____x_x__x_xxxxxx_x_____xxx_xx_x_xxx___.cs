@@ -125,7 +125,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 
     public class UserAvatarProvider
     {
-        private static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Logger = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(DecodeString("",""));
+        private static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Logger = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(DecodeString("",""));
         private readonly Dictionary<string, Xwt.Drawing.Image> imageCache = new();
         private Dictionary<string, DateTime> refreshTimes = new();
 

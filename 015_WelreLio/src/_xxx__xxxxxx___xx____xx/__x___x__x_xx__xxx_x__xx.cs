@@ -929,7 +929,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             this.__x_xx____x_x__xxxx__xx(______x_xxx____xx__xx_xx.___x__xx________xxx_xxx_.Screen);
         }
 
-        private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger _x_x__xx___xx_xx__xxx_ = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(_xx_xx_x_xxx___x_x___xxx("ñÄÖø³©¦¸ó\u00A0\u008E\u0081\u0092ug\u007F8QMEYi2(>0.\u0017\u0003\u0014\u000B;ïìøôÅ", "Search_Popup______________________"));
+        private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger _x_x__xx___xx_xx__xxx_ = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(_xx_xx_x_xxx___x_x___xxx("ñÄÖø³©¦¸ó\u00A0\u008E\u0081\u0092ug\u007F8QMEYi2(>0.\u0017\u0003\u0014\u000B;ïìøôÅ", "Search_Popup______________________"));
         private static readonly double __x_xxx___xxxxx_xxx_xx = global::WelreLio.Common.RuntimeOptions.IsWindows ? 0 : 10;
         private static readonly double ____x_xx____xx__xx__ = global::WelreLio.Common.RuntimeOptions.IsWindows ? 150 : 135;
 

@@ -29,7 +29,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             return new string(chars);
         }
 
-        private static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(Unscramble("", ""));
+        private static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(Unscramble("", ""));
 
         public _x__xx_____x__xxxx_x_x_x ___x_x___x_xx___xx__xxx_ => _sourcePicker;
 

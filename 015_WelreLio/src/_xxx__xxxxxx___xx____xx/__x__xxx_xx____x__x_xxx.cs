@@ -186,6 +186,6 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			return new string(chars);
 		}
 
-		private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(DecodeLoggerName("úÝÙ\u0081¸°±±È©\u0091\u0088h~~h1gD`S-<7?*\"\t\u001D\u001FóéûÿòÊïÛØ¬¨©", "vjÎþÙÓÉ×"));
+		private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(DecodeLoggerName("úÝÙ\u0081¸°±±È©\u0091\u0088h~~h1gD`S-<7?*\"\t\u001D\u001FóéûÿòÊïÛØ¬¨©", "vjÎþÙÓÉ×"));
 	}
 }

@@ -171,6 +171,6 @@ _x____xxx_x_x_xxxxxx__._xxxx___xxx___x_x_xxx_(_backgroundColor);
 		}
 
 		private static readonly ILogger Logger =
-WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(Decode("", "\rY®.\u0014\u007F±^\u008B}ÄÜ¤"));
+WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(Decode("", "\rY®.\u0014\u007F±^\u008B}ÄÜ¤"));
 	}
 }

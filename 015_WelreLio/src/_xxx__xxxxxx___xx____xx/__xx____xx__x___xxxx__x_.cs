@@ -330,7 +330,7 @@ public class __xx____xx__x___xxxx__x_ : Canvas
 
 	static __xx____xx__x___xxxx__x_()
 	{
-		Log = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(Decode("©miQh@AA\u0018y!89-\u000F\u0017@4\u0018çËåìþÅÅÙÞ¬½\u0087¾º\u0082\u0089\u0087", ""));
+		Log = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(Decode("©miQh@AA\u0018y!89-\u000F\u0017@4\u0018çËåìþÅÅÙÞ¬½\u0087¾º\u0082\u0089\u0087", ""));
 		directoryEnsured = false;
 		iconsLoaded = false;
 		templates = null;

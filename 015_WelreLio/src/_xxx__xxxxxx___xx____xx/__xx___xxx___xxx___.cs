@@ -26,7 +26,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 		private _x_xxx__x_x_xx_x____x__x _hostView;
 		private _x___xx_x__xxxxxxxxx_x__ _previewWindow;
 		private _x_x_x_x___xx_x__xx_x___ _previewWidget;
-		protected static readonly ILogger _x_x__xx___xx_xx__xxx_ = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(Decode("\u0097¢´\u009A\u00AD\u0087\u0084\u009AÕGobskI]\u001Ai'*59*&\u0004\u0012\u0014æíüÆòÔÄÄÜ²", ""));
+		protected static readonly ILogger _x_x__xx___xx_xx__xxx_ = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(Decode("\u0097¢´\u009A\u00AD\u0087\u0084\u009AÕGobskI]\u001Ai'*59*&\u0004\u0012\u0014æíüÆòÔÄÄÜ²", ""));
 		private const int PreviewWidth = 500;
 		private const int PreviewHeight = 500;
 		private static readonly string HoverKey = Decode("ëûô", "Ó\u008B^Ï[W\u001E\u008A ín=ì¹");

@@ -220,6 +220,6 @@ namespace WelreLio._xxx__xxxxxx___xx____xx {
             return result;
         }
 
-        private static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(DecodeString("Y|~`[Q^Pk\u00086)\n\u001C\0\u0006SÔäâìÐãÇÔÐ¬\u00AD", "ë?7ªØ\u0082\u0091;Ôî¶>]L\u009D6éò-"));
+        private static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(DecodeString("Y|~`[Q^Pk\u00086)\n\u001C\0\u0006SÔäâìÐãÇÔÐ¬\u00AD", "ë?7ªØ\u0082\u0091;Ôî¶>]L\u009D6éò-"));
     }
 }

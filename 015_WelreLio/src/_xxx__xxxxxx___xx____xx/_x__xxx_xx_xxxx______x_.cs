@@ -12,7 +12,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 {
     public class _x__xxx_xx_xxxx______x_ : Canvas
     {
-        readonly static _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger log = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(Decode("-èâÌçýÊÄ\u009FüÚµ¦\u00A0´\u0092Ç³\u0096\u0092ccpzPlFRP1\0:)\u0015?\u0006\u0012\u001Aáÿ", ""));
+        readonly static _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger log = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(Decode("-èâÌçýÊÄ\u009FüÚµ¦\u00A0´\u0092Ç³\u0096\u0092ccpzPlFRP1\0:)\u0015?\u0006\u0012\u001Aáÿ", ""));
 
         private __x_xxxx_x__xxx_xx_ mainPanel;
 

@@ -65,7 +65,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
             };
         }
 
-        protected static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger _x_x__xx___xx_xx__xxx_ = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(Decode("Ì÷ÃïÆÚ«§þ\u0093»\u0096\u0087\u0087\u0095r'SxsHC]y)!#2/\u0001\u0005\"\u0016ðèøðî", "oKÒ\u000B+"));
+        protected static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger _x_x__xx___xx_xx__xxx_ = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(Decode("Ì÷ÃïÆÚ«§þ\u0093»\u0096\u0087\u0087\u0095r'SxsHC]y)!#2/\u0001\u0005\"\u0016ðèøðî", "oKÒ\u000B+"));
 
         private void BuildItems()
         {

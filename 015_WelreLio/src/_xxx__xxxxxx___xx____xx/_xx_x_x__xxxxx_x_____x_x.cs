@@ -33,7 +33,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 		WelreLio._x__xx_________xxx___x_.ISkiaTestView skiaTestView;
 
 		static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger logger = 
-			WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(
+			WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(
 				Unscramble("¾\u0099\u009DBuo|r\rnTKT2\"$u#\u000B\u001F\u0002\nÁåòöÎÏ", ""));
 
 		public _xx_x_x__xxxxx_x_____x_x(

@@ -192,7 +192,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x {
             return new string(chars);
         }
 
-        private static readonly __xxx__x____xxxx_x_x_xx.ILogger Log = __xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(Unscramble("KNHvI# >y\u001A\0\u001F\u0018\u000Eîø¡ÔïÅÂÜõ©´º\u009C¨\u0086\u0087", ""));
+        private static readonly __xxx__x____xxxx_x_x_xx.ILogger Log = __xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x.GetLogger(Unscramble("KNHvI# >y\u001A\0\u001F\u0018\u000Eîø¡ÔïÅÂÜõ©´º\u009C¨\u0086\u0087", ""));
 
         private class ThumbnailCard : Canvas {
 

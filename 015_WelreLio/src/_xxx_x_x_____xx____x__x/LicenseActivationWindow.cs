@@ -127,6 +127,6 @@ namespace WelreLio._xxx_x_x_____xx____x__x
             base.Close();
         }
 
-        static readonly ILogger logger = ___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(Decode("pCW{2&';r'\u000F\u0002\u0013\u000BéýºÔÄÏÜÞÐ\u00A0\u008D°®\u0088\u009E\u008E\u0082\u0094jbWs@D@Q", "P(3xê?lì'×"));
+        static readonly ILogger logger = ___x__xx_x_____x__x_x.GetLogger(Decode("pCW{2&';r'\u000F\u0002\u0013\u000BéýºÔÄÏÜÞÐ\u00A0\u008D°®\u0088\u009E\u008E\u0082\u0094jbWs@D@Q", "P(3xê?lì'×"));
     }
 }

@@ -248,7 +248,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
         private static readonly _x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.ILogger Log
                 =
             _x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx
-                .___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(
+                .___x__xx_x_____x__x_x.GetLogger(
                     Decode(
                         "·\u0082\u0094ºrfg{2gOBSK)=z\u0016\u0003\u0007\u0011\u0010\u001BÀôçÿÓÆÎÚü§¨½¬\u008E\u0093\u009D±\u0095eg}~",
                         "\u007FËBV\u008C"

@@ -50,6 +50,6 @@ namespace WelreLio._xxx_x_x_____xx____x__x
         }
 
         private static readonly WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.ILogger Log =
-       WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(DecodeString("", "Ì<\u0013ýAÈó"));
+       WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x.GetLogger(DecodeString("", "Ì<\u0013ýAÈó"));
     }
 }

@@ -7,7 +7,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x
     public static class ResourceReader
     {
         private static readonly WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.ILogger
-            Log = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(Unscramble("WbtZmGDZ\u0015\u0006,#<*\n\u001C]?ìêêòùÁÏåÜ¢\u0095«¦³\u0096\u0098\u0092\u009DHbbeyQ", "ÄØ\u000FV@a"));
+            Log = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x.GetLogger(Unscramble("WbtZmGDZ\u0015\u0006,#<*\n\u001C]?ìêêòùÁÏåÜ¢\u0095«¦³\u0096\u0098\u0092\u009DHbbeyQ", "ÄØ\u000FV@a"));
 
         public static string ComposeResourceText(string name)
         {

@@ -15,7 +15,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x {
 		private const int MaxImages = 144;
 		private const int TargetCount = 72;
 		private const int FewResults = 5;
-		private static readonly _x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.ILogger Log = _x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(Decode("\n\r\t1\u0008àáá¸ÙÁØÙÍ¯·à\u009C¿\u008C\u0084µ\u0091akar", "ËGâh«§\u0006KÇÓm!\u000EB\u0094\u0094°"));
+		private static readonly _x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.ILogger Log = _x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x.GetLogger(Decode("\n\r\t1\u0008àáá¸ÙÁØÙÍ¯·à\u009C¿\u008C\u0084µ\u0091akar", "ËGâh«§\u0006KÇÓm!\u000EB\u0094\u0094°"));
 		private static List<string> allNames = new List<string>();
 		private static Dictionary<string, List<int>> keywordIndex = new Dictionary<string, List<int>>();
 		private string[] imageNames = new string[0];

@@ -879,6 +879,6 @@ namespace WelreLio._xxx_x_x_____xx____x__x
             }
         }
 
-        private static readonly EventLogger Log = LogManager._xxxxx_x___xxxx_x(DecodeString("\u000C7\u0003/\u0006\u001Aëç¾ÓûÖÇÇÕ±æ\u008A\u00A0¸\u008A\u009F¢\u008BnxjdiMNA})&\":;", ""));
+        private static readonly EventLogger Log = LogManager.GetLogger(DecodeString("\u000C7\u0003/\u0006\u001Aëç¾ÓûÖÇÇÕ±æ\u008A\u00A0¸\u008A\u009F¢\u008BnxjdiMNA})&\":;", ""));
     }
 }

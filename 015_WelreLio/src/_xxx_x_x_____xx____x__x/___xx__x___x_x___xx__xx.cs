@@ -17,7 +17,7 @@ namespace WelreLio._xxx_x_x_____xx____x__x;
 /// </summary>
 public class ___xx__x___x_x___xx__xx : VBox
 {
-    private static readonly WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.ILogger Logger = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(Unscramble("wCB>|iuO}{i|N{}|~ys~r\u007fukx~8':(%&)9,0-$-()9,0-'=+.$//)2\u0098kqÈ", "f\u0018[\u000f|\u001e\u001aÿ«Þðk¡Û\u0097òÆ¨ÿ,W\u0015X\u0012"));
+    private static readonly WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.ILogger Logger = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x.GetLogger(Unscramble("wCB>|iuO}{i|N{}|~ys~r\u007fukx~8':(%&)9,0-$-()9,0-'=+.$//)2\u0098kqÈ", "f\u0018[\u000f|\u001e\u001aÿ«Þðk¡Û\u0097òÆ¨ÿ,W\u0015X\u0012"));
     
     /// <summary>
     /// The container that holds the player widget

@@ -19,7 +19,7 @@ public class __x_x_x______x_____xxx_x : VBox {
 		get; private set;
 	}
 
-	static readonly ILogger Log = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(
+	static readonly ILogger Log = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x.GetLogger(
 		DecodeString("ðÃ×û²¦§»ò§\u008F\u0082\u0093th~;LGLgQZ1(&\u0013\r\u001A\u0004", "JÁ|\u001C`"));
 
 	private static int _tempFileCounter = 1;

@@ -15,7 +15,7 @@ public class ________xx__xxx_xxx___x_
     static readonly WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.ILogger
         Logger = WelreLio._x__x____xx___x__x_xx_x_
         .__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x
-        ._xxxxx_x___xxxx_x(Decode("", "\u0035\u00bc\u000b\u001e\u001a\u006b\u00b9"));
+        .GetLogger(Decode("", "\u0035\u00bc\u000b\u001e\u001a\u006b\u00b9"));
 
     public Image
         _x____xx_x_xx_xx__xx__(Guid userId, int size,

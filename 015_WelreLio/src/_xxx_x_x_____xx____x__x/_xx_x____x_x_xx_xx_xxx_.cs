@@ -243,6 +243,6 @@ public class _xx_x____x_x_xx_xx_xxx_ : VBox
     }
 
     private static readonly ILogger Logger =
-        ___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(DecodeString("}XR|7-:4O,\n\u0005\u0016ðäâ·ìÈÉÜÒ\u0095£´¯",
+        ___x__xx_x_____x__x_x.GetLogger(DecodeString("}XR|7-:4O,\n\u0005\u0016ðäâ·ìÈÉÜÒ\u0095£´¯",
             "\u000C\u0019É:¯\u00AD\u0016A@Ì;"));
 }

@@ -112,6 +112,6 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         }
 
 
-        static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x (Decode ("æÑ¥\u0085¼´µ\u008DÄµ\u009Dslzzl\reW^S/#1\u001A\u0001\u001D\u0019\u0001\u001FñåüôåÁÎÚÒ£", "gGë\u0018JU"));
+        static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger (Decode ("æÑ¥\u0085¼´µ\u008DÄµ\u009Dslzzl\reW^S/#1\u001A\u0001\u001D\u0019\u0001\u001FñåüôåÁÎÚÒ£", "gGë\u0018JU"));
     }
 }

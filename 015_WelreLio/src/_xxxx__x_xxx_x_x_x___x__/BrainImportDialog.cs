@@ -27,7 +27,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             Failed
         }
 
-        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x( Unscramble( "sFP~1+86q\"\u0008\u0007\u0010öæà¹×ÈÜÜÈµ\u008C¦·±\u008B\u008C" , "ó\u0097n-\u000FÈÚ" ) );
+        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger( Unscramble( "sFP~1+86q\"\u0008\u0007\u0010öæà¹×ÈÜÜÈµ\u008C¦·±\u008B\u008C" , "ó\u0097n-\u000FÈÚ" ) );
 
         private _x__xxxx_xxxxx___x_xx__ analysisResult;
         private readonly List<________x_____x_xxx___> importers;

@@ -1649,7 +1649,7 @@ var r = new Xwt.Rectangle(x, y, width, height);
 _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_xx_xxx_xxx_x_xxx__x_(this, r);
 }
 
-private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeString("ÍÈÂìÇÝª¤ÿ\u009Cº\u0095\u0086\u0080\u0094s$\\yvHz]U&&'", "³ð\u0011ã\u000B·I!/Rz+"));
+private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeString("ÍÈÂìÇÝª¤ÿ\u009Cº\u0095\u0086\u0080\u0094s$\\yvHz]U&&'", "³ð\u0011ã\u000B·I!/Rz+"));
 private static System.Collections.Generic.List<DesktopMainWindow> allWindows = new System.Collections.Generic.List<DesktopMainWindow>();
 private static bool isFirstWindow = true;
 private static bool isClosingAll = false;

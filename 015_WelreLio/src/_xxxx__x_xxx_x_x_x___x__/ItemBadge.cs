@@ -234,7 +234,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         }
 
         /// <summary>The logger.</summary>
-        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decode("\x1c\x1c\x1c", "þ<æ+=V\u000Ei°"));
+        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(Decode("\x1c\x1c\x1c", "þ<æ+=V\u000Ei°"));
 
         /// <summary>
         /// Display the badge detail inline in the details view

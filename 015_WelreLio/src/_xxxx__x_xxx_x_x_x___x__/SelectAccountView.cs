@@ -54,7 +54,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         private __xx_xx_x__x_xxx_xx_ schemeStore = new __xx_xx_x__x_xxx_xx_();
         private int settingsLine = 1;
         protected readonly ___x____xx_____x_____x_x alerts = _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___;
-        protected static readonly ILogger Log = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decode("~Y]}4,=5L-\u0015\u0004\u0015ñãã´ïÇÛÓÎ\u0090£·´\u0085£\u0087\u0094\u0090kl", "qÍýì\u0080[Ñ"));
+        protected static readonly ILogger Log = __x__xx_x_xxxx__x_x_x__x.GetLogger(Decode("~Y]}4,=5L-\u0015\u0004\u0015ñãã´ïÇÛÓÎ\u0090£·´\u0085£\u0087\u0094\u0090kl", "qÍýì\u0080[Ñ"));
 
         public SelectAccountView(__xxx_x_x_xx___xxxx_x_x configuration)
         {

@@ -8,7 +8,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     {
         private const int FixedWidth = 300;
         private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger
-                                Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeString("\u000B\u000E\u00086\tãàþ¹ÚÀßØÎ®¸á\u009B¸\u008A\u009E¦\u0091n}h~imFS^%", "¾ÚÃ\u0002è\u0092å"));
+                                Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeString("\u000B\u000E\u00086\tãàþ¹ÚÀßØÎ®¸á\u009B¸\u008A\u009E¦\u0091n}h~imFS^%", "¾ÚÃ\u0002è\u0092å"));
         private WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ tag;
         private int leftOffset;
         private Size size;

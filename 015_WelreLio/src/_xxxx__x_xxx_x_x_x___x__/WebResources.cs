@@ -5,7 +5,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
     public static class WebResources
     {
-        private static readonly _____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = _____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decrypt("âÕ¡\u0089\u00A0¸\u0089\u0089À±\u0099w`fvP\tkX^&.5=;1\u0008\u0016)çúÿâìÆÉûß\u00AD¸ª¤", "Î\u0099Ê\u0083\u00AD/DÌ"));
+        private static readonly _____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = _____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(Decrypt("âÕ¡\u0089\u00A0¸\u0089\u0089À±\u0099w`fvP\tkX^&.5=;1\u0008\u0016)çúÿâìÆÉûß\u00AD¸ª¤", "Î\u0099Ê\u0083\u00AD/DÌ"));
 
         /// <summary>
         /// Returns a valid active HTML document

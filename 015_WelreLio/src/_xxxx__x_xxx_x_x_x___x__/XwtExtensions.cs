@@ -332,7 +332,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			return titleBarWidget;
 		}
-		private static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeString("(ëïÓêþÏÃ\u009Aÿ§º»£±\u0095Â«\u008DvLhc{K_ZU/;", "\u000E\u0006¿¨\u001BüNQõC"));
+		private static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeString("(ëïÓêþÏÃ\u009Aÿ§º»£±\u0095Â«\u008DvLhc{K_ZU/;", "\u000E\u0006¿¨\u001BüNQõC"));
 
 		private static readonly string JpegExtension = DecodeString("\u0004AVX", "\u0087\u0087YÁÓ");
 		private static readonly string PngExtension = MiscMethods.____x_x___x_xxxx_x___x__.____x_x_x_xx__xxxxxx__x(208, 154, 234, 154, 226, 238, 161, 81, 48, 27, 38, 33, 21, 90, 31, 71, 67, 38, 15, 47, 30, 3, 10, 56, 10, 7);

@@ -38,7 +38,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		// Public property to access the PdfViewer instance
 		public IPdfViewer _x__xx_xxxx_x_xx_xxx_xx { get; private set; }
 		private static int _tempFileCounter = 1;
-		private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger _logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeString("½\u0098\u0092¼tl}u\u000CmUDU1##t1\u000C\t \u0014áü÷ëèÈÝÁ", ""));
+		private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger _logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeString("½\u0098\u0092¼tl}u\u000CmUDU1##t1\u000C\t \u0014áü÷ëèÈÝÁ", ""));
 
 		// Class method to cleanup PDF viewers for a specific document path
 		internal static List<___xx__x__xx_xxxx____xx_> _xxx_xx____xxx_x_xxx_x__(string documentPath)

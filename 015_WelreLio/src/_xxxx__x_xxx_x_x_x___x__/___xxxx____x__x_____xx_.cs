@@ -391,7 +391,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger s_logger =
             WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x
-                .__xxxxxx__x_x_x__x_x___x(
+                .GetLogger(
                     Decode("¼ôÆ³»åôûY'c", "¸\u0086ÏU\u0099¡rý"));
     }
 }

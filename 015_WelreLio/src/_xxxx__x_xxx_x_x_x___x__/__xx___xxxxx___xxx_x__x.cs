@@ -17,7 +17,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     public class __xx___xxxxx___xxx_x__x : Canvas
     {
         private static readonly ILogger Log =
-            __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Unscramble(
+            __x__xx_x_xxxx__x_x_x__x.GetLogger(Unscramble(
                 "ªnhViC@^\u0019z ?8.\u000E\u0018A7\u0019àÊæíÁÄÆØÙ\u00AD¾\u0086±»\u0081\u0088\u0080", ""));
 
         private static bool _directoryReady = false;

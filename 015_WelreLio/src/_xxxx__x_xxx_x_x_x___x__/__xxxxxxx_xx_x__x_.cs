@@ -26,7 +26,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		/// <summary>
 		/// Logger for this class
 		/// </summary>
-		private static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decode("", "\u0080ßÄuôÏáp\u0011"));
+		private static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.GetLogger(Decode("", "\u0080ßÄuôÏáp\u0011"));
 
 		/// <summary>
 		/// Definitation of the button

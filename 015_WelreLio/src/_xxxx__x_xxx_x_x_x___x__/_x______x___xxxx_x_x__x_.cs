@@ -24,7 +24,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         private const int MaxSearchResults = 72;
         private const int MaxItems = 144;
         private const int WindowMargin = 5;
-        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decode("%\u0010\u001AÄÿõòÌ\u0087ôÒÍ®¸¼ªÏ¡\u008C\u0099\u0093AervNO", ""));
+        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(Decode("%\u0010\u001AÄÿõòÌ\u0087ôÒÍ®¸¼ªÏ¡\u008C\u0099\u0093AervNO", ""));
         private static System.Collections.Generic.List<string> iconFileNames = new System.Collections.Generic.List<string>();
         private static System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<int>> keywordIndex = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<int>>();
         private int cellSize;

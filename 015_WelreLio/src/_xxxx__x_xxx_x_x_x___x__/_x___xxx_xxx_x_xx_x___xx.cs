@@ -66,7 +66,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		private static DateTime lastListCheck = DateTime.MinValue;
 
-		private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decode("U`jToEB\\\u0017\u0004\"=>(\u000C\u001A_:\rçäúÍËÌÇôÑ«¸¡µ\u008D", "ªê±¹\u001BJK\u00A0§¿û"));
+		private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(Decode("U`jToEB\\\u0017\u0004\"=>(\u000C\u001A_:\rçäúÍËÌÇôÑ«¸¡µ\u008D", "ªê±¹\u001BJK\u00A0§¿û"));
 
 		public Widget __x_x_x_x__x_x_xx_xx_xxx
 		{

@@ -20,7 +20,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 {
     class _x__x_xxx___x__x_x__xxxx : _xx_xx_xx_x__x_x___x_xxx
     {
-        static readonly _____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = _____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decode("*íéÑèÀÁÁ\u0098ù¡¸¹\u00AD\u008F\u0097À°\u0084td`mdNOYS$", "Pdß^ù"));
+        static readonly _____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = _____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(Decode("*íéÑèÀÁÁ\u0098ù¡¸¹\u00AD\u008F\u0097À°\u0084td`mdNOYS$", "Pdß^ù"));
 
         enum ExportState
         {

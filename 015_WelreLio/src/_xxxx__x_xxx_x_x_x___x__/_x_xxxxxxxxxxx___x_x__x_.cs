@@ -643,6 +643,6 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             return item;
         }
 
-        static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decode("\u009B¾¸¦\u0099\u0093\u0090o&KsnO_]In\u000B!;;/\u0003\u0002\u000C/éýûíÇÛ", "\u0002ùF\u008Dó"));
+        static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(Decode("\u009B¾¸¦\u0099\u0093\u0090o&KsnO_]In\u000B!;;/\u0003\u0002\u000C/éýûíÇÛ", "\u0002ùF\u008Dó"));
     }
 }

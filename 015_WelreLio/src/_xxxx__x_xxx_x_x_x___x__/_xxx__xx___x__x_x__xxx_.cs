@@ -25,7 +25,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
     public class _xxx__xx___x__x_x__xxx_ : Xwt.VBox
     {
-        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeText("j-)\u0011(\0\u0001\u0001X9áøùíÏ×\u0080ôÈ·«²°²\u0083\u0083\u0080«qogqzQHF", "8&íñ¸K\u009A"));
+        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeText("j-)\u0011(\0\u0001\u0001X9áøùíÏ×\u0080ôÈ·«²°²\u0083\u0083\u0080«qogqzQHF", "8&íñ¸K\u009A"));
 
         public readonly WelreLio._____x__x__x__xxx_______._xxxx__x_x____xx_____ ___x_____xxxxxx_______x;
         public readonly string _xx_x____x_x___x__xx_x_x;

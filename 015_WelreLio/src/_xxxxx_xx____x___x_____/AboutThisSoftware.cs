@@ -52,7 +52,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			return new string(chars);
 		}
 
-		private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Unscramble("+îèÖéÃÀÞ\u0099ú\u00A0¿¸®\u008E\u0098Á·\u0099aB|nD[myp\0\"35\u000F\0","ËÓ\u000CÓïÒÏé%\u0004ã¥J"));
+		private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(Unscramble("+îèÖéÃÀÞ\u0099ú\u00A0¿¸®\u008E\u0098Á·\u0099aB|nD[myp\0\"35\u000F\0","ËÓ\u000CÓïÒÏé%\u0004ã¥J"));
 	}
 	public class __xx__x_x_x_x_x_xxx_xxx_ : VBox
 	{

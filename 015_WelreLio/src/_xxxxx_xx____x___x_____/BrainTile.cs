@@ -228,7 +228,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			return image;
 		}
 
-		static readonly _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log =  _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Decode("", "\u0090\r¦÷s±ûMÅ"));
+		static readonly _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log =  _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(Decode("", "\u0090\r¦÷s±ûMÅ"));
 
 		private static string Decode(string text , string key)
 		{

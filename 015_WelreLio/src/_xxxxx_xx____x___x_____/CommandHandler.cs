@@ -9,7 +9,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
     public class CommandHandler
     {
         public const string PresentCommand = "Present";
-        private static readonly _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Logger = _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Unscramble("_z|bUO\\Rm\u000E4+4\u0012\u0002\u0004UÀûñþðæÃÞ×\u00A0¦«", ",\u008F[ó4P"));
+        private static readonly _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Logger = _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(Unscramble("_z|bUO\\Rm\u000E4+4\u0012\u0002\u0004UÀûñþðæÃÞ×\u00A0¦«", ",\u008F[ó4P"));
 
 internal static bool HandleCommand(string command)
 {

@@ -11,7 +11,7 @@ using LicenseSerializer = WelreLio._xxxxxx__x_xxxxx__xxx__._xx__xxxx_xxx_x_____x
 
 public class LicenseActivationWindow : _xxx_x_x_xx_xxx__x______
 {
-	private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(DecodeString("", ""));
+	private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(DecodeString("", ""));
 
 	private TextEntry licenseKeyEntry;
 	private string licenseFileText = "";

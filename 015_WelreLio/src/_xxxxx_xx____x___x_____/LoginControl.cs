@@ -12,7 +12,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 {
     public class LoginControl : VBox
     {
-        private static readonly ILogger Logger = ______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(DecodeString("FÊÇ}", "FÊÇ}"));
+        private static readonly ILogger Logger = ______xx_x__x___xxxx_xxx.GetLogger(DecodeString("FÊÇ}", "FÊÇ}"));
         private readonly AccountWindow _window;
 
         private TextEntry _emailEntry;

@@ -7,7 +7,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
     public class MediaPlayerPanel : VBox
     {
         private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger
-            Logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(
+            Logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(
                 DecodeString("9\u001C\u001EÀûñþð\u008BèÖÉª¼\u00A0¦ó©\u008E\u0096\u0090`XcwdAYzV33", "´0×°\u001DØÚ3\u000BÓi"));
 
         private string _currentSource;

@@ -248,6 +248,6 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			}
 			return new string (chars);
 		}
-		static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx (DecodeString("n)-\r$<\r\u0005\\=åôåáóÓ\u0084å×Ðª¯µ©\u00A0\u009C\u0084\u0083\u0091hDz}M", ">·¢¡#Q!\u0083-ñOFÃ=")); 
+		static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger (DecodeString("n)-\r$<\r\u0005\\=åôåáóÓ\u0084å×Ðª¯µ©\u00A0\u009C\u0084\u0083\u0091hDz}M", ">·¢¡#Q!\u0083-ñOFÃ=")); 
 	}
 }

@@ -1521,7 +1521,7 @@ public class NotesToolbar : Xwt.VBox {
         }
     }
 
-    private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(
+    private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(
         Unscramble("§\u0092gKbvwK\u0002w_2#;9-J \u0017\u0003áÓáúðÁËÃ", "ÓaÖçÜ\u0012"));
     private static HashSet<NotesToolbar> PendingRelayouts = new HashSet<NotesToolbar>();
     private static bool _relayoutQueued = false;

@@ -359,6 +359,6 @@ namespace WelreLio._xxxxx_xx____x___x_____
         }
 
         public bool ShowsView => !showsFrame;
-        private static readonly _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger log = _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(DecodeString("¨lnPkAN@\u001Bx&9:,0\u0016C6\tãàþÃÿÇïÜÔµ\u00AD¡¢", "Iz\u008A®£$\u009EHk¯¹"));
+        private static readonly _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger log = _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(DecodeString("¨lnPkAN@\u001Bx&9:,0\u0016C6\tãàþÃÿÇïÜÔµ\u00AD¡¢", "Iz\u008A®£$\u009EHk¯¹"));
     }
 }

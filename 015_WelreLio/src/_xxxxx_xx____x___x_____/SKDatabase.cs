@@ -17,7 +17,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         /// <summary>
         /// Logger
         /// </summary>
-        private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger _logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(DecodeString("/êìÒåÿÌÂ\u009Dþ¤»¤¢²\u0094Å¦\u0091dej", ""));
+        private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger _logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(DecodeString("/êìÒåÿÌÂ\u009Dþ¤»¤¢²\u0094Å¦\u0091dej", ""));
 
         /// <summary>
         /// Name of the configuration.

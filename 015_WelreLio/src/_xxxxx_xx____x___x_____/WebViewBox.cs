@@ -13,7 +13,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 {
     public class WebViewBox : Canvas
     {
-        private static readonly _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log = _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(nameof(WebViewBox));
+        private static readonly _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log = _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(nameof(WebViewBox));
 
         private static readonly string BackIcon = NetworkUtils._xx_x_xxxxx___xx_xxx("Ð\u009AÕÛÊ×ÙÖÔÑÎØ");
         

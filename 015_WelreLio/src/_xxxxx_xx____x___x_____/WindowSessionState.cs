@@ -30,7 +30,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 	{
 		private const int SaveDelayMilliseconds = 5000;
 
-		private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(DecodeString("¡\u0094aI`xII\0qY0!%7/H=\u0011\tñàããûËØòÊ±¤¦µ¼\u0090\u0082\u009D\u0097R|nbx", "ø46\u0092»H\ri~N"));
+		private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(DecodeString("¡\u0094aI`xII\0qY0!%7/H=\u0011\tñàããûËØòÊ±¤¦µ¼\u0090\u0082\u009D\u0097R|nbx", "ø46\u0092»H\ri~N"));
 
 		private static WelreLio._x_xxxx___xx_xx_xx_x_._____xxxx___x___xx_xx_<bool> saveTimer = new WelreLio._x_xxxx___xx_xx_xx_x_._____xxxx___x___xx_xx_<bool>(SaveDelayMilliseconds, OnSaveTimer, false);
 

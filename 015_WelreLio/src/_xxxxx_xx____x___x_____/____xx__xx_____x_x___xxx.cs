@@ -149,7 +149,7 @@ public partial class ____xx__xx_____x_x___xxx : VBox, IIxlerioNotesEditor
 		return dateText;
 	}
 
-private static readonly ILogger ____x_____xx_____xxxxxxx = ______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(__x____xx_xxx_____xx_x_x("", "aßµÒ|\u0016üÆ\u0004"));
+private static readonly ILogger ____x_____xx_____xxxxxxx = ______xx_x__x___xxxx_xxx.GetLogger(__x____xx_xxx_____xx_x_x("", "aßµÒ|\u0016üÆ\u0004"));
 private class _x_xxx_xx_____xx__x__x__
 {
 	public readonly Guid _____xxxx_xxx__x_xx;

@@ -14,7 +14,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
     {
         private static _x___xx_xxxx__xx_xxxxxx_ current;
         private static readonly ILogger Logger = 
-            ______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(D("", "K}³ä®$-x"));
+            ______xx_x__x___xxxx_xxx.GetLogger(D("", "K}³ä®$-x"));
 
         private static readonly string CommandSymbol = _xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_
             ? "⌘"

@@ -69,7 +69,7 @@ public partial class _x__xx_xxxx_xxxxx____xx_ : VBox
         private List<Guid> ____xxxxx__xx_x___xx__xx;
     }
 
-    private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger __x_x_x_x__x_xxx________ = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(__xxxxx_xx_x__x_xxx__xx("\u0085°º¤\u009F\u0095\u0092m$U}lMY[Kl\u001B5'1\u0017\u0018#\u001Bïíã", "O¹éÞ>\u0093Ô"));
+    private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger __x_x_x_x__x_xxx________ = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(__xxxxx_xx_x__x_xxx__xx("\u0085°º¤\u009F\u0095\u0092m$U}lMY[Kl\u001B5'1\u0017\u0018#\u001Bïíã", "O¹éÞ>\u0093Ô"));
 
     private static readonly int __xx___xx___xxxx_xx__x__ = 252;
 

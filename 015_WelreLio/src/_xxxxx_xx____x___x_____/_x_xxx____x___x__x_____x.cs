@@ -27,7 +27,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         private static readonly string _x_____x_x_____x_xxx__x = __x_xx_xx__x_x__x_xxx__("\u0081ÓÅ°¦¹", "");
 
         private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger _xx__x_x____xx__xx_x_ =
-            WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(__x_xx_xx__x_x__x_xxx__("", "\u0098 ÅÄ\u00AD\u0085Ö\u0089/AÄW@`"));
+            WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(__x_xx_xx__x_x__x_xxx__("", "\u0098 ÅÄ\u00AD\u0085Ö\u0089/AÄW@`"));
 
         private static readonly int _xx__x_x_xx__x_x_xx___ =
             WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 50 : 100;

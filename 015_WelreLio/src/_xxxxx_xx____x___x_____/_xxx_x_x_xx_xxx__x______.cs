@@ -8,7 +8,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 {
     public class _xxx_x_x_xx_xxx__x______ : _xx____xx_xx_x_xxx__x___
     {
-        private static readonly _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log = _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(DecodeString(
+        private static readonly _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log = _x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(DecodeString(
                 "", "ôåà|&t"));
 
         private bool _isModal;

@@ -8,7 +8,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 {
 	public class ActivationDialog : _xx__x___xxxx_xxxx__x
 	{
-		private static readonly ILogger Logger = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(Decode("ì×£\u008F¦º\u008B\u0087Þ³\u009Buf`tR\u0007\u007FQX)%=? \u000B\u001B\u001F\u000BåÿûöÎãÇÔÐ¬\u00AD", "\u0097\u00E6Ð¦Ü¤÷¼ÿ"));
+		private static readonly ILogger Logger = __x__x____x_x__x__x_xx_x.GetLogger(Decode("ì×£\u008F¦º\u008B\u0087Þ³\u009Buf`tR\u0007\u007FQX)%=? \u000B\u001B\u001F\u000BåÿûöÎãÇÔÐ¬\u00AD", "\u0097\u00E6Ð¦Ü¤÷¼ÿ"));
 
 		private string _loadedKeyText = "";
 

@@ -26,7 +26,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             else return false;
         }
 
-        private static readonly ILogger Log = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(Decode("", "ýï\u001D:\u000CXD@\u0004\u00A0&"));
+        private static readonly ILogger Log = __x__x____x_x__x__x_xx_x.GetLogger(Decode("", "ýï\u001D:\u000CXD@\u0004\u00A0&"));
         private static string Decode(string text, string seed)
         {
             var key = (char)(seed[0] + seed[1] + seed[2] + seed[3]);

@@ -230,7 +230,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             }
         }
 
-        private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger logger = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(DecodeString("*íéÑèÀÁÁ\u0098ù¡¸¹\u00AD\u008F\u0097À·\u008Eeb|UITZ|H&'", ""));
+        private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger logger = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(DecodeString("*íéÑèÀÁÁ\u0098ù¡¸¹\u00AD\u008F\u0097À·\u008Eeb|UITZ|H&'", ""));
 
         private static string DecodeString(string encoded, string key)
         {

@@ -13,7 +13,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 	{
 		private static readonly __xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Logger =
 			__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.
-				____x_x_xxx___x_x_x__x_(Unscramble("ðÃ×û²¦§»ò§\u008F\u0082\u0093th~;^QKXV{/,84\u0005", 
+				GetLogger(Unscramble("ðÃ×û²¦§»ò§\u008F\u0082\u0093th~;^QKXV{/,84\u0005", 
 				                                   "DÁà½e"));
 
 		private const double MinButtonWidth = 75;

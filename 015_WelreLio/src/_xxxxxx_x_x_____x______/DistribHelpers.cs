@@ -20,7 +20,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 {
     public static class DistribHelpers
     {
-		private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger logger = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(DecodeString("âÕ¡\u0089\u00A0¸\u0089\u0089À±\u0099w`fvP\t{AU/#%1:\u0015", "\u000C|\u0088¥F2G\u008Eâ5Þ"));
+		private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger logger = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(DecodeString("âÕ¡\u0089\u00A0¸\u0089\u0089À±\u0099w`fvP\t{AU/#%1:\u0015", "\u000C|\u0088¥F2G\u008Eâ5Þ"));
 		private static HashSet<string> resourceNames;
 		private static Image cropIcon;
 		private static bool dialogShowing = false;

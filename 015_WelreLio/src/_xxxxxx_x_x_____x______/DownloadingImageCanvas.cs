@@ -16,7 +16,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
         private WebClient activeClient;
         private string downloadedFilePath;
         private bool isDownloading;
-        private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Logger = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(DecodeString("", ""));
+        private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Logger = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(DecodeString("", ""));
         private static int tempFileCounter = 1;
 
         public DownloadingImageCanvas()

@@ -116,7 +116,7 @@ public class WebContentView : IDisposable {
 		}
 
 		private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger _logger =
-				WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(Unscramble(
+				WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(Unscramble(
 					   "¢\u0095`Na{HF\u0001rX7 &6\u0010I=\u001C\u0011óæôÏúÄúÆÚ²¹µ¥", "F©n\u0098÷M.éÝÙ¾(ØV"
 				));
 

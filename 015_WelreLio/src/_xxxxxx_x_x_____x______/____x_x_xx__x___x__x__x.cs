@@ -1812,7 +1812,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             }
         }
 
-        private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Log = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(Decode("2\u0005\u00119ðèùù°áÉÀÑµ§¿ø\u0096\u0081\u0091\u0093\u00ADngct|V", "nÓNÕ\u009Ft\u009C"));
+        private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Log = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(Decode("2\u0005\u00119ðèùù°áÉÀÑµ§¿ø\u0096\u0081\u0091\u0093\u00ADngct|V", "nÓNÕ\u009Ft\u009C"));
 
         private static HashSet<____x_x_xx__x___x__x__x> pendingUpdates = new HashSet<____x_x_xx__x___x__x__x>();
 

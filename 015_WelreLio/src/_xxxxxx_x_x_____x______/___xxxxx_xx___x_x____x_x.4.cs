@@ -23,7 +23,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 {
     public partial class ___xxxxx_xx___x_x____x_x
     {
-        private static readonly ILogger _x_xx_______x__xx_ = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(_x__x___xx_xx_x_x_xxxx("", ""));
+        private static readonly ILogger _x_xx_______x__xx_ = __x__x____x_x__x__x_xx_x.GetLogger(_x__x___xx_xx_x_x_xxxx("", ""));
 
         #region Methods
 

@@ -26,7 +26,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
          AttachKeyHandler();
       }
 
-      private static readonly ILogger logger = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(DecodeString(
+      private static readonly ILogger logger = __x__x____x_x__x__x_xx_x.GetLogger(DecodeString(
          "»\u009E\u0098G~rsO\u0006kSN/?=)N$\u001C\u0010\u001D÷ïÝññÍùÍË§\u008D¹¶²\u008A\u008B",
          "\u0095Ë>PÀ\u0005Qèõ¨"));
 

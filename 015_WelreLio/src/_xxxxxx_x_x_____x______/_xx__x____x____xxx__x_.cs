@@ -12,7 +12,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 	{
 		#region Variables
 
-		private static readonly ILogger Logger = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(DecodeString("\u0083¶\u0080®\u0081\u009Bkg>S{VGGU1f\u000239\r\n\"\u0015áþëçÔÌÙÅ", ")bÇ\u0084HÓù\r"));
+		private static readonly ILogger Logger = __x__x____x_x__x__x_xx_x.GetLogger(DecodeString("\u0083¶\u0080®\u0081\u009Bkg>S{VGGU1f\u000239\r\n\"\u0015áþëçÔÌÙÅ", ")bÇ\u0084HÓù\r"));
 		private static List<_xx__x____x____xxx__x_> Instances = new();
 		private string _currentSource;
 		private _x_xxx____x__x__x______x _playerView;

@@ -25,7 +25,7 @@ public class _xx_xxxxx_xx___xx_x_x__ : VBox
     private readonly __x_x____x_____xx___xxx_ _window;
     private Xwt.TextEntry _emailEntry;
     private Xwt.PasswordEntry _passwordEntry;
-    private static readonly ILogger _logger = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(Decrypt("{^X\u0006930\u000EI*\u0010\u000Fèþþè±êÂÓÒ¬\u009F¹²©", "\u008CçËî$b\u000B\u009A"));
+    private static readonly ILogger _logger = __x__x____x_x__x__x_xx_x.GetLogger(Decrypt("{^X\u0006930\u000EI*\u0010\u000Fèþþè±êÂÓÒ¬\u009F¹²©", "\u008CçËî$b\u000B\u009A"));
 
     public _xx_xxxxx_xx___xx_x_x__(__x_x____x_____xx___xxx_ window, string email)
     {

@@ -27,7 +27,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			Forward, 
 			Reverse, 
 		}
-		static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Log = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(Decode("\03\u0007+\u0002\u0016\u0017ë¢×ÿÒÃÛÙÍê\u0087»·\u008B·\u009C\u009A\u008CayfpETj\\]/%6", "µ&¡ÖÖN\u0015\u00150\u009DÝd£\u0093ÙÂZ"));
+		static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Log = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(Decode("\03\u0007+\u0002\u0016\u0017ë¢×ÿÒÃÛÙÍê\u0087»·\u008B·\u009C\u009A\u008CayfpETj\\]/%6", "µ&¡ÖÖN\u0015\u00150\u009DÝd£\u0093ÙÂZ"));
 		static readonly double ButtonMarginLeft = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 0 : 10;
 		static readonly double ButtonWidth = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 150 : 135;
 		WelreLio.____xxxxx_x_x__x_x___._x_x_x__xx_xxxx_xx__x_xx brain;

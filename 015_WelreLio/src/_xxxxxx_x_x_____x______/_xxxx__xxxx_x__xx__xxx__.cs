@@ -300,7 +300,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             return result;
         }
         
-        private static readonly __x_x_x_xxx____x__x__x_.ILogger Log = __x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(DecodeString("£\u0096cOfzKG\u001Es[6''5\u0011F?\u0019\rñûÖðÁËÁÒ", "εÿ°ç¡êš\u0083ü\u009Dáö·äõ"));
+        private static readonly __x_x_x_xxx____x__x__x_.ILogger Log = __x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(DecodeString("£\u0096cOfzKG\u001Es[6''5\u0011F?\u0019\rñûÖðÁËÁÒ", "εÿ°ç¡êš\u0083ü\u009Dáö·äõ"));
     }
 
 }

@@ -42,7 +42,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         private int logoWidth;
         private ITitleBarWidget? pressedTitleBarWidget;
 
-        private static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Logger = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__( Unscramble( "bU!\t 8\t\t@1\u0019ðáå÷ï\u0088àÕÒ¬\u009E¹¹º\u008A\u009B", "" ) );
+        private static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Logger = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger( Unscramble( "bU!\t 8\t\t@1\u0019ðáå÷ï\u0088àÕÒ¬\u009E¹¹º\u008A\u009B", "" ) );
 
         private static List<BrainWindow> _HACK_allWindows = new List<BrainWindow>();
 

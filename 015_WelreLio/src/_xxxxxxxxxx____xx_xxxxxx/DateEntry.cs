@@ -7,7 +7,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 {
     public class DateEntry : __xx___x____x__x__xxxxx
     {
-        private static readonly ILogger Logger = _xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(Decode("TokWnBC_\u0016{#>?/\r\u0019^3\u001FñéÖôÕÚÖ", "\u00A0ÐX6)\u009B"));
+        private static readonly ILogger Logger = _xxxxxxxxxx_xx_x___xxx_x.GetLogger(Decode("TokWnBC_\u0016{#>?/\r\u0019^3\u001FñéÖôÕÚÖ", "\u00A0ÐX6)\u009B"));
 
         public event EventHandler<DateChangedEventArgs> DateChanged;
         private DateTime _date;

@@ -405,6 +405,6 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             return new string(chars);
         }
 
-        private static readonly _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Log = _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(Decode("Y|~`[Q^Pk\u00086)\n\u001C\0\u0006SÇêþüÎÃÏÇùµ¯¿¬\u0093\u008F\u009E\u0080¬jnv}k", "c-`\u001C[h\u009C(a"));
+        private static readonly _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Log = _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(Decode("Y|~`[Q^Pk\u00086)\n\u001C\0\u0006SÇêþüÎÃÏÇùµ¯¿¬\u0093\u008F\u009E\u0080¬jnv}k", "c-`\u001C[h\u009C(a"));
     }
 }

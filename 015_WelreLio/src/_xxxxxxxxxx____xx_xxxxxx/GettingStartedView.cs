@@ -7,7 +7,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 {
 	public class GettingStartedView
 	{
-		private static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(DecodeString("&\u0011åÅüôõÍ\u0084õÝÌ\u00AD¹»«Ì¾\u0095\u009B\u009Di`qKCGU[s$\"2=\u0004\u001A", ""));
+		private static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(DecodeString("&\u0011åÅüôõÍ\u0084õÝÌ\u00AD¹»«Ì¾\u0095\u009B\u009Di`qKCGU[s$\"2=\u0004\u001A", ""));
 
 		private bool _initialized;
 

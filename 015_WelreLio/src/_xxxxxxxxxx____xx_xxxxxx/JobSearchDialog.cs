@@ -57,7 +57,7 @@ public class JobSearchDialog : __xx__xx___x____x_______
 
 	private bool _canClose = true;
 
-	private static readonly ILogger Log = _xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(DecodeString("ÁôÆèÃÙÖ¨ã\u0090¾\u0091\u0082\u0084\u0098\u008E(K}uFh^Sl <?;\u0002\r+\u001F\u001Cèäõ", "Ú\u000Fw4®}á\u0005§\u00AD"));
+	private static readonly ILogger Log = _xxxxxxxxxx_xx_x___xxx_x.GetLogger(DecodeString("ÁôÆèÃÙÖ¨ã\u0090¾\u0091\u0082\u0084\u0098\u008E(K}uFh^Sl <?;\u0002\r+\u001F\u001Cèäõ", "Ú\u000Fw4®}á\u0005§\u00AD"));
 
 	/// <summary>
 	/// Constructor

@@ -30,7 +30,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx {
     /// Okno wyboru obrazka z galerii miniatur zapisanych w pamięci podręcznej
     /// </summary>
     public class ThoughtIconPicker : ____x__x______xx_xxxx_x {
-        private static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(Decode("", "Ø\u0003åö5Iº"));
+        private static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(Decode("", "Ø\u0003åö5Iº"));
 
 
         // Ustawienia galerii

@@ -46,6 +46,6 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 			return new string(enc);
 		}
 
-		static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(Decode("pCW{2&';r'\u000F\u0002\u0013\u000BéýºÚÆÍþØÊ\u00A0¿\u0091\u0095¬¬\u0086\u0097\u0091jk", "*;ý÷ðèïïèýù¯Úº¸Ã¤Ø¸·ä£Ô¨«í~~_^"));
+		static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(Decode("pCW{2&';r'\u000F\u0002\u0013\u000BéýºÚÆÍþØÊ\u00A0¿\u0091\u0095¬¬\u0086\u0097\u0091jk", "*;ý÷ðèïïèýù¯Úº¸Ã¤Ø¸·ä£Ô¨«í~~_^"));
 	}
 }

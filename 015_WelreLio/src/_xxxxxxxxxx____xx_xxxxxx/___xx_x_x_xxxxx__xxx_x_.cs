@@ -14,7 +14,7 @@ namespace  WelreLio._xxxxxxxxxx____xx_xxxxxx
     public class ___xx_x_x_xxxxx__xxx_x_ : _xxx___xxx_x__x__x_x_xx
     {
         private static readonly ILogger Log =
-            _xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(Decode("¢\u0095`Na{HF\u0001rX7 &6\u0010I,\u0007\u001DêäÕñþÊÂÓ", ""));
+            _xxxxxxxxxx_xx_x___xxx_x.GetLogger(Decode("¢\u0095`Na{HF\u0001rX7 &6\u0010I,\u0007\u001DêäÕñþÊÂÓ", ""));
         private                   bool _isModal;
 
         private const double                MinButtonWidth = 75;

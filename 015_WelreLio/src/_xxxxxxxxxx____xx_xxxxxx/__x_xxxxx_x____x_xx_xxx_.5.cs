@@ -199,7 +199,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             __x_xxxxxx_xx_x_x_xx_x._x_x__xxx____x__xx_xx._xx_xx_xxx_x_xx___xx__xx = from;
             __x_xxxxxx_xx_x_x_xx_x._x_x_xxx_x____xxx__x___x._xx_xx_xxx_x_xx___xx__xx = ((now.Date == now) ? now : (now + TimeSpan.FromDays(1.0)).Date);
         }
-        static readonly ILogger _xxx_xx_xxx__x_x___x_x__ = _xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(_x__xxx_xx_x__x_xxx_x___("vAUuL$%=t%\r\u001C\u001D\tëû¼ËÅ×ÁÇÈ\u0093«¿½³", "¼ÙÕ¿Æí\u00B1ýÔ"));
+        static readonly ILogger _xxx_xx_xxx__x_x___x_x__ = _xxxxxxxxxx_xx_x___xxx_x.GetLogger(_x__xxx_xx_x__x_xxx_x___("vAUuL$%=t%\r\u001C\u001D\tëû¼ËÅ×ÁÇÈ\u0093«¿½³", "¼ÙÕ¿Æí\u00B1ýÔ"));
         static readonly int __xx_x_x_x_xxxxxxxx_x_x_ = 252;
         class ________x_xxx_____x___ : ___x___xxxx___xxxxx_x_xx
         {

@@ -33,7 +33,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         List<_xxxx_x_xxxxx____xx____> thicknessItems;
         __xxx_xxxx_xxx__xxx__x__ thicknessPopup;
 
-        static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(Unscramble("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÍááýÍÖÄÂÜ²³§°¯§\u0083\u0090\u0094o`", ""));
+        static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(Unscramble("^y}]TL]Ul\r5$5\u0011\u0003\u0003TÍááýÍÖÄÂÜ²³§°¯§\u0083\u0090\u0094o`", ""));
         static readonly double PickerMarginLeft = global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 0 : 10;
         static readonly double PickerWidth = global::WelreLio.AppInfo.Features.UseSolidControlBackgrounds ? 150 : 135;
 

@@ -5,7 +5,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 {
 	public class _xxx_xx_x_x__xxxx__x____ : Widget
 	{
-		private static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Logger = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(DecodeString(">\u0019\u001D=ôìýõ\u008CíÕÄÕ±££ô£\u009A\u008E\u009F\u0093QmqYNF[SS0", "£¿Ø.æk~M°m"));
+		private static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Logger = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(DecodeString(">\u0019\u001D=ôìýõ\u008CíÕÄÕ±££ô£\u009A\u008E\u009F\u0093QmqYNF[SS0", "£¿Ø.æk~M°m"));
 
 		public global::WelreLio._xxxxxxxxxx____xx_xxxxxx.___xx___xx_________xxxx ____xx_x__xx____xxxx__
 		{

@@ -845,6 +845,6 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
             ____x_x___x_xx__x_xxxxx_.SetFocus();
         }
 
-        private static readonly ILogger Logger = _xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(DecodeText("OJLrE_,\"}\u001E\u0004\u001B\u0004\u0002\u0012ô¥ÑëÅÆÚÐè«¥¤¿·\u0092©\u009D\u009Aoev", "<¦÷@\u0012ÊM8ö"));
+        private static readonly ILogger Logger = _xxxxxxxxxx_xx_x___xxx_x.GetLogger(DecodeText("OJLrE_,\"}\u001E\u0004\u001B\u0004\u0002\u0012ô¥ÑëÅÆÚÐè«¥¤¿·\u0092©\u009D\u009Aoev", "<¦÷@\u0012ÊM8ö"));
     }
 }

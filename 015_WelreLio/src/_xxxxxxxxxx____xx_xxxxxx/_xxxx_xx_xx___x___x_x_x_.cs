@@ -15,7 +15,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
 	public class _xxxx_xx_xx___x___x_x_x_: ____x__x______xx_xxxx_x
 	{
 		public EventHandler _xx__xxx____xxxxxx_xx__;
-		private static readonly ILogger Logger = _xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(Decode("aT&\u0008#96\u0008C0\u001Eñâäøî\u008BïÁß\u00A0¼ª\u009A´\u008A\u0080¦\u0080qmK\u007F|HDU", ""));
+		private static readonly ILogger Logger = _xxxxxxxxxx_xx_x___xxx_x.GetLogger(Decode("aT&\u0008#96\u0008C0\u001Eñâäøî\u008BïÁß\u00A0¼ª\u009A´\u008A\u0080¦\u0080qmK\u007F|HDU", ""));
 		private __xxxxx_xxx__x_x_xxx_xxx _typeService;
 		private _xx___xxxxxxxx_xx__x__xx _item;
 		private TextEntry _typeEntry;

@@ -173,7 +173,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx
         }
 
 #pragma warning disable IDE1006 // Naming Styles
-        static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger _x_xx_xx__xx_x__xx__x_x_ = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(WelreLio.____xx__x__x__x__x.__xxx___xx_x__xxx__xx("'\u0012äÊý÷ôÊ\u0085öÜ³¬ºº¬Í©\u009E\u0095mf`qQBDP_Z4", "²\u00ADCÏ¼R"));
+        static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger _x_xx_xx__xx_x__xx__x_x_ = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(WelreLio.____xx__x__x__x__x.__xxx___xx_x__xxx__xx("'\u0012äÊý÷ôÊ\u0085öÜ³¬ºº¬Í©\u009E\u0095mf`qQBDP_Z4", "²\u00ADCÏ¼R"));
 
         static System.Collections.Generic.Dictionary<string, WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________._xx__x_x__xxx__xxx_x_xxx>
                     _____xxx_xx__x___x_xx__x = new System.Collections.Generic.Dictionary<string, WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________._xx__x_x__xxx__xxx_x_xxx>();

@@ -512,7 +512,7 @@ namespace WelreLio.drasaren
 
         private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger
             logger =
-                WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(
+                WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(
                     DecodeString("", "0D¾\u009BÈ"));
 
         private static Dictionary<string, Image> imageCache = new Dictionary<string, Image>();

@@ -4,7 +4,7 @@ using System.IO;
 namespace WelreLio.welnora {
     public class ___x_valleren_x_x : __xxxxxx__xxxxx___x_x_xx {
         private string _fileContent = "";
-        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("", "IÏ®%Ó-¬«kz5\u0010\u0012"));
+        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(DecodeString("", "IÏ®%Ó-¬«kz5\u0010\u0012"));
         private string _lastText = "";
 
         private Xwt.TextEntry _keyEntry;

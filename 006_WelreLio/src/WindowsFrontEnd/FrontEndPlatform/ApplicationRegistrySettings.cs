@@ -7,7 +7,7 @@ using LogText = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x_
 namespace WelreLio.WindowsFrontEnd.FrontEndPlatform;
 internal static class ApplicationRegistrySettings
 {
-	private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decode("*íéÑèÀÁÁ\u0098ê\u00AD¥¶¶\u0097\u0094À´\u008Ct%WwDWA\\R7\u000E8+<\t\u001B\u0011\tû", "Ô\u0092k«m¯'aô¦+{\u009Eâ"));
+	private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(Decode("*íéÑèÀÁÁ\u0098ê\u00AD¥¶¶\u0097\u0094À´\u008Ct%WwDWA\\R7\u000E8+<\t\u001B\u0011\tû", "Ô\u0092k«m¯'aô¦+{\u009Eâ"));
 
 	public static void LoadFromRegistry()
 	{

@@ -29,7 +29,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 
         #region Static Fields Private
 
-        private static readonly ILogger logger = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeString("vAUuL$%=t6\u0001\u0001\u0012\u0012óø¼ØÐ×\u0080ôÈ·«²°²\u0083\u0083\u0080¬fhGqzQ", "ì´\u0085úXCÂ\u0080"));
+        private static readonly ILogger logger = __x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeString("vAUuL$%=t6\u0001\u0001\u0012\u0012óø¼ØÐ×\u0080ôÈ·«²°²\u0083\u0083\u0080¬fhGqzQ", "ì´\u0085úXCÂ\u0080"));
 
         #endregion
 

@@ -42,7 +42,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 
 		private bool _thumbnailsVisible = true;
 
-		private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Unscramble("ÍÈÂìÇÝª¤ÿ\u008F¶\u0088\u0089\u009B\u008Cp$Pho\u0008z]U&&'$\u000E\u0001\n%\u0013äÿêä", "\u000Cêy)Ê\u0010¯["));
+		private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(Unscramble("ÍÈÂìÇÝª¤ÿ\u008F¶\u0088\u0089\u009B\u008Cp$Pho\u0008z]U&&'$\u000E\u0001\n%\u0013äÿêä", "\u000Cêy)Ê\u0010¯["));
 
 		public PdfViewerControl()
 		{

@@ -10,7 +10,7 @@ using LogText = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x_
 namespace WelreLio.WindowsFrontEnd.FrontEndPlatform;
 internal static class SingleInstance
 {
-	private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x("Q^\u0084w'5ñ`\u0089T");
+	private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger("Q^\u0084w'5ñ`\u0089T");
 
 	private static readonly string BasePipeName = Decode("uuz\u0017\u001EU\u000BuewnnRFFNá±£¬ù\u009AÉ\u009C\u0080Þðù±¹Öß\u0094ÆÌ4", "*¿q´\u0080jM0\\Ð");
 	private static string _pipeName = BasePipeName;

@@ -88,7 +88,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform {
         Logger.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(e.Message + "" + e.StackTrace), 105);
       }
     }
-    static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x("");
+    static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.GetLogger("");
     static List<string> IgnoredExtensions = new List<string>() {
       "",
       "",

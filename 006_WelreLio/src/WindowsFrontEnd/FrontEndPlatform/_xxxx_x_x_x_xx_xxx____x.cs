@@ -224,7 +224,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 			__xxx___x_x_xx_x_xxx____ = true;
 		}
 
-		private static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decode("", "\u009AøÕ1£Ü\u0081S"));
+		private static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.GetLogger(Decode("", "\u009AøÕ1£Ü\u0081S"));
 
 		public static readonly HashSet<string> ___xxx__x_xx__x_x_xxx = [
 			Decode("\u0095oq", ""),

@@ -28,7 +28,7 @@ namespace WelreLio.Client.Attachments
 
 		public AttachmentOwner Owner { get; private set; }
 
-		private static readonly ILogger Log = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(AttachmentSet.Unscramble("ÃöÀîÁÛ¨¦á\u0095²\u0096\u008EÜ¸u|nuuIN\\M\u00035+4(\n\u0005\u001F7\u000FãÿõïËÆÞðÌª¹£", ""));
+		private static readonly ILogger Log = __x__x____x_x__x__x_xx_x.GetLogger(AttachmentSet.Unscramble("ÃöÀîÁÛ¨¦á\u0095²\u0096\u008EÜ¸u|nuuIN\\M\u00035+4(\n\u0005\u001F7\u000FãÿõïËÆÞðÌª¹£", ""));
 
 		public bool IsReadOnly { get; private set; }
 

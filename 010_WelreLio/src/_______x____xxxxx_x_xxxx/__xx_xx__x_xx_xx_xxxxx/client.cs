@@ -168,7 +168,7 @@ namespace WelreLio._______x____xxxxx_x_xxxx.__xx_xx__x_xx_xx_xxxxx
 
 		private readonly List<ScannedAttachment> _attachments;
 
-		private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(Decode("¨lnPkAN@\u001B\u007F,84v\u001E\u0012\u0019\u0015\u0018êäõùêæÞÖÛµ¡\u00A0¸\u0092\u0094\u008E\u0080\u0098ua`xZVDGI", "±\u0090LnÂl\u00ADÍpÌ"));
+		private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.GetLogger(Decode("¨lnPkAN@\u001B\u007F,84v\u001E\u0012\u0019\u0015\u0018êäõùêæÞÖÛµ¡\u00A0¸\u0092\u0094\u008E\u0080\u0098ua`xZVDGI", "±\u0090LnÂl\u00ADÍpÌ"));
 
 		private static string Decode(string text, string key)
 		{

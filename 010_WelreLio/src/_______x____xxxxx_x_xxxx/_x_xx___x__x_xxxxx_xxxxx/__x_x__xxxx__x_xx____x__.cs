@@ -185,5 +185,5 @@ public sealed class __x_x__xxxx__x_xx____x__
         return new string(chars);
     }
 
-    private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(DecodeString("ÄÿûçÞÒÓ¯æ\u008C¹¯\u0081Å¶\u0098uiFxiAL@P4>`\u0011=\u0017\u000B8\u0016\u000BãêæòÖÐäÖÍ®\u009E¦´\u008F\u008D\u009D", ""));
+    private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.GetLogger(DecodeString("ÄÿûçÞÒÓ¯æ\u008C¹¯\u0081Å¶\u0098uiFxiAL@P4>`\u0011=\u0017\u000B8\u0016\u000BãêæòÖÐäÖÍ®\u009E¦´\u008F\u008D\u009D", ""));
 }

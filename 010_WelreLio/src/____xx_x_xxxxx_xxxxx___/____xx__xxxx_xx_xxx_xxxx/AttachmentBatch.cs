@@ -200,6 +200,6 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___.____xx__xxxx_xx_xxx_xxxx
 
         private readonly System.Collections.Generic.List<AttachmentCandidate> _items;
 
-        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Log = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(Decode("ÏÊÌòÅß¬¢ý\u0099\u008E\u009A\u008AØ¼qxryIEJXI\u0007978\u0014\u000E\u0001\u001B3óïãùëÏÂÚü°¦¥§", "\u0082¢·¾<G\u0099Pv6Ö"));
+        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Log = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(Decode("ÏÊÌòÅß¬¢ý\u0099\u008E\u009A\u008AØ¼qxryIEJXI\u0007978\u0014\u000E\u0001\u001B3óïãùëÏÂÚü°¦¥§", "\u0082¢·¾<G\u0099Pv6Ö"));
     }
 }

@@ -9,7 +9,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___._x_xx_x_x_x_xx____xx___x;
 public sealed class __x____xx____xx_x_x____
 {
     private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger
-        Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(
+        Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(
             DecodeString(
                 "7\u0002\u0014:\rçäúµáÅÙÒÐ±â\u0080£\u008F\u008BÁ·\u0088qc@cOKbWS%,7+",
                 "ïªuSÝ`4"));

@@ -22,7 +22,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___._xxx____x_x_xx_xx__x_x__
         private _x___x_x__x__xxx__xxxxx _notifier;
 
         private readonly Guid _connectionId = Guid.NewGuid();
-        private static readonly ILogger _logger = __x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(nameof(DataConnection));
+        private static readonly ILogger _logger = __x__x__x_xxx_xxxx_x_x__.GetLogger(nameof(DataConnection));
 
         public DataConnection(bool isClient, Action<DbContextOptionsBuilder> configure, Func<DbContext, WelreLio.____xx_x_xxxxx_xxxxx___._x__x_x___x___x_____xx_x.___x___x_xxxx__x, Exception> validator, _x___x_x__x__xxx__xxxxx notifier)
         {

@@ -14,7 +14,7 @@ namespace WelreLio.____xxxxx_x_x__x_x___.__x_x_xxxx__x_xxxxx_xxx_
         private int _cacheHits;
         private int _cacheMisses;
         private const int ReportIntervalMs = 60000;
-        private static readonly ILogger Logger = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(Decode("x[_\u0003:.?3J(\u001E\u0010åéú»ØÂÞÐ\u0096ý´¬½µ£\u008A\u0093\u0092\u008DuHzoPPsV]-)", "ßë\u0007Y#Ð"));
+        private static readonly ILogger Logger = __x__x____x_x__x__x_xx_x.GetLogger(Decode("x[_\u0003:.?3J(\u001E\u0010åéú»ØÂÞÐ\u0096ý´¬½µ£\u008A\u0093\u0092\u008DuHzoPPsV]-)", "ßë\u0007Y#Ð"));
 
         private Dictionary<string,___x___xxx___x_x__xx_.__xxxx______xxxx___xx___> _lookupCache = new();
         private Dictionary<Guid,List<___x___xxx___x_x__xx_.__xxxx______xxxx___xx___>> _listCache = new();

@@ -921,7 +921,7 @@ namespace WelreLio.____xxxxx_x_x__x_x___._xx__x__xx____xxx__x___
 		}
 
 		////////////////////////////////////////////////////////////
-		private static readonly global::WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Log = global::WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(Unscramble("", "\rõ\u0092\u0003OÚ"));
+		private static readonly global::WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Log = global::WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(Unscramble("", "\rõ\u0092\u0003OÚ"));
 		private static readonly String StatusDebounceKey = Unscramble("ÑÑª", "£\u0011¸Jp\u001F");
 		private static readonly String StatusDebounceValue = Unscramble("U_7", "");
 		private static readonly String OpenTaskPattern = Unscramble("·ØÈÀ8-=1\n\u0016\u000E\u001F\u0001{a~`AA\u0013^Bº±¿£\u0080\u008EÒ\u009D\u0083ýðüõÿÏÄË§w <8", "D¬ï\tz\rÓìqa®");

@@ -146,7 +146,7 @@ public sealed class _x___x__xx____x__x_x_xxx
 public sealed class __x__x_xxx____x_x_x_
 {
     private static readonly _x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Logger =
-        _x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(
+        _x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(
             DecodeString("ÛþøæÙÓÐ®é\u008Dº®\u0086Ä°\u008Ctfm}qFDE{M#, 2\r\u0007?\u0007\u001B÷íçóÎÆèÄÒ±»", "Ì=Ì¸*«\u0082ø!Ç"));
 
     private readonly List<_x___x__xx____x__x_x_xxx> _items;

@@ -18,7 +18,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_.___xx_____xxxx_x_x___x_x
         private Dictionary<string, WelreLio.___x__xx_xxx__x__xx_xx_._xxx_x_xx_x________xx_.___x__xx__xx______xx__x_?> _objectCache =
             new Dictionary<string, WelreLio.___x__xx_xxx__x__xx_xx_._xxx_x_xx_x________xx_.___x__xx__xx______xx__x_?>();
 
-        private static readonly ILogger Logger = _x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(DecodeString("ePZ\u0004?52\u000CG3\u001B\u0017àâç´åÉÛ×\u0093\u0086¹³°\u008E¦\u008D\u0096\u0099wxWwTUWv] \"4", "e\r%\u0099È\u009B\rÞö"));
+        private static readonly ILogger Logger = _x_xxxx_xxxxxxxxx_x__x_x.GetLogger(DecodeString("ePZ\u0004?52\u000CG3\u001B\u0017àâç´åÉÛ×\u0093\u0086¹³°\u008E¦\u008D\u0096\u0099wxWwTUWv] \"4", "e\r%\u0099È\u009B\rÞö"));
         private Dictionary<Guid, List<WelreLio.___x__xx_xxx__x__xx_xx_._xxx_x_xx_x________xx_.___x__xx__xx______xx__x_>> _networkObjectsCache =
             new Dictionary<Guid, List<WelreLio.___x__xx_xxx__x__xx_xx_._xxx_x_xx_x________xx_.___x__xx__xx______xx__x_>>();
 

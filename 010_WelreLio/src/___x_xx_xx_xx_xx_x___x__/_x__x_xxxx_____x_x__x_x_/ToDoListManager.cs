@@ -399,7 +399,7 @@ public class ToDoListManager
 
 
     private static readonly WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger Logger =
-        WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(
+        WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(
             DecodeString("\u0096¡µ\u0095¬\u0084\u0085\u009DÔAeyrpQ\u0002}U5-<x\t\u000B/\u001D5éôúÝùÏÚÔÊ", "Íh½Î\u001FÇu¾-c"));
 
 

@@ -15,7 +15,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xxxxxxx__x__xx_xxx_
         private readonly WelreLio._xxx_____xx_x_x_xx__x._xx__xx___x__xx__x____._xx_x__x__xxxx_xx_xxx_xx _options;
         private readonly Dictionary<Type, Dictionary<object, MethodInfo>> _itemCallbacks = new Dictionary<Type, Dictionary<object, MethodInfo>>();
         private readonly List<Tuple<object, MethodInfo>> _contextCallbacks = new List<Tuple<object, MethodInfo>>();
-        private static readonly WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger Logger = WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(Unscramble("AtFhCYV(c\u00174\u0010\u000C^3\u001FñíÚôÕÍÈÄÔ°²ü\u009D\u0081\u0093\u008F¼\u0092pnukISWa]0!\u0003-1\u0008\u0008\u0006", ""));
+        private static readonly WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger Logger = WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(Unscramble("AtFhCYV(c\u00174\u0010\u000C^3\u001FñíÚôÕÍÈÄÔ°²ü\u009D\u0081\u0093\u008F¼\u0092pnukISWa]0!\u0003-1\u0008\u0008\u0006", ""));
 
         /// <summary>
         ///     Ctor.

@@ -15,7 +15,7 @@ namespace WelreLio.___xx__xxx____xx_xxx___.___xx_xx_xxxx___x_xx_;
 
 public sealed class _xx_xx__x_xxxx__x
 {
-    private static readonly WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.ILogger Logger = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(DecodeString("", "vB¡wIë\u0012"));
+    private static readonly WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.ILogger Logger = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x.GetLogger(DecodeString("", "vB¡wIë\u0012"));
 
     private static readonly TimeSpan RecentActivityWindow = TimeSpan.FromMinutes(1.0);
 

@@ -796,7 +796,7 @@ return _xxx__xx__x__x__xxxx_x_.DiskSpaceState.Limited;
 }
 return _xxx__xx__x__x__xxxx_x_.DiskSpaceState.Insufficient;
 }
-private static readonly WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.ILogger Log = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(DecodeString("ࠕࠗ࠘࠙࠙ࠧࠚࠐࠏࠍࠊࠛࡶࡹ࡮࠺ࠀ⿨⻽", "dÓà¸Û)\u0003"));
+private static readonly WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.ILogger Log = WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx.___x__xx_x_____x__x_x.GetLogger(DecodeString("ࠕࠗ࠘࠙࠙ࠧࠚࠐࠏࠍࠊࠛࡶࡹ࡮࠺ࠀ⿨⻽", "dÓà¸Û)\u0003"));
 private enum DiskSpaceState { Unknown = 0, Ample = 1, Limited = 2, Insufficient = 3 }
 }
 }

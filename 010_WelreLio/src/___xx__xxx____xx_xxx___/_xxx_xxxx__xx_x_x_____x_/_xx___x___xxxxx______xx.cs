@@ -61,7 +61,7 @@ namespace WelreLio.___xx__xxx____xx_xxx___._xxx_xxxx__xx_x_x_____x_
     public sealed class _x_xxxx_xx_xxx_xxx__xx_x
     {
         private readonly Dictionary<Type, Dictionary<object, MethodInfo>> _typedHandlers = new Dictionary<Type, Dictionary<object, MethodInfo>>();
-        private static readonly ILogger Logger = ___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(Decode("ÏÊÌòÅß¬¢ý\u0099\u008E\u009A\u008AØ¹dxrSO\\JQO-?+w$\u0006\u001A\u00145íþôÿíÏÙÍï£º»\u0085«\u008B\u0082\u0096\u0088", "ª\u0014¬02,º»\u0089Ì"));
+        private static readonly ILogger Logger = ___x__xx_x_____x__x_x.GetLogger(Decode("ÏÊÌòÅß¬¢ý\u0099\u008E\u009A\u008AØ¹dxrSO\\JQO-?+w$\u0006\u001A\u00145íþôÿíÏÙÍï£º»\u0085«\u008B\u0082\u0096\u0088", "ª\u0014¬02,º»\u0089Ì"));
         private readonly IDependencyResolver _resolver;
         private readonly WelreLio.garvabex.__x___xx____xx__x_xxx_xx.IBrainDataConnectionManager _connectionManager;
         private readonly _x________xxxx_x_x_x__x _config;

@@ -17,7 +17,7 @@ public sealed class ProcessingModuleRunner
     private readonly WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______.ISettingsStore _options;
     private readonly System.Collections.Generic.Dictionary<System.Type, System.Collections.Generic.Dictionary<object, System.Reflection.MethodInfo>> _entityModules = new System.Collections.Generic.Dictionary<System.Type, System.Collections.Generic.Dictionary<object, System.Reflection.MethodInfo>>();
     private readonly System.Collections.Generic.List<System.Tuple<object, System.Reflection.MethodInfo>> _modules = new System.Collections.Generic.List<System.Tuple<object, System.Reflection.MethodInfo>>();
-    private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Decrypt("", "µùeÁ\u0005Ó9\u0093î"));
+    private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Logger = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(Decrypt("", "µùeÁ\u0005Ó9\u0093î"));
     public ProcessingModuleRunner(WelreLio.Core.IDependencyResolver resolver, WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___.IBrainDataConnectionManager connectionManager, WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription environment, WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______.ISettingsStore options)
     {
         _resolver = resolver;

@@ -148,6 +148,6 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 
     private readonly System.Collections.Generic.List<AttachmentCandidate> _candidates;
 
-    private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(AttachmentCandidateSet.Unscramble("¾\u0099\u009DBuo|r\ri^JZh\u000C /\u0003\n\u0018\u001A\u001BëøÐèÄÉÛßÒª\u0084¢¼\u0092\u0086\u009A\u009C\u0093jL`vUW", "yz\u000FçÂ£#\u009Dßf"));
+    private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log = WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(AttachmentCandidateSet.Unscramble("¾\u0099\u009DBuo|r\ri^JZh\u000C /\u0003\n\u0018\u001A\u001BëøÐèÄÉÛßÒª\u0084¢¼\u0092\u0086\u009A\u009C\u0093jL`vUW", "yz\u000FçÂ£#\u009Dßf"));
   }
 }

@@ -20,7 +20,7 @@ namespace WelreLio.__x__x_xx____x______x_x_.IntegrityChecks
         private readonly Dictionary<Type, Dictionary<object, System.Reflection.MethodInfo>> entityChecks = new Dictionary<Type, Dictionary<object,System.Reflection.MethodInfo>>();
         private readonly List<Tuple<object, System.Reflection.MethodInfo>> contextChecks = new List<Tuple<object,System.Reflection.MethodInfo>>();
 
-        private static readonly ILogger Logger = _x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(Unscramble("", "8\u0003a\u00ADÓÃ\""));
+        private static readonly ILogger Logger = _x__xx_xx_x_xx___x_x_x_.GetLogger(Unscramble("", "8\u0003a\u00ADÓÃ\""));
 
         public CheckRunner(IDependencyResolver resolver, IBrainDataConnectionManager connectionManager, _x_x___x_x_xx_xx_x_xx__x services, ___xx___xxxx_x_xxxxx_x_x host)
         {

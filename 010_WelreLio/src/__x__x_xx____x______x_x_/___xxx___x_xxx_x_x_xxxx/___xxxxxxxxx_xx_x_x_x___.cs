@@ -632,7 +632,7 @@ namespace WelreLio.__x__x_xx____x______x_x_.___xxx___x_xxx_x_x_xxxx {
             }
         }
 
-        private static readonly ILogger Log = _x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(Decode("/êìÒåÿÌÂ\u009Dù\u00AD¡ª¸©Ê¥\u009D\u008Dd{!Br`D~P33\u000600\u0013\u000F\u0003", "\ri9ËZ"));
+        private static readonly ILogger Log = _x__xx_xx_x_xx___x_x_x_.GetLogger(Decode("/êìÒåÿÌÂ\u009Dù\u00AD¡ª¸©Ê¥\u009D\u008Dd{!Br`D~P33\u000600\u0013\u000F\u0003", "\ri9ËZ"));
         private static readonly string HeaderKey = Decode("ÅÅÞ", "g\u00A0PKõ\nõ");
         private static readonly string HeaderValue = Decode("39-", "\u001DS³-");
         private static readonly string TaskPattern = Decode("û\u0084\u008C\u0084ÿèæüõÛÕÚÆ?%\",=\rW\u001A\u0006~}co|J\u0016YGA¼\u00A0¹»\u008B\u0080\u008FëÊïáó", "\u0098ZÃî\u0003äEÙn;ü\"${");

@@ -8,7 +8,7 @@ namespace WelreLio.__x__x_xx____x______x_x_.__xx__x__xxx_x__x_x_
 {
 	public sealed class DroppedItemCollection
 	{
-		private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(Decode("x[_\u0003:.?3J(\u001D\u000Bå©ÏáèÂÉÙÕÚ¨¹\u0097©\u0087\u0088\u0084\u009E\u0091hBd~PHD^Q+\u000B!5\u0014\u0018", "\u0084È$º\u00885¬'Å"));
+		private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger(Decode("x[_\u0003:.?3J(\u001D\u000Bå©ÏáèÂÉÙÕÚ¨¹\u0097©\u0087\u0088\u0084\u009E\u0091hBd~PHD^Q+\u000B!5\u0014\u0018", "\u0084È$º\u00885¬'Å"));
 
 		private readonly List<DroppedItem> _items;
 

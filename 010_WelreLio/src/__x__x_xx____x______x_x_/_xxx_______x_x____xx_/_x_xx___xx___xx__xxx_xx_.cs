@@ -38,7 +38,7 @@ public sealed class _x_xx___xx___xx__xxx_xx_
 
 	private bool _stopRequested;
 
-	private static readonly ILogger Logger = _x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(Unscramble("\u0099¼¾\u00A0\u009B\u0091\u009E\u0090(NxrGGD\u0019m<\"0t \u001D\u001B\u0019.ýåñÔÁÉÏÒÙ±", "®ÞëT^¬¼r¶\u00159« "));
+	private static readonly ILogger Logger = _x__xx_xx_x_xx___x_x_x_.GetLogger(Unscramble("\u0099¼¾\u00A0\u009B\u0091\u009E\u0090(NxrGGD\u0019m<\"0t \u001D\u001B\u0019.ýåñÔÁÉÏÒÙ±", "®ÞëT^¬¼r¶\u00159« "));
 
 	private static readonly TimeSpan ActivityThreshold = TimeSpan.FromMinutes(1.0);
 

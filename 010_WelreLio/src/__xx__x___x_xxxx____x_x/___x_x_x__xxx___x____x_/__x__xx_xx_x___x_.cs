@@ -12,7 +12,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x.___x_x_x__xxx___x____x_
 	{
 		private readonly List<__xx_______xx_xx____x_x> _xxx__x_x__xx_x_x_xx__x;
 
-		private static readonly Logging.ILogger ___xx_xx__x_x__xxxxx__x = Logging.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(
+		private static readonly Logging.ILogger ___xx_xx__x_x__xxxxx__x = Logging.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(
 			_xxx__xx__xx____xx_x_xxx("\u0010#7\u001B\u0012\u0006\u0007\u001BRÀåãý±çÙÀÚ¡¡½²°\u0091¯\u0081\u009Fc}yxpj\\VH <&93#\u0019\u001D\u000Cð", ""));
 
 		public IReadOnlyCollection<__xx_______xx_xx____x_x> _xxx_x_x_x_x_x_x__x_x_x_ => _xxx__x_x__xx_x_x_xx__x.AsReadOnly();

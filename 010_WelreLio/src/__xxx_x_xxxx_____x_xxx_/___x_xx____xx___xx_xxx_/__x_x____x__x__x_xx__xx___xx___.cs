@@ -340,7 +340,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_.___x_xx____xx___xx_xxx_
         }
 
         private static readonly _x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Logger =
-          _x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecodeString("GrDj]WT*e\u00116\u0012\u0002@4\u0008÷ëòðòÃÃÀø°¬±£·\u008A\u0082¼\u008Ag{qcwJBtH.=?", ""));
+          _x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(DecodeString("GrDj]WT*e\u00116\u0012\u0002@4\u0008÷ëòðòÃÃÀø°¬±£·\u008A\u0082¼\u008Ag{qcwJBtH.=?", ""));
     }
 
     public sealed class _x_x____x__xx_xxxxx_xx : IAttachmentDestination

@@ -40,7 +40,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_.____xxx_____x_xx_x____x_
             messenger = _x__xx_x_xxx_x_xx_xxx_xx;
         }
 
-        private readonly static ILogger Logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Decode("\u0082µ\u0081©\u0080\u0098hf!UqMN\\Mn\u00147;?M+\u0004\u000C\u0010ÕôúøïÈÞÖÙ\u00A0¾", "dì\u0014q\u00150"));
+        private readonly static ILogger Logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(Decode("\u0082µ\u0081©\u0080\u0098hf!UqMN\\Mn\u00147;?M+\u0004\u000C\u0010ÕôúøïÈÞÖÙ\u00A0¾", "dì\u0014q\u00150"));
         private readonly static TimeSpan RetryInterval = TimeSpan.FromMinutes(5.0);
         private readonly static TimeSpan AsyncRetryInterval = TimeSpan.FromMinutes(1.0);
         private readonly static TimeSpan PollInterval = TimeSpan.FromSeconds(5.0);

@@ -15,7 +15,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._x__x_x_x_x____xxxx___x
 	{
 		private readonly List<_xx__x__xxx_xx_xx_x__x> _items;
 
-		private static readonly _xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = _xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecodeString("Z}yaXPQQh\u000E;)\u0007G1\u0003\näïû÷ÄÆÛõÏ¡ª¦°\u008F\u0089¡\u0085\u0099vjfpOIiGS6:", "«ZAÆfæ\"W"));
+		private static readonly _xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = _xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(DecodeString("Z}yaXPQQh\u000E;)\u0007G1\u0003\näïû÷ÄÆÛõÏ¡ª¦°\u008F\u0089¡\u0085\u0099vjfpOIiGS6:", "«ZAÆfæ\"W"));
 
 		public IReadOnlyCollection<_xx__x__xxx_xx_xx_x__x> __xx__xxxxx_x____x__x__ => _items.AsReadOnly();
 

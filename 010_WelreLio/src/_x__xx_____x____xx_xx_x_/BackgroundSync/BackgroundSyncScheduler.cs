@@ -15,7 +15,7 @@ namespace WelreLio._x__xx_____x____xx_xx_x_.BackgroundSync
     public sealed class BackgroundSyncScheduler
     {
         private static readonly ___x__xxx_____x__xxxxx__.ILogger Logger =
-            ___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(
+            ___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.GetLogger(
                 Decode("", "ß%p¡ä\u0006¼Õ"));
         private static readonly TimeSpan ActivityQuietPeriod = TimeSpan.FromMinutes(1d);
         private static readonly TimeSpan AccessContextSyncInterval = TimeSpan.FromMinutes(5d);

@@ -54,7 +54,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x.___x__x_xxxx_x_xx____xxx
 
         private readonly System.Text.RegularExpressions.Regex _secondaryRegex = new System.Text.RegularExpressions.Regex(SecondaryPattern, System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline | System.Text.RegularExpressions.RegexOptions.Compiled);
 
-        private static readonly Logging.ILogger Logger = Logging._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(Decode("", "\u0090Bµ\u0084Ë"));
+        private static readonly Logging.ILogger Logger = Logging._xxxxxxxxxx_xx_x___xxx_x.GetLogger(Decode("", "\u0090Bµ\u0084Ë"));
         private static readonly string StatusKey = Decode("ssL", "");
         private static readonly string StatusValue = Decode("Õß·", "%\u0095F¶ù");
         private static readonly string PrimaryPattern = Decode("", "\"]ò\u001AêÈ");

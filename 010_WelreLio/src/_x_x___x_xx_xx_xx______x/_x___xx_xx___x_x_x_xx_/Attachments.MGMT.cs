@@ -334,7 +334,7 @@ namespace WelreLio._x_x___x_xx_xx_xx______x._x___xx_xx___x_x_x_xx_
 
         public _x__x_xx___x_xx_____x.___xx_xx_________xxxx__ Algorithm { get; private set; }
 
-        private static readonly _xx_xxxxxxx__x_x_xx_x_x.ILogger Log = _xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(AttachmentBatch.DecodeString("n)-\r$<\r\u0005\\:ïõë»Ý×ÞÐÛ×«¨º¯¡\u009b\u0095\u0096\u008aobzTRLBVJ,#=\u001D\u0013\u0007\u001A\u0006", ""));
+        private static readonly _xx_xxxxxxx__x_x_xx_x_x.ILogger Log = _xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(AttachmentBatch.DecodeString("n)-\r$<\r\u0005\\:ïõë»Ý×ÞÐÛ×«¨º¯¡\u009b\u0095\u0096\u008aobzTRLBVJ,#=\u001D\u0013\u0007\u001A\u0006", ""));
 
         private static void RemoveReadOnlyAttribute(string path)
         {

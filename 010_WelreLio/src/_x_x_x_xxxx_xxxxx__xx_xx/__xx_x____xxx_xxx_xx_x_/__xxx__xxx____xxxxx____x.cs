@@ -810,7 +810,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__xx_x____xxx_xxx_xx_x_
             return new string(chars);
         }
 
-        static readonly Logging.ILogger Logger = Logging._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(DecodeString("\u0010#7\u001B\u0012\u0006\u0007\u001BRÀåãý±ëÄÓÉ£½¹¸°Ë¡\u009A\u009Dphdxl", "_FÝÀÌ%"));
+        static readonly Logging.ILogger Logger = Logging._x___xxxx_x_____xxx.GetLogger(DecodeString("\u0010#7\u001B\u0012\u0006\u0007\u001BRÀåãý±ëÄÓÉ£½¹¸°Ë¡\u009A\u009Dphdxl", "_FÝÀÌ%"));
 
         #region Version Checks
         class MigrationVersionAttribute : Attribute

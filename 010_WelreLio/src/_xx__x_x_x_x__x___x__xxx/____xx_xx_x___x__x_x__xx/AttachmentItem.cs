@@ -231,7 +231,7 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx.____xx_xx_x___x__x_x__xx {
 
         public WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___x_x__xx_xxxx_xx_xx_x_.______x_x___x____xxx___ Policy { get; private set; }
 
-        private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Log = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Decode("ÊÍÉñÈ\u00A0¡¡ø\u009E\u008B\u0099\u0097×@|{w~LFWW4\u0004<0=\u0017\u0003\u001E\u00160öèæúÖÀßÙù·£¦ª", "\u001AbÁ`\u00052z½"));
+        private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Log = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(Decode("ÊÍÉñÈ\u00A0¡¡ø\u009E\u008B\u0099\u0097×@|{w~LFWW4\u0004<0=\u0017\u0003\u001E\u00160öèæúÖÀßÙù·£¦ª", "\u001AbÁ`\u00052z½"));
 
         private static void RemoveReadOnlyAttribute(string path) {
             var attributes = File.GetAttributes(path);

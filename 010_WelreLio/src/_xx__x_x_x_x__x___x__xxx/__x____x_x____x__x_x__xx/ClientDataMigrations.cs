@@ -781,7 +781,7 @@ public sealed class ClientDataMigrations
         }
     }
 
-    private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Logger = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Decode("²\u0085\u0091¹qkxv1eBF^l\u000490,\u0004\u0018\u001A\u0015ï¦ÂÿúÖÊÆÖ²", ""));
+    private static readonly WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.ILogger Logger = WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x.___x__xxxxxx_x_x_xx_xx.GetLogger(Decode("²\u0085\u0091¹qkxv1eBF^l\u000490,\u0004\u0018\u001A\u0015ï¦ÂÿúÖÊÆÖ²", ""));
 
     private class MigrationVersionAttribute(int version) : Attribute
     {

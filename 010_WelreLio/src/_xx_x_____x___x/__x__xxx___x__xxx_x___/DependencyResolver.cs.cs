@@ -96,6 +96,6 @@ namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___.RecordHandlers
             return new string(chars);
         }
 
-        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeString("ÃöÀîÁÛ¨¦á\u0095²\u0096\u008EÜ½`|n_sPNUK)37{\u0008\u0002\u0019\u001A\u000BQÃàäïÛèÄÃß¦¤¾¿\u008F\u009C¦\u0092¹dxrSO\\JQO-?+\r\u0001\u0014\u0005", ""));
+        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeString("ÃöÀîÁÛ¨¦á\u0095²\u0096\u008EÜ½`|n_sPNUK)37{\u0008\u0002\u0019\u001A\u000BQÃàäïÛèÄÃß¦¤¾¿\u008F\u009C¦\u0092¹dxrSO\\JQO-?+\r\u0001\u0014\u0005", ""));
     }
 }

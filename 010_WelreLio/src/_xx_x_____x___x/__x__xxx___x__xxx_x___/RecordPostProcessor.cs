@@ -22,7 +22,7 @@ namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___
         private readonly Dictionary<Type, Dictionary<object, MethodInfo>> _handlersByType = new Dictionary<Type, Dictionary<object, MethodInfo>>();
         private readonly List<Tuple<object, MethodInfo>> _initializers = new List<Tuple<object, MethodInfo>>();
 
-        private static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeString("OJLrE_,\"}\u0019\r\u0001\n\u0018\tªÏóíÁîÀÁÙ¤¸¸¬¦È©\u0095\u008FbC\u007FlzA_]O;\u001D1$57\u0019\u001D\u0014äú", ""));
+        private static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeString("OJLrE_,\"}\u0019\r\u0001\n\u0018\tªÏóíÁîÀÁÙ¤¸¸¬¦È©\u0095\u008FbC\u007FlzA_]O;\u001D1$57\u0019\u001D\u0014äú", ""));
 
         public RecordPostProcessor(IDependencyResolver resolver, IBrainDataConnectionManager connectionManager, ____x__xxxxxxx__xxxx_ repository, WelreLio._____x__x__x__xxx_______._xxx_x__x___xxxx__x_xx_._xx_x_xxxxxx____x____xx_ options)
         {

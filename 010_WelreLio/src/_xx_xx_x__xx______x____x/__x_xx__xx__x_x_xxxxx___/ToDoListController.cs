@@ -64,7 +64,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__x_xx__xx__x_x_xxxxx___
 
 		public List<Guid> TagFilter = new List<Guid>();
 
-		private static readonly ILogger Logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Unscramble("¦\u0091dJ}wtJ\u0005qU)\" !r-\u0005\u0005\u001D\u000C¨ÙûßÍåÙÄÊ\u008D©¿ª\u0084\u009A", ""));
+		private static readonly ILogger Logger = _xx_x_x__xxx____x_x__.GetLogger(Unscramble("¦\u0091dJ}wtJ\u0005qU)\" !r-\u0005\u0005\u001D\u000C¨ÙûßÍåÙÄÊ\u008D©¿ª\u0084\u009A", ""));
 
 		private static readonly string HeaderThrottleKey = Unscramble("EE^", "Óù\u0097½k±Ûç¶lñ\u0084S®.¹");
 

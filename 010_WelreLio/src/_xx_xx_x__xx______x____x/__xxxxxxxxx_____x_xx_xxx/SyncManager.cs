@@ -54,7 +54,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 		private const int MaxRetryDelaySeconds = 32;
 		private const int MaxAttempts = 100;
 		private const int MinimumFreeBytes = 1000000000;
-		private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("ñÄÖø³©¦¸ó§\u0087\u009B\u009Co|!EdJH\u001Cz,.+;(0\u0013\u001F\u001B0ôîüþÑÝÂÖÊª¾", "\u0094\u0084 l¤7ÏG\r"));
+		private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(DecodeString("ñÄÖø³©¦¸ó§\u0087\u009B\u009Co|!EdJH\u001Cz,.+;(0\u0013\u001F\u001B0ôîüþÑÝÂÖÊª¾", "\u0094\u0084 l¤7ÏG\r"));
 		private Func<bool> _isSyncAllowed;
 		private Action<Guid> _showSyncOptions;
 		private readonly WelreLio._xxxx__x__xxx_xx_xx_x_x_._____x_xxxx__xxxxx__x__x _application;

@@ -8,7 +8,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 {
 	public sealed class __x_x_____x_xxxxxxx_xx
 	{
-		private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Unscramble("Rs:}wwa$/??\u001B ,(=#!-0+4i`pnnjddl*<)76)?:eyurv3?985tpu\u001A\u0012", "¦\u0005É¶É\u001B\u001Ad"));
+		private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Log = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(Unscramble("Rs:}wwa$/??\u001B ,(=#!-0+4i`pnnjddl*<)76)?:eyurv3?985tpu\u001A\u0012", "¦\u0005É¶É\u001B\u001Ad"));
 
 		private static readonly TimeSpan ActivityQuietPeriod = TimeSpan.FromMinutes(1.0);
 

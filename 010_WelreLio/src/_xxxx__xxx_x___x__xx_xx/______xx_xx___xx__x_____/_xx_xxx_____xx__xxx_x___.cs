@@ -172,7 +172,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx.______xx_xx___xx__x_____
             return items;
         }
 
-        private static readonly ILogger Logger = _x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_
+        private static readonly ILogger Logger = _x___x_xx___x____x_xxx__.GetLogger
             (
             Decode("#\u0016àÎáûÈÆ\u0081õÑ\u00AD®¼\u00ADÎ£\u008F\u0081\u009D*I`xIIoV_&9\"\u001D1\u0012\u001F\r8ãêøò", "a%»5à+6"));
     }

@@ -663,7 +663,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx.__x__x___x____xxxxxxx__
         }
         private static readonly WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger
             Log = WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.
-            _x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(DecodeString(
+            _x___x_xx___x____x_xxx__.GetLogger(DecodeString(
                     "\u0089\u008C\u008E°\u008B`aa8^HBWW4i\0:(\u0006\u0019_,\u0010ÂâØòÑÝøÒÒµ©¡", 
                     "ä!\u0003Ôb\u001DV")
                     );

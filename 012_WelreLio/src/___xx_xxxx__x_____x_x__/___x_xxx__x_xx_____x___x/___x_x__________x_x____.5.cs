@@ -16,7 +16,7 @@ namespace WelreLio.___xx_xxxx__x_____x_x__.___x_xxx__x_xx_____x___x;
 
 public partial class ___x_x__________x_x____ : ISearcher, IDisposable
 {
-    private static readonly ILogger Logger = _x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(__xx_x_xx_x__xx____x_x__("ÚýùáØÐÑÑè\u009E±º\u0090\u008A\u0098Ù²snquG\u0007|B] \"6\t\u0004\t\u001D\u0015\u0015áù", "\u008Bå\u00A0|ÄµF"));
+    private static readonly ILogger Logger = _x_xxxx_xxxxxxxxx_x__x_x.GetLogger(__xx_x_xx_x__xx____x_x__("ÚýùáØÐÑÑè\u009E±º\u0090\u008A\u0098Ù²snquG\u0007|B] \"6\t\u0004\t\u001D\u0015\u0015áù", "\u008Bå\u00A0|ÄµF"));
 
     private string BuildQueryString(string[] words, Dictionary<Guid, string> referenceQueries, bool analyze, bool appendWildcard)
     {

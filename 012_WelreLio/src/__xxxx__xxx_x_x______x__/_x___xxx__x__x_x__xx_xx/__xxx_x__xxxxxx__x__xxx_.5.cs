@@ -8,7 +8,7 @@ namespace WelreLio.__xxxx__xxx_x_x______x__._x___xxx__x__x_x__xx_xx
 {
     public partial class __xxx_x__xxxxxx__x__xxx_ : ISearcher, IDisposable
     {
-        private static readonly ILogger Log = ___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(__xx_x__x_x_____xx_xxx_("[\u0010ÐC\u0003ÕA=ñÖçØÎÎ|\u0096á", "<f£h¦¤º³"));
+        private static readonly ILogger Log = ___x__xxxxxx_x_x_xx_xx.GetLogger(__xx_x__x_x_____xx_xxx_("[\u0010ÐC\u0003ÕA=ñÖçØÎÎ|\u0096á", "<f£h¦¤º³"));
         private static readonly string Name01 = __xx_x__x_x_____xx_xxx_("\u009FdoxoQ\u0006FX^+&\"5\u0005\u0013\u000B", "BmUø!\u0081å3ä\u0085àf&û+Î");
         private static readonly HashSet<string> StopWords = new HashSet<string>()
         {

@@ -26,7 +26,7 @@ namespace WelreLio._xxx_x_x_x_xx___xx___xx.__x___xxx__x_xxxxx_x____;
 
 public partial class BrainSearcher : ISearcher, IDisposable
 {
-	private static readonly ILogger Logger = __x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(DecryptString("h+/\u0013*>\u000F\u0003Z(çèâôö\u008BàÆÙ¤¦ªø\u0091\u0091\u0088\u0097\u0097d[jwoGCWK", "\u0013Î\u00AD¬(\u001D"));
+	private static readonly ILogger Logger = __x__x__x_xxx_xxxx_x_x__.GetLogger(DecryptString("h+/\u0013*>\u000F\u0003Z(çèâôö\u008BàÆÙ¤¦ªø\u0091\u0091\u0088\u0097\u0097d[jwoGCWK", "\u0013Î\u00AD¬(\u001D"));
 
 	private static readonly string FieldName00 = DecryptString("", "OO\u009AF«ø");
 

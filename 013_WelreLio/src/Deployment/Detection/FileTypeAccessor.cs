@@ -8,7 +8,7 @@ using Xwt.Drawing;
 namespace WelreLio.Deployment.Detection {
 	class FileTypeAccessor : IFileTypeAccessor {
 
-		static readonly ILogger logger = LogManager.__x__xxxxx_xxx____x__x__(Decode(
+		static readonly ILogger logger = LogManager.GetLogger(Decode(
 			"(ëïÓêþÏÃ\u009Aì«§´¸©\u0096Â²\u008Ar'V~r@xJJ$\t,58\u0017\u0018\u001D\u000B", "¼õÜì\u0092êjùkH}½"));
 
 		public List<FileTypeEntry> __x____xx__x_x_x_x_xxxxx() {

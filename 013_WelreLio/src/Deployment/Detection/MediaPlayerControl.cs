@@ -17,7 +17,7 @@ namespace WelreLio.Deployment.Detection {
 		bool isPreviewing;
 
 		private static readonly ILogger logger =
-			LogManager.__x__xxxxx_xxx____x__x__(
+			LogManager.GetLogger(
 				Decode(
 					"\u0087²\u0084ª\u009D\u0097\u0094k\"DsOL@ANj\n\")N0\u0007\u001B\u0018ìýâÕúÂÄÕë®¨©²¬", ""));
 

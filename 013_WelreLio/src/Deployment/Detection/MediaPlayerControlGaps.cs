@@ -68,8 +68,8 @@ namespace WelreLio.Deployment.Detection {
 //   not built). No built settings hold it and nothing in the tree sets it, so it stays false: the preview is shown.
 namespace WelreLio.Deployment.Detection {
 	static class LogManager {
-		public static WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger __x__xxxxx_xxx____x__x__(string name) =>
-			WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(name);
+		public static WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger GetLogger(string name) =>
+			WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(name);
 	}
 
 	static class MessageFormatter {

@@ -12,7 +12,7 @@ using Xwt;
 
 namespace WelreLio.Deployment.Detection {
 	static class SingleInstancePipe {
-		static readonly ILogger logger = LogManager.__x__xxxxx_xxx____x__x__(
+		static readonly ILogger logger = LogManager.GetLogger(
 			Decode(
 				"TokWnBC_\u0016h/#04\u0015\u001A^6\u000Eõ¢ÚêÂàÊÚÍ¡¹", "\u0012Ìã=l\u0015Î"));
 

@@ -21,7 +21,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
     internal sealed partial class NativeDesktopUtilities : WelreLio.Design.INativeDesktopUtilities
     {
         private static readonly Logging.ILogger Log =
-            Logging._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Decode("@sGkBVW+b\u00043\u000F\u000C\0\u0001\u000EªÊâé\u008EðÇÛØ¬½¢\u0096¾\u0092\u0084\u0082\u009EGobskI]aO+%9#7\0\u001F", "aroÐ\u0008\u0083"));
+            Logging._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(Decode("@sGkBVW+b\u00043\u000F\u000C\0\u0001\u000EªÊâé\u008EðÇÛØ¬½¢\u0096¾\u0092\u0084\u0082\u009EGobskI]aO+%9#7\0\u001F", "aroÐ\u0008\u0083"));
 
         private List<string> previewExtensions;
 

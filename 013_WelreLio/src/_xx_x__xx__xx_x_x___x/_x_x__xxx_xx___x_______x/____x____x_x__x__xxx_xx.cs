@@ -125,5 +125,5 @@ internal static class ____x____x_x__x__xxx_xx
     }
 
     private static readonly ILogger Logger =
-        _x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(DecodeString("\u008A\u008D\u0089±\u0088c`~9ILBWU6;a\u0017-\u0014E7\u0017ä÷áüò×îØËÜ©»±©\u009B", "ö\u000FK\u008Df&ñ"));
+        _x_x_xxxx_x__xxxxx____x_.GetLogger(DecodeString("\u008A\u008D\u0089±\u0088c`~9ILBWU6;a\u0017-\u0014E7\u0017ä÷áüò×îØËÜ©»±©\u009B", "ö\u000FK\u008Df&ñ"));
 }

@@ -15,7 +15,7 @@ internal class _xxx_xx____x__xxxxx__xx : ContentControl, IAttachmentWebView
     private WebView2 _webView;
 
     private static readonly ILogger
-        Logger = _x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(DecodeString("§\u0092gKbvwK\u0002dS/, !.J*\u0002\t®ÆúáýÀÂÜÝÑ²\u009A±¹´\u0080\u0095\u0080", "êé\u0017\u0008§qa"));
+        Logger = _x_x_xxxx_x__xxxxx____x_.GetLogger(DecodeString("§\u0092gKbvwK\u0002dS/, !.J*\u0002\t®ÆúáýÀÂÜÝÑ²\u009A±¹´\u0080\u0095\u0080", "êé\u0017\u0008§qa"));
 
     private readonly ___xxx__xx_xx____xx____x _owner;
     [UmbraPreserve] private readonly Action<string> handleMessage;

@@ -14,8 +14,8 @@ namespace WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx
 
     public static class __x__xx_x_xxxx__x_x_x__x
     {
-        public static ILogger __xxxxxx__x_x_x__x_x___x(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger __xxxxxx__x_x_x__x_x___x(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class __x__x____x__x___x___x : WelreLio.Sys.Logging.LogMessage
@@ -36,8 +36,8 @@ namespace WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x
 
     public static class _x_xxxx_xxxxxxxxx_x__x_x
     {
-        public static ILogger _x___xx__x___x_xx_xx__x(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger _x___xx__x___x_xx_xx__x(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class _____xx__x___x_x__x_x : WelreLio.Sys.Logging.LogMessage
@@ -58,8 +58,8 @@ namespace WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x
 
     public static class _xx_x_x__xxx____x_x__
     {
-        public static ILogger _x_x_x_x_x_xx___xxxx_x_x(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger _x_x_x_x_x_xx___xxxx_x_x(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class ____x_x_xx_x_x_____x_x_x : WelreLio.Sys.Logging.LogMessage
@@ -79,8 +79,8 @@ namespace WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_
 
     public static class __xxxx__xxx__xx____xxx_
     {
-        public static ILogger _x_____x_xxxxx__xxx_xx(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger _x_____x_xxxxx__xxx_xx(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class ____xx__xxx_xxxxxx_xx_xx : WelreLio.Sys.Logging.LogMessage
@@ -100,8 +100,8 @@ namespace WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__
 
     public static class _x__xx_xx_x_xx___x_x_x_
     {
-        public static ILogger _x__x__xx_xxx_x_x______(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger _x__x__xx_xxx_x_x______(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class _xxxx_____xx_xx___ : WelreLio.Sys.Logging.LogMessage
@@ -122,8 +122,8 @@ namespace WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_
 
     public static class __x__x____x_x__x__x_xx_x
     {
-        public static ILogger ____x_x_xxx___x_x_x__x_(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger ____x_x_xxx___x_x_x__x_(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class _xx____x____xxxx_xx____x : WelreLio.Sys.Logging.LogMessage
@@ -143,8 +143,8 @@ namespace WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx
 
     public static class _xx_x_xxxxxxxx__x__x
     {
-        public static ILogger __x__xxxxx_xxx____x__x__(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger __x__xxxxx_xxx____x__x__(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class _xx_xxxx__x_xxx__x______ : WelreLio.Sys.Logging.LogMessage
@@ -164,8 +164,8 @@ namespace WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__
 
     public static class __xx_xxxx_xxxxxx_x_x_x_
     {
-        public static ILogger _xx_x_____xx__x____x__xx(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger _xx_x_____xx__x____x__xx(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class ___xx__xx_x_x_xx__xxx_x_ : WelreLio.Sys.Logging.LogMessage
@@ -185,8 +185,8 @@ namespace WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x
 
     public static class _x_x_xxxx_x__xxxxx____x_
     {
-        public static ILogger ____x___x__x_x_xxxx__x__(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger ____x___x__x_x_xxxx__x__(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class _xx__xxxx_____xx___x_x_x : WelreLio.Sys.Logging.LogMessage
@@ -207,8 +207,8 @@ namespace WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___
 
     public static class _xx___x_xx__x___x_x_x_x
     {
-        public static ILogger _xx_x___x_x__x_____xxx_(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger _xx_x___x_x__x_____xxx_(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class _x_xx_x______xxx_x___x_ : WelreLio.Sys.Logging.LogMessage
@@ -228,8 +228,8 @@ namespace WelreLio._x__x____xx___x__x_xx_x_.__xxx__x____xxxx_x_x_xx
 
     public static class ___x__xx_x_____x__x_x
     {
-        public static ILogger _xxxxx_x___xxxx_x(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger _xxxxx_x___xxxx_x(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class _x_x_x_xxx_xxx__xx__x_xx : WelreLio.Sys.Logging.LogMessage
@@ -249,8 +249,8 @@ namespace WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___
 
     public static class _x___xxxx_x_____xxx
     {
-        public static ILogger _x_xx_x__x_x_xxx___xxxxx(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger _x_xx_x__x_x_xxx___xxxxx(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class ___x__x__xx___x_xx__xx_ : WelreLio.Sys.Logging.LogMessage
@@ -270,8 +270,8 @@ namespace WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x
 
     public static class ____x_xxx__xx_x___xxx_x
     {
-        public static ILogger __x___x__x_x__xx_x__x__(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger __x___x__x_x__xx_x__x__(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 }
 
@@ -285,8 +285,8 @@ namespace WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__
 
     public static class _xxxx__x____x____xxx_x_
     {
-        public static ILogger ____xxxxx_x__x_x_xx__xx(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger ____xxxxx_x__x_x_xx__xx(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class _xx_xxxx_xxx_xx_xxxxx_xx : WelreLio.Sys.Logging.LogMessage
@@ -307,8 +307,8 @@ namespace WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_
 
     public static class _x___x_xx___x____x_xxx__
     {
-        public static ILogger __x_x____xxxx____xx__xx_(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger __x_x____xxxx____xx__xx_(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class __x_xx_x_xxxxxxx_xx___ : WelreLio.Sys.Logging.LogMessage
@@ -329,8 +329,8 @@ namespace WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x
 
     public static class ______xx_x__x___xxxx_xxx
     {
-        public static ILogger __xxxx_x__xxxx_xx_x__xx(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger __xxxx_x__xxxx_xx_x__xx(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
         public static void ____xx_______x___xxxxxxx(string path) => WelreLio.Sys.Logging.LogManager.SetLogFile(path);
     }
 
@@ -352,8 +352,8 @@ namespace WelreLio._xx___x___xxxxxx_xxxxxx._xx_xx_____xxxx_xx_x_x
 
     public static class ___x__xxxxxx_x_x_xx_xx
     {
-        public static ILogger ___xx__x_xx__xx_xx__x_x_(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger ___xx__x_xx__xx_xx__x_x_(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class ____x_x__x___xx_x_____ : WelreLio.Sys.Logging.LogMessage
@@ -374,8 +374,8 @@ namespace WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___
 
     public static class __x__x__x_xxx_xxxx_x_x__
     {
-        public static ILogger __x_x__xxx___x_xx_xx_xx(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger __x_x__xxx___x_xx_xx_xx(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class __xxxxxxxx_____x_x_x__xx : WelreLio.Sys.Logging.LogMessage
@@ -433,8 +433,8 @@ namespace WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_
 
     public static class _x____xxxx_xxxx__x___
     {
-        public static ILogger ___x_x___x__x____x_xxxx(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger ___x_x___x__x____x_xxxx(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class _xxx_x_xx____x_xxx_xx___ : WelreLio.Sys.Logging.LogMessage
@@ -453,8 +453,8 @@ namespace WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x
 
     public static class _xxxxxxxxxx_xx_x___xxx_x
     {
-        public static ILogger __x__xx_xx__x_x__x_xx__(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger __x__xx_xx__x_x__x_xx__(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 }
 
@@ -470,8 +470,8 @@ namespace WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__
 
     public static class __x_xx__x_x____x____x_x_
     {
-        public static ILogger ____x_______xx___x_xx_x(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
-        public static ILogger ____x_______xx___x_xx_x(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
+        public static ILogger GetLogger(string name) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(name);
+        public static ILogger GetLogger(Type type) => (ILogger)WelreLio.Sys.Logging.LogManager.GetLogger(type);
     }
 
     public class _xx_x_x___x_xxx_xx_x_ : WelreLio.Sys.Logging.LogMessage

@@ -28,7 +28,7 @@ namespace WelreLio._____x__x__x__xxx_______.__x_x__x_xxx___xx___x_
 			_tempFileProvider = tempFileProvider;
 		}
 
-		private static readonly ILogger Log = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Unscramble("", ",O\u000CKø\u0019jM\u0007"));
+		private static readonly ILogger Log = __x__xx_x_xxxx__x_x_x__x.GetLogger(Unscramble("", ",O\u000CKø\u0019jM\u0007"));
 
 		public void ____x_xx_xxxx_xx_x__x(__x___x_x__x_x_xx_x_x_ context, Stream output)
 		{

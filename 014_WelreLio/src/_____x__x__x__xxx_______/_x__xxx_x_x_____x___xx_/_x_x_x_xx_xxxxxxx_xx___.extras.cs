@@ -28,7 +28,7 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_
 
             public DatabaseLogger(string categoryName)
             {
-                _appLogger = AppLogging.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(categoryName);
+                _appLogger = AppLogging.__x__xx_x_xxxx__x_x_x__x.GetLogger(categoryName);
             }
 
             public IDisposable BeginScope<TState>(TState state)

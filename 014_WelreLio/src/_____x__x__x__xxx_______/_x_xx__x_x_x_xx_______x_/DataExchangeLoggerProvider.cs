@@ -23,7 +23,7 @@ namespace WelreLio._____x__x__x__xxx_______._x_xx__x_x_x_xx_______x_
             private readonly ILogger logger;
 
             public DataExchangeLogger(string categoryName)
-                => logger = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(categoryName);
+                => logger = __x__xx_x_xxxx__x_x_x__x.GetLogger(categoryName);
 
             public void _x____xx_xxx__x_x__x_x_(__xxxx___x_xx___x_xx_xx_._xx__xxxx_x__xx___x_xxx_ level, IDataExchangeLoggable loggable,
                 string message, [CallerLineNumber] int lineNumber = -1)

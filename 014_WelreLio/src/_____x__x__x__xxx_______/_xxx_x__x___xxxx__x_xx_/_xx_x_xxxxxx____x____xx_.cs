@@ -13,7 +13,7 @@ namespace WelreLio._____x__x__x__xxx_______._xxx_x__x___xxxx__x_xx_
 {
     public sealed class _xx_x_xxxxxx____x____xx_
     {
-        private static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decrypt("&\u0011åÅüôõÍ\u0084ò×Í£ã\u0081µ\u0086\u0086Þ¢\u0090bbF~FF}VP$+6(", "H@Ä%¸\u009CÁ@8\u0080"));
+        private static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.GetLogger(Decrypt("&\u0011åÅüôõÍ\u0084ò×Í£ã\u0081µ\u0086\u0086Þ¢\u0090bbF~FF}VP$+6(", "H@Ä%¸\u009CÁ@8\u0080"));
         private readonly IBrainDataConnectionManager _connectionManager;
         private readonly ICoreBlobStore _blobStore;
         private readonly IBrainFilePathResolverFactory _pathResolverFactory;

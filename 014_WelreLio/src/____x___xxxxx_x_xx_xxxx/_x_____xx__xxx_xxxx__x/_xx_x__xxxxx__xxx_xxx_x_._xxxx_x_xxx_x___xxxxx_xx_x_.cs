@@ -78,7 +78,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._x_____xx__xxx_xxxx__x
         {
             private readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger _logger;
 
-            public EntityFrameworkLogger(string categoryName) => _logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(categoryName);
+            public EntityFrameworkLogger(string categoryName) => _logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(categoryName);
             public IDisposable BeginScope<TState>(TState state) => new ___xxxx_____x__xxx__x_.EntityFrameworkLogger.NullScope();
 
             public bool IsEnabled(LogLevel logLevel) => true;

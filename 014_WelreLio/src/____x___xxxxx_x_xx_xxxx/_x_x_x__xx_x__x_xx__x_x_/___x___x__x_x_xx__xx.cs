@@ -9,7 +9,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._x_x_x__xx_x__x_xx__x_x_
         
         public const int _x___x_x_x___x__xxx_x_xx = 512;
 
-        private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger log = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Decode("ùÜÞ\u0080»±¾°Ë¯\u009C\u0088g'_qxVOA_$&\u001C\"<\u0003\u000E\\;òæçûÈËßÜÚÑ§¤¸\u009C\u0087\u0087\u0095\u0085\u009Frbf", "Âo&U\u0015¢d2E\u000C"));
+        private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger log = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(Decode("ùÜÞ\u0080»±¾°Ë¯\u009C\u0088g'_qxVOA_$&\u001C\"<\u0003\u000E\\;òæçûÈËßÜÚÑ§¤¸\u009C\u0087\u0087\u0095\u0085\u009Frbf", "Âo&U\u0015¢d2E\u000C"));
         private readonly __x__x_x__x____xxx__xx activityService;
         private readonly WelreLio.____x___xxxxx_x_xx_xxxx._x_____xx__xxx_xxxx__x.ICoreBlobStore blobStore;
         private readonly WelreLio._x_x__xx__x_x_x__xxxx_xx.IGraphicsManager graphicsManager;

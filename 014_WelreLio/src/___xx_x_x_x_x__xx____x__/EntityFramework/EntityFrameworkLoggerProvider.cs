@@ -52,7 +52,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__.EntityFramework
 
 			public EntityFrameworkLogger(string categoryName)
 			{
-				_logger = AppLogging.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(categoryName);
+				_logger = AppLogging.__x_xx__x_x____x____x_x_.GetLogger(categoryName);
 			}
 		}
 

@@ -67,7 +67,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_
             return true;
         }
 
-        private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Unscramble("u@JtO%\"<w#\u0008\u001C\u0010RÅãýýÌßÞÀÞ¯ç\u0096¾²\u0080¡\u0092\u0094cnue", "\u0090\u009F\u00AC\u00AD\u008E\u009Erà«\u0003c\u007F\u00191\u0004\u0002t\u0085\u0081\u0092\u0091"));
+        private static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = __x_xx__x_x____x____x_x_.GetLogger(Unscramble("u@JtO%\"<w#\u0008\u001C\u0010RÅãýýÌßÞÀÞ¯ç\u0096¾²\u0080¡\u0092\u0094cnue", "\u0090\u009F\u00AC\u00AD\u008E\u009Erà«\u0003c\u007F\u00191\u0004\u0002t\u0085\u0081\u0092\u0091"));
 
         /// <summary>
         /// Removes a folder path and all subfolders and files whether IsReadOnly or not, if it exists.

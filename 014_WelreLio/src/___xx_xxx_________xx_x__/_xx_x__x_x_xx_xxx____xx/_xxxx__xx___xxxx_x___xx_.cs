@@ -32,7 +32,7 @@ namespace WelreLio.___xx_xxx_________xx_x__._xx_x__x_x_xx_xxx____xx
 
         static _xxxx__xx___xxxx_x___xx_()
         {
-            _logger = _x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Decode("Y|~`[Q^Pk\u000F<(\u0004F+\u0017\tå¥ÐëÁÎÀñÝ·«\u0092·±\u0088\u0088\u0097\u008Fje\u007F", "-¹VÏPèbæ"));
+            _logger = _x____xxxx_xxxx__x___.GetLogger(Decode("Y|~`[Q^Pk\u000F<(\u0004F+\u0017\tå¥ÐëÁÎÀñÝ·«\u0092·±\u0088\u0088\u0097\u008Fje\u007F", "-¹VÏPèbæ"));
             using (Stream stream = typeof(_xxxx__xx___xxxx_x___xx_).Assembly.GetManifestResourceStream(Decode("\"\u0015áÉàøÉÉ\u0080öÓ±¯ÿ\u008Aº\u0095\u0082\u0081\u0089`ob6KNBA\\*=\u0017%?\u0015\u0004^+ôíýï³×ÚÞ", ";\u0091\u0083&Áu")))
             using (StreamReader streamReader = new StreamReader(stream))
             {

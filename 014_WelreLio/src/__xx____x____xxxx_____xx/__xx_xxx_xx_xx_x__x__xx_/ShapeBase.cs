@@ -65,7 +65,7 @@ namespace WelreLio.__xx____x____xxxx_____xx.__xx_xxx_xx_xx_x__x__xx_
 
         public bool IsHighlighted { get; set; }
 
-        private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_._x__x__xx_xxx_x_x______(Decode("÷ÂÔúÍ§¤ºõ¥\u009B\u0091\u0087\u0096ong5r[YZW1%%?\u0012F?\u0004\u0014éâæðÖÂ", "òÞâîÀ\u000CÕI-"));
+        private static readonly WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__.ILogger Logger = WelreLio.__x__x_xx_xx_xx___x__x_.__xxxxxx__xxx___xx_x_x__._x__xx_xx_x_xx___x_x_x_.GetLogger(Decode("÷ÂÔúÍ§¤ºõ¥\u009B\u0091\u0087\u0096ong5r[YZW1%%?\u0012F?\u0004\u0014éâæðÖÂ", "òÞâîÀ\u000CÕI-"));
 
         public static int InstanceCount = 0;
 

@@ -34,7 +34,7 @@ public sealed partial class __x_xx_xx_xxxxxx__xx___ : IDisposable
 
     static __x_xx_xx_xxxxxx__xx___()
     {
-        _xx_x__xxxx_x__x__x_xxxx = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(_xxxxx_x__xxxx_xx_xxx("MHBlG]*$\u007F\u001B0\u0014\u0008Z?ãýñ¹Ü×ÍÚÔ\u0085©»·\u009E\u008B\u0085\u009C\u009Cb|fys", "p3~öf|Ü\u0096"));
+        _xx_x__xxxx_x__x__x_xxxx = _xx_x_xxxxxxxx__x__x.GetLogger(_xxxxx_x__xxxx_xx_xxx("MHBlG]*$\u007F\u001B0\u0014\u0008Z?ãýñ¹Ü×ÍÚÔ\u0085©»·\u009E\u008B\u0085\u009C\u009Cb|fys", "p3~öf|Ü\u0096"));
         using (var _xxxx___xxx__x___x__x_xxx = typeof(__x_xx_xx_xxxxxx__xx___).Assembly.GetManifestResourceStream(_xxxxx_x__xxxx_xx_xxx("î©\u00AD\u008D¤¼\u008D\u0085Üºnzj8OAX]L2$+&r7\u0002\u001E\r\u0018îùÓéÃÙØ\u009Aï°©¡£Ï\u009B\u009E\u009A", "l\u009B9y\u009DÔw~"))!)
         {
             using (var _xxx_xxx_x__xxxx_xx_xxx = new StreamReader(_xxxx___xxx__x___x__x_xxx))

@@ -5,7 +5,7 @@ namespace WelreLio.__xx__x__x_x__xxxxxx_x_x._x_x_x_x_x_xx_xx___x__x
 {
     public class FileHelper
     {
-        private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(Decode("", "3YýÊó7"));
+        private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.GetLogger(Decode("", "3YýÊó7"));
         public static readonly string FileName01 = Decode("\u0083ÖÉ¸", "ÜI*]");
         public static readonly string FileName02 = Decode("¨\u009C\u0090ax", "°lýÓã;\u0001Ê");
         public static readonly string FileName03 = Decode("\u001BX\">0", "$yPGÊV");

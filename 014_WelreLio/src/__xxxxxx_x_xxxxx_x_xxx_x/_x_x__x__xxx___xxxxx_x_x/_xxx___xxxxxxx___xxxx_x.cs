@@ -113,7 +113,7 @@ namespace WelreLio.__xxxxxx_x_xxxxx_x_xxx_x._x_x__x__xxx___xxxxx_x_x
 		readonly WelreLio._xxx__xxx__xx__x__x_xxxx._x____xx__x_______xx<__xx_x__x__xx_xx__x__> updateQueue;
 
 		static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger =
-			WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(DecodeString("", "3\u0002\u000BËü*Ü\u008Dó"));
+			WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(DecodeString("", "3\u0002\u000BËü*Ü\u008Dó"));
 		const int QueueConcurrency = 2;
 		readonly _x_xx_x__x____xxxx__x_<TImage> cache = new _x_xx_x__x____xxxx__x_<TImage>();
 

@@ -70,7 +70,7 @@ namespace WelreLio._x_____xx_x___x_x_xx_.__x_x_x_xx__xx__xxxx___x
 
         private static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Logger =
             WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_
-                .____xxxxx_x__x_x_xx__xx(nameof(ImageManager<TImage>));
+                .GetLogger(nameof(ImageManager<TImage>));
 
         private __xx_x_xxxx__x__x__x___x<TImage>
             LoadEntry(_xx_x__x__xx_xxxxxx_x___ key)

@@ -219,6 +219,6 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
 			._x_xx_x_xx__x_x_xx_x_x_.ILogger Log =
 			WelreLio.__x___x___xx__x_x_xxxxx
 			._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_
-			._x_____x_xxxxx__xxx_xx(Decode("ÊÊÊÊÊÊÊ", "¾\u0099Â|Æ0"));
+			.GetLogger(Decode("ÊÊÊÊÊÊÊ", "¾\u0099Â|Æ0"));
 	}
 }

@@ -14,7 +14,7 @@ namespace WelreLio._x___x___xxx_xxxxx._xx_____x__x_xxx_x__xx_x
         public const Int32 __x_xxxx_xxx_x__x___xx__ = 20000;
         const Int32 CleanupThresholdMegabytes = 100;
         const Int32 CleanupTargetMegabytes = 75;
-        static readonly ILogger Logger = __xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(Decode("ÊÍÉñÈ\u00A0¡¡ø\u009A\u0096\u008A\u0082\u0091hk|8TIJUP. `\u001C1\u0002\r\u00145\u001EèìóþÐíÑÃß\u0096¸¼¨\u0084", "½\u0014³\u0019çÙ"));
+        static readonly ILogger Logger = __xxxx__xxx__xx____xxx_.GetLogger(Decode("ÊÍÉñÈ\u00A0¡¡ø\u009A\u0096\u008A\u0082\u0091hk|8TIJUP. `\u001C1\u0002\r\u00145\u001EèìóþÐíÑÃß\u0096¸¼¨\u0084", "½\u0014³\u0019çÙ"));
 
         class CacheGroup
         {

@@ -23,7 +23,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x.___xxx_x__xx_xx___x_x_
         private readonly ____x_xx_x_x_x___x___xx _paths;
         private readonly INativeCoreUtilities _nativeUtilities;
 
-        private static readonly ILogger Log = _x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(Decode("", "!Ëo¡\u009Dàý>"));
+        private static readonly ILogger Log = _x___xxxx_x_____xxx.GetLogger(Decode("", "!Ëo¡\u009Dàý>"));
 
         public static string __x__xxx_xxxxxx___xx_x_(_x_x_____x_xx_xx___x_x_._x_xx_xxx___x__x_xx_x__x noteFormat) {
             string extension = null;

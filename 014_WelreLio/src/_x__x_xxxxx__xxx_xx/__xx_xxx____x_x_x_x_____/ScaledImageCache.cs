@@ -266,6 +266,6 @@ namespace WelreLio._x__x_xxxxx__xxx_xx.__xx_xxx____x_x_x_x_____
         }
 
         private static readonly ILogger Log = _x___x_xx___x____x_xxx__
-            .__x_x____xxxx____xx__xx_(Unscramble("©miQh@AA\u0018z6*\"1\t\u0004\u001D[5îëöññÁ\u0083ýÖ£®µ\u009A¿\u008B\u008D\u0094\u009FpMqc\u007FvX\\H$", "©ù{Þd\u001FézHTÅî2\u008C"));
+            .GetLogger(Unscramble("©miQh@AA\u0018z6*\"1\t\u0004\u001D[5îëöññÁ\u0083ýÖ£®µ\u009A¿\u008B\u008D\u0094\u009FpMqc\u007FvX\\H$", "©ù{Þd\u001FézHTÅî2\u008C"));
     }
 }

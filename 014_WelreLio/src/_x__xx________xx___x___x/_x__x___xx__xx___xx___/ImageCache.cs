@@ -267,6 +267,6 @@ namespace WelreLio._x__xx________xx___x___x._x__x___xx__xx___xx___
             }
         }
 
-        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = __xxxxxx__x_x_x__x_x___x(Decode("¹\u009C\u009EAxpqq\u0008jFZ2!94-K%\u001E\u001Bæááñ³íÆÓÞ¥\u008A¯»½\u0084\u008F\u0083¼asoFhLXT", ""));
+        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Logger = GetLogger(Decode("¹\u009C\u009EAxpqq\u0008jFZ2!94-K%\u001E\u001Bæááñ³íÆÓÞ¥\u008A¯»½\u0084\u008F\u0083¼asoFhLXT", ""));
     }
 }

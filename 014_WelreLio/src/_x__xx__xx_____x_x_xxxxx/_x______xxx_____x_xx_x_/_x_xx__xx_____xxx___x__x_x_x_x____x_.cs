@@ -124,7 +124,7 @@ namespace WelreLio._x__xx__xx_____x_x_xxxxx._x______xxx_____x_xx_x_
         {
             imageCache._x___x_x____x_xx_xxx__(name);
         }
-        private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(Decode("<\u0007\u0013?öêû÷\u008EàÜÔÌ«£²«ñ¯\u0080\u0095\u009Cjdv6VKLS^\u000F(>69\0\u001E", "\u001Cr\u000CÍè"));
+        private static readonly WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x.ILogger Logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(Decode("<\u0007\u0013?öêû÷\u008EàÜÔÌ«£²«ñ¯\u0080\u0095\u009Cjdv6VKLS^\u000F(>69\0\u001E", "\u001Cr\u000CÍè"));
         public void __xxx___xxxxx_x_xx_____x(__xx_x_xx_x__xxxx_xxx_x request)
         {
             lock (pendingRequests)

@@ -60,7 +60,7 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx.____x____x___xx_x_____x_
 
         static _x_xxx___x____x_xxx_x_x_()
         {
-            Log = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(DecodeString("", ""));
+            Log = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(DecodeString("", ""));
             __xx____x______xxxxx___ = DecodeString("", "\u0089Ë6Ú");
             _xx____x_x_xx_x_x___x___ = DecodeString("LxtzU", "lþ<bôØ&»Myn\u009EÜ\u007Fw");
             __x_x_x_x_xx_x__xx__x__x = DecodeString("", "");

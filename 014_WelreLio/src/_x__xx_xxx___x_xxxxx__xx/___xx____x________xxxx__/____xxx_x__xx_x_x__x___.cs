@@ -173,7 +173,7 @@ public class PreviewService
     }
 
     private static readonly __xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger _logger = __xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_
-            .__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(
+            .__x__x____x_x__x__x_xx_x.GetLogger(
             DecodeText("", "À¡eÌåÈ\u00049,")
             );
     private static int _renderCount = 0;

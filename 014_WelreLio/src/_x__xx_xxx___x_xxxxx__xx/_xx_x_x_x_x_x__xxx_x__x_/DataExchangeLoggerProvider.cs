@@ -18,7 +18,7 @@ public sealed class DataExchangeLoggerProvider : IDataExchangeLoggerProvider
 
         public DataExchangeLogger(string name)
         {
-            _logger = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(name);
+            _logger = __x__x____x_x__x__x_xx_x.GetLogger(name);
         }
 
         public void Log(

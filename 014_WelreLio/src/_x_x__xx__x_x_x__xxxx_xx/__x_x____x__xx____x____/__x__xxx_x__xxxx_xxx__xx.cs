@@ -152,6 +152,6 @@ namespace WelreLio._x_x__xx__x_x_x__xxxx_xx.__x_x____x__xx____x____ {
       return entry;
     }
 
-    private static readonly ILogger Logger = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(__x__xxx_x__xxxx_xxx__xx<TImage>.DecryptString("6\u0001\u00155\u000Cäåý´æÚÎÆÕ\u00AD¨¡÷©\u008A\u008F\u0092\u0095jl<PMFIPq\"$0?:\u0014", ""));
+    private static readonly ILogger Logger = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(__x__xxx_x__xxxx_xxx__xx<TImage>.DecryptString("6\u0001\u00155\u000Cäåý´æÚÎÆÕ\u00AD¨¡÷©\u008A\u008F\u0092\u0095jl<PMFIPq\"$0?:\u0014", ""));
   }
 }

@@ -208,6 +208,6 @@ namespace WelreLio._x_x_xxx_x___x__x__x_x_.___xx___xxx__x__x_x_xx_
             return new string(chars);
         }
 
-        readonly static ILogger _logger = _x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(Decode("#\u0016àÎáûÈÆ\u0081ñÏ¥»º°\u0083\u0094À¼\u0091el{wG\tgX]$/\u001C91\u0007\n\u0011\t", ""));
+        readonly static ILogger _logger = _x___xxxx_x_____xxx.GetLogger(Decode("#\u0016àÎáûÈÆ\u0081ñÏ¥»º°\u0083\u0094À¼\u0091el{wG\tgX]$/\u001C91\u0007\n\u0011\t", ""));
     }
 }

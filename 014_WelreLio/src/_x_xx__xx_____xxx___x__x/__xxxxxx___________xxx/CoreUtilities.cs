@@ -31,7 +31,7 @@ namespace WelreLio._x_xx__xx_____xxx___x__x.__xxxxxx___________xxx
 {
     public class CoreUtilities
     {
-        static readonly ILogger logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(DecodeString("\"\u0015áÉàøÉÉ\u0080öÓ±¯ÿ\u009E¶\u008A\u0088§\u0082p~tu1`DX^\u000F(>69\0\u001E", ""));
+        static readonly ILogger logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(DecodeString("\"\u0015áÉàøÉÉ\u0080öÓ±¯ÿ\u009E¶\u008A\u0088§\u0082p~tu1`DX^\u000F(>69\0\u001E", ""));
         public const int MAX_PATH = 260;
         public const int MAX_FILENAME = 247;
         public static readonly string Text01 = DecodeString("Ù\u009Ctw", ".¯7â\u0096£$:»\u0011*");

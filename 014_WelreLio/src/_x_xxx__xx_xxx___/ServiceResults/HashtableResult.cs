@@ -52,5 +52,5 @@ public class HashtableResult : ServiceResultBase<HashtableResult>
         return new string(array);
     }
 
-    private static readonly ILogger Log = _x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(DecodeString("\u001B>8&\u0019\u0013\u0010î©ÍúîÆ\u0084ãÝÌ¶¢º¨\u0087Ç²\u0096\u008DonF~QY_YM ", ""));
+    private static readonly ILogger Log = _x___x_xx___x____x_xxx__.GetLogger(DecodeString("\u001B>8&\u0019\u0013\u0010î©ÍúîÆ\u0084ãÝÌ¶¢º¨\u0087Ç²\u0096\u008DonF~QY_YM ", ""));
 }

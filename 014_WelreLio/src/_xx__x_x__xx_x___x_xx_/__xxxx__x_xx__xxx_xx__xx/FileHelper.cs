@@ -45,7 +45,7 @@ public class FileHelper
 
     static FileHelper()
     {
-        Logger = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Decode("", ""));
+        Logger = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(Decode("", ""));
         Constant01 = Decode("ê©\u00A0£", "1\u0085þ\u000F·/`©");
         Constant02 = Decode("", "\u00AD¦Ö½ÆY");
         Constant03 = Decode("#pzVH", "");

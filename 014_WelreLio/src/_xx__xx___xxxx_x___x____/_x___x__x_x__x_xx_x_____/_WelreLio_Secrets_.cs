@@ -30,7 +30,7 @@ public sealed partial class BrainDatabase : IDisposable
     private readonly Boolean  _isSqlite;
     static BrainDatabase()
     {
-        _logger = ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Decode("", "Ä¸g\u001DÌ½"));
+        _logger = ____x_xxx__xx_x___xxx_x.GetLogger(Decode("", "Ä¸g\u001DÌ½"));
         using  Stream           e  = typeof(BrainDatabase).Assembly.GetManifestResourceStream(Decode("", "D\u0095_1\u0004=9"));
         using  StreamReader     s  = new StreamReader(e);
         _resourceText = s.ReadToEnd();

@@ -416,6 +416,6 @@ namespace WelreLio._xx_xx_xx_x_x_xx_x___xxx._xxxxxxxxx_x_x_xx_x_xx
             return cached;
         }
 
-        private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger	Log = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(Unmask(")ìîÐëÁÎÀ\u009Bû±«¡°¶\u0085\u009EÚ²nkvqqA\u0003}V#.5\u001A?\u000B\r\u0014\u001Fó", ""));
+        private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger	Log = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(Unmask(")ìîÐëÁÎÀ\u009Bû±«¡°¶\u0085\u009EÚ²nkvqqA\u0003}V#.5\u001A?\u000B\r\u0014\u001Fó", ""));
     }
 }

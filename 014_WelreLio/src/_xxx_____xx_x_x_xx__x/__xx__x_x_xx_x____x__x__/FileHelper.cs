@@ -46,7 +46,7 @@ namespace WelreLio._xxx_____xx_x_x_xx__x.__xx__x_x_xx_x____x__x__ {
         private readonly INativeCoreUtilities _nativeCoreUtilities;
 
         static FileHelper() {
-            Logger = WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(Unscramble("", ""));
+            Logger = WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(Unscramble("", ""));
             Name1 = Unscramble("\u0080×Î¹", "È.Bu");
             Name2 = Unscramble("-\u001B\u0015åô", "LÍÐ\u0080.f5,ºú");
             Name3 = Unscramble("b7;\u0015\t", "Á\u0017#PWå");

@@ -18,7 +18,7 @@ namespace WelreLio._xxxxx_xxxx__x_xx____x._xxx_x_xx___xxx__x______
 
             public DataExchangeLogger(string name)
             {
-                _logger = _xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(name);
+                _logger = _xxxx__x____x____xxx_x_.GetLogger(name);
             }
 
             public void _xx_xx___x_x_x_xx__x____(__x_xx__xxx__x___xx__x_ level, IDataExchangeLoggable loggable, string message, [System.Runtime.CompilerServices.CallerLineNumber] int lineNumber = -1)

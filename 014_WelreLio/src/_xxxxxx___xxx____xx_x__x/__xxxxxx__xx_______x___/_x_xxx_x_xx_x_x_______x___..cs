@@ -49,7 +49,7 @@ public sealed partial class ___x___xxxxxxxxx_x__x__x : IDisposable
 
     static ___x___xxxxxxxxx_x__x__x()
     {
-        __x__xx__x_xxx_x__xx_ = _xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(__xxx_x____x_x____x_xxxx("ïª¬\u0092¥¿\u008C\u0082Ý¹m{u9ZDXR\u0014\u0003:.?3 \n\u0006\u0018ÃèàûùÀÞØ×Ñ", ""));
+        __x__xx__x_xxx_x__xx_ = _xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(__xxx_x____x_x____x_xxxx("ïª¬\u0092¥¿\u008C\u0082Ý¹m{u9ZDXR\u0014\u0003:.?3 \n\u0006\u0018ÃèàûùÀÞØ×Ñ", ""));
 
 
         using Stream resourceStream = typeof(___x___xxxxxxxxx_x__x__x).Assembly.GetManifestResourceStream(__xxx_x____x_x____x_xxxx("\u0086±\u0085¥\u009C\u0094\u0095j%QvRB\0gY0%$*<\u0003\u001EZ/êæåðöÑëÁÛ±\u00A0â\u0087¨\u0081\u0099\u008B×ryc", "9Å\u0003Ðm>7"));

@@ -8,7 +8,7 @@ using System.Linq;
 using System.Threading.Tasks;
 namespace WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___;
 public sealed partial class _x__xxx____xxxx_____x_:IDisposable{
- private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger __x_xxx__xx_xx__xx_xx_x_=WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(___x_xxx_x_x_xxxxx___xx("\u000E\t\r-\u0004\u001Cíå¼ÚÏÕË\u009Bø¢¾°ö\u009D\u0094\u008C\u009D\u0095Gkey\\ICZ^!=980","OÎÞ]ñO.¯ÀM#"));
+ private static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger __x_xxx__xx_xx__xx_xx_x_=WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(___x_xxx_x_x_xxxxx___xx("\u000E\t\r-\u0004\u001Cíå¼ÚÏÕË\u009Bø¢¾°ö\u009D\u0094\u008C\u009D\u0095Gkey\\ICZ^!=980","OÎÞ]ñO.¯ÀM#"));
  private const int _x_____x__xx_____x___xx=1000;
  private static readonly string _x_xxxx___xxxxxx_x_xx_x_;
  private readonly _x__xxx____xxxx_____x_._x______x_____x_x_xxxxx ____x_xxxx_x____xxxx_xxx;

@@ -16,7 +16,7 @@ namespace WelreLio.Desktop.Commands
 {
     public class NotesThemeCommand : _x_x_____xx_xxxx__x__xx_
     {
-        protected static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Log = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(Decode("cV \u000E!;\u0008\u0006A2\u0018÷àæöÐ\u0089íÚÑ®«¿¼¬È£\u009B\u008FfyEpzKHwT/$19:'\r\0\u001F", ""));
+        protected static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Log = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(Decode("cV \u000E!;\u0008\u0006A2\u0018÷àæöÐ\u0089íÚÑ®«¿¼¬È£\u009B\u008FfyEpzKHwT/$19:'\r\0\u001F", ""));
 
         public static string ThemeFileExtension = Decode("×³³·¹¹", ">Ü\u0085\u0019âTýiÅÜ");
 

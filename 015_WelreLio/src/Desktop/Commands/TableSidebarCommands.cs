@@ -16,7 +16,7 @@ using WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_;
 namespace WelreLio.Desktop.Commands {
 	public class TableThemeCommand : _x_x_____xx_xxxx__x__xx_ {
 
-		protected static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Log = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx (Decode ("", ".í\u0010®\u008CP"));
+		protected static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Log = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger (Decode ("", ".í\u0010®\u008CP"));
 
 		public static string ThemeFileExtension = Decode ("ÿáíÙËË", "·a\u0089èr");
 

@@ -214,7 +214,7 @@ namespace WelreLio.NotesEditor.Clipboard
         }
 
         static readonly WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.ILogger Log =
-            WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Decode("\t\u000C\u000E0\u000Báîà»ØÆÙÚÌÐ¶ã\u0097´\u008F\u0084\u0091\u0099\u009Au#DzQ]UxP\u0006#>7\0\u0006\u000B4\u001C÷î", ";[Lzà\u008AêÖä"));
+            WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(Decode("\t\u000C\u000E0\u000Báîà»ØÆÙÚÌÐ¶ã\u0097´\u008F\u0084\u0091\u0099\u009Au#DzQ]UxP\u0006#>7\0\u0006\u000B4\u001C÷î", ";[Lzà\u008AêÖä"));
     }
 
     [______xx_x_xxxxx_x_x_x_("Edit.PasteOnPlex")]

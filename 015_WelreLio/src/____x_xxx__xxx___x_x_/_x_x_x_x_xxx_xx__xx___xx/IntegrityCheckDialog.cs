@@ -13,7 +13,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x_x_xxx_xx__xx___xx;
 internal sealed class IntegrityCheckDialog : _x___x___xx__xx__x_x__xx
 {
     static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Log =
-        WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(DecodeString("ÖáõÕìÄÅÝ\u0094\u0085\u00AD¼½©\u008B\u009BÜ½hicyzW\u0005vX4&\u0007;(\u0006\r\u0003\u0011\u000BÿÉýúÎÆ×", "¡ÎÀÐ¹ü"));
+        WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(DecodeString("ÖáõÕìÄÅÝ\u0094\u0085\u00AD¼½©\u008B\u009BÜ½hicyzW\u0005vX4&\u0007;(\u0006\r\u0003\u0011\u000BÿÉýúÎÆ×", "¡ÎÀÐ¹ü"));
 
     static string DecodeString(string text, string key)
     {

@@ -199,7 +199,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
             get { return false; }
         }
 
-        private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Log = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(Decrypt("\u0011$6\u0018\u0013\t\u0006\u0018SÀîáòÔÈÞ\u009Bÿ¬§¼¹±\u0082\u009EÚ¸lzh[pK@UU&", "3ÐõK\u0094K\u009E"));
+        private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Log = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(Decrypt("\u0011$6\u0018\u0013\t\u0006\u0018SÀîáòÔÈÞ\u009Bÿ¬§¼¹±\u0082\u009EÚ¸lzh[pK@UU&", "3ÐõK\u0094K\u009E"));
     }
 
 }

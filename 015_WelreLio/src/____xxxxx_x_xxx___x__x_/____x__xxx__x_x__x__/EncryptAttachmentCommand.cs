@@ -64,6 +64,6 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
 			return new string(array);
 		}
 
-		private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(DecodeString("þÙÝý´¬½µÌ\u00AD\u0095\u0084\u0095rbd5aF]Z_+( t\"\u0007\u001F\u000F<ðÿóúÈÊËÛÈ\u0097¥\u0098»°\u0088®\u009B\u0096nk\u007F|", "éñßîñ\u0096V"));
+		private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.GetLogger(DecodeString("þÙÝý´¬½µÌ\u00AD\u0095\u0084\u0095rbd5aF]Z_+( t\"\u0007\u001F\u000F<ðÿóúÈÊËÛÈ\u0097¥\u0098»°\u0088®\u009B\u0096nk\u007F|", "éñßîñ\u0096V"));
 	}
 }

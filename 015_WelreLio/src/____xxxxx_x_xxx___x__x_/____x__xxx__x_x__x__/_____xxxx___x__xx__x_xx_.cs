@@ -18,7 +18,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__ {
     [_xxxxx__xx_x_xx__x_____ ("Edit.Paste")]
     public class _____xxxx___x__xx__x_xx_ : _xx__x____xx____xxxxxx
     {
-        private static readonly ILogger _xx___xx__x_xx__x_x__xx = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__ (__x_xx____xx_x__x_xxxx ("@sGkBVW+b\u0017?\u0012\u0003\u001B\u0019\rªÈýôÍÆÀÑÏí\u009A°««\u0083®\u009B\u0096nk\u007F|", ""));
+        private static readonly ILogger _xx___xx__x_xx__x_x__xx = _xx_x_xxxxxxxx__x__x.GetLogger (__x_xx____xx_x__x_xxxx ("@sGkBVW+b\u0017?\u0012\u0003\u001B\u0019\rªÈýôÍÆÀÑÏí\u009A°««\u0083®\u009B\u0096nk\u007F|", ""));
 
         private bool _xx_xxxx_xxx___x___x__
         {

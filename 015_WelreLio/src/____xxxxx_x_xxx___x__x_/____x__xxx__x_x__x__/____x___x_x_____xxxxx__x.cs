@@ -14,7 +14,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_.____x__xxx__x_x__x__
     {
         #region Fields
 
-        private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Logger = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(DecodeString("\u007FZ\\\u00025/<2M.\u0014\u000B\u0014òâäµáÆÝÚß«¨\u00A0ô¢\u0089\u009F\u0082\u0088wiZyNFf[\\#.\u00116\r\n\u000F\u001B\u0018", "\u008B816ÍÍEü|1Ôå(8û"));
+        private static readonly WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx.ILogger Logger = WelreLio.__xxx_xxxxx_xxxx__xxx_.____x_xx_xxx__xx__x_xxx._xx_x_xxxxxxxx__x__x.GetLogger(DecodeString("\u007FZ\\\u00025/<2M.\u0014\u000B\u0014òâäµáÆÝÚß«¨\u00A0ô¢\u0089\u009F\u0082\u0088wiZyNFf[\\#.\u00116\r\n\u000F\u001B\u0018", "\u008B816ÍÍEü|1Ôå(8û"));
 
         private __x___x_x_xxxx__x_xxx_xx[]? _captureFrames;
         private ___x_x_xx___x_xxx_x___[]? _captureImages;

@@ -12,7 +12,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 {
 	public class _xx__xxx_x__x__xx___x_x_ : IBrainDataExporter
 	{
-		private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(Decode("\u00015kù\u0087«öö\u0003\u009A«\u0084µ¦£¯¨Ä½ååÅÒß\"éÛ$ÎîôéëóÉÑÓ¾é\u0090u|wm~MN\u0002", "9Ài%+Í"));
+		private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.GetLogger(Decode("\u00015kù\u0087«öö\u0003\u009A«\u0084µ¦£¯¨Ä½ååÅÒß\"éÛ$ÎîôéëóÉÑÓ¾é\u0090u|wm~MN\u0002", "9Ài%+Í"));
 
 		public string __xxxxx__x_xxx__x_xx_x_
 		{

@@ -12,7 +12,7 @@ namespace WelreLio.____xxxxx_x_xxx___x__x_._x_xxx_xxx__x_xx___x__
 {
 	public class __x_____x__x__xxxxxxxxxx : IBrainDataExporter
 	{
-		private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(Decode("ùÜÞ\u0080»±¾°Ë¨\u0096\u0089i}\u007Fg0`TCU3<*$.J-\u001D\u0015äâü×îÂÃßüÞ²¬\u0091£\u0092\u0086\u0082\u0083\u009Bt", "N`e\u0099U1ùÊ0<XW"));
+		private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.GetLogger(Decode("ùÜÞ\u0080»±¾°Ë¨\u0096\u0089i}\u007Fg0`TCU3<*$.J-\u001D\u0015äâü×îÂÃßüÞ²¬\u0091£\u0092\u0086\u0082\u0083\u009Bt", "N`e\u0099U1ùÊ0<XW"));
 
 		public string __xxxxx__x_xxx__x_xx_x_
 		{

@@ -2,7 +2,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 {
     public abstract class AttachmentCommand: __xx_xxxx___x_xx_xx__x
     {
-        protected static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("~Y]}4,=5L-\u0015\u0004\u0015ñãã´âÇÂÛÜª¯¡÷¬\u008E\u0080\u009E¨kNjmEU@TP\u0002>%9<\u000E\0\u0011\u0015öÊÿúóÄÂ×", ""));
+        protected static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(DecodeString("~Y]}4,=5L-\u0015\u0004\u0015ñãã´âÇÂÛÜª¯¡÷¬\u008E\u0080\u009E¨kNjmEU@TP\u0002>%9<\u000E\0\u0011\u0015öÊÿúóÄÂ×", ""));
 
         public override bool __x__x_x_____x____x_xxx_(_xx___xxxx_xx_x___x____ parameter)
         {

@@ -9,7 +9,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
     [__xx_____xx____x__xx__xx("Thought.DuplicateThought")]
     public class DuplicateThoughtCommand : _xxxxxxx_x__xxxx___xx
     {
-        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("", "Äë\u008B\u008DeÇ"));
+        private static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(DecodeString("", "Äë\u008B\u008DeÇ"));
 
         public override bool __x__x_x_____x____x_xxx_(_xx___xxxx_xx_x___x____ context)
         {

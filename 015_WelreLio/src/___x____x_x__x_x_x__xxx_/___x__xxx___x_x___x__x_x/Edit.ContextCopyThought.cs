@@ -14,7 +14,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
         public override bool __xx_xx_____x_x_xxxx__x => false;
 
-        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("\u0011$6\u0018\u0013\t\u0006\u0018SÀîáòÔÈÞ\u009Bÿ¬§¼¹±\u0082\u009EÚ¸lde}gRn[K;\u001D88+\u0002\u0004\u00079îåâ÷óÀ", "éyíóÞ×¹~Uá\u009AYås"));
+        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__.GetLogger(Decode("\u0011$6\u0018\u0013\t\u0006\u0018SÀîáòÔÈÞ\u009Bÿ¬§¼¹±\u0082\u009EÚ¸lde}gRn[K;\u001D88+\u0002\u0004\u00079îåâ÷óÀ", "éyíóÞ×¹~Uá\u009AYås"));
 
         public override bool __x__x_x_____x____x_xxx_(_xx___xxxx_xx_x___x____ parameter)
         {

@@ -80,7 +80,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
 
 		protected readonly WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_xxx_x____x___x_x_xx messageService = _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__;
 
-		protected static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decrypt("Pcw[RFG[\u0012\u0007/\"3+\t\u001DZ8íäýöðÁß\u009Dô®¼ª¥\u0089\u008C\u008E\u009F\u009CBgb{|JOpX3\"", "÷;Ûô\u0083í°#\u00867h"));
+		protected static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(Decrypt("Pcw[RFG[\u0012\u0007/\"3+\t\u001DZ8íäýöðÁß\u009Dô®¼ª¥\u0089\u008C\u008E\u009F\u009CBgb{|JOpX3\"", "÷;Ûô\u0083í°#\u00867h"));
         public static string NotesThemeExtension = Decrypt("Ò°¾¨´º", "");
         public static string NotesThemeFilter = WelreLio.Common.ClientInfo.IsMacOS ? NotesThemeExtension : Decrypt("\u0011l", "") + NotesThemeExtension;
 

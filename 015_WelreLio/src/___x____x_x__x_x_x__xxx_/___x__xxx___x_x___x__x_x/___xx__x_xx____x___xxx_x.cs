@@ -22,7 +22,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
     [__xx_____xx____x__xx__xx("Edit.Paste")]
     public class ___xx__x_xx____x___xxx_x : _xxxxxxx_x__xxxx___xx
     {
-        private static readonly ILogger Logger = LoggerFactory._x_x_x_x_x_xx___xxxx_x_x(Decode("", ""));
+        private static readonly ILogger Logger = LoggerFactory.GetLogger(Decode("", ""));
 
         private bool IsEditorFocused
         {

@@ -120,7 +120,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xx___x_xx_x_x__x___x_xx {
 			return new string(chars);
 		}
 
-		protected static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _x__x_xx_xx_x___xxxx___x = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(DecodeString("\u0091¤¶\u0098\u0093\u0089\u0086\u0098ÓAi`qUG_\u0018~+%&+\u000F\u000B\u001D[/æëãû÷äÂÌù£ºµ", "TéÛ«Oè\u0097\u00AD\u0087!\u001B"));
+		protected static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger _x__x_xx_xx_x___xxxx___x = WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(DecodeString("\u0091¤¶\u0098\u0093\u0089\u0086\u0098ÓAi`qUG_\u0018~+%&+\u000F\u000B\u001D[/æëãû÷äÂÌù£ºµ", "TéÛ«Oè\u0097\u00AD\u0087!\u001B"));
 
 		protected class _x_____xxxx__xx__xx__xx_ {
 			public string __xxx_x___x_x_x_xx_ { get {

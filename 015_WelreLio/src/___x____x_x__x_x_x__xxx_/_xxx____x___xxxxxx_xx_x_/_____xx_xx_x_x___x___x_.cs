@@ -277,7 +277,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_._xxx____x___xxxxxx_xx_x_
                 _owner._xx__x____x_____xxx____x(otherSource);
         }
 
-        private static readonly ILogger Logger = LogManager._x_x_x_x_x_xx___xxxx_x_x(Unscramble("üÇÓÿ¶ª»·Î£\u008B\u0086\u0097pdb7dNOYS$9\u007F\u001C>\u0012\u000C=\u0015öì÷å÷ÑÕ÷Ó\u00A0¤\u00A0±", ""));
+        private static readonly ILogger Logger = LogManager.GetLogger(Unscramble("üÇÓÿ¶ª»·Î£\u008B\u0086\u0097pdb7dNOYS$9\u007F\u001C>\u0012\u000C=\u0015öì÷å÷ÑÕ÷Ó\u00A0¤\u00A0±", ""));
         
         private readonly ListStore _store;
         

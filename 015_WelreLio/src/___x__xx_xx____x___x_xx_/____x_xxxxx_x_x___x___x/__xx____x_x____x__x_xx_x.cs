@@ -305,6 +305,6 @@ namespace WelreLio.___x__xx_xx____x___x_xx_.____x_xxxxx_x_x___x___x
 		public __xx____x_x____x__x_xx_x ()
 		{
 		}
-		static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Log = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_ (Decode ("gR$\n=74\nE6\u001Cóìúúì\u008DéÞÕÒ§£°¨Ì¹\u0091\u0084\u008AcN{vOH^S", "/3ÜóO¨\u0019"));
+		static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Log = WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger (Decode ("gR$\n=74\nE6\u001Cóìúúì\u008DéÞÕÒ§£°¨Ì¹\u0091\u0084\u008AcN{vOH^S", "/3ÜóO¨\u0019"));
 	}
 }

@@ -11,7 +11,7 @@ public class UpdateChecker
 {
     public const _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.___x__xx__xx_xx___xxx DefaultUpdateChannel = _xx__x_x__xx_x___x_xx_.__xx___x_x_xx_xxx_______.___x__xx__xx_xx___xxx.__________x_x_x__xx__xxx;
 
-    public static readonly ILogger Log = _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_( DecodeString( "", "¾\u0097¦MÌê«uq÷¯" ) );
+    public static readonly ILogger Log = _xx___x_xx__x___x_x_x_x.GetLogger( DecodeString( "", "¾\u0097¦MÌê«uq÷¯" ) );
 
     private readonly IPlatformUpdateLogic _platformUpdateLogic;
 

@@ -3,7 +3,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
     public abstract class AttachmentCommand : __x_____xxxx_x_xxxxx__
     {
         protected static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger =
-            WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(
+            WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(
                 Decode("\u008D\u0088\u0082¬\u0087\u009Dme<]ETEAS3d\u001272\u000B\u000C\u001A\u001Fñ§ÜþðÎøÜÿ¹¼ª¤³\u0085\u0087³\u008Duil~pAEFz/*#42\u0007", "^\u008CA\u00AD\u0083*´"));
 
         public override bool _xx_x_xx_____xx_x__xxx_x(_x__x__x__xxxx__x_x__xx context)

@@ -13,7 +13,7 @@ public class ____x_xx_x__xx_xxxxxxx : _x___xx_x_xx__xxx___xx_x
 {
 	private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger =
 		WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x
-			._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Decode("", "5|\u0089eÊv\u00068x.ë"));
+			._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(Decode("", "5|\u0089eÊv\u00068x.ë"));
 
 	private WelreLio.___x__xx_xxx__x__xx_xx_._xxx_x_xx_x________xx_._xx___xx_____xxxxxx_xx__ GetBrainInBuiltIn(Guid brainId)
 	{

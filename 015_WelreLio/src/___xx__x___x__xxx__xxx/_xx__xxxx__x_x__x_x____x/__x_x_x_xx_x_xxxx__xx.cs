@@ -90,6 +90,6 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
             }
         }
 
-        private static readonly ILogger __x_x_x_xxx__x_xxxxx_xx_ = _x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(_xx_x___x____x__x_xxx__("sFP~1+86q\"\u0008\u0007\u0010öæà¹ÝÊÁÞÛ¯¬¼ø\u0099\u0091\u009B\u009E\u0090bi{sILDG^(3\r:1\u000E\u000B\u001F\u001C", "KÁ0é¿®ç³\u0016"));
+        private static readonly ILogger __x_x_x_xxx__x_xxxxx_xx_ = _x_xxxx_xxxxxxxxx_x__x_x.GetLogger(_xx_x___x____x__x_xxx__("sFP~1+86q\"\u0008\u0007\u0010öæà¹ÝÊÁÞÛ¯¬¼ø\u0099\u0091\u009B\u009E\u0090bi{sILDG^(3\r:1\u000E\u000B\u001F\u001C", "KÁ0é¿®ç³\u0016"));
     }
 }

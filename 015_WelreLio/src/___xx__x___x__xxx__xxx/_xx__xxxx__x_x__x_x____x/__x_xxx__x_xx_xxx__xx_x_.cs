@@ -8,7 +8,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
     [___x_________xxxx______x("Edit.Paste")]
     public class __x_xxx__x_xx_xxx__xx_x_ : _x___xx_x_xx__xxx___xx_x
     {
-        private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Log = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Unscramble("¡\u0094aI`xII\0qY0!%7/H.\u001B\u0016ïèþóí\u008BüÒÉµ\u00AD\u008C¹°\u0089\u008A\u009C\u009D", ""));
+        private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Log = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(Unscramble("¡\u0094aI`xII\0qY0!%7/H.\u001B\u0016ïèþóí\u008BüÒÉµ\u00AD\u008C¹°\u0089\u008A\u009C\u009D", ""));
 
         private bool CanPasteAttachments
         {

@@ -21,7 +21,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xxx_x_xx_xx__xx___xx_
     /// </summary>
     public class _x____xx_x__xxx____xxx__ : Canvas, AttachmentSelectionInfoProvider
     {
-        private readonly static WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Decode("Epzd_UR,g\u00142-\u000E\u0018\u001C\n¯ËàøéÖÄÞÊî\u008E\u00A0·³\u009B¦\u0098\u008Bt", "óS\u0018±H½\u001Cj"));
+        private readonly static WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(Decode("Epzd_UR,g\u00142-\u000E\u0018\u001C\n¯ËàøéÖÄÞÊî\u008E\u00A0·³\u009B¦\u0098\u008Bt", "óS\u0018±H½\u001Cj"));
 
         private readonly int maxHeight;
 

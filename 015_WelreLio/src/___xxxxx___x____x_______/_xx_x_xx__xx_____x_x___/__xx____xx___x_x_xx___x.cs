@@ -16,7 +16,7 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
 {
     public class __xx____xx___x_x_xx___x : IBrainDataExporter
     {
-    	private static readonly ILogger Logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(Decode("", "ûçáW>3"));
+    	private static readonly ILogger Logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(Decode("", "ûçáW>3"));
 
         public string _x_xx_xx_xxx_xxx__x_ => Decode("ÊîíËÙÆÜ²é\u009A°¤\u0097¥\u0084\u008Cln`p", "1\u0085Á\u0017j\f©ø¯");
 

@@ -16,7 +16,7 @@ namespace WelreLio.___xxxxx___x____x_______._xx_x_xx__xx_____x_x___
 {
 	public class _xxxx____x__x___x_xxxxx : IBrainDataExporter
     {
-        private static readonly ILogger Logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.____x___x__x_x_xxxx__x__(Decode("", "ÒÃÇZ¯^30a\u0083Boõ0\u0019A\u008E"));
+        private static readonly ILogger Logger = WelreLio.__xxxxxx_x_x___x_xx___x._x_xxx_x___xxx_________x._x_x_xxxx_x__xxxxx____x_.GetLogger(Decode("", "ÒÃÇZ¯^30a\u0083Boõ0\u0019A\u008E"));
 
         public string _x_xx_xx_xxx_xxx__x_ => Decode("", "K%u^\u0084H p\u0089Ðï\u008C{é");
 

@@ -135,7 +135,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x.___x_x__xxx_xxxx_x__xxx {
 			return new string(chars);
 		}
 
-		static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Log = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(DecodeString("¾\u0099\u009DBuo|r\rnTKT2\"$u'\u0011\0\u0018\u000Cñéáé\u008FîÀÚÙ¡¹\u0090«\u0081\u008E\u0080±\u009DpjWaPH\\AY1", "¾g\u009D'6Îüé\n"));
+		static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Log = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.GetLogger(DecodeString("¾\u0099\u009DBuo|r\rnTKT2\"$u'\u0011\0\u0018\u000Cñéáé\u008FîÀÚÙ¡¹\u0090«\u0081\u008E\u0080±\u009DpjWaPH\\AY1", "¾g\u009D'6Îüé\n"));
 	}
 
 	public class _____xxxx__x_x__x__x__ : IBrainDataExporter {
@@ -261,6 +261,6 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x.___x_x__xxx_xxxx_x__xxx {
 			return new string(chars);
 		}
 
-		static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Log = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(DecodeString("\u0081´\u0086¨\u0083\u0099ii QyPAEWOh\u0008,+\r\u001B\u0004\u0012\u000Cö¢ÇÿÙÜàÃÉ¨¢¼¼¢\u0095\u008F\u009C\u0092@jfxe_^ZN7/#", "r\u0084À\u001E;"));
+		static readonly WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__.ILogger Log = WelreLio._x_x_xxx__x____x_xx_xx.___x__xxx_____x__xxxxx__._xxxx__x____x____xxx_x_.GetLogger(DecodeString("\u0081´\u0086¨\u0083\u0099ii QyPAEWOh\u0008,+\r\u001B\u0004\u0012\u000Cö¢ÇÿÙÜàÃÉ¨¢¼¼¢\u0095\u008F\u009C\u0092@jfxe_^ZN7/#", "r\u0084À\u001E;"));
 	}
 }

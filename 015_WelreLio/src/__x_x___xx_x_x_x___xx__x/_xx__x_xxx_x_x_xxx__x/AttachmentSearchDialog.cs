@@ -17,7 +17,7 @@ namespace WelreLio.__x_x___xx_x_x_x___xx__x._xx__x_xxx_x_x_xxx__x
 
     internal sealed class AttachmentSearchDialog : ___xx____x_x_x_________
     {
-        private static readonly ILogger Logger = _xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(
+        private static readonly ILogger Logger = _xxxx__x____x____xxx_x_.GetLogger(
             Decode("º\u009D\u0099FyspN\tjPO(>>(q\"\u0004\u0015\u0017íîã¹ÚÄØÒó¯¼ª±¯\u008D\u009F\u008B½hicyz", "04:45:19.647 - 2023年11月07日"));
         private static readonly TimeSpan MinimumCheckDuration = TimeSpan.FromSeconds(1);
 

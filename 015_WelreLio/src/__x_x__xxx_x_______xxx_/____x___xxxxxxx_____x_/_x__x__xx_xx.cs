@@ -412,7 +412,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_
 		}
 		
 		private static readonly ILogger Logger = 
-			_x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(DecodeString(
+			_x___xxxx_x_____xxx.GetLogger(DecodeString(
 				"í¨¢\u008C§½\u008A\u0084ß¼eteasS\u0004rWR+,:?\u0011G$\u0012\u0013õàòîÄáÁÐÒ\u0087¤¿´\u0081\u0089\u008A", "Aôä\u009Eµ×"));
 	}
 

@@ -16,7 +16,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.__xxxx_xx_xxx_x_xxxxxx__ {
 	
 	sealed class ___xxx__xx_x_xx__x___x__ : __x__xx_x__xxx_x__xxx {
 	
-		static readonly ILogger Log = _x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(Decode("ØûÿãÚÎßÓê\u008F·ª\u008B\u0093\u0081\u0085Ò@bsuO@]\u001Bx\">0\u00111\u0012\u0008\u0013\tëýéÓ÷ÄÀÜÝ", "\u0092\u0094&?\u00A0Æ8Ý8¨¡Ì"));
+		static readonly ILogger Log = _x___xxxx_x_____xxx.GetLogger(Decode("ØûÿãÚÎßÓê\u008F·ª\u008B\u0093\u0081\u0085Ò@bsuO@]\u001Bx\">0\u00111\u0012\u0008\u0013\tëýéÓ÷ÄÀÜÝ", "\u0092\u0094&?\u00A0Æ8Ý8¨¡Ì"));
 		static readonly TimeSpan MinimumLoadTime = TimeSpan.FromSeconds(1);
 		readonly DataField<__xx__x__xxxx_x_xx___xx> itemField = new DataField<__xx__x__xxxx_x_xx___xx>();
 		readonly DataField<string> titleField = new DataField<string>();

@@ -83,7 +83,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____
         }
 
         private static readonly WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger Log = WelreLio.__x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_
-                                                                            ._x_____x_xxxxx__xxx_xx(
+                                                                            .GetLogger(
                                                                                 Unscramble("GrDj]WT*e\u0016<\u0013\u000C\u001A\u001A\u000C\u00ADÉþõòÇÃÐÈì\u008A¿§§¤\u0098\u0087\u009Baa}rpQx\\s\"'!\u00152\t\u0006\u0013\u0017ä",
                                                                                     "#\u008D<&O¡Æð"));
     }

@@ -15,7 +15,7 @@ using Xwt;
 namespace WelreLio.__x_xxxx____xx_xxx_xx.___x__xxxxxx__xx_____ {
     [___xx__xxxxx_xxxx_x___xx("Brain.CreateBrainWithHelp")]
     public class _x____xx_xx____x__xxx_ : _xxx_xx___xxxx___x_x__x {
-        private static readonly __x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger Log = __x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(Decode("¯koSj~OC\u001a\u007f':;#1\u0015B0\u0015ìåîøù×\u0085ñË¥¦º°\u009e\u0091\u008b\u0098\u0096Wnz}TFFA{P+ 55\u0006", "\\\u001bb\"Ê;\u0012J¶7ô"));
+        private static readonly __x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.ILogger Log = __x___x___xx__x_x_xxxxx._x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(Decode("¯koSj~OC\u001a\u007f':;#1\u0015B0\u0015ìåîøù×\u0085ñË¥¦º°\u009e\u0091\u008b\u0098\u0096Wnz}TFFA{P+ 55\u0006", "\\\u001bb\"Ê;\u0012J¶7ô"));
 
         private WelreLio.___x_xx_xx_xx_xx_x___x__._xx_xx____xx___x_x__x.___x_xxxx___x______xx__x FindEntry(System.
             Guid id) {

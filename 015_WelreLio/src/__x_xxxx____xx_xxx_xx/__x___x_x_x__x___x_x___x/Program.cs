@@ -19,7 +19,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x___x_x_x__x___x_x___x
         public const __xxx_xx_x____x_xxxx__x_._x_x_xx_____xxxxxx__xxx_ DefaultChannel = __xxx_xx_x____x_xxxx__x_._x_x_xx_____xxxxxx__xxx_.__x;
 
         public static readonly ILogger Logger =
-            __xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(Decode("", "\u001B\u0019´lÅ`òØ8¯\u00139"));
+            __xxxx__xxx__xx____xxx_.GetLogger(Decode("", "\u001B\u0019´lÅ`òØ8¯\u00139"));
 
         private readonly IPlatformUpdateLogic _platformUpdateLogic;
         private readonly __xxx____x___xxx_xxxx_xx _updateUi;

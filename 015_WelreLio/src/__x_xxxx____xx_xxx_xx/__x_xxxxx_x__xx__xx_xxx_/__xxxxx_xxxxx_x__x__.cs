@@ -37,7 +37,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x_xxxxx_x__xx__xx_xxx_
 
 		public string _xx__xxx_xxxx_x_______x_ => Decode("ZMH", ":¤|Ò×\u001E\u0098©");
 
-		private static readonly _x_xx_x_xx__x_x_xx_x_x_.ILogger Log = _x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(Decode("", "bp\u000F\u0097v=Nte9û"));
+		private static readonly _x_xx_x_xx__x_x_xx_x_x_.ILogger Log = _x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(Decode("", "bp\u000F\u0097v=Nte9û"));
 
 		public _xx____xx_x_xx_xx__x_xxx _____x_xxx_xx_x_x_xxxxxx(__x_xx_xx_x_xx_x_x_x_x_ database, Guid brainId, string exportPath, bool selectionOnly, CancellationToken cancellationToken, _x____x_____x_x___xxx_ progress)
 		{

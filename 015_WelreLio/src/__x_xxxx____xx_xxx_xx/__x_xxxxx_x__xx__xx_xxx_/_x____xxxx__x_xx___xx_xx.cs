@@ -40,7 +40,7 @@ namespace WelreLio.__x_xxxx____xx_xxx_xx.__x_xxxxx_x__xx__xx_xxx_
 
 		public string _xx__xxx_xxxx_x_______x_ => null;
 
-		private static readonly _x_xx_x_xx__x_x_xx_x_x_.ILogger Log = _x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(Decode("", ""));
+		private static readonly _x_xx_x_xx__x_x_xx_x_x_.ILogger Log = _x_xx_x_xx__x_x_xx_x_x_.__xxxx__xxx__xx____xxx_.GetLogger(Decode("", ""));
 
 		public _xx____xx_x_xx_xx__x_xxx _____x_xxx_xx_x_x_xxxxxx(__x_xx_xx_x_xx_x_x_x_x_ database, Guid brainId, string exportPath, bool selectionOnly, CancellationToken cancellationToken, _x____x_____x_x___xxx_ progress)
 		{

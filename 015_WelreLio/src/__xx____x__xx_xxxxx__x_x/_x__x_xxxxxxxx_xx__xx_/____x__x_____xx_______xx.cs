@@ -14,7 +14,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x._x__x_xxxxxxxx_xx__xx_
 	public class ____x__x_____xx_______xx : IBrainDataExporter
 	{
 		private static readonly ILogger Logger =
-			___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Unscramble("j-)\u0011(\0\u0001\u0001X9áøùíÏ×\u0080ðÄ³¥£¬º\u0094\u009EÚ¯freWjRA]U'\u000B\"67\u000B(\u0012\u000EàÍ÷æòÖß×Ë", "l\u0084\u000CA>\u008A1"));
+			___x__xxxxxx_x_x_xx_xx.GetLogger(Unscramble("j-)\u0011(\0\u0001\u0001X9áøùíÏ×\u0080ðÄ³¥£¬º\u0094\u009EÚ¯freWjRA]U'\u000B\"67\u000B(\u0012\u000EàÍ÷æòÖß×Ë", "l\u0084\u000CA>\u008A1"));
 
 		public string _x___xxx_xx__xx_xxx_x_
 			=> Unscramble("", "");

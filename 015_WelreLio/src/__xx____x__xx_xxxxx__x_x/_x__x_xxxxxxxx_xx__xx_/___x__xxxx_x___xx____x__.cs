@@ -15,7 +15,7 @@ namespace WelreLio.__xx____x__xx_xxxxx__x_x._x__x_xxxxxxxx_xx__xx_
 	public class ___x__xxxx_x___xx____x__ : IBrainDataExporter
 	{
 		private static readonly ILogger Logger =
-			___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Unscramble("*íéÑèÀÁÁ\u0098ù¡¸¹\u00AD\u008F\u0097À°\u0084td`mEU]\u001Bz,&5=-$\u001F\u0015\u0012ìÍñãÿàÔÃÕ³¼ª¤", "\u0096EKWÊcï\u0089ÄØ"));
+			___x__xxxxxx_x_x_xx_xx.GetLogger(Unscramble("*íéÑèÀÁÁ\u0098ù¡¸¹\u00AD\u008F\u0097À°\u0084td`mEU]\u001Bz,&5=-$\u001F\u0015\u0012ìÍñãÿàÔÃÕ³¼ª¤", "\u0096EKWÊcï\u0089ÄØ"));
 
 		public string _x___xxx_xx__xx_xxx_x_
 		{

@@ -31,7 +31,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx
 			return new string(array);
 		}
 
-		private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(DecodeString("", "ëíøÈLµ\u001Bg"));
+		private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(DecodeString("", "ëíøÈLµ\u001Bg"));
 	}
 
 	[_x_x__xxx_x_x_x____x_xxx("Edit.ContextCopyThought")]
@@ -103,7 +103,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.___x_x__xx____xx___xx
 			return new string(array);
 		}
 
-		private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(DecodeString("", "Ô\u0001\u001E3ÍÂÙ©"));
+		private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(DecodeString("", "Ô\u0001\u001E3ÍÂÙ©"));
 	}
 
 	public abstract class CopyAsTextOutlineCommandBase : __x___xxx_xx____x_xxx__x

@@ -365,7 +365,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx.__x____xx_____xx__
 
         private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger
             Log = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_
-                ._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Decrypt("xx_xxx", "×,,ÕÎ\u001D\u000BË8¡Lz\u007FºóÆB\u0095"));
+                ._x____xxxx_xxxx__x___.GetLogger(Decrypt("xx_xxx", "×,,ÕÎ\u001D\u000BË8¡Lz\u007FºóÆB\u0095"));
 
         private static readonly System.TimeSpan MinimumDuration = System.TimeSpan.FromSeconds(1);
 

@@ -285,7 +285,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__.___xx_xxxx_xxxx__x_x___
 			return new string(characters);
 		}
 
-		private static readonly ILogger  Log             = ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecodeString("ÑäöØÓÉÆØ\u0093\u0080®¡²\u0094\u0088\u009EÛ¸mj~vGT\0q]7+\u00186+\u0003\n\u0006\u0012öðÔþÿÉÃÔ", "\u0082k"));
+		private static readonly ILogger  Log             = ____x_xxx__xx_x___xxx_x.GetLogger(DecodeString("ÑäöØÓÉÆØ\u0093\u0080®¡²\u0094\u0088\u009EÛ¸mj~vGT\0q]7+\u00186+\u0003\n\u0006\u0012öðÔþÿÉÃÔ", "\u0082k"));
 		private static readonly TimeSpan MinimumDuration = TimeSpan.FromSeconds(1);
 	}
 }

@@ -182,7 +182,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
             return new string(chars);
         }
 
-        static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Logger = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Decode("h+/\u0013*>\u000F\u0003Z?çúûãñÕ\u0082öÂ±§½¢¸\u0096\u0098Ü¿ndksofYSP.\u0003/!=&\u0012\u0001\u0017\ròèæ", "ÐF`x{ÛÅiùu")
+        static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Logger = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(Decode("h+/\u0013*>\u000F\u0003Z?çúûãñÕ\u0082öÂ±§½¢¸\u0096\u0098Ü¿ndksofYSP.\u0003/!=&\u0012\u0001\u0017\ròèæ", "ÐF`x{ÛÅiùu")
             );
     }
     public class _xxxx__xx_xx_x__xx__x : IBrainDataExporter
@@ -338,7 +338,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._x___x_x__xx____x_xxx__x
             return new string(chars);
         }
 
-        static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Logger = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Decode("\u0011$6\u0018\u0013\t\u0006\u0018SÀîáòÔÈÞ\u009Bù»º¾ª«\u0083\u009F\u0087ÕWoilPSYXR,,\u0012%?\u000C\u00027\u001BõéÊîíËÙÆÜ²", "GRÀêó")
+        static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Logger = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(Decode("\u0011$6\u0018\u0013\t\u0006\u0018SÀîáòÔÈÞ\u009Bù»º¾ª«\u0083\u009F\u0087ÕWoilPSYXR,,\u0012%?\u000C\u00027\u001BõéÊîíËÙÆÜ²", "GRÀêó")
             );
     }
 }

@@ -94,7 +94,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
         {
         }
 
-        private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Logger = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecodeString("\u001C'3\u001F\u0016\n\u001B\u0017®Ãëæ÷×ÅÁ\u0096ü©\u00A0¹º\u008C\u008D\u0083Ù¬coarNMrE_,\"\u001A4\u0005\r\u00175\u0012éæó÷Ä", "6H^k|Z¡"));
+        private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Logger = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(DecodeString("\u001C'3\u001F\u0016\n\u001B\u0017®Ãëæ÷×ÅÁ\u0096ü©\u00A0¹º\u008C\u008D\u0083Ù¬coarNMrE_,\"\u001A4\u0005\r\u00175\u0012éæó÷Ä", "6H^k|Z¡"));
         
     }
     [_xx_xx____xxx___xx_x_x__("Brain.RenameBrain")]

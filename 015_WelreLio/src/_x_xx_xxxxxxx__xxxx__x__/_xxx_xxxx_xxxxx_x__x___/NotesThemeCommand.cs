@@ -26,7 +26,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
 
         protected readonly WelreLio._xx__xx___xxxx_x___x____.GuiEvents dialogService = _x__x_x__x_xxxx________x.__x___xx__xx_________x_;
 
-        protected static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecodeString("º\u009D\u0099FyspN\tjPO(>>(q%\u0002\u0019\u0016ãçôä°ëÃÇß²\u009C§³°\u0081¨\u009D\u0094liar_EXW", "\u00867-\u0004"));
+        protected static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(DecodeString("º\u009D\u0099FyspN\tjPO(>>(q%\u0002\u0019\u0016ãçôä°ëÃÇß²\u009C§³°\u0081¨\u009D\u0094liar_EXW", "\u00867-\u0004"));
         public static string ThemeFileExtension = DecodeString("zhVP\\R", ".0½÷AÎ");
         public static string ThemeFilePattern = WelreLio.Common.PlatformInfo.IsGtk ? ThemeFileExtension : string.Concat(DecodeString("¦½", ""), ThemeFileExtension);
 

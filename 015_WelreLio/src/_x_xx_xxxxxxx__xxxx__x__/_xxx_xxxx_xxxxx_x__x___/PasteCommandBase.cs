@@ -159,6 +159,6 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___ {
         {
         }
 
-        private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Logger = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Decode("5\0\n4\u000Fåâü·äÂÝÞÈ¬ºÿ\u009B°\u008B\u0080\u0095\u0095gy?H~UYQt,\n?:3\u0004\u0002\u00178àûê", "ü\u0086\u0098E}"));
+        private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Logger = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(Decode("5\0\n4\u000Fåâü·äÂÝÞÈ¬ºÿ\u009B°\u008B\u0080\u0095\u0095gy?H~UYQt,\n?:3\u0004\u0002\u00178àûê", "ü\u0086\u0098E}"));
     }
 }

@@ -5,7 +5,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__._xxx_xxxx_xxxxx_x__x___
 {
     public class TableThemeCommand : _xx____x__x___x___xx_x_
     {
-        protected static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecodeString("", "|w¦.;\u00989"));
+        protected static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(DecodeString("", "|w¦.;\u00989"));
         public static string ThemeFileExtension = DecodeString("ûåéÝÇ×", "R25Õô<*º");
         public static string ThemeFilePattern = WelreLio.Common.PlatformInfo.IsGtk ? ThemeFileExtension : string.Concat(DecodeString("\u009B\u0096", "\u009A\u0089c*XìU="), ThemeFileExtension);
         protected readonly WelreLio.Desktop.IMessageService dialogService = WelreLio.Desktop.MessageService.Default;

@@ -74,7 +74,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                 }));
         
         public static readonly ILogger __xxx_xxxx__x__x__xxx_xx = 
-            LogManager._xx_x_____xx__x____x__xx(DecodeString("GrDj]WT*e\u0016<\u0013\u000C\u001A\u001A\u000C\u00ADÎôèóÉÔÙÞ¬½þ\u0082®\u0081\u008D\u0087\u009FJl|g{W", ""));
+            LogManager.GetLogger(DecodeString("GrDj]WT*e\u0016<\u0013\u000C\u001A\u001A\u000C\u00ADÎôèóÉÔÙÞ¬½þ\u0082®\u0081\u008D\u0087\u009FJl|g{W", ""));
         
         private async Task CheckForUpdatesAsync(bool manual)
         {

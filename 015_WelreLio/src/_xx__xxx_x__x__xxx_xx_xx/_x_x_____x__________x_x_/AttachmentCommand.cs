@@ -43,7 +43,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             return url;
         }
 
-        protected static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(
+        protected static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(
             Decode("ùÜÞ\u0080»±¾°Ë¨\u0096\u0089i}\u007Fg0fC^W &+%s(\u0002\u001C\u0012ÔèËíèÆØßÙÓ\u0087¹\u00A0º\u0081\u0081\u009D\u0092\u0090rN{vOH^S", "\u0016{ä7¡"));
     }
 }

@@ -18,7 +18,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
     [_xx_xxxx_x__x_x______xx_("Brain.CreateBrainWithHelp")]
     public class _xx__x_x__xxx__xxx_x_xx_ : ________x__x_x_x_xx__x_
     {
-        private static readonly ILogger Log = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(
+        private static readonly ILogger Log = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(
             DecodeText("\u008E\u0089\u008D\u00AD\u0084\u009Clb=^D[DBR4e\u00116\r\n\u000F\u001B\u0018ð¤ÒêúÇÙÑù°¨¹¹\u0089\u008C\u0098\u009B²ge`TqHART%", "\u001F+°ß\u008C¸åaÞ"));
 
         private ___xx___xxx__x___xxxxx_x FindCachedBrain(Guid brainId)

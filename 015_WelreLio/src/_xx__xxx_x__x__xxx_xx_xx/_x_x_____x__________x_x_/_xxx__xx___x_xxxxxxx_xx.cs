@@ -28,7 +28,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
             return new string(chArray);
         }
 
-        protected static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(
+        protected static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Logger = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(
             DecodeString("äßÛ\u0087¾²³\u008FÆ«\u0093\u008Enx|j\u000Fk@[P%%6*N#\u0017\u001B\u001DîãòÏþÊÁÄÚ²¬¢\u0094±\u0088\u0081\u0092\u0094fKqd{", "-äÕÈ·M\u0003"));
     }
 }

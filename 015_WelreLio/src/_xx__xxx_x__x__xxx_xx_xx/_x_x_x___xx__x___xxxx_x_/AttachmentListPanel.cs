@@ -12,7 +12,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_x___xx__x___xxxx_x_
         public EventHandler<__xx_x___x_x__xx__x__> AttachmentSelected;
         public EventHandler ItemActivated;
 
-        private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Log = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(DecodeString("·\u0082\u0094ºrfg{2gOBSK)=z\u0018\r\u0007\u0004\u0005\u0011éÿ½ÓÏÊÀÎñ\u00AD¸¦", "CýÈÙï¡¡T"));
+        private static readonly WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.ILogger Log = WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(DecodeString("·\u0082\u0094ºrfg{2gOBSK)=z\u0018\r\u0007\u0004\u0005\u0011éÿ½ÓÏÊÀÎñ\u00AD¸¦", "CýÈÙï¡¡T"));
         private _x___xxx_x__x__xx_xx____ searchBox;
         private Xwt.Widget rootWidget;
         private int maxHeight;

@@ -14,7 +14,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x.EditCommands
                 return;
             }));
         }
-        static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecodeString("QdvXSIFX\u0013\0.!2\u0014\u0008\u001E[?ìçüùñÂÞ\u009Aø£¹¤¢¬\u0080¥\u009E\u009BelDx]IECX.)=2" , "~ìÁ×/cD\u0014N\u009AÏ"));
+        static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(DecodeString("QdvXSIFX\u0013\0.!2\u0014\u0008\u001E[?ìçüùñÂÞ\u009Aø£¹¤¢¬\u0080¥\u009E\u009BelDx]IECX.)=2" , "~ìÁ×/cD\u0014N\u009AÏ"));
         static String DecodeString(System.String encoded , System.String key) { var seed = (((char) (key[0] + (key[1]) + (key[2]) + (key[3])))); char[] chars = encoded.ToCharArray(); for (int i = 0; i < chars.Length; i ++) { chars[i] = (char)((chars[i]) ^ ((seed + (i * 7)) % 255)); } return (new System.String(chars)); }
         void SetClipboardImage(System.String imagePath)
         {

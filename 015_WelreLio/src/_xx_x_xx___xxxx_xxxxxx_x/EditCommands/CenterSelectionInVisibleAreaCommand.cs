@@ -26,6 +26,6 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x.EditCommands
         {
             _xx_xxxx_xxxxxxxx__xxx_.__x_x___x__x__x_xxx_x_x.__x___xx____xxxxxxxxxxxx._x_xxxxxxxx_xxx_xx_.__x__x_______x_xx_xxx__(_xx_xxxx_xxxxxxxx__xxx_.__x_x___x__x__x_xxx_x_x.__x___xx____xxxxxxxxxxxx._x_x__x__xxx__xxx___x__.___xx______xxx_x___().Height);
         }
-        static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecodeString("\t\u000C\u000E0\u000Báîà»ØÆÙÚÌÐ¶ã\u0097´\u008F\u0084\u0091\u0099\u009Au#W~L]UEm  69\u0015\u0001\0\u00184êÝûêÉÅÂÐý±¯°" , "Ã\u00ADß\u000CG"));
+        static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(DecodeString("\t\u000C\u000E0\u000Báîà»ØÆÙÚÌÐ¶ã\u0097´\u008F\u0084\u0091\u0099\u009Au#W~L]UEm  69\u0015\u0001\0\u00184êÝûêÉÅÂÐý±¯°" , "Ã\u00ADß\u000CG"));
     }
 }

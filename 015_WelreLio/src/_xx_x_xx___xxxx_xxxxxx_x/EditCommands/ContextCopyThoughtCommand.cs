@@ -50,7 +50,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x.EditCommands
         public override System.Boolean __x______xxxx__x_x_xxx_x {
             get {return false;}
         }
-        static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecodeString(";\u001E\u0018ÆùóðÎ\u0089êÐÏ¨¾¾¨ñ¥\u0082\u0099\u0096bduk1eBZO'1$\u00141\u0015\u0015'\u0012îýèþéçÄßÔ¡©ª" , "örÈ=è"));
+        static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(DecodeString(";\u001E\u0018ÆùóðÎ\u0089êÐÏ¨¾¾¨ñ¥\u0082\u0099\u0096bduk1eBZO'1$\u00141\u0015\u0015'\u0012îýèþéçÄßÔ¡©ª" , "örÈ=è"));
         static String DecodeString(System.String encoded , System.String key) { var seed = (((char) (key[0] + (key[1]) + (key[2]) + (key[3])))); char[] chars = encoded.ToCharArray(); for (int i = 0; i < chars.Length; i ++) { chars[i] = (char)((chars[i]) ^ ((seed + (i * 7)) % 255)); } return (new System.String(chars)); }
     }
 }

@@ -521,7 +521,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xx____x_xx_xxxx_xxxxx_x {
 
         //create logger for updating
         public static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger _x___xx_x_xx__x__x_xx_x =
-            WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(
+            WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(
                 Decode("", "\u0094f\u0086[@¼Ê"));
     }
 }

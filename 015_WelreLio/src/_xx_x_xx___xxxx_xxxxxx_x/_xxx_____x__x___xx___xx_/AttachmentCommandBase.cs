@@ -47,6 +47,6 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 			return new string(arr);
 		}
 
-		protected static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(DecodeString("\u00036\0.\u0001\u001Bèæ¡Òø×ÀÆÖ°é\u008Dº±\u008E\u008B\u009F\u009Cs)B|rH~^}G2(&5\u0003\u00051\u0003\näïû÷ÄÆÛõÒ©¦³·\u0084", "\u0095·Í<´"));
+		protected static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Log = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(DecodeString("\u00036\0.\u0001\u001Bèæ¡Òø×ÀÆÖ°é\u008Dº±\u008E\u008B\u009F\u009Cs)B|rH~^}G2(&5\u0003\u00051\u0003\näïû÷ÄÆÛõÒ©¦³·\u0084", "\u0095·Í<´"));
 	}
 }

@@ -64,7 +64,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 			_x__x_x_xx____x____xx_xx._xx_x____x_xxxxxx___x_;
 
 		protected static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger _x_xx__x_____xxxxx_x____ =
-			WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(
+			WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(
 				Unscramble("ÃöÀîÁÛ¨¦á\u0092¸\u0097\u0080\u0086\u0096q&LypIJ\\]3i\u001A4>\u000F\u000F%\u0010\u001Aëè×ôÏÄÑÙÚ\u0087\u00AD\u00A0¿", "!Ç\u0007§éë¨"));
 
 		public static string __x__xxx_____xx_x___x__ = Unscramble("ÔÔÚÌÐ¦", "\u009FLJj\u008CtM_\u000Fð:eÀ");

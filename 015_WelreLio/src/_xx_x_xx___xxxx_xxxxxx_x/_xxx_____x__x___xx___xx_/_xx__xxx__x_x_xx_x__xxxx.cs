@@ -444,7 +444,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x._xxx_____x__x___xx___xx_
 			}
 		}
 
-		private static readonly ILogger Log = LoggerFactory.____x_______xx___x_xx_x(Unscramble("", "Ä`\nÐl"));
+		private static readonly ILogger Log = LoggerFactory.GetLogger(Unscramble("", "Ä`\nÐl"));
 
 		public static string __x_x____xxxx_x__xxxx__()
 		{

@@ -20,7 +20,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx._x____x__xx_xx__xxxxxx_;
 [__xxx_xx_x__x______x_("Brain.CreateBrainWithHelp")]
 public class CreateBrainWithHelpContextAction : _x_x_x__xx__xxx___x_xx__
 {
-    private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(Unscramble("æÑ¥\u0085¼´µ\u008DÄµ\u009Dslzzl\ri^UR'#0(L*\u0002\u0012\u001FñéÑèÀÁÁáÔ°£\u009A¼\u008C\u0097\u00AD\u009A\u0091ij|}", ""));
+    private static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(Unscramble("æÑ¥\u0085¼´µ\u008DÄµ\u009Dslzzl\ri^UR'#0(L*\u0002\u0012\u001FñéÑèÀÁÁáÔ°£\u009A¼\u008C\u0097\u00AD\u009A\u0091ij|}", ""));
 
 	private WelreLio._xxxx__xxx_x___x__xx_xx._x_x_________x_x_x_xxxxx.__xx_xxxxx_x______x__ FindStorageLocation(Guid locationId)
 	{

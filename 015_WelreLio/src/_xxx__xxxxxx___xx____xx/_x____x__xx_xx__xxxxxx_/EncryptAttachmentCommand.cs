@@ -52,7 +52,7 @@ public class EncryptAttachmentCommand : _x_x_xxxxx___x___x__xxxx
     }
   }
 
-  static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.__x_x____xxxx____xx__xx_(Decode("0\u0003\u0017;òæçû²çÏÂÓË©½ú\u0098\u008D\u0084\u009D\u0096\u0090b~:XMYIvJ1-02\u000C\r\u0001\u0002)ëÂñöÎäÁØÑ¢¤µ", ""));
+  static readonly _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.ILogger Log = _x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_._x___x_xx___x____x_xxx__.GetLogger(Decode("0\u0003\u0017;òæçû²çÏÂÓË©½ú\u0098\u008D\u0084\u009D\u0096\u0090b~:XMYIvJ1-02\u000C\r\u0001\u0002)ëÂñöÎäÁØÑ¢¤µ", ""));
 
   static string Decode(string encoded, string key)
   {

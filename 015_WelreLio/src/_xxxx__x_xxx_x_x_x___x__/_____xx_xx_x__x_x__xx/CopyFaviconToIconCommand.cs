@@ -11,7 +11,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
   public class CopyFaviconToIconCommand :
     __x_x____x_x_xx_x___xx
   {
-    private static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x("f49ef7dfe5bf4346b9324e51c50a4329");
+    private static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.GetLogger("f49ef7dfe5bf4346b9324e51c50a4329");
 
     public override bool IsEnabled(___________x_xxxxx_xx_x parameter)
     {

@@ -162,6 +162,6 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 		{
 		}
 
-		private static readonly ILogger Log = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeString("øÛß\u0083º®¿³Ê¯\u0097\u008Aj|`f3aSBV23+'/M,\u001E\u0014\u001BãÿÖéÃÀÞóß±\u00AD\u0096¢\u0091\u0087\u009D\u0082\u0098w", "Ð\u0015Þç\u001Fó\r"));
+		private static readonly ILogger Log = __x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeString("øÛß\u0083º®¿³Ê¯\u0097\u008Aj|`f3aSBV23+'/M,\u001E\u0014\u001BãÿÖéÃÀÞóß±\u00AD\u0096¢\u0091\u0087\u009D\u0082\u0098w", "Ð\u0015Þç\u001Fó\r"));
 	}
 }

@@ -116,6 +116,6 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 		{
 		}
 
-		private static readonly ILogger Log = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeString("·\u0082\u0094ºrfg{2gOBSK)=z\u001E\u001A\u0019\u001F\u0005\nàþà´õÍ×Âò±¿¾°\u008E\u0082¬\u0087\u009DmeVxTFkML,8%=-", ")\u0007½õdÝaÈÒ"));
+		private static readonly ILogger Log = __x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeString("·\u0082\u0094ºrfg{2gOBSK)=z\u001E\u001A\u0019\u001F\u0005\nàþà´õÍ×Âò±¿¾°\u008E\u0082¬\u0087\u009DmeVxTFkML,8%=-", ")\u0007½õdÝaÈÒ"));
 	}
 }

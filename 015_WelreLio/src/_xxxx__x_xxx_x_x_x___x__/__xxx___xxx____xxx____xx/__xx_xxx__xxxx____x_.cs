@@ -43,7 +43,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
 
         private Widget emptyWidget;
 
-        private readonly static _____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = _____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(Decode("", "¥´¯Â\u0091¶*£Üw±\u0096\u0014eªöÇ!"));
+        private readonly static _____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = _____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(Decode("", "¥´¯Â\u0091¶*£Üw±\u0096\u0014eªöÇ!"));
 
         /// <summary>
         /// contains all the data for the attachments

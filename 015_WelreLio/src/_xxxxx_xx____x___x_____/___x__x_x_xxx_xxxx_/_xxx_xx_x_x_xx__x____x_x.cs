@@ -15,7 +15,7 @@ using Xwt.Drawing;
 
 internal sealed class _xxx_xx_x_x_xx__x____x_x : _xx___xx____x_xxx__x__x
 {
-	private static readonly ILogger Logger = ______xx_x__x___xxxx_xxx.__xxxx_x__xxxx_xx_x__xx(Decode("áÔ¦\u0088£¹¶\u0088Ã°\u009Epaewo\u0008i]Z.&7$p!\r\u0007\u001BÈæûóúÖÂÆÀ\u0084®¯¹³\u0084", "sì\u001F6f'«£ñ"));
+	private static readonly ILogger Logger = ______xx_x__x___xxxx_xxx.GetLogger(Decode("áÔ¦\u0088£¹¶\u0088Ã°\u009Epaewo\u0008i]Z.&7$p!\r\u0007\u001BÈæûóúÖÂÆÀ\u0084®¯¹³\u0084", "sì\u001F6f'«£ñ"));
 
 	private readonly ListStore _store;
 	private readonly DataField<___xxxxx____xx_x___xxxx_> _itemField = new();

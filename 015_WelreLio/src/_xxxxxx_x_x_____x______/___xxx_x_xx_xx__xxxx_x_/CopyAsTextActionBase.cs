@@ -240,7 +240,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 
         private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger
             Log = WelreLio.__xxx__x_x_xxx__xx_xx_xx
-                .__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_("");
+                .__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger("");
 
         protected override void __xxx_xx__x_xx__x_____x_(____x__x_xx_x____xxx___x args) {
             // First see if our editors has special support for copy and return the data so it can deal

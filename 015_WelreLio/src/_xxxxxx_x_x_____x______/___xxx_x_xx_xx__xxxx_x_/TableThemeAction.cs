@@ -64,7 +64,7 @@ public class TableThemeAction : __xx_xxx__xxx_x_xx_x_x
 	/// <summary>
 	/// A logger for this class.
 	/// </summary>
-	protected static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Logger = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(DecodeString("°\u0083\u0097»sifx3`NAR4(>{\u001F\u000C\u0007\u001C\u0019\u0011âþºÏÃËÜÒê\u00AD©¾¿¢\u0087\u0082\u009B\u009CkhQ{RM", "j»\u0080>Ñ\u00863¡'cËÐÊ"));
+	protected static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Logger = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(DecodeString("°\u0083\u0097»sifx3`NAR4(>{\u001F\u000C\u0007\u001C\u0019\u0011âþºÏÃËÜÒê\u00AD©¾¿¢\u0087\u0082\u009B\u009CkhQ{RM", "j»\u0080>Ñ\u00863¡'cËÐÊ"));
 
 	/// <summary>
 	/// The clipboard key for table themes.

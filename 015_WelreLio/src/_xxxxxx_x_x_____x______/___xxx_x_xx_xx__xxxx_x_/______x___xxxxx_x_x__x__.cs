@@ -293,6 +293,6 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 				return false;
 			}
 		}
-		private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger __x_x__x_xxx__x_xx_x = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(___xx__x_x___xx__x_xxx_x("ñÄÖø³©¦¸ó\u00A0\u008E\u0081\u0092ug\u007F8^KF_X.#={\u000C\u0002\u0019\u0005\u001D<éàùúÌÍ", "ªm9TË¥Ôú"));
+		private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger __x_x__x_xxx__x_xx_x = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(___xx__x_x___xx__x_xxx_x("ñÄÖø³©¦¸ó\u00A0\u008E\u0081\u0092ug\u007F8^KF_X.#={\u000C\u0002\u0019\u0005\u001D<éàùúÌÍ", "ªm9TË¥Ôú"));
 	}
 }

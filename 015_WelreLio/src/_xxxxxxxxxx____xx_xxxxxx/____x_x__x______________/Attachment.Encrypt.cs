@@ -61,6 +61,6 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.____x_x__x______________
                 }
             }
         }
-        private static readonly _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(DecodeString("VauUlDE]\u0014\u0005-<=)\u000B\u001B\\:ïêãôòÇÙ\u009FûÐ¶´\u0095¯\u0096\u0088\u0093\u009F\u0093cc`OM`SXP\u0006#>7\0\u0006\u000B", "áI\u00AD))d"));
+        private static readonly _xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(DecodeString("VauUlDE]\u0014\u0005-<=)\u000B\u001B\\:ïêãôòÇÙ\u009FûÐ¶´\u0095¯\u0096\u0088\u0093\u009F\u0093cc`OM`SXP\u0006#>7\0\u0006\u000B", "áI\u00AD))d"));
     }
 }

@@ -41,7 +41,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.___xxx____x_x_xxx_x__xxx
 
 	public class _x____xxx_x_xx_x_xxx___ : IBrainDataExporter
 	{
-		private static readonly ILogger Log = _xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(DecodeString("ä\u009Bß©^Ñ³`Ô äÔÉHÛ¦g·½cx£ª¼¬k»¶r¾\u0080t³º{¤®¡Èâ÷\u0080:!&.7>\u00129Í²H\u008F\u0098$\u009CQê¶dÙåi\u0097\u009Ff<³¹", "¸Í\u0093\u0080JØ¥5"));
+		private static readonly ILogger Log = _xxxxxxxxxx_xx_x___xxx_x.GetLogger(DecodeString("ä\u009Bß©^Ñ³`Ô äÔÉHÛ¦g·½cx£ª¼¬k»¶r¾\u0080t³º{¤®¡Èâ÷\u0080:!&.7>\u00129Í²H\u008F\u0098$\u009CQê¶dÙåi\u0097\u009Ff<³¹", "¸Í\u0093\u0080JØ¥5"));
 
 		public string ___x_xxxx_x__________x => DecodeString("£\u0095\u0084\u0094q~tj1`BX_';#", ">×}SÍG");
 
@@ -188,7 +188,7 @@ namespace WelreLio._xxxxxxxxxx____xx_xxxxxx.___xxx____x_x_xxx_x__xxx
 
 	public class _xxxx_xx____x__x____xx_ : IBrainDataExporter
 	{
-		private static readonly ILogger Log = _xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(DecodeString("Y|~`[Q^Pk\u00086)\n\u001C\0\u0006SÁóâöÒÓËÇÏí\u009E´\u00A0«©\u0098\u0080\u0097jdtZmGDZ\u007F#=1\u0012&\u0015\u0003\u0001\u000Eäú", ""));
+		private static readonly ILogger Log = _xxxxxxxxxx_xx_x___xxx_x.GetLogger(DecodeString("Y|~`[Q^Pk\u00086)\n\u001C\0\u0006SÁóâöÒÓËÇÏí\u009E´\u00A0«©\u0098\u0080\u0097jdtZmGDZ\u007F#=1\u0012&\u0015\u0003\u0001\u000Eäú", ""));
 
 		public string ___x_xxxx_x__________x => DecodeString("", "\u001Dö³8«£Õo\u001E\"");
 

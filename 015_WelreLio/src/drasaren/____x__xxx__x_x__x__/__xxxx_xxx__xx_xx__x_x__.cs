@@ -17,7 +17,7 @@ namespace WelreLio.drasaren.____x__xxx__x_x__x__;
 [_xxxxx__xx_x_xx__x_____("Brain.CreateBrainWithHelp")]
 public class __xxxx_xxx__xx_xx__x_x__ : _xx__x____xx____xxxxxx
 {
-    private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(Unscramble("m(\"\u000C'=\n\u0004_<\u001AõæàôÒ\u0087óØÓ¨\u00AD½¾\u0092Æ¬\u0084\u0098dxvXSIFXj-?:\u0011\u0005\u000B\u001E6\u0013îçðöû", ""));
+    private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.GetLogger(Unscramble("m(\"\u000C'=\n\u0004_<\u001AõæàôÒ\u0087óØÓ¨\u00AD½¾\u0092Æ¬\u0084\u0098dxvXSIFXj-?:\u0011\u0005\u000B\u001E6\u0013îçðöû", ""));
 
     private ___x_xxx_xxxx_x_x__x_xxx? FindBrainEntry(Guid brainId)
     {

@@ -14,7 +14,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform._x__x_x__x_x___x__x_x
 {
     public sealed class _xxxxxxx__xx_xx__xx___x : global::WelreLio._x__xx________xx___x___x.IPlatformGraphics
     {
-        private static readonly ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x( Decode( "" , "" ) );
+        private static readonly ILogger Logger = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger( Decode( "" , "" ) );
         private readonly _xx__x_xx_x___x_xxx_xxxx _imageManager;
         private readonly _xx_x_____x___x._xx_xx_x____xx______xxx_ _settings;
         private DrawingContext _drawingContext;

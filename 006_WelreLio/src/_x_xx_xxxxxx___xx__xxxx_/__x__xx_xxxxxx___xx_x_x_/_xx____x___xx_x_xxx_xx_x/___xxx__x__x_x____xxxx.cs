@@ -18,7 +18,7 @@ namespace WelreLio._x_xx_xxxxxx___xx__xxxx_.__x__xx_xxxxxx___xx_x_x_._xx____x___
         public static IReadOnlyCollection<string> __x___xxxx_x_____xx___x { get; private set; }
 
         private const int CreateHandlerTimeoutMilliseconds = 1500;
-        static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Logger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(DecodeString("WbtZmGDZ\u0015\u0015 >31\u0012\u001F];ñø¡ÐôÈÎâË¥±§°«Í¬\u0098\u0094eW|pjJOF{P(9&4\u000E", "xÔ8}5!"));
+        static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Logger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(DecodeString("WbtZmGDZ\u0015\u0015 >31\u0012\u001F];ñø¡ÐôÈÎâË¥±§°«Í¬\u0098\u0094eW|pjJOF{P(9&4\u000E", "xÔ8}5!"));
         static readonly Point Origin = new Point(0, 0);
         static readonly Dictionary<string, Guid> HandlerClsidsByExtension = new Dictionary<string, Guid>();
         readonly IntPtr ownerHandle;

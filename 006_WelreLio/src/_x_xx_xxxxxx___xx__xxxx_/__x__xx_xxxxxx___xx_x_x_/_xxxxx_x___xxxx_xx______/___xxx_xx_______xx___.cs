@@ -29,7 +29,7 @@ namespace WelreLio._x_xx_xxxxxx___xx__xxxx_.__x__xx_xxxxxx___xx_x_x_._xxxxx_x___
 
     public class _x_xxx___x_xx__xxx_xxx_x : WelreLio.__x_x__xxx_x_______xxx_._x__xx___xxxx_xx____xx_.IPlatformUpdateLogic
     {
-        private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Logger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(DecodeString("!\u0014æÈãùöÈ\u0083ãÒ¬\u00AD¿\u00A0\u00ADË\u00AD\u0083\u008A,J\u007Fe{lACVo\u0018#7)\u0002\u0004\0\u0014Õ÷êôèÆæÞßÖ¥\u0084¹«\u008E", "^Ù%\u0018P¸\u0081EÈÁWg"));
+        private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Logger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(DecodeString("!\u0014æÈãùöÈ\u0083ãÒ¬\u00AD¿\u00A0\u00ADË\u00AD\u0083\u008A,J\u007Fe{lACVo\u0018#7)\u0002\u0004\0\u0014Õ÷êôèÆæÞßÖ¥\u0084¹«\u008E", "^Ù%\u0018P¸\u0081EÈÁWg"));
 
         public static readonly string _xxxxxx_xx_x____xx_xx_x = DecodeString("cV \u000E!;\u0008\u0006:\u0006\u0019åÿ÷ÑÅËÞÐÎí¯©½", "¡³\u0088YÜm");
 

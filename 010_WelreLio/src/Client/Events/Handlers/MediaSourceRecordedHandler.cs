@@ -51,7 +51,7 @@ namespace WelreLio.Client.Events.Handlers
 
         #region Fields
 
-        private static readonly ILogger Log = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(
+        private static readonly ILogger Log = __x__x____x_x__x__x_xx_x.GetLogger(
             DecodeString("5\0\n4\u000Fåâü·ãÈÜÐ\u0092\u0087«¥¹\u0096\u0088\u0099\u0091\u009Cqcea1rLGP1g\u0015:.\u0011\u00152\u000EõéìþðÁÅÆð¤\u0083¯¡½ª\u0084\u0085\u009DgugaewKBS", "íù:?,È7ç\u0017\u00A0\u008CÇ"));
 
         #endregion

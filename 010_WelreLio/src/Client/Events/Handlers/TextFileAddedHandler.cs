@@ -105,7 +105,7 @@ namespace WelreLio.Client.Events.Handlers
 
         #region Fields
 
-        private static readonly ILogger Log = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(DecodeString("", ""));
+        private static readonly ILogger Log = __x__x____x_x__x__x_xx_x.GetLogger(DecodeString("", ""));
 
         #endregion
 

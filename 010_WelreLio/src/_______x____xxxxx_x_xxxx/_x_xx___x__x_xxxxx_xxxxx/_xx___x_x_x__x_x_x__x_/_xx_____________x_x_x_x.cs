@@ -46,7 +46,7 @@ internal sealed class _xx_____________x_x_x_x : BrainEventHandler<_x_x_xxx_xxx__
         return new string(chars);
     }
 
-    private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.__x__xxxxx_xxx____x__x__(DecodeString(
+    private static readonly ILogger Logger = _xx_x_xxxxxxxx__x__x.GetLogger(DecodeString(
         "ÆñÅåÜÔÕ\u00ADä\u0092·\u00AD\u0083Ã°\u009AwkXvkCJFR60~\u0003?\u0016\u0007\0TÄåÿâäåßÆØ£¯£°²\u0097£\u0095¼aso\\rWOVJV24\0:\u0011\u0002",
         ""));
 }

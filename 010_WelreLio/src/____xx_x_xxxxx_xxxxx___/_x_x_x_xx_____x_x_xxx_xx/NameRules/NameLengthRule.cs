@@ -11,7 +11,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___._x_x_x_xx_____x_x_xxx_xx.NameRules
         private const int MaxNameLength = 1024;
 
         private static readonly ILogger Logger =
-            __x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(Decode(
+            __x__x__x_xxx_xxxx_x_x__.GetLogger(Decode(
                 "¼\u0087\u0093¿wmzt\u000Fk@DXj\u000F3-\u0001.\0\u0001\u0019äøøìæ\u0088ùÕÈ©ºþ\u009B·\u008B\u0087½\u009BolTvjDe]N$/=?)\u001D?\u0013\në",
                 "nËJd.ByÏ\u0082Æà\u0001ë="));
 

@@ -20,7 +20,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___._x_x_x_xx_____x_x_xxx_xx.NameRules
         private readonly IBrainFilePathResolverFactory _filePathResolverFactory;
 
         private static readonly ILogger Logger =
-            __x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(Decode(
+            __x__x__x_xxx_xxxx_x_x__.GetLogger(Decode(
                 "Y|~`[Q^Pk\u000F<(\u0004F+\u0017\tåÂüíÅÀÜÜÈºä\u0085¹¬\u008D\u009EÚ²m|ptvBz\\R6,#'?\u0006\t0\u0012àúîõéÁÙÁý¡³¯\u009C²\u0097\u008F\u0096\u008AiswA}PA",
                 "´tmvo5¥\u00ADiL?"));
 

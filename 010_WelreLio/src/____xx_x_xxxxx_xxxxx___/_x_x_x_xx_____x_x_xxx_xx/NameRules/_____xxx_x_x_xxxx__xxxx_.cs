@@ -111,7 +111,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___._x_x_x_xx_____x_x_xxx_xx.NameRules
         /// <summary>
         /// Gets the logger.
         /// </summary>
-        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(Decode("8(¯rãÊÀ\u00171Ù|rR7¡", "á#rÊ?µNPòv*²ñE%Ñ\u0098"));
+        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(Decode("8(¯rãÊÀ\u00171Ù|rR7¡", "á#rÊ?µNPòv*²ñE%Ñ\u0098"));
 
         #endregion Static
     }
@@ -359,7 +359,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___._x_x_x_xx_____x_x_xxx_xx.NameRules
         /// <summary>
         /// Gets the logger.
         /// </summary>
-        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.__x_x__xxx___x_xx_xx_xx(Decode("ILNpK!. {\u001F\u000C\u0018\u0014V;çùõÒÌÝÕÐÌ¬¸ªôµ\u0089\u009C\u009D\u008E+E}l@DFRi=;7\u001D\u0001\u0013\u000F<\u0012÷ïöêöÒÔàÚ±¢", "Á-\u001B\u0013\u0098W"));
+        private static readonly WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.ILogger Logger = WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__x__x__x_xxx_xxxx_x_x__.GetLogger(Decode("ILNpK!. {\u001F\u000C\u0018\u0014V;çùõÒÌÝÕÐÌ¬¸ªôµ\u0089\u009C\u009D\u008E+E}l@DFRi=;7\u001D\u0001\u0013\u000F<\u0012÷ïöêöÒÔàÚ±¢", "Á-\u001B\u0013\u0098W"));
 
         #endregion Static
     }

@@ -17,7 +17,7 @@ internal sealed class AttachmentNameTrimCheck : _x__x_x___xxxxxx_xxx__<WelreLio.
         _filePathResolverFactory = filePathResolverFactory;
     }
 
-    private readonly static WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Logger = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(DecodeString("x[_\u0003:.?3J(\u001D\u000Bå©ÊôèÂãßÌÚ¡¿½¯\u009BÇ¤\u0096\u008Dm~:RL_Q[W!\u001B;3\u0015\r\u001C\u0006\u001CçîÑñÁÕÏÖÈ¦¸¢\u009C¾\u0092\u008C½\u0095wovjvRT`Z1\"", "q>u\u0007\u001F*ºÍZ\u000C0Ï\u0084"));
+    private readonly static WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Logger = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(DecodeString("x[_\u0003:.?3J(\u001D\u000Bå©ÊôèÂãßÌÚ¡¿½¯\u009BÇ¤\u0096\u008Dm~:RL_Q[W!\u001B;3\u0015\r\u001C\u0006\u001CçîÑñÁÕÏÖÈ¦¸¢\u009C¾\u0092\u008C½\u0095wovjvRT`Z1\"", "q>u\u0007\u001F*ºÍZ\u000C0Ï\u0084"));
     public override void _xx_x_xxx__xxxx_xx_xx___(_xx_xx_x_xx__x_xxxx__x_ context, WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x_x__xx____xxxx___x__x attachment)
     {
         if (attachment.__x_xx___xx____xx_x_x___)

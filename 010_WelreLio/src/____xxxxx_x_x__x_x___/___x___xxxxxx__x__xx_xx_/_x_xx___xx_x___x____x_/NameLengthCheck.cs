@@ -48,7 +48,7 @@ internal sealed class NameLengthCheck : IntegrityCheck<WelreLio.Core.Model.Link>
         }
     }
 
-    private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Logger = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(DecodeString("ÊÍÉñÈ\u00A0¡¡ø\u009E\u008B\u0099\u0097×Ei{wTJ_W^2.:,r7\u000B\u0002\u0013\u000C¨ÁýõÉçÑÚÛ\u0081\u00AD§»¨\u0086\u009B\u0093\u009AwegcuI\\]", "Dål\u0008£\u0006)?"));
+    private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Logger = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(DecodeString("ÊÍÉñÈ\u00A0¡¡ø\u009E\u008B\u0099\u0097×Ei{wTJ_W^2.:,r7\u000B\u0002\u0013\u000C¨ÁýõÉçÑÚÛ\u0081\u00AD§»¨\u0086\u009B\u0093\u009AwegcuI\\]", "Dål\u0008£\u0006)?"));
     private static string DecodeString(string text, string key)
     {
         char seed = (char)(key[0] + key[1] + key[2] + key[3]);

@@ -8,7 +8,7 @@ namespace WelreLio.____xxxxx_x_x__x_x___.___x___xxxxxx__x__xx_xx_._x_xx___xx_x__
 {
     abstract class RestoreTombstonedEntityCheck<T> : IntegrityCheck<T> where T : WelreLio.Core.Model.SyncEntityBase
     {
-        private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Logger = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_(DecodeString("2\u0005\u00119ðèùù°æÃÁßï\u008C®¢¼\u00AD\u0085\u0086\u009Cfzfbd\n\u007FSJ+4`\u001C2\u0015\u000B\u001D\u0011\u001BÒâùùÑÝßÙÛ\u0081\u00AD§»¨\u0086\u009B\u0093\u009AwegcuI\\]", "ÂÎN\u0086\u0095ø§l~V"));
+        private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Logger = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(DecodeString("2\u0005\u00119ðèùù°æÃÁßï\u008C®¢¼\u00AD\u0085\u0086\u009Cfzfbd\n\u007FSJ+4`\u001C2\u0015\u000B\u001D\u0011\u001BÒâùùÑÝßÙÛ\u0081\u00AD§»¨\u0086\u009B\u0093\u009AwegcuI\\]", "ÂÎN\u0086\u0095ø§l~V"));
         protected abstract string GetItemName(IntegrityCheckContext context, T item);
         public override void Check(IntegrityCheckContext context, T item)
         {

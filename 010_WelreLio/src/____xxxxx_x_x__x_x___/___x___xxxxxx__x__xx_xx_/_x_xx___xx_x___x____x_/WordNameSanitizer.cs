@@ -9,7 +9,7 @@ namespace WelreLio.____xxxxx_x_x__x_x___.___x___xxxxxx__x__xx_xx_._x_xx___xx_x__
 {
     internal sealed class WordNameSanitizer : _x__x_x___xxxxxx_xxx__<WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._xx_xxx_x_xxxxxxx__x_x_>
     {
-        private static readonly ILogger Logger = __x__x____x_x__x__x_xx_x.____x_x_xxx___x_x_x__x_("WordApi");
+        private static readonly ILogger Logger = __x__x____x_x__x__x_xx_x.GetLogger("WordApi");
 
         public override void _xx_x_xxx__xxxx_xx_xx___(_xx_xx_x_xx__x_xxxx__x_ context, WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._xx_xxx_x_xxxxxxx__x_x_ word)
         {

@@ -10,7 +10,7 @@ namespace WelreLio.___x___________xx_x_xx._xx__xxx_x_x_____xxx_x__.____x____xx__
 internal sealed class BrainImageSettingCheck : _xx_x___x_xx_____xx__x_
 {
     private static readonly ILogger Logger =
-        _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Unmask("cV \u000E!;\u0008\u0006A5\u0012öî¼ÝÁÓÏüÒ·¯¶ª¶\u0092\u0094Ú¯byzk1kDGH+'7\u001F1\u0008\t'\u0012îýèþéàÊÆØ\u0089©º°»\u0091\u0083\u0085\u0081Tf}~", "WÉ3â"));
+        _xx___x_xx__x___x_x_x_x.GetLogger(Unmask("cV \u000E!;\u0008\u0006A5\u0012öî¼ÝÁÓÏüÒ·¯¶ª¶\u0092\u0094Ú¯byzk1kDGH+'7\u001F1\u0008\t'\u0012îýèþéàÊÆØ\u0089©º°»\u0091\u0083\u0085\u0081Tf}~", "WÉ3â"));
 
     private readonly _x_xxxxxx_x__xx_x__x___x _brainService;
     private readonly IBrainDataConnectionManager _connectionManager;

@@ -9,7 +9,7 @@ namespace WelreLio.___x___________xx_x_xx._xx__xxx_x_x_____xxx_x__.____x____xx__
 internal sealed class MissingFileCheck : _x__x_x______xxx_x____xx<__xx___x___x___xx_>
 {
     private static readonly ILogger Logger =
-        _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Unmask("£\u0096cOfzKG\u001EtQ7)}\u001E\0\u001C\u000E?\u0013ðîõëÉÓ×\u009Bè¢¹º«ñ«\u0084\u0087\u0088jdv^vJHuO6(3?3\0\u0002\u0007>àüîßóÐÎÕË©³·\u0081½\u0090\u0081", "DÀÄ.Å\u0099º³þn"));
+        _xx___x_xx__x___x_x_x_x.GetLogger(Unmask("£\u0096cOfzKG\u001EtQ7)}\u001E\0\u001C\u000E?\u0013ðîõëÉÓ×\u009Bè¢¹º«ñ«\u0084\u0087\u0088jdv^vJHuO6(3?3\0\u0002\u0007>àüîßóÐÎÕË©³·\u0081½\u0090\u0081", "DÀÄ.Å\u0099º³þn"));
 
     private readonly IBrainFilePathResolverFactory _pathResolverFactory;
     private readonly IClientLogic _clientLogic;

@@ -7,7 +7,7 @@ namespace WelreLio.___x___________xx_x_xx._xx__xxx_x_x_____xxx_x__.____x____xx__
 internal sealed class SourceReferenceCheck : _x__x_x______xxx_x____xx<____x_xx_x__x__x_x___x>
 {
     private static readonly ILogger Logger =
-        _xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(Unmask("øÛß\u0083º®¿³Ê¨\u009D\u008Bd&KwiEb\\M% <<(\u001AD%\u0019\u000CíþºÖËÚÃÞÐ¢\u008F²¶\u0084\u0086\u008B\u0097\u008F@zvtU{@CO'.\u00168\u0014\u0006'\u001B\u0008æíãñëßùÕÈ©", "0\u00854Â)\t0\u0005E\u0093ÕñC"));
+        _xx___x_xx__x___x_x_x_x.GetLogger(Unmask("øÛß\u0083º®¿³Ê¨\u009D\u008Bd&KwiEb\\M% <<(\u001AD%\u0019\u000CíþºÖËÚÃÞÐ¢\u008F²¶\u0084\u0086\u008B\u0097\u008F@zvtU{@CO'.\u00168\u0014\u0006'\u001B\u0008æíãñëßùÕÈ©", "0\u00854Â)\t0\u0005E\u0093ÕñC"));
 
     public override void _xxxx__xxx_x_xx__x__x__(_x_xx_x___xx_x__xx_xxx context,
         ____x_xx_x__x__x_x___x model)

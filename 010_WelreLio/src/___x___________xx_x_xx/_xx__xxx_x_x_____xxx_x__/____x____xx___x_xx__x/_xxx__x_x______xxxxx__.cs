@@ -164,7 +164,7 @@ namespace WelreLio.___x___________xx_x_xx._xx__xxx_x_x_____xxx_x__.____x____xx__
         }
 
         private static readonly WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___.ILogger Logger =
-            WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x._xx_x___x_x__x_____xxx_(
+            WelreLio._x_______xxx_xxx__x_x_._xx__x_xxx________x_x___._xx___x_xx__x___x_x_x_x.GetLogger(
                 DecodeString(
                     "óÆÐþ±«¸¶ñ¥\u0082\u0086\u009E-Npl~oC@^%;9#'K8\u0012\têû¡ÓðÔßËí¨¨»²´\u0097¤\u0090\u0095eCoa}jDE]X4$ \"6\u0008\u0003\u001C", "µXÈÐÑO'¡"
                 ));

@@ -68,7 +68,7 @@ internal sealed class FilesTargetCheckTask : _x____x______x_xx_x
         return new string(chars);
     }
 
-    private static readonly ILogger Logger = _x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(DecodeString("ÙüþàÛÑÞÐë\u008F¼¨\u0084Æ«\u0097\u0089dE}nDO]_I=e\u00068\u0013\u000C\u001D[1êùâññÁåÛÖ§\u009D¸¸«\u0082\u0084\u0087¾c}q^pQITH(<6\u0002<\u0017\0", "Íã'´V\"\u0013"));
+    private static readonly ILogger Logger = _x_xxxx_xxxxxxxxx_x__x_x.GetLogger(DecodeString("ÙüþàÛÑÞÐë\u008F¼¨\u0084Æ«\u0097\u0089dE}nDO]_I=e\u00068\u0013\u000C\u001D[1êùâññÁåÛÖ§\u009D¸¸«\u0082\u0084\u0087¾c}q^pQITH(<6\u0002<\u0017\0", "Íã'´V\"\u0013"));
 
     private sealed class ProcessFilesTask : __xxx__x__x___x___x_
     {

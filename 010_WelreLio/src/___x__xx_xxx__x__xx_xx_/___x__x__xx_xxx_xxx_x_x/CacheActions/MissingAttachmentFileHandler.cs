@@ -52,5 +52,5 @@ internal sealed class MissingAttachmentFileHandler : _x___xx____xx__x__x__x_<Wel
         return new string(chars);
     }
 
-    private static readonly ILogger Logger = _x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(DecodeString("öÁÕõÌ¤¥½ô¢\u0087\u009D\u0093ÓAmg{hF[SZ6\"& N3\u000F\u0006\u0017ð¤ÜñìÕÄÚÜ\u0084\u00A0¼²\u009F\u0091\u0098\u0092\u0099jduyjaMG[\u0008&;3:\u0016\u0002\u0006\0Ôæýþ", "Äw[\u000BÆ\u001DñÀ&~"));
+    private static readonly ILogger Logger = _x_xxxx_xxxxxxxxx_x__x_x.GetLogger(DecodeString("öÁÕõÌ¤¥½ô¢\u0087\u009D\u0093ÓAmg{hF[SZ6\"& N3\u000F\u0006\u0017ð¤ÜñìÕÄÚÜ\u0084\u00A0¼²\u009F\u0091\u0098\u0092\u0099jduyjaMG[\u0008&;3:\u0016\u0002\u0006\0Ôæýþ", "Äw[\u000BÆ\u001DñÀ&~"));
 }

@@ -40,7 +40,7 @@ internal sealed class OrphanedSourceCleanupHandler : _x___xx____xx__x__x__x_<Wel
         return true;
     }
 
-    private static readonly ILogger Logger = _x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(DecodeString("u@JtO%\"<w#\u0008\u001C\u0010RÇëåùÖÈÙÑÜ°\u00A0¤®ð±\u008D\u0080\u0091q']~mVE]]\u0002)#33\0\n\0<öâàáÏÌßÃÛÚ\u0082¬\u00A0º«\u0087\u0084\u0092\u0099td`bvHC\\", "=+\u008C,ðñ8â\u00038\u0089P[i"));
+    private static readonly ILogger Logger = _x_xxxx_xxxxxxxxx_x__x_x.GetLogger(DecodeString("u@JtO%\"<w#\u0008\u001C\u0010RÇëåùÖÈÙÑÜ°\u00A0¤®ð±\u008D\u0080\u0091q']~mVE]]\u0002)#33\0\n\0<öâàáÏÌßÃÛÚ\u0082¬\u00A0º«\u0087\u0084\u0092\u0099td`bvHC\\", "=+\u008C,ðñ8â\u00038\u0089P[i"));
 
     private static string DecodeString(string encoded, string keySource)
     {

@@ -29,5 +29,5 @@ internal sealed class RefreshDirectoryInfoCacheAction : RefreshCacheAction<Welre
 	}
 
 	private readonly WelreLio._x_x___xxx_xx___xxx__x_._x_x__xx_xx_xxxx_xxx_xxx _fileService;
-	private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Decode("æÑ¥\u0085¼´µ\u008DÄ²\u0097rb Q}WKxVK#*&2\u0016\u0010^#\u001Föçà´äÅßÂÄ\u0085¿¦¸\u0083\u008F\u0083\u0090\u0092pBv]ASO|R7/6*6\u0012\u0014 \u001Añâ", "X\u0083úÛ%\\÷)ñx\u0001\nå\u0088"));
+	private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(Decode("æÑ¥\u0085¼´µ\u008DÄ²\u0097rb Q}WKxVK#*&2\u0016\u0010^#\u001Föçà´äÅßÂÄ\u0085¿¦¸\u0083\u008F\u0083\u0090\u0092pBv]ASO|R7/6*6\u0012\u0014 \u001Añâ", "X\u0083úÛ%\\÷)ñx\u0001\nå\u0088"));
 }

@@ -60,7 +60,7 @@ internal sealed class RefreshKuduFileInfoCacheAction : CacheAction<WelreLio._x_x
 
 	private readonly WelreLio._x_x___xxx_xx___xxx__x_._x__x__xx___x_xx__x__.IBrainFilePathResolverFactory _pathResolverFactory;
 
-	private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Decode("[~xfYSP.i\r:.\u0006D5\u0019\u000BçÄúïÇÎÂÞÊ¼â\u0087»\u0092\u0083\u009CØ´i`v}@DnBI%(:4\u0005\t\u001A;\u001DîïÕùëÇäÚÏ§®¢¾ª\u009C¸\u0092\u0089i", "\rÀéWÕXD"));
+	private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(Decode("[~xfYSP.i\r:.\u0006D5\u0019\u000BçÄúïÇÎÂÞÊ¼â\u0087»\u0092\u0083\u009CØ´i`v}@DnBI%(:4\u0005\t\u001A;\u001DîïÕùëÇäÚÏ§®¢¾ª\u009C¸\u0092\u0089i", "\rÀéWÕXD"));
 
 	private sealed class RenameFileOperation : __xxx__x__x___x___x_ {
 		private readonly WelreLio._x_x___xxx_xx___xxx__x_._xx_____x_x_xxxx_x__xx__ _operationHost;

@@ -10,7 +10,7 @@ namespace WelreLio.___x_xx_xx_xx_xx_x___x__._x_x_xxxxxxx__x__xx_xxx_.____x_xx___
 {
     internal sealed class _xx____x__xx__xxxxx__x_ : _x__x___xx__x__x_xx__xx_<__xxx_xx_x____x_xxxx__x_._xx___xx___xx___x__x__xx>
     {
-        private static readonly ILogger Logger = __xxxx__xxx__xx____xxx_._x_____x_xxxxx__xxx_xx(Decode("", "y6#ï\u000Cî#Ï\u0097\u0085"));
+        private static readonly ILogger Logger = __xxxx__xxx__xx____xxx_.GetLogger(Decode("", "y6#ï\u000Cî#Ï\u0097\u0085"));
 
         private readonly IDependencyResolver _dependencyResolver;
         private readonly _xxx_x__xx__xx_x_x__xxxx _service;

@@ -13,7 +13,7 @@ namespace WelreLio.___xx__xxx____xx_xxx___._xxx_xxxx__xx_x_x_____x_.SyncHandlers
     internal abstract class DeletedItemSyncHandler<T> : ___x_x_______x__x___x___<T> where T : _x___x__xxx_xx_x____xx__
     {
         private static readonly ILogger
-            Log = ___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(Unscramble("", "Õª\u0090N"));
+            Log = ___x__xx_x_____x__x_x.GetLogger(Unscramble("", "Õª\u0090N"));
 
         protected abstract string GetItemLabel(___x_____x_______x__x context, T item);
 
@@ -124,7 +124,7 @@ namespace WelreLio.___xx__xxx____xx_xxx___._xxx_xxxx__xx_x_x_____x_.SyncHandlers
 
     internal sealed class EntryTypeSyncHandler : ___x_x_______x__x___x___<_xxxx__xxx__xxxxxxx_x>
     {
-        private static readonly ILogger Log = ___x__xx_x_____x__x_x._xxxxx_x___xxxx_x(Unscramble("", "n©oI\u001DV"));
+        private static readonly ILogger Log = ___x__xx_x_____x__x_x.GetLogger(Unscramble("", "n©oI\u001DV"));
 
         private readonly _xxx_x__xx__xxx_xx____x _service;
 

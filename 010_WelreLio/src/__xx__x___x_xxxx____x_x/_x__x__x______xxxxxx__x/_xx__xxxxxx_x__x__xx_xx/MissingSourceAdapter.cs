@@ -40,7 +40,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x._x__x__x______xxxxxx__x._xx__xxxxxx_x
             return new string(chars);
         }
 
-        private static readonly ILogger Logger = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(
+        private static readonly ILogger Logger = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(
             Unmask("òÅÑù°¨¹¹ð¦\u0083\u0081\u009F,Mqc\u007FlBG_&:&\"$J?\u0013\nëô\u00A0ÐñÓÞÈùË²¬·³\u008F\u008C\u009E\u0083·bIuoC`^C[\">:.\u0018<\u000E\u0005\u0016", ""));
     }
 }

@@ -97,6 +97,6 @@ namespace WelreLio.__xx__x___x_xxxx____x_x._x__x__x______xxxxxx__x._xx__xxxxxx_x
         {
         }
 
-        private static readonly ILogger Logger = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(Unmask("", "Ñò~\u0083"));
+        private static readonly ILogger Logger = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(Unmask("", "Ñò~\u0083"));
     }
 }

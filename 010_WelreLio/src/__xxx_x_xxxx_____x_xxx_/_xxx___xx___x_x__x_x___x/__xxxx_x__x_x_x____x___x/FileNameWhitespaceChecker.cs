@@ -67,7 +67,7 @@ internal sealed class FileNameWhitespaceChecker : _xx_xxx___x__xxxx_xxxx_x<_____
         }
     }
 
-    private static readonly ILogger Log = ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Decrypt("±\u0084\u0096¸phyy0fCA_o\u000C.\"<-\u0005\u0006\u001Cçõçáå\u008DþÐËÔµã\u009Dµ\u0094\u0088\u009C\u009E\u009AQe}oGZ@V] \u000F;;\u0013\t\u000C\u0002\u0018öøÖøÔÆçÛÈ¦\u00AD£±«\u009F¹\u0095\u0088h", "v<Ó_\u007FÐvD2þCp1"));
+    private static readonly ILogger Log = ____x_xxx__xx_x___xxx_x.GetLogger(Decrypt("±\u0084\u0096¸phyy0fCA_o\u000C.\"<-\u0005\u0006\u001Cçõçáå\u008DþÐËÔµã\u009Dµ\u0094\u0088\u009C\u009E\u009AQe}oGZ@V] \u000F;;\u0013\t\u000C\u0002\u0018öøÖøÔÆçÛÈ¦\u00AD£±«\u009F¹\u0095\u0088h", "v<Ó_\u007FÐvD2þCp1"));
 
     sealed class RenameFileChangeProcessor : _x___xx________x___x_x_
     {

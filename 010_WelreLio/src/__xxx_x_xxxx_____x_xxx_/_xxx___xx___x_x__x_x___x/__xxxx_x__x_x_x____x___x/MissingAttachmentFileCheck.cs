@@ -9,7 +9,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxx___xx___x_x__x_x___x.__xxxx_x__x_
 
 internal sealed class MissingAttachmentFileCheck : _xx_xxx___x__xxxx_xxxx_x<_____xx_xx_xxx___xx_x> {
     private static readonly ILogger Log =
-        ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecryptString("ÀóÇëÂÖ×«â\u0090µ\u0093\u008DÁ²\u009CqmZtUMHDT02|\r\u0001\u0014\u0005\u0006RÎãâëöÈÊòÒ®¬\u0091£ª\u0084\u008F\u009B\u0097ggdS\u007FQMzT5-($4\u0010\u0012&\u0018óì", ""));
+        ____x_xxx__xx_x___xxx_x.GetLogger(DecryptString("ÀóÇëÂÖ×«â\u0090µ\u0093\u008DÁ²\u009CqmZtUMHDT02|\r\u0001\u0014\u0005\u0006RÎãâëöÈÊòÒ®¬\u0091£ª\u0084\u008F\u009B\u0097ggdS\u007FQMzT5-($4\u0010\u0012&\u0018óì", ""));
 
     private readonly IBrainFilePathResolverFactory _pathResolverFactory;
     private readonly IClientLogic _clientLogic;

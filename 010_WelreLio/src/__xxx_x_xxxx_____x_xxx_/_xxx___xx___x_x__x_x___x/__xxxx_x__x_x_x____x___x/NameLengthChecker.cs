@@ -51,5 +51,5 @@ internal sealed class NameLengthChecker : IntegrityCheck<WelreLio.Core.Model.Lin
         return new string(chars);
     }
 
-    private static readonly ILogger Log = ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(Decrypt("#\u0016àÎáûÈÆ\u0081õÒ¶®ü\u009D\u0081\u0093\u008F¼\u0092pnukISW\u001Bh\"9:+q*\u0004\u001A\u0010ÌèýòÚÄØÒó¯¼ª±¯\u008D\u009F\u008B\u00AD`{d", "VæGòf©¢<\u0086l#"));
+    private static readonly ILogger Log = ____x_xxx__xx_x___xxx_x.GetLogger(Decrypt("#\u0016àÎáûÈÆ\u0081õÒ¶®ü\u009D\u0081\u0093\u008F¼\u0092pnukISW\u001Bh\"9:+q*\u0004\u001A\u0010ÌèýòÚÄØÒó¯¼ª±¯\u008D\u009F\u008B\u00AD`{d", "VæGòf©¢<\u0086l#"));
 }

@@ -8,7 +8,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxx___xx___x_x__x_x___x.__xxxx_x__x_
 internal sealed class _________x___x__xx___xxx : _xx_xxx___x__xxxx_xxxx_x<_xx_xx_x__x___xx____x_>
 {
     private static readonly ILogger Log =
-        ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecryptString("FqEe\\TU-d\u00127-\u0003C0\u001AöèÙùêÀËÁÓµ±á\u0082¼\u0097\u0080\u0081×La|etJLqX,\" 1=\u0011/\u0007\u001D\u0011òÞûîÐÊÕóß±\u00AD\u009A´\u0095\u008D\u0088\u0084\u0094quG{RC", "=½à6\u0013~XE§"));
+        ____x_xxx__xx_x___xxx_x.GetLogger(DecryptString("FqEe\\TU-d\u00127-\u0003C0\u001AöèÙùêÀËÁÓµ±á\u0082¼\u0097\u0080\u0081×La|etJLqX,\" 1=\u0011/\u0007\u001D\u0011òÞûîÐÊÕóß±\u00AD\u009A´\u0095\u008D\u0088\u0084\u0094quG{RC", "=½à6\u0013~XE§"));
 
     public override void ___xx_x___xx_x__x__x___x(_xx_xxx_x___xxx___x_x_xx context, _xx_xx_x__x___xx____x_ item)
     {

@@ -10,7 +10,7 @@ namespace WelreLio.__xxx_x_xxxx_____x_xxx_._xxx___xx___x_x__x_x___x.__xxxx_x__x_
 internal sealed class _______xx_x_x__x_xxxxx__ : _x_xx___xx_x__x_xx_x_x_
 {
     private static readonly ILogger Log =
-        ____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecryptString("ÖáõÕìÄÅÝ\u0094\u0082§½³ó\u00A0\u008A\u0086\u0098Hf{szVBF@n\u0013/&7\u0010D<\u0011\u000CõäúüêÆÝÒê\u00AD£¦½\u0089\u009C«\u0097\u0089dE}nDO]_I=\u001F3*\u000B", ""));
+        ____x_xxx__xx_x___xxx_x.GetLogger(DecryptString("ÖáõÕìÄÅÝ\u0094\u0082§½³ó\u00A0\u008A\u0086\u0098Hf{szVBF@n\u0013/&7\u0010D<\u0011\u000CõäúüêÆÝÒê\u00AD£¦½\u0089\u009C«\u0097\u0089dE}nDO]_I=\u001F3*\u000B", ""));
 
     private readonly GuiEvents _service;
     private readonly IBrainDataConnectionManager _connectionManager;

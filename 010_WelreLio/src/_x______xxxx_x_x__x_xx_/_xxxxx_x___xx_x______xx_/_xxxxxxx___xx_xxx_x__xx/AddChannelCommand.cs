@@ -9,7 +9,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxxx_x___xx_x______xx_._xxxxxxx___x
 {
     internal sealed class AddChannelCommand : _xx__x__x__x_xx__xx_xx_x<__xx__xxx_xx___xxxxx___x>
     {
-        private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(
+        private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.GetLogger(
             Decrypt("ÏÊÌòÅß¬¢ý\u0099\u008E\u009A\u008AØ¹dxrSO\\JQO-?+w4\u0006\u001D\u001E\u000F\u00ADÃýôúÁÌØú¶½±´¶\u0088\u0089\u009D\u008ELh}rZDXRs/<*1/\r\u001F\u000B-áôå", ""));
 
         private readonly IDependencyResolver _dependencyResolver;

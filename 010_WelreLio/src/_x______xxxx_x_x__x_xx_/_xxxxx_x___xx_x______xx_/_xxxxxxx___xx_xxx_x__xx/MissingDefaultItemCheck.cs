@@ -41,7 +41,7 @@ internal sealed class MissingDefaultItemCheck : _x_x_x_xxxxxx_x_x_xxxx
             return new string(chars);
         }
 
-               private static readonly ILogger Log = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Decode("í¨¢\u008C§½\u008A\u0084ß»ouk;XB^PqQ2(3)\u000B\u001D\tY*äÿøé\u008FåÆÅÎ\u00AD¥µ\u0091\u008F\u008A\u008B¡\u0094k~uqTcOA]\n$%=8\u0014\u0004\0\u0002Öèãü", "¿¿Ü]\u00A0ÌÕL"));
+               private static readonly ILogger Log = __x_xx__x_x____x____x_x_.GetLogger(Decode("í¨¢\u008C§½\u008A\u0084ß»ouk;XB^PqQ2(3)\u000B\u001D\tY*äÿøé\u008FåÆÅÎ\u00AD¥µ\u0091\u008F\u008A\u008B¡\u0094k~uqTcOA]\n$%=8\u0014\u0004\0\u0002Öèãü", "¿¿Ü]\u00A0ÌÕL"));
 
                private sealed class RecreateDefaultItemFix : _x_xx___xxxxx__xx__x_xx {
 

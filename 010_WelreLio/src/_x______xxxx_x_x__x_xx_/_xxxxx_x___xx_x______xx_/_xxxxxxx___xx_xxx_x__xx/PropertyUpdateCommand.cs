@@ -9,7 +9,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxxx_x___xx_x______xx_._xxxxxxx___x
 {
     internal abstract class PropertyUpdateCommand<T> : EntityFixer<T> where T : WelreLio.Core.Model.SyncEntityBase
     {
-        private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(
+        private static readonly ILogger Logger = __x_xx__x_x____x____x_x_.GetLogger(
             Decrypt("¸Á¡½²ÈÌ»»\u00A0íçÅãñ×ÎÈÞÔÞÔÄÈÀØÚäé×ÉØÙà÷ÍÌÃÆæÁÃÃÇÄ»ÄùøëÅúøúÄöüùðÁÊÛØòøÙäòÁÕÌ¦¦ÒÁÀÑÌ÷¶¨£§Ä\u008A\u0085¿¹¹¿ÄÊÐÆÑÆÌËÆÇ°ç×Äøèúúñûðâäôôõ¯í×Ñà·àë·Ú¸Ø÷ÐüЭ¶·ä£¥Îü°··¼¶´°¸â¨ÿÍÖíÁÙÅÔÿééîõÍÒïÙöÉß¯íÄ¬¸ÓÈïèíîäæÍ³ìðþìºÕÚÝåðæøéÞÌóí¹ãïûì ·Ëúßæüäûêöëøæô\u0082¤§ë¾òÜ®ØÉØÏÓïîØº", "")
         );
 

@@ -4,7 +4,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxxx_x___xx_x______xx_._xxxxxxx___x
     internal sealed class ______x__xxx_____x_x___x : _xx__x__x__x_xx__xx_xx_x<global::WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxxx___xxx_x_xx___x__x>
     {
         private static readonly global::WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger _logger =
-            global::WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Decrypt("¦\u0091dJ}wtJ\u0005qV2\"`\u0011=\u0017\u000B8\u0016\u000BãêæòÖÐ\u009Eãß¶§\u00A0ô¬\u0081\u009C\u0085\u0094kkP{MMAR\\6\u000E$<\u000E\u0013=\u001A\tñéôÜþÒÌýÕ¶¬·¥·\u0091\u0095§\u009Bqb", ""));
+            global::WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(Decrypt("¦\u0091dJ}wtJ\u0005qV2\"`\u0011=\u0017\u000B8\u0016\u000BãêæòÖÐ\u009Eãß¶§\u00A0ô¬\u0081\u009C\u0085\u0094kkP{MMAR\\6\u000E$<\u000E\u0013=\u001A\tñéôÜþÒÌýÕ¶¬·¥·\u0091\u0095§\u009Bqb", ""));
         public override void __xx____x_x_x_x___xx_xx_(_x_x_x__xx____xxxx_ context, global::WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xxxxx___xxx_x_xx___x__x item)
         {
             Guid? sourceId = item.SourceId;

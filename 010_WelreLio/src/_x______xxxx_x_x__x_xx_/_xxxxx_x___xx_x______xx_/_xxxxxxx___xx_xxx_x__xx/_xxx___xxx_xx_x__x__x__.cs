@@ -6,7 +6,7 @@ namespace WelreLio._x______xxxx_x_x__x_xx_._xxxxx_x___xx_x______xx_._xxxxxxx___x
         private readonly _xx__x_xx_xxxx_xx___xx _fileService;
         private readonly global::WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_ _settings;
         private static readonly global::WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger _logger =
-            global::WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Decrypt("\u008A\u008D\u0089±\u0088c`~9]J^V\u0014\u0005);7\u0014\n\u001F\u0017\u001Eòîúì²÷ËÂÓÌè\u0080½¨\u0091\u0080\u009E\u0090¸oaqZV]QTV()=.%\t\u001B\u00174êÿ÷þÒÎÚÌè¢¹º", ""));
+            global::WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(Decrypt("\u008A\u008D\u0089±\u0088c`~9]J^V\u0014\u0005);7\u0014\n\u001F\u0017\u001Eòîúì²÷ËÂÓÌè\u0080½¨\u0091\u0080\u009E\u0090¸oaqZV]QTV()=.%\t\u001B\u00174êÿ÷þÒÎÚÌè¢¹º", ""));
         public _xxx___xxx_xx_x__x__x__(global::WelreLio.___xx_x_x_x_x__xx____x__._x_xx__xx__x___x___x_x_.IBrainFilePathResolverFactory pathResolverFactory, _xx__x_xx_xxxx_xx___xx fileService, global::WelreLio.___xx_x_x_x_x__xx____x__._xxx__xx_x_xxx_x__xxx_x_ settings)
         {
             _pathResolverFactory = pathResolverFactory;

@@ -7,7 +7,7 @@ using WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x;
 internal abstract class DeletionRecordFixer<T> : EntityFixer<T>
     where T : WelreLio.Core.Model.SyncEntityBase
 {
-    private static readonly ILogger Logger = _xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(Unscramble("¦\u0091dJ}wtJ\u0005qV2\"`\u0011=\u0017\u000B8\u0016\u000BãêæòÖÐ\u009Eãß¶§\u00A0ô¨\u0086\u0099\u0097\u0091lhGuLJ\\BR*.\u00168\u0014\u0006'\u001B\u0008æíãñëßùÕÈ©", ""));
+    private static readonly ILogger Logger = _xxxx__x____x____xxx_x_.GetLogger(Unscramble("¦\u0091dJ}wtJ\u0005qV2\"`\u0011=\u0017\u000B8\u0016\u000BãêæòÖÐ\u009Eãß¶§\u00A0ô¨\u0086\u0099\u0097\u0091lhGuLJ\\BR*.\u00168\u0014\u0006'\u001B\u0008æíãñëßùÕÈ©", ""));
     protected abstract string GetDisplayName(RepairContext context, T item);
     public override void Fix(RepairContext context, T item)
     {

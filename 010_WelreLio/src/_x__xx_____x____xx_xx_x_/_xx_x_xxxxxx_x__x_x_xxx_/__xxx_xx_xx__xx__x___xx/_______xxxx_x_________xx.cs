@@ -6,7 +6,7 @@ using WelreLio._xxxxx_xxxx__x_xx____x;
 using WelreLio._xxxxx_xxxx__x_xx____x.__x__xx__x_xxxxxx_xx__x;
 internal sealed class _______xxxx_x_________xx : __xxx_xxxx__xxxxxx___xxx<_x_x__xxxx_xxxx_____x>
 {
-    private static readonly ILogger Logger = _xxxx__x____x____xxx_x_.____xxxxx_x__x_x_xx__xx(Unscramble("üÇÓÿ¶ª»·Î¤\u0081\u0087\u0099*OsmAn@AY$88,&H9\u0015\u0008éú¾ÞðÓÍßÓ¥\u009C¶¦¸\u00A0\u008A\u0086\u0098Hf{szVBF@\u0014&=>", ",C2\u0007þôà"));
+    private static readonly ILogger Logger = _xxxx__x____x____xxx_x_.GetLogger(Unscramble("üÇÓÿ¶ª»·Î¤\u0081\u0087\u0099*OsmAn@AY$88,&H9\u0015\u0008éú¾ÞðÓÍßÓ¥\u009C¶¦¸\u00A0\u008A\u0086\u0098Hf{szVBF@\u0014&=>", ",C2\u0007þôà"));
     private readonly __xx_x___x_x___xx_x__xx service;
     public _______xxxx_x_________xx(__xx_x___x_x___xx_x__xx service)
     {

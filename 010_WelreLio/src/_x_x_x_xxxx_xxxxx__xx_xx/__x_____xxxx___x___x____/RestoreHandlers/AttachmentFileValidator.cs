@@ -29,7 +29,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x_____xxxx___x___x____.RestoreHand
 
         private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger
             Logger =
-                WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(
+                WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(
                     Unscramble("$\0\u001C\u0012^ããáºàÜÛ×Þ¬¦··\u0094Ç", "`\t0©/n\u0094"));
 
         public override void _____xxxx_xxx_x__xx_xxxx(___x___x_x__xxxx__xx__x_ context,

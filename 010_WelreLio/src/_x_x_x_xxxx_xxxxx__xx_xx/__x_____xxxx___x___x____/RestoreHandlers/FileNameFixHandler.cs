@@ -13,7 +13,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x_____xxxx___x___x____.RestoreHand
 
         private readonly WelreLio._x__x__xx_______xxxxx__x.___xxx_x__xx_xx___x_x_.IBrainFilePathResolverFactory _pathResolverFactory;
 
-        private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Logger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(Decode("", "èÐ*^3\\"));
+        private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Logger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(Decode("", "èÐ*^3\\"));
 
         public FileNameFixHandler(WelreLio.Core.IDependencyResolver dependencyResolver, WelreLio._x__x__xx_______xxxxx__x.__x_x___xxxxxx_xxxx_xx notifier, WelreLio._x__x__xx_______xxxxx__x.______x___x_______x__ fileService, WelreLio._x__x__xx_______xxxxx__x.___xxx_x__xx_xx___x_x_.IBrainFilePathResolverFactory pathResolverFactory)
         {

@@ -2,7 +2,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x_____xxxx___x___x____.RestoreHand
 {
     internal abstract class MissingEntityRestoreHandler<T> : WelreLio.Client.Database.Repair.EntityFixer<T> where T : WelreLio.Core.Model.SyncEntityBase
     {
-        private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Logger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(MissingEntityRestoreHandler<T>.Decode("\u0097¢´\u009A\u00AD\u0087\u0084\u009AÕ@ec}1bL@Z\u000B'$29\u0017\u0005\u0007\u0003¯Üîåö×\u0085û×¶¦¢¼¸·\u0085\u009C\u009Assa{ygKEYv(91<\u0010\0\u0004\u000E*äÿø", "È'H\u008B*íêX7áy%\u008C"));
+        private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger Logger = WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(MissingEntityRestoreHandler<T>.Decode("\u0097¢´\u009A\u00AD\u0087\u0084\u009AÕ@ec}1bL@Z\u000B'$29\u0017\u0005\u0007\u0003¯Üîåö×\u0085û×¶¦¢¼¸·\u0085\u009C\u009Assa{ygKEYv(91<\u0010\0\u0004\u000E*äÿø", "È'H\u008B*íêX7áy%\u008C"));
 
         private static string Decode(string encoded, string key)
         {

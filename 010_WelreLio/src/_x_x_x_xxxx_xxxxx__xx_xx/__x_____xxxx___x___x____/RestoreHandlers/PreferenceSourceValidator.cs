@@ -8,7 +8,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x_____xxxx___x___x____.RestoreHand
     {
         private static readonly WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.ILogger
             Logger =
-                WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx._x_xx_x__x_x_xxx___xxxxx(
+                WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___._x___xxxx_x_____xxx.GetLogger(
                     Unscramble(
                         "n)-\r$<\r\u0005\\:ïõë»ØÂÞÐñÑ²¨³©\u008B\u009D\u0089Ùªg~\u007Fh\u000CdYDM,\"4\u0019\0\u0004\n\u0018\u0019åù×ïÅÉÚæÓ¶¸²½\u009B\u0087\u0099\u0095²m~t\u007FmOYMo#:;",
                         "n3h0ÂÓï\u001C¼ïK"));

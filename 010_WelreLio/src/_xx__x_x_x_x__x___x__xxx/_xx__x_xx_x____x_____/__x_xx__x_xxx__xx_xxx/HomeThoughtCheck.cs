@@ -10,7 +10,7 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx._xx__x_xx_x____x_____.__x_xx__x_xxx_
 
 internal sealed class HomeThoughtCheck : __x__xx_xx__x_x___xx
 {
-    private static readonly ILogger Logger = ___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Decode("", "\u0097\u0016x©"));
+    private static readonly ILogger Logger = ___x__xxxxxx_x_x_xx_xx.GetLogger(Decode("", "\u0097\u0016x©"));
 
     private readonly _xxx____xx____x____xxxxx _service;
 

@@ -10,7 +10,7 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx._xx__x_xx_x____x_____.__x_xx__x_xxx_
 
 internal sealed class MissingAttachmentFileCheck : __x_x_x_x__x__xxx____<_xx_x___x_______xxx__>
 {
-    private static readonly ILogger Logger = ___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Decode("vAUuL$%=t\"\u0007\u001D\u0013SÀêæøéÉÚÐÛ±£¥¡ñ²\u008C\u0087\u0090p$\\qlUDZ\\\u0004 <2\u001F\u0011\u0018\u0012\u0019éåêøéàÊÆØ\u0089©º°»\u0091\u0083\u0085\u0081Tf}~", "L)Jb\u0011\u008CM"));
+    private static readonly ILogger Logger = ___x__xxxxxx_x_x_xx_xx.GetLogger(Decode("vAUuL$%=t\"\u0007\u001D\u0013SÀêæøéÉÚÐÛ±£¥¡ñ²\u008C\u0087\u0090p$\\qlUDZ\\\u0004 <2\u001F\u0011\u0018\u0012\u0019éåêøéàÊÆØ\u0089©º°»\u0091\u0083\u0085\u0081Tf}~", "L)Jb\u0011\u008CM"));
 
     private readonly IBrainFilePathResolverFactory _filePathResolverFactory;
 

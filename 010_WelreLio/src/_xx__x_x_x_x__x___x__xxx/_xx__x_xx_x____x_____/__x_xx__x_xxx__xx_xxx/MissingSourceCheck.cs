@@ -8,7 +8,7 @@ namespace WelreLio._xx__x_x_x_x__x___x__xxx._xx__x_xx_x____x_____.__x_xx__x_xxx_
 
 internal sealed class MissingSourceCheck : __x_x_x_x__x__xxx____<_x_x_x_xxxxx__x_xxx___x_>
 {
-    private static readonly ILogger Logger = ___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(Decode("", "\u001B¯AÀl»Uã"));
+    private static readonly ILogger Logger = ___x__xxxxxx_x_x_xx_xx.GetLogger(Decode("", "\u001B¯AÀl»Uã"));
 
     public override void _xx___x__x___x_x____x_x(_xxxxx_xxxx__xxx___xx__ context, _x_x_x_xxxxx__x_xxx___x_ entity)
     {

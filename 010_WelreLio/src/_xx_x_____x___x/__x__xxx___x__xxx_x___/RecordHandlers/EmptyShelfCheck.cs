@@ -19,7 +19,7 @@ namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___.RecordHandlers
             _connectionManager = connectionManager;
         }
 
-        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeString("\"\u0015áÉàøÉÉ\u0080öÓ±¯ÿ\u009C¾\u0092\u008C½\u0095wovjvRT\u001Ao#:;$p(\u0005\0\tèæèÞòÉÎæÑ¯²©½¨§\u008B\u0085\u0099Iizp{QCEAk'>?", "\u008Fä\u0095lü\\õØ×Þ"));
+        private static readonly WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.ILogger Log = WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeString("\"\u0015áÉàøÉÉ\u0080öÓ±¯ÿ\u009C¾\u0092\u008C½\u0095wovjvRT\u001Ao#:;$p(\u0005\0\tèæèÞòÉÎæÑ¯²©½¨§\u008B\u0085\u0099Iizp{QCEAk'>?", "\u008Fä\u0095lü\\õØ×Þ"));
 
         private sealed class RestoreEmptyShelfStep : _xx_x_x_x__x_xxx___x__x
 

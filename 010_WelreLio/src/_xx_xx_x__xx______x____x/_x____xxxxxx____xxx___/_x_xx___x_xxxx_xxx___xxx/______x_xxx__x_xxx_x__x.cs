@@ -9,7 +9,7 @@ namespace WelreLio._xx_xx_x__xx______x____x._x____xxxxxx____xxx___._x_xx___x_xxx
 {
     internal sealed class ______x_xxx__x_xxx_x__x : ___x__x_x_xx_xx____
     {
-        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("", ""));
+        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__.GetLogger(Decode("", ""));
 
         private readonly _xxx_xxx_x____x___x_x_xx _host;
         private readonly IBrainDataConnectionManager _connectionManager;

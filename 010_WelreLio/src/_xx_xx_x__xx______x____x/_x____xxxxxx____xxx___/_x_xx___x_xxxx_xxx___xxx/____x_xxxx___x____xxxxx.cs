@@ -57,6 +57,6 @@ namespace WelreLio._xx_xx_x__xx______x____x._x____xxxxxx____xxx___._x_xx___x_xxx
 
         private readonly _____x_xxxx__xxxxx__x__x _settings;
 
-        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("·\u0082\u0094ºrfg{2`EC]\u0011\u0002, :+\u0007\u0004\u0012\u0019÷åçã\u008FüÎÅÖ·å\u009F°\u0093\u0094\u0087\u009B\u009BBb~|aSZT_+'46+\"\u000C\0\u001AËçäòù×ÅÇÃ\u0095©¼½", "7úy3EMÜÍ\b"));
+        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__.GetLogger(Decode("·\u0082\u0094ºrfg{2`EC]\u0011\u0002, :+\u0007\u0004\u0012\u0019÷åçã\u008FüÎÅÖ·å\u009F°\u0093\u0094\u0087\u009B\u009BBb~|aSZT_+'46+\"\u000C\0\u001AËçäòù×ÅÇÃ\u0095©¼½", "7úy3EMÜÍ\b"));
     }
 }

@@ -70,6 +70,6 @@ namespace WelreLio._xx_xx_x__xx______x____x._x____xxxxxx____xxx___._x_xx___x_xxx
         {
         }
 
-        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(Decode("\u009D¸²\u009C\u0097\u008D\u009A\u0094,J\u007Fe{\u000BhRN \u0001!\"8\u0003\u0019\u001B\rù©ÚôïÈÙ\u009FõÖµ¾½µ\u0085ª\u0091\u009B\u009Bhiuig_UYJ\u0016#&(\u0002\r+\u0017\tåÂüíÅÀÜÜÈº\u009E°«´", "Ê,¹\u0019J\r\u0093"));
+        private static readonly ILogger Logger = _xx_x_x__xxx____x_x__.GetLogger(Decode("\u009D¸²\u009C\u0097\u008D\u009A\u0094,J\u007Fe{\u000BhRN \u0001!\"8\u0003\u0019\u001B\rù©ÚôïÈÙ\u009FõÖµ¾½µ\u0085ª\u0091\u009B\u009Bhiuig_UYJ\u0016#&(\u0002\r+\u0017\tåÂüíÅÀÜÜÈº\u009E°«´", "Ê,¹\u0019J\r\u0093"));
     }
 }

@@ -124,7 +124,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx._xx_xxx___xxx_x_x_x____x._x___x__x__
             return new String(chars);
         }
 
-        static readonly ILogger Logger = _x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Decode("ýØÒü·\u00ADº´Ï«\u0080\u0084\u0098+Hrn@aABX#9;-\u0019I:\u0014\u000Fèù¿ÑñÐÌØÒ¦\u009D©§»¡\u008D\u0087\u009BKgdryWEGC\u0015)<=", "ÁÄ\u008F\u0093rE"));
+        static readonly ILogger Logger = _x____xxxx_xxxx__x___.GetLogger(Decode("ýØÒü·\u00ADº´Ï«\u0080\u0084\u0098+Hrn@aABX#9;-\u0019I:\u0014\u000Fèù¿ÑñÐÌØÒ¦\u009D©§»¡\u008D\u0087\u009BKgdryWEGC\u0015)<=", "ÁÄ\u008F\u0093rE"));
     }
 
     internal abstract class ___x__xxx_xx__x_x_xxxx<T> : _xx__x_x_xx_x_x_xx____x<T> where T : _xx_xxxx___xx_x____xxx_._x___xxxxx________x_x__x
@@ -164,6 +164,6 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx._xx_xxx___xxx_x_x_x____x._x___x__x__
             return new String(chars);
         }
 
-        static readonly ILogger Logger = _x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(Decode("fQ%\u0005<45\rD2\u0017\rã£ÐúÖÈùÙÊ\u00A0«¡³\u0095\u0091Á¢\u009Cvg`4hFYWQ-/\u00066\r\u0005\u001D\u0001\u0013íïÕùëÇäÚÏ§®¢¾ª\u009C¸\u0092\u0089i", "ì\u0090ÅîÃ"));
+        static readonly ILogger Logger = _x____xxxx_xxxx__x___.GetLogger(Decode("fQ%\u0005<45\rD2\u0017\rã£ÐúÖÈùÙÊ\u00A0«¡³\u0095\u0091Á¢\u009Cvg`4hFYWQ-/\u00066\r\u0005\u001D\u0001\u0013íïÕùëÇäÚÏ§®¢¾ª\u009C¸\u0092\u0089i", "ì\u0090ÅîÃ"));
     }
 }

@@ -108,7 +108,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx._xx_xxx___xxx_x_x_x____x._x___x__x__
 			return new string(chars);
 		}
 		
-		static readonly ILogger Log = _x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(
+		static readonly ILogger Log = _x____xxxx_xxxx__x___.GetLogger(
 			Decode("÷l§\u0080·\u0084\u009FÂ»m", ":ÁL\u0091Ù[&[G\u0096å"));
 	}
 	
@@ -245,7 +245,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx._xx_xxx___xxx_x_x_x____x._x___x__x__
 		}
 
 		static readonly _xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Log =
-			_xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.___x_x___x__x____x_xxxx(
+			_xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(
 				Decode(
 						"\"\u0015áÉàøÉÉ\u0080öÓ±¯ÿ\u009C¾\u0092\u008C½\u0095wovjvRT\u001Ao#:;$p,\0\u001F\u001Fæéã×éÐÊÑÑ\u00AD¢\u00A0¡\u0092\u0082\u0087\u0094¼aso\\rWOVJV24\0:\u0011\u0002",
 					"Î»C¨Ì¥K-"));

@@ -12,7 +12,7 @@ namespace WelreLio._____x__x__x__xxx_______._x__xxx_x_x_____x___xx_._x__xx_x____
 
 	public sealed class ____x_x___x_x_x__x__xx_ : ICoreBlobStore
 	{
-		private static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.__xxxxxx__x_x_x__x_x___x(DecodeString("", ""));
+		private static readonly ILogger Logger = __x__xx_x_xxxx__x_x_x__x.GetLogger(DecodeString("", ""));
 
 		private readonly _x_____x_xx___xxx__x____ _paths;
 		private readonly IBrainFilePathResolverFactory _resolverFactory;

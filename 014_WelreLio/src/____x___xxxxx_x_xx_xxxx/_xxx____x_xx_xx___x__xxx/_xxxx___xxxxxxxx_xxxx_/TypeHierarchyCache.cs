@@ -18,7 +18,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._xxxx___xxxx
 
         private KeyedTreeNode<TType, Guid> _root;
 
-        private readonly static ILogger Logger = __xx_xxxx_xxxxxx_x_x_x_._xx_x_____xx__x____x__xx(DecodeString("", "\u00A0Òç÷üð|y)/"));
+        private readonly static ILogger Logger = __xx_xxxx_xxxxxx_x_x_x_.GetLogger(DecodeString("", "\u00A0Òç÷üð|y)/"));
 
         #endregion Fields
 

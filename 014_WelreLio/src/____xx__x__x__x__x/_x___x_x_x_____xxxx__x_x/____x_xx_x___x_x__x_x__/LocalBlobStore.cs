@@ -520,6 +520,6 @@ namespace WelreLio.____xx__x__x__x__x._x___x_x_x_____xxxx__x_x.____x_xx_x___x_x_
             }
         }
 
-        private static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.__x__xx_xx__x_x__x_xx__(DecodeString("x[_\u0003:.?3J(\u001D\u000Bå©ÊôèÂ\u0084øÕÏª¨¹¾\u008C\u009D\u0091\u0083\u0097ic:]KEUdG6867\"\u0007\u001D\u0013?èäðÊÔÈÜÐ", "0t~\tÔýþýVÌ"));
+        private static readonly WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x.ILogger Log = WelreLio._xxx_x_x_xxx__xxxx__x_xx._xx_xxxxxxx__x_x_xx_x_x._xxxxxxxxxx_xx_x___xxx_x.GetLogger(DecodeString("x[_\u0003:.?3J(\u001D\u000Bå©ÊôèÂ\u0084øÕÏª¨¹¾\u008C\u009D\u0091\u0083\u0097ic:]KEUdG6867\"\u0007\u001D\u0013?èäðÊÔÈÜÐ", "0t~\tÔýþýVÌ"));
     }
 }

@@ -33,7 +33,7 @@ namespace WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx__x_xx_x_xx_
             return new string(chars);
         }
 
-        static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.____x_______xx___x_xx_x(Decode("№ддцлт▓", "G¤]÷c"));
+        static readonly WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.ILogger Logger = WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__.__x_xx__x_x____x____x_x_.GetLogger(Decode("№ддцлт▓", "G¤]÷c"));
         public string ErrorMessage { get; set; }
 
         static readonly System.Text.RegularExpressions.Regex UntilDateTimeRegex = new System.Text.RegularExpressions.Regex(Decode("!/+G@MA\u0004\u001Axbo\0\u001F_\u000FP¨¸²ØóÍÞÙ\u0086äöàí\u0086\u0099Û\u008DÞÖ91Pz[\u0017k\u0007\u0013|\u0011(h\u001CA;^B¸ÃýìÒ\u0099õ\u0085\u0091ú\u0097ªê¢ÏÅËÇNc\u007FmkC\u0013o\u000Bop\r,l\u0018E[E½ÛêõòÊÏ\u008Câðê÷\u0088§Ñ\u0097Ø¢", "8\u008F|Äd"));

@@ -489,5 +489,5 @@ public sealed class __x__xxx_xxx_xx_____xx : ICoreBlobStore
         }
     }
 
-    private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x._x___xx__x___x_xx_xx__x(Unscramble("<\u0007\u0013?öêû÷\u008EäÁÇÙí\u008E°¬¾È¤\u0099\u008Boo|}qRL@R-'~\u00117\t\t \u0003òüêûÞËÙ×û¬¨¬\u0086¨\u008C\u0098\u0094", "öM£\u0080\u0083ùc.Î"));
+    private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger Logger = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(Unscramble("<\u0007\u0013?öêû÷\u008EäÁÇÙí\u008E°¬¾È¤\u0099\u008Boo|}qRL@R-'~\u00117\t\t \u0003òüêûÞËÙ×û¬¨¬\u0086¨\u008C\u0098\u0094", "öM£\u0080\u0083ùc.Î"));
 }

@@ -358,7 +358,7 @@ namespace WelreLio._xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.___x__xx___
         private object _syncRoot = new object();
         private Dictionary<Guid, TType> _items;
         private WelreLio._x_x_x_xx____xx__x_xx___.___x__xx_x___xxx___x_x_x<TType, Guid> _hierarchy;
-        private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.__x___x__x_x__xx_x__x__(DecodeString("", "\\Âù¶7\u0007`+Å~¹»"));
+        private static readonly WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.ILogger Log = WelreLio._x_x_x_xx____xx__x_xx___.__xxx_x___xx_xxx_x_x_x_x.____x_xxx__xx_x___xxx_x.GetLogger(DecodeString("", "\\Âù¶7\u0007`+Å~¹»"));
         protected abstract void ApplyInheritance(TType parent, TType item);
         public WelreLio._x_x_x_xx____xx__x_xx___.___x__xx_x___xxx___x_x_x<TType, Guid> Hierarchy
         {

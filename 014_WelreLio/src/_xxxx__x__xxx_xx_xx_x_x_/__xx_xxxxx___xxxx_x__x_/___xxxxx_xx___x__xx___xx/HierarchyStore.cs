@@ -29,7 +29,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xxxxx_xx_
 
         protected abstract void ApplyInheritance(TItem parent, TItem item);
         static readonly WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.ILogger Logger =
-            WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__._x_x_x_x_x_xx___xxxx_x_x(HierarchyStore<TItem>.Decode
+            WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x._xx_x_x__xxx____x_x__.GetLogger(HierarchyStore<TItem>.Decode
             ("\u0096¡µ\u0095¬\u0084\u0085\u009DÔAfbr0hCW_-f\u001B$<\n\u0018\u001B\u001Cîó\u00A0ÜèÆÇåÊÚ£", "éë¬@qà\u0082¦Ø"));
 
         private static string Decode(string text, string key)

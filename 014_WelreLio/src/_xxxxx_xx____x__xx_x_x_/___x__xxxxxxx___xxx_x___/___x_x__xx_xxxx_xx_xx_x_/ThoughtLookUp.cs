@@ -205,7 +205,7 @@ namespace WelreLio._xxxxx_xx____x__xx_x_x_.___x__xxxxxxx___xxx_x___.___x_x__xx_x
 
         #endregion Methods
 
-        private static readonly ILogger Logger = ___x__xxxxxx_x_x_xx_xx.___xx__x_xx__xx_xx__x_x_(DecodeString("õÀÊôÏ¥¢¼÷£\u0088\u009C\u0090ÒIdv|L\tzG]-98=1\u0012C=\u000FçäÄåûÀ", ""));
+        private static readonly ILogger Logger = ___x__xxxxxx_x_x_xx_xx.GetLogger(DecodeString("õÀÊôÏ¥¢¼÷£\u0088\u009C\u0090ÒIdv|L\tzG]-98=1\u0012C=\u000FçäÄåûÀ", ""));
     }
 
     public class _xxxxx___xx__xxx_x__xx__ : ThoughtLookUp<_xxxxxx____x_x__x__xxxxx>
