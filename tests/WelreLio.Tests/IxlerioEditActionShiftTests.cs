@@ -23,7 +23,7 @@ namespace WelreLio.Tests
 
             Assert.True(action.___x______x__x__xxx__x_(new TextPosition(3, 0), 2));
 
-            Assert.Equal(new TextPosition(7, 2), action._x__xx_xx_xxx__xxx__xx_);
+            Assert.Equal(new TextPosition(7, 2), action.Position);
             Assert.Equal(new TextPosition(6, 1), action.__x_x__x__xx__xxx_x_____.__x__xxxx_x_x_xxxx_x);
             Assert.Equal(new TextPosition(1, 0), action.__x_x__x__xx__xxx_x_____._x__xxxx_x_x__xxxx__x_x_);
             Assert.Equal(new TextPosition(5, 0), action.__x_x__x__xx__xxx_x_____._xxx__x__xx___x_x__x__xx);

@@ -11,12 +11,12 @@ namespace WelreLio.Tests
         public void CodeSpanRanges_HoldAPositionFromTheStartThroughTheEnd()
         {
             var ranges = new LineSyntax.LineCodeSpanList();
-            ranges.__x____x__xx_xx__xxxx__(3, 7, 1);
+            ranges.Add(3, 7, 1);
 
-            Assert.False(ranges.___x__x_xx__xx_x_xxx____(2));
-            Assert.True(ranges.___x__x_xx__xx_x_xxx____(3));
-            Assert.True(ranges.___x__x_xx__xx_x_xxx____(7));
-            Assert.False(ranges.___x__x_xx__xx_x_xxx____(8));
+            Assert.False(ranges.Contains(2));
+            Assert.True(ranges.Contains(3));
+            Assert.True(ranges.Contains(7));
+            Assert.False(ranges.Contains(8));
         }
     }
 }

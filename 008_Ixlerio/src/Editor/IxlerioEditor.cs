@@ -76,9 +76,9 @@ partial class IxlerioEditor
 		if (ReferenceEquals(_xxx__x__x_x_xx_____xxx, loc)) return;
 
 		// Only locations on a real line (not -1) are repainted.
-		if (_xxx__x__x_x_xx_____xxx != null && _xxx__x__x_x_xx_____xxx.__xxx_xxx_x__xx_____xxx_.__xx___x_x__x_x_xxxxx___ != -1)
+		if (_xxx__x__x_x_xx_____xxx != null && _xxx__x__x_x_xx_____xxx.__xxx_xxx_x__xx_____xxx_.Line != -1)
 			__xx_xxx__xxxx_x_xx_x_(_xxx__x__x_x_xx_____xxx.___xxxxx_xxxx____x_xx_xx);
-		if (loc != null && loc.__xxx_xxx_x__xx_____xxx_.__xx___x_x__x_x_xxxxx___ != -1)
+		if (loc != null && loc.__xxx_xxx_x__xx_____xxx_.Line != -1)
 			__xx_xxx__xxxx_x_xx_x_(loc.___xxxxx_xxxx____x_xx_xx);
 		_xxx__x__x_x_xx_____xxx = loc;
 	}
@@ -106,12 +106,12 @@ partial class IxlerioEditor
 		var start = span._x_x__x____x_xxx__x_xx;
 		var end = span.____xx_x_x__x___x__xx_x_;
 		string text;
-		for (; start < end; start = ___x_xxx___xxx_x_x___x__._xx__xxxxxxx___xxx_xx(start, 1, true))
+		for (; start < end; start = ___x_xxx___xxx_x_x___x__.OffsetPosition(start, 1, true))
 		{
-			text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(start.__xx___x_x__x_x_xxxxx___);
+			text = ___x_xxx___xxx_x_x___x__.GetLineText(start.Line);
 			// A position at the line's end holds no character and never stops the forward scan.
-			if (start.____x_xxx_xxxxx___xxxx__ < text.Length && (!checkLocation || !TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[start.____x_xxx_xxxxx___xxxx__])) && (!all || !TextCharacterClasses.
-				    ____xx_x__xx_xx__x_____(text[start.____x_xxx_xxxxx___xxxx__])))
+			if (start.Column < text.Length && (!checkLocation || !TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[start.Column])) && (!all || !TextCharacterClasses.
+				    ____xx_x__xx_xx__x_____(text[start.Column])))
 			{
 				break;
 			}
@@ -121,15 +121,15 @@ partial class IxlerioEditor
 
 		while (end > start)
 		{
-			text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(end.__xx___x_x__x_x_xxxxx___);
+			text = ___x_xxx___xxx_x_x___x__.GetLineText(end.Line);
 			// Tests the character before end, so column 0 never stops the backward scan.
-			if (end.____x_xxx_xxxxx___xxxx__ > 0 && (!checkLocation || !TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[end.____x_xxx_xxxxx___xxxx__ - 1])) && (!all || !TextCharacterClasses.
-				    ____xx_x__xx_xx__x_____(text[end.____x_xxx_xxxxx___xxxx__ - 1])))
+			if (end.Column > 0 && (!checkLocation || !TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[end.Column - 1])) && (!all || !TextCharacterClasses.
+				    ____xx_x__xx_xx__x_____(text[end.Column - 1])))
 			{
 				break;
 			}
 
-			end = ___x_xxx___xxx_x_x___x__._xx__xxxxxxx___xxx_xx(end, -1, true);
+			end = ___x_xxx___xxx_x_x___x__.OffsetPosition(end, -1, true);
 		}
 
 		if (end <= start) return span;
@@ -178,22 +178,22 @@ partial class IxlerioEditor
 		}
 
 		var caret = selection._x_x__x____x_xxx__x_xx;
-		var text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(caret.__xx___x_x__x_x_xxxxx___);
+		var text = ___x_xxx___xxx_x_x___x__.GetLineText(caret.Line);
 		if (checkSpaces)
 		{
 			// Line edges count as spaces; a caret between two spaces, or between two '|', selects
 			// nothing.
-			var spaceBefore = caret.____x_xxx_xxxxx___xxxx__ == 0 || TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[caret.____x_xxx_xxxxx___xxxx__ - 1]);
-			var spaceAfter = caret.____x_xxx_xxxxx___xxxx__ == text.Length || TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[caret.____x_xxx_xxxxx___xxxx__]);
+			var spaceBefore = caret.Column == 0 || TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[caret.Column - 1]);
+			var spaceAfter = caret.Column == text.Length || TextCharacterClasses._xxxxxx___xxxxxxxxx__x(text[caret.Column]);
 			if (spaceBefore & spaceAfter) return;
 
-			var pipeBefore = caret.____x_xxx_xxxxx___xxxx__ > 0 && text[caret.____x_xxx_xxxxx___xxxx__ - 1] == '|';
-			var pipeAfter = caret.____x_xxx_xxxxx___xxxx__ < text.Length && text[caret.____x_xxx_xxxxx___xxxx__] == '|';
+			var pipeBefore = caret.Column > 0 && text[caret.Column - 1] == '|';
+			var pipeAfter = caret.Column < text.Length && text[caret.Column] == '|';
 			if (pipeBefore & pipeAfter) return;
 		}
 
 		// At column 0 there is nothing to step back over, so start stays at the caret.
-		var start = caret.____x_xxx_xxxxx___xxxx__ == 0 ? caret : ___xxxxxxxxxx__xxxx__xxx(caret, -1, true);
+		var start = caret.Column == 0 ? caret : ___xxxxxxxxxx__xxxx__xxx(caret, -1, true);
 		var end = ___xxxxxxxxxx__xxxx__xxx(caret, 1, true);
 		start = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(start, PositionSnapMode.____x______x___x_____xx, __xx____x__x__xx_xxxx__, false, false, false);
 		end = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(end, PositionSnapMode.__xxx_x_x_x_xx__xx__xx_, __xx____x__x__xx_xxxx__, false, false, false);
@@ -227,7 +227,7 @@ partial class IxlerioEditor
 				range.__xxx__xx_x_x_x__x______ = caret;
 				range.__xx___xx_x__x_xxxxxx__ = start;
 			}
-			else if (caret.____x_xxx_xxxxx___xxxx__ > 0 && TextCharacterClasses._____xx_xxxxx__x____(text[caret.____x_xxx_xxxxx___xxxx__ - 1]))
+			else if (caret.Column > 0 && TextCharacterClasses.IsWordChar(text[caret.Column - 1]))
 			{
 				range.__x_xx_xxx__x_x_x_xxx___ = start;
 				range.__xxx__xx_x_x_x__x______ = caret;
@@ -318,7 +318,7 @@ partial class IxlerioEditor
 		if (___xx__x_x_x__x___x_xxxx != SKRect.Empty) __xx_xxx__xxxx_x_xx_x_(___xx__x_x_x__x___x_xxxx);
 
 		// Only lines in [0, count) are measured.
-		if (location.__xx___x_x__x_x_xxxxx___ < 0 || location.__xx___x_x__x_x_xxxxx___ >= ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_) return;
+		if (location.Line < 0 || location.Line >= ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_) return;
 
 		__xxx__x__xx___xx(location, out _, out var word, out var wordStart, out var wordEnd, out _);
 		if (!string.IsNullOrEmpty(word))
@@ -332,7 +332,7 @@ partial class IxlerioEditor
 	{
 		if (___xx_____xxx_xx_x != SKRect.Empty) __xx_xxx__xxxx_x_xx_x_(___xx_____xxx_xx_x);
 
-		if (location.__xx___x_x__x_x_xxxxx___ < 0 || location.__xx___x_x__x_x_xxxxx___ >= ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_) return;
+		if (location.Line < 0 || location.Line >= ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_) return;
 
 		var text = _xxxx_xxx__x_x_xx_x__x__(location);
 		if (text != null)
@@ -348,8 +348,8 @@ partial class IxlerioEditor
 		___x_xx__xxx__xxxxx_x___ = false;
 		if (__xx__x_xxxxx__x__xx__ != null)
 		{
-			// Stays at __xx_x_xxx_xx_x_____x_x when there is no caret word to mark.
-			var hover = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+			// Stays at None when there is no caret word to mark.
+			var hover = ____xxx_xx__x_x__xxx____.None;
 			if (!__x__xxx_________x__x_xx.__xxx_x____xxx_xxxxxx__x)
 			{
 				__xxx__x__xx___xx(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx, out _, out var word, out var wordStart, out var wordEnd, out var inside);
@@ -367,11 +367,11 @@ partial class IxlerioEditor
 				_xxx_x_xxxxxx_x_x_xxxxx_ = hover;
 			}
 
-			var line = __x__xxx_________x__x_xx._x_xx__xxxxxxxx_x_xx__x.__xx___x_x__x_x_xxxxx___;
-			var text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(line);
+			var line = __x__xxx_________x__x_xx._x_xx__xxxxxxxx_x_xx__x.Line;
+			var text = ___x_xxx___xxx_x_x___x__.GetLineText(line);
 			if (text != null)
 			{
-				var found = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+				var found = ____xxx_xx__x_x__xxx____.None;
 				// The first match whose group 2 contains the caret wins; both ends are inclusive,
 				// so a caret right after the text still matches.
 				foreach (Match match in MarkdownLineParser.__x______x__xxx___xx_x_x.Matches(text))
@@ -387,15 +387,15 @@ partial class IxlerioEditor
 
 				if (found != ____x____xx____xx_x__x_)
 				{
-					if (found != ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
-						__xx__x_xxxxx__x__xx__.___xx___x_xx____x_xxx__(found.__xx___x_x__x_x_xxxxx___);
+					if (found != ____xxx_xx__x_x__xxx____.None)
+						__xx__x_xxxxx__x__xx__.___xx___x_xx____x_xxx__(found.Line);
 
 					// The previously found line is notified only if it still has text.
-					if (____x____xx____xx_x__x_ != ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
+					if (____x____xx____xx_x__x_ != ____xxx_xx__x_x__xxx____.None)
 					{
-						text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(____x____xx____xx_x__x_.__xx___x_x__x_x_xxxxx___);
+						text = ___x_xxx___xxx_x_x___x__.GetLineText(____x____xx____xx_x__x_.Line);
 						if (text != null)
-							__xx__x_xxxxx__x__xx__.___xx___x_xx____x_xxx__(____x____xx____xx_x__x_.__xx___x_x__x_x_xxxxx___);
+							__xx__x_xxxxx__x__xx__.___xx___x_xx____x_xxx__(____x____xx____xx_x__x_.Line);
 					}
 
 					____xxx____xx_xxx_____x_(found);

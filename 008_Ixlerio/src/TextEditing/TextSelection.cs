@@ -33,9 +33,9 @@ namespace Ixlerio.TextEditing
 
         private ____xxx_xx__x_x__xxx____ caret = new ____xxx_xx__x_x__xxx____(0, 0);
 
-        private ____xxx_xx__x_x__xxx____ markStart = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+        private ____xxx_xx__x_x__xxx____ markStart = ____xxx_xx__x_x__xxx____.None;
 
-        private ____xxx_xx__x_x__xxx____ markEnd = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+        private ____xxx_xx__x_x__xxx____ markEnd = ____xxx_xx__x_x__xxx____.None;
 
         public ____xxx_xx__x_x__xxx____ Start
         {
@@ -134,7 +134,7 @@ namespace Ixlerio.TextEditing
             }
 
             this.markStart =
-                this.markEnd = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+                this.markEnd = ____xxx_xx__x_x__xxx____.None;
         }
 
         public ____xxx_xx__x_x__xxx____ First

@@ -13,7 +13,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 
         internal string _x_x___xx__x_x_xx_x_____;
 
-        public _xx_x_____xxxx_x_____xx_ _x__xx_xx_xxx__xxx__xx_ { get; private set; }
+        public _xx_x_____xxxx_x_____xx_ Position { get; private set; }
 
         public SavedSelectionState __x_x__x__xx__xxx_x_____ { get; set; }
 
@@ -70,7 +70,7 @@ namespace Ixlerio.___xxx________xx_xxx___
                                 SavedSelectionState style)
         {
             ____xx_x__x_xxxxx___xx = kind;
-            _x__xx_xx_xxx__xxx__xx_ = position;
+            Position = position;
             _xx__xxxx_xx_x_x_______ = text;
             _x_xxxxx_xx________x__ = count;
             __x_x__x__xx__xxx_x_____ = style;
@@ -99,10 +99,10 @@ namespace Ixlerio.___xxx________xx_xxx___
         public bool ___x______x__x__xxx__x_(_xx_x_____xxxx_x_____xx_ from, int lineDelta)
         {
             var positionShifted = false;
-            if (_x__xx_xx_xxx__xxx__xx_ != null)
-                if (_x__xx_xx_xxx__xxx__xx_ >= from)
+            if (Position != null)
+                if (Position >= from)
                 {
-                    _x__xx_xx_xxx__xxx__xx_ = new _xx_x_____xxxx_x_____xx_(_x__xx_xx_xxx__xxx__xx_.Line + lineDelta, _x__xx_xx_xxx__xxx__xx_.Column);
+                    Position = new _xx_x_____xxxx_x_____xx_(Position.Line + lineDelta, Position.Column);
                     positionShifted = true;
                 }
             var builder = new SavedSelectionStateBuilder();
@@ -132,17 +132,17 @@ namespace Ixlerio.___xxx________xx_xxx___
 
         public bool _x_xx__x____x___xx_xx_x_(_xx_x_____xxxx_x_____xx_ start, _xx_x_____xxxx_x_____xx_ end)
         {
-            if (_x__xx_xx_xxx__xxx__xx_ == null)
+            if (Position == null)
             {
                 return false;
             }
-            return _x__xx_xx_xxx__xxx__xx_ >= start && _x__xx_xx_xxx__xxx__xx_ <= end;
+            return Position >= start && Position <= end;
         }
 
         public override string ToString()
         {
             return $"{____xx_x__x_xxxxx___xx}" + UnscrambleText("2Y\0", "\u0088Î\u000F«zþÒQ") +
-                $"{_x__xx_xx_xxx__xxx__xx_}" + UnscrambleText("'ZpdW\u0010", "") +
+                $"{Position}" + UnscrambleText("'ZpdW\u0010", "") +
                 $"{_xx__xxxx_xx_x_x_______}" + UnscrambleText("", "") +
                 $"{_x_xxxxx_xx________x__}" + UnscrambleText("", "þI7±") + _x_x___xx__x_x_xx_x_____;
         }

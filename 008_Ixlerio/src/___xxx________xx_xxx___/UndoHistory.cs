@@ -191,12 +191,12 @@ namespace Ixlerio.___xxx________xx_xxx___
 			bool secondResult;
 			if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind._x_x__x_xx____xx_x__x___)
 			{
-				return _document._x_x_xxxxxxx____xxx____(entry._x__xx_xx_xxx__xxx__xx_, entry._xx__xxxx_xx_x_x_______, origin, context, out firstResult, out secondResult, false, false);
+				return _document._x_x_xxxxxxx____xxx____(entry.Position, entry._xx__xxxx_xx_x_x_______, origin, context, out firstResult, out secondResult, false, false);
 			}
 			if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind.__xxxxxx______x_x_x_xxx_)
 			{
-				_document._xxx_xx_x_x_x_xx__xxxx_x(entry._x__xx_xx_xxx__xxx__xx_, entry._x_xxxxx_xx________x__, origin, context, out secondResult);
-				return entry._x__xx_xx_xxx__xxx__xx_;
+				_document._xxx_xx_x_x_x_xx__xxxx_x(entry.Position, entry._x_xxxxx_xx________x__, origin, context, out secondResult);
+				return entry.Position;
 			}
 			throw new Exception(Decode("\f\"%;\r\u0001\vV\bêïý¹ÁÄÚÜÓ\u00ADê¥¡¯\u0083Í", "&þÃ\\q\u000FÔ¶M\f") + entry.____xx_x__x_xxxxx___xx);
 		}

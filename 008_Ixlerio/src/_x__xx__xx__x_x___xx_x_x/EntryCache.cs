@@ -70,7 +70,7 @@ public class EntryCache
                         {
                             if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ > Ixlerio.EditorOptions.____x__xx_xxx__xx__xxx_)
                             {
-                                entry.__xxxxxx_xx___x__x_x____(false);
+                                entry.Release(false);
                             }
                         }
                     }
@@ -94,7 +94,7 @@ public class EntryCache
             {
                 if (key.StartsWith(prefix))
                 {
-                    _entries[key].__xxxxxx_xx___x__x_x____(true);
+                    _entries[key].Release(true);
                 }
             }
         }

@@ -120,17 +120,17 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     {
         public readonly MarkupType _xxx_x_x_x_x_xxx__x_x_xx;
         public readonly int ___x__x_x______x_;
-        public readonly bool _x_x__x_x____x_xxxxx_;
+        public readonly bool IsOpen;
         public readonly string _xxx____xxx_xx_xx_xxx_xx;
-        public readonly string __xx___x____xxxxxx___xx_;
+        public readonly string Value;
 
         public MarkupTag(MarkupType type, int position, bool isStart, string link, string value)
         {
             _xxx_x_x_x_x_xxx__x_x_xx = type;
             ___x__x_x______x_ = position;
-            _x_x__x_x____x_xxxxx_ = isStart;
+            IsOpen = isStart;
             _xxx____xxx_xx_xx_xxx_xx = link;
-            __xx___x____xxxxxx___xx_ = value;
+            Value = value;
         }
 
         public MarkupTag(MarkupType type, int position, List<Tuple<int, int>> removedSections, bool isStart, string link, string value)
@@ -145,7 +145,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 return ___x__x_x______x_.CompareTo(other.___x__x_x______x_);
             }
 
-            return _x_x__x_x____x_xxxxx_.CompareTo(other._x_x__x_x____x_xxxxx_);
+            return IsOpen.CompareTo(other.IsOpen);
         }
     }
 
@@ -341,12 +341,12 @@ namespace WelreLio._xxxxxx__x___xxx_xxxx_
 
         public static bool ____xx_x__xx_xx__x_____(char character) => WelreLio.Text.CharacterClasses.IsPunctuation(character);
 
-        public static bool _____xx_xxxxx__x____(char character) => WelreLio.Text.CharacterClasses.IsWordCharacter(character);
+        public static bool IsWordChar(char character) => WelreLio.Text.CharacterClasses.IsWordCharacter(character);
 
         public static bool _xx___xx__x__x_xx_x_(char character) => WelreLio.Text.CharacterClasses.IsSeparator(character);
 
         // The characters before and after a column of a text ('\0' outside it).
-        public static void ____xx___xxx__x_x_xx_x(string text, int column, out char before, out char after)
+        public static void GetCharsAround(string text, int column, out char before, out char after)
         {
             before = column > 0 && column <= text.Length ? text[column - 1] : '\0';
             after = column >= 0 && column < text.Length ? text[column] : '\0';

@@ -11,34 +11,34 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 	public static class MarkdownLineParser {
 
 		public struct LineCodeSpan {
-			public readonly int __x_x_x_xxxxxx___x_x_x_x;
-			public readonly int _x__xx_x____x___xxxx__x;
-			public readonly int _x_x__x__x_xxxx___xx_xxx;
+			public readonly int Start;
+			public readonly int End;
+			public readonly int MarkerLength;
 
 			public LineCodeSpan(int start, int end, int markerLength) {
-				__x_x_x_xxxxxx___x_x_x_x = start;
-				_x__xx_x____x___xxxx__x = end;
-				_x_x__x__x_xxxx___xx_xxx = markerLength;
+				Start = start;
+				End = end;
+				MarkerLength = markerLength;
 			}
 		}
 
 		public delegate void LinkFound(LineMarkupReplacerBase.LineMarkupMatch match);
 
 		public class LineCodeSpanList {
-			public List<LineCodeSpan> ___x_x__xx___x_x___x____ { get { return _ranges; } }
+			public List<LineCodeSpan> Ranges { get { return _ranges; } }
 
-			public void __x____x__xx_xx__xxxx__(int start, int end, int markerLength) {
+			public void Add(int start, int end, int markerLength) {
 				_ranges.Add(new LineCodeSpan(start, end, markerLength));
 			}
 
-			public bool ___x__x_xx__xx_x_xxx____(int position) {
-				return _ranges.Any(range => range.__x_x_x_xxxxxx___x_x_x_x <= position && !(range._x__xx_x____x___xxxx__x < position));
+			public bool Contains(int position) {
+				return _ranges.Any(range => range.Start <= position && !(range.End < position));
 			}
 
 			public override string ToString() {
 				StringBuilder builder = new StringBuilder();
 				foreach(LineCodeSpan range in _ranges) {
-					builder.Append(range.__x_x_x_xxxxxx___x_x_x_x.ToString() + DecodeString("_", "") + range._x__xx_x____x___xxxx__x.ToString() + DecodeString("0\u0003", "\u001AÀ\u009E¢qÒô"));
+					builder.Append(range.Start.ToString() + DecodeString("_", "") + range.End.ToString() + DecodeString("0\u0003", "\u001AÀ\u009E¢qÒô"));
 				}
 				return builder.ToString();
 			}
@@ -244,17 +244,17 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			prefixCount = ____x____xxx_x_x__x_x___(text, out rest);
 			prefixLength = text.Length - rest.Length;
 			text = rest;
-			alignment = _xxxxx_x_x_____x_x_x_x_x(text, out rest);
+			alignment = ParseAlignment(text, out rest);
 			prefixLength = prefixLength + (text.Length - rest.Length);
-			int headerLevel = _xxxxx_x_x____xx_x_x_xx(rest);
+			int headerLevel = GetHeadingLevel(rest);
 			LineType style = LineType.Normal;
 
 			indent = 0;
 			if(headerLevel > 0)
 				style = (LineType)((int)LineType.H1 + headerLevel - 1);
-			else if(!ignoreCode && _xx_x_xx__xx__x__x_x___x(rest))
+			else if(!ignoreCode && IsCodeLine(rest))
 				style = LineType.Code;
-			else if(_xx_xx_xxxx_xxx____xx__(rest))
+			else if(IsHorizontalRule(rest))
 				style = LineType.HR;
 			else {
 				switch(__x_x__xx_x____xxxx_x___(rest, out indent)) {
@@ -280,7 +280,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 		}
 
 		public static bool _x__x__xxxxxxx_x__x____(string text) {
-			return _xxxxx_x_x____xx_x_x_xx(text) > 0;
+			return GetHeadingLevel(text) > 0;
 		}
 
 		public static bool __xxxx___x______xxxxxx(string text) {
@@ -289,10 +289,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				text.Trim().Length == 0 ||
 				_x__x__xxxxxxx_x__x____(text) ||
 				__x_x__xx_x____xxxx_x___(text, out _) != BulletKind.______x_x_x_x_x__xxx_xxx ||
-				_xx_xx_xxxx_xxx____xx__(text);
+				IsHorizontalRule(text);
 		}
 
-		public static bool _xx_xx_xxxx_xxx____xx__(string text) {
+		public static bool IsHorizontalRule(string text) {
 			if(__x__x_x_x_x_x_x_xx___xx(text)) return true;
 
 			int countUnderscores = 0;
@@ -345,12 +345,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return text != null && text.StartsWith(DecodeString("\u000C\u0013\u001A", "ê×¢\u0007Ié85"), StringComparison.OrdinalIgnoreCase);
 		}
 
-		public static int _xxxxx_x_x____xx_x_x_xx(LineType style) {
+		public static int GetHeadingLevel(LineType style) {
 			return style >= LineType.H1 && style <= LineType.H6 ? (int)style - (int)LineType.H1 + 1 : 0;
 		}
 
-		internal static bool _xxxx____xx_xxx___xxx_xx(string text, out int columns) {
-			_xxxxx_x_x_____x_x_x_x_x(text, out text);
+		internal static bool IsTableRow(string text, out int columns) {
+			ParseAlignment(text, out text);
 
 			int markerIndex = text.IndexOf('\uF406');
 			if(markerIndex != -1) {
@@ -380,7 +380,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return (int)style >= 10 && (int)style <= 13;
 		}
 
-		public static int _xxxxx_x_x____xx_x_x_xx(string text) {
+		public static int GetHeadingLevel(string text) {
 			if(text.StartsWith(DecodeString("cg", "%\u001E>¾Éé|·JP.{`ê)dU\u000E"), StringComparison.OrdinalIgnoreCase))
 				return 1;
 			if(text.StartsWith(DecodeString("ðùÁ", "Ôª3!ï\u0083õ2\u0093ï"), StringComparison.OrdinalIgnoreCase))
@@ -422,7 +422,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 		}
 
 		public static BulletKind __x_x__xx_x____xxxx_x___(string text, out int indent) {
-			indent = ___x_xx_xxx____xxxxx_(text);
+			indent = CountLeadingTabs(text);
 			string rest = text.Substring(indent);
 
 			if(rest.StartsWith(_xxxx_x_x_xxxxx__xx__xxx(LineType.BulletUnordered), StringComparison.InvariantCultureIgnoreCase))
@@ -431,14 +431,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				return BulletKind._xx_xxxx_xx__x_x_x_xxxx;
 			if(rest.StartsWith(_xxxx_x_x_xxxxx__xx__xxx(LineType.BulletDone), StringComparison.InvariantCultureIgnoreCase))
 				return BulletKind.__xxxx_xx___xx_x_xx___x;
-			if(_x____xxx___x_xxxx__x___(text))
+			if(IsOrderedBullet(text))
 				return BulletKind.______xx_xx_xx__x_xxx_xx;
 
 			return BulletKind.______x_x_x_x_x__xxx_xxx;
 		}
 
-		public static bool _x____xxx___x_xxxx__x___(string text) {
-			return _x____xxx___x_xxxx__x___(
+		public static bool IsOrderedBullet(string text) {
+			return IsOrderedBullet(
 				text,
 				out _,
 				out _,
@@ -446,7 +446,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				out _);
 		}
 
-		public static bool _x____xxx___x_xxxx__x___(string text, out int tabs, out int number, out int numberStart, out string prefix) {
+		public static bool IsOrderedBullet(string text, out int tabs, out int number, out int numberStart, out string prefix) {
 			number = -1;
 			numberStart = 0;
 			prefix = null;
@@ -462,12 +462,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			}
 
 			string withoutAlignment;
-			if(_xxxxx_x_x_____x_x_x_x_x(text, out withoutAlignment) != _xx_xxxx__x___x_xx_x_x_x.Default) {
+			if(ParseAlignment(text, out withoutAlignment) != _xx_xxxx__x___x_xx_x_x_x.Default) {
 				numberStart = numberStart + (text.Length - withoutAlignment.Length);
 				text = withoutAlignment;
 			}
 
-			tabs = ___x_xx_xxx____xxxxx_(text);
+			tabs = CountLeadingTabs(text);
 			numberStart = numberStart + tabs;
 			text = text.Substring(tabs);
 
@@ -504,7 +504,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return false;
 		}
 
-		public static int ___x_xx_xxx____xxxxx_(string text) {
+		public static int CountLeadingTabs(string text) {
 			int count = 0;
 			while(count < text.Length) {
 				if(text[count] != '\t') break;
@@ -540,13 +540,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			extraIndent = extraIndent + tabs * Ixlerio._xx__xxxx_xxxxx_xxx_____.MarkdownLayoutMetrics.__xxx_xx_____xx_x____x_;
 		}
 
-		public static bool _xx_x_xx__xx__x__x_x___x(string text) {
-			int tabs = ___x_xx_xxx____xxxxx_(text);
+		public static bool IsCodeLine(string text) {
+			int tabs = CountLeadingTabs(text);
 			return text.Substring(tabs).StartsWith(DecodeString("ùÀÇÎ", ""), StringComparison.OrdinalIgnoreCase);
 		}
 
 		public static int ___xx_xxxxxx____xxxx_x(string text) {
-			int level = _xxxxx_x_x____xx_x_x_xx(text);
+			int level = GetHeadingLevel(text);
 			return level > 0 ? level + 1 : 0;
 		}
 
@@ -560,7 +560,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				var target = FindMarkup(token._xxx_x_x_x_x_xxx__x_x_xx, targetMarkups);
 				if(source != null && target != null && source.__xxx____x_x__xxx_x__ != target.__xxx____x_x__xxx_x__) {
 					int start;
-					if(token._x_x__x_x____x_xxxxx_) start = token.___x__x_x______x_ - source.__xxx____x_x__xxx_x__.Length;
+					if(token.IsOpen) start = token.___x__x_x______x_ - source.__xxx____x_x__xxx_x__.Length;
 					else start = token.___x__x_x______x_;
 					if(start >= copied) {
 						bool matches = true;
@@ -597,7 +597,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			int index = 0;
 			foreach(var line in lines) {
 				int columns;
-				if(!_xxxx____xx_xxx___xxx_xx(line, out columns))
+				if(!IsTableRow(line, out columns))
 					builder.Append(_xxxxxx_x__xx__xxx__x_x_(line));
 				else
 					builder.Append(line);
@@ -646,7 +646,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			int copied = 0;
 			foreach(var token in tokens) {
 				int start;
-				if(token._x_x__x_x____x_xxxxx_)
+				if(token.IsOpen)
 					start = token.___x__x_x______x_ - source.__xxx____x_x__xxx_x__.Length;
 				else
 					start = token.___x__x_x______x_;
@@ -670,9 +670,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				result.Add(new MarkupTag(
 					token._xxx_x_x_x_x_xxx__x_x_xx,
 					token.___x__x_x______x_ - 1,
-					token._x_x__x_x____x_xxxxx_,
+					token.IsOpen,
 					token._xxx____xxx_xx_xx_xxx_xx,
-					token.__xx___x____xxxxxx___xx_));
+					token.Value));
 			}
 			return result;
 		}
@@ -684,23 +684,23 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				if(token.___x__x_x______x_ > position)
 					break;
 				if(token._xxx_x_x_x_x_xxx__x_x_xx == type)
-					isOpen = token._x_x__x_x____x_xxxxx_;
+					isOpen = token.IsOpen;
 			}
 			return isOpen;
 		}
 
 		public static string ___xxxxxx_____x__xx____x(string text) {
-			MarkdownLineParser.LineCodeSpanList ranges = __xxx____x_______x__x__x(text);
+			MarkdownLineParser.LineCodeSpanList ranges = FindCodeSpans(text);
 
 			foreach(Match match in __x______x__xxx___xx_x_x.Matches(text)) {
 				int start = match.Groups[2].Index;
 				int end = start + match.Groups[2].Length;
-				ranges.__x____x__xx_xx__xxxx__(start, end, 2);
+				ranges.Add(start, end, 2);
 			}
 
 			char[] characters = text.ToCharArray();
 			for(int i = 1; i < characters.Length; i++) {
-				if(characters[i - 1] == '\\' && EscapableCharacters.Contains(characters[i]) && !ranges.___x__x_xx__xx_x_xxx____(i - 1)) {
+				if(characters[i - 1] == '\\' && EscapableCharacters.Contains(characters[i]) && !ranges.Contains(i - 1)) {
 					characters[i] = ______x_x_______xxxxxx_;
 					i++;
 				}
@@ -709,7 +709,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return new string(characters);
 		}
 
-		public static string _x_x_x____x_xx_x_x_xxxxx(string text)
+		public static string Unescape(string text)
 		{
 			StringBuilder builder = new StringBuilder();
 			char[] characters = text.ToCharArray();
@@ -738,7 +738,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return SpecialCharacters.Contains(character);
 		}
 
-		public static MarkdownLineParser.LineCodeSpanList __xxx____x_______x__x__x(
+		public static MarkdownLineParser.LineCodeSpanList FindCodeSpans(
 			string text)
 		{
 			MarkdownLineParser.LineCodeSpanList ranges = new MarkdownLineParser.LineCodeSpanList();
@@ -772,7 +772,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 				int secondBackQuote = text.IndexOf(searchFor, searchFrom);
 				if(secondBackQuote != -1) {
-					ranges.__x____x__xx_xx__xxxx__(firstBackQuote + searchFor.Length, secondBackQuote, searchFor.Length);
+					ranges.Add(firstBackQuote + searchFor.Length, secondBackQuote, searchFor.Length);
 
 					searchFrom = secondBackQuote + searchFor.Length;
 				}
@@ -831,21 +831,21 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 					original = working;
 				}
 
-				MarkdownLineParser.LineCodeSpanList codeRanges = __xxx____x_______x__x__x(working);
-				if(codeRanges.___x_x__xx___x_x___x____.Count > 0) {
+				MarkdownLineParser.LineCodeSpanList codeRanges = FindCodeSpans(working);
+				if(codeRanges.Ranges.Count > 0) {
 					StringBuilder builder = new StringBuilder();
 					int copied = 0;
-					foreach(MarkdownLineParser.LineCodeSpan range in codeRanges.___x_x__xx___x_x___x____) {
-						tokens.Add(new MarkupTag(MarkupType._x__xxx___xxx_x____x_x_x, range.__x_x_x_xxxxxx___x_x_x_x, removedSections, true, null, null));
-						tokens.Add(new MarkupTag(MarkupType._x__xxx___xxx_x____x_x_x, range._x__xx_x____x___xxxx__x, removedSections, false, null, null));
-						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, range.__x_x_x_xxxxxx___x_x_x_x - range._x_x__x__x_xxxx___xx_xxx, removedSections, true, null, null));
-						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, range.__x_x_x_xxxxxx___x_x_x_x, removedSections, false, null, null));
-						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, range._x__xx_x____x___xxxx__x, removedSections, true, null, null));
-						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, range._x__xx_x____x___xxxx__x + range._x_x__x__x_xxxx___xx_xxx, removedSections, false, null, null));
+					foreach(MarkdownLineParser.LineCodeSpan range in codeRanges.Ranges) {
+						tokens.Add(new MarkupTag(MarkupType._x__xxx___xxx_x____x_x_x, range.Start, removedSections, true, null, null));
+						tokens.Add(new MarkupTag(MarkupType._x__xxx___xxx_x____x_x_x, range.End, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, range.Start - range.MarkerLength, removedSections, true, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, range.Start, removedSections, false, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, range.End, removedSections, true, null, null));
+						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, range.End + range.MarkerLength, removedSections, false, null, null));
 
-						builder.Append(working.Substring(copied, range.__x_x_x_xxxxxx___x_x_x_x - copied));
+						builder.Append(working.Substring(copied, range.Start - copied));
 
-						for(int i = range.__x_x_x_xxxxxx___x_x_x_x; i < range._x__xx_x____x___xxxx__x; i++) {
+						for(int i = range.Start; i < range.End; i++) {
 							char character = working[i];
 							if(EscapableCharacters.Contains(character))
 								builder.Append(______x_x_______xxxxxx_);
@@ -853,7 +853,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 								builder.Append(working[i]);
 						}
 
-						copied = range._x__xx_x____x___xxxx__x;
+						copied = range.End;
 					}
 					builder.Append(working.Substring(copied));
 					working = builder.ToString();
@@ -892,7 +892,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 				// Backslashes hide the next character if it's a special character
 				for(int i = 0; i < working.Length - 1; i++) {
-					if(!codeRanges.___x__x_xx__xx_x_xxx____(i) && working[i] == '\\' && EscapableCharacters.Contains(working[i + 1])) {
+					if(!codeRanges.Contains(i) && working[i] == '\\' && EscapableCharacters.Contains(working[i + 1])) {
 						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, i, removedSections, true, null, null));
 						tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, i + 1, removedSections, false, null, null));
 						i++;
@@ -909,9 +909,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				tokens.Add(new MarkupTag(MarkupType.__x_x__xx_xxxx____x_x___, keyStart, removedSections, false, null, null));
 			}
 
-			int headerLevel = markdown ? _xxxxx_x_x____xx_x_x_xx(style) : 0;
+			int headerLevel = markdown ? GetHeadingLevel(style) : 0;
 			int searchStart = keyLength;
-			int tabs = ___x_xx_xxx____xxxxx_(text.Substring(keyLength));
+			int tabs = CountLeadingTabs(text.Substring(keyLength));
 			if(markdown) {
 				if(headerLevel > 0) {
 					tokens.Add(new MarkupTag(MarkupType._x_xxx___x__xx___xx__x__, keyStart, removedSections, true, null, null));
@@ -1052,7 +1052,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 						char[] masked = working.ToArray();
 						foreach(Match quote in quotes) {
 							string quoted = working.Substring(quote.Index + 1, quote.Length - 1);
-							quoted = _x_x_x____x_xx_x_x_xxxxx(quoted);
+							quoted = Unescape(quoted);
 
 							for(int i = quote.Index; i < quote.Index + quote.Length; i++)
 								masked[i] = 'x';
@@ -1072,7 +1072,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 								int length = quote.Groups[1].Length;
 
 								string target = DecodeString("\u0019\u001Aëåäø¤", "g\\\u0098\u0018Y ") + original.Substring(start, length);
-								target = _x_x_x____x_xx_x_x_xxxxx(target);
+								target = Unescape(target);
 
 								for(int i = start; i < start + length; i++)
 									masked[i] = 'x';
@@ -1092,7 +1092,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 								int start = quote.Index + offset;
 								int length = trimmed.Length;
 								string target = DecodeString("\u0088ag(", "") + original.Substring(start, length);
-								target = _x_x_x____x_xx_x_x_xxxxx(target);
+								target = Unescape(target);
 
 								for(int i = start; i < start + length; i++)
 									masked[i] = 'x';
@@ -1179,9 +1179,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			for(int i = 1; i < tokens.Count; i++) {
 				var previous = tokens[i - 1];
 				var current = tokens[i];
-				if(previous.___x__x_x______x_ == current.___x__x_x______x_ && previous._x_x__x_x____x_xxxxx_ && current._x_x__x_x____x_xxxxx_ && current._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_xx_x_x_x________xx__x) {
+				if(previous.___x__x_x______x_ == current.___x__x_x______x_ && previous.IsOpen && current.IsOpen && current._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_xx_x_x_x________xx__x) {
 					if(previous._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.___x_x__x_xxx____xxx_ || previous._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__xx_x_xxx___x____x____) {
-						tokens[i] = new MarkupTag(tokens[i]._xxx_x_x_x_x_xxx__x_x_xx, tokens[i].___x__x_x______x_, tokens[i]._x_x__x_x____x_xxxxx_, previous._xxx____xxx_xx_xx_xxx_xx, tokens[i].__xx___x____xxxxxx___xx_);
+						tokens[i] = new MarkupTag(tokens[i]._xxx_x_x_x_x_xxx__x_x_xx, tokens[i].___x__x_x______x_, tokens[i].IsOpen, previous._xxx____xxx_xx_xx_xxx_xx, tokens[i].Value);
 					}
 				}
 			}
@@ -1213,9 +1213,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 				}
 
 				if(token._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_x__xx_xxxx____x_x___) {
-					hiddenDepth += token._x_x__x_x____x_xxxxx_ ? 1 : -1;
+					hiddenDepth += token.IsOpen ? 1 : -1;
 				} else if(token._xxx_x_x_x_x_xxx__x_x_xx == type) {
-					typeDepth += token._x_x__x_x____x_xxxxx_ ? 1 : -1;
+					typeDepth += token.IsOpen ? 1 : -1;
 					if(typeDepth > 0) {
 						openPosition = lastPosition;
 						suppressed = false;
@@ -1276,7 +1276,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			return marker == ________x____xxxx_xxxxx_ || marker == _xx_xxxxxxxxxxxx___x_xx || marker == _x_xx_x_x__x__x__x__x_x;
 		}
 
-		public static _xx_xxxx__x___x_xx_x_x_x _xxxxx_x_x_____x_x_x_x_x(string text, out string rest) {
+		public static _xx_xxxx__x___x_xx_x_x_x ParseAlignment(string text, out string rest) {
 			if(text.StartsWith(________x____xxxx_xxxxx_, StringComparison.OrdinalIgnoreCase)) {
 				rest = text.Substring(________x____xxxx_xxxxx_.Length);
 				return _xx_xxxx__x___x_xx_x_x_x.Left;
@@ -1302,11 +1302,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 			string leading = text.Substring(0, text.Length - rest.Length);
 
-			if(_xx_x_xx__xx__x__x_x___x(rest))
+			if(IsCodeLine(rest))
 				return leading + DecodeString("FMT[", "&a$º8É\u009Ad\tyÄ¨¡");
 
 			string content;
-			_xx_xxxx__x___x_xx_x_x_x alignment = _xxxxx_x_x_____x_x_x_x_x(rest, out content);
+			_xx_xxxx__x___x_xx_x_x_x alignment = ParseAlignment(rest, out content);
 
 			string alignmentMarker = "";
 			switch(alignment) {
@@ -1354,11 +1354,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 
 		internal static int __x_xxxx_x__xx__xxxxxx_x(string text)
 		{
-			if(_xxxx____xx_xxx___xxx_xx(text, out _))
+			if(IsTableRow(text, out _))
 				return 0;
 
 			string prefix = _x_xxxxxxxx_x_____x__x__(text);
-			int headerLevel = _xxxxx_x_x____xx_x_x_xx(text.Substring(prefix.Length));
+			int headerLevel = GetHeadingLevel(text.Substring(prefix.Length));
 			if(headerLevel > 0) return prefix.Length + headerLevel + 1;
 			return prefix.Length;
 		}
@@ -1493,13 +1493,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			bool before = false;
 			bool after = false;
 			if(position > 0) {
-				if(WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(text[position - 1])
+				if(WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.IsWordChar(text[position - 1])
 				   || (text[position - 1] == tag[0] && tag.Length == 1))
 					before = true;
 			}
 
 			if(position < text.Length - tag.Length) {
-				if(WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(text[position + tag.Length])
+				if(WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.IsWordChar(text[position + tag.Length])
 				   || (text[position + tag.Length] == tag[0] && tag.Length == 1))
 					after = true;
 			}

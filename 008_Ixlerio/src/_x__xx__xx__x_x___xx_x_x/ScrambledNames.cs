@@ -16,14 +16,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     {
         extension(Ixlerio.TextModel.TextPosition)
         {
-            public static Ixlerio.TextModel.TextPosition __xx_x_xxx_xx_x_____x_x => Ixlerio.TextModel.TextPosition.None;
+            public static Ixlerio.TextModel.TextPosition None => Ixlerio.TextModel.TextPosition.None;
         }
 
         extension(Ixlerio.TextModel.TextPosition position)
         {
-            public int __xx___x_x__x_x_xxxxx___ => position.Line;
+            public int Line => position.Line;
 
-            public int ____x_xxx_xxxxx___xxxx__ => position.Column;
+            public int Column => position.Column;
         }
     }
 

@@ -110,7 +110,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // A table as the HTML export reads it: its first and last line and its column count with the two edges.
     public class __xxx___xxx_xx______x
     {
-        public int __xx__xxx_xx_x_xx___x___;
+        public int StartLine;
         public int _x__xxxx_xxxxx_x__x__xxx;
         public int _x_x_xxx__x_x_xxxx_xxx_;
     }
@@ -128,7 +128,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     public class SavedPosition
     {
         public bool _x_xxxxxxx_____x___x____;
-        public int _x_x____x_x_xx____x__;
+        public int Line;
         public int ___x_xx__x__xx______x__;
         public int? _x_xxx_xxxxx_x_xx___x_x;
         public int? __xxx_xxxxx_xx___xxx;
@@ -194,7 +194,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // A line record: its kind, its outline level and the block it belongs to.
         public class LineRecord
         {
-            public LineRecordKind __x________x_xxxx___xx__;
+            public LineRecordKind Kind;
             public int _x_x_____xxx____xx__x__;
             public Guid Block;
         }
@@ -240,7 +240,7 @@ namespace Ixlerio._x_x_x__x__x_x___x_xx_
         {
         }
 
-        public static string __xx___x_xxxxx_____xx_xx(string text, List<TextEditReplacement> edits)
+        public static string ApplyAll(string text, List<TextEditReplacement> edits)
         {
             return ApplyEdits(text, edits.ConvertAll<Ixlerio.ExtendedClasses.TextEdit>(edit => edit));
         }
@@ -410,33 +410,33 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         public int _x_x___xx_x__xxxxx_x_ => _xxx__x__xxx__xxxxxx_xxx.Count;
 
-        public string ___xx__x_xxxxxx_________(int line) => _xxx__x__xxx__xxxxxx_xxx[line];
+        public string GetLineText(int line) => _xxx__x__xxx__xxxxxx_xxx[line];
 
         public int __xx_x__xxx___xx___xx___(int line) => _xx_x_x_x__xxx____x__xx_[line]._x_x_____xxx____xx__x__;
 
         public Guid _x_x_x_xx__xxxxxxx___x__(int line) => _xx_x_x_x__xxx____x__xx_[line].Block;
 
         // A line lies in code while an odd number of fence boundaries stand at or before it.
-        public bool ____xx_x______xx__xxx___(int line) => _x____x_____x_x_x_xxx_x.Count(boundary => boundary <= line) % 2 == 1;
+        public bool IsCodeLine(int line) => _x____x_____x_x_x_xxx_x.Count(boundary => boundary <= line) % 2 == 1;
 
         // A line is a table row.
-        public bool __x__x__xx___x___xx_(int line) => line >= 0 && line < _x_x___xx_x__xxxxx_x_ && MarkdownLineParser._xxxx____xx_xxx___xxx_xx(___xx__x_xxxxxx_________(line), out _);
+        public bool __x__x__xx___x___xx_(int line) => line >= 0 && line < _x_x___xx_x__xxxxx_x_ && MarkdownLineParser.IsTableRow(GetLineText(line), out _);
 
         // The line after this one is a numbered item.
-        private bool ___xxx___xxx_xxx_xxxx_x_(int line) => line + 1 < _x_x___xx_x__xxxxx_x_ && MarkdownLineParser._x____xxx___x_xxxx__x___(___xx__x_xxxxxx_________(line + 1));
+        private bool ___xxx___xxx_xxx_xxxx_x_(int line) => line + 1 < _x_x___xx_x__xxxxx_x_ && MarkdownLineParser.IsOrderedBullet(GetLineText(line + 1));
 
         // Text typed into a table row stays on its line.
-        public bool _x__x_xxx____x__xxxxx___(____xxx_xx__x_x__xxx____ position) => __x__x__xx___x___xx_(position.__xx___x_x__x_x_xxxxx___);
+        public bool _x__x_xxx____x__xxxxx___(____xxx_xx__x_x__xxx____ position) => __x__x__xx___x___xx_(position.Line);
 
         // A contents line is made by the model and not typed into.
         public bool _xxx______xx__x__xx(____xxx_xx__x_x__xxx____ position, bool before, bool after)
-            => position.__xx___x_x__x_x_xxxxx___ < _x_x___xx_x__xxxxx_x_ && _x__x_x___x_____xx_(___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___));
+            => position.Line < _x_x___xx_x__xxxxx_x_ && _x__x_x___x_____xx_(GetLineText(position.Line));
 
         public bool ___x_x__x____x___x____x_(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to, bool before, bool after)
         {
-            for (int line = from.__xx___x_x__x_x_xxxxx___; line <= to.__xx___x_x__x_x_xxxxx___ && line < _x_x___xx_x__xxxxx_x_; line++)
+            for (int line = from.Line; line <= to.Line && line < _x_x___xx_x__xxxxx_x_; line++)
             {
-                if (_x__x_x___x_____xx_(___xx__x_xxxxxx_________(line)))
+                if (_x__x_x___x_____xx_(GetLineText(line)))
                 {
                     return true;
                 }
@@ -514,9 +514,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             string text = _xxx__x__xxx__xxxxxx_xxx[line];
             LineRecord record = _xx_x_x_x__xxx____x__xx_[line];
-            int heading = MarkdownLineParser._xxxxx_x_x____xx_x_x_xx(text);
-            record.__x________x_xxxx___xx__ = heading > 0 ? LineRecordKind.___x__xx__x_xxx_x_xxxxx_ : LineRecordKind.None;
-            record._x_x_____xxx____xx__x__ = heading > 0 ? heading : 7 + MarkdownLineParser.___x_xx_xxx____xxxxx_(text);
+            int heading = MarkdownLineParser.GetHeadingLevel(text);
+            record.Kind = heading > 0 ? LineRecordKind.___x__xx__x_xxx_x_xxxxx_ : LineRecordKind.None;
+            record._x_x_____xxx____xx__x__ = heading > 0 ? heading : 7 + MarkdownLineParser.CountLeadingTabs(text);
         }
 
         // The first and last line of a block.
@@ -539,18 +539,18 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (first == -1)
             {
-                start = end = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+                start = end = ____xxx_xx__x_x__xxx____.None;
                 return;
             }
 
             start = new ____xxx_xx__x_x__xxx____(first, 0);
-            end = new ____xxx_xx__x_x__xxx____(last, ___xx__x_xxxxxx_________(last).Length);
+            end = new ____xxx_xx__x_x__xxx____(last, GetLineText(last).Length);
         }
 
         public ____xxx_xx__x_x__xxx____ _x_x__xxxx_xx_xx__xx_x_x(Guid block)
         {
             ___xxxxx_xxxx_x_xx_xx_(block, false, out ____xxx_xx__x_x__xxx____ start, out _);
-            return start == ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x ? __x__xx___xx____xxxxxxx_ : start;
+            return start == ____xxx_xx__x_x__xxx____.None ? __x__xx___xx____xxxxxxx_ : start;
         }
 
         // Updates the tokens of a line and says how many lines that took.
@@ -578,13 +578,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // this model, so the mode and the three options change nothing here.
         private ____xxx_xx__x_x__xxx____ _x___xx_x_____xx___xxxxx(____xxx_xx__x_x__xxx____ position, PositionSnapMode mode, bool extend, bool first, bool second, bool third, HashSet<____xxx_xx__x_x__xxx____> seen, HashSet<____xxx_xx__x_x__xxx____> visited)
         {
-            if (position == ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x || _x_x___xx_x__xxxxx_x_ == 0)
+            if (position == ____xxx_xx__x_x__xxx____.None || _x_x___xx_x__xxxxx_x_ == 0)
             {
                 return position;
             }
 
-            int line = Math.Max(0, Math.Min(position.__xx___x_x__x_x_xxxxx___, _x_x___xx_x__xxxxx_x_ - 1));
-            int column = Math.Max(0, Math.Min(position.____x_xxx_xxxxx___xxxx__, ___xx__x_xxxxxx_________(line).Length));
+            int line = Math.Max(0, Math.Min(position.Line, _x_x___xx_x__xxxxx_x_ - 1));
+            int column = Math.Max(0, Math.Min(position.Column, GetLineText(line).Length));
             return new ____xxx_xx__x_x__xxx____(line, column);
         }
     }

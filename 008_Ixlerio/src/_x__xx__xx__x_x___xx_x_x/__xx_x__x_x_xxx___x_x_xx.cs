@@ -412,7 +412,7 @@ public partial class __xx_x__x_x_xxx___x_x_xx
             result.Add(extra);
 
             if (MarkdownLineParser._x_xxx_xx_xx__x__x_xxxx(
-                    __xx_x_xx_xx______xx_xxx.___xx__x_xxxxxx_________(paragraphs.Last()._xxx___xx__xx__xx__x__x_ + 1)))
+                    __xx_x_xx_xx______xx_xxx.GetLineText(paragraphs.Last()._xxx___xx__xx__xx__x__x_ + 1)))
             {
                 var trailing = new __xxxx__x_x__x_x_____x_(new __xxxxxx__xxx_x_x_x___(), result.Last()._xxx___xx__xx__xx__x__x_ + 1);
                 result.Add(trailing);

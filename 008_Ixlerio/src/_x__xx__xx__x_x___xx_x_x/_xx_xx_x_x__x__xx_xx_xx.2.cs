@@ -19,7 +19,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             int level = __xx_x__xxx___xx___xx___(line);
             while (line >= 0)
             {
-                string text = ___xx__x_xxxxxx_________(line);
+                string text = GetLineText(line);
                 bool include = line == lineIndex;
                 if (!include)
                 {
@@ -57,7 +57,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     LineType.Fence or LineType.Table or LineType.Code => prefix,
                     _ => __xx_xx_x__xxx_x_xxx___("\u0017d", ""),
                 }));
-                if (kind == LineType.Code || ____xx_x______xx__xxx___(lineIndex))
+                if (kind == LineType.Code || IsCodeLine(lineIndex))
                 {
                     builder.Append(__xx_xx_x__xxx_x_xxx___("\u0097", "3Ôè\u0007ü@¿â\u001C\u009A\"º\u000C") + body.Trim() + __xx_xx_x__xxx_x_xxx___("ñ", "\u0007(¯²ð"));
                 }
@@ -83,7 +83,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 bool anyAppended = false;
                 for (; line < _x_x___xx_x__xxxxx_x_; line++)
                 {
-                    if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == LineRecordKind.__x_x_xx___________xxx__)
+                    if (_xx_x_x_x__xxx____x__xx_[line].Kind == LineRecordKind.__x_x_xx___________xxx__)
                     {
                         break;
                     }
@@ -92,7 +92,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     {
                         break;
                     }
-                    string childText = ___xx__x_xxxxxx_________(line);
+                    string childText = GetLineText(line);
                     bool isBlank = childText.Trim().Length == 0;
                     if (!isBlank || !lastBlank)
                     {
@@ -157,7 +157,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                              baseId == hiLimit, source, context));
             }
 
-            if (MarkdownLineParser._x__x__xxxxxxx_x__x____(___xx__x_xxxxxx_________(line)))
+            if (MarkdownLineParser._x__x__xxxxxxx_x__x____(GetLineText(line)))
             {
                 _xxx_x_xxx___x_xx__xxx_();
             }
@@ -187,7 +187,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             {
                 if (_____x_xxx___xxxx______x)
                 {
-                    foreach (var tokenizer in _x_xxxx________x_x_xx___.ToList())
+                    foreach (var tokenizer in blockMarkers.ToList())
                         if (tokenizer._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind.__x_xx_x____xxx_xx____x)
                         {
                             __xxx__xx_x_x_x_xx_xxxx(tokenizer.__x___x__x___x_xxxxxxx_, EditSource.__xxx__x_x__xxxx_xxxxxx, null);
@@ -296,9 +296,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 {
                     text = MarkdownMarkerCharacters.__xxx_x_xxxxxxx__xx_xx__(text);
                 }
-                string lineText = ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___);
+                string lineText = GetLineText(position.Line);
                 string newText = string.IsNullOrEmpty(lineText) ? text
-                                          : lineText[..position.____x_xxx_xxxxx___xxxx__] + text + lineText[position.____x_xxx_xxxxx___xxxx__..];
+                                          : lineText[..position.Column] + text + lineText[position.Column..];
                 // Break into paragraphs (typically only one)
                 string[] lines = newText.Split(new[] { '\n' }, StringSplitOptions.None);
 
@@ -310,41 +310,41 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         string before;
                         string after;
                         ____xxx_xx__x_x__xxx____ cellStart;
-                        if (MarkdownLineParser._xxxx____xx_xxx___xxx_xx(lineText, out int pipeCount) || MarkdownLineParser._xxxx____xx_xxx___xxx_xx(newText, out _))
+                        if (MarkdownLineParser.IsTableRow(lineText, out int pipeCount) || MarkdownLineParser.IsTableRow(newText, out _))
                         {
                             int rowEnd = lineText.Length;
                             MarkdownBlockLabel marker = MarkdownLineParser._x__x__x__xxxxx___xx_x_x(lineText, out _, out _);
                             if (marker != null)
                                 rowEnd = lineText.Remove(lineText.LastIndexOf(marker.ToString())).Length;
-                            if (position.____x_xxx_xxxxx___xxxx__ == rowEnd)
+                            if (position.Column == rowEnd)
                             {
                                 ____xxx_xx__x_x__xxx____ target = position;
                                 if (marker != null)
-                                    target = new ____xxx_xx__x_x__xxx____(position.__xx___x_x__x_x_xxxxx___, position.____x_xxx_xxxxx___xxxx__ + marker.ToString().Length);
+                                    target = new ____xxx_xx__x_x__xxx____(position.Line, position.Column + marker.ToString().Length);
                                 string emptyRow = new string('|', pipeCount - 1);
-                                if (lineText != emptyRow || !__x__x__xx___x___xx_(position.__xx___x_x__x_x_xxxxx___ - 1))
+                                if (lineText != emptyRow || !__x__x__xx___x___xx_(position.Line - 1))
                                 {
                                     return _x_x_xxxxx_xxx_x_x____xx(target, text + emptyRow, source, context, out _, out _, true, false);
                                 }
-                                ____xxx_xx__x_x__xxx____ lineStart = new(position.__xx___x_x__x_x_xxxxx___, 0);
+                                ____xxx_xx__x_x__xxx____ lineStart = new(position.Line, 0);
                                 _xxx_x_x__x___xx_xx_x_(lineStart, emptyRow.Length, context, out _);
                                 return lineStart;
                             }
-                            if (position.____x_xxx_xxxxx___xxxx__ == 0)
+                            if (position.Column == 0)
                             {
                                 before = null;
                                 after = null;
-                                cellStart = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+                                cellStart = ____xxx_xx__x_x__xxx____.None;
                             }
                             else
                             {
                                 string plainLine = MarkdownLineParser.___xxxxxx_____x__xx____x(lineText);
-                                int cellFrom = plainLine.LastIndexOf('|', position.____x_xxx_xxxxx___xxxx__ - 1);
-                                int cellTo = plainLine.IndexOf('|', position.____x_xxx_xxxxx___xxxx__);
-                                if (cellFrom != -1 && cellTo != -1 && cellFrom < position.____x_xxx_xxxxx___xxxx__)
+                                int cellFrom = plainLine.LastIndexOf('|', position.Column - 1);
+                                int cellTo = plainLine.IndexOf('|', position.Column);
+                                if (cellFrom != -1 && cellTo != -1 && cellFrom < position.Column)
                                 {
                                     cellFrom++;
-                                    int breakBefore = plainLine.LastIndexOf(MarkdownLineParser.__x__x_x___xxxx__x___x_, position.____x_xxx_xxxxx___xxxx__);
+                                    int breakBefore = plainLine.LastIndexOf(MarkdownLineParser.__x__x_x___xxxx__x___x_, position.Column);
                                     if (breakBefore != -1)
                                     {
                                         breakBefore += MarkdownLineParser.__x__x_x___xxxx__x___x_.Length;
@@ -355,21 +355,21 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                                         cellFrom = breakBefore;
                                     }
 
-                                    int breakAfter = plainLine.IndexOf(MarkdownLineParser.__x__x_x___xxxx__x___x_, position.____x_xxx_xxxxx___xxxx__);
+                                    int breakAfter = plainLine.IndexOf(MarkdownLineParser.__x__x_x___xxxx__x___x_, position.Column);
                                     if (breakAfter != -1 && breakAfter < cellTo)
                                     {
                                         cellTo = breakAfter;
                                     }
 
-                                    before = lineText[cellFrom..position.____x_xxx_xxxxx___xxxx__];
-                                    after = lineText[position.____x_xxx_xxxxx___xxxx__..cellTo];
-                                    cellStart = new(position.__xx___x_x__x_x_xxxxx___, cellFrom);
+                                    before = lineText[cellFrom..position.Column];
+                                    after = lineText[position.Column..cellTo];
+                                    cellStart = new(position.Line, cellFrom);
                                 }
                                 else
                                 {
                                     before = null;
                                     after = null;
-                                    cellStart = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+                                    cellStart = ____xxx_xx__x_x__xxx____.None;
                                 }
                             }
                         }
@@ -377,9 +377,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         {
                             before = lines[0];
                             after = lines[1];
-                            cellStart = new(position.__xx___x_x__x_x_xxxxx___, 0);
+                            cellStart = new(position.Line, 0);
                         }
-                        if (cellStart != ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
+                        if (cellStart != ____xxx_xx__x_x__xxx____.None)
                         {
                             string prefix = MarkdownLineParser._x_xxxxxxxx_x_____x__x__(before);
                             if (prefix.Length > 0)
@@ -400,27 +400,27 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     _x__xx_____xx___xxxx_x(context, __xx_xx_x__xxx_x_xxx___(":\u0014òíýâÉÁÓÆð®³«§²\u0082\u0086", "\u000Eì'Q\u0003+"), false);
                 }
                 _x_x_xxxxxxxxxx___x_x_x();
-                ___x_xxxx__x__x___x_xx_x(position.__xx___x_x__x_x_xxxxx___, lines[0]);
+                ___x_xxxx__x__x___x_xx_x(position.Line, lines[0]);
                 _x_xxxx___x_xxx__x_x_x_.____x____xxxxx_x__x__x__(EditRecord.__xxx_xx_x_xx__x__xx__(position, text.Length, context), source);
                 if (lines.Length > 1)
                 {
-                    ___xxx_xx_______x_xxxx__(position.__xx___x_x__x_x_xxxxx___ + 1, lines.Length - 1, source, context);
+                    ___xxx_xx_______x_xxxx__(position.Line + 1, lines.Length - 1, source, context);
                     for (int i = 1; i < lines.Length; i++)
                     {
-                        ___xx_xxxx__xx_____x_x_(position.__xx___x_x__x_x_xxxxx___ + i, lines[i]);
+                        ___xx_xxxx__xx_____x_x_(position.Line + i, lines[i]);
                     }
-                    __x_x___x_xxx__x_xx_xxx_(position.__xx___x_x__x_x_xxxxx___ + 1, lines.Length - 1, source, context);
+                    __x_x___x_xxx__x_xx_xxx_(position.Line + 1, lines.Length - 1, source, context);
                 }
                 newLength = 0;
                 for (int i = 0; i < lines.Length; i++)
                 {
-                    newLength += ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___ + i).Length;
+                    newLength += GetLineText(position.Line + i).Length;
                 }
                 newLength += lines.Length - 1;
                 delta = newLength - lineText.Length;
                 _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs._xxx____x___x_x_x_xx___(position, delta));
-                for (int next = (____xxx__x_x_xxx_x_x__(position.__xx___x_x__x_x_xxxxx___, source, context) + 1);
-                     next < position.__xx___x_x__x_x_xxxxx___ + lines.Length;
+                for (int next = (____xxx__x_x_xxx_x_x__(position.Line, source, context) + 1);
+                     next < position.Line + lines.Length;
                      next = (____xxx__x_x_xxx_x_x__(next, source, context) + 1)) ;
 
                 __x___x__xx_xx__xxxxxx__(source, context);
@@ -433,32 +433,32 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 newLength = 0;
                 for (int i = 0; i < lines.Length; i++)
                 {
-                    newLength += ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___ + i).Length;
+                    newLength += GetLineText(position.Line + i).Length;
                 }
                 newLength += lines.Length - 1;
                 delta = newLength - lineText.Length;
                 _______x_xx_x_x_xx_x__x_(TextRangeChangeEventArgs._xxx____x___x_x_x_xx___(position, delta));
 
-                return _xx__xxxxxxx___xxx_xx(position, delta, true);
+                return OffsetPosition(position, delta, true);
             }
         }
 
-        public ____xxx_xx__x_x__xxx____ _xx__xxxxxxx___xxx_xx(____xxx_xx__x_x__xxx____ position, int offset, bool useDisplayText = true)
+        public ____xxx_xx__x_x__xxx____ OffsetPosition(____xxx_xx__x_x__xxx____ position, int offset, bool useDisplayText = true)
         {
             // Move the LineStart by (- back, + forwards)
             if (offset == 0)
             {
                 return position;
             }
-            int line = position.__xx___x_x__x_x_xxxxx___;
-            int column = position.____x_xxx_xxxxx___xxxx__;
+            int line = position.Line;
+            int column = position.Column;
             int remaining = offset;
             if (offset > 0)
             {
                 string lineText;
                 do
                 {
-                    lineText = useDisplayText ? __xx__x______x___xxx__(___xx__x_xxxxxx_________(line), line) : ___xx__x_xxxxxx_________(line);
+                    lineText = useDisplayText ? __xx__x______x___xxx__(GetLineText(line), line) : GetLineText(line);
                     int available = lineText.Length - column;
                     if (available >= remaining)
                     {
@@ -484,7 +484,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     line--;
                     if (line < 0)
                         return __x__xx___xx____xxxxxxx_; // Just home.
-                    string previousText = useDisplayText ? __xx__x______x___xxx__(___xx__x_xxxxxx_________(line), line) : ___xx__x_xxxxxx_________(line);
+                    string previousText = useDisplayText ? __xx__x______x___xxx__(GetLineText(line), line) : GetLineText(line);
 
                     column = previousText.Length; // start at the end of the string
                 }

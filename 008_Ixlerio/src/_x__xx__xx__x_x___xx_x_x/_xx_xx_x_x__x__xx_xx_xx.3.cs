@@ -12,38 +12,38 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       var builder = new StringBuilder();
       ____xxx_xx__x_x__xxx____ start, end;
       ___xxxxx_xxxx_x_xx_xx_(id, false, out start, out end);
-      if (start.__xx___x_x__x_x_xxxxx___ == end.__xx___x_x__x_x_xxxxx___)
+      if (start.Line == end.Line)
         return __xxx_x___x_xx__xx_x__x_;
-      if (startLine < start.__xx___x_x__x_x_xxxxx___)
-        startLine = start.__xx___x_x__x_x_xxxxx___;
+      if (startLine < start.Line)
+        startLine = start.Line;
       int
         minLevel = int.MaxValue,
         minIndent = int.MaxValue;
       for (int
-        line = startLine; line <= end.__xx___x_x__x_x_xxxxx___; line++)
+        line = startLine; line <= end.Line; line++)
       {
         LineRecord lineInfo = _xx_x_x_x__xxx____x__xx_[line];
-        if (lineInfo.__x________x_xxxx___xx__ == LineRecordKind.___x__xx__x_xxx_x_xxxxx_ &&
+        if (lineInfo.Kind == LineRecordKind.___x__xx__x_xxx_x_xxxxx_ &&
           lineInfo._x_x_____xxx____xx__x__ < minLevel)
         {
           minLevel = lineInfo._x_x_____xxx____xx__x__;
-          minIndent = MarkdownLineParser._xxxxx_x_x____xx_x_x_xx(___xx__x_xxxxxx_________(line));
+          minIndent = MarkdownLineParser.GetHeadingLevel(GetLineText(line));
         }
       }
       int
         headingNumber = 1;
-      for (int line = 0; line <= end.__xx___x_x__x_x_xxxxx___; line++)
+      for (int line = 0; line <= end.Line; line++)
       {
-        if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == LineRecordKind.___x__xx__x_xxx_x_xxxxx_)
+        if (_xx_x_x_x__xxx____x__xx_[line].Kind == LineRecordKind.___x__xx__x_xxx_x_xxxxx_)
         {
           if (line >= startLine)
             {
               if (builder.Length > 0)
                 builder.Append(MarkdownLineParser.__x__x_x___xxxx__x___x_);
               string
-                text = ___xx__x_xxxxxx_________(line);
+                text = GetLineText(line);
               int
-                indent = MarkdownLineParser._xxxxx_x_x____xx_x_x_xx(text);
+                indent = MarkdownLineParser.GetHeadingLevel(text);
               string
                 content = MarkdownLineParser._xxxx__xxxx_xx_xxxxx___x(text, out LineType _, out string _);
               string[] parts = content.Split(new string[]{__xx_xx_x__xxx_x_xxx___("²÷î\u009D", "\u0088aLX\u0091}")},
@@ -85,7 +85,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       int count = 1;
       for (int line = 0; line < _xx_x_x_x__xxx____x__xx_.Count; line++)
       {
-        if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == LineRecordKind.___x__xx__x_xxx_x_xxxxx_)
+        if (_xx_x_x_x__xxx____x__xx_[line].Kind == LineRecordKind.___x__xx__x_xxx_x_xxxxx_)
         {
           if (count == headingNumber)
             return line;
@@ -100,7 +100,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       int count = 0;
       for (int line = 0; line <= lineIndex; line++)
       {
-        if (_xx_x_x_x__xxx____x__xx_[line].__x________x_xxxx___xx__ == LineRecordKind.___x__xx__x_xxx_x_xxxxx_)
+        if (_xx_x_x_x__xxx____x__xx_[line].Kind == LineRecordKind.___x__xx__x_xxx_x_xxxxx_)
         {
           count++;
           if (line == lineIndex)
@@ -118,14 +118,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
     public bool ________x_xx_x_____x___x(int line)
     {
-      return _x__x_x___x_____xx_(___xx__x_xxxxxx_________(line));
+      return _x__x_x___x_____xx_(GetLineText(line));
     }
 
     public int _x___xx_x___x_x__x__xx_(____xxx_xx__x_x__xxx____ from,
       ____xxx_xx__x_x__xxx____ to)
     {
-      if (from.__xx___x_x__x_x_xxxxx___ == to.__xx___x_x__x_x_xxxxx___)
-        return to.____x_xxx_xxxxx___xxxx__ - from.____x_xxx_xxxxx___xxxx__;
+      if (from.Line == to.Line)
+        return to.Column - from.Column;
       if (from > to)
       {
         ____xxx_xx__x_x__xxx____ swap = from;
@@ -133,13 +133,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         to = swap;
       }
       int length = 0;
-      length += ___xx__x_xxxxxx_________(from.__xx___x_x__x_x_xxxxx___).Length -
-        from.____x_xxx_xxxxx___xxxx__ + 1;
+      length += GetLineText(from.Line).Length -
+        from.Column + 1;
       for (int
-        line = from.__xx___x_x__x_x_xxxxx___ + 1; line <
-        to.__xx___x_x__x_x_xxxxx___; line++)
-        length += ___xx__x_xxxxxx_________(line).Length + 1;
-      length += to.____x_xxx_xxxxx___xxxx__;
+        line = from.Line + 1; line <
+        to.Line; line++)
+        length += GetLineText(line).Length + 1;
+      length += to.Column;
       return length;
     }
 
@@ -164,7 +164,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       int count, EditSource mode, SelectionStateSnapshot context,
         out bool changed)
     {
-      var other = _xx__xxxxxxx___xxx_xx(position, count, true);
+      var other = OffsetPosition(position, count, true);
       if (other < position)
       {
         return _x_____x_x_xx_x__xx___x(other, position, mode, context,
@@ -205,31 +205,31 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         _x_xxxx___x_xxx__x_x_x_.____x____xxxxx_x__x__x__(EditRecord.__x_xxx_xxx_x_x__xxxxxxx(
           from, removedText, context), mode);
-        if (from.__xx___x_x__x_x_xxxxx___ == to.__xx___x_x__x_x_xxxxx___)
+        if (from.Line == to.Line)
         {
-          string lineText = ___xx__x_xxxxxx_________(from.__xx___x_x__x_x_xxxxx___);
-          lineText = lineText.Substring(0, from.____x_xxx_xxxxx___xxxx__) + lineText.Substring(
-              to.____x_xxx_xxxxx___xxxx__);
-          ___x_xxxx__x__x___x_xx_x(from.__xx___x_x__x_x_xxxxx___, lineText);
-          ____xxx__x_x_xxx_x_x__(from.__xx___x_x__x_x_xxxxx___, mode,
+          string lineText = GetLineText(from.Line);
+          lineText = lineText.Substring(0, from.Column) + lineText.Substring(
+              to.Column);
+          ___x_xxxx__x__x___x_xx_x(from.Line, lineText);
+          ____xxx__x_x_xxx_x_x__(from.Line, mode,
             context);
         }
         else
         {
           string
-            head = ___xx__x_xxxxxx_________(from.__xx___x_x__x_x_xxxxx___);
-          head = head.Substring(0, from.____x_xxx_xxxxx___xxxx__);
+            head = GetLineText(from.Line);
+          head = head.Substring(0, from.Column);
           string
-            tail = ___xx__x_xxxxxx_________(to.__xx___x_x__x_x_xxxxx___);
-          tail = tail.Substring(to.____x_xxx_xxxxx___xxxx__);
-          ___x_xxxx__x__x___x_xx_x(from.__xx___x_x__x_x_xxxxx___, head + tail);
+            tail = GetLineText(to.Line);
+          tail = tail.Substring(to.Column);
+          ___x_xxxx__x__x___x_xx_x(from.Line, head + tail);
           int
-            removedLines = to.__xx___x_x__x_x_xxxxx___ -
-              from.__xx___x_x__x_x_xxxxx___;
+            removedLines = to.Line -
+              from.Line;
           if (removedLines > 0)
-            ___x______x__x__xxxx_xxx(from.__xx___x_x__x_x_xxxxx___ + 1, removedLines,
+            ___x______x__x__xxxx_xxx(from.Line + 1, removedLines,
               mode, context);
-          ____xxx__x_x_xxx_x_x__(from.__xx___x_x__x_x_xxxxx___, mode,
+          ____xxx__x_x_xxx_x_x__(from.Line, mode,
             context);
         }
 
@@ -272,7 +272,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     void _xx__x__x__xx__x_xx__(List<int> boundaries)
     {
       boundaries.Clear();
-      foreach (var item in _x_xxxx________x_x_xx___)
+      foreach (var item in blockMarkers)
       {
         if (item._x_xxxxx___xxxx_xx___xx_ == UpdateItemKind._xx_xxxxx__x___xxxx__x_x)
         {

@@ -23,7 +23,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 LineType lastMode = LineType.Unknown;
                 for (int line = firstLine; line <= lastLine; line++)
                 {
-                    var text = ___xx__x_xxxxxx_________(line);
+                    var text = GetLineText(line);
                     text = _xxx_xx_xx_xx_xx__x_x_xx(text);
                     if (text == null)
                     {
@@ -36,7 +36,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     _xx_xxxx__x___x_xx_x_x_x align = _xx_xxxx__x___x_xx_x_x_x.Unknown;
                     int sizeToApply = 0;
                     int skippedWhitespaces = 0;
-                    var curMode = ____xx_x______xx__xxx___(line) ? LineType.Code : MarkdownLineParser._x_x_xx_xxxx_x___x_x_x(text, __x__x__xx___x___xx_(line), out align, out headerOrder, out sizeToApply, out skippedWhitespaces, new Func<LineType, _xx_xxxx__x___x_xx_x_x_x>(__xx__x_x_x_xx___x_x__x));
+                    var curMode = IsCodeLine(line) ? LineType.Code : MarkdownLineParser._x_x_xx_xxxx_x___x_x_x(text, __x__x__xx___x___xx_(line), out align, out headerOrder, out sizeToApply, out skippedWhitespaces, new Func<LineType, _xx_xxxx__x___x_xx_x_x_x>(__xx__x_x_x_xx___x_x__x));
 
                     var allnodes = MarkdownLineParser.____________xxxx___xx___(text, curMode, headerOrder, sizeToApply, ___xxxxxxx__x_x_x___x_x_, true, true, -1);
                     if (__x__x__xx___x___xx_(line))
@@ -80,9 +80,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     {
                         if (search != null)
                         {
-                            if (search._x_xx__xxxxxxxx_x_xx__x.__xx___x_x__x_x_xxxxx___ == line
+                            if (search._x_xx__xxxxxxxx_x_xx__x.Line == line
                                 &&
-                                search._x_xx__xxxxxxxx_x_xx__x.____x_xxx_xxxxx___xxxx__ == i
+                                search._x_xx__xxxxxxxx_x_xx__x.Column == i
                                 )
                             {
                                 html.Append(_____xxx_xx___x___x_x_xx(markerIndex));
@@ -91,9 +91,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                             if (
                                 search.__xxx_x____xxx_xxxxxx__x
                                 &&
-                                search._x__xxxx__x_xx_xx_xxx_x.__xx___x_x__x_x_xxxxx___ == line
+                                search._x__xxxx__x_xx_xx_xxx_x.Line == line
                                 &&
-                                search._x__xxxx__x_xx_xx_xxx_x.____x_xxx_xxxxx___xxxx__ == i
+                                search._x__xxxx__x_xx_xx_xxx_x.Column == i
                                 )
                             {
                                 html.Append(_____xxxx_xx_xx_____xxxx(markerIndex));

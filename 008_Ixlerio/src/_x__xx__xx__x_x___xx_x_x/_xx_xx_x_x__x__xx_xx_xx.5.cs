@@ -51,7 +51,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             foreach (var t_line in lines)
             {
                 if (t_line.___x__x_x______x_ == number
-                    && t_line._x_x__x_x____x_xxxxx_ == isStart)
+                    && t_line.IsOpen == isStart)
                 {
                     count++;
                 }
@@ -62,7 +62,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             foreach (var t_line in lines)
             {
                 if (t_line.___x__x_x______x_ == number
-                    && t_line._x_x__x_x____x_xxxxx_ == isStart)
+                    && t_line.IsOpen == isStart)
                 {
                     result[index++] = t_line;
                 }
@@ -84,7 +84,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 var parentCandidate = elements[i];
                 if (parentCandidate._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x___xx_______x____x_x_)
                 {
-                    if (parentCandidate._x_x__x_x____x_xxxxx_) // startSection
+                    if (parentCandidate.IsOpen) // startSection
                     {
                         depth++;
                         if (parentCandidate.Equals(sectionStart))
@@ -114,7 +114,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             for (int i = elements.IndexOf(sectionEnd.Value) - 1; i >= 0; i--)
             {
                 if (elements[i]._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_xxx__xxx_xx___xx_xx_
-                    && elements[i]._x_x__x_x____x_xxxxx_)
+                    && elements[i].IsOpen)
                 {
                     return elements[i];
                 }
@@ -131,7 +131,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_x__x_xx_x_x_x_xx_xxxx)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\u000E\u0016\"y", "\u0015:Ç\u001Bëk-p+¸±");
                 else
                     return __xx_xx_x__xxx_x_xxx___("\0!t", "\nÀ\u000BfÈ\u0018");
@@ -139,7 +139,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__xx_xxx_______xxx____x_)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\u001B\u0001\\\u0002", "ÂÝï\u0096æÎ\u000C");
                 else
                     return __xx_xx_x__xxx_x_xxx___("(r\u001C", "");
@@ -147,7 +147,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x__x_____________xx_x)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("öþ\u00ADá", "");
                 else
                     return __xx_xx_x__xxx_x_xxx___("ôºè", "Ê^ÄÚe ");
@@ -155,7 +155,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_xxx___xx_x________)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\u0014\0E\u0003", "6kp\u0016¾dÐ¯õ\u0088");
                 else
                     return __xx_xx_x__xxx_x_xxx___("ºþª", "");
@@ -163,7 +163,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x__xxx___xxx_x____x_x_x)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("Á*o|~D\u0016", "YÀ\nÙ;®");
                 else
                     return __xx_xx_x__xxx_x_xxx___("\u009BÍÚØ¦ô", "ßì\u00AD-É»ä\u0087È");
@@ -171,7 +171,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_x_x_x____x__x_xxxx__)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("'\rZEG\0", "þ\u0016]¨´âÈl");
                 else
                     return __xx_xx_x__xxx_x_xxx___("A÷þâ§", "gXòÊ\u001E\u0088QDS\u00AD¢");
@@ -179,7 +179,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._xxxx___x_x___x_x_xx_)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\u009E\u0086ÃÂÜû", "\u0090_êÇàcn\u009C}¤ì");
                 else
                     return __xx_xx_x__xxx_x_xxx___("ø¸§»Þ", "\u008AÕ!CM<9\u000Fj");
@@ -194,27 +194,27 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     color = __xx_xx_x__xxx_x_xxx___("Â<-002", "");
                 }
 
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("rz=]", "");
                 else
                     return __xx_xx_x__xxx_x_xxx___("»ïµôÑÏ×\u0085\u009D", ",ï¢È\u007FÇM4") + element._xxx____xxx_xx_xx_xxx_xx + __xx_xx_x__xxx_x_xxx___("J", "") + color + __xx_xx_x__xxx_x_xxx___("@", "¢Ñ\u009EkÙ\u0004)4");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_xx_x_x_x________xx__x && element._x_x__x_x____x_xxxxx_) // Open tag only, for images
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_xx_x_x_x________xx__x && element.IsOpen) // Open tag only, for images
             {
                 if (imagePrefix != null
-                    && element.__xx___x____xxxxxx___xx_.StartsWith(imagePrefix))
+                    && element.Value.StartsWith(imagePrefix))
                 {
-                    string fileName = element.__xx___x____xxxxxx___xx_.Substring(imagePrefix.Length);
+                    string fileName = element.Value.Substring(imagePrefix.Length);
                     return __xx_xx_x__xxx_x_xxx___("<img src=\"", "q\u000B\u007FñÎu\u001Eß") + imageUrlBase + fileName + __xx_xx_x__xxx_x_xxx___("gl .\u0018\u0004\nK_àâáéÌÆ×\u008F\u009Cª¤½±±\u0083ÖÔ\u008Dfxeq|GA\u0019Z. 79d\u0007\u0003\u0007\u000Eîå´´²\u009A", "§®N\u00A0ì\u009D");
                 }
                 else
-                    return __xx_xx_x__xxx_x_xxx___("\u0095ÙÚÙå¿¡¹ÜÊ", "Z§þ¨k;{") + element.__xx___x____xxxxxx___xx_ + __xx_xx_x__xxx_x_xxx___("", "");
+                    return __xx_xx_x__xxx_x_xxx___("\u0095ÙÚÙå¿¡¹ÜÊ", "Z§þ¨k;{") + element.Value + __xx_xx_x__xxx_x_xxx___("", "");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.______x_____x____xx_x__ && element._x_x__x_x____x_xxxxx_) // Open tag only
+            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.______x_____x____xx_x__ && element.IsOpen) // Open tag only
             {
-                var options = JsonConvert.DeserializeObject<_x__xxx__xx_xx_____xxx_>(element.__xx___x____xxxxxx___xx_.Replace(__xx_xx_x__xxx_x_xxx___("{", ""), ""));
+                var options = JsonConvert.DeserializeObject<_x__xxx__xx_xx_____xxx_>(element.Value.Replace(__xx_xx_x__xxx_x_xxx___("{", ""), ""));
                 if (options._xx___x_x_x___xxxxxxxx_x == SKColor.Empty)
                     options._xx___x_x_x___xxxxxxxx_x = theme != null
                         ? theme._x_x__xxx___xx____xx_x_x
@@ -231,10 +231,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x___xx_______x____x_x_)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\u0017\u001DJ0& k", "");
                 else if (sectionStart.HasValue)
-                    return __xx_xx_x__xxx_x_xxx___("Ö\u0082\u0088ai.", "\r·ÌYÕûÔ0,¶õ\u008BK") + sectionStart.Value.__xx___x____xxxxxx___xx_ + __xx_xx_x__xxx_x_xxx___("\u001B", "");
+                    return __xx_xx_x__xxx_x_xxx___("Ö\u0082\u0088ai.", "\r·ÌYÕûÔ0,¶õ\u008BK") + sectionStart.Value.Value + __xx_xx_x__xxx_x_xxx___("\u001B", "");
             }
 
             return "";
@@ -247,7 +247,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_x__x_xx_x_x_x_xx_xxxx)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("ÈÔa4", "");
                 else
                     return __xx_xx_x__xxx_x_xxx___("f\u0003V", "eZ(r\u0096\u0018I");
@@ -255,7 +255,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__xx_xxx_______xxx____x_)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("@¬ã¯", "");
                 else
                     return __xx_xx_x__xxx_x_xxx___(".p\u001E", "Ì\u009A°ù\u0081Ps");
@@ -263,7 +263,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x__x_____________xx_x)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("9#f$", "¨Ó<L");
                 else
                     return __xx_xx_x__xxx_x_xxx___("Þ\u009CÎ", "<¸Ú\u0013ñÚ!.\u0004nùI");
@@ -271,7 +271,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_xxx___xx_x________)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\u008D\u0097Ìø", "Ù\u00AD4õe\u001D\\");
                 else
                     return __xx_xx_x__xxx_x_xxx___("T\u001CH", "\u0093Jõ\u0094ÐÈ\u0087@þÐøjW");
@@ -279,7 +279,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x__xxx___xxx_x____x_x_x)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("mw<\t\t\u0011E", "");
                 else
                     return __xx_xx_x__xxx_x_xxx___("\u007F)><:X", "æ?~\u009EQð}\u000EßþßÇ");
@@ -287,7 +287,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_x_x_x____x__x_xxxx__)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("RZ\u000Föú¯", "bTòÄ\\ê");
                 else
                     return __xx_xx_x__xxx_x_xxx___("!W^B\u0007", "ªÇø±B\u0015H");
@@ -295,7 +295,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._xxxx___x_x___x_x_xx_)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("`", "ö×]¶8L\u0019\u0007´\u00AD:");
                 else
                     return __xx_xx_x__xxx_x_xxx___("ì¤«\u0087Ò", "_³\u0012«Þ\u009EP");
@@ -303,7 +303,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.___x_x__x_xxx____xxx_)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("", "Ù¨Oý");
                 else
                     return __xx_xx_x__xxx_x_xxx___("", "µ¶P,X\u0087d\u0090ëv");
@@ -311,7 +311,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._xxxx__xxxxxxxx____x_x)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\u0098\u0084ÁÉ¡©ð", "i¶¹Êã\u0018/ùá¾¡");
                 else
                     return __xx_xx_x__xxx_x_xxx___(" -->", "\u0005É\u0089ËWV");
@@ -319,7 +319,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_x__xx_xxxx____x_x___)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("×Ý\u008Aqia(", "");
                 else
                     return __xx_xx_x__xxx_x_xxx___("", "");
@@ -327,7 +327,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_xx_x_x_x________xx__x)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\0l9!91X", "");
                 else
                     return __xx_xx_x__xxx_x_xxx___("Ë\u008Dvlz;AEQDMxn:7\0\u000F\nTC", "i\tADõë\\\u001DÉ");
@@ -335,7 +335,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.______x_____x____xx_x__)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("Á*\u007Fc{O\u0016", "2\u0016\\Y²s#O\u0090Ëâ$\u0084");
                 else
                     return __xx_xx_x__xxx_x_xxx___("} -->", "É¬ÇlÅ\u001A");
@@ -343,7 +343,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x___xx_______x____x_x_)
             {
-                if (!element._x_x__x_x____x_xxxxx_)
+                if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("0<iQIA\u0008", "\u008FÓH`'\u001E");
                 else
                     return __xx_xx_x__xxx_x_xxx___("?yayq\u0006NXZ1:mu-\u0015\r\u001DX¿", "p~¡rû%lÑ]G}è\u0081");
@@ -423,7 +423,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     string extra = "";
                     if (___xx__x__xxxx__x__x_x_x != null) // counts are optional
                     {
-                        MarkdownLineParser._x____xxx___x_xxxx__x___(___xx__x__xxxx__x__x_x_x, out int _, out int i, out int _, out string _);
+                        MarkdownLineParser.IsOrderedBullet(___xx__x__xxxx__x__x_x_x, out int _, out int i, out int _, out string _);
                         if (i != 1)
                             extra = __xx_xx_x__xxx_x_xxx___("\u0090ÄÊ¤¾§çÃ", "¥\u000E¹CT^5\u0007GJÄÔó") + $"{i}" + __xx_xx_x__xxx_x_xxx___("¼", "tÛ\u0005Ióàtú");
                     }

@@ -18,7 +18,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             int columnCount = block._x_x_xxx__x_x_xxxx_xxx_ - 2;
             int rowCount = block._x__xxxx_xxxxx_x__x__xxx -
-                           block.__xx__xxx_xx_x_xx___x___ + 1;
+                           block.StartLine + 1;
             MarkdownBlockLabel header = MarkdownLineParser
                 ._x__x__x__xxxxx___xx_x_x(headerLine, out int _, out int _);
             __x___x__xx_x__x__x__x_x style = new __x___x__xx_x__x__x__x_x();
@@ -31,15 +31,15 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             {
                 builder.Append(__xx_xx_x__xxx_x_xxx___("", ",\u001DXÃþp") + _xxxx_xx__x_____x__xx__ +
                                __xx_xx_x__xxx_x_xxx___("ûÀ\u008E\u008AÈÞ", "ÈãÐ\\\u0083õ6Éü¦Î") +
-                               $"{_xxx______x__x____xxx}{block.__xx__xxx_xx_x_xx___x___}" +
+                               $"{_xxx______x__x____xxx}{block.StartLine}" +
                                __xx_xx_x__xxx_x_xxx___("1$", "¸#EñÍÇQE\u0099á°SÖ×"));
             }
 
             if (withMarkup && selection != null &&
                 !selection.__xxx_x____xxx_xxxxxx__x &&
-                selection._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___ ==
-                block.__xx__xxx_xx_x_xx___x___ &&
-                selection._x_x__x____x_xxx__x_xx.____x_xxx_xxxxx___xxxx__ == 0)
+                selection._x_x__x____x_xxx__x_xx.Line ==
+                block.StartLine &&
+                selection._x_x__x____x_xxx__x_xx.Column == 0)
             {
                 builder.Append(_____xxxx_xx_xx_____xxxx(cursorId));
                 builder.Append(_____xxx_xx___x___x_x_xx(cursorId));
@@ -57,7 +57,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             {
                 rowAttributes = __xx_xx_x__xxx_x_xxx___("1{sG^G\u0006`", "\u008BP\n+¸¡/") + _xx_x___xx___x_xx__xxx +
                                 __xx_xx_x__xxx_x_xxx___("ÍÖ\u0094a11", ">Ä$ÈZ") +
-                                $"{_xx_x_xxx_________x___xx}{block.__xx__xxx_xx_x_xx___x___}" +
+                                $"{_xx_x_xxx_________x___xx}{block.StartLine}" +
                                 __xx_xx_x__xxx_x_xxx___("«", "*#FõÇ\u0092}äFxÍuè\u0008\u0017j");
             }
 
@@ -108,13 +108,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 {
                     cellSelection = new SelectionStateSnapshot(new __xx___xx_xx_x_____x_xx
                     {
-                        __x_xx_xxx__x_x_x_xxx___ = _x__x_____xxx_x__xxxxx(selection
-                            ._x_xx__xxxxxxxx_x_xx__x, block.__xx__xxx_xx_x_xx___x___, cellOffsets, column,
+                        __x_xx_xxx__x_x_x_xxx___ = MapToCell(selection
+                            ._x_xx__xxxxxxxx_x_xx__x, block.StartLine, cellOffsets, column,
                             cellText),
-                        __xxx__xx_x_x_x__x______ = _x__x_____xxx_x__xxxxx(selection
-                            ._________x_xxx_xx__xx_x, block.__xx__xxx_xx_x_xx___x___, cellOffsets, column, cellText),
-                        __xx___xx_x__x_xxxxxx__ = _x__x_____xxx_x__xxxxx(selection
-                            ._x__xxxx__x_xx_xx_xxx_x, block.__xx__xxx_xx_x_xx___x___, cellOffsets, column, cellText)
+                        __xxx__xx_x_x_x__x______ = MapToCell(selection
+                            ._________x_xxx_xx__xx_x, block.StartLine, cellOffsets, column, cellText),
+                        __xx___xx_x__x_xxxxxx__ = MapToCell(selection
+                            ._x__xxxx__x_xx_xx_xxx_x, block.StartLine, cellOffsets, column, cellText)
                     });
                 }
 
@@ -131,7 +131,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             builder.Append(__xx_xx_x__xxx_x_xxx___("", "u\u00995\u0097øÈ"));
             for (int row = 1; row < rowCount; row++)
             {
-                int lineIndex = block.__xx__xxx_xx_x_xx___x___ + row;
+                int lineIndex = block.StartLine + row;
                 rowAttributes = "";
                 if (withMarkup)
                 {
@@ -153,7 +153,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                                    __xx_xx_x__xxx_x_xxx___("¾", ""));
                 }
 
-                string line = ___xx__x_xxxxxx_________(lineIndex);
+                string line = GetLineText(lineIndex);
                 cells = MarkdownLineParser._x___x_x_x_xxx_x____x___(line, false);
                 cellOffsets = MarkdownLineParser.________xxx__xxxxxx__x(line, false);
                 for (int column = 0; column < columnCount; column++)
@@ -196,11 +196,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     {
                         cellSelection = new SelectionStateSnapshot(new __xx___xx_xx_x_____x_xx
                         {
-                            __x_xx_xxx__x_x_x_xxx___ = _x__x_____xxx_x__xxxxx(selection
+                            __x_xx_xxx__x_x_x_xxx___ = MapToCell(selection
                                 ._x_xx__xxxxxxxx_x_xx__x, lineIndex, cellOffsets, column, cellText),
-                            __xxx__xx_x_x_x__x______ = _x__x_____xxx_x__xxxxx(selection
+                            __xxx__xx_x_x_x__x______ = MapToCell(selection
                                 ._________x_xxx_xx__xx_x, lineIndex, cellOffsets, column, cellText),
-                            __xx___xx_x__x_xxxxxx__ = _x__x_____xxx_x__xxxxx(selection
+                            __xx___xx_x__x_xxxxxx__ = MapToCell(selection
                                 ._x__xxxx__x_xx_xx_xxx_x, lineIndex, cellOffsets, column, cellText)
                         });
                     }
@@ -221,9 +221,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             builder.Append(__xx_xx_x__xxx_x_xxx___("[A\u0001\u001Dáæô¦", "pdá°ûÍæA4\u0008\u0081ÖgM"));
             if (withMarkup && selection != null &&
                 !selection.__xxx_x____xxx_xxxxxx__x &&
-                selection._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___ ==
-                block.__xx__xxx_xx_x_xx___x___ &&
-                selection._x_x__x____x_xxx__x_xx.____x_xxx_xxxxx___xxxx__ != 0)
+                selection._x_x__x____x_xxx__x_xx.Line ==
+                block.StartLine &&
+                selection._x_x__x____x_xxx__x_xx.Column != 0)
             {
                 builder.Append(_____xxxx_xx_xx_____xxxx(cursorId));
                 builder.Append(_____xxx_xx___x___x_x_xx(cursorId));
@@ -246,19 +246,19 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     __xx_xx_x__xxx_x_xxx___("k", ""));
         }
 
-        private ____xxx_xx__x_x__xxx____ _x__x_____xxx_x__xxxxx(____xxx_xx__x_x__xxx____ position,
+        private ____xxx_xx__x_x__xxx____ MapToCell(____xxx_xx__x_x__xxx____ position,
             int lineIndex,
             int[] offsets, int columnIndex, string cellText)
         {
             columnIndex++;
-            if (position.__xx___x_x__x_x_xxxxx___ == lineIndex &&
+            if (position.Line == lineIndex &&
                 offsets[columnIndex] <=
-                position.____x_xxx_xxxxx___xxxx__ &&
+                position.Column &&
                 offsets[columnIndex + 1] >
-                position.____x_xxx_xxxxx___xxxx__)
+                position.Column)
             {
                 var skip_offset = 0;
-                int max_width = position.____x_xxx_xxxxx___xxxx__ -
+                int max_width = position.Column -
                                 offsets[columnIndex];
                 var matches = MarkdownLineParser._xx________xx_x_xx___x.Matches(cellText);
                 int foundMaxSoFar = -1;
@@ -281,7 +281,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 return new ____xxx_xx__x_x__xxx____(skip_offset, max_width);
             }
 
-            return ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+            return ____xxx_xx__x_x__xxx____.None;
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             if
             (
-                MarkdownLineParser._xx_xx_xxxx_xxx____xx__
+                MarkdownLineParser.IsHorizontalRule
                 (
                     source
                 )
@@ -272,7 +272,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     item = initialStart;
                 }
             }
-            string text8 = _x_x_x__x__x_x___x_xx_.TextEditReplacement.__xx___x_xxxxx_____xx_xx
+            string text8 = _x_x_x__x__x_x___x_xx_.TextEditReplacement.ApplyAll
             (
                 source,
                 replacements
@@ -351,7 +351,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     )
                 );
             }
-            return _x_x_x__x__x_x___x_xx_.TextEditReplacement.__xx___x_xxxxx_____xx_xx
+            return _x_x_x__x__x_x___x_xx_.TextEditReplacement.ApplyAll
             (
                 text8,
                 replacements
@@ -406,7 +406,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             {
                 return true;
             }
-            return ___xx__x_xxxxxx_________(lineIndex + 1).Length == 0;
+            return GetLineText(lineIndex + 1).Length == 0;
         }
         private bool
         _x__x__xxx_x_x_x__x_x_xx
@@ -418,10 +418,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             {
                 return true;
             }
-            return ___xx__x_xxxxxx_________(lineIndex - 1).Length == 0;
+            return GetLineText(lineIndex - 1).Length == 0;
         }
         private static string
-        _xx___x____xx_xxxx____xx
+        SafeSubstring
         (
             string value,
             int start,
@@ -444,36 +444,36 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             bool convert = false
         )
         {
-            if (start == ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x || end == ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
+            if (start == ____xxx_xx__x_x__xxx____.None || end == ____xxx_xx__x_x__xxx____.None)
             {
                 return "";
             }
-            if (start.__xx___x_x__x_x_xxxxx___ == end.__xx___x_x__x_x_xxxxx___)
+            if (start.Line == end.Line)
             {
-                string text = ___xx__x_xxxxxx_________(start.__xx___x_x__x_x_xxxxx___);
+                string text = GetLineText(start.Line);
                 if (convert)
                 {
                     text = _x__xx___x__x_xxxxxx(text);
                 }
-                return _xx___x____xx_xxxx____xx
+                return SafeSubstring
                 (
                     text,
-                    start.____x_xxx_xxxxx___xxxx__,
-                    end.____x_xxx_xxxxx___xxxx__ - start.____x_xxx_xxxxx___xxxx__
+                    start.Column,
+                    end.Column - start.Column
                 );
             }
-            string text2 = ___xx__x_xxxxxx_________(start.__xx___x_x__x_x_xxxxx___);
-            text2 = _xx___x____xx_xxxx____xx
+            string text2 = GetLineText(start.Line);
+            text2 = SafeSubstring
             (
                 text2,
-                start.____x_xxx_xxxxx___xxxx__
+                start.Column
             );
-            string text3 = ___xx__x_xxxxxx_________(end.__xx___x_x__x_x_xxxxx___);
-            text3 = _xx___x____xx_xxxx____xx
+            string text3 = GetLineText(end.Line);
+            text3 = SafeSubstring
             (
                 text3,
                 0,
-                end.____x_xxx_xxxxx___xxxx__
+                end.Column
             );
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder.Append(text2 + __xx_xx_x__xxx_x_xxx___
@@ -481,9 +481,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 "|",
                 "wCfUdBh\u0017`"
             ));
-            for (int i = start.__xx___x_x__x_x_xxxxx___ + 1; i < end.__xx___x_x__x_x_xxxxx___; i++)
+            for (int i = start.Line + 1; i < end.Line; i++)
             {
-                stringBuilder.Append(___xx__x_xxxxxx_________(i) + __xx_xx_x__xxx_x_xxx___
+                stringBuilder.Append(GetLineText(i) + __xx_xx_x__xxx_x_xxx___
                 (
                     "i",
                     "u\u0003J\u00A0Q)@stîà"
@@ -505,7 +505,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             out ____xxx_xx__x_x__xxx____ wordEnd
         )
         {
-            string text = ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___);
+            string text = GetLineText(position.Line);
             char[] chars = text.ToCharArray();
             bool changed = false;
             ____x_xx____xxxxx._xx_xxx___xx_x_x__x_____._xxxxx___x_xx_xx_x__xxx_
@@ -532,23 +532,23 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             {
                 text = new string(chars);
             }
-            if (position.____x_xxx_xxxxx___xxxx__ >= text.Length || !TextCharacterClasses._____xx_xxxxx__x____(text[position.____x_xxx_xxxxx___xxxx__]))
+            if (position.Column >= text.Length || !TextCharacterClasses.IsWordChar(text[position.Column]))
             {
                 wordStart = (wordEnd = position);
                 return "";
             }
             int num = -1;
-            for (int num2 = position.____x_xxx_xxxxx___xxxx__; num2 >= 0 && TextCharacterClasses._____xx_xxxxx__x____(text[num2]); num2--)
+            for (int num2 = position.Column; num2 >= 0 && TextCharacterClasses.IsWordChar(text[num2]); num2--)
             {
                 num = num2;
             }
             int num3 = -1;
-            for (int num4 = position.____x_xxx_xxxxx___xxxx__; num4 < text.Length && TextCharacterClasses._____xx_xxxxx__x____(text[num4]); num4++)
+            for (int num4 = position.Column; num4 < text.Length && TextCharacterClasses.IsWordChar(text[num4]); num4++)
             {
                 num3 = num4;
             }
-            wordStart = new ____xxx_xx__x_x__xxx____(position.__xx___x_x__x_x_xxxxx___, num);
-            wordEnd = new ____xxx_xx__x_x__xxx____(position.__xx___x_x__x_x_xxxxx___, num3 + 1);
+            wordStart = new ____xxx_xx__x_x__xxx____(position.Line, num);
+            wordEnd = new ____xxx_xx__x_x__xxx____(position.Line, num3 + 1);
             return text.Substring(num, num3 - num + 1);
         }
         public bool
@@ -557,10 +557,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             ____xxx_xx__x_x__xxx____ position
         )
         {
-            TextCharacterClasses.____xx___xxx__x_x_xx_x
+            TextCharacterClasses.GetCharsAround
             (
-                ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___),
-                position.____x_xxx_xxxxx___xxxx__,
+                GetLineText(position.Line),
+                position.Column,
                 out char before,
                 out char after
             );
@@ -572,14 +572,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             ____xxx_xx__x_x__xxx____ position
         )
         {
-            TextCharacterClasses.____xx___xxx__x_x_xx_x
+            TextCharacterClasses.GetCharsAround
             (
-                ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___),
-                position.____x_xxx_xxxxx___xxxx__,
+                GetLineText(position.Line),
+                position.Column,
                 out char before,
                 out char after
             );
-            return TextCharacterClasses._____xx_xxxxx__x____(before) && TextCharacterClasses._____xx_xxxxx__x____(after);
+            return TextCharacterClasses.IsWordChar(before) && TextCharacterClasses.IsWordChar(after);
         }
         public bool
         _xxxx_______x__x__x_xxx
@@ -587,14 +587,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             ____xxx_xx__x_x__xxx____ position
         )
         {
-            TextCharacterClasses.____xx___xxx__x_x_xx_x
+            TextCharacterClasses.GetCharsAround
             (
-                ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___),
-                position.____x_xxx_xxxxx___xxxx__,
+                GetLineText(position.Line),
+                position.Column,
                 out char before,
                 out char after
             );
-            return !TextCharacterClasses._____xx_xxxxx__x____(before) && TextCharacterClasses._____xx_xxxxx__x____(after);
+            return !TextCharacterClasses.IsWordChar(before) && TextCharacterClasses.IsWordChar(after);
         }
         public bool
         ______xx___x__x_x_x
@@ -602,14 +602,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             ____xxx_xx__x_x__xxx____ position
         )
         {
-            TextCharacterClasses.____xx___xxx__x_x_xx_x
+            TextCharacterClasses.GetCharsAround
             (
-                ___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___),
-                position.____x_xxx_xxxxx___xxxx__,
+                GetLineText(position.Line),
+                position.Column,
                 out char before,
                 out char after
             );
-            return TextCharacterClasses._____xx_xxxxx__x____(before) && !TextCharacterClasses._____xx_xxxxx__x____(after);
+            return TextCharacterClasses.IsWordChar(before) && !TextCharacterClasses.IsWordChar(after);
         }
         private void
         _x_x__x_x__x___xx_xx___x
@@ -636,7 +636,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             {
                 return lines;
             }
-            string text = ___xx__x_xxxxxx_________(lineIndex);
+            string text = GetLineText(lineIndex);
             if (_x__x_x___x_____xx_(text))
             {
                 text = __xx__x______x___xxx__(text, lineIndex);
@@ -650,7 +650,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             bool flag = true;
             while (num >= 0)
             {
-                string text2 = ___xx__x_xxxxxx_________(num);
+                string text2 = GetLineText(num);
                 if (MarkdownLineParser.__xxxx___x______xxxxxx(text2))
                 {
                     break;
@@ -688,7 +688,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             {
                 for (num = lineIndex + 1; num < _x_x___xx_x__xxxxx_x_; num++)
                 {
-                    string text3 = ___xx__x_xxxxxx_________(num);
+                    string text3 = GetLineText(num);
                     if (MarkdownLineParser.__xxxx___x______xxxxxx(text3))
                     {
                         break;
@@ -780,7 +780,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 {
                     return new ____xxx_xx__x_x__xxx____(0, 0);
                 }
-                return new ____xxx_xx__x_x__xxx____(_x_x___xx_x__xxxxx_x_ - 1, ___xx__x_xxxxxx_________(_x_x___xx_x__xxxxx_x_ - 1).Length);
+                return new ____xxx_xx__x_x__xxx____(_x_x___xx_x__xxxxx_x_ - 1, GetLineText(_x_x___xx_x__xxxxx_x_ - 1).Length);
             }
         }
         private _xx_xxxx__x___x_xx_x_x_x __xx__x_x_x_xx___x_x__x(LineType kind)

@@ -16,11 +16,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				return ;
 			}
 
-			string text = ___xx__x_xxxxxx_________ ( lineIndex ) ;
+			string text = GetLineText ( lineIndex ) ;
 			string original = text ;
 			
-			bool isCode = ____xx_x______xx__xxx___ ( lineIndex ) || 
-				MarkdownLineParser._xx_x_xx__xx__x__x_x___x ( text ) ;
+			bool isCode = IsCodeLine ( lineIndex ) || 
+				MarkdownLineParser.IsCodeLine ( text ) ;
 			
 			int start = 0 ;
 			int end = 0 ;
@@ -136,7 +136,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 		}
 		
 		public long _xxxx_x_x_xx____xx_xx_x ( ____xxx_xx__x_x__xxx____ position ) {
-			return position.__xx___x_x__x_x_xxxxx___ * ___xxx_xxxx__xx___xxxx + position.____x_xxx_xxxxx___xxxx__;
+			return position.Line * ___xxx_xxxx__xx___xxxx + position.Column;
 		}
 
 		public int _______xxxx_xxx__x___x ( ____xxx_xx__x_x__xxx____ position ) {
@@ -153,7 +153,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				line++;
 			}
 
-			return _xx__xxxxxxx___xxx_xx ( 
+			return OffsetPosition ( 
 					new ____xxx_xx__x_x__xxx____ ( 
 						line , 0 
 						) , 
@@ -205,7 +205,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
 			List< MarkupTag > extraMarkers = new List< MarkupTag > ( ) ;
 			foreach ( MarkupTag marker in markers ) {
-				if ( marker . _xxx_x_x_x_x_xxx__x_x_xx == MarkupType . _x__xxx_x__xx__x_xx_xx_ && ! marker . _x_x__x_x____x_xxxxx_ ) {
+				if ( marker . _xxx_x_x_x_x_xxx__x_x_xx == MarkupType . _x__xxx_x__xx__x_xx_xx_ && ! marker . IsOpen ) {
 					extraMarkers . Add ( new MarkupTag ( MarkupType . __x_x__xx_xxxx____x_x___ , marker . ___x__x_x______x_ , true , null , null ) ) ;
 					extraMarkers . Add ( new MarkupTag ( MarkupType . __x_x__xx_xxxx____x_x___ , marker . ___x__x_x______x_ + 1 , false , null , null ) ) ;
 				}
@@ -221,7 +221,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			for ( int i = 0 ; i < markers . Count ; i ++ ) {
 				MarkupTag marker = markers [ i ] ;
 				
-				int newDepth = depth + ( marker . _x_x__x_x____x_xxxxx_ ? 1 : -1 ) ;
+				int newDepth = depth + ( marker . IsOpen ? 1 : -1 ) ;
 				
 				if ( newDepth > 0 && depth == 0 ) {
 					for ( int j = previousPosition ; j < marker . ___x__x_x______x_ ; j ++ ) {
@@ -233,7 +233,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 									text [ j ] , j ) ) ;
 						}
 					}
-					if ( includeBreaks && marker . _xxx_x_x_x_x_xxx__x_x_xx == MarkupType . _x_xx_x_x_x________xx__x && marker . _x_x__x_x____x_xxxxx_ ) {
+					if ( includeBreaks && marker . _xxx_x_x_x_x_xxx__x_x_xx == MarkupType . _x_xx_x_x_x________xx__x && marker . IsOpen ) {
 						result . Add ( new _xx_xx_x_x__x__xx_xx_xx.LaidOutCharacter ( '\n' , marker . ___x__x_x______x_ ) ) ;
 					}
 				}
@@ -244,26 +244,26 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 		}
 		
 		public ____xxx_xx__x_x__xxx____ _________xxxx_x_______x ( SavedPosition location ) {
-			if ( location == null || location . _x_x____x_x_xx____x__ >= _x_x___xx_x__xxxxx_x_ ) {
-				return ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ;
+			if ( location == null || location . Line >= _x_x___xx_x__xxxxx_x_ ) {
+				return ____xxx_xx__x_x__xxx____ . None ;
 			}
-			int line = location . _x_x____x_x_xx____x__ ;
+			int line = location . Line ;
 			int column = location . ___x_xx__x__xx______x__ ;
 			if ( column < 0 ) {
-				return ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ;
+				return ____xxx_xx__x_x__xxx____ . None ;
 			}
 			if ( ! location . _x_xxxxxxx_____x___x____ ) {
 				return new ____xxx_xx__x_x__xxx____ ( line , column ) ;
 			}
 			
 			int offset = 0 ;
-			string text = ___xx__x_xxxxxx_________ ( line ) ;
+			string text = GetLineText ( line ) ;
 			
 			if ( location . _x_xxx_xxxxx_x_xx___x_x . HasValue ) {
 				if ( location . __xxx_xxxxx_xx___xxx . HasValue ) {
 					int[] cellStarts = MarkdownLineParser . ________xxx__xxxxxx__x ( text , false ) ;
 					if ( cellStarts . Length <= location . _x_xxx_xxxxx_x_xx___x_x . Value ) {
-						return ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ;
+						return ____xxx_xx__x_x__xxx____ . None ;
 					}
 					offset += cellStarts [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
 					string cell = MarkdownLineParser . _x___x_x_x_xxx_x____x___ ( text , false ) [ location . _x_xxx_xxxxx_x_xx___x_x . Value ] ;
@@ -271,7 +271,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 					if ( location . __xxx_xxxxx_xx___xxx . Value > 1 ) {
 						MatchCollection matches = MarkdownLineParser . _xx________xx_x_xx___x . Matches ( cell ) ;
 						if ( matches . Count <= location . __xxx_xxxxx_xx___xxx . Value - 2 ) {
-							return ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ;
+							return ____xxx_xx__x_x__xxx____ . None ;
 						}
 						int skip = matches [ location . __xxx_xxxxx_xx___xxx . Value - 2 ] . Groups [ 1 ] . Index + MarkdownLineParser . __x__x_x___xxxx__x___x_ . Length ;
 						offset += skip ;
@@ -282,11 +282,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				}
 			}
 			
-			List<LaidOutCharacter> characters = _x_x__xx_x__xxxx____x__x ( text , ____xx_x______xx__xxx___ ( line ) , true ) ;
+			List<LaidOutCharacter> characters = _x_x__xx_x__xxxx____x__x ( text , IsCodeLine ( line ) , true ) ;
 			
 			if ( column >= characters . Count ) {
 				if ( ! __x__x__xx___x___xx_ ( line ) ) {
-					return ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ;
+					return ____xxx_xx__x_x__xxx____ . None ;
 				}
 				int[] bounds = MarkdownLineParser . ________xxx__xxxxxx__x ( text , false ) ;
 				return new ____xxx_xx__x_x__xxx____ ( line , bounds [ bounds . Length - 2 ] ) ;
@@ -298,22 +298,22 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 		}
 		
 		public SavedPosition ____xxx__xx_xx_xxxx__ ( ____xxx_xx__x_x__xxx____ position , bool rich ) {
-			if ( position == ____xxx_xx__x_x__xxx____ . __xx_x_xxx_xx_x_____x_x ) {
+			if ( position == ____xxx_xx__x_x__xxx____ . None ) {
 				return null ;
 			}
-			int line = position . __xx___x_x__x_x_xxxxx___ ;
-			int column = position . ____x_xxx_xxxxx___xxxx__ ;
+			int line = position . Line ;
+			int column = position . Column ;
 			
 			SavedPosition location = new SavedPosition ( ) {
 				_x_xxxxxxx_____x___x____ = rich , 
-				_x_x____x_x_xx____x__ = line 
+				Line = line 
 			} ;
 			if ( ! rich ) {
 				location . ___x_xx__x__xx______x__ = column ;
 				return location ;
 			}
 			
-			string text = ___xx__x_xxxxxx_________ ( line ) ;
+			string text = GetLineText ( line ) ;
 			
 			if ( __x__x__xx___x___xx_ ( line ) ) {
 				int[] cellStarts = MarkdownLineParser . ________xxx__xxxxxx__x ( text , false ) ;
@@ -333,7 +333,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				}
 			}
 			
-			List<LaidOutCharacter> characters = _x_x__xx_x__xxxx____x__x ( text , ____xx_x______xx__xxx___ ( line ) , true ) ;
+			List<LaidOutCharacter> characters = _x_x__xx_x__xxxx____x__x ( text , IsCodeLine ( line ) , true ) ;
 			for ( int i = 0 ; i < characters . Count ; i ++ ) {
 				if ( characters [ i ] . _xxx___x_xxxxx_x_x_____ >= column ) {
 					location . ___x_xx__x__xx______x__ = i ;
@@ -345,12 +345,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 		}
 		
 		public ____xxx_xx__x_x__xxx____ _x_x_xx_xxx_x__xx____xx ( int delta ) {
-			return _xx__xxxxxxx___xxx_xx ( __x__xx___xx____xxxxxxx_ , delta , true ) ;
+			return OffsetPosition ( __x__xx___xx____xxxxxxx_ , delta , true ) ;
 		}
 		
 		private int _____xx____xxx__xxxxxx_ ( List<string> lines , int firstLine , ____xxx_xx__x_x__xxx____ position ) {
-			int lineCount = position . __xx___x_x__x_x_xxxxx___ - firstLine ;
-			int offset = position . ____x_xxx_xxxxx___xxxx__ ;
+			int lineCount = position . Line - firstLine ;
+			int offset = position . Column ;
 			for ( int i = 0 ; i < lineCount ; i ++ ) {
 				offset += lines [ i ] . Length + 1 ;
 			}

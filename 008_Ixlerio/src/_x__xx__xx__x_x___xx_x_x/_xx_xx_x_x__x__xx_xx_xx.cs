@@ -39,7 +39,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public readonly object _x__x___x_xxx_xxx_x__x_ = new object();
 
         private List<string> _xxx__x__xxx__xxxxxx_xxx = new List<string>();
-        private List<_xx_xx_x_x__x__xx_xx_xx.UpdateItem> _x_xxxx________x_x_xx___ = new List<_xx_xx_x_x__x__xx_xx_xx.UpdateItem>();
+        private List<_xx_xx_x_x__x__xx_xx_xx.UpdateItem> blockMarkers = new List<_xx_xx_x_x__x__xx_xx_xx.UpdateItem>();
         private List<_xx_xx_x_x__x__xx_xx_xx.LineRecord> _xx_x_x_x__xxx____x__xx_ = new List<_xx_xx_x_x__x__xx_xx_xx.LineRecord>();
         private Queue<TextRangeChangeEventArgs> _xx_xxxxxxx_xxx_xxxxxx_ = new Queue<TextRangeChangeEventArgs>();
         private Dictionary<Guid, _xx_xx_x_x__x__xx_xx_xx.LineBlock> _xx__x_xxxx_____xx_x_xx = new Dictionary<Guid, _xx_xx_x_x__x__xx_xx_xx.LineBlock>();
@@ -91,7 +91,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             _xx_x___x_x__xx_x_____?.Invoke(this, TextRangeChangeEventArgs.__x___x_x_xxx_x_x_xxx(_x_x__xxxx_xx_xx__xx_x_x(__x_x__xxx_xx_x_xx_), _xxxx_xx_xxxx____xx__xx));
             _x_xxxx___x_xxx__x_x_x_._x_x__xxx__x_____x__x_x_();
             _xx_xxxxxxx_xxx_xxxxxx_.Clear();
-            _x_xxxx________x_x_xx___.Clear();
+            blockMarkers.Clear();
             _x_x___xx_xxx__x_x__xx__?.Invoke(this, EventArgs.Empty);
         }
 
@@ -156,7 +156,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             _xx_xx_x_x__x__xx_xx_xx.UpdateItem update = __xxxxxx_xxxx__x_x__x(index);
             if (update != null)
             {
-                _x_xxxx________x_x_xx___.Add(update);
+                blockMarkers.Add(update);
                 _____x_xx___x_xxxx__x_xx = true;
                 ____x_xx_x_x_xx_x_x__xxx = true;
                 isNumbered = update._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._x________x_x_xx_x__x_xx;
@@ -181,7 +181,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 _x_x_____x__xx_xx__x__x_();
                 if (renumber)
                 {
-                    _x_x__x_xxxx___x_x__x__(renumberStart, ___xx__x_xxxxxx_________, _x_x___xx_x__xxxxx_x_,
+                    _x_x__x_xxxx___x_x__x__(renumberStart, GetLineText, _x_x___xx_x__xxxxx_x_,
                         (range, length) => _xxx_x_x__x___xx_xx_x_(range, length, EditSource.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _),
                         (range, text) => _x_x_xxxxx_xxx_x_x____xx(range, text, EditSource.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _, out _, false, false));
                 }
@@ -198,7 +198,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     bool inRun = false;
                     for (int partIndex = 0; partIndex < parts.Length; partIndex++)
                     {
-                        if (MarkdownLineParser._x____xxx___x_xxxx__x___(parts[partIndex]))
+                        if (MarkdownLineParser.IsOrderedBullet(parts[partIndex]))
                         {
                             if (!inRun)
                             {
@@ -206,16 +206,16 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                                     (range, length) =>
                                     {
                                         int[] starts = _xx_xxx__x_xx____x_x_x_(parts);
-                                        ____xxx_xx__x_x__xxx____ target = new ____xxx_xx__x_x__xxx____(index, range.____x_xxx_xxxxx___xxxx__ + lineOffsets[lineIndex] + starts[range.__xx___x_x__x_x_xxxxx___]);
+                                        ____xxx_xx__x_x__xxx____ target = new ____xxx_xx__x_x__xxx____(index, range.Column + lineOffsets[lineIndex] + starts[range.Line]);
                                         _xxx_x_x__x___xx_xx_x_(target, length, EditSource.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _);
-                                        parts[range.__xx___x_x__x_x_xxxxx___] = parts[range.__xx___x_x__x_x_xxxxx___].Remove(range.____x_xxx_xxxxx___xxxx__, length);
+                                        parts[range.Line] = parts[range.Line].Remove(range.Column, length);
                                     },
                                     (range, text) =>
                                     {
                                         int[] starts = _xx_xxx__x_xx____x_x_x_(parts);
-                                        ____xxx_xx__x_x__xxx____ target = new ____xxx_xx__x_x__xxx____(index, range.____x_xxx_xxxxx___xxxx__ + lineOffsets[lineIndex] + starts[range.__xx___x_x__x_x_xxxxx___]);
+                                        ____xxx_xx__x_x__xxx____ target = new ____xxx_xx__x_x__xxx____(index, range.Column + lineOffsets[lineIndex] + starts[range.Line]);
                                         _x_x_xxxxx_xxx_x_x____xx(target, text, EditSource.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _, out _, false, false);
-                                        parts[range.__xx___x_x__x_x_xxxxx___] = parts[range.__xx___x_x__x_x_xxxxx___].Insert(range.____x_xxx_xxxxx___xxxx__, text);
+                                        parts[range.Line] = parts[range.Line].Insert(range.Column, text);
                                     });
                             }
                             inRun = true;
@@ -251,7 +251,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             int line = startIndex - 1;
             for (; line >= 0; line--)
             {
-                if (!MarkdownLineParser._x____xxx___x_xxxx__x___(getLine.Invoke(line)))
+                if (!MarkdownLineParser.IsOrderedBullet(getLine.Invoke(line)))
                     break;
             }
             line++;
@@ -262,7 +262,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
             for (; line < lineCount; line++)
             {
-                if (!MarkdownLineParser._x____xxx___x_xxxx__x___(getLine.Invoke(line), out int depth, out int number, out int numberEnd, out _))
+                if (!MarkdownLineParser.IsOrderedBullet(getLine.Invoke(line), out int depth, out int number, out int numberEnd, out _))
                     break;
                 if (line == firstLine)
                 {
@@ -299,7 +299,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         private void _x_xxx___xxxxx___x_xxx_()
         {
-            _x_xxxx________x_x_xx___.Sort((_xx_xx_x_x__x__xx_xx_xx.UpdateItem first, _xx_xx_x_x__x__xx_xx_xx.UpdateItem second) => { return first.__x___x__x___x_xxxxxxx_ - second.__x___x__x___x_xxxxxxx_; });
+            blockMarkers.Sort((_xx_xx_x_x__x__xx_xx_xx.UpdateItem first, _xx_xx_x_x__x__xx_xx_xx.UpdateItem second) => { return first.__x___x__x___x_xxxxxxx_ - second.__x___x__x___x_xxxxxxx_; });
             _____x_xx___x_xxxx__x_xx = false;
         }
 
@@ -318,17 +318,17 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             if (_x_x_xxx_x_____xx____xx)
                 return null;
 
-            string text = _x__xx___x__xxxx___x_xx_(___xx__x_xxxxxx_________(index));
+            string text = _x__xx___x__xxxx___x_xx_(GetLineText(index));
             if (MarkdownLineParser._x_xxx_xx_xx__x__x_xxxx(text))
                 return new _xx_xx_x_x__x__xx_xx_xx.UpdateItem(_xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._xx_xxxxx__x___xxxx__x_x, 0, index);
-            if (MarkdownLineParser._x____xxx___x_xxxx__x___(text))
+            if (MarkdownLineParser.IsOrderedBullet(text))
                 return new _xx_xx_x_x__x__xx_xx_xx.UpdateItem(_xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._x________x_x_xx_x__x_xx, 0, index);
 
-            int level = MarkdownLineParser._xxxxx_x_x____xx_x_x_xx(text);
+            int level = MarkdownLineParser.GetHeadingLevel(text);
             if (level != 0)
                 return new _xx_xx_x_x__x__xx_xx_xx.UpdateItem(_xx_xx_x_x__x__xx_xx_xx.UpdateItemKind.____xx_____x____xx_xx__, level, index);
 
-            if (MarkdownLineParser._xxxx____xx_xxx___xxx_xx(text, out int blockValue))
+            if (MarkdownLineParser.IsTableRow(text, out int blockValue))
                 return new _xx_xx_x_x__x__xx_xx_xx.UpdateItem(_xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._x_xx_x__xxx__xx____xxx, blockValue, index);
 
             if (_x__x_x___x_____xx_(text))
@@ -343,7 +343,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         private void __x_x___xx_xxxxx___x___x(object sender, EventArgs e)
         {
             _x_xxxx___x_xxx__x_x_x_._x_x__xxx__x_____x__x_x_();
-            _x_xxxx________x_x_xx___.Clear();
+            blockMarkers.Clear();
             if (____x___x_x_x____xxx____ == TextEditingMode._xx__xxx__x__xx_x_xx_xx_)
             {
                 for (int index = 0; index < _x_x___xx_x__xxxxx_x_;)
@@ -353,7 +353,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                         throw new Exception(__xx_xx_x__xxx_x_xxx___("xT% 362E\t\u0001\u0008îú¯æüÖØÛ×§ç¢¼²\u0086\u0099", ""));
                     _xx_xx_x_x__x__xx_xx_xx.UpdateItem update = __xxxxxx_xxxx__x_x__x(index);
                     if (update != null)
-                        _x_xxxx________x_x_xx___.Add(update);
+                        blockMarkers.Add(update);
                     index += lines.Count;
                 }
                 _______xx_xxxx__xx___();
@@ -363,19 +363,19 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         private bool _x_xxx___xxx_____x_x_xx_(int index)
         {
             bool removed = false;
-            for (int i = 0; i < _x_xxxx________x_x_xx___.Count; i++)
+            for (int i = 0; i < blockMarkers.Count; i++)
             {
-                if (_x_xxxx________x_x_xx___[i].__x___x__x___x_xxxxxxx_ == index)
+                if (blockMarkers[i].__x___x__x___x_xxxxxxx_ == index)
                 {
-                    bool isLevel = _x_xxxx________x_x_xx___[i]._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind.____xx_____x____xx_xx__;
-                    _x_xxxx________x_x_xx___.Remove(_x_xxxx________x_x_xx___[i]);
+                    bool isLevel = blockMarkers[i]._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind.____xx_____x____xx_xx__;
+                    blockMarkers.Remove(blockMarkers[i]);
                     removed = true;
                     if (!isLevel)
                         break;
                     _xxx_x_xxx___x_xx__xxx_();
                     break;
                 }
-                if (_x_xxxx________x_x_xx___[i].__x___x__x___x_xxxxxxx_ > index)
+                if (blockMarkers[i].__x___x__x___x_xxxxxxx_ > index)
                     break;
             }
             return removed;
@@ -397,11 +397,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         private void _xx_x__x___xxxxx___xxxx(int startIndex, int delta)
         {
             // Shift everything after/equal to the index
-            for (int i = 0; i < _x_xxxx________x_x_xx___.Count; i++)
+            for (int i = 0; i < blockMarkers.Count; i++)
             {
-                if (_x_xxxx________x_x_xx___[i].__x___x__x___x_xxxxxxx_ >= startIndex)
+                if (blockMarkers[i].__x___x__x___x_xxxxxxx_ >= startIndex)
                 {
-                    _x_xxxx________x_x_xx___[i].__x___x__x___x_xxxxxxx_ += delta;
+                    blockMarkers[i].__x___x__x___x_xxxxxxx_ += delta;
                 }
             }
             List<int> shiftedItems = new List<int>();

@@ -17,34 +17,34 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 throw new Exception(_________xx_x_x__x__x__x("\u00AD\u0085\u0084\u0098mak6yAGFX", "s!®¡¾È"));
             }
 
-            var text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___);
+            var text = ___x_xxx___xxx_x_x___x__.GetLineText(position.Line);
             if (direction == 1)
             {
-                if (position.____x_xxx_xxxxx___xxxx__ == text.Length)
+                if (position.Column == text.Length)
                 {
-                    if (position.__xx___x_x__x_x_xxxxx___ == ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_ - 1)
+                    if (position.Line == ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_ - 1)
                     {
                         return position;
                     }
                     else
                     {
-                        return new ____xxx_xx__x_x__xxx____(position.__xx___x_x__x_x_xxxxx___ + 1, 0);
+                        return new ____xxx_xx__x_x__xxx____(position.Line + 1, 0);
                     }
                 }
             }
-            else if (position.____x_xxx_xxxxx___xxxx__ == 0)
+            else if (position.Column == 0)
             {
-                if (position.__xx___x_x__x_x_xxxxx___ == 0)
+                if (position.Line == 0)
                 {
                     return position;
                 }
 
-                var previousText = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___ - 1);
-                return new ____xxx_xx__x_x__xxx____(position.__xx___x_x__x_x_xxxxx___ - 1, previousText.Length);
+                var previousText = ___x_xxx___xxx_x_x___x__.GetLineText(position.Line - 1);
+                return new ____xxx_xx__x_x__xxx____(position.Line - 1, previousText.Length);
             }
 
             List<int> cellStops = null;
-            var isTableLine = ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(position.__xx___x_x__x_x_xxxxx___);
+            var isTableLine = ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(position.Line);
             if (isTableLine)
             {
                 cellStops = MarkdownLineParser._xx_x_____x__x____xx__x_.Matches(text).Cast<Match>().Select(match => match.Groups[1].Index).ToList();
@@ -75,8 +75,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
                     var previousChar = text[index - 1];
                     var nextChar = text[index];
-                    bool previousIsWord = TextCharacterClasses._____xx_xxxxx__x____(previousChar);
-                    bool nextIsWord = TextCharacterClasses._____xx_xxxxx__x____(nextChar);
+                    bool previousIsWord = TextCharacterClasses.IsWordChar(previousChar);
+                    bool nextIsWord = TextCharacterClasses.IsWordChar(nextChar);
                     bool previousIsSpace = TextCharacterClasses._xxxxxx___xxxxxxxxx__x(previousChar);
                     bool nextIsSpace = TextCharacterClasses._xxxxxx___xxxxxxxxx__x(nextChar);
                     bool previousIsSymbol = TextCharacterClasses.____xx_x__xx_xx__x_____(previousChar);
@@ -93,9 +93,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             {
                 foreach (var partIndex in stops)
                 {
-                    if (partIndex > position.____x_xxx_xxxxx___xxxx__)
+                    if (partIndex > position.Column)
                     {
-                        return new ____xxx_xx__x_x__xxx____(position.__xx___x_x__x_x_xxxxx___, partIndex);
+                        return new ____xxx_xx__x_x__xxx____(position.Line, partIndex);
                     }
                 }
             }
@@ -105,9 +105,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
                 foreach (var partIndex in stops)
                 {
-                    if (partIndex >= position.____x_xxx_xxxxx___xxxx__)
+                    if (partIndex >= position.Column)
                     {
-                        return new ____xxx_xx__x_x__xxx____(position.__xx___x_x__x_x_xxxxx___, previousPartIndex);
+                        return new ____xxx_xx__x_x__xxx____(position.Line, previousPartIndex);
                     }
 
                     previousPartIndex = partIndex;
@@ -121,17 +121,17 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 _________xx_x_x__x__x__x("", "°:zòîR\u001AaßÁÀ"),
                 $@"{direction}",
                 _________xx_x_x__x__x__x("", "\u0094ì×ÛÐ\u0091"),
-                $@"{position.____x_xxx_xxxxx___xxxx__}",
+                $@"{position.Column}",
                 _________xx_x_x__x__x__x("A", "")
             }), Array.Empty<object>()), 4521);
 
             if (direction == 1)
             {
-                return new ____xxx_xx__x_x__xxx____(position.__xx___x_x__x_x_xxxxx___, stops.Last());
+                return new ____xxx_xx__x_x__xxx____(position.Line, stops.Last());
             }
             else
             {
-                return new ____xxx_xx__x_x__xxx____(position.__xx___x_x__x_x_xxxxx___, stops.First());
+                return new ____xxx_xx__x_x__xxx____(position.Line, stops.First());
             }
         }
 
@@ -142,18 +142,18 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 throw new Exception(_________xx_x_x__x__x__x("Úô×ÉÃßÙä¯·µ\u0094\u0086", "r\u008A.h-\u0011¬3"));
             }
 
-            if (!___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(position.__xx___x_x__x_x_xxxxx___)) { throw new Exception(_________xx_x_x__x__x__x("fZAY.:%x+\tM\u0019\u0014ôì°õç\u0085ÏÖÖ\u00ADè\u00A0£©\u0097\u0082\u0096\u009C!gi6|\u0004_S[,\"", "")); }
+            if (!___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(position.Line)) { throw new Exception(_________xx_x_x__x__x__x("fZAY.:%x+\tM\u0019\u0014ôì°õç\u0085ÏÖÖ\u00ADè\u00A0£©\u0097\u0082\u0096\u009C!gi6|\u0004_S[,\"", "")); }
 
-            var cellStarts = MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___), false);
-            var cellIndex = MarkdownLineParser.__x__xx___xx_xxxx_____(cellStarts, position.____x_xxx_xxxxx___xxxx__);
-            var line = position.__xx___x_x__x_x_xxxxx___;
+            var cellStarts = MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.GetLineText(position.Line), false);
+            var cellIndex = MarkdownLineParser.__x__xx___xx_xxxx_____(cellStarts, position.Column);
+            var line = position.Line;
             var targetCell = cellIndex + direction;
 
             if (targetCell < 0 || targetCell >= cellStarts.Length - 1)
             {
                 line += direction;
                 if (!___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(line)) { return position; }
-                cellStarts = MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(line), false);
+                cellStarts = MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.GetLineText(line), false);
                 if (direction == -1)
                 {
                     targetCell = cellStarts.Length - 2;
@@ -175,7 +175,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             }
             if (kind == LineType.Code)
             {
-                for (int line = area._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___; line <= area.____xx_x_x__x___x__xx_x_.__xx___x_x__x_x_xxxxx___; line++)
+                for (int line = area._x_x__x____x_xxx__x_xx.Line; line <= area.____xx_x_x__x___x__xx_x_.Line; line++)
                 {
                     if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(line))
                     {
@@ -190,7 +190,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
             if (kind != LineType.Code)
             {
-                MarkdownLineParser._x_x_xx_xxxx_x___x_x_x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(area._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___), ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(area._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___), out var parsedHeading, out var parsedFirst, out _, out var parsedSecond, null);
+                MarkdownLineParser._x_x_xx_xxxx_x___x_x_x(___x_xxx___xxx_x_x___x__.GetLineText(area._x_x__x____x_xxx__x_xx.Line), ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(area._x_x__x____x_xxx__x_xx.Line), out var parsedHeading, out var parsedFirst, out _, out var parsedSecond, null);
                 heading = parsedHeading;
                 firstValue = parsedFirst;
                 secondValue = parsedSecond;
@@ -210,7 +210,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         {
             if (!__x__xxx_________x__x_xx.__xxx_x____xxx_xxxxxx__x)
             {
-                if (checkLength && ___x_xxx___xxx_x_x___x__.__x_xx_x_xx__x_xxx_xxx_x(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___) > __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.____x_xxx_xxxxx___xxxx__)
+                if (checkLength && ___x_xxx___xxx_x_x___x__.__x_xx_x_xx__x_xxx_xxx_x(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line) > __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Column)
                 {
                     _xxxx_xxxxxx_x__xxx_x__x(_xx_x_________xx__x_.____x_x_x_xxxxxxxx_xx, true, false);
                     return;

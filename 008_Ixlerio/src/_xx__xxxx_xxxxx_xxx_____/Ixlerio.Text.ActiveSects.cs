@@ -83,7 +83,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
     private bool _xx_xx____x__x_______xx(int paragraph, int offset,
         string oldText, string newText)
     {
-        if (___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(paragraph).
+        if (___x_xxx___xxx_x_x___x__.GetLineText(paragraph).
             Substring(offset, oldText.Length) == oldText)
         {
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ position = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(
@@ -100,7 +100,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
     private void __x______x__xx_x__x_xx__(int paragraph, string oldText,
         string newText)
     {
-        int offset = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(paragraph).IndexOf(oldText,
+        int offset = ___x_xxx___xxx_x_x___x__.GetLineText(paragraph).IndexOf(oldText,
             StringComparison.Ordinal);
 
         _xx_xx____x__x_______xx(paragraph, offset, oldText, newText);

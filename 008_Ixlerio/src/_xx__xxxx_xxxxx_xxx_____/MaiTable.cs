@@ -91,9 +91,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
         void InitAlignments()//set default for align since not defined in file format
         {
             columnAlignments = new _xx_xxxx__x___x_xx_x_x_x[ColumnCount];
-            string[] cells = MarkupSyntax._x___x_x_x_xxx_x____x___(document.___xx__x_xxxxxx_________(StartLine),false);
+            string[] cells = MarkupSyntax._x___x_x_x_xxx_x____x___(document.GetLineText(StartLine),false);
             for(int column = 0; column < ColumnCount; ++column) {
-                if(cells.Length > column) { string spec; columnAlignments[column] = MarkupSyntax._xxxxx_x_x_____x_x_x_x_x(cells[column],out spec); } else { columnAlignments[column] = _xx_xxxx__x___x_xx_x_x_x.Default; }
+                if(cells.Length > column) { string spec; columnAlignments[column] = MarkupSyntax.ParseAlignment(cells[column],out spec); } else { columnAlignments[column] = _xx_xxxx__x___x_xx_x_x_x.Default; }
             }
 
         }
@@ -112,7 +112,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                     totalWidth += required[column];
                 } else {
                     for(int line = StartLine; line <= EndLine; line++) {
-                        string[] cells = MarkupSyntax._x___x_x_x_xxx_x____x___(document.___xx__x_xxxxxx_________(line),false);
+                        string[] cells = MarkupSyntax._x___x_x_x_xxx_x____x___(document.GetLineText(line),false);
                         string cellText;
                         if(cells.Length > column) { cellText = cells[column]; } else { cellText = ""; }
 
@@ -125,7 +125,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                         float firstIndent, followingIndent, baseIndent;
                         MarkupSyntax._xxxxx__xx__xxxxxxx__(
                             MarkupSyntax._x_x_xx_xxxx_x___x_x_x(cellText,true,out cellAlignment,out level,out contentStart,out contentEnd,layout.__x_xxx_x_x____xx___x__.__xxxxxx__x_xx_x_x___x_.__x_x__x_x__x___x_x_xx),
-                            MarkupSyntax.___x_xx_xxx____xxxxx_(cellText),level,true,out firstIndent,out followingIndent,out baseIndent);
+                            MarkupSyntax.CountLeadingTabs(cellText),level,true,out firstIndent,out followingIndent,out baseIndent);
 
                         var pieces = new __xxxxxx_x________xx_x_<____x_x_xxx__xx_xxxx_x_>();
                         string[] parts;
@@ -194,8 +194,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
 
 
         internal int GetRowIndex(Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ position)
-        { return (StartLine <= position.__xx___x_x__x_x_xxxxx___
-                && EndLine >= position.__xx___x_x__x_x_xxxxx___) ? position.__xx___x_x__x_x_xxxxx___ - StartLine : -1; }
+        { return (StartLine <= position.Line
+                && EndLine >= position.Line) ? position.Line - StartLine : -1; }
 
         /// <summary>
         /// Determines on which column the layout component(marks,figures...) is spanning to allow scaling and alignment
@@ -204,11 +204,11 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
         /// <returns></returns>
         internal int GetColumnIndex(Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ position)
         {
-            if(StartLine <= position.__xx___x_x__x_x_xxxxx___
-                && EndLine >= position.__xx___x_x__x_x_xxxxx___) {
-                int[] offsets = MarkupSyntax.________xxx__xxxxxx__x(document.___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___),false);
+            if(StartLine <= position.Line
+                && EndLine >= position.Line) {
+                int[] offsets = MarkupSyntax.________xxx__xxxxxx__x(document.GetLineText(position.Line),false);
                 for(int index = 0; index < offsets.Length; ++index) {
-                    if(position.____x_xxx_xxxxx___xxxx__ < offsets[index]) {
+                    if(position.Column < offsets[index]) {
                         return index - 1;
 
                     }
@@ -222,7 +222,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
 
             int line = StartLine + row;
 
-            int[] offsets = MarkupSyntax.________xxx__xxxxxx__x(document.___xx__x_xxxxxx_________(line),false);
+            int[] offsets = MarkupSyntax.________xxx__xxxxxx__x(document.GetLineText(line),false);
 
             column = Math.Min(column, offsets.Length - 3);
 
@@ -236,7 +236,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                 columnWidthSpec = new Ixlerio._x__xx__xx__x_x___xx_x_x.__x___x__xx_x__x__x__x_x();
                 Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel entry;
                 int first, second;
-                entry = MarkupSyntax._x__x__x__xxxxx___xx_x_x(document.___xx__x_xxxxxx_________(StartLine),out first,out second);
+                entry = MarkupSyntax._x__x__x__xxxxx___xx_x_x(document.GetLineText(StartLine),out first,out second);
                 if(entry != null)
                     columnWidthSpec.__x____xx__xx__xxxx_xxx(entry);
             }
@@ -246,9 +246,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
         internal bool IsOddLine(int line) { return ((line - (StartLine)) % 2 != 0); }
         internal __xx_x_x___xxxx___xx_xxx GetLineKind(int line) {
             if(line == StartLine) {
-                foreach(string cell in MarkupSyntax._x___x_x_x_xxx_x____x___(document.___xx__x_xxxxxx_________(line),false)) {
+                foreach(string cell in MarkupSyntax._x___x_x_x_xxx_x____x___(document.GetLineText(line),false)) {
                     string spec;
-                    MarkupSyntax._xxxxx_x_x_____x_x_x_x_x(cell,out spec);
+                    MarkupSyntax.ParseAlignment(cell,out spec);
                     if(spec.Length > 0
                             && !MarkupSyntax.__xxxx_x_xxx__xxxxxxx.IsMatch(spec))
                         return __xx_x_x___xxxx___xx_xxx.____x___xx___xxx;

@@ -43,20 +43,20 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         }
         else        
         {
-          if (organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___ != organizer.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.__xx___x_x__x_x_xxxxx___) {
+          if (organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line != organizer.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.Line) {
               _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ start = organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx;
               _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ end = organizer.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_;
               bool changed = false;
               
-              if (organizer._x__x_x____xxxx__x_xxxxx.__x__x__xx___x___xx_(start.__xx___x_x__x_x_xxxxx___ ))
+              if (organizer._x__x_x____xxxx__x_xxxxx.__x__x__xx___x___xx_(start.Line ))
               {
-                  start = new _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(start.__xx___x_x__x_x_xxxxx___,0);
+                  start = new _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(start.Line,0);
                   changed = true;
               }
 
-              if (organizer._x__x_x____xxxx__x_xxxxx.__x__x__xx___x___xx_(end.__xx___x_x__x_x_xxxxx___ ))
+              if (organizer._x__x_x____xxxx__x_xxxxx.__x__x__xx___x___xx_(end.Line ))
               {
-                  end = organizer._x__x_x____xxxx__x_xxxxx.______x_x_x_xxxxxx_xxx_(end.__xx___x_x__x_x_xxxxx___);
+                  end = organizer._x__x_x____xxxx__x_xxxxx.______x_x_x_xxxxxx_xxx_(end.Line);
                   changed = true;
               }
 

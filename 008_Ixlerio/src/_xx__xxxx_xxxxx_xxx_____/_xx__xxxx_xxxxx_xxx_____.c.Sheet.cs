@@ -3,19 +3,19 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
     public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable {
         internal string _xx_x_x_xxxxxxxx______xx(string typedText, Ixlerio._x__xx__xx__x_x___xx_x_x.SelectionStateSnapshot position, out bool handled, out bool skipFurther) {
             string heading;
-            string prefix = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(position._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___).Substring(0, position._x_x__x____x_xxx__x_xx.____x_xxx_xxxxx___xxxx__);
+            string prefix = ___x_xxx___xxx_x_x___x__.GetLineText(position._x_x__x____x_xxx__x_xx.Line).Substring(0, position._x_x__x____x_xxx__x_xx.Column);
             handled = false;
             skipFurther = false;
             string result = null;
-            if (!___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__ || ___x_xxx___xxx_x_x___x__.____xx_x______xx__xxx___(position._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___)) {
+            if (!___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__ || ___x_xxx___xxx_x_x___x__.IsCodeLine(position._x_x__x____x_xxx__x_xx.Line)) {
                 return prefix;
             }
             if (___x_xxx___xxx_x_x___x__.__x_x_____x______x_x_x_(position._x_x__x____x_xxx__x_xx, position.____xx_x_x__x___x__xx_x_)) {
                 int offset;
                 string marker;
                 string line = ___x_xxx___xxx_x_x___x__.__xx__x_xx_xxx___xxx____(position._x_x__x____x_xxx__x_xx, true, out offset, out marker);
-                int end = position._x_x__x____x_xxx__x_xx.____x_xxx_xxxxx___xxxx__ - offset;
-                int start = position.____xx_x_x__x___x__xx_x_.____x_xxx_xxxxx___xxxx__ - offset;
+                int end = position._x_x__x____x_xxx__x_xx.Column - offset;
+                int start = position.____xx_x_x__x___x__xx_x_.Column - offset;
                 string marked = line.Insert(start, Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx._xxxxxxxxxxx_xx_xx____xx).Insert(end, Ixlerio._x__xx__xx__x_x___xx_x_x._xx_xx_x_x__x__xx_xx_xx.___x_x_______xxxx_x_x_x).Replace(marker, "");
                 heading = null;
                 MarkdownRegexHelper._xx_xx_xx__xxx_x____xxx(marked, true, new Action<IIxlerioOrganizer>(organizer => {
@@ -23,7 +23,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                     bool found, changed;
                     string text = organizer.___xxx_x_x_xx__xx_x(typedText, organizer.____x_x______xxx____x_xx, out found, out changed);
                     if (text != null) {
-                        organizer._x_xxx____x_x_xx_xxxxx_x(text, new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___, 0), organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, out changed, false);
+                        organizer._x_xxx____x_x_xx_xxxxx_x(text, new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line, 0), organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, out changed, false);
                         Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ first, last;
                         organizer._x__x_x____xxxx__x_xxxxx.___xxxxx_xxxx_x_xx_xx_(organizer._x__x_x____xxxx__x_xxxxx.__x_x__xxx_xx_x_xx_, true, out first, out last);
                         heading = organizer._x__x_x____xxxx__x_xxxxx._x__xxxxxxxx__x_x_xx_xx_(first, organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, false);
@@ -78,7 +78,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                         LineType kind = ___x_xxx___xxx_x_x___x__._x___xx__x__x_xx__xxxx_(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, __xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_, out lineInfo, false);
                         int level, number, indent;
                         string text;
-                        if (Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x____xxx___x_xxxx__x___(prefix, out level, out number, out indent, out text) && kind != LineType.BulletOrdered) {
+                        if (Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.IsOrderedBullet(prefix, out level, out number, out indent, out text) && kind != LineType.BulletOrdered) {
                             result = string.Concat($"{text}{number}", _________xx_x_x__x__x__x("\u007Fx", ""));
                         }
                     }
@@ -124,8 +124,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                 int length = Math.Max(0, newText.Length - (prefixLength + suffixLength));
                 int oldLength = Math.Max(0, current.Length + length - newText.Length);
                 newText = newText.Substring(prefixLength, length);
-                from = ___x_xxx___xxx_x_x___x__._xx__xxxxxxx___xxx_xx(from, prefixLength, false);
-                to = ___x_xxx___xxx_x_x___x__._xx__xxxxxxx___xxx_xx(from, oldLength, false);
+                from = ___x_xxx___xxx_x_x___x__.OffsetPosition(from, prefixLength, false);
+                to = ___x_xxx___xxx_x_x___x__.OffsetPosition(from, oldLength, false);
             }
             _xx__xxx__x__x_x_xxxx_x_(_________xx_x_x__x__x__x("t*87+\u00143\u000B\r\u0008ÑïáôþÅÄÚÜ\u0090¨¾°»", "Ä¡\u0018¾þº8Ôþ\u000B¥²í"), isNested);
             bool ignored;
@@ -163,7 +163,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
                 return;
             }
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ caret = ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x;
-            if (!___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__ || ___x_xxx___xxx_x_x___x__.____xx_x______xx__xxx___(caret.__xx___x_x__x_x_xxxxx___)) {
+            if (!___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__ || ___x_xxx___xxx_x_x___x__.IsCodeLine(caret.Line)) {
                 return;
             }
             Guid id = Guid.NewGuid();
@@ -182,7 +182,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
             }
             RegisterImageFile(path);
             string markup = _________xx_x_x__x__x__x("\u008Eíàì", "") + fileName + _________xx_x_x__x__x__x("Ø", "Ì©\u008Bï_\u009DLã");
-            if (___x_xxx___xxx_x_x___x__._xx____x_xxxx____x_x_x_(caret.__xx___x_x__x_x_xxxxx___)) {
+            if (___x_xxx___xxx_x_x___x__._xx____x_xxxx____x_x_x_(caret.Line)) {
                 markup = _________xx_x_x__x__x__x("á", "ö\u0097~Þ¸L") + markup;
             }
             bool inserted, changed;
@@ -195,7 +195,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
 
         public void ___x_xxxx__xx____x_____(string text, bool option) {
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ caret = ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x;
-            bool plain = !___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__ || ___x_xxx___xxx_x_x___x__.____xx_x______xx__xxx___(caret.__xx___x_x__x_x_xxxxx___);
+            bool plain = !___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__ || ___x_xxx___xxx_x_x___x__.IsCodeLine(caret.Line);
             text = __x__x_xx___x_xxxxx_x__.Replace(text, match => {
                 string content = match.Groups[1].Value;
                 return _________xx_x_x__x__x__x("", "\u0091×Ý/)PV") + content + _________xx_x_x__x__x__x("jq", "");
@@ -256,7 +256,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____ {
             maxLevel = 0;
             foreach (string line in lines) {
                 int level;
-                if (Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxx____xx_xxx___xxx_xx(line, out level)) {
+                if (Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.IsTableRow(line, out level)) {
                     hasMarkedLines = true;
                     maxLevel = Math.Max(maxLevel, level);
                 } else {

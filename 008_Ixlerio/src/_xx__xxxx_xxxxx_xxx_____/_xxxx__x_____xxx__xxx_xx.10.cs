@@ -30,10 +30,10 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
 	{
         internal void __x__x__xx_x_xxxx_xxx(Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ __x_xxx________x__xx____, __x_x_xxxxxxxx_xxxxxx___ _xxx_x____x_xxxxxxxx____, object _xx___xx__xx___x_xxx_xxx = null)
         {
-            var table = __xx__x_xxxxx__x__xx__.__x_xxx_x_x____xx_____x(__x_xxx________x__xx____.__xx___x_x__x_x_xxxxx___);
+            var table = __xx__x_xxxxx__x__xx__.__x_xxx_x_x____xx_____x(__x_xxx________x__xx____.Line);
             if (table == null)
             {
-                table = __xx__x_xxxxx__x__xx__.__x_xxx_x_x____xx_____x(__x_xxx________x__xx____.__xx___x_x__x_x_xxxxx___ - 1);
+                table = __xx__x_xxxxx__x__xx__.__x_xxx_x_x____xx_____x(__x_xxx________x__xx____.Line - 1);
                 if (table == null) 
                 {
                     throw new InvalidOperationException(_________xx_x_x__x__x__x("Ia5hBH]]\u001F \"!5\u0006I\u0011\u0003^", "à\r\u0090\u0088?¬Qé") + $"{__x_xxx________x__xx____}");
@@ -45,7 +45,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
             if (_xxx_x____x_xxxxxxxx____ == __x_x_xxxxxxxx_xxxxxx___.___x_x_xxx__xxx_x__x_xx)
             {
                 var newStyle = (_xx_xxxx__x___x_xx_x_x_x)_xx___xx__xx___x_xxx_xxx;
-                var oldStyle = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxxx_x_x_____x_x_x_x_x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(table.__xx__xxx_xx_x_xx___x___), out _);
+                var oldStyle = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.ParseAlignment(___x_xxx___xxx_x_x___x__.GetLineText(table.StartLine), out _);
 
                 var oldPrefix = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._x___x_x_x____x__x_xxx_x(oldStyle);
 
@@ -54,7 +54,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
                 {
                     ___x_xxx___xxx_x_x___x__._x__xx_____xx___xxxx_x(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("õÏÛ¦¹§¿µ\u0089\u008D\u009A\u0098Fc~w@FK", "À0Ûã\u0012Ûª\u008Aå¼ð"), false);
 				    var start = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(
-                        table.__xx__xxx_xx_x_xx___x___,
+                        table.StartLine,
                         0);
 
                     if (oldStyle != _xx_xxxx__x___x_xx_x_x_x.None && oldStyle != _xx_xxxx__x___x_xx_x_x_x.Default)
@@ -106,7 +106,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
                              cell= new Ixlerio._x__xx__xx__x_x___xx_x_x._x_x__x_xxxx_xxxx____xx(
                                 column,
                                 y,
-                                __xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___);
+                                __xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line);
 
                             cells.Add(cell);
                         }
@@ -127,7 +127,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
             }
             
            
-            Ixlerio._x__xx__xx__x_x___xx_x_x.______x_x_x_xxxxx__xxxxx._xxxxx_x_xx___xx____x_(__xx_xx___xx_x__xx__x_x_, __xx__x_xxxxx__x__xx__, table.__xx__xxx_xx_x_xx___x___, 
+            Ixlerio._x__xx__xx__x_x___xx_x_x.______x_x_x_xxxxx__xxxxx._xxxxx_x_xx___xx____x_(__xx_xx___xx_x__xx__x_x_, __xx__x_xxxxx__x__xx__, table.StartLine, 
                 editor =>
                 {
 
@@ -219,23 +219,23 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
             var row = _xxx__xx_x_x_xx__xx_x_x_._____x_xx___xxx________x(_xx__xx_xxxxxx_xx_x_xx);
             if (row == -1)
             {
-                row = _xxx__xx_x_x_xx__xx_x_x_._x__xxxx_xxxxx_x__x__xxx - _xxx__xx_x_x_xx__xx_x_x_.__xx__xxx_xx_x_xx___x___ + 1;
+                row = _xxx__xx_x_x_xx__xx_x_x_._x__xxxx_xxxxx_x__x__xxx - _xxx__xx_x_x_xx__xx_x_x_.StartLine + 1;
             }
-            return new Ixlerio._x__xx__xx__x_x___xx_x_x._x_x__x_xxxx_xxxx____xx(column, row, _xxx__xx_x_x_xx__xx_x_x_.__xx__xxx_xx_x_xx___x___);
+            return new Ixlerio._x__xx__xx__x_x___xx_x_x._x_x__x_xxxx_xxxx____xx(column, row, _xxx__xx_x_x_xx__xx_x_x_.StartLine);
         }
         public void _x_x____x__xxxx_xx__xxx_(Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ _____x_x____x_xxx__xx__x)
         {
             ___x_xxx___xxx_x_x___x__._x__xx_____xx___xxxx_x(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("Pz}qkrLVW'", "\u000Bb\u0088\ræäæcEê\u0087"),false);
-            var currentLine = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(_____x_x____x_xxx__xx__x.__xx___x_x__x_x_xxxxx___);
+            var currentLine = ___x_xxx___xxx_x_x___x__.GetLineText(_____x_x____x_xxx__xx__x.Line);
             ___x_xxx___xxx_x_x___x__._x_x_xxxxx_xxx_x_x____xx(new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(
-                _____x_x____x_xxx__xx__x.__xx___x_x__x_x_xxxxx___,
+                _____x_x____x_xxx__xx__x.Line,
                 currentLine.Length), _________xx_x_x__x__x__x("\u0018", "ähëØù\\åp"),
                 __x__xxx_________x__x_xx,
                 out var changed,
                 out var merged, false);
-            var nextLine = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(_____x_x____x_xxx__xx__x.__xx___x_x__x_x_xxxxx___ + 1);
+            var nextLine = ___x_xxx___xxx_x_x___x__.GetLineText(_____x_x____x_xxx__xx__x.Line + 1);
             ___x_xxx___xxx_x_x___x__._x_x_xxxxx_xxx_x_x____xx(new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(
-                _____x_x____x_xxx__xx__x.__xx___x_x__x_x_xxxxx___+1,
+                _____x_x____x_xxx__xx__x.Line+1,
                 nextLine.Length),_________xx_x_x__x__x__x("À", "Î\u00129°8óï"),
                 __x__xxx_________x__x_xx,
                 out merged,
@@ -261,7 +261,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
 
                     for (int y = _xxxx_xx___x____x_xxxx.Min(); y < _xxxx_xx___x____x_xxxx.Max(); y++)
                     {
-                        var text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(y);
+                        var text = ___x_xxx___xxx_x_x___x__.GetLineText(y);
                         if (!_xxxx_xx___x____x_xxxx.Contains(y))
                         {
                             if (text == string.Empty || string.IsNullOrWhiteSpace(text))
@@ -290,8 +290,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
 
                 var maxColumns = 0;
 
-                var startLine = __xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___;
-                var endLine = __xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.__xx___x_x__x_x_xxxxx___;
+                var startLine = __xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line;
+                var endLine = __xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.Line;
                 int firstLine = -1;
                 var lastLine = -1 ;
                 for (
@@ -299,7 +299,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
                     x <= endLine;
                     x++) {
                     if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(x)) {
-                        firstLine = __xx__x_____x___xxxx__xx(x).__xx__xxx_xx_x_xx___x___;
+                        firstLine = __xx__x_____x___xxxx__xx(x).StartLine;
                         break;
                     }
                 }
@@ -323,7 +323,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
 
                 for (int line = firstLine; line <= lastLine; line++)
                 {
-                        var text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(line);
+                        var text = ___x_xxx___xxx_x_x___x__.GetLineText(line);
 
                         int columnCount = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(text,false).Length - 1;
 
@@ -342,10 +342,10 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
                 foreach (int x in rows ) {
 
 
-                    var text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(x);
+                    var text = ___x_xxx___xxx_x_x___x__.GetLineText(x);
                     _xx_xxxx__x___x_xx_x_x_x rowStyle;
 
-                    rowStyle = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxxx_x_x_____x_x_x_x_x(text, out var rowText);
+                    rowStyle = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.ParseAlignment(text, out var rowText);
                     if (x != rows.Min()) {
                         if (
                             rowStyle != _xx_xxxx__x___x_xx_x_x_x.Default
@@ -403,15 +403,15 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
 
          
 
-            WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.____xx___xxx__x_x_xx_x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(_x__x___xxx_xxxxxxxxxxxx.__xx___x_x__x_x_xxxxx___), _x__x___xxx_xxxxxxxxxxxx.____x_xxx_xxxxx___xxxx__, out var before, out var after);
+            WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.GetCharsAround(___x_xxx___xxx_x_x___x__.GetLineText(_x__x___xxx_xxxxxxxxxxxx.Line), _x__x___xxx_xxxxxxxxxxxx.Column, out var before, out var after);
 
             if (__xxxxxx_xxx_x_x_x_x__x == _xx_x_________xx__x_._xx_______xx___x_xxxx_x)
             {
-                return WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(before) && !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(after);
+                return WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.IsWordChar(before) && !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.IsWordChar(after);
             }
             else if (__xxxxxx_xxx_x_x_x_x__x == _xx_x_________xx__x_.____x_x_x_xxxxxxxx_xx)
             {
-                return !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(before) && WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(after);
+                return !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.IsWordChar(before) && WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.IsWordChar(after);
             }
             else if (__xxxxxx_xxx_x_x_x_x__x == _xx_x_________xx__x_.___xxxx__x_xxxx__xx__x_)
             {
@@ -429,7 +429,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
             if (_xx__x_x_x_x_xx_x__x_x_x(_xxxxx_xxxxx_x____x_, ____x_x_xx_x_xxxxx_x_x_)) 
             { return true; }
 
-            WelreLio. _xxxxxx__x___xxx_xxxx_.TextCharacterClasses.____xx___xxx__x_x_xx_x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(_xxxxx_xxxxx_x____x_.__xx___x_x__x_x_xxxxx___), _xxxxx_xxxxx_x____x_.____x_xxx_xxxxx___xxxx__, out var before, out var after);
+            WelreLio. _xxxxxx__x___xxx_xxxx_.TextCharacterClasses.GetCharsAround(___x_xxx___xxx_x_x___x__.GetLineText(_xxxxx_xxxxx_x____x_.Line), _xxxxx_xxxxx_x____x_.Column, out var before, out var after);
 
             if (____x_x_xx_x_xxxxx_x_x_ == _xx_x_________xx__x_.___xxxx__x_xxxx__xx__x_ || ____x_x_xx_x_xxxxx_x_x_ == _xx_x_________xx__x_._x__x_xxx__x_x_x____x___)
             {
@@ -437,7 +437,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
             }
             else if (____x_x_xx_x_xxxxx_x_x_ == _xx_x_________xx__x_._xx_______xx___x_xxxx_x || ____x_x_xx_x_xxxxx_x_x_ == _xx_x_________xx__x_.____x_x_x_xxxxxxxx_xx)
             {
-                return WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(before) && !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses._____xx_xxxxx__x____(after);
+                return WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.IsWordChar(before) && !WelreLio._xxxxxx__x___xxx_xxxx_.TextCharacterClasses.IsWordChar(after);
             }
 
             else

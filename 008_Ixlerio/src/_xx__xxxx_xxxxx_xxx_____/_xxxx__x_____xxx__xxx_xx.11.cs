@@ -63,7 +63,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 			if (!____xx_xx__xxxx___x__x_(coord, direction))
 				return;
 
-			___x_xxx___xxx_x_x___x__.___xxxxx_xxxx_x_xx_xx_(___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(coord.__xx___x_x__x_x_xxxxx___), false, out ____xxx_xx__x_x__xxx____ start, out ____xxx_xx__x_x__xxx____ end);
+			___x_xxx___xxx_x_x___x__.___xxxxx_xxxx_x_xx_xx_(___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(coord.Line), false, out ____xxx_xx__x_x__xxx____ start, out ____xxx_xx__x_x__xxx____ end);
 
 			// work out which order to consider alternatives in
 			_xx_x_________xx__x_ backwardDirection = GetBackwardDirection(direction);
@@ -120,27 +120,27 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 				case _xx_x_________xx__x_._xx____x_______xx_x__x__:
 					___xx__x_xx_xx__x__xx__.__x_________x_x_xxx_xx__ = true;
 					target = ___x___x_____x_x_x_x_(target);
-					if (target.____x_xxx_xxxxx___xxxx__ == 0)
+					if (target.Column == 0)
 					{
-						string lineText = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(target.__xx___x_x__x_x_xxxxx___);
+						string lineText = ___x_xxx___xxx_x_x___x__.GetLineText(target.Line);
 						int indent = ___x_xxx___xxx_x_x___x__._x_x_xxx_x_____xx____xx ? 0 : MarkdownLineParser.__x_xxxx_x__xx__xxxxxx_x(lineText);
 						if (indent > 0)
 						{
 							if (coord == target)
 							{
-								target = new ____xxx_xx__x_x__xxx____(target.__xx___x_x__x_x_xxxxx___, indent);
+								target = new ____xxx_xx__x_x__xxx____(target.Line, indent);
 							}
-							else if (coord.____x_xxx_xxxxx___xxxx__ > indent)
+							else if (coord.Column > indent)
 							{
-								target = new ____xxx_xx__x_x__xxx____(target.__xx___x_x__x_x_xxxxx___, indent);
+								target = new ____xxx_xx__x_x__xxx____(target.Line, indent);
 							}
 						}
 						else if (!MarkdownParserSettings._x_xxxx___xxxxx_x_x___x_)
 						{
-							int lineEnd = MarkdownLineParser.___x_xx_xxx____xxxxx_(lineText);
-							if (lineEnd > target.____x_xxx_xxxxx___xxxx__)
+							int lineEnd = MarkdownLineParser.CountLeadingTabs(lineText);
+							if (lineEnd > target.Column)
 							{
-								target = new ____xxx_xx__x_x__xxx____(target.__xx___x_x__x_x_xxxxx___, lineEnd);
+								target = new ____xxx_xx__x_x__xxx____(target.Line, lineEnd);
 							}
 						}
 					}
@@ -229,7 +229,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 						if (moveDown)
 						{
 							var last = ___x_xxx___xxx_x_x___x__._xx___xx__x_xx__x____x(___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(coord));
-							if (coord.__xx___x_x__x_x_xxxxx___ >= last.__xx___x_x__x_x_xxxxx___)
+							if (coord.Line >= last.Line)
 							{
 								___xx__x_xx_xx__x__xx__.__x_________x_x_xxx_xx__ = true;
 								target = last;
@@ -238,7 +238,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 						else
 						{
 							var first = ___x_xxx___xxx_x_x___x__._x_x__xxxx_xx_xx__xx_x_x(___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(coord));
-							if (coord.__xx___x_x__x_x_xxxxx___ <= first.__xx___x_x__x_x_xxxxx___)
+							if (coord.Line <= first.Line)
 							{
 								___xx__x_xx_xx__x__xx__.__x_________x_x_xxx_xx__ = true;
 								target = first;

@@ -58,13 +58,13 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                         int fromN, toN;
                         if (fromToken < focusToken)
                         {
-                            fromN = fromToken.__xx___x_x__x_x_xxxxx___;
-                            toN = focusToken.__xx___x_x__x_x_xxxxx___;
+                            fromN = fromToken.Line;
+                            toN = focusToken.Line;
                         }
                         else
                         {
-                            fromN = focusToken.__xx___x_x__x_x_xxxxx___;
-                            toN = fromToken.__xx___x_x__x_x_xxxxx___;
+                            fromN = focusToken.Line;
+                            toN = fromToken.Line;
                         }
 
                         __xx_xxx__xxxx_x_xx_x_(new SKRect(
@@ -79,13 +79,13 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                         int fromN, toN;
                         if (toToken < lastChildToken)
                         {
-                            fromN = toToken.__xx___x_x__x_x_xxxxx___;
-                            toN = lastChildToken.__xx___x_x__x_x_xxxxx___;
+                            fromN = toToken.Line;
+                            toN = lastChildToken.Line;
                         }
                         else
                         {
-                            fromN = lastChildToken.__xx___x_x__x_x_xxxxx___;
-                            toN = toToken.__xx___x_x__x_x_xxxxx___;
+                            fromN = lastChildToken.Line;
+                            toN = toToken.Line;
                         }
 
                         __xx_xxx__xxxx_x_xx_x_(new SKRect(
@@ -102,9 +102,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     {
                         __xx_xxx__xxxx_x_xx_x_(new SKRect(
                              _x_x___xxx_x_xxxx_x_x___,
-                            __xx__x_xxxxx__x__xx__.__x_x_x_xxxx___xxx__xx_x(___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.__xx___x_x__x_x_xxxxx___) + _xx_xx_x___xxxx_xxxx_xx,
+                            __xx__x_xxxxx__x__xx__.__x_x_x_xxxx___xxx__xx_x(___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Line) + _xx_xx_x___xxxx_xxxx_xx,
                              ___________xx_xxxx_ + _x_x___xxx_x_xxxx_x_x___,
-                            __xx__x_xxxxx__x__xx__._xx_x_xx____x__x_xx_x__x(___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx.__xx___x_x__x_x_xxxxx___) + _x____xxxx___x_xxxxxx___ + _xx_xx_x___xxxx_xxxx_xx));
+                            __xx__x_xxxxx__x__xx__._xx_x_xx____x__x_xx_x__x(___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx.Line) + _x____xxxx___x_xxxxxx___ + _xx_xx_x___xxxx_xxxx_xx));
                     }
                     else
                     {
@@ -115,9 +115,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     {
                         __xx_xxx__xxxx_x_xx_x_(new SKRect(
                              _x_x___xxx_x_xxxx_x_x___,
-                            __xx__x_xxxxx__x__xx__.__x_x_x_xxxx___xxx__xx_x(position._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___) + _xx_xx_x___xxxx_xxxx_xx,
+                            __xx__x_xxxxx__x__xx__.__x_x_x_xxxx___xxx__xx_x(position._x_x__x____x_xxx__x_xx.Line) + _xx_xx_x___xxxx_xxxx_xx,
                              ___________xx_xxxx_ + _x_x___xxx_x_xxxx_x_x___,
-                            __xx__x_xxxxx__x__xx__._xx_x_xx____x__x_xx_x__x(position.____xx_x_x__x___x__xx_x_.__xx___x_x__x_x_xxxxx___) + _x____xxxx___x_xxxxxx___ + _xx_xx_x___xxxx_xxxx_xx));
+                            __xx__x_xxxxx__x__xx__._xx_x_xx____x__x_xx_x__x(position.____xx_x_x__x___x__xx_x_.Line) + _x____xxxx___x_xxxxxx___ + _xx_xx_x___xxxx_xxxx_xx));
                         return;
                     }
                     __xx_xxx__xxxx_x_xx_x_(__xxxx_xx__x__x___xxxx_x(position._x_xx__xxxxxxxx_x_xx__x));

@@ -12,40 +12,40 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 	{
 		____x____xx___xxx_xx_x_();
 		____xxx_xx__x_x__xxx____ end = backward ? ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ : ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______;
-		var row = end.__xx___x_x__x_x_xxxxx___;
+		var row = end.Line;
 		____xxx_xx__x_x__xxx____ begin, other;
 		bool sameRow, isStructured, changed;
 		_x_x_xxx_xx_____xxx_x_x_ diff;
 		SelectionStateSnapshot previous;
 		if (!___xx_xxx_xx_x_xx_x_x__x.___xxx_x_x_xx_x__xx___)
 		{
-			var text = ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row);
+			var text = ___x_xxx___xxx_x_x___x__.GetLineText(row);
 			if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(row))
 			{
 				MarkdownLineParser.____x__xx__xxxx_xx_xx(text, out var start, out var end2);
 				// Count of characters after the matched end, so a caret equal to this sits just
 				// past the row's last content.
 				int num7 = text.Length - end2;
-				if (end.____x_xxx_xxxxx___xxxx__ == 0)
+				if (end.Column == 0)
 				{
 					// At row start, a backward delete does nothing when the row above is another
 					// table row or holds text, so rows are never merged into a table row.
 					if (backward
 						&& row > 0
 						&& (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(row - 1)
-						|| ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row - 1).Length > 0))
+						|| ___x_xxx___xxx_x_x___x__.GetLineText(row - 1).Length > 0))
 					{
 						return;
 					}
 				}
-				else if (end.____x_xxx_xxxxx___xxxx__ == num7
+				else if (end.Column == num7
 					&& !backward
 					&& row < ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_ - 1)
 				{
 					// Forward delete at the row end does nothing when the next row is a table row
 					// or holds text.
 					if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(row + 1)
-						|| ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row + 1).Length > 0)
+						|| ___x_xxx___xxx_x_x___x__.GetLineText(row + 1).Length > 0)
 					{
 						return;
 					}
@@ -57,12 +57,12 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 					{
 						// A caret right after group 1 of a match (backward) or right before it
 						// (forward) leaves the text untouched.
-						if (item.Groups[1].Index == end.____x_xxx_xxxxx___xxxx__ - 1)
+						if (item.Groups[1].Index == end.Column - 1)
 						{
 							return;
 						}
 					}
-					else if (item.Groups[1].Index == end.____x_xxx_xxxxx___xxxx__)
+					else if (item.Groups[1].Index == end.Column)
 					{
 						return;
 					}
@@ -74,7 +74,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 				// nothing unless the current row is empty.
 				if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(row + 1)
 					&& !backward
-					&& end.____x_xxx_xxxxx___xxxx__ == text.Length
+					&& end.Column == text.Length
 					&& text.Length > 0)
 				{
 					return;
@@ -82,7 +82,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 
 				if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(row - 1)
 					&& backward
-					&& end.____x_xxx_xxxxx___xxxx__ == 0
+					&& end.Column == 0
 					&& text.Length > 0)
 				{
 					return;
@@ -107,16 +107,16 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 				}
 			}
 		}
-		begin = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
-		other = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
-		var col = ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.__xx___x_x__x_x_xxxxx___;
+		begin = ____xxx_xx__x_x__xxx____.None;
+		other = ____xxx_xx__x_x__xxx____.None;
+		var col = ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Line;
 		// True when a backward delete sits at column 0 under a row that passes the test, or a
 		// forward delete sits at the row end above such a row.
-		sameRow = (___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.____x_xxx_xxxxx___xxxx__ == 0
+		sameRow = (___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Column == 0
 			&& col > 0
 			&& ___x_xxx___xxx_x_x___x__.________x_xx_x_____x___x(col - 1)
-			&& backward) || ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.____x_xxx_xxxxx___xxxx__
-			== ___x_xxx___xxx_x_x___x__.______x_x_x_xxxxxx_xxx_(col).____x_xxx_xxxxx___xxxx__
+			&& backward) || ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Column
+			== ___x_xxx___xxx_x_x___x__.______x_x_x_xxxxxx_xxx_(col).Column
 			&& col < ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_ - 1
 			&& ___x_xxx___xxx_x_x___x__.________x_xx_x_____x___x(col + 1)
 			&& !backward;
@@ -138,18 +138,18 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 				return;
 			}
 
-			if (begin.__xx___x_x__x_x_xxxxx___ != other.__xx___x_x__x_x_xxxxx___)
+			if (begin.Line != other.Line)
 			{
-				if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(begin.__xx___x_x__x_x_xxxxx___))
+				if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(begin.Line))
 				{
 					// Multi-row selections are widened to whole rows at table rows: the start
 					// moves to column 0, the end to that row's last position.
-					begin = new ____xxx_xx__x_x__xxx____(begin.__xx___x_x__x_x_xxxxx___, 0);
+					begin = new ____xxx_xx__x_x__xxx____(begin.Line, 0);
 				}
 
-				if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(other.__xx___x_x__x_x_xxxxx___))
+				if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(other.Line))
 				{
-					other = ___x_xxx___xxx_x_x___x__.______x_x_x_xxxxxx_xxx_(other.__xx___x_x__x_x_xxxxx___);
+					other = ___x_xxx___xxx_x_x___x__.______x_x_x_xxxxxx_xxx_(other.Line);
 				}
 
 			}
@@ -162,7 +162,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 				// character.
 				begin = ____xxx_xx__x_x__xxx____.__xxxxx____xxx__x____(end, -1);
 				if (sameRow)
-					begin = new ____xxx_xx__x_x__xxx____(begin.__xx___x_x__x_x_xxxxx___ - 1, 0);
+					begin = new ____xxx_xx__x_x__xxx____(begin.Line - 1, 0);
 				else
 					begin = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(begin, PositionSnapMode.____x______x___x_____xx, __xx____x__x__xx_xxxx__, true, false, false);
 
@@ -172,7 +172,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 			{
 				other = ____xxx_xx__x_x__xxx____.__xxxxx____xxx__x____(end, 1);
 				if (sameRow)
-					other = ___x_xxx___xxx_x_x___x__.______x_x_x_xxxxxx_xxx_(other.__xx___x_x__x_x_xxxxx___ + 1);
+					other = ___x_xxx___xxx_x_x___x__.______x_x_x_xxxxxx_xxx_(other.Line + 1);
 				else
 					other = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(other, PositionSnapMode.__xxx_x_x_x_xx__xx__xx_, __xx____x__x__xx_xxxx__, true, false, false);
 
@@ -183,7 +183,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 		if (isStructured)
 		{
 			SelectionStateSnapshot range;
-			if (begin != ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
+			if (begin != ____xxx_xx__x_x__xxx____.None)
 			{
 				var selection = new __xx___xx_xx_x_____x_xx();
 				selection.__x_xx_xxx__x_x_x_xxx___ = selection.__xxx__xx_x_x_x__x______ = begin;
@@ -239,7 +239,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 			// column count minus one.
 			minCol--;
 			maxCol--;
-			______x_x_x_xxxxx__xxxxx._xxxxx_x_xx___xx____x_(__xx_xx___xx_x__xx__x_x_, __xx__x_xxxxx__x__xx__, first.__xx___x_x__x_x_xxxxx___, delegate (
+			______x_x_x_xxxxx__xxxxx._xxxxx_x_xx___xx____x_(__xx_xx___xx_x__xx__x_x_, __xx__x_xxxxx__x__xx__, first.Line, delegate (
 				______x_x_x_xxxxx__xxxxx table)
 			{
 				if (minCol == 0 && maxCol == table._xx__x_x_xx__xxx___x__xx - 1)
@@ -265,7 +265,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 					bool flag = false;
 					if (minRow == maxRow && minCol == 0)
 					{
-						int length = MarkdownLineParser._x___x_x_x_xxx_x____x___(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(first.__xx___x_x__x_x_xxxxx___), false).Length;
+						int length = MarkdownLineParser._x___x_x_x_xxx_x____x___(___x_xxx___xxx_x_x___x__.GetLineText(first.Line), false).Length;
 						if (maxCol == length - 3)
 						{
 							flag = true;
@@ -324,7 +324,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 		sKRect.Top = num2 - num3;
 		sKRect.Bottom = num2 + num3;
 		__x_xxx_x_x____xx___x__._x__x__x_x__x_____x_x__x(sKRect);
-		___x_xxxxx___x___x______(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.__xx___x_x__x_x_xxxxx___);
+		___x_xxxxx___x___x______(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.Line);
 	}
 
 

@@ -26,13 +26,13 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             if (__xx____x__x__xx_xxxx__ && !isNewSheetFlow)
             {
                 bool firstBlock =
-                    MarkdownLineParser._xx_xx_xxxx_xxx____xx__(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(
-                        ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.__xx___x_x__x_x_xxxxx___));
+                    MarkdownLineParser.IsHorizontalRule(___x_xxx___xxx_x_x___x__.GetLineText(
+                        ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.Line));
                 bool secondBlock =
-                    MarkdownLineParser.____x_x___xxxxx_x_x__x_(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(
-                        ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.__xx___x_x__x_x_xxxxx___));
-                bool thirdBlock = MarkdownLineParser._x_xxx_xx_xx__x__x_xxxx(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(
-                    ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.__xx___x_x__x_x_xxxxx___));
+                    MarkdownLineParser.____x_x___xxxxx_x_x__x_(___x_xxx___xxx_x_x___x__.GetLineText(
+                        ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.Line));
+                bool thirdBlock = MarkdownLineParser._x_xxx_xx_xx__x__x_xxxx(___x_xxx___xxx_x_x___x__.GetLineText(
+                    ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.Line));
 
                 if (firstBlock || secondBlock || thirdBlock)
                 {
@@ -46,14 +46,14 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         ____x____xx___xxx_xx_x_();
 
         ____xxx_xx__x_x__xxx____ caret = ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x;
-        var caretRow = caret.__xx___x_x__x_x_xxxxx___;
+        var caretRow = caret.Line;
         if (_x_xxxxx___x__x______xx_ == _________xx_x_x__x__x__x("\u001B", "\u008Bþ²Ø,þ\\¬xø") ||
             _x_xxxxx___x__x______xx_ == _________xx_x_x__x__x__x("2", "åDv\u0097ø;"))
         {
             if (___x_xxx___xxx_x_x___x__._x__x_xxx____x__xxxxx___(caret))
             {
                 foreach (var link in ___x_xxx___xxx_x_x___x__._____xxx____xx_____x_x(
-                             caret.__xx___x_x__x_x_xxxxx___))
+                             caret.Line))
                 {
                     if (link.____xxx_xxxx___xx_____x(caret))
                     {
@@ -73,8 +73,8 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(caretRow)
         )
         {
-            string shAlias = __xx_xx___xx_x__xx__x_x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(
-                __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___);
+            string shAlias = __xx_xx___xx_x__xx__x_x_._x__x_x____xxxx__x_xxxxx.GetLineText(
+                __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line);
             int shAliasLen = shAlias.Length;
             MarkdownBlockLabel idSaveInfo = MarkdownLineParser._x__x__x__xxxxx___xx_x_x(shAlias, out _, out _);
             if (idSaveInfo is not null)
@@ -82,7 +82,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                 shAliasLen = shAlias.Length - idSaveInfo.ToString()!.Length;
             }
 
-            if (caret.____x_xxx_xxxxx___xxxx__ == 0)
+            if (caret.Column == 0)
             {
                 if (!_x_xxxxx___x__x______xx_.StartsWith(_________xx_x_x__x__x__x("\u001F", "K-o{\u0081"), StringComparison.OrdinalIgnoreCase) ||
                     _x_xxxxx___x__x______xx_.StartsWith(_________xx_x_x__x__x__x(" ÿ", ""), StringComparison.OrdinalIgnoreCase))
@@ -92,7 +92,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                     __xxxx_x___xx____xxxx_ = true;
                 }
             }
-            else if (caret.____x_xxx_xxxxx___xxxx__ == shAliasLen)
+            else if (caret.Column == shAliasLen)
             {
                 if (!_x_xxxxx___x__x______xx_.EndsWith(_________xx_x_x__x__x__x("i", "¥R üCI¨öCË6ÓFK"), StringComparison.OrdinalIgnoreCase) ||
                     _x_xxxxx___x__x______xx_.EndsWith(_________xx_x_x__x__x__x("Ùð", ""), StringComparison.OrdinalIgnoreCase))
@@ -147,7 +147,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                 _x_xxxxx___x__x______xx_ == MarkdownLineParser._x_x_x_x__x__x__x_xx____ ||
                 _x_xxxxx___x__x______xx_ == MarkdownLineParser.__x__x_x___xxxx__x___x_)
             {
-                if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___) &&
+                if (___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line) &&
                     !___x_xxx___xxx_x_x___x__.__x_x_____x______x_x_x_(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx,
                         __xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_)
                    )
@@ -260,14 +260,14 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                 {
                     string marker = _________xx_x_x__x__x__x("Ü£Ò±", "/sÓ\n\u0007ù\u0018¥\"È");
                     var insertAt = new ____xxx_xx__x_x__xxx____(
-                        ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.__xx___x_x__x_x_xxxxx___,
-                        ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.____x_xxx_xxxxx___xxxx__ - marker.Length);
+                        ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Line,
+                        ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Column - marker.Length);
                     var selectFrom = new ____xxx_xx__x_x__xxx____(
-                        ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.__xx___x_x__x_x_xxxxx___,
-                        insertAt.____x_xxx_xxxxx___xxxx__ + 2);
+                        ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Line,
+                        insertAt.Column + 2);
                     var selectTo = new ____xxx_xx__x_x__xxx____(
-                        ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.__xx___x_x__x_x_xxxxx___,
-                        insertAt.____x_xxx_xxxxx___xxxx__ + l_multilineContentToPass.Length - 2);
+                        ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Line,
+                        insertAt.Column + l_multilineContentToPass.Length - 2);
                     ___xxxx__xx__x____xx_x(l_multilineContentToPass, insertAt, ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x, out _, false);
                     __xx_xx___xx_x__xx__x_x_._x___xxx______xx_x_xx__x(selectFrom, selectTo, true);
                 }
@@ -275,7 +275,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                 {
                     ___xxxx__xx__x____xx_x(
                         l_multilineContentToPass,
-                        new ____xxx_xx__x_x__xxx____(___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.__xx___x_x__x_x_xxxxx___, 0),
+                        new ____xxx_xx__x_x__xxx____(___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Line, 0),
                         ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x, out _, false);
                 }
 

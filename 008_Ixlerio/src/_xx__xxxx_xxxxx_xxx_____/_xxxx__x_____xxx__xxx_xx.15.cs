@@ -172,7 +172,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 			}
 		);
 
-		______x___xxx_xx__x_x___ = Ixlerio._x_x_x__x__x_x___x_xx_.TextEditReplacement.__xx___x_xxxxx_____xx_xx(______x___xxx_xx__x_x___, _xx_x_xx__xxx_______x);
+		______x___xxx_xx__x_x___ = Ixlerio._x_x_x__x__x_x___x_xx_.TextEditReplacement.ApplyAll(______x___xxx_xx__x_x___, _xx_x_xx__xxx_______x);
 		return ______x___xxx_xx__x_x___;
 	}
 
@@ -194,7 +194,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 			}
 		);
 		
-		_x__x_x___xx___x___xx_xx = Ixlerio._x_x_x__x__x_x___x_xx_.TextEditReplacement.__xx___x_xxxxx_____xx_xx(_x__x_x___xx___x___xx_xx, __x___x_x__xx__xx_x___x);
+		_x__x_x___xx___x___xx_xx = Ixlerio._x_x_x__x__x_x___x_xx_.TextEditReplacement.ApplyAll(_x__x_x___xx___x___xx_xx, __x___x_x__xx__xx_x___x);
 		return _x__x_x___xx___x___xx_xx;
 	}
 
@@ -238,7 +238,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 		(
 			!___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__
 			||
-			___x_xxx___xxx_x_x___x__.____xx_x______xx__xxx___(_x__x_xx_xxxx____x_xxxx.__xx___x_x__x_x_xxxxx___)
+			___x_xxx___xxx_x_x___x__.IsCodeLine(_x__x_xx_xxxx____x_xxxx.Line)
 		)
 		|| 
 		_x__x_xx_x_x___x__xx_xx;
@@ -341,14 +341,14 @@ public partial class _xxxx__x_____xxx__xxx_xx
 
 			if
 			(
-				___x_xxx___xxx_x_x___x__._xx____x_xxxx____x_x_x_(_x__x_xx_xxxx____x_xxxx.__xx___x_x__x_x_xxxxx___) &&
+				___x_xxx___xxx_x_x___x__._xx____x_xxxx____x_x_x_(_x__x_xx_xxxx____x_xxxx.Line) &&
 				(_xx__xx__x_xxxxx_ || _xxxxx_xx__xxxx___ || _x_xxx___x___xx_x_x__xxx)
 			) 
 				___x_x____xxxxx_xx_____ = _________xx_x_x__x__x__x("ý", "(³í.ÙÙøy{åÂ\u0015") + ___x_x____xxxxx_xx_____;
 
 			if
 			(
-				___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___)
+				___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line)
 			)
 			{
 				var placeholder = _________xx_x_x__x__x__x("(1:3`BWu'\u001C.41\u0001'\u001B\u0017åª£´½", "(¸õ2»>\"");
@@ -367,7 +367,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 
 			if 
 			(
-				___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___)
+				___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line)
 			)
 			{
 				____x___xx_xx_xxxxx___
@@ -391,7 +391,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 
 				if (found)
 				{
-					var placement = __xx__x_xxxxx__x__xx__.__x_xxx_x_x____xx_____x(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___);
+					var placement = __xx__x_xxxxx__x__xx__.__x_xxx_x_x____xx_____x(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line);
 					var firstLine = placement._____x_xxx_x____xxxx____(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx) - 1;
 					var lastLine = placement._____x_xx___xxx________x(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx);
 					var lineCount = lines.Length;
@@ -400,7 +400,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 					(
 						__xx_xx___xx_x__xx__x_x_, 
 						__xx__x_xxxxx__x__xx__, 
-						__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___, 
+						__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line, 
 						sheet => ApplySheetLines(sheet, lines, firstLine, lastLine, lineCount, lineOffset)
 					);
 					return;
@@ -417,8 +417,8 @@ public partial class _xxxx__x_____xxx__xxx_xx
 
 				if
 				(
-					__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.____x_xxx_xxxxx___xxxx__ != default &&
-					MarkdownLineParser._xxxx____xx_xxx___xxx_xx(head, out _)
+					__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Column != default &&
+					MarkdownLineParser.IsTableRow(head, out _)
 				)
 					___x_x____xxxxx_xx_____ = _________xx_x_x__x__x__x("Ç", "ÆQ\u008E'?\u0084öó") + ___x_x____xxxxx_xx_____;
 
@@ -435,8 +435,8 @@ public partial class _xxxx__x_____xxx__xxx_xx
 
 				if
 				(
-					__x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_ != ___x_xxx___xxx_x_x___x__.______x_x_x_xxxxxx_xxx_(__x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_.__xx___x_x__x_x_xxxxx___) &&
-					MarkdownLineParser._xxxx____xx_xxx___xxx_xx(tail, out _)
+					__x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_ != ___x_xxx___xxx_x_x___x__.______x_x_x_xxxxxx_xxx_(__x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_.Line) &&
+					MarkdownLineParser.IsTableRow(tail, out _)
 				)
 					___x_x____xxxxx_xx_____ = ___x_x____xxxxx_xx_____ + _________xx_x_x__x__x__x("/", "®ån\"");
 			}

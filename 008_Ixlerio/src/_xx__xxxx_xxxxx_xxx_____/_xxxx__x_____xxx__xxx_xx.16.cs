@@ -29,7 +29,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
     {
         var noBreakPoint = false;
         var hasFormatting = ___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__;
-        var isCode = ___x_xxx___xxx_x_x___x__.____xx_x______xx__xxx___(__xxx__xx____x_x__x_x_);
+        var isCode = ___x_xxx___xxx_x_x___x__.IsCodeLine(__xxx__xx____x_x__x_x_);
         var isContinued = ___x_xxx___xxx_x_x___x__.__x__x__xx___x___xx_(__xxx__xx____x_x__x_x_);
         var markupStart = 0;
         var contentStart = 0;
@@ -60,7 +60,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
         float firstIndent = 0, wrapIndent = 0, rightIndent = 0;
         if (hasFormatting)
         {
-            MarkdownLineParser._xxxxx__xx__xxxxxxx__(kind, MarkdownLineParser.___x_xx_xxx____xxxxx_(__xx_xx_xx_xxxx_x_xx_x_), markupStart, isContinued, out firstIndent, out wrapIndent, out rightIndent);
+            MarkdownLineParser._xxxxx__xx__xxxxxxx__(kind, MarkdownLineParser.CountLeadingTabs(__xx_xx_xx_xxxx_x_xx_x_), markupStart, isContinued, out firstIndent, out wrapIndent, out rightIndent);
             firstIndent *= scale;
             wrapIndent *= scale;
             rightIndent *= scale;
@@ -92,7 +92,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
                 if (end != position || segment == null)
                 {
                     var segmentText = __xx_xx_xx_xxxx_x_xx_x_.Substring(position, end - position);
-                    segment = CreateSegment(segmentText, currentBreak._xxx____xxx_xx_xx_xxx_xx, currentBreak.__xx___x____xxxxxx___xx_, previous, lineNumber);
+                    segment = CreateSegment(segmentText, currentBreak._xxx____xxx_xx_xx_xxx_xx, currentBreak.Value, previous, lineNumber);
                     tracker.___xxxx__x__x_x___xx_xxx(segment, __xxx_xx_x_x___xxxxxx_x_);
                     // only apply indentation on the first segment of the line
                     if (!indented)
@@ -159,7 +159,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
                                     previous = candidate.__xxxxxxxxx__xxxx_x__x_x;
                                     Rewind(removed);
                                     _x__x_x__xx__xx_xx___xx(breaks, breakOffset + position + head.Length, out breakState, out currentBreak, out breakIndex);
-                                    segment = CreateSegment(head, currentBreak._xxx____xxx_xx_xx_xxx_xx, currentBreak.__xx___x____xxxxxx___xx_, previous, lineNumber);
+                                    segment = CreateSegment(head, currentBreak._xxx____xxx_xx_xx_xxx_xx, currentBreak.Value, previous, lineNumber);
                                     tracker.___xxxx__x__x_x___xx_xxx(segment, __xxx_xx_x_x___xxxxxx_x_);
                                     line._xx__xx___xxxxx_xxxxxx_x(segment);
                                     previous = lastSegment = segment;
@@ -207,7 +207,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
                         }
                         if (pieces.Count > 0 && pieces[0].Length > 0)
                         {
-                            segment = CreateSegment(pieces[0], currentBreak._xxx____xxx_xx_xx_xxx_xx, currentBreak.__xx___x____xxxxxx___xx_, previous, lineNumber);
+                            segment = CreateSegment(pieces[0], currentBreak._xxx____xxx_xx_xx_xxx_xx, currentBreak.Value, previous, lineNumber);
                             tracker.___xxxx__x__x_x___xx_xxx(segment, __xxx_xx_x_x___xxxxxx_x_);
                             line._xx__xx___xxxxx_xxxxxx_x(segment);
                             previous = lastSegment = segment;
@@ -216,7 +216,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
                         }
                         if (line._xxx__x_xx_xx___x__xx != 0) break;
                         __x_x______x_xx_x_xxxx__.____xxxxx___xx__xx_x__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_________xx_x_x__x__x__x("a\\BE[+8s6\u0008\u0006\nV\u0014÷«÷ôÐÓ×\u0095Ý\u00AD®ñ¶°\u0092\u0085\u009D\u0095d*xk?DH]U%i13:\0\u0008]ZÀìëÿóÃ\u008BÆÑ¥ç¨\u00A0°\u008FÊ\u0082\u009Dqrk{\u007FF\nEW\u001F';;2\u0006I\u0016\u0016\u0017éùáÿ\u0081ÜÀ\u0096Ü\u00A0½³·\u0083\u0082À", "")), 7725);
-                        segment = CreateSegment(segmentText, currentBreak._xxx____xxx_xx_xx_xxx_xx, currentBreak.__xx___x____xxxxxx___xx_, previous, lineNumber);
+                        segment = CreateSegment(segmentText, currentBreak._xxx____xxx_xx_xx_xxx_xx, currentBreak.Value, previous, lineNumber);
                         tracker.___xxxx__x__x_x___xx_xxx(segment, __xxx_xx_x_x___xxxxxx_x_);
                         line._xx__xx___xxxxx_xxxxxx_x(segment);
                         previous = lastSegment = segment;
@@ -271,7 +271,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
                         _________xx_x_x__x__x__x("", "") + end +
                         _________xx_x_x__x__x__x("", "'&\u009B\u0002ºÒó\u0084áXc®B}@") + lineNumber +
                         _________xx_x_x__x__x__x("6", "jÌG\u0097çìj") +
-                        _________xx_x_x__x__x__x("åÿýô¿ÊÄÚÞâ½µ¯ªßæ", "\u0019!=\u000C¬wË¼") + ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(__xxx__xx____x_x__x_x_) +
+                        _________xx_x_x__x__x__x("åÿýô¿ÊÄÚÞâ½µ¯ªßæ", "\u0019!=\u000C¬wË¼") + ___x_xxx___xxx_x_x___x__.GetLineText(__xxx__xx____x_x__x_x_) +
                         _________xx_x_x__x__x__x("G", ""));
                 }
             }
@@ -285,7 +285,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
         if (rowInfo != null)
         {
             var highlight = rowInfo._xxxx__xxxxxxxx_____xxx_();
-            if (rowInfo.__xx__xxx_xx_x_xx___x___ == __xxx__xx____x_x__x_x_)
+            if (rowInfo.StartLine == __xxx__xx____x_x__x_x_)
             {
                 for (var item = lastSegment; item != null; item = item.__xxxxxxxxx__xxxx_x__x_x)
                 {

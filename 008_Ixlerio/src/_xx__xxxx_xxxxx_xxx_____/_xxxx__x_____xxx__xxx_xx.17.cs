@@ -68,7 +68,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             if (_____xx__x_x_xx__x__x___ == null)
                 return null;
 
-            var groups = __xx__x_xxxxx__x__xx__._x_xxx_xxx_xx_x_xxxxxxxx(_____xx__xxx__x_xxx____x.__xx___x_x__x_x_xxxxx___, true);
+            var groups = __xx__x_xxxxx__x__xx__._x_xxx_xxx_xx_x_xxxxxxxx(_____xx__xxx__x_xxx____x.Line, true);
             if (groups == null)
                 return null;
             foreach (var group in groups)
@@ -99,7 +99,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
         private ____x_x_xxx__xx_xxxx_x_ _xx__x_x_xx__x_x_xxxx(Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ __x___xx_xx_x_____x_x_)
         {
-            foreach (var group in _xxx__xxx__xx_xxxx_x__xx(__x___xx_xx_x_____x_x_.__xx___x_x__x_x_xxxxx___, ___xxx_xx__x__xxx__x____,
+            foreach (var group in _xxx__xxx__xx_xxxx_x__xx(__x___xx_xx_x_____x_x_.Line, ___xxx_xx__x__xxx__x____,
                     -1))
             {
                 foreach (____x_x_xxx__xx_xxxx_x_ obj in group)
@@ -120,29 +120,29 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             __xxx_xx______x________x = false;
             if (_x_xx__x_x__xxxx_xxx____ == null)
                 _x_xx__x_x__xxxx_xxx____ = __xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx;
-            int column = _x_xx__x_x__xxxx_xxx____.____x_xxx_xxxxx___xxxx__;
+            int column = _x_xx__x_x__xxxx_xxx____.Column;
 
             string text = null, target = null;
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ start = null;
 
             var length = 0;
             Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxx_xx_xx_xx___x__x_x_(___x_xxx___xxx_x_x___x__
-                    .__xx__x______x___xxx__(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(_x_xx__x_x__xxxx_xxx____.__xx___x_x__x_x_xxxxx___),
-                            _x_xx__x_x__xxxx_xxx____.__xx___x_x__x_x_xxxxx___), link =>
+                    .__xx__x______x___xxx__(___x_xxx___xxx_x_x___x__.GetLineText(_x_xx__x_x__xxxx_xxx____.Line),
+                            _x_xx__x_x__xxxx_xxx____.Line), link =>
             {
                 if (link.____xxxxx__x____xx__x_x <= column && link.____xxxxx__x____xx__x_x + link._x_xx__xxxx___x_xxx_x_x_ >= column)
                 {
                     text = link._xx_xxx_x_xxxxxxx_x___xx[1].__xxxx___xx_x_x_x_xx__xx;
                     target = link._xx_xxx_x_xxxxxxx_x___xx[2].__xxxx___xx_x_x_x_xx__xx;
                     start = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(
-                            _x_xx__x_x__xxxx_xxx____.__xx___x_x__x_x_xxxxx___, link.____xxxxx__x____xx__x_x);
+                            _x_xx__x_x__xxxx_xxx____.Line, link.____xxxxx__x____xx__x_x);
                     length = link._x_xx__xxxx___x_xxx_x_x_;
                 }
                 return;
             });
             if (text == null && target == null)
             {
-                var groups = __xx__x_xxxxx__x__xx__._x_xxx_xxx_xx_x_xxxxxxxx(_x_xx__x_x__xxxx_xxx____.__xx___x_x__x_x_xxxxx___,
+                var groups = __xx__x_xxxxx__x__xx__._x_xxx_xxx_xx_x_xxxxxxxx(_x_xx__x_x__xxxx_xxx____.Line,
                     true);
                 if (groups != null)
                 {
@@ -186,9 +186,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         /// </summary>
         public void _x__x_xxxx__x_xxx_______(Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ _x___xx_x__x_x_____x___x, string __x_xx___x___x____x__xxx, string __x___xx__xxxx_____x__x_)
         {
-            int column = _x___xx_x__x_x_____x___x.____x_xxx_xxxxx___xxxx__;
+            int column = _x___xx_x__x_x_____x___x.Column;
             Ixlerio._x__xx__xx__x_x___xx_x_x.LineMarkupReplacerBase.LineMarkupMatch found = null;
-            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxx_xx_xx_xx___x__x_x_(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(_x___xx_x__x_x_____x___x.__xx___x_x__x_x_xxxxx___), link =>
+            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxx_xx_xx_xx___x__x_x_(___x_xxx___xxx_x_x___x__.GetLineText(_x___xx_x__x_x_____x___x.Line), link =>
             {
                 if (link.____xxxxx__x____xx__x_x <= column &&
                         link.____xxxxx__x____xx__x_x + link._x_xx__xxxx___x_xxx_x_x_ >= column)
@@ -205,24 +205,24 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     if (__x___xx__xxxx_____x__x_ == null)
                     {
                         ___xxxx__xx__x____xx_x(__x_xx___x___x____x__xxx,
-                                new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(_x___xx_x__x_x_____x___x.__xx___x_x__x_x_xxxxx___,
+                                new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(_x___xx_x__x_x_____x___x.Line,
                                         found.____xxxxx__x____xx__x_x),
-                                new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(_x___xx_x__x_x_____x___x.__xx___x_x__x_x_xxxxx___,
+                                new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(_x___xx_x__x_x_____x___x.Line,
                                         found.____xxxxx__x____xx__x_x + found._x_xx__xxxx___x_xxx_x_x_), out replaced, false);
                     }
                     else
                     {
                         if (found._xx_xxx_x_xxxxxxx_x___xx[2].__xxxx___xx_x_x_x_xx__xx != __x___xx__xxxx_____x__x_)
                             ___xxxx__xx__x____xx_x(__x___xx__xxxx_____x__x_,
-                                    new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(_x___xx_x__x_x_____x___x.__xx___x_x__x_x_xxxxx___,
+                                    new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(_x___xx_x__x_x_____x___x.Line,
                                             found._xx_xxx_x_xxxxxxx_x___xx[2].___x__x__xx_x_x__x__x_x_),
-                                    new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(_x___xx_x__x_x_____x___x.__xx___x_x__x_x_xxxxx___,
+                                    new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(_x___xx_x__x_x_____x___x.Line,
                                             found._xx_xxx_x_xxxxxxx_x___xx[2].___x__x__xx_x_x__x__x_x_ + found._xx_xxx_x_xxxxxxx_x___xx[2]._xx_____xx_x_____x__xx_), out replaced, false);
                         if (found._xx_xxx_x_xxxxxxx_x___xx[1].__xxxx___xx_x_x_x_xx__xx != __x_xx___x___x____x__xxx)
                             ___xxxx__xx__x____xx_x(__x_xx___x___x____x__xxx,
-                                    new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(_x___xx_x__x_x_____x___x.__xx___x_x__x_x_xxxxx___,
+                                    new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(_x___xx_x__x_x_____x___x.Line,
                                             found._xx_xxx_x_xxxxxxx_x___xx[1].___x__x__xx_x_x__x__x_x_),
-                                    new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(_x___xx_x__x_x_____x___x.__xx___x_x__x_x_xxxxx___,
+                                    new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(_x___xx_x__x_x_____x___x.Line,
                                             found._xx_xxx_x_xxxxxxx_x___xx[1].___x__x__xx_x_x__x__x_x_ + found._xx_xxx_x_xxxxxxx_x___xx[1]._xx_____xx_x_____x__xx_), out replaced, false);
                     } // of else
 
@@ -236,7 +236,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 if (__x___xx__xxxx_____x__x_ == null)
                     return;
 
-                var groups = __xx__x_xxxxx__x__xx__._x_xxx_xxx_xx_x_xxxxxxxx(_x___xx_x__x_x_____x___x.__xx___x_x__x_x_xxxxx___,
+                var groups = __xx__x_xxxxx__x__xx__._x_xxx_xxx_xx_x_xxxxxxxx(_x___xx_x__x_x_____x___x.Line,
                     true);
                 if (groups != null)
                 {
@@ -276,8 +276,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     return false;
             }
 
-            if (__xx_x_x_xx__xxx_x______.__xx___x_x__x_x_xxxxx___ !=
-                    ___x__xx_x_x____xxx__xx_.__xx___x_x__x_x_xxxxx___)
+            if (__xx_x_x_xx__xxx_x______.Line !=
+                    ___x__xx_x_x____xxx__xx_.Line)
                 return false;
 
             if (_xx__x_x_xx__x_x_xxxx(__xx_x_x_xx__xxx_x______)._xxx____xxxxxxx__x__x__ !=
@@ -292,22 +292,22 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 return false;
             var noLinkTouched = true;
             Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxx_xx_xx_xx___x__x_x_(___x_xxx___xxx_x_x___x__
-                    .___xx__x_xxxxxx_________(__xx_x_x_xx__xxx_x______.__xx___x_x__x_x_xxxxx___), link =>
+                    .GetLineText(__xx_x_x_xx__xxx_x______.Line), link =>
             {
                 if (
                         // the start position lies inside the link
-                        link.____xxxxx__x____xx__x_x <= __xx_x_x_xx__xxx_x______.____x_xxx_xxxxx___xxxx__ &&
+                        link.____xxxxx__x____xx__x_x <= __xx_x_x_xx__xxx_x______.Column &&
                         link.____xxxxx__x____xx__x_x + link._x_xx__xxxx___x_xxx_x_x_ >=
-                        __xx_x_x_xx__xxx_x______.____x_xxx_xxxxx___xxxx__
+                        __xx_x_x_xx__xxx_x______.Column
                         // the end position lies inside the link
-                        || (link.____xxxxx__x____xx__x_x <= ___x__xx_x_x____xxx__xx_.____x_xxx_xxxxx___xxxx__ &&
+                        || (link.____xxxxx__x____xx__x_x <= ___x__xx_x_x____xxx__xx_.Column &&
                                 link.____xxxxx__x____xx__x_x + link._x_xx__xxxx___x_xxx_x_x_ >=
-                                ___x__xx_x_x____xxx__xx_.____x_xxx_xxxxx___xxxx__
+                                ___x__xx_x_x____xxx__xx_.Column
                                 // the link lies between the two positions
                                 || (link.____xxxxx__x____xx__x_x >=
-                                        __xx_x_x_xx__xxx_x______.____x_xxx_xxxxx___xxxx__ &&
+                                        __xx_x_x_xx__xxx_x______.Column &&
                                         link.____xxxxx__x____xx__x_x + link._x_xx__xxxx___x_xxx_x_x_ <=
-                                        ___x__xx_x_x____xxx__xx_.____x_xxx_xxxxx___xxxx__
+                                        ___x__xx_x_x____xxx__xx_.Column
                                 )
                         )
                    )

@@ -48,9 +48,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         float _xx_xx___x_xx_____x_xxx = 1;
         float ___xxx__xx_x___x_xxxx__x = 1;
         float _x_xxx____xxx_x_x__x_xxx = 1;
-        ____xxx_xx__x_x__xxx____ ____x____xx____xx_x__x_ = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+        ____xxx_xx__x_x__xxx____ ____x____xx____xx_x__x_ = ____xxx_xx__x_x__xxx____.None;
         SkiaSharp.SKRect ___xx_____xxx_xx_x = SkiaSharp.SKRect.Empty;
-        ____xxx_xx__x_x__xxx____ _xxx_x_xxxxxx_x_x_xxxxx_ = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+        ____xxx_xx__x_x__xxx____ _xxx_x_xxxxxx_x_x_xxxxx_ = ____xxx_xx__x_x__xxx____.None;
         SkiaSharp.SKRect ___xx__x_x_x__x___x_xxxx = SkiaSharp.SKRect.Empty;
         /// <summary>
         /// -1 means no index yet.
@@ -115,7 +115,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         void ___xxx_xxx_xxxx_x_xx____(out SkiaSharp.SKPoint _xx_x_xx_xxx_x__xx_xxxx_, out ____xxx_xx__x_x__xxx____ __x__xx____xxx_xx__xxxx_) {
             if (!_x_x__xxxx__xxxxxx__x_x_) {
                 _xx_x_xx_xxx_x__xx_xxxx_ = SkiaSharp.SKPoint.Empty;
-                __x__xx____xxx_xx__xxxx_ = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+                __x__xx____xxx_xx__xxxx_ = ____xxx_xx__x_x__xxx____.None;
                 return;
             }
             __x__xx____xxx_xx__xxxx_ = ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x;
@@ -421,8 +421,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             }
             // Both positions return to the default before the three styles are recomputed,
             // followed by one redraw.
-            ____x____xx____xx_x__x_ = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
-            _xxx_x_xxxxxx_x_x_xxxxx_ = ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+            ____x____xx____xx_x__x_ = ____xxx_xx__x_x__xxx____.None;
+            _xxx_x_xxxxxx_x_x_xxxxx_ = ____xxx_xx__x_x__xxx____.None;
             ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
             ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
             ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
@@ -448,14 +448,14 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             _x______xx__x__x__x___xx = true;
             // Tracks the last index that matched the sentinel value. A previous one other than -1
             // is passed first with false.
-            if (__xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___ == __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___ && __x_x_x__x___x_x____xx__ != __xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___) {
+            if (__xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___ == __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line && __x_x_x__x___x_x____xx__ != __xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___) {
                 if (__x_x_x__x___x_x____xx__ != -1) {
                     _xxx___x__x___xx_x_x_xxx(false, __xx_x___xx_x_xx_x_xxxx.__x___xxxxxx___xxxxx__x);
                 }
                 __x_x_x__x___x_x____xx__ = __xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___;
             }
             // A change at the index of the stored position re-applies that position.
-            if (__xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___ == ____x____xx____xx_x__x_.__xx___x_x__x_x_xxxxx___) {
+            if (__xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___ == ____x____xx____xx_x__x_.Line) {
                 ____xxx____xx_xxx_____x_(____x____xx____xx_x__x_);
             }
         }

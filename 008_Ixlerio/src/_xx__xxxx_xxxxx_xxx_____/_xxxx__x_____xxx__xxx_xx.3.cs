@@ -31,11 +31,11 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 			if (___xx_xxx_xx_x_xx_x_x__x.___xxx_x_x_xx_x__xx___)
 			{
 				var firstRect = __xxxx_xx__x__x___xxxx_x(new ____xxx_xx__x_x__xxx____(
-					___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.__xx___x_x__x_x_xxxxx___, 0));
+					___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Line, 0));
 				var lastRect = __xxxx_xx__x__x___xxxx_x(new ____xxx_xx__x_x__xxx____(
-					___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx.__xx___x_x__x_x_xxxxx___,
-					___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(
-						___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx.__xx___x_x__x_x_xxxxx___).Length - 1));
+					___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx.Line,
+					___x_xxx___xxx_x_x___x__.GetLineText(
+						___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx.Line).Length - 1));
 				// The rectangle spans from column 0 of the first row to the last index of the last
 				// row's array. An empty array passes index -1.
 				var rowsRect = new SKRect(0, firstRect.Top, __x_xxxxx_____x__xx____x, lastRect.Bottom);
@@ -315,8 +315,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 			{
 				// Row positions are offset by the two origin values, so the band lines up with the
 				// drawn grid.
-				var top = __xx__x_xxxxx__x__xx__.__x_x_x_xxxx___xxx__xx_x(__xxx_xxx_xx_xx______x_x.__xxx_xx___x_xxxx_xx_xx.__xx___x_x__x_x_xxxxx___);
-				var bottom = __xx__x_xxxxx__x__xx__._xx_x_xx____x__x_xx_x__x(__xxx_xxx_xx_xx______x_x.__xx__xx__xx_xxx__xx_x__.__xx___x_x__x_x_xxxxx___);
+				var top = __xx__x_xxxxx__x__xx__.__x_x_x_xxxx___xxx__xx_x(__xxx_xxx_xx_xx______x_x.__xxx_xx___x_xxxx_xx_xx.Line);
+				var bottom = __xx__x_xxxxx__x__xx__._xx_x_xx____x__x_xx_x__x(__xxx_xxx_xx_xx______x_x.__xx__xx__xx_xxx__xx_x__.Line);
 				var rowsRect =
 					new SKRect(___xxxxx_xxxx_x___x___xx + _x_x___xxx_x_xxxx_x_x___, __xxxx__xxxxx_x_xxxxx_x_ + top,
 						___xxxxx_xxxx_x___x___xx + _x_x___xxx_x_xxxx_x_x___ + __x_xxxxx_____x__xx____x,
@@ -431,7 +431,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 			{
 				if (__x_xxx_x_x____xx___x__.___xxx_x__x______xxx_xx || __x_xxx_x_x____xx___x__._xx___xx_x__xx_x_xx__)
 				{
-					if (____x____xx____xx_x__x_ != ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
+					if (____x____xx____xx_x__x_ != ____xxx_xx__x_x__xxx____.None)
 					{
 						var hint = _xxxx_xxx__x_x_xx_x__x__(____x____xx____xx_x__x_);
 						if (!string.IsNullOrEmpty(hint))
@@ -441,7 +441,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 						}
 					}
 
-					if (_xxx_x_xxxxxx_x_x_xxxxx_ != ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x &&
+					if (_xxx_x_xxxxxx_x_x_xxxxx_ != ____xxx_xx__x_x__xxx____.None &&
 					    MarkdownParserSettings._x_x_xxxx_xx_xxx__x__x__)
 					{
 						__xxx__x__xx___xx(_xxx_x_xxxxxx_x_x_xxxxx_, out _, out var text, out var from, out var to, out _);

@@ -127,7 +127,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
             if (alignFromText)
             {
-                switch (MarkdownLineParser._xxxxx_x_x_____x_x_x_x_x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(start.__xx___x_x__x_x_xxxxx___), out _))
+                switch (MarkdownLineParser.ParseAlignment(___x_xxx___xxx_x_x___x__.GetLineText(start.Line), out _))
                 {
                     case _xx_xxxx__x___x_xx_x_x_x.Center:
                         box_x = __x_xxxxx_____x__xx____x / 2 + ___xxxxx_xxxx_x___x___xx;
@@ -184,7 +184,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             var last = ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_ - 1;
 
             var from = new ____xxx_xx__x_x__xxx____(first, 0);
-            var to = new ____xxx_xx__x_x__xxx____(last, ___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(last).Length /* end of the last table name */);
+            var to = new ____xxx_xx__x_x__xxx____(last, ___x_xxx___xxx_x_x___x__.GetLineText(last).Length /* end of the last table name */);
 
             for (var i = first; i <= last; i++)
             {
@@ -210,7 +210,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                 {
                                     var length = cell._xxx_xx_xxxx_x__x_x_xx.Length;
 
-                                    if (cell._x__xxxx__x__x__xxx_xx_ && length == 1 && cell.__xx__x__x_x__x__xxx_xxx.____x_xxx_xxxxx___xxxx__ == 0)
+                                    if (cell._x__xxxx__x__x__xxx_xx_ && length == 1 && cell.__xx__x__x_x__x__xxx_xxx.Column == 0)
                                     {
                                         // if this is the first, then account for the left padding
                                         length++;
@@ -256,7 +256,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
         public SKColor _xxxxx____x_xxxxxxx____x(____xxx_xx__x_x__xxx____ position)
         {
-            if (___x_xxx___xxx_x_x___x__.____xx_x______xx__xxx___(position.__xx___x_x__x_x_xxxxx___))
+            if (___x_xxx___xxx_x_x___x__.IsCodeLine(position.Line))
                 return ____x_x___x___xx__xxxx_x._x__x_x____x_x_xx_____xx;
 
             if (_xxx_x_x_____xx_x____xx(position) is { } col)
@@ -272,7 +272,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
         public SKColor _____x_x_____xx__xxxx_xx(____xxx_xx__x_x__xxx____ position)
         {
-            if (___x_xxx___xxx_x_x___x__.____xx_x______xx__xxx___(position.__xx___x_x__x_x_xxxxx___))
+            if (___x_xxx___xxx_x_x___x__.IsCodeLine(position.Line))
                 return ____x_x___x___xx__xxxx_x._xx_x___xxxxxxxxxx_x__;
 
             if (_xxx_x_x_____xx_x____xx(position) is { } col)
@@ -288,7 +288,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
         public float __x_xxxx_x_xxxx____x_xxx(____xxx_xx__x_x__xxx____ position)
         {
-            if (___x_xxx___xxx_x_x___x__.____xx_x______xx__xxx___(position.__xx___x_x__x_x_xxxxx___))
+            if (___x_xxx___xxx_x_x___x__.IsCodeLine(position.Line))
                 return 1f;
 
             if (_xxx_x_x_____xx_x____xx(position) is { } col)
@@ -299,7 +299,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
         public string __x_x_x_xxxxxx__x_x_x__x(____xxx_xx__x_x__xxx____ position)
         {
-            if (___x_xxx___xxx_x_x___x__.____xx_x______xx__xxx___(position.__xx___x_x__x_x_xxxxx___))
+            if (___x_xxx___xxx_x_x___x__.IsCodeLine(position.Line))
                 return _xxx_x_x____x_x___x_xx.___x_xx_x__x_xx__x__x_x_.__x_x__x_xx__x___xx_xxx_;
 
             if (_xxx_x_x_____xx_x____xx(position) is { } col)
@@ -320,17 +320,17 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             if (!_xxx_____xxx_____x_xx__x)
                 return null;
 
-            foreach (var row in __xx__x_xxxxx__x__xx__._x_xxx_xxx_xx_x_xxxxxxxx(position.__xx___x_x__x_x_xxxxx___, false))
+            foreach (var row in __xx__x_xxxxx__x__xx__._x_xxx_xxx_xx_x_xxxxxxxx(position.Line, false))
             {
                 foreach (var table in row)
                 {
                     foreach (var cell in ((____x_x_xxx__xx_xxxx_x_)table)._____x_xxxxxxxx__x_xx_())
                     {
-                        if (cell.__xx__x__x_x__x__xxx_xxx.____x_xxx_xxxxx___xxxx__
-                            <= position.____x_xxx_xxxxx___xxxx__
-                            && cell.__xx__x__x_x__x__xxx_xxx.____x_xxx_xxxxx___xxxx__
+                        if (cell.__xx__x__x_x__x__xxx_xxx.Column
+                            <= position.Column
+                            && cell.__xx__x__x_x__x__xxx_xxx.Column
                                 + cell._xxx_xx_xxxx_x__x_x_xx.Length
-                                >= position.____x_xxx_xxxxx___xxxx__)
+                                >= position.Column)
                         {
                             return cell;
                         }

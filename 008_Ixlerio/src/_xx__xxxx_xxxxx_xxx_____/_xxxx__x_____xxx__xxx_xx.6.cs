@@ -125,7 +125,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     {
                         var cells = columns[columnIndex];
                         var cellY = y;
-                        if (___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.__xx___x_x__x_x_xxxxx___ == row)
+                        if (___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.Line == row)
                         {
                             if (__xxx___x_xx__x_x_x___x_ && _xx_____x_x______x_x_x != null)
                             {
@@ -221,13 +221,13 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                     previousRun = placedRun;
                                 }
 
-                                var isSelected = __xx_xx___xx_x__xx__x_x_._xxx_______xxx____xx____(cell.___xxxx__xxx_x_x___x_xxx.__xx___x_x__x_x_xxxxx___);
+                                var isSelected = __xx_xx___xx_x__xx__x_x_._xxx_______xxx____xx____(cell.___xxxx__xxx_x_x___x_xxx.Line);
                                 if (cell._xxxxx___x__xx_xx____x)
                                 {
-                                    if (isSelected || ___xx_x_x_x_xx_x_xxxx__x && ___x_xxx___xxx_x_x___x__.__x_x__x__xxxxxxxxx__x_x(cell.___xxxx__xxx_x_x___x_xxx.__xx___x_x__x_x_xxxxx___))
+                                    if (isSelected || ___xx_x_x_x_xx_x_xxxx__x && ___x_xxx___xxx_x_x___x__.__x_x__x__xxxxxxxxx__x_x(cell.___xxxx__xxx_x_x___x_xxx.Line))
                                     {
-                                        var markRect = _xxxxx____xx_xx____xxxx(cell.___xxxx__xxx_x_x___x_xxx.__xx___x_x__x_x_xxxxx___);
-                                        _xxx__x___xx_x_xx____xx._xx___xx_xxxxx_xx__xxxx(cell.___xxxx__xxx_x_x___x_xxx.__xx___x_x__x_x_xxxxx___, markRect, isSelected);
+                                        var markRect = _xxxxx____xx_xx____xxxx(cell.___xxxx__xxx_x_x___x_xxx.Line);
+                                        _xxx__x___xx_x_xx____xx._xx___xx_xxxxx_xx__xxxx(cell.___xxxx__xxx_x_x___x_xxx.Line, markRect, isSelected);
                                     }
                                 }
                             }
@@ -262,7 +262,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                     var cellRect = new SKRect(cellX, y, cellX + columnWidth, rowBottom);
                                     var fill = tableStyle._x__xx_x_x____x_x__xxxx;
                                     var border = tableStyle._____x___x__x___xx_x___x;
-                                    if ((row - table.__xx__xxx_xx_x_xx___x___) % 2 == 0 && tableStyle._x_xx_x__xxx_xx_xx_x__xx.HasValue)
+                                    if ((row - table.StartLine) % 2 == 0 && tableStyle._x_xx_x__xxx_xx_xx_x__xx.HasValue)
                                     {
                                         fill = tableStyle._x_xx_x__xxx_xx_xx_x__xx;
                                     }
@@ -277,12 +277,12 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                         border = tableStyle.__x_xxxx__x______xx__x__;
                                     }
 
-                                    if (row == table.__xx__xxx_xx_x_xx___x___ && tableStyle.__x__x__xxx__xxx_xxx_xx.HasValue)
+                                    if (row == table.StartLine && tableStyle.__x__x__xxx__xxx_xxx_xx.HasValue)
                                     {
                                         fill = tableStyle.__x__x__xxx__xxx_xxx_xx;
                                     }
 
-                                    if (row == table.__xx__xxx_xx_x_xx___x___ && tableStyle._x_____x____xx___xx_x_.HasValue)
+                                    if (row == table.StartLine && tableStyle._x_____x____xx___xx_x_.HasValue)
                                     {
                                         border = tableStyle._x_____x____xx___xx_x_;
                                     }
@@ -293,20 +293,20 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                 cellX += columnWidth;
                             }
 
-                            if (!___x_xx_xxx__xx__xx__._x____x__x_xx_____xx___x && __xx_xx___xx_x__xx__x_x_._xx_x_xxx_x_xxxx__xx_(table.__xx__xxx_xx_x_xx___x___))
+                            if (!___x_xx_xxx__xx__xx__._x____x__x_xx_____xx___x && __xx_xx___xx_x__xx__x_x_._xx_x_xxx_x_xxxx__xx_(table.StartLine))
                             {
                                 cellX = tableLeft;
-                                var separators = _x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row), false).ToList();
+                                var separators = _x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.GetLineText(row), false).ToList();
                                 for (var tableColumn = 0; tableColumn < table._x_x_xxx__x_x_xxxx_xxx_; tableColumn++)
                                 {
                                     var columnWidth = table._xx___x_xxx______x_xx(tableColumn);
-                                    var cellRef = new _x__xx__xx__x_x___xx_x_x._x_x__x_xxxx_xxxx____xx(tableColumn, row - table.__xx__xxx_xx_x_xx___x___, table.__xx__xxx_xx_x_xx___x___);
+                                    var cellRef = new _x__xx__xx__x_x___xx_x_x._x_x__x_xxxx_xxxx____xx(tableColumn, row - table.StartLine, table.StartLine);
                                     var isLastTableRow = row == table._x__xxxx_xxxxx_x__x__xxx;
                                     var isLastColumn = tableColumn == table._x_x_xxx__x_x_xxxx_xxx_ - 1;
                                     var handleSize = 5f;
                                     var rowHeight = _xx__x_x_xxx_x__x_xx_x_(row)._xx_xxxx______x_x___xx;
                                     _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ target;
-                                    if (tableColumn == 0 && row == table.__xx__xxx_xx_x_xx___x___)
+                                    if (tableColumn == 0 && row == table.StartLine)
                                     {
                                         target = new(row, 0);
                                         var hovered = _xxx__x__x_x_xx_____xxx?._x_x___x_____x_xxxx_xx_ == cellRef && _xxx__x__x_x_xx_____xxx?.___xx_x__x_xx__x_x_x_x_x == __x___x_x_xx_x_xx_x_xx__._x__x_x_xx___x__x_x__x__;
@@ -322,7 +322,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                         _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(cellX + columnWidth, y, cellRef, target, true, hovered || MarkdownParserSettings._xx____xx____x__x___xx_x, __x___x_x_xx_x_xx_x_xx__._xxxxx_x_xxxx_xxxx_xx_x);
                                     }
 
-                                    if (tableColumn == 0 || row == table.__xx__xxx_xx_x_xx___x___ && !isLastColumn)
+                                    if (tableColumn == 0 || row == table.StartLine && !isLastColumn)
                                     {
                                         var isColumnHandle = tableColumn != 0;
                                         float handleX;
@@ -340,7 +340,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                             target = new(row, separators[cellRef._xx__x_xx_xx__xxxx__xx_ + 1]);
                                         }
 
-                                        if (target != _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
+                                        if (target != _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____.None)
                                         {
                                             var hovered = _xxx__x__x_x_xx_____xxx?._x_x___x_____x_xxxx_xx_ == cellRef && _xxx__x__x_x_xx_____xxx?.___xx_x__x_xx__x_x_x_x_x == __x___x_x_xx_x_xx_x_xx__.__x_x____xxxx_xx__xxx;
                                             _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(handleX, handleY, cellRef, target, isColumnHandle, hovered || MarkdownParserSettings._xx____xx____x__x___xx_x, __x___x_x_xx_x_xx_x_xx__.__x_x____xxxx_xx__xxx);
@@ -356,7 +356,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                             _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(handleX, y, cellRef, target, false, hovered || MarkdownParserSettings._xx____xx____x__x___xx_x, __x___x_x_xx_x_xx_x_xx__.____x__x_____x_xxxx_____);
                                             if (isLastTableRow)
                                             {
-                                                cellRef = new _x__xx__xx__x_x___xx_x_x._x_x__x_xxxx_xxxx____xx(cellRef._xx__x_xx_xx__xxxx__xx_, cellRef._xxxxx______xxxxx_x_x_x + 1, table.__xx__xxx_xx_x_xx___x___);
+                                                cellRef = new _x__xx__xx__x_x___xx_x_x._x_x__x_xxxx_xxxx____xx(cellRef._xx__x_xx_xx__xxxx__xx_, cellRef._xxxxx______xxxxx_x_x_x + 1, table.StartLine);
                                                 hovered = _xxx__x__x_x_xx_____xxx?._x_x___x_____x_xxxx_xx_ == cellRef;
                                                 var handleY = y + rowHeight;
                                                 var nextRow = row + 1;
@@ -364,13 +364,13 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                                 {
                                                     target = new(nextRow, 0);
                                                     _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(handleX, handleY, cellRef, target, false, hovered, __x___x_x_xx_x_xx_x_xx__.____x__x_____x_xxxx_____);
-                                                    cellRef = new _x__xx__xx__x_x___xx_x_x._x_x__x_xxxx_xxxx____xx(cellRef._xx__x_xx_xx__xxxx__xx_ - 1, cellRef._xxxxx______xxxxx_x_x_x, table.__xx__xxx_xx_x_xx___x___);
+                                                    cellRef = new _x__xx__xx__x_x___xx_x_x._x_x__x_xxxx_xxxx____xx(cellRef._xx__x_xx_xx__xxxx__xx_ - 1, cellRef._xxxxx______xxxxx_x_x_x, table.StartLine);
                                                     hovered = _xxx__x__x_x_xx_____xxx?._x_x___x_____x_xxxx_xx_ == cellRef;
                                                     handleY = y + rowHeight + handleSize * 2f;
                                                     var fullWidthRow = FindFullWidthRow(table);
                                                     if (fullWidthRow != -1)
                                                     {
-                                                        var lastSeparator = _x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(fullWidthRow), false).ToList().Last(separator => separator != 0);
+                                                        var lastSeparator = _x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.GetLineText(fullWidthRow), false).ToList().Last(separator => separator != 0);
                                                         target = new(fullWidthRow, lastSeparator);
                                                         _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(cellX, handleY, cellRef, target, true, hovered, __x___x_x_xx_x_xx_x_xx__.____x__x_____x_xxxx_____);
                                                     }
@@ -381,7 +381,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                         {
                                             var handleY = y + rowHeight + handleSize * 2f;
                                             target = _x___xxxx_xx_xx_xxx_x_(cellRef._xx__x_xx_xx__xxxx__xx_, row, table, true);
-                                            if (target != _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
+                                            if (target != _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____.None)
                                             {
                                                 _xxx__x___xx_x_xx____xx.__x_xx___x__x_xxxx_x__x_(cellX, handleY, cellRef, target, true, hovered || MarkdownParserSettings._xx____xx____x__x___xx_x, __x___x_x_xx_x_xx_x_xx__.____x__x_____x_xxxx_____);
                                             }
@@ -439,9 +439,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
         private int FindFullWidthRow(__xxx___xxx_xx______x table)
         {
-            for (var row = table.__xx__xxx_xx_x_xx___x___; row <= table._x__xxxx_xxxxx_x__x__xxx; row++)
+            for (var row = table.StartLine; row <= table._x__xxxx_xxxxx_x__x__xxx; row++)
             {
-                if (_x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row), false).Count() - 1 == table._x_x_xxx__x_x_xxxx_xxx_)
+                if (_x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.GetLineText(row), false).Count() - 1 == table._x_x_xxx__x_x_xxxx_xxx_)
                 {
                     return row;
                 }

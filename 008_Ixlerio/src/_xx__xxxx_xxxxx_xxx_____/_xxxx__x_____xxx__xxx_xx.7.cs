@@ -11,21 +11,21 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
 {
     private Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ _x___xxxx_xx_xx_xxx_x_(int index, int row, __xxx___xxx_xx______x range, bool upward)
     {
-        List<int> list = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row), false).ToList();
+        List<int> list = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.GetLineText(row), false).ToList();
         if (list.Count - 2 > index)
         {
             return new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(row, list[index]);
         }
-        while (row > range.__xx__xxx_xx_x_xx___x___ && row < range._x__xxxx_xxxxx_x__x__xxx)
+        while (row > range.StartLine && row < range._x__xxxx_xxxxx_x__x__xxx)
         {
             row = (upward ? (row - 1) : (row + 1));
-            list = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.___xx__x_xxxxxx_________(row), false).ToList();
+            list = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.________xxx__xxxxxx__x(___x_xxx___xxx_x_x___x__.GetLineText(row), false).ToList();
             if (list.Count - 2 > index)
             {
                 return new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(row, list[index]);
             }
         }
-        return Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x;
+        return Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____.None;
     }
 
     private bool ____x__x__xxxx__x__x_x(LineType kind)
@@ -61,7 +61,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         int num = (flag ? 1 : (-1));
         while (!flag2)
         {
-            int row = by.__xx___x_x__x_x_xxxxx___;
+            int row = by.Line;
             while ((!flag) ? (row >= 0) : (row < ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_))
             {
                 if (_x_x____xxx__xxx_xxxx_x.ContainsKey(row))
@@ -74,7 +74,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                     }
                     foreach (System.Tuple<int, int> item in list)
                     {
-                        if (by.__xx___x_x__x_x_xxxxx___ == row && (flag ? (item.Item1 < by.____x_xxx_xxxxx___xxxx__) : (item.Item1 >= by.____x_xxx_xxxxx___xxxx__)))
+                        if (by.Line == row && (flag ? (item.Item1 < by.Column) : (item.Item1 >= by.Column)))
                         {
                             continue;
                         }
@@ -189,7 +189,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         {
             return false;
         }
-        int num = ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.__xx___x_x__x_x_xxxxx___;
+        int num = ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Line;
         if (_x_xxxx__xxx_____x_x_xx(___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x, ___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx, __x__x__x_xxxxxx__xxxxx, !__x_x_x__xx_______x_x_))
         {
             _xxx__x____x__xxx_x__x(num);
@@ -232,8 +232,8 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         bool flag;
         if (keepFormatting)
         {
-            int startRow = ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.__xx___x_x__x_x_xxxxx___;
-            int endRow = ___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx.__xx___x_x__x_x_xxxxx___;
+            int startRow = ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Line;
+            int endRow = ___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx.Line;
             List<_x__x_x_____xxxx_xx_x_x_> list = new List<_x__x_x_____xxxx_xx_x_x_>();
             for (int i = startRow; i <= endRow; i++)
             {
@@ -268,7 +268,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                 int num = replacement.Split('\n').Length;
                 for (int j = 0; j < num; j++)
                 {
-                    ___x_xxx___xxx_x_x___x__._xx_x_xxx__xxx__xx_x___x(start.__xx___x_x__x_x_xxxxx___ + j, __x__xxx_________x__x_xx);
+                    ___x_xxx___xxx_x_x___x__._xx_x_xxx__xxx__xx_x___x(start.Line + j, __x__xxx_________x__x_xx);
                 }
             }
             _________x_x_xxx________(_________xx_x_x__x__x__x("", "Ç ò\u0086"));
@@ -308,13 +308,13 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             {
                 return false;
             }
-            if (!_x_x____xxx__xxx_xxxx_x.ContainsKey(___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.__xx___x_x__x_x_xxxxx___))
+            if (!_x_x____xxx__xxx_xxxx_x.ContainsKey(___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Line))
             {
                 return false;
             }
-            foreach (System.Tuple<int, int> item in _x_x____xxx__xxx_xxxx_x[___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.__xx___x_x__x_x_xxxxx___])
+            foreach (System.Tuple<int, int> item in _x_x____xxx__xxx_xxxx_x[___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Line])
             {
-                if (item.Item1 == ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.____x_xxx_xxxxx___xxxx__ && item.Item2 + 1 == ___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx.____x_xxx_xxxxx___xxxx__)
+                if (item.Item1 == ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Column && item.Item2 + 1 == ___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx.Column)
                 {
                     return true;
                 }
@@ -350,7 +350,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                         int num4 = (!_xx____xx__xxx___xxxx_xx ? indexMap[num + num2 - 1] : (num + num2 - 1));
                         foreach (Ixlerio._x__xx__xx__x_x___xx_x_x._x_x_xxx_xx_____xxx_x_x_ item2 in ___x_xxx___xxx_x_x___x__._____xxx____xx_____x_x(row).ToList())
                         {
-                            if (num3 >= item2.__xxx_xx___x_xxxx_xx_xx.____x_xxx_xxxxx___xxxx__ && num4 <= item2.__xx__xx__xx_xxx__xx_x__.____x_xxx_xxxxx___xxxx__)
+                            if (num3 >= item2.__xxx_xx___x_xxxx_xx_xx.Column && num4 <= item2.__xx__xx__xx_xxx__xx_x__.Column)
                             {
                                 list.Add(new System.Tuple<int, int>(num3, num4));
                             }
@@ -375,7 +375,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             {
                 foreach (_x__x_x_____xxxx_xx_x_x_ item2 in item._____x_xxxxxxxx__x_xx_().ToList())
                 {
-                    num = item2.__xx__x__x_x__x__xxx_xxx.____x_xxx_xxxxx___xxxx__;
+                    num = item2.__xx__x__x_x__x__xxx_xxx.Column;
                     if (!item2._x_x__x_xxxx_x___x__xx__ && !item2._xx_x_xxx_x___x_xx_ && !item2._x_x_____xx__xxx__x_x && !item2._x_x_x___xxxxx__x_____x)
                     {
                         stringBuilder.Append(item2._xxx_xx_xxxx_x__x_x_xx);
@@ -427,7 +427,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         _xx_xxx_xx_xxx_xxxx__ = __x_xx_xx_x____x_xx____x._x_x______xxxxxx(_x__x_x____x___xx_x__xxx, ___xxxxx__x_x__x_x_xxx_x, false, out _x__x_x_____xxxx_xx_x_x_ hitRun, out bool firstFlag, out bool secondFlag);
         if (_x______xx___xx____xx_x)
         {
-            if (___x_xxx___xxx_x_x___x__._x___xx__x_xxxxxxxx_x__x(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___, true))
+            if (___x_xxx___xxx_x_x___x__._x___xx__x_xxxxxxxx_x__x(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line, true))
             {
                 Guid rowId = ___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx);
                 ___x__x__xxxx__xxx_x____(___xxxx____x___x_x_x(rowId, _x__x_x____x___xx_x__xxx, ___xxxxx__x_x__x_x_xxx_x), null);

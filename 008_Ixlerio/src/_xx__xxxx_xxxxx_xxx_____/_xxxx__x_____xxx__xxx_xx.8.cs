@@ -79,7 +79,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                             ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = wordRange.__xx__xx__xx_xxx__xx_x__;
                             selectionChanged = _x__x_x_x_____x___x___x(false, false);
                         }
-                        else if (!___x_xxx___xxx_x_x___x__._x___xx__x_xxxxxxxx_x__x(position.__xx___x_x__x_x_xxxxx___, true))
+                        else if (!___x_xxx___xxx_x_x___x__._x___xx__x_xxxxxxxx_x__x(position.Line, true))
                         {
                             ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(position, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
                             selectionChanged = _x__x_x_x_____x___x___x(false, true);
@@ -224,7 +224,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 }
             }
 
-            if (!___x_xxx___xxx_x_x___x__._x___xx__x_xxxxxxxx_x__x(position.__xx___x_x__x_x_xxxxx___, true))
+            if (!___x_xxx___xxx_x_x___x__._x___xx__x_xxxxxxxx_x__x(position.Line, true))
             {
                 StartTextSelection(x, y, clickCount, button, isShift, isControl, isAlt, isCommand, out handled);
             }
@@ -236,7 +236,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             ____xxx_xx__x_x__xxx____ position = __x_xx_xx_x____x_xx____x._x_x______xxxxxx(x, y, false, out _x__x_x_____xxxx_xx_x_x_ hitInfo, out bool _, out bool isValidHit);
             __x_x______x_xx_x_xxxx__._x_x__xxxxx_xxxxxxx(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(
                 _________xx_x_x__x__x__x("*îááâøÖïÝÎ®ç¯¡ü", "\u009F\"0\u0088") + position
-                + _________xx_x_x__x__x__x("$GwoEK\u000E", "") + ___x_xxx___xxx_x_x___x__.__xx_x__xxx___xx___xx___(position.__xx___x_x__x_x_xxxxx___)
+                + _________xx_x_x__x__x__x("$GwoEK\u000E", "") + ___x_xxx___xxx_x_x___x__.__xx_x__xxx___xx___xx___(position.Line)
                 + _________xx_x_x__x__x__x("å\u008F¶¶\u008DÈ", "") + __x_xx_xx_x____x_xx____x._x___x___x_xx__x___x_xx_(position)), 3149);
             _x_xx_x_xxxx_xxx__x___x_();
 
@@ -314,7 +314,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
             if (_x______xx___xx____xx_x)
             {
-                __xx_xxx__xxxx_x_xx_x_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___, __x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_.__xx___x_x__x_x_xxxxx___);
+                __xx_xxx__xxxx_x_xx_x_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line, __x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_.Line);
                 _x______xx___xx____xx_x = false;
             }
 
@@ -344,9 +344,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
                     if (_xx_xxx_xx_xxx_xxxx__ >= __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx && _xx_xxx_xx_xxx_xxxx__ <= __x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_)
                     {
-                        __xx_xxx__xxxx_x_xx_x_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___, __x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_.__xx___x_x__x_x_xxxxx___);
+                        __xx_xxx__xxxx_x_xx_x_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line, __x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_.Line);
                     }
-                    else if (___x_xxx___xxx_x_x___x__._x___xx__x_xxxxxxxx_x__x(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___, true))
+                    else if (___x_xxx___xxx_x_x___x__._x___xx__x_xxxxxxxx_x__x(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line, true))
                     {
                         __xx_xx___xx_x__xx__x_x_._xxxxxx_____xxx_xx_x___x(_xxxx__x_x______x_x_x_x_, new _x_x_xxx_xx_____xxx_x_x_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx, __x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_));
                     }
@@ -360,7 +360,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                         _x_xx_x_xxxx_xxx__x___x_();
                         ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = _xxxx__x_x______x_x_x_x_;
                         ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = _xxxx__x_x______x_x_x_x_;
-                        ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = ___x_xxx___xxx_x_x___x__._xx__xxxxxxx___xxx_xx(_xxxx__x_x______x_x_x_x_, movedText.Length, true);
+                        ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = ___x_xxx___xxx_x_x___x__.OffsetPosition(_xxxx__x_x______x_x_x_x_, movedText.Length, true);
                         _x__x_x_x_____x___x___x(false, true);
                         if (MarkdownParserSettings.__xxxxx___x_xx_x___x__x || ___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(_xxxx__x_x______x_x_x_x_) == ___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(sourceStart))
                         {

@@ -91,7 +91,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         private void _x_xxx_x_xxx_________xx_(MarkupType? formatKind, Action<IIxlerioOrganizer, bool?> apply)
         {
             __xx_xx___xx_x__xx__x_x_.__x_xx__xx__x__x___xxx_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx, __x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_, out var minCol, out var minRow, out var maxCol, out var maxRow);
-            var sheetIndex = __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___;
+            var sheetIndex = __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line;
 
             Ixlerio._x__xx__xx__x_x___xx_x_x.______x_x_x_xxxxx__xxxxx._xxxxx_x_xx___xx____x_(__xx_xx___xx_x__xx__x_x_, __xx__x_xxxxx__x__xx__, sheetIndex,
                 cells =>
@@ -211,7 +211,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             var builder = new StringBuilder();
             builder.Append(_________xx_x_x__x__x__x("]", "à\u0088\u00870³nëbCoºu"));
 
-            var cells = new Ixlerio._x__xx__xx__x_x___xx_x_x.______x_x_x_xxxxx__xxxxx(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___, __xx_xx___xx_x__xx__x_x_, __xx__x_____x___xxxx__xx(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___), false);
+            var cells = new Ixlerio._x__xx__xx__x_x___xx_x_x.______x_x_x_xxxxx__xxxxx(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line, __xx_xx___xx_x__xx__x_x_, __xx__x_____x___xxxx__xx(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line), false);
             __xx_xx___xx_x__xx__x_x_.__x_xx__xx__x__x___xxx_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx, __x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_, out var minCol, out var minRow, out var maxCol, out var maxRow);
 
             for (int row = minRow; row <= maxRow; row++)
@@ -231,14 +231,14 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         }
         internal void __xxxxxx__x____x_xxx__x_(Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ range, int first, int second)
         {
-            Ixlerio._x__xx__xx__x_x___xx_x_x.______x_x_x_xxxxx__xxxxx._xxxxx_x_xx___xx____x_(__xx_xx___xx_x__xx__x_x_, __xx__x_xxxxx__x__xx__, range.__xx___x_x__x_x_xxxxx___, (Ixlerio._x__xx__xx__x_x___xx_x_x.______x_x_x_xxxxx__xxxxx cells) =>
+            Ixlerio._x__xx__xx__x_x___xx_x_x.______x_x_x_xxxxx__xxxxx._xxxxx_x_xx___xx____x_(__xx_xx___xx_x__xx__x_x_, __xx__x_xxxxx__x__xx__, range.Line, (Ixlerio._x__xx__xx__x_x___xx_x_x.______x_x_x_xxxxx__xxxxx cells) =>
             {
                 cells._x_x___xx_xx___xxxxxx_x(first, second);
             });
         }
         internal void _xx__xx_x__xxxxxxxxx__xx(Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ range, int first, int second)
         {
-            Ixlerio._x__xx__xx__x_x___xx_x_x.______x_x_x_xxxxx__xxxxx._xxxxx_x_xx___xx____x_(__xx_xx___xx_x__xx__x_x_, __xx__x_xxxxx__x__xx__, range.__xx___x_x__x_x_xxxxx___, (Ixlerio._x__xx__xx__x_x___xx_x_x.______x_x_x_xxxxx__xxxxx cells) =>
+            Ixlerio._x__xx__xx__x_x___xx_x_x.______x_x_x_xxxxx__xxxxx._xxxxx_x_xx___xx____x_(__xx_xx___xx_x__xx__x_x_, __xx__x_xxxxx__x__xx__, range.Line, (Ixlerio._x__xx__xx__x_x___xx_x_x.______x_x_x_xxxxx__xxxxx cells) =>
             {
                 cells._x_x_xxx____x_xx_xx__xx(first, second);
             });

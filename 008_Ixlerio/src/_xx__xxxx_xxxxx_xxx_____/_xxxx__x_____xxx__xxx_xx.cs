@@ -202,11 +202,11 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 // The previous item is redrawn as well as the new one, so its hover look is
                 // removed when hover moves away or is cleared with null.
                 if (_x_xx__xxxx___x_x__xxxx_ != null) {
-                    __xx_xxx__xxxx_x_xx_x_(_x_xx__xxxx___x_x__xxxx_.__xx___x_x__x_x_xxxxx___, false, 0f);
+                    __xx_xxx__xxxx_x_xx_x_(_x_xx__xxxx___x_x__xxxx_.Line, false, 0f);
                 }
                 _x_xx__xxxx___x_x__xxxx_ = value;
                 if (_x_xx__xxxx___x_x__xxxx_ != null) {
-                    __xx_xxx__xxxx_x_xx_x_(_x_xx__xxxx___x_x__xxxx_.__xx___x_x__x_x_xxxxx___, false, 0f);
+                    __xx_xxx__xxxx_x_xx_x_(_x_xx__xxxx___x_x__xxxx_.Line, false, 0f);
                 }
             }
         }
@@ -223,11 +223,11 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 // Both ends of the previous link are redrawn, then both ends of the new one, so
                 // the old highlight clears and the new one appears.
                 if (_x___xx______xxx_xx_xxx_ != null) {
-                    __xx_xxx__xxxx_x_xx_x_(_x___xx______xxx_xx_xxx_.__xxx_xx___x_xxxx_xx_xx.__xx___x_x__x_x_xxxxx___, _x___xx______xxx_xx_xxx_.__xx__xx__xx_xxx__xx_x__.__xx___x_x__x_x_xxxxx___);
+                    __xx_xxx__xxxx_x_xx_x_(_x___xx______xxx_xx_xxx_.__xxx_xx___x_xxxx_xx_xx.Line, _x___xx______xxx_xx_xxx_.__xx__xx__xx_xxx__xx_x__.Line);
                 }
                 _x___xx______xxx_xx_xxx_ = value;
                 if (_x___xx______xxx_xx_xxx_ != null) {
-                    __xx_xxx__xxxx_x_xx_x_(_x___xx______xxx_xx_xxx_.__xxx_xx___x_xxxx_xx_xx.__xx___x_x__x_x_xxxxx___, _x___xx______xxx_xx_xxx_.__xx__xx__xx_xxx__xx_x__.__xx___x_x__x_x_xxxxx___);
+                    __xx_xxx__xxxx_x_xx_x_(_x___xx______xxx_xx_xxx_.__xxx_xx___x_xxxx_xx_xx.Line, _x___xx______xxx_xx_xxx_.__xx__xx__xx_xxx__xx_x__.Line);
                 }
             }
         }
@@ -374,7 +374,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         }
 
         internal void _x__x_x_x_x__xx_xxxxxx_(__x___x__xx_x__x__x__x_x target) {
-            int index = ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.__xx___x_x__x_x_xxxxx___;
+            int index = ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Line;
             // The layer comes from the index stored on the shown object. A null result means no
             // layer with that index exists.
             __xxx___xxx_xx______x layer = __xx__x_xxxxx__x__xx__.__x_xxx_x_x____xx_____x(index);
@@ -384,7 +384,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 __x_x______x_xx_x_xxxx__.____xxxxx___xx__xx_x__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_________xx_x_x__x__x__x("JrsMMK\u0016I+k5<\u0014G\u001A\u0014\u001Eïï±ññÀÂ\u0094Ý\u00AD»ð»·\u008B\u0089Ó", "_\u0084bÅ") + index, Array.Empty<object>()), 311);
                 return;
             }
-            target._x__x_xx_xxx___xxx___x_(__xx_xx___xx_x__xx__x_x_, __x__xxx_________x__x_xx, layer.__xx__xxx_xx_x_xx___x___);
+            target._x__x_xx_xxx___xxx___x_(__xx_xx___xx_x__xx__x_x_, __x__xxx_________x__x_xx, layer.StartLine);
         }
 
         /// <summary>

@@ -424,7 +424,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
         public void __xxx___x___x__x__xx__(){--_lockCount;}
         public bool _xxx_xx___x__x_x__x__x{get{return _lockCount>0;}}
 
-        public void __xxxxxx_xx___x__x_x____(bool force = false) {
+        public void Release(bool force = false) {
             if (_lockCount > 0 && !force) {
                 throw new Exception(Unscramble("",
                         "") +
@@ -509,7 +509,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
         }
 
         public void Dispose() {
-            __xxxxxx_xx___x__x_x____();
+            Release();
         }
     }
 }

@@ -73,7 +73,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                             {
                                 if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ > EditorOptions.____x__xx_xxx__xx__xxx_)
                                 {
-                                    entry.__xxxxxx_xx___x__x_x____(false);
+                                    entry.Release(false);
                                 }
                             }
                         }
@@ -96,7 +96,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
                 {
                     if (key.StartsWith(prefix))
                     {
-                        cache[key].__xxxxxx_xx___x__x_x____(true);
+                        cache[key].Release(true);
                     }
                 }
             }

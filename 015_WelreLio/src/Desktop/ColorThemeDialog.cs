@@ -203,7 +203,7 @@ namespace WelreLio.Desktop
             }, true, true);
             string previewText = BuildPreviewText();
             previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.__xx_x__x_xxx_x___x__xxx(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.__x_x__xxx_xx_x_xx_, previewText);
-            Ixlerio._x__xx__xx__x_x___xx_x_x.__x___x__xx_x__x__x__x_x sampleSettings = sampleSource._x___x____xxx__x_x__x.____x____xxxxx_xx_xx_x(sampleSource._x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___)._xxxx__xxxxxxxx_____xxx_();
+            Ixlerio._x__xx__xx__x_x___xx_x_x.__x___x__xx_x__x__x__x_x sampleSettings = sampleSource._x___x____xxx__x_x__x.____x____xxxxx_xx_xx_x(sampleSource._x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line)._xxxx__xxxxxxxx_____xxx_();
             Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel settingsWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel();
             sampleSettings._x____xx_xxx___x_xxx__x(settingsWriter, true);
             InitialSettingsText = settingsWriter.__xxxx_xxxx_xxxx_x_x_x(Decode("", "iås\u0093å\u008F"), Decode("\u0096\u0093h~\u007Fw\rPGQH+9", ""));
@@ -214,7 +214,7 @@ namespace WelreLio.Desktop
             SelectedTheme._x_x_xx________x_xx_x_x(selectedItem);
             int start;
             int length;
-            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(settingsLine), out start, out length);
+            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.GetLineText(settingsLine), out start, out length);
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ startPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, start);
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ endPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, start + length);
             if (!ColorOverrides.__xx___x_xxxx___x__x__)
@@ -679,7 +679,7 @@ namespace WelreLio.Desktop
         {
             int start;
             int length;
-            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel existingSettings = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(settingsLine), out start, out length);
+            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel existingSettings = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.GetLineText(settingsLine), out start, out length);
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ startPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, start);
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ endPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, start + length);
             Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel settingsWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel();
@@ -690,7 +690,7 @@ namespace WelreLio.Desktop
             }
             else
             {
-                Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ lineEndPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(settingsLine).Length);
+                Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ lineEndPosition = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(settingsLine, previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.GetLineText(settingsLine).Length);
                 previewWrapper.__xxxxxx__x_xx_x_x___x_._x_xxx____x_x_xx_xxxxx_x(settingsWriter.ToString(), lineEndPosition, lineEndPosition, out var _, true);
             }
             UpdateCurrentTheme(ColorOverrides);
@@ -736,7 +736,7 @@ namespace WelreLio.Desktop
             UpdateSwatches();
             int start;
             int length;
-            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel existingSettings = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(settingsLine), out start, out length);
+            Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel existingSettings = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.____x__xxx_x___xx___xx__(previewWrapper.__xxxxxx__x_xx_x_x___x_._x__x_x____xxxx__x_xxxxx.GetLineText(settingsLine), out start, out length);
             if (existingSettings == null)
             {
                 Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel defaultWriter = new Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownBlockLabel();
@@ -817,11 +817,11 @@ namespace WelreLio.Desktop
         private string BuildPreviewText()
         {
             StringBuilder stringBuilder = new StringBuilder();
-            Ixlerio._xx__xxxx_xxxxx_xxx_____.__xxx___xxx_xx______x settingsRange = sampleSource._x___x____xxx__x_x__x.____x____xxxxx_xx_xx_x(sampleSource._x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___);
-            int firstLine = settingsRange.__xx__xxx_xx_x_xx___x___;
+            Ixlerio._xx__xxxx_xxxxx_xxx_____.__xxx___xxx_xx______x settingsRange = sampleSource._x___x____xxx__x_x__x.____x____xxxxx_xx_xx_x(sampleSource._x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line);
+            int firstLine = settingsRange.StartLine;
             int lastLine = settingsRange._x__xxxx_xxxxx_x__x__xxx;
-            string text = sampleSource._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(firstLine);
-            if (Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser._xxxxx_x_x_____x_x_x_x_x(text, out string _) != Ixlerio._xx_xxxx__x___x_xx_x_x_x.CompleteTitle)
+            string text = sampleSource._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx.GetLineText(firstLine);
+            if (Ixlerio._x__xx__xx__x_x___xx_x_x.MarkdownLineParser.ParseAlignment(text, out string _) != Ixlerio._xx_xxxx__x___x_xx_x_x_x.CompleteTitle)
             {
                 int num2 = text.IndexOf('|');
                 string value = text.Substring(num2, text.Length - num2);
@@ -835,7 +835,7 @@ namespace WelreLio.Desktop
             }
             for (int i = firstLine + 1; i <= lastLine; i++)
             {
-                stringBuilder.Append(sampleSource._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(i));
+                stringBuilder.Append(sampleSource._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx.GetLineText(i));
                 stringBuilder.Append(Decode("Î", ""));
             }
             return stringBuilder.ToString();

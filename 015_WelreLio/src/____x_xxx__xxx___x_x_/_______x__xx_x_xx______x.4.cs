@@ -219,11 +219,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             {
                 // Checks every line from the start line to the end line, inclusive, and returns on
                 // the first hit. An empty selection checks one line.
-                for (int line = _x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___;
-                    line <= _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.__xx___x_x__x_x_xxxxx___;
+                for (int line = _x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line;
+                    line <= _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.Line;
                     line++)
                 {
-                    if (___x_xxxxxx_x__x_x_x__x_.____xx_x______xx__xxx___(
+                    if (___x_xxxxxx_x__x_x_x__x_.IsCodeLine(
                         line))
                     {
                         return true;
@@ -264,8 +264,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         {
             get
             {
-                for (int line = _x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___;
-                    line <= _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.__xx___x_x__x_x_xxxxx___;
+                for (int line = _x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line;
+                    line <= _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.Line;
                     line++)
                 {
                     if (___x_xxxxxx_x__x_x_x__x_.__x__x__xx___x___xx_(line))
@@ -289,32 +289,32 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             get
             {
                 var startText = ___x_xxxxxx_x__x_x_x__x_
-                    .___xx__x_xxxxxx_________(_x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___);
+                    .GetLineText(_x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line);
                 var endText = ___x_xxxxxx_x__x_x_x__x_
-                    .___xx__x_xxxxxx_________(_x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.__xx___x_x__x_x_xxxxx___);
+                    .GetLineText(_x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.Line);
 
                 var startInfo = MarkdownLineParser
-                    .__xxx____x_______x__x__x(startText);
+                    .FindCodeSpans(startText);
                 var endInfo = MarkdownLineParser
-                    .__xxx____x_______x__x__x(endText);
+                    .FindCodeSpans(endText);
 
                 // Both the character at the start column and the one before it must pass the test.
                 // At the end, it is the end column and the one after it. Either side is enough.
                 bool atStart =
-                    startInfo.___x__x_xx__xx_x_xxx____(
-                        _x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.____x_xxx_xxxxx___xxxx__
+                    startInfo.Contains(
+                        _x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Column
                     )
                     &&
-                    startInfo.___x__x_xx__xx_x_xxx____(
-                        _x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.____x_xxx_xxxxx___xxxx__ - 1
+                    startInfo.Contains(
+                        _x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Column - 1
                     );
                 bool atEnd =
-                    endInfo.___x__x_xx__xx_x_xxx____(
-                        _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.____x_xxx_xxxxx___xxxx__
+                    endInfo.Contains(
+                        _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.Column
                     )
                     &&
-                    endInfo.___x__x_xx__xx_x_xxx____(
-                        _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.____x_xxx_xxxxx___xxxx__ + 1
+                    endInfo.Contains(
+                        _x___x____xxx__x_x__x.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.Column + 1
                     );
 
                 return atStart || atEnd;
@@ -347,8 +347,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 {
                     if (___x_xxxxxx_x__x_x_x__x_.__xxxxxxxxxxxx_xx_xx__x_(
                         new ____xxx_xx__x_x__xxx____(
-                            _x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___,
-                            _x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.____x_xxx_xxxxx___xxxx__ + match.Index),
+                            _x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line,
+                            _x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Column + match.Index),
                             out tag))
                     {
                         return true;
@@ -402,13 +402,13 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 // Only the returned length is used. `kind` and `text` are thrown away.
                 int length =
                     MarkdownLineParser._x__x_xxxx_x_xx_x_xxx__x(
-                        ___x_xxxxxx_x__x_x_x__x_.___xx__x_xxxxxx_________(position.__xx___x_x__x_x_xxxxx___),
+                        ___x_xxxxxx_x__x_x_x__x_.GetLineText(position.Line),
                         ref kind, ref text);
 
                 // The column is compared with the length parsed from the start of the line. A
                 // column equal to the length still counts as within.
                 withinText =
-                    position.____x_xxx_xxxxx___xxxx__ <= length;
+                    position.Column <= length;
             }
 
             if (withinText ||
@@ -508,7 +508,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                         out bool _);
 
                     var openRequest = new _xx_x__xxxxx__x__xx_xx(address,
-                        0, 0, ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x, false);
+                        0, 0, ____xxx_xx__x_x__xxx____.None, false);
 
                     // Opens the link address. The target range from the lookup is not passed on.
                     _xxxxx_x_xx__x_x_x_xx___(this, openRequest);

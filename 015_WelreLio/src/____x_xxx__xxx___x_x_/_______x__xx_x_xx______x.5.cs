@@ -107,13 +107,13 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             ____xxx_xx__x_x__xxx____ p1, p2;
             ___x_xxxxxx_x__x_x_x__x_.___xxxxx_xxxx_x_xx_xx_(_____x_xxxx___xxx___xx__, false, out p1, out p2);
             var posUpdate = ___x_xxxxxx_x__x_x_x__x_.__x_x__xx______x_x__x__x(myId.ToString(), p1, p2);
-            if (posUpdate == ____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
+            if (posUpdate == ____xxx_xx__x_x__xxx____.None)
             {
                 return null;
             }
 
-            var actLines = ___x_xxxxxx_x__x_x_x__x_.___xx__x_xxxxxx_________(posUpdate.__xx___x_x__x_x_xxxxx___);
-            var charIndex = actLines.LastIndexOf(______xx_x__x_xx_xxx__x("¸Ëª¥(", "~\u009CéÞM\u008D+RRdä"), posUpdate.____x_xxx_xxxxx___xxxx__);
+            var actLines = ___x_xxxxxx_x__x_x_x__x_.GetLineText(posUpdate.Line);
+            var charIndex = actLines.LastIndexOf(______xx_x__x_xx_xxx__x("¸Ëª¥(", "~\u009CéÞM\u008D+RRdä"), posUpdate.Column);
             if (charIndex == -1)
             {
                 _x_xxx_x_xx_xxxx_x_x__x.__xx__x_xxxxx_x_xxx__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(
@@ -121,7 +121,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
             else
             {
-                posUpdate = new ____xxx_xx__x_x__xxx____(posUpdate.__xx___x_x__x_x_xxxxx___, charIndex);
+                posUpdate = new ____xxx_xx__x_x__xxx____(posUpdate.Line, charIndex);
             }
 
             return GetPosition(posUpdate, true);
@@ -160,7 +160,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 
         internal void ShowAttachmentLinkPopover()
         {
-            if (___x_xxxxxx_x__x_x_x__x_._x_x_x_xx__xxxxxxx___x__(_x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___) != __xx_x____xx_x_x_xx__xxx)
+            if (___x_xxxxxx_x__x_x_x__x_._x_x_x_xx__xxxxxxx___x__(_x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line) != __xx_x____xx_x_x_xx__xxx)
             {
                 return;
             }

@@ -143,7 +143,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ start, end, unused;
             ___x_xxxxxx_x__x_x_x__x_.___xxxxx_xxxx_x_xx_xx_(_x__xxx__x_xx_x_x__x__xx, true, out start, out unused);
             ___x_xxxxxx_x__x_x_x__x_.___xxxxx_xxxx_x_xx_xx_(__xx_x____xx_x_x_xx__xxx, true, out end, out unused);
-            end = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(end.__xx___x_x__x_x_xxxxx___ - 1, 0);
+            end = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(end.Line - 1, 0);
             _x___x____xxx__x_x__x._xx__xx__x___x_x__x____(null, new Ixlerio._x__xx__xx__x_x___xx_x_x._x_x_xxx_xx_____xxx_x_x_(start, end));
             if (isUrl)
             {

@@ -414,7 +414,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                         word);
                     
                     organizer._x__x_x____xxxx__x_xxxxx.__xxx__xx_x_x_x_xx_xxxx(
-                        position.__xx___x_x__x_x_xxxxx___,
+                        position.Line,
                         Ixlerio.EditSource._____x_____xx____xxx_x__x,
                         organizer.____x_x______xxx____x_xx);
                 };
@@ -432,7 +432,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                         word);
                     
                     organizer._x__x_x____xxxx__x_xxxxx.__xxx__xx_x_x_x_xx_xxxx(
-                        position.__xx___x_x__x_x_xxxxx___,
+                        position.Line,
                         Ixlerio.EditSource._____x_____xx____xxx_x__x,
                         organizer.____x_x______xxx____x_xx);
                 };

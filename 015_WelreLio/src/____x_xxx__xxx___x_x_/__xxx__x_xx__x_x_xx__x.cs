@@ -550,7 +550,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 
 					if (___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__x__x_xxx_xxx__x_xxxxx) {
 						Document.___xxxxx_xxxx_x_xx_xx_(Document.__x_x__xxx_xx_x_xx_, false, out var first, out var second);
-						text = Document.___x____xx__xx____xx__x_(first.__xx___x_x__x_x_xxxxx___, second.__xx___x_x__x_x_xxxxx___, (Dictionary<string, string>)null);
+						text = Document.___x____xx__xx____xx__x_(first.Line, second.Line, (Dictionary<string, string>)null);
 					} else {
 						text = Document._xxx_x_xx_x_x_xxx_____xx(Document.__x_x__xxx_xx_x_xx_);
 					}

@@ -253,7 +253,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         internal bool _xxxx_xx__x____xx_x__xxx(Ixlerio.MarkupType textFormat)
         {
             if (__xxxxx______xx__x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx ==
-                Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____.__xx_x_xxx_xx_x_____x_x)
+                Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____.None)
                 return false;
 
             Ixlerio._x__xx__xx__x_x___xx_x_x.___xx____xx_xxxxx__x_x_x H1;
@@ -1627,8 +1627,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 text = ___x__x____xx___x_xx___.__xx__x_xx_xxx___xxx____(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, true, out lineStart, out lineText);
                 if (__xxxxx______xx__x_xx.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x)
                 {
-                    int from = __xxxxx______xx__x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.____x_xxx_xxxxx___xxxx__ - lineStart;
-                    int to = __xxxxx______xx__x_xx.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.____x_xxx_xxxxx___xxxx__ - lineStart;
+                    int from = __xxxxx______xx__x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Column - lineStart;
+                    int to = __xxxxx______xx__x_xx.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.Column - lineStart;
                     text = text.Substring(from, to - from);
                 }
             }
@@ -1642,7 +1642,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
             else
             {
-                text = organizer._x__x_x____xxxx__x_xxxxx.___xx__x_xxxxxx_________(start.__xx___x_x__x_x_xxxxx___).Trim();
+                text = organizer._x__x_x____xxxx__x_xxxxx.GetLineText(start.Line).Trim();
             }
             text = text.Trim();
             linkDialog = new _x_xx__xx__x_xx__xxxxxxx(anchor as Xwt.Widget, organizer._____xx_x____xxx__x_xx(start), text, Xwt.Point.Zero);
@@ -1862,8 +1862,8 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             if (_xxx_x__x_x__x____x___xx)
             {
                 bool keepTableBar = false;
-                if (___x__x____xx___x_xx___.__x__x__xx___x___xx_(__xxxxx______xx__x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___) &&
-                    ___x__x____xx___x_xx___.__x__x__xx___x___xx_(__xxxxx______xx__x_xx.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.__xx___x_x__x_x_xxxxx___))
+                if (___x__x____xx___x_xx___.__x__x__xx___x___xx_(__xxxxx______xx__x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line) &&
+                    ___x__x____xx___x_xx___.__x__x__xx___x___xx_(__xxxxx______xx__x_xx.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.Line))
                 {
                     if (!__xxxxx______xx__x_xx.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x)
                         keepTableBar = true;
@@ -1873,11 +1873,11 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                         int endTable = 0, endRow = 0, endColumn = 0;
                         Ixlerio._xx__xxxx_xxxxx_xxx_____._____x__x__xx_xx_x_xx__.__x_xx_x__x____x__x__(
                             ___x__x____xx___x_xx___,
-                            __xxxxx______xx__x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___,
+                            __xxxxx______xx__x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line,
                             ref startTable, ref startRow, ref startColumn);
                         Ixlerio._xx__xxxx_xxxxx_xxx_____._____x__x__xx_xx_x_xx__.__x_xx_x__x____x__x__(
                             ___x__x____xx___x_xx___,
-                            __xxxxx______xx__x_xx.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.__xx___x_x__x_x_xxxxx___,
+                            __xxxxx______xx__x_xx.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.Line,
                             ref endTable, ref endRow, ref endColumn);
                         if (startTable == endTable)
                             keepTableBar = true;

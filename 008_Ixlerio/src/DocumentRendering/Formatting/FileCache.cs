@@ -65,7 +65,7 @@ namespace DocumentRendering.Formatting
                                 if (!entry._xxx_xx___x__x_x__x__x && entry.____x_x_____xxx___xx____ >
                                     Ixlerio.EditorOptions.____x__xx_xxx__xx__xxx_)
                                 {
-                                    entry.__xxxxxx_xx___x__x_x____(false);
+                                    entry.Release(false);
                                 }
                             }
                         }
@@ -88,7 +88,7 @@ namespace DocumentRendering.Formatting
                 {
                     if (item.StartsWith(key))
                     {
-                        _entries[item].__xxxxxx_xx___x__x_x____(true);
+                        _entries[item].Release(true);
                     }
                 }
             }

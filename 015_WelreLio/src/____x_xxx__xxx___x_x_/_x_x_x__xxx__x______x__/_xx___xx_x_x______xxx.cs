@@ -77,7 +77,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
             if (!hasSelection)
                 brain._x_x_xxx_xx_xxx__xx___();
 
-            if (_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx._x__x_x____xxxx__x_xxxxx._xx____x_xxxx____x_x_x_(_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.__xx___x_x__x_x_xxxxx___))
+            if (_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx._x__x_x____xxxx__x_xxxxx._xx____x_xxxx____x_x_x_(_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line))
             {
                 _x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.___xx_x_xxx___x_____(LineType.Notes);
             }
