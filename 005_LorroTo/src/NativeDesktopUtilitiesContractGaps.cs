@@ -294,7 +294,7 @@ namespace LorroTo
 
         public bool HasPendingUpdate()
         {
-            Version version = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xx____x____xx___xx__xx;
+            Version version = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_.Settings.__xx____x____xx___xx__xx;
             if (version == null)
                 return false;
             string path = new MacUpdateLogic().GetUpdatedAppPath(version);

@@ -549,7 +549,7 @@ namespace WelreLio
                         {
                             if (item.__x_x_xx______x__xxx_)
                             {
-                                if (_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(
+                                if (_x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(
                                     __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
                                     "½hicyz\n`W@\"(/'8!\u0003\u001F\u001C\u0016èêçµöÀÄÛÛ", ""), 0, false), //NOLOCK
                                     __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
@@ -567,7 +567,7 @@ namespace WelreLio
                             }
                             else
                             {
-                                _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(
+                                _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(
                                     __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(
                                     "\u0082¤µ·\u008D\u008EÞ¼\u009B\u007Fo{zPMr^P!%==\u0012F;\u001F\tèî",
                                     "²-++´ȵ÷Ɔܽظݏڙۙʞϡе͠˥ݤǃ˯ЅܨԹٽ֣ѺӬ۸Ҵ֠ȻෛΧے׵̺įŉ֩ܨѴƀŔۉsϭΩϩ͒Lנ·ȎԼˊ×"), 0, false),//NOLOCK

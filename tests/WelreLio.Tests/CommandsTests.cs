@@ -679,13 +679,13 @@ namespace WelreLio.Tests
             var command = WelreLio._xxxxx_xx____x___x_____.AppController.__xx_x__xx__xxxx_xx_xxx_<WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__.NewMainWindowCommand>();
             try
             {
-                Assert.Null(WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x);
+                Assert.Null(WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.Current);
                 command.__xx___x__x_x____x_xx_x_(new WelreLio._xxxxx_xx____x___x_____._xx_xx___x_xxxxx_xx__x__(WelreLio._xxxxx_xx____x___x_____.__x_x__x_xxxxx__x__xx_.Windows));
-                Assert.NotNull(WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x);
+                Assert.NotNull(WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.Current);
             }
             finally
             {
-                WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.CloseAllWindows(true);
             }
         }
 

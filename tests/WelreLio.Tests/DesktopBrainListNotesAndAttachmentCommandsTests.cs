@@ -223,7 +223,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }

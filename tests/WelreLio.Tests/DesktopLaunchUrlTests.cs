@@ -16,7 +16,7 @@ namespace WelreLio.Tests
         public void LaunchUrl_HandsAnOpenFileLinkToTheMainWindowsFileHandler()
         {
             Xwt.Application.Initialize();
-            WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.__x_xx_____xx_xx_x____xx(true);
+            WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.CloseAllWindows(true);
             WelreLio._xx__xxx_x__x__xxx_xx_xx._x___x_xx_x_xxxxx_xx_xx shown = null;
             Xwt.Application.Invoke(() =>
             {

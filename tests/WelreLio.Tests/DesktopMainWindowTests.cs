@@ -24,20 +24,20 @@ namespace WelreLio.Tests
             MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(brain, null);
             try
             {
-                Assert.Same(window, MainWindow._x_xxxx_x__xxxxx__x_x_x);
+                Assert.Same(window, MainWindow.Current);
                 var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
-                Assert.Equal(brain.____xxx______x_xx______x, content._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__.Id);
-                Assert.Same(content._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__, WelreLio.App.Brain);
+                Assert.Equal(brain.____xxx______x_xx______x, content.BrainView.__xx__xxxx__x_x_x__x__.Id);
+                Assert.Same(content.BrainView.__xx__xxxx__x_x_x__x__, WelreLio.App.Brain);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.CloseTab", new CommandContext()));
 
                 Assert.Null(WelreLio.App.Brain);
                 Assert.DoesNotContain(window, MainWindow._xx_____x__xxxx__xxxx___);
-                Assert.Null(MainWindow._x_xxxx_x__xxxxx__x_x_x);
+                Assert.Null(MainWindow.Current);
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -60,11 +60,11 @@ namespace WelreLio.Tests
                 Assert.Equal(2, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
                 Assert.NotSame(first, window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx);
                 var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
-                Assert.Equal(brain.____xxx______x_xx______x, content._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__.Id);
+                Assert.Equal(brain.____xxx______x_xx______x, content.BrainView.__xx__xxxx__x_x_x__x__.Id);
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -80,7 +80,7 @@ namespace WelreLio.Tests
             {
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null, new Xwt.Rectangle(100, 100, 800, 600));
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.MoveTabToNewWindow", new CommandContext()));
-                window.__x__xx_x_xx_xxxxxx_xxx(moved, null, Guid.Empty, true);
+                window.OpenTab(moved, null, Guid.Empty, true);
                 Assert.Equal(2, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.MoveTabToNewWindow", new CommandContext()));
@@ -88,12 +88,12 @@ namespace WelreLio.Tests
                 Assert.Equal(1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
                 MainWindow other = Assert.Single(MainWindow._xx_____x__xxxx__xxxx___, w => w != window);
                 var content = Assert.IsType<TabContent>(other.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
-                Assert.Equal(moved.____xxx______x_xx______x, content._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__.Id);
+                Assert.Equal(moved.____xxx______x_xx______x, content.BrainView.__xx__xxxx__x_x_x__x__.Id);
                 Assert.Equal(new Xwt.Rectangle(window.X + 20, window.Y + 20, window.Width, window.Height), other.ScreenBounds);
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -108,7 +108,7 @@ namespace WelreLio.Tests
             {
                 MainWindow window = MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.CloseOtherTabs", new CommandContext()));
-                var tab = window.__x__xx_x_xx_xxxxxx_xxx(kept, null, Guid.Empty, true);
+                var tab = window.OpenTab(kept, null, Guid.Empty, true);
                 Assert.Equal(2, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.CloseOtherTabs", new CommandContext()));
@@ -118,7 +118,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -141,12 +141,12 @@ namespace WelreLio.Tests
                 Assert.Same(front, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
                 Assert.Equal(2, front.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
                 Assert.Contains(front.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_,
-                    t => (t._____xxxxxx___xx_xxx__ as TabContent)?._xxx________x__x_xx__x?.__xx__xxxx__x_x_x__x__.Id == behind.____xxx______x_xx______x);
+                    t => (t._____xxxxxx___xx_xxx__ as TabContent)?.BrainView?.__xx__xxxx__x_x_x__x__.Id == behind.____xxx______x_xx______x);
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.MergeAll", new CommandContext()));
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -175,7 +175,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -203,7 +203,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -218,7 +218,7 @@ namespace WelreLio.Tests
             {
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.NewTab", new CommandContext()));
                 MainWindow window = Assert.Single(MainWindow._xx_____x__xxxx__xxxx___);
-                window.__x__xx_x_xx_xxxxxx_xxx(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null, Guid.Empty, true);
+                window.OpenTab(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null, Guid.Empty, true);
                 int tabs = window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx;
 
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.NewTab", new CommandContext()));
@@ -226,11 +226,11 @@ namespace WelreLio.Tests
                 Assert.Same(window, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
                 Assert.Equal(tabs + 1, window.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
                 var content = Assert.IsType<TabContent>(window.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
-                Assert.Null(content._xxx________x__x_xx__x);
+                Assert.Null(content.BrainView);
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -257,7 +257,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -285,7 +285,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -296,7 +296,7 @@ namespace WelreLio.Tests
         public void HideBrainNameInTabByName_FlipsTheSettingOverEveryWindow()
         {
             Xwt.Application.Initialize();
-            var settings = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx;
+            var settings = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_.Settings;
             bool hidden = settings._xxxxxx_____xx___xxxx__;
             try
             {
@@ -313,7 +313,7 @@ namespace WelreLio.Tests
             finally
             {
                 settings._xxxxxx_____xx___xxxx__ = hidden;
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -334,12 +334,12 @@ namespace WelreLio.Tests
 
                 Assert.Same(behind, Assert.Single(MainWindow._xx_____x__xxxx__xxxx___));
                 Assert.Null(WelreLio.App.Brain);
-                Assert.Null(MainWindow._x_xxxx_x__xxxxx__x_x_x);
+                Assert.Null(MainWindow.Current);
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("Window.CloseWindow", new CommandContext()));
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -364,7 +364,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -403,7 +403,7 @@ namespace WelreLio.Tests
                 foreach (var window in Xwt.WindowFrame.OpenWindows.OfType<Xwt.Window>().Where(window => !(window is MainWindow)).ToList())
                     window.Close();
                 WelreLio.Desktop.Actions.ActionBase.Brain = null;
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -434,12 +434,12 @@ namespace WelreLio.Tests
                 Assert.Equal(new Xwt.Rectangle(130, 130, 800, 600), second.ScreenBounds);
 
                 var saved = new WelreLio.SearchTabs.SearchTabsState(new WelreLio.BrainTabsState { WindowBounds = new Xwt.Rectangle(5000, 5000, 800, 600) });
-                MainWindow restored = MainWindow.__xx____x_____x__xx__(saved);
+                MainWindow restored = MainWindow.Create(saved);
                 Assert.Equal(new Xwt.Rectangle(192, 130, 1536, 844), restored.ScreenBounds);
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -469,7 +469,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -496,7 +496,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -550,7 +550,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Services = services;
                 Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
                 System.IO.Directory.Delete(directory, true);

@@ -12,7 +12,7 @@ namespace WelreLio.Tests
     public class UiExpandedViewCommandTests
     {
         // View.Expanded of the main window's commands, run by name, is offered and runs only while the app's flag that its
-        // readable twin calls ExpandedViewEnabled holds (_x_xx__xx__x_xxx___x_xx_.______xx__x__x___x__x___, set while the app
+        // readable twin calls ExpandedViewEnabled holds (_x_xx__xx__x_xxx___x_xx_.HasVersionOverride, set while the app
         // is given a version of its own); it then shows the plex of the brain in front in the expanded view and ticks, and
         // the unlicensed app's Undo notice takes the plex back to the normal view.
         [Fact]
@@ -30,7 +30,7 @@ namespace WelreLio.Tests
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("View.Expanded", new CommandContext()));
                 Assert.Equal(WelreLio.Model.Views.ViewMode.Normal, plex.ViewMode);
 
-                _x_xx__xx__x_xxx___x_xx_.__x_x__xxxxx______xxx_xx = "10.0";
+                _x_xx__xx__x_xxx___x_xx_.VersionOverride = "10.0";
                 int windowsBefore = Xwt.WindowFrame.OpenWindows.Count;
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("View.Expanded", new CommandContext()));
                 Assert.Equal(WelreLio.Model.Views.ViewMode.Expanded, plex.ViewMode);
@@ -42,11 +42,11 @@ namespace WelreLio.Tests
             }
             finally
             {
-                _x_xx__xx__x_xxx___x_xx_.__x_x__xxxxx______xxx_xx = null;
+                _x_xx__xx__x_xxx___x_xx_.VersionOverride = null;
                 foreach (var window in Xwt.WindowFrame.OpenWindows.OfType<Xwt.Window>().Where(window => !(window is MainWindow)).ToList())
                     window.Close();
                 WelreLio.Desktop.Actions.ActionBase.Brain = null;
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }

@@ -34,7 +34,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -52,14 +52,14 @@ namespace WelreLio.Tests
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.NewWindow", new CommandContext()));
 
                 MainWindow opened = Assert.Single(MainWindow._xx_____x__xxxx__xxxx___, window => window != first);
-                Assert.Same(opened, MainWindow._x_xxxx_x__xxxxx__x_x_x);
+                Assert.Same(opened, MainWindow.Current);
                 Assert.Equal(1, opened.____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx);
                 var content = Assert.IsType<TabContent>(opened.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
-                Assert.Null(content._xxx________x__x_xx__x);
+                Assert.Null(content.BrainView);
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -83,7 +83,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -108,7 +108,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -131,7 +131,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -152,7 +152,7 @@ namespace WelreLio.Tests
                 Assert.True(WelreLio.Desktop.CommandManager.Execute("Window.BringAllToFront", new CommandContext()));
 
                 Assert.True(behind.Visible);
-                Assert.Same(front, MainWindow._x_xxxx_x__xxxxx__x_x_x);
+                Assert.Same(front, MainWindow.Current);
                 Assert.True(front.HasFocus);
 
                 behind.WindowState = Xwt.WindowState.Minimized;
@@ -161,7 +161,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -175,10 +175,10 @@ namespace WelreLio.Tests
             Xwt.Application.Initialize();
             var userId = Guid.NewGuid();
             var requests = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_.SyncRequests;
-            Guid appUser = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x;
+            Guid appUser = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_.ActiveUserId;
             try
             {
-                WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = Guid.Empty;
+                WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_.ActiveUserId = Guid.Empty;
                 MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("View.OpenInbox", new CommandContext()));
                 MainWindow window = MainWindow.___x__x__x_x__x_x__xx___(userId);
@@ -194,11 +194,11 @@ namespace WelreLio.Tests
             }
             finally
             {
-                WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = appUser;
+                WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_.ActiveUserId = appUser;
                 foreach (var window in Xwt.WindowFrame.OpenWindows.OfType<WelreLio._xxxx__x_xxx_x_x_x___x__.NoteWindow>().ToList())
                     window.Close();
                 requests.Remove(userId);
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -211,10 +211,10 @@ namespace WelreLio.Tests
         {
             Xwt.Application.Initialize();
             var userId = Guid.NewGuid();
-            Guid appUser = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x;
+            Guid appUser = WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_.ActiveUserId;
             try
             {
-                WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = Guid.Empty;
+                WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_.ActiveUserId = Guid.Empty;
                 MainWindow.__xxxx_x_xxxxxxx__x_x___(new BrainInfo { ____xxx______x_xx______x = Guid.NewGuid() }, null);
                 Assert.False(WelreLio.Desktop.CommandManager.Execute("View.OpenInboxInNewTab", new CommandContext()));
                 MainWindow window = MainWindow.___x__x__x_x__x_x__xx___(userId);
@@ -232,13 +232,13 @@ namespace WelreLio.Tests
 
                 Assert.Equal(before + 1, tabs.___xxx_xx_x_xx__xxx_xxxx);
                 var content = Assert.IsType<TabContent>(tabs.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__);
-                Assert.Equal(userId, content.__x___xx__x_xxxx____xx);
+                Assert.Equal(userId, content.UserId);
                 Assert.True(((Xwt.Widget)tabs.__xxxxxxx_xxxxxxxxxx).HasFocus);
             }
             finally
             {
-                WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = appUser;
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                WelreLio._xxxx__x_xxx_x_x_x___x__._x_xx__xx__x_xxx___x_xx_.ActiveUserId = appUser;
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }
@@ -264,7 +264,7 @@ namespace WelreLio.Tests
             }
             finally
             {
-                MainWindow.__x_xx_____xx_xx_x____xx(true);
+                MainWindow.CloseAllWindows(true);
                 WelreLio.App.Brain = null;
             }
         }

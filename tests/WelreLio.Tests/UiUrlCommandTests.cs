@@ -17,12 +17,12 @@ namespace WelreLio.Tests
         public void HandleCommand_PresentShowsTheMainWindowOnce_OtherCommandsAreRefused()
         {
             Assert.True(Handle("Present/extra"));
-            var window = WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x;
+            var window = WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.Current;
             Assert.NotNull(window);
             Assert.True(window.Visible);
 
             Assert.True(Handle("Present"));
-            Assert.Same(window, WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x);
+            Assert.Same(window, WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.Current);
 
             Assert.False(Handle("Open"));
             window.Close();

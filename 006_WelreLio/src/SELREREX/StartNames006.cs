@@ -22,11 +22,11 @@ namespace SELREREX
     {
         extension(WindowManager)
         {
-            public static WindowManager Current => WindowManager._x_xxxx_x__xxxxx__x_x_x;
+            public static WindowManager Current => WindowManager.Current;
 
             public static bool HandleLink(string url) => WindowManager._xxx__xxxx____x_x_x_x_xx(url);
 
-            public static void OpenFiles(string[] paths) => WindowManager.___xxxx___x_______x___(paths);
+            public static void OpenFiles(string[] paths) => WindowManager.OpenFiles(paths);
 
             // The tooltip the app closes when it loses the focus: no version of the main window shows a tooltip of its
             // own, so there is none to close.

@@ -282,7 +282,7 @@ namespace WelreLio._xx_x_____x___x
             {
                 return;
             }
-            versionStore._x___x__xxxxxxxx_xx__x(Brain._x_x_xxxx__xxxxx_x__xxx, Brain.____xxx______x_xx______x, out string storedLegacyText, out string storedLocalText);
+            versionStore.GetRequiredVersions(Brain._x_x_xxxx__xxxxx_x__xxx, Brain.____xxx______x_xx______x, out string storedLegacyText, out string storedLocalText);
             Version storedLegacy;
             if (!Version.TryParse(storedLegacyText, out storedLegacy))
             {

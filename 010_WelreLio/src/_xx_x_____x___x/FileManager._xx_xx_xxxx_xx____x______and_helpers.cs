@@ -33,7 +33,7 @@ namespace WelreLio._xx_x_____x___x
                     string description3 = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("\u0094¾¿\u0089\u0083\u0094ÔD`|r[]E@N\u0002'!01\r\u0008\u0006WÓóáå", "ã.\u0012¬©¹(o\u0019Zðð\u009D"), 0, false);
                     string description4 = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("pR#%?0p#\u0005\u001F\u001FÄðæåéçÄÜß¬®\u00AD¡ò¨\u008F\u0094\u0088Bhz}", ""), 0, false);
 
-                    string overwrite = ___xx___x____x___xx__x__._xx_x_x_xx_xxxx___xxx_x(stagingFilename, description1, new string[] { description3, description4, description2 });
+                    string overwrite = ___xx___x____x___xx__x__.Ask(stagingFilename, description1, new string[] { description3, description4, description2 });
                     if (overwrite == description2)
                     {
                         if (___xxxxx_xx_xx_x__x__x.Type == _xxxx_x_x__xxx___xx___.Note)
@@ -112,7 +112,7 @@ namespace WelreLio._xx_x_____x___x
                     string description3 = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("\u0004./93\u0004D7\u0011\u0013ãÈìòÑÝóØÐ£\u00A0º¹\u0095Æ¼\u009D\u0094u", ""), 0, false);
                     string description4 = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(___xxx_xxx____xxxxx____("²\u0094d`|}\u000FnFZX\u00013;*\u0014$\u0001\u001B\u001Aïãòì±íÈÑË\u0080¦¤¿", "ÁÞØ}æaò"), 0, false);
 
-                    string overwrite = ___xx___x____x___xx__x__._xx_x_x_xx_xxxx___xxx_x(stagingFilename, description1, new string[] { description3, description4, description2 });
+                    string overwrite = ___xx___x____x___xx__x__.Ask(stagingFilename, description1, new string[] { description3, description4, description2 });
                     if (overwrite == description2)
                     {
                         bool deleted;

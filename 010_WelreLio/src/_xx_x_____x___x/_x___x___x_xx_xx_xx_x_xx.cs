@@ -164,7 +164,7 @@ namespace WelreLio._xx_x_____x___x {
 			progress.____x____x__x_x_x_x_x_x = (WelreLio._____x__x__x__xxx_______.NotificationPriority)0;
 			progress.__xx__x_xxx_x_x_xx___x__ = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "Ô\u001DkúËúa.ã\u0003"), 0, false);
 			progress.__xxxx___x_x__xx_____x_x = 5;
-			progressReporter._xxx_x_x_x_xx_xxxx___xxx(progress);
+			progressReporter.ShowNotification(progress);
 			int count = _nodes.Count;
 			int done = 0;
 			foreach(_x___x___x_xx_xx_xx_x_xx.TreeNode n in _nodes) {
@@ -188,7 +188,7 @@ namespace WelreLio._xx_x_____x___x {
 				}
 				done++;
 				progress.__xxxx___x_x__xx_____x_x = 5 + (int)(93.0 * ((double)done / (double)count));
-				progressReporter._xxx_x_x_x_xx_xxxx___xxx(progress);
+				progressReporter.ShowNotification(progress);
 				if(cancellationToken.IsCancellationRequested) {
 					return;
 				}
@@ -196,7 +196,7 @@ namespace WelreLio._xx_x_____x___x {
 			progress.__xx__x_xxx_x_x_xx___x__ = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ""), 0, false);
 			progress.__xxxx___x_x__xx_____x_x = 98;
 			progress.____x____x__x_x_x_x_x_x = (WelreLio._____x__x__x__xxx_______.NotificationPriority)2;
-			progressReporter._xxx_x_x_x_xx_xxxx___xxx(progress);
+			progressReporter.ShowNotification(progress);
 			foreach(_x___x___x_xx_xx_xx_x_xx.TreeNode jumpNode in jumpNodes) {
 				Guid parentId = jumpNode.Path[jumpNode.Path.Count - 2];
 				string linkName = GetUniqueFolderName(folderPaths[parentId], jumpNode.ThoughtId, usedPaths);

@@ -82,7 +82,7 @@ namespace WelreLio._xx_x_____x___x
 				_____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxx_x____x__xx__xxxxx_.Thought,
 				thoughtId))
 			{
-				___xx___x____x___xx__x__._____x___xxx__xxx_x__xx_(
+				___xx___x____x___xx__x__.ShowMessage(
 					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
 						___xxx_xxx____xxxxx____("&\0\u0011\u001B\u0011â¢ÒùÂÍÜÅù¡¥»¼\u0084Éº\u009C\u0088hn", ""),
 						0, false),
@@ -114,7 +114,7 @@ namespace WelreLio._xx_x_____x___x
 
 				if (blockedIds.Count < _x__xx__x__x__x_xxxx___._x____xxxxxx_xxxx_x_xxx.Count)
 				{
-					if (___xx___x____x___xx__x__._xx_x_x_xx_xxxx___xxx_x(
+					if (___xx___x____x___xx__x__.Ask(
 						_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
 							___xxx_xxx____xxxxx____("j\\]/%6v\u001E\u0005\u000E\u0011\u0008ñÍõù÷ÀÈ\u009Dî¨¼£³",
 								"\u000E\u0002ß>z\u000CáuÇ\u0016,àé6"), 0, false),
@@ -135,7 +135,7 @@ namespace WelreLio._xx_x_____x___x
 					return false;
 				}
 
-				___xx___x____x___xx__x__._____x___xxx__xxx_x__xx_(
+				___xx___x____x___xx__x__.ShowMessage(
 					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
 						___xxx_xxx____xxxxx____("", ""), 0, false),
 					_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(

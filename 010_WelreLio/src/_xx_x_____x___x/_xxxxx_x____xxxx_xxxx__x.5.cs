@@ -39,7 +39,7 @@ namespace WelreLio._xx_x_____x___x {
             UpdateModel update = UpdateModel._xx_xx___x_x_xx__xxxxx__(TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("©\u009D\u009Aoev6[CAQO'\u000B\"67\u000BB7\u001FííûÿóÃ", "ªý\u0092²åñ"), 0, false), ActionResult.Undefined, UpdateSource.Server);
             update.__xxxx___x_x__xx_____x_x = 1;
             if (notify) {
-                ___x__x___x_xx__xxxx__._xxx_x_x_x_xx_xxxx___xxx(update);
+                ___x__x___x_xx__xxxx__.ShowNotification(update);
             }
             
             __xx_xxxxx__x__x_xx__xxx(process, ProcessState.Backingup);
@@ -51,8 +51,8 @@ namespace WelreLio._xx_x_____x___x {
                         BrainEvents._x___x_x_xxxxxxx__xx_x__();
                         if (notify) {
                             update._xxx___xx_xx_xxx___xx_xx = ActionResult.Success;
-                            ___x__x___x_xx__xxxx__._xxx_x_x_x_xx_xxxx___xxx(update);
-                            ___x__x___x_xx__xxxx__._____x___xxx__xxx_x__xx_(TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("ÉýúÎÆ×\u0099ú\u00A0\u00A0¶®\u0084ª\u009D\u0097\u0094k\"GsUDJ", "\u0097;\u0007³fw§ª"), 0, false), TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("", "\u0087$ßÌ\u007FíÓw"), 0, false));
+                            ___x__x___x_xx__xxxx__.ShowNotification(update);
+                            ___x__x___x_xx__xxxx__.ShowMessage(TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("ÉýúÎÆ×\u0099ú\u00A0\u00A0¶®\u0084ª\u009D\u0097\u0094k\"GsUDJ", "\u0097;\u0007³fw§ª"), 0, false), TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("", "\u0087$ßÌ\u007FíÓw"), 0, false));
                         }
                         return;
                     }
@@ -61,7 +61,7 @@ namespace WelreLio._xx_x_____x___x {
                     } );
                     update.__xxxx___x_x__xx_____x_x = 5;
                     if (notify) {
-                        ___x__x___x_xx__xxxx__._xxx_x_x_x_xx_xxxx___xxx(update);
+                        ___x__x___x_xx__xxxx__.ShowNotification(update);
                     }
                     string dataPath = __xx_xxx_x_xx__xxx_x_x._x_xxxx__x___x_____xx___(process);
                     DirectoryInfo dataDirectory = new DirectoryInfo(dataPath);
@@ -73,14 +73,14 @@ namespace WelreLio._xx_x_____x___x {
                         nativeUtilities.___xxx_xx____x_x____xx__(directory.FullName, false);
                         update.__xxxx___x_x__xx_____x_x = 5 + (int)((float)index / (float)directoryCount * 20f);
                         if (notify) {
-                            ___x__x___x_xx__xxxx__._xxx_x_x_x_xx_xxxx___xxx(update);
+                            ___x__x___x_xx__xxxx__.ShowNotification(update);
                         }
                         index++;
                     }
 
                     update.__xxxx___x_x__xx_____x_x = 25;
                     if (notify) {
-                        ___x__x___x_xx__xxxx__._xxx_x_x_x_xx_xxxx___xxx(update);
+                        ___x__x___x_xx__xxxx__.ShowNotification(update);
                     }
 
                     // Remove processing from the database
@@ -116,7 +116,7 @@ namespace WelreLio._xx_x_____x___x {
 
                     update.__xxxx___x_x__xx_____x_x = 30;
                     if (notify) {
-                        ___x__x___x_xx__xxxx__._xxx_x_x_x_xx_xxxx___xxx(update);
+                        ___x__x___x_xx__xxxx__.ShowNotification(update);
                     }
 
                     // Delete original data directories.
@@ -126,7 +126,7 @@ namespace WelreLio._xx_x_____x___x {
                             Directory.Delete(directory.FullName, true);
                             update.__xxxx___x_x__xx_____x_x = 30 + (int)((float)deleted / (float)directoryCount * 55f);
                             if (notify) {
-                                ___x__x___x_xx__xxxx__._xxx_x_x_x_xx_xxxx___xxx(update);
+                                ___x__x___x_xx__xxxx__.ShowNotification(update);
                             }
 
                             deleted++;
@@ -137,7 +137,7 @@ namespace WelreLio._xx_x_____x___x {
 
                     update.__xxxx___x_x__xx_____x_x = 90;
                     if (notify) {
-                        ___x__x___x_xx__xxxx__._xxx_x_x_x_xx_xxxx___xxx(update);
+                        ___x__x___x_xx__xxxx__.ShowNotification(update);
                     }
 
                     _____xx_xx___x_____xx_xx.Remove(brainEntity);
@@ -151,7 +151,7 @@ namespace WelreLio._xx_x_____x___x {
                     }
 
                     if (notify) {
-                        ___x__x___x_xx__xxxx__._____x___xxx__xxx_x__xx_(TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("\u0086\u00A0±»±\u0082Â·\u009Fnldr\\WMZTo\u001C&\"1\u0001", ""), 0, false), TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("", "\u0094½ÛRÆ"), 0, false));
+                        ___x__x___x_xx__xxxx__.ShowMessage(TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("\u0086\u00A0±»±\u0082Â·\u009Fnldr\\WMZTo\u001C&\"1\u0001", ""), 0, false), TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("", "\u0094½ÛRÆ"), 0, false));
                     }
                     return;
                 }
@@ -162,7 +162,7 @@ namespace WelreLio._xx_x_____x___x {
                 update.__xxxx___x_x__xx_____x_x = 100;
                 update.__xx__x_xxx_x_x_xx___x__ = TextResources.__x____x_x___xx___x_x_xx(_xxx__xx__xxx__xx_xx_x("ÊüýÏÅÖ\u0096û£¡±¯\u0087«\u0082\u0096\u0097h#P~NLDRZ", "\u001Ez»:\\"), new string[] { brainName });
                 update._xxx___xx_xx_xxx___xx_xx = ActionResult.Completed;
-                ___x__x___x_xx__xxxx__._xxx_x_x_x_xx_xxxx___xxx(update);
+                ___x__x___x_xx__xxxx__.ShowNotification(update);
             }
         }
 
@@ -217,7 +217,7 @@ namespace WelreLio._xx_x_____x___x {
                         }
                     }
                     else {
-                        ___x__x___x_xx__xxxx__._xxx_x_x_x_xx_xxxx___xxx(UpdateModel.___x___x__xxxx___x___x_(((RetrieveBrainInfosResult)response).Errors.FirstOrDefault() ?? "", brainId, ActionResult.Error, UpdateSource.Local));
+                        ___x__x___x_xx__xxxx__.ShowNotification(UpdateModel.___x___x__xxxx___x___x_(((RetrieveBrainInfosResult)response).Errors.FirstOrDefault() ?? "", brainId, ActionResult.Error, UpdateSource.Local));
                     }
                 }
             }

@@ -37,7 +37,7 @@ namespace WelreLio._xx_x_____x___x
             }
         }
 
-        public void _x___x__xxxxxxxx_xx__x
+        public void GetRequiredVersions
         (Guid _xxx_xxx___x_x_x_x_xx_x_,
         Guid ____xxx___xx___x____xxx,
         out string ____x_xxx_x____xx_x___,

@@ -74,7 +74,7 @@ namespace WelreLio.Desktop
 
             /* add combobox for common searches */
             engineCombo = new _____x_x__x___x_xx__x_xx();
-            foreach (var engine in _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xx____xx_x__xx__x__xxx)
+            foreach (var engine in _x_xx__xx__x_xxx___x_xx_.Settings.__xx____xx_x__xx__x__xxx)
             {
                 engineCombo.Items.Add(engine.__xxx__xx_x_x___xx_xxx__);
             }
@@ -82,7 +82,7 @@ namespace WelreLio.Desktop
             buttonBox.PackStart(engineCombo);
 
             // select the last used engine
-            engineCombo.SelectedIndex = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.______xx_x_x_____x____xx;
+            engineCombo.SelectedIndex = _x_xx__xx__x_xxx___x_xx_.Settings.______xx_x_x_____x____xx;
             engineCombo.SelectionChanged += (_0, _1) => { UpdateSearchButton(); };
 
             buttonBox.PackStart(editButton);
@@ -107,7 +107,7 @@ namespace WelreLio.Desktop
             __x_xx_xx_xx_xxx__xx__xx.Sensitive = engineCombo.SelectedIndex > -1 &&
                                                 engineCombo.SelectedIndex <
                                                 _x_xx__xx__x_xxx___x_xx_
-                                                    ._x___xxxxxxx_x__xxx_xxx.__xx____xx_x__xx__x__xxx.Count
+                                                    .Settings.__xx____xx_x__xx__x__xxx.Count
                                                 && searchEntry.Text.Length > 0;
         }
 
@@ -124,7 +124,7 @@ namespace WelreLio.Desktop
         private void DoSearch()
         {
             var engine = _x_xx__xx__x_xxx___x_xx_
-                ._x___xxxxxxx_x__xxx_xxx
+                .Settings
                 .__xx____xx_x__xx__x__xxx[engineCombo.SelectedIndex];
             string query = WebUtility.UrlEncode(searchEntry.Text);
             _xx_x_x______x____xx__._xxxx_xx___x___xxxxx__(
@@ -135,7 +135,7 @@ namespace WelreLio.Desktop
                             "Úº\nÅÒÄFÉ\u0008þ\u0010\u0012o")), query), true);
 
             // remember the last engine
-            _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.______xx_x_x_____x____xx =
+            _x_xx__xx__x_xxx___x_xx_.Settings.______xx_x_x_____x____xx =
                 engineCombo.SelectedIndex;
             Close();
         }
@@ -153,7 +153,7 @@ namespace WelreLio.Desktop
         public void RefillEngines()
         {
             engineCombo.Items.Clear();
-            foreach (var engine in _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xx____xx_x__xx__x__xxx)
+            foreach (var engine in _x_xx__xx__x_xxx___x_xx_.Settings.__xx____xx_x__xx__x__xxx)
             {
                 engineCombo.Items.Add(engine.__xxx__xx_x_x___xx_xxx__);
             }

@@ -543,12 +543,12 @@ namespace WelreLio {
 namespace WelreLio.Desktop {
     public static class MainWindowStartNames {
         extension(WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow) {
-            public static WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow MainWindow => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x;
+            public static WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow MainWindow => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.Current;
 
             public static WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow CreateMainWindow(Guid? userId) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___x__x__x_x__x_x__xx___(userId);
 
             /// <summary>Closes the main windows (CloseAll).</summary>
-            public static void CloseAll(bool closingAll) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.__x_xx_____xx_xx_x____xx(closingAll);
+            public static void CloseAll(bool closingAll) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.CloseAllWindows(closingAll);
         }
     }
 }

@@ -35,7 +35,7 @@ namespace WelreLio.UI
     /// front, as UrlHandling/Gaps.cs MainWindowManager takes it from that folder's main window type.</summary>
     public class MainWindow
     {
-        public static Window Current => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x;
+        public static Window Current => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.Current;
     }
 
     public static class UIExtensions

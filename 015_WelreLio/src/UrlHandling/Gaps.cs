@@ -7,7 +7,7 @@ namespace WelreLio.UrlHandling
 {
     internal static class MainWindowManager
     {
-        public static Xwt.Window MainWindow => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x;
+        public static Xwt.Window MainWindow => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.Current;
 
         public static Xwt.Window CreateMainWindow(Guid? userId) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___x__x__x_x__x_x__xx___(userId);
     }

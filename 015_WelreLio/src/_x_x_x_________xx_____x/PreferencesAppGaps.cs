@@ -3,11 +3,11 @@
 // - The brain views: the window walks `__x_xx__xxxx_x___xxxx__.__x__x_xxxx_x__xxx__x__x(Guid.Empty)` as _x____xxx_x____xx___xxx
 //   items, and so do _x__x_xxxxxx_.cs (Notes.ToggleNotesLayout, "view") and _xx__x_x_x__xx__xxx___xx.cs (with a brain's id).
 //   The same Notes.ToggleNotesLayout command under the main window's names (DesktopXwt/CrossPlatform/Notes.ToggleNotesLayout.cs)
-//   walks the built main window's __x_xxx_x_xx_xx__(Guid.Empty), the brain views of the brain with that id (all for
+//   walks the built main window's GetBrainViews(Guid.Empty), the brain views of the brain with that id (all for
 //   Guid.Empty; GetBrainViews in its readable copy Desktop/BrainWindow.cs), so the item is WelreLio.BrainView and the list
 //   that method. `__x_xx__xxxx_x___xxxx__` stands for WelreLioContext (MainWindowGaps.cs); the statics the window reads on
 //   it are the main window's, handed on here: the brain view in front (.cs line 133; CurrentBrainView, ___x___xxxxxx_x_xxx_xx__)
-//   and the main window (the parent of the folder dialog, .cs line 560; MainWindow, _x_xxxx_x__xxxxx__x_x_x). What the
+//   and the main window (the parent of the folder dialog, .cs line 560; MainWindow, Current). What the
 //   window and Notes.ToggleNotesLayout call on each view after the notes layout changed (_x__xx_____x_x_x____xx) is the
 //   brain view's RefreshLayout, which the main window's twin of that command calls there (__x__xx__x_xx_____xx_xx_).
 // - The application class's native desktop utilities (__x_xx____xx____xxxxxxx_, INativeDesktopUtilities in its unbuilt
@@ -43,13 +43,13 @@ namespace WelreLio._x_x_x_________xx_____x
         extension(WelreLio.WelreLioContext)
         {
             /// <summary>The brain views showing the brain with this id, all of them for Guid.Empty.</summary>
-            public static List<WelreLio.BrainView> __x__x_xxxx_x__xxx__x__x(Guid brainId) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.__x_xxx_x_xx_xx__(brainId);
+            public static List<WelreLio.BrainView> __x__x_xxxx_x__xxx__x__x(Guid brainId) => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.GetBrainViews(brainId);
 
             /// <summary>The brain view of the main window in front.</summary>
             public static WelreLio.BrainView __x____x__xx_xxx_xx___x => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___x___xxxxxx_x_xxx_xx__;
 
             /// <summary>The main window in front.</summary>
-            public static WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow _x_x_xx_xx__xxxxx_x_xx__ => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x;
+            public static WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow _x_x_xx_xx__xxxxx_x_xx__ => WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.Current;
         }
 
         extension(WelreLio.BrainView view)

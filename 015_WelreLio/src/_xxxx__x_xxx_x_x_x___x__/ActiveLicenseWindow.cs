@@ -70,17 +70,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             WelreLio._____x__x__x__xxx_______._x__x__xx__x___x_x_x___._x_xx__x___x_____xxx_x<WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxxx_x___xxx__xxx_x___> (licenseText, ref license);
             if (license != null && _x_xx__xx__x_xxx___x_xx_._xxxx__x_xx___x_xxxx_xx_._x_____xx__xxxxxxxx_x_ (license.LVUntil, license.LVer, license.___x_xx_x____xxxxxx____x, license.LHCheck)) {
                 bool wasLicensed = _x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__;
-                _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x_xxxxxx_x___xxx_xx = license.LVer;
-                _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._________x__xxx_xx__x_x_ = license.LVUntil;
-                _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxx_____x_xxxxx__xx____ = license.LHCheck;
-                _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_x___xxx__x_xx_x__ = license.___x_xx_x____xxxxxx____x;
-                if (!wasLicensed && _x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__ && _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("", "{\u001B¿\u0086-õ\u0098çóå1n!"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("ºvnw\\DNZ\\S-d\u0004(8\u0014\u000C\u0010\u001EÆìäòýÑÉ×", "q+\u0089Ö\u008CË!âÈPÉ"), 1, false), new string[] { WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("PlTSA[\u0012\u000C\u0001", "éÙÐ}£\u0089Þ\"ð\u0096»Ã"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("A\u007FelpH\u0003wZ,*5;", "\u0001¨û]j\u0013ü¬«H¢'Ìs"), 0, false) }) == WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("äØÀÏ\u00AD§þ\u0098\u0095", "D1´|n\u0016"), 0, false)) {
+                _x_xx__xx__x_xxx___x_xx_.Settings.____x_xxxxxx_x___xxx_xx = license.LVer;
+                _x_xx__xx__x_xxx___x_xx_.Settings._________x__xxx_xx__x_x_ = license.LVUntil;
+                _x_xx__xx__x_xxx___x_xx_.Settings._xxx_____x_xxxxx__xx____ = license.LHCheck;
+                _x_xx__xx__x_xxx___x_xx_.Settings._x_x___xxx__x_xx_x__ = license.___x_xx_x____xxxxxx____x;
+                if (!wasLicensed && _x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__ && _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("", "{\u001B¿\u0086-õ\u0098çóå1n!"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("ºvnw\\DNZ\\S-d\u0004(8\u0014\u000C\u0010\u001EÆìäòýÑÉ×", "q+\u0089Ö\u008CË!âÈPÉ"), 1, false), new string[] { WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("PlTSA[\u0012\u000C\u0001", "éÙÐ}£\u0089Þ\"ð\u0096»Ã"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("A\u007FelpH\u0003wZ,*5;", "\u0001¨û]j\u0013ü¬«H¢'Ìs"), 0, false) }) == WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("äØÀÏ\u00AD§þ\u0098\u0095", "D1´|n\u0016"), 0, false)) {
                     _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_x____x_xxxxxxxx_ (true);
                 }
                 Close ();
             } else {
                 if (showError) {
-                    _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_ (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("", "\u008E\u0083GU¨àÙTí;"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("mYVR*+}\u001B\u0002\u001C\u0006\0\u001CðîÝÿÆËÇÛÙí\u0083¿»°\u0094\u009F\u0091\u0098wFx{zH^Q", "QHí¡\u001E¢DrçN¨gzV\u0007\u00970"), 0, false));
+                    _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage (WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("", "\u008E\u0083GU¨àÙTí;"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (Decode ("mYVR*+}\u001B\u0002\u001C\u0006\0\u001CðîÝÿÆËÇÛÙí\u0083¿»°\u0094\u009F\u0091\u0098wFx{zH^Q", "QHí¡\u001E¢DrçN¨gzV\u0007\u00970"), 0, false));
                 }
             }
         }

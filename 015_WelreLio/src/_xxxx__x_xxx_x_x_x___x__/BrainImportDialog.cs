@@ -73,7 +73,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 , new _xx____xxx__xx_____xxx_()
             };
 
-            newBrainId = _x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x;
+            newBrainId = _x_xx__xx__x_xxx___x_xx_.ActiveUserId;
             newBrainPath = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.__xx_x_xx___xxx_x__xxxx(newBrainId);
             mergeIntoCurrent = false;
             importService = _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x._xx_x_xx_x_x_xxxxx_x_xxx>();
@@ -158,14 +158,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 string ques;
 
                 if ( WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx )
-                    ques = _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(
+                    ques = _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(
                             WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "" ) , 0 , false ) ,
                             WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "ÕÎÚÞÊË\u0082¤µ·\u008D\u008EÞ\u00A0\u009Ftc}uE`]GQ78:4\u0006<\03\u0005íøæðÎÀìÇÝª¤" , "\r\u000F\u0012néÉ" ) ,
                                 new[] { Path.GetFileName( sourcePath ) , viewContext._xx_x_xx___xx____xxxxx._______xx__xxx__xxx__x } ) ,
                             new[] { WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "\u001Flôð²Ì5Ô" ) , 0 , false ) , notCreateSub }
                         );
                 else
-                    ques = _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(
+                    ques = _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(
                             WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "¦zòÕO" ) , 0 , false ) ,
                             WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "êÇÁ×Í²\u0089½º\u008E\u0086\u0097Ù©g\u007FzrLNyZN*>'3\u000F\u000F;\u00198üâáíÉÉÉ÷Î¢£¿" , "!hHÑÔßàáÑ" ) ,
                                 new[] { Path.GetFileName( sourcePath ) , viewContext._xx_x_xx___xx____xxxxx._______xx__xxx__xxx__x } ) ,
@@ -212,7 +212,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     {
                         var dialog = new _x_xxx_x_x__xxxx__x__x_( result.Item );
 
-                        dialog._x__xxxxx_xx_xxxx___( DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x );
+                        dialog._x__xxxxx_xx_xxxx___( DesktopMainWindow.Current );
 
                         if ( dialog._x___x_xxx__xx__x_____x_ != null )
                         {
@@ -269,7 +269,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                     if ( all.Count > 0 )
                     {
-                        _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(
+                        _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(
                             WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "E~jNZ[rT%'=>N\"\u001C\u0007\u0013ñùÕýëÃÎÀÞ¦\u008D¥¥·\u008B\u008Bº\u0097rfbc" , "" ) , 0 , false ) ,
                             WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "¸\u0095ph|aXJK]WXh\u0008&)\r\u001B\u00033\u001BñéðîÄÌëÃÏ\u00AD¥µ\u0090\u008D\u0097\u0081\u0087\u0088" , "â¥óu\u0001\u008A" ) , 1 , new[] { all.Count.ToString( Unscramble( "ºË" , "" ) ) } ) );
                     }
@@ -279,7 +279,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                         var no = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "[USZZRm\u0005!=1" , "û¡¡Ù|´ö" ) , 0 , false );
                         var mergeSub = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "¿È=ÔQY\u0085´³" ) , 0 , false );
 
-                        if ( _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(
+                        if ( _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(
                                  WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "ð\u00AD·¡§¨§\u0083\u0090\u0094o` \\qSECL|) $7\u0007\u001D\u0015" , "\u0093æ\u0087·" ) , 0 , false ) ,
                                  WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "°lx`di`BSU/ `\u00113:\u0005\u0004/\u001EèùÀôíÙÕÙü·\u00ADº´" , "2b«¹" ) , 0 , false ) , new[] { no , mergeSub } ) == no )
                         {
@@ -287,15 +287,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                             if ( target != null )
                             {
-                                if ( DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x != null )
+                                if ( DesktopMainWindow.Current != null )
                                 {
                                     if ( DesktopMainWindow._x_x_xx__xxxxxxxxxxxxx_x != null )
                                     {
-                                        DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x._____xx__x_xx_x_x___xxx_( target );
+                                        DesktopMainWindow.Current._____xx__x_xx_x_x___xxx_( target );
                                         return;
                                     }
 
-                                    DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x.__x__xx_x_xx_xxxxxx_xxx( target , null , newDBId , true );
+                                    DesktopMainWindow.Current.OpenTab( target , null , newDBId , true );
                                     return;
                                 }
 
@@ -363,7 +363,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 var folderDialog = new SelectFolderDialog( WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "Ë?\u000F\u0091´û¼È5§F'" ) , 0 , false ) );
                 folderDialog.Multiselect = false;
 
-                if ( !folderDialog.Run( DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x ) )
+                if ( !folderDialog.Run( DesktopMainWindow.Current ) )
                     return;
 
                 sourcePath = folderDialog.Folder;
@@ -376,7 +376,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 fileDialog.ActiveFilter = fileDialog.Filters[ 0 ];
                 fileDialog.Multiselect = false;
 
-                if ( !fileDialog.Run( DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x ) )
+                if ( !fileDialog.Run( DesktopMainWindow.Current ) )
                     return;
 
                 sourcePath = fileDialog.FileName;
@@ -485,7 +485,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 progressItem._xxx___xx_xx_xxx___xx_xx = ( WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.
                     _xx__x__xxxxxxx_xxxx__x )1;
-                _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx( progressItem );
+                _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification( progressItem );
                 progressItem = null;
             }
         }
@@ -497,7 +497,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             progressItem.__xx__x_xxx_x_x_xx___x__ = message;
             progressItem.__xxxx___x_x__xx_____x_x = percent;
-            _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx( progressItem );
+            _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification( progressItem );
         }
 
         private void BuildLayout()

@@ -402,7 +402,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 {
                     // The checkbox is only created for a row of this kind. With several such rows,
                     // the field keeps the last one created.
-                    int count = CountSelected(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x);
+                    int count = CountSelected(_x_xx__xx__x_xxx___x_xx_.ActiveUserId);
                     filterCheckBox = new CheckBox
                     {
                         TextColor = GuiColors.__x_x_x_____xx__x_x___x,
@@ -427,7 +427,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private void UpdateCheckBoxLabel()
         {
-            int count = CountSelected(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x);
+            int count = CountSelected(_x_xx__xx__x_xxx___x_xx_.ActiveUserId);
             filterCheckBox.Label = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
                 DecodeString(";\u0010ëàõõÆ\u0087òÅß¬¢ý\u0089\u0089\u0087\u0098¾\u0094ahvtcZN_S7",
                     "]Þ\u0090«>\u0013Þ"),
@@ -530,7 +530,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public void _xxxx_x____x___xxxxxxx_()
         {
-            int k = CountSelected(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x);
+            int k = CountSelected(_x_xx__xx__x_xxx___x_xx_.ActiveUserId);
             List<__x___xx___x__x_xxxxx___> moveIndexes = _x__x_x_xx_x_x__xxx__x_x();
             // The checkbox is recomputed on every layout, so its visibility tracks the current
             // selection.

@@ -53,7 +53,7 @@ private TitleBar titleBar;
 private int titleOffset;
 private ITitleBarWidget pressedWidget;
 
-public static DesktopMainWindow _x_xxxx_x__xxxxx__x_x_x { get; private set; }
+public static DesktopMainWindow Current { get; private set; }
 
 public Xwt.Rectangle _xx_x_x_x__x__x_x_x_xxx_ { get; private set; }
 
@@ -61,13 +61,13 @@ public static WelreLio.BrainView ___x___xxxxxx_x_xxx_xx__
 {
 get
 {
-if (_x_xxxx_x__xxxxx__x_x_x == null)
+if (Current == null)
 {
 return (null);
 }
 else
 {
-return (_x_xxxx_x__xxxxx__x_x_x.___xxxx__xx____x____xxx);
+return (Current.___xxxx__xx____x____xxx);
 }
 }
 }
@@ -76,13 +76,13 @@ public static DialogView _x_x_xx__xxxxxxxxxxxxx_x
 {
 get
 {
-if (_x_xxxx_x__xxxxx__x_x_x == null)
+if (Current == null)
 {
 return (null);
 }
 else
 {
-return (_x_xxxx_x__xxxxx__x_x_x._x__xx_xxx___x__xx_xx_xx);
+return (Current._x__xx_xxx___x__xx_xx_xx);
 }
 }
 }
@@ -96,9 +96,9 @@ if (____x__xx_x__x__x__x__xx == null || ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxx
 return (null);
 }
 else
-if (ActiveBrainView != null && ActiveBrainView._x_____x_x_x_x__xx__x___)
+if (ActiveBrainView != null && ActiveBrainView.IsLoaded)
 {
-return (ActiveBrainView.__x___xx__x_xxxx____xx);
+return (ActiveBrainView.UserId);
 }
 else
 {
@@ -157,13 +157,13 @@ public static TabSearchPanel ___x_xx__x_xx_xxx__x_
 {
 get
 {
-if (_x_xxxx_x__xxxxx__x_x_x == null)
+if (Current == null)
 {
 return (null);
 }
 else
 {
-return (_x_xxxx_x__xxxxx__x_x_x.___xxx____xx_x__x__xxx);
+return (Current.___xxx____xx_x__x__xxx);
 }
 }
 }
@@ -194,7 +194,7 @@ return (null);
 else
 if (ActiveBrainView != null)
 {
-return (ActiveBrainView._xxx________x__x_xx__x);
+return (ActiveBrainView.BrainView);
 }
 else
 {
@@ -217,13 +217,13 @@ return (new string(chars));
 
 private void ShowUnsupportedAndQuit()
 {
-_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("]rmVMT_o\u0006 \u001A4\u0007\u000E\u001C\nåÁáàòÇ", "\u0016ØKÕ\u00AD"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "RÞäÅkÅ\u0001\u008B½"), 1, false));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("]rmVMT_o\u0006 \u001A4\u0007\u000E\u001C\nåÁáàòÇ", "\u0016ØKÕ\u00AD"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "RÞäÅkÅ\u0001\u008B½"), 1, false));
 _x_xx__xx__x_xxx___x_xx_.___xx_____x__xxxx_xx__x(false);
 }
 
 public void ______x__xxxxx_x__xx__x(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, bool activate = true)
 {
-__x__xx_x_xx_xxxxxx_xxx(brain, null, _x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, activate);
+OpenTab(brain, null, _x_xx__xx__x_xxx___x_xx_.ActiveUserId, activate);
 }
 
 public void _____xx__x_xx_x_x___xxx_(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain)
@@ -237,19 +237,19 @@ if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx == null)
 {
 return;
 }
-ActiveBrainView?._xxx__x__xxx_xxx_x_____(brain);
-WindowSession._xx__x__xx_xx_x__x_xxxx_();
+ActiveBrainView?.OpenBrain(brain);
+WindowSession.ScheduleSave();
 }
 
 private static TabContent CurrentBrainView
 {
 get
 {
-if (_x_xxxx_x__xxxxx__x_x_x == null)
+if (Current == null)
 {
 return (null);
 }
-return (_x_xxxx_x__xxxxx__x_x_x.ActiveBrainView);
+return (Current.ActiveBrainView);
 }
 }
 
@@ -381,7 +381,7 @@ pendingSettings = settings;
 Shown += OnShown;
 ____x__xx_x__x__x__x__xx.__xxx_x_x____xx____xxxxx += (sender, e) =>
 {
-__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, false);
+OpenTab(_x_xx__xx__x_xxx___x_xx_.ActiveUserId, false);
 };
 ____x__xx_x__x__x__x__xx._x__xx_x_xx___x__x___xxx += (sender, e) =>
 {
@@ -391,7 +391,7 @@ allWindows.Add(this);
 isFirstWindow = false;
 }
 
-public static DesktopMainWindow __xx____x_____x__xx__(WelreLio.SearchTabs.SearchTabsState settings)
+public static DesktopMainWindow Create(WelreLio.SearchTabs.SearchTabsState settings)
 {
 return (new DesktopMainWindow(settings));
 }
@@ -406,13 +406,13 @@ r = bounds.Value;
 }
 else
 {
-if (_x_xxxx_x__xxxxx__x_x_x == null)
+if (Current == null)
 {
-r = ___x_xxxx_xx_x____x__x_();
+r = GetDefaultBounds();
 }
 else
 {
-r = _x_xxxx_x__xxxxx__x_x_x.ScreenBounds;
+r = Current.ScreenBounds;
 }r = window._xxxxx_x_x_xxx_x_x_xx__x(r, false);
 }window.ScreenBounds = r;
 window.Show();
@@ -430,11 +430,11 @@ if (!window.isUpdating)
 {
 if (userId.HasValue)
 {
-window.__x__xx_x_xx_xxxxxx_xxx(userId.Value, false);
+window.OpenTab(userId.Value, false);
 }
 else
 {
-window.__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, true);
+window.OpenTab(_x_xx__xx__x_xxx___x_xx_.ActiveUserId, true);
 }}
 return (window);
 }
@@ -444,7 +444,7 @@ public static DesktopMainWindow ___x_x__x_x_xxx_xx__x_x(TabItem tab)
 var window = new DesktopMainWindow(null);
 if (!window.isUpdating)
 {
-window.___x__x____xx______x___(tab);
+window.AddTab(tab);
 }return (window);
 }
 
@@ -452,16 +452,16 @@ private static bool CheckPendingUpdate()
 {
 if (isFirstWindow)
 {
-System.Version pendingVersion = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xx____x____xx___xx__xx;
+System.Version pendingVersion = _x_xx__xx__x_xxx___x_xx_.Settings.__xx____x____xx___xx__xx;
 if (pendingVersion != null)
 {
-_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xx____x____xx___xx__xx = null;
-_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx___xxx__x__xx___xx__ = pendingVersion;
+_x_xx__xx__x_xxx___x_xx_.Settings.__xx____x____xx___xx__xx = null;
+_x_xx__xx__x_xxx___x_xx_.Settings._xx___xxx__x__xx___xx__ = pendingVersion;
 if (_x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio.Desktop.Updates.IPlatformUpdateLogic>().InstallUpdate(pendingVersion, false))
 {
 return true;
 }
-_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "0»À5d½Ýf\u00149c£_x"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u00151>\n\u0002\u0013U×ùôöêÀ\u0082õÛ¨¤ª²", ""), 1, false));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "0»À5d½Ýf\u00149c£_x"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u00151>\n\u0002\u0013U×ùôöêÀ\u0082õÛ¨¤ª²", ""), 1, false));
 }
 int countdown = _x__x_________x__xx_x__x;
 Xwt.Application.TimeoutInvoke(1000, () => {
@@ -476,7 +476,7 @@ Logger._____x_x___x_xxxxx_x_x_x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx
 foreach (DesktopMainWindow win in allWindows)
 {
 _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xxx_x_x_xxxx__x__xx__(win);
-win.__xx_xxx___xx_xxxxxxx_();
+win.KeepOnScreen();
 }};
 }
 return (false);
@@ -493,20 +493,20 @@ RestoreSettings();
 catch (System.Exception ex)
 {
 Logger.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("_YKJFI-$<y\u0003\u0006\u001B\u0012\u0014÷ªæðöÊÈ\u0094É§º¤¸¬\u008C\u0082\u0094Úq}qc{\u001F\u000C", "}\u0088\n\n\u0014µð") + string.Format("{0}", (ex)), System.Array.Empty<object>()), 401);
-Logger.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("", "rc\u0089ª¡µè\u0084ßÉú") + string.Format("{0}", (pendingSettings._x_____x__x_xxxx__xxxxxx)) + DecodeString("BU", "#Å²Ò/\u0008·Ê") + string.Format("{0}", (pendingSettings.__xx___xxx__x__xx___x_)) + DecodeString("¯ª", "\u0007%oçÍ\u00AD½ý¯þõ3\u0096kh") + string.Format("{0}", (pendingSettings._xx_x_____x___xxx_x_x_x)) + DecodeString("\u0007\u0012", "¡Óù»\u0092\u0087Ù") + string.Format("{0}", (pendingSettings.__xxxx__xx_x____x_x__xx)) + DecodeString("ÅÉÚ", "Êpô¼¯Ð´* \u00A0\u0093Ý8") + JsonConvert.SerializeObject(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x__xxx_xx_xxxx__x__x), System.Array.Empty<object>()), 402);
+Logger.__x__x__xx__x_xx_x_xx_x_(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("", "rc\u0089ª¡µè\u0084ßÉú") + string.Format("{0}", (pendingSettings._x_____x__x_xxxx__xxxxxx)) + DecodeString("BU", "#Å²Ò/\u0008·Ê") + string.Format("{0}", (pendingSettings.__xx___xxx__x__xx___x_)) + DecodeString("¯ª", "\u0007%oçÍ\u00AD½ý¯þõ3\u0096kh") + string.Format("{0}", (pendingSettings._xx_x_____x___xxx_x_x_x)) + DecodeString("\u0007\u0012", "¡Óù»\u0092\u0087Ù") + string.Format("{0}", (pendingSettings.__xxxx__xx_x____x_x__xx)) + DecodeString("ÅÉÚ", "Êpô¼¯Ð´* \u00A0\u0093Ý8") + JsonConvert.SerializeObject(_x_xx__xx__x_xxx___x_xx_.Settings.____x__xxx_xx_xxxx__x__x), System.Array.Empty<object>()), 402);
 pendingSettings = null;
 }
 }
 }
 
-public static bool ___xx__x_x_x_x_x___xx_x(System.Guid userId, System.Guid brainId, bool silent)
+public static bool CheckBrainVersion(System.Guid userId, System.Guid brainId, bool silent)
 {
 string minVersionText, requiredVersionText;
-_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x___x__xxxxxxxx_xx__x(userId, brainId, out minVersionText, out requiredVersionText);
+_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.GetRequiredVersions(userId, brainId, out minVersionText, out requiredVersionText);
 var appVersion = System.Reflection.Assembly.GetEntryAssembly().GetName().Version;
-if (_x_xx__xx__x_xxx___x_xx_.______xx__x__x___x__x___)
+if (_x_xx__xx__x_xxx___x_xx_.HasVersionOverride)
 {
-appVersion = new Version(_x_xx__xx__x_xxx___x_xx_.__x_x__xxxxx______xxx_xx);
+appVersion = new Version(_x_xx__xx__x_xxx___x_xx_.VersionOverride);
 }
 Version minVersion;
 if (!Version.TryParse(minVersionText, out minVersion))
@@ -532,13 +532,13 @@ return false;
 if (!meetsRequired)
 {
 string neededVersion = requiredVersion > minVersion ? requiredVersionText : minVersionText;
-_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("}RM6-4?O&\n\u0001+áùáðÏÉüÐÍ¶££½»", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "Ð-ññ\u009C«"), 1, new[]{neededVersion}));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("}RM6-4?O&\n\u0001+áùáðÏÉüÐÍ¶££½»", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "Ð-ññ\u009C«"), 1, new[]{neededVersion}));
 return false;
 }
-if (!_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_xx_x___xx___x__x__.Contains(brainId))
+if (!_x_xx__xx__x_xxx___x_xx_.Settings._x_xx_x___xx___x__x__.Contains(brainId))
 {
 var dialog = new UpgradeRequiredDialog(brainId, minVersionText);
-return dialog._x__xxxxx_xx_xxxx___(_x_xxxx_x__xxxxx__x_x_x) == WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "»\u008Aõ%IðK"), 0, false);
+return dialog._x__xxxxx_xx_xxxx___(Current) == WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "»\u008Aõ%IðK"), 0, false);
 }
 return true;
 }
@@ -568,26 +568,26 @@ WindowState = pendingSettings._xxx_x_x________x_x__x__;
 }}
 if (pendingSettings.____xxxx__xx____x_____x.Count == 0)
 {
-__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, false);
+OpenTab(_x_xx__xx__x_xxx___x_xx_.ActiveUserId, false);
 }foreach (WelreLio.SearchTabs.SearchTabState tabSettings in pendingSettings.____xxxx__xx____x_____x)
 {
 if (tabSettings.SelectBrain && !tabSettings.IsInboxTab)
 {
-__x__xx_x_xx_xxxxxx_xxx(tabSettings.UserId, false);
+OpenTab(tabSettings.UserId, false);
 continue;
 }
 if (tabSettings.IsInboxTab)
 {
-_x___xxxxx___x__x(tabSettings.UserId);
+OpenInboxTab(tabSettings.UserId);
 continue;
 }
-if (!___xx__x_x_x_x_x___xx_x(tabSettings.____x_xx_xxxx__x_x_____x._x_x_xxxx__xxxxx_x__xxx, tabSettings.BrainId, true))
+if (!CheckBrainVersion(tabSettings.____x_xx_xxxx__x_x_____x._x_x_xxxx__xxxxx_x__xxx, tabSettings.BrainId, true))
 {
-__x__xx_x_xx_xxxxxx_xxx(tabSettings.UserId, false);
+OpenTab(tabSettings.UserId, false);
 continue;
 }
-TabContent view = (TabContent) __x__xx_x_xx_xxxxxx_xxx(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true)._____xxxxxx___xx_xxx__;
-WelreLio.BrainView brainView = view._xxx________x__x_xx__x;
+TabContent view = (TabContent) OpenTab(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true)._____xxxxxx___xx_xxx__;
+WelreLio.BrainView brainView = view.BrainView;
 WelreLio.Core.Brain brain = brainView.__xx__xxxx__x_x_x__x__;
 brainView.__xx_xx_xxxx__xx___xxx__.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
 brainView.__xx_xx_xxxx__xx___xxx__._xx_xxxxx_xx_x_xx__x__ = tabSettings.MainSplitterPosition;
@@ -636,23 +636,23 @@ ____x__xx_x__x__x__x__xx._x__x_x__xx___xx_x(____x__xx_x__x__x__x__xx.__xxxxx_xxx
 }pendingSettings = null;
 }
 
-public void ___x__xxx__x__x_x_xx__x_(WelreLio.SearchTabs.SearchTabState tabSettings)
+public void RestoreTab(WelreLio.SearchTabs.SearchTabState tabSettings)
 {
 if (tabSettings.SelectBrain)
 {
 if (tabSettings.IsInboxTab)
 {
-_x___xxxxx___x__x(tabSettings.UserId);
+OpenInboxTab(tabSettings.UserId);
 }
 else
 {
-__x__xx_x_xx_xxxxxx_xxx(tabSettings.UserId, false);
+OpenTab(tabSettings.UserId, false);
 }
 }
 else
 {
-TabContent view = (TabContent) __x__xx_x_xx_xxxxxx_xxx(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true)._____xxxxxx___xx_xxx__;
-WelreLio.BrainView brainView = view._xxx________x__x_xx__x;
+TabContent view = (TabContent) OpenTab(tabSettings.____x_xx_xxxx__x_x_____x, tabSettings.PlexPersistentUserState, tabSettings.UserId, true)._____xxxxxx___xx_xxx__;
+WelreLio.BrainView brainView = view.BrainView;
 WelreLio.Core.Brain brain = brainView.__xx__xxxx__x_x_x__x__;
 brainView.__xx_xx_xxxx__xx___xxx__.___x__xxxx____x_x_x_x_ = ((_x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x) (tabSettings.MainSplitterIsHorizontal ? 0 : 1));
 brainView.__xx_xx_xxxx__xx___xxx__._xx_xxxxx_xx_x_xx__x__ = tabSettings.MainSplitterPosition;
@@ -695,7 +695,7 @@ if (tabSettings.SelectedThoughtIds != null && tabSettings.SelectedThoughtIds.Cou
 {
 brain._x__xx__x__x__x_xxxx___.________________xx______(tabSettings.SelectedThoughtIds, false, true);
 }}
-WindowSession._xx__x__xx_xx_x__x_xxxx_();
+WindowSession.ScheduleSave();
 }
 
 protected override void OnBecomeKey()
@@ -705,9 +705,9 @@ OnBecomeMain();
 
 public static void __x__xxxxxxxxx_____x_xx_()
 {
-if (_x_xxxx_x__xxxxx__x_x_x != null && _x_xxxx_x__xxxxx__x_x_x.___xxxx__xx____x____xxx != null)
+if (Current != null && Current.___xxxx__xx____x____xxx != null)
 {
-_x_xxxx_x__xxxxx__x_x_x.___xxxx__xx____x____xxx._x______xxx___xx__x_x___();
+Current.___xxxx__xx____x____xxx._x______xxx___xx__x_x___();
 }EmbeddedHost.__x_x_xx__x_xx__xxxx?._xxx_x_x___xxx_x___xx_xx();
 }
 
@@ -721,16 +721,16 @@ return (_xxx_x__x_x_xxxx_x___xx != null);
 
 protected override void OnBecomeMain()
 {
-_x_xxxx_x__xxxxx__x_x_x = this;
+Current = this;
 if (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx != null)
 {
-_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as TabContent).__x___xx__x_xxxx____xx;
+_x_xx__xx__x_xxx___x_xx_.ActiveUserId = (____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as TabContent).UserId;
 }
 MainMenu.____xxx__xx__xx_x_x__(this);
 titleBar.QueueDraw();
 foreach (DesktopMainWindow win in allWindows)
 {
-if (_x_xxxx_x__xxxxx__x_x_x != win && win.___xxxx__xx____x____xxx != null)
+if (Current != win && win.___xxxx__xx____x____xxx != null)
 {
 win.___xxxx__xx____x____xxx._x______xxx___xx__x_x___();
 }
@@ -744,7 +744,7 @@ return (allWindows.Count);
 }
 }
 
-public static void _x__xx_____x__x_xxx__xxx(System.Guid userId)
+public static void RememberUser(System.Guid userId)
 {
 if (openedUserIds.Contains(userId))
 {
@@ -753,34 +753,34 @@ return;
 openedUserIds.Add(userId);
 }
 
-public TabItem __x__xx_x_xx_xxxxxx_xxx(System.Guid userId, bool isDefault = false)
+public TabItem OpenTab(System.Guid userId, bool isDefault = false)
 {
-_x__xx_____x__x_xxx__xxx(userId);
+RememberUser(userId);
 SaveActiveView();
 var root = new TabContent(userId, true, isDefault);
 TabItem tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "*\u0014ë9"), 0, false), root, ((WelreLio._xx_x_____x___x.BrainAvailability) (-1)));
 ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
-root.____x__xxx__x__xxx__();
-WindowSession._xx__x__xx_xx_x__x_xxxx_();
+root.Load();
+WindowSession.ScheduleSave();
 return (tab);
 }
 
-public TabItem _x___xxxxx___x__x(System.Guid userId)
+public TabItem OpenInboxTab(System.Guid userId)
 {
-_x__xx_____x__x_xxx__xxx(userId);
+RememberUser(userId);
 SaveActiveView();
 var view = new TabContent(userId, false, false);
-view.___xxxxxxx__xxxxxxx_x_x(userId);
+view.InitializeInbox(userId);
 TabItem tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "§\u001Au«Î"), 0, false), view, ((WelreLio._xx_x_____x___x.BrainAvailability) (-1)));
 ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
-view.____x__xxx__x__xxx__();
-WindowSession._xx__x__xx_xx_x__x_xxxx_();
+view.Load();
+WindowSession.ScheduleSave();
 return (tab);
 }
 
-public TabItem __x__xx_x_xx_xxxxxx_xxx(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, WelreLio.Client.Plex.PlexPersistentUserState userState, System.Guid userId, bool activate = true)
+public TabItem OpenTab(WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ brain, WelreLio.Client.Plex.PlexPersistentUserState userState, System.Guid userId, bool activate = true)
 {
-_x__xx_____x__x_xxx__xxx(userId);
+RememberUser(userId);
 SaveActiveView();
 var view = new TabContent(userId, false, false);
 var tab = ____x__xx_x__x__x__x__xx.__x_x_x__x___xx_x_xxxx_x("", view, brain.____xxxx_x_xx__xx___x_x);
@@ -793,11 +793,11 @@ else
 var previous = ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
 ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
 ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = previous;
-}view.__xx_x_xx___xx_xx___x(brain, userState);
-view._xxxxxxxx_xx_xxxxx_xx();
-view.____x__xxx__x__xxx__();
+}view.Initialize(brain, userState);
+view.Attach();
+view.Load();
 MainMenu.____xxx__xx__xx_x_x__(view.ParentWindow as DesktopMainWindow);
-WindowSession._xx__x__xx_xx_x__x_xxxx_();
+WindowSession.ScheduleSave();
 return (tab);
 }
 
@@ -809,28 +809,28 @@ ___x___xxxxxx_x_xxx_xx__.__xx_xxx____x_xx_x_x__x_.___x__x_x__x_x_xxxxx___();
 }
 }
 
-public void ___x__x____xx______x___(TabItem tab)
+public void AddTab(TabItem tab)
 {
 ____x__xx_x__x__x__x__xx._xxxxx_xx_xx_x_xx__(tab);
 ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
 }
 
-public void _____x_x___x__xx_x_x__x()
+public void CloseCurrentTab()
 {
 if (allWindows.Contains(this))
 {
-(_x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx ? _x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_ : _x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx)._x____xx__x_xx______xxx_();
+(Current.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx ? Current.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_ : Current.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx)._x____xx__x_xx______xxx_();
 }
 }
 
-public void _x_x___x_xxxx__xx_x_x()
+public void CloseOtherTabs()
 {
 foreach (var tab in new List<TabItem>(____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_))
 {
-var keptTab = _x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
-if (_x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx)
+var keptTab = Current.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
+if (Current.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx)
 {
-keptTab = _x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_;
+keptTab = Current.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_;
 if (tab == ____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx)
 {
 ____x__xx_x__x__x__x__xx._x__x_x__xx___xx_x(keptTab, true);
@@ -848,14 +848,14 @@ OnClosed();
 
 protected override void OnClosed()
 {
-if (_x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__ != null)
+if (_x_xx__xx__x_xxx___x_xx_.PopupWindow != null)
 {
-_x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__.Close();
-_x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__ = null;
+_x_xx__xx__x_xxx___x_xx_.PopupWindow.Close();
+_x_xx__xx__x_xxx___x_xx_.PopupWindow = null;
 }
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_
 && !isClosingAll
-&& !_x_xx__xx__x_xxx___x_xx_._x______xx_x_xxxx____x
+&& !_x_xx__xx__x_xxx___x_xx_.IsQuitting
 && allWindows.Count == 1
 && ____x__xx_x__x__x__x__xx != null
 && ____x__xx_x__x__x__x__xx.___xxx_xx_x_xx__xxx_xxxx != 0)
@@ -864,7 +864,7 @@ WindowSession.___x___x_xxxxxxx_xxx___();
 }
 else
 {
-WindowSession._xx__x__xx_xx_x__x_xxxx_();
+WindowSession.ScheduleSave();
 }
 if (____x__xx_x__x__x__x__xx != null)
 {
@@ -876,27 +876,27 @@ MainMenu.____xxx__xx__xx_x_x__(this);
 allWindows.Remove(this);
 if (allWindows.Count == 0)
 {
-_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x_____x___xxx_x__x_x = _xx_x_x______x____xx__._x____xx__xxx__x___(_xx_x_x_x__x__x_x_x_xxx_);
+_x_xx__xx__x_xxx___x_xx_.Settings.____x_____x___xxx_x__x_x = _xx_x_x______x____xx__._x____xx__xxx__x___(_xx_x_x_x__x__x_x_x_xxx_);
 _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._xxx__xx_xxxxx__xxx_x_>().____xxx_x__x_x__x_x__xxx();
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_
 && !isClosingAll)
 {
-_x_xx__xx__x_xxx___x_xx_._xxx_xx_x_x____x_x____(false, true, true, true, true);
+_x_xx__xx__x_xxx___x_xx_.Quit(false, true, true, true, true);
 }}
-if (_x_xxxx_x__xxxxx__x_x_x == this)
+if (Current == this)
 {
-_x_xxxx_x__xxxxx__x_x_x = null;
+Current = null;
 }
 _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._xx_x_____x___x.BrainChangeNotifier>().____xx_xx____xx_xxxxxx_x();
 Dispose();
 }
 
-public static void _xx__xxxx___xxxx_x_x_xx(System.Guid userId)
+public static void CloseWindowsForUser(System.Guid userId)
 {
 CloseWindows(userId, true);
 }
 
-public static void __x_xx_____xx_xx_x____xx(bool closingAll)
+public static void CloseAllWindows(bool closingAll)
 {
 CloseWindows(null, closingAll);
 }
@@ -924,7 +924,7 @@ base.OnBoundsChanged(args);
 _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_x__xxxxxx__xxxxxxxxx();
 if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx
 && isFullScreen
-&& _x_xxxx_x__xxxxx__x_x_x.WindowState != Xwt.WindowState.FullScreen)
+&& Current.WindowState != Xwt.WindowState.FullScreen)
 {
 _x___xx_x_xx_x__xxxx__x = false;
 }
@@ -935,7 +935,7 @@ if (windowRect.X != -32000d || windowRect.Y != -32000d)
 {
 _xx_x_x_x__x__x_x_x_xxx_ = windowRect;
 }}
-WindowSession._xx__x__xx_xx_x__x_xxxx_();
+WindowSession.ScheduleSave();
 }
 
 public static System.Collections.Generic.Dictionary<Xwt.Rectangle, DesktopMainWindow> ____xxx_x___x_x_x___x___()
@@ -961,7 +961,7 @@ return (_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xx___x_x__x___x_xx_x_
 public void __x__x_xx__xxx_xx__x_xxx()
 {
 _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__xxxxx_x_x_xxxx__xx__xx(this);
-WindowSession._xx__x__xx_xx_x__x_xxxx_();
+WindowSession.ScheduleSave();
 }
 
 public void _x__xx__________x_x_xx_x()
@@ -997,13 +997,13 @@ string title = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x___
 string message = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "²\u0088^Â\u008Aø//Ð[y£"), 1, false);
 string confirm = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("/\u0001\u000Föæþ¹ÍÜÂÐ", "Ø'¡Ë=ºÜÉ#"), 0, false);
 string cancel = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false);
-if (_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(title, message, new string[]{confirm, cancel}) == confirm)
+if (_x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(title, message, new string[]{confirm, cancel}) == confirm)
 {
 _x_xx__xx__x_xxx___x_xx_._x__xxx_x__x____x_x__x.____x_xx_x_x_x_xx__x_x__(brain._xx_x_xx___xx____xxxxx, false, false, thoughtId);
 }
 return;
 }}
-_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u0093\u0080\u009F\u0080\u009Bel>S{VXZT <&930\u0003\u001D\u000CçïúÛó×ìÞÍÑ¢", ""), 1, false));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u0093\u0080\u009F\u0080\u009Bel>S{VXZT <&930\u0003\u001D\u000CçïúÛó×ìÞÍÑ¢", ""), 1, false));
 }
 }
 
@@ -1017,7 +1017,7 @@ return (UrlRouter._xxxxxx__xxxxx_xx_xx_x(link));
 return false;
 }
 
-public static System.Collections.Generic.List<WelreLio.BrainView> __x_xxx_x_xx_xx__(System.Guid brainId)
+public static System.Collections.Generic.List<WelreLio.BrainView> GetBrainViews(System.Guid brainId)
 {
 var result = new System.Collections.Generic.List<WelreLio.BrainView>();
 foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
@@ -1025,11 +1025,11 @@ foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
 foreach (TabItem tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
 {
 var view = tab._____xxxxxx___xx_xxx__ as TabContent;
-if (view != null && view._xxx________x__x_xx__x != null)
+if (view != null && view.BrainView != null)
 {
-if (brainId == System.Guid.Empty || view._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_ == brainId)
+if (brainId == System.Guid.Empty || view.BrainView.__xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_ == brainId)
 {
-result.Add(view._xxx________x__x_xx__x);
+result.Add(view.BrainView);
 }
 }
 }
@@ -1056,7 +1056,7 @@ return (result);
 
 public static void __x_x__x_x__xx__xx_xx__x(bool force = false)
 {
-foreach (WelreLio.BrainView brainView in __x_xxx_x_xx_xx__(System.Guid.Empty))
+foreach (WelreLio.BrainView brainView in GetBrainViews(System.Guid.Empty))
 {
 brainView._xxx__xxxxx_xxx___x_x__x._x__xx__x_x__x___xxxx__(force);
 }
@@ -1064,15 +1064,15 @@ brainView._xxx__xxxxx_xxx___x_x__x._x__xx__x_x__x___xxxx__(force);
 
 public static void ___x___x___xxx__xx__xxx()
 {
-if (MainMenu.__xxx_x__x_x_xx___xxxx__.TotalSeconds > 5)
+if (MainMenu.IdleTime.TotalSeconds > 5)
 {
 __x_x__x_x__xx__xx_xx__x(true);
 }
 }
 
-public static void ___xxxx___x_______x___(string[] files)
+public static void OpenFiles(string[] files)
 {
-WelreLio.Core.Brain brain = (_x_xxxx_x__xxxxx__x_x_x?.____x__xx_x__x__x__x__xx?.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as TabContent)?._xxx________x__x_xx__x?.__xx__xxxx__x_x_x__x__;
+WelreLio.Core.Brain brain = (Current?.____x__xx_x__x__x__x__xx?.__xxxxxxx_xxxxxxxxxx._____xxxxxx___xx_xxx__ as TabContent)?.BrainView?.__xx__xxxx__x_x_x__x__;
 if (files.Length == 1)
 {
 string file = files[0];
@@ -1081,23 +1081,23 @@ if (extension.Equals(WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._
 {
 var importDialog = new BrainImportDialog(brain);
 importDialog.__xx__x_xx__xxx_____x_(file);
-importDialog._x__xxxxx_xx_xxxx___(_x_xxxx_x__xxxxx__x_x_x);
+importDialog._x__xxxxx_xx_xxxx___(Current);
 return;
 }
 if (extension.Equals(WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._xxx__xx_xxxxx__xxx_x_._x__xxx__x__xxxxx_x_x, System.StringComparison.OrdinalIgnoreCase))
 {
 if (BrainArchiveReader.__xxx_x_x_x_xxxxxxx____x(file) == null)
 {
-_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "PÌ¯£\u0013"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "f\u00967°³åÉS»\u0017üãÑ"), 0, false));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "PÌ¯£\u0013"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "f\u00967°³åÉS»\u0017üãÑ"), 0, false));
 return;
 }
 if (brain != null)
 {
 var addDialog = new ImportWizard(brain, ImportWizard.ImportWizardMode.__xxx_xxx__xxx______xx, null);
-addDialog._x__xxxxx_xx_xxxx___(_x_xxxx_x__xxxxx__x_x_x);
+addDialog._x__xxxxx_xx_xxxx___(Current);
 return;
 }
-_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u007F+(<89K.\u0001\u001BèæÛþøÉÎ\u009Cü¸³«§²\u0082\u0086¥\u0090ejkB}PkU\\Z\"", "I\u008FÌ\u0095oxWîXÁ "), 0, false));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u007F+(<89K.\u0001\u001BèæÛþøÉÎ\u009Cü¸³«§²\u0082\u0086¥\u0090ejkB}PkU\\Z\"", "I\u008FÌ\u0095oxWîXÁ "), 0, false));
 return;
 }
 ImportFiles(files);
@@ -1108,20 +1108,20 @@ ImportFiles(files);
 
 private static void ImportFiles(string[] files)
 {
-System.Nullable<System.Guid> userId = _x_xxxx_x__xxxxx__x_x_x?._xxxx_x_x_xx_xx__x__xx;
+System.Nullable<System.Guid> userId = Current?._xxxx_x_x_xx_xx__x__xx;
 if (!userId.HasValue || userId.Value == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
 {
-_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÜòÁÅÉ\u0096ñ©\u0098§¾\u0090¨\u0086\u0096\u0097jlvwGlBEQ7", ""), 1, false));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÜòÁÅÉ\u0096ñ©\u0098§¾\u0090¨\u0086\u0096\u0097jlvwGlBEQ7", ""), 1, false));
 return;
 }
 if (((WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.ServiceResult<WelreLio._____x__x__x__xxx_______._xxxxxxxxxxx__x__x_x_x_.___xx__x_xx___x__x_xx___>) _x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_.__x_x_x_x_x____x_xxx_xx_(userId.Value)._____x__x__xx_xxx_xx_xx_(WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x__x__x__x____x__xx__.Import, files))._x__x_xx_xxx__xx____x__())
 {
 string notice = files.Length > 1 ? WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "09\u0095ç a\u0016\u000C"), new string[]{files.Length.ToString(DecodeString("M:", "T¬è\u0019óV"))}) : WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("üÒ¡¥©ö\u0096\u0092\u0088\u0099ºgnt|KIoFZ+'\u00128&", ""), 0, false);
-_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___x___x__xxxx___x___x_(notice, userId.Value, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Success, WelreLio._____x__x__x__xxx_______.NotificationPriority.Normal));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___x___x__xxxx___x___x_(notice, userId.Value, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Success, WelreLio._____x__x__x__xxx_______.NotificationPriority.Normal));
 }
 else
 {
-_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("¬\u0082\u0091\u0095z'VvwIIWn.\t+2", "ZVô@p\u009E_©Ø\u0082z"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("²mh~`1`L]W'-\u00048\u001F\u0001\u0008", ""), 1, false));
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("¬\u0082\u0091\u0095z'VvwIIWn.\t+2", "ZVô@p\u009E_©Ø\u0082z"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("²mh~`1`L]W'-\u00048\u001F\u0001\u0008", ""), 1, false));
 }
 lastDropTime = System.DateTime.UtcNow;
 _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(2100, () => {
@@ -1136,11 +1136,11 @@ return false;
 public static void ___xxx_xxxxx_xx__x_x_xx(WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__ account)
 {
 var dialog = new SignInDialog(account);
-dialog._x__xxxxx_xx_xxxx___(_x_xxxx_x__xxxxx__x_x_x);
+dialog._x__xxxxx_xx_xxxx___(Current);
 if (dialog.___x_x______x____xx_____ != System.Guid.Empty)
 {
-CurrentBrainView._x_xxxx__xx___x_x_x__(dialog.___x_x______x____xx_____);
-_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = dialog.___x_x______x____xx_____;
+CurrentBrainView.OpenSignedInUser(dialog.___x_x______x____xx_____);
+_x_xx__xx__x_xxx___x_xx_.ActiveUserId = dialog.___x_x______x____xx_____;
 }
 }
 
@@ -1154,16 +1154,16 @@ case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.
 case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.ActivateBrain:
 case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.ActivateTab:
 {
-if (_x_xxxx_x__xxxxx__x_x_x == null)
+if (Current == null)
 {
 ___x__x__x_x__x_x__xx___(null);
 }
-System.Nullable<System.Guid> activeUserId = _x_xxxx_x__xxxxx__x_x_x._xxxx_x_x_xx_xx__x__xx;
+System.Nullable<System.Guid> activeUserId = Current._xxxx_x_x_xx_xx__x__xx;
 if (!activeUserId.HasValue || activeUserId.Value == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.___x____xxxx_x_xxx____xx.__xx___xx_xx_xxx_x__x_)
 {
 ___xxx_xxxxx_xx__x_x_xx(_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x.___xxx__x_x____xxxx__x_().Single(account => ((WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__.ServerAccount) account).___xxx_x___x_xx____x_ == WelreLio._xx_x_____x___x._xxx__x_x__xx_x_x_xxxx__._x_x_xxxxxxx___xxx__._x_x_xx___xxx__xxxx_xx__));
 }
-var window = _x_xxxx_x__xxxxx__x_x_x;
+var window = Current;
 window.Present();
 if (linkKind == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.Activate || _x_x_xx__xxxxxxxxxxxxx_x != null)
 {
@@ -1171,18 +1171,18 @@ return true;
 }
 if (linkKind == WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.ActivateTab)
 {
-window._____x_x___x__xx_x_x__x();
+window.CloseCurrentTab();
 }
 if (_x_x_xx__xxxxxxxxxxxxx_x == null)
 {
-window.__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, false);
+window.OpenTab(_x_xx__xx__x_xxx___x_xx_.ActiveUserId, false);
 }
 return true;
 }
 case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.BrainThought:
 {
 WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ unavailableBrain;
-var window = _xxx___x__x_xxx__x_xx_(brainId, thoughtId, out unavailableBrain);
+var window = FindOrOpenBrain(brainId, thoughtId, out unavailableBrain);
 if (window != null)
 {
 _x_x_xxx__xxx_x_x_____x_(window.___xxxx__xx____x____xxx.__xx__xxxx__x_x_x__x__, thoughtId, true);
@@ -1195,7 +1195,7 @@ string message = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x_
 string openInBrowser = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "å\u009A\u008B¡Geª"), 0, false);
 string download = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false);
 string cancel = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "×\u00A0=ô\u000B»"), 0, false);
-string choice = _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(title, message, new string[]{download, openInBrowser, cancel});
+string choice = _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(title, message, new string[]{download, openInBrowser, cancel});
 if (choice == download)
 {
 _x_xx__xx__x_xxx___x_xx_._x__xxx_x__x____x_x__x.____x_xx_x_x_x_xx__x_x__(unavailableBrain, false, false, thoughtId);
@@ -1222,14 +1222,14 @@ return false;
 return true;
 }
 string notFoundMessage = WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÐÁØÁØ§¢à\u0097®\u0082\u0083\u009FÖUUB[}UCVYK#\u000B52\u000E\u000C\u0014", "ÓËÀ=þ"), new string[]{WelreLio._____x__x__x_xx___x_x_._____xxxx_xx___xxx____._x__x_xx_x_x_x_xxxx__xx_(brainId)});
-_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("Nobk~AH\u001Ay0(99p0>?4àþÉ÷ôÈÿÛÍ¬¢", "=Ôï\u0001O¦¤ß?"), 0, false), notFoundMessage);
+_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("Nobk~AH\u001Ay0(99p0>?4àþÉ÷ôÈÿÛÍ¬¢", "=Ôï\u0001O¦¤ß?"), 0, false), notFoundMessage);
 Logger.__xx_xx_xx_x__xxxx__x(WelreLio._____x__x__x_xx___x_x_._xx_xx_xx_x__xxx__x_x_xx.__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(DecodeString("", "póxpÍ××P4{") + link + DecodeString("", "u-uÔ¦Olý\u000B³ó\r\u0002¤") + brainId.ToString() + DecodeString("", "¤vó=\u001Bi") + thoughtId.ToString(), System.Array.Empty<object>()), 1117);
 return true;
 }
 case WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.ProgramLinkKind.Thought:
 if (____xx__x__x__xx_xx__xxx != null && ___x___xxxxxx_x_xxx_xx__ != null)
 {
-var window = _x_xxxx_x__xxxxx__x_x_x;
+var window = Current;
 if (EmbeddedHost.__x_x_xx__x_xx__xxxx == null)
 {
 window.Present();
@@ -1243,12 +1243,12 @@ return false;
 }
 }
 
-public static DesktopMainWindow _xxx___x__x_xxx__x_xx_(System.Guid brainId, System.Nullable<System.Guid> thoughtId, out WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ unavailableBrain)
+public static DesktopMainWindow FindOrOpenBrain(System.Guid brainId, System.Nullable<System.Guid> thoughtId, out WelreLio._xx_x_____x___x.__x_xxxxx_x_x____x_xxxx_ unavailableBrain)
 {
 unavailableBrain = null;
 if (____xx__x__x__xx_xx__xxx != null && ___x___xxxxxx_x_xxx_xx__ != null && ____xx__x__x__xx_xx__xxx.___x__x_xxxx__x__xxx__x_ == brainId)
 {
-var current = _x_xxxx_x__xxxxx__x_x_x;
+var current = Current;
 if (EmbeddedHost.__x_x_xx__x_xx__xxxx == null)
 {
 current.Present();
@@ -1268,7 +1268,7 @@ foreach (DesktopMainWindow win in _xx_____x__xxxx__xxxx___)
 foreach (TabItem tab in win.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
 {
 var view = tab._____xxxxxx___xx_xxx__ as TabContent;
-if (view != null && view._xxx________x__x_xx__x != null && view._xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_ == brainId)
+if (view != null && view.BrainView != null && view.BrainView.__xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_ == brainId)
 {
 win.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx = tab;
 win.Present();
@@ -1276,8 +1276,8 @@ return (win);
 }
 }
 }
-var userIds = new System.Collections.Generic.List<System.Guid>(){_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x};
-userIds.AddRange(_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.Where(user => user._x__x_xx__xxx_x_xx__x___ != _x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x && user._x_x__x_xx____xxx_xx___x).Select(user => user._x__x_xx__xxx_x_xx__x___));
+var userIds = new System.Collections.Generic.List<System.Guid>(){_x_xx__xx__x_xxx___x_xx_.ActiveUserId};
+userIds.AddRange(_x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x.Where(user => user._x__x_xx__xxx_x_xx__x___ != _x_xx__xx__x_xxx___x_xx_.ActiveUserId && user._x_x__x_xx____xxx_xx___x).Select(user => user._x__x_xx__xxx_x_xx__x___));
 foreach (System.Guid userId in userIds)
 {
 var brain = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._xx_x_xxx__xx_xxxx__xx_(userId, true, true, true).SingleOrDefault(candidate => candidate.____xxx______x_xx______x == brainId);
@@ -1288,11 +1288,11 @@ if (brain.____xxxx_x_xx__xx___x_x == WelreLio._xx_x_____x___x.BrainAvailability.
 unavailableBrain = brain;
 return (null);
 }
-var current = _x_xxxx_x__xxxxx__x_x_x;
+var current = Current;
 if (current != null)
 {
 current.Present();
-current.__x__xx_x_xx_xxxxxx_xxx(brain, null, userId, true);
+current.OpenTab(brain, null, userId, true);
 return (current);
 }
 __xxxx_x_xxxxxxx__x_x___(brain, thoughtId);
@@ -1442,7 +1442,7 @@ __x__xx_x_xx__x_xxxx___();
 }
 }}
 lastReleaseTicks = DateTime.UtcNow.Ticks;
-__xx_xxx___xx_xxxxxxx_();
+KeepOnScreen();
 };
 base.Title = "";
 }
@@ -1497,7 +1497,7 @@ bounds = new Xwt.Rectangle(settings._x_____x__x_xxxx__xxxxxx, settings.__xx___xx
 }
 else
 {
-bounds = _xx_x_x______x____xx__.__xxx____x_x_x__x_xxx__(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x_____x___xxx_x__x_x);
+bounds = _xx_x_x______x____xx__.__xxx____x_x_x__x_xxx__(_x_xx__xx__x_xxx___x_xx_.Settings.____x_____x___xxx_x__x_x);
 }bounds = _xxxxx_x_x_xxx_x_x_xx__x(bounds, false);
 ScreenBounds = bounds;
 normalBounds = bounds;
@@ -1508,7 +1508,7 @@ public Xwt.Rectangle _xxxxx_x_x_xxx_x_x_xx__x(Xwt.Rectangle bounds, bool scaled)
 bounds = AvoidOverlap(bounds);
 if (!IsOnScreen(bounds, scaled))
 {
-bounds = ___x_xxxx_xx_x____x__x_();
+bounds = GetDefaultBounds();
 if (scaled)
 {
 bounds = TitleBarLayoutHelper._xx___x__xx_x_____x__xxx(bounds, Xwt.Desktop.PrimaryScreen.ScaleFactor);
@@ -1565,7 +1565,7 @@ bounds.Y = bounds.Y + 30;
 return (bounds);
 }
 
-public static Xwt.Rectangle ___x_xxxx_xx_x____x__x_()
+public static Xwt.Rectangle GetDefaultBounds()
 {
 var visibleBounds = Xwt.Desktop.PrimaryScreen.VisibleBounds;
 Xwt.Rectangle result;
@@ -1595,7 +1595,7 @@ titleBar.SetChildBounds(____x__xx_x__x__x__x__xx, childBounds);
 _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xx_x___x___x_x_xx____xx(titleBar);
 }
 
-public void __xx_xxx___xx_xxxxxxx_()
+public void KeepOnScreen()
 {
 var previousScreen = currentScreen;
 var previousBounds = currentScreenBounds;

@@ -94,7 +94,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             newWindow.Show();
             if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
             {
-                newWindow.__xx_xxx___xx_xxxxxxx_();
+                newWindow.KeepOnScreen();
             }
             Dispose();
         }
@@ -103,7 +103,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             // The view is detached here before the target window takes it, for the same reason as
             // above.
             this.canvas.Clear();
-            targetWindow.___x__x____xx______x___(view);
+            targetWindow.AddTab(view);
             Dispose();
         }
         public class BackgroundCanvas : Canvas

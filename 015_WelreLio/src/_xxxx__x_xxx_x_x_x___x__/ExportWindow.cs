@@ -93,28 +93,28 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			CheckBox includeNameCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "\u0008ËC_|nç"), 0, false));
 			optionsBox.PackStart(includeNameCheckBox);
-			includeNameCheckBox.State = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__x_x_x_xxxx_xxx___x ? CheckBoxState.On : CheckBoxState.Off;
+			includeNameCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings._x__x_x_x_xxxx_xxx___x ? CheckBoxState.On : CheckBoxState.Off;
 			includeNameCheckBox.Toggled += (sender, e) =>
 			{
-				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__x_x_x_xxxx_xxx___x = includeNameCheckBox.State == CheckBoxState.On;
+				_x_xx__xx__x_xxx___x_xx_.Settings._x__x_x_x_xxxx_xxx___x = includeNameCheckBox.State == CheckBoxState.On;
 				RefreshContentAsync();
 			};
 
 			CheckBox includeLabelCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble(">èéãùú\u008AèÀÜ¡³«\u0091³\u0080\u009F\u009C\u009Dns AtL_VPK\n,6>\u000E\u001A", "&ç@,¼\u0011Ñð"), 0, false));
 			optionsBox.PackStart(includeLabelCheckBox);
-			includeLabelCheckBox.State = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.________xx____x_xxx_x_x ? CheckBoxState.On : CheckBoxState.Off;
+			includeLabelCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings.________xx____x_xxx_x_x ? CheckBoxState.On : CheckBoxState.Off;
 			includeLabelCheckBox.Toggled += (sender, e) =>
 			{
-				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.________xx____x_xxx_x_x = includeLabelCheckBox.State == CheckBoxState.On;
+				_x_xx__xx__x_xxx___x_xx_.Settings.________xx____x_xxx_x_x = includeLabelCheckBox.State == CheckBoxState.On;
 				RefreshContentAsync();
 			};
 
 			includeContentCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "\u001AnÂJÎþlÊ\u001B\u0012\u000Fc]&"), 0, false));
 			optionsBox.PackStart(includeContentCheckBox);
-			includeContentCheckBox.State = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__xx_xxx_x_xx_xx______ ? CheckBoxState.On : CheckBoxState.Off;
+			includeContentCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings._x__xx_xxx_x_xx_xx______ ? CheckBoxState.On : CheckBoxState.Off;
 			includeContentCheckBox.Toggled += (sender, e) =>
 			{
-				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__xx_xxx_x_xx_xx______ = includeContentCheckBox.State == CheckBoxState.On;
+				_x_xx__xx__x_xxx___x_xx_.Settings._x__xx_xxx_x_xx_xx______ = includeContentCheckBox.State == CheckBoxState.On;
 				RefreshContentAsync();
 			};
 
@@ -122,30 +122,30 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				separatorCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("¦\u0080\u0091\u009B\u0091a#WiGHDRz*/&7\u0004\u0006\u001BX5ëùûãÏÉÚÔÐ\u0091¿½½¬", "áü7ÌÉÕ;),\"D\u0091'6"), 0, false));
 				optionsBox.PackStart(separatorCheckBox);
-				separatorCheckBox.State = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x__xxx__xx_________xx_ ? CheckBoxState.On : CheckBoxState.Off;
+				separatorCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings.__x__xxx__xx_________xx_ ? CheckBoxState.On : CheckBoxState.Off;
 				separatorCheckBox.Toggled += (sender, e) =>
 				{
-					_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x__xxx__xx_________xx_ = separatorCheckBox.State == CheckBoxState.On;
+					_x_xx__xx__x_xxx___x_xx_.Settings.__x__xxx__xx_________xx_ = separatorCheckBox.State == CheckBoxState.On;
 					RefreshContentAsync();
 				};
 			}
 
 			CheckBox resolveLinksCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("\n<=\u000F\u0005\u0016V<ôèõïÇíßÔË¨©½®Ï½\u009C\u0093ª`nGrN]H^I\u0011\u0019\u001E*", "L\u00A0dük\u0081"), 0, false));
 			optionsBox.PackStart(resolveLinksCheckBox);
-			resolveLinksCheckBox.State = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.___x___xx_xxxxxxxxxx____ ? CheckBoxState.On : CheckBoxState.Off;
+			resolveLinksCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings.___x___xx_xxxxxxxxxx____ ? CheckBoxState.On : CheckBoxState.Off;
 			resolveLinksCheckBox.Toggled += (sender, e) =>
 			{
-				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.___x___xx_xxxxxxxxxx____ = resolveLinksCheckBox.State == CheckBoxState.On;
+				_x_xx__xx__x_xxx___x_xx_.Settings.___x___xx_xxxxxxxxxx____ = resolveLinksCheckBox.State == CheckBoxState.On;
 			};
 
 			CheckBox colorModeCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("ÁåòöÎÏ\u0081õÏ¡ª¦¼¤\u0088\u008D\u0080\u0091aef7wOGAY\u0013+6=", "a>\u008CYyÞ%"), 0, false));
 			optionsBox.PackStart(colorModeCheckBox);
-			colorModeCheckBox.State = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___x_______x_____ ? CheckBoxState.On : CheckBoxState.Off;
+			colorModeCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings.__x___x_______x_____ ? CheckBoxState.On : CheckBoxState.Off;
 			colorModeCheckBox.Toggled += (sender, e) =>
 			{
-				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___x_______x_____ = colorModeCheckBox.State == CheckBoxState.On;
-				outlineView._xxx_xx__x___x_x_x____x.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___x_______x_____);
-				textView._xxx_xx__x___x_x_x____x.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___x_______x_____);
+				_x_xx__xx__x_xxx___x_xx_.Settings.__x___x_______x_____ = colorModeCheckBox.State == CheckBoxState.On;
+				outlineView._xxx_xx__x___x_x_x____x.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_.Settings.__x___x_______x_____);
+				textView._xxx_xx__x___x_x_x____x.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_.Settings.__x___x_______x_____);
 				outlineBox.BackgroundColor = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(outlineView._xxx_xx__x___x_x_x____x.__x__x___x______xx_x.__xxx_xxx_xx____xx__x__);
 				textBox.BackgroundColor = TitleBarLayoutHelper.___x_____xx_xx_x__x_x(textView._xxx_xx__x___x_x_x____x.__x__x___x______xx_x.__xxx_xxx_xx____xx__x__);
 			};
@@ -154,10 +154,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				CheckBox combineCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("<\u0016çáûü\u008CêÂÒß±©\u0097µ\u0082\u009D\u0082\u0093\u0093q\"^oM\\FbU+>51\u00143\u000F\u0017\u0010æÅ÷ÛðÈÙÑÕ¶º", ""), 0, false));
 				optionsBox.PackStart(combineCheckBox);
-				combineCheckBox.State = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__x____x_xx___xxxxx_x_ ? CheckBoxState.On : CheckBoxState.Off;
+				combineCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings._x__x____x_xx___xxxxx_x_ ? CheckBoxState.On : CheckBoxState.Off;
 				combineCheckBox.Toggled += (sender, e) =>
 				{
-					_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__x____x_xx___xxxxx_x_ = combineCheckBox.State == CheckBoxState.On;
+					_x_xx__xx__x_xxx___x_xx_.Settings._x__x____x_xx___xxxxx_x_ = combineCheckBox.State == CheckBoxState.On;
 					RefreshContentAsync();
 				};
 			}
@@ -177,7 +177,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			formatList.Items.Add(Ixlerio.__xx___xx_xx_x___x_____.Html, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "@cÚ§°Ô\u001D"), 0, false));
 			formatList.Items.Add(Ixlerio.__xx___xx_xx_x___x_____.Text, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("^HICYZj\u0008 <\u0001\u0013\u000B1\u0013àÿüýñÒ\u0083ùÚ°¢´¸©\u008B", "If\u0011Yjêò\u00AD|"), 0, false));
 			formatList.Items.Add(Ixlerio.__xx___xx_xx_x___x_____.Markdown, WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "È\u001Dïï"), 0, false));
-			formatList.SelectedItem = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_x_xx__x__xxxxx_x___;
+			formatList.SelectedItem = _x_xx__xx__x_xxx___x_xx_.Settings._x_x_xx__x__xxxxx_x___;
 			formatList.SelectionChanged += OnFormatSelectionChanged;
 			optionsBox.PackStart(formatList);
 
@@ -201,11 +201,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				CheckBox pageBreakCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "R\u008AµÞàÖ \r\r!"), 0, false));
 				optionsBox.PackStart(pageBreakCheckBox);
 				pdfOptionWidgets.Add(pageBreakCheckBox);
-				pageBreakCheckBox.State = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx_x__xx_xxx___x_xxx_x ? CheckBoxState.On : CheckBoxState.Off;
+				pageBreakCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings._xx_x__xx_xxx___x_xxx_x ? CheckBoxState.On : CheckBoxState.Off;
 				pageBreakCheckBox.Toggled += (sender, e) =>
 				{
-					_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx_x__xx_xxx___x_xxx_x = pageBreakCheckBox.State == CheckBoxState.On;
-					separatorCheckBox.Sensitive = !_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx_x__xx_xxx___x_xxx_x;
+					_x_xx__xx__x_xxx___x_xx_.Settings._xx_x__xx_xxx___x_xxx_x = pageBreakCheckBox.State == CheckBoxState.On;
+					separatorCheckBox.Sensitive = !_x_xx__xx__x_xxx___x_xx_.Settings._xx_x__xx_xxx___x_xxx_x;
 					RefreshContentAsync();
 				};
 			}
@@ -213,10 +213,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			CheckBox pdfOptionCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", ""), 0, false));
 			optionsBox.PackStart(pdfOptionCheckBox);
 			pdfOptionWidgets.Add(pdfOptionCheckBox);
-			pdfOptionCheckBox.State = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxx_xxx__xxx__xxx_xx_x ? CheckBoxState.On : CheckBoxState.Off;
+			pdfOptionCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings.__xxx_xxx__xxx__xxx_xx_x ? CheckBoxState.On : CheckBoxState.Off;
 			pdfOptionCheckBox.Toggled += (sender, e) =>
 			{
-				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxx_xxx__xxx__xxx_xx_x = pdfOptionCheckBox.State == CheckBoxState.On;
+				_x_xx__xx__x_xxx___x_xx_.Settings.__xxx_xxx__xxx__xxx_xx_x = pdfOptionCheckBox.State == CheckBoxState.On;
 			};
 
 			______x_x_xxx______x__x textHeader = new ______x_x_xxx______x__x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("§\u0083\u0090\u0094o` VnFKE]{).!6\u0007\u0007\u0004Y3äþøþÎßÁùÍ°¢½·\u0093", "²\u001E\u000B\u0008"), 0, false)) { MarginTop = 30 };
@@ -225,22 +225,22 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 			CheckBox textOptionCheckBox = new _____x_xxx____x_xx___x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("\u00160\u0001\u000B\u0001\u0012RÀøôùëÃéÛØ·¤µ¹ªË¯\u009C\u0094tlbcJJo\\W,'!\u001B<\u0016\0", ""), 0, false));
 			optionsBox.PackStart(textOptionCheckBox);
-			textOptionCheckBox.State = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__xxxx_____xxxxx__x_ ? CheckBoxState.On : CheckBoxState.Off;
+			textOptionCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings._x__xxxx_____xxxxx__x_ ? CheckBoxState.On : CheckBoxState.Off;
 			textOptionCheckBox.Toggled += (sender, e) =>
 			{
-				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__xxxx_____xxxxx__x_ = textOptionCheckBox.State == CheckBoxState.On;
+				_x_xx__xx__x_xxx___x_xx_.Settings._x__xxxx_____xxxxx__x_ = textOptionCheckBox.State == CheckBoxState.On;
 				UpdateFormat();
 			};
 			textOptionWidgets.Add(textHeader);
 			textOptionWidgets.Add(textOptionCheckBox);
 
 			outlineWidget = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_x_xx_x__xx_x___x_x(Ixlerio.__xx__xxxx_x_____xxxxxx.Default, true, out outlineView);
-			outlineView._xxx_xx__x___x_x_x____x.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___x_______x_____);
+			outlineView._xxx_xx__x___x_x_x____x.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_.Settings.__x___x_______x_____);
 			outlineView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxx____xx____x__xxx_ = Ixlerio.______x__xx___xxx______._xx_xx_____x_xx_xx_xxxx_.Rich;
 			outlineView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x.__x_x__xx_xx_xx_x_xx___ = true;
 			outlineView._xxx_xx__x___x_x_x____x.__xxx_xxxxx__x__xxx__x = true;
 			outlineView._xxx_xx__x___x_x_x____x.____xx_xxxx_____xx_xx___ = false;
-			outlineView._xxx_xx__x___x_x_x____x._x_xx__x_x_x_xx_x_x_xxx = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_x_____x__xx__x____x_x;
+			outlineView._xxx_xx__x___x_x_x____x._x_xx__x_x_x_xx_x_x_xxx = _x_xx__xx__x_xxx___x_xx_.Settings._x_x_____x__xx__x____x_x;
 			double previewWidth = 612 + 2 * Ixlerio.______x_xx____xxx_xx_x_.___xx_x_x_x____xx_xx_x_._xxxxxx__x__x____x_xxx;
 			outlineWidget.WidthRequest = previewWidth;
 			outlineWidget.HeightRequest = 600;
@@ -252,7 +252,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			zoomLabel.Text = ZoomText;
 
 			textWidget = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_x_xx_x__xx_x___x_x(Ixlerio.__xx__xxxx_x_____xxxxxx.Default, true, out textView);
-			textView._xxx_xx__x___x_x_x____x.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___x_______x_____);
+			textView._xxx_xx__x___x_x_x____x.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_.Settings.__x___x_______x_____);
 			textView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x._xxx____xx____x__xxx_ = Ixlerio.______x__xx___xxx______._xx_xx_____x_xx_xx_xxxx_.Plain;
 			textView._xxx_xx__x___x_x_x____x._x___x____x_xx__xx_xxx_x.__x_x__xx_xx_xx_x_xx___ = true;
 			textView._xxx_xx__x___x_x_x____x.__xxx_xxxxx__x__xxx__x = true;
@@ -277,7 +277,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		private void OnFormatSelectionChanged(object sender, EventArgs e)
 		{
-			_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_x_xx__x__xxxxx_x___ = (Ixlerio.__xx___xx_xx_x___x_____)formatList.SelectedItem;
+			_x_xx__xx__x_xxx___x_xx_.Settings._x_x_xx__x__xxxxx_x___ = (Ixlerio.__xx___xx_xx_x___x_____)formatList.SelectedItem;
 			UpdateFormat();
 		}
 
@@ -321,7 +321,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				case Ixlerio.__xx___xx_xx_x___x_____.Text:
 					showTextOptions = true;
 					string txt;
-					if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__xxxx_____xxxxx__x_)
+					if (_x_xx__xx__x_xxx___x_xx_.Settings._x__xxxx_____xxxxx__x_)
 					{
 						Ixlerio.______x__xx___xxx______._xxx_________x_x____xxx_ thNode, pNode;
 						outlineDocument.____xx___x_x_x_____x__xx(outlineDocument._xxxxx__x_x_xx_xx_, false, out thNode, out pNode);
@@ -389,7 +389,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					zoom = 140;
 				}
 				outlineView._xxx_xx__x___x_x_x____x._x_xx__x_x_x_xx_x_x_xxx = zoom;
-				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_x_____x__xx__x____x_x = zoom;
+				_x_xx__xx__x_xxx___x_xx_.Settings._x_x_____x__xx__x____x_x = zoom;
 				zoomLabel.Text = ZoomText;
 				OnZoomChanged();
 			});
@@ -404,13 +404,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			Guid targetId = default(Guid);
 			outlineDocument._xxxx_x_xx_____xxx_xxxx_();
 			outlineView._xxx_xx__x___x_x_x____x.___x_xxx_x__xxxxx__x__();
-			string separator = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx_x__xx_xxx___x_xxx_x ? Ixlerio.______x__xx___xxx______.__xx__xx_xxxxx_x_x_x_x__._x__xxx_xx_x_xxxx_xxx_xx : Unscramble("ÉÆß", "");
-			bool separateSections = !_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__x____x_xx___xxxxx_x_ && (SelectedFormat == Ixlerio.__xx___xx_xx_x___x_____.Pdf || SelectedFormat == Ixlerio.__xx___xx_xx_x___x_____.Html);
+			string separator = _x_xx__xx__x_xxx___x_xx_.Settings._xx_x__xx_xxx___x_xxx_x ? Ixlerio.______x__xx___xxx______.__xx__xx_xxxxx_x_x_x_x__._x__xxx_xx_x_xxxx_xxx_xx : Unscramble("ÉÆß", "");
+			bool separateSections = !_x_xx__xx__x_xxx___x_xx_.Settings._x__x____x_xx___xxxxx_x_ && (SelectedFormat == Ixlerio.__xx___xx_xx_x___x_____.Pdf || SelectedFormat == Ixlerio.__xx___xx_xx_x___x_____.Html);
 			bool previousWasEmpty = true;
 			StringBuilder content = new StringBuilder();
 			int index = 0;
 			_x_x_xx_xxxx__x___xx_xx_ contentExporter = null;
-			if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__xx_xxx_x_xx_xx______)
+			if (_x_xx__xx__x_xxx___x_xx_.Settings._x__xx_xxx_x_xx_xx______)
 			{
 				contentExporter = new _x_x_xx_xxxx__x___xx_xx_(brain, null, Ixlerio.______x__xx___xxx______._xx_xx_____x_xx_xx_xxxx_.Rich, Ixlerio.__xx__xxxx_x_____xxxxxx.Default, false, false, false);
 			}
@@ -430,14 +430,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				}
 				if (!previousWasEmpty)
 				{
-					if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x__xxx__xx_________xx_ || _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx_x__xx_xxx___x_xxx_x)
+					if (_x_xx__xx__x_xxx___x_xx_.Settings.__x__xxx__xx_________xx_ || _x_xx__xx__x_xxx___x_xx_.Settings._xx_x__xx_xxx___x_xxx_x)
 					{
 						content.Append(Unscramble("O", "ì \u001F\u0019\u00A0\"Ü~") + separator + Unscramble("\u0099\u0090", "´@)u2ÑMOþ\u007F"));
 					}
 				}
 				previousWasEmpty = true;
 				string notes;
-				if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__x_x_x_xxxx_xxx___x)
+				if (_x_xx__xx__x_xxx___x_xx_.Settings._x__x_x_x_xxxx_xxx___x)
 				{
 					WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought = brain.__xxx_x______xxx_x_x_x_x(thoughtId).Thought;
 					if (thought != null)
@@ -446,7 +446,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						previousWasEmpty = false;
 					}
 				}
-				if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.________xx____x_xxx_x_x)
+				if (_x_xx__xx__x_xxx___x_xx_.Settings.________xx____x_xxx_x_x)
 				{
 					WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xx_xxxx_x___x__x_x_xx__ thought = brain.__xxx_x______xxx_x_x_x_x(thoughtId).Thought;
 					if (thought.Label != null)
@@ -468,7 +468,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					}
 					previousWasEmpty = false;
 				}
-				if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__xx_xxx_x_xx_xx______)
+				if (_x_xx__xx__x_xxx___x_xx_.Settings._x__xx_xxx_x_xx_xx______)
 				{
 					contentExporter._____xx__xxx_x_x_xxxxx(thoughtId, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Html, false);
 					await contentExporter.__x__x_x__xx_x____x_x__x._____xxx____x_x_x__xxx__(thoughtId, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_.Html, false, false);
@@ -540,7 +540,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			FileDialogFilter filter = new FileDialogFilter(filterName, new string[] { Unscramble("ê", "o#7öe]ë\u0096e\u001D") + extension });
 			dialog.Filters.Add(filter);
 			dialog.ActiveFilter = filter;
-			if (dialog.Run(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x))
+			if (dialog.Run(DesktopMainWindow.Current))
 			{
 				string path = dialog.FileName;
 				if (!path.EndsWith(extension, StringComparison.InvariantCultureIgnoreCase))
@@ -549,7 +549,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				}
 				if (File.Exists(path) && WelreLio._____x__x__x__xxx_______._x_x_x_______x____x__xx.____x_x_xx___x_xxxx_xx_x(path) != WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__x_x_x_x_x_xxxx__x_x.Ok)
 				{
-					_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "r:\u0092Ôy\u0004"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("Af~c{KXeS$?a\u00104\u0008\u000E>\u0016ãìëñ", "¨\u008F-\u009CNÇÓÊ;ê·\u0089ã±§z\u009C"), new string[] { path }));
+					_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "r:\u0092Ôy\u0004"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("Af~c{KXeS$?a\u00104\u0008\u000E>\u0016ãìëñ", "¨\u008F-\u009CNÇÓÊ;ê·\u0089ã±§z\u009C"), new string[] { path }));
 				}
 				else
 				{
@@ -563,7 +563,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		private async Task ExportAsync(object format, string fileName, string title)
 		{
 			int unresolvedCount = 0;
-			if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.___x___xx_xxxxxxxxxx____)
+			if (_x_xx__xx__x_xxx___x_xx_.Settings.___x___xx_xxxxxxxxxx____)
 			{
 				string text = outlineDocument.__x_x_xxx_x__xx_x__xxx(outlineDocument._xxxxx__x_x_xx_xx_);
 				MatchCollection matches = Ixlerio.______x__xx___xxx______.__xx__xx_xxxxx_x_x_x_x__._x_xxxx_x_xxx_x__x___x_x.Matches(text);
@@ -601,7 +601,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 			if (unresolvedCount > 0)
 			{
-				_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("\u008C¦·±\u008B\u008CÜºsmnbx`DQL-\" !r%\u000B\u0018\u0014\u001AâÙûÜÇÝäßÑ°«»®¶\u008D\u008D£\u008Fi\u007F", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("Uq~JBS\u0015\u0001;56*\0(\u001C\u0019ôåêøé\u008AíÓÐ¬¢ª\u0081³¤\u008F\u0085¬hh{rtW}TZj4!'", "FôÃ\u0012k2\u0089·# \u0091/±í"), 1, new string[] { unresolvedCount.ToString(Unscramble("i\u001E", "AcË¶zÀÂyQ")), unresolvedCount.ToString(Unscramble("Ô\u0091", "\n\u0087²V\u00056{ñ")) }));
+				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("\u008C¦·±\u008B\u008CÜºsmnbx`DQL-\" !r%\u000B\u0018\u0014\u001AâÙûÜÇÝäßÑ°«»®¶\u008D\u008D£\u008Fi\u007F", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("Uq~JBS\u0015\u0001;56*\0(\u001C\u0019ôåêøé\u008AíÓÐ¬¢ª\u0081³¤\u008F\u0085¬hh{rtW}TZj4!'", "FôÃ\u0012k2\u0089·# \u0091/±í"), 1, new string[] { unresolvedCount.ToString(Unscramble("i\u001E", "AcË¶zÀÂyQ")), unresolvedCount.ToString(Unscramble("Ô\u0091", "\n\u0087²V\u00056{ñ")) }));
 			}
 			if (format is Ixlerio.__xx___xx_xx_x___x_____)
 			{
@@ -627,18 +627,18 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			Ixlerio.______x_xx____xxx_xx_x_._xxx_xxx__xx___x__xxxx exporter = Ixlerio.______x_xx____xxx_xx_x_._xxx_xxx__xx___x__xxxx._xx_xxxxx__x_x__x__x__(outlineDocument);
 			exporter._x_x__x_x_x_xx_xxxxxx___ = outlineView._xxx_xx__x___x_x_x____x._x_x__x_x_x_xx_xxxxxx___;
-			exporter.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___x_______x_____);
+			exporter.____xx______x_x_xx___x_x(viewStyle, _x_xx__xx__x_xxx___x_xx_.Settings.__x___x_______x_____);
 			WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ progress = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Unscramble("", "Rýl.o²\u0018\u0011ãj#§±y"), 0, false), brain.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Running, WelreLio._____x__x__x__xxx_______.NotificationPriority.Export);
-			_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progress);
-			exporter.__x__xx_x__xx_xx__x____(fileName, title, DesktopConstants.__xx_xx__x_________xxxx_, 612, 792, outlineView._xxx_xx__x___x_x_x____x._x_xx__x_x_x_xx_x_x_xxx, _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxx_xxx__xxx__xxx_xx_x, (int page, float fraction) =>
+			_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
+			exporter.__x__xx_x__xx_xx__x____(fileName, title, DesktopConstants.__xx_xx__x_________xxxx_, 612, 792, outlineView._xxx_xx__x___x_x_x____x._x_xx__x_x_x_xx_x_x_xxx, _x_xx__xx__x_xxx___x_xx_.Settings.__xxx_xxx__xxx__xxx_xx_x, (int page, float fraction) =>
 			{
 				progress.__xxxx___x_x__xx_____x_x = (int)(fraction * 100);
-				_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progress);
+				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
 				Console.WriteLine(Unscramble("", "") + string.Format("{0}", page) + Unscramble("", "z¶òA\u0005\u0003p`/r-2!") + (fraction * 100).ToString(Unscramble("¶1", "\u009EçM%M¬")) + Unscramble("ýö", ""));
 			}, () =>
 			{
 				progress._xxx___xx_xx_xxx___xx_xx = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Completed;
-				_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progress);
+				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
 				_xx_x_x______x____xx__.___xxxxxx_xxx__xxxx_x_x(fileName);
 			});
 		}

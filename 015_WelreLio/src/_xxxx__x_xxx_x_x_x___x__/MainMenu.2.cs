@@ -27,11 +27,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			foreach (__x___xx___x__x_xxxxx___ item in items)
 			{
 				//avoid double fixed links
-				if (items == __x_x___xx__xx_xxxxx__xx && _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.___x____x____xxxxx___xx_ == true)
+				if (items == __x_x___xx__xx_xxxxx__xx && _x_xx__xx__x_xxx___x_xx_.Settings.___x____x____xxxxx___xx_ == true)
 				{
 					if (item.__x___x____x_x____xx_xx_ != null)
 					{
-						if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x_x_x_xx___x___x_x__xx(item.__x___x____x_x____xx_xx_._x__xx_____x_____xx_x_x) == true)
+						if (_x_xx__xx__x_xxx___x_xx_.Settings.__x_x_x_xx___x___x_x__xx(item.__x___x____x_x____xx_xx_._x__xx_____x_____xx_x_x) == true)
 							continue;
 					}
 				}

@@ -80,7 +80,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 {
                     if (!_x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__)
                     {
-                        _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("UhDMjRT0\"=7N2\u001E\u0012\u000EâîôÌðößÛ", "@~fíøxG¸oÒ±5~Þ"), 0, false), _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("çÚÊÓø\u00A0¢¦°\u008F\u0089À¡\u0085tnaXNCzT[0\u0003?\u0008-\t", "¯«?\u0007\u0097RïG"), 0, false));
+                        _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("UhDMjRT0\"=7N2\u001E\u0012\u000EâîôÌðößÛ", "@~fíøxG¸oÒ±5~Þ"), 0, false), _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xx_x______xx__xx__x_xx("çÚÊÓø\u00A0¢¦°\u008F\u0089À¡\u0085tnaXNCzT[0\u0003?\u0008-\t", "¯«?\u0007\u0097RïG"), 0, false));
                         return;
                     }
 
@@ -330,7 +330,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private static bool _xxxxx__xx_x____xxxx_x_(KeyboardKey key, KeyboardKeyModifiers modifiers)
         {
-            if (DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x == null || DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x.___xxxx__xx____x____xxx == null)
+            if (DesktopMainWindow.Current == null || DesktopMainWindow.Current.___xxxx__xx____x____xxx == null)
             {
                 return false;
             }
@@ -373,7 +373,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             return false;
         }
 
-        public static TimeSpan __xxx_x__x_x_xx___xxxx__
+        public static TimeSpan IdleTime
         {
             get { return DateTime.UtcNow - __xxx_xxx_x__x__x____xxx; }
         }

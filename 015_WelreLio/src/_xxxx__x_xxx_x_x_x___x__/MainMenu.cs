@@ -9,7 +9,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static void _x_xx__xxx_x_xx_xxxx_()
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, __x_x___xx__xx_xxxxx__xx, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, __x_x___xx__xx_xxxxx__xx, DesktopMainWindow.Current, true, true);
             menu.Closed += delegate
             {
                 _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(50, () =>
@@ -21,7 +21,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     return false;
                 });
             };
-            menu.Popup(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x.Content);
+            menu.Popup(DesktopMainWindow.Current.Content);
         }
 
         public static void _xx___xx___x_xxxx_xx_x_()
@@ -81,7 +81,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
 
             menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, items, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, items, DesktopMainWindow.Current, true, true);
             menu.Closed += delegate
             {
                 _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(50, () =>
@@ -102,7 +102,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 if (EmbeddedHost.__x_x_xx__x_xx__xxxx == null)
                 {
-                    return DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x.Content;
+                    return DesktopMainWindow.Current.Content;
                 }
 
                 return EmbeddedHost.__x_x_xx__x_xx__xxxx.Content;
@@ -116,7 +116,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             DesktopMainWindow._x__x_x__x____xx__xxxxxx.__x_x_xxxxxxx__x_x__ = DesktopMainWindow._x__x_x__x____xx__xxxxxx.__x__xx_x____x____xxx_x;
             DesktopMainWindow._x__x_x__x____xx__xxxxxx._x_x___xxx_x___xxx_x_xxx = DesktopMainWindow._x__x_x__x____xx__xxxxxx._x_x_xxxx__xx_xx__xx__x_;
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, __x_xx_x_xxxxx_xxxxxx_xx, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, __x_xx_x_xxxxx_xxxxxx_xx, DesktopMainWindow.Current, true, true);
             menu.Closed += delegate
             {
                 _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(50, () =>
@@ -148,7 +148,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu __xx_xx____x__xx__xx_x(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, _x__xx_x_xxx__xxxxx_x__x, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, _x__xx_x_xxx__xxxxx_x__x, DesktopMainWindow.Current, true, true);
             ShowMenu(menu, parentItem);
             return menu;
         }
@@ -156,7 +156,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu _x_x_x_x__x_____x_____x_(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, __x_____x__x_xx__xxx_x_, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, __x_____x__x_xx__xxx_x_, DesktopMainWindow.Current, true, true);
             ShowMenu(menu, parentItem);
             return menu;
         }
@@ -164,7 +164,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu _x____xxx____xx_x__x__x_(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, _xxx_x_x_xx__x_______, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, _xxx_x_x_xx__x_______, DesktopMainWindow.Current, true, true);
             ShowMenu(menu, parentItem);
             return menu;
         }
@@ -172,7 +172,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu _x_x_xxx_x_xxx_xxxx_xx_(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, _x_xxxxx_x_xxxxx_xxx_x_x, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, _x_xxxxx_x_xxxxx_xxx_x_x, DesktopMainWindow.Current, true, true);
             ShowMenu(menu, parentItem);
             return menu;
         }
@@ -180,7 +180,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu _xx_x_x_xxx__xxxx_xxx___(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, _xxx_xxxxx___x__xxx, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, _xxx_xxxxx___x__xxx, DesktopMainWindow.Current, true, true);
             ShowMenu(menu, parentItem);
             return menu;
         }
@@ -188,7 +188,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu _xx_xxx__x_xxx_____xxxxx(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, ___x_xxxxxx_xxxxxx___x, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, ___x_xxxxxx_xxxxxx___x, DesktopMainWindow.Current, true, true);
             ShowMenu(menu, parentItem);
             return menu;
         }
@@ -203,7 +203,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu _x_xx_xxxxx__xxxx_xx__x_()
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, _x_xx_xxxx_xx_xx_x_x_x_, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, _x_xx_xxxx_xx_xx_x_x_x_, DesktopMainWindow.Current, true, true);
             menu.Closed += delegate
             {
                 _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(50, () =>
@@ -222,7 +222,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu __x_xxx______xxx____x_x(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, ____xxxx__x______x_xxx, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, ____xxxx__x______x_xxx, DesktopMainWindow.Current, true, true);
             menu.Closed += delegate
             {
                 _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(50, () =>
@@ -241,7 +241,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu _x_x__xx_x_x__x___x___x_(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, _xx_x__xx__xxxxx_xx__xx_, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, _xx_x__xx__xxxxx_xx__xx_, DesktopMainWindow.Current, true, true);
             ShowMenu(menu, parentItem);
             return menu;
         }
@@ -249,7 +249,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static void _x___x_xx_xx_xx_xx___x_()
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, _xx___xx_x_x__xx_x__x_xx, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, _xx___xx_x_x__xx_x__x_xx, DesktopMainWindow.Current, true, true);
             menu.Popup(PopupAnchor);
         }
 
@@ -259,7 +259,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             List<__x___xx___x__x_xxxxx___> items = filterItems
                 ? _x_x_xx__x_x____xxx_xx_x.Where(item => item.____xx___xxxx___xx_xx___ != __xx_x______xx__xx__x_xx("", "&m¼d\u001C\u0001eÝ")).ToList()
                 : _x_x_xx__x_x____xxx_xx_x;
-            _xx_xxxx_xx_____xxx_xx_(null, menu, items, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, items, DesktopMainWindow.Current, true, true);
             ShowMenu(menu, parentItem);
             return menu;
         }
@@ -267,7 +267,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static void __xxx__xx______xxx_xxx_x(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, _x__xxxxx__x___x_xx_x_x_, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, _x__xxxxx__x___x_xx_x_x_, DesktopMainWindow.Current, true, true);
             if (parentItem != null)
             {
                 TitleBarLayoutHelper.___x__xxx_xxx___xxxx__(menu, parentItem);
@@ -281,7 +281,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static void ___xx__xx_x__x__x_xxx_xx(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, ____xxxx___x_xxxxxxx, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, ____xxxx___x_xxxxxxx, DesktopMainWindow.Current, true, true);
             if (parentItem != null)
             {
                 TitleBarLayoutHelper.___x__xxx_xxx___xxxx__(menu, parentItem);
@@ -295,7 +295,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu _xxx_x_x_x_____x_x_x_(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, _xxxxxxx_xx_x___xx__xx__, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, _xxxxxxx_xx_x___xx__xx__, DesktopMainWindow.Current, true, true);
             ShowMenu(menu, parentItem);
             return menu;
         }
@@ -303,7 +303,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu __x_x___x____xx_x___x_xx(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, __xxxxx__xxxx_xx__x_x___, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, __xxxxx__xxxx_xx__x_x___, DesktopMainWindow.Current, true, true);
             ShowMenu(menu, parentItem);
             return menu;
         }
@@ -324,7 +324,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 flag = false;
             }
 
-            _xx_xxxx_xx_____xxx_xx_(null, menu, __xxxxx__xxxx_xx__x_x___, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, flag);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, __xxxxx__xxxx_xx__x_x___, DesktopMainWindow.Current, true, flag);
             menu.Popup(parentItem, x, y);
             return menu;
         }
@@ -332,7 +332,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu __x___xx__xxxx__xxx_x(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, _x_x_x_x_x____xx_x_x_xxx, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, _x_x_x_x_x____xx_x_x_xxx, DesktopMainWindow.Current, true, true);
             ShowMenu(menu, parentItem);
             return menu;
         }
@@ -340,7 +340,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu _____x_x__x__x__x_x___x_(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, ___x____x_x__xx_xx_____x, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, ___x____x_x__xx_xx_____x, DesktopMainWindow.Current, true, true);
             ShowMenu(menu, parentItem);
             return menu;
         }
@@ -348,7 +348,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu ___xx_xxx___xxxxx_x_x_xx(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, ___x_xx__x_xxxxxxxx___xx, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, ___x_xx__x_xxxxxxxx___xx, DesktopMainWindow.Current, true, true);
             ShowMenu(menu, parentItem);
             return menu;
         }
@@ -356,7 +356,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu __x_xx__xxx__xxxx____x__(Xwt.Widget parentItem, double x, double y)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, _x____xxxxxxxx_xx___x_x, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, _x____xxxxxxxx_xx___x_x, DesktopMainWindow.Current, true, true);
             menu.Popup(parentItem, x, y);
             return menu;
         }
@@ -364,7 +364,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu ___x__xx_xx__xx_xxx____(Xwt.Widget parentItem, double x, double y)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, ________xx__xxx__x_x_x__, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, ________xx__xxx__x_x_x__, DesktopMainWindow.Current, true, true);
             menu.Popup(parentItem, x, y);
             return menu;
         }
@@ -372,7 +372,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu _x_xx__x__xx_xx__xx_____(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, ___x__xxx_x_xxxx_x_xx, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, ___x__xxx_x_xxxx_x_xx, DesktopMainWindow.Current, true, true);
             ShowMenu(menu, parentItem);
             return menu;
         }
@@ -380,7 +380,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public static Xwt.Menu _x_xx_xx______x_x_x__x_x(Xwt.Widget parentItem)
         {
             Xwt.Menu menu = __xxx_x__xx_x_xxxx_x_xxx();
-            _xx_xxxx_xx_____xxx_xx_(null, menu, __x_______x_x__xx_x____x, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x, true, true);
+            _xx_xxxx_xx_____xxx_xx_(null, menu, __x_______x_x__xx_x____x, DesktopMainWindow.Current, true, true);
             ShowMenu(menu, parentItem);
             return menu;
         }

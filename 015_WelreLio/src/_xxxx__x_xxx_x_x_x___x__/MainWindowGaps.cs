@@ -94,58 +94,58 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     public static partial class _x_xx__xx__x_xxx___x_xx_
     {
         /// <summary>App.ActiveUserId: the user of the tab in front (nobody signed in: none).</summary>
-        public static Guid _xxxx___x_x_x_xx___x__x { get; set; }
-        public static MainWindowDialogs __xx__x_x___xxx_xx_xx___ { get; } = new MainWindowDialogs();
+        public static Guid ActiveUserId { get; set; }
+        public static MainWindowDialogs Dialogs { get; } = new MainWindowDialogs();
         public static AccountBrains _x_x_xx___x_xx_xxxx_x__x { get; } = new AccountBrains();
         public static BrainSync _x__xxx_x__x____x_x__x { get; } = new BrainSync();
-        public static WindowSettings _x___xxxxxxx_x__xxx_xxx { get; } = new WindowSettings();
+        public static WindowSettings Settings { get; } = new WindowSettings();
         public static UpdateCheck _xx____x__xx__x__xx__xxx { get; } = new UpdateCheck();
         public static BrainService __xx___xxxx__xxx__x_ { get; } = new BrainService();
         public static AvatarCache _xx_x_xxxx____xx_x__xx_x { get; } = new AvatarCache();
 
         /// <summary>App.PopupWindow: the popup open over the window (the tab selector closes it on a tab change).</summary>
-        public static Xwt.WindowFrame _x_x__x_xxx____xxx_xx__ { get; set; }
+        public static Xwt.WindowFrame PopupWindow { get; set; }
 
         /// <summary>App.IsQuitting: the program is ending.</summary>
-        public static bool _x______xx_x_xxxx____x { get; set; }
+        public static bool IsQuitting { get; set; }
 
         /// <summary>A version given on the command line that the version checks use instead of the program's own: none.</summary>
-        public static bool ______xx__x__x___x__x___ => __x_x__xxxxx______xxx_xx != null;
-        public static string __x_x__xxxxx______xxx_xx { get; set; }
+        public static bool HasVersionOverride => VersionOverride != null;
+        public static string VersionOverride { get; set; }
 
         /// <summary>App.Quit: ends the program (the start's exit: DesktopApp.ExitApplication).</summary>
-        public static bool _xxx_xx_x_x____x_x____(bool resetSession, bool cleanExit, bool saveBrains, bool saveSettings, bool saveSession)
+        public static bool Quit(bool resetSession, bool cleanExit, bool saveBrains, bool saveSettings, bool saveSession)
         {
-            _x______xx_x_xxxx____x = true;
+            IsQuitting = true;
             return WelreLio.Desktop.DesktopApp.ExitApplication(resetSession, cleanExit, saveBrains, saveSettings, saveSession);
         }
 
         /// <summary>Quits after the unsupported-system message (the argument says whether the session is kept).</summary>
-        public static void ___xx_____x__xxxx_xx__x(bool saveSession) => _xxx_xx_x_x____x_x____(false, true, true, true, saveSession);
+        public static void ___xx_____x__xxxx_xx__x(bool saveSession) => Quit(false, true, true, true, saveSession);
     }
 
     /// <summary>App.Dialogs: messages and questions over the window in front.</summary>
     public class MainWindowDialogs
     {
         /// <summary>ShowMessage: a message with one button.</summary>
-        public void _____x___xxx__xxx_x__xx_(string title, string message) => _xx_x_x_xx_xxxx___xxx_x(title, message, new[] { Xwt.Command.Ok.Label });
+        public void ShowMessage(string title, string message) => Ask(title, message, new[] { Xwt.Command.Ok.Label });
 
         /// <summary>Ask: the buttons' texts; the one chosen comes back.</summary>
-        public string _xx_x_x_xx_xxxx___xxx_x(string title, string message, string[] buttons)
+        public string Ask(string title, string message, string[] buttons)
         {
             using (var dialog = new WelreLio._xx__xxx_x__x__xxx_xx_xx._x___x_xx_x_xxxxx_xx_xx())
             {
                 dialog.Title = title;
                 dialog.Content = new Xwt.Label(message) { Margin = 10, Wrap = Xwt.WrapMode.Word, WidthRequest = 500 };
                 dialog.___x__x___x_x_xx__x__(buttons[0], buttons.Skip(1).ToArray());
-                return dialog.RunModal(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x);
+                return dialog.RunModal(DesktopMainWindow.Current);
             }
         }
 
         /// <summary>ShowNotification: the notifications shown, newest last.</summary>
         public List<WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_> Notifications { get; } = new List<WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_>();
 
-        public void _xxx_x_x_x_xx_xxxx___xxx(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ notification) => Notifications.Add(notification);
+        public void ShowNotification(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ notification) => Notifications.Add(notification);
     }
 
     /// <summary>App.Brains: the accounts and their brains. Sign-in is not rebuilt: the one account is the cloud account's,
@@ -160,7 +160,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public List<BrainInfo> _xx_x_xxx__xx_xxxx__xx_(Guid userId, bool includeShared, bool includeArchived, bool includePending) => new List<BrainInfo>();
 
-        public void _x___x__xxxxxxxx_xx__x(Guid userId, Guid brainId, out string minVersion, out string requiredVersion)
+        public void GetRequiredVersions(Guid userId, Guid brainId, out string minVersion, out string requiredVersion)
         {
             minVersion = null;
             requiredVersion = null;
@@ -256,36 +256,36 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
     {
         public TabContent(Guid userId, bool isRoot, bool isDefault)
         {
-            __x___xx__x_xxxx____xx = userId;
-            _xx__x__xxxx___x_xx_x___ = isRoot;
+            UserId = userId;
+            IsRoot = isRoot;
         }
 
         /// <summary>UserId: the user whose brains the tab shows.</summary>
-        public Guid __x___xx__x_xxxx____xx { get; private set; }
+        public Guid UserId { get; private set; }
 
         /// <summary>The root tab of the window (the tab selector keeps the window open on it).</summary>
-        public bool _xx__x__xxxx___x_xx_x___ { get; }
+        public bool IsRoot { get; }
 
         /// <summary>BrainView: the view of the brain the tab opened; none in a brain-list tab.</summary>
-        public WelreLio.BrainView _xxx________x__x_xx__x { get; private set; }
+        public WelreLio.BrainView BrainView { get; private set; }
 
         public DialogView __x_x__xx_xxx____xxxxx_x => null;
 
         public TabSearchPanel _x____x___x___x_xxx_____ => null;
 
         /// <summary>IsLoaded: the tab's content was loaded.</summary>
-        public bool _x_____x_x_x_x__xx__x___ { get; private set; }
+        public bool IsLoaded { get; private set; }
 
         /// <summary>Load.</summary>
-        public void ____x__xxx__x__xxx__() => _x_____x_x_x_x__xx__x___ = true;
+        public void Load() => IsLoaded = true;
 
         /// <summary>InitializeInbox: the user's inbox (a brain-list tab of that user).</summary>
-        public void ___xxxxxxx__xxxxxxx_x_x(Guid userId) => __x___xx__x_xxxx____xx = userId;
+        public void InitializeInbox(Guid userId) => UserId = userId;
 
         /// <summary>Initialize: the brain the tab shows, with the map state saved for it.</summary>
-        public void __xx_x_xx___xx_xx___x(BrainInfo brain, WelreLio.Client.Plex.PlexPersistentUserState userState)
+        public void Initialize(BrainInfo brain, WelreLio.Client.Plex.PlexPersistentUserState userState)
         {
-            _xxx________x__x_xx__x = new WelreLio.BrainView
+            BrainView = new WelreLio.BrainView
             {
                 __xx__xxxx__x_x_x__x__ = new WelreLio.Core.Brain { Id = brain.____xxx______x_xx______x, Name = brain.Name, UserId = brain._x_x_xxxx__xxxxx_x__xxx },
                 PlexState = userState,
@@ -293,28 +293,28 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         }
 
         /// <summary>OpenBrain: shows the brain in this tab.</summary>
-        public void _xxx__x__xxx_xxx_x_____(BrainInfo brain)
+        public void OpenBrain(BrainInfo brain)
         {
-            __xx_x_xx___xx_xx___x(brain, null);
-            ____x__xxx__x__xxx__();
-            _xxxxxxxx_xx_xxxxx_xx();
+            Initialize(brain, null);
+            Load();
+            Attach();
         }
 
         /// <summary>OpenSignedInUser: the tab shows the brains of the user just signed in.</summary>
-        public void _x_xxxx__xx___x_x_x__(Guid userId) => __x___xx__x_xxxx____xx = userId;
+        public void OpenSignedInUser(Guid userId) => UserId = userId;
 
         /// <summary>Attach: the tab came to the front; its brain becomes the brain in front (App.Brain), which the
         /// commands act on.</summary>
-        public void _xxxxxxxx_xx_xxxxx_xx()
+        public void Attach()
         {
-            if (_xxx________x__x_xx__x != null)
-                WelreLio.App.Brain = _xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__;
+            if (BrainView != null)
+                WelreLio.App.Brain = BrainView.__xx__xxxx__x_x_x__x__;
         }
 
         /// <summary>Closes the content: its brain is no longer the brain in front.</summary>
         public void __x_x__x_xx_x___x___x()
         {
-            if (_xxx________x__x_xx__x != null && WelreLio.App.Brain == _xxx________x__x_xx__x.__xx__xxxx__x_x_x__x__)
+            if (BrainView != null && WelreLio.App.Brain == BrainView.__xx__xxxx__x_x_x__x__)
                 WelreLio.App.Brain = null;
         }
     }
@@ -403,7 +403,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public static T _xx__xxx____xxx_x_xx__x_<T>() where T : WelreLio.Desktop.Commands.AppCommand => WelreLio.Desktop.CommandManager.Get<T>();
 
-        public static TimeSpan __xxx_x__x_x_xx___xxxx__ => DateTime.UtcNow - lastActivity;
+        public static TimeSpan IdleTime => DateTime.UtcNow - lastActivity;
 
         /// <summary>UpdateFor (the main partial, not built yet, rebuilds the menu for the window): the window in front.</summary>
         public static DesktopMainWindow MenuWindow { get; private set; }
@@ -423,14 +423,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         public static List<Xwt.Rectangle> SavedWindows { get; } = new List<Xwt.Rectangle>();
 
-        public static void _xx__x__xx_xx_x__x_xxxx_() => IsSavePending = true;
+        public static void ScheduleSave() => IsSavePending = true;
 
         /// <summary>GetTabState: the saved state of a tab (its user, its brain and the layout of its brain view).</summary>
-        public static WelreLio.BrainTabState ___x_xxx_x_xxx_xxx_x_xx(TabItem tab)
+        public static WelreLio.BrainTabState GetTabState(TabItem tab)
         {
             var content = tab._____xxxxxx___xx_xxx__ as TabContent;
-            var state = new WelreLio.BrainTabState { TabTitle = tab.Title, UserId = content?.__x___xx__x_xxxx____xx ?? Guid.Empty, SelectBrain = content?._xxx________x__x_xx__x == null };
-            WelreLio.BrainView view = content?._xxx________x__x_xx__x;
+            var state = new WelreLio.BrainTabState { TabTitle = tab.Title, UserId = content?.UserId ?? Guid.Empty, SelectBrain = content?.BrainView == null };
+            WelreLio.BrainView view = content?.BrainView;
             if (view != null)
             {
                 state.BrainId = view.__xx__xxxx__x_x_x__x__.Id;

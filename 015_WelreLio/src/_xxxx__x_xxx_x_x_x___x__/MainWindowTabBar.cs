@@ -174,7 +174,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             tab._____xx_x_xxxxx_xx__ = this;
             ResetTabWidth();
             _x__x_xx__x_xxxx_x__xx__();
-            WindowSession._xx__x__xx_xx_x__x_xxxx_();
+            WindowSession.ScheduleSave();
         }
 
         private void ResetTabWidth()

@@ -46,7 +46,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 tabStrip.ButtonReleased += (sender, e) =>
                 {
-                    mainWindow.__xx_xxx___xx_xxxxxxx_();
+                    mainWindow.KeepOnScreen();
                 };
             }
 
@@ -155,7 +155,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     {
                         if (!keepWindowOpen)
                         {
-                            _x__x_x__xx___xx_x(mainWindow.__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, false), true);
+                            _x__x_x__xx___xx_x(mainWindow.OpenTab(_x_xx__xx__x_xxx___x_xx_.ActiveUserId, false), true);
                         }
                         else
                         {
@@ -185,7 +185,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private bool IsPrimaryContent(TabItem tab)
         {
-            return ((TabContent) tab._____xxxxxx___xx_xxx__)._xx__x__xxxx___x_xx_x___;
+            return ((TabContent) tab._____xxxxxx___xx_xxx__).IsRoot;
         }
 
         public void _xx_xx___x___x_xxxx_x_xx(TabItem tab)
@@ -217,10 +217,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 return;
             }
 
-            if (_x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__ != null)
+            if (_x_xx__xx__x_xxx___x_xx_.PopupWindow != null)
             {
-                _x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__.Close();
-                _x_xx__xx__x_xxx___x_xx_._x_x__x_xxx____xxx_xx__ = null;
+                _x_xx__xx__x_xxx___x_xx_.PopupWindow.Close();
+                _x_xx__xx__x_xxx___x_xx_.PopupWindow = null;
             }
 
             TabItem previousTab = null;
@@ -245,13 +245,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 if (content != null)
                 {
-                    if (content._xxx________x__x_xx__x != null)
+                    if (content.BrainView != null)
                     {
-                        hiddenWidgets.Add(content._xxx________x__x_xx__x.__xx_xxx____x_xx_x_x__x_);
+                        hiddenWidgets.Add(content.BrainView.__xx_xxx____x_xx_x_x__x_);
                         
-                        hiddenWidgets.Add(content._xxx________x__x_xx__x.__x_x_x_x__x_x_xx_xx_xxx);
+                        hiddenWidgets.Add(content.BrainView.__x_x_x_x__x_x_xx_xx_xxx);
                         
-                        hiddenWidgets.Add(content._xxx________x__x_xx__x._xxx__xxxxx_xxx___x_x__x);
+                        hiddenWidgets.Add(content.BrainView._xxx__xxxxx_xxx___x_x__x);
                     }
 
                     if (content.__x_x__xx_xxx____xxxxx_x != null)
@@ -287,9 +287,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     FocusContent(content);
                 }
 
-                if (!content.__x___xx__x_xxxx____xx.Equals(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x))
+                if (!content.UserId.Equals(_x_xx__xx__x_xxx___x_xx_.ActiveUserId))
                 {
-                    _x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x = content.__x___xx__x_xxxx____xx;
+                    _x_xx__xx__x_xxx___x_xx_.ActiveUserId = content.UserId;
 
                     ((DesktopMainWindow)ParentWindow)._xxx_____xxxx__xx_xx__.QueueDraw();
                 }
@@ -301,15 +301,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             if (content != null)
             {
-                content._xxxxxxxx_xx_xxxxx_xx();
+                content.Attach();
 
                 if (content.__x_x__xx_xxx____xxxxx_x != null)
                 {
                     content.__x_x__xx_xxx____xxxxx_x._xxxxx___xx_x__x___x___.__x_xx___x_x_x_xxx___x();
                 }
-                else if (content._xxx________x__x_xx__x != null)
+                else if (content.BrainView != null)
                 {
-                    content._xxx________x__x_xx__x._x____xx_x______xx_x_x_x.__x_xx___x_x_x_xxx___x();
+                    content.BrainView._x____xx_x______xx_x_x_x.__x_xx___x_x_x_xxx___x();
                 }
             }
 
@@ -320,17 +320,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             if (previousTab != null)
             {
-                (previousTab._____xxxxxx___xx_xxx__ as TabContent)._xxxxxxxx_xx_xxxxx_xx();
+                (previousTab._____xxxxxx___xx_xxx__ as TabContent).Attach();
             }
 
-            WindowSession._xx__x__xx_xx_x__x_xxxx_();
+            WindowSession.ScheduleSave();
         }
 
         private static void FocusContent(TabContent content)
         {
-            if (content._xxx________x__x_xx__x != null)
+            if (content.BrainView != null)
             {
-                content._xxx________x__x_xx__x.__xx_xxx____x_xx_x_x__x_.SetFocus();
+                content.BrainView.__xx_xxx____x_xx_x_x__x_.SetFocus();
             }
             else if (content.__x_x__xx_xxx____xxxxx_x != null)
             {

@@ -17,7 +17,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			var urlHeader = new ______x_x_xxx______x__x(urlHeaderText);
 			headerBox.PackStart(nameHeader);
 			headerBox.PackStart(urlHeader);
-			FillRows(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xx____xx_x__xx__x__xxx);
+			FillRows(_x_xx__xx__x_xxx___x_xx_.Settings.__xx____xx_x__xx__x__xxx);
 			buttonsBox = new HBox();
 			var addButton = new _xxx___x__xx_xx_xxxxx_xx(addButtonText);
 			if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_) owner.__x__xxx_x__x____x__x__(addButton);
@@ -151,7 +151,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					if (j != 0) message += Decode("óÆ", "");
 					message += invalidNames[j];
 				}
-				_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ""), 0, false), message);
+				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", ""), 0, false), message);
 				valid = false;
 			}
 			if (valid) {
@@ -165,7 +165,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						entries.Add(new WelreLio._xx_x_____x___x._xxx____xxxx_x__xx_x____(name, url));
 					}
 				}
-				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xx____xx_x__xx__x__xxx = entries;
+				_x_xx__xx__x_xxx___x_xx_.Settings.__xx____xx_x__xx__x__xxx = entries;
 				owner.__xxx_xxx__x_xxx_x__();
 				Close();
 			}

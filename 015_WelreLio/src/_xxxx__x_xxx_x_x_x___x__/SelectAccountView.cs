@@ -53,7 +53,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         private _x_x_xx_xxxx__x___xx_xx_ application = DesktopMainWindow.___x___xxxxxx_x_xxx_xx__._xxx__xxxxx_xxx___x_x__x;
         private __xx_xx_x__x_xxx_xx_ schemeStore = new __xx_xx_x__x_xxx_xx_();
         private int settingsLine = 1;
-        protected readonly ___x____xx_____x_____x_x alerts = _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___;
+        protected readonly ___x____xx_____x_____x_x alerts = _x_xx__xx__x_xxx___x_xx_.Dialogs;
         protected static readonly ILogger Log = __x__xx_x_xxxx__x_x_x__x.GetLogger(Decode("~Y]}4,=5L-\u0015\u0004\u0015ñãã´ïÇÛÓÎ\u0090£·´\u0085£\u0087\u0094\u0090kl", "qÍýì\u0080[Ñ"));
 
         public SelectAccountView(__xxx_x_x_xx___xxxx_x_x configuration)
@@ -800,7 +800,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             }
             catch(Exception e)
             {
-                alerts._____x___xxx__xxx_x__xx_(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(" \u0002\u0013\u0015ïà\u00A0ÁýÁÆÔì×£\u00A0±õ«\u0084\u0080\u0098\u008Cr]uiQL`EQ' 67", "*Ø)8Ë\u00AD¾wn"), 0, false), __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("¿jk}wx\u0008yUY.,\u0004?;\u0008\t]3ìøàäéôÊÀÊ¥\u0097¼º¾\u008F\u008F\u009C", "\u0082ßQH"), 1, false));
+                alerts.ShowMessage(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode(" \u0002\u0013\u0015ïà\u00A0ÁýÁÆÔì×£\u00A0±õ«\u0084\u0080\u0098\u008Cr]uiQL`EQ' 67", "*Ø)8Ë\u00AD¾wn"), 0, false), __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("¿jk}wx\u0008yUY.,\u0004?;\u0008\t]3ìøàäéôÊÀÊ¥\u0097¼º¾\u008F\u008F\u009C", "\u0082ßQH"), 1, false));
                 Log.__x__x__xx__x_xx_x_xx_x_(__x__x____x__x___x___x.__x_xx_xx_xxx_x_xxxx_x_x(Decode("", "") + string.Format("{0}", e) + Decode("ô+ 9\u0011", "¹Ú\u000F[_\u0014ØÝ") + code, Array.Empty<object>()), 686);
             }
             if(scheme != null)

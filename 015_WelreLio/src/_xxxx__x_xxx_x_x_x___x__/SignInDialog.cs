@@ -384,7 +384,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		protected override bool OnCloseRequested()
 		{
-			if (this._x__x__xx_x_xxxxxx__xx__ && _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u0011,\0\t6\u001Eèüæùó\u008AíÀÜ¥\u0093¼¼½\u008F¸\u0094\u0089un|pooEVQQ", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u00A0\u009F\u0091\u009EFnxlvIC\u001A}0,5\u0003,\u000C\r\u001F(äùúÿïÁØþÖ§®\u00A0", "bè\u0003\u0098`_X"), 1, false), new string[]
+			if (this._x__x__xx_x_xxxxxx__xx__ && _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u0011,\0\t6\u001Eèüæùó\u008AíÀÜ¥\u0093¼¼½\u008F¸\u0094\u0089un|pooEVQQ", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\u00A0\u009F\u0091\u009EFnxlvIC\u001A}0,5\u0003,\u000C\r\u001F(äùúÿïÁØþÖ§®\u00A0", "bè\u0003\u0098`_X"), 1, false), new string[]
 			{
 				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", "UÀrþ\u0080'F¤aÊ"), 0, false),
 				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("ÏâòûàÈÚÎ¨§¡ø\u008E\u008F\u0082\u0082\u00ADsanz", "Ò¼a\u0098×ë1"), 0, false)
@@ -396,8 +396,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				this._closing = true;
 			}
-			_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___x__xx__xx__xxxxx_x = true;
-			if (DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x == null)
+			_x_xx__xx__x_xxx___x_xx_.Settings.__x___x__xx__xx__xxxxx_x = true;
+			if (DesktopMainWindow.Current == null)
 			{
 				DesktopMainWindow.___x__x__x_x__x_x__xx___(default(System.Nullable<System.Guid>)).Show();
 			}

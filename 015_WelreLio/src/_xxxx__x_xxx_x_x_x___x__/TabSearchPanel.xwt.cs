@@ -38,7 +38,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 ______x_xxx_x_xx_x_x__x_ = _x_xxx_xx___xxxx__x__xx_.____x_x____x____x__xx___.__xxx_xxx___xxx_x__x_xx,
                 __xxx_xx_x__x____x__xxx_ = false,
                 _x__xxx_xxxxxxx_x__xx_xx = false
-            }; _ = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxxx___xx_x___xx_x_____;
+            }; _ = _x_xx__xx__x_xxx___x_xx_.Settings._xxxx___xx_x___xx_x_____;
             _formatter._xx_xxxxx_xx_x_xx__x__ = 375;
             _formatter.____xx____x_x___xx___xx_ = 200;
             _formatter._x____x__x_x__x____x = 200;

@@ -203,11 +203,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void ___xxxx_xxxxx___xxxxxx_()
 		{
-			if (!DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x._xxxx_x_x_xx_xx__x__xx.HasValue)
+			if (!DesktopMainWindow.Current._xxxx_x_x_xx_xx__x__xx.HasValue)
 			{
 				return;
 			}
-			AccountPopup popup = new AccountPopup(this, DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x._xxxx_x_x_xx_xx__x__xx.Value);
+			AccountPopup popup = new AccountPopup(this, DesktopMainWindow.Current._xxxx_x_x_xx_xx__x__xx.Value);
 			Rectangle monitorBounds = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__xx_xx_x______x_xx_x_(this);
 			Point point = new Point(monitorBounds.Right - popup.Width, monitorBounds.Top + __x_x_x_xxx_xx____xx___);
 			popup.Location = point;

@@ -44,7 +44,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public _xx_xx_x_xxx_xxxxxxxxxx __x__x_x__x__xxx_xxxxxxx { get; private set; }
 
 
-        public _xx_xx_x____xx______xxx_ _x___x____x_xxxx_x_x__x { get { return _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx; } }
+        public _xx_xx_x____xx______xxx_ _x___x____x_xxxx_x_x__x { get { return _x_xx__xx__x_xxx___x_xx_.Settings; } }
         public ___x_x_xxx__xxx___xx_xx_(_xx_xx_x_xxx_xxxxxxxxxx __xx_xxx_xxxx__x____xxxx, _x___xxx_xxx_x_xx_x___xx __x_x_xxx____x_xx__xx_x_)
         {
 
@@ -226,12 +226,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 _x_x_x_xx_x_x_x__x_____ = value;
 
-                if(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxx__xxxxx__x_xxx_xx) {
+                if(_x_xx__xx__x_xxx___x_xx_.Settings.__xxx__xxxxx__x_xxx_xx) {
                     ____x_x___xxxx___x__x_x_.__xxx_xxxxx__x__xxx__x = true;
                 } else {
-                    ____x_x___xxxx___x__x_x_.__xxx_xxxxx__x__xxx__x = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x____x_x_xx_xxx____x__ ? _x_x_x_xx_x_x_x__x_____ : false;
+                    ____x_x___xxxx___x__x_x_.__xxx_xxxxx__x__xxx__x = _x_xx__xx__x_xxx___x_xx_.Settings.__x____x_x_xx_xxx____x__ ? _x_x_x_xx_x_x_x__x_____ : false;
                }
-        ____x_x___xxxx___x__x_x_.____xx_xxxx_____xx_xx___ = !_x_x_x_xx_x_x_x__x_____ && _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxxxx__x___x_xxxx__xxx;
+        ____x_x___xxxx___x__x_x_.____xx_xxxx_____xx_xx___ = !_x_x_x_xx_x_x_x__x_____ && _x_xx__xx__x_xxx___x_xx_.Settings.__xxxxx__x___x_xxxx__xxx;
             }
         }
 
@@ -276,17 +276,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             printer.____xx______x_x_xx___x_x(____x_x___xxxx___x__x_x_.__x__x___x______xx_x, __x__x_____x____xxxx_xx_);
             WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ _xx__x__xx____x_x___xx_x = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xxx_x__xx__xxxx___x_xx("", "±fOêwZ"), 0, false), __x__x_x__x__xxx_xxxxxxx.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Running, WelreLio._____x__x__x__xxx_______.NotificationPriority.Export);
 
-            _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(_xx__x__xx____x_x___xx_x);
+            _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(_xx__x__xx____x_x___xx_x);
 
             printer.__x__xx_x__xx_xx__x____(__xxx_xx__xx___xxx__x__, _xxxx_x__xxx_____xx_x_x_, DesktopConstants.__xx_xx__x_________xxxx_, 612, 792, 75, false, (page, fraction) =>
             {
                 _xx__x__xx____x_x___xx_x.__xxxx___x_x__xx_____x_x = (int)(fraction * 100f);
-                _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(_xx__x__xx____x_x___xx_x);
+                _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(_xx__x__xx____x_x___xx_x);
                 Console.WriteLine(__xxx_x__xx__xxxx___x_xx("", "»\u000BC\u009ChÍ\u0013X") + string.Format("{0}", page) + __xxx_x__xx__xxxx___x_xx("", "Ì\u00ADúk¿åÞ") + (fraction * 100f).ToString(__xxx_x__xx__xxxx___x_xx("Ä\u00A0", "w¼ëjòï\u008AÅ\u008D")) + __xxx_x__xx__xxxx___x_xx("ûÌ", ":~s²2_\u001BO(Vô£"));
             }, () =>
             {
                 _xx__x__xx____x_x___xx_x._xxx___xx_xx_xxx___xx_xx = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Completed;
-                _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(_xx__x__xx____x_x___xx_x);
+                _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(_xx__x__xx____x_x___xx_x);
                 ___xxxxxx_____xxx_x__x_?.Invoke();
             });
         }

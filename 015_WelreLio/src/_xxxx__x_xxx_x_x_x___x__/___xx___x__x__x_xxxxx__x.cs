@@ -91,7 +91,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		private int pageSize = 5;
 		private Label statusLabel;
 		private ThoughtAccessType accessType = ThoughtAccessType.All;
-		private ReportSortOrder sortOrder = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_x__x_x__xxxx_xx_xxxx_;
+		private ReportSortOrder sortOrder = _x_xx__xx__x_xxx___x_xx_.Settings._x_x__x_x__xxxx_xx_xxxx_;
 
 		private ReportKind reportType;
 
@@ -119,7 +119,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					return;
 				}
 				sortOrder = value;
-				_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_x__x_x__xxxx_xx_xxxx_ = sortOrder;
+				_x_xx__xx__x_xxx___x_xx_.Settings._x_x__x_x__xxxx_xx_xxxx_ = sortOrder;
 				isModified = true;
 				if (sortOrderComboBox.SelectedIndex != (int)sortOrder - 1) {
 					sortOrderComboBox.SelectedIndex = (int)sortOrder - 1;
@@ -168,7 +168,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 	            reportName = enteredName;
             },
                 false);
-			nameDialog._x__xxxxx_xx_xxxx___(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x);
+			nameDialog._x__xxxxx_xx_xxxx___(DesktopMainWindow.Current);
             if (!string.IsNullOrWhiteSpace(reportName))
             {
                 var existingReport = brain.___x_xx_xx__x_____xxx().SingleOrDefault(report =>
@@ -178,7 +178,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     if (CurrentReport == null || existingReport.__x__x_xxxxx__xx_xxxx___ != CurrentReport.__x__x_xxxxx__xx_xxxx___)
                     {
                         string overwriteText = Localizer.GetText("", 0, false);
-                        if (_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(
+                        if (_x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(
                                 Localizer.GetText("", 0, false),
                                 Localizer.GetText("", new string[] { existingReport._x_xx_x_x___x_xxx }),
                                 new string[] { overwriteText, Localizer.GetText("", 0, false) }) != overwriteText)
@@ -276,7 +276,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			if (askConfirmation)
 			{
 				string deleteText = Localizer.GetText("", 0, false);
-				if (_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(
+				if (_x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(
 					    Localizer.GetText("", 0, false),
 					    Localizer.GetText("", new string[] { report._x_xx_x_x___x_xxx }),
 					    new string[] { deleteText, Localizer.GetText("", 0, false) }) != deleteText)

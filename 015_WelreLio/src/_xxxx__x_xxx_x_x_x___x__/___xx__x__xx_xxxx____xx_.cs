@@ -120,7 +120,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			};
 
 			// Determine the appropriate UI constellation mode from the strategy
-			switch (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxx_xx__x_x_x____xx_xx)
+			switch (_x_xx__xx__x_xxx___x_xx_.Settings._xxx_xx__x_x_x____xx_xx)
 			{
 				case _x_xx_x__xxxxxxxxxx_xx._x_xxxxx_____x__xxx_xx:
 					_x__xx_xxxx_x_xx_xxx_xx._x_xxx__xx_xxxxxx__xx___ = true;
@@ -128,7 +128,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 				case _x_xx_x__xxxxxxxxxx_xx._xxx_xx_xxxxx___x_xxx_:
 					_x__xx_xxxx_x_xx_xxx_xx._xxxx_x_x__x___x__x_____ =
-						_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxx__x_x__xx_x_xx_x__;
+						_x_xx__xx__x_xxx___x_xx_.Settings.__xxx__x_x__xx_x_xx_x__;
 					break;
 
 				case _x_xx_x__xxxxxxxxxx_xx.____x_xxx_xxx___xx__x_x_:

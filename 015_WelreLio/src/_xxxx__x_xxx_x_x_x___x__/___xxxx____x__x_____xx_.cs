@@ -27,7 +27,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         private WelreLio._xx_x___xx___xxx______x_.ISkiaTestView _skiaTestView;
         private double ImageScale => _scale * 0.5d;
 
-        public ___xxxx____x__x_____xx_(string licenseeText, string licenseDetails, bool showLoadingIndicator, string statusText, bool closeOnClick) : base(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x?.Content)
+        public ___xxxx____x__x_____xx_(string licenseeText, string licenseDetails, bool showLoadingIndicator, string statusText, bool closeOnClick) : base(DesktopMainWindow.Current?.Content)
         {
             _licenseeText = licenseeText;
             _licenseDetails = licenseDetails;
@@ -125,7 +125,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                                                                                        "\u009DCò9n")));
                         }
 
-                        if (!_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____x_x__xx_xx_)
+                        if (!_x_xx__xx__x_xxx___x_xx_.Settings._____x_x__xx_xx_)
                         {
                             __x__xxxx_xxx__x_xxxx_x_._x_xx__x_x__x___xxx_x___(testPassed);
                         }
@@ -145,7 +145,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 {
                     var license = _x_xx__xx__x_xxx___x_xx_._x_x_xx___x_xx_xxxx_x__x._x_x___x_xx___x__xxx__x?.SingleOrDefault(candidate 
                                                                                   => candidate._x__x_xx__xxx_x_xx__x___ ==
-                                                                                     _x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x &&
+                                                                                     _x_xx__xx__x_xxx___x_xx_.ActiveUserId &&
                                                                                      candidate._x_x__x_xx____xxx_xx___x);
                     if (license != null)
                     {
@@ -155,7 +155,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                         {
                             _licenseeText =
                                 _x_xx__xx__x_xxx___x_xx_.__x_xx__xx__xx__x_xx_xx_;
-                            _licenseDetails = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx
+                            _licenseDetails = _x_xx__xx__x_xxx___x_xx_.Settings
                                 .__xx_x_x_xx__xx_x__xx_xx;
                             BuildContent();
                         }, true);

@@ -45,7 +45,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             optionCheckBox = new _____x_xxx____x_xx___x(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ú¬\u00AD¿µ\u0086Æ¨\u0084\u009CudzyRl]_K!9\u0006<\u0013\u0013@1\u0013ÍååÊúËÄÚß\u0083®±¾°", "¢\u0088ü\u0096TÂò¸½¼©8\u0003á"), WelreLio._____x__x__x__xxx_______.__Localize.__x_x___xx_______x__x_.____xxxx_x__xxxxx__x_x_x, false));
             optionCheckBox.Toggled += (sender, e) =>
             {
-                _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____x_x__xx_xx_ = optionCheckBox.State == CheckBoxState.On;
+                _x_xx__xx__x_xxx___x_xx_.Settings._____x_x__xx_xx_ = optionCheckBox.State == CheckBoxState.On;
             };
 
             layout.PackStart(optionCheckBox);
@@ -54,12 +54,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         internal static void _x_xx__x_x__x___xxx_x___(bool activate)
         {
             // notify only if there will be a change
-            if (activate && _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_xxxxxxxx____x__x_x_x_ || !activate && !_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_xxxxxxxx____x__x_x_x_)
+            if (activate && _x_xx__xx__x_xxx___x_xx_.Settings._x_xxxxxxxx____x__x_x_x_ || !activate && !_x_xx__xx__x_xxx___x_xx_.Settings._x_xxxxxxxx____x__x_x_x_)
             {
                 var dialog = new __x__xxxx_xxx__x_xxxx_x_(activate);
-                if (dialog._x__xxxxx_xx_xxxx___(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x) == _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("óÍË²¢ºõ»\u008C\u0083", "Q\u009D6\u008C}´³àÛ"), WelreLio._____x__x__x__xxx_______.__Localize.__x_x___xx_______x__x_.____xxxx_x__xxxxx__x_x_x, false))
+                if (dialog._x__xxxxx_xx_xxxx___(DesktopMainWindow.Current) == _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("óÍË²¢ºõ»\u008C\u0083", "Q\u009D6\u008C}´³àÛ"), WelreLio._____x__x__x__xxx_______.__Localize.__x_x___xx_______x__x_.____xxxx_x__xxxxx__x_x_x, false))
                 {
-                    _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_xxxxxxxx____x__x_x_x_ = !activate;
+                    _x_xx__xx__x_xxx___x_xx_.Settings._x_xxxxxxxx____x__x_x_x_ = !activate;
                     _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x__x_______x___xxxx___(!activate);
                 }
             }

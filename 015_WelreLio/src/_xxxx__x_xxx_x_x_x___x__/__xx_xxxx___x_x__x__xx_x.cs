@@ -123,9 +123,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
             };
 
             _showTipsCheckBox = new _____x_xxx____x_xx___x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("ÞÈÉÃÙÚê\u009F»©\u0093É½\u009D\u0093s_{iSfZfH\"8%-/", "<\u0083\u009E<q"), 0, false));
-            _showTipsCheckBox.State = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxx_x___x_x__xx__xx___ ? CheckBoxState.On : CheckBoxState.Off;
+            _showTipsCheckBox.State = _x_xx__xx__x_xxx___x_xx_.Settings.__xxx_x___x_x__xx__xx___ ? CheckBoxState.On : CheckBoxState.Off;
             _showTipsCheckBox.Toggled += (sender, e) => {
-                _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxx_x___x_x__xx__xx___ = _showTipsCheckBox.State == CheckBoxState.On;
+                _x_xx__xx__x_xxx___x_xx_.Settings.__xxx_x___x_x__xx__xx___ = _showTipsCheckBox.State == CheckBoxState.On;
             };
             innerBox.PackStart(_showTipsCheckBox);
 
@@ -133,26 +133,26 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
             var previousButton = new __xxxxxx_x__xxxx_xx___xx(Decode("", "±[Ù6T\u008DÈ|¼"), null) {VerticalPlacement = WidgetPlacement.Center, MinWidth = 18, MinHeight = 18};
             var nextButton = new __xxxxxx_x__xxxx_xx___xx(Decode("\u000C7\u0003/\u0006\u001Aëç¾ÓûÖÇÇÕ±æ\u0086»¼\u0083\u008E\u0081×C}{brJX\u001Cw%?:{,\r\r", ""), null) {VerticalPlacement = WidgetPlacement.Center, MinWidth = 18, MinHeight = 18};
             previousButton.___xx___xx__xxx______x += (sender, e) => {
-                _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____xx_x____x______xx__--;
-                if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____xx_x____x______xx__ == -1)
-                    _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____xx_x____x______xx__ = _tipTitles.Count - 1;
-                ShowTip(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____xx_x____x______xx__);
+                _x_xx__xx__x_xxx___x_xx_.Settings._____xx_x____x______xx__--;
+                if (_x_xx__xx__x_xxx___x_xx_.Settings._____xx_x____x______xx__ == -1)
+                    _x_xx__xx__x_xxx___x_xx_.Settings._____xx_x____x______xx__ = _tipTitles.Count - 1;
+                ShowTip(_x_xx__xx__x_xxx___x_xx_.Settings._____xx_x____x______xx__);
             };
             nextButton.___xx___xx__xxx______x += (sender, e) => {
-                _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____xx_x____x______xx__++;
-                if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____xx_x____x______xx__ == _tipTitles.Count)
-                    _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____xx_x____x______xx__ = 0;
-                ShowTip(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____xx_x____x______xx__);
+                _x_xx__xx__x_xxx___x_xx_.Settings._____xx_x____x______xx__++;
+                if (_x_xx__xx__x_xxx___x_xx_.Settings._____xx_x____x______xx__ == _tipTitles.Count)
+                    _x_xx__xx__x_xxx___x_xx_.Settings._____xx_x____x______xx__ = 0;
+                ShowTip(_x_xx__xx__x_xxx___x_xx_.Settings._____xx_x____x______xx__);
             };
 
             headerBox.PackEnd(nextButton);
             headerBox.PackEnd(previousButton);
             headerBox.PackEnd(_counterLabel);
 
-            if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____xx_x____x______xx__ >= _tipTitles.Count || _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____xx_x____x______xx__ < 0)
-                _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____xx_x____x______xx__ = 0;
+            if (_x_xx__xx__x_xxx___x_xx_.Settings._____xx_x____x______xx__ >= _tipTitles.Count || _x_xx__xx__x_xxx___x_xx_.Settings._____xx_x____x______xx__ < 0)
+                _x_xx__xx__x_xxx___x_xx_.Settings._____xx_x____x______xx__ = 0;
 
-            ShowTip(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____xx_x____x______xx__);
+            ShowTip(_x_xx__xx__x_xxx___x_xx_.Settings._____xx_x____x______xx__);
         }
 
         private void ShowTip(int index) {
@@ -175,7 +175,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
         protected override void Dispose(bool disposing) {
             base.Dispose(disposing);
             _bodyView.Dispose();
-            _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____xx_x____x______xx__++;
+            _x_xx__xx__x_xxx___x_xx_.Settings._____xx_x____x______xx__++;
             __x_xx_xx_x__xx__xxx__x = false;
         }
     }

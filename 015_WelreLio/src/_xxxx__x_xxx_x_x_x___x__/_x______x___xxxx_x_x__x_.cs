@@ -72,9 +72,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             this.thought = thought;
             this.brain = brain;
 
-            if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxxx__xx_xx_x_x__x_x___.Length > 0)
+            if (_x_xx__xx__x_xxx___x_xx_.Settings._xxxx__xx_xx_x_x__x_x___.Length > 0)
             {
-                recentIcons = JsonConvert.DeserializeObject<List<string>>(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxxx__xx_xx_x_x__x_x___);
+                recentIcons = JsonConvert.DeserializeObject<List<string>>(_x_xx__xx__x_xxx___x_xx_.Settings._xxxx__xx_xx_x_x__x_x___);
             }
 
             BuildLayout();
@@ -85,9 +85,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         protected override void Dispose(bool disposing)
         {
-            _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxxx__xx_xx_x_x__x_x___ = JsonConvert.SerializeObject(recentIcons);
-            _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx__x_x_x_xx_xx_xxx__x = viewMode.ToString();
-            _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx_xxxx____xx__xx_xx__x = searchBox.___xx_____xxxxxxx_xx_xx;
+            _x_xx__xx__x_xxx___x_xx_.Settings._xxxx__xx_xx_x_x__x_x___ = JsonConvert.SerializeObject(recentIcons);
+            _x_xx__xx__x_xxx___x_xx_.Settings._xx__x_x_x_xx_xx_xxx__x = viewMode.ToString();
+            _x_xx__xx__x_xxx___x_xx_.Settings._xx_xxxx____xx__xx_xx__x = searchBox.___xx_____xxxxxxx_xx_xx;
 
             base.Dispose(disposing);
 
@@ -120,7 +120,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         private void OnDisposed(object sender, System.EventArgs e)
         {
             string selected = (string)collectionList.SelectedItem;
-            _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___xxx__xx_x__x____x = selected;
+            _x_xx__xx__x_xxx___x_xx_.Settings.__x___xxx__xx_x__x____x = selected;
         }
 
         private void BuildLayout()
@@ -282,10 +282,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             collectionList.SelectionChanged += new System.EventHandler(RefreshThumbnails);
 
-            searchBox.___xx_____xxxxxxx_xx_xx = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx_xxxx____xx__xx_xx__x;
+            searchBox.___xx_____xxxxxxx_xx_xx = _x_xx__xx__x_xxx___x_xx_.Settings._xx_xxxx____xx__xx_xx__x;
 
             ViewStyle viewStyle;
-            if (Enum.TryParse<ViewStyle>(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx__x_x_x_xx_xx_xxx__x, out viewStyle))
+            if (Enum.TryParse<ViewStyle>(_x_xx__xx__x_xxx___x_xx_.Settings._xx__x_x_x_xx_xx_xxx__x, out viewStyle))
             {
                 switch (viewStyle)
                 {
@@ -309,7 +309,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 }
             }
 
-            string folderToSelect = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___xxx__xx_x__x____x;
+            string folderToSelect = _x_xx__xx__x_xxx___x_xx_.Settings.__x___xxx__xx_x__x____x;
             if (collectionList.Items.Contains(folderToSelect))
             {
                 collectionList.SelectedItem = folderToSelect;

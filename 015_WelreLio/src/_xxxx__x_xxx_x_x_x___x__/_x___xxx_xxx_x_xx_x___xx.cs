@@ -137,7 +137,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					__xx_x__x_xx_x_xx__xxxx._xx_xxxxx_xx_x_xx__x__ = 0.0;
 					__xx_x__x_xx_x_xx__xxxx.____x_xxxx__x___xxx__ = false;
 				}
-				WindowSession._xx__x__xx_xx_x__x_xxxx_();
+				WindowSession.ScheduleSave();
 			}
 		}
 
@@ -217,7 +217,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				}
 				if (!_x_xx__xx__x_xxx___x_xx_._x_x____xxx_xxxx___x__ && value)
 				{
-					_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(Translate(Decode("hGY&\u000F51+\u000F\u0002\u001AU×ù÷åÿÁÉçÕ\u0091º\u00A0", "ý\tYÍ¼Vq"), 0), Translate(Decode("\u009F\u0092\u0082\u008B°\u0098m\u007F{vN\tz\\Q&&86:'\u0003\u0010>ôìþãíìÂãÈ®", "5³³=¨¿"), 0));
+					_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(Translate(Decode("hGY&\u000F51+\u000F\u0002\u001AU×ù÷åÿÁÉçÕ\u0091º\u00A0", "ý\tYÍ¼Vq"), 0), Translate(Decode("\u009F\u0092\u0082\u008B°\u0098m\u007F{vN\tz\\Q&&86:'\u0003\u0010>ôìþãíìÂãÈ®", "5³³=¨¿"), 0));
 					return;
 				}
 				calendarShown = value;
@@ -231,7 +231,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					contentSplit._x__xx_xx_x____xx____ = 0.0;
 					contentSplit._xx_xxxxx_xx_x_xx__x__ = 0.0;
 				}
-				WindowSession._xx__x__xx_xx_x__x_xxxx_();
+				WindowSession.ScheduleSave();
 			}
 		}
 
@@ -423,7 +423,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						catch (WelreLio._____x__x__x__xxx_______.___x_xx_xx________x__xx_)
 						{
 							WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ ex2 = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("ÌíüåüÃÎ\u009Cí¨¨»²´\u0097£\u0082¨rnxthF", ""), 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
-							_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(ex2);
+							_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(ex2);
 						}
 					}
 					else if (args._x__xxxx___x__x_xxxxx__.__xxxxx_xxxx_x_x_xxxx___ == ___x___x_x__x_xx___xx_x.__xxx_xx___xx_x___xx_xx)
@@ -477,7 +477,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			foreach (WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______ attachment in args._xxxxxxxxx_xxx___xxxx_x)
 			{
-				if (!_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.___x_xx____xx_xxx_____ || attachment.Type != (WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxxx_x_x__xxx___xx___)3 || !attachment.Location.StartsWith(Decode("P`¦ÉüÜÛÙÚé\n<JPON }O&)-1+40Hì×¥æãÞÝÇÊØÉàÈÈ", "B¦î{nÍè")) || attachment.SourceType != (WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_)2)
+				if (!_x_xx__xx__x_xxx___x_xx_.Settings.___x_xx____xx_xxx_____ || attachment.Type != (WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._xxxx_x_x__xxx___xx___)3 || !attachment.Location.StartsWith(Decode("P`¦ÉüÜÛÙÚé\n<JPON }O&)-1+40Hì×¥æãÞÝÇÊØÉàÈÈ", "B¦î{nÍè")) || attachment.SourceType != (WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.___x_____xxx__x_x_______.__xxx__xx_xx__x_xxxxxxx_)2)
 				{
 					continue;
 				}
@@ -543,8 +543,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				_xxx__xxxxx_xxx___x_x__x._x_xxx___x_x__xxx_x__xxx = true;
 			};
 			_xx_x_xx__xx______xxx_x = new _xx____x_x____x__xx_x__x(this);
-			_xx_x_xx__xx______xxx_x.__x__xx__x___xxxxxx_x___._xxx__xxx__x_x_xx_x__xx = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxxx_xx_xxx___x____xx;
-			_xx_x_xx__xx______xxx_x.____x_xxxx_xxx___xx_xx._xxxx_x_xxxxxxx_xxx__x = ((_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__xxx_xxx___x__xxxx_xx) ? DayOfWeek.Monday : DayOfWeek.Sunday);
+			_xx_x_xx__xx______xxx_x.__x__xx__x___xxxxxx_x___._xxx__xxx__x_x_xx_x__xx = _x_xx__xx__x_xxx___x_xx_.Settings.__xxxx_xx_xxx___x____xx;
+			_xx_x_xx__xx______xxx_x.____x_xxxx_xxx___xx_xx._xxxx_x_xxxxxxx_xxx__x = ((_x_xx__xx__x_xxx___x_xx_.Settings._x__xxx_xxx___x__xxxx_xx) ? DayOfWeek.Monday : DayOfWeek.Sunday);
 			contentSplit = new _x_xxx_xx___xxxx__x__xx_
 			{
 				___x__xxxx____x_x_x_x_ = _x_xxx_xx___xxxx__x__xx_._x__x_x_xxx____xxxxx___x.___xxxx_xx_x_x_x_xx_x___,
@@ -596,7 +596,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			};
 			__xx_xx_xxxx__xx___xxx__.___x___xx____xx__x_x__x += delegate(object sender, EventArgs e)
 			{
-				WindowSession._xx__x__xx_xx_x__x_xxxx_();
+				WindowSession.ScheduleSave();
 				__x_____x___x_____x___.___x_xx____xx____xxx_x_x = !_x___x_x_x_____x_____x_x;
 				if (!__xxxx_____x_xx__xx__ && __x_____x___x_____x___._x__xxxx_x___x_xx_x____x)
 				{
@@ -618,7 +618,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			stageWidget = Toolkit.CurrentEngine.WrapWidget(stageView, NativeWidgetSizing.External);
 			__x_____x___x_____x___ = new ___xx__xx____x_xx_x___x(__xx__xxxx__x_x_x__x__, ___x_xx_xxx_xxx_xxx___._xx___xxxxx_xx__xxx_____);
 			sideTabs = new _x__x__x___xx_____xxx___();
-			if (!_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x_xx______x_xx____xx)
+			if (!_x_xx__xx__x_xxx___x_xx_.Settings.____x_xx______x_xx____xx)
 			{
 				____xx____x_xx___xxx___x = new ___x_x_xxx__xxx___xx_xx_(__xx__xxxx__x_x_x__x__, this);
 				extraTab = sideTabs.__x_x_xxx__x__xxx__x_xxx(Translate(Decode("Â¾\u008C5;IHÀê", "[mù\u0010·ýâÖ"), 0), ____xx____x_xx___xxx___x);
@@ -890,7 +890,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				else
 				{
 					WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ error = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.___xxxx_x_xx_xx_____x_x(Translate(Decode("¡7ËÃ!À²¯çòì¬k¢²¡£¤.*56)<1eaclk¨ûákj¤åöóô¾¯»´§t\"8", "â@Ô\u001E=FGº0"), 0), __xx__xxxx__x_x_x__x__.___x__x_xxxx__x__xxx__x_, __xx__xxxx__x_x_x__x__._xx_x_xx___xx____xxxxx._x_x_xxxx__xxxxx_x__xxx, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
-					_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(error);
+					_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(error);
 				}
 			}
 			else if (__xx_xxx____x_xx_x_x__x_.__xx_x____xx_x_xx__xxx_ != null)
@@ -902,7 +902,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						((WindowFrame)item).Close();
 					}
 				}
-				new _x__x______x____xxxx___x(__xx_xxx____x_xx_x_x__x_.__xx_x____xx_x_xx__xxx_._xxx_xx_x_x_x_xxx__xxx_, __xx_xxx____x_xx_x_x__x_.__xx_x____xx_x_xx__xxx_.__x___xx__xx__x__x_xxx__)._xx_xx_xx__x_x_x__xx___x(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x);
+				new _x__x______x____xxxx___x(__xx_xxx____x_xx_x_x__x_.__xx_x____xx_x_xx__xxx_._xxx_xx_x_x_x_xxx__xxx_, __xx_xxx____x_xx_x_x__x_.__xx_x____xx_x_xx__xxx_.__x___xx__xx__x__x_xxx__)._xx_xx_xx__x_x_x__xx___x(DesktopMainWindow.Current);
 			}
 			else if (__xx_xxx____x_xx_x_x__x_._x___x_x_xx__x___xx__x__?.__xxxxx_xxxx_x_x_xxxx___ == ___x___x_x__x_xx___xx_x.__xxx_xx___xx_x___xx_xx)
 			{
@@ -938,12 +938,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						catch (WelreLio._____x__x__x__xxx_______._x__x___x_x_x___xx___x__)
 						{
 							WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ ex = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("\u0095º\u0095\u009E\u0095\u009Cf$B}sCN@^&\0$23+\u0003?\u0015ïïêäØÜÂÁÍ³", ""), 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
-							_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(ex);
+							_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(ex);
 						}
 						catch (WelreLio._____x__x__x__xxx_______._x_xxxx__xxxx_xx____xxxx)
 						{
 							WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ ex2 = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("(1448,1=k%s#}}#a%-£\"¢´Ã¶¡¤½³´Ì²%", ""), 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
-							_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(ex2);
+							_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(ex2);
 						}
 					}
 				}
@@ -1020,7 +1020,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 							break;
 						}
 					}
-					if (!flag && _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xx_x_x_xx_xxxx___xxx_x(Translate(Decode("xY090?:H)\u0011\rëêõÞðÃÃþÓ²¥®¢¾\u008C", ""), 0), Translate(Decode("ÞÿÒÛÎÑØê\u008F·¯\u0089\u0084\u008B¼\u0092bd_pSJOA_+", ":»¤ø<Á\u0083\""), 1), new string[2]
+					if (!flag && _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(Translate(Decode("xY090?:H)\u0011\rëêõÞðÃÃþÓ²¥®¢¾\u008C", ""), 0), Translate(Decode("ÞÿÒÛÎÑØê\u008F·¯\u0089\u0084\u008B¼\u0092bd_pSJOA_+", ":»¤ø<Á\u0083\""), 1), new string[2]
 					{
 						Translate(Decode("âÓÎ·ªµ¼Î£\u008B\u0083\u0095gn[wFHc\\O.+%;7", "\u0008oSä\"®Ï}E\u0016h"), 3),
 						Translate(Decode("s ? ;\u0006\rA2\u0018òâñüéÉÈÚñª¹¼¹«\u0085\u0085", "\u0002+ ð\u0084¤0ëhå\u000B"), 2)
@@ -1046,7 +1046,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		private void OnSyncCompleted(object sender, WelreLio._____x__x__x__xxx_______._x___x____xx______x_x__ e)
 		{
 			HandleSyncResult(e.___x___xx_x_x__x_x__xx_);
-			if (!_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x_xx______x_xx____xx)
+			if (!_x_xx__xx__x_xxx___x_xx_.Settings.____x_xx______x_xx____xx)
 			{
 				foreach (Guid item in e.___x___xx_x_x__x_x__xx_._x_x___x_x_xxx_xxxxxxxx.Select((WelreLio._____x__x__x__xxx_______.__x_x_x_xxxx_x____xx__ change) => change._xxx___x______xxxx_x_x__))
 				{
@@ -1075,7 +1075,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				return;
 			}
-			if (!_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x_xx______x_xx____xx)
+			if (!_x_xx__xx__x_xxx___x_xx_.Settings.____x_xx______x_xx____xx)
 			{
 				foreach (Guid item in result.__x______xxx__xxxx__x_x)
 				{
@@ -1197,7 +1197,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				}
 				else
 				{
-					timeInMilliseconds = (int)(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.___x___xxx_x__xxx_x_xx__ * 1000f);
+					timeInMilliseconds = (int)(_x_xx__xx__x_xxx___x_xx_.Settings.___x___xxx_x__xxx_x_xx__ * 1000f);
 				}
 				_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(timeInMilliseconds, delegate
 				{
@@ -1287,7 +1287,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					reminderWindow = null;
 				};
-				reminderWindow._xx_xx_xx__x_x_x__xx___x(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x);
+				reminderWindow._xx_xx_xx__x_x_x__xx___x(DesktopMainWindow.Current);
 			}
 		}
 
@@ -1390,7 +1390,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void _x__x_x_xxx_xxx__x_x_x__()
 		{
-			if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_____x__xxx___xxx__xx_)
+			if (_x_xx__xx__x_xxx___x_xx_.Settings._x_____x__xxx___xxx__xx_)
 			{
 				if (__xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 				{
@@ -1405,7 +1405,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void __x_x____x_x____x__xxx()
 		{
-			if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_____x__xxx___xxx__xx_)
+			if (_x_xx__xx__x_xxx___x_xx_.Settings._x_____x__xxx___xxx__xx_)
 			{
 				if (__xx_xx_xxxx__xx___xxx__.____xx_____________x_x__ == default(_x_xxx_xx___xxxx__x__xx_._x____x__x_x___________x))
 				{
@@ -1450,7 +1450,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		public void __xx_x___x__xxx_____xxx_(int x, int y, WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xxx_xx_xxxx___x_____x link, bool force, Action onClosed)
 		{
-			if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_x_x____xxxx_____x_x_x || force)
+			if (_x_xx__xx__x_xxx___x_xx_.Settings._x_x_x____xxxx_____x_x_x || force)
 			{
 				__x_xx_xx_x____x___x__x __x_xx_xx_x____x___x__x = new __x_xx_xx_x____x___x__x(this, __xx__xxxx__x_x_x__x__, ((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)link.___x__x__xx__x_xx_______).Id, __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.____x_x____x____xxxxxxxx(link._______xxx_x_______xx_) == (WelreLio._xx_x_____x___x.__x_xxx___x____x__xx_xxx.___xx__xx_xxxx__xxx_)1);
 				__x_xx_xx_x____x___x__x.___xxx____x__xx_xxxxxxxx(this, link);
@@ -1467,7 +1467,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			else
 			{
 				WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ error = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("/\u000C\u0003\u0004\u001Fâé½ÛÍÜàÆÉ\u00AD¤¼\u009A\u008C\u008E\u008D\u009EºkyBkOWKGH*/\"", ""), (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_) ? 1 : 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
-				_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(error);
+				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(error);
 			}
 		}
 
@@ -1540,7 +1540,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					return;
 				}
 				edit = __xx__xxxx__x_x_x__x__._xxx_xx____x__x_xxx__x__((WelreLio.Core.Model.IAttachmentSource)thought, states, default(WelreLio._xx_x_____x___x.___xx_x___xxxx__x_x_x_xx), false, fileNames);
-				if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____x__x_xx_xx_xxx_x_xxx)
+				if (_x_xx__xx__x_xxx___x_xx_.Settings.____x__x_xx_xx_xxx_x_xxx)
 				{
 					__x_____x___x_____x___._xxx____xxx_xxxx_x_xx_(edit);
 				}
@@ -1556,7 +1556,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 		{
 			secondary = false;
 			WelreLio.Core.Model.IAttachmentSource attachmentSource;
-			if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._____x_xxx__xx__x_)
+			if (_x_xx__xx__x_xxx___x_xx_.Settings._____x_xxx__xx__x_)
 			{
 				if (__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._xxxx_xxx__x___x_x______ != null)
 				{

@@ -291,12 +291,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 folderDialog.Multiselect = false;
                 folderDialog.CanCreateFolders = true;
 
-                if (!folderDialog.Run(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x))
+                if (!folderDialog.Run(DesktopMainWindow.Current))
                     return;
 
                 if (Directory.Exists(folderDialog.Folder) && !_xx_x_x______x____xx__._x_x_xx______xxxxx_____x(folderDialog.Folder))
                 {
-                    _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u00062!7-\u0012)\u001D\u001Aîæ÷¹ÊÌØßß", "Íìù¡ÑåÃíæö"), 0), _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("e_^ZN7\u000E893\t\nZ=íåôòììßýÕµ\u008D¢¦©\u009D»\u0080\u0096bmjr", "B+\u008446XN"), 0));
+                    _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u00062!7-\u0012)\u001D\u001Aîæ÷¹ÊÌØßß", "Íìù¡ÑåÃíæö"), 0), _____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("e_^ZN7\u000E893\t\nZ=íåôòììßýÕµ\u008D¢¦©\u009D»\u0080\u0096bmjr", "B+\u008446XN"), 0));
                     return;
                 }
 
@@ -307,7 +307,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 var saveDialog = new SaveFileDialog(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("¦ÇÉ½Ä¥ ¼·ÏÕÃ", "PhÞÁ\"Ód?"), 0));
                 saveDialog.InitialFileName = Decode("Y ", "½Â\u0092¸\u0006ÀaÏ") + DateTime.Now.ToString(Decode("ê©fFP¼*fa1DW¦z", "í\u0002õºÊ,¸??")) + Decode("\u001E", "¶\u000B\u000F_o3(") + currentExporter._xxx___xx_xx__x_xxx_x__x;
 
-                if (!saveDialog.Run(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x))
+                if (!saveDialog.Run(DesktopMainWindow.Current))
                     return;
 
                 exportPath = saveDialog.FileName;
@@ -368,7 +368,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             if (progressItem != null)
             {
                 progressItem._xxx___xx_xx_xxx___xx_xx = _____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Finished;
-                _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progressItem);
+                _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progressItem);
                 progressItem = null;
             }
         }
@@ -381,7 +381,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             progressItem.__xx__x_xxx_x_x_xx___x__ = message;
             progressItem.__xxxx___x_x__xx_____x_x = progress;
 
-            _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progressItem);
+            _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progressItem);
         }
 
         static string Decode(string text, string key)

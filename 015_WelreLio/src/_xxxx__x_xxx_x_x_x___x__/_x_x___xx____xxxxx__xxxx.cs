@@ -63,9 +63,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
                 _optionCheckBox = new _____x_xxx____x_xx___x(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_alternateMode ? Decode("±\u0095eg}~\u000Er^Q]7/\u007F\u00171\n\u0014'\u0013íþÖåûÀùÃÞ\u00A0¼ª¥", "\u000F$çÚ¼") : Decode("", "ÆºË\u008Bó¹%yo»x"), 0, false));
                 _optionCheckBox.Toggled += (sender, e) => {
                     if (_alternateMode)
-                        _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x___xxxxxxx_xx_xxxxx__ = _optionCheckBox.State == CheckBoxState.On;
+                        _x_xx__xx__x_xxx___x_xx_.Settings.__x___xxxxxxx_xx_xxxxx__ = _optionCheckBox.State == CheckBoxState.On;
                     else
-                        _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x__x_x_x_____x_xxx_ = _optionCheckBox.State == CheckBoxState.On ? _version : null;
+                        _x_xx__xx__x_xxx___x_xx_.Settings.__x__x_x_x_____x_xxx_ = _optionCheckBox.State == CheckBoxState.On ? _version : null;
                 };
                 mainBox.PackStart(_optionCheckBox);
             }

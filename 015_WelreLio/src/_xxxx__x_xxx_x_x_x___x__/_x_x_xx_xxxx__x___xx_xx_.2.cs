@@ -13,10 +13,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             DateTime curDt = DateTime.Now;
 
             string text;
-            if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxx_xxxxxx___xxxxx__x_ &&
-                WelreLio._____x__x__x_xx___x_x_._xxxx_xxxxxxxx______x___._xx_xxx_x_xxxxx____xxxx(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_xx__xxx_xxxx_x__x___))
+            if (_x_xx__xx__x_xxx___x_xx_.Settings._xxx_xxxxxx___xxxxx__x_ &&
+                WelreLio._____x__x__x_xx___x_x_._xxxx_xxxxxxxx______x___._xx_xxx_x_xxxxx____xxxx(_x_xx__xx__x_xxx___x_xx_.Settings._x_xx__xxx_xxxx_x__x___))
             {
-                text = curDt.ToString(WelreLio._____x__x__x_xx___x_x_._xxxx_xxxxxxxx______x___.__x_x__xxx__xxx_x___x__x(_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_xx__xxx_xxxx_x__x___));
+                text = curDt.ToString(WelreLio._____x__x__x_xx___x_x_._xxxx_xxxxxxxx______x___.__x_x__xxx__xxx_x___x__x(_x_xx__xx__x_xxx___x_xx_.Settings._x_xx__xxx_xxxx_x__x___));
             }
             else
             {
@@ -145,11 +145,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             if (__x___xx_xx__x_x_xx_x__x._xx_xx___xx_x__x_x____x_ != null)
             {
-                __x___xx_xx__x_x_xx_x__x._xx_xx___xx_x__x_x____x_.__x___xx_xxxxxx_xx_xxx = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxxxx__x___x_xxxx__xxx;
+                __x___xx_xx__x_x_xx_x__x._xx_xx___xx_x__x_x____x_.__x___xx_xxxxxx_xx_xxx = _x_xx__xx__x_xxx___x_xx_.Settings.__xxxxx__x___x_xxxx__xxx;
             }
             if (____x___x_xx_x_xxx_xxxx_)
             {
-                _xxxx_x_x__xx_x____x_x__.____xx_xxxx_____xx_xx___ = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxxxx__x___x_xxxx__xxx;
+                _xxxx_x_x__xx_x____x_x__.____xx_xxxx_____xx_xx___ = _x_xx__xx__x_xxx___x_xx_.Settings.__xxxxx__x___x_xxxx__xxx;
             }
         }
 
@@ -173,24 +173,24 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public bool ___x____xx_xx_____x_()
         {
             bool canPaste = false;
-            if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x_xxx_x__xxxxxx___xxx_
+            if (_x_xx__xx__x_xxx___x_xx_.Settings.__x_xxx_x__xxxxxx___xxx_
                 && !Xwt.Clipboard.ContainsData(Xwt.TransferDataType.Image)
                 && !Xwt.Clipboard.ContainsData(Xwt.TransferDataType.Uri))
             {
                 canPaste = true;
             }
-            _xxx__xx_xx___xx_x_xxxx_._xx__x__xx_x_x_______x_x(canPaste, _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_____x_____xx__xx__x_);
+            _xxx__xx_xx___xx_x_xxxx_._xx__x__xx_x_x_______x_x(canPaste, _x_xx__xx__x_xxx___x_xx_.Settings._x_____x_____xx__xx__x_);
             return true;
         }
 
         public bool __x__xxx__x_x_xxxx_xxx_()
         {
             bool canUndo = false;
-            if (!_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x_xxx_x__xxxxxx___xxx_)
+            if (!_x_xx__xx__x_xxx___x_xx_.Settings.__x_xxx_x__xxxxxx___xxx_)
             {
                 canUndo = true;
             }
-            _xxx__xx_xx___xx_x_xxxx_._xx__x__xx_x_x_______x_x(canUndo, _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_____x_____xx__xx__x_);
+            _xxx__xx_xx___xx_x_xxxx_._xx__x__xx_x_x_______x_x(canUndo, _x_xx__xx__x_xxx___x_xx_.Settings._x_____x_____xx__xx__x_);
             return true;
         }
 
@@ -491,7 +491,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 _xxxx__x_x____x___xx____.__x____x__xxx__xx_x__x_.__x_xxxxx______xxx_xxx += ___xx__x_xx___x___x__x_x;
                 ___xx__x_xx___x___x__x_x(null, EventArgs.Empty);
             }
-            ____x_x_xx_xxx_x__x__x._x_x___xxx___xx____x_x = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_x___x_x_x___x__xx__xx;
+            ____x_x_xx_xxx_x__x__x._x_x___xxx___xx____x_x = _x_xx__xx__x_xxx___x_xx_.Settings._x_x___x_x_x___x__xx__xx;
         }
 
         /// <summary>

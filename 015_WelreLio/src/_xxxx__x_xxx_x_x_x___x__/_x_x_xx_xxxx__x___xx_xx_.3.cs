@@ -80,17 +80,17 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
                 Ixlerio.______x__xx___xxx______._xxxxxxxx_x_xx___x_xxx__ BuildExportDocument() {
                         Ixlerio.______x__xx___xxx______._xxxxxxxx_x_xx___x_xxx__ document = new Ixlerio.______x__xx___xxx______._xxxxxxxx_x_xx___x_xxx__(__x_xxxxxxx_x___x_xx___._xxx____xx____x__xxx_, false);
                         System.Text.StringBuilder header = new System.Text.StringBuilder();
-                        if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_xx_xxx___xx_xxxx__xx) {
+                        if (_x_xx__xx__x_xxx___x_xx_.Settings._x_xx_xxx___xx_xxxx__xx) {
                                 header.Append(__x_xxxxxxx_x___x_xx___.__x_x_xxx_x__xx_x__xxx(_x___xxx_xx_xxxx_x___xxx) + _x___xxx_xx__x_xxx__xxx_("ô", "\u0013ºçI\u00ADV\u0008lóÏ\u007F®yã«"));
                         }
-                        if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__x__xxx__x_x_____x__) {
+                        if (_x_xx__xx__x_xxx___x_xx_.Settings._x__x__xxx__x_x_____x__) {
                                 header.Append(__x_xxxxxxx_x___x_xx___.__x_x_xxx_x__xx_x__xxx(__xxx___xx____xxxxxxxx__) + _x___xxx_xx__x_xxx__xxx_("\u0003", "ÀKÜ "));
                         }
-                        if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x__xxx_x________xxxxxx) {
+                        if (_x_xx__xx__x_xxx___x_xx_.Settings._x__xxx_x________xxxxxx) {
                                 header.Append(__x_xxxxxxx_x___x_xx___.__x_x_xxx_x__xx_x__xxx(__x__xxx__xxxx___xxx_) + _x___xxx_xx__x_xxx__xxx_("C", ""));
                         }
                         header.Append(__x_xxxxxxx_x___x_xx___.__x_x_xxx_x__xx_x__xxx(_x_______x_xxxxxxxxxxx__));
-                        if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxx_x_xxxxx_xxx___x_) {
+                        if (_x_xx__xx__x_xxx___x_xx_.Settings.__xxx_x_xxxxx_xxx___x_) {
                                 header.Append(_x___xxx_xx__x_xxx__xxx_("«", "") + __x_xxxxxxx_x___x_xx___.__x_x_xxx_x__xx_x__xxx(_x_______xxxxxx___xxx_x) + _x___xxx_xx__x_xxx__xxx_("\t", "")   + __x_xxxxxxx_x___x_xx___.__x_x_xxx_x__xx_x__xxx(_____x_x_xx__xxxx_x_xx__) + _x___xxx_xx__x_xxx__xxx_("Ê", "-ÜaU%î\u0013")        + __x_xxxxxxx_x___x_xx___.__x_x_xxx_x__xx_x__xxx(__xx___x__xxxx___x_xx___) + _x___xxx_xx__x_xxx__xxx_("¨", "Ú\u0088Lòù`\u0090") + __x_xxxxxxx_x___x_xx___.__x_x_xxx_x__xx_x__xxx(___xxxx___xx_xxxxxxx____));
                         }
                         document._xxx_xxxxx__xx_x_x_x___(document._xxxxx__x_x_xx_xx_, header.ToString());
@@ -119,7 +119,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
                         var filter = new Xwt.FileDialogFilter(_x___xxx_xx__x_xxx__xxx_(";6?\u00A0Áçùù", "è\u0091ì\u0004ó+"), new string[]{_x___xxx_xx__x_xxx__xxx_("", "gÉ\u0013\u0090")});
                         dialog.Filters.Add(filter);
                         dialog.ActiveFilter = filter;
-                        if (!dialog.Run(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x)) {
+                        if (!dialog.Run(DesktopMainWindow.Current)) {
                                 return;
                         }
                         string extension = _x___xxx_xx__x_xxx__xxx_("\u0089ÞÑÚ", "\u008D\u0014µPk"), fileName = dialog.FileName;
@@ -133,14 +133,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
                         exporter._x_x__x_x_x_xx_xxxxxx___ = _xxxx_x_x__xx_x____x_x__._x_x__x_x_x_xx_xxxxxx___;
                         exporter.____xx______x_x_xx___x_x(GetExportStyle(), includeExtras);
                         var progress = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("\u0087¿£»\u0096©\u0097\u0093vfb9[]\\\\H5!!1\r\0\r", "ÑåZ· BþÒ>"), 0, false), _xxxx__x_x____x___xx____.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.nil, WelreLio._____x__x__x__xxx_______.NotificationPriority.okidoki);
-                        _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progress);
+                        _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
                         exporter.__x__xx_x__xx_xx__x____(filePath, title, DesktopConstants.__xx_xx__x_________xxxx_, 612, 792, 75, false, (page, fraction) => {
                                 progress.__xxxx___x_x__xx_____x_x = (int)(fraction * 100.0f);
-                                _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progress);
+                                _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
                                 System.Console.WriteLine(_x___xxx_xx__x_xxx__xxx_("Íàí\u0092Ü¸·¡§¨\u0086\u008EÑ", "µ£¡¢Wä") + string.Format("{0}", page) + _x___xxx_xx__x_xxx__xxx_("Õ\u008Celwj\0\u000F", "´ýâ`o¤l\u000F") + (fraction * 100.0f).ToString(_x___xxx_xx__x_xxx__xxx_("b\u0002", "")) + _x___xxx_xx__x_xxx__xxx_("¾\u008B", "Ç&\u0007¦Õfr\u0094"));
                         }, () => {
                                 progress._xxx___xx_xx_xxx___xx_xx = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.ok;
-                                _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progress);
+                                _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
                                 completed?.Invoke();
                         });
                 }

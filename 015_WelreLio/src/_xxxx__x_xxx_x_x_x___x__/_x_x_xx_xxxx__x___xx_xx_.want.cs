@@ -18,12 +18,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					}
 					else
 					{
-						return _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx__x_xx__x__xx__x_xx__;
+						return _x_xx__xx__x_xxx___x_xx_.Settings._xx__x_xx__x__xx__x_xx__;
 					}
 				}
 				else
 				{
-					return _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx__x_xx__x__xx__x_xx__;
+					return _x_xx__xx__x_xxx___x_xx_.Settings._xx__x_xx__x__xx__x_xx__;
 				}
 			}
 			set
@@ -40,7 +40,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 						fontSize = 1.5;
 					}
 					_xxxx__x_x____x___xx____._xx____xxxxx__xx_x___x = fontSize;
-					_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx__x_xx__x__xx__x_xx__ = fontSize;
+					_x_xx__xx__x_xxx___x_xx_.Settings._xx__x_xx__x__xx__x_xx__ = fontSize;
 				}
 				_xx__xxx_xx_xx_x_xx__x__();
 			}
@@ -240,7 +240,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				case _xx_x__x___x_xxxx_xxx___.__x_x___xx_x_x___xx_:
 				default:
 					var messageDialogData = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(_x___xxx_xx__x_xxx__xxx_("Unhandled link ({0})", "XÌ\u0015½i+Vg"), 0, false), _xxxx__x_x____x___xx____.__x__xxxxxx_x_xx____x___, WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.Information, WelreLio._____x__x__x__xxx_______.NotificationPriority.Ok);
-					_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(messageDialogData);
+					_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(messageDialogData);
 					break;
 			}
 		}
@@ -292,7 +292,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				{
 					if (noteForm._x___xxx_xx____x__x__ != null)
 					{
-						var searchResult = _xxxx__x_x____x___xx____.____x_xxxx__xxxxx__x(((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)_xxxx__x_x____x___xx____._xxxx_xx____x_xxx_xx).Id, WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x_xxxxxxxxxx__x__x_xx_x.___x_xx_____x_x_xx___xx_(), noteForm._x___xxx_xx____x__x__, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxx_xx_x______x____x__.ExactName, default(Guid?), _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xx_xx_x___x_xxxx___x_x, false, _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx__x_xx_x_xx_x_x__x_);
+						var searchResult = _xxxx__x_x____x___xx____.____x_xxxx__xxxxx__x(((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)_xxxx__x_x____x___xx____._xxxx_xx____x_xxx_xx).Id, WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx._x_xxxxxxxxxx__x__x_xx_x.___x_xx_____x_x_xx___xx_(), noteForm._x___xxx_xx____x__x__, WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_.__xxx_xx_x______x____x__.ExactName, default(Guid?), _x_xx__xx__x_xxx___x_xx_.Settings.__xx_xx_x___x_xxxx___x_x, false, _x_xx__xx__x_xxx___x_xx_.Settings._xx__x_xx_x_xx_x_x__x_);
 						if (searchResult.Thoughts.Count > 0)
 						{
 							var ttlink = __x____x_xxx_xxx__xxxx_x(searchResult.Thoughts[0]);

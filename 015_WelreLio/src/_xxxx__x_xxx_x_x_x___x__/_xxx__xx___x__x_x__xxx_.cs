@@ -201,7 +201,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 _detailsButton.__x___xx_xxxxxx_xx_xxx = true;
                 _detailsButton.Visible = ___x_____xxxxxx_______x != null;
 
-                DetailsVisible = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x_x__xx____x__xx_____x;
+                DetailsVisible = _x_xx__xx__x_xxx___x_xx_.Settings.__x_x__xx____x__xx_____x;
 
                 _detailsButton.___xx___xx__xxx______x += (sender, e) => MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__xxxx__x_xxxx_xx_xx_x_x>()._xx____x___x___xxxx(new ___________x_xxxxx_xx_x(__xxxxxxxx__xx___xx_____._xx_____x_x_x__x_xxx_xx));
 
@@ -329,7 +329,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public void _x____x_x__xx____x_xxx()
         {
             DetailsVisible = !DetailsVisible;
-            _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x_x__xx____x__xx_____x = DetailsVisible;
+            _x_xx__xx__x_xxx___x_xx_.Settings.__x_x__xx____x__xx_____x = DetailsVisible;
         }
 
         private bool DetailsVisible
@@ -464,7 +464,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 var format = _location.EndsWith(DecodeText("\u001DW%", "ÒT\u0003\t\rºHù"), StringComparison.OrdinalIgnoreCase)
                     ? Ixlerio.______x__xx___xxx______._xx_xx_____x_xx_xx_xxxx_.Formatted
                     : Ixlerio.______x__xx___xxx______._xx_xx_____x_xx_xx_xxxx_.Plain;
-                var mode = _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____xxx_xxxxxxx_xxx__x_x == Ixlerio.__xx__xxxx_x_____xxxxxx.None
+                var mode = _x_xx__xx__x_xxx___x_xx_.Settings.____xxx_xxxxxxx_xxx__x_x == Ixlerio.__xx__xxxx_x_____xxxxxx.None
                     ? Ixlerio.__xx__xxxx_x_____xxxxxx.None
                     : Ixlerio.__xx__xxxx_x_____xxxxxx.All;
                 _xx_x_xxx__xx_x_x_xxxx__ = new _x_x_xx_xxxx__x___xx_xx_(_host._xx_xx_x_xx____xx_xx_x_, null, format, mode, !_host._xx_xx_x_xx____xx_xx_x_._x___x___x___xx_x______(), false, !_host._______xx_x_x__xx___x_);
@@ -482,7 +482,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 {
                     __xx___x__x_x___xxx____.__xxxx_x__x_x___x__x(_location);
                 }
-                if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._x_x____xx_x___xx__x_x_)
+                if (_x_xx__xx__x_xxx___x_xx_.Settings._x_x____xx_x___xx__x_x_)
                 {
                     __xx___x__x_x___xxx____.______x_x__x_xxxxxxxx_xx._x__xx__xx_x__xx_xx_x__();
                 }
@@ -500,7 +500,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 _detailsButton.Sensitive = false;
 
 
-                if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxxx_xx_x_x_xx_x_xxx_x && _viewerKind != WelreLio._____x__x__x__xxx_______.__x___x_xxxx_____xxx_x_.____xxx___xx_x__x___xxx_.__x___x_x_x_x___x__x)
+                if (_x_xx__xx__x_xxx___x_xx_.Settings._xxxx_xx_x_x_xx_x_xxx_x && _viewerKind != WelreLio._____x__x__x__xxx_______.__x___x_xxxx_____xxx_x_.____xxx___xx_x__x___xxx_.__x___x_x_x_x___x__x)
                 {
                     thumbnailPath = null;
 

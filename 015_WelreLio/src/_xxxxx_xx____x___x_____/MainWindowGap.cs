@@ -27,19 +27,19 @@ namespace WelreLio._xxxxx_xx____x___x_____
         extension(MainWindow)
         {
             /// <summary>The main window in front; null while none is open.</summary>
-            public static MainWindow _xx_xx__x__x_x_x___xx_x => MainWindow._x_xxxx_x__xxxxx__x_x_x;
+            public static MainWindow _xx_xx__x__x_x_x___xx_x => MainWindow.Current;
 
             /// <summary>Opens a new main window for the user (the one signed in when none is given).</summary>
             public static MainWindow __xxx_xx_________x_x_xx_(Guid? userId) => MainWindow.___x__x__x_x__x_x__xx___(userId);
 
             /// <summary>Files handed to the app (opened with it, dropped on its icon).</summary>
-            public static void _x___xx_x_x_xxx__x____x(string[] files) => MainWindow.___xxxx___x_______x___(files);
+            public static void _x___xx_x_x_xxx__x____x(string[] files) => MainWindow.OpenFiles(files);
 
             /// <summary>A link handed to the app.</summary>
             public static bool _x__xx___x___x__xxx_x___(string url) => MainWindow._xxx__xxxx____x_x_x_x_xx(url);
 
             /// <summary>The application was deactivated: the edits pending in the window in front are committed.</summary>
-            public static void ___xxxxxxx_x_xxx_x_() => MainWindow._x_xxxx_x__xxxxx__x_x_x?.___xxxx__xx____x____xxx?.CommitEdits();
+            public static void ___xxxxxxx_x_xxx_x_() => MainWindow.Current?.___xxxx__xx____x____xxx?.CommitEdits();
         }
 
         extension(MainWindow window)

@@ -24,7 +24,7 @@ internal sealed class BrowserRequestHandler : RequestHandler
 
         if (url.StartsWith(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx))
         {
-            Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___xxxx___x_______x___(new[] { url.Substring(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx.Length) }); }, true);
+            Xwt.Application.Invoke(() => { WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.OpenFiles(new[] { url.Substring(WelreLio._x______xxxx_x_x__x_xx_._x___xx_x__xx__x_xx_xx._x___xxx_xxxx__xxxxx__xx.Length) }); }, true);
             return false;
         }
 

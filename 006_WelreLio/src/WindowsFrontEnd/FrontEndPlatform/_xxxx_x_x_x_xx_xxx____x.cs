@@ -65,7 +65,7 @@ namespace WelreLio.WindowsFrontEnd.FrontEndPlatform
 		/// </summary>
 		private void OnMediaOpened(object sender, RoutedEventArgs e)
 		{
-			if (!___xxxx__x_______xx___x_ && !((WelreLio._xx_x_____x___x._xx_xx_x____xx______xxx_)_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx)._x_x____xx_x___xx__x_x_)
+			if (!___xxxx__x_______xx___x_ && !((WelreLio._xx_x_____x___x._xx_xx_x____xx______xxx_)_x_xx__xx__x_xxx___x_xx_.Settings)._x_x____xx_x___xx__x_x_)
 			{
 				StepPosition(1, 150, () => _mediaElement.Position = TimeSpan.Zero);
 			}

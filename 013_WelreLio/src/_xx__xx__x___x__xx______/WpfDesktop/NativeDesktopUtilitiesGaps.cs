@@ -156,7 +156,7 @@ namespace WelreLio._xx__xx__x___x__xx______.WpfDesktop
         extension(WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow)
         {
             public static WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow __x_x_xxxxx_x____x_x__xx =>
-                WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x;
+                WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.Current;
 
             public static WelreLio.BrainView _x_x__xxx_x_xx__xxxx____ =>
                 WelreLio._xxxx__x_xxx_x_x_x___x__.DesktopMainWindow.___x___xxxxxx_x_xxx_xx__;

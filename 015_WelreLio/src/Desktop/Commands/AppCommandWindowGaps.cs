@@ -9,7 +9,7 @@ namespace WelreLio.Desktop.Commands
 {
     public abstract partial class AppCommand
     {
-        public static DesktopMainWindow TargetWindow => DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x;
+        public static DesktopMainWindow TargetWindow => DesktopMainWindow.Current;
 
         public static WelreLio.BrainView ActiveNotesPanel => DesktopMainWindow.___x___xxxxxx_x_xxx_xx__;
 

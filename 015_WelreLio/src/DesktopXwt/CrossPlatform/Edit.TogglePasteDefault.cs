@@ -25,20 +25,20 @@ namespace WelreLio.DesktopXwt.CrossPlatform
 
         public override string Key { get { return DecodeString("èÝÔ\u00AD¦\u00A0±ò¦\u008E\u0098\u008C.Sar{OOaYL2(\u0010>\u0004\u0008\u0005\u001B\n", ""); } }
 
-        public override string ModeText { get { return _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x_xxx_x__xxxxxx___xxx_ ? DecodeString("%4-:-\'*>=&*!*&)\n", "") : DecodeString("¤\u0081\u0098\u0091eev7eCGA\u0012\u0013+\",:1\u0004\0\u0013íüäÑñ×ÁÒÎµ¡¡±", ""); 
+        public override string ModeText { get { return _x_xx__xx__x_xxx___x_xx_.Settings.__x_xxx_x__xxxxxx___xxx_ ? DecodeString("%4-:-\'*>=&*!*&)\n", "") : DecodeString("¤\u0081\u0098\u0091eev7eCGA\u0012\u0013+\",:1\u0004\0\u0013íüäÑñ×ÁÒÎµ¡¡±", ""); 
 	} }
 		
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
-			_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x_xxx_x__xxxxxx___xxx_ = !_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x_xxx_x__xxxxxx___xxx_;
+			_x_xx__xx__x_xxx___x_xx_.Settings.__x_xxx_x__xxxxxx___xxx_ = !_x_xx__xx__x_xxx___x_xx_.Settings.__x_xxx_x__xxxxxx___xxx_;
 
-			if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__x_xxx_x__xxxxxx___xxx_)
+			if (_x_xx__xx__x_xxx___x_xx_.Settings.__x_xxx_x__xxxxxx___xxx_)
 			{
-				____xx___x__x__xxxxxxx__._x__x__x__xx_____xx._x__xx__x__x__x_xxxx___.__x__xxxxxxxxx_xx_x_____._xxx_x_x_x_xx_xxxx___xxx(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx_xx___x_x_xx__xxxxx__(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.DoAction, WelreLio._____x__x__x__xxx_______.NotificationPriority.LocalView));
+				____xx___x__x__xxxxxxx__._x__x__x__xx_____xx._x__xx__x__x__x_xxxx___.__x__xxxxxxxxx_xx_x_____.ShowNotification(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx_xx___x_x_xx__xxxxx__(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.DoAction, WelreLio._____x__x__x__xxx_______.NotificationPriority.LocalView));
 			}
 			else
 			{
-				____xx___x__x__xxxxxxx__._x__x__x__xx_____xx._x__xx__x__x__x_xxxx___.__x__xxxxxxxxx_xx_x_____._xxx_x_x_x_xx_xxxx___xxx(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx_xx___x_x_xx__xxxxx__(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("KhghCNU\u0019{!%'t1\t\u001C\u0002\u0018ÓâæñæÈÜØÝ·¾¸¶¸¢\u0088\u0092\u009Avfe", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.DoAction, WelreLio._____x__x__x__xxx_______.NotificationPriority.LocalView));
+				____xx___x__x__xxxxxxx__._x__x__x__xx_____xx._x__xx__x__x__x_xxxx___.__x__xxxxxxxxx_xx_x_____.ShowNotification(WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx_xx___x_x_xx__xxxxx__(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("KhghCNU\u0019{!%'t1\t\u001C\u0002\u0018ÓâæñæÈÜØÝ·¾¸¶¸¢\u0088\u0092\u009Avfe", ""), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x.DoAction, WelreLio._____x__x__x__xxx_______.NotificationPriority.LocalView));
 			}
         }
 		

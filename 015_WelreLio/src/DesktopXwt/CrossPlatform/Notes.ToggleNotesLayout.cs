@@ -15,12 +15,12 @@ namespace WelreLio.DesktopXwt.CrossPlatform
         }
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
-            _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____xxx_xxxxxxx_xxx__x_x =  
-                _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.____xxx_xxxxxxx_xxx__x_x == Ixlerio.__xx__xxxx_x_____xxxxxx.__x_xx____x_xx____x_x_x ? 
+            _x_xx__xx__x_xxx___x_xx_.Settings.____xxx_xxxxxxx_xxx__x_x =  
+                _x_xx__xx__x_xxx___x_xx_.Settings.____xxx_xxxxxxx_xxx__x_x == Ixlerio.__xx__xxxx_x_____xxxxxx.__x_xx____x_xx____x_x_x ? 
                 Ixlerio.__xx__xxxx_x_____xxxxxx.__x_xxx___x__xx_x___x_x : 
                 Ixlerio.__xx__xxxx_x_____xxxxxx.__x_xx____x_xx____x_x_x;
             
-            foreach (var item in DesktopMainWindow.__x_xxx_x_xx_xx__( Guid.Empty))
+            foreach (var item in DesktopMainWindow.GetBrainViews( Guid.Empty))
             {
                 item.__x__xx__x_xx_____xx_xx_();
             }

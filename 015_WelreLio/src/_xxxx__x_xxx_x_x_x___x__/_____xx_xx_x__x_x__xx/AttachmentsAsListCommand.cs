@@ -18,7 +18,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         {
             // Toggles the stored setting, then has the active window rebuild so the chosen view
             // applies now.
-            _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx___xx__x__x_x_______x = !_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx___xx__x__x_x_______x;
+            _x_xx__xx__x_xxx___x_xx_.Settings._xx___xx__x__x_x_______x = !_x_xx__xx__x_xxx___x_xx_.Settings._xx___xx__x__x_x_______x;
             ____xx___x__x__xxxxxxx__._xx_xx_x___x__x_x__xx._x_x_x___xx__x_xx_x_x__();
         }
  
@@ -28,7 +28,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// </summary>
         public override bool IsChecked(___________x_xxxxx_xx_x context)
         {
-            return _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xx___xx__x__x_x_______x;
+            return _x_xx__xx__x_xxx___x_xx_.Settings._xx___xx__x__x_x_______x;
         }
  
         public override bool IsVisible(___________x_xxxxx_xx_x context)

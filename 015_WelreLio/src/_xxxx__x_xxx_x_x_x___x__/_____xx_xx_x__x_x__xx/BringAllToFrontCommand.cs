@@ -26,7 +26,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
  
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
-            DesktopMainWindow mainWindow = DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x;
+            DesktopMainWindow mainWindow = DesktopMainWindow.Current;
             foreach (DesktopMainWindow current in DesktopMainWindow._xx_____x__xxxx__xxxx___)
             {
                 // Windows with the flag set are not presented.

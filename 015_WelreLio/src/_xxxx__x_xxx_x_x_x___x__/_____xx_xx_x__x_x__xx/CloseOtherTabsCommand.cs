@@ -17,7 +17,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
  
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
-            ____xx___x__x__xxxxxxx__.TargetWindow._x_x___x_xxxx__xx_x_x();
+            ____xx___x__x__xxxxxxx__.TargetWindow.CloseOtherTabs();
         }
     }
 }

@@ -26,7 +26,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 ToolWindow.__x_x_x_x_x_____x_xx__x();
                 return;
             }
-            ____xx___x__x__xxxxxxx__.TargetWindow._____x_x___x__xx_x_x__x();
+            ____xx___x__x__xxxxxxx__.TargetWindow.CloseCurrentTab();
         }
     }
 }

@@ -16,10 +16,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 		}
 		public override bool _____x_x_____x_x____xx__ => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
 		public override bool ShowInMenu => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
-		public override bool IsChecked(___________x_xxxxx_xx_x context) => DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x.WindowState == WindowState.FullScreen;
+		public override bool IsChecked(___________x_xxxxx_xx_x context) => DesktopMainWindow.Current.WindowState == WindowState.FullScreen;
 		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
-			_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___xxxx_xx__x_xx______x(DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x);
+			_x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.___xxxx_xx__x_xx______x(DesktopMainWindow.Current);
 		}
 	}
 }

@@ -10,21 +10,21 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
     {
         public override bool IsChecked(___________x_xxxxx_xx_x context)
         {
-            return _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxxxxx_____xx___xxxx__;
+            return _x_xx__xx__x_xxx___x_xx_.Settings._xxxxxx_____xx___xxxx__;
         }
 
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
             // Toggles the setting, then walks every tab of every window so all tab titles update,
             // not only the active one.
-            _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxxxxx_____xx___xxxx__ = !_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxxxxx_____xx___xxxx__;
+            _x_xx__xx__x_xxx___x_xx_.Settings._xxxxxx_____xx___xxxx__ = !_x_xx__xx__x_xxx___x_xx_.Settings._xxxxxx_____xx___xxxx__;
             foreach (DesktopMainWindow current in DesktopMainWindow._xx_____x__xxxx__xxxx___)
             {
                 // Each tab's content is cast with "as", so every tab's content must be of that
                 // type.
                 foreach (TabItem tab in current.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_)
                 {
-                    (tab._____xxxxxx___xx_xxx__ as TabContent)._xxxxxxxx_xx_xxxxx_xx();
+                    (tab._____xxxxxx___xx_xxx__ as TabContent).Attach();
                 }
             }
         }

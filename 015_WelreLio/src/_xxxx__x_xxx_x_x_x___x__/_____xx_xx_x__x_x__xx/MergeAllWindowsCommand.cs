@@ -21,7 +21,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             // collections during enumeration. The active window is skipped as the target.
             foreach (DesktopMainWindow current in new List<DesktopMainWindow>(DesktopMainWindow._xx_____x__xxxx__xxxx___))
             {
-                if (current != DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x)
+                if (current != DesktopMainWindow.Current)
                 {
                     foreach (TabItem tab in new List<TabItem>(current.____x__xx_x__x__x__x__xx.__xxxxx_xxxx_x_x___x___._xx__xxxxx_____xxxxx_xx_))
                     {
@@ -29,7 +29,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                         // that goes to the active window.
                         TabItem id = tab.__xx__x_x__xx____x_xx__();
                         current.____x__xx_x__x__x__x__xx.____xx___x_x__xx_x__xxxx(tab, true);
-                        ____xx___x__x__xxxxxxx__.TargetWindow.___x__x____xx______x___(id);
+                        ____xx___x__x__xxxxxxx__.TargetWindow.AddTab(id);
                     }
                 }
             }

@@ -17,7 +17,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
  
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
-            TabItem tab = DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx
+            TabItem tab = DesktopMainWindow.Current.____x__xx_x__x__x__x__xx.___xx__x_xxxxx_xxxx___xx
                     ? ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.________x__x_x_xx__xxx_
                     : ____xx___x__x__xxxxxxx__.TargetWindow.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx;
  
@@ -40,7 +40,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             // This extra step runs only when the static flag is set, and only after Show.
             if (____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
             {
-                window.__xx_xxx___xx_xxxxxxx_();
+                window.KeepOnScreen();
             }
         }
     }

@@ -19,7 +19,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             }
             else
             {
-                ____xx___x__x__xxxxxxx__.TargetWindow.__x__xx_x_xx_xxxxxx_xxx(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x, false);
+                ____xx___x__x__xxxxxxx__.TargetWindow.OpenTab(_x_xx__xx__x_xxx___x_xx_.ActiveUserId, false);
             }
         }
     }

@@ -11,15 +11,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 	public class PresentationModeCommand : ____xx___x__x__xxxxxxx__
 	{
 		public override bool CanExecute(___________x_xxxxx_xx_x context)
-			=> DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x != null;
+			=> DesktopMainWindow.Current != null;
 		public override bool IsVisible(___________x_xxxxx_xx_x context)
-			=> DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x != null;
+			=> DesktopMainWindow.Current != null;
 		public override bool IsChecked(___________x_xxxxx_xx_x context)
-			=> DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x != null && DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x._x___xx_x_xx_x__xxxx__x;
+			=> DesktopMainWindow.Current != null && DesktopMainWindow.Current._x___xx_x_xx_x__xxxx__x;
 		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{
-			DesktopMainWindow._x_xxxx_x__xxxxx__x_x_x._x___xx_x_xx_x__xxxx__x = !DesktopMainWindow
-				._x_xxxx_x__xxxxx__x_x_x._x___xx_x_xx_x__xxxx__x;
+			DesktopMainWindow.Current._x___xx_x_xx_x__xxxx__x = !DesktopMainWindow
+				.Current._x___xx_x_xx_x__xxxx__x;
 		}
 	}
 }

@@ -38,7 +38,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
                 return;
             }
 
-            _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._____x___xxx__xxx_x__xx_(
+            _x_xx__xx__x_xxx___x_xx_.Dialogs.ShowMessage(
                 __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
                     Decode("Ìæ÷ñËÌ\u009Cð£¨\u00A0û\u0099\u009B\u009A\u009D\u0099iiKxsICuJP6", "ÆIÜ"), 0, false),
                 __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(

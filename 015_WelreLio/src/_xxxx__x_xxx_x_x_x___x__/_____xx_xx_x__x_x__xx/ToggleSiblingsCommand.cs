@@ -21,18 +21,18 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// </summary>
         protected override void OnExecute(___________x_xxxxx_xx_x context)
         {
-            if (_x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxx___x___xx_____x_xxxx)
+            if (_x_xx__xx__x_xxx___x_xx_.Settings._xxx___x___xx_____x_xxxx)
             {
-                _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxx___x___xx_____x_xxxx = false;
+                _x_xx__xx__x_xxx___x_xx_.Settings._xxx___x___xx_____x_xxxx = false;
             }
             else
             {
-                _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx._xxx___x___xx_____x_xxxx = true;
+                _x_xx__xx__x_xxx___x_xx_.Settings._xxx___x___xx_____x_xxxx = true;
             }
             // Guid.Empty is passed to the lookup. Each returned view is refreshed first, then
             // re-selected by its current item's Id with false and null, so its selection follows
             // the new setting.
-            foreach (_x___xxx_xxx_x_xx_x___xx view in DesktopMainWindow.__x_xxx_x_xx_xx__(Guid.Empty))
+            foreach (_x___xxx_xxx_x_xx_x___xx view in DesktopMainWindow.GetBrainViews(Guid.Empty))
             {
                 view.__xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___._x_xxxx_______xx__xx_xxx.__x____x__xxx__xx_x__x_.__x___xx_xxx__xx_xx__xx_();
                 view.__xx__xxxx__x_x_x__x__._x__xx__x_x____x__xxxxxx(((__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)view.__xx__xxxx__x_x_x__x__._xxxx_xx____x_xxx_xx).Id, false, null);

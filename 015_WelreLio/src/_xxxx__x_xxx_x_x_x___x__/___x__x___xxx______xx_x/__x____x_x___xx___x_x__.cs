@@ -67,7 +67,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 				progress.__xxxx___x_x__xx_____x_x = 2;
 				progress.____x____x__x_x_x_x_x_x = NotificationPriority.Enabled;
 				progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("\n.-\u000B\u0019\u0006=éæâúû\u008DúÃÝÏ§¿½µ\u0085", "\u00973-W1\r\u0087¨"), 0, false);
-				_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progress);
+				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
 				________xxx_xx_x_xxx__xx._xxx_____xx_____xx____x data = brain._xx_x__xxx_xxx_xx__xxxx_(list, false).Item;
 				if (cancellationToken.IsCancellationRequested)
 				{
@@ -77,7 +77,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 				{
 					progress.__xxxx___x_x__xx_____x_x = 4;
 					progress.__xx__x_xxx_x_x_xx___x__ = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("·\u0081qg}bYMJ^V'i\r40\0\u001F\u001D\u0019\u000BïãóÓËÌÂÖÌ¦¤ª", "F«\u0014ì\\òS\u0008F½çï"), 0, false);
-					_x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___._xxx_x_x_x_xx_xxxx___xxx(progress);
+					_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(progress);
 					_x___x___x_xx_xx_xx_x_xx builder = new _x___x___x_xx_xx_xx_x_xx(brain, data);
 					builder._________xx_xxxxx_x_____();
 					if (cancellationToken.IsCancellationRequested)
@@ -86,7 +86,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.___x__x___xxx______xx_x
 					}
 					else
 					{
-						builder._x__x_x____xx_xxxxxx__x(outputPath, progress, _x_xx__xx__x_xxx___x_xx_.__xx__x_x___xxx_xx_xx___, cancellationToken, delegate(string source, string target)
+						builder._x__x_x____xx_xxxxxx__x(outputPath, progress, _x_xx__xx__x_xxx___x_xx_.Dialogs, cancellationToken, delegate(string source, string target)
 						{
 							try
 							{

@@ -60,7 +60,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
 
 		public void UpdateReadOnly()
 		{
-			_wrapperView._xxx_xx__x___x_x_x____x.____xx_xxxx_____xx_xx___ = !AlwaysEditable && _x_xx__xx__x_xxx___x_xx_._x___xxxxxxx_x__xxx_xxx.__xxxxx__x___x_xxxx__xxx;
+			_wrapperView._xxx_xx__x___x_x_x____x.____xx_xxxx_____xx_xx___ = !AlwaysEditable && _x_xx__xx__x_xxx___x_xx_.Settings.__xxxxx__x___x_xxxx__xxx;
 		}
 
 		private void OnWrapperKeyEvent(object sender, Ixlerio.______x_xx____xxx_xx_x_.__xxxxx_xxx___xx__x__x_ args)

@@ -281,7 +281,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__.__xxx___xxx____xxx____xx
 
                 CreateButton(Decode("X{\u007FcZN_Sj\u000F7*\u000B\u0013\u0001\u0005RÊçðÿúÕ\u0083àÔ\u00AD¥²¶¬Ëº\u009A\u009Fu'BrxWI@R\u0003:.?3\u0017'\u001B\nô©þûû", "tÂ\u0016¾Ç¿Þ¡¯\u009D,L×"), Decode("ÔÊÉÝÁî\u0093¡º°\u0081\u008B\u0083ÖRbhgyPB", "M\u008C¤\u001Fë1"), (sender, e) =>
                 {
-                _x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_._xxx_xxxx_xx_x__xx______(_x_xx__xx__x_xxx___x_xx_._xxxx___x_x_x_xx___x__x);
+                _x_xx__xx__x_xxx___x_xx_.__xx___xxxx__xxx__x_._xxx_xxxx_xx_x__xx______(_x_xx__xx__x_xxx___x_xx_.ActiveUserId);
 }),
             };
 

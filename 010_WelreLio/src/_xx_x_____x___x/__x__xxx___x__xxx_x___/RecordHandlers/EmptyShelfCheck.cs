@@ -64,7 +64,7 @@ namespace WelreLio._xx_x_____x___x.__x__xxx___x__xxx_x___.RecordHandlers
                     }
 
                     WelreLio._____x__x__x__xxx_______._xxx__xxx__x_x__xx_xx_._x___x_x_xxxxxxx__xx_x__();
-                    _host._____x___xxx__xxx_x__xx_(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "´\u008E-_|û\u0083y"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u000E0,>/\u0003\0\u001Eåûùãç\u008BáÚÉ²¡¡±\u0095\u008B\u0086\u0097\u00ADigzquPjQM)( \u00163\u000E\u001A\u001D\u001D\u000BãéÐþÑÊÂÞÎ±¥¼´", "í\u0089xZ"), shelfName));
+                    _host.ShowMessage(WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("", "´\u008E-_|û\u0083y"), 0, false), WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(Decode("\u000E0,>/\u0003\0\u001Eåûùãç\u008BáÚÉ²¡¡±\u0095\u008B\u0086\u0097\u00ADigzquPjQM)( \u00163\u000E\u001A\u001D\u001D\u000BãéÐþÑÊÂÞÎ±¥¼´", "í\u0089xZ"), shelfName));
                     connection.____x_x_x__x_x_x_xx_xxx();
 
                 }
