@@ -150,7 +150,7 @@ namespace Ixlerio
             if (selectTagContent)
             {
                 _xx___x_xx_x_x__xxxxxxx openTag = si.____x_xx___x__xx_x_xxx_(Ixlerio._x_x_xx__x__x_xxxxx___._xx__xx__x_xx__x___x_xx_.______xx_x__xxxxx_x___x_, si.___x__x_____xxx__x_xx__x(si._x___x___x____x_x__x_x), si._____xx_x__xxx____x_x__(si._x___x___x____x_x__x_x));
-                if (openTag != _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_)
+                if (openTag != _xx___x_xx_x_x__xxxxxxx.None)
                 {
                     si._xxx_xx___xxx_xx_xx_xxx(openTag, Ixlerio._x_x_xx__x__x_xxxxx___._xx__xx__x_xx__x___x_xx_.______xx_x__xxxxx_x___x_.Length, organizer.__x__xx_xx_xx________xx, out _);
                 }
@@ -158,14 +158,14 @@ namespace Ixlerio
                     openTag = start;
 
                 _xx___x_xx_x_x__xxxxxxx closeTag = si.____x_xx___x__xx_x_xxx_(Ixlerio._x_x_xx__x__x_xxxxx___._xx__xx__x_xx__x___x_xx_._x____xx_x__xxxx__xxx___, si.___x__x_____xxx__x_xx__x(si._x___x___x____x_x__x_x), si._____xx_x__xxx____x_x__(si._x___x___x____x_x__x_x));
-                if (closeTag != _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_)
+                if (closeTag != _xx___x_xx_x_x__xxxxxxx.None)
                 {
                     si._xxx_xx___xxx_xx_xx_xxx(closeTag, Ixlerio._x_x_xx__x__x_xxxxx___._xx__xx__x_xx__x___x_xx_._x____xx_x__xxxx__xxx___.Length, organizer.__x__xx_xx_xx________xx, out _);
                 }
                 else
                     closeTag = end;
 
-                if (openTag == _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_ && closeTag == _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_)
+                if (openTag == _xx___x_xx_x_x__xxxxxxx.None && closeTag == _xx___x_xx_x_x__xxxxxxx.None)
                     throw new Exception(Decode("", ""));
 
                 __x______x_x___xxx_xxxx_ range = new __x______x_x___xxx_xxxx_

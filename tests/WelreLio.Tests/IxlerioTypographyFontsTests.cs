@@ -49,7 +49,7 @@ namespace WelreLio.Tests
             Assert.True(FontLibrary.IsAvailableOrPending("Test Family 7"));
             BooleanEventArgs args = await downloaded.Task.WaitAsync(TimeSpan.FromSeconds(20));
             await serve;
-            Assert.False(args._xx_x_xx_xxxx_xx__x__xx_);
+            Assert.False(args.Value);
             string familyFolder = Path.Combine(fontsFolder, "Test_Family_7");
             Assert.Equal("font", File.ReadAllText(Path.Combine(familyFolder, "readme.txt")));
             Assert.Single(Directory.GetFiles(familyFolder));

@@ -26,7 +26,7 @@ namespace Ixlerio.MacEditor
 
         private Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorClipboard _clipboard;
         
-        public Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioOrganizer _xxxx_xx____x__x_x_xx_x { get; private set; }
+        public Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioOrganizer Organizer { get; private set; }
 
         private PlatformSpellChecker _spellChecker;
         private readonly int _poolSize = 20;
@@ -207,7 +207,7 @@ namespace Ixlerio.MacEditor
 
         public override void DraggingExited(INSDraggingInfo draggingInfo)
         {
-            _xxxx_xx____x__x_x_xx_x._xxxx____x___xxxx_x_x_();
+            Organizer._xxxx____x___xxxx_x_x_();
         }
 
         private NSDragOperation EvaluateDrag(INSDraggingInfo draggingInfo)
@@ -216,9 +216,9 @@ namespace Ixlerio.MacEditor
             location = ConvertPointFromView(location, null);
 
             DropEffect dropEffect = default;
-            if (_xxxx_xx____x__x_x_xx_x._xxx__x_x__xx__x__x____ != null &&
-                _xxxx_xx____x__x_x_xx_x._xxx__x_x__xx__x__x____(draggingInfo,
-                    _xxxx_xx____x__x_x_xx_x._xxxx_____xx__x_____x_(
+            if (Organizer._xxx__x_x__xx__x__x____ != null &&
+                Organizer._xxx__x_x__xx__x__x____(draggingInfo,
+                    Organizer._xxxx_____xx__x_____x_(
                         new SKPoint((float) location.X, (float) location.Y), true), (float) location.X, (float) location.Y,
                     ref dropEffect))
             {
@@ -236,20 +236,20 @@ namespace Ixlerio.MacEditor
                 }
             }
 
-            _xxxx_xx____x__x_x_xx_x.___x_xxx_xxxx__x_x____x_((float)location.X, (float)location.Y);
+            Organizer.___x_xxx_xxxx__x_x____x_((float)location.X, (float)location.Y);
 
             return GetDropOperation(draggingInfo);
         }
 
         public override bool PerformDragOperation(INSDraggingInfo draggingInfo)
         {
-            if (_xxxx_xx____x__x_x_xx_x.__xxxxxxxx_x_x___x_x__xx != null &&
-                _xxxx_xx____x__x_x_xx_x.__xxxxxxxx_x_x___x_x__xx(draggingInfo))
+            if (Organizer.__xxxxxxxx_x_x___x_x__xx != null &&
+                Organizer.__xxxxxxxx_x_x___x_x__xx(draggingInfo))
             {
                 return true;
             }
 
-            if (_xxxx_xx____x__x_x_xx_x.__x_____x_x_xx__x__xxx_())
+            if (Organizer.__x_____x_x_xx__x__xxx_())
             {
                 return true;
             }
@@ -259,16 +259,16 @@ namespace Ixlerio.MacEditor
             _lastDropTime = DateTime.UtcNow;
 
             if (ClipboardHelper.HasFiles(pasteboard,
-                    _xxxx_xx____x__x_x_xx_x.__xxxxx_xxx__xxxxxx))
+                    Organizer.__xxxxx_xxx__xxxxxx))
             {
                 var files = ClipboardHelper.GetFiles(out var isUrl, pasteboard,
-                    _xxxx_xx____x__x_x_xx_x.__xxxxx_xxx__xxxxxx);
+                    Organizer.__xxxxx_xxx__xxxxxx);
                 foreach (var file in files)
                 {
-                    _xxxx_xx____x__x_x_xx_x._x____x___x_xxx_x_x___(file, false);
+                    Organizer._x____x___x_xxx_x_x___(file, false);
                     if (files.Length > 1)
                     {
-                        _xxxx_xx____x__x_x_xx_x._x____x___x_xxx_x_x___(
+                        Organizer._x____x___x_xxx_x_x___(
                             Decode(
                             "(", 
                             "öI1°*æK1u\u001Eñ"), false);
@@ -279,10 +279,10 @@ namespace Ixlerio.MacEditor
             }
 
             if (ClipboardHelper.HasImage(pasteboard) &&
-                _xxxx_xx____x__x_x_xx_x.____xx__x_xx_x_x___xx_)
+                Organizer.____xx__x_xx_x_x___xx_)
             {
                 var image = ClipboardHelper.GetImage(pasteboard);
-                _xxxx_xx____x__x_x_xx_x._x____x___x_xxx_x_x___(image);
+                Organizer._x____x___x_xxx_x_x___(image);
                 return true;
             }
 
@@ -292,7 +292,7 @@ namespace Ixlerio.MacEditor
 
                 if (!string.IsNullOrEmpty(text))
                 {
-                    _xxxx_xx____x__x_x_xx_x._x____x___x_xxx_x_x___(text, false);
+                    Organizer._x____x___x_xxx_x_x___(text, false);
                     _lastDroppedText = text;
                 }
 
@@ -322,7 +322,7 @@ namespace Ixlerio.MacEditor
         {
             return ClipboardHelper.HasFiles(
                 ((INSDraggingInfo) draggingInfo).DraggingPasteboard,
-                _xxxx_xx____x__x_x_xx_x.__xxxxx_xxx__xxxxxx);
+                Organizer.__xxxxx_xxx__xxxxxx);
         }
 
         public string[] __xx___xxxxx_x____x__xx_(object draggingInfo, out bool isUrl)
@@ -332,10 +332,10 @@ namespace Ixlerio.MacEditor
             var pasteboard = ((INSDraggingInfo) draggingInfo).DraggingPasteboard;
             if (ClipboardHelper.HasFiles(
                     pasteboard,
-                    _xxxx_xx____x__x_x_xx_x.__xxxxx_xxx__xxxxxx))
+                    Organizer.__xxxxx_xxx__xxxxxx))
             {
                 return ClipboardHelper.GetFiles(out isUrl, pasteboard,
-                    _xxxx_xx____x__x_x_xx_x.__xxxxx_xxx__xxxxxx);
+                    Organizer.__xxxxx_xxx__xxxxxx);
             }
 
             return null;
@@ -409,7 +409,7 @@ namespace Ixlerio.MacEditor
             _x____x____xx__x__xxxxx();
             ___x_xxxx_xx___x__x___x_ = true;
 
-            _xxxx_xx____x__x_x_xx_x.____xxx__x_xx_____x___xx((int)Bounds.Width, (int)Bounds.Height);
+            Organizer.____xxx__x_xx_____x___xx((int)Bounds.Width, (int)Bounds.Height);
 
             if (_x_x__xx_x_xx___x_xxx_x)
             {
@@ -434,7 +434,7 @@ namespace Ixlerio.MacEditor
         public void _______xx_x___x_xx____xx(
             Ixlerio.Views.IIxlerioCanvasView canvasView, SKRect rect)
         {
-            if (_xxxx_xx____x__x_x_xx_x._xx_x_xx_xx____xxxxxxxx_ != 1.0f)
+            if (Organizer._xx_x_xx_xx____xxxxxxxx_ != 1.0f)
             {
                 rect.Bottom = rect.Bottom + 1.0f;
             }
@@ -463,31 +463,31 @@ namespace Ixlerio.MacEditor
 
             if (___x__x__xxxxxx_x____x__ > 0)
             {
-                context.SetStrokeColor(_xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._x__xx_x_xxxx___xxx_xx_x.Red / 255f,
-                    _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._x__xx_x_xxxx___xxx_xx_x.Green / 255f,
-                    _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._x__xx_x_xxxx___xxx_xx_x.Blue / 255f,
-                    _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._x__xx_x_xxxx___xxx_xx_x.Alpha / 255f);
+                context.SetStrokeColor(Organizer.____xx____xxxx_x_x__x_xx._x__xx_x_xxxx___xxx_xx_x.Red / 255f,
+                    Organizer.____xx____xxxx_x_x__x_xx._x__xx_x_xxxx___xxx_xx_x.Green / 255f,
+                    Organizer.____xx____xxxx_x_x__x_xx._x__xx_x_xxxx___xxx_xx_x.Blue / 255f,
+                    Organizer.____xx____xxxx_x_x__x_xx._x__xx_x_xxxx___xxx_xx_x.Alpha / 255f);
 
                 var borderRect = Bounds;
                 borderRect.Inflate(-___x__x__xxxxxx_x____x__/2.0f, -___x__x__xxxxxx_x____x__/2.0f);
                 context.StrokeRectWithWidth(borderRect, ___x__x__xxxxxx_x____x__);
             }
 
-            var highlightRects = _xxxx_xx____x__x_x_xx_x._xx_x____x___xx____xx__x();
+            var highlightRects = Organizer._xx_x____x___xx____xx__x();
 
             var dirty = RectExtensions.GetSKRect(dirtyRect);
 
             context.SetFillColor(
-                _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._xxxx___xxx___x_x__xxx_.Red / 255f,
-                _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._xxxx___xxx___x_x__xxx_.Green / 255f,
-                _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._xxxx___xxx___x_x__xxx_.Blue / 255f,
+                Organizer.____xx____xxxx_x_x__x_xx._xxxx___xxx___x_x__xxx_.Red / 255f,
+                Organizer.____xx____xxxx_x_x__x_xx._xxxx___xxx___x_x__xxx_.Green / 255f,
+                Organizer.____xx____xxxx_x_x__x_xx._xxxx___xxx___x_x__xxx_.Blue / 255f,
                 1);
             foreach (var highlight in highlightRects)
             {
                 highlight.Inflate(-Ixlerio._x_xx___x_xxx_x_x___xxx_.SheetMetrics._xx_xx_xx__x__x_xxx__,
                     -Ixlerio._x_xx___x_xxx_x_x___xxx_.SheetMetrics._xx_xx_xx__x__x_xxx__);
                 var scaled = WelreLio._x___x__xxx_x_x_x____x_x._____x____xx__xx_x_x___.
-                    Scale(highlight, _xxxx_xx____x__x_x_xx_x._xx_x_xx_xx____xxxxxxxx_);
+                    Scale(highlight, Organizer._xx_x_xx_xx____xxxxxxxx_);
                 if (scaled.IntersectsWith(dirty))
                 {
                     scaled.Intersect(dirty);
@@ -498,7 +498,7 @@ namespace Ixlerio.MacEditor
 
         internal void _xx__x________x_____x_x(CGSize size)
         {
-            _xxxx_xx____x__x_x_xx_x.__x__x__xx_x__x_xxxx___((int)size.Width, (int)size.Height);
+            Organizer.__x__x__xx_x__x_xxxx___((int)size.Width, (int)size.Height);
         }
 
         public void _x_____x___xxx_xx____xxx(Ixlerio.Views.IIxlerioCanvasView canvasView)
@@ -555,7 +555,7 @@ namespace Ixlerio.MacEditor
         public override void MouseExited(NSEvent theEvent)
         {
             _xx_xx__x_xxx___x_x_xxxx(CursorKind.Arrow);
-            _xxxx_xx____x__x_x_xx_x.__x_xxx__x_xx_x___x_xx();
+            Organizer.__x_xxx__x_xx_x___x_xx();
         }
 
         public override void SetFrameSize(CGSize newSize)
@@ -567,7 +567,7 @@ namespace Ixlerio.MacEditor
 
             base.SetFrameSize(newSize);
 
-            _xxxx_xx____x__x_x_xx_x.____xxx__x_xx_____x___xx((int)newSize.Width, (int)newSize.Height);
+            Organizer.____xxx__x_xx_____x___xx((int)newSize.Width, (int)newSize.Height);
         }
 
         public PlatformSpellChecker __xx_xxx_xx__x_x_xx_()
@@ -598,7 +598,7 @@ namespace Ixlerio.MacEditor
 
         public override void RightMouseDown(NSEvent theEvent)
         {
-            if (_xxxx_xx____x__x_x_xx_x.__x_xx______xxxx_xxx_xxx)
+            if (Organizer.__x_xx______xxxx_xxx_xxx)
             {
                 return;
             }
@@ -608,7 +608,7 @@ namespace Ixlerio.MacEditor
 
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
             
-            _xxxx_xx____x__x_x_xx_x.____xx__x__x_x___x_xx__x((float)location.X, (float)location.Y, (int)theEvent.ClickCount, 1, shift, control,
+            Organizer.____xx__x__x_x___x_xx__x((float)location.X, (float)location.Y, (int)theEvent.ClickCount, 1, shift, control,
                 alt, command, false, new SKPoint((float)location.X, (float)location.Y), out _);
         }
 
@@ -616,7 +616,7 @@ namespace Ixlerio.MacEditor
 
         public override void MouseDown(NSEvent theEvent)
         {
-            if (_xxxx_xx____x__x_x_xx_x.__x_xx______xxxx_xxx_xxx)
+            if (Organizer.__x_xx______xxxx_xxx_xxx)
             {
                 return;
             }
@@ -632,7 +632,7 @@ namespace Ixlerio.MacEditor
 
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
             
-            _xxxx_xx____x__x_x_xx_x.____xx__x__x_x___x_xx__x((float)location.X, (float)location.Y, (int)theEvent.ClickCount, control ? 1 : 0 ,
+            Organizer.____xx__x__x_x___x_xx__x((float)location.X, (float)location.Y, (int)theEvent.ClickCount, control ? 1 : 0 ,
                 shift, control, alt, command, false, new SKPoint((float)location.X, (float)location.Y), out _);
 
 	        ___xxxx_x_xxx__xxxx__x__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float)location.X, (float)location.Y, control ? 1 : 0));
@@ -647,7 +647,7 @@ namespace Ixlerio.MacEditor
             var location = theEvent.LocationInWindow;
 			location = ConvertPointFromView(location, null);
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
-            _xxxx_xx____x__x_x_xx_x._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
+            Organizer._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
 
 	        _x___x____x_xxx__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float)location.X, (float)location.Y, 0));
         }
@@ -663,7 +663,7 @@ namespace Ixlerio.MacEditor
             var location = theEvent.LocationInWindow;
 			location = ConvertPointFromView(location, null);
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
-            _xxxx_xx____x__x_x_xx_x._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
+            Organizer._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
 
 	        _x___x____x_xxx__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float) location.X, (float) location.Y, -1));
         }
@@ -675,7 +675,7 @@ namespace Ixlerio.MacEditor
             InputContext.HandleEvent(theEvent);
             var location = theEvent.LocationInWindow;
 			location = ConvertPointFromView(location, null);
-            _xxxx_xx____x__x_x_xx_x.__xxxxx__x_x_xxxx____x_((float)location.X, (float)location.Y);
+            Organizer.__xxxxx__x_x_xxxx____x_((float)location.X, (float)location.Y);
 
             _xx____xxxxx_xx__xx__x_x?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorMouseEventArgs((float)location.X, (float)location.Y, 0));
         }
@@ -685,7 +685,7 @@ namespace Ixlerio.MacEditor
             var location = theEvent.LocationInWindow;
 			location = ConvertPointFromView(location, null);
             GetModifiers(theEvent, out var shift, out var control, out var alt, out var command);
-            _xxxx_xx____x__x_x_xx_x._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
+            Organizer._x__xxxxx_x_xxxx_x_xx_x_((float)location.X, (float)location.Y, shift, control, alt, command, false);
 
 	        ____xxxx___xx__xxxxx__?.Invoke(this, new Ixlerio._x_xx___x_xxx_x_x___xxx_.ModifierKeysEventArgs(shift, control, alt, command));
         }
@@ -700,18 +700,18 @@ namespace Ixlerio.MacEditor
 
         public override void KeyDown(NSEvent theEvent)
         {
-            if (_xxxx_xx____x__x_x_xx_x.__x_xx______xxxx_xxx_xxx && theEvent.KeyCode != 53)
+            if (Organizer.__x_xx______xxxx_xxx_xxx && theEvent.KeyCode != 53)
             {
                 return;
             }
 
-            if (_xxxx_xx____x__x_x_xx_x._____x_xxx___xx_x_xxx_)
+            if (Organizer._____x_xxx___xx_x_xxx_)
             {
                 _x_xxxxx__x_xx__xx___xx_?.Invoke(this, EventArgs.Empty);
                 return;
             }
 
-            if (_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._xx_x___x_______xx___x_x)
+            if (Organizer.Selection._xx_x___x_______xx___x_x)
             {
                 InputContext.HandleEvent(theEvent);
                 return;
@@ -728,18 +728,18 @@ namespace Ixlerio.MacEditor
             CaretNavigation navigation = GetNavigation(theEvent);
             if (navigation != CaretNavigation.None)
             {
-                _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(navigation, shift, true);
+                Organizer.____________xxxxxxx_xxxx(navigation, shift, true);
                 return;
             }
 
-            if (_xxxx_xx____x__x_x_xx_x._xxxxxxx____xx_x_x__x(theEvent.Characters))
+            if (Organizer._xxxxxxx____xx_x_x__x(theEvent.Characters))
             {
                 return;
             }
 
-            var paragraphIndex = _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____.Line;
-            if (_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x_x_x__xx_____xx__xx_xx(paragraphIndex) &&
-                _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._xxx_xx_x_xx_x_xx____x_x(paragraphIndex) == Ixlerio.___xxx________xx_xxx___._xxx_xx__x_x_xx__x_._xx_x__x__x_x___xx_x_xx &&
+            var paragraphIndex = Organizer.Selection.____x_xx_xx_x_____x_____.Line;
+            if (Organizer.Document._x_x_x__xx_____xx__xx_xx(paragraphIndex) &&
+                Organizer.Document._xxx_xx_x_xx_x_xx____x_x(paragraphIndex) == Ixlerio.___xxx________xx_xxx___._xxx_xx__x_x_xx__x_._xx_x__x__x_x___xx_x_xx &&
                 theEvent.KeyCode != 36)
             {
                 return;
@@ -748,20 +748,20 @@ namespace Ixlerio.MacEditor
             switch ((MacKeyCode)theEvent.KeyCode)
             {
                 case MacKeyCode.PageUp:
-                    _xxxx_xx____x__x_x_xx_x.__x___xxx_______x_x__x(-1.0f);
+                    Organizer.__x___xxx_______x_x__x(-1.0f);
                     break;
                 case MacKeyCode.PageDown:
-                    _xxxx_xx____x__x_x_xx_x.__x___xxx_______x_x__x(1.0f);
+                    Organizer.__x___xxx_______x_x__x(1.0f);
                     break;
                 case MacKeyCode.Delete:
-                    _xxxx_xx____x__x_x_xx_x.__x___xxx__xxx_x___xx__x(true, (alt | command), false);
+                    Organizer.__x___xxx__xxx_x___xx__x(true, (alt | command), false);
                     break;
                 case MacKeyCode.ForwardDelete:
-                    _xxxx_xx____x__x_x_xx_x.__x___xxx__xxx_x___xx__x(false, (alt | command), false);
+                    Organizer.__x___xxx__xxx_x___xx__x(false, (alt | command), false);
                     break;
                 case MacKeyCode.Tab:
                 {
-                    if (_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__x___xx______x_x_xx_xx)
+                    if (Organizer.Document.__x___xx______x_x_xx_xx)
                     {
                         if (!shift)
                         {
@@ -774,47 +774,47 @@ namespace Ixlerio.MacEditor
                     }
                     else
                     {
-                        _xxxx_xx____x__x_x_xx_x.___x__xxx_x_x___x_xxx__x(shift);
+                        Organizer.___x__xxx_x_x___x_xxx__x(shift);
                     }
                     break;
                 }
                 case MacKeyCode.Return:
                 {
-                    if (!_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__x___xx______x_x_xx_xx)
+                    if (!Organizer.Document.__x___xx______x_x_xx_xx)
                     {
-                        if (_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x__xxxxxx___x____x_x_x)
+                        if (Organizer.Document._x__xxxxxx___x____x_x_x)
                         {
                             if (shift)
                             {
-                                _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__xx_____x_x___xx_x___x, out _, false);
+                                Organizer.___x_xx_xxx___xx_xx____x(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__xx_____x_x___xx_x___x, out _, false);
                             }
-                            else if (_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____x__xx_xx_x_x_x__x__(_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____, _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._x____xxxxxx_xxxx___x_xx))
+                            else if (Organizer.Document.____x__xx_xx_x_x_x__x__(Organizer.Selection.____x_xx_xx_x_____x_____, Organizer.Selection._x____xxxxxx_xxxx___x_xx))
                             {
-                                _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.___x__xx________x__xx_, out _, false);
+                                Organizer.___x_xx_xxx___xx_xx____x(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.___x__xx________x__xx_, out _, false);
                             }
-                            else if (_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.___x___xxx__________xxx_(_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____, _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._x____xxxxxx_xxxx___x_xx, out _))
+                            else if (Organizer.Document.___x___xxx__________xxx_(Organizer.Selection.____x_xx_xx_x_____x_____, Organizer.Selection._x____xxxxxx_xxxx___x_xx, out _))
                             {
-                                _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__x__x_x_x_______xx__, out _, false);
+                                Organizer.___x_xx_xxx___xx_xx____x(Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__x__x_x_x_______xx__, out _, false);
                             }
-                            else if (_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____xx_xxx_xxx_x_x_x___(_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_, out var link))
+                            else if (Organizer.Document.____xx_xxx_xxx_x_x_x___(Organizer.Selection, out var link))
                             {
-                                _x_x___xx__________xxxxx(link, -1.0f, -1.0f, _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.___xxxx__x__x__x__xx_xx, false);
+                                _x_x___xx__________xxxxx(link, -1.0f, -1.0f, Organizer.Selection.___xxxx__x__x__x__xx_xx, false);
                             }
                             else
                             {
-                                _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(theEvent.Characters, out _, false);
+                                Organizer.___x_xx_xxx___xx_xx____x(theEvent.Characters, out _, false);
                             }
                         }
                         else
                         {
-                            _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(theEvent.Characters, out _, false);
+                            Organizer.___x_xx_xxx___xx_xx____x(theEvent.Characters, out _, false);
                         }
                     }
                 }
  
                         break;
                 case MacKeyCode.Escape:
-                    _xxxx_xx____x__x_x_xx_x._xxxx____x___xxxx_x_x_();
+                    Organizer._xxxx____x___xxxx_x_x_();
                     break;
                 default:
                     InputContext.HandleEvent(theEvent);
@@ -825,7 +825,7 @@ namespace Ixlerio.MacEditor
 
         public void _____x_xx__xxx_x__x__xx_(bool asPlainText, bool fromMenu)
         {
-            if (_xxxx_xx____x__x_x_xx_x.__x_xx______xxxx_xxx_xxx)
+            if (Organizer.__x_xx______xxxx_xxx_xxx)
             {
                 return;
             }
@@ -834,7 +834,7 @@ namespace Ixlerio.MacEditor
 
         public bool __x_xxxx_x_x__x__x__x_x_()
         {
-            if (_xxxx_xx____x__x_x_xx_x.__x_xx______xxxx_xxx_xxx)
+            if (Organizer.__x_xx______xxxx_xxx_xxx)
             {
                 return false;
             }
@@ -867,20 +867,20 @@ namespace Ixlerio.MacEditor
         [Action("selectAll:")]
         public void __xxxxx_x_xxx_xxx___x(IntPtr sender)
         {
-            _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.DocumentStart, false, false);
-            _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.DocumentEnd, true, false);
+            Organizer.____________xxxxxxx_xxxx(CaretNavigation.DocumentStart, false, false);
+            Organizer.____________xxxxxxx_xxxx(CaretNavigation.DocumentEnd, true, false);
         }
 
         [Action("undo:")]
         public void _x_xx___x_______x_______(IntPtr sender)
         {
-            _xxxx_xx____x__x_x_xx_x._x__xxxx___xxxx_xxx____x();
+            Organizer._x__xxxx___xxxx_xxx____x();
         }
 
         [Action("redo:")]
         public void ______x____x___xx_x___(IntPtr sender)
         {
-            _xxxx_xx____x__x_x_xx_x.__x_xx__xx__xxxxxxx_xxx_();
+            Organizer.__x_xx__xx__xxxxxxx_xxx_();
         }
 
         private CaretNavigation GetNavigation(NSEvent keyEvent)
@@ -947,7 +947,7 @@ namespace Ixlerio.MacEditor
 
         private void UpdateFocusState()
         {
-            _xxxx_xx____x__x_x_xx_x._x__xxxx_x_xxx_x__x_x_ = _hasFocus && _isWindowKey;
+            Organizer._x__xxxx_x_xxx_x__x_x_ = _hasFocus && _isWindowKey;
         }
 
         private void OnWindowDidBecomeKey(object sender, EventArgs e)
@@ -1036,7 +1036,7 @@ namespace Ixlerio.MacEditor
             var mouseLocation = Window == null ? new CGPoint(0f, 0f) : Window.MouseLocationOutsideOfEventStream;
             mouseLocation = ConvertPointFromView(mouseLocation, null);
 
-            _xxxx_xx____x__x_x_xx_x._xxxxxxx_xx_xxx__x_xx_x_((float)mouseLocation.X, (float)mouseLocation.Y);
+            Organizer._xxxxxxx_xx_xxx__x_xx_x_((float)mouseLocation.X, (float)mouseLocation.Y);
         }
 
         public void __xx__x__x_xx_xx_____xx_(SKRect rect)
@@ -1045,7 +1045,7 @@ namespace Ixlerio.MacEditor
             {
                 try
                 {
-                    rect = WelreLio._x___x__xxx_x_x_x____x_x._____x____xx__xx_x_x___.Scale(rect, _xxxx_xx____x__x_x_xx_x._xx_x_xx_xx____xxxxxxxx_);
+                    rect = WelreLio._x___x__xxx_x_x_x____x_x._____x____xx__xx_x_x___.Scale(rect, Organizer._xx_x_xx_xx____xxxxxxxx_);
                     if (rect.Width > 0 && rect.Height > 0)
                     {
                         ScrollRectToVisible(RectExtensions.GetCGRect(rect));
@@ -1116,13 +1116,13 @@ namespace Ixlerio.MacEditor
         [Export("firstRectForCharacterRange:actualRange:")]
         public CGRect GetFirstRect(NSRange range, out NSRange actualRange)
         {
-            var position = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__(range.Location);
-            var characterBounds = _xxxx_xx____x__x_x_xx_x._xx_xx____xxx_xx_xxx__x(position);
+            var position = Organizer.Document.__xxx_xx_xxxx_x____x__(range.Location);
+            var characterBounds = Organizer._xx_xx____xxx_xx_xxx__x(position);
             var screenRect = ConvertRectToView(RectExtensions.GetCGRect(characterBounds), null);
 
             screenRect = Window.ConvertRectToScreen(screenRect);
 
-            var index = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____xxx__xx_x_x___xx____(position);
+            var index = Organizer.Document.____xxx__xx_x_x___xx____(position);
 
             actualRange = new NSRange((nint)index, 1);
 
@@ -1132,14 +1132,14 @@ namespace Ixlerio.MacEditor
         [Export("attributedSubstringForProposedRange:actualRange:")]
         public NSAttributedString GetAttributedSubstring(NSRange range, out NSRange actualRange)
         {
-            var start = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__(range.Location);
-            var end = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__(range.Location + range.Length);
-            var text = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.______x_x_xxx________(start, end, false);
+            var start = Organizer.Document.__xxx_xx_xxxx_x____x__(range.Location);
+            var end = Organizer.Document.__xxx_xx_xxxx_x____x__(range.Location + range.Length);
+            var text = Organizer.Document.______x_x_xxx________(start, end, false);
 
             var attributedText = new NSAttributedString(text);
 
-            var startIndex = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____xxx__xx_x_x___xx____(start);
-            var endIndex = startIndex + _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.___x_xx____xxxx__x_x____(start, end);
+            var startIndex = Organizer.Document.____xxx__xx_x_x___xx____(start);
+            var endIndex = startIndex + Organizer.Document.___x_xx____xxxx__x_x____(start, end);
 
             actualRange = new NSRange((nint)startIndex, (nint)(endIndex - startIndex));
 
@@ -1152,55 +1152,55 @@ namespace Ixlerio.MacEditor
             switch (selector.Name)
             {
                 case "moveToBeginningOfParagraph:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.LineStart, false, true);
+                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.LineStart, false, true);
                     break;
                 case "moveToBeginningOfParagraphAndModifySelection:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.LineStart, true, true);
+                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.LineStart, true, true);
                     break;
                 case "moveBackward:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Left, false, true);
+                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Left, false, true);
                     break;
                 case "moveBackwardAndModifySelection:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Left, true, true);
+                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Left, true, true);
                     break;
                 case "deleteForward:":
-                    _xxxx_xx____x__x_x_xx_x.__x___xxx__xxx_x___xx__x(false, false, false);
+                    Organizer.__x___xxx__xxx_x___xx__x(false, false, false);
                     break;
                 case "moveToEndOfParagraph:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.LineEnd, false, true);
+                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.LineEnd, false, true);
                     break;
                 case "moveToEndOfParagraphAndModifySelection:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.LineEnd, true, true);
+                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.LineEnd, true, true);
                     break;
                 case "moveForward:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Right, false, true);
+                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Right, false, true);
                     break;
                 case "moveForwardAndModifySelection:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Right, true, true);
+                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Right, true, true);
                     break;
                 case "deleteBackward:":
-                    _xxxx_xx____x__x_x_xx_x.__x___xxx__xxx_x___xx__x(true, false, false);
+                    Organizer.__x___xxx__xxx_x___xx__x(true, false, false);
                     break;
                 case "centerSelectionInVisibleArea:":
-                    _xxxx_xx____x__x_x_xx_x.__x__xxxxxxxxxxx_x__xx_x(___xxx_xx_x_x___xxx_x_x().Height);
+                    Organizer.__x__xxxxxxxxxxx_x__xx_x(___xxx_xx_x_x___xxx_x_x().Height);
                     break;
                 case "moveDown:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Down, false, true);
+                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Down, false, true);
                     break;
                 case "moveDownAndModifySelection:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Down, true, true);
+                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Down, true, true);
                     break;
                 case "insertNewlineIgnoringFieldEditor:":
-                    _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(Decode("F", ""), out _, false);
+                    Organizer.___x_xx_xxx___xx_xx____x(Decode("F", ""), out _, false);
                     break;
                 case "moveUp:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Up, false, true);
+                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Up, false, true);
                     break;
                 case "moveUpAndModifySelection:":
-                    _xxxx_xx____x__x_x_xx_x.____________xxxxxxx_xxxx(CaretNavigation.Up, true, true);
+                    Organizer.____________xxxxxxx_xxxx(CaretNavigation.Up, true, true);
                     break;
                 case "transpose:":
-                    _xxxx_xx____x__x_x_xx_x._x_x___x___xxxxxxx();
+                    Organizer._x_x___x___xxxxxxx();
                     break;
                 case "cancelOperation:":
                 case "noop:":
@@ -1241,23 +1241,23 @@ namespace Ixlerio.MacEditor
                 }
             }
 
-            text = _xxxx_xx____x__x_x_xx_x.____x_xxxx_x__xxxxxx__x(text, out _);
+            text = Organizer.____x_xxxx_x__xxxxxx__x(text, out _);
 
             if (replacementRange.Location == _notFound)
             {
-                if (_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._xx_x___x_______xx___x_x)
+                if (Organizer.Selection._xx_x___x_______xx___x_x)
                 {
-                    _xxxx_xx____x__x_x_xx_x.__xx_xx_xx__x_xxxxx_xxx(_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.__x__x___x_x_xx_x__xx_xx,
-                        _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._x___x_x_x_xx__________, false);
+                    Organizer.__xx_xx_xx__x_xxxxx_xxx(Organizer.Selection.__x__x___x_x_xx_x__xx_xx,
+                        Organizer.Selection._x___x_x_x_xx__________, false);
                 }
 
-                _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(text, out _, false);
+                Organizer.___x_xx_xxx___xx_xx____x(text, out _, false);
                 return;
             }
 
-            var start = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__(replacementRange.Location);
-            var end = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x_x_xx_x_x__xxx___xxx__(start, (int)replacementRange.Length, true);
-            _xxxx_xx____x__x_x_xx_x._x_xxxxxxx_x__x_____x_(text, start, end, out _, false);
+            var start = Organizer.Document.__xxx_xx_xxxx_x____x__(replacementRange.Location);
+            var end = Organizer.Document._x_x_xx_x_x__xxx___xxx__(start, (int)replacementRange.Length, true);
+            Organizer._x_xxxxxxx_x__x_____x_(text, start, end, out _, false);
         }
 
         [WelreLio._x_x_x_xx____xx__x_xx___.UmbraPreserve]
@@ -1290,29 +1290,29 @@ namespace Ixlerio.MacEditor
             Ixlerio.TextModel.TextPosition start;
             if (replacementRange.Location == _notFound)
             {
-                start = _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._xx_x___x_______xx___x_x
-                    ? _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.__x__x___x_x_xx_x__xx_xx
-                    : _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____;
-                _xxxx_xx____x__x_x_xx_x.___x_xx_xxx___xx_xx____x(text, out _, false);
+                start = Organizer.Selection._xx_x___x_______xx___x_x
+                    ? Organizer.Selection.__x__x___x_x_xx_x__xx_xx
+                    : Organizer.Selection.____x_xx_xx_x_____x_____;
+                Organizer.___x_xx_xxx___xx_xx____x(text, out _, false);
             }
             else
             {
-                start = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx_xx_xxxx_x____x__(replacementRange.Location);
-                var end = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x_x_xx_x_x__xxx___xxx__(start, (int)replacementRange.Length, true);
-                _xxxx_xx____x__x_x_xx_x._x_xxxxxxx_x__x_____x_(text, start, end, out _, false);
+                start = Organizer.Document.__xxx_xx_xxxx_x____x__(replacementRange.Location);
+                var end = Organizer.Document._x_x_xx_x_x__xxx___xxx__(start, (int)replacementRange.Length, true);
+                Organizer._x_xxxxxxx_x__x_____x_(text, start, end, out _, false);
             }
 
-            var selectionStart = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x_x_xx_x_x__xxx___xxx__(start, (int)selectedRange.Location, true);
-            var selectionEnd = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x_x_xx_x_x__xxx___xxx__(selectionStart, (int)selectedRange.Length, true);
-            _xxxx_xx____x__x_x_xx_x.__xx_xx_xx__x_xxxxx_xxx(selectionStart, selectionEnd, false);
-            _xxxx_xx____x__x_x_xx_x._x__xxx__x____x_xxxx__x_(start,
-                _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x_x_xx_x_x__xxx___xxx__(start, text.Length, true));
+            var selectionStart = Organizer.Document._x_x_xx_x_x__xxx___xxx__(start, (int)selectedRange.Location, true);
+            var selectionEnd = Organizer.Document._x_x_xx_x_x__xxx___xxx__(selectionStart, (int)selectedRange.Length, true);
+            Organizer.__xx_xx_xx__x_xxxxx_xxx(selectionStart, selectionEnd, false);
+            Organizer._x__xxx__x____x_xxxx__x_(start,
+                Organizer.Document._x_x_xx_x_x__xxx___xxx__(start, text.Length, true));
         }
 
         [Export("unmarkText")]
         public void UnmarkText()
         {
-            _xxxx_xx____x__x_x_xx_x.____x_xx_xx_x__xx_xx___x();
+            Organizer.____x_xx_xx_x__xx_xx___x();
         }
 
         [WelreLio._x_x_x_xx____xx__x_xx___.UmbraPreserve]
@@ -1321,7 +1321,7 @@ namespace Ixlerio.MacEditor
             [Export("hasMarkedText")]
             get
             {
-                return _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._xx_x___x_______xx___x_x;
+                return Organizer.Selection._xx_x___x_______xx___x_x;
             }
         }
 
@@ -1331,10 +1331,10 @@ namespace Ixlerio.MacEditor
             [Export("selectedRange")]
             get
             {
-                var startIndex = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____xxx__xx_x_x___xx____(_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____);
-                var endIndex = startIndex + _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.___x_xx____xxxx__x_x____(
-                    _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____,
-                    _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._x____xxxxxx_xxxx___x_xx);
+                var startIndex = Organizer.Document.____xxx__xx_x_x___xx____(Organizer.Selection.____x_xx_xx_x_____x_____);
+                var endIndex = startIndex + Organizer.Document.___x_xx____xxxx__x_x____(
+                    Organizer.Selection.____x_xx_xx_x_____x_____,
+                    Organizer.Selection._x____xxxxxx_xxxx___x_xx);
                 return new NSRange((nint)startIndex, (nint)(endIndex - startIndex));
             }
         }
@@ -1345,15 +1345,15 @@ namespace Ixlerio.MacEditor
             [Export("markedRange")]
             get
             {
-                if (!_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._xx_x___x_______xx___x_x)
+                if (!Organizer.Selection._xx_x___x_______xx___x_x)
                 {
                     return new NSRange(_notFound, 0);
                 }
 
-                var startIndex = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____xxx__xx_x_x___xx____(_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____);
-                var endIndex = startIndex + _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.___x_xx____xxxx__x_x____(
-                    _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____,
-                    _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_._x____xxxxxx_xxxx___x_xx);
+                var startIndex = Organizer.Document.____xxx__xx_x_x___xx____(Organizer.Selection.____x_xx_xx_x_____x_____);
+                var endIndex = startIndex + Organizer.Document.___x_xx____xxxx__x_x____(
+                    Organizer.Selection.____x_xx_xx_x_____x_____,
+                    Organizer.Selection._x____xxxxxx_xxxx___x_xx);
                 return new NSRange((nint)startIndex, (nint)(endIndex - startIndex));
             }
         }
@@ -1363,8 +1363,8 @@ namespace Ixlerio.MacEditor
         {
             point = Window.ConvertPointFromScreen(point);
             point = ConvertPointFromView(point, null);
-            var position = _xxxx_xx____x__x_x_xx_x._xxxx_____xx__x_____x_(new SKPoint((float)point.X, (float)point.Y), true);
-            return (nuint)_xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____xxx__xx_x_x___xx____(position);
+            var position = Organizer._xxxx_____xx__x_____x_(new SKPoint((float)point.X, (float)point.Y), true);
+            return (nuint)Organizer.Document.____xxx__xx_x_x___xx____(position);
         }
 
         public bool _x_x___xx__________xxxxx(string link, float x, float y,
@@ -1386,7 +1386,7 @@ namespace Ixlerio.MacEditor
             if (link.StartsWith(Decode("\u0016", "/Z\t¢ú\u0081uv1")))
             {
                 var URL = link.Substring(1);
-                _xxxx_xx____x__x_x_xx_x._xxx_x__x_xxx_x_xxxxx(URL);
+                Organizer._xxx_x__x_xxx_x_xxxxx(URL);
                 return true;
             }
 
@@ -1465,9 +1465,9 @@ namespace Ixlerio.MacEditor
             {
                 if (ParentScrollView != null)
                 {
-                    ParentScrollView.BackgroundColor = NSColor.FromRgb(_xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._xxxxx_x__xx_xxx_x_x.Red,
-                        _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._xxxxx_x__xx_xxx_x_x.Green,
-                        _xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx._xxxxx_x__xx_xxx_x_x.Blue);
+                    ParentScrollView.BackgroundColor = NSColor.FromRgb(Organizer.____xx____xxxx_x_x__x_xx._xxxxx_x__xx_xxx_x_x.Red,
+                        Organizer.____xx____xxxx_x_x__x_xx._xxxxx_x__xx_xxx_x_x.Green,
+                        Organizer.____xx____xxxx_x_x__x_xx._xxxxx_x__xx_xxx_x_x.Blue);
                     NeedsDisplay = true;
                 }
             });
@@ -1475,7 +1475,7 @@ namespace Ixlerio.MacEditor
 
         public void _x_xxx_x__x_xx_x_x_x_x_(float x, float y, Ixlerio.TextModel.TextPosition position, Ixlerio._x_xx___x_xxx_x_x___xxx_._xx__xxx__x___xxx_x__ target, string link)
         {
-            var skipWordLookup = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.____xxx____xx__x_x____x_(
+            var skipWordLookup = Organizer.Document.____xxx____xx__x_x____x_(
                 position, position, false, false);
 
             if (target == null)
@@ -1484,11 +1484,11 @@ namespace Ixlerio.MacEditor
                 Ixlerio.TextModel.TextPosition wordStart = null, wordEnd = null;
                 if (!skipWordLookup)
                 {
-                    misspelledWord = _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._____xx_xx__xxx_____x_x(position,
+                    misspelledWord = Organizer.Document._____xx_xx__xxx_____x_x(position,
                         ref wordStart, ref wordEnd);
                 }
 
-                if (misspelledWord != null && _xxxx_xx____x__x_x_xx_x._x__x_x_x___xxx_x_xxx(misspelledWord) && !_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.___x_xx____xxx__x_x___)
+                if (misspelledWord != null && Organizer._x__x_x_x___xxx_x_xxx(misspelledWord) && !Organizer.Selection.___x_xx____xxx__x_x___)
                 {
                     var suggestions = _spellChecker._x_x_xx__x_xxx__x__x_x(misspelledWord);
                     var menu = new NSMenu();
@@ -1500,7 +1500,7 @@ namespace Ixlerio.MacEditor
                             var suggestionItem = new NSMenuItem(suggestion,
                                 (sender, args) =>
                                 {
-                                    _xxxx_xx____x__x_x_xx_x._x_xxxxxxx_x__x_____x_(suggestion, wordStart,
+                                    Organizer._x_xxxxxxx_x__x_____x_(suggestion, wordStart,
                                         wordEnd, out _, false);
                                 });
                             menu.AddItem(suggestionItem);
@@ -1524,7 +1524,7 @@ namespace Ixlerio.MacEditor
                         {
                             _spellChecker.___x___x__x_xx_x__xxxx(misspelledWord);
 
-                            _xxxx_xx____x__x_x_xx_x.___x_xxxxx__xxxx_xx_x__x();
+                            Organizer.___x_xxxxx__xxxx_xx_x__x();
                         });
 
                     var learnItem = new NSMenuItem(Ixlerio._xx__xxx__xx___x_xx___xx.EditorMenuTitles._x___x___x___xx___x_xx,
@@ -1532,8 +1532,8 @@ namespace Ixlerio.MacEditor
                         {
                             _spellChecker.____x__x___x__xx_xxxx__x(misspelledWord);
 
-                            _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._x____xxx__x__x_x_xx_x__(position.Line, ___xx_____x_x_xx___x_xx_.___xx_x_x_xxxx__x_,
-                                _xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_);
+                            Organizer.Document._x____xxx__x__x_x_xx_x__(position.Line, ___xx_____x_x_xx___x_xx_.___xx_x_x_xxxx__x_,
+                                Organizer.Selection);
                         });
 
                     menu.AddItem(ignoreItem);
@@ -1563,7 +1563,7 @@ namespace Ixlerio.MacEditor
                                   {
                                       __x_x__xx___x_xx_xx_x__x(IntPtr.Zero);
                                   });
-                    if (!_xxxx_xx____x__x_x_xx_x._x_x__xxxxx_x__xxxx_xx_.___x_xx____xxx__x_x___)
+                    if (!Organizer.Selection.___x_xx____xxx__x_x___)
                     {
                         cutItem.Action = null;
                         copyItem.Action = null;
@@ -1591,7 +1591,7 @@ namespace Ixlerio.MacEditor
             var exporter = 
                 Ixlerio._x_xx___x_xxx_x_x___xxx_
                     .PrintExporter._xxx__x_x_____x_x_x_x__x(
-                        _xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_);
+                        Organizer.Document);
 
             if (sheet != null)
             {

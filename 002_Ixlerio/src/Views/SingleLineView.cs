@@ -46,7 +46,7 @@ namespace Ixlerio.Views
             AddSubview(scrollView);
             scrollView.DocumentView = Editor;
             Editor.__x__x_x__xx_____xxxxx_x();
-            Editor._xxxx_xx____x__x_x_xx_x.__x_xxxx__x_xx_x___ = 94;
+            Editor.Organizer.__x_xxxx__x_xx_x___ = 94;
 
             trackingTag = AddTrackingRect(Bounds, this, IntPtr.Zero, false);
         }

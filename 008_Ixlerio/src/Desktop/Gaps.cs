@@ -64,7 +64,7 @@ namespace Ixlerio.Layout
 
     /// <summary>A page's layout: its kind and the option the page passes with it.</summary>
     // The page's scrambled copy (_x_xx___x_xxx_x_x___xxx_/_x_x_x_xx__x__xx____x__x.cs) sets here the organizer's document
-    // ___xxx___x_x_xxxx___xxx_ (new _xxx_xx__x_x_xx__x_(kind, true), 008 ___xxx________xx_xxx___, mostly unbuilt), the
+    // Document (new _xxx_xx__x_x_xx__x_(kind, true), 008 ___xxx________xx_xxx___, mostly unbuilt), the
     // document the macOS editor view (002 IxlerioEditorView.cs) reads 14 members of.
     public class LayoutSettings
     {

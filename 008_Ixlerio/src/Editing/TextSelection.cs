@@ -174,11 +174,11 @@ namespace Ixlerio.Editing
                 throw new Exception(Decode("", "A\u0010ã\u0090d{mä[Ö.\u0087ß"));
             }
 
-            _start = snapshot._x_xx__xxxxxxxx_x_xx__x;
-            _end = snapshot._________x_xxx_xx__xx_x;
-            select = snapshot._x__xxxx__x_xx_xx_xxx_x;
-            _markedStart = snapshot.____x_xx_xx_xx_x__xxxxx;
-            _markedEnd = snapshot.___xx_x__x__x__x___x__x;
+            _start = snapshot.Start;
+            _end = snapshot.End;
+            select = snapshot.Caret;
+            _markedStart = snapshot.MarkedStart;
+            _markedEnd = snapshot.MarkedEnd;
         }
 
         public override bool Equals(object obj)

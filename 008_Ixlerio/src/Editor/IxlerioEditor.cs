@@ -98,10 +98,10 @@ partial class IxlerioEditor
 
 		// Records which end the first member sat on, so the rebuilt span keeps the same
 		// orientation.
-		var fold = span._x_x__x____x_xxx__x_xx == span._x__xxxx__x_xx_xx_xxx_x;
+		var fold = span._x_x__x____x_xxx__x_xx == span.Caret;
 		// If the span was collapsed, it stays collapsed at the widened end matching that
 		// orientation.
-		var over = span._x_xx__xxxxxxxx_x_xx__x != span._________x_xxx_xx__xx_x;
+		var over = span.Start != span.End;
 
 		var start = span._x_x__x____x_xxx__x_xx;
 		var end = span.____xx_x_x__x___x__xx_x_;
@@ -139,16 +139,16 @@ partial class IxlerioEditor
 
 		var level = new __xx___xx_xx_x_____x_xx
 		{
-			__xx___xx_x__x_xxxxxx__ = fold ? lineStart : lineEnd
+			Caret = fold ? lineStart : lineEnd
 		};
 		if (over)
 		{
-			level.__x_xx_xxx__x_x_x_xxx___ = lineStart;
-			level.__xxx__xx_x_x_x__x______ = lineEnd;
+			level.Start = lineStart;
+			level.End = lineEnd;
 		}
 		else
 		{
-			level.__x_xx_xxx__x_x_x_xxx___ = level.__xxx__xx_x_x_x__x______ = fold ? lineStart : lineEnd;
+			level.Start = level.End = fold ? lineStart : lineEnd;
 		}
 
 		return new(level);
@@ -171,7 +171,7 @@ partial class IxlerioEditor
 	{
 		result = null;
 		// When this flag is set there is no result, only the message with code 3768.
-		if (selection.__xxx_x____xxx_xxxxxx__x)
+		if (selection.HasSelection)
 		{
 			__x_x______x_xx_x_xxxx__._xxxxx_xxxx___x__xxx__(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_________xx_x_x__x__x__x("¶\u008ArhykV@^P\u001E1#s)\u0004\u0004\n\u0015\t¤êöóÁÄËÛÈã¾´\u00A0«Æ\u009A\u009C\u0092oo1y?UHX^!=980E\r\u001F\u0008äéëï½ÁÓÛÊ´´àõ\u0095\u0084\u0084\u009E\u008Aiii;", "r\u0095\u0096Y·5ÍLê¥7"), Array.Empty<object>()), 3768);
 			return;
@@ -217,46 +217,46 @@ partial class IxlerioEditor
 			}
 			else if (boundaryBefore)
 			{
-				range.__x_xx_xxx__x_x_x_xxx___ = caret;
-				range.__xxx__xx_x_x_x__x______ = end;
-				range.__xx___xx_x__x_xxxxxx__ = caret;
+				range.Start = caret;
+				range.End = end;
+				range.Caret = caret;
 			}
 			else if (boundaryAfter)
 			{
-				range.__x_xx_xxx__x_x_x_xxx___ = start;
-				range.__xxx__xx_x_x_x__x______ = caret;
-				range.__xx___xx_x__x_xxxxxx__ = start;
+				range.Start = start;
+				range.End = caret;
+				range.Caret = start;
 			}
 			else if (caret.Column > 0 && TextCharacterClasses.IsWordChar(text[caret.Column - 1]))
 			{
-				range.__x_xx_xxx__x_x_x_xxx___ = start;
-				range.__xxx__xx_x_x_x__x______ = caret;
-				range.__xx___xx_x__x_xxxxxx__ = start;
+				range.Start = start;
+				range.End = caret;
+				range.Caret = start;
 			}
 			else
 			{
-				range.__x_xx_xxx__x_x_x_xxx___ = caret;
-				range.__xxx__xx_x_x_x__x______ = end;
-				range.__xx___xx_x__x_xxxxxx__ = caret;
+				range.Start = caret;
+				range.End = end;
+				range.Caret = caret;
 			}
 		}
 		else if (caret == afterStart)
 		{
-			range.__x_xx_xxx__x_x_x_xxx___ = start;
-			range.__xxx__xx_x_x_x__x______ = caret;
-			range.__xx___xx_x__x_xxxxxx__ = start;
+			range.Start = start;
+			range.End = caret;
+			range.Caret = start;
 		}
 		else if (caret == beforeEnd)
 		{
-			range.__x_xx_xxx__x_x_x_xxx___ = caret;
-			range.__xxx__xx_x_x_x__x______ = end;
-			range.__xx___xx_x__x_xxxxxx__ = caret;
+			range.Start = caret;
+			range.End = end;
+			range.Caret = caret;
 		}
 		else
 		{
-			range.__x_xx_xxx__x_x_x_xxx___ = start;
-			range.__xxx__xx_x_x_x__x______ = end;
-			range.__xx___xx_x__x_xxxxxx__ = start;
+			range.Start = start;
+			range.End = end;
+			range.Caret = start;
 		}
 
 		if (!skip) result = new SelectionStateSnapshot(range);
@@ -278,7 +278,7 @@ partial class IxlerioEditor
 		var clicked = __x_xx_xx_x____x_xx____x._x_x______xxxxxx(x, y, false);
 		var start = ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x;
 		// When the first member equals the anchor member, the scan starts from the other end.
-		if (___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x == ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__) start = ___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx;
+		if (___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x == ___xx_xxx_xx_x_xx_x_x__x.Caret) start = ___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx;
 		____xxx_xx__x_x__xxx____ toggleLocation;
 		if (MarkdownParserSettings._x_x__xxx_x_____x__xx__x)
 			toggleLocation = clicked;
@@ -306,9 +306,9 @@ partial class IxlerioEditor
 
 		// The snap direction depends on the span's orientation: one value when past the end,
 		// another when before the start, ____x______x___x_____xx otherwise.
-		___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(toggleLocation,
-			___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ > ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ ? PositionSnapMode.___________xxx : (___xx_xxx_xx_x_xx_x_x__x
-			.__xx___xx_x__x_xxxxxx__ < ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ ? PositionSnapMode._xxx_xx_xx_x___x_x_____ : PositionSnapMode.____x______x___x_____xx), __xx____x__x__xx_xxxx__, false, false, false);
+		___xx_xxx_xx_x_xx_x_x__x.Caret = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(toggleLocation,
+			___xx_xxx_xx_x_xx_x_x__x.Caret > ___xx_xxx_xx_x_xx_x_x__x.End ? PositionSnapMode.___________xxx : (___xx_xxx_xx_x_xx_x_x__x
+			.Caret < ___xx_xxx_xx_x_xx_x_x__x.Start ? PositionSnapMode._xxx_xx_xx_x___x_x_____ : PositionSnapMode.____x______x___x_____xx), __xx____x__x__xx_xxxx__, false, false, false);
 	}
 
 	private void __x_x_xx_x_xx_x_xxx__xx_(____xxx_xx__x_x__xxx____ location)
@@ -318,7 +318,7 @@ partial class IxlerioEditor
 		if (___xx__x_x_x__x___x_xxxx != SKRect.Empty) __xx_xxx__xxxx_x_xx_x_(___xx__x_x_x__x___x_xxxx);
 
 		// Only lines in [0, count) are measured.
-		if (location.Line < 0 || location.Line >= ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_) return;
+		if (location.Line < 0 || location.Line >= ___x_xxx___xxx_x_x___x__.LineCount) return;
 
 		__xxx__x__xx___xx(location, out _, out var word, out var wordStart, out var wordEnd, out _);
 		if (!string.IsNullOrEmpty(word))
@@ -332,7 +332,7 @@ partial class IxlerioEditor
 	{
 		if (___xx_____xxx_xx_x != SKRect.Empty) __xx_xxx__xxxx_x_xx_x_(___xx_____xxx_xx_x);
 
-		if (location.Line < 0 || location.Line >= ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_) return;
+		if (location.Line < 0 || location.Line >= ___x_xxx___xxx_x_x___x__.LineCount) return;
 
 		var text = _xxxx_xxx__x_x_xx_x__x__(location);
 		if (text != null)
@@ -350,7 +350,7 @@ partial class IxlerioEditor
 		{
 			// Stays at None when there is no caret word to mark.
 			var hover = ____xxx_xx__x_x__xxx____.None;
-			if (!__x__xxx_________x__x_xx.__xxx_x____xxx_xxxxxx__x)
+			if (!__x__xxx_________x__x_xx.HasSelection)
 			{
 				__xxx__x__xx___xx(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx, out _, out var word, out var wordStart, out var wordEnd, out var inside);
 				if (!string.IsNullOrEmpty(word))
@@ -367,7 +367,7 @@ partial class IxlerioEditor
 				_xxx_x_xxxxxx_x_x_xxxxx_ = hover;
 			}
 
-			var line = __x__xxx_________x__x_xx._x_xx__xxxxxxxx_x_xx__x.Line;
+			var line = __x__xxx_________x__x_xx.Start.Line;
 			var text = ___x_xxx___xxx_x_x___x__.GetLineText(line);
 			if (text != null)
 			{
@@ -378,7 +378,7 @@ partial class IxlerioEditor
 				{
 					var matchStart = new ____xxx_xx__x_x__xxx____(line, match.Groups[2].Index);
 					var matchEnd = new ____xxx_xx__x_x__xxx____(line, match.Groups[2].Index + match.Groups[2].Length);
-					if (matchStart <= __x__xxx_________x__x_xx._x_xx__xxxxxxxx_x_xx__x && matchEnd >= __x__xxx_________x__x_xx._x_xx__xxxxxxxx_x_xx__x)
+					if (matchStart <= __x__xxx_________x__x_xx.Start && matchEnd >= __x__xxx_________x__x_xx.Start)
 					{
 						found = matchStart;
 						break;

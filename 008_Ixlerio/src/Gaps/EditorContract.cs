@@ -134,8 +134,8 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     /// </summary>
     public partial interface IIxlerioOrganizer
     {
-        IIxlerioDocument ___xxx___x_x_xxxx___xxx_ { get; }
-        IIxlerioSelection _x_x__xxxxx_x__xxxx_xx_ { get; }
+        IIxlerioDocument Document { get; }
+        IIxlerioSelection Selection { get; }
         EditorPalette ____xx____xxxx_x_x__x_xx { get; }
         float _xx_x_xx_xx____xxxxxxxx_ { get; }
         bool __x_xx______xxxx_xxx_xxx { get; }
@@ -267,7 +267,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     /// </summary>
     public interface IIxlerioClipboardView
     {
-        IIxlerioOrganizer _xxxx_xx____x__x_x_xx_x { get; }
+        IIxlerioOrganizer Organizer { get; }
         void _x_x_xx_x___xx_____x_xxx(string text);
         string __x____x__xx_x____xx_();
     }
@@ -285,7 +285,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
             _view = (IIxlerioClipboardView)view;
         }
 
-        private IIxlerioOrganizer Organizer => _view._xxxx_xx____x__x_x_xx_x;
+        private IIxlerioOrganizer Organizer => _view.Organizer;
 
         public bool _xx___x_x__xx_xx_x___x_x()
         {
@@ -297,10 +297,10 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
 
         public bool __xxxx_x________x_x____(ClipboardCopyMode mode)
         {
-            var selection = Organizer._x_x__xxxxx_x__xxxx_xx_;
+            var selection = Organizer.Selection;
             if (!selection.___x_xx____xxx__x_x___)
                 return false;
-            _view._x_x_xx_x___xx_____x_xxx(Organizer.___xxx___x_x_xxxx___xxx_.______x_x_xxx________(
+            _view._x_x_xx_x___xx_____x_xxx(Organizer.Document.______x_x_xxx________(
                 selection.____x_xx_xx_x_____x_____, selection._x____xxxxxx_xxxx___x_xx, false));
             return true;
         }
@@ -409,8 +409,8 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
 {
     public partial interface IIxlerioOrganizer
     {
-        IIxlerioDocument __xxx_x_____xx__xx___x_ => ___xxx___x_x_xxxx___xxx_;
-        IIxlerioSelection ___xxxx_x_x___x___xx => _x_x__xxxxx_x__xxxx_xx_;
+        IIxlerioDocument __xxx_x_____xx__xx___x_ => Document;
+        IIxlerioSelection ___xxxx_x_x___x___xx => Selection;
         EditorPalette _x______xxxx_xx_x__x___ => ____xx____xxxx_x_x__x_xx;
         float _x____x_x_xxxxx_xxxx_x_x => _xx_x_xx_xx____xxxxxxxx_;
         bool _x__xxxxxx_x_x_x__xx__ => ____xx__x_xx_x_x___xx_;

@@ -234,11 +234,11 @@ namespace Ixlerio.Images
 			_loading = true;
 			_onLoaded = onLoaded;
 
-			if (ImageSources.____x_x_x_x__xx___xx_xx(this.Source))
+			if (ImageSources.IsWebUrl(this.Source))
 			{
 				try
 				{
-					using (Stream response = await ImageSources.__x_xx_x___x_xx__xx_xx.GetStreamAsync(Source))
+					using (Stream response = await ImageSources.Client.GetStreamAsync(Source))
 					{
 						using (MemoryStream memory = new MemoryStream())
 						{
@@ -352,9 +352,9 @@ namespace Ixlerio.Images
 
 			if (Source.StartsWith(MathPrefix))
 			{
-				var math = MathSource.___x__x______xxxxx(Source);
+				var math = MathSource.Parse(Source);
 				const float scale = 3;
-				_bitmap = RenderMath(math.Expression, math._x_xxx_____x_xxx__xx___, math._x_xxx_____x_xxx__xx___, scale);
+				_bitmap = RenderMath(math.Expression, math.Color, math.Color, scale);
 				if (_bitmap != null)
 				{
 					this.Width = _bitmap.Width / scale;
@@ -367,7 +367,7 @@ namespace Ixlerio.Images
 			}
 
 			string extension;
-			if (ImageSources._x_x_x_xx_x_x__xxxx_x___(Source, out extension))
+			if (ImageSources.TryParseDataUri(Source, out extension))
 			{
 				var dataStart = Source.IndexOf(',');
 				using (var dataStream = new MemoryStream(Convert.FromBase64String(Source.Substring(dataStart + 1))))

@@ -203,11 +203,11 @@ namespace Ixlerio.TextEditing
                 throw new Exception( Unscramble( "", "õ:\u0001G«á¥YÎ." ) );
             }
 
-            this.start = state._x_xx__xxxxxxxx_x_xx__x;
-            this.end = state._________x_xxx_xx__xx_x;
-            this.caret = state._x__xxxx__x_xx_xx_xxx_x;
-            this.markStart = state.____x_xx_xx_xx_x__xxxxx;
-            this.markEnd = state.___xx_x__x__x__x___x__x;
+            this.start = state.Start;
+            this.end = state.End;
+            this.caret = state.Caret;
+            this.markStart = state.MarkedStart;
+            this.markEnd = state.MarkedEnd;
         }
 
         public override bool Equals( object obj )

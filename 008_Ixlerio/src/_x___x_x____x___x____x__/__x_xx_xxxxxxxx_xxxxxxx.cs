@@ -1551,7 +1551,7 @@ public class __x_xx_xxxxxxxx_xxxxxxx : IIxlerioOrganizer
             __x__xx_xx_xx________xx._xx_x_x_x_xxx____xx_____, _x_x______x__x____x__xxx,
             _xx_xxx_xxx_x____xxx_xx_._xx__xx_x_x__xx_x____, false, false, false);
         if ((caret != __x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x || anchor != __x__xx_xx_xx________xx._xx_x_x_x_xxx____xx_____) &&
-            caret != Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_)
+            caret != Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None)
         {
             __xxxx___xx_x_xx_xxxx_x_(caret, anchor, false);
         }
@@ -1707,7 +1707,7 @@ public class __x_xx_xxxxxxxx_xxxxxxx : IIxlerioOrganizer
     {
         if (depth > 2)
         {
-            return Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_;
+            return Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None;
         }
 
         Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx found = __x___garvabex_x.__x__x__x_x__xxxx_x__(

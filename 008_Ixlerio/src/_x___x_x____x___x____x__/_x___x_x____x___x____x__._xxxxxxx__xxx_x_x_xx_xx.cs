@@ -153,7 +153,7 @@ namespace Ixlerio._x___x_x____x___x____x__
 
             if (_xxx___xx_xx_x_x_xxxxxxx != null)
             {
-                var target = Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_;
+                var target = Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None;
 
                 if (!_xxx_xxxx_xx__x_x__x_xx_._xxx__x_xx__x__x__x_)
                 {
@@ -181,7 +181,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                 string lineText = ____xxx_x___x____x_x__.__x__x_____x_x_xx___xxx(lineIndex);
                 if (lineText != null)
                 {
-                    var found = Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_;
+                    var found = Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None;
 
                     foreach (System.Text.RegularExpressions.Match match in Ixlerio._x_x_xx__x__x_xxxxx___.____xxx_xx_____x_x_x_x__._x_xx_xx__x__x_x____x_x.Matches(lineText))
                     {
@@ -196,10 +196,10 @@ namespace Ixlerio._x___x_x____x___x____x__
 
                     if (found != __x_xx_x_x_xx_x_xx___xxx)
                     {
-                        if (found != Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_)
+                        if (found != Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None)
                             _xxx___xx_xx_x_x_xxxxxxx.__x___x___xx__xxx__xx(found.__x_x_xxx_x_xxxxx__x_xx);
 
-                        if (__x_xx_x_x_xx_x_xx___xxx != Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_)
+                        if (__x_xx_x_x_xx_x_xx___xxx != Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None)
                         {
                             lineText = ____xxx_x___x____x_x__.__x__x_____x_x_xx___xxx(__x_xx_x_x_xx_x_xx___xxx.__x_x_xxx_x_xxxxx__x_xx);
                             if (lineText != null)

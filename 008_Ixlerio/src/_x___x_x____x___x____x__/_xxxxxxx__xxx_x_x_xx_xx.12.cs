@@ -167,8 +167,8 @@ namespace Ixlerio._x___x_x____x___x____x__
                 }
             }
 
-            _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx start = _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_;
-            _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx end = _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_;
+            _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx start = _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None;
+            _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx end = _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None;
             int anchorRow = _xxx____xx_x_xx__xxxxx._x____x___x_xx_xx_xx__x_.__x_x_xxx_x_xxxxx__x_xx;
             // wholeLine is true when the selection's first end touches a row boundary and the
             // neighbour row in the deletion direction passes the row check. In that case the whole
@@ -299,7 +299,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                 _x_x_xx__x__x_xxxxx___.__xxx_xxxxx_xxxx__xx_x_ deleteRange;
                 // The default position here means no explicit range was built. In that case the
                 // helper's own range is used instead.
-                if (start != _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_)
+                if (start != _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None)
                 {
                     var selection = new _x_x_xx__x__x_xxxxx___.__x______x_x___xxx_xxxx_();
                     selection._xxxx_x_x_x__xx_____xx = selection.__xx_____xx_x_xxx_xxx__x = start;

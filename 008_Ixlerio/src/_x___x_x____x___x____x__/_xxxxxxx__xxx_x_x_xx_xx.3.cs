@@ -383,7 +383,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                 if (____x__x_x____x___xx_xx_._xxxx__x__x_x__x__xx_ || ____x__x_x____x___xx_xx_.__x___xxx_x_x_x_x__x_x__)
                 {
                     //  Explain mouse hover.
-                    if (__x_xx_x_x_xx_x_xx___xxx != _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_)
+                    if (__x_xx_x_x_xx_x_xx___xxx != _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None)
                     {
                         // A failed lookup gives null, and then nothing is drawn.
                         var description = _x_x_x_x_x_xx__xx_x_xx_x(__x_xx_x_x_xx_x_xx___xxx);
@@ -393,7 +393,7 @@ namespace Ixlerio._x___x_x____x___x____x__
                         }
                     }
 
-                    if (___xxxx_x__xxxxx____x_x != _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_ && _x_x_____xx__xx_x____x_x.__x___xxxx__xx_x__xx_)
+                    if (___xxxx_x__xxxxx____x_x != _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None && _x_x_____xx__xx_x____x_x.__x___xxxx__xx_x__xx_)
                     {
                         ___x___x_x______xxx(___xxxx_x__xxxxx____x_x, out string _, out string description, out _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx run, out _x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx xpos, out bool _);
                         if (!string.IsNullOrEmpty(description))

@@ -360,7 +360,7 @@ namespace Ixlerio._x___x_x____x___x____x__ {
                                                 handleY = y + pageHeight / 2f;
                                                 target = new _xx___x_xx_x_x__xxxxxxx(page, columnIndexes[key.___x_xx__x__xxxxxxxx_x + 1]);
                                             }
-                                            if (target != _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_) {
+                                            if (target != _xx___x_xx_x_x__xxxxxxx.None) {
                                                 bool hovered = IsHoveredAs(key, _x___x_xxx__xxxx__x_x__._xx_xx__x_xxx___x_x____x);
                                                 ___xx_xx_xx___xx____xx._x_x__x_____x__x___x____(handleX, handleY, key, target, fromColumn,
                                                     hovered || _x_x_____xx__xx_x____x_x.____xx_x_x__x____xx__xx, _x___x_xxx__xxxx__x_x__._xx_xx__x_xxx___x_x____x);
@@ -395,7 +395,7 @@ namespace Ixlerio._x___x_x____x___x____x__ {
                                             } else if (isLastPage) {
                                                 float handleY = y + pageHeight + handleSize * 2f;
                                                 target = _____x_x_xx_x___x_x_xx__(key.___x_xx__x__xxxxxxxx_x, page, columnLayout, true);
-                                                if (target != _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_) {
+                                                if (target != _xx___x_xx_x_x__xxxxxxx.None) {
                                                     ___xx_xx_xx___xx____xx._x_x__x_____x__x___x____(x, handleY, key, target, true,
                                                         hovered || _x_x_____xx__xx_x____x_x.____xx_x_x__x____xx__xx, _x___x_xxx__xxxx__x_x__._x_x_xxxxxx_xxx_x_xx__xx);
                                                 }

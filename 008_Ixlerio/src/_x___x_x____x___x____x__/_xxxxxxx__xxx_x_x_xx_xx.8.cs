@@ -224,14 +224,14 @@ namespace Ixlerio._x___x_x____x___x____x__
 		/// <returns>Returns the position including or selecting on the specified row.</returns>
 		private TextPosition _xx_xxxx______xx__xx_x__(TextPosition position)
 		{
-			var structuralStart = TextPosition._x__x______xx___xxx__x_;
+			var structuralStart = TextPosition.None;
 			TextLine line;
 
 			// If inside a structural line, remember where it starts.
 			if (TextString.__xx_xxxx_x___x__x_xxx(position, out line) && position > line.__x_xxxx_xx_____x_x_xxxx)
 				structuralStart = line.__x_xxxx_xx_____x_x_xxxx;
 
-			if (structuralStart == TextPosition._x__x______xx___xxx__x_ && TextString.___xx_xxx_xx_xxx___xxx(position.__x_x_xxx_x_xxxxx__x_xx))
+			if (structuralStart == TextPosition.None && TextString.___xx_xxx_xx_xxx___xxx(position.__x_x_xxx_x_xxxxx__x_xx))
 			{
 				var lines = TextString._xx__xxx____x__xxxxxxx(position.__x_x_xxx_x_xxxxx__x_xx);
 				int lineIndex = TextLine._xx_x___x_x___x_______xx(position, lines);
@@ -262,7 +262,7 @@ namespace Ixlerio._x___x_x____x___x____x__
 			}
 
 			// If a structural character is leftwards, then go to this.
-			if (structuralStart != TextPosition._x__x______xx___xxx__x_ && result < structuralStart)
+			if (structuralStart != TextPosition.None && result < structuralStart)
 				result = structuralStart;
 
 			return result;
@@ -272,14 +272,14 @@ namespace Ixlerio._x___x_x____x___x____x__
 		/// <returns>Returns the position including or selecting on the specified row.</returns>
 		private TextPosition _xxxxxxx_x____xx_x_xx___(TextPosition position)
 		{
-			var structuralEnd = TextPosition._x__x______xx___xxx__x_;
+			var structuralEnd = TextPosition.None;
 			TextLine line;
 
 			// If inside a structural line, remember where it ends.
 			if (TextString.__xx_xxxx_x___x__x_xxx(position, out line) && position < line._x_xxx______xxx___x___x_)
 				structuralEnd = line._x_xxx______xxx___x___x_;
 
-			if (structuralEnd == TextPosition._x__x______xx___xxx__x_ && TextString.___xx_xxx_xx_xxx___xxx(position.__x_x_xxx_x_xxxxx__x_xx))
+			if (structuralEnd == TextPosition.None && TextString.___xx_xxx_xx_xxx___xxx(position.__x_x_xxx_x_xxxxx__x_xx))
 			{
 				var lines = TextString._xx__xxx____x__xxxxxxx(position.__x_x_xxx_x_xxxxx__x_xx);
 				int lineIndex = TextLine._xx_x___x_x___x_______xx(position, lines);
@@ -318,7 +318,7 @@ namespace Ixlerio._x___x_x____x___x____x__
 			}
 
 			// If a structural character is rightwards, then go to this.
-			if (structuralEnd != TextPosition._x__x______xx___xxx__x_ && result > structuralEnd)
+			if (structuralEnd != TextPosition.None && result > structuralEnd)
 				result = structuralEnd;
 
 			return result;

@@ -27,9 +27,9 @@ namespace Ixlerio._x___x_x____x___x____x__
         private float ___x_x_x__xx__x_x__xxxx_ = 1.0f;
         private float _xxx_x_x__xxx____xx_x_ = 1.0f;
         private float _x___x_x_xx______x____ = 1.0f;
-        private Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx __x_xx_x_x_xx_x_xx___xxx = Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_;
+        private Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx __x_xx_x_x_xx_x_xx___xxx = Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None;
         private SkiaSharp.SKRect ___xx_x______xx_x_x = SkiaSharp.SKRect.Empty;
-        private Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx ___xxxx_x__xxxxx____x_x = Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_;
+        private Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx ___xxxx_x__xxxxx____x_x = Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None;
         private SkiaSharp.SKRect _x_xx_x___x__x_xx_xxx_xx = SkiaSharp.SKRect.Empty;
 
         private int ____xx_xxx___xx__x_xx___ = -1;
@@ -255,7 +255,7 @@ namespace Ixlerio._x___x_x____x___x____x__
             if (!_______xx_xxxx_x_xxx_x_x)
             {
                 _x_x____xx__x_x__x__xx = SkiaSharp.SKPoint.Empty;
-                __x____xxxxxx__x__x_xxxx = _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_;
+                __x____xxxxxx__x__x_xxxx = _xx___x_xx_x_x__xxxxxxx.None;
                 return;
             }
 
@@ -613,8 +613,8 @@ namespace Ixlerio._x___x_x____x___x____x__
 
             // Both stored cells are reset to the default, because a font change makes their cached
             // positions stale.
-            __x_xx_x_x_xx_x_xx___xxx = Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_;
-            ___xxxx_x__xxxxx____x_x = Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_;
+            __x_xx_x_x_xx_x_xx___xxx = Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None;
+            ___xxxx_x__xxxxx____x_x = Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None;
 
             _xxx____xx_x_xx__xxxxx._xxxx_x_x_x__xx_____xx =
                 _xxxx___x__x__xx_xx.__x___x______xxx_xxx_xxx(

@@ -118,18 +118,18 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // sort by position, an end before a start at the same place.
     public struct MarkupTag : IComparable<MarkupTag>
     {
-        public readonly MarkupType _xxx_x_x_x_x_xxx__x_x_xx;
-        public readonly int ___x__x_x______x_;
+        public readonly MarkupType Type;
+        public readonly int Position;
         public readonly bool IsOpen;
-        public readonly string _xxx____xxx_xx_xx_xxx_xx;
+        public readonly string Link;
         public readonly string Value;
 
         public MarkupTag(MarkupType type, int position, bool isStart, string link, string value)
         {
-            _xxx_x_x_x_x_xxx__x_x_xx = type;
-            ___x__x_x______x_ = position;
+            Type = type;
+            Position = position;
             IsOpen = isStart;
-            _xxx____xxx_xx_xx_xxx_xx = link;
+            Link = link;
             Value = value;
         }
 
@@ -140,9 +140,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         public int CompareTo(MarkupTag other)
         {
-            if (___x__x_x______x_ != other.___x__x_x______x_)
+            if (Position != other.Position)
             {
-                return ___x__x_x______x_.CompareTo(other.___x__x_x______x_);
+                return Position.CompareTo(other.Position);
             }
 
             return IsOpen.CompareTo(other.IsOpen);
@@ -287,7 +287,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             var model = new _xx_xx_x_x__x__xx_xx_xx(TextEditingMode._xx__xxx__x__xx_x_xx_xx_, false);
             model.__xxx_x__xxx_x____xxxxxx(new ____xxx_xx__x_x__xxx____(0, 0), text ?? "", null, out _, out _);
-            return model.___xx___x__xx_xxxxx_x_(0, model._x_x___xx_x__xxxxx_x_ - 1, selection);
+            return model.___xx___x__xx_xxxxx_x_(0, model.LineCount - 1, selection);
         }
 
         public static bool _x_xxxxx_xx_xx_____x__xx(string text)

@@ -556,12 +556,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			StringBuilder builder = new StringBuilder();
 			int copied = 0;
 			foreach(var token in tokens) {
-				var source = FindMarkup(token._xxx_x_x_x_x_xxx__x_x_xx, sourceMarkups);
-				var target = FindMarkup(token._xxx_x_x_x_x_xxx__x_x_xx, targetMarkups);
+				var source = FindMarkup(token.Type, sourceMarkups);
+				var target = FindMarkup(token.Type, targetMarkups);
 				if(source != null && target != null && source.__xxx____x_x__xxx_x__ != target.__xxx____x_x__xxx_x__) {
 					int start;
-					if(token.IsOpen) start = token.___x__x_x______x_ - source.__xxx____x_x__xxx_x__.Length;
-					else start = token.___x__x_x______x_;
+					if(token.IsOpen) start = token.Position - source.__xxx____x_x__xxx_x__.Length;
+					else start = token.Position;
 					if(start >= copied) {
 						bool matches = true;
 						int end = start + source.__xxx____x_x__xxx_x__.Length;
@@ -640,16 +640,16 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			if(target == null)
 				return text;
 
-			var tokens = ____________xxxx___xx___(text, style, level, keyLength, sourceMarkups, true, false, -1).Where(token => token._xxx_x_x_x_x_xxx__x_x_xx == type).ToList();
+			var tokens = ____________xxxx___xx___(text, style, level, keyLength, sourceMarkups, true, false, -1).Where(token => token.Type == type).ToList();
 
 			StringBuilder builder = new StringBuilder();
 			int copied = 0;
 			foreach(var token in tokens) {
 				int start;
 				if(token.IsOpen)
-					start = token.___x__x_x______x_ - source.__xxx____x_x__xxx_x__.Length;
+					start = token.Position - source.__xxx____x_x__xxx_x__.Length;
 				else
-					start = token.___x__x_x______x_;
+					start = token.Position;
 
 				int end = start + source.__xxx____x_x__xxx_x__.Length;
 				string between = text.Substring(copied, start - copied);
@@ -668,10 +668,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			List<MarkupTag> result = new List<MarkupTag>();
 			foreach(MarkupTag token in found) {
 				result.Add(new MarkupTag(
-					token._xxx_x_x_x_x_xxx__x_x_xx,
-					token.___x__x_x______x_ - 1,
+					token.Type,
+					token.Position - 1,
 					token.IsOpen,
-					token._xxx____xxx_xx_xx_xxx_xx,
+					token.Link,
 					token.Value));
 			}
 			return result;
@@ -681,9 +681,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 		{
 			bool isOpen = false;
 			foreach(var token in tokens) {
-				if(token.___x__x_x______x_ > position)
+				if(token.Position > position)
 					break;
-				if(token._xxx_x_x_x_x_xxx__x_x_xx == type)
+				if(token.Type == type)
 					isOpen = token.IsOpen;
 			}
 			return isOpen;
@@ -1179,9 +1179,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			for(int i = 1; i < tokens.Count; i++) {
 				var previous = tokens[i - 1];
 				var current = tokens[i];
-				if(previous.___x__x_x______x_ == current.___x__x_x______x_ && previous.IsOpen && current.IsOpen && current._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_xx_x_x_x________xx__x) {
-					if(previous._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.___x_x__x_xxx____xxx_ || previous._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__xx_x_xxx___x____x____) {
-						tokens[i] = new MarkupTag(tokens[i]._xxx_x_x_x_x_xxx__x_x_xx, tokens[i].___x__x_x______x_, tokens[i].IsOpen, previous._xxx____xxx_xx_xx_xxx_xx, tokens[i].Value);
+				if(previous.Position == current.Position && previous.IsOpen && current.IsOpen && current.Type == MarkupType._x_xx_x_x_x________xx__x) {
+					if(previous.Type == MarkupType.___x_x__x_xxx____xxx_ || previous.Type == MarkupType.__xx_x_xxx___x____x____) {
+						tokens[i] = new MarkupTag(tokens[i].Type, tokens[i].Position, tokens[i].IsOpen, previous.Link, tokens[i].Value);
 					}
 				}
 			}
@@ -1207,14 +1207,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x {
 			int openPosition = 0;
 			int closePosition = 0;
 			foreach(var token in tokens) {
-				if(token.___x__x_x______x_ > lastPosition) {
-					lastPosition = token.___x__x_x______x_;
+				if(token.Position > lastPosition) {
+					lastPosition = token.Position;
 					suppressed |= hiddenDepth == 0 && typeDepth > 0;
 				}
 
-				if(token._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_x__xx_xxxx____x_x___) {
+				if(token.Type == MarkupType.__x_x__xx_xxxx____x_x___) {
 					hiddenDepth += token.IsOpen ? 1 : -1;
-				} else if(token._xxx_x_x_x_x_xxx__x_x_xx == type) {
+				} else if(token.Type == type) {
 					typeDepth += token.IsOpen ? 1 : -1;
 					if(typeDepth > 0) {
 						openPosition = lastPosition;

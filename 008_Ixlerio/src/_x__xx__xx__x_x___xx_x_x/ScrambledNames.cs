@@ -31,11 +31,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // saved selection that the built Ixlerio.Editing.TextSelection.Restore puts back (its SelectionSnapshot is this).
     public class SelectionStateSnapshot
     {
-        public ____xxx_xx__x_x__xxx____ _x_xx__xxxxxxxx_x_xx__x;
-        public ____xxx_xx__x_x__xxx____ _________x_xxx_xx__xx_x;
-        public ____xxx_xx__x_x__xxx____ _x__xxxx__x_xx_xx_xxx_x;
-        public ____xxx_xx__x_x__xxx____ ____x_xx_xx_xx_x__xxxxx;
-        public ____xxx_xx__x_x__xxx____ ___xx_x__x__x__x___x__x;
+        public ____xxx_xx__x_x__xxx____ Start;
+        public ____xxx_xx__x_x__xxx____ End;
+        public ____xxx_xx__x_x__xxx____ Caret;
+        public ____xxx_xx__x_x__xxx____ MarkedStart;
+        public ____xxx_xx__x_x__xxx____ MarkedEnd;
 
         public SelectionStateSnapshot()
         {
@@ -44,15 +44,15 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // A selection made from a range (start, end, caret), as the text model's table export makes one per cell.
         public SelectionStateSnapshot(__xx___xx_xx_x_____x_xx range)
         {
-            _x_xx__xxxxxxxx_x_xx__x = range.__x_xx_xxx__x_x_x_xxx___;
-            _________x_xxx_xx__xx_x = range.__xxx__xx_x_x_x__x______;
-            _x__xxxx__x_xx_xx_xxx_x = range.__xx___xx_x__x_xxxxxx__;
+            Start = range.Start;
+            End = range.End;
+            Caret = range.Caret;
         }
 
         // Whether the selection covers a range, and where it starts.
-        public bool __xxx_x____xxx_xxxxxx__x => _x_xx__xxxxxxxx_x_xx__x != _________x_xxx_xx__xx_x;
+        public bool HasSelection => Start != End;
 
-        public ____xxx_xx__x_x__xxx____ _x_x__x____x_xxx__x_xx => _x_xx__xxxxxxxx_x_xx__x;
+        public ____xxx_xx__x_x__xxx____ _x_x__x____x_xxx__x_xx => Start;
     }
 }
 

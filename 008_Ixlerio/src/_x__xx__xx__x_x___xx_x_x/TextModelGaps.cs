@@ -118,9 +118,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // A selection as the table export rebuilds it for one cell: its start, end and caret.
     public class __xx___xx_xx_x_____x_xx
     {
-        public ____xxx_xx__x_x__xxx____ __x_xx_xxx__x_x_x_xxx___;
-        public ____xxx_xx__x_x__xxx____ __xxx__xx_x_x_x__x______;
-        public ____xxx_xx__x_x__xxx____ __xx___xx_x__x_xxxxxx__;
+        public ____xxx_xx__x_x__xxx____ Start;
+        public ____xxx_xx__x_x__xxx____ End;
+        public ____xxx_xx__x_x__xxx____ Caret;
     }
 
     // A position as the sheet saves and restores it: its line and column, and for a rich position (one counted in
@@ -408,7 +408,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // The first block, which the model's first line opens.
         public Guid __x_x__xxx_xx_x_xx_ { get; private set; }
 
-        public int _x_x___xx_x__xxxxx_x_ => _xxx__x__xxx__xxxxxx_xxx.Count;
+        public int LineCount => _xxx__x__xxx__xxxxxx_xxx.Count;
 
         public string GetLineText(int line) => _xxx__x__xxx__xxxxxx_xxx[line];
 
@@ -420,21 +420,21 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public bool IsCodeLine(int line) => _x____x_____x_x_x_xxx_x.Count(boundary => boundary <= line) % 2 == 1;
 
         // A line is a table row.
-        public bool __x__x__xx___x___xx_(int line) => line >= 0 && line < _x_x___xx_x__xxxxx_x_ && MarkdownLineParser.IsTableRow(GetLineText(line), out _);
+        public bool __x__x__xx___x___xx_(int line) => line >= 0 && line < LineCount && MarkdownLineParser.IsTableRow(GetLineText(line), out _);
 
         // The line after this one is a numbered item.
-        private bool ___xxx___xxx_xxx_xxxx_x_(int line) => line + 1 < _x_x___xx_x__xxxxx_x_ && MarkdownLineParser.IsOrderedBullet(GetLineText(line + 1));
+        private bool ___xxx___xxx_xxx_xxxx_x_(int line) => line + 1 < LineCount && MarkdownLineParser.IsOrderedBullet(GetLineText(line + 1));
 
         // Text typed into a table row stays on its line.
         public bool _x__x_xxx____x__xxxxx___(____xxx_xx__x_x__xxx____ position) => __x__x__xx___x___xx_(position.Line);
 
         // A contents line is made by the model and not typed into.
         public bool _xxx______xx__x__xx(____xxx_xx__x_x__xxx____ position, bool before, bool after)
-            => position.Line < _x_x___xx_x__xxxxx_x_ && _x__x_x___x_____xx_(GetLineText(position.Line));
+            => position.Line < LineCount && _x__x_x___x_____xx_(GetLineText(position.Line));
 
         public bool ___x_x__x____x___x____x_(____xxx_xx__x_x__xxx____ from, ____xxx_xx__x_x__xxx____ to, bool before, bool after)
         {
-            for (int line = from.Line; line <= to.Line && line < _x_x___xx_x__xxxxx_x_; line++)
+            for (int line = from.Line; line <= to.Line && line < LineCount; line++)
             {
                 if (_x__x_x___x_____xx_(GetLineText(line)))
                 {
@@ -578,12 +578,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // this model, so the mode and the three options change nothing here.
         private ____xxx_xx__x_x__xxx____ _x___xx_x_____xx___xxxxx(____xxx_xx__x_x__xxx____ position, PositionSnapMode mode, bool extend, bool first, bool second, bool third, HashSet<____xxx_xx__x_x__xxx____> seen, HashSet<____xxx_xx__x_x__xxx____> visited)
         {
-            if (position == ____xxx_xx__x_x__xxx____.None || _x_x___xx_x__xxxxx_x_ == 0)
+            if (position == ____xxx_xx__x_x__xxx____.None || LineCount == 0)
             {
                 return position;
             }
 
-            int line = Math.Max(0, Math.Min(position.Line, _x_x___xx_x__xxxxx_x_ - 1));
+            int line = Math.Max(0, Math.Min(position.Line, LineCount - 1));
             int column = Math.Max(0, Math.Min(position.Column, GetLineText(line).Length));
             return new ____xxx_xx__x_x__xxx____(line, column);
         }

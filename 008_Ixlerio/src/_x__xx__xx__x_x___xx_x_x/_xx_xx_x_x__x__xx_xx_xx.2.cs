@@ -81,7 +81,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 bool lastBlank = true;
                 bool first = true;
                 bool anyAppended = false;
-                for (; line < _x_x___xx_x__xxxxx_x_; line++)
+                for (; line < LineCount; line++)
                 {
                     if (_xx_x_x_x__xxx____x__xx_[line].Kind == LineRecordKind.__x_x_xx___________xxx__)
                     {
@@ -200,7 +200,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         public void __xxx__xx_x_x_x_xx_xxxx(int line, EditSource source, SelectionStateSnapshot context)
         {
-            if (line < _x_x___xx_x__xxxxx_x_)
+            if (line < LineCount)
             {
                 _xx_x_xx___xx_xxx_xxxxxx?.Invoke(this, new(LineChangeKind._xxxx__x_xx___x_x__x__xx, line, 1, false, true, source, context));
             }
@@ -468,7 +468,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     line++;
                     column = 0;
                 }
-                while (line < _x_x___xx_x__xxxxx_x_);
+                while (line < LineCount);
                 return new(line - 1, lineText.Length);
             }
             else

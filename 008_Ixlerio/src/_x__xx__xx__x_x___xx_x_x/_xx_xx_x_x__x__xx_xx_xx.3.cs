@@ -297,7 +297,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         first = -1,
         last = -1;
       for (int
-        line = 0; line < _x_x___xx_x__xxxxx_x_; line++)
+        line = 0; line < LineCount; line++)
       {
         if (oldIndex < _x____x_____x_x_x_xxx_x.Count && _x____x_____x_x_x_xxx_x[oldIndex] == line)
         {

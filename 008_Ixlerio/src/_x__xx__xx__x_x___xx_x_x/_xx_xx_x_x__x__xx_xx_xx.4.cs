@@ -80,20 +80,20 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     {
                         if (search != null)
                         {
-                            if (search._x_xx__xxxxxxxx_x_xx__x.Line == line
+                            if (search.Start.Line == line
                                 &&
-                                search._x_xx__xxxxxxxx_x_xx__x.Column == i
+                                search.Start.Column == i
                                 )
                             {
                                 html.Append(_____xxx_xx___x___x_x_xx(markerIndex));
                                 markerWritten = true;
                             }
                             if (
-                                search.__xxx_x____xxx_xxxxxx__x
+                                search.HasSelection
                                 &&
-                                search._x__xxxx__x_xx_xx_xxx_x.Line == line
+                                search.Caret.Line == line
                                 &&
-                                search._x__xxxx__x_xx_xx_xxx_x.Column == i
+                                search.Caret.Column == i
                                 )
                             {
                                 html.Append(_____xxxx_xx_xx_____xxxx(markerIndex));

@@ -22,8 +22,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             int count = 0;
             foreach (var t_line in lines)
             {
-                if (t_line.___x__x_x______x_ > afterNumber
-                    && t_line.___x__x_x______x_ <= upToNumber)
+                if (t_line.Position > afterNumber
+                    && t_line.Position <= upToNumber)
                 {
                     count++;
                 }
@@ -33,8 +33,8 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             var index = 0;
             foreach (var t_line in lines)
             {
-                if (t_line.___x__x_x______x_ > afterNumber
-                    && t_line.___x__x_x______x_ <= upToNumber)
+                if (t_line.Position > afterNumber
+                    && t_line.Position <= upToNumber)
                 {
                     result[index++] = t_line;
                 }
@@ -50,7 +50,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             int count = 0;
             foreach (var t_line in lines)
             {
-                if (t_line.___x__x_x______x_ == number
+                if (t_line.Position == number
                     && t_line.IsOpen == isStart)
                 {
                     count++;
@@ -61,7 +61,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             var index = 0;
             foreach (var t_line in lines)
             {
-                if (t_line.___x__x_x______x_ == number
+                if (t_line.Position == number
                     && t_line.IsOpen == isStart)
                 {
                     result[index++] = t_line;
@@ -82,7 +82,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             for (int i = 0; i < elements.Count; i++)
             {
                 var parentCandidate = elements[i];
-                if (parentCandidate._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x___xx_______x____x_x_)
+                if (parentCandidate.Type == MarkupType.__x___xx_______x____x_x_)
                 {
                     if (parentCandidate.IsOpen) // startSection
                     {
@@ -113,7 +113,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             // Look backwards from the section end for the nearest opening task element.
             for (int i = elements.IndexOf(sectionEnd.Value) - 1; i >= 0; i--)
             {
-                if (elements[i]._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_xxx__xxx_xx___xx_xx_
+                if (elements[i].Type == MarkupType.__x_xxx__xxx_xx___xx_xx_
                     && elements[i].IsOpen)
                 {
                     return elements[i];
@@ -129,7 +129,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// </summary>
         private string _x___x_xx______x__xxxx_x(MarkupTag element, MarkupTag? sectionStart, int address, _xx__xxxx_xxxxx_xxx_____.ExportColors theme, string imagePrefix, string imageUrlBase, Func<string, bool> needsBackground)
         {
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_x__x_xx_x_x_x_xx_xxxx)
+            if (element.Type == MarkupType._x_x__x_xx_x_x_x_xx_xxxx)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\u000E\u0016\"y", "\u0015:Ç\u001Bëk-p+¸±");
@@ -137,7 +137,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("\0!t", "\nÀ\u000BfÈ\u0018");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__xx_xxx_______xxx____x_)
+            if (element.Type == MarkupType.__xx_xxx_______xxx____x_)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\u001B\u0001\\\u0002", "ÂÝï\u0096æÎ\u000C");
@@ -145,7 +145,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("(r\u001C", "");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x__x_____________xx_x)
+            if (element.Type == MarkupType._x__x_____________xx_x)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("öþ\u00ADá", "");
@@ -153,7 +153,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("ôºè", "Ê^ÄÚe ");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_xxx___xx_x________)
+            if (element.Type == MarkupType.__x_xxx___xx_x________)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\u0014\0E\u0003", "6kp\u0016¾dÐ¯õ\u0088");
@@ -161,7 +161,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("ºþª", "");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x__xxx___xxx_x____x_x_x)
+            if (element.Type == MarkupType._x__xxx___xxx_x____x_x_x)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("Á*o|~D\u0016", "YÀ\nÙ;®");
@@ -169,7 +169,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("\u009BÍÚØ¦ô", "ßì\u00AD-É»ä\u0087È");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_x_x_x____x__x_xxxx__)
+            if (element.Type == MarkupType.__x_x_x_x____x__x_xxxx__)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("'\rZEG\0", "þ\u0016]¨´âÈl");
@@ -177,7 +177,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("A÷þâ§", "gXòÊ\u001E\u0088QDS\u00AD¢");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._xxxx___x_x___x_x_xx_)
+            if (element.Type == MarkupType._xxxx___x_x___x_x_xx_)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\u009E\u0086ÃÂÜû", "\u0090_êÇàcn\u009C}¤ì");
@@ -185,11 +185,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("ø¸§»Þ", "\u008AÕ!CM<9\u000Fj");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.___x_x__x_xxx____xxx_)
+            if (element.Type == MarkupType.___x_x__x_xxx____xxx_)
             {
                 string color = "";
                 if (needsBackground != null
-                    && needsBackground(element._xxx____xxx_xx_xx_xxx_xx))
+                    && needsBackground(element.Link))
                 {
                     color = __xx_xx_x__xxx_x_xxx___("Â<-002", "");
                 }
@@ -197,10 +197,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("rz=]", "");
                 else
-                    return __xx_xx_x__xxx_x_xxx___("»ïµôÑÏ×\u0085\u009D", ",ï¢È\u007FÇM4") + element._xxx____xxx_xx_xx_xxx_xx + __xx_xx_x__xxx_x_xxx___("J", "") + color + __xx_xx_x__xxx_x_xxx___("@", "¢Ñ\u009EkÙ\u0004)4");
+                    return __xx_xx_x__xxx_x_xxx___("»ïµôÑÏ×\u0085\u009D", ",ï¢È\u007FÇM4") + element.Link + __xx_xx_x__xxx_x_xxx___("J", "") + color + __xx_xx_x__xxx_x_xxx___("@", "¢Ñ\u009EkÙ\u0004)4");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_xx_x_x_x________xx__x && element.IsOpen) // Open tag only, for images
+            if (element.Type == MarkupType._x_xx_x_x_x________xx__x && element.IsOpen) // Open tag only, for images
             {
                 if (imagePrefix != null
                     && element.Value.StartsWith(imagePrefix))
@@ -212,7 +212,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("\u0095ÙÚÙå¿¡¹ÜÊ", "Z§þ¨k;{") + element.Value + __xx_xx_x__xxx_x_xxx___("", "");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.______x_____x____xx_x__ && element.IsOpen) // Open tag only
+            if (element.Type == MarkupType.______x_____x____xx_x__ && element.IsOpen) // Open tag only
             {
                 var options = JsonConvert.DeserializeObject<_x__xxx__xx_xx_____xxx_>(element.Value.Replace(__xx_xx_x__xxx_x_xxx___("{", ""), ""));
                 if (options._xx___x_x_x___xxxxxxxx_x == SKColor.Empty)
@@ -225,11 +225,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     + __xx_xx_x__xxx_x_xxx___(" 5v7<LDRTV%&iy\u000F\u0008\u0002\u001C\u001AêûýßÅÁÛÙÏê®¶°\u0094ª\u008F\u0081\u0094,", "")
                     + $"{address}"
                     + __xx_xx_x__xxx_x_xxx___("\u0010", "PÈ&ü\u0001òåx\u001E")
-                    + $"{element.___x__x_x______x_}"
+                    + $"{element.Position}"
                     + __xx_xx_x__xxx_x_xxx___("\u0012`i\u007Fi", "\u00AD\u0013P*¢a\u009AÅ");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x___xx_______x____x_x_)
+            if (element.Type == MarkupType.__x___xx_______x____x_x_)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\u0017\u001DJ0& k", "");
@@ -245,7 +245,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         /// </summary>
         private string _xxx__xxx_x__x_x_x____(MarkupTag element)
         {
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_x__x_xx_x_x_x_xx_xxxx)
+            if (element.Type == MarkupType._x_x__x_xx_x_x_x_xx_xxxx)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("ÈÔa4", "");
@@ -253,7 +253,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("f\u0003V", "eZ(r\u0096\u0018I");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__xx_xxx_______xxx____x_)
+            if (element.Type == MarkupType.__xx_xxx_______xxx____x_)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("@¬ã¯", "");
@@ -261,7 +261,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___(".p\u001E", "Ì\u009A°ù\u0081Ps");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x__x_____________xx_x)
+            if (element.Type == MarkupType._x__x_____________xx_x)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("9#f$", "¨Ó<L");
@@ -269,7 +269,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("Þ\u009CÎ", "<¸Ú\u0013ñÚ!.\u0004nùI");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_xxx___xx_x________)
+            if (element.Type == MarkupType.__x_xxx___xx_x________)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\u008D\u0097Ìø", "Ù\u00AD4õe\u001D\\");
@@ -277,7 +277,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("T\u001CH", "\u0093Jõ\u0094ÐÈ\u0087@þÐøjW");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x__xxx___xxx_x____x_x_x)
+            if (element.Type == MarkupType._x__xxx___xxx_x____x_x_x)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("mw<\t\t\u0011E", "");
@@ -285,7 +285,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("\u007F)><:X", "æ?~\u009EQð}\u000EßþßÇ");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_x_x_x____x__x_xxxx__)
+            if (element.Type == MarkupType.__x_x_x_x____x__x_xxxx__)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("RZ\u000Föú¯", "bTòÄ\\ê");
@@ -293,7 +293,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("!W^B\u0007", "ªÇø±B\u0015H");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._xxxx___x_x___x_x_xx_)
+            if (element.Type == MarkupType._xxxx___x_x___x_x_xx_)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("`", "ö×]¶8L\u0019\u0007´\u00AD:");
@@ -301,7 +301,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("ì¤«\u0087Ò", "_³\u0012«Þ\u009EP");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.___x_x__x_xxx____xxx_)
+            if (element.Type == MarkupType.___x_x__x_xxx____xxx_)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("", "Ù¨Oý");
@@ -309,7 +309,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("", "µ¶P,X\u0087d\u0090ëv");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._xxxx__xxxxxxxx____x_x)
+            if (element.Type == MarkupType._xxxx__xxxxxxxx____x_x)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\u0098\u0084ÁÉ¡©ð", "i¶¹Êã\u0018/ùá¾¡");
@@ -317,7 +317,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___(" -->", "\u0005É\u0089ËWV");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x_x__xx_xxxx____x_x___)
+            if (element.Type == MarkupType.__x_x__xx_xxxx____x_x___)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("×Ý\u008Aqia(", "");
@@ -325,7 +325,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("", "");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType._x_xx_x_x_x________xx__x)
+            if (element.Type == MarkupType._x_xx_x_x_x________xx__x)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("\0l9!91X", "");
@@ -333,7 +333,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("Ë\u008Dvlz;AEQDMxn:7\0\u000F\nTC", "i\tADõë\\\u001DÉ");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.______x_____x____xx_x__)
+            if (element.Type == MarkupType.______x_____x____xx_x__)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("Á*\u007Fc{O\u0016", "2\u0016\\Y²s#O\u0090Ëâ$\u0084");
@@ -341,7 +341,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     return __xx_xx_x__xxx_x_xxx___("} -->", "É¬ÇlÅ\u001A");
             }
 
-            if (element._xxx_x_x_x_x_xxx__x_x_xx == MarkupType.__x___xx_______x____x_x_)
+            if (element.Type == MarkupType.__x___xx_______x____x_x_)
             {
                 if (!element.IsOpen)
                     return __xx_xx_x__xxx_x_xxx___("0<iQIA\u0008", "\u008FÓH`'\u001E");

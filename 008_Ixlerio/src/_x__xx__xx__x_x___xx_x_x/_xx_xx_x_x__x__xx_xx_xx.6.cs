@@ -36,7 +36,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             }
 
             if (withMarkup && selection != null &&
-                !selection.__xxx_x____xxx_xxxxxx__x &&
+                !selection.HasSelection &&
                 selection._x_x__x____x_xxx__x_xx.Line ==
                 block.StartLine &&
                 selection._x_x__x____x_xxx__x_xx.Column == 0)
@@ -108,13 +108,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 {
                     cellSelection = new SelectionStateSnapshot(new __xx___xx_xx_x_____x_xx
                     {
-                        __x_xx_xxx__x_x_x_xxx___ = MapToCell(selection
-                            ._x_xx__xxxxxxxx_x_xx__x, block.StartLine, cellOffsets, column,
+                        Start = MapToCell(selection
+                            .Start, block.StartLine, cellOffsets, column,
                             cellText),
-                        __xxx__xx_x_x_x__x______ = MapToCell(selection
-                            ._________x_xxx_xx__xx_x, block.StartLine, cellOffsets, column, cellText),
-                        __xx___xx_x__x_xxxxxx__ = MapToCell(selection
-                            ._x__xxxx__x_xx_xx_xxx_x, block.StartLine, cellOffsets, column, cellText)
+                        End = MapToCell(selection
+                            .End, block.StartLine, cellOffsets, column, cellText),
+                        Caret = MapToCell(selection
+                            .Caret, block.StartLine, cellOffsets, column, cellText)
                     });
                 }
 
@@ -196,12 +196,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     {
                         cellSelection = new SelectionStateSnapshot(new __xx___xx_xx_x_____x_xx
                         {
-                            __x_xx_xxx__x_x_x_xxx___ = MapToCell(selection
-                                ._x_xx__xxxxxxxx_x_xx__x, lineIndex, cellOffsets, column, cellText),
-                            __xxx__xx_x_x_x__x______ = MapToCell(selection
-                                ._________x_xxx_xx__xx_x, lineIndex, cellOffsets, column, cellText),
-                            __xx___xx_x__x_xxxxxx__ = MapToCell(selection
-                                ._x__xxxx__x_xx_xx_xxx_x, lineIndex, cellOffsets, column, cellText)
+                            Start = MapToCell(selection
+                                .Start, lineIndex, cellOffsets, column, cellText),
+                            End = MapToCell(selection
+                                .End, lineIndex, cellOffsets, column, cellText),
+                            Caret = MapToCell(selection
+                                .Caret, lineIndex, cellOffsets, column, cellText)
                         });
                     }
 
@@ -220,7 +220,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             builder.Append(__xx_xx_x__xxx_x_xxx___("ÛÁ\u0081\u009Ekok'", "·TäöEßõ³¥i"));
             builder.Append(__xx_xx_x__xxx_x_xxx___("[A\u0001\u001Dáæô¦", "pdá°ûÍæA4\u0008\u0081ÖgM"));
             if (withMarkup && selection != null &&
-                !selection.__xxx_x____xxx_xxxxxx__x &&
+                !selection.HasSelection &&
                 selection._x_x__x____x_xxx__x_xx.Line ==
                 block.StartLine &&
                 selection._x_x__x____x_xxx__x_xx.Column != 0)

@@ -402,7 +402,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             int lineIndex
         )
         {
-            if (lineIndex >= _x_x___xx_x__xxxxx_x_ - 1)
+            if (lineIndex >= LineCount - 1)
             {
                 return true;
             }
@@ -632,7 +632,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             List<string> lines = new List<string>();
             LinkedList<string> previousLines = new LinkedList<string>();
             firstLine = lineIndex;
-            if (lineIndex >= _x_x___xx_x__xxxxx_x_)
+            if (lineIndex >= LineCount)
             {
                 return lines;
             }
@@ -686,7 +686,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 "\t&Ù¿&Ý\u0089\u0091¶æ"
             ), StringComparison.OrdinalIgnoreCase))
             {
-                for (num = lineIndex + 1; num < _x_x___xx_x__xxxxx_x_; num++)
+                for (num = lineIndex + 1; num < LineCount; num++)
                 {
                     string text3 = GetLineText(num);
                     if (MarkdownLineParser.__xxxx___x______xxxxxx(text3))
@@ -776,11 +776,11 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             get
             {
-                if (_x_x___xx_x__xxxxx_x_ == 0)
+                if (LineCount == 0)
                 {
                     return new ____xxx_xx__x_x__xxx____(0, 0);
                 }
-                return new ____xxx_xx__x_x__xxx____(_x_x___xx_x__xxxxx_x_ - 1, GetLineText(_x_x___xx_x__xxxxx_x_ - 1).Length);
+                return new ____xxx_xx__x_x__xxx____(LineCount - 1, GetLineText(LineCount - 1).Length);
             }
         }
         private _xx_xxxx__x___x_xx_x_x_x __xx__x_x_x_xx___x_x__x(LineType kind)

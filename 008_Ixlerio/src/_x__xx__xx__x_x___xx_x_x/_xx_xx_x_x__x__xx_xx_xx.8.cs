@@ -200,14 +200,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			
 			markers = markers . Where ( 
 					marker => 
-						____xxx_x___x_x_xx_x_x_x . Contains ( marker . _xxx_x_x_x_x_xxx__x_x_xx ) 
+						____xxx_x___x_x_xx_x_x_x . Contains ( marker . Type ) 
 			).ToList ( ) ;
 
 			List< MarkupTag > extraMarkers = new List< MarkupTag > ( ) ;
 			foreach ( MarkupTag marker in markers ) {
-				if ( marker . _xxx_x_x_x_x_xxx__x_x_xx == MarkupType . _x__xxx_x__xx__x_xx_xx_ && ! marker . IsOpen ) {
-					extraMarkers . Add ( new MarkupTag ( MarkupType . __x_x__xx_xxxx____x_x___ , marker . ___x__x_x______x_ , true , null , null ) ) ;
-					extraMarkers . Add ( new MarkupTag ( MarkupType . __x_x__xx_xxxx____x_x___ , marker . ___x__x_x______x_ + 1 , false , null , null ) ) ;
+				if ( marker . Type == MarkupType . _x__xxx_x__xx__x_xx_xx_ && ! marker . IsOpen ) {
+					extraMarkers . Add ( new MarkupTag ( MarkupType . __x_x__xx_xxxx____x_x___ , marker . Position , true , null , null ) ) ;
+					extraMarkers . Add ( new MarkupTag ( MarkupType . __x_x__xx_xxxx____x_x___ , marker . Position + 1 , false , null , null ) ) ;
 				}
 			}
 			extraMarkers . Add ( new MarkupTag ( MarkupType . __x_x__xx_xxxx____x_x___ , text . Length + 1 , true , null , null ) ) ;
@@ -224,7 +224,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				int newDepth = depth + ( marker . IsOpen ? 1 : -1 ) ;
 				
 				if ( newDepth > 0 && depth == 0 ) {
-					for ( int j = previousPosition ; j < marker . ___x__x_x______x_ ; j ++ ) {
+					for ( int j = previousPosition ; j < marker . Position ; j ++ ) {
 						if ( j == text . Length ) {
 							result . Add ( new _xx_xx_x_x__x__xx_xx_xx.LaidOutCharacter ( '\0' , j ) ) ;
 						}else {
@@ -233,18 +233,18 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 									text [ j ] , j ) ) ;
 						}
 					}
-					if ( includeBreaks && marker . _xxx_x_x_x_x_xxx__x_x_xx == MarkupType . _x_xx_x_x_x________xx__x && marker . IsOpen ) {
-						result . Add ( new _xx_xx_x_x__x__xx_xx_xx.LaidOutCharacter ( '\n' , marker . ___x__x_x______x_ ) ) ;
+					if ( includeBreaks && marker . Type == MarkupType . _x_xx_x_x_x________xx__x && marker . IsOpen ) {
+						result . Add ( new _xx_xx_x_x__x__xx_xx_xx.LaidOutCharacter ( '\n' , marker . Position ) ) ;
 					}
 				}
-				previousPosition = marker . ___x__x_x______x_ ;
+				previousPosition = marker . Position ;
 				depth = newDepth ;
 			}
 			return result ;
 		}
 		
 		public ____xxx_xx__x_x__xxx____ _________xxxx_x_______x ( SavedPosition location ) {
-			if ( location == null || location . Line >= _x_x___xx_x__xxxxx_x_ ) {
+			if ( location == null || location . Line >= LineCount ) {
 				return ____xxx_xx__x_x__xxx____ . None ;
 			}
 			int line = location . Line ;

@@ -181,7 +181,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 _x_x_____x__xx_xx__x__x_();
                 if (renumber)
                 {
-                    _x_x__x_xxxx___x_x__x__(renumberStart, GetLineText, _x_x___xx_x__xxxxx_x_,
+                    _x_x__x_xxxx___x_x__x__(renumberStart, GetLineText, LineCount,
                         (range, length) => _xxx_x_x__x___xx_xx_x_(range, length, EditSource.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _),
                         (range, text) => _x_x_xxxxx_xxx_x_x____xx(range, text, EditSource.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _, out _, false, false));
                 }
@@ -346,7 +346,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             blockMarkers.Clear();
             if (____x___x_x_x____xxx____ == TextEditingMode._xx__xxx__x__xx_x_xx_xx_)
             {
-                for (int index = 0; index < _x_x___xx_x__xxxxx_x_;)
+                for (int index = 0; index < LineCount;)
                 {
                     List<string> lines = __x_x_xx_xx_______xxxx__(index, out int blockStart);
                     if (blockStart != index)

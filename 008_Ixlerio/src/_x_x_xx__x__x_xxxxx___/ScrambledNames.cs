@@ -14,7 +14,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
     {
         extension(Ixlerio.TextModel.TextPosition)
         {
-            public static Ixlerio.TextModel.TextPosition _x__x______xx___xxx__x_ => Ixlerio.TextModel.TextPosition.None;
+            public static Ixlerio.TextModel.TextPosition None => Ixlerio.TextModel.TextPosition.None;
         }
     }
 }

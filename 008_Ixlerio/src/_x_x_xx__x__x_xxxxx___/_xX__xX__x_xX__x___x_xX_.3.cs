@@ -283,7 +283,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
 							{
 								cellText = null;
 								cellRest = null;
-								cellStart = _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_;
+								cellStart = _xx___x_xx_x_x__xxxxxxx.None;
 							}
 							else
 							{
@@ -315,7 +315,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
 								{
 									cellText = null;
 									cellRest = null;
-									cellStart = _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_;
+									cellStart = _xx___x_xx_x_x__xxxxxxx.None;
 								}
 							}
 						}
@@ -325,7 +325,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
 							cellRest = newLines[1];
 							cellStart = new _xx___x_xx_x_x__xxxxxxx(position.__x_x_xxx_x_xxxxx__x_xx, 0);
 						}
-						if (cellStart != _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_)
+						if (cellStart != _xx___x_xx_x_x__xxxxxxx.None)
 						{
 							string completion = ____xxx_xx_____x_x_x_x__._xx__x_xx____xxxxx_xxx(cellText);
 							if (completion.Length > 0)

@@ -331,7 +331,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___ {
                     return new _xx___x_xx_x_x__xxxxxxx(i, index);
                 }
             }
-            return _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_;
+            return _xx___x_xx_x_x__xxxxxxx.None;
         }
 
 

@@ -138,8 +138,8 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
             _xx___x_xx_x_x__xxxxxxx start = range._x_x_xx___xxx__x__xx__x;
             _xx___x_xx_x_x__xxxxxxx end = range._xx_x_x_x_xxx____xx_____;
 
-            if (start == _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_ ||
-                end == _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_)
+            if (start == _xx___x_xx_x_x__xxxxxxx.None ||
+                end == _xx___x_xx_x_x__xxxxxxx.None)
             {
                 return range;
             }

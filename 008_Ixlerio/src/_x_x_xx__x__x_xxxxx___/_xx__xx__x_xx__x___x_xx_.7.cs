@@ -49,7 +49,7 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___
         throw new Exception(__x_x_xxx_xxxx_xx__x__x_("ÆöòÌÈÒÎ¤\u009Cª®©´\u0084\u0081\u0090ua`xTJ_WK.&\"u4\u0002\u0019Q\u001C\u001Aòè÷ïÇÍ\u0090ÞÐ£¥½³\u0095\u008DÏ\u0084\u0098fyaiHGA\u0016", "âØÓ\u0001ÐÁøh\u0001") + string.Format("{0}", position) + __x_x_xxx_xxxx_xx__x__x_("\u0082", "") + string.Format("{0}", direction) + __x_x_xxx_xxxx_xx__x__x_("Ø", "\u0090³ãÐÝÂ\u0011ÕÂ!ù") + string.Format("{0}", applyMarkdownRules));
       }
 
-      if (position == _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_)
+      if (position == _xx___x_xx_x_x__xxxxxxx.None)
       {
         return position;
       }

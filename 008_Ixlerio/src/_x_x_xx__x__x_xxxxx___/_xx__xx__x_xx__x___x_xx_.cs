@@ -324,8 +324,8 @@ namespace Ixlerio._x_x_xx__x__x_xxxxx___{
             var _xx_x_x_xx__x___x__x_ = this.__x__x_____x_x_xx___xxx(_x_xxx___xx_xxxx__x_x.__x_x_xxx_x_xxxxx__x_xx);
             _____x_x__xx_x_xxx__x_xx = null;
             _xx__x_x___xx___xxxx_xx_ = new _x___x___x___x__x___x__x(
-              _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_,
-              _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_
+              _xx___x_xx_x_x__xxxxxxx.None,
+              _xx___x_xx_x_x__xxxxxxx.None
             );
             if (this._x__xx_x____xx_xx__x_x_(_xx_x_x_xx__x___x__x_, _x_xxx___xx_xxxx__x_x.__x_x_xxx_x_xxxxx__x_xx, _x___x___x_x_xxxxx__x___) == false) return false;
             _xx_x_x_xx__x___x__x_ = this.___x_x_x_x_xxx__x_x_xx(

@@ -40,12 +40,12 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
                 __x_x_xxxxx___xx__x_x__x._x__xx_xxxx_xx___xx_xxxx(marked, true, (organizer =>
                 {
                     organizer.__x__x_x__x___x__x_x__ = _xx_xx_xxxx__x_x_x_x_x_.__x__x_x__x___x__x_x__;
-                    String innerResult = organizer._xxxx_x___xxx_x_x__x__(input, organizer._x_x__xxxxx_x__xxxx_xx_, out _, out Boolean innerHandled);
+                    String innerResult = organizer._xxxx_x___xxx_x_x__x__(input, organizer.Selection, out _, out Boolean innerHandled);
                     if (innerResult != null)
                     {
-                        organizer._x_xxxxxxx_x__x_____x_(innerResult, new Ixlerio.TextModel.TextPosition(organizer._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x, 0), organizer._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____, out innerHandled, false);
-                        organizer.___xxx___x_x_xxxx___xxx_._xx_x___x____xxxxxxx_(organizer.___xxx___x_x_xxxx___xxx_.__x__xxx_x_x__x____x__, true, out Ixlerio.TextModel.TextPosition blockBegin, out Ixlerio.TextModel.TextPosition _);
-                        converted = organizer.___xxx___x_x_xxxx___xxx_.______x_x_xxx________(blockBegin, organizer._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____, false);
+                        organizer._x_xxxxxxx_x__x_____x_(innerResult, new Ixlerio.TextModel.TextPosition(organizer.Selection.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x, 0), organizer.Selection.____x_xx_xx_x_____x_____, out innerHandled, false);
+                        organizer.Document._xx_x___x____xxxxxxx_(organizer.Document.__x__xxx_x_x__x____x__, true, out Ixlerio.TextModel.TextPosition blockBegin, out Ixlerio.TextModel.TextPosition _);
+                        converted = organizer.Document.______x_x_xxx________(blockBegin, organizer.Selection.____x_xx_xx_x_____x_____, false);
                     }
                 }));
                 if (converted != null)
@@ -78,7 +78,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
                     if (prefix.EndsWith(_xxx___xxx___x___x__x_x_("i\u0012c", "\\µÝE)úS\"u\u0096")))
                     {
                         prefix = prefix.Remove(prefix.Length - 3) + _xxx___xxx___x___x__x_x_("Ô\"", "");
-                        var listType = ___xx___x_xx_xx_x_xx___.__x___x____xxxx____xx__x(_xx_xx_xxxx__x_x_x_x_x_._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____, _xx_xx_xxxx__x_x_x_x_x_._x_x__xxxxx_x__xxxx_xx_._x____xxxxxx_xxxx___x_xx, out _xxx___x_xxxx_xxxxx_ _, false);
+                        var listType = ___xx___x_xx_xx_x_xx___.__x___x____xxxx____xx__x(_xx_xx_xxxx__x_x_x_x_x_.Selection.____x_xx_xx_x_____x_____, _xx_xx_xxxx__x_x_x_x_x_.Selection._x____xxxxxx_xxxx___x_xx, out _xxx___x_xxxx_xxxxx_ _, false);
                         if (Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_._x___xxxx___xxx_x_x__x_x(prefix, out _, out Int32 number, out _, out String indent) && listType != __xxx__x___x_x_x_xxxxx_.BulletOrdered)
                         {
                             result = $"{indent}{number}" + _xxx___xxx___x___x__x_x_("z{", "");
@@ -287,7 +287,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
             _x___xxxxxx__x__x_xxxx(text, out var hasListLines, out var hasOtherLines, out _, out _);
             var onlyListLines = hasListLines && !hasOtherLines;
             List<Ixlerio.___xxx________xx_xxx___.___xxxx___xxxx_xx___x> blocks = null;
-            if (_xx_xx_xxxx__x_x_x_x_x_.__x__x_x__x___x__x_x__ && !onlyListLines && ___xx___x_xx_xx_x_xx___.__xxxx__x___x_xxxxx___x(_xx_xx_xxxx__x_x_x_x_x_._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____))
+            if (_xx_xx_xxxx__x_x_x_x_x_.__x__x_x__x___x__x_x__ && !onlyListLines && ___xx___x_xx_xx_x_xx___.__xxxx__x___x_xxxxx___x(_xx_xx_xxxx__x_x_x_x_x_.Selection.____x_xx_xx_x_____x_____))
             {
                 blocks = __x_x_xxxxx___xx__x_x__x.____xxxx_xx_x_x_x____xx(text);
             }

@@ -5,7 +5,7 @@ namespace Ixlerio._x_xx___x_xxx_x_x___xxx_
     {
         public _x_x_x_xx__x__xx____x__x(IIxlerioWrapperView wrapperView) : base(wrapperView)
         {
-            ___xxx___x_x_xxxx___xxx_ = new Ixlerio.___xxx________xx_xxx___._xxx_xx__x_x_xx__x_(Ixlerio.___xxx________xx_xxx___.___xxxxxxx_x_x___x__xx.__x___x_xxxx____xx_xx__x, true);
+            Document = new Ixlerio.___xxx________xx_xxx___._xxx_xx__x_x_xx__x_(Ixlerio.___xxx________xx_xxx___.___xxxxxxx_x_x___x__xx.__x___x_xxxx____xx_xx__x, true);
             _x_x__x_____xxxx_x_x____._xxxxx_x__xx_xxx_x_x = _x_x__x_____xxxx_x_x____._xxxx___xxx___x_x__xxx_;
             // Refresh is requested only after the display options above are assigned, so the
             // view's first redraw picks them up.

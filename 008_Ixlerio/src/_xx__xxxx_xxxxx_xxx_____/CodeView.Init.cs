@@ -22,7 +22,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             {
                 if (position.Column == text.Length)
                 {
-                    if (position.Line == ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_ - 1)
+                    if (position.Line == ___x_xxx___xxx_x_x___x__.LineCount - 1)
                     {
                         return position;
                     }
@@ -208,7 +208,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
         private void ___xx_xx_x__x__xxxx___x_(bool checkLength = false)
         {
-            if (!__x__xxx_________x__x_xx.__xxx_x____xxx_xxxxxx__x)
+            if (!__x__xxx_________x__x_xx.HasSelection)
             {
                 if (checkLength && ___x_xxx___xxx_x_x___x__.__x_xx_x_xx__x_xxx_xxx_x(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line) > __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Column)
                 {

@@ -206,7 +206,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         count = 0;
         last = Ixlerio._x__xx__xx__x_x___xx_x_x.MarkupTag._x_x_x_xx_xx___xx_x_xx;
         while (count < items.Count
-               && items[count].___x__x_x______x_ < limit)
+               && items[count].Position < limit)
         {
             before.
                 _x__x_x_xx_x__xxxx__x_x_(items[count]);

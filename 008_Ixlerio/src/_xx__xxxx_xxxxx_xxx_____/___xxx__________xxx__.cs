@@ -18,7 +18,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         
         public bool ________x_x_x_xxx______()
         {
-            if(organizer.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x)
+            if(organizer.____x_x______xxx____x_xx.HasSelection)
             {
                 _xx_x_xx_xx_x_xx__xx__x(___xx_x__xx_x_x_xx_____._xxx____x__x_xx_x__xxxx);
                 organizer._x_x_x__x__x___xx______(true,false,true);
@@ -31,9 +31,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         {
         bool isRaw = organizer._x__x_x____xxxx__x_xxxxx._xxx____xx_xxx__xxx_xxx_(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx,organizer.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_,out _x__xx__xx__x_x___xx_x_x._x_x_xxx_xx_____xxx_x_x_ rawInfo);
         if (isRaw) _x____x_x_xx__x___x_xx = ___xx_x__xx_x_x_xx_____._xx_x_xxx_xxx__xxxxx;
-        organizer.___x__xxx__xx__x_xxxxx(organizer.____x_x______xxx____x_xx._x_xx__xxxxxxxx_x_xx__x,out string prefixText,out string capturedText,out _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ rangeStart,out _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ rangeEnd,out bool extraFlag);
-        bool useCaptured = !organizer.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x && capturedText != null;
-        if (organizer.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x || useCaptured)
+        organizer.___x__xxx__xx__x_xxxxx(organizer.____x_x______xxx____x_xx.Start,out string prefixText,out string capturedText,out _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ rangeStart,out _x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ rangeEnd,out bool extraFlag);
+        bool useCaptured = !organizer.____x_x______xxx____x_xx.HasSelection && capturedText != null;
+        if (organizer.____x_x______xxx____x_xx.HasSelection || useCaptured)
         {
         string text; if (useCaptured) text = capturedText; 
         else if(organizer._xx__x_xx__xxxxxx_x___(organizer.____x_x______xxx____x_xx))

@@ -251,7 +251,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
             _xxx_x__x___x_x__xx_xxxx = new List<int>();
             _xxxx_xx___x____x_xxxx =new List<int>();
             bool result = false;
-            if (__x__xxx_________x__x_xx.__xxx_x____xxx_xxxxxx__x)
+            if (__x__xxx_________x__x_xx.HasSelection)
             {
                
 
@@ -381,10 +381,10 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
           
             if (!__xxx_xx_xxx_xx_x_x__x)
             {
-                ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = position;
+                ___xx_xxx_xx_x_xx_x_x__x.Caret = position;
             }
 
-            ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = position;
+            ___xx_xxx_xx_x_xx_x_x__x.Start = ___xx_xxx_xx_x_xx_x_x__x.End = position;
 
 
             if (__xx_x_x_x_xxx____xx_x_)
@@ -396,8 +396,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____{
         public void __x_xxx_x_x__xx_____x__() {
 
             var state = ___xx_xxx_xx_x_xx_x_x__x;
-           var  position = ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = ___x_xxx___xxx_x_x___x__._x_x__xxxx_xx_xx__xx_x_x(___x_xxx___xxx_x_x___x__.__x_x__xxx_xx_x_xx_);
-            state.__x_xx_xxx__x_x_x_xxx___ = position;
+           var  position = ___xx_xxx_xx_x_xx_x_x__x.End = ___xx_xxx_xx_x_xx_x_x__x.Caret = ___x_xxx___xxx_x_x___x__._x_x__xxxx_xx_xx__xx_x_x(___x_xxx___xxx_x_x___x__.__x_x__xxx_xx_x_xx_);
+            state.Start = position;
         }
         public bool _xx__x_x_x_x_xx_x__x_x_x(Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ _x__x___xxx_xxxxxxxxxxxx, _xx_x_________xx__x_ __xxxxxx_xxx_x_x_x_x__x) {
 

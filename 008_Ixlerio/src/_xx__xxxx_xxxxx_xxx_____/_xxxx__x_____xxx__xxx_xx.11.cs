@@ -347,8 +347,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 			var target = GetMoveTarget(
 				direction,
 				inFirstSet || inThirdSet ?
-				___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ :
-				___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______
+				___xx_xxx_xx_x_xx_x_x__x.Start :
+				___xx_xxx_xx_x_xx_x_x__x.End
 				);
 
 			var insideBlock = ___x_xxx___xxx_x_x___x__.__xx__xx_xx__xxxxx___x_(target, out _x_x_xxx_xx_____xxx_x_x_ block, out text, PositionSnapMode._xxxxx____xx_xx_x___x_x, true);
@@ -360,36 +360,36 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
 			if (!extend)
 			{
-				___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = target;
+				___xx_xxx_xx_x_xx_x_x__x.Caret = target;
 			}
-			else if (___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ != ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______)
+			else if (___xx_xxx_xx_x_xx_x_x__x.Start != ___xx_xxx_xx_x_xx_x_x__x.End)
 			{
 				if (inFirstSet || inThirdSet)
 				{
-					___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ > ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______
-						? ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__
-						: ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______;
+					___xx_xxx_xx_x_xx_x_x__x.Caret = ___xx_xxx_xx_x_xx_x_x__x.Caret > ___xx_xxx_xx_x_xx_x_x__x.End
+						? ___xx_xxx_xx_x_xx_x_x__x.Caret
+						: ___xx_xxx_xx_x_xx_x_x__x.End;
 				}
 				else
 				{
-					___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ < ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___
-						? ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__
-						: ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___;
+					___xx_xxx_xx_x_xx_x_x__x.Caret = ___xx_xxx_xx_x_xx_x_x__x.Caret < ___xx_xxx_xx_x_xx_x_x__x.Start
+						? ___xx_xxx_xx_x_xx_x_x__x.Caret
+						: ___xx_xxx_xx_x_xx_x_x__x.Start;
 				}
 			}
 
-			___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = target;
+			___xx_xxx_xx_x_xx_x_x__x.Start = ___xx_xxx_xx_x_xx_x_x__x.End = target;
 			if (insideBlock)
 			{
-				___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = block.__xxx_xx___x_xxxx_xx_xx;
-				___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = block.__xx__xx__xx_xxx__xx_x__;
+				___xx_xxx_xx_x_xx_x_x__x.Start = block.__xxx_xx___x_xxxx_xx_xx;
+				___xx_xxx_xx_x_xx_x_x__x.End = block.__xx__xx__xx_xxx__xx_x__;
 				if (inFirstSet || inThirdSet)
 				{
-					___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = block.__xxx_xx___x_xxxx_xx_xx;
+					___xx_xxx_xx_x_xx_x_x__x.Caret = block.__xxx_xx___x_xxxx_xx_xx;
 				}
 				else
 				{
-					___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = block.__xx__xx__xx_xxx__xx_x__;
+					___xx_xxx_xx_x_xx_x_x__x.Caret = block.__xx__xx__xx_xxx__xx_x__;
 				}
 			}
 

@@ -45,7 +45,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
             if (!hideFocus && __xx__x_xxxxx__x__xx__ != null)
             {
-                if (!(__x_xx_xx_x____x_xx____x.__xx___xxx__x_x_xx_(position._x_x__x____x_xxx__x_xx, position.____xx_x_x__x___x__xx_x_) || __x_xx_xx_x____x_xx____x.__xx___xxx__x_x_xx_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx, __x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_)) && ___xx_xxx_xx_x_xx_x_x__x.___xxx_x_x_xx_x__xx___ && position.__xxx_x____xxx_xxxxxx__x)
+                if (!(__x_xx_xx_x____x_xx____x.__xx___xxx__x_x_xx_(position._x_x__x____x_xxx__x_xx, position.____xx_x_x__x___x__xx_x_) || __x_xx_xx_x____x_xx____x.__xx___xxx__x_x_xx_(__x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx, __x__xxx_________x__x_xx.____xx_x_x__x___x__xx_x_)) && ___xx_xxx_xx_x_xx_x_x__x.___xxx_x_x_xx_x__xx___ && position.HasSelection)
                 {
                     var fromToken = position._x_x__x____x_xxx__x_xx; // begin
                     var toToken = position.____xx_x_x__x___x__xx_x_; // end
@@ -108,10 +108,10 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     }
                     else
                     {
-                        __xx_xxx__xxxx_x_xx_x_(__xxxx_xx__x__x___xxxx_x(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___));
+                        __xx_xxx__xxxx_x_xx_x_(__xxxx_xx__x__x___xxxx_x(___xx_xxx_xx_x_xx_x_x__x.Start));
                     }
 
-                    if (position.__xxx_x____xxx_xxxxxx__x)
+                    if (position.HasSelection)
                     {
                         __xx_xxx__xxxx_x_xx_x_(new SKRect(
                              _x_x___xxx_x_xxxx_x_x___,
@@ -120,7 +120,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                             __xx__x_xxxxx__x__xx__._xx_x_xx____x__x_xx_x__x(position.____xx_x_x__x___x__xx_x_.Line) + _x____xxxx___x_xxxxxx___ + _xx_xx_x___xxxx_xxxx_xx));
                         return;
                     }
-                    __xx_xxx__xxxx_x_xx_x_(__xxxx_xx__x__x___xxxx_x(position._x_xx__xxxxxxxx_x_xx__x));
+                    __xx_xxx__xxxx_x_xx_x_(__xxxx_xx__x__x___xxxx_x(position.Start));
                 }
             }
         }
@@ -153,9 +153,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                             }
 
                             var view = views[index];
-                            ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = view._xxx_xxxx_xx__xx____x__x(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___);
-                            ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = view._xxx_xxxx_xx__xx____x__x(___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______);
-                            ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = view._xxx_xxxx_xx__xx____x__x(___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__);
+                            ___xx_xxx_xx_x_xx_x_x__x.Start = view._xxx_xxxx_xx__xx____x__x(___xx_xxx_xx_x_xx_x_x__x.Start);
+                            ___xx_xxx_xx_x_xx_x_x__x.End = view._xxx_xxxx_xx__xx____x__x(___xx_xxx_xx_x_xx_x_x__x.End);
+                            ___xx_xxx_xx_x_xx_x_x__x.Caret = view._xxx_xxxx_xx__xx____x__x(___xx_xxx_xx_x_xx_x_x__x.Caret);
                             __x_x______x_xx_x_xxxx__._x_x__xxxxx_xxxxxxx(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_________xx_x_x__x__x__x("q$8;v>\u0011\u0019\u0001\u0016ò§çû¼ÁÅÄÖÛµí", "c&;u") + ___xx_xxx_xx_x_xx_x_x__x, Array.Empty<object>()), 5724);
                         }
                     }
@@ -276,10 +276,10 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
         SKRect GetPositionRect(SelectionStateSnapshot position)
         {
-            var tokenRect = __xxxx_xx__x__x___xxxx_x(position._x_xx__xxxxxxxx_x_xx__x);
-            if (position._x_xx__xxxxxxxx_x_xx__x == position._________x_xxx_xx__xx_x)
+            var tokenRect = __xxxx_xx__x__x___xxxx_x(position.Start);
+            if (position.Start == position.End)
                 return tokenRect;
-            var focusRect = __xxxx_xx__x__x___xxxx_x(position._________x_xxx_xx__xx_x);
+            var focusRect = __xxxx_xx__x__x___xxxx_x(position.End);
             if (tokenRect.MidY > focusRect.Top && tokenRect.MidY < focusRect.Bottom) return _x___xxx_x__x__xxx_xx__._x__xx__xx_x___xxx___x_(tokenRect, focusRect);
             return new SKRect(___________xx_xxxx_ / 2 - tokenRect.Width / 2f, tokenRect.Top, ___________xx_xxxx_ / 2 + tokenRect.Width / 2f, focusRect.Bottom);
         }

@@ -11,7 +11,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 		bool forceStructured = false)
 	{
 		____x____xx___xxx_xx_x_();
-		____xxx_xx__x_x__xxx____ end = backward ? ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ : ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______;
+		____xxx_xx__x_x__xxx____ end = backward ? ___xx_xxx_xx_x_xx_x_x__x.Start : ___xx_xxx_xx_x_xx_x_x__x.End;
 		var row = end.Line;
 		____xxx_xx__x_x__xxx____ begin, other;
 		bool sameRow, isStructured, changed;
@@ -40,7 +40,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 				}
 				else if (end.Column == num7
 					&& !backward
-					&& row < ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_ - 1)
+					&& row < ___x_xxx___xxx_x_x___x__.LineCount - 1)
 				{
 					// Forward delete at the row end does nothing when the next row is a table row
 					// or holds text.
@@ -99,9 +99,9 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 			}
 			else
 			{
-				bool flag2 = ___x_xxx___xxx_x_x___x__._xxxx_______x__x__x_xxx(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._x_xx__xxxxxxxx_x_xx__x);
+				bool flag2 = ___x_xxx___xxx_x_x___x__._xxxx_______x__x__x_xxx(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.Start);
 				_xxxx_xxxxxx_x__xxx_x__x(_xx_x_________xx__x_.____x_x_x_xxxxxxxx_xx, true, true);
-				if (!flag2 && ___x_xxx___xxx_x_x___x__._xxxx_______x__x__x_xxx(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx._________x_xxx_xx__xx_x))
+				if (!flag2 && ___x_xxx___xxx_x_x___x__._xxxx_______x__x__x_xxx(__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.End))
 				{
 					_xxxx_xxxxxx_x__xxx_x__x(_xx_x_________xx__x_.____x__xx_x__xxxxx__x__, true, true);
 				}
@@ -117,7 +117,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 			&& ___x_xxx___xxx_x_x___x__.________x_xx_x_____x___x(col - 1)
 			&& backward) || ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x.Column
 			== ___x_xxx___xxx_x_x___x__.______x_x_x_xxxxxx_xxx_(col).Column
-			&& col < ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_ - 1
+			&& col < ___x_xxx___xxx_x_x___x__.LineCount - 1
 			&& ___x_xxx___xxx_x_x___x__.________x_xx_x_____x___x(col + 1)
 			&& !backward;
 		// The first flag and forceStructured are joined with | first; each remaining && condition
@@ -186,8 +186,8 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 			if (begin != ____xxx_xx__x_x__xxx____.None)
 			{
 				var selection = new __xx___xx_xx_x_____x_xx();
-				selection.__x_xx_xxx__x_x_x_xxx___ = selection.__xxx__xx_x_x_x__x______ = begin;
-				selection.__xx___xx_x__x_xxxxxx__ = other;
+				selection.Start = selection.End = begin;
+				selection.Caret = other;
 				range = new SelectionStateSnapshot(selection);
 			}
 			else
@@ -201,7 +201,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 		else
 		{
 			// The caret collapses to the span start before the text is removed.
-			___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = begin;
+			___xx_xxx_xx_x_xx_x_x__x.Start = ___xx_xxx_xx_x_xx_x_x__x.End = ___xx_xxx_xx_x_xx_x_x__x.Caret = begin;
 			___x_xxx___xxx_x_x___x__._xxx_x_x__x___xx_xx_x_(begin, other, previous, out changed, sameRow);
 		}
 		if (!changed)
@@ -300,7 +300,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 
 	public void __x_x_x___x__xxx___xxxx_()
 	{
-		SkiaSharp.SKRect rect = __x_xx_xx_x____x_xx____x.___xx_xxx_x_xxx_x_xxxxx_(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___, out float height, out float descent, out ____x_x_xxx__xx_xxxx_x_ _);
+		SkiaSharp.SKRect rect = __x_xx_xx_x____x_xx____x.___xx_xxx_x_xxx_x_xxxxx_(___xx_xxx_xx_x_xx_x_x__x.Start, out float height, out float descent, out ____x_x_xxx__xx_xxxx_x_ _);
 		float num = _x_x_xxx__xxxx____xx__x_;
 		// The rect is grown down by descent plus both margins and up by num, so the whole caret
 		// line fits; bottom 100, descent 4, margin 2, num 6, height 20 give 112 and top 86.
@@ -312,7 +312,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 
 	public void _xx_x__x__xxxxxx_______(float size)
 	{
-		SkiaSharp.SKRect rect = __x_xx_xx_x____x_xx____x.___xx_xxx_x_xxx_x_xxxxx_(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___, out float height, out float descent, out ____x_x_xxx__xx_xxxx_x_ _);
+		SkiaSharp.SKRect rect = __x_xx_xx_x____x_xx____x.___xx_xxx_x_xxx_x_xxxxx_(___xx_xxx_xx_x_xx_x_x__x.Start, out float height, out float descent, out ____x_x_xxx__xx_xxxx_x_ _);
 		float num = _x_x_xxx__xxxx____xx__x_;
 		rect.Bottom += descent + _xxxx_x_xxxx_xxx___xxx_x + num;
 		rect.Top = rect.Bottom - height - num;
@@ -324,7 +324,7 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 		sKRect.Top = num2 - num3;
 		sKRect.Bottom = num2 + num3;
 		__x_xxx_x_x____xx___x__._x__x__x_x__x_____x_x__x(sKRect);
-		___x_xxxxx___x___x______(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.Line);
+		___x_xxxxx___x___x______(___xx_xxx_xx_x_xx_x_x__x.Start.Line);
 	}
 
 
@@ -333,8 +333,8 @@ public partial class _xxxx__x_____xxx__xxx_xx :
 		__xx___xx_xx_x_____x_xx selection = ___xx_xxx_xx_x_xx_x_x__x;
 		____xxx_xx__x_x__xxx____ begin;
 		// The chained assignment sets all three positions, collapsing the selection to one point.
-		___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = begin = ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = position;
-		selection.__x_xx_xxx__x_x_x_xxx___ = begin;
+		___xx_xxx_xx_x_xx_x_x__x.End = begin = ___xx_xxx_xx_x_xx_x_x__x.Caret = position;
+		selection.Start = begin;
 	}
 
 

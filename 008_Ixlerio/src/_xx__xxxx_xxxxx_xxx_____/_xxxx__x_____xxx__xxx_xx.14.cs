@@ -15,7 +15,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         {
             if (__x__x_x__xx_x_xx__x_(__x__xxx_________x__x_xx))
             {
-                return ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___;
+                return ___xx_xxx_xx_x_xx_x_x__x.Start;
             }
 
             // NOTE: When sheet is soft-locked and current sheet is new, we need to allow flows.
@@ -27,16 +27,16 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             {
                 bool firstBlock =
                     MarkdownLineParser.IsHorizontalRule(___x_xxx___xxx_x_x___x__.GetLineText(
-                        ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.Line));
+                        ___xx_xxx_xx_x_xx_x_x__x.Start.Line));
                 bool secondBlock =
                     MarkdownLineParser.____x_x___xxxxx_x_x__x_(___x_xxx___xxx_x_x___x__.GetLineText(
-                        ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.Line));
+                        ___xx_xxx_xx_x_xx_x_x__x.Start.Line));
                 bool thirdBlock = MarkdownLineParser._x_xxx_xx_xx__x__x_xxxx(___x_xxx___xxx_x_x___x__.GetLineText(
-                    ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.Line));
+                    ___xx_xxx_xx_x_xx_x_x__x.Start.Line));
 
                 if (firstBlock || secondBlock || thirdBlock)
                 {
-                    return ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___;
+                    return ___xx_xxx_xx_x_xx_x_x__x.Start;
                 }
             }
         }
@@ -60,7 +60,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                         var linkShName = link.__xx__xx__xx_xxx__xx_x__;
                         __x_xx_xxx___x__x_xxx_x(linkShName);
                         _xxxx_xxxxxx_x__xxx_x__x(_xx_x_________xx__x_.__x___xxxxxx_x_________x, false, true);
-                        return ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___;
+                        return ___xx_xxx_xx_x_xx_x_x__x.Start;
                     }
                 }
             }
@@ -105,7 +105,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         if (___x_xxx___xxx_x_x___x__.___x_x__x____x___x____x_(
                 ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x, ___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx, true, false))
         {
-            return ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___;
+            return ___xx_xxx_xx_x_xx_x_x__x.Start;
         }
 
         _xx__xxx__x__x_x_xxxx_x_(_________xx_x_x__x__x__x("", "õ9)fÒ"), false);
@@ -160,7 +160,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                         _x_xxxxx___x__x______xx_, __xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx, out var shLink);
 
                     __xx_xx___xx_x__xx__x_x_._x_xxx_xx__xxx_xx___xx._x_x___xxxxxxx_x_xxx_x_x(__xx_xx___xx_x__xx__x_x_, shName);
-                    l_topShToPreserve = shLink!._x_xx__xxxxxxxx_x_xx__x;
+                    l_topShToPreserve = shLink!.Start;
                 }
             }
             else

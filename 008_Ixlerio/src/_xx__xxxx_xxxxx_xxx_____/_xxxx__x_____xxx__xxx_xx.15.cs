@@ -44,7 +44,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 		if
 		(
 			___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__ &&
-			__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x &&
+			__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.HasSelection &&
 			
 			MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(_xxxx_xxx_____xx__xx___) &&
 			__xx_xx___xx_x__xx__x_x_._x_x___xxx_x_x__xxx_xx_
@@ -76,7 +76,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 		if
 		(
 			___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__ &&
-			!__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x  &&
+			!__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.HasSelection  &&
 			
 			MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(_xxxx_xxx_____xx__xx___) &&
 			MarkdownParserSettings.__xx_xx___xxx_xx__xx_xx &&
@@ -447,7 +447,7 @@ public partial class _xxxx__x_____xxx__xxx_xx
 		if
 		(
 			___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__ &&
-			__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x &&
+			__xx_xx___xx_x__xx__x_x_.____x_x______xxx____x_xx.HasSelection &&
 			MarkdownRegexHelper._x_xxxxx_xx_xx_____x__xx(___x_x____xxxxx_xx_____) &&
 			__xx_xx___xx_x__xx__x_x_._x_x___xxx_x_x__xxx_xx_
 			(

@@ -86,13 +86,13 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
                 end = __xx_xx_xx_xxxx_x_xx_x_.Length;
                 if (breakIndex < breaks.Count)
                 {
-                    var nextBreak = breaks[breakIndex].___x__x_x______x_ - breakOffset;
+                    var nextBreak = breaks[breakIndex].Position - breakOffset;
                     if (nextBreak < __xx_xx_xx_xxxx_x_xx_x_.Length) end = nextBreak;
                 }
                 if (end != position || segment == null)
                 {
                     var segmentText = __xx_xx_xx_xxxx_x_xx_x_.Substring(position, end - position);
-                    segment = CreateSegment(segmentText, currentBreak._xxx____xxx_xx_xx_xxx_xx, currentBreak.Value, previous, lineNumber);
+                    segment = CreateSegment(segmentText, currentBreak.Link, currentBreak.Value, previous, lineNumber);
                     tracker.___xxxx__x__x_x___xx_xxx(segment, __xxx_xx_x_x___xxxxxx_x_);
                     // only apply indentation on the first segment of the line
                     if (!indented)
@@ -159,7 +159,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
                                     previous = candidate.__xxxxxxxxx__xxxx_x__x_x;
                                     Rewind(removed);
                                     _x__x_x__xx__xx_xx___xx(breaks, breakOffset + position + head.Length, out breakState, out currentBreak, out breakIndex);
-                                    segment = CreateSegment(head, currentBreak._xxx____xxx_xx_xx_xxx_xx, currentBreak.Value, previous, lineNumber);
+                                    segment = CreateSegment(head, currentBreak.Link, currentBreak.Value, previous, lineNumber);
                                     tracker.___xxxx__x__x_x___xx_xxx(segment, __xxx_xx_x_x___xxxxxx_x_);
                                     line._xx__xx___xxxxx_xxxxxx_x(segment);
                                     previous = lastSegment = segment;
@@ -207,7 +207,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
                         }
                         if (pieces.Count > 0 && pieces[0].Length > 0)
                         {
-                            segment = CreateSegment(pieces[0], currentBreak._xxx____xxx_xx_xx_xxx_xx, currentBreak.Value, previous, lineNumber);
+                            segment = CreateSegment(pieces[0], currentBreak.Link, currentBreak.Value, previous, lineNumber);
                             tracker.___xxxx__x__x_x___xx_xxx(segment, __xxx_xx_x_x___xxxxxx_x_);
                             line._xx__xx___xxxxx_xxxxxx_x(segment);
                             previous = lastSegment = segment;
@@ -216,7 +216,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, System.IDisposabl
                         }
                         if (line._xxx__x_xx_xx___x__xx != 0) break;
                         __x_x______x_xx_x_xxxx__.____xxxxx___xx__xx_x__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_________xx_x_x__x__x__x("a\\BE[+8s6\u0008\u0006\nV\u0014÷«÷ôÐÓ×\u0095Ý\u00AD®ñ¶°\u0092\u0085\u009D\u0095d*xk?DH]U%i13:\0\u0008]ZÀìëÿóÃ\u008BÆÑ¥ç¨\u00A0°\u008FÊ\u0082\u009Dqrk{\u007FF\nEW\u001F';;2\u0006I\u0016\u0016\u0017éùáÿ\u0081ÜÀ\u0096Ü\u00A0½³·\u0083\u0082À", "")), 7725);
-                        segment = CreateSegment(segmentText, currentBreak._xxx____xxx_xx_xx_xxx_xx, currentBreak.Value, previous, lineNumber);
+                        segment = CreateSegment(segmentText, currentBreak.Link, currentBreak.Value, previous, lineNumber);
                         tracker.___xxxx__x__x_x___xx_xxx(segment, __xxx_xx_x_x___xxxxxx_x_);
                         line._xx__xx___xxxxx_xxxxxx_x(segment);
                         previous = lastSegment = segment;

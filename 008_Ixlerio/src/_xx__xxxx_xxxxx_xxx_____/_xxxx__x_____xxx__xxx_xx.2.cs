@@ -214,7 +214,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         /// </summary>
         internal float _____x_x___xxx_x__xxxxxx() {
             if (___x_xxx___xxx_x_x___x__.__x_____xxxxxxx__x__x__) {
-                System.Collections.Generic.List<__xxxxxx_x________xx_x_<____x_x_xxx__xx_xxxx_x_>> _xxxxxx_x_xx = __xx__x_xxxxx__x__xx__._x_xxx_xxx_xx_x_xxxxxxxx(___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_ - 1, false);
+                System.Collections.Generic.List<__xxxxxx_x________xx_x_<____x_x_xxx__xx_xxxx_x_>> _xxxxxx_x_xx = __xx__x_xxxxx__x__xx__._x_xxx_xxx_xx_x_xxxxxxxx(___x_xxx___xxx_x_x___x__.LineCount - 1, false);
                 return _xxxxxx_x_xx[0][_xxxxxx_x_xx[0].___xx_xxx_x_xx__xxxxxx_x - 1].______xxx_xx_x_x___xxx_x(___x_xxx___xxx_x_x___x__);
             }
             return __xx_x__x_xx__x__xx_xx__;
@@ -423,9 +423,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             // followed by one redraw.
             ____x____xx____xx_x__x_ = ____xxx_xx__x_x__xxx____.None;
             _xxx_x_xxxxxx_x_x_xxxxx_ = ____xxx_xx__x_x__xxx____.None;
-            ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
-            ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
-            ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
+            ___xx_xxx_xx_x_xx_x_x__x.Start = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(___xx_xxx_xx_x_xx_x_x__x.Start, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
+            ___xx_xxx_xx_x_xx_x_x__x.End = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(___xx_xxx_xx_x_xx_x_x__x.End, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
+            ___xx_xxx_xx_x_xx_x_x__x.Caret = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(___xx_xxx_xx_x_xx_x_x__x.Caret, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
             _xxx__x___xx_x_xx____xx.___x_____xxxx___x__xx_xx();
             __xx_xx___xx_x__xx__x_x_.__x_x__x_x_xx_______x_xx();
         }

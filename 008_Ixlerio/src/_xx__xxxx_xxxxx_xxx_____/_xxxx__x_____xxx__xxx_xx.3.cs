@@ -42,8 +42,8 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 				__xx_xxx__xxxx_x_xx_x_(rowsRect);
 			}
 
-			var startRect = __xxxx_xx__x__x___xxxx_x(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___);
-			var endRect = __xxxx_xx__x__x___xxxx_x(___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______);
+			var startRect = __xxxx_xx__x__x___xxxx_x(___xx_xxx_xx_x_xx_x_x__x.Start);
+			var endRect = __xxxx_xx__x__x___xxxx_x(___xx_xxx_xx_x_xx_x_x__x.End);
 			__xx_xxx__xxxx_x_xx_x_(startRect);
 			__xx_xxx__xxxx_x_xx_x_(endRect);
 		}
@@ -65,7 +65,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 			// Null means the row pass could not tell whether it reached the end. Otherwise it is
 			// true only when it did and the last row is at or past the final index; with a count
 			// of 50, lastRow 49 gives true and lastRow 48 gives false.
-			__x_x_xxxxx_xx_xxxx_____ = reachedEnd.HasValue ? reachedEnd.Value && !(lastRow < ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_ - 1) : null;
+			__x_x_xxxxx_xx_xxxx_____ = reachedEnd.HasValue ? reachedEnd.Value && !(lastRow < ___x_xxx___xxx_x_x___x__.LineCount - 1) : null;
 
 			if (!___xxxxxx_x__x_xxxx____x)
 			{
@@ -101,11 +101,11 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 			// later use of them.
 			if (!_xxxxxx__x_x_xx_xxx_xx_)
 			{
-				startCellRect = __xxxx_xx__x__x___xxxx_x(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___);
+				startCellRect = __xxxx_xx__x__x___xxxx_x(___xx_xxx_xx_x_xx_x_x__x.Start);
 				__x_xxx__xx_xx_x_x_x_x.X = startCellRect.MidX;
 				__x_xxx__xx_xx_x_x_x_x.Y = startCellRect.MidY;
 
-				endCellRect = __xxxx_xx__x__x___xxxx_x(___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______);
+				endCellRect = __xxxx_xx__x__x___xxxx_x(___xx_xxx_xx_x_xx_x_x__x.End);
 				_xxxx_xx__x__xx_xx_x_xxx.X = endCellRect.MidX;
 				_xxxx_xx__x__xx_xx_x_xxx.Y = endCellRect.MidY;
 
@@ -225,7 +225,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 						// during the animation.
 						___x_xx__xxx__xxxxx_x___ = false;
 						var growProgress = growMilliseconds / MarkdownLayoutMetrics.__x__xxx__x_x__x____;
-						var cellRect = __xxxx_xx__x__x___xxxx_x(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___);
+						var cellRect = __xxxx_xx__x__x___xxxx_x(___xx_xxx_xx_x_xx_x_x__x.Start);
 						var remaining = 1f - growProgress;
 						var offsetX = MarkdownLayoutMetrics._x_xxx__xx_xxxx_x___xxxx * remaining;
 						var offsetY = MarkdownLayoutMetrics._xx_x_xx_x_xxxxxxxxxxxx_ * remaining;
@@ -257,7 +257,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 								___xx_xx__xxx______x___x(_xx___xxx__x_x_xxx___xx_, ___xx_xx_x___xx___x____, _xx__x_x__x___xxx____x);
 								if (_____xxx___xxx__xx______)
 								{
-									__x_______xxxx_xx__xxx_x.Color = _xxxxx____x_xxxxxxx____x(___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___);
+									__x_______xxxx_xx__xxx_x.Color = _xxxxx____x_xxxxxxx____x(___xx_xxx_xx_x_xx_x_x__x.Start);
 									_xx___xxx__x_x_xxx___xx_.DrawRect(_xx__x_x_x_xxxxxxxx__x(___xx_xx_x___xx___x____, _x_xx__xxxxx___x__x__),
 										__x_______xxxx_xx__xxx_x);
 								}
@@ -282,7 +282,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 								{
 									if (__x___xx_xx_xx_x__x__x_x)
 									{
-										var activeRect = __xxxx_xx__x__x___xxxx_x(___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__);
+										var activeRect = __xxxx_xx__x__x___xxxx_x(___xx_xxx_xx_x_xx_x_x__x.Caret);
 										___xx_xx__xxx______x___x(_xx___xxx__x_x_xxx___xx_, activeRect, _xx__x_x__x___xxx____x);
 									}
 									else if (startCellRect == endCellRect)

@@ -181,7 +181,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             _xx__xxx__x__x_x_xxxx_x_(_________xx_x_x__x__x__x("", ""), false);
 
             var first = 0;
-            var last = ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_ - 1;
+            var last = ___x_xxx___xxx_x_x___x__.LineCount - 1;
 
             var from = new ____xxx_xx__x_x__xxx____(first, 0);
             var to = new ____xxx_xx__x_x__xxx____(last, ___x_xxx___xxx_x_x___x__.GetLineText(last).Length /* end of the last table name */);

@@ -149,7 +149,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 y1 = __xx__x_xxxxx__x__xx__._xx_x_xx____x__x_xx_x__x(row);
                 canvas.DrawRect(new SKRect(x0, y0, x1, y1), _xx_xx__xx__xxxxxx___x_x);
                 row++;
-                if (y1 >= clipRect.Bottom || row >= ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_) break;
+                if (y1 >= clipRect.Bottom || row >= ___x_xxx___xxx_x_x___x__.LineCount) break;
             }
         }
         public bool _xxxx_xxx_x__x___xxxxxx_ { get => __xx__x_xxxxx__x__xx__._xxxx_x____xx______xxx; }

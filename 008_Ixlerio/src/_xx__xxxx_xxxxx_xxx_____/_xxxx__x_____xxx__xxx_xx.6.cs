@@ -41,7 +41,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 _xxx__x___xx_x_xx____xx.___xx_xx___x__xxx_x_(bounds);
                 var stopped = false;
                 float rowBottom;
-                for (; y < bottom && row < ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_ && row != rowLimit && !overflowed && !stopped; y = rowBottom, row++)
+                for (; y < bottom && row < ___x_xxx___xxx_x_x___x__.LineCount && row != rowLimit && !overflowed && !stopped; y = rowBottom, row++)
                 {
                     _xxx__x___xx_x_xx____xx._x_x_xxx_x_xx__x_____xx_(row);
                     var splitPart = -1;
@@ -125,13 +125,13 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                     {
                         var cells = columns[columnIndex];
                         var cellY = y;
-                        if (___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___.Line == row)
+                        if (___xx_xxx_xx_x_xx_x_x__x.Start.Line == row)
                         {
                             if (__xxx___x_xx__x_x_x___x_ && _xx_____x_x______x_x_x != null)
                             {
                                 foreach (var cell in cells)
                                 {
-                                    if (cell.___xxxx__xxx_x_x___x_xxx <= ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ && cell.__x_x__xxxxxxxxx_xx_xx_ >= ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___)
+                                    if (cell.___xxxx__xxx_x_x___x_xxx <= ___xx_xxx_xx_x_xx_x_x__x.Start && cell.__x_x__xxxxxxxxx_xx_xx_ >= ___xx_xxx_xx_x_xx_x_x__x.Start)
                                     {
                                         cell.__x_x_____x_xxx____xxxx(_xx_____x_x______x_x_x, ___xx_xxx_xx_x_xx_x_x__x);
                                     }
@@ -142,7 +142,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                             {
                                 foreach (var cell in cells)
                                 {
-                                    if (cell.___xxxx__xxx_x_x___x_xxx <= ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ && cell.__x_x__xxxxxxxxx_xx_xx_ >= ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___)
+                                    if (cell.___xxxx__xxx_x_x___x_xxx <= ___xx_xxx_xx_x_xx_x_x__x.Start && cell.__x_x__xxxxxxxxx_xx_xx_ >= ___xx_xxx_xx_x_xx_x_x__x.Start)
                                     {
                                         cell._____xx_xxxx_xxxxxxx_x(_____xx__x_x_xx__x__x___, ___xx_xxx_xx_x_xx_x_x__x, true);
                                     }
@@ -402,7 +402,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                 __x__xxx_xxxxxxxx_xx_x_(currentGroup, groupStartY, bounds.Bottom);
                 __x___xx_x_____x__xx__x_(currentStyle, currentLevel, styleStartY, y);
                 lastRow = row;
-                lastRow = Math.Min(lastRow, ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_ - 1);
+                lastRow = Math.Min(lastRow, ___x_xxx___xxx_x_x___x__.LineCount - 1);
                 if (rowLimit != -1)
                 {
                     lastRow = Math.Min(lastRow, rowLimit - 1);

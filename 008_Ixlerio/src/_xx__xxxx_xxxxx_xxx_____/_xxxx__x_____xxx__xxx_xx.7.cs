@@ -62,7 +62,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         while (!flag2)
         {
             int row = by.Line;
-            while ((!flag) ? (row >= 0) : (row < ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_))
+            while ((!flag) ? (row >= 0) : (row < ___x_xxx___xxx_x_x___x__.LineCount))
             {
                 if (_x_x____xxx__xxx_xxxx_x.ContainsKey(row))
                 {
@@ -78,8 +78,8 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
                         {
                             continue;
                         }
-                        ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = (___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(row, item.Item1));
-                        ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(row, item.Item2 + 1);
+                        ___xx_xxx_xx_x_xx_x_x__x.Caret = (___xx_xxx_xx_x_xx_x_x__x.Start = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(row, item.Item1));
+                        ___xx_xxx_xx_x_xx_x_x__x.End = new Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____(row, item.Item2 + 1);
                         flag2 = true;
                         break;
                     }
@@ -126,7 +126,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         }
         __x_xxx__xxxxxxx___xx___ = (string.IsNullOrEmpty(searchText) ? null : new Regex(_xxx__xxxx_xx________x__, ___xxx____x_xxxx__xx ? RegexOptions.None : RegexOptions.IgnoreCase));
         __x_x_x__xx_______x_x_ = includeAll;
-        for (int i = 0; i < ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_; i++)
+        for (int i = 0; i < ___x_xxx___xxx_x_x___x__.LineCount; i++)
         {
             _xxx__x____x__xxx_x__x(i);
         }
@@ -161,7 +161,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         }
         if (delta > 0)
         {
-            for (int num = ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_ - 1; num > startRow; num--)
+            for (int num = ___x_xxx___xxx_x_x___x__.LineCount - 1; num > startRow; num--)
             {
                 if (_x_x____xxx__xxx_xxxx_x.ContainsKey(num))
                 {
@@ -172,7 +172,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             }
             return;
         }
-        for (int i = startRow; i < ___x_xxx___xxx_x_x___x__._x_x___xx_x__xxxxx_x_ - delta; i++)
+        for (int i = startRow; i < ___x_xxx___xxx_x_x___x__.LineCount - delta; i++)
         {
             if (_x_x____xxx__xxx_xxxx_x.ContainsKey(i))
             {
@@ -207,7 +207,7 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
         ___x_xxx___xxx_x_x___x__._x__xx_____xx___xxxx_x(__x__xxx_________x__x_xx, _________xx_x_x__x__x__x("vNBU!$+\u00140\u000F9\u0014\u0019\rååÆþÑÜÜÃÍ", ""), false);
         _xxxx_xxxxxx_x__xxx_x__x(_xx_x_________xx__x_.__x_x_x____xxx__x__x_xx, false, false);
         int num = 0;
-        Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ position = ___x_xxx___xxx_x_x___x__._x_x__xxxx_xx_xx__xx_x_x(___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(__x__xxx_________x__x_xx._x_xx__xxxxxxxx_x_xx__x));
+        Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ position = ___x_xxx___xxx_x_x___x__._x_x__xxxx_xx_xx__xx_x_x(___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(__x__xxx_________x__x_xx.Start));
         while (true)
         {
             if (!_xxx____xx__x___xxx___xx)
@@ -442,8 +442,8 @@ public partial class _xxxx__x_____xxx__xxx_xx : IIxlerioSheet, IDisposable
             ___x__x__xxxx__xxx_x____(null, null);
             _x_xx_x_xxxx_xxx__x___x_();
             Ixlerio._x__xx__xx__x_x___xx_x_x.__xx___xx_xx_x_____x_xx selection = ___xx_xxx_xx_x_xx_x_x__x;
-            Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ position = (___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = (___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(_xx_xxx_xx_xxx_xxxx__, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false)));
-            selection.__x_xx_xxx__x_x_x_xxx___ = position;
+            Ixlerio._x__xx__xx__x_x___xx_x_x.____xxx_xx__x_x__xxx____ position = (___xx_xxx_xx_x_xx_x_x__x.End = (___xx_xxx_xx_x_xx_x_x__x.Caret = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(_xx_xxx_xx_xxx_xxxx__, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false)));
+            selection.Start = position;
             _x__x_x_x_____x___x___x(false, true);
             ___xx__x_xx_xx__x__xx__.__x_________x_x_xxx_xx__ = true;
         }

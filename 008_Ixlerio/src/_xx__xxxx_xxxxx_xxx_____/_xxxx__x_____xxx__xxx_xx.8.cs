@@ -75,13 +75,13 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                         _x_xx_x_xxxx_xxx__x___x_();
                         if (___x_xxx___xxx_x_x___x__.__xx__xx_xx__xxxxx___x_(position, out _x_x_xxx_xx_____xxx_x_x_ wordRange, out string _, PositionSnapMode._xxxxx____xx_xx_x___x_x, false))
                         {
-                            ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = wordRange.__xxx_xx___x_xxxx_xx_xx;
-                            ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = wordRange.__xx__xx__xx_xxx__xx_x__;
+                            ___xx_xxx_xx_x_xx_x_x__x.Start = wordRange.__xxx_xx___x_xxxx_xx_xx;
+                            ___xx_xxx_xx_x_xx_x_x__x.End = ___xx_xxx_xx_x_xx_x_x__x.Caret = wordRange.__xx__xx__xx_xxx__xx_x__;
                             selectionChanged = _x__x_x_x_____x___x___x(false, false);
                         }
                         else if (!___x_xxx___xxx_x_x___x__._x___xx__x_xxxxxxxx_x__x(position.Line, true))
                         {
-                            ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(position, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
+                            ___xx_xxx_xx_x_xx_x_x__x.Start = ___xx_xxx_xx_x_xx_x_x__x.End = ___xx_xxx_xx_x_xx_x_x__x.Caret = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(position, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, false);
                             selectionChanged = _x__x_x_x_____x___x___x(false, true);
                         }
                     }
@@ -242,11 +242,11 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
 
             if (hitInfo != null && hitInfo._xx_x_xxx_x___x_xx_ && isValidHit)
             {
-                ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = hitInfo.__xx__x__x_x__x__xxx_xxx;
-                ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = ____xxx_xx__x_x__xxx____.__xxxxx____xxx__x____(hitInfo.__xx__x__x_x__x__xxx_xxx, hitInfo._xxx_xx_xxxx_x__x_x_xx.Length);
+                ___xx_xxx_xx_x_xx_x_x__x.Start = hitInfo.__xx__x__x_x__x__xxx_xxx;
+                ___xx_xxx_xx_x_xx_x_x__x.End = ____xxx_xx__x_x__xxx____.__xxxxx____xxx__x____(hitInfo.__xx__x__x_x__x__xxx_xxx, hitInfo._xxx_xx_xxxx_x__x_x_xx.Length);
                 if (!isShift)
                 {
-                    ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___;
+                    ___xx_xxx_xx_x_xx_x_x__x.Caret = ___xx_xxx_xx_x_xx_x_x__x.Start;
                 }
                 if (__xx_xx___xx_x__xx__x_x_._xx_x_x__xxx_xxxxxxx_x_x(hitInfo.___x_x_xxxxx__xx__xx_x__, x, y, position, clickCount))
                 {
@@ -281,17 +281,17 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                         ____xxx_xx__x_x__xxx____ lineEnd = _x_____x__xxxxx__x___(position, 1);
                         lineStart = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(lineStart, PositionSnapMode.____x______x___x_____xx, __xx____x__x__xx_xxxx__, false, false, false);
                         lineEnd = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(lineEnd, PositionSnapMode.__xxx_x_x_x_xx__xx__xx_, __xx____x__x__xx_xxxx__, false, false, false);
-                        ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = lineStart;
-                        ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = lineEnd;
-                        ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = lineStart;
+                        ___xx_xxx_xx_x_xx_x_x__x.Start = lineStart;
+                        ___xx_xxx_xx_x_xx_x_x__x.End = lineEnd;
+                        ___xx_xxx_xx_x_xx_x_x__x.Caret = lineStart;
                     }
                 }
                 else
                 {
-                    ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(position, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, true);
+                    ___xx_xxx_xx_x_xx_x_x__x.Start = ___xx_xxx_xx_x_xx_x_x__x.End = __xx_xx___xx_x__xx__x_x_._xx___xxx___xx_x_xxxx___(position, PositionSnapMode._xxxxx____xx_xx_x___x_x, __xx____x__x__xx_xxxx__, false, false, true);
                     if (!isShift)
                     {
-                        ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___;
+                        ___xx_xxx_xx_x_xx_x_x__x.Caret = ___xx_xxx_xx_x_xx_x_x__x.Start;
                     }
                 }
             }
@@ -358,9 +358,9 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                         ____xxx_xx__x_x__xxx____ sourceStart = ___xx_xxx_xx_x_xx_x_x__x.__xxxx_xx________x_x__x;
                         ____xxx_xx__x_x__xxx____ sourceEnd = ___xx_xxx_xx_x_xx_x_x__x._xx____________x_____xxx;
                         _x_xx_x_xxxx_xxx__x___x_();
-                        ___xx_xxx_xx_x_xx_x_x__x.__x_xx_xxx__x_x_x_xxx___ = _xxxx__x_x______x_x_x_x_;
-                        ___xx_xxx_xx_x_xx_x_x__x.__xxx__xx_x_x_x__x______ = _xxxx__x_x______x_x_x_x_;
-                        ___xx_xxx_xx_x_xx_x_x__x.__xx___xx_x__x_xxxxxx__ = ___x_xxx___xxx_x_x___x__.OffsetPosition(_xxxx__x_x______x_x_x_x_, movedText.Length, true);
+                        ___xx_xxx_xx_x_xx_x_x__x.Start = _xxxx__x_x______x_x_x_x_;
+                        ___xx_xxx_xx_x_xx_x_x__x.End = _xxxx__x_x______x_x_x_x_;
+                        ___xx_xxx_xx_x_xx_x_x__x.Caret = ___x_xxx___xxx_x_x___x__.OffsetPosition(_xxxx__x_x______x_x_x_x_, movedText.Length, true);
                         _x__x_x_x_____x___x___x(false, true);
                         if (MarkdownParserSettings.__xxxxx___x_xx_x___x__x || ___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(_xxxx__x_x______x_x_x_x_) == ___x_xxx___xxx_x_x___x__._x_x_x_xx__xxxxxxx___x__(sourceStart))
                         {

@@ -71,7 +71,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
             }
             _xx__xxx__x__x_x_xxxx_x_(_________xx_x_x__x__x__x("²\u001C2N¨$ÿ", "¹\u00A0f\u0001P¡Ø©"), false);
 
-            if (!__x__xxx_________x__x_xx.__xxx_x____xxx_xxxxxx__x && __xx_xx___xx_x__xx__x_x_._x_xx___x___xx_x_xxxx_xx)
+            if (!__x__xxx_________x__x_xx.HasSelection && __xx_xx___xx_x__xx__x_x_._x_xx___x___xx_x_xxxx_xx)
             {
                 var range = __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx;
                 var extendedRange = _x_xx__x_x_xxx___x_xxx__(___x_xxx___xxx_x_x___x__._x_x___xxxxx_x___x_, out var firstFlag, out var secondFlag, false);
@@ -110,7 +110,7 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
                                     text = text.Replace(_xx_xx_x_x__x__xx_xx_xx._xxxxxxxxxxx_xx_xx____xx, _________xx_x_x__x__x__x("Ì.", "ê}して"));
                                     MarkdownRegexHelper._xx_xx_xx__xxx_x____xxx(text, false, (linked) =>
                                     {
-                                        var formats = linked._x_xxx_xx__xxx_xx___xx.___xx___x_xx___xxx_xxxx(linked._x_xxx_xx__xxx_xx___xx._____x____xxxxx__xxxx_xx(linked.____x_x______xxx____x_xx, false, false, false) , !linked.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x);
+                                        var formats = linked._x_xxx_xx__xxx_xx___xx.___xx___x_xx___xxx_xxxx(linked._x_xxx_xx__xxx_xx___xx._____x____xxxxx__xxxx_xx(linked.____x_x______xxx____x_xx, false, false, false) , !linked.____x_x______xxx____x_xx.HasSelection);
                                         var flags = linked._x_xxx_xx__xxx_xx___xx._x___xx__x_xx_x_xxxx__xx(formats, linked.____x_x______xxx____x_xx);
 
                                         result = flags.ContainsKey(formatKind.Value) ? flags[formatKind.Value] : false;

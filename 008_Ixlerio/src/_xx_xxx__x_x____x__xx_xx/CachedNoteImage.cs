@@ -184,10 +184,10 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
         internal async Task _x_xx__xxx_xxxxx_x_xx___(Action onLoaded) {
             _loading = true;
             _onLoaded = onLoaded;
-            if (MediaHelper.____x_x_x_x__xx___xx_xx(____xxx_xx_xxx__x_xx_x)) {
+            if (MediaHelper.IsWebUrl(____xxx_xx_xxx__x_xx_x)) {
                 try {
                     using (var download =
-                        await MediaHelper.__x_xx_x___x_xx__xx_xx.GetStreamAsync(____xxx_xx_xxx__x_xx_x)) {
+                        await MediaHelper.Client.GetStreamAsync(____xxx_xx_xxx__x_xx_x)) {
                         using (var buffer =
                             new MemoryStream()) {
                             await download.CopyToAsync(buffer);
@@ -300,9 +300,9 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
             }
 
             if (____xxx_xx_xxx__x_xx_x.StartsWith(_xxxxx_xx__xx_____x_xx_)) {
-                var formula = LatexSource.___x__x______xxxxx(____xxx_xx_xxx__x_xx_x);
+                var formula = LatexSource.Parse(____xxx_xx_xxx__x_xx_x);
                 var formulaScale = (float) 3.0;
-                _bitmap = _xx__x_xx_xx_xx_xxxx___x(formula.Expression, formula._x_xxx_____x_xxx__xx___, formula._x_xxx_____x_xxx__xx___, formulaScale);
+                _bitmap = _xx__x_xx_xx_xx_xxxx___x(formula.Expression, formula.Color, formula.Color, formulaScale);
                 if (_bitmap != null) {
                     ___x_x_xxx_xx_xxxx____xx =
                         _bitmap.Width / formulaScale;
@@ -315,7 +315,7 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx {
                 return;
             }
 
-            if (MediaHelper._x_x_x_xx_x_x__xxxx_x___(____xxx_xx_xxx__x_xx_x,
+            if (MediaHelper.TryParseDataUri(____xxx_xx_xxx__x_xx_x,
                 out var extension)) {
                 var commaIndex = ____xxx_xx_xxx__x_xx_x.IndexOf(',');
                 using (

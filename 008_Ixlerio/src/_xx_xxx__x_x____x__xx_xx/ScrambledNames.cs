@@ -34,16 +34,16 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
     /// <summary>Where an image source is fetched from: web addresses and data URIs.</summary>
     public static class MediaHelper
     {
-        public static readonly HttpClient __x_xx_x___x_xx__xx_xx = new HttpClient();
+        public static readonly HttpClient Client = new HttpClient();
 
-        public static bool ____x_x_x_x__xx___xx_xx(string source)
+        public static bool IsWebUrl(string source)
         {
             return Uri.TryCreate(source, UriKind.Absolute, out Uri uri)
                 && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
         }
 
         /// <summary>A base64 data URI (RFC 2397); the extension is the media subtype.</summary>
-        public static bool _x_x_x_xx_x_x__xxxx_x___(string source, out string extension)
+        public static bool TryParseDataUri(string source, out string extension)
         {
             extension = null;
             int commaIndex = source.IndexOf(',');
@@ -64,9 +64,9 @@ namespace Ixlerio._xx_xxx__x_x____x__xx_xx
     public class LatexSource
     {
         public string Expression;
-        public SKColor _x_xxx_____x_xxx__xx___ = SKColors.Black;
+        public SKColor Color = SKColors.Black;
 
-        public static LatexSource ___x__x______xxxxx(string source)
+        public static LatexSource Parse(string source)
         {
             string text = source.Substring(CachedNoteImage._xxxxx_xx__xx_____x_xx_.Length);
             int hashIndex = text.IndexOf('#');

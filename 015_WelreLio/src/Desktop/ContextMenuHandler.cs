@@ -90,7 +90,7 @@ namespace WelreLio.Desktop
         {
             get
             {
-                return _targetWidget is not null && _targetWidget is ___xx_xx_xx_x_xxxx___x_x.___xx_______x_xx__ codeEditor && !codeEditor.___x_xx__x__x__x_xx__._x_x__xxxxx_x__xxxx_xx_.___x_xx____xxx__x_x___;
+                return _targetWidget is not null && _targetWidget is ___xx_xx_xx_x_xxxx___x_x.___xx_______x_xx__ codeEditor && !codeEditor.___x_xx__x__x__x_xx__.Selection.___x_xx____xxx__x_x___;
             }
         }
 
@@ -418,13 +418,13 @@ namespace WelreLio.Desktop
         /// </summary>
         public static List<MenuItem>? CreateSuggestionMenuItems(Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ position, Ixlerio._x_xx___x_xxx_x_x___xxx_.IIxlerioOrganizer organizer)
         {
-            var selectedText = organizer.___xxx___x_x_xxxx___xxx_._____xx_xx__xxx_____x_x(position, out var start, out var end);
+            var selectedText = organizer.Document._____xx_xx__xxx_____x_x(position, out var start, out var end);
 
-            var isEditor = organizer.___xxx___x_x_xxxx___xxx_._xx_xx___xx___x___x__x_(position, position, true, false);
+            var isEditor = organizer.Document._xx_xx___xx___x___x__x_(position, position, true, false);
 
             var basicCodeEditor = organizer._xxxxx_xx__xx_xxx____x__(position);
 
-            if (!isEditor && basicCodeEditor is null && organizer._x__x_x_x___xxx_x_xxx(selectedText) && !organizer._x_x__xxxxx_x__xxxx_xx_.___x_xx____xxx__x_x___)
+            if (!isEditor && basicCodeEditor is null && organizer._x__x_x_x___xxx_x_xxx(selectedText) && !organizer.Selection.___x_xx____xxx__x_x___)
             {
                 var completions = organizer.__xxx___xx__xxx_x_x___xx._xx_xxxxxxxx_xx_____x__(selectedText);
 
@@ -467,7 +467,7 @@ namespace WelreLio.Desktop
                 {
                     organizer.__xxx___xx__xxx_x_x___xx._x___x___xxx___xxxx__x_(selectedText);
 
-                    organizer.___xxx___x_x_xxxx___xxx_._x____xxx__x__x_x_xx_x__(position._x_x__xxx___xx____xxx_x, Ixlerio.___xx_____x_x_xx___x_xx_.Refresh, organizer._x_x__xxxxx_x__xxxx_xx_);
+                    organizer.Document._x____xxx__x__x_x_xx_x__(position._x_x__xxx___xx____xxx_x, Ixlerio.___xx_____x_x_xx___x_xx_.Refresh, organizer.Selection);
 
                     return;
                 };
@@ -478,7 +478,7 @@ namespace WelreLio.Desktop
                 {
                     organizer.__xxx___xx__xxx_x_x___xx.__xxxxx_xx__xx__xxx__(selectedText);
 
-                    organizer.___xxx___x_x_xxxx___xxx_._x____xxx__x__x_x_xx_x__(position._x_x__xxx___xx____xxx_x, Ixlerio.___xx_____x_x_xx___x_xx_.Refresh, organizer._x_x__xxxxx_x__xxxx_xx_);
+                    organizer.Document._x____xxx__x__x_x_xx_x__(position._x_x__xxx___xx____xxx_x, Ixlerio.___xx_____x_x_xx___x_xx_.Refresh, organizer.Selection);
 
                     return;
                 };

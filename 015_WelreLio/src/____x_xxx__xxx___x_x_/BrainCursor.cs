@@ -32,7 +32,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             }
 
             // The index is read once and reused for the three neighbour checks below.
-            int index = context._xxxxxxxxxx____xx_____x.___xx_x_xx____x_xxx_xx._x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_xx__xxxxxxxx_x_xx__x.Line;
+            int index = context._xxxxxxxxxx____xx_____x.___xx_x_xx____x_xxx_xx._x___x____xxx__x_x__x.____x_x______xxx____x_xx.Start.Line;
             bool isCurrent  = context._xxxxxxxxxx____xx_____x.___xx_x_xx____x_xxx_xx._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx.__x__x__xx___x___xx_(index);
             // The neighbour checks run only when the index itself does not match, so at most one
             // extra lookup happens per side.

@@ -110,7 +110,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         public string ExtraText { get; set; }
 
         public ____xxx_xx__x_x__xxx____ EffectiveTarget =>
-            _overrideTarget != null ? _overrideTarget : Organizer.____x_x______xxx____x_xx._x_xx__xxxxxxxx_x_xx__x;
+            _overrideTarget != null ? _overrideTarget : Organizer.____x_x______xxx____x_xx.Start;
 
         public string GetDisplayText(__xx___xxxx__xx__xxxxxx item)
             => _x__x_xx____xxxxxx___x_._x__xxx__xxx_x__xxx__x__(Brain._xx_x_x_xx_xxxxxxxx__xx_(item));

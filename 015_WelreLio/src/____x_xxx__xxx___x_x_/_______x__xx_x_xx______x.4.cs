@@ -276,7 +276,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                         {
                             return false;
                         }
-                        return !_x___x____xxx__x_x__x.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x || !_x___x____xxx__x_x__x._xx__x_xx__xxxxxx_x___(_x___x____xxx__x_x__x.____x_x______xxx____x_xx);
+                        return !_x___x____xxx__x_x__x.____x_x______xxx____x_xx.HasSelection || !_x___x____xxx__x_x__x._xx__x_xx__xxxxxx_x___(_x___x____xxx__x_x__x.____x_x______xxx____x_xx);
                     }
                 }
 
@@ -471,9 +471,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 new SelectionStateSnapshot(
                     new __xx___xx_xx_x_____x_xx()
                     {
-                        __x_xx_xxx__x_x_x_xxx___ = position,
-                        __xxx__xx_x_x_x__x______ = position,
-                        __xx___xx_x__x_xxxxxx__ = position,
+                        Start = position,
+                        End = position,
+                        Caret = position,
                     });
 
             _x___x____xxx__x_x__x._x_xxx_xx__xxx_xx___xx._x_x_x__xxx_xx_xx____xx(
@@ -527,9 +527,9 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     _x___x____xxx__x_x__x._x_xxx_xx__xxx_xx___xx._x_x_x__xxx_xx_xx____xx(
                         new SelectionStateSnapshot(new __xx___xx_xx_x_____x_xx()
                         {
-                            __x_xx_xxx__x_x_x_xxx___ = position,
-                            __xxx__xx_x_x_x__x______ = position,
-                            __xx___xx_x__x_xxxxxx__ = position,
+                            Start = position,
+                            End = position,
+                            Caret = position,
                         }),
                         out __xxxxxx__xxx_x_x_x___ path,
                         out ___xx____xx_xxxxx__x_x_x _);

@@ -177,7 +177,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             _x__xx___x__x_x___xxx_xx attachment = null;
             var f = ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.____x_xxx_xx___xxx_xxxx_;
 
-            if (!_x___x____xxx__x_x__x.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x & f)
+            if (!_x___x____xxx__x_x__x.____x_x______xxx____x_xx.HasSelection & f)
             {
                 attachment = _x___x____xxx__x_x__x.___x_x__x__x_x__xxxx__xx(_x___x____xxx__x_x__x.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx);
                 if (attachment != null)
@@ -196,7 +196,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             var falvor = "";
             var tipe = "";
             var newViewMode = _x___x____xxx__x_x__x.____x_x______xxx____x_xx;
-            var onNameSearch = _x___x____xxx__x_x__x.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x;
+            var onNameSearch = _x___x____xxx__x_x__x.____x_x______xxx____x_xx.HasSelection;
             if (!onNameSearch & f)
             {
                 _x___x____xxx__x_x__x._x__xxx_xxxx_xx__x__x_xx(true, true);
@@ -259,7 +259,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                     }
                     else if (popOver._xxx_xx_xx___xxxx_xxx_x != null)
                     {
-                        if (_x___x____xxx__x_x__x.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x)
+                        if (_x___x____xxx__x_x__x.____x_x______xxx____x_xx.HasSelection)
                         {
                             _x___x____xxx__x_x__x._x_xx_x_x___x___xxxx_(______xx_x__x_xx_xxx__x("U", "))ðÊC") + tipe + ______xx_x__x_xx_xxx__x("i\u0013", "ÊÕÇËÚyC«d") + popOver._xxx_xx_xx___xxxx_xxx_x + ______xx_x__x_xx_xxx__x("g", ""), out _, false);
                             return;

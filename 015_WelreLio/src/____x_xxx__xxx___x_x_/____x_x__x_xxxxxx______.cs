@@ -143,7 +143,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         {
             get
             {
-                return _nameEntry.______xxx______x___xx_xx.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x;
+                return _nameEntry.______xxx______x___xx_xx.____x_x______xxx____x_xx.HasSelection;
             }
         }
 
@@ -151,7 +151,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
         {
             get
             {
-                return _labelEntry.______xxx______x___xx_xx.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x;
+                return _labelEntry.______xxx______x___xx_xx.____x_x______xxx____x_xx.HasSelection;
             }
         }
 

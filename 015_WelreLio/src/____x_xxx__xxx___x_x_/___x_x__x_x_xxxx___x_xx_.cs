@@ -53,7 +53,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 return _xx_xx_x____xxx___x___x != null &&
                        _xx_xx_x____xxx___x___x is ___xxx_x___xx__x__x__x__._xxxx__x___xx____xxx__xx &&
                        !((___xxx_x___xx__x__x__x__._xxxx__x___xx____xxx__xx)_xx_xx_x____xxx___x___x)
-                           .______xxx______x___xx_xx.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x;
+                           .______xxx______x___xx_xx.____x_x______xxx____x_xx.HasSelection;
             }
         }
         
@@ -363,7 +363,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
             
             if (!isExcluded && existing == null &&
                 organizer._xx__xxxx_xx__xxx___xx_x(word) &&
-                !organizer.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x)
+                !organizer.____x_x______xxx____x_xx.HasSelection)
             {
                 List<string> suggestions = organizer.__x__xx__xx_xx_xxxxx___
                                                     .____x_x_x____x___x__x___(word);

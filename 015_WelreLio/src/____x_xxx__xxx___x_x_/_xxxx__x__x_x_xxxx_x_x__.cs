@@ -1625,14 +1625,14 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 int lineStart;
                 string lineText;
                 text = ___x__x____xx___x_xx___.__xx__x_xx_xxx___xxx____(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, true, out lineStart, out lineText);
-                if (__xxxxx______xx__x_xx.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x)
+                if (__xxxxx______xx__x_xx.____x_x______xxx____x_xx.HasSelection)
                 {
                     int from = __xxxxx______xx__x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Column - lineStart;
                     int to = __xxxxx______xx__x_xx.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.Column - lineStart;
                     text = text.Substring(from, to - from);
                 }
             }
-            else if (organizer.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x)
+            else if (organizer.____x_x______xxx____x_xx.HasSelection)
             {
                 text = organizer._x__x_x____xxxx__x_xxxxx._x__xxxxxxxx__x_x_xx_xx_(organizer.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx, organizer.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_, false).Trim();
                 if (text.IndexOf(Unscramble("0", "ålV\u0091©f")) != -1)
@@ -1865,7 +1865,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 if (___x__x____xx___x_xx___.__x__x__xx___x___xx_(__xxxxx______xx__x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx.Line) &&
                     ___x__x____xx___x_xx___.__x__x__xx___x___xx_(__xxxxx______xx__x_xx.____x_x______xxx____x_xx.____xx_x_x__x___x__xx_x_.Line))
                 {
-                    if (!__xxxxx______xx__x_xx.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x)
+                    if (!__xxxxx______xx__x_xx.____x_x______xxx____x_xx.HasSelection)
                         keepTableBar = true;
                     else
                     {

@@ -178,7 +178,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 
 		internal bool __x_x_x_xxxxx_x____xx___(Ixlerio._xx_xxxxx_x__xxx_xxxxxx format)
 		{
-			if (_xx_xx____xxx_x_x_x_xxxx.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x == Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_)
+			if (_xx_xx____xxx_x_x_x_xxxx.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x == Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None)
 			{
 				return false;
 			}

@@ -92,7 +92,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                 Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx begin, end;
                 _xxxxxx_x____x_x__xx._xxxx_x____xxxx__x__x_(____xx_xx__x__x_xx___x, false, out begin, out end);
                 Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx contentSpan = _xxxxxx_x____x_x__xx.____x_xx___x__xx_x_xxx_(topicId.ToString(), begin, end);
-                if (contentSpan == Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_)
+                if (contentSpan == Ixlerio._x_x_xx__x__x_xxxxx___._xx___x_xx_x_x__xxxxxxx.None)
                 {
                     return null;
                 }

@@ -193,7 +193,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                     out _);
 
                 var rawThought = new __x_x_______x___x_x___(
-                    hyperlink, 0f, 0f, _xx___x_xx_x_x__xxxxxxx._x__x______xx___xxx__x_, false);
+                    hyperlink, 0f, 0f, _xx___x_xx_x_x__xxxxxxx.None, false);
 
                 __xx_x__xx__xxx__xxxx_xx(this, rawThought);
 

@@ -14,19 +14,19 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
         public HtmlPopup(__xx_xxx_____xx___xxxxxx brain) : base(brain) {
             this.brain = brain;
             viewWidget = _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx.___xx__x___xxxx____x____(Ixlerio.DocumentKind.___xx_xx___x_xx___x_x__x___, true, out view);
-            view._xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._xxxx_xxxx__x__x__x___xx = ___xxxxxxx_x_x___x__xx.___x___x_x_x__x___x_xx___;
-            view._xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxxxxxxxx___x_xxxxx_x = true;
-            view._xxxx_xx____x__x_x_xx_x.__x__x_x__x___x__x_x__ = true;
-            view._xxxx_xx____x__x_x_xx_x.___xx__x____x_xx__x___x = true;
-            view._xxxx_xx____x__x_x_xx_x._xx____xxxxx_xx_x___xxx = false;
-            view._xxxx_xx____x__x_x_xx_x._xxx_x__x_xxxx__x____xxx = true;
-            view._xxxx_xx____x__x_x_xx_x.__x____x__xx__xx_xxx = 90;
-            view._xxxx_xx____x__x_x_xx_x._xxxxx___xx__xxx_x_xx___(this.brain._xx_x_x_xx____xxx_x____._____xxx___x_xx_x_xxx_x, false);
-            view._xxxx_xx____x__x_x_xx_x._x_x____xx_xxxx__xxx___(5, 5, 5, 5);
+            view.Organizer.Document._xxxx_xxxx__x__x__x___xx = ___xxxxxxx_x_x___x__xx.___x___x_x_x__x___x_xx___;
+            view.Organizer.Document.__xxxxxxxxx___x_xxxxx_x = true;
+            view.Organizer.__x__x_x__x___x__x_x__ = true;
+            view.Organizer.___xx__x____x_xx__x___x = true;
+            view.Organizer._xx____xxxxx_xx_x___xxx = false;
+            view.Organizer._xxx_x__x_xxxx__x____xxx = true;
+            view.Organizer.__x____x__xx__xx_xxx = 90;
+            view.Organizer._xxxxx___xx__xxx_x_xx___(this.brain._xx_x_x_xx____xxx_x____._____xxx___x_xx_x_xxx_x, false);
+            view.Organizer._x_x____xx_xxxx__xxx___(5, 5, 5, 5);
             view.___xx_x_x__xxxx__xxx_x += OnLinkClicked;
             BuildLayout();
             string content = this.brain.__xxx__xxxx_x_x_xx_x_x__._xx___xx__x_____xxx_x(this.brain.__x_xxx_xx_x____x__x_x.______xx_xxxxx_x_x_x___, 0);
-            view._xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx____xx_____x_______(view._xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__x__xxx_x_x__x____x__, content);
+            view.Organizer.Document.__xxx____xx_____x_______(view.Organizer.Document.__x__xxx_x_x__x____x__, content);
             view._x_x____xxxx_xx_xx__x += (sender, e) => {
                 Height = Math.Min(MaxHeight, HeightPadding + e.____xx____x_x___x_x_x_);
                 return;
@@ -45,7 +45,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__ {
             Height = 10;
             Width = 250;
             viewWidget.Margin = 4;
-			BackgroundColor = ________xxxxx_x__xx__xx._xxxx___x__xxxx__xx_x_x_(view._xxxx_xx____x__x_x_xx_x._____xxx___x_xx_x_xxx_x._x_x_x_x_x______x_x____x);
+			BackgroundColor = ________xxxxx_x__xx__xx._xxxx___x__xxxx__xx_x_x_(view.Organizer._____xxx___x_xx_x_xxx_x._x_x_x_x_x______x_x____x);
             var box = new HBox();
             box.PackStart(viewWidget, true, true);
             Content = box;

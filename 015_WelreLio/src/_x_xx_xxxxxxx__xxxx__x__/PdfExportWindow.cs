@@ -65,7 +65,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                     MarginRight = 60.0,
                     MarginTop = 60.0
                 };
-                _documentView._xx_x_xx__x_xx_x__x_x._xxxx_xx____x__x_x_xx_x._x_x____xx_xxxx__xxx___(0, 0, 5f, 5f);
+                _documentView._xx_x_xx__x_xx_x__x_x.Organizer._x_x____xx_xxxx__xxx___(0, 0, 5f, 5f);
                 root.PackStart(_documentView);
                 string resourceName;
                 bool showPrimaryOption = false;

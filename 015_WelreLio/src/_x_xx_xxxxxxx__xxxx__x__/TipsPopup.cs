@@ -139,7 +139,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			titleLabel.Font = titleLabel.Font.WithWeight(FontWeight.Bold);
 			headerBox.PackStart(titleLabel);
 			tipView = new ___xx_xx_xx_x_xxxx___x_x.___x____x____x_xxxxx_x_(___xxxxxxx_x_x___x__xx._xxx____x_xxx___xx_, false, true, false);
-			tipView._xx_x_xx__x_xx_x__x_x._xxxx_xx____x__x_x_xx_x._x_x____xx_xxxx__xxx___(0, 0, 5, 5);
+			tipView._xx_x_xx__x_xx_x__x_x.Organizer._x_x____xx_xxxx__xxx___(0, 0, 5, 5);
 			tipView.BackgroundColor = global::Styling.UiColors.ControlBackground;
 			tipView.MarginLeft = 10.0;
 			tipView.MarginBottom = 10.0;

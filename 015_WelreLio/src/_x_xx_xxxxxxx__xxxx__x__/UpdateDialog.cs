@@ -49,7 +49,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			Label widget = new ____xx_x______x_xx__x_(WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_(Decode("", ""), 0, version.ToString()));
 			vBox.PackStart(widget);
 			releaseNotesView = new ___xx_xx_xx_x_xxxx___x_x.___x____x____x_xxxxx_x_(___xxxxxxx_x_x___x__xx._xxx____x_xxx___xx_, false, true, false);
-			releaseNotesView._xx_x_xx__x_xx_x__x_x._xxxx_xx____x__x_x_xx_x._x_x____xx_xxxx__xxx___(0, 0, 5, 5);
+			releaseNotesView._xx_x_xx__x_xx_x__x_x.Organizer._x_x____xx_xxxx__xxx___(0, 0, 5, 5);
 			releaseNotesView.BackgroundColor = _xxxxx_x_x_xx___xxxx.__xx__xx__x_xxxx_xx_xx;
 			releaseNotesView.MarginLeft = 10.0;
 			releaseNotesView.MarginBottom = 10.0;

@@ -82,10 +82,10 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 		private void BuildUi ()
 		{
 			previewWidget = _x__x_x__x_xxxx________x.__x___x_xxx__xx__xx_x_xx.___xx__x___xxxx____x____ (default (Ixlerio.DocumentKind), true, out wrapperView);
-			wrapperView._xxxx_xx____x__x_x_xx_x._xxxxx___xx__xxx_x_xx___ (_xxx___x_x__xx__x_xxx__, false);
+			wrapperView.Organizer._xxxxx___xx__xxx_x_xx___ (_xxx___x_x__xx__x_xxx__, false);
 			wrapperView.__x_x__xx_____xx___x____ += new Ixlerio._x_xx___x_xxx_x_x___xxx_.ClickHandler (_x____x____xx_x_x___x_xx);
 			wrapperView.___xxxx_x_xxx__xxxx__x__ += OnWrapperRequest;
-			wrapperView._xxxx_xx____x__x_x_xx_x.__x____x__xx__xx_xxx = 140;
+			wrapperView.Organizer.__x____x__xx__xx_xxx = 140;
 
 			base.Title = WelreLio._xx__xx___xxxx_x___x____._xxx_xxxx_x____xx_x____._xx__xxx__x___x__xxxx_x_ (Decode ("", ""), 0, false);
 			__x_x____xxx_xxx_x__xx_ (
@@ -162,7 +162,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			themeList.SelectionChanged += OnThemeSelectionChanged;
 			(vbox as Box).PackStart (themeList);
 
-			wrapperView._xxxx_xx____x__x_x_xx_x._____x____xx_xxxx__xxx_ ();
+			wrapperView.Organizer._____x____xx_xxxx__xxx_ ();
 			previewWidget.WidthRequest = 800;
 			previewWidget.HeightRequest = 291;
 
@@ -174,10 +174,10 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			(previewBox as Box).PackStart (frameBox, true, true);
 
 			string previewText = BuildPreviewText ();
-			wrapperView._xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__xxx____xx_____x_______ (wrapperView._xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_.__x__xxx_x_x__x____x__, previewText);
+			wrapperView.Organizer.Document.__xxx____xx_____x_______ (wrapperView.Organizer.Document.__x__xxx_x_x__x____x__, previewText);
 
 			Ixlerio.___xxx________xx_xxx___._xxx__xxx_x____xx__xx__x savedSettings = context._xx_x_x_xx____xxx_x____.__xx_xxxx_x_xx_xx_xx__xx (
-				context._xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x)._xx__xx_xxx_x____xx_xx_x ();
+				context._xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x)._xx__xx_xxx_x____xx_xx_x ();
 			Ixlerio.___xxx________xx_xxx___.______x_xx_____x__xx_x__ settings = new Ixlerio.___xxx________xx_xxx___.______x_xx_____x__xx_x__ ();
 			savedSettings._xx___x_x_x__x__x____xx (settings, true);
 			_x_x_x__xxxx_xx___xxx_x_ = settings.__xx___xx________x_x_xx (Decode ("\u008D`jcs", ""), Decode ("\u00ADº°\u0096\u0087\u009FÕwnjatP", ""));
@@ -191,13 +191,13 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 			int start, length;
 			Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__x_xx_x__x_x____xx___ (
-				wrapperView._xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._xxx_xx_x_xx_x_xx____x_x (themeLineIndex), out start, out length);
+				wrapperView.Organizer.Document._xxx_xx_x_xx_x_xx____x_x (themeLineIndex), out start, out length);
 			Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ rangeStart = new Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ (themeLineIndex, start);
 			Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ rangeEnd = new Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ (themeLineIndex, start + length);
 
 			if (!__x_xxxx_xx_xxx_x__xx_x.__x__xxx__xxxx_x____x___) {
 				bool changed;
-				wrapperView._xxxx_xx____x__x_x_xx_x._x_xxxxxxx_x__x_____x_ (settings.ToString (), rangeStart, rangeEnd, out changed, true);
+				wrapperView.Organizer._x_xxxxxxx_x__x_____x_ (settings.ToString (), rangeStart, rangeEnd, out changed, true);
 			}
 
 			UpdateSwatches ();
@@ -648,7 +648,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			int start;
 			int length;
 			Ixlerio.___xxx________xx_xxx___.______x_xx_____x__xx_x__ existing = Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__x_xx_x__x_x____xx___ (
-				wrapperView._xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._xxx_xx_x_xx_x_xx____x_x (themeLineIndex), out start, out length);
+				wrapperView.Organizer.Document._xxx_xx_x_xx_x_xx____x_x (themeLineIndex), out start, out length);
 
 			Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ rangeStart = new Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ (themeLineIndex, start);
 			Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ rangeEnd = new Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ (themeLineIndex, start + length);
@@ -658,16 +658,16 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 			bool changed;
 			if (existing != null) {
-				wrapperView._xxxx_xx____x__x_x_xx_x._x_xxxxxxx_x__x_____x_ (settings.ToString (), rangeStart, rangeEnd, out changed, true);
+				wrapperView.Organizer._x_xxxxxxx_x__x_____x_ (settings.ToString (), rangeStart, rangeEnd, out changed, true);
 			} else {
 				Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ lineEnd = new Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ (
-					themeLineIndex, wrapperView._xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._xxx_xx_x_xx_x_xx____x_x (themeLineIndex).Length);
-				wrapperView._xxxx_xx____x__x_x_xx_x._x_xxxxxxx_x__x_____x_ (settings.ToString (), lineEnd, lineEnd, out changed, true);
+					themeLineIndex, wrapperView.Organizer.Document._xxx_xx_x_xx_x_xx____x_x (themeLineIndex).Length);
+				wrapperView.Organizer._x_xxxxxxx_x__x_____x_ (settings.ToString (), lineEnd, lineEnd, out changed, true);
 			}
 
 			ApplyToCurrentTheme (__x_xxxx_xx_xxx_x__xx_x);
 
-			wrapperView._xxxx_xx____x__x_x_xx_x.___x_xxxxx__xxxx_xx_x__x ();
+			wrapperView.Organizer.___x_xxxxx__xxxx_xx_x__x ();
 		}
 
 		private void LoadFromTheme (Ixlerio._x_xx___x_xxx_x_x___xxx_.__x____x_x__x___x_x__x__ theme)
@@ -691,7 +691,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 
 		private void ApplyToCurrentTheme (Ixlerio.___xxx________xx_xxx___._xxx__xxx_x____xx__xx__x x)
 		{
-			Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorPalette defaults = wrapperView._xxxx_xx____x__x_x_xx_x.____xx____xxxx_x_x__x_xx;
+			Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorPalette defaults = wrapperView.Organizer.____xx____xxxx_x_x__x_xx;
 
 			_______xx_x_xx_xxxxx__x_.___xxx__x__x____xx_x_xx = !x.___xxx___x____xxx___xxx_.HasValue ? defaults._x__xxxxxxxx___xx____x : x.___xxx___x____xxx___xxx_.Value;
 
@@ -726,7 +726,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			int length;
 
 			if (Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_.__x_xx_x__x_x____xx___ (
-				wrapperView._xxxx_xx____x__x_x_xx_x.___xxx___x_x_xxxx___xxx_._xxx_xx_x_xx_x_xx____x_x (themeLineIndex), out start, out length) == null) {
+				wrapperView.Organizer.Document._xxx_xx_x_xx_x_xx____x_x (themeLineIndex), out start, out length) == null) {
 
 				var data2 = new Ixlerio.___xxx________xx_xxx___.______x_xx_____x__xx_x__ ();
 				data2._x____xx_x_xx__x_xx__x_x (
@@ -750,8 +750,8 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			__x_xxxx_xx_xxx_x__xx_x.____x_x_x_x__xx___xx_x__ (data);
 
 			bool changed;
-			wrapperView._xxxx_xx____x__x_x_xx_x._x_xxxxxxx_x__x_____x_ (data.ToString (), rangeStart, rangeEnd, out changed, true);
-			wrapperView._xxxx_xx____x__x_x_xx_x.___x_xxxxx__xxxx_xx_x__x ();
+			wrapperView.Organizer._x_xxxxxxx_x__x_____x_ (data.ToString (), rangeStart, rangeEnd, out changed, true);
+			wrapperView.Organizer.___x_xxxxx__xxxx_xx_x__x ();
 		}
 
 		public void _x_xxx__x__x__x_x___x_xx ()
@@ -822,10 +822,10 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 		{
 			StringBuilder builder = new StringBuilder ();
 			Ixlerio._x_xx___x_xxx_x_x___xxx_.__x____xxx_xxxxx_x_xx document = context._xx_x_x_xx____xxx_x____.__xx_xxxx_x_xx_xx_xx__xx (
-				context._xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x);
+				context._xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x);
 			int firstLine = document._xxxxx_xx_xx_xxx_xx__x_;
 			int lastLine = document._xx____xx_xx__x__x_x_xx;
-			string header = context._xx_x_x_xx____xxx_x____.___xxx___x_x_xxxx___xxx_._xxx_xx_x_xx_x_xx____x_x (firstLine);
+			string header = context._xx_x_x_xx____xxx_x____.Document._xxx_xx_x_xx_x_xx____x_x (firstLine);
 
 			string parsed;
 			if (Ixlerio.___xxx________xx_xxx___._xx__x____x__xxx____xxx_._x_x__xxxx__xxxx__x____x (header, out parsed) != Ixlerio._xxx___x_xxxx_xxxxx_.Success) {
@@ -839,7 +839,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 			}
 
 			for (int line = firstLine + 1; line <= lastLine; line++) {
-				builder.Append (context._xx_x_x_xx____xxx_x____.___xxx___x_x_xxxx___xxx_._xxx_xx_x_xx_x_xx____x_x (line));
+				builder.Append (context._xx_x_x_xx____xxx_x____.Document._xxx_xx_x_xx_x_xx____x_x (line));
 				builder.Append (Decode ("&", ""));
 			}
 

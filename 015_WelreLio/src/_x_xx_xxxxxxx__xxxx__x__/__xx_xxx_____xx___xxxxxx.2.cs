@@ -41,7 +41,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
                             e.__x______xx__xx_xxxx_ = true;
                             break;
                         case Key.Space:
-                            var linkInfo = new LinkEventArgs(t, -1, -1, _xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_.___xxxx__x__x__x__xx_xx, false);
+                            var linkInfo = new LinkEventArgs(t, -1, -1, _xx_x_x_xx____xxx_x____.Selection.___xxxx__x__x__x__xx_xx, false);
                             _x_x_x_x_x_xxxxx_xx_x___(sender, linkInfo);
                             e.__x______xx__xx_xxxx_ = true;
                             break;
@@ -253,8 +253,8 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             {
                 return false;
             }
-            var pos = _xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x;
-            var len = _xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_._x____xxxxxx_xxxx___x_xx._x_x__xxx___xx____xxx_x;
+            var pos = _xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____._x_x__xxx___xx____xxx_x;
+            var len = _xx_x_x_xx____xxx_x____.Selection._x____xxxxxx_xxxx___x_xx._x_x__xxx___xx____xxx_x;
             var line1Loc = new _xx_x_____xxxx_x_____xx_(pos, 0);
             var line2Loc = new _xx_x_____xxxx_x_____xx_(len, __xxx__xxxx_x_x_xx_x_x__._xxx_xx_x_xx_x_xx____x_x(len).Length);
             var twoLine = __xxx__xxxx_x_x_xx_x_x__.______x_x_xxx________(line1Loc, line2Loc, true).Split('\n');
@@ -314,9 +314,9 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
             }
             ((__xxx_x_xxxx_____x_xxx_._x_xx___xxxx__xx__xxxx_)_xxx__xxxx___x___x_x__)._xxxxxx__xx_xx_xx____xx_(((_xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._xx_xxx__xxx_xx___xxxx_)note).Id, _xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x._____xx_xx_xxx___xx_x.__x__x__xx____x_xx_xx_x.Text, body.ToString(), false, _xx__xx___xxxx_x___x____.__xxx_xx__x_x__xxxx__x_x.__xx___xxxx__xx_x___xx__.Local);
             //navigate to thought:
-            _xx_x_x_xx____xxx_x____.___xxx___x_x_xxxx___xxx_._xxx_xx_x_x_x_xx__xxxx_x(start, end, _xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_, ref navigated, false);
+            _xx_x_x_xx____xxx_x____.Document._xxx_xx_x_x_x_xx__xxxx_x(start, end, _xx_x_x_xx____xxx_x____.Selection, ref navigated, false);
 
-            if (_x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._xxx__xx_xx_xxxxx_x_xx__ && _xx_x_x_xx____xxx_x____._x_xx___xx_xxxx____xx_xx(_xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____, _xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_._x____xxxxxx_xxxx___x_xx))
+            if (_x__x_x__x_xxxx________x.____xx__x_x_xxx__x_xx_xx._xxx__xx_xx_xxxxx_x_xx__ && _xx_x_x_xx____xxx_x____._x_xx___xx_xxxx____xx_xx(_xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____, _xx_x_x_xx____xxx_x____.Selection._x____xxxxxx_xxxx___x_xx))
             {
                 _x__xxx___xx__x_xxxx_xx(note, true);
             }

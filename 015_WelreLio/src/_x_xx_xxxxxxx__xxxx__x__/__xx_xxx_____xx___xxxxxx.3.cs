@@ -210,7 +210,7 @@ namespace WelreLio._x_xx_xxxxxxx__xxxx__x__
 		/// </summary>
 		internal void __x___xxxxx_x_x_xxxx___()
 		{
-			_xx__xxx__x___xxx_x__ selection = _xx_x_x_xx____xxx_x____._xxxxx_xx__xx_xxx____x__(_xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_.____x_xx_xx_x_____x_____);
+			_xx__xxx__x___xxx_x__ selection = _xx_x_x_xx____xxx_x____._xxxxx_xx__xx_xxx____x__(_xx_x_x_xx____xxx_x____.Selection.____x_xx_xx_x_____x_____);
 			if (selection is null) 
 			{
 				if (!(_x_______x_x___xx_x_xx__ is null) && _x_______x_x___xx_x_xx__.___xx___x_____xx__x_x_ == __xxx_x_xxxx_____x_xxx_._x_____xx_x____x__x___x_._xxxxx____x__xx_x_xx_x_x.NoteChoice) 

@@ -47,8 +47,8 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio.Notes.IIxlerioNote
 
     public event EventHandler<Ixlerio._x_xx___x_xxx_x_x___xxx_.EditorResizeEventArgs> __x__xxxxxxx__xx_x_xx_;
     public event EventHandler<Ixlerio.___xxx________xx_xxx___.__xxxxx_x__xx___x_xx___> __x__xx___x____x_xxx___;
-    public Ixlerio.IIxlerioOrganizer _xx_x_x_xx____xxx_x____ => _x_x___xxx_x______x_x._xxxx_xx____x__x_x_xx_x;
-    public Ixlerio.___xxx________xx_xxx___._xxx_xx__x_x_xx__x_ __xxx__xxxx_x_x_xx_x_x__ => _xx_x_x_xx____xxx_x____.___xxx___x_x_xxxx___xxx_;
+    public Ixlerio.IIxlerioOrganizer _xx_x_x_xx____xxx_x____ => _x_x___xxx_x______x_x.Organizer;
+    public Ixlerio.___xxx________xx_xxx___._xxx_xx__x_x_xx__x_ __xxx__xxxx_x_x_xx_x_x__ => _xx_x_x_xx____xxx_x____.Document;
     public Ixlerio.IIxlerioWrapperView _x_xxxx______xx__xxx_x_x => _x_x___xxx_x______x_x;
 
     public event EventHandler<KeyEventArgs> KeyPressed;
@@ -114,7 +114,7 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio.Notes.IIxlerioNote
     public Ixlerio.___xxx________xx_xxx___._xx_x_____xxxx_x_____xx_ _x__xxx_xx_x_x___xx_x__ =>
         __x__x__xxxxxx_x__xx_x_ != null
             ? __x__x__xxxxxx_x__xx_x_
-            : _xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_.___xxxx__x__x__x__xx_xx;
+            : _xx_x_x_xx____xxx_x____.Selection.___xxxx__x__x__x__xx_xx;
 
     /// <summary>
     /// Returns the text only when it starts with the prefix followed by Thought or Link. Any other
@@ -125,8 +125,8 @@ public partial class __xx_xxx_____xx___xxxxxx : VBox, Ixlerio.Notes.IIxlerioNote
         get
         {
             string text;
-            if (!_xx_x_x_xx____xxx_x____.___xxx___x_x_xxxx___xxx_.____xx_xxx_xxx_x_x_x___(
-                    _xx_x_x_xx____xxx_x____._x_x__xxxxx_x__xxxx_xx_,
+            if (!_xx_x_x_xx____xxx_x____.Document.____xx_xxx_xxx_x_x_x___(
+                    _xx_x_x_xx____xxx_x____.Selection,
                     out text))
             {
                 return "";

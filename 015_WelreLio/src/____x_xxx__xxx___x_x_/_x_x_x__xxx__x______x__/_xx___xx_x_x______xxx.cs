@@ -25,7 +25,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
 
         override public string _x__x_x_xx______xx___x__(__xx____x__xx___x______x context)
         {
-            if (_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x)
+            if (_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx.HasSelection)
                 return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("\u0094\u00AA\u00A0\u00E5\u00B4\u00A7\u0093", "t7NEMVXrg6dWaehj7KI0zw=="), 0, false);
             else
                 return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", "\u0091aU£Ðµ\u009A¤"), 0, false);
@@ -44,7 +44,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
 
         override public string __x_x___xx_x____xxxx_xx_(__xx____x__xx___x______x context)
         {
-            if (_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x)
+            if (_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx.HasSelection)
                 return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("RwrKLZ_l\u0007?#;\u0016B<\u0008æéáÿçÁø×Õ¥¤º¼³\u008D", "û\u0011¡bØ\u0083\u0002½ãÅ9o\u00195'-bC"), 1, false);
             else
                 return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("\u0092\u0096\u0096\u00AD\u008A\u00A7\u0086\u009D\u008F\u00B1\u009F\u00B5\u0090\u00A5\u00A3\u0096\u00B5\u0092\u00AE\u00A9\u00A5", "¾nvFnç¦\u001F\u001Aï"), 1, false);
@@ -66,7 +66,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
         protected override async Task __x___x_xx_x_xxxxxx____(_______x__xx_x_xx______x brain, string argument, System.Threading.CancellationToken cancellationToken, System.Threading.SynchronizationContext syncContext, WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx source = null)
         {
             var selection = brain._x___x____xxx__x_x__x.____x_x______xxx____x_xx;
-            var hasSelection = selection.__xxx_x____xxx_xxxxxx__x;
+            var hasSelection = selection.HasSelection;
             var selectedText = brain._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx._x__xxxxxxxx__x_x_xx_xx_(selection._x_x__x____x_xxx__x_xx, selection.____xx_x_x__x___x__xx_x_, false);
 
             var notesText = brain.___x_xxxxxx_x__x_x_x__x_._xxx_x_xx_x_x_xxx_____xx(brain.__xx_x____xx_x_x_xx__xxx);

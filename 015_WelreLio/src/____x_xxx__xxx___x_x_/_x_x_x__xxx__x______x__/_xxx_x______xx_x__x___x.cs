@@ -18,7 +18,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
 
         public override string _x__x_x_xx______xx___x__(__xx____x__xx___x______x thoughts)
         {
-            if (!_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x)
+            if (!_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx.HasSelection)
             {
                 return WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("àÅÜÕÞ¨©ú\u0095\u008D\u009D\u0095\u0084ÐCu`iCJDv]1%<4(\u001C\n\u001B\u000EÂùýôîÈÚÐ", ""), 0, false);
             }
@@ -40,7 +40,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
 
         public override string __x_x___xx_x____xxxx_xx_(__xx____x__xx___x______x thoughts)
         {
-            if (!_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x)
+            if (!_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx.HasSelection)
             {
                 return WelreLio._xxxxxx___xxx____xx_x__x.__x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(DecodeString("", "LØú, ¥7\\\u001B¸ßâ$Z\u00A0k"), 1, false);
             }
@@ -64,7 +64,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__
         protected override async Task __x___x_xx_x_xxxxxx____(_______x__xx_x_xx______x context, string input, CancellationToken cancellationToken, SynchronizationContext syncContext, WelreLio._xxxxxx___xxx____xx_x__x.______x______xx_x_____xx options = null)
         {
             global::Ixlerio._x__xx__xx__x_x___xx_x_x.SelectionStateSnapshot selection = context._x___x____xxx__x_x__x.____x_x______xxx____x_xx;
-            bool hasSelection = context._x___x____xxx__x_x__x.____x_x______xxx____x_xx.__xxx_x____xxx_xxxxxx__x;
+            bool hasSelection = context._x___x____xxx__x_x__x.____x_x______xxx____x_xx.HasSelection;
             string selectedText = context._x___x____xxx__x_x__x._x__x_x____xxxx__x_xxxxx._x__xxxxxxxx__x_x_xx_xx_(selection._x_x__x____x_xxx__x_xx, selection.____xx_x_x__x___x__xx_x_, false);
             string noteText = context.___x_xxxxxx_x__x_x_x__x_._xxx_x_xx_x_x_xxx_____xx(context.__xx_x____xx_x_x_xx__xxx);
 
