@@ -47,7 +47,7 @@ namespace LorroTo
                 osVersion = new System.Version(0, 0, 0, 0);
             }
 
-            return WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.__x_xx___x_xx_x_xx_x_xx_(
+            return WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.Create(
                 appName,
                 System.Reflection.Assembly.GetEntryAssembly().GetName().Version,
                 WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_x__xxxxxx_xxxx_xx_x_.Macos,

@@ -17,7 +17,7 @@ namespace WelreLio
             public void ___xxxx_x_xx_x___x___xx_(_x__xxx_x__x_x__xx_xxx_ brain, string brainName, _x_x_x__x_________x___x session, bool reportProgress = true)
             {
                 _xx_xxx__xxxxx____xxx_x_._x_x___xxx___x_xxxxxx_(brain);
-                ___xxx______xx__xx__xx_x progress = ___xxx______xx__xx__xx_x.__x_x__x__x_x___x_xx__xx(Translator.__x__xxx_x_xxxxxx(__x_x____x__x_x_x_x_x_x_("µ\u0091akar2gO]]K#\u000F&:\u000B\u0007^3\u001BééçóÏÏ", "R®Ã-¸-\u0019y\t\u0091"), 0, false), ___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.InProgress, __xx____x_xxxx__x_xxx___.Local);
+                ___xxx______xx__xx__xx_x progress = ___xxx______xx__xx__xx_x.__x_x__x__x_x___x_xx__xx(Translator.GetText(__x_x____x__x_x_x_x_x_x_("µ\u0091akar2gO]]K#\u000F&:\u000B\u0007^3\u001BééçóÏÏ", "R®Ã-¸-\u0019y\t\u0091"), 0, false), ___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.InProgress, __xx____x_xxxx__x_xxx___.Local);
                 progress._xxxxxxx_x__xxxxx_x_____ = 1;
                 if (reportProgress) _x___xxx_xx___xx_x___x__.__xxxxxx____x__x____x_(progress);
                 ___xx__x_xx__xx_______xx(brain, _x__xxx_xx_x______xxx.SubmittingDownload);
@@ -34,7 +34,7 @@ namespace WelreLio
                             {
                                 progress._x____x__xxxx_xx_xx_xxx = ___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.Aborted;
                                 _x___xxx_xx___xx_x___x__.__xxxxxx____x__x____x_(progress);
-                                _x___xxx_xx___xx_x___x__._xxx_x_xxxxx_x_xxxx_xx__(Translator.__x__xxx_x_xxxxxx(__x_x____x__x_x_x_x_x_x_("cGTP,-\u007F\u001C:\n\u0008\0\u001EÀûñþð\u008BøÚÎ\u00AD\u00AD", "¦\u0013ú"), 0, false), Translator.__x__xxx_x_xxxxxx(__x_x____x__x_x_x_x_x_x_("", "\u0012W'\u009B2ø½Íõ"), 0, false));
+                                _x___xxx_xx___xx_x___x__._xxx_x_xxxxx_x_xxxx_xx__(Translator.GetText(__x_x____x__x_x_x_x_x_x_("cGTP,-\u007F\u001C:\n\u0008\0\u001EÀûñþð\u008BøÚÎ\u00AD\u00AD", "¦\u0013ú"), 0, false), Translator.GetText(__x_x____x__x_x_x_x_x_x_("", "\u0012W'\u009B2ø½Íõ"), 0, false));
                             }
                             return;
                         }
@@ -109,7 +109,7 @@ namespace WelreLio
                         _x_x__xxxxxx__xx_xx__x_._xx_x___xx_xxxx_xx_x__x(_x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.___x__x__xx___x_xx__xx_.__xxx__x____x_xxx_xx_x__(__x_x____x__x_x_x_x_x_x_("s?k", "¤Æk14UÏ\u0090ÖmO"), new object[] { ex }), 1449);
                         if (Debugger.IsAttached)
                             throw;
-                        if (reportProgress) _x___xxx_xx___xx_x___x__._xxx_x_xxxxx_x_xxxx_xx__(Translator.__x__xxx_x_xxxxxx(__x_x____x__x_x_x_x_x_x_("@bsuO@\0qY//%=\u001D\u0014\u000C\u001D\u0015¬ÝùãòÀ", "À\u000FjÉ¯E"), 0, false), Translator.__x__xxx_x_xxxxxx(__x_x____x__x_x_x_x_x_x_("pR#%?0p!\t\u001F\u001FõíÍäüÍÅ\u009Cü²µ¡§", "\u009EâÝÔ³"), 0, false));
+                        if (reportProgress) _x___xxx_xx___xx_x___x__._xxx_x_xxxxx_x_xxxx_xx__(Translator.GetText(__x_x____x__x_x_x_x_x_x_("@bsuO@\0qY//%=\u001D\u0014\u000C\u001D\u0015¬ÝùãòÀ", "À\u000FjÉ¯E"), 0, false), Translator.GetText(__x_x____x__x_x_x_x_x_x_("pR#%?0p!\t\u001F\u001FõíÍäüÍÅ\u009Cü²µ¡§", "\u009EâÝÔ³"), 0, false));
                         return;
                     }
                 }
@@ -117,7 +117,7 @@ namespace WelreLio
                 if (reportProgress)
                 {
                     progress._xxxxxxx_x__xxxxx_x_____ = 100;
-                    progress._xxx__xx__xx_xxxx_x___x = Translator.__x__xxx_x_xxxxxx(__x_x____x__x_x_x_x_x_x_("çÃÐÔÐ¡ã\u0090¾\u008E\u008C\u0084\u0092¼tl}u\u000CmU[[1)7", "\u008C\u0084\u0092¼t\u0007l}u\u000CmU[[1)7"), new string[] { brainName });
+                    progress._xxx__xx__xx_xxxx_x___x = Translator.GetText(__x_x____x__x_x_x_x_x_x_("çÃÐÔÐ¡ã\u0090¾\u008E\u008C\u0084\u0092¼tl}u\u000CmU[[1)7", "\u008C\u0084\u0092¼t\u0007l}u\u000CmU[[1)7"), new string[] { brainName });
                     progress._x____x__xxxx_xx_xx_xxx = ___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.Completed;
                     _x___xxx_xx___xx_x___x__.__xxxxxx____x__x____x_(progress);
                 }

@@ -191,7 +191,7 @@ namespace WelreLio
                         StopCapture();
                         Menu menu = MainMenu.___xx_xxx___xxxxx_x_x_xx(
                             menuButton);
-                        if (____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+                        if (____x__xxxxxxx__xxxx_.IsWindows)
                         {
                             menuButton.__x___xx_xxxxxx_xx_xxx = true;
                             menu.Closed += (closedSender, closedArgs) =>
@@ -733,7 +733,7 @@ namespace WelreLio
                     text += ControlText + SeparatorText;
                 }
 
-                return text + (____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx &&
+                return text + (____x__xxxxxxx__xxxx_.IsMac &&
                             HasMenuCharacter(
                                 binding.
                                     _valleren_xx_x____)
@@ -884,27 +884,27 @@ namespace WelreLio
                     "OJLrE_,\"}\u001E\u0004\u001B\u0004\u0002\u0012ô¥ÙüÙÅÁÔÎ§\u0099¹·\u00AD\u0092\u008E\u0081\u008FpI~vkTBX",
                     "СԻЪıѝї𐒏𐒹𐒹𐒫𐒼𐓁𐓁𐓍"));
 
-            private static readonly string CommandText = ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx
+            private static readonly string CommandText = ____x__xxxxxxx__xxxx_.IsMac
                 ? '⌘'.ToString()
                 : Decode("óÚÚ", "1D§\u0093");
 
-            private static readonly string AltText = ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx
+            private static readonly string AltText = ____x__xxxxxxx__xxxx_.IsMac
                 ? '⌥'.ToString()
                 : Decode("¯\u0099\u0088", "Ðçº{acÈ");
 
-            private static readonly string ShiftText = ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx
+            private static readonly string ShiftText = ____x__xxxxxxx__xxxx_.IsMac
                 ? '⇧'.ToString()
                 : Decode("\u0092\u00A0¦°©", "83Ë\u008AT>");
 
-            private static readonly string ControlText = ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx
+            private static readonly string ControlText = ____x__xxxxxxx__xxxx_.IsMac
                 ? '⌃'.ToString()
                 : Decode("æØÁÖ", "𐒕𐒑𐒍𐒓𐒒");
 
-            private static readonly string SeparatorText = ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx
+            private static readonly string SeparatorText = ____x__xxxxxxx__xxxx_.IsMac
                 ? ""
                 : "+";
 
-            private static readonly int ShortcutColumnWidth = ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx
+            private static readonly int ShortcutColumnWidth = ____x__xxxxxxx__xxxx_.IsMac
                 ? 110
                 : 170;
 

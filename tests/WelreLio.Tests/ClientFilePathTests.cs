@@ -104,7 +104,7 @@ namespace WelreLio.Tests
         public void PathHelper_TempFolder_IsMadeByNameUnderOneRootInTheWorkingFolder()
         {
             var container = new TinyIoC.TinyIoCContainer();
-            CoreRegistration.RegisterServices(container, new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { _xx__x___xxx_x_x____x__ = directory });
+            CoreRegistration.RegisterServices(container, new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { DataDirectory = directory });
             var helper = container.Resolve<WelreLio.Client.PathHelper>();
             var storage = container.Resolve<WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.StoragePaths>();
 

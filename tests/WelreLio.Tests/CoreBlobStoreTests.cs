@@ -67,11 +67,11 @@ namespace WelreLio.Tests
             try
             {
                 var container = new TinyIoC.TinyIoCContainer();
-                var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { _xx__x___xxx_x_x____x__ = root };
+                var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { DataDirectory = root };
                 CoreRegistration.RegisterServices(container, settings);
                 container.Register<WelreLio.Core.Services.ICoreBlobStore, CoreBlobStore>().AsSingleton();
                 container.Register<IBrainFilePathResolverFactory, BrainFilePathResolverFactory>().AsSingleton();
-                container.Register(WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.__x_xx___x_xx_x_xx_x_xx_("app", new Version(1, 0),
+                container.Register(WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.Create("app", new Version(1, 0),
                     WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_x__xxxxxx_xxxx_xx_x_.Macos,
                     WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_.Gui, new Version(14, 0), "macOS", false));
                 var store = (CoreBlobStore)container.Resolve<WelreLio.Core.Services.ICoreBlobStore>();

@@ -19,8 +19,8 @@ namespace WelreLio.Tests
 
             Assert.Equal(desk.__x_x_x_xxx_x_xxxxx_, again.__x_x_x_xxx_x_xxxxx_);
             Assert.NotEqual(desk.__x_x_x_xxx_x_xxxxx_, phone.__x_x_x_xxx_x_xxxxx_);
-            Assert.False(desk._x_xxx____xx____x_x_x_xx);
-            Assert.True(phone._x_xxx____xx____x_x_x_xx);
+            Assert.False(desk.IsMobile);
+            Assert.True(phone.IsMobile);
         }
     }
 }

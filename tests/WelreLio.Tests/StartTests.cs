@@ -63,12 +63,12 @@ namespace WelreLio.Tests
         {
             var container = new TinyIoC.TinyIoCContainer();
             var services = new WelreLio._xxxxxx__x_xxxxx__xxx__.DependencyContainer(new WelreLio.Core.TinyIoCDependencyResolver(container));
-            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { _xx__x___xxx_x_x____x__ = Path.Combine(Path.GetTempPath(), "start-data") };
+            var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions { DataDirectory = Path.Combine(Path.GetTempPath(), "start-data") };
 
             WelreLio.Core.CoreRegistration.RegisterServices(container, settings);
 
             WelreLio.Core.IPlatformServices platform = services;
-            Assert.Equal(settings._xx__x___xxx_x_x____x__, new WelreLio.Desktop.AppEnvironment(platform).DataFolder);
+            Assert.Equal(settings.DataDirectory, new WelreLio.Desktop.AppEnvironment(platform).DataFolder);
             Assert.Same(container.Resolve<WelreLio.Synchronization.Interfaces.ICoreQueue>(), platform.Get<WelreLio.Synchronization.Interfaces.ICoreQueue>());
         }
 

@@ -19,7 +19,7 @@ namespace WelreLio.Support
             {
                 container.Register(applicationPath);
                 var settings = new WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions();
-                settings._xx__x___xxx_x_x____x__ = applicationPath.ApplicationDataDirectory;
+                settings.DataDirectory = applicationPath.ApplicationDataDirectory;
                 settings._xx_x__x_xx__xxxx_x_xxx = applicationPath.DefaultBrainsDirectory;
                 WelreLio.WinDesktop.Platform.PlatformRegistration.Register(container, services, settings);
                 // The update logic is registered under its older contract name; the windows resolve the built contract.

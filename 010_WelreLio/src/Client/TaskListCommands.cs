@@ -637,20 +637,20 @@ namespace WelreLio.Client
             var allCounts = ImageCount;
             var first = M("ëìõþÄ", "\u0090O½+7é°,lÙp") + allCounts.ToString(M(",Y", "ß¹çàA*sø")) + M(" ", "\u0019\u001B*¡Áe¿FÏ½u\u0003")
                 + string.Format("{0}{1}",
-                (allCounts == 1 ? WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                (allCounts == 1 ? WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                     M("Լ", ""), 0, false) :
-                WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                     M("wEuWs/> u6\u00064\u0018\rÕéýþÈÆÈ", "\u0019íî-"), 0, false)),
                 '\uF401');
 
             if (_loading)
             {
-                first = first + M("Ä", "§S+¾Þèë ") + WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                first = first + M("Ä", "§S+¾Þèë ") + WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                     M("øÜþ®\u0084¦¥©Ê¾\u0082\u009D`|fxz", "-4óWÕÛd"), 
                     0, false);
                 if (allCounts == 0)
                 {
-                    first = first + M("Ð", "\u001F\u008A¿qD") + WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                    first = first + M("Ð", "\u001F\u008A¿qD") + WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                 M("tHjZp*9%v\u0011\t\u0019\u001C\u0012ìîÖøëËÈêßµ", "P¾EË)`\u000B"),
                 0, false) + "\uF401";
                 }
@@ -663,14 +663,14 @@ namespace WelreLio.Client
                         Tags.Count == 0)
                     {
                         first = first + M("2", "¢\u0098)Ó¬ÁÇ") +
-                    WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                    WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                         M("¸\u009C¾mEydj\u000Bb\\w <,>8\u0017", ""), 
                         0, false) + "\uF401";
                     }
                     else
                     {
                         first = first + M("Ò", "5\u008F\u001Bø;\u001F÷") +
-                        WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                        WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                             M("3\u00011\u0013Ïãâì±èÂùÚ¶ª¸²\u00AD²\u0085\u0087\u0092D`|c{W", ""), 
                             0, false) + "\uF401";
                     }
@@ -679,7 +679,7 @@ namespace WelreLio.Client
                 if (_incomplete.Count > 0)
                 {
                     first = first + M("Î", "Gþã\u009Aì@\u0004ç®P") +
-                        WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                        WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                             M("ύ<3J9:3.٫ܦ'˲&+Ҵ*/®t", "\u0094\u008B$ØÂÅÒ3æTÙü"), 
                             new string[]
                             { _batchLimit.ToString(M("\u0095Ò", "õ2\u0012¡å\u0004é")) }) + 

@@ -112,7 +112,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 					}
 					 BrainLogicResponses._____xx_xxx__x__x_xx_x<DateTime> modified =
 						await modifiedTask;
-					if ( ( ( BrainLogicResponses.ResponseBase<BrainLogicResponses._____xx_xxx__x__x_xx_x<DateTime>> ) modified )._xxx_x____xxx_x_x____xx( ) )
+					if ( ( ( BrainLogicResponses.ResponseBase<BrainLogicResponses._____xx_xxx__x__x_xx_x<DateTime>> ) modified ).Failed( ) )
 					{
 						if ( progress != null )
 						{
@@ -166,7 +166,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 						}
 						 BrainLogicResponses._xx___x____x_x__xx___xx download =
 							await downloadTask;
-						if ( ( ( BrainLogicResponses.ResponseBase<BrainLogicResponses._xx___x____x_x__xx___xx> ) download )._xxx_x____xxx_x_x____xx( ) )
+						if ( ( ( BrainLogicResponses.ResponseBase<BrainLogicResponses._xx___x____x_x__xx___xx> ) download ).Failed( ) )
 						{
 							if ( progress != null )
 							{

@@ -161,7 +161,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             }
             // The content check runs after the context is disposed, so a failure here throws after
             // the log entry and records are already saved, and the job is not passed on.
-            if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>)_x___xxxxxx___xxxx_x_xxx._xxx_x____xxx___xx_x_xxx(job._xxx_____xxxxx__xxx_x_)).__x___________x_xxx____x())
+            if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>)_x___xxxxxx___xxxx_x_xxx._xxx_x____xxx___xx_x_xxx(job._xxx_____xxxxx__xxx_x_)).Succeeded())
             {
                 throw new Exception(_x___xx__xx_x___xxxxx__x("ÕåìÊÞ\u0093Þ¤¤ª¢´\u008A\u008CÒ\u0096ml/ToEB\\\u0019&.\"0/", "\rã\u008D\u0012ýr"));
             }

@@ -20,14 +20,14 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
         {
             if (brain.__xx__x_xx___x____xx_xxx != ___x_xx_x___xxx_x__xxxx_._x_x_x___xxxxxxx_x__x_x_.Local)
             {
-                return ResponseBase<__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[] { _____x_x_x_xx______xx_x_ });
+                return ResponseBase<__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[] { _____x_x_x_xx______xx_x_ });
             }
             _xxxxxx_xxx__x_x_xx___x_ collection = _xx__x___xxx_xx___xxxx__(brain.__x_xx_xxxxxx__x__xxxxx_);
             _x_xxx________x_xxxxx_ lookupResult = collection.__x__x_xxx__x_x____xxx(brain.___x__x__xxxx_xx__x____x);
             INativeCoreUtilities nativeUtilities = ___x_xx____x_xx_xx_xx___.__xx___x_xx__x____xxx_x_<INativeCoreUtilities>();
-            if (!lookupResult.__x___________x_xxx____x())
+            if (!lookupResult.Succeeded())
             {
-                return ResponseBase<__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[] { __xxx_______x_____x___xx });
+                return ResponseBase<__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[] { __xxx_______x_____x___xx });
             }
             reportProgress(1);
             _xx__x_xxxxxxxx___x_xx(brain, ___x_xx_x___xxx_x__xxxx_.__x___xxx__x___xx_x__x.Upgrading);
@@ -39,7 +39,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             {
                 _xx__x_xxxxxxxx___x_xx(brain, ___x_xx_x___xxx_x__xxxx_.__x___xxx__x___xx_x__x.Ready);
                 _x_xx_x__xxx_x_xx__x__x.___xxx_____xxxx__x__xxx(new _xx________xx_xxxxxx_xxx(brain.__x_xx_xxxxxx__x__xxxxx_, brain.___x__x__xxxx_xx__x____x, false));
-                return ResponseBase<__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[] { _xxxxxxx_xx___x__x__xx__ });
+                return ResponseBase<__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[] { _xxxxxxx_xx___x__x__xx__ });
             }
             string brainFolder = _xxxxx__x_x_xx_x____x_xx.___xx_x___x_x_xxx__xx_xx(brain);
             reportProgress(5);
@@ -70,7 +70,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                 File.Move(backupPath, databasePath);
                 _xx__x_xxxxxxxx___x_xx(brain, ___x_xx_x___xxx_x__xxxx_.__x___xxx__x___xx_x__x.Ready);
                 _x_xx_x__xxx_x_xx__x__x.___xxx_____xxxx__x__xxx(new _xx________xx_xxxxxx_xxx(brain.__x_xx_xxxxxx__x__xxxxx_, brain.___x__x__xxxx_xx__x____x, false));
-                return ResponseBase<__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[] { __xxx_______x_____x___xx });
+                return ResponseBase<__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[] { __xxx_______x_____x___xx });
             }
             reportProgress(25);
             try
@@ -114,7 +114,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             catch (Exception ex)
             {
                 ___x_xx_xxxx___x____x_.__xx__x_xxxxx_x_xxx__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_x___xx__xx_x___xxxxx__x("JrsMMK\u0016I+k?8\u000B\u0002N\u0014\\àâðöøÃ\u008DÝÕâ½¸²þ\u0091\u0084\u009C\u008Fead7xJ@W_3fo\u0013%\u0007\u000E\u0002\réèà¯¼Ø\u009AÌ", ""), new object[] { ex }), 1387);
-                return ResponseBase<__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[] { __xxx_______x_____x___xx });
+                return ResponseBase<__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[] { __xxx_______x_____x___xx });
             }
             reportProgress(95);
             try
@@ -128,14 +128,14 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             catch (Exception ex)
             {
                 ___x_xx_xxxx___x____x_.__xx__x_xxxxx_x_xxx__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_x___xx__xx_x___xxxxx__x("é×Ô¨®¶ù\u0094\u0088Î\u0096\u0094eeu|\0E\\TU-j6-6\u0002M\u001D\u0015¢äõãÿ\u0085ÈÒÎ\u00A0ª®¥¸ÊË·\u0081bm\u007FbtKE\u0008\u0019;w3", ""), new object[] { ex }), 1401);
-                return ResponseBase<__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[] { __xxx_______x_____x___xx });
+                return ResponseBase<__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[] { __xxx_______x_____x___xx });
             }
             _xx_x____x__xx_x___xxx();
             collection._xx_x___xxx_x__xxxxx__x_(newBrainId);
             reportProgress(100);
-            if (!collection.__x__x_xxx__x_x____xxx(newBrainId).__x___________x_xxx____x())
+            if (!collection.__x__x_xxx__x_x____xxx(newBrainId).Succeeded())
             {
-                return ResponseBase<__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[] { __xxx_______x_____x___xx });
+                return ResponseBase<__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[] { __xxx_______x_____x___xx });
             }
             _xx__x_xxxxxxxx___x_xx(newBrainId, brain.__x_xx_xxxxxx__x__xxxxx_, ___x_xx_x___xxx_x__xxxx_.__x___xxx__x___xx_x__x.Ready);
             _x_xx_x__xxx_x_xx__x__x.___xxx_____xxxx__x__xxx(new _xx________xx_xxxxxx_xxx(brain.__x_xx_xxxxxx__x__xxxxx_, brain.___x__x__xxxx_xx__x____x, false));

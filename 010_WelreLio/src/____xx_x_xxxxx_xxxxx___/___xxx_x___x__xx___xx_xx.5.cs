@@ -219,7 +219,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                 {
                     var accountInfo = ____x_x_x___x____x_x___(accountId);
                     var brainListResult = account._x_xx_____x__xx_____xxx();
-                    if (brainListResult.__x___________x_xxx____x())
+                    if (brainListResult.Succeeded())
                     {
                         var remoteBrains = brainListResult.Data;
                         foreach (var brainInfo in remoteBrains)

@@ -129,7 +129,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
         {
             var result = _xx__x___xxx_xx___xxxx__(location.__x_xx_xxxxxx__x__xxxxx_)
                 .__xx__x_xx_x__xx__xx_(location.___x__x__xxxx_xx__x____x, thoughtId, loadOptions);
-            if (!((ResponseBase<___xxx_xx_x__xxx_____x_>)result).__x___________x_xxx____x())
+            if (!((ResponseBase<___xxx_xx_x__xxx_____x_>)result).Succeeded())
                 return result;
             var pathResolver =
                 _xxxxx__x_x_xx_x____x_xx.___x__x_xxxxx_x____x__(location);
@@ -168,7 +168,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                     {
                         var download = await brain._xx_x_x__x_x_xx_x_xx_xx_
                             ._____xx__xx___________xx(brain.__x_x__x_xx____x_x__x_xx);
-                        if (((ResponseBase<_xx___x____x_x__xx___xx>)download).__x___________x_xxx____x())
+                        if (((ResponseBase<_xx___x____x_x__xx___xx>)download).Succeeded())
                         {
                             download._xxx___xxxx_x_x_x__xxx__.CopyTo(stream);
                         }
@@ -252,7 +252,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             var repository = _xx__x___xxx_xx___xxxx__(ownerId);
 
             if (((ResponseBase<__xxxxx___xxx_xxx_xxx_x_>)repository.__xx_x_xx___xxx_xx_x(brainId, name))
-                .__x___________x_xxx____x())
+                .Succeeded())
             {
                 ____x_____xx__x__xx_();
                 var location =
@@ -265,7 +265,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                 var brainInfo =
                     __x_x_x__x_x____xx_xx___(ownerId, brainId);
                 var settingsResult = repository.___xxxxxx_xx_xx__xxx_xxx(brainId);
-                if (((ResponseBase<_xx____x____xxx_>)settingsResult).__x___________x_xxx____x())
+                if (((ResponseBase<_xx____x____xxx_>)settingsResult).Succeeded())
                 {
                     return new _x__xx_xxx_xxxxxx__xx_(
                         _xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_____xx_x____xxx_x_x.BrainEntity._xxxxx____x___x_x__x_x__(

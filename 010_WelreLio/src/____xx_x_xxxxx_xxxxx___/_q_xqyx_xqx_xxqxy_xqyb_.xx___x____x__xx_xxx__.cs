@@ -431,7 +431,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                     ___xx__xxx____x_____xx_x(
                             __xx_xx_xxxxx___xx_xxx__, attachmentId);
 
-            if (response.__x___________x_xxx____x() && response.Data.Attachments != null && response.Data.Attachments.Count > 0){
+            if (response.Succeeded() && response.Data.Attachments != null && response.Data.Attachments.Count > 0){
                 _x_x____xxxx__xx__xxx_x.__xxx__xxx__x_x_x_xx____(response.Data.Attachments.FirstOrDefault());
             }
             
@@ -443,8 +443,8 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             _x_x____xxxx__xx__xxx_x.__x_x__x_xxx_x__xx_x(thoughtId, out attachments);
             if (attachments == null) {
                 var response = ____x_x___x___xx___x____._xxxx______x___x_x_xxxxx(__xx_xx_xxxxx___xx_xxx__, thoughtId, location);
-                if (response._xxx_x____xxx_x_x____xx()) {
-                    return ResponseBase<_____xx_xxx__x__x_xx_x<List<__xx___xxxx__xx__xxxxxx>>>.____xxxx____x____x__xx_(response.Errors);
+                if (response.Failed()) {
+                    return ResponseBase<_____xx_xxx__x__x_xx_x<List<__xx___xxxx__xx__xxxxxx>>>.CreateError(response.Errors);
                 }
 
                 attachments = response.Data.Attachments;

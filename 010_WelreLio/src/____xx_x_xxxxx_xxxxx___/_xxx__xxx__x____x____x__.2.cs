@@ -69,7 +69,7 @@ public abstract partial class _xxx__xxx__x____x____x__
                         else
                         {
                             _xxx___x___x____x_xx_x__._x_x__xxxxx_xxxxxxx(LogFormat.__xxxxxx_xx__x_xx__xxxx_(_xx__x_xxxxx_x_x_____x_x("wI@N.:*\u001B4\u0017\u0018\u001B\u0017çÉááùÐëÂËÚ²\u008C\u00A0¯\u0083\u008A\u0098\u009A\u009Bhyg;\u0001\u001B\u0010e[68<(\u0008\u0006\u0008V\u001Böäÿ¹ÔÕÏÆÔùê", "*¤òcÅ,ÊF<+\u0089") + path), 874);
-                            if (____x_x___x___xx___x____._x_xx_x______xxx_x__x_x(__xx_xx_xxxxx___xx_xxx__, brainId, sourceType, path, new Guid(fileName), Entities.__x___x__xx_x_xx_xx_xxxx.Deleted).__x___________x_xxx____x())
+                            if (____x_x___x___xx___x____._x_xx_x______xxx_x__x_x(__xx_xx_xxxxx___xx_xxx__, brainId, sourceType, path, new Guid(fileName), Entities.__x___x__xx_x_xx_xx_xxxx.Deleted).Succeeded())
                             {
                                 content = before + Entities.__xx___xxxx__xx__xxxxxx._x___x_x___xx___xxx_x_ + _xx__x_xxxxx_x_x_____x_x("\u0004", "QÇ»VÃ\u009Ap2\u008F\u008A¼8:") + after;
                                 changed = true;
@@ -130,7 +130,7 @@ public abstract partial class _xxx__xxx__x____x____x__
 
         Results.___xxx_xx_x__xxx_____x_ result = ____x_x___x___xx___x____._____x______xxx_____(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx, attachmentId, position);
 
-        if (result.__x___________x_xxx____x() && result.Data.Attachments != null && result.Data.Attachments.Count > 0)
+        if (result.Succeeded() && result.Data.Attachments != null && result.Data.Attachments.Count > 0)
         {
             _x_x____xxxx__xx__xxx_x.__xxx__xxx__x_x_x_xx____(result.Data.Attachments.FirstOrDefault());
         }

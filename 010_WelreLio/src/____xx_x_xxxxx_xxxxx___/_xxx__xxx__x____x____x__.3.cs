@@ -20,13 +20,13 @@ public abstract partial class _xxx__xxx__x____x____x__
         {
             if (_x____x_x___x_x____x_x__ is null || ___xx_xxxxxxxx_xx__x__ is null)
             {
-                return ResponseBase<___xx_xx____xxxx_xx_xxx_>.____xxxx____x____x__xx_(new[] { _xx__x_xxxxx_x_x_____x_x("{^R1,:-@\t\u0001\u0001\\ñïðüæ", "") });
+                return ResponseBase<___xx_xx____xxxx_xx_xxx_>.CreateError(new[] { _xx__x_xxxxx_x_x_____x_x("{^R1,:-@\t\u0001\u0001\\ñïðüæ", "") });
             }
             entityId = ((_xx___x_xxx_______x_x__)___xx_xxxxxxxx_xx__x__).Id;
             entityType = (__xx___xxxx__xx__xxxxxx._____x__x__x_xx__x___x_x)2;
         }
         ___xx_xx____xxxx_xx_xxx_ note = ____x_x___x___xx___x____.___x_xxxx__x_xx_xx____xx(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx, entityId, entityType);
-        if (((ResponseBase<___xx_xx____xxxx_xx_xxx_>)note).__x___________x_xxx____x())
+        if (((ResponseBase<___xx_xx____xxxx_xx_xxx_>)note).Succeeded())
         {
             if (note.NoteType == (____x____xx_xxxxxx____)1 || note.NoteType == (____x____xx_xxxxxx____)2)
             {
@@ -72,7 +72,7 @@ public abstract partial class _xxx__xxx__x____x____x__
     protected _____xx_xxx__x__x_xx_x<List<__xx___xxxx__xx__xxxxxx>> _x__x_x_x___xxxx___xx_x()
     {
         ___xxx_xx_x__xxx_____x_ response = ____x_x___x___xx___x____.__x___xx_xx_x__xxx__x(__xx_xx_xxxxx___xx_xxx__, (__x___x__xx_x_xx_xx_xxxx)1, ___x_____x__x__xxxxx__xx._xx__x_x_x_x_xx___x__xx(____x____xx_xxxxxx____.Resources));
-        if (((ResponseBase<___xxx_xx_x__xxx_____x_>)response)._xxx_x____xxx_x_x____xx())
+        if (((ResponseBase<___xxx_xx_x__xxx_____x_>)response).Failed())
         {
             return ((ResponseBase<___xxx_xx_x__xxx_____x_>)response)._xx__x____x__x___xx___<_____xx_xxx__x__x_xx_x<List<__xx___xxxx__xx__xxxxxx>>>();
         }
@@ -104,7 +104,7 @@ public abstract partial class _xxx__xxx__x____x____x__
     public _xxxx_____xx____xxx _xxxx_x_x__x____x___x__x(string name)
     {
         _x_x____x__xxxxx_xx___x_ response = ____x_x___x___xx___x____._xx_x___x_x_xx___xx_xxx_(__xx_xx_xxxxx___xx_xxx__, name, _xxx____x_xx_x___xx__xx_, _____xxxxxx__xxx____x__);
-        if (((ResponseBase<_x_x____x__xxxxx_xx___x_>)response).__x___________x_xxx____x())
+        if (((ResponseBase<_x_x____x__xxxxx_xx___x_>)response).Succeeded())
         {
             return response.Thought;
         }

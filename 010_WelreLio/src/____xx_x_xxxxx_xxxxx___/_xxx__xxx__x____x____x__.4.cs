@@ -54,7 +54,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 				.Distinct()
 				.ToList();
 			___x__xx__x________xx__x thoughtsResult = __x____x__x___x___xx___(thoughtIds, true);
-			if (!thoughtsResult.__x___________x_xxx____x())
+			if (!thoughtsResult.Succeeded())
 			{
 				return new List<__x_xx_x_xx__x__x__xx___>();
 			}
@@ -153,7 +153,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 		public void ___x_xxx_x_x_x_x__xxxx_x(Guid _xx_____xx_x___x____x_xx, string __x________xxx____x_xxx_)
 		{
 			var files = ____x_x___x___xx___x____.____x___x_x_____xx_x_x_(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx, _xx_____xx_x___x____x_xx, __x________xxx____x_xxx_);
-			if(files.__x___________x_xxx____x())
+			if(files.Succeeded())
 			{
 				if (!string.IsNullOrEmpty(files.String))
 				{
@@ -180,7 +180,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 			if (!_xxxxxx_x__xxxxxxxx_xxx_._x____x_x__x__xx_x_x__x)
 			{
 				___xxx_xx_x__xxx_____x_ result = ____x_x___x___xx___x____.__xx__x_xx_x__xx__xx_(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx, _xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx, __xx___xxxx__xx__xxxxxx._____x__x__x_xx__x___x_x.Brain);
-				if (result.__x___________x_xxx____x())
+				if (result.Succeeded())
 				{
 					return result.Data.Attachments.FirstOrDefault(_____xx__x_xxxx_x_ => _____xx__x_xxxx_x_.Location == _xxxx___x___x_x__xx_xx);
 				}
@@ -236,7 +236,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
 		protected _xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_xxx________x_xxxxx_ _xxxxxxxxxxx_xx_x_x__xx_()
 		{
 			_xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_xxx________x_xxxxx_ result = ____x_x___x___xx___x____.__x__x_xxx__x_x____xxx(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx);
-			if (!result.__x___________x_xxx____x())
+			if (!result.Succeeded())
 			{
 				return _xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_xxx________x_xxxxx_.___xxxxx_xx__xx____x(new List<__x__xxxxx_xx__x__x_x___>());
 			}

@@ -18,7 +18,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
         private WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx._____x__x__x_xx__x___x_x ______xx_x_xx_xxxxxxx_xx(System.Guid _x__xxx_x__xx_x_x_xxxx_x)
         {
             #region 1. If the thought has no information, stub
-            if (!_xx_xxxx_xx__x__x_xx_xx_(_x__xxx_x__xx_x_x_xxxx_x).__x___________x_xxx____x())
+            if (!_xx_xxxx_xx__x__x_xx_xx_(_x__xxx_x__xx_x_x_xxxx_x).Succeeded())
             {
                 return WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx._____x__x__x_xx__x___x_x.Stub;
             }
@@ -43,7 +43,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                     {
                         var knowledge = ______xx_x_xx_xxxxxxx_xx(thoughtId);
                         var notes = _x_xxx_x_x_x_xxxx_x___(thoughtId, knowledge, false, false, false, _xx__x_xxxxx_x_x_____x_x("", ""));
-                        if (notes.__x___________x_xxx____x())
+                        if (notes.Succeeded())
                         {
                             WelreLio.____xx_x_xxxxx_xxxxx___.__xxx____xx_x_____xx___._xxxxx_x_x_x_xx__xx__xxx.___x_x_xxxxxx_xx_xxxxxx(__xx_xx_xxxxx___xx_xxx__, thoughtId, knowledge, notes.Notes);
                         }
@@ -156,7 +156,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                 {
                     _xx_xx_xx_x_x___xxx_xx.___x__xx__xx_xxx___x_xx();
                     previousId = _xx_xx_xx_x_x___xxx_xx._x_x_xxxx_xxx_x_xx__x_xx();
-                    if (previousId.HasValue && !_xx_xxxx_xx__x__x_xx_xx_(previousId.Value).__x___________x_xxx____x())
+                    if (previousId.HasValue && !_xx_xxxx_xx__x__x_xx_xx_(previousId.Value).Succeeded())
                     {
                         continue;
                     }
@@ -174,7 +174,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                 {
                     _xx_xx_xx_x_x___xxx_xx.___x__xx__xx_xxx___x_xx();
                     previousId = _xx_xx_xx_x_x___xxx_xx._x_x_xxxx_xxx_x_xx__x_xx();
-                    if (previousId.HasValue && !_xx_xxxx_xx__x__x_xx_xx_(previousId.Value).__x___________x_xxx____x())
+                    if (previousId.HasValue && !_xx_xxxx_xx__x__x_xx_xx_(previousId.Value).Succeeded())
                     {
                         continue;
                     }
@@ -194,7 +194,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
                 var activeResult = ___xx___xx_x_x__xxx__x(activeThought.Id, true, false);
                 if (!_x_xxx___x_xx__x_x___._x__xxx__x_____xxx______(activeThought.Id)
                     && cache != null
-                    && activeResult.__x___________x_xxx____x()
+                    && activeResult.Succeeded()
                     && !cache._x_x_xx_x__x_____xxx____(activeResult.Data))
                 {
                     _x_xxx___x_xx__x_x___._xxxxxxxxx___xx____x_x_(activeThought.Id, false);

@@ -17,7 +17,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 				item = ____x_x___x___xx___x____._x__x_xx__x____xx__xx_x_(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx, direction);
 			}
 			// Nothing is applied or announced when the fetched batch fails this check.
-			if (!item.__x___________x_xxx____x())
+			if (!item.Succeeded())
 				return;
 			var database = item.Item;
 			var db = ___xx___x__x_xx_x_____x_._x___xx_____x__xx_xx_xx(__xx_xx_xxxxx___xx_xxx__);
@@ -177,7 +177,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 		{
 			// A failed lookup and a lookup with no File-type match both give null.
 			var items = _x_xxxx_x____xxxx_____x(key, __xx___xxxx__xx__xxxxxx._____x__x__x_xx__x___x_x.KeyEqualing, true);
-			if (!items.__x___________x_xxx____x())
+			if (!items.Succeeded())
 				return null;
 			return items.Item.FirstOrDefault(entity => entity.Type == __x___x__xx_xx_xx_xxxx.File);
 		}

@@ -48,7 +48,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 		public bool _____xx_x___x________x(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xxx_x__x__xx_xxxx_x__x entityKind, Guid entityId) {
 			if (entityKind == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xxx_x__x__xx_xxxx_x__x.Link) {
 				WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_xx___x____xx___xxxx_x link = _xxxxxx__xxxx___x__x_xx(entityId, true);
-				if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_xx___x____xx___xxxx_x>)link).__x___________x_xxx____x()) {
+				if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_xx___x____xx___xxxx_x>)link).Succeeded()) {
 					_xxx___x___x____x_xx_x__.____xxxxx___xx__xx_x__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_xx__x_xxxxx_x_x_____x_x("íÔÒ\u0086®¸¬\u009A\u0088\u0099\u009D\u008Fz*ryqHB@\u001B0,$%7\0\u001A\u0016Zíááý½ß\u009BÏ", "3\u0097\u001CÇgK"), new object[] { entityId }), 3335);
 					return false;
 				}
@@ -140,7 +140,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 				return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._____x______x_xx_xx__x__._x__xx_x__xxxxx__xx_x_(linkedThoughtAndLinkAndChildLinks);
 			}
 			WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._____x______x_xx_xx__x__ filteredCalendarEventInfoResponse = ____x_x___x___xx___x____.__x______x_xxx_x____xx(__xx_xx_xxxxx___xx_xxx__, eventId);
-			if (((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._____x______x_xx_xx__x__>)filteredCalendarEventInfoResponse).__x___________x_xxx____x() && filteredCalendarEventInfoResponse.CalendarEvent != null)
+			if (((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._____x______x_xx_xx__x__>)filteredCalendarEventInfoResponse).Succeeded() && filteredCalendarEventInfoResponse.CalendarEvent != null)
 			{
 				_x_x____xxxx__xx__xxx_x.________x__xxx_x___xx__x._xxxxx___xxx_x_x_xx__x_x(filteredCalendarEventInfoResponse.CalendarEvent);
 			}
@@ -173,7 +173,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 			if (!_x_x____xxxx__xx__xxx_x.________x__xxx_x___xx__x._x__xx_x_xx__xx_xx___)
 			{
 				WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_ calendarItemResponse = _xxxxxx_x__xxxxxxxx_xxx_._xxxx_xx_x_xx__xx_x__xx._x____x___x_xxx_xx__x_x(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx);
-				if (((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_>)calendarItemResponse).__x___________x_xxx____x())
+				if (((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_>)calendarItemResponse).Succeeded())
 				{
 					_x_x____xxxx__xx__xxx_x.________x__xxx_x___xx__x.___xxxxx______xx__xxxxx(calendarItemResponse.CalendarEvents);
 				}
@@ -182,7 +182,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 			{
 				DateTime value2 = period.Value + TimeSpan.FromDays(30.0);
 				WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_ calendarItemResponse2 = ____x_x___x___xx___x____.___x_x__x__xxx_x______x_(__xx_xx_xxxxx___xx_xxx__, value.Value, value2);
-				if (((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_>)calendarItemResponse2).__x___________x_xxx____x() && calendarItemResponse2.CalendarEvents != null)
+				if (((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_>)calendarItemResponse2).Succeeded() && calendarItemResponse2.CalendarEvents != null)
 				{
 					_x_x____xxxx__xx__xxx_x.________x__xxx_x___xx__x.__xx__xxx__xxxx__xx__xx(calendarItemResponse2.CalendarEvents, value.Value, value2);
 				}
@@ -192,7 +192,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___ {
 
 		public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_ _x_xxxxxx__xx_xx___x___x(DateTime now) {
 			WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_ calendarItemResponse = ___xx____xxx__x_x__xx___(now - TimeSpan.FromMinutes(40320.0), now + TimeSpan.FromMinutes(40320.0));
-			if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_>)calendarItemResponse).__x___________x_xxx____x())
+			if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_>)calendarItemResponse).Succeeded())
 			{
 				return calendarItemResponse;
 			}

@@ -22,7 +22,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             {
                 return ____x_x___x___xx___x____._x__xx___x__xx___x_xx__(__xx_xx_xxxxx___xx_xxx__, _____x_____x_____xx__xxx);
             }
-            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_([_xx__x_xxxxx_x_x_____x_x("=ôìýõ\u0082ÇÑÚÛå©¾ª\u0095\u0091Î", "6JP®@d4/\u0081")]);
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.CreateError([_xx__x_xxxxx_x_x_____x_x("=ôìýõ\u0082ÇÑÚÛå©¾ª\u0095\u0091Î", "6JP®@d4/\u0081")]);
         }
         /// <summary>Called to change the user ID that this client represents.</summary>
         public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ _xxxx___x_____x__xxx_xxx(Guid __xx_x_xx_x___xx____xx_)
@@ -54,7 +54,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             if (!string.IsNullOrEmpty(strippedName) && WelreLio._xx_x__x__x_x__x_x_xx.__xxxxxxx_xxxx_xxxx_xxx._xxxx_______xx___x_xx_x_(strippedName, false))
             {
                 WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_ attachReply = _x_xx______x___xx__xx_(__x__xx_____x__x_x__(WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____xxxxxx____x___x__x_.Thought, [strippedName]), __xxxx__x_x_xx_x__xx_x._x_______xxxxxx__xx__x_x, _x_x______x__xxxx_ == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_.Thought, false, [strippedName]);
-                if (attachReply._xxx_x____xxx_x_x____xx())
+                if (attachReply.Failed())
                 {
                     reply.Errors.AddRange(attachReply.Errors);
                 }
@@ -94,7 +94,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
             {
                 reply = ____x_x___x___xx___x____.__x_xxx_x__x__xx___xx_xx(_xxxxxx_x__xxxxxxxx_xxx_.__x_x__x_xx____x_x__x_xx, _x___x_xx_x___x_x_xx_x__, _x_x______x__xxxx_, _x___xxxxx__x___xxx__xx_, _xx_____xx_x___x_xx_x___, _xxx__xxxxx___x_xx_x___x, _xx_x_xx_x_xx_xxx_x_xx_x, _xx___x_x___x___xx___);
             }
-            if (!reply._xxx_x____xxx_x_x____xx())
+            if (!reply.Failed())
             {
                 if (_xxxx_____xx____xxxx && reply.Thoughts.Any())
                 {
@@ -184,9 +184,9 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___
         public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ _x_x_xxxxxxxx___x_xxxx_x(Guid _____xx_x__xx__x__x____, Guid _xxxx_xxx_xx___xxxx_x___)
         {
             WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_x_x____xxx____xx__x_ graphReply = ___xx___xx_x_x__xxx__x(_____xx_x__xx__x__x____, false, false);
-            if (!graphReply.__x___________x_xxx____x())
+            if (!graphReply.Succeeded())
             {
-                return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_((List<string>)null);
+                return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.CreateError((List<string>)null);
             }
             List<Guid> relatedIds = graphReply.Data.__xx_x__xxx___xxx_x____x.Select(thought => thought.Id).Where(id => id != _xxxx_xxx_xx___xxxx_x___).ToList();
             List<Guid> linkIds = graphReply.Data.__x_x___xx__xx_xx____xx.Where(link => relatedIds.Contains(link.ThoughtIdA) && link.ThoughtIdB == _____xx_x__xx__x__x____).Select(link => link.Id).ToList();

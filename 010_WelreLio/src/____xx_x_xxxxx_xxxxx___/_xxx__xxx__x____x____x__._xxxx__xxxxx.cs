@@ -117,7 +117,7 @@ public abstract partial class _xxx__xxx__x____x____x__
     public _xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx GetLatestAttachment(Guid thoughtId, _____x__x__x_xx__x___x_x entryType)
     {
         _____xx_xxx__x__x_xx_x<List<_xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx>> result = _x_xxxx_x____xxxx_____x(thoughtId, entryType, true);
-        if (result.__x___________x_xxx____x())
+        if (result.Succeeded())
         {
             List<_xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx> attachments = result.Item.FindAll((_xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx attachment) => attachment._xx__x____x__xxxxx__xx_).OrderByDescending((_xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__xx___xxxx__xx__xxxxxx attachment) => attachment.ModificationDateTime).ToList();
             if (attachments.Count > 0)
@@ -142,7 +142,7 @@ public abstract partial class _xxx__xxx__x____x____x__
             }
 
             ___xx_xx____xxxx_xx_xxx_ content = _x_xxx_x_x_x_xxxx_x___(thoughtId, entryType, create: false, onlyPartial: false, refresh, _xx__x_xxxxx_x_x_____x_x("ÑÉÙÑÈ", "kD±>Èt$Û¾"));
-            if (content.__x___________x_xxx____x() && content.Notes != "")
+            if (content.Succeeded() && content.Notes != "")
             {
                 _xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____x____xx_xxxxxx____ noteType = content.NoteType;
                 if (noteType == _xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.____x____xx_xxxxxx____.TextileNormal)
@@ -191,7 +191,7 @@ public abstract partial class _xxx__xxx__x____x____x__
     public _xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx___xx_xxxxxxxxxx_ GetEntry(Guid entryId)
     {
         _____xx_xxx__x__x_xx_x<_xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx___xx_xxxxxxxxxx_> result = ____x_x___x___xx___x____._xxxx_x____x____xx_x_xx(__xx_xx_xxxxx___xx_xxx__, entryId);
-        if (!result.__x___________x_xxx____x())
+        if (!result.Succeeded())
         {
             return null;
         }

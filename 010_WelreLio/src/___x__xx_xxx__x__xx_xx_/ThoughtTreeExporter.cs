@@ -135,7 +135,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
 		public string GetOutline(bool includeDetails)
 		{
 			var outline = new System.Text.StringBuilder();
-			var newLine = _______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ ? Unscramble("õ\n", "\0") : Unscramble("\u0092", "¼®Äh%\u008C³\u0094");
+			var newLine = _______x_xx__xx_x.IsMac ? Unscramble("õ\n", "\0") : Unscramble("\u0092", "¼®Äh%\u008C³\u0094");
 			foreach (var node in _nodes)
 			{
 				var depth = node.Path.Count;

@@ -57,7 +57,7 @@ namespace WelreLio.___x__xx_xxx__x__xx_xx_
             var root = ___x___x_xx__xxxxxxxxx_._x_xxx_x_x___x__x_x_xxxx();
             string relativeToRoot;
             string warning = null;
-            if (_______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__)
+            if (_______x_xx__xx_x.IsMac)
             {
                 var separatorCount = root.ToCharArray().Count(character => character == '\\');
                 var start = 0;

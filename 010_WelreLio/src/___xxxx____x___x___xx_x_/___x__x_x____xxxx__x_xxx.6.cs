@@ -160,7 +160,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                 pending.RemoveAt(0);
                 if (path.StartsWith(__xxxx___x_x_x_x_x__x_x_("Dir:", "Gd\u0092±ÀóÑ"), StringComparison.InvariantCultureIgnoreCase)) {
                     path = path.Substring(7);
-                    if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__) {
+                    if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows) {
                         if (path.StartsWith(__xxxx___x_x_x_x_x__x_x_("{", "¦-b\u001Es"),
                                 StringComparison.InvariantCultureIgnoreCase)) {
                             path = path.Substring(1);

@@ -132,7 +132,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x {
 
 		public string _x_xx_xxx__x_xxxx__x___(bool _xxxxx_x_xx__xx_x___x___) {
 			StringBuilder builder = new StringBuilder();
-			string lineEnd = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x ? DecodeString("\u0011)", "\u000CÛÊiä\u009E«\u000C") : DecodeString("¡", "Cð«Ëëz\u0005¡");
+			string lineEnd = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows ? DecodeString("\u0011)", "\u000CÛÊiä\u009E«\u000C") : DecodeString("¡", "Cð«Ëëz\u0005¡");
 			foreach (TreeEntry entry in _entries) {
 				int depth = entry.Lineage.Count;
 				for (int i = 0; i < depth - 1; i++) {

@@ -181,7 +181,7 @@ public partial class _xxxx_x__x_xx___x_xx____
 			___xxxx_xx_xxx__x__xx_x_.___x_x_xxx_x_xx__xx___x(source);
 			___xxxx_xx_xxx__x__xx_x_._________xxx_xxxxxxx(thoughtId);
 		}
-		if (!___x__x______x_____xx___._____x___x_x_x_xx___xx__ && !___x_x__x______x_xx_x._x_xxx____xx____x_x_x_xx)
+		if (!___x__x______x_____xx___._____x___x_x_x_xx___xx__ && !___x_x__x______x_xx_x.IsMobile)
 		{
 			_x__xx_xxx__xxxx__xx__(thoughtId, _xx____xxx_x___x______x.____x__x_xx_x____xxx_x__.Thought);
 		}

@@ -227,7 +227,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
             {
                 Uri failedUri = new Uri(request.__x_xx_xxx_xxx_______x);
                 T failedResult = new T();
-                failedResult.Errors.Add(Translator.__x__xxx_x_xxxxxx(
+                failedResult.Errors.Add(Translator.GetText(
                     Decode(
                         "BsnWJU\\" +
                         "n\u0004! 0\u0007$\u001E\u000C<" +
@@ -334,7 +334,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
                     result.Errors =
                         new System.Collections.Generic.List<string>
                         {
-                            Translator.__x__xxx_x_xxxxxx(
+                            Translator.GetText(
                                 Decode(
                                     "\u0095´º¸Ì¬\u0082\u0085\u0091t#@rOLt^X#)!?\u000F\u000B\n",
                                     "À´\rDJë`Å+òrO¿O\u0089"), 0, false)
@@ -345,7 +345,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
                     result.Errors =
                         new System.Collections.Generic.List<string>
                         {
-                            Translator.__x__xxx_x_xxxxxx(
+                            Translator.GetText(
                                 Decode(
                                                       ""+""+ "«yim;YQX^J\u0011" +
                                                       "\u0012$" +

@@ -95,7 +95,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
             RefreshActiveThought();
             if (_x____xx__x_xx____xx___)
             {
-                ___xxx______xx__xx__xx_x notice = ___xxx______xx__xx__xx_x.___xxxxx_____xx____xxx(Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("", "8¡k÷¢\u009Aq\u0007'¾f."), 0, false), ___x_x__x_x_xxxx__x__xx, ___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.Information, __xx____x_xxxx__x_xxx___.None);
+                ___xxx______xx__xx__xx_x notice = ___xxx______xx__xx__xx_x.___xxxxx_____xx____xxx(Translator.GetText(_xx__xxxx_x_xxx_x_x_("", "8¡k÷¢\u009Aq\u0007'¾f."), 0, false), ___x_x__x_x_xxxx__x__xx, ___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.Information, __xx____x_xxxx__x_xxx___.None);
                 __xx__x___xxx___xxxxx___.__xxxxxx____x__x____x_(notice);
             }
         }

@@ -59,7 +59,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
 		{
 			if (!___xx________x__xx_xxxxx(WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_._x___x_xx_x_xxxxx_x_xx__.___x_xxxxxxxx_x_x___x_x, thoughtId))
 			{
-				__xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("ïÛØ¬¨©û\u009D\u0080\u0089\u0094\u008BsCk{uFN\u001FlV2!1", "(\u0091!ÐE"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("", "Xò\n¸\u008Fv\u001A6"), 0, false));
+				__xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xx__xxxx_x_xxx_x_x_("ïÛØ¬¨©û\u009D\u0080\u0089\u0094\u008BsCk{uFN\u001FlV2!1", "(\u0091!ÐE"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xx__xxxx_x_xxx_x_x_("", "Xò\n¸\u008Fv\u001A6"), 0, false));
 				return false;
 			}
 			return true;
@@ -83,13 +83,13 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
 				}
 				if (list.Count < __x_x_xxx___xx___x_xxxx_.____xxxx__x__xx__xxx____.Count)
 				{
-					if (__xx__x___xxx___xxxxx___.____xx_xxx_x___x_xx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("?ëèüøù\u008BíÐÙ¤»¼\u0092¸\u008A\u0082\u0097\u009D/\\fbqA", ""), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("", "%¿~w³ÓzBè` ã§\u0091\u000B"), 0, false), new string[] { WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("bRZAS-d\u001E\u0013", ">D0mÞKyk"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("GygnNF\u0001u\\*(75", ""), 0, false) }) == WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("", "Ï\u00ADçaBsÑ"), 0, false))
+					if (__xx__x___xxx___xxxxx___.____xx_xxx_x___x_xx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xx__xxxx_x_xxx_x_x_("?ëèüøù\u008BíÐÙ¤»¼\u0092¸\u008A\u0082\u0097\u009D/\\fbqA", ""), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xx__xxxx_x_xxx_x_x_("", "%¿~w³ÓzBè` ã§\u0091\u000B"), 0, false), new string[] { WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xx__xxxx_x_xxx_x_x_("bRZAS-d\u001E\u0013", ">D0mÞKyk"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xx__xxxx_x_xxx_x_x_("GygnNF\u0001u\\*(75", ""), 0, false) }) == WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xx__xxxx_x_xxx_x_x_("", "Ï\u00ADçaBsÑ"), 0, false))
 					{
 						__x_x_xxx___xx___x_xxxx_._xxx_xxx_xx___x__xxx__xx(list, true, true);
 					}
 					return false;
 				}
-				__xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("", "×I`ÕoU§"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("Ìæ÷ñËÌ\u009Cø£¤«¦¯§\u008F\u009F\u0091ec TpOyTTZ%91?6\u0001\u001F\u0002\u0019íøà", ""), 0, false));
+				__xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xx__xxxx_x_xxx_x_x_("", "×I`ÕoU§"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xx__xxxx_x_xxx_x_x_("Ìæ÷ñËÌ\u009Cø£¤«¦¯§\u008F\u009F\u0091ec TpOyTTZ%91?6\u0001\u001F\u0002\u0019íøà", ""), 0, false));
 				return false;
 			}
 			if (list.Count == 0)

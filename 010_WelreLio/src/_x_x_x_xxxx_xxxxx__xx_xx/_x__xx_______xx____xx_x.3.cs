@@ -15,8 +15,8 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx {
     public partial class _x__xx_______xx____xx_x {
         public StringResult __xx__x__x_x_x__xxx_x_x(Attachment attachment, ConflictOption conflictOption) {
             if (!System.IO.File.Exists(attachment.Location) && !System.IO.Directory.Exists(attachment.Location)) {
-                __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Strings.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("", ""), 0, false), Strings.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("ö§º£¶¹\u0080Â²\u008Evhs\u007Fs@BG\u0014\u0002)!82\u0010$\u0002\u001CîÊçæïÊÄÖþÖª¨", "\u0088\u008BFa@#ré\u0094¦_Ç;#"), 1, false));
-                return StringResultFactory.__xx__x___x_xx_xxxx_x__(new string[]{ Strings.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("\u0088¦©\u008D\u009BÞ±\u0097jhZtVo_BP!", "ÆÄ*\u0018ÉÝf=¤\u0085"), 0, false) });
+                __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Strings.GetText(_xx__xxxx_x_xxx_x_x_("", ""), 0, false), Strings.GetText(_xx__xxxx_x_xxx_x_x_("ö§º£¶¹\u0080Â²\u008Evhs\u007Fs@BG\u0014\u0002)!82\u0010$\u0002\u001CîÊçæïÊÄÖþÖª¨", "\u0088\u008BFa@#ré\u0094¦_Ç;#"), 1, false));
+                return StringResultFactory.__xx__x___x_xx_xxxx_x__(new string[]{ Strings.GetText(_xx__xxxx_x_xxx_x_x_("\u0088¦©\u008D\u009BÞ±\u0097jhZtVo_BP!", "ÆÄ*\u0018ÉÝf=¤\u0085"), 0, false) });
             }
             string location, validationError, fileName;
             BoxListResult boxes;
@@ -46,11 +46,11 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx {
                 return (box.___xxx___xx_xxxxxx__xx_ == AttachmentType.File || box.___xxx___xx_xxxxxx__xx_ == AttachmentType.ChatFile) && box.____xx___x_xx_x__xx_xx_.ToLower() == attachment.Name.ToLower();
             });
             if (existingBox != null) {
-                string title = Strings.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("ÇãðôðÁ\u0083òÒ®¬\u0095¯·\u0096\u0098°\u0095lo|~}Q\u0002gS5$*", "M¥¸×Ná@7\\ó\u0088\u0003Èð\r\u0005N-"), 0, false);
-                string message = Strings.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("¼ifbz{\rlXTZ\u00035=(\u0016*\u001F\u0019\u0018éåðî\u008FüÊÎÉ", "ø\u0001Å9\u007FZjt"), new string[]{ attachment.Name });
-                string replaceOption = Strings.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("z,-?5\u0006F)\u001F\u0011áÎêðÓÓíÚÒ¥¦¸»«È¿\u0091\u008Bokr}", "?è\u009Ew\u0006yb\t"), 0, false);
-                string cancelOption = Strings.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("ìÆ×Ñ«¬ü\u009F\u0089\u008B\u008B°\u0084mxfZOIHYU >\u007F\u000B+\t\u001D", "É3\u0013\u0098Sæö¯A"), 0, false);
-                string overwriteOption = Strings.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("\u0094¾¿\u0089\u0083\u0094ÔD`|r[]E@N\u0002'!01\r\u0008\u0006WËâëåÞÌÞÙ", "\u0082£ÃæíS÷{"), 0, false);
+                string title = Strings.GetText(_xx__xxxx_x_xxx_x_x_("ÇãðôðÁ\u0083òÒ®¬\u0095¯·\u0096\u0098°\u0095lo|~}Q\u0002gS5$*", "M¥¸×Ná@7\\ó\u0088\u0003Èð\r\u0005N-"), 0, false);
+                string message = Strings.GetText(_xx__xxxx_x_xxx_x_x_("¼ifbz{\rlXTZ\u00035=(\u0016*\u001F\u0019\u0018éåðî\u008FüÊÎÉ", "ø\u0001Å9\u007FZjt"), new string[]{ attachment.Name });
+                string replaceOption = Strings.GetText(_xx__xxxx_x_xxx_x_x_("z,-?5\u0006F)\u001F\u0011áÎêðÓÓíÚÒ¥¦¸»«È¿\u0091\u008Bokr}", "?è\u009Ew\u0006yb\t"), 0, false);
+                string cancelOption = Strings.GetText(_xx__xxxx_x_xxx_x_x_("ìÆ×Ñ«¬ü\u009F\u0089\u008B\u008B°\u0084mxfZOIHYU >\u007F\u000B+\t\u001D", "É3\u0013\u0098Sæö¯A"), 0, false);
+                string overwriteOption = Strings.GetText(_xx__xxxx_x_xxx_x_x_("\u0094¾¿\u0089\u0083\u0094ÔD`|r[]E@N\u0002'!01\r\u0008\u0006WËâëåÞÌÞÙ", "\u0082£ÃæíS÷{"), 0, false);
                 string choice = __xx__x___xxx___xxxxx___.____xx_xxx_x___x_xx_xx__(title, message, new string[]{ cancelOption, overwriteOption, replaceOption });
                 if (choice == replaceOption) {
                     ApiResult removeResult = _xxxxxxxx_x__x__xxxxxxx(existingBox._xxxx_____x__x__x__x___, true);
@@ -75,7 +75,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx {
                             ___x__x_xx_xx__xx__xxxx(attachment.SourceId, attachment.SourceType);
                         }
                     } else if (copyResult.__xx_xx_xx__x___x_____x_()) {
-                        __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Strings.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("", ""), 0, false), copyResult.Errors[0], new string[]{ Strings.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("ZjRY[Ul\u0006\u001B", "³ä?@\u001F\u007FIä¹f^Ù"), 0, false) });
+                        __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Strings.GetText(_xx__xxxx_x_xxx_x_x_("", ""), 0, false), copyResult.Errors[0], new string[]{ Strings.GetText(_xx__xxxx_x_xxx_x_x_("ZjRY[Ul\u0006\u001B", "³ä?@\u001F\u007FIä¹f^Ù"), 0, false) });
                     }
                 } else {
                     return StringResultFactory.__xx__x___x_xx_xxxx_x__(new string[]{ string.Format(_xx__xxxx_x_xxx_x_x_("\u0084º\u00AD\u0083\u0085\u0099\u0093Þgy`zAA]RP1l'#\u0011\rO\rMù", "¤²¼¹«"), attachment.Type) });
@@ -92,7 +92,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx {
             foreach (Attachment attachment in attachments) {
                 bool isValid = true;
                 if (!System.IO.File.Exists(attachment.Location) && !System.IO.Directory.Exists(attachment.Location)) {
-                    result.Errors.AddRange(IntResultFactory.__xx__x___x_xx_xxxx_x__(new string[]{ Strings.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_(" \u001E\u0001\u0015ó¦ÉÿñÁåÝÍ\u0086¨»»¸", "ÑÍ¼\tðeB"), 0, false) }).Errors);
+                    result.Errors.AddRange(IntResultFactory.__xx__x___x_xx_xxxx_x__(new string[]{ Strings.GetText(_xx__xxxx_x_xxx_x_x_(" \u001E\u0001\u0015ó¦ÉÿñÁåÝÍ\u0086¨»»¸", "ÑÍ¼\tðeB"), 0, false) }).Errors);
                     isValid = false;
                 }
                 if (conflictOption == ConflictOption.ApplyExsisting) {
@@ -129,7 +129,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx {
             using (_xx_x_xx__x_xxx__x__xxx_.__xxxx____xxx__xx_x__x_(null)) {
                 ApiResult backupResult = ___x_____xxx__x_x______.___x_xx__x_x_xxxxxxx_x_x(_x_xx______xx_x_x_xxxx_, ids, names, locations, conflictOption, false, progress);
                 if (backupResult.__xx_xx_xx__x___x_____x_()) {
-                    result.Errors.AddRange(IntResultFactory.__xx__x___x_xx_xxxx_x__(new string[]{ string.Format(Strings.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("wK2(<{\t\r\u000F\t\u0008\u001AåùñÿçÛÂØÌ", "i\u001Dp;Ê'\u0080ÉS."), 0, false), backupResult.Errors[0]) }).Errors);
+                    result.Errors.AddRange(IntResultFactory.__xx__x___x_xx_xxxx_x__(new string[]{ string.Format(Strings.GetText(_xx__xxxx_x_xxx_x_x_("wK2(<{\t\r\u000F\t\u0008\u001AåùñÿçÛÂØÌ", "i\u001Dp;Ê'\u0080ÉS."), 0, false), backupResult.Errors[0]) }).Errors);
                 }
             }
             return result;
@@ -171,13 +171,13 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx {
                     foreach (string item in tooLong) {
                         list.Append(item.Substring(prefixLength) + _xx__xxxx_x_xxx_x_x_("º", ""));
                     }
-                    error = Strings.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("", ""), 0, new string[]{ maxLength.ToString() }) + _xx__xxxx_x_xxx_x_x_("\u0019\u0010", "\u000BÒEïõtq\u000B|Ê \u0087\\*") + list.ToString();
+                    error = Strings.GetText(_xx__xxxx_x_xxx_x_x_("", ""), 0, new string[]{ maxLength.ToString() }) + _xx__xxxx_x_xxx_x_x_("\u0019\u0010", "\u000BÒEïõtq\u000B|Ê \u0087\\*") + list.ToString();
                     return false;
                 }
             } else {
                 string fileName = System.IO.Path.GetFileName(path);
                 if (fileName.Length > maxLength) {
-                    error = Strings.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("çÛÂØÌë\u008Aº¶\u0084®\u0080\u009A\u0099`~]{LM\\sE'.7=-\u0006\u0016", "Ä\u0089\u0005OFÈ"), 0, new string[]{ maxLength.ToString() }) + _xx__xxxx_x_xxx_x_x_("'>", "«FKï½¤ðh\u0086") + fileName;
+                    error = Strings.GetText(_xx__xxxx_x_xxx_x_x_("çÛÂØÌë\u008Aº¶\u0084®\u0080\u009A\u0099`~]{LM\\sE'.7=-\u0006\u0016", "Ä\u0089\u0005OFÈ"), 0, new string[]{ maxLength.ToString() }) + _xx__xxxx_x_xxx_x_x_("'>", "«FKï½¤ðh\u0086") + fileName;
                     return false;
                 }
             }

@@ -34,11 +34,11 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
 
                 if (File.Exists(destinationPath) || Directory.Exists(destinationPath))
                 {
-                    var localTitle     = Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("þ¨©£¹ºÊ\u00AD\u009B\u0095dMw\u007FnPh]W&+'6(M>\u0018\u000C\u0013ã", "ýh;\u0019ÔP¦GNß"), 0, false);
-                    var localMessage   = Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("´\u009E\u009Fjbs5d@\\R{=% .\"\u0007\u0001\u0010\u0011íèæ·ôÂÖÁ", "¿]«(ß"), new[] {source.Name});
-                    var localReplace   = Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("sW$ <=O.\u0006\u001A\u0018ÁóûêÔäÁÛÚ¯£²¬ñ´\u0088\u0084\u0097bit", ""), 0, false);
-                    var localSkip      = Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("£\u0087\u0094\u0090kl<_IKKpD*9%\u001B0\u0008\u000B\u0018\u0012áý¾ÄêÊÜ", "\u0013%ÔÚð{ôðZ'ß('"), 0, false);
-                    var localKeepBoth  = Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("", ""), 0, false);
+                    var localTitle     = Translator.GetText(_xx__xxxx_x_xxx_x_x_("þ¨©£¹ºÊ\u00AD\u009B\u0095dMw\u007FnPh]W&+'6(M>\u0018\u000C\u0013ã", "ýh;\u0019ÔP¦GNß"), 0, false);
+                    var localMessage   = Translator.GetText(_xx__xxxx_x_xxx_x_x_("´\u009E\u009Fjbs5d@\\R{=% .\"\u0007\u0001\u0010\u0011íèæ·ôÂÖÁ", "¿]«(ß"), new[] {source.Name});
+                    var localReplace   = Translator.GetText(_xx__xxxx_x_xxx_x_x_("sW$ <=O.\u0006\u001A\u0018ÁóûêÔäÁÛÚ¯£²¬ñ´\u0088\u0084\u0097bit", ""), 0, false);
+                    var localSkip      = Translator.GetText(_xx__xxxx_x_xxx_x_x_("£\u0087\u0094\u0090kl<_IKKpD*9%\u001B0\u0008\u000B\u0018\u0012áý¾ÄêÊÜ", "\u0013%ÔÚð{ôðZ'ß('"), 0, false);
+                    var localKeepBoth  = Translator.GetText(_xx__xxxx_x_xxx_x_x_("", ""), 0, false);
                     var localAction    = __xx__x___xxx___xxxxx___.____xx_xxx_x___x_xx_xx__(localTitle, localMessage, new[] {localSkip, localKeepBoth, localReplace});
                     if (localAction == localReplace)
                     {
@@ -129,12 +129,12 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
 
                 if (File.Exists(destFilePath) || Directory.Exists(destFilePath))
                 {
-                    var destTitle       = Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("êÜÝ¯¥¶ö\u0099\u008F\u0081\u0091¾{cbl\\ICRW+*$y\n\u000C\u0018\u001F\u001F",
+                    var destTitle       = Translator.GetText(_xx__xxxx_x_xxx_x_x_("êÜÝ¯¥¶ö\u0099\u008F\u0081\u0091¾{cbl\\ICRW+*$y\n\u000C\u0018\u001F\u001F",
                         "Æbï\u0095YC\u0097"), 0, false);
-                    var destMessage     = Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("", ""), new[] {sourceFile.Name});
-                    var destReplaceExt  = Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("À©²£³ £æôòÌñÛ¿ÞÏÕâÜðàã", "yrc\u008B"), 0, false);
-                    var destCancelExt   = Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("ôÞß©£´ô§\u0081\u0083\u0093¸}e`nbGAPQ-(&w3\u000C\u0007\u0005", "\u001BÉ\u0083÷\u009Fï"), 0, false);
-                    var destCopyExt     = Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_(";ïìøôÅ\u0087öÞÒ\u00A0\u0089«³\u0092\u009C¬\u0099\u0093c`zyU\u0006dSX4\t=-\u0008", "\u0083¼bÜ!»Ù"), 0, false);
+                    var destMessage     = Translator.GetText(_xx__xxxx_x_xxx_x_x_("", ""), new[] {sourceFile.Name});
+                    var destReplaceExt  = Translator.GetText(_xx__xxxx_x_xxx_x_x_("À©²£³ £æôòÌñÛ¿ÞÏÕâÜðàã", "yrc\u008B"), 0, false);
+                    var destCancelExt   = Translator.GetText(_xx__xxxx_x_xxx_x_x_("ôÞß©£´ô§\u0081\u0083\u0093¸}e`nbGAPQ-(&w3\u000C\u0007\u0005", "\u001BÉ\u0083÷\u009Fï"), 0, false);
+                    var destCopyExt     = Translator.GetText(_xx__xxxx_x_xxx_x_x_(";ïìøôÅ\u0087öÞÒ\u00A0\u0089«³\u0092\u009C¬\u0099\u0093c`zyU\u0006dSX4\t=-\u0008", "\u0083¼bÜ!»Ù"), 0, false);
                     var destAction      = __xx__x___xxx___xxxxx___.____xx_xxx_x___x_xx_xx__(destTitle, destMessage, new[] {destCancelExt, destCopyExt, destReplaceExt});
 
                     if (destAction == destReplaceExt)
@@ -190,7 +190,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
                             new[]
                             {
                                 string.Format(
-                                    Translator.__x__xxx_x_xxxxxx(
+                                    Translator.GetText(
                                         _xx__xxxx_x_xxx_x_x_("\u0091©\u0090\u0086\u0082Ù«hhlkGJDRZ\0>!5\u0013", ""), 0, false),
                                     localCopyOperation.Errors[0])
                             }).Errors);

@@ -27,7 +27,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
         WelreLio._x__x__xx_______xxxxx__x._x_x_______xx___xxxx__xx._xxx_xx_x_x_x____xx_x__ result = ___x_____xxx__x_x______.____x_x___xx__x___x_____(_xxx___x__x___xxxxxxxx_x.___xxxxx______x_xx__xxx_, attachment, true, __x___x_x_xxxx___x_xx__.XFile, (Stream) stream, tempPath);
         if (result._x_x___xxxxx__xxxx___x__())
         {
-          __xx__x___xxx___xxxxx___.__xxxxxx____x__x____x_(___xxx______xx__xx__xx_x._xxx________x_x_xx_xxx(Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("\u001E6*\u000E\u001A\u001BX.åý÷ÚÏÉÈÜÎ®«¥±°\u0088", "Bht-Ê¡\u000EKyüä"), 0, false), _x_xx______xx_x_x_xxxx_, _xxx___x__x___xxxxxxxx_x._xxxx___x__x___xx_x, ___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.FileAdded, __xx____x_xxxx__x_xxx___.None));
+          __xx__x___xxx___xxxxx___.__xxxxxx____x__x____x_(___xxx______xx__xx__xx_x._xxx________x_x_xx_xxx(Translator.GetText(_xx__xxxx_x_xxx_x_x_("\u001E6*\u000E\u001A\u001BX.åý÷ÚÏÉÈÜÎ®«¥±°\u0088", "Bht-Ê¡\u000EKyüä"), 0, false), _x_xx______xx_x_x_xxxx_, _xxx___x__x___xxxxxxxx_x._xxxx___x__x___xx_x, ___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.FileAdded, __xx____x_xxxx__x_xxx___.None));
           string location = _x_x_xx_x_xx____________.___x___x______xx_x_x.___x_x_x__xxxxxx__x__xxx(result.Data.Attachments[0]);
           return new ___xx_x___x_x_xx_xx_x_x(result.Data.Attachments[0], location);
         }

@@ -26,8 +26,8 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx {
 
                     , false, false).Item.Count() > 0) {
                     __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(
-                        WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("", "°*¢_JA\u000FÔI"), 0, false),
-                        WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("", "¥+ô4ì+\u0095o\u0014Q$"), 0, false));
+                        WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xx__xxxx_x_xxx_x_x_("", "°*¢_JA\u000FÔI"), 0, false),
+                        WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xx__xxxx_x_xxx_x_x_("", "¥+ô4ì+\u0095o\u0014Q$"), 0, false));
                     return WelreLio._x__x__xx_______xxxxx__x._x_x_______xx___xxxx__xx.__x__x_x_x___x__xx_x_xx_<WelreLio._x__x__xx_______xxxxx__x._x_x_______xx___xxxx__xx._xxx_xx_x_x_x____xx_x__>.__xx__x___x_xx_xxxx_x__(
                         new string[] { _xx__xxxx_x_xxx_x_x_("ÊúöÄ\u0088ÎÂÉ¥¨º´\u0085\u0089\u009A\u0086Üeyw9DN]T^//5", ",ú\"C5Ç\u0082á®ç") });
                 }

@@ -149,18 +149,18 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
                 if (alternateWording)
                 {
                     if (status == __xx__xxxxxxxxxxxxx_____.InUse)
-                        __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("gTKL'*1u#\u001D\u0004\u0016\u001DíáöôÕ\u0086âÙË¡\u008D»µ\u0085®\u0080º\u0089pI`xII", ""), 1, false), string.Format(Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("üÖ¹ÎÑæ×ÖÏÕñ½õä÷íôæçô×ÍÀè¶ )(Yh⇮¥¨®¥", ""), 0, false), (object) fileName));
+                        __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Translator.GetText(_xx__xxxx_x_xxx_x_x_("gTKL'*1u#\u001D\u0004\u0016\u001DíáöôÕ\u0086âÙË¡\u008D»µ\u0085®\u0080º\u0089pI`xII", ""), 1, false), string.Format(Translator.GetText(_xx__xxxx_x_xxx_x_x_("üÖ¹ÎÑæ×ÖÏÕñ½õä÷íôæçô×ÍÀè¶ )(Yh⇮¥¨®¥", ""), 0, false), (object) fileName));
                     else if (status == __xx__xxxxxxxxxxxxx_____.AccessDenied)
-                        __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("çÔËÌ§ª±õ£\u009D\u0084\u0096\u009Dn`quV\u0007}XH \n:6\u0004!\u00019\u0008ðÉàøÉÉ", "\u0003p¨\u008Ev"), 1, false), string.Format(Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("o\\T5-!\"\u000B\r\u000E\u0005WÒâïñÓÍÆÈþÖª¨", "÷í\u000C:í\u0080"), 0, false), (object) fileName));
+                        __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Translator.GetText(_xx__xxxx_x_xxx_x_x_("çÔËÌ§ª±õ£\u009D\u0084\u0096\u009Dn`quV\u0007}XH \n:6\u0004!\u00019\u0008ðÉàøÉÉ", "\u0003p¨\u008Ev"), 1, false), string.Format(Translator.GetText(_xx__xxxx_x_xxx_x_x_("o\\T5-!\"\u000B\r\u000E\u0005WÒâïñÓÍÆÈþÖª¨", "÷í\u000C:í\u0080"), 0, false), (object) fileName));
                     else
-                        __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("¨\u0089\u0080\u0089cnu9_QXRY)%*8)J&\u001D\u000FåÁçùùêÄþÍË\u0084¿µ²\u008C", "%«{\u0099ïÁëTFT"), 1, false), string.Format(Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("àÅßÌÚ¨¹\u0082²\u0087\u009EÞ¢\u0090mc{lLoY[[\u001682.\u0004", ""), 0, false), (object) fileName));
+                        __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Translator.GetText(_xx__xxxx_x_xxx_x_x_("¨\u0089\u0080\u0089cnu9_QXRY)%*8)J&\u001D\u000FåÁçùùêÄþÍË\u0084¿µ²\u008C", "%«{\u0099ïÁëTFT"), 1, false), string.Format(Translator.GetText(_xx__xxxx_x_xxx_x_x_("àÅßÌÚ¨¹\u0082²\u0087\u009EÞ¢\u0090mc{lLoY[[\u001682.\u0004", ""), 0, false), (object) fileName));
                 }
                 else if (status == __xx__xxxxxxxxxxxxx_____.InUse)
-                    __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("UmrNvnªÊÅÈ ÄÛ×ÅÈ", "^]\u0085\u0083"), 1, false), string.Format(Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("F½éÙÿÏÇóË½Ï¬æÚ»±¼¬ÆÍÉËîíÜäÞàÈÝĤàâǬÏÍ", "lúLª¿ÑOë\u0092\u0097"), 0, false), (object) fileName));
+                    __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Translator.GetText(_xx__xxxx_x_xxx_x_x_("UmrNvnªÊÅÈ ÄÛ×ÅÈ", "^]\u0085\u0083"), 1, false), string.Format(Translator.GetText(_xx__xxxx_x_xxx_x_x_("F½éÙÿÏÇóË½Ï¬æÚ»±¼¬ÆÍÉËîíÜäÞàÈÝĤàâǬÏÍ", "lúLª¿ÑOë\u0092\u0097"), 0, false), (object) fileName));
                 else if (status == __xx__xxxxxxxxxxxxx_____.AccessDenied)
-                    __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("ðÕ¯¼ª¸©²\u0082\u0097\u008E/LjzxPN", "þ¥ù\u0015÷ç:"), 1, false), string.Format(Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("aF^C[+8\u00053\u0004\u001FA$\u0018åïÝ÷ÌÞèÜÐ¦", "ù°û{^HÐ"), 0, false), (object) fileName));
+                    __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Translator.GetText(_xx__xxxx_x_xxx_x_x_("ðÕ¯¼ª¸©²\u0082\u0097\u008E/LjzxPN", "þ¥ù\u0015÷ç:"), 1, false), string.Format(Translator.GetText(_xx__xxxx_x_xxx_x_x_("aF^C[+8\u00053\u0004\u001FA$\u0018åïÝ÷ÌÞèÜÐ¦", "ù°û{^HÐ"), 0, false), (object) fileName));
                 else
-                    __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("\r:2\u0017\u000F\u001F\u000C)ïèãµæÌÜÒÊ\u00A0", "\u008Bá½#ì\u001BÂCß¥A"), 1, false), string.Format(Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("áÆÞÃÛ«¸\u0085³\u0084\u009FÁ£\u0093nb|mOnFZX\u0017?3-\u0005", "4\u0099áòÝ\u000CµÙ_"), 0, false), (object) fileName));
+                    __xx__x___xxx___xxxxx___._xxx_x_xxxxx_x_xxxx_xx__(Translator.GetText(_xx__xxxx_x_xxx_x_x_("\r:2\u0017\u000F\u001F\u000C)ïèãµæÌÜÒÊ\u00A0", "\u008Bá½#ì\u001BÂCß¥A"), 1, false), string.Format(Translator.GetText(_xx__xxxx_x_xxx_x_x_("áÆÞÃÛ«¸\u0085³\u0084\u009FÁ£\u0093nb|mOnFZX\u0017?3-\u0005", "4\u0099áòÝ\u000CµÙ_"), 0, false), (object) fileName));
             }
 
             return status;

@@ -45,7 +45,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
                     string str = _xx_xx__x_x_x_x__x_x____(link.ThoughtIdA) == null ? link.ThoughtIdA.ToString() : _xx_xx__x_x_x_x__x_x____(link.ThoughtIdA).Thought.____x______x___xx____x__;
                     string str2 = _xx_xx__x_x_x_x__x_x____(link.ThoughtIdB) == null ? link.ThoughtIdB.ToString() : _xx_xx__x_x_x_x__x_x____(link.ThoughtIdB).Thought.____x______x___xx____x__;
 
-                    text = Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("öÓ\u00AD¾´¶«°\u0084\u0091\u008C-FxvthB@^\u0006,66+\t\u0018'\u0013õäê", "£qy'æÀ\u0092ÙÎ"), new string[]
+                    text = Translator.GetText(_xx__xxxx_x_xxx_x_x_("öÓ\u00AD¾´¶«°\u0084\u0091\u008C-FxvthB@^\u0006,66+\t\u0018'\u0013õäê", "£qy'æÀ\u0092ÙÎ"), new string[]
 					{
 						str,
 						str2
@@ -75,7 +75,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
                     string str = _xx_xx__x_x_x_x__x_x____(link.ThoughtIdA) == null ? link.ThoughtIdA.ToString() : _xx_xx__x_x_x_x__x_x____(link.ThoughtIdA).Thought.____x______x___xx____x__;
                     string str2 = _xx_xx__x_x_x_x__x_x____(link.ThoughtIdB) == null ? link.ThoughtIdB.ToString() : _xx_xx__x_x_x_x__x_x____(link.ThoughtIdB).Thought.____x______x___xx____x__;
 
-                    text = Translator.__x__xxx_x_xxxxxx(_xx__xxxx_x_xxx_x_x_("öÓ\u00AD¾´¶«°\u0084\u0091\u008C-FxvthB@^\u0006,66+\t\u0018'\u0013õäê", "£qy'æÀ\u0092ÙÎ"), new string[]
+                    text = Translator.GetText(_xx__xxxx_x_xxx_x_x_("öÓ\u00AD¾´¶«°\u0084\u0091\u008C-FxvthB@^\u0006,66+\t\u0018'\u0013õäê", "£qy'æÀ\u0092ÙÎ"), new string[]
                     {
 						str,
 						str2
@@ -98,7 +98,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
             string text2 = _xx_xx__x_x_x_x__x_x____(link.ThoughtIdB) == null ? link.ThoughtIdB.ToString() : _xx_xx__x_x_x_x__x_x____(link.ThoughtIdB).Thought.____x______x___xx____x__;
 
             string format = _xx__xxxx_x_xxx_x_x_("ÙÎÆÛÓÓ°\u009D»¼\u0097É¢\u009C\u0092oE}mEcKS]6&%\u000C6\u0012\u0001\u0011", "9\u0091øÖ]ãl[\u0097G\u0010\u0094ø6ÜÚt¡");
-            return Translator.__x__xxx_x_xxxxxx(format, new string[]
+            return Translator.GetText(format, new string[]
 			{
 				text,
 				text2

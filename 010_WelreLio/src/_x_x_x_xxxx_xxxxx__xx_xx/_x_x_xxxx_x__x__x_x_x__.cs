@@ -219,7 +219,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
                         var sb = new StringBuilder();
                         var rootPath = (_xx_xx_x__xxxx__x__x_xxx._xxxxxxx______xx___xx_());
                         int index = 0;
-                        var separator = Translator.__x__xxx_x_xxxxxx(__x_x____x__x_x_x_x_x_x_("", "\u0083\u001BxÏ!#\rsÏ\u0083O-G"), 1, false);
+                        var separator = Translator.GetText(__x_x____x__x_x_x_x_x_x_("", "\u0083\u001BxÏ!#\rsÏ\u0083O-G"), 1, false);
                         foreach (var pair in conflict.__x__xx_xx___x__xx_____)
                         {
                             var otherIndex = conflict._xx_x_______xxx__x_x_x_x[index];
@@ -237,8 +237,8 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
                             ___x__x__xx___x_xx__xx_.__xxx__x____x_xxx_xx_x__(__x_x____x__x_x_x_x_x_x_("", "U#æ\u000Fa§C3ó\u001A¶") + $"{sb}", Array.Empty<object>()),
                             194);
                         _x___xxx_xx___xx_x___x__._xxx_x_xxxxx_x_xxxx_xx__(
-                            Translator.__x__xxx_x_xxxxxx(__x_x____x__x_x_x_x_x_x_("[W^\\Ho\r=$2\u0016?\u001B\rìâ", "3È\u0006\u001Cæô"), 0, false),
-                            Translator.__x__xxx_x_xxxxxx(__x_x____x__x_x_x_x_x_x_("", "½/\u0014r_óJ\u009F´Ñ!ú4º¢\u007F"), sb.ToString()));
+                            Translator.GetText(__x_x____x__x_x_x_x_x_x_("[W^\\Ho\r=$2\u0016?\u001B\rìâ", "3È\u0006\u001Cæô"), 0, false),
+                            Translator.GetText(__x_x____x__x_x_x_x_x_x_("", "½/\u0014r_óJ\u009F´Ñ!ú4º¢\u007F"), sb.ToString()));
                         return false;
                     }
                     catch (Exception ex)
@@ -247,8 +247,8 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx
                             ___x__x__xx___x_xx__xx_.__xxx__x____x_xxx_xx_x__(__x_x____x__x_x_x_x_x_x_("ª\u009CÙdplsmPB]W`0/&|\0\u000B\u0004\u001F\u0017ò\u00ADãóËÅÕ\u0097Ê·µº´\u0086È\u009B\u0099Ýwi`nNZJ\u0016P!?3y\u0004\u0006\u001A\u0014R£", "ã]³öj¤9") + $"{ex}",
                                 Array.Empty<object>()), 202);
                         _x___xxx_xx___xx_x___x__._xxx_x_xxxxx_x_xxxx_xx__(
-                            Translator.__x__xxx_x_xxxxxx(__x_x____x__x_x_x_x_x_x_("\u000B'.\u000C\u0018_=\rôâæÏËÝÜÒ", "bñ\u0015äúLÖ"), 0, false),
-                            Translator.__x__xxx_x_xxxxxx(__x_x____x__x_x_x_x_x_x_("òÌ·£¡ô¤\u009A\u009D\u0099\u008FQ~jsOO{Yo!8&6\u0012\u0002#\u0010\u0008âÎðìþ", "j²¸á¡FÏâ"),
+                            Translator.GetText(__x_x____x__x_x_x_x_x_x_("\u000B'.\u000C\u0018_=\rôâæÏËÝÜÒ", "bñ\u0015äúLÖ"), 0, false),
+                            Translator.GetText(__x_x____x__x_x_x_x_x_x_("òÌ·£¡ô¤\u009A\u009D\u0099\u008FQ~jsOO{Yo!8&6\u0012\u0002#\u0010\u0008âÎðìþ", "j²¸á¡FÏâ"),
                                 ex.Message));
                         return false;
                     }

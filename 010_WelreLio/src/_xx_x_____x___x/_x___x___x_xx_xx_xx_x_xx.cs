@@ -123,7 +123,7 @@ namespace WelreLio._xx_x_____x___x {
 		}
 		public string _x_x_xx_xxxx__xxx_x__x_x(bool includeDetails) {
 			StringBuilder stringBuilder = new StringBuilder();
-			string lineEnd = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_ ? Decode("³Ï", "ù\u0014}3tH") : Decode("\u0084", "");
+			string lineEnd = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows ? Decode("³Ï", "ù\u0014}3tH") : Decode("\u0084", "");
 			foreach(_x___x___x_xx_xx_xx_x_xx.TreeNode node in _nodes) {
 				int depth = node.Path.Count;
 				for(int i = 0; i < depth - 1; i++) {

@@ -218,7 +218,7 @@ namespace WelreLio._xx_x_____x___x
                 if (path.StartsWith(___xxx_xxx____xxxxx____("^V*(ntM", "\u009Baû?8ûP4"), StringComparison.InvariantCultureIgnoreCase))
                 {
                     path = path.Substring(7);
-                    if (____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+                    if (____x__xxxxxxx__xxxx_.IsWindows)
                     {
                         if (path.StartsWith(___xxx_xxx____xxxxx____("\u000C", "\u00916kï\u001AÒF\u000Cý\u00A0³×\u0080"), StringComparison.InvariantCultureIgnoreCase))
                         {

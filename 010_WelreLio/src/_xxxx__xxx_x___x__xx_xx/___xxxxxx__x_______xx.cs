@@ -70,7 +70,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                 if (!exchangeData._x__x__x_x____x__xx__x__)
                 {
                     var failure = ServiceResultBase<____x__x__x__xx_xx____>
-                        ._xxxxxx_x___x__xxxx__xx(new[] {
+                        .CreateError(new[] {
                             DecodeString("`K_VP2m'\"\u000C\nJW", "Óé:+nå\u0019") + exchangeData.__xx_x_x_x_xxx_x_xxx___ });
                     failure
                         .___xx_x__x__xxx_xx_xx_xx =
@@ -137,7 +137,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                         request._x_xxx___xxx___xxx_x___);
 
                 if (!requestResult
-                    .__xxx__xxx_xx_x___xx___())
+                    .Succeeded())
                 {
                     return requestResult
                         ._xxxxx_x_xx___xx_x____<____x__x__x__xx_xx____>();
@@ -397,10 +397,10 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                     pageResult = clientRepresentative.__xx_______x_xxxx_x(
                         brain._x__x__xxxxxxxxxx_x, offset);
 
-                    if (!pageResult.__xxx__xxx_xx_x___xx___())
+                    if (!pageResult.Succeeded())
                     {
                         return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<_xx_xx__xx__x_xxxxxxxxx_>>
-                            ._xxxxxx_x___x__xxxx__xx(new[] {
+                            .CreateError(new[] {
                                 _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
                                     DecodeString("\u008D\u009C\u0082\u0090ÔG{bxl\u000BjRS--+\u000226\u000E\u0006\u000BéâøðÏÚÄÒèÐ¯£\u00A0¨", "\u00ADQ\u001CÃ×\r"),
                                     new[] { pageResult.Errors.FirstOrDefault() }) });
@@ -455,7 +455,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                 if (windowOpenDateTime.HasValue == false)
                 {
                     return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<_xx_xx__xx__x_xxxxxxxxx_>>
-                        ._xxxxxx_x___x__xxxx__xx(new[] {
+                        .CreateError(new[] {
                             _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(
                                 DecodeString("", "è*ZwV\u0087V«"), 0, false) });
                 }

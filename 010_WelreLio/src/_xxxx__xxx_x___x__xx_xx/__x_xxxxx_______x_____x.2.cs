@@ -117,7 +117,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 				}
 				connection.__xxxx_xx_____xx__x__x();
 			}
-			if (!this._xx___x_x_x_xxx__xxxxxx._xx___x_x____x___xx_x_(job._____xx__x__x_x___xx_x__).__xxx__xxx_xx_x___xx___())
+			if (!this._xx___x_x_x_xxx__xxxxxx._xx___x_x____x___xx_x_(job._____xx__x__x_x___xx_x__).Succeeded())
 			{
 				throw new Exception(this.__x___x__xx__x____xx_xxx("", "Y-ÚG"));
 			}

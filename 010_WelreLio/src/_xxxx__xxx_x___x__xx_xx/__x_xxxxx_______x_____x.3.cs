@@ -13,14 +13,14 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 		{
 			if (databaseInfo._xxx__xx___x__xxxx_x != WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x_xxx__xxx_xxx__xxxxxx_.ClientCopyDatabasePrepartion)
 			{
-				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx._xxxxxx_x___x__xxxx__xx(new string[] { __x__x__xx_x_x_x__xxxxx_ });
+				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx.CreateError(new string[] { __x__x__xx_x_x_x__xxxxx_ });
 			}
 			WelreLio._xxxx__xxx_x___x__xx_xx.__xxxxx_x_x_x__x____xxxx.___x_x_xxx__x_xxx___xx__ database = __xx____xxx_x__xxxx_xx_x(databaseInfo._x_x_x____xxx___xx__x__x);
 			WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxxxx_x_xx_x_xx__xx_ brainResult = database.___xxxx_x___x_____xxx_x(databaseInfo._x__x__xxxxxxxxxx_x);
 			WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities nativeCoreUtilities = _____xx_x__xxxx_xx__xx_._x_xx_x_x_x_____xx______<WelreLio._x_xxx__xx_xxx___.INativeCoreUtilities>();
-			if (!brainResult.__xxx__xxx_xx_x___xx___())
+			if (!brainResult.Succeeded())
 			{
-				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx._xxxxxx_x___x__xxxx__xx(new string[] { _______x___x_x_x________ });
+				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx.CreateError(new string[] { _______x___x_x_x________ });
 			}
 			reportProgress.Invoke(1);
 			_x_x__xxx______xxx__xx__(databaseInfo, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x_xxxx__xxx___x_xxx_x_.BackupPerpartion);
@@ -32,7 +32,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 			{
 				_x_x__xxx______xxx__xx__(databaseInfo, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x_xxxx__xxx___x_xxx_x_.Ready);
 				WelreLio._x_xxx__xx_xxx___.__xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new WelreLio._x_xxx__xx_xxx___.BusMessageEventArgs(databaseInfo._x_x_x____xxx___xx__x__x, databaseInfo._x__x__xxxxxxxxxx_x, false));
-				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx._xxxxxx_x___x__xxxx__xx(new string[] { _xxx____xx_x____xxx_x_ });
+				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx.CreateError(new string[] { _xxx____xx_x____xxx_x_ });
 			}
 			string brainsFolder = ____x___xx____xxx__xx__._xx__x___xx_x_xx_xxx_x__(databaseInfo);
 			reportProgress.Invoke(5);
@@ -63,7 +63,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 				File.Move(backupFilePath, metaFilePath);
 				_x_x__xxx______xxx__xx__(databaseInfo, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x_xxxx__xxx___x_xxx_x_.Ready);
 				WelreLio._x_xxx__xx_xxx___.__xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new WelreLio._x_xxx__xx_xxx___.BusMessageEventArgs(databaseInfo._x_x_x____xxx___xx__x__x, databaseInfo._x__x__xxxxxxxxxx_x, false));
-				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx._xxxxxx_x___x__xxxx__xx(new string[] { _______x___x_x_x________ });
+				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx.CreateError(new string[] { _______x___x_x_x________ });
 			}
 			reportProgress.Invoke(25);
 			try
@@ -109,7 +109,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 			catch (Exception ex2)
 			{
 				____x__x______x_xxx_xxxx._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(__x___x__xx__x____xx_xxx("ØÄÅßß¥è»¹ý\u0089\u008A\u0099\u009C!i/uuEEU\\`. u(\u000B\u000FQ\u000C\u0017éøóóÖ\u0089ÖØÒ¡©¡ôÁ\u00AD\u0097\u0095\u0098uxzuO\u0012\u000FM\r9", ""), new object[1] { ex2 }), 1387);
-				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx._xxxxxx_x___x__xxxx__xx(new string[] { _______x___x_x_x________ });
+				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx.CreateError(new string[] { _______x___x_x_x________ });
 			}
 			reportProgress.Invoke(95);
 			try
@@ -123,14 +123,14 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 			catch (Exception ex3)
 			{
 				____x__x______x_xxx_xxxx._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(__x___x__xx__x____xx_xxx("", "\u000F@\u000BBýé\u000FJHºÄÂ"), new object[1] { ex3 }), 1401);
-				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx._xxxxxx_x___x__xxxx__xx(new string[] { _______x___x_x_x________ });
+				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx.CreateError(new string[] { _______x___x_x_x________ });
 			}
 			___xx__xx_xxx_xx_xx__x_x();
 			database.__xxxxx__x_xx_x_xx_xx_(newBrainId);
 			reportProgress.Invoke(100);
-			if (!database.___xxxx_x___x_____xxx_x(newBrainId).__xxx__xxx_xx_x___xx___())
+			if (!database.___xxxx_x___x_____xxx_x(newBrainId).Succeeded())
 			{
-				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx._xxxxxx_x___x__xxxx__xx(new string[] { _______x___x_x_x________ });
+				return WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx.CreateError(new string[] { _______x___x_x_x________ });
 			}
 			_x_x__xxx______xxx__xx__(newBrainId, databaseInfo._x_x_x____xxx___xx__x__x, WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x_xxxx__xxx___x_xxx_x_.Ready);
 			WelreLio._x_xxx__xx_xxx___.__xx__xxx__xxxxxxxxxxxx_._x_xx_xxxx___x_____xx__(new WelreLio._x_xxx__xx_xxx___.BusMessageEventArgs(databaseInfo._x_x_x____xxx___xx__x__x, databaseInfo._x__x__xxxxxxxxxx_x, false));

@@ -149,7 +149,7 @@ public partial class __x_xxxxx_______x_____x : IClientLogic
     public _xx_xx_______xx___xx_x__ __xxx______x_x_xx(__x_x___x_xx__xxx__x_ token, Guid id, _x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_ kind, string filePath)
     {
         _xx_xx_______xx___xx_x__ result = __xx____xxx_x__xxxx_xx_x(token._x_x_x____xxx___xx__x__x).__xx___xxxxxxx___x_x__x_(token._x__x__xxxxxxxxxx_x, id, kind);
-        if (!result.__xxx__xxx_xx_x___xx___())
+        if (!result.Succeeded())
         {
             return result;
         }
@@ -186,7 +186,7 @@ public partial class __x_xxxxx_______x_____x : IClientLogic
                 else
                 {
                     ___x__xxx_x__xxx_xx__xx result = await context.____xxx__x_x__xxx_x_xx_._x_xxx_x_x___x_x_______(context._x__x___x___x____xxxx___);
-                    if (result.__xxx__xxx_xx_x___xx___())
+                    if (result.Succeeded())
                     {
                         result._xx_x_xxx__xx____xxxxxx_.CopyTo(stream);
                     }
@@ -272,7 +272,7 @@ public partial class __x_xxxxx_______x_____x : IClientLogic
 
         ___x_x_xxx__x_xxx___xx__ service = __xx____xxx_x__xxxx_xx_x(ownerId);
 
-        if (service.__x_x__xx_xxxxxxx_x__xx_(brainId, name).__xxx__xxx_xx_x___xx___())
+        if (service.__x_x__xx_xxxxxxx_x__xx_(brainId, name).Succeeded())
         {
             __xxx_x_xxx_xxx__x_x____();
 
@@ -288,7 +288,7 @@ public partial class __x_xxxxx_______x_____x : IClientLogic
 
             _x_x_xxx___xxxxxxxxxxx settingsResult = service.__x_xx_x_x__x__x__x___(brainId);
 
-            if (settingsResult.__xxx__xxx_xx_x___xx___())
+            if (settingsResult.Succeeded())
             {
                 return new __xxx_x___x___xxx______(__x__x_xxxxx_x__x__x_xx._xxx__xx____xxx_xxx_xxx_._xxx___xx_xx__xx_____x__(brainId, settingsResult.BrainSettings), ownerId, service, null, token, resolver, ___x__xxx_x__x_xxx___._x___xx__x_x____x__x_x, true, cachePath, brainInfo, true);
             }

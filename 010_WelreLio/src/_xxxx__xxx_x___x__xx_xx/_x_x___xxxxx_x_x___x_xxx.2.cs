@@ -141,7 +141,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
         {
             var attachments = ___xx__xxxxxxxxxx___x_x_(ownerId, attachmentType, true);
 
-            if (attachments.__xxx__xxx_xx_x___xx___())
+            if (attachments.Succeeded())
             {
                 var candidates = attachments.Item.FindAll(attachment => attachment.__x__xxx_______x_____xx_)
                     .OrderByDescending(attachment => attachment.ModificationDateTime)
@@ -167,7 +167,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 
                 var notesResult = _xx_xxx_x_xxxx__x_x_x_(ownerId, attachmentType,
                     false, false, includeAll, __xx__xxx__xxxxx__xx_x_("&\0\u0002\u0018÷", "ôÄÀí"));
-                if (notesResult.__xxx__xxx_xx_x___xx___() && notesResult.Notes != "")
+                if (notesResult.Succeeded() && notesResult.Notes != "")
                 {
                     var noteType = notesResult.NoteType;
                     if (noteType == _x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxx_____xxx_xxx_x_x___.__xx____x_x_x_xxx_x_xx)
@@ -223,7 +223,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
             var recordResult = _x_x___xx__x__xx___xxxxx.__xxxxxx__xx_xxx_x_x__x_(__xx_xxxx__xxxx_x__xxx_,
                 recordId);
 
-            if (!recordResult.__xxx__xxx_xx_x___xx___())
+            if (!recordResult.Succeeded())
                 return null;
 
             return recordResult.Item;

@@ -34,7 +34,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx {
       var entities = new Dictionary<Guid, ISearchableEntity>();
       var ids = results.Where(result => result.__x_____x__xx____xxxx_ == _xxx_x_x_xxx_xxxxxxxx_x_.____x__x_x__x___x_x_xx_x.Entity && !result._xx___x__xx___x_xx__xx__).Select(result => result._xxx_x_x_xxx__x__x_x_x).Distinct().ToList();
       var thoughtsResult = _x_xx_x_______x___xx_x_(ids, true);
-      if (!thoughtsResult.__xxx__xxx_xx_x___xx___()) {
+      if (!thoughtsResult.Succeeded()) {
         return new List<____x______xxx___x__x__>();
       }
       foreach (_xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_ thought in thoughtsResult.Thoughts) {
@@ -109,7 +109,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx {
 
     public void _x____xxxx_xxxxx_xxx__x(Guid itemId, string text) {
       var result = _x_x___xx__x__xx___xxxxx._xx_xxx_x_xxxxxx_______x(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, itemId, text);
-      if (result.__xxx__xxx_xx_x___xx___()) {
+      if (result.Succeeded()) {
         if (!string.IsNullOrEmpty(result.String)) {
           _x_x__xxxx___x_____xxx_x.___x___x_xxxx_x_xxx_x_.___xx______xxxx_x_x_x(result.String);
         }
@@ -130,7 +130,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx {
     protected _xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ __xxx_x_____x___xxx__(string location) {
       if (!_x_xxx_x__x_x_xxx__x____.___xx__x__x_x_x_xx___xx_) {
         var attachmentsResult = _x_x___xx__x__xx___xxxxx.__xx___xxxxxxx___x_x__x_(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, _x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___, _xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_._xx_x_xx_xxxxx_x___x_x__);
-        if (attachmentsResult.__xxx__xxx_xx_x___xx___()) {
+        if (attachmentsResult.Succeeded()) {
           return attachmentsResult.Data.Attachments.FirstOrDefault(attachment => attachment.Location == location);
         }
       }
@@ -174,7 +174,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx {
 
     protected _x_xxx__xx_xxx___.ServiceResults._x_xxxxx_x_xx_x_xx__xx_ _x__x____xxx_x_x__xx___x() {
       var result = _x_x___xx__x__xx___xxxxx.___xxxx_x___x_____xxx_x(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___);
-      if (result.__xxx__xxx_xx_x___xx___()) {
+      if (result.Succeeded()) {
         return result;
       }
       return _x_xxx__xx_xxx___.ServiceResults._x_xxxxx_x_xx_x_xx__xx_.__xx_____xxx__x_x_xx_x__(new List<_x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x__xxx____xx________xx_>());

@@ -220,7 +220,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
             if (attachment != null)
                 return attachment;
             _xx_xx_______xx___xx_x__ result = _x_x___xx__x__xx___xxxxx._x_xxx_x___x__xxxxxx___(__xx_xxxx__xxxx_x__xxx_, attachmentId);
-            if (result.__xxx__xxx_xx_x___xx___() && result.Data.Attachments != null && result.Data.Attachments.Count > 0)
+            if (result.Succeeded() && result.Data.Attachments != null && result.Data.Attachments.Count > 0)
             {
                 ___x_x_xx__x___x_______x.__xxx_xx_x_x__xx_x__x__x(result.Data.Attachments.FirstOrDefault());
             }
@@ -237,7 +237,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                 _xx_xx_______xx___xx_x__ result = _x_x___xx__x__xx___xxxxx._xx_____xxxx__xx__x__x(__xx_xxxx__xxxx_x__xxx_, itemId, attachmentType);
                 if (result.__x_x__x_xxxx__xxxx_____())
                 {
-                    return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<List<_x___x___x_xxxx__xxxx__>>>._xxxxxx_x___x__xxxx__xx(result.Errors);
+                    return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<List<_x___x___x_xxxx__xxxx__>>>.CreateError(result.Errors);
                 }
                 attachments = result.Data.Attachments;
 

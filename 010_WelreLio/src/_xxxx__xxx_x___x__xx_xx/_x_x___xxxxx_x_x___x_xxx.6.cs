@@ -19,7 +19,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx {
             System.Text.RegularExpressions.Regex invalidPattern = new System.Text.RegularExpressions.Regex(__xx__xxx__xxxxx__xx_x_("\u0008\u0006%F($ºÛÒ±", "xí·81\u00A0·n"));
             if (invalidPattern.IsMatch(location)) {
                 ___xx_xxx___xxxxxxxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("ëÅÌÞ¥¥¹¾\u008C\u009DÞ¥\u0091iy[}f[YA[\u00048';\u0002\0\n\u0012", ""), 0, false), _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("Hdc\u007FFD^_/<a\u00042\u000B\u001F=\u001FÄõçãùâÞÅÙÜ®¨°", "ã~K[\u001DÛwËßÉq\u0008óO\u0005"), 1, false), new string[] { _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("ðÌ´³¡»ò¬¡", ""), 0, false) });
-                return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[] { __xx__xxx__xxxxx__xx_x_("MtrMEE\u0018^2958\nI\u0004\u001F\u001B¥þüõÕ\u0088ËßÏ¡¨¦¶\u0092\u009EÎ\u009A\u009A$j2qAUJ\u0015X1#'=", "") });
+                return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>.CreateError(new string[] { __xx__xxx__xxxxx__xx_x_("MtrMEE\u0018^2958\nI\u0004\u001F\u001B¥þüõÕ\u0088ËßÏ¡¨¦¶\u0092\u009EÎ\u009A\u009A$j2qAUJ\u0015X1#'=", "") });
             }
             ServiceResults._xx____x_x__x_xxxx____xx result = _x_x___xx__x__xx___xxxxx.__xx_xxxxxxxxxxxxx__x__x(__xx_xxxx__xxxx_x__xxx_, attachmentType, sourceId, name, location, messageLevel, firstFlag, secondFlag, origin);
 
@@ -36,7 +36,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx {
                     ___xx_xxx___xxxxxxxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("", ""), 0, false), _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("", "\u0090Ýôüôº\u000B\u00A0K^¬Üi¥Ò|$þ\u001A9"), 1, new string[] { name }), new string[] { _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("NfnUGA\u0018r\u000F", "§Ï6^ÙAÞ¤ywJ"), 0, false) });
                 else
                     ___xx_xxx___xxxxxxxxx__._x_x_x_xx_x__xxxxxxxx_xx(_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("\u0099\u009B\u0083\u0082\u008CiiiThWKRPR## u7\u001B\u001C6\nñíðòÄÌûÙé¬¤§¾\u0088\u0093", ""), 0, false), _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("\u0094\u00A0¶\u0095\u0099\u009D\u0095dKel~EEY^,=~\u0002,\t-\u0007\u000EàëçóùðÄæÑ¯²©½¨", "§\u0016z\u0099\u00A0/{í"), 1, new string[] { location }), new string[] { _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("bRZAS-d\u001E\u0013", ""), 0, false) });
-                return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[] { __xx__xxx__xxxxx__xx_x_("", "{ß¨¡y\u001C{#\u008C") });
+                return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>.CreateError(new string[] { __xx__xxx__xxxxx__xx_x_("", "{ß¨¡y\u001C{#\u008C") });
             }
             if (result.Data.___x_x_x_xx______xxx___x) {
                 string choice = null;
@@ -67,7 +67,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx {
 
                 if (choice == _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("îÊÐ³³§»»¢\u009E\u0085\u0099cocprW\u0004p\\[", "³£iêVjÚ6"), 0, false)) {
                     ServiceResults._xx_xx_______xx___xx_x__ openResult = _x_x___xx__x__xx___xxxxx._____x___x___xx___x_xx(__xx_xxxx__xxxx_x__xxx_, result.Data.___x__x_x___xx______xx_);
-                    if (((ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>)openResult).__xxx__xxx_xx_x___xx___() && _xxxxx______x___xxxxxx._xx___x__xx_x__x_xxx_xx)
+                    if (((ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>)openResult).Succeeded() && _xxxxx______x___xxxxxx._xx___x__xx_x__x_xxx_xx)
                         _xxxx____xxxxx_xx_xxxxx(openResult.Data.Attachments.FirstOrDefault().SourceId, true, null);
                     return openResult;
                 }
@@ -83,7 +83,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx {
                         _x_x__xxxx___x_____xxx_x._x____xxxx__xx__x__xxx_(target);
                         _xxxx____xxxxx_xx_xxxxx(link.ThoughtIdA, true, target);
                     }
-                    ServiceResults._xx_xx_______xx___xx_x__ navigated = ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[] { __xx__xxx__xxxxx__xx_x_("", "") });
+                    ServiceResults._xx_xx_______xx___xx_x__ navigated = ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>.CreateError(new string[] { __xx__xxx__xxxxx__xx_x_("", "") });
                     navigated.Data = new ServiceResults._xxxxx_x_xxxx_xx_x_x__xx();
                     navigated.Data.DidNavigate = true;
                     return navigated;
@@ -91,13 +91,13 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx {
                 if (choice == _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(__xx__xxx__xxxxx__xx_x_("gQYDJ,\"4\u001B\u0015\u001C\u000E\u0015\u0015éîüí\u008EõËÅÐ¢©´", ""), 0, false)) {
                     ____x__x___x_x___xx_x_(result, location, attachmentType);
                     ServiceResults._xx_xx_______xx___xx_x__ addResult = _x_x___xx__x__xx___xxxxx._____x___x___xx___x_xx(__xx_xxxx__xxxx_x__xxx_, result.Data.___x__x_x___xx______xx_);
-                    if (((ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>)addResult).__xxx__xxx_xx_x___xx___() && _xxxxx______x___xxxxxx._xx___x__xx_x__x_xxx_xx)
+                    if (((ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>)addResult).Succeeded() && _xxxxx______x___xxxxxx._xx___x__xx_x__x_xxx_xx)
                         _xxxx____xxxxx_xx_xxxxx(addResult.Data.Attachments.FirstOrDefault().SourceId, true, null);
                     return addResult;
                 }
-                return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[] { __xx__xxx__xxxxx__xx_x_("ÒîÕÉÌÞÐ¡¥¦ù\u0081\u008B\u009C\u0090\u009D`r2|XN]AOc#?x=\u0014\u000C\u001D\u0015¬©Åäû×\u008C×ß¢¤¦¸¸\u0080Ë\u0086\u0096!ikr", "l£\u009DåK³Î\u0094¥7") });
+                return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>.CreateError(new string[] { __xx__xxx__xxxxx__xx_x_("ÒîÕÉÌÞÐ¡¥¦ù\u0081\u008B\u009C\u0090\u009D`r2|XN]AOc#?x=\u0014\u000C\u001D\u0015¬©Åäû×\u008C×ß¢¤¦¸¸\u0080Ë\u0086\u0096!ikr", "l£\u009DåK³Î\u0094¥7") });
             }
-            return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(((ServiceResults.ServiceResultBase<ServiceResults._xx____x_x__x_xxxx____xx>)result).Errors);
+            return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>.CreateError(((ServiceResults.ServiceResultBase<ServiceResults._xx____x_x__x_xxxx____xx>)result).Errors);
         }
         public ServiceResults._xx_xx_______xx___xx_x__ ____xx_xxx___x__x__xx_xx(_xxx_x_x_xxx_xxxxxxxx_x_.IAttachmentSource source,
             Dictionary<string, _xxx_x_x_xxx_xxxxxxxx_x_.________x__x_x____x_x_x> properties, __x__xx_x__xx_x____x__x options, bool silent, params string[] tags) {

@@ -20,9 +20,9 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 		public __xx____x__xxxx_xx_xxxx __x_x____xx__xx_x__x___(Guid thoughtId, Guid excludedChildId)
 		{
 			__xxxxx_xxxxxxx_xx_xxx_ result = ___xx__xxx____xx_x_x___(thoughtId, false);
-			if (!result.__xxx__xxx_xx_x___xx___())
+			if (!result.Succeeded())
 			{
-				return __xx____x__xxxx_xx_xxxx._xxxxxx_x___x__xxxx__xx((List<string>)null);
+				return __xx____x__xxxx_xx_xxxx.CreateError((List<string>)null);
 			}
 			List<Guid> childIds = result.Data.__x_xx_xx_x___xxxxxxxxxx.Where(child => child.Id != excludedChildId).Select(child => child.Id).ToList();
 			List<Guid> linkIds = result.Data.___x_x__xxxx___xxx__xx_x.Where(link => childIds.Contains(link.ThoughtIdA) && link.ThoughtIdB == thoughtId).Select(link => link.Id).ToList();
@@ -135,7 +135,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 				return;
 			}
 			__xxxxx_xxxxxxx_xx_xxx_ result = ___xx__xxx____xx_x_x___(thoughtId, _x_x__xxxx___x_____xxx_x._x_xx__x_xxx____x_xx_, false);
-			if (!result.__xxx__xxx_xx_x___xx___())
+			if (!result.Succeeded())
 			{
 				return;
 			}
@@ -260,7 +260,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
 			{
 				result = _x_x___xx__x__xx___xxxxx.___x___x_x__x____xx_x__x(___x_x_xx__x___x_______x._x_x_xxx_xx__xx__x_x._x__x___x___x____xxxx___, thoughtId, makeCurrent, _x__x_________xx__x_x__x, flag, true);
 			}
-			if (!result.__xxx__xxx_xx_x___xx___())
+			if (!result.Succeeded())
 			{
 				return result;
 			}

@@ -29,7 +29,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
 		// The request passes only the ids missing from the cache, so the server result
 		// holds no link already in the cache.
 		_x_xxxxxx_x__xx_x__x__x fetched = _x_x___xx__x__xx___xxxxx._xx__x_x___x__xx_____x__(__xx_xxxx__xxxx_x__xxx_, remainingIds);
-		if (!((ServiceResultBase<_x_xxxxxx_x__xx_x__x__x>)fetched).__xxx__xxx_xx_x___xx___())
+		if (!((ServiceResultBase<_x_xxxxxx_x__xx_x__x__x>)fetched).Succeeded())
 		{
 			// A failed server result is returned as it is, and the cached links found so far are
 			// dropped.
@@ -54,7 +54,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
 		_xx__x___x__x_xx__xxxxxx result = _x_x___xx__x__xx___xxxxx._x___xxx__x_xx_xx____(__xx_xxxx__xxxx_x__xxx_, linkId);
 		// A successful result may still carry no link; only a non-null link is cached, and nothing
 		// is written when useCache is false.
-		if (useCache && ((ServiceResultBase<_xx__x___x__x_xx__xxxxxx>)result).__xxx__xxx_xx_x___xx___() && (object)result.Link != null)
+		if (useCache && ((ServiceResultBase<_xx__x___x__x_xx__xxxxxx>)result).Succeeded() && (object)result.Link != null)
 		{
 			___x_x_xx__x___x_______x.__xxx_xx_x_x__xx_x__x__x(result.Link);
 		}
@@ -64,7 +64,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
 	public ___xxx__xx_x_x_x_xxxx_x GetOrCreateLink(Guid firstThoughtId, Guid secondThoughtId, out bool flag)
 	{
 		_xx__x___x__x_xx__xxxxxx result = _x_x___xx__x__xx___xxxxx._x_xxxxx_xx__xx___x_(__xx_xxxx__xxxx_x__xxx_, firstThoughtId, secondThoughtId, out flag);
-		if (!((ServiceResultBase<_xx__x___x__x_xx__xxxxxx>)result).__xxx__xxx_xx_x___xx___())
+		if (!((ServiceResultBase<_xx__x___x__x_xx__xxxxxx>)result).Succeeded())
 		{
 			// Returns null when the server call fails; flag keeps whatever value the server call
 			// set.
@@ -100,7 +100,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
 
 	private _x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_ GetAttachmentSourceType(Guid sourceId)
 	{
-		if (!((ServiceResultBase<__x_x_xx_x_x__x_xxxx_x_x>)____x_x_xxxxxx____xx_(sourceId)).__xxx__xxx_xx_x___xx___())
+		if (!((ServiceResultBase<__x_x_xx_x_x__x_xxxx_x_x>)____x_x_xxxxxx____xx_(sourceId)).Succeeded())
 		{
 			// Any source id whose lookup does not succeed is treated as the second kind.
 			return _x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_.__x___xxx_____x_xx_;

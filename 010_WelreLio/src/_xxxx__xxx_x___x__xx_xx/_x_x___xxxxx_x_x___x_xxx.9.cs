@@ -32,7 +32,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
             }
             // If the load fails, the method returns early. No queue, change or refresh calls are
             // made for this version.
-            if (!result.__xxx__xxx_xx_x___xx___())
+            if (!result.Succeeded())
             {
                 return;
             }
@@ -352,7 +352,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                 _x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_.Internal,
                 true
             );
-            if (!result.__xxx__xxx_xx_x___xx___())
+            if (!result.Succeeded())
             {
                 return default;
             }

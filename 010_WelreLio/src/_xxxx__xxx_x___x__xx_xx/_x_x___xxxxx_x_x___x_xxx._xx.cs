@@ -67,7 +67,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
         if (identifierType == ____x__x_x__x___x_x_xx_x.Link)
         {
             _xx__x___x__x_xx__xxxxxx linkResult = ____x_xx__x__xx____x_x_x(id, true);
-            if (!linkResult.__xxx__xxx_xx_x___xx___())
+            if (!linkResult.Succeeded())
             {
                 __xxx___xxx_xxx_xx_____x.__xxx__xxxxxxx_x___x____(__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(__xx__xxx__xxxxx__xx_x_("6\u001DíÏõñëãÃÀÒ¶°ð´¿\u008B\u0082\u009C\u008E\"{uclLIE_a$&86D\u0010B\u0004", ""), new object[] { id }), 3335);
                 return false;
@@ -177,7 +177,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
             return _______x_x_xxxxxx_x_xxx._xxxx_x__x_xx_xxx_x_xxxx(cachedEvent);
         }
         _______x_x_xxxxxx_x_xxx eventResult = _x_x___xx__x__xx___xxxxx.__xxx_x__x__x__xxxx_x_xx(__xx_xxxx__xxxx_x__xxx_, eventId);
-        if (eventResult.__xxx__xxx_xx_x___xx___() && eventResult.CalendarEvent != null)
+        if (eventResult.Succeeded() && eventResult.CalendarEvent != null)
         {
             ___x_x_xx__x___x_______x.__xxxxxxxx__xxxx____xx_x._____xxx_x_x__x_xx_x_x_x(eventResult.CalendarEvent);
         }
@@ -217,7 +217,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
         if (!___x_x_xx__x___x_______x.__xxxxxxxx__xxxx____xx_x.___xxxxx_xx_x__x____xxx_)
         {
             var upcoming = _x_xxx_x__x_x_xxx__x____.__xxxx_xxx__x_x__x__x__x._xxxxx_x_xx___xxxx_xxx(_x_xxx_x__x_x_xxx__x____._x__x___x___x____xxxx___);
-            if (upcoming.__xxx__xxx_xx_x___xx___())
+            if (upcoming.Succeeded())
             {
                 ___x_x_xx__x___x_______x.__xxxxxxxx__xxxx____xx_x._xxx___xx_x______x______(upcoming.CalendarEvents);
             }
@@ -227,7 +227,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
         {
             DateTime fetchEnd = missingEnd.Value + TimeSpan.FromDays(30);
             var rangeResult = _x_x___xx__x__xx___xxxxx._x__xx_x__x___xxx____x(__xx_xxxx__xxxx_x__xxx_, missingStart.Value, fetchEnd);
-            if (rangeResult.__xxx__xxx_xx_x___xx___() && rangeResult.CalendarEvents != null)
+            if (rangeResult.Succeeded() && rangeResult.CalendarEvents != null)
             {
                 ___x_x_xx__x___x_______x.__xxxxxxxx__xxxx____xx_x.___x_xxxxx_x____x___x__(rangeResult.CalendarEvents, missingStart.Value, fetchEnd);
             }
@@ -239,7 +239,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
     public __xxxxx__xx_x__x_xx_xxx ___x__x_xx____xx_x_x__x(DateTime now)
     {
         var eventsResult = _xxxxxx__xxxx_xx___x_x_(now - TimeSpan.FromMinutes(40320), now + TimeSpan.FromMinutes(40320), false);
-        if (!eventsResult.__xxx__xxx_xx_x___xx___())
+        if (!eventsResult.Succeeded())
         {
             return eventsResult;
         }

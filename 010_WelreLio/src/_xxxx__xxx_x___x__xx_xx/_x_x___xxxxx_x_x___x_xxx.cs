@@ -219,7 +219,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx
                 {
                     throw;
                 }
-                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxxxx_xxxxxxx_xx_xxx_>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxxxx_xxxxxxx_xx_xxx_>.CreateError((List<string>)null);
             }
         }
 

@@ -32,7 +32,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
                     string notes = _xxx_x_xx_____xxx_xx_xxx._xx_xxx__xx_xxx_x_xxxx(thoughtNotes.Notes);
                     if (isQuestion && !_xxx_x_____xxxx_x__xx_xx.__x_x_x__x_x__xxx_x___x_)
                     {
-                        isDuplicate = !__x_x___xxxx_xxxx__x___._xx__xxxxxxxx_x_x___xxx_ & isDuplicate;
+                        isDuplicate = !__x_x___xxxx_xxxx__x___.UseSupplementStrings & isDuplicate;
 
                         if (_x_____xx___x___x__xx(thoughtId, contentKind, ref notes, isDone, isDuplicate, context))
                         {

@@ -185,7 +185,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx
                 this._x__x__xxxx__xx__xx____x._xx_xxxx_xxx_xxx_____x_(_x_x_____xxx_x_____x__x);
             }
 
-            if (!this._xxx_x_____xxxx_x__xx_xx.__x_x_x__x_x__xxx_x___x_ && !__x_x___xxxx_xxxx__x___._xx__xxxxxxxx_x_x___xxx_)
+            if (!this._xxx_x_____xxxx_x__xx_xx.__x_x_x__x_x__xxx_x___x_ && !__x_x___xxxx_xxxx__x___.UseSupplementStrings)
             {
                 this.___x_xx___xxx___x_xx___x(_x_x_____xxx_x_____x__x, WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x____x____x_xx_x___x_xx._xxx_x_xx_x__x___x_x_.__x);
             }

@@ -128,7 +128,7 @@ namespace WelreLio._xxxxx_____xx_xx__x_xxxx {
 
         public string _xx___x_x_xx_xx_x_x_xx_x( bool includeDetails ) {
             var builder = new System.Text.StringBuilder();
-            var lineEnd = Core._xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx ? "¤º" : DecodeString( "Ý", "Á \u0002óÜ=j\u0006~ýFÐWÃ\u0017" );
+            var lineEnd = Core._xxx_x__xxx________xxx_x.IsWindows ? "¤º" : DecodeString( "Ý", "Á \u0002óÜ=j\u0006~ýFÐWÃ\u0017" );
             foreach (var entry in _entries) {
                 var depth = entry.PathIds.Count;
                 for (var i = 0; i < depth - 1; i++) {

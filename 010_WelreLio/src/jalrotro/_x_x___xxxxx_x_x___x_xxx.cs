@@ -56,7 +56,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
         // Both a success flag and a non-null payload are required before a node is built from the
         // payload.
         if(
-            response.__xxx__xxx_xx_x___xx___()
+            response.Succeeded()
             &&
             response.Data._______xx_xxx___x_xxx != null
             ){
@@ -72,7 +72,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
         {
             return
                 ServiceResultBase<_xx_xx_______xx___xx_x__>
-                ._xxxxxx_x___x__xxxx__xx(
+                .CreateError(
                     new string[]
                     {
                         __xx__xxx__xxxxx__xx_x_("\r'.\0\u000B\u0007\u001B\u0018êÿ²øÌÕËÔØºê´\u00A0¶\u0095\u0099\u0087", "\u0092èzV¶g5Ò\\ê")
@@ -80,7 +80,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
         }
         return
             ServiceResultBase<_xx_xx_______xx___xx_x__>
-            ._xxxxxx_x___x__xxxx__xx(
+            .CreateError(
                 new string[]
                 {
                     __xx__xxx__xxxxx__xx_x_("^~OAQ_b=?w=\u0017\t\u0012\u000Eä¨î¶óÁÜ\u0092Ø´³¯¶´\u008E\u008F\u009F\u008C", "\u0006Æ\r>·\u0085Nc")
@@ -100,7 +100,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
                 _x__x_________xx__x_x__x
             );
 
-        if(response.__xxx__xxx_xx_x___xx___())
+        if(response.Succeeded())
         {
             // IndexOf returns -1 for an id that is not in orderedIds, so such nodes sort first.
             // OrderBy is stable, so ties keep the response order.
@@ -132,7 +132,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
                 (___x_x_xx__x___x_______x.__xx__xxxxxx___xxx_x_,
                 _x__x_________xx__x_x__x);
 
-        if(response.__xxx__xxx_xx_x___xx___())
+        if(response.Succeeded())
         {
             // Uses the same ordering rule as the method above, with the cached id list as the
             // reference.
@@ -199,7 +199,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
 
         // On failure the server response is returned as it is, and the nodes already found in the
         // cache are not included.
-        if(!response.__xxx__xxx_xx_x___xx___())
+        if(!response.Succeeded())
         {
             return response;
         }
@@ -540,7 +540,7 @@ public abstract partial class _x_x___xxxxx_x_x___x_xxx
                     1768);
                 
                 // On failure nothing is stored, so the next call tries the load again.
-                if(response.__xxx__xxx_xx_x___xx___()){
+                if(response.Succeeded()){
                     
                     ___x_x_xx__x___x_______x.____x_x_x_x_xx__xx_x__(
                          response.Item);

@@ -27,7 +27,7 @@ namespace WelreLio.Core
             // path resolvers, the brain-folder factory) is the core settings the start hands in here, which this registration's
             // other versions register under that name (Core/DependencyConfig.2.cs; Client/ClientServiceRegistration.2.cs,
             // handed it by 005 MacPlatformRegistration.cs where MacMain.cs hands these settings): their data root, brains folder, name.
-            container.Register((resolver, overloads) => new CoreConfiguration { ApplicationDataDirectory = ((WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions)options)._xx__x___xxx_x_x____x__, BrainDataDirectory = ((WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.StoragePaths)resolver.Resolve<Paths.IBrainPathResolver>()).GetBrainsRootFolder(), ApplicationName = options.ApplicationName });
+            container.Register((resolver, overloads) => new CoreConfiguration { ApplicationDataDirectory = ((WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions)options).DataDirectory, BrainDataDirectory = ((WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.StoragePaths)resolver.Resolve<Paths.IBrainPathResolver>()).GetBrainsRootFolder(), ApplicationName = options.ApplicationName });
             container.Register<Services.IndexService>().AsSingleton();
             container.Register<Services.SyncService>().AsSingleton();
             container.Register<Services.BackupService>().AsSingleton();

@@ -13,7 +13,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
         /// <summary>
         /// Whether this is a Mac running OS X
         /// </summary>
-        public static bool _x_x__xx_____x____xxxxx_ { get; } = System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX);
+        public static bool IsMacOs { get; } = System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX);
 
         private static string Decode(string text, string key)
         {
@@ -34,18 +34,18 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
         /// <summary>
         /// Whether this is Windows
         /// </summary>
-        public static bool _______x_x_xx___xxx_x_x { get; } = System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows);
+        public static bool IsWindows { get; } = System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows);
 
         /// <summary>
         /// Whether this is a Windows running Windows 7 or Vista
         /// </summary>
-        public static bool __xxxxxx_x_xxx____x_x { get; } = ApplicationInfo._______x_x_xx___xxx_x_x && Environment.OSVersion.Version.Major <= 6 && !(Environment.OSVersion.Version.Minor > 1);
+        public static bool IsWindows7OrOlder { get; } = ApplicationInfo.IsWindows && Environment.OSVersion.Version.Major <= 6 && !(Environment.OSVersion.Version.Minor > 1);
 
         /// <summary>
         /// Whether this OS version is older than the supported minimum (Windows 7 or earlier, Windows 8.0, OS X before 10.13)
         /// </summary>
-        public bool ____x__xx__x__xxx_x_x_xx => __xxxxxx_x_xxx____x_x || _______x_x_xx___xxx_x_x && (_xx____x__xxx__x_x__x_x.Major == 8 && _xx____x__xxx__x_x__x_x.Minor < 1) ||
-                                                (_x_x__xx_____x____xxxxx_ && _xx____x__xxx__x_x__x_x.Major != 0 && (_xx____x__xxx__x_x__x_x.Major < 10 || (_xx____x__xxx__x_x__x_x.Major == 10 && _xx____x__xxx__x_x__x_x.Minor < 13)));
+        public bool IsLegacyOperatingSystem => IsWindows7OrOlder || IsWindows && (OperatingSystemVersion.Major == 8 && OperatingSystemVersion.Minor < 1) ||
+                                                (IsMacOs && OperatingSystemVersion.Major != 0 && (OperatingSystemVersion.Major < 10 || (OperatingSystemVersion.Major == 10 && OperatingSystemVersion.Minor < 13)));
 
         /// <summary>
         /// Human readable name.
@@ -65,28 +65,28 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
         /// <summary>
         /// The user agent
         /// </summary>
-        public WelreLio.Core.ClientKind ___x___x__x__xxx___ { get; }
+        public WelreLio.Core.ClientKind Kind { get; }
 
         /// <summary>
         /// The type of device
         /// </summary>
-        public WelreLio.Core.Model.ClientPlatform _x___xx__xx__xx_xx__xx_x { get; }
+        public WelreLio.Core.Model.ClientPlatform Platform { get; }
 
         /// <summary>
         /// Version of the OS
         /// </summary>
-        public Version _xx____x__xxx__x_x__x_x { get; }
+        public Version OperatingSystemVersion { get; }
 
         /// <summary>
         /// Friendly name of the OS (not reliable)
         /// </summary>
-        public string _xx__x_xxxx_xx________xx { get; }
+        public string OperatingSystemName { get; }
 
         /// <summary>
         /// Whether this device is a mobile device (phone)
         /// </summary>
-        public bool _x_xxx____xx____x_x_x_xx => _x___xx__xx__xx_xx__xx_x == WelreLio.Core.Model.ClientPlatform.Android ||
-                                               _x___xx__xx__xx_xx__xx_x == WelreLio.Core.Model.ClientPlatform.Ios;
+        public bool IsMobile => Platform == WelreLio.Core.Model.ClientPlatform.Android ||
+                                               Platform == WelreLio.Core.Model.ClientPlatform.Ios;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ApplicationInfo" /> class.
@@ -96,10 +96,10 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
             _x________xx_x__xx_x = name;
             __x_x_x_xxx_x_xxxxx_ = installId;
             __x____xxx__x_xx__xxxxx = version;
-            ___x___x__x__xxx___ = userAgent;
-            _x___xx__xx__xx_xx__xx_x = deviceType;
-            _xx____x__xxx__x_x__x_x = osVersion;
-            _xx__x_xxxx_xx________xx = osName;
+            Kind = userAgent;
+            Platform = deviceType;
+            OperatingSystemVersion = osVersion;
+            OperatingSystemName = osName;
         }
 
         public static ApplicationInfo ____xx_x_x_x_______xxxxx(string name, Version version, WelreLio.Core.ClientKind userAgent, WelreLio.Core.Model.ClientPlatform deviceType, Version osVersion, string osName)

@@ -210,7 +210,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
 
 			// get the possible languages
 			if (PossibleLanguages.Count < 2) {
-				LoadPossibleLanguages(config._x_xxx____xx____x_x_x_xx);
+				LoadPossibleLanguages(config.IsMobile);
 			}
 
 			// pick language + save files
@@ -522,7 +522,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
 				}
 
 				// append the client file
-				if (config._x_xxx____xx____x_x_x_xx) {
+				if (config.IsMobile) {
 
 					using (Stream fileStream2 = tmpAssembly.GetManifestResourceStream(XorString("", "ß¬¾0\u001FåIíc\u008Dý") + tmpSaveFile2)) {
 						fileStream2.CopyTo(fileStream);
@@ -564,7 +564,7 @@ namespace WelreLio.____x___xxxxx_x_xx_xxxx
 				string[] tmpLocale = line.Replace(XorString("\u000C9", "e\u0005\nÛã"), XorString("m", "P²È\u009BÉ")).Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
 
 				// strip underscore markers when not on Windows
-				if (config._x___xx__xx__xx_xx__xx_x != _xxx____x_xx_xx___x__xxx.__x__x_x_x_xxxxxx____xx_.Windows) {
+				if (config.Platform != _xxx____x_xx_xx___x__xxx.__x__x_x_x_xxxxxx____xx_.Windows) {
 					for (int i = 1; i < tmpLocale.Length; i++) {
 						// there's an underscore
 						if (WelreLio.__xxxx_x__xx_x_xx_x_x___.____xxx_xx_____xx.Contains(tmpLocale[i], '_')) {

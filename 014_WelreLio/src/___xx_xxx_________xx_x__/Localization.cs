@@ -69,7 +69,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
                     input.CopyTo(output);
                 }
                 //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
-                if (settings._xx__xxxxxxxx_x_x___xxx_ == false) return;
+                if (settings.UseSupplementStrings == false) return;
                 //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
                 using (Stream extraInput = assembly.GetManifestResourceStream(Decode("QdvXSIFX\u0013\u0007$ <N5\u000B\u0006\u0013öøòýì\u0088", "|(\nV;d\u008E6É)\u0004") + extraResourceName))
                 {
@@ -98,7 +98,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
                     //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
                     string[] fields = line.Replace(Decode("g,", "d!\u0019\u009C\u00AD[,"), Decode("-", "")).Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                     //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
-                    if (settings._x____x___xx__xx_xx_x_x != _xx_xxxx___xx_x____xxx_.OsType.Windows)
+                    if (settings.Platform != _xx_xxxx___xx_x____xxx_.OsType.Windows)
                     {
                         //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
                         for (int index = 1; index < fields.Length; index++)
@@ -143,7 +143,7 @@ namespace WelreLio.___xx_xxx_________xx_x__
             if (_initialized) return;
             _initialized = true;
             //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
-            if (Languages.Count < 2) LoadAvailableLanguages(settings._xx__xxxxxxxx_x_x___xxx_);
+            if (Languages.Count < 2) LoadAvailableLanguages(settings.UseSupplementStrings);
             //-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-=-
             string selectedLanguage = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._x__x_xx__xxx_x_xxxxx_x(language, Languages, FallbackLanguage);
             ExtractLanguageFiles(settings, resolver, selectedLanguage);

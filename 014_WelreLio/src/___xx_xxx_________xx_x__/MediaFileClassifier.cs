@@ -201,7 +201,7 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
                     else if(IsExtractable(item.Location)) {
                         return FileAction.Extract;
                     }
-                    else if(!_xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx && IsSpecialFile(item.Location)) {
+                    else if(!_xxx_x__xxx________xxx_x.IsWindows && IsSpecialFile(item.Location)) {
                         return FileAction.Special;
                     }
                     else if(IsMatchedName(item.Location)) {
@@ -253,7 +253,7 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
 
         public static bool IsMatchedName(string path) {
             string mt;
-            return _xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx && WelreLio.Utilities.WebHelper.ParseVideoId(path, out mt) != null;
+            return _xxx_x__xxx________xxx_x.IsWindows && WelreLio.Utilities.WebHelper.ParseVideoId(path, out mt) != null;
         }
     }
 }

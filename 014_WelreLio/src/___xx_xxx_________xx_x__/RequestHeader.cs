@@ -123,9 +123,9 @@ namespace WelreLio.___xx_xxx_________xx_x__ {
                 Mac = qw,
                 MachineId = machine.___x_x___x_x__xxxx_x_x__,
                 ApplicationVersion = machine._x___xxx_xx_x_xx_x_x____,
-                OsType = machine._x____x___xx__xx_xx_x_x,
-                OsVersion = machine._xx__x___xxx_xx_xx__x_x,
-                OsDescription = machine.__x____xxx__xx_______x_
+                OsType = machine.Platform,
+                OsVersion = machine.OsVersion,
+                OsDescription = machine.OsDescription
             }), EncryptionKey);
             return res;
         }

@@ -49,8 +49,8 @@ namespace WelreLio._x__x__xx_______xxxxx__x {
         public string Name {
             get {
                 if (_attachment != null) return _attachment.Name;
-                if (_entries.Count == 1) return Decode("\u0082\u009A", "\u008DïëJ@Û5!\u001Bª¤\u0097ý\u009C") + Translator.__x__xxx_x_xxxxxx(Decode("", ""), 0, false);
-                return _entries.Count.ToString(Decode("8M", ")KÒ/\u0083Ú")) + Decode("\u0018", "%\u0090B@\u0087Zä9") + Translator.__x__xxx_x_xxxxxx(Decode("", "UêÌµ>¥Û1³\u00A0"), 0, false);
+                if (_entries.Count == 1) return Decode("\u0082\u009A", "\u008DïëJ@Û5!\u001Bª¤\u0097ý\u009C") + Translator.GetText(Decode("", ""), 0, false);
+                return _entries.Count.ToString(Decode("8M", ")KÒ/\u0083Ú")) + Decode("\u0018", "%\u0090B@\u0087Zä9") + Translator.GetText(Decode("", "UêÌµ>¥Û1³\u00A0"), 0, false);
             }
         }
 

@@ -15,7 +15,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
         public static readonly string ___xxx_xx_xx___xxxxx__x_ =
             WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._xx__xx__x___xxx__x_xxx_;
 
-        public static List<string> __xx_x_xx___xx__x_x_x_ = new() { ___xxx_xx_xx___xxxxx__x_ };
+        public static List<string> Languages = new() { ___xxx_xx_xx___xxxxx__x_ };
 
         private static readonly string LanguageFilePrefix =
             Unscramble("D`u|HBHX4.!;\u0003", "\u0005Î\r'=sã\u0001QÌ");
@@ -29,7 +29,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
         private static readonly string DefaultLanguage =
             Unscramble("+;q69", "ï&Tã\u0003\u009DÊ÷ûl");
 
-        public static readonly string _x_x__xxx__x_x_x__x_x__x = Unscramble("\u0017b", "\u001B!\u000Fï£");
+        public static readonly string DateTimeSeparator = Unscramble("\u0017b", "\u001B!\u000Fï£");
         private static readonly string MissingTextPrefix = Unscramble("LhmtpJPPLV)#tdB", "§8ô+\u0019\\");
         private static readonly ILogger Logger = _x___xxxx_x_____xxx.GetLogger(Unscramble("k.(\u0016)\u0003\0\u001EY-üÿ½ÖÎËÎÚÔ¾ª¦°\u008F\u0089", "BÇÞV"));
         private static Dictionary<string, string[]> _texts = new();
@@ -40,7 +40,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
         /// <summary>
         /// Load language files for translation
         /// </summary>
-        public static void _xx_xxxx__x_xx_xx_xx__xx(ClientInfo settings,
+        public static void Initialize(ClientInfo settings,
             WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x.IFilePathResolver paths,
             string language)
         {
@@ -48,13 +48,13 @@ namespace WelreLio._x__x__xx_______xxxxx__x
                 return;
             _loaded = true;
 
-            if (__xx_x_xx___xx__x_x_x_.Count < 2)
+            if (Languages.Count < 2)
                 FindLanguages(
                     settings.IsMobile);
 
             var selectedLanguage =
                 WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxx_xx____xx_xx_xxx_._x__x_xx__xxx_x_xxxxx_x(language,
-                    __xx_x_xx___xx__x_x_x_,
+                    Languages,
                     DefaultLanguage);
 
             ExtractLanguageFile(settings, paths, selectedLanguage);
@@ -115,7 +115,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
                 : languages;
 
             languages.Sort();
-            __xx_x_xx___xx__x_x_x_.AddRange(languages);
+            Languages.AddRange(languages);
         }
 
         private static void ExtractLanguageFile(ClientInfo settings,
@@ -223,7 +223,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x
         /// <summary>
         /// Returns the text for the given key, as loaded from the language files.
         /// </summary>
-        public static string __x__xxx_x_xxxxxx(string key, int index = 0,
+        public static string GetText(string key, int index = 0,
             bool useDefault = false)
         {
             bool hasText = _texts.ContainsKey(key);
@@ -244,14 +244,14 @@ namespace WelreLio._x__x__xx_______xxxxx__x
             return marker + _defaultTexts[key][index];
         }
 
-        public static string __x__xxx_x_xxxxxx(string key, params string[] args) =>
-            __x__xxx_x_xxxxxx(key, 0, args);
+        public static string GetText(string key, params string[] args) =>
+            GetText(key, 0, args);
 
-        public static string __x__xxx_x_xxxxxx(string key, int index, params string[] args)
+        public static string GetText(string key, int index, params string[] args)
         {
             try
             {
-                return string.Format(__x__xxx_x_xxxxxx(key, index, false), args).Trim();
+                return string.Format(GetText(key, index, false), args).Trim();
             } 
             catch (Exception exception)
             {
@@ -261,12 +261,12 @@ namespace WelreLio._x__x__xx_______xxxxx__x
                     string.Format("{0}", index) +
                     Unscramble("74", "'w\u001BS\u0096§ýÓøúòen") +
                     string.Format("{0}", exception)));
-                return string.Format(__x__xxx_x_xxxxxx(key, index, true), args).Trim();
+                return string.Format(GetText(key, index, true), args).Trim();
             }
         }
 
         public static string
-            _x_xx_xxx__x____x__x___(this DateTime date, bool datePart1,
+            FormatDate(this DateTime date, bool datePart1,
                 bool datePart2, bool datePart3, bool showTime,
                 bool alternativeTime)
         {
@@ -291,13 +291,13 @@ namespace WelreLio._x__x__xx_______xxxxx__x
             }
 
             if (!string.IsNullOrEmpty(datePart) && !string.IsNullOrEmpty(timePart))
-                return string.Join(_x_x__xxx__x_x_x__x_x__x, datePart, timePart);
+                return string.Join(DateTimeSeparator, datePart, timePart);
             if (!string.IsNullOrEmpty(datePart))
                 return datePart;
             return timePart;
         }
 
-        public static string ___xx__x__x__xx__x__xx_(this DateTime date,
+        public static string FormatShortDate(this DateTime date,
             bool datePart1, bool datePart2, bool showTime,
             bool alternativeTime)
         {
@@ -317,13 +317,13 @@ namespace WelreLio._x__x__xx_______xxxxx__x
             }
 
             if (!string.IsNullOrEmpty(datePart) && !string.IsNullOrEmpty(timePart))
-                return string.Join(_x_x__xxx__x_x_x__x_x__x, datePart, timePart);
+                return string.Join(DateTimeSeparator, datePart, timePart);
             if (!string.IsNullOrEmpty(datePart))
                 return datePart;
             return timePart;
         }
 
-        public static string __x_xx____x__xxx_______x(this DateTime date,
+        public static string FormatIsoDate(this DateTime date,
             bool showDate, bool showTime,
             bool alternativeTime)
         {
@@ -340,14 +340,14 @@ namespace WelreLio._x__x__xx_______xxxxx__x
             }
 
             if (!string.IsNullOrEmpty(datePart) && !string.IsNullOrEmpty(timePart))
-                return string.Join(_x_x__xxx__x_x_x__x_x__x, datePart, timePart);
+                return string.Join(DateTimeSeparator, datePart, timePart);
             if (!string.IsNullOrEmpty(datePart))
                 return datePart;
             return timePart;
         }
 
 
-        public static DateTime _x___x_xxxx____x___xxx_(DateTime utcDate) =>
+        public static DateTime UtcToLocal(DateTime utcDate) =>
             DateTime.SpecifyKind(utcDate, DateTimeKind.Utc).ToLocalTime();
     }
 }

@@ -11,7 +11,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x {
         public event EventHandler<bool> BusyChanged;
 
         public void ShowMessage(string title, string message) {
-            MessageRequested?.Invoke(this, new ___xx_xx__x__xx____x_xxx(title, message, new string[] { Translator.__x__xxx_x_xxxxxx(Decode("", "ûxà\u0086#"), 0, false) }));
+            MessageRequested?.Invoke(this, new ___xx_xx__x__xx____x_xxx(title, message, new string[] { Translator.GetText(Decode("", "ûxà\u0086#"), 0, false) }));
         }
 
         public void ShowMessage(string title, string message, params string[] buttons) {
@@ -53,7 +53,7 @@ namespace WelreLio._x__x__xx_______xxxxx__x {
             if (edition == _x_x_____x_xx_xx___x_x_._____x___xx_x____x_x____.Advanced) {
                 message = Decode(")\u0004\u0018áÎöðÔÎÁÛ\u0092\u0097³¡½¬§\u0083\u0090¯bmbQqv_[", "1<¾CZÎäYµ\u008Bþ'\u009A¸");
             }
-            ShowMessage(Translator.__x__xxx_x_xxxxxx(Decode("", ""), 0, false), Translator.__x__xxx_x_xxxxxx(message, 0, false));
+            ShowMessage(Translator.GetText(Decode("", ""), 0, false), Translator.GetText(message, 0, false));
         }
 
         private static string Decode(string value, string keyText) {

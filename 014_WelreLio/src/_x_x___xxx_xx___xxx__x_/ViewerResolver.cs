@@ -156,7 +156,7 @@ namespace WelreLio._x_x___xxx_xx___xxx__x_
                         return ViewerKind.Pdf;
                     }
 
-                    if (!_______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ && IsMediaUrl(item.Location))
+                    if (!_______x_xx__xx_x.IsMac && IsMediaUrl(item.Location))
                     {
                         return ViewerKind.Media;
                     }

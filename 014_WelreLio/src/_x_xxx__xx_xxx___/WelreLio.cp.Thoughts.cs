@@ -16,8 +16,8 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_
             return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>._xxx_x_xx_xx_x_xx_x___x();
         }
         WelreLio._x_xxx__xx_xxx___.ServiceResults.__x__xxx__xx_x___xx___xx mono_ret = _xxxxx__x___xx_x_xxx_xxx(context.__x_xx_x__xxxxxx_xxx_xx, new HashSet<Guid>(thoughtIds),true);
-        if (!mono_ret.__xxx__xxx_xx_x___xx___()) {
-            return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(mono_ret.Errors);
+        if (!mono_ret.Succeeded()) {
+            return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>.CreateError(mono_ret.Errors);
         }
 
         List<WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_> thoughts = mono_ret.Thoughts;
@@ -55,7 +55,7 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_
                 throw;
             }
 
-            return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+            return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>.CreateError((List<string>)null);
         }
     }
 
@@ -110,7 +110,7 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_
                             }
 
                             WelreLio._x_xxx__xx_xxx___.ServiceResults._xx__x___x__x_xx__xxxxxx updateResult = __x_____xx_xx_x_xx_xxx(context,existingLink.Id,thoughtIdA,thoughtIdB,linkRelation);
-                            if (updateResult.__xxx__xxx_xx_x___xx___()) {
+                            if (updateResult.Succeeded()) {
                                 linkIds.Add(existingLink.Id);
                             } else {
                                 errors.AddRange(updateResult.Errors);
@@ -119,7 +119,7 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_
                         else
                         {
                             WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_xx___x__x____x_x___ createResult = _x__x____x_x_xx_x_xx___(context,sourceThoughtId,new List<Guid> {targetThoughtId},relation);
-                            if (createResult.__xxx__xxx_xx_x___xx___()) {
+                            if (createResult.Succeeded()) {
                                 linkIds.Add(createResult.Id);
                             } else {
                                 errors.AddRange(createResult.Errors);
@@ -134,7 +134,7 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_
         {
             return WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<List<Guid>>._xx_xxx_x_xx_x__x____x_(linkIds);
         }
-        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<List<Guid>>>._xxxxxx_x___x__xxxx__xx(errors.ToArray());
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<List<Guid>>>.CreateError(errors.ToArray());
     }
     public WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_x___x_____xx__xx___ CopyAttachmentToStream(___x_____x_xxxx__xxxxxxx context,Guid attachmentId,FileStream targetStream)
     {

@@ -18,8 +18,8 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_ {
         __xxxxx_xxxxxxx_xx_xxx_ graph = ___xx_x_x__x___x__x_xxx_(
             api.__x_xx_x__xxxxxx_xxx_xx,
             thoughtId, false, true, false, false);
-        if (!graph.__xxx__xxx_xx_x___xx___()) {
-            return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx(new string[] { ___x_xx_x___x_x___xx_xx_("5\u001Bèäêò½ÐÄ\u0092Þ¥³î¡´\u008C\u009F\u0096\u0090t'ig}SB", "") });
+        if (!graph.Succeeded()) {
+            return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>.CreateError(new string[] { ___x_xx_x___x_x___xx_xx_("5\u001Bèäêò½ÐÄ\u0092Þ¥³î¡´\u008C\u009F\u0096\u0090t'ig}SB", "") });
         }
         List<Guid> thoughtIds = new List<Guid> { thoughtId };
         api._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_("", ""), Array.Empty<string>());
@@ -141,7 +141,7 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_ {
             }
             if (newKind == __x_xx_____x___xx_x____x.Tag || oldKind == __x_xx_____x___xx_x____x.Tag) {
                 WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<__x__x_xxxxx_x__x__x_xx._x___x____xx_x_xxxx_xxxx> tagResult = _xxx__xxxx_xxxx__xxx(api, thought);
-                if (tagResult.__xxx__xxx_xx_x___xx___()) {
+                if (tagResult.Succeeded()) {
                     thought._x_xxx_xxxx___xxx_xxx_xx = tagResult.Item;
                 } else {
                     __xx_x_xxx_xxx___xx_x__x.__xxx__xxxxxxx_x___x____(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("`L]W'-p#1E\u000F\u0012\u0016âýã÷éÁ\u008BÆÑ¯²©½¨Ã\u0083\u0092\u0097n'", "\u0014èJÞÞîj\u008B") + (tagResult.Errors.FirstOrDefault() ?? "")));
@@ -189,6 +189,6 @@ public partial class ___xx_x_x_x_x_xxxxxx__x_ {
                 throw;
             }
         }
-        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>.CreateError((List<string>)null);
       }
 }

@@ -30,7 +30,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
                 var parentsResult = _xx___x____xxx_xxx_xxx_x(context, currentId
                     , false, true, false
                     );
-                if (!parentsResult.__xxx__xxx_xx_x___xx___()) {
+                if (!parentsResult.Succeeded()) {
                     __xx_x_xxx_xxx___xx_x__x.__xxx__xxxxxxx_x___x____(__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("1\u0018ðÙ÷õÁÓËÑè«¥¤¿·\u0092¤\u0090\u0088#lpqsCI\u0014]-;p", "") + $"{currentId}"
                         + ___x_xx_x___x_x___xx_xx_("ÖÐ%ettNZFXZd*<=@\u0006\u001D\u0006\tîãÿÿ¿ÈÂÀÓ«§·÷·\u0096Ì\u0087\u0092g{u9>qDZIa;'9(\u0008\u000FR\u0017ïó®ýýÓÚÔÖ\u0091", "ëLØå\u009F\u009DyôR")));
                     return false;
@@ -60,7 +60,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 
         public __x_x_xx_x_x__x_xxxx_x_x __x_xxxxx_xxxxx_x_x_x__x(___x_____x_xxxx__xxxxxxx session, Guid thoughtId, DateTime activationDateTime) {
             var thoughtResult = ___x_x__xx__xxx______x(session, thoughtId);
-            if (!thoughtResult.__xxx__xxx_xx_x___xx___()) {
+            if (!thoughtResult.Succeeded()) {
                 return thoughtResult;
             }
 
@@ -74,7 +74,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
                 if (System.Diagnostics.Debugger.IsAttached)
                     throw;
                 
-                return __x_x_xx_x_x__x_xxxx_x_x._xxxxxx_x___x__xxxx__xx((System.Collections.Generic.List<string>?)null);
+                return __x_x_xx_x_x__x_xxxx_x_x.CreateError((System.Collections.Generic.List<string>?)null);
             }
         }
 
@@ -86,9 +86,9 @@ namespace WelreLio._x_xxx__xx_xxx___ {
             }
 
             var thoughtsResult = _xxxxx__x___xx_x_xxx_xxx(session.__x_xx_x__xxxxxx_xxx_xx, new (thoughtIds), true);
-            if (!thoughtsResult.__xxx__xxx_xx_x___xx___())
+            if (!thoughtsResult.Succeeded())
             {
-                return __xx____x__xxxx_xx_xxxx._xxxxxx_x___x__xxxx__xx(thoughtsResult.Errors);
+                return __xx____x__xxxx_xx_xxxx.CreateError(thoughtsResult.Errors);
             }
 
             var thoughtsToChange = thoughtsResult.Thoughts.Where(t => !t.ACType.Equals(accessType));
@@ -128,7 +128,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
                 if (System.Diagnostics.Debugger.IsAttached)
                     throw;
                 
-                return __xx____x__xxxx_xx_xxxx._xxxxxx_x___x__xxxx__xx((System.Collections.Generic.List<string>?)null);
+                return __xx____x__xxxx_xx_xxxx.CreateError((System.Collections.Generic.List<string>?)null);
             }
         }
 
@@ -140,7 +140,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
             }
 
             var thoughtResult = ___x_x__xx__xxx______x(session, thoughtId);
-            if (!thoughtResult.__xxx__xxx_xx_x___xx___())
+            if (!thoughtResult.Succeeded())
             {
                 return thoughtResult;
             }
@@ -184,7 +184,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
                 if (System.Diagnostics.Debugger.IsAttached)
                     throw;
 
-                return __x_x_xx_x_x__x_xxxx_x_x._xxxxxx_x___x__xxxx__xx((System.Collections.Generic.List<string>?)null);
+                return __x_x_xx_x_x__x_xxxx_x_x.CreateError((System.Collections.Generic.List<string>?)null);
             }
         }
 
@@ -196,9 +196,9 @@ namespace WelreLio._x_xxx__xx_xxx___ {
             }
 
             var thoughtResult = ___x_x__xx__xxx______x(session, thoughtId);
-            if (!thoughtResult.__xxx__xxx_xx_x___xx___())
+            if (!thoughtResult.Succeeded())
             {
-                return _xx___xxxx____x_xxx__xx_._xxxxxx_x___x__xxxx__xx(_xx_xxxxx_____xx_xx_xx__._xx__xxx_x_xxxxx_xx_x___, ___x_xx_x___x_x___xx_xx_("ÞþÏÁÑßâ½¿÷¬\u0080\u0098\u0081\u0093g\u007Fu7jMCF])<", ""));
+                return _xx___xxxx____x_xxx__xx_.CreateError(_xx_xxxxx_____xx_xx_xx__._xx__xxx_x_xxxxx_xx_x___, ___x_xx_x___x_x___xx_xx_("ÞþÏÁÑßâ½¿÷¬\u0080\u0098\u0081\u0093g\u007Fu7jMCF])<", ""));
             }
 
             var thought = thoughtResult.Thought;
@@ -219,7 +219,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
                 // -- Check whether given file path exists
                 if (!System.IO.File.Exists(filePath))
                 {
-                    return _xx___xxxx____x_xxx__xx_._xxxxxx_x___x__xxxx__xx(___x_xx_x___x_x___xx_xx_("^vJH\u0014_-,#w0\n\u0018S\u001Fùáüâ³", ""));
+                    return _xx___xxxx____x_xxx__xx_.CreateError(___x_xx_x___x_x___xx_xx_("^vJH\u0014_-,#w0\n\u0018S\u001Fùáüâ³", ""));
                 }
 
                 var fileInfo = new System.IO.FileInfo(filePath);
@@ -274,7 +274,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
                     if (System.Diagnostics.Debugger.IsAttached)
                         throw;
 
-                    return _xx___xxxx____x_xxx__xx_._xxxxxx_x___x__xxxx__xx((System.Collections.Generic.List<string>?)null);
+                    return _xx___xxxx____x_xxx__xx_.CreateError((System.Collections.Generic.List<string>?)null);
                 }
             }
         }

@@ -27,7 +27,7 @@ namespace WelreLio._x_xxx__xx_xxx___
 				_x___x___x_xxxx__xxxx__ attachment = brain._xxx__xx_x_x_x___x._xx___xx_x______xxxx_x<_x___x___x_xxxx__xxxx__>(attachmentId);
 				if (attachment == null)
 				{
-					return ServiceResultBase<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]
+					return ServiceResultBase<_xx_xx_______xx___xx_x__>.CreateError(new string[]
 					{
 						___x_xx_x___x_x___xx_xx_("", "Å%DBÜ¥Âd\u0019\u0007B")
 					});
@@ -35,7 +35,7 @@ namespace WelreLio._x_xxx__xx_xxx___
 				newName = __x_xxxxx__xxx__x_____._x_xx_xx_x__x_xx____x(newName);
 				if (newName == attachment.Name)
 				{
-					return ServiceResultBase<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]
+					return ServiceResultBase<_xx_xx_______xx___xx_x__>.CreateError(new string[]
 					{
 						___x_xx_x___x_x___xx_xx_("", "u?ls\u001F")
 					});
@@ -73,7 +73,7 @@ namespace WelreLio._x_xxx__xx_xxx___
 				}
 				catch (IOException)
 				{
-					return ServiceResultBase<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]
+					return ServiceResultBase<_xx_xx_______xx___xx_x__>.CreateError(new string[]
 					{
 						_xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x_x(___x_xx_x___x_x___xx_xx_("", "3ÚùC\toÁ5\u008D½)¬\u0014"), 0, false)
 					});
@@ -165,7 +165,7 @@ namespace WelreLio._x_xxx__xx_xxx___
 				{
 					throw;
 				}
-				return ServiceResultBase<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]
+				return ServiceResultBase<_xx_xx_______xx___xx_x__>.CreateError(new string[]
 				{
 					ex.Message
 				});
@@ -180,11 +180,11 @@ namespace WelreLio._x_xxx__xx_xxx___
 				brain.__x__xx__x_______xxx__xx._x_xxxx___xx_xx_xx_xxx_x._xxxxxx__xxx_xxxx__xx_xx();
 				_x___x___x_xxxx__xxxx__ newAttachment = new _x___x___x_xxxx__xxxx__(brain.___x_x__xxxxx_x_x__xxx_, attachment.SourceId, attachment.SourceType, newName, newName, attachment.DataLength, new DateTime?(DateTime.Now), attachment.Type, attachment.Position);
 				this._x__x___x____x____xx_x_x._xxx_xx_x__xxx_x___x_x(brain.__x_xx_x__xxxxxx_xxx_xx, newAttachment, attachment);
-				if (!this.__x___x_xxx__xxx_x_x___(brain, newAttachment, true, null, true, "").__xxx__xxx_xx_x___xx___())
+				if (!this.__x___x_xxx__xxx_x_x___(brain, newAttachment, true, null, true, "").Succeeded())
 				{
 					throw new Exception(___x_xx_x___x_x___xx_xx_("ÜÀÁÃÓÙä¿½ù\u0081\u0093\u009A\u0094\u009Fl+tpLB", "\u00A0\u0090V\u0013bÙu%"));
 				}
-				if (!this.__x____x__x_x___xxx_xx(brain, attachment.Id, true).__xxx__xxx_xx_x___xx___())
+				if (!this.__x____x__x_x___xxx_xx(brain, attachment.Id, true).Succeeded())
 				{
 					throw new Exception(___x_xx_x___x_x___xx_xx_("\u0015;\u0008\u0004\n\u0012]ðä²ëÅÊÁÃÙã¬¸´º", ""));
 				}
@@ -203,7 +203,7 @@ namespace WelreLio._x_xxx__xx_xxx___
 				{
 					throw;
 				}
-				return ServiceResultBase<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]
+				return ServiceResultBase<_xx_xx_______xx___xx_x__>.CreateError(new string[]
 				{
 					ex.Message
 				});

@@ -16,7 +16,7 @@ namespace WelreLio._x_xxx__xx_xxx___
         {
             if (location != null && location.Length > 1024)
             {
-                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._xx____x_x__x_xxxx____xx>._xxxxxx_x___x__xxxx__xx(new string[]{___x_xx_x___x_x___xx_xx_("dJSf=5/\nI\u0015\u000F\u001Dàé÷ÿÅ\u0088Â×Åä§··\u0087\u0093\u0086ÏÜ", "Ï\räoH\u0016\u00A0") + location});
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._xx____x_x__x_xxxx____xx>.CreateError(new string[]{___x_xx_x___x_x___xx_xx_("dJSf=5/\nI\u0015\u000F\u001Dàé÷ÿÅ\u0088Â×Åä§··\u0087\u0093\u0086ÏÜ", "Ï\räoH\u0016\u00A0") + location});
             }
             if (!context.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
             {
@@ -24,7 +24,7 @@ namespace WelreLio._x_xxx__xx_xxx___
             };
             if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(location))
             {
-                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._xx____x_x__x_xxxx____xx>._xxxxxx_x___x__xxxx__xx(new string[]{___x_xx_x___x_x___xx_xx_("ÿÐ³´§»»Ã\u009A\u0090\u008Ch'ag<WCETZ", "")});
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._xx____x_x__x_xxxx____xx>.CreateError(new string[]{___x_xx_x___x_x___xx_xx_("ÿÐ³´§»»Ã\u009A\u0090\u008Ch'ag<WCETZ", "")});
             };
             if (kind == WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__xxx_x_xxxx_x_xx_xx_xx_.___xxxx____x_x_xxxx____)
             {
@@ -72,13 +72,13 @@ namespace WelreLio._x_xxx__xx_xxx___
                 }
             }
             result = _xx_xx__x________xx_x___(context, request);
-            if (result.__xxx__xxx_xx_x___xx___())
+            if (result.Succeeded())
             {
                 return WelreLio._x_xxx__xx_xxx___.ServiceResults._xx____x_x__x_xxxx____xx.__xx_xx__x____xxxx_xx_x_(result.Data.Attachments.First());
             }
             else
             {
-                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._xx____x_x__x_xxxx____xx>._xxxxxx_x___x__xxxx__xx(result.Errors);
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._xx____x_x__x_xxxx____xx>.CreateError(result.Errors);
             };
         }
 
@@ -188,7 +188,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                 {
                     throw;
                 }
-                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[]{ex.ToString()});
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__>.CreateError(new string[]{ex.ToString()});
             }
         }
     }

@@ -31,8 +31,8 @@ namespace WelreLio._x_xxx__xx_xxx___ {
             }
             HashSet<Guid> ids = new HashSet<Guid>(thoughtIds);
             ServiceResults.__x__xxx__xx_x___xx___xx loadResult = _xxxxx__x___xx_x_xxx_xxx(brain, ids, true);
-            if (!loadResult.__xxx__xxx_xx_x___xx___()) {
-                return ServiceResultBase<Control_ThoughtBindExternalResult>._xxxxxx_x___x__xxxx__xx(loadResult.Errors);
+            if (!loadResult.Succeeded()) {
+                return ServiceResultBase<Control_ThoughtBindExternalResult>.CreateError(loadResult.Errors);
             }
 
             List<Thought> thoughts = loadResult.Thoughts;
@@ -49,15 +49,15 @@ namespace WelreLio._x_xxx__xx_xxx___ {
             foreach (Thought thought in thoughts) {
                 List<TypeThoughtCloudInformation> cloudInformation = session._xxx__xx_x_x_x___x.__xxxx_xx_x_xx_xx_x__x_x(thought.Id);
                 Control_ThoughtBindExternalResult unbindResult = _xxx_xxx__x____xxx___xx(session, cloudInformation.Select(info => info.Id).ToList());
-                if (!unbindResult.__xxx__xxx_xx_x___xx___()) {
+                if (!unbindResult.Succeeded()) {
                     return unbindResult;
                 }
                 foreach (TypeThoughtAttachment attachment in session._xxx__xx_x_x_x___x.__x_x_xx_x_xxxxxxx_x_x_(thought.Id)) {
                     if (attachment.Type != EntityType.Event &&
                         attachment.Type != EntityType.CalendarEvent) {
                         Control_ThoughtBindResult bindResult = __x____x__x_x___xxx_xx(session, attachment.Id, true);
-                        if (!bindResult.__xxx__xxx_xx_x___xx___()) {
-                            return ServiceResultBase<Control_ThoughtBindExternalResult>._xxxxxx_x___x__xxxx__xx(bindResult.Errors);
+                        if (!bindResult.Succeeded()) {
+                            return ServiceResultBase<Control_ThoughtBindExternalResult>.CreateError(bindResult.Errors);
                         }
                     }
                 }
@@ -78,7 +78,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
                     session.__x__xx__x_______xxx__xx._xxxx_xxxxx__xxx_xx_____(thought, DatabaseEntryRowAction.Delete);
                 } catch (Exception ex) {
                     __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(ex.Message), 4833);
-                    return ServiceResultBase<Control_ThoughtBindExternalResult>._xxxxxx_x___x__xxxx__xx();
+                    return ServiceResultBase<Control_ThoughtBindExternalResult>.CreateError();
                 }
 
                 if (thought.Kind == ThoughtKind.Type) {

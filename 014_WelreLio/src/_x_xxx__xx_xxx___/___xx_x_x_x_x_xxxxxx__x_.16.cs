@@ -44,7 +44,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 			var newComponents = new System.Collections.Generic.Queue<System.Guid>();
 
 			var brainDataContext = _xxxxx__x___xx_x_xxx_xxx(context, curr, true);
-			brainDataContext.__xxx__xxx_xx_x___xx___();
+			brainDataContext.Succeeded();
 			var allThoughts = brainDataContext.Thoughts
 				.Where(e => !e._____xx____x______x_x_x__xx_x)
 				.OrderByDescending(e => e.ModificationDateTime)
@@ -86,7 +86,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 				thoughts[curSubgraphId].Add(curThoughtId, thought);
 
 				var res = ___xx_x_x__x___x__x_xxx_(context, thought.Id, false, true, false, false);
-				res.__xxx__xxx_xx_x___xx___();
+				res.Succeeded();
 				var br = res.Data;
 
 				var linkTypeIds = new System.Collections.Generic.HashSet<System.Guid>();
@@ -133,7 +133,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 					// if some thought has tags.
 					if(tagTree is null){
 						var treeResult = _xx_xx_xx___xxxxxxxx__x_(context, __x_xx_____x___xx_x____x.Tag);
-						treeResult.__xxx__xxx_xx_x___xx___();
+						treeResult.Succeeded();
 						tagTree = treeResult.Item;
 					}
 
@@ -163,7 +163,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 					// the tags.
 					if(typeTree is null){
 						var treeResult = _xx_xx_xx___xxxxxxxx__x_(context, __x_xx_____x___xx_x____x.Type);
-						treeResult.__xxx__xxx_xx_x___xx___();
+						treeResult.Succeeded();
 						typeTree = treeResult.Item;
 					}
 
@@ -189,7 +189,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 				if(linkTypeIds.Count > 0){
 					if(linkTypeTree is null){
 						var treeResult = ___x_x____x__x__xxx_____(context);
-						treeResult.__xxx__xxx_xx_x___xx___();
+						treeResult.Succeeded();
 						linkTypeTree = treeResult.Item;
 					}
 
@@ -211,7 +211,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 				// The first attachment lookup that fails ends the whole call and returns its
 				// errors, and the partial result is discarded.
 				if(attachments.__x_x__x_xxxx__xxxx_____()){
-					return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<_xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.___xx_x_x___xx____x__>>._xxxxxx_x___x__xxxx__xx(attachments.Errors);
+					return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<_xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.___xx_x_x___xx____x__>>.CreateError(attachments.Errors);
 				}
 
 				foreach(var at in attachments.Data.Attachments){
@@ -243,7 +243,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 				var ownerAttachments = __x___x_xxxx_xxxxx__x_(context, ti, meaning);
 
 				if(ownerAttachments.__x_x__x_xxxx__xxxx_____()){
-					return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<_xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.___xx_x_x___xx____x__>>._xxxxxx_x___x__xxxx__xx(ownerAttachments.Errors);
+					return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<_xxx_x_x_xxx_xxxxxxxx_x_.__x__x_xxxxx_x__x__x_xx.___xx_x_x___xx____x__>>.CreateError(ownerAttachments.Errors);
 				}
 
 				foreach(var item in ownerAttachments.Data.Attachments){

@@ -225,7 +225,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 
 					__x_x_xx_x_x__x_xxxx_x_x typeResult = _x_xxx_xx__x_x_x____xx_(brain, typeId);
 
-					if (typeResult.__xxx__xxx_xx_x___xx___() && typeResult.Thought != null) {
+					if (typeResult.Succeeded() && typeResult.Thought != null) {
 						HashSet<Guid> ofType = __x__xxxx__xx____xx_x_xx(brain, typeId);
 
 						thoughtIds.UnionWith(ofType);
@@ -242,10 +242,10 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 					if (includeIds.Contains(_x______x_______x_x_xx)) {
 						__x__xxx__xx_x___xx___xx groupResult = _x_______x_x____xxx___x(brain);
 
-						if (!groupResult.__xxx__xxx_xx_x___xx___()) {
+						if (!groupResult.Succeeded()) {
 							__xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("æÃÆÖ¥è¡¹©Ä\u008C\u0097\u008D!|nqn\u001E\u000BI\t=", ""), new object[] { groupResult.Errors[0] }), 6056);
 
-							return ServiceResultBase<__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+							return ServiceResultBase<__xxx_xx_xxxxx_x__xxxx>.CreateError((List<string>)null);
 						}
 
 						List<Guid> groupIds = groupResult.Thoughts.Select((___xxxxx_x_xx___xx__xx_ thought) => thought.Id).ToList();
@@ -297,7 +297,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 					throw;
 				}
 
-				return ServiceResultBase<__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+				return ServiceResultBase<__xxx_xx_xxxxx_x__xxxx>.CreateError((List<string>)null);
 			}
 		}
 
@@ -347,7 +347,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 					throw;
 				}
 
-				return ServiceResultBase<__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+				return ServiceResultBase<__xxx_xx_xxxxx_x__xxxx>.CreateError((List<string>)null);
 			}
 		}
 	}

@@ -29,7 +29,7 @@ namespace WelreLio._x_xxx__xx_xxx___
     {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("\u0091Á\u0085", "Nk%\u000C-\u001BG\u0092*"), new object[] { ex }), 6170);
         if (Debugger.IsAttached) throw;
-        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>.CreateError((List<string>)null);
     }
 }
 
@@ -57,7 +57,7 @@ namespace WelreLio._x_xxx__xx_xxx___
     {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("R\0J", "â¤KVÃ\u007FP6+"), new object[] { ex }), 6199);
         if (Debugger.IsAttached) throw;
-        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>.CreateError((List<string>)null);
     }
 }
 
@@ -83,7 +83,7 @@ namespace WelreLio._x_xxx__xx_xxx___
     {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("\u009DÝ\u0089", "\u000F½;ÞìA"), new object[] { ex }), 6226);
         if (Debugger.IsAttached) throw;
-        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>.CreateError((List<string>)null);
     }
 }
 
@@ -137,7 +137,7 @@ namespace WelreLio._x_xxx__xx_xxx___
     {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("´æ\u00A0", "Þlu\u000FÚ\\ÎT\"É¹ú"), new object[] { ex }), 6273);
         if (Debugger.IsAttached) throw;
-        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>.CreateError((List<string>)null);
     }
 }
 
@@ -197,7 +197,7 @@ namespace WelreLio._x_xxx__xx_xxx___
     {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("¥Õ\u0091", "À¥\u009EÙ.=q\u0094Az"), new object[] { ex }), 6331);
         if (Debugger.IsAttached) throw;
-        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>.CreateError((List<string>)null);
     }
 }
 
@@ -215,7 +215,7 @@ public WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx ___xx___
     {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("a\u0011U", ""), new object[] { ex }), 6353);
         if (Debugger.IsAttached) throw;
-        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+        return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>.CreateError((List<string>)null);
     }
 }
 

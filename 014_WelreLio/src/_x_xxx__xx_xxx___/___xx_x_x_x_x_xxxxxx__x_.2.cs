@@ -27,7 +27,7 @@ namespace WelreLio._x_xxx__xx_xxx___
             {
                 __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x
                 (_x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("ÇâúÔè×ËÒÐÒ££\u00A0¨\u00A0\u0090¾\u0096\u0093c-qcAL@CW*\"iz", "") + ex));
-                return Task.FromResult<_xx_xx_______xx___xx_x__>(ServiceResultBase<_xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new List<string> { ex.Data.ToString() }));
+                return Task.FromResult<_xx_xx_______xx___xx_x__>(ServiceResultBase<_xx_xx_______xx___xx_x__>.CreateError(new List<string> { ex.Data.ToString() }));
             }
 
             return Task.FromResult<_xx_xx_______xx___xx_x__>(_xx_xx_______xx___xx_x__.____x_x__x_x_xx_x__x__xx(fragmentsResult));
@@ -56,7 +56,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                 return _x_xxx_x_x__xxx_x_xx____<string>._xx_xxx_x_xx_x__x____x_(thoughtText);
             }
 
-            return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<string>>._xxxxxx_x___x__xxxx__xx(_xx_xxxxx_____xx_xx_xx__._xx__xxx_x_xxxxx_xx_x___, ___x_xx_x___x_x___xx_xx_("%\u001D\r\u00A0ááàòÇ", "Ý*\nYïy"));
+            return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<string>>.CreateError(_xx_xxxxx_____xx_xx_xx__._xx__xxx_x_xxxxx_xx_x___, ___x_xx_x___x_x___xx_xx_("%\u001D\r\u00A0ááàòÇ", "Ý*\nYïy"));
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace WelreLio._x_xxx__xx_xxx___
             // Validate
             if (string.IsNullOrWhiteSpace(ideaText))
             {
-                return ServiceResultBase<__x__xxx__xx_x___xx___xx>._xxxxxx_x___x__xxxx__xx(_xx_xxxxx_____xx_xx_xx__._xx__xxx_x_xxxxx_xx_x___, _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x(
+                return ServiceResultBase<__x__xxx__xx_x___xx___xx>.CreateError(_xx_xxxxx_____xx_xx_xx__._xx__xxx_x_xxxxx_xx_x___, _xx___x_xx__x__xx_xxxxx_._x__x_x__x__x_xxxx_x_x(
                     ___x_xx_x___x_x___xx_xx_("2\u000C÷ãá´õÀÀÃÚ¬\u0085³´\u0085µ\u008B\u0084\u0089myw}", "\u000EÄÌ×¿ºÝ®ä\u0091·"), 0, false));
             }
 
@@ -214,7 +214,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                 __x_x_xx_x_x__x_xxxx_x_x addResult;
                 addResult =
                     ___x_xxx__xx_xxxx(archonContext, text, label, ideaType, ideaOrigin, relatedIdeaId, neuronClusterId);
-                if (addResult.__xxx__xxx_xx_x___xx___())
+                if (addResult.Succeeded())
                 {
                     addedThoughts.Add(addResult.Thought);
                 }
@@ -230,7 +230,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                 return __x__xxx__xx_x___xx___xx._x____x_x_xxxx____xxx_x_(addedThoughts);
             }
             // Some of the filter didn't pass
-            return ServiceResultBase<__x__xxx__xx_x___xx___xx>._xxxxxx_x___x__xxxx__xx(filters);
+            return ServiceResultBase<__x__xxx__xx_x___xx___xx>.CreateError(filters);
         }
 
         public __x_xx___x__x____x_x___ _x__x____x_x_xx_x_xx___(___x_____x_xxxx__xxxxxxx archonContext,

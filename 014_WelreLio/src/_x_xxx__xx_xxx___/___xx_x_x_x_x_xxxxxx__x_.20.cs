@@ -140,7 +140,7 @@ namespace WelreLio._x_xxx__xx_xxx___
             {
                 __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(ex.Message, Array.Empty<object>()), 7717);
             }
-            return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+            return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>.CreateError((List<string>)null);
         }
 
         public ServiceResults._xx_xx_______xx___xx_x__ _xxx__xx__x_x__xx_x_ (__x_x___x_xx__xxx__x_ context, Guid assetId)
@@ -162,7 +162,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                     __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("Ã\u008F»", "m\u00ADÝ¿YR"), new object[] { ex }), 7778);
                     if (System.Diagnostics.Debugger.IsAttached)
                         throw;
-                    return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new string[] { ex.Message });
+                    return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>.CreateError(new string[] { ex.Message });
                 }
             }
         }
@@ -194,7 +194,7 @@ namespace WelreLio._x_xxx__xx_xxx___
             catch (Exception ex)
             {
                 __xx_x_xxx_xxx___xx_x__x.__xxx__xxxxxxx_x___x____(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(ex.Message, Array.Empty<object>()), 7812);
-                return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>._xxxxxx_x___x__xxxx__xx(new List<string>() { ex.Message});
+                return ServiceResults.ServiceResultBase<ServiceResults._xx_xx_______xx___xx_x__>.CreateError(new List<string>() { ex.Message});
             }
           return ServiceResults._xx_xx_______xx___xx_x__.____x_x__x_x_xx_x__x__xx(new List<_x___x___x_xxxx__xxxx__>() { }) ;
         }

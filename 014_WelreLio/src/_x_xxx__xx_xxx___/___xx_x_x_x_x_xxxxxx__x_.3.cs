@@ -35,15 +35,15 @@ namespace WelreLio._x_xxx__xx_xxx___
             WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxx__xx_x_x_x_xxxx_x link = context._xxx__xx_x_x_x___x._xx___xx_x______xxxx_x<WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.___xxx__xx_x_x_x_xxxx_x>(current);
             if (link == null)
             {
-              return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[] { ___x_xx_x___x_x___xx_xx_("xI<ÿ®x", "ÈÒ^ÜçßÊ`f{o]ó\u008B\u0095¬") + current.ToString() });
+              return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>.CreateError(new string[] { ___x_xx_x___x_x___xx_xx_("xI<ÿ®x", "ÈÒ^ÜçßÊ`f{o]ó\u008B\u0095¬") + current.ToString() });
             }
             WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._xxxx_x_xx___xxxxx_xxx record;
             foreach (WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___x___x_xxxx__xxxx__ child in context._xxx__xx_x_x_x___x.__x_x_xx_x_xxxxxxx_x_x_(link.Id))
             {
               WelreLio._x_xxx__xx_xxx___.ServiceResults._xx_xx_______xx___xx_x__ result = __x____x__x_x___xxx_xx(context, child.Id, true);
-              if (!result.__xxx__xxx_xx_x___xx___())
+              if (!result.Succeeded())
               {
-                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(result.Errors);
+                return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>.CreateError(result.Errors);
               }
             }
             foreach (WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_._x___xx_x_xx_xx_x____x_x calendarEvent in ___xx___x__x___x_x___(context.__x_xx_x__xxxxxx_xxx_xx, link.Id, false).CalendarEvents)
@@ -125,7 +125,7 @@ namespace WelreLio._x_xxx__xx_xxx___
       {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(ex.ToString(), System.Array.Empty<object>()), 765);
       }
-      return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx((System.Collections.Generic.List<string>)null);
+      return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xx____x__xxxx_xx_xxxx>.CreateError((System.Collections.Generic.List<string>)null);
     }
 
     public WelreLio._x_xxx__xx_xxx___.ServiceResults.__x__xxx__xx_x___xx___xx _xxxxx__x___xx_x_xxx_xxx(__x_x___x_xx__xxx__x_ session, System.Collections.Generic.HashSet<System.Guid> thoughtIds, bool includeAll)
@@ -155,7 +155,7 @@ namespace WelreLio._x_xxx__xx_xxx___
           }
         }
       }
-      return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__x__xxx__xx_x___xx___xx>._xxxxxx_x___x__xxxx__xx((System.Collections.Generic.List<string>)null);
+      return WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__x__xxx__xx_x___xx___xx>.CreateError((System.Collections.Generic.List<string>)null);
     }
   }
 }

@@ -44,8 +44,8 @@ namespace WelreLio._x_xxx__xx_xxx___
                 return ServiceResults.ServiceResultBase<NodeResult>._xxx_x_xx_xx_x_xx_x___x();
 
             NodeListResult xmlNested = _x_______x_x____xxx___x(services.__x_xx_x__xxxxxx_xxx_xx);
-            if (!xmlNested.__xxx__xxx_xx_x___xx___())
-                return ServiceResults.ServiceResultBase<NodeResult>._xxxxxx_x___x__xxxx__xx(xmlNested.Errors);
+            if (!xmlNested.Succeeded())
+                return ServiceResults.ServiceResultBase<NodeResult>.CreateError(xmlNested.Errors);
 
             var thoughts = xmlNested.Thoughts;
             var relationshipNodes = nodeNames.Split(';', StringSplitOptions.None);
@@ -63,8 +63,8 @@ namespace WelreLio._x_xxx__xx_xxx___
                 {
                     nodeNames = __x_xxxxx__xxx__x_____._x_xx_xx_x__x_xx____x(nodeNames);
                     var result = ___x_xxx__xx_xxxx(services, nodeRelationship, null, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_._x___xx__xxxx__x_x__xxx, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_____x___xx_x____x.Tag, null, null);
-                    if (!result.__xxx__xxx_xx_x___xx___())
-                        return ServiceResults.ServiceResultBase<NodeResult>._xxxxxx_x___x__xxxx__xx(result.Errors);
+                    if (!result.Succeeded())
+                        return ServiceResults.ServiceResultBase<NodeResult>.CreateError(result.Errors);
 
                     nodeForRelationship = result.Thought;
                     resultId = result.Thought.Id;
@@ -80,8 +80,8 @@ namespace WelreLio._x_xxx__xx_xxx___
                 if (childIds.Count > 0)
                 {
                     var children_relationship_result = _xxx_xxx__xx____xxxx_xx(services, childIds, nodeForRelationship.Id);
-                    if (!children_relationship_result.__xxx__xxx_xx_x___xx___())
-                        return ServiceResults.ServiceResultBase<NodeResult>._xxxxxx_x___x__xxxx__xx(children_relationship_result.Errors);
+                    if (!children_relationship_result.Succeeded())
+                        return ServiceResults.ServiceResultBase<NodeResult>.CreateError(children_relationship_result.Errors);
                 }
             }
 
@@ -94,9 +94,9 @@ namespace WelreLio._x_xxx__xx_xxx___
                 return ServiceResults.ServiceResultBase<NodeResult>._xxx_x_xx_xx_x_xx_x___x();
 
             var xmlNested = _xxx_x___xxxxx_x_xx_x__(services, parentId, childIds, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.___xxxxx__xxx_xx__x____x, true);
-            if (xmlNested.__xxx__xxx_xx_x___xx___())
+            if (xmlNested.Succeeded())
                 return NodeResult._xx_____x_x____xxxxx_x(parentId, false);
-            return ServiceResults.ServiceResultBase<NodeResult>._xxxxxx_x___x__xxxx__xx(xmlNested.Errors);
+            return ServiceResults.ServiceResultBase<NodeResult>.CreateError(xmlNested.Errors);
         }
 
         public OperationResult _____xx___xx_xxx_x__x__(___x_____x_xxxx__xxxxxxx services, List<Guid> childIds, Guid parentId)
@@ -124,8 +124,8 @@ namespace WelreLio._x_xxx__xx_xxx___
                 return ServiceResults.ServiceResultBase<NodeResult>._xxx_x_xx_xx_x_xx_x___x();
 
             NodeListResult xmlNested = __xxx__xxxx__x_x_xxxxx_x(services.__x_xx_x__xxxxxx_xxx_xx);
-            if (!xmlNested.__xxx__xxx_xx_x___xx___())
-                return ServiceResults.ServiceResultBase<NodeResult>._xxxxxx_x___x__xxxx__xx(xmlNested.Errors);
+            if (!xmlNested.Succeeded())
+                return ServiceResults.ServiceResultBase<NodeResult>.CreateError(xmlNested.Errors);
 
             typeName = normalizeName ? __x_xxxxx__xxx__x_____.__xx__x_xx_x___xx_x(typeName) : typeName;
             ThoughtEntity typeThought = null;
@@ -146,8 +146,8 @@ namespace WelreLio._x_xxx__xx_xxx___
                 services._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_("\u009F¿¼°È®\u0086\u009Eb~tLfVH", "\nø\\kJg9J\u0082iv«\u0093·o\u001B\u008E"), System.Array.Empty<string>());
                 typeName = __x_xxxxx__xxx__x_____._x_xx_xx_x__x_xx____x(typeName);
                 var result = ___x_xxx__xx_xxxx(services, typeName, null, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_._x___xx__xxxx__x_x__xxx, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_____x___xx_x____x.Type, null, null);
-                if (!result.__xxx__xxx_xx_x___xx___())
-                    return ServiceResults.ServiceResultBase<NodeResult>._xxxxxx_x___x__xxxx__xx(result.Errors);
+                if (!result.Succeeded())
+                    return ServiceResults.ServiceResultBase<NodeResult>.CreateError(result.Errors);
                 typeThought = result.Thought;
 
                 services.____xxxx__x__x____x_x_x.__xx__xxx_xx_x_xxx_xx();
@@ -194,7 +194,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                 var result = _xxx_x___xxxxx_x_xx_x__(services, nodeForRelationship, children, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.___xxxxx__xxx_xx__x____x, true);
 
                 if (result.__x_x__x_xxxx__xxxx_____())
-                    return ServiceResults.ServiceResultBase<NodeResult>._xxxxxx_x___x__xxxx__xx(result.Errors);
+                    return ServiceResults.ServiceResultBase<NodeResult>.CreateError(result.Errors);
             }
 
             services.____xxxx__x__x____x_x_x.__xxxxx_____xx_x_x__xxx(childIds.ToArray());
@@ -219,7 +219,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                 {
                     var result = _xxx_xxx__x____xxx___xx(services, new List<Guid>() { relation.Id });
 
-                    if (!result.__xxx__xxx_xx_x___xx___())
+                    if (!result.Succeeded())
                         return result;
                 }
             }

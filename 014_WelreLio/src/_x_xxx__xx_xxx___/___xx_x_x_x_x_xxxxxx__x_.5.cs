@@ -65,7 +65,7 @@ namespace WelreLio._x_xxx__xx_xxx___
         if (existing != null && existing.Id != fieldInstance.Id)
         {
           __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(string.Concat(___x_xx_x___x_x___xx_xx_("\u00104\u0001\u0007\u0016Y÷îúý¼ÇÏ×ÑÑ¯¹½´\u008CÉ", "ö\u0095de\n\u009CR"), $"{fieldInstance.FieldDefinitionId}", ___x_xx_x___x_x___xx_xx_("\u0094Ú®»µ¶º\u009CÌ\u0096\u0082kzdd>JB\u0013I.==58D", "\u0080Ü\u009F·"), $"{fieldInstance.SourceId}"), Array.Empty<object>()), 1684);
-          return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[1]
+          return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>.CreateError(new string[1]
           {
             ___x_xx_x___x_x___xx_xx_("'\u0001\n\u001A\u0019¤êþëÅÆÊÌ\u009C¦²¸««\u0095Í\u009B\u0095#~yql\u0006^[N0*5", "$A&Õ¾Õ\u0094ä´")
           });
@@ -127,7 +127,7 @@ namespace WelreLio._x_xxx__xx_xxx___
       {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(ex.Message, Array.Empty<object>()), 1730);
       }
-      return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx((List<string>) null);
+      return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>.CreateError((List<string>) null);
     }
 
     public ServiceResults.__xx____x__xxxx_xx_xxxx ___x_x_xxx__x_xxxxx_x___(___x_____x_xxxx__xxxxxxx session, Guid fieldInstanceId)
@@ -139,7 +139,7 @@ namespace WelreLio._x_xxx__xx_xxx___
         session._x_____xxxxxx_x___xxx___(___x_xx_x___x_x___xx_xx_("sCPTl\r5;;\u0011\t5\u0013ääëßó×ßÓ×£¢", "\u00ADÖm4"), Array.Empty<string>());
         __x_x_xxx_x__xxxxx_xx_xx fieldInstance = session._xxx__xx_x_x_x___x._xx___xx_x______xxxx_x<__x_x_xxx_x__xxxxx_xx_xx>(fieldInstanceId);
         if (fieldInstance == null)
-          return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[1]
+          return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>.CreateError(new string[1]
           {
             ___x_xx_x___x_x___xx_xx_("K}~NM\u0010~P6824\u0002\rO\u0018\u0012ð«ôöÕÉÊ\u0095\u0086ã", "å\u001AÇE-cÔAæÊb") + fieldInstanceId.ToString()
           });
@@ -177,7 +177,7 @@ namespace WelreLio._x_xxx__xx_xxx___
       {
         __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(ex.Message, Array.Empty<object>()), 1778);
       }
-      return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx((List<string>) null);
+      return ServiceResults.ServiceResultBase<ServiceResults.__xx____x__xxxx_xx_xxxx>.CreateError((List<string>) null);
     }
 
     public ServiceResults._x_xxx_x_x__xxx_x_xx____<__x_____xx_xx_x__x_x_xx_> _xxxx_xx_xx_xxx_x_x__xxx(__x_x___x_xx__xxx__x_ context, Guid id)

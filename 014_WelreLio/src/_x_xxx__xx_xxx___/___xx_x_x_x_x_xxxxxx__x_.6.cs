@@ -24,7 +24,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 			_xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_ topic;
 			if (parentId.HasValue) {
 				ServiceResults.__x_x_xx_x_x__x_xxxx_x_x parentResult = ___x_x__xx__xxx______x(context, parentId.Value);
-				if (!parentResult.__xxx__xxx_xx_x___xx___()) {
+				if (!parentResult.Succeeded()) {
 					return parentResult;
 				}
 
@@ -39,7 +39,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 			}
 			if (topicId.HasValue) {
 				ServiceResults.__x_x_xx_x_x__x_xxxx_x_x topicRes = ___x_x__xx__xxx______x(context, topicId.Value);
-				if (!topicRes.__xxx__xxx_xx_x___xx___()) {
+				if (!topicRes.Succeeded()) {
 					return topicRes;
 				}
 
@@ -69,8 +69,8 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 			if (parentId.HasValue && relation != _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.Root) {
 				if (parent!=null) {
 					ServiceResults.__x_xx___x__x____x_x___ parentLink = _xxx_x___xxxxx_x_xx_x__(context, parent , new List<_xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_> { thought }, relation , false);
-					if (!parentLink.__xxx__xxx_xx_x___xx___()) {
-						return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx(parentLink.Errors);
+					if (!parentLink.Succeeded()) {
+						return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>.CreateError(parentLink.Errors);
 					}
 				}
 
@@ -79,8 +79,8 @@ namespace WelreLio._x_xxx__xx_xxx___ {
 			if (topicId.HasValue) {
 				if (topicId !=parentId) {
 					ServiceResults.__x_xx___x__x____x_x___ topicLink = _xxx_x___xxxxx_x_xx_x__(context, topic , new List<_xxx_x_x_xxx_xxxxxxxx_x_.___xxxxx_x_xx___xx__xx_> { thought }, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.___xxxxx__xxx_xx__x____x , false);
-					if (!topicLink.__xxx__xxx_xx_x___xx___()) {
-						return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx(topicLink.Errors);
+					if (!topicLink.Succeeded()) {
+						return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>.CreateError(topicLink.Errors);
 					}
 
 					context.____xxxx__x__x____x_x_x.__xxxxx_____xx_x_x__xxx(topicId.Value);

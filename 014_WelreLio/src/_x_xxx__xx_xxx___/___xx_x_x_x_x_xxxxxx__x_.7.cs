@@ -18,11 +18,11 @@ namespace WelreLio._x_xxx__xx_xxx___
 
             if (source.Id == target.Id)
             {
-                return ServiceResultBase<__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[] { ___x_xx_x___x_x___xx_xx_("ùÝÛ£¤ªö©\u008BË\u009E\u0090oc/br\u0004_Z\\`4/89C\u001E\u0019\u0017\náåà", "\u0008}\u0006!5") });
+                return ServiceResultBase<__xx____x__xxxx_xx_xxxx>.CreateError(new string[] { ___x_xx_x___x_x___xx_xx_("ùÝÛ£¤ªö©\u008BË\u009E\u0090oc/br\u0004_Z\\`4/89C\u001E\u0019\u0017\náåà", "\u0008}\u0006!5") });
             }
             if (relation == __x_xx____x_xx__x_xx_._x_xx_x______x__xxxx__xx || (int)relation == 0)
             {
-                return ServiceResultBase<__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[] { ___x_xx_x___x_x___xx_xx_("kNXS+?r5\t\t\u0005U", "ÃË¸ß=ãáK+¼") });
+                return ServiceResultBase<__xx____x__xxxx_xx_xxxx>.CreateError(new string[] { ___x_xx_x___x_x___xx_xx_("kNXS+?r5\t\t\u0005U", "ÃË¸ß=ãáK+¼") });
             }
             if (relation == __x_xx____x_xx__x_xx_._xx____xx_xx__x___x_)
             {
@@ -36,7 +36,7 @@ namespace WelreLio._x_xxx__xx_xxx___
             _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_____x___xx_x____x targetKind = target.Kind;
             if (sourceKind == _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_____x___xx_x____x.Event || targetKind == _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_____x___xx_x____x.Event)
             {
-                return ServiceResultBase<__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[] { ___x_xx_x___x_x___xx_xx_("", "\u009EÌ¶=Gq]") });
+                return ServiceResultBase<__xx____x__xxxx_xx_xxxx>.CreateError(new string[] { ___x_xx_x___x_x___xx_xx_("", "\u009EÌ¶=Gq]") });
             }
             var errorMessage = ___x_xx_x___x_x___xx_xx_("Ïû¼ÂÞÅÝÒ¶¹ô¯\u008DÉ\u0093\u0085\u009Bgyq;KGFVR,(s6\u0008\u0006\u0004V\nåø²ëÅÖÛÐÏ·¯µøòÆ\u0098\u009A\u0090mefv?V_[Y.,=", "\"q\u00A0Z\u0082\u0095");
             if (sourceKind == _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_____x___xx_x____x.Normal)
@@ -90,16 +90,16 @@ namespace WelreLio._x_xxx__xx_xxx___
 
             if ((int)meaning == 0)
             {
-                return ServiceResultBase<__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[] { errorMessage });
+                return ServiceResultBase<__xx____x__xxxx_xx_xxxx>.CreateError(new string[] { errorMessage });
             }
 
             if (meaning == _xxx__xxx__x_____x__xx__.___xxx_xxxxxx____xxx_xx && _xx_xx_xx___xxxxxxxx__x_(context.__x_xx_x__xxxxxx_xxx_xx, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_____x___xx_x____x.Type).Item.___x___xx_x__x_xxx___x__(target.Id).____xxx__x___xxxxxxx_xx_(source.Id))
             {
-                return ServiceResultBase<__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[] { ___x_xx_x___x_x___xx_xx_("èÞ\u0097ß±¸¶·\u0091\u009CÏ\u0082\u0092%oa\u007F@\\J\u0016T*=35\t\u0003N\u0019\u0015íá±ïþÕ\u008DÆÞ³¼µ¤ª\u0080\u0088Ó×\"jitrLO\u0013N88*%", "E\u001Dç_U¸³\u009FB4ë\u00010<") });
+                return ServiceResultBase<__xx____x__xxxx_xx_xxxx>.CreateError(new string[] { ___x_xx_x___x_x___xx_xx_("èÞ\u0097ß±¸¶·\u0091\u009CÏ\u0082\u0092%oa\u007F@\\J\u0016T*=35\t\u0003N\u0019\u0015íá±ïþÕ\u008DÆÞ³¼µ¤ª\u0080\u0088Ó×\"jitrLO\u0013N88*%", "E\u001Dç_U¸³\u009FB4ë\u00010<") });
             }
             if (meaning == _xxx__xxx__x_____x__xx__.___xx__x_x_xxxx_x_____x && _xx_xx_xx___xxxxxxxx__x_(context.__x_xx_x__xxxxxx_xxx_xx, _xxx_x_x_xxx_xxxxxxxx_x_.__x_xx_____x___xx_x____x.Tag).Item.___x___xx_x__x_xxx___x__(target.Id).____xxx__x___xxxxxxx_xx_(source.Id))
             {
-                return ServiceResultBase<__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[] { ___x_xx_x___x_x___xx_xx_("dB\u0013[5<*;-\u0010K\u0006\u0016\u00A0äüðý×Ï\u0091ÑÑ°¬¸²\u0086É\u009C\u009E\u0090m-czQ\tBRO0) .\u0004\u000CO[]çòñõÉÄ\u008EÁÝ¤¹", "£g\u000F\u000B9ÓB") });
+                return ServiceResultBase<__xx____x__xxxx_xx_xxxx>.CreateError(new string[] { ___x_xx_x___x_x___xx_xx_("dB\u0013[5<*;-\u0010K\u0006\u0016\u00A0äüðý×Ï\u0091ÑÑ°¬¸²\u0086É\u009C\u009E\u0090m-czQ\tBRO0) .\u0004\u000CO[]çòñõÉÄ\u008EÁÝ¤¹", "£g\u000F\u000B9ÓB") });
             }
             if (replaceExistingType)
             {
@@ -111,13 +111,13 @@ namespace WelreLio._x_xxx__xx_xxx___
                         var existingLink = typeLinks[0];
                         if (existingLink.ThoughtIdA == source.Id)
                         {
-                            return ServiceResultBase<__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(new string[] { ___x_xx_x___x_x___xx_xx_("±\u0084\u0096Úplab{VXV^a$&86D\n\u001E\u000Båæêì¼ÆÒØËËµ", "\u0001l\u001B]\r+Ï¼") });
+                            return ServiceResultBase<__xx____x__xxxx_xx_xxxx>.CreateError(new string[] { ___x_xx_x___x_x___xx_xx_("±\u0084\u0096Úplab{VXV^a$&86D\n\u001E\u000Båæêì¼ÆÒØËËµ", "\u0001l\u001B]\r+Ï¼") });
                         }
 
                         __xx____x__xxxx_xx_xxxx id = _xxx_xxx__x____xxx___xx(context, new() { existingLink.Id });
-                        if (!id.__xxx__xxx_xx_x___xx___())
+                        if (!id.Succeeded())
                         {
-                            return ServiceResultBase<__xx____x__xxxx_xx_xxxx>._xxxxxx_x___x__xxxx__xx(id.Errors);
+                            return ServiceResultBase<__xx____x__xxxx_xx_xxxx>.CreateError(id.Errors);
                         }
                     }
                 }

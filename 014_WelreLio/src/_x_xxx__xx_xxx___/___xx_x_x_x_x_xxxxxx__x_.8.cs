@@ -53,7 +53,7 @@ namespace WelreLio._x_xxx__xx_xxx___
             ServiceResults.__x__xxx__xx_x___xx___xx createResult = _xx__x_x_x_x___x_x__xx__(brain, name, __x_xx____x_xx__x_xx_._x___xx__xxxx__x_x__xxx, __x_xx_____x___xx_x____x.Normal, Guid.Empty, Guid.Empty, false, true);
             ___xxxxx_x_xx___xx__xx_ merged = null;
 
-            if (createResult.__xxx__xxx_xx_x___xx___())
+            if (createResult.Succeeded())
             {
                 merged = createResult.Thoughts.First();
             }

@@ -103,14 +103,14 @@ namespace WelreLio._x_xxx__xx_xxx___
         {
             if (string.IsNullOrWhiteSpace(newName))
             {
-                return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx(new string[] { ___x_xx_x___x_x___xx_xx_("kML&)%=;F\u0003\u001B\u0015¯ìýçêÜ\u008CÒÔ¥è¡¹³É\u009C\u009A\u0090um|f|GN\u0012W%0\041\u0006J\u0017\u0017\r¦ÞñïöÁßÂÙ\u00AD¸\u009D»\u008C\u008D", "\u0096géF\u009B¼") });
+                return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>.CreateError(new string[] { ___x_xx_x___x_x___xx_xx_("kML&)%=;F\u0003\u001B\u0015¯ìýçêÜ\u008CÒÔ¥è¡¹³É\u009C\u009A\u0090um|f|GN\u0012W%0\041\u0006J\u0017\u0017\r¦ÞñïöÁßÂÙ\u00AD¸\u009D»\u008C\u008D", "\u0096géF\u009B¼") });
             }
             if (!brain.__x_xx_x__xxxxxx_xxx_xx.__xx____x_xx_xxx__xxx___)
             {
                 return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxx_x_xx_xx_x_xx_x___x();
             }
             ServiceResults.__x_x_xx_x_x__x_xxxx_x_x thoughtResult = ___x_x__xx__xxx______x(brain, thoughtId);
-            if (!thoughtResult.__xxx__xxx_xx_x___xx___())
+            if (!thoughtResult.Succeeded())
             {
                 return thoughtResult;
             }
@@ -142,7 +142,7 @@ namespace WelreLio._x_xxx__xx_xxx___
                     throw;
                 }
             }
-            return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+            return ServiceResults.ServiceResultBase<ServiceResults.__x_x_xx_x_x__x_xxxx_x_x>.CreateError((List<string>)null);
         }
 
         private Guid? FindLinkId(List<_xxx_x_x_xxx_xxxxxxxx_x_.___xxx__xx_x_x_x_xxxx_x> links, Guid thoughtIdA, Guid thoughtIdB)

@@ -74,11 +74,11 @@ namespace WelreLio._x_xxx__xx_xxx___ {
             {
                 if (access == _x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_._xx_xxxx_xx_xxxxxxxxx__x)
                 {
-                    return _x_xxx_xx__x_x_x____xx_(session, thoughtId).__xxx__xxx_xx_x___xx___();
+                    return _x_xxx_xx__x_x_x____xx_(session, thoughtId).Succeeded();
                 }
                 else if (access == _x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_.__x_xxxx_xx___x_x_xx____)
                 {
-                    return __xxxxx__xxx____x_xxxx(session, thoughtId).__xxx__xxx_xx_x___xx___();
+                    return __xxxxx__xxx____x_xxxx(session, thoughtId).Succeeded();
                 }
                 else if (access == _x___x___x_xxxx__xxxx__._xx__x___xxxxxxx_xx__xx_.____x_x_xx____x___x_x__x)
                 {
@@ -235,7 +235,7 @@ namespace WelreLio._x_xxx__xx_xxx___ {
                     __xx_x_xxx_xxx___xx_x__x._x____xxx__xx_xxxx_x(__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(___x_xx_x___x_x___xx_xx_("ß\u009BÏ", ""), new object[] { ex }), 0x103);
                     if (Debugger.IsAttached)
                         throw;
-                    return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<HashSet<Guid>>>._xxxxxx_x___x__xxxx__xx((List<string>)null);
+                    return ServiceResultBase<_x_xxx_x_x__xxx_x_xx____<HashSet<Guid>>>.CreateError((List<string>)null);
                 }
             }
         }

@@ -113,9 +113,9 @@ namespace WelreLio._xx__x_x__xx_x___x_xx_
                 Mac = mac,
                 MachineId = environment.___x_x___x_x__xxxx_x_x__,
                 ApplicationVersion = environment._x___xxx_xx_x_xx_x_x____,
-                OsType = environment._x____x___xx__xx_xx_x_x,
-                OsVersion = environment._xx__x___xxx_xx_xx__x_x,
-                OsDescription = environment.__x____xxx__xx_______x_,
+                OsType = environment.Platform,
+                OsVersion = environment.OsVersion,
+                OsDescription = environment.OsDescription,
             }), EncryptionKey);
         }
     }

@@ -40,7 +40,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
             {
                 _xx__x_xxx__x__x___x__xx.__xx__x_xxxxx_x_xxx__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(ex.Message));
             }
-            return APIResult.____xxxx____x____x__xx_((List<string>)null);
+            return APIResult.CreateError((List<string>)null);
         }
         public APIResult DeleteSourceFieldDefinition(RecordInfo recordInfo, Guid fieldDefinitionId)
         {
@@ -49,7 +49,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
             {
                 recordInfo.__xxxx_x_xxx_x__x_______(_xx___xxx_xxx_x_x_xx_("", ""));
                 var s = recordInfo._xxx__x_xxx_xx___xxx_x__.__xx_x_______x___xxx__xx<SourceFieldDefinition>(fieldDefinitionId);
-                if (s == null) return APIResult.____xxxx____x____x__xx_(new[] { _xx___xxx_xxx_x_x_xx_("", "e\u0010]\u0019*7ç") + fieldDefinitionId.ToString() });
+                if (s == null) return APIResult.CreateError(new[] { _xx___xxx_xxx_x_x_xx_("", "e\u0010]\u0019*7ç") + fieldDefinitionId.ToString() });
                 recordInfo._xxx__x_xxx_xx___xxx_x__.___x_xxx_xxx___xx<SourceFieldDefinition>(s);
 
                 var t = _x_x_x__xx_____xx_xx___x._x__xx_xxxxx_x_x_x___x_(s);
@@ -72,7 +72,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
             {
                 _xx__x_xxx__x__x___x__xx.__xx__x_xxxxx_x_xxx__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(ex.Message));
             }
-            return APIResult.____xxxx____x____x__xx_((List<string>)null);
+            return APIResult.CreateError((List<string>)null);
         }
 
     }

@@ -15,12 +15,12 @@ public partial class __xx_x__x_xxx__x________
         resolvedRelation = relation;
         if (source.Id == target.Id)
         {
-            return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[] { _xx___xxx_xxx_x_x_xx_("", "") });
+            return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[] { _xx___xxx_xxx_x_x_xx_("", "") });
         }
 
         if (resolvedRelation == ___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_._____x_xx_xx__xx_______x || resolvedRelation == default)
         {
-            return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[] { _xx___xxx_xxx_x_x_xx_("", "hÖë\u001B¦7À") });
+            return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[] { _xx___xxx_xxx_x_x_xx_("", "hÖë\u001B¦7À") });
         }
 
         ___x_xx_x___xxx_x__xxxx_._xxxx_____xx____xxx temp;
@@ -37,7 +37,7 @@ public partial class __xx_x__x_xxx__x________
         ___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_ targetKind = target.Kind;
         if (sourceKind == ___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_.Event || targetKind == ___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_.Event)
         {
-            return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[] { _xx___xxx_xxx_x_x_xx_("Âä±ùëÒÈÙË¶é¤¸þ\u0086\u009E\u0096\u009Bvl0~pSM_S%h#?3\u000FK\u0005\u0018ó§üðíÖÏÂÌÚ¢íùû\u0087\u009F\u0095\u0099\u008A&y|tWNXC\u001E.%=>\u0012H\u000E\u0004\u0018¤ç÷þÁÄ×\u0095Ó\u00AD¦¨", "ã\u0010í¡Å\u00025") });
+            return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[] { _xx___xxx_xxx_x_x_xx_("Âä±ùëÒÈÙË¶é¤¸þ\u0086\u009E\u0096\u009Bvl0~pSM_S%h#?3\u000FK\u0005\u0018ó§üðíÖÏÂÌÚ¢íùû\u0087\u009F\u0095\u0099\u008A&y|tWNXC\u001E.%=>\u0012H\u000E\u0004\u0018¤ç÷þÁÄ×\u0095Ó\u00AD¦¨", "ã\u0010í¡Å\u00025") });
         }
 
         string errorMessage = _xx___xxx_xxx_x_x_xx_("¥\u0085Ò\u0098u|j{mP\u000BFV`$<0=\u0017\u000FQ\u0011\u0011ðìøòÆ\u0089ÜÞÐ®ì¤»\u0092È\u009D\u0093\u008Cpi`nDL\u000F\u001B\u001D1%97\u000F\u0010\0U\u000CñåóôúË",
@@ -93,20 +93,20 @@ public partial class __xx_x__x_xxx__x________
 
         if (meaning == default)
         {
-            return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[] { errorMessage });
+            return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[] { errorMessage });
         }
 
         if (meaning == ___x_xx_x___xxx_x__xxxx_._xxx__xxx____x_x___x____._xx____x_xxx_xxxx___xxx_ && _____xx__xx__x_x_xx_xx__(context._xxx__x__x_xxx_x_xxxx__x,
                 ___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_.Type).Item.____x_xx_x_x___x__xxxx__(target.Id).__xxx_xxxxx__x__x___xx_(source.Id))
         {
-            return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_
+            return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.CreateError
             (new string[] { _xx___xxx_xxx_x_x_xx_("Uu\u0002HDC[(<'z\u0015\u0007O\u0015\u000Fáêæü\u0080ÎÀÃÝ¯£µø³\u008F\u0083\u009FÛtkb8mC\\A^1=53~HL\u0010\u0003âäæõ½ÐÒÂÜ³", "\u0085óå´ZN\u009BöX\u00AD#") });
         }
 
         if (meaning == ___x_xx_x___xxx_x__xxxx_._xxx__xxx____x_x___x____._xxxx__xx__x_x__xx_x_xxx && _____xx__xx__x_x_xx_xx__(context._xxx__x__x_xxx_x_xxxx__x,
                 ___x_xx_x___xxx_x__xxxx_.__x_xx__x_xx__xx___x_xx_.Tag).Item.____x_xx_x_x___x__xxxx__(target.Id).__xxx_xxxxx__x__x___xx_(source.Id))
         {
-            return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[]
+            return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[]
                 { _xx___xxx_xxx_x_x_xx_("", "Ñ'$¹Û\u001DÚ®") });
         }
 
@@ -123,14 +123,14 @@ public partial class __xx_x__x_xxx__x________
                     ___x_xx_x___xxx_x__xxxx_.___xx_xxxx_xxxx___x_ existingLink = existingLinks[0];
                     if (existingLink.ThoughtIdA == source.Id)
                     {
-                        return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[] { _xx___xxx_xxx_x_x_xx_("Y|~\u0002[UFK ?'?\u0005H\u0003\u001F\u0013ï«óõÒÂÏÑÅã¯©±¬\u0092\u009E", "mûm6²D\u0018¹") });
+                        return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[] { _xx___xxx_xxx_x_x_xx_("Y|~\u0002[UFK ?'?\u0005H\u0003\u001F\u0013ï«óõÒÂÏÑÅã¯©±¬\u0092\u009E", "mûm6²D\u0018¹") });
                     }
 
                     BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ deleteResult = ___x_____x__xxxxx_x__(context,
                         new List<Guid>() { existingLink.Id });
-                    if (!deleteResult.__x___________x_xxx____x())
+                    if (!deleteResult.Succeeded())
                     {
-                        return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(deleteResult.Errors);
+                        return BrainLogicResponses.ResponseBase<BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.CreateError(deleteResult.Errors);
                     }
                 }
             }

@@ -37,7 +37,7 @@ public partial class __xx_x__x_xxx__x________
             {
                 throw;
             }
-            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>.____xxxx____x____x__xx_(new string[]{ex.Message});
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>.CreateError(new string[]{ex.Message});
         }
     }
     public System.Threading.Tasks.Task<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_> __xxxxx__x___x_xxx__xxxx(__xxxxxxx_x_x__x___x__xx brain, System.Guid attachmentId, string name)
@@ -95,20 +95,20 @@ public partial class __xx_x__x_xxx__x________
             {
                 throw;
             }
-            return System.Threading.Tasks.Task.FromResult<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>(WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>.____xxxx____x____x__xx_(new string[]{ex.Message}));
+            return System.Threading.Tasks.Task.FromResult<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>(WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>.CreateError(new string[]{ex.Message}));
         }
     }
     public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ _x__x____xx_x___xxxx_x_x(__xxxxxxx_x_x__x___x__xx brain, System.Guid attachmentId, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx attachmentType, string location)
     {
         if(location.Length > 1024)
         {
-            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[]{_xx___xxx_xxx_x_x_xx_("E\u007FfxCOCPR7j=7<\u0007\u0019\u001D\u0014ì©õïýÀÉ×ß¥è¢·¥Ä\u0087\u0097\u0097f|g8\u0017.", "[Ç#½ùhÕz\u0084§0") + location});
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[]{_xx___xxx_xxx_x_x_xx_("E\u007FfxCOCPR7j=7<\u0007\u0019\u001D\u0014ì©õïýÀÉ×ß¥è¢·¥Ä\u0087\u0097\u0097f|g8\u0017.", "[Ç#½ùhÕz\u0084§0") + location});
         }
         if(location.Length > _xx_x_x_xx_xxxxx_x__xxx_)
         {
             if(attachmentType == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx._xx____xxxx_x__xx____x_ || attachmentType == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.__x___x__xx_x_xx_xx_xxxx.___xx____xxxx__x____xxx_)
             {
-                return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[]{string.Concat(_xx___xxx_xxx_x_x_xx_("", "më\u0089\t§K"), $"{_xx_x_x_xx_xxxxx_x__xxx_}", _xx___xxx_xxx_x_x_xx_("\u001C3J", "½Cþ2\u009Ci\u001D|¥`v"), location)});
+                return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[]{string.Concat(_xx___xxx_xxx_x_x_xx_("", "më\u0089\t§K"), $"{_xx_x_x_xx_xxxxx_x__xxx_}", _xx___xxx_xxx_x_x_xx_("\u001C3J", "½Cþ2\u009Ci\u001D|¥`v"), location)});
             }
         }
         if(!brain._xxx__x__x_xxx_x_xxxx__x.__xx__x___xx_xxx_xx)
@@ -140,7 +140,7 @@ public partial class __xx_x__x_xxx__x________
             {
                 throw;
             }
-            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[]{ex.Message});
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[]{ex.Message});
         }
     }
     public WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_ __x_x____xx_x_x____(__xxxxxxx_x_x__x___x__xx brain, System.Guid attachmentId, System.DateTime modificationDateTime, long dataLength)
@@ -167,7 +167,7 @@ public partial class __xx_x__x_xxx__x________
             {
                 throw;
             }
-            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.____xxxx____x____x__xx_(new string[]{ex.Message});
+            return WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.__xxxxx___xxx_xxx_xxx_x_>.CreateError(new string[]{ex.Message});
         }
     }
 }

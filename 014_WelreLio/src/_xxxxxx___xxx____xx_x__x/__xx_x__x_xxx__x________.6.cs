@@ -27,13 +27,13 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                                                                 Boolean force = false 
                                                               )
             {
-                if( location.Length > 1024 ) return(ResponseBase<__x_xx_x_xx__x_x_x__xx>.____xxxx____x____x__xx_(new string[] { _xx___xxx_xxx_x_x_xx_("Ôúã¶íÅßÚ\u0099¥¿\u00AD°¹\u0087\u008F\u0095Ømfv5pFDVLW|m", "\u0016åt\u0011È") + location }));
+                if( location.Length > 1024 ) return(ResponseBase<__x_xx_x_xx__x_x_x__xx>.CreateError(new string[] { _xx___xxx_xxx_x_x_xx_("Ôúã¶íÅßÚ\u0099¥¿\u00AD°¹\u0087\u008F\u0095Ømfv5pFDVLW|m", "\u0016åt\u0011È") + location }));
                 
                 if( !brain._xxx__x__x_xxx_x_xxxx__x.__xx__x___xx_xxx_xx ) 
                     return(ResponseBase<__x_xx_x_xx__x_x_x__xx>._x__________x_x__xxx_x());
                     
                 if( string.IsNullOrEmpty(name) || string.IsNullOrEmpty(location) ) 
-                    return(ResponseBase<__x_xx_x_xx__x_x_x__xx>.____xxxx____x____x__xx_(new string[] { _xx___xxx_xxx_x_x_xx_("¦\u009B\u008Araaq=TJFQ`(<u(\n\u001E\u001D\u001D", "TJ\u001F.à\t\u0013Ê0>") }) );
+                    return(ResponseBase<__x_xx_x_xx__x_x_x__xx>.CreateError(new string[] { _xx___xxx_xxx_x_x_xx_("¦\u009B\u008Araaq=TJFQ`(<u(\n\u001E\u001D\u001D", "TJ\u001F.à\t\u0013Ê0>") }) );
                     
                 if(  kind == WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_.___x_xxx________x___x_x_._xxxx__xxxxxxx_x___xx_x && location.IndexOf(_xx___xxx_xxx_x_x_xx_("ö", "{\u0019uÂ" )) < 0 )
                     location = _xx___xxx_xxx_x_x_xx_("", "ÏoÕz\t¼æ\u009A\u000B") + location;
@@ -93,10 +93,10 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
             
                 added = _x_x__xx__xx____x_xxx_(brain, source);
                 
-                if( added.__x___________x_xxx____x() )
+                if( added.Succeeded() )
                     return __x_xx_x_xx__x_x_x__xx.__xx_x_x___x_____x_x____(added.Data.Attachments.First());
                 
-                return ResponseBase<__x_xx_x_xx__x_x_x__xx>.____xxxx____x____x__xx_(added.Errors); 
+                return ResponseBase<__x_xx_x_xx__x_x_x__xx>.CreateError(added.Errors); 
             }
             
             
@@ -263,7 +263,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                     if (System.Diagnostics.Debugger.IsAttached)
                         throw;
 
-                    return ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>.____xxxx____x____x__xx_(new string[] { ex.ToString() });
+                    return ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___xxx_xx_x__xxx_____x_>.CreateError(new string[] { ex.ToString() });
                 }
             }       
         #endregion

@@ -40,7 +40,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 }
                 else
                 {
-                    return ResponseBase<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
+                    return ResponseBase<_xx_________xx_xxxx___>.CreateError((System.Collections.Generic.List<string>)null);
                 }
             }
         }
@@ -77,7 +77,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 }
                 else
                 {
-                    return ResponseBase<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
+                    return ResponseBase<_xx_________xx_xxxx___>.CreateError((System.Collections.Generic.List<string>)null);
                 }
             }
         }
@@ -111,7 +111,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 }
                 else
                 {
-                    return ResponseBase<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
+                    return ResponseBase<_xx_________xx_xxxx___>.CreateError((System.Collections.Generic.List<string>)null);
                 }
             }
         }
@@ -173,7 +173,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 }
                 else
                 {
-                    return ResponseBase<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
+                    return ResponseBase<_xx_________xx_xxxx___>.CreateError((System.Collections.Generic.List<string>)null);
                 }
             }
         }
@@ -251,7 +251,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 }
                 else
                 {
-                    return ResponseBase<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
+                    return ResponseBase<_xx_________xx_xxxx___>.CreateError((System.Collections.Generic.List<string>)null);
                 }
             }
         }
@@ -278,7 +278,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 }
                 else
                 {
-                    return ResponseBase<_xx_________xx_xxxx___>.____xxxx____x____x__xx_((System.Collections.Generic.List<string>)null);
+                    return ResponseBase<_xx_________xx_xxxx___>.CreateError((System.Collections.Generic.List<string>)null);
                 }
             }
         }

@@ -89,7 +89,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
 				_xx__x_xxx__x__x___x__xx.__xx__x_xxxxx_x_xxx__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_xx___xxx_xxx_x_x_xx_("\u0019Y\r", "wQ4e÷"), exception), 6871);
 				if (Debugger.IsAttached) { throw; }
 
-				return ResponseBase<_x_xx___x____xx___xxxx_x>.____xxxx____x____x__xx_(exception.Message);
+				return ResponseBase<_x_xx___x____xx___xxxx_x>.CreateError(exception.Message);
 			}
 		}
 		public _x_xx___x____xx___xxxx_x _x_x__x__xx_____xx___xxx(__xxxxxxx_x_x__x___x__xx session, Guid linkId, int direction)
@@ -117,7 +117,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
 				_xx__x_xxx__x__x___x__xx.__xx__x_xxxxx_x_xxx__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_xx___xxx_xxx_x_x_xx_("ì®Ø", ""), exception), 6791);
 				if (Debugger.IsAttached) { throw; }
 
-				return ResponseBase<_x_xx___x____xx___xxxx_x>.____xxxx____x____x__xx_(exception.Message);
+				return ResponseBase<_x_xx___x____xx___xxxx_x>.CreateError(exception.Message);
 			}
 		}
 		private _x_xx___x____xx___xxxx_x _xx_xxxxxx____x__x___(__xxxxxxx_x_x__x___x__xx session, Guid linkId, _xxx__xxx____x_x___x____ meaning)
@@ -148,7 +148,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
 				_xx__x_xxx__x__x___x__xx.__xx__x_xxxxx_x_xxx__x_(__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(_xx___xxx_xxx_x_x_xx_("\u000CNø", "§d\u009AÐ\u0002Tôà"), exception), 6756);
 				if (Debugger.IsAttached) { throw; }
 
-				return ResponseBase<_x_xx___x____xx___xxxx_x>.____xxxx____x____x__xx_(exception.Message);
+				return ResponseBase<_x_xx___x____xx___xxxx_x>.CreateError(exception.Message);
 			}
 		}
 	}

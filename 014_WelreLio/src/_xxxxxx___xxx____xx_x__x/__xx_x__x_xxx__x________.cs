@@ -42,7 +42,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                         + $@"{ex}"),
                     538);
 
-                return Task.FromResult(ResponseBase<___xxx_xx_x__xxx_____x_>.____xxxx____x____x__xx_(
+                return Task.FromResult(ResponseBase<___xxx_xx_x__xxx_____x_>.CreateError(
                         new List<string> { ex.Data.ToString() }));
 
             }
@@ -67,7 +67,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                 {
                     return _____xx_xxx__x__x_xx_x<string>._xx__x__x_____xx_xx__xx_(value);
                 }
-                return ResponseBase<_____xx_xxx__x__x_xx_x<string>>.____xxxx____x____x__xx_(
+                return ResponseBase<_____xx_xxx__x__x_xx_x<string>>.CreateError(
                     ___x_x__x_x_xxxxxx_xx_x_._xxxx___x___x__x_xx__xxx,
                     _xx___xxx_xxx_x_x_xx_("8\u0012ð«ôöÕÉÊ", ""));
             }
@@ -116,7 +116,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
             if (string.IsNullOrWhiteSpace(input))
             {
                 return ResponseBase<___x__xx__x________xx__x>.
-                    ____xxxx____x____x__xx_(
+                    CreateError(
                         ___x_x__x_x_xxxxxx_xx_x_._xxxx___x___x__x_xx__xxx,
                         __x____x____x___xxx__x_x.
                                 ____xx__xx_x__xx_x_x_x__(_xx___xxx_xxx_x_x_xx_("~0;?%p1\u0004\u001C\u000FæàÁ÷ðÁù×Èµ®¼°¸", "\u001D´Ø\u0090"), 0, false));
@@ -211,7 +211,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
                     label, thoughtKind, accessType, activeThoughtId, linkedThoughtId);
 
                 if (outcome.
-                    __x___________x_xxx____x())
+                    Succeeded())
                 {
                     thoughts.Add(outcome.Thought);
                 }
@@ -227,7 +227,7 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x
             }
 
             return ResponseBase<___x__xx__x________xx__x>.
-                    ____xxxx____x____x__xx_(errors);
+                    CreateError(errors);
 
         }
         public _xx_x_xx_x__xxxxx____ __xx___x__x_____xxxx___(

@@ -12,7 +12,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     public class CoreStartOptions : WelreLio.Core.CoreOptions
     {
         // the root folder of the app's data; the paths below lie under it
-        public string _xx__x___xxx_x_x____x__ { get; set; }
+        public string DataDirectory { get; set; }
         public string _xxx__x_x______x_xx___xx { get; set; }
         public string _x_xxx_x___xxx___x_xx___ { get; set; }
         public string _xx_x__x_xx__xxxx_x_xxx { get; set; }
@@ -47,7 +47,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 
         public void _x____x_xx_xxx__x_xxxx(Action<Action> invoker) => Start(invoker);
 
-        public string DataDirectory => Settings._xx__x___xxx_x_x____x__;
+        public string DataDirectory => Settings.DataDirectory;
 
         public T Get<T>() where T : class => resolver.Resolve<T>();
 
@@ -59,10 +59,10 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
     public class AppDescription
     {
         // macOS (the ⌘ symbols and the application-wide main menu depend on it)
-        public static bool _x_x___xx__x_xxx_____x_ => WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_;
+        public static bool _x_x___xx__x_xxx_____x_ => WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs;
 
         // Windows
-        public static bool ______xx________x__xx__ => WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x;
+        public static bool IsWindows => WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows;
 
         // what 005 MacMain.CreateAppInfo hands the factory below: the app's name and version, its client kind and
         // interface, the system's version and description, and a last flag (its readable twin MacPlatformRegistration.cs
@@ -75,7 +75,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         public string OsDescription { get; private set; }
         public bool Option { get; private set; }
 
-        public static AppDescription __x_xx___x_xx_x_xx_x_xx_(string appName, Version appVersion,
+        public static AppDescription Create(string appName, Version appVersion,
             ____xx_xxxxx__x__xx_._xx_x__xxxxxx_xxxx_xx_x_ clientKind, ____xx_xxxxx__x__xx_.__x_xx_xx_x_x__xxxxx_x_ userInterface,
             Version osVersion, string osDescription, bool option)
         {

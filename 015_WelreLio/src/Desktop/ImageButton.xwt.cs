@@ -201,7 +201,7 @@ namespace WelreLio.Desktop
 		protected override void OnBoundsChanged()
 		{
 			base.OnBoundsChanged();
-			int padding = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 5 : 2;
+			int padding = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac ? 5 : 2;
 			Rectangle childBounds = Bounds.Inflate(-padding, -padding);
 			SetChildBounds(_imageBox, childBounds);
 		}

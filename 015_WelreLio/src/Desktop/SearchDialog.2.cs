@@ -55,7 +55,7 @@ namespace WelreLio.Desktop
             editButton = new _xxx___x__xx_xx_xxxxx_xx(_____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(
                 Decode("AervNO\u0001aX&\u001878\u0012\u0004\u00061\u0015âæþÿ±ãÉÝÏ", "y\u0017\u0013aß®|À"), 0, false));
 
-            if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+            if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
             {
                 FitButtonToContent(editButton);
             }

@@ -178,7 +178,7 @@ namespace WelreLio.Desktop
 
         public static void ReportVersion()
         {
-            string mode = _____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_
+            string mode = _____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows
                 ? Decode("òÅÝÞ®¿¼", "Ç5ö±\u0091«lzÂÈßûµ\u001D")
                 : Decode("ÌÉÌùî", "tÌ§¸½Æ=");
             string title =

@@ -175,7 +175,7 @@ namespace WelreLio.Gui {
                     wasNativeFullScreen = WindowState == WindowState.FullScreen;
                     wasMaximized = WindowState == WindowState.Maximized;
                 }
-                if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x && WindowState == WindowState.Maximized && !isFullScreen) {
+                if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows && WindowState == WindowState.Maximized && !isFullScreen) {
                     WindowState = WindowState.Normal;
                     _x_x_x___x__x_xx__xx__x._x_x__x_xx_x_xxxx___xx_x(100, () => {
                         boundsBeforeFullScreen = ScreenBounds;
@@ -201,7 +201,7 @@ namespace WelreLio.Gui {
                 if (TabPanel._xxx_x_xx_x_xx___xx_) {
                     return 0;
                 }
-                if (!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) {
+                if (!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) {
                     return 6;
                 }
                 return 12;
@@ -247,7 +247,7 @@ namespace WelreLio.Gui {
         #region Full screen
         private void ApplyFullScreen(bool value) {
             TabPanel._xxx_x_xx_x_xx___xx_ = value;
-            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) {
+            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) {
                 if (value && WindowState != WindowState.FullScreen) {
                     __x____x__x_xx_xxxx_xxx._xxxx_x__x____xx_xx_x_x_._xx______xxx_xx_x__xxx__(this);
                 } else if (!wasNativeFullScreen && WindowState == WindowState.FullScreen) {
@@ -426,7 +426,7 @@ namespace WelreLio.Gui {
         }
 
         private void RestoreTabs() {
-            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) {
+            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) {
                 if (pendingState._____x___x_x__xx_xx_x___ == WindowState.Maximized) {
                     _x_x_x___x__x_xx__xx__x._x_x__x_xx_x_xxxx___xx_x(2000, () => {
                         WindowState = WindowState.Maximized;
@@ -462,7 +462,7 @@ namespace WelreLio.Gui {
                         view.__xx_x_xxxxx_xxxxx___._x__xx_xx_xx_x___xx____x();
                     }
                     if (tabState.MainSplitterSwapped) {
-                        if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) {
+                        if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) {
                             _x_x_x___x__x_xx__xx__x._x_x__x_xx_x_xxxx___xx_x(0, () => {
                                 view.__xx_x_xxxxx_xxxxx___.__xx__xx_x__xx____xx_x();
                                 return false;
@@ -515,7 +515,7 @@ namespace WelreLio.Gui {
                     view.__xx_x_xxxxx_xxxxx___._x__xx_xx_xx_x___xx____x();
                 }
                 if (tabState.MainSplitterSwapped) {
-                    if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) {
+                    if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) {
                         _x_x_x___x__x_xx__xx__x._x_x__x_xx_x_xxxx___xx_x(0, () => {
                             view.__xx_x_xxxxx_xxxxx___.__xx__xx_x__xx____xx_x();
                             return false;
@@ -568,7 +568,7 @@ namespace WelreLio.Gui {
                 }
             };
 
-            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) {
+            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) {
                 Func<_x___x_xx__xxxx___xxx_, double, double, PointerButton, bool> forwardTitleBarEvent = (kind, x, y, button) => {
                     if (kind == _x___x_xx__xxxx___xxx_._____x_x______x__xxx_x__xxx_xx_x_) {
                         trackedTitleBarWidget = ____x_xxxx_x____xx_x._x_x_x______xxxx_xxxx(canvas, x, y);
@@ -952,7 +952,7 @@ namespace WelreLio.Gui {
                 __x____x__x_xx_xxxx_xxx._xx___x____x___xxx_xxxx_ = null;
             }
 
-            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x && !skipSavingState && !__x____x__x_xx_xxxx_xxx._____xxx___xxxxx_____xx_ && windows.Count == 1 && TabPanel != null && TabPanel._x___x__x_x_xxx__x_xxxx != 0) {
+            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows && !skipSavingState && !__x____x__x_xx_xxxx_xxx._____xxx___xxxxx_____xx_ && windows.Count == 1 && TabPanel != null && TabPanel._x___x__x_x_xxx__x_xxxx != 0) {
                 _xxxx_x_x__xx_xxx_x_xx_x.____x__xxx__xx__x_xx__xx();
             } else {
                 _xxxx_x_x__xx_xxx_x_xx_x._xx_xxx__xxxxxxx__xxxxx_();
@@ -970,7 +970,7 @@ namespace WelreLio.Gui {
             if (windows.Count == 0) {
                 __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._xx_xxx__xx___x__x___xxx = _x_x_x___x__x_xx__xx__x.__x_xx__xxxxxx__xx_x_x_(LastNormalBounds);
                 __x____x__x_xx_xxxx_xxx._xxxxx__xx_x___x_xxx__x_._x__x_xxxxx___x_x__xx_xx<WelreLio.____x___xxxxx_x_xx_xxxx._xxxx_x__xxx_xx_x___xx_._xx___x_xx_x_x_xx_xxxx_>()._xxxx_x__x___x_xx_xxxx();
-                if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x && !skipSavingState) {
+                if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows && !skipSavingState) {
                     __x____x__x_xx_xxxx_xxx.___xx_x_x__xxxxxxx___x(false, true, true, true, true);
                 }
             }
@@ -1012,7 +1012,7 @@ namespace WelreLio.Gui {
             base.OnBoundsChanged(args);
             __x____x__x_xx_xxxx_xxx._xxxx_x__x____xx_xx_x_x_.__________x____x__x_x_x();
 
-            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ && isFullScreen && Current.WindowState != WindowState.FullScreen) {
+            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs && isFullScreen && Current.WindowState != WindowState.FullScreen) {
                 IsFullScreen = false;
             }
 

@@ -152,8 +152,8 @@ namespace WelreLio.Windows {
         }
 
         private void BuildLayout() {
-            base.Height = (AppDescription.______xx________x__xx__ ? 424 : 432) + 20;
-            base.Width = (AppDescription.______xx________x__xx__ ? 590 : 570) + 20;
+            base.Height = (AppDescription.IsWindows ? 424 : 432) + 20;
+            base.Width = (AppDescription.IsWindows ? 590 : 570) + 20;
             cellSize = iconSize + iconPadding * 2;
             Xwt.Canvas canvas = new Xwt.Canvas();
             Content = canvas;
@@ -211,7 +211,7 @@ namespace WelreLio.Windows {
             folderList = new _x_x_xx___x___x_xx_____x
             {
                 ExpandVertical = true,
-                HeightRequest = AppDescription.______xx________x__xx__ ? 315.0 : 315.0
+                HeightRequest = AppDescription.IsWindows ? 315.0 : 315.0
             };
             vBox.PackStart(folderList);
             iconScrollView = new _____x_xxxx_x___x_x___

@@ -45,7 +45,7 @@ public class CalendarEventsPopup : _xxxxx_xxx_xxxx____x_x_
     internal void RefreshEvents()
     {
         var event_cache = ((____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_owner.__x_x_xx__xx____x_xx_xxx)._x_xxxxxx__xx_xx___x___x(DateTime.UtcNow);
-        if (((_xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<_xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_>)event_cache).__x___________x_xxx____x())
+        if (((_xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<_xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x_x___xx__x___xxxx_>)event_cache).Succeeded())
         {
             Application.ExecuteOnApplicationThread(() =>
             {

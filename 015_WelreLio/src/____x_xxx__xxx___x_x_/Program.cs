@@ -212,7 +212,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			try
 			{
 				_____xx_xxx__x__x_xx_x<LicenseInfo> result = _x_x__x__xxx_x__x_____xx._x__x___x_xxx_x_x_x__x(account.__x_x_x_xx_xxx_x__xxxxx)._xxx______x__x_x_xx(____x__x_xx___x_x_______.____x_xx_x_x__xxxx_xx);
-				if (((ResponseBase<_____xx_xxx__x__x_xx_x<LicenseInfo>>)result).__x___________x_xxx____x())
+				if (((ResponseBase<_____xx_xxx__x__x_xx_x<LicenseInfo>>)result).Succeeded())
 				{
 					return result.Item;
 				}
@@ -235,7 +235,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			try
 			{
 				_____xx_xxx__x__x_xx_x<LicenseInfo> result = _x_x__x__xxx_x__x_____xx._x__x___x_xxx_x_x_x__x(account.__x_x_x_xx_xxx_x__xxxxx)._xxx______x__x_x_xx(____x__x_xx___x_x_______.____x_xx_x_x__xxxx_xx);
-				if (apply && ((ResponseBase<_____xx_xxx__x__x_xx_x<LicenseInfo>>)result).__x___________x_xxx____x())
+				if (apply && ((ResponseBase<_____xx_xxx__x__x_xx_x<LicenseInfo>>)result).Succeeded())
 				{
 					_xxxx____xxxxx_xxxxx_._xx__xxxx_x___x____xx(result.Item, account.___x__x_x_x_x__xxx_xx_, silent);
 				}

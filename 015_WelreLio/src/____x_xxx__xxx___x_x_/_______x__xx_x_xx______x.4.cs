@@ -597,7 +597,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 {
                     var thoughtResult =
                         ((Core)_xx__xx_x_x_____x__xx_x)._xx_xxxx_xx__x__x_xx_xx_(thoughtId);
-                    if (thoughtResult.__x___________x_xxx____x())
+                    if (thoughtResult.Succeeded())
                     {
                         thoughtName = thoughtResult.Thought.___x__xx____xxxxx_xxxx;
                     }

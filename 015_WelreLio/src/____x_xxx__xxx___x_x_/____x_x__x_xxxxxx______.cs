@@ -565,7 +565,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
                 } else
                 {
                     WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____ created = __xxx_xxxxxxxx____x_xxx.__xxx___x____x__x_x( _brain, ((WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx___x_xxx_______x_x__)_thought).Id, popup.____xxxxx_x_x_xx_x_xx_ );
-                    if ( ((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>) created).__x___________x_xxx____x() )
+                    if ( ((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>) created).Succeeded() )
                     {
                         SetType( new System.Nullable<System.Guid>( created.Id ) );
                     } else

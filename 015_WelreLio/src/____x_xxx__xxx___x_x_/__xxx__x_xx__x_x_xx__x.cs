@@ -860,7 +860,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_ {
 						var result = await brain._xxxxxx_x__xxxxxxxx_xxx_._xx_x_x__x_x_xx_x_xx_xx_._x___xx_x________x__xx
 							(brainId, linkedId, WelreLio._xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx___xx__x_xxx_x___x.Html);
 
-						if (result.__x___________x_xxx____x() && result.Item != null)
+						if (result.Succeeded() && result.Item != null)
 							replacement = result.Item;
 						else
 							unresolvedLinks++;

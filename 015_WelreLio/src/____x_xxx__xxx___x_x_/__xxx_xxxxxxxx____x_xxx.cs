@@ -208,7 +208,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 			{
 				return
 					WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>.
-						____xxxx____x____x__xx_(
+						CreateError(
 							new[] { Decode("dPUZf.55\u000C\u0006\u0004W\u001Cà¬ö÷ÑÜÖ\u0098", "") });
 			}
 
@@ -239,7 +239,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 				else
 				{
 					var result = __xxx___x____x__x_x(Brain, Guid.Empty, popup.____xxxxx_x_x_xx_x_xx_);
-					if (((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>)result).__x___________x_xxx____x())
+					if (((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>)result).Succeeded())
 					{
 						SetType(result.Id);
 					}
@@ -373,7 +373,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 						var result = brain.__xx_x__xx_x__x_xxx_xxxx(parentId, tagName,
 							___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__xxxx____xx___xxxx___x);
 						if (((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>)result).
-							__x___________x_xxx____x() && onTagCreated != null)
+							Succeeded() && onTagCreated != null)
 						{
 							onTagCreated(result.Id);
 						}
@@ -593,7 +593,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 						_selectedTypeId, ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x
 							.__xxxx____xx___xxxx___x, true, includeAll);
 
-					if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x__xx__x________xx__x>)created)._xxx_x____xxx_x_x____xx())
+					if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.___x__xx__x________xx__x>)created).Failed())
 					{
 						foreach (var thought in created.Thoughts)
 						{
@@ -634,7 +634,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 						__x_x__x_x_xxx_x_xx___x._xxxx_xx__xx_xx______xxx.Trim(), ___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__xxxx____xx___xxxx___x);
 				}
 
-				if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>)typeResult).__x___________x_xxx____x())
+				if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>)typeResult).Succeeded())
 				{
                 	Logger.__xx__x_xxxxx_x_xxx__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(Decode("", "") + typeResult.Errors[0], Array.Empty<object>()), 418);
 					return;
@@ -663,7 +663,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 						___xx__x_x__x_______x._x__xx__xx_xxx_____xx_x.__xxxx____xx___xxxx___x);
 				}
 
-				if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>)tagResult).__x___________x_xxx____x())
+				if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._xx_x_xx_x__xxxxx____>)tagResult).Succeeded())
 				{
                 	Logger.__xx__x_xxxxx_x_xxx__x_(WelreLio._xx_x__x__x_x__x_x_xx._x_xxx__x_x_x_xx__x_x___.__xxxxxxxx_____x_x_x__xx.__xxxxxx_xx__x_xx__xxxx_(Decode("c_FT0i#2*\u0011\u0005\u001D\u001D¡üçùèÃÃÆ\u0099´¦©ïü", "") + tagResult.Errors[0], Array.Empty<object>()), 436);
 					return;

@@ -70,7 +70,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 				attachment._x_xx_xx_x_xxx_xx_xx__);
 			// Originals are removed only after a cut whose paste succeeded and returned at least
 			// one attachment; a failed or empty paste leaves them in place.
-			if (result.__x___________x_xxx____x() && result.Data.Attachments.Count > 0 &&
+			if (result.Succeeded() && result.Data.Attachments.Count > 0 &&
 			    _isCut)
 			{
 				_xx_x___x_x____x_x_x_.__x_x_x__x____xxxx_xxxx_(attachment._x_xx_xx_x_xxx_xx_xx__);
@@ -100,7 +100,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 				__xxxx__x_x_xx_x__xx_x.None, sameBrain,
 				attachment._x_xx_xx_x_xxx_xx_xx__);
 			// Unlike the other paste path, only the item removal runs here.
-			if (result.__x___________x_xxx____x() && result.Data.Attachments.Count > 0 &&
+			if (result.Succeeded() && result.Data.Attachments.Count > 0 &&
 			    _isCut)
 			{
 				brain._xxx____xx__xxxx_xx_x_x(attachment._x_xx_x_x__xxxxxxx_xxxxx, true);

@@ -137,7 +137,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_
 						}
 
 						if (!((WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<
-								WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_x____x__xxxxx_xx___x_>)__xx__xxx______x___x_x__._xx_xxxx_xx__x__x_xx_xx_(clickedRow.___x_xxx_x_x_x__x_x__x_x.Id))._xxx_x____xxx_x_x____xx())
+								WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._x_x____x__xxxxx_xx___x_>)__xx__xxx______x___x_x__._xx_xxxx_xx__x__x_xx_xx_(clickedRow.___x_xxx_x_x_x__x_x__x_x.Id)).Failed())
 						{
 							try
 							{

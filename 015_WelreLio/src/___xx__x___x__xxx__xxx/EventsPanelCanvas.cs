@@ -76,7 +76,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                     var menu = __x_xxxxxxxx___x_x_xx_xx.______x_x__xx__x_xx_x_x_((Widget)sender,
                                                                e.X,
                                                                e.Y);
-                    if (_x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__)
+                    if (_x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac)
                         menu.Closed += (menuSender, menuArgs) =>
                         owner.__xxxx___x_x_xx_xx_x_xx.__xx_xxx_xx__xxxxxxxxx_x.
                             _xx_x_x___x___xxxx_xx__ = null;

@@ -21,7 +21,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
 		internal ReportOptionsDialog(bool informational, Guid id)
 		{
-			var box = new VBox { Spacing = _______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ ? 5 : 0 };
+			var box = new VBox { Spacing = _______x_xx__xx_x.IsMac ? 5 : 0 };
 
 			introLabel = new ___xx_____x_x_x__xx_x_
 										 { Wrap = WrapMode.Word, Text = __xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decode("", "1\u0084ùÕ\u001C4°bå%Þ"), 0, false), MarginBottom = 10 };

@@ -41,7 +41,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         {
             _popup = popup;
             //注册页面高度计算，需包含异常错误提示size：12
-            HeightRequest = _x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ ? 310 : 270;
+            HeightRequest = _x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac ? 310 : 270;
             WidthRequest = 260d;
             // 用户名称输入框
             _accountNameEntry = new ___xxxxx_xx_______xxx_();

@@ -206,7 +206,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 				logger.________x_xxx___x__xxxxx(___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._____xx__x___x_x__x_x._x___xx_x_x_x_xx__xxxxxx(Decode("\u0096¢\u0082\u008D\u009F\u0082\u0094jb3mIACS\u001D7*$0\u000E\0N\u001B\u0013÷ïâ¸ûÓßÝÕ¥é´¢¬\u008C\u0082\u0094ÚgqsrnQE\\Ta .89\u0008\u0002\u001C\u001Eº§õðá", "Ú.ia\u000CÞ\u0010üµÆ;.âû\u009D"), Array.Empty<object>()), 206);
 			}
 
-			string edition = _x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__
+			string edition = _x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac
 				? Decode("MHFKYJ7", "ã8¼A")
 				: Decode("z\u007FFc`", "\u008EÍ_[âSM\u001C³")
 			;
@@ -252,7 +252,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 					return;
 				}
 				_xx_____xx_xxxx_xx__xxx_._xx__xx_xxxxxx___xxx__.__x_x__xx__xx_xxxx___xxx(exception,
-					_x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__
+					_x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac
 						? _x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_._x__x____x_xx____x____x_.___xx___x______x_____x
 						: _x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_._x__x____x_xx____x____x_.______xx__xxx__xx__x_x,
 					UserDetails?.Trim(), _xx_____xx_xxxx_xx__xxx_._x___xx___x_x___x___xx__, context,
@@ -410,7 +410,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 			Image image = null;
 			if(attachment._x__xx___xxx_xxx_x_xxxx == _x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_._xx__x_x_xx__x_x__xxx___.__x_x__xx__xx____x_xx_xx_x) {
 				image = GetIcon(attachment._x____x___x_x___xxxxxx, size);
-			} else if(_x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__
+			} else if(_x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac
 				   && (attachment._x__xx___xxx_xxx_x_xxxx == _x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_._xx__x_x_xx__x_x__xxx___.__x__x__x__x__x_xxx___ ||
 					attachment._x__xx___xxx_xxx_x_xxxx == _x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_._xx__x_x_xx__x_x__xxx___.__xx__xxx_xx__x___)) {
 				image = LoadImage(_x_x___xxx_xx___xxx__x_._________xxxx______xx_._xx_x_xxxxx___x_xxx___x_, size);

@@ -61,7 +61,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
                 
                 menuButton._______xx__xx__x_____x_x += (sender, args) => {
                     var menu = __x_xxxxxxxx___x_x_xx_xx.____xx_xxxxxx_xx___x___(menuButton);
-                    if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__) {
+                    if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac) {
                         menuButton._____xx_x__xx_x_xxxxxxx = true;
                         menu.Closed += (closedSender, closedArgs) => {
                             menuButton._____xx_x__xx_x_xxxxxxx = false;

@@ -66,7 +66,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
 							if ( WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._xxx_xxxxxxxxx_x____xxxx ) ddd += s.Substring( 6 ).Trim( ) + Decode( "ó", "Õ\u009BÓ´n\u0080c" );
 						} else {
 							if ( s.StartsWith( Decode( "", "" ) ) ) {
-								if ( WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ ) ddd += s.Substring( 8 ).Trim( ) + Decode( "¼", "sÕÇ¥\u0095zÅ" );
+								if ( WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac ) ddd += s.Substring( 8 ).Trim( ) + Decode( "¼", "sÕÇ¥\u0095zÅ" );
 							} else {
 								ddd += s + Decode( "Ù", "úø2\u00AD" );
 							}

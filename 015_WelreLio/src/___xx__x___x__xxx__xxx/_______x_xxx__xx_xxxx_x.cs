@@ -390,7 +390,7 @@ public partial class _______x_xxx__xx_xxxx_x : VBox, IIxlerioNotesEditor
     {
         // Only stored data in the old layout is unwrapped first. Other data is passed to the
         // parser as is.
-        if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__)
+        if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac)
         {
             data = ReadLegacyByteArray(data);
         }

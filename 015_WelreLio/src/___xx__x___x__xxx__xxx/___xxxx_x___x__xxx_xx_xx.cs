@@ -104,17 +104,17 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         private void InitializeMetrics()
         {
             Width = 350;
-            Height = WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ ? 30 : 40;
+            Height = WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac ? 30 : 40;
 
             _layout = new Xwt.VBox();
             _buttonRow = new Xwt.HBox();
 
-            _buttonRow.Spacing = (double)(WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ ? 40 : 20);
+            _buttonRow.Spacing = (double)(WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac ? 40 : 20);
             _buttonRow.HorizontalPlacement = WidgetPlacement.Center;
             _buttonRow.VerticalPlacement = WidgetPlacement.Center;
-            _buttonRow.HeightRequest = (double)(WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ ? 30 : 40);
+            _buttonRow.HeightRequest = (double)(WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac ? 30 : 40);
 
-            double btnWidth = WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ ? 80 : 100;
+            double btnWidth = WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac ? 80 : 100;
 
             _dismissButton = new _xxx__xxxx__xxxx_xx_xx__(
                 WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(
@@ -155,7 +155,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             _layout.PackStart(_buttonRow);
 
             _canvas = new Xwt.Canvas();
-            double yOffset = WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ ? 10 : 19;
+            double yOffset = WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac ? 10 : 19;
             _canvas.AddChild(_layout, new Rectangle(0, Height / 2d - yOffset, Width, Height));
 
             Content = _canvas;

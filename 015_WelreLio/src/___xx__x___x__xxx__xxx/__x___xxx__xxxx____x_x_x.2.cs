@@ -296,7 +296,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
         private ComboBox CreateComboBox()
         {
             ComboBox comboBox = new _xxxx_x_xx_x___x___xx_x();
-            if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__)
+            if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac)
             {
                 comboBox.MarginTop = comboBox.MarginBottom = 2;
             }

@@ -147,7 +147,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
                     view._x__xxxxx_x_xx_x____xx_x (false);
             };
 
-            if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__)
+            if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac)
             {
                 _xxx__xxx___xxxx_xx_x.State = _xx_____xx_xxxx_xx__xxx_._xxx__x_______x_x__xx_x_.__xxxxxxxx_xxxxxxx_x_x ? CheckBoxState.On : CheckBoxState.Off;
                 _xxx__xxx___xxxx_xx_x.Toggled += delegate {
@@ -314,7 +314,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx {
                 __x_xxx___xx_xx_xx_xx__x();
             };
 
-            if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__)
+            if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac)
             {
                 ___xx_x_____x_x____x__x.State = !_xx_____xx_xxxx_xx__xxx_._xxx__x_______x_x__xx_x_._x_x__xx__x______x_xxxxx ? CheckBoxState.On : CheckBoxState.Off;
                 ___xx_x_____x_x____x__x.Toggled += delegate {

@@ -342,7 +342,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
                     {
                         _x_xxxx___x_x__x_xxxx(submenuID);
 
-                        if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__)
+                        if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac)
                         {
                             ___x_xx_xx_x__xx______xx._x__x___xxx__________x__(250, () =>
                             {

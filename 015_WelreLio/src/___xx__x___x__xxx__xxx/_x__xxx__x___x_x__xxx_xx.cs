@@ -176,8 +176,8 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
 		private void BuildLayout()
 		{
-			((Widget)this).Height = (double)((WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ ? 424 : 432) + 20);
-			((Widget)this).Width = (double)((WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ ? 590 : 570) + 20);
+			((Widget)this).Height = (double)((WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac ? 424 : 432) + 20);
+			((Widget)this).Width = (double)((WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac ? 590 : 570) + 20);
 			cellSize = thumbnailSize + cellPadding * 2;
 			Xwt.Canvas canvas = new Xwt.Canvas();
 			((Widget)this).Content = canvas;
@@ -235,7 +235,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 			categoryList = new ____xx_x_xxxxx_x__xxx_x_
 			{
 				ExpandVertical = true,
-				HeightRequest = ((double)((!WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__) ? 315 : 315))
+				HeightRequest = ((double)((!WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac) ? 315 : 315))
 			};
 			sidePanel.PackStart(categoryList);
 			scrollView = new __x_____xx_x__xxxxxx_x_x

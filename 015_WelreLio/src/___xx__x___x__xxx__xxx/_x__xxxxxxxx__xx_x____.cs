@@ -91,7 +91,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
             MarginTop = 0x0000000A,
             MarginLeft = 0x0000000A,
             WidthRequest = 0x000001CC,
-            HeightRequest = _______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__
+            HeightRequest = _______x_xx__xx_x.IsMac
                 ? 0x0000002D
                 : 0x00000032,
             Wrap = WrapMode.Word,

@@ -9,7 +9,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
     public partial class _xx_____xx_xxxx_xx__xxx_ : WelreLio.Core.IAllowProProvider
     {
         private static readonly WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x.ILogger _xxx_x_x_x_x____x___xx_ = WelreLio.___x_xx_x___xx__x__x._x_____xxxx___xx__x_x._x_xxxx_xxxxxxxxx_x__x_x.GetLogger(_x_xxxx__x___xx_x_xx_xx("ÞùýÝÔÌÝÕì\u008Dµ¤µ\u0091\u0083\u0083Ô@{q~paI@Q5'?", "Ñ\u0080\u000C,Þ5j\u00A0¶v/éGX£\u0080"));
-        private static readonly int _xx__xxx_xxxx__x__x___xx = WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ ? 50 : 100;
+        private static readonly int _xx__xxx_xxxx__x__x___xx = WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac ? 50 : 100;
         private static System.Version _x_xx___x____x__xxx___xx = new System.Version(10, 0, 56, 0);
         private static readonly DateTime _xx_xxxxxx_xx_x_xxx___x = DateTime.MaxValue;
         public static readonly Xwt.TransferDataType __xxxx__x_x_x__x___x_xx = Xwt.TransferDataType.FromType(typeof(WelreLio._x_x___xxx_xx___xxx__x_.___x___xxx_x_x__x_____x_.__xxx_x__xx_x__x__xx_x__._x__xx___xx_xxxx___x___x));

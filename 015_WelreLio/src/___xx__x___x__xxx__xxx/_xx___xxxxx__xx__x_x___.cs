@@ -174,7 +174,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 				bottomBox.PackStart(filterButton);
 				filterButton._______xx__xx__x_____x_x += delegate {
 					Menu menu = __x_xxxxxxxx___x_x_xx_xx._x___xxxxxxx__xx____x(filterButton);
-					if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__)
+					if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac)
 					{
 						filterButton._____xx_x__xx_x_xxxxxxx = true;
 						menu.Closed += delegate

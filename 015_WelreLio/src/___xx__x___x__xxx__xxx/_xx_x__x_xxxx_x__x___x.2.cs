@@ -46,7 +46,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 				Rectangle screenBounds = _xxx_xxxxx____xxxxx___.____x__xx_x__x_xx_xx_xxx(anchor, height, _xx_x__x_xxxx_x__x___x.___xxx_x___x__xxxx______, screen, false);
 				base.ScreenBounds = screenBounds;
 				Show();
-				if (_______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__)
+				if (_______x_xx__xx_x.IsMac)
 				{
 					base.ScreenBounds = screenBounds;
 				}

@@ -189,7 +189,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
         public static void _xx_x_x___x_x__x_____x__()
         {
-            string platform = WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__
+            string platform = WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac
                                             ? Decrypt("", "")
                                             : Decrypt("ÌÉÌùî", "Z;\u001Eí¶\u0084B");
             string address = BaseAddress

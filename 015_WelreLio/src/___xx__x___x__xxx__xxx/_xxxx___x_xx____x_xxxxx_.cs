@@ -60,7 +60,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx
 
             _okButton = new _xxx__xxxx__xxxx_xx_xx__(WelreLio._x_x___xxx_xx___xxx__x_.__xx_xx_x_x_xx__x___xx__._x_x_xxx_xx_x_x_x_x_x_x(Decrypt("", "LP]ÒÑ¡\u0006yç"), 0, false));
 
-            if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__)
+            if (WelreLio._x_x___xxx_xx___xxx__x_._______x_xx__xx_x.IsMac)
             {
                 __xxx_xxx_x_x_xx__x_x_x(_okButton);
             }

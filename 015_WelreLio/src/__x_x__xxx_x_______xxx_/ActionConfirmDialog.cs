@@ -24,9 +24,9 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         // Some methods
         private void InitializeComponents()
         {
-            Title = Translator.__x__xxx_x_xxxxxx(Decrypt("", ""), 0, false);
+            Title = Translator.GetText(Decrypt("", ""), 0, false);
             Width = 600;
-            var messageLabel = new _x_xx___xxx___xx__xx_x(Translator.__x__xxx_x_xxxxxx(Decrypt("", "ç\u009C\nÊÅ\u0006\u000C\u001Bù;'ãÏ1¼\u0007\r"), 0, false))
+            var messageLabel = new _x_xx___xxx___xx__xx_x(Translator.GetText(Decrypt("", "ç\u009C\nÊÅ\u0006\u000C\u001Bù;'ãÏ1¼\u0007\r"), 0, false))
             {
                 Wrap = WrapMode.Word
             };
@@ -48,8 +48,8 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             Close();
 
-            _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(Translator.__x__xxx_x_xxxxxx(Decrypt("", "-\"Js\u007F©Ìw¸\u000Cû"), 0, false),
-                Translator.__x__xxx_x_xxxxxx(Decrypt("ú¦\u00AD\u009E¸ª\u0080\u009F±µOMyvrJK\u001Du1-=7)\r\u0004\u001C:ïêþùù×Ï", "/ýö\u0097\u008D"), firstCount.ToString(Decrypt("Ë¼", "")), secondCount.ToString(Decrypt("Ç\u00A0", ""))));
+            _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(Translator.GetText(Decrypt("", "-\"Js\u007F©Ìw¸\u000Cû"), 0, false),
+                Translator.GetText(Decrypt("ú¦\u00AD\u009E¸ª\u0080\u009F±µOMyvrJK\u001Du1-=7)\r\u0004\u001C:ïêþùù×Ï", "/ýö\u0097\u008D"), firstCount.ToString(Decrypt("Ë¼", "")), secondCount.ToString(Decrypt("Ç\u00A0", ""))));
         }
 
         private static string Decrypt(string text, string key)

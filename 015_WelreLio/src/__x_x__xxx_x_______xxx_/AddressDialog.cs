@@ -65,11 +65,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 		private void BuildLayout()
 		{
-			this.Title = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("æÀÑÛÑ¢â\u009E»\u008F\u0089\u0088\u0093¸khcuHF[E\u0013\u0001%6)\u000F\u000E\0\u0001,ñåáýíÒÄÑÈ", "Ü¤¦z!\u0011\u009Df8«:\""), 0, false);
+			this.Title = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("æÀÑÛÑ¢â\u009E»\u008F\u0089\u0088\u0093¸khcuHF[E\u0013\u0001%6)\u000F\u000E\0\u0001,ñåáýíÒÄÑÈ", "Ü¤¦z!\u0011\u009Df8«:\""), 0, false);
 			base.Width = 350.0;
-			this.___x____x___x_x_xxx_____(_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("%\u001B\u0001\u0008ìä¿ËþÐÈ", "\u0088\u0080T\n«nÀä¾íæ5Q"), 0, false), new string[]
+			this.___x____x___x_x_xxx_____(_x__x__xx_______xxxxx__x.Translator.GetText(Decode("%\u001B\u0001\u0008ìä¿ËþÐÈ", "\u0088\u0080T\n«nÀä¾íæ5Q"), 0, false), new string[]
 			{
-				_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("zJ29;5L*\u0011\u0019\u001Dàà", "\u0088ÕÎ\u000B§Ñ"), 0, false)
+				_x__x__xx_______xxxxx__x.Translator.GetText(Decode("zJ29;5L*\u0011\u0019\u001Dàà", "\u0088ÕÎ\u000B§Ñ"), 0, false)
 			});
 			this._nameEntry = new _xx_xx____x__xxxx_x__
 			{
@@ -80,9 +80,9 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 				WidthRequest = 300.0
 			};
 			Table table = new Table();
-			table.Add(new _x_xx___xxx___xx__xx_x(_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "\u001F?t\"?¦Ç\u008D)"), 0, false) + Decode("X", "")), 0, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill, -1.0, -1.0, -1.0, -1.0, -1.0);
+			table.Add(new _x_xx___xxx___xx__xx_x(_x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "\u001F?t\"?¦Ç\u008D)"), 0, false) + Decode("X", "")), 0, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill, -1.0, -1.0, -1.0, -1.0, -1.0);
 			table.Add(this._nameEntry, 1, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill, -1.0, -1.0, -1.0, -1.0, -1.0);
-			table.Add(new _x_xx___xxx___xx__xx_x(_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("¡\u0085\u0092\u0096mn>Z\u007FKMT_\u0004&+&2\r\u0005\u0006\n®ÆêñîÆÙÂ", ""), 0, false) + Decode("u", "Þ\u0003\u001CQE")), 0, 2, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill, -1.0, -1.0, -1.0, -1.0, -1.0);
+			table.Add(new _x_xx___xxx___xx__xx_x(_x__x__xx_______xxxxx__x.Translator.GetText(Decode("¡\u0085\u0092\u0096mn>Z\u007FKMT_\u0004&+&2\r\u0005\u0006\n®ÆêñîÆÙÂ", ""), 0, false) + Decode("u", "Þ\u0003\u001CQE")), 0, 2, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill, -1.0, -1.0, -1.0, -1.0, -1.0);
 			table.Add(this._addressEntry, 1, 2, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Fill, -1.0, -1.0, -1.0, -1.0, -1.0);
 			base.Content = table;
 		}

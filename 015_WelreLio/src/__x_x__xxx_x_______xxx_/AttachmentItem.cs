@@ -109,10 +109,10 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
             fileExists = false;
           }
           if (fileExists) {
-            statusLabel.Text = Localization.__x__xxx_x_xxxxxx(Decode("the¦l³R¾íµª¯¯LØÌï\u0013«¹\u001F±«ö}\t\u0018\u0014xaàà<¬è¾\u001F)âÉÃ2", "¾Ü\u008Cì½Ì<áøÿ"), ex.Message);
+            statusLabel.Text = Localization.GetText(Decode("the¦l³R¾íµª¯¯LØÌï\u0013«¹\u001F±«ö}\t\u0018\u0014xaàà<¬è¾\u001F)âÉÃ2", "¾Ü\u008Cì½Ì<áøÿ"), ex.Message);
           }
           else {
-            statusLabel.Text = Localization.__x__xxx_x_xxxxxx(Decode("¨®Ú¶\u0084³<øñ¼\u0093íãÙ±þèì\u0013ýé¹Ü\u0012Ù¬ ÷ô¿D°ï\u008D&Èï×Ê<:×£F(Ð", "\u00ADÎÂÑ\u0086×¬?"), 0, false);
+            statusLabel.Text = Localization.GetText(Decode("¨®Ú¶\u0084³<øñ¼\u0093íãÙ±þèì\u0013ýé¹Ü\u0012Ù¬ ÷ô¿D°ï\u008D&Èï×Ê<:×£F(Ð", "\u00ADÎÂÑ\u0086×¬?"), 0, false);
           }
           Log._xx_x___xx_xxxx_xx_x__x(WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.___x__x__xx___x_xx__xx_.__xxx__x____x_xxx_xx_x__(
               string.Concat(

@@ -15,7 +15,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
 			if (ItemType == 0) {
 				text = Action.__x__xx__xxxxx___xx__xx_(context);
 			} else if (ItemType == __xxx_xx_x__x_x_x__xxx_x.__xxxxxxxxx____x_xx_x__) {
-				text = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx("0" + Code, 0, false);
+				text = _x__x__xx_______xxxxx__x.Translator.GetText("0" + Code, 0, false);
 			} else {
 				text = "";
 			}

@@ -382,7 +382,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 		private string name;
 
-		private static readonly string DefaultThemeName = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(BrainTheme.Unscramble("®\u0098\u0099lhi;^QKXVk.(9>L*\u0005\u0004\nêáÀÿÕÜÆØÚ·", "\u0080h\u001DäÕu\u0011$K*»30^\u0085\"Y"), 0, false);
+		private static readonly string DefaultThemeName = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(BrainTheme.Unscramble("®\u0098\u0099lhi;^QKXVk.(9>L*\u0005\u0004\nêáÀÿÕÜÆØÚ·", "\u0080h\u001DäÕu\u0011$K*»30^\u0085\"Y"), 0, false);
 
 		private static readonly string HashSeparator = BrainTheme.Unscramble("(1.7", "±;WÀ(¯ù$A\u001FÐ");
 

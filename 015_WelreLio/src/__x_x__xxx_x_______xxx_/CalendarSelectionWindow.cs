@@ -89,7 +89,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
         private void BuildContent()
         {
-            Title = Translator.__x__xxx_x_xxxxxx(
+            Title = Translator.GetText(
                 DecodeString("âÄÕ×\u00AD®þ\u0090±\u008A\u008B\u009F\u009FAh|rpAMAi$<;?3\u0003\u0018\\-éóâð", "¤Ö\u008F\u009B<jL"),
                 0,
                 false
@@ -103,7 +103,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             _statusLabel =
                 new _x_xx___xxx___xx__xx_x(
-                    Translator.__x__xxx_x_xxxxxx(
+                    Translator.GetText(
                         DecodeString("aERV./a\u00112\u000B\u000C\u001E\u001CÃæâðòÇËÃëÚ²¹½µ\u0085\u009AÞ»\u0091gi}uE", ""),
                         0,
                         false
@@ -141,7 +141,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             _calendarListView.SetFocus();
 
             _accountButton = new ____xx_xxxxxx_____xxxxx(
-                Translator.__x__xxx_x_xxxxxx(
+                Translator.GetText(
                     DecodeString("!\u0005\u0012\u0016îï¡ÑòËÌÞÜ\u0083¦¢°²\u0087\u008B\u0083«esz|rDY\u001Fu^(,3>'\u0011\u0004\u0012\u000CëíÿÛÂËÀÃÓ°¸", "\u0095ú\u00AD'÷"),
                     0,
                     false
@@ -175,11 +175,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                     if (((__x__x_x_x___x__xx_x_xx_<_xxx_x__x_x__x_xx_______<List<_x__x_x___xxx___x__xxxxx>>>)result).__xx_xx_xx__x___x_____x_())
                     {
                         _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(
-                            Translator.__x__xxx_x_xxxxxx(DecodeString("ñÕ¢¦¾¿ñ¡\u0082\u009B\u009CooRysCCPZ0\u001A5#*\u000C\u0002\u0014\t¯ÜæâñÁ", "£V/\u008C"), 0, false),
-                            Translator.__x__xxx_x_xxxxxx(DecodeString("G{bxl\u000BkVT$:&5\u0018\u0016\u0019\u001D\u000BÄâúôõÏÙý×Ø¡¨°", ""), 0, false),
+                            Translator.GetText(DecodeString("ñÕ¢¦¾¿ñ¡\u0082\u009B\u009CooRysCCPZ0\u001A5#*\u000C\u0002\u0014\t¯ÜæâñÁ", "£V/\u008C"), 0, false),
+                            Translator.GetText(DecodeString("G{bxl\u000BkVT$:&5\u0018\u0016\u0019\u001D\u000BÄâúôõÏÙý×Ø¡¨°", ""), 0, false),
                             new string[]
                             {
-                                Translator.__x__xxx_x_xxxxxx(DecodeString("", ""), 0, false)
+                                Translator.GetText(DecodeString("", ""), 0, false)
                             });
                         Logger._xx_x___xx_xxxx_xx_x__x(
                             ___x__x__xx___x_xx__xx_.__xxx__x____x_xxx_xx_x__(
@@ -197,7 +197,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                     _calendarStore.SetValue(
                         _calendarStore.AddRow(),
                         _nameField,
-                        Translator.__x__xxx_x_xxxxxx(DecodeString("`BSU/ `\u00123\u000C\r\u001D\u001D<çáñõÆÈÂäÛ±¸º´\u0086\u009BÁ¸\u0092Vu}yIZ@XT>*&0\u000F\t", ""), 0, false)
+                        Translator.GetText(DecodeString("`BSU/ `\u00123\u000C\r\u001D\u001D<çáñõÆÈÂäÛ±¸º´\u0086\u009BÁ¸\u0092Vu}yIZ@XT>*&0\u000F\t", ""), 0, false)
                     );
                     _selectedRow = 0;
 
@@ -237,11 +237,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
                     if (hasCalendars)
                     {
-                        _statusLabel.Text = Translator.__x__xxx_x_xxxxxx(DecodeString("aERV./a\u00112\u000B\u000C\u001E\u001CÃæâðòÇËÃëÚ²¹½µ\u0085\u009AÞ¿\u009Bj}@~Z]", ""), 0, false);
+                        _statusLabel.Text = Translator.GetText(DecodeString("aERV./a\u00112\u000B\u000C\u001E\u001CÃæâðòÇËÃëÚ²¹½µ\u0085\u009AÞ¿\u009Bj}@~Z]", ""), 0, false);
                     }
                     else
                     {
-                        _statusLabel.Text = Translator.__x__xxx_x_xxxxxx(DecodeString("1\u0015âæþÿ±áÂÛÜ®¬\u0093¶²\u0080\u0082\u0097\u009BpZucjLBTIo\0*:-0\u000E\n\rÎèÍôðÆÄÕÙÍµ", "9\u009Fk1Y©"), 0, false);
+                        _statusLabel.Text = Translator.GetText(DecodeString("1\u0015âæþÿ±áÂÛÜ®¬\u0093¶²\u0080\u0082\u0097\u009BpZucjLBTIo\0*:-0\u000E\n\rÎèÍôðÆÄÕÙÍµ", "9\u009Fk1Y©"), 0, false);
                     }
                     return;
                 }, true);
@@ -266,7 +266,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             string message;
             if (_selectedRow == 0)
             {
-                message = Translator.__x__xxx_x_xxxxxx(
+                message = Translator.GetText(
                     DecodeString("ÀâóõÏÀ\u0080òÓ¬\u00AD½½\u009C\u0087\u0081\u0091\u0095gkcKzRY]U%:~\u00117\u0017\u001F\u00079îæáóþÐÎÖú¡««»¸\u0082\u0098¦\u0099rig{{", "®\u009A\u00A0\u009A/$"),
                     0,
                     false
@@ -274,7 +274,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             }
             else if (_calendarListView.SelectedRow == 0)
             {
-                message = Translator.__x__xxx_x_xxxxxx(
+                message = Translator.GetText(
                     DecodeString("wS $ 1s#\u0004\u001D\u001EìâÍôðÆÄÕÙÍ\u0095¨\u00A0¯\u008B\u0087\u0097\u0084ÐBdgxMG^R]1%==\"\t\u0003\u0013\u0013àêàÎÁÕÀÜÒ¤", ""),
                     0,
                     false
@@ -283,25 +283,25 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             }
             else
             {
-                message = Translator.__x__xxx_x_xxxxxx(
+                message = Translator.GetText(
                     DecodeString("", "S\u009FLEõPdºéÅÉ"),
                     0,
                     false
                 );
             }
 
-            var cancelText = Translator.__x__xxx_x_xxxxxx(
+            var cancelText = Translator.GetText(
                 DecodeString("²\u0082\u008Arbz5aH^T[)", "¿V\"¸G"),
                 0,
                 false
             );
             var answer = _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(
-                Translator.__x__xxx_x_xxxxxx(DecodeString("", ""), 0, false),
+                Translator.GetText(DecodeString("", ""), 0, false),
                 message,
                 new string[]
                 {
                     cancelText,
-                    Translator.__x__xxx_x_xxxxxx(
+                    Translator.GetText(
                         DecodeString(")\u0007\rôèà»Óè", "(w!ªamâi_\u0086"),
                         0,
                         false
@@ -343,11 +343,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 if (((__x__x_x_x___x__xx_x_xx_<_xxxx_xxxx_x_x__x_xxx_x>)task.Result).__xx_xx_xx__x___x_____x_())
                 {
                     _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(
-                        Translator.__x__xxx_x_xxxxxx(DecodeString("\u00A0\u0082\u0093\u0095no!QrKL^\\\u0003&\"02\u0007\u000B\u0003+\u001AòùýõÅÚ\u009Eã×±\u00A0¶", ""), 0, false),
-                        Translator.__x__xxx_x_xxxxxx(DecodeString("OcjpT\u0003s^,,\">= \u001E\u0001\u0015óÌêâüÍÇÁõ¯\u00A0©°¸", "\u000E¨þTw\u0092"), 0, false),
+                        Translator.GetText(DecodeString("\u00A0\u0082\u0093\u0095no!QrKL^\\\u0003&\"02\u0007\u000B\u0003+\u001AòùýõÅÚ\u009Eã×±\u00A0¶", ""), 0, false),
+                        Translator.GetText(DecodeString("OcjpT\u0003s^,,\">= \u001E\u0001\u0015óÌêâüÍÇÁõ¯\u00A0©°¸", "\u000E¨þTw\u0092"), 0, false),
                         new string[]
                         {
-                            Translator.__x__xxx_x_xxxxxx(DecodeString("*\u001A\u0002\tëå¼ÚÌÈÝÐ", "¹]Ó}\u0006|\u00AD#"), 0, false)
+                            Translator.GetText(DecodeString("*\u001A\u0002\tëå¼ÚÌÈÝÐ", "¹]Ó}\u0006|\u00AD#"), 0, false)
                         });
                     Logger._xx_x___xx_xxxx_xx_x__x(
                         ___x__x__xx___x_xx__xx_.__xxx__x____x_xxx_xx_x__(

@@ -188,7 +188,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 MarginRight = Spacing,
             };
 
-            expandButton = new ____xx_xxxxxx_____xxxxx(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("eANZR#e\u0002+\u0005\u0001\u000B\u0007\u0019íéôë±ãÕÄÚ¬\u00AD\u0091»²", "\u0093\u0087¶OÚÃzH")))
+            expandButton = new ____xx_xxxxxx_____xxxxx(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("eANZR#e\u0002+\u0005\u0001\u000B\u0007\u0019íéôë±ãÕÄÚ¬\u00AD\u0091»²", "\u0093\u0087¶OÚÃzH")))
             {
                 VerticalPlacement = WidgetPlacement.Center
             };
@@ -198,7 +198,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 commandList._xx__xx__x___xx__xx____();
             };
 
-            collapseButton = new ____xx_xxxxxx_____xxxxx(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "\u00A00d\u0089\u0090")))
+            collapseButton = new ____xx_xxxxxx_____xxxxx(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "\u00A00d\u0089\u0090")))
             {
                 VerticalPlacement = WidgetPlacement.Center
             };
@@ -212,7 +212,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             {
                 WidthRequest = 200,
                 VerticalPlacement = WidgetPlacement.Center,
-                ___x_x___x_x__xxx___xx__ = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "")),
+                ___x_x___x_x__xxx___xx__ = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "")),
                 MarginRight = Spacing,
             };
             searchField._xxx___xx_x_xx____x__ += (sender, args) =>
@@ -276,7 +276,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 
 
-            hintLabel = new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("\u0008:;\r\u0007\u0008X-öîôüÒÂÀÖÙ°ä\u009A½¦\u0084\u0082\u0095\u0089gZcwrVY", "\\;¹ú\u0094àý"), 1))
+            hintLabel = new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("\u0008:;\r\u0007\u0008X-öîôüÒÂÀÖÙ°ä\u009A½¦\u0084\u0082\u0095\u0089gZcwrVY", "\\;¹ú\u0094àý"), 1))
             {
                 TextColor = __xxxxxxxxxxx_x___xx.___x_x_x_xx__xx_xx_xxxx,
                 TextAlignment = Alignment.Center,
@@ -386,7 +386,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             if (groupCount == 0)
             {
-                var message = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("¹lm\u007FuF\u0006\u007FDX\". <\u000E\u0004\u000B\u0006RÍåÒ÷òËÌÚß±\u008F¿¢°\u0081¯\u009C\u0094vhyywKK", "'\u0084K\u0007R\u001F3ê.ß{¢á"));
+                var message = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("¹lm\u007FuF\u0006\u007FDX\". <\u000E\u0004\u000B\u0006RÍåÒ÷òËÌÚß±\u008F¿¢°\u0081¯\u009C\u0094vhyywKK", "'\u0084K\u0007R\u001F3ê.ß{¢á"));
                 message = string.Format(message, filter);
                 var noResultsItem = new CommandItem(this, commandList, message, null);
                 commandList._x__xxx____x____xx___x(noResultsItem);
@@ -430,11 +430,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 searchField.__x__x__xx_x_x_xxxx__xxx = true;
                 if (selectedItem.Command.__x__xx________xx_xx_xx)
                 {
-                    titleLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("\u001B\u000F\u000C\u0018\u0014å§ÀåûÃÉÁß¯«ª¥ó¯\u008E\u008B\u009Bni}rMVD_I4", "*¼º½çæf:\u001E\"a"));
+                    titleLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("\u001B\u000F\u000C\u0018\u0014å§ÀåûÃÉÁß¯«ª¥ó¯\u008E\u008B\u009Bni}rMVD_I4", "*¼º½çæf:\u001E\"a"));
                 }
                 else
                 {
-                    titleLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("J|}OEV\u0016o4(2>\u0010\u000C\u001E\u0014\u001Bö¢ØÿØÊÀ×Ï\u00A0\u0098º¶\u0092\u0093\u008D\u0080\u0088Gj|wOSlP\u007F++??:\u0002", ""));
+                    titleLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("J|}OEV\u0016o4(2>\u0010\u000C\u001E\u0014\u001Bö¢ØÿØÊÀ×Ï\u00A0\u0098º¶\u0092\u0093\u008D\u0080\u0088Gj|wOSlP\u007F++??:\u0002", ""));
                 }
                 titleLabel.Opacity = 1;
                 hintLabel.Opacity = 1;
@@ -457,7 +457,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             if (!selectedItem.Command.__x__xx________xx_xx_xx)
             {
-                ShowError(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "Ù÷Ó°\u0092UVðJ«1\u0082")));
+                ShowError(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "Ù÷Ó°\u0092UVðJ«1\u0082")));
                 e._xxx_x_x_xxxx___xxx_x_xx = true;
                 return;
             }
@@ -490,10 +490,10 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         string CheckShortcut(_x___xxx___xx_x__x_x_x__ binding)
         {
             if (binding._x_xx_xx_xxx__x_________ == 0 && !IsFunctionKey(binding.__x__xx__x____xx_xx_x))
-                return WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", ""));
+                return WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", ""));
 
             if (char.IsLetterOrDigit(binding.__x__xx__x____xx_xx_x.ConfigurationString[0]) && binding.__x__xx__x____xx_xx_x.ConfigurationString.Length == 1 && binding._x_xx_xx_xxx__x_________ == Xwt.KeyboardKeyModifiers.Shift)
-                return WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", ""));
+                return WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", ""));
 
             foreach (var command in MainMenu._xx_xxxx__xx_xxx_xxxxxx)
             {
@@ -506,7 +506,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                             {
                                 if (command.__x__xx________xx_xx_xx)
                                 {
-                                    if (_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("Ó÷ÄÀÜÝï\u0083ª¯¿\u008B\u008A\u0080\u009DCaartJLA\u0017\u0014.:99", "_`\u0018¿â-jT\nÆ")), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("ºolxtE\u0007`E[#)!?\u000F\u000B\n\u0005SÏîëûÏÆÜÑþª¤µ±±\u0081¤\u009A®poFymHDZ\\", "ñ\u00A0\u0096ÕåK{Ê\u001B"), GetCategory(command) + DecodeString("§°µ", "zXx<`Öp|\u0018ÇØTá4") + GetName(command)), new string[] { WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("²\u0082\u008Arbz5pL@[_&)", "")), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("\0<$#1\u000BB0\u001Bïëêú", "·\u0014µÀâ")) }) == DecodeString("", "Ðl\u008Cz¬Õ.²\u009EÙ´J"))
+                                    if (_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("Ó÷ÄÀÜÝï\u0083ª¯¿\u008B\u008A\u0080\u009DCaartJLA\u0017\u0014.:99", "_`\u0018¿â-jT\nÆ")), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("ºolxtE\u0007`E[#)!?\u000F\u000B\n\u0005SÏîëûÏÆÜÑþª¤µ±±\u0081¤\u009A®poFymHDZ\\", "ñ\u00A0\u0096ÕåK{Ê\u001B"), GetCategory(command) + DecodeString("§°µ", "zXx<`Öp|\u0018ÇØTá4") + GetName(command)), new string[] { WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("²\u0082\u008Arbz5pL@[_&)", "")), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("\0<$#1\u000BB0\u001Bïëêú", "·\u0014µÀâ")) }) == DecodeString("", "Ðl\u008Cz¬Õ.²\u009EÙ´J"))
                                     {
                                         ClearShortcut(command, true);
                                         return okResult;
@@ -514,7 +514,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                                 }
                                 else
                                 {
-                                    _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "d\u0083*L\u008AÝt>")), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("ÛÏÌØÔ¥ç\u0080¥»\u0083\u0089\u0081\u009Fljud0nIJX.)=2\u001F\r\u0005\u0016\u0010îàÇûÉÐÏæÙÍ¨¤º¼¡\u0088\u009E\u0099\u0091rOqXJH^P[!", ""), GetCategory(command) + DecodeString("QF_", "") + GetName(command)));
+                                    _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "d\u0083*L\u008AÝt>")), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("ÛÏÌØÔ¥ç\u0080¥»\u0083\u0089\u0081\u009Fljud0nIJX.)=2\u001F\r\u0005\u0016\u0010îàÇûÉÐÏæÙÍ¨¤º¼¡\u0088\u009E\u0099\u0091rOqXJH^P[!", ""), GetCategory(command) + DecodeString("QF_", "") + GetName(command)));
                                 }
                                 return conflictResult;
                             }
@@ -625,19 +625,19 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         public static string GetCategory(WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x_x_____xx_xxxx__x__xx_ command)
         {
             var parts = command.__xxx___xx_xxx__xx___x__.Split('.');
-            return WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "ÉYV5âHì\u0019¿ß") + parts[0]);
+            return WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "ÉYV5âHì\u0019¿ß") + parts[0]);
         }
 
         public static string GetName(WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x_x_____xx_xxxx__x__xx_ command)
         {
-            var name = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(command._xx___xxx_x_xxx___xx___x);
+            var name = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(command._xx___xxx_x_xxx___xx___x);
 
             return name.Replace(DecodeString("@E\u0015E\u0001¡ª", "z\u0017q]Ý¶d\u0012"), "").Replace(DecodeString("i+g#E", ""), "").Replace(DecodeString("\"+k'c\u0007", "x\u0095P£\u001B¸\u000B"), "").Replace(DecodeString("i+g#", ",ÇÚzÇ¶\"\u001C"), "").Replace(DecodeString("ä¶ä¦ÀÉ", "\u007FS+ÈÎ"), "").Replace(DecodeString("\u000CNø¬", "\u0082\u00A0\u000FE7Ð£¼òí"), "");
         }
 
         public static string GetDescription(WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_._x_x_____xx_xxxx__x__xx_ command)
         {
-            return WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(command._xx___xxx_x_xxx___xx___x, 1).Replace(DecodeString("äé©é\u009DÅÎ", ""), "").Replace(DecodeString("y\u001BW\u0013U", "\u008Fe\u0093ÐnÌ¯"), "").Replace(DecodeString("¥®èªÜ\u008A", "Ku\t»Ç"), "").Replace(DecodeString(",h*\\", "ÒÃÊªv\u008D8ãCåÊ"), "").Replace(DecodeString("", ""), "").Replace(DecodeString("ò\u00A0ê¾", "Oþ¸\u0082\u0082"), "");
+            return WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(command._xx___xxx_x_xxx___xx___x, 1).Replace(DecodeString("äé©é\u009DÅÎ", ""), "").Replace(DecodeString("y\u001BW\u0013U", "\u008Fe\u0093ÐnÌ¯"), "").Replace(DecodeString("¥®èªÜ\u008A", "Ku\t»Ç"), "").Replace(DecodeString(",h*\\", "ÒÃÊªv\u008D8ãCåÊ"), "").Replace(DecodeString("", ""), "").Replace(DecodeString("ò\u00A0ê¾", "Oþ¸\u0082\u0082"), "");
         }
 
         static bool IsFunctionKey(KeyboardKey key)

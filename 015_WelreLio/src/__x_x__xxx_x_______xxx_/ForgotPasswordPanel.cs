@@ -15,11 +15,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             _controller = controller;
             HeightRequest = 110;
             WidthRequest = 260;
-            _emailEntry = new _xx_xx____x__xxxx_x__ { HeightRequest = 28, PlaceholderText = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("¤\u008E\u008F\u0099\u0093c%^vGN@\u001Bi0/#6>\u000B\u0008;\tÇäñþò", "Y1(.þ½ò;$v'¬"), 0, false), HorizontalPlacement = WidgetPlacement.Fill};
+            _emailEntry = new _xx_xx____x__xxxx_x__ { HeightRequest = 28, PlaceholderText = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("¤\u008E\u008F\u0099\u0093c%^vGN@\u001Bi0/#6>\u000B\u0008;\tÇäñþò", "Y1(.þ½ò;$v'¬"), 0, false), HorizontalPlacement = WidgetPlacement.Fill};
             _emailEntry.KeyReleased += OnEmailKeyReleased;
-            var sendButton = new ____xx_xxxxxx_____xxxxx(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "ñ\u0017I\u0001}"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Fill };
+            var sendButton = new ____xx_xxxxxx_____xxxxx(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "ñ\u0017I\u0001}"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Fill };
             sendButton.Clicked += OnSendClicked;
-            var loginLink = new LinkLabel(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("\u0086\u00A0±»±\u0082Â¿\u0095e`~9RJKZT", "r©ê»"), 0, false)) { HorizontalPlacement = WidgetPlacement.Center, MarginTop = 10 };
+            var loginLink = new LinkLabel(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("\u0086\u00A0±»±\u0082Â¿\u0095e`~9RJKZT", "r©ê»"), 0, false)) { HorizontalPlacement = WidgetPlacement.Center, MarginTop = 10 };
             loginLink.NavigateToUrl += (sender, e) => { controller.__xx_xx_x_xx_xxxx_x__xx<_xxx__xx_x__x_x_xxx___>(__x_xxxx__xx_xx__x_x.___x_xx____x__xxxxxx____); };
 
             PackStart(_emailEntry, false);

@@ -13,12 +13,12 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         {
             HeightRequest = 170;
             WidthRequest = 400;
-            var noticeLabel = new _x_xx___xxx___xx__xx_x(Translator.__x__xxx_x_xxxxxx(Decrypt("", "Ñmy8m\u0090\u0096l"), 0, false))
+            var noticeLabel = new _x_xx___xxx___xx__xx_x(Translator.GetText(Decrypt("", "Ñmy8m\u0090\u0096l"), 0, false))
             {
                 Wrap = WrapMode.Word, TextAlignment=Alignment.Center
             };
 
-            var link = new LinkLabel(Translator.__x__xxx_x_xxxxxx(Decrypt("¤\u008E\u008F\u0099\u0093c%^vGN@\u001Bp,-86", "ÝU×Õò"), 0, false))
+            var link = new LinkLabel(Translator.GetText(Decrypt("¤\u008E\u008F\u0099\u0093c%^vGN@\u001Bp,-86", "ÝU×Õò"), 0, false))
             {
                 HorizontalPlacement = WidgetPlacement.Center,
                 MarginTop = 10

@@ -348,7 +348,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 						int ____x_xx__x_____x_xx_xxx = _x_x__x___xx_x_x___x_x;
 						string _xxxx_xx_x___x_x_____x = _x_xx_xx_x_x_xx_xx___[_xxx_x__x__xxxx_xx__x.Count]._xxxxxxxx___xx_xxxxx_xxx;
 						MenuItem _xxxxx__x_xx_xx_x_x_ = new MenuItem(
-							_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+							_x__x__xx_______xxxxx__x.Translator.GetText(
 								____xxxxxxxx_xx_xxxx__("QvMJO[Xm\u000F51+H8\u001A\u001Fí", "\u0097mæ&ÜÕ"),
 								new string[] { _xxxx_xx_x___x_x_____x }
 							)
@@ -357,7 +357,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 						{
 							__xx_xxx_xxx_x_x_xxxx_x._xxx_______xx_x_xxx___(____x_xx__x_____x_xx_xxx);
 							_x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x _x_x_xx_xx_x______x_xx = _x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x._xxx________x_x_xx_xxx(
-								_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+								_x__x__xx_______xxxxx__x.Translator.GetText(
 									____xxxxxxxx_xx_xxxx__(")\u000E\u0001\náàë»ÙÇÃÅ\u0096ê¨©»", ""),
 									new string[]
 									{
@@ -384,7 +384,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 					else
 					{
 						MenuItem _xx____x___x_x_xx___ = new MenuItem(
-							_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(____xxxxxxxx_xx_xxxx__("º\u009Bhx:NLM_", ""), 0, false)
+							_x__x__xx_______xxxxx__x.Translator.GetText(____xxxxxxxx_xx_xxxx__("º\u009Bhx:NLM_", ""), 0, false)
 						);
 						_xxx___xxx_x_xx_xx___xx.Add(_xx____x___x_x_xx___);
 						_xx____x___x_x_xx___.SubMenu = new __x_xx_xx_xx_x___xxxxx();
@@ -405,7 +405,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 					{
 						string _xx_x______x_xxx_x______ = _xx_xxxxx_xxxx_xxxxx_xx[_x_x_x_x_xx_xx____.Count]._xxxxxxxx___xx_xxxxx_xxx;
 						MenuItem _xxxx_x___x__x_x________ = new MenuItem(
-							_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+							_x__x__xx_______xxxxx__x.Translator.GetText(
 								"Tell {0} to what's on my mind...",
 								new string[] { _xx_x______x_xxx_x______ }
 							)
@@ -415,7 +415,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 						{
 							__xx_xxx_xxx_x_x_xxxx_x._xxx_______xx_x_xxx___(____x_xx__x_____x_xx_xxx);
 							_x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x _x_x_xx_xx_x______x_xx = _x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x._xxx________x_x_xx_xxx(
-								_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+								_x__x__xx_______xxxxx__x.Translator.GetText(
 									____xxxxxxxx_xx_xxxx__("Z{V_R]$f\n24\u0010E \u001Cäè", "6rýpªPþ^fð7&rÙ"),
 									new string[]
 									{
@@ -442,7 +442,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 					else
 					{
 						MenuItem _x_x_xxx_xx_x_xxx___ = new MenuItem(
-							_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(____xxxxxxxx_xx_xxxx__("Íâàà²ñÏÕ×", "\u00A0¤\u009C\u009E \r"), 0, false)
+							_x__x__xx_______xxxxx__x.Translator.GetText(____xxxxxxxx_xx_xxxx__("Íâàà²ñÏÕ×", "\u00A0¤\u009C\u009E \r"), 0, false)
 						);
 						_xxx___xxx_x_xx_xx___xx.Add(_x_x_xxx_xx_x_xxx___);
 						_x_x_xxx_xx_x_xxx___.SubMenu = new __x_xx_xx_xx_x___xxxxx();

@@ -381,7 +381,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 else
                 {
                     MenuItem noSuggestionsItem =
-                        new MenuItem(_x__x__xx______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                        new MenuItem(_x__x__xx______xxxxx__x.Translator.GetText(
                             DecodeString("ó«¿·ª¥\u0083\u0087\u0081\u0093v%AiEKBVT&):v\u0011\t>\u0001\u001Cåìãã÷ÊÂÀ",
                                 "2J !ÚFÙ\"\u0081\t<"),
                             0,
@@ -392,7 +392,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 
                 var firstActionItem = new MenuItem(
-                    _x__x__xx______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                    _x__x__xx______xxxxx__x.Translator.GetText(
                         DecodeString(
                             "º\u0094wob]{OY[Il\u001A 22\t\u000F\u001B\u001Fâã¡ßúÊÄÀÜ\u0081«¢",
                             ""),
@@ -410,7 +410,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 };
 
                 var secondActionItem = new MenuItem(
-                    _x__x__xx______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                    _x__x__xx______xxxxx__x.Translator.GetText(
                         DecodeString(
                             "}U5-<\u00139\r\u001F\u001D\u000B®ÔþððÏÉÙÝÜ\u00ADã\u0095¿\u0086½\u009F³\u0097ey}tLHBN",
                             "I\u0014\u0090Eä÷ìèz"),

@@ -44,18 +44,18 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			this._introLabel = new _x_xx___xxx___xx__xx_x
 			{
 				Wrap = WrapMode.Word,
-				Text = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("\u009C\u0092\u0095\u0081\u0087ÒVnbvRS~GY3+#=;1\u0002\u0001\u0017æÅùüûñÃàÒ\u00A0ºª", "läBF*¾\u00076¨\u008B"), 0, false),
+				Text = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("\u009C\u0092\u0095\u0081\u0087ÒVnbvRS~GY3+#=;1\u0002\u0001\u0017æÅùüûñÃàÒ\u00A0ºª", "läBF*¾\u00076¨\u008B"), 0, false),
 				MarginBottom = 10.0
 			};
 			this._sendCheckBox = new __xxx__x___xxxxxx__x_x_x
 			{
 				State = (_x_x__x_xx_xx_xx__xx._x___xxxxxxx______xxx__x ? CheckBoxState.Off : CheckBoxState.On),
-				Label = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("c_FT0g\t2-,;\u001C\u000FíìÃÿöÁÿÝê¥©ª", "+'M\u0086Kbí#A¸"), 0, false),
+				Label = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("c_FT0g\t2-,;\u001C\u000FíìÃÿöÁÿÝê¥©ª", "+'M\u0086Kbí#A¸"), 0, false),
 				MarginBottom = 10.0
 			};
 			this._commentsLabel = new _x_xx___xxx___xx__xx_x
 			{
-				Text = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("\u00A0\u009E\u0081\u0095p'DrrIy@m));\u000F2\u0011<\u0017\u000BåÃáüòÄ", ""), 0, false),
+				Text = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("\u00A0\u009E\u0081\u0095p'DrrIy@m));\u000F2\u0011<\u0017\u000BåÃáüòÄ", ""), 0, false),
 				MarginLeft = 20.0,
 				MarginBottom = 5.0
 			};
@@ -68,7 +68,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			this._infoLabel = new _x_xx___xxx___xx__xx_x
 			{
 				Wrap = WrapMode.Word,
-				Text = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("pN1%#v\u000C\u0013\u001D\u0004\u0014ðýÙùøÊ", "\u0012£\u0091í\u001B}lÎ"), 0, false),
+				Text = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("pN1%#v\u000C\u0013\u001D\u0004\u0014ðýÙùøÊ", "\u0012£\u0091í\u001B}lÎ"), 0, false),
 				MarginLeft = 20.0
 			};
 			HBox hbox = new HBox
@@ -77,10 +77,10 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			};
 			this._idCaptionLabel = new _x_xx___xxx___xx__xx_x
 			{
-				Text = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("Æøã÷í\u0088ÿÑË\u00AD»¤\u009Eº", ""), 0, false)
+				Text = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("Æøã÷í\u0088ÿÑË\u00AD»¤\u009Eº", ""), 0, false)
 			};
 			this._idLabel = new _x_xx___xxx___xx__xx_x(reportId.ToString());
-			this._copyButton = new ____xx_xxxxxx_____xxxxx(_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "ÕÖãÔºm"), 0, false))
+			this._copyButton = new ____xx_xxxxxx_____xxxxx(_x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "ÕÖãÔºm"), 0, false))
 			{
 				MarginTop = (double)(global::WelreLio.Common.PlatformInfo.IsMac ? 4 : 0)
 			};
@@ -99,16 +99,16 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			box.PackStart(this._commentsEntry);
 			this._sendCheckBox.Toggled += this.OnSendToggled;
 			this.OnSendToggled(null, null);
-			base.Title = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "\u009F¸Ã\u000Ci_\u0017"), 0, false);
+			base.Title = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "\u009F¸Ã\u000Ci_\u0017"), 0, false);
 			if (singleButton)
 			{
-				this._______xx__x__x_xx____x_(_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("»t\u007F{i\u000C{UDJ$>'", "Æ\u001BÅWÇ\u0081²è"), 0, false), new string[0]);
+				this._______xx__x__x_xx____x_(_x__x__xx_______xxxxx__x.Translator.GetText(Decode("»t\u007F{i\u000C{UDJ$>'", "Æ\u001BÅWÇ\u0081²è"), 0, false), new string[0]);
 			}
 			else
 			{
-				this._______xx__x__x_xx____x_(_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "ëÜ:\u0014=¡õ\u008F\u0097£ýºh"), 0, false), new string[]
+				this._______xx__x__x_xx____x_(_x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "ëÜ:\u0014=¡õ\u008F\u0097£ýºh"), 0, false), new string[]
 				{
-					_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("M}drV\u0005`\\33/'(", "v\"F)á"), 0, false)
+					_x__x__xx_______xxxxx__x.Translator.GetText(Decode("M}drV\u0005`\\33/'(", "v\"F)á"), 0, false)
 				});
 			}
 			base.Content = box;

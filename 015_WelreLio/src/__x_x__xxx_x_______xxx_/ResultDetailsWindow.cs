@@ -43,11 +43,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                                                                                            && x._x_x_xxx_xxx__x_x_xxx_x == item._xx_x__x_x_x______x__xx_.____x____xxxxx_xxxxxx_);
             if (modelResult.___x____xx_xxx_x_x__xx != DateTime.MinValue)
             {
-                enginesLabel.Text = Translator.__x__xxx_x_xxxxxx(Decode("", "#r%*O\u0001\u0012-ö\u00945ÆhÕjø"), 0, false) + Decode("\u000B\u0018", "ªÁ$\u00A0\u0095\u000EÛKñ") + _x_x_xxxxxx__xx_x__x_xx._xx_x__x__x_xxxxxx_xx__x(modelResult.___x____xx_xxx_x_x__xx.ToLocalTime(), true);
+                enginesLabel.Text = Translator.GetText(Decode("", "#r%*O\u0001\u0012-ö\u00945ÆhÕjø"), 0, false) + Decode("\u000B\u0018", "ªÁ$\u00A0\u0095\u000EÛKñ") + _x_x_xxxxxx__xx_x__x_xx._xx_x__x__x_xxxxxx_xx__x(modelResult.___x____xx_xxx_x_x__xx.ToLocalTime(), true);
             }
             else
             {                
-                enginesLabel.Text = Translator.__x__xxx_x_xxxxxx(Decode("]IFBZ[m\u0019(6<H#\u0011\rçû", ""), 0, false);
+                enginesLabel.Text = Translator.GetText(Decode("]IFBZ[m\u0019(6<H#\u0011\rçû", ""), 0, false);
             }
             var engineTable = new Table
             {
@@ -73,7 +73,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             engineTable.Add(label, 1, 0, 1, 1, false);
             engineTable.Add(enginesLabel, 1, 1, 1, 1, false);
             engineTable.SetRowSpacing(2, 5f);
-            var reportErrorChk = new __xxx__x___xxxxxx__x_x_x(Translator.__x__xxx_x_xxxxxx(Decode("", "\u008E\u000F8ü"), 0, false))
+            var reportErrorChk = new __xxx__x___xxxxxx__x_x_x(Translator.GetText(Decode("", "\u008E\u000F8ü"), 0, false))
             {
                 State = CheckBoxState.Off
             };
@@ -100,7 +100,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             if (item.___x_xx_____x__x___xxx_ == _x_xxx________x_x____x_.Wrong)
             {
                 loadingWidget.Visible = true;
-                label.Text = Translator.__x__xxx_x_xxxxxx(Decode("\u00A0\u0082\u0093\u0095no!EdJH\u001Cz(\"->5\r\r7\u0017\rÅåõõÅÌÃ", "B\u009BÞ(4"), 0, false);
+                label.Text = Translator.GetText(Decode("\u00A0\u0082\u0093\u0095no!EdJH\u001Cz(\"->5\r\r7\u0017\rÅåõõÅÌÃ", "B\u009BÞ(4"), 0, false);
                 ____x_x_xx_xxx_x_x_xx.EnableExceptionLogging(Task.Run(() =>
                 {
                     ____x__x_x_x_x_xxxxx_x_x progress = _x_x__x_xx_xx_xx__xx._x_xx__xxxxx__x_x_xxx_xx.___x___xxx_x__x_x_x__x_(item);
@@ -114,7 +114,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                             }
                             else
                             {
-                                label.Text = Translator.__x__xxx_x_xxxxxx(Decode("", "]\u00AD'MMç\u0097§\u009CÎ"), 0, false);
+                                label.Text = Translator.GetText(Decode("", "]\u00AD'MMç\u0097§\u009CÎ"), 0, false);
                             }
                         }
                         else if (!progress.__x_x___x____x_xx_xxx__)
@@ -123,22 +123,22 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                         }
                         else if (progress._x_xxx_xx_____x__x___x && progress._xx____xx___xxxxx__xx_x_)
                         {
-                            label.Text = Translator.__x__xxx_x_xxxxxx(Decode("\u000C&71\u000B\u000C\\*ùéí»ÐÌÉÐÔþ¨©\u0086¾\u008F\u0086\u0084\u0092½nlz|GZ", "£4C-ä(Þ"), 0, false);
+                            label.Text = Translator.GetText(Decode("\u000C&71\u000B\u000C\\*ùéí»ÐÌÉÐÔþ¨©\u0086¾\u008F\u0086\u0084\u0092½nlz|GZ", "£4C-ä(Þ"), 0, false);
                             iWidget.Image = _____x______xx______xxxx._____x_x____xx_xx__x_x_(Decode("", ""), true);
                         }
                         else if (progress._x_xxx_xx_____x__x___x)
                         {
-                            label.Text = Translator.__x__xxx_x_xxxxxx(Decode("", "Ý\u0003?@JZþ\u001Fµ»"), 0, false);
+                            label.Text = Translator.GetText(Decode("", "Ý\u0003?@JZþ\u001Fµ»"), 0, false);
                             iWidget.Image = _____x______xx______xxxx._____x_x____xx_xx__x_x_(Decode("", ""), true);
                         }
                         else if (progress._xx____xx___xxxxx__xx_x_)
                         {
-                            label.Text = Translator.__x__xxx_x_xxxxxx(Decode("ºolxtE\u0007cNP&b\u0001?\u000C\u0007\u001B\u0013>ìêüþÅÔ", "ôÏßZ\u0097ùX.mZÍ"), 0, false);
+                            label.Text = Translator.GetText(Decode("ºolxtE\u0007cNP&b\u0001?\u000C\u0007\u001B\u0013>ìêüþÅÔ", "ôÏßZ\u0097ùX.mZÍ"), 0, false);
                             iWidget.Image = _____x______xx______xxxx._____x_x____xx_xx__x_x_(Decode("\"\u0015áÉàøÉÉ\u0080ñÙ°¡¥·¯È¤\u0099\u009Adob6L_CWh6($\"-K>\u0016\u0017îüêÕõÅÅÕÜ³é¾»»", "¼êtZ#\u0086°æ"), true);
                         }
                         else
                         {
-                            label.Text = Translator.__x__xxx_x_xxxxxx(Decode("", "Î; Ê¹àñ°ù\u0008"), 0, false);
+                            label.Text = Translator.GetText(Decode("", "Î; Ê¹àñ°ù\u0008"), 0, false);
                             iWidget.Image = _____x______xx______xxxx._____x_x____xx_xx__x_x_(Decode("", ""), true);
                         }
                         loadingWidget.Visible = false;

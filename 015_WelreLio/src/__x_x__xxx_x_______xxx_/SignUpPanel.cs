@@ -23,19 +23,19 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             HeightRequest = global::WelreLio.Common.PlatformInfo.IsWindows ? 310: 270;
             WidthRequest = 260;
 
-            _firstNameEntry = new _xx_xx____x__xxxx_x__ { HeightRequest = 28, PlaceholderText = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "Y6Î{P\u0092\r1Íp8"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
-            _lastNameEntry = new _xx_xx____x__xxxx_x__ {HeightRequest=28, PlaceholderText = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("I}zNFW\u0019r*+:4O$\u000E\u0005\tÊêÿü", ""), 0, false), HorizontalPlacement = WidgetPlacement.Fill};
-            _emailEntry = new _xx_xx____x__xxxx_x__ { HeightRequest = 28, PlaceholderText = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("\t=:\u000E\u0006\u0017Y2êëúô\u008FíÂ×Ô¨", "\r\"ë2*½ñ\r¾}-;Þ¸q6"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
-            _additionalEntry = new _xx_xx____x__xxxx_x__ { HeightRequest = 28, PlaceholderText = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "`¨ã\u0006\"\"\u0013â"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
-            _passwordEntry = new ___x_xx________x_x_x__x_ { HeightRequest = 28, PlaceholderText = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", ""), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
-            _confirmPasswordEntry = new ___x_xx________x_x_x__x_ { HeightRequest = 28, PlaceholderText = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("EanzrC\u0005~V'. {\u001F\u000C\u0004\u0017\u0011\rëÝõèÑÞßÅÚ", ""), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
-            _firstOptionCheckBox = new __xxx__x___xxxxxx__x_x_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "Æû·ê1°ì\u0017="), 0, false)) { State = CheckBoxState.On, VerticalPlacement = WidgetPlacement.Center, MarginTop = MarginBottom = 3 };
-            _secondOptionCheckBox = new __xxx__x___xxxxxx__x_x_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "í 3\u001FÑ"), 0, false)) { State = CheckBoxState.Off, VerticalPlacement = WidgetPlacement.Center, MarginTop = MarginBottom = 3 };
+            _firstNameEntry = new _xx_xx____x__xxxx_x__ { HeightRequest = 28, PlaceholderText = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "Y6Î{P\u0092\r1Íp8"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
+            _lastNameEntry = new _xx_xx____x__xxxx_x__ {HeightRequest=28, PlaceholderText = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("I}zNFW\u0019r*+:4O$\u000E\u0005\tÊêÿü", ""), 0, false), HorizontalPlacement = WidgetPlacement.Fill};
+            _emailEntry = new _xx_xx____x__xxxx_x__ { HeightRequest = 28, PlaceholderText = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("\t=:\u000E\u0006\u0017Y2êëúô\u008FíÂ×Ô¨", "\r\"ë2*½ñ\r¾}-;Þ¸q6"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
+            _additionalEntry = new _xx_xx____x__xxxx_x__ { HeightRequest = 28, PlaceholderText = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "`¨ã\u0006\"\"\u0013â"), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
+            _passwordEntry = new ___x_xx________x_x_x__x_ { HeightRequest = 28, PlaceholderText = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", ""), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
+            _confirmPasswordEntry = new ___x_xx________x_x_x__x_ { HeightRequest = 28, PlaceholderText = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("EanzrC\u0005~V'. {\u001F\u000C\u0004\u0017\u0011\rëÝõèÑÞßÅÚ", ""), 0, false), HorizontalPlacement = WidgetPlacement.Fill };
+            _firstOptionCheckBox = new __xxx__x___xxxxxx__x_x_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "Æû·ê1°ì\u0017="), 0, false)) { State = CheckBoxState.On, VerticalPlacement = WidgetPlacement.Center, MarginTop = MarginBottom = 3 };
+            _secondOptionCheckBox = new __xxx__x___xxxxxx__x_x_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "í 3\u001FÑ"), 0, false)) { State = CheckBoxState.Off, VerticalPlacement = WidgetPlacement.Center, MarginTop = MarginBottom = 3 };
 
-            var signUpButton = new ____xx_xxxxxx_____xxxxx(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("?ëèüøù\u008BàÜÝ¨¦á\u0095¯\u0081\u008A\u0086\u009C@klyhJ_", "æ,[\rC\u008F\u000Eß4"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Fill };
+            var signUpButton = new ____xx_xxxxxx_____xxxxx(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("?ëèüøù\u008BàÜÝ¨¦á\u0095¯\u0081\u008A\u0086\u009C@klyhJ_", "æ,[\rC\u008F\u000Eß4"), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Fill };
             signUpButton.Clicked += OnSignUpClicked;
 
-            var loginLink = new LinkLabel(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", ""), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Center, MarginTop = 10 };
+            var loginLink = new LinkLabel(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", ""), 0, false)) { HeightRequest = 28, HorizontalPlacement = WidgetPlacement.Center, MarginTop = 10 };
             loginLink.NavigateToUrl += (sender, e) => { controller.__xx_xx_x_xx_xxxx_x__xx<_xxx__xx_x__x_x_xxx___>(__x_xxxx__xx_xx__x_x.___x_xx____x__xxxxxx____); };
 
             PackStart(_firstNameEntry, false);
@@ -93,37 +93,37 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         {
             if (string.IsNullOrWhiteSpace(_firstNameEntry.Text))
             {
-                _controller.____xxxxx_xx__x__xxxx__x = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("bDUW-.~\u001B1\u0002\u0005\u001DTÌáüåôÊÌôÐ²´º\u009B½\u008E\u008F", ""), 0, false);
+                _controller.____xxxxx_xx__x__xxxx__x = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("bDUW-.~\u001B1\u0002\u0005\u001DTÌáüåôÊÌôÐ²´º\u009B½\u008E\u008F", ""), 0, false);
                 return false;
             }
             if (string.IsNullOrWhiteSpace(_lastNameEntry.Text))
             {
-                _controller.____xxxxx_xx__x__xxxx__x = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "íÎÁ6\u009Ak»Û\u00A0"), 0, false);
+                _controller.____xxxxx_xx__x__xxxx__x = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "íÎÁ6\u009Ak»Û\u00A0"), 0, false);
                 return false;
             }
             if (string.IsNullOrWhiteSpace(_emailEntry.Text))
             {
-                _controller.____xxxxx_xx__x__xxxx__x = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "¢\u009DXÂ¼\u007F"), 0, false);
+                _controller.____xxxxx_xx__x__xxxx__x = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "¢\u009DXÂ¼\u007F"), 0, false);
                 return false;
             }
             if (!WelreLio._x__x_xx___x___xxx__xxx_._x_xxx__xx__x___x_xxxxx._____xx_xxx_xx_x_x__x_x(_emailEntry.Text))
             {
-                _controller.____xxxxx_xx__x__xxxx__x = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", ""), 0, false);
+                _controller.____xxxxx_xx__x__xxxx__x = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", ""), 0, false);
                 return false;
             }
             if (string.IsNullOrWhiteSpace(_additionalEntry.Text))
             {
-                _controller.____xxxxx_xx__x__xxxx__x = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("ÒôÅÇÝÞî\u008B¡²µ\u008DÄ¼\u0091stg{{vYTJQ' 1", "ì»(ÅEä"), 0, false);
+                _controller.____xxxxx_xx__x__xxxx__x = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("ÒôÅÇÝÞî\u008B¡²µ\u008DÄ¼\u0091stg{{vYTJQ' 1", "ì»(ÅEä"), 0, false);
                 return false;
             }
             if (string.IsNullOrWhiteSpace(_passwordEntry.Password) || _passwordEntry.Password.Length < 8)
             {
-                _controller.____xxxxx_xx__x__xxxx__x = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "e\u0081z\u0010ÕA"), 0, false);
+                _controller.____xxxxx_xx__x__xxxx__x = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "e\u0081z\u0010ÕA"), 0, false);
                 return false;
             }
             if (!_passwordEntry.Password.Equals(_confirmPasswordEntry.Password))
             {
-                _controller.____xxxxx_xx__x__xxxx__x = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "Õ^T§U\u0088jâÕlrð"), 0, false);
+                _controller.____xxxxx_xx__x__xxxx__x = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "Õ^T§U\u0088jâÕlrð"), 0, false);
                 return false;
             }
             return true;

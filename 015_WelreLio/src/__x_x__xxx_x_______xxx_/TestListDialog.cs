@@ -24,7 +24,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         readonly DataField<string> _typeField = new DataField<string>();
 
         static readonly string AcceptedResult =
-            WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+            WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                 Decode("¶\u008Ew~~v1uLB^", "\u0096M\u0017ùû"), 0, false);
 
         #endregion
@@ -40,7 +40,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
         void BuildLayout()
         {
-            base.Title = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("\u0094¾¿\u0089\u0083\u0094ÔOh~vy@i]^1'&8)\u0017E&\u0010ôëë", "¼QTní\u0097 "), 0, false);
+            base.Title = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("\u0094¾¿\u0089\u0083\u0094ÔOh~vy@i]^1'&8)\u0017E&\u0010ôëë", "¼QTní\u0097 "), 0, false);
             base.Width = 400;
             base.Height = 220;
 
@@ -55,13 +55,13 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             _listView.Columns.Add(
                 new ListViewColumn(
-                    WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                    WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                         Decode("pR#%?0p(\r\u001D\u001BæíÊøùÔÄÛ×´´à\u009B½\u008E\u008F", "üSá\u0002ÄS\u008A"), 0, false),
                     new TextCellView() { TextField = _nameField }));
 
             _listView.Columns.Add(
                 new ListViewColumn(
-                    WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                    WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                         Decode("\u001A\u000C\r\u001F\u0015æ¦Â÷óÅÌ×ü®£¾ºµ\u008D\u009E\u0082ÖAcjgyPY", "Vy\u0015yxpùØ«\u000BJ8ÁÊ"), 0, false),
                     new TextCellView() { TextField = _typeField }));
 
@@ -71,20 +71,20 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             var addBtn =
                 new ____xx_xxxxxx_____xxxxx(
-                    WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                    WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                         Decode("µ\u0091akar2nK_YX#\u0008:?\u0012\u0006\u0019\u0019\nö¢ÒþÅ", "Ì"), 0, false));
             addBtn.Clicked += OnAddClicked;
 
             _editButton =
                 new ____xx_xxxxxx_____xxxxx(
-                    WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                    WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                         Decode("\u001C6\u0007\u0001\u001B\u001C¬ÄñùÿÂÉöÔ¥¸\u00A0¿³\u0090\u0098Ü¼ea{", "é"), 0, false));
             _editButton.Sensitive = false;
             _editButton.Clicked += OnEditClicked;
 
             _deleteButton =
                 new ____xx_xxxxxx_____xxxxx(
-                    WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                    WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                         Decode("¿¹¾¶¿", "\u00A0\u007F*ß|Þv:Ã/"), 0, false));
             _deleteButton.Sensitive = false;
             _deleteButton.Clicked += OnDeleteClicked;
@@ -159,7 +159,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         void OnDeleteClicked(object sender, EventArgs e)
         {
             if (MessageDialog.Confirm(
-                WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                     Decode("\u0081l", "¢(\u0081ÉLÎà"), 0, false), Command.Ok))
             {
                 var appliedBand = _itemsById[

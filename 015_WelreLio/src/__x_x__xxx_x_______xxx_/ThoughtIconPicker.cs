@@ -138,12 +138,12 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             
             modeGroup = new Xwt.RadioButtonGroup();
 
-            categoryRadio = new _______x___x_xx_xxx_____(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("f@Q[Q\"b\u001A9\u000E\u0006A4\u000Fëüáü", ""), 0, false)) { Group = modeGroup };
+            categoryRadio = new _______x___x_xx_xxx_____(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("f@Q[Q\"b\u001A9\u000E\u0006A4\u000Fëüáü", ""), 0, false)) { Group = modeGroup };
 
-            searchRadio = new _______x___x_xx_xxx_____(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("üÖ§¡»¼Ì\u00A0\u0093\u0098\u0090(^qzPJX", "\u0089\u0083¿ëD"), 0, false)) { Group = modeGroup };
-            thoughtNameRadio = new _______x___x_xx_xxx_____(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("SwD@\\]o\u0001,93J8\u0007\u001EçâýáõÌÄÂ", "«\u0004]\nÁÑ<Ä"), 0, false)) { Group = modeGroup };
-            randomRadio = new _______x___x_xx_xxx_____(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("¨\u009A\u009Bnfw9WFC]\u0014\u0013)!22\t", ""), 0, false)) { Group = modeGroup };
-            recentRadio = new _______x___x_xx_xxx_____(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("EanzrC\u0005{Z/)`\u00079\0\u000F\u001F\u000C", ""), 0, false)) { Group = modeGroup, Sensitive = recentImages.Count > 0 };
+            searchRadio = new _______x___x_xx_xxx_____(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("üÖ§¡»¼Ì\u00A0\u0093\u0098\u0090(^qzPJX", "\u0089\u0083¿ëD"), 0, false)) { Group = modeGroup };
+            thoughtNameRadio = new _______x___x_xx_xxx_____(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("SwD@\\]o\u0001,93J8\u0007\u001EçâýáõÌÄÂ", "«\u0004]\nÁÑ<Ä"), 0, false)) { Group = modeGroup };
+            randomRadio = new _______x___x_xx_xxx_____(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("¨\u009A\u009Bnfw9WFC]\u0014\u0013)!22\t", ""), 0, false)) { Group = modeGroup };
+            recentRadio = new _______x___x_xx_xxx_____(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("EanzrC\u0005{Z/)`\u00079\0\u000F\u001F\u000C", ""), 0, false)) { Group = modeGroup, Sensitive = recentImages.Count > 0 };
 
             sideBox.PackStart(categoryRadio);
 
@@ -156,11 +156,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             sideBox.PackStart(recentRadio);
 
             searchBox = new WelreLio.__x_x__xxx_x_______xxx_.__x__x_x_xxx__x__xx_xx__.__xxxxxxxx_xxxx____xxxx((Ixlerio._xxxxx_____x_x_x_xx_____.__x_x__x_x__xxxxx___x)1, true, false, true);
-            searchBox.___x_x___x_x__xxx___xx__ = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("t^_)#4t(\u000B\0\u0018S×îóëÃÏ", "¸Ê7uðÇ\u0002\u0085Ü"), 0, false);
+            searchBox.___x_x___x_x__xxx___xx__ = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("t^_)#4t(\u000B\0\u0018S×îóëÃÏ", "¸Ê7uðÇ\u0002\u0085Ü"), 0, false);
             searchBox._x_x__xxxxx__xx___xx__x_ += RefreshItems;
             sideBox.PackStart(searchBox);
 
-            shuffleButton = new ____xx_xxxxxx_____xxxxx(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("\u0004./93\u0004D8\u001B\u0010è£Çó×ÏÖÛÛ", "K\u0001Â1tÍÆ5ê°-Ò»"), 0, false));
+            shuffleButton = new ____xx_xxxxxx_____xxxxx(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("\u0004./93\u0004D8\u001B\u0010è£Çó×ÏÖÛÛ", "K\u0001Â1tÍÆ5ê°-Ò»"), 0, false));
             shuffleButton.Clicked += OnShuffleClicked;
             sideBox.PackStart(shuffleButton);
 
@@ -231,7 +231,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             if (searchRadio.Active)
             {
-                hintLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("7\u0013àäàñ³íÈÝ×î\u0094«´®\u0080\u0082¸\u0096ss|`\u007FWC^VL", ""), 0, false);
+                hintLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("7\u0013àäàñ³íÈÝ×î\u0094«´®\u0080\u0082¸\u0096ss|`\u007FWC^VL", ""), 0, false);
                 searchBox.SetFocus();
                 searchBox.____xxxx_x_xx__xxx____x_();
                 currentMode = ThoughtIconPicker.PickerMode.Search;
@@ -239,21 +239,21 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             if (thoughtNameRadio.Active)
             {
-                hintLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("ãÇÔÐ¬\u00ADÿ\u0091¼\u0089\u0083Ú¨vmv}lRdZH6;%4*\u000C\u0003\u001D\t", "\u0012/^\u0008N"), 0, false);
+                hintLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("ãÇÔÐ¬\u00ADÿ\u0091¼\u0089\u0083Ú¨vmv}lRdZH6;%4*\u000C\u0003\u001D\t", "\u0012/^\u0008N"), 0, false);
                 scrollView.SetFocus();
                 currentMode = ThoughtIconPicker.PickerMode.ThoughtName;
             }
 
             if (randomRadio.Active)
             {
-                hintLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("ÎøùóÉÊ\u009Aò¡¦¾ù\u008C\u0084\u0082\u0097\u0095o@~djWYPN('!%", ""), 0, false);
+                hintLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("ÎøùóÉÊ\u009Aò¡¦¾ù\u008C\u0084\u0082\u0097\u0095o@~djWYPN('!%", ""), 0, false);
                 shuffleButton.SetFocus();
                 currentMode = ThoughtIconPicker.PickerMode.Random;
             }
 
             if (recentRadio.Active)
             {
-                hintLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("<\u0016çáûü\u008CàÓØÐë\u009E¶¹\u0084\u0086\u009B¿\u0093vxaoB\\FYS7", ""), 0, false);
+                hintLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("<\u0016çáûü\u008CàÓØÐë\u009E¶¹\u0084\u0086\u009B¿\u0093vxaoB\\FYS7", ""), 0, false);
                 scrollView.SetFocus();
                 currentMode = ThoughtIconPicker.PickerMode.Recent;
             }

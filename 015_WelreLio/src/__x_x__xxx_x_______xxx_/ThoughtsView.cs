@@ -170,7 +170,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			__xxx__x_x__xx_xx_xxx__x = _xx_xxxx______._xxxxxxxxxx_x__xxx_x_xx_
 					(result._x_x_xxx_x_x_x___xxxx_xx, true).Thoughts;
 			___xx_xxxx_xxxx_xxxx_x__.Text = _xxx___x_x_x_xx____x_x__.ToString (_xxxxxxxx_x_xxxx_x_x_x_ ("¡Æ", "¬i×\x02ñ`>l:Ge\x00f4\x00d6}p"))
-					 + _xxxxxxxx_x_xxxx_x_x_x_ ("\x8c", "") + Translator.__x__xxx_x_xxxxxx (_xxxxxxxx_x_xxxx_x_x_x_ ("\x00d2\x00e2\x00fe\x00fa\x00ee\x00d7\x0084\x00e3\x00dd\x00cf\x00a9\x00bf\x00a0", "$\x00b9\x00c9\x00d8\x00bfX"), 0, false);
+					 + _xxxxxxxx_x_xxxx_x_x_x_ ("\x8c", "") + Translator.GetText (_xxxxxxxx_x_xxxx_x_x_x_ ("\x00d2\x00e2\x00fe\x00fa\x00ee\x00d7\x0084\x00e3\x00dd\x00cf\x00a9\x00bf\x00a0", "$\x00b9\x00c9\x00d8\x00bfX"), 0, false);
 			_xx__xx_xxx__x__xx__x_x_.Content = __x__xxx_____xx____x___x;
 			RenderRows (0);
 		}
@@ -182,13 +182,13 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			____xx__xx_x__xx_x_xxxx_._x_x_xx_xx___xx_xxxx___x (__x__xxx_____xx____x___x);
 
 			var text =
-				Translator.__x__xxx_x_xxxxxx (_xxxxxxxx_x_xxxx_x_x_x_
+				Translator.GetText (_xxxxxxxx_x_xxxx_x_x_x_
 					("\x00f4\x00c8\x00c4\x00d4\x00b0\x00bd\x00fe\x009e\x00b0\x00b5\x009e\x009c\x009dplcd", "Ajýüí"), 0, false);
 
 			if (_x__xxx__xxx_xxxxx_xx == ___x_x_xx_xxx_xx__x___x_.____xxx_x_)
 			{
 				text += _xxxxxxxx_x_xxxx_x_x_x_ ("\x00da", "5\x00d5\x00e3\x00e1o\x00fe\x0098") + _xxxxxxxx_x_xxxx_x_x_x_ ("\x00d0", "")
-							+ Translator.__x__xxx_x_xxxxxx (_xxxxxxxx_x_xxxx_x_x_x_ ("", "(\x008b\x0019#/\x00da"), 0, false);
+							+ Translator.GetText (_xxxxxxxx_x_xxxx_x_x_x_ ("", "(\x008b\x0019#/\x00da"), 0, false);
 			}
 
 			var label = new _x_xx___xxx___xx__xx_x (text) {
@@ -197,7 +197,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			__x__xxx_____xx____x___x.PackStart (label);
 
 			var cancel_button =
-				new ____xx_xxxxxx_____xxxxx (Translator.__x__xxx_x_xxxxxx
+				new ____xx_xxxxxx_____xxxxx (Translator.GetText
 					(_xxxxxxxx_x_xxxx_x_x_x_ ("+\x0005\x0003\x000a\x00ea\x00e2\x00bd\x00d9\x00c0\x00c6\x00cc\x00d3\x00d1", "Y\x001c?\x00b4M2\x00c68"), 0, false));
 			cancel_button.Margin = 10;
 			var hbox_cancel = new HBox ();

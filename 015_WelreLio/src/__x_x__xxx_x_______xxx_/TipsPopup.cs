@@ -135,7 +135,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
                 Height = BaseHeight + e.________xx_xxxxx_xx____x;
             };
 
-            showOnStartupCheckBox = new __xxx__x___xxxxxx__x_x_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "|¢\u001E\u0016Ä\nSn5ÁV2"), 0, false));
+            showOnStartupCheckBox = new __xxx__x___xxxxxx__x_x_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "|¢\u001E\u0016Ä\nSn5ÁV2"), 0, false));
             showOnStartupCheckBox.State = _x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_._x__x__x_xxx____xx_xxx_x ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
             showOnStartupCheckBox.Toggled += (sender, e) => {  _x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_._x__x__x_xxx____xx_xxx_x = showOnStartupCheckBox.State == Xwt.CheckBoxState.On; };
             panel.PackStart(showOnStartupCheckBox);

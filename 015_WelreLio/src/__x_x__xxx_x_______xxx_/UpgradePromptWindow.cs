@@ -23,7 +23,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
             ________xx_xxx____xxx canvas = new ________xx_xxx____xxx(new ________xx_xxx____xxx.DrawRoutine(DrawBackground));
             Content = canvas;
             if (message == null)
-                message = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("TkEBkQU7#>6q3\u001D\u0013\tãíõÃñõÞÜ", "\u00831ëq{ G*"), 0, false);
+                message = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("TkEBkQU7#>6q3\u001D\u0013\tãíõÃñõÞÜ", "\u00831ëq{ G*"), 0, false);
             Xwt.Label messageLabel = new _x_xx___xxx___xx__xx_x(message)
             {
                 HorizontalPlacement = Xwt.WidgetPlacement.Center,
@@ -33,7 +33,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
                 TextColor = ForegroundColor
             };
             canvas.AddChild(messageLabel, new Xwt.Rectangle(15, 20, 380, 40));
-            __xxxxxxx___x_xx_______x upgradeButton = new __xxxxxxx___x_xx_______x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("3\u000EæïÔüöÒÄÛÕì\u009C\u00A0°¬\u0084\u0088\u0096´m~", "q¹pÙ\u0094N"), 0, false), ForegroundColor, BackgroundColor);
+            __xxxxxxx___x_xx_______x upgradeButton = new __xxxxxxx___x_xx_______x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("3\u000EæïÔüöÒÄÛÕì\u009C\u00A0°¬\u0084\u0088\u0096´m~", "q¹pÙ\u0094N"), 0, false), ForegroundColor, BackgroundColor);
             double buttonWidth = 140;
             double buttonHeight = 24;
             canvas.AddChild(upgradeButton, new Xwt.Rectangle(205 - buttonWidth - 10, 126, buttonWidth, buttonHeight));
@@ -42,7 +42,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
                 OpenUpgradePage();
                 CloseWindow();
             });
-            Xwt.Button closeButton = new __xxxxxxx___x_xx_______x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("\n!?\u0004-\u000B\u001F\tíäü·íÆ××Ù\u008F«¥½\u00AD", "io\u0008k¬yX\u0002ÆYÃ("), 0, false), ForegroundColor, BackgroundColor);
+            Xwt.Button closeButton = new __xxxxxxx___x_xx_______x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("\n!?\u0004-\u000B\u001F\tíäü·íÆ××Ù\u008F«¥½\u00AD", "io\u0008k¬yX\u0002ÆYÃ("), 0, false), ForegroundColor, BackgroundColor);
             canvas.AddChild(closeButton, new Xwt.Rectangle(215, 126, buttonWidth, buttonHeight));
             closeButton.Clicked += new System.EventHandler((sender, e) => {
                 CloseWindow();
@@ -60,11 +60,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
                 closeButton.Sensitive = false;
                 canClose = false;
                 int secondsLeft = 5;
-                closeButton.Label = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("N°ñöÿÍ£½â.9)\a\n333", "%n\u0080¸øU\u0081|"), 0, false) + Decode("âá", ".\u0080\u009Ay<Õ_,Aþz7»Mw") + secondsLeft + Decode("x", "÷$kÉïG\u0084¾\u0093");
+                closeButton.Label = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("N°ñöÿÍ£½â.9)\a\n333", "%n\u0080¸øU\u0081|"), 0, false) + Decode("âá", ".\u0080\u009Ay<Õ_,Aþz7»Mw") + secondsLeft + Decode("x", "÷$kÉïG\u0084¾\u0093");
                 _____x______xx______xxxx.__x__xx_x_xxx_x____x_x__(1000, () => {
                     int current = secondsLeft;
                     secondsLeft = current - 1;
-                    closeButton.Label = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("´\u008BdmJrtPB]Wn\n/,>\u0006&\u0010\u000C\u001Aô", "þ¶¤\u0098\u0093"), 0, false) + (secondsLeft > 0 ? Decode("\t\u0018", "\u007fÒµLV=\"C") + secondsLeft + Decode("A", "$3Vý¡Fu\f+À[!") : "");
+                    closeButton.Label = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("´\u008BdmJrtPB]Wn\n/,>\u0006&\u0010\u000C\u001Aô", "þ¶¤\u0098\u0093"), 0, false) + (secondsLeft > 0 ? Decode("\t\u0018", "\u007fÒµLV=\"C") + secondsLeft + Decode("A", "$3Vý¡Fu\f+À[!") : "");
                     if (secondsLeft == 0) {
                         closeButton.Sensitive = true;
                         canClose = true;
@@ -132,7 +132,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
                     HorizontalPlacement = Xwt.WidgetPlacement.Center
                 };
                 box.PackStart(countdownLabel);
-                countdownLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("S.1\": .t\"vr\u001F+«\u009a¡\u009f«\u009f²\u0096\u00ad§²\u00ad¡§¤ª\u000fJ^\u0014d[ }.", "\u001F-||dÅc%Þ\u0001\\"), new string[] { seconds.ToString(Decode("b\u0003", "òxrNñ")) });
+                countdownLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("S.1\": .t\"vr\u001F+«\u009a¡\u009f«\u009f²\u0096\u00ad§²\u00ad¡§¤ª\u000fJ^\u0014d[ }.", "\u001F-||dÅc%Þ\u0001\\"), new string[] { seconds.ToString(Decode("b\u0003", "òxrNñ")) });
                 popup.Content = box;
                 Xwt.Rectangle anchorBounds = _x_x__x_xx_xx_xx__xx._x_xxx_x___xx_____xx_xx.____xx__xxxxx___x_x_x_x(anchor);
                 Xwt.Point location = anchorBounds.Location;
@@ -148,7 +148,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
                         return false;
                     }
                     secondsLeft--;
-                    countdownLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("À³·¨äæìêÙô×æâä\u00adß\u00adá\u00adáàßââ\u00adÉ", "e+ºd*\u0016@O*½§\\"), new string[] { secondsLeft.ToString(Decode("^'", "È¡JCæÆΪ")) });
+                    countdownLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("À³·¨äæìêÙô×æâä\u00adß\u00adá\u00adáàßââ\u00adÉ", "e+ºd*\u0016@O*½§\\"), new string[] { secondsLeft.ToString(Decode("^'", "È¡JCæÆΪ")) });
                     if (secondsLeft == 0) {
                         onElapsed();
                         popup.Dispose();

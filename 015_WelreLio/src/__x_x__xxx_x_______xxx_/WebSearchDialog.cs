@@ -7,7 +7,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
         private Xwt.Button editEnginesButton;
         private Xwt.Label engineLabel;
         private int dialogWidth = 300;
-        private string dialogTitle = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("ÄîïùóÄ\u0084æÝÝ\u0095¨µ©\u0081\u0081´\u009E\u009Fjbs5v@D[[", "çîu4"), 0, false);
+        private string dialogTitle = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("ÄîïùóÄ\u0084æÝÝ\u0095¨µ©\u0081\u0081´\u009E\u009Fjbs5v@D[[", "çîu4"), 0, false);
         public WebSearchDialog(string query) {
             Initialize(query);
         }
@@ -18,11 +18,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
             searchEntry.Changed += (sender, e) => {
                 UpdateSearchEnabled();
             };
-            _x_xx_xx__x_x_____xx_(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("EanzrC\u0005e\\\"\u0014+4.\0\u00025\u0011\u001EêâóµñÌÑÅÝ\u00AD", ">É*ÎxJÐ\u0001¨"), 0, false), Search);
-            _xx_x_x__x_xxx___x__x_x_(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("\u0093\u009c\u0083\u0098\u008a\u00ad\u0080\u008d\u0093×®ç\u00adË¦ê½Ë\u0095«îûÕÔìÕ", "\r¡\u0001¢Äs¬/\u0019"), 0, false), () => {
+            _x_xx_xx__x_x_____xx_(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("EanzrC\u0005e\\\"\u0014+4.\0\u00025\u0011\u001EêâóµñÌÑÅÝ\u00AD", ">É*ÎxJÐ\u0001¨"), 0, false), Search);
+            _xx_x_x__x_xxx___x__x_x_(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("\u0093\u009c\u0083\u0098\u008a\u00ad\u0080\u008d\u0093×®ç\u00adË¦ê½Ë\u0095«îûÕÔìÕ", "\r¡\u0001¢Äs¬/\u0019"), 0, false), () => {
                 base.Close();
             });
-            editEnginesButton = new ____xx_xxxxxx_____xxxxx(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("ÎøùóÉÊ\u009Aì§«\u0083²¿\u0097\u008F\u009B¾kh|xy\u000BiWS5", "¹Sã\u00991ôàè¿s\u0013ç\u0090\u0082ÍÝ#"), 0, false));
+            editEnginesButton = new ____xx_xxxxxx_____xxxxx(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("ÎøùóÉÊ\u009Aì§«\u0083²¿\u0097\u008F\u009B¾kh|xy\u000BiWS5", "¹Sã\u00991ôàè¿s\u0013ç\u0090\u0082ÍÝ#"), 0, false));
             if (global::WelreLio.Common.PlatformInfo.IsWindows) {
                 FitButtonWidth(editEnginesButton);
             }
@@ -30,7 +30,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
                 OpenEngineSettings();
             };
             engineRow = new Xwt.HBox();
-            engineLabel = new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("\u001A\u000C\r\u001F\u0015æ¦Øóÿ÷ÎÓË£¯\u008A¼½\u008F\u0085\u0096ÖSbog\u007FKo__V((", "ÉA@NRQ"), 0, false));
+            engineLabel = new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("\u001A\u000C\r\u001F\u0015æ¦Øóÿ÷ÎÓË£¯\u008A¼½\u008F\u0085\u0096ÖSbog\u007FKo__V((", "ÉA@NRQ"), 0, false));
             engineRow.PackStart(engineLabel);
             engineCombo = new _xxx_x_xxxxx____x_____xx();
             foreach (WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x___xxxxxx____x_x__xxx engine in _x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_._x___xx_____xx__xx___xx) {

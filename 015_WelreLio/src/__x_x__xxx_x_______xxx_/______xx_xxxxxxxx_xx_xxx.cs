@@ -44,7 +44,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         void BuildLayout()
         {
             base.Title =
-                WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                     Decode(@",+**)@d>¶Õccabee", "ÁÄÃÆÅÇÆÆÍÉ¯²ÏÊÎÉÒËÒÖÂÅ"), 0, false);
 
             base.Padding = 0;
@@ -59,7 +59,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             _statusLabel =
                 new _x_xx___xxx___xx__xx_x(
-                    WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                    WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                         Decode(@"üàüá~üùí¶¹", "°¤³±±¹¼²¥É±¼"), 0, false));
 
             _statusLabel.Wrap = WrapMode.Word;
@@ -87,7 +87,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             var ok_button =
                 new ____xx_xxxxxx_____xxxxx(
-                    WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                    WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                         Decode("ÁåòöÎÏ\u0081ûÜªªµ¼¥\u009F\u009A\u0090\u008Ejj~XCDA@R79\u007F\u001B0\u0008\u0003\u0011\u0018öÎÿøùÉÉòÙ¢§º¸©", "úÄùËy©µ\u0016"), 0, false));
 
             ok_button.Clicked += OnApplyClicked;
@@ -95,7 +95,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             _fixButton =
                 new ____xx_xxxxxx_____xxxxx(
-                    WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                    WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                         Decode("", "\u0096ûfðGSh"), 0, false));
             btnH.PackStart(_fixButton);
             _fixButton.Sensitive = false;
@@ -156,13 +156,13 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                         }
 
                         _statusLabel.Text =
-                            WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                            WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                                 Decode("gCPTP!c\u0019:\u000C\u0008\u0017\u0012;ýøöèÏÉÃ÷Þ§¤§·\u0094\u0094À½\u0099h{F|XS", "\u008E2K\u0017F"), 0, false);
                     }
                     else
                     {
                         _statusLabel.Text =
-                            WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                            WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                                 Decode("[OLXT%g\u00114=\n\u0019\u001D\u000E¯ËàãñÀåÝÍ\u0083¨\u00A0»¹\u0080\u009E¥\u0097Sb|cyQ", "¼)äTj\"¢©½\u0096"), 0, false);
                     }
                 }, TaskScheduler.FromCurrentSynchronizationContext());

@@ -282,7 +282,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 }
                 default:
                 {
-                    WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x thought = WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x.___xxxxx_____xx____xxx(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxxxxxxx__x_xxx_x_x__x("", "ÞRîYE"), 0, false), _x_x_x__xxxxxx_xx__x___x.___x_x__x_x_xxxx__x__xx, WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.Note, WelreLio._x__x__xx_______xxxxx__x.__xx____x_xxxx__x_xxx___.Private);
+                    WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x thought = WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x.___xxxxx_____xx____xxx(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xxxxxxxx__x_xxx_x_x__x("", "ÞRîYE"), 0, false), _x_x_x__xxxxxx_xx__x___x.___x_x__x_x_xxxx__x__xx, WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.Note, WelreLio._x__x__xx_______xxxxx__x.__xx____x_xxxx__x_xxx___.Private);
                     _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.__xxxxxx____x__x____x_(thought);
                     break;
                 }

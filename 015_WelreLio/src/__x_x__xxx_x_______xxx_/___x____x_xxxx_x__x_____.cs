@@ -68,10 +68,10 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         {
             if (size > 50000000L)
             {
-                _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxxxxxxx__x_xxx_x_x__x("", ""), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxxxxxxx__x_xxx_x_x__x(">\u0018\nàÿÖþÈÜÀÄ\u0093\u0085¯¶¼\u0084®\u0083\u0094\u009BaBaMOHbTN$/", "ªp\rH\u0086Ôë&\u008F"), 1, false));
+                _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xxxxxxxx__x_xxx_x_x__x("", ""), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xxxxxxxx__x_xxx_x_x__x(">\u0018\nàÿÖþÈÜÀÄ\u0093\u0085¯¶¼\u0084®\u0083\u0094\u009BaBaMOHbTN$/", "ªp\rH\u0086Ôë&\u008F"), 1, false));
                 return;
             }
-            _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxxxxxxx__x_xxx_x_x__x("", "Â),Ø\u0090j¹½\u0019W"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxxxxxxx__x_xxx_x_x__x("ó«¿·ª¥\u0083\u0087\u0081\u0093v%S}DBJ|Q\"-4\u0011,2\u0002\u001B7ãû÷ò", ""), 2, false));
+            _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xxxxxxxx__x_xxx_x_x__x("", "Â),Ø\u0090j¹½\u0019W"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xxxxxxxx__x_xxx_x_x__x("ó«¿·ª¥\u0083\u0087\u0081\u0093v%S}DBJ|Q\"-4\u0011,2\u0002\u001B7ãû÷ò", ""), 2, false));
         }
 
         public void ____x__xxx__x_x_xxx____x(Guid id, WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_.__x__xx_x__xx__xx__xx___._x_x______x_x_xxxxxxxx__ mode, string title, string content)

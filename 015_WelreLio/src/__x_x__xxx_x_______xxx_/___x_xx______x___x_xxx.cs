@@ -101,7 +101,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 		{
 			var ___x_xx_xx_xx_xx__xx___ =
 				new __x_x_x_x_xx_xxx__xx__x (_x_x__xxxxxxx_x_____xxx_, null) {
-					TooltipText = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx (____x_xxx___xx___x_____x, 0, false),
+					TooltipText = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText (____x_xxx___xx___x_____x, 0, false),
 					VerticalPlacement = global::Xwt.WidgetPlacement.Center
 				};
 			((global::Xwt.Widget)___x_xx_xx_xx_xx__xx___).MinWidth = ((global::Xwt.Widget)___x_xx_xx_xx_xx__xx___).MinHeight = 24;
@@ -241,7 +241,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 					__xx____x_xxxx_x__x = previousEnd;
 				}
 				_____x_x_______x_xx_x_x_ = ___x_xx__xx__xx_x_x__xxx.____x__x_x_xx_x_xxx_xxx (
-					WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx (_xxxx_xxxxxx_xx__x_x_x_x ("¾\u0098\u0095ekg{y\rdTOz0(:/", "O"), 0, false)
+					WelreLio._x__x__xx_______xxxxx__x.Translator.GetText (_xxxx_xxxxxx_xx__x_x_x_x ("¾\u0098\u0095ekg{y\rdTOz0(:/", "O"), 0, false)
 				, null, __xx____x_xxxx_x__x, __xx_x_x_x_xx__xxxx_x_.Value, ___xx____x___x__x__x_x_x);
 
 				___x_xx__xx__xx_x_x__xxx._xx__x__xxxxxx_x_______ = _____x_x_______x_xx_x_x_;

@@ -86,7 +86,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 		private static __x_x_x_x_xx_xxx__xx__x CreateMenuButton(string text, string tooltipKey)
 		{
 			return new __x_x_x_x_xx_xxx__xx__x(text, null) {
-				TooltipText = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(tooltipKey, 0, false),
+				TooltipText = _x__x__xx_______xxxxx__x.Translator.GetText(tooltipKey, 0, false),
 				WidthRequest = 24,
 				HeightRequest = 24
 			};
@@ -99,12 +99,12 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			this.wrapperView.______xxxxxx__x__xx += this.OnWrapperViewEvent;
             this.wrapperView._xx__x_xxxx_x_x_x_x_x_x_.___x_xx_xx_____x__xx_ = 140;
 
-            this.Title = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("CgtpLM\u001Fl^$!1\u000F\n\u000C\u001D\u0012PÑåçöÄ", ""), 0, false);
+            this.Title = _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("CgtpLM\u001Fl^$!1\u000F\n\u000C\u001D\u0012PÑåçöÄ", ""), 0, false);
 
             this._______xx__x__x_xx____x_(
-                _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("@|dcqK\u0002rJ1$6", "¼P\u0004ðÒê®"), 0, false), 
+                _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("@|dcqK\u0002rJ1$6", "¼P\u0004ðÒê®"), 0, false), 
                 new[] {
-                    _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("ÍãéÐÄÜ\u0097\u0083¦\u00A0¶¹\u008F", "À\u00ADï1\u0089?J¢x"), 0, false),
+                    _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("ÍãéÐÄÜ\u0097\u0083¦\u00A0¶¹\u008F", "À\u00ADï1\u0089?J¢x"), 0, false),
                 }
             );
 
@@ -115,7 +115,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             var tableColorView = new VBox();
             hb.PackStart(tableColorView);
 
-            _x_xx___xxx___xx__xx_x colorsTitle = new _x_xx___xxx___xx__xx_x(_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "5®Ý/D8\u0095\u0085À"), 0, false));
+            _x_xx___xxx___xx__xx_x colorsTitle = new _x_xx___xxx___xx__xx_x(_x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "5®Ý/D8\u0095\u0085À"), 0, false));
             colorsTitle.Font = colorsTitle.Font.WithWeight(FontWeight.Bold);
             colorsTitle.MarginTop = 20;
             leftColumn.PackStart(colorsTitle);
@@ -133,7 +133,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             this.AddColorRow(ColorSlot.Slot9, swatchBox);
             this.AddColorRow(ColorSlot.Slot10, swatchBox);
 
-            _x_xx___xxx___xx__xx_x stylesTitle = new _x_xx___xxx___xx__xx_x(_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("ÜöÇÁÛÜì\u009D±µ²\u0080¸\u009B\u009Fol>Gl@NFS-<\u001B>8\t\u000E\u0001", "8\u007FÏ\u0011"), 0, false));
+            _x_xx___xxx___xx__xx_x stylesTitle = new _x_xx___xxx___xx__xx_x(_x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("ÜöÇÁÛÜì\u009D±µ²\u0080¸\u009B\u009Fol>Gl@NFS-<\u001B>8\t\u000E\u0001", "8\u007FÏ\u0011"), 0, false));
             stylesTitle.Font = colorsTitle.Font.WithWeight(FontWeight.Bold);
             var menuRow = new HBox() { MarginTop = 10 };
             menuRow.PackStart(stylesTitle);
@@ -206,34 +206,34 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             switch (slot)
             {
                 case ColorSlot.Slot1:
-                    label = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("ôÞß©£´ôµ\u0089\u008D\u009A\u0098QdvwD\u0006iYO!, 6\u0015\t\n6\u0013ïåã", ""), 0, false);
+                    label = _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("ôÞß©£´ôµ\u0089\u008D\u009A\u0098QdvwD\u0006iYO!, 6\u0015\t\n6\u0013ïåã", ""), 0, false);
                     break;
                 case ColorSlot.Slot2:
-                    label = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("lFWQ+,|\r\u0001\u0005\u0002\u0010(ëïüý±äÌ×Ð¥»¿¢°\u0081¯\u009C\u0096m{", "Luª»?òDWÎýEgÖ"), 0, false);
+                    label = _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("lFWQ+,|\r\u0001\u0005\u0002\u0010(ëïüý±äÌ×Ð¥»¿¢°\u0081¯\u009C\u0096m{", "Luª»?òDWÎýEgÖ"), 0, false);
                     break;
                 case ColorSlot.Slot3:
-                    label = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "\u009B<À\u0084"), 0, false);
+                    label = _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "\u009B<À\u0084"), 0, false);
                     break;
                 case ColorSlot.Slot4:
-                    label = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", ""), 0, false);
+                    label = _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", ""), 0, false);
                     break;
                 case ColorSlot.Slot5:
-                    label = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("±\u0095eg}~\u000EsOWP&\u001E9=2\u0003C2\u0012ðúäÅñÒêÜÈ¤¯½¹¨\u008A\u008F±\u0096mg}", "ö¶ê]ÍÞëAÚïZËÐ"), 0, false);
+                    label = _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("±\u0095eg}~\u000EsOWP&\u001E9=2\u0003C2\u0012ðúäÅñÒêÜÈ¤¯½¹¨\u008A\u008F±\u0096mg}", "ö¶ê]ÍÞëAÚïZËÐ"), 0, false);
                     break;
                 case ColorSlot.Slot6:
-                    label = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("Hz{MGH\u0018i%)><4\u000F\u000B\u0018\u0019\u00ADÌøêìÒÿÛÌ\u0080¨³¼¹\u0097\u0083\u0086\u0094fJ\u007F{qW", ""), 0, false);
+                    label = _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("Hz{MGH\u0018i%)><4\u000F\u000B\u0018\u0019\u00ADÌøêìÒÿÛÌ\u0080¨³¼¹\u0097\u0083\u0086\u0094fJ\u007F{qW", ""), 0, false);
                     break;
                 case ColorSlot.Slot7:
-                    label = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("æÀÑÛÑ¢â\u0087»\u0083\u0084\u008A¢\u0095`av4gA]EI\u0016$%\u0015\t\t\u000B6\u0013ïåã", "¦æV¾\u0089"), 0, false);
+                    label = _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("æÀÑÛÑ¢â\u0087»\u0083\u0084\u008A¢\u0095`av4gA]EI\u0016$%\u0015\t\t\u000B6\u0013ïåã", "¦æV¾\u0089"), 0, false);
                     break;
                 case ColorSlot.Slot8:
-                    label = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "[¾v5\u008Cè²Ú©RM\u0082\rä"), 0, false);
+                    label = _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "[¾v5\u008Cè²Ú©RM\u0082\rä"), 0, false);
                     break;
                 case ColorSlot.Slot9:
-                    label = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("´\u009E\u009Fjbs5vHR[[\u0011$67\u0004F)\u001F\u000F÷ÿÑöÌÒÃÛþ¢©º¿\u00AD\u0089\u0098\u009A\u009F@e}wm", ""), 0, false);
+                    label = _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("´\u009E\u009Fjbs5vHR[[\u0011$67\u0004F)\u001F\u000F÷ÿÑöÌÒÃÛþ¢©º¿\u00AD\u0089\u0098\u009A\u009F@e}wm", ""), 0, false);
                     break;
                 case ColorSlot.Slot10:
-                    label = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("\u0081¥²¶\u008E\u008FÁ¢\u009Cg`vNIMBS\u0013\u0002\" *\u0014$\u0001\u0019\tîäÝññÃîÛ×\u00AD»", "¾Î\u008C«xº"), 0, false);
+                    label = _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("\u0081¥²¶\u008E\u008FÁ¢\u009Cg`vNIMBS\u0013\u0002\" *\u0014$\u0001\u0019\tîäÝññÃîÛ×\u00AD»", "¾Î\u008C«xº"), 0, false);
                     break;
             }
 
@@ -580,7 +580,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             foreach (string group in new[] { DecodeString("", "\u0096#ÈÈ@ïÓ:FÑ3\u0001\u0014F["), DecodeString("Blfp", "àÆ±¬z\t¶"), DecodeString("%\u001F\u001F", "{#\u0006¾") })
 			{
-				string header = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("CgtpLM\u001Fl^$!1\u000F\n\u000C\u001D\u0012PÂþüïÑ", "]Â9\u00AD\u007F9Ënß¡`\u0014å¾Ò\u009Bl") + group, 0, false);
+				string header = _x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("CgtpLM\u001Fl^$!1\u000F\n\u000C\u001D\u0012PÂþüïÑ", "]Â9\u00AD\u007F9Ënß¡`\u0014å¾Ò\u009Bl") + group, 0, false);
 
 				this.styleList.Items.Add(null, header);
 				foreach (string styleName in styleNames)
@@ -598,7 +598,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			}
 			if (noMatch)
 			{
-				this._____xx_x_x_xx_xx__x____._x__x_x___x_xx_x__x___xx = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "\u0016©¯ÕV!"), 0, false);
+				this._____xx_x_x_xx_xx__x____._x__x_x___x_xx_x__x___xx = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "\u0016©¯ÕV!"), 0, false);
 				this.styleList.Items.Insert(0, this._____xx_x_x_xx_xx__x____, this._____xx_x_x_xx_xx__x____._x__x_x___x_xx_x__x___xx);
 			}
 			this.SelectCurrentStyle();
@@ -753,7 +753,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 style = __xx___xx__xx___x__x_.__xxxxx_x__xxxx_x_xxx__x(styleText);
 			}
 			catch (Exception ex) {
-				___x_xxx__x_________x._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("^HICYZj\u001F3;\u000C\u0002:\u001D\u0019îï¿ÑòÖÂÆÏ\u0092¨¢¤»µ\u009E\u009C\u0098nl}", "\u0006×3\tk"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "\u0005k×\u008Câ"), 1, false));
+				___x_xxx__x_________x._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("^HICYZj\u001F3;\u000C\u0002:\u001D\u0019îï¿ÑòÖÂÆÏ\u0092¨¢¤»µ\u009E\u009C\u0098nl}", "\u0006×3\tk"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "\u0005k×\u008Câ"), 1, false));
                 __xxx_____xxx_x_x_xx_xx._xx_x___xx_xxxx_xx_x__x(WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.___x__x__xx___x_xx__xx_.__xxx__x____x_xxx_xx_x__(DecodeString("", "\u00ADâ\u001AïY") + String.Format("{0}", ex) + DecodeString("&\u001E\u0017lB", "EÔ+æe§") + styleText, new Object[0]), 686);
 			}
 			if (style != null)

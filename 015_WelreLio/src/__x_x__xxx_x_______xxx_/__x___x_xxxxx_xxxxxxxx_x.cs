@@ -104,7 +104,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
                 if (this._xxx____x__x__x_xxx.___xxx___xx_xxxxxx__xx_ == _x_x_____x_xx_xx___x_x_._xxx__xx_x____x___xx_xxx.LastLineWithContext)
                 {
-                    markedLine = Translator.__x__xxx_x_xxxxxx(Decode("ÐÁØÁØ§¢à\u009C±\u0082\u008D\u0094±nIaayP", "K\u0014ðM¦"), 0, false);
+                    markedLine = Translator.GetText(Decode("ÐÁØÁØ§¢à\u009C±\u0082\u008D\u0094±nIaayP", "K\u0014ðM¦"), 0, false);
                 }
             }
             else

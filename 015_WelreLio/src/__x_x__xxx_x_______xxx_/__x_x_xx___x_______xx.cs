@@ -469,7 +469,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 					return;
 				}
 				if (!_x_x__x_xx_xx_xx__xx.___x__xx____x_x_xx____ && value) {
-					_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("\0\u0005\u0007\u0011\u0012ëáôá\u009Eé»¾¸Ä©»µ·¶¿cggiccm", "ó¨±\u0006¬FYlÊ»Ô"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("\n!?\u0004-\u000B\u001F\tíäü·ó×ËÙÐ\u00A0¢´»´\u008F\u0083\u0093²mZcw", "°¬¸6\u007FÛåkæ"), 0, false));
+					_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("\0\u0005\u0007\u0011\u0012ëáôá\u009Eé»¾¸Ä©»µ·¶¿cggiccm", "ó¨±\u0006¬FYlÊ»Ô"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("\n!?\u0004-\u000B\u001F\tíäü·ó×ËÙÐ\u00A0¢´»´\u008F\u0083\u0093²mZcw", "°¬¸6\u007FÛåkæ"), 0, false));
 				} else {
 					_x___x_______xxxxxxx_x__(WelreLio._x_x_x_xxxx_xxxxx__xx_xx.___x_xx___x_x_x_x_x_xx__._xxxx__x___xx_x__x_xx_x_, value);
 				}

@@ -19,10 +19,10 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			{
 				{
 					_x_x_xx_xx___xx___x__x_x = button;
-					RadioButton defaultRadio = new _______x___x_xx_xxx_____(Translator.__x__xxx_x_xxxxxx(_x__xx____x____x_xxx_x_("5EÏ", "±ØÔ\u008AÅí_²'ÄoYÆ"), 0, false));
-					RadioButton byRadio = new _______x___x_xx_xxx_____(Translator.__x__xxx_x_xxxxxx(_x__xx____x____x_xxx_x_("", "\u00AC½´"), 0, false));
-					RadioButton by2Radio = new _______x___x_xx_xxx_____(Translator.__x__xxx_x_xxxxxx(_x__xx____x____x_xxx_x_("àÜ°¨¼¡ò\u00A0\u0098\u0094\u0099tbj", "îÍW\u009E\u0008u"), 0, false));
-					RadioButton by3Radio = new _______x___x_xx_xxx_____(Translator.__x__xxx_x_xxxxxx(_x__xx____x____x_xxx_x_("¼\u0090\u008Ckyf7eQK[H", "²\u0093ÌÛü[í5ðF"), 0, false));
+					RadioButton defaultRadio = new _______x___x_xx_xxx_____(Translator.GetText(_x__xx____x____x_xxx_x_("5EÏ", "±ØÔ\u008AÅí_²'ÄoYÆ"), 0, false));
+					RadioButton byRadio = new _______x___x_xx_xxx_____(Translator.GetText(_x__xx____x____x_xxx_x_("", "\u00AC½´"), 0, false));
+					RadioButton by2Radio = new _______x___x_xx_xxx_____(Translator.GetText(_x__xx____x____x_xxx_x_("àÜ°¨¼¡ò\u00A0\u0098\u0094\u0099tbj", "îÍW\u009E\u0008u"), 0, false));
+					RadioButton by3Radio = new _______x___x_xx_xxx_____(Translator.GetText(_x__xx____x____x_xxx_x_("¼\u0090\u008Ckyf7eQK[H", "²\u0093ÌÛü[í5ðF"), 0, false));
 
 					{
 						byRadio.Group = by2Radio.Group = by3Radio.Group;
@@ -47,7 +47,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 							MarginBottom = 5
 						};
 						rangeBox.PackStart(__xxx_x_x____x_xxx__xx__);
-						rangeBox.PackStart(new _x_xx___xxx___xx__xx_x(Translator.__x__xxx_x_xxxxxx(_x__xx____x____x_xxx_x_("5E¥⏯ဪ౶", "@d,\u008A·\"\u0091äDN"), 0, false)));
+						rangeBox.PackStart(new _x_xx___xxx___xx__xx_x(Translator.GetText(_x__xx____x____x_xxx_x_("5E¥⏯ဪ౶", "@d,\u008A·\"\u0091äDN"), 0, false)));
 						_x_xx__xxx_xx_x___x_xxxx = new _xx_x___xx_xxxxxxx_x_xx_()
 						{
 							WidthRequest = 75

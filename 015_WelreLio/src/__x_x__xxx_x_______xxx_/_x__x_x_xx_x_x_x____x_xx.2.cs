@@ -89,7 +89,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 				this.___xx_x__xxx_x_x__xx.Text = DateTime.Now.ToString(WelreLio._x__x_xx___x___xxx__xxx_._x_xxx__xx__x___x_xxxxx._xxxx_xx_xx____x__x_x(this._xx_____x___xxx_x__x.Text));
 				return;
 			}
-			this.___xx_x__xxx_x_x__xx.Text = DecodeString("ñ", "ödx\u0006\u0018<ÍZ") + WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "û\u0087i®ã"), 2, false) + DecodeString("\u0091", "¶zØ®TÂØZ");
+			this.___xx_x__xxx_x_x__xx.Text = DecodeString("ñ", "ödx\u0006\u0018<ÍZ") + WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "û\u0087i®ã"), 2, false) + DecodeString("\u0091", "¶zØ®TÂØZ");
 		}
 
 		private void __x_x___x_x_x__xxxxxxxxx()
@@ -210,7 +210,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			Regex regex = new Regex(_x__x_x_xx_x_x_x____x_xx._xxx______xx_x_x___xxxx_ + Regex.Escape(query ?? string.Empty), RegexOptions.Compiled | RegexOptions.IgnoreCase);
 			foreach (_x__x_x_xx_x_x_x____x_xx.____xx_xxx_x_x_xx_xx_ entry in _x__x_x_xx_x_x_x____x_xx._xxxxx__xx___xx_x_x_x_x)
 			{
-				string input = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeText("²", "\u0007/së¼[\u009Duùñè") + entry._______x_xx_x__xx__x__x_, 0, false);
+				string input = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeText("²", "\u0007/së¼[\u009Duùñè") + entry._______x_xx_x__xx__x__x_, 0, false);
 				if (regex.IsMatch(input))
 				{
 					list.Add(entry);
@@ -235,7 +235,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			}
 			__xxx__x___xxxxxx__x_x_x checkBox = new __xxx__x___xxxxxx__x_x_x
 			{
-				Label = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeText("ðÒ£¥¿°ðµ\u009E\u0096\u009Cg{uy}@_\u001D", "¡§¹ßûÕóç") + key, 0, false),
+				Label = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeText("ðÒ£¥¿°ðµ\u009E\u0096\u009Cg{uy}@_\u001D", "¡§¹ßûÕóç") + key, 0, false),
 				MarginTop = 4.0,
 				MarginLeft = (double)indent
 			};
@@ -258,7 +258,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 		private global::Xwt.Label ___xxx_x__xxxxxx__x_x_xx(_x__x__xx__xxx__x_xxxx_ section, string group, string key, int width = 250)
 		{
-			string text = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeText("´", "¡»5\u009AMù") + key, 0, false);
+			string text = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeText("´", "¡»5\u009AMù") + key, 0, false);
 			if (!text.EndsWith(DecodeText("h", "ÎÓÃÛ")))
 			{
 				text += DecodeText("\u0089", "¸¢ÔÃØ°");
@@ -280,7 +280,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 		private global::Xwt.Label _x_____xx___x_xxx__x__x_(string key, bool isFirst = false)
 		{
-			_x_xx___xxx___xx__xx_x label = new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(key, 0, false));
+			_x_xx___xxx___xx__xx_x label = new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(key, 0, false));
 			if (!isFirst)
 			{
 				label.MarginTop = 15.0;
@@ -291,7 +291,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 		private void __x_x_x_____x_xxx___x_()
 		{
-			this.__x___xxxxx_xx_xx___xx__.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeText("VpAKAR\u0012\u001384>:\u0014\u0008\u001A\u0018çú¾ÀÿËÈÖÈ\u0085\u00AD£·¤", "Ä~óÚ^\u001Bøh·«ºo"), 0, false) + DecodeText("9*9", "") + string.Format("{0}", (int)this._xxxxx_x_xxxxxx_xxx_.Value / 1000) + DecodeText("¤÷", "w«\u009B\u0019],");
+			this.__x___xxxxx_xx_xx___xx__.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeText("VpAKAR\u0012\u001384>:\u0014\u0008\u001A\u0018çú¾ÀÿËÈÖÈ\u0085\u00AD£·¤", "Ä~óÚ^\u001Bøh·«ºo"), 0, false) + DecodeText("9*9", "") + string.Format("{0}", (int)this._xxxxx_x_xxxxxx_xxx_.Value / 1000) + DecodeText("¤÷", "w«\u009B\u0019],");
 		}
 
 		private static string DecodeText(string value, string key)
@@ -307,7 +307,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 		private void __xxx_xx_x_x_x__x_____()
 		{
-			this._x___x______xx_xx___x_.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeText("NxysIJ\u001Ak0,62,\0\u0002\u0010\u001Fò¦ÛþòÑÌÚÍ\u0083¨¢\u00A0±\u008D½\u0098\u009Cto", "3-/z*<r0"), 0, false) + DecodeText("\u009A\u0087", "x0s\u0084DOY") + string.Format("{0}", Math.Round(this.__x__xxxxxx_x____xx__xxx.Value / 5.0) * 5.0) + DecodeText("¿", "\u009DÊø9\nÇM\n§~P¦");
+			this._x___x______xx_xx___x_.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeText("NxysIJ\u001Ak0,62,\0\u0002\u0010\u001Fò¦ÛþòÑÌÚÍ\u0083¨¢\u00A0±\u008D½\u0098\u009Cto", "3-/z*<r0"), 0, false) + DecodeText("\u009A\u0087", "x0s\u0084DOY") + string.Format("{0}", Math.Round(this.__x__xxxxxx_x____xx__xxx.Value / 5.0) * 5.0) + DecodeText("¿", "\u009DÊø9\nÇM\n§~P¦");
 		}
 
 		private double _x_xxx__x_xxx__x_xx__xx_(double position)

@@ -176,11 +176,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			_x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_.__x___xxx_x_x__x_____xxx = (int)_xxxxx_x_xxxxxx_xxx_.Value;
 			if (_x_x_x__x_xx__x_____x___ != _x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_.__xxxx___x_xxxx_x_xx_xxx || ___xxxxx___x_xx_xxxxxxx_ != _x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_._x_xx____xxx__x__xxxx__x || _xx__x_xx__x_xx_x___x != _x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_._xx_xxxxxx__xx___x_xx__ || _xx____x___xxx_x______x_ != _x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_._x_x_x_x_x__xxxxx__xx || __x_xxx__xx__xx_xx_x_xxx != _x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_._xx___x_x__x_xx_x___xxx || ____x____xx_x_x__x_xx__x != _x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_._xxxx_x_____xxx__xx_x_xx || (global::WelreLio.Common.PlatformInfo.IsMac && _xxxx_xx_xxx__xxx_xxx_xx != _x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_._xxx__xx__x__x_______xx_) || _x_x__x__xxxx____xx_xxx_ != _x_x__x_xx_xx_xx__xx.__x__x___x_xxxx_xx_xxxx_.__________xxxxx__x)
 			{
-				if (_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxx_x__x__xxx_x_x__x___("~()#9:J;\0\u001CæâüðòÀÏÂ\u0096í£¾\u00A0º\u0090\u009D¶\u0098\u008CEeuuELCcQ\u0011-8?$\u000E\t\u0013\u001Eð", "\nTmn)$Z¾\u0090{ÒÕ8½"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxx_x__x__xxx_x_x__x___("¶\u0090`d`q3tYW_%5+;?\u0006\u0019_*\u001AõùõéÖïßÅý\u00AD\u00AD½½\u0084\u009B»\u0099©dgv_GNJUI", "\u0093½E\\ñ[\u0005_"), 1, false), new string[]
+				if (_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xxx_x__x__xxx_x_x__x___("~()#9:J;\0\u001CæâüðòÀÏÂ\u0096í£¾\u00A0º\u0090\u009D¶\u0098\u008CEeuuELCcQ\u0011-8?$\u000E\t\u0013\u001Eð", "\nTmn)$Z¾\u0090{ÒÕ8½"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xxx_x__x__xxx_x_x__x___("¶\u0090`d`q3tYW_%5+;?\u0006\u0019_*\u001AõùõéÖïßÅý\u00AD\u00AD½½\u0084\u009B»\u0099©dgv_GNJUI", "\u0093½E\\ñ[\u0005_"), 1, false), new string[]
 				{
-					WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxx_x__x__xxx_x_x__x___("", "FG}Öx\u000F\u0007g"), 0, false),
-					WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxx_x__x__xxx_x_x__x___("", "g\u0080A)\u0096"), 0, false)
-				}) == WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxx_x__x__xxx_x_x__x___("", "(\u0017ÎÕ5ü\u000E#ù"), 0, false))
+					WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xxx_x__x__xxx_x_x__x___("", "FG}Öx\u000F\u0007g"), 0, false),
+					WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xxx_x__x__xxx_x_x__x___("", "g\u0080A)\u0096"), 0, false)
+				}) == WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(_xxx_x__x__xxx_x_x__x___("", "(\u0017ÎÕ5ü\u000E#ù"), 0, false))
 				{
 					_____x______xx______xxxx.__x__xx_x_xxx_x____x_x__(_xxxxxxxxxx_x___x__xxxxx, () =>
 					{

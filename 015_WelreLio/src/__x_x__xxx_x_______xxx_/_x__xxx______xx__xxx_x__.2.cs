@@ -35,7 +35,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                     //-----------------------------------------------------------------
                     if (tags._x__xxx___x___xx_____x_ > _x__xxx______xx__xxx_x__.__x_xxx__x____xxx_x__x_)
                     {
-                        var overflowMessage = String.Format(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Unscramble("(\t\0\tàïê¸ÙÍØÂÕ¡¾§»»®\u008B\u0089¹mh{{hlLeYX5", "U`gV3:"), 0, false), _x__xxx______xx__xxx_x__.__x_xxx__x____xxx_x__x_, tags._x__xxx___x___xx_____x_);
+                        var overflowMessage = String.Format(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Unscramble("(\t\0\tàïê¸ÙÍØÂÕ¡¾§»»®\u008B\u0089¹mh{{hlLeYX5", "U`gV3:"), 0, false), _x__xxx______xx__xxx_x__.__x_xxx__x____xxx_x__x_, tags._x__xxx___x___xx_____x_);
                         var overflowRow = new _x__xxx______xx__xxx_x__.__x_xx________xx_xxxxx__(new WelreLio._x__x__xx_______xxxxx__x._x_x_____x_xx_xx___x_x_.__xx_____x_xx___x___xx_(), _x__xxx______xx__xxx_x__.__x_xx________xx_xxxxx__.__xx_xxxxxx___x___x___x.___xx_x_x_x___x_x_x_____, 0, overflowMessage);
                         overflowRow.Sensitive = false;
                         overflowRow.BackgroundColor = __xxxxxxxxxxx_x___xx._xxxx__x_x_xx__xx__xx_x_;
@@ -74,7 +74,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 }
                 else
                 {
-                    ___x_x________x___xx__x_.PackStart(new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Unscramble("", "ºÃ0Î4"), 0, false)) { TextColor = __xxxxxxxxxxx_x___xx.___x_x_x_xx__xx_xx_xxxx });
+                    ___x_x________x___xx__x_.PackStart(new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Unscramble("", "ºÃ0Î4"), 0, false)) { TextColor = __xxxxxxxxxxx_x___xx.___x_x_x_xx__xx_xx_xxxx });
                 }
             }
 
@@ -169,7 +169,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
                 if (tag == null && text == null)
                 {
-                    nameLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Unscramble("", ""), 0, false);
+                    nameLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Unscramble("", ""), 0, false);
                 }
                 else if (text != null)
                 {

@@ -156,8 +156,8 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 			const string encodedTitle = "{53::2M.\u0014\u0014\u001Aòè";
 			string ___x_x_xxxxxxx_x__x__xx_ = null;
 			____x_x_x_xxxxxxx_xx__ dialog = new ____x_x_x_xxxxxxx_xx__(
-				_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxxxxxxx_x_xxxx_x_x_x_(encodedTitle, "¾ù2ÁÅþS£à"), 0, false),
-				_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxxxxxxx_x_xxxx_x_x_x_("¸\u0094\u0088ouz;NFZ^JK\u0008,9>", ".ëÓüÓºB\u0018i\u0016"), 0, false),
+				_x__x__xx_______xxxxx__x.Translator.GetText(_xxxxxxxx_x_xxxx_x_x_x_(encodedTitle, "¾ù2ÁÅþS£à"), 0, false),
+				_x__x__xx_______xxxxx__x.Translator.GetText(_xxxxxxxx_x_xxxx_x_x_x_("¸\u0094\u0088ouz;NFZ^JK\u0008,9>", ".ëÓüÓºB\u0018i\u0016"), 0, false),
 				null, 40, ___xx_xx__x__x__x______x => ___x_x_xxxxxxx_x__x__xx_ = ___xx_xx__x__x__x______x, false);
 			dialog.___xx_x_x___x__xx__xx_(___x__xx_x____x___x_xxx_.__xxx___xx__xx__x_xx);
 			if (!string.IsNullOrWhiteSpace(___x_x_xxxxxxx_x__x__xx_))
@@ -167,11 +167,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 				{
 					if (_xxxx_x___x_xx__xx_xx__ == null || existing._xxxx_____x__x__x__x___ != _xxxx_x___x_xx__xx_xx__._xxxx_____x__x__x__x___)
 					{
-						string overwriteButton = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxxxxxxx_x_xxxx_x_x_x_("", "Ù.\u0091Âï0gÑ\u001E÷"), 0, false);
+						string overwriteButton = _x__x__xx_______xxxxx__x.Translator.GetText(_xxxxxxxx_x_xxxx_x_x_x_("", "Ù.\u0091Âï0gÑ\u001E÷"), 0, false);
 						if (_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(
-							_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxxxxxxx_x_xxxx_x_x_x_("\n:\")\u000B\u0005\\6öâüâîÊÞÔ", ""), 0, false),
-							_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxxxxxxx_x_xxxx_x_x_x_("#\u001D\u000FéÿàµíßÕÅÉ·¥§¿¢\u0087\u0081\u0090\u0094warnHGA", "Ð\u0012\\2\u0090jZ"), new string[] { existing.____xx___x_xx_x__xx_xx_ }),
-							new string[] { overwriteButton, _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxxxxxxx_x_xxxx_x_x_x_("", "¾þ\u0095@s5IûÂÑ\u0011¤\u0089\n%µ^"), 0, false) })
+							_x__x__xx_______xxxxx__x.Translator.GetText(_xxxxxxxx_x_xxxx_x_x_x_("\n:\")\u000B\u0005\\6öâüâîÊÞÔ", ""), 0, false),
+							_x__x__xx_______xxxxx__x.Translator.GetText(_xxxxxxxx_x_xxxx_x_x_x_("#\u001D\u000FéÿàµíßÕÅÉ·¥§¿¢\u0087\u0081\u0090\u0094warnHGA", "Ð\u0012\\2\u0090jZ"), new string[] { existing.____xx___x_xx_x__xx_xx_ }),
+							new string[] { overwriteButton, _x__x__xx_______xxxxx__x.Translator.GetText(_xxxxxxxx_x_xxxx_x_x_x_("", "¾þ\u0095@s5IûÂÑ\u0011¤\u0089\n%µ^"), 0, false) })
 							!= overwriteButton)
 							return;
 					}
@@ -255,11 +255,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 		{
 			if (_xx__x_x_____x____x____x)
 			{
-				string deleteButton = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxxxxxxx_x_xxxx_x_x_x_("", ""), 0, false);
+				string deleteButton = _x__x__xx_______xxxxx__x.Translator.GetText(_xxxxxxxx_x_xxxx_x_x_x_("", ""), 0, false);
 				if (_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(
-					_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxxxxxxx_x_xxxx_x_x_x_("{53::2M.\u0014\u0014\u001Aòè", "Ù3Iâª^ÙF´\u0089ì\u0097\u0001"), 0, false),
-					_x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxxxxxxx_x_xxxx_x_x_x_("øÔÈÐ´¹ú\u009F\u0087\u0085\u0095\u0083\u009BEbz}K[]VJ,#=", ""), new string[] { _xx_x_____xx_xxx__xx___.____xx___x_xx_x__xx_xx_ }),
-					new string[] { deleteButton, _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(_xxxxxxxx_x_xxxx_x_x_x_("ÃýûâòÊ\u0085ñØ®¤«¹", ""), 0, false) })
+					_x__x__xx_______xxxxx__x.Translator.GetText(_xxxxxxxx_x_xxxx_x_x_x_("{53::2M.\u0014\u0014\u001Aòè", "Ù3Iâª^ÙF´\u0089ì\u0097\u0001"), 0, false),
+					_x__x__xx_______xxxxx__x.Translator.GetText(_xxxxxxxx_x_xxxx_x_x_x_("øÔÈÐ´¹ú\u009F\u0087\u0085\u0095\u0083\u009BEbz}K[]VJ,#=", ""), new string[] { _xx_x_____xx_xxx__xx___.____xx___x_xx_x__xx_xx_ }),
+					new string[] { deleteButton, _x__x__xx_______xxxxx__x.Translator.GetText(_xxxxxxxx_x_xxxx_x_x_x_("ÃýûâòÊ\u0085ñØ®¤«¹", ""), 0, false) })
 					!= deleteButton)
 						return;
 			}

@@ -42,7 +42,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 		void ___x_xx_x_x_____x_x__xx () {
 
 			if (__x_x_xx___xxx_xxx_xxxx_.Equals (DateTime.MinValue) && __x_xxxx_______x_x_x_x_x.Equals (DateTime.MinValue)) {
-				_xxxxx_x_____x____x_x_x.Label = Translator.__x__xxx_x_xxxxxx (_xxxxxxxx_x_xxxx_x_x_x_ ("^vjNZ[\u0018|('", "\u009E!>\u000E1Jë"), 0, false);
+				_xxxxx_x_____x____x_x_x.Label = Translator.GetText (_xxxxxxxx_x_xxxx_x_x_x_ ("^vjNZ[\u0018|('", "\u009E!>\u000E1Jë"), 0, false);
 				return;
 			}
 
@@ -50,13 +50,13 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 			switch (_x___xx__x______xx__x___) {
 			case __x_xx_x_xxx_x__xxxx____.Created:
-				prefix = Translator.__x__xxx_x_xxxxxx (_xxxxxxxx_x_xxxx_x_x_x_ ("\u001A*&2\u0016\u001F\\4ïãçóõÆÎ", "8\u0012¼Am±ÄÃ/?'¥ó\u0014"), 0, false) + _xxxxxxxx_x_xxxx_x_x_x_ ("\u001B\u0008", "\u001C\u0003¾Cå");
+				prefix = Translator.GetText (_xxxxxxxx_x_xxxx_x_x_x_ ("\u001A*&2\u0016\u001F\\4ïãçóõÆÎ", "8\u0012¼Am±ÄÃ/?'¥ó\u0014"), 0, false) + _xxxxxxxx_x_xxxx_x_x_x_ ("\u001B\u0008", "\u001C\u0003¾Cå");
 				break;
 			case __x_xx_x_xxx_x__xxxx____.Modified:
-				prefix = Translator.__x__xxx_x_xxxxxx (_xxxxxxxx_x_xxxx_x_x_x_ ("", ""), 0, false) + _xxxxxxxx_x_xxxx_x_x_x_ ("\u0006c", "è\u0017õFñX\u0094§_");
+				prefix = Translator.GetText (_xxxxxxxx_x_xxxx_x_x_x_ ("", ""), 0, false) + _xxxxxxxx_x_xxxx_x_x_x_ ("\u0006c", "è\u0017õFñX\u0094§_");
 				break;
 			case __x_xx_x_xxx_x__xxxx____.Accessed:
-				prefix = Translator.__x__xxx_x_xxxxxx (_xxxxxxxx_x_xxxx_x_x_x_ ("h$8 $)J.\u0004\u001Cîó", ""), 0, false) + _xxxxxxxx_x_xxxx_x_x_x_ ("\u0015\u0016", "");
+				prefix = Translator.GetText (_xxxxxxxx_x_xxxx_x_x_x_ ("h$8 $)J.\u0004\u001Cîó", ""), 0, false) + _xxxxxxxx_x_xxxx_x_x_x_ ("\u0015\u0016", "");
 				break;
 			}
 
@@ -133,7 +133,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 		void __x_x__x___x_xx__xx_xxx () {
 
 			if (_x__xx____xx_xxx_xxxxx__.Count == 0) {
-				___x__xxxx_xxx___x__x_xx.Label = Translator.__x__xxx_x_xxxxxx (_xxxxxxxx_x_xxxx_x_x_x_ ("", "[A±t\u0015@(\u009AíUÁ»©\u009D"), 0, false);
+				___x__xxxx_xxx___x__x_xx.Label = Translator.GetText (_xxxxxxxx_x_xxxx_x_x_x_ ("", "[A±t\u0015@(\u009AíUÁ»©\u009D"), 0, false);
 				return;
 			}
 
@@ -152,7 +152,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 				string name;
 
 				if (source == null) {
-					name = Translator.__x__xxx_x_xxxxxx (_xxxxxxxx_x_xxxx_x_x_x_ ("", ""), 0, false);
+					name = Translator.GetText (_xxxxxxxx_x_xxxx_x_x_x_ ("", ""), 0, false);
 				}
 				else {
 					name = source.____x______x___xx____x__;
@@ -245,7 +245,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 		void _x__xxxx__xxxx_x_xx_ () {
 
 			if (_x_x__xxxx_x___xx_xx_xx_.Count == 0 && __xx_xx_x_x_x_xx_x__xx_x.Count == 0) {
-				___xxx_xxx___x_x__xxxx.Label = Translator.__x__xxx_x_xxxxxx (_xxxxxxxx_x_xxxx_x_x_x_ ("Ù÷éÏÕÚ\u009Bý¯¦", "Cû\u0083Èè¸óþ\u009F?\u009BÇ1"), 0, false);
+				___xxx_xxx___x_x__xxxx.Label = Translator.GetText (_xxxxxxxx_x_xxxx_x_x_x_ ("Ù÷éÏÕÚ\u009Bý¯¦", "Cû\u0083Èè¸óþ\u009F?\u009BÇ1"), 0, false);
 				return;
 			}
 
@@ -265,7 +265,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 					name = thought.____x______x___xx____x__;
 				}
 				else {
-					name = Translator.__x__xxx_x_xxxxxx (_xxxxxxxx_x_xxxx_x_x_x_ ("", "ÎR¹~\u0084Aæ\u000B·d7"), 0, false);
+					name = Translator.GetText (_xxxxxxxx_x_xxxx_x_x_x_ ("", "ÎR¹~\u0084Aæ\u000B·d7"), 0, false);
 				}
 
 				if (string.IsNullOrEmpty (label)) {
@@ -293,7 +293,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 					var name = thought != null
 						? thought.____x______x___xx____x__
-						: Translator.__x__xxx_x_xxxxxx (_xxxxxxxx_x_xxxx_x_x_x_ ("", "ÎR¹~\u0084Aæ\u000B·d7"), 0, false);
+						: Translator.GetText (_xxxxxxxx_x_xxxx_x_x_x_ ("", "ÎR¹~\u0084Aæ\u000B·d7"), 0, false);
 
 					if (string.IsNullOrEmpty (label)) {
 						label = label + _xxxxxxxx_x_xxxx_x_x_x_ ("å", "cýòtn?Tu½") + name;

@@ -11,18 +11,18 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 		}
         void BuildContent()
 		{
-			Title = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("sBBP_7\u001844>\u0012\u0008\u0010?ëèüøù\u008BøÚÎ\u00AD\u00AD", "»ï\u009FÔ£DÎ"));
+			Title = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("sBBP_7\u001844>\u0012\u0008\u0010?ëèüøù\u008BøÚÎ\u00AD\u00AD", "»ï\u009FÔ£DÎ"));
 			Width = 280;
 			var layout = new Xwt.VBox();
 			Content = layout;
 			layout.PackStart (CreateHeader (DecodeString("·\u008E\u009E\u009Cb|]sqE_W]\u0004./93\u0004D#\u001D\u0013çùñÿöÁßÂÙ\u00AD¸\u00A0", "\u009CÉÄ¹Q\u00888"), true));
 			Xwt.ComboBox modeComboBox = new _xxx_x_xxxxx____x_____xx ();
-            modeComboBox.Items.Add (WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("½\u0090\u0090ahfKEKOAY'\u000E893\t\nZ:æíÄøÍÀÀÖÙµ¡\u00A0¸", "Üñ+ôD+")));
-			modeComboBox.Items.Add (WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("d[))0.3\r\u0003\u0017\táïÖðÁËÁÒ\u0092\u0091¯¼·©\u0083«\u0086\u0094nYttzEY]T,", "äÐÇ¹w0\u0015\u0089§")));
+            modeComboBox.Items.Add (WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("½\u0090\u0090ahfKEKOAY'\u000E893\t\nZ:æíÄøÍÀÀÖÙµ¡\u00A0¸", "Üñ+ôD+")));
+			modeComboBox.Items.Add (WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("d[))0.3\r\u0003\u0017\táïÖðÁËÁÒ\u0092\u0091¯¼·©\u0083«\u0086\u0094nYttzEY]T,", "äÐÇ¹w0\u0015\u0089§")));
             modeComboBox.SelectedIndex = ___xxxxx_xxxxxxxx__x__x_ ? 0 : 1;
 			layout.PackStart (modeComboBox);
 			var countRow = new Xwt.HBox ();
-			countRow.PackStart (new _x_xx___xxx___xx__xx_x (WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("¼\u0093\u0091`ogHDDNBX \u000F;8\u000C\u0008\t[)óÞþÈíÃËÝÃ", "¶N2¸3"))));
+			countRow.PackStart (new _x_xx___xxx___xx__xx_x (WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("¼\u0093\u0091`ogHDDNBX \u000F;8\u000C\u0008\t[)óÞþÈíÃËÝÃ", "¶N2¸3"))));
 			Xwt.ComboBox countComboBox = new _xxx_x_xxxxx____x_____xx ();
             for (int i = 1; i < 21; i++)
             {
@@ -30,7 +30,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             }
             countComboBox.SelectedIndex = ___x_x_xx_x____x___xx___ - 1;
 			countRow.PackStart (countComboBox);
-			countRow.PackStart (new _x_xx___xxx___xx__xx_x (WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("ÌÃÁÑØ¶\u009Bµ»¿\u0091\u0089\u0097¾kh|xy\u000ByCn.\u001B:0;\r\u0013", "sÏ\u0002Z"))));
+			countRow.PackStart (new _x_xx___xxx___xx__xx_x (WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("ÌÃÁÑØ¶\u009Bµ»¿\u0091\u0089\u0097¾kh|xy\u000ByCn.\u001B:0;\r\u0013", "sÏ\u0002Z"))));
 			layout.PackStart (countRow);
 			layout.PackStart (CreateHeader (DecodeString("", "\u009EU²«\u0002öý°>¬\u0016P2"), false));
 			var firstCheckBox = CreateCheckBox (DecodeString("\u000B:\n\u0008\u0017\u000FÐìüöêÀÈ÷Ó\u00A0¤\u00A0±ó§\u0083\u009B\u0095e\\gyhCCFJ", "ïSºZ°õ "), _xx__xxxxxx____xx_x);
@@ -85,7 +85,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
 		Xwt.Label CreateHeader(string text, bool isFirst = false)
 		{
-			var label = new _x_xx___xxx___xx__xx_x (WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(text));
+			var label = new _x_xx___xxx___xx__xx_x (WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(text));
 			if (!isFirst)
 			{
 				label.MarginTop = 15;
@@ -111,7 +111,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         )
         {
             return new __xxx__x___xxxxxx__x_x_x(
-                        WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(text))
+                        WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(text))
                     {
                         State = isChecked ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off,
                         MarginLeft = 20

@@ -14,12 +14,12 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 		{
 			if (__x_xx____xxxx__xx__x__._xx___xx_x_xx_xx____x_())
 			{
-				string expected = Translator.__x__xxx_x_xxxxxx(_xxxx_x___xx__xxxxx__xx("", "\u000C²ª;ç{«<·º\u00AD®$øº|RgD"), 0, false);
+				string expected = Translator.GetText(_xxxx_x___xx__xxxxx__xx("", "\u000C²ª;ç{«<·º\u00AD®$øº|RgD"), 0, false);
 				var language = __x_xx____xxxx__xx__x__.__xxxxxxxxx_x_xx_x_xx_x();
 				if (_x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(
-					Translator.__x__xxx_x_xxxxxx(_xxxx_x___xx__xxxxx__xx("ÊüýÏÅÖ\u0096ï´¢·¾\u0091\u009A¼\u009E\u0098cjazPM\u001EcW1 6", "ßÄðø\u0003yÚ\u0093]"), 0, false),
-					string.Format(Translator.__x__xxx_x_xxxxxx(_xxxx_x___xx__xxxxx__xx("9íêþöÇ\u0089þÇÓ\u00A0¯¢«\u0093\u008F\u008B\u0091\u009Cvkc|1v_[V2=", "=\u00165ô@\u0089"), 0, false), language),
-					new string[] { expected, Translator.__x__xxx_x_xxxxxx(_xxxx_x___xx__xxxxx__xx("(\u0004\u000C\u000BéãºØÃÇÓÒÒ", ""), 0, false) }) != expected)
+					Translator.GetText(_xxxx_x___xx__xxxxx__xx("ÊüýÏÅÖ\u0096ï´¢·¾\u0091\u009A¼\u009E\u0098cjazPM\u001EcW1 6", "ßÄðø\u0003yÚ\u0093]"), 0, false),
+					string.Format(Translator.GetText(_xxxx_x___xx__xxxxx__xx("9íêþöÇ\u0089þÇÓ\u00A0¯¢«\u0093\u008F\u008B\u0091\u009Cvkc|1v_[V2=", "=\u00165ô@\u0089"), 0, false), language),
+					new string[] { expected, Translator.GetText(_xxxx_x___xx__xxxxx__xx("(\u0004\u000C\u000BéãºØÃÇÓÒÒ", ""), 0, false) }) != expected)
 				{
 					return false;
 				}

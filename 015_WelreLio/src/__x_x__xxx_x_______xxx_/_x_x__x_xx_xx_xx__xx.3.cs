@@ -29,9 +29,9 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                     _x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("ßÂÄß×Ëæ®¼º\u008C\u008E\u0095×¼tl}uQ\tt^L /'5\u0013\u0011AVZ", "\u008BÕDö?f6íý\u0098\u0099ùCzGLë\u0080") + folderPath
                     + _x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("1=MX\u0012M/(n93\r\r_", "")));
                 _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(
-                    Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "Nå\u0002_0?t?"), 0, false),
-                    Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), new string[] { _x_x__x_xx_xx_xx__xx._xx_xx_____x_xx_xxx____x.ToString() }),
-                    new string[] { Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "tàÑ¯Ê\u008E\u0018ºíº "), 0, false) });
+                    Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "Nå\u0002_0?t?"), 0, false),
+                    Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), new string[] { _x_x__x_xx_xx_xx__xx._xx_xx_____x_xx_xxx____x.ToString() }),
+                    new string[] { Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "tàÑ¯Ê\u008E\u0018ºíº "), 0, false) });
                 return;
             }
 
@@ -40,18 +40,18 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 _x_x__x_xx_xx_xx__xx._xx__xxx___x_xxx_x__xx_x.__x__xx__xx___xxxx_xxxx(__x___xx__xx___xx__xx___.___x__x__xx___x_xx__xx_.__xxx__x____x_xxx_xx_x__(
                     _x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "") + folderPath + _x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "")));
                 if (_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(
-                        Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "þ\u007F÷Ùu\u0008|äLw-"), 0, false),
-                        Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), 0, false),
+                        Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "þ\u007F÷Ùu\u0008|äLw-"), 0, false),
+                        Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), 0, false),
                         new string[]
                         {
-                            Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "Ê\u000B-ÜL:/D"), 0, false),
-                            Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("8ôüûùó\u008AäÄÜ²µ§±¹", ""), 0, false)
-                        }) == Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("\t'-\u0014\u0008\0[?âäòýó", ">å^È\u00A0¥"), 0, false))
+                            Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "Ê\u000B-ÜL:/D"), 0, false),
+                            Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("8ôüûùó\u008AäÄÜ²µ§±¹", ""), 0, false)
+                        }) == Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("\t'-\u0014\u0008\0[?âäòýó", ">å^È\u00A0¥"), 0, false))
                 {
                     return;
                 }
                 var checker = new __x_xx_x_x___x_xxx___xxx();
-                if (checker.___xx_x_x___x__xx__xx_(___x__xx_x____x___x_xxx_.__xxx___xx__xx__x_xx) != Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "ì²\u0084{O±Ò"), 0, false))
+                if (checker.___xx_x_x___x__xx__xx_(___x__xx_x____x___x_xxx_.__xxx___xx__xx__x_xx) != Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "ì²\u0084{O±Ò"), 0, false))
                 {
                     return;
                 }
@@ -72,9 +72,9 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                     _x_x__x_xx_xx_xx__xx._xx__xxx___x_xxx_x__xx_x.__x__xx__xx___xxxx_xxxx(__x___xx__xx___xx__xx___.___x__x__xx___x_xx__xx_.__xxx__x____x_xxx_xx_x__(
                         _x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("BiaxrP\u000BQQ!))0|!\u0018\u0010\u0011\u0011õ\u00ADÐòÐÌÓÃÑ·µýúµ\u0080\u008A\u0084\u0098%ma\u007F\u0001j]WT*8r;\u000F\u0013\u0006U\u0015íªåðú\u0086ÂØßâ¯¿»º\u0080\u009EÓ\u009Blm0cv@\u000C]_6h)91\0\u000E\0W\u00A0ÐëµÿÂÄß×Ëæ\u00A0±©\u0085\u008CÐ\u0083\u0096c~q;V^_\u0017Z,>69\u0015\u0007\u001D\u001F\u0018÷¥", "£Å«ëÉ>I44")));
                     _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(
-                        Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("ÎïâëþÁÈ\u009Aø£§¾¸ª¦\u0084\u0092\u0094elRe\u007FLB@~(:*5)\u000B\u0019\u000B", "b}$\u007F\u008B\\ùÀ"), 0, false),
-                        Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("'\u0014\u000B\u000CçêñµáÈÞÙÑ±\u0085¾ª\u008E\u009A\u009B¡\u0094qd_uBICtO%\"<*", "<|ßÑmq"), 0, false),
-                        new string[] { Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("\0<$#1\u000BB<1", ""), 0, false) });
+                        Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("ÎïâëþÁÈ\u009Aø£§¾¸ª¦\u0084\u0092\u0094elRe\u007FLB@~(:*5)\u000B\u0019\u000B", "b}$\u007F\u008B\\ùÀ"), 0, false),
+                        Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("'\u0014\u000B\u000CçêñµáÈÞÙÑ±\u0085¾ª\u008E\u009A\u009B¡\u0094qd_uBICtO%\"<*", "<|ßÑmq"), 0, false),
+                        new string[] { Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("\0<$#1\u000BB<1", ""), 0, false) });
                     return;
                 }
                 _x_x__x_xx_xx_xx__xx._xx__xxx___x_xxx_x__xx_x.__x_x_____xx_xx__x__xxx_(__x___xx__xx___xx__xx___.___x__x__xx___x_xx__xx_.__xxx__x____x_xxx_xx_x__(
@@ -89,35 +89,35 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                 if (_x_x__x_xx_xx_xx__xx.__xx____x__x_xxx_x_x_xxx._xx__xxxxxxxx___xxx___xx.Count > 0)
                 {
                     _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(
-                        Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("q&9\"98\u0003C7\u001AìçÿãÝÍÍÝÝ¤\u008A½·´\u008A\u0098¶\u0090smlbrVR", ""), 0, false),
-                        Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("êËÆÏ¢\u00AD´ö\u0092\u0089\u009B\u009D\u0095dOiqlRDZ\\\0;1>0\u0016>\u0016\u000BôáýóîáÆÂÍ¹\u0083§§¹\u0080\u009E\u009E\u008Ay", "1(\u008DÀ#¸ä6"), 0, false),
-                        new string[] { Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), 0, false) });
+                        Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("q&9\"98\u0003C7\u001AìçÿãÝÍÍÝÝ¤\u008A½·´\u008A\u0098¶\u0090smlbrVR", ""), 0, false),
+                        Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("êËÆÏ¢\u00AD´ö\u0092\u0089\u009B\u009D\u0095dOiqlRDZ\\\0;1>0\u0016>\u0016\u000BôáýóîáÆÂÍ¹\u0083§§¹\u0080\u009E\u009E\u008Ay", "1(\u008DÀ#¸ä6"), 0, false),
+                        new string[] { Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), 0, false) });
                     return;
                 }
                 _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(
-                    Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "\u009D¼Áúh"), 0, false),
-                    Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "P@\u0099Ä"), 0, false),
-                    new string[] { Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("gYGN.&a\u0019\u0016", "°u`\u009E#"), 0, false) });
+                    Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "\u009D¼Áúh"), 0, false),
+                    Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "P@\u0099Ä"), 0, false),
+                    new string[] { Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("gYGN.&a\u0019\u0016", "°u`\u009E#"), 0, false) });
                 return;
             }
 
-            var title = Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), 0, false);
-            var pathsText = Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "Êöû ¨\u008A\r"), new string[] { _x_x__x_xx_xx_xx__xx._xx_x_xxx_x____xx_xxx__(), folderPath });
-            var moveText = Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("sW$ <=O+\u0007\u0017\u0013ãîÐëÁÎÀÆøª¸´»«\u0089\u009F\u008DÕNegqqAdZ]-", "Ê6ôA\u000B\u0004"), 0, false);
-            var switchText = Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "¿Ä\u008EÍ¬[8ÑÈg"), 0, false);
+            var title = Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), 0, false);
+            var pathsText = Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "Êöû ¨\u008A\r"), new string[] { _x_x__x_xx_xx_xx__xx._xx_x_xxx_x____xx_xxx__(), folderPath });
+            var moveText = Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("sW$ <=O+\u0007\u0017\u0013ãîÐëÁÎÀÆøª¸´»«\u0089\u009F\u008DÕNegqqAdZ]-", "Ê6ôA\u000B\u0004"), 0, false);
+            var switchText = Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "¿Ä\u008EÍ¬[8ÑÈg"), 0, false);
             string question;
             string confirmText;
             if (isEmptyFolder)
             {
                 question = moveText + _x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("þñ", "=Ä\u008EdQ\u0003[") + pathsText;
-                confirmText = Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), 0, false);
+                confirmText = Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), 0, false);
             }
             else
             {
                 question = switchText + _x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("¼·", "\u001Dz*ô\u0003/") + pathsText;
-                confirmText = Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "R\u0019Ù9û\u00A0n¶t"), 0, false);
+                confirmText = Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "R\u0019Ù9û\u00A0n¶t"), 0, false);
             }
-            if (_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(title, question, new string[] { confirmText, Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("F~fmOI\0v]-)44", ""), 0, false) }) != confirmText)
+            if (_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(title, question, new string[] { confirmText, Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("F~fmOI\0v]-)44", ""), 0, false) }) != confirmText)
             {
                 return;
             }
@@ -136,7 +136,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             {
                 Directory.Delete(folderPath);
                 ___x__xx_x____x___x_xxx_.__xx____x__x__xx____xx_x(true);
-                var progressWindow = new BusyNoticeWindow(Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), 0, false));
+                var progressWindow = new BusyNoticeWindow(Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), 0, false));
                 progressWindow.___xx_xx___xxxxx_xx_x(null);
                 var delay = Task.Delay(1000);
                 var moveTask = Task.Run(() => MoveDataFolder(currentPath, folderPath, hasOtherEntries));
@@ -157,30 +157,30 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                         if (!restored)
                         {
                             _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(
-                                Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "@ä\u000Fsí¾¬[qóÃ8"), 0, false),
-                                Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("Âóî×ÊÕÜî\u0097¢°½\u0090\u008F¼\u0097vbCtrVK]TF", "§å£^^ïàQÄ§½ÎÎ4\u001BéÚi"), 0, false)
+                                Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "@ä\u000Fsí¾¬[qóÃ8"), 0, false),
+                                Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("Âóî×ÊÕÜî\u0097¢°½\u0090\u008F¼\u0097vbCtrVK]TF", "§å£^^ïàQÄ§½ÎÎ4\u001BéÚi"), 0, false)
                                     + Environment.NewLine + Environment.NewLine
-                                    + Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("TET]T[&d\u001713\u0003 \u001B\rçÌâåñ×ïÜ×¬§¡\u0095¼\u0091\u0098\u0097\u008A", "wâlRMd\u0017d±"), 0, false),
-                                new string[] { Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), 0, false) });
+                                    + Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("TET]T[&d\u001713\u0003 \u001B\rçÌâåñ×ïÜ×¬§¡\u0095¼\u0091\u0098\u0097\u008A", "wâlRMd\u0017d±"), 0, false),
+                                new string[] { Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", ""), 0, false) });
                         }
                         else
                         {
                             _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(
-                                Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("áÖÉ²©¨³ó§\u008A\u009C\u0097n|L~|JLW{2&';/'\u0003\u0003\u001D\u001Còâæâ", ""), 0, false),
-                                Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("ãÐÏ°«¶½ñµ\u0082\u0099\u009Ewbxvxv_QM''$>0\u0002!\u001C\u000Cä", "RÉ>T1êØicè\u001D¥û"), 0, false)
+                                Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("áÖÉ²©¨³ó§\u008A\u009C\u0097n|L~|JLW{2&';/'\u0003\u0003\u001D\u001Còâæâ", ""), 0, false),
+                                Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("ãÐÏ°«¶½ñµ\u0082\u0099\u009Ewbxvxv_QM''$>0\u0002!\u001C\u000Cä", "RÉ>T1êØicè\u001D¥û"), 0, false)
                                     + Environment.NewLine + Environment.NewLine
-                                    + Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("RC^GZ%,~\u00117\t\t>\u0015÷íÊäïËÙñÖ\u00ADª¡»\u009F\u0082\u009F\u0082\u009Ds", "²0çTd;D¼"), 0, false),
-                                new string[] { Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("tH0?=7N(%", "`\u0098mÏm!¤ç\u0080¬"), 0, false) });
+                                    + Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("RC^GZ%,~\u00117\t\t>\u0015÷íÊäïËÙñÖ\u00ADª¡»\u009F\u0082\u009F\u0082\u009Ds", "²0çTd;D¼"), 0, false),
+                                new string[] { Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("tH0?=7N(%", "`\u0098mÏm!¤ç\u0080¬"), 0, false) });
                         }
                     }
                     else
                     {
                         _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(
-                            Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx(";\u0018÷øóþÅ\u0089íÔÒ\u00AD¥¥\u009B·\u0087\u0083\u0093\u009EAxpqqUi]I'*$8,\u001C", ""), 0, false),
-                            Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("t%4=4;\u0006D\"\u0017\u0012ãùüòÌÎàÅÛ³©½®\u0088\u0086\u0088»\u0092si", "\u009AwKÛF\u0084ý"), 0, false)
+                            Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx(";\u0018÷øóþÅ\u0089íÔÒ\u00AD¥¥\u009B·\u0087\u0083\u0093\u009EAxpqqUi]I'*$8,\u001C", ""), 0, false),
+                            Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("t%4=4;\u0006D\"\u0017\u0012ãùüòÌÎàÅÛ³©½®\u0088\u0086\u0088»\u0092si", "\u009AwKÛF\u0084ý"), 0, false)
                                 + Environment.NewLine + Environment.NewLine
-                                + Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "\"\u0016%qo¦Ù\u001C"), 0, false),
-                            new string[] { Translator.__x__xxx_x_xxxxxx(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("vN6=?9p*'", ""), 0, false) });
+                                + Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "\"\u0016%qo¦Ù\u001C"), 0, false),
+                            new string[] { Translator.GetText(_x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("vN6=?9p*'", ""), 0, false) });
                     }
                     _x_x__x_xx_xx_xx__xx._xx__xxx___x_xxx_x__xx_x.__x__xx__xx___xxxx_xxxx(__x___xx__xx___xx__xx___.___x__x__xx___x_xx__xx_.__xxx__x____x_xxx_xx_x__(
                         _x_x__x_xx_xx_xx__xx._xxxx_x___xx__xxxxx__xx("", "¸j½\u0088ãs\u0087wó")));

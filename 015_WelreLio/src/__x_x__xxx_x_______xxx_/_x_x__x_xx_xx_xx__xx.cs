@@ -484,7 +484,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         {
             Application.Invoke(new Action(() =>
             {
-                if (args.__xx___xxxx_x_xx_x_xxxx == WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                if (args.__xx___xxxx_x_xx_x_xxxx == WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                         DecodeString( "D{ur[AEGS.&a\u0003-\u0003\u0019\u0013\u001DåÓáÅîÌ", "ÉA¹=Tlç" ), 0,
                         false))
                 {

@@ -30,13 +30,13 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
             Title = dialogTitle;
             Width = 450;
             _______xx__x__x_xx____x_(primaryButtonText,
-                                     WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("%\u001B\u0001\u0008ìä¿ÛþÈÎÑ×", "H\u0007ÎIÁ"), 0, false));
+                                     WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("%\u001B\u0001\u0008ìä¿ÛþÈÎÑ×", "H\u0007ÎIÁ"), 0, false));
 
             var layout = new Xwt.VBox();
             layout.Spacing = 20;
             Content = layout;
 
-            var versionLabel = new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", ""), 0, version.ToString()));
+            var versionLabel = new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", ""), 0, version.ToString()));
             layout.PackStart(versionLabel);
 
             notesView = new __xxxxxxxx_xxxx____xxxx(Ixlerio._xxxxx_____x_x_x_xx_____.__x_x__x_x__xxxxx___x.VerticalFlexFit, false, true, false);
@@ -58,13 +58,13 @@ namespace WelreLio.__x_x__xxx_x_______xxx_ {
             };
 
             if (isOptIn) {
-                var noticeLabel = new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "!\u0018²tÀ)<\u0088æ½¾¿"), 0, false));
+                var noticeLabel = new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "!\u0018²tÀ)<\u0088æ½¾¿"), 0, false));
                 noticeLabel.Font = noticeLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
                 layout.PackStart(noticeLabel);
             }
 
             if (!hideOption) {
-                optionCheckBox = new __xxx__x___xxxxxx__x_x_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                optionCheckBox = new __xxx__x___xxxxxx__x_x_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                                                     isOptIn ? Decode("ÖðÁËÁÒ\u0092\u0096ºµ¹«\u0083Ã»\u0095osBppQkF^'\u001C 3?\u0011\t\0", "") :
                                                     Decode("ý©¦¢º»Í¿\u0081\u009Cask;XLd^Lm# =5\u0006(\u0017\u0016\u0017ë", "\u0018\"*UþK»k\u00158°"), 0, false));
 

@@ -28,11 +28,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         private CheckBox _firstOption;
         private CheckBox _secondOption;
         private ListStore _matchesStore;
-        private string _formatOption1 = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("RrLMqYZ\u0017)#6\0\u000B\n2\u0014åçýþ\u008EóÆÚÉ¤¢¥\u0096¾\u008B\u0088\u0087", ""), 0, false);
-        private string _formatOption2 = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("\u008D»·\u0084¦\u0080\u0091®a{~xCBj\\]/%6v\u000B\u000E\u0002\u0001\u001CêýÜöüÀÀÀ", ""), 0, false);
-        private string _formatOption3 = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("'\u0001\u0001\u0012<êïÀüÐËÏÖÙ\u0087£°´°\u0081Ã¸\u0092ma]y}CAG", ""), 0, false);
-        private string _formatOption4 = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("\u001C\u0008\u0006\u000B7\u0013àÙ÷éÌÆÍÐøª«½·¸È¨\u008C\u008Ffx\u007FysjBWZ6 ?9-", ""), 0, false);
-        private string _formatOption5 = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("ÂâüýáÉÊçÙ³¦°»º¢\u0084\u0095\u0097lm?YkRLWS'-\u0005%2\u0016", ""), 0, false);
+        private string _formatOption1 = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("RrLMqYZ\u0017)#6\0\u000B\n2\u0014åçýþ\u008EóÆÚÉ¤¢¥\u0096¾\u008B\u0088\u0087", ""), 0, false);
+        private string _formatOption2 = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("\u008D»·\u0084¦\u0080\u0091®a{~xCBj\\]/%6v\u000B\u000E\u0002\u0001\u001CêýÜöüÀÀÀ", ""), 0, false);
+        private string _formatOption3 = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("'\u0001\u0001\u0012<êïÀüÐËÏÖÙ\u0087£°´°\u0081Ã¸\u0092ma]y}CAG", ""), 0, false);
+        private string _formatOption4 = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("\u001C\u0008\u0006\u000B7\u0013àÙ÷éÌÆÍÐøª«½·¸È¨\u008C\u008Ffx\u007FysjBWZ6 ?9-", ""), 0, false);
+        private string _formatOption5 = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("ÂâüýáÉÊçÙ³¦°»º¢\u0084\u0095\u0097lm?YkRLWS'-\u0005%2\u0016", ""), 0, false);
 
         private string _lastInputState = "";
         private readonly DataField<string> _nameField = new DataField<string>();
@@ -113,7 +113,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             _progressWidget.Visible = true;
 
             var progressTask = WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x._xxx________x_x_xx_xxx(
-                WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "ÃÓSÀáÛê\u001AÏV"), 0, false),
+                WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "ÃÓSÀáÛê\u001AÏV"), 0, false),
                 _importer._x_xx______xx_x_x_xxxx_,
                 _importer._xxx___x__x___xxxxxxxx_x._xxxx___x__x___xx_x,
                 WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.Busy,
@@ -157,12 +157,12 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                     if (hasExisting)
                     {
                         shownMatches = existing;
-                        _matchesLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "\u0006G.W\u001BáaÕÎ"), 0, false) + DecodeString("¦", "");
+                        _matchesLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "\u0006G.W\u001BáaÕÎ"), 0, false) + DecodeString("¦", "");
                     }
                     else
                     {
                         shownMatches = _matches;
-                        _matchesLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "Â\u0095¸$\u00971"), 0, false) + DecodeString("\u0098", "u\u0080Äç");
+                        _matchesLabel.Text = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "Â\u0095¸$\u00971"), 0, false) + DecodeString("\u0098", "u\u0080Äç");
                     }
                     var shownCount = shownMatches.Count;
                     var added = 0;
@@ -183,23 +183,23 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
                     string status;
                     if (hasExisting == false && failed == false)
                     {
-                        status = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("\u00AD\u009B\u0097eIarOA[^X#\"\n<=\u000F\u0005\u0016V2çù÷óÇÚöØË«¨", "<îøÇEÏN\u0089\\©p+÷Y1Û")
+                        status = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("\u00AD\u009B\u0097eIarOA[^X#\"\n<=\u000F\u0005\u0016V2çù÷óÇÚöØË«¨", "<îøÇEÏN\u0089\\©p+÷Y1Û")
                             , total.ToString(DecodeString("\u0017P", "")));
                     }
                     else
                    if (failed == true)
                     {
-                        status = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "«2/ú\u001B_\u009Cý±¹¢"), 0, false);
+                        status = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "«2/ú\u001B_\u009Cý±¹¢"), 0, false);
                     }
                     else
                     {
-                        status = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("\u008E¦¸¹¥\u0085\u0096«dxcw~Ao[X,(){\u0019\u0011\u0018\u001E\n\u000CÀâáõÆ", ""), shownCount.ToString(DecodeString("qv", " ÷³s«ªÁ\t")), total.ToString(DecodeString("\u000B|", "TlY+Y#\u000C\rä\u0013")));
+                        status = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("\u008E¦¸¹¥\u0085\u0096«dxcw~Ao[X,(){\u0019\u0011\u0018\u001E\n\u000CÀâáõÆ", ""), shownCount.ToString(DecodeString("qv", " ÷³s«ªÁ\t")), total.ToString(DecodeString("\u000B|", "TlY+Y#\u000C\rä\u0013")));
                     }
 
                     var limitNote = "";
                     if (shownCount > _x____xx_x___xxxxx_x_)
                     {
-                        limitNote = DecodeString("H", "Ê6îx}ùð½") + WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("\u0005#?<\u001E\u0008\t&\u001EòåñôûáÅÒÖ®¯á\u0090´\u0096\u0098\u0086´`p\\~rSE", ""), _x____xx_x___xxxxx_x_.ToString(DecodeString(")^", "Åt©\u0083YÅRÕ")));
+                        limitNote = DecodeString("H", "Ê6îx}ùð½") + WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("\u0005#?<\u001E\u0008\t&\u001EòåñôûáÅÒÖ®¯á\u0090´\u0096\u0098\u0086´`p\\~rSE", ""), _x____xx_x___xxxxx_x_.ToString(DecodeString(")^", "Åt©\u0083YÅRÕ")));
                     }
 
                     _statusLabel.Text = status + limitNote;
@@ -219,7 +219,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             _canClose = false;
 
             var progressTask = WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x._xxx________x_x_xx_xxx(
-                WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("\u0019\u000F\u0003\u0010:ìíÂòîÉÍÐß\u0085¡®º²\u0083Å\u00A0\u009CqdnutJL", "ElDi\u000CS:\u0003Ð|"), 0, false),
+                WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("\u0019\u000F\u0003\u0010:ìíÂòîÉÍÐß\u0085¡®º²\u0083Å\u00A0\u009CqdnutJL", "ElDi\u000CS:\u0003Ð|"), 0, false),
                 _importer._x_xx______xx_x_x_xxxx_,
                 _importer._xxx___x__x___xxxxxxxx_x._xxxx___x__x___xx_x,
                 WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.Busy,
@@ -255,8 +255,8 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
                     if (failed)
                     {
-                        _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "\u0008\u00A0IB\u0008ß"), 0, false),
-                        WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "êø«\u001C¦{\u001FJm#ù."), 0, false));
+                        _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "\u0008\u00A0IB\u0008ß"), 0, false),
+                        WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "êø«\u001C¦{\u001FJm#ù."), 0, false));
                     }
                 }, true);
             });
@@ -285,7 +285,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
         }
 
         private void BuildUi() {
-            Title = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("2\u0012ìíÑùú÷ÉÃÖ\u00A0«ª\u0092´\u0085\u0087\u009D\u009E/\\fbqA", "#Zá\u0015\u000EÓ¥¦Ë"), 0, false);
+            Title = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("2\u0012ìíÑùú÷ÉÃÖ\u00A0«ª\u0092´\u0085\u0087\u009D\u009E/\\fbqA", "#Zá\u0015\u000EÓ¥¦Ë"), 0, false);
             var table = new Table();
             _formWidget = table;
 
@@ -306,15 +306,15 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             vBox.PackStart(_formWidget);
             vBox.PackStart(_progressWidget);
 
-            table.Add(new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("cE]^\0&+\u00048\u0014\u0007\u0013\u001AåÃçôðÌÍ\u009FþÖ¨©", ""), 0, false) + DecodeString("e", "\u0096>r\u0018b")), 0, 0);
+            table.Add(new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("cE]^\0&+\u00048\u0014\u0007\u0013\u001AåÃçôðÌÍ\u009FþÖ¨©", ""), 0, false) + DecodeString("e", "\u0096>r\u0018b")), 0, 0);
             _sourceEntry = new _xx_xx____x__xxxx_x__() { WidthRequest = 300 };
             table.Add(_sourceEntry, 1, 0, 1, 1, false, false, WidgetPlacement.Fill, WidgetPlacement.Center);
 
-            table.Add(new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "v\u00A0Üßá\u0003uÞ\u0096'iÌ'r\u0012è\u0004êkÒ{"), 0, false) + DecodeString("ô", "")), 0, 1);
+            table.Add(new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "v\u00A0Üßá\u0003uÞ\u0096'iÌ'r\u0012è\u0004êkÒ{"), 0, false) + DecodeString("ô", "")), 0, 1);
             _parameterEntry = new _xx_xx____x__xxxx_x__();
             table.Add(_parameterEntry, 1, 1);
 
-            table.Add(new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "jh¯W<Ü#2ø"), 0, false)
+            table.Add(new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "jh¯W<Ü#2ø"), 0, false)
                         + DecodeString("ª", "Dµç®Ô\u009D¼K&¸ë\u0088")), 2, 0);
 
             _formatCombo = new _xxx_x_xxxxx____x_____xx { WidthRequest = 300 };
@@ -327,9 +327,9 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             table.Add(_formatCombo, 3, 0);
 
             var hBox = new HBox();
-            _firstOption = new __xxx__x___xxxxxx__x_x_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", ""), 0, false)
+            _firstOption = new __xxx__x___xxxxxx__x_x_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", ""), 0, false)
             ) { State = CheckBoxState.Off };
-            _secondOption = new __xxx__x___xxxxxx__x_x_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("2\u0012ìíÑùú÷ÉÃÖ\u00A0«ª\u0092´\u0085\u0087\u009D\u009E/Zjqx\\", ""), 0, false))
+            _secondOption = new __xxx__x___xxxxxx__x_x_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("2\u0012ìíÑùú÷ÉÃÖ\u00A0«ª\u0092´\u0085\u0087\u009D\u009E/Zjqx\\", ""), 0, false))
             { State = CheckBoxState.Off };
 
             hBox.PackStart(_firstOption);
@@ -339,7 +339,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             var buttonRow = new HBox();
             buttonRow.PackStart(
-                _scanButton = new ____xx_xxxxxx_____xxxxx(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("Fn`q]MNc]O*,7>&\0\u0011\u001B\u0011â¢ÃèÄÞÆÓÊ", "¦\u0083àôF\u008E#"), 0, false))
+                _scanButton = new ____xx_xxxxxx_____xxxxx(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("Fn`q]MNc]O*,7>&\0\u0011\u001B\u0011â¢ÃèÄÞÆÓÊ", "¦\u0083àôF\u008E#"), 0, false))
                 {
                     Sensitive = false
                 }
@@ -349,7 +349,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             );
             table.Add(buttonRow, 1, 2, 1, 3, false, false, WidgetPlacement.Start, WidgetPlacement.Center);
 
-            _matchesLabel = new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("¸ocpZLMbRN)-0?%\u0001\u000E\u001A\u0012ã¥ÀüÓÒÂÁÏ", "\u000BÔ þ?"), 0, false) + DecodeString("Ë", "íàó/\u0095,"));
+            _matchesLabel = new _x_xx___xxx___xx__xx_x(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("¸ocpZLMbRN)-0?%\u0001\u000E\u001A\u0012ã¥ÀüÓÒÂÁÏ", "\u000BÔ þ?"), 0, false) + DecodeString("Ë", "íàó/\u0095,"));
             table.Add(_matchesLabel, 0, 3);
 
             _matchesList = new ListView() { HeightRequest = 180 };
@@ -357,24 +357,24 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
 
             _matchesStore = new ListStore(_nameField, _detailField);
             _matchesList.DataSource = _matchesStore;
-            _matchesList.Columns.Add(new ListViewColumn(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("¸ocpZLMbRN)-0?%\u0001\u000E\u001A\u0012ã¥ÐüÆÈÜÐ", "ú4êä\u0089k"), 0, false)
+            _matchesList.Columns.Add(new ListViewColumn(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("¸ocpZLMbRN)-0?%\u0001\u000E\u001A\u0012ã¥ÐüÆÈÜÐ", "ú4êä\u0089k"), 0, false)
                 , new TextCellView(_nameField))
             );
-            _matchesList.Columns.Add(new ListViewColumn(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("D`~s_KHa_1$.58 \u0002\u0013\u0015ïà\u00A0Ôú×ÏÃ", "óÍ\u001B%'\u0099â,×ÅÜR"), 0, false)
+            _matchesList.Columns.Add(new ListViewColumn(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("D`~s_KHa_1$.58 \u0002\u0013\u0015ïà\u00A0Ôú×ÏÃ", "óÍ\u001B%'\u0099â,×ÅÜR"), 0, false)
                 , new TextCellView(_detailField))
             );
             _matchesLabel.Visible = false;
             _matchesList.Visible = false;
 
             var hintLabel = new _x_xx___xxx___xx__xx_x(
-                WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("\u00AD\u009B\u0097eIarOA[^X#\"\n<=\u000F\u0005\u0016V(çÿúòÌÎ", ""), 0, false)
+                WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("\u00AD\u009B\u0097eIarOA[^X#\"\n<=\u000F\u0005\u0016V(çÿúòÌÎ", ""), 0, false)
                 )
             {
                 Wrap = WrapMode.Word
             };
             table.Add(hintLabel, 1, 4, 1, 3);
 
-            _x_xx_xx__x_x_____xx_(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("¸ocpZLMbRN)-0?%\u0001\u000E\u001A\u0012ã¥ÀüÐËÏÖÙ", "º÷\u00148y2\u000B\u0019ôÑDï"), 0, false), () =>
+            _x_xx_xx__x_x_____xx_(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("¸ocpZLMbRN)-0?%\u0001\u000E\u001A\u0012ã¥ÀüÐËÏÖÙ", "º÷\u00148y2\u000B\u0019ôÑDï"), 0, false), () =>
                 {
                     Import();
                 }

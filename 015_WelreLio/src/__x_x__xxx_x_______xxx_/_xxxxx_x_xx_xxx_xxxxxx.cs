@@ -88,7 +88,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_
             {
                 if (_xxx_x___xxxxxx___x_xx__ == _x_xx_xxxxxx__xxx__x__x_)
                     return Decode("B\u0015", "");
-                return WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("k_\\($5w!\u0005\u0001\0\u0008\u00ADÜôêìÏÂÚ", "\u0092ÒÙïX§§U»"), 0, false) + Decode("~", "");
+                return WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("k_\\($5w!\u0005\u0001\0\u0008\u00ADÜôêìÏÂÚ", "\u0092ÒÙïX§§U»"), 0, false) + Decode("~", "");
             }
         }
 

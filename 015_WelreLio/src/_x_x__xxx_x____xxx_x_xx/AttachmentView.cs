@@ -347,7 +347,7 @@ public class AttachmentView : VBox
     {
         base.OnBoundsChanged();
         if (_____x_____xxx_xx_x_._x_x_xx_xx_xx_xxxx_xxxx(this))
-            _captionLabel.WidthRequest = System.Math.Max(0, base.ScreenBounds.Width - (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx ? 190 : 150));
+            _captionLabel.WidthRequest = System.Math.Max(0, base.ScreenBounds.Width - (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsWindows ? 190 : 150));
     }
 
     private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(DecodeString("", "\u0015\u000E4þ\u009Dß??\u0096Êþ©CðþÆ$"));

@@ -17,7 +17,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         public void AddButtons(String title, params String[] labels)
         {
             _x_______xx__x_x__x_xxxx = new _xx_x____x___xxx____x__x(title);
-            if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx || WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x && Environment.OSVersion.Version.Major >= 14)
+            if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsWindows || WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac && Environment.OSVersion.Version.Major >= 14)
             {
                 _x_______xx__x_x__x_xxxx.IsDefault = true;
             }

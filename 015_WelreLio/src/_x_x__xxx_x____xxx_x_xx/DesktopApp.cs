@@ -35,7 +35,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         private const int StabilityDelayMs = 60000;
 
         private static readonly ILogger Log = WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(Decode("", "^<ÚEEYÐÔ8\u0013¥"));
-        private static readonly int MaxBrainsFolderLength = PlatformInfo._xxxxxx_x_xxx_x__x__x_xx ? 50 : 100;
+        private static readonly int MaxBrainsFolderLength = PlatformInfo.IsWindows ? 50 : 100;
         private static Version ClientVersion = new Version(10, 0, 56, 0);
         public static readonly string ApplicationTag = Decode("\u0083\u008Aî÷", "Z\u0088Ç\u0008ëù-");
         private static readonly DateTime trialEnd = DateTime.MaxValue;
@@ -221,7 +221,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 ExtractArchive(UserFolders._xxxx____x_xxxx__x_____(), Path.Combine(appFolder, Decode("ÉÕÇÌÝô§¤¼ªÎ\u009D\u0087\u0085", "")));
                 ExtractArchive(UserFolders._____x____x__x__xx__x_x(), Path.Combine(appFolder, Decode("", "C®xIã%ÅWÐð\u001E")));
                 ExtractArchive(UserFolders._x_xx___xx___xxx__x_____(), Path.Combine(appFolder, Decode("", "ãTß©}ø;ð²ú\u0083µµ")));
-                if (PlatformInfo.___x_xxxx__xxx______x)
+                if (PlatformInfo.IsMac)
                     ExtractArchive(UserFolders.____x_x_____xx__xxx___x(), Path.Combine(appFolder, Decode("úÐÑ³¦°¬º\u0095Ã\u008E\u0092s", "")));
                 Log._x_x__xxx_xx_xx_xx__x_x(LogFormat.___xxx_x_____x____x_xxx_(Decode("h4/3-\t\t\tU\u001EöäõôúÂ\u008DÖÒ¬¨¢®þ\u0083\u0085\u009F\u009Fq)sxsU@VN$,o?3D", "") + stopwatch.ElapsedMilliseconds, Array.Empty<object>()));
                 Settings._x___x__xxx___xxx__x___ = appVersion.ToString();
@@ -469,7 +469,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     {
                         Xwt.Application.ExecuteOnApplicationThread(() =>
                         {
-                            if (PlatformInfo.___x_xxxx__xxx______x)
+                            if (PlatformInfo.IsMac)
                                 __x_xxx__xx__xx__x__x__._x____xx___xx_x___xx(Decode("ùìëÖÞ\u008E\u0094í½¸²¼\u0097\u008D\u009A\u0094,j\u007Fz1ACDT-'.2p\t\n\u0011Tõ÷êôèÆ\u0095Ç\u0085", "") + previousVersion.ToString(), true);
                             else
                                 __x_xxx__xx__xx__x__x__._x____xx___xx_x___xx(Decode("CFM04tzs\u0017\u0002\u0014\u001A\rçäúµÁÆÝ\u0098Úª»½¶\u008E\u0089\u008BÛ\u008AlbwuV[\u0002CM *&<_\u0011S", "") + previousVersion.ToString(), true);
@@ -488,7 +488,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 }
 
                 __x_xxx__xx__xx__x__x__._xxx_xx_x_x__x_x_x____xx = DesktopUtilities._x_x_x_x__x___xx_x_xxxxx();
-                var appiconBase = PlatformInfo._xxxxxx_x_xxx_x__x__x_xx ? Decode("ØÿóÀÄÅÊ", "¿À\u009Crª\u009F\u00145\u000B4ÁÁù]") : Decode("®«²\u0097\u008C", "\u0010S\u0011OLA¶_íÆ");
+                var appiconBase = PlatformInfo.IsWindows ? Decode("ØÿóÀÄÅÊ", "¿À\u009Crª\u009F\u00145\u000B4ÁÁù]") : Decode("®«²\u0097\u008C", "\u0010S\u0011OLA¶_íÆ");
 
                 Log._x_x__xxx_xx_xx_xx__x_x(LogFormat.___xxx_x_____x____x_xxx_(
                     appiconBase + Decode("\u001Fkm", "¹?LÀú¡÷bá") + __x_xxx__xx__xx__x__x__._xxx_xx_x_x__x_x_x____xx, Array.Empty<object>()));
@@ -503,7 +503,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                     Log.__xx_xxxxxxxx___xxxxx_xx(LogFormat.___xxx_x_____x____x_xxx_(Decode("çþÑ) ;25\u000C\u0007\u001E\u0011hcz}tOFYP«¢¥¼·\u008E\u0081\u0098\u0093êíäÿöÉÀÛÒ\nR@FIsz~jk\u0003\tt\u00142,\"6*ÌÂÔºòñüâø\u0089ë\u0096\u009C´¢\u00AD¡¹@\u0001", "2gêi¯ $bÅ?") + __x_xxx__xx__xx__x__x__._xxx_xx_x_x__x_x_x____xx + Decode("", "½ÛzP=C"), Array.Empty<object>()));
                 }
 
-                if (PlatformInfo._xxxxxx_x_xxx_x__x__x_xx && DesktopUtilities._xx___xx_xx_xxx_xx_xxxx())
+                if (PlatformInfo.IsWindows && DesktopUtilities._xx___xx_xx_xxx_xx_xxxx())
                     Log._x_x__xxx_xx_xx_xx__x_x(LogFormat.___xxx_x_____x____x_xxx_(Decode("àÎÆÜ£³«±ü\u0090\u009E\u0090\u008Atr~5}P\nP\\R/#=(\u0016\u001B\u0011\u0003\u0011÷¢³ÓÆÆÀÄÔª¬ü", "nP<©Õaä\u0004"), Array.Empty<object>()));
 
                 var brainsFolder = GetBrainsFolder();
@@ -511,7 +511,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 if (Host.__xx___xxx___xxxxxxxx__x<WelreLio._xxxxx_____xx_xx__x_xxxx.INativeClientUtilities>()._x_x_xxxxxx____x_xx__x(brainsFolder))
                     Log.__xx_xxxxxxxx___xxxxx_xx(LogFormat.___xxx_x_____x____x_xxx_(Decode("?6i`{x", "Â³Qm£\u000C8,") + brainsFolder + Decode("ñ±¬Æ\u0089\u0091\u008Ffie}{\u0006LG\u001B#i\"23\n\u0018\u0016Zñéûþ½\u008E\u0081\u0098³êíäõ\u0088\u008B\u0083\u0082Øit.[Sw\nc}|\t\0\u0019\u001E,-53^¯¦¹\u0090", "\u0093µà§ÆÓ\u0005}#2o·g"), Array.Empty<object>()));
 
-                if (PlatformInfo._xxxxxx_x_xxx_x__x__x_xx)
+                if (PlatformInfo.IsWindows)
                 {
                     __xxx___x__xx__xx__x_._x___xx_x_x__x__xx______();
                     DesktopUtilities.__xx__x_x___x__xx_x_xx_x(Settings.__xx_x_x_x___x____xxx_);
@@ -671,7 +671,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 else
                     await Task.Delay(delay);
 
-                if (PlatformInfo.___x_xxxx__xxx______x)
+                if (PlatformInfo.IsMac)
                 {
                     var syncHoldEnabled = Settings._xxxxx_xx_xx__x__xx___x_;
                     Log.___xxx__xxxx__xxx____xxx(LogFormat.___xxx_x_____x____x_xxx_(Decode("{JBI-%5*N#\u00013\u0015ïïÂýþÔÎÜÞ±éí÷", "\u0006XÛí") + syncHoldEnabled, Array.Empty<object>()));
@@ -741,7 +741,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 catch (Exception ex)
                 {
                     Log._xxxxx_xx__x_xx_xx__xxx_(LogFormat.___xxx_x_____x____x_xxx_(Decode("", "¤«ã·aëùì±зÊò²¾O؉±ô¶¥ÿͿϧ³MĉèÂIÙÅÅÀÑÌÕÍÓ") + GetBrainsFolder() + Decode("T¡Í÷õøÔßÛÖ®ýî", "") + ex, Array.Empty<object>()));
-                    var messageKey = PlatformInfo.___x_xxxx__xxx______x
+                    var messageKey = PlatformInfo.IsMac
                         ? Decode("ÉáèÎÚ\u0081ðÜ\u00AD§·½´\u0088¯\u0096\u009Faxa[RFG[O\u0005%=<:\u0014 \u0015\u0018", "\u0005×cLáù/Üñ")
                         : Decode("", "");
                     Dialogs._xx_x____xxxx_x_x____xx(
@@ -966,7 +966,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             }
 
             var startWindow = new _x___xxx___x_xx_xxxx__x_(account);
-            if (PlatformInfo.___x_xxxx__xxx______x)
+            if (PlatformInfo.IsMac)
             {
                 var mainMenu = _xx__xx_x__x___xx__xxx.__x__x__xx__xxx_xxxx_x__(null);
                 ((Xwt.Window)startWindow).MainMenu = mainMenu;

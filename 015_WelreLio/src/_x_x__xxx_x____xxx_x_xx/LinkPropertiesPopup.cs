@@ -52,9 +52,9 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 		}
 		private static readonly WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_.ILogger Logger =
 			WelreLio._xxx__xxx__xx__x__x_xxxx.__xxxxx_xxx______x_x__x_._x____xxxx_xxxx__x___.GetLogger(Decode("", ""));
-		private double _spacing = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x ? 6 : 3;
-		private static readonly double ButtonMarginLeft = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x ? 0 : 10;
-		private static readonly double ButtonWidth = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x ? 150 : 135;
+		private double _spacing = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac ? 6 : 3;
+		private static readonly double ButtonMarginLeft = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac ? 0 : 10;
+		private static readonly double ButtonWidth = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac ? 150 : 135;
 		private string _noTypeText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("Hz{MGH\u0018i,$'>\u0008\u0013>\u0007\u0013óïãìöÃÞ\u009Aï»¹µ", "\u0088\u0095òúí"), 0, false);
 		string _lastName = "";
 		string _defaultThicknessText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", "Òj ÎâR9"), 0, false);
@@ -151,7 +151,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				MarginLeft = pageMargin,
 				Spacing = _spacing
 			};
-			if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx)
+			if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsWindows)
 			{
 				contextBox.MarginTop = 5;
 			}
@@ -172,7 +172,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				MarginLeft = pageMargin,
 				Spacing = 0
 			};
-			if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx)
+			if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsWindows)
 			{
 				contextBox2.MarginTop = 10;
 			}
@@ -180,7 +180,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			_themedWidgets.Add(contextBox2);
 			_libraryButton = CreateImageButton(Decode("¨lnPkAN@\u001Bx&9:,0\u0016C=\u0016ãîõä°çÙÇÎ®¦¼ø\u009C\u0087\u009F\u009B\u0096o&\u007Fxz", ""), Decode("\u0080¢³µ\u008F\u0080À¡\u0094k~uqTw\\ZL&8%1:\u0015C5\u0018öàÿùí", "@\u001893I~\"o$"));
 			_libraryButton._x_xxx_____xxxxxxx__x_ = true;
-			if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+			if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
 			{
 				_libraryButton.MarginTop = 4;
 				_libraryButton.MarginBottom = 7;
@@ -259,7 +259,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				{
 					menu = _xx__xx_x__x___xx__xxx.__xxxx__xx_xx_____xxx__(_libraryButton);
 				}
-				if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx)
+				if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsWindows)
 				{
 					_libraryButton.________x___xx___x_x___ = true;
 					_menuOpen = true;
@@ -421,7 +421,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			if (((Xwt.Widget)_nameEntry).Sensitive)
 			{
 				((Xwt.Widget)_nameEntry).SetFocus();
-				if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+				if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
 				{
 					__x_xxx__xx__xx__x__x__._x___xxxx_x_x____x_x(0, () =>
 					{

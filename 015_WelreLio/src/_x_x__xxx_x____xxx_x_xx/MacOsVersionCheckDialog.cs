@@ -27,7 +27,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             var outerBox = new VBox {BackgroundColor = __xxx___x__xx__xx__x_.____xx_____x__xx_x_x__x};
             Content = outerBox;
 
-            var contentBox = new VBox {BackgroundColor = ___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x
+            var contentBox = new VBox {BackgroundColor = ___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac
                 ? __xxx___x__xx__xx__x_.__xxxx__xx___x_xx_xxx_x_
                 : __xxx___x__xx__xx__x_._xxx____xx__xx_xx__x_x_, Margin = 1, Spacing = 0};
             outerBox.PackStart(contentBox);

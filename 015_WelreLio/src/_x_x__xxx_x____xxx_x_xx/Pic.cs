@@ -85,7 +85,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             AddChild(metadataIcon, iconDimensions);
             metadataIconBounds = iconDimensions;
 
-            if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+            if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
                 frame.Border.ButtonPressed += OnButtonPressed;
 
             ButtonPressed += OnButtonPressed;

@@ -47,7 +47,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
             _emailEntry.SetFocus();
 
-            if (_xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+            if (_xxx_x__xxx________xxx_x.IsMac)
             {
                 submitButton.KeyReleased += OnSubmitButtonKeyReleased;
             }

@@ -184,7 +184,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 || savedText1 != _xxx_x__x__x__xxxx__xx__._x___x_x__x_xxxx_xx_._x___xxx_xxxxxx_xx_x___x
                 || savedText2 != _xxx_x__x__x__xxxx__xx__._x___x_x__x_xxxx_xx_._x______xxx_x_x___xx
                 || savedFlag4 != _xxx_x__x__x__xxxx__xx__._x___x_x__x_xxxx_xx_._____x__xxxx__xx_xx_x_xx
-                || (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x && savedTrayFlag != _xxx_x__x__x__xxxx__xx__._x___x_x__x_xxxx_xx_.__xx_x_x_x___x____xxx_)
+                || (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac && savedTrayFlag != _xxx_x__x__x__xxxx__xx__._x___x_x__x_xxxx_xx_.__xx_x_x_x___x____xxx_)
                 || savedText3 != _xxx_x__x__x__xxxx__xx__._x___x_x__x_xxxx_xx_.________x_x___xx___xxxx)
             {
                 if (_xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xxxx_x_x_x___xxxxxxx__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__x____x_x_____x_x_x__x("", "=õOÊÖ÷Ò"), 0, false), WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(__x____x_x_____x_x_x__x("", "vSQ\u0088O\u00A0\u0002"), 1, false),

@@ -39,7 +39,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                 Close();
             });
             addButton = new _xx_x____x___xxx____x__x(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(DecodeString("2\u0014åçýþ\u008EðË×ï¦«£»·¢\u0084\u0095\u0097lm?]{OY", "[ß>üÆ-\u00071®\u0003¼w\u0018`")));
-            if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx)
+            if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsWindows)
             {
                 AdjustButtonWidth(addButton);
             }

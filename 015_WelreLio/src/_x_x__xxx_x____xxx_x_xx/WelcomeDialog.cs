@@ -128,7 +128,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
         public static void OpenWelcomePage()
         {
-            string platform = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx ? DecodeString("", "Ìoù¥«\u0099%") : DecodeString("\u001A\u001FæÃÀ", "");
+            string platform = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsWindows ? DecodeString("", "Ìoù¥«\u0099%") : DecodeString("\u001A\u001FæÃÀ", "");
             string url = WelcomePageUrl + DecodeString("\u0094ÁÖµµ\u00AD°á", "yÊzì{+\u0016\u0003R8æ\u0010Ü^\u0002wõk\u0096ÊJ") + Assembly.GetEntryAssembly().GetName().Version + DecodeString("\u0007G\\\u000B", "\u001E\"a\u007F¼\"") + platform;
 
             if (_xxx_x__x__x__xxxx__xx__.__x___x_xx____xx_x__x_xx != WelreLio._xxxxx_____xx_xx__x_xxxx.__x_xxxxx_x_xx__xx_.__xx___x_x__xxxx___x_x._xx__xxxx__x_xx_x_x_x_

@@ -52,7 +52,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
         public bool _xx__xxx____x__xxx__x_ { get; private set; }
 
-        private int extraoffset = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x ? 6 : 0;
+        private int extraoffset = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac ? 6 : 0;
 
         public ________xx_x_xxxxx_____x(_xxx_____x____x_xxx___ host, bool entryOption, bool alternateLabel, bool wide) : base(host)
         {

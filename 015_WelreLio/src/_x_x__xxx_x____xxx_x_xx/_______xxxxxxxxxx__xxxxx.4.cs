@@ -145,7 +145,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
                 nameLabel.MarginLeft = 16 * depth;
 
-                if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+                if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
                     nameLabel.ButtonPressed += OnButtonPressed;
 
                 PackStart(nameLabel);

@@ -13,15 +13,15 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				{
 					MarginLeft = 5,
 					MarginRight = 5,
-					MarginTop = ___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x ? 0 : 5,
-					MarginBottom = ___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x ? 0 : 5
+					MarginTop = ___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac ? 0 : 5,
+					MarginBottom = ___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac ? 0 : 5
 				};
 			PackStart(headerBox, false);
 
 			var filterColumn =
 				new VBox()
 				{
-					Spacing = ___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x ? 0 : 5
+					Spacing = ___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac ? 0 : 5
 				};
 			headerBox.PackStart(filterColumn, true);
 
@@ -33,7 +33,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			_xxxxx_xxx___xxxx_______ =
 				new _xxxxxx__x__x__xxxxxxx__();
 
-			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
 				_xxxxx_xxx___xxxx_______.MarginLeft = 8;
 
 			_xxxxx_xxx___xxxx_______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("\u0014($4\u0010\u001D^%\u001BõãáîõÑßÓÎ", "\u0096¡Ï>ã\t\u008Dí\u009D+zs¶²"), 0, false));
@@ -90,7 +90,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				new ___x__xx___xx__x_xx__x__(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("\u0098´¨°\u0094\u0099Úºw~p{wKHZO1\u001D)';", "é+ÄðAF\u0085Ä§\u000C\u009E"), 0, false) + _xxx_x_xxx___x_x_x_x___x("~", "²ÅÀ\u000Bø")) { WidthRequest = 64 });
 			_x__xx__xx_xx___x______ =
 				new _xxxxxx__x__x__xxxxxxx__();
-			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
 				_x__xx__xx_xx___x______.MarginLeft = 4;
 
 			_x__xx__xx_xx___x______.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", "Òâ=LWà°\u0008\u0098ÏX"), 0, false));
@@ -144,7 +144,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				{
 					___xx_x____xxx___xx_____ = __x____x_____xxx_x_xx__.Text;
 				};
-			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
 			{
 				__x____x_____xxx_x_xx__.MarginLeft = 7;
 				__x____x_____xxx_x_xx__.MarginRight = 7;
@@ -181,7 +181,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 					____xxx__xx_xx__xxxx__xx = _x_x_x_x_______x__x_xx_.Text;
 				};
 
-			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
 			{
 				_x_x_x_x_______x__x_xx_.MarginLeft = 7;
 				_x_x_x_x_______x__x_xx_.MarginRight = 7;
@@ -229,7 +229,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 					_xxxx_xxx___xx__x_x___x = ___xx_x___xxxx_x__x_x___.Text;
 				};
 
-			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
 			{
 				___xx_x___xxxx_x__x_x___.MarginLeft = 7;
 				___xx_x___xxxx_x__x_x___.MarginRight = 7;
@@ -259,7 +259,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
 			_x_xxx_xxxxxx___x_xx__x_ =
 					new _xxxxxx__x__x__xxxxxxx__() { WidthRequest = 64 };
-			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
 			{
 				_x_xxx_xxxxxx___x_xx__x_.MarginLeft = 4;
 				_x_xxx_xxxxxx___x_xx__x_.MarginRight = 4;
@@ -283,7 +283,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				new HBox();
 			__xxx_x_xxxx____x_x_x___ =
 				new _xxxxxx__x__x__xxxxxxx__();
-			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
 				__xxx_x_xxxx____x_x_x___.MarginLeft = 4;
 
 			__xxx_x_xxxx____x_x_x___.Items.Add(___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(_xxx_x_xxx___x_x_x_x___x("", ""), 0, false));
@@ -311,7 +311,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 					MinWidth = 24,
 					MinHeight = 24
 				};
-			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
 			{
 				submitButton.MarginTop = 4;
 				submitButton.MarginBottom = 4;
@@ -328,7 +328,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 					MinHeight = 24,
 					_x_xxx_____xxxxxxx__x_ = true
 				};
-			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+			if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
 			{
 				_x_x_______x_x_xxx_xxx_x.MarginTop = 4;
 				_x_x_______x_x_xxx_xxx_x.MarginBottom = 4;
@@ -338,7 +338,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 					var menu =
 						_xx__xx_x__x___xx__xxx._x___x_x_xxx_x___xx___x_(_x_x_______x_x_xxx_xxx_x);
 
-					if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx) {
+					if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsWindows) {
 						_x_x_______x_x_xxx_xxx_x.________x___xx___x_x___ = true;
 						menu.Closed += delegate {
 							_x_x_______x_x_xxx_xxx_x.________x___xx___x_x___ = false;

@@ -120,7 +120,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             {
                 string cancelText = WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("\u0008$,+\t\u0003Z8ãçóòò", "Í.î_x[\u00166z\u001D"), 0, false);
                 string text;
-                if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+                if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
                 {
                     text = _xxx_x__x__x__xxxx__xx__._x_____xx__xxxxx__xx__._xxxx_x_x_x___xxxxxxx__(WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("", "F\u008B])Tål\u0085¿¼"), 0, false), WelreLio.___xx_xxx_________xx_x__._x_x_xx___xxx_x_x_x___._x__x_xx_xx_x___xx_(Decode("ÕÎÚÞÊË\u0082¤µ·\u008D\u008EÞ\u00A0\u009Ftc}uE`]GQ78:4\u0006<\03\u0005íøæðÎÀìÇÝª¤", ""), new string[]
 					{
@@ -276,7 +276,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         private void WriteImportLog(List<WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x___xxxxx________x_x__x> items, string sourcePath)
         {
             StringBuilder stringBuilder = new StringBuilder();
-            string value = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx ? Decode("\"\u0015íîþïì", "") : Decode("", "8Çì\u0081¶%Tï\u0092");
+            string value = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsWindows ? Decode("\"\u0015íîþïì", "") : Decode("", "8Çì\u0081¶%Tï\u0092");
             stringBuilder.Append(Decode("@sGkBVW+l", "\u0095\u0008H.3¾4/[\u008AÃDë") + System.Reflection.Assembly.GetEntryAssembly().GetName().Version?.ToString() + Decode("¾", "¸y\u001FM") + value + Decode("õñÃ", "") + __x_xxx__xx__xx__x__x__._xxx_xx_x_x__x_x_x____xx + Environment.NewLine);
             stringBuilder.Append(DateTime.UtcNow.ToString(Decode("", "2Ò\u008CÈàû")) + Environment.NewLine);
             stringBuilder.Append(Decode("éÁÈ®º¼ö¹\u0091\u0099\u009B\u0097f(f{mKYF\u0019&5!8|", "") + sourcePath + Environment.NewLine);
@@ -320,7 +320,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             for (int i = 0; i < extensions.Length; i++)
             {
                 string text = extensions[i];
-                string item = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x ? text : (Decode("ÎÅ", "ï\u009AÇ\u0092") + text);
+                string item = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac ? text : (Decode("ÎÅ", "ï\u009AÇ\u0092") + text);
                 list.Add(item);
             }
             selectedPath = "";
@@ -512,7 +512,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             fileBox.PackStart(fileLabel);
             fileEntry = new __x_x_x_xxxxx_____xxxxxx();
             fileEntry.PlaceholderText = DecodeText("", "ÁÖ\u0083À");
-            if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+            if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
             {
                 ((Xwt.Widget)fileEntry).MarginTop = 5;
                 ((Xwt.Widget)fileEntry).MarginBottom = 7;
@@ -536,7 +536,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 				importButton,
 				chooseButton
 			});
-            if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+            if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac)
             {
                 buttonBox.PackEnd(importButton);
                 buttonBox.PackEnd(chooseButton);

@@ -638,7 +638,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 		{
 			get
 			{
-				if (_xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx)
+				if (_xxx_x__xxx________xxx_x.IsWindows)
 				{
 					return false;
 				}

@@ -37,7 +37,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
         int pageOffset = 0;
         const int PopupHeight = 585;
-        static readonly int popupGap = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x ? 5 : 10;
+        static readonly int popupGap = WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac ? 5 : 10;
 
         static readonly string baseQuery = string.Concat(
             Decode("\u000E&\"23E\u0005\u0003\tôå¯òòÈÄÀ\u0099³®ºõ½\u008E\u008F\u0085Ô da{oFIE]K3?t:\u0006\0\0\u001E\ræåýý\u0081ÍÃßÉèë¡¼\u0084Ç\u008A\u009AÜabgjMHJ\u0015H&'!7-F\u0004\u001A\u0018ëíùóëËØ\u0093Ïµè£·¿\u008B\u0099\u0097Ùd|/rrHD@\\`*/22\u0002J\u0010\u0014\u0016÷øõµ\u0082", "é\u000F7\u0012ý"),
@@ -376,7 +376,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             bounds.Height -= 12;
 
             ___x__xx__x__x____xxxxx_.___xx_xx_x_x___xx_x_(context, bounds,
-                                                         WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x ? 5 : 0,
+                                                         WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac ? 5 : 0,
                                                          __xxx___x__xx__xx__x_._x__x__x_xx____x_xx_x__x,
                                                          arrowPosition);
         }

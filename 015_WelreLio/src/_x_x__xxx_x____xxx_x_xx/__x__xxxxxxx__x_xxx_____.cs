@@ -113,7 +113,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
     private bool _____x_____x_x_x___xx_(
     WelreLio.___xx_xxx_________xx_x__._xx_x___xx____x_x_x_x thought)
     {
-      if (!WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x || !_xxx_x__x__x__xxxx__xx__._x___x_x__x_xxxx_xx_.__xx_xxxxxxx__xx_x_xx_xx)
+      if (!WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac || !_xxx_x__x__x__xxxx__xx__._x___x_x__x_xxxx_xx_.__xx_xxxxxxx__xx_x_xx_xx)
         return false;
       return thought.___x_xxx_xx_xxx_xx____xx == WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x__xxxxx___x____x___xxx.Type || thought.___x_xxx_xx_xxx_xx____xx == WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x__xxxxx___x____x___xxx.Normal || thought.___x_xxx_xx_xxx_xx____xx == WelreLio.___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_._x__xxxxx___x____x___xxx.Tag;
     }

@@ -113,7 +113,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             _widgets.Add(row);
             this.Content = row;
 
-            if (S._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+            if (S._xxx_x__xxx________xxx_x.IsMac)
             {
                 row.Spacing = 6;
             }

@@ -133,7 +133,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         {
             get
             {
-                return WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x;
+                return WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac;
             }
         }
 
@@ -306,7 +306,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 			_______x_xxxx__x___xx__ = new _xx___xx__x_xxx_x__xx_(this, active);
 			_______x_xxxx__x___xx__.__xxx_xxx____xxx_x_x_x = true;
 
-			tabFolder = new WelreLio._xxxxx_____xx_xx__x_xxxx.__x_x_x__xx_x___x_x____x._xx_xx_____x_x__xxx__xx_(context, _xxx_x__x__x__xxxx__xx__._x_xx__x__x_xx__x_xx__xx.__xx___xxx___xxxxxxxx__x<Ixlerio.___x_x_x_xxxx_____xxxxxx>(), WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x);
+			tabFolder = new WelreLio._xxxxx_____xx_xx__x_xxxx.__x_x_x__xx_x___x_x____x._xx_xx_____x_x__xxx__xx_(context, _xxx_x__x__x__xxxx__xx__._x_xx__x__x_xx__x_xx__xx.__xx___xxx___xxxxxxxx__x<Ixlerio.___x_x_x_xxxx_____xxxxxx>(), WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac);
 			_xx__xxx_x_x_x_xx_x__.___x__xxx___xxx___xx__ = tabFolder;
 
 			base.Spacing = 0;
@@ -421,7 +421,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
         private string[] GetDraggedLinkUrls(byte[] payload)
         {
-            if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx)
+            if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsWindows)
             {
 				using( MemoryStream stream = new MemoryStream( payload ) )
 				{

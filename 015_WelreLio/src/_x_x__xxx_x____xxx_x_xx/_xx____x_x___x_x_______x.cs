@@ -359,7 +359,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             _endDatePicker.Sensitive = (_recurrence.__x_x_xxx_x_x_____xxxxx_ == ___xx_xxx_________xx_x__._xx_xxxx___xx_x____xxx_.____xxxxx_x_x_xxxx__x__x.OnDate);
 
 
-            Height = ___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx
+            Height = ___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsWindows
               ? height - HeightReduction
               : height;
 

@@ -273,7 +273,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
                         menuItem.SubMenu.Opening += (sender, e) =>
                         {
                             ____xxxxx___x_xx____x_x(menuId);
-                            if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx)
+                            if (___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsWindows)
                             {
                                 __x_xxx__xx__xx__x__x__._x___xxxx_x_x____x_x(250, () =>
                                 {

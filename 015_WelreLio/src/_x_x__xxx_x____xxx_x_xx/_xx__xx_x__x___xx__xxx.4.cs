@@ -230,7 +230,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             {
                 var entry = node._xx__xx_x___xxx_xxx__xxx;
                 var icon = new ___x_x____xx_x____xxxx_(entry, currentTypeId == entry.Id, depth * 16, 16, brain);
-                if (_xxx_x__xxx________xxx_x.___x_xxxx__xxx______x
+                if (_xxx_x__xxx________xxx_x.IsMac
                     && currentTypeId == entry.Id)
                 {
                     var checkItem = _x_x__xx__x_xxx__x_x_x_x._xx_xxx__xxxxx___x___x("", true);

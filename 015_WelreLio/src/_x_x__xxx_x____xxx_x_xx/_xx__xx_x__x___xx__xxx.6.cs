@@ -70,7 +70,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
                     if (_xxxxxx__x____x_x___x__.ConsoleKey == ConsoleKey.Spacebar)
                     {
-                        if (!___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x || (__xx_x__x___x___xxx_xx_x & ~(KeyboardKeyModifiers.Shift | KeyboardKeyModifiers.Control)) == 0)
+                        if (!___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac || (__xx_x__x___x___xxx_xx_x & ~(KeyboardKeyModifiers.Shift | KeyboardKeyModifiers.Control)) == 0)
                         {
                             handled = true;
                         }

@@ -100,7 +100,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
 
         public static void _xx__xx__xx__x_xx_xxxx_(Action action)
         {
-            if (!WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.___x_xxxx__xxx______x
+            if (!WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsMac
                     || _x_x_x_xx__x___x___x___ == 0)
             {
                 action();

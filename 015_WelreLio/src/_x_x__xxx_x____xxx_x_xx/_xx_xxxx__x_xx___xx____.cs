@@ -25,7 +25,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
         public _xx_xxxx__x_xx___xx____(_x___xxx___x_xx_xxxx__x_ host)
         {
             _host = host;
-            HeightRequest = _xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx ? 310 : 270;
+            HeightRequest = _xxx_x__xxx________xxx_x.IsWindows ? 310 : 270;
             WidthRequest = 260;
 
             _firstNameEntry = new __x_x_x_xxxxx_____xxxxxx();
@@ -125,7 +125,7 @@ namespace WelreLio._x_x__xxx_x____xxx_x_xx
             _confirmPasswordEntry.KeyReleased += OnConfirmPasswordKeyReleased;
 
            
-            if (_xxx_x__xxx________xxx_x.___x_xxxx__xxx______x)
+            if (_xxx_x__xxx________xxx_x.IsMac)
             {
                 registerButton.KeyReleased += OnRegisterButtonKeyReleased;
             }

@@ -109,7 +109,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             if (entry._xx__x_x_xxx__x_x_xx_x_ == WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.___xx___xx_xxxx__x____x.icon) {
                 image = GetIconImage(entry._x____x_xxxxxxxxxxx__x_, size);
             } else {
-                if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x && (entry._xx__x_x_xxx__x_x_xx_x_ == WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.___xx___xx_xxxx__x____x.html || entry._xx__x_x_xxx__x_x_xx_x_ == WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.___xx___xx_xxxx__x____x.unknown)) {
+                if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows && (entry._xx__x_x_xxx__x_x_xx_x_ == WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.___xx___xx_xxxx__x____x.html || entry._xx__x_x_xxx__x_x_xx_x_ == WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.___xx___xx_xxxx__x____x.unknown)) {
                     image = LoadImage(WelreLio.____x___xxxxx_x_xx_xxxx.__xxx_xxx_x_x_xx_x____x.__xx__xxxx_x_xxx_xxxxxxx, size);
                 } else {
                     if (entry._xx__x_x_xxx__x_x_xx_x_ == WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.___xx___xx_xxxx__x____x.colorBall) {
@@ -278,7 +278,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             } catch (Exception) {
                 logger.____x____x__xx___xx_x_x_(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Decode("", "*{qLÌ£\u008C")));
             }
-            var platform = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x ? Decode("ÿÆØÙ«¼¡", "þqÂu") : Decode("¯¨³\u0098\u008D", "");
+            var platform = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows ? Decode("ÿÆØÙ«¼¡", "þqÂu") : Decode("¯¨³\u0098\u008D", "");
             var report = new StringBuilder();
             report.Append(Decode("!\u0014æÈãùöÈ\u008D", "®,\u0010\u008A¢L\u001D.K¡u9òÊ@") + Assembly.GetEntryAssembly().GetName().Version + Decode("{", "") + platform + Decode("vpD", "") + ReportUser + Environment.NewLine);
             report.Append(DateTime.UtcNow.ToString(Decode("6/$\u001DF?4\u00ADãêµÔë\u0090ÜÕ\u0085µ¾", "\u00ADùÓÓÂÚC")) + Environment.NewLine);
@@ -297,7 +297,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             File.WriteAllText(reportPath, report.ToString());
             logger.____x____x__xx___xx_x_x_(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Decode("", "") + report.ToString() + Decode("", "")));
             try {
-                __x____x__x_xx_xxxx_xxx._xxxxx_xx_xx_x_x__x__x__._xxxxx__x_xxxxx_x___xx__(exception, WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x ? WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x__x_x_x_xxxxxx____xx_.desktopWeb : WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x__x_x_x_xxxxxx____xx_.web, ReportUser.Trim(), __x____x__x_xx_xxxx_xxx._x___x_xxxx___xx__x__x_, context, isFatal, new Func<Tuple<bool, Guid>, Tuple<bool, string, bool>>(ShowCrashReportDialog), QuitIfAllowed);
+                __x____x__x_xx_xxxx_xxx._xxxxx_xx_xx_x_x__x__x__._xxxxx__x_xxxxx_x___xx__(exception, WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows ? WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x__x_x_x_xxxxxx____xx_.desktopWeb : WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx.__x__x_x_x_xxxxxx____xx_.web, ReportUser.Trim(), __x____x__x_xx_xxxx_xxx._x___x_xxxx___xx__x__x_, context, isFatal, new Func<Tuple<bool, Guid>, Tuple<bool, string, bool>>(ShowCrashReportDialog), QuitIfAllowed);
                 return;
             } catch (Exception sendError) {
                 logger.____x____x__xx___xx_x_x_(WelreLio.__xxxx_x__xx_x_xx_x_x___.__xxx_xxxxx__x__x___xx__.___xx__xx_x_x_xx__xxx_x_.___xx_xx__xxxxx_x____x__(Decode("\u001F\u0019\u000B\n\u0006\tíäü¹ÔÏÜÚË\u00ADê¦°¶\u008A\u0088Ô\u009Aw~tuoRDZ\\b=?w9\u0004\u0018\u001B\u001Fó§üóóÀ\u008B×Ë²¨¼õ®\u0086\u009A\u009E\u008At=.", "Û+\u0019:\\÷a\u009CuX£U+") + sendError));

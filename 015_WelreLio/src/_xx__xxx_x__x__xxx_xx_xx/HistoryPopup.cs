@@ -55,13 +55,13 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         private Widget CreateFooter()
         {
             var hBox = new HBox() { Spacing = 5, MinHeight = 24 };
-            hBox.BackgroundColor = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? _x__x_xx__xxx_x_xx___.____x_____xxxx_x : _x__x_xx__xxx_x_xx___._xx__x__xxxxxxxx__x___x_;
+            hBox.BackgroundColor = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? _x__x_xx__xxx_x_xx___.____x_____xxxx_x : _x__x_xx__xxx_x_xx___._xx__x__xxxxxxxx__x___x_;
             var optionsButton = new _x___xxx____xxxx__x_x__x(Decode("ÀóÇëÂÖ×«â\u0097¿\u0092\u0083\u009B\u0099\u008D+E~{FM\\\u0018~+&?8\u000E\u0003,\0\u0008÷åÿ¶þÅÙÝÔ¬ºþ§°\u0082", "é´\u0080u\u0006"), null) { MinWidth = 24, MinHeight = 24, _x_xx___x_x_____xx_x_x__ = true };
             optionsButton._xx__xxxx_xxx_x_xxxx__x +=
                 (sender, e) =>
                 {
                     var menu = CreateMenu(optionsButton);
-                    if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x)
+                    if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows)
                     {
                         optionsButton.___x______xxxx_xx_xxx_ = true;
                         menu.Closed +=

@@ -176,7 +176,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             _fileEntry = new _xxx__x___xxxx__x_xxx_x();
             _fileEntry.PlaceholderText = UnscrambleLabel("", "Á\u0014?\u00ADcáç");
 
-            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) {
+            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) {
                 _fileEntry.MarginTop = 5;
                 _fileEntry.MarginBottom = 7;
             }
@@ -201,7 +201,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             _importButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(UnscrambleLabel("C|hpTYpR#%?0p,\u0001\u0003\u0015óüÍãéÐÄÜ", "\u0090\týrHsõ,{L¶Ù6U"), 0, false));
             _chooseButton = new __xxx_____x___x_xx_xx_x(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(UnscrambleLabel("", ""), 0, false));
             __x_x_xxxxxxxxx__xxx_x_x.__x_x___xx_______x_xxx_x(new Widget[] { _closeButton, _importButton, _chooseButton });
-            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_)
+            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs)
             {
                 buttonBox.PackEnd(_importButton);
                 buttonBox.PackEnd(_chooseButton);
@@ -349,7 +349,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 string cancelText = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "]¬°\"DR¹\u0097"), 0, false);
 
                 string answer;
-                if( WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ )
+                if( WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs )
                 {
                     answer = __x____x__x_xx_xxxx_xxx.__xxxx_x_xxx_xxxx____x_.__xxxx_x___x__x___xx_xxx(
                         WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("qR6\"&/&\0\u0011\u001B\u0011â¢ÇóÕÄÊ", ""), 0, false),
@@ -497,7 +497,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         void WriteImportLog(List<WelreLio.____x___xxxxx_x_xx_xxxx._xxx____x_xx_xx___x__xxx._x_xxx___x_xxxxxx__xxxxx> importedItems, string sourcePath)
         {
             var log = new StringBuilder();
-            string platform = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x ? Unscramble("", "\u0097\u000EbÏ^x¿[") : Unscramble("\u009B\u009CfC@", "Ç\u0098¤ñü>«ÅÔ$³");
+            string platform = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows ? Unscramble("", "\u0097\u000EbÏ^x¿[") : Unscramble("\u009B\u009CfC@", "Ç\u0098¤ñü>«ÅÔ$³");
             log.Append(Unscramble("òÅÑù°¨¹¹þ", "") + Assembly.GetEntryAssembly().GetName().Version?.ToString() + Unscramble("M", "Ø°\u0007Ü¯¦¯ª") + platform + Unscramble("\u0017\u0013e", "Ó«^Y\u009C¢àÇ") + _x_x_x___x__x_xx__xx__x._x____x__x__xx__xxxxx_x_ + Environment.NewLine);
             log.Append(DateTime.UtcNow.ToString(Unscramble("", "á]fÑ8,f³\u000FL?\u009C")) + Environment.NewLine);
             log.Append(Unscramble("\u00019 6\u0012\u0014N\u0011\tñãÿÿ¿ÏÀÄÔ°½ð±¬\u008A\u0081Ó", "") + sourcePath + Environment.NewLine);
@@ -529,7 +529,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             _selectedImporter = _importers [_importerList.SelectedRow];
             List<string> patterns = new List<string> ();
             foreach (var extension in _selectedImporter._xx__xxxx_xx_xxx_x__) {
-                string pattern = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? extension :
+                string pattern = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? extension :
                                                                     Unscramble("àÿ", "\u0007õ!¬ NìV\u0006çÊ") + extension;
                 patterns.Add (pattern);
             }

@@ -145,7 +145,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             {
                 return true;
             }
-            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ && args.Button == PointerButton.Left && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
+            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs && args.Button == PointerButton.Left && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
             {
                 return true;
             }

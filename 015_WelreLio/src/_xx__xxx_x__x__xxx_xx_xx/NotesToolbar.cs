@@ -99,7 +99,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
 		private ___xxxx____xx____xxx_x _linkPopup;
 
-		private readonly int _layoutDelay = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x ? 50 : 500;
+		private readonly int _layoutDelay = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows ? 50 : 500;
 
 		private Dictionary<string, string> _styleByCommandKey = new Dictionary<string, string>();
 
@@ -303,7 +303,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		private void CreateWidgets()
 		{
 			_widgetsCreated = true;
-			int topMargin = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 5 : 0;
+			int topMargin = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 5 : 0;
 			IReadOnlyCollection<_x___xx__x___x_x_xxxxx__>[] groups = new IReadOnlyCollection<_x___xx__x___x_x_xxxxx__>[6]
 			{
 				_xx_xxxx_x_xxxxxxx___x.__x_xxxxxx_x_xx___xx___,
@@ -384,8 +384,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 					{
 						_layouts[i].Add(new ToolbarSeparator
 						{
-							MarginTop = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 4 : 0),
-							MarginBottom = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) ? 2 : 2)
+							MarginTop = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 4 : 0),
+							MarginBottom = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) ? 2 : 2)
 						});
 						double num3 = 3.0;
 						width += num3;
@@ -403,8 +403,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 							styleButton = new ___x__xxx_xxxxx_x_xx____(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("dAXQ\"$5v", "È|kv±\u0090Æ\u009F§Lù") + item._x__x_x__xx__xx_xx_x_xx, 0, false), watermark, 24, true)
 							{
 								WidthRequest = 150.0,
-								MarginTop = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) ? 2 : 6),
-								MarginBottom = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) ? 4 : 2)
+								MarginTop = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) ? 2 : 6),
+								MarginBottom = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) ? 4 : 2)
 							};
 							widgetsByText[text] = styleButton;
 							_widgetsByKey[item._xxx___x___x_xx______xx_._xxx_x_x_xxxxxx____x_x] = styleButton;
@@ -431,8 +431,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 							FontFamilyButton = new ___x__xxx_xxxxx_x_xx____(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "") + item._x__x_x__xx__xx_xx_x_xx, 0, false), watermark2, 24, true)
 							{
 								WidthRequest = 70.0,
-								MarginTop = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) ? 2 : 5),
-								MarginBottom = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) ? 4 : 1)
+								MarginTop = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) ? 2 : 5),
+								MarginBottom = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) ? 4 : 1)
 							};
 							widgetsByText[text] = FontFamilyButton;
 							_widgetsByKey[item._xxx___x___x_xx______xx_._xxx_x_x_xxxxxx____x_x] = FontFamilyButton;
@@ -461,8 +461,8 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 							FontSizeButton = new ___x__xxx_xxxxx_x_xx____(WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "ÅÛ2\u0007\u008F*[") + item._x__x_x__xx__xx_xx_x_xx, 0, false), watermark3, 24, true)
 							{
 								WidthRequest = 65.0,
-								MarginTop = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) ? 2 : 5),
-								MarginBottom = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) ? 4 : 1)
+								MarginTop = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) ? 2 : 5),
+								MarginBottom = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) ? 4 : 1)
 							};
 							widgetsByText[text] = FontSizeButton;
 							_widgetsByKey[item._xxx___x___x_xx______xx_._xxx_x_x_xxxxxx____x_x] = FontSizeButton;
@@ -508,24 +508,24 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			};
 			_findField = new WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_x___xx__x___xxxx_x_.___x_xx__xxxxxxxxx__xx_(Ixlerio.__x_xxxxx___xxxxxxxx_x__._xxxxx____x__x____x_xxxx.PlainText, true, false, true)
 			{
-				MarginTop = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) ? 2 : 5),
-				MarginBottom = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 2 : 0),
+				MarginTop = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) ? 2 : 5),
+				MarginBottom = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 2 : 0),
 				MarginLeft = 5.0,
 				MarginRight = 2.0,
 				_xx__xxxx_xx_x__x__x_x_x = WelreLio.____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("", "\u0086¶ß¸øÙ>"), 0, false)
 			};
 			_findNextButton = new _x___xxx____xxxx__x_x__x(Unscramble("", ""), Unscramble("", ""))
 			{
-				MarginTop = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 2 : 0)
+				MarginTop = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 2 : 0)
 			};
 			_findPreviousButton = new _x___xxx____xxxx__x_x__x(Unscramble("¦\u0091dJ}wtJ\u0005v\\3,::,M#\u001C\u0019\u0018ãþºÕÍÝÕÄ\u0090\u008B£§¿\u0092Æ¿\u0084\u0098s\"ctF", "èZ$\u008B"), Unscramble("<\u0016ôâýÐøÊÞÞÊ\u0091\u0096¿±\u00AD", "s\u0014Ç#"))
 			{
-				MarginTop = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 2 : 0)
+				MarginTop = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 2 : 0)
 			};
 			_closeFindButton = new _x___xxx____xxxx__x_x__x(Unscramble("®jlRe\u007FLB\u001D~$;$\"2\u0014E;\u0014áàëæ²íÅÅÝÌè\u0083»¯\u0087\u009AÞ³\u0091hh:kLN", ""), Unscramble("", ";\n¡x«Þ©ê¼v"))
 			{
 				MarginRight = 2.0,
-				MarginTop = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 2 : 0)
+				MarginTop = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 2 : 0)
 			};
 			_findRow.PackStart(_findField, expand: true);
 			_findRow.PackStart(_findPreviousButton);
@@ -538,7 +538,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			};
 			_replaceField = new WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_x___xx__x___xxxx_x_.___x_xx__xxxxxxxxx__xx_(Ixlerio.__x_xxxxx___xxxxxxxx_x__._xxxxx____x__x____x_xxxx.PlainText, true, false, true)
 			{
-				MarginTop = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) ? 2 : 5),
+				MarginTop = ((!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) ? 2 : 5),
 				MarginLeft = 5.0,
 				MarginRight = 2.0
 			};
@@ -623,7 +623,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			_tableRow.PackStart(_tableStyleButton);
 			ToolbarSeparator separator1 = new ToolbarSeparator
 			{
-				MarginTop = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 4 : 2),
+				MarginTop = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 4 : 2),
 				MarginBottom = 2.0
 			};
 			_tableRow.PackStart(separator1);
@@ -653,7 +653,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			_tableRow.PackStart(_tableDeleteColumnButton);
 			ToolbarSeparator separator2 = new ToolbarSeparator
 			{
-				MarginTop = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 4 : 2),
+				MarginTop = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 4 : 2),
 				MarginBottom = 2.0
 			};
 			_tableRow.PackStart(separator2);
@@ -674,7 +674,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		private Button CreateButton(string label)
 		{
 			Button button = new __xxx_____x___x_xx_xx_x(label);
-			if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x)
+			if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows)
 			{
 				button.Margin = 2.0;
 			}
@@ -986,7 +986,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 					}
 				}
 			}
-			if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x)
+			if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows)
 			{
 				base.PackStart(new VBox
 				{
@@ -1004,7 +1004,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			base.PackStart(_tableRow);
 			base.PackStart(new VBox
 			{
-				HeightRequest = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x ? 1 : 2)
+				HeightRequest = (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows ? 1 : 2)
 			});
 			base.PackStart(new VBox
 			{
@@ -1492,7 +1492,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				{
 					throw new Exception(Unscramble("\u0089©¸´°\u008A\u008EÑ\u008Bor|vya_ELP(", ""));
 				}
-				if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x)
+				if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows)
 				{
 					_colorPicker.Hide();
 				}

@@ -153,24 +153,24 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			};
 			this._searchEntry = new ___x_xx__xxxxxxxxx__xx_((_xxxxx____x__x____x_xxxx)1, true, false, true)
 			{
-				MarginTop = (double)(____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 5 : 2),
-				MarginBottom = (double)(____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 2 : 0),
+				MarginTop = (double)(____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 5 : 2),
+				MarginBottom = (double)(____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 2 : 0),
 				MarginLeft = 5.0,
 				MarginRight = 2.0,
 				_xx__xxxx_xx_x__x__x_x_x = ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(DecodeString("ÀúèÆÙôÜÖ²¢¦õ¤\u0080\u009E\u0093", "\u000B.!4\u0099Ò´"), 0, false)
 			};
 			this._findNextButton = new _x___xxx____xxxx__x_x__x(DecodeString("lW#\u000F&:\u000B\u0007^3\u001BöççõÑ\u0086æÛÜ£®¡÷®\u0088\u009A\u0090\u008F*E}mET\0{Y;>\u007F(1\u0001", ""), DecodeString("C{oGZuSW1#!t/\r\u0017\u0002", "Ühl[¹ö°"))
 			{
-				MarginTop = (double)(____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 2 : 0)
+				MarginTop = (double)(____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 2 : 0)
 			};
 			this._findPreviousButton = new _x___xxx____xxxx__x_x__x(DecodeString("vAUuL$%=t%\r\u001C\u001D\tëû¼ÐÍÆÉÐÏí\u0084¾¬º\u0095Ãº\u0094wob6OTHB\u00152'7", "\u0003ÄÉ\u0090Eh"), DecodeString("", ""))
 			{
-				MarginTop = (double)(____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 2 : 0)
+				MarginTop = (double)(____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 2 : 0)
 			};
 			this._closeSearchButton = new _x___xxx____xxxx__x_x__x(DecodeString("&\u0011åÅüôõÍ\u0084õÝÌ\u00AD¹»«Ì\u00A0\u009D\u0096\u0099c~:UM]UD\u0010\u000B#'?\u0012F+\u0019\u0013á¥â÷Ç", "\u001B\u0001-)õA"), DecodeString("", "«\rc«MÜó-µ"))
 			{
 				MarginRight = 2.0,
-				MarginTop = (double)(____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 2 : 0)
+				MarginTop = (double)(____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 2 : 0)
 			};
 			this._searchEntry.KeyPressed += delegate(object sender, KeyEventArgs e)
 			{
@@ -209,7 +209,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 			this._searchBar.PackStart(this._findNextButton);
 			this._searchBar.PackStart(this._matchCountLabel);
 			this._searchBar.PackStart(this._closeSearchButton);
-			this._searchBar.HeightRequest = (double)(____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 30 : 25);
+			this._searchBar.HeightRequest = (double)(____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 30 : 25);
 			this._searchBar.MarginBottom = 1.0;
 			this._searchBar.BackgroundColor = _x__x_xx__xxx_x_xx___._xx___xx_xx__x___x_xxx;
 		}

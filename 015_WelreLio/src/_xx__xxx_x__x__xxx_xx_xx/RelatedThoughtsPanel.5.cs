@@ -62,7 +62,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 }
                 nameLabel.MarginLeft = 16 * depth;
 
-                if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_)
+                if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs)
                 {
                     nameLabel.ButtonPressed += OnButtonPressed;
                 }

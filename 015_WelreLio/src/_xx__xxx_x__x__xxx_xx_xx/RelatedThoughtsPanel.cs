@@ -16,17 +16,17 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
             this.Spacing = 2;
 
-            var top = new HBox { MarginLeft = 5, MarginRight = 5, MarginTop = ____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 0 : 5, MarginBottom = ____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 0 : 5 };
+            var top = new HBox { MarginLeft = 5, MarginRight = 5, MarginTop = ____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 0 : 5, MarginBottom = ____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 0 : 5 };
             this.PackStart(top, false);
 
-            var topper = new VBox { Spacing = ____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 0 : 5 };
+            var topper = new VBox { Spacing = ____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 0 : 5 };
             top.PackStart(topper, true);
 
             var row1 = new HBox();
             row1.Spacing = 5;
             row1.PackStart(new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("", ""), 0, false) + __x___xx_xxxxxx_xxxxx_x_("w", "ô¹\u0087\u0017Àì")) { WidthRequest = 64 });
             ____xx__xxxxxx_____x_x_ = new _x_x_xxxx___xxx__x_xxxx();
-            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_)
+            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs)
                 ____xx__xxxxxx_____x_x_.MarginLeft = 8;
             ____xx__xxxxxx_____x_x_.Items.Add(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("", ""), 0, false));
             ____xx__xxxxxx_____x_x_.Items.Add(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("", "\nÊ\u008A\u001C®ïR"), 1, false));
@@ -65,7 +65,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             __xx__xxxx____x_xxxxx_xx = new HBox();
             __xx__xxxx____x_xxxxx_xx.PackStart(new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("", ""), 0, false) + __x___xx_xxxxxx_xxxxx_x_("\u0011", "")) { WidthRequest = 64 });
             _x____xxx_xx_xxx___xxx__ = new _x_x_xxxx___xxx__x_xxxx();
-            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_)
+            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs)
                 _x____xxx_xx_xxx___xxx__.MarginLeft = 4;
             _x____xxx_xx_xxx___xxx__.Items.Add(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("", "c\u0015rª\u0081CÀ¯"), 0, false));
             _x____xxx_xx_xxx___xxx__.Items.Add(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("", "Un\u0004Òäô_\u0090B^"), 0, false));
@@ -95,7 +95,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             _x_x_x__x__xxx__xxxx_xx_.Changed += delegate {
                 _x_____x_xxxxx_x_x__x_x_ = _x_x_x__x__xxx__xxxx_xx_.Text;
             };
-            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) {
+            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) {
                 _x_x_x__x__xxx__xxxx_xx_.MarginLeft = 7;
                 _x_x_x__x__xxx__xxxx_xx_.MarginRight = 7;
             }
@@ -117,7 +117,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             _xx_x__x_xx_x_x__xxxxx_x.Changed += delegate {
                 _xx_x__xx___xxx____x____ = _xx_x__x_xx_x_x__xxxxx_x.Text;
             };
-            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) {
+            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) {
                 _xx_x__x_xx_x_x__xxxxx_x.MarginLeft = 7;
                 _xx_x__x_xx_x_x__xxxxx_x.MarginRight = 7;
             }
@@ -147,7 +147,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             __x_x__x______xxx__x__xx.Changed += delegate {
                 _x__x______xx____xxxxx = __x_x__x______xxx__x__xx.Text;
             };
-            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) {
+            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) {
                 __x_x__x______xxx__x__xx.MarginLeft = 7;
                 __x_x__x______xxx__x__xx.MarginRight = 7;
             }
@@ -164,7 +164,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             _xx_x_________x_xxxxxx__ = new HBox { MarginTop = 4 };
             _xx_x_________x_xxxxxx__.PackStart(new _xxx__xxx__x_xx_xx_x(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("\u009Bµ§±\u0097\u0098Ý»ajudm", ""), 0, false) + __x___xx_xxxxxx_xxxxx_x_("Æ", "i\u000E¢âÞÅ¯")) { WidthRequest = 64 });
             _x_x_____x___xxxx___x__ = new _x_x_xxxx___xxx__x_xxxx() { WidthRequest = 64 };
-            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) {
+            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) {
                 _x_x_____x___xxxx___x__.MarginLeft = 4;
                 _x_x_____x___xxxx___x__.MarginRight = 4;
             }
@@ -181,7 +181,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
             var periodRow = new HBox();          
             _xxxxxxx__xxxx__xx__xx_x = new _x_x_xxxx___xxx__x_xxxx();
-            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_)
+            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs)
                 _xxxxxxx__xxxx__xx__xx_x.MarginLeft = 4;
             _xxxxxxx__xxxx__xx__xx_x.Items.Add(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("½\u0093\u008Dj~g4oIBS", "\u0013g3B"), 0, false));
             _xxxxxxx__xxxx__xx__xx_x.Items.Add(____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(__x___xx_xxxxxx_xxxxx_x_("MC][I6g\u00146*\0!\u001C\u001Eèîæóù", "\u0087\u0088NÀ^¼[<MÔh\u0095[z"), 0, false));
@@ -202,7 +202,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 MinHeight = 24,
             };
 
-            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) {
+            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) {
                 runButton.MarginTop = 4;
                 runButton.MarginBottom = 4;
             }
@@ -216,14 +216,14 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 MinHeight = 24,
                 _x_xx___x_x_____xx_x_x__ = true
             };
-            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) {
+            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) {
                 __xx_x_xxxx__xxx_____x_.MarginTop = 4;
                 __xx_x_xxxx__xxx_____x_.MarginBottom = 4;
             }
             __xx_x_xxxx__xxx_____x_._xx__xxxx_xxx_x_xxxx__x += delegate
             {
                 var m = _xx_xxxx_x_xxxxxxx___x._xx_x_xx_x__x_xxxxxx__xx(__xx_x_xxxx__xxx_____x_);
-                if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x)
+                if (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows)
                 {
                     __xx_x_xxxx__xxx_____x_.___x______xxxx_xx_xxx_ = true;
                     m.Closed += delegate

@@ -152,7 +152,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				presetsButton._xx__xxxx_xxx_x_xxxx__x += delegate(object sender, EventArgs e)
 				{
 					Menu menu = _xx_xxxx_x_xxxxxxx___x.__x_xx__x_x_xx__xx__xxx(presetsButton);
-					if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x)
+					if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows)
 					{
 						presetsButton.___x______xxxx_xx_xxx_ = true;
 						menu.Closed += delegate(object closedSender, EventArgs closedArgs)

@@ -82,10 +82,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             var content = new VBox { Spacing = 0, Margin = 0, ExpandVertical = false, };
             Content = content;
 			
-            var inputRow = new HBox { MarginTop = Platform._x_x__xx_____x____xxxxx_ ? 6 : 5, };
+            var inputRow = new HBox { MarginTop = Platform.IsMacOs ? 6 : 5, };
             content.PackStart(inputRow);
 			
-			if (Platform._x_x__xx_____x____xxxxx_) {
+			if (Platform.IsMacOs) {
 				inputRow.Spacing = 6;
 			}
 			else {
@@ -120,7 +120,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             inputRow.PackStart(__xx__x___xx____x_____x);
 			
             optionsRow = new HBox { VerticalPlacement = WidgetPlacement.Center, MarginTop = 6, Visible = false, };
-			if (Platform._x_x__xx_____x____xxxxx_) {
+			if (Platform.IsMacOs) {
 				((Widget)optionsRow).HeightRequest = 24;
 			}
             content.PackStart(optionsRow);
@@ -201,9 +201,9 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
         const int LowerPartHeight = 24;
         const int UpdateDelay = 50;
 
-        static readonly int ExtraHeight = Platform._x_x__xx_____x____xxxxx_ ? 14 : 12;
-        static readonly int TextBoxPadding = Platform._x_x__xx_____x____xxxxx_ ? 6 : 4;
-        static readonly double ButtonMargin = Platform._x_x__xx_____x____xxxxx_ ? 0 : 10;
+        static readonly int ExtraHeight = Platform.IsMacOs ? 14 : 12;
+        static readonly int TextBoxPadding = Platform.IsMacOs ? 6 : 4;
+        static readonly double ButtonMargin = Platform.IsMacOs ? 0 : 10;
 
         static readonly Logging.ILogger Log = Logging.__xx_xxxx_xxxxxx_x_x_x_.GetLogger(UnscrambleText("", "z}\u0016ù*h"));
 		
@@ -238,7 +238,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
         string noLinkTypeText = Localizer._x_xxx__xxx_xx_x___x_xx(UnscrambleText("«\u009F\u009Cict4u@@CZ,?\u0002+\u000F\u0017\u000B\u0007\u0008êïâ¶ËßÝÑ", "yý\u001EZ%ôñÍ"), 0, false);
         string tagsText = Localizer._x_xxx__xxx_xx_x___x_xx(UnscrambleText("", "\u008B'|v)0gé\u0004Uj?\u000C"), 0, false);
 
-        int popupOffset = Platform._x_x__xx_____x____xxxxx_ ? 6 : 0;
+        int popupOffset = Platform.IsMacOs ? 6 : 0;
         bool showLowerPart;
         float textHeight;
         float baseFontSize = 16;
@@ -272,7 +272,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
         double ButtonWidth {
             get {
-                if (!Platform._x_x__xx_____x____xxxxx_) {
+                if (!Platform.IsMacOs) {
                     return Width / 2 - 14;
                 }
                 return Width / 2;
@@ -309,7 +309,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
             UpdateHeight();
             if (show_lower_part) {
-                toggleRow.MarginTop = Platform._x_x__xx_____x____xxxxx_ ? 1 : 8;
+                toggleRow.MarginTop = Platform.IsMacOs ? 1 : 8;
             } else {
                 toggleRow.MarginTop = 7;
             }

@@ -131,7 +131,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
                 var menu = _xx_xxxx_x_xxxxxxx___x._x___xxxxxxxxxx______xx(menuButton);
 
-                if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x) {
+                if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows) {
                     menuButton.___x______xxxx_xx_xxx_ = true;
                     menu.Closed += (menuSender, menuArgs) => menuButton.___x______xxxx_xx_xxx_ = false;
                 }
@@ -399,7 +399,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             if (binding._____xxxx_x______x_xx__x.HasFlag(KeyboardKeyModifiers.Control))
                 text += ControlText + Separator;
 
-            return text + (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ && HasMacMenuCharacter(binding._x_xxx_xx__x__x_xx__x___) ? binding._x_xxx_xx__x__x_xx__x___.MacMenuCharacter.ToString() : binding._x_xxx_xx__x__x_xx__x___.ConfigurationString);
+            return text + (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs && HasMacMenuCharacter(binding._x_xxx_xx__x__x_xx__x___) ? binding._x_xxx_xx__x__x_xx__x___.MacMenuCharacter.ToString() : binding._x_xxx_xx__x__x_xx__x___.ConfigurationString);
         }
 
         private void OnWindowClosed(object sender, EventArgs e)
@@ -459,14 +459,14 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
         #region Fields / Properties / Types
 
-        private static readonly string CommandText = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? '⌘'.ToString() : Unscramble("\n=3", "");
-        private static readonly string AltText = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? '⌥'.ToString() : Unscramble("Õ÷Ö", "¾ ¢\u0013lp");
-        private static readonly string ShiftText = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? '⇧'.ToString() : Unscramble("ÄöÌÊÇ", "");
-        private static readonly string ControlText = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? '⌃'.ToString() : Unscramble("n@I.", "×ëÒ\u0096ù\"");
+        private static readonly string CommandText = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? '⌘'.ToString() : Unscramble("\n=3", "");
+        private static readonly string AltText = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? '⌥'.ToString() : Unscramble("Õ÷Ö", "¾ ¢\u0013lp");
+        private static readonly string ShiftText = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? '⇧'.ToString() : Unscramble("ÄöÌÊÇ", "");
+        private static readonly string ControlText = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? '⌃'.ToString() : Unscramble("n@I.", "×ëÒ\u0096ù\"");
 
-        private static readonly string Separator = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? "" : Unscramble("Û", "UæQcÍ");
+        private static readonly string Separator = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? "" : Unscramble("Û", "UæQcÍ");
 
-        private static readonly int ShortcutColumnWidth = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 110 : 170;
+        private static readonly int ShortcutColumnWidth = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 110 : 170;
 
         private class CommandRow : __xx____x_____xxx____x_x {
             private string _title;

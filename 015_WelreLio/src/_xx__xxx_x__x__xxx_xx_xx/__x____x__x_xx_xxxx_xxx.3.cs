@@ -36,7 +36,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             return items;
         }
 
-        private static readonly int __xxxx_xx____xxxxx_x__xx = ____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x ? 50 : 100;
+        private static readonly int __xxxx_xx____xxxxx_x__xx = ____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows ? 50 : 100;
 
 
         public static async Task _xxxx___x_x_x_x_x__xxxx(System.Action action, int delayMilliseconds, string title, string message)
@@ -189,7 +189,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
             var window = new ___x__xxxx___x____x_x(item);
 
-            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_)
+            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs)
             {
                 var menu = _xx_xxxx_x_xxxxxxx___x._xx_xxxx_xx__x__x_xx____(null);
                 window.MainMenu = menu;

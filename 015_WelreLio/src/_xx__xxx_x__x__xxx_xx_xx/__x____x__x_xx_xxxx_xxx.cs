@@ -301,7 +301,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 _____xxxxxxx__xxxxx_xx__(_x__x_xxxxx__xx_x__x___x._xx_x_xx__xx___x_x__xx_x(), Path.Combine(appDirectory, _xxx_xx_x_xxx_xxxxx_xx_x("", "")));
                 _____xxxxxxx__xxxxx_xx__(_x__x_xxxxx__xx_x__x___x.__xx___xx_x_xxx__x_x_x_x(), Path.Combine(appDirectory, _xxx_xx_x_xxx_xxxxx_xx_x("QdvwD[\u0001LT4", "")));
                 _____xxxxxxx__xxxxx_xx__(_x__x_xxxxx__xx_x__x___x.__xxx_xxx____xx_xx_x_x(), Path.Combine(appDirectory, _xxx_xx_x_xxx_xxxxx_xx_x("ì§¥³¸³\u0080®\u0081\u009Bkg>mwU", "\u0093!:Ì.")));
-                if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_)
+                if (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs)
                 {
                     _____xxxxxxx__xxxxx_xx__(_x__x_xxxxx__xx_x__x___x._xx_____x_xx___xxxxxx_xx(), Path.Combine(appDirectory, _xxx_xx_x_xxx_xxxxx_xx_x("", "\u008F\rM\u0080ïö")));
                 }

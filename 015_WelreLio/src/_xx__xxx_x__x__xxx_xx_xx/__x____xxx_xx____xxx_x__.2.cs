@@ -149,7 +149,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				
 			};
 			
-			if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) {
+			if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) {
 				
 				///////////////////////////////////////////////
 				_xx_x_x__xxxx__x___xxx_ .State = __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._x_x____xxxx___x_xx_x_ ? CheckBoxState.On : CheckBoxState.Off;
@@ -250,7 +250,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 				
 			};
 			
-			if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x) {
+			if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows) {
 				
 				///////////////////////////////////////////////
 				_x_xx_xx_____x__x_xx__xx .State = __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._x_xxxxxx___xx_xx__xxx_x ? CheckBoxState.On : CheckBoxState.Off;
@@ -496,7 +496,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
 			///////////////////////////////////////////////
 
-			if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x) {
+			if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows) {
 
 				__x_xxxx_xx_xx_xx_xxx_x .State = !__x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._x___x__x____x____x___xx ? CheckBoxState.On : CheckBoxState.Off;
 				

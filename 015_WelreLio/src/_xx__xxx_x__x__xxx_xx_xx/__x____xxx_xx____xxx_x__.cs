@@ -184,7 +184,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                  _startFlag4 !=
                  __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._x__x_xxxxxxx_x_____xx ||
                  (
-                 WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ &&
+                 WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs &&
                  _startFlag5 !=
                  __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x._xxxx__xxx____x____ ||
                  _startText3 !=

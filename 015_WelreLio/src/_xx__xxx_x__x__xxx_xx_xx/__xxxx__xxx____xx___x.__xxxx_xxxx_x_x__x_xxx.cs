@@ -134,7 +134,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			StyleComboBox = new _x_x_xxxxxx_x__x___xx__x();
 			StyleComboBox.WidthRequest = 150;
 			StyleComboBox.HeightRequest = 
-				WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 
+				WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 
 				74 : 77;
 
 			StyleComboBox.Items.Insert(0, Ixlerio._x_xxx__xxx___x_x._x__xx______x_xx_x_xx_x.___xxx_xxx__xxx_x______x[2], ____x___xxxxx_x_xx_xxxx._x_xxxx____xxx_x__x_x__x._x_xxx__xxx_xx_x___x_xx(Unscramble("!\u0005\u0012\u0016îï¡ØòÐÎÁí¨¢£°ò°\u0083\u008B\u009DLf|ry", ""), 0, false));
@@ -216,7 +216,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			openMenu = _xx_xxxx_x_xxxxxxx___x._x_xxxx____x______xxx_xx(FontToggle);
 
 			if (
-				WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x
+				WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows
 				)
 			{
 				FontToggle.___x______xxxx_xx_xxx_ = true;
@@ -295,7 +295,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
 			hbox.ButtonReleased += CreateColorPickerHandler(btn, setting);
 
-			if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_)
+			if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs)
 			{
 				btn.ButtonReleased += CreateColorPickerHandler(btn, setting);
 				lbl.ButtonReleased += CreateColorPickerHandler(btn, setting);
@@ -527,7 +527,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 
 			if (
 				WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo
-				._______x_x_xx___xxx_x_x &&
+				.IsWindows &&
 				menuClosedTime >
 				DateTime.UtcNow)
 			{
@@ -795,7 +795,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
 			}
 
 			if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo
-				._______x_x_xx___xxx_x_x)
+				.IsWindows)
 			{
 				menuOpen = true;
 				popup.Closed += (menuSender, menuArgs) => {

@@ -11,7 +11,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
         public void ___x__x___x_x_xx__x__(string defaultButtonLabel, params string[] otherButtonLabels)
         {
             __xx_xxxx__xx__x_xx_xx_x = new __xxx_____x___x_xx_xx_x(defaultButtonLabel);
-            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x || (____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ && Environment.OSVersion.Version.Major >= 14))
+            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows || (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs && Environment.OSVersion.Version.Major >= 14))
             {
                 __xx_xxxx__xx__x_xx_xx_x.IsDefault = true;
             }

@@ -204,7 +204,7 @@ public class _x___xxx____xxxx__x_x__x : Canvas, ITitleBarWidget {
 		bounds.Height -= 3;
 		var hovered = isHovered && Sensitive;
 		var highlighted = hovered && __x_____xxx_x__xxxx_xxxx;
-		double radius = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ ? 2 : 0;
+		double radius = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs ? 2 : 0;
 		if(radius >= bounds.Width / 2) {
 			radius /= 2;
 		}
@@ -244,7 +244,7 @@ public class _x___xxx____xxxx__x_x__x : Canvas, ITitleBarWidget {
 			ctx.SetLineWidth(1);
 			ctx.Stroke();
 		}
-		if(base.HasFocus && WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_) {
+		if(base.HasFocus && WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs) {
 			ctx.SetColor(_x__x_xx__xxx_x_xx___.__xx__xxx_____xxxx__x_xx);
 			ctx.SetLineWidth(3.5);
 			ctx.RoundRectangle(bounds, radius);

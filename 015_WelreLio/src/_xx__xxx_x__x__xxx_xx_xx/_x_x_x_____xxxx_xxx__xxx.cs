@@ -52,7 +52,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
             using (StreamReader streamReader = new StreamReader(manifestResourceStream))
             {
                 string str = streamReader.ReadToEnd();
-                str = str.Replace(Scramble("\u007F78=w\u001C\u000B\t", ""), ApplicationInfo._x_x__xx_____x____xxxxx_ ? Scramble("Åàð", "V;ä\u0010Âº!") : Scramble("", ":\u0018=UÎ\u008BôºA"));
+                str = str.Replace(Scramble("\u007F78=w\u001C\u000B\t", ""), ApplicationInfo.IsMacOs ? Scramble("Åàð", "V;ä\u0010Âº!") : Scramble("", ":\u0018=UÎ\u008BôºA"));
                 string text = str.Replace(Scramble("@^", "ÁºñÞÍÒ\u000FºÂ®\u0082?"), Scramble("I", "Sàõ\u0019è¨ð\u0080Û\u0080Ù°wr\u001C6å*Bå"));
                 _titles = new List<string>();
                 _bodies = new List<string>();
@@ -70,12 +70,12 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     }
                     else if (line.StartsWith(Scramble("x}@eb\u0002", "")))
                     {
-                        if (ApplicationInfo._x_x__xx_____x____xxxxx_)
+                        if (ApplicationInfo.IsMacOs)
                             body = body + line.Substring(6).Trim() + Scramble("Ä", "");
                     }
                     else if (line.StartsWith(Scramble("z]U&&'$d", "¦q4à=3®")))
                     {
-                        if (ApplicationInfo._______x_x_xx___xxx_x_x)
+                        if (ApplicationInfo.IsWindows)
                             body = body + line.Substring(8).Trim() + Scramble("`", "s\u0092â\u0081>û");
                     }
                     else

@@ -91,7 +91,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 }
             };
             BuildLabels();
-            if (ApplicationInfo._______x_x_xx___xxx_x_x) {
+            if (ApplicationInfo.IsWindows) {
                 int tickCount = 0;
                 testWidget = __x____x__x_xx_xxxx_xxx._xxxx_x__x____xx_xx_x_x_.____x_xxxxxx_x_x_x_xx__x(this, out testView);
                 rootCanvas.AddChild(testWidget, new Rectangle(Width - SpacingUnit - 1, Height - SpacingUnit - 1, SpacingUnit, SpacingUnit));

@@ -340,7 +340,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         public static Menu _xx_xxxx_xx__x__x_xx____(_x__x__x___x_x__xxxx_x window)
         {
-            if (window != null && window._xxxx__xxxx_xxxx__xxxxx_ && WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x)
+            if (window != null && window._xxxx__xxxx_xxxx__xxxxx_ && WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows)
             {
                 window.MainMenu = null;
                 return null;

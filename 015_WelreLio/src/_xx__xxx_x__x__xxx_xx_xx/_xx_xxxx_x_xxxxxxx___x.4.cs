@@ -27,10 +27,10 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
                 if (languageAttribute == null || (languageAttribute.Value !=
                                    _xx_xx____x__x_x_xx_x_xx("íÆÍ",
                                        "ÈË¶U\u0013\u0012[e¹e(f*x?\u00AD") ||
-                                   !ApplicationInfo._______x_x_xx___xxx_x_x)
+                                   !ApplicationInfo.IsWindows)
                     && (languageAttribute.Value != _xx_xx____x__x_x_xx_x_xx("ÒåýþÎßÜ",
                             "S0ºG") ||
-                        ApplicationInfo._______x_x_xx___xxx_x_x)) {
+                        ApplicationInfo.IsWindows)) {
                     var textAttribute = node.Attributes[
                         _xx_xx____x__x_x_xx_x_xx
                             ("¦\u0088}gw", "\\Ò\u0011µ\u000BÄ")];
@@ -340,7 +340,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx {
             var path = __x____x__x_xx_xxxx_xxx._x__x_xxxxx__xx_x__x___x.__x___xxxx_xxx_x_x_____x();
             var assembly = Assembly.GetAssembly(
                 typeof(_xx_xxxx_x_xxxxxxx___x));
-            string resourceName = ApplicationInfo._______x_x_xx___xxx_x_x
+            string resourceName = ApplicationInfo.IsWindows
                 ? _xx_xx____x__x_x_xx_x_xx(
                     "", "¬ Îyd#Ê\u0092")
                 : _xx_xx____x__x_x_xx_x_xx(

@@ -36,7 +36,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                     isChecked = checkedIds.Contains(item.Id);
                     image = new _x___x_xxx____x__xx_x_(item, isChecked, depth * 16, 16, brain);
 
-                    if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ & isChecked)
+                    if (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs & isChecked)
                     {
                         CheckBoxMenuItem checkItem = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x("", false);
                         checkItem.Image = image;
@@ -125,7 +125,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 
         private static void __x_xxxx_____xx_x_xx___x(Image image, MenuItem menuItem)
         {
-            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x)
+            if (____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows)
             {
                 double charWidth = 3.25;
                 double margin = 35d;

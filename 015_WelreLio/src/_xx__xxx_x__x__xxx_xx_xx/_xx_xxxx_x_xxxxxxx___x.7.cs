@@ -30,7 +30,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 var icon = new _x___x_xxx____x__xx_x_(type,
                     currentTypeId == type.Id, depth * 16, 16,
                     controller);
-                if (ApplicationInfo._x_x__xx_____x____xxxxx_ && currentTypeId == type.Id)
+                if (ApplicationInfo.IsMacOs && currentTypeId == type.Id)
                 {
                     var checkedItem = _____xx____xx_____xx_xx_._xxxx__x__x____xx_xx_x("", true);
                     checkedItem.Image = icon;

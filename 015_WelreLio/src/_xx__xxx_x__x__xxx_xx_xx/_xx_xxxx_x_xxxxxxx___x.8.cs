@@ -203,7 +203,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
                 if (_x__x__x___x_x__xxxx_x._x_xxxxxxx__x_xxxxxxxx_._x__xxx___x__x_____xxxx_._xx_x_xx_xx__xxx_xxx_xx)
                 {
                     if (key.ConsoleKey == ConsoleKey.Spacebar
-                        && (!ApplicationInfo._x_x__xx_____x____xxxxx_ || (modifiers & ~(KeyboardKeyModifiers.Shift | KeyboardKeyModifiers.Control)) == 0))
+                        && (!ApplicationInfo.IsMacOs || (modifiers & ~(KeyboardKeyModifiers.Shift | KeyboardKeyModifiers.Control)) == 0))
                     {
                         handled = true;
                     }

@@ -100,7 +100,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx
 		// Immediately if there are no windows open; otherwise when all have been closed
 		public static void __xxxxxxxxxxxxx__x_x_xx_(Action action)
 		{
-			if (!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ || ___xxxxx____x_xxxx_xxx__ == 0)
+			if (!WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs || ___xxxxx____x_xxxx_xxx__ == 0)
 			{
 				action();
 			}

@@ -258,7 +258,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
                 _logger._xxxxxx_xxx____________x(WelreLio._xxxxxx__xx__xx_xxxxxx._x_x_x_x___x_______xxx__._xx_x_x___x_xxx_xx_x_._xx_x___xx_____xxxxx_(DecodeString("\u000E*:\u0005\u0017\u001A\u001C\u0013íªæðöÊÈ\u0094È£¿¹¹¹Å\u0082\u009C\u008Egz0skWE]]a,:$4\n\u000CR\u001CøäëåèÊÅß\u0098×§£°·\u008B\u0087\u0097ÍÞ}hi", "Â\u007F\u001Aî]Sr"), Array.Empty<object>()), 196);
             }
 
-            string platformName = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x ? "" : DecodeString("¸½\u0080¥¢", "UtJÁ\u000BM¥ë");
+            string platformName = WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows ? "" : DecodeString("¸½\u0080¥¢", "UtJÁ\u000BM¥ë");
             System.Text.StringBuilder report = new System.Text.StringBuilder();
             report.Append(DecodeString("ªnhViC@^\u0017", "\rÐÛE×W") + Assembly.GetEntryAssembly().GetName().Version?.ToString() + DecodeString("\u001F", "ÞàÃ»¤i9") + platformName + DecodeString("¹\u008D\u0087", "@Ó\u000Fv:\u000BÔ\u0019æ") + UserIdentifier + Environment.NewLine);
             report.Append(DateTime.UtcNow.ToString("") + Environment.NewLine);
@@ -287,7 +287,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
 
             try
             {
-                App.CrashReporter.Report(exception, WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x ? WelreLio.Core.Model.ClientPlatform.Windows : WelreLio.Core.Model.ClientPlatform.MacOs, UserIdentifier.Trim(), App.ClientId, context, isFatal, ShowActivationDialog, HandleRestart);
+                App.CrashReporter.Report(exception, WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows ? WelreLio.Core.Model.ClientPlatform.Windows : WelreLio.Core.Model.ClientPlatform.MacOs, UserIdentifier.Trim(), App.ClientId, context, isFatal, ShowActivationDialog, HandleRestart);
                 return;
             }
             catch (Exception ex)
@@ -516,7 +516,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             }
             else
             {
-                if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x && (button._x_xxx___xxxxx_____xx__ == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.Maximize || button._x_xxx___xxxxx_____xx__ == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.Minimize))
+                if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows && (button._x_xxx___xxxxx_____xx__ == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.Maximize || button._x_xxx___xxxxx_____xx__ == WelreLio.___xx_x_x_x_x__xx____x__._xxx___xx_xxx__xxxx_._xx_xx__xxxxx_x_xxxxx_x.Minimize))
                 {
                     image = LoadIcon(WelreLio.___xx_x_x_x_x__xx____x__.IconDescriptor._x__xx____x__x_x__x, size);
                 }

@@ -19,7 +19,7 @@ namespace WelreLio._xx_x_xx___xxxx_xxxxxx_x
             
             this.primaryButton = new ______x_xx____x__x__xx_(_xxx_xxx_x_xx__x_xxx_xxx);
                 #pragma warning disable CS0429 
-            if(WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._______x_x_xx___xxx_x_x || (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_ && Environment.OSVersion.Version.Major >= 14) )
+            if(WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsWindows || (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs && Environment.OSVersion.Version.Major >= 14) )
                 this.primaryButton.IsDefault = true;
                 #pragma warning restore CS0429
             this.acceptAction = delegate

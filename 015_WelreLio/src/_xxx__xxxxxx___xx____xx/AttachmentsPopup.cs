@@ -68,7 +68,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			if (attachmentSource == null)
 			{
 				WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<string> nameResult = dataSource._xxxx_x_x_x___x___x_x___(attachmentId, DateTime.UtcNow);
-				if (((WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<string>>)nameResult).__xxx__xxx_xx_x___xx___())
+				if (((WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults._x_xxx_x_x__xxx_x_xx____<string>>)nameResult).Succeeded())
 				{
 					titleLabel.Text = nameResult.Item;
 				}

@@ -236,7 +236,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			try
 			{
 				var result = ______xx_x_xx__x_x___._xxx_x___x_x_xxxx__x__x_(account.__x__x___x_x_x__x_xxx_x_)._x_xx_xx__x_x_____xxx_x(____xx_xxx_x___xxx_x_xx_._xxx________x_x_x_x___x);
-				if (result.__xxx__xxx_xx_x___xx___())
+				if (result.Succeeded())
 				{
 					return result.Item;
 				}
@@ -253,7 +253,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 			try
 			{
 				var result = ______xx_x_xx__x_x___._xxx_x___x_x_xxxx__x__x_(account.__x__x___x_x_x__x_xxx_x_)._x_xx_xx__x_x_____xxx_x(____xx_xxx_x___xxx_x_xx_._xxx________x_x_x_x___x);
-				if (applyLicense && result.__xxx__xxx_xx_x___xx___())
+				if (applyLicense && result.Succeeded())
 				{
 					_xxx__xxxx_x_x_x____xxx.__x___x__xxx_x_xx_x_xxx(result.Item, account._xxxx_x____x___x_xx__xx, force);
 				}

@@ -32,7 +32,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx
 				if (brain_guid == Guid.Empty || brain_guid == _x__x___xxx__x__x____x_.__xx_xxxx__xxxx_x__xxx_) // only allow links within the same brain
 				{
 					var thought_in_brain = _x__x___xxx__x__x____x_.____x_x_xxxxxx____xx_(thought_guid);
-					if (thought_in_brain.__xxx__xxx_xx_x___xx___()) link = thought_in_brain.Thought._xxx___x_x___x__x_xxxx_x;
+					if (thought_in_brain.Succeeded()) link = thought_in_brain.Thought._xxx___x_x___x__x_xxxx_x;
 				}
 			}
 

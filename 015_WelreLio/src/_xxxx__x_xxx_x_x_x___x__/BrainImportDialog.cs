@@ -157,7 +157,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
                 string ques;
 
-                if ( WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx )
+                if ( WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac )
                     ques = _x_xx__xx__x_xxx___x_xx_.Dialogs.Ask(
                             WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "" , "" ) , 0 , false ) ,
                             WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx( Unscramble( "ÕÎÚÞÊË\u0082¤µ·\u008D\u008EÞ\u00A0\u009Ftc}uE`]GQ78:4\u0006<\03\u0005íøæðÎÀìÇÝª¤" , "\r\u000F\u0012néÉ" ) ,
@@ -311,7 +311,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             System.Text.StringBuilder report = new System.Text.StringBuilder();
 
-            var dbVer = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_ ? Unscramble( "" , "íÙ¸Ê¥$r" ) : Unscramble( "íæíÚÏ" , "ÚSÂ\u008F\u0081" );
+            var dbVer = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows ? Unscramble( "" , "íÙ¸Ê¥$r" ) : Unscramble( "íæíÚÏ" , "ÚSÂ\u008F\u0081" );
 
             report.Append(
                 Unscramble( "\n\r\t1\u0008àáá¶" , "-óöF\ns\u009C¾v*WÂÏËí" ) + System.Reflection.Assembly.GetEntryAssembly().GetName().Version?.ToString() + Unscramble( "`" , "" ) +
@@ -352,7 +352,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             foreach ( var ext in selectedImporter._x__x_xxx___x_xx_x_xx )
             {
-                var justExt = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? ext : Unscramble( "KF" , "" ) + ext;
+                var justExt = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac ? ext : Unscramble( "KF" , "" ) + ext;
                 dialogFilters.Add( justExt );
             }
 
@@ -632,7 +632,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             pathEntry = new __x_xxx__x__x_x__xxxxx_x();
             pathEntry.PlaceholderText = UnscrambleLabel( "\t!u:\n\u0006\u0014X\u000CãáñøÖÌÔ" , "Æ ä{\u0018ë" );
 
-            if ( WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx )
+            if ( WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac )
             {
                 pathEntry.MarginTop = 5;
                 pathEntry.MarginBottom = 7;
@@ -670,7 +670,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             _xx_xx_xx_x__x_x___x_xxx.___x_x___xx____xx__x_xxx( new Widget[] { cancelButton , importButton , selectButton } );
 
-            if ( WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx )
+            if ( WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac )
             {
                 footer.PackEnd( importButton );
                 footer.PackEnd( selectButton );

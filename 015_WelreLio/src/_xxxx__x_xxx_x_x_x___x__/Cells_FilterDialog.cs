@@ -406,7 +406,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                     filterCheckBox = new CheckBox
                     {
                         TextColor = GuiColors.__x_x_x_____xx__x_x___x,
-                        WidthRequest = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_
+                        WidthRequest = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows
                             ? 132.0
                             : 135.0
                     };

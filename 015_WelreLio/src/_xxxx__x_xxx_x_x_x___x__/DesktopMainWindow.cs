@@ -311,7 +311,7 @@ boundsBeforeFullScreen = base.ScreenBounds;
 wasNativeFullScreen = base.WindowState == Xwt.WindowState.FullScreen;
 wasMaximized = base.WindowState == Xwt.WindowState.Maximized;
 }
-if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_ && base.WindowState == Xwt.WindowState.Maximized && !isFullScreen)
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows && base.WindowState == Xwt.WindowState.Maximized && !isFullScreen)
 {
 base.WindowState = Xwt.WindowState.Normal;
 _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(100, () => {
@@ -328,7 +328,7 @@ ApplyFullScreen(value);
 private void ApplyFullScreen(bool value)
 {
 ____x__xx_x__x__x__x__xx.____x___xx__xxxxx_x____ = value;
-if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 {
 if (value && base.WindowState != Xwt.WindowState.FullScreen)
 {
@@ -545,7 +545,7 @@ return true;
 
 private void RestoreSettings()
 {
-if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 {
 if (pendingSettings._xxx_x_x________x_x__x__ == Xwt.WindowState.Maximized)
 {
@@ -601,7 +601,7 @@ brainView.__xx_xx_xxxx__xx___xxx__.____x__x___xx_xx_xxx_xx();
 }
 if (tabSettings.MainSplitterSwapped)
 {
-if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 {
 _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(0, () => {
 brainView.__xx_xx_xxxx__xx___xxx__.______xx_x_xxxx__x_xx();
@@ -666,7 +666,7 @@ brainView.__xx_xx_xxxx__xx___xxx__.____x__x___xx_xx_xxx_xx();
 }
 if (tabSettings.MainSplitterSwapped)
 {
-if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 {
 _xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(0, () => {
 brainView.__xx_xx_xxxx__xx___xxx__.______xx_x_xxxx__x_xx();
@@ -853,7 +853,7 @@ if (_x_xx__xx__x_xxx___x_xx_.PopupWindow != null)
 _x_xx__xx__x_xxx___x_xx_.PopupWindow.Close();
 _x_xx__xx__x_xxx___x_xx_.PopupWindow = null;
 }
-if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows
 && !isClosingAll
 && !_x_xx__xx__x_xxx___x_xx_.IsQuitting
 && allWindows.Count == 1
@@ -878,7 +878,7 @@ if (allWindows.Count == 0)
 {
 _x_xx__xx__x_xxx___x_xx_.Settings.____x_____x___xxx_x__x_x = _xx_x_x______x____xx__._x____xx__xxx__x___(_xx_x_x_x__x__x_x_x_xxx_);
 _x_xx__xx__x_xxx___x_xx_._x_xx_xx_xx_xxxx__xxxxx_._x_x_xxxx__xxx____x_xxxx<WelreLio._____x__x__x__xxx_______.___x_____xx_x_x_xxxx___._xxx__xx_xxxxx__xxx_x_>().____xxx_x__x_x__x_x__xxx();
-if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows
 && !isClosingAll)
 {
 _x_xx__xx__x_xxx___x_xx_.Quit(false, true, true, true, true);
@@ -922,7 +922,7 @@ protected override void OnBoundsChanged(Xwt.BoundsChangedEventArgs args)
 {
 base.OnBoundsChanged(args);
 _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx.__x_x__xxxxxx__xxxxxxxxx();
-if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac
 && isFullScreen
 && Current.WindowState != Xwt.WindowState.FullScreen)
 {
@@ -1311,7 +1311,7 @@ if (____x__xx_x__x__x__x__xx.____x___xx__xxxxx_x____)
 return (0);
 }
 else
-if (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+if (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 {
 return (6);
 }
@@ -1359,7 +1359,7 @@ ____x__xx_x__x__x__x__xx = topBarWidgetContainer;
 titleBar.AddChild(____x__xx_x__x__x__x__xx);
 titleBar.BoundsChanged += OnTitleBarBoundsChanged;
 base.BoundsChanged += (sender, e) => { if (base.WindowState == Xwt.WindowState.Normal) normalBounds = base.ScreenBounds; };
-if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 {
 var handler= new System.Func<____xx_x_x__x_x___xx_xx, double, double, Xwt.PointerButton, bool>((eventType, x, y, button) => {
 if (eventType == ____xx_x_x__x_x___xx_xx._xx__x__x__xx__x_x_xx)

@@ -27,7 +27,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             get
             {
-                if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+                if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
                 {
                     return 0;
                 }
@@ -42,7 +42,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             get
             {
-                if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+                if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
                 {
                     return -13;
                 }
@@ -92,7 +92,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             // to (107, 49).
             newWindow.Location = new Point(base.X + LocationOffsetX, base.Y + LocationOffsetY);
             newWindow.Show();
-            if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+            if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
             {
                 newWindow.KeepOnScreen();
             }

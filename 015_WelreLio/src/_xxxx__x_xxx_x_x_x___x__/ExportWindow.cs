@@ -169,7 +169,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			formatList = new _xx__xxxx_xx_x_________();
 			formatList.WidthRequest = 200;
 			formatList.HeightRequest = 80;
-			if (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+			if (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 			{
 				formatList.HeightRequest = 108;
 			}

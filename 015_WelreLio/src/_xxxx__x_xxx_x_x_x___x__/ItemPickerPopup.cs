@@ -30,7 +30,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private string _searchFlavor = _x_xx__xx__x_xxx___x_xx_._x___x_x___xxxx__xxxx__ ? Decode(">9\0\u000B\u0012\u001D", "IÓª\u0090§U\u0007ýÇ\u00A0îªT") : Decode("elSZAH", "û´D`¤Ûgº0\rï");
 
-        private readonly static int ArrowGap = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 5 : 10;
+        private readonly static int ArrowGap = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac ? 5 : 10;
         private readonly static string FooterText = string.Concat(
             Decode("´oukx<JZBMRf);7\r\u001BP\u0004\u0017ñ¬ò÷ÄÜ\u0083\u0096Þ«¥¡¼\u0083\u0093\u008B\u0081\u0089v+s}IWGF_*$6x:\n\u0004\0W¢úõó¾ÁÃ\u0093ß¨½¼»²\u0080Ë\u0086\u009Clx`d=MEQP$.* 2\u0017J\u0004\u000C_êìöôÐÌ\u0090ÒÊå¨¼¶\u008E\u009A\u008AÖ\u0090dk}{\u0001IC_L1*|y", "vCeÙá¯\r²&\u0013:´0\u001BXÁ"),
             Decode(".\u001E\u0014\u0010ô\u00ADçþÆ\u0089ÆÞÈ\u00A0¾¡»Á\u0081\u009F\u0085\u0088h,}oOK\u000FWQ-:'<\u0014G\u000C\u001C\u001Eæäõíò\u0086ÈÚÒ¯çð\u009E°Å\u0081\u0092\u0089qh0c{H\\\\Ha&*5}\u0002\u000E\u0007\u001Eéæú»¼íßßÛ\u009F§¡½ª\u0097\u008C\u0084×\u009CooquF\\]\u0017[+%>z\u0007\t\u000C\u001F\u0011íøûê\u0080ÀÜÔÊª®°öÿ¨\u0084\u0087\u0097#ddv|\u0006@]\u001B+9#\"3E\n\u0012\u000Fâáíãî\u0084ÝÛÍ¡¢î´°\u008A\u009B\u0084\u009Dt'`p\u007F\u0003_]T^+.;)\u0012\u000C\u0002Y", "ø+ç^öw\u0085t"));
@@ -327,7 +327,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             bounds.Height -= 12;
 
-            __xx__xx_xxx_xx__xx___xx.___x_x_xxxxx_xxxxxx__x__(context, bounds, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 5f : 0f, GuiColors._____xx_____x_xxx_______, _arrowPosition);
+            __xx__xx_xxx_xx__xx___xx.___x_x_xxxxx_xxxxxx__x__(context, bounds, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac ? 5f : 0f, GuiColors._____xx_____x_xxx_______, _arrowPosition);
         }
         #endregion
     }

@@ -264,7 +264,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					menu7.SubMenu.Opening += (object sender, EventArgs e) =>
 						{
 							_xx______x_x__xx_x___x__(subMenuCloseGuid);
-							if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+							if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
 							{
 								_xx_x_x______x____xx__._xxx_xxx_xx__x__x____x__(250, () =>
 									{

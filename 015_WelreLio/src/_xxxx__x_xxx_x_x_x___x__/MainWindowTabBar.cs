@@ -58,7 +58,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             get
             {
-                if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+                if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
                 {
                     return ((ParentWindow == null || ParentWindow.WindowState != WindowState.Maximized) ? 54 : 0) + 10 + 4;
                 }
@@ -129,7 +129,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 _mouseY = e.Y;
             };
 
-            if ( WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx )
+            if ( WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac )
             {
                 long lastClickTicks = 0L;
                 ButtonPressed += delegate( object sender, ButtonEventArgs e )

@@ -42,7 +42,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             mainWindow = window;
 
             tabStrip = new MainWindowTabBar(this);
-            if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+            if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
             {
                 tabStrip.ButtonReleased += (sender, e) =>
                 {
@@ -241,7 +241,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             var hiddenWidgets = new System.Collections.Generic.List<Widget>();
 
-            if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+            if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
             {
                 if (content != null)
                 {
@@ -279,7 +279,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             {
                 if (focus)
                 {
-                    if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+                    if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
                     {
                         Application.TimeoutInvoke(10, () => { FocusContent(content); return false; });
                     }

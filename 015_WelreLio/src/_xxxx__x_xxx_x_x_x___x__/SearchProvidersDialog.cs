@@ -20,13 +20,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			FillRows(_x_xx__xx__x_xxx___x_xx_.Settings.__xx____xx_x__xx__x__xxx);
 			buttonsBox = new HBox();
 			var addButton = new _xxx___x__xx_xx_xxxxx_xx(addButtonText);
-			if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_) owner.__x__xxx_x__x____x__x__(addButton);
+			if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows) owner.__x__xxx_x__x____x__x__(addButton);
 			addButton.Clicked += new EventHandler((sender, e) => {
 				AddEmptyRow();
 			});
 			buttonsBox.PackStart(addButton);
 			var resetButton = new _xxx___x__xx_xx_xxxxx_xx(resetButtonText);
-			if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_) owner.__x__xxx_x__x____x__x__(resetButton);
+			if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows) owner.__x__xxx_x__x____x__x__(resetButton);
 			resetButton.Clicked += new EventHandler((sender, e) => {
 				ResetToDefaults();
 			});

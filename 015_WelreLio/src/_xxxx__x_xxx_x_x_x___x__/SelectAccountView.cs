@@ -175,7 +175,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         private void OnMenuButtonClicked(object sender, EventArgs e)
         {
             menu = MainMenu._x____xxx____xx_x__x__x_(menuButton);
-            if(____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+            if(____x__xxxxxxx__xxxx_.IsWindows)
             {
                 menuButton.__x___xx_xxxxxx_xx_xxx = true;
                 menuOpen = true;
@@ -252,7 +252,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             container.PackStart(hbox);
 
             hbox.ButtonReleased += CreateColorHandler(backing, slot);
-            if(____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+            if(____x__xxxxxxx__xxxx_.IsMac)
             {
                 backing.ButtonReleased += CreateColorHandler(backing, slot);
                 lbl1.ButtonReleased += CreateColorHandler(backing, slot);

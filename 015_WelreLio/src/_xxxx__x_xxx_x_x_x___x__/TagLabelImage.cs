@@ -29,7 +29,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 #pragma warning disable S4487 // Unread "private" fields should be removed
             tag = labelTag;
             showIndicator = indicator;
-            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
             {
                 offset += 30;
 
@@ -99,8 +99,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         {
             var rect = bounds;
 #pragma warning disable S4487 // Unread "private" fields should be removed
-            rect.Y += !WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_ ? 1 : 0;
-            rect.Height -= !WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_ ? 1 : 0;
+            rect.Y += !WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows ? 1 : 0;
+            rect.Height -= !WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows ? 1 : 0;
             rect.X += leftOffset;
             rect.Width -= leftOffset;
 
@@ -154,7 +154,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 if (icon != null)
                     ctx.DrawImage(icon, rect.X + 3, rect.Y + iconTop, iconSize, iconSize, 1);
 
-                if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_ && showIndicator)
+                if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows && showIndicator)
                     ctx.DrawImage(indicatorImage, 0, 0, 1);
 #pragma warning restore S4487 // Unread "private" fields should be removed
             }

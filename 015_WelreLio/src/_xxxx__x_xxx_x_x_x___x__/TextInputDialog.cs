@@ -93,7 +93,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			var box = new HBox();
 			Content = box;
 
-			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 			{
 				box.Spacing = 6;
 			}

@@ -153,7 +153,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				menuButton.___xx___xx__xxx______x += delegate
 				{
 					Menu? menu = MainMenu._x_xx_xx______x_x_x__x_x(menuButton);
-					if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+					if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
 					{
 						menuButton.__x___xx_xxxxxx_xx_xxx = true;
 						menu.Closed += delegate(object? closedSender, EventArgs closedArgs)

@@ -30,7 +30,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		private const int Padding = 7;
 
-		public static readonly double __x_x_x_xxx_xx____xx___ = (____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 34 : 28);
+		public static readonly double __x_x_x_xxx_xx____xx___ = (____x__xxxxxxx__xxxx_.IsMac ? 34 : 28);
 
 		private Image secondaryImage;
 
@@ -148,7 +148,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 		private double AvatarLeft => Bounds.Left + Bounds.Width - 30.0 - 3.0;
 
-		private double AvatarTop => Bounds.Top + (____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 3 : 0);
+		private double AvatarTop => Bounds.Top + (____x__xxxxxxx__xxxx_.IsMac ? 3 : 0);
 
 		private static string DecodeString(string data, string key)
 		{
@@ -263,13 +263,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			Rectangle bounds = Bounds;
 			double headerHeight = owner._____x___x_xxxxx____xxxx + 23 + 3;
 			Rectangle headerRect = new Rectangle(bounds.Left, bounds.Top, bounds.Width, headerHeight);
-			if (____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+			if (____x__xxxxxxx__xxxx_.IsWindows)
 			{
 				ctx.Rectangle(bounds);
 				ctx.SetColor(GuiColors.__xxxx_x_xx__xxxx_____xx);
 				ctx.Fill();
 			}
-			if (____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+			if (____x__xxxxxxx__xxxx_.IsMac)
 			{
 				AddTopRoundedRectangle(ctx, headerRect, 5.0);
 				ctx.SetColor(GuiColors.__xxxx_x_xx__xxxx_____xx);
@@ -282,7 +282,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			if (showLabel)
 			{
 				ctx.SetColor(Colors.Red);
-				ctx.DrawTextLayout(labelLayout, SecondaryLeft - (____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_ ? 65 : 55), SecondaryTop - (____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_ ? 10 : 2));
+				ctx.DrawTextLayout(labelLayout, SecondaryLeft - (____x__xxxxxxx__xxxx_.IsWindows ? 65 : 55), SecondaryTop - (____x__xxxxxxx__xxxx_.IsWindows ? 10 : 2));
 			}
 			Image image = _x_xx__xx__x_xxx___x_xx_._xx_x_xxxx____xx_x__xx_x._xx_x_xx____xxx__xxx_xxx(30);
 			if (owner.____x__xx_x__x__x__x__xx.__xxxxxxx_xxxxxxxxxx != null)

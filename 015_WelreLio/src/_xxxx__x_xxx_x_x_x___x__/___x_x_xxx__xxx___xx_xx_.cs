@@ -131,7 +131,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 MinHeight = ___xxx____x__x__x__x__x_-6,
                 MarginLeft = 2
             };
-            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx) {
+            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac) {
                 _x_xx_xx_xxxx_x___xxx_x.MarginTop = 4;
                 _x_xx_xx_xxxx_x___xxx_x.MarginBottom = 4;
             }
@@ -147,7 +147,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 MinWidth = ___xxx____x__x__x__x__x_-6,
                 MinHeight = ___xxx____x__x__x__x__x_-6
             };
-            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx) {
+            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac) {
                 _xx_xxxx__x________x_xx_.MarginTop = 4;
                 _xx_xxxx__x________x_xx_.MarginBottom = 4;
             }
@@ -158,7 +158,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             ____xxx_xx__xxx__xx_xxx.PackStart(_xx_xxxx__x________x_xx_);
 
             ____xxxx_x_x_x_xx__xxxx = new _____x_x__x___x_xx__x_xx { MarginRight = 5, MarginTop = 4, MarginBottom = 4 };
-            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx) {
+            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac) {
                 ____xxxx_x_x_x_xx__xxxx.WidthRequest = 130;
             }
             ____xxxx_x_x_x_xx__xxxx.Items.Add(__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(__xxx_x__xx__xxxx___x_xx("", "ùìlíÂi\u0019t"), 0, false));
@@ -170,14 +170,14 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             ____xxx_xx__xxx__xx_xxx.PackStart(____xxxx_x_x_x_xx__xxxx);
 
             __x_xx_____xx_x_xx____ = new __xxxxxx_x__xxxx_xx___xx(__xxx_x__xx__xxxx___x_xx("\\gs_VJ[Wn\u0003+&7\u0017\u0005\u0001V6ëìóþÑ\u0087óØÓ¨\u00AD½¾£\u009D\u009B\u0082\u0092k\"ryUA@XNj;<>", "^N\\þØêåàHc'\u0093À"), null) { __x___xx_xxxxxx_xx_xxx = false, VerticalPlacement = Xwt.WidgetPlacement.Center, MinWidth = ___xxx____x__x__x__x__x_ - 6, MinHeight = ___xxx____x__x__x__x__x_ - 6, ___xxxxxx____x______x___ = true };
-            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx) {
+            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac) {
                 __x_xx_____xx_x_xx____.MarginTop = 4;
                 __x_xx_____xx_x_xx____.MarginBottom = 4;
             }
 
             __x_xx_____xx_x_xx____.___xx___xx__xxx______x += (_xxx_xxxxxx__xxxxx__xx__, _xxxx_xx_x__xxxx__xxxx_) =>
                 {  Xwt.Menu __x_x___x___x_xxx_x = MainMenu.__x_x___x____xx_x___x_xx(__x_xx_____xx_x_xx____);
-                  if( WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_) {
+                  if( WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows) {
                         __x_xx_____xx_x_xx____.__x___xx_xxxxxx_xx_xxx = true;
                         __x_x___x___x_xxx_x.Closed += (_x_xxx___xxx_xx_x_x_xxx, _xxx___x_x__x__xxx__x__) => {
                         __x_xx_____xx_x_xx____.__x___xx_xxxxxx_xx_xxx = false;

@@ -11,11 +11,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				MarginLeft = 5,
 				MarginRight = 5,
-				MarginTop = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 0 : 5,
-				MarginBottom = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 0 :5
+				MarginTop = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac ? 0 : 5,
+				MarginBottom = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac ? 0 :5
 			};
 			this.PackStart (boxMain);
-			var rightPanel = new Xwt.VBox { Spacing = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 0 : 5 };
+			var rightPanel = new Xwt.VBox { Spacing = WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac ? 0 : 5 };
 			boxMain.PackStart (rightPanel, true);
 
 			var boxTitle = new Xwt.HBox ();
@@ -27,7 +27,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				__x____x_xxx___x__xxx__ ("£", "D\u0080gm¡ejöÊørV")) { WidthRequest = 64 });
 			__x_____x_x_xx_xxx_x_xx_ = new  _____x_x__x___x_xx__x_xx {
 			};
-			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 				__x_____x_x_xx_xxx_x_xx_.MarginLeft = 8;
 			__x_____x_x_xx_xxx_x_xx_.Items.Add (
 				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
@@ -121,7 +121,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_xx___xx_______xxx_x = new  _____x_x__x___x_xx__x_xx
 			{
 			};
-			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 				_xx___xx_______xxx_x.MarginLeft = 4;
 			_xx___xx_______xxx_x.Items.Add (
 				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
@@ -186,7 +186,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_____x_x_x__x_x___x_xx__.Changed +=
 				(sender, e) => 
 				__x_x____xx_xx__x_xx_ = _____x_x_x__x_x___x_xx__.Text;
-			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 				_____x_x_x__x_x___x_xx__.MarginLeft = _____x_x_x__x_x___x_xx__.MarginRight = 7;
 			_____x_x_x__x_x___x_xx__.KeyPressed +=
 				(sender, e) =>
@@ -218,7 +218,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			__xxx______xx_xxx_____xx.Changed +=
 				(sender, e) => 
 				__x_x_x__xx_xx_x__x__xx_ = __xxx______xx_xxx_____xx.Text;
-			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 				__xxx______xx_xxx_____xx.MarginLeft = __xxx______xx_xxx_____xx.MarginRight = 7;
 			__xxx______xx_xxx_____xx.MarginTop = 5;
 			__xxx______xx_xxx_____xx.KeyPressed +=
@@ -271,7 +271,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_xxx_xx___x_x____xx_xxx_.Changed +=
 				(sender, e) => 
 				_xxx___x_x__x_x_____xx_ = _xxx_xx___x_x____xx_xxx_.Text;
-			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 				_xxx_xx___x_x____xx_xxx_.MarginLeft = _xxx_xx___x_x____xx_xxx_.MarginRight = 7;
 			_xxx_xx___x_x____xx_xxx_.KeyPressed +=
 				(sender, e) =>
@@ -301,7 +301,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			{
 				WidthRequest = 64
 			};
-			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 				___x_xx____xx_x___x_____.MarginLeft = ___x_xx____xx_x___x_____.MarginRight = 4;
 			___x_xx____xx_x___x_____.Items.Add (
 				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
@@ -326,7 +326,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_x_xxx__xxx_xx_xx__x___ = new  _____x_x__x___x_xx__x_xx
 			{
 			};
-			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 				_x_xxx__xxx_xx_xx__x___.MarginLeft = 4;
 			_x_xxx__xxx_xx_xx__x___.Items.Add(
 				WelreLio._____x__x__x__xxx_______.__xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx (
@@ -360,7 +360,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				MinWidth = 24,
 				MinHeight = 24
 			};
-			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 				searchButton.MarginTop = searchButton.MarginBottom = 4;
 			searchButton.___xx___xx__xxx______x += _x_x_______x___xxx__x_xx;
 			searchPanel.PackStart ( searchButton);
@@ -378,13 +378,13 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
 				___xxxxxx____x______x___ = true
 			};
-			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+			if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 				__x__x___x___x__xx__xxx_.MarginTop = __x__x___x___x__xx__xxx_.MarginBottom = 4;
 			__x__x___x___x__xx__xxx_.___xx___xx__xxx______x += 
 				(sender, e) =>
 			{
 				var menu = MainMenu._xxx_x_x_x_____x_x_x_ ( __x__x___x___x__xx__xxx_ );
-				if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+				if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
 				{
 					__x__x___x___x__xx__xxx_.__x___xx_xxxxxx_xx_xxx = true;
 					menu.Closed += (s, args) => 

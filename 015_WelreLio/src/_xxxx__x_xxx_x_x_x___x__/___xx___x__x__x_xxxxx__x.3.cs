@@ -160,7 +160,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 					nameLabel.Text = tag._xx__xxxxxx__x______xx;
 				}
 				nameLabel.MarginLeft = 16 * depth;
-				if (____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+				if (____x__xxxxxxx__xxxx_.IsMac)
 				{
 					nameLabel.ButtonPressed += OnButtonPressed;
 				}

@@ -51,7 +51,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 menuButton.___xx___xx__xxx______x += (sender, e) =>
                 {
                     var menu = MainMenu.__x___xx__xxxx__xxx_x(menuButton);
-                    if (____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+                    if (____x__xxxxxxx__xxxx_.IsWindows)
                     {
                         menuButton.__x___xx_xxxxxx_xx_xxx = true;
 

@@ -175,22 +175,22 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_searchEntry = new __xxx___xxx____xxx____xx.__xxx__xxx____x____x__x_(Ixlerio.______x__xx___xxx______._xx_xx_____x_xx_xx_xxxx_.Group, true,
 				false, true)
 			{
-				MarginTop = ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 5 : 2,
-				MarginBottom = ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 2 : 0,
+				MarginTop = ____x__xxxxxxx__xxxx_.IsMac ? 5 : 2,
+				MarginBottom = ____x__xxxxxxx__xxxx_.IsMac ? 2 : 0,
 				MarginLeft = 5,
 				MarginRight = 2,
 				__x__xx_x_xxx_x____xxx_ = __xx__x___x__x__x_x____x.__x____x_x___xx___x_x_xx(DecodeString("²k\u007FwjeCGAS1d\u001711\u0002", "0Ü(Ç\u001E®\u0014hv"), 0, false)
 			};
 			_findNextButton = new __xxxxxx_x__xxxx_xx___xx(DecodeString("æÑ¥\u0085¼´µ\u008DÄµ\u009Dslzzl\rc\\YX#>z\u0015\r\u001D\u0015\u0004PËãçÿÒ\u0086áÓÅ°å¢·\u0087", "í´\\³à["),
 				DecodeString("", ""))
-				{ MarginTop = ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 2 : 0 };
+				{ MarginTop = ____x__xxxxxxx__xxxx_.IsMac ? 2 : 0 };
 			_findPreviousButton = new __xxxxxx_x__xxxx_xx___xx(DecodeString("", "\\¶/\t×²[µ\u0087×Áã'Qj\t"),
-				DecodeString("", "Áàbä7¯0?Ü½")) { MarginTop = ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 2 : 0 };
+				DecodeString("", "Áàbä7¯0?Ü½")) { MarginTop = ____x__xxxxxxx__xxxx_.IsMac ? 2 : 0 };
 			_closeSearchButton = new __xxxxxx_x__xxxx_xx___xx(DecodeString(
 					"àÓ§\u008B¢¶·\u008BÂ·\u009Fqbdxn\u000Be^[&-<x\u0013\u000B\u001F\u0017\n®ÉááùÐ\u0084õ×Ñ£ã¤µ\u0085",
 					"h½»Ò},\t;b1A"),
 				DecodeString("ÁùéÁØ÷Ý©³¡§ò§\u0085\u009F\u009D", ""))
-				{ MarginRight = 2, MarginTop = ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 2 : 0 };
+				{ MarginRight = 2, MarginTop = ____x__xxxxxxx__xxxx_.IsMac ? 2 : 0 };
 
 			_searchEntry.KeyPressed += (sender, e) =>
 			{
@@ -219,7 +219,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			_searchBar.PackStart(_matchLabel);
 			_searchBar.PackStart(_closeSearchButton);
 
-			_searchBar.HeightRequest = ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 30 : 25;
+			_searchBar.HeightRequest = ____x__xxxxxxx__xxxx_.IsMac ? 30 : 25;
 			_searchBar.MarginBottom = 1;
 
 			_searchBar.BackgroundColor = GuiColors.___xx___xxx_xxxxx__xx_x;

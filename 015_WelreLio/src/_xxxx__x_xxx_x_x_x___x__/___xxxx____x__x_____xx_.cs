@@ -84,7 +84,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             BuildContent();
 
-            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
             {
                 _skiaTestWidget = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxx_____x__xxxxx_x__xxx(this,
                     out _skiaTestView);

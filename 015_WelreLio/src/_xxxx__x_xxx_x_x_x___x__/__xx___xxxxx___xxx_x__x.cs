@@ -126,7 +126,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 var extension = Path.GetExtension(text);
                 var name = Path.GetFileName(text);
                 Image image = null;
-                if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+                if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
                 {
                     image = _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._x___xx___x__x__xxxxxxx(
                         text, null);
@@ -174,7 +174,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
                 var row = Store.AddRow();
                 try
                 {
-                    if (!_storeFilled && !_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+                    if (!_storeFilled && !_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
                     {
                         template._xxx__xxx___xxxxx__x_xx =
                             _x_xx__xx__x_xxx___x_xx_._xxx_x_xx__x____x____x._x___xx___x__x__xxxxxxx(

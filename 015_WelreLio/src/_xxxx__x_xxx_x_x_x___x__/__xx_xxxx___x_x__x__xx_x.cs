@@ -47,7 +47,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
                     }
                 }
 
-                text = text.Replace(Decode("âÜÝÚ\u0092\u0087¦¶", ""), ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? Decode("'\u0006\u0016", "©Nf\u0006") : Decode("ManO", ""));
+                text = text.Replace(Decode("âÜÝÚ\u0092\u0087¦¶", ""), ____x__xxxxxxx__xxxx_.IsMac ? Decode("'\u0006\u0016", "©Nf\u0006") : Decode("ManO", ""));
                 text = text.Replace(Decode("0N", ""), Decode("Õ", "¦ø\n6w\u00A0~\u0080©"));
 
                 _tipTitles = new List<string>();
@@ -64,11 +64,11 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__ {
 
                         currentBody = "";
                     } else if (line.StartsWith(Decode("\u0093gn[H\u0018", "Ú§<@ã®"))) {
-                        if (____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx) {
+                        if (____x__xxxxxxx__xxxx_.IsMac) {
                             currentBody += line.Substring(6).Trim() + Decode("¸", "öÏä\u0007*F\u0080\n");
                         }
                     } else if (line.StartsWith(Decode("ûÚÔ¥§¸¥ç", "ü)å\u00A0ÇWÄ²"))) {
-                        if (____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_) {
+                        if (____x__xxxxxxx__xxxx_.IsWindows) {
                             currentBody += line.Substring(8).Trim() + Decode("\u0089", "\u007F°\u001D6<~\u00A0+®");
                         }
                     } else {

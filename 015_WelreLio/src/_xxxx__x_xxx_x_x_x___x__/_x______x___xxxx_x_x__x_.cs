@@ -125,8 +125,8 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
         private void BuildLayout()
         {
-            this.Height = (____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_ ? 424 : 432) + 20;
-            this.Width = (____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_ ? 590 : 570) + 20;
+            this.Height = (____x__xxxxxxx__xxxx_.IsWindows ? 424 : 432) + 20;
+            this.Width = (____x__xxxxxxx__xxxx_.IsWindows ? 590 : 570) + 20;
 
             cellSize = thumbnailSize + cellPadding * 2;
 
@@ -205,7 +205,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             collectionList = new _xx__xxxx_xx_x_________()
             {
                 ExpandVertical = true,
-                HeightRequest = ____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_ ? 315 : 315
+                HeightRequest = ____x__xxxxxxx__xxxx_.IsWindows ? 315 : 315
             };
 
             sideBar.PackStart(collectionList);

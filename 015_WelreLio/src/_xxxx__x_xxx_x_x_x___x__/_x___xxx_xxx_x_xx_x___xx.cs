@@ -689,7 +689,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				Point point = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxxx__xx_x_____x_xx_x_x(stageWidget, e.Position);
 				Point point2 = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxx_xx__x_____x_xx_xx(stageWidget);
 				point2.Y -= base.ParentWindow.Y;
-				CoreFx.System.Drawing.PointF pointF = new CoreFx.System.Drawing.PointF((float)point.X, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? ((float)point.Y - (float)point2.Y) : ((float)point.Y));
+				CoreFx.System.Drawing.PointF pointF = new CoreFx.System.Drawing.PointF((float)point.X, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac ? ((float)point.Y - (float)point2.Y) : ((float)point.Y));
 				object value = __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.___xxx__x__x__x___x____(pointF, (WelreLio._x__xx________xx___x___x._x____x_x___x_xx__xx__x)9);
 				WelreLio._x__xx________xx___x___x._x___xxx__x___x_x_x_x_x eventData = new WelreLio._x__xx________xx___x___x._x___xxx__x___x_x_x_x_x
 				{
@@ -719,7 +719,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				Point point = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxxx__xx_x_____x_xx_x_x(stageWidget, e.Position);
 				Point point2 = _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._xxx_xx__x_____x_xx_xx(stageWidget);
 				point2.Y -= base.ParentWindow.Y;
-				CoreFx.System.Drawing.PointF pointF = new CoreFx.System.Drawing.PointF((float)point.X, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? ((float)point.Y - (float)point2.Y) : ((float)point.Y));
+				CoreFx.System.Drawing.PointF pointF = new CoreFx.System.Drawing.PointF((float)point.X, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac ? ((float)point.Y - (float)point2.Y) : ((float)point.Y));
 				object value = __xx__xxxx__x_x_x__x__._x__xx__x__x__x_xxxx___.___xxx__x__x__x___x____(pointF, (WelreLio._x__xx________xx___x___x._x____x_x___x_xx__xx__x)9);
 				WelreLio._x__xx________xx___x___x._x___xxx__x___x_x_x_x_x dropData = new WelreLio._x__xx________xx___x___x._x___xxx__x___x_x_x_x_x
 				{
@@ -1466,7 +1466,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 			}
 			else
 			{
-				WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ error = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("/\u000C\u0003\u0004\u001Fâé½ÛÍÜàÆÉ\u00AD¤¼\u009A\u008C\u008E\u008D\u009EºkyBkOWKGH*/\"", ""), (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_) ? 1 : 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
+				WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_ error = WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_.____x____xx_x_______xxx(Translate(Decode("/\u000C\u0003\u0004\u001Fâé½ÛÍÜàÆÉ\u00AD¤¼\u009A\u008C\u008E\u008D\u009EºkyBkOWKGH*/\"", ""), (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows) ? 1 : 0), __xx__xxxx__x_x_x__x__.__x__xxxxxx_x_xx____x___, (WelreLio._____x__x__x__xxx_______.__xx__x_x__x_xxx_x____x_._xx__x__xxxxxxx_xxxx__x)3, default(WelreLio._____x__x__x__xxx_______.NotificationPriority));
 				_x_xx__xx__x_xxx___x_xx_.Dialogs.ShowNotification(error);
 			}
 		}
@@ -1520,7 +1520,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_ obj = MainMenu._xx__xxx____xxx_x_xx__x_<WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx.__x_x_xxx__xxxxx____xxx_>();
 				if (obj != null && obj._xxx_x_xx____xxxx_xxx_x_(fileNames[0]))
 				{
-					if (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+					if (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
 					{
 						obj.__xx________xxx_xx_xx(((WelreLio._____x__x__x__xxx_______.__xxxx___x_xx___x_xx_xx_._x_x___xxxx__xxx__xx__x)thought).Id, fileNames[0]);
 					}

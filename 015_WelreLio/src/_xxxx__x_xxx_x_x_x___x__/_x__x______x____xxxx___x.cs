@@ -108,7 +108,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				_x_xx__xx__x_xxx___x_xx_.Settings.___x__x_______x___xx__x_ = ___xxx______x__x__xxxx__.State == Xwt.CheckBoxState.On;
 			};
 
-			if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+			if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
 			{
 				__xxx_____xx____x___x__x.State = _x_xx__xx__x_xxx___x_xx_.Settings._xxxx_xx_x_x_xx_x_xxx_x ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
 				__xxx_____xx____x___x__x.Toggled += delegate
@@ -181,7 +181,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				}
 			};
 
-			if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+			if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
 			{
 				_xx_x_x__x____xx______x_.State = _x_xx__xx__x_xxx___x_xx_.Settings.___x__xx___xxxx___x_xx__ ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
 				_xx_x_x__x____xx______x_.Toggled += delegate
@@ -380,7 +380,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 				_x_x_____x_xx___xxxx_x__();
 			};
 
-			if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+			if (_____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
 			{
 				___x__xxxx____x_____xx_.State = !_x_xx__xx__x_xxx___x_xx_.Settings._xx_xxxx_xx__xxxxxx_xx_ ? Xwt.CheckBoxState.On : Xwt.CheckBoxState.Off;
 				___x__xxxx____x_____xx_.Toggled += delegate

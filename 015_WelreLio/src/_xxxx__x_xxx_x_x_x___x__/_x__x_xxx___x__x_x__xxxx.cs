@@ -147,7 +147,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
 
             _xx_xx_xx_x__x_x___x_xxx.___x_x___xx____xx__x_xxx(cancelButton, exportButton, openButton);
 
-            if (____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+            if (____x__xxxxxxx__xxxx_.IsMac)
             {
                 buttonBox.PackEnd(exportButton);
                 buttonBox.PackEnd(cancelButton);
@@ -280,7 +280,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             currentExporter = exporters[formatList.SelectedRow];
 
             var extensions = new List<string>();
-            var extension = ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? currentExporter._xxx___xx_xx__x_xxx_x__x : Decode("©¤", "\u000Bwß!\r\u009D¾\"\u0007à") + currentExporter._xxx___xx_xx__x_xxx_x__x;
+            var extension = ____x__xxxxxxx__xxxx_.IsMac ? currentExporter._xxx___xx_xx__x_xxx_x__x : Decode("©¤", "\u000Bwß!\r\u009D¾\"\u0007à") + currentExporter._xxx___xx_xx__x_xxx_x__x;
             extensions.Add(extension);
 
             exportPath = "";

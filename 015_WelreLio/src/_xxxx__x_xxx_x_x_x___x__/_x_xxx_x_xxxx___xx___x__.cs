@@ -30,7 +30,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         protected override void Dispose(bool disposing)
         {
             base.Dispose(disposing);
-            if (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+            if (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
             {
                 foreach (Widget widget in _x___x___x_xx____x_xx)
                 {
@@ -53,7 +53,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         void AttachEvents()
         {
             base.Shown += OnShown;
-            if (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+            if (!WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
             {
                 foreach (Widget widget in _x___x___x_xx____x_xx)
                 {
@@ -119,12 +119,12 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             bounds.Y += 0.5;
             bounds.Width -= 1.0;
             bounds.Height -= 1.0;
-            __xx__xx_xxx_xx__xx___xx.___x_x_xxxxx_xxxxxx__x__(context, bounds, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx ? 5.0f : 0.0f, Colors.Transparent, TitleBarLayoutHelper.___xx__x__x____xx_x__xxx.__x_xx_x__x_xx___xxxxx__);
+            __xx__xx_xxx_xx__xx___xx.___x_x_xxxxx_xxxxxx__x__(context, bounds, WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac ? 5.0f : 0.0f, Colors.Transparent, TitleBarLayoutHelper.___xx__x__x____xx_x__xxx.__x_xx_x__x_xx___xxxxx__);
         }
 
         void OnShown(object sender, EventArgs e)
         {
-            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac)
             {
                 _x_xx__xx__x_xxx___x_xx_.___x_________xxxx_x_xxxx._x_xx_____xx____xxxxxxxx(this);
                 foreach (Widget widget in _x___x___x_xx____x_xx)

@@ -37,7 +37,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
         public void ___x___xx____xxxx___x_(string text, Action onAccept)
         {
             __x_xx_xx_xx_xxx__xx__xx = new _xxx___x__xx_xx_xxxxx_xx(text);
-            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_ || WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx && global::System.Environment.OSVersion.Version.Major >= 14)
+            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows || WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac && global::System.Environment.OSVersion.Version.Major >= 14)
             {
                 __x_xx_xx_xx_xxx__xx__xx.IsDefault = true;
             }

@@ -395,7 +395,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__
             base.OnBoundsChanged();
             if (TitleBarLayoutHelper._x_xx_______x_xxxxxxx__x(this))
             {
-                _titleLabel.WidthRequest = Math.Max(0, ScreenBounds.Width - (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_ ? 190 : 150));
+                _titleLabel.WidthRequest = Math.Max(0, ScreenBounds.Width - (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows ? 190 : 150));
             }
         }
 

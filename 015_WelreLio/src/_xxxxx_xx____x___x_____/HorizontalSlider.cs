@@ -16,7 +16,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         #region Initialize()
 		private void Initialize()
         {
-			if(WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__)
+			if(WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows)
             {
 				if(_x_xxx____x___x__x_____x.__xx_x__xx_x_x_xxxx_x___)
                 {

@@ -72,7 +72,7 @@ public class NotesToolbar : Xwt.VBox {
     public Ixlerio.IIxlerioOrganizer Editor => WrapperView._x_xxx_x_x__xxx_xx_xxx_;
     public Ixlerio._x_x__xxx_x_xx_xx_x_x_x._x_____xx_x__x_x__x_ Document => Editor._xx_xx_x_x___xx__x_;
 
-    private readonly int _relayoutDelay = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__
+    private readonly int _relayoutDelay = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows
         ? 50
         : 500;
 
@@ -533,14 +533,14 @@ public class NotesToolbar : Xwt.VBox {
 
         ConfirmationBar = new Xwt.HBox {
             BackgroundColor = ___xxx__x___x___x_xx_._x__xx__x__xx__x_xx___xx,
-            HeightRequest = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 30 : 45,
+            HeightRequest = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows ? 30 : 45,
             Visible = false
         };
         Xwt.HBox leftSpacer = new Xwt.HBox { ExpandHorizontal = true };
         Xwt.HBox rightSpacer = new Xwt.HBox { ExpandHorizontal = true };
         Xwt.HBox confirmationContent = new Xwt.HBox {
             Spacing = BaseSpacing,
-            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 0 : 2,
+            MarginTop = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows ? 0 : 2,
             VerticalPlacement = Xwt.WidgetPlacement.Center,
             HorizontalPlacement = Xwt.WidgetPlacement.Center,
             ExpandHorizontal = true
@@ -548,7 +548,7 @@ public class NotesToolbar : Xwt.VBox {
         _xxxx__xxx_xx_____xxx_ confirmationLabel = new _xxxx__xxx_xx_____xxx_(
             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("·n|je3eBfQ/2)=($\u000F\u001F\u001D\rçùýôÌêßÙØ¬¾¾\u009E\u0088\u0089\u0083\u0099\u009A+Zz\u007FV", "\u0081pj\u009D"), 0, false)
             + Unscramble("·", ""));
-        confirmationLabel.MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 0 : 5;
+        confirmationLabel.MarginBottom = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows ? 0 : 5;
         _xx_____xx___x_x_xxxxx_x previewCombo = new _xx_____xx___x_x_xxxxx_x {
             MarginTop = 5,
             MarginBottom = 5,
@@ -590,7 +590,7 @@ public class NotesToolbar : Xwt.VBox {
             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("õÑÞª¢³õ£\u0080¤\u009F\u0091sj|oeL^RL$8:5\u000F+\0\u0018\u001BíùÿÝÉÆÂÚÛí\u008B²»º\u0096\u0099", ""), 0, false)) {
             MarginTop = 5,
             MarginBottom = 5,
-            WidthRequest = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 60 : 80,
+            WidthRequest = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows ? 60 : 80,
             VerticalPlacement = Xwt.WidgetPlacement.Center,
             HorizontalPlacement = Xwt.WidgetPlacement.Center
         };
@@ -611,7 +611,7 @@ public class NotesToolbar : Xwt.VBox {
             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "³~v°·\u0015ÔI×°Èi\u0003\"x"), 0, false)) {
             MarginTop = 5,
             MarginBottom = 5,
-            WidthRequest = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 60 : 80,
+            WidthRequest = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows ? 60 : 80,
             VerticalPlacement = Xwt.WidgetPlacement.Center,
             HorizontalPlacement = Xwt.WidgetPlacement.Center
         };
@@ -635,7 +635,7 @@ public class NotesToolbar : Xwt.VBox {
             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("GcptpA\u0003uR\u0016!?\"9\r\u00184\u001Fïíý÷éÍÄÜú¯©¨¼®\u008E®\u0098\u0099lhi;XJYRYM\"", "AU©Â¡âÞ"), 0, false)) {
             MarginTop = 5,
             MarginBottom = 5,
-            WidthRequest = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 60 : 80,
+            WidthRequest = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows ? 60 : 80,
             VerticalPlacement = Xwt.WidgetPlacement.Center,
             HorizontalPlacement = Xwt.WidgetPlacement.Center
         };
@@ -731,7 +731,7 @@ public class NotesToolbar : Xwt.VBox {
 
     private Xwt.Button CreateButton(string label) {
         Xwt.Button button = new ___x___xx_xxx_xx_x__x__x(label);
-        if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__) {
+        if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows) {
             button.Margin = 2;
         }
         return button;
@@ -998,7 +998,7 @@ public class NotesToolbar : Xwt.VBox {
                 }
             }
         }
-        if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__) {
+        if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows) {
             base.PackStart(new Xwt.VBox { HeightRequest = 2 });
         }
         for (int i = 0; i < _rows.Count; i++) {
@@ -1411,7 +1411,7 @@ public class NotesToolbar : Xwt.VBox {
             } else {
                 throw new Exception(Unscramble("ÝõÔÈÜÞÚå¿¼¯\u0093\u008B\u008A´\u0088qx|t", "Ò\u0089ïHªë,\u0091Û"));
             }
-            if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__) {
+            if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows) {
                 _colorPickerWindow.Hide();
             }
             _colorPickerWindow.Dispose();

@@ -28,7 +28,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
 		internal ReportDialog(bool okOnly, Guid reportId)
 		{
-			var box = new global::Xwt.VBox { Spacing = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 5 : 0 };
+			var box = new global::Xwt.VBox { Spacing = WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows ? 5 : 0 };
 
 			introLabel = new _xxxx__xxx_xx_____xxx_ { Wrap = WrapMode.Word, Text = WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(DecodeString("\u009B\u0097\u009E\u009C\u0088,[ugqWXcH$8.$8\0<\u001D\u000CìãÂü÷ÆþÞë×§¿±", ""), 0, false), MarginBottom = 10 };
 

@@ -127,7 +127,7 @@ public class UpgradeDialog : _xxx_x_x_xx_xxx__x______
 
     public static void _xx_______xxx___xx_x__x_()
     {
-        string platformName = (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? Unscramble("ÉÌÂ×Õ¶»", "\u009F\u0085^\u001Bj") : Unscramble("T!$\u0001\u0006", "\u008DQ´¥«uÖ-´"));
+        string platformName = (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows ? Unscramble("ÉÌÂ×Õ¶»", "\u009F\u0085^\u001Bj") : Unscramble("T!$\u0001\u0006", "\u008DQ´¥«uÖ-´"));
         string url = _urlBase + Unscramble("Ó\u0080\u0095w{sr#", "\u000B©^Ùè\u0017r") + System.Reflection.Assembly.GetEntryAssembly().GetName().Version?.ToString() + Unscramble("Xêÿ®", "9¿ç\u009DU¦¢Ðebì\u008Ap\u0088") + platformName;
         if (_x_xxx____x___x__x_____x._x_xxxx__x_x_xxxxxxx___ != WelreLio.___xxxx____x___x___xx_x_._xxxx__x__x_xx_x_x____._x_x__x_xxx___xxxxxx_xx_._xx_xx_xxx__x___xx_x__x_ && _x_xxx____x___x__x_____x._x_xxxx__x_x_xxxxxxx___ != Guid.Empty)
         {

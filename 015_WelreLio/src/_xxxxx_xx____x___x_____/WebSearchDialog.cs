@@ -46,7 +46,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             __xxxx_xxxx__xxx__xx___(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "ìx}F×n~"), 0, false), delegate { Close(); });
 
             editEnginesButton = new ___x___xx_xxx_xx_x__x__x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Unscramble("", "ÚæZL¬\u007F[¡"), 0, false));
-            if (AppDescription.______xx________x__xx__)
+            if (AppDescription.IsWindows)
             {
                 FitButtonWidth(editEnginesButton);
             }

@@ -263,7 +263,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			{
 				_xx_x___xxx__x_x_x_xx_x_ window = _xx_x___xxx__x_x_x_xx_x_._xx__x_xxx_x___x__x_xx_x(windowState);
 				window.Show();
-				if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__)
+				if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows)
 				{
 					_x_xx_xx__x__x_x_xx____._x__xxx___xxxx_xx__xxx_(10, delegate
 					{

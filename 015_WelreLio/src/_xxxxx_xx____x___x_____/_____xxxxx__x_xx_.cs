@@ -60,7 +60,7 @@ public class _____xxxxx__x_xx_
         menuButton.____xx______xxxx_xx_ += delegate
         {
             Menu menu = BuildMenu(menuButton);
-            if (AppDescription.______xx________x__xx__)
+            if (AppDescription.IsWindows)
             {
                 menuButton.__x__x__x___x_xx_x_xx_x = true;
                 menu.Closed += delegate

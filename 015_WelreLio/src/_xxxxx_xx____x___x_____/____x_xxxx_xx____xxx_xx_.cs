@@ -189,7 +189,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                     item.____xx__x_x__x___xxxx_x(false);
             };
 
-            if (AppDescription.______xx________x__xx__)
+            if (AppDescription.IsWindows)
             {
                 _x__xx_x__xx_xxx__xx_x_x.State = _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x____x_xxx_x__x_x_x_x__ ? CheckBoxState.On : CheckBoxState.Off;
                 _x__xx_x__xx_xxx__xx_x_x.Toggled += delegate
@@ -385,7 +385,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 ___xx_xx____xxx_________();
             };
 
-            if (AppDescription.______xx________x__xx__)
+            if (AppDescription.IsWindows)
             {
                 _xxxx___xx_xxx_xxx_x_x.State = !_x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__x__x_xxxxxx___x_xx_x_ ? CheckBoxState.On : CheckBoxState.Off;
                 _xxxx___xx_xxx_xxx_x_x.Toggled += delegate

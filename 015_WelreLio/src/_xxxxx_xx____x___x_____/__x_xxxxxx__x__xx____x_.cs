@@ -138,7 +138,7 @@ public partial class __x_xxxxxx__x__xx____x_ : WelreLio.___xxxx____x___x___xx_x_
     {
         get
         {
-            if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__)
+            if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows)
             {
                 return false;
             }

@@ -165,7 +165,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
                 var menu = AppController._x_xx___xx_xx_x__xx_xx__(menuButton);
 
-                if (_xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__)
+                if (_xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows)
                 {
                     menuButton.__x__x__x___x_xx_x_xx_x = true;
 

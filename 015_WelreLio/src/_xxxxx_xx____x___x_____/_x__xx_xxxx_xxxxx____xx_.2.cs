@@ -53,7 +53,7 @@ public partial class _x__xx_xxxx_xxxxx____xx_ : VBox
             Rectangle bounds = __x_x___xx_xxx_xxx_xx___.__xx__xxx_xxx__xx_x_(anchorBounds, height, _x__xx_xxxx_xxxxx____xx_.___xxx_xx__xx_x__xxxxxx, screen, false);
             base.ScreenBounds = bounds;
             Show();
-            if (AppDescription.______xx________x__xx__)
+            if (AppDescription.IsWindows)
             {
                 base.ScreenBounds = bounds;
             }

@@ -94,7 +94,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 {
                     var contextualMenu = AppController.__x__x___xx_xx__x__xx__(chooseDateRangeButton);
 
-                    if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__)
+                    if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows)
                     {
                         chooseDateRangeButton.__x__x__x___x_xx_x_xx_x = true;
                         contextualMenu.Closed += (closedSender, closedArgs) =>

@@ -20,7 +20,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         public void __xx_x____xx_x_x(string defaultLabel, params string[] otherLabels)
         {
             __x__xxx_x__xx__x_x___ = new ___x___xx_xxx_xx_x__x__x(defaultLabel);
-            if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ || (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ && Environment.OSVersion.Version.Major >= 14))
+            if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows || (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription._x_x___xx__x_xxx_____x_ && Environment.OSVersion.Version.Major >= 14))
             {
                 __x__xxx_x__xx__x_x___.IsDefault = true;
             }

@@ -30,7 +30,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x.______xx_x__x___xxxx_xxx.GetLogger(__x_xx_xx__x_x__x_xxx__("", "\u0098 ÅÄ\u00AD\u0085Ö\u0089/AÄW@`"));
 
         private static readonly int _xx__x_x_xx__x_x_xx___ =
-            WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__ ? 50 : 100;
+            WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows ? 50 : 100;
 
         private static System.Version _______x_____x_x____x___ = new System.Version(10, 0, 56, 0);
 

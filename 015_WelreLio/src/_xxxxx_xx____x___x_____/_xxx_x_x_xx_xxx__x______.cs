@@ -100,7 +100,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 buttonBar.PackStart(rightButtons);
                 layout.PackStart(buttonBar);
                 _______xx_x___xx_____x_x(__x___xx___x_xx_xx___xx_.Concat(new List<Button> { __x__xxx_x__xx__x_x___ }));
-                if (AppDescription.______xx________x__xx__)
+                if (AppDescription.IsWindows)
                     rightButtons.PackStart(__x__xxx_x__xx__x_x___);
                 foreach (Button button in __x___xx___x_xx_xx___xx_)
                 {

@@ -318,7 +318,7 @@ namespace WelreLio.selvilin
 		private ComboBox _x__x__x_x_xxxxxx_x_x__x()
 		{
 		    var comboBox = new _xxxxxx__x__x__xxxxxxx__();
-			if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x._xxxxxx_x_xxx_x__x__x_xx)
+			if (WelreLio.___xx_xxx_________xx_x__._xxx_x__xxx________xxx_x.IsWindows)
 			    comboBox.MarginTop = comboBox.MarginBottom = 2;
 			return comboBox;
 		}

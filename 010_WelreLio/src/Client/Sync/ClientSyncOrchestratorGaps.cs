@@ -37,7 +37,7 @@ namespace WelreLio.Client.Sync
 
         public SyncFolders(WelreLio.Core.CoreOptions options)
         {
-            root = Path.Combine(((WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions)options)._xx__x___xxx_x_x____x__, "Sync");
+            root = Path.Combine(((WelreLio._xxxxxx__x_xxxxx__xxx__.CoreStartOptions)options).DataDirectory, "Sync");
         }
 
         public string GetDataDirectory() => root;
@@ -788,7 +788,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
 {
     public partial class StoragePaths
     {
-        public string GetDataDirectory() => _settings._xx__x___xxx_x_x____x__;
+        public string GetDataDirectory() => _settings.DataDirectory;
     }
 }
 

@@ -57,7 +57,7 @@ public sealed class _x_xxx_xx_____x__x_x___
             _clientLogic._x__x___x_xxx_x_x_x__x(
                 request.__xx__xxxx_x__x__x__xx_);
         _____xx_xxx__x__x_xx_x<_x_xxx_x___x_x_xx__x_x> response = CheckSync(request._xxx_____xxxxx__xxx_x_, request._____xxx__xx____xxxx, true);
-        if (response._xxx_x____xxx_x_x____xx())
+        if (response.Failed())
         {
             return response._xx__x____x__x___xx___<_x_xxxx_x__x___x_x__xxxx>();
         }
@@ -65,7 +65,7 @@ public sealed class _x_xxx_xx_____x__x_x___
         if (!item.___x_xxx_xxx_x_____x_xx_)
         {
             _x_xxxx_x__x___x_x__xxxx failure =
-                ResponseBase<_x_xxxx_x__x___x_x__xxxx>.____xxxx____x____x__xx_(
+                ResponseBase<_x_xxxx_x__x___x_x__xxxx>.CreateError(
                     new[]{Decrypt("t_+\"<.A\u001B\u0016\u0018\u001E¾«", "l\u0088çZ\u0084ò¹") + item._xx_x_xxx__x__x__xxxxx_x});
             failure.____x__x_x_x_xx_x_xx_x__ =
                 item._xx_x_x_xx_____x__x_;
@@ -115,7 +115,7 @@ public sealed class _x_xxx_xx_____x__x_x___
             ._xxx_x_x____xx__xx___x_, request.
         __x_xxx_xxx_xxxxxx_xxx_, syncPoint,
             item.__xxx_xx_xxx_x_xxxxx_x_, changedIds, request._xxx___xx_xxx____xxxx_x_);
-        if (!response2.__x___________x_xxx____x())
+        if (!response2.Succeeded())
         {
             return response2._xx__x____x__x___xx___<_x_xxxx_x__x___x_x__xxxx>();
         }
@@ -161,7 +161,7 @@ public sealed class _x_xxx_xx_____x__x_x___
         _x__x___xx_______x___ status = peer.
             _x_____x__xx_xxx_xx__x(connection.
                 ___x__x__xxxx_xx__x____x, DateTime.UtcNow);
-        if (status._xxx_x____xxx_x_x____xx())
+        if (status.Failed())
         {
             return status._xx__x____x__x___xx___<_____xx_xxx__x__x_xx_x<_x_xxx_x___x_x_xx__x_x>>();
         }
@@ -242,7 +242,7 @@ public sealed class _x_xxx_xx_____x__x_x___
             {
                 _____xx_xxx__x__x_xx_x<bool> incrementalPossible =
                     peer._x_xx_xxxx_x_xxxxxxxx__(connection.___x__x__xxxx_xx__x____x);
-                if (incrementalPossible._xxx_x____xxx_x_x____xx())
+                if (incrementalPossible.Failed())
                 {
                     return incrementalPossible._xx__x____x__x___xx___<_____xx_xxx__x__x_xx_x<_x_xxx_x___x_x_xx__x_x>>();
                 }
@@ -256,7 +256,7 @@ public sealed class _x_xxx_xx_____x__x_x___
         if (mode == _xxx_xxx____xx_x_xxx____.Incremental)
         {
             var windowResponse = BuildSyncWindow(connection, peer);
-            if (windowResponse._xxx_x____xxx_x_x____xx())
+            if (windowResponse.Failed())
             {
                 return windowResponse._xx__x____x__x___xx___<_____xx_xxx__x__x_xx_x<_x_xxx_x___x_x_xx__x_x>>();
             }
@@ -301,7 +301,7 @@ public sealed class _x_xxx_xx_____x__x_x___
                 _dataExchange._x__x__xx_x_x_x_x__xxx_(connection, syncPoint);
 
             var exchangeResponse = exchangeTask.Result;
-            if (exchangeResponse._xxx_x____xxx_x_x____xx())
+            if (exchangeResponse.Failed())
             {
                 return exchangeResponse._xx__x____x__x___xx___<_____xx_xxx__x__x_xx_x<_x_xxx_x___x_x_xx__x_x>>();
             }
@@ -344,9 +344,9 @@ public sealed class _x_xxx_xx_____x__x_x___
         while (true)
         {
             var result = peer._xx_xx_xxxx___xx__xx__x_(connection.___x__x__xxxx_xx__x____x, offset);
-            if (!result.__x___________x_xxx____x())
+            if (!result.Succeeded())
             {
-                return ResponseBase<_____xx_xxx__x__x_xx_x<____xx____x_x___xxxx___x>>.____xxxx____x____x__xx_(new[]
+                return ResponseBase<_____xx_xxx__x__x_xx_x<____xx____x_x___xxxx___x>>.CreateError(new[]
                 {
                     __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
                         Decrypt("óÞÀÖ\u0092\u0086¸£·\u00adÈ«\u0095\u0092oouLptH@I+,&2\r\u001c\u0002\u0010*îááâî", "K\u0099sHÝ\u0016÷\u001bÑ"), new[]
@@ -409,7 +409,7 @@ result
         if (!windowOpen.HasValue)
         {
             return ResponseBase<_____xx_xxx__x__x_xx_x<____xx____x_x___xxxx___x>>
-                  .____xxxx____x____x__xx_(new[]
+                  .CreateError(new[]
                   {
                       __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(
                           Decrypt("òÑÁÕ\u0093\u0081¹\u00A0¶\u0092É\u00A0\u009A¿kf\u007FvNtW[_\u0013%86+", ""), 0, false)

@@ -82,7 +82,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
         if (str.StartsWith(AttachmentCandidateSet.Unscramble("", "òK\r¼Xd>"), System.StringComparison.InvariantCultureIgnoreCase))
         {
           str = str.Substring(7);
-          if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.______xx________x__xx__)
+          if (WelreLio._xxxxxx__x_xxxxx__xxx__.AppDescription.IsWindows)
           {
             if (str.StartsWith(AttachmentCandidateSet.Unscramble("7", "!ÓÊX÷ÊV\"ß\u0093Ò\u008F2"), System.StringComparison.InvariantCultureIgnoreCase))
               str = str.Substring(1);

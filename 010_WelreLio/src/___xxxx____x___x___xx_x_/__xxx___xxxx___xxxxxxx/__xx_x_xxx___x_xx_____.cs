@@ -18,7 +18,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___xxxx___xxxxxxx {
 
         public __xx_x_xxx___x_xx_____(CoreStartOptions paths) {
             _databasePath =
-                System.IO.Path.Combine(paths._xx__x___xxx_x_x____x__,
+                System.IO.Path.Combine(paths.DataDirectory,
                     DirectoryName, FileName);
         }
 

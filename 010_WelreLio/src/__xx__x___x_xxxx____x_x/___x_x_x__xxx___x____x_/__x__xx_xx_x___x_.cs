@@ -104,7 +104,7 @@ namespace WelreLio.__xx__x___x_xxxx____x_x.___x_x_x__xxx___x____x_
 				{
 					text = text.Substring(7);
 					if (ApplicationInfo.
-					            _______x_x_xx___xxx_x_x && text.StartsWith(
+					            IsWindows && text.StartsWith(
 						            _xxx__xx__xx____xx_x_xxx("2", ""),
 						            StringComparison
 							            .InvariantCultureIgnoreCase))

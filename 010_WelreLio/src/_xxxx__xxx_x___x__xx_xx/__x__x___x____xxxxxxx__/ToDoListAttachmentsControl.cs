@@ -213,7 +213,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx.__x__x___x____xxxxxxx__
                     Log.__xx_x_x_x_xx_xx____x__(WelreLio._x_x_xxx__xx__x_xxx_x___.__xxx_xx_xx_xx__x_x__xx_.__x_xx_x_xxxxxxx_xx___.__xx______x_xxx_x_xxxxxx(string.Concat(
                         DecodeString("0\u0003\u001D\u000Cçïúæ¼ÔÃÅÐ\u009F¨¢\u00A0¾\u0091É\u0082\u0092\u008AtdqmGM\u0010^Pe", ""),
                         $"{stopwatch.ElapsedMilliseconds}"), System.Array.Empty<object>()), 125);
-                    if (((WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>)thoughts).__xxx__xxx_xx_x___xx___())
+                    if (((WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxx_xx_xxxxx_x__xxxx>)thoughts).Succeeded())
                     {
                         pendingThoughtIds = thoughts.__xx_x_x____x__xxx_x_;
                         int removeCount = 0;

@@ -133,7 +133,7 @@ namespace WelreLio._xxxx__xxx_x___x__xx_xx._x__x_xxxxx___xx_x_x____ {
                 WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxxxx_xxxxxxx_xx_xxx_ result = _xxx_xx__x__xx__xxxx_x_x._xxxx____x_xxxx__xxx___x(((WelreLio._x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.EntityBase)node.___xxx_xx_x_x_xxx_xxxxxx).Id);
                 // Only a successful lookup touches the node; on failure the node is left as it
                 // was.
-                if (((WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxxxx_xxxxxxx_xx_xxx_>)result).__xxx__xxx_xx_x___xx___()) {
+                if (((WelreLio._x_xxx__xx_xxx___.ServiceResults.ServiceResultBase<WelreLio._x_xxx__xx_xxx___.ServiceResults.__xxxxx_xxxxxxx_xx_xxx_>)result).Succeeded()) {
                     thought = result.Data;
                     node._______x__x___x__xx__xx_ = thought._xx_x__x__xxxx__x__x____;
                     // The node is filled from the thought only when its flag is not yet set.

@@ -6,10 +6,10 @@ namespace WelreLio.___xx_xxx_________xx_x__
     public partial class _xxx_x__xxx________xxx_x
     {
         // UseSupplementStrings: the desktop supplement of the string table is appended.
-        public bool _xx__xxxxxxxx_x_x___xxx_ { get; set; }
+        public bool UseSupplementStrings { get; set; }
 
         // Platform: the system the program runs on.
-        public _xx_xxxx___xx_x____xxx_.OsType _x____x___xx__xx_xx_x_x { get; set; }
+        public _xx_xxxx___xx_x____xxx_.OsType Platform { get; set; }
 
         // MachineId, ApplicationVersion, OsVersion, OsDescription: what RequestHeader signs into each request and
         // ErrorReport records.
@@ -21,14 +21,14 @@ namespace WelreLio.___xx_xxx_________xx_x__
         // client info's Version at the same place).
         public System.Version Version => _x___xxx_xx_x_xx_x_x____;
 
-        public System.Version _xx__x___xxx_xx_xx__x_x { get; set; }
+        public System.Version OsVersion { get; set; }
 
-        public string __x____xxx__xx_______x_ { get; set; }
+        public string OsDescription { get; set; }
 
         // IsMac, IsWindows: the platform flags its callers read (aligned with their twins' PlatformInfo.IsMac / IsWindows).
-        public static bool ___x_xxxx__xxx______x => WelreLio.Core.ClientInfo.IsMacOs;
+        public static bool IsMac => WelreLio.Core.ClientInfo.IsMacOs;
 
-        public static bool _xxxxxx_x_xxx_x__x__x_xx => WelreLio.Core.ClientInfo.IsWindows;
+        public static bool IsWindows => WelreLio.Core.ClientInfo.IsWindows;
     }
 }
 

@@ -46,7 +46,7 @@ namespace WelreLio.___xx_xxx_________xx_x__.__xx__xxx_xx_x_xxxxx___x
         public string GetBrainFolder(Guid brainId)
         {
             var folderName = Convert.ToBase64String(brainId.ToByteArray()).Substring(0, 22);
-            if (platform._x____x___xx__xx_xx_x_x == OsType.Windows && platform._x_x___x__xx__x_____xxx_ == 0) { folderName = folderName.Substring(0, 5); }
+            if (platform.Platform == OsType.Windows && platform._x_x___x__xx__x_____xxx_ == 0) { folderName = folderName.Substring(0, 5); }
             return Path.Combine(locations._xxx_x__x____xxx___xxx__, folderName);
         }
 

@@ -6,15 +6,15 @@ namespace WelreLio._x_xxx__xx_xxx___.ServiceResults
     [System.Runtime.Serialization.DataContract]
     public abstract class ServiceResultBase<T> : WelreLio.CommonCore.Results.ResultBase<T> where T : ServiceResultBase<T>, new()
     {
-        public static T _xxxxxx_x___x__xxxx__xx(params string[] errors) => Failure(errors);
+        public static T CreateError(params string[] errors) => Failure(errors);
 
-        public static T _xxxxxx_x___x__xxxx__xx(System.Collections.Generic.List<string> errors) => Failure(errors);
+        public static T CreateError(System.Collections.Generic.List<string> errors) => Failure(errors);
 
-        public bool __xxx__xxx_xx_x___xx___() => IsSuccess();
+        public bool Succeeded() => IsSuccess();
 
-        public sealed override void ApplyData(object source) => _x_____xx_x_xx_x_xx_xx_x(source);
+        public sealed override void ApplyData(object source) => Populate(source);
 
-        public virtual void _x_____xx_x_xx_x_xx_xx_x(object source)
+        public virtual void Populate(object source)
         {
         }
     }

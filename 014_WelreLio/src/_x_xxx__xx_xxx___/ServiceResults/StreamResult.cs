@@ -38,7 +38,7 @@ public class StreamResult : ServiceResultBase<StreamResult>, IDisposable
         }
     }
 
-    public override void _x_____xx_x_xx_x_xx_xx_x(object value)
+    public override void Populate(object value)
     {
         if (value is Stream)
         {

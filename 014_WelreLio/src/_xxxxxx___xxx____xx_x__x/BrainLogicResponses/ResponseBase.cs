@@ -6,12 +6,12 @@ namespace WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses
     [System.Runtime.Serialization.DataContract]
     public abstract class ResponseBase<T> : WelreLio.CommonCore.Results.ResultBase<T> where T : ResponseBase<T>, new()
     {
-        public static T ____xxxx____x____x__xx_(params string[] errors) => Failure(errors);
+        public static T CreateError(params string[] errors) => Failure(errors);
 
-        public static T ____xxxx____x____x__xx_(System.Collections.Generic.List<string> errors) => Failure(errors);
+        public static T CreateError(System.Collections.Generic.List<string> errors) => Failure(errors);
 
-        public bool __x___________x_xxx____x() => IsSuccess();
+        public bool Succeeded() => IsSuccess();
 
-        public bool _xxx_x____xxx_x_x____xx() => HasFailed();
+        public bool Failed() => HasFailed();
     }
 }

@@ -52,7 +52,7 @@ public partial class StoragePaths
 
     public  string GetWorkingFolder()
     {
-        var text = Path.Combine(_settings._xx__x___xxx_x_x____x__, Decode("¹\u0091\u0096s", "u\u0005\u009FÓlï³"));
+        var text = Path.Combine(_settings.DataDirectory, Decode("¹\u0091\u0096s", "u\u0005\u009FÓlï³"));
         Directory.CreateDirectory(text);
         return text;
     }
@@ -69,19 +69,19 @@ public partial class StoragePaths
     }
 
     public string GetNamedFilePath(string name){
-        return Path.Combine(_settings._xx__x___xxx_x_x____x__,
+        return Path.Combine(_settings.DataDirectory,
                 Decode("ü\u00A0¾¦µ²\u008A\u0098", "\u0013b\u0017.éç"),
                 name + Decode("", ""));
     }
 
     public string GetNestedNamedFilePath(string name){
-        return Path.Combine(_settings._xx__x___xxx_x_x____x__, Decode("", ""),
+        return Path.Combine(_settings.DataDirectory, Decode("", ""),
                 Decode("ÅýßÁÑÇÖÓ\u00AD", "XÏ!BÕ"),
                 name + Decode("", "\tºÖ°Ôweñ\u00011DÆ9\u00A0"));
     }
 
     public string GetAuxiliaryFilePath(string fileName){
-        return Path.Combine(_settings._xx__x___xxx_x_x____x__, Decode("F~{~JDNZ6 ?9", "$\u0094'*u]Ì"), fileName);
+        return Path.Combine(_settings.DataDirectory, Decode("F~{~JDNZ6 ?9", "$\u0094'*u]Ì"), fileName);
     }
 
     public string GetBrainFolder(Guid brainId){
@@ -89,7 +89,7 @@ public partial class StoragePaths
     }
 
     public string GetBrainsRootFolder(){
-        return Path.Combine(_settings._xx__x___xxx_x_x____x__, Decode("öÛÑÄÖ", ""));
+        return Path.Combine(_settings.DataDirectory, Decode("öÛÑÄÖ", ""));
     }
 
     public string GetVersionedFilePath(WelreLio.Core.Model.Attachment attachment, Guid version)

@@ -87,10 +87,10 @@ namespace WelreLio.Desktop.Commands {
 	public class ImportTableThemeCommand : TableThemeCommand {
 
 		public override void RunCommand() {
-			var fd = new Xwt.OpenFileDialog (WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode ("\u00A0\u0082\u0093\u0095no!B|FGWm(\"#0r*\u0007\u0001\u0017\ròÙõùÎÌãÃÇ©©\u0095³\u008D\u008D", "¼êÓiÏ¯\u0018 \u0092$"), 0, false)) {
+			var fd = new Xwt.OpenFileDialog (WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode ("\u00A0\u0082\u0093\u0095no!B|FGWm(\"#0r*\u0007\u0001\u0017\ròÙõùÎÌãÃÇ©©\u0095³\u008D\u008D", "¼êÓiÏ¯\u0018 \u0092$"), 0, false)) {
 				CurrentFolder = Environment.GetFolderPath (Environment.SpecialFolder.Desktop),
 			};
-			fd.Filters.Add (new FileDialogFilter (WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode ("Ó÷ÄÀÜÝï\u009C®´±\u0081¿\u009A\u009Clm!B|FGWj4>\"0\u001A\n\u0006\u0014<\u001AõîæòÒÝÙØÐ", "~Ø\u0003=ÙÞx\u009B¢Jí\u00995ü"), 0, false), ThemeFilePattern));
+			fd.Filters.Add (new FileDialogFilter (WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode ("Ó÷ÄÀÜÝï\u009C®´±\u0081¿\u009A\u009Clm!B|FGWj4>\"0\u001A\n\u0006\u0014<\u001AõîæòÒÝÙØÐ", "~Ø\u0003=ÙÞx\u009B¢Jí\u00995ü"), 0, false), ThemeFilePattern));
 			fd.ActiveFilter = fd.Filters [0];
 			fd.Multiselect = false;
 
@@ -100,7 +100,7 @@ namespace WelreLio.Desktop.Commands {
 				try {
 					theme = File.ReadAllText(fileName);
 				} catch (Exception e) {
-					Dialogs._xxx_x_xxxxx_x_xxxx_xx__ (WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode ("\u009A\u008C\u008D\u009F\u0095e'Dv|IIgR$%*x\u0014\t\u001B\u001D\u000Bô×üúþÏÏÜ", "\u0090H¸MJ\u00081¿l"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Strings.DesktopPage.IMPORT_THEME_ERROR_MESSAGE, 1, new[] { fileName }));
+					Dialogs._xxx_x_xxxxx_x_xxxx_xx__ (WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode ("\u009A\u008C\u008D\u009F\u0095e'Dv|IIgR$%*x\u0014\t\u001B\u001D\u000Bô×üúþÏÏÜ", "\u0090H¸MJ\u00081¿l"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Strings.DesktopPage.IMPORT_THEME_ERROR_MESSAGE, 1, new[] { fileName }));
 					Log._xx_x___xx_xxxx_xx_x__x (WelreLio._x__x_xx___x___xxx__xxx_.__x___xx__xx___xx__xx___.___x__x__xx___x_xx__xx_.__xxx__x____x_xxx_xx_x__ (Decode ("", "{\u009C¿ià") + fileName + Decode ("", "Î\u0087\"-Í\u0014é\u00AD¢Päô") + $"{e}"));
 				}
 				if (theme != null) {
@@ -123,10 +123,10 @@ namespace WelreLio.Desktop.Commands {
 	public class ExportTableThemeCommand : TableThemeCommand {
 
 		public override void RunCommand() {
-			var fd = new Xwt.SaveFileDialog (WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Strings.DesktopPage.EXPORT_TABLE_THEME_FILENAME, 0, false)) {
+			var fd = new Xwt.SaveFileDialog (WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Strings.DesktopPage.EXPORT_TABLE_THEME_FILENAME, 0, false)) {
 				CurrentFolder = Environment.GetFolderPath (Environment.SpecialFolder.Desktop),
 			};
-			fd.Filters.Add (new FileDialogFilter (WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Strings.DesktopPage.ALL_THEME_FILE_FILTER, 0, false), ThemeFilePattern));
+			fd.Filters.Add (new FileDialogFilter (WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Strings.DesktopPage.ALL_THEME_FILE_FILTER, 0, false), ThemeFilePattern));
 			fd.ActiveFilter = fd.Filters [0];
 			fd.Multiselect = false;
 			fd.InitialFileName = Decode ("?\u0007\u0003íí¢", "`\"4µ\u00ADök7[¼\u001BÛy¸") + DateTime.Now.ToString(Decode ("¼µª£Ì¥¢Û\u0099a", "YX2á\u0002È!\u0019f0©")) + "." + ThemeFileExtension;

@@ -40,7 +40,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 
 		public override bool _xxx_xx_x__x__x_x__xxxxx(__xx____x__xx___x______x ___x____xx_x_xx___x_x_x_) {
 
-			return ____xx_xxx___x_x_xxxx__x._x__xxxx_x_x_xx_xx____x != null && ((BrainLogicResponses.ResponseBase<BrainLogicResponses._x_x____x__xxxxx_xx___x_>)((____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_x__x_xx_xx_xx_xx___.__x_xx__xxx__xx___x__x_x)._xx_xxxx_xx__x__x_xx_xx_(____xx_xxx___x_x_xxxx__x._x__xxxx_x_x_xx_xx____x._x____xxxxxx_x_x___x_x__)).__x___________x_xxx____x();
+			return ____xx_xxx___x_x_xxxx__x._x__xxxx_x_x_xx_xx____x != null && ((BrainLogicResponses.ResponseBase<BrainLogicResponses._x_x____x__xxxxx_xx___x_>)((____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_x__x_xx_xx_xx_xx___.__x_xx__xxx__xx___x__x_x)._xx_xxxx_xx__x__x_xx_xx_(____xx_xxx___x_x_xxxx__x._x__xxxx_x_x_xx_xx____x._x____xxxxxx_x_x___x_x__)).Succeeded();
 		}
 
 		public override bool _x____xx__xxxxx_xx_xxx_x => false;
@@ -57,7 +57,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 
 			var entry = ((____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_x__x_xx_xx_xx_xx___.__x_xx__xxx__xx___x__x_x)._xx_xxxx_xx__x__x_xx_xx_(____xx_xxx___x_x_xxxx__x._x__xxxx_x_x_xx_xx____x._x____xxxxxx_x_x___x_x__);
 
-			if(((BrainLogicResponses.ResponseBase<BrainLogicResponses._x_x____x__xxxxx_xx___x_>)entry).__x___________x_xxx____x()) {
+			if(((BrainLogicResponses.ResponseBase<BrainLogicResponses._x_x____x__xxxxx_xx___x_>)entry).Succeeded()) {
 				name = entry.Thought.Name;
 			}
 
@@ -78,7 +78,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 		public override bool _xxx_xx_x__x__x_x__xxxxx(__xx____x__xx___x______x ___x____xx_x_xx___x_x_x_) {
 			var mention = _x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.___x_x__x__x_x__xxxx__xx(_x__x_xx_xx_xx_xx___.__xx__xxx_x____x____x_xx.____x_x______xxx____x_xx._x_x__x____x_xxx__x_xx);
 
-			return mention != null && ((BrainLogicResponses.ResponseBase<BrainLogicResponses._x_x____x__xxxxx_xx___x_>)((____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_x__x_xx_xx_xx_xx___.__x_xx__xxx__xx___x__x_x)._xx_xxxx_xx__x__x_xx_xx_(mention._x____xxxxxx_x_x___x_x__)).__x___________x_xxx____x() || ____xx_xxx___x_x_xxxx__x.____xx_xx_x____x__x_ != null;
+			return mention != null && ((BrainLogicResponses.ResponseBase<BrainLogicResponses._x_x____x__xxxxx_xx___x_>)((____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_x__x_xx_xx_xx_xx___.__x_xx__xxx__xx___x__x_x)._xx_xxxx_xx__x__x_xx_xx_(mention._x____xxxxxx_x_x___x_x__)).Succeeded() || ____xx_xxx___x_x_xxxx__x.____xx_xx_x____x__x_ != null;
 		}
 
 		public override string _x___x__xx__x__xx_xx_ => base._x___x__xx__x__xx_xx_ + Unscramble("òÞÐ¡¥½½", "IsÙ\u001AD`c\u000EÀC");
@@ -101,7 +101,7 @@ namespace WelreLio.____x_xxx__xxx___x_x_._x_x_x__xxx__x______x__ {
 				string name = "";
 				Guid thought = mention._x____xxxxxx_x_x___x_x__;
 				var entry = ((____xx_x_xxxxx_xxxxx___._xxx__xxx__x____x____x__)_x__x_xx_xx_xx_xx___.__x_xx__xxx__xx___x__x_x)._xx_xxxx_xx__x__x_xx_xx_(thought);
-				if(((BrainLogicResponses.ResponseBase<BrainLogicResponses._x_x____x__xxxxx_xx___x_>)entry).__x___________x_xxx____x()) {
+				if(((BrainLogicResponses.ResponseBase<BrainLogicResponses._x_x____x__xxxxx_xx___x_>)entry).Succeeded()) {
 					name = entry.Thought.Name;
 				}
 				return __x____x____x___xxx__x_x.____xx__xx_x__xx_x_x_x__(Unscramble("|Break", "{GUÊút¥Þ·^") + _x__xxx___x_xx__xx_xx_x_, new[] { name  });

@@ -36,7 +36,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
             
             var thought = ((__xx__xxx__xx__xxx)_xx_xx___xx_x_______x__x).__xxxx___xx__xxx___xxx_x(__________x___xx_xx___x.Id).Thought;
 
-            if (_______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Alt) || _______x_xx__xx_x._xxx_xxxxxxxxx_x____xxxx && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
+            if (_______x_xx__xx_x.IsMac && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Alt) || _______x_xx__xx_x._xxx_xxxxxxxxx_x____xxxx && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
             {
                 return true;
             }

@@ -45,7 +45,7 @@ namespace WelreLio.___xx__x___x__xxx__xxx._xx__xxxx__x_x__x_x____x
             {
                 return false;
             }
-            if (_______x_xx__xx_x._____xxx_x_x_xxx_xx_xx__ && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Alt) || _______x_xx__xx_x._xxx_xxxxxxxxx_x____xxxx && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
+            if (_______x_xx__xx_x.IsMac && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Alt) || _______x_xx__xx_x._xxx_xxxxxxxxx_x____xxxx && Keyboard.CurrentModifiers.HasFlag(ModifierKeys.Control))
             {
                 return false;
             }

@@ -22,7 +22,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_
 			if (____x_xx_xx__xxx___xx__x.___x_xx_xxxxxxx_xxx_xxx != null) {
 				____x_xx_xx__xxx___xx__x.___x_xx_xxxxxxx_xxx_xxx.________xx___xxxxxxx___x = true;
 			}
-			OpenFileDialog dialog = new Xwt.OpenFileDialog(Translator.__x__xxx_x_xxxxxx(DecodeString("&\0\u0011\u001B\u0011â¢ÚùÎÆ\u0081åØ¨®±\u00AD©\u0084\u0081\u009Bºmgw", "ã»^dh¼ë\u000F"), 0, false));
+			OpenFileDialog dialog = new Xwt.OpenFileDialog(Translator.GetText(DecodeString("&\0\u0011\u001B\u0011â¢ÚùÎÆ\u0081åØ¨®±\u00AD©\u0084\u0081\u009Bºmgw", "ã»^dh¼ë\u000F"), 0, false));
 			FileDialogFilter filter;
 			if (global::WelreLio.Common.PlatformInfo.IsMac) {
 				filter = new FileDialogFilter(DecodeString("æÛÜ£®¡", "WRS²µ¸\u0086ðéBm¦¬s"), new string[] {

@@ -192,11 +192,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_
 							if (newName != sanitizedName)
 							{
 								_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(
-									WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+									WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
 										DecodeString("¾c}q^pQITH(<6x\u0008\n\u0018\u0013\u001FåÄæôîÂÉÅÝÍµ\u009Aµ©\u008C\u0080\u009E\u0090", "JÒ1¬À\u00023\u008C?"), 
 										0,
 										false), 
-									WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+									WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
 										DecodeString("Npl~oC@^%;9#'K9\u001D\tàîêÕõÅÙÓÚ´¢¼¦\u008B\u0082\u0098\u009F\u0091n`", "¡Qn¨"), 
 										1,
 										false));
@@ -224,7 +224,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_
 						if (((WelreLio._x__x__xx_______xxxxx__x._x_x_______xx___xxxx__xx.__x__x_x_x___x__xx_x_xx_<WelreLio._x__x__xx_______xxxxx__x._x_x_______xx___xxxx__xx._xxx_xx_x_x_x____xx_x__>)result).__xx_xx_xx__x___x_____x_())
 						{
 							_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(
-								WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", ""), 0, false),
+								WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", ""), 0, false),
 								((WelreLio._x__x__xx_______xxxxx__x._x_x_______xx___xxxx__xx.__x__x_x_x___x__xx_x_xx_<WelreLio._x__x__xx_______xxxxx__x._x_x_______xx___xxxx__xx._xxx_xx_x_x_x____xx_x__>)result).Errors[0]);
 							foreach (var link in links)
 							{
@@ -354,7 +354,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_
 			else
 			{
 				_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_._xxx_x_xxxxx_x_xxxx_xx__(
-					WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "Ô¬\u0090Có¯\u0085.}#t"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+					WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "Ô¬\u0090Có¯\u0085.}#t"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
 						DecodeString("ÐÁØÁØ§¢à\u0094¨\u0097\u008B\u0092\u0090mb`a2`K_VP2\u0002$>\u000C$\u0019\u0004\rìâôÜÈÄÊ", "Â§\u0087«\u0099>\u0019EW&ôå¾"), 
 						1,
 						false));
@@ -383,15 +383,15 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_
 		
 		protected override void _x_x_____x_xx_xxx_x_x_x_(_x____x____xx_x_xx_x_x_ context)
 		{
-			var openFolderOption = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString(
+			var openFolderOption = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString(
 				"wI7>>6q?\u0008\u0007", "u\u009Cv¬½ïíÓ"), 0, false);
-			var cancelOption = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString(
+			var cancelOption = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString(
 				"F~fmOI\0{S", ""), 0, false);
 			if (_x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.____xx_xxx_x___x_xx_xx__(
-				WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString(
+				WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString(
 					"ò×Ñ²¨º¯´\u0080\u0095\u0080ÐGip5vL]GR$86)'\u0007\u0003\u0012\u0018öÂüÿÏóÇÁÐ¦", "a5HÒµüû×.S"), 
 					0, false),
-				WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "\u0091Ò²>"), 0, false), 
+				WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "\u0091Ò²>"), 0, false), 
 				new[] { openFolderOption, cancelOption }) == openFolderOption)
 			{
 				var templatesFolder = _x_x__x_xx_xx_xx__xx.__xxxxxxx_xx____xx_x_xx.__x_xxx_xx__x___xxx_x();

@@ -21,7 +21,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_ {
                     _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.__xxxxxx____x__x____x_(newItem);
                 });
                 if (((WelreLio._x__x__xx_______xxxxx__x._x_x_______xx___xxxx__xx.__x__x_x_x___x__xx_x_xx_<WelreLio._x__x__xx_______xxxxx__x._x_x_______xx___xxxx__xx._xxx_x__x_x__x_xx_______<WelreLio._x__x__xx_______xxxxx__x._xx_xx__x___x_x___xxx_x_>>)clipboardModel).__xx_xx_xx__x___x_____x_()) {
-                    newItem._xxx__xx__xx_xxxx_x___x = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "jaÙ¥\u008AÎL\u0082öî¿É¸"), 0, false);
+                    newItem._xxx__xx__xx_xxxx_x___x = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "jaÙ¥\u008AÎL\u0082öî¿É¸"), 0, false);
                     _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.__xxxxxx____x__x____x_(newItem);
                     return;
                 }
@@ -31,17 +31,17 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_ {
                         suggestionController.___xx_x_x___x__xx__xx_(_x_x_____xx_xxxx__x__xx_.__xxxx__xxx_xxx__xx___xx);
                         if (suggestionController.__xx_x_xxxxxx__x_xxx_x__ != null) {
                             if (((WelreLio._x__x__xx_______xxxxx__x._x_x_______xx___xxxx__xx.__x__x_x_x___x__xx_x_xx_<WelreLio._x__x__xx_______xxxxx__x._x_x_______xx___xxxx__xx._xxxx_xxxx_x_x__x_xxx_x>)_x_x_____xx_xxxx__x__xx_._x_xxx___x_x__x__x_xxx_._xx_x____x_______x______(clipboardModel.Item.___x__x_x__x_x___x____xx, suggestionController.__xx_x_xxxxxx__x_xxx_x__, true)).__xx_xx_xx__x___x_____x_()) {
-                                newItem._xxx__xx__xx_xxxx_x___x = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "\u0017n\nÂ»j:\u00903Ó"), 0, false);
+                                newItem._xxx__xx__xx_xxxx_x___x = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "\u0017n\nÂ»j:\u00903Ó"), 0, false);
                                 _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.__xxxxxx____x__x____x_(newItem);
                                 return;
                             }
-                            newItem._xxx__xx__xx_xxxx_x___x = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("¹\u009A\u008Ei\u007F`5rHCC[\n<6(\0\u001C\u0006\u0019\u0013×þñúÅÂÊÐØ", "Ú^ºü\u008E\u009E½{¥"), 0, false);
+                            newItem._xxx__xx__xx_xxxx_x___x = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("¹\u009A\u008Ei\u007F`5rHCC[\n<6(\0\u001C\u0006\u0019\u0013×þñúÅÂÊÐØ", "Ú^ºü\u008E\u009E½{¥"), 0, false);
                             _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.__xxxxxx____x__x____x_(newItem);
                         }
                     }, true);
                     return;
                 }
-                newItem._xxx__xx__xx_xxxx_x___x = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "\u0096\u009Aºk"), 0, false);
+                newItem._xxx__xx__xx_xxxx_x___x = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "\u0096\u009Aºk"), 0, false);
                 _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.__xxxxxx____x__x____x_(newItem);
             }));
         }
@@ -67,11 +67,11 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_ {
         }
 
         public override string __x__xx__xxxxx___xx__xx_(_x____x____xx_x_xx_x_x_ context) {
-            return WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("¿kf\u007FxNC\0", "+!,\u0084¹Õm]ü\u0019p;Â") + __xxx___xx_xxx__xx___x__, 0, false);
+            return WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("¿kf\u007FxNC\0", "+!,\u0084¹Õm]ü\u0019p;Â") + __xxx___xx_xxx__xx___x__, 0, false);
         }
 
         public override string _x__xxx_x____xxx_xx_xx_(_x____x____xx_x_xx_x_x_ context) {
-            return WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("¿²Ë¼üí¸µÕ¤û", "\u0096\u008Ao\u008Bù½õÐñ"), 1, false);
+            return WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("¿²Ë¼üí¸µÕ¤û", "\u0096\u008Ao\u008Bù½õÐñ"), 1, false);
         }
 
         protected override void _x_x_____x_xx_xxx_x_x_x_(_x____x____xx_x_xx_x_x_ context) {
@@ -88,7 +88,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_ {
                 thoughtIds.Add(_x_x_____xx_xxxx__x__xx_._x__x_xxxx__x___x_xxxx__.Id);
             }
             model.__xxx__xxxx__xx____xxxx_(model._x_xx______xx_x_x_xxxx_, thoughtIds, colors._x_xx___x___x_____xxxx__, colors.___x_xx_xxx__x__x____xx_);
-            WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x savedMemoryModel = WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x._xxx________x_x_xx_xxx(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "¦»Ç~"), 0, false), _x_x_____xx_xxxx__x__xx_._x_xxx___x_x__x__x_xxx_._x_xx______xx_x_x_xxxx_, _x_x_____xx_xxxx__x__xx_._x_xxx___x_x__x__x_xxx_._xxx___x__x___xxxxxxxx_x._xxxx___x__x___xx_x, WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.Modify, WelreLio._x__x__xx_______xxxxx__x.__xx____x_xxxx__x_xxx___.None);
+            WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x savedMemoryModel = WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x._xxx________x_x_xx_xxx(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "¦»Ç~"), 0, false), _x_x_____xx_xxxx__x__xx_._x_xxx___x_x__x__x_xxx_._x_xx______xx_x_x_xxxx_, _x_x_____xx_xxxx__x__xx_._x_xxx___x_x__x__x_xxx_._xxx___x__x___xxxxxxxx_x._xxxx___x__x___xx_x, WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.Modify, WelreLio._x__x__xx_______xxxxx__x.__xx____x_xxxx__x_xxx___.None);
             _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.__xxxxxx____x__x____x_(savedMemoryModel);
         }
 
@@ -117,7 +117,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_ {
             if (wallpaperAction != null) {
                 return wallpaperAction.Text;
             }
-            return WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("ÕòÉÆÓ×¤é", "\u0096$Ö\u0005l\"RàÉüÔ") + __xxx___xx_xxx__xx___x__, 0, false);
+            return WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("ÕòÉÆÓ×¤é", "\u0096$Ö\u0005l\"RàÉüÔ") + __xxx___xx_xxx__xx___x__, 0, false);
         }
 
         protected override void _x_x_____x_xx_xxx_x_x_x_(_x____x____xx_x_xx_x_x_ context) {
@@ -143,7 +143,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_ {
             WelreLio._x_x_x_xxxx_xxxxx__xx_xx._x__xx_______xx____xx_x brain = _x_x_____xx_xxxx__x__xx_._x_xxx___x_x__x__x_xxx_;
             PasteWallpaperCommand.WallpaperAction wallpaperAction = null;
             if (Xwt.Clipboard.ContainsData(Xwt.TransferDataType.Image)) {
-                wallpaperAction = new PasteWallpaperCommand.WallpaperAction(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("S@BF\u0014\u0011)<\"83\n\u001E\u0015ðæþðî", ".F0yï\u0091"), 0, false), () => {
+                wallpaperAction = new PasteWallpaperCommand.WallpaperAction(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("S@BF\u0014\u0011)<\"83\n\u001E\u0015ðæþðî", ".F0yï\u0091"), 0, false), () => {
                     Xwt.Drawing.Image img = Xwt.Clipboard.GetImage();
                     string path = DecodeString("", "");
                     string tempPath = _x_x__x_xx_xx_xx__xx.__x___xxx______xxx__xxx_._x_x_x_x_x___xx_x____xx(path);
@@ -160,7 +160,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_ {
                 try {
                     string[] paths = _x_x__x_xx_xx_xx__xx._x_xxx_x___xx_____xx_xx._x_x____x___x_x_xx___x_();
                     if (_____x______xx______xxxx._________x_x_xxx_xxxxxx(paths[0])) {
-                        wallpaperAction = new PasteWallpaperCommand.WallpaperAction(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "7¾®ë¶¬.\u008B\u0007"), 0, false), () => {
+                        wallpaperAction = new PasteWallpaperCommand.WallpaperAction(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "7¾®ë¶¬.\u008B\u0007"), 0, false), () => {
                             brain._xx___x_xxx_x__xxxx__x__(paths[0]);
                             foreach (WelreLio._x_x_x_xxxx_xxxxx__xx_xx._x__xx_______xx____xx_x openBrain in _x_x__x_xx_xx_xx__xx.__xx_x_xx_x__x__xx__xx_.__x_x_x__x_x__xx__xxx_(brain._x_x_xx_x_xx____________.____x__xx___xxxx_xxxx___)) {
                                 openBrain.__x_x_xxx___xx___x_xxxx_.__xxxx_xx__x___x_xxxxx_(true);
@@ -192,7 +192,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_ {
     public class RedoCommand : _x_x_____xx_xxxx__x__xx_ {
         public override string __x__xx__xxxxx___xx__xx_(_x____x____xx_x_xx_x_x_ context) {
             if (_x_x_____xx_xxxx__x__xx_._xxxx___x__x_xx_xx_x__x_ && _x_x_____xx_xxxx__x__xx_._x_x__xx_x_xx__x_xx_x__.__x_x__xxxxx__xx___xxxx) {
-                return WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("\u0001&=:?\u000B\u0008]", "¥±Ò\u0018\u0093«ÉPF") + __xxx___xx_xxx__xx___x__, new string[] { "" });
+                return WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("\u0001&=:?\u000B\u0008]", "¥±Ò\u0018\u0093«ÉPF") + __xxx___xx_xxx__xx___x__, new string[] { "" });
             }
             string s = "";
             if (_x_x_____xx_xxxx__x__xx_._x_x_xx_xx_x__x______xx) {
@@ -201,7 +201,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_ {
                     s = usb._xxxxxxxx___xx_xxxxx_xxx;
                 }
             }
-            return WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("¹md}vpA\u0002", "àgPb") + __xxx___xx_xxx__xx___x__, new string[] { s });
+            return WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("¹md}vpA\u0002", "àgPb") + __xxx___xx_xxx__xx___x__, new string[] { s });
         }
 
         public override bool _x__xx_x__xxxxx__x_xx_(_x____x____xx_x_xx_x_x_ context) {
@@ -227,7 +227,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.____x___xxxxxxx_____x_ {
             }
             string s = _x_x_____xx_xxxx__x__xx_._x_xxx___x_x__x__x_xxx_.___x_x____xx_x__xx_x__x()._x_x__xx_x_x_x_xx_x_x.FirstOrDefault()._xxxxxxxx___xx_xxxxx_xxx;
             _x_x_____xx_xxxx__x__xx_._x_xxx___x_x__x__x_xxx_._xxx_______xx_x_xxx___(1);
-            WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x hlmodel = WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x._xxx________x_x_xx_xxx(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(DecodeString("", "sñ´6ß") + __xxx___xx_xxx__xx___x__, new string[] { s }), _x_x_____xx_xxxx__x__xx_._x_xxx___x_x__x__x_xxx_._x_xx______xx_x_x_xxxx_, _x_x_____xx_xxxx__x__xx_._x_xxx___x_x__x__x_xxx_._xxx___x__x___xxxxxxxx_x._xxxx___x__x___xx_x, WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.Modify, WelreLio._x__x__xx_______xxxxx__x.__xx____x_xxxx__x_xxx___.None);
+            WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x hlmodel = WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x._xxx________x_x_xx_xxx(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(DecodeString("", "sñ´6ß") + __xxx___xx_xxx__xx___x__, new string[] { s }), _x_x_____xx_xxxx__x__xx_._x_xxx___x_x__x__x_xxx_._x_xx______xx_x_x_xxxx_, _x_x_____xx_xxxx__x__xx_._x_xxx___x_x__x__x_xxx_._xxx___x__x___xxxxxxxx_x._xxxx___x__x___xx_x, WelreLio._x__x__xx_______xxxxx__x.___xxx______xx__xx__xx_x.____x_x___xxxxx__xxx__x_.Modify, WelreLio._x__x__xx_______xxxxx__x.__xx____x_xxxx__x_xxx___.None);
             _x_x__x_xx_xx_xx__xx._x___xxxxx____xx__x_x_.__xxxxxx____x__x____x_(hlmodel);
         }
 

@@ -94,7 +94,7 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.__xxxx_xx_xxx_x_xxxxxx__ {
 			summaryBox.PackStart(headingLabel);
 			summaryBox.PackStart(summaryLabel);
 			messagesHeadingLabel = new _x_xx___xxx___xx__xx_x {
-				Text = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("uQ^*\"3u&\u0008\u0004\u00167ëøöýÓÁÛÏî§ª¼÷¡\u0083\u008A\u009C\u0088md|xLjKFO\"-4+", "QNY8\u0096\n"), 0, false)
+				Text = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("uQ^*\"3u&\u0008\u0004\u00167ëøöýÓÁÛÏî§ª¼÷¡\u0083\u008A\u009C\u0088md|xLjKFO\"-4+", "QNY8\u0096\n"), 0, false)
 			};
 			messagesHeadingLabel.Font = messagesHeadingLabel.Font.WithWeight(Xwt.Drawing.FontWeight.Bold);
 			messagesHeadingLabel.Visible = false;
@@ -107,14 +107,14 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.__xxxx_xx_xxx_x_xxxxxx__ {
 			Width = 650;
 			Content = mainBox;
 			Resizable = true;
-			Title = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("003#\"0))30/;$5$à÷ïûÕÉÎÔÓÆì¦·¦°¥¢¡ÝÑÒÎØÍÅÅÕ½ª¤£³¨»¤cmaegoninvZbtK@@@;BA@KdBZ", "%n+\u001F»ª\u0017ú\";"), new string[] { brain.__xx_xx_x__xx_xx__x_x_x_ });
+			Title = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("003#\"0))30/;$5$à÷ïûÕÉÎÔÓÆì¦·¦°¥¢¡ÝÑÒÎØÍÅÅÕ½ª¤£³¨»¤cmaegoninvZbtK@@@;BA@KdBZ", "%n+\u001F»ª\u0017ú\";"), new string[] { brain.__xx_xx_x__xx_xx__x_x_x_ });
 			Shown += (sender, e) => Reload();
 		}
 
 		void Reload() {
 			store.Clear();
 			var placeholderRow = store.AddRow();
-			store.SetValue(placeholderRow, titleField, _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("\r962\n\u000B]>àüîßóÐÎÕË©³·\u0086¿\u0082\u0084ß«cf`\\ojDaJP!?1(\u0011", "µ®ykÄ\r^I_ª0"), 0, false));
+			store.SetValue(placeholderRow, titleField, _x__x__xx_______xxxxx__x.Translator.GetText(Decode("\r962\n\u000B]>àüîßóÐÎÕË©³·\u0086¿\u0082\u0084ß«cf`\\ojDaJP!?1(\u0011", "µ®ykÄ\r^I_ª0"), 0, false));
 			store.SetValue(placeholderRow, isItemField, false);
 			spinner.Visible = true;
 			timeLabel.Text = "";
@@ -122,9 +122,9 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.__xxxx_xx_xxx_x_xxxxxx__ {
 			itemTitleLabel.Text = "";
 			itemDescriptionLabel.Text = "";
 			itemActionsBox.Clear();
-			headingLabel.Text = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("[OLXT%g\u00146*\u0004%\u001D\u000EäïýÿéÝøÑØ®é\u008A´¨\u0082£\u009F\u008Ce`||hZyRYQ", "ÕgW\u008Amu"), 0, false);
-			summaryLabel.Text = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("ÃçôðÌÍ\u009FüÞ²¬\u009Dµ\u0096\u008C\u0097\u0085\u0097rtGxCG\u001E`V \"\09\0\u0006&\u0005>ëæâõÅÓË", ""), 0, false);
-			refreshButton.Label = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", ""), 0, false);
+			headingLabel.Text = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("[OLXT%g\u00146*\u0004%\u001D\u000EäïýÿéÝøÑØ®é\u008A´¨\u0082£\u009F\u008Ce`||hZyRYQ", "ÕgW\u008Amu"), 0, false);
+			summaryLabel.Text = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("ÃçôðÌÍ\u009FüÞ²¬\u009Dµ\u0096\u008C\u0097\u0085\u0097rtGxCG\u001E`V \"\09\0\u0006&\u0005>ëæâõÅÓË", ""), 0, false);
+			refreshButton.Label = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("", ""), 0, false);
 			refreshButton.Sensitive = false;
 			messagesHeadingLabel.Visible = false;
 			messagesLabel.Visible = false;
@@ -151,16 +151,16 @@ namespace WelreLio.__x_x__xxx_x_______xxx_.__xxxx_xx_xxx_x_xxxxxx__ {
 						}
 						spinner.Visible = false;
 						refreshButton.Sensitive = true;
-						refreshButton.Label = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("023ýøôùÞ¸¯½«¬«", ""), 0, false);
+						refreshButton.Label = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("023ýøôùÞ¸¯½«¬«", ""), 0, false);
 						if(error != null) {
-							headingLabel.Text = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("Âäõ÷ÍÎ\u009Eóß±\u00AD\u009A´\u0095\u008D\u0088\u0084\u0094qu@y@F\u0001qX*. 0\u0003\"\u001C\u0007\u0013ñÆþÿøÃÉùÞ±º±°»", "\u00ADÐÅB\u00AD-7"), 0, false);
+							headingLabel.Text = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("Âäõ÷ÍÎ\u009Eóß±\u00AD\u009A´\u0095\u008D\u0088\u0084\u0094qu@y@F\u0001qX*. 0\u0003\"\u001C\u0007\u0013ñÆþÿøÃÉùÞ±º±°»", "\u00ADÐÅB\u00AD-7"), 0, false);
 							return;
 						}
-						timeLabel.Text = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("\u008B¿¼\u0088\u0084\u0095×Ei{wTJ_W^2.:,\u000F\0\u000B\u001FV<éàä÷ÇÝÕÓê¬¡¶", ""), new string[] { DateTime.Now.ToString(Decode("\r", "ª\u0097¯y@ªH")) });
-						countLabel.Text = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("ñÕ¢¦¾¿ñ¢\u008C\u0080\u009AJde}xTD@B\u0011*19p+\u0019\u001E\u0018äúÀðÔ×ØÇÜ³\u0081¡\u00A0²\u0087¸\u0094\u0089un||rDgPVJ'!\u0006>\u0011\u0006\u001C\u0002\nìãý", ""), new string[] { result.Item1.Count.ToString() });
-						headingLabel.Text = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("})&\":;M.\u0010\u000C\u001EÏãàþÅÛÙÃÇ\u0096¯²´Ï¬\u008E\u0082\u009CLbg\u007FFZFBD\u0017(37#\u0008\u0003\u0005\u0010æþô", "P\u001B\u008D@\u0091"), 0, false);
-						if(result.Item1.Count == 0) summaryLabel.Text = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("GcptpA\u0003pZ6(\u00199*\0\u000B\u0001\u0013õñÜõüÊ\u0085üÖ\u0089´½\u00A0¹\u0090¬\u009E\u008Dnc\\pmVCCQQ!\055\u0017\u0008\u001C%\u001BöãÿïÕÁÀØ", "é^^\\\u0011\\"), 0, false);
-						else summaryLabel.Text = _x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "\u0081\u0084bÁýðÃc¤Ìq,"), 0, false);
+						timeLabel.Text = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("\u008B¿¼\u0088\u0084\u0095×Ei{wTJ_W^2.:,\u000F\0\u000B\u001FV<éàä÷ÇÝÕÓê¬¡¶", ""), new string[] { DateTime.Now.ToString(Decode("\r", "ª\u0097¯y@ªH")) });
+						countLabel.Text = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("ñÕ¢¦¾¿ñ¢\u008C\u0080\u009AJde}xTD@B\u0011*19p+\u0019\u001E\u0018äúÀðÔ×ØÇÜ³\u0081¡\u00A0²\u0087¸\u0094\u0089un||rDgPVJ'!\u0006>\u0011\u0006\u001C\u0002\nìãý", ""), new string[] { result.Item1.Count.ToString() });
+						headingLabel.Text = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("})&\":;M.\u0010\u000C\u001EÏãàþÅÛÙÃÇ\u0096¯²´Ï¬\u008E\u0082\u009CLbg\u007FFZFBD\u0017(37#\u0008\u0003\u0005\u0010æþô", "P\u001B\u008D@\u0091"), 0, false);
+						if(result.Item1.Count == 0) summaryLabel.Text = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("GcptpA\u0003pZ6(\u00199*\0\u000B\u0001\u0013õñÜõüÊ\u0085üÖ\u0089´½\u00A0¹\u0090¬\u009E\u008Dnc\\pmVCCQQ!\055\u0017\u0008\u001C%\u001BöãÿïÕÁÀØ", "é^^\\\u0011\\"), 0, false);
+						else summaryLabel.Text = _x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "\u0081\u0084bÁýðÃc¤Ìq,"), 0, false);
 						if(result.Item2.Count > 0) {
 							messagesHeadingLabel.Visible = true;
 							messagesLabel.Visible = true;

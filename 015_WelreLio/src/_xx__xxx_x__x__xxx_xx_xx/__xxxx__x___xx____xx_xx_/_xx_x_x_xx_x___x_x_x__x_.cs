@@ -174,7 +174,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx.__xxxx__x___xx____xx_xx_
                     
                     var msg = updateInfo.Message;
 
-                    var hasNewInstallPage = !isUpgrade && AppFeatures._______x_x_xx___xxx_x_x 
+                    var hasNewInstallPage = !isUpgrade && AppFeatures.IsWindows 
                                                        && updateInfo.DownloadPage == null;
                     if(hasNewInstallPage)
                         msg = msg + DecodeString("\u0087\u009E", "`øÈk±.G(Q\nt") + 

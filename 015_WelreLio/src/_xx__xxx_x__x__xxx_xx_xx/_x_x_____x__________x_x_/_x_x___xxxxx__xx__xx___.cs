@@ -16,7 +16,7 @@ namespace WelreLio._xx__xxx_x__x__xxx_xx_xx._x_x_____x__________x_x_
                     DecodeString("äÎÏÙÓ¤ä\u0082½«¢\u0094\u009A\u009AncrO~JADZ2,\"y\n\u000C\u0018\u001F\u001F", "îQG\u0019.Ø\u008D4"), 0, false));
             dialog.CurrentFolder = __x____x__x_xx_xxxx_xxx.____xx____xx_x__xxx_x.__x__x_xxx__x__x___x_xx_;
             FileDialogFilter filter;
-            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo._x_x__xx_____x____xxxxx_)
+            if (WelreLio.____x___xxxxx_x_xx_xxxx.ApplicationInfo.IsMacOs)
                 filter = new FileDialogFilter(DecodeString("xU^!('", "&\u001D\u007Fn5Íå"),
                     new[] { DecodeString("=öz3/¾", "³IT÷nÒ\u009AÆ"), DecodeString("\u008E<ôR`¬û", "¯\u008C\u0084¤èOåà¦"),
             DecodeString("èñÁ", "Dµ³êsPcý\u0005N") });

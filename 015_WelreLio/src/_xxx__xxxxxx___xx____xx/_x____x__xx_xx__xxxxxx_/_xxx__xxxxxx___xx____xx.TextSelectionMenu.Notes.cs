@@ -117,7 +117,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx._x____x__xx_xx__xxxxxx_ {
             GetLinkThoughtIds(out var sourceId, out var targetId);
             if (targetId == Guid.Empty) return false;
             var thoughtResult = _x_x_x__xx__xxx___x_xx__.__x___xx___xxxx_x_xxx__.___xx__xxx____xx_x_x___(_x_xxxxx___xx_xxx_xx_.___xxx_x_xxx_x_x___xxx__);
-            if (!thoughtResult.__xxx__xxx_xx_x___xx___()) return false;
+            if (!thoughtResult.Succeeded()) return false;
             if (relation == _x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.ACreateB)
                 return thoughtResult.Data.___x_x__xxxx___xxx__xx_x.Any(link => link.ThoughtIdA == sourceId && link.ThoughtIdB == targetId && link.Relation == _x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.ACreateB);
             if (relation == _x_xxx__xx_xxx___._xxx_x_x_xxx_xxxxxxxx_x_.__x_xx____x_xx__x_xx_.BCreateA)
@@ -149,7 +149,7 @@ namespace WelreLio._xxx__xxxxxx___xx____xx._x____x__xx_xx__xxxxxx_ {
                 return;
             }
             var thoughtResult = _x_x_x__xx__xxx___x_xx__.__x___xx___xxxx_x_xxx__.___xx__xxx____xx_x_x___(sourceId);
-            if (thoughtResult.__xxx__xxx_xx_x___xx___()   )
+            if (thoughtResult.Succeeded()   )
             {
                 var existingLink = thoughtResult.Data.___x_x__xxxx___xxx__xx_x.FirstOrDefault(link => link.ThoughtIdA == sourceId && link.ThoughtIdB == targetId || link.ThoughtIdB == sourceId && link.ThoughtIdA == targetId);
                 if (existingLink is not null)

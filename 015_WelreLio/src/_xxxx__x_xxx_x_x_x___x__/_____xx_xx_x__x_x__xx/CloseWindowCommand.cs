@@ -13,7 +13,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
         /// </summary>
         public override bool RecordsUndo
         {
-            get { return !____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_; }
+            get { return !____x__xxxxxxx__xxxx_.IsWindows; }
         }
  
         public override bool CanExecute(___________x_xxxxx_xx_x context)

@@ -224,9 +224,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             if (!____xx___x__x__xxxxxxx__._x__xxxxx_x____x_x_x_x) return false;
             // The Shift or Alt shortcut (depending on which flag is set) always enables delete,
             // skipping the thought-kind checks below.
-            if (____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_
+            if (____x__xxxxxxx__xxxx_.IsWindows
                 && Xwt.Keyboard.CurrentModifiers.HasFlag(Xwt.ModifierKeys.Shift)
-                || ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx
+                || ____x__xxxxxxx__xxxx_.IsMac
                 && Xwt.Keyboard.CurrentModifiers.HasFlag(Xwt.ModifierKeys.Alt))
                 return true;
             var thoughts = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx
@@ -323,9 +323,9 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             if (!____xx___x__x__xxxxxxx__._x__xxxxx_x____x_x_x_x) return false;
             // Mirror of the delete rule: the same Shift or Alt shortcut that forces delete on
             // disables forget, so one key press never enables both.
-            if (____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_
+            if (____x__xxxxxxx__xxxx_.IsWindows
                 && Xwt.Keyboard.CurrentModifiers.HasFlag(Xwt.ModifierKeys.Shift)
-                || ____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx
+                || ____x__xxxxxxx__xxxx_.IsMac
                 && Xwt.Keyboard.CurrentModifiers.HasFlag(Xwt.ModifierKeys.Alt))
                 return false;
             var thoughts = ____xx___x__x__xxxxxxx__._x__x__x__xx_____xx

@@ -12,10 +12,10 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
 	{
 		public override bool CanExecute(___________x_xxxxx_xx_x context)
 		{
-			return WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
+			return WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac;
 		}
-		public override bool _____x_x_____x_x____xx__ => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
-		public override bool ShowInMenu => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
+		public override bool _____x_x_____x_x____xx__ => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac;
+		public override bool ShowInMenu => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac;
 		public override bool IsChecked(___________x_xxxxx_xx_x context) => DesktopMainWindow.Current.WindowState == WindowState.FullScreen;
 		protected override void OnExecute(___________x_xxxxx_xx_x context)
 		{

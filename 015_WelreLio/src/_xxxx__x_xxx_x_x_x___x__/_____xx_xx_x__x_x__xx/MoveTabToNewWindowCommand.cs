@@ -38,7 +38,7 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             window.Show();
  
             // This extra step runs only when the static flag is set, and only after Show.
-            if (____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx)
+            if (____x__xxxxxxx__xxxx_.IsMac)
             {
                 window.KeepOnScreen();
             }

@@ -104,15 +104,15 @@ namespace WelreLio._xxxx__x_xxx_x_x_x___x__._____xx_xx_x__x_x__xx
             return CanExecute(parameter);
         }
 
-        public override bool ___xxxxxxx__x__xxxx__xxx => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
+        public override bool ___xxxxxxx__x__xxxx__xxx => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac;
 
-        public override bool _____x_x_____x_x____xx__ => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
+        public override bool _____x_x_____x_x____xx__ => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac;
 
-        public override bool ShowInMenu => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_._xxxx_x__x__xxxxx__x_xx;
+        public override bool ShowInMenu => WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsMac;
 
         public override bool CanExecute(___________x_xxxxx_xx_x parameter)
         {
-            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.__x_x_x__xx_xxx_xx_xxxx_)
+            if (WelreLio._____x__x__x__xxx_______.____x__xxxxxxx__xxxx_.IsWindows)
             {
                 return false;
             }

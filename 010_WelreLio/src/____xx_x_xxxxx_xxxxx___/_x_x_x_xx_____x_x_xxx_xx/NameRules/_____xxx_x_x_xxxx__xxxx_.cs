@@ -307,7 +307,7 @@ namespace WelreLio.____xx_x_xxxxx_xxxxx___._x_x_x_xx_____x_x_xxx_xx.NameRules
 
                 WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses.ResponseBase<WelreLio._xxxxxx___xxx____xx_x__x.BrainLogicResponses._____xx_xxx__x__x_xx_x<List<Guid>>> result = _linkService._xx_xxxx___x_xx______xx_(context.___xxx___xx_xxxxxxxx_, new List<Guid> { typeId }, note.Id, _xxxxxx___xxx____xx_x__x.___x_xx_x___xxx_x__xxxx_._xx_x__x__xx__xx____xxx_.Child);
 
-                if (result.__x___________x_xxx____x())
+                if (result.Succeeded())
                 {
                     requiresUpdate = true;
                     requiresStore = false;

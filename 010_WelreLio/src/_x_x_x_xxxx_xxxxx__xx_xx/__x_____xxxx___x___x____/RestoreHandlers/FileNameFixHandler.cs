@@ -33,11 +33,11 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x_____xxxx___x___x____.RestoreHand
                     string newLocation = WelreLio._x__x_xx___x___xxx__xxx_._x__xx__xxx__x__x_x____x.__x__x__xx_xxxx_xxx_x___(Path.GetDirectoryName(_pathResolverFactory._x_x___xxx___x_xxxxxx_(context.__x__xx__xx__xxx___xxxx_).___x_x_x__xxxxxx__x__xxx(file)), WelreLio._x__x_xx___x___xxx__xxx_._x_xxx__xx__x___x_xxxxx._x____xxx__xxx___x____xx(file.Name, false, true));
                     global::System.Collections.Generic.List<__xx__x__xxxx_x_xx___xx> issues = context._xxxxxxx__xx__x___xxx_;
                     __xx__x__xxxx_x_xx___xx issue = new __xx__x__xxxx_x_xx___xx();
-                    issue._x__xxxx_x__x_xxx_xxxx_ = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("\u00168\u0014\u0006'\u001B\u0008æíãñëß\u0083ý×®¬·¶²¦\u0084\u0092\u0088cjdrlVe]{5<.55\t\u000E\u001C\rÓïáçè", "â\n¸¬\u008E@T0"), new string[]
+                    issue._x__xxxx_x__x_xxx_xxxx_ = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("\u00168\u0014\u0006'\u001B\u0008æíãñëß\u0083ý×®¬·¶²¦\u0084\u0092\u0088cjdrlVe]{5<.55\t\u000E\u001C\rÓïáçè", "â\n¸¬\u008E@T0"), new string[]
                     {
                         file.Name
                     });
-                    issue._x___xx__xxxxx_x____x_ = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("ÔöêÄåÝÎ¤¯½¿©\u009DÅ»\u0095mmhwqgCSK!$:0.\u0010#\u001F9\u000Bòì÷óÏÌÞÃòª¢´", "\u0094ß\u009E}å"), new string[]
+                    issue._x___xx__xxxxx_x____x_ = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("ÔöêÄåÝÎ¤¯½¿©\u009DÅ»\u0095mmhwqgCSK!$:0.\u0010#\u001F9\u000Bòì÷óÏÌÞÃòª¢´", "\u0094ß\u009E}å"), new string[]
                     {
                         file.Name,
                         newLocation
@@ -89,9 +89,9 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x_____xxxx___x___x____.RestoreHand
                 {
                     if (string.IsNullOrEmpty(_newLocation))
                     {
-                        return WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "ÓShYr\u007F\u0099E³Ø"), 0, false);
+                        return WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "ÓShYr\u007F\u0099E³Ø"), 0, false);
                     }
-                    return WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", ""), 0, false);
+                    return WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", ""), 0, false);
                 }
             }
 
@@ -112,12 +112,12 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x_____xxxx___x___x____.RestoreHand
                 {
                     restorer._xxxxxxxx_x__x__xxxxxxx(_fileId, true);
                     restorer._xxxxxx_x_xx____xxx_x_(true);
-                    _notifier._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "ëXE%´íHâ7ã"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("UykGdZO'.\">*\u001CB2\u000EõéìþðÁÅÆý¥««¡¹\u0087®\u0094\u008BcugehJE_", "iX4\u001Bã a®×@n"), 0, false));
+                    _notifier._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "ëXE%´íHâ7ã"), 0, false), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("UykGdZO'.\">*\u001CB2\u000EõéìþðÁÅÆý¥««¡¹\u0087®\u0094\u008BcugehJE_", "iX4\u001Bã a®×@n"), 0, false));
                     return;
                 }
                 restorer._x_xx_x_xxxxx__x_x__xx__(_newLocation, _fileId);
                 restorer._xxxxxx_x_xx____xxx_x_(true);
-                _notifier._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("", "\u00A0ìøÉ\u0013Ê×\u001DÈ"), 1, false), WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(Decode("vX4&\u0007;(\u0006\r\u0003\u0011\u000Bÿ£ÕïÖÈÓßÓ\u00A0¢§\u0088\u0084\u0086\u008E\u009B\u0098aHviBZFFI-$<", ""), 0, false));
+                _notifier._xxx_x_xxxxx_x_xxxx_xx__(WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("", "\u00A0ìøÉ\u0013Ê×\u001DÈ"), 1, false), WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(Decode("vX4&\u0007;(\u0006\r\u0003\u0011\u000Bÿ£ÕïÖÈÓßÓ\u00A0¢§\u0088\u0084\u0086\u008E\u009B\u0098aHviBZFFI-$<", ""), 0, false));
             }
 
             private static string Decode(string encoded, string key)

@@ -34,12 +34,12 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x_____xxxx___x___x____.RestoreHand
             context.Repository.Delete(deletion);
             global::System.Collections.Generic.List<WelreLio.Client.Database.Repair.RepairLogEntry> issues = context.RepairLog;
             WelreLio.Client.Database.Repair.RepairLogEntry issue = new WelreLio.Client.Database.Repair.RepairLogEntry();
-            issue.LogId = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(MissingEntityRestoreHandler<T>.Decode("", "\u0098\u000B:ùíB\u0005çâ2¬³<"), new string[]
+            issue.LogId = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(MissingEntityRestoreHandler<T>.Decode("", "\u0098\u000B:ùíB\u0005çâ2¬³<"), new string[]
             {
                 typeof(T).Name,
                 GetDisplayName(context, entity)
             });
-            issue.Message = WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(MissingEntityRestoreHandler<T>.Decode("KwiEb\\M% <<(\u001AD8\u0016\tçáýÿöÆÝÕÍ±£½¿\u00AD\u0087\u0081\u0091¹`\u007FphHX[_R*", "o³Ö\u0015X&4z\u008FÚ"), new string[]
+            issue.Message = WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(MissingEntityRestoreHandler<T>.Decode("KwiEb\\M% <<(\u001AD8\u0016\tçáýÿöÆÝÕÍ±£½¿\u00AD\u0087\u0081\u0091¹`\u007FphHX[_R*", "o³Ö\u0015X&4z\u008FÚ"), new string[]
             {
                 typeof(T).Name
             });

@@ -74,7 +74,7 @@ namespace WelreLio._x_x_x_xxxx_xxxxx__xx_xx.__x_____xxxx___x___x____.RestoreHand
                     context._xxx_____xx__xxxxxxx__x_
                         .__xxxxx__x_xx___x___xxx_(preference.Id);
                     context._xxxx_xx__x_xx_xxxx__.Add(
-                        WelreLio._x__x__xx_______xxxxx__x.Translator.__x__xxx_x_xxxxxx(
+                        WelreLio._x__x__xx_______xxxxx__x.Translator.GetText(
                             Unscramble(
                                 "Ei{wTJ_W^2.:,r.\u0003\u0002\u000B\u0016èê×úÎÌÞÓß·\u0089¥¿\u008F\u009C¼\u0099\u0088wov",
                                 "\u0081ì9Y,«u\u0083"),
