@@ -15,18 +15,18 @@ namespace WelreLio.Tests
         {
             var state = new SelectionState(new SelectionStateBuilder
             {
-                __x__xxxx_x_x_xxxx_x = new TextPosition(4, 1),
-                _x__xxxx_x_x__xxxx__x_x_ = new TextPosition(1, 0),
-                _xxx__x__xx___x_x__x__xx = new TextPosition(3, 0)
+                Caret = new TextPosition(4, 1),
+                SelectionStart = new TextPosition(1, 0),
+                SelectionEnd = new TextPosition(3, 0)
             });
-            var action = EditAction._x_xx__xxx______x___x_xx(new TextPosition(5, 2), "abc", state);
+            var action = EditAction.CreateInsert(new TextPosition(5, 2), "abc", state);
 
-            Assert.True(action.___x______x__x__xxx__x_(new TextPosition(3, 0), 2));
+            Assert.True(action.ShiftFrom(new TextPosition(3, 0), 2));
 
             Assert.Equal(new TextPosition(7, 2), action.Position);
-            Assert.Equal(new TextPosition(6, 1), action.__x_x__x__xx__xxx_x_____.__x__xxxx_x_x_xxxx_x);
-            Assert.Equal(new TextPosition(1, 0), action.__x_x__x__xx__xxx_x_____._x__xxxx_x_x__xxxx__x_x_);
-            Assert.Equal(new TextPosition(5, 0), action.__x_x__x__xx__xxx_x_____._xxx__x__xx___x_x__x__xx);
+            Assert.Equal(new TextPosition(6, 1), action.State.Caret);
+            Assert.Equal(new TextPosition(1, 0), action.State.SelectionStart);
+            Assert.Equal(new TextPosition(5, 0), action.State.SelectionEnd);
         }
     }
 }

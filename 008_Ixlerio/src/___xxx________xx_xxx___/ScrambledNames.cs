@@ -7,26 +7,26 @@ namespace Ixlerio.___xxx________xx_xxx___
     // made from a builder (SavedSelectionStateBuilder) that the edit actions and the editors fill.
     public class SavedSelectionState
     {
-        public readonly _xx_x_____xxxx_x_____xx_ __x__xxxx_x_x_xxxx_x, _x__xxxx_x_x__xxxx__x_x_, _xxx__x__xx___x_x__x__xx;
+        public readonly _xx_x_____xxxx_x_____xx_ Caret, SelectionStart, SelectionEnd;
 
         public SavedSelectionState(SavedSelectionStateBuilder builder)
         {
-            __x__xxxx_x_x_xxxx_x = builder.__x__xxxx_x_x_xxxx_x;
-            _x__xxxx_x_x__xxxx__x_x_ = builder._x__xxxx_x_x__xxxx__x_x_;
-            _xxx__x__xx___x_x__x__xx = builder._xxx__x__xx___x_x__x__xx;
+            Caret = builder.Caret;
+            SelectionStart = builder.SelectionStart;
+            SelectionEnd = builder.SelectionEnd;
         }
     }
 
     // The builder of SavedSelectionState: the same three positions, settable, copied from a saved state.
     public class SavedSelectionStateBuilder
     {
-        public _xx_x_____xxxx_x_____xx_ __x__xxxx_x_x_xxxx_x, _x__xxxx_x_x__xxxx__x_x_, _xxx__x__xx___x_x__x__xx;
+        public _xx_x_____xxxx_x_____xx_ Caret, SelectionStart, SelectionEnd;
 
-        public void __x_x__xxxx__x___xx__xx_(SavedSelectionState state)
+        public void CopyFrom(SavedSelectionState state)
         {
-            __x__xxxx_x_x_xxxx_x = state.__x__xxxx_x_x_xxxx_x;
-            _x__xxxx_x_x__xxxx__x_x_ = state._x__xxxx_x_x__xxxx__x_x_;
-            _xxx__x__xx___x_x__x__xx = state._xxx__x__xx___x_x__x__xx;
+            Caret = state.Caret;
+            SelectionStart = state.SelectionStart;
+            SelectionEnd = state.SelectionEnd;
         }
     }
 

@@ -5,19 +5,19 @@ namespace Ixlerio.___xxx________xx_xxx___
 {
     public class TextEditAction
     {
-        public readonly TextEditActionKind ____xx_x__x_xxxxx___xx;
+        public readonly TextEditActionKind Kind;
 
-        public readonly string _xx__xxxx_xx_x_x_______;
+        public readonly string Text;
 
-        public readonly int _x_xxxxx_xx________x__;
+        public readonly int Length;
 
-        internal string _x_x___xx__x_x_xx_x_____;
+        internal string Content;
 
         public _xx_x_____xxxx_x_____xx_ Position { get; private set; }
 
-        public SavedSelectionState __x_x__x__xx__xxx_x_____ { get; set; }
+        public SavedSelectionState State { get; set; }
 
-        public static TextEditAction _xxxx_x_x______x_xxxx_xx(
+        public static TextEditAction CreateRemove(
             _xx_x_____xxxx_x_____xx_ position,
             int count,
             SavedSelectionState style)
@@ -29,7 +29,7 @@ namespace Ixlerio.___xxx________xx_xxx___
                 style);
         }
 
-        public static TextEditAction _x_xx__xxx______x___x_xx(
+        public static TextEditAction CreateInsert(
             _xx_x_____xxxx_x_____xx_ position,
             string text,
             SavedSelectionState style)
@@ -41,25 +41,25 @@ namespace Ixlerio.___xxx________xx_xxx___
                 style);
         }
 
-        public static TextEditAction __xxx__x_xx__x__xxxxxxx_(
+        public static TextEditAction CreateSnapshot(
             SavedSelectionState style,
             string text)
         {
             return new TextEditAction(
                 TextEditActionKind.__x____x__x_x_x__xx___xx, null, null, 0, style)
             {
-                _x_x___xx__x_x_xx_x_____ = text
+                Content = text
             };
         }
 
-        public static TextEditAction _x_x__xxx_____xxxxxx(
+        public static TextEditAction CreateReplace(
             SavedSelectionState style,
             string text)
         {
             return new TextEditAction(
                 TextEditActionKind._x__x_x_x___x__x_x_x_xx_, null, null, 0, style)
             {
-                _x_x___xx__x_x_xx_x_____ = text
+                Content = text
             };
         }
 
@@ -69,11 +69,11 @@ namespace Ixlerio.___xxx________xx_xxx___
                                 int count,
                                 SavedSelectionState style)
         {
-            ____xx_x__x_xxxxx___xx = kind;
+            Kind = kind;
             Position = position;
-            _xx__xxxx_xx_x_x_______ = text;
-            _x_xxxxx_xx________x__ = count;
-            __x_x__x__xx__xxx_x_____ = style;
+            Text = text;
+            Length = count;
+            State = style;
         }
 
         private static string UnscrambleText(string source, string key)
@@ -96,7 +96,7 @@ namespace Ixlerio.___xxx________xx_xxx___
             return new string(chars);
         }
 
-        public bool ___x______x__x__xxx__x_(_xx_x_____xxxx_x_____xx_ from, int lineDelta)
+        public bool ShiftFrom(_xx_x_____xxxx_x_____xx_ from, int lineDelta)
         {
             var positionShifted = false;
             if (Position != null)
@@ -107,30 +107,30 @@ namespace Ixlerio.___xxx________xx_xxx___
                 }
             var builder = new SavedSelectionStateBuilder();
             bool styleShifted = false;
-            builder.__x_x__xxxx__x___xx__xx_(__x_x__x__xx__xxx_x_____);
-            if (builder.__x__xxxx_x_x_xxxx_x >= from)
+            builder.CopyFrom(State);
+            if (builder.Caret >= from)
             {
-                builder.__x__xxxx_x_x_xxxx_x = new _xx_x_____xxxx_x_____xx_(builder.__x__xxxx_x_x_xxxx_x.Line + lineDelta, builder.__x__xxxx_x_x_xxxx_x.Column);
+                builder.Caret = new _xx_x_____xxxx_x_____xx_(builder.Caret.Line + lineDelta, builder.Caret.Column);
                 styleShifted = true;
             }
-            if (builder._x__xxxx_x_x__xxxx__x_x_ >= from)
+            if (builder.SelectionStart >= from)
             {
-                builder._x__xxxx_x_x__xxxx__x_x_ = new _xx_x_____xxxx_x_____xx_(builder._x__xxxx_x_x__xxxx__x_x_.Line + lineDelta, builder._x__xxxx_x_x__xxxx__x_x_.Column);
+                builder.SelectionStart = new _xx_x_____xxxx_x_____xx_(builder.SelectionStart.Line + lineDelta, builder.SelectionStart.Column);
                 styleShifted = true;
             }
-            if (builder._xxx__x__xx___x_x__x__xx >= from)
+            if (builder.SelectionEnd >= from)
             {
-                builder._xxx__x__xx___x_x__x__xx = new _xx_x_____xxxx_x_____xx_(builder._xxx__x__xx___x_x__x__xx.Line + lineDelta, builder._xxx__x__xx___x_x__x__xx.Column);
+                builder.SelectionEnd = new _xx_x_____xxxx_x_____xx_(builder.SelectionEnd.Line + lineDelta, builder.SelectionEnd.Column);
                 styleShifted = true;
             }
             if (styleShifted)
             {
-                __x_x__x__xx__xxx_x_____ = new SavedSelectionState(builder);
+                State = new SavedSelectionState(builder);
             }
             return positionShifted || styleShifted;
         }
 
-        public bool _x_xx__x____x___xx_xx_x_(_xx_x_____xxxx_x_____xx_ start, _xx_x_____xxxx_x_____xx_ end)
+        public bool IsWithin(_xx_x_____xxxx_x_____xx_ start, _xx_x_____xxxx_x_____xx_ end)
         {
             if (Position == null)
             {
@@ -141,10 +141,10 @@ namespace Ixlerio.___xxx________xx_xxx___
 
         public override string ToString()
         {
-            return $"{____xx_x__x_xxxxx___xx}" + UnscrambleText("2Y\0", "\u0088Î\u000F«zþÒQ") +
+            return $"{Kind}" + UnscrambleText("2Y\0", "\u0088Î\u000F«zþÒQ") +
                 $"{Position}" + UnscrambleText("'ZpdW\u0010", "") +
-                $"{_xx__xxxx_xx_x_x_______}" + UnscrambleText("", "") +
-                $"{_x_xxxxx_xx________x__}" + UnscrambleText("", "þI7±") + _x_x___xx__x_x_xx_x_____;
+                $"{Text}" + UnscrambleText("", "") +
+                $"{Length}" + UnscrambleText("", "þI7±") + Content;
         }
     }
 }

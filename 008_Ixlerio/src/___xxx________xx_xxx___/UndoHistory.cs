@@ -51,29 +51,29 @@ namespace Ixlerio.___xxx________xx_xxx___
 			{
 				TextEditAction entry = _undoEntries.Last.Value;
 				_undoEntries.RemoveLast();
-				if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
+				if (entry.Kind == TextEditActionKind.__x____x__x_x_x__xx___xx)
 				{
 					depth++;
-					Add(TextEditAction._x_x__xxx_____xxxxxx(context, entry._x_x___xx__x_x_xx_x_____), ___xx_____x_x_xx___x_xx_.___xxxxx_x_x__xx_x__xxx_);
-					restoreState(entry.__x_x__x__xx__xxx_x_____);
+					Add(TextEditAction.CreateReplace(context, entry.Content), ___xx_____x_x_xx___x_xx_.___xxxxx_x_x__xx_x__xxx_);
+					restoreState(entry.State);
 					continue;
 				}
-				if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
+				if (entry.Kind == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
 				{
 					depth--;
-					Add(TextEditAction.__xxx__x_xx__x__xxxxxxx_(context, entry._x_x___xx__x_x_xx_x_____), ___xx_____x_x_xx___x_xx_.___xxxxx_x_x__xx_x__xxx_);
-					restoreState(entry.__x_x__x__xx__xxx_x_____);
+					Add(TextEditAction.CreateSnapshot(context, entry.Content), ___xx_____x_x_xx___x_xx_.___xxxxx_x_x__xx_x__xxx_);
+					restoreState(entry.State);
 					continue;
 				}
-				if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind.__xxxxxx______x_x_x_xxx_)
+				if (entry.Kind == TextEditActionKind.__xxxxxx______x_x_x_xxx_)
 				{
-					restoreState(entry.__x_x__x__xx__xxx_x_____);
+					restoreState(entry.State);
 					Apply(entry, ___xx_____x_x_xx___x_xx_.___xxxxx_x_x__xx_x__xxx_, context);
 				}
 				else
 				{
 					Apply(entry, ___xx_____x_x_xx___x_xx_.___xxxxx_x_x__xx_x__xxx_, context);
-					restoreState(entry.__x_x__x__xx__xxx_x_____);
+					restoreState(entry.State);
 				}
 			}
 			while (depth != 0);
@@ -96,29 +96,29 @@ namespace Ixlerio.___xxx________xx_xxx___
 			{
 				TextEditAction entry = _redoEntries.Last.Value;
 				_redoEntries.RemoveLast();
-				if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
+				if (entry.Kind == TextEditActionKind.__x____x__x_x_x__xx___xx)
 				{
 					depth++;
-					Add(TextEditAction._x_x__xxx_____xxxxxx(context, entry._x_x___xx__x_x_xx_x_____), ___xx_____x_x_xx___x_xx_.__xx_x__xx__xxx_x_);
-					restoreState(entry.__x_x__x__xx__xxx_x_____);
+					Add(TextEditAction.CreateReplace(context, entry.Content), ___xx_____x_x_xx___x_xx_.__xx_x__xx__xxx_x_);
+					restoreState(entry.State);
 					continue;
 				}
-				if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
+				if (entry.Kind == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
 				{
 					depth--;
-					Add(TextEditAction.__xxx__x_xx__x__xxxxxxx_(context, entry._x_x___xx__x_x_xx_x_____), ___xx_____x_x_xx___x_xx_.__xx_x__xx__xxx_x_);
-					restoreState(entry.__x_x__x__xx__xxx_x_____);
+					Add(TextEditAction.CreateSnapshot(context, entry.Content), ___xx_____x_x_xx___x_xx_.__xx_x__xx__xxx_x_);
+					restoreState(entry.State);
 					continue;
 				}
-				if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind.__xxxxxx______x_x_x_xxx_)
+				if (entry.Kind == TextEditActionKind.__xxxxxx______x_x_x_xxx_)
 				{
-					restoreState(entry.__x_x__x__xx__xxx_x_____);
+					restoreState(entry.State);
 					Apply(entry, ___xx_____x_x_xx___x_xx_.__xx_x__xx__xxx_x_, context);
 				}
 				else
 				{
 					Apply(entry, ___xx_____x_x_xx___x_xx_.__xx_x__xx__xxx_x_, context);
-					restoreState(entry.__x_x__x__xx__xxx_x_____);
+					restoreState(entry.State);
 				}
 			}
 			while (depth != 0);
@@ -136,17 +136,17 @@ namespace Ixlerio.___xxx________xx_xxx___
 				LinkedListNode<TextEditAction> node = _undoEntries.Last;
 				while (node != null)
 				{
-					if (node.Value.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
+					if (node.Value.Kind == TextEditActionKind.__x____x__x_x_x__xx___xx)
 					{
 						depth++;
 						stringBuilder.Append(new string('>', Math.Abs(depth)));
-						stringBuilder.Append(string.Concat(node.Value._x_x___xx__x_x_xx_x_____, Decode("Þ", "S`:æ5«Õ3+\b")));
+						stringBuilder.Append(string.Concat(node.Value.Content, Decode("Þ", "S`:æ5«Õ3+\b")));
 					}
-					else if (node.Value.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
+					else if (node.Value.Kind == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
 					{
 						depth--;
 						stringBuilder.Append(new string('<', Math.Abs(depth)));
-						stringBuilder.Append(string.Concat(node.Value._x_x___xx__x_x_xx_x_____, Decode("\u009A", "Ø>æ\u0092GÍ")));
+						stringBuilder.Append(string.Concat(node.Value.Content, Decode("\u009A", "Ø>æ\u0092GÍ")));
 					}
 					node = node.Previous;
 				}
@@ -164,17 +164,17 @@ namespace Ixlerio.___xxx________xx_xxx___
 			LinkedListNode<TextEditAction> redoNode = _redoEntries.Last;
 			while (redoNode != null)
 			{
-				if (redoNode.Value.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
+				if (redoNode.Value.Kind == TextEditActionKind.__x____x__x_x_x__xx___xx)
 				{
 					depth++;
 					stringBuilder.Append(new string('>', Math.Abs(depth)));
-					stringBuilder.Append(string.Concat(redoNode.Value._x_x___xx__x_x_xx_x_____, Decode("^", "")));
+					stringBuilder.Append(string.Concat(redoNode.Value.Content, Decode("^", "")));
 				}
-				else if (redoNode.Value.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
+				else if (redoNode.Value.Kind == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
 				{
 					depth--;
 					stringBuilder.Append(new string('<', Math.Abs(depth)));
-					stringBuilder.Append(string.Concat(redoNode.Value._x_x___xx__x_x_xx_x_____, Decode("=", "")));
+					stringBuilder.Append(string.Concat(redoNode.Value.Content, Decode("=", "")));
 				}
 				redoNode = redoNode.Previous;
 			}
@@ -189,16 +189,16 @@ namespace Ixlerio.___xxx________xx_xxx___
 		{
 			bool firstResult;
 			bool secondResult;
-			if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind._x_x__x_xx____xx_x__x___)
+			if (entry.Kind == TextEditActionKind._x_x__x_xx____xx_x__x___)
 			{
-				return _document._x_x_xxxxxxx____xxx____(entry.Position, entry._xx__xxxx_xx_x_x_______, origin, context, out firstResult, out secondResult, false, false);
+				return _document._x_x_xxxxxxx____xxx____(entry.Position, entry.Text, origin, context, out firstResult, out secondResult, false, false);
 			}
-			if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind.__xxxxxx______x_x_x_xxx_)
+			if (entry.Kind == TextEditActionKind.__xxxxxx______x_x_x_xxx_)
 			{
-				_document._xxx_xx_x_x_x_xx__xxxx_x(entry.Position, entry._x_xxxxx_xx________x__, origin, context, out secondResult);
+				_document._xxx_xx_x_x_x_xx__xxxx_x(entry.Position, entry.Length, origin, context, out secondResult);
 				return entry.Position;
 			}
-			throw new Exception(Decode("\f\"%;\r\u0001\vV\bêïý¹ÁÄÚÜÓ\u00ADê¥¡¯\u0083Í", "&þÃ\\q\u000FÔ¶M\f") + entry.____xx_x__x_xxxxx___xx);
+			throw new Exception(Decode("\f\"%;\r\u0001\vV\bêïý¹ÁÄÚÜÓ\u00ADê¥¡¯\u0083Í", "&þÃ\\q\u000FÔ¶M\f") + entry.Kind);
 		}
 
 		private static string Decode(string data, string key)
@@ -219,13 +219,13 @@ namespace Ixlerio.___xxx________xx_xxx___
 
 		private void Add(TextEditAction entry, ___xx_____x_x_xx___x_xx_ origin, bool insertIntoOpenGroup)
 		{
-			if (insertIntoOpenGroup && (entry.____xx_x__x_xxxxx___xx != TextEditActionKind.__x____x__x_x_x__xx___xx || origin != ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx))
+			if (insertIntoOpenGroup && (entry.Kind != TextEditActionKind.__x____x__x_x_x__xx___xx || origin != ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx))
 			{
 				throw new InvalidOperationException(Decode("Knx:P\v_\\2 +u2\f\u0004\\\u001F\réøä»ÕÀÄß\u009Eµ¾¶¬\u0088\u0087\u009A\u0085ÝdogsNF", "\u0017}ï\u00836ØöfBO"));
 			}
-			if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_ && origin != ___xx_____x_x_xx___x_xx_.___xxxxx_x_x__xx_x__xxx_ && _undoEntries.Count((TextEditAction other) => other.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx && other._x_x___xx__x_x_xx_x_____ == entry._x_x___xx__x_x_xx_x_____) == 0)
+			if (entry.Kind == TextEditActionKind._x__x_x_x___x__x_x_x_xx_ && origin != ___xx_____x_x_xx___x_xx_.___xxxxx_x_x__xx_x__xxx_ && _undoEntries.Count((TextEditAction other) => other.Kind == TextEditActionKind.__x____x__x_x_x__xx___xx && other.Content == entry.Content) == 0)
 			{
-				throw new Exception(Decode("f@\u0016P%?11\t\t\tU/÷ëãìØÔÂÁËâ¯¿¢°\u0081Ì\u0084\u0093va0~z\u0005", "=ö)Ê\u0094Ü\u0095ßX") + entry._x_x___xx__x_x_xx_x_____);
+				throw new Exception(Decode("f@\u0016P%?11\t\t\tU/÷ëãìØÔÂÁËâ¯¿¢°\u0081Ì\u0084\u0093va0~z\u0005", "=ö)Ê\u0094Ü\u0095ßX") + entry.Content);
 			}
 			switch (origin)
 			{
@@ -237,10 +237,10 @@ namespace Ixlerio.___xxx________xx_xxx___
 					LinkedListNode<TextEditAction> groupStart = FindGroupStart(_undoEntries);
 					if (insertIntoOpenGroup && groupStart != null)
 					{
-						entry.__x_x__x__xx__xxx_x_____ = groupStart.Value.__x_x__x__xx__xxx_x_____;
+						entry.State = groupStart.Value.State;
 						_undoEntries.AddBefore(groupStart, entry);
 					}
-					else if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_ && _undoEntries.Last.Value.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
+					else if (entry.Kind == TextEditActionKind._x__x_x_x___x__x_x_x_xx_ && _undoEntries.Last.Value.Kind == TextEditActionKind.__x____x__x_x_x__xx___xx)
 					{
 						_undoEntries.RemoveLast();
 					}
@@ -275,11 +275,11 @@ namespace Ixlerio.___xxx________xx_xxx___
 			LinkedListNode<TextEditAction> node = entries.Last;
 			while (node != null)
 			{
-				if (node.Value.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
+				if (node.Value.Kind == TextEditActionKind.__x____x__x_x_x__xx___xx)
 				{
 					depth++;
 				}
-				else if (node.Value.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
+				else if (node.Value.Kind == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
 				{
 					depth--;
 				}
@@ -294,13 +294,13 @@ namespace Ixlerio.___xxx________xx_xxx___
 
 		internal void BeginGroup(SavedSelectionState context, string name, bool insertIntoOpenGroup = false)
 		{
-			Add(TextEditAction.__xxx__x_xx__x__xxxxxxx_(context, name), ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx, insertIntoOpenGroup);
+			Add(TextEditAction.CreateSnapshot(context, name), ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx, insertIntoOpenGroup);
 			_groupDepth++;
 		}
 
 		internal void EndGroup(SavedSelectionState context, string name)
 		{
-			Add(TextEditAction._x_x__xxx_____xxxxxx(context, name), ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx);
+			Add(TextEditAction.CreateReplace(context, name), ___xx_____x_x_xx___x_xx_._xxxxx_xx_xx____x_____xx);
 			_groupDepth--;
 			if (_groupDepth < 0)
 			{
@@ -322,16 +322,16 @@ namespace Ixlerio.___xxx________xx_xxx___
 				LinkedListNode<TextEditAction> node = _undoEntries.Last;
 				while (node != null)
 				{
-					if (node.Value.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
+					if (node.Value.Kind == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
 					{
 						depth--;
 					}
-					else if (node.Value.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
+					else if (node.Value.Kind == TextEditActionKind.__x____x__x_x_x__xx___xx)
 					{
 						depth++;
 						if (depth > 0)
 						{
-							return node.Value._x_x___xx__x_x_xx_x_____;
+							return node.Value.Content;
 						}
 					}
 					node = node.Previous;
@@ -344,14 +344,14 @@ namespace Ixlerio.___xxx________xx_xxx___
 		{
 			foreach (TextEditAction entry in _undoEntries)
 			{
-				if (entry._x_xx__x____x___xx_xx_x_(first, second))
+				if (entry.IsWithin(first, second))
 				{
 					return true;
 				}
 			}
 			foreach (TextEditAction entry in _redoEntries)
 			{
-				if (entry._x_xx__x____x___xx_xx_x_(first, second))
+				if (entry.IsWithin(first, second))
 				{
 					return true;
 				}
@@ -363,11 +363,11 @@ namespace Ixlerio.___xxx________xx_xxx___
 		{
 			foreach (TextEditAction entry in _undoEntries)
 			{
-				entry.___x______x__x__xxx__x_(position, offset);
+				entry.ShiftFrom(position, offset);
 			}
 			foreach (TextEditAction entry in _redoEntries)
 			{
-				entry.___x______x__x__xxx__x_(position, offset);
+				entry.ShiftFrom(position, offset);
 			}
 		}
 
@@ -387,11 +387,11 @@ namespace Ixlerio.___xxx________xx_xxx___
 			{
 				TextEditAction entry = node.Value;
 				int previousDepth = depth;
-				if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind.__x____x__x_x_x__xx___xx)
+				if (entry.Kind == TextEditActionKind.__x____x__x_x_x__xx___xx)
 				{
 					depth++;
 				}
-				else if (entry.____xx_x__x_xxxxx___xx == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
+				else if (entry.Kind == TextEditActionKind._x__x_x_x___x__x_x_x_xx_)
 				{
 					depth--;
 				}
@@ -403,7 +403,7 @@ namespace Ixlerio.___xxx________xx_xxx___
 				{
 					groupNode = null;
 				}
-				if (entry._x_xx__x____x___xx_xx_x_(first, second))
+				if (entry.IsWithin(first, second))
 				{
 					if (groupNode != null)
 					{

@@ -61,9 +61,9 @@ public partial class _xxx_xx__x_x_xx__x_
           if (selection != null)
             cellSelection = new SavedSelectionState(new SavedSelectionStateBuilder()
             {
-              __x__xxxx_x_x_xxxx_x = ___xxx_x_xxx_xx______x_(selection.___xxxx__x__x__x__xx_xx, block._xxxxx_xx_xx_xxx_xx__x_, cellOffsets, column, cellText),
-              _x__xxxx_x_x__xxxx__x_x_ = ___xxx_x_xxx_xx______x_(selection._x__x_xxx___xxx___x__xx, block._xxxxx_xx_xx_xxx_xx__x_, cellOffsets, column, cellText),
-              _xxx__x__xx___x_x__x__xx = ___xxx_x_xxx_xx______x_(selection.__xxxx__x__xxx_xxx_xx_, block._xxxxx_xx_xx_xxx_xx__x_, cellOffsets, column, cellText)
+              Caret = ___xxx_x_xxx_xx______x_(selection.___xxxx__x__x__x__xx_xx, block._xxxxx_xx_xx_xxx_xx__x_, cellOffsets, column, cellText),
+              SelectionStart = ___xxx_x_xxx_xx______x_(selection._x__x_xxx___xxx___x__xx, block._xxxxx_xx_xx_xxx_xx__x_, cellOffsets, column, cellText),
+              SelectionEnd = ___xxx_x_xxx_xx______x_(selection.__xxxx__x__xxx_xxx_xx_, block._xxxxx_xx_xx_xxx_xx__x_, cellOffsets, column, cellText)
             });
           string cellHtml = __x_x_xxxxx___xx__x_x__x._x__xx___x_xx_x______xx_(_xx__x____x__xxx____xxx_._xx_x_xxxx_x_xxx_x___(cellText, null), editMode, cellSelection, variables, scope, source);
           cellHtml = this.__x__xx_x__xx__xxx___x__(cellHtml);
@@ -107,9 +107,9 @@ public partial class _xxx_xx__x_x_xx__x_
             if (selection != null)
               cellSelection = new SavedSelectionState(new SavedSelectionStateBuilder()
               {
-                __x__xxxx_x_x_xxxx_x = ___xxx_x_xxx_xx______x_(selection.___xxxx__x__x__x__xx_xx, lineIndex, cellOffsets, column, cellText),
-                _x__xxxx_x_x__xxxx__x_x_ = ___xxx_x_xxx_xx______x_(selection._x__x_xxx___xxx___x__xx, lineIndex, cellOffsets, column, cellText),
-                _xxx__x__xx___x_x__x__xx = ___xxx_x_xxx_xx______x_(selection.__xxxx__x__xxx_xxx_xx_, lineIndex, cellOffsets, column, cellText)
+                Caret = ___xxx_x_xxx_xx______x_(selection.___xxxx__x__x__x__xx_xx, lineIndex, cellOffsets, column, cellText),
+                SelectionStart = ___xxx_x_xxx_xx______x_(selection._x__x_xxx___xxx___x__xx, lineIndex, cellOffsets, column, cellText),
+                SelectionEnd = ___xxx_x_xxx_xx______x_(selection.__xxxx__x__xxx_xxx_xx_, lineIndex, cellOffsets, column, cellText)
               });
             string cellHtml = __x_x_xxxxx___xx__x_x__x._x__xx___x_xx_x______xx_(_xx__x____x__xxx____xxx_._xx_x_xxxx_x_xxx_x___(cellText, null), editMode, cellSelection, variables, scope, source);
             cellHtml = this.__x__xx_x__xx__xxx___x__(cellHtml);

@@ -36,21 +36,21 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
     // came from and the undo context it belongs to.
     public class LineEventArgs : EventArgs
     {
-        public readonly LineChangeKind _x_xx_x_xxxx_xx__xx___xx;
-        public readonly int ___x_x_x_xx___x_xx_xx___;
-        public readonly int _xxxx__xx____xx___xxx_x_;
-        public readonly bool _xx_x_xxx_x___xx_x___x_;
-        public readonly EditSource __x___xxxxxx___xxxxx__x;
-        public readonly SelectionStateSnapshot _x__xx_xx_xx_x__xx______;
+        public readonly LineChangeKind Kind;
+        public readonly int Index;
+        public readonly int Count;
+        public readonly bool IsLast;
+        public readonly EditSource Source;
+        public readonly SelectionStateSnapshot Context;
 
         public LineEventArgs(LineChangeKind kind, int index, int count, bool edited, bool last, EditSource source, SelectionStateSnapshot context)
         {
-            _x_xx_x_xxxx_xx__xx___xx = kind;
-            ___x_x_x_xx___x_xx_xx___ = index;
-            _xxxx__xx____xx___xxx_x_ = count;
-            _xx_x_xxx_x___xx_x___x_ = last;
-            __x___xxxxxx___xxxxx__x = source;
-            _x__xx_xx_xx_x__xx______ = context;
+            Kind = kind;
+            Index = index;
+            Count = count;
+            IsLast = last;
+            Source = source;
+            Context = context;
         }
     }
 
@@ -168,16 +168,16 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // it carries (heading level, table columns) and its line, kept in line order.
         public class UpdateItem
         {
-            public readonly UpdateItemKind _x_xxxxx___xxxx_xx___xx_;
+            public readonly UpdateItemKind Kind;
             public readonly int Value;
-            public int __x___x__x___x_xxxxxxx_;
-            public FenceEdge _xxxxx__xx__x___xx___x_x;
+            public int Line;
+            public FenceEdge Edge;
 
             public UpdateItem(UpdateItemKind kind, int value, int line)
             {
-                _x_xxxxx___xxxx_xx___xx_ = kind;
+                Kind = kind;
                 Value = value;
-                __x___x__x___x_xxxxxxx_ = line;
+                Line = line;
             }
         }
 
@@ -195,7 +195,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         public class LineRecord
         {
             public LineRecordKind Kind;
-            public int _x_x_____xxx____xx__x__;
+            public int OutlineLevel;
             public Guid Block;
         }
 
@@ -209,13 +209,13 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         // A character of a line as laid out: the character and where it stands in the line.
         public class LaidOutCharacter
         {
-            public readonly char ____xx__x__x___x___xx_xx;
-            public readonly int _xxx___x_xxxxx_x_x_____;
+            public readonly char Character;
+            public readonly int Index;
 
             public LaidOutCharacter(char character, int index)
             {
-                ____xx__x__x___x___xx_xx = character;
-                _xxx___x_xxxxx_x_x_____ = index;
+                Character = character;
+                Index = index;
             }
         }
     }
@@ -412,7 +412,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         public string GetLineText(int line) => _xxx__x__xxx__xxxxxx_xxx[line];
 
-        public int __xx_x__xxx___xx___xx___(int line) => _xx_x_x_x__xxx____x__xx_[line]._x_x_____xxx____xx__x__;
+        public int __xx_x__xxx___xx___xx___(int line) => _xx_x_x_x__xxx____x__xx_[line].OutlineLevel;
 
         public Guid _x_x_x_xx__xxxxxxx___x__(int line) => _xx_x_x_x__xxx____x__xx_[line].Block;
 
@@ -516,7 +516,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             LineRecord record = _xx_x_x_x__xxx____x__xx_[line];
             int heading = MarkdownLineParser.GetHeadingLevel(text);
             record.Kind = heading > 0 ? LineRecordKind.___x__xx__x_xxx_x_xxxxx_ : LineRecordKind.None;
-            record._x_x_____xxx____xx__x__ = heading > 0 ? heading : 7 + MarkdownLineParser.CountLeadingTabs(text);
+            record.OutlineLevel = heading > 0 ? heading : 7 + MarkdownLineParser.CountLeadingTabs(text);
         }
 
         // The first and last line of a block.

@@ -188,9 +188,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 if (_____x_xxx___xxxx______x)
                 {
                     foreach (var tokenizer in blockMarkers.ToList())
-                        if (tokenizer._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind.__x_xx_x____xxx_xx____x)
+                        if (tokenizer.Kind == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind.__x_xx_x____xxx_xx____x)
                         {
-                            __xxx__xx_x_x_x_xx_xxxx(tokenizer.__x___x__x___x_xxxxxxx_, EditSource.__xxx__x_x__xxxx_xxxxxx, null);
+                            __xxx__xx_x_x_x_xx_xxxx(tokenizer.Line, EditSource.__xxx__x_x__xxxx_xxxxxx, null);
                         }
                     _____x_xxx___xxxx______x = false;
                 }

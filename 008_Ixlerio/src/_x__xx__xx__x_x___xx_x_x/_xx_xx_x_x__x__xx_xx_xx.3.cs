@@ -24,9 +24,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       {
         LineRecord lineInfo = _xx_x_x_x__xxx____x__xx_[line];
         if (lineInfo.Kind == LineRecordKind.___x__xx__x_xxx_x_xxxxx_ &&
-          lineInfo._x_x_____xxx____xx__x__ < minLevel)
+          lineInfo.OutlineLevel < minLevel)
         {
-          minLevel = lineInfo._x_x_____xxx____xx__x__;
+          minLevel = lineInfo.OutlineLevel;
           minIndent = MarkdownLineParser.GetHeadingLevel(GetLineText(line));
         }
       }
@@ -274,12 +274,12 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
       boundaries.Clear();
       foreach (var item in blockMarkers)
       {
-        if (item._x_xxxxx___xxxx_xx___xx_ == UpdateItemKind._xx_xxxxx__x___xxxx__x_x)
+        if (item.Kind == UpdateItemKind._xx_xxxxx__x___xxxx__x_x)
         {
-          if (item._xxxxx__xx__x___xx___x_x == FenceEdge.___x__x___x_xxxxx_xx_xx_)
-            boundaries.Add(item.__x___x__x___x_xxxxxxx_ + 1);
-          else if (item._xxxxx__xx__x___xx___x_x == FenceEdge.__xx__x__x__xxx_xx_x_x_x)
-            boundaries.Add(item.__x___x__x___x_xxxxxxx_);
+          if (item.Edge == FenceEdge.___x__x___x_xxxxx_xx_xx_)
+            boundaries.Add(item.Line + 1);
+          else if (item.Edge == FenceEdge.__xx__x__x__xxx_xx_x_x_x)
+            boundaries.Add(item.Line);
         }
       }
     }

@@ -291,10 +291,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 				int[] bounds = MarkdownLineParser . ________xxx__xxxxxx__x ( text , false ) ;
 				return new ____xxx_xx__x_x__xxx____ ( line , bounds [ bounds . Length - 2 ] ) ;
 			}
-			if ( column > 0 && characters [ column - 1 ] . ____xx__x__x___x___xx_xx != '\n' ) {
-				return new ____xxx_xx__x_x__xxx____ ( line , characters [ column - 1 ] . _xxx___x_xxxxx_x_x_____ + 1 + offset ) ;
+			if ( column > 0 && characters [ column - 1 ] . Character != '\n' ) {
+				return new ____xxx_xx__x_x__xxx____ ( line , characters [ column - 1 ] . Index + 1 + offset ) ;
 			}
-			return new ____xxx_xx__x_x__xxx____ ( line , characters [ column ] . _xxx___x_xxxxx_x_x_____ + offset ) ;
+			return new ____xxx_xx__x_x__xxx____ ( line , characters [ column ] . Index + offset ) ;
 		}
 		
 		public SavedPosition ____xxx__xx_xx_xxxx__ ( ____xxx_xx__x_x__xxx____ position , bool rich ) {
@@ -335,7 +335,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 			
 			List<LaidOutCharacter> characters = _x_x__xx_x__xxxx____x__x ( text , IsCodeLine ( line ) , true ) ;
 			for ( int i = 0 ; i < characters . Count ; i ++ ) {
-				if ( characters [ i ] . _xxx___x_xxxxx_x_x_____ >= column ) {
+				if ( characters [ i ] . Index >= column ) {
 					location . ___x_xx__x__xx______x__ = i ;
 					return location ;
 				}

@@ -102,7 +102,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
         {
             if (____x___x_x_x____xxx____ == TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
                 return;
-            _xx_x__x___xxxxx___xxxx(e.___x_x_x_xx___x_xx_xx___, e._xxxx__xx____xx___xxx_x_);
+            _xx_x__x___xxxxx___xxxx(e.Index, e.Count);
         }
 
         /// <summary>
@@ -114,10 +114,10 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             if (____x___x_x_x____xxx____ == TextEditingMode.__xx_xxxxx_x_xxx___xxxx)
                 return;
 
-            for (int i = e.___x_x_x_xx___x_xx_xx___; i < e.___x_x_x_xx___x_xx_xx___ + e._xxxx__xx____xx___xxx_x_; i++)
+            for (int i = e.Index; i < e.Index + e.Count; i++)
                 ____x_xx_x_x_xx_x_x__xxx |= _x_xxx___xxx_____x_x_xx_(i);
 
-            _xx_x__x___xxxxx___xxxx(e.___x_x_x_xx___x_xx_xx___, -e._xxxx__xx____xx___xxx_x_);
+            _xx_x__x___xxxxx___xxxx(e.Index, -e.Count);
             _x_x_____x__xx_xx__x__x_();
         }
 
@@ -141,7 +141,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             bool renumber = false;
             int renumberStart = -1;
 
-            int index = e.___x_x_x_xx___x_xx_xx___;
+            int index = e.Index;
             bool nextFollows = ___xxx___xxx_xxx_xxxx_x_(index);
             List<string> lines = __x_x_xx_xx_______xxxx__(index, out int blockStart);
 
@@ -159,9 +159,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 blockMarkers.Add(update);
                 _____x_xx___x_xxxx__x_xx = true;
                 ____x_xx_x_x_xx_x_x__xxx = true;
-                isNumbered = update._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._x________x_x_xx_x__x_xx;
-                isBlock = update._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._x_xx_x__xxx__xx____xxx;
-                if (e.__x___xxxxxx___xxxxx__x == EditSource.__x__x_______x__x____xx)
+                isNumbered = update.Kind == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._x________x_x_xx_x__x_xx;
+                isBlock = update.Kind == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind._x_xx_x__xxx__xx____xxx;
+                if (e.Source == EditSource.__x__x_______x__x____xx)
                 {
                     if (isNumbered)
                     {
@@ -176,18 +176,18 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                 renumberStart = index + 1;
             }
 
-            if (e._xx_x_xxx_x___xx_x___x_)
+            if (e.IsLast)
             {
                 _x_x_____x__xx_xx__x__x_();
                 if (renumber)
                 {
                     _x_x__x_xxxx___x_x__x__(renumberStart, GetLineText, LineCount,
-                        (range, length) => _xxx_x_x__x___xx_xx_x_(range, length, EditSource.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _),
-                        (range, text) => _x_x_xxxxx_xxx_x_x____xx(range, text, EditSource.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _, out _, false, false));
+                        (range, length) => _xxx_x_x__x___xx_xx_x_(range, length, EditSource.__xxx__x_x__xxxx_xxxxxx, e.Context, out _),
+                        (range, text) => _x_x_xxxxx_xxx_x_x____xx(range, text, EditSource.__xxx__x_x__xxxx_xxxxxx, e.Context, out _, out _, false, false));
                 }
             }
 
-            if (isBlock && e.__x___xxxxxx___xxxxx__x == EditSource.__x__x_______x__x____xx)
+            if (isBlock && e.Source == EditSource.__x__x_______x__x____xx)
             {
                 string[] blockLines = MarkdownLineParser._x___x_x_x_xxx_x____x___(lines[0], false);
                 int[] lineOffsets = MarkdownLineParser.________xxx__xxxxxx__x(lines[0], false);
@@ -207,14 +207,14 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                                     {
                                         int[] starts = _xx_xxx__x_xx____x_x_x_(parts);
                                         ____xxx_xx__x_x__xxx____ target = new ____xxx_xx__x_x__xxx____(index, range.Column + lineOffsets[lineIndex] + starts[range.Line]);
-                                        _xxx_x_x__x___xx_xx_x_(target, length, EditSource.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _);
+                                        _xxx_x_x__x___xx_xx_x_(target, length, EditSource.__xxx__x_x__xxxx_xxxxxx, e.Context, out _);
                                         parts[range.Line] = parts[range.Line].Remove(range.Column, length);
                                     },
                                     (range, text) =>
                                     {
                                         int[] starts = _xx_xxx__x_xx____x_x_x_(parts);
                                         ____xxx_xx__x_x__xxx____ target = new ____xxx_xx__x_x__xxx____(index, range.Column + lineOffsets[lineIndex] + starts[range.Line]);
-                                        _x_x_xxxxx_xxx_x_x____xx(target, text, EditSource.__xxx__x_x__xxxx_xxxxxx, e._x__xx_xx_xx_x__xx______, out _, out _, false, false);
+                                        _x_x_xxxxx_xxx_x_x____xx(target, text, EditSource.__xxx__x_x__xxxx_xxxxxx, e.Context, out _, out _, false, false);
                                         parts[range.Line] = parts[range.Line].Insert(range.Column, text);
                                     });
                             }
@@ -299,7 +299,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
 
         private void _x_xxx___xxxxx___x_xxx_()
         {
-            blockMarkers.Sort((_xx_xx_x_x__x__xx_xx_xx.UpdateItem first, _xx_xx_x_x__x__xx_xx_xx.UpdateItem second) => { return first.__x___x__x___x_xxxxxxx_ - second.__x___x__x___x_xxxxxxx_; });
+            blockMarkers.Sort((_xx_xx_x_x__x__xx_xx_xx.UpdateItem first, _xx_xx_x_x__x__xx_xx_xx.UpdateItem second) => { return first.Line - second.Line; });
             _____x_xx___x_xxxx__x_xx = false;
         }
 
@@ -365,9 +365,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             bool removed = false;
             for (int i = 0; i < blockMarkers.Count; i++)
             {
-                if (blockMarkers[i].__x___x__x___x_xxxxxxx_ == index)
+                if (blockMarkers[i].Line == index)
                 {
-                    bool isLevel = blockMarkers[i]._x_xxxxx___xxxx_xx___xx_ == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind.____xx_____x____xx_xx__;
+                    bool isLevel = blockMarkers[i].Kind == _xx_xx_x_x__x__xx_xx_xx.UpdateItemKind.____xx_____x____xx_xx__;
                     blockMarkers.Remove(blockMarkers[i]);
                     removed = true;
                     if (!isLevel)
@@ -375,7 +375,7 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
                     _xxx_x_xxx___x_xx__xxx_();
                     break;
                 }
-                if (blockMarkers[i].__x___x__x___x_xxxxxxx_ > index)
+                if (blockMarkers[i].Line > index)
                     break;
             }
             return removed;
@@ -399,9 +399,9 @@ namespace Ixlerio._x__xx__xx__x_x___xx_x_x
             // Shift everything after/equal to the index
             for (int i = 0; i < blockMarkers.Count; i++)
             {
-                if (blockMarkers[i].__x___x__x___x_xxxxxxx_ >= startIndex)
+                if (blockMarkers[i].Line >= startIndex)
                 {
-                    blockMarkers[i].__x___x__x___x_xxxxxxx_ += delta;
+                    blockMarkers[i].Line += delta;
                 }
             }
             List<int> shiftedItems = new List<int>();

@@ -437,25 +437,25 @@ namespace Ixlerio._xx__xxxx_xxxxx_xxx_____
         /// </summary>
         void _xx_xx_______x__xx__x__x(object __x_x_x___xxxx_____x___x, LineEventArgs __xx_x___xx_x_xx_x_xxxx) {
             if (_x_____xxxx_xxx_xxx____) {
-                if (__xx_x___xx_x_xx_x_xxxx._x_xx_x_xxxx_xx__xx___xx == LineChangeKind._xxx_x___x__xx_____xx_x) {
-                    _xxx__x____x__xxx_x__x(__xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___);
-                } else if (__xx_x___xx_x_xx_x_xxxx._x_xx_x_xxxx_xx__xx___xx == LineChangeKind._xxxxxx_x_____xxx___xx__) {
-                    _xx__xxxxxx_xx__x____x(__xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___, __xx_x___xx_x_xx_x_xxxx._xxxx__xx____xx___xxx_x_);
-                } else if (__xx_x___xx_x_xx_x_xxxx._x_xx_x_xxxx_xx__xx___xx == LineChangeKind.__x_____x____xxx___xxx__) {
-                    _xx__xxxxxx_xx__x____x(__xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___, -__xx_x___xx_x_xx_x_xxxx._xxxx__xx____xx___xxx_x_);
+                if (__xx_x___xx_x_xx_x_xxxx.Kind == LineChangeKind._xxx_x___x__xx_____xx_x) {
+                    _xxx__x____x__xxx_x__x(__xx_x___xx_x_xx_x_xxxx.Index);
+                } else if (__xx_x___xx_x_xx_x_xxxx.Kind == LineChangeKind._xxxxxx_x_____xxx___xx__) {
+                    _xx__xxxxxx_xx__x____x(__xx_x___xx_x_xx_x_xxxx.Index, __xx_x___xx_x_xx_x_xxxx.Count);
+                } else if (__xx_x___xx_x_xx_x_xxxx.Kind == LineChangeKind.__x_____x____xxx___xxx__) {
+                    _xx__xxxxxx_xx__x____x(__xx_x___xx_x_xx_x_xxxx.Index, -__xx_x___xx_x_xx_x_xxxx.Count);
                 }
             }
             _x______xx__x__x__x___xx = true;
             // Tracks the last index that matched the sentinel value. A previous one other than -1
             // is passed first with false.
-            if (__xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___ == __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line && __x_x_x__x___x_x____xx__ != __xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___) {
+            if (__xx_x___xx_x_xx_x_xxxx.Index == __x__xxx_________x__x_xx._x_x__x____x_xxx__x_xx.Line && __x_x_x__x___x_x____xx__ != __xx_x___xx_x_xx_x_xxxx.Index) {
                 if (__x_x_x__x___x_x____xx__ != -1) {
-                    _xxx___x__x___xx_x_x_xxx(false, __xx_x___xx_x_xx_x_xxxx.__x___xxxxxx___xxxxx__x);
+                    _xxx___x__x___xx_x_x_xxx(false, __xx_x___xx_x_xx_x_xxxx.Source);
                 }
-                __x_x_x__x___x_x____xx__ = __xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___;
+                __x_x_x__x___x_x____xx__ = __xx_x___xx_x_xx_x_xxxx.Index;
             }
             // A change at the index of the stored position re-applies that position.
-            if (__xx_x___xx_x_xx_x_xxxx.___x_x_x_xx___x_xx_xx___ == ____x____xx____xx_x__x_.Line) {
+            if (__xx_x___xx_x_xx_x_xxxx.Index == ____x____xx____xx_x__x_.Line) {
                 ____xxx____xx_xxx_____x_(____x____xx____xx_x__x_);
             }
         }
