@@ -770,8 +770,8 @@ namespace WelreLio._x__xx_xxx___x_xxxxx__xx
 {
     public static class __xxx_xxx___x_x_____xxx_
     {
-        public static bool _x_xx____x__x_xx__xx_xx => System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX);
-        public static bool __x___x__x__x_xx_x__x => System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows);
+        public static bool IsMac => System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX);
+        public static bool IsWindows => System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows);
     }
 }
 

@@ -14,7 +14,7 @@ public abstract partial class BrainClientBase
 
     public ThoughtResult CreateThought(Guid typeId, BrainItem.Category category, string name, string label)
     {
-        var result = __xxx___xxx__x__x_xx___.CreateThought(_x_x___xx_xx_xx_xxxx__, category, typeId, name, label, ThoughtAccess.Private, false, false, CacheMode.Default);
+        var result = BrainOperations.CreateThought(BrainId, category, typeId, name, label, ThoughtAccess.Private, false, false, CacheMode.Default);
         if (result.IsSuccess() && result.Data!.Thought is not null)
             return ThoughtResult.FromThought(result.Data.Thought);
         if (result.Data is not null && result.Data.AlreadyExists)
@@ -60,7 +60,7 @@ public abstract partial class BrainClientBase
         if (missingIds.Count == 0)
             return ThoughtsResult.Success(thoughts);
 
-        var loaded = __xxx___xxx__x__x_xx___.GetThoughts(_x___xx__xx__x_xx__xx.BrainId, missingIds, includeForgotten);
+        var loaded = BrainOperations.GetThoughts(Brain.BrainId, missingIds, includeForgotten);
         if (!loaded.IsSuccess())
             return loaded;
 
@@ -83,65 +83,65 @@ public abstract partial class BrainClientBase
     }
 
     public BrainItem[] GetTypeDefinitions() =>
-        GetItems(_x_x___xx_xx_xx_xxxx__, BrainItem.Category.System, false).Item.ToArray().Where(item => item.Type == ItemType.TypeDefinition).ToArray();
+        GetItems(BrainId, BrainItem.Category.System, false).Item.ToArray().Where(item => item.Type == ItemType.TypeDefinition).ToArray();
 
     public BrainItem[] GetTagDefinitions() =>
-        GetItems(_x_x___xx_xx_xx_xxxx__, BrainItem.Category.System, false).Item.ToArray().Where(item => item.Type == ItemType.TagDefinition).ToArray();
+        GetItems(BrainId, BrainItem.Category.System, false).Item.ToArray().Where(item => item.Type == ItemType.TagDefinition).ToArray();
 
     public OperationResult DeleteThought(Guid thoughtId) =>
-        __xxx___xxx__x__x_xx___.DeleteThought(_x___xx__xx__x_xx__xx.BrainId, thoughtId);
+        BrainOperations.DeleteThought(Brain.BrainId, thoughtId);
 
     public BatchResult PurgeDeleted() =>
-        __xxx___xxx__x__x_xx___.PurgeDeleted(_x___xx__xx__x_xx__xx.BrainId);
+        BrainOperations.PurgeDeleted(Brain.BrainId);
 
     public BatchResult RestoreThought(Guid thoughtId) =>
-        __xxx___xxx__x__x_xx___.RestoreThought(_x___xx__xx__x_xx__xx.BrainId, thoughtId);
+        BrainOperations.RestoreThought(Brain.BrainId, thoughtId);
 
     public OperationResult AddThoughtTag(Guid thoughtId, Guid tagId) =>
-        __xxx___xxx__x__x_xx___.AddTag(_x___xx__xx__x_xx__xx.BrainId, new List<Guid> { thoughtId }, tagId);
+        BrainOperations.AddTag(Brain.BrainId, new List<Guid> { thoughtId }, tagId);
 
     public OperationResult AddThoughtsTag(List<Guid> thoughtIds, Guid tagId) =>
-        __xxx___xxx__x__x_xx___.AddTag(_x___xx__xx__x_xx__xx.BrainId, thoughtIds, tagId);
+        BrainOperations.AddTag(Brain.BrainId, thoughtIds, tagId);
 
     public OperationResult AddThoughtTag(Guid thoughtId, string tagName, bool createIfMissing)
     {
         var thoughtIds = new List<Guid>();
         if (thoughtId != Guid.Empty)
             thoughtIds.Add(thoughtId);
-        return __xxx___xxx__x__x_xx___.AddTag(_x___xx__xx__x_xx__xx.BrainId, thoughtIds, tagName, createIfMissing);
+        return BrainOperations.AddTag(Brain.BrainId, thoughtIds, tagName, createIfMissing);
     }
 
     public OperationResult AddThoughtsTag(List<Guid> thoughtIds, string tagName, bool createIfMissing) =>
-        __xxx___xxx__x__x_xx___.AddTag(_x___xx__xx__x_xx__xx.BrainId, thoughtIds, tagName, createIfMissing);
+        BrainOperations.AddTag(Brain.BrainId, thoughtIds, tagName, createIfMissing);
 
     public BatchResult RemoveThoughtTag(Guid thoughtId, Guid tagId) =>
-        __xxx___xxx__x__x_xx___.RemoveTag(_x___xx__xx__x_xx__xx.BrainId, new List<Guid> { thoughtId }, tagId);
+        BrainOperations.RemoveTag(Brain.BrainId, new List<Guid> { thoughtId }, tagId);
 
     public BatchResult RemoveThoughtsTag(List<Guid> thoughtIds, Guid tagId) =>
-        __xxx___xxx__x__x_xx___.RemoveTag(_x___xx__xx__x_xx__xx.BrainId, thoughtIds, tagId);
+        BrainOperations.RemoveTag(Brain.BrainId, thoughtIds, tagId);
 
     public OperationResult SetThoughtsType(List<Guid> thoughtIds, Guid typeId) =>
-        __xxx___xxx__x__x_xx___.SetType(_x___xx__xx__x_xx__xx.BrainId, thoughtIds, typeId);
+        BrainOperations.SetType(Brain.BrainId, thoughtIds, typeId);
 
     public OperationResult SetThoughtType(Guid thoughtId, Guid typeId) =>
-        __xxx___xxx__x__x_xx___.SetType(_x___xx__xx__x_xx__xx.BrainId, new List<Guid> { thoughtId }, typeId);
+        BrainOperations.SetType(Brain.BrainId, new List<Guid> { thoughtId }, typeId);
 
     public OperationResult SetThoughtType(Guid thoughtId, string typeName, bool createIfMissing)
     {
         var thoughtIds = new List<Guid>();
         if (thoughtId != Guid.Empty)
             thoughtIds.Add(thoughtId);
-        return __xxx___xxx__x__x_xx___.SetType(_x___xx__xx__x_xx__xx.BrainId, thoughtIds, typeName, createIfMissing);
+        return BrainOperations.SetType(Brain.BrainId, thoughtIds, typeName, createIfMissing);
     }
 
     public OperationResult SetThoughtsType(List<Guid> thoughtIds, string typeName, bool createIfMissing) =>
-        __xxx___xxx__x__x_xx___.SetType(_x___xx__xx__x_xx__xx.BrainId, thoughtIds, typeName, createIfMissing);
+        BrainOperations.SetType(Brain.BrainId, thoughtIds, typeName, createIfMissing);
 
     public BatchResult ClearThoughtType(Guid thoughtId) =>
-        __xxx___xxx__x__x_xx___.ClearType(_x___xx__xx__x_xx__xx.BrainId, new List<Guid> { thoughtId });
+        BrainOperations.ClearType(Brain.BrainId, new List<Guid> { thoughtId });
 
     public BatchResult ClearThoughtsType(List<Guid> thoughtIds) =>
-        __xxx___xxx__x__x_xx___.ClearType(_x___xx__xx__x_xx__xx.BrainId, thoughtIds);
+        BrainOperations.ClearType(Brain.BrainId, thoughtIds);
 
     public ThoughtStore GetThoughtStore()
     {
@@ -156,7 +156,7 @@ public abstract partial class BrainClientBase
             if (BrainCache.Thoughts.IsLoaded == false)
             {
                 var stopwatch = Stopwatch.StartNew();
-                var result = __xxx___xxx__x__x_xx___.LoadAllThoughts(_x_x___xx_xx_xx_xxxx__);
+                var result = BrainOperations.LoadAllThoughts(BrainId);
                 ___xxxxxxx___xx__x____x.Info(LogMessage.Create(DecodeString("", "NêªM+øíä\u001C") + $"{BrainCache.Context.BrainId}" + DecodeString("e%=z", "\u0081»ºMR³eÝ\u001E") + $"{stopwatch.ElapsedMilliseconds}"));
                 if (result.IsSuccess())
                     BrainCache.LoadThoughts(result.Item);

@@ -37,7 +37,7 @@ namespace WelreLio.Client
         {
             using (_x___xxx__xx__x_x_xx_.EnterProtected(null))
             {
-                return __xxx___xxx__x__x_xx___.DeleteLinks(_x_x___xx_xx_xx_xxxx__, linkIds);
+                return BrainOperations.DeleteLinks(BrainId, linkIds);
             }
         }
 
@@ -45,7 +45,7 @@ namespace WelreLio.Client
         {
             using (_x___xxx__xx__x_x_xx_.EnterProtected(null))
             {
-                return __xxx___xxx__x__x_xx___.DeleteThought(_x_x___xx_xx_xx_xxxx__, thoughtId);
+                return BrainOperations.DeleteThought(BrainId, thoughtId);
             }
         }
 
@@ -163,7 +163,7 @@ namespace WelreLio.Client
                 Navigator.SetTarget(thoughtId);
             }
 
-            if (_x___xx__xx__x_xx__xx.IsReadOnly == false && __x_x_____xx_xx__x_x____.IsBusy == false)
+            if (Brain.IsReadOnly == false && __x_x_____xx_xx__x_x____.IsBusy == false)
             {
                 _x__x_xxxx__xx__x_x_x_(thoughtId, EntityKinds.EntityType.Thought);
             }
@@ -213,9 +213,9 @@ namespace WelreLio.Client
 
                         RecordActivation(DateTime.UtcNow, thoughtId);
 
-                        if (_x___xx__xx__x_xx__xx.Preferences.TrackUsage)
+                        if (Brain.Preferences.TrackUsage)
                         {
-                            __xxx___xxx__x__x_xx___.IncrementUsage(Session.Brain.Id, thoughtId);
+                            BrainOperations.IncrementUsage(Session.Brain.Id, thoughtId);
                         }
                     }
                     catch (Exception ex)
@@ -288,7 +288,7 @@ namespace WelreLio.Client
 
             if (plex == null)
             {
-                plex = __xxx___xxx__x__x_xx___.LoadPlex(Session.Brain.Id, thoughtId, includeDetails, ShowForgotten, hidePrivate, true);
+                plex = BrainOperations.LoadPlex(Session.Brain.Id, thoughtId, includeDetails, ShowForgotten, hidePrivate, true);
             }
 
             if (plex.IsSuccess() == false)

@@ -143,7 +143,7 @@ public class BrainFolderExporter
     public string __x___xx__xx_xxx_xxxxxxx(bool includeDetails)
     {
         StringBuilder builder = new StringBuilder();
-        string newLine = global::WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x ? Decode("£¿", "·\u0006ªFÙ") : Decode("ü", "÷\u0098Z\u000C\u001Fõ");
+        string newLine = global::WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows ? Decode("£¿", "·\u0006ªFÙ") : Decode("ü", "÷\u0098Z\u000C\u001Fõ");
         foreach (TreeEntry entry in _entries)
         {
          var depth = entry.Path.Count;

@@ -188,7 +188,7 @@ namespace WelreLio.____xxxxx_x_x__x_x___
                 {
                     current = current.Substring(7);
 
-                    if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x)
+                    if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows)
                     {
                         if (current.StartsWith(_x_x_xxxxxx_xxxxxx__xxx_("/", "~?&\u001C\u0080c\r"), StringComparison.InvariantCultureIgnoreCase))
                         {

@@ -18,7 +18,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected WelreLio.Core.Model.Attachment __x__x_____x__x_xx_x_xx;
 
         // DisplayName: the open brain's name, as the client logs and shows it.
-        protected string _xx__x_x__xxxxxxx_xxx_x_ => _x___xx__xx__x_xx__xx?._xxx_____x__xx_x_xxxxx_x;
+        protected string _xx__x_x__xxxxxxx_xxx_x_ => Brain?.Name;
 
         // CheckPath: whether the file (or every file in the folder) at the path can be opened for reading and/or writing
         // while no other program holds it (the client reads a file it copies, writes one it deletes, and both for one it
@@ -58,14 +58,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.PlexResult _x__xxx__x__xxx____xxxx(Guid thoughtId,
             bool includeSiblings, bool readOnly = false)
         {
-            return __xxx___xxx__x__x_xx___.GetRelatedThoughts(_x_x___xx_xx_xx_xxxx__, thoughtId, includeSiblings);
+            return BrainOperations.GetRelatedThoughts(BrainId, thoughtId, includeSiblings);
         }
 
         // RemoveHiddenEntries of the readable AttachmentProviderBase.2.cs: the hidden attachments, icons and the notes'
         // images and resources left out of a thought's list.
         private static void _x_x_xxx_x_xxx_xxx_xxxx(List<WelreLio.Core.Model.Attachment> attachments)
         {
-            attachments.RemoveAll(attachment => attachment._x__xxx__x_xxx___xxxx__ ||
+            attachments.RemoveAll(attachment => attachment.IsHidden ||
                 attachment.Type == WelreLio.Core.Model.AttachmentType.Icon ||
                 attachment.Type == WelreLio.Core.Model.AttachmentType.NotesImage ||
                 attachment.Type == WelreLio.Core.Model.AttachmentType.NotesResource);
@@ -76,12 +76,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         // them are the session's own sets here, so there is nothing to let go.
         protected ThoughtSnapshot _x__xx_____x______xxx_x_()
         {
-            return __x_xx_x__x____x___x___x?.Snapshot ?? new ThoughtSnapshot();
+            return Session?.Snapshot ?? new ThoughtSnapshot();
         }
 
         protected PendingThoughtChanges _x_xxx_xx__x____xx____x()
         {
-            return __x_xx_x__x____x___x___x?.Pending ?? new PendingThoughtChanges();
+            return Session?.Pending ?? new PendingThoughtChanges();
         }
 
         protected void _x_xx__xx_xxxx_xx__x_xxx()
@@ -93,7 +93,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientLinkResult _____xx__xx_xx_xxxx_xxx_(Guid linkId,
             bool useSession = true)
         {
-            return __xxx___xxx__x__x_xx___.GetLink(_x_x___xx_xx_xx_xxxx__, linkId);
+            return BrainOperations.GetLink(BrainId, linkId);
         }
 
         // The neighbours of a thought and its neighbourhood to a depth, as the base's .5.cs (not built) gives them to .3.cs:
@@ -101,7 +101,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         // out when asked.
         private HashSet<Guid> _xx__x_x_x_x_x____x_x_(Guid thoughtId, bool includeParents, bool includeChildren, bool includeJumps)
         {
-            return __xxx___xxx__x__x_xx___.GetNeighbours(_x_x___xx_xx_xx_xxxx__, thoughtId, includeParents, includeChildren,
+            return BrainOperations.GetNeighbours(BrainId, thoughtId, includeParents, includeChildren,
                 includeJumps);
         }
 
@@ -212,7 +212,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                 if (!System.IO.File.Exists(path))
                 {
-                    var restored = __xxx___xxx__x__x_xx___.__x_x__x_xxxx___xx____x(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType, path,
+                    var restored = BrainOperations.__x_x__x_xxxx___xx____x(BrainId, sourceId, sourceType, path,
                         fileId, WelreLio.Core.Model.AttachmentType.NotesResource).IsSuccess();
                     if (restored && !path.StartsWith(normalizedFolder))
                     {
@@ -250,20 +250,20 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         // written on its data store; 015's notes toolbar calls it for the notes editor's settings.
         public void _x__x_xx_x_x___xxxxxxx_x(WelreLio.Core.Model.BrainSettingKey key, string value)
         {
-            __xxx___xxx__x__x_xx___.SetBrainSetting(_x_x___xx_xx_xx_xxxx__, key, value);
+            BrainOperations.SetBrainSetting(BrainId, key, value);
         }
 
         // SelectThoughts of the readable ThoughtServiceBase.2.cs: the brain's thoughts with the given ids (forgotten ones
         // only while they are shown).
         public WelreLio.Core.Responses.ThoughtsResult _x_____xxx_x_x__x_(IEnumerable<Guid> thoughtIds, bool connected)
         {
-            return __xxx___xxx__x__x_xx___.GetThoughts(_x_x___xx_xx_xx_xxxx__, thoughtIds, _x___xxxxxxxxxx_x_xx_xxx);
+            return BrainOperations.GetThoughts(BrainId, thoughtIds, _x___xxxxxxxxxx_x_xx_xxx);
         }
 
         // GetThought of the readable ThoughtServiceBase.4.cs.
         public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord _xxxxxxx___x_x_xx___xx__(Guid thoughtId)
         {
-            return __xxx___xxx__x__x_xx___.GetThought(_x_x___xx_xx_xx_xxxx__, thoughtId);
+            return BrainOperations.GetThought(BrainId, thoughtId);
         }
 
         // ReadAttachment of the readable client: an internal attachment's file, opened for reading.
@@ -271,19 +271,19 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             var attachment = ____xxxx_xxx_x___x_xxx_x(attachmentId);
             return new AttachmentContent(System.IO.File.OpenRead(
-                _x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx.GetAttachmentPath(attachment)));
+                Brain.PathResolver.GetAttachmentPath(attachment)));
         }
 
         // RefreshThought of the readable client: the thought drawn again in the brain's view.
         protected void _xx_xxxxx_x_x________x_x(Guid thoughtId)
         {
-            _x_xx_xx____x_xx_x____?._xxxxx____x_xx__xx__x_x?._x_____x_xx__xxx___x_x_x(false, new HashSet<Guid> { thoughtId });
+            View?._xxxxx____x_xx__xx__x_x?._x_____x_xx__xxx___x_x_x(false, new HashSet<Guid> { thoughtId });
         }
 
         // The attachment path parser of the readable client (AttachmentPathParser): where a path lies in the layout of the
         // open brain's files.
         protected AttachmentPathParser ___x_x_x__x_xxxxxx___x_ =>
-            new AttachmentPathParser(_x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx, _x_x___xx_xx_xx_xxxx__);
+            new AttachmentPathParser(Brain.PathResolver, BrainId);
 
         // ValidateAttachmentSource of the readable client (WelreLioClientBase.ValidateAttachmentSource): an external file's
         // or folder's path must name a file or folder that is there; other kinds have no path to check.
@@ -312,7 +312,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             var sourceId = targetId;
             if (isNewThought)
             {
-                var created = __xxx___xxx__x__x_xx___.CreateChildThought(_x_x___xx_xx_xx_xxxx__, targetId, title);
+                var created = BrainOperations.CreateChildThought(BrainId, targetId, title);
                 if (created.HasFailed())
                 {
                     return created.ConvertTo<WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult>();
@@ -329,10 +329,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     : WelreLio.Core.Model.AttachmentType.ExternalFile;
             var location = type == WelreLio.Core.Model.AttachmentType.WebLink ? linkUrl : sourcePath;
             var name = type == WelreLio.Core.Model.AttachmentType.WebLink ? title : System.IO.Path.GetFileName(sourcePath);
-            var position = __xxx___xxx__x__x_xx___.__x__x_x_x___x__xx_x_x_x(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType).Item - 1d;
-            var attachment = new WelreLio.Core.Model.Attachment(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType, name, location, 0,
+            var position = BrainOperations.__x__x_x_x___x__xx_x_x_x(BrainId, sourceId, sourceType).Item - 1d;
+            var attachment = new WelreLio.Core.Model.Attachment(BrainId, sourceId, sourceType, name, location, 0,
                 null, type, position);
-            return __xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx(_x_x___xx_xx_xx_xxxx__, attachment, false, default, null,
+            return BrainOperations.__xx___x__xx_x__xx____xx(BrainId, attachment, false, default, null,
                 sourcePath);
         }
     }
@@ -407,7 +407,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         private string BrainFolder()
         {
-            return System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(pathResolver._x_________xxx_x_x_x_x_x(brainId)));
+            return System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(pathResolver.GetThoughtFolder(brainId)));
         }
     }
 
@@ -452,12 +452,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public static bool _x__x__x_xxx_x_xxxxx_xx_(this __x__x_xx__x___x_x__xx__.ImportItem item, ___x__x_x____xxxx__x_xxx client,
             ImportContext context)
         {
-            switch (item.___xxxx____xxx_x_xx)
+            switch (item.Kind)
             {
                 case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind.File:
-                    return System.IO.File.Exists(item._xx_xxxx_____xx_x_xxxx__);
+                    return System.IO.File.Exists(item.SourcePath);
                 case WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportKind.Folder:
-                    return System.IO.Directory.Exists(item._xx_xxxx_____xx_x_xxxx__);
+                    return System.IO.Directory.Exists(item.SourcePath);
                 default:
                     return true;
             }

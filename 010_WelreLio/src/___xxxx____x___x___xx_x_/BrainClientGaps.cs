@@ -259,7 +259,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
         public NoticeOptions Options { get; private set; }
 
         // Create
-        public static Notice __x_xxxxx_xx_xxx_xx__x_(string message, string source,
+        public static Notice Create(string message, string source,
             NoticeKind kind, NoticeOptions options)
         {
             return new Notice { Message = message, Source = source, Kind = kind, Options = options };
@@ -305,14 +305,14 @@ namespace WelreLio._x_xxxx___xx_xx_xx_x_
     public static partial class __x_x_x__xx_____xxxx_x_x
     {
         // MakeUnique
-        public static string ___x_xx_xx_xxxxxxxx_x_x(string path)
+        public static string MakeUnique(string path)
         {
             return WelreLio.Core.Files.BrainFileUtility.GetUniquePath(path);
         }
 
         // RandomString (RandomText.Create(3, 7) and StringUtil.RandomString(3, 7) of the readable versions, which hand it
         // the same lengths): lower-case letters, as many as a length drawn between the two.
-        public static string ____x___xx_x_xx_x_x__(int minimumLength, int maximumLength)
+        public static string RandomString(int minimumLength, int maximumLength)
         {
             var length = Random.Shared.Next(minimumLength, maximumLength + 1);
             var letters = new char[length];
@@ -334,7 +334,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
     public partial class FileUtils
     {
         // TryDeleteFile
-        public static bool ___x__x_xxxx___xxxxxxxx_(string path)
+        public static bool TryDeleteFile(string path)
         {
             try
             {
@@ -353,7 +353,7 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x
         }
 
         // TryDeleteDirectory
-        public static bool __x_____x________x_x___(string path, bool recursive)
+        public static bool TryDeleteDirectory(string path, bool recursive)
         {
             try
             {
@@ -403,14 +403,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             new System.Collections.Concurrent.ConcurrentDictionary<Guid, IOpenBrainContext>();
 
         // RegisterBrainContext
-        public void _x_x__x__x___x_xx_xx_x_(IOpenBrainContext context)
+        public void RegisterBrainContext(IOpenBrainContext context)
         {
             contexts.TryAdd(context.InstanceId, context);
         }
 
         // UnregisterBrainContext; the readable one also makes a sync point for the last context of a brain when asked
         // (the second argument), which this family's contexts do not offer.
-        public void _xxx__x_xx_xx_x___xxx_x_(IOpenBrainContext context, bool shouldCreateSyncPoint)
+        public void UnregisterBrainContext(IOpenBrainContext context, bool shouldCreateSyncPoint)
         {
             if (context == null)
             {
@@ -433,13 +433,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         private Guid? activeId;
 
         // SetActive
-        public void _x______xxx_xxxxx__x_x(Guid thoughtId)
+        public void SetActive(Guid thoughtId)
         {
             activeId = thoughtId;
         }
 
         // GetActiveId
-        public Guid? __xx_xxx____xx_xx_x__xxx()
+        public Guid? GetActiveId()
         {
             return activeId;
         }
@@ -459,9 +459,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         private readonly Dictionary<Guid, List<WelreLio.Core.Model.Attachment>> attachmentsBySource =
             new Dictionary<Guid, List<WelreLio.Core.Model.Attachment>>();
 
-        public OpenBrainInfo __x_xx_xx_x______x___xx_ { get; set; }
+        public OpenBrainInfo Brain { get; set; }
 
-        public WelreLio._xxxxxx__x_xxxxx__xxx__.__x_x_x_xxx_x__xxx__xx _x_x__x__x_x_xxxx__ { get; set; }
+        public WelreLio._xxxxxx__x_xxxxx__xxx__.__x_x_x_xxx_x__xxx__xx ClientState { get; set; }
 
         // The brain's thoughts the session has read (the base's snapshot), those changed and not yet stored (its pending
         // changes) and the links it has read.
@@ -473,12 +473,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         // Links
         public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.BrainItemSet<
-            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink> __x_x_xx_x_xxx___ { get; } =
+            WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink> Links { get; } =
             new WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.BrainItemSet<
                 WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink>();
 
         // The attachment kept under its id, or null.
-        public WelreLio.Core.Model.Attachment _x_xxx_x_xx_x_x__xx____(Guid attachmentId)
+        public WelreLio.Core.Model.Attachment GetAttachment(Guid attachmentId)
         {
             lock (attachmentsById)
             {
@@ -487,7 +487,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         // Keeps an attachment under its id.
-        public void ___x_x_xx__xx__xxx___x(WelreLio.Core.Model.Attachment attachment)
+        public void KeepAttachment(WelreLio.Core.Model.Attachment attachment)
         {
             if (attachment == null)
             {
@@ -501,7 +501,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         // The attachments kept for a source (null when none were kept).
-        public void _x_x_xx____xxxxxx___xx__(Guid sourceId, out List<WelreLio.Core.Model.Attachment> attachments)
+        public void GetSourceAttachments(Guid sourceId, out List<WelreLio.Core.Model.Attachment> attachments)
         {
             lock (attachmentsBySource)
             {
@@ -510,7 +510,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
 
         // Keeps a source's attachments, each also under its id.
-        public void __x___x_x_xxxx__xxx___xx(Guid sourceId, List<WelreLio.Core.Model.Attachment> attachments)
+        public void KeepSourceAttachments(Guid sourceId, List<WelreLio.Core.Model.Attachment> attachments)
         {
             lock (attachmentsBySource)
             {
@@ -519,7 +519,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             foreach (var attachment in attachments)
             {
-                ___x_x_xx__xx__xxx___x(attachment);
+                KeepAttachment(attachment);
             }
         }
     }
@@ -537,12 +537,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     public static class BrainWatcher
     {
         // Start
-        public static OpenBrainSession ____x___x_x_xx___x_x_xx(OpenBrainInfo brain)
+        public static OpenBrainSession Start(OpenBrainInfo brain)
         {
             return new OpenBrainSession
             {
-                __x_xx_xx_x______x___xx_ = brain,
-                _x_x__x__x_x_xxxx__ = new WelreLio._xxxxxx__x_xxxxx__xxx__.__x_x_x_xxx_x__xxx__xx(),
+                Brain = brain,
+                ClientState = new WelreLio._xxxxxx__x_xxxxx__xxx__.__x_x_x_xxx_x__xxx__xx(),
             };
         }
     }
@@ -622,32 +622,32 @@ namespace WelreLio.___xxxx____x___x___xx_x_
     public class OpenBrainInfo
     {
         // Id
-        public Guid ___x___x__xxx__xx_x { get; set; }
+        public Guid Id { get; set; }
 
         // Name
-        public string _xxx_____x__xx_x_xxxxx_x { get; set; }
+        public string Name { get; set; }
 
         // UserId: the user the brain is open for.
-        public Guid _xxxxxx__x__x_xxxxx { get; set; }
+        public Guid UserId { get; set; }
 
         // The brain's user record the client stores when it opens a brain it may write (the base's long-named partial
         // stores it as the built BrainUser).
-        public WelreLio.Core.Model.BrainUser _xx_____xx_x___xxx_x_x_ { get; set; }
+        public WelreLio.Core.Model.BrainUser BrainUser { get; set; }
 
         // The home thought's id.
-        public Guid __x_x_xx__xx_x___x___xx { get; set; }
+        public Guid HomeThoughtId { get; set; }
 
         // IsCloudOnly: the brain has no local folder, so its attachments have no local path.
-        public bool ____x_x__x___x____x { get; set; }
+        public bool IsCloudOnly { get; set; }
 
         // PathResolver: where the brain's thoughts and attachments lie.
-        public WelreLio.Core.IO.BrainFilePathResolver __xxxxxx________xx___xxx { get; set; }
+        public WelreLio.Core.IO.BrainFilePathResolver PathResolver { get; set; }
 
         // AccessContext: who opens the brain and what they may do there.
         public WelreLio.Core.Model.AccessContext _xx_x_xx__x_xx__x___x__ { get; set; }
 
         // BrainOperations: the brain's records on its data store.
-        public WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__.ClientBrainOperations __xx_x____xxxxxxx_x__x__ { get; set; }
+        public WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__.ClientBrainOperations BrainOperations { get; set; }
     }
 
     public delegate void UpdateTabNameHandler(string name);
@@ -901,10 +901,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__xxx___x_x_xxx__xx_x_xx_x
     public class AttachmentsChangedEventArgs : EventArgs
     {
         // ChangeType
-        public WelreLio.___xxxx____x___x___xx_x_.AttachmentChange __x_xx__x_x__x_x_x______ { get; set; }
+        public WelreLio.___xxxx____x___x___xx_x_.AttachmentChange ChangeType { get; set; }
 
         // Attachments
-        public List<WelreLio.Core.Model.Attachment> __xxxx__x____x_x__xx__x { get; set; }
+        public List<WelreLio.Core.Model.Attachment> Attachments { get; set; }
     }
 }
 
@@ -922,21 +922,21 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
     {
         public ExistingThoughtImportTarget(Guid thoughtId, WelreLio.Core.Model.Attachment.SourceKind sourceType)
         {
-            _x_xxx__x____x____x__x_ = thoughtId;
-            _xx_xx________xx_x__x_ = sourceType;
+            ThoughtId = thoughtId;
+            SourceType = sourceType;
         }
 
         // ThoughtId
-        public Guid _x_xxx__x____x____x__x_ { get; }
+        public Guid ThoughtId { get; }
 
         // SourceType
-        public WelreLio.Core.Model.Attachment.SourceKind _xx_xx________xx_x__x_ { get; }
+        public WelreLio.Core.Model.Attachment.SourceKind SourceType { get; }
 
         // IsNewThought: never, the thought is there.
-        public bool _xx___xxx_x_____x_____x => false;
+        public bool IsNewThought => false;
 
         // ParentThoughtId: only a new thought has one.
-        public Guid ___x_x_xxxxxxxx_x__xx_x_ => throw new NotSupportedException();
+        public Guid ParentThoughtId => throw new NotSupportedException();
     }
 
     // An item of an import request: a dropped file, folder or address, or a file or folder found inside a dropped folder
@@ -944,40 +944,40 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
     public class ImportItem
     {
         // Kind
-        public ImportKind ___xxxx____xxx_x_xx { get; set; }
+        public ImportKind Kind { get; set; }
 
         // Target
-        public ExistingThoughtImportTarget __xxx__x__xxx_x_xx__x__x { get; set; }
+        public ExistingThoughtImportTarget Target { get; set; }
 
         // SourcePath
-        public string _xx_xxxx_____xx_x_xxxx__ { get; set; }
+        public string SourcePath { get; set; }
 
         // LinkUrl: the address an Url item links to.
-        public string _xxx__xx__xx_x_x__x__x { get; set; }
+        public string LinkUrl { get; set; }
 
         // FileName
-        public string _x__x_xx____xx_xxxxxx__x { get; set; }
+        public string FileName { get; set; }
 
         // RelativeName: its place under the thought's folder (a nested item's begins with the dropped folder's name).
-        public string __________x_____x_xx_x { get; set; }
+        public string RelativeName { get; set; }
 
         // Title: the name shown for it.
-        public string ___x____xxxx_xxxxxxx__ { get; set; }
+        public string Title { get; set; }
 
         // Length of a file.
-        public long _x_xx___xx_xx_xx__xx___x { get; set; }
+        public long Length { get; set; }
 
         // Last write time of a file (UTC).
-        public DateTime? _x_xxxx____x__xx_x_xxx_ { get; set; }
+        public DateTime? LastWriteTimeUtc { get; set; }
 
         // IsNested
-        public bool _xx_xx_x_x_x_xx___ { get; set; }
+        public bool IsNested { get; set; }
 
         // Exists: the file or folder is there and its place in the brain stays within the length the import allows.
-        public bool ___xx_x____xx_x__x_xx_x { get; set; }
+        public bool Exists { get; set; }
 
         // Skipped
-        public bool ______xxx___x______xxx__ { get; set; }
+        public bool Skipped { get; set; }
     }
 
     // ImportRequest of the readable client: the dropped paths turned into items, each top-level path with its own target
@@ -1001,9 +1001,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
             Func<ExistingThoughtImportTarget> destinationFactory, CreationMode creationMode,
             string proposedName, bool openAfterImport)
         {
-            _xxxxxx__xx_xx__xxxx_x_ = conflictResolution;
+            ConflictResolution = conflictResolution;
             ___x_______x_xx__x__xx = creationMode;
-            _x_xx_x__xx_xxx_xxxx_xx = new Dictionary<string, ImportSource>(operations);
+            Operations = new Dictionary<string, ImportSource>(operations);
 
             var seen = new HashSet<string>();
             foreach (var path in paths)
@@ -1014,24 +1014,24 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
                     continue;
                 }
 
-                _x_xx_x__xx_xxx_xxxx_xx.TryGetValue(path, out var operation);
+                Operations.TryGetValue(path, out var operation);
                 if (operation == ImportSource.Move && !CanMove(path))
                 {
                     userInteraction?.__x__xxx_xx___xx___x____(Localization.GetText("Error.WarningTitle"),
                         Localization.GetText("Error.CopiedInsteadOfMovedFileMaybeLocked"));
                     operation = ImportSource.File;
-                    _x_xx_x__xx_xxx_xxxx_xx[path] = operation;
+                    Operations[path] = operation;
                 }
 
                 var target = destinationFactory();
                 var root = CreateItem(path, target, false);
                 if (proposedName != null)
                 {
-                    root.___x____xxxx_xxxxxxx__ = proposedName;
+                    root.Title = proposedName;
                 }
 
                 items.Add(root);
-                if (root.___xxxx____xxx_x_xx != ImportKind.Folder || operation == ImportSource.Link || !root.___xx_x____xx_x__x_xx_x)
+                if (root.Kind != ImportKind.Folder || operation == ImportSource.Link || !root.Exists)
                 {
                     continue;
                 }
@@ -1061,13 +1061,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
                         }
 
                         var nested = CreateItem(entry, target, true);
-                        nested.__________x_____x_xx_x = entry.Substring(parent.EndsWith(Path.DirectorySeparatorChar.ToString())
+                        nested.RelativeName = entry.Substring(parent.EndsWith(Path.DirectorySeparatorChar.ToString())
                             ? parent.Length
                             : parent.Length + 1).Replace('\\', '/');
-                        nested.___xx_x____xx_x__x_xx_x = nested.__________x_____x_xx_x.Length <= MaxRelativeNameLength;
+                        nested.Exists = nested.RelativeName.Length <= MaxRelativeNameLength;
                         items.Add(nested);
-                        _x_xx_x__xx_xxx_xxxx_xx[entry] = operation;
-                        if (nested.___xxxx____xxx_x_xx == ImportKind.Folder)
+                        Operations[entry] = operation;
+                        if (nested.Kind == ImportKind.Folder)
                         {
                             queue.Enqueue(entry);
                         }
@@ -1075,66 +1075,66 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
                 }
             }
 
-            if (items.Any(item => item.___xxxx____xxx_x_xx != ImportKind.Url && !item.___xx_x____xx_x__x_xx_x))
+            if (items.Any(item => item.Kind != ImportKind.Url && !item.Exists))
             {
                 warnings.Add(WelreLio.___xxxx____x___x___xx_x_.ImportWarning.PathTooLong);
             }
         }
 
         // Items
-        public List<ImportItem> _x_xx_x_xxx_______x__x => items;
+        public List<ImportItem> Items => items;
 
         // Operations: how each path is taken in.
-        public Dictionary<string, ImportSource> _x_xx_x__xx_xxx_xxxx_xx { get; }
+        public Dictionary<string, ImportSource> Operations { get; }
 
         // Warnings
-        public ICollection<WelreLio.___xxxx____x___x___xx_x_.ImportWarning> _xxxx_xx_xxxxxxx_xx__xxx => warnings;
+        public ICollection<WelreLio.___xxxx____x___x___xx_x_.ImportWarning> Warnings => warnings;
 
         // CanWrite: every file and folder is there and can be read, and none takes too long a place.
-        public bool _x__x__x_x_xxx___x___x_ =>
+        public bool CanWrite =>
             !warnings.Contains(WelreLio.___xxxx____x___x___xx_x_.ImportWarning.PathTooLong) &&
             !warnings.Contains(WelreLio.___xxxx____x___x___xx_x_.ImportWarning.InaccessibleItems);
 
         // ConflictResolution
-        public WelreLio.___xxxx____x___x___xx_x_.ImportConflictResolution _xxxxxx__xx_xx__xxxx_x_ { get; }
+        public WelreLio.___xxxx____x___x___xx_x_.ImportConflictResolution ConflictResolution { get; }
 
         // LinkTarget: how the attachments are made.
         public CreationMode ___x_______x_xx__x__xx { get; }
 
         private static ImportItem CreateItem(string path, ExistingThoughtImportTarget target, bool nested)
         {
-            var item = new ImportItem { __xxx__x__xxx_x_xx__x__x = target, _xx_xxxx_____xx_x_xxxx__ = path, _xx_xx_x_x_x_xx___ = nested };
+            var item = new ImportItem { Target = target, SourcePath = path, IsNested = nested };
             if (Directory.Exists(path))
             {
-                item.___xxxx____xxx_x_xx = ImportKind.Folder;
-                item._x__x_xx____xx_xxxxxx__x = new DirectoryInfo(path).Name;
-                item.___xx_x____xx_x__x_xx_x = true;
+                item.Kind = ImportKind.Folder;
+                item.FileName = new DirectoryInfo(path).Name;
+                item.Exists = true;
             }
             else if (File.Exists(path))
             {
                 var info = new FileInfo(path);
-                item.___xxxx____xxx_x_xx = ImportKind.File;
-                item._x__x_xx____xx_xxxxxx__x = info.Name;
-                item._x_xx___xx_xx_xx__xx___x = info.Length;
-                item._x_xxxx____x__xx_x_xxx_ = info.LastWriteTimeUtc;
-                item.___xx_x____xx_x__x_xx_x = true;
+                item.Kind = ImportKind.File;
+                item.FileName = info.Name;
+                item.Length = info.Length;
+                item.LastWriteTimeUtc = info.LastWriteTimeUtc;
+                item.Exists = true;
             }
             else if (Uri.TryCreate(path, UriKind.Absolute, out var address) && !address.IsFile)
             {
-                item.___xxxx____xxx_x_xx = ImportKind.Url;
-                item._x__x_xx____xx_xxxxxx__x = path;
-                item._xxx__xx__xx_x_x__x__x = path;
+                item.Kind = ImportKind.Url;
+                item.FileName = path;
+                item.LinkUrl = path;
             }
             else
             {
-                item.___xxxx____xxx_x_xx = ImportKind.File;
-                item._x__x_xx____xx_xxxxxx__x = Path.GetFileName(path);
+                item.Kind = ImportKind.File;
+                item.FileName = Path.GetFileName(path);
             }
 
-            item.__________x_____x_xx_x = item._x__x_xx____xx_xxxxxx__x;
-            item.___x____xxxx_xxxxxxx__ = item.___xxxx____xxx_x_xx == ImportKind.File
-                ? Path.GetFileNameWithoutExtension(item._x__x_xx____xx_xxxxxx__x)
-                : item._x__x_xx____xx_xxxxxx__x;
+            item.RelativeName = item.FileName;
+            item.Title = item.Kind == ImportKind.File
+                ? Path.GetFileNameWithoutExtension(item.FileName)
+                : item.FileName;
             return item;
         }
 
@@ -1212,27 +1212,27 @@ namespace WelreLio.Core.IO
     public sealed partial class BrainFilePathResolver
     {
         // GetThoughtFolder
-        public string _x_________xxx_x_x_x_x_x(Guid sourceId)
+        public string GetThoughtFolder(Guid sourceId)
         {
             return resolve(sourceId);
         }
 
         // GetAttachmentsFolder
-        public string _x___x__xxxx_xxx_x_x___x(Guid sourceId)
+        public string GetAttachmentsFolder(Guid sourceId)
         {
             return Path.Combine(resolve(sourceId), WelreLio.Core.Files.BrainFileUtility.DataFolderName);
         }
 
         // GetNoteFolder
-        public string __xx_xx__xxx_xxxx_x_xx__(Guid sourceId)
+        public string GetNoteFolder(Guid sourceId)
         {
-            return _x___x__xxxx_xxx_x_x___x(sourceId);
+            return GetAttachmentsFolder(sourceId);
         }
 
         // GetNoteAttachmentsFolder
-        public string _x_xxx_x__x_x_x_x_xx_x_(Guid sourceId)
+        public string GetNoteAttachmentsFolder(Guid sourceId)
         {
-            return __xx_xx__xxx_xxxx_x_xx__(sourceId);
+            return GetNoteFolder(sourceId);
         }
     }
 }
@@ -1308,7 +1308,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         extension(Attachment attachment)
         {
             // IsHidden
-            public bool _x__xxx__x_xxx___xxxx__ => attachment.IsNoteAttachment || attachment.IsIcon;
+            public bool IsHidden => attachment.IsNoteAttachment || attachment.IsIcon;
         }
     }
 
@@ -1482,7 +1482,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
 
         private string NotePath(Guid sourceId, NoteKind noteType)
         {
-            return Path.Combine(pathResolver._x___x__xxxx_xxx_x_x___x(sourceId),
+            return Path.Combine(pathResolver.GetAttachmentsFolder(sourceId),
                 WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x_x__x___x_x__xxx__x(noteType));
         }
 
@@ -1664,7 +1664,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__
                     }
 
                     var source = locations[attachmentId];
-                    var folder = pathResolver._x___x__xxxx_xxx_x_x___x(attachment.SourceId);
+                    var folder = pathResolver.GetAttachmentsFolder(attachment.SourceId);
                     var destination = Path.Combine(folder, names[attachmentId]);
                     try
                     {

@@ -19,7 +19,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         private WelreLio.Core.IO.BrainFilePathResolver PathResolver
         {
-            get { return _x___xx__xx__x_xx__xx?.__xxxxxx________xx___xxx; }
+            get { return Brain?.PathResolver; }
         }
 
         private static string DecodeString(string value, string key)
@@ -77,7 +77,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         protected override void _x____xxx_x__x_x_xxxxx__(OpenBrainInfo brainInfo,
             string displayName = null, bool isNewBrain = false)
         {
-            _x_xxxx__xx__x__xx_xx_x_ = new ActiveThoughtSelection();
+            ThoughtSelection = new ActiveThoughtSelection();
             _x___xx_xx_xx_xxxx_x_x_x = new NavigationHistory(this);
             InitSoftwareVersion();
 
@@ -85,20 +85,20 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 DecodeString(
                     "¥\u009D\u0093v`q{w_E]]a\n=74\n(\u001D\u0017ôâöá´Ø\u009AÌ\u0091\u009F\u0084¿µ²\u008C\u00A0\u0094ß\u00857p=;wZQP[\u0006#=.\u0004\u0010\u001B^\u0006¶ö»",
                     "ÄG\u0016ÊDSbÁ"), _xx__x_x__xxxxxxx_xxx_x_,
-                brainInfo.___x___x__xxx__xx_x, SoftwareVersion));
+                brainInfo.Id, SoftwareVersion));
 
-            __x_xx_x__x____x___x___x =
-                BrainWatcher.____x___x_x_xx___x_x_xx(brainInfo);
+            Session =
+                BrainWatcher.Start(brainInfo);
 
             if (brainInfo._xx_x_xx__x_xx__x___x__.___x_x___xx__xx__xxxx_)
             {
-                if (brainInfo._xx_____xx_x___xxx_x_x_ != null)
+                if (brainInfo.BrainUser != null)
                 {
-                    _x___xxxxxxxx___xxxx_xx(brainInfo._xx_____xx_x___xxx_x_x_);
+                    _x___xxxxxxxx___xxxx_xx(brainInfo.BrainUser);
                 }
             }
 
-            _x_xx_xx____x_xx_x____?.__xx__x_x___xxx__xxx_xxx(this, isNewBrain);
+            View?.__xx__x_x___xxx__xxx_xxx(this, isNewBrain);
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public List<AttachmentFileInfo> _xxx_xx__xxx______x_x_xx(Guid sourceId,
            WelreLio.Core.Model.Attachment.SourceKind sourceType, string parentLocation)
         {
-            var attachmentsResult = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType);
+            var attachmentsResult = BrainOperations._x__x____xx_x___x_xxxx_(BrainId, sourceId, sourceType);
             if (attachmentsResult.HasFailed())
             {
                 return new List<AttachmentFileInfo>();
@@ -142,7 +142,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 return null;
             }
 
-            var locationResult = _x___xx__xx__x_xx__xx.____x_x__x___x____x || attachment.Location == null
+            var locationResult = Brain.IsCloudOnly || attachment.Location == null
                 ? ""
                 : PathResolver.GetAttachmentPath(attachment);
             return new(attachment, locationResult);
@@ -154,7 +154,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             List<AttachmentFileInfo> attachments = new();
             foreach (var attachment in relationships)
             {
-                var locationResult = _x___xx__xx__x_xx__xx.____x_x__x___x____x || attachment.Location == null
+                var locationResult = Brain.IsCloudOnly || attachment.Location == null
                     ? ""
                     : PathResolver.GetAttachmentPath(attachment);
                 AttachmentFileInfo attachmentRelationship = new(attachment, locationResult);
@@ -188,13 +188,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             var attachmentIdsInNote = GetAttachmentIdsInText(text);
             string attachmentsDirectory =
-                PathResolver._x_xxx_x__x_x_x_x_xx_x_(sourceId);
+                PathResolver.GetNoteAttachmentsFolder(sourceId);
             foreach (string attachmentFileName in attachmentIdsInNote)
             {
                 var attachmentPath = Path.Combine(attachmentsDirectory, attachmentFileName);
                 if (!File.Exists(attachmentPath) &&
                     Guid.TryParse(Path.GetFileNameWithoutExtension(attachmentPath), out Guid oldId) &&
-                    !__xxx___xxx__x__x_xx___.__x_x__x_xxxx___xx____x(_x_x___xx_xx_xx_xxxx__, sourceId, sourceType, attachmentPath, oldId,
+                    !BrainOperations.__x_x__x_xxxx___xx____x(BrainId, sourceId, sourceType, attachmentPath, oldId,
                         WelreLio.Core.Model.AttachmentType.CopiedFile).IsSuccess())
                 {
                     var oldAttachment = ____xxxx_xxx_x___x_xxx_x(oldId);
@@ -218,14 +218,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         protected override string ___xx__x_x____x___x_xxxx(Guid sourceId)
         {
-            return PathResolver.__xx_xx__xxx_xxxx_x_xx__(sourceId);
+            return PathResolver.GetNoteFolder(sourceId);
         }
 
         protected override HashSet<string> ____xx__xxxxx__xxx_x__(Guid sourceId)
         {
             HashSet<string> attachmentIds = new();
 
-            string attachmentsDirectory = PathResolver.__xx_xx__xxx_xxxx_x_xx__(sourceId);
+            string attachmentsDirectory = PathResolver.GetNoteFolder(sourceId);
             if (!Directory.Exists(attachmentsDirectory))
             {
                 return attachmentIds;
@@ -265,13 +265,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 content =
                     __xxxx__xxx_xxxx__x__(sourceId, sourceType, content,
                         DecodeString("PJXVI", "¼ß\u008Bõ¢"));
-                var attachments = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, sourceId,
+                var attachments = BrainOperations._x__x____xx_x___x_xxxx_(Brain.Id, sourceId,
                         sourceType).Data
                     .Attachments!.Where(_ =>
                         _.Type == WelreLio.Core.Model.AttachmentType.InternalFile &&
                         _.Location.EndsWith(DecodeString("à¸¸", "³æ`Ó"),
                             StringComparison.InvariantCultureIgnoreCase) &&
-                        !_._x__xxx__x_xxx___xxxx__);
+                        !_.IsHidden);
                 var concat = "";
                 if (attachments.Any())
                 {
@@ -313,7 +313,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
 
             var result =
-                __xxx___xxx__x__x_xx___._x__xxxx_x__x_x_x__xx_xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, sourceId,
+                BrainOperations._x__xxxx_x__x_x_x__xx_xx(Brain.Id, sourceId,
                     sourceType, content, format);
 
             return result;
@@ -341,7 +341,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (Guid.TryParse(Path.GetFileNameWithoutExtension(attachmentIdNotInNote),
                         out Guid attachmentId))
                 {
-                    __xxx___xxx__x__x_xx___.__xxx_x__xxxx_x___x__x_x(_x_x___xx_xx_xx_xxxx__, attachmentId);
+                    BrainOperations.__xxx_x__xxxx_x___x__x_x(BrainId, attachmentId);
                 }
                 else
                 {
@@ -358,7 +358,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             HashSet<string> attachmentIds = new();
 
             string attachmentsDirectory =
-                PathResolver._x_xxx_x__x_x_x_x_xx_x_(sourceId);
+                PathResolver.GetNoteAttachmentsFolder(sourceId);
             if (!Directory.Exists(attachmentsDirectory))
             {
                 return attachmentIds;
@@ -381,7 +381,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             out string attachmentsDirectory,
             out string noteFileName)
         {
-            attachmentsDirectory = PathResolver.__xx_xx__xxx_xxxx_x_xx__(sourceId);
+            attachmentsDirectory = PathResolver.GetNoteFolder(sourceId);
             noteFileName = DecodeString("ÒLfdrm\n", "\u0019é@·öj:¶") + fileName;
         }
 
@@ -421,7 +421,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                             fixedCount = fixedCount + 1;
                             FileInfo fileInfo = new(path);
-                            __xxx___xxx__x__x_xx___._xx_xx_x_x_x___x_xx__x__(_x_x___xx_xx_xx_xxxx__,
+                            BrainOperations._xx_xx_x_x_x___x_xx__x__(BrainId,
                                 attachment.__xx____x_xxxx__x_x_x,
                                 fileInfo.LastWriteTimeUtc, fileInfo.Length);
                         }
@@ -443,7 +443,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             WelreLio.Core.Model.Attachment.SourceKind sourceType)
         {
             _relationshipUpdater.__x___x__xx__x_x_xxxx___(sourceId, sourceType,
-                _x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__);
+                Brain._xx_x_xx__x_xx__x___x__);
         }
 
         protected override string _x_____xx___xxxxxxx__xxx(string attachmentName)
@@ -544,7 +544,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 else if (choice == keepBothButton)
                 {
                     fileName = Path.GetFileName(
-                        WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.___x_xx_xx_xxxxxxxx_x_x(
+                        WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.MakeUnique(
                             existingAttachment._x___x_xxxx___xxxxxx___));
                 }
                 else
@@ -557,7 +557,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
                 string noteAttachmentsDirectory =
-                    _x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx._x___x__xxxx_xxx_x_x___x(attachment
+                    Brain.PathResolver.GetAttachmentsFolder(attachment
                         .SourceId);
                 Directory.CreateDirectory(noteAttachmentsDirectory);
 
@@ -566,7 +566,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 {
                     destinationPath = Path.Combine(noteAttachmentsDirectory, fileName);
                     var cloneResult =
-                        __xxx___xxx__x__x_xx___._xxx___xxx_xx_x___x_____(_x_x___xx_xx_xx_xxxx__, attachment.Id,
+                        BrainOperations._xxx___xxx_xx_x___x_____(BrainId, attachment.Id,
                             location,
                             destinationPath,
                             transferMode);
@@ -665,7 +665,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (existingAttachment != null)
                 {
                     name = Path.GetFileName(
-                        WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.___x_xx_xx_xxxxxxxx_x_x(
+                        WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.MakeUnique(
                             existingAttachment._x___x_xxxx___xxxxxx___));
                 }
 
@@ -679,8 +679,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
-                var cloneResult = __xxx___xxx__x__x_xx___._xx_____x___xx__x_xx_x__(
-                    _x_x___xx_xx_xx_xxxx__, attachmentIds, names, locations,
+                var cloneResult = BrainOperations._xx_____x___xx__x_xx_x__(
+                    BrainId, attachmentIds, names, locations,
                     transferMode,
                     false, progress);
                 if (cloneResult.HasFailed())
@@ -751,9 +751,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         if (!(attachment.Type ==
                               WelreLio.Core.Model.AttachmentType.InternalFile
                               ? WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.
-                                  ___x__x_xxxx___xxxxxxxx_(destinationPath)
+                                  TryDeleteFile(destinationPath)
                               : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.
-                                  __x_____x________x_x___(destinationPath, true)))
+                                  TryDeleteDirectory(destinationPath, true)))
                         {
                             return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.
                                 ClientValueResult<string>>.Failure(new string[]
@@ -767,7 +767,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     else if (choice == keepBothButton)
                     {
                         destinationPath =
-                            WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.___x_xx_xx_xxxxxxxx_x_x(
+                            WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.MakeUnique(
                                 destinationPath);
                     }
                     else
@@ -776,12 +776,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                 }
 
-                string location = _x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx.GetAttachmentPath(
+                string location = Brain.PathResolver.GetAttachmentPath(
                     attachment);
                 if (attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
                     attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFolder)
                 {
-                    __xxx___xxx__x__x_xx___._xxx___xxx_xx_x___x_____(_x_x___xx_xx_xx_xxxx__, attachment.Id,
+                    BrainOperations._xxx___xxx_xx_x___x_____(BrainId, attachment.Id,
                         location,
                         destinationPath, transferMode);
                     if (attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFolder)
@@ -861,8 +861,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     if (choice == replaceButton)
                     {
                         bool deleted = attachment.Type == WelreLio.Core.Model.AttachmentType.InternalFile
-                            ? WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x__x_xxxx___xxxxxxxx_(path)
-                            : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.__x_____x________x_x___(path,
+                            ? WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.TryDeleteFile(path)
+                            : WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.TryDeleteDirectory(path,
                                 true);
                         if (!deleted)
                         {
@@ -874,7 +874,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                     else if (choice == keepBothButton)
                     {
-                        path = WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.___x_xx_xx_xxxxxxxx_x_x(path);
+                        path = WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.MakeUnique(path);
                     }
                     else
                     {
@@ -891,14 +891,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 {
                     attachmentIds.Add(attachment.Id);
                     paths.Add(attachment.Id, path);
-                    locations.Add(attachment.Id, _x___xx__xx__x_xx__xx.__xxxxxx________xx___xxx.GetAttachmentPath(attachment));
+                    locations.Add(attachment.Id, Brain.PathResolver.GetAttachmentPath(attachment));
                 }
             }
 
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
-                var cloneResult = __xxx___xxx__x__x_xx___._xx_____x___xx__x_xx_x__(
-                    _x_x___xx_xx_xx_xxxx__, attachmentIds, paths, locations,
+                var cloneResult = BrainOperations._xx_____x___xx__x_xx_x__(
+                    BrainId, attachmentIds, paths, locations,
                     transferMode,
                     true, progress);
                 if (cloneResult.HasFailed())
@@ -928,13 +928,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public string _x_xx_xxxxxx_x_x___xxx__(Guid sourceId)
         {
-            return PathResolver._x___x__xxxx_xxx_x_x___x(sourceId);
+            return PathResolver.GetAttachmentsFolder(sourceId);
         }
 
         public string __xx___xxx_x__x____x()
         {
             return Directory
-                .GetParent(PathResolver._x___x__xxxx_xxx_x_x___x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x)).FullName;
+                .GetParent(PathResolver.GetAttachmentsFolder(Brain.Id)).FullName;
         }
 
         public override string _x_x_xx_x__x__xxx(bool create = false)
@@ -951,7 +951,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         protected override void _x____x_x_xxxx__x____xx(string location)
         {
-            var attachmentsResult = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
+            var attachmentsResult = BrainOperations._x__x____xx_x___x_xxxx_(Brain.Id, Brain.Id,
                 WelreLio.Core.Model.Attachment.SourceKind.Brain);
             if (attachmentsResult.IsSuccess())
             {
@@ -997,7 +997,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             ImportConflictResolution conflictMode,
             bool openAfterImport, params string[] files)
         {
-            if (!_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__.__xx_xxx__xxxxxxx___xx &&
+            if (!Brain._xx_x_xx__x_xx__x___x__.__xx_xxx__xxxxxxx___xx &&
                 _x_xxxx_x_xxx_x_xxxxxxx_(target._x___xx_xxxx_x____xxxx, target._x_x__xx_xx___xxx__xx, false).Item.Any())
             {
                 _x__xx______xx__x______x.__x__xx_xxxxxx__x_xx__x_(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.MultipleAttachments);
@@ -1011,8 +1011,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 if (!___x_x_x__x_xxxxxx___x_.__x_xxx_x_x__x__x_xx__xx(file, out string encodedBrain, out string encodedOwner,
                         out Guid encodedSourceId, out _) ||
                     !(target._x___xx_xxxx_x____xxxx == encodedSourceId) ||
-                    !(___x_x_x__x_xxxxxx___x_._x_________x_xxxx_x__xx(_x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx) == encodedBrain) ||
-                    !(___x_x_x__x_xxxxxx___x_._x_x_x___xxxxx_x_x(_x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, _x_x___xx_xx_xx_xxxx__) == encodedOwner))
+                    !(___x_x_x__x_xxxxxx___x_._x_________x_xxxx_x__xx(Brain.UserId) == encodedBrain) ||
+                    !(___x_x_x__x_xxxxxx___x_._x_x_x___xxxxx_x_x(Brain.UserId, BrainId) == encodedOwner))
                 {
                     invalidFiles.Add(file);
                 }
@@ -1031,16 +1031,16 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             __x__x_xx__x___x_x__xx__.ImportRequest request)
         {
             List<WelreLio.Core.Model.Attachment> createdRelationships;
-            var brain = _x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__;
+            var brain = Brain._xx_x_xx__x_xx__x___x__;
             if (!brain.__xx_xxx__xxxxxxx___xx)
             {
-                if (!(request._x_xx_x_xxx_______x__x.Count == 1 &&
-                      request._x_xx_x_xxx_______x__x.Single().__xxx__x__xxx_x_xx__x__x._xx_xx________xx_x__x_ ==
+                if (!(request.Items.Count == 1 &&
+                      request.Items.Single().Target.SourceType ==
                       WelreLio.Core.Model.Attachment.SourceKind.Brain))
                 {
-                    if (request._x_xx_x_xxx_______x__x.Any(_ =>
-                            _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.File ||
-                            _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.Folder))
+                    if (request.Items.Any(_ =>
+                            _.Kind == ____xx_xxxxx__x__xx_.ImportKind.File ||
+                            _.Kind == ____xx_xxxxx__x__xx_.ImportKind.Folder))
                     {
                         _x__xx______xx__x______x.__x__xx_xxxxxx__x_xx__x_(____xx_xxxxx__x__xx_.__x___x__x_x__x__x_.FileAttachments);
                         return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
@@ -1052,14 +1052,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 }
             }
 
-            foreach (var item in request._x_xx_x_xxx_______x__x.Where(_ =>
-                         _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.File))
+            foreach (var item in request.Items.Where(_ =>
+                         _.Kind == ____xx_xxxxx__x__xx_.ImportKind.File))
             {
                 try
                 {
-                    if (item.___xx_x____xx_x__x_xx_x)
+                    if (item.Exists)
                     {
-                        File.OpenRead(item._xx_xxxx_____xx_x_xxxx__).Dispose();
+                        File.OpenRead(item.SourcePath).Dispose();
                     }
                 }
                 catch (IOException)
@@ -1075,11 +1075,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                                 DecodeString("A\u007FelpH\u0003{p", "·G\tú%×"), 0, false)
                         });
                     ___xxxxxxx___xx__x____x._xx_x_xx____xxxxxx_x_xx_(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.
-                        ________x___xx_____x_x_(DecodeString("", "B*\u000FØ¡-q¯á\u0018-¡\u0097") + item._xx_xxxx_____xx_x_xxxx__));
+                        ________x___xx_____x_x_(DecodeString("", "B*\u000FØ¡-q¯á\u0018-¡\u0097") + item.SourcePath));
                     return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
                         .Failure(new string[]
                         {
-                            DecodeString("", "\u00AD?\\k\u0082") + item._xx_xxxx_____xx_x_xxxx__
+                            DecodeString("", "\u00AD?\\k\u0082") + item.SourcePath
                         });
                 }
             }
@@ -1087,9 +1087,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             createdRelationships = new List<WelreLio.Core.Model.Attachment>();
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
-                if (request._xxxx_xx_xxxxxxx_xx__xxx.Contains(ImportWarning.DuplicateItems))
+                if (request.Warnings.Contains(ImportWarning.DuplicateItems))
                 {
-                    if (!request._x__x__x_x_xxx___x___x_)
+                    if (!request.CanWrite)
                     {
                         _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
                             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
@@ -1099,7 +1099,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                     else
                     {
-                        var notification = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.__x_xxxxx_xx_xxx_xx__x_(
+                        var notification = WelreLio._xxxxxx__x_xxxxx__xxx__.Notice.Create(
                             WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
                                 DecodeString("", "Åtý¨«q\u00AD\n\u0005¼\u0015"), 0, false),
                             _xx__x_x__xxxxxxx_xxx_x_,
@@ -1109,7 +1109,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                 }
 
-                if (request._xxxx_xx_xxxxxxx_xx__xxx.Contains(ImportWarning.InaccessibleItems))
+                if (request.Warnings.Contains(ImportWarning.InaccessibleItems))
                 {
                     _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
                         WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
@@ -1118,16 +1118,16 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             DecodeString("[W^\\Ho\r=$2\u0016*\u0011\u001AåôýüòÄìØÔÚ", ""), 1, false));
                 }
 
-                if (request._xxxx_xx_xxxxxxx_xx__xxx.Contains(ImportWarning.PathTooLong))
+                if (request.Warnings.Contains(ImportWarning.PathTooLong))
                 {
                     StringBuilder longPaths = new();
-                    foreach (var item in request._x_xx_x_xxx_______x__x.Where(_ =>
-                                 _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.File ||
-                                 _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.Folder))
+                    foreach (var item in request.Items.Where(_ =>
+                                 _.Kind == ____xx_xxxxx__x__xx_.ImportKind.File ||
+                                 _.Kind == ____xx_xxxxx__x__xx_.ImportKind.Folder))
                     {
-                        if (!item.___xx_x____xx_x__x_xx_x)
+                        if (!item.Exists)
                         {
-                            longPaths.Append(item.__________x_____x_xx_x + DecodeString("²", "ñ\u008FæP£®@\u001B'\n¡\u0081"));
+                            longPaths.Append(item.RelativeName + DecodeString("²", "ñ\u008FæP£®@\u001B'\n¡\u0081"));
                         }
                     }
 
@@ -1140,83 +1140,83 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         DecodeString("To", "\u0008\u001BrÈWwI@ëÏ\u008A@ã~") + longPaths.ToString());
                 }
 
-                if (!request._x__x__x_x_xxx___x___x_)
+                if (!request.CanWrite)
                 {
                     return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
                         .Failure(new string[] { DecodeString("", "\u0014_\u000Cm\u0006ò") });
                 }
 
-                foreach (var item in request._x_xx_x_xxx_______x__x.OrderByDescending(_ =>
-                             !_._xx_xx_x_x_x_xx___ &&
-                             _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.Folder))
+                foreach (var item in request.Items.OrderByDescending(_ =>
+                             !_.IsNested &&
+                             _.Kind == ____xx_xxxxx__x__xx_.ImportKind.Folder))
                 {
-                    if (item.______xxx___x______xxx__)
+                    if (item.Skipped)
                     {
                         continue;
                     }
 
                     ____xx_xxxxx__x__xx_.ImportSource locationType;
-                    if (request._x_xx_x__xx_xxx_xxxx_xx.ContainsKey(item._xx_xxxx_____xx_x_xxxx__))
+                    if (request.Operations.ContainsKey(item.SourcePath))
                     {
-                        locationType = request._x_xx_x__xx_xxx_xxxx_xx[item._xx_xxxx_____xx_x_xxxx__];
+                        locationType = request.Operations[item.SourcePath];
                     }
                     else
                     {
-                        string alternatePath = item._xx_xxxx_____xx_x_xxxx__.Replace(
+                        string alternatePath = item.SourcePath.Replace(
                             DecodeString(":", "\u0011\u00AD\u0090Ê"), DecodeString("×Ë1", "6¦\u009Ew\"q"));
-                        if (request._x_xx_x__xx_xxx_xxxx_xx.ContainsKey(alternatePath))
+                        if (request.Operations.ContainsKey(alternatePath))
                         {
-                            locationType = request._x_xx_x__xx_xxx_xxxx_xx[alternatePath];
+                            locationType = request.Operations[alternatePath];
                         }
                         else
                         {
-                            throw new Exception(DecodeString("", "") + item._xx_xxxx_____xx_x_xxxx__ +
+                            throw new Exception(DecodeString("", "") + item.SourcePath +
                                                 DecodeString("", "") +
-                                                request._x_xx_x__xx_xxx_xxxx_xx.Keys.FirstOrDefault() +
+                                                request.Operations.Keys.FirstOrDefault() +
                                                 DecodeString("3", "Ëg)ö\u008Co\u00864\u00824UKÔ"));
                         }
                     }
 
-                    var destination = item.__xxx__x__xxx_x_xx__x__x;
-                    if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.Url ||
+                    var destination = item.Target;
+                    if (item.Kind == ____xx_xxxxx__x__xx_.ImportKind.Url ||
                         locationType == ____xx_xxxxx__x__xx_.ImportSource.Link)
                     {
-                        Guid targetId = destination._xx___xxx_x_____x_____x
-                            ? destination.___x_x_xxxxxxxx_x__xx_x_
-                            : destination._x_xxx__x____x____x__x_;
-                        var linkResult = _x__x__x___x___x_x_xxxxx(item.___x____xxxx_xxxxxxx__, item._xx_xxxx_____xx_x_xxxx__,
-                            destination._xx_xx________xx_x__x_, targetId, item.___xxxx____xxx_x_xx,
-                            destination._xx___xxx_x_____x_____x, request.___x_______x_xx__x__xx,
-                            item._xxx__xx__xx_x_x__x__x);
+                        Guid targetId = destination.IsNewThought
+                            ? destination.ParentThoughtId
+                            : destination.ThoughtId;
+                        var linkResult = _x__x__x___x___x_x_xxxxx(item.Title, item.SourcePath,
+                            destination.SourceType, targetId, item.Kind,
+                            destination.IsNewThought, request.___x_______x_xx__x__xx,
+                            item.LinkUrl);
                         if (linkResult.IsSuccess())
                         {
-                            Guid? previousSourceId = _x_xxxx__xx__x__xx_xx_x_.__xx_xxx____xx_xx_x__xxx();
+                            Guid? previousSourceId = ThoughtSelection.GetActiveId();
                             createdRelationships.AddRange(linkResult.Data.Attachments);
-                            _x_xxxx__xx__x__xx_xx_x_._x______xxx_xxxxx__x_x(linkResult.Data.Attachments[0].SourceId);
+                            ThoughtSelection.SetActive(linkResult.Data.Attachments[0].SourceId);
                             _x___xx_xx_xx_xxxx_x_x_x._x_xxxxx____x_xxx_x___x_(linkResult.Data.Attachments[0].SourceId);
                             if (previousSourceId.HasValue)
                             {
-                                _x_xxxx__xx__x__xx_xx_x_._x______xxx_xxxxx__x_x(previousSourceId.Value);
+                                ThoughtSelection.SetActive(previousSourceId.Value);
                                 _x___xx_xx_xx_xxxx_x_x_x._x_xxxxx____x_xxx_x___x_(previousSourceId.Value);
                             }
 
-                            _x_xx_xx____x_xx_x____._x___x______x_x____x___(true);
+                            View._x___x______x_x____x___(true);
                         }
                         else
                         {
-                            item.______xxx___x______xxx__ = true;
+                            item.Skipped = true;
                         }
 
                         continue;
                     }
 
-                    if (!item._xx_xx_x_x_x_xx___ && !destination._xx___xxx_x_____x_____x &&
+                    if (!item.IsNested && !destination.IsNewThought &&
                         locationType != ____xx_xxxxx__x__xx_.ImportSource.Link)
                     {
                         Guid existingId;
                         string existingPath = null;
-                        var relationshipsResult = _x_xxxx_x_xxx_x_xxxxxxx_(destination._x_xxx__x____x____x__x_,
-                            destination._xx_xx________xx_x__x_, false);
+                        var relationshipsResult = _x_xxxx_x_xxx_x_xxxxxxx_(destination.ThoughtId,
+                            destination.SourceType, false);
                         if (relationshipsResult.HasFailed())
                         {
                             return WelreLio.CommonCore.Results.ResultBase<_x_x_xxxx___x__xxxx__xx.ClientThoughtResult>
@@ -1226,7 +1226,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         var existingAttachment = relationshipsResult.Item.SingleOrDefault(_ =>
                             (_.Type == WelreLio.Core.Model.AttachmentType.InternalFile ||
                              _.Type == WelreLio.Core.Model.AttachmentType.InternalFolder) &&
-                            _.Name.ToLower() == item._x__x_xx____xx_xxxxxx__x.ToLower());
+                            _.Name.ToLower() == item.FileName.ToLower());
                         if (existingAttachment != null)
                         {
                             existingId = existingAttachment.Id;
@@ -1239,7 +1239,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                         if (!string.IsNullOrEmpty(existingPath))
                         {
-                            ImportConflictResolution conflictMode = request._xxxxxx__xx_xx__xxxx_x_;
+                            ImportConflictResolution conflictMode = request.ConflictResolution;
                             if (conflictMode == ImportConflictResolution.Ask)
                             {
                                 string title =
@@ -1248,7 +1248,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                                 string message =
                                     WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
                                         DecodeString("\u0007#040\u0001C2\u0012îìÕï÷ÖØðÕ¯®£¿¾\u0090Å¦\u009Cy|",
-                                            "±Iª\u009DE\u0094"), new string[] { item.___x____xxxx_xxxxxxx__ });
+                                            "±Iª\u009DE\u0094"), new string[] { item.Title });
                                 string replaceButton =
                                     WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(
                                         DecodeString("", "\u0094\u008E\u0089ýnGãþ§Ñ?¬g"), 0, false);
@@ -1288,34 +1288,34 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             else if (conflictMode == ImportConflictResolution.KeepBoth)
                             {
                                 string uniqueName = Path.GetFileName(
-                                    WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.___x_xx_xx_xxxxxxxx_x_x(existingPath));
-                                if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.Folder)
+                                    WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.MakeUnique(existingPath));
+                                if (item.Kind == ____xx_xxxxx__x__xx_.ImportKind.Folder)
                                 {
-                                    foreach (var child in request._x_xx_x_xxx_______x__x.Where(_ =>
-                                                 _._xx_xx_x_x_x_xx___ &&
-                                                 _.__________x_____x_xx_x.StartsWith(item.__________x_____x_xx_x)))
+                                    foreach (var child in request.Items.Where(_ =>
+                                                 _.IsNested &&
+                                                 _.RelativeName.StartsWith(item.RelativeName)))
                                     {
-                                        child.__________x_____x_xx_x = uniqueName +
-                                            child.__________x_____x_xx_x.Substring(item.__________x_____x_xx_x.Length);
+                                        child.RelativeName = uniqueName +
+                                            child.RelativeName.Substring(item.RelativeName.Length);
                                     }
                                 }
 
-                                item.__________x_____x_xx_x = uniqueName;
-                                item.___x____xxxx_xxxxxxx__ = uniqueName;
+                                item.RelativeName = uniqueName;
+                                item.Title = uniqueName;
                             }
                             else
                             {
-                                if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.Folder)
+                                if (item.Kind == ____xx_xxxxx__x__xx_.ImportKind.Folder)
                                 {
-                                    foreach (var child in request._x_xx_x_xxx_______x__x.Where(_ =>
-                                                 _._xx_xx_x_x_x_xx___ &&
-                                                 _.__________x_____x_xx_x.StartsWith(item.__________x_____x_xx_x)))
+                                    foreach (var child in request.Items.Where(_ =>
+                                                 _.IsNested &&
+                                                 _.RelativeName.StartsWith(item.RelativeName)))
                                     {
-                                        child.______xxx___x______xxx__ = true;
+                                        child.Skipped = true;
                                     }
                                 }
 
-                                item.______xxx___x______xxx__ = true;
+                                item.Skipped = true;
                                 continue;
                             }
                         }
@@ -1331,33 +1331,33 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
 
                     WelreLio.Core.Model.AttachmentType attachmentType;
-                    if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.File)
+                    if (item.Kind == ____xx_xxxxx__x__xx_.ImportKind.File)
                     {
-                        attachmentType = item._xx_xx_x_x_x_xx___
+                        attachmentType = item.IsNested
                             ? WelreLio.Core.Model.AttachmentType.InternalSubFile
                             : WelreLio.Core.Model.AttachmentType.InternalFile;
                     }
                     else
                     {
-                        attachmentType = item._xx_xx_x_x_x_xx___
+                        attachmentType = item.IsNested
                             ? WelreLio.Core.Model.AttachmentType.InternalSubFolder
                             : WelreLio.Core.Model.AttachmentType.InternalFolder;
                     }
 
-                    double position = __xxx___xxx__x__x_xx___.__x__x_x_x___x__xx_x_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
-                        destination._x_xxx__x____x____x__x_, destination._xx_xx________xx_x__x_).Item - 1d;
-                    var relationship = new WelreLio.Core.Model.Attachment(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
-                        destination._x_xxx__x____x____x__x_, destination._xx_xx________xx_x__x_,
-                        item._x__x_xx____xx_xxxxxx__x, item.__________x_____x_xx_x, item._x_xx___xx_xx_xx__xx___x,
-                        item._x_xxxx____x__xx_x_xxx_, attachmentType, position);
+                    double position = BrainOperations.__x__x_x_x___x__xx_x_x_x(Brain.Id,
+                        destination.ThoughtId, destination.SourceType).Item - 1d;
+                    var relationship = new WelreLio.Core.Model.Attachment(Brain.Id,
+                        destination.ThoughtId, destination.SourceType,
+                        item.FileName, item.RelativeName, item.Length,
+                        item.LastWriteTimeUtc, attachmentType, position);
                     _x_x_xxxx___x__xxxx__xx.ClientThoughtResult createResult;
-                    if (item.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.File)
+                    if (item.Kind == ____xx_xxxxx__x__xx_.ImportKind.File)
                     {
-                        using (FileStream fileStream = File.OpenRead(item._xx_xxxx_____xx_x_xxxx__))
+                        using (FileStream fileStream = File.OpenRead(item.SourcePath))
                         {
-                            createResult = __xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx(
-                                _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, relationship, true, locationType,
-                                fileStream, item._xx_xxxx_____xx_x_xxxx__);
+                            createResult = BrainOperations.__xx___x__xx_x__xx____xx(
+                                Brain.Id, relationship, true, locationType,
+                                fileStream, item.SourcePath);
                         }
 
                         if (createResult.IsSuccess() &&
@@ -1366,19 +1366,19 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                             string createdAttachmentFileName =
                                 PathResolver.GetAttachmentPath(relationship);
                             File.SetCreationTime(createdAttachmentFileName,
-                                File.GetCreationTime(item._xx_xxxx_____xx_x_xxxx__));
+                                File.GetCreationTime(item.SourcePath));
                             File.SetLastWriteTime(createdAttachmentFileName,
-                                File.GetLastWriteTime(item._xx_xxxx_____xx_x_xxxx__));
+                                File.GetLastWriteTime(item.SourcePath));
                             File.SetLastAccessTime(createdAttachmentFileName,
-                                File.GetLastAccessTime(item._xx_xxxx_____xx_x_xxxx__));
+                                File.GetLastAccessTime(item.SourcePath));
 
                             try
                             {
-                                File.Delete(item._xx_xxxx_____xx_x_xxxx__);
+                                File.Delete(item.SourcePath);
                             }
                             catch (Exception ex)
                             {
-                                if (File.Exists(item._xx_xxxx_____xx_x_xxxx__))
+                                if (File.Exists(item.SourcePath))
                                 {
                                     _x__xx______xx__x______x.__x__xxx_xx___xx___x____(
                                         WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.
@@ -1397,25 +1397,25 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                                         ________x___xx_____x_x_(
                                             DecodeString(
                                                 "ÀòÆÒÁÝÜ²¨°û\u0087\u0091\u0093\u0092\u008Erd{u\u0002^X^R l7?\r\r\u001B\u001F\u0013ã«",
-                                                "¥^ê¦o\u001BÐ¶éØ\u009FÏB") + item._xx_xxxx_____xx_x_xxxx__ +
+                                                "¥^ê¦o\u001BÐ¶éØ\u009FÏB") + item.SourcePath +
                                             DecodeString("\u0085æ", "ß{ëx\u0014l\u00AD|") +
                                             $"{ex}"));
                             }
 
-                            if (_x_xx_xx____x_xx_x____ != null &&
-                                _x_xx_xx____x_xx_x____._xxxxx____x_xx__xx__x_x != null)
+                            if (View != null &&
+                                View._xxxxx____x_xx__xx__x_x != null)
                             {
                                 HashSet<Guid> sourceIds = new();
                                 sourceIds.Add(relationship.SourceId);
-                                _x_xx_xx____x_xx_x____._xxxxx____x_xx__xx__x_x._x_____x_xx__xxx___x_x_x(false, sourceIds);
+                                View._xxxxx____x_xx__xx__x_x._x_____x_xx__xxx___x_x_x(false, sourceIds);
                             }
                         }
                     }
                     else
                     {
-                        createResult = __xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx(
-                            _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, relationship, true, locationType,
-                            null, item._xx_xxxx_____xx_x_xxxx__);
+                        createResult = BrainOperations.__xx___x__xx_x__xx____xx(
+                            Brain.Id, relationship, true, locationType,
+                            null, item.SourcePath);
                     }
 
                     if (createResult.IsSuccess())
@@ -1428,20 +1428,20 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                 }
 
-                foreach (var item in request._x_xx_x_xxx_______x__x.Where(_ =>
-                             _.___xxxx____xxx_x_xx == ____xx_xxxxx__x__xx_.ImportKind.Folder &&
-                             !_._xx_xx_x_x_x_xx___ &&
-                             !_.______xxx___x______xxx__ &&
-                             request._x_xx_x__xx_xxx_xxxx_xx[_._xx_xxxx_____xx_x_xxxx__] ==
+                foreach (var item in request.Items.Where(_ =>
+                             _.Kind == ____xx_xxxxx__x__xx_.ImportKind.Folder &&
+                             !_.IsNested &&
+                             !_.Skipped &&
+                             request.Operations[_.SourcePath] ==
                              ____xx_xxxxx__x__xx_.ImportSource.Move))
                 {
-                    Directory.Delete(item._xx_xxxx_____xx_x_xxxx__, true);
+                    Directory.Delete(item.SourcePath, true);
                 }
             }
 
-            if (request._x_xx_x_xxx_______x__x.Any())
+            if (request.Items.Any())
             {
-                if (request._x_xx_x_xxx_______x__x.First().__xxx__x__xxx_x_xx__x__x._xx___xxx_x_____x_____x)
+                if (request.Items.First().Target.IsNewThought)
                 {
                     foreach (Guid sourceId in createdRelationships.Select(_ => _.SourceId).Distinct())
                     {
@@ -1451,8 +1451,8 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                 _____x_xx______xx_xxx(new ____x_xx_x__xx__xx_xxx_x
                 {
-                    __x_xx__x_x__x_x_x______ = AttachmentChange.AttachmentsAdded,
-                    __xxxx__x____x_x__xx__x = createdRelationships
+                    ChangeType = AttachmentChange.AttachmentsAdded,
+                    Attachments = createdRelationships
                 });
             }
 
@@ -1464,7 +1464,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
-                var attachmentsResult = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
+                var attachmentsResult = BrainOperations._x__x____xx_x___x_xxxx_(Brain.Id,
                     thoughtId, WelreLio.Core.Model.Attachment.SourceKind.Thought);
                 if (attachmentsResult.HasFailed())
                 {
@@ -1496,7 +1496,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                 }
 
-                return __xxx___xxx__x__x_xx___._xxxx___x___xx_x____x__x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
+                return BrainOperations._xxxx___x___xx_x____x__x(Brain.Id,
                     new List<Guid> { thoughtId });
             }
         }
@@ -1507,7 +1507,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 foreach (Guid thoughtId in thoughtIds)
                 {
-                    var attachmentsResult = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
+                    var attachmentsResult = BrainOperations._x__x____xx_x___x_xxxx_(Brain.Id,
                         thoughtId, WelreLio.Core.Model.Attachment.SourceKind.Thought);
                     if (attachmentsResult.HasFailed())
                     {
@@ -1540,7 +1540,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                 }
 
-                return __xxx___xxx__x__x_xx___._xxxx___x___xx_x____x__x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtIds);
+                return BrainOperations._xxxx___x___xx_x____x__x(Brain.Id, thoughtIds);
             }
         }
 
@@ -1550,7 +1550,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             WelreLio.Core.Model.Attachment currentAttachment = null;
             if (__x_____x__x__x__xxx_xx_.__x_xxx_x__xxx_xxx__x__.HasValue)
             {
-                var attachmentsResult = __xxx___xxx__x__x_xx___.__xx___xxxx__x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
+                var attachmentsResult = BrainOperations.__xx___xxxx__x(Brain.Id,
                     __x_____x__x__x__xxx_xx_.__x_xxx_x__xxx_xxx__x__.Value,
                     WelreLio.Core.Model.Attachment.SourceKind.Thought);
                 if (attachmentsResult.IsSuccess())
@@ -1566,25 +1566,25 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 {
                     previousAttachment = __x__x_____x__x_xx_x_xx ?? ___xxxx__xx_xxx__xxxxx_(false, out _);
                     __x__x_____x__x_xx_x_xx = currentAttachment;
-                    _x_xx_xx____x_xx_x____._x_x____x__xxxxxxx_xxxx_(false);
+                    View._x_x____x__xxxxxxx_xxxx_(false);
                 }
             }
             else if (__x__x_____x__x_xx_x_xx != null)
             {
                 previousAttachment = __x__x_____x__x_xx_x_xx;
                 __x__x_____x__x_xx_x_xx = null;
-                _x_xx_xx____x_xx_x____._x_x____x__xxxxxxx_xxxx_(false);
+                View._x_x____x__xxxxxxx_xxxx_(false);
             }
 
             if (previousAttachment != null)
             {
-                _x_xx_xx____x_xx_x____.__x___x__x____xxxx__xx_x(PathResolver.GetAttachmentPath(previousAttachment));
+                View.__x___x__x____xxxx__xx_x(PathResolver.GetAttachmentPath(previousAttachment));
             }
         }
 
         protected override string ___x_x_x______xxx____xxx(Guid sourceId)
         {
-            return PathResolver._x_________xxx_x_x_x_x_x(sourceId);
+            return PathResolver.GetThoughtFolder(sourceId);
         }
 
         public async Task<List<_x__x__xx_____xx_xxx____>> _x_x_x_xx__xxx_xx_xxx_x_(string query, int maxResults,
@@ -1599,7 +1599,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             List<Guid> sourceIds, ____xx_xxxxx__x__xx_.ThoughtSearchMode searchScope,
             Action<List<_x__x__xx_____xx_xxx____>> onResults, CancellationTokenSource cancellation)
         {
-            return (await _xxxxx____xxxxxxxxx_xx.__xxx__x_x_x__x_x__x(query, maxResults, _x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx,
+            return (await _xxxxx____xxxxxxxxx_xx.__xxx__x_x_x__x_x__x(query, maxResults, Brain.UserId,
                 sourceIds, onResults, cancellation, searchScope, null)).___xxxxxxx__xxx_xxx_x_x;
         }
 

@@ -14,23 +14,23 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public ClientValueResult<SyncChangeSet> GetMemories(Guid requesterId, __xx___xx___x____x__xx.__x_xx___x_x_x_x___x__x_ request, bool fromCache = false, bool lazyLoading = false)
         {
             using var _ = _x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null);
-            return __xxx___xxx__x__x_xx___.__x_x_x_x___xxxxx_x__x_(this._x_x___xx_xx_xx_xxxx__, requesterId, request, fromCache, lazyLoading);
+            return BrainOperations.__x_x_x_x___xxxxx_x__x_(this.BrainId, requesterId, request, fromCache, lazyLoading);
         }
 
         public ClientValueResult<__xx___xx___x____x__xx.__x_xx___x_x_x_x___x__x_> GetMemory(Guid requesterId, __xx_xxxx__x_x__xxx_xxxx request, bool fromCache = false)
         {
             using var _ = _x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null);
-            return __xxx___xxx__x__x_xx___.___xxxx_x___x_x__xxx__(this._x_x___xx_xx_xx_xxxx__, _x_xx_xx____x_xx_x____.__x_x__xxxx_x____xx_x_xx.Id, requesterId, request, fromCache);
+            return BrainOperations.___xxxx_x___x_x__xxx__(this.BrainId, View.__x_x__xxxx_x____xx_x_xx.Id, requesterId, request, fromCache);
         }
 
         public ClientValueResult<__xx___xx___x____x__xx.__x_xx___x_x_x_x___x__x_> GetMemories(List<Guid> memoriesIds, bool lazyLoading)
         {
-            return __xxx___xxx__x__x_xx___._x______x__xxx_xx__xxxxx(this._x_x___xx_xx_xx_xxxx__, memoriesIds, lazyLoading);
+            return BrainOperations._x______x__xxx_xx__xxxxx(this.BrainId, memoriesIds, lazyLoading);
         }
 
         public _xx____xx_x__x GetThoughtsIdsByTag(Guid tagId)
         {
-            return __xxx___xxx__x__x_xx___.___xxx_x_xx__x__x__xx_(this._x_x___xx_xx_xx_xxxx__, tagId);
+            return BrainOperations.___xxx_x_xx__x__x__xx_(this.BrainId, tagId);
         }
         
         /// <summary>
@@ -55,32 +55,32 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public _xx___x______xx_x_x_x_ GetMemories(Guid thoughtId, List<Guid> thoughtsIds, List<Guid> modifierThoughtIds, List<Guid> linkThoughtsIds, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
-            return __xxx___xxx__x__x_xx___._xxxx_____xxxxxxx_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, thoughtsIds, modifierThoughtIds, linkThoughtsIds, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
+            return BrainOperations._xxxx_____xxxxxxx_x_x(Brain.Id, thoughtId, thoughtsIds, modifierThoughtIds, linkThoughtsIds, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
         }
 
         public _xx___x______xx_x_x_x_ GetMemories(Guid thoughtId, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
-            return __xxx___xxx__x__x_xx___.__x__xxxxx_xx_x_x___xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
+            return BrainOperations.__x__xxxxx_xx_x_x___xx(Brain.Id, thoughtId, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
         }
         
         public _xx___x______xx_x_x_x_ GetMemoriesForRootThoughtTabFiltering(Guid thoughtId, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
-            return __xxx___xxx__x__x_xx___._xx__x_x__xxxx_x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
+            return BrainOperations._xx__x_x__xxxx_x_(Brain.Id, thoughtId, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
         }
         
         public _xx___x______xx_x_x_x_ GetMemoriesForFolderTabFiltering(Guid thoughtId, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
-            return __xxx___xxx__x__x_xx___._x__x____xxxxxxx_x__xx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
+            return BrainOperations._x__x____xxxxxxx_x__xx_(Brain.Id, thoughtId, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
         }
 
         public _xx___x______xx_x_x_x_ GetMemoriesForPredefinedYouTabFiltering(Guid thoughtId, __x__xxx_xx__xxxxx_xx__x tabType, string tabName, int tabIndex, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
-            return __xxx___xxx__x__x_xx___._xxxxxxxxxxx__xx__xx_x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, tabType, tabName, tabIndex, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
+            return BrainOperations._xxxxxxxxxxx__xx__xx_x_(Brain.Id, thoughtId, tabType, tabName, tabIndex, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
         }
 
         public _xx___x______xx_x_x_x_ GetChildMemories(Guid thoughtId, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
-            return __xxx___xxx__x__x_xx___._x_x_xxx_x__x_xx__x_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
+            return BrainOperations._x_x_xxx_x__x_xx__x_x_x(Brain.Id, thoughtId, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString, GetAppCategoriesIds(startDateTime, endDateTime, filter));
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         /// </summary>
         public _xx___x______xx_x_x_x_ GetRecentMemories(Guid thoughtId, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
-            return __xxx___xxx__x__x_xx___._x_x___x_x_x____xxx_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, maxResults, sortOrder, scope, searchString);
+            return BrainOperations._x_x___x_x_x____xxx_x(Brain.Id, thoughtId, maxResults, sortOrder, scope, searchString);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         /// </summary>
         public _xx___x______xx_x_x_x_ GetThoughtMemories(Guid thoughtId, DateTime startDateTime, DateTime endDateTime, ___xx___x__xx_x_x___x_x filter, int maxResults, ThoughtOrder sortOrder, __xx_x_x_x_xxxx______xx_ scope, string searchString)
         {
-            return __xxx___xxx__x__x_xx___.__xx_____x___x__xxxxxxx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString);
+            return BrainOperations.__xx_____x___x__xxxxxxx(Brain.Id, thoughtId, startDateTime, endDateTime, filter, maxResults, sortOrder, scope, searchString);
         }
 
         /// <summary>
@@ -105,13 +105,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         /// </summary>
         public _xx__x__x_xxx_xxxxx_ GetThoughtsPage(Guid thoughtId, int offset, int count)
         {
-            var page = __xxx___xxx__x__x_xx___.___xxx____xx____xxxxxx_x(thoughtId, offset, count);
+            var page = BrainOperations.___xxx____xx____xxxxxx_x(thoughtId, offset, count);
             return _x_____xxx_x_x__x_(page.__x_xxxxx_xxxxx_x_x__x, true);
         }
 
         public void UploadFile(Guid thoughtId, Stream stream)
         {
-            __xxx___xxx__x__x_xx___._x__xx_x____________x___(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, stream);
+            BrainOperations._x__xx_x____________x___(Brain.Id, thoughtId, stream);
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             using (var stream = File.OpenRead(filePath))
             {
-                __xxx___xxx__x__x_xx___._x__xx_x____________x___(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, stream);
+                BrainOperations._x__xx_x____________x___(Brain.Id, thoughtId, stream);
             }
             __x__xx_xx__xx__xx__xx_x(___x_x_x______xxx____xxx(thoughtId));
         }
@@ -137,7 +137,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             // The field is assigned before RefreshActiveThought, which reads it to decide what
             // stays visible.
             _x___xxxxxxxxxx_x_xx_xxx = value;
-            BrainWatcher.__x_x__x_xx_x_x___xx____(_x___xx__xx__x_xx__xx);
+            BrainWatcher.__x_x__x_xx_x_x___xx____(Brain);
             RefreshActiveThought();
         }
 
@@ -149,12 +149,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             }
             // Assigned before the refresh, which reads this field.
             _x__xx__x_xxx_xx_xxx___x = value;
-            BrainWatcher.__x_x__x_xx_x_x___xx____(_x___xx__xx__x_xx__xx);
+            BrainWatcher.__x_x__x_xx_x_x___xx____(Brain);
             RefreshActiveThought();
             // A notice is posted only when hiding is switched on, after the view has moved.
             if (_x__xx__x_xxx_xx_xxx___x)
             {
-                var notification = Notice.__x_xxxxx_xx_xxx_xx__x_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxx___x_x_x_x_x__x_x_("XyPYP_Zh\u001D&2\u0014\u0008\u0004\u0012*íãæýÉÜÜþÔ\u00A0¯··", "G©iº<\u0002\u0010më"), 0, false), _xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Info, NoticeOptions.None);
+                var notification = Notice.Create(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxx___x_x_x_x_x__x_x_("XyPYP_Zh\u001D&2\u0014\u0008\u0004\u0012*íãæýÉÜÜþÔ\u00A0¯··", "G©iº<\u0002\u0010më"), 0, false), _xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Info, NoticeOptions.None);
                 _x__xx______xx__x______x.__xxx__xx_xx_____x__x_x(notification);
             }
         }
@@ -183,20 +183,20 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     rootHidden |= __x_____x__x__x__xxx_xx_?.ForgottenDateTime.HasValue == true;
                     // The active thought counts as hidden only in this ViewMode, or whenever the
                     // root itself is hidden.
-                    activeHidden |= rootHidden || (_x_xx_xx____x_xx_x____.___xxxxx__xx____x_x_xxxx.ViewMode == _xx__x__x___xxxx__._x_xxx_xxx_x_x__x__x && _x_xx_xx____x_xx_x____.__x_x__xxxx_x____xx_x_xx?.ForgottenDateTime.HasValue == true);
+                    activeHidden |= rootHidden || (View.___xxxxx__xx____x_x_xxxx.ViewMode == _xx__x__x___xxxx__._x_xxx_xxx_x_x__x__x && View.__x_x__xxxx_x____xx_x_xx?.ForgottenDateTime.HasValue == true);
                 }
                 if (_x__xx__x_xxx_xx_xxx___x)
                 {
                     // This toggle hides thoughts whose ACType is 1. Like the forgotten check,
                     // a missing root is not counted as hidden.
                     rootHidden |= __x_____x__x__x__xxx_xx_?.ACType == 1;
-                    activeHidden |= rootHidden || (_x_xx_xx____x_xx_x____.___xxxxx__xx____x_x_xxxx.ViewMode == _xx__x__x___xxxx__._x_xxx_xxx_x_x__x__x && _x_xx_xx____x_xx_x____.__x_x__xxxx_x____xx_x_xx.ACType == 1);
+                    activeHidden |= rootHidden || (View.___xxxxx__xx____x_x_xxxx.ViewMode == _xx__x__x___xxxx__._x_xxx_xxx_x_x__x__x && View.__x_x__xxxx_x____xx_x_xx.ACType == 1);
                 }
                 // When the active thought is still visible, targetId stays null and the code below
                 // falls back to showing the root.
                 if (activeHidden)
                 {
-                    List<Guid> historyIds = _x_xxxx__xx__x__xx_xx_x_._xxx_xxx____x__xx_xx_xx();
+                    List<Guid> historyIds = ThoughtSelection._xxx_xxx____x__xx_xx_xx();
                     // Applies the same two visibility rules as above to every thought in the
                     // history.
                     List<__x___x_x_xxx_x_xx_x> visibleThoughts = _x_____xxx_x_x__x_(historyIds, true).Thoughts
@@ -210,14 +210,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         visibleThought = visibleThoughts.FirstOrDefault(thought => thought.Id == historyIds[index]);
                         if (visibleThought != null)
                         {
-                            targetId = _x_xxxx__xx__x__xx_xx_x_._xxx__x_x_xx_xx__x____x(index).Value;
+                            targetId = ThoughtSelection._xxx__x_x_xx_xx__x____x(index).Value;
                             break;
                         }
                     }
                     // No visible history entry falls back to this stored id.
                     if (!targetId.HasValue)
                     {
-                        targetId = _x___xx__xx__x_xx__xx.__x_x_xx__xx_x___x___xx;
+                        targetId = Brain.HomeThoughtId;
                     }
                 }
                 if (targetId.HasValue)
@@ -231,7 +231,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     }
                     else
                     {
-                        _x_xx_xx____x_xx_x____.____x____xx_x______xx_xx(visibleThought);
+                        View.____x____xx_x______xx_xx(visibleThought);
                     }
                 }
                 else
@@ -243,13 +243,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             if (showRoot && __x_____x__x__x__xxx_xx_ != null)
             {
                 _x__xxx__x__xxx____xxxx(__x_____x__x__x__xxx_xx_.Id, true, false);
-                _x_xx_xx____x_xx_x____._xxxxxx__xxx_x_____x_x();
+                View._xxxxxx__xxx_x_____x_x();
             }
         }
 
         public ClientLinkResult PostText(string text, Guid thoughtId)
         {
-            return __xxx___xxx__x__x_xx___._x_xx_x___xxx____x__xxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, text);
+            return BrainOperations._x_xx_x___xxx____x__xxx_(Brain.Id, thoughtId, text);
         }
     }
 }

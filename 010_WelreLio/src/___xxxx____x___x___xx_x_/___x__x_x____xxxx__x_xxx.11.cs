@@ -56,7 +56,7 @@ partial class ___x__x_x____xxxx__x_xxx
 	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x___xxxx_x____x_xxxx_ _x__x__xx_xxx____xxxxx_ (
 		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent          _xxx____xxxxxx_xxx______ )
 	{
-		return __xxx___xxx__x__x_xx___.__x_x___x__x___x___x_x_ ( _x_x___xx_xx_xx_xxxx__, _xxx____xxxxxx_xxx______ );
+		return BrainOperations.__x_x___x__x___x___x_x_ ( BrainId, _xxx____xxxxxx_xxx______ );
 	}
 
 	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientOperationResult _x____xx___x_x_x__xxxxx_ (
@@ -67,14 +67,14 @@ partial class ___x__x_x____xxxx__x_xxx
 		return
 
 			___xxxxx_xxxx_x_______x.IsVirtual ?
-				__xxx___xxx__x__x_xx___._xxx__xx___x__x___x_xxx ( _x_x___xx_xx_xx_xxxx__, ___xxxxx_xxxx_x_______x.RecurringEventId.Value, ___xxxxx_xxxx_x_______x.LocalStartDateTime, _x___xxx__x_xxx___x, _x__xxxxx_x_xxx__xxx__xx ) :
-				__xxx___xxx__x__x_xx___._xxx__xx___x__x___x_xxx ( _x_x___xx_xx_xx_xxxx__, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)___xxxxx_xxxx_x_______x).Id, null, _x___xxx__x_xxx___x, _x__xxxxx_x_xxx__xxx__xx );
+				BrainOperations._xxx__xx___x__x___x_xxx ( BrainId, ___xxxxx_xxxx_x_______x.RecurringEventId.Value, ___xxxxx_xxxx_x_______x.LocalStartDateTime, _x___xxx__x_xxx___x, _x__xxxxx_x_xxx__xxx__xx ) :
+				BrainOperations._xxx__xx___x__x___x_xxx ( BrainId, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)___xxxxx_xxxx_x_______x).Id, null, _x___xxx__x_xxx___x, _x__xxxxx_x_xxx__xxx__xx );
 	}
 	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<int> __xx___x_x_x____x_xxx_x (
 		List<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent>	 __x__x_xx_xxxxx__xxx____,
 		Action<int>														___xx_xx___xxx____xxx_x )
 	{
-		return __xxx___xxx__x__x_xx___._xxxx__valleren_xx ( _x_x___xx_xx_xx_xxxx__, __x__x_xx_xxxxx__xxx____, ___xx_xx___xxx____xxx_x );
+		return BrainOperations._xxxx__valleren_xx ( BrainId, __x__x_xx_xxxxx__xxx____, ___xx_xx___xxx____xxx_x );
 	}
 
 	public void _x_xxx__xx______x_xx____ ( Match _x__x_____xxxx__xxx_xx, out string __xx___xxx____x___xxxx, out string value )
@@ -294,8 +294,8 @@ partial class ___x__x_x____xxxx__x_xxx
 
 		_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_	temp		=	new _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_(
 
-			_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
-			_x_x___xx_xx_xx_xxxx__,
+			Brain.Id,
+			BrainId,
 			_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.User,
 			_xx_____xxxx_xxxx_x___x.Name,
 			"",
@@ -306,11 +306,11 @@ partial class ___x__x_x____xxxx__x_xxx
 		using ( FileStream fs = File.OpenRead ( tempFile ) )
 		{
 			_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientThoughtResult result =
-				__xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx ( _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, temp, true, _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.PutAttachment, fs, tempFile );
+				BrainOperations.__xx___x__xx_x__xx____xx ( Brain.Id, temp, true, _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ImportSource.PutAttachment, fs, tempFile );
 
 			if ( result.__x_xxxx_xx_xx_x___xx__x() )
 			{
-				_x__xx______xx__x______x.__xxx__xx_xx_____x__x_x ( _xxxxxx__x_xxxxx__xxx__.Notice.___x__x_x__x__xxx_x__x_x ( _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx( __xxxx___x_x_x_x_x__x_x_( "þÖÊ®º»ø\u008E\u0085\u009D\u0097ºnfi\u007FoIJFP/)", "û ¾ÑL" ), 0, false ), _x_x___xx_xx_xx_xxxx__, _x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, _xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Attachment, _xxxxxx__x_xxxxx__xxx__.NoticeOptions.Add ) );
+				_x__xx______xx__x______x.__xxx__xx_xx_____x__x_x ( _xxxxxx__x_xxxxx__xxx__.Notice.___x__x_x__x__xxx_x__x_x ( _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx( __xxxx___x_x_x_x_x__x_x_( "þÖÊ®º»ø\u008E\u0085\u009D\u0097ºnfi\u007FoIJFP/)", "û ¾ÑL" ), 0, false ), BrainId, Brain.UserId, _xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Attachment, _xxxxxx__x_xxxxx__xxx__.NoticeOptions.Add ) );
                 return result.Data.Attachments[0];
 			}
 
@@ -322,42 +322,42 @@ partial class ___x__x_x____xxxx__x_xxx
 
 	public void __x___x___xx__x____x____ ( HashSet<Guid> _x___x_xx_xxx__xxxx___, HashSet<Guid> __x__x_______xx____xx__ )
 	{
-        __x_xx_x__x____x___x___x.____xx_xxx_xx__xx_xx____.__xxxx__x__x_xxx__x_xxx_( __x__x_______xx____xx__ );
+        Session.____xx_xxx_xx__xx_xx____.__xxxx__x__x_xxx__x_xxx_( __x__x_______xx____xx__ );
 		foreach ( Guid id in _x___x_xx_xxx__xxxx___ )
 		{
-			var s2 = __xxx___xxx__x__x_xx___._xxx_xxx______x_____x_( _x_x___xx_xx_xx_xxxx__, id );
+			var s2 = BrainOperations._xxx_xxx______x_____x_( BrainId, id );
 
 			if ( s2.__x_xxxx_xx_xx_x___xx__x() && s2.CalendarEvent is not null )
             {
-                __x_xx_x__x____x___x___x.____xx_xxx_xx__xx_xx____.______xxxx_x_x____xx_x__( s2.CalendarEvent );
+                Session.____xx_xxx_xx__xx_xx____.______xxxx_x_x____xx_x__( s2.CalendarEvent );
             }
 		}
         _x_____xxx_xxx___xxxx___.__xxx_x_____xxx_xx_____x();
 	}
 
-	public _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x__x___x_____xx_ _____x_x_xx__x__xxxx_xxx ( Guid ____x_xxxx_x___x_xx_xxx ) => __xxx___xxx__x__x_xx___._xxxxx_xxxxxx__x__x___( _x_x___xx_xx_xx_xxxx__, ____x_xxxx_x___x_xx_xxx ).Item;
+	public _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x__x___x_____xx_ _____x_x_xx__x__xxxx_xxx ( Guid ____x_xxxx_x___x_xx_xxx ) => BrainOperations._xxxxx_xxxxxx__x__x___( BrainId, ____x_xxxx_x___x_xx_xxx ).Item;
 
-	public _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x__x___x_____xx_ __xx___xxxxxx__xx_xxx__ ( Guid _x_x___xxx__xxxxxxxxx_, Guid ___x_____x_xx__x_xxxxx__ ) => __xxx___xxx__x__x_xx___._xxx__x_xx__x___x_x____( _x_x___xx_xx_xx_xxxx__, _x_x___xxx__xxxxxxxxx_, ___x_____x_xx__x_xxxxx__ ).Item;
+	public _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x__x___x_____xx_ __xx___xxxxxx__xx_xxx__ ( Guid _x_x___xxx__xxxxxxxxx_, Guid ___x_____x_xx__x_xxxxx__ ) => BrainOperations._xxx__x_xx__x___x_x____( BrainId, _x_x___xxx__xxxxxxxxx_, ___x_____x_xx__x_xxxxx__ ).Item;
 
-	public void ___x__xx__x_xxxx______xx ( _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x__x___x_____xx_ _xx_x___xx______x_xx_x ) => __xxx___xxx__x__x_xx___._x_x_x_x_x_xxx__xx_x_x_( _x_x___xx_xx_xx_xxxx__, _xx_x___xx______x_xx_x );
+	public void ___x__xx__x_xxxx______xx ( _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.____x__x___x_____xx_ _xx_x___xx______x_xx_x ) => BrainOperations._x_x_x_x_x_xxx__xx_x_x_( BrainId, _xx_x___xx______x_xx_x );
 
-	public void __xxxxx_x_xx__x_xxxx____ ( Guid _x_x___x_xxxx_xxxxxxxxx ) => __xxx___xxx__x__x_xx___._x_xx_x_x_x_x__xxx_( _x_x___xx_xx_xx_xxxx__, _x_x___x_xxxx_xxxxxxxxx );
+	public void __xxxxx_x_xx__x_xxxx____ ( Guid _x_x___x_xxxx_xxxxxxxxx ) => BrainOperations._x_xx_x_x_x_x__xxx_( BrainId, _x_x___x_xxxx_xxxxxxxxx );
 
-	private _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___ _xxx___xx___xx_xxxx_x ( Guid _x____x_x__xxx_x_____xxx ) => __xxx___xxx__x__x_xx___._xx___xx_xx_x________x( _x_x___xx_xx_xx_xxxx__, _x____x_x__xxx_x_____xxx ).Item;
+	private _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___ _xxx___xx___xx_xxxx_x ( Guid _x____x_x__xxx_x_____xxx ) => BrainOperations._xx___xx_xx_x________x( BrainId, _x____x_x__xxx_x_____xxx ).Item;
 
-	private void ______x_xx_xx__xx_xx_xxx ( _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___ __xx_x___xxxx_xxxxxxx___ ) => __xxx___xxx__x__x_xx___._xx_x__xxxx___xxxx__xxx_( _x_x___xx_xx_xx_xxxx__, __xx_x___xxxx_xxxxxxx___ );
+	private void ______x_xx_xx__xx_xx_xxx ( _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___ __xx_x___xxxx_xxxxxxx___ ) => BrainOperations._xx_x__xxxx___xxxx__xxx_( BrainId, __xx_x___xxxx_xxxxxxx___ );
 
-	public void _x______x_xx_xxx__x___x_ ( Guid __xx_x_x__x___x_______ ) => __xxx___xxx__x__x_xx___._x_x__xxxx__xxx___x_x( _x_x___xx_xx_xx_xxxx__, __xx_x_x__x___x_______ );
+	public void _x______x_xx_xxx__x___x_ ( Guid __xx_x_x__x___x_______ ) => BrainOperations._x_x__xxxx__xxx___x_x( BrainId, __xx_x_x__x___x_______ );
 
     public void __x__xxxx_xx_xx____xx(
         _xxxxxx__x_xxxxx__xxx__._x__xx_xx__xxx_xxx__x_xx.__x__x_xx__x__xxxxxx_x_x ____x__xxxx___xx__x_xx__ )
     {
 
-        _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___ member = _xxx___xx___xx_xxxx_x( _xxxxxx__x_xxxxx__xxx__._x__xx_xx__xxx_xxx__x_xx.___x_xxx_xxxxx_x_x______( _x_x___xx_xx_xx_xxxx__, ____x__xxxx___xx__x_xx__ ) );
+        _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx_xxx_xx_x_x_____xx___ member = _xxx___xx___xx_xxxx_x( _xxxxxx__x_xxxxx__xxx__._x__xx_xx__xxx_xxx__x_xx.___x_xxx_xxxxx_x_x______( BrainId, ____x__xxxx___xx__x_xx__ ) );
 
         if ( member is null )
         {
-            member = _xxxxxx__x_xxxxx__xxx__._x__xx_xx__xxx_xxx__x_xx._x_xxx__x_x_xxx___xx__( _x_x___xx_xx_xx_xxxx__, ____x__xxxx___xx__x_xx__ );
+            member = _xxxxxx__x_xxxxx__xxx__._x__xx_xx__xxx_xxx__x_xx._x_xxx__x_x_xxx___xx__( BrainId, ____x__xxxx___xx__x_xx__ );
             ______x_xx_xx__xx_xx_xxx( member );
         }
     }
@@ -369,7 +369,7 @@ partial class ___x__x_x____xxxx__x_xxx
 		Dictionary<Guid, Guid>										___xx___xxxx____x__xx_xx,
 		bool														___x_x_x__xxxxxx___x_xx_ )
 	{
-		_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx__x__x_xxx_xxxxx_	thoughts	=	__xxx___xxx__x__x_xx___.__x___x________x_xx_x___( _x_x___xx_xx_xx_xxxx__, _x__x____x___x_______xx, _x___x______xxx_x, ___xx___xxxx____x__xx_xx, _xxx_xx_x_x_x_x__x____x_ );
+		_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._xx__x__x_xxx_xxxxx_	thoughts	=	BrainOperations.__x___x________x_xx_x___( BrainId, _x__x____x___x_______xx, _x___x______xxx_x, ___xx___xxxx____x__xx_xx, _xxx_xx_x_x_x_x__x____x_ );
 
 
 		if ( thoughts.__x_xxxx_xx_xx_x___xx__x() )
@@ -380,15 +380,15 @@ partial class ___x__x_x____xxxx__x_xxx
 
 			if ( !hasForgottern )
 			{
-				Guid?		currentThought	=	_x_xxxx__xx__x__xx_xx_x_.__xx_xxx____xx_xx_x__xxx();
-				__x_xx_x__x____x___x___x._xx_x_______xx___xxxxx_x._x______xxx_xxxxx__x_x( t.Id );
+				Guid?		currentThought	=	ThoughtSelection.GetActiveId();
+				Session._xx_x_______xx___xxxxx_x.SetActive( t.Id );
 
-				_x_xxxx__xx__x__xx_xx_x_._x______xxx_xxxxx__x_x( t.Id );
+				ThoughtSelection.SetActive( t.Id );
 				if ( currentThought != null )
-					_x_xxxx__xx__x__xx_xx_x_._x______xxx_xxxxx__x_x(
+					ThoughtSelection.SetActive(
 currentThought.Value );
 
-				__x_xx_x__x____x___x___x.___xx__xx__x_____xxxx_x_(  );
+				Session.___xx__xx__x_____xxxx_x_(  );
 
 
 			}
@@ -397,7 +397,7 @@ currentThought.Value );
 				_xx_xx_______xx_____x_x_ ( t.Id, true, null );
 			}
 
-			_x_xx_xx____x_xx_x____._xxxxxx__xxx_x_____x_x(  );
+			View._xxxxxx__xxx_x_____x_x(  );
 		}
 
 		return thoughts;

@@ -42,25 +42,25 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             return result;
         }
 
-        public HashSet<Guid> _x_x_x_xx____xx_xx__(DateTime since) { return __xxx___xxx__x__x_xx___.______x_x_xxxxx__xxx__(_x_x___xx_xx_xx_xxxx__, _x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, since); }
+        public HashSet<Guid> _x_x_x_xx____xx_xx__(DateTime since) { return BrainOperations.______x_x_xxxxx__xxx__(BrainId, Brain.UserId, since); }
 
-        public HashSet<Guid> ____xx___xxx__x_x_xxxx_(DateTime since) { return __xxx___xxx__x__x_xx___._x_xx___x_xx_xxx__x_xx_(_x_x___xx_xx_xx_xxxx__, _x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, since); }
+        public HashSet<Guid> ____xx___xxx__x_x_xxxx_(DateTime since) { return BrainOperations._x_xx___x_xx_xxx__x_xx_(BrainId, Brain.UserId, since); }
 
-        public HashSet<Guid> _xxxx___________xxx_x_xx(DateTime since) { return __xxx___xxx__x__x_xx___._x__x__xx__x_xx__xxxx__x(_x_x___xx_xx_xx_xxxx__, _x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, since); }
+        public HashSet<Guid> _xxxx___________xxx_x_xx(DateTime since) { return BrainOperations._x__x__xx__x_xx__xxxx__x(BrainId, Brain.UserId, since); }
 
-        public HashSet<Guid> __xxxxx_xx_xxxx_xxxx__xx(DateTime since) { return __xxx___xxx__x__x_xx___.____x_____x_x_xx__xxx_xx(_x_x___xx_xx_xx_xxxx__, _x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, since); }
+        public HashSet<Guid> __xxxxx_xx_xxxx_xxxx__xx(DateTime since) { return BrainOperations.____x_____x_x_xx__xxx_xx(BrainId, Brain.UserId, since); }
 
-        public HashSet<Guid> _x_x_xxx__x_xx_x______x(DateTime since) { return __xxx___xxx__x__x_xx___._xx__xx____x_xxx___xx_xx(_x_x___xx_xx_xx_xxxx__, _x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, since); }
+        public HashSet<Guid> _x_x_xxx__x_xx_x______x(DateTime since) { return BrainOperations._xx__xx____x_xxx___xx_xx(BrainId, Brain.UserId, since); }
 
-        public void _xx__x___xx_x_x__x_xx_xx(Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x> callback, CancellationTokenSource cancellationTokenSource) { __xxx___xxx__x__x_xx___.__x_x_x__xx_xx__x__x_x_x(_x_x___xx_xx_xx_xxxx__, callback, cancellationTokenSource); }
+        public void _xx__x___xx_x_x__x_xx_xx(Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x> callback, CancellationTokenSource cancellationTokenSource) { BrainOperations.__x_x_x__xx_xx__x__x_x_x(BrainId, callback, cancellationTokenSource); }
 
-        public void ____x_x__x__xxxx_x__x(Guid id, Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x> callback, CancellationTokenSource cancellationTokenSource) { __xxx___xxx__x__x_xx___._____xx__x____xxxxxx___x(_x_x___xx_xx_xx_xxxx__, id, callback, cancellationTokenSource); }
+        public void ____x_x__x__xxxx_x__x(Guid id, Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x> callback, CancellationTokenSource cancellationTokenSource) { BrainOperations._____xx__x____xxxxxx___x(BrainId, id, callback, cancellationTokenSource); }
 
-        public void _xxxx_x__x_xxx__xxx_x__(Guid id, Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink> callback, CancellationTokenSource cancellationTokenSource) { __xxx___xxx__x__x_xx___._xx_x__xx_x_xxx_xx___x(_x_x___xx_xx_xx_xxxx__, id, callback, cancellationTokenSource); }
+        public void _xxxx_x__x_xxx__xxx_x__(Guid id, Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink> callback, CancellationTokenSource cancellationTokenSource) { BrainOperations._xx_x__xx_x_xxx_xx___x(BrainId, id, callback, cancellationTokenSource); }
 
-        public void __xxx_____xxx_xxxxx_x__x(Guid id, Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> callback, CancellationTokenSource cancellationTokenSource) { __xxx___xxx__x__x_xx___.____xxx___xx_x_____x__x_(_x_x___xx_xx_xx_xxxx__, id, callback, cancellationTokenSource); }
+        public void __xxx_____xxx_xxxxx_x__x(Guid id, Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> callback, CancellationTokenSource cancellationTokenSource) { BrainOperations.____xxx___xx_x_____x__x_(BrainId, id, callback, cancellationTokenSource); }
 
-        public void ___x___xxx_xxx___xxx__x_(Guid id, Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent> callback, CancellationTokenSource cancellationTokenSource) { __xxx___xxx__x__x_xx___.___xx_x_xxxx_x___xx_x(_x_x___xx_xx_xx_xxxx__, id, callback, cancellationTokenSource); }
+        public void ___x___xxx_xxx___xxx__x_(Guid id, Action<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.BrainCalendarEvent> callback, CancellationTokenSource cancellationTokenSource) { BrainOperations.___xx_x_xxxx_x___xx_x(BrainId, id, callback, cancellationTokenSource); }
 
         private bool ms(WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x attachment)
         {

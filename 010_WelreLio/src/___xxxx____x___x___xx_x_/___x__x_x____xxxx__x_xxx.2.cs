@@ -15,7 +15,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// </summary>
 	public void LoadSession()
 	{
-		string sessionPath = ___xx_xxxx___xx_x____xxx._xxx___x_x___xxx___x_xxx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x);
+		string sessionPath = ___xx_xxxx___xx_x____xxx._xxx___x_x___xxx___x_xxx(Brain.Id);
 		WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__xxx__x__x__xxxxx session = null;
 		string json = null;
 		if (File.Exists(sessionPath))
@@ -55,16 +55,16 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// </summary>
 	public void SaveSession()
 	{
-		if ((_x_xx_xx____x_xx_x____ == null) || (_x_xx_xx____x_xx_x____.__xxx__xx__x_____x_____ == null))
+		if ((View == null) || (View.__xxx__xx__x_____x_____ == null))
 		{
 			return;
 		}
-		string sessionPath = ___xx_xxxx___xx_x____xxx._xxx___x_x___xxx___x_xxx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x);
-		WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__xxx__x__x__xxxxx session = _x_xx_xx____x_xx_x____.___xxxxx__xx____x_x_xxxx;
-		session.FocusedItemId = _x_xx_xx____x_xx_x____.__xxx__xx__x_____x_____.Id;
-		session.FocusedItemType = _x_xx_xx____x_xx_x____.__xxx__xx__x_____x_____._x__xxx_____x___xx_xx___;
-		session.ActiveThoughtId = _x_xx_xx____x_xx_x____.___x__xxxx__xxxx___xxxx;
-		session.PastThoughtIds = _x_xxxx__xx__x__xx_xx_x_._xxx_xxx____x__xx_xx_xx();
+		string sessionPath = ___xx_xxxx___xx_x____xxx._xxx___x_x___xxx___x_xxx(Brain.Id);
+		WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__xxx__x__x__xxxxx session = View.___xxxxx__xx____x_x_xxxx;
+		session.FocusedItemId = View.__xxx__xx__x_____x_____.Id;
+		session.FocusedItemType = View.__xxx__xx__x_____x_____._x__xxx_____x___xx_xx___;
+		session.ActiveThoughtId = View.___x__xxxx__xxxx___xxxx;
+		session.PastThoughtIds = ThoughtSelection._xxx_xxx____x__xx_xx_xx();
 		try
 		{
 			string json = Newtonsoft.Json.JsonConvert.SerializeObject(session);
@@ -84,14 +84,14 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	{
 		List<Guid> pastThoughtIds;
 		int index;
-		Guid startThoughtId = _x___xx__xx__x_xx__xx.__x_x_xx__xx_x___x___xx;
+		Guid startThoughtId = Brain.HomeThoughtId;
 		if (session != null)
 		{
 			pastThoughtIds = session.PastThoughtIds;
 		}
 		else
 		{
-			pastThoughtIds = ___x_x_x__x_xxxxxx___x_.____x___x_xxx_x__x__x_xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, _x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx);
+			pastThoughtIds = ___x_x_x__x_xxxxxx___x_.____x___x_xxx_x__x__x_xx(Brain.Id, Brain.UserId);
 		}
 		Guid? activeThoughtId;
 		WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource focusedItem;
@@ -107,7 +107,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 				if (match != null)
 				{
 					startThoughtId = match.Id;
-					_x_xxxx__xx__x__xx_xx_x_._x______xxx_xxxxx__x_x(match.Id);
+					ThoughtSelection.SetActive(match.Id);
 				}
 			}
 		}
@@ -115,7 +115,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		focusedItem = null;
 		if (session != null)
 		{
-			_x_xx_xx____x_xx_x____._xxx___x_x___xxxx___x_xx(session);
+			View._xxx___x_x___xxxx___x_xx(session);
 			if (session.ActiveThoughtId.HasValue && (session.ActiveThoughtId.Value != Guid.Empty))
 			{
 				activeThoughtId = ((GetThought(session.ActiveThoughtId.Value) == null) ? null : session.ActiveThoughtId);
@@ -139,7 +139,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		{
 			List<Guid> candidateIds = new List<Guid>
 			{
-				_x___xx__xx__x_xx__xx.__x_x_xx__xx_x___x___xx
+				Brain.HomeThoughtId
 			};
 			if ((pastThoughtIds != null) && (pastThoughtIds.Count > 0))
 			{
@@ -156,7 +156,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		}
 		if (startThought == null)
 		{
-			throw new Exception(__xxxx___x_x_x_x_x__x_x_("`K_VP2m22\u000C\rP\u0016\u0010¥åýóÕÁÎÚ\u009D°£½¬\u0087\u008F\u009AÕ\u009Aky2[RFG[\u001C", "Â\u008E%¬·\u000F%|") + _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x.ToString());
+			throw new Exception(__xxxx___x_x_x_x_x__x_x_("`K_VP2m22\u000C\rP\u0016\u0010¥åýóÕÁÎÚ\u009D°£½¬\u0087\u008F\u009AÕ\u009Aky2[RFG[\u001C", "Â\u008E%¬·\u000F%|") + Brain.Id.ToString());
 		}
 		if (startThought.ForgottenDateTime.HasValue)
 		{
@@ -165,17 +165,17 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		_xx_xx_______xx_____x_x_(startThoughtId, true, null);
 		if (focusedItem == null)
 		{
-			_x_xx_xx____x_xx_x____.____x____xx_x______xx_xx(new WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.ImportTarget(startThoughtId, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought, WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___._____x__xxx__xxx__x_));
+			View.____x____xx_x______xx_xx(new WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.ImportTarget(startThoughtId, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought, WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___._____x__xxx__xxx__x_));
 		}
 		else if (focusedItem._x__xxx_____x___xx_xx___ == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought)
 		{
-			_x_xx_xx____x_xx_x____.____x____xx_x______xx_xx(new WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.ImportTarget(focusedItem.Id, focusedItem._x__xxx_____x___xx_xx___, WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___._____x__xxx__xxx__x_));
+			View.____x____xx_x______xx_xx(new WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.ImportTarget(focusedItem.Id, focusedItem._x__xxx_____x___xx_xx___, WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___._____x__xxx__xxx__x_));
 		}
 		else
 		{
-			_x_xx_xx____x_xx_x____.__xxxx_xxx_x____x___(new WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.ImportTarget(focusedItem.Id, focusedItem._x__xxx_____x___xx_xx___, WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___._____x__xxx__xxx__x_));
+			View.__xxxx_xxx_x____x___(new WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.ImportTarget(focusedItem.Id, focusedItem._x__xxx_____x___xx_xx___, WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___._____x__xxx__xxx__x_));
 		}
-		_x_xx_xx____x_xx_x____._xxxxxx__xxx_x_____x_x();
+		View._xxxxxx__xxx_x_____x_x();
 	}
 
 	/// <summary>
@@ -186,7 +186,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <param name="bypassCache">The bypassCache.</param>
 	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>> GetItems(Guid itemId, int itemTypes, bool bypassCache)
 	{
-		return __xxx___xxx__x__x_xx___._x__x__xxx__xx_x_x__x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, itemId, itemTypes, bypassCache);
+		return BrainOperations._x__x__xxx__xx_x_x__x_(Brain.Id, itemId, itemTypes, bypassCache);
 	}
 
 	/// <summary>
@@ -197,7 +197,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <param name="itemTypes">The item types to use.</param>
 	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<List<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx__x_x_x_xxxxxx___x__>> GetItems(DateTime dateTimeFrom, DateTime dateTimeTo, int itemTypes)
 	{
-		return __xxx___xxx__x__x_xx___._x__x__xxx__xx_x_x__x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, dateTimeFrom, dateTimeTo, itemTypes);
+		return BrainOperations._x__x__xxx__xx_x_x__x_(Brain.Id, dateTimeFrom, dateTimeTo, itemTypes);
 	}
 
 	/// <summary>
@@ -229,7 +229,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <param name="isInternalUse">The isInternalUse.</param>
 	public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__xx_____x__x__xx_ GetThoughtDetails(Guid thoughtId, bool includeForgottenThoughts = true, bool isInternalUse = false)
 	{
-		OpenBrainSession source = __x_xx_x__x____x___x___x;
+		OpenBrainSession source = Session;
 		if (source == null)
 		{
 			return new WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx._x___x__xx_____x__x__xx_(true);
@@ -244,7 +244,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <param name="relationDate">The relation date.</param>
 	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<string> GetRelationText(Guid thoughtIdA, DateTime relationDate)
 	{
-		return __xxx___xxx__x__x_xx___._x_x_xxxxxxx__x_x____x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtIdA, relationDate);
+		return BrainOperations._x_x_xxxxxxx__x_x____x_(Brain.Id, thoughtIdA, relationDate);
 	}
 
 	/// <summary>
@@ -253,7 +253,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <param name="itemId">The item id.</param>
 	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<DateTime?> GetItemDate(Guid itemId)
 	{
-		return __xxx___xxx__x__x_xx___._xxxxxxxx___x____x_____(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, itemId);
+		return BrainOperations._xxxxxxxx___x____x_____(Brain.Id, itemId);
 	}
 
 	/// <summary>
@@ -262,7 +262,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <param name="thoughtId">The thought id.</param>
 	public WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ThoughtRecord GetThought(Guid thoughtId)
 	{
-		return __xxx___xxx__x__x_xx___._xx____x_x_x___xx___x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId);
+		return BrainOperations._xx____x_x_x___xx___x_x(Brain.Id, thoughtId);
 	}
 
 	/// <summary>
@@ -273,11 +273,11 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	{
 		if (itemReference._x_x__xx_xx___xxx__xx == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Thought)
 		{
-			return __xxx___xxx__x__x_xx___._xx____x_x_x___xx___x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, itemReference._x___xx_xxxx_x____xxxx).Thought;
+			return BrainOperations._xx____x_x_x___xx___x_x(Brain.Id, itemReference._x___xx_xxxx_x____xxxx).Thought;
 		}
 		if (itemReference._x_x__xx_xx___xxx__xx == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Link)
 		{
-			return __xxx___xxx__x__x_xx___._____x_xx_x_xx______x__(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, itemReference._x___xx_xxxx_x____xxxx).Link;
+			return BrainOperations._____x_xx_x_xx______x__(Brain.Id, itemReference._x___xx_xxxx_x____xxxx).Link;
 		}
 		throw new Exception(string.Concat(__xxxx___x_x_x_x_x__x_x_("\u008C¨§»\u0086\u0098\u0096\u009E\"}xxkBDG\u001A.:o:4\n\0R\u001Bõó®òó×\u008A", "r\u0013¤\u009F0+eÉ"), $"{itemReference._x_x__xx_xx___xxx__xx}"));
 	}
@@ -288,12 +288,12 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// <param name="itemGuid">The item id.</param>
 	public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource GetAttachmentSource(Guid itemGuid)
 	{
-		WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource source = __xxx___xxx__x__x_xx___._xx____x_x_x___xx___x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, itemGuid).Thought;
+		WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource source = BrainOperations._xx____x_x_x___xx___x_x(Brain.Id, itemGuid).Thought;
 		if (source != null)
 		{
 			return source;
 		}
-		source = __xxx___xxx__x__x_xx___._____x_xx_x_xx______x__(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, itemGuid).Link;
+		source = BrainOperations._____x_xx_x_xx______x__(Brain.Id, itemGuid).Link;
 		return source;
 	}
 

@@ -136,12 +136,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
         public void _x__x___xxxxx_x_x___x___(System.Guid id, string value)
         {
-            var result = __xxx___xxx__x__x_xx___.______x___x___x__xxxx_x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
+            var result = BrainOperations.______x___x___x__xxxx_x_(Brain.Id, id, value);
             if (result.IsSuccess())
             {
                 if (!string.IsNullOrEmpty(result.String))
                 {
-                    _x_xx_xx____x_xx_x____.___xx__x___xxx_x__x__x_._x_x_xx_x__xx__x__xx_xx_(result.String);
+                    View.___xx__x___xxx_x__x__x_._x_x_xx_x__xx__x__xx_xx_(result.String);
                 }
                 _xxx__x__xx_x__xx__xx_(true);
             }
@@ -149,18 +149,18 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         public void ______x_xxxxxx_x__x_x__()
         {
             _x____x_x_xxxx__x____xx(WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx);
-            EventHub._xx_x__xx__xxx___xxxxxx_(new CreationResult(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, _x_x___xx_xx_xx_xxxx__, false));
+            EventHub._xx_x__xx__xxx___xxxxxx_(new CreationResult(Brain._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, BrainId, false));
         }
         public void _xxxx_xx____x_x_x_x__x_x(string filePath)
         {
             ___xx_xx_xx_xx____x_x_xx(filePath, WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx);
-            EventHub._xx_x__xx__xxx___xxxxxx_(new CreationResult(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, _x_x___xx_xx_xx_xxxx__, false));
+            EventHub._xx_x__xx__xxx___xxxxxx_(new CreationResult(Brain._xx_x_xx__x_xx__x___x__._x_x__x__x_______x__x__x, BrainId, false));
         }
         protected WelreLio.Core.Model.Attachment _xxx_xxxxxxx_x__x_x__xx_(string location)
         {
-            if (!_x___xx__xx__x_xx__xx.____x_x__x___x____x)
+            if (!Brain.IsCloudOnly)
             {
-                var attachments = __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, WelreLio.Core.Model.Attachment.SourceKind.Brain);
+                var attachments = BrainOperations._x__x____xx_x___x_xxxx_(Brain.Id, Brain.Id, WelreLio.Core.Model.Attachment.SourceKind.Brain);
                 if (attachments.IsSuccess())
                 {
                     return attachments.Data.Attachments.FirstOrDefault(attachment => attachment.Location == location);
@@ -177,9 +177,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             var existingPath = _x_____xx___xxxxxxx__xxx(location);
             if (string.IsNullOrEmpty(existingPath))
             {
-                var request = new ImportRequest(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(ImportSource.File, new string[] { filePath }), ImportConflictResolution.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new ExistingThoughtImportTarget(_x_x___xx_xx_xx_xxxx__, WelreLio.Core.Model.Attachment.SourceKind.Brain), __xx___xx___x____x__xx.CreationMode.Replace, null, false);
-                request._x_xx_x_xxx_______x__x.Single().___x____xxxx_xxxxxxx__ = location;
-                request._x_xx_x_xxx_______x__x.Single().__________x_____x_xx_x = location;
+                var request = new ImportRequest(new string[] { filePath }, __xx_x_xx_xxx__x___x_x_(ImportSource.File, new string[] { filePath }), ImportConflictResolution.___xxx_x_x_xx_x_________, _xx__x_x__x____x__xxx___, _x__xx______xx__x______x, () => new ExistingThoughtImportTarget(BrainId, WelreLio.Core.Model.Attachment.SourceKind.Brain), __xx___xx___x____x__xx.CreationMode.Replace, null, false);
+                request.Items.Single().Title = location;
+                request.Items.Single().RelativeName = location;
                 ___xx______x_x_x_xx__x_x(request);
                 return;
             }
@@ -187,13 +187,13 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 if (location == WelreLio.Core.Model.Attachment._x___x__xx__xxx______x)
                 {
-                    __xxx___xxx__x__x_xx___._x_x_x_x_x___xx___x__xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, stream);
+                    BrainOperations._x_x_x_x_x___xx___x__xx(Brain.Id, stream);
                     __x__xx_xx__xx__xx__xx_x(existingPath);
                     return;
                 }
                 if (location == WelreLio.Core.Model.Attachment._x_xx__x_x____x__x_x__xx)
                 {
-                    __xxx___xxx__x__x_xx___._xx___x__x_xx____x_xxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, stream);
+                    BrainOperations._xx___x__x_xx____x_xxx_(Brain.Id, stream);
                     return;
                 }
                 throw new Exception(__xxxx___x_x_x_x_x__x_x_("", "³RÜ\u0080àw¼wÉ"));
@@ -205,12 +205,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             {
                 return;
             }
-            _x_xx_xx____x_xx_x____.___xx__x___xxx_x__x__x_._x_x_xx_x__xx__x__xx_xx_(path);
+            View.___xx__x___xxx_x__x__x_._x_x_xx_x__xx__x__xx_xx_(path);
             Ixlerio._x_x__xxx_x_xx_xx_x_x_x.FileManagerShell.____x___xx_x__xx____xx_._x_xx__x_xx__x_x___xxx__(path, null);
         }
         protected AttachmentListResult _x________xxxxxxxxx_x__()
         {
-            var result = __xxx___xxx__x__x_xx___.____x_x_xxxxx__xxxxx_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x);
+            var result = BrainOperations.____x_x_xxxxx__xxxxx_x_x(Brain.Id);
             if (result.IsSuccess())
             {
                 return result;
@@ -224,14 +224,14 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
-                return __xxx___xxx__x__x_xx___.__xxxx__xx__xx_xx_xx___x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, includeLinked);
+                return BrainOperations.__xxxx__xx__xx_xx_xx___x(Brain.Id, thoughtId, includeLinked);
             }
         }
         public ClientThoughtResult ___x_x___xxx_xx____x_x__(List<System.Guid> thoughtIds, bool includeLinked, Action<int> progress)
         {
             using (_x___xxx__xx__x_x_xx_._xx_x_xx__xx____x___xxx_(null))
             {
-                return __xxx___xxx__x__x_xx___.__xx____xxxx___x_x_____(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtIds, includeLinked, progress);
+                return BrainOperations.__xx____xxxx___x_x_____(Brain.Id, thoughtIds, includeLinked, progress);
             }
         }
     }

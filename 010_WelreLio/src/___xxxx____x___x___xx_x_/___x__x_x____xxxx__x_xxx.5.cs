@@ -29,16 +29,16 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
   {
     lock (_x________x__x__x_xx__xx)
     {
-      if (!((IThoughtSource)__x_xx_x__x____x___x___x.____xx_xx__x_x_____x_x_).__xx__xx_xx__xx___xx__xx)
+      if (!((IThoughtSource)Session.____xx_xx__x_x_____x_x_).__xx__xx_xx__xx___xx__xx)
       {
         var sw = Stopwatch.StartNew();
-        var result = __xxx___xxx__x__x_xx___._x__x__xx_xxx__x_x_xx_(_x_x___xx_xx_xx_xxxx__);
+        var result = BrainOperations._x__x__xx_xxx__x_x_xx_(BrainId);
         ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(
           ________x___xx_____x_x_(
-            __xxxx___x_x_x_x_x__x_x_("g]X$\"*u(\u000B\u0005\u0004\u001F\u0017ò\u00ADàúÅ\u0089ÄÅÛ\u00A0ìµµ\u0093È", "LgÐ¦\u0099÷rì\u0080") + __x_xx_x__x____x___x___x.__x_xx_xx_x______x___xx_.___x___x__xxx__xx_x + __xxxx___x_x_x_x_x__x_x_("\u0008FX\u001D", "H32z¬¨") + sw.ElapsedMilliseconds,
+            __xxxx___x_x_x_x_x__x_x_("g]X$\"*u(\u000B\u0005\u0004\u001F\u0017ò\u00ADàúÅ\u0089ÄÅÛ\u00A0ìµµ\u0093È", "LgÐ¦\u0099÷rì\u0080") + Session.Brain.Id + __xxxx___x_x_x_x_x__x_x_("\u0008FX\u001D", "H32z¬¨") + sw.ElapsedMilliseconds,
             Array.Empty<object>()));
         if (((IThoughtTreeResult)result).__x_xxxx_xx_xx_x___xx__x())
-          __x_xx_x__x____x___x___x.__xxx_xx_xx_xxx___xxx__(result.Item);
+          Session.__xxx_xx_xx_xxx___xxx__(result.Item);
       }
     }
   }
@@ -46,26 +46,26 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
   public LinkList _xxx__x_x_x___x___x_x__x()
   {
     __x_x_x__xx___x____x__x();
-    return __x_xx_x__x____x___x___x.__x_x_xx_x_xxx___;
+    return Session.Links;
   }
 
   private void __x_x_x__xx___x____x__x()
   {
     lock (__xx_x_xx_xxxx__x__x___x)
     {
-      if (!((ILinkSource)__x_xx_x__x____x___x___x.__x_x_xx_x_xxx___).__xx__xx_xx__xx___xx__xx)
+      if (!((ILinkSource)Session.Links).__xx__xx_xx__xx___xx__xx)
       {
         var sw = Stopwatch.StartNew();
-        var result = __xxx___xxx__x__x_xx___._x______xxx____x________(_x_x___xx_xx_xx_xxxx__);
+        var result = BrainOperations._x______xxx____x________(BrainId);
         ___xxxxxxx___xx__x____x.___x_x_x___xx_x_xxx___x_(
           ________x___xx_____x_x_(
             __xxxx___x_x_x_x_x__x_x_(
               "¶mhtrz\u0005@ZT*h;/-\u0001K\u0006\u000Båâ®óóÑ\u008A",
-              "Ø\u0090î¢\u0017") + __x_xx_x__x____x___x___x.__x_xx_xx_x______x___xx_.___x___x__xxx__xx_x +
+              "Ø\u0090î¢\u0017") + Session.Brain.Id +
             __xxxx___x_x_x_x_x__x_x_("^ìâ³", "ÀE\u0080÷_4Hm\u0007R$") + sw.ElapsedMilliseconds,
             Array.Empty<object>()));
         if (((ILinkTreeResult)result).__x_xxxx_xx_xx_x___xx__x())
-          __x_xx_x__x____x___x___x._xxx_x_x_________xxxx_xx(result.Item);
+          Session._xxx_x_x_________xxxx_xx(result.Item);
       }
     }
   }
@@ -83,7 +83,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
   }
 
   public IReadOnlyList<Guid> _xx_xxxx_xx__x__x__x___ =>
-    _x_xx_xx____x_xx_x____._xxxxx_x_x____xxx___;
+    View._xxxxx_x_x____xxx___;
 
   public void _x__xx__x___xx____x__(
     Guid thoughtId,
@@ -101,7 +101,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
       thoughtId, includeParents, includeChildren,
       includeJumps, excludeWithChildren, includeRoot, includeFirstList,
       includeSecondList, depth);
-    _x_xx_xx____x_xx_x____._x_xxx___x__x_xxxxx___xx(source, notify);
+    View._x_xxx___x__x_xxxxx___xx(source, notify);
   }
 
   public HashSet<Guid> _xx__x_x_x_x_x____x_x_(
@@ -139,8 +139,8 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
     bool includeChildren,
     bool includeJumps)
   {
-    var query = __xxx___xxx__x__x_xx___.
-      _____xxxxxx__xxx_x__xx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thoughtId, includeParents,
+    var query = BrainOperations.
+      _____xxxxxx__xxx_x__xx_(Brain.Id, thoughtId, includeParents,
         includeChildren, includeJumps);
     return ((IIdSetResult)query).__x_xxxx_xx_xx_x___xx__x() == false ? new HashSet<Guid>() : query.Item;
   }
@@ -265,16 +265,16 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
       names.Add(child.Id, newName);
     }
 
-    __xxx___xxx__x__x_xx___._____xx______xx_xxx(_x_x___xx_xx_xx_xxxx__, names);
+    BrainOperations._____xx______xx_xxx(BrainId, names);
   }
 
   public List<Connection> __x_xxx_x__xx_xxx____x(ThoughtInfo thought, string firstFilter,
     string secondFilter, bool firstOption, bool secondOption,
     bool visibleOnly) =>
-    __xxx___xxx__x__x_xx___._x_x___x_x_xx_x_x_x__x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, thought,
+    BrainOperations._x_x___x_x_xx_x_x_x__x_x(Brain.Id, thought,
       firstFilter, secondFilter, firstOption, secondOption,
-      visibleOnly ? _x_xx_xx____x_xx_x____._xxxxx_x_x____xxx___ : null).Item;
+      visibleOnly ? View._xxxxx_x_x____xxx___ : null).Item;
 
   public void _xxx_xxxx_x______xx_x_(List<Connection> connections, Action<int> progress) =>
-    __xxx___xxx__x__x_xx___._x_xxxx_____x__xxxxx____(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, connections, progress);
+    BrainOperations._x_xxxx_____x__xxxxx____(Brain.Id, connections, progress);
 }

@@ -54,29 +54,29 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             return matches;
         }
         public ThoughtRecord __x____x___xx_x_x_xxx__(string value, Guid id) {
-            return __xxx___xxx__x__x_xx___.___xxxx__xxxx___x__x_x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
+            return BrainOperations.___xxxx__xxxx___x__x_x_x(Brain.Id, id, value);
         }
         public ClientThoughtResult _x_x____x_xx____x_xx_xxx(string value, Guid id) {
-            return __xxx___xxx__x__x_xx___.__xxx___xxx_xxx_xx__x_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
+            return BrainOperations.__xxx___xxx_xxx_xx__x_x(Brain.Id, id, value);
         }
         public ThoughtRecord __x__xx_xxxx_xx____x___(DateTime date, Guid id) {
-            return __xxx___xxx__x__x_xx___._xxxxx____xxxx_xxx_xxx_x(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, date);
+            return BrainOperations._xxxxx____xxxx_xxx_xxx_x(Brain.Id, id, date);
         }
         public ThoughtRecord _xx_x___x_xx__xxxxx__x__(string value, Guid id) {
-            return __xxx___xxx__x__x_xx___._xx____x_x____x_xxx_xxx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
+            return BrainOperations._xx____x_x____x_xxx_xxx(Brain.Id, id, value);
         }
         public ThoughtRecord _x__xx_xxx_xx_xxx_(Guid id, _x___x__xx_x__x__xx_x__? option, bool flag) {
-            return __xxx___xxx__x__x_xx___._____x__x__xxxxx_xxx_xx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, option, flag);
+            return BrainOperations._____x__x__xxxxx_xxx_xx_(Brain.Id, id, option, flag);
         }
         public ClientOperationResult _x__xxxxxxx_xx_xx_xxx__(List<Guid> ids) {
-            return __xxx___xxx__x__x_xx___.__xxxxx_x_x___xxx___xxx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, ids);
+            return BrainOperations.__xxxxx_x_x___xxx___xxx(Brain.Id, ids);
         }
         public ClientOperationResult _x_xxxx_xx_x__xx_xx__x_(
             Guid id,
             List<Guid> ids,
             _x___x__xx_x__x__xx_x__? firstOption, 
             _x___x__xx_x__x__xx_x__? secondOption) {
-            return __xxx___xxx__x__x_xx___._x_x_xx__x__x_____xx_x_x(id, ids, firstOption, secondOption);
+            return BrainOperations._x_x_xx__x__x_____xx_x_x(id, ids, firstOption, secondOption);
         }
         public ClientOperationResult ___xx__x_x_x_xx____xxx(List<Guid> ids, int mode) {
             if (mode != 0) {
@@ -84,17 +84,17 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                 ThoughtSnapshot firstKnown = _x__xx_____x______xxx_x_();
                 PendingThoughtChanges secondKnown = _x_xxx_xx__x____xx____x();
                 ids = ids.Where(id =>
-                    id != _x___xx__xx__x_xx__xx.__x_x_xx__xx_x___x___xx
+                    id != Brain.HomeThoughtId
                     && !firstKnown._x__xxxxxxx__xxx_x___x_(id)
                     && !secondKnown._x__xxxxxxx__xxx_x___x_(id)
                 ).ToList();
             }
-            ClientOperationResult result = __xxx___xxx__x__x_xx___._xxxxx_xx_x_x_xx_xx_x___(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, ids, mode);
+            ClientOperationResult result = BrainOperations._xxxxx_xx_x_x_xx_xx_x___(Brain.Id, ids, mode);
             _x_xx__xx_xxxx_xx__x_xxx();
             return result;
         }
         public ThoughtRecord _xx_x_xx_x____xxx__xxx_(___xxxxxx__xx_x_xx_x___ kind, Guid id) {
-            return __xxx___xxx__x__x_xx___.__xx_xxxxxx___xxxxx_xxx_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, kind);
+            return BrainOperations.__xx_xxxxxx___xxxxx_xxx_(Brain.Id, id, kind);
         }
         private ClientThoughtResult _xx___xx_____xxxxx_xxx__(
             string filePath,
@@ -121,11 +121,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                 case WelreLio.Core.Model.AttachmentType.W64:
                     Guid id = Guid.Parse(Path.GetFileNameWithoutExtension(fileName));
                     WelreLio.Core.Model.Attachment attachment =
-                        new WelreLio.Core.Model.Attachment(_x_x___xx_xx_xx_xxxx__, ownerId, kind, fileName, fileName,
+                        new WelreLio.Core.Model.Attachment(BrainId, ownerId, kind, fileName, fileName,
                             stream.Length, modifiedUtc, storage, 0d) {
                         Id = id
                     };
-                    return __xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, attachment, false, ImportSource.______xxx_x__x_x__xxx_x, stream, "");
+                    return BrainOperations.__xx___x__xx_x__xx____xx(Brain.Id, attachment, false, ImportSource.______xxx_x__x_x__xxx_x, stream, "");
                 default:
                     throw new Exception(__xxxx___x_x_x_x_x__x_x_("\u0099§³\u008D\u008DÑ\u0099tsovtNO_L\u001F24$>B", "±kBo9I") + $"{storage}");
             }
@@ -140,11 +140,11 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                     Guid id = Guid.Parse(Path.GetFileNameWithoutExtension(filePath));
                     FileInfo fileInfo = new FileInfo(filePath);
                     WelreLio.Core.Model.Attachment attachment =
-                        new WelreLio.Core.Model.Attachment(_x_x___xx_xx_xx_xxxx__, ownerId, kind, fileName, fileName,
+                        new WelreLio.Core.Model.Attachment(BrainId, ownerId, kind, fileName, fileName,
                             fileInfo.Length, fileInfo.LastWriteTimeUtc, storage, 0d) {
                         Id = id
                     };
-                    return __xxx___xxx__x__x_xx___.__xx___x__xx_x__xx____xx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, attachment, false, ImportSource.______xxx_x__x_x__xxx_x, null, "");
+                    return BrainOperations.__xx___x__xx_x__xx____xx(Brain.Id, attachment, false, ImportSource.______xxx_x__x_x__xxx_x, null, "");
                 default:
                     throw new Exception(__xxxx___x_x_x_x_x__x_x_("zFT,.p6*\u0011\r\u0010\u0012ìíáâ½ÐÒÂÜà", "\u008C\u0004Ä×Fªh") + $"{storage}");
             }
@@ -194,27 +194,27 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
 
         public WelreLio.Core.Model.Attachment ____xxxx_xxx_x___x_xxx_x(Guid attachmentId) {
             WelreLio.Core.Model.Attachment attachment = null;
-            attachment= __x_xx_x__x____x___x___x._x_xxx_x_xx_x_x__xx____(attachmentId);
+            attachment= Session.GetAttachment(attachmentId);
             if (attachment != null) {
                 return attachment;
             }
-            ClientThoughtResult response = __xxx___xxx__x__x_xx___._x_x____xxx_x_x____x___x(_x_x___xx_xx_xx_xxxx__, attachmentId);
+            ClientThoughtResult response = BrainOperations._x_x____xxx_x_x____x___x(BrainId, attachmentId);
             if (response.IsSuccess() && response.Data.Attachments != null && response.Data.Attachments.Count > 0) {
-                __x_xx_x__x____x___x___x.___x_x_xx__xx__xxx___x(response.Data.Attachments.FirstOrDefault());
+                Session.KeepAttachment(response.Data.Attachments.FirstOrDefault());
             }
-            return __x_xx_x__x____x___x___x._x_xxx_x_xx_x_x__xx____(attachmentId);
+            return Session.GetAttachment(attachmentId);
         }
         public ClientValueResult<List<WelreLio.Core.Model.Attachment>> _x_xxxx_x_xxx_x_xxxxxxx_(Guid parentId,
             WelreLio.Core.Model.Attachment.SourceKind kind, bool skipCheck) {
             List<WelreLio.Core.Model.Attachment> attachments = null;
-            __x_xx_x__x____x___x___x._x_x_xx____xxxxxx___xx__(parentId, out attachments);
+            Session.GetSourceAttachments(parentId, out attachments);
             if (attachments == null) {
-                var response = __xxx___xxx__x__x_xx___.__xx___xxxx__x(_x_x___xx_xx_xx_xxxx__, parentId, kind);
+                var response = BrainOperations.__xx___xxxx__x(BrainId, parentId, kind);
                 if (response.HasFailed()) {
                     return WelreLio.CommonCore.Results.ResultBase<ClientValueResult<List<WelreLio.Core.Model.Attachment>>>.Failure(response.Errors);
                 }
                 attachments = response.Data.Attachments;
-                __x_xx_x__x____x___x___x.__x___x_x_xxxx__xxx___xx(parentId, attachments);
+                Session.KeepSourceAttachments(parentId, attachments);
             }
             if (!skipCheck) {
                 _x_x_xxx_x_xxx_xxx_xxxx(attachments);
@@ -224,10 +224,10 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                     .ToList());
         }
         public ClientThoughtResult __x__xxx_x__x_x_xxxx_x__(Guid parentId, WelreLio.Core.Model.Attachment.SourceKind kind) {
-            return __xxx___xxx__x__x_xx___._x__x____xx_x___x_xxxx_(_x_x___xx_xx_xx_xxxx__, parentId, kind);
+            return BrainOperations._x__x____xx_x___x_xxxx_(BrainId, parentId, kind);
         }
         public AttachmentLookup _xxx__x__x__x__xx__xxxxx(Guid attachmentId) {
-            return __xxx___xxx__x__x_xx___.____x_x_x____xxx___xxxx_(_x_x___xx_xx_xx_xxxx__, attachmentId);
+            return BrainOperations.____x_x_x____xxx___xxxx_(BrainId, attachmentId);
         }
     }
 }

@@ -31,7 +31,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                         ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x selection) 
             {
                 // Keeps only events whose Type is in _x__x___xxxxx___x___xx and whose
-                // _x__xxx__x_xxx___xxxx__ flag is false. It orders by Position, and equal
+                // IsHidden flag is false. It orders by Position, and equal
                 // positions fall back to Name.
                 return _x_xxxx_x_xxx_x_xxxxxxx_(
                             ownerId, 
@@ -44,7 +44,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
                         _x__x___xxxxx___x___xx
                             .Contains(
                                 calendarEvent.Type)
-                            && calendarEvent._x__xxx__x_xxx___xxxx__ == false
+                            && calendarEvent.IsHidden == false
                 )
                 .OrderBy(
                     calendarEvent =>
@@ -66,7 +66,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_ {
             // so any other reference to the same list sees the removal too.
             calendarEvents.RemoveAll( 
             calendarEvent => 
-                        calendarEvent._x__xxx__x_xxx___xxxx__
+                        calendarEvent.IsHidden
                         || calendarEvent.Type == 
                                         ____xxx_xx__xxxx___x__xx.CalendarTask
                         || calendarEvent.Type == 

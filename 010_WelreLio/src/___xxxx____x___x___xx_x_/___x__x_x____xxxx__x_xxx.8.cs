@@ -20,7 +20,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		var _xxxxxxxx_x_xxxx_xx = new System.Collections.Generic.List<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink>();
 
 		// get locally available thoughts and links from the snapshot:
-		_xxxxxxxx_x_xxxx_xx.AddRange(__x_xx_x__x____x___x___x._x__xxx__x_xxx__x___xxx(_x__x_x_xxx___x__xxxx));
+		_xxxxxxxx_x_xxxx_xx.AddRange(Session._x__xxx__x_xxx__x___xxx(_x__x_x_xxx___x__xxxx));
 
 		// After this loop the set holds only ids the snapshot lacks. Its count alone decides
 		// whether the server is asked.
@@ -34,13 +34,13 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		if (_x__x_x_xxx___x__xxxx.Count == 0) return _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx._x_x_xx___x_x________.__xx__x__x_xxxxx__xxx___(_xxxxxxxx_x_xxxx_xx);
 
 		// get from serv:
-		var _x__x__x__xxx_x_x__xx = __xxx___xxx__x__x_xx___._xx_____x__x_xx_x______x(_x_x___xx_xx_xx_xxxx__, _x__x_x_xxx___x__xxxx);
+		var _x__x__x__xxx_x_x__xx = BrainOperations._xx_____x__x_xx_x______x(BrainId, _x__x_x_xxx___x__xxxx);
 
 		// server request failed: return it
 		if (!_x__x__x__xxx_x_x__xx.__x_xxxx_xx_xx_x___xx__x()) return _x__x__x__xxx_x_x__xx;
 
 		// cache in snapshot:
-		__x_xx_x__x____x___x___x.___x_x_xx__xx__xxx___x(_x__x__x__xxx_x_x__xx.Links);
+		Session.KeepAttachment(_x__x__x__xxx_x_x__xx.Links);
 		// Local hits come first in the result, followed by everything the server returned.
 		_xxxxxxxx_x_xxxx_xx.AddRange(_x__x__x__xxx_x_x__xx.Links);
 
@@ -58,19 +58,19 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 		// When false, the snapshot is neither read nor written, so every call goes to the server.
 		if (____xxx__xx__x__x_xx_x)
 		{
-			_hasLink = __x_xx_x__x____x___x___x.____xxxx_xx_x_____xx___(_____x_x______x______x__);
+			_hasLink = Session.____xxxx_xx_x_____xx___(_____x_x______x______x__);
 			if (_hasLink is not null) return _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientLinkResult.__xxxxxxxx_x_xxx_x_____x(_hasLink);
 		}
 
 		// not contained in local snap, so return from server:
-		var rr = __xxx___xxx__x__x_xx___._____x_xx_x_xx______x__(_x_x___xx_xx_xx_xxxx__, _____x_x______x______x__);
+		var rr = BrainOperations._____x_xx_x_xx______x__(BrainId, _____x_x______x______x__);
 
 		// it is valid, to cache
 		if (____xxx__xx__x__x_xx_x && rr.__x_xxxx_xx_xx_x___xx__x() && rr.Link is not null)
 		{
 			// Caching happens only when the flag is set, the request succeeded and a link came
 			// back.
-			__x_xx_x__x____x___x___x.___x_x_xx__xx__xxx___x(rr.Link);
+			Session.KeepAttachment(rr.Link);
 		}
 
 		// return server request:
@@ -83,7 +83,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	public _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink? _x___x___x___x_xxxx_____(System.Guid _xxx____x__xxx__xx_xxx, System.Guid _x_xxx__x_xx__x_xxx_x__, out bool _x___xxxx_x_xx_x__x__xx_)
 	{
 		// The out flag is set by this server call even when the request fails.
-		_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientLinkResult _x_x_x___xx_x_xx_ = __xxx___xxx__x__x_xx___._x_xx_x__xxx_xx____xx_x(_x_x___xx_xx_xx_xxxx__, _xxx____x__xxx__xx_xxx, _x_xxx__x_xx__x_xxx_x__, out _x___xxxx_x_xx_x__x__xx_);
+		_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientLinkResult _x_x_x___xx_x_xx_ = BrainOperations._x_xx_x__xxx_xx____xx_x(BrainId, _xxx____x__xxx__xx_xxx, _x_xxx__x_xx__x_xxx_x__, out _x___xxxx_x_xx_x__x__xx_);
 
 		// returned value undefined as the server request failed:
 		if (!_x_x_x___xx_x_xx_.__x_xxxx_xx_xx_x___xx__x()) return null;
@@ -109,7 +109,7 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 			source = _____xx__xx_xx_xxxx_xxx_(_x_____x_xxx_xx_xxxxx__x._x___xx_xxxx_x____xxxx, true).Link;
 		}
 
-		return __xxx___xxx__x__x_xx___.__x_xxx_x_xx_______xx_xx(_x_x___xx_xx_xx_xxxx__, source);
+		return BrainOperations.__x_xxx_x_xx_______xx_xx(BrainId, source);
 	}
 
 	/// <summary>
@@ -117,14 +117,14 @@ public abstract partial class ___x__x_x____xxxx__x_xxx
 	/// </summary>
 	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<string> ___x_xx_xxxxx_____x____(_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IAttachmentSource __xx_x__xx_xx___________)
 	{
-		return __xxx___xxx__x__x_xx___.__x_xxx_x_xx_______xx_xx(_x_x___xx_xx_xx_xxxx__, __xx_x__xx_xx___________);
+		return BrainOperations.__x_xxx_x_xx_______xx_xx(BrainId, __xx_x__xx_xx___________);
 	}
 
 	//the below overload is useful for subchoices: for subchoice of no actual connecting (text) thought thought-media (binary thing) is set:
 	public _xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<string> __x_x_xx_xx_x____xxxx__(System.Guid __x__x_xx__x_x_xxxx___xx, System.Guid _xx__x_xx_x__xxx___x__)
 	{
 		// returns entire resource-connection (media/data and its MIME, e.g. as per thought/specific child selected-pin)
-		return __xxx___xxx__x__x_xx___._xxxx_x_x__x___xxxx___(_x_x___xx_xx_xx_xxxx__, __x__x_xx__x_x_xxxx___xx, _xx__x_xx_x__xxx___x__);
+		return BrainOperations._xxxx_x_x__x___xxxx___(BrainId, __x__x_xx__x_x_xxxx___xx, _xx__x_xx_x__xxx___x__);
 	}
 
 	/// <summary>

@@ -20,9 +20,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
             if (__x_xxx__xx_xx__x__x_xxx._x_xxxx_x__x__x_x__xx_xx)
             {
-                if (_x_xx_xx____x_xx_x____ != null)
+                if (View != null)
                 {
-                    _x_xx_xx____x_xx_x____._xxxxx____x_xx__xx__x_x?._x_____x_xx__xxx___x_x_x(__x_xxx__xx_xx__x__x_xxx.__xxxxxxx_x___x_x___xx, __x_xxx__xx_xx__x__x_xxx._x_x_x__xx__x___xx_x_x__);
+                    View._xxxxx____x_xx__xx__x_x?._x_____x_xx__xxx___x_x_x(__x_xxx__xx_xx__x__x_xxx.__xxxxxxx_x___x_x___xx, __x_xxx__xx_xx__x__x_xxx._x_x_x__xx__x___xx_x_x__);
 
                     foreach (Guid id in __x_xxx__xx_xx__x__x_xxx._x_x_x__xx__x___xx_x_x__)
                     {
@@ -31,7 +31,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                         if (argumentReference.__x_xxxx_xx_xx_x___xx__x())
                         {
-                            ___x_x__xx_x__x_xxx_x_x_.__x_____x__xxxx_xx_x__.__x_x_______xxxxxx_x___x(_x_x___xx_xx_xx_xxxx__, id, thought, argumentReference.Notes);
+                            ___x_x__xx_x__x_xxx_x_x_.__x_____x__xxxx_xx_x__.__x_x_______xxxxxx_x___x(BrainId, id, thought, argumentReference.Notes);
                         }
                     }
                 }
@@ -42,26 +42,26 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             var changed = __x_xxx__xx_xx__x__x_xxx.__x______xx____x___x___
                 .Where(kvp => kvp.Value.Changed.HasValue)
                 .Select(kvp => kvp.Key);
-            _x_xx_xx____x_xx_x____.__xx_____xx_x__xxxx__(changed, false, true);
+            View.__xx_____xx_x__xxxx__(changed, false, true);
 
             var oldWithArguments = __x_xxx__xx_xx__x__x_xxx.__x______xx____x___x___
                 .Where(kvp => kvp.Value._x_x__xxxx___x_x____x__.Id.HasValue && kvp.Value._x_x__xxxx___x_x____x__.Id == Components.BrainId)
                 .Select(kvp => kvp.Key);
-            _x_xx_xx____x_xx_x____._x_xx__xxxx_x_xx_xxxxx(oldWithArguments);
+            View._x_xx__xxxx_x_xx_xxxxx(oldWithArguments);
 
             if (__x_xxx__xx_xx__x__x_xxx.____xxx_x___x__x_xx_xx_x)
             {
-                _x_xx_xx____x_xx_x____._x_x____x__xxxxxxx_xxxx_(true);
+                View._x_x____x__xxxxxxx_xxxx_(true);
             }
 
             var current = __x_____x__x__x__xxx_xx_;
 
             if (current != null)
             {
-                var disregardedNeurons = _x_xxxx__xx__x__xx_xx_x_._xxx_xxx____x__xx_xx_xx().Union(_x___xx_xx_xx_xxxx_x_x_x._xx____xx_xx___xx_xx_x__())
+                var disregardedNeurons = ThoughtSelection._xxx_xxx____x__xx_xx_xx().Union(_x___xx_xx_xx_xxxx_x_x_x._xx____xx_xx___xx_xx_x__())
                 .ToList();
                 _xx__x__x_xxx_xxxxx_ initialAddition = _x_____xxx_x_x__x_(disregardedNeurons, _x___xxxxxxxxxx_x_xx_xxx);
-                __x_xx_x__x____x___x___x.___x_x_xx__xx__xxx___x(initialAddition.Thoughts);
+                Session.KeepAttachment(initialAddition.Thoughts);
 
                 __xx___xx___x____x__xx._x___x__xx_____x__x__xx_ filter = _x_x___xxx_xxxx_xxx__xx_;
 
@@ -89,30 +89,30 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
                 if (__x_xxx__xx_xx__x__x_xxx.__x_xx__x________x_x__)
                 {
-                    _x___xx__xx__x_xx__xx._xxx_____x__xx_x_xxxxx_x = ________xxx_xx__x_xxx_xx._x______xx__x_x_x_x_x_x_;
+                    Brain.Name = ________xxx_xx__x_xxx_xx._x______xx__x_x_x_x_x_x_;
                     _xx__x__xx_x__xxx__xxxxx();
                 }
 
-                if (_x_xx_xx____x_xx_x____._x_x_x_x___xx__xx______.HasValue &&
-                _x_xx_xx____x_xx_x____._x_x_x_x___xx__xx______ != current.Id)
+                if (View._x_x_x_x___xx__xx______.HasValue &&
+                View._x_x_x_x___xx__xx______ != current.Id)
                 {
                     var isInSystemTypes = __x_xxx__xx_xx__x__x_xxx.__x______xx____x___x___
-                        .Count(kvp => kvp.Key == _x___xx__xx__x_xx__xx.__x_x_xx__xx_x___x___xx) != 0 &&
+                        .Count(kvp => kvp.Key == Brain.HomeThoughtId) != 0 &&
                         __x_xxx__xx_xx__x__x_xxx._xx_________xx__xx_xx_x_ == __xxx_______x_______xxx_._xx__xx__x_x__x__xx_x__x;
                     var isInLanguages = __x_xxx__xx_xx__x__x_xxx.__x______xx____x___x___
-                        .Count(kvp => kvp.Key == _x___xx__xx__x_xx__xx.__xx__x_____x__x__xx_x) != 0;
+                        .Count(kvp => kvp.Key == Brain.__xx__x_____x__x__xx_x) != 0;
 
                     if (isInSystemTypes || isInLanguages)
                     {
-                        _x_xx_xx____x_xx_x____.____x____xx_x______xx_xx(current);
+                        View.____x____xx_x______xx_xx(current);
                     }
                 }
 
                 var activeChanged = __x_xxx__xx_xx__x__x_xxx.__x______xx____x___x___
-                    .Any(kvp => kvp.Key == _x_xx_xx____x_xx_x____._x_x_x_x___xx__xx______) &&
+                    .Any(kvp => kvp.Key == View._x_x_x_x___xx__xx______) &&
                     __x_xxx__xx_xx__x__x_xxx._xx_________xx__xx_xx_x_ == __xxx_______x_______xxx_._xx__xx__x_x__x__xx_x__x;
                 var activeRemoved = __x_xxx__xx_xx__x__x_xxx.__x______xx____x___x___
-                    .Any(kvp => kvp.Key == _x_xx_xx____x_xx_x____._x_x_x_x___xx__xx______ && kvp.Value.Changed.HasValue);
+                    .Any(kvp => kvp.Key == View._x_x_x_x___xx__xx______ && kvp.Value.Changed.HasValue);
 
                 List<Guid> events = __x_xxx__xx_xx__x__x_xxx.________x__x____x_______
                     .Where(kvp => kvp.Value.Kind == ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Event)
@@ -136,7 +136,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         updates.Add(new ImportTarget(id, ___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x.Event, _x___xx_x__xxx_x__xxx___._xxxxxx_x_x____x_x____x));
                     }
 
-                    _x_xx_xx____x_xx_x____._xxxxx____x_xx__xx__x_x?.__xx_xx__x_x_xx_x__x_x__(updates);
+                    View._xxxxx____x_xx__xx__x_x?.__xx_xx__x_x_xx_x__x_x__(updates);
                 }
 
                 if (activeRemoved)
@@ -144,28 +144,28 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     Guid? previous;
                     do
                     {
-                        _x_xxxx__xx__x__xx_xx_x_._xxx___x_x__x_xxxx___x__();
-                        previous = _x_xxxx__xx__x__xx_xx_x_.__xx_xxx____xx_xx_x__xxx();
+                        ThoughtSelection._xxx___x_x__x_xxxx___x__();
+                        previous = ThoughtSelection.GetActiveId();
                     }
                     while (previous.HasValue &&
                         (!_xxxxxxx___x_x_xx___xx__(previous.Value).__x_xxxx_xx_xx_x___xx__x() ||
                         __x_xxx__xx_xx__x__x_xxx.__x______xx____x___x___.Count(kvp => kvp.Key == previous.Value) != 0));
 
-                    _xx_xx_______xx_____x_x_(previous ?? _x___xx__xx__x_xx__xx.__x_x_xx__xx_x___x___xx, true, null);
+                    _xx_xx_______xx_____x_x_(previous ?? Brain.HomeThoughtId, true, null);
                 }
                 else if (activeChanged && !_x___xxxxxxxxxx_x_xx_xxx)
                 {
                     Guid? previous;
                     do
                     {
-                        _x_xxxx__xx__x__xx_xx_x_._xxx___x_x__x_xxxx___x__();
-                        previous = _x_xxxx__xx__x__xx_xx_x_.__xx_xxx____xx_xx_x__xxx();
+                        ThoughtSelection._xxx___x_x__x_xxxx___x__();
+                        previous = ThoughtSelection.GetActiveId();
                     }
                     while (previous.HasValue &&
                         (!_xxxxxxx___x_x_xx___xx__(previous.Value).__x_xxxx_xx_xx_x___xx__x() ||
                         _xxxxxxx___x_x_xx___xx__(previous.Value).Thought.ForgottenDateTime.HasValue));
 
-                    _xx_xx_______xx_____x_x_(previous ?? _x___xx__xx__x_xx__xx.__x_x_xx__xx_x___x___xx, true, null);
+                    _xx_xx_______xx_____x_x_(previous ?? Brain.HomeThoughtId, true, null);
                 }
                 else
                 {
@@ -179,20 +179,20 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                         __x_xxx__xx_xx__x__x_xxx.___xx___xxxx___x_x__xx_x(current.Id, false);
                     }
 
-                    if (_x_xx_xx____x_xx_x____ != null)
+                    if (View != null)
                     {
                         var refreshed = false;
                         if (__x_xxx__xx_xx__x__x_xxx._x_x_x__xx_xxxx___xx_x__)
                         {
-                            _x_xx_xx____x_xx_x____._xxxxx____x_xx__xx__x_x?._x_____x_xx__xxx___x_x_x(__x_xxx__xx_xx__x__x_xxx.__xxxxxxx_x___x_x___xx, __x_xxx__xx_xx__x__x_xxx._x_x_x__xx__x___xx_x_x__);
+                            View._xxxxx____x_xx__xx__x_x?._x_____x_xx__xxx___x_x_x(__x_xxx__xx_xx__x__x_xxx.__xxxxxxx_x___x_x___xx, __x_xxx__xx_xx__x__x_xxx._x_x_x__xx__x___xx_x_x__);
                             refreshed = true;
                         }
 
-                        _x_xx_xx____x_xx_x____._xxxxxx__xxx_x_____x_x();
+                        View._xxxxxx__xxx_x_____x_x();
 
                         if (!refreshed)
                         {
-                            _x_xx_xx____x_xx_x____._xxxxx____x_xx__xx__x_x?._xxx_xxx_xx__x__x_x_x_x_();
+                            View._xxxxx____x_xx__xx__x_x?._xxx_xxx_xx__x__x_x_x_x_();
                         }
                     }
                 }
@@ -203,7 +203,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public WelreLio._xxxxxx__x_xxxxx__xxx__.___xxxx____xx___x_______.___xx__x____xx__xxxx_xx_ ____xxxxx__x_xxxx___xxxx()
         {
-            return __xxx___xxx__x__x_xx___._xxxx____xxxx_x___x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x).Item;
+            return BrainOperations._xxxx____xxxx_x___x_(Brain.Id).Item;
         }
     }
 }

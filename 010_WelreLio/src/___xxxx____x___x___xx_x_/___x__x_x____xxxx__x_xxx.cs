@@ -228,12 +228,12 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         private void RaiseUpdateTabName()
         {
-            UpdateTabName?.Invoke(_x___xx__xx__x_xx__xx._xxx_____x__xx_x_xxxxx_x);
+            UpdateTabName?.Invoke(Brain.Name);
         }
 
         public void RaiseUpdateTabBrainStatus()
         {
-            UpdateTabBrainStatus?.Invoke(_x___xx__xx__x_xx__xx);
+            UpdateTabBrainStatus?.Invoke(Brain);
         }
 
         private static string Capitalize(string word)
@@ -276,7 +276,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             __x___x_x_xxx_x_xx_x item,
             string                                 serverUrl, bool forceRemote = false)
         {
-            return GetUrl(_x_x___xx_xx_xx_xxxx__,
+            return GetUrl(BrainId,
                 ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity)item).BrainId,
                 ((WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)item).Id, item.___xx_x__xxxxxx_xxxxxxx,
                 serverUrl, forceRemote);
@@ -312,36 +312,36 @@ namespace WelreLio.___xxxx____x___x___xx_x_
 
         public WelreLio.___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.IAttachmentServices Context { get; private set; }
 
-        public WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x.IBrainView _x_xx_xx____x_xx_x____ { get; private set; }
+        public WelreLio.___xxxx____x___x___xx_x_._xx_x_xx_xxx___xx__x_x_x.IBrainView View { get; private set; }
 
-        public OpenBrainSession __x_xx_x__x____x___x___x { get; protected set; }
+        public OpenBrainSession Session { get; protected set; }
 
-        public OpenBrainInfo _x___xx__xx__x_xx__xx
+        public OpenBrainInfo Brain
         {
-            get { return __x_xx_x__x____x___x___x?.__x_xx_xx_x______x___xx_; }
+            get { return Session?.Brain; }
         }
 
-        public Guid _x_x___xx_xx_xx_xxxx__
+        public Guid BrainId
         {
             get
             {
-                if (__x_xx_x__x____x___x___x != null)
+                if (Session != null)
                 {
-                    return __x_xx_x__x____x___x___x.__x_xx_xx_x______x___xx_.___x___x__xxx__xx_x;
+                    return Session.Brain.Id;
                 }
 
                 return Guid.Empty;
             }
         }
 
-        protected WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__.ClientBrainOperations __xxx___xxx__x__x_xx___
+        protected WelreLio.___xxxx____x___x___xx_x_._x__x____x__xxx_xx__.ClientBrainOperations BrainOperations
         {
-            get { return __x_xx_x__x____x___x___x.__x_xx_xx_x______x___xx_.__xx_x____xxxxxxx_x__x__; }
+            get { return Session.Brain.BrainOperations; }
         }
 
         public string SoftwareVersion { get; protected set; }
 
-        public ActiveThoughtSelection _x_xxxx__xx__x__xx_xx_x_ { get; protected set; }
+        public ActiveThoughtSelection ThoughtSelection { get; protected set; }
 
         public NavigationHistory _x___xx_xx_xx_xxxx_x_x_x { get; protected set; }
 
@@ -358,17 +358,17 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             get
             {
-                if (__x_xx_x__x____x___x___x == null)
+                if (Session == null)
                 {
                     return null;
                 }
 
                 if (StateTransform != null)
                 {
-                    return StateTransform(__x_xx_x__x____x___x___x._x_x__x__x_x_xxxx__);
+                    return StateTransform(Session.ClientState);
                 }
 
-                return __x_xx_x__x____x___x___x._x_x__x__x_x_xxxx__;
+                return Session.ClientState;
             }
         }
 
@@ -392,7 +392,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             _xx__x_x__x____x__xxx___ = fileStore;
             Loader = loader;
             Context = context;
-            _x_xx_xx____x_xx_x____ = options;
+            View = options;
             __x_x_____xx_xx__x_x____ = cache;
             SettingsStore = settingsStore;
             Host = host;
@@ -400,7 +400,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             BrainFilePathResolverFactory = brainFilePathResolverFactory;
             _xxxxx____xxxxxxxxx_xx = searcher;
             ActivationPreventer = activationPreventer;
-            registry._x_x__x__x___x_xx_xx_x_(this);
+            registry.RegisterBrainContext(this);
         }
 
         protected abstract void _x____xxx_x__x_x_xxxxx__(OpenBrainInfo settings,
@@ -419,26 +419,26 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 ___xxxxxxx___xx__x____x.___xx_____xx__xx_x_xx_x_(
                     _x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(
                         Decode("\u0014&=3:\r\u0018\u0006\u001Còîàò¼áØÐÑÑæ©¡¾Â\u009D\u009F×\u009B~nqkV@_Y\u001E!9!3\u000F\u000FO?\u0013íÿ²ÿÏÕ\u008E", "ò{½\u0015\u000CGV\u0095Â7°") +
-                        $"{settings.___x___x__xxx__xx_x}" +
+                        $"{settings.Id}" +
                         Decode("", "·Ì&\u0083_V") + SoftwareVersion + Decode("", "\u009AÙÅmÍ\u0082") + $"{exception}"));
-                Registry._xxx__x_xx_xx_x___xxx_x_(this, false);
+                Registry.UnregisterBrainContext(this, false);
                 throw;
             }
         }
 
         protected void InitSoftwareVersion()
         {
-            SoftwareVersion = WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.____x___xx_x_xx_x_x__(3, 7);
+            SoftwareVersion = WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.RandomString(3, 7);
         }
 
         public void UpdateRequiredVersions(string clientVersion, string formatVersion)
         {
-            if (!_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__.___x_x___xx__xx__xxxx_)
+            if (!Brain._xx_x_xx__x_xx__x___x__.___x_x___xx__xx__xxxx_)
             {
                 return;
             }
 
-            ClientLogic._x___x___xxx_x______xx_x(_x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, _x___xx__xx__x_xx__xx.___x___x__xxx__xx_x,
+            ClientLogic._x___x___xxx_x______xx_x(Brain.UserId, Brain.Id,
                 out string storedClientVersion, out string storedFormatVersion);
 
             if (!Version.TryParse(storedClientVersion, out Version storedClient))
@@ -483,7 +483,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                     _x__x_xx_x_x___xxxxxxx_x(WelreLio.Core.Model.BrainSettingKey.MinimumVersionRequired, formatVersion);
                 }
 
-                SettingsStore._x_x___xx______(_x___xx__xx__x_xx__xx._xx_x_xx__x_xx__x___x__);
+                SettingsStore._x_x___xx______(Brain._xx_x_xx__x_xx__x___x__);
             }
         }
 

@@ -109,7 +109,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
             if (result.IsSuccess())
             {
                 System.Collections.Generic.List<WelreLio.Core.Model.Attachment> attachments = result.Item
-                    .FindAll(item => item._x__xxx__x_xxx___xxxx__)
+                    .FindAll(item => item.IsHidden)
                         .OrderByDescending(item => item.ModificationDateTime)
                     .ToList();
                 if (attachments.Count > 0)
@@ -163,16 +163,16 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         {
             if (state == WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind.__xx___xxxx__x_x__x_x_x)
             {
-                __xxx___xxx__x__x_xx___.__x__xxxxxxx_xxx___x_(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, false);
+                BrainOperations.__x__xxxxxxx_xxx___x_(Brain.Id, id, false);
             }
         }
         public void _xxxxx__x______xxxx___x_(Guid id, int value)
         {
-            __xxx___xxx__x__x_xx___._xxx_x_x_xx____xxxx_xxx(_x___xx__xx__x_xx__xx.___x___x__xxx__xx_x, id, value);
+            BrainOperations._xxx_x_x_xx____xxxx_xxx(Brain.Id, id, value);
         }
         public WelreLio.Core.Model.BrainUser _x_____xx_xxxxx_x_x___(Guid id)
         {
-            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<WelreLio.Core.Model.BrainUser> result = __xxx___xxx__x__x_xx___._xx_x__x__xx_x__x_xxx_xx(_x_x___xx_xx_xx_xxxx__, id);
+            WelreLio._xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<WelreLio.Core.Model.BrainUser> result = BrainOperations._xx_x__x__xx_x__x_xxx_xx(BrainId, id);
             if (!result.IsSuccess())
             {
                 return null;
@@ -182,7 +182,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
         }
         protected void _x___xxxxxxxx___xxxx_xx(WelreLio.Core.Model.BrainUser entity)
         {
-            __xxx___xxx__x__x_xx___.__xxxx_xxx_xxx_x(entity);
+            BrainOperations.__xxxx_xxx_xxx_x(entity);
         }
 
         private static bool ContainsIgnoreMarker(string content)
@@ -230,7 +230,7 @@ namespace WelreLio.___xxxx____x___x___xx_x_
                 Guid attachmentId;
                 if (Guid.TryParse(Path.GetFileNameWithoutExtension(file), out attachmentId))
                 {
-                    __xxx___xxx__x__x_xx___.__xxx_x__xxxx_x___x__x_x(_x_x___xx_xx_xx_xxxx__, attachmentId);
+                    BrainOperations.__xxx_x__xxxx_x___x__x_x(BrainId, attachmentId);
                 }
                 else
                 {

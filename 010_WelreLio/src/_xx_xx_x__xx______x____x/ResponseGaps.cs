@@ -4,8 +4,8 @@
 // __xxxx_x_x_xx_x_xx_x___*.cs) and its 015 users. They are the built Response<T> and GenericResponse<T> (014
 // Core/Response/BasicResponse.cs) under other names, paired by the model's readable twin Client/BrainContext.cs
 // (ConvertAttachmentsResponseToResolvedAttachmentList: HasErrors, ConvertTo, CreateSuccess, Item): so the base derives from
-// Response<T> and each scrambled member hands on to the built one. _xx___x____xxx__xx__xx_x is HasErrors and
-// __xxx___x_xx_xx_____xx_ IsSuccess, as their callers test them ("succeeded and a thought came back"). The plain answer
+// Response<T> and each scrambled member hands on to the built one. HasAnyErrors is HasErrors and
+// Succeeded IsSuccess, as their callers test them ("succeeded and a thought came back"). The plain answer
 // LogicBasicResponse is BasicResponse (its factory, called with no data by every caller, answers success) and
 // ___x_xxx__x__xx_x_x__ is IdResponse (nothing is read from it), paired the same way.
 using System.Collections;
@@ -17,25 +17,25 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x
     public abstract class LogicResponse<T> : WelreLio.Core.Response.Response<T> where T : LogicResponse<T>, new()
     {
         // CreateError
-        public static T _x____xx___x__x__xx_xx(IEnumerable<string> errors)
+        public static T CreateErrorResponse(IEnumerable<string> errors)
         {
             return CreateError(errors == null ? null : errors.ToList());
         }
 
         // CreateSuccess
-        public static T _x_xx___xxx___xxx____x()
+        public static T CreateSuccessResponse()
         {
             return CreateSuccess();
         }
 
         // IsSuccess
-        public bool __xxx___x_xx_xx_____xx_()
+        public bool Succeeded()
         {
             return IsSuccess();
         }
 
         // HasErrors
-        public bool _xx___x____xxx__xx__xx_x()
+        public bool HasAnyErrors()
         {
             return HasErrors();
         }
@@ -47,7 +47,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x
         public T Item { get; set; }
 
         // CreateSuccess(item)
-        public static LogicGenericResponse<T> _x____xx__xx___xx(T item)
+        public static LogicGenericResponse<T> CreateSuccessWithItem(T item)
         {
             return new LogicGenericResponse<T> { Item = item };
         }
@@ -57,7 +57,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x
     public class LogicBasicResponse : LogicResponse<LogicBasicResponse>
     {
         // CreateSuccess
-        public static LogicBasicResponse ____xx_xxx_x_x_x___xx_x(Hashtable data)
+        public static LogicBasicResponse CreateSuccessWithData(Hashtable data)
         {
             return CreateSuccess();
         }

@@ -10,14 +10,14 @@ namespace WelreLio._xx_xx_x__xx______x____x
 		{
 			if (brain.__xx_xxxxx__xx____x_____ != WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._____xxx_xx_xx__xxx_x__x.ConfigurationSync)
 			{
-				return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>._x____xx___x__x__xx_xx(new System.String[]{_____xx_x_xx____x_xxxxx_});
+				return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>.CreateErrorResponse(new System.String[]{_____xx_x_xx____x_xxxxx_});
 			}
 			WelreLio._xx_xx_x__xx______x____x._xxxx_____x_x_xxx__x__xx.__x_x__xxxx_xx_x__xxxx clientBrain = __x__x___x_x___x_xxx_(brain.__x_xx_x__xx__xxxxxx___x);
 			WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.____xx_xxxx___x_x___x_x lookupResult = clientBrain._x__x_____x__xxx___x__xx(brain.__xxx_xxxx_x_x_xxxxxxxx);
 			WelreLio._xxxx__x__xxx_xx_xx_x_x_.INativeCoreUtilities nativeUtilities = ___x_x_x_xxxx__xxx_x_xx_.____x____x_x___xxx___x<WelreLio._xxxx__x__xxx_xx_xx_x_x_.INativeCoreUtilities>();
-			if (! ((WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.____xx_xxxx___x_x___x_x>)lookupResult).__xxx___x_xx_xx_____xx_())
+			if (! ((WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.____xx_xxxx___x_x___x_x>)lookupResult).Succeeded())
 			{
-				return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>._x____xx___x__x__xx_xx(new System.String[]{__x_x_xxx_______xxxx__x_});
+				return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>.CreateErrorResponse(new System.String[]{__x_x_xxx_______xxxx__x_});
 			}
 			reportProgress(1);
 			______xx____xxxx_x_xx_xx(brain, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xxx_x__xxxxx__x_x_x.Waiting);
@@ -29,7 +29,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 			{
 				______xx____xxxx_x_xx_xx(brain, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xxx_x__xxxxx__x_x_x.Completed);
 				WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x__xx_x___xxxx_xxx_._x___x_xxxx___x_xxxxx_();
-				return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>._x____xx___x__x__xx_xx(new System.String[]{____xxxx_x_xxxxxx____x});
+				return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>.CreateErrorResponse(new System.String[]{____xxxx_x_xxxxxx____x});
 			}
 			String brainFolder = ___x__xxxx___xx_xxx__x__._xxx___x___xxxxxxx_xxxxx(brain);
 			reportProgress(5);
@@ -60,7 +60,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 				File.Move(backupPath, databasePath);
 				______xx____xxxx_x_xx_xx(brain, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xxx_x__xxxxx__x_x_x.Completed);
 				WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x__xx_x___xxxx_xxx_._x___x_xxxx___x_xxxxx_();
-				return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>._x____xx___x__x__xx_xx(new System.String[]{__x_x_xxx_______xxxx__x_});
+				return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>.CreateErrorResponse(new System.String[]{__x_x_xxx_______xxxx__x_});
 			}
 			reportProgress(25);
 			try
@@ -105,7 +105,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 			catch (System.Exception ex)
 			{
 				__xxx__x_xx___x___xx___._____xx___xx_x_x_xx_x_x_(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(_x_x__xx_x_x_xxx__x___("cMZV$,o\"2D\u0006\u0013\u0012å§ïµÿËËßßÚæ¤ºû\u0096\u0081\u0095×\u008Anba|J]\u0010QQ)(6(OH*\u000E\u001EáûæðÏÉ\u0094\u0095Çó·", ""), new System.Object[]{ex}), 1271);
-				return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>._x____xx___x__x__xx_xx(new System.String[]{__x_x_xxx_______xxxx__x_});
+				return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>.CreateErrorResponse(new System.String[]{__x_x_xxx_______xxxx__x_});
 			}
 			reportProgress(95);
 			try
@@ -119,18 +119,18 @@ namespace WelreLio._xx_xx_x__xx______x____x
 			catch (System.Exception ex)
 			{
 				__xxx__x_xx___x___xx___._____xx___xx_x_x_xx_x_x_(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(_x_x__xx_x_x_xxx__x___("CmzvDL\u000FBRd(:8\u000E\0\u000BU\u001Eñëøö¿ÁØÝßâ\u00A0¾÷³\u0080\u0098\u0092Úfhdv|D_V\u0014a\r758\u0014\u001F\u001B\u0016î½®î¬Þ", "\u008A¯À\nÚIK\u0018¨¿"), new System.Object[]{ex}), 1285);
-				return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>._x____xx___x__x__xx_xx(new System.String[]{__x_x_xxx_______xxxx__x_});
+				return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>.CreateErrorResponse(new System.String[]{__x_x_xxx_______xxxx__x_});
 			}
 			____x_x__x_____xxx____();
 			clientBrain._xx_x__xx_x___xxx__xx__x(newBrainId);
 			reportProgress(100);
-			if (!((WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.____xx_xxxx___x_x___x_x>)clientBrain._x__x_____x__xxx___x__xx(newBrainId)).__xxx___x_xx_xx_____xx_())
+			if (!((WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.____xx_xxxx___x_x___x_x>)clientBrain._x__x_____x__xxx___x__xx(newBrainId)).Succeeded())
 			{
-				return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>._x____xx___x__x__xx_xx(new System.String[]{__x_x_xxx_______xxxx__x_});
+				return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse>.CreateErrorResponse(new System.String[]{__x_x_xxx_______xxxx__x_});
 			}
 			______xx____xxxx_x_xx_xx(newBrainId, brain.__x_xx_x__xx__xxxxxx___x, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xxx_x__xxxxx__x_x_x.Completed);
 			WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x__xx_x___xxxx_xxx_._x___x_xxxx___x_xxxxx_();
-			return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse.____xx_xxx_x_x_x___xx_x((System.Collections.Hashtable)null);
+			return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse.CreateSuccessWithData((System.Collections.Hashtable)null);
 		}
 
 		public void _______x____xxx__xx___x()

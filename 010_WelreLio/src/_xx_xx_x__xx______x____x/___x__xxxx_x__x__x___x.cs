@@ -170,7 +170,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                     if (((WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<
                             WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<
                                 DateTime>>) modifiedResult)
-                        ._xx___x____xxx__xx__xx_x())
+                        .HasAnyErrors())
                     {
                         if (notification != null)
                         {
@@ -285,7 +285,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                         if (((WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<
                                 WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._xxx__x_xxxx____xx_x_>)
                             downloadResult)
-                        ._xx___x____xxx__xx__xx_x())
+                        .HasAnyErrors())
                         {
                             if (notification != null)
                             {

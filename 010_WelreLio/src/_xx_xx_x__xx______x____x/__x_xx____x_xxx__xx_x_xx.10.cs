@@ -43,7 +43,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                                     false,
                                     ___x__xx_x_x_x_x___x___x("ó«¿·ª", "Ý©¹||m\u009A\u009A"));
 
-                        if (est.__xxx___x_xx_xx_____xx_()) {
+                        if (est.Succeeded()) {
                             __x_xx__xx__x_x_xxxxx___.____x_x__xxx____x_x_xx__
                                 ._x_x_____xxx__x__xx_xxx(
                                      ____x_xxxx_____xxx_xxxx_,
@@ -239,7 +239,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 
                         if (anchor.HasValue &&
                             !_x______x__xx__x_x_xxxxx(anchor.Value)
-                                .__xxx___x_xx_xx_____xx_())
+                                .Succeeded())
                         {
                             continue;
                         }
@@ -278,7 +278,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 
                         if (nextForeground.HasValue &&
                              !_x______x__xx__x_x_xxxxx(nextForeground.Value)
-                                .__xxx___x_xx_xx_____xx_())
+                                .Succeeded())
                         {
                             continue;
                         }
@@ -312,7 +312,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                              ((__xxx__xx_xxxxxxxxx_____)foregroundThought).Id) &&
                         attributeToIgnore != null &&
                         foregroundThoughtExpectedVersion
-                            .__xxx___x_xx_xx_____xx_() &&
+                            .Succeeded() &&
                         !attributeToIgnore.___xxx__x__xxx__x______x(
                             foregroundThoughtExpectedVersion.Data))
                     {

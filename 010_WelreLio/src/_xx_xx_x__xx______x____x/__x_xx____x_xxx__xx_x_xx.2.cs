@@ -196,7 +196,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                 Guid oldId;
                 if (!File.Exists(path)
                     && Guid.TryParse(Path.GetFileNameWithoutExtension(path), out oldId)
-                    && !((LogicResponse<__xx_xxxxx_x___x_xx__x__>)_xxxx_xx___x_xxxx___x___._x______xxxx_xx__x_x_(____x_xxxx_____xxx_xxxx_, id, kind, path, oldId, _x_xx__x___x_x_x_x____x_.NotesAsset)).__xxx___x_xx_xx_____xx_())
+                    && !((LogicResponse<__xx_xxxxx_x___x_xx__x__>)_xxxx_xx___x_xxxx___x___._x______xxxx_xx__x_x_(____x_xxxx_____xxx_xxxx_, id, kind, path, oldId, _x_xx__x___x_x_x_x____x_.NotesAsset)).Succeeded())
                 {
                     _xxxxxx_xx_xxx_xx___x_xx attachment = _x_x__x_x_xx___x_xx__x__(oldId);
                     if (attachment == null || !File.Exists(attachment.__xxxxx__xxxxxxxxxxx__x_))
@@ -347,7 +347,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
         public __xxxxxxxxxx_xxx____xx_x _xxx_x__xxx___x_x___x___(Guid id)
         {
             LogicGenericResponse<__xxxxxxxxxx_xxx____xx_x> result = _xxxx_xx___x_xxxx___x___.___xx_x___xxx__xxx_x__xx(____x_xxxx_____xxx_xxxx_, id);
-            if (((LogicResponse<LogicGenericResponse<__xxxxxxxxxx_xxx____xx_x>>)result).__xxx___x_xx_xx_____xx_())
+            if (((LogicResponse<LogicGenericResponse<__xxxxxxxxxx_xxx____xx_x>>)result).Succeeded())
             {
                 return result.Item;
             }

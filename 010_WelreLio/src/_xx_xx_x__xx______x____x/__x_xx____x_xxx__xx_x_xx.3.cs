@@ -18,7 +18,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
             fileCount = 0;
             repairedCount = 0;
             var noteFiles = ___xxx__x__xx___xxx_xx_();
-            if (noteFiles.__xxx___x_xx_xx_____xx_())
+            if (noteFiles.Succeeded())
             {
                 fileCount = noteFiles.Item.Count;
                 foreach (var noteFile in noteFiles.Item)
@@ -83,7 +83,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
         {
             var result = _x__xx_xx_x_xx__xxxxx_(thoughtId, kind, true, false);
             //order by most recently saved
-            if (result.__xxx___x_xx_xx_____xx_())
+            if (result.Succeeded())
             {
                 var sorted = result.Item.FindAll(x => x._x_x__x_x_x__x__x_x___xx)
                     .OrderByDescending(x => ((__x_x_x_xx___x__xxx_xx)x._xx__xxxx_x__x_x_x_x__x).ModificationDateTime)
@@ -106,7 +106,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
             {
                 if (_x_xxx_xx__x__x_x___xxx_ == null || __xxxx___xx_xxx____x__x == null)
                 {
-                    return LogicResponse<_x__x_x__xxx_x_xxxxx__x_>._x____xx___x__x__xx_xx(
+                    return LogicResponse<_x__x_x__xxx_x_xxxxx__x_>.CreateErrorResponse(
                         ___x__xx_x_x_x_x___x___x("ËÎÂÁÜª½ð¹±\u0091Ì\u0081\u009Fcmi", ""));
                 }
 
@@ -116,7 +116,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 
             var node = _xxxx_xx___x_xxxx___x___._______xxx_xxxx__x_x_xx(
                 _x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, thoughtId, kind);
-            if (node.__xxx___x_xx_xx_____xx_())
+            if (node.Succeeded())
             {
                 if (node.NoteType == _x_x_x___x__x___x__x_xx.Note ||
                     node.NoteType == _x_x_x___x__x___x__x_xx.Code)
@@ -160,7 +160,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 
                 var node = __xx__x____xxxxx__x___(thoughtId, kind, false, false, checkForChanges,
                     ___x__xx_x_x_x_x___x___x("G\u007Fc{V", "$Í$òàú"));
-                if (node.__xxx___x_xx_xx_____xx_() && node.Notes != "")
+                if (node.Succeeded() && node.Notes != "")
                 {
                     var noteType = node.NoteType;
                     if (noteType == _x_x_x___x__x___x__x_xx.None)
@@ -323,7 +323,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
             var response = _xxxx_xx___x_xxxx___x___._x_xx_xx__x_____x______x(
                 ____x_xxxx_____xxx_xxxx_, id,
                 _x_x___xx__x_xxx____x_x_, __x__xx__x__x_____xx_xx_);
-            if (response.__xxx___x_xx_xx_____xx_())
+            if (response.Succeeded())
             {
                 return response.Thought;
             }

@@ -15,7 +15,7 @@ namespace WelreLio._xx_xx_x__xx______x____x {
 
 		public void Login(Guid brainId, string password) {
 			var r = _xxxx_xx___x_xxxx___x___._xx_xxx__xx_x___xx___xx_(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, brainId, password);
-			if(((LogicResponse<__x__xxx___x_xxxx__x_xxx>)r).__xxx___x_xx_xx_____xx_()) {
+			if(((LogicResponse<__x__xxx___x_xxxx__x_xxx>)r).Succeeded()) {
 				if(!String.IsNullOrEmpty(r.String)) __x_x__x_x_xxx_x_x_xx_x_.__xx___x_xxxxxxx_xxxxx__.______xx_____x_xxx(r.String);
 				__xx_xxx_x_____x_xxx_xx_(true);
 			}
@@ -37,7 +37,7 @@ namespace WelreLio._xx_xx_x__xx______x____x {
 		string GetOrCreateDir(string path) {
 			if(!_x_x___xx__x__x__xxx__x.___x_x___xxx_x_xx_____x_) {
 				var response = _xxxx_xx___x_xxxx___x___.__x__x__xxxx___xxxxxxx__(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, _x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___.Internal);
-				if(((LogicResponse<__xx_xxxxx_x___x_xx__x__>)response).__xxx___x_xx_xx_____xx_()) {
+				if(((LogicResponse<__xx_xxxxx_x___x_xx__x__>)response).Succeeded()) {
 					var attachment = response.Data.Attachments.FirstOrDefault((a) => a.Location == path);
 					if(attachment is null) return default;
 					return _xx_x____xx__x__x___x___.____x_x_xx_xxxx_x_x_.__xx_xxxxx__xxxx________(attachment);
@@ -47,7 +47,7 @@ namespace WelreLio._xx_xx_x__xx______x____x {
 		}
 		void RemoveAttachments(string location) {
 			var response = _xxxx_xx___x_xxxx___x___.__x__x__xxxx___xxxxxxx__(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, _x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___.Internal);
-			if(((LogicResponse<__xx_xxxxx_x___x_xx__x__>)response).__xxx___x_xx_xx_____xx_()) {
+			if(((LogicResponse<__xx_xxxxx_x___x_xx__x__>)response).Succeeded()) {
 				foreach(var attachment in response.Data.Attachments.Where((a) => a.Location == location)) {
 					RecycleThought(((__xxx__xx_xxxxxxxxx_____)attachment).Id, true);
 					var path = _xx_x____xx__x__x___x___.____x_x_xx_xxxx_x_x_.__xx_xxxxx__xxxx________(attachment);
@@ -83,7 +83,7 @@ namespace WelreLio._xx_xx_x__xx______x____x {
 		}
 		public ____xx_xxxx___x_x___x_x GetEntries() {
 			var response = _xxxx_xx___x_xxxx___x___._x__x_____x__xxx___x__xx(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__);
-			if(((LogicResponse<____xx_xxxx___x_x___x_x>)response).__xxx___x_xx_xx_____xx_()) {
+			if(((LogicResponse<____xx_xxxx___x_x___x_x>)response).Succeeded()) {
 				return response;
 			}
 			return ____xx_xxxx___x_x___x_x._xxx__x_____xx______xx_x(new List<_x__xx___xxxxx_x_____x__>());
@@ -99,7 +99,7 @@ namespace WelreLio._xx_xx_x__xx______x____x {
 			attachment.Location = _x___xx_x__xxx__xxxxxx.__xx_____x_xx_____xx + ((__xxx__xx_xxxxxxxxx_____)attachment).Id.ToString();
 			using(var stream = File.OpenRead(tempPath)) {
 				var response = _xxxx_xx___x_xxxx___x___.___x_x__xxxxxx_xxxxxxx_x(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, attachment, true, _x__xx__x__x_x___xx_x___.Replace, stream, tempPath);
-				if(((LogicResponse<__xx_xxxxx_x___x_xx__x__>)response).__xxx___x_xx_xx_____xx_()) {
+				if(((LogicResponse<__xx_xxxxx_x___x_xx__x__>)response).Succeeded()) {
 					_x_xx_x___x_x_xx_x_x_x._xxx______xxx_____xxxxx_(_x__x_xx___xx_xxx_xx__xx._xxx_xxxxxxx_x_x_____x_(
 						_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("ï¡»½«\u0094É½\u0094\u008AaH}wFN\\X]7#>6", ""), 0, false),
 						____x_xxxx_____xxx_xxxx_, _x_x___xx__x__x__xxx__x._x_x_x__x_xx____xx__xxx_,
@@ -123,15 +123,15 @@ namespace WelreLio._xx_xx_x__xx______x____x {
 			var thoughtType = __xx__x__xxx__xxxx_.Question_With_Answers;
 			var w = _xxxx_xx___x_xxxx___x___._xxx____xx_xxxxxxx__xx__(____x_xxxx_____xxx_xxxx_, type, parentID, title, content,
 				thoughtType, false, false, ___xxxxx_xx___x__xx___xx.______xxx_x_x_xx_xxxxxx_.None);
-			if(((LogicResponse<_xx_x_xxxxxx_xxxx_x___x>)w).__xxx___x_xx_xx_____xx_() && !(w.Data._x__xxxxx__x_x_x_x___xxx is null)) return __xx_xxxxx_x___x_xx__x__._____xxxxxxxxxxx___x____(w.Data._x__xxxxx__x_x_x_x___xxx);
-			if(!(w.Data is null) && w.Data._x_xx__xx_x__x_x_____xx_) return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[] { ___x__xx_x_x_x_x___x___x("ìÀÏ£ª¸º»\u008B\u0098Ó\u009Bn{uvz\\\u000CVB(;;%", "¿áò\u0019SÎð\u001A\u0013ê»\u000B~") });
-			return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[] { ___x__xx_x_x_x_x___x___x("ºeb~|D\u0007ZZ\u001C 849+\u0003M\u0015[ììç·ÿÑØÒÙ©¥ª¸©", "¦àÍ§ëAq°à\u0007ãa") });
+			if(((LogicResponse<_xx_x_xxxxxx_xxxx_x___x>)w).Succeeded() && !(w.Data._x__xxxxx__x_x_x_x___xxx is null)) return __xx_xxxxx_x___x_xx__x__._____xxxxxxxxxxx___x____(w.Data._x__xxxxx__x_x_x_x___xxx);
+			if(!(w.Data is null) && w.Data._x_xx__xx_x__x_x_____xx_) return LogicResponse<__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[] { ___x__xx_x_x_x_x___x___x("ìÀÏ£ª¸º»\u008B\u0098Ó\u009Bn{uvz\\\u000CVB(;;%", "¿áò\u0019SÎð\u001A\u0013ê»\u000B~") });
+			return LogicResponse<__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[] { ___x__xx_x_x_x_x___x___x("ºeb~|D\u0007ZZ\u001C 849+\u0003M\u0015[ììç·ÿÑØÒÙ©¥ª¸©", "¦àÍ§ëAq°à\u0007ãa") });
 		}
 		public List<__xx_xxxxxxxxx_xxxx_xxxx> GetCrumbs() {
 			_ = __xxxx__xx___xx__x__xx_x;
 			var ids = _x_xx_x___xxxx_x_xx_x__.__xx_xx__xxx_x____xx_x_x();
 			var response = _xx_xx__x_xxxx__x____xx(ids, _x_x___xx__x_xxx____x_x_);
-			if(((LogicResponse<__x_xx__xx_xxx____x___>)response).__xxx___x_xx_xx_____xx_()) {
+			if(((LogicResponse<__x_xx__xx_xxx____x___>)response).Succeeded()) {
 				var w = response.Thoughts.OrderBy(item => ids.IndexOf(((__xxx__xx_xxxxxxxxx_____)item).Id)).ToList();
 				_x__xxx_x____x_____xx___(w);
 				return w;

@@ -10,7 +10,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
         public List<_xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx> _x_x_xx_x_xxxx__xx____x()
         {
             var ttpTypesR = _xx_xx__x_xxxx__x____xx(_xx_x____xx__x__x___x___._xxx__xxx_____x__xxxxx_x, _x_x___xx__x_xxx____x_x_);
-            if (ttpTypesR.__xxx___x_xx_xx_____xx_())
+            if (ttpTypesR.Succeeded())
             {
                 var ttpTypes = ttpTypesR.Thoughts.OrderBy(_ => _xx_x____xx__x__x___x___._xxx__xxx_____x__xxxxx_x.IndexOf(_.Id)).ToList();
                 _x__xxx_x____x_____xx___(ttpTypes);
@@ -38,7 +38,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
             else
             {
                 var tids123 = _xxxx_xx___x_xxxx___x___.___x_x__xxxxx___xxx___x_(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, ids, _x_x___xx____x__x__x_x_x);
-                if (tids123.__xxx___x_xx_xx_____xx_())
+                if (tids123.Succeeded())
                 {
                     __x_x_xx_x_xx_______xx_();
                     _x_xxxx_______xx_x__x();
@@ -165,7 +165,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                     swElapsed.Start();
                     var msgGetAllThoughtTypesTaskR = _xxxx_xx___x_xxxx___x___._____x_x______x__x__x__x(____x_xxxx_____xxx_xxxx_);
                     ____xxxxx_x_xx_xxxxxxx_._____x_x__x_x__xxx__x_xx(___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x__xx_x_x_x_x___x___x("6îéëóù\u0084ßÚÖµ\u00A0¦¡ü\u0097\u0093\u0081\u009D s|py\u0003L^J\u001F", "\u001Bü\u0005]rõ\u0012è¾*") + _xx_x____xx__x__x___x___._xx__x_xxxxxxx_xxxx___xx.___xxx_xx_______xx___x__ + ___x__xx_x_x_x_x___x___x("ù\u0089\u0089Î", "»\u0012_¬Çm,") + swElapsed.ElapsedMilliseconds));
-                    if (msgGetAllThoughtTypesTaskR.__xxx___x_xx_xx_____xx_())
+                    if (msgGetAllThoughtTypesTaskR.Succeeded())
                     {
                         _xx_x____xx__x__x___x___._xxxxx_x_xxx___x_xxxx___(msgGetAllThoughtTypesTaskR.Item);
                     }
@@ -189,7 +189,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                     swElapsed.Start();
                     var msgGetAllThoughtTypesTaskR = _xxxx_xx___x_xxxx___x___._x_x___xx__x_x_x__x_x___(____x_xxxx_____xxx_xxxx_);
                     ____xxxxx_x_xx_xxxxxxx_._____x_x__x_x__xxx__x_xx(___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x__xx_x_x_x_x___x___x("", "") + _xx_x____xx__x__x___x___._xx__x_xxxxxxx_xxxx___xx.___xxx_xx_______xx___x__ + ___x__xx_x_x_x_x___x___x("\u0007G[\u001C", "vRÕ\u0088ñÊ\u0084Û") + swElapsed.ElapsedMilliseconds));
-                    if (msgGetAllThoughtTypesTaskR.__xxx___x_xx_xx_____xx_())
+                    if (msgGetAllThoughtTypesTaskR.Succeeded())
                     {
                         _xx_x____xx__x__x___x___._x_xx_xxxx___x_x_xx_xxx(msgGetAllThoughtTypesTaskR.Item);
                     }
@@ -211,7 +211,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                 swElapsed.Start();
                 var msgGetAllThoughtTypesTaskR = _xxxx_xx___x_xxxx___x___.___x__xxxx_x___x______xx(____x_xxxx_____xxx_xxxx_);
                 ____xxxxx_x_xx_xxxxxxx_._____x_x__x_x__xxx__x_xx(___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x__xx_x_x_x_x___x___x("Jbu\u007FGM\u0010[W+'s.\u0018\u0018\nV\töî÷¹ÆÈÜ\u0095", "q!\u0093ßÛæ;*¹}íÕ") + _xx_x____xx__x__x___x___._xx__x_xxxxxxx_xxxx___xx.___xxx_xx_______xx___x__ + ___x__xx_x_x_x_x___x___x("x6\u0008M", "èo\u0095j\u001D") + swElapsed.ElapsedMilliseconds));
-                if (msgGetAllThoughtTypesTaskR.__xxx___x_xx_xx_____xx_())
+                if (msgGetAllThoughtTypesTaskR.Succeeded())
                 {
                     _xx_x____xx__x__x___x___._x__x_x__xxx_xx____xxx_(msgGetAllThoughtTypesTaskR.Item);
                 }

@@ -13,7 +13,7 @@ namespace WelreLio._xx_xx_x__xx______x____x {
             Regex pattern = new Regex(___x__xx_x_x_x_x___x___x("\u0089\u0085¤Á©§8UL3", ""));
             if(pattern.IsMatch(location)) {
                 this._x_xx_x___x_x_xx_x_x_x.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("<ðÿóúÈÊËÛÈí\u0098¾·«©\u008B°\u0089j|tYkRLWS'-", "\nùÂ¶u"), 0, false), _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("", ""), 1, false), new string[] {_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("kECJ*\"}\u0015*", "(×»my5º<Zù\u008A"), 0, false)});
-                return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[] {___x__xx_x_x_x_x___x___x("ÂéáøòÐ\u008BÓÍ´¦\u00AD½ü\u0097\u0082\u0094Ørhaa<GCC]\\2\"&\"B\u0006\u0016W\u001F¥äòèÅ\u0088ËÄÔ²®", "")});
+                return LogicResponse<__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[] {___x__xx_x_x_x_x___x___x("ÂéáøòÐ\u008BÓÍ´¦\u00AD½ü\u0097\u0082\u0094Ørhaa<GCC]\\2\"&\"B\u0006\u0016W\u001F¥äòèÅ\u0088ËÄÔ²®", "")});
             }
             _xx_x_xxxxxx_xxxx_x___x addResult = this._xxxx_xx___x_xxxx___x___._xxx____xx_xxxxxxx__xx__(this.____x_xxxx_____xxx_xxxx_, attachmentType, thoughtId, name, location, mode, firstOption, secondOption, defaultResult);
             if((object)addResult.Data._x__xxxxx__x_x_x_x___xxx != null) {
@@ -30,7 +30,7 @@ namespace WelreLio._xx_xx_x__xx______x____x {
                 } else {
                     this._x_xx_x___x_x_xx_x_x_x.__xxx__x__x___xxxx_x_x_(_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("\u000719$*\u000C\u0002\u0014;õüîõõÉÎÜÍî\u0092¼¹\u009D\u0097\u009E\u0090\u009BhbjAswB^MX.9", "^\u001AóÕ\u001F\n"), 0, false), _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("RfL_GS//\u000E\")\u0005\u0008\u001A\u0014åéú»ÉÑÆðÌË§®¼¾\u0086½\u009F£\u0096ixssV", "À³ÚÇ}ªÉt;"), 1, new string[] {location}), new string[] {_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("PlTSA[\u0012\u000C\u0001", "¡w¸@¦§1\u0088"), 0, false)});
                 }
-                return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[] {___x__xx_x_x_x_x___x___x("+×À³ûÍÚÊ×Ù½ë·¡\u0089\u0094\u009A\u0086Üke2jOR\\VY", "")});
+                return LogicResponse<__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[] {___x__xx_x_x_x_x___x___x("+×À³ûÍÚÊ×Ù½ë·¡\u0089\u0094\u009A\u0086Üke2jOR\\VY", "")});
             }
             if(addResult.Data._____x__xxx_x_x_x___x___) {
                 string answer;
@@ -58,7 +58,7 @@ namespace WelreLio._xx_xx_x__xx______x____x {
                 }
                 if(answer == _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("x<\"!-\t\t\t4\u0008÷ëòðòÃÃÀ\u0095\u0083\u00AD´", "Uçô\u000B\rh\u009D±´CfX"), 0, false)) {
                     __xx_xxxxx_x___x_xx__x__ forcedResult = this._xxxx_xx___x_xxxx___x___.___xx_xx_x__xxx_xx____x_(this.____x_xxxx_____xxx_xxxx_, addResult.Data.__x_xx__x_xxxxx_xxxx__xx);
-                    if(forcedResult.__xxx___x_xx_xx_____xx_() && this.__x_xx_x______x_xxxx_._xxx_xxxx_xx_xxxx_x_) {
+                    if(forcedResult.Succeeded() && this.__x_xx_x______x_xxxx_._xxx_xxxx_xx_xxxx_x_) {
                         this._x______xxx__xxxx______x(forcedResult.Data.Attachments.FirstOrDefault<_x__xx_x_x_x_xxx_x______>().SourceId, true, null);
                     }
                     return forcedResult;
@@ -72,14 +72,14 @@ namespace WelreLio._xx_xx_x__xx______x____x {
                         this.__x_x__x_x_xxx_x_x_xx_x_.__x___xxxxxxxxx__x___xx(target);
                         this._x______xxx__xxxx______x(link.ThoughtIdA, true, target);
                     }
-                    __xx_xxxxx_x___x_xx__x__ navigated = LogicResponse<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[] {___x__xx_x_x_x_x___x___x("@|{w~LFWW4g/9.\u0006\u000B\u0015\u0001_ãõýèÖÚ\u0090ÞÐå®¡»\u0088\u0086ÁÖ¨via:@[DSYd?=y\u000E\u0006\u0018\u001C\u001Bâþô¸ëÉ\u008DÀÓ«ºð£¶\u008A\u0099\u0094\u0092v'", "³ó<\u001DòÈY´k")});
+                    __xx_xxxxx_x___x_xx__x__ navigated = LogicResponse<__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[] {___x__xx_x_x_x_x___x___x("@|{w~LFWW4g/9.\u0006\u000B\u0015\u0001_ãõýèÖÚ\u0090ÞÐå®¡»\u0088\u0086ÁÖ¨via:@[DSYd?=y\u000E\u0006\u0018\u001C\u001Bâþô¸ëÉ\u008DÀÓ«ºð£¶\u008A\u0099\u0094\u0092v'", "³ó<\u001DòÈY´k")});
                     navigated.Data = new _x____xxxx__x___x();
                     navigated.Data.DidNavigate = true;
                     return navigated;
                 }
                 if(answer == _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x__xx_x_x_x_x___x___x("ñÃ«º¤¾°\u0082\u00AD\u0087\u008Ecjxz{KX\u001Dh$8#7>\u0001", "¯CD}-<"), 0, false)) {
                     LogicGenericResponse<List<_xxxxxx_xx_xxx_xx___x_xx>> entries = this._x_xx_x___xxxx_x_xxx(addResult.Data.__xx__xx_x_x_xxx_xx_x__.Value, attachmentType);
-                    if(entries.__xxx___x_xx_xx_____xx_()) {
+                    if(entries.Succeeded()) {
                         foreach(_xxxxxx_xx_xxx_xx___x_xx entry in entries.Item) {
                             if(entry._x______x____x__xxx__xx_.Equals(location, StringComparison.InvariantCultureIgnoreCase)) {
                                 this._xxx____xx_____x___x(entry._x_xxxx____xx_x__xx_x___, true);
@@ -88,14 +88,14 @@ namespace WelreLio._xx_xx_x__xx______x____x {
                         }
                     }
                     __xx_xxxxx_x___x_xx__x__ result = this._xxxx_xx___x_xxxx___x___.___xx_xx_x__xxx_xx____x_(this.____x_xxxx_____xxx_xxxx_, addResult.Data.__x_xx__x_xxxxx_xxxx__xx);
-                    if(result.__xxx___x_xx_xx_____xx_() && this.__x_xx_x______x_xxxx_._xxx_xxxx_xx_xxxx_x_) {
+                    if(result.Succeeded() && this.__x_xx_x______x_xxxx_._xxx_xxxx_xx_xxxx_x_) {
                         this._x______xxx__xxxx______x(result.Data.Attachments.FirstOrDefault<_x__xx_x_x_x_xxx_x______>().SourceId, true, null);
                     }
                     return result;
                 }
-                return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[] {___x__xx_x_x_x_x___x___x("0\u000C\u000BçîüöÇÇÄ\u0097ß©¾¶»\u0085\u0091Ï\u0093\u0085l\u007Fgi\u0001AA\u0016_6*;7NG;\u0006\u0019ñªõýüÊÄÚÞ¦é¤¸þ\u0084\u0088\u0097", "P\u000B¾W\u0015$ÊÀd«")});
+                return LogicResponse<__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[] {___x__xx_x_x_x_x___x___x("0\u000C\u000BçîüöÇÇÄ\u0097ß©¾¶»\u0085\u0091Ï\u0093\u0085l\u007Fgi\u0001AA\u0016_6*;7NG;\u0006\u0019ñªõýüÊÄÚÞ¦é¤¸þ\u0084\u0088\u0097", "P\u000B¾W\u0015$ÊÀd«")});
             }
-            return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(addResult.Errors);
+            return LogicResponse<__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(addResult.Errors);
         }
 
         public __xx_xxxxx_x___x_xx__x__ _x__x_x___x_xxxxx_xx____(IAttachmentSource ___x_x_xxxx__x_xxx_xxxx_, Dictionary<string, _x__xx__x__x_x___xx_x___> _x___x__xxxxx__x_x__xx__, ____x___xx__xxx_x__xxx _x___xxx_xxx_x_xxx____x, bool _xxx__xx_x___xx_xxx__, params string[] __xx__x_x_____x_x_xxx_x) {

@@ -14,7 +14,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 		{
 			if (string.IsNullOrEmpty(name))
 			{
-				return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx(new string[] { ___x__xx_x_x_x_x___x___x("*\u001D\u0017\u0014ê«üøÍÂ\u008EÐÑ³¾¨ù", "½d\u0094±\u00AD5") });
+				return LogicResponse<LogicBasicResponse>.CreateErrorResponse(new string[] { ___x__xx_x_x_x_x___x___x("*\u001D\u0017\u0014ê«üøÍÂ\u008EÐÑ³¾¨ù", "½d\u0094±\u00AD5") });
 			}
 			return _xxxx_xx___x_xxxx___x___._xxx_xx____xx____x_xx(____x_xxxx_____xxx_xxxx_, name);
 		}
@@ -44,7 +44,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 			if (!string.IsNullOrEmpty(text) && WelreLio.___x_xxx_x__x_x_____xxx.__x_x_xx__x_x_xxxxx___x_._x_xx___x_xxx___x__x_x(text, false))
 			{
 				__xx_xxxxx_x___x_xx__x__ attachResult = _x_____x_x_xx_xxxx_xx(___x__x_x__x__xxxx_xx_x(_x__xx__x__x_x___xx_x___.Default, new string[] { text }), ____x___xx__xxx_x__xxx.___x_xx__xxxxx_xx_xxx_xx, false, false, new string[] { text });
-				if (attachResult._xx___x____xxx__xx__xx_x())
+				if (attachResult.HasAnyErrors())
 				{
 					result.Errors.AddRange(attachResult.Errors);
 				}
@@ -84,7 +84,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 			{
 				result = _xxxx_xx___x_xxxx___x___._xx____xxxxx_x____xxx_(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, names, relation, processor, sourceId, typeId, firstOption, secondOption);
 			}
-			if (!result._xx___x____xxx__xx__xx_x())
+			if (!result.HasAnyErrors())
 			{
 				if (activateFirst)
 				{
@@ -112,7 +112,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 		public __x_xx__xx_xxx____x___ PasteThoughts(List<Guid> thoughtIds, Guid targetId, Dictionary<Guid, Guid> idMap, bool activate)
 		{
 			__x_xx__xx_xxx____x___ result = _xxxx_xx___x_xxxx___x___.__xxxx_x_x___xxx_x___x(____x_xxxx_____xxx_xxxx_, thoughtIds, targetId, idMap, (Guid id) => ___xx__x___xxxx_____xx_(id));
-			if (result.__xxx___x_xx_xx_____xx_())
+			if (result.Succeeded())
 			{
 				__xx_xxxxxxxxx_xxxx_xxxx thought = result.Thoughts[0];
 				if (activate || __xxxx___xx_xxx____x__x.ForgottenDateTime.HasValue)
@@ -138,7 +138,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 		{
 			_xxxx_xx___x_xxxx___x___._xx_________x_x_x_xx_(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, thoughtIds);
 			__xx_x_x___x__xxxx___xx();
-			return LogicBasicResponse.____xx_xxx_x_x_x___xx_x((Hashtable)null);
+			return LogicBasicResponse.CreateSuccessWithData((Hashtable)null);
 		}
 		private ___x____xxxxx_xx___xxxx_ CheckFileAccess(string path, bool isDelete, bool showMessage = true)
 		{
@@ -191,9 +191,9 @@ namespace WelreLio._xx_xx_x__xx______x____x
 			using (_x__xxx_____x_xxx__xx__x._xx___x_x__xxx_xx_x__(null))
 			{
 				__xx_xxxxx_x___x_xx__x__ loaded = _xxxx_xx___x_xxxx___x___.__x__x__xxxx___xxxxxxx__(_x_x___xx__x__x__xxx__x.___xxx_xx_______xx___x__, thoughtId, _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___.IncludeAttachments);
-				if (loaded._xx___x____xxx__xx__xx_x())
+				if (loaded.HasAnyErrors())
 				{
-					return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx((List<string>)null);
+					return LogicResponse<LogicBasicResponse>.CreateErrorResponse((List<string>)null);
 				}
 				IEnumerable<_x__xx_x_x_x_xxx_x______> fileAttachments = loaded.Data.Attachments.Where((_x__xx_x_x_x_xxx_x______ candidate) => candidate.Type == _x_xx__x___x_x_x_x____x_.InternalFile || candidate.Type == _x_xx__x___x_x_x_x____x_.ExternalUrl || candidate.Type == _x_xx__x___x_x_x_x____x_.InternalFolder || candidate.Type == _x_xx__x___x_x_x_x____x_.ExternalFile);
 				foreach (_x__xx_x_x_x_xxx_x______ attachment in fileAttachments.ToList<_x__xx_x_x_x_xxx_x______>())
@@ -206,7 +206,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 							new FileInfo(path).IsReadOnly = false;
 							if (CheckFileAccess(path, false, true) != ___x____xxxxx_xx___xxxx_.Available)
 							{
-								return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx((List<string>)null);
+								return LogicResponse<LogicBasicResponse>.CreateErrorResponse((List<string>)null);
 							}
 						}
 					}

@@ -67,7 +67,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                 result = _xxxx_xx___x_xxxx___x___.__xx___xx__xxx__x_xx__xx(_xx_x____xx__x__x___x___._xx__x_xxxxxxx_xxxx___xx.___xxx_xx_______xx___x__, thoughtId, includeSiblings, _x_x___xx__x_xxx____x_x_, option, true);
             }
             // Failed results are returned without being stored in the cache.
-            if (!result.__xxx___x_xx_xx_____xx_())
+            if (!result.Succeeded())
             {
                 return result;
             }
@@ -102,7 +102,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
             response = _xxxx_xx___x_xxxx___x___._x_x_xx_xx__x_x__xx_x_xx(____x_xxxx_____xxx_xxxx_, missingIds);
             // On failure, the server response is returned as is, and links already found in the
             // cache are dropped.
-            if (!response.__xxx___x_xx_xx_____xx_())
+            if (!response.Succeeded())
             {
                 return response;
             }
@@ -121,7 +121,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
             }
             _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._xx___xx___x_x__x__xxx__ response = _xxxx_xx___x_xxxx___x___._x__xx_xxxx_xxxxxxxxx_x(____x_xxxx_____xxx_xxxx_, linkId);
             // Only a successful response that carries a link is stored.
-            if (response.__xxx___x_xx_xx_____xx_() && response.Link != null)
+            if (response.Succeeded() && response.Link != null)
             {
                 _xx_x____xx__x__x___x___._____xx_x_x_x_x_x_xxx_(response.Link);
             }
@@ -162,7 +162,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
                 return cachedAttachment;
             }
             _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__ response = _xxxx_xx___x_xxxx___x___.___x__x___xx_x___xx_xxx(____x_xxxx_____xxx_xxxx_, attachmentId);
-            if (response.__xxx___x_xx_xx_____xx_() && response.Data.Attachments != null && response.Data.Attachments.Count > 0)
+            if (response.Succeeded() && response.Data.Attachments != null && response.Data.Attachments.Count > 0)
             {
                 _xx_x____xx__x__x___x___._____xx_x_x_x_x_x_xxx_(response.Data.Attachments.FirstOrDefault());
             }
@@ -176,7 +176,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
         /// </summary>
         private _xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___ _x__xxx_xxxxx__xx_xx_x_x(Guid id)
         {
-            if (!_x______x__xx__x_x_xxxxx(id).__xxx___x_xx_xx_____xx_())
+            if (!_x______x__xx__x_x_xxxxx(id).Succeeded())
             {
                 return _xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___.____x_x__x__x_xx_x__x_;
             }

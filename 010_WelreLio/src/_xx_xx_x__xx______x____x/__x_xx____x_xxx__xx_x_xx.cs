@@ -164,7 +164,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 		private LogicGenericResponse<List<_xxxxxx_xx_xxx_xx___x_xx>> LoadAttachmentViews(__xx_xxxxx_x___x_xx__x__ response)
 		{
 			var attachments = new List<_xxxxxx_xx_xxx_xx___x_xx>();
-			if (response._xx___x____xxx__xx__xx_x())
+			if (response.HasAnyErrors())
 			{
 				return response.__x__x__x__xx_x_x_xxxxxx<LogicGenericResponse<List<_xxxxxx_xx_xxx_xx___x_xx>>>();
 			}
@@ -183,7 +183,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 				attachments.Add(view);
 			}
 
-			return LogicGenericResponse<List<_xxxxxx_xx_xxx_xx___x_xx>>._x____xx__xx___xx(attachments);
+			return LogicGenericResponse<List<_xxxxxx_xx_xxx_xx___x_xx>>.CreateSuccessWithItem(attachments);
 		}
 
 		/// <summary>
@@ -201,7 +201,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 			if (attachments == null)
 			{
 				var response = FetchAttachments(itemId, itemType);
-				if (response._xx___x____xxx__xx__xx_x())
+				if (response.HasAnyErrors())
 				{
 					return response;
 				}
@@ -224,7 +224,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 				}
 			}
 
-			return LogicGenericResponse<List<_xxxxxx_xx_xxx_xx___x_xx>>._x____xx__xx___xx(sortedAttachments);
+			return LogicGenericResponse<List<_xxxxxx_xx_xxx_xx___x_xx>>.CreateSuccessWithItem(sortedAttachments);
 		}
 
 		/// <summary>
@@ -269,7 +269,7 @@ namespace WelreLio._xx_xx_x__xx______x____x
 				____xxxxx_x_xx_xxxxxxx_._____xx___xx_x_x_xx_x_x_(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x__xx_x_x_x_x___x___x("\u0012@\n", "\u000F\u008A\u00AD\"Úx÷9IÄ\\oÖ"), new object[] { ex }), 536);
 				if (Debugger.IsAttached)
 					throw;
-				return LogicResponse<_x__xx_x___xx___xxxx___>._x____xx___x__x__xx_xx((List<string>)null);
+				return LogicResponse<_x__xx_x___xx___xxxx___>.CreateErrorResponse((List<string>)null);
 			}
 		}
 

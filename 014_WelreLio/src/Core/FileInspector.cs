@@ -266,7 +266,7 @@ namespace WelreLio.Core
                     if (IsOfficeDocument(entry.___x_xxxx__xxx___x__xxx))
 						return ZipHijackResult.Suspicious;
 
-                    if (!__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x && IsArchiveType(entry.___x_xxxx__xxx___x__xxx))
+                    if (!__xxx_xxx___x_x_____xxx_.IsWindows && IsArchiveType(entry.___x_xxxx__xxx___x__xxx))
 						return ZipHijackResult.ArchiveExecutable;
 
                     if(IsExplicitlyUnsafe(entry.___x_xxxx__xxx___x__xxx))

@@ -8,13 +8,13 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
         public WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xxx___x_xxxx__x_xxx _xx__xxx__x____xx_x__x_x(__xx____xxx___x_x__x_x_ brain, System.Guid thoughtId, string filePath) {
             if (!brain.___xxxx__xx___xx_____x_x._xxx__xx_xxxxxxx_x_x__x_)
             {
-                return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xxx___x_xxxx__x_xxx>._x_xx___xxx___xxx____x();
+                return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xxx___x_xxxx__x_xxx>.CreateSuccessResponse();
             }
 
             WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._xxx_____x_x__xx___xx_x_ thoughtResult = _xxxxx__x_x_xx__x_x_x_x(brain, thoughtId);
-            if (!thoughtResult.__xxx___x_xx_xx_____xx_())
+            if (!thoughtResult.Succeeded())
             {
-                return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xxx___x_xxxx__x_xxx>._x____xx___x__x__xx_xx(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xx_x__xx___x_x_x_xx_.__xxx____xx_x_xx_x_x___, ___x___x____xxx_xxxxx__x("", "GÔ{XñËjâ¹"));
+                return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xxx___x_xxxx__x_xxx>.CreateErrorResponse(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.___xx_x__xx___x_x_x_xx_.__xxx____xx_x_xx_x_x___, ___x___x____xxx_xxxxx__x("", "GÔ{XñËjâ¹"));
             }
 
             WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx thought = thoughtResult.Thought;
@@ -31,7 +31,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
             }
             if (!System.IO.File.Exists(filePath))
             {
-                return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xxx___x_xxxx__x_xxx>._x____xx___x__x__xx_xx(new string[]{___x___x____xxx_xxxxx__x("H|pF\nUWZ5m:4\u0016I\u0015\u000F\u0017öø½", "")});
+                return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xxx___x_xxxx__x_xxx>.CreateErrorResponse(new string[]{___x___x____xxx_xxxxx__x("H|pF\nUWZ5m:4\u0016I\u0015\u000F\u0017öø½", "")});
             }
             System.IO.FileInfo file = new System.IO.FileInfo(filePath);
             WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_xx__x__xx___x_x_x_xx_.___x__xx_x_x___x__x__xx mediaPathResolver = __x__x_xxx_x__x_xxx__x__._______xx__x__xxxx_x(brain.___xxxx__xx___xx_____x_x);
@@ -67,12 +67,12 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 if (Debugger.IsAttached) throw;
             }
 
-            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xxx___x_xxxx__x_xxx>._x____xx___x__x__xx_xx((System.Collections.Generic.List<string>)null);
+            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xxx___x_xxxx__x_xxx>.CreateErrorResponse((System.Collections.Generic.List<string>)null);
         }
 
         public WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__ __xx___xxxxx____xx__x__(__xx____xxx___x_x__x_x_ brain, System.Guid attachmentId, string previousLocation, string newPath, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xxx__xxx__x__x_x_____x operation) {
             if (!brain.___xxxx__xx___xx_____x_x._xxx__xx_xxxxxxx_x_x__x_) {
-                return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>._x_xx___xxx___xxx____x();
+                return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>.CreateSuccessResponse();
             }
             try {
                 WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx_x_x_x_xxx_x______ attachment = brain.__x_x_xx__xxxxx_____xx_x.__x_x__x_xx__xxxxx__xx_x<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx_x_x_x_xxx_x______>(attachmentId);
@@ -85,7 +85,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         }
                         catch (System.IO.IOException ioe) {
                             _xx__x_x_xx__xxx_xxxx___.__x_xx____xx__xx____x_xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("", "P$Á§@\u00899Ô/\u001FrH÷M") + string.Format("{0}", (object)ioe), Array.Empty<object>()), 3737);
-                            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]{_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("", ""), 0, false)});
+                            return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[]{_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("", ""), 0, false)});
                         }
                         return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__._____xxxxxxxxxxx___x____(new System.Collections.Generic.List<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._x__xx_x_x_x_xxx_x______>() { attachment });
                     }
@@ -97,7 +97,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         __xxxxxx___x___xxx__._x_xxx__xxx_xxxx__x____x(brain.___xxxx__xx___xx_____x_x, attachment, newPath);
                     } catch (System.IO.IOException e) {
                         _xx__x_x_xx__xxx_xxxx___.__x_xx____xx__xx____x_xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("", "¬Ê\u0099Ô") + string.Format("{0}", (object)e), Array.Empty<object>()), 3748);
-                        return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]{_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("", "<ZvGF^F\u001B\u007F\u0084"), 0, false)});
+                        return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[]{_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("", "<ZvGF^F\u001B\u007F\u0084"), 0, false)});
                     }
                 }
                 else
@@ -107,7 +107,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         __xxxxxx___x___xxx__._xx__x_xxx__x_x__xx__xx(brain.___xxxx__xx___xx_____x_x, attachment, newPath);
                     } catch (System.IO.IOException e) {
                         _xx__x_x_xx__xxx_xxxx___.__x_xx____xx__xx____x_xx(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("", "") + string.Format("{0}", (object)e), Array.Empty<object>()), 3757);
-                        return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]{_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("", "5Ò{\u00A0pú"), 0, false)});
+                        return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[]{_x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("", "5Ò{\u00A0pú"), 0, false)});
                     }
                 }
                 brain._x_____xx_xx__x_.__xx___x___x_x_x_x._xxxx__x_x__xx__x__xx_xx();
@@ -161,7 +161,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
             } catch (Exception e) {
                 _xx__x_x_xx__xxx_xxxx___._____xx___xx_x_x_xx_x_x_(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("Ó\u009FË", "ð\u008A1ûÂs\u0007l·"), new object[] { e }), 3806);
                 if (Debugger.IsAttached) throw;
-                return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]{e.Message});
+                return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[]{e.Message});
             }
         }
     }

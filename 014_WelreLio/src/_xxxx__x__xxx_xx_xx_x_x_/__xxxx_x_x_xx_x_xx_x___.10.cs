@@ -10,7 +10,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
     {
         if (!brain._x_x_x______xx_xx___x_x)
             return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
-                ._x_xx___xxx___xxx____x();
+                .CreateSuccessResponse();
         try
         {
             var thoughtIds = new HashSet<Guid>();
@@ -41,7 +41,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
                 throw;
             return
                 WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
-                    >._x____xx___x__x__xx_xx(default(List<string>));
+                    >.CreateErrorResponse(default(List<string>));
         }
     }
 
@@ -49,7 +49,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
     {
         if (!brain._x_x_x______xx_xx___x_x)
             return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
-                ._x_xx___xxx___xxx____x();
+                .CreateSuccessResponse();
         try
         {
             var thoughtIds = new HashSet<Guid>();
@@ -80,7 +80,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
                 throw;
             return
                 WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
-                    >._x____xx___x__x__xx_xx(default(List<string>));
+                    >.CreateErrorResponse(default(List<string>));
         }
     }
 
@@ -88,7 +88,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
     {
         if (!brain._x_x_x______xx_xx___x_x)
             return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
-                ._x_xx___xxx___xxx____x();
+                .CreateSuccessResponse();
         try
         {
             var thoughtIds = new HashSet<Guid>();
@@ -118,7 +118,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
                 throw;
             return
                 WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
-                    >._x____xx___x__x__xx_xx(default(List<string>));
+                    >.CreateErrorResponse(default(List<string>));
         }
     }
 
@@ -161,7 +161,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
     {
         if (!brain._x_x_x______xx_xx___x_x)
             return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
-                ._x_xx___xxx___xxx____x();
+                .CreateSuccessResponse();
         try
         {
             var thoughtIds = new HashSet<Guid>();
@@ -192,7 +192,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
                 throw;
             return
                 WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
-                    >._x____xx___x__x__xx_xx(default(List<string>));
+                    >.CreateErrorResponse(default(List<string>));
         }
     }
 
@@ -250,7 +250,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
     {
         if (!brain._x_x_x______xx_xx___x_x)
             return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
-                ._x_xx___xxx___xxx____x();
+                .CreateSuccessResponse();
         try
         {
             var thoughtIds = new HashSet<Guid>();
@@ -281,7 +281,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
                 throw;
             return
                 WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
-                    >._x____xx___x__x__xx_xx(default(List<string>));
+                    >.CreateErrorResponse(default(List<string>));
         }
     }
 
@@ -293,7 +293,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
     {
         if (!brain._x_x_x______xx_xx___x_x)
             return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>
-                ._x_xx___xxx___xxx____x();
+                .CreateSuccessResponse();
         try
         {
             var thoughtIds = new HashSet<Guid>();
@@ -311,7 +311,7 @@ public partial class __xxxx_x_x_xx_x_xx_x___
                 throw;
             return
                 WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_
-                    >._x____xx___x__x__xx_xx(default(List<string>));
+                    >.CreateErrorResponse(default(List<string>));
         }
     }
 }

@@ -15,7 +15,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
     {
       if (!_______xx_____xx__xx__.___xxxx__xx___xx_____x_x._xxx__xx_xxxxxxx_x_x__x_)
       {
-        return LogicResponse<LogicBasicResponse>._x_xx___xxx___xxx____x();
+        return LogicResponse<LogicBasicResponse>.CreateSuccessResponse();
       }
 
       try
@@ -177,7 +177,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
           _______xx_____xx__xx__._xx_xxx__xx_x____xx_xxx_._xxxxx__xxxxxxxxx__xx___(new Guid[] { calendarEvent.SourceId.Value });
         }
 
-        return LogicBasicResponse.____xx_xxx_x_x_x___xx_x(null);
+        return LogicBasicResponse.CreateSuccessWithData(null);
       }
       catch (Exception ex)
       {
@@ -187,7 +187,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
             ex.Message), 7585);
       }
 
-      return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx((List<string>)null);
+      return LogicResponse<LogicBasicResponse>.CreateErrorResponse((List<string>)null);
     }
 
     public static string[] ___xx_x__x_xx__x___x___x(string _x___x___xx__x_x__x_x_x,

@@ -13,53 +13,53 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
             // When this flag on brain is false, a default result comes back and no connection is
             // opened.
             if (!brain._x_x_x______xx_xx___x_x)
-                return LogicResponse<LogicGenericResponse<int>>._x_xx___xxx___xxx____x();
+                return LogicResponse<LogicGenericResponse<int>>.CreateSuccessResponse();
 
             // Each call opens its own connection, and it is disposed once the count has been read.
             using (__xx_xxxxxx__xx_x_x____ connection = _x_xx_xxx_xx__xxxxx__xxx._x_x_x_x____xx_x______(brain))
-                return LogicGenericResponse<int>._x____xx__xx___xx(connection.__x____x__x____xx_x_xx());
+                return LogicGenericResponse<int>.CreateSuccessWithItem(connection.__x____x__x____xx_x_xx());
         }
 
         public LogicGenericResponse<int> _xxxxx___xxxxx_x_xxx_xx(_x_x______x_x__xx_xxx__ brain)
         {
             if (!brain._x_x_x______xx_xx___x_x)
-                return LogicResponse<LogicGenericResponse<int>>._x_xx___xxx___xxx____x();
+                return LogicResponse<LogicGenericResponse<int>>.CreateSuccessResponse();
 
             using (__xx_xxxxxx__xx_x_x____ connection = _x_xx_xxx_xx__xxxxx__xxx._x_x_x_x____xx_x______(brain))
-                return LogicGenericResponse<int>._x____xx__xx___xx(connection.__x_x_x_x_xx_xx__xx_xx_());
+                return LogicGenericResponse<int>.CreateSuccessWithItem(connection.__x_x_x_x_xx_xx__xx_xx_());
         }
 
         public LogicGenericResponse<int> _x_xx_____xxxx__xxx__xx_(_x_x______x_x__xx_xxx__ brain)
         {
             if (!brain._x_x_x______xx_xx___x_x)
-                return LogicResponse<LogicGenericResponse<int>>._x_xx___xxx___xxx____x();
+                return LogicResponse<LogicGenericResponse<int>>.CreateSuccessResponse();
 
             using (__xx_xxxxxx__xx_x_x____ connection = _x_xx_xxx_xx__xxxxx__xxx._x_x_x_x____xx_x______(brain))
-                return LogicGenericResponse<int>._x____xx__xx___xx(connection.__xxx___xxxxx_x__x__xxx_());
+                return LogicGenericResponse<int>.CreateSuccessWithItem(connection.__xxx___xxxxx_x__x__xxx_());
         }
 
         public LogicGenericResponse<int> __x__xx_x__xx_x_xxxx____(_x_x______x_x__xx_xxx__ brain, HashSet<__xx_xxxxx___xxxx_x__x_._x_xx__x___x_x_x_x____x_> kinds)
         {
             if (!brain._x_x_x______xx_xx___x_x)
-                return LogicResponse<LogicGenericResponse<int>>._x_xx___xxx___xxx____x();
+                return LogicResponse<LogicGenericResponse<int>>.CreateSuccessResponse();
 
             using (__xx_xxxxxx__xx_x_x____ connection = _x_xx_xxx_xx__xxxxx__xxx._x_x_x_x____xx_x______(brain))
-                return LogicGenericResponse<int>._x____xx__xx___xx(connection._x_x_xxxx__x______x__x(kinds));
+                return LogicGenericResponse<int>.CreateSuccessWithItem(connection._x_x_xxxx__x______x__x(kinds));
         }
 
         public LogicGenericResponse<int> ___x_xxx_x_x___xxx_xx(_x_x______x_x__xx_xxx__ brain)
         {
             if (!brain._x_x_x______xx_xx___x_x)
-                return LogicResponse<LogicGenericResponse<int>>._x_xx___xxx___xxx____x();
+                return LogicResponse<LogicGenericResponse<int>>.CreateSuccessResponse();
 
             using (__xx_xxxxxx__xx_x_x____ connection = _x_xx_xxx_xx__xxxxx__xxx._x_x_x_x____xx_x______(brain))
-                return LogicGenericResponse<int>._x____xx__xx___xx(connection.______xx__x_____x__x());
+                return LogicGenericResponse<int>.CreateSuccessWithItem(connection.______xx__x_____x__x());
         }
 
         public LogicGenericResponse<int> ___x_xxxx_xxx___xx_xxxx_(_x_x______x_x__xx_xxx__ brain)
         {
             if (!brain._x_x_x______xx_xx___x_x)
-                return LogicResponse<LogicGenericResponse<int>>._x_xx___xxx___xxx____x();
+                return LogicResponse<LogicGenericResponse<int>>.CreateSuccessResponse();
 
             using (__xx_xxxxxx__xx_x_x____ connection = _x_xx_xxx_xx__xxxxx__xxx._x_x_x_x____xx_x______(brain))
             {
@@ -77,32 +77,32 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 // first kind, the remainder is 20 and the result is 10.
                 int remainder = totalCount - secondKindCount;
 
-                return LogicGenericResponse<int>._x____xx__xx___xx(Math.Max(0, firstKindCount - remainder));
+                return LogicGenericResponse<int>.CreateSuccessWithItem(Math.Max(0, firstKindCount - remainder));
             }
         }
 
         public LogicGenericResponse<long> ____xxxxxxxx_x_xx_x___x(_x_x______x_x__xx_xxx__ brain)
         {
             if (!brain._x_x_x______xx_xx___x_x)
-                return LogicResponse<LogicGenericResponse<long>>._x_xx___xxx___xxx____x();
+                return LogicResponse<LogicGenericResponse<long>>.CreateSuccessResponse();
 
             using (__xx_xxxxxx__xx_x_x____ connection = _x_xx_xxx_xx__xxxxx__xxx._x_x_x_x____xx_x______(brain))
-                return LogicGenericResponse<long>._x____xx__xx___xx(connection.___x_xxx_x__x___xxx_xx_x());
+                return LogicGenericResponse<long>.CreateSuccessWithItem(connection.___x_xxx_x__x___xxx_xx_x());
         }
 
         public LogicGenericResponse<long> _xxx_____xx_x__xxx(_x_x______x_x__xx_xxx__ brain)
         {
             if (!brain._x_x_x______xx_xx___x_x)
-                return LogicResponse<LogicGenericResponse<long>>._x_xx___xxx___xxx____x();
+                return LogicResponse<LogicGenericResponse<long>>.CreateSuccessResponse();
 
             using (__xx_xxxxxx__xx_x_x____ connection = _x_xx_xxx_xx__xxxxx__xxx._x_x_x_x____xx_x______(brain))
-                return LogicGenericResponse<long>._x____xx__xx___xx(connection._xx_x_x__x__xx__xx_____());
+                return LogicGenericResponse<long>.CreateSuccessWithItem(connection._xx_x_x__x__xx__xx_____());
         }
 
         public LogicBasicResponse _______x___xx__x_x_x__x(__xx____xxx___x_x__x_x_ context)
         {
             if (!context.___xxxx__xx___xx_____x_x._xxx__xx_xxxxxxx_x_x__x_)
-                return LogicResponse<LogicBasicResponse>._x_xx___xxx___xxx____x();
+                return LogicResponse<LogicBasicResponse>.CreateSuccessResponse();
 
             // The marker gets a new Guid and the UTC start time. Nothing is inserted when this
             // check is false, and the method still succeeds.
@@ -112,7 +112,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                     context.___xxxx__xx___xx_____x_x.__xxx_xxxx_x_x_xxxxxxxx,
                     DateTime.UtcNow));
 
-            return LogicBasicResponse.____xx_xxx_x_x_x___xx_x(null);
+            return LogicBasicResponse.CreateSuccessWithData(null);
         }
 
         private string _x____x_x__x_x_x_x______(__xxxxx___xx____x__xx__._____xx_x_x__xx__xx_x? rank)

@@ -14,7 +14,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 		{
 			if (!connection._x_x_x______xx_xx___x_x)
 			{
-				return LogicResponse<___xxx____x_xxxxxx_x____>._x_xx___xxx___xxx____x();
+				return LogicResponse<___xxx____x_xxxxxx_x____>.CreateSuccessResponse();
 			}
 			try
 			{
@@ -26,7 +26,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 			catch (Exception ex)
 			{
 				_xx__x_x_xx__xxx_xxxx___._____xx___xx_x_x_xx_x_x_(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("aH@x#%59:\u0004\u001E6\u000Cäæû¶øÜÈ×É´®¡»ü", "") + string.Format("{0}", ex), Array.Empty<object>()), 8316);
-				return LogicResponse<___xxx____x_xxxxxx_x____>._x____xx___x__x__xx_xx(new string[1] { ex.ToString() });
+				return LogicResponse<___xxx____x_xxxxxx_x____>.CreateErrorResponse(new string[1] { ex.ToString() });
 			}
 		}
 
@@ -34,7 +34,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 		{
 			if (!connection._x_x_x______xx_xx___x_x)
 			{
-				return LogicResponse<___x_xxxxxxx____xx____x_>._x_xx___xxx___xxx____x();
+				return LogicResponse<___x_xxxxxxx____xx____x_>.CreateSuccessResponse();
 			}
 			try
 			{
@@ -46,7 +46,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 			catch (Exception ex)
 			{
 				_xx__x_x_xx__xxx_xxxx___._____xx___xx_x_x_xx_x_x_(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("", "b$5*ÖþÊ±½æ\u0014¶\u000Cn") + string.Format("{0}", ex), Array.Empty<object>()), 8333);
-				return LogicResponse<___x_xxxxxxx____xx____x_>._x____xx___x__x__xx_xx(new string[1] { ex.ToString() });
+				return LogicResponse<___x_xxxxxxx____xx____x_>.CreateErrorResponse(new string[1] { ex.ToString() });
 			}
 		}
 
@@ -54,7 +54,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 		{
 			if (!connection._x_x_x______xx_xx___x_x)
 			{
-				return LogicResponse<___x_xxxxxxx____xx____x_>._x_xx___xxx___xxx____x();
+				return LogicResponse<___x_xxxxxxx____xx____x_>.CreateSuccessResponse();
 			}
 			try
 			{
@@ -66,7 +66,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 			catch (Exception ex)
 			{
 				_xx__x_x_xx__xxx_xxxx___._____xx___xx_x_x_xx_x_x_(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("", "\u0013\u0089:îï.yt") + string.Format("{0}", ex), Array.Empty<object>()), 8352);
-				return LogicResponse<___x_xxxxxxx____xx____x_>._x____xx___x__x__xx_xx(new string[1] { ex.ToString() });
+				return LogicResponse<___x_xxxxxxx____xx____x_>.CreateErrorResponse(new string[1] { ex.ToString() });
 			}
 		}
 
@@ -74,19 +74,19 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 		{
 			if (!connection._x_x_x______xx_xx___x_x)
 			{
-				return LogicResponse<LogicGenericResponse<List<Guid>>>._x_xx___xxx___xxx____x();
+				return LogicResponse<LogicGenericResponse<List<Guid>>>.CreateSuccessResponse();
 			}
 			try
 			{
 				using (__xx_xxxxxx__xx_x_x____ database = _x_xx_xxx_xx__xxxxx__xxx._x_x_x_x____xx_x______(connection))
 				{
-					return LogicGenericResponse<List<Guid>>._x____xx__xx___xx(database.__xx_x_xx_x___x_xx_x_x_(id));
+					return LogicGenericResponse<List<Guid>>.CreateSuccessWithItem(database.__xx_x_xx_x___x_xx_x_x_(id));
 				}
 			}
 			catch (Exception ex)
 			{
 				_xx__x_x_xx__xxx_xxxx___._____xx___xx_x_x_xx_x_x_(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("\u009E\u0085\u0093¼\u0090\u009Fqy`pN@g[O7+?;:\u0015+\u001B\tÁèüòðÁÍÁÿ·\u00AD¡¢ý\u0081\u0093\u0091\u009Cq|fys\u0004", "ÂüB×ÃiY\u0019O(0") + string.Format("{0}", ex), Array.Empty<object>()), 8368);
-				return LogicResponse<LogicGenericResponse<List<Guid>>>._x____xx___x__x__xx_xx(new string[1] { ex.ToString() });
+				return LogicResponse<LogicGenericResponse<List<Guid>>>.CreateErrorResponse(new string[1] { ex.ToString() });
 			}
 		}
 
@@ -94,7 +94,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 		{
 			if (!connection._x_x_x______xx_xx___x_x)
 			{
-				return LogicResponse<___x_xxxxxxx____xx____x_>._x_xx___xxx___xxx____x();
+				return LogicResponse<___x_xxxxxxx____xx____x_>.CreateSuccessResponse();
 			}
 			try
 			{
@@ -106,7 +106,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 			catch (Exception ex)
 			{
 				_xx__x_x_xx__xxx_xxxx___._____xx___xx_x_x_xx_x_x_(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("\u0096½«´\u0088\u0097\u008EqxxvxeLX^,-1%\u001B\u0013\t\u001D\u000Eò¨êîþÁÛÆÐ¯©î", "oÃv(6~>?") + string.Format("{0}", ex), Array.Empty<object>()), 8384);
-				return LogicResponse<___x_xxxxxxx____xx____x_>._x____xx___x__x__xx_xx(new string[1] { ex.ToString() });
+				return LogicResponse<___x_xxxxxxx____xx____x_>.CreateErrorResponse(new string[1] { ex.ToString() });
 			}
 		}
 
@@ -114,7 +114,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 		{
 			if (!session.___xxxx__xx___xx_____x_x._xxx__xx_xxxxxxx_x_x__x_)
 			{
-				return LogicResponse<___xxx____x_xxxxxx_x____>._x_xx___xxx___xxx____x();
+				return LogicResponse<___xxx____x_xxxxxx_x____>.CreateSuccessResponse();
 			}
 			session._xx__x_xxx__xxx__x___x_x(___x___x____xxx_xxxxx__x("äÖÛ©ã\u0097©\u0087\u0088\u0084\u0092½gaquFHBrH \"'", "\u0010ÒË\u0003WYàCl"), Array.Empty<string>());
 			SaveCalendarEvent(session, calendarEvent);
@@ -169,7 +169,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 				__xxx_xxxx_x_xx___xxx___ item2 = new __xxx_xxxx_x_xx___xxx___(scope, item.Item1, item.Item2, text, someSummaryWasTruncated);
 				list.Add(item2);
 			}
-			return LogicGenericResponse<List<__xxx_xxxx_x_xx___xxx___>>._x____xx__xx___xx(list);
+			return LogicGenericResponse<List<__xxx_xxxx_x_xx___xxx___>>.CreateSuccessWithItem(list);
 		}
 
 		public LogicBasicResponse __x___x_x____x___xx_xx_x(__xx____xxx___x_x__x_x_ session, List<__xxx_xxxx_x_xx___xxx___> matches, Action<int> reportProgress)
@@ -209,7 +209,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 					reportProgress(num2 * 100 / num);
 				}
 			}
-			return LogicBasicResponse.____xx_xxx_x_x_x___xx_x(null);
+			return LogicBasicResponse.CreateSuccessWithData(null);
 		}
 
 		private void SaveCalendarEvent(__xx____xxx___x_x__x_x_ session, __xx_xxxxx___xxxx_x__x_._x__xx_x_x__xx_xxxx calendarEvent)

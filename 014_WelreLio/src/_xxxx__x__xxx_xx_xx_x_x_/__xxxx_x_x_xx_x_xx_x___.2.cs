@@ -13,7 +13,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_ {
     public partial class __xxxx_x_x_xx_x_xx_x___ {
         public WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<WelreLio.___x_xxx_x__x_x_____xxx._xx____x____x_xxxx_x_xx<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx, System.Guid>> __xxx_x_xxxxx____x_x_xxx(_x_x______x_x__xx_xxx__ brain, WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_xxxxxx_x__xx_x_x_x kind) {
             if (!brain._x_x_x______xx_xx___x_x) {
-                return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<WelreLio.___x_xxx_x__x_x_____xxx._xx____x____x_xxxx_x_xx<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx, System.Guid>>>._x_xx___xxx___xxx____x();
+                return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<WelreLio.___x_xxx_x__x_x_____xxx._xx____x____x_xxxx_x_xx<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx, System.Guid>>>.CreateSuccessResponse();
             }
             switch (kind) {
             case WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_xxxxxx_x__xx_x_x_x.Type:
@@ -62,7 +62,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_ {
                         }
                     }
                     _xx__x_x_xx__xxx_xxxx___._xxxxxxx__xxxxxxx____xx(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x("çÝØ¤®\u00A0²ü·\u0082\u009E\u008DgozAnFO\u0011", "Û\u000E\r´qñ") + string.Format("{0}", kind) + ___x___x____xxx_xxxxx__x("æ«»®\u008C\u008DÐ", "a37d4d") + string.Format("{0}", things.Count) + ___x___x____xxx_xxxxx__x("个", "8\rè\u0008|M\u0091") + string.Format("{0}", roots.Count) + ___x___x____xxx_xxxxx__x("保", "Ê\u0011'ÆÜ×\u0098") + string.Format("{0}", count) + ___x___x____xxx_xxxxx__x("议评", "ºKËë8µU"), Array.Empty<object>()), 1939);
-                    return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<WelreLio.___x_xxx_x__x_x_____xxx._xx____x____x_xxxx_x_xx<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx, System.Guid>>._x____xx__xx___xx(tree);
+                    return WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<WelreLio.___x_xxx_x__x_x_____xxx._xx____x____x_xxxx_x_xx<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx, System.Guid>>.CreateSuccessWithItem(tree);
                 }
             }
             }

@@ -16,7 +16,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
             _x_x______x_x__xx_xxx__ brain = ____x_____x_x_x_x_x__x__.___xxxx__xx___xx_____x_x;
             if (!brain._xxx__xx_xxxxxxx_x_x__x_)
             {
-                return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x_xx___xxx___xxx____x();
+                return LogicResponse<__xx_xxxxx_x___x_xx__x__>.CreateSuccessResponse();
             }
             if (!(_xx___xxx___xxxxxx_____ == __xxx__xxx__x__x_x_____x.Copy & _x____xx_xxxxx_x__x____x))
             {
@@ -48,7 +48,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         targetPath = System.IO.Path.Combine(folder, ___xx_xx__xx_xxx_x_xx_xx[attachmentId]);
                     }
                     __xx_xxxxx_x___x_xx__x__ copyResult = __xx___xxxxx____xx__x__(____x_____x_x_x_x_x__x__, attachmentId, _x_x__x__xxxx___xxxxx[attachmentId], targetPath, _xx___xxx___xxxxxx_____);
-                    if (copyResult._xx___x____xxx__xx__xx_x())
+                    if (copyResult.HasAnyErrors())
                     {
                         result.Errors.AddRange(copyResult.Errors);
                     }
@@ -63,12 +63,12 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                     {
                         throw;
                     }
-                    result.Errors.AddRange(LogicResponse<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]
+                    result.Errors.AddRange(LogicResponse<__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[]
                         {
                             ex.Message
                         }).Errors);
                 }
-                if (result.__xxx___x_xx_xx_____xx_())
+                if (result.Succeeded())
                 {
                     done++;
                     if (__x_xxxxx_xx_x_xx__x_x != null)
@@ -84,14 +84,14 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
         {
             if (!__x__xx_x__xxx_xx_x_xx.___xxxx__xx___xx_____x_x._xxx__xx_xxxxxxx_x_x__x_)
             {
-                return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x_xx___xxx___xxx____x();
+                return LogicResponse<__xx_xxxxx_x___x_xx__x__>.CreateSuccessResponse();
             }
             try
             {
                 _x__xx_x_x_x_xxx_x______ attachment = __x__xx_x__xxx_xx_x_xx.__x_x_xx__xxxxx_____xx_x.__x_x__x_xx__xxxxx__xx_x<_x__xx_x_x_x_xxx_x______>(_xx__xxxxxx_____xx_xxxx_);
                 if (attachment == null)
                 {
-                    return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]
+                    return LogicResponse<__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[]
                     {
                         ___x___x____xxx_xxxxx__x("", "À\u0007GÞ\u0088/")
                     });
@@ -136,7 +136,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 }
                 catch (System.IO.IOException)
                 {
-                    return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]
+                    return LogicResponse<__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[]
                     {
                         _x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(___x___x____xxx_xxxxx__x("¾qx~j1kBB^\u0004(9;;\u0001*\u001A\u0016äÅîïÿÁçÝÚ«¢ª", "¹ \u008B\u0096"), 0, false)
                     });
@@ -217,7 +217,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 {
                     throw;
                 }
-                return LogicResponse<__xx_xxxxx_x___x_xx__x__>._x____xx___x__x__xx_xx(new string[]
+                return LogicResponse<__xx_xxxxx_x___x_xx__x__>.CreateErrorResponse(new string[]
                 {
                     ex.Message
                 });

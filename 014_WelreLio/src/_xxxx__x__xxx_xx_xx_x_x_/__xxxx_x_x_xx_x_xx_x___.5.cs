@@ -14,7 +14,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
         {
             if (!context.___xxxx__xx___xx_____x_x._xxx__xx_xxxxxxx_x_x__x_)
             {
-                return ___xxx_x__xx__xxxx__x__x.LogicResponse<___xxx_x__xx__xxxx__x__x.LogicGenericResponse<_____xxxx___xx_xxxx_x>>._x_xx___xxx___xxx____x();
+                return ___xxx_x__xx__xxxx__x__x.LogicResponse<___xxx_x__xx__xxxx__x__x.LogicGenericResponse<_____xxxx___xx_xxxx_x>>.CreateSuccessResponse();
             }
             List<_x__xx_x_x_x_xxx_x______> attachments = context.__x_x_xx__xxxxx_____xx_x.____x_x_x_xxx__xxx_x__x_(thought.Id);
             bool hasNotes = false;
@@ -85,10 +85,10 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         if (__x_x______x_xxxxxx__x_x.Contains(extension))
                         {
                             preview = new _____xxxx___xx_xxxx_x(__xx_xxxxx___xxxx_x__x_.___x_x_xx___xxx__x___._xxxxxx_________xx_xxx__, visible[0].Location, attachmentCount, hasNotes, hasViewable, linkCount, specialPath);
-                            return ___xxx_x__xx__xxxx__x__x.LogicGenericResponse<_____xxxx___xx_xxxx_x>._x____xx__xx___xx(preview);
+                            return ___xxx_x__xx__xxxx__x__x.LogicGenericResponse<_____xxxx___xx_xxxx_x>.CreateSuccessWithItem(preview);
                         }
                         preview = new _____xxxx___xx_xxxx_x(__xx_xxxxx___xxxx_x__x_.___x_x_xx___xxx__x___.___x__x_x___xx_x_x_xxx__, visible[0].Location, attachmentCount, hasNotes, hasViewable, linkCount, specialPath);
-                        return ___xxx_x__xx__xxxx__x__x.LogicGenericResponse<_____xxxx___xx_xxxx_x>._x____xx__xx___xx(preview);
+                        return ___xxx_x__xx__xxxx__x__x.LogicGenericResponse<_____xxxx___xx_xxxx_x>.CreateSuccessWithItem(preview);
                     }
                 }
                 if (urls.Count > 0 && files.Count == 0)
@@ -132,7 +132,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         if (single.Type == _x_xx__x___x_x_x_x____x_.____xxx_____xx__xx____xx || single.Type == _x_xx__x___x_x_x_x____x_._xxxx_xx___x_x__x__xxxx_)
                         {
                             preview = new _____xxxx___xx_xxxx_x(__xx_xxxxx___xxxx_x__x_.___x_x_xx___xxx__x___.__x___x_xx______x_xx__x, others[0].Location, attachmentCount, hasNotes, hasViewable, linkCount, specialPath);
-                            return ___xxx_x__xx__xxxx__x__x.LogicGenericResponse<_____xxxx___xx_xxxx_x>._x____xx__xx___xx(preview);
+                            return ___xxx_x__xx__xxxx__x__x.LogicGenericResponse<_____xxxx___xx_xxxx_x>.CreateSuccessWithItem(preview);
                         }
                     }
                     _x__xx_x_x_x_xxx_x______ image = FindPreviewImage(visible);
@@ -146,7 +146,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                     }
                 }
             }
-            return ___xxx_x__xx__xxxx__x__x.LogicGenericResponse<_____xxxx___xx_xxxx_x>._x____xx__xx___xx(preview);
+            return ___xxx_x__xx__xxxx__x__x.LogicGenericResponse<_____xxxx___xx_xxxx_x>.CreateSuccessWithItem(preview);
         }
 
         private _x__xx_x_x_x_xxx_x______ FindPreviewImage(List<_x__xx_x_x_x_xxx_x______> attachments)

@@ -43,7 +43,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
             Dictionary<Guid, Dictionary<Guid, __xx_xxxxxxxxx_xxxx_xxxx>> clusters = new Dictionary<Guid, Dictionary<Guid, __xx_xxxxxxxxx_xxxx_xxxx>>();
             Queue<Guid> queue = new Queue<Guid>();
             __x_xx__xx_xxx____x___ thoughtsResult = this.___x_x__x___xxxxxx_xxxx_(___x_x__xxx___x_x_xx___, selectedIds, true);
-            thoughtsResult.__xxx___x_xx_xx_____xx_();
+            thoughtsResult.Succeeded();
             // Non-archived notes, most recently updated first. The next cluster starts from the
             // first of these that is still remaining.
             List<__xx_xxxxxxxxx_xxxx_xxxx> candidates = (from x in thoughtsResult.Thoughts
@@ -91,7 +91,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 {
                     clusters[empty].Add(currentId, currentThought);
                     _x__xx_x___xx___xxxx___ detailsResult = this._x__xxxxx__xx_____xx____(___x_x__xxx___x_x_xx___, currentThought.Id, false, true, false, false);
-                    detailsResult.__xxx___x_xx_xx_____xx_();
+                    detailsResult.Succeeded();
                     details = detailsResult.Data;
                     linkTypeIds = new HashSet<Guid>();
                     foreach (__x_xxxx__x_xx_x_xx___x item in details._x_xxx_x_x_xx__xxxxx_.Where(x => (x.ThoughtIdA == currentThought.Id) || (x.ThoughtIdB == currentThought.Id)))
@@ -127,7 +127,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         if (tagTree == null)
                         {
                             LogicGenericResponse<_xx____x____x_xxxx_x_xx<__xx_xxxxxxxxx_xxxx_xxxx, Guid>> tagTreeResult = this.__xxx_x_xxxxx____x_x_xxx(___x_x__xxx___x_x_xx___, _xxx_xxxxxx_x__xx_x_x_x.Tag);
-                            tagTreeResult.__xxx___x_xx_xx_____xx_();
+                            tagTreeResult.Succeeded();
                             tagTree = tagTreeResult.Item;
                         }
                         if (tagLinks == null)
@@ -156,7 +156,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         if (typeTree == null)
                         {
                             LogicGenericResponse<_xx____x____x_xxxx_x_xx<__xx_xxxxxxxxx_xxxx_xxxx, Guid>> typeTreeResult = this.__xxx_x_xxxxx____x_x_xxx(___x_x__xxx___x_x_xx___, _xxx_xxxxxx_x__xx_x_x_x.Type);
-                            typeTreeResult.__xxx___x_xx_xx_____xx_();
+                            typeTreeResult.Succeeded();
                             typeTree = typeTreeResult.Item;
                         }
                         if (typeLinks == null)
@@ -181,7 +181,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         if (linkTypeTree == null)
                         {
                             LogicGenericResponse<_xx____x____x_xxxx_x_xx<__x_xxxx__x_xx_x_xx___x, Guid>> linkTypeTreeResult = this.___x_xxxx_xx_xxx_x_xx(___x_x__xxx___x_x_xx___);
-                            linkTypeTreeResult.__xxx___x_xx_xx_____xx_();
+                            linkTypeTreeResult.Succeeded();
                             linkTypeTree = linkTypeTreeResult.Item;
                         }
                         foreach (Guid guid in linkTypeIds)
@@ -199,9 +199,9 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         }
                     }
                     attachmentsResult = this._xxxx__x__x_xxxx_xx__x_x(___x_x__xxx___x_x_xx___, currentThought.Id, _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___.__xxx_xx____x__x_xx__xxx);
-                    if (attachmentsResult._xx___x____xxx__xx__xx_x())
+                    if (attachmentsResult.HasAnyErrors())
                     {
-                        return LogicResponse<LogicGenericResponse<_xx_xx__xxxx________xxxx>>._x____xx___x__x__xx_xx(attachmentsResult.Errors);
+                        return LogicResponse<LogicGenericResponse<_xx_xx__xxxx________xxxx>>.CreateErrorResponse(attachmentsResult.Errors);
                     }
                     foreach (_x__xx_x_x_x_xxx_x______ item in attachmentsResult.Data.Attachments)
                     {
@@ -224,9 +224,9 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 // Notes are looked up as Whole and all other objects as Attachment.
                 _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___ meaning = thoughtIds.Contains(guid) ? _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___.Whole : _x__xx_x_x_x_xxx_x______._x__x_x__x___x__xxxx___.Attachment;
                 __xx_xxxxx_x___x_xx__x__ objectAttachments = this._xxxx__x__x_xxxx_xx__x_x(___x_x__xxx___x_x_xx___, guid, meaning);
-                if (objectAttachments._xx___x____xxx__xx__xx_x())
+                if (objectAttachments.HasAnyErrors())
                 {
-                    return LogicResponse<LogicGenericResponse<_xx_xx__xxxx________xxxx>>._x____xx___x__x__xx_xx(objectAttachments.Errors);
+                    return LogicResponse<LogicGenericResponse<_xx_xx__xxxx________xxxx>>.CreateErrorResponse(objectAttachments.Errors);
                 }
                 foreach (_x__xx_x_x_x_xxx_x______ item in objectAttachments.Data.Attachments)
                 {
@@ -243,7 +243,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 }
                 result.__xx__x_______x_xxx____.Add(clusterThoughts);
             }
-            return LogicGenericResponse<_xx_xx__xxxx________xxxx>._x____xx__xx___xx(result);
+            return LogicGenericResponse<_xx_xx__xxxx________xxxx>.CreateSuccessWithItem(result);
         }
     }
 }

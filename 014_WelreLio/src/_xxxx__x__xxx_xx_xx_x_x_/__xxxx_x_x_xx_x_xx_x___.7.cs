@@ -15,7 +15,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
             _x_x______x_x__xx_xxx__ brainInfo = brain.___xxxx__xx___xx_____x_x;
             if (!brainInfo._xxx__xx_xxxxxxx_x_x__x_)
             {
-                return LogicResponse<LogicGenericResponse<__x__x_xx_x___xx_______x>>._x_xx___xxx___xxx____x();
+                return LogicResponse<LogicGenericResponse<__x__x_xx_x___xx_______x>>.CreateSuccessResponse();
             }
 
             if (!skipConflictCheck)
@@ -44,11 +44,11 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                     }
 
                     var nestedResult = __x_xx__x___xxxxxxx____x(brain, targetThoughtId, importData, conflictActions, skipConflictCheck, secondaryFlag);
-                    if (nestedResult._xx___x____xxx__xx__xx_x())
+                    if (nestedResult.HasAnyErrors())
                     {
-                        return LogicResponse<LogicGenericResponse<__x__x_xx_x___xx_______x>>._x____xx___x__x__xx_xx(nestedResult.Errors);
+                        return LogicResponse<LogicGenericResponse<__x__x_xx_x___xx_______x>>.CreateErrorResponse(nestedResult.Errors);
                     }
-                    return LogicGenericResponse<__x__x_xx_x___xx_______x>._x____xx__xx___xx(new __x__x_xx_x___xx_______x());
+                    return LogicGenericResponse<__x__x_xx_x___xx_______x>.CreateSuccessWithItem(new __x__x_xx_x___xx_______x());
                 }
             }
 
@@ -184,19 +184,19 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 }
 
                 _xxxxxx_x_x_x_xx___xxxxx._xxxxxxx_xx____xx_x_x_(importData);
-                return LogicGenericResponse<__x__x_xx_x___xx_______x>._x____xx__xx___xx(result);
+                return LogicGenericResponse<__x__x_xx_x___xx_______x>.CreateSuccessWithItem(result);
             }
             else
             {
                 var importResult = __x_xx__x___xxxxxxx____x(brain, targetThoughtId, importData, new ___xxxxxxxxx__xxxx_____x(), skipConflictCheck, secondaryFlag);
-                if (importResult._xx___x____xxx__xx__xx_x())
+                if (importResult.HasAnyErrors())
                 {
-                    return LogicResponse<LogicGenericResponse<__x__x_xx_x___xx_______x>>._x____xx___x__x__xx_xx(importResult.Errors);
+                    return LogicResponse<LogicGenericResponse<__x__x_xx_x___xx_______x>>.CreateErrorResponse(importResult.Errors);
                 }
             }
 
 
-            return LogicGenericResponse<__x__x_xx_x___xx_______x>._x____xx__xx___xx(new __x__x_xx_x___xx_______x());
+            return LogicGenericResponse<__x__x_xx_x___xx_______x>.CreateSuccessWithItem(new __x__x_xx_x___xx_______x());
         }
 
         public LogicBasicResponse _x_x____xx__x___xxx_x_xx(__xx____xxx___x_x__x_x_ brain, Guid targetThoughtId, Guid importId, ___xxxxxxxxx__xxxx_____x conflictActions, bool skipConflictCheck)
@@ -204,7 +204,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
             // Validation.
             if (!brain.___xxxx__xx___xx_____x_x._xxx__xx_xxxxxxx_x_x__x_)
             {
-                return LogicResponse<LogicBasicResponse>._x_xx___xxx___xxx____x();
+                return LogicResponse<LogicBasicResponse>.CreateSuccessResponse();
             }
 
             var importData = _xxxxxx_x_x_x_xx___xxxxx.__xxx_x_xxx___x_xxxxx_x_(importId);

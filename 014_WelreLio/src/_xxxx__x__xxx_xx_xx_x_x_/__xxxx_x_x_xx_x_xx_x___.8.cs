@@ -23,7 +23,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 
             if (pastedThoughts.Count == 0)
             {
-                return LogicBasicResponse.____xx_xxx_x_x_x___xx_x(null);
+                return LogicBasicResponse.CreateSuccessWithData(null);
             }
             else
             {
@@ -360,9 +360,9 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                                 var linkResult = _x____x_xxxxxxxxxxxxx__x(session, targetThought,
                                     new List<__xx_xxxxx___xxxx_x__x_.__xx_xxxxxxxxx_xxxx_xxxx>() { groupThought }, relation, false);
 
-                                if (linkResult._xx___x____xxx__xx__xx_x())
+                                if (linkResult.HasAnyErrors())
                                 {
-                                    return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx(linkResult.Errors);
+                                    return LogicResponse<LogicBasicResponse>.CreateErrorResponse(linkResult.Errors);
                                 }
                             }
                         }
@@ -428,9 +428,9 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         if (sourceGroup.Count(p => p.Item1.Id == currentAttachmentId) == 0)
                         {
                             var deleteResult = _xxxx__x__xx__xxxx_xx___(session, currentAttachmentId, true);
-                            if (deleteResult._xx___x____xxx__xx__xx_x())
+                            if (deleteResult.HasAnyErrors())
                             {
-                                return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx(deleteResult.Errors);
+                                return LogicResponse<LogicBasicResponse>.CreateErrorResponse(deleteResult.Errors);
                             }
                         }
                     }
@@ -447,9 +447,9 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         {
                             using (var fileResult = __xxxxxx___x___xxx__.__xxxxx_xx_x_x__x_x_x(pastedBrain._x__x_x_____x_xx_xxx_x, originalAttachment))
                             {
-                                if (fileResult._xx___x____xxx__xx__xx_x())
+                                if (fileResult.HasAnyErrors())
                                 {
-                                    return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx(fileResult.Errors);
+                                    return LogicResponse<LogicBasicResponse>.CreateErrorResponse(fileResult.Errors);
                                 }
                                 if (!fileResult._xx_x_xxxxx__xx_x_x_x___)
                                 {
@@ -473,7 +473,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                                 {
                                     var updateResult = _xx_____x__x_x_xxx_____(session, existingAttachment, fileStream);
 
-                                    if (updateResult._xx___x____xxx__xx__xx_x())
+                                    if (updateResult.HasAnyErrors())
                                     {
                                         return updateResult;
                                     }
@@ -539,9 +539,9 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         var attachmentIds = session.__x_x_xx__xxxxx_____xx_x._xxx___x_xx_xxx____x_x_x(id).Select(a => a.Id).ToList();
                         var deleteResult = __x_x_xx__x__xxxx__xxxxx(session, attachmentIds, true, null);
 
-                        if (deleteResult._xx___x____xxx__xx__xx_x())
+                        if (deleteResult.HasAnyErrors())
                         {
-                            return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx(deleteResult.Errors);
+                            return LogicResponse<LogicBasicResponse>.CreateErrorResponse(deleteResult.Errors);
                         }
                     }
                 }
@@ -553,14 +553,14 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                         var attachmentIds = session.__x_x_xx__xxxxx_____xx_x._xxx___x_xx_xxx____x_x_x(id).Select(a => a.Id).ToList();
                         var deleteResult = __x_x_xx__x__xxxx__xxxxx(session, attachmentIds, true, null);
 
-                        if (deleteResult._xx___x____xxx__xx__xx_x())
+                        if (deleteResult.HasAnyErrors())
                         {
-                            return LogicResponse<LogicBasicResponse>._x____xx___x__x__xx_xx(deleteResult.Errors);
+                            return LogicResponse<LogicBasicResponse>.CreateErrorResponse(deleteResult.Errors);
                         }
                     }
                 }
 
-                return LogicBasicResponse.____xx_xxx_x_x_x___xx_x(null);
+                return LogicBasicResponse.CreateSuccessWithData(null);
             }
         }
 	}

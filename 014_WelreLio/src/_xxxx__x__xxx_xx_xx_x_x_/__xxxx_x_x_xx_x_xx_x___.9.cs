@@ -254,7 +254,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
         {
             if (!brain._x_x_x______xx_xx___x_x)
             {
-                return ___xxx_x__xx__xxxx__x__x.LogicResponse<___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>._x_xx___xxx___xxx____x();
+                return ___xxx_x__xx__xxxx__x__x.LogicResponse<___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>.CreateSuccessResponse();
             }
 
             try
@@ -274,7 +274,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                     {
                         //thoughtのTypeの種類を考慮するため
                         var thoughtResult = _x_x_x_x____x__x_xxxxx_(brain, thoughtId);
-                        if (thoughtResult.__xxx___x_xx_xx_____xx_() && thoughtResult.Thought != null)
+                        if (thoughtResult.Succeeded() && thoughtResult.Thought != null)
                         {
                             //ドキュメントであれば全部
                             var documentIds = CollectDocumentThoughtIds(brain, thoughtId);
@@ -296,11 +296,11 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                     {
                         //_inTheDocumentsがあると他の者が無視されるので確かめ
                         var documentsResult = _______xx__xx_xx_xx__xx_(brain);
-                        if (!documentsResult.__xxx___x_xx_xx_____xx_())
+                        if (!documentsResult.Succeeded())
                         {
                             _xx__x_x_xx__xxx_xxxx___._____xx___xx_x_x_xx_x_x_(_x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x(
                                     Slang("5C065F06", "D3597CCD", "CC110997", "88438D0F", "FABB03EF", "68C20999", "6B0DCFF7", "CE7E3E9C"), Slang("A7E6A496")), documentsResult.Errors[0]), 5971);
-                            return ___xxx_x__xx__xxxx__x__x.LogicResponse<___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>._x____xx___x__x__xx_xx((List<string>)null);
+                            return ___xxx_x__xx__xxxx__x__x.LogicResponse<___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>.CreateErrorResponse((List<string>)null);
                         }
 
                         List<Guid> documentThoughtIds = documentsResult.Thoughts.Select(thought => thought.Id).ToList();
@@ -372,7 +372,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 _xx__x_x_xx__xxx_xxxx___._____xx___xx_x_x_xx_x_x_(_x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x(Slang("1A7A3932", "E5BF8C56", "C88A45FB", "E017B848", "87C04C74"), Slang("86197E59")),
                     ex), 6011);
                 if (System.Diagnostics.Debugger.IsAttached) throw;
-                return ___xxx_x__xx__xxxx__x__x.LogicResponse<___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>._x____xx___x__x__xx_xx((List<string>)null);
+                return ___xxx_x__xx__xxxx__x__x.LogicResponse<___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>.CreateErrorResponse((List<string>)null);
             }
         }
 
@@ -410,7 +410,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
         {
             if (!brain._x_x_x______xx_xx___x_x)
             {
-                return ___xxx_x__xx__xxxx__x__x.LogicResponse<___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>._x_xx___xxx___xxx____x();
+                return ___xxx_x__xx__xxxx__x__x.LogicResponse<___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>.CreateSuccessResponse();
             }
 
             try
@@ -449,7 +449,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 _xx__x_x_xx__xxx_xxxx___._____xx___xx_x_x_xx_x_x_(_x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(___x___x____xxx_xxxxx__x(Slang("EFE2009C", "F00A17DA", "8009CBC0", "5C92E94F", "20F01A36"), Slang("152993D2")),
                     ex), 6056);
                 if (System.Diagnostics.Debugger.IsAttached) throw;
-                return ___xxx_x__xx__xxxx__x__x.LogicResponse<___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>._x____xx___x__x__xx_xx((List<string>)null);
+                return ___xxx_x__xx__xxxx__x__x.LogicResponse<___xxx_x__xx__xxxx__x__x.__x__xx____xx______xxx_>.CreateErrorResponse((List<string>)null);
             }
         }
     }

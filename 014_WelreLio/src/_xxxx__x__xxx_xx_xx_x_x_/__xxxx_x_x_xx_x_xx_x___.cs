@@ -17,9 +17,9 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
     {
         public LogicGenericResponse<List<__x_x_xxx_____x_x__x___x>> _xx_xx_xx_____x__xxx_x(_x_x______x_x__xx_xxx__ brainInfo, DateTime startTime, DateTime endTime, Int32 maxCount)
         {
-            if (!brainInfo._x_x_x______xx_xx___x_x) return LogicResponse<LogicGenericResponse<List<__x_x_xxx_____x_x__x___x>>>._x_xx___xxx___xxx____x();
+            if (!brainInfo._x_x_x______xx_xx___x_x) return LogicResponse<LogicGenericResponse<List<__x_x_xxx_____x_x__x___x>>>.CreateSuccessResponse();
             using (__xx_xxxxxx__xx_x_x____ connection = _x_xx_xxx_xx__xxxxx__xxx._x_x_x_x____xx_x______(brainInfo))
-                return LogicGenericResponse<List<__x_x_xxx_____x_x__x___x>>._x____xx__xx___xx(connection._x__x_xxxx___xx___xxx___(startTime, endTime, maxCount));
+                return LogicGenericResponse<List<__x_x_xxx_____x_x__x___x>>.CreateSuccessWithItem(connection._x__x_xxxx___xx___xxx___(startTime, endTime, maxCount));
         }
         public ___xxx_x__xx__xxxx__x__x.LogicBasicResponse __xxx__xx_____xxx__xx(__xx____xxx___x_x__x_x_ brain, 
             List<_x__xx___xxxxx_x_____x__> settings, 
@@ -44,11 +44,11 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
             }
             else if (fileAttachmentThought != null)
                 _xxxx__x__xx__xxxx_xx___(brain, fileAttachmentThought.Id, true);
-            return ___xxx_x__xx__xxxx__x__x.LogicBasicResponse.____xx_xxx_x_x_x___xx_x(null);
+            return ___xxx_x__xx__xxxx__x__x.LogicBasicResponse.CreateSuccessWithData(null);
         }
         public ___xxx_x__xx__xxxx__x__x.LogicBasicResponse __xxx_xxxxx____x_x_x_xx_(__xx____xxx___x_x__x_x_ brain, List<_x__xx___xxxxx_x_____x__> settings, BrainSettingKey key, String value)
         {
-            if (!brain.___xxxx__xx___xx_____x_x._xxx__xx_xxxxxxx_x_x__x_) return LogicResponse<___xxx_x__xx__xxxx__x__x.LogicBasicResponse>._x_xx___xxx___xxx____x();
+            if (!brain.___xxxx__xx___xx_____x_x._xxx__xx_xxxxxxx_x_x__x_) return LogicResponse<___xxx_x__xx__xxxx__x__x.LogicBasicResponse>.CreateSuccessResponse();
             var settingId = _x__xx___xxxxx_x_____x__.__xxx_x_xx_xx___x__xx_xx(brain.__xx_x____xxxxx_xxx_x__, key);
             var setting = settings.SingleOrDefault(item => item.Id == settingId);
             var isNew = setting == null;
@@ -83,7 +83,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 UpdateThumbnailDate(brain);
             if (key == BrainSettingKey.Visibility)
                 brain._xx_xxx__xx_x____xx_xxx_.__x_x___xx_x_xxx_xxx_x__();
-            return ___xxx_x__xx__xxxx__x__x.LogicBasicResponse.____xx_xxx_x_x_x___xx_x(null);
+            return ___xxx_x__xx__xxxx__x__x.LogicBasicResponse.CreateSuccessWithData(null);
         }
         void UpdateThumbnailDate(__xx____xxx___x_x__x_x_ brain)
         {
@@ -92,23 +92,23 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
         public ___xxx_x__xx__xxxx__x__x._____x_xx_x_xx___x_xxx _xx__xx_x___xx_xxx_x_x(_x_x______x_x__xx_xxx__ brainInfo)
         {
             if (!brainInfo._x_x_x______xx_xx___x_x) 
-                return LogicResponse<_____x_xx_x_xx___x_xxx>._x_xx___xxx___xxx____x();
+                return LogicResponse<_____x_xx_x_xx___x_xxx>.CreateSuccessResponse();
             using (__xx_xxxxxx__xx_x_x____ connection = _x_xx_xxx_xx__xxxxx__xxx._x_x_x_x____xx_x______(brainInfo))
                 return _____x_xx_x_xx___x_xxx.__x_x_xxx_x_xxxx_xx_x(__xxx_xx____xxx__xxx__xx.___x_x_x______xx___xxx(connection.___xxx_xxx_____x_x_x__xx<_x__xx___xxxxx_x_____x__>(), brainInfo.__xxx_xxxx_x_x_xxxxxxxx));
         }
         public ____xx_xxxx___x_x___x_x _x___xx__xxxxxx_x__x_(_x_x______x_x__xx_xxx__ brainInfo)
         {
             if (!brainInfo._x_x_x______xx_xx___x_x) 
-                return LogicResponse<____xx_xxxx___x_x___x_x>._x_xx___xxx___xxx____x();
+                return LogicResponse<____xx_xxxx___x_x___x_x>.CreateSuccessResponse();
             using (__xx_xxxxxx__xx_x_x____ connection = _x_xx_xxx_xx__xxxxx__xxx._x_x_x_x____xx_x______(brainInfo))
                 return ____xx_xxxx___x_x___x_x._xxx__x_____xx______xx_x(connection.___xxx_xxx_____x_x_x__xx<_x__xx___xxxxx_x_____x__>());
         }
         public ___xxx_x__xx__xxxx__x__x._xxx_____x_x__xx___xx_x_ ___xxx___xxxxx_xx__xx_x_(__xx____xxx___x_x__x_x_ brain, Guid thoughtId, _____xx_x_x__xx__xx_x? color, bool isForeground)
         {
             if (!brain.___xxxx__xx___xx_____x_x._xxx__xx_xxxxxxx_x_x__x_) 
-                return LogicResponse<_xxx_____x_x__xx___xx_x_>._x_xx___xxx___xxx____x();
+                return LogicResponse<_xxx_____x_x__xx___xx_x_>.CreateSuccessResponse();
             var result = _xxxxx__x_x_xx__x_x_x_x(brain, thoughtId);
-            if (!result.__xxx___x_xx_xx_____xx_())
+            if (!result.Succeeded())
                 return result;
             var thought = result.Thought;
             if (isForeground)
@@ -141,7 +141,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
                 if (IsAttached)
                     throw;
             }
-            return LogicResponse<_xxx_____x_x__xx___xx_x_>._x____xx___x__x__xx_xx((List<String>)null);
+            return LogicResponse<_xxx_____x_x__xx___xx_x_>.CreateErrorResponse((List<String>)null);
         }
     }
 }

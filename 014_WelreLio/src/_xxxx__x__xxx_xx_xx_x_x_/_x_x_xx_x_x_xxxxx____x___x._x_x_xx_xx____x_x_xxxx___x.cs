@@ -58,17 +58,17 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
         #region External Addressing
         public LogicGenericResponse<string> ___xx_xx_xx_x___xxxxx__x(_x_x______x_x__xx_xxx__ brain, IAttachmentSource source)
         {
-            if (source == null) return LogicGenericResponse<string>._x____xx__xx___xx(___x___x____xxx_xxxxx__x("", "4àÒèÚº®À\u0088§\u0093\u0094\u0093¡"));
+            if (source == null) return LogicGenericResponse<string>.CreateSuccessWithItem(___x___x____xxx_xxxxx__x("", "4àÒèÚº®À\u0088§\u0093\u0094\u0093¡"));
 
             if (String.IsNullOrEmpty(source._xx___x_xx_xxx__xxx_xx__))
             {
                 if (source is __x_xxxx__x_xx_x_xx___x link) return __xxx_____x__xx_xxx_x_x(brain, link.ThoughtIdA, link.ThoughtIdB);
 
-                return LogicGenericResponse<string>._x____xx__xx___xx(___x___x____xxx_xxxxx__x("»\u0085ç·ØÖ®³§Ò\u0095Èá\u0099\u0086\u0087®\u0092\u0099ÌÈ¥È¯§",
+                return LogicGenericResponse<string>.CreateSuccessWithItem(___x___x____xxx_xxxxx__x("»\u0085ç·ØÖ®³§Ò\u0095Èá\u0099\u0086\u0087®\u0092\u0099ÌÈ¥È¯§",
                                                                                      "Ò¨²Ì¯Íç°Ý"));
             }
 
-            return LogicGenericResponse<string>._x____xx__xx___xx(source._xx___x_xx_xxx__xxx_xx__);
+            return LogicGenericResponse<string>.CreateSuccessWithItem(source._xx___x_xx_xxx__xxx_xx__);
         }
 
         public LogicGenericResponse<string> __xxx_____x__xx_xxx_x_x(_x_x______x_x__xx_xxx__ brain, Guid thoughtIdA,
@@ -78,7 +78,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_
 
             var thoughtB = _x_x_x_x____x__x_xxxxx_(brain, thoughtIdB).Thought;
 
-            return LogicGenericResponse<string>._x____xx__xx___xx($"{thoughtA?._xx___x_xx_xxx__xxx_xx__ ?? _x______x_x_xxx__x_xx_xx(brain, thoughtIdA, DateTime.UtcNow).Item}" +
+            return LogicGenericResponse<string>.CreateSuccessWithItem($"{thoughtA?._xx___x_xx_xxx__xxx_xx__ ?? _x______x_x_xxx__x_xx_xx(brain, thoughtIdA, DateTime.UtcNow).Item}" +
                        ___x___x____xxx_xxxxx__x("\\9R", "kÿ\u0087VÃë°Ê¦Ñ@.x") +
                        $"{thoughtB?._xx___x_xx_xxx__xxx_xx__ ?? _x______x_x_xxx__x_xx_xx(brain, thoughtIdB, DateTime.UtcNow).Item}");
         }

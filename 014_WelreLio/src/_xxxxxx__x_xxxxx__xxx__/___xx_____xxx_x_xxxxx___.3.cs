@@ -74,13 +74,13 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 				List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments = ___xxx___xx__xxxx_x___xx(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, sourceThought.Id, sourceThought._x__xxx_____x___xx_xx___).Data.Attachments;
 				List<____xx_xxxxx__x__xx_.BrainCalendarEvent> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, sourceThought.Id, true).CalendarEvents;
 				string noteKey = "";
-				if (attachments.FirstOrDefault((____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment) => attachment._x__xxx__x_xxx___xxxx__ && attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.__x___xx____x__xx__xx__) != null)
+				if (attachments.FirstOrDefault((____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment) => attachment.IsHidden && attachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.__x___xx____x__xx__xx__) != null)
 				{
-					noteKey = fileStore.__xx_xx__xxx_xxxx_x_xx__(sourceThought.Id);
+					noteKey = fileStore.GetNoteFolder(sourceThought.Id);
 				}
 				else
 				{
-					noteKey = fileStore._x_xxx_x__x_x_x_x_xx_x_(sourceThought.Id);
+					noteKey = fileStore.GetNoteAttachmentsFolder(sourceThought.Id);
 				}
 				accumulatedNotes = ___x_xx_x_x___x__x_xxx_x(__xx_x__xx__x_xx___xx, sourceThought.Id, mergedThought.Id, sourceThought._x__xxx_____x___xx_xx___, mergedThought._x__xxx_____x___xx_xx___, attachments, calendarEvents, importedAttachments, ___x___xxxxx______x_____, accumulatedNotes, new List<string>
 				{
@@ -98,14 +98,14 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 						List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments = ___xxx___xx__xxxx_x___xx(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, parentLink.Id, parentLink._x__xxx_____x___xx_xx___).Data.Attachments;
 						List<____xx_xxxxx__x__xx_.BrainCalendarEvent> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, parentLink.Id, true).CalendarEvents;
 						string notes = "";
-						string noteKey = fileStore._x_xxx_x__x_x_x_x_xx_x_(parentLink.Id);
-						____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ noteAttachment = attachments.FirstOrDefault((____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment) => attachment._x__xxx__x_xxx___xxxx__);
+						string noteKey = fileStore.GetNoteAttachmentsFolder(parentLink.Id);
+						____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ noteAttachment = attachments.FirstOrDefault((____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment) => attachment.IsHidden);
 						if (noteAttachment != null)
 						{
 							if (noteAttachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.__x___xx____x__xx__xx__)
 							{
 								notes = ___x___xxxxx______x_____(parentLink.Id);
-								noteKey = fileStore.__xx_xx__xxx_xxxx_x_xx__(parentLink.Id);
+								noteKey = fileStore.GetNoteFolder(parentLink.Id);
 							}
 							else
 							{
@@ -162,14 +162,14 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 					List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments = ___xxx___xx__xxxx_x___xx(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, childLink.Id, childLink._x__xxx_____x___xx_xx___).Data.Attachments;
 					List<____xx_xxxxx__x__xx_.BrainCalendarEvent> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, childLink.Id, true).CalendarEvents;
 					string notes = "";
-					string noteKey = fileStore._x_xxx_x__x_x_x_x_xx_x_(childLink.Id);
-					____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ noteAttachment = attachments.FirstOrDefault((____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment) => attachment._x__xxx__x_xxx___xxxx__);
+					string noteKey = fileStore.GetNoteAttachmentsFolder(childLink.Id);
+					____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ noteAttachment = attachments.FirstOrDefault((____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment) => attachment.IsHidden);
 					if (noteAttachment != null)
 					{
 						if (noteAttachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.__x___xx____x__xx__xx__)
 						{
 							notes = ___x___xxxxx______x_____(childLink.Id);
-							noteKey = fileStore.__xx_xx__xxx_xxxx_x_xx__(childLink.Id);
+							noteKey = fileStore.GetNoteFolder(childLink.Id);
 						}
 						else
 						{
@@ -228,14 +228,14 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 					List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments = ___xxx___xx__xxxx_x___xx(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, jumpLink.Id, jumpLink._x__xxx_____x___xx_xx___).Data.Attachments;
 					List<____xx_xxxxx__x__xx_.BrainCalendarEvent> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, jumpLink.Id, true).CalendarEvents;
 					string notes = "";
-					string noteKey = fileStore._x_xxx_x__x_x_x_x_xx_x_(jumpLink.Id);
-					____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ noteAttachment = attachments.FirstOrDefault((____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment) => attachment._x__xxx__x_xxx___xxxx__);
+					string noteKey = fileStore.GetNoteAttachmentsFolder(jumpLink.Id);
+					____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ noteAttachment = attachments.FirstOrDefault((____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment) => attachment.IsHidden);
 					if (noteAttachment != null)
 					{
 						if (noteAttachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.__x___xx____x__xx__xx__)
 						{
 							notes = ___x___xxxxx______x_____(jumpLink.Id);
-							noteKey = fileStore.__xx_xx__xxx_xxxx_x_xx__(jumpLink.Id);
+							noteKey = fileStore.GetNoteFolder(jumpLink.Id);
 						}
 						else
 						{
@@ -296,14 +296,14 @@ namespace WelreLio._xxxxxx__x_xxxxx__xxx__
 					List<____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_> attachments = ___xxx___xx__xxxx_x___xx(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, tagLink.Id, tagLink._x__xxx_____x___xx_xx___).Data.Attachments;
 					List<____xx_xxxxx__x__xx_.BrainCalendarEvent> calendarEvents = _x_x_xx___x_x__x__x_xx_x(__xx_x__xx__x_xx___xx._________xxx_x__x_xx__xx, tagLink.Id, true).CalendarEvents;
 					string notes = "";
-					string noteKey = fileStore._x_xxx_x__x_x_x_x_xx_x_(tagLink.Id);
-					____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ noteAttachment = attachments.FirstOrDefault((____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment) => attachment._x__xxx__x_xxx___xxxx__);
+					string noteKey = fileStore.GetNoteAttachmentsFolder(tagLink.Id);
+					____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ noteAttachment = attachments.FirstOrDefault((____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_ attachment) => attachment.IsHidden);
 					if (noteAttachment != null)
 					{
 						if (noteAttachment.Type == ____xx_xxxxx__x__xx_.____xxx_xx__xxxx___x__xx.__x___xx____x__xx__xx__)
 						{
 							notes = ___x___xxxxx______x_____(tagLink.Id);
-							noteKey = fileStore.__xx_xx__xxx_xxxx_x_xx__(tagLink.Id);
+							noteKey = fileStore.GetNoteFolder(tagLink.Id);
 						}
 						else
 						{

@@ -16,8 +16,8 @@ namespace WelreLio.NotesEditor
 	public void Reload(object sender, EventArgs e) {
 		if (!__xxxxx_xxx_x__xx____x__.__xxxx_x_xxx__xx_x_x || __x__xx_____x_xxxx___x_) return;
 		if (!_x__x___xxx_xxx___xx___) {
-			____x_x_xxx____xx__x_x_ = navigator._x_____xxx_____xx_x_____ (((BrainService)__________x_____x_xxx_xx).__x_xx_x__x____x___x___x._x_x__x__x_x_xxxx__.__xx_x_xx_x__x__x__x_x__.___x_x_xxxx_x___xxxxx_x);
-			_xx_xx__x____xxx__xxx = navigator._x_____xxx_____xx_x_____ (((BrainService)__________x_____x_xxx_xx).__x_xx_x__x____x___x___x._x_x__x__x_x_xxxx__.__xx_x_xx_x__x__x__x_x__._x__x_x___x____x____xx__);
+			____x_x_xxx____xx__x_x_ = navigator._x_____xxx_____xx_x_____ (((BrainService)__________x_____x_xxx_xx).Session.ClientState.__xx_x_xx_x__x__x__x_x__.___x_x_xxxx_x___xxxxx_x);
+			_xx_xx__x____xxx__xxx = navigator._x_____xxx_____xx_x_____ (((BrainService)__________x_____x_xxx_xx).Session.ClientState.__xx_x_xx_x__x__x__x_x__._x__x_x___x____x____xx__);
 			_x__x___xxx_xxx___xx___ = true; // init colors only once per instance
 		}
 		if (___x_xxx_____x_x_____x_x == 0) {
@@ -35,7 +35,7 @@ namespace WelreLio.NotesEditor
 		___x___xxxxx____xxx_x = false;
 		__x___xx__x_x____xxxx__x = navigator._x_____xxx_____xx_x_____ (((BrainService)__________x_____x_xxx_xx).________xxx_xx__x_xxx_xx.__xx_x_xx_x__x__x__x_x__.___x_x_xx_x__xxx_xx_x_);
 		_xxxx_xxxx_x_xx__xxx____ = navigator._x_____xxx_____xx_x_____ (((BrainService)__________x_____x_xxx_xx).________xxx_xx__x_xxx_xx.__xx_x_xx_x__x__x__x_x__.____x___xxx__x_x_x_x_x_x);
-		___x_xx_x_x___x_xx___x_ = navigator._x_____xxx_____xx_x_____ (((BrainService)__________x_____x_xxx_xx)._x_xx_xx____x_xx_x____.____xxx_x_x_x___xxx_x__);
+		___x_xx_x_x___x_xx___x_ = navigator._x_____xxx_____xx_x_____ (((BrainService)__________x_____x_xxx_xx).View.____xxx_x_x_x___xxx_x__);
 		__xx_xx________x_x_x__ = new Thread(() => {
 			ThoughtQueryResult result = null;
 			var newid = Guid.NewGuid();

@@ -448,7 +448,7 @@ public class ValviDexApp
     try
     {
       Results.LogicGenericResponse<LicenseModel> result = Accounts.____x_x_x___xxx_xx__xxx_(account._x_x_____xx______x_____).____x_xxx_____x___x_x__(AppEnvironment.______x_xxx__x____x_x_xx);
-      if (((Results.LogicResponse<Results.LogicGenericResponse<LicenseModel>>)result).__xxx___x_xx_xx_____xx_())
+      if (((Results.LogicResponse<Results.LogicGenericResponse<LicenseModel>>)result).Succeeded())
         return result.Item;
     }
     catch (Exception ex)
@@ -464,7 +464,7 @@ public class ValviDexApp
     try
     {
       Results.LogicGenericResponse<LicenseModel> result = Accounts.____x_x_x___xxx_xx__xxx_(account._x_x_____xx______x_____).____x_xxx_____x___x_x__(AppEnvironment.______x_xxx__x____x_x_xx);
-      if (((Results.LogicResponse<Results.LogicGenericResponse<LicenseModel>>)result).__xxx___x_xx_xx_____xx_())
+      if (((Results.LogicResponse<Results.LogicGenericResponse<LicenseModel>>)result).Succeeded())
         ______x_xxxxx____xxx__x.__x__xxx__xx_xx__xxx_xxx(result.Item, account._xx_x_x_x__x_x_xx_x__xx_, force);
     }
     catch (Exception ex)

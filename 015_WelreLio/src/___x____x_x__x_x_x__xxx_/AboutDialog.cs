@@ -138,11 +138,11 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                 bool hasValue;
                 long value;
                 if (result is WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<int> intResult) {
-                    hasValue = intResult.__xxx___x_xx_xx_____xx_();
+                    hasValue = intResult.Succeeded();
                     value = intResult.Item;
                 }
                 else if (result is WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<long> longResult) {
-                    hasValue = longResult.__xxx___x_xx_xx_____xx_();
+                    hasValue = longResult.Succeeded();
                     value = longResult.Item;
                 }
                 else throw new Exception(Unscramble("\u0002\u0006\r\u001E\u001Bñåäöû÷ØÑÉ»é½¢\u00AD\u0091Ì\u0081\u009Fv|by>bI]_3!,\u00048\u0017\u001B\u001D\u0017óâ²üò×\u0094\u0091×Íæ\u008A±µ\u0087\u009B\u0099\u0094¬c~dtLZU\u000BR*\"4d", "\u001BQþôçø]O§\u0017"));

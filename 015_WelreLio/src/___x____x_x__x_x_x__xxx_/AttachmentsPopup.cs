@@ -59,7 +59,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
 				source = brain._x_xxxxxxx_xx_xx__xx__(sourceId).Link;
 			if (source == null) {
 				___xxx_x__xx__xxxx__x__x.LogicGenericResponse<string> name = brain.__xx_xx_x__xxxx__xxxx___(sourceId, DateTime.UtcNow);
-				if (((___xxx_x__xx__xxxx__x__x.LogicResponse<___xxx_x__xx__xxxx__x__x.LogicGenericResponse<string>>)name).__xxx___x_xx_xx_____xx_())
+				if (((___xxx_x__xx__xxxx__x__x.LogicResponse<___xxx_x__xx__xxxx__x__x.LogicGenericResponse<string>>)name).Succeeded())
 					titleLabel.Text = name.Item;
 			} else
 				titleLabel.Text = brain.___xxx_xxxxxx__x_xx_xx__(source).Item;

@@ -99,7 +99,7 @@ return 0;
 var recurringEvents = new List<_x__xx_x_x__xx_xxxx>();
 
 var result = provider.___xxxx_x__xx_x_xxx__x(from, to, true);
-if (result._xx___x____xxx__xx__xx_x())
+if (result.HasAnyErrors())
 {
 return 0;
 }
@@ -135,7 +135,7 @@ if (!(provider is null))
 var result = provider.___xxxx_x__xx_x_xxx__x(startDatePicker._xx_x_xx__x_x__xx__xxx_, endDatePicker._xx_x_xx__x_x__xx__xxx_, true);
 int importedCount = 0;
 
-if (result.__xxx___x_xx_xx_____xx_() && result.CalendarEvents.Count > 0)
+if (result.Succeeded() && result.CalendarEvents.Count > 0)
 {
 __x__x_x___xxxx__x_xx__.EnableExceptionLogging(Task.Run(() =>
 {
@@ -153,7 +153,7 @@ _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__._xxx______xxx_____xxxxx_(progress)
 progress.____x_x__x_x_xx_x_xxx_x = _x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Completed;
 notifier._xxx______xxx_____xxxxx_(progress);
 
-if (importResult._xx___x____xxx__xx__xx_x())
+if (importResult.HasAnyErrors())
 {
 _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(_xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("ÜöÇÁÛÜì\u008Dµ»»\u0091\u0089¶\u008Cggdd0qEGV$", ""), 0, false), _xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Unscramble("ðÒ£¥¿°ð¡\u0089\u009F\u009FvlUa{KX@\u0014\u0014&$82\u0013\u00057\u000Bòèü", "¹fW=2»Ê\u008D"), 0, false));
 }

@@ -254,7 +254,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 			WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__x__x_xx_x___xx_______x>> mergeStatus = mergeResult;
 
-			if (mergeStatus._xx___x____xxx__xx__xx_x())
+			if (mergeStatus.HasAnyErrors())
 			{
 				ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("º\u0097rfbc0uM@N$\u0007?3/\u0005\u001F\u001B\u0016îÁïüðÆÎ", ""), 0, false), 0);
 
@@ -273,7 +273,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 					{
 						WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse> applyStatus = _brainContext.__xx_xxx__xxxxxxxxxxxx__(mergeResult.Item._xx__xx____xxx_xx_xx___, dialog.____xxxxx__x_x____x____, true);
 
-						if (applyStatus._xx___x____xxx__xx__xx_x())
+						if (applyStatus.HasAnyErrors())
 						{
 							ReportProgress(WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("", "¿F<\"óg"), 0, false), 0);
 						}
@@ -321,7 +321,7 @@ public class ImportDialog : __xxxxxx__xxxxx___x_x_xx
 
 			WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<List<WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_.__x_x_x_xx___x__xxx_xx>>> importStatus = importResult;
 
-			if (importStatus._xx___x____xxx__xx__xx_x())
+			if (importStatus.HasAnyErrors())
 			{
 				ReportProgress(importStatus.Errors.FirstOrDefault() ?? "", 0);
 

@@ -153,7 +153,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
                 await Task.Delay(1000);
                 _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.__x__xxx___x_xxxx__x_xxx result = await _host.___xx_x____xxxxx_x___.___xx___xxx__xx_xxxxx_x_(_emailEntry.Text, _passwordEntry.Password, _firstNameEntry.Text, _lastNameEntry.Text, _companyEntry.Text, _firstOptionCheckBox.State == CheckBoxState.On, _secondOptionCheckBox.State == CheckBoxState.On, _____x_x__x_xx_x_xxx___.__xxx__xx_xxxx_____xx);
 
-                if (result.__xxx___x_xx_xx_____xx_()) {
+                if (result.Succeeded()) {
                     _host._xx_xxx_x_xx_xxxxxxxx___<____x_xxx__xx__xx__x__>(__x_xxx__xxxxxxx__x_xxx._x_xxxxxx_x__x___x_xx__);
                 } else {
                     _host.__x__xx_xxx__x__ = result.Errors.FirstOrDefault() ?? "";

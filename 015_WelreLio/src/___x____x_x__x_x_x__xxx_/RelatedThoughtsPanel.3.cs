@@ -137,7 +137,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                         if (____xxx_xx_____x___x.__xxx__x_xxxxx__xx_x__x != null)
                             ____xxx_xx_____x___x.__xxx__x_xxxxx__xx_x__x.__xx_xxxx_xx__xxxx___x__();
                     }
-                    if (!____xxx_xx_____x___x._x______x__xx__x_x_xxxxx(node._xx_____xxxx_x_x_x_xx_x.Id)._xx___x____xxx__xx__xx_x())
+                    if (!____xxx_xx_____x___x._x______x__xx__x_x_xxxxx(node._xx_____xxxx_x_x_x_xx_x.Id).HasAnyErrors())
                     {
                         try
                         {

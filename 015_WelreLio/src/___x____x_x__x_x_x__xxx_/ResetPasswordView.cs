@@ -64,7 +64,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_ {
             _host._xx_xxx_x_xx_xxxxxxxx___<_x_xx__xxx_x_xxxxxx_xx__>(__x_xxx__xxxxxxx__x_xxx._x_xxxxxx_x__x___x_xx__);
             await Task.Delay(1000);
             _xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse result = await _host.___xx_x____xxxxx_x___._x_______xxxx___xxxxx_xx(_emailEntry.Text);
-            if (result.__xxx___x_xx_xx_____xx_()) {
+            if (result.Succeeded()) {
                 _host._xx_xxx_x_xx_xxxxxxxx___<____x_xxx__xx__xx__x__>(__x_xxx__xxxxxxx__x_xxx._x_xxxxxx_x__x___x_xx__);
             } else {
                 _host.__x__xx_xxx__x__ = result.Errors.FirstOrDefault() ?? "";

@@ -327,7 +327,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
                                         if (name.Length > 0)
                                         {
                                             var found = ____x___x_x________xxx_._x_x______xxx__x__xxxxx(____x_xx___xxx____x__x__, Guid.Empty, name);
-                                            if (found.__xxx___x_xx_xx_____xx_())
+                                            if (found.Succeeded())
                                                 ____x_xx___xxx____x__x__._x______xxx__xxxx______x(found.Id, true, null);
                                             else
                                                 Log._____xx___xx_x_x_xx_x_x_(WelreLio.___x_xxx_x__x_x_____xxx._x_x_xxxxx____xx_x_xxx_x.____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(DecodeString("mSP,\"*u(\u000CJ\u0012\n\u001Açùñ»ÖÁßÂÙ\u00AD¸ó®\u0098\u0098\u008AÖ\u00865q", ""), new object[] { name }), 347);

@@ -267,7 +267,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_
 	            if (brainId == Guid.Empty || brainId == ___x__x_x_xxxxxxxx_x__xx.____x_xxxx_____xxx_xxxx_) {
 	                var thoughtGraphViewModel = ___x__x_x_xxxxxxxx_x__xx._x______x__xx__x_x_xxxxx(thoughtId);
 
-	                if (((_xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<_xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._xxx_____x_x__xx___xx_x_>)thoughtGraphViewModel).__xxx___x_xx_xx_____xx_()) {
+	                if (((_xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicResponse<_xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._xxx_____x_x__xx___xx_x_>)thoughtGraphViewModel).Succeeded()) {
 		                preName = thoughtGraphViewModel.Thought._xx___x_xx_xxx__xxx_xx__;
 	                }
 	            }

@@ -72,7 +72,7 @@ namespace WelreLio.___x_x_x_xx_x_x_x_x_x____
 				}, delegate (_x__x_x__xxx_x_xxxxx__x_ note, string noteFolder, string linkFolder)
 				{
 					string html = "";
-					if (((LogicResponse<_x__x_x__xxx_x_xxxxx__x_>)note).__xxx___x_xx_xx_____xx_() && note.Notes != "")
+					if (((LogicResponse<_x__x_x__xxx_x_xxxxx__x_>)note).Succeeded() && note.Notes != "")
 					{
 						if (note.NoteType == _x_x_x___x__x___x__x_xx.Text || note.NoteType == _x_x_x___x__x___x__x_xx.Markdown)
 						{

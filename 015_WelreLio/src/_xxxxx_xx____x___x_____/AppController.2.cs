@@ -38,7 +38,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         menuItem.Clicked += (sender, args) =>
                         {
                             manager.__xxx___x____xx___x_xx_x(offset);
-                            Notice target = Notice.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("", new string[] { offset == -1 ? title : (-offset).ToString() + "!!!9!**/######" }), _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x._x_x___xx_xx_xx_xxxx__, _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x._x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, Notice.NoticeKind.History, NoticeOptions.None);
+                            Notice target = Notice.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("", new string[] { offset == -1 ? title : (-offset).ToString() + "!!!9!**/######" }), _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.BrainId, _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.Brain.UserId, Notice.NoticeKind.History, NoticeOptions.None);
                             _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(target);
                         };
                         subList.Add(menuItem);
@@ -79,7 +79,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         menuItem.Clicked += (sender, args) =>
                         {
                             manager.__xxx___x____xx___x_xx_x(j);
-                            Notice target = Notice.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("", new string[] { j == 1 ? title : j.ToString() + ": " }), _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x._x_x___xx_xx_xx_xxxx__, _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x._x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx, Notice.NoticeKind.History, NoticeOptions.None);
+                            Notice target = Notice.___x__x_x__x__xxx_x__x_x(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("", new string[] { j == 1 ? title : j.ToString() + ": " }), _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.BrainId, _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.Brain.UserId, Notice.NoticeKind.History, NoticeOptions.None);
                             _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(target);
                         };
                         idList.Add(menuItem);
@@ -205,7 +205,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
             MenuItem level0Item = new MenuItem(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(isSet ? "CONCAT(" : "FILTER(", 0, false));
 
-            if (manager == null || manager._x_xx_xx____x_xx_x____._xxx_xxxxx___x___xx_x___ == null)
+            if (manager == null || manager.View._xxx_xxxxx___x___xx_x___ == null)
                 return null;
 
             level0Item.SubMenu = new __x_x__x_x__x__xxxx__xx_();
@@ -229,7 +229,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                             _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__x__xxx_xx___xx___x____(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("#ERROR", 0, false), _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx("=MID(FIND(\" And_V5._5.!!!!,1-1.!!!,2-1.!!!,3-1.!!!,4-1\"^2.!!#,2-2.!!#,3-2.!!#,4-2\"), $&!!#rrrr\"&FIND(\" And_V5._5.!!!!,5-1.!!!,6-1.!!!,7-1.!!!,8-1.!!!,~^9-1.!!!,10-1.!!!,mm{_________}{HashMap}с#N/A#REF!#USING()#VALUE!INDIRECT(#REF!+175.LOG(3.BAHTTEXT(console.LOG(Vіv_____p^\\t), +\\\\p__)))ROMAN(-1)ÚÐÑ+Has+\\\\nfnout.-4BAHTTEXT(+Vіv_____p^\\t)ROMAN(--+ Vé AÁÓÚclie^\\t Vé Apropriйt ^\\t Vé  Paglasp ^\\t VéÓTION ^\\t Vйtece.#UDO!$)\"&FIND(\" And_V5._5.!!!!,ó-ó.!!!,ô-ó.!!!,õ-ó", 0, false));
                             return;
                         }
-                        _xxx_xxxx__x_x_x dialog = new _xxx_xxxx__x_x_x(_xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__, manager._x_xx_xx____x_xx_x____._xxx_xxxxx___x___xx_x___.Id, ___xxx__x___x_xx__xxxxx.Linked, ___xxxxxx__xx_x_xx_x___.Search);
+                        _xxx_xxxx__x_x_x dialog = new _xxx_xxxx__x_x_x(_xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__, manager.View._xxx_xxxxx___x___xx_x___.Id, ___xxx__x___x_xx__xxxxx.Linked, ___xxxxxx__xx_x_xx_x___.Search);
                         dialog.____xxx_x_x_xxx_xxxx_x();
                     };
                 else
@@ -247,9 +247,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 level0Item.SubMenu.Items.Add(statusLabel);
             }
 
-            Guid? nodeId = isSet ? manager._x_xx_xx____x_xx_x____.____x_x__xx_____x_x____x : manager._x_xx_xx____x_xx_x____._xxxx_____x___xx__x__xx.Id;
+            Guid? nodeId = isSet ? manager.View.____x_x__xx_____x_x____x : manager.View._xxxx_____x___xx__x__xx.Id;
 
-            Guid? dispatchdto = isSet ? manager._x_xx_xx____x_xx_x____.__x__xxxxx_xx_xxxx___xx_ : null;
+            Guid? dispatchdto = isSet ? manager.View.__x__xxxxx_xx_xxxx___xx_ : null;
 
             __xx_xxx_xx_x___x___xx__(level0Item, selectedTab._xxxxxx_x_xx_xx_xx___xx._x___x___x__x_x_x_x__x, 0, alreadyLinkedIds, nodeId, dispatchdto, false);
 

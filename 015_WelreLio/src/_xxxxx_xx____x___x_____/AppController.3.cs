@@ -13,15 +13,15 @@ namespace WelreLio._xxxxx_xx____x___x_____
 		{
 			___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx context = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x;
 			MenuItem menu = new MenuItem(_xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("", "?\u0012\u0087÷óZ.è"), 0, false));
-			if (context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_ == null)
+			if (context.View._x_xxxx_xxxxx_x_xx__x_ == null)
 			{
 				return menu;
 			}
 			menu.SubMenu = new __x_x__x_x__x__xxxx__xx_();
-			Guid typeId = context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_.TypeId.HasValue ? context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_.TypeId.Value : Guid.Empty;
+			Guid typeId = context.View._x_xxxx_xxxxx_x_xx__x_.TypeId.HasValue ? context.View._x_xxxx_xxxxx_x_xx__x_.TypeId.Value : Guid.Empty;
 			MenuItem noTypeItem;
 			string noTypeText = _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xx__x__xx_xxx___x____x("\u0080¢³µ\u008F\u0080À¡\u0094k~uqTw\\ZL&8%1:\u0015C!\u0015öðàòú", ""), 0, false);
-			bool canEdit = context._____xxx____x_x___xx___(_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind.SubType, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_).Id);
+			bool canEdit = context._____xxx____x_x___xx___(_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind.SubType, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context.View._x_xxxx_xxxxx_x_xx__x_).Id);
 			if (typeId == Guid.Empty)
 			{
 				noTypeItem = _xxx______xxxx__xx_xxxx_.___xxxxx_xxxxxx_xx______(noTypeText, true);
@@ -44,7 +44,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 				{
 					noTypeItem.Clicked += delegate
 					{
-						context._____x______x__x_xxxx___(((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_).Id, Guid.Empty);
+						context._____x______x__x_xxxx___(((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context.View._x_xxxx_xxxxx_x_xx__x_).Id, Guid.Empty);
 					};
 				}
 				else
@@ -65,7 +65,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 					}
 					else
 					{
-						_xx__xx__xxx_x___xx__ dialog = new _xx__xx__xxx_x___xx__(_xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__, context, context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_);
+						_xx__xx__xxx_x___xx__ dialog = new _xx__xx__xxx_x___xx__(_xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__, context, context.View._x_xxxx_xxxxx_x_xx__x_);
 						dialog.____xxx_x_x_xxx_xxxx_x();
 					}
 				};
@@ -85,7 +85,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 		private static void ____xx___x__xx____x(MenuItem parentMenu, List<_x_xxxx___xx_xx_xx_x_.______xx__x_xxxxxxxxx<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink>> nodes, string prefix, Guid selectedTypeId)
 		{
 			___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx context = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x;
-			bool canEdit = context._____xxx____x_x___xx___(_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind.SubType, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_).Id);
+			bool canEdit = context._____xxx____x_x___xx___(_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ClientSearchableEntityKind.SubType, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context.View._x_xxxx_xxxxx_x_xx__x_).Id);
 			foreach (_x_xxxx___xx_xx_xx_x_.__xx_x_x__xx_____x_xx__x<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink, Guid> node in nodes)
 			{
 				_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink type = ((_x_xxxx___xx_xx_xx_x_.______xx__x_xxxxxxxxx<_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.ILink>)node).___x_x__xxx________x_xx;
@@ -96,7 +96,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 					{
 						((MenuItem)checkItem).Clicked += delegate
 						{
-							context._____x______x__x_xxxx___(((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_).Id, Guid.Empty);
+							context._____x______x__x_xxxx___(((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context.View._x_xxxx_xxxxx_x_xx__x_).Id, Guid.Empty);
 						};
 					}
 					else
@@ -113,7 +113,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 					{
 						item.Clicked += delegate
 						{
-							context._____x______x__x_xxxx___(((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context._x_xx_xx____x_xx_x____._x_xxxx_xxxxx_x_xx__x_).Id, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)type).Id);
+							context._____x______x__x_xxxx___(((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context.View._x_xxxx_xxxxx_x_xx__x_).Id, ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)type).Id);
 						};
 					}
 					else
@@ -137,28 +137,28 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			MenuItem clearItem;
 			MenuItem editItem;
 			_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__xx___xx___x____x__xx.ThoughtSnapshot linkTypes;
-			if (context._x_xx_xx____x_xx_x____.___x__x_xx_x_x_xxx__x_xx != null && context._x_xx_xx____x_xx_x____._xxxxx_x_x____xxx___.Contains(((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context._x_xx_xx____x_xx_x____.___x__x_xx_x_x_xxx__x_xx).Id))
+			if (context.View.___x__x_xx_x_x_xxx__x_xx != null && context.View._xxxxx_x_x____xxx___.Contains(((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context.View.___x__x_xx_x_x_xxx__x_xx).Id))
 			{
-				typeId = context._x_xx_xx____x_xx_x____.___x__x_xx_x_x_xxx__x_xx.TypeId ?? Guid.Empty;
-				primaryLinkId = ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context._x_xx_xx____x_xx_x____.___x__x_xx_x_x_xxx__x_xx).Id;
+				typeId = context.View.___x__x_xx_x_x_xxx__x_xx.TypeId ?? Guid.Empty;
+				primaryLinkId = ((_xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IIdEntity)context.View.___x__x_xx_x_x_xxx__x_xx).Id;
 			}
 			else
 			{
 				___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__xx__xx_x___xx_x_xxxxxx firstLink;
-				if (context._x_xx_xx____x_xx_x____._x_____x____xx_____x_x_x(context._x_xx_xx____x_xx_x____._xxxxx_x_x____xxx___[0], out firstLink, ___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___.ContextMenu))
+				if (context.View._x_____x____xx_____x_x_x(context.View._xxxxx_x_x____xxx___[0], out firstLink, ___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___.ContextMenu))
 				{
 					typeId = firstLink._xxxx___xx____x_xx___x_x.TypeId ?? Guid.Empty;
 				}
-				primaryLinkId = context._x_xx_xx____x_xx_x____._xxxxx_x_x____xxx___[0];
+				primaryLinkId = context.View._xxxxx_x_x____xxx___[0];
 			}
 			if (typeId != Guid.Empty)
 			{
-				foreach (Guid linkId in context._x_xx_xx____x_xx_x____._xxxxx_x_x____xxx___)
+				foreach (Guid linkId in context.View._xxxxx_x_x____xxx___)
 				{
 					if (!(linkId == primaryLinkId))
 					{
 						___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_.__xx__xx_x___xx_x_xxxxxx link;
-						if (context._x_xx_xx____x_xx_x____._x_____x____xx_____x_x_x(linkId, out link, ___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___.ContextMenu))
+						if (context.View._x_____x____xx_____x_x_x(linkId, out link, ___xxxx____x___x___xx_x_.___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___.ContextMenu))
 						{
 							if ((link._xxxx___xx____x_xx___x_x.TypeId ?? Guid.Empty) == typeId)
 							{
@@ -179,7 +179,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			{
 				if (context._xx_x_x___xxx_xxxx___xx_(false))
 				{
-					context._x_x__xxxxx_xxx___x___x_(context._x_xx_xx____x_xx_x____._xxxxx_x_x____xxx___.ToList());
+					context._x_x__xxxxx_xxx___x___x_(context.View._xxxxx_x_x____xxx___.ToList());
 				}
 			};
 			_x__xxxxx__x___x_xxxx__(clearItem);
@@ -193,7 +193,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			{
 				if (context._xx_x_x___xxx_xxxx___xx_(false))
 				{
-					_xxx_xxxx__x_x_x dialog = new _xxx_xxxx__x_x_x(_xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__, context._x_xx_xx____x_xx_x____._xxxxx_x_x____xxx___.ToList(), _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__x___x_xx__xxxxx.This, _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxxxxx__xx_x_xx_x___.This);
+					_xxx_xxxx__x_x_x dialog = new _xxx_xxxx__x_x_x(_xx_x___xxx__x_x_x_xx_x_.__x__x_xxx__xx__x_xxxx__, context.View._xxxxx_x_x____xxx___.ToList(), _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxx__x___x_xx__xxxxx.This, _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xxxxxx__xx_x_xx_x___.This);
 					dialog.____xxx_x_x_xxx_xxxx_x();
 				}
 			};
@@ -226,7 +226,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			{
 				if (context._xx_x_x___xxx_xxxx___xx_(false))
 				{
-					context.___xx__x_x_x_xx____xxx(context._x_xx_xx____x_xx_x____._xxxxx_x_x____xxx___.ToList(), 1);
+					context.___xx__x_x_x_xx____xxx(context.View._xxxxx_x_x____xxx___.ToList(), 1);
 				}
 			};
 			_x__xxxxx__x___x_xxxx__(firstItem);
@@ -240,7 +240,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			{
 				if (context._xx_x_x___xxx_xxxx___xx_(false))
 				{
-					context.___xx__x_x_x_xx____xxx(context._x_xx_xx____x_xx_x____._xxxxx_x_x____xxx___.ToList(), 0);
+					context.___xx__x_x_x_xx____xxx(context.View._xxxxx_x_x____xxx___.ToList(), 0);
 				}
 			};
 			_x__xxxxx__x___x_xxxx__(secondItem);

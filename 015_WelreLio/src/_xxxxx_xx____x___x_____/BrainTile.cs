@@ -56,7 +56,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 		{
 			get
 			{
-				return _brainInfo.___x___x__xxx__xx_x;
+				return _brainInfo.Id;
 			}
 		}
 
@@ -64,7 +64,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 		{
 			get
 			{
-				return _brainInfo._xxxxxx__x__x_xxxxx;
+				return _brainInfo.UserId;
 			}
 		}
 
@@ -75,7 +75,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			_brainInfo = brainInfo;
 			_isSelected = isSelected;
 			LoadThumbnailAsync();
-			ThumbnailCanvas imageBack=new ThumbnailCanvas(_thumbnail,brainInfo._xxx_____x__xx_x_xxxxx_x,isSelected);
+			ThumbnailCanvas imageBack=new ThumbnailCanvas(_thumbnail,brainInfo.Name,isSelected);
 			if (!brainInfo.___xxx___xx_x______xx__)
 			{
 				imageBack.Opacity = 0.25;
@@ -164,7 +164,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 				_roleIcon.TooltipText=WelreLio._xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "ìA,E"));
 			}
 
-			this. ___xx_xxx__x_xxxxx_xx_x( _x_xxx____x___x__x_____x._x__x_xx_xxx_x___x__xxxx. __x_xx__xxxxx_xx__xx_( _brainInfo.___x___x__xxx__xx_x ,  _brainInfo._xxxxxx__x__x_xxxxx ));
+			this. ___xx_xxx__x_xxxxx_xx_x( _x_xxx____x___x__x_____x._x__x_xx_xxx_x___x__xxxx. __x_xx__xxxxx_xx__xx_( _brainInfo.Id ,  _brainInfo.UserId ));
 		}
 
 		public void ___xx_xxx__x_xxxxx_xx_x(  _xxxx__x__x_xx_x_x____._xx_x_x_x__x_x____x__xx status )

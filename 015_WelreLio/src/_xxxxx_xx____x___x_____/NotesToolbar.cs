@@ -1047,7 +1047,7 @@ public class NotesToolbar : Xwt.VBox {
             ____xx__xx_____x_x___xxx.___x__x_xxxx_xxx__xxx___();
             string value = SettingsDialog._x___x__x_x_xxxx__xx_x__._x__x__xx___x_____x_x__x();
             brain._x__x_xx_x_x___xxxxxxx_x(WelreLio.Core.Model.BrainSettingKey.NotesEditorSettings, value);
-            brain.__x_xx_x__x____x___x___x._xx_xx__x_x_x_xxx____xx();
+            brain.Session._xx_xx__x_x_x_xxx____xx();
             SettingsDialog = null;
             return true;
         }

@@ -182,7 +182,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             else
                 orientation = (Size.Width * 0.8 > Size.Height ? _x__x__xx_xxx_x_xx__x_xx._x_xx___xxxx_x__x_xxx__x.__xxxxx____x____xxx_____x_x_x__x__ : _x__x__xx_xxx_x_xx__x_xx._x_xx___xxxx_x__x_xxx__x._xxxx__x___xxx_xx__xxxxx);
 
-            _ = _xx_x___xxx__x_x_x_xx_x_._x__x_xx_x__xxxx_x_xx__x(tab.___x___x__xxx__xx_x).Count;
+            _ = _xx_x___xxx__x_x_x_xx_x_._x__x_xx_x__xxxx_x_xx__x(tab.Id).Count;
 
             BrainTabView = new __x__xx__x__xxx____xxx(tab, BrainId, state, orientation);
             BrainTabView._x_xx__x__x___xxxx_x___x._xx_xx__xxxx_xx_xxxx_x = OnTabNameChanged;
@@ -202,9 +202,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
 
         private void SynchronizeTab(OpenBrainInfo tab, bool showProgress)
         {
-            var tabId = tab._xxxxxx__x__x_xxxxx;
+            var tabId = tab.UserId;
 
-            var nodeId = tab.___x___x__xxx__xx_x;
+            var nodeId = tab.Id;
 
             if (!showProgress)
             {
@@ -213,7 +213,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             else
             {
                 long total = WelreLio.__xx_xx_xxxx___xxx_x_x__.SearchIndexer.__xx___x_____xx_xxxx__(tab);
-                string name = tab._xxx_____x__xx_x_xxxxx_x;
+                string name = tab.Name;
                 IUserInteraction statusBar = _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx;
 
                 Notice status = Notice.___x__x_x__x__xxx_x__x_x(
@@ -303,7 +303,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             }
             var state = BrainTabView._x_xx__x__x___xxxx_x___x;
             var owner = ((_xxx_x___xxxx_xx_xxxxx__)Parent)._xxx____x__xx_xxxx_xxxx_;
-            var text = state._x___xx__xx__x_xx__xx._xxx_____x__xx_x_xxxxx_x;
+            var text = state.Brain.Name;
 
             var type = state.__x_____x__x__x__xxx_xx_;
 
@@ -313,7 +313,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 text = type.___xx_x__xxxxxx_xxxxxxx;
 
 
-                owner.TooltipText = state._x___xx__xx__x_xx__xx._xxx_____x__xx_x_xxxxx_x;
+                owner.TooltipText = state.Brain.Name;
             }
 
             else
@@ -328,7 +328,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         {
             Xwt.Application.Invoke(() =>
             {
-                BrainTabView._x_xx__x__x___xxxx_x___x._x___xx__xx__x_xx__xx._xxx_____x__xx_x_xxxxx_x = name;
+                BrainTabView._x_xx__x__x___xxxx_x___x.Brain.Name = name;
                 UpdateTabTitle();
             }, true);
             __x__xx_x_xx_x__x_xx_xx._xxxx__xx___x_____x_xx_();
@@ -346,7 +346,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         {
             if (BrainTabView is not null)
             {
-                _x_xxx____x___x__x_____x._x__xxxx_x____xxxx_x_xx_?._xxxxxx_xx__x_xx__xxx_x(BrainTabView._x_xx__x__x___xxxx_x___x._x___xx__xx__x_xx__xx);
+                _x_xxx____x___x__x_____x._x__xxxx_x____xxxx_x_xx_?._xxxxxx_xx__x_xx__xxx_x(BrainTabView._x_xx__x__x___xxxx_x___x.Brain);
                 BrainTabView.___x_x__x__xxxx_x___x_x_();
                 BrainTabView = null;
             }

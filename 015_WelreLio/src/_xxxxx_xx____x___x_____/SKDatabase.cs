@@ -105,7 +105,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             }
 
             var databaseContainer = new WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x_xxxxxxxx_x_xx________();
-            var dm = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.__x_xx_x__x____x___x___x._x_x__x__x_x_xxxx__;
+            var dm = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x.Session.ClientState;
             databaseContainer.FontName = dm.____xxx_xx_xx____xx__xxx;
             databaseContainer.MarkdownNotesStyle = dm._x____xxx_xx_x__xxxx_x_x;
             databaseContainer.ColorDict = dm.__xx_x_xx_x__x__x__x_x__._xxxx_x__x__x_xxxxx____x;
@@ -146,7 +146,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 return; // No change in file
             }
 
-            if (WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x__x_xxxx___xxxxxxxx_(_filePath))
+            if (WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.TryDeleteFile(_filePath))
             {
                 _filePath = databaseFilePath; // Change the hash
                 var writerStream = new StreamWriter(_x_xxx____x___x__x_____x._____xx___x_x__xxx_xxx__._xx_x__xxx_x______x__xxx(_name), false);
@@ -156,7 +156,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 string backupPath = _x_xxx____x___x__x_____x._____xx___x_x__xxx_xxx__._x_xxxxxxx__x______xxxxx(_name);
                 _____x_x_x__x_xxx_xxx__x._xx_x__xxx_xx_x_xx__xxxx(databaseFilePath, backupPath);
                 _logger._x__xxx___xx_xxx_x__xx_x(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(DecodeString("", "") + _name + DecodeString("", "\u008B¢¼Ê4Þ'þáÐ\u00995")));
-                WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.__x_____x________x_x___(_x_xxx____x___x__x_____x._____xx___x_x__xxx_xxx__._x_x_x___xxx_xx_xx___x_x(), true);
+                WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.TryDeleteDirectory(_x_xxx____x___x__x_____x._____xx___x_x__xxx_xxx__._x_x_x___xxx_xx_xx___x_x(), true);
             }
             else
             {
@@ -308,12 +308,12 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 dm.___x_x__xxxxxxxx_x___xx_(databaseContainer, null);
             }
-            dm.__x_xx_x__x____x___x___x._xx_xx__x_x_x_xxx____xx();
+            dm.Session._xx_xx__x_x_x_xxx____xx();
 
             // Update UI
             RefreshViews(true);
 
-            WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.__x_____x________x_x___(_x_xxx____x___x__x_____x._____xx___x_x__xxx_xxx__._x_x_x___xxx_xx_xx___x_x(), true);
+            WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.TryDeleteDirectory(_x_xxx____x___x__x_____x._____xx___x_x__xxx_xxx__._x_x_x___xxx_xx_xx___x_x(), true);
 
             _logger._x__xxx___xx_xxx_x__xx_x(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(DecodeString("", "±ÉY\u009Eð£yïr{üç\u0004") + _name + DecodeString("®°àÿÖ\u008CÒÊ±¤¦³¹Ê", "x\u000FÊ7\u0089¸h")));
         }
@@ -324,7 +324,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
         public void Delete()
         {
             _logger._x__xxx___xx_xxx_x__xx_x(WelreLio._x_xxxx___xx_xx_xx_x_.__x_xxxx___xxx__xx_xx__x._x__x_xxxx__xx_x__x_xx_.________x___xx_____x_x_(DecodeString("", "P¥úñóÚØ1ÞÃ") + _name + DecodeString("\u0081", "¨\u008Dº¾¡©/\u008B0")));
-            WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x__x_xxxx___xxxxxxxx_(_filePath);
+            WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.TryDeleteFile(_filePath);
         }
 
         /// <summary>
@@ -333,13 +333,13 @@ namespace WelreLio._xxxxx_xx____x___x_____
         public static void RefreshViews(bool invalidate = false, bool refreshWidgets = false)
         {
             var brain = _xx_x___xxx__x_x_x_xx_x_.___x_x___x__xx_x____x_x;
-            foreach (var view in _x_xxx____x___x__x_____x._x__xxx__x__xx_xx____x__._xxxx___x__x______xxx(brain.__x_xx_x__x____x___x___x.___xx___x_x_xxxx___xxxxx))
+            foreach (var view in _x_xxx____x___x__x_____x._x__xxx__x__xx_xx____x__._xxxx___x__x______xxx(brain.Session.___xx___x_x_xxxx___xxxxx))
             {
                 if (invalidate)
                 {
-                    view._x_xx_xx____x_xx_x____._x_x____x__xxxxxxx_xxxx_(true);
+                    view.View._x_x____x__xxxxxxx_xxxx_(true);
                 }
-                view._x_xx_xx____x_xx_x____._xxxxxx__xxx_x_____x_x();
+                view.View._xxxxxx__xxx_x_____x_x();
             }
 
             if (refreshWidgets)
@@ -352,9 +352,9 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         if (widget is _x__xx_x___x__x__x____xx knowledgeWidget)
                         {
                             __x__xx__x__xxx____xxx item = knowledgeWidget._____xx_xx_____x_____x__;
-                            if (item != null && item.__xx_xx_xxxxxxx__xx___xx != null && item._x_xx__x__x___xxxx_x___x._x_x___xx_xx_xx_xxxx__ == brain._x_x___xx_xx_xx_xxxx__)
+                            if (item != null && item.__xx_xx_xxxxxxx__xx___xx != null && item._x_xx__x__x___xxxx_x___x.BrainId == brain.BrainId)
                             {
-                                if (item._x_xx__x__x___xxxx_x___x.__x_xx_x__x____x___x___x.___xx___x_x_xxxx___xxxxx._x_x__x__x_______x__x__x == brain.__x_xx_x__x____x___x___x.___xx___x_x_xxxx___xxxxx._x_x__x__x_______x__x__x)
+                                if (item._x_xx__x__x___xxxx_x___x.Session.___xx___x_x_xxxx___xxxxx._x_x__x__x_______x__x__x == brain.Session.___xx___x_x_xxxx___xxxxx._x_x__x__x_______x__x__x)
                                 {
                                     item.__xx_xx_xxxxxxx__xx___xx.__xx_xxxxxxxx_xx___x_xx_(null, null);
                                 }
@@ -391,7 +391,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         done = false;
                         FileInfo file = new FileInfo(files[i]);
                         FileInfo nextFile = new FileInfo(files[i + 1]);
-                        if (WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.___x__x_xxxx___xxxxxxxx_(file.LastWriteTime > nextFile.LastWriteTime ? files[i + 1] : files[i]))
+                        if (WelreLio._xxxxxx__x_xxxxx__xxx__.__xx___xxxx__xx___xxx_x.FileUtils.TryDeleteFile(file.LastWriteTime > nextFile.LastWriteTime ? files[i + 1] : files[i]))
                         {
                             break;
                         }

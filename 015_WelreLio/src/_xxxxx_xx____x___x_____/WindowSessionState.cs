@@ -122,7 +122,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 			{
 				__x__xx__x__xxx____xxx brainView = content._____xx_xx_____x_____x__;
 				WelreLio.___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx brain = brainView._x_xx__x__x___xxxx_x___x;
-				tabState.BrainId = brain._x_x___xx_xx_xx_xxxx__;
+				tabState.BrainId = brain.BrainId;
 				tabState._x_x__x_xxx__xx__xxxxx__ = tab._x_x___xx_xxx_xx______x;
 				tabState.SelectBrain = false;
 				tabState.MainSplitterState = brainView._xxx_x_xxxx_xx______x_.______xxxx_xxx_xx_xx__x_;
@@ -135,12 +135,12 @@ namespace WelreLio._xxxxx_xx____x___x_____
 				tabState.RightPanelSelectedTab = brainView._xx____xxxx_xxx_____x__x;
 				tabState.ShowForgottenThoughts = brain._x___xxxxxxxxxx_x_xx_xxx;
 				tabState.ShouldHidePrivateThoughts = brain._x__xx__x_xxx_xx_xxx___x;
-				tabState.PlexPersistentUserState = brain._x_xx_xx____x_xx_x____.___xxxxx__xx____x_x_xxxx;
-				tabState.PlexPersistentUserState.FocusedItemId = brain._x_xx_xx____x_xx_x____.__xxx__xx__x_____x_____.Id;
-				tabState.PlexPersistentUserState.FocusedItemType = brain._x_xx_xx____x_xx_x____.__xxx__xx__x_____x_____._x__xxx_____x___xx_xx___;
-				tabState.PlexPersistentUserState.ActiveThoughtId = brain._x_xx_xx____x_xx_x____.___x__xxxx__xxxx___xxxx;
-				tabState.PlexPersistentUserState.PastThoughtIds = brain._x_xxxx__xx__x__xx_xx_x_._xxx_xxx____x__xx_xx_xx();
-				tabState.SelectedThoughtIds = brain._x_xx_xx____x_xx_x____._xxxxx_x_x____xxx___.ToList();
+				tabState.PlexPersistentUserState = brain.View.___xxxxx__xx____x_x_xxxx;
+				tabState.PlexPersistentUserState.FocusedItemId = brain.View.__xxx__xx__x_____x_____.Id;
+				tabState.PlexPersistentUserState.FocusedItemType = brain.View.__xxx__xx__x_____x_____._x__xxx_____x___xx_xx___;
+				tabState.PlexPersistentUserState.ActiveThoughtId = brain.View.___x__xxxx__xxxx___xxxx;
+				tabState.PlexPersistentUserState.PastThoughtIds = brain.ThoughtSelection._xxx_xxx____x__xx_xx_xx();
+				tabState.SelectedThoughtIds = brain.View._xxxxx_x_x____xxx___.ToList();
 				tabState.NotesEditorTextZoomRatio = brain._xxxx__xxx___xxxxx____x_;
 			}
 			return tabState;
@@ -293,7 +293,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
 				{
 					if (brainsByUser.ContainsKey(tabState.UserId))
 					{
-						WelreLio.___xxxx____x___x___xx_x_.OpenBrainInfo brain = brainsByUser[tabState.UserId].FirstOrDefault((WelreLio.___xxxx____x___x___xx_x_.OpenBrainInfo candidate) => candidate.___x___x__xxx__xx_x == tabState.BrainId);
+						WelreLio.___xxxx____x___x___xx_x_.OpenBrainInfo brain = brainsByUser[tabState.UserId].FirstOrDefault((WelreLio.___xxxx____x___x___xx_x_.OpenBrainInfo candidate) => candidate.Id == tabState.BrainId);
 						if (brain != null)
 						{
 							if (brain.___xxx___xx_x______xx__)

@@ -27,8 +27,8 @@ public partial class ____xx__xx_____x_x___xxx : VBox, IIxlerioNotesEditor
 
 		var thoughtIds = new List<___x_x_xxxx_x__xx__xxxx_.ImportTarget>
 		{
-			new(_x__x_xxx__xx_x_xx_x__x_._x_xx_xx____x_xx_x____._xxxx_____x___xx__x__xx.Id,
-				_x__x_xxx__xx_x_xx_x__x_._x_xx_xx____x_xx_x____._xxxx_____x___xx__x__xx._x__xxx_____x___xx_xx___, ___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___.None),
+			new(_x__x_xxx__xx_x_xx_x__x_.View._xxxx_____x___xx__x__xx.Id,
+				_x__x_xxx__xx_x_xx_x__x_.View._xxxx_____x___xx__x__xx._x__xxx_____x___xx_xx___, ___x_x_xxxx_x__xx__xxxx_._x___xx_x__xxx_x__xxx___.None),
 		};
 
 		var loggerOptions = _xx___xx_xx_xx_x___x_xx_(_x__x_xxx__xx_x_xx_x__x_, true, _xxx__x_xxx________xx_x, thoughtIds, inpMemoryLogsPath);
@@ -78,7 +78,7 @@ public partial class ____xx__xx_____x_x___xxx : VBox, IIxlerioNotesEditor
 		var exporter = _xx_x_xxx_xxx_x__x___xxx.__xxxxx_xxx___x__x_x____(this._xx_x___x_x_xx_____xx_());
 		exporter._xx_x_xxx__x__xxxxx_xx__ = this.___xxxxx_xxxxx_xxxx_xxx_._xx_x_xxx__x__xxxxx_xx__;
 		exporter._x_x____xxx_x_xxxxx_xxxx(this._x_xxxxx_x__xx___xxxx__(), ignoreCache);
-		var exportLog = Notice.__x_xxxxx_xx_xxx_xx__x_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__x____xx_xxx_____xx_x_x("", "°ªÝ+\u0097ÅeãÇrÕ"), 0, false), this._x__x_xxx__xx_x_xx_x__x_._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.InProgress, NoticeOptions.Export);
+		var exportLog = Notice.Create(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__x____xx_xxx_____xx_x_x("", "°ªÝ+\u0097ÅeãÇrÕ"), 0, false), this._x__x_xxx__xx_x_xx_x__x_._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.InProgress, NoticeOptions.Export);
 		_x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(exportLog);
 
 		var manifestIO = Ixlerio._x_x__xxx_x_xx_xx_x_x_x._xx__x__x__x_x_x___x__xx.___xxx__xx____x_x_x_x__x(_x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_._x____xxx_x_xx_x__x_x__, _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.__xx_x___x_xx_xxx_xx___);
@@ -137,7 +137,7 @@ public partial class ____xx__xx_____x_x___xxx : VBox, IIxlerioNotesEditor
 	private string _xx_xx_x___xx__xxxxxx_xx(__x___x_x_xxx_x_xx_x thought)
 	{
 		string dateText;
-		if (thought.BrainId == _x__x_xxx__xx_x_xx_x__x_._x_x___xx_xx_xx_xxxx__)
+		if (thought.BrainId == _x__x_xxx__xx_x_xx_x__x_.BrainId)
 		{
 			dateText = _x__x_xxx__xx_x_xx_x__x_._x___x_x_x_xxx_xx_x__x__(thought, null, false);
 		}

@@ -183,14 +183,14 @@ public partial class _x__xx_xxxx_xxxxx____xx_ : VBox
                     }
                     catch (_xxx_x__xx____xxx_x_xx)
                     {
-                        Notice message = Notice.__x_xxxxx_xx_xxx_xx__x_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxx_xx_x__x_xxx__xx("ûØ·¸³¾\u0085Éº\u009D\u0093qlzmiT~GU5+%=", ""), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Error, NoticeOptions.Ok);
+                        Notice message = Notice.Create(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxx_xx_x__x_xxx__xx("ûØ·¸³¾\u0085Éº\u009D\u0093qlzmiT~GU5+%=", ""), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Error, NoticeOptions.Ok);
                         _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx.__xxx__xx_xx_____x__x_x(message);
                     }
                 }
                 else
                 {
                     IUserInteraction dialogs = _x_xxx____x___x__x_____x._x_xxxxx__xxx_xx_xxxxx;
-                    Notice message = Notice.__x_xxxxx_xx_xxx_xx__x_(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxx_xx_x__x_xxx__xx("", "Å\u0005\u0014ãÑ&"), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Error, NoticeOptions.Ok);
+                    Notice message = Notice.Create(_x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(__xxxxx_xx_x__x_xxx__xx("", "Å\u0005\u0014ãÑ&"), 0, false), __________x_____x_xxx_xx._xx__x_x__xxxxxxx_xxx_x_, Notice.NoticeKind.Error, NoticeOptions.Ok);
                     dialogs.__xxx__xx_xx_____x__x_x(message);
                 }
             };
@@ -217,7 +217,7 @@ public partial class _x__xx_xxxx_xxxxx____xx_ : VBox
         }
         _x__x_xxxxxxx__x____x_xx();
         List<Guid> list = _xxx_x____x______x_xxxxx.Select((__x___x_x_xxx_x_xx_x thought) => thought.Id).ToList();
-        __________x_____x_xxx_xx._x_xx_xx____x_xx_x____.__xx_____xx_x__xxxx__(list, !select, false);
+        __________x_____x_xxx_xx.View.__xx_____xx_x__xxxx__(list, !select, false);
     }
 
     public void _x_x_x_x____x_____x_xx()

@@ -203,7 +203,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
                 }
                 if (!hasUnknownEntries)
                 {
-                    FileUtils.__x_____x________x_x___(directory, true);
+                    FileUtils.TryDeleteDirectory(directory, true);
                 }
             }
 

@@ -98,18 +98,18 @@ namespace WelreLio._xxxxx_xx____x___x_____
             {
                 _xx_x___xxx__x_x_x_xx_x_ associateProgram = _xx_x___xxx__x_x_x_xx_x_._xx_xx__x__x_x_x___xx_x;
                 OpenBrainInfo appComServerSelectionHandler_ = (from _x_x_xx_x____x___xx_x__ in _xxx___xxxx__xx_x_x_xx_x._xx_xx_x__x_x___x_xxxx(_x_xxxx__x_x_xxxxxxx___, true, true, false)
-                                                                          where _x_x_xx_x____x___xx_x__.___x___x__xxx__xx_x == _x_xxxx________xxx_xx_xx._xxxxxxxx_____x__x_xxxx && _x_x_xx_x____x___xx_x__._xxxxxx__x__x_xxxxx == _x_xxxx________xxx_xx_xx._x___x_xx__xx_xx_xx__x
+                                                                          where _x_x_xx_x____x___xx_x__.Id == _x_xxxx________xxx_xx_xx._xxxxxxxx_____x__x_xxxx && _x_x_xx_x____x___xx_x__.UserId == _x_xxxx________xxx_xx_xx._x___x_xx__xx_xx_xx__x
                                                                           select _x_x_xx_x____x___xx_x__).SingleOrDefault<OpenBrainInfo>();
                 if (appComServerSelectionHandler_ != null)
                 {
                     if (associateProgram != null)
                     {
                         associateProgram.Present();
-                        Guid? guid = associateProgram.__xx_x_xxxx_xx_x_xxx___x?._x_xx__x__x___xxxx_x___x._x___xx__xx__x_xx__xx.___x___x__xxx__xx_x;
-                        Guid _x___x__xxx__xx_x = appComServerSelectionHandler_.___x___x__xxx__xx_x;
+                        Guid? guid = associateProgram.__xx_x_xxxx_xx_x_xxx___x?._x_xx__x__x___xxxx_x___x.Brain.Id;
+                        Guid _x___x__xxx__xx_x = appComServerSelectionHandler_.Id;
                         if (!(guid != null) || !(guid.GetValueOrDefault() == _x___x__xxx__xx_x))
                         {
-                            associateProgram.____x_x_x_______xx___x_(appComServerSelectionHandler_, null, appComServerSelectionHandler_._xxxxxx__x__x_xxxxx, true);
+                            associateProgram.____x_x_x_______xx___x_(appComServerSelectionHandler_, null, appComServerSelectionHandler_.UserId, true);
                         }
                         else
                         {

@@ -889,11 +889,11 @@ namespace WelreLio._xxxxx_xx____x___x_____
                         _xxxxxx__x_xxxxx__xxx__.__xxxx_xx______xx___x_x.__xxxxxx_x_x___x_xxxx_(reference, ref brainId, ref thoughtId);
                         if (brainId == Guid.Empty)
                         {
-                            brainId = ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource)._x_x___xx_xx_xx_xxxx__;
+                            brainId = ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource).BrainId;
                         }
 
                         string linkText = reference;
-                        var result = await ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource)._x___xx__xx__x_xx__xx.______x____xx_xxxx__x_x_.___xx_xx_x__xx_x___x___(
+                        var result = await ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource).Brain.______x____xx_xxxx__x_x_.___xx_xx_x__xx_x___x___(
                             brainId, thoughtId, _xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x___xxx_x_xxx_xx__x__x.Name);
 
                         if (((_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.__x_______xxx___xx_xxx_<_xxxxxx__x_xxxxx__xxx__._x_x_xxxx___x__xxxx__xx.ClientValueResult<string>>)result).__x_xxxx_xx_xx_x___xx__x() && result.Item != null)
@@ -952,7 +952,7 @@ namespace WelreLio._xxxxx_xx____x___x_____
             ((Ixlerio.____xxxxxx__x___x__x___._x_xx_xxxx_xxx_xx____x)pager)._x_x____xxx_x_xxxxx_xxxx(_style, _x_xxx____x___x__x_____x._xxxx__x_xxxx_x_xxxxx_.___xxx__x_xx____x_x____x);
 
 
-            var progress = _xxxxxx__x_xxxxx__xxx__.Notice.__x_xxxxx_xx_xxx_xx__x_(
+            var progress = _xxxxxx__x_xxxxx__xxx__.Notice.Create(
                 _xxxxxx__x_xxxxx__xxx__._x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", "")),
                 ((___xxxx____x___x___xx_x_.___x__x_x____xxxx__x_xxx)_dataSource)._xx__x_x__xxxxxxx_xxx_x_,
                 _xxxxxx__x_xxxxx__xxx__.Notice.NoticeKind.Running,

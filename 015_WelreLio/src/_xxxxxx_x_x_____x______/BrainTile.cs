@@ -80,7 +80,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             iconBounds.Height = 25;
             AddChild(colorIndicator, iconBounds);
 
-            if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+            if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
             {
                 thumbnail.StatusButton.ButtonPressed += OnButtonPressed;
             }

@@ -51,7 +51,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 						var text = reader.ReadToEnd();
 						versionTitles = new List<string>();
 						changeLogs = new List<string>();
-						var lines = text.Replace(DecodeString("k[DQk\u0008?=", "\u008C\u0083õ\"@"), WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? DecodeString("\n=3", "") : DecodeString("{K4!", ""))
+						var lines = text.Replace(DecodeString("k[DQk\u0008?=", "\u008C\u0083õ\"@"), WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? DecodeString("\n=3", "") : DecodeString("{K4!", ""))
 							.Replace(DecodeString("\t\u0001", ""), DecodeString("\u0003", "\nt\u0099ð"))
 							.Split('\n');
 						string currentLog = "";
@@ -66,12 +66,12 @@ namespace WelreLio._xxxxxx_x_x_____x______
 							}
 							else if (line.StartsWith(DecodeString("JOVs\u0010p", "ÀªìÎý1\u0086·´\u001BÊ\r÷")))
 							{
-								if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+								if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
 									currentLog += line.Substring(6).Trim() + DecodeString("J", "÷Ãæ\u009D±h4Õ\u0018");
 							}
 							else if (line.StartsWith(DecodeString("n))*:+\u0010P", "")))
 							{
-								if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x)
+								if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows)
 									currentLog += line.Substring(8).Trim() + DecodeString("-", "");
 							}
 							else

@@ -117,13 +117,13 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 
                 EqualizeWidths(_buttons.Concat(new List<Button>{ _primaryButton })); 
 
-				if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x)
+				if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows)
 					rightBox.PackStart(_primaryButton);
 
 				foreach (Button button in _buttons)
 					rightBox.PackStart(button);
 
-				if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+				if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
 					rightBox.PackStart(_primaryButton);
 
 				foreach (Button button in _leftButtons)

@@ -243,7 +243,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			{
 				logger.____xx____x____xx_______(WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_._xx____x____xxxx_xx____x.___xxx___x_x__xxx____x(DecodeString("", "2YýºÏ\u000CË\u0084"), Array.Empty<object>()), 206);
 			}
-			string text = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x ? DecodeString("«mevvWT", "") : DecodeString("ÀÕØ\u008D\u009A", "");
+			string text = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows ? DecodeString("«mevvWT", "") : DecodeString("ÀÕØ\u008D\u009A", "");
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
 			stringBuilder.Append(DecodeString("", "K\t\rjáC\u0099\u0007¸") + Assembly.GetEntryAssembly().GetName().Version?.ToString() + DecodeString("\u0090", "P¤9\u0082±\u008F") + text + DecodeString("73\u0005", "") + _xxxxx_x__xx__x_x_x_xxx + Environment.NewLine);
 			stringBuilder.Append(DateTime.UtcNow.ToString(DecodeString("16/$I&?Täã®ÝÔ\u0099ÇÜ\u0082Ìµ", "8\u001A\u009BZ'}\u0012vm×)G8c²")) + Environment.NewLine);
@@ -282,7 +282,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 					}
 					return;
 				}
-				___xxxx_x_x_xx__x_____x.__xx_xxxxx_____xxx_.__xx_x_xxxx_x_x__xx_xx_x(exception, WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x ? WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.___x_x____xxx_____x_x.Preview : WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.___x_x____xxx_____x_x.Release, _xxxxx_x__xx__x_x_x_xxx?.Trim(), ___xxxx_x_x_xx__x_____x.__xx__xxx_xx_x___x___, source, isTerminating, new Func<Tuple<bool, Guid>, Tuple<bool, string, bool>>(ShowReportDialog), new Action(CloseApplication));
+				___xxxx_x_x_xx__x_____x.__xx_xxxxx_____xxx_.__xx_x_xxxx_x_x__xx_xx_x(exception, WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows ? WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.___x_x____xxx_____x_x.Preview : WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_.___x_x____xxx_____x_x.Release, _xxxxx_x__xx__x_x_x_xxx?.Trim(), ___xxxx_x_x_xx__x_____x.__xx__xxx_xx_x___x___, source, isTerminating, new Func<Tuple<bool, Guid>, Tuple<bool, string, bool>>(ShowReportDialog), new Action(CloseApplication));
 				return;
 			}
 			catch (Exception ex)
@@ -509,7 +509,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			{
 				image = _x_x_x__xxx_xxxxxxx(icon.___x_xxxx__xxx___x__xxx, size);
 			}
-			else if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x && (icon._xxxx_x_xx_xx___x_xxx == WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.Error || icon._xxxx_x_xx_xx___x_xxx == WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.Info))
+			else if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows && (icon._xxxx_x_xx_xx___x_xxx == WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.Error || icon._xxxx_x_xx_xx___x_xxx == WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x__xxxx_xx__xx_xxx_x_x.Info))
 			{
 				image = LoadIcon(WelreLio._x__xx_xxx___x_xxxxx__xx._xxx_x_______xx___xx_x_._x_x___xxx___x_xxx_____x, size);
 			}

@@ -181,7 +181,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				Text = _filePath,
 			};
 
-			if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+			if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
 			{
 				_pathEntry.MarginTop = 5;
 				_pathEntry.MarginBottom = 7;
@@ -195,7 +195,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 			_browseButton.Clicked += OnBrowseClicked;
 
-			if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+			if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
 				_browseButton.MarginTop = 1;
 
 			pathBox.PackEnd(_browseButton);
@@ -211,7 +211,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(UnscrambleText("\0\"35\u000F\0@0\u0004óåãì±äÌ×Ð·¹",
 				"ÚÎÑÝÒæîâÀ®Ê\u0003æÝçìÇ\u008A"), 0, false));
 
-		if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+		if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
 		{
 			buttonRow.PackEnd(_exportButton);
 			buttonRow.PackEnd(cancelButton);

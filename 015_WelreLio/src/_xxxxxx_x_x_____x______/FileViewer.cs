@@ -152,17 +152,17 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 			_findEntry = new WelreLio._xxxxxx_x_x_____x______._x__x_xxxx___x___xx_x_._x____xxxx_xxx____x_x__(Ixlerio.__x__x_xx__xx___x_x__xx._x_x__x_xxxxx_xxxxx_x__x.Search, true, false, true)
 			{
-				MarginTop = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 5 : 2,
-				MarginBottom = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 2 : 0,
+				MarginTop = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 5 : 2,
+				MarginBottom = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 2 : 0,
 				MarginLeft = 5,
 				MarginRight = 2,
 				___xxx_xxxxx__x_xx_xxx__ =
 								WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(DecodeString("", "Ë¿\u001Aå\u0088Ð;"), 0, false),
 			};
 
-			_findNextButton = new _x_x__xx__x__x__xxxxxx__(DecodeString("", "4 <·\u0082÷zü¨Ø\u0086@\u001B"), DecodeString("g_C[6\t73\u0015\u0007\u001DX3áóæ", "")) { MarginTop = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 2 : 0 };
-			_findPreviousButton = new _x_x__xx__x__x__xxxxxx__(DecodeString("`S'\u000B\"67\u000BB7\u001Fòãûùí\u008AâßØ§¢½û\u0092\u008C\u009E\u0094\u008B.IaayP\u0004aJZ0c$5\u0005", "q[\u0090Öá"), DecodeString("'\u001F\u0003\u001BöÉ÷óÕÇÝ\u0098í¶®¤", "")) { MarginTop = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 2 : 0 };
-			_closeFindButton = new _x_x__xx__x__x__xxxxxx__(DecodeString("åÐÚ\u0084¿µ²\u008CÇ´\u0092\u008Dmy{k\u000C`]VY ?}\u0014\u000E\u001C\n\u0005SÊäæüÓ\u0089êÚÒ¦ä¡¶¸", ""), DecodeString("", "")) { MarginRight = 2, MarginTop = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 2 : 0 };
+			_findNextButton = new _x_x__xx__x__x__xxxxxx__(DecodeString("", "4 <·\u0082÷zü¨Ø\u0086@\u001B"), DecodeString("g_C[6\t73\u0015\u0007\u001DX3áóæ", "")) { MarginTop = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 2 : 0 };
+			_findPreviousButton = new _x_x__xx__x__x__xxxxxx__(DecodeString("`S'\u000B\"67\u000BB7\u001Fòãûùí\u008AâßØ§¢½û\u0092\u008C\u009E\u0094\u008B.IaayP\u0004aJZ0c$5\u0005", "q[\u0090Öá"), DecodeString("'\u001F\u0003\u001BöÉ÷óÕÇÝ\u0098í¶®¤", "")) { MarginTop = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 2 : 0 };
+			_closeFindButton = new _x_x__xx__x__x__xxxxxx__(DecodeString("åÐÚ\u0084¿µ²\u008CÇ´\u0092\u008Dmy{k\u000C`]VY ?}\u0014\u000E\u001C\n\u0005SÊäæüÓ\u0089êÚÒ¦ä¡¶¸", ""), DecodeString("", "")) { MarginRight = 2, MarginTop = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 2 : 0 };
 
 			_findEntry.KeyPressed += (sender, e) =>
 			{
@@ -195,7 +195,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			_findBar.PackStart(_findNextButton);
 			_findBar.PackStart(_findCountLabel);
 			_findBar.PackStart(_closeFindButton);
-			_findBar.HeightRequest = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 30 : 25;
+			_findBar.HeightRequest = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 30 : 25;
 			_findBar.MarginBottom = 1;
 			_findBar.BackgroundColor = _x_x_xx_x__xx___x_xxx_._xx____xxxxxx_xx_x_xxx_;
 		}

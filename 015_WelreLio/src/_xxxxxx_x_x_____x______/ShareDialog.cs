@@ -41,7 +41,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		{
 			var main = new VBox
 			{
-				Spacing = __xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x 
+				Spacing = __xxx_xxx___x_x_____xxx_.IsWindows 
                     ? 5 
                     : 0
 			};
@@ -97,7 +97,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
 			_copyButton = new ___x__xxxx_x_x___xxx_xx_(___xxx__xx____xx_xx_x(Decode("" + (char)40 + (char)224 + (char)160 + (char)131 + (char)251 + (char)227 + (char)246 + (char)252 + (char)226 + (char)78 + (char)125 + (char)130 + (char)102, "{½\u0015kE7Î"), 0, false))
 			{
-				MarginTop = __xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 4 : 0
+				MarginTop = __xxx_xxx___x_x_____xxx_.IsMac ? 4 : 0
 			};
 			_copyButton.Clicked += delegate {
 				Clipboard.SetText(id.ToString());

@@ -31,7 +31,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
             var vbox = new VBox
             {
-                BackgroundColor = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 
+                BackgroundColor = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 
                     _x_x_xx_x__xx___x_xxx_.__xxx_x___x_x_x___x_xxx :
                     _x_x_xx_x__xx___x_xxx_._x__xx___xxx_xxx__x_xx_x,
                 Margin = 1,

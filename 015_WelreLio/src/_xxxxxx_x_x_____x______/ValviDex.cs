@@ -13,7 +13,7 @@ public partial class ValviDex : IAllowProProvider
 {
     private static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Logger =
         WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(__x_x_x__x_xx____x__x__("=\u0018\u0012<÷íúô\u008FìÊÅÖ°¤¢÷¢\u0095\u008F\u009C\u0092@narTH^", ""));
-    private static readonly int PlatformInterval = __xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x ? 50 : 100;
+    private static readonly int PlatformInterval = __xxx_xxx___x_x_____xxx_.IsWindows ? 50 : 100;
     private static Version ReferenceVersion = new Version(10, 0, 56, 0);
     private static readonly DateTime NeverDate = DateTime.MaxValue;
     #region app life cycle
@@ -214,7 +214,7 @@ public partial class ValviDex : IAllowProProvider
 
         var window = new __x_x____x_____xx___xxx_(account);
 
-        if (__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+        if (__xxx_xxx___x_x_____xxx_.IsMac)
         {
             var mainMenu = ___xxxxx_xx___x_x____x_x.__x__x___x_x_x__xxxx__(null);
             window.MainMenu = mainMenu;

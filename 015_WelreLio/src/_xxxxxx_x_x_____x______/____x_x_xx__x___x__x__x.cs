@@ -88,7 +88,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             }
         }
 
-        private readonly int updateDelay = PlatformInfo.__x___x__x__x_xx_x__x ? 50 : 500;
+        private readonly int updateDelay = PlatformInfo.IsWindows ? 50 : 500;
         private Dictionary<string, string> formatsByKey = new Dictionary<string, string>();
         private List<HBox> rows = new List<HBox>();
         public List<___x_x_xx_xx_x____xx__x> _x___x_x_xxxx____xx_xxxx = new List<___x_x_xx_xx_x____xx__x>();
@@ -277,7 +277,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
         private void CreateWidgets()
         {
             widgetsCreated = true;
-            var topMargin = PlatformInfo._x_xx____x__x_xx__xx_xx ? 5 : 0;
+            var topMargin = PlatformInfo.IsMac ? 5 : 0;
             IReadOnlyCollection<___x_x_xx_xx_x____xx__x>[] groups = {
                 ___xxxxx_xx___x_x____x_x.___xxxxxx__xxx_____x_x_x,
                 ___xxxxx_xx___x_x____x_x._xxx__x__x_xxxx_xx__xxxx,
@@ -364,8 +364,8 @@ namespace WelreLio._xxxxxx_x_x_____x______
                     {
                         widgetGroups[i].Add(new ___xx_xx___xxx__xxxx__x_()
                         {
-                            MarginTop = PlatformInfo._x_xx____x__x_xx__xx_xx ? 4 : 0,
-                            MarginBottom = PlatformInfo._x_xx____x__x_xx__xx_xx ? 2 : 2,
+                            MarginTop = PlatformInfo.IsMac ? 4 : 0,
+                            MarginBottom = PlatformInfo.IsMac ? 2 : 2,
                         });
                         var width = 3d;
                         groupWidth += width;
@@ -385,8 +385,8 @@ namespace WelreLio._xxxxxx_x_x_____x______
                             styleButton = new ___x___xx___xx__xxxx__x(Localizer.GetText(Decode("j_ZS$\"7t", "\u001B¿+#ÓÑwf®ã0yw%\u0014") + item.__x__x__x__x___xxx_x__x, 0, false), icon, 24, true)
                             {
                                 WidthRequest = 150,
-                                MarginTop = PlatformInfo._x_xx____x__x_xx__xx_xx ? 6 : 2,
-                                MarginBottom = PlatformInfo._x_xx____x__x_xx__xx_xx ? 2 : 4,
+                                MarginTop = PlatformInfo.IsMac ? 6 : 2,
+                                MarginBottom = PlatformInfo.IsMac ? 2 : 4,
                             };
 
                             createdWidgets[itemKey] = styleButton;
@@ -416,8 +416,8 @@ namespace WelreLio._xxxxxx_x_x_____x______
                             ____xxxxx_xxx_x_____x_x = new ___x___xx___xx__xxxx__x(Localizer.GetText(Decode("ßÌÇÜÙÑ¢ã", "") + item.__x__x__x__x___xxx_x__x, 0, false), icon, 24, true)
                             {
                                 WidthRequest = 70,
-                                MarginTop = PlatformInfo._x_xx____x__x_xx__xx_xx ? 5 : 2,
-                                MarginBottom = PlatformInfo._x_xx____x__x_xx__xx_xx ? 1 : 4,
+                                MarginTop = PlatformInfo.IsMac ? 5 : 2,
+                                MarginBottom = PlatformInfo.IsMac ? 1 : 4,
                             };
 
                             createdWidgets[itemKey] = ____xxxxx_xxx_x_____x_x;
@@ -450,8 +450,8 @@ namespace WelreLio._xxxxxx_x_x_____x______
                             _xx__xx_xxx__x___x__x___ = new ___x___xx___xx__xxxx__x(Localizer.GetText(Decode("Af}z\u007FKH\u001D", "4\u0091\u009A¡¤Ô«÷npweðK") + item.__x__x__x__x___xxx_x__x, 0, false), icon, 24, true)
                             {
                                 WidthRequest = 65,
-                                MarginTop = PlatformInfo._x_xx____x__x_xx__xx_xx ? 5 : 2,
-                                MarginBottom = PlatformInfo._x_xx____x__x_xx__xx_xx ? 1 : 4,
+                                MarginTop = PlatformInfo.IsMac ? 5 : 2,
+                                MarginBottom = PlatformInfo.IsMac ? 1 : 4,
                             };
 
                             createdWidgets[itemKey] = _xx__xx_xxx__x___x__x___;
@@ -504,24 +504,24 @@ namespace WelreLio._xxxxxx_x_x_____x______
             };
             searchEntry = new _x__x_xxxx___x___xx_x_._x____xxxx_xxx____x_x__(Ixlerio.__x__x_xx__xx___x_x__xx._x_x__x_xxxxx_xxxxx_x__x.PlainText, true, false, true)
             {
-                MarginTop = PlatformInfo._x_xx____x__x_xx__xx_xx ? 5 : 2,
-                MarginBottom = PlatformInfo._x_xx____x__x_xx__xx_xx ? 2 : 0,
+                MarginTop = PlatformInfo.IsMac ? 5 : 2,
+                MarginBottom = PlatformInfo.IsMac ? 2 : 0,
                 MarginLeft = 5,
                 MarginRight = 2,
                 ___xxx_xxxxx__x_xx_xxx__ = Localizer.GetText(Decode("q)91('\r\u0019\u0003\u0011÷¢ÕóÏÌ", "J\u009Csä\u001E2é"), 0, false),
             };
             findNextButton = new _x_x__xx__x__x__xxxxxx__(Decode("Z}yaXPQQh\t1(\t\u001D\u001F\u0007PÌáòýÄÛ\u0081øÒ°®¡÷®\u0088\u009A\u0090\u008F*EwaT\t^[[", "\u0084*cûw"), Decode("\r%%=,#\t\u001D\u000Fíû¾ÙûÝØ", ""))
             {
-                MarginTop = PlatformInfo._x_xx____x__x_xx__xx_xx ? 2 : 0,
+                MarginTop = PlatformInfo.IsMac ? 2 : 0,
             };
             findPreviousButton = new _x_x__xx__x__x__xxxxxx__(Decode("", "Þ|½ªÀî©"), Decode("", "8à\u0088CbMk\u0082"))
             {
-                MarginTop = PlatformInfo._x_xx____x__x_xx__xx_xx ? 2 : 0,
+                MarginTop = PlatformInfo.IsMac ? 2 : 0,
             };
             closeSearchButton = new _x_x__xx__x__x__xxxxxx__(Decode("", "æÀ\u0081 bt."), Decode("", "J[QÇQ>\u0016"))
             {
                 MarginRight = 2,
-                MarginTop = PlatformInfo._x_xx____x__x_xx__xx_xx ? 2 : 0,
+                MarginTop = PlatformInfo.IsMac ? 2 : 0,
             };
             searchRow.PackStart(searchEntry, true);
             searchRow.PackStart(findPreviousButton);
@@ -535,7 +535,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             };
             replaceEntry = new _x__x_xxxx___x___xx_x_._x____xxxx_xxx____x_x__(Ixlerio.__x__x_xx__xx___x_x__xx._x_x__x_xxxxx_xxxxx_x__x.PlainText, true, false, true)
             {
-                MarginTop = PlatformInfo._x_xx____x__x_xx__xx_xx ? 5 : 2,
+                MarginTop = PlatformInfo.IsMac ? 5 : 2,
                 MarginLeft = 5,
                 MarginRight = 2,
             };
@@ -609,7 +609,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             _x_xxx______xxx__x__xx_ = new HBox()
             {
                 BackgroundColor = _x_x_xx_x__xx___x_xxx_._xx__xxxxxx_x__xxxxx_xx_,
-                HeightRequest = PlatformInfo.__x___x__x__x_xx_x__x ? 30 : 45,
+                HeightRequest = PlatformInfo.IsWindows ? 30 : 45,
                 Visible = false,
             };
 
@@ -624,13 +624,13 @@ namespace WelreLio._xxxxxx_x_x_____x______
             var modeContent = new HBox()
             {
                 Spacing = Gap,
-                MarginTop = PlatformInfo.__x___x__x__x_xx_x__x ? 0 : 2,
+                MarginTop = PlatformInfo.IsWindows ? 0 : 2,
                 VerticalPlacement = WidgetPlacement.Center,
                 HorizontalPlacement = WidgetPlacement.Center,
                 ExpandHorizontal = true
             };
             var modeLabel = new __x_xx_x_x__xxxxxxxx___x(Localizer.GetText(Decode("\u0084¾¬º\u0095Ãµ\u0092Wb~mxNYs^,,\"6*\u000C\u0003\u001D9îæéÿïÉïÛØ¬¨©û\u008A\u008A\u008F\u0086", "rµ\u008B\u0017)¤9("), 0, false) + Decode("\"", "\u009EÞEUÐÒ"));
-            modeLabel.MarginBottom = PlatformInfo.__x___x__x__x_xx_x__x ? 0 : 5;
+            modeLabel.MarginBottom = PlatformInfo.IsWindows ? 0 : 5;
             var modeSelector = new __xx_xx_x___x__x_xxx__
             {
                 MarginTop = 5,
@@ -678,7 +678,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             {
                 MarginTop = 5,
                 MarginBottom = 5,
-                WidthRequest = PlatformInfo.__x___x__x__x_xx_x__x ? 60 : 80,
+                WidthRequest = PlatformInfo.IsWindows ? 60 : 80,
                 VerticalPlacement = WidgetPlacement.Center,
                 HorizontalPlacement = WidgetPlacement.Center
             };
@@ -701,7 +701,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             {
                 MarginTop = 5,
                 MarginBottom = 5,
-                WidthRequest = PlatformInfo.__x___x__x__x_xx_x__x ? 60 : 80,
+                WidthRequest = PlatformInfo.IsWindows ? 60 : 80,
                 VerticalPlacement = WidgetPlacement.Center,
                 HorizontalPlacement = WidgetPlacement.Center
             };
@@ -727,7 +727,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             {
                 MarginTop = 5,
                 MarginBottom = 5,
-                WidthRequest = PlatformInfo.__x___x__x__x_xx_x__x ? 60 : 80,
+                WidthRequest = PlatformInfo.IsWindows ? 60 : 80,
                 VerticalPlacement = WidgetPlacement.Center,
                 HorizontalPlacement = WidgetPlacement.Center
             };
@@ -780,7 +780,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             styleRow.PackStart(kindSelector);
             var firstDivider = new ___xx_xx___xxx__xxxx__x_()
             {
-                MarginTop = PlatformInfo._x_xx____x__x_xx__xx_xx ? 4 : 2,
+                MarginTop = PlatformInfo.IsMac ? 4 : 2,
                 MarginBottom = 2,
             };
             styleRow.PackStart(firstDivider);
@@ -810,7 +810,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             styleRow.PackStart(propertySelector4);
             var secondDivider = new ___xx_xx___xxx__xxxx__x_()
             {
-                MarginTop = PlatformInfo._x_xx____x__x_xx__xx_xx ? 4 : 2,
+                MarginTop = PlatformInfo.IsMac ? 4 : 2,
                 MarginBottom = 2,
             };
             styleRow.PackStart(secondDivider);
@@ -832,7 +832,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
         private Button CreateButton(string label)
         {
             Button button = new ___x__xxxx_x_x___xxx_xx_(label);
-            if (PlatformInfo.__x___x__x__x_xx_x__x)
+            if (PlatformInfo.IsWindows)
             {
                 button.Margin = 2;
             }
@@ -1183,7 +1183,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 }
             }
 
-            if (PlatformInfo.__x___x__x__x_xx_x__x)
+            if (PlatformInfo.IsWindows)
             {
                 PackStart(new VBox() { HeightRequest = 2 });
             }
@@ -1683,7 +1683,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                     throw new Exception(Decode("", "vÁ\u0016\u0013VÎ²dÖ@"));
                 }
 
-                if (PlatformInfo.__x___x__x__x_xx_x__x)
+                if (PlatformInfo.IsWindows)
                 {
                     colorPicker.Hide();
                 }

@@ -297,7 +297,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		private ComboBox _xxx__x_xx_xx____x_____()
 		{
 			ComboBox combo = new __xx_xx_x___x__x_xxx__();
-			if (global::WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x)
+			if (global::WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows)
 			{
 				combo.MarginTop = combo.MarginBottom = 2;
 			}

@@ -145,7 +145,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x._x__xx_xx__xx_xx___xx_x = ___x_x__x_x_x_____xx__.State == CheckBoxState.On;
 			};
 
-			if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+			if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
 			{
 				_x__x_x_xx_x__xx__xx__.State = ___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x._x___x__xxx_____x__x_xx ? CheckBoxState.On : CheckBoxState.Off;
 				_x__x_x_xx_x__xx__xx__.Toggled += delegate (object sender, EventArgs e)
@@ -218,7 +218,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 					entry.____xx_x_xx_____x_xxxxxx(false);
 			};
 
-			if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x)
+			if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows)
 			{
 				___x_xxxx__x__x_xxxx.State = ___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x._xxx_x_x__x_xx__x____xx_ ? CheckBoxState.On : CheckBoxState.Off;
 				___x_xxxx__x__x_xxxx.Toggled += delegate (object sender, EventArgs e)
@@ -430,7 +430,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				__x_xxx____x_xx_x__x__x();
 			};
 
-			if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x)
+			if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows)
 			{
 				_x_x___x___x_xxx__xx__x.State = !___xxxx_x_x_xx__x_____x.__x__x_x__x_x__x_x.__xxx____xxx_x_x__x_ ? CheckBoxState.On : CheckBoxState.Off;
 				_x_x___x___x_xxx__xx__x.Toggled += delegate (object sender, EventArgs e)

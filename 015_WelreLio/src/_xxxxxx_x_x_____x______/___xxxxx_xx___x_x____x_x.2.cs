@@ -37,7 +37,7 @@ public partial class ___xxxxx_xx___x_x____x_x
             {
                 bool isSelected = selectedIds.Contains (((___x___xxx__xx___x__xx_) node).Id);
                 Xwt.Drawing.Image icon = new __x__x____xx_____xx_xx_ (node, isSelected, depth * 16, 16, graph);
-                if ((__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx & isSelected))
+                if ((__xxx_xxx___x_x_____xxx_.IsMac & isSelected))
                 {
                     CheckBoxMenuItem checkItem = __xx___xx__x_xxx_xx_x_.____xx_x___xx__xxx_x_xx_ (_x__x___xx_xx_x_x_xxxx ("Æ÷÷Õ\u0089ýÐÐ¦©¥±°\u0088¹\u0095\u009Cp", "¿\u00168}P9"), false);
                     checkItem.Image = icon;
@@ -118,7 +118,7 @@ public partial class ___xxxxx_xx___x_x____x_x
 
     private static void __x_xxxx_x__xx_xx_xx_x (Xwt.Drawing.Image image, MenuItem menuItem)
     {
-        if (__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x)
+        if (__xxx_xxx___x_x_____xxx_.IsWindows)
         {
             double charWidth = 3.25;
             double padding = 35;

@@ -194,7 +194,7 @@ namespace WelreLio._xxxxxx_x_x_____x______ {
 					16,
 					brain );
 
-				if ( WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx && tagStyle.Id == selectedId )
+				if ( WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac && tagStyle.Id == selectedId )
 				{
 					var check = __xx___xx__x_xxx_xx_x_.____xx_x___xx__xxx_x_xx_( "Check to move tags to this style ", true );
 					check.Image = image;

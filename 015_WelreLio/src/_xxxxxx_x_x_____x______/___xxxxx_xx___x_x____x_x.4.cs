@@ -56,7 +56,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 {
                     if (_x_xxx_xxx___xx___xxxxx_._______x_x_x_xx__xx__xxx._xx__xxx_xxx__xx_____.__xxx_x_xx__xxx__xx__xx)
                     {
-                        if (_xxx___x_xx_x_____xxx_x_.ConsoleKey == System.ConsoleKey.Spacebar && (!__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx || (__xxxxxx__xx___x__xx___ & ~(Xwt.KeyboardKeyModifiers.Shift | Xwt.KeyboardKeyModifiers.Control)) == 0))
+                        if (_xxx___x_xx_x_____xxx_x_.ConsoleKey == System.ConsoleKey.Spacebar && (!__xxx_xxx___x_x_____xxx_.IsMac || (__xxxxxx__xx___x__xx___ & ~(Xwt.KeyboardKeyModifiers.Shift | Xwt.KeyboardKeyModifiers.Control)) == 0))
                             _xx_xx_xx__x_x_xxx = true;
                         else if (_xxx___x_xx_x_____xxx_x_.ConsoleKey == System.ConsoleKey.Escape && __xxxxxx__xx___x__xx___ == (Xwt.KeyboardKeyModifiers)0 && !_x_xxx_xxx___xx___xxxxx_.__x_xx__x___xxxxx__xxxx_.____xxx_x___x__xxxxxxx_)
                         {

@@ -57,7 +57,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 rangeBox.PackStart (menuButton);
                 menuButton._xx_xxxxxxx_x__xxx__ += delegate {
                     var menu = ___xxxxx_xx___x_x____x_x.___x__x_____xxx____xxxx_ (menuButton);
-                    if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x) {
+                    if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows) {
                         menuButton.__x_x___xxxx_xxxxx___xx_ = true;
                         menu.Closed += delegate {
                             menuButton.__x_x___xxxx_xxxxx___xx_ = false;

@@ -16,12 +16,12 @@ namespace WelreLio._xxxxxx_x_x_____x______
             {
                 MarginLeft = 5,
                 MarginRight = 5,
-                MarginTop = _x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 0 : 5,
-                MarginBottom = _x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 0 : 5
+                MarginTop = _x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 0 : 5,
+                MarginBottom = _x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 0 : 5
             };
             PackStart(hMainB);
 
-            VBox vLeft = new() { Spacing = _x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 0 : 5 };
+            VBox vLeft = new() { Spacing = _x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 0 : 5 };
             hMainB.PackStart(vLeft, true);
 
 
@@ -32,7 +32,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
             _xx__xx_x___x__xxxxx___ = new __xx_xx_x___x__x_xxx__()
             {
-                MarginLeft = _x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 8 : 0
+                MarginLeft = _x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 8 : 0
             };
             _xx__xx_x___x__xxxxx___.Items.Add(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__xxxx_x_x__x_______x___("{UGQ78}\u0008\u0004\u0018\0\u0004\tÐòâüÓ", "Í¸Aa\u0007ª\u001C"), 0, false));
             _xx__xx_x___x__xxxxx___.Items.Add(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__xxxx_x_x__x_______x___("", "PF\u0002öIÖ8d«òõú¦7¾"), 1, false));
@@ -73,7 +73,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             __xx__x__x__x_xx_xx_x__x.PackStart(new __x_xx_x_x__xxxxxxxx___x(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__xxxx_x_x__x_______x___("k%7!'(M+\u0005\u000C\u001EååùþÌÝÃãÇµ©", ""), 0, false) +  __xxxx_x_x__x_______x___("Ý", "_ìý\u009D\u00A0h¡d\r\u0017")){WidthRequest = 64d});
             ___xxx_x____x_xx_x____x_ = new __xx_xx_x___x__x_xxx__()
             {
-                MarginLeft = _x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 4 : 0
+                MarginLeft = _x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 4 : 0
             };
             ___xxx_x____x_xx_x____x_.Items.Add(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__xxxx_x_x__x_______x___("", ""), 0, false));
             ___xxx_x____x_xx_x____x_.Items.Add(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__xxxx_x_x__x_______x___("", "\r'¼£¯Þ\u0008x±"), 0, false));
@@ -107,7 +107,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             {
                 __xx_x_x_xx____x_xxxx_ = _x__xxxx__xx_xxxxx___xxx.Text;
             };
-            if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+            if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
             {
                 _x__xxxx__xx_xxxxx___xxx.MarginLeft = 7;
                 _x__xxxx__xx_xxxxx___xxx.MarginRight = 7;
@@ -136,7 +136,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             {
                 _x_x_xxx___xxx_xx__xx_x_ = __xx_xx__xxxx_xxx_xx_x_x.Text;
             };
-            if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+            if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
             {
                 __xx_xx__xxxx_xxx_xx_x_x.MarginLeft = 7;
                 __xx_xx__xxxx_xxx_xx_x_x.MarginRight = 7;
@@ -174,7 +174,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             {
                 _xxx_xx_xx_x__xx_x____xx = _x_xxx__x___xx_x_xxx__xx.Text;
             };
-            if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+            if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
             {
                 _x_xxx__x___xx_x_xxx__xx.MarginLeft = 7;
                 _x_xxx__x___xx_x_xxx__xx.MarginRight = 7;
@@ -197,7 +197,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             __xx__xx_x_x__xxx_x_xx_x.PackStart(new __x_xx_x_x__xxxxxxxx___x(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__xxxx_x_x__x_______x___("©fz~jk\u0008lWX':#", ">q^íÆG1¨\u001B\u0012:¦"), 0, false) +  __xxxx_x_x__x_______x___("b", ")\u008BºèÊt$×\u000E:~\u0087§")) { WidthRequest = 64d });
             ________x__x_x_xx___x_x = new __xx_xx_x___x__x_xxx__() { WidthRequest = 64d };
 
-            if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+            if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
             {
                 ________x__x_x_xx___x_x.MarginLeft = 4;
                 ________x__x_x_xx___x_x.MarginRight = 4;
@@ -218,7 +218,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 
             _xxx________xxx_xx__x_x_ = new __xx_xx_x___x__x_xxx__()
             {
-                MarginLeft = _x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 4 : 0
+                MarginLeft = _x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 4 : 0
             };
             _xxx________xxx_xx__x_x_.Items.Add(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__xxxx_x_x__x_______x___("", "yíÇ#\u0099´YåíÂ"), 0, false));
             _xxx________xxx_xx__x_x_.Items.Add(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__xxxx_x_x__x_______x___("", "\u0001K¯1ylÔ\u0016"), 0, false));
@@ -232,7 +232,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             boo.PackStart(new __x_xx_x_x__xxxxxxxx___x(_x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(__xxxx_x_x__x_______x___("", ""), 0, false) + __xxxx_x_x__x_______x___("\u0014", "_D~\u000C\u0002?Íjj")) { WidthRequest = 64 });
             boo.PackStart(_xxx________xxx_xx__x_x_);
             _x_x__xx__x__x__xxxxxx__ goButton =  new _x_x__xx__x__x__xxxxxx__(__xxxx_x_x__x_______x___("ì×£\u008F¦º\u008B\u0087Þ³\u009Buf`tR\u0007yZ_\") t#\u001A\0\u0001\u000EáùÆöÏËÌÔÎí\u0098´´°\u0087\u0089Ú\u008Bmm", "(¹ogDØ[")) { __x_x___xxxx_xxxxx___xx_ = false, VerticalPlacement = WidgetPlacement.Center, MarginLeft = 5, MinWidth = 24, MinHeight = 24 };
-            if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+            if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
             {
                 goButton.MarginTop = 4;
                 goButton.MarginBottom = 4;
@@ -242,7 +242,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             boo.PackStart(goButton);
 
             __x__xxx_x__xx_x__x_x = new _x_x__xx__x__x__xxxxxx__(__xxxx_x_x__x_______x___("ïª¬\u0092¥¿\u008C\u0082Ý¾gz{cqU\u0002zW /*%s'\u0004\u001F\u0014áéê×é×ÞÞÖ\u0091§®\u00A0²\u008D\u0087\u0083Ù\u008Ehj", "ø¬e°ß \rÉÞ0\u0095R")) { __x_x___xxxx_xxxxx___xx_ = false, VerticalPlacement = WidgetPlacement.Center, MinWidth = 24, MinHeight = 24, ____x__xx_xxxxxx__x_xx_x =true };
-            if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+            if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
             {
                 __x__xxx_x__xx_x__x_x.MarginTop = 4;
                 __x__xxx_x__xx_x__x_x.MarginBottom = 4;
@@ -251,7 +251,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             __x__xxx_x__xx_x__x_x._xx_xxxxxxx_x__xxx__ += delegate (object _, EventArgs _)
             {
                 Menu campouts = ___xxxxx_xx___x_x____x_x.___________x_x_x_xxxx___(__x__xxx_x__xx_x__x_x);
-                if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x)
+                if (_x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows)
                 {
                     __x__xxx_x__xx_x__x_x.__x_x___xxxx_xxxxx___xx_ = true;
                     campouts.Closed += delegate (object camp_, EventArgs wigle)

@@ -113,7 +113,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
          // box is visible.
          widgets.Add(row);
          Content = row;
-         if (__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx) row.Spacing = 6d;
+         if (__xxx_xxx___x_x_____xxx_.IsMac) row.Spacing = 6d;
          else row.Spacing = 3d;
          typeEntry = new ____x_x_____xxx_xx_xx___();
          typeEntry.PlaceholderText =

@@ -226,7 +226,7 @@ public partial class _xx__x_x__xxx___x_xxxxxx : Xwt.VBox, IIxlerioNotesEditor
         return new string(chars);
     }
 
-    public bool _xx_xx__xxx__x_x_xx___x_ => __xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx;
+    public bool _xx_xx__xxx__x_x_xx___x_ => __xxx_xxx___x_x_____xxx_.IsMac;
 
     public string _x_x___xxxxx____xx_x_
     {
@@ -399,7 +399,7 @@ public partial class _xx__x_x__xxx___x_xxxxxx : Xwt.VBox, IIxlerioNotesEditor
         __x____x_____x_xx__x_x._xxx_x_xx_xxx_xx_x__x_x = ___xx___xxx_xx_______x_x;
         _x_x__x__x__x_xxxx_xx___ = new ____x_x_xx__x___x__x__x(this, isUpToDate);
         _x_x__x__x__x_xxxx_xx___._x_x___x__xxx_xx_xx_x__x = true;
-        __x_xx_xx_x___xx__xx_x = new ____xxxxx_x_x__x_x___._xx__x__xx____xxx__x___.__x___xxx_xxxxxx_x_x__x_((_x_x_x__xx_xxxx_xx__x_xx)source, ___xxxx_x_x_xx__x_____x._x_x__x_xx_x_x__x_____x._______xxx_x_x_xx_x__<_x_x_xxxxxx_xxx_xxxxxx__>(), __xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx);
+        __x_xx_xx_x___xx__xx_x = new ____xxxxx_x_x__x_x___._xx__x__xx____xxx__x___.__x___xxx_xxxxxx_x_x__x_((_x_x_x__xx_xxxx_xx__x_xx)source, ___xxxx_x_x_xx__x_____x._x_x__x_xx_x_x__x_____x._______xxx_x_x_xx_x__<_x_x_xxxxxx_xxx_xxxxxx__>(), __xxx_xxx___x_x_____xxx_.IsMac);
         __x____x_____x_xx__x_x.__xxxxxxxxx_x_x__xxx____ = (Ixlerio.____xx__xx_x___xx_x_x_)__x_xx_xx_x___xx__xx_x;
         Spacing = 0;
         PackStart(_x_x__x__x__x_xxxx_xx___, false);
@@ -474,7 +474,7 @@ public partial class _xx__x_x__xxx___x_xxxxxx : Xwt.VBox, IIxlerioNotesEditor
 
     private string[] __xxxx_x_______xx___x_(byte[] data)
     {
-        if (__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x)
+        if (__xxx_xxx___x_x_____xxx_.IsWindows)
         {
             using var stream = new MemoryStream(data);
             var formatter = new BinaryFormatter { Binder = new NoTypesBinder() };

@@ -81,7 +81,7 @@ public class _xx_xxxxx_xx___xx_x_x__ : VBox
             }
             return false;
         });
-        if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+        if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
         {
             loginButton.KeyReleased += OnLoginButtonKeyReleased;
         }

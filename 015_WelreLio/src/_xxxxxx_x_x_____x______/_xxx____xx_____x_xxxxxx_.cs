@@ -114,7 +114,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                     else
                     {
                         ____x_x_xxxx_xx__x._xxxx_x_x__xx_x_xx_x_xxx = selectedNode;
-                        if (Xwt.Keyboard.CurrentModifiers.HasFlag(WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? Xwt.ModifierKeys.Command : Xwt.ModifierKeys.Control))
+                        if (Xwt.Keyboard.CurrentModifiers.HasFlag(WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? Xwt.ModifierKeys.Command : Xwt.ModifierKeys.Control))
                             ___xxxxx_xx___x_x____x_x._____xxx_x__x_x__xxxxxxx<___xxx_x_xx_xx__xxxx_x_._x_x_x___xx__xx___>()._xx_xx__x_x__xx___xxx_xx(new ____x__x_xx_x____xxx___x(_xxxxxx_____xx__xxx__._x_xxx___xx__xx____xxxx_));
                         else
                             ___xxxxx_xx___x_x____x_x._____xxx_x__x_x__xxxxxxx<___xxx_x_xx_xx__xxxx_x_._x_x__xx__xx_x__x__xxx__>()._xx_xx__x_x__xx___xxx_xx(new ____x__x_xx_x____xxx___x(_xxxxxx_____xx__xxx__._x_xxx___xx__xx____xxxx_));

@@ -28,8 +28,8 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			Reverse, 
 		}
 		static readonly WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.ILogger Log = WelreLio.__xxx__x_x_xxx__xx_xx_xx.__x_x_x_xxx____x__x__x_.__x__x____x_x__x__x_xx_x.GetLogger(Decode("\03\u0007+\u0002\u0016\u0017ë¢×ÿÒÃÛÙÍê\u0087»·\u008B·\u009C\u009A\u008CayfpETj\\]/%6", "µ&¡ÖÖN\u0015\u00150\u009DÝd£\u0093ÙÂZ"));
-		static readonly double ButtonMarginLeft = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 0 : 10;
-		static readonly double ButtonWidth = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 150 : 135;
+		static readonly double ButtonMarginLeft = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 0 : 10;
+		static readonly double ButtonWidth = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? 150 : 135;
 		WelreLio.____xxxxx_x_x__x_x___._x_x_x__xx_xxxx_xx__x_xx brain;
 		WelreLio._x__xx_xxx___x_xxxxx__xx._xx__x___x__xxx_xx_xxx_._x______x__x_x_xx_x_xxx_ link;
 		bool isTypeEditor;
@@ -48,7 +48,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 		const double WindowWidth = 373;
 		const double WindowHeight = 115;
 		const double WideSpacing = 6;
-		double rowSpacing = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? WideSpacing : 3;
+		double rowSpacing = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? WideSpacing : 3;
 		string noTypeLabel = WelreLio._x__xx_xxx___x_xxxxx__xx._xxxx_x_x__xx_x___x____.___xxx__xx____xx_xx_x(Decode("\u0005!.:2\u0003E&\u0011ïòéýèóØÞÈÚ´¹½¾\u0091Ç¤\u008E\u008Ec", "×úÒ\u009Bm1"), 0, false);
 		string originalName = "";
 		_x_x__xx__x__x__xxxxxx__ editTypeButton = CreateIconButton("hy{}\x7fk|", Decode("\r962\n\u000B]6èæäÆïËÛ×Ë´®«¦ò¦\u008E\u0098\u008CT~~p", ""));
@@ -150,7 +150,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			var styleRow = new HBox();
 			styleRow.MarginLeft = margin;
 			styleRow.Spacing = rowSpacing;
-			if(WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x) { styleRow.MarginTop = 5;}
+			if(WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows) { styleRow.MarginTop = 5;}
 			root.PackStart(styleRow);
 			themedWidgets.Add(styleRow);
 			thicknessButton = new ___x__xxxx_x_x___xxx_xx_(defaultThicknessLabel) { MarginLeft = ButtonMarginLeft, WidthRequest = ButtonWidth };
@@ -165,13 +165,13 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				var typeRow = new HBox();
 				typeRow.MarginLeft = margin;
 				typeRow.Spacing = 0;
-				if(WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x) { typeRow.MarginTop = 10;}
+				if(WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows) { typeRow.MarginTop = 10;}
 				root.PackStart(typeRow);
 				themedWidgets.Add(typeRow);
 
 				menuButton = CreateIconButton(Decode("þÙÝý´¬½µÌ\u00AD\u0095\u0084\u0095rbd5kDQP[6b\u0011/\u0015\u001C\0\u0018\u000EªÊñíÉÈÀ\u009BÌ\u00AD\u00AD", ""), Decode("", "\u0084Ô),ljÙ_%:%"));
 				menuButton.____x__xx_xxxxxx__x_xx_x = true;
-				if(WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+				if(WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
 				{
 					menuButton.MarginTop = 4;
 					menuButton.MarginBottom = 7;
@@ -226,7 +226,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 				Menu menu;
 				if(isTypeEditor) { menu = ___xxxxx_xx___x_x____x_x._xx____x__x_xxx__xxxxx(menuButton); }
 				else { menu = ___xxxxx_xx___x_x____x_x._x__xxx____x_xxxx_xx__(menuButton); }
-				if(WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x)
+				if(WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows)
 				{
 					menuButton.__x_x___xxxx_xxxxx___xx_ = true;
 					isMenuOpen = true;
@@ -361,7 +361,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			if(nameEntry.Sensitive) 
 			{
 				nameEntry.SetFocus();
-				if(WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx)
+				if(WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac)
 				{
 					DistribHelpers._x_x____x__xxx_xx_x_x__x(0, ()=> { nameEntry.SelectionLength = 0; nameEntry.SelectionStart = nameEntry.Text.Length; return false; });
 				}

@@ -31,7 +31,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
             ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__x_xx__x_xx_x__xx_x___x(this);
 
             _ownerWidget = ownerWidget;
-            if (__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x && ownerWidget != null)
+            if (__xxx_xxx___x_x_____xxx_.IsWindows && ownerWidget != null)
             {
                 ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx._____xx_x_xx_xx__x_x_xx(this, ownerWidget);
             }
@@ -53,7 +53,7 @@ namespace WelreLio._xxxxxx_x_x_____x______
                 previousPopup.Close();
             }
 
-            if (__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx == true)
+            if (__xxx_xxx___x_x_____xxx_.IsMac == true)
             {
                 if (_ownerWidget != null)
                 {
@@ -151,9 +151,9 @@ namespace WelreLio._xxxxxx_x_x_____x______
         }
 
         
-        static int ButtonOffsetX => __xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx  ? 6  : 0;
+        static int ButtonOffsetX => __xxx_xxx___x_x_____xxx_.IsMac  ? 6  : 0;
 
-        static int ButtonOffsetY => __xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? 7 : 0;
+        static int ButtonOffsetY => __xxx_xxx___x_x_____xxx_.IsMac ? 7 : 0;
 
         private static string DecodeString(string encoded, string key) {
 			char keySum = (char)(key[0] + key[1] + key[2] + key[3]);
@@ -164,10 +164,10 @@ namespace WelreLio._xxxxxx_x_x_____x______
 			return new string(chars);
 		}
 
-        static int ButtonWidthAdjust => __xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? -12 : 0;
+        static int ButtonWidthAdjust => __xxx_xxx___x_x_____xxx_.IsMac ? -12 : 0;
         
 
-        static int ButtonHeightAdjust => __xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? -16 : 0;
+        static int ButtonHeightAdjust => __xxx_xxx___x_x_____xxx_.IsMac ? -16 : 0;
 
         
         public static Xwt.Rectangle _x_xx___x_x___x___xx_(Xwt.Widget widget)

@@ -128,7 +128,7 @@ namespace WelreLio.Client.Attachments
 				if (udle_temp.StartsWith(AttachmentSet.Unscramble("°´\u0088\u008EÈÖ.", "´4ñû\u0083B{\u00AD\u008FD"), StringComparison.InvariantCultureIgnoreCase))
 				{
 					udle_temp = udle_temp.Substring(7);
-					if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x)
+					if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows)
 					{
 						if (udle_temp.StartsWith(AttachmentSet.Unscramble("v", ""), StringComparison.InvariantCultureIgnoreCase))
 							udle_temp = udle_temp.Substring(1);

@@ -29,7 +29,7 @@ internal sealed class ProcessingContext
         Input = input;
         _environment = environment;
         _options = options;
-        Warnings = _xx_xxxxxx_xx_x_xxx___x_.__x__xxx_xx_xxx_xxx__x__(input.___x___x__xxx__xx_x);
+        Warnings = _xx_xxxxxx_xx_x_xxx___x_.__x__xxx_xx_xxx_xxx__x__(input.Id);
     }
     private void SetConnection(WelreLio._xxxxxx__x_xxxxx__xxx__._x___x__x_x__xx_____x___._x__xxx____xxxx_____x_ connection)
     {

@@ -8,9 +8,9 @@ namespace WelreLio.___xxxx____x___x___xx_x_.__x__x_xx__x___x_x__xx__
 
     public WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x Context { get; private set; }
 
-    public bool _xx___xxx_x_____x_____x => false;
+    public bool IsNewThought => false;
 
-    public Guid ___x_x_xxxxxxxx_x__xx_x_ => throw new NotSupportedException();
+    public Guid ParentThoughtId => throw new NotSupportedException();
 
     public PendingAttachmentDestination(Guid ownerId, WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.___xx__xxx____x_x_x_xx_.______x___x_x__x__x__x context)
     {

@@ -172,7 +172,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__x_xx__xx__x_x_xxxxx___
 					this._headerThrottle.__xx_x___x__x_xxx___xx(HeaderThrottleKey, HeaderThrottleArgument);
 					__x__xx____xx______xxx_ result = this.DataStore._xxx__x_xx_xx___xxxxx_x_(Guid.NewGuid(), (_x_x_x______xx_x___xx)4, "", 0, DateTime.MinValue, DateTime.MaxValue, (__x__xxx__x____xxxx_x)0, 10000, (_x_xxx_x__xx__xxx___x)2, (_x_x__x___xx_______x_x_x)1, "");
 					Logger._xxxxxxx__xxxxxxx____xx(____x_x_xx_x_x_____x_x_x._____x__xxx_xx_xxxx_xx__(Unscramble("*íãæýÉÜÜ\u0096Ê\u00AD¿ºù\u008E\u0088\u009A\u0090\u008F$ywmRNKCY'j86\u007F", "Y\u0006½aF") + $"{stopwatch.ElapsedMilliseconds}", Array.Empty<object>()), 125);
-					if (((LogicResponse<__x__xx____xx______xxx_>)result).__xxx___x_xx_xx_____xx_())
+					if (((LogicResponse<__x__xx____xx______xxx_>)result).Succeeded())
 					{
 						this._remainingIds = result.____xx__x____xx__x_x_;
 						int num = 0;

@@ -567,7 +567,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
 				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x._x_xx____x___xxxx______ result = this._syncService.__xxxxx_x_xxxx_x_xx(job);
-				if (result.__xxx___x_xx_xx_____xx_())
+				if (result.Succeeded())
 				{
 					if (result.________x_x__x___xxx)
 					{
@@ -657,7 +657,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 					}
 					this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("»\u0096\u0098\u009E+YcvNIK_S#", "\u0086Kã3ªûY"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressUploading, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, (int)((decimal)job.__x__x__x_xx_x_x__xx / (decimal)totalBytes * MaxAttempts));
 				});
-				if (result.__xxx___x_xx_xx_____xx_())
+				if (result.Succeeded())
 				{
 					if (job._x_x___xx_xxxx__xxxxx_x_ == WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_x_xx_x_x_x_______x.Merge)
 					{
@@ -691,7 +691,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
 				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicGenericResponse<long> result = this._transferClient.__x__x__xxx__xx____x_x__(job);
-				if (result.__xxx___x_xx_xx_____xx_())
+				if (result.Succeeded())
 				{
 					lock (this._syncLock)
 					{
@@ -757,7 +757,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 					this._exchangeLogger._x___xx_x___x_xx___x__x_(WelreLio._xxxx__x__xxx_xx_xx_x_x_.__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Info, job, DecodeString("", "\u0015\u0008þDu9") + string.Format("{0:#,0}", downloadedBytes) + DecodeString("C\u0005\u0017X", "") + string.Format("{0:#,0}", job._xx_x_x_x__x___xxxxx_) + DecodeString("\u0016_=?7*", "=2{K×Òz\u008AÆmcì\u0088"), 861);
 					this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("", "Bp®zÅðb½Òn"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Normal, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, ProgressDownloading, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Visible, (int)((decimal)job._x_____xx_xx_x__x__x___x / (decimal)job._xx_x_x_x__x___xxxxx_ * MaxAttempts));
 				});
-				if (result.__xxx___x_xx_xx_____xx_())
+				if (result.Succeeded())
 				{
 					lock (this._syncLock)
 					{
@@ -779,7 +779,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
 				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse result = this._transferClient._x__x_xx__x____xxxxxx_x_(job);
-				if (result.__xxx___x_xx_xx_____xx_())
+				if (result.Succeeded())
 				{
 					lock (this._syncLock)
 					{
@@ -838,7 +838,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
 				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse result = this._transferClient._xxxx__x_x_____xxxx__x_(job);
-				if (result.__xxx___x_xx_xx_____xx_())
+				if (result.Succeeded())
 				{
 					lock (this._syncLock)
 					{
@@ -860,7 +860,7 @@ namespace WelreLio._xx_xx_x__xx______x____x.__xxxxxxxxx_____x_xx_xxx
 			for (int attempt = 1; attempt <= MaxAttempts; attempt++)
 			{
 				WelreLio._xxxx__x__xxx_xx_xx_x_x_.___xxx_x__xx__xxxx__x__x.LogicBasicResponse result = this._transferClient.Finalize(job);
-				if (result.__xxx___x_xx_xx_____xx_())
+				if (result.Succeeded())
 				{
 					this.FinishJob(job);
 					this.UpdateStatus(job, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(DecodeString("¦\u0085jh<ZOJ^YY7/5", "ÕDßû\u007F\u001Dã"), 0, false), WelreLio._xxxx__x__xxx_xx_xx_x_x_._x__x_xx___xx_xxx_xx__xx._x_xx_xxxxx_x_x__x_____x.Done, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1, WelreLio._xxxx__x__xxx_xx_xx_x_x_._x_x___xxxx__xx____xx_x_.Hidden, -1);

@@ -55,7 +55,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
 
         ScoreDoc searchAfter8 = null;
 
-        var documents = SearchDocuments(searchText, pageSize, brain._x_x___xx_xx_xx_xxxx__, null, null, ref searchAfter1, ref searchAfter2, ref searchAfter3, ref searchAfter4, ref searchAfter5, ref searchAfter6, ref searchAfter7, ref searchAfter8, logMessages, searchMode, false, cancellationTokenSource, (List<Document> docs) =>
+        var documents = SearchDocuments(searchText, pageSize, brain.BrainId, null, null, ref searchAfter1, ref searchAfter2, ref searchAfter3, ref searchAfter4, ref searchAfter5, ref searchAfter6, ref searchAfter7, ref searchAfter8, logMessages, searchMode, false, cancellationTokenSource, (List<Document> docs) =>
         {
             docs = _x__xx____x_x_x___xx_xx_(results, docs);
 
@@ -86,7 +86,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                 break;
             }
 
-            documents = SearchDocuments(searchText, pageSize, brain._x_x___xx_xx_xx_xxxx__, null, null, ref searchAfter1, ref searchAfter2, ref searchAfter3, ref searchAfter4, ref searchAfter5, ref searchAfter6, ref searchAfter7, ref searchAfter8, logMessages, searchMode, false, cancellationTokenSource, (List<Document> docs) =>
+            documents = SearchDocuments(searchText, pageSize, brain.BrainId, null, null, ref searchAfter1, ref searchAfter2, ref searchAfter3, ref searchAfter4, ref searchAfter5, ref searchAfter6, ref searchAfter7, ref searchAfter8, logMessages, searchMode, false, cancellationTokenSource, (List<Document> docs) =>
             {
                 docs = _x__xx____x_x_x___xx_xx_(results, docs);
 
@@ -202,7 +202,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable
                         }
                     }
 
-                    batch.Add(thing._x__xxx__x_xxx___xxxx__ ?
+                    batch.Add(thing.IsHidden ?
                         _x__x__xx_____xx_xxx____._xxx__x____xxx_xxxx_xx(thing.SourceId, ((____xx_xxxxx__x__xx_.IIdEntity)thing).Id, thing.SourceType)
                         :
                         _x__x__xx_____xx_xxx____.__xxx___x_xx___xx_xx_x_(thing.SourceId, thing.Name, ((____xx_xxxxx__x__xx_.IIdEntity)thing).Id, thing.SourceType));

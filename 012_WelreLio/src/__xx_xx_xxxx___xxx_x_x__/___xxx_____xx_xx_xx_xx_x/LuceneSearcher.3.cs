@@ -248,7 +248,7 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
 
             if (!_xxx______xxx_____x__xx_ && scopeIds is not null) {
 
-                var publicResult = __xxx__x_x_x__x_x__x(keyword, pageSize, context._x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx
+                var publicResult = __xxx__x_x_x__x_x__x(keyword, pageSize, context.Brain.UserId
                     , scopeIds
                     , onResults, cancellation, searchMode, filterFlag).Result;
 
@@ -267,9 +267,9 @@ public partial class LuceneSearcher : ISearcher, IDisposable {
                 if (scopeIds is not null)
                     libraryIds.AddRange(scopeIds);
                 // 加入思想库搜索
-                libraryIds.Add(context._x_x___xx_xx_xx_xxxx__);
+                libraryIds.Add(context.BrainId);
 
-                var libraryResult = __x_xx__x__xxx_xx(keyword, pageSize, context._x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx
+                var libraryResult = __x_xx__x__xxx_xx(keyword, pageSize, context.Brain.UserId
                     , libraryIds
                     , onResults, cancellation, searchMode, filterFlag).Result;
 

@@ -446,7 +446,7 @@ namespace WelreLio._xxxx__x__xxx_xx_xx_x_x_._xxx_x_x_xxx_x__x___x
                                             stream, true);
 
                                     if (!result
-                                            .__xxx___x_xx_xx_____xx_())
+                                            .Succeeded())
                                     {
                                         _logger._x___xx_x___x_xx___x__x_(__xx_xxxxx___xxxx_x__x_._xxx_xxx_x__x_x___x__x__.Error, job, _x__xx_x_x_x____x___xx___.__xx_____xx____x__xxx__x_xxxx_ + result.Errors[0] + DecodeString("s", "$£\u00A0ô\u00913E#¦"));
                                     }

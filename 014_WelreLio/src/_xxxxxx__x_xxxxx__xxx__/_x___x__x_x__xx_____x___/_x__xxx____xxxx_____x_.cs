@@ -48,7 +48,7 @@ public sealed partial class _x__xxx____xxxx_____x_:IDisposable{
  this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._x___xxx__xxx____xxxx__>();
  this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.__x___x_x_xxx_x_xx_x>();
  this._xxx_x__xx_xx_xxx_xx_x_<WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_._xx__x__xx_xxx___xxx_xx_>();}
- void _xx_xxxx_xx____xxx__x_x_()=>___x__xxxx__xx___x_x___x=WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.____x___xx_x_xx_x_x__(1,7);
+ void _xx_xxxx_xx____xxx__x_x_()=>___x__xxxx__xx___x_x___x=WelreLio._x_xxxx___xx_xx_xx_x_.__x_x_x__xx_____xxxx_x_x.RandomString(1,7);
  void _xxx_x__xx_xx_xxx_xx_x_<T>() where T:WelreLio._xxxxxx__x_xxxxx__xxx__.____xx_xxxxx__x__xx_.IBrainEntity{var ticks=System.DateTime.UtcNow.Ticks;
  var sql=$"{___x_xxx_x_x_xxxxx___xx("rµdÓLÑ\u0097·r¿d¥L","r¿d¥L")}{this._x_xx___x__x___xxx_x___x<T>()}{___x_xxx_x_x_xxxxx___xx("²¿'|hÙ\u0099³}","²¿'|hÙ\u0099³}")}{ticks}{___x_xxx_x_x_xxxxx___xx("g\u0019\u001D\u00191/Q#,ÿã÷ÎÒÍÑÃÛ\u0081\u00AD§¿µ\u0081\u0082\u0093\u00A0%13*","g\u0019\u001D\u00191/Q#,\u00FF\u00E3\u00F7\u00CE\u00D2\u00CD\u00D1\u00C3\u00DB\u00A1\u00AD\u00A7\u00BF\u00B5\u0081\u0082\u00A3%13*")}";
  RelationalDatabaseFacadeExtensions.ExecuteSqlRaw(____x_xxxx_x____xxxx_xxx.Database,sql,Array.Empty<object?>());}

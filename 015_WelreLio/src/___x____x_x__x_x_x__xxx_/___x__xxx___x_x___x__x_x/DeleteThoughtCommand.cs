@@ -49,7 +49,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
         protected override void _x__xxx___xxx_xx_xxx_x_(_xx___xxxx_xx_x___x____ context)
         {
             ____x____x_x__xxx_xxxxx_._xxx_xx__x_xx__xxx(_xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x.Id);
-            if (_xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._xx_xxx_x__xx__xx___xx__(_xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x.Id).__xxx___x_xx_xx_____xx_())
+            if (_xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._xx_xxx_x__xx__xx___xx__(_xxxxxxx_x__xxxx___xx._x__x____x____x_xx___x.Id).Succeeded())
             {
                 if (_xxxxxxx_x__xxxx___xx._xxx__xx__x_x____xx_____._xxxx_xxx___x_xx_xxxx_x)
                 {

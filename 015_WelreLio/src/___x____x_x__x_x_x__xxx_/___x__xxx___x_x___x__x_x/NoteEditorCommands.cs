@@ -31,7 +31,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
     {
         public override bool ___x__x_xxx_x_x_xx_x_(_xx___xxxx_xx_x___x____ context)
         {
-            return ______xx___x_xx___x__x._xx____x__xxxx____xx___ != null && _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x______x__xx__x_x_xxxxx(______xx___x_xx___x__x._xx____x__xxxx____xx___._____xx__x_____x__xxxx__).__xxx___x_xx_xx_____xx_();
+            return ______xx___x_xx___x__x._xx____x__xxxx____xx___ != null && _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x______x__xx__x_x_xxxxx(______xx___x_xx___x__x._xx____x__xxxx____xx___._____xx__x_____x__xxxx__).Succeeded();
         }
 
         public override bool _x____xx_xxx_xxxxx___xx
@@ -46,7 +46,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
         {
             var name = "";
             var entry = _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x______x__xx__x_x_xxxxx(______xx___x_xx___x__x._xx____x__xxxx____xx___._____xx__x_____x__xxxx__);
-            if (entry.__xxx___x_xx_xx_____xx_()) name = entry.Thought.Name;
+            if (entry.Succeeded()) name = entry.Thought.Name;
             return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(Decode("×ôÏÄÑÙÚë", "m¬Ç²\u0005çïÎ") + ___x_x_______x_xxx_xxxxx, name);
         }
 
@@ -76,7 +76,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
             var mention = _xxxxxxx_x__xxxx___xx.____xxx__x_x_______xxx_x.____x__xxxxx____x_x(_xxxxxxx_x__xxxx___xx.____xxx__x_x_______xxx_x.__x__xx_xx_xx________xx._x_x_xx___xxx__x__xx__x);
             return mention != null &&
                    _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x______x__xx__x_x_xxxxx(mention._____xx__x_____x__xxxx__)
-                       .__xxx___x_xx_xx_____xx_() || ______xx___x_xx___x__x.__x_x_x_x_x___x__xxxxx_ != null;
+                       .Succeeded() || ______xx___x_xx___x__x.__x_x_x_x_x___x__xxxxx_ != null;
         }
 
         public override string _x_xxxx_xxx____x___x_xx_
@@ -112,7 +112,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                 var thoughtId = (Guid)mention._____xx__x_____x__xxxx__;
                 var entry =
                     _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x______x__xx__x_x_xxxxx(thoughtId);
-                if (entry.__xxx___x_xx_xx_____xx_())
+                if (entry.Succeeded())
                     name = entry.Thought.Name;
                 return WelreLio._xxxx__x__xxx_xx_xx_x_x_._x___xx__x_____x__xxxxxx.__xxx_x______x__x_x_x_x(
                     Decode("ËàûðÅÅÖ\u0097", "") + ___x_x_______x_xxx_xxxxx, name);

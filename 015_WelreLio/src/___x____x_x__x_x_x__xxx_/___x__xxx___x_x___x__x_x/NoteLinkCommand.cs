@@ -53,7 +53,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
             return false;
          }
          FetchResult result = _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._____xxxxx_x_xx_xxx____(______xx___x_xx___x__x._x__xxx__xx_____x__x__x, false, true);
-         if (!result.__xxx___x_xx_xx_____xx_())
+         if (!result.Succeeded())
          {
             return false;
          }
@@ -102,7 +102,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
          else
          {
             FetchResult result = _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._____xxxxx_x_xx_xxx____(sourceId, false, true);
-            if (result.__xxx___x_xx_xx_____xx_())
+            if (result.Succeeded())
             {
                BelleRen existingLink = result.Data._x_xxx_x_x_xx__xxxxx_.FirstOrDefault((link) => link.ThoughtIdA == sourceId && link.ThoughtIdB == targetId || link.ThoughtIdB == sourceId && link.ThoughtIdA == targetId);
                if (existingLink != null)

@@ -232,7 +232,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                         {
                             var fThtRes = _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x______x__xx__x_x_xxxxx(curThtId);
 
-                            if (fThtRes.__xxx___x_xx_xx_____xx_())
+                            if (fThtRes.Succeeded())
                             {
                                 var thought = fThtRes.Thought._xx___x_xx_xxx__xxx_xx__;
                                 attManager
@@ -269,7 +269,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                                     var fRes = fThtRes._xxx_____xx_xx_xxxx__xxx
                                         .____x_xx_x__xx__xx_x___(
                                             brainId, curThtId);
-                                    if (fRes.__xxx___x_xx_xx_____xx_())
+                                    if (fRes.Succeeded())
                                     {
                                         var thought = fRes.Thought._xx___x_xx_xxx__xxx_xx__;
                                         attManager
@@ -286,7 +286,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                     else if (transferLinkType == TransferLinkType._x____xx___x______x____x)
                     {
                         var fThtRes = _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x______x__xx__x_x_xxxxx(curThtId);
-                        if (fThtRes.__xxx___x_xx_xx_____xx_())
+                        if (fThtRes.Succeeded())
                         {
                             var thought = fThtRes.Thought._xx___x_xx_xxx__xxx_xx__;
                             attManager
@@ -502,7 +502,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
             var receiveResult = _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx._x___x_xxxxxxxxx_x_xx_x_(_x_____xxxxxxxxxxxx__x__.Id, exchange,
                 false, ___x__x_x___x_x_x_x___xx);
 
-            if (receiveResult._xx___x____xxx__xx__xx_x())
+            if (receiveResult.HasAnyErrors())
             {
                 _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(
                     Localizer.GetText(Decode("", "+\u001Aa,ò,½H"), 0, false),
@@ -520,7 +520,7 @@ namespace WelreLio.___x____x_x__x_x_x__xxx_.___x__xxx___x_x___x__x_x
                     var createResult = _xxxxxxx_x__xxxx___xx._x_xx____xxx__xx___x__xx.__xx_xxx__xxxxxxxxxxxx__(
                         exchange.___xx__xx__xx__x__x_xx__, rr.____xxxxx__x_x____x____, false);
 
-                    if (createResult._xx___x____xxx__xx__xx_x())
+                    if (createResult.HasAnyErrors())
                     {
                         _xxxxx_____x_xxxx___x.__x___xx___x_xx___x_x__.__xxx__x__x___xxxx_x_x_(
                             Localizer.GetText(Decode("v':#69\0B6\u001Eèü¡Æü×ß×í¨¨»²´\u0097", ""), 0, false),

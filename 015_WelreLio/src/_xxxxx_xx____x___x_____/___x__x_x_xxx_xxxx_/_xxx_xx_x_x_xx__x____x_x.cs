@@ -43,7 +43,7 @@ internal sealed class _xxx_xx_x_x_xx__x____x_x : _xx___xx____x_xxx__x__x
 	private bool _isLoading;
 
 	public _xxx_xx_x_x_xx__x____x_x(__x__xx__x__xxx____xxx owner)
-		: this(owner, owner._x_xx__x__x___xxxx_x___x._x___xx__xx__x_xx__xx)
+		: this(owner, owner._x_xx__x__x___xxxx_x___x.Brain)
 	{
 	}
 
@@ -129,7 +129,7 @@ internal sealed class _xxx_xx_x_x_xx__x____x_x : _xx___xx____x_xxx__x__x
 		Width = 650;
 		Content = _mainBox;
 		Resizable = true;
-		Title = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", ""), _source._xxx_____x__xx_x_xxxxx_x);
+		Title = _x___x_xx____xxx_x_xxx__.___x___xxx_x_______xxxx(Decode("", ""), _source.Name);
 		Shown += (sender, args) => Reload();
 	}
 

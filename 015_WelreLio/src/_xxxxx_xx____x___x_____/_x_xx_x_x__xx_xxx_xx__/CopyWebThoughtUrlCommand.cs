@@ -12,8 +12,8 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 		public override bool _xxx__x_____xxx__xxxx__(_xx_xx___x_xxxxx_xx__x__ parameter)
 		{
 			return __xx____xx_x_xxxx__xx__x._x__x____xx__xxxxxx__x_ &&
-				(((___x__x_x____xxxx__x_xxx)__xx____xx_x_xxxx__xx__x.___x_x___xx__xx_x__x__xx)._x___xx__xx__x_xx__xx._x____x_xxx_xxx_x_xxxx_x == ___xxx_xxx__x_xxx_xxx__x.Mind ||
-				((___x__x_x____xxxx__x_xxx)__xx____xx_x_xxxx__xx__x.___x_x___xx__xx_x__x__xx)._x___xx__xx__x_xx__xx._x____x_xxx_xxx_x_xxxx_x == ___xxx_xxx__x_xxx_xxx__x.AzureSQL);
+				(((___x__x_x____xxxx__x_xxx)__xx____xx_x_xxxx__xx__x.___x_x___xx__xx_x__x__xx).Brain._x____x_xxx_xxx_x_xxxx_x == ___xxx_xxx__x_xxx_xxx__x.Mind ||
+				((___x__x_x____xxxx__x_xxx)__xx____xx_x_xxxx__xx__x.___x_x___xx__xx_x__x__xx).Brain._x____x_xxx_xxx_x_xxxx_x == ___xxx_xxx__x_xxx_xxx__x.AzureSQL);
 		}
 
 		public override bool __x___xxx_xx_xx__xx_xx_x(_xx_xx___x_xxxxx_xx__x__ parameter)
@@ -28,7 +28,7 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 				var thoughtItem = (__x___x_x_xxx_x_xx_x)__xx____xx_x_xxxx__xx__x._x__xx_xxx_xx_x______xxx;
 				var brain = (___x__x_x____xxxx__x_xxx)__xx____xx_x_xxxx__xx__x.___x_x___xx__xx_x__x__xx;
 				var result =
-					await brain._x___xx__xx__x_xx__xx.______x____xx_xxxx__x_x_.___xx_xx_x__xx_x___x___(brain._x_x___xx_xx_xx_xxxx__,
+					await brain.Brain.______x____xx_xxxx__x_x_.___xx_xx_x__xx_x___x___(brain.BrainId,
 						thoughtItem.Id, _x___xxx_x_xxx_xx__x__x.Web);
 
 				string text;
@@ -44,8 +44,8 @@ namespace WelreLio._xxxxx_xx____x___x_____._x_xx_x_x__xx_xxx_xx__
 
 				var message = Notice.___x__x_x__x__xxx_x__x_x(
 					text,
-					brain._x_x___xx_xx_xx_xxxx__,
-					brain._x___xx__xx__x_xx__xx._xxxxxx__x__x_xxxxx,
+					brain.BrainId,
+					brain.Brain.UserId,
 					Notice.NoticeKind.WebLink,
 					NoticeOptions.None);
 

@@ -74,5 +74,5 @@ public class TableThemeAction : __xx_xxx__xxx_x_xx_x_x
 	/// <summary>
 	/// The platform-dependent clipboard key for table themes.
 	/// </summary>
-	public static string PlatformClipboardKey = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx ? ClipboardKey : string.Concat(DecodeString("öÍ", "_là0\u0008}$¢ðÞN\u0002"), ClipboardKey);
+	public static string PlatformClipboardKey = WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac ? ClipboardKey : string.Concat(DecodeString("öÍ", "_là0\u0008}$¢ðÞN\u0002"), ClipboardKey);
 }

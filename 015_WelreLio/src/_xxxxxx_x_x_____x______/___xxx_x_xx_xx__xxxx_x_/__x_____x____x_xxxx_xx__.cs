@@ -112,7 +112,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_ {
 
 				var captureRect = ____x__xxxxxx____xx__x__;
 
-				if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.__x___x__x__x_xx_x__x) {
+				if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsWindows) {
 					var scale = ___xxxx_x_x_xx__x_____x._xx_xxx_x_x_xx_xxx___xx.__xx__xxxxx_x_x__xxxxxx_(window);
 					captureRect.X = scale * (screen.Bounds.X + captureRect.X);
 					captureRect.Y = scale * (screen.Bounds.Y + captureRect.Y);

@@ -30,7 +30,7 @@ namespace WelreLio._xxxxxx_x_x_____x______.___xxx_x_xx_xx__xxxx_x_
 
 			FileDialogFilter filter = null;
 
-			if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_._x_xx____x__x_xx__xx_xx) {
+			if (WelreLio._x__xx_xxx___x_xxxxx__xx.__xxx_xxx___x_x_____xxx_.IsMac) {
 				filter = new FileDialogFilter(
 					Unscramble("\n'0?:\u0015", "§÷#\u0080bÈ×\u0099Õ"),
 					new[] {
